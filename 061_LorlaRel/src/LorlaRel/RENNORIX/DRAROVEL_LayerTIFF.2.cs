@@ -59,65 +59,65 @@ namespace LorlaRel.RENNORIX
 			psArray = null    ;
 			// Each tag block seeks to the tag's stored offset and reads values one at a time, so
 			// the order of the reads follows the layout in the file.
-			tagidx = uVFJ(34735);
+			tagidx = findTag(34735);
 			if(tagidx != (-1)) {
 				FFileInfoGeoTIFF = ("\r\n\r\nGEOTIFF:");
-				fileStream.Position = pVvn[tagidx].Value;
+				fileStream.Position = tags[tagidx].Value;
 				// The count is clamped to what the file can still hold, so a damaged tag cannot
 				// force an oversized array or a read past the end.
 				cnt = boundedTagCount(tagidx, 2);
 				Array.Resize(ref geo.geokeys, cnt);
 				for (geo.k=0; geo.k<=(geo.geokeys.Length-1); ++geo.k) {
-					geo.geokeys[geo.k] = LVF8(ref geo);
+					geo.geokeys[geo.k] = readGeoWord(ref geo);
 				}
 			}
-			tagidx = uVFJ(33922);
+			tagidx = findTag(33922);
 			if(tagidx != (-1)) {
-				fileStream.Position = pVvn[tagidx].Value;
+				fileStream.Position = tags[tagidx].Value;
 				cnt = boundedTagCount(tagidx, 8);
 				Array.Resize(ref ttArray, cnt);
 				if(ttArray != null) {
 					for(geo.k = 0; geo.k < ttArray.Length; ++geo.k) {
-						ttArray[geo.k] = AVFB(ref geo);
+						ttArray[geo.k] = readGeoDouble(ref geo);
 					}
 				}
-				JVv5(ref geo, "ModelTiePointTag", ttArray);
+				addInfoArray(ref geo, "ModelTiePointTag", ttArray);
 			}
-			tagidx = uVFJ(34264);
+			tagidx = findTag(34264);
 			if(tagidx != (-1)) {
-				fileStream.Position = pVvn[tagidx].Value;
+				fileStream.Position = tags[tagidx].Value;
 				cnt = boundedTagCount(tagidx, 8);
 				Array.Resize(ref mtArray, cnt);
 				if(mtArray != null) {
 					for(geo.k = 0; geo.k < mtArray.Length; ++geo.k) {
-						mtArray[geo.k] = AVFB(ref geo);
+						mtArray[geo.k] = readGeoDouble(ref geo);
 					}
 				}
-				JVv5(ref geo, "ModelTransformationTag", mtArray);
+				addInfoArray(ref geo, "ModelTransformationTag", mtArray);
 			}
-			tagidx = uVFJ(33550);
+			tagidx = findTag(33550);
 			if(tagidx != (-1)) {
-				fileStream.Position = pVvn[tagidx].Value;
+				fileStream.Position = tags[tagidx].Value;
 				cnt = boundedTagCount(tagidx, 8);
 				Array.Resize(ref psArray, cnt);
 				if(psArray != null) {
 					for(geo.k = 0; geo.k < psArray.Length; ++geo.k) {
-						psArray[geo.k] = AVFB(ref geo);
+						psArray[geo.k] = readGeoDouble(ref geo);
 					}
 				}
-				JVv5(ref geo, "ModelPixelScaleTag", psArray);
+				addInfoArray(ref geo, "ModelPixelScaleTag", psArray);
 			}
-			tagidx = uVFJ(34737);
+			tagidx = findTag(34737);
 			if(tagidx != (-1)) {
 				geo.txt = tVFn(tagidx);
 			}
-			tagidx = uVFJ(34736);
+			tagidx = findTag(34736);
 			if(tagidx != (-1)) {
-				fileStream.Position = pVvn[tagidx].Value;
+				fileStream.Position = tags[tagidx].Value;
 				cnt = boundedTagCount(tagidx, 8);
 				Array.Resize(ref geo.doubleparams, cnt);
 			for(geo.k = 0; geo.k <= (geo.doubleparams.Length - 1); ++geo.k) {
-					geo.doubleparams[geo.k] = AVFB(ref geo);
+					geo.doubleparams[geo.k] = readGeoDouble(ref geo);
 				}
 			}
 			// The key directory starts with a four-entry header and needs at least one key after
@@ -150,192 +150,192 @@ namespace LorlaRel.RENNORIX
 				code = geo.geokeys[geo.k];
 				switch (code) {
 				case  1024:
-					modeltype = PVFe(ref geo);
-					PVFz(ref geo, "GTModelTypeGeoKey", modeltype);
+					modeltype = geoKeyInt(ref geo);
+					addInfoInt(ref geo, "GTModelTypeGeoKey", modeltype);
 					break;
 				case  1025:
-					rastertype = PVFe(ref geo);
-					PVFz(ref geo, "GTRasterTypeGeoKey", rastertype);
+					rastertype = geoKeyInt(ref geo);
+					addInfoInt(ref geo, "GTRasterTypeGeoKey", rastertype);
 					break;
 				case  1026:
-					gtcitation = aVFQ(ref geo);
-					xVvb(ref geo, "GTCitationGeoKey", gtcitation);
+					gtcitation = geoKeyAscii(ref geo);
+					addInfoString(ref geo, "GTCitationGeoKey", gtcitation);
 					break;
 				case  2048:
-					geogtype = PVFe(ref geo);
-					PVFz(ref geo, "GeographicTypeGeoKey", geogtype);
+					geogtype = geoKeyInt(ref geo);
+					addInfoInt(ref geo, "GeographicTypeGeoKey", geogtype);
 					break;
 				case  2049:
-					geogcitation = aVFQ(ref geo);
-					xVvb(ref geo, "GeogCitationGeoKey", geogcitation);
+					geogcitation = geoKeyAscii(ref geo);
+					addInfoString(ref geo, "GeogCitationGeoKey", geogcitation);
 					break;
 				case  2050:
-					geogdatum = PVFe(ref geo);
-					PVFz(ref geo, "GeogGeodeticDatumGeoKey", geogdatum);
+					geogdatum = geoKeyInt(ref geo);
+					addInfoInt(ref geo, "GeogGeodeticDatumGeoKey", geogdatum);
 					break;
 				case  2051:
-					geogprimemer = PVFe(ref geo);
-					PVFz(ref geo, "GeogPrimeMeridianKey", geogprimemer);
+					geogprimemer = geoKeyInt(ref geo);
+					addInfoInt(ref geo, "GeogPrimeMeridianKey", geogprimemer);
 					break;
 				case  2061:
-					geogprimemerlong = mVFi(ref geo);
-					pVFK(ref geo, "GeogPrimeMeridianLongGeoKey", geogprimemerlong);
+					geogprimemerlong = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "GeogPrimeMeridianLongGeoKey", geogprimemerlong);
 					break;
 				case  2052:
-					geogunit = PVFe(ref geo);
-					PVFz(ref geo, "GeogLinearUnitsGeoKey", geogunit);
+					geogunit = geoKeyInt(ref geo);
+					addInfoInt(ref geo, "GeogLinearUnitsGeoKey", geogunit);
 					break;
 				case  2053:
-					geogunits = mVFi(ref geo);
-					pVFK(ref geo, "GeogLinearUnitSizeGeoKey", geogunits);
+					geogunits = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "GeogLinearUnitSizeGeoKey", geogunits);
 					break;
 				case  2054:
-					geogangular = PVFe(ref geo);
-					PVFz(ref geo, "GeogAngularUnitsGeoKey", geogangular);
+					geogangular = geoKeyInt(ref geo);
+					addInfoInt(ref geo, "GeogAngularUnitsGeoKey", geogangular);
 					break;
 				case  2055:
-					geogangunits = mVFi(ref geo);
-					pVFK(ref geo, "GeogAngularUnitSizeKey", geogangunits);
+					geogangunits = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "GeogAngularUnitSizeKey", geogangunits);
 					break;
 				case  2056:
-					geoggeoid = PVFe(ref geo);/*Ellipsoid*/
-					PVFz(ref geo, "GeogEllipsoidGeoKey", geoggeoid);
+					geoggeoid = geoKeyInt(ref geo);/*Ellipsoid*/
+					addInfoInt(ref geo, "GeogEllipsoidGeoKey", geoggeoid);
 					break;
 				case  2057:
-					majoraxis = mVFi(ref geo);
-					pVFK(ref geo, "GeogSemiMajorAxisGeoKey", majoraxis);
+					majoraxis = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "GeogSemiMajorAxisGeoKey", majoraxis);
 					break;
 				case  2058:
-					minoraxis = mVFi(ref geo);
-					pVFK(ref geo, "GeogSemiMinorAxisGeoKey", minoraxis);
+					minoraxis = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "GeogSemiMinorAxisGeoKey", minoraxis);
 					break;
 				case  2059:
-					geogflattening = mVFi(ref geo);
-					pVFK(ref geo, "GeogInvFlatteringGeoKey", geogflattening);
+					geogflattening = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "GeogInvFlatteringGeoKey", geogflattening);
 					break;
 				case  2060:
-					geogangazi = PVFe(ref geo);
-					PVFz(ref geo, "GeogAzimuthGeoKey", geogangazi);
+					geogangazi = geoKeyInt(ref geo);
+					addInfoInt(ref geo, "GeogAzimuthGeoKey", geogangazi);
 					break;
 				case  3072:
-					prcstype = PVFe(ref geo);
-					PVFz(ref geo, "ProjectedCSTypeGeoKey", prcstype);
+					prcstype = geoKeyInt(ref geo);
+					addInfoInt(ref geo, "ProjectedCSTypeGeoKey", prcstype);
 					break;
 				case  3073:
-					geo.keyPCSCitation = aVFQ(ref geo);
-					xVvb(ref geo, "PCSCitationGeoKey", geo.keyPCSCitation);
+					geo.keyPCSCitation = geoKeyAscii(ref geo);
+					addInfoString(ref geo, "PCSCitationGeoKey", geo.keyPCSCitation);
 					break;
 				case  3074:
-					geo.keyProjected = PVFe(ref geo);
-					PVFz(ref geo, "ProjectedGeoKey", geo.keyProjected);
+					geo.keyProjected = geoKeyInt(ref geo);
+					addInfoInt(ref geo, "ProjectedGeoKey", geo.keyProjected);
 					break;
 				case  3075:
-					geo.keyProjCoordTrans = PVFe(ref geo);
-					PVFz(ref geo, "ProjCoordTransGeoKey", geo.keyProjCoordTrans);
+					geo.keyProjCoordTrans = geoKeyInt(ref geo);
+					addInfoInt(ref geo, "ProjCoordTransGeoKey", geo.keyProjCoordTrans);
 					// A transformation code of 32767 means the projection is defined by its own
 					// parameters; parsing stops here and CS keeps its current value.
 					if (geo.keyProjCoordTrans == 32767) return;
 					break;
 				case  3076:
-					prjunits = PVFe(ref geo);
-					PVFz(ref geo, "ProjLinearUnitsGeoKey", prjunits);
+					prjunits = geoKeyInt(ref geo);
+					addInfoInt(ref geo, "ProjLinearUnitsGeoKey", prjunits);
 					break;
 				case  3077:
-					prjunitsize = mVFi(ref geo);
-					pVFK(ref geo, "ProjLinearUnitSizeGeoKey", prjunitsize);
+					prjunitsize = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjLinearUnitSizeGeoKey", prjunitsize);
 					break;
 				case  3078:
-					geo.keyProjStdParallel1 = mVFi(ref geo);
-					pVFK(ref geo, "ProjStdParallel1GeoKey", geo.keyProjStdParallel1);
+					geo.keyProjStdParallel1 = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjStdParallel1GeoKey", geo.keyProjStdParallel1);
 					break;
 				case  3079:
-					geo.keyProjStdParallel2 = mVFi(ref geo);
-					pVFK(ref geo, "ProjStdParallel2GeoKey", geo.keyProjStdParallel2);
+					geo.keyProjStdParallel2 = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjStdParallel2GeoKey", geo.keyProjStdParallel2);
 					break;
 				case  3080:
-					geo.keyProjNatOriginLong = mVFi(ref geo);
-					pVFK(ref geo, "ProjNatOriginLongGeoKey", geo.keyProjNatOriginLong);
+					geo.keyProjNatOriginLong = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjNatOriginLongGeoKey", geo.keyProjNatOriginLong);
 					break;
 				case  3081:
-					geo.keyProjNatOriginLat = mVFi(ref geo);
-					pVFK(ref geo, "ProjNatOriginLatGeoKey", geo.keyProjNatOriginLat);
+					geo.keyProjNatOriginLat = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjNatOriginLatGeoKey", geo.keyProjNatOriginLat);
 					break;
 				case  3082:
-					geo.keyProjFalseEasting = mVFi(ref geo);
-					pVFK(ref geo, "ProjFalseEastingGeoKey", geo.keyProjFalseEasting);
+					geo.keyProjFalseEasting = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjFalseEastingGeoKey", geo.keyProjFalseEasting);
 					break;
 				case  3083:
-					geo.keyProjFalseNorthing = mVFi(ref geo);
-					pVFK(ref geo, "ProjFalseNorthingGeoKey", geo.keyProjFalseNorthing);
+					geo.keyProjFalseNorthing = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjFalseNorthingGeoKey", geo.keyProjFalseNorthing);
 					break;
 				case  3084:
-					geo.keyProjFalseOriginLong = mVFi(ref geo);
-					pVFK(ref geo, "ProjFalseOriginLongGeoKey", geo.keyProjFalseOriginLong);
+					geo.keyProjFalseOriginLong = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjFalseOriginLongGeoKey", geo.keyProjFalseOriginLong);
 					break;
 				case  3085:
-					geo.keyProjFalseOriginLat = mVFi(ref geo);
-					pVFK(ref geo, "GeogProjFalseOriginLat", geo.keyProjFalseOriginLat);
+					geo.keyProjFalseOriginLat = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "GeogProjFalseOriginLat", geo.keyProjFalseOriginLat);
 					break;
 				case  3086:
-					geo.keyProjFalseOriginEasting = mVFi(ref geo);
-					pVFK(ref geo, "ProjFalseOriginEastingGeoKey", geo.keyProjFalseOriginEasting);
+					geo.keyProjFalseOriginEasting = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjFalseOriginEastingGeoKey", geo.keyProjFalseOriginEasting);
 					break;
 				case  3087:
-					geo.keyProjFalseOriginNorthing = mVFi(ref geo);
-					pVFK(ref geo, "ProjFalseOriginNorthingGeoKey", geo.keyProjFalseOriginNorthing);
+					geo.keyProjFalseOriginNorthing = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjFalseOriginNorthingGeoKey", geo.keyProjFalseOriginNorthing);
 					break;
 				case  3088:
-					geo.keyProjCenterLong = mVFi(ref geo);
-					pVFK(ref geo, "ProjCenterLongGeoKey", geo.keyProjCenterLong);
+					geo.keyProjCenterLong = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjCenterLongGeoKey", geo.keyProjCenterLong);
 					break;
 				case  3089:
-					geo.keyProjCenterLat = mVFi(ref geo);
-					pVFK(ref geo, "ProjCenterLatGeoKey", geo.keyProjCenterLat);
+					geo.keyProjCenterLat = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjCenterLatGeoKey", geo.keyProjCenterLat);
 					break;
 				case  3090:
-					geo.keyProjCenterEasting = mVFi(ref geo);
-					pVFK(ref geo, "ProjCenterEastingGeoKey", geo.keyProjCenterEasting);
+					geo.keyProjCenterEasting = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjCenterEastingGeoKey", geo.keyProjCenterEasting);
 					break;
 				case  3091:
-					geo.keyProjCenterNorthing = mVFi(ref geo);
-					pVFK(ref geo, "ProjProjCenterNorthingGeoKey", geo.keyProjCenterNorthing);
+					geo.keyProjCenterNorthing = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjProjCenterNorthingGeoKey", geo.keyProjCenterNorthing);
 					break;
 				case  3092:
-					geo.keyProjScaleAtNatOrigin = mVFi(ref geo);
-					pVFK(ref geo, "ProjScaleAtNatOriginGeoKey", geo.keyProjScaleAtNatOrigin);
+					geo.keyProjScaleAtNatOrigin = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjScaleAtNatOriginGeoKey", geo.keyProjScaleAtNatOrigin);
 					break;
 				case  3093:
-					geo.keyProjScaleAtCenter = mVFi(ref geo);
-					pVFK(ref geo, "ProjScaleAtCenterGeoKey", geo.keyProjScaleAtCenter);
+					geo.keyProjScaleAtCenter = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjScaleAtCenterGeoKey", geo.keyProjScaleAtCenter);
 					break;
 				case  3094:
-					geo.keyProjAzimuthAngle = mVFi(ref geo);
-					pVFK(ref geo, "ProjAzimuthAngleGeoKey", geo.keyProjAzimuthAngle);
+					geo.keyProjAzimuthAngle = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjAzimuthAngleGeoKey", geo.keyProjAzimuthAngle);
 					break;
 				case  3095:
-					geo.keyProjStraightVertPoleLong = mVFi(ref geo);
-					pVFK(ref geo, "ProjStraightVertPoleLongGeoKey", geo.keyProjStraightVertPoleLong);
+					geo.keyProjStraightVertPoleLong = geoKeyDouble(ref geo);
+					addInfoDouble(ref geo, "ProjStraightVertPoleLongGeoKey", geo.keyProjStraightVertPoleLong);
 					break;
 				case  4096:
-					vertcstype = (short)PVFe(ref geo);
-					PVFz(ref geo, "VerticalCSTypeGeoKey", vertcstype);
+					vertcstype = (short)geoKeyInt(ref geo);
+					addInfoInt(ref geo, "VerticalCSTypeGeoKey", vertcstype);
 					break;
 				case  4097:
-					veritcitation = aVFQ(ref geo);
-					xVvb(ref geo, "VerticalCitationGeoKey", veritcitation);
+					veritcitation = geoKeyAscii(ref geo);
+					addInfoString(ref geo, "VerticalCitationGeoKey", veritcitation);
 					break;
 				case  4098:
-					verticaldatum = (short)PVFe(ref geo);
-					PVFz(ref geo, "VerticalDatumGeoKey", verticaldatum);
+					verticaldatum = (short)geoKeyInt(ref geo);
+					addInfoInt(ref geo, "VerticalDatumGeoKey", verticaldatum);
 					break;
 				case  4099:
-					verticalunits = (short)PVFe(ref geo);
-					PVFz(ref geo, "GeogVerticalUnits", verticalunits);
+					verticalunits = (short)geoKeyInt(ref geo);
+					addInfoInt(ref geo, "GeogVerticalUnits", verticalunits);
 					break;
 				// A zero code is skipped silently instead of being reported as unknown.
 				case     0: break;
 				default:
-					PVFz(ref geo, "Unknown", (int)code);
+					addInfoInt(ref geo, "Unknown", (int)code);
 					break;
 				}
 				geo.k += 4;
@@ -439,7 +439,7 @@ namespace LorlaRel.RENNORIX
 			// A user-defined projected type falls back to a system resolved from the citation
 			// text.
 			if ((pcs == null) && (prcstype == 32767)) {
-				pcs = fVvT(ref geo, geo.keyPCSCitation);
+				pcs = projectedCsFromWkt(ref geo, geo.keyPCSCitation);
 			}
 			// A coordinate system already set on the layer (non-zero EPSG) is never overwritten.
 			// Model type 32767 prefers projected, then geographic, then unknown.
@@ -478,7 +478,7 @@ namespace LorlaRel.RENNORIX
 			int _itemSize
 		)
 		{
-			long count = (long)pVvn[_tagidx].Count;
+			long count = (long)tags[_tagidx].Count;
 			// Dividing by the item size gives whole items only. For example, 20 bytes left with
 			// 8-byte items gives 2.
 			long avail = Math.Max(0L, (fileStream.Length - fileStream.Position) / _itemSize);
@@ -564,7 +564,7 @@ namespace LorlaRel.RENNORIX
 			// Interleaved data goes to the generic reader. Four bands at 16 bits each switch on
 			// the two-bytes-per-sample path used by getLineBits2.
 			if(!isPlanar1) {
-				if ((RVvX == 4) && (bitsPerBand[0] == 16)) {
+				if ((bandsNo == 4) && (bitsPerBand[0] == 16)) {
 					is48BitsPerPixel = true;
 				}
 				R__result = getLine2(_buffer, _offset, _linenr, _start, _bytes);
@@ -642,7 +642,7 @@ namespace LorlaRel.RENNORIX
 			int _buffer_bytes = _last_bytes - _rest_bytes + (bitsPerPixel + 7) / 8;
 			_buffer2 = _buffer;
 			_offset2 = _offset;
-			if (QVv6 && !lVvs) {
+			if (useCodecData && !lVvs) {
 				// For 12-bit samples the byte sizes are set by the decoder mode: 6 or 3 bytes per
 				// pixel when the request fits in the width, raw counts otherwise.
 				if (bitsPerBand[0] == 12) {
@@ -668,7 +668,7 @@ namespace LorlaRel.RENNORIX
 				return result;
 			}
 			try {
-				if (lineNnOfs >= nVvf) lineNnOfs = nVvf - 1;
+				if (lineNnOfs >= imageLength) lineNnOfs = imageLength - 1;
 				file_x1 = 0;
 				l = 0;
 				buffer = _buffer;
@@ -676,7 +676,7 @@ namespace LorlaRel.RENNORIX
 				int file_y = lineNnOfs;
 				int fromStrip = lineNnOfs;
 				if (lVvs) {
-					int image_width_raw = pVvg / AVvz;
+					int image_width_raw = tileWidth / AVvz;
 					if (bitsPerBand[0] == 12) {
 						if (_pixCount <= FBitWidth) {
 							if (rVvv[0].NativeRequired) {
@@ -703,20 +703,20 @@ namespace LorlaRel.RENNORIX
 					// In tiled files file_y is the row inside the tile and cntr is the byte offset
 					// inside the first tile. Only the first tile uses cntr, which is why it is
 					// reset to zero after each pass.
-					file_y = lineNnOfs % HVv3;
+					file_y = lineNnOfs % tileHeight;
 					cntr = _rest_bytes % rest;
 					// Orientation 4 stores tile rows from the bottom, so the tile row index is
 					// counted back from the last one.
 					if (CVst == 4) {
-						fromStrip = (FBitHeight + HVv3 - 1) / HVv3 - lineNnOfs / HVv3 - 1;
+						fromStrip = (FBitHeight + tileHeight - 1) / tileHeight - lineNnOfs / tileHeight - 1;
 					} else {
-						fromStrip = lineNnOfs / HVv3;
+						fromStrip = lineNnOfs / tileHeight;
 					}
 					fromStrip = fromStrip * SVvm;
 				}
 				else {
 					i = 1;
-					int image_width_raw = wVvC / AVvz;
+					int image_width_raw = imageWidth / AVvz;
 					rest = (image_width_raw * bitsPerPixel + 7) / 8;
 					cntr = _rest_bytes % rest;
 				}
@@ -726,8 +726,8 @@ namespace LorlaRel.RENNORIX
 						l = fromStrip + file_x1 + st;
 						// The tile index is clamped to the last entry so a request past the edge
 						// reads the final tile.
-						if (l >= rVv9) l = rVv9 - 1;
-						strip = hVv4[l];
+						if (l >= numberOfStrips) l = numberOfStrips - 1;
+						strip = stripInfo[l];
 						fileoffset = strip.StripOffsets + (long)rest * file_y + cntr;
 						_buffer2 = buffer;
 						_offset2 = dofs + offs;
@@ -746,14 +746,14 @@ namespace LorlaRel.RENNORIX
 						}
 					}
 					else {
-						l = lineNnOfs / WVv2;
-						file_y = lineNnOfs % WVv2 / AVvz;
+						l = lineNnOfs / rowsPerStrip;
+						file_y = lineNnOfs % rowsPerStrip / AVvz;
 						_offset2 = dofs;
-						strip = hVv4[l];
+						strip = stripInfo[l];
 						fileoffset = strip.StripOffsets + (long)rest * (long)file_y + _rest_bytes;
 						lbytes = _buffer_bytes;
 					}
-					if (QVv6) {
+					if (useCodecData) {
 						result = eVFa(_buffer2,_offset2,file_y,cntr,lbytes,l);
 					}
 					else {
@@ -838,35 +838,35 @@ namespace LorlaRel.RENNORIX
 				if (Oldsize > 0) {
 				  if (bits_buf[0].Length != _buffer_bytes) Oldsize = 0;
 				}
-				Array.Resize(ref bits_buf, RVvX);
-				for(i = Oldsize; i <= (RVvX - 1); ++i) {
+				Array.Resize(ref bits_buf, bandsNo);
+				for(i = Oldsize; i <= (bandsNo - 1); ++i) {
 					Array.Resize(ref bits_buf[i], _buffer_bytes);
 				}
-			if (QVv6 && !lVvs) {
+			if (useCodecData && !lVvs) {
 				file_strip = _linenr * AVvz;
 				// The plane stride is the row count rounded up to whole strips. For example, 100
 				// rows with 32-row strips gives 128.
-				width_raw = (nVvf + WVv2 - 1) / WVv2 * WVv2;
-				for(j = 0; j <= (RVvX - 1); ++j) {
+				width_raw = (imageLength + rowsPerStrip - 1) / rowsPerStrip * rowsPerStrip;
+				for(j = 0; j <= (bandsNo - 1); ++j) {
 					eVFa(bits_buf[j],0,file_strip,_pixStart,_pixCount,-1);
 					file_strip += width_raw;
 				}
 			}
 			else {
 				file_strip = _linenr * AVvz;
-				image_width_raw = wVvC;
+				image_width_raw = imageWidth;
 				if (is48BitsPerPixel) {
 					width_raw = 2 * image_width_raw;
 				}
 				else width_raw = image_width_raw;
 				image_width_file = SVvm * nVv8;
 				if (lVvs) {
-					file_x1 = _pixStart / pVvg;
-					file_x2 = (_pixStart + _pixCount - 1) / pVvg;
+					file_x1 = _pixStart / tileWidth;
+					file_x2 = (_pixStart + _pixCount - 1) / tileWidth;
 					file_nums = file_x2 - file_x1 + 1;
-					file_y = file_strip % HVv3;
-					ofs = _pixStart % pVvg;
-					strip = file_strip / HVv3;
+					file_y = file_strip % tileHeight;
+					ofs = _pixStart % tileWidth;
+					strip = file_strip / tileHeight;
 					strip = strip * SVvm;
 				}
 				else {
@@ -876,7 +876,7 @@ namespace LorlaRel.RENNORIX
 					file_x1 = 0;
 					file_nums = 1;
 				}
-				for(j = 0; j <= (RVvX - 1); ++j) {
+				for(j = 0; j <= (bandsNo - 1); ++j) {
 					buf = ofs * _rsize;
 					strip_result = 0;
 					size = file_nums;
@@ -885,31 +885,31 @@ namespace LorlaRel.RENNORIX
 							// Planes are stored one after another, so the tile for band j is
 							// offset by j times the tiles per plane.
 							result = strip + file_x1 + k + j * image_width_file;
-							striprec = hVv4[result];
+							striprec = stripInfo[result];
 							file_x = file_y;
-							fileoffset = striprec.StripOffsets + (long)(pVvg * file_x) * (long)_rsize + buf;
+							fileoffset = striprec.StripOffsets + (long)(tileWidth * file_x) * (long)_rsize + buf;
 							if (k == file_nums - 1) {
 								R__size = _pixCount * _rsize;
 								R__size -= strip_result;
 							}
 							else {
 								if (k == 0) {
-									R__size = pVvg * _rsize;
+									R__size = tileWidth * _rsize;
 									R__size -= buf;
 								} else
-									R__size = pVvg * _rsize;
+									R__size = tileWidth * _rsize;
 							}
 						}
 						else {
 							// For strips, the strip index is the plane's strip count times j, plus
 							// the strip holding this row.
-							result = j * ((nVvf + WVv2 - 1) / WVv2) + file_strip / WVv2;
-							file_x = file_strip % WVv2;
-							striprec = hVv4[result];
+							result = j * ((imageLength + rowsPerStrip - 1) / rowsPerStrip) + file_strip / rowsPerStrip;
+							file_x = file_strip % rowsPerStrip;
+							striprec = stripInfo[result];
 							fileoffset = striprec.StripOffsets + (long)width_raw * file_x + _rest_bytes;
 							R__size = _buffer_bytes;
 						}
-						if (QVv6) {
+						if (useCodecData) {
 							strip_result += eVFa(
 							bits_buf[j], strip_result, file_x, buf, R__size, result);
 						}
@@ -926,7 +926,7 @@ namespace LorlaRel.RENNORIX
 			// The separate planes are interleaved into pixel order, one sample (or two bytes) per
 			// band per pixel.
 			for(j = 0; j <= (_pixCount - 1); ++j) {
-				for(k = 0; k <= (RVvX - 1); ++k) {
+				for(k = 0; k <= (bandsNo - 1); ++k) {
 					_buffer[i] = bits_buf[k][jbuf];
 					i = i + 1;
 					if (is48BitsPerPixel) {
@@ -937,7 +937,7 @@ namespace LorlaRel.RENNORIX
 				jbuf += _rsize;
 			} /* for */
 			// The result is the full requested size, whatever the reads actually returned.
-			R__result = RVvX * _buffer_bytes;
+			R__result = bandsNo * _buffer_bytes;
 			return R__result;
 		}
 		/// <summary>
@@ -983,12 +983,12 @@ namespace LorlaRel.RENNORIX
 			byte b,byte_r,mask;
 			// With fewer than three bands, all three output slots map to the first band, so grey
 			// data is copied into each.
-			if (RVvX < 3) {
+			if (bandsNo < 3) {
 				bandsMap[1] = bandsMap[0];
 				bandsMap[2] = bandsMap[0];
 			}
 			int sum = 0;
-			int num = RVvX - 1;
+			int num = bandsNo - 1;
 			// offset_table holds each band's starting byte in mask_table, as a running sum of
 			// bytes per band. Both tables hold 20 entries.
 			for (i=0; i<=num; ++i) {
@@ -1006,7 +1006,7 @@ namespace LorlaRel.RENNORIX
 			num = _pixCount - 1;
 			for (k=0; k<=num; ++k) {
 				sum = 0;
-				int num2 = RVvX - 1;
+				int num2 = bandsNo - 1;
 				for (i=0; i<=num2; ++i) {
 					count = (int)bitsPerBand[i];
 					offset = count % 8;
@@ -1055,7 +1055,7 @@ namespace LorlaRel.RENNORIX
 						}
 					} while (count > 0);
 				} /* for */
-				num2 = RVvX - 1;
+				num2 = bandsNo - 1;
 				for (i=0; i<=num2; ++i) {
 					m = offset_table[bandsMap[i]];
 					// Samples wider than 8 bits take two bytes. isBitsString decides which of the

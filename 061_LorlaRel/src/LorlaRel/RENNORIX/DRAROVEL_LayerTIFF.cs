@@ -656,7 +656,7 @@ namespace LorlaRel.RENNORIX
 			for( idx = 0 ; idx <= (int)(tags[ qTablesIdx ].Count - 1); idx++ )
 				{ fileStream.ReadCardinal( ref cardinalValue, SIZE_OF_CARDINAL ); tableOffsets[ idx ] = cardinalValue; }
 			jpeg.len = 0 ;
-			uVFs( ref jpeg ) ;
+			writeMarkerPrefix( ref jpeg ) ;
 			jpeg.jpt[ jpeg.len ] = 0xD8;
 			jpeg.len = jpeg.len + 1 ;
 			segmentLength = 67 ;
@@ -668,10 +668,10 @@ namespace LorlaRel.RENNORIX
 			   }
 			   fileStream.Position = tableOffsets[ idx ];
 			   fileStream.Read( qTable, qTableSize );
-			   uVFs( ref jpeg ) ;
+			   writeMarkerPrefix( ref jpeg ) ;
 			   jpeg.jpt[ jpeg.len ] = 0xDB ;
 			   jpeg.len = jpeg.len + 1 ;
-			   lVFg( ref jpeg , segmentLength ) ;
+			   writeWordBE( ref jpeg , segmentLength ) ;
 			   jpeg.jpt[ jpeg.len ] = (byte)idx ;
 			   jpeg.len = jpeg.len + 1 ;
 			   for( pos = 0 ; pos <= qTableSize - 1; pos++ )
@@ -680,15 +680,15 @@ namespace LorlaRel.RENNORIX
 				  jpeg.len = jpeg.len + 1 ;
 			   }
 			}
-			uVFs( ref jpeg ) ;
+			writeMarkerPrefix( ref jpeg ) ;
 			jpeg.jpt[ jpeg.len ] = 0xC0;
 			jpeg.len = jpeg.len + 1 ;
 			segmentLength = (ushort)(8 + tags[ qTablesIdx ].Count * 3) ;
-			lVFg( ref jpeg , segmentLength ) ;
+			writeWordBE( ref jpeg , segmentLength ) ;
 			jpeg.jpt[ jpeg.len ] = 8 ;
 			jpeg.len = jpeg.len + 1 ;
-			lVFg( ref jpeg , (ushort)rowsPerStrip ) ;
-			lVFg( ref jpeg , (ushort)imageWidth ) ;
+			writeWordBE( ref jpeg , (ushort)rowsPerStrip ) ;
+			writeWordBE( ref jpeg , (ushort)imageWidth ) ;
 			jpeg.jpt[ jpeg.len ] = 3 ;
 			jpeg.len = jpeg.len + 1 ;
 			for( idx = 0 ; idx <= 2; idx++ )
@@ -711,15 +711,15 @@ namespace LorlaRel.RENNORIX
 			   }
 			   fileStream.Position = tableOffsets[ idx ];
 			   fileStream.Read( jpeg.ac_dc_tab, countsSize );
-			   symbolsNo = HVFU( ref jpeg );
+			   symbolsNo = sumHuffmanCounts( ref jpeg );
 			   if (symbolsNo > symbols.Length) { System.Array.Resize<byte>( ref symbols, symbolsNo ); }
 			   fileStream.Read( symbols, symbolsNo );
 			   growJpegBuffer( ref jpeg, 8 + countsSize + symbolsNo ) ;
-			   uVFs( ref jpeg ) ;
+			   writeMarkerPrefix( ref jpeg ) ;
 			   jpeg.jpt[ jpeg.len ] = 0xC4 ;
 			   jpeg.len = jpeg.len + 1 ;
 			   segmentLength = (ushort)(19 + symbolsNo) ;
-			   lVFg( ref jpeg , segmentLength ) ;
+			   writeWordBE( ref jpeg , segmentLength ) ;
 			   jpeg.jpt[ jpeg.len ] = (byte)(0x10 | idx) ;
 			   jpeg.len = jpeg.len + 1 ;
 			   for( pos = 0 ; pos <= countsSize - 1; pos++ )
@@ -744,15 +744,15 @@ namespace LorlaRel.RENNORIX
 			   }
 			   fileStream.Position = tableOffsets[ idx ];
 			   fileStream.Read( jpeg.ac_dc_tab, countsSize );
-			   symbolsNo = HVFU( ref jpeg );
+			   symbolsNo = sumHuffmanCounts( ref jpeg );
 			   if (symbolsNo > symbols.Length) { System.Array.Resize<byte>( ref symbols, symbolsNo ); }
 			   fileStream.Read( symbols, symbolsNo );
 			   growJpegBuffer( ref jpeg, 8 + countsSize + symbolsNo ) ;
-			   uVFs( ref jpeg ) ;
+			   writeMarkerPrefix( ref jpeg ) ;
 			   jpeg.jpt[ jpeg.len ] = 0xC4 ;
 			   jpeg.len = jpeg.len + 1 ;
 			   segmentLength = (ushort)(19 + symbolsNo) ;
-			   lVFg( ref jpeg , segmentLength ) ;
+			   writeWordBE( ref jpeg , segmentLength ) ;
 			   jpeg.jpt[ jpeg.len ] = (byte)(idx) ;
 			   jpeg.len = jpeg.len + 1 ;
 			   for( pos = 0 ; pos <= countsSize - 1; pos++ )
@@ -767,11 +767,11 @@ namespace LorlaRel.RENNORIX
 			   }
 			}
 			growJpegBuffer( ref jpeg, 32 ) ;
-			uVFs( ref jpeg ) ;
+			writeMarkerPrefix( ref jpeg ) ;
 			jpeg.jpt[ jpeg.len ] = 0xDA;
 			jpeg.len = jpeg.len + 1 ;
 			segmentLength = (ushort)(6 + tags[ qTablesIdx ].Count * 2) ;
-			lVFg( ref jpeg , segmentLength ) ;
+			writeWordBE( ref jpeg , segmentLength ) ;
 			jpeg.jpt[ jpeg.len ] = 3 ;
 			jpeg.len = jpeg.len + 1 ;
 			jpeg.jpt[ jpeg.len ] = 1 ;
@@ -790,8 +790,8 @@ namespace LorlaRel.RENNORIX
 			jpeg.len = jpeg.len + 1 ;
 			jpeg.jpt[ jpeg.len ] = 0x3F ;
 			jpeg.len = jpeg.len + 1 ;
-			lVFg( ref jpeg , 0 ) ;
-			lVFg( ref jpeg , 0 ) ;
+			writeWordBE( ref jpeg , 0 ) ;
+			writeWordBE( ref jpeg , 0 ) ;
 			jpeg.jpt[ jpeg.len ] = 0 ;
 			jpeg.len = jpeg.len + 1 ;
 			System.Array.Resize<byte>( ref jpegTables, jpeg.len ) ;

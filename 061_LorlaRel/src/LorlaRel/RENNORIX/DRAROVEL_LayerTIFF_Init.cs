@@ -35,14 +35,14 @@ namespace LorlaRel.RENNORIX
 
         if ( AVvj != null ) {
           if ( _page < JVvD ) {
-            if ( fileStream != rVv7 )
-              fileStream = rVv7 ;
-            eVsp = bVva ;
+            if ( fileStream != tiffFile )
+              fileStream = tiffFile ;
+            bigTiff = bVva ;
           }
           else {
             if ( fileStream != AVvj )
               fileStream = AVvj ;
-            eVsp = FVvM ;
+            bigTiff = FVvM ;
           }
         }
 
@@ -51,12 +51,12 @@ namespace LorlaRel.RENNORIX
         wordShift     = -1 ;
         HVsV          = 3 ;
 
-        FVsq = DRAROVEL_BandDataType.Unknown ;
+        savedDataType = DRAROVEL_BandDataType.Unknown ;
 
         FCurrentPage = _page ;
 
         // read fields and tags
-        PVFL( eVvh[ _page - 1 ] ) ;
+        readDirectory( offsetValues[ _page - 1 ] ) ;
         if ( !DVvA )
           return;
 
@@ -75,14 +75,14 @@ namespace LorlaRel.RENNORIX
 
         if ( DVvA ) {
           FMakerModel = "" ;
-          j = uVFJ( 271 ) ;
+          j = findTag( 271 ) ;
           if ( j != -1 ) FMakerModel = tVFn( j ) ;
-          j = uVFJ( 272 ) ;
+          j = findTag( 272 ) ;
           if ( j != -1 ) FMakerModel = FMakerModel + " " + tVFn( j ) ;
 
-          if ( QVv6 && ( mVvG == DRAROVEL_CompressionType.JPEG ) )
+          if ( useCodecData && ( compressionType == DRAROVEL_CompressionType.JPEG ) )
           {
-            if ( RVvX == 4 )
+            if ( bandsNo == 4 )
               mVvK = 4;
             else
               if ( MVvU == 2 )
@@ -117,7 +117,7 @@ namespace LorlaRel.RENNORIX
           }
         }
 
-        FBandsCount = RVvX;
+        FBandsCount = bandsNo;
         if ( alphaAssociated ) {
           if ( bitsPerPixel == 8 ) {
             defaultPartialTransparent = true ;
@@ -141,11 +141,11 @@ namespace LorlaRel.RENNORIX
           colorsNo = 0;
 
         // length of lines in file
-        realLineWidth = ((( wVvC * bitsPerPixel )  + ( 8 - 1 ) ) / 8 ) ;
+        realLineWidth = ((( imageWidth * bitsPerPixel )  + ( 8 - 1 ) ) / 8 ) ;
 
-        j = uVFJ( 284 ) ;
+        j = findTag( 284 ) ;
         if ( j != -1 ) {
-          if ( ( pVvn[j].Value == 2 ) && ( ( FBandsCount > 1 ) ) )
+          if ( ( tags[j].Value == 2 ) && ( ( FBandsCount > 1 ) ) )
             isPlanar1 = false ;
           else
             isPlanar1 = true ;
@@ -154,126 +154,126 @@ namespace LorlaRel.RENNORIX
           isPlanar1 = true ;
 
         if ( lVvs ) {
-          j = uVFJ( 322 ) ;
+          j = findTag( 322 ) ;
           if ( j != -1 )
-            pVvg = (int)pVvn[j].Value ;
+            tileWidth = (int)tags[j].Value ;
           else {
-            pVvg = wVvC ;
+            tileWidth = imageWidth ;
             lVvs = false;
           }
-          j = uVFJ( 323 ) ;
+          j = findTag( 323 ) ;
           if ( j != -1 ) {
-            HVv3 = (int)pVvn[j].Value ;
-            WVv2 = HVv3 ;
+            tileHeight = (int)tags[j].Value ;
+            rowsPerStrip = tileHeight ;
           }
           else {
-            j = uVFJ( 278 ) ;
+            j = findTag( 278 ) ;
             if ( j != -1 ) {
-              WVv2 = (int)pVvn[j].Value ;
-              if ( ( WVv2 <= 0 ) || ( WVv2 > nVvf ) )
-                WVv2 = nVvf ;
+              rowsPerStrip = (int)tags[j].Value ;
+              if ( ( rowsPerStrip <= 0 ) || ( rowsPerStrip > imageLength ) )
+                rowsPerStrip = imageLength ;
             }
             else
-              WVv2 = nVvf ;
-            HVv3 = WVv2 ;
+              rowsPerStrip = imageLength ;
+            tileHeight = rowsPerStrip ;
           }
-          WVv2 = HVv3 ;
+          rowsPerStrip = tileHeight ;
 
-          j = uVFJ( 324 ) ;
+          j = findTag( 324 ) ;
           if ( j == -1 )
-            j = uVFJ( 273 ) ;
+            j = findTag( 273 ) ;
 
-          SVvm = ( wVvC + pVvg - 1 ) / pVvg ;
-          nVv8 = ( nVvf + HVv3 - 1 ) / HVv3 ;
+          SVvm = ( imageWidth + tileWidth - 1 ) / tileWidth ;
+          nVv8 = ( imageLength + tileHeight - 1 ) / tileHeight ;
 
-          xVvi = SVvm * nVv8;
+          stripCount = SVvm * nVv8;
 
           if ( !isPlanar1 )
-            xVvi = FBandsCount * xVvi;
+            stripCount = FBandsCount * stripCount;
 
-          Array.Resize( ref hVv4, xVvi ) ;
-          Array.Resize( ref addr , xVvi ) ;
+          Array.Resize( ref stripInfo, stripCount ) ;
+          Array.Resize( ref addr , stripCount ) ;
 
-          rVv9 = xVvi ;
+          numberOfStrips = stripCount ;
 
-          fileStream.Position = pVvn[j].Value ;
-          if( eVsp ) {
-            if ( rVv9 > 1 ) {
-              for ( int i = 0; i <= rVv9 - 1; i++ )
-                fileStream.ReadInt64( ref hVv4[i].StripOffsets, 8 ) ;
+          fileStream.Position = tags[j].Value ;
+          if( bigTiff ) {
+            if ( numberOfStrips > 1 ) {
+              for ( int i = 0; i <= numberOfStrips - 1; i++ )
+                fileStream.ReadInt64( ref stripInfo[i].StripOffsets, 8 ) ;
             }
             else
-              hVv4[0].StripOffsets = pVvn[j].Value ;
+              stripInfo[0].StripOffsets = tags[j].Value ;
           }
           else {
-            if ( rVv9 > 1 ) {
-              for ( int i = 0; i <= rVv9 - 1; i++ )
+            if ( numberOfStrips > 1 ) {
+              for ( int i = 0; i <= numberOfStrips - 1; i++ )
                 fileStream.ReadCardinal( ref addr[i].StripOffsets, 4 ) ;
               if ( bigEndian ) {
-                for ( int i = 0; i <= rVv9 - 1; i++ )
+                for ( int i = 0; i <= numberOfStrips - 1; i++ )
                   addr[i].StripOffsets = __Global.SwapLongInt(
                                             addr[i].StripOffsets
                                            );
               }
             }
             else
-              addr[0].StripOffsets = (uint)pVvn[j].Value ;
+              addr[0].StripOffsets = (uint)tags[j].Value ;
           }
 
-          j = uVFJ( 325 ) ;
+          j = findTag( 325 ) ;
 
-          if ( eVsp ) {
+          if ( bigTiff ) {
             if ( j != -1 ) {
-              fileStream.Position = pVvn[j].Value ;
-              if ( rVv9 > 1 ) {
-                fileStream.ReadInt64( ref hVv4[0].StripByteCounts, 8 ) ;
-                if ( hVv4[0].StripByteCounts > ( pVvg * HVv3 * 4 ) ) {
-                  fileStream.Position = pVvn[j].Value ;
-                  for ( int i = 0; i <= rVv9 - 1; i++ ) {
-                    hVv4[i].StripByteCounts = 0 ;
+              fileStream.Position = tags[j].Value ;
+              if ( numberOfStrips > 1 ) {
+                fileStream.ReadInt64( ref stripInfo[0].StripByteCounts, 8 ) ;
+                if ( stripInfo[0].StripByteCounts > ( tileWidth * tileHeight * 4 ) ) {
+                  fileStream.Position = tags[j].Value ;
+                  for ( int i = 0; i <= numberOfStrips - 1; i++ ) {
+                    stripInfo[i].StripByteCounts = 0 ;
                     uint _k = 0;
                     fileStream.ReadCardinal( ref _k, 4 );
-                    hVv4[i].StripByteCounts = _k ;
+                    stripInfo[i].StripByteCounts = _k ;
                   }
                 }
                 else {
-                  for ( int i = 1; i <= rVv9 - 1; i++ )
-                    fileStream.ReadInt64( ref hVv4[i].StripByteCounts, 8 ) ;
+                  for ( int i = 1; i <= numberOfStrips - 1; i++ )
+                    fileStream.ReadInt64( ref stripInfo[i].StripByteCounts, 8 ) ;
                 }
               }
               else
-                hVv4[0].StripByteCounts = pVvn[j].Value ;
+                stripInfo[0].StripByteCounts = tags[j].Value ;
             }
             else {
               // create undefined
-              for ( int i = 0; i <= rVv9 - 1; i++ )
-                hVv4[i].StripByteCounts = ( 3 * HVv3 * pVvg ) ;
+              for ( int i = 0; i <= numberOfStrips - 1; i++ )
+                stripInfo[i].StripByteCounts = ( 3 * tileHeight * tileWidth ) ;
             }
           }
           else {
             if ( j != -1 ) {
-              fileStream.Position = pVvn[j].Value ;
-              if ( rVv9 > 1 ) {
-                for ( int i = 0; i <= rVv9 - 1; i++ )
+              fileStream.Position = tags[j].Value ;
+              if ( numberOfStrips > 1 ) {
+                for ( int i = 0; i <= numberOfStrips - 1; i++ )
                   fileStream.ReadCardinal( ref addr[i].StripByteCounts, 4 ) ;
                 if ( bigEndian ) {
-                  for ( int i = 0; i <= rVv9 - 1; i++ )
+                  for ( int i = 0; i <= numberOfStrips - 1; i++ )
                     addr[i].StripByteCounts = __Global.SwapLongInt(
                                                 addr[i].StripByteCounts
                                               ) ;
                 }
               }
               else
-                addr[0].StripByteCounts = (uint)pVvn[j].Value ;
+                addr[0].StripByteCounts = (uint)tags[j].Value ;
             }
             else {
               // create undefined
-              for ( int i = 0; i <= rVv9 - 1; i++ )
-                addr[i].StripByteCounts = (uint)( ( 3 * HVv3 * pVvg ) ) ;
+              for ( int i = 0; i <= numberOfStrips - 1; i++ )
+                addr[i].StripByteCounts = (uint)( ( 3 * tileHeight * tileWidth ) ) ;
             }
-            for ( int i = 0; i <= rVv9 - 1; i++ ) {
-              hVv4[i].StripOffsets    = (long)addr[i].StripOffsets    ;
-              hVv4[i].StripByteCounts = (long)addr[i].StripByteCounts ;
+            for ( int i = 0; i <= numberOfStrips - 1; i++ ) {
+              stripInfo[i].StripOffsets    = (long)addr[i].StripOffsets    ;
+              stripInfo[i].StripByteCounts = (long)addr[i].StripByteCounts ;
             }
           }
           Array.Resize( ref addr, 0 ) ;
@@ -281,25 +281,25 @@ namespace LorlaRel.RENNORIX
         else {
           SVvm = 1;
           nVv8 = 1;
-          j = uVFJ( 278 ) ;
+          j = findTag( 278 ) ;
 
           if ( j != -1 ) {
-            WVv2 = (int)pVvn[j].Value ;
-            if ( ( WVv2 <= 0 ) || ( WVv2 > nVvf ) )
-              WVv2 = nVvf ;
+            rowsPerStrip = (int)tags[j].Value ;
+            if ( ( rowsPerStrip <= 0 ) || ( rowsPerStrip > imageLength ) )
+              rowsPerStrip = imageLength ;
           }
           else
-            WVv2 = nVvf ;
+            rowsPerStrip = imageLength ;
         }
 
-        j = uVFJ( 320 ) ;
+        j = findTag( 320 ) ;
 
         if ( j != -1 ) {
           if ( !FIsNativeGridImage )
-            SVFA( (int)pVvn[j].Count, pVvn[j].Value ) ;
+            readColorMap( (int)tags[j].Count, tags[j].Value ) ;
         }
         else
-          if (RVvX < 3) {
+          if (bandsNo < 3) {
             isGrayScaleImage = true ;
             if (colorsNo == 0) colorsNo = 256;
             setBitmapPalette();
@@ -311,18 +311,18 @@ namespace LorlaRel.RENNORIX
           || ( bitsPerPixel == 4 )
           || ( bitsPerPixel == 8 )
         ) {
-          intLineWidth = wVvC * 3;
+          intLineWidth = imageWidth * 3;
           colorsNo = 0;
         }
         else
           intLineWidth = realLineWidth ;
 
-        if ( QVv6 )
-          BVF6() ;
+        if ( useCodecData )
+          prepareDecoders() ;
 
-        j = uVFJ( 274 ) ;
+        j = findTag( 274 ) ;
         if ( j != -1 )
-          CVst = (short)pVvn[j].Value ;
+          CVst = (short)tags[j].Value ;
         else
           CVst = 1 ;
 
@@ -343,11 +343,11 @@ namespace LorlaRel.RENNORIX
         {
           if (isPlanar1)
           {// planar
-            j = uVFJ(281);
+            j = findTag(281);
             if (j != -1)
             {
               wordDivider = 1;
-              fileStream.Position = pVvn[j].Value;
+              fileStream.Position = tags[j].Value;
               fileStream.ReadWord(ref scrap[0], 2);
               fileStream.ReadWord(ref scrap[1], 2);
               fileStream.ReadWord(ref scrap[2], 2);
@@ -368,10 +368,10 @@ namespace LorlaRel.RENNORIX
           }
           else
           {
-            j = uVFJ(281);
+            j = findTag(281);
             if (j != -1)
             {
-              fileStream.Position = pVvn[j].Value;
+              fileStream.Position = tags[j].Value;
               fileStream.ReadWord(ref scrap[0], 2);
               fileStream.ReadWord(ref scrap[1], 2);
               fileStream.ReadWord(ref scrap[2], 2);
@@ -394,9 +394,9 @@ namespace LorlaRel.RENNORIX
 
         if ((scaleX == 0) && ( scaleY == 0 ) )
         {
-          j = uVFJ( 34735 ) ;
+          j = findTag( 34735 ) ;
           if ( j != -1 ) {
-            l1 = (int)( pVvn[j].Count / 4);
+            l1 = (int)( tags[j].Count / 4);
 
             int start_i = 0;
             if ( geoKeys != null )
@@ -411,13 +411,13 @@ namespace LorlaRel.RENNORIX
             for ( int i = start_i; i <= l1 - 1; i++ )
               Array.Resize<ushort>( ref geoKeys[ i ], 4 ) ;
 
-            fileStream.Position = pVvn[j].Value ;
-            for ( int i = 0; i <= (int)( pVvn[j].Count / 4 - 1 ); i++ )
+            fileStream.Position = tags[j].Value ;
+            for ( int i = 0; i <= (int)( tags[j].Count / 4 - 1 ); i++ )
               for ( int k = 0; k <= 3; k++ )
                 fileStream.ReadWord( ref geoKeys[ i ][ k ], 2 ) ;
 
             if ( bigEndian ) {
-              for ( int i = 0; i <= (int)( pVvn[j].Count / 4 - 1 ); i++ )
+              for ( int i = 0; i <= (int)( tags[j].Count / 4 - 1 ); i++ )
                 for ( int k = 0; k <= 3; k++ )
                   geoKeys[ i ][ k ] = (ushort)LorlaRel.RTL.__Global.Swap( geoKeys[ i ][ k ] ) ;
             }
@@ -426,41 +426,41 @@ namespace LorlaRel.RENNORIX
           mcsx =  0;
           mcsy = 0;
 
-          j = uVFJ( 33922 );
+          j = findTag( 33922 );
           if ( j != -1 ) {
-            l1 = (int)pVvn[ j ].Count ;
+            l1 = (int)tags[ j ].Count ;
 
             Array.Resize( ref modelTiePointTag, l1);
 
-            fileStream.Position = pVvn[j].Value ;
-            for ( int i = 0; i <= (int)( pVvn[j].Count - 1 ); i++ ) {
+            fileStream.Position = tags[j].Value ;
+            for ( int i = 0; i <= (int)( tags[j].Count - 1 ); i++ ) {
               if ( bigEndian ) modelTiePointTag[i] = readDoubleBE();
                                       else
                                       modelTiePointTag[i] = readDoubleLE();
             }
           }
 
-          j = uVFJ( 33550 );
+          j = findTag( 33550 );
           if ( j != -1 ) {
-            fileStream.Position = pVvn[j].Value ;
+            fileStream.Position = tags[j].Value ;
             if ( bigEndian ) {
               mcsx =  readDoubleBE();
               mcsy = -readDoubleBE();
-              if ( pVvn[j].Count == 3 ) readDoubleBE();
+              if ( tags[j].Count == 3 ) readDoubleBE();
             }
             else {
               mcsx =  readDoubleLE();
               mcsy = -readDoubleLE();
-              if ( pVvn[j].Count == 3 ) readDoubleLE();
+              if ( tags[j].Count == 3 ) readDoubleLE();
             }
           }
 
-          j = uVFJ( 34736 );
+          j = findTag( 34736 );
           if ( j != -1 ) {
-            fileStream.Position = pVvn[j].Value ;
-            l1 = (int)pVvn[ j ].Count ;
+            fileStream.Position = tags[j].Value ;
+            l1 = (int)tags[ j ].Count ;
             Array.Resize<double>( ref modelTransformationTag, l1 ) ;
-            for ( int i = 0; i <= (int)( pVvn[j].Count - 1 ); i++ ) {
+            for ( int i = 0; i <= (int)( tags[j].Count - 1 ); i++ ) {
               if ( bigEndian ) modelTransformationTag[i] = readDoubleBE();
                                       else
                                       modelTransformationTag[i] = readDoubleLE();
@@ -506,12 +506,12 @@ namespace LorlaRel.RENNORIX
               scaleY = mcsy;
           }
           else {
-            j = uVFJ( 34264 ) ;
+            j = findTag( 34264 ) ;
             if ( j != -1 ) {
-              fileStream.Position = pVvn[j].Value ;
-              l1 = (int)pVvn[ j ].Count ;
+              fileStream.Position = tags[j].Value ;
+              l1 = (int)tags[ j ].Count ;
               Array.Resize<double>( ref modelTransformationTag, l1 ) ;
-              for ( int i = 0; i <= (int)( pVvn[j].Count - 1 ); i++ ) {
+              for ( int i = 0; i <= (int)( tags[j].Count - 1 ); i++ ) {
                 if ( bigEndian ) modelTransformationTag[i] = readDoubleBE();
                                         else
                                         modelTransformationTag[i] = readDoubleLE();
@@ -615,7 +615,7 @@ namespace LorlaRel.RENNORIX
 
          FFileInfo += "; Compression: ";
 
-         switch ( mVvG ) {
+         switch ( compressionType ) {
          case DRAROVEL_CompressionType.None :
              FFileInfo += "None";
              break ;
@@ -647,7 +647,7 @@ namespace LorlaRel.RENNORIX
 
          FFileInfo += LorlaRel.RTL.__Global.Format( "; %d/%d Page", new object[] { _page, FPagesCount } );
 
-         j = uVFJ( 305 ) ;
+         j = findTag( 305 ) ;
          if (j != -1)
          {
              FSoftware = tVFn(j);
@@ -661,7 +661,7 @@ namespace LorlaRel.RENNORIX
         }
        }
 
-        if(FVsq == DRAROVEL_BandDataType.Unknown)
+        if(savedDataType == DRAROVEL_BandDataType.Unknown)
         {
           if(bitsPerBand[ 0 ] > 8)
           {
@@ -672,12 +672,12 @@ namespace LorlaRel.RENNORIX
             }
 
             if(FNoDataValue < 0)
-              FVsq = DRAROVEL_BandDataType.dtS16;
+              savedDataType = DRAROVEL_BandDataType.dtS16;
             else
-              FVsq = DRAROVEL_BandDataType.dtU16;
+              savedDataType = DRAROVEL_BandDataType.dtU16;
           }
           else if (bitsPerBand[0] == 8)
-             FVsq = DRAROVEL_BandDataType.dtU8;
+             savedDataType = DRAROVEL_BandDataType.dtU8;
         }
 
         byte[] _bytes = new byte[4];
@@ -697,41 +697,41 @@ namespace LorlaRel.RENNORIX
             HVsV = 4;
             if(hVsO)
             {
-              FVsq = DRAROVEL_BandDataType.dtS32;
+              savedDataType = DRAROVEL_BandDataType.dtS32;
               Array.Resize(ref gVsT, FBitWidth);
             }
             else
-              FVsq = DRAROVEL_BandDataType.dtF32;
+              savedDataType = DRAROVEL_BandDataType.dtF32;
           }
           else if(HVve == 64)
           {
             Array.Resize(ref RVsX, FBitWidth);
-            FVsq = DRAROVEL_BandDataType.dtF64;
+            savedDataType = DRAROVEL_BandDataType.dtF64;
             HVsV = 8;
           }
           else if(YVsS)
           {
             Array.Resize(ref WVsN, FBitWidth);
-            FVsq = DRAROVEL_BandDataType.dtS16;
+            savedDataType = DRAROVEL_BandDataType.dtS16;
             HVsV = 2;
           }
           else if(hVsO)
           {
             Array.Resize(ref gVsT, FBitWidth);
-            FVsq = DRAROVEL_BandDataType.dtS32;
+            savedDataType = DRAROVEL_BandDataType.dtS32;
             HVsV = 4;
           }
-          else if (FVsq == DRAROVEL_BandDataType.Unknown)
+          else if (savedDataType == DRAROVEL_BandDataType.Unknown)
           {
             if(bitsPerBand[ 0 ] <= 8)
             {
-              FVsq = DRAROVEL_BandDataType.dtU8;
+              savedDataType = DRAROVEL_BandDataType.dtU8;
               HVsV = 1;
             }
             else
             {
               Array.Resize(ref PVsc, FBitWidth);
-              FVsq = DRAROVEL_BandDataType.dtU16;
+              savedDataType = DRAROVEL_BandDataType.dtU16;
               HVsV = 2;
             }
           }
@@ -742,30 +742,30 @@ namespace LorlaRel.RENNORIX
 
           if(FMinZ == 0 && FMaxZ == 0)
           {
-            j = uVFJ(340);
+            j = findTag(340);
             if(j != -1)
             {
               //tiff is float
-              if(FVsq == DRAROVEL_BandDataType.dtF32 || FVsq == DRAROVEL_BandDataType.dtF64)
+              if(savedDataType == DRAROVEL_BandDataType.dtF32 || savedDataType == DRAROVEL_BandDataType.dtF64)
               {
-                _bytes[ 0 ] = (byte)( pVvn[ j ].Value & 0x000000ff );
-                _bytes[ 1 ] = (byte)(( pVvn[ j ].Value & 0x0000ff00 ) >> 8) ;
-                _bytes[ 2 ] = (byte)(( pVvn[ j ].Value & 0x00ff0000 ) >> 16) ;
-                _bytes[ 3 ] = (byte)(( pVvn[ j ].Value & 0xff000000 ) >> 24) ;
+                _bytes[ 0 ] = (byte)( tags[ j ].Value & 0x000000ff );
+                _bytes[ 1 ] = (byte)(( tags[ j ].Value & 0x0000ff00 ) >> 8) ;
+                _bytes[ 2 ] = (byte)(( tags[ j ].Value & 0x00ff0000 ) >> 16) ;
+                _bytes[ 3 ] = (byte)(( tags[ j ].Value & 0xff000000 ) >> 24) ;
   
                 FMinZ = BitConverter.ToSingle(_bytes, 0);
               }
             }
 
-            j = uVFJ(341);
+            j = findTag(341);
             if(j !=  -1 )
             {
-              if(FVsq == DRAROVEL_BandDataType.dtF32)
+              if(savedDataType == DRAROVEL_BandDataType.dtF32)
               {
-                _bytes[ 0 ] = (byte)( pVvn[ j ].Value & 0x000000ff );
-                _bytes[ 1 ] = (byte)(( pVvn[ j ].Value & 0x0000ff00 ) >> 8) ;
-                _bytes[ 2 ] = (byte)(( pVvn[ j ].Value & 0x00ff0000 ) >> 16) ;
-                _bytes[ 3 ] = (byte)(( pVvn[ j ].Value & 0xff000000 ) >> 24) ;
+                _bytes[ 0 ] = (byte)( tags[ j ].Value & 0x000000ff );
+                _bytes[ 1 ] = (byte)(( tags[ j ].Value & 0x0000ff00 ) >> 8) ;
+                _bytes[ 2 ] = (byte)(( tags[ j ].Value & 0x00ff0000 ) >> 16) ;
+                _bytes[ 3 ] = (byte)(( tags[ j ].Value & 0xff000000 ) >> 24) ;
                 FMaxZ = BitConverter.ToSingle(_bytes, 0);
               }
             }
@@ -784,18 +784,18 @@ namespace LorlaRel.RENNORIX
         }
         else
         {
-          if(FVsq == DRAROVEL_BandDataType.Unknown)
+          if(savedDataType == DRAROVEL_BandDataType.Unknown)
             switch(bitsPerBand[ 0 ])
             {
-              case 8 : FVsq = DRAROVEL_BandDataType.dtU8;  break;
-              case 16: FVsq = DRAROVEL_BandDataType.dtU16; break;
-              case 32: FVsq = DRAROVEL_BandDataType.dtU32; break;
+              case 8 : savedDataType = DRAROVEL_BandDataType.dtU8;  break;
+              case 16: savedDataType = DRAROVEL_BandDataType.dtU16; break;
+              case 32: savedDataType = DRAROVEL_BandDataType.dtU32; break;
             }
         }
 
         base.setUp() ;
 
-        if(FVsq == DRAROVEL_BandDataType.dtU16)
+        if(savedDataType == DRAROVEL_BandDataType.dtU16)
         {
             is48BitsPerPixel = true;
             if ((Params.Pixel.RedMapZones.Count > 0) || (Params.Pixel.GreenMapZones.Count > 0) || (Params.Pixel.BlueMapZones.Count > 0))
@@ -823,18 +823,18 @@ namespace LorlaRel.RENNORIX
     /// Clean up of page decoders and tags
     /// </summary>
     internal void YVFD() {
-      if ( ( zVvF != null ) && ( zVvF.Length > 0 ) ) {
-        for ( int _decoderIdx = zVvF.Length - 1; _decoderIdx >= 0; _decoderIdx-- )
+      if ( ( decoders != null ) && ( decoders.Length > 0 ) ) {
+        for ( int _decoderIdx = decoders.Length - 1; _decoderIdx >= 0; _decoderIdx-- )
         {
-          object _obj = zVvF[_decoderIdx];
+          object _obj = decoders[_decoderIdx];
           LorlaRel.RTL.__Global.FreeObject( ref _obj ) ;
-          zVvF[_decoderIdx] = (DRAROVEL_FileTIFFDecoder)_obj;
+          decoders[_decoderIdx] = (DRAROVEL_FileTIFFDecoder)_obj;
         }
-        zVvF = null;
+        decoders = null;
       }
 
-      pVvn = null ;
-      hVv4 = null ;
+      tags = null ;
+      stripInfo = null ;
 
       if (MVvx == 1)
       {

@@ -23,7 +23,7 @@ namespace LorlaRel.RENNORIX
             uint g;
             uint r;
 
-            if ( RVvX < 3 ) {
+            if ( bandsNo < 3 ) {
                 if (FIsNativeGridImage) {
                     pbd[bandsMap[0]] = DRAROVEL_PixelBandContent.Dem;
                     pbs = DRAROVEL_PixelBandSet.Dem;
@@ -47,7 +47,7 @@ namespace LorlaRel.RENNORIX
                 }
 
                 active = 1;
-                if ( RVvX == 2 ) {
+                if ( bandsNo == 2 ) {
                     r = 2;
                     if (alphaAssociated) {
                         pbd[bandsMap[1]] = DRAROVEL_PixelBandContent.Alpha;
@@ -75,7 +75,7 @@ namespace LorlaRel.RENNORIX
 
                 b = 0;
 
-                if (RVvX > 3) {
+                if (bandsNo > 3) {
                     if (alphaAssociated) {
                         pbd[bandsMap[3]] = DRAROVEL_PixelBandContent.Alpha;
                         pbs = DRAROVEL_PixelBandSet.Argb;
@@ -91,7 +91,7 @@ namespace LorlaRel.RENNORIX
                 }
             }
 
-            switch (FVsq)
+            switch (savedDataType)
             {
                 case DRAROVEL_BandDataType.dtU8 :
                     if (bitsPerPixel <= 8)
@@ -117,7 +117,7 @@ namespace LorlaRel.RENNORIX
                 default :
                     if (bitsPerPixel <= 8) {
                         pbc = DRAROVEL_PixelBandCoding.Palette;
-                        FVsq = DRAROVEL_BandDataType.dtU8;
+                        savedDataType = DRAROVEL_BandDataType.dtU8;
                     }
                     else
                         pbc = DRAROVEL_PixelBandCoding.Cardinal;
@@ -135,7 +135,7 @@ namespace LorlaRel.RENNORIX
 				b
 			);
 
-			tmp = RVvX - 1;
+			tmp = bandsNo - 1;
 			if ( tmp > 3 ) tmp = 3;
 			for ( int i = 0 ; i <= tmp ; ++i ) {
 				bandsDefinition.AddBand(
@@ -198,7 +198,7 @@ namespace LorlaRel.RENNORIX
 			for ( int i = 0 ; i <= XVvW - 1 ; ++i ) {
 				if (!DVvA) return result;
 
-				switch( pVvn[i].Tag ) {
+				switch( tags[i].Tag ) {
 					case (256 /*LibTiff.TIFFTAG_IMAGEWIDTH*/     ) :
 						kVFW( i );
 					break;
@@ -230,7 +230,7 @@ namespace LorlaRel.RENNORIX
 						jVFZ( i );
 					break ;
                     case (512) :
-                        if ( pVvn[i].Value == 1 ) TVv0 = true;
+                        if ( tags[i].Value == 1 ) TVv0 = true;
 					break ;
                     case (530 /*LibTiff.TIFFTAG_YCBCRSUBSAMPLING*/) :
                         JVFh( i );
@@ -247,20 +247,20 @@ namespace LorlaRel.RENNORIX
 		internal void kVFW(
 		  int index
 		  ) {
-			wVvC = (int)pVvn[index].Value;
-			if ( FBitWidth < wVvC )   {
+			imageWidth = (int)tags[index].Value;
+			if ( FBitWidth < imageWidth )   {
 				if ( FPagesCount > 1 ) Extent = __Global.GisExtent( 0.0, 0.0, 0.0, 0.0 );
 
-				FBitWidth = wVvC;
+				FBitWidth = imageWidth;
 			}
 		}
 		internal void cVFE(
 		  int index
 		  ) {
-			nVvf = (int)pVvn[index].Value;
-			if ( FBitHeight < nVvf ) {
+			imageLength = (int)tags[index].Value;
+			if ( FBitHeight < imageLength ) {
 				if ( FPagesCount > 1 ) Extent = __Global.GisExtent( 0.0, 0.0, 0.0, 0.0 );
-				FBitHeight = nVvf;
+				FBitHeight = imageLength;
 			}
 		}
 		internal void SVFY(
@@ -269,32 +269,32 @@ namespace LorlaRel.RENNORIX
 			v28 frame = default(v28);
 			frame.ob = this;
 
-			switch ( pVvn[index].Value ) {
+			switch ( tags[index].Value ) {
 				case 1 :
-					QVv6 = false;
-					mVvG = DRAROVEL_CompressionType.None;
+					useCodecData = false;
+					compressionType = DRAROVEL_CompressionType.None;
 				break;
 				case 2 :
-					QVv6 = true;
-					mVvG = DRAROVEL_CompressionType.CCITTHuffmanRLE;
-					bVF0( ref frame );
+					useCodecData = true;
+					compressionType = DRAROVEL_CompressionType.CCITTHuffmanRLE;
+					readFillOrderTag( ref frame );
 				break;
 				case 3 :
-					QVv6 = true;
-					mVvG = DRAROVEL_CompressionType.CCITTFaxGroup3;
-					bVF0( ref frame );
-					tVF3( ref frame );
+					useCodecData = true;
+					compressionType = DRAROVEL_CompressionType.CCITTFaxGroup3;
+					readFillOrderTag( ref frame );
+					readT6OptionsTag( ref frame );
 				break;
 				case 4 :
-					QVv6 = true;
-					mVvG = DRAROVEL_CompressionType.CCITTFaxGroup4;
-					bVF0( ref frame );
-					tVF3( ref frame );
+					useCodecData = true;
+					compressionType = DRAROVEL_CompressionType.CCITTFaxGroup4;
+					readFillOrderTag( ref frame );
+					readT6OptionsTag( ref frame );
 				break;
 				case 5 :
-					QVv6 = true;
-					mVvG = DRAROVEL_CompressionType.LZW;
-					kVFm( ref frame );
+					useCodecData = true;
+					compressionType = DRAROVEL_CompressionType.LZW;
+					readPredictorTag( ref frame );
 				break;
 				case 6 :
 				case 7 :
@@ -302,18 +302,18 @@ namespace LorlaRel.RENNORIX
 						 ( bitsPerBand[0] != 12 ) &&
 						 ( bitsPerBand[0] != 16 ) )
 						DVvA = false;
-					QVv6 = true;
-					mVvG = DRAROVEL_CompressionType.JPEG;
+					useCodecData = true;
+					compressionType = DRAROVEL_CompressionType.JPEG;
 				break;
 				case 8 :
 				case 32946 :
-					QVv6 = true;
-					mVvG = DRAROVEL_CompressionType.ZLIB;
-					kVFm( ref frame );
+					useCodecData = true;
+					compressionType = DRAROVEL_CompressionType.ZLIB;
+					readPredictorTag( ref frame );
 				break;
 				case 32773 :
-					QVv6 = true;
-					mVvG = DRAROVEL_CompressionType.PackBits;
+					useCodecData = true;
+					compressionType = DRAROVEL_CompressionType.PackBits;
 				break;
 				default :
 					DVvA = false;
@@ -327,16 +327,16 @@ namespace LorlaRel.RENNORIX
 			long    tmp;
 			ushort  w = 0;
 
-			RVvX = (int)pVvn[index].Count;
+			bandsNo = (int)tags[index].Count;
 			bitsPerPixel = 0;
 			bytesPerPixel = 0;
-			tmp = pVvn[index].Value;
-			if ( ( RVvX == 1 ) &&
+			tmp = tags[index].Value;
+			if ( ( bandsNo == 1 ) &&
 				( ( tmp == 4 ) ||
 					( tmp == 8 ) ||
 					(tmp == 16 )   ) )
                 {
-					for ( i = 0 ; i <= RVvX - 1 ; ++i ) {
+					for ( i = 0 ; i <= bandsNo - 1 ; ++i ) {
 						bitsPerBand[i] = (uint)tmp;
 						bitsPerPixel = bitsPerPixel + (int)bitsPerBand[i];
 						bytesPerBand[i] = ( bitsPerBand[i] + 7 ) / 8;
@@ -349,14 +349,14 @@ namespace LorlaRel.RENNORIX
 				}
                 else {
 					int tmpepc ;
-					if ( eVsp )
+					if ( bigTiff )
 						tmpepc = 1 * 4;
 					else
 						tmpepc = 1 * 2;
 
-					if (  ( RVvX <= tmpepc) &&
-						( pVvn[index].VarType == 3 ) ) {
-						for ( i = 0 ; i <= RVvX - 1 ; ++i ) {
+					if (  ( bandsNo <= tmpepc) &&
+						( tags[index].VarType == 3 ) ) {
+						for ( i = 0 ; i <= bandsNo - 1 ; ++i ) {
 							bitsPerBand[i] = (uint)(255 & tmp);
 							bytesPerBand[i] = ( bitsPerBand[i] + 7 ) / 8;
 							tmp = tmp >> 16;
@@ -368,9 +368,9 @@ namespace LorlaRel.RENNORIX
 						}
 					}
 					else {
-						if ( RVvX > 1 ) {
-							fileStream.Position = ( pVvn[index].Value );
-							for ( i = 0 ; i <= RVvX - 1 ; ++i ) {
+						if ( bandsNo > 1 ) {
+							fileStream.Position = ( tags[index].Value );
+							for ( i = 0 ; i <= bandsNo - 1 ; ++i ) {
 								fileStream.ReadWord( ref w, 2 );
 								bitsPerBand[i] = w;
 								if ( bigEndian )
@@ -384,13 +384,13 @@ namespace LorlaRel.RENNORIX
 							}
 						}
 						else {
-							if ( pVvn[index].Value > 100 ) {
-								fileStream.Position = ( pVvn[index].Value );
+							if ( tags[index].Value > 100 ) {
+								fileStream.Position = ( tags[index].Value );
 								fileStream.ReadWord( ref w, 2 );
 								bitsPerBand[0] = w;
 							}
 							else {
-								bitsPerBand[0] = (uint)pVvn[index].Value;
+								bitsPerBand[0] = (uint)tags[index].Value;
 								bitsPerPixel = (int)bitsPerBand[0];
 							}
 							bytesPerBand[0] = ( bitsPerBand[0] + 7 ) / 8;
@@ -406,7 +406,7 @@ namespace LorlaRel.RENNORIX
 		internal void lVFC(
 		  int index
 		  ) {
-			MVvU = (int)pVvn[index].Value;
+			MVvU = (int)tags[index].Value;
 		}
 		internal void PVFf(
 		  int index
@@ -414,16 +414,16 @@ namespace LorlaRel.RENNORIX
 		  ushort w;
 			if ( FIsNativeGridImage ) {
 				if ( YVsS )
-					FMinZ = (short)pVvn[index].Value;
+					FMinZ = (short)tags[index].Value;
 				else {
 					if ( bigEndian )
-						w = (ushort)__Global.SwapLongInt((uint)pVvn[index].Value);
+						w = (ushort)__Global.SwapLongInt((uint)tags[index].Value);
 					else
-						w = (ushort)pVvn[index].Value;
+						w = (ushort)tags[index].Value;
 					if ( w > 32767 + 1 ) {
 						YVsS = true;
-						FMinZ = (short)pVvn[index].Value;
-						FVsq = DRAROVEL_BandDataType.dtS16;
+						FMinZ = (short)tags[index].Value;
+						savedDataType = DRAROVEL_BandDataType.dtS16;
 					} else FMinZ = (float)w;
 				}
 			}
@@ -433,23 +433,23 @@ namespace LorlaRel.RENNORIX
 		  ) {
 			if (FIsNativeGridImage) {
 				if (YVsS)
-					FMaxZ = (short)pVvn[index].Value;
+					FMaxZ = (short)tags[index].Value;
 				else
-					FMaxZ = (float)pVvn[index].Value;
+					FMaxZ = (float)tags[index].Value;
 			}
 		}
 		internal void CVFl(
 		  int index
 		  ) {
 			ushort w = 5;
-			if ( pVvn[index].Value> 10 ) {
-				fileStream.Position = (long)( pVvn[index].Value );
+			if ( tags[index].Value> 10 ) {
+				fileStream.Position = (long)( tags[index].Value );
 				fileStream.ReadWord( ref w, 2 );
 			}
 			else
-				w = (ushort)pVvn[index].Value;
+				w = (ushort)tags[index].Value;
 
-			if ((w <= 2) && ((bitsPerBand[0] == 8) || (bitsPerBand[0] == 16)) && (RVvX == 4 || RVvX == 2)) {
+			if ((w <= 2) && ((bitsPerBand[0] == 8) || (bitsPerBand[0] == 16)) && (bandsNo == 4 || bandsNo == 2)) {
 				alphaAssociated = true;
 				defaultPartialTransparent = true;
 				isPartialTransparent = true;
@@ -463,30 +463,30 @@ namespace LorlaRel.RENNORIX
 			int               i;
 			ushort[]          w = new ushort[ 20 ];
 			uint              tagValue;
-			ushort            count = (ushort)pVvn[index].Count;
+			ushort            count = (ushort)tags[index].Count;
 
 			if ( count == 1 ) {
-				if ( pVvn[index].Value == 1 ) {
+				if ( tags[index].Value == 1 ) {
 					if ( bitsPerBand[0] == 32 )
-						FVsq = DRAROVEL_BandDataType.dtU32;
+						savedDataType = DRAROVEL_BandDataType.dtU32;
 					else
 					if ( bitsPerBand[0] == 16 )
-						FVsq = DRAROVEL_BandDataType.dtU16;
+						savedDataType = DRAROVEL_BandDataType.dtU16;
 					else
 					if ( bitsPerBand[0] == 8 ) {
-						FVsq = DRAROVEL_BandDataType.dtU8;
+						savedDataType = DRAROVEL_BandDataType.dtU8;
 						aVvd = false;
 					}
 
 				}
 				else
-				if ( pVvn[index].Value == 2 ) {
+				if ( tags[index].Value == 2 ) {
 					if (  ( bitsPerBand[0] == 32 ) || ( HVve == 32 ) ) {
 						hVsO = true;
 					}
 					else
 					if (  ( bitsPerBand[0] == 8 ) ) {
-						FVsq = DRAROVEL_BandDataType.dtU8;
+						savedDataType = DRAROVEL_BandDataType.dtU8;
 						aVvd = false;
 					}
 					else {
@@ -494,13 +494,13 @@ namespace LorlaRel.RENNORIX
 					}
 				}
 				else
-				if ( pVvn[index].Value == 3 ) {
+				if ( tags[index].Value == 3 ) {
 					if ( bitsPerBand[0] == 32 )
-						FVsq = DRAROVEL_BandDataType.dtF32;
+						savedDataType = DRAROVEL_BandDataType.dtF32;
 				}
 
-				if ((  ( pVvn[index].Value <= 1 ) && ( Params.Pixel.GridBand > 0 )||
-					  ( pVvn[index].Value > 1 ) ) &&
+				if ((  ( tags[index].Value <= 1 ) && ( Params.Pixel.GridBand > 0 )||
+					  ( tags[index].Value > 1 ) ) &&
 					( bitsPerBand[0] > 8 ) ) {
 					//  should be grid all time
 					if ( MVvx <= 1 ) {
@@ -511,7 +511,7 @@ namespace LorlaRel.RENNORIX
 					FAntialias = true;
 				}
 			} else {
-				tagValue = (uint)pVvn[index].Value;
+				tagValue = (uint)tags[index].Value;
 
 				if ( count >= 3 ) {
 					fileStream.Position = tagValue;
@@ -530,11 +530,11 @@ namespace LorlaRel.RENNORIX
 
                 if ( w[0] == 3 ) {
 					if ( bitsPerBand[0] == 32 )
-						FVsq = DRAROVEL_BandDataType.dtF32;
+						savedDataType = DRAROVEL_BandDataType.dtF32;
 					else if ( bitsPerBand[0] == 64 )
-						FVsq = DRAROVEL_BandDataType.dtF64;
+						savedDataType = DRAROVEL_BandDataType.dtF64;
 
-					if ((RVvX >= 3) && (RVvX <= 6))
+					if ((bandsNo >= 3) && (bandsNo <= 6))
 						aVvd = true;
 					else
 					{
@@ -543,20 +543,20 @@ namespace LorlaRel.RENNORIX
 					}
 				} else if ( w[0] == 2 ) {
 					if ( bitsPerBand[0] == 32 )
-						FVsq = DRAROVEL_BandDataType.dtS32;
+						savedDataType = DRAROVEL_BandDataType.dtS32;
 					else if ( bitsPerBand[0] == 16 )
-						FVsq = DRAROVEL_BandDataType.dtS16;
+						savedDataType = DRAROVEL_BandDataType.dtS16;
 					else if ( bitsPerBand[0] == 8 )
-						FVsq = DRAROVEL_BandDataType.dtS8;
+						savedDataType = DRAROVEL_BandDataType.dtS8;
 
 					aVvd = false;
 				} else if ( w[0] == 1 ) {
 					if ( bitsPerBand[0] == 32 )
-						FVsq = DRAROVEL_BandDataType.dtU32;
+						savedDataType = DRAROVEL_BandDataType.dtU32;
 					else if ( bitsPerBand[0] == 16 )
-						FVsq = DRAROVEL_BandDataType.dtU16;
+						savedDataType = DRAROVEL_BandDataType.dtU16;
 					else if ( bitsPerBand[0] == 8 ) {
-						FVsq = DRAROVEL_BandDataType.dtU8;
+						savedDataType = DRAROVEL_BandDataType.dtU8;
 						aVvd = false;
 					}
 
@@ -566,23 +566,23 @@ namespace LorlaRel.RENNORIX
 		internal void jVFZ(
 		  int index
 		  ) {
-		  DRAROVEL_FileTIFF_Tag64 tag = pVvn[index];
+		  DRAROVEL_FileTIFF_Tag64 tag = tags[index];
 		  int len;
 
-			if ( mVvG != DRAROVEL_CompressionType.JPEG ) {
+			if ( compressionType != DRAROVEL_CompressionType.JPEG ) {
 				return;
 			}
 
 			len = (int) tag.Count;
-			Array.Resize( ref dVvQ, len );
+			Array.Resize( ref jpegTables, len );
 			fileStream.Position = (long) tag.Value;
-			fileStream.Read( dVvQ, (int)tag.Count );
+			fileStream.Read( jpegTables, (int)tag.Count );
 
 			// cut off everything after the first end-of-image marker
 			for ( int i = 0; i <= ( len - 2 ); ++i ) {
-				if ( ( dVvQ[ i ] == 0xFF ) && ( dVvQ[ i + 1 ] == 0xD9 ) ) {
+				if ( ( jpegTables[ i ] == 0xFF ) && ( jpegTables[ i + 1 ] == 0xD9 ) ) {
 					if ( i != len - 2 )
-						Array.Resize( ref dVvQ, i + 2 );
+						Array.Resize( ref jpegTables, i + 2 );
 					break;
 				}
 			}
@@ -590,8 +590,8 @@ namespace LorlaRel.RENNORIX
 		internal void JVFh(
 		  int index
 		  ) {
-			UVsb = (ushort)(pVvn[index].Value >> 16);
-			yVs5 = (ushort)(pVvn[index].Value);
+			UVsb = (ushort)(tags[index].Value >> 16);
+			yVs5 = (ushort)(tags[index].Value);
 
 			if ( MVvU == 2 ) {
 				if ( mVvK == 0 )  mVvK = 1;
@@ -653,25 +653,25 @@ namespace LorlaRel.RENNORIX
 			int i;
 			string s ;
 
-			if ( pVvn[index].Count <= 4  ) {
+			if ( tags[index].Count <= 4  ) {
 				// local value
-				i = (int)pVvn[index].Count;
+				i = (int)tags[index].Count;
 				Array.Resize( ref b, i ) ;
-				if(pVvn[index].Count > 0)
-					b[0] = (byte)(pVvn[index].Value & 0xFF);
-				if(pVvn[index].Count > 1)
-					b[1] = (byte)((pVvn[index].Value & 0xFF00) >> 8);
-				if(pVvn[index].Count > 2)
-					b[2] = (byte)((pVvn[index].Value & 0xFF0000) >> 16);
-				if(pVvn[index].Count > 3)
-					b[3] = (byte)((pVvn[index].Value & 0xFF000000) >> 24);
+				if(tags[index].Count > 0)
+					b[0] = (byte)(tags[index].Value & 0xFF);
+				if(tags[index].Count > 1)
+					b[1] = (byte)((tags[index].Value & 0xFF00) >> 8);
+				if(tags[index].Count > 2)
+					b[2] = (byte)((tags[index].Value & 0xFF0000) >> 16);
+				if(tags[index].Count > 3)
+					b[3] = (byte)((tags[index].Value & 0xFF000000) >> 24);
 
 				s = LorlaRel.RTL.__Global.ConvertAnsiString( b ) ;
 			}
 			else {
 
-				fileStream.Position = ( pVvn[index].Value );
-				i = (int)pVvn[index].Count;
+				fileStream.Position = ( tags[index].Value );
+				i = (int)tags[index].Count;
 				Array.Resize( ref b, i ) ;
 				fileStream.Read( b, b.Length ) ;
 				s = LorlaRel.RTL.__Global.ConvertAnsiString( b ) ;
@@ -692,21 +692,21 @@ namespace LorlaRel.RENNORIX
 			double max     = -3.4E+38;
 			double min     =  3.4E+38;
 
-			if ( 200 > nVvf ) step = 1;									   // get some middle value
-			else			   step = nVvf / 200;
+			if ( 200 > imageLength ) step = 1;									   // get some middle value
+			else			   step = imageLength / 200;
 
             row = 0 ;
 
-			size = RVvX * wVvC * (int)bytesPerBand[0];
+			size = bandsNo * imageWidth * (int)bytesPerBand[0];
 			Array.Resize( ref h, size );
 
-			if ( RVvX >= 3 )
-				len = ( 3 * wVvC );
+			if ( bandsNo >= 3 )
+				len = ( 3 * imageWidth );
 			else
-				len = wVvC;
+				len = imageWidth;
 
-			while ( row < nVvf ) {
-				getNativeLine( h, row, 0, wVvC );
+			while ( row < imageLength ) {
+				getNativeLine( h, row, 0, imageWidth );
 
 				for ( i = 0; i <= len - 1; ++i ) {
 					val = h[i];
@@ -742,7 +742,7 @@ namespace LorlaRel.RENNORIX
 				uint bitsPerSample = bitsPerBand[0] - bitsSkipLeft[0];
 				uint modValue = bitsPerSample % 8;
 				if (modValue == 0) {
-					if ((bitsSkipLeft[0] == 0) && (RVvX == 1)) {
+					if ((bitsSkipLeft[0] == 0) && (bandsNo == 1)) {
 						wordShift = aVF9() ;
 					}
 					else
@@ -827,10 +827,10 @@ namespace LorlaRel.RENNORIX
             if (line == -1) {
                 decoderIndex = 0;
                 if (!isPlanar1) {
-                    alignedRows = (nVvf + WVv2 - 1)/WVv2 * WVv2;
+                    alignedRows = (imageLength + rowsPerStrip - 1)/rowsPerStrip * rowsPerStrip;
                     decoderIndex = ( row / alignedRows );
-                    lineTmp = ( row / WVv2 );
-                    bytes = ( row % WVv2);
+                    lineTmp = ( row / rowsPerStrip );
+                    bytes = ( row % rowsPerStrip);
 
                 }
 
@@ -844,29 +844,29 @@ namespace LorlaRel.RENNORIX
                 }
 
             }
-            if ( ( zVvF == null ) || ( zVvF.Length == 0 ) ) BVF6() ;
+            if ( ( decoders == null ) || ( decoders.Length == 0 ) ) prepareDecoders() ;
 
-            if (mVvG == DRAROVEL_CompressionType.CCITTFaxGroup4) {
-                zVvF[decoderIndex].Group4DecodeLine(row, line);
-            } else if (mVvG == DRAROVEL_CompressionType.CCITTFaxGroup3) {
-                zVvF[decoderIndex].Group3DecodeLine(row, line);
-            } else if (mVvG == DRAROVEL_CompressionType.CCITTHuffmanRLE) {
-                zVvF[decoderIndex].HuffmanRLEDecodeLine(row, line);
-            } else if (mVvG == DRAROVEL_CompressionType.LZW) {
-                zVvF[decoderIndex].LZWDecodeLine(bytes, lineTmp);
-            } else if (mVvG == DRAROVEL_CompressionType.JPEG) {
-                zVvF[decoderIndex].JpegScale(AVvz);
-                zVvF[decoderIndex].ComponentsJpeg(mVvK);
-                zVvF[decoderIndex].NativeRequested(FIsGridImage);
-                zVvF[decoderIndex].JpegDecodeLine(row, line);
-                zVvF[decoderIndex].NativeRequested(false);
-            } else if (mVvG == DRAROVEL_CompressionType.ZLIB) {
-                zVvF[decoderIndex].ZLIBDecodeLine(row, line);
+            if (compressionType == DRAROVEL_CompressionType.CCITTFaxGroup4) {
+                decoders[decoderIndex].Group4DecodeLine(row, line);
+            } else if (compressionType == DRAROVEL_CompressionType.CCITTFaxGroup3) {
+                decoders[decoderIndex].Group3DecodeLine(row, line);
+            } else if (compressionType == DRAROVEL_CompressionType.CCITTHuffmanRLE) {
+                decoders[decoderIndex].HuffmanRLEDecodeLine(row, line);
+            } else if (compressionType == DRAROVEL_CompressionType.LZW) {
+                decoders[decoderIndex].LZWDecodeLine(bytes, lineTmp);
+            } else if (compressionType == DRAROVEL_CompressionType.JPEG) {
+                decoders[decoderIndex].JpegScale(AVvz);
+                decoders[decoderIndex].ComponentsJpeg(mVvK);
+                decoders[decoderIndex].NativeRequested(FIsGridImage);
+                decoders[decoderIndex].JpegDecodeLine(row, line);
+                decoders[decoderIndex].NativeRequested(false);
+            } else if (compressionType == DRAROVEL_CompressionType.ZLIB) {
+                decoders[decoderIndex].ZLIBDecodeLine(row, line);
             } else {
-                zVvF[decoderIndex].PackBitsDecodeLine(bytes, lineTmp);
+                decoders[decoderIndex].PackBitsDecodeLine(bytes, lineTmp);
             }
             s = start;
-            b1 = zVvF[decoderIndex].DecodeState.LineBuffer;
+            b1 = decoders[decoderIndex].DecodeState.LineBuffer;
 
             for ( int i = 0; i <= count - 1; ++i ) {
                 buffer[offset + i] = b1[s + i];

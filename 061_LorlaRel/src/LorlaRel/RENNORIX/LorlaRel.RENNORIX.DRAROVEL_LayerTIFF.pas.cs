@@ -4,7 +4,7 @@ namespace LorlaRel.RENNORIX
     {
         protected internal override int getAlphaLine(byte[] _buffer, int _offset, int _linenr, int _start, int _bytes)
         {
-            if (RVvX <= 3 && !isColorNoDataGDAL && !isPartialTransparent)
+            if (bandsNo <= 3 && !isColorNoDataGDAL && !isPartialTransparent)
             {
                 return base.getAlphaLine(_buffer, _offset, _linenr, _start, _bytes);
             }
@@ -21,7 +21,7 @@ namespace LorlaRel.RENNORIX
                 {
                     return base.getAlphaLine(_buffer, _offset, _linenr, _start, _bytes);
                 }
-                int pos = _linenr * wVvC + _start;
+                int pos = _linenr * imageWidth + _start;
                 for (int i = 0; i < _bytes; i++)
                 {
                     _buffer[i + _offset] = (byte)(oBitmap[pos] >> 24);
@@ -54,9 +54,9 @@ namespace LorlaRel.RENNORIX
             }
 
             int line = _linenr * AVvz;
-            if (QVv6 && !lVvs)
+            if (useCodecData && !lVvs)
             {
-                int bandOffset = (nVvf + WVv2 - 1) / WVv2 * WVv2;
+                int bandOffset = (imageLength + rowsPerStrip - 1) / rowsPerStrip * rowsPerStrip;
                 eVFa(bandLines[0], 0, line, _startIdx, _count, -1);
                 line += bandOffset;
                 eVFa(bandLines[1], 0, line, _startIdx, _count, -1);
@@ -65,17 +65,17 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-                int rowBytes = is48BitsPerPixel ? 2 * wVvC : wVvC;
+                int rowBytes = is48BitsPerPixel ? 2 * imageWidth : imageWidth;
                 int tilesPerBand = SVvm * nVv8;
                 int firstTile, tileCount, rowInTile, colInTile, tileRowStart;
                 if (lVvs)
                 {
-                    firstTile = _startIdx / pVvg;
-                    int lastTile = (_startIdx + _count - 1) / pVvg;
+                    firstTile = _startIdx / tileWidth;
+                    int lastTile = (_startIdx + _count - 1) / tileWidth;
                     tileCount = lastTile - firstTile + 1;
-                    rowInTile = line % HVv3;
-                    colInTile = _startIdx % pVvg;
-                    tileRowStart = line / HVv3 * SVvm;
+                    rowInTile = line % tileHeight;
+                    colInTile = _startIdx % tileWidth;
+                    tileRowStart = line / tileHeight * SVvm;
                 }
                 else
                 {
@@ -97,26 +97,26 @@ namespace LorlaRel.RENNORIX
                         if (lVvs)
                         {
                             int stripNum = tileRowStart + firstTile + n + bandsMap[band] * tilesPerBand;
-                            DRAROVEL_FileTIFF_StripInfo64 strip = hVv4[stripNum];
-                            offset = strip.StripOffsets + pVvg * rowInTile + skip;
+                            DRAROVEL_FileTIFF_StripInfo64 strip = stripInfo[stripNum];
+                            offset = strip.StripOffsets + tileWidth * rowInTile + skip;
                             if (n == tileCount - 1)
                             {
                                 toRead = _count - read;
                             }
                             else if (n == 0)
                             {
-                                toRead = pVvg - skip;
+                                toRead = tileWidth - skip;
                             }
                             else
                             {
-                                toRead = pVvg;
+                                toRead = tileWidth;
                             }
                         }
                         else
                         {
-                            int stripNum = bandsMap[band] * ((nVvf + WVv2 - 1) / WVv2) + line / WVv2;
-                            rowInTile = line % WVv2;
-                            DRAROVEL_FileTIFF_StripInfo64 strip = hVv4[stripNum];
+                            int stripNum = bandsMap[band] * ((imageLength + rowsPerStrip - 1) / rowsPerStrip) + line / rowsPerStrip;
+                            rowInTile = line % rowsPerStrip;
+                            DRAROVEL_FileTIFF_StripInfo64 strip = stripInfo[stripNum];
                             offset = strip.StripOffsets + rowBytes * rowInTile + readStart;
                             toRead = lineBytes;
                         }
@@ -353,44 +353,44 @@ namespace LorlaRel.RENNORIX
             int lines;
             if (_zoom > 0d && _zoom <= 1d)
             {
-                lines = (int)LorlaRel.RTL.__Global.RoundS(nVvf * _zoom);
+                lines = (int)LorlaRel.RTL.__Global.RoundS(imageLength * _zoom);
                 if (lines == 0)
                 {
                     lines = 1;
                 }
             }
-            else if (900 > nVvf)
+            else if (900 > imageLength)
             {
-                lines = nVvf;
+                lines = imageLength;
             }
             else
             {
                 lines = 900;
             }
-            if (QVv6)
+            if (useCodecData)
             {
-                int decoders = zVvF != null ? zVvF.Length : 0;
+                int decoders = decoders != null ? decoders.Length : 0;
                 if (decoders == 0)
                 {
-                    BVF6();
+                    prepareDecoders();
                 }
             }
-            double lineStep = 1d * nVvf / lines;
+            double lineStep = 1d * imageLength / lines;
             bool grayGrid = (!FIsNativeGridImage && rgbAsGrid && FGridBand == 0) ||
                             (FGridBand == 0 && FBandsCount > 1);
-            System.Array.Resize<float>(ref line, wVvC);
+            System.Array.Resize<float>(ref line, imageWidth);
             for (int l = 0; l < lines; l++)
             {
                 int row = (int)LorlaRel.RTL.__Global.TruncS(l * lineStep);
                 if (grayGrid)
                 {
-                    getNativeLineGrayGrid(line, row, 0, wVvC);
+                    getNativeLineGrayGrid(line, row, 0, imageWidth);
                 }
                 else
                 {
-                    getNativeLine(line, row, 0, wVvC);
+                    getNativeLine(line, row, 0, imageWidth);
                 }
-                for (int m = 0; m < wVvC; m++)
+                for (int m = 0; m < imageWidth; m++)
                 {
                     if (line[m] != FNoDataValue)
                     {
@@ -462,11 +462,11 @@ namespace LorlaRel.RENNORIX
                 }
                 else if (is48BitsPerPixel)
                 {
-                    if (!QVv6)
+                    if (!useCodecData)
                     {
-                        int stripNum = _pt.Y / WVv2;
-                        int row = _pt.Y % WVv2;
-                        long offset = hVv4[stripNum].StripOffsets +
+                        int stripNum = _pt.Y / rowsPerStrip;
+                        int row = _pt.Y % rowsPerStrip;
+                        long offset = stripInfo[stripNum].StripOffsets +
                                       (long)(uint)(2 * realLineWidth * row + FBandsCount * _pt.X * 2);
                         fileStream.Position = offset;
                         fileStream.ReadWord(ref words[0], 2);
@@ -517,11 +517,11 @@ namespace LorlaRel.RENNORIX
 
             try
             {
-                int valueCount = RVvX * _count;
-                if (FIsGridImage && RVvX > 1)
+                int valueCount = bandsNo * _count;
+                if (FIsGridImage && bandsNo > 1)
                 {
                     int bufferLength = _buffer != null ? _buffer.Length : 0;
-                    if (bufferLength == _count * RVvX)
+                    if (bufferLength == _count * bandsNo)
                     {
                         reallocated = false;
                         values = _buffer;
@@ -552,7 +552,7 @@ namespace LorlaRel.RENNORIX
                     {
                         lineBytes = _count * bytesPerPixel;
                         System.Array.Resize<byte>(ref unpacked, _count * bytesPerPixel);
-                        if (QVv6 && bitsPerBand[0] == 12u)
+                        if (useCodecData && bitsPerBand[0] == 12u)
                         {
                             System.Array.Resize<byte>(ref raw, lineBytes);
                             dVvS(true);
@@ -583,7 +583,7 @@ namespace LorlaRel.RENNORIX
                     result = getNativeLine2Bytes(raw, _linenr, _startIdx, _count) / bytesPerPixel;
                 }
 
-                switch (FVsq)
+                switch (savedDataType)
                 {
                     case DRAROVEL_BandDataType.dtU8:
                         for (int i = 0; i < valueCount; i++)
@@ -682,7 +682,7 @@ namespace LorlaRel.RENNORIX
                 {
                     for (int i = 0; i < _count; i++)
                     {
-                        _buffer[i] = values[i * RVvX + gridBand];
+                        _buffer[i] = values[i * bandsNo + gridBand];
                     }
                 }
                 else
@@ -733,12 +733,12 @@ namespace LorlaRel.RENNORIX
                 int firstTile, tileCount, rowInTile, tileRowStart;
                 if (lVvs)
                 {
-                    firstTile = start / pVvg;
-                    int lastTile = (start + _count - 1) / pVvg;
+                    firstTile = start / tileWidth;
+                    int lastTile = (start + _count - 1) / tileWidth;
                     tileCount = lastTile - firstTile + 1;
-                    rowInTile = _linenr % HVv3;
-                    tileRowStart = _linenr / HVv3 * SVvm;
-                    start -= firstTile * pVvg;
+                    rowInTile = _linenr % tileHeight;
+                    tileRowStart = _linenr / tileHeight * SVvm;
+                    start -= firstTile * tileWidth;
                 }
                 else
                 {
@@ -760,31 +760,31 @@ namespace LorlaRel.RENNORIX
                         if (lVvs)
                         {
                             int stripNum = tileRowStart + firstTile + n + bands[band] * tilesPerBand;
-                            if (stripNum >= rVv9)
+                            if (stripNum >= numberOfStrips)
                             {
-                                stripNum = rVv9 - 1;
+                                stripNum = numberOfStrips - 1;
                             }
-                            DRAROVEL_FileTIFF_StripInfo64 strip = hVv4[stripNum];
-                            offset = strip.StripOffsets + pVvg * rowInTile * sampleBytes + skip;
+                            DRAROVEL_FileTIFF_StripInfo64 strip = stripInfo[stripNum];
+                            offset = strip.StripOffsets + tileWidth * rowInTile * sampleBytes + skip;
                             if (n == tileCount - 1)
                             {
                                 toRead = sampleBytes * _count - read;
                             }
                             else if (n == 0)
                             {
-                                toRead = sampleBytes * pVvg - skip;
+                                toRead = sampleBytes * tileWidth - skip;
                             }
                             else
                             {
-                                toRead = sampleBytes * pVvg;
+                                toRead = sampleBytes * tileWidth;
                             }
                         }
                         else
                         {
-                            int stripNum = bands[band] * ((nVvf + WVv2 - 1) / WVv2) + _linenr / WVv2;
-                            rowInTile = _linenr % WVv2;
-                            DRAROVEL_FileTIFF_StripInfo64 strip = hVv4[stripNum];
-                            offset = strip.StripOffsets + pVvg * rowInTile * sampleBytes + skip;
+                            int stripNum = bands[band] * ((imageLength + rowsPerStrip - 1) / rowsPerStrip) + _linenr / rowsPerStrip;
+                            rowInTile = _linenr % rowsPerStrip;
+                            DRAROVEL_FileTIFF_StripInfo64 strip = stripInfo[stripNum];
+                            offset = strip.StripOffsets + tileWidth * rowInTile * sampleBytes + skip;
                             toRead = lineBytes;
                         }
                         fileStream.Position = offset;
@@ -795,7 +795,7 @@ namespace LorlaRel.RENNORIX
                     {
                         convertLineToLE(raw, (ushort)sampleBytes);
                     }
-                    if (FVsq == DRAROVEL_BandDataType.dtF32)
+                    if (savedDataType == DRAROVEL_BandDataType.dtF32)
                     {
                         for (int i = 0; i < _count; i++)
                         {
@@ -806,7 +806,7 @@ namespace LorlaRel.RENNORIX
                             }
                         }
                     }
-                    else if (FVsq == DRAROVEL_BandDataType.dtF64)
+                    else if (savedDataType == DRAROVEL_BandDataType.dtF64)
                     {
                         for (int i = 0; i < _count; i++)
                         {
@@ -926,12 +926,12 @@ namespace LorlaRel.RENNORIX
                 AVvj = (LorlaRel.RTL.DRAROVEL_BaseStream)(_disposableObj);
                 fileStream = AVvj;
             }
-            if (rVv7 != null)
+            if (tiffFile != null)
             {
-                _disposableObj = rVv7;
+                _disposableObj = tiffFile;
                 LorlaRel.RTL.__Global.FreeObject(ref _disposableObj);
-                rVv7 = (LorlaRel.RTL.DRAROVEL_BaseStream)(_disposableObj);
-                fileStream = rVv7;
+                tiffFile = (LorlaRel.RTL.DRAROVEL_BaseStream)(_disposableObj);
+                fileStream = tiffFile;
             }
             if (fileStream != null)
             {
@@ -939,8 +939,8 @@ namespace LorlaRel.RENNORIX
                 LorlaRel.RTL.__Global.FreeObject(ref _disposableObj);
                 fileStream = (LorlaRel.RTL.DRAROVEL_BaseStream)(_disposableObj);
             }
-            dVvQ = null;
-            eVvh = null;
+            jpegTables = null;
+            offsetValues = null;
             fVvl = null;
             HVvk = null;
             fVvZ = null;
@@ -957,12 +957,12 @@ namespace LorlaRel.RENNORIX
 
         public override void ReOpen()
         {
-            dVvQ = null;
-            eVvh = null;
+            jpegTables = null;
+            offsetValues = null;
             fVvl = null;
             HVvk = null;
             fVvZ = null;
-            pVvn = null;
+            tags = null;
             FIsNativeGridImage = false;
             base.ReOpen();
         }
@@ -979,10 +979,10 @@ namespace LorlaRel.RENNORIX
 
             isPartialTransparent = true;
             isPlanar1 = true;
-            if (nVvf == 0 && wVvC == 0)
+            if (imageLength == 0 && imageWidth == 0)
             {
-                nVvf = FBitHeight;
-                wVvC = FBitWidth;
+                imageLength = FBitHeight;
+                imageWidth = FBitWidth;
             }
             FIsOpened = true;
         }

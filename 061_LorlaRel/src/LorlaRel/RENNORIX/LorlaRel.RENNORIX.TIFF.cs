@@ -50,7 +50,7 @@ namespace LorlaRel.RENNORIX
                     build_pix_format = DRAROVEL_PixelFormat.ARGB ;
 
                 // Any requested compression other than None is written as LZW.
-                if ( mVvG != DRAROVEL_CompressionType.None )
+                if ( compressionType != DRAROVEL_CompressionType.None )
                     compression = DRAROVEL_CompressionType.LZW ;
                 else
                     compression = DRAROVEL_CompressionType.None ;
@@ -271,9 +271,9 @@ namespace LorlaRel.RENNORIX
             if ( bigEndian )
                 qVvt = __Global.SwapLongInt(qVvt);
 
-            FPagesCount = QVF2 (fileStream);
+            FPagesCount = initPageOffsets (fileStream);
 
-            PVFL(eVvh[0]);
+            readDirectory(offsetValues[0]);
 
             KVFG();
 
@@ -283,8 +283,8 @@ namespace LorlaRel.RENNORIX
             // cleared, so a recognised layer holds no open file until Alive is called.
             Dormant();
 
-            dVvQ = null;
-            eVvh = null;
+            jpegTables = null;
+            offsetValues = null;
             fVvl = null;
             HVvk = null;
             fVvZ = null;
@@ -302,15 +302,15 @@ namespace LorlaRel.RENNORIX
             // pages up to JVvD use the main file and later pages use the overview.
             if ( JVvD > 1 )
             {
-                if ( rVv7 == null )
-                    rVv7 = openBufferedFileStream( Path ) ;
+                if ( tiffFile == null )
+                    tiffFile = openBufferedFileStream( Path ) ;
                 if ( AVvj == null )
                     AVvj = openBufferedFileStream( Path + ".ovr") ;
 
                 if ( fileStream == null )
                 {
                     if ( FCurrentPage <= JVvD )
-                        fileStream = rVv7 ;
+                        fileStream = tiffFile ;
                     else
                         fileStream = AVvj ;
                 }
@@ -334,22 +334,22 @@ namespace LorlaRel.RENNORIX
 
             if ( DormantMode == DRAROVEL_LayerDormantMode.Off ) return;
 
-            if ( zVvF != null )
+            if ( decoders != null )
             {
-                if ( zVvF.Length > 0 )
+                if ( decoders.Length > 0 )
                 {
                     int i ;
 
                     // Decoders are freed last to first, and then the array is dropped, so Alive
                     // has to create them again.
-                    for( i = zVvF.Length -1 ; i >= 0; i--)
+                    for( i = decoders.Length -1 ; i >= 0; i--)
                     {
-                        DRAROVEL_FileTIFFDecoder fdecoder = zVvF[i];
+                        DRAROVEL_FileTIFFDecoder fdecoder = decoders[i];
                         object obj = fdecoder;
                         LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
                         fdecoder = (DRAROVEL_FileTIFFDecoder)obj ;
                     }
-                    zVvF = null;
+                    decoders = null;
                 }
             }
             base.Dormant() ;
@@ -405,33 +405,33 @@ namespace LorlaRel.RENNORIX
         internal static void readFillOrderTag(ref v28 a)
           {
             // Tag 266 is FillOrder. It is left unchanged when the tag is absent.
-            a.lidx = a.ob.uVFJ ( 266 ) ;
+            a.lidx = a.ob.findTag ( 266 ) ;
             if ( a.lidx != -1 )
-                a.ob.MVvy = (ushort)(a.ob.pVvn[ a.lidx ].Value);
+                a.ob.fillOrder = (ushort)(a.ob.tags[ a.lidx ].Value);
           }
 
         internal static void readT6OptionsTag(ref v28 a)
           {
             // Tag 293 is T6Options. Bit 2 marks that uncompressed mode is allowed.
-            a.lidx = a.ob.uVFJ( 293 ) ;
-            if ((a.lidx != -1) && ((a.ob.pVvn[ a.lidx ].Value & 2) != 0))
-              a.ob.QVv6 = false;
+            a.lidx = a.ob.findTag( 293 ) ;
+            if ((a.lidx != -1) && ((a.ob.tags[ a.lidx ].Value & 2) != 0))
+              a.ob.useCodecData = false;
           }
 
         internal static void readPredictorTag(ref v28 a)
           {
-            a.ob.PVvu = false;
-            a.ob.FVvJ = false;
+            a.ob.horizontalDifferencing = false;
+            a.ob.floatDifferencing = false;
             // Tag 317 is Predictor. Value 2 is horizontal differencing and value 3 is
             // floating-point prediction. Both flags are cleared first so a missing tag means no
             // predictor.
-            a.lidx = a.ob.uVFJ( 317 ) ;
+            a.lidx = a.ob.findTag( 317 ) ;
             if (a.lidx != -1)
-              if ( a.ob.pVvn[ a.lidx ].Value == 2 )
-                a.ob.PVvu = true;
+              if ( a.ob.tags[ a.lidx ].Value == 2 )
+                a.ob.horizontalDifferencing = true;
               else
-                if ( a.ob.pVvn[ a.lidx ].Value == 3 )
-                  a.ob.FVvJ = true;
+                if ( a.ob.tags[ a.lidx ].Value == 3 )
+                  a.ob.floatDifferencing = true;
           }
 
         internal static ushort readGeoWord(ref Y2E a)

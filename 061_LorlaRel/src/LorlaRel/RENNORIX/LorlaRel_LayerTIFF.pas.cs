@@ -60,7 +60,7 @@ namespace LorlaRel.RENNORIX
       // Page offsets are collected here and grow by doubling; index 0 always holds the first
       // directory offset read from the header.
       offsets = new Int64[200];
-      if( eVsp == true )
+      if( bigTiff == true )
       {
         offset64 = NVvo;
         offsets[0] = offset64;
@@ -78,7 +78,7 @@ namespace LorlaRel.RENNORIX
       // file, or one already seen, so a looping chain cannot run forever.
       for( ; ; )
       {
-        if( eVsp == true )
+        if( bigTiff == true )
         {
           stream.Position = offset64;
           stream.ReadInt64( ref tmp, 8 );
@@ -94,7 +94,7 @@ namespace LorlaRel.RENNORIX
         if ( bigEndian )
           numberOfEntries = (UInt16)LorlaRel.RTL.__Global.Swap( numberOfEntries );
 
-        if ( eVsp == true )
+        if ( bigTiff == true )
         {
           // Next-directory offset sits after the count and all entries, e.g. 10 classic entries of
           // 12 bytes give offset + 2 + 120.
@@ -111,21 +111,21 @@ namespace LorlaRel.RENNORIX
         if ( bigEndian )
           offset = __Global.SwapLongInt( offset );
 
-        if( ( eVsp == true && ( offset64 <= 0 || offset64 > fileSize ) ) ||
-          ( eVsp != true && ( offset <= 0 || offset > fileSize )) ||
-          ( Array.IndexOf<Int64>( offsets, eVsp == true ? offset64 : (Int64)offset, 0, pageIndex ) >= 0 ) )
+        if( ( bigTiff == true && ( offset64 <= 0 || offset64 > fileSize ) ) ||
+          ( bigTiff != true && ( offset <= 0 || offset > fileSize )) ||
+          ( Array.IndexOf<Int64>( offsets, bigTiff == true ? offset64 : (Int64)offset, 0, pageIndex ) >= 0 ) )
         {
             j = 0;
-            if ( eVvh != null )
-              j = eVvh.Length;
+            if ( offsetValues != null )
+              j = offsetValues.Length;
 
             // New offsets are appended after any already stored, so a second call for the side
             // overview file extends the same table. For example, 3 main pages followed by 2
             // overview pages give 5 entries.
-            Array.Resize<Int64>( ref eVvh, pageIndex + j );
+            Array.Resize<Int64>( ref offsetValues, pageIndex + j );
             for( int i = 0; i <= ( pageIndex - 1 ); i++ )
             {
-              eVvh[i + j] = offsets[i];
+              offsetValues[i + j] = offsets[i];
             }
             break;
         }
@@ -133,7 +133,7 @@ namespace LorlaRel.RENNORIX
         {
         if ( pageIndex >= offsets.Length )
           Array.Resize<Int64>( ref offsets, offsets.Length * 2 );
-        offsets[pageIndex] = eVsp == true ? offset64 : (Int64)offset;
+        offsets[pageIndex] = bigTiff == true ? offset64 : (Int64)offset;
         pageIndex++;
         }
       }
@@ -149,14 +149,14 @@ namespace LorlaRel.RENNORIX
 
         // checkTiff overwrites the format flag, so the main file's flag is saved here and restored
         // on both branches.
-        bVva = eVsp;
+        bVva = bigTiff;
         self.checkTiff( AVvj );
         if ( DVvA == true )
         {
-          rVv7 = stream;
-          FVvM = eVsp;
+          tiffFile = stream;
+          FVvM = bigTiff;
           pageIndex += self.initPageOffsets( AVvj );
-          eVsp = bVva;
+          bigTiff = bVva;
         }
         else
         {
@@ -164,7 +164,7 @@ namespace LorlaRel.RENNORIX
           // file is kept marked valid so its pages still load.
           DVvA = true;
           JVvD = 0;
-          eVsp = bVva;
+          bigTiff = bVva;
           AVvj.Dispose();
           AVvj = null;
         }
@@ -217,14 +217,14 @@ namespace LorlaRel.RENNORIX
         // effect.
         setPageInternal( i + 1 );
 
-        HVvk[i] = (Double)( ( Double )wVvC / n );
+        HVvk[i] = (Double)( ( Double )imageWidth / n );
 
         fVvZ[i] = (UInt16)( i + 1 );
 
-        if ( wVvC > FBitWidth )
-          if ( wVvC > c ) {
-            c = wVvC;
-            d = nVvf;
+        if ( imageWidth > FBitWidth )
+          if ( imageWidth > c ) {
+            c = imageWidth;
+            d = imageLength;
           }
       }
 
@@ -369,19 +369,19 @@ namespace LorlaRel.RENNORIX
         if ( FCurrentPage != tmp )
           self.setPageInternal( tmp );
       }
-      else if ( mVvG == DRAROVEL_CompressionType.JPEG ) //mark for JPEG treatment
+      else if ( compressionType == DRAROVEL_CompressionType.JPEG ) //mark for JPEG treatment
       {
-        if ( zVvF == null )
+        if ( decoders == null )
           self.getJPEGInfo();
 
         // For JPEG data without overview pages, scaling is done by the decoder, using the integer
         // part of the shrink factor.
         if ( _swidth > _dwidth )
         {
-          AVvz = zVvF[0].JpegScale( (int)LorlaRel.RTL.__Global.TruncS( _swidth / _dwidth ) );
+          AVvz = decoders[0].JpegScale( (int)LorlaRel.RTL.__Global.TruncS( _swidth / _dwidth ) );
         }
         else
-          AVvz = zVvF[0].JpegScale( 1 );
+          AVvz = decoders[0].JpegScale( 1 );
 
         HVvI = 1.0 / AVvz;
       }
@@ -610,13 +610,13 @@ namespace LorlaRel.RENNORIX
       if ( DVvA == true )
       {
         if ( oVvP == 42 ) //classic file TIFF
-          eVsp = false;
+          bigTiff = false;
         else if ( oVvP == 43 ) //BigTIFF file
-          eVsp = true;
+          bigTiff = true;
         else
-          eVsp = false; //invalid
+          bigTiff = false; //invalid
 
-        if ( eVsp == true ) //read BigTIFF Header
+        if ( bigTiff == true ) //read BigTIFF Header
         {
           // The large-format header adds two words before its eight-byte first-directory offset.
           _stream.ReadWord( ref RVvr, 2 ); //they should be 0x8 and 0x0
