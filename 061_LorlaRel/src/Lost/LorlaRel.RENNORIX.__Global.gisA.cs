@@ -60,5 +60,27 @@ namespace LorlaRel.RENNORIX
         return LorlaRel.RTL.__Global.Unassigned() ;
       return _value ;
     }
+
+    /// <summary>
+    /// Reverses the four bytes of a 32 bits value (a value read from a big-endian file).
+    /// </summary>
+    /// <param name="_value">value</param>
+    /// <returns>value</returns>
+    public static uint SwapLongInt( uint _value )
+    {
+      return ( _value >> 24 ) | ( ( _value >> 8 ) & 0xFF00 ) |
+             ( ( _value << 8 ) & 0xFF0000 ) | ( _value << 24 ) ;
+    }
+
+    /// <summary>
+    /// Swaps the two bytes of each 16 bits half of a 32 bits value: the value field of a TIFF tag
+    /// holding one or two SHORT values, read from a big-endian file.
+    /// </summary>
+    /// <param name="_value">value</param>
+    /// <returns>value</returns>
+    public static uint SwapShort2LongInt( uint _value )
+    {
+      return ( ( _value >> 8 ) & 0x00FF00FF ) | ( ( _value << 8 ) & 0xFF00FF00 ) ;
+    }
   }
 }

@@ -619,19 +619,19 @@ namespace LorlaRel.RENNORIX
          case DRAROVEL_CompressionType.None :
              FFileInfo += "None";
              break ;
-         case DRAROVEL_CompressionType.Huffman :
+         case DRAROVEL_CompressionType.CCITTHuffmanRLE :
              FFileInfo += "CCITT Huffman RLE";
              break ;
-         case DRAROVEL_CompressionType.CCITTRle :
+         case DRAROVEL_CompressionType.CCITTFaxGroup3 :
              FFileInfo += "CCITT Fax Group 3";
              break ;
-         case DRAROVEL_CompressionType.CCITTFax4 :
+         case DRAROVEL_CompressionType.CCITTFaxGroup4 :
              FFileInfo += "CCITT Fax Group 4";
              break ;
          case DRAROVEL_CompressionType.JPEG :
              FFileInfo += "JPEG";
              break ;
-         case DRAROVEL_CompressionType.ZLib :
+         case DRAROVEL_CompressionType.ZLIB :
              FFileInfo += "ZLIB";
              break ;
          case DRAROVEL_CompressionType.LZW :

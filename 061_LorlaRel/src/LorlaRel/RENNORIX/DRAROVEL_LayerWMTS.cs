@@ -63,17 +63,17 @@ namespace LorlaRel.RENNORIX
 		{
 			String message ;
 			if (wmts == null)
-				wmts = new Internal.WmtsClient();
+				wmts = new global::Internal.DRAROVEL_WmtsClient();
 			try{
 				parseConfig();
-				(wmts as Internal.WmtsClient).UserAgent = userAgent;
-				(wmts as Internal.WmtsClient).Referer = referer;
-				(wmts as Internal.WmtsClient).SetUsername(username);
-				(wmts as Internal.WmtsClient).SetPassword(password);
-				(wmts as Internal.WmtsClient).ProxyUrl = proxyUrl;
-				(wmts as Internal.WmtsClient).TimeOut = timeOut;
+				(wmts as global::Internal.DRAROVEL_WmtsClient).UserAgent = userAgent;
+				(wmts as global::Internal.DRAROVEL_WmtsClient).Referer = referer;
+				(wmts as global::Internal.DRAROVEL_WmtsClient).UserName = username;
+				(wmts as global::Internal.DRAROVEL_WmtsClient).Password = password;
+				(wmts as global::Internal.DRAROVEL_WmtsClient).ProxyUrl = proxyUrl;
+				(wmts as global::Internal.DRAROVEL_WmtsClient).TimeOut = timeOut;
 			    string urlParams = prepareUrlParameters();
-			    (wmts as Internal.WmtsClient).Load(urlParams, null);
+			    (wmts as global::Internal.DRAROVEL_WmtsClient).Execute(urlParams, null);
 			}
 			catch (System.Exception e)
 			{
@@ -87,10 +87,10 @@ namespace LorlaRel.RENNORIX
 					message = __Global.GetClassName(this);
 				throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_LAYERBADFORMAT), message, 0, e);
 			}
-			if (!LorlaRel.RTL.__Global.IsStringEmpty((wmts as Internal.WmtsClient).Error))
+			if (!LorlaRel.RTL.__Global.IsStringEmpty((wmts as global::Internal.DRAROVEL_WmtsClient).LastError()))
 			{
 				throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_SERVER_ERROR),
-										(wmts as Internal.WmtsClient).Error,0);
+										(wmts as global::Internal.DRAROVEL_WmtsClient).LastError(),0);
 			}
 
 			configureTiles();
@@ -105,17 +105,17 @@ namespace LorlaRel.RENNORIX
 			}
 
 			FFileInfo = "OpenGIS Web Map Tile Service (WMTS)\r\n" +
-						(wmts as Internal.WmtsClient).Capabilities.ServiceIdentification.ServiceType +
-						" " + (wmts as Internal.WmtsClient).Capabilities.ServiceIdentification.ServiceTypeVersion +
+						(wmts as global::Internal.DRAROVEL_WmtsClient).Capabilities.ServiceIdentification.ServiceType +
+						" " + (wmts as global::Internal.DRAROVEL_WmtsClient).Capabilities.ServiceIdentification.ServiceTypeVersion +
 						"\r\n\r\n";
-			String sb = (wmts as Internal.WmtsClient).Capabilities.ServiceIdentification.Title;
+			String sb = (wmts as global::Internal.DRAROVEL_WmtsClient).Capabilities.ServiceIdentification.Title;
 			if(!LorlaRel.RTL.__Global.IsStringEmpty(sb))
 				FFileInfo += sb + "\r\n";
-			sb = (wmts as Internal.WmtsClient).Capabilities.ServiceIdentification.Abstract;
+			sb = (wmts as global::Internal.DRAROVEL_WmtsClient).Capabilities.ServiceIdentification.Abstract;
 			if(!LorlaRel.RTL.__Global.IsStringEmpty(sb))
 				FFileInfo += sb + "\r\n";
-			if((wmts as Internal.WmtsClient).GetLayer() != null)
-				FFileInfo += (wmts as Internal.WmtsClient).GetLayer().GetDescription();
+			if((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer() != null)
+				FFileInfo += (wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().AsText();
 			
 		}
 
@@ -407,7 +407,7 @@ namespace LorlaRel.RENNORIX
 					DRAROVEL_Tokenizer toks;
 					String url, urls;
 					String[] parts;
-					Internal.WmtsTileMatrix level;
+					global::Internal.DRAROVEL_WmtsClientTileMatrix level;
 					String style;
 					double unit2m, res;
 					DRAROVEL_Point pt;
@@ -418,15 +418,15 @@ namespace LorlaRel.RENNORIX
 
 					if (!LorlaRel.RTL.__Global.IsStringEmpty(layer))
 					{
-						TList<Internal.WmtsLayer> layers = (wmts as Internal.WmtsClient).Capabilities.Contents.Layers;
+						TList<global::Internal.DRAROVEL_WmtsClientLayer> layers = (wmts as global::Internal.DRAROVEL_WmtsClient).Capabilities.Contents.Layers;
 						if (layers != null)
 						{
 							// The loop does not break, so if several identifiers match
 							// case-insensitively, the last match is the one kept.
-							foreach (Internal.WmtsLayer lyr in layers)
+							foreach (global::Internal.DRAROVEL_WmtsClientLayer lyr in layers)
 							{
 								if (LorlaRel.RTL.__Global.CompareText(lyr.Identifier, this.layer) == 0)
-									(wmts as Internal.WmtsClient).SetLayer(lyr);
+									(wmts as global::Internal.DRAROVEL_WmtsClient).SetLayer(lyr);
 							}
 						}
 					}
@@ -434,12 +434,12 @@ namespace LorlaRel.RENNORIX
 					// With no matching layer, the first advertised layer is used and its
 					// identifier replaces the configured one. A service with no layers is an
 					// error.
-					if ((wmts as Internal.WmtsClient).GetLayer() == null)
+					if ((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer() == null)
 					{
-						if ((wmts as Internal.WmtsClient).Capabilities.Contents.Layers.Count > 0)
+						if ((wmts as global::Internal.DRAROVEL_WmtsClient).Capabilities.Contents.Layers.Count > 0)
 						{
-							(wmts as Internal.WmtsClient).SetLayer((wmts as Internal.WmtsClient).Capabilities.Contents.Layers[0]);
-							layer = (wmts as Internal.WmtsClient).GetLayer().Identifier;
+							(wmts as global::Internal.DRAROVEL_WmtsClient).SetLayer((wmts as global::Internal.DRAROVEL_WmtsClient).Capabilities.Contents.Layers[0]);
+							layer = (wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().Identifier;
 						}
 						else
 							throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_LAYERNOEXIST), this.layer, 0);
@@ -447,20 +447,20 @@ namespace LorlaRel.RENNORIX
 
 					if (!LorlaRel.RTL.__Global.IsStringEmpty(matrixSet))
 					{
-						if ((wmts as Internal.WmtsClient).GetLayer().TileMatrixSetLink != null)
+						if ((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().TileMatrixSetLink != null)
 						{
-							foreach (Internal.WmtsTileMatrixSetLink tml in (wmts as Internal.WmtsClient).GetLayer().TileMatrixSetLink)
+							foreach (global::Internal.DRAROVEL_WmtsClientTileMatrixSetLink tml in (wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().TileMatrixSetLink)
 							{
 								if (LorlaRel.RTL.__Global.CompareText(tml.TileMatrixSet, this.matrixSet) == 0)
 								{
-									TList<Internal.WmtsTileMatrixSet> mts = (wmts as Internal.WmtsClient).Capabilities.Contents.TileMatrixSet;
+									TList<global::Internal.DRAROVEL_WmtsClientTileMatrixSet> mts = (wmts as global::Internal.DRAROVEL_WmtsClient).Capabilities.Contents.TileMatrixSet;
 									if (mts != null)
 									{
-										foreach (Internal.WmtsTileMatrixSet ms in mts)
+										foreach (global::Internal.DRAROVEL_WmtsClientTileMatrixSet ms in mts)
 										{
 											if (LorlaRel.RTL.__Global.CompareText(ms.Identifier, this.matrixSet) == 0)
 											{
-												(wmts as Internal.WmtsClient).SetTileMatrixSet(ms);
+												(wmts as global::Internal.DRAROVEL_WmtsClient).SetTileMatrixSet(ms);
 											}
 										}
 									}
@@ -477,19 +477,19 @@ namespace LorlaRel.RENNORIX
 
 						if (epsg > 0)
 						{
-							if ((wmts as Internal.WmtsClient).GetLayer().TileMatrixSetLink != null)
+							if ((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().TileMatrixSetLink != null)
 							{
-								foreach (Internal.WmtsTileMatrixSetLink tml in (wmts as Internal.WmtsClient).GetLayer().TileMatrixSetLink)
+								foreach (global::Internal.DRAROVEL_WmtsClientTileMatrixSetLink tml in (wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().TileMatrixSetLink)
 								{
-									TList<Internal.WmtsTileMatrixSet> mts = (wmts as Internal.WmtsClient).Capabilities.Contents.TileMatrixSet;
+									TList<global::Internal.DRAROVEL_WmtsClientTileMatrixSet> mts = (wmts as global::Internal.DRAROVEL_WmtsClient).Capabilities.Contents.TileMatrixSet;
 									if (mts != null)
 									{
-										foreach (Internal.WmtsTileMatrixSet ms in mts)
+										foreach (global::Internal.DRAROVEL_WmtsClientTileMatrixSet ms in mts)
 										{
 											if (LorlaRel.RTL.__Global.CompareText(tml.TileMatrixSet, ms.Identifier) == 0
 											&& LorlaRel.RTL.__Global.Pos(LorlaRel.RTL.__Global.IntToStr(epsg), ms.SupportedCRS) >= 0)
 											{
-												(wmts as Internal.WmtsClient).SetTileMatrixSet(ms);
+												(wmts as global::Internal.DRAROVEL_WmtsClient).SetTileMatrixSet(ms);
 												matrixSet = ms.Identifier;
 												break;
 											}
@@ -501,19 +501,19 @@ namespace LorlaRel.RENNORIX
 					}
 
 					// As a last resort, the first linked matrix set is used.
-					if ((wmts as Internal.WmtsClient).GetTileMatrixSet() == null)
+					if ((wmts as global::Internal.DRAROVEL_WmtsClient).GetTileMatrixSet() == null)
 					{
-						if ((wmts as Internal.WmtsClient).GetLayer().TileMatrixSetLink.Count > 0)
+						if ((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().TileMatrixSetLink.Count > 0)
 						{
-							matrixSet = (wmts as Internal.WmtsClient).GetLayer().TileMatrixSetLink[0].TileMatrixSet;
-							TList<Internal.WmtsTileMatrixSet> mts = (wmts as Internal.WmtsClient).Capabilities.Contents.TileMatrixSet;
+							matrixSet = (wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().TileMatrixSetLink[0].TileMatrixSet;
+							TList<global::Internal.DRAROVEL_WmtsClientTileMatrixSet> mts = (wmts as global::Internal.DRAROVEL_WmtsClient).Capabilities.Contents.TileMatrixSet;
 							if (mts != null)
 							{
-								foreach (Internal.WmtsTileMatrixSet ms in mts)
+								foreach (global::Internal.DRAROVEL_WmtsClientTileMatrixSet ms in mts)
 								{
 									if (LorlaRel.RTL.__Global.CompareText(ms.Identifier, matrixSet) == 0)
 									{
-										(wmts as Internal.WmtsClient).SetTileMatrixSet(ms);
+										(wmts as global::Internal.DRAROVEL_WmtsClient).SetTileMatrixSet(ms);
 									}
 								}
 
@@ -525,28 +525,28 @@ namespace LorlaRel.RENNORIX
 
 					// The configured formats fall back to the layer's first advertised format when
 					// the server does not list them.
-					if (((wmts as Internal.WmtsClient).GetLayer().GetFormats().IndexOf(imageFormat) == -1)
-						&& ((wmts as Internal.WmtsClient).GetLayer().GetFormats().Count > 0))
-						imageFormat = (wmts as Internal.WmtsClient).GetLayer().GetFormats()[0];
+					if (((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().Formats().IndexOf(imageFormat) == -1)
+						&& ((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().Formats().Count > 0))
+						imageFormat = (wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().Formats()[0];
 
-					if (((wmts as Internal.WmtsClient).GetLayer().GetInfoFormats().IndexOf(infoFormat) == -1)
-						&& ((wmts as Internal.WmtsClient).GetLayer().GetInfoFormats().Count > 0))
-						infoFormat = (wmts as Internal.WmtsClient).GetLayer().GetInfoFormats()[0];
+					if (((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().InfoFormats().IndexOf(infoFormat) == -1)
+						&& ((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().InfoFormats().Count > 0))
+						infoFormat = (wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().InfoFormats()[0];
 
-					FCS = DRAROVEL_CSFactory.ByWKT((wmts as Internal.WmtsClient).GetTileMatrixSet().SupportedCRS);
+					FCS = DRAROVEL_CSFactory.ByWKT((wmts as global::Internal.DRAROVEL_WmtsClient).GetTileMatrixSet().SupportedCRS);
 
 					if (FCS != null)
 					{
 						// EPSG:4326 in capabilities lists latitude first unless it is named as
 						// OGC:CRS84. Other CRSs can also declare reversed coordinates.
-						axisOrderReversed = FCS.EPSG == 4326 && DRAROVEL_CSFactory.Authority((wmts as Internal.WmtsClient).GetTileMatrixSet().SupportedCRS) != "OGC:CRS84";
+						axisOrderReversed = FCS.EPSG == 4326 && DRAROVEL_CSFactory.Authority((wmts as global::Internal.DRAROVEL_WmtsClient).GetTileMatrixSet().SupportedCRS) != "OGC:CRS84";
 						axisOrderReversed = axisOrderReversed || FCS.ReversedCoordinates;
 					}
 
 					// Only the last entry in the tile matrix list is used here for the overall
 					// tile grid extent. customLod sorts the list later, so the order at this point
 					// is the order given in the capabilities.
-					level = (wmts as Internal.WmtsClient).GetTileMatrixSet().GetTileMatrices()[(wmts as Internal.WmtsClient).GetTileMatrixSet().GetTileMatrices().Count - 1];
+					level = (wmts as global::Internal.DRAROVEL_WmtsClient).GetTileMatrixSet().TileMatrix()[(wmts as global::Internal.DRAROVEL_WmtsClient).GetTileMatrixSet().TileMatrix().Count - 1];
 					firstLevel = 0;
 					// Despite the name, firstLevel and lastLevel are column indices: the extent
 					// runs from column 0 to MatrixWidth - 1. The same applies to rows, so XMax and
@@ -575,14 +575,14 @@ namespace LorlaRel.RENNORIX
 
 					// Extent priority is: the layer BoundingBox, then the WGS84 box projected into
 					// the layer CS, then the tile grid extent.
-					if (!__Global.GisIsNoWorld((wmts as Internal.WmtsClient).GetLayer().WGS84BoundingBox))
+					if (!__Global.GisIsNoWorld((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().WGS84BoundingBox))
 					{
-						nativeExt = FCS.ExtentFromCS(DRAROVEL_CSFactory.ByEPSG(4326), (wmts as Internal.WmtsClient).GetLayer().WGS84BoundingBox);
+						nativeExt = FCS.ExtentFromCS(DRAROVEL_CSFactory.ByEPSG(4326), (wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().WGS84BoundingBox);
 					}
 					else
 						nativeExt = __Global.GisNoWorld();
 
-					tmp = (wmts as Internal.WmtsClient).GetLayer().BoundingBox;
+					tmp = (wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().BoundingBox;
 
 					if (!__Global.GisIsNoWorld(tmp))
 					{
@@ -600,39 +600,39 @@ namespace LorlaRel.RENNORIX
 						this.Extent = tileMatrixExt;
 					}
 
-					if ((wmts as Internal.WmtsClient).GetLayer().Style.Count > 0)
+					if ((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().Style.Count > 0)
 					{
-						global::Internal.WmtsStyle style2 = (wmts as Internal.WmtsClient).GetLayer().Style[0];
+						global::Internal.DRAROVEL_WmtsClientStyle style2 = (wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().Style[0];
 						style = style2.Identifier;
 
-						if (style2.GetLegendUrls().Count > 0)
-							Params.Pixel.LegendImage = loadLegendImage(style2.GetLegendUrls()[0].GetHref());
+						if (style2.Legends.Count > 0)
+							Params.Pixel.LegendImage = loadLegendImage(style2.Legends[0].TemplateURL());
 					}
 					else
 						style = "default";
 
 					restful = false;
-					TList<Internal.WmtsOperation> ops;
+					TList<global::Internal.T_WMTSOperationDCP> ops;
 
 					// GetTile is treated as RESTful when any of its encodings is RESTful/REST. It
 					// is also treated as RESTful when no operations are listed and the URL points
 					// at WMTSCapabilities.xml.
-					if ((wmts as Internal.WmtsClient).Capabilities.OperationsMetadata.GetOperations().TryGetValue("GetTile", out ops)
+					if ((wmts as global::Internal.DRAROVEL_WmtsClient).Capabilities.OperationsMetadata.Operations().TryGetValue("GetTile", out ops)
 					&& ops != null)
 					{
-						foreach (Internal.WmtsOperation op in ops)
-							if ((op.GetEncoding() == "RESTful") || op.GetEncoding() == "REST")
+						foreach (global::Internal.T_WMTSOperationDCP op in ops)
+							if ((op.Constraint == "RESTful") || op.Constraint == "REST")
 								restful = true;
 					}
 
 					if (!restful)
 					{
-						if (((wmts as Internal.WmtsClient).Capabilities.OperationsMetadata.GetOperations().Count == 0)
+						if (((wmts as global::Internal.DRAROVEL_WmtsClient).Capabilities.OperationsMetadata.Operations().Count == 0)
 						&& (LorlaRel.RTL.__Global.Pos("WMTSCapabilities.xml", serverUrl) > 0))
 							restful = true;
 					}
 
-					if (restful && ((wmts as Internal.WmtsClient).GetLayer().ResourceURL.Count > 0))
+					if (restful && ((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().ResourceURL.Count > 0))
 					{
 						urls = "";
 						toks = new DRAROVEL_Tokenizer();
@@ -641,12 +641,12 @@ namespace LorlaRel.RENNORIX
 						{
 							index = 1;
 
-							for (i = 0; i < (wmts as Internal.WmtsClient).GetLayer().ResourceURL.Count; i++)
+							for (i = 0; i < (wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().ResourceURL.Count; i++)
 							{
 								// ResourceURL entries are expected as "format|template". Only
 								// templates for the chosen image format are kept, and each one
 								// becomes a numbered UrlN line.
-								toks.Execute((wmts as Internal.WmtsClient).GetLayer().ResourceURL[i], new char[] { '|' });
+								toks.Execute((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().ResourceURL[i], new char[] { '|' });
 
 								if (toks.Result.Count != 2)
 									continue;
@@ -678,9 +678,9 @@ namespace LorlaRel.RENNORIX
 								}
 								else
 								{
-									if ((wmts as Internal.WmtsClient).GetLayer().Dimensions != null)
+									if ((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().Dimensions() != null)
 									{
-										foreach (Internal.WmtsDimension d in (wmts as Internal.WmtsClient).GetLayer().Dimensions)
+										foreach (global::Internal.DRAROVEL_WmtsClientDimension d in (wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().Dimensions())
 											url = LorlaRel.RTL.__Global.StringReplace(url, "{" + d.Identifier + "}", d.DefaultValue, ttkLPCASE);
 									}
 								}
@@ -700,14 +700,14 @@ namespace LorlaRel.RENNORIX
 					}
 					else
 					{
-						if ((wmts as Internal.WmtsClient).Capabilities.OperationsMetadata.GetOperations().TryGetValue("GetTile", out ops)
+						if ((wmts as global::Internal.DRAROVEL_WmtsClient).Capabilities.OperationsMetadata.Operations().TryGetValue("GetTile", out ops)
 						&& ops != null)
 						{
 							// Every KVP or unnamed encoding overwrites serverUrl, so the last one
 							// listed is the one used.
-							foreach (Internal.WmtsOperation op in ops)
-								if ((op.GetEncoding() == "KVP") || LorlaRel.RTL.__Global.IsStringEmpty(op.GetEncoding()))
-									serverUrl = op.GetUrl();
+							foreach (global::Internal.T_WMTSOperationDCP op in ops)
+								if ((op.Constraint == "KVP") || LorlaRel.RTL.__Global.IsStringEmpty(op.Constraint))
+									serverUrl = op.Href;
 						}
 
 						url = __Global.URLGetPath(serverUrl) +
@@ -731,7 +731,7 @@ namespace LorlaRel.RENNORIX
 						"\\nInfo=%s\\nReferer=%s\\nUser=%s\\nPass=%s\\nMaxThreads=%d\\nCopyright=%s\\n.ttkwp";
 
 					FPathEx = LorlaRel.RTL.__Global.Format(FPathEx,
-						new object[] { layer, Caption, url, 0, (wmts as Internal.WmtsClient).GetTileMatrixSet().GetTileMatrices().Count, info, referer, username, password, maxThreads, copyright });
+						new object[] { layer, Caption, url, 0, (wmts as global::Internal.DRAROVEL_WmtsClient).GetTileMatrixSet().TileMatrix().Count, info, referer, username, password, maxThreads, copyright });
 
 					break;
 				}
@@ -758,7 +758,7 @@ namespace LorlaRel.RENNORIX
 				{
 					double unit2m;
 					DRAROVEL_LayerWebTileLod lod;
-					Internal.WmtsClient capa = wmts as Internal.WmtsClient;
+					global::Internal.DRAROVEL_WmtsClient capa = wmts as global::Internal.DRAROVEL_WmtsClient;
 
 					unit2m = unitsToMeters();
 
@@ -766,15 +766,15 @@ namespace LorlaRel.RENNORIX
 					{
 						// Levels are sorted for the LOD list. Any failure from the comparer is
 						// ignored, and the existing order is kept.
-						capa.GetTileMatrixSet().GetTileMatrices().Sort(__Global.CompareTileMatrices);
+						capa.GetTileMatrixSet().TileMatrix().Sort(__Global.CompareTileMatrices);
 					}
 					catch (Exception) { }
 					
 					// Each tile matrix becomes one LOD, using the same resolution formula as
 					// configureTiles and its matrix width and height as the tile range.
-					for (var i = 0; i <= capa.GetTileMatrixSet().GetTileMatrices().Count - 1; i++)
+					for (var i = 0; i <= capa.GetTileMatrixSet().TileMatrix().Count - 1; i++)
 					{
-						Internal.WmtsTileMatrix level = capa.GetTileMatrixSet().GetTileMatrices()[i];
+						global::Internal.DRAROVEL_WmtsClientTileMatrix level = capa.GetTileMatrixSet().TileMatrix()[i];
 						DRAROVEL_Point point;
 						if (isAxisReversed())
 							point = __Global.GisPoint(level.TopLeftCorner.Y,level.TopLeftCorner.X);
@@ -825,7 +825,7 @@ namespace LorlaRel.RENNORIX
 					DRAROVEL_HttpResponse httpResp = new DRAROVEL_HttpResponse();
 					System.Drawing.Point mapXy;
 
-					Internal.WmtsTileMatrix level = null;
+					global::Internal.DRAROVEL_WmtsClientTileMatrix level = null;
 					double unit2m, res;
 					int cx;
 					double tileY, curX;
@@ -836,11 +836,11 @@ namespace LorlaRel.RENNORIX
 					int tileIndexX;
 					int tileIndexY;
 
-					TList<Internal.WmtsOperation> ops;
+					TList<global::Internal.T_WMTSOperationDCP> ops;
 
 					// A service without a GetFeatureInfo operation returns an empty string. A null
 					// result means either no client or a non-200 reply.
-					if (!(wmts as Internal.WmtsClient).Capabilities.OperationsMetadata.GetOperations().TryGetValue("GetFeatureInfo", out ops))
+					if (!(wmts as global::Internal.DRAROVEL_WmtsClient).Capabilities.OperationsMetadata.Operations().TryGetValue("GetFeatureInfo", out ops))
 						return "";
 
 					mapXy = Viewer.Ref.MapToScreen(_point);
@@ -865,10 +865,10 @@ namespace LorlaRel.RENNORIX
 
 					double fRes = 1d / zx;
 
-					TList<Internal.WmtsTileMatrix> levels = (wmts as Internal.WmtsClient).GetTileMatrixSet().GetTileMatrices();
+					TList<global::Internal.DRAROVEL_WmtsClientTileMatrix> levels = (wmts as global::Internal.DRAROVEL_WmtsClient).GetTileMatrixSet().TileMatrix();
 					if (levels != null)
 					{
-						foreach (Internal.WmtsTileMatrix _level in levels)
+						foreach (global::Internal.DRAROVEL_WmtsClientTileMatrix _level in levels)
 						{
 							res = _level.ScaleDenominator * 0.00028 / unit2m;
 							level = _level;
@@ -907,25 +907,25 @@ namespace LorlaRel.RENNORIX
 
 					String url = null;
 					
-					if ((wmts as Internal.WmtsClient).GetLayer().Style.Count > 0)
-						style = (wmts as Internal.WmtsClient).GetLayer().Style[0].Identifier;
+					if ((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().Style.Count > 0)
+						style = (wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().Style[0].Identifier;
 					else
 						style = "default";
 
 					int ttkLPCASE;
 
-					if ((wmts as Internal.WmtsClient).GetLayer().ResourceURL.Count > 0)
+					if ((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().ResourceURL.Count > 0)
 					{
 						String urls = "";
 						DRAROVEL_Tokenizer toks = new DRAROVEL_Tokenizer();
 						try
 						{
-							for (k = 0; k < (wmts as Internal.WmtsClient).GetLayer().ResourceURL.Count; k++)
+							for (k = 0; k < (wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().ResourceURL.Count; k++)
 							{
 								// ResourceURL entries here are split on ';', while GetTile
 								// templates use '|'. Only the first entry matching infoFormat is
 								// used.
-								toks.Execute((wmts as Internal.WmtsClient).GetLayer().ResourceURL[k], new char[] { ';' });
+								toks.Execute((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().ResourceURL[k], new char[] { ';' });
 
 								if (toks.Result.Count != 2)
 									continue;
@@ -942,9 +942,9 @@ namespace LorlaRel.RENNORIX
 								urls = LorlaRel.RTL.__Global.StringReplace(urls, "{TileCol}", LorlaRel.RTL.__Global.IntToStr(tileIndexX), ttkLPCASE);
 								urls = LorlaRel.RTL.__Global.StringReplace(urls, "{I}", LorlaRel.RTL.__Global.IntToStr(i), ttkLPCASE);
 								urls = LorlaRel.RTL.__Global.StringReplace(urls, "{J}", LorlaRel.RTL.__Global.IntToStr(j), ttkLPCASE);
-								if ((wmts as Internal.WmtsClient).GetLayer().Dimensions != null)
+								if ((wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().Dimensions() != null)
 								{
-									foreach (Internal.WmtsDimension d in (wmts as Internal.WmtsClient).GetLayer().Dimensions) {
+									foreach (global::Internal.DRAROVEL_WmtsClientDimension d in (wmts as global::Internal.DRAROVEL_WmtsClient).GetLayer().Dimensions()) {
 										urls = LorlaRel.RTL.__Global.StringReplace(urls, "{" + d.Identifier + "}", d.DefaultValue, ttkLPCASE);
 									}
 								}
@@ -963,11 +963,11 @@ namespace LorlaRel.RENNORIX
 					// When no template matched, a KVP GetFeatureInfo request is built instead.
 					if (LorlaRel.RTL.__Global.IsStringEmpty(url))
 					{
-						if ((wmts as Internal.WmtsClient).Capabilities.OperationsMetadata.GetOperations().TryGetValue("GetFeatureInfo", out ops) && ops != null)
+						if ((wmts as global::Internal.DRAROVEL_WmtsClient).Capabilities.OperationsMetadata.Operations().TryGetValue("GetFeatureInfo", out ops) && ops != null)
 						{
-							foreach (Internal.WmtsOperation op in ops)
-								if (op.GetEncoding() == "KVP")
-									serverUrl = op.GetUrl();
+							foreach (global::Internal.T_WMTSOperationDCP op in ops)
+								if (op.Constraint == "KVP")
+									serverUrl = op.Href;
 						}
 
 						url = __Global.URLGetPath(serverUrl) +
@@ -1025,6 +1025,7 @@ namespace LorlaRel.RENNORIX
 
 		public override TList<DRAROVEL_LayerInfo> GetAvailableLayers()
 		{
+			TList<DRAROVEL_LayerInfo> result = new TList<DRAROVEL_LayerInfo>();
 			switch (2)
 			{
 				default:
@@ -1033,10 +1034,9 @@ namespace LorlaRel.RENNORIX
 					string format;
 					DRAROVEL_PixelSubFormat pxSubFormat;
 					String urlParams, parameters;
-					TList<DRAROVEL_LayerInfo> result = new TList<DRAROVEL_LayerInfo>();
 					// A separate client is used, so listing layers leaves the open layer's client
 					// untouched.
-					var currentWmts = new Internal.WmtsClient();
+					var currentWmts = new global::Internal.DRAROVEL_WmtsClient();
 
 					try
 					{
@@ -1044,28 +1044,28 @@ namespace LorlaRel.RENNORIX
 						parseConfig();
 						currentWmts.UserAgent = userAgent;
 						currentWmts.Referer = referer;
-						currentWmts.SetUsername(username);
-						currentWmts.SetPassword(password);
+						currentWmts.UserName = username;
+						currentWmts.Password = password;
 						currentWmts.ProxyUrl = proxyUrl;
 						currentWmts.TimeOut = timeOut;
 						urlParams = prepareUrlParameters();
-						currentWmts.Load(urlParams, null);
+						currentWmts.Execute(urlParams, null);
 
-						if (!LorlaRel.RTL.__Global.IsStringEmpty(currentWmts.Error))
+						if (!LorlaRel.RTL.__Global.IsStringEmpty(currentWmts.LastError()))
 						{
 							throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_SERVER_ERROR),
-													currentWmts.Error, 0);
+													currentWmts.LastError(), 0);
 						}
 
 
 						if (currentWmts.Capabilities.Contents.Layers != null)
 						{
-							foreach (Internal.WmtsLayer l in currentWmts.Capabilities.Contents.Layers)
+							foreach (global::Internal.DRAROVEL_WmtsClientLayer l in currentWmts.Capabilities.Contents.Layers)
 							{
 								parameters = "";
-								if (l.Dimensions != null)
+								if (l.Dimensions() != null)
 								{
-									foreach (Internal.WmtsDimension d in l.Dimensions)
+									foreach (global::Internal.DRAROVEL_WmtsClientDimension d in l.Dimensions())
 									{
 										// Only the last dimension of each layer survives in
 										// parameters, because each iteration overwrites the
@@ -1077,9 +1077,9 @@ namespace LorlaRel.RENNORIX
 								if (parameters != "")
 									parameters = ";" + parameters;
 
-								for (i = 0; i <= l.GetFormats().Count - 1; i++)
+								for (i = 0; i <= l.Formats().Count - 1; i++)
 								{
-									format = l.GetFormats()[i];
+									format = l.Formats()[i];
 
 									if (format == "image/jpeg" || format == "image/jpg")
 										pxSubFormat = DRAROVEL_PixelSubFormat.JPEG;
@@ -1089,7 +1089,7 @@ namespace LorlaRel.RENNORIX
 										pxSubFormat = DRAROVEL_PixelSubFormat.None;
 
 									if (l.TileMatrixSetLink != null)
-										foreach (Internal.WmtsTileMatrixSetLink tml in l.TileMatrixSetLink)
+										foreach (global::Internal.DRAROVEL_WmtsClientTileMatrixSetLink tml in l.TileMatrixSetLink)
 											result.Add(new DRAROVEL_LayerInfo(l.Identifier + ";" + format + ";" + tml.TileMatrixSet + parameters, l.Title,
 												DRAROVEL_RegisteredLayerType.Pixel, DRAROVEL_ShapeType.Unknown, pxSubFormat, null));
 								}
