@@ -3,7 +3,7 @@ namespace LorlaRel.RENNORIX
   using System;
 
   /// <summary>
-  ///   TIFF layer: the tag numbers and field sizes that the TIFF readers name.
+  ///   TIFF layer: the tag numbers, field sizes and state fields that the TIFF readers name.
   /// </summary>
   public partial class DRAROVEL_LayerTIFF : DRAROVEL_LayerPixel
   {
@@ -21,5 +21,47 @@ namespace LorlaRel.RENNORIX
     internal const ushort TagJPEGQTables      = 519   ;
     internal const ushort TagJPEGDCTables     = 520   ;
     internal const ushort TagYCBCRSubSampling = 530   ;
+
+    internal ushort   AVvR ;
+    internal ushort   oVvP ;
+    internal ushort   RVvr ;
+    internal ushort   rVvH ;
+    internal uint     qVvt ;
+    internal long     NVvo ;
+    internal bool     bVva ;
+    internal bool     FVvM ;
+    internal int      MVvx ;
+    internal int      JVvD ;
+    internal bool[]   fVvl ;
+    internal ushort[] fVvZ ;
+    internal double[] HVvk ;
+    internal double   HVvI ;
+    internal int      AVvz ;
+    internal LorlaRel.RTL.DRAROVEL_BaseStream
+                      AVvj ;
+    internal int      SVvm ;
+    internal int      nVv8 ;
+    internal int      fVvE ;
+    internal int      MVvU ;
+    internal int      HVve ;
+    internal int      mVvK ;
+    internal int      NVvY ;
+    internal short    CVst ;
+    internal ushort   UVsb ;
+    internal ushort   yVs5 ;
+    internal bool     TVv0 ;
+    internal bool     DVvL ;
+    internal bool     OVvw ;
+    internal bool     aVvd ;
+    internal bool     vVsP ;
+    internal bool     nVs1 ;
+    internal bool     YVsS ;
+    internal bool     hVsO ;
+    internal int      HVsV ;
+    internal int      XVsR ;
+    internal short[]  WVsN ;
+    internal int[]    gVsT ;
+    internal ushort[] PVsc ;
+    internal double[] RVsX ;
   }
 }

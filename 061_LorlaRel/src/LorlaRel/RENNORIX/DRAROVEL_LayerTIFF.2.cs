@@ -642,12 +642,12 @@ namespace LorlaRel.RENNORIX
 			int _buffer_bytes = _last_bytes - _rest_bytes + (bitsPerPixel + 7) / 8;
 			_buffer2 = _buffer;
 			_offset2 = _offset;
-			if (useCodecData && !lVvs) {
+			if (useCodecData && !isTiled) {
 				// For 12-bit samples the byte sizes are set by the decoder mode: 6 or 3 bytes per
 				// pixel when the request fits in the width, raw counts otherwise.
 				if (bitsPerBand[0] == 12) {
 					if (_pixCount <= FBitWidth) {
-						if (rVvv[0].NativeRequired) {
+						if (decoderStates[0].NativeRequired) {
 							_rest_bytes = _pixStart * 6;
 							_buffer_bytes = _pixCount * 6;
 						}
@@ -675,11 +675,11 @@ namespace LorlaRel.RENNORIX
 				dofs = _offset;
 				int file_y = lineNnOfs;
 				int fromStrip = lineNnOfs;
-				if (lVvs) {
+				if (isTiled) {
 					int image_width_raw = tileWidth / AVvz;
 					if (bitsPerBand[0] == 12) {
 						if (_pixCount <= FBitWidth) {
-							if (rVvv[0].NativeRequired) {
+							if (decoderStates[0].NativeRequired) {
 								_rest_bytes = _pixStart * 6;
 								_buffer_bytes = _pixCount * 6;
 								rest = image_width_raw * 6;
@@ -722,7 +722,7 @@ namespace LorlaRel.RENNORIX
 				}
 				offs = 0;
 				for(st = 0; st <= i - 1; ++st) {
-					if (lVvs) {
+					if (isTiled) {
 						l = fromStrip + file_x1 + st;
 						// The tile index is clamped to the last entry so a request past the edge
 						// reads the final tile.
@@ -842,7 +842,7 @@ namespace LorlaRel.RENNORIX
 				for(i = Oldsize; i <= (bandsNo - 1); ++i) {
 					Array.Resize(ref bits_buf[i], _buffer_bytes);
 				}
-			if (useCodecData && !lVvs) {
+			if (useCodecData && !isTiled) {
 				file_strip = _linenr * AVvz;
 				// The plane stride is the row count rounded up to whole strips. For example, 100
 				// rows with 32-row strips gives 128.
@@ -860,7 +860,7 @@ namespace LorlaRel.RENNORIX
 				}
 				else width_raw = image_width_raw;
 				image_width_file = SVvm * nVv8;
-				if (lVvs) {
+				if (isTiled) {
 					file_x1 = _pixStart / tileWidth;
 					file_x2 = (_pixStart + _pixCount - 1) / tileWidth;
 					file_nums = file_x2 - file_x1 + 1;
@@ -881,7 +881,7 @@ namespace LorlaRel.RENNORIX
 					strip_result = 0;
 					size = file_nums;
 					for(k = 0; k <= (size - (1)); ++k) {
-						if (lVvs) {
+						if (isTiled) {
 							// Planes are stored one after another, so the tile for band j is
 							// offset by j times the tiles per plane.
 							result = strip + file_x1 + k + j * image_width_file;

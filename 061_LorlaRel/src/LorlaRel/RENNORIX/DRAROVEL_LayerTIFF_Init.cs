@@ -57,7 +57,7 @@ namespace LorlaRel.RENNORIX
 
         // read fields and tags
         readDirectory( offsetValues[ _page - 1 ] ) ;
-        if ( !DVvA )
+        if ( !isValid )
           return;
 
         swapBW       = false ;
@@ -73,7 +73,7 @@ namespace LorlaRel.RENNORIX
             fVvl[ _page - 1 ] = true ;
         }
 
-        if ( DVvA ) {
+        if ( isValid ) {
           FMakerModel = "" ;
           j = findTag( 271 ) ;
           if ( j != -1 ) FMakerModel = tVFn( j ) ;
@@ -102,7 +102,7 @@ namespace LorlaRel.RENNORIX
             }
             else
               if ( MVvU < 0 ) {
-                DVvA = false ;
+                isValid = false ;
                 LorlaRel.RTL.__Global.Abort() ;
               }
 
@@ -153,13 +153,13 @@ namespace LorlaRel.RENNORIX
         else
           isPlanar1 = true ;
 
-        if ( lVvs ) {
+        if ( isTiled ) {
           j = findTag( 322 ) ;
           if ( j != -1 )
             tileWidth = (int)tags[j].Value ;
           else {
             tileWidth = imageWidth ;
-            lVvs = false;
+            isTiled = false;
           }
           j = findTag( 323 ) ;
           if ( j != -1 ) {

@@ -195,8 +195,8 @@ namespace LorlaRel.RENNORIX
           ) {
 			bool result = true;
 
-			for ( int i = 0 ; i <= XVvW - 1 ; ++i ) {
-				if (!DVvA) return result;
+			for ( int i = 0 ; i <= tagCount - 1 ; ++i ) {
+				if (!isValid) return result;
 
 				switch( tags[i].Tag ) {
 					case (256 /*LibTiff.TIFFTAG_IMAGEWIDTH*/     ) :
@@ -301,7 +301,7 @@ namespace LorlaRel.RENNORIX
 					if ( ( bitsPerBand[0] != 8 ) &&
 						 ( bitsPerBand[0] != 12 ) &&
 						 ( bitsPerBand[0] != 16 ) )
-						DVvA = false;
+						isValid = false;
 					useCodecData = true;
 					compressionType = DRAROVEL_CompressionType.JPEG;
 				break;
@@ -316,7 +316,7 @@ namespace LorlaRel.RENNORIX
 					compressionType = DRAROVEL_CompressionType.PackBits;
 				break;
 				default :
-					DVvA = false;
+					isValid = false;
 				break;
 			}
 		}

@@ -54,7 +54,7 @@ namespace LorlaRel.RENNORIX
             }
 
             int line = _linenr * AVvz;
-            if (useCodecData && !lVvs)
+            if (useCodecData && !isTiled)
             {
                 int bandOffset = (imageLength + rowsPerStrip - 1) / rowsPerStrip * rowsPerStrip;
                 eVFa(bandLines[0], 0, line, _startIdx, _count, -1);
@@ -68,7 +68,7 @@ namespace LorlaRel.RENNORIX
                 int rowBytes = is48BitsPerPixel ? 2 * imageWidth : imageWidth;
                 int tilesPerBand = SVvm * nVv8;
                 int firstTile, tileCount, rowInTile, colInTile, tileRowStart;
-                if (lVvs)
+                if (isTiled)
                 {
                     firstTile = _startIdx / tileWidth;
                     int lastTile = (_startIdx + _count - 1) / tileWidth;
@@ -94,7 +94,7 @@ namespace LorlaRel.RENNORIX
                     {
                         long offset;
                         int toRead;
-                        if (lVvs)
+                        if (isTiled)
                         {
                             int stripNum = tileRowStart + firstTile + n + bandsMap[band] * tilesPerBand;
                             DRAROVEL_FileTIFF_StripInfo64 strip = stripInfo[stripNum];
@@ -369,7 +369,7 @@ namespace LorlaRel.RENNORIX
             }
             if (useCodecData)
             {
-                int decoders = decoders != null ? decoders.Length : 0;
+                int decoders = this.decoders != null ? this.decoders.Length : 0;
                 if (decoders == 0)
                 {
                     prepareDecoders();
@@ -731,7 +731,7 @@ namespace LorlaRel.RENNORIX
                 System.Array.Resize<byte>(ref raw, lineBytes);
 
                 int firstTile, tileCount, rowInTile, tileRowStart;
-                if (lVvs)
+                if (isTiled)
                 {
                     firstTile = start / tileWidth;
                     int lastTile = (start + _count - 1) / tileWidth;
@@ -757,7 +757,7 @@ namespace LorlaRel.RENNORIX
                     {
                         long offset;
                         int toRead;
-                        if (lVvs)
+                        if (isTiled)
                         {
                             int stripNum = tileRowStart + firstTile + n + bands[band] * tilesPerBand;
                             if (stripNum >= numberOfStrips)
@@ -951,7 +951,7 @@ namespace LorlaRel.RENNORIX
         {
             wordDivider = 1;
             AVvz = 1;
-            DVvA = false;
+            isValid = false;
             FSubType |= 3;
         }
 

@@ -260,10 +260,10 @@ namespace LorlaRel.RENNORIX
                 pre_recognized = false ;
                 return pre_recognized ;
                 }
-            // checkTiff sets DVvA and the byte order. Every read after this depends on bigEndian
+            // checkTiff sets isValid and the byte order. Every read after this depends on bigEndian
             // being correct.
             checkTiff( fileStream ) ;
-            if (!DVvA) {
+            if (!isValid) {
                 pre_recognized = false ;
                 return pre_recognized ;
                 }
@@ -277,7 +277,7 @@ namespace LorlaRel.RENNORIX
 
             KVFG();
 
-            pre_recognized = pre_recognized && ( DVvA );
+            pre_recognized = pre_recognized && ( isValid );
 
             // After recognition, decoders and streams are released and the parsed tables are
             // cleared, so a recognised layer holds no open file until Alive is called.

@@ -151,7 +151,7 @@ namespace LorlaRel.RENNORIX
         // on both branches.
         bVva = bigTiff;
         self.checkTiff( AVvj );
-        if ( DVvA == true )
+        if ( isValid == true )
         {
           tiffFile = stream;
           FVvM = bigTiff;
@@ -162,7 +162,7 @@ namespace LorlaRel.RENNORIX
         {
           // When the overview file is not a valid TIFF, it is closed and forgotten, and the main
           // file is kept marked valid so its pages still load.
-          DVvA = true;
+          isValid = true;
           JVvD = 0;
           bigTiff = bVva;
           AVvj.Dispose();
@@ -596,18 +596,18 @@ namespace LorlaRel.RENNORIX
       if ( AVvR == 0x4949 ) //II Intel format
       {
         bigEndian = false;
-        DVvA = true;
+        isValid = true;
       }
       else if ( AVvR == 0x4D4D ) //MM Motorola format - big endian
       {
         bigEndian = true;
-        DVvA = true;
+        isValid = true;
         oVvP = (UInt16)LorlaRel.RTL.__Global.Swap( oVvP );
       }
       else
-        DVvA = false;
+        isValid = false;
 
-      if ( DVvA == true )
+      if ( isValid == true )
       {
         if ( oVvP == 42 ) //classic file TIFF
           bigTiff = false;
@@ -659,7 +659,7 @@ namespace LorlaRel.RENNORIX
       //detect if the stream is a TIFF or TIFF+
       self.checkTiff(fileStream);
 
-      if ( DVvA )
+      if ( isValid )
       {
         FIsGridImage = false;
 
@@ -677,7 +677,7 @@ namespace LorlaRel.RENNORIX
 
 
         if ( ( oVvP != 42 ) && ( oVvP != 43 ) ) //if !TIFF then
-         DVvA = false;
+         isValid = false;
       }
 
       FPagesCount = initPageOffsets( fileStream );
@@ -687,7 +687,7 @@ namespace LorlaRel.RENNORIX
       FCurrentPage = 1;
       self.setPageRaw(FCurrentPage);
 
-      if ( DVvA == true) {
+      if ( isValid == true) {
 
         /*read pyramids*/
         OVvw = true;
