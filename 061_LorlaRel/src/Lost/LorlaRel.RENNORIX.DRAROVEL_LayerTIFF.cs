@@ -63,5 +63,68 @@ namespace LorlaRel.RENNORIX
     internal int[]    gVsT ;
     internal ushort[] PVsc ;
     internal double[] RVsX ;
+
+    /// <summary>
+    ///   State shared by the JPEG-table writers while the JPEG header of a tile is built.
+    /// </summary>
+    internal struct K2a
+    {
+      internal byte[]   jpt       ;
+      internal int      len       ;
+      internal byte[]   ac_dc_tab ;
+    }
+
+    /// <summary>
+    ///   State shared by the compression-tag readers while a directory is read.
+    /// </summary>
+    internal struct v28
+    {
+      internal DRAROVEL_LayerTIFF ob ;
+      internal int      lidx      ;
+    }
+
+    /// <summary>
+    ///   State shared by the GeoTIFF key readers while the coordinate system is read.
+    /// </summary>
+    internal struct Y2E
+    {
+      internal DRAROVEL_LayerTIFF oc ;
+      internal ushort[] geokeys   ;
+      internal double[] doubleparams ;
+      internal string   txt       ;
+      internal int      k         ;
+      internal DRAROVEL_CSUnits aun ;
+      internal DRAROVEL_CSUnits lun ;
+      internal string   keyPCSCitation ;
+      internal int      keyProjected ;
+      internal int      keyProjCoordTrans ;
+      internal double   keyProjAzimuthAngle ;
+      internal double   keyProjCenterEasting ;
+      internal double   keyProjCenterLat ;
+      internal double   keyProjCenterLong ;
+      internal double   keyProjCenterNorthing ;
+      internal double   keyProjFalseEasting ;
+      internal double   keyProjFalseNorthing ;
+      internal double   keyProjFalseOriginEasting ;
+      internal double   keyProjFalseOriginLat ;
+      internal double   keyProjFalseOriginLong ;
+      internal double   keyProjFalseOriginNorthing ;
+      internal double   keyProjNatOriginLat ;
+      internal double   keyProjNatOriginLong ;
+      internal double   keyProjScaleAtCenter ;
+      internal double   keyProjScaleAtNatOrigin ;
+      internal double   keyProjStdParallel1 ;
+      internal double   keyProjStdParallel2 ;
+      internal double   keyProjStraightVertPoleLong ;
+    }
+
+    /// <summary>
+    ///   Pixels of one block while the layer is saved to a TIFF file.
+    /// </summary>
+    internal struct Q29
+    {
+      internal int[]    pix       ;
+      internal int      trcolor   ;
+    }
   }
 }
