@@ -704,22 +704,22 @@ namespace LorlaRel.RENNORIX
 				string _filter,
 				bool _force
 			) {
-				Internal.yrv query_thread = default;
+				global::Internal.WFSRequestThread query_thread = default;
 				string url          = default;
 				int i               = default;
 
-				// rVrA values 1 and 2 both return at once, so a feature with a request already
+				// state values 1 and 2 both return at once, so a feature with a request already
 				// started or finished is never queried a second time. The first forced call sets
 				// the value to 1 below.
-				if ( _lyr.rVrA == 2) {
+				if ( _lyr.state == 2) {
 					return true;
 				}
-				else if ( _lyr.rVrA == 1) {
+				else if ( _lyr.state == 1) {
 					return true;
 				}
 
 				if ( _force ) {
-					_lyr.rVrA = 1;
+					_lyr.state = 1;
 
 					if ( FPagingEnabled ) {
 						if ( FMaxFeatures > 0) {
@@ -781,10 +781,10 @@ namespace LorlaRel.RENNORIX
 					// The request runs on a thread that frees itself when done. The feature's data
 					// is therefore filled in asynchronously, and callers such as GetLayerData may
 					// read it before it is ready.
-					query_thread = new Internal.yrv( true );
-					query_thread.GVHL = this;
-					query_thread.DVH6 = _lyr;
-					query_thread.gVHu = url;
+					query_thread = new global::Internal.WFSRequestThread( true );
+					query_thread.Owner = this;
+					query_thread.Feature = _lyr;
+					query_thread.Url = url;
 					query_thread.FreeOnTerminate = true;
 					query_thread.Start(
 					);

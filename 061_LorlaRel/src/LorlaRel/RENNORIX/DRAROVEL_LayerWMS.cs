@@ -302,10 +302,10 @@ namespace LorlaRel.RENNORIX
         for(int x = 0 ; x <= wmsFile.ImageFormats.Count - 1; x++) {
           bool format_known = true ;
           switch (__Global.DecodeContentType(wmsFile.ImageFormats[x], false)) {
-            case DRAROVEL_MimeContentType.Gif: imageFormat = "image/gif"; break;
-            case DRAROVEL_MimeContentType.Jpeg: imageFormat = "image/jpeg"; break;
-            case DRAROVEL_MimeContentType.Png8bit: imageFormat = "image/png"; break;
-            case DRAROVEL_MimeContentType.Png24bit: imageFormat = "image/png; mode=24bit"; break;
+            case DRAROVEL_ContentType.Gif: imageFormat = "image/gif"; break;
+            case DRAROVEL_ContentType.Jpg: imageFormat = "image/jpeg"; break;
+            case DRAROVEL_ContentType.Png: imageFormat = "image/png"; break;
+            case DRAROVEL_ContentType.Png24: imageFormat = "image/png; mode=24bit"; break;
             default: {
               imageFormat = wmsFile.ImageFormats[x];
               format_known = false ;
@@ -319,10 +319,10 @@ namespace LorlaRel.RENNORIX
       // A format given in the path overrides the one chosen from the capabilities.
       if (!LorlaRel.RTL.__Global.IsStringEmpty(wmsFile.PredefinedFormat)) {
         switch (__Global.DecodeContentType(wmsFile.PredefinedFormat, false)) {
-          case DRAROVEL_MimeContentType.Gif: imageFormat = "image/gif"; break;
-          case DRAROVEL_MimeContentType.Jpeg: imageFormat = "image/jpeg"; break;
-          case DRAROVEL_MimeContentType.Png8bit: imageFormat = "image/png"; break;
-          case DRAROVEL_MimeContentType.Png24bit: imageFormat = "image/png; mode=24bit"; break;
+          case DRAROVEL_ContentType.Gif: imageFormat = "image/gif"; break;
+          case DRAROVEL_ContentType.Jpg: imageFormat = "image/jpeg"; break;
+          case DRAROVEL_ContentType.Png: imageFormat = "image/png"; break;
+          case DRAROVEL_ContentType.Png24: imageFormat = "image/png; mode=24bit"; break;
           default: { imageFormat = wmsFile.PredefinedFormat; break; }
         }
       }
@@ -366,7 +366,7 @@ namespace LorlaRel.RENNORIX
               try {
                 lst.Text = layer.CRS;
                 if (lst.Count > 0)
-                  t.Execute(lst[0], ':');
+                  t.Execute(lst[0], new char[] { ':' });
               }
               finally
               {
@@ -413,7 +413,7 @@ namespace LorlaRel.RENNORIX
                 wmsFile.AxisOrderIgnored = true;
                 found = true;
               } else {
-                t.Execute(s, ':');
+                t.Execute(s, new char[] { ':' });
               if (t.Result.Count > 1) {
                 try {
                   // Each parsed code overwrites FCS even when it does not match the viewer, so
@@ -439,7 +439,7 @@ namespace LorlaRel.RENNORIX
               found = true;
               wmsFile.AxisOrderIgnored = true;
             } else {
-              t.Execute(wmsFile.ForcedSRS, ':');
+              t.Execute(wmsFile.ForcedSRS, new char[] { ':' });
               if (t.Result.Count > 1) {
                 try {
                   FCS = DRAROVEL_CSFactory.ByEPSG(LorlaRel.RTL.__Global.StrToInt(t.Result[1]));
@@ -454,7 +454,7 @@ namespace LorlaRel.RENNORIX
           // Falls back to the service's default SRS; if that cannot be parsed either, setup is
           // aborted.
           if (!found) {
-            t.Execute(wmsFile.DefaultSRS, ':');
+            t.Execute(wmsFile.DefaultSRS, new char[] { ':' });
             if (t.Result.Count > 1) {
               FCS = DRAROVEL_CSFactory.ByEPSG(LorlaRel.RTL.__Global.StrToInt(t.Result[1]));
               wmsFile.SelectedSRS = wmsFile.DefaultSRS;
@@ -754,9 +754,9 @@ namespace LorlaRel.RENNORIX
               {
               try {
                   switch (__Global.DecodeContentType(mapResponse.ContentType, true)) {
-                    case DRAROVEL_MimeContentType.Gif: ipl = new DRAROVEL_LayerGIF(); break;
-                    case DRAROVEL_MimeContentType.Jpeg: ipl = new DRAROVEL_LayerJPG(); break;
-                    case DRAROVEL_MimeContentType.Png8bit: ipl = new DRAROVEL_LayerPNG(); break;
+                    case DRAROVEL_ContentType.Gif: ipl = new DRAROVEL_LayerGIF(); break;
+                    case DRAROVEL_ContentType.Jpg: ipl = new DRAROVEL_LayerJPG(); break;
+                    case DRAROVEL_ContentType.Png: ipl = new DRAROVEL_LayerPNG(); break;
                     // PNG 24-bit and unknown content types abort here; the catch below then reads
                     // the body as text for the error message.
                     default: { LorlaRel.RTL.__Global.Abort(); break; }
