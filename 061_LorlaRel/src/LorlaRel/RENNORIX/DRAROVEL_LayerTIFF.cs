@@ -127,7 +127,7 @@ namespace LorlaRel.RENNORIX
 			if (bigEndian)
 			{
 				for( idx = 0 ; idx <= last ; idx++ )
-					bitPalette[ idx ].ARGB = aVFv(
+					bitPalette[ idx ].ARGB = __Global.RgbFromWords(
 						(ushort)(blues[ idx ] & 0xFF),
 						(ushort)(greens[ idx ] & 0xFF),
 						(ushort)(reds[ idx ] & 0xFF)
@@ -141,7 +141,7 @@ namespace LorlaRel.RENNORIX
 				 ((blues[middle] != 0) && (blues[middle] > 255)))
 			{
 				for( idx = 0 ; idx <= last ; idx++ )
-					bitPalette[ idx ].ARGB = aVFv(
+					bitPalette[ idx ].ARGB = __Global.RgbFromWords(
 						(ushort)(blues[ idx ] / 256),
 						(ushort)(greens[ idx ] / 256),
 						(ushort)(reds[ idx ] / 256)
@@ -150,7 +150,7 @@ namespace LorlaRel.RENNORIX
 			else
 			{
 				for( idx = 0 ; idx <= last ; idx++ )
-					bitPalette[ idx ].ARGB = aVFv(
+					bitPalette[ idx ].ARGB = __Global.RgbFromWords(
 						blues[ idx ],
 						greens[ idx ],
 						reds[ idx ]
