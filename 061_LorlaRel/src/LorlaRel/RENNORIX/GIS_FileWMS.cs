@@ -127,27 +127,27 @@ namespace LorlaRel.RENNORIX
         {
             string result;
 
-            result = (FService as Internal.ory).jVAK;
+            result = (FService as T_wmsCapabilities).ProxyUrl;
             return result;
         }
 
         protected internal void fset_ProxyUrl(string _value)
         {
-            (FService as Internal.ory).jVAK = _value;
+            (FService as T_wmsCapabilities).ProxyUrl = _value;
         }
 
         protected internal string fget_LastUrl()
         {
             string result;
 
-            result = (FService as Internal.ory).xVAr();
+            result = (FService as T_wmsCapabilities).LastUrl;
             return result;
         }
 
         protected internal LorlaRel.RTL.TStrings fget_QueryableLayers()
         {
             LorlaRel.RTL.TStrings result;
-            result = (FService as Internal.ory).pVA9();
+            result = (FService as T_wmsCapabilities).QueryableLayers;
             return result;
         }
 
@@ -155,7 +155,7 @@ namespace LorlaRel.RENNORIX
         {
             LorlaRel.RTL.TStrings result;
 
-            result = (FService as Internal.ory).iVAA();
+            result = (FService as T_wmsCapabilities).ImageFormats;
             return result;
         }
 
@@ -163,7 +163,7 @@ namespace LorlaRel.RENNORIX
         {
             LorlaRel.RTL.TStrings result;
 
-            result = (FService as Internal.ory).LVAM();
+            result = (FService as T_wmsCapabilities).AllLayers;
             return result;
         }
 
@@ -171,37 +171,37 @@ namespace LorlaRel.RENNORIX
         {
             LorlaRel.RTL.TStrings result;
 
-            result = (FService as Internal.ory).yVA7();
+            result = (FService as T_wmsCapabilities).AllLayersCaptions;
             return result;
         }
 
         protected internal LorlaRel.RTL.TStrings fget_AllSRS()
         {
-            Internal.ory myo;
+            T_wmsCapabilities myo;
             LorlaRel.RTL.TStrings result;
 
-            myo = FService  as Internal.ory;
+            myo = FService  as T_wmsCapabilities;
 
-            // A non-empty lVAw value replaces the text of XVLl before the SRS list is read, so the
+            // A non-empty PredefinedSRS value replaces the text of oAllSRS before the SRS list is read, so the
             // list holds only that entry.
-            if (!LorlaRel.RTL.__Global.IsStringEmpty(myo.lVAw()))
-                myo.XVLl.Text = myo.lVAw();
+            if (!LorlaRel.RTL.__Global.IsStringEmpty(myo.PredefinedSRS))
+                myo.oAllSRS.Text = myo.PredefinedSRS;
 
-            result = myo.fVA2();
+            result = myo.AllSRS;
             return result;
         }
 
         protected internal string fget_ForcedSRS()
         {
-            Internal.ory myo;
+            T_wmsCapabilities myo;
             string result;
 
-            myo = FService as Internal.ory;
-            // A user-forced SRS takes precedence; when it is empty the value comes from lVAw.
+            myo = FService as T_wmsCapabilities;
+            // A user-forced SRS takes precedence; when it is empty the value comes from PredefinedSRS.
             if (!LorlaRel.RTL.__Global.IsStringEmpty(FForcedSRS))
                 result = FForcedSRS;
             else
-                result = myo.lVAw();
+                result = myo.PredefinedSRS;
             return result;
         }
 
@@ -214,7 +214,7 @@ namespace LorlaRel.RENNORIX
         {
             string result;
 
-            result = (FService as Internal.ory).qVAE();
+            result = (FService as T_wmsCapabilities).PredefinedVersion;
             return result;
         }
 
@@ -222,7 +222,7 @@ namespace LorlaRel.RENNORIX
         {
             string result;
 
-            result = (FService as Internal.ory).HVAI();
+            result = (FService as T_wmsCapabilities).PredefinedFormat;
             return result;
         }
 
@@ -230,7 +230,7 @@ namespace LorlaRel.RENNORIX
         {
             string result;
 
-            result = (FService as Internal.ory).fVAl();
+            result = (FService as T_wmsCapabilities).PredefinedStyles;
             return result;
         }
 
@@ -238,21 +238,21 @@ namespace LorlaRel.RENNORIX
         {
             LorlaRel.RTL.TStrings result;
 
-            result = (FService as Internal.ory).uVAZ();
+            result = (FService as T_wmsCapabilities).PredefinedLayers;
             return result;
         }
 
         protected internal string fget_DefaultSRS()
         {
-            Internal.ory myo;
+            T_wmsCapabilities myo;
             string result = null;
 
-            myo = FService as Internal.ory;
+            myo = FService as T_wmsCapabilities;
             // A null SRS list gives an empty string, but an empty list gives null, so callers must
             // handle both.
-            if (myo.fVA2() != null) {
-                    if (myo.fVA2().Count > 0)
-                        result = (FService as Internal.ory).fVA2()[0];
+            if (myo.AllSRS != null) {
+                    if (myo.AllSRS.Count > 0)
+                        result = (FService as T_wmsCapabilities).AllSRS[0];
                 } else
                     result = "";
 
@@ -263,7 +263,7 @@ namespace LorlaRel.RENNORIX
         {
             int result;
 
-            result = (FService as Internal.ory).MaxWidth;
+            result = (FService as T_wmsCapabilities).MaxWidth;
             return result;
         }
 
@@ -271,7 +271,7 @@ namespace LorlaRel.RENNORIX
         {
             int result;
 
-            result = (FService as Internal.ory).MaxHeight;
+            result = (FService as T_wmsCapabilities).MaxHeight;
             return result;
         }
 
@@ -279,7 +279,7 @@ namespace LorlaRel.RENNORIX
         {
             long result;
 
-            result = (FService as Internal.ory).WVAm();
+            result = (FService as T_wmsCapabilities).iBytes;
             return result;
         }
 
@@ -287,7 +287,7 @@ namespace LorlaRel.RENNORIX
         {
             string result;
 
-            result = (FService as Internal.ory).Version;
+            result = (FService as T_wmsCapabilities).Version;
             return result;
         }
 
@@ -295,8 +295,8 @@ namespace LorlaRel.RENNORIX
         {
             string result;
 
-            result = (FService as Internal.ory).xVLb + "\r\n" +
-              (FService as Internal.ory).PVL5;
+            result = (FService as T_wmsCapabilities).xVLb + "\r\n" +
+              (FService as T_wmsCapabilities).PVL5;
             return result;
         }
 
@@ -307,13 +307,13 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         internal bool IsAxisSwapped()
         {
-            Internal.ory myo;
+            T_wmsCapabilities myo;
             bool result;
             bool wss;
 
             wss = false;
             result = false;
-            myo = FService as Internal.ory;
+            myo = FService as T_wmsCapabilities;
             if ((myo.KVLR as DRAROVEL_Layer).CS != null) {
                     // Ordinal comparison of version strings: "1.3.0" and later pass, "1.1.1" does
                     // not.
@@ -362,7 +362,7 @@ namespace LorlaRel.RENNORIX
             FAxisOrderReversed = false;
             FAxisOrderIgnored = false;
 
-            FService = new Internal.ory(FViewer, FLayer);
+            FService = new T_wmsCapabilities(FViewer, FLayer);
         }
 
 
@@ -380,11 +380,11 @@ namespace LorlaRel.RENNORIX
             bool schemaPass;
             bool urlPass;
 
-            Internal.ory myo;
+            T_wmsCapabilities myo;
 
             schemaPass = false;
             urlPass = false;
-            myo = FService as Internal.ory;
+            myo = FService as T_wmsCapabilities;
             // wVAc reports through schemaPass and urlPass how the path is to be treated; urlPass
             // picks the capabilities source below.
             myo.wVAc((_path), ref schemaPass, ref urlPass);
@@ -430,7 +430,7 @@ namespace LorlaRel.RENNORIX
         /// </param>
         public void GetHierarchy(LorlaRel.RTL.TStrings _hierarchy, LorlaRel.RTL.TStrings _layers, LorlaRel.RTL.TStrings _categories)
         {
-            Internal.ory myo = FService as Internal.ory;
+            T_wmsCapabilities myo = FService as T_wmsCapabilities;
             myo.aVA1(myo.Layer, _layers, _hierarchy, _categories);
         }
         
@@ -460,7 +460,7 @@ namespace LorlaRel.RENNORIX
         /// </returns>
         public DRAROVEL_HttpResponse GetMap(DRAROVEL_Extent _extent, string _format, int _width, int _height, LorlaRel.RTL.TStrings _layers, LorlaRel.RTL.TStrings _styles)
         {
-            Internal.ory myo;
+            T_wmsCapabilities myo;
             string smt;
             string req;
             string stl;
@@ -468,22 +468,22 @@ namespace LorlaRel.RENNORIX
             string scs;
             DRAROVEL_HttpResponse response = default(DRAROVEL_HttpResponse);
 
-            myo = FService as Internal.ory;
+            myo = FService as T_wmsCapabilities;
             // A predefined version takes precedence over the version the service reports.
-            if (!LorlaRel.RTL.__Global.IsStringEmpty(myo.qVAE()))
-                smt = myo.qVAE();
+            if (!LorlaRel.RTL.__Global.IsStringEmpty(myo.PredefinedVersion))
+                smt = myo.PredefinedVersion;
             else
                 smt = myo.Version;
 
             // An empty layer list asks for every layer the service lists.
             if (_layers.Count > 0)
-                req = myo.AVHe(_layers);
+                req = myo.canonicalNames(_layers);
             else
-                req = myo.AVHe(this.AllLayers);
+                req = myo.canonicalNames(this.AllLayers);
 
             stl = "";
             if (_styles.Count > 0)
-                stl = myo.AVHe(_styles);
+                stl = myo.canonicalNames(_styles);
 
             if(!LorlaRel.RTL.__Global.IsStringEmpty(this.PredefinedFormat))
               sfm = this.PredefinedFormat;
@@ -498,8 +498,8 @@ namespace LorlaRel.RENNORIX
             try
             {
                 // Predefined styles take precedence over the styles passed in.
-                if (!LorlaRel.RTL.__Global.IsStringEmpty(myo.fVAl()))
-                    response = myo.IVAN(myo.Path, smt, _extent, sfm, scs, _width, _height, myo.fVAl(), req, FIgnoreInternalURI, (this.IsAxisSwapped()));
+                if (!LorlaRel.RTL.__Global.IsStringEmpty(myo.PredefinedStyles))
+                    response = myo.IVAN(myo.Path, smt, _extent, sfm, scs, _width, _height, myo.PredefinedStyles, req, FIgnoreInternalURI, (this.IsAxisSwapped()));
                 else
                     response = myo.IVAN(myo.Path, smt, _extent, sfm, scs, _width, _height, stl, req, FIgnoreInternalURI, (this.IsAxisSwapped()));
 
@@ -549,23 +549,23 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_HttpResponse GetFeatureInfo(DRAROVEL_Extent _extent, string _format, int _width, int _height,
           LorlaRel.RTL.TStrings _layers, string _infoFmt, int _feaCnt, int _i, int _j)
         {
-            Internal.ory myo;
+            T_wmsCapabilities myo;
             string smt;
             string sr_srs;
             string req;
             string sinfo;
             int i, cnt;
 
-            myo = FService as Internal.ory;
-            if (!LorlaRel.RTL.__Global.IsStringEmpty(myo.qVAE()))
-                smt = myo.qVAE();
+            myo = FService as T_wmsCapabilities;
+            if (!LorlaRel.RTL.__Global.IsStringEmpty(myo.PredefinedVersion))
+                smt = myo.PredefinedVersion;
             else
                 smt = myo.Version;
 
             if (_layers.Count > 0)
-                req = myo.AVHe(_layers);
+                req = myo.canonicalNames(_layers);
             else
-                req = myo.AVHe(this.AllLayers);
+                req = myo.canonicalNames(this.AllLayers);
 
             // Walks backwards so deleting an entry does not shift the indexes still to be visited.
             // Note that this changes the caller's _layers list.
@@ -579,7 +579,7 @@ namespace LorlaRel.RENNORIX
 
             // req is built before the filtering and sr_srs after it, so the query layers hold only
             // the entries aVAS accepts.
-            sr_srs = myo.AVHe(_layers);
+            sr_srs = myo.canonicalNames(_layers);
 
             string lay, fmt;
             if (!LorlaRel.RTL.__Global.IsStringEmpty(this.PredefinedFormat))
@@ -593,13 +593,13 @@ namespace LorlaRel.RENNORIX
 
             // With no info format given, the service's preferred format (aVAf) is used if it is in
             // the list; otherwise the first listed format is used.
-            if ((LorlaRel.RTL.__Global.IsStringEmpty(_infoFmt)) && (myo.pVA6() != null) && (myo.pVA6().Count > 0))
+            if ((LorlaRel.RTL.__Global.IsStringEmpty(_infoFmt)) && (myo.FeaFormat != null) && (myo.FeaFormat.Count > 0))
             {
                 if (LorlaRel.RTL.__Global.IsStringEmpty(myo.aVAf()))
-                    sinfo = myo.pVA6()[0];
-                else if (myo.pVA6().IndexOf(myo.aVAf()) >= 0)
+                    sinfo = myo.FeaFormat[0];
+                else if (myo.FeaFormat.IndexOf(myo.aVAf()) >= 0)
                     sinfo = myo.aVAf();
-                else sinfo = myo.pVA6()[0];
+                else sinfo = myo.FeaFormat[0];
             }
             else
                 sinfo = _infoFmt;
@@ -622,12 +622,12 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_Extent GetExtent(string _srs)
         {
             DRAROVEL_Extent result, rect;
-            Internal.ory myo;
+            T_wmsCapabilities myo;
             DRAROVEL_Tokenizer part;
             DRAROVEL_CSCoordinateSystem cs, sscs;
             object tmpObj;
 
-            myo = FService as Internal.ory;
+            myo = FService as T_wmsCapabilities;
             result = myo.pVAP(myo.Layer, _srs);
 
             // For a swapped axis order X and Y are exchanged, for example XMin=10,YMin=50 becomes
@@ -718,11 +718,11 @@ namespace LorlaRel.RENNORIX
         /// </returns>
         public bool VerifySRS(string _srs)
         {
-          Internal.ory myo;
+          T_wmsCapabilities myo;
           DRAROVEL_Extent rect;
           bool result;
 
-          myo = FService as Internal.ory;
+          myo = FService as T_wmsCapabilities;
           // The SRS counts as valid only when the layer has a bounding box for it.
           rect = myo.pVAP(myo.Layer, _srs);
           result = !__Global.GisIsNoWorld(rect);
@@ -735,9 +735,9 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_WMSLayer GetLayers()
         {
             DRAROVEL_WMSLayer result = null;
-            Internal.ory myo;
+            T_wmsCapabilities myo;
 
-            myo = FService as Internal.ory;
+            myo = FService as T_wmsCapabilities;
 
             // Returns null when no layer tree has been loaded.
             if (myo.PVLC == null)
@@ -769,13 +769,13 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         public DRAROVEL_WMSLayer FindLayer(string _name, DRAROVEL_CSCoordinateSystem _cs)
         {
-            Internal.ory myo;
+            T_wmsCapabilities myo;
             global::Internal.WMSLayerInfo lay;
             int i, ok;
             DRAROVEL_Tokenizer part;
             DRAROVEL_WMSLayer result = null;
 
-            myo = FService as Internal.ory;
+            myo = FService as T_wmsCapabilities;
             if (myo.PVLC == null)
                 return result;
 
@@ -848,10 +848,10 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         public string MakeUrl(string _query, string _path)
         {
-            Internal.ory myo;
+            T_wmsCapabilities myo;
             string result;
 
-            myo = FService as Internal.ory;
+            myo = FService as T_wmsCapabilities;
             result = myo.lVHi(_query, _path);
 
             return result;
@@ -862,11 +862,11 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         public DRAROVEL_HttpResponse GetLegendImage(string _layer)
         {
-            Internal.ory myo;
+            T_wmsCapabilities myo;
             DRAROVEL_WMSLayer lay;
             DRAROVEL_HttpResponse result = default(DRAROVEL_HttpResponse);
 
-            myo = FService as Internal.ory;
+            myo = FService as T_wmsCapabilities;
 
             // The layer found here is a temporary copy made only to read the legend URL, and it is
             // freed in finally.
