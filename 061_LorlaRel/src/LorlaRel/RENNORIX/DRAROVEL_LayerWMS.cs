@@ -366,7 +366,7 @@ namespace LorlaRel.RENNORIX
               try {
                 lst.Text = layer.CRS;
                 if (lst.Count > 0)
-                  t.Execute(lst[0], ':');
+                  t.Execute(lst[0], new char[] { ':' });
               }
               finally
               {
@@ -413,7 +413,7 @@ namespace LorlaRel.RENNORIX
                 wmsFile.AxisOrderIgnored = true;
                 found = true;
               } else {
-                t.Execute(s, ':');
+                t.Execute(s, new char[] { ':' });
               if (t.Result.Count > 1) {
                 try {
                   // Each parsed code overwrites FCS even when it does not match the viewer, so
@@ -439,7 +439,7 @@ namespace LorlaRel.RENNORIX
               found = true;
               wmsFile.AxisOrderIgnored = true;
             } else {
-              t.Execute(wmsFile.ForcedSRS, ':');
+              t.Execute(wmsFile.ForcedSRS, new char[] { ':' });
               if (t.Result.Count > 1) {
                 try {
                   FCS = DRAROVEL_CSFactory.ByEPSG(LorlaRel.RTL.__Global.StrToInt(t.Result[1]));
@@ -454,7 +454,7 @@ namespace LorlaRel.RENNORIX
           // Falls back to the service's default SRS; if that cannot be parsed either, setup is
           // aborted.
           if (!found) {
-            t.Execute(wmsFile.DefaultSRS, ':');
+            t.Execute(wmsFile.DefaultSRS, new char[] { ':' });
             if (t.Result.Count > 1) {
               FCS = DRAROVEL_CSFactory.ByEPSG(LorlaRel.RTL.__Global.StrToInt(t.Result[1]));
               wmsFile.SelectedSRS = wmsFile.DefaultSRS;

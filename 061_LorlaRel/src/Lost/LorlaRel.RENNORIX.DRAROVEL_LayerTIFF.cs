@@ -1,0 +1,130 @@
+namespace LorlaRel.RENNORIX
+{
+  using System;
+
+  /// <summary>
+  ///   TIFF layer: the tag numbers, field sizes and state fields that the TIFF readers name.
+  /// </summary>
+  public partial class DRAROVEL_LayerTIFF : DRAROVEL_LayerPixel
+  {
+    internal const int    SIZE_OF_WORD        = 2     ;
+    internal const int    SIZE_OF_CARDINAL    = 4     ;
+    internal const int    SIZE_OF_INT64       = 8     ;
+
+    internal const ushort TagImageLength      = 257   ;
+    internal const ushort TagCompression      = 259   ;
+    internal const ushort TagFillOrder        = 266   ;
+    internal const ushort TagStripOffsets     = 273   ;
+    internal const ushort TagStripByteCounts  = 279   ;
+    internal const ushort TagPredictor        = 317   ;
+    internal const ushort TagTileOffsets      = 324   ;
+    internal const ushort TagJPEGQTables      = 519   ;
+    internal const ushort TagJPEGDCTables     = 520   ;
+    internal const ushort TagYCBCRSubSampling = 530   ;
+
+    internal ushort   AVvR ;
+    internal ushort   oVvP ;
+    internal ushort   RVvr ;
+    internal ushort   rVvH ;
+    internal uint     qVvt ;
+    internal long     NVvo ;
+    internal bool     bVva ;
+    internal bool     FVvM ;
+    internal int      MVvx ;
+    internal int      JVvD ;
+    internal bool[]   fVvl ;
+    internal ushort[] fVvZ ;
+    internal double[] HVvk ;
+    internal double   HVvI ;
+    internal int      AVvz ;
+    internal LorlaRel.RTL.DRAROVEL_BaseStream
+                      AVvj ;
+    internal int      SVvm ;
+    internal int      nVv8 ;
+    internal int      fVvE ;
+    internal int      MVvU ;
+    internal int      HVve ;
+    internal int      mVvK ;
+    internal int      NVvY ;
+    internal short    CVst ;
+    internal ushort   UVsb ;
+    internal ushort   yVs5 ;
+    internal bool     TVv0 ;
+    internal bool     DVvL ;
+    internal bool     OVvw ;
+    internal bool     aVvd ;
+    internal bool     vVsP ;
+    internal bool     nVs1 ;
+    internal bool     YVsS ;
+    internal bool     hVsO ;
+    internal int      HVsV ;
+    internal int      XVsR ;
+    internal short[]  WVsN ;
+    internal int[]    gVsT ;
+    internal ushort[] PVsc ;
+    internal double[] RVsX ;
+
+    /// <summary>
+    ///   State shared by the JPEG-table writers while the JPEG header of a tile is built.
+    /// </summary>
+    internal struct K2a
+    {
+      internal byte[]   jpt       ;
+      internal int      len       ;
+      internal byte[]   ac_dc_tab ;
+    }
+
+    /// <summary>
+    ///   State shared by the compression-tag readers while a directory is read.
+    /// </summary>
+    internal struct v28
+    {
+      internal DRAROVEL_LayerTIFF ob ;
+      internal int      lidx      ;
+    }
+
+    /// <summary>
+    ///   State shared by the GeoTIFF key readers while the coordinate system is read.
+    /// </summary>
+    internal struct Y2E
+    {
+      internal DRAROVEL_LayerTIFF oc ;
+      internal ushort[] geokeys   ;
+      internal double[] doubleparams ;
+      internal string   txt       ;
+      internal int      k         ;
+      internal DRAROVEL_CSUnits aun ;
+      internal DRAROVEL_CSUnits lun ;
+      internal string   keyPCSCitation ;
+      internal int      keyProjected ;
+      internal int      keyProjCoordTrans ;
+      internal double   keyProjAzimuthAngle ;
+      internal double   keyProjCenterEasting ;
+      internal double   keyProjCenterLat ;
+      internal double   keyProjCenterLong ;
+      internal double   keyProjCenterNorthing ;
+      internal double   keyProjFalseEasting ;
+      internal double   keyProjFalseNorthing ;
+      internal double   keyProjFalseOriginEasting ;
+      internal double   keyProjFalseOriginLat ;
+      internal double   keyProjFalseOriginLong ;
+      internal double   keyProjFalseOriginNorthing ;
+      internal double   keyProjNatOriginLat ;
+      internal double   keyProjNatOriginLong ;
+      internal double   keyProjScaleAtCenter ;
+      internal double   keyProjScaleAtNatOrigin ;
+      internal double   keyProjStdParallel1 ;
+      internal double   keyProjStdParallel2 ;
+      internal double   keyProjStraightVertPoleLong ;
+    }
+
+    /// <summary>
+    ///   Pixels of one block while the layer is saved to a TIFF file.
+    /// </summary>
+    internal struct Q29
+    {
+      internal int[]    pix       ;
+      internal int      trcolor   ;
+    }
+  }
+}
