@@ -1645,6 +1645,16 @@ namespace LorlaRel.RENNORIX.PVL {
             }
         }
 
+        /// <summary>
+        /// True where the active cell lies inside the grid (column and row from 1).
+        /// </summary>
+        public bool IsActiveCell {
+            get {
+                return ActiveCell.X >= 1 && ActiveCell.X <= ColumnsCount &&
+                       ActiveCell.Y >= 1 && ActiveCell.Y <= RowsCount;
+            }
+        }
+
         /// <inheritdoc/>
         public bool ActiveEditor {
             get {

@@ -13,7 +13,7 @@ namespace LorlaRel.RENNORIX.PVL
 	/// Static holder for the WinForms layer: option and enum shortcuts, combo box item helpers, the
 	/// colour list, native control registration and drawing helpers.
 	/// </summary>
-	public static class __Global
+	public static partial class __Global
 	{
 		public const DRAROVEL_PvlControl3DOption NoOptions = DRAROVEL_PvlControl3DOption.NoOptions;
 		public const DRAROVEL_PvlControl3DOption ShowNavigation = DRAROVEL_PvlControl3DOption.ShowNavigation;
