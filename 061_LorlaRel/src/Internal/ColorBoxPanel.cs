@@ -42,7 +42,7 @@ namespace Internal
             // border.
             if (params_BitmapColor == LorlaRel.RENNORIX.DRAROVEL_Color.None)
             {
-                LorlaRel.RENNORIX.PVL.__Global.lA2Q(
+                LorlaRel.RENNORIX.PVL.__Global.DrawTransparencyGrid(
                     args.Graphics,
                     LorlaRel.RTL.__Global.GISColor(BackColor),
                     LorlaRel.RTL.__Global.Rect(0, 0, Width, Height),
@@ -52,7 +52,7 @@ namespace Internal
             }
             else
             {
-                LorlaRel.RENNORIX.PVL.__Global.lA2Q(
+                LorlaRel.RENNORIX.PVL.__Global.DrawTransparencyGrid(
                    args.Graphics,
                    params_BitmapColor,
                    LorlaRel.RTL.__Global.Rect(0, 0, Width, Height),

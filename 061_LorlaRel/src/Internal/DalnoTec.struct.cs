@@ -208,7 +208,7 @@ class LasPoint2 :  LasPoint0
               }
             override public uint GetColor(  )
               {
-                uint result = LorlaRel.RENNORIX.__Global.ogP( Red , Green , Blue ) ;
+                uint result = LorlaRel.RENNORIX.__Global.convertLASColor( Red , Green , Blue ) ;
                 return result ;
               }
             override public string GetInfo(  )
@@ -239,7 +239,7 @@ class LasPoint3 :  LasPoint0
               }
             override public uint GetColor(  )
               {
-                uint result = LorlaRel.RENNORIX.__Global.ogP( Red , Green , Blue ) ;
+                uint result = LorlaRel.RENNORIX.__Global.convertLASColor( Red , Green , Blue ) ;
                 return result ;
               }
             override public string GetInfo(  )
@@ -410,7 +410,7 @@ class LasPoint7 :  LasPoint6
               }
             override public uint GetColor(  )
               {
-                uint result = LorlaRel.RENNORIX.__Global.ogP( Red , Green , Blue ) ;
+                uint result = LorlaRel.RENNORIX.__Global.convertLASColor( Red , Green , Blue ) ;
                 return result ;
               }
             override public string GetInfo(  )
@@ -686,7 +686,7 @@ class LaszipPointReader :  LasPointBase
               }
             override public uint GetColor(  )
               {
-                uint result = LorlaRel.RENNORIX.__Global.ogP( Record.Rgb[ 0 ] , Record.Rgb[ 1 ] , Record.Rgb[ 2 ] ) ;
+                uint result = LorlaRel.RENNORIX.__Global.convertLASColor( Record.Rgb[ 0 ] , Record.Rgb[ 1 ] , Record.Rgb[ 2 ] ) ;
                 return result ;
               }
             override public string GetInfo(  )
