@@ -921,83 +921,81 @@ namespace Internal {
             this.fset_ZoomChangeEvent(p0);
         }
         /// <summary>
-        /// Reads the handler straight from the control member WAc3. It does not read the
-        /// beforePaintEvent field used by the public BeforePaintEvent property.
+        /// Reads the handler straight from the control's BeforePaint field.
         /// </summary>
         internal LorlaRel.RENNORIX.DRAROVEL_PaintEvent fget_BeforePaintEvent() {
-            LorlaRel.RENNORIX.DRAROVEL_PaintEvent a = (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).WAc3;
+            LorlaRel.RENNORIX.DRAROVEL_PaintEvent a = (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).BeforePaint;
             return a;
         }
         LorlaRel.RENNORIX.DRAROVEL_PaintEvent LorlaRel.RENNORIX.PVL.IGIS_PvlViewerBmp.fget_BeforePaintEvent() {
             return this.fget_BeforePaintEvent();
         }
         internal void fset_BeforePaintEvent(LorlaRel.RENNORIX.DRAROVEL_PaintEvent a) {
-            (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).WAc3 = a;
+            (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).BeforePaint = a;
         }
         void LorlaRel.RENNORIX.PVL.IGIS_PvlViewerBmp.fset_BeforePaintEvent(LorlaRel.RENNORIX.DRAROVEL_PaintEvent p0) {
             this.fset_BeforePaintEvent(p0);
         }
         /// <summary>
-        /// Reads the control member OAc6 directly, separate from the afterPaintEvent field.
+        /// Reads the handler straight from the control's AfterPaint field.
         /// </summary>
         internal LorlaRel.RENNORIX.DRAROVEL_PaintEvent fget_AfterPaintEvent() {
-            LorlaRel.RENNORIX.DRAROVEL_PaintEvent a = (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).OAc6;
+            LorlaRel.RENNORIX.DRAROVEL_PaintEvent a = (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).AfterPaint;
             return a;
         }
         LorlaRel.RENNORIX.DRAROVEL_PaintEvent LorlaRel.RENNORIX.PVL.IGIS_PvlViewerBmp.fget_AfterPaintEvent() {
             return this.fget_AfterPaintEvent();
         }
         internal void fset_AfterPaintEvent(LorlaRel.RENNORIX.DRAROVEL_PaintEvent a) {
-            (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).OAc6 = a;
+            (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).AfterPaint = a;
         }
         void LorlaRel.RENNORIX.PVL.IGIS_PvlViewerBmp.fset_AfterPaintEvent(LorlaRel.RENNORIX.DRAROVEL_PaintEvent p0) {
             this.fset_AfterPaintEvent(p0);
         }
         /// <summary>
-        /// Reads the control member VAcK directly, separate from the beforePaintRendererEvent
-        /// field.
+        /// Reads the handler straight from the control's BeforePaintRenderer field.
         /// </summary>
         internal LorlaRel.RENNORIX.DRAROVEL_RendererEvent fget_BeforePaintRendererEvent() {
-            LorlaRel.RENNORIX.DRAROVEL_RendererEvent a = (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).VAcK;
+            LorlaRel.RENNORIX.DRAROVEL_RendererEvent a = (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).BeforePaintRenderer;
             return a;
         }
         LorlaRel.RENNORIX.DRAROVEL_RendererEvent LorlaRel.RENNORIX.PVL.IGIS_PvlViewerBmp.fget_BeforePaintRendererEvent() {
             return this.fget_BeforePaintRendererEvent();
         }
         internal void fset_BeforePaintRendererEvent(LorlaRel.RENNORIX.DRAROVEL_RendererEvent a) {
-            (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).VAcK = a;
+            (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).BeforePaintRenderer = a;
         }
         void LorlaRel.RENNORIX.PVL.IGIS_PvlViewerBmp.fset_BeforePaintRendererEvent(LorlaRel.RENNORIX.DRAROVEL_RendererEvent p0) {
             this.fset_BeforePaintRendererEvent(p0);
         }
         /// <summary>
-        /// Reads the control member eAcl directly, separate from the afterPaintRendererEvent field.
+        /// Reads the handler straight from the control's AfterPaintRenderer field.
         /// </summary>
         internal LorlaRel.RENNORIX.DRAROVEL_RendererEvent fget_AfterPaintRendererEvent() {
-            LorlaRel.RENNORIX.DRAROVEL_RendererEvent a = (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).eAcl;
+            LorlaRel.RENNORIX.DRAROVEL_RendererEvent a = (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).AfterPaintRenderer;
             return a;
         }
         LorlaRel.RENNORIX.DRAROVEL_RendererEvent LorlaRel.RENNORIX.PVL.IGIS_PvlViewerBmp.fget_AfterPaintRendererEvent() {
             return this.fget_AfterPaintRendererEvent();
         }
         internal void fset_AfterPaintRendererEvent(LorlaRel.RENNORIX.DRAROVEL_RendererEvent a) {
-            (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).eAcl = a;
+            (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).AfterPaintRenderer = a;
         }
         void LorlaRel.RENNORIX.PVL.IGIS_PvlViewerBmp.fset_AfterPaintRendererEvent(LorlaRel.RENNORIX.DRAROVEL_RendererEvent p0) {
             this.fset_AfterPaintRendererEvent(p0);
         }
         /// <summary>
-        /// Reads the control member AAcT directly, separate from the paintExtraEvent field.
+        /// Reads the handler straight from the control's PaintExtraRenderer field.
         /// </summary>
         internal LorlaRel.RENNORIX.DRAROVEL_RendererEvent fget_PaintExtraEvent() {
-            LorlaRel.RENNORIX.DRAROVEL_RendererEvent a = (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).AAcT;
+            LorlaRel.RENNORIX.DRAROVEL_RendererEvent a = (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).PaintExtraRenderer;
             return a;
         }
         LorlaRel.RENNORIX.DRAROVEL_RendererEvent LorlaRel.RENNORIX.PVL.IGIS_PvlViewerBmp.fget_PaintExtraEvent() {
             return this.fget_PaintExtraEvent();
         }
         internal void fset_PaintExtraEvent(LorlaRel.RENNORIX.DRAROVEL_RendererEvent a) {
-            (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).AAcT = a;
+            (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp).PaintExtraRenderer = a;
         }
         void LorlaRel.RENNORIX.PVL.IGIS_PvlViewerBmp.fset_PaintExtraEvent(LorlaRel.RENNORIX.DRAROVEL_RendererEvent p0) {
             this.fset_PaintExtraEvent(p0);
