@@ -28,7 +28,7 @@ namespace Internal
                 { object tmpObj = Feature.Data; LorlaRel.RTL.__Global.FreeObject(ref tmpObj); Feature.Data = (System.IO.Stream)tmpObj; }
                 try
                 {
-                    param = Owner.tVrY(Url, Owner.tVHH, Owner.RVHA);
+                    param = Owner.fetchUrl(Url, Owner.FUser, Owner.FPass);
                     Feature.HTTPStatus = param.Status;
                     if (param.Status == 200)
                     {
@@ -36,7 +36,7 @@ namespace Internal
                         // The stream is rewound so the reader starts at the first byte.
                         Feature.Data.Position = 0;
                         Feature.LastUrl = Url;
-                        Feature.rVrA = 2;
+                        Feature.state = 2;
                     }
                     else
                     {
@@ -44,14 +44,14 @@ namespace Internal
                         // fetched again and the error body stays readable.
                         Feature.Data = param.Stream;
                         Feature.LastUrl = Url;
-                        Feature.rVrA = 3;
+                        Feature.state = 3;
                     }
                 }
                 catch (System.Exception)
                 {
                     // On an exception LastUrl is left unchanged, so the next run with this URL
                     // fetches again.
-                    Feature.rVrA = 3;
+                    Feature.state = 3;
                 }
             }
             else
@@ -61,7 +61,7 @@ namespace Internal
                 if (Feature.Data != null)
                     Feature.Data.Position = 0;
 
-                Feature.rVrA = 2;
+                Feature.state = 2;
             }
         }
     }
