@@ -346,11 +346,11 @@ namespace Internal
 					int deviation = FindStraightRun(segment, requiredLength, maxTravel, ref state.PointA, ref state.PointB);
 					if (deviation < 0)
 					{
-						if ((Shape.Params.Labels.Position & DRAROVEL_LabelPosition.Follow) == 0)
+						if ((Shape.Params.Labels.Position & DRAROVEL_LabelPosition.Flow) == 0)
 						{
 							return result;
 						}
-						// With Follow positioning the required straight length shrinks one pixel
+						// With Flow positioning the required straight length shrinks one pixel
 						// per failure, down to 2.
 						requiredLength--;
 						if (requiredLength > 1)
