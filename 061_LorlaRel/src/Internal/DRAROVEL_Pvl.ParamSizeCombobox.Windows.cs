@@ -30,7 +30,7 @@ namespace Internal
 			( ( ComboBox )oControl ).SelectedValueChanged += new EventHandler( onSelectionChanged ) ;
 			// The native control is attached to the context's parent control; if that parent is
 			// not a Control, the combo box has no parent.
-			oControl.Parent = a.NativeParent as Control ;
+			( oControl as Control ).Parent = a.NativeParent as Control ;
 		}
 
 		protected internal void onSelectionChanged( Object _sender, EventArgs _e )
