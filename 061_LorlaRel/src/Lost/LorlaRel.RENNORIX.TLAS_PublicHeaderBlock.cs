@@ -9,7 +9,7 @@ namespace LorlaRel.RENNORIX
   /// </summary>
   internal class TLAS_PublicHeaderBlock
   {
-    public string   FileSignature ;
+    public byte[]   FileSignature ;
     public UInt16   FileSourceID ;
     public UInt16   GlobalEncoding ;
     public UInt32   ProjectIDGUIDdata1 ;
@@ -59,7 +59,7 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public void Clean()
     {
-      FileSignature = "" ;
+      FileSignature = new byte[0] ;
       FileSourceID = 0 ;
       GlobalEncoding = 0 ;
       ProjectIDGUIDdata1 = 0 ;
@@ -100,7 +100,7 @@ namespace LorlaRel.RENNORIX
       int i ;
 
       _stream.ReadBytesCnt( sig, 4 ) ;
-      FileSignature = LorlaRel.RTL.__Global.ConvertAnsiString( sig, 4 ) ;
+      FileSignature = sig ;
       _stream.ReadWord( ref FileSourceID, 2 ) ;
       _stream.ReadWord( ref GlobalEncoding, 2 ) ;
       _stream.ReadCardinal( ref ProjectIDGUIDdata1, 4 ) ;
@@ -156,7 +156,7 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public bool Check()
     {
-      return ( FileSignature == "LASF" ) &&
+      return ( LorlaRel.RTL.__Global.ConvertAnsiString( FileSignature ) == "LASF" ) &&
              ( VersionMajor == 1 ) &&
              ( PointDataRecordLength > 0 ) ;
     }

@@ -143,7 +143,7 @@ namespace LorlaRel.RENNORIX
 				return true ;
 			}
 			long num = 0 ;
-			if ( LorlaRel.RTL.__Global.TryStrToInt64( txt, ref num ) && num >= 0 && num <= uint.MaxValue )
+			if ( LorlaRel.RTL.__Global.TryStrToInt64( txt, out num ) && num >= 0 && num <= uint.MaxValue )
 			{
 				_color = FromARGB( (uint)num ) ;
 				return true ;

@@ -469,7 +469,7 @@ namespace LorlaRel.RENNORIX
                         // The font name is a fixed 32-byte field.
                         System.Array.Resize(ref buf, 32);
                         ReadBuffer(buf, 32);
-                        TabFontDef[indeks].szFontName = buf.ConvertAnsiString();
+                        TabFontDef[indeks].szFontName = LorlaRel.RTL.__Global.ConvertAnsiString(buf);
                         break;
                     case 4:
                         if (TabSymbolDef != null)

@@ -143,7 +143,7 @@ namespace LorlaRel.RENNORIX {
 					System.Array.Resize<byte>( ref data , len ) ;
 					LorlaRel.RTL.TStreamExtender.Read( res.Stream, data , (int)( LorlaRel.RTL.TStreamExtender.Size( res.Stream )) ) ;
 
-					data_str = LorlaRel.RTL.__Global.ConvertAnsiString( data , 0, (int)( LorlaRel.RTL.TStreamExtender.Size( res.Stream )), 0 , 0 ) ;
+					data_str = LorlaRel.RTL.__Global.ConvertAnsiString( data , (int)( LorlaRel.RTL.TStreamExtender.Size( res.Stream )) ) ;
 				}
 			}
 			finally {

@@ -111,7 +111,7 @@ namespace LorlaRel.RTL
             public object this[int _index] { get { return FOwner.get_Objects(_index); } set { FOwner.set_Objects(_index, value); } }
         }
 
-        public struct ValuesAccessor
+        public sealed class ValuesAccessor
         {
             private readonly TStrings FOwner;
             internal ValuesAccessor(TStrings _owner) { FOwner = _owner; }

@@ -252,6 +252,12 @@ namespace LorlaRel.RTL
             return Math.Abs(_a - _b) <= eps;
         }
 
+        /// <summary>True where the two values differ by no more than the given tolerance.</summary>
+        public static bool SameValue(double _a, double _b, double _epsilon)
+        {
+            return Math.Abs(_a - _b) <= _epsilon;
+        }
+
         /// <summary>-1, 0 or 1 as the first value is less, equal or greater.</summary>
         public static int CompareValue(double _a, double _b)
         {
@@ -429,7 +435,7 @@ namespace LorlaRel.RTL
         {
             long l = 0;
             _result = 0;
-            if (!TryStrToInt64(_value, ref l) || l < int.MinValue || l > int.MaxValue)
+            if (!TryStrToInt64(_value, out l) || l < int.MinValue || l > int.MaxValue)
                 return false;
             _result = (int)l;
             return true;
@@ -439,14 +445,15 @@ namespace LorlaRel.RTL
         public static long StrToInt64(string _value)
         {
             long res = 0;
-            if (!TryStrToInt64(_value, ref res))
+            if (!TryStrToInt64(_value, out res))
                 throw new FormatException(string.Format("'{0}' is not a valid integer value", _value));
             return res;
         }
 
         /// <summary>64-bit integer from a decimal or $hex/0x string.</summary>
-        public static bool TryStrToInt64(string _value, ref long _result)
+        public static bool TryStrToInt64(string _value, out long _result)
         {
+            _result = 0;
             if (_value == null)
                 return false;
             string s = _value.Trim();
@@ -585,13 +592,12 @@ namespace LorlaRel.RTL
             return _value;
         }
 
-        /// <summary>Text as it reads after a round trip through the ANSI code page.</summary>
-        public static string ConvertAnsiString(string _value)
+        /// <summary>Bytes of the text in the ANSI code page.</summary>
+        public static byte[] ConvertAnsiString(string _value)
         {
             if (_value == null)
-                return "";
-            Encoding ansi = Encoding.GetEncoding(1252);
-            return ansi.GetString(ansi.GetBytes(_value));
+                return new byte[0];
+            return Encoding.GetEncoding(1252).GetBytes(_value);
         }
 
         /// <summary>Text of the bytes in the ANSI code page.</summary>
@@ -1028,6 +1034,8 @@ namespace LorlaRel.RTL
         public static string ExtractFileDir(string _path) => Path.GetDirectoryName(_path ?? "") ?? "";
         public static string GetPathNoExt(string _path) => Path.Combine(ExtractFilePath(_path), Path.GetFileNameWithoutExtension(_path ?? ""));
         public static string GetCurrentDir() => Directory.GetCurrentDirectory();
+        public static string ExpandFileName(string _path) => Path.GetFullPath(_path);
+        public static bool SetCurrentDir(string _path) { try { Directory.SetCurrentDirectory(_path); return true; } catch (Exception) { return false; } }
         public static string ParamStr(int _index) { string[] a = Environment.GetCommandLineArgs(); return _index < a.Length ? a[_index] : ""; }
 #pragma warning restore 1591
 
