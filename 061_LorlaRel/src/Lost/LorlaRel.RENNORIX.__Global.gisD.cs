@@ -1,3 +1,5 @@
+using System;
+
 namespace LorlaRel.RENNORIX
 {
   public static partial class __Global
@@ -30,6 +32,50 @@ namespace LorlaRel.RENNORIX
            ( ( _c >= '\uFE70' ) && ( _c <= '\uFEFF' ) ) )
         return 2 ;
       return 1 ;
+    }
+
+    /// <summary>
+    /// Latitude (_eps) and longitude (_phi) of a point given in degrees (X longitude,
+    /// Y latitude), in radians, as the sun position routines take them.
+    /// </summary>
+    internal static void Latlon2ECI( DRAROVEL_Point _ptg, ref double _eps, ref double _phi )
+    {
+      _eps = _ptg.Y * Math.PI / 180.0 ;
+      _phi = _ptg.X * Math.PI / 180.0 ;
+    }
+
+    /// <summary>
+    /// Day of the year (1 for January 1st) of a date.
+    /// </summary>
+    internal static ushort UTC2Day( DateTime _time )
+    {
+      return (ushort)_time.DayOfYear ;
+    }
+
+    /// <summary>
+    /// Equation of time in minutes (apparent minus mean solar time) for a day of the year.
+    /// </summary>
+    internal static double UTC2EqTime( int _day )
+    {
+      double b = 2.0 * Math.PI * ( _day - 81 ) / 364.0 ;
+      return 9.87 * Math.Sin( 2.0 * b ) - 7.53 * Math.Cos( b ) - 1.5 * Math.Sin( b ) ;
+    }
+
+    /// <summary>
+    /// Solar altitude above the horizon and azimuth (clockwise from north), both in degrees, at
+    /// latitude _eps (radians), local solar time _teta (hours) and day of the year _day.
+    /// </summary>
+    internal static void ECI2Horizon( double _eps, double _teta, int _day,
+                                      ref double _altitude, ref double _azimuth )
+    {
+      double decl = 23.45 * Math.PI / 180.0 * Math.Sin( 2.0 * Math.PI * ( 284 + _day ) / 365.0 ) ;
+      double h = ( _teta - 12.0 ) * 15.0 * Math.PI / 180.0 ;
+      double sin_alt = Math.Sin( _eps ) * Math.Sin( decl ) +
+                       Math.Cos( _eps ) * Math.Cos( decl ) * Math.Cos( h ) ;
+      _altitude = Math.Asin( Math.Max( -1.0, Math.Min( 1.0, sin_alt ) ) ) * 180.0 / Math.PI ;
+      double az = Math.Atan2( Math.Sin( h ),
+                              Math.Cos( h ) * Math.Sin( _eps ) - Math.Tan( decl ) * Math.Cos( _eps ) ) ;
+      _azimuth = ( az * 180.0 / Math.PI + 180.0 ) % 360.0 ;
     }
   }
 }
