@@ -114,6 +114,9 @@ namespace LorlaRel.RTL
         /// <summary>Reads up to _count bytes into the start of _buf; the count read.</summary>
         public int Read(byte[] _buf, int _count) => readRaw(_buf, _count);
 
+        /// <summary>Writes the first _count bytes of _buf; the count written.</summary>
+        public int Write(byte[] _buf, int _count) => writeRaw(_buf, _count);
+
         /// <summary>Writes the first _count bytes of _buf.</summary>
         public void WriteBuffer(byte[] _buf, int _count)
         {
