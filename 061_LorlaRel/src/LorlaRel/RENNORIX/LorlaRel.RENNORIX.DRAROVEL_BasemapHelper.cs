@@ -95,7 +95,7 @@ namespace LorlaRel.RENNORIX
 			/// </param>
 			public DRAROVEL_BasemapHelper( IGIS_Viewer _wnd, object _bmp )
 			{
-				Internal.cc6.VTki() ;
+				global::Internal.cc6.VTki() ;
 
 				oParent         = _wnd ;
 				iTerminate      = false;
