@@ -266,7 +266,7 @@ namespace LorlaRel.RENNORIX
             llayer.readXML(lnode);
             flegendlayers.Add(llayer);
           }catch(Exception) {
-            TObject.Free(ref llayer);
+            LorlaRel.RTL.__Global.FreeObject(ref llayer);
           }
         }
         else if (lnode.NodeName == "legendgroup") {
@@ -369,7 +369,7 @@ namespace LorlaRel.RENNORIX
           return DRAROVEL_Color.Black;
       }
       finally{
-        TObject.Free(ref ltok);
+        LorlaRel.RTL.__Global.FreeObject(ref ltok);
       }
     }
     #endregion //Private

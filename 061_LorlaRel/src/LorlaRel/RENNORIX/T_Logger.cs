@@ -67,8 +67,8 @@ namespace LorlaRel.RENNORIX
     /// <inheritdoc/>
     override protected internal void doDestroy()
     {
-      TObject.Free(ref FWarnings);
-      TObject.Free(ref FErrros  );
+      LorlaRel.RTL.__Global.FreeObject(ref FWarnings);
+      LorlaRel.RTL.__Global.FreeObject(ref FErrros  );
 
       base.doDestroy();
     }
@@ -249,7 +249,7 @@ namespace LorlaRel.RENNORIX
         }
         finally{
           lLocker.UnlockThread();
-          TObject.Free(ref lLocker);
+          LorlaRel.RTL.__Global.FreeObject(ref lLocker);
         }
       }
     #endregion //Private
