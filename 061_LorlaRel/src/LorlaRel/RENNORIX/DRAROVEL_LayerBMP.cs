@@ -263,7 +263,7 @@ namespace LorlaRel.RENNORIX
 				    // 0.
 				    lyr.Stream.Position=0;
 
-					fileStream = new LorlaRel.RTL.DRAROVEL_BaseStream(lyr.Stream);
+					fileStream = new DRAROVEL_MemoryStream(lyr.Stream);
 				}
 				else
 					fileStream = new DRAROVEL_FileStream(lyr.Path, 32u); 	

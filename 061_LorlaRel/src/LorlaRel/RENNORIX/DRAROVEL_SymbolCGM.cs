@@ -868,7 +868,7 @@ namespace LorlaRel.RENNORIX
                 }
                 else
                 {
-                    stream = new LorlaRel.RTL.DRAROVEL_BaseStream(_stream);
+                    stream = new DRAROVEL_MemoryStream(_stream);
                     ownStream = true;
                 }
             }
@@ -1930,6 +1930,23 @@ namespace LorlaRel.RENNORIX
         {
             getBuffer(ref _v, 2);
             return System.BitConverter.ToInt16(_v.buf, 0);
+        }
+
+        /// <summary>
+        /// Generic operation for reading numbers by precision.
+        /// </summary>
+        /// <param name="_v">v</param>
+        /// <returns>
+        /// the number value
+        /// </returns>
+        internal static int getI24(ref DRAROVEL_SymbolCGM.T_buffer _v)
+        {
+            // The three bytes stand in machine order after getBuffer; bit 23 is the sign.
+            getBuffer(ref _v, 3);
+            int result = _v.buf[0] | (_v.buf[1] << 8) | (_v.buf[2] << 16);
+            if ((result & 0x800000) != 0)
+                result -= 0x1000000;
+            return result;
         }
 
         internal static uint getU16(ref DRAROVEL_SymbolCGM.T_buffer _v)

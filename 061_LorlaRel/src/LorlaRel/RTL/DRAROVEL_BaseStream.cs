@@ -149,6 +149,7 @@ namespace LorlaRel.RTL
         public int ReadUInt64(ref ulong _value, int _count = 8) { _value = BitConverter.ToUInt64(readValue(8, _count), 0); return Math.Min(_count, 8); }
         public int ReadSingle(ref float _value, int _count = 4) { _value = BitConverter.ToSingle(readValue(4, _count), 0); return Math.Min(_count, 4); }
         public int ReadDouble(ref double _value, int _count = 8) { _value = BitConverter.ToDouble(readValue(8, _count), 0); return Math.Min(_count, 8); }
+        public int ReadChar(ref char _value, int _count = 1) { _value = (char)BitConverter.ToUInt16(readValue(2, _count), 0); return Math.Min(_count, 2); }
         public int ReadBoolean(ref bool _value, int _count = 1) { byte[] b = readValue(1, _count); _value = b[0] != 0; return Math.Min(_count, 1); }
 
         public int WriteByte(byte _value, int _count) => writeRaw(new[] { _value }, _count);
