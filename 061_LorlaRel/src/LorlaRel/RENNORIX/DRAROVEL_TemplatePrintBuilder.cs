@@ -1149,7 +1149,7 @@ namespace LorlaRel.RENNORIX
             int _idx;
             DRAROVEL_Extent _ex;
              DRAROVEL_Extent n;
-             n = DRAROVEL_Extent.Create();
+             n = new DRAROVEL_Extent();
 
             _ex = n;
             _idx = getNodeIndex(ref ctx);
