@@ -468,7 +468,7 @@ namespace LorlaRel.RENNORIX
 
                         // The font name is a fixed 32-byte field.
                         System.Array.Resize(ref buf, 32);
-                        ReadBuffer(buf, 32);
+                        this.ReadBuffer(ref buf, 32);
                         TabFontDef[indeks].szFontName = LorlaRel.RTL.__Global.ConvertAnsiString(buf);
                         break;
                     case 4:
