@@ -269,6 +269,8 @@ public DRAROVEL_GPBReader( byte[] _buf, uint _len )
 /// </summary>
 public int GetWireType(int _key) { return (_key & 7); }
 public int GetFieldNumber(int _key) { return (_key>>3); }
+public int MakeKey(int _field, int _wireType) { return (_field<<3) | _wireType; }
+public int MakeKey(int _field, DRAROVEL_GPBWireTyped _wireType) { return MakeKey(_field, (int)_wireType); }
 public uint ReadSize() { return readVarUInt32(); }
 public int ReadFieldKey() { return readVarInt32(); }
 
