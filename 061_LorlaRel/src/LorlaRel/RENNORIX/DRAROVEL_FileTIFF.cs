@@ -1381,7 +1381,7 @@ namespace LorlaRel.RENNORIX {
         var par=LorlaRel.RTL.__Global.StringLast(a.txt);
         for (i=0;i<=par;i++)
         {  v=(byte)(a.txt)[i];
-            a.owner.fileStream.WriteByte( ref v , 1 ) ;}
+            a.owner.fileStream.WriteByte( v , 1 ) ;}
     }
 
 
