@@ -94,7 +94,7 @@ namespace LorlaRel.RENNORIX
 			if (lAnsi == "NITF02.")
 			{
 				MyFile.Seek(360, SeekOrigin.Begin);
-				MyFile.ReadBuffer(lb, (int)LorlaRel.RTL.__Global.Min(MyFile.Size - MyFile.Position, 1024L));
+				MyFile.ReadBuffer(ref lb, (int)LorlaRel.RTL.__Global.Min(MyFile.Size - MyFile.Position, 1024L));
 				i = __Global.Rn(lb, 1024, 0, 0, "RPFHDR00048", 0);
 				lLocation = 360 + i + 11;
 			}
@@ -178,7 +178,7 @@ namespace LorlaRel.RENNORIX
 				EpnO(ref pathnameRecords[k].Length);
 				i = pathnameRecords[k].Length;
 				Array.Resize(ref pathnameRecords[k].Path, i);
-				MyFile.ReadBuffer(pathnameRecords[k].Path, pathnameRecords[k].Length);
+				MyFile.ReadBuffer(ref pathnameRecords[k].Path, pathnameRecords[k].Length);
 			}
 
 			{ object o = MyFile; LorlaRel.RTL.__Global.FreeObject(ref o); MyFile = (DRAROVEL_FileStream)o; };
@@ -400,7 +400,7 @@ namespace LorlaRel.RENNORIX
 				if (lAnsi == "NITF02.")
 				{
 					MyFile.Seek(360, SeekOrigin.Begin);
-					MyFile.ReadBuffer(buffer, (int)LorlaRel.RTL.__Global.Min(MyFile.Size - MyFile.Position, 1024L));
+					MyFile.ReadBuffer(ref buffer, (int)LorlaRel.RTL.__Global.Min(MyFile.Size - MyFile.Position, 1024L));
 					position = __Global.Rn(buffer, 1024, 0, 0, "RPFHDR00048", 0);
 					lLocation = 360 + position + 11;
 				}
@@ -728,7 +728,7 @@ namespace LorlaRel.RENNORIX
 			if (LorlaRel.RTL.__Global.ConvertAnsiString(lbA) == "NITF02.")
 			{
 				MyFile.Seek(360, SeekOrigin.Begin);
-				MyFile.ReadBuffer(buffer, (int)LorlaRel.RTL.__Global.Min(MyFile.Size - MyFile.Position, 1024L));
+				MyFile.ReadBuffer(ref buffer, (int)LorlaRel.RTL.__Global.Min(MyFile.Size - MyFile.Position, 1024L));
 				position = __Global.Rn(buffer, 1024, 0, 0, "RPFHDR00048", 0);
 				lLocation = 360 + position + 11;
 			}
