@@ -2218,15 +2218,15 @@ namespace LorlaRel.RENNORIX
 			try
 			{
 				cursorSql[ _cursor ].curInUse = false ;
-				FreeObject( cursorSql[ _cursor ].currPoint ) ;
+				FreeObject( ref cursorSql[ _cursor ].currPoint ) ;
 				cursorSql[ _cursor ].currPoint = null ;
-				FreeObject( cursorSql[ _cursor ].currMultipoint ) ;
+				FreeObject( ref cursorSql[ _cursor ].currMultipoint ) ;
 				cursorSql[ _cursor ].currMultipoint = null ;
-				FreeObject( cursorSql[ _cursor ].currArc ) ;
+				FreeObject( ref cursorSql[ _cursor ].currArc ) ;
 				cursorSql[ _cursor ].currArc = null ;
-				FreeObject( cursorSql[ _cursor ].currPolygon ) ;
+				FreeObject( ref cursorSql[ _cursor ].currPolygon ) ;
 				cursorSql[ _cursor ].currPolygon = null ;
-				FreeObject( cursorSql[ _cursor ].currComplex ) ;
+				FreeObject( ref cursorSql[ _cursor ].currComplex ) ;
 				cursorSql[ _cursor ].currComplex = null ;
 				// Unused slots at the end are trimmed, so that the array ends at the highest
 				// cursor still in use. Unused slots below it are kept.
