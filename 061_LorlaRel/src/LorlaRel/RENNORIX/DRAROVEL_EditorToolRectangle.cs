@@ -89,7 +89,7 @@ namespace LorlaRel.RENNORIX {
       p1 = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen( __Global.GisPoint(rctf.Left, rctf.Top) ) ;
       p2 = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen( __Global.GisPoint(rctf.Right, rctf.Bottom) ) ;
 
-      FRenderer.CanvasDrawRectangle(LorlaRel.RTL.__Global.Rect(p1, p2));
+      FRenderer.CanvasDrawRectangle(LorlaRel.RTL.__Global.Rect(p1.X, p1.Y, p2.X, p2.Y));
     }
 
     /// <summary>
