@@ -468,8 +468,8 @@ namespace LorlaRel.RENNORIX
 
                         // The font name is a fixed 32-byte field.
                         System.Array.Resize(ref buf, 32);
-                        ReadBuffer(buf, 32);
-                        TabFontDef[indeks].szFontName = buf.ConvertAnsiString();
+                        this.ReadBuffer(ref buf, 32);
+                        TabFontDef[indeks].szFontName = LorlaRel.RTL.__Global.ConvertAnsiString(buf);
                         break;
                     case 4:
                         if (TabSymbolDef != null)
