@@ -751,6 +751,77 @@ namespace LorlaRel.RENNORIX.WPF
     }
 
     /// <summary>
+    ///   Prints the map onto a bitmap at the visible extent; a null bitmap is replaced by a
+    ///   new one of the canvas size. Skipped during a paint, as the WinForms control's.
+    /// </summary>
+    public void PrintBmp( ref DRAROVEL_Bitmap _bmp )
+    {
+      PrintBmp( ref _bmp, false ) ;
+    }
+
+    /// <summary>
+    ///   Prints the map onto a bitmap at the visible extent through drawToBitmap, tiled when
+    ///   the control paints tiled. Skipped during a paint; a null bitmap is replaced by a new
+    ///   one of the canvas size.
+    /// </summary>
+    public void PrintBmp( ref DRAROVEL_Bitmap _bmp, bool _full )
+    {
+      if ( InPaint ) return ;
+
+      DRAROVEL_Bitmap bitmap ;
+      if ( _bmp != null )
+        bitmap = _bmp ;
+      else
+        bitmap = new DRAROVEL_Bitmap( ControlCanvasWidth(), ControlCanvasHeight() ) ;
+
+      double scale = 0.0 ;
+      drawToBitmap( bitmap.NativeBitmap as System.Drawing.Bitmap, VisibleExtent, ref scale, TiledPaint ) ;
+      if ( _bmp == null ) _bmp = bitmap ;
+    }
+
+    /// <summary>
+    ///   Loads the standard mode cursors from the assembly's resources (the "_2X" images on
+    ///   large system cursors) and gives them to every mode whose cursor is unset, as the
+    ///   WinForms control loads its cursors.
+    /// </summary>
+    internal void QTWq()
+    {
+      System.Resources.ResourceManager resource_man = new System.Resources.ResourceManager(
+                                        "LorlaRel.RENNORIX.Properties.Resources",
+                                        typeof( LorlaRel.RENNORIX.Properties.Resources ).Assembly
+                                      ) ;
+      string suffix = SystemParameters.CursorHeight > 32 ? "_2X" : "" ;
+      Func<string, Cursor> load = ( _name ) =>
+        new Cursor( new System.IO.MemoryStream( (byte[])resource_man.GetObject( _name + suffix ) ) ) ;
+
+      FStdCursorDrag           = load( "HANDGRAB" ) ;
+      FStdCursorSelect         = load( "HANDPNT"  ) ;
+      FStdCursorZoom           = load( "HANDZOOM" ) ;
+      FStdCursorZoomEx         = load( "HANDZOOM" ) ;
+      FStdCursorEdit           = load( "HANDEDIT" ) ;
+      FStdCursorUserDefined    = load( "HANDPNT"  ) ;
+      FStdCursorCameraPosition = load( "CAMPOS"   ) ;
+      FStdCursorCameraRotation = load( "CAMROT"   ) ;
+      FStdCursorCameraXYZ      = load( "CAMXYZ"   ) ;
+      FStdCursorCameraXY       = load( "CAMXY"    ) ;
+      FStdCursorCameraZoom     = load( "CAMZOOM"  ) ;
+      FStdCursorSunPosition    = load( "SUNPOS"   ) ;
+
+      if ( FCursorForDrag           == null ) FCursorForDrag           = FStdCursorDrag           ;
+      if ( FCursorForSelect         == null ) FCursorForSelect         = FStdCursorSelect         ;
+      if ( FCursorForZoom           == null ) FCursorForZoom           = FStdCursorZoom           ;
+      if ( FCursorForZoomEx         == null ) FCursorForZoomEx         = FStdCursorZoomEx         ;
+      if ( FCursorForEdit           == null ) FCursorForEdit           = FStdCursorEdit           ;
+      if ( FCursorForUserDefined    == null ) FCursorForUserDefined    = FStdCursorUserDefined    ;
+      if ( FCursorForCameraPosition == null ) FCursorForCameraPosition = FStdCursorCameraPosition ;
+      if ( FCursorForCameraRotation == null ) FCursorForCameraRotation = FStdCursorCameraRotation ;
+      if ( FCursorForCameraXYZ      == null ) FCursorForCameraXYZ      = FStdCursorCameraXYZ      ;
+      if ( FCursorForCameraXY       == null ) FCursorForCameraXY       = FStdCursorCameraXY       ;
+      if ( FCursorForCameraZoom     == null ) FCursorForCameraZoom     = FStdCursorCameraZoom     ;
+      if ( FCursorForSunPosition    == null ) FCursorForSunPosition    = FStdCursorSunPosition    ;
+    }
+
+    /// <summary>
     ///   Prints the map on a new default printer document.
     /// </summary>
     public void Print()

@@ -29,7 +29,7 @@ namespace LorlaRel.RENNORIX.WPF
     {
         __Global.FindDotNET();
 
-        __Global.LorlaRel_isInDesignTime = DesignerProperties.GetIsInDesignMode(this);
+        __Global.DesignMode = DesignerProperties.GetIsInDesignMode(this);
         this.BorderThickness = new Thickness(1.0);
         this.BorderBrush = new SolidColorBrush( System.Windows.Media.Colors.Black);
       
@@ -39,7 +39,7 @@ namespace LorlaRel.RENNORIX.WPF
         viewer.BorderStyle = System.Windows.Forms.BorderStyle.None;
         
       
-        if ( !__Global.LorlaRel_isInDesignTime ) {
+        if ( !__Global.DesignMode ) {
             Host.Child = viewer;
         }
     }
