@@ -750,6 +750,102 @@ namespace LorlaRel.RENNORIX.WPF
       FViewer.WaitForNotBusy( _sender, _proc ) ;
     }
 
+    #region paint steps (as the WinForms control's paint helpers)
+
+    /// <summary>
+    ///   Paint step: runs the renderer event on the drawing context through the WPF renderer,
+    ///   when _active (a handler is set, the graticule is on).
+    /// </summary>
+    internal static void GTWF( ref vQt a, System.Windows.Media.DrawingContext _dc, bool _active,
+                               DRAROVEL_RendererEvent _event )
+    {
+      if ( !_active ) return ;
+      a.vo.YTWQ.PaintExtra( a.vo as IGIS_ViewerWnd, _dc, _event ) ;
+    }
+
+    /// <summary>
+    ///   Paint step: raises the routed paint event (before or after paint) with the drawing
+    ///   context as its context.
+    /// </summary>
+    internal static void qTWv( ref vQt a, System.Windows.Media.DrawingContext _dc, RoutedEvent _event )
+    {
+      a.vo.RaiseEvent( new DRAROVEL_PaintRoutedEventArgs( _event, _dc ) ) ;
+    }
+
+    /// <summary>
+    ///   Whole-pixel rectangle of a float rectangle, each edge rounded.
+    /// </summary>
+    internal static System.Drawing.Rectangle YTWj( ref vQt a, System.Drawing.RectangleF _rect )
+    {
+      return LorlaRel.RTL.__Global.Rect(
+               (int)LorlaRel.RTL.__Global.RoundS( _rect.Left   ),
+               (int)LorlaRel.RTL.__Global.RoundS( _rect.Top    ),
+               (int)LorlaRel.RTL.__Global.RoundS( _rect.Right  ),
+               (int)LorlaRel.RTL.__Global.RoundS( _rect.Bottom )
+             ) ;
+    }
+
+    /// <summary>
+    ///   True if the tile context was rendered at the visible extent.
+    /// </summary>
+    internal static bool NTWn( ref vQt a, DRAROVEL_TilerContext _tile )
+    {
+      return LorlaRel.RENNORIX.__Global.GisIsSameExtent( a.vo.VisibleExtent, _tile.Extent ) ;
+    }
+
+    /// <summary>
+    ///   Ratio of the tile context's map units per pixel to the visible extent's.
+    /// </summary>
+    internal static double sTW4( ref vQt a, DRAROVEL_TilerContext _tile )
+    {
+      DRAROVEL_Extent ve = a.vo.VisibleExtent ;
+      double width = a.vo.ControlCanvasWidth() ;
+
+      double sx = ( _tile.Extent.XMax - _tile.Extent.XMin ) / width ;
+      double sy = ( ve.XMax - ve.XMin ) / width ;
+
+      return sx / sy ;
+    }
+
+    /// <summary>
+    ///   Screen rectangle on which the tile context's bitmaps fit the visible extent; empty
+    ///   when a tile pixel would cover more than 1000 screen pixels.
+    /// </summary>
+    internal static System.Drawing.Rectangle iTW9( ref vQt a, DRAROVEL_TilerContext _tile )
+    {
+      System.Drawing.PointF v_tl = default( System.Drawing.PointF ) ;
+      System.Drawing.PointF v_br = default( System.Drawing.PointF ) ;
+
+      DRAROVEL_Extent ve = a.vo.VisibleExtent ;
+      double width  = a.vo.ControlCanvasWidth() ;
+      double height = a.vo.ControlCanvasHeight() ;
+
+      v_tl.X = (float)( ( _tile.Extent.XMax - _tile.Extent.XMin ) / width  ) ;
+      v_tl.Y = (float)( ( _tile.Extent.YMax - _tile.Extent.YMin ) / height ) ;
+
+      v_br.X = (float)( ( ve.XMax - ve.XMin ) / width  ) ;
+      v_br.Y = (float)( ( ve.YMax - ve.YMin ) / height ) ;
+
+      System.Drawing.RectangleF r = LorlaRel.RTL.__Global.RectF(
+        (float)(  ( ve.XMin - _tile.Extent.XMin ) / v_tl.X ),
+        (float)( -( ve.YMax - _tile.Extent.YMax ) / v_tl.X ),
+        (float)( -( ve.XMax - _tile.Extent.XMax ) / v_tl.X ),
+        (float)(  ( ve.YMin - _tile.Extent.YMin ) / v_tl.X )
+      ) ;
+
+      if ( LorlaRel.RTL.__Global.Abs( (double)( v_tl.X / v_br.X ) ) > 1000 )
+        return LorlaRel.RTL.__Global.Rect( 0, 0, 0, 0 ) ;
+
+      return LorlaRel.RTL.__Global.Rect(
+               (int)LorlaRel.RTL.__Global.RoundS( -r.Left * v_tl.X / v_br.X ),
+               (int)LorlaRel.RTL.__Global.RoundS( -r.Top  * v_tl.X / v_br.X ),
+               (int)LorlaRel.RTL.__Global.RoundS( r.Right  * v_tl.X / v_br.X + width  ),
+               (int)LorlaRel.RTL.__Global.RoundS( r.Bottom * v_tl.X / v_br.X + height )
+             ) ;
+    }
+
+    #endregion
+
     /// <summary>
     ///   Prints the map onto a bitmap at the visible extent; a null bitmap is replaced by a
     ///   new one of the canvas size. Skipped during a paint, as the WinForms control's.
