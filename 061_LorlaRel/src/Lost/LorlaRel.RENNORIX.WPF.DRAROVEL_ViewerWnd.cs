@@ -750,6 +750,56 @@ namespace LorlaRel.RENNORIX.WPF
       FViewer.WaitForNotBusy( _sender, _proc ) ;
     }
 
+    #region edit mode steps of the mouse handlers (as the WinForms control's Edit cases)
+
+    /// <summary>
+    ///   Press in Edit mode: the first contact starts an edit drag (STEY) and hands the editor
+    ///   the pointer kind and the press point; nearest when Control is not held.
+    /// </summary>
+    internal void UTWt( ref TQf ctx )
+    {
+      if ( ATWK.GestureState.DownCount != 1 ) return ;
+
+      STEY = true ;
+      assignCursor() ;
+
+      Editor.PointerMode = ctx.pointer ;
+      Editor.MouseBegin(
+        LorlaRel.RTL.__Global.Point( (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.X ),
+                                     (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.Y ) ),
+        ( Keyboard.Modifiers & ModifierKeys.Control ) != ModifierKeys.Control
+      ) ;
+    }
+
+    /// <summary>
+    ///   Move in Edit mode: an active edit drag passes every move to the editor.
+    /// </summary>
+    internal void YTW6( ref bQx ctx )
+    {
+      if ( !STEY ) return ;
+
+      Editor.MouseMove(
+        LorlaRel.RTL.__Global.Point( (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.X ),
+                                     (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.Y ) )
+      ) ;
+    }
+
+    /// <summary>
+    ///   Release in Edit mode: an active edit drag gives the editor the release point, then ends.
+    /// </summary>
+    internal void HTWW( ref HQT ctx )
+    {
+      if ( !STEY ) return ;
+
+      Editor.MouseEnd(
+        LorlaRel.RTL.__Global.Point( (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.X ),
+                                     (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.Y ) )
+      ) ;
+      STEY = false ;
+    }
+
+    #endregion
+
     #region paint steps (as the WinForms control's paint helpers)
 
     /// <summary>
