@@ -800,6 +800,115 @@ namespace LorlaRel.RENNORIX.WPF
 
     #endregion
 
+    #region whole drawing into a bitmap (as the WinForms control's full repaint)
+
+    /// <summary>
+    ///   Draws every layer, basemap layers too, into state.bmp at state._extent (and
+    ///   state._scale when one is given), then blends the selection, charts and labels over
+    ///   it. The visible extent, the layers' basemap flags and incremental painting are
+    ///   restored afterwards; the scale used is written back to state._scale.
+    /// </summary>
+    private void hTW1( ref T_paintState state )
+    {
+      DRAROVEL_Extent tmpextent = VisibleExtent ;
+      try
+      {
+        VisibleExtent = state._extent ;
+        if ( state._scale > 1e-10 )
+          ScaleAsFloat = state._scale ;
+
+        if ( !FViewer.IsEmpty )
+        {
+          WaitForBackgroundProcesses() ;
+          FBasemapHelper.LockBitmap() ;
+
+          bool tmp_ip = FViewer.IncrementalPaint ;
+          FViewer.IncrementalPaint = false ;
+
+          bool[] basemap_store = null ;
+          DRAROVEL_RendererContext rdxbck = new DRAROVEL_RendererContext() ;
+          try
+          {
+            rdxbck.AssignBaseMap( state.bmp, false ) ;
+            rdxbck.AssignSelection( null, true ) ;
+            rdxbck.AssignCharts( null, true ) ;
+            rdxbck.AssignLabels( null, true ) ;
+
+            Array.Resize( ref basemap_store, FViewer.Items.Count ) ;
+            for ( int i = 0 ; i < FViewer.Items.Count ; i++ )
+            {
+              basemap_store[i] = ( FViewer.Items[i] as DRAROVEL_Layer ).Basemap ;
+              if ( basemap_store[i] )
+                ( FViewer.Items[i] as DRAROVEL_Layer ).Basemap = false ;
+            }
+
+            FRenderer.ReleaseContext() ;
+            FRenderer.CreateContext(
+              this as IGIS_ViewerParent, FViewer as IGIS_Viewer, rdxbck,
+              LorlaRel.RTL.__Global.Point( 0, 0 ), state.bmp.Width, state.bmp.Height,
+              PPI, FontScale
+            ) ;
+            try
+            {
+              FViewer.LabelsReg.Reset() ;
+              FRenderer.PrepareDraw() ;
+              FViewer.BeginPaintInternal() ;
+
+              Draw( FRenderer, DRAROVEL_DrawMode.All ) ;
+            }
+            finally
+            {
+              FViewer.EndPaintInternal() ;
+              FRenderer.AfterDraw() ;
+              FRenderer.ReleaseContext() ;
+
+              System.Drawing.Graphics grph = System.Drawing.Graphics.FromImage( state.bmp ) ;
+              try
+              {
+                if ( rdxbck.Selection != null )
+                  LorlaRel.RTL.__Global.DrawRendererTransparentBitmap( grph, nativeOf( rdxbck.Selection ), FViewer.SelectionTransparency ) ;
+                if ( rdxbck.Charts != null )
+                  LorlaRel.RTL.__Global.DrawRendererTransparentBitmap( grph, nativeOf( rdxbck.Charts ), 100 ) ;
+                if ( rdxbck.Labels != null )
+                  LorlaRel.RTL.__Global.DrawRendererTransparentBitmap( grph, nativeOf( rdxbck.Labels ), 100 ) ;
+              }
+              finally
+              {
+                grph.Dispose() ;
+              }
+            }
+          }
+          finally
+          {
+            object rdxobj = rdxbck ;
+            LorlaRel.RTL.__Global.FreeObject( ref rdxobj ) ;
+
+            if ( basemap_store != null )
+              for ( int i = 0 ; i < FViewer.Items.Count ; i++ )
+                if ( basemap_store[i] )
+                  ( FViewer.Items[i] as DRAROVEL_Layer ).Basemap = basemap_store[i] ;
+
+            FViewer.IncrementalPaint = tmp_ip ;
+            FBasemapHelper.UnlockBitmap() ;
+          }
+        }
+        state._scale = ScaleAsFloat ;
+      }
+      finally
+      {
+        VisibleExtent = tmpextent ;
+      }
+    }
+
+    private static System.Drawing.Bitmap nativeOf( object _bmp )
+    {
+      if ( _bmp is DRAROVEL_Bitmap )
+        return ( _bmp as DRAROVEL_Bitmap ).NativeBitmap as System.Drawing.Bitmap ;
+      return _bmp as System.Drawing.Bitmap ;
+    }
+
+    #endregion
+
     #region paint steps (as the WinForms control's paint helpers)
 
     /// <summary>
@@ -906,9 +1015,9 @@ namespace LorlaRel.RENNORIX.WPF
     }
 
     /// <summary>
-    ///   Prints the map onto a bitmap at the visible extent through drawToBitmap, tiled when
-    ///   the control paints tiled. Skipped during a paint; a null bitmap is replaced by a new
-    ///   one of the canvas size.
+    ///   Prints the map onto a bitmap at the visible extent through drawToBitmap, drawn whole
+    ///   as the WinForms control prints. Skipped during a paint; a null bitmap is replaced by
+    ///   a new one of the canvas size.
     /// </summary>
     public void PrintBmp( ref DRAROVEL_Bitmap _bmp, bool _full )
     {
@@ -921,7 +1030,7 @@ namespace LorlaRel.RENNORIX.WPF
         bitmap = new DRAROVEL_Bitmap( ControlCanvasWidth(), ControlCanvasHeight() ) ;
 
       double scale = 0.0 ;
-      drawToBitmap( bitmap.NativeBitmap as System.Drawing.Bitmap, VisibleExtent, ref scale, TiledPaint ) ;
+      drawToBitmap( bitmap.NativeBitmap as System.Drawing.Bitmap, VisibleExtent, ref scale, false ) ;
       if ( _bmp == null ) _bmp = bitmap ;
     }
 
