@@ -750,6 +750,332 @@ namespace LorlaRel.RENNORIX.WPF
       FViewer.WaitForNotBusy( _sender, _proc ) ;
     }
 
+    #region edit mode steps of the mouse handlers (as the WinForms control's Edit cases)
+
+    /// <summary>
+    ///   Press in Edit mode: the first contact starts an edit drag (STEY) and hands the editor
+    ///   the pointer kind and the press point; nearest when Control is not held.
+    /// </summary>
+    internal void UTWt( ref TQf ctx )
+    {
+      if ( ATWK.GestureState.DownCount != 1 ) return ;
+
+      STEY = true ;
+      assignCursor() ;
+
+      Editor.PointerMode = ctx.pointer ;
+      Editor.MouseBegin(
+        LorlaRel.RTL.__Global.Point( (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.X ),
+                                     (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.Y ) ),
+        ( Keyboard.Modifiers & ModifierKeys.Control ) != ModifierKeys.Control
+      ) ;
+    }
+
+    /// <summary>
+    ///   Move in Edit mode: an active edit drag passes every move to the editor.
+    /// </summary>
+    internal void YTW6( ref bQx ctx )
+    {
+      if ( !STEY ) return ;
+
+      Editor.MouseMove(
+        LorlaRel.RTL.__Global.Point( (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.X ),
+                                     (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.Y ) )
+      ) ;
+    }
+
+    /// <summary>
+    ///   Release in Edit mode: an active edit drag gives the editor the release point, then ends.
+    /// </summary>
+    internal void HTWW( ref HQT ctx )
+    {
+      if ( !STEY ) return ;
+
+      Editor.MouseEnd(
+        LorlaRel.RTL.__Global.Point( (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.X ),
+                                     (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.Y ) )
+      ) ;
+      STEY = false ;
+    }
+
+    #endregion
+
+    #region whole drawing into a bitmap (as the WinForms control's full repaint)
+
+    /// <summary>
+    ///   Draws every layer, basemap layers too, into state.bmp at state._extent (and
+    ///   state._scale when one is given), then blends the selection, charts and labels over
+    ///   it. The visible extent, the layers' basemap flags and incremental painting are
+    ///   restored afterwards; the scale used is written back to state._scale.
+    /// </summary>
+    private void hTW1( ref T_paintState state )
+    {
+      DRAROVEL_Extent tmpextent = VisibleExtent ;
+      try
+      {
+        VisibleExtent = state._extent ;
+        if ( state._scale > 1e-10 )
+          ScaleAsFloat = state._scale ;
+
+        if ( !FViewer.IsEmpty )
+        {
+          WaitForBackgroundProcesses() ;
+          FBasemapHelper.LockBitmap() ;
+
+          bool tmp_ip = FViewer.IncrementalPaint ;
+          FViewer.IncrementalPaint = false ;
+
+          bool[] basemap_store = null ;
+          DRAROVEL_RendererContext rdxbck = new DRAROVEL_RendererContext() ;
+          try
+          {
+            rdxbck.AssignBaseMap( state.bmp, false ) ;
+            rdxbck.AssignSelection( null, true ) ;
+            rdxbck.AssignCharts( null, true ) ;
+            rdxbck.AssignLabels( null, true ) ;
+
+            Array.Resize( ref basemap_store, FViewer.Items.Count ) ;
+            for ( int i = 0 ; i < FViewer.Items.Count ; i++ )
+            {
+              basemap_store[i] = ( FViewer.Items[i] as DRAROVEL_Layer ).Basemap ;
+              if ( basemap_store[i] )
+                ( FViewer.Items[i] as DRAROVEL_Layer ).Basemap = false ;
+            }
+
+            FRenderer.ReleaseContext() ;
+            FRenderer.CreateContext(
+              this as IGIS_ViewerParent, FViewer as IGIS_Viewer, rdxbck,
+              LorlaRel.RTL.__Global.Point( 0, 0 ), state.bmp.Width, state.bmp.Height,
+              PPI, FontScale
+            ) ;
+            try
+            {
+              FViewer.LabelsReg.Reset() ;
+              FRenderer.PrepareDraw() ;
+              FViewer.BeginPaintInternal() ;
+
+              Draw( FRenderer, DRAROVEL_DrawMode.All ) ;
+            }
+            finally
+            {
+              FViewer.EndPaintInternal() ;
+              FRenderer.AfterDraw() ;
+              FRenderer.ReleaseContext() ;
+
+              System.Drawing.Graphics grph = System.Drawing.Graphics.FromImage( state.bmp ) ;
+              try
+              {
+                if ( rdxbck.Selection != null )
+                  LorlaRel.RTL.__Global.DrawRendererTransparentBitmap( grph, nativeOf( rdxbck.Selection ), FViewer.SelectionTransparency ) ;
+                if ( rdxbck.Charts != null )
+                  LorlaRel.RTL.__Global.DrawRendererTransparentBitmap( grph, nativeOf( rdxbck.Charts ), 100 ) ;
+                if ( rdxbck.Labels != null )
+                  LorlaRel.RTL.__Global.DrawRendererTransparentBitmap( grph, nativeOf( rdxbck.Labels ), 100 ) ;
+              }
+              finally
+              {
+                grph.Dispose() ;
+              }
+            }
+          }
+          finally
+          {
+            object rdxobj = rdxbck ;
+            LorlaRel.RTL.__Global.FreeObject( ref rdxobj ) ;
+
+            if ( basemap_store != null )
+              for ( int i = 0 ; i < FViewer.Items.Count ; i++ )
+                if ( basemap_store[i] )
+                  ( FViewer.Items[i] as DRAROVEL_Layer ).Basemap = basemap_store[i] ;
+
+            FViewer.IncrementalPaint = tmp_ip ;
+            FBasemapHelper.UnlockBitmap() ;
+          }
+        }
+        state._scale = ScaleAsFloat ;
+      }
+      finally
+      {
+        VisibleExtent = tmpextent ;
+      }
+    }
+
+    private static System.Drawing.Bitmap nativeOf( object _bmp )
+    {
+      if ( _bmp is DRAROVEL_Bitmap )
+        return ( _bmp as DRAROVEL_Bitmap ).NativeBitmap as System.Drawing.Bitmap ;
+      return _bmp as System.Drawing.Bitmap ;
+    }
+
+    #endregion
+
+    #region paint steps (as the WinForms control's paint helpers)
+
+    /// <summary>
+    ///   Paint step: runs the renderer event on the drawing context through the WPF renderer,
+    ///   when _active (a handler is set, the graticule is on).
+    /// </summary>
+    internal static void GTWF( ref vQt a, System.Windows.Media.DrawingContext _dc, bool _active,
+                               DRAROVEL_RendererEvent _event )
+    {
+      if ( !_active ) return ;
+      a.vo.YTWQ.PaintExtra( a.vo as IGIS_ViewerWnd, _dc, _event ) ;
+    }
+
+    /// <summary>
+    ///   Paint step: raises the routed paint event (before or after paint) with the drawing
+    ///   context as its context.
+    /// </summary>
+    internal static void qTWv( ref vQt a, System.Windows.Media.DrawingContext _dc, RoutedEvent _event )
+    {
+      a.vo.RaiseEvent( new DRAROVEL_PaintRoutedEventArgs( _event, _dc ) ) ;
+    }
+
+    /// <summary>
+    ///   Whole-pixel rectangle of a float rectangle, each edge rounded.
+    /// </summary>
+    internal static System.Drawing.Rectangle YTWj( ref vQt a, System.Drawing.RectangleF _rect )
+    {
+      return LorlaRel.RTL.__Global.Rect(
+               (int)LorlaRel.RTL.__Global.RoundS( _rect.Left   ),
+               (int)LorlaRel.RTL.__Global.RoundS( _rect.Top    ),
+               (int)LorlaRel.RTL.__Global.RoundS( _rect.Right  ),
+               (int)LorlaRel.RTL.__Global.RoundS( _rect.Bottom )
+             ) ;
+    }
+
+    /// <summary>
+    ///   True if the tile context was rendered at the visible extent.
+    /// </summary>
+    internal static bool NTWn( ref vQt a, DRAROVEL_TilerContext _tile )
+    {
+      return LorlaRel.RENNORIX.__Global.GisIsSameExtent( a.vo.VisibleExtent, _tile.Extent ) ;
+    }
+
+    /// <summary>
+    ///   Ratio of the tile context's map units per pixel to the visible extent's.
+    /// </summary>
+    internal static double sTW4( ref vQt a, DRAROVEL_TilerContext _tile )
+    {
+      DRAROVEL_Extent ve = a.vo.VisibleExtent ;
+      double width = a.vo.ControlCanvasWidth() ;
+
+      double sx = ( _tile.Extent.XMax - _tile.Extent.XMin ) / width ;
+      double sy = ( ve.XMax - ve.XMin ) / width ;
+
+      return sx / sy ;
+    }
+
+    /// <summary>
+    ///   Screen rectangle on which the tile context's bitmaps fit the visible extent; empty
+    ///   when a tile pixel would cover more than 1000 screen pixels.
+    /// </summary>
+    internal static System.Drawing.Rectangle iTW9( ref vQt a, DRAROVEL_TilerContext _tile )
+    {
+      System.Drawing.PointF v_tl = default( System.Drawing.PointF ) ;
+      System.Drawing.PointF v_br = default( System.Drawing.PointF ) ;
+
+      DRAROVEL_Extent ve = a.vo.VisibleExtent ;
+      double width  = a.vo.ControlCanvasWidth() ;
+      double height = a.vo.ControlCanvasHeight() ;
+
+      v_tl.X = (float)( ( _tile.Extent.XMax - _tile.Extent.XMin ) / width  ) ;
+      v_tl.Y = (float)( ( _tile.Extent.YMax - _tile.Extent.YMin ) / height ) ;
+
+      v_br.X = (float)( ( ve.XMax - ve.XMin ) / width  ) ;
+      v_br.Y = (float)( ( ve.YMax - ve.YMin ) / height ) ;
+
+      System.Drawing.RectangleF r = LorlaRel.RTL.__Global.RectF(
+        (float)(  ( ve.XMin - _tile.Extent.XMin ) / v_tl.X ),
+        (float)( -( ve.YMax - _tile.Extent.YMax ) / v_tl.X ),
+        (float)( -( ve.XMax - _tile.Extent.XMax ) / v_tl.X ),
+        (float)(  ( ve.YMin - _tile.Extent.YMin ) / v_tl.X )
+      ) ;
+
+      if ( LorlaRel.RTL.__Global.Abs( (double)( v_tl.X / v_br.X ) ) > 1000 )
+        return LorlaRel.RTL.__Global.Rect( 0, 0, 0, 0 ) ;
+
+      return LorlaRel.RTL.__Global.Rect(
+               (int)LorlaRel.RTL.__Global.RoundS( -r.Left * v_tl.X / v_br.X ),
+               (int)LorlaRel.RTL.__Global.RoundS( -r.Top  * v_tl.X / v_br.X ),
+               (int)LorlaRel.RTL.__Global.RoundS( r.Right  * v_tl.X / v_br.X + width  ),
+               (int)LorlaRel.RTL.__Global.RoundS( r.Bottom * v_tl.X / v_br.X + height )
+             ) ;
+    }
+
+    #endregion
+
+    /// <summary>
+    ///   Prints the map onto a bitmap at the visible extent; a null bitmap is replaced by a
+    ///   new one of the canvas size. Skipped during a paint, as the WinForms control's.
+    /// </summary>
+    public void PrintBmp( ref DRAROVEL_Bitmap _bmp )
+    {
+      PrintBmp( ref _bmp, false ) ;
+    }
+
+    /// <summary>
+    ///   Prints the map onto a bitmap at the visible extent through drawToBitmap, drawn whole
+    ///   as the WinForms control prints. Skipped during a paint; a null bitmap is replaced by
+    ///   a new one of the canvas size.
+    /// </summary>
+    public void PrintBmp( ref DRAROVEL_Bitmap _bmp, bool _full )
+    {
+      if ( InPaint ) return ;
+
+      DRAROVEL_Bitmap bitmap ;
+      if ( _bmp != null )
+        bitmap = _bmp ;
+      else
+        bitmap = new DRAROVEL_Bitmap( ControlCanvasWidth(), ControlCanvasHeight() ) ;
+
+      double scale = 0.0 ;
+      drawToBitmap( bitmap.NativeBitmap as System.Drawing.Bitmap, VisibleExtent, ref scale, false ) ;
+      if ( _bmp == null ) _bmp = bitmap ;
+    }
+
+    /// <summary>
+    ///   Loads the standard mode cursors from the assembly's resources (the "_2X" images on
+    ///   large system cursors) and gives them to every mode whose cursor is unset, as the
+    ///   WinForms control loads its cursors.
+    /// </summary>
+    internal void QTWq()
+    {
+      System.Resources.ResourceManager resource_man = new System.Resources.ResourceManager(
+                                        "LorlaRel.RENNORIX.Properties.Resources",
+                                        typeof( LorlaRel.RENNORIX.Properties.Resources ).Assembly
+                                      ) ;
+      string suffix = SystemParameters.CursorHeight > 32 ? "_2X" : "" ;
+      Func<string, Cursor> load = ( _name ) =>
+        new Cursor( new System.IO.MemoryStream( (byte[])resource_man.GetObject( _name + suffix ) ) ) ;
+
+      FStdCursorDrag           = load( "HANDGRAB" ) ;
+      FStdCursorSelect         = load( "HANDPNT"  ) ;
+      FStdCursorZoom           = load( "HANDZOOM" ) ;
+      FStdCursorZoomEx         = load( "HANDZOOM" ) ;
+      FStdCursorEdit           = load( "HANDEDIT" ) ;
+      FStdCursorUserDefined    = load( "HANDPNT"  ) ;
+      FStdCursorCameraPosition = load( "CAMPOS"   ) ;
+      FStdCursorCameraRotation = load( "CAMROT"   ) ;
+      FStdCursorCameraXYZ      = load( "CAMXYZ"   ) ;
+      FStdCursorCameraXY       = load( "CAMXY"    ) ;
+      FStdCursorCameraZoom     = load( "CAMZOOM"  ) ;
+      FStdCursorSunPosition    = load( "SUNPOS"   ) ;
+
+      if ( FCursorForDrag           == null ) FCursorForDrag           = FStdCursorDrag           ;
+      if ( FCursorForSelect         == null ) FCursorForSelect         = FStdCursorSelect         ;
+      if ( FCursorForZoom           == null ) FCursorForZoom           = FStdCursorZoom           ;
+      if ( FCursorForZoomEx         == null ) FCursorForZoomEx         = FStdCursorZoomEx         ;
+      if ( FCursorForEdit           == null ) FCursorForEdit           = FStdCursorEdit           ;
+      if ( FCursorForUserDefined    == null ) FCursorForUserDefined    = FStdCursorUserDefined    ;
+      if ( FCursorForCameraPosition == null ) FCursorForCameraPosition = FStdCursorCameraPosition ;
+      if ( FCursorForCameraRotation == null ) FCursorForCameraRotation = FStdCursorCameraRotation ;
+      if ( FCursorForCameraXYZ      == null ) FCursorForCameraXYZ      = FStdCursorCameraXYZ      ;
+      if ( FCursorForCameraXY       == null ) FCursorForCameraXY       = FStdCursorCameraXY       ;
+      if ( FCursorForCameraZoom     == null ) FCursorForCameraZoom     = FStdCursorCameraZoom     ;
+      if ( FCursorForSunPosition    == null ) FCursorForSunPosition    = FStdCursorSunPosition    ;
+    }
+
     /// <summary>
     ///   Prints the map on a new default printer document.
     /// </summary>
