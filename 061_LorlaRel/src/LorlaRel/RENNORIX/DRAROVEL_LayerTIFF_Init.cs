@@ -18,7 +18,7 @@ namespace LorlaRel.RENNORIX
     /// <param name="_page">
     /// Page number
     /// </param>
-    internal void FVF7( int _page = 1 ) {
+    internal void setPageRaw( int _page = 1 ) {
       DRAROVEL_Extent     extent    = new DRAROVEL_Extent() ;
       int             l1        ;
       int             j         ;
@@ -809,7 +809,7 @@ namespace LorlaRel.RENNORIX
         }
 
         if (bandsDefinition.Bands.Count == 0)
-          MVFd();
+          setBands();
           
       }
       catch( Exception ) {
@@ -822,7 +822,7 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     /// Clean up of page decoders and tags
     /// </summary>
-    internal void YVFD() {
+    internal void deleteFileSKIA() {
       if ( ( decoders != null ) && ( decoders.Length > 0 ) ) {
         for ( int _decoderIdx = decoders.Length - 1; _decoderIdx >= 0; _decoderIdx-- )
         {

@@ -11,7 +11,7 @@ namespace LorlaRel.RENNORIX
 	{
 		#region PRIVATE
 
-		internal void MVFd(
+		internal void setBands(
           ) {
 			int            tmp;
 
@@ -148,7 +148,7 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 
-		internal void wVFy(
+		internal void overrideBandDefinition(
           ) {
             int i;
 
