@@ -65,6 +65,40 @@ namespace LorlaRel.RENNORIX
     internal double[] RVsX ;
 
     /// <summary>
+    ///   Clears the pixels of a saved block that have the transparent colour.
+    /// </summary>
+    /// <param name="_pixels">block pixels and transparent colour</param>
+    internal void NVvO( ref Q29 _pixels )
+    {
+      int last = ( _pixels.pix == null ? 0 : _pixels.pix.Length ) - 1 ;
+      for ( int i = 0 ; i <= last ; i++ ) {
+        if ( ( _pixels.pix[ i ] & 16777215 ) == _pixels.trcolor )
+          _pixels.pix[ i ] = 0 ;
+      }
+    }
+
+    /// <summary>
+    ///   Reads the band values of compressed 16-bit-per-band pixels of a line.
+    /// </summary>
+    /// <param name="_buffer">band values, FBandsCount per pixel</param>
+    /// <param name="_linenr">line number</param>
+    /// <param name="_startIdx">first pixel</param>
+    /// <param name="_count">number of pixels</param>
+    internal void getNativeLine48( float[] _buffer, int _linenr, int _startIdx, int _count )
+    {
+      int    values = FBandsCount * _count ;
+      byte[] raw    = new byte[ 2 * values ] ;
+
+      eVFa( raw, 0, _linenr, 2 * FBandsCount * _startIdx, raw.Length ) ;
+      for ( int i = 0 ; ( i < values ) && ( i < _buffer.Length ) ; i++ ) {
+        if ( bigEndian )
+          _buffer[ i ] = ( raw[ 2 * i ] << 8 ) | raw[ 2 * i + 1 ] ;
+        else
+          _buffer[ i ] = raw[ 2 * i ] | ( raw[ 2 * i + 1 ] << 8 ) ;
+      }
+    }
+
+    /// <summary>
     ///   State shared by the JPEG-table writers while the JPEG header of a tile is built.
     /// </summary>
     internal struct K2a
