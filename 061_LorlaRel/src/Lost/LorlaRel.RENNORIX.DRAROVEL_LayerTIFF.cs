@@ -65,6 +65,40 @@ namespace LorlaRel.RENNORIX
     internal double[] RVsX ;
 
     /// <summary>
+    ///   Sets whether the strip decoders give native (not RGB converted) values.
+    /// </summary>
+    /// <param name="_native">true for native values</param>
+    internal void dVvS( bool _native )
+    {
+      if ( decoderStates != null ) {
+        for ( int i = 0 ; i < decoderStates.Length ; i++ )
+          decoderStates[ i ].NativeRequired = _native ;
+      }
+      if ( decoders != null ) {
+        for ( int i = 0 ; i < decoders.Length ; i++ )
+          if ( decoders[ i ] != null ) decoders[ i ].NativeRequested( _native ) ;
+      }
+    }
+
+    /// <summary>
+    ///   Shift that brings a whole-byte sample of the first band down to its highest 8 bits.
+    /// </summary>
+    /// <returns>number of bits to shift right</returns>
+    internal int aVF9()
+    {
+      int bits = (int)( bitsPerBand[ 0 ] - bitsSkipLeft[ 0 ] ) ;
+      return bits > 8 ? bits - 8 : 0 ;
+    }
+
+    /// <summary>
+    ///   Prepares the strip decoders of a JPEG compressed page, so that its scale can be set.
+    /// </summary>
+    internal void getJPEGInfo()
+    {
+      prepareDecoders() ;
+    }
+
+    /// <summary>
     ///   Clears the pixels of a saved block that have the transparent colour.
     /// </summary>
     /// <param name="_pixels">block pixels and transparent colour</param>

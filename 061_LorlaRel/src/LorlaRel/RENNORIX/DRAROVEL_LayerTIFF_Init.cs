@@ -588,7 +588,7 @@ namespace LorlaRel.RENNORIX
 
 
         if ( TVv0 )
-          vVFu();
+          buildJpegTables();
 
         if (fileStream != null)
        {
