@@ -99,6 +99,41 @@ namespace LorlaRel.RENNORIX
     }
 
     /// <summary>
+    ///   Builds a projected system from the projection keys of the file, the geographic system
+    ///   and the linear unit; the GeoTIFF keys are turned into a projection as for LAS files.
+    /// </summary>
+    /// <param name="_geo">parsed GeoTIFF keys</param>
+    /// <param name="_gcs">geographic system</param>
+    /// <param name="_unit">linear unit</param>
+    /// <returns>projected system or null</returns>
+    internal static DRAROVEL_CSProjectedCoordinateSystem UVvc(
+      ref Y2E                               _geo ,
+      DRAROVEL_CSGeographicCoordinateSystem _gcs ,
+      DRAROVEL_CSUnits                      _unit
+    )
+    {
+      TLAS_Reader.rs keys = default( TLAS_Reader.rs ) ;
+      keys.keyProjAzimuthAngle         = _geo.keyProjAzimuthAngle ;
+      keys.keyProjCenterEasting        = _geo.keyProjCenterEasting ;
+      keys.keyProjCenterLat            = _geo.keyProjCenterLat ;
+      keys.keyProjCenterLong           = _geo.keyProjCenterLong ;
+      keys.keyProjCenterNorthing       = _geo.keyProjCenterNorthing ;
+      keys.keyProjCoordTrans           = _geo.keyProjCoordTrans ;
+      keys.keyProjFalseEasting         = _geo.keyProjFalseEasting ;
+      keys.keyProjFalseNorthing        = _geo.keyProjFalseNorthing ;
+      keys.keyProjFalseOriginLat       = _geo.keyProjFalseOriginLat ;
+      keys.keyProjFalseOriginLong      = _geo.keyProjFalseOriginLong ;
+      keys.keyProjNatOriginLat         = _geo.keyProjNatOriginLat ;
+      keys.keyProjNatOriginLong        = _geo.keyProjNatOriginLong ;
+      keys.keyProjScaleAtCenter        = _geo.keyProjScaleAtCenter ;
+      keys.keyProjScaleAtNatOrigin     = _geo.keyProjScaleAtNatOrigin ;
+      keys.keyProjStdParallel1         = _geo.keyProjStdParallel1 ;
+      keys.keyProjStdParallel2         = _geo.keyProjStdParallel2 ;
+      keys.keyProjStraightVertPoleLong = _geo.keyProjStraightVertPoleLong ;
+      return TLAS_Reader.cpv( ref keys, _gcs, _unit ) ;
+    }
+
+    /// <summary>
     ///   Clears the pixels of a saved block that have the transparent colour.
     /// </summary>
     /// <param name="_pixels">block pixels and transparent colour</param>

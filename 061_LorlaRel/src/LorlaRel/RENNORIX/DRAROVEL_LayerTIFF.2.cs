@@ -567,7 +567,7 @@ namespace LorlaRel.RENNORIX
 				if ((bandsNo == 4) && (bitsPerBand[0] == 16)) {
 					is48BitsPerPixel = true;
 				}
-				R__result = getLine2(_buffer, _offset, _linenr, _start, _bytes);
+				R__result = getLineBasic(_buffer, _offset, _linenr, _start, _bytes);
 				return R__result;
 			}
 			// Planar data is fetched as packed colour values, three output bytes per pixel, so
