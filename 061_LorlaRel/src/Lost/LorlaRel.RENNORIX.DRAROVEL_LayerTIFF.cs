@@ -65,6 +65,109 @@ namespace LorlaRel.RENNORIX
     internal double[] RVsX ;
 
     /// <summary>
+    ///   Sets whether the strip decoders give native (not RGB converted) values.
+    /// </summary>
+    /// <param name="_native">true for native values</param>
+    internal void dVvS( bool _native )
+    {
+      if ( decoderStates != null ) {
+        for ( int i = 0 ; i < decoderStates.Length ; i++ )
+          decoderStates[ i ].NativeRequired = _native ;
+      }
+      if ( decoders != null ) {
+        for ( int i = 0 ; i < decoders.Length ; i++ )
+          if ( decoders[ i ] != null ) decoders[ i ].NativeRequested( _native ) ;
+      }
+    }
+
+    /// <summary>
+    ///   Shift that brings a whole-byte sample of the first band down to its highest 8 bits.
+    /// </summary>
+    /// <returns>number of bits to shift right</returns>
+    internal int aVF9()
+    {
+      int bits = (int)( bitsPerBand[ 0 ] - bitsSkipLeft[ 0 ] ) ;
+      return bits > 8 ? bits - 8 : 0 ;
+    }
+
+    /// <summary>
+    ///   Prepares the strip decoders of a JPEG compressed page, so that its scale can be set.
+    /// </summary>
+    internal void getJPEGInfo()
+    {
+      prepareDecoders() ;
+    }
+
+    /// <summary>
+    ///   Builds a projected system from the projection keys of the file, the geographic system
+    ///   and the linear unit; the GeoTIFF keys are turned into a projection as for LAS files.
+    /// </summary>
+    /// <param name="_geo">parsed GeoTIFF keys</param>
+    /// <param name="_gcs">geographic system</param>
+    /// <param name="_unit">linear unit</param>
+    /// <returns>projected system or null</returns>
+    internal static DRAROVEL_CSProjectedCoordinateSystem UVvc(
+      ref Y2E                               _geo ,
+      DRAROVEL_CSGeographicCoordinateSystem _gcs ,
+      DRAROVEL_CSUnits                      _unit
+    )
+    {
+      TLAS_Reader.rs keys = default( TLAS_Reader.rs ) ;
+      keys.keyProjAzimuthAngle         = _geo.keyProjAzimuthAngle ;
+      keys.keyProjCenterEasting        = _geo.keyProjCenterEasting ;
+      keys.keyProjCenterLat            = _geo.keyProjCenterLat ;
+      keys.keyProjCenterLong           = _geo.keyProjCenterLong ;
+      keys.keyProjCenterNorthing       = _geo.keyProjCenterNorthing ;
+      keys.keyProjCoordTrans           = _geo.keyProjCoordTrans ;
+      keys.keyProjFalseEasting         = _geo.keyProjFalseEasting ;
+      keys.keyProjFalseNorthing        = _geo.keyProjFalseNorthing ;
+      keys.keyProjFalseOriginLat       = _geo.keyProjFalseOriginLat ;
+      keys.keyProjFalseOriginLong      = _geo.keyProjFalseOriginLong ;
+      keys.keyProjNatOriginLat         = _geo.keyProjNatOriginLat ;
+      keys.keyProjNatOriginLong        = _geo.keyProjNatOriginLong ;
+      keys.keyProjScaleAtCenter        = _geo.keyProjScaleAtCenter ;
+      keys.keyProjScaleAtNatOrigin     = _geo.keyProjScaleAtNatOrigin ;
+      keys.keyProjStdParallel1         = _geo.keyProjStdParallel1 ;
+      keys.keyProjStdParallel2         = _geo.keyProjStdParallel2 ;
+      keys.keyProjStraightVertPoleLong = _geo.keyProjStraightVertPoleLong ;
+      return TLAS_Reader.cpv( ref keys, _gcs, _unit ) ;
+    }
+
+    /// <summary>
+    ///   Clears the pixels of a saved block that have the transparent colour.
+    /// </summary>
+    /// <param name="_pixels">block pixels and transparent colour</param>
+    internal void NVvO( ref Q29 _pixels )
+    {
+      int last = ( _pixels.pix == null ? 0 : _pixels.pix.Length ) - 1 ;
+      for ( int i = 0 ; i <= last ; i++ ) {
+        if ( ( _pixels.pix[ i ] & 16777215 ) == _pixels.trcolor )
+          _pixels.pix[ i ] = 0 ;
+      }
+    }
+
+    /// <summary>
+    ///   Reads the band values of compressed 16-bit-per-band pixels of a line.
+    /// </summary>
+    /// <param name="_buffer">band values, FBandsCount per pixel</param>
+    /// <param name="_linenr">line number</param>
+    /// <param name="_startIdx">first pixel</param>
+    /// <param name="_count">number of pixels</param>
+    internal void getNativeLine48( float[] _buffer, int _linenr, int _startIdx, int _count )
+    {
+      int    values = FBandsCount * _count ;
+      byte[] raw    = new byte[ 2 * values ] ;
+
+      eVFa( raw, 0, _linenr, 2 * FBandsCount * _startIdx, raw.Length ) ;
+      for ( int i = 0 ; ( i < values ) && ( i < _buffer.Length ) ; i++ ) {
+        if ( bigEndian )
+          _buffer[ i ] = ( raw[ 2 * i ] << 8 ) | raw[ 2 * i + 1 ] ;
+        else
+          _buffer[ i ] = raw[ 2 * i ] | ( raw[ 2 * i + 1 ] << 8 ) ;
+      }
+    }
+
+    /// <summary>
     ///   State shared by the JPEG-table writers while the JPEG header of a tile is built.
     /// </summary>
     internal struct K2a
