@@ -359,10 +359,10 @@ namespace LorlaRel.RENNORIX
                                                                pth ,
                                                                _sqlParameters[ "Schema" ],
                                                                _sqlParameters,
-                                                               Internal.T_SqliteConnection.MetaClass.Instance
+                                                               TSqliteConnection.MetaClass.Instance
                                                              );
             if ( _oSQLConn != null )
-                _dbHandle = ((Internal.T_SqliteConnection)_oSQLConn).GetHandle( );
+                _dbHandle = ((TSqliteConnection)_oSQLConn).DB;
 
             string pwd = _sqlParameters[ "Password" ];
             if ( !StringUtils.IsStringEmpty( pwd ) )
@@ -392,7 +392,7 @@ namespace LorlaRel.RENNORIX
 
             if ( Utils.AssignedPtr( _dbHandle ))
             {
-                Utils.SharedConnections().CloseAny( (Internal.T_SqliteConnection)_oSQLConn );
+                Utils.SharedConnections().CloseAny( (TSqliteConnection)_oSQLConn );
                 _oSQLConn = null;
                 _dbHandle = IntPtr.Zero ;
 
@@ -710,7 +710,7 @@ namespace LorlaRel.RENNORIX
                 FOnSQLExecute( _command ) ;
 
             byte[] upperQuery = System.Text.Encoding.UTF8.GetBytes( _command );
-            _self._dbSqlCheck(Utils.sqlite3_exec(_self._dbHandle, upperQuery, 0, 0, ref _sqlFailure), "Failed to exec command");
+            _self._dbSqlCheck(Utils.sqlite3_exec(_self._dbHandle, upperQuery, IntPtr.Zero, IntPtr.Zero, ref _sqlFailure), "Failed to exec command");
         }
 
         /// <inheritdoc/>
@@ -1338,7 +1338,7 @@ namespace LorlaRel.RENNORIX
                 _dbHandle = IntPtr.Zero ;
                 InitializeProvider();
                 byte[] pout = System.Text.Encoding.UTF8.GetBytes( pth );
-                _self._dbSqlCheck( Utils.sqlite3_open_v2( pout, ref _dbHandle, SQLITE_OPEN_READWRITE | SQLITE_OPEN_CREATE, 0 ), StringUtils.Format("failed to create database %s", new object[]{pth}) ) ;
+                _self._dbSqlCheck( Utils.sqlite3_open_v2( pout, ref _dbHandle, SQLITE_OPEN_READWRITE | SQLITE_OPEN_CREATE, IntPtr.Zero ), StringUtils.Format("failed to create database %s", new object[]{pth}) ) ;
             }
             finally
             {
@@ -1446,20 +1446,20 @@ namespace LorlaRel.RENNORIX
         {
             DRAROVEL_DbSqlite z = this;
 
-            Internal.T_SqliteFunction ph = new Internal.T_SqliteFunction();
-            ph.Func = _fnc;
-            ph.ArgCount = _nArgs;
+            DRAROVEL_SqliteFunction ph = new DRAROVEL_SqliteFunction();
+            ph.InvokeFnc = _fnc;
+            ph.NArg = _nArgs;
             // The callback delegate is stored in the function holder, and the holder is added to
             // _funs so it stays reachable. SQLite keeps only a native pointer to the delegate; if
             // the delegate were collected, later SQL calls to the function would jump into freed
             // memory. _funs is freed only in doDestroy.
-            ph.Callback = new Internal.T_SqliteFunctionCallback(ph.Execute);
+            ph.CallbackFnc = ph.DbCreateFunction;
             _funs.Add(ph);
             byte[] bname = System.Text.Encoding.UTF8.GetBytes( _name );
             // The function is registered on the current _dbHandle, so a connection must be open
             // before calling this. A non-zero result raises through _dbSqlCheck, and the holder
             // then stays in _funs.
-            z._dbSqlCheck(Utils.sqlite3_create_function(_dbHandle, bname, _nArgs, 1, IntPtr.Zero, ph.Callback, null, null), "Failed to create a function " + _name);
+            z._dbSqlCheck(Utils.sqlite3_create_function(_dbHandle, bname, _nArgs, 1, IntPtr.Zero, ph.CallbackFnc, null, null), "Failed to create a function " + _name);
         }
 
         /// <inheritdoc/>
