@@ -341,35 +341,35 @@ namespace LorlaRel.RENNORIX
         )
         {
             _dbHandle = IntPtr.Zero;
-            string pth = _sqlParameters[ "Sqlite" ];
+            string pth = _sqlParameters.Values[ "Sqlite" ];
             String MEMORY_DB = ":memory:";
             // Any path containing ":memory:" marks the connection as in-memory and is passed on
             // unresolved. Other paths are made absolute against _folder.
             _memory = StringUtils.Pos( MEMORY_DB, pth ) >= 0;
             if ( _memory )
-                pth = _sqlParameters[ "Sqlite" ];
+                pth = _sqlParameters.Values[ "Sqlite" ];
             else
-                pth = Utils.GetPathAbsolute( _folder, _sqlParameters[ "Sqlite" ] );
+                pth = Utils.GetPathAbsolute( _folder, _sqlParameters.Values[ "Sqlite" ] );
 
             // The connection comes from the shared pool, so several objects may share one handle.
             // An existing _oSQLConn is kept.
             if ( _oSQLConn == null )
-                _oSQLConn = Utils.SharedConnections().OpenAny( _sqlParameters[ "User_Name" ],
-                                                               _sqlParameters[ "Password" ],
+                _oSQLConn = Utils.SharedConnections().OpenAny( _sqlParameters.Values[ "User_Name" ],
+                                                               _sqlParameters.Values[ "Password" ],
                                                                pth ,
-                                                               _sqlParameters[ "Schema" ],
+                                                               _sqlParameters.Values[ "Schema" ],
                                                                _sqlParameters,
                                                                TSqliteConnection.MetaClass.Instance
                                                              );
             if ( _oSQLConn != null )
                 _dbHandle = ((TSqliteConnection)_oSQLConn).DB;
 
-            string pwd = _sqlParameters[ "Password" ];
+            string pwd = _sqlParameters.Values[ "Password" ];
             if ( !StringUtils.IsStringEmpty( pwd ) )
                 sqlExec( "PRAGMA key = " + StringUtils.QuotedStr( pwd ) );
             else
             {
-                pwd = _sqlParameters["PRAGMA key"] ;
+                pwd = _sqlParameters.Values[ "PRAGMA key"] ;
                 if ( !StringUtils.IsStringEmpty( pwd ) )
                     sqlExec( "PRAGMA key = " + StringUtils.QuotedStr( pwd ) );
             }
@@ -949,7 +949,7 @@ namespace LorlaRel.RENNORIX
                     else
                         _self._dbSqlCheck( Utils.sqlite3_bind_int( _pSQLTable[_id], i, 0 ), "" ) ;
                     break ;
-                case DRAROVEL_VariantType.Null:
+                case DRAROVEL_VariantType.Nothing:
                     _self._dbSqlCheck( Utils.sqlite3_bind_null( _pSQLTable[_id], i ), "" ) ;
                     break ;
             }
