@@ -341,35 +341,35 @@ namespace LorlaRel.RENNORIX
         )
         {
             _dbHandle = IntPtr.Zero;
-            string pth = _sqlParameters[ "Sqlite" ];
+            string pth = _sqlParameters.Values[ "Sqlite" ];
             String MEMORY_DB = ":memory:";
             // Any path containing ":memory:" marks the connection as in-memory and is passed on
             // unresolved. Other paths are made absolute against _folder.
             _memory = StringUtils.Pos( MEMORY_DB, pth ) >= 0;
             if ( _memory )
-                pth = _sqlParameters[ "Sqlite" ];
+                pth = _sqlParameters.Values[ "Sqlite" ];
             else
-                pth = Utils.GetPathAbsolute( _folder, _sqlParameters[ "Sqlite" ] );
+                pth = Utils.GetPathAbsolute( _folder, _sqlParameters.Values[ "Sqlite" ] );
 
             // The connection comes from the shared pool, so several objects may share one handle.
             // An existing _oSQLConn is kept.
             if ( _oSQLConn == null )
-                _oSQLConn = Utils.SharedConnections().OpenAny( _sqlParameters[ "User_Name" ],
-                                                               _sqlParameters[ "Password" ],
+                _oSQLConn = Utils.SharedConnections().OpenAny( _sqlParameters.Values[ "User_Name" ],
+                                                               _sqlParameters.Values[ "Password" ],
                                                                pth ,
-                                                               _sqlParameters[ "Schema" ],
+                                                               _sqlParameters.Values[ "Schema" ],
                                                                _sqlParameters,
-                                                               Internal.T_SqliteConnection.MetaClass.Instance
+                                                               TSqliteConnection.MetaClass.Instance
                                                              );
             if ( _oSQLConn != null )
-                _dbHandle = ((Internal.T_SqliteConnection)_oSQLConn).GetHandle( );
+                _dbHandle = ((TSqliteConnection)_oSQLConn).DB;
 
-            string pwd = _sqlParameters[ "Password" ];
+            string pwd = _sqlParameters.Values[ "Password" ];
             if ( !StringUtils.IsStringEmpty( pwd ) )
                 sqlExec( "PRAGMA key = " + StringUtils.QuotedStr( pwd ) );
             else
             {
-                pwd = _sqlParameters["PRAGMA key"] ;
+                pwd = _sqlParameters.Values[ "PRAGMA key"] ;
                 if ( !StringUtils.IsStringEmpty( pwd ) )
                     sqlExec( "PRAGMA key = " + StringUtils.QuotedStr( pwd ) );
             }
@@ -392,7 +392,7 @@ namespace LorlaRel.RENNORIX
 
             if ( Utils.AssignedPtr( _dbHandle ))
             {
-                Utils.SharedConnections().CloseAny( (Internal.T_SqliteConnection)_oSQLConn );
+                Utils.SharedConnections().CloseAny( (TSqliteConnection)_oSQLConn );
                 _oSQLConn = null;
                 _dbHandle = IntPtr.Zero ;
 
@@ -710,7 +710,7 @@ namespace LorlaRel.RENNORIX
                 FOnSQLExecute( _command ) ;
 
             byte[] upperQuery = System.Text.Encoding.UTF8.GetBytes( _command );
-            _self._dbSqlCheck(Utils.sqlite3_exec(_self._dbHandle, upperQuery, 0, 0, ref _sqlFailure), "Failed to exec command");
+            _self._dbSqlCheck(Utils.sqlite3_exec(_self._dbHandle, upperQuery, IntPtr.Zero, IntPtr.Zero, ref _sqlFailure), "Failed to exec command");
         }
 
         /// <inheritdoc/>
@@ -949,7 +949,7 @@ namespace LorlaRel.RENNORIX
                     else
                         _self._dbSqlCheck( Utils.sqlite3_bind_int( _pSQLTable[_id], i, 0 ), "" ) ;
                     break ;
-                case DRAROVEL_VariantType.Null:
+                case DRAROVEL_VariantType.Nothing:
                     _self._dbSqlCheck( Utils.sqlite3_bind_null( _pSQLTable[_id], i ), "" ) ;
                     break ;
             }
@@ -1338,7 +1338,7 @@ namespace LorlaRel.RENNORIX
                 _dbHandle = IntPtr.Zero ;
                 InitializeProvider();
                 byte[] pout = System.Text.Encoding.UTF8.GetBytes( pth );
-                _self._dbSqlCheck( Utils.sqlite3_open_v2( pout, ref _dbHandle, SQLITE_OPEN_READWRITE | SQLITE_OPEN_CREATE, 0 ), StringUtils.Format("failed to create database %s", new object[]{pth}) ) ;
+                _self._dbSqlCheck( Utils.sqlite3_open_v2( pout, ref _dbHandle, SQLITE_OPEN_READWRITE | SQLITE_OPEN_CREATE, IntPtr.Zero ), StringUtils.Format("failed to create database %s", new object[]{pth}) ) ;
             }
             finally
             {
@@ -1446,20 +1446,20 @@ namespace LorlaRel.RENNORIX
         {
             DRAROVEL_DbSqlite z = this;
 
-            Internal.T_SqliteFunction ph = new Internal.T_SqliteFunction();
-            ph.Func = _fnc;
-            ph.ArgCount = _nArgs;
+            DRAROVEL_SqliteFunction ph = new DRAROVEL_SqliteFunction();
+            ph.InvokeFnc = _fnc;
+            ph.NArg = _nArgs;
             // The callback delegate is stored in the function holder, and the holder is added to
             // _funs so it stays reachable. SQLite keeps only a native pointer to the delegate; if
             // the delegate were collected, later SQL calls to the function would jump into freed
             // memory. _funs is freed only in doDestroy.
-            ph.Callback = new Internal.T_SqliteFunctionCallback(ph.Execute);
+            ph.CallbackFnc = ph.DbCreateFunction;
             _funs.Add(ph);
             byte[] bname = System.Text.Encoding.UTF8.GetBytes( _name );
             // The function is registered on the current _dbHandle, so a connection must be open
             // before calling this. A non-zero result raises through _dbSqlCheck, and the holder
             // then stays in _funs.
-            z._dbSqlCheck(Utils.sqlite3_create_function(_dbHandle, bname, _nArgs, 1, IntPtr.Zero, ph.Callback, null, null), "Failed to create a function " + _name);
+            z._dbSqlCheck(Utils.sqlite3_create_function(_dbHandle, bname, _nArgs, 1, IntPtr.Zero, ph.CallbackFnc, null, null), "Failed to create a function " + _name);
         }
 
         /// <inheritdoc/>
