@@ -483,7 +483,17 @@ namespace LorlaRel.RENNORIX {
     ShowHiddenLayers = 32,
     ShowLayerFullPath = 64,
     ShowSubLayers = 128,
-    AllowParamsVisible = 256
+    AllowParamsVisible = 256,
+    MultipleSelect = 512,
+    TransparentIcons = 1024,
+    ExtendedActivation = 2048,
+    ExtendedVisibility = 4096,
+    GroupHierarchy = 8192,
+    CrossSelectedLayers = 16384,
+    RevertStandard = 32768,
+    ProportionalSpacing = 65536,
+    GroupHierarchyByPriority = 131072,
+    None = 0
   }
 
   /// <summary>

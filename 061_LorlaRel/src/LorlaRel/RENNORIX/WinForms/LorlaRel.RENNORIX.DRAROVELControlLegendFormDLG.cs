@@ -549,7 +549,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			DRAROVEL_ControlStatistics dlg = new DRAROVEL_ControlStatistics();
 			try
 			{
-				dlg.Execute(_layer, HelpEvent);
+				dlg.Execute(_layer, helpEvent);
 			}
 			finally
 			{
@@ -569,14 +569,14 @@ namespace LorlaRel.RENNORIX.WinForms
 
 			tmrInitDlg.Enabled = false;
 			l_pnlRight.SuspendLayout();
-			l_pnlRight.lockEditorUpdates();
+			l_pnlRight.lockWindow();
 			try
 			{
 				l_pnlRight.initRight(true);
 			}
 			finally
 			{
-				l_pnlRight.unlockEditorUpdates();
+				l_pnlRight.unlockWindow();
 			}
 			l_pnlRight.ResumeLayout();
 		} // procedure tmrInitDlgTick
@@ -606,7 +606,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				return;
 			}
 
-			l_pnlLeft.lockEditorUpdates();
+			l_pnlLeft.lockWindow();
 			try
 			{
 				TreeNode parent = _node.Parent;
@@ -745,7 +745,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			}
 			finally
 			{
-				l_pnlLeft.unlockEditorUpdates();
+				l_pnlLeft.unlockWindow();
 			}
 		} // procedure initTree
 
@@ -1218,7 +1218,7 @@ namespace LorlaRel.RENNORIX.WinForms
 						};
 
 						dlg.Execute((DRAROVEL_LayerVector)(cLFMVC.Layer), includeShape,
-							cLFMVC.LayerEx.ParamsList, HelpEvent, lambda
+							cLFMVC.LayerEx.ParamsList, helpEvent, lambda
 							);
 					}
 					finally
@@ -1305,7 +1305,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 						dlg.Execute((DRAROVEL_LayerPixel)(cLFMVC.Layer),
 							(DRAROVEL_ParamsSectionPixel)(cLFMVC.LayerEx.Params),
-							HelpEvent,
+							helpEvent,
 							lambda
 							);
 					}
@@ -1617,7 +1617,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			btnHelp.Top = pnlButtons1.Height - btnHelp.Height - l_pnlLeft.ppiFix(8);
 			btnHelp.TabIndex = 1;
 			__Global.PlaceControl(this.RightToLeft, btnWizard, btnHelp, l_pnlLeft.ppiFix(8), l_pnlLeft.ppiFix(80));
-			btnHelp.Visible = HelpEvent != null;
+			btnHelp.Visible = helpEvent != null;
 
 			btnApply.Height = l_pnlLeft.ppiFix(24);
 			btnApply.Top = pnlButtons1.Height - btnApply.Height - l_pnlLeft.ppiFix(8);
@@ -1711,7 +1711,8 @@ namespace LorlaRel.RENNORIX.WinForms
 				ViewerParentWpf = null;
 			}
 
-			btnHelp.Visible = HelpEvent != null;
+			helpEvent = _onhelp;
+			btnHelp.Visible = helpEvent != null;
 
 			cLFMVC = new DRAROVEL_ControlLegendFormMVC(_layer);
 
