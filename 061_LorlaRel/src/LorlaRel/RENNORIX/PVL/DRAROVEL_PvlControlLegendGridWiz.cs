@@ -249,17 +249,17 @@ namespace LorlaRel.RENNORIX.PVL
             // Float-range limits for the validators. Precision 15 keeps double-level detail in the
             // text.
             vvdMax = DRAROVEL_PvlEditHelper.se(edtMax);
-            vvdMax.Precision = 15;
-            vvdMax.MinValue = -3.4E+38;
-            vvdMax.MaxValue = 3.4E+38;
+            vvdMax.fset_Precision(15);
+            vvdMax.fset_MinValue(-3.4E+38);
+            vvdMax.fset_MaxValue(3.4E+38);
             vvdMin = DRAROVEL_PvlEditHelper.se(edtMin);
-            vvdMin.Precision = 15;
-            vvdMin.MinValue = -3.4E+38;
-            vvdMin.MaxValue = 3.4E+38;
+            vvdMin.fset_Precision(15);
+            vvdMin.fset_MinValue(-3.4E+38);
+            vvdMin.fset_MaxValue(3.4E+38);
             vvdAverage = DRAROVEL_PvlEditHelper.se(edtAverage);
-            vvdAverage.Precision = 15;
-            vvdAverage.MinValue = -3.4E+38;
-            vvdAverage.MaxValue = 3.4E+38;
+            vvdAverage.fset_Precision(15);
+            vvdAverage.fset_MinValue(-3.4E+38);
+            vvdAverage.fset_MaxValue(3.4E+38);
             pageAnalyze.OnEnter = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent(doAnalyzeEnter);
             // BeforeExit, not OnExit, is used here so that the too-many-values prompt can abort
             // the move.
@@ -283,13 +283,13 @@ namespace LorlaRel.RENNORIX.PVL
             edtLegendStep = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEdit(pageStep.Context);
             edtLegendStep.Place(lblStep.Width, 0, null, Context.HMargin, lblLegendStep, 0);
             vvdStep = DRAROVEL_PvlEditHelper.se(edtStep);
-            vvdStep.Precision = 15;
-            vvdStep.MinValue = -3.4E+38;
-            vvdStep.MaxValue = 3.4E+38;
+            vvdStep.fset_Precision(15);
+            vvdStep.fset_MinValue(-3.4E+38);
+            vvdStep.fset_MaxValue(3.4E+38);
             vvdLegendStep = DRAROVEL_PvlEditHelper.se(edtLegendStep);
-            vvdLegendStep.Precision = 15;
-            vvdLegendStep.MinValue = -3.4E+38;
-            vvdLegendStep.MaxValue = 3.4E+38;
+            vvdLegendStep.fset_Precision(15);
+            vvdLegendStep.fset_MinValue(-3.4E+38);
+            vvdLegendStep.fset_MaxValue(3.4E+38);
         }
 
         internal void initStylePage()
