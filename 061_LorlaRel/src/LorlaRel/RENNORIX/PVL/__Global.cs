@@ -197,16 +197,16 @@ namespace LorlaRel.RENNORIX.PVL
 			RegisterPVLPlatformControl("Legend", global::Internal.PvlControlLegendWinForms.MetaClass.Instance);
 			DRAROVEL_PvlContext.MetaClass.Instance.Register(DRAROVEL_PvlContextWinForms.MetaClass.Instance);
 			Unit_WinForms_GisPvl.SelfRegisterPvl();
-			RegisterPVLPlatformControl("PrintPreview", Internal.DRAROVEL_PvlControlPrintPreviewWinForms.MetaClass.Instance);
+			RegisterPVLPlatformControl("PrintPreview", global::Internal.PvlPrintPreviewWinForms.MetaClass.Instance);
 			RegisterPVLPlatformControl("Control3D", global::Internal.PvlControl3DWinForms.MetaClass.Instance);
-			RegisterPVLPlatformControl("NorthArrow", Internal.DRAROVEL_PvlControlNorthArrowWinForms.MetaClass.Instance);
-			RegisterPVLPlatformControl("ViewerWnd", Internal.DRAROVEL_PvlViewerWndWinForms.MetaClass.Instance);
+			RegisterPVLPlatformControl("NorthArrow", global::Internal.PvlNorthArrowWinForms.MetaClass.Instance);
+			RegisterPVLPlatformControl("ViewerWnd", global::Internal.LQe.MetaClass.Instance);
 			RegisterPVLPlatformControl("ViewerBmp", global::Internal.PvlViewerBmpWinForms.MetaClass.Instance);
 			RegisterPVLPlatformControl("Attributes", global::Internal.PvlControlAttributesWinForms.MetaClass.Instance);
 			RegisterPVLPlatformControl("Form", global::Internal.FormWinForms.MetaClass.Instance);
 			RegisterPVLPlatformControl("ModalForm", global::Internal.ModalFormWinForms.MetaClass.Instance);
 			RegisterPVLPlatformControl("ModalWizard", global::Internal.ModalWizardWinForms.MetaClass.Instance);
-			RegisterPVLPlatformControl("Grid", Internal.DRAROVEL_PvlGridWinForms.MetaClass.Instance);
+			RegisterPVLPlatformControl("Grid", global::Internal.oxV.MetaClass.Instance);
 		}
 
 
