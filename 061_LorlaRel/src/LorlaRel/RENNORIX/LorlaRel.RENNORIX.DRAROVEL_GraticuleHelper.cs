@@ -112,19 +112,19 @@ namespace LorlaRel.RENNORIX
             // A "no world" extent means nothing usable was passed in, so nothing is drawn.
             if(__Global.GisIsNoWorld(actualExtent))
                return;
-            if(R5EP.IsEmpty)
+            if(FViewer.IsEmpty)
                return;
             ctx.ext_mapa = actualExtent;
             if(__Global.GisIsNoWorld(ctx.ext_mapa))
-               ctx.ext_mapa = R5EP.VisibleExtent;
+               ctx.ext_mapa = FViewer.VisibleExtent;
             if(__Global.GisIsEmptyExtent(ctx.ext_mapa))
                return;
             // The extent is unrotated before reprojection so the geographic range covers the whole
             // view and not just its rotated bounds.
-            ctx.ext_wgs = R5EP.CS.ExtentToCS(wgsCS,R5EP.UnrotatedExtent(ctx.ext_mapa));
+            ctx.ext_wgs = FViewer.CS.ExtentToCS(wgsCS,FViewer.UnrotatedExtent(ctx.ext_mapa));
             // The validity extent is held in radians and is converted to degrees so it can be
             // intersected with the degree-based ext_wgs.
-            validity = R5EP.CS.ValidityExtentWGS;
+            validity = FViewer.CS.ValidityExtentWGS;
             validity.XMin = LorlaRel.RTL.__Global.RadToDeg(validity.XMin);
             validity.YMin = LorlaRel.RTL.__Global.RadToDeg(validity.YMin);
             validity.XMax = LorlaRel.RTL.__Global.RadToDeg(validity.XMax);
@@ -143,24 +143,24 @@ namespace LorlaRel.RENNORIX
             prepareScale(ref ctx);
             // A negative Step is a line count rather than an angle. For example, Step -4 over a
             // 0..60 degree span gives 15 degrees per line, and a count below 1 is treated as 1.
-            if(P5EH.Step < 0.0)
-               lonStep = (ctx.ext_wgs.XMax - ctx.ext_wgs.XMin) / LorlaRel.RTL.__Global.Max(1,LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.RoundS(P5EH.Step)));
+            if(VerticalStyle.Step < 0.0)
+               lonStep = (ctx.ext_wgs.XMax - ctx.ext_wgs.XMin) / LorlaRel.RTL.__Global.Max(1,LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.RoundS(VerticalStyle.Step)));
             else
-               lonStep = LorlaRel.RTL.__Global.RadToDeg(P5EH.Step);
-            if(k5Er.Step < 0.0)
-               latStep = (ctx.ext_wgs.YMax - ctx.ext_wgs.YMin) / LorlaRel.RTL.__Global.Max(1,LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.RoundS(k5Er.Step)));
+               lonStep = LorlaRel.RTL.__Global.RadToDeg(VerticalStyle.Step);
+            if(HorizontalStyle.Step < 0.0)
+               latStep = (ctx.ext_wgs.YMax - ctx.ext_wgs.YMin) / LorlaRel.RTL.__Global.Max(1,LorlaRel.RTL.__Global.Abs(LorlaRel.RTL.__Global.RoundS(HorizontalStyle.Step)));
             else
-               latStep = LorlaRel.RTL.__Global.RadToDeg(k5Er.Step);
+               latStep = LorlaRel.RTL.__Global.RadToDeg(HorizontalStyle.Step);
             // When both steps are counts and neither is more than twice the other, the larger one
             // is used for both axes so the grid cells stay square.
-            if((P5EH.Step < 0.0) && (k5Er.Step < 0.0) && (lonStep/latStep < 2) && (latStep/lonStep < 2)) {
+            if((VerticalStyle.Step < 0.0) && (HorizontalStyle.Step < 0.0) && (lonStep/latStep < 2) && (latStep/lonStep < 2)) {
                 lonStep = snapStep(ref ctx,LorlaRel.RTL.__Global.Max(lonStep,latStep));
                 latStep = lonStep;
             }
             else {
-                if(P5EH.Step < 0.0)
+                if(VerticalStyle.Step < 0.0)
                    lonStep = snapStep(ref ctx,lonStep);
-                if(k5Er.Step < 0.0)
+                if(HorizontalStyle.Step < 0.0)
                    latStep = snapStep(ref ctx,latStep);
             }
             drawMeridians(ref ctx,lonStep);
@@ -191,7 +191,7 @@ namespace LorlaRel.RENNORIX
         public void Draw(DRAROVEL_RendererAbstract _renderer, int _width, int _height, 
                          RectangleF _originalRect, RectangleF _newRect, DRAROVEL_Extent _actualExtent )
         {
-            if(R5EP.CS.EPSG == 0)
+            if(FViewer.CS.EPSG == 0)
                return;
             renderer = _renderer;
             width = _width;
@@ -287,35 +287,35 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_HtmlLabel label;
             int lblWidth,lblHeight;
             int offsetY = 0;
-            a.owner.renderer.CanvasFont.Assign( d.Q5Ep ) ;
+            a.owner.renderer.CanvasFont.Assign( d.Font ) ;
             // The 999999 limits effectively remove wrapping, so the text stays on a single line.
             label = new DRAROVEL_HtmlLabel(a.owner.renderer,e,DRAROVEL_LabelAlignment.Single, 999999, 999999);
             try {
                 int left, top, right, bottom;
                 int outlineWidth;
-                if (d.s5EV != DRAROVEL_Color.None)
+                if (d.ShadowColor != DRAROVEL_Color.None)
                     outlineWidth = LorlaRel.RTL.__Global.Max(1, a.owner.renderer.PPI / 96);
                 else
                     outlineWidth = 0;
                 lblWidth = label.BoundingBox.Width;
                 lblHeight = label.BoundingBox.Height;
-                switch(d.m5EN) {
-                    case DRAROVEL_GraticuleLabelOrigin.Center : {
+                switch(d.Orientation) {
+                    case DRAROVEL_GraticuleLabelOrientation.Horizontal : {
                         offsetY = 0;
                         break;
                         }
-                    case DRAROVEL_GraticuleLabelOrigin.Bottom :
-                    case DRAROVEL_GraticuleLabelOrigin.Top : {
-                        switch(d.x5Eq) {
-                            case DRAROVEL_GraticuleLabelAlignment.Bottom : {
+                    case DRAROVEL_GraticuleLabelOrientation.Vertical :
+                    case DRAROVEL_GraticuleLabelOrientation.Follow : {
+                        switch(d.Position) {
+                            case DRAROVEL_GraticuleLabelPosition.Left : {
                                 offsetY = 0;
                                 break;
                                 }
-                            case DRAROVEL_GraticuleLabelAlignment.Middle : {
+                            case DRAROVEL_GraticuleLabelPosition.Right : {
                                 offsetY = lblHeight;
                                 break;
                                 }
-                            case DRAROVEL_GraticuleLabelAlignment.Top : {
+                            case DRAROVEL_GraticuleLabelPosition.Middle : {
                                 offsetY = lblHeight / 2;
                                 break;
                                 }
@@ -400,7 +400,7 @@ namespace LorlaRel.RENNORIX
                 // The rectangle is relative to anchor b, which label.Draw uses as the rotation
                 // origin.
                 var rect = LorlaRel.RTL.__Global.Rect(left, top, right, bottom);
-                label.Draw( rect, angle, b, outlineWidth, d.s5EV ) ;
+                label.Draw( rect, angle, b, outlineWidth, d.ShadowColor ) ;
             }
             finally {object obj=label; LorlaRel.RTL.__Global.FreeObject(ref obj);label=(DRAROVEL_HtmlLabel) obj;}
         }
@@ -417,10 +417,10 @@ namespace LorlaRel.RENNORIX
             bool first;
             DRAROVEL_Point ptPrev;
             bool inside = false;
-            // Q5ET switches drawing of this line family on or off.
-            if(!a.owner.P5EH.Q5ET)
+            // The style's Enabled switches drawing of this line family on or off.
+            if(!a.owner.VerticalStyle.Enabled)
                return;
-            if(a.owner.R5EP.ScaleAsFloat == 1)
+            if(a.owner.FViewer.ScaleAsFloat == 1)
                return;
             a.rct = LorlaRel.RTL.__Global.RectF(0,0,a.owner.width,a.owner.height);
             // The first line sits on a whole multiple of the step, rounded from XMin, so grid
@@ -440,7 +440,7 @@ namespace LorlaRel.RENNORIX
                 for(d=0;d<=count;d++) {
                     lat=a.ext_wgs.YMin+(d*delta);
                     ptPrev=pt;
-                    pt = a.owner.R5EP.RotatedPoint(a.owner.R5EP.CS.FromCS(a.owner.wgsCS,__Global.GisPoint(lon,lat)));
+                    pt = a.owner.FViewer.RotatedPoint(a.owner.FViewer.CS.FromCS(a.owner.wgsCS,__Global.GisPoint(lon,lat)));
                     int state;
                     // state 1 means the point stays inside, 2 stays outside, 3 enters the view and
                     // 4 leaves it. On an entry or exit the boundary crossing from Hpa is recorded.
@@ -510,17 +510,17 @@ namespace LorlaRel.RENNORIX
                 count = LorlaRel.RTL.__Global.Max(0,c);
                 Array.Resize<Point>(ref pts, count);
                 if(c > 0) {
-                    a.owner.renderer.CanvasPen.Assign( a.owner.P5EH.I5Ec ) ;
+                    a.owner.renderer.CanvasPen.Assign( a.owner.VerticalStyle.Pen ) ;
                     a.owner.renderer.CanvasDrawPolyLine(pts);
                     if(startIdx >= 0) {
-                        switch(a.owner.P5EH.M5E1.m5EN) {
-                            case DRAROVEL_GraticuleLabelOrigin.Bottom:
+                        switch(a.owner.VerticalStyle.LabelA.Orientation) {
+                            case DRAROVEL_GraticuleLabelOrientation.Vertical:
                                 angle = -Math.PI / 2.0;
                                 break;
-                            case DRAROVEL_GraticuleLabelOrigin.Center:
+                            case DRAROVEL_GraticuleLabelOrientation.Horizontal:
                                 angle = 0;
                                 break;
-                            case DRAROVEL_GraticuleLabelOrigin.Top:
+                            case DRAROVEL_GraticuleLabelOrientation.Follow:
                                 // Looking two vertices ahead gives the direction of the line near
                                 // its start, which sets the label rotation. It is clamped so it
                                 // stays inside short lines.
@@ -536,17 +536,17 @@ namespace LorlaRel.RENNORIX
                                 }
                                 break;
                            };
-                        drawLabel(ref a,pts[startIdx], angle, a.owner.P5EH.M5E1, __Global.GisLongitudeToStr((lon*Math.PI/180.0),true,2));
+                        drawLabel(ref a,pts[startIdx], angle, a.owner.VerticalStyle.LabelA, __Global.GisLongitudeToStr((lon*Math.PI/180.0),true,2));
                     }
                     if(endIdx >= 0) {
-                        switch(a.owner.P5EH.A5EO.m5EN) {
-                            case DRAROVEL_GraticuleLabelOrigin.Bottom:
+                        switch(a.owner.VerticalStyle.LabelB.Orientation) {
+                            case DRAROVEL_GraticuleLabelOrientation.Vertical:
                                 angle = Math.PI / 2.0;
                                 break;
-                            case DRAROVEL_GraticuleLabelOrigin.Center:
+                            case DRAROVEL_GraticuleLabelOrientation.Horizontal:
                                 angle = 0;
                                 break;
-                            case DRAROVEL_GraticuleLabelOrigin.Top:
+                            case DRAROVEL_GraticuleLabelOrientation.Follow:
                                 idx = LorlaRel.RTL.__Global.Max(endIdx-2,0);
                                 if(idx >= 0) {
                                     angle = LorlaRel.RTL.__Global.ArcTan2(pts[idx].Y-pts[endIdx].Y, pts[idx].X-pts[endIdx].X);
@@ -555,7 +555,7 @@ namespace LorlaRel.RENNORIX
                                 }
                                 break;
                            };
-                        drawLabel(ref a,pts[endIdx], angle, a.owner.P5EH.A5EO, __Global.GisLongitudeToStr((lon*Math.PI/180.0),true,2));
+                        drawLabel(ref a,pts[endIdx], angle, a.owner.VerticalStyle.LabelB, __Global.GisLongitudeToStr((lon*Math.PI/180.0),true,2));
                     }
                 }
             }
@@ -572,9 +572,9 @@ namespace LorlaRel.RENNORIX
             bool first;
             DRAROVEL_Point ptPrev;
             bool inside = false;
-            if(!a.owner.k5Er.Q5ET)
+            if(!a.owner.HorizontalStyle.Enabled)
                return;
-            if(a.owner.R5EP.ScaleAsFloat == 1)
+            if(a.owner.FViewer.ScaleAsFloat == 1)
                return;
             a.rct = LorlaRel.RTL.__Global.RectF(0,0,a.owner.width,a.owner.height);
             for(lat=(LorlaRel.RTL.__Global.RoundS(a.ext_wgs.YMin/b))*b; lat<=a.ext_wgs.YMax; lat+=b) {
@@ -589,7 +589,7 @@ namespace LorlaRel.RENNORIX
                 for(d=0;d<=count;d++) {
                     lon=a.ext_wgs.XMin+(d*delta);
                     ptPrev=pt;
-                    pt = a.owner.R5EP.RotatedPoint(a.owner.R5EP.CS.FromCS(a.owner.wgsCS,__Global.GisPoint(lon,lat)));
+                    pt = a.owner.FViewer.RotatedPoint(a.owner.FViewer.CS.FromCS(a.owner.wgsCS,__Global.GisPoint(lon,lat)));
                     int state;
                     if(__Global.GisIsPointInsideExtent(pt,a.ext_mapa)) {
                         if(first) {
@@ -652,17 +652,17 @@ namespace LorlaRel.RENNORIX
                 count = LorlaRel.RTL.__Global.Max(0,c);
                 Array.Resize<Point>(ref pts, count);
                 if(c > 0) {
-                    a.owner.renderer.CanvasPen.Assign( a.owner.k5Er.I5Ec ) ;
+                    a.owner.renderer.CanvasPen.Assign( a.owner.HorizontalStyle.Pen ) ;
                     a.owner.renderer.CanvasDrawPolyLine(pts);
                     if(startIdx >= 0) {
-                        switch(a.owner.k5Er.M5E1.m5EN) {
-                            case DRAROVEL_GraticuleLabelOrigin.Bottom:
+                        switch(a.owner.HorizontalStyle.LabelA.Orientation) {
+                            case DRAROVEL_GraticuleLabelOrientation.Vertical:
                                 angle = -Math.PI / 2.0;
                                 break;
-                            case DRAROVEL_GraticuleLabelOrigin.Center:
+                            case DRAROVEL_GraticuleLabelOrientation.Horizontal:
                                 angle = 0;
                                 break;
-                            case DRAROVEL_GraticuleLabelOrigin.Top:
+                            case DRAROVEL_GraticuleLabelOrientation.Follow:
                                 idx = startIdx + 2;
                                 idx = LorlaRel.RTL.__Global.Min(idx,(pts==null ? 0 : pts.Length) - 1);
                                 if(idx == pts.Length-1)
@@ -672,24 +672,24 @@ namespace LorlaRel.RENNORIX
                                 }
                                 break;
                            };
-                        drawLabel(ref a,pts[startIdx], angle, a.owner.k5Er.M5E1, __Global.GisLatitudeToStr((lat*Math.PI/180.0),true,2));
+                        drawLabel(ref a,pts[startIdx], angle, a.owner.HorizontalStyle.LabelA, __Global.GisLatitudeToStr((lat*Math.PI/180.0),true,2));
                     }
                     if(endIdx >= 0) {
-                        switch(a.owner.k5Er.A5EO.m5EN) {
-                            case DRAROVEL_GraticuleLabelOrigin.Bottom:
+                        switch(a.owner.HorizontalStyle.LabelB.Orientation) {
+                            case DRAROVEL_GraticuleLabelOrientation.Vertical:
                                 angle = Math.PI / 2.0;
                                 break;
-                            case DRAROVEL_GraticuleLabelOrigin.Center:
+                            case DRAROVEL_GraticuleLabelOrientation.Horizontal:
                                 angle = 0;
                                 break;
-                            case DRAROVEL_GraticuleLabelOrigin.Top:
+                            case DRAROVEL_GraticuleLabelOrientation.Follow:
                                 idx = LorlaRel.RTL.__Global.Max(endIdx-2,0);
                                 if(idx >= 0) {
                                     angle = LorlaRel.RTL.__Global.ArcTan2(pts[idx].Y-pts[endIdx].Y, pts[idx].X-pts[endIdx].X);
                                 }
                                 break;
                            };
-                        drawLabel(ref a,pts[endIdx], angle, a.owner.k5Er.A5EO, __Global.GisLatitudeToStr((lat*Math.PI/180.0),true,2));
+                        drawLabel(ref a,pts[endIdx], angle, a.owner.HorizontalStyle.LabelB, __Global.GisLatitudeToStr((lat*Math.PI/180.0),true,2));
                     }
                 }
             }
