@@ -264,11 +264,11 @@ namespace Internal {
 				case 'M' : // Long (4-byte binary) [member ID]
 					s = Global.Trim( Global.ConvertAnsiString( a ) );
 					bb = false ;
-					// The trimmed text is compared with the three entries of KKT. A match makes
+					// The trimmed text is compared with the three entries of STRING_NULL_VALUES. A match makes
 					// the value null instead of text.
 					for( i = 0; i <= 2; i++ )
 					{
-						bb = bb ? true : Global.CompareText( s, global::LorlaRel.RENNORIX.__Global.KKT[i] ) == 0 ;
+						bb = bb ? true : Global.CompareText( s, global::LorlaRel.RENNORIX.__Global.STRING_NULL_VALUES[i] ) == 0 ;
 					}
 					if( bb )
 						result = Global.NullVar() ;
