@@ -28,7 +28,7 @@ namespace Internal
             {
                 // The message is read from the same context that produced the status, so this must
                 // run before the context is finalized.
-                String errmsg = LorlaRel.RENNORIX.__Global.U8(FileGdbNative.FgdbErrMsg(fileGDB));
+                String errmsg = LorlaRel.RENNORIX.__Global.QNp(FileGdbNative.FgdbErrMsg(fileGDB));
 
                 throw new EGIS_Exception(
                     LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_ERR_FILEREAD) + "\r\n" + LorlaRel.RTL.__Global.Format("%s", errmsg), "", 0);

@@ -12,7 +12,7 @@ namespace Internal
         protected internal string Name;
         protected internal int Dialect;
         /// <summary>
-        /// Released through __Global.vtc on destruction instead of Close.
+        /// Released through ReleaseInterface on destruction instead of Close.
         /// </summary>
         protected internal object ComConnection;
         protected internal DRAROVEL_AnyConnection AnyConnection;
@@ -24,7 +24,7 @@ namespace Internal
             {
                 // The field is set to null after release so that running doDestroy again does not
                 // release the same object twice.
-                __Global.vtc(ComConnection);
+                LorlaRel.RTL.__Global.ReleaseInterface(ref ComConnection);
                 ComConnection = null;
             }
 
