@@ -322,15 +322,15 @@ namespace LorlaRel.RENNORIX.WPF
 
 
             // first time only
-            imageSurface = new Internal.WQj();
+            imageSurface = new global::Internal.WQj();
 
             // imageSurface
-            Children.Add((imageSurface as Internal.WQj) as System.Windows.UIElement);
-            (imageSurface as Internal.WQj).Width = ActualWidth;
-            (imageSurface as Internal.WQj).Height = ActualHeight;
-            (imageSurface as Internal.WQj).Margin = new Thickness(0, 0, 0, 0);
-            (imageSurface as Internal.WQj).HorizontalAlignment = HorizontalAlignment.Left;
-            (imageSurface as Internal.WQj).VerticalAlignment = VerticalAlignment.Top;
+            Children.Add((imageSurface as global::Internal.WQj) as System.Windows.UIElement);
+            (imageSurface as global::Internal.WQj).Width = ActualWidth;
+            (imageSurface as global::Internal.WQj).Height = ActualHeight;
+            (imageSurface as global::Internal.WQj).Margin = new Thickness(0, 0, 0, 0);
+            (imageSurface as global::Internal.WQj).HorizontalAlignment = HorizontalAlignment.Left;
+            (imageSurface as global::Internal.WQj).VerticalAlignment = VerticalAlignment.Top;
 
         }
 
@@ -350,10 +350,10 @@ namespace LorlaRel.RENNORIX.WPF
             if (imageSurface == null)
                 return;
 
-            (imageSurface as Internal.WQj).GTIR();
+            (imageSurface as global::Internal.WQj).GTIR();
 
             DrawingVisual v = new DrawingVisual();
-            (imageSurface as Internal.WQj).kTI1(v);
+            (imageSurface as global::Internal.WQj).kTI1(v);
 
             DrawingContext dc = v.RenderOpen();
             // The current image is redrawn into a fresh visual owned by the surface.
@@ -656,7 +656,7 @@ namespace LorlaRel.RENNORIX.WPF
             {
                 if (imageSurface != null)
                 {
-                    (imageSurface as Internal.WQj).GTIR();
+                    (imageSurface as global::Internal.WQj).GTIR();
                     InvalidateVisual();
                 }
                 return;
