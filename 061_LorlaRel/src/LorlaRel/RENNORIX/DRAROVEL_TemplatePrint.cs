@@ -40,8 +40,7 @@ namespace LorlaRel.RENNORIX
           true
          )
         {
-            LorlaRel.RENNORIX.LorlaRel_ADK.ADK_Startup();
-            LorlaRel.RENNORIX.LorlaRel_RENNORIX.RENNORIX_Startup();
+            LorlaRel.RENNORIX.RENNORIXUtils.GlobalInitialize();
         }
 
         /// <summary>
@@ -55,8 +54,7 @@ namespace LorlaRel.RENNORIX
         )
             : base()
         {
-            LorlaRel.RENNORIX.LorlaRel_ADK.ADK_Startup();
-            LorlaRel.RENNORIX.LorlaRel_RENNORIX.RENNORIX_Startup();
+            LorlaRel.RENNORIX.RENNORIXUtils.GlobalInitialize();
             // Every array starts empty and non-null, so the Length reads elsewhere do not have to
             // handle a missing array.
             clearArrays();

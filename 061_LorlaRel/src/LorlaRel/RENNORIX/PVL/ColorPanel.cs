@@ -49,12 +49,12 @@ namespace LorlaRel.RENNORIX.PVL {
             if ( oColor == DRAROVEL_Color.None ) {
                 // With no colour, the panel paints using its own BackColor through the same
                 // routine, so the paint mode and enabled state still apply.
-                LorlaRel.RENNORIX.PVL.__Global.uNWe(
+                LorlaRel.RENNORIX.WinForms.__Global.draw_color(
                     _evt.Graphics, LorlaRel.RTL.__Global.GISColor( BackColor ), LorlaRel.RTL.__Global.Rect( 0, 0, this.Width, this.Height ), iPaintMode, this.Enabled
                 ) ;
             }
             else {
-                LorlaRel.RENNORIX.PVL.__Global.uNWe(
+                LorlaRel.RENNORIX.WinForms.__Global.draw_color(
                     _evt.Graphics, oColor, LorlaRel.RTL.__Global.Rect( 0, 0, this.Width, this.Height ), iPaintMode, this.Enabled
                 ) ;
                 // A grey 1-pixel frame marks a set colour. Width - 1 and Height - 1 keep the right

@@ -103,11 +103,11 @@ namespace LorlaRel.RENNORIX.WinForms {
 			// colour.
 			this.cpPreview.Color.ToHSV(ref H, ref S, ref V );
 
-			(this.pnlWheel as Internal.V77).Color = this.cpPreview.Color;
-			(this.pnlBrightness as Internal.f7Q).Color = (this.pnlWheel as Internal.V77).Color;
-			(this.pnlBrightness as Internal.f7Q).Value = V;
-			(this.pnlAlpha as Internal.f7Q).Color = this.cpPreview.Color;
-			(this.pnlAlpha as Internal.f7Q).Value = a / 255.0;
+			(this.pnlWheel as global::Internal.ColorWheel).Color = this.cpPreview.Color;
+			(this.pnlBrightness as global::Internal.ColorSlider).Color = (this.pnlWheel as global::Internal.ColorWheel).Color;
+			(this.pnlBrightness as global::Internal.ColorSlider).Value = V;
+			(this.pnlAlpha as global::Internal.ColorSlider).Color = this.cpPreview.Color;
+			(this.pnlAlpha as global::Internal.ColorSlider).Value = a / 255.0;
 		}
 
 		/// <summary>
@@ -126,7 +126,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 			// The wheel supplies the fully saturated colour for the hue. Its channels, divided by
 			// 255, take the place of the usual piecewise hue term of the HSL formula.
-			Internal.M7H clh = (pnlWheel as Internal.V77).ENM0( 1.0 * h );
+			global::Internal.M7H clh = (pnlWheel as global::Internal.ColorWheel).HueToColor( 1.0 * h );
 
 			double S = s/100.0;
 			double L = l/100.0;
@@ -158,73 +158,73 @@ namespace LorlaRel.RENNORIX.WinForms {
 		/// </summary>
 		internal void fillPalette1()
 		{
-			(this.pnlPalette as Internal.a7m).cNas();
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16761024 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16748688 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16736352 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16724016 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16711680 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 15725567 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 12441575 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 7057110  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 3244733  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 545180   ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 12648384 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 9502608  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 6356832  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 3211056  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 65280    ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 15595753 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 12248243 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 7652470  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 3253076  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 27948    ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 12632319 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 9474303  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 6316287  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 3158271  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 255      ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16250871 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 13421772 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 9868950  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 6513507  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 2434341  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16777152 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16777104 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16777056 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16777008 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16776960 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16707038 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16629381 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16616764 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 15095053 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 10892803 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 12648447 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 9502719  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 6356991  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 3211263  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 65535    ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 15921399 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 13355490 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 10394312 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 7695281  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 5515151  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16761087 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16748799 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16736511 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16724223 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16711935 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16704985 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16559761 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16476746 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 14560550 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 10817301 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16777215 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 11579568 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 8421504  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 4210752  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 0        ) );
-			(this.pnlPalette as Internal.a7m).Invalidate();
+			(this.pnlPalette as global::Internal.ColorSelector).ClearColors();
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16761024 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16748688 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16736352 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16724016 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16711680 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 15725567 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 12441575 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 7057110  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 3244733  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 545180   ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 12648384 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 9502608  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 6356832  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 3211056  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 65280    ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 15595753 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 12248243 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 7652470  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 3253076  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 27948    ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 12632319 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 9474303  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 6316287  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 3158271  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 255      ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16250871 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 13421772 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 9868950  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 6513507  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 2434341  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16777152 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16777104 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16777056 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16777008 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16776960 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16707038 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16629381 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16616764 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 15095053 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 10892803 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 12648447 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 9502719  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 6356991  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 3211263  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 65535    ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 15921399 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 13355490 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 10394312 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 7695281  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 5515151  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16761087 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16748799 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16736511 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16724223 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16711935 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16704985 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16559761 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16476746 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 14560550 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 10817301 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16777215 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 11579568 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 8421504  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 4210752  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 0        ) );
+			(this.pnlPalette as global::Internal.ColorSelector).Invalidate();
 		}
 
 		/// <summary>
@@ -233,68 +233,68 @@ namespace LorlaRel.RENNORIX.WinForms {
 		/// </summary>
 		internal void fillPalette2()
 		{
-			(this.pnlPalette as Internal.a7m).cNas();
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 15595771 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 11723490 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 6734500  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 2925151  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 27948    ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 15855350 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 14136792 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 14640560 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 14490743 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 9961539  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 15595771 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 11783651 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 9213638  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 8935079  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 8458108  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16706530 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16495801 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16214177 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 12917642 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 7995767  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 15792616 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 12248252 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 8113348  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 4432586  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 551084   ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16777164 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 12773017 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 7915129  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 3253076  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 26679    ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16707801 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16632970 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16551257 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 14895667 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 11730944 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16777164 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 10607284 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 4306628  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 2916280  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 2438292  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 15855350 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 12437985 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 7645647  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 2854078  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 285325   ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16777172 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16701838 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16685353 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 14245646 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 10040324 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16183287 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 12437985 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 6793679  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 1872025  ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 93273    ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16777138 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16698460 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 16616764 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 15743776 ) );
-			(this.pnlPalette as Internal.a7m).ENav( DRAROVEL_Color.FromRGB( 12386342 ) );
-			(this.pnlPalette as Internal.a7m).Invalidate();
+			(this.pnlPalette as global::Internal.ColorSelector).ClearColors();
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 15595771 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 11723490 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 6734500  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 2925151  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 27948    ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 15855350 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 14136792 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 14640560 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 14490743 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 9961539  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 15595771 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 11783651 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 9213638  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 8935079  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 8458108  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16706530 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16495801 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16214177 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 12917642 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 7995767  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 15792616 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 12248252 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 8113348  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 4432586  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 551084   ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16777164 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 12773017 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 7915129  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 3253076  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 26679    ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16707801 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16632970 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16551257 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 14895667 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 11730944 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16777164 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 10607284 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 4306628  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 2916280  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 2438292  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 15855350 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 12437985 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 7645647  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 2854078  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 285325   ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16777172 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16701838 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16685353 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 14245646 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 10040324 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16183287 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 12437985 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 6793679  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 1872025  ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 93273    ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16777138 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16698460 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 16616764 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 15743776 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).AddColor( DRAROVEL_Color.FromRGB( 12386342 ) );
+			(this.pnlPalette as global::Internal.ColorSelector).Invalidate();
 		}
 
 		/// <summary>
@@ -348,9 +348,9 @@ namespace LorlaRel.RENNORIX.WinForms {
 		internal void doWheelChange(System.Object _sender, System.EventArgs _event)
 		{
 			this.lockUpdate();
-			DRAROVEL_Color cl = (this.pnlWheel as Internal.V77).Color;
-			double V = (this.pnlBrightness as Internal.f7Q).Value;
-			(this.pnlBrightness as Internal.f7Q).Color = cl;
+			DRAROVEL_Color cl = (this.pnlWheel as global::Internal.ColorWheel).Color;
+			double V = (this.pnlBrightness as global::Internal.ColorSlider).Value;
+			(this.pnlBrightness as global::Internal.ColorSlider).Color = cl;
 
 			// FloorS rounds down, so V = 1 keeps each channel unchanged and V = 0.5 turns 255 into
 			// 127.
@@ -359,9 +359,9 @@ namespace LorlaRel.RENNORIX.WinForms {
 			byte b = (byte)LorlaRel.RTL.__Global.FloorS(V * cl.B);
 
 			cl = DRAROVEL_Color.FromRGB( r, g, b );
-			(this.pnlAlpha as Internal.f7Q).Color = cl;
+			(this.pnlAlpha as global::Internal.ColorSlider).Color = cl;
 
-			V = (this.pnlAlpha as Internal.f7Q).Value;
+			V = (this.pnlAlpha as global::Internal.ColorSlider).Value;
 
 			byte A = (byte)LorlaRel.RTL.__Global.RoundS( 255.0*V );
 
@@ -387,17 +387,17 @@ namespace LorlaRel.RENNORIX.WinForms {
 		internal void doBrightnessChange(System.Object _sender, System.EventArgs _event)
 		{
 			this.lockUpdate();
-			DRAROVEL_Color cl = (this.pnlWheel as Internal.V77).Color;
-			double V = (this.pnlBrightness as Internal.f7Q).Value;
+			DRAROVEL_Color cl = (this.pnlWheel as global::Internal.ColorWheel).Color;
+			double V = (this.pnlBrightness as global::Internal.ColorSlider).Value;
 
 			byte r = (byte)LorlaRel.RTL.__Global.FloorS(V * cl.R);
 			byte g = (byte)LorlaRel.RTL.__Global.FloorS(V * cl.G);
 			byte b = (byte)LorlaRel.RTL.__Global.FloorS(V * cl.B);
 
 			cl = DRAROVEL_Color.FromRGB( r, g, b );
-			(this.pnlAlpha as Internal.f7Q).Color = cl;
+			(this.pnlAlpha as global::Internal.ColorSlider).Color = cl;
 
-			V = (this.pnlAlpha as Internal.f7Q).Value;
+			V = (this.pnlAlpha as global::Internal.ColorSlider).Value;
 
 			byte A = (byte)LorlaRel.RTL.__Global.RoundS( 255.0*V );
 
@@ -421,9 +421,9 @@ namespace LorlaRel.RENNORIX.WinForms {
 		{
 			this.lockUpdate();
 			DRAROVEL_Color cl;
-			byte A = (byte)LorlaRel.RTL.__Global.RoundS( 255.0 * (this.pnlAlpha as Internal.f7Q).Value );
+			byte A = (byte)LorlaRel.RTL.__Global.RoundS( 255.0 * (this.pnlAlpha as global::Internal.ColorSlider).Value );
 
-			cl = (this.pnlAlpha as Internal.f7Q).Color;
+			cl = (this.pnlAlpha as global::Internal.ColorSlider).Color;
 			this.cpPreview.Color = DRAROVEL_Color.FromARGB(
 				A,
 				cl.R,
@@ -488,7 +488,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 			this.lockUpdate();
 			this.txtAlpha.ForeColor = System.Drawing.Color.Black;
 
-			(this.pnlAlpha as Internal.f7Q).Value = LorlaRel.RTL.__Global.StrToInt(this.txtAlpha.Text)/255.0;
+			(this.pnlAlpha as global::Internal.ColorSlider).Value = LorlaRel.RTL.__Global.StrToInt(this.txtAlpha.Text)/255.0;
 			
 			this.updateFromARGB();
 
@@ -637,13 +637,13 @@ namespace LorlaRel.RENNORIX.WinForms {
 		/// </summary>
 		internal void doPaletteClick(System.Object _sender, System.EventArgs _event)
 		{
-			DRAROVEL_Color cl = (this.pnlPalette as Internal.a7m).Color;
+			DRAROVEL_Color cl = (this.pnlPalette as global::Internal.ColorSelector).Color;
 			this.lockUpdate();
 
 			int rgb;
 			if (!checkValue(this.txtAlpha.Text, 255, out rgb))
 			{
-				(this.pnlAlpha as Internal.f7Q).Value = 1;
+				(this.pnlAlpha as global::Internal.ColorSlider).Value = 1;
 				this.txtAlpha.Text = LorlaRel.RTL.__Global.IntToStr(255);
 			}
 
@@ -703,9 +703,9 @@ namespace LorlaRel.RENNORIX.WinForms {
 			}
 
 			btnExpand = new System.Windows.Forms.Button();
-			pnlWheel = new Internal.V77();
-			pnlBrightness = new Internal.f7Q();
-			pnlAlpha = new Internal.f7Q();
+			pnlWheel = new global::Internal.ColorWheel();
+			pnlBrightness = new global::Internal.ColorSlider();
+			pnlAlpha = new global::Internal.ColorSlider();
 			lblPreview = new System.Windows.Forms.Label();
 			cpPreview = new DRAROVEL_ColorPreview();
 			lblAlpha = new System.Windows.Forms.Label();
@@ -726,7 +726,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 			txtHex = new System.Windows.Forms.TextBox();
 			rbnPalette1 = new System.Windows.Forms.RadioButton();
 			rbnPalette2 = new System.Windows.Forms.RadioButton();
-			pnlPalette = new Internal.a7m();
+			pnlPalette = new global::Internal.ColorSelector();
 
 			Controls.Add((System.Windows.Forms.Control)btnExpand) ;
 			Controls.Add( pnlWheel ) ;
@@ -777,7 +777,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 			btnHelp.Top = this.ClientRectangle.Height - btnHelp.Height - ppiFix( 8 ) ;
 			__Global.PlaceControl(RightToLeft, null, btnHelp, ppiFix(8), ppiFix(80));
 			btnHelp.TabIndex = 0;
-			btnHelp.Visible = UTVW != null ;
+			btnHelp.Visible = helpEvent != null ;
 
 			pos = ppiFix( 8 ) ;
 
@@ -786,7 +786,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 			pnlWheel.Height = ppiFix(202);
 			__Global.PlaceControl(RightToLeft, null, pnlWheel, ppiFix(8), ppiFix(202));
 			pnlWheel.TabStop = false;
-			(pnlWheel as Internal.V77).LNaV += doWheelChange;
+			(pnlWheel as global::Internal.ColorWheel).ColorChanged += doWheelChange;
 			pos = pos + pnlWheel.Height + ppiFix( 8 ) ;
 
 			pnlBrightness.Top = pos ;
@@ -794,7 +794,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 			pnlBrightness.Height = ppiFix(24);
 			__Global.PlaceControl(RightToLeft, null, pnlBrightness, ppiFix(8), pnlWheel.Width);
 			pnlBrightness.TabStop = false;
-			(pnlBrightness as Internal.f7Q).xNak += doBrightnessChange;
+			(pnlBrightness as global::Internal.ColorSlider).Change += doBrightnessChange;
 
 			pos = pos + pnlBrightness.Height + ppiFix( 8 ) ;
 
@@ -802,9 +802,9 @@ namespace LorlaRel.RENNORIX.WinForms {
 			pnlAlpha.Top = pos ;
 			pnlAlpha.Height = ppiFix(24);
 			__Global.PlaceControl(RightToLeft, null, pnlAlpha, ppiFix(8), pnlWheel.Width);
-			(pnlAlpha as Internal.f7Q).Alpha = true;
+			(pnlAlpha as global::Internal.ColorSlider).Alpha = true;
 			pnlAlpha.TabStop = false;
-			(pnlAlpha as Internal.f7Q).xNak += doAlphaChange;
+			(pnlAlpha as global::Internal.ColorSlider).Change += doAlphaChange;
 			// The text column starts again at the top, beside the wheel, and not below the
 			// sliders.
 			pos = pnlWheel.Top + ppiFix( 10 ) ;
@@ -995,8 +995,8 @@ namespace LorlaRel.RENNORIX.WinForms {
 			// with the left column.
 			pnlPalette.Height = pnlAlpha.Top + pnlAlpha.Height - pnlPalette.Top;
 			__Global.PlaceControl(RightToLeft, cpPreview, pnlPalette, ppiFix(16), ppiFix(160-5));
-			(pnlPalette as Internal.a7m).DNaF( ppiFix(17), ppiFix(17) );
-			(pnlPalette as Internal.a7m).wNam += doPaletteClick;
+			(pnlPalette as global::Internal.ColorSelector).SetBoxSize( ppiFix(17), ppiFix(17) );
+			(pnlPalette as global::Internal.ColorSelector).Change += doPaletteClick;
 			pnlPalette.Visible = false;
 			pnlPalette.TabStop = false;
 
@@ -1025,18 +1025,18 @@ namespace LorlaRel.RENNORIX.WinForms {
 			double S = 0;
 			double V = 0;
 
-			this.UTVW = _onhelp ;
-			this.btnHelp.Visible = this.UTVW != null ;
+			this.helpEvent = _onhelp ;
+			this.btnHelp.Visible = this.helpEvent != null ;
 
 			this.lockUpdate();
 
 			_color.ToHSV(ref H, ref S, ref V);
 
-			(this.pnlWheel as Internal.V77).Color = _color;
-			(this.pnlBrightness as Internal.f7Q).Color = (this.pnlWheel as Internal.V77).Color;
-			(this.pnlBrightness as Internal.f7Q).Value = V;
-			(this.pnlAlpha as Internal.f7Q).Color = _color;
-			(this.pnlAlpha as Internal.f7Q).Value = ((uint)(_color.A)) / 255.0;
+			(this.pnlWheel as global::Internal.ColorWheel).Color = _color;
+			(this.pnlBrightness as global::Internal.ColorSlider).Color = (this.pnlWheel as global::Internal.ColorWheel).Color;
+			(this.pnlBrightness as global::Internal.ColorSlider).Value = V;
+			(this.pnlAlpha as global::Internal.ColorSlider).Color = _color;
+			(this.pnlAlpha as global::Internal.ColorSlider).Value = ((uint)(_color.A)) / 255.0;
 			this.cpPreview.Color = _color;
 
 

@@ -254,7 +254,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				// Only ramps whose MapType shares a flag with fSchema are shown; this filter must
 				// match the one in the item loop so bitmaps, items and fIndexes stay aligned by
 				// position.
-				if ((LorlaRel.RENNORIX.__Global.GisColorRampList()[i].MapType & fSchema) == DRAROVEL_ColorSchema.None)
+				if ((LorlaRel.RENNORIX.__Global.GisColorRampList()[i].MapType & fSchema) == 0)
 					continue;
 
 				// Previews are as wide as the control, one pixel high; DrawItemEvent stretches
@@ -297,7 +297,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
 				for (var i = 0; i <= colSchemes - 1; i++)
 				{
-					if ((LorlaRel.RENNORIX.__Global.GisColorRampList()[i].MapType & fSchema) == DRAROVEL_ColorSchema.None)
+					if ((LorlaRel.RENNORIX.__Global.GisColorRampList()[i].MapType & fSchema) == 0)
 						continue;
 
 					var index = self.Items.Add(LorlaRel.RENNORIX.__Global.GisColorRampList()[i].Name);

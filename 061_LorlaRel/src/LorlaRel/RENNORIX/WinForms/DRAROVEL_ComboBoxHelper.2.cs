@@ -603,7 +603,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 {
                     case DRAROVEL_ComboBoxHelperPosition.Top    : sb.Append( 'T' ) ; break ;
                     case DRAROVEL_ComboBoxHelperPosition.Lru    : sb.Append( 'L' ) ; break ;
-                    case DRAROVEL_ComboBoxHelperPosition.Class  : sb.Append( 'C' ) ; break ;
+                    case DRAROVEL_ComboBoxHelperPosition.Custom : sb.Append( 'C' ) ; break ;
                     case DRAROVEL_ComboBoxHelperPosition.Bottom : sb.Append( 'B' ) ; break ;
                 }
 

@@ -157,7 +157,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
                 switch (_unitsType)
                 {
-                    case DRAROVEL_FieldFactorUnitsType.Length: // linear: device, metric and US units
+                    case DRAROVEL_FieldFactorUnitsType.Size: // linear: device, metric and US units
                         // device
                         cmbUnits.Items.Add("px"); // pixel
                         cmbUnits.Items.Add("dip"); // device independent pixel
@@ -178,7 +178,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         // "nm" appears in both length and distance lists after the US units.
                         cmbUnits.Items.Add("nm");
                         break;
-                    case DRAROVEL_FieldFactorUnitsType.Distance: // distance: US and metric units
+                    case DRAROVEL_FieldFactorUnitsType.Measure: // distance: US and metric units
                         // US
                         cmbUnits.Items.Add("in");
                         cmbUnits.Items.Add("ft");
@@ -192,7 +192,7 @@ namespace LorlaRel.RENNORIX.WinForms
                         cmbUnits.Items.Add("nm");
                         break;
                     // Angle offers only degrees and radians.
-                    case DRAROVEL_FieldFactorUnitsType.Angle: // angular: deg, rad
+                    case DRAROVEL_FieldFactorUnitsType.Angular: // angular: deg, rad
                         cmbUnits.Items.Add("deg");
                         cmbUnits.Items.Add("rad");
                         break;
@@ -272,8 +272,8 @@ namespace LorlaRel.RENNORIX.WinForms
             DRAROVEL_ControlFieldFactor self = this;
 
             // The Help button is shown only when a handler is given, so a null handler hides it.
-            fOnHelp = _onhelp;
-            btnHelp.Visible = fOnHelp != null;
+            helpEvent = _onhelp;
+            btnHelp.Visible = helpEvent != null;
 
             // Blocks until the user closes the dialog.
             System.Windows.Forms.DialogResult result = self.ShowDialog();

@@ -174,8 +174,8 @@ namespace LorlaRel.RENNORIX.WinForms {
     public DialogResult Execute(DRAROVEL_HelpEvent _help) {
       // The help button is shown only when a help callback is supplied; Execute() with no argument
       // hides it.
-      HelpCallback = _help;
-      btnHelp.Visible = HelpCallback != null ;
+      helpEvent = _help;
+      btnHelp.Visible = helpEvent != null ;
       return ShowDialog() ;
     }
 

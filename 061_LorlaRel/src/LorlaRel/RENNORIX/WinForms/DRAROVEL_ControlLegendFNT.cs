@@ -486,8 +486,8 @@ namespace LorlaRel.RENNORIX.WinForms
                 string sFontStyle ;
                 string sFontValue ;
         
-                AKcb = _onhelp;
-                btnHelp.Visible = ( AKcb != null );
+                helpEvent = _onhelp;
+                btnHelp.Visible = ( helpEvent != null );
 
                 symbolFont = _symbol;
                 // Symbol returns the symbolFont just assigned, so this tests the argument that was

@@ -31,7 +31,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		{
 			Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER ) ;
 
-			Size = new System.Drawing.Size(Scale( 306 ), Scale( 124 ) );
+			Size = new System.Drawing.Size(ppiFix( 306 ), ppiFix( 124 ) );
             Name = "T_CloseForm" ;
 		}
 
@@ -57,14 +57,14 @@ namespace LorlaRel.RENNORIX.WinForms
             Controls.Add( BtnDontSave   ) ;
             Controls.Add( BtnSave    ) ;
 
-            LbEndedit.Top    = Scale( 18 ) ;
+            LbEndedit.Top    = ppiFix( 18 ) ;
             LbEndedit.Size   = LbEndedit.PreferredSize ;
             WinForms.__Global.PlaceControl(
               RightToLeft,
               null,
               LbEndedit,
-              Scale( 25 ),
-              Scale( 100 )
+              ppiFix( 25 ),
+              ppiFix( 100 )
             );
             LbEndedit.Text = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_CLOSE_SAVEQUERY );
 
@@ -76,7 +76,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				RightToLeft,
 				btnCancel,
 				BtnDontSave,
-				- Scale( 8 ),
+				- ppiFix( 8 ),
 				btnCancel.Width
 				);
 
@@ -90,7 +90,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				RightToLeft,
 				BtnDontSave,
 				BtnSave,
-				- Scale( 8 ),
+				- ppiFix( 8 ),
 				btnCancel.Width
 				);
 

@@ -131,7 +131,7 @@ namespace LorlaRel.RENNORIX.WinForms
         public DRAROVEL_RotationComboBox(  )
             : base(  )
         {
-        LorlaRel.RENNORIX.__Global.INVARIANT();  LorlaRel.RENNORIX.Native.__Global.Initialize();
+        LorlaRel.RENNORIX.__Global.INVARIANT();  LorlaRel.RENNORIX.GisWindowsFormsUtils.Initialize();
 
 
 
@@ -375,7 +375,7 @@ namespace LorlaRel.RENNORIX.WinForms
         public DRAROVEL_SymbolComboBox(  )
             : base(  )
         {
-        LorlaRel.RENNORIX.__Global.INVARIANT();  LorlaRel.RENNORIX.Native.__Global.Initialize();
+        LorlaRel.RENNORIX.__Global.INVARIANT();  LorlaRel.RENNORIX.GisWindowsFormsUtils.Initialize();
 
 
             this.helper = new  DRAROVEL_ComboBoxHelper( this, Name + "_Symbol", 3, null ) ;
@@ -716,7 +716,7 @@ namespace LorlaRel.RENNORIX.WinForms
         public DRAROVEL_FieldValueComboBox( System.Windows.Forms.Control _owner )
             : base(  )
         {
-        LorlaRel.RENNORIX.__Global.INVARIANT();  LorlaRel.RENNORIX.Native.__Global.Initialize();
+        LorlaRel.RENNORIX.__Global.INVARIANT();  LorlaRel.RENNORIX.GisWindowsFormsUtils.Initialize();
 
 
 

@@ -351,8 +351,8 @@ namespace LorlaRel.RENNORIX.WinForms
       DRAROVEL_HelpEvent _help
       )
     {
-      UTVW = _help;
-      btnHelp.Visible = (UTVW != null);
+      helpEvent = _help;
+      btnHelp.Visible = (helpEvent != null);
       mode = 0;
       DialogResult _result = default(DialogResult);
       // A null layer returns the default DialogResult without showing the dialog, and the field
@@ -408,8 +408,8 @@ namespace LorlaRel.RENNORIX.WinForms
 			DRAROVEL_HelpEvent _help
       )
     {
-      UTVW = _help;
-      btnHelp.Visible = (UTVW != null);
+      helpEvent = _help;
+      btnHelp.Visible = (helpEvent != null);
       mode = 1;
       DialogResult _result = default(DialogResult);
       if (_layer == null)
@@ -462,8 +462,8 @@ namespace LorlaRel.RENNORIX.WinForms
 			DRAROVEL_HelpEvent _help
       )
     {
-      UTVW = _help;
-      btnHelp.Visible = (UTVW != null);
+      helpEvent = _help;
+      btnHelp.Visible = (helpEvent != null);
       mode = 2;
 			DialogResult _result = default (DialogResult);
       if (_layer == null)

@@ -944,9 +944,9 @@ namespace LorlaRel.RENNORIX.WinForms
             DRAROVEL_ControlPrintPositionForm self = this;
 
             // A null help event hides the Help button.
-            UTVW = _help ;
+            helpEvent = _help ;
 
-            btnHelp.Visible = ( UTVW != null );
+            btnHelp.Visible = ( helpEvent != null );
 
             System.Windows.Forms.DialogResult Result = self.ShowDialog();
 

@@ -346,7 +346,7 @@ namespace LorlaRel.RENNORIX.WinForms
 							// element's runtime class. If they do not match, the cast yields null.
 							AddTextEdit( ref m, "Text", LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_FIELD_TEXT), ( m._element as DRAROVEL_PrintLayoutText).Text);
 							break;
-						case DRAROVEL_PrintLayoutElementType.Graphics      :
+						case DRAROVEL_PrintLayoutElementType.Graphic      :
 							AddIndexEdit(ref m, "Index", LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_FIELD_INDEX), "IndexGraphics", m._element.Index);
 							AddPathEdit(ref m, "GraphicsPath", LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_FIELD_PATH), "GraphicsPathBtn", ( m._element as DRAROVEL_PrintLayoutGraphic).Path);
 							break;

@@ -82,7 +82,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             if( element == null ) element =  resizeElement.ControlParent.ElementAtPos( ctx.x, ctx.y );
             if( (element != null) && (element != resizeElement) ) 
               {
-                if( element.MTNv != null ) element.MTNv( element, new System.EventArgs() );
+                if( element.clickEvent != null ) element.clickEvent( element, new System.EventArgs() );
                 result = true ;
               }
             return result;
@@ -97,7 +97,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             isMouseDown = true ;
             isDragged = false ;
             lastMousePos = mouseDownPos ;
-            Internal.mYM.XTSZ(  );
+            T_SettingsFocus.SetFocus();
         }
         protected internal void MouseMove(
           MouseEventArgs _e
@@ -225,7 +225,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             __inc_t = (resizeType == T_ResizeType.rtCenter) || (resizeType == T_ResizeType.rtTopLeft) || (resizeType == T_ResizeType.rtTopMiddle) || (resizeType == T_ResizeType.rtTopRight) ;
             __inc_r = (resizeType == T_ResizeType.rtCenter) || (resizeType == T_ResizeType.rtTopRight) || (resizeType == T_ResizeType.rtMiddleRight) || (resizeType == T_ResizeType.rtBottomRight) ;
             __inc_b = (resizeType == T_ResizeType.rtCenter) || (resizeType == T_ResizeType.rtBottomLeft) || (resizeType == T_ResizeType.rtBottomMiddle) || (resizeType == T_ResizeType.rtBottomRight) ;
-                if( resizeElement.iTN2 != null ) resizeElement.iTN2( resizeElement, new T_BoundsChangeEventArgs( 
+                if( resizeElement.boundsChangeEvent != null ) resizeElement.boundsChangeEvent( resizeElement, new T_BoundsChangeEventArgs( 
                       __inc_l, __inc_t, __inc_r, __inc_b ) ) ;
                 resizeElement.Invalidate(  );
             }
@@ -309,9 +309,9 @@ namespace LorlaRel.RENNORIX.WinForms {
                      Width = Width + dw;
                      resizeElement.Left = Left;
                      resizeElement.Width = Width;
-                     if( resizeElement.iTN2 != null )  resizeElement.iTN2( resizeElement, new T_BoundsChangeEventArgs( dx != 0, false,  dy != 0, false  ) ) ;
+                     if( resizeElement.boundsChangeEvent != null )  resizeElement.boundsChangeEvent( resizeElement, new T_BoundsChangeEventArgs( dx != 0, false,  dy != 0, false  ) ) ;
                 }
-                else if( resizeElement.xTNF != null ) resizeElement.xTNF( resizeElement, new T_BoundsChangeExEventArgs( dx, 0, dy, 0 ) ) ;
+                else if( resizeElement.boundsChangeExEvent != null ) resizeElement.boundsChangeExEvent( resizeElement, new T_BoundsChangeExEventArgs( dx, 0, dy, 0 ) ) ;
               resizeElement.Invalidate(  );
             }
             // Any keyboard move ends the current click-cycling sequence.
@@ -347,10 +347,10 @@ namespace LorlaRel.RENNORIX.WinForms {
                     Width = Width + dw;
                     resizeElement.Left = Left;
                     resizeElement.Width = Width;
-                    if( resizeElement.iTN2 != null ) resizeElement.iTN2( resizeElement, new T_BoundsChangeEventArgs( dx != 0, false, dy != 0, false) );
+                    if( resizeElement.boundsChangeEvent != null ) resizeElement.boundsChangeEvent( resizeElement, new T_BoundsChangeEventArgs( dx != 0, false, dy != 0, false) );
                 }
-                else if( resizeElement.xTNF != null )
-                  resizeElement.xTNF( resizeElement, new T_BoundsChangeExEventArgs( dx, 0, dy, 0 ) ) ;
+                else if( resizeElement.boundsChangeExEvent != null )
+                  resizeElement.boundsChangeExEvent( resizeElement, new T_BoundsChangeExEventArgs( dx, 0, dy, 0 ) ) ;
               resizeElement.Invalidate(  );
             }
             resizeElement.ResetMouseClickPos(  );
@@ -388,9 +388,9 @@ namespace LorlaRel.RENNORIX.WinForms {
                      Height = Height + dw;
                      resizeElement.Top = Top;
                      resizeElement.Height = Height;
-                     if( resizeElement.iTN2 != null ) resizeElement.iTN2( resizeElement, new T_BoundsChangeEventArgs( false, dy != 0, false,  dx != 0 ) ) ;
+                     if( resizeElement.boundsChangeEvent != null ) resizeElement.boundsChangeEvent( resizeElement, new T_BoundsChangeEventArgs( false, dy != 0, false,  dx != 0 ) ) ;
                 }
-                else if( resizeElement.xTNF != null ) resizeElement.xTNF( resizeElement, new T_BoundsChangeExEventArgs( 0, dy, 0, dx )) ;
+                else if( resizeElement.boundsChangeExEvent != null ) resizeElement.boundsChangeExEvent( resizeElement, new T_BoundsChangeExEventArgs( 0, dy, 0, dx )) ;
               resizeElement.Invalidate(  );
             }
             resizeElement.ResetMouseClickPos(  );
@@ -425,9 +425,9 @@ namespace LorlaRel.RENNORIX.WinForms {
                      Height = Height + dw;
                      resizeElement.Top = Top  ;
                      resizeElement.Height = Height  ;
-                     if( resizeElement.iTN2 != null ) resizeElement.iTN2( resizeElement, new T_BoundsChangeEventArgs( false, dy != 0, false, dx != 0 ) );
+                     if( resizeElement.boundsChangeEvent != null ) resizeElement.boundsChangeEvent( resizeElement, new T_BoundsChangeEventArgs( false, dy != 0, false, dx != 0 ) );
                 }
-                else if( resizeElement.xTNF != null ) resizeElement.xTNF( resizeElement, new T_BoundsChangeExEventArgs( 0, dy, 0, dx ) );
+                else if( resizeElement.boundsChangeExEvent != null ) resizeElement.boundsChangeExEvent( resizeElement, new T_BoundsChangeExEventArgs( 0, dy, 0, dx ) );
               resizeElement.Invalidate(  );
             }
             resizeElement.ResetMouseClickPos(  );

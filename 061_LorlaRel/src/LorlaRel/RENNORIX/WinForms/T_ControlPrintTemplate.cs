@@ -241,7 +241,7 @@ namespace LorlaRel.RENNORIX.WinForms
                    }
                 }
 
-                 Internal.mYM.XTSZ() ;
+                 T_SettingsFocus.SetFocus() ;
             }
 
 
