@@ -21,8 +21,25 @@ namespace LorlaRel.RENNORIX
     /// Abstract printing class. Used internally and for Pdf driver.
     /// </summary>
     public abstract class DRAROVEL_PrintManagerAbstract
-        : DRAROVEL_UncountedInterfacedObject
+        : DRAROVEL_UncountedInterfacedObject, IDisposable
     {
+        /// <summary>
+        /// Set once doDestroy has run, so that a second Dispose does nothing.
+        /// </summary>
+        internal bool FDisposed;
+
+        /// <summary>
+        /// Frees the fonts, the config and the template (doDestroy), once.
+        /// </summary>
+        public virtual void Dispose()
+        {
+            if (!FDisposed)
+            {
+                doDestroy();
+                FDisposed = true;
+            }
+        }
+
         /// <summary>
         /// These metadata-driven options are read once, in the constructor.
         /// </summary>

@@ -23,7 +23,7 @@ namespace LorlaRel.RENNORIX.WPF
             if (_value is DRAROVEL_PvlFormWrapper)
                 return (System.Windows.Window)((DRAROVEL_PvlFormWrapper)_value).fget_NativeControl();
             else
-                return (System.Windows.Window)((DRAROVEL_PvlBase)_value).fget_NativeControl();
+                return (System.Windows.Window)((LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase)_value).fget_NativeControl();
         }
         #endregion
     }

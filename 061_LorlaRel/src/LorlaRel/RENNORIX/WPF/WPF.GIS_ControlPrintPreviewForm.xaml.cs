@@ -36,12 +36,12 @@ namespace LorlaRel.RENNORIX.WPF
         {
             gridMain = new Grid();
             pnlButtons = new Canvas();
-            btnPrint = new Internal.GIS_Button();
-            btnPrinterSetup = new Internal.GIS_Button();
-            btnPrevPage = new Internal.GIS_Button();
+            btnPrint = new global::Internal.GIS_Button();
+            btnPrinterSetup = new global::Internal.GIS_Button();
+            btnPrevPage = new global::Internal.GIS_Button();
             lblPageNumber = new Label();
-            btnNextPage = new Internal.GIS_Button();
-            btnHelp = new Internal.GIS_Button();
+            btnNextPage = new global::Internal.GIS_Button();
+            btnHelp = new global::Internal.GIS_Button();
             pnlStatusBar = new Canvas();
             lblStatusBar = new Label();
             dlgPrint = new System.Windows.Forms.PrintDialog();
