@@ -208,7 +208,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			frm = new DRAROVEL_ControlAttributesForm();
 			try
 			{
-				if ( frm.ShowAdd( oLayer, pOnHelp ) == DRAROVEL_ControlAttributesAction.Ok )
+				if ( frm.ShowAdd( oLayer, pOnHelp ) == DialogResult.OK )
 				{
 					oLayer.AddField( frm.XField.NewName, frm.XField.FieldType, frm.XField.NewWidth, frm.XField.NewDecimal );
 					( Parent as DRAROVEL_ControlAttributes ).Invalidate();
@@ -238,7 +238,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			frm = new DRAROVEL_ControlAttributesForm();
 			try
 			{
-				if ( frm.ShowModify( oLayer, oField, pOnHelp ) == DRAROVEL_ControlAttributesAction.Ok )
+				if ( frm.ShowModify( oLayer, oField, pOnHelp ) == DialogResult.OK )
 				{
 					oLayer.RenameField( oField, frm.XField.NewName, frm.XField.NewWidth, frm.XField.NewDecimal );
 					( Parent as DRAROVEL_ControlAttributes ).Invalidate();
@@ -264,7 +264,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			frm = new DRAROVEL_ControlAttributesForm();
 			try
 			{
-				if ( frm.ShowDelete( oLayer, oField, pOnHelp ) == DRAROVEL_ControlAttributesAction.Ok )
+				if ( frm.ShowDelete( oLayer, oField, pOnHelp ) == DialogResult.OK )
 				{
 					oLayer.DeleteField( oField );
 					( Parent as DRAROVEL_ControlAttributes ).Invalidate();

@@ -57,9 +57,9 @@ namespace LorlaRel.RENNORIX.WinForms
 				{
 					// When rules are used, Hidden fields get no row. Fields without a rule are
 					// always shown.
-					if ( ( rule.Values.Mode == DRAROVEL_FieldRuleValuesMode.MultiLine ) )
+					if ( ( rule.Values.Mode == DRAROVEL_FieldValuesMode.MultiLine ) )
 						addTextBoxStd(i, fld, rule, true, ref order);
-					else if ( rule.Values.Mode != DRAROVEL_FieldRuleValuesMode.Hidden )
+					else if ( rule.Values.Mode != DRAROVEL_FieldValuesMode.Hidden )
 						addTextBoxStd(i, fld, rule, false, ref order);
 				}
 				else

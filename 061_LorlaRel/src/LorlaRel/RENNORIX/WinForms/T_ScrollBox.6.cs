@@ -72,16 +72,16 @@ namespace LorlaRel.RENNORIX.WinForms
 				{
 					if ( fld.ReadOnly )
 					{
-						if ( rule.Values.Mode == DRAROVEL_FieldRuleValuesMode.MultiLine )
+						if ( rule.Values.Mode == DRAROVEL_FieldValuesMode.MultiLine )
 							addTextBoxStd(i, fld, rule, true, ref order);
 						else
 							addTextBoxStd(i, fld, rule, false, ref order);
 					}
-					else if ( rule.Values.Mode != DRAROVEL_FieldRuleValuesMode.Hidden )
+					else if ( rule.Values.Mode != DRAROVEL_FieldValuesMode.Hidden )
 					{
-						if ( rule.Values.Mode == DRAROVEL_FieldRuleValuesMode.MultiLine )
+						if ( rule.Values.Mode == DRAROVEL_FieldValuesMode.MultiLine )
 							addTextBox(i, fld, rule, true, ref order);
-						else if ( rule.Values.Mode == DRAROVEL_FieldRuleValuesMode.SelectList )
+						else if ( rule.Values.Mode == DRAROVEL_FieldValuesMode.SelectList )
 							addComboBox(i, fld, rule, ref order);
 						else if ( fld.FieldType == DRAROVEL_FieldType.Boolean )
 							addCheckBox(i, fld, rule, ref order);
