@@ -233,7 +233,7 @@ namespace Internal
 			pmem = GCHandle.Alloc( pvoid, GCHandleType.Pinned );
 			LorlaRel.RENNORIX.CUDA.__Global.cudaError = LorlaRel.RENNORIX.CUDA.__Global.cuLaunchKernel( this.funcPtr, (uint)GridDim[0], (uint)GridDim[1], (uint)GridDim[2],
 																(uint)BlockDim[0], (uint)BlockDim[1], (uint)BlockDim[2],
-																0, 0, pmem.AddrOfPinnedObject(), 0 );
+																0, System.IntPtr.Zero, pmem.AddrOfPinnedObject(), System.IntPtr.Zero );
 			// Every pin must be released on the error path too, otherwise pinned objects stay
 			// fixed in the heap.
 			if ( LorlaRel.RENNORIX.CUDA.__Global.cudaError != 0 )

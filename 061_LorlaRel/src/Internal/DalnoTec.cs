@@ -128,7 +128,7 @@ namespace Internal
                 DRAROVEL_LayerVectorEnumeratorFactory factory = routeLayer.Loop( routeLayer.Extent,
                                                                              "( type = 'route' )" ) ;
                 foreach ( DRAROVEL_Shape shp in factory )
-                    shortPath.Add( new gjm( shp, DistanceWindow) ) ;
+                    shortPath.Add( new RouteLink( shp, DistanceWindow) ) ;
             }
             finally
             {

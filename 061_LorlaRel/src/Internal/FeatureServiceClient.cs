@@ -18,7 +18,7 @@ namespace Internal
         /// </summary>
         public FeatureServiceClient(  )
         {
-            if ( NwqNBxiFuQJDlWTAga.BIBNCcqC5BkmXE4AJi.d2ZykOUE5VSCGYjDFD(  ) ) throw Lnx.NKhY(  );
+            NwqNBxiFuQJDlWTAga.BIBNCcqC5BkmXE4AJi.d2ZykOUE5VSCGYjDFD(  );
             jsonTokenizer = new DRAROVEL_JSONTokenizer();
         }
 
@@ -116,7 +116,7 @@ namespace Internal
                     int ln = (int)TStreamExtender.Size  (response.Stream);
                     System.Array.Resize<Byte>(ref bl, ln);
                     TStreamExtender.Read ( response.Stream, bl, (int)TStreamExtender.Size  (response.Stream));
-                    buf = LorlaRel.RTL.__Global.ConvertAnsiString ( bl, 0, (int) TStreamExtender.Size  (response.Stream ), 0, 0 ) ;                    
+                    buf = LorlaRel.RTL.__Global.ConvertAnsiString ( bl, (int) TStreamExtender.Size  (response.Stream ) ) ;                    
                 }
             }
             finally

@@ -235,8 +235,6 @@ namespace Internal {
     public oFo(LorlaRel.RENNORIX.DRAROVEL_BusyEventManager busyEventManager)
     : base (busyEventManager)
     {
-      DK_CS.__Global.__InitUnit();
-      __Global.__InitUnit();
     }
 
     public void nF0(HydrologyGrid directionGrid, HydrologyGrid outGrid)
@@ -294,8 +292,6 @@ namespace Internal {
 
     static oFo()
     {
-      DK_CS.__Global.__InitUnit();
-      __Global.__InitUnit();
       qFs = 6;
     }
 

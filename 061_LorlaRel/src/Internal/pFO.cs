@@ -12,8 +12,6 @@ namespace Internal {
     public pFO(LorlaRel.RENNORIX.DRAROVEL_BusyEventManager busyEventManager)
     : base ()
     {
-      DK_CS.__Global.__InitUnit();
-      __Global.__InitUnit();
       jDv = busyEventManager;
     }
   }

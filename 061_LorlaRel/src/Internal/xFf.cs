@@ -521,8 +521,6 @@ namespace Internal {
     public xFf(LorlaRel.RENNORIX.DRAROVEL_BusyEventManager busyEventManager, zF6 mode)
     : base (busyEventManager)
     {
-      DK_CS.__Global.__InitUnit();
-      __Global.__InitUnit();
       resolveFlats = false;
       directionMode = mode == (zF6)0;
     }

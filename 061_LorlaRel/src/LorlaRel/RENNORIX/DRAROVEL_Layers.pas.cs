@@ -98,7 +98,7 @@ namespace LorlaRel.RENNORIX
 
                     for (i = 0; i <= Fields.Count - 1; i++) 
                     { 
-					    if ((DRAROVEL_FieldInfoFlags.Export & FieldInfo(i).Flags) == 0) 
+					    if ((DRAROVEL_FieldInfoFlags.Saved & FieldInfo(i).Flags) == 0) 
 						    continue;
 
 					    if (!IsStringEmpty(cl)) cl += ","; 
@@ -192,7 +192,7 @@ namespace LorlaRel.RENNORIX
 				
 					for( i=0; i<= Fields.Count - 1 ; i++ )
 					{ 
-						if ((FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Import) == 0 ) 
+						if ((FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Saved) == 0 ) 
 							continue;
 
 						sb_column.Append(',');
@@ -279,7 +279,7 @@ namespace LorlaRel.RENNORIX
 				{
 					for(i = 0; i <= Fields.Count - 1; i++ )
 					{
-						if ((FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Export) == 0 ) 
+						if ((FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Saved) == 0 ) 
 							continue;
 
 						if (!IsStringEmpty(cl)) cl += ","; 
@@ -465,7 +465,7 @@ namespace LorlaRel.RENNORIX
 
 						for (i = 0; i <= Fields.Count - 1; i++)
 						{ 
-							if ((FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Import) == 0 ) 
+							if ((FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Saved) == 0 ) 
 								continue;
 
 							if (!_shp.IsFieldModifiedEx(i)) continue;
@@ -565,7 +565,7 @@ namespace LorlaRel.RENNORIX
 				
 				for(i = 0; i <= Fields.Count - 1; i++ ) 
 				{ 
-				    if ((FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Import) == 0 ) 
+				    if ((FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Saved) == 0 ) 
 					    continue;
 
 					_params.Add (FieldInfo(i).ExportName + "=" );
