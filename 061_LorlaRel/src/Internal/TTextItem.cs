@@ -152,7 +152,7 @@ namespace Internal
 
             // An empty text leaves CharClass at 0.
             if ( Text != null && Text.Length > 0 )
-                CharClass = LorlaRel.RENNORIX.__Global.PGL( Text[ 0 ] ) ;
+                CharClass = LorlaRel.RENNORIX.__Global.GetTextDirection( Text[ 0 ] ) ;
 
         }
     } // TTextItem

@@ -172,7 +172,7 @@ namespace Internal {
 				// Only the first character decides the direction class; an empty word keeps type
 				// 0.
 				if (!string.IsNullOrEmpty(wordUni))
-					UnicodeNumericType = LorlaRel.RENNORIX.__Global.iAa(wordUni[0]);
+					UnicodeNumericType = LorlaRel.RENNORIX.__Global.GetTextDirection(wordUni[0]);
 			}
 		#endregion public
 	} // TTextWord

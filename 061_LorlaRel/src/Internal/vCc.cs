@@ -82,7 +82,7 @@ namespace Internal
 				if ( res != 0 )
 				  LorlaRel.RTL.__Global.Abort();
 				res = LorlaRel.RTL.__Global.StgOpenStorage(stgFileName,  null, 
-					dwFlags, 0, (uint)0, 
+					dwFlags, System.IntPtr.Zero, (uint)0, 
 					out kWBm.nWBr);
 				// This code makes the method return without error and with no root storage opened;
 				// later storage lookups on kWBm then have nothing to open from.
@@ -129,7 +129,7 @@ namespace Internal
 				// Nested storages need exclusive sharing; the root file in cWBS is opened with
 				// deny-write sharing instead.
 				res = storage.nWBr.OpenStorage(stgFileName,  null, 
-					dwFlags, 0, 0, out result.nWBr);
+					dwFlags, System.IntPtr.Zero, 0, out result.nWBr);
 				if ( LorlaRel.RTL.__Global.Failed(res) ) {
 				  LorlaRel.RTL.__Global.OleError(res);
 				}
@@ -167,7 +167,7 @@ namespace Internal
 			dwFlags = LorlaRel.RTL.STGM.STGM_SHARE_EXCLUSIVE;
 			stgFileName = path_;
 			try {
-				res = storage.nWBr.OpenStream(stgFileName, 0, dwFlags, 0, out istream);
+				res = storage.nWBr.OpenStream(stgFileName, System.IntPtr.Zero, dwFlags, 0, out istream);
 				if ( LorlaRel.RTL.__Global.Failed(res) ) {
 				  LorlaRel.RTL.__Global.OleError(res);
 				}

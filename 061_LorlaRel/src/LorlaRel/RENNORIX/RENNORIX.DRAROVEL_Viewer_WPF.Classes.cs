@@ -540,10 +540,10 @@ namespace LorlaRel.RENNORIX
     {
       // Both points are converted to the coordinate system before measuring, while the returned
       // projection point stays in map coordinates.
-      DRAROVEL_Point Pt1 = pointToCS( _ptg  ), Pt2 = pointToCS( GetPoint( 0, 0  ) );
+      DRAROVEL_Point Pt1 = convertToWGS( _ptg  ), Pt2 = convertToWGS( GetPoint( 0, 0  ) );
       double R;
       _proj = GetPoint( 0, 0 );
-      R = distanceCS( Pt1, Pt2 );
+      R = geodesicDistance( Pt1, Pt2 );
 
       return R;
     }

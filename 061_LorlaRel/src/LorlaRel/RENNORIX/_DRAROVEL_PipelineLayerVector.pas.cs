@@ -76,8 +76,8 @@ namespace LorlaRel.RENNORIX
 				path        = ParamAsString( "Path", "" ) ;
 				// Without a CS parameter the layer gets the unknown coordinate system; without
 				// Extent it gets GisNoWorld.
-				cs          = ParamAsCS( "CS", (DRAROVEL_CSCoordinateSystem)LorlaRel.RTL.__Global.CSUnknownCoordinateSystem()) ;
-				extent      = ParamAsExtent( "Extent", LorlaRel.RTL.__Global.GisNoWorld()) ;
+				cs          = ParamAsCS( "CS", (DRAROVEL_CSCoordinateSystem)LorlaRel.RENNORIX.__Global.CSUnknownCoordinateSystem()) ;
+				extent      = ParamAsExtent( "Extent", LorlaRel.RENNORIX.__Global.GisNoWorld()) ;
 
 				sMask = ParamAsString( PARAM_SHAPE_TYPE ) ;
 				// CompareText ignores case, so "polygon" and "POLYGON" both select Polygon.
@@ -113,7 +113,7 @@ namespace LorlaRel.RENNORIX
 				if ( LorlaRel.RTL.__Global.IsStringEmpty( path ) )
 					layVector = new DRAROVEL_LayerVector() ;
 				else
-					layVector = (DRAROVEL_LayerVector )LorlaRel.RTL.__Global.GisCreateLayer( name, path ) ;
+					layVector = (DRAROVEL_LayerVector )LorlaRel.RENNORIX.__Global.GisCreateLayer( name, path ) ;
 
 				layVector.Name = name ;
 				// The CS is set before Build, which takes no coordinate system argument, unlike
