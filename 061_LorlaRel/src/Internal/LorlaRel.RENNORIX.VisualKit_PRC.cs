@@ -607,7 +607,7 @@ internal class __TextureManager
       SharpDX.Direct3D9.Texture texture;
       // A failed creation is still stored under the hash, so later calls for the same bitmap
       // return the hash even though no texture exists.
-      texture = LorlaRel.RENNORIX.__Global.CreateTexture( _d, b );
+      texture = LorlaRel.RENNORIX.__Global.Dq9( _d, b );
       if( texture != null )
         res = hash;
       else

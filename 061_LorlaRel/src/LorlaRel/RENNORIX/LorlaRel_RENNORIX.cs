@@ -1187,8 +1187,8 @@ namespace LorlaRel.RENNORIX {
     )
     {
       // The prompt is sent only when the parent is an editor helper with a handler assigned.
-      if ( FParent != null && (FParent as DRAROVEL_EditorHelper).VCf != null )
-        (FParent as DRAROVEL_EditorHelper).VCf(_prompt);
+      if ( FParent != null && (FParent as DRAROVEL_EditorHelper).NotifyAction != null )
+        (FParent as DRAROVEL_EditorHelper).NotifyAction(_prompt);
     } //.notifyAction
 
 

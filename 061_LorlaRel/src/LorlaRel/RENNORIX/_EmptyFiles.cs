@@ -7,12 +7,12 @@ namespace LorlaRel.RENNORIX
         internal string Query;
         /// <summary>
         /// Runs on the background thread; the outcome reaches the caller only through Feature's
-        /// Data, LastUrl and State.
+        /// Data, LastUrl and state (2 done, 3 failed).
         /// </summary>
         protected internal override void Execute() {
             try
             {
-                var response = this.Parent.fetchHttp(this.Query, this.Parent.sUserName, this.Parent.sUserPass);
+                var response = this.Parent.fetchUrl(this.Query, this.Parent.FUser, this.Parent.FPass);
                 if (response.Status == 200)
                 {
                     this.Feature.Data = response.Stream;
@@ -20,22 +20,22 @@ namespace LorlaRel.RENNORIX
                     // the success branch does this.
                     this.Feature.Data.Position = 0;
                     this.Feature.LastUrl = this.Query;
-                    this.Feature.State = DRAROVEL_WFSFeatureFetchState.DONE;
+                    this.Feature.state = 2;
                 }
                 else
                 {
                     // A non-200 response still keeps its body and URL, so the failure can be
-                    // inspected; only State marks it as failed.
+                    // inspected; only state marks it as failed.
                     this.Feature.Data = response.Stream;
                     this.Feature.LastUrl = this.Query;
-                    this.Feature.State = DRAROVEL_WFSFeatureFetchState.FAILED;
+                    this.Feature.state = 3;
                 }
             }
             catch (System.Exception)
             {
                 // Any exception, including one thrown while reading the response, ends as FAILED;
                 // Data and LastUrl keep whatever they held before.
-                this.Feature.State = DRAROVEL_WFSFeatureFetchState.FAILED;
+                this.Feature.state = 3;
             }
         }
         public T_WFS_thread(bool _boo) : base(_boo) {}
