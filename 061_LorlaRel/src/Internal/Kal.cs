@@ -651,7 +651,7 @@ namespace Internal {
                 }
             }
             transparentColor = Layer.internalTransparentColor;
-            AffineRotation = Layer.affineTransform.rot;
+            AffineRotation = Layer.baseRotation;
             InternalRotation = Layer.internalRotation;
         }
 

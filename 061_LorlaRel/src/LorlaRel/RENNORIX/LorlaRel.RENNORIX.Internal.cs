@@ -565,7 +565,7 @@ namespace LorlaRel.RENNORIX
               FState = _state;
               FXmlDoc = new DRAROVEL_XMLDocument();
               // Bit 2 of the parse options set is enabled for every document this client loads.
-              FXmlDoc.ParseOptions = (TXmlParseOptionSet)(1 << 2);
+              FXmlDoc.ParseOptions = 1 << 2;
               FCoverageNames = new TStringList();
               FPathCoverages = new TStringList();
               FCRSList = new TStringList();
