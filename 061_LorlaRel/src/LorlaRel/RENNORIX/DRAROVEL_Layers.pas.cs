@@ -613,7 +613,7 @@ namespace LorlaRel.RENNORIX
 							storageName == UpperCase("SdeSdoGeometry"))   && 
 							geometryFieldCast != UpperCase("LongRaw"))
 						{
-							Delete(ref columnsNames, StringLast(columnsNames), 1);
+							LorlaRel.RTL.__Global.Delete(ref columnsNames, StringLast(columnsNames), 1);
 						}
 
 						if (IsStringEmpty(columnsNames))
@@ -676,7 +676,7 @@ namespace LorlaRel.RENNORIX
 						{
 							columnsNames = getCmd(211/*DRAROVEL_LayerSqlSdeAbstract.F_FEATURE_ID*/) + "," + columnsNames;
 							if (Copy(columnsNames, StringLast(columnsNames), 1) == new String(',', 1))
-								Delete(ref columnsNames, StringLast(columnsNames), 1);
+								LorlaRel.RTL.__Global.Delete(ref columnsNames, StringLast(columnsNames), 1);
 						}
                         oGisDb.sqlQueryClose(0);
                     }
