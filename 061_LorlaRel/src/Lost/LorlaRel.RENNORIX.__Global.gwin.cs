@@ -1,18 +1,18 @@
 // Routines the WinForms controls call on the kernel's __Global and that no file holds.
 //
-// The start-up hooks of the combo boxes and the rotation box (ActivateExtensions, INVARIANT,
-// EnforceVersionCheck) are lost and their callers do not tell their work; they raise the kernel's
-// own error naming the lost routine.
+// The start-up hooks of the combo boxes and the rotation box (ActivateExtensions, INVARIANT) are
+// lost; like the kernel's other start-up hooks (Internal.Initializer) they do nothing here. The
+// version check (EnforceVersionCheck) is lost too and can't be verified: it refuses, raising the
+// kernel's own error.
 namespace LorlaRel.RENNORIX
 {
   public static partial class __Global
   {
     /// <summary>
-    /// Start-up hook of the runtime parts that the size, font, shield combo boxes call; lost.
+    /// Start-up hook of the runtime parts that the size, font, shield combo boxes call; lost, does nothing here.
     /// </summary>
     internal static void ActivateExtensions()
     {
-      throw new EGIS_Exception( "ActivateExtensions is lost from this build", "__Global", 0 ) ;
     }
 
     /// <summary>
@@ -24,11 +24,10 @@ namespace LorlaRel.RENNORIX
     }
 
     /// <summary>
-    /// Start-up hook of the rotation combo box; lost.
+    /// Start-up hook of the rotation combo box; lost, does nothing here.
     /// </summary>
     internal static void INVARIANT()
     {
-      throw new EGIS_Exception( "INVARIANT is lost from this build", "__Global", 0 ) ;
     }
   }
 }

@@ -4,12 +4,11 @@ namespace LorlaRel.RTL
     public static partial class __Global
     {
         /// <summary>
-        /// Start-up hook of the RTL parts that the size, font and shield combo boxes call; lost,
-        /// its callers do not tell its work, so it raises the kernel's own error.
+        /// Start-up hook of the RTL parts that the size, font and shield combo boxes call; lost;
+        /// like the kernel's other start-up hooks it does nothing here.
         /// </summary>
         internal static void ActivateExtensions()
         {
-            throw new LorlaRel.RENNORIX.EGIS_Exception( "ActivateExtensions is lost from this build", "__Global", 0 ) ;
         }
     }
 }
