@@ -362,7 +362,7 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		/// <param name="_pos">cursor position</param>
 		/// <returns>3D position value</returns>
-		internal DRAROVEL_Point3D screenTo3D( System.Drawing.Point _pos )
+		internal DRAROVEL_Point3D screenTo3DPoint3D( System.Drawing.Point _pos )
 		{
 			DRAROVEL_Point3D zero = new DRAROVEL_Point3D();
 			DRAROVEL_Point3D ptg ;
