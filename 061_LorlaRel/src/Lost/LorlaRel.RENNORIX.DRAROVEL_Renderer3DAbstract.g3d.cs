@@ -13,9 +13,7 @@ namespace LorlaRel.RENNORIX
     protected internal System.EventHandler onCameraUpdate;
 
     protected internal LorlaRel.RTL.DRAROVEL_Timer timerCallTimer;
-    protected internal LorlaRel.RTL.DRAROVEL_Timer navigationTimer;
     protected internal bool arrowNavigation;
-    protected internal bool MapRefreshLock;
 
     protected internal bool isLoaded;
     protected internal bool dataReady;
@@ -63,5 +61,91 @@ namespace LorlaRel.RENNORIX
     protected internal double initDetailCoeff;
     protected internal double initRoughCoeff;
     protected internal double initVectorCoeff;
+
+    protected internal int JAT;
+    protected internal double MHK;
+    protected internal double kA1;
+    protected internal bool fAp;
+    protected internal bool IAS;
+    protected internal bool BAL;
+
+    // Frames of the nested routines: the caller's locals and parameters that the routine
+    // reaches, with the renderer itself (dj, dl, dm, dn, dp, dq, dr, ds).
+    internal struct A1
+    {
+      internal DRAROVEL_Renderer3DAbstract dj;
+      internal DRAROVEL_LayerPixel _lx;
+    }
+
+    internal struct VX
+    {
+      internal DRAROVEL_Renderer3DAbstract dl;
+      internal DRAROVEL_LayerPixel _lx;
+    }
+
+    internal struct wj
+    {
+      internal DRAROVEL_Renderer3DAbstract dm;
+      internal DRAROVEL_Renderer3DVertex[] _pardata;
+    }
+
+    internal struct dS
+    {
+      internal DRAROVEL_Renderer3DAbstract dn;
+      internal sbyte _buftype;
+      internal long _shpid;
+      internal int _part;
+    }
+
+    internal struct gv
+    {
+      internal DRAROVEL_Renderer3DAbstract dp;
+      internal DRAROVEL_Renderer3DVertex[] cbuffer;
+      internal DRAROVEL_Renderer3DVertex[] tbuffer;
+      internal global::SharpDX.Vector3 v0;
+      internal global::SharpDX.Vector3 v1;
+      internal global::SharpDX.Vector3 v2;
+    }
+
+    internal struct Dq
+    {
+      internal DRAROVEL_Renderer3DVertex[] pardata;
+    }
+
+    internal struct AR
+    {
+      internal DRAROVEL_Renderer3DAbstract dq;
+      internal uint _color;
+    }
+
+    internal struct Ji
+    {
+      internal double X;
+      internal double Y;
+      internal double Z;
+      internal double s2;
+      internal double c2;
+      internal double s3;
+      internal double c3;
+    }
+
+    internal struct ey
+    {
+      internal DRAROVEL_Renderer3DAbstract ds;
+      internal uint _color;
+      internal double x;
+      internal double y;
+      internal double z;
+      internal double r;
+      internal DRAROVEL_Renderer3DVertex p0;
+      internal DRAROVEL_Renderer3DVertex p1;
+      internal DRAROVEL_Renderer3DVertex p2;
+      internal DRAROVEL_Renderer3DVertex p3;
+    }
+
+    internal struct VE
+    {
+      internal DRAROVEL_Renderer3DAbstract dr;
+    }
   }
 }

@@ -247,7 +247,7 @@ namespace LorlaRel.RENNORIX
 			xMax = baseSize;
 			yMin = -baseSize * grdRatio;
 			yMax = baseSize * grdRatio;
-			scrExtent = __Global.GisExtent(-zHz, -zHz, zHz, zHz);
+			scrExtent = __Global.GisExtent(-extentLimit, -extentLimit, extentLimit, extentLimit);
 			double gxSize = gridsExt.XMax - gridsExt.XMin;
 			double gySize = gridsExt.YMax - gridsExt.YMin;
 			double xSize = xMax - xMin;
@@ -311,10 +311,10 @@ namespace LorlaRel.RENNORIX
 			double gXCenter, gYCenter;
 			gXCenter = 0.5 * (gridsExt.XMin + gridsExt.XMax);
 			gYCenter = 0.5 * (gridsExt.YMin + gridsExt.YMax);
-			eH0 = xMin * (gXCenter - exExtent.XMin) / (gXCenter - gridsExt.XMin); // left
-			mH3 = xMax * (exExtent.XMax - gXCenter) / (gridsExt.XMax - gXCenter); // right
-			SHm = yMin * (exExtent.YMax - gYCenter) / (gridsExt.YMax - gYCenter); // bottom
-			YH8 = yMax * (gYCenter - exExtent.YMin) / (gYCenter - gridsExt.YMin); // top
+			extXMin = xMin * (gXCenter - exExtent.XMin) / (gXCenter - gridsExt.XMin); // left
+			extXMax = xMax * (exExtent.XMax - gXCenter) / (gridsExt.XMax - gXCenter); // right
+			extYMin = yMin * (exExtent.YMax - gYCenter) / (gridsExt.YMax - gYCenter); // bottom
+			extYMax = yMax * (gYCenter - exExtent.YMin) / (gYCenter - gridsExt.YMin); // top
 		}
 
 		/// <summary>
@@ -832,9 +832,9 @@ namespace LorlaRel.RENNORIX
 				LorlaRel.RTL.__Global.FreeObject(ref _tmpobj);
 				oPolyRoof = (object)_tmpobj;
 				
-				_tmpobj = QHs;
+				_tmpobj = timerCallTimer;
 				LorlaRel.RTL.__Global.FreeObject(ref _tmpobj);
-				QHs = (DRAROVEL_Timer)_tmpobj;
+				timerCallTimer = (DRAROVEL_Timer)_tmpobj;
 				
 				_tmpobj = oTextureHelper;
 				LorlaRel.RTL.__Global.FreeObject(ref _tmpobj);

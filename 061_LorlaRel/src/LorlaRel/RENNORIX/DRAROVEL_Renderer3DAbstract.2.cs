@@ -235,16 +235,16 @@ namespace LorlaRel.RENNORIX
 		  isSimple = true;
 
 		  s = ( _shp as DRAROVEL_Renderer3DShape ) ;
-		  aAo = s.Ground;
-		  GAr = s.Basement;
+		  shpGround = s.Ground;
+		  shpBasement = s.Basement;
 
 			// Layer transparency in percent becomes an alpha byte: 50 % gives 127 after
 			// truncation.
 			tt = (uint)((System.Double)LorlaRel.RTL.__Global.TruncS((currentVL.Transparency / 100.0 * 255.0)));
-			// jAH and lAA start near the float maximum so the first vertex always sets the lowest
+			// minTerrainZ and minShpZ start near the float maximum so the first vertex always sets the lowest
 			// bottom and top height.
-			jAH = 3.4e+38;
-			lAA = 3.4e+38;
+			minTerrainZ = 3.4e+38;
+			minShpZ = 3.4e+38;
 
 			lingua = s.ShapeType ;
 
@@ -381,12 +381,12 @@ namespace LorlaRel.RENNORIX
 			  }
 
 			  //wysokosc
-			  if (aAo == DRAROVEL_3DGroundType.AboveDem)
+			  if (shpGround == DRAROVEL_3DGroundType.AboveDem)
 				  	frame.pardata[j].P.Z = (float)(frame.pardata[j].P.Z + projFactor * ptt.Z * zFactor / zUnit);
-			  else if (aAo == DRAROVEL_3DGroundType.AboveZero)
+			  else if (shpGround == DRAROVEL_3DGroundType.AboveZero)
 					frame.pardata[j].P.Z = (float)(projFactor*(ptt.Z - zLevel)* zFactor / zUnit);
 
-			  if (frame.pardata[j].P.Z < jAH) jAH = frame.pardata[j].P.Z;
+			  if (frame.pardata[j].P.Z < minTerrainZ) minTerrainZ = frame.pardata[j].P.Z;
 
 			  frame.pardata[j].Color = edge;
 			  if ( j >= 1 )
@@ -402,7 +402,7 @@ namespace LorlaRel.RENNORIX
 			  // height.
 			  frame.pardata[j].P.Z = (float)(frame.pardata[j-1].P.Z + projFactor * (ptt.M * mFactor) / zUnit);
 
-			  if (frame.pardata[j].P.Z < lAA) lAA = frame.pardata[j].P.Z;
+			  if (frame.pardata[j].P.Z < minShpZ) minShpZ = frame.pardata[j].P.Z;
 
 			  frame.pardata[j].Color = edge;
 			  frame.pardata[j].P.X = frame.pardata[j-1].P.X;
@@ -433,10 +433,10 @@ namespace LorlaRel.RENNORIX
 			  setShpN(j, ref frame.pardata);
 
 			  //kontrola poziomu bazowego basementu
-			  if (GAr == DRAROVEL_3DBasementType.Lowest)
+			  if (shpBasement == DRAROVEL_3DBasementType.Lowest)
 			  {
-				if ((aAo == DRAROVEL_3DGroundType.OnDem) || (aAo == DRAROVEL_3DGroundType.AboveDem))
-					adjustBasement( 0, ref frame.pardata, ref bparts, 0, j, jAH, lAA );
+				if ((shpGround == DRAROVEL_3DGroundType.OnDem) || (shpGround == DRAROVEL_3DGroundType.AboveDem))
+					adjustBasement( 0, ref frame.pardata, ref bparts, 0, j, minTerrainZ, minShpZ );
 			  }
 
 				// The label heights come from the last part processed, not from the tallest one.
@@ -518,12 +518,12 @@ namespace LorlaRel.RENNORIX
 		  nWH = 0;
 
 		  s = ( _shp as DRAROVEL_Renderer3DShape ) ;
-		  aAo = s.Ground;
-		  GAr = s.Basement;
+		  shpGround = s.Ground;
+		  shpBasement = s.Basement;
 
 			tt = (uint)((System.Double)LorlaRel.RTL.__Global.TruncS((currentVL.Transparency / 100.0 * 255.0)));
-			jAH = 3.4e+38;
-			lAA = 3.4e+38;
+			minTerrainZ = 3.4e+38;
+			minShpZ = 3.4e+38;
 
 			lingua = s.ShapeType ;
 
@@ -661,12 +661,12 @@ namespace LorlaRel.RENNORIX
 				  }
 
 				  //wysokosc
-				  if (aAo == DRAROVEL_3DGroundType.AboveDem)
+				  if (shpGround == DRAROVEL_3DGroundType.AboveDem)
 					  	pardata[k].P.Z = (float)(pardata[k].P.Z + projFactor * ptt.Z * zFactor / zUnit);
-				  else if (aAo == DRAROVEL_3DGroundType.AboveZero)
+				  else if (shpGround == DRAROVEL_3DGroundType.AboveZero)
 						pardata[k].P.Z = (float)(projFactor*(ptt.Z - zLevel)* zFactor / zUnit);
 
-				  if (pardata[k].P.Z < jAH) jAH = pardata[k].P.Z;
+				  if (pardata[k].P.Z < minTerrainZ) minTerrainZ = pardata[k].P.Z;
 
 				  pardata[k].Color = edge;
 				  if ( j >= 1 )
@@ -678,7 +678,7 @@ namespace LorlaRel.RENNORIX
 
 				  pardata[k].P.Z = (float)(pardata[k-1].P.Z + projFactor * (ptt.M * mFactor)/ zUnit);
 
-				  if (pardata[k].P.Z < lAA) lAA = pardata[k].P.Z;
+				  if (pardata[k].P.Z < minShpZ) minShpZ = pardata[k].P.Z;
 
 				  pardata[k].Color = edge;
 				  pardata[k].P.X = pardata[k-1].P.X;
@@ -736,10 +736,10 @@ namespace LorlaRel.RENNORIX
 
 						setShpN(k, ref pardata);
 
-						if (GAr == DRAROVEL_3DBasementType.Lowest)
+						if (shpBasement == DRAROVEL_3DBasementType.Lowest)
 						{
-							if ((aAo == DRAROVEL_3DGroundType.OnDem) || (aAo == DRAROVEL_3DGroundType.AboveDem))
-								adjustBasement( 0, ref pardata, ref bparts, 0, k, jAH, lAA );
+							if ((shpGround == DRAROVEL_3DGroundType.OnDem) || (shpGround == DRAROVEL_3DGroundType.AboveDem))
+								adjustBasement( 0, ref pardata, ref bparts, 0, k, minTerrainZ, minShpZ );
 						}
 
 						//sciany
@@ -771,10 +771,10 @@ namespace LorlaRel.RENNORIX
 						if (lightSwitch) lightOff();
 
 						//kontrola poziomu bazowego basementu
-						if (GAr == DRAROVEL_3DBasementType.Lowest)
+						if (shpBasement == DRAROVEL_3DBasementType.Lowest)
 						{
-							if ((aAo == DRAROVEL_3DGroundType.OnDem) || (aAo == DRAROVEL_3DGroundType.AboveDem))
-								adjustBasement( 0, ref pardata, ref bparts, 0, k, jAH, lAA );
+							if ((shpGround == DRAROVEL_3DGroundType.OnDem) || (shpGround == DRAROVEL_3DGroundType.AboveDem))
+								adjustBasement( 0, ref pardata, ref bparts, 0, k, minTerrainZ, minShpZ );
 						}
 
 						//podloze
@@ -795,10 +795,10 @@ namespace LorlaRel.RENNORIX
 						setShpN(k, ref pardata);
 
 						//kontrola poziomu bazowego basementu
-						if (GAr == DRAROVEL_3DBasementType.Lowest)
+						if (shpBasement == DRAROVEL_3DBasementType.Lowest)
 						{
-							if ((aAo == DRAROVEL_3DGroundType.OnDem) || (aAo == DRAROVEL_3DGroundType.AboveDem))
-								adjustBasement( 0, ref pardata, ref bparts, 0, k, jAH, lAA );
+							if ((shpGround == DRAROVEL_3DGroundType.OnDem) || (shpGround == DRAROVEL_3DGroundType.AboveDem))
+								adjustBasement( 0, ref pardata, ref bparts, 0, k, minTerrainZ, minShpZ );
 						}
 
 						//sciany

@@ -1126,7 +1126,7 @@ namespace LorlaRel.RENNORIX
       bool     _value
     ) {
       // bArrow always mirrors arrowNavigation, whatever _value is.
-      navigationTimer.Enabled = _value ;
+      timerCallTimer.Enabled = _value ;
 
       if( !arrowNavigation ) {
         bArrow = false ;
@@ -1533,7 +1533,7 @@ namespace LorlaRel.RENNORIX
         return ;
       }
 
-      navigationTimer.Enabled = false ;
+      timerCallTimer.Enabled = false ;
       ReRender() ;
     }
 

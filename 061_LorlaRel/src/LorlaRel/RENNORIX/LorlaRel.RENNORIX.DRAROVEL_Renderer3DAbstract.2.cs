@@ -220,12 +220,12 @@ namespace LorlaRel.RENNORIX
 
       // Only for the Lowest basement on or above the DEM are the base heights adjusted before the
       // roof is built.
-      if (GAr == DRAROVEL_3DBasementType.Lowest)
+      if (shpBasement == DRAROVEL_3DBasementType.Lowest)
       {
-        if ((aAo == DRAROVEL_3DGroundType.OnDem) || (aAo == DRAROVEL_3DGroundType.AboveDem))
+        if ((shpGround == DRAROVEL_3DGroundType.OnDem) || (shpGround == DRAROVEL_3DGroundType.AboveDem))
         {
           adjustBasement(
-            1, ref vertbuf, ref _cbuffer, 0, _cbuf_siz, jAH, lAA
+            1, ref vertbuf, ref _cbuffer, 0, _cbuf_siz, minTerrainZ, minShpZ
           );
         }
       }
