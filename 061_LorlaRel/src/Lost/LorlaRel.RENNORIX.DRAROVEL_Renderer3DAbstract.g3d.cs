@@ -68,6 +68,8 @@ namespace LorlaRel.RENNORIX
     protected internal bool fAp;
     protected internal bool IAS;
     protected internal bool BAL;
+    protected internal double bAO;
+    protected internal bool mAc;
 
     // Frames of the nested routines: the caller's locals and parameters that the routine
     // reaches, with the renderer itself (dj, dl, dm, dn, dp, dq, dr, ds).
@@ -112,9 +114,9 @@ namespace LorlaRel.RENNORIX
       internal DRAROVEL_Renderer3DVertex[] pardata;
     }
 
-    internal struct AR
+    internal struct TLineParams
     {
-      internal DRAROVEL_Renderer3DAbstract dq;
+      internal DRAROVEL_Renderer3DAbstract owner;
       internal uint _color;
     }
 
@@ -129,10 +131,11 @@ namespace LorlaRel.RENNORIX
       internal double c3;
     }
 
-    internal struct ey
+    internal struct TPointParams
     {
-      internal DRAROVEL_Renderer3DAbstract ds;
+      internal DRAROVEL_Renderer3DAbstract owner;
       internal uint _color;
+      internal DRAROVEL_Renderer3DVertex[] _pardata;
       internal double x;
       internal double y;
       internal double z;
@@ -146,6 +149,133 @@ namespace LorlaRel.RENNORIX
     internal struct VE
     {
       internal DRAROVEL_Renderer3DAbstract dr;
+    }
+
+    internal struct TRotationData
+    {
+      internal double X;
+      internal double Y;
+      internal double Z;
+      internal double s1;
+      internal double c1;
+      internal double s2;
+      internal double c2;
+      internal double s3;
+      internal double c3;
+    }
+
+    /// <summary>
+    ///   Packs alpha and the three channels into one 32-bit colour, alpha in the top byte.
+    /// </summary>
+    protected internal uint color2ARGB( int _a, int _r, int _g, int _b )
+    {
+      return ( (uint)( _a & 0xFF ) << 24 ) | ( (uint)( _r & 0xFF ) << 16 ) |
+             ( (uint)( _g & 0xFF ) << 8 ) | (uint)( _b & 0xFF ) ;
+    }
+
+    /// <summary>
+    ///   Rotation about the X axis by the s1/c1 values stored in _rot. X passes through unchanged.
+    /// </summary>
+    internal DRAROVEL_Point3D rotateAroundX( ref TRotationData _rot )
+    {
+      return __Global.GisPoint3D( _rot.X,
+                                  _rot.c1 * _rot.Y - _rot.s1 * _rot.Z,
+                                  _rot.s1 * _rot.Y + _rot.c1 * _rot.Z ) ;
+    }
+
+    /// <summary>
+    ///   Rotation about the Y axis by s2/c2. Y passes through unchanged.
+    /// </summary>
+    internal DRAROVEL_Point3D rotateAroundY( ref TRotationData _rot )
+    {
+      return __Global.GisPoint3D( _rot.c2 * _rot.X + _rot.s2 * _rot.Z,
+                                  _rot.Y,
+                                  -_rot.s2 * _rot.X + _rot.c2 * _rot.Z ) ;
+    }
+
+    /// <summary>
+    ///   Rotation about the Z axis by s3/c3. Z passes through unchanged.
+    /// </summary>
+    internal DRAROVEL_Point3D rotateAroundZ( ref TRotationData _rot )
+    {
+      return __Global.GisPoint3D( _rot.c3 * _rot.X - _rot.s3 * _rot.Y,
+                                  _rot.s3 * _rot.X + _rot.c3 * _rot.Y,
+                                  _rot.Z ) ;
+    }
+
+    // The readable names of the DEM and mesh routines whose bodies stand in the nested-routine
+    // part (WHH, PHr, yH6, sHL, lHu): each builds the frame the routine reads.
+
+    protected internal void calculateBounderyBox( DRAROVEL_LayerPixel _lx )
+    {
+      A1 frame = new A1() ; frame.dj = this ; frame._lx = _lx ;
+      WHH( ref frame ) ;
+    }
+
+    protected internal void calculateBounderyBoxEx( DRAROVEL_LayerPixel _lx, double _value )
+    {
+      A1 frame = new A1() ; frame.dj = this ; frame._lx = _lx ;
+      PHr( ref frame, _value ) ;
+    }
+
+    protected internal void calculateMeshBounderyBox( DRAROVEL_LayerPixel _lx )
+    {
+      VX frame = new VX() ; frame.dl = this ; frame._lx = _lx ;
+      yH6( ref frame ) ;
+    }
+
+    protected internal void calculateMeshBounderyBoxEx( DRAROVEL_LayerPixel _lx, double _value )
+    {
+      VX frame = new VX() ; frame.dl = this ; frame._lx = _lx ;
+      sHL( ref frame, _value ) ;
+    }
+
+    protected internal double nMeshZNormalized( DRAROVEL_LayerPixel _lx )
+    {
+      VX frame = new VX() ; frame.dl = this ; frame._lx = _lx ;
+      return lHu( ref frame ) ;
+    }
+
+    // Lost routines: nothing in the tree tells their work.
+
+    protected internal void findRadius( ref double _low, ref double _high, double _scale, ref double _step )
+    {
+      throw new EGIS_Exception( "lost routine DRAROVEL_Renderer3DAbstract.findRadius", "", 0 ) ;
+    }
+
+    protected internal void setRotationPoint( System.Drawing.Point _pt )
+    {
+      throw new EGIS_Exception( "lost routine DRAROVEL_Renderer3DAbstract.setRotationPoint", "", 0 ) ;
+    }
+
+    protected internal void readjustCursor()
+    {
+      throw new EGIS_Exception( "lost routine DRAROVEL_Renderer3DAbstract.readjustCursor", "", 0 ) ;
+    }
+
+    protected internal void taskTimer( object _sender )
+    {
+      throw new EGIS_Exception( "lost routine DRAROVEL_Renderer3DAbstract.taskTimer", "", 0 ) ;
+    }
+
+    protected internal void updateOriginPoint()
+    {
+      throw new EGIS_Exception( "lost routine DRAROVEL_Renderer3DAbstract.updateOriginPoint", "", 0 ) ;
+    }
+
+    internal static float defPointType_C_T( ref TPointParams _frame, bool _cross )
+    {
+      throw new EGIS_Exception( "lost routine DRAROVEL_Renderer3DAbstract.defPointType_C_T", "", 0 ) ;
+    }
+
+    internal int QHO()
+    {
+      throw new EGIS_Exception( "lost routine DRAROVEL_Renderer3DAbstract.QHO (DemGridSize)", "", 0 ) ;
+    }
+
+    internal bool zHt()
+    {
+      throw new EGIS_Exception( "lost routine DRAROVEL_Renderer3DAbstract.zHt (MapRefreshLock)", "", 0 ) ;
     }
   }
 }

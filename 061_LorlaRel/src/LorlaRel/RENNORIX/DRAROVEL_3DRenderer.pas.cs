@@ -769,12 +769,12 @@ namespace LorlaRel.RENNORIX
 				curVL[curVLSize - 1].Zu = zUnit / renderer.getZUnit(oGIS.CS);
 				// Normalization factors are computed only on a re-render. Otherwise 1 is used.
 				if ((curVL[curVLSize - 1].Lv.Params.NormalizedZ != DRAROVEL_3DNormalizationType.Off) && reRenderCall)
-					curVL[curVLSize - 1].Nz = layerZNormalized(curVL[curVLSize - 1].Lv);
+					curVL[curVLSize - 1].Nz = QHJ();
 				else
 					curVL[curVLSize - 1].Nz = 1;
 
 				if ((curVL[curVLSize - 1].Lv.Params.NormalizedM != DRAROVEL_3DNormalizationType.Off) && reRenderCall)
-					curVL[curVLSize - 1].Nm = layerMNormalized(curVL[curVLSize - 1].Lv);
+					curVL[curVLSize - 1].Nm = THd();
 				else
 					curVL[curVLSize - 1].Nm = 1;
 

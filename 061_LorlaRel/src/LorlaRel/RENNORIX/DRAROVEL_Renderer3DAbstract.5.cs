@@ -1574,11 +1574,11 @@ namespace LorlaRel.RENNORIX
     public double DemDetailExtentFactor {
       get
       {
-        return getDemDetailExtentFactor();
+        return getDetailCoeff();
       }
       set
       {
-        setDemDetailExtentFactor( value );
+        setDetailCoeff( value );
       }
 
     }
@@ -1590,11 +1590,11 @@ namespace LorlaRel.RENNORIX
     public double DemDraftExtentFactor {
       get
       {
-        return getDemDraftExtentFactor();
+        return getRoughCoeff();
       }
       set
       {
-        setDemDraftExtentFactor( value );
+        setRoughCoeff( value );
       }
 
     }
@@ -1606,11 +1606,11 @@ namespace LorlaRel.RENNORIX
     public double VectorExtentFactor {
       get
       {
-        return getVectorExtentFactor();
+        return getVectorCoeff();
       }
       set
       {
-        setVectorExtentFactor( value );
+        setVectorCoeff( value );
       }
 
     }

@@ -27,18 +27,18 @@ namespace LorlaRel.RENNORIX
         #region inner
 
         /// <summary>
-        /// Widens the PAX..BAR range so that it includes low and high. bAO keeps the largest span
+        /// Widens the vectorZMin..vectorZMax range so that it includes low and high. bAO keeps the largest span
         /// seen, so it never shrinks here.
         /// </summary>
-        internal void fHy(
+        internal void initZLevel(
             double low,
             double high
         )
         {
-            if ((low) < (PAX)) PAX = low;
-            if ((high) > (BAR)) BAR = high;
+            if ((low) < (vectorZMin)) vectorZMin = low;
+            if ((high) > (vectorZMax)) vectorZMax = high;
 
-            var _f = Math.Abs(BAR-PAX);
+            var _f = Math.Abs(vectorZMax-vectorZMin);
 
             if ((_f) > (bAO)) bAO = _f;
         }
@@ -578,8 +578,8 @@ namespace LorlaRel.RENNORIX
         /// -atan(dy/dx), which lies in (-pi/2, pi/2). When dx is exactly zero, -pi/2 is returned so
         /// that the division is never made.
         /// </summary>
-        internal static double DHf(
-            ref DRAROVEL_Renderer3DAbstract.AR frame,
+        internal static double prepareVolumetricLine(
+            ref DRAROVEL_Renderer3DAbstract.TLineParams frame,
             DRAROVEL_Renderer3DVertex vertex,
             DRAROVEL_Point3D center,
             double angle
@@ -609,7 +609,7 @@ namespace LorlaRel.RENNORIX
         /// step. The normal and colour are copied unchanged.
         /// </summary>
         internal static DRAROVEL_Renderer3DVertex lHx(
-            ref DRAROVEL_Renderer3DAbstract.AR frame,
+            ref DRAROVEL_Renderer3DAbstract.TLineParams frame,
             DRAROVEL_Renderer3DVertex vertex,
             double angleY,
             double angleZ,
@@ -646,7 +646,7 @@ namespace LorlaRel.RENNORIX
         /// through unchanged.
         /// </summary>
         internal static DRAROVEL_Renderer3DVertex lHl(
-            ref DRAROVEL_Renderer3DAbstract.AR frame,
+            ref DRAROVEL_Renderer3DAbstract.TLineParams frame,
             ref DRAROVEL_Renderer3DAbstract.Ji input
         )
         {
@@ -662,7 +662,7 @@ namespace LorlaRel.RENNORIX
         /// Rotation about the Z axis using s3/c3. Z passes through unchanged.
         /// </summary>
         internal static DRAROVEL_Renderer3DVertex OHk(
-            ref DRAROVEL_Renderer3DAbstract.AR frame,
+            ref DRAROVEL_Renderer3DAbstract.TLineParams frame,
             ref DRAROVEL_Renderer3DAbstract.Ji input
         )
         {
@@ -674,8 +674,8 @@ namespace LorlaRel.RENNORIX
             return _result;
         }
 
-        internal static void PHZ(
-            ref DRAROVEL_Renderer3DAbstract.AR frame,
+        internal static void drawVolumetricLineHalf(
+            ref DRAROVEL_Renderer3DAbstract.TLineParams frame,
             DRAROVEL_Point3D center,
             double radius,
             int stepH,
@@ -735,32 +735,32 @@ namespace LorlaRel.RENNORIX
                     // Spherical coordinates: i is the azimuth in the XY plane and j is the polar
                     // angle measured from +Z. Point p0 is (i, j), p1 is (i, j+stepV), p2 is
                     // (i+stepH, j) and p3 is (i+stepH, j+stepV).
-                    p0.P = __Global.K5M((float)(center.X + radius * cosi90 * sinj), (float)(center.Y + radius * sini90 * sinj), (float)(center.Z + radius * cosj));
+                    p0.P = __Global.xvBuilder((float)(center.X + radius * cosi90 * sinj), (float)(center.Y + radius * sini90 * sinj), (float)(center.Z + radius * cosj));
                     p0.Color = frame._color;
 
-                    p1.P = __Global.K5M((float)(center.X + radius * cosi90 * sinj_inc), (float)(center.Y + radius * sini90 * sinj_inc), (float)(center.Z + radius * cosj_inc));
+                    p1.P = __Global.xvBuilder((float)(center.X + radius * cosi90 * sinj_inc), (float)(center.Y + radius * sini90 * sinj_inc), (float)(center.Z + radius * cosj_inc));
                     p1.Color = frame._color;
 
-                    p2.P = __Global.K5M((float)(center.X + radius * cosi180 * sinj), (float)(center.Y + radius * sini180 * sinj), (float)(center.Z + radius * cosj));
+                    p2.P = __Global.xvBuilder((float)(center.X + radius * cosi180 * sinj), (float)(center.Y + radius * sini180 * sinj), (float)(center.Z + radius * cosj));
                     p2.Color = frame._color;
 
-                    p3.P = __Global.K5M((float)(center.X + radius * cosi180 * sinj_inc), (float)(center.Y + radius * sini180 * sinj_inc), (float)(center.Z + radius * cosj_inc));
+                    p3.P = __Global.xvBuilder((float)(center.X + radius * cosi180 * sinj_inc), (float)(center.Y + radius * sini180 * sinj_inc), (float)(center.Z + radius * cosj_inc));
                     p3.Color = frame._color;
 
                     // Each normal is taken from the triangle with its own vertex in the middle
                     // argument position. Normals are computed on the unrotated points, and lHx
                     // copies them without rotating them.
-                    p0.N = frame.dq.triangleNormal(p2.P, p0.P, p1.P);
-                    p1.N = frame.dq.triangleNormal(p0.P, p1.P, p2.P);
-                    p2.N = frame.dq.triangleNormal(p1.P, p2.P, p0.P);
+                    p0.N = frame.owner.triangleNormal(p2.P, p0.P, p1.P);
+                    p1.N = frame.owner.triangleNormal(p0.P, p1.P, p2.P);
+                    p2.N = frame.owner.triangleNormal(p1.P, p2.P, p0.P);
 
-                    frame.dq.addToMPatchBufC(DRAROVEL_Renderer3DAbstract.lHx(ref frame, p0, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, p2, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, p1, angleY, angleZ, offset));
+                    frame.owner.addToMPatchBufC(DRAROVEL_Renderer3DAbstract.lHx(ref frame, p0, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, p2, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, p1, angleY, angleZ, offset));
 
-                    p1.N = frame.dq.triangleNormal(p2.P, p1.P, p3.P);
-                    p2.N = frame.dq.triangleNormal(p3.P, p2.P, p1.P);
-                    p3.N = frame.dq.triangleNormal(p1.P, p3.P, p2.P);
+                    p1.N = frame.owner.triangleNormal(p2.P, p1.P, p3.P);
+                    p2.N = frame.owner.triangleNormal(p3.P, p2.P, p1.P);
+                    p3.N = frame.owner.triangleNormal(p1.P, p3.P, p2.P);
 
-                    frame.dq.addToMPatchBufC(DRAROVEL_Renderer3DAbstract.lHx(ref frame, p1, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, p2, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, p3, angleY, angleZ, offset));
+                    frame.owner.addToMPatchBufC(DRAROVEL_Renderer3DAbstract.lHx(ref frame, p1, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, p2, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, p3, angleY, angleZ, offset));
 
                     i0 += stepH;
                     if (i0 >= i270) break;
@@ -772,11 +772,11 @@ namespace LorlaRel.RENNORIX
                 temp = p3;
                 temp.P.X = -temp.P.X;
 
-                p3.N = frame.dq.triangleNormal(p2.P, p3.P, temp.P);
-                p2.N = frame.dq.triangleNormal(temp.P, p2.P, p3.P);
-                temp.N = frame.dq.triangleNormal(p3.P, temp.P, p2.P);
+                p3.N = frame.owner.triangleNormal(p2.P, p3.P, temp.P);
+                p2.N = frame.owner.triangleNormal(temp.P, p2.P, p3.P);
+                temp.N = frame.owner.triangleNormal(p3.P, temp.P, p2.P);
 
-                frame.dq.addToMPatchBufC(DRAROVEL_Renderer3DAbstract.lHx(ref frame, p3, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, p2, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, temp, angleY, angleZ, offset));
+                frame.owner.addToMPatchBufC(DRAROVEL_Renderer3DAbstract.lHx(ref frame, p3, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, p2, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, temp, angleY, angleZ, offset));
 
                 // p3 becomes the mirrored point so that the second closing triangle shares an edge
                 // with the first.
@@ -784,11 +784,11 @@ namespace LorlaRel.RENNORIX
                 temp = p2;
                 temp.P.X = -p2.P.X;
 
-                p3.N = frame.dq.triangleNormal(p2.P, p3.P, temp.P);
-                p2.N = frame.dq.triangleNormal(temp.P, p2.P, p3.P);
-                temp.N = frame.dq.triangleNormal(p3.P, temp.P, p2.P);
+                p3.N = frame.owner.triangleNormal(p2.P, p3.P, temp.P);
+                p2.N = frame.owner.triangleNormal(temp.P, p2.P, p3.P);
+                temp.N = frame.owner.triangleNormal(p3.P, temp.P, p2.P);
 
-                frame.dq.addToMPatchBufC(DRAROVEL_Renderer3DAbstract.lHx(ref frame, p3, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, p2, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, temp, angleY, angleZ, offset));
+                frame.owner.addToMPatchBufC(DRAROVEL_Renderer3DAbstract.lHx(ref frame, p3, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, p2, angleY, angleZ, offset), DRAROVEL_Renderer3DAbstract.lHx(ref frame, temp, angleY, angleZ, offset));
 
                 j += stepV;
                 if (j >= 180) break;
@@ -799,8 +799,8 @@ namespace LorlaRel.RENNORIX
         /// Fixed 30 degree steps: 12 azimuth segments times 6 polar bands give 72 quads, which is
         /// 144 triangles. The return value is the Z of the top pole, z + r.
         /// </summary>
-        internal static float cHh(
-            ref DRAROVEL_Renderer3DAbstract.ey frame
+        internal static float defPoint1(
+            ref DRAROVEL_Renderer3DAbstract.TPointParams frame
         )
         {
             int i, j, j_inc, k;
@@ -826,10 +826,10 @@ namespace LorlaRel.RENNORIX
                     j_sin = Math.Sin(LorlaRel.RTL.__Global.DegToRad(k));
                     j_inc_sin = Math.Sin(LorlaRel.RTL.__Global.DegToRad(j_inc));
 
-                    frame.p0.P = __Global.K5M((float)(frame.x + frame.r * i_cos * j_sin), (float)(frame.y + frame.r * i_sin * j_sin), (float)(frame.z + frame.r * j_cos));
-                    frame.p1.P = __Global.K5M((float)(frame.x + frame.r * i_cos * j_inc_sin), (float)(frame.y + frame.r * i_sin * j_inc_sin), (float)(frame.z + frame.r * j_inc_cos));
-                    frame.p2.P = __Global.K5M((float)(frame.x + frame.r * i_inc_cos * j_sin), (float)(frame.y + frame.r * i_inc_sin * j_sin), (float)(frame.z + frame.r * j_cos));
-                    frame.p3.P = __Global.K5M((float)(frame.x + frame.r * i_inc_cos * j_inc_sin), (float)(frame.y + frame.r * i_inc_sin * j_inc_sin), (float)(frame.z + frame.r * j_inc_cos));
+                    frame.p0.P = __Global.xvBuilder((float)(frame.x + frame.r * i_cos * j_sin), (float)(frame.y + frame.r * i_sin * j_sin), (float)(frame.z + frame.r * j_cos));
+                    frame.p1.P = __Global.xvBuilder((float)(frame.x + frame.r * i_cos * j_inc_sin), (float)(frame.y + frame.r * i_sin * j_inc_sin), (float)(frame.z + frame.r * j_inc_cos));
+                    frame.p2.P = __Global.xvBuilder((float)(frame.x + frame.r * i_inc_cos * j_sin), (float)(frame.y + frame.r * i_inc_sin * j_sin), (float)(frame.z + frame.r * j_cos));
+                    frame.p3.P = __Global.xvBuilder((float)(frame.x + frame.r * i_inc_cos * j_inc_sin), (float)(frame.y + frame.r * i_inc_sin * j_inc_sin), (float)(frame.z + frame.r * j_inc_cos));
 
                     frame.p0.Color = frame._color;
                     frame.p1.Color = frame._color;
@@ -839,12 +839,12 @@ namespace LorlaRel.RENNORIX
                     // Each normal comes from the triangle with that vertex in the middle position.
                     // For any renderer3D other than 1, the Y component is negated to match that
                     // renderer's axes.
-                    frame.p0.N = frame.ds.triangleNormal(frame.p2.P, frame.p0.P, frame.p1.P);
-                    frame.p1.N = frame.ds.triangleNormal(frame.p0.P, frame.p1.P, frame.p3.P);
-                    frame.p2.N = frame.ds.triangleNormal(frame.p3.P, frame.p2.P, frame.p0.P);
-                    frame.p3.N = frame.ds.triangleNormal(frame.p1.P, frame.p3.P, frame.p2.P);
+                    frame.p0.N = frame.owner.triangleNormal(frame.p2.P, frame.p0.P, frame.p1.P);
+                    frame.p1.N = frame.owner.triangleNormal(frame.p0.P, frame.p1.P, frame.p3.P);
+                    frame.p2.N = frame.owner.triangleNormal(frame.p3.P, frame.p2.P, frame.p0.P);
+                    frame.p3.N = frame.owner.triangleNormal(frame.p1.P, frame.p3.P, frame.p2.P);
 
-                    if (frame.ds.renderer3D != 1)
+                    if (frame.owner.renderer3D != 1)
                     {
                         frame.p0.N.Y = -frame.p0.N.Y;
                         frame.p1.N.Y = -frame.p1.N.Y;
@@ -852,8 +852,8 @@ namespace LorlaRel.RENNORIX
                         frame.p3.N.Y = -frame.p3.N.Y;
                     }
 
-                    frame.ds.addToMPatchBufC(frame.p0, frame.p2, frame.p1);
-                    frame.ds.addToMPatchBufC(frame.p1, frame.p2, frame.p3);
+                    frame.owner.addToMPatchBufC(frame.p0, frame.p2, frame.p1);
+                    frame.owner.addToMPatchBufC(frame.p1, frame.p2, frame.p3);
 
                     i = i + xppp;
                     if (i >= 360) break;
@@ -888,12 +888,12 @@ namespace LorlaRel.RENNORIX
             get
             {
                 
-                return eH1(); ;
+                return getVectorSmartSize(); ;
             }
             set
             {
                 
-                oHS(value); ;
+                setVectorSmartSize(value); ;
             }
         }
 
@@ -917,12 +917,12 @@ namespace LorlaRel.RENNORIX
             get
             {
                 
-                return nHX(); ;
+                return getDemCachedSize(); ;
             }
             set
             {
                 
-                JHR(value); ;
+                setDemCachedSize(value); ;
             }
         }
 
@@ -934,7 +934,7 @@ namespace LorlaRel.RENNORIX
             get
             {
                 
-                return RHP(); ;
+                return getInPaint(); ;
             }
         }
 

@@ -914,25 +914,25 @@ namespace LorlaRel.RENNORIX
       DRAROVEL_Viewer3DReferenceMode mode = _mode;
       switch (mode)
       {
-        case DRAROVEL_Viewer3DReferenceMode.Default:
+        case DRAROVEL_Viewer3DReferenceMode.Base:
           self.setReferenceParams(DRAROVEL_Viewer3DReferenceLevelMode.Default, _offset);
           break;
-        case DRAROVEL_Viewer3DReferenceMode.AboveZero:
+        case DRAROVEL_Viewer3DReferenceMode.Zero:
           self.setReferenceParams(DRAROVEL_Viewer3DReferenceLevelMode.AboveZero, _offset);
           break;
-        case DRAROVEL_Viewer3DReferenceMode.Dem:
+        case DRAROVEL_Viewer3DReferenceMode.OnDem:
           self.setPointOnDEM(_offset);
           break;
         // For rangeExtent.ZMin 120 and an offset of 5, the eye reference is fixed at level 125
         // above zero.
-        case DRAROVEL_Viewer3DReferenceMode.Bottom:
+        case DRAROVEL_Viewer3DReferenceMode.Lowest:
           self.setReferenceParams(DRAROVEL_Viewer3DReferenceLevelMode.AboveZero, _offset + rangeExtent.ZMin);
           break;
-        case DRAROVEL_Viewer3DReferenceMode.Top:
+        case DRAROVEL_Viewer3DReferenceMode.Highest:
           self.setReferenceParams(DRAROVEL_Viewer3DReferenceLevelMode.AboveZero, _offset + rangeExtent.ZMax);
           break;
-        // AboveSurface is the only mode that turns on continuous tracing.
-        case DRAROVEL_Viewer3DReferenceMode.AboveSurface:
+        // FlyOnDem is the only mode that turns on continuous tracing.
+        case DRAROVEL_Viewer3DReferenceMode.FlyOnDem:
           self.setReferenceParams(DRAROVEL_Viewer3DReferenceLevelMode.AboveDem, _offset);
           break;
       }

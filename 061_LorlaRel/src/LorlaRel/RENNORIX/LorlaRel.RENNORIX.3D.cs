@@ -737,7 +737,7 @@ namespace LorlaRel.RENNORIX
 						}
 						lv2.P.Z = ( float )(projFactor * ( cp.Z - zLevel ) / zUnit);
 						lv2.P.Z = ( float )(lv2.P.Z * zFactor);
-						lv2.N = __Global.K5M(( float )(0.0F ), ( float )(1.0F ), ( float )(0.0F )) ;
+						lv2.N = __Global.xvBuilder(( float )(0.0F ), ( float )(1.0F ), ( float )(0.0F )) ;
 						lv2.Color = lu1 ;
 						if ( tinBmp ) {
 							bv.tbuffer[li2].P = lv2.P ;

@@ -604,7 +604,7 @@ namespace LorlaRel.RENNORIX
 
       switch (_sym)
       {
-        case DRAROVEL_MarkerStyle.Square: { result = makeBox(x, y, z1, z2, _px, _siz, _po_color, ref _pardata); break; }
+        case DRAROVEL_MarkerStyle.Box: { result = makeBox(x, y, z1, z2, _px, _siz, _po_color, ref _pardata); break; }
         case DRAROVEL_MarkerStyle.Circle: { result = makeCir(x, y, z1, z2, _px, _siz, _po_color, ref _pardata); break; }
         case DRAROVEL_MarkerStyle.Cross: { result = makeCrs(x, y, z1, z2, _px, _siz, _po_color, ref _pardata); break; }
         case DRAROVEL_MarkerStyle.DiagCross: { result = makeDcr(x, y, z1, z2, _px, _siz, _po_color, ref _pardata); break; }

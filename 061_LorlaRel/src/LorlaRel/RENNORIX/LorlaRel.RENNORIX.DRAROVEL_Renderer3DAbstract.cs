@@ -363,15 +363,15 @@ namespace LorlaRel.RENNORIX
 				if( ( microTmp < 0 ) || ( cameraPosition.X <= cameraHalfViewAngle ) )
 				{
 					if (intersectLinePlane(
-						__Global.setVector3fromFloats(( float ) cameraPositionEx.X, ( float ) cameraPositionEx.Y, ( float ) cameraPositionEx.Z),
-						__Global.setVector3fromFloats(
+						__Global.xvBuilder(( float ) cameraPositionEx.X, ( float ) cameraPositionEx.Y, ( float ) cameraPositionEx.Z),
+						__Global.xvBuilder(
 							(float)(-dTurn - mult),
 							(float)(dFly - mult2),
 							 0
 						),
-						__Global.setVector3fromFloats( 20, 0, 0 ),
-						__Global.setVector3fromFloats( 0, 20, 0 ),
-						__Global.setVector3fromFloats( -20, -20, 0 ),
+						__Global.xvBuilder( 20, 0, 0 ),
+						__Global.xvBuilder( 0, 20, 0 ),
+						__Global.xvBuilder( -20, -20, 0 ),
 						out _output, out _t
 					 ))
 						   tmpPnt = __Global.GisPoint( -_output.X, _output.Y ) ;
@@ -381,15 +381,15 @@ namespace LorlaRel.RENNORIX
 				else
 				{
 					if (intersectLinePlane(
-						__Global.setVector3fromFloats(( float ) cameraPositionEx.X, ( float ) cameraPositionEx.Y, ( float ) cameraPositionEx.Z),
-						__Global.setVector3fromFloats(
+						__Global.xvBuilder(( float ) cameraPositionEx.X, ( float ) cameraPositionEx.Y, ( float ) cameraPositionEx.Z),
+						__Global.xvBuilder(
 							(float)(-dTurn),
 							(float)(dFly),
 							 0
 						),
-						__Global.setVector3fromFloats( 20, 0, 0 ),
-						__Global.setVector3fromFloats( 0, 20, 0 ),
-						__Global.setVector3fromFloats( -20, -20, 0 ),
+						__Global.xvBuilder( 20, 0, 0 ),
+						__Global.xvBuilder( 0, 20, 0 ),
+						__Global.xvBuilder( -20, -20, 0 ),
 						out _output, out _t
 					 ))
 						   tmpPnt = __Global.GisPoint( -_output.X, _output.Y ) ;

@@ -1286,7 +1286,7 @@ namespace LorlaRel.RENNORIX
          d_z = n_old.Z * zUnit / zScaleFactor;
         break;
 
-        case (int)DRAROVEL_Viewer3DReferenceMode.AboveDem:
+        case (int)DRAROVEL_Viewer3DReferenceMode.Base:
          d_z = n_old.Z * zUnit / zScaleFactor + zLevel;
         break;
 
@@ -1299,15 +1299,15 @@ namespace LorlaRel.RENNORIX
          Repaint();
          return;
 
-        case (int)DRAROVEL_Viewer3DReferenceMode.BelowLowest:
+        case (int)DRAROVEL_Viewer3DReferenceMode.Lowest:
          d_z = n_old.Z * zUnit / zScaleFactor + zLevel - rangeExtent.ZMin;
         break;
 
-        case (int)DRAROVEL_Viewer3DReferenceMode.BelowHighest:
+        case (int)DRAROVEL_Viewer3DReferenceMode.Highest:
          d_z = n_old.Z * zUnit / zScaleFactor + zLevel - rangeExtent.ZMax;
         break;
 
-        case (int)DRAROVEL_Viewer3DReferenceMode.OnMap:
+        case (int)DRAROVEL_Viewer3DReferenceMode.Zero:
          d_z = n_old.Z * zUnit;
         break;
        }
