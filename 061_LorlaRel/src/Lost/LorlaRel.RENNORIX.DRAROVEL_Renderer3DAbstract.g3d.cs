@@ -151,6 +151,20 @@ namespace LorlaRel.RENNORIX
       internal DRAROVEL_Renderer3DAbstract dr;
     }
 
+    /// <summary>
+    ///   Buffer kinds of the selection info (arBufSelInfo): the numbers the buffer switches of
+    ///   fillBufferInfoEntry and AHW give each buffer.
+    /// </summary>
+    internal static class E_BUFFER_INFO_ARRAY
+    {
+      internal const sbyte BUFFER_INFO_WALLCOLOR   = 1 ;  // vTLBufCW
+      internal const sbyte BUFFER_INFO_ROOFCOLOR   = 2 ;  // vTLBufCR
+      internal const sbyte BUFFER_INFO_WALLTEXTURE = 3 ;  // vTLBufTW
+      internal const sbyte BUFFER_INFO_ROOFTEXTURE = 4 ;  // vTLBufTR
+      internal const sbyte BUFFER_INFO_VOLUMETRIC  = 9 ;  // mpatchBufC (drawVolumetricLine)
+      internal const sbyte BUFFER_INFO_BASELINE    = 11 ; // wPLBuf (linStripToList1)
+    }
+
     internal struct TRotationData
     {
       internal double X;
@@ -167,7 +181,7 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     ///   Packs alpha and the three channels into one 32-bit colour, alpha in the top byte.
     /// </summary>
-    protected internal uint color2ARGB( int _a, int _r, int _g, int _b )
+    protected internal uint color2ARGB( uint _a, uint _r, uint _g, uint _b )
     {
       return ( (uint)( _a & 0xFF ) << 24 ) | ( (uint)( _r & 0xFF ) << 16 ) |
              ( (uint)( _g & 0xFF ) << 8 ) | (uint)( _b & 0xFF ) ;
@@ -230,6 +244,12 @@ namespace LorlaRel.RENNORIX
       sHL( ref frame, _value ) ;
     }
 
+    protected internal double nLayerZNormalized( DRAROVEL_LayerPixel _lx )
+    {
+      A1 frame = new A1() ; frame.dj = this ; frame._lx = _lx ;
+      return yHA( ref frame ) ;
+    }
+
     protected internal double nMeshZNormalized( DRAROVEL_LayerPixel _lx )
     {
       VX frame = new VX() ; frame.dl = this ; frame._lx = _lx ;
@@ -277,5 +297,17 @@ namespace LorlaRel.RENNORIX
     {
       throw new EGIS_Exception( "lost routine DRAROVEL_Renderer3DAbstract.zHt (MapRefreshLock)", "", 0 ) ;
     }
+  }
+
+  /// <summary>
+  ///   Side of the DEM frame a vertical wall stands on (makeVerticalWall): opposite sides take
+  ///   opposite windings.
+  /// </summary>
+  public enum DRAROVEL_Wall
+  {
+    Left = 0,
+    Right = 1,
+    Upper = 2,
+    Bottom = 3
   }
 }

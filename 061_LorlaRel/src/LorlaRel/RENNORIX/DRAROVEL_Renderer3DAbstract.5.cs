@@ -719,7 +719,7 @@ namespace LorlaRel.RENNORIX
     /// Info about drawing.
     /// </returns>
     public bool GetDemTransparency() {
-      bool res = demTransparency ;
+      bool res = drawTransparent ;
 
       return res ;
     }
@@ -732,7 +732,7 @@ namespace LorlaRel.RENNORIX
     public void SetDemTransparency(
       bool    _value
     ) {
-      demTransparency = _value ;
+      drawTransparent = _value ;
     }
     /// <summary>
     /// Priority of drawing 3D layers with transparent objects.

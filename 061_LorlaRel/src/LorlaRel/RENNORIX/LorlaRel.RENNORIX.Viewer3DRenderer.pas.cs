@@ -437,7 +437,7 @@ namespace LorlaRel.RENNORIX
       demTransparency = 255;
       curDemTransp = 255;
       bFirstRange = true;
-      zRange = 0;
+      bAO = 0;
       rangeMinValue = 3.4e+38;
       rangeMaxValue = -3.4e+38;
       exExtent = _visibleextent;
@@ -606,7 +606,7 @@ namespace LorlaRel.RENNORIX
       initLodStep = (int)LorlaRel.RTL.__Global.TruncS( LorlaRel.RTL.__Global.Power( 2.0, initLod * 1.0 ) );
 
       // Height ranges much larger than the height factor start with a vertical scale of 0.01.
-      if( zRange / heightFactor > 2 )
+      if( bAO / heightFactor > 2 )
         zFactor = 0.01;
       else
         zFactor = 1;
