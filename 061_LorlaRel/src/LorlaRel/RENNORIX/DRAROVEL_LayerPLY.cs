@@ -594,7 +594,7 @@ namespace LorlaRel.RENNORIX
 					}                                   // T
 				}                                       // T
 				pnt.Params.Marker.Color =               // T
-					DRAROVEL_Utils.GisColorAlpha( ca, cr, cg, cb );  // T
+					DRAROVEL_Color.FromARGB( ca, cr, cg, cb );  // T
 			}                                           // T
 		}                                               // T
 
@@ -636,7 +636,7 @@ namespace LorlaRel.RENNORIX
 						ca = 255;                       // T
 					}                                   // T
 
-					pnt.AddVertex( pt, GisColorAlpha( ca, cr, cg, cb ) );  // T
+					pnt.AddVertex( pt, DRAROVEL_Color.FromARGB( ca, cr, cg, cb ) );  // T
 				}                                       // T
 				else                                    // T
 				{                                       // T
@@ -653,13 +653,13 @@ namespace LorlaRel.RENNORIX
 				_ctx.ply.comments
 			   )                                        // T
 			{                                           // T
-				if( DTh( iline, "TextureFile" ) )    // T
+				if( Ggv( iline, "TextureFile" ) )    // T
 				{                                       // T
 					var v = Copy(                 // T
 								iline,         // T
 								Pos(                    // T
-									iline,                 // T
-									"TextureFile"          // T
+									"TextureFile",          // T
+									iline                  // T
 								) + 12,                    // T
 								32767                      // T
 							);                          // T
@@ -843,7 +843,7 @@ namespace LorlaRel.RENNORIX
 
 										_ctx.mshp.VertexColors.SetVertexColor(
 												cidx,
-												GisColorAlpha(
+												DRAROVEL_Color.FromARGB(
 													ca,
 													cr, cg, cb ).ARGB );  // T
 										++cidx;          // T
@@ -958,7 +958,7 @@ namespace LorlaRel.RENNORIX
 						_elem.data = darr;              // T
 						_elem.count = cnt;               // T
 
-						elem.jV7z( 3 );             // T
+						elem.length = 3;            // T
 					}                                   // T
 				}                                       // T
 			}                                           // T
@@ -992,8 +992,8 @@ namespace LorlaRel.RENNORIX
 					if( elem.name == "vertex_indices" ||    // T
 						elem.name == "vertex_index")    // T
 					{                                   // T
-						width = (int)TruncS(_ctx.ply.gVDJ( "num_cols" ));  // T
-						hight = (int)TruncS(_ctx.ply.gVDJ( "num_rows" ));  // T
+						width = (int)TruncS(_ctx.ply.getValueByComment( "num_cols" ));  // T
+						hight = (int)TruncS(_ctx.ply.getValueByComment( "num_rows" ));  // T
 						Array.Resize(ref i_data , width * hight);  // T
 						for( var ii = 0;                // T
 								ii <= _elem.count - 1 &&       // T
@@ -1088,7 +1088,7 @@ namespace LorlaRel.RENNORIX
 						_elem.data = darr;              // T
 						_elem.count = j;                 // T
 
-						elem.jV7z( 3 );             // T
+						elem.length = 3;            // T
 					}                                   // T
 				}                                       // T
 			}                                           // T

@@ -66,7 +66,7 @@ namespace LorlaRel.RENNORIX
           base.Build(_path, _extent,_type,_dim);
           if ( __Global.SafeFileExists(_path) == true )
 	        {
-		      throw new EGIS_Exception(__Global._rsrc(GIS_RS.GIS_RS_ERR_FILEEXIST), _path, 0) ;
+		      throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_FILEEXIST), _path, 0) ;
 	        }
           using ( TStringList ttl = new TStringList() )          
           {
@@ -89,14 +89,14 @@ namespace LorlaRel.RENNORIX
           // The target file must be writable before any work starts, so a read-only destination
           // fails early instead of after the whole layer has been looped.
           if ( __Global.CheckFileWriteAccessEx( Path, true, true, true ) == false )
-            throw new EGIS_Exception(__Global._rsrc( GIS_RS.GIS_RS_ERR_LAYERSAVERROR ), Path, 0 );
+            throw new EGIS_Exception(__Global._rsrc( __Global.GIS_RS_ERR_LAYERSAVERROR ), Path, 0 );
 
           uint file_count = 0;
 
           var last_uid = _layer.GetLastUid() ;
           Boolean request_terminate = false ;
 
-          RaiseBusyPrepare( _layer, String.Format( __Global._rsrc( GIS_RS.GIS_RS_BUSY_SAVE ), Name ) );
+          RaiseBusyPrepare( _layer, String.Format( __Global._rsrc( __Global.GIS_RS_BUSY_SAVE ), Name ) );
 
           try
           {
@@ -116,7 +116,7 @@ namespace LorlaRel.RENNORIX
             catch
             {
               throw new EGIS_Exception(
-                                        __Global._rsrc( GIS_RS.GIS_RS_ERR_FILEWRITE ),
+                                        __Global._rsrc( __Global.GIS_RS_ERR_FILEWRITE ),
                                         __Global.GetTemporaryName( Path ),
                                         LorlaRel.RTL.__Global.GetLastError()
                                       ) ;
@@ -185,7 +185,7 @@ namespace LorlaRel.RENNORIX
                 {
                   if (!LorlaRel.RTL.__Global.RenameFile(__Global.GetTemporaryName(Path), Path))
                     throw new EGIS_Exception(
-                                              __Global._rsrc(GIS_RS.GIS_RS_ERR_FILEWRITE),
+                                              __Global._rsrc(__Global.GIS_RS_ERR_FILEWRITE),
                                               Path,
                                               LorlaRel.RTL.__Global.GetLastError()
                                             );
@@ -328,7 +328,7 @@ namespace LorlaRel.RENNORIX
 
           if ( !LorlaRel.RTL.__Global.IsStringEmpty( Path ) )
           {
-            RaiseBusyPrepare(this, String.Format(__Global._rsrc(GIS_RS.GIS_RS_BUSY_READ), Name)) ;
+            RaiseBusyPrepare(this, String.Format(__Global._rsrc(__Global.GIS_RS_BUSY_READ), Name)) ;
             Lock() ;
             try
             {
