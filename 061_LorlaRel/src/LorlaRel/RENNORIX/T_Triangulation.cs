@@ -1211,7 +1211,7 @@ namespace LorlaRel.RENNORIX
 
               // Every vertex of a multipoint becomes its own site, and all of them carry the
               // shape's Uid.
-              if ((shape as DRAROVEL_Shape).ShapeType == DRAROVEL_ShapeType.Multipoint)
+              if ((shape as DRAROVEL_Shape).ShapeType == DRAROVEL_ShapeType.MultiPoint)
               {
                 for (i = 0 ; i <= (shape as DRAROVEL_Shape).GetNumParts() - 1 ; i++)
                 {

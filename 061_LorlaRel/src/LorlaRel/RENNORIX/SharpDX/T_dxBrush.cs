@@ -45,12 +45,12 @@ namespace LorlaRel.RENNORIX.SharpDX
               (int)LorlaRel.RTL.__Global.RoundS((double)((bmp.NativeBitmap as sd.Bitmap).Width * ppi) / 96),
               (int)LorlaRel.RTL.__Global.RoundS((double)((bmp.NativeBitmap as sd.Bitmap).Height * ppi) / 96)
             );
-            grp_ = Graphics.FromImage((Image)(sbmp_.NativeBitmap as sd.Bitmap));
+            grp_ = Graphics.FromImage((System.Drawing.Image)(sbmp_.NativeBitmap as sd.Bitmap));
             // Nearest-neighbour sampling with half-pixel offset keeps scaled pattern pixels sharp
             // instead of blurring edges between them.
             grp_.PixelOffsetMode = System.Drawing.Drawing2D.PixelOffsetMode.Half;
             grp_.InterpolationMode = System.Drawing.Drawing2D.InterpolationMode.NearestNeighbor;
-            grp_.DrawImage((Image)(bmp.NativeBitmap as sd.Bitmap), 0, 0, (sbmp_.NativeBitmap as sd.Bitmap).Width, (sbmp_.NativeBitmap as sd.Bitmap).Height);
+            grp_.DrawImage((System.Drawing.Image)(bmp.NativeBitmap as sd.Bitmap), 0, 0, (sbmp_.NativeBitmap as sd.Bitmap).Width, (sbmp_.NativeBitmap as sd.Bitmap).Height);
             grp_.Dispose();
             try
             {
