@@ -719,7 +719,7 @@ namespace LorlaRel.RENNORIX
     /// Info about drawing.
     /// </returns>
     public bool GetDemTransparency() {
-      bool res = demTransparency ;
+      bool res = drawTransparent ;
 
       return res ;
     }
@@ -732,7 +732,7 @@ namespace LorlaRel.RENNORIX
     public void SetDemTransparency(
       bool    _value
     ) {
-      demTransparency = _value ;
+      drawTransparent = _value ;
     }
     /// <summary>
     /// Priority of drawing 3D layers with transparent objects.
@@ -1126,7 +1126,7 @@ namespace LorlaRel.RENNORIX
       bool     _value
     ) {
       // bArrow always mirrors arrowNavigation, whatever _value is.
-      navigationTimer.Enabled = _value ;
+      timerCallTimer.Enabled = _value ;
 
       if( !arrowNavigation ) {
         bArrow = false ;
@@ -1533,7 +1533,7 @@ namespace LorlaRel.RENNORIX
         return ;
       }
 
-      navigationTimer.Enabled = false ;
+      timerCallTimer.Enabled = false ;
       ReRender() ;
     }
 
@@ -1574,11 +1574,11 @@ namespace LorlaRel.RENNORIX
     public double DemDetailExtentFactor {
       get
       {
-        return getDemDetailExtentFactor();
+        return getDetailCoeff();
       }
       set
       {
-        setDemDetailExtentFactor( value );
+        setDetailCoeff( value );
       }
 
     }
@@ -1590,11 +1590,11 @@ namespace LorlaRel.RENNORIX
     public double DemDraftExtentFactor {
       get
       {
-        return getDemDraftExtentFactor();
+        return getRoughCoeff();
       }
       set
       {
-        setDemDraftExtentFactor( value );
+        setRoughCoeff( value );
       }
 
     }
@@ -1606,11 +1606,11 @@ namespace LorlaRel.RENNORIX
     public double VectorExtentFactor {
       get
       {
-        return getVectorExtentFactor();
+        return getVectorCoeff();
       }
       set
       {
-        setVectorExtentFactor( value );
+        setVectorCoeff( value );
       }
 
     }

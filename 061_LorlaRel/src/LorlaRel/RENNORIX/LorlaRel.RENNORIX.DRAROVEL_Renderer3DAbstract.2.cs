@@ -220,12 +220,12 @@ namespace LorlaRel.RENNORIX
 
       // Only for the Lowest basement on or above the DEM are the base heights adjusted before the
       // roof is built.
-      if (GAr == DRAROVEL_3DBasementType.Lowest)
+      if (shpBasement == DRAROVEL_3DBasementType.Lowest)
       {
-        if ((aAo == DRAROVEL_3DGroundType.OnDem) || (aAo == DRAROVEL_3DGroundType.AboveDem))
+        if ((shpGround == DRAROVEL_3DGroundType.OnDem) || (shpGround == DRAROVEL_3DGroundType.AboveDem))
         {
           adjustBasement(
-            1, ref vertbuf, ref _cbuffer, 0, _cbuf_siz, jAH, lAA
+            1, ref vertbuf, ref _cbuffer, 0, _cbuf_siz, minTerrainZ, minShpZ
           );
         }
       }
@@ -604,7 +604,7 @@ namespace LorlaRel.RENNORIX
 
       switch (_sym)
       {
-        case DRAROVEL_MarkerStyle.Square: { result = makeBox(x, y, z1, z2, _px, _siz, _po_color, ref _pardata); break; }
+        case DRAROVEL_MarkerStyle.Box: { result = makeBox(x, y, z1, z2, _px, _siz, _po_color, ref _pardata); break; }
         case DRAROVEL_MarkerStyle.Circle: { result = makeCir(x, y, z1, z2, _px, _siz, _po_color, ref _pardata); break; }
         case DRAROVEL_MarkerStyle.Cross: { result = makeCrs(x, y, z1, z2, _px, _siz, _po_color, ref _pardata); break; }
         case DRAROVEL_MarkerStyle.DiagCross: { result = makeDcr(x, y, z1, z2, _px, _siz, _po_color, ref _pardata); break; }
