@@ -1013,7 +1013,7 @@ namespace LorlaRel.RENNORIX
 				Frame = 0;
 				for (i = 1; i <= (12); i++)
 				{
-					if (__Global.Ew(lastUsed[i], lastused) == -1)
+					if (LorlaRel.RTL.__Global.CompareDateTime(lastUsed[i], lastused) == -1)
 					{
 						lastused = lastUsed[i];
 						Frame = i;
