@@ -29,48 +29,48 @@ namespace LorlaRel.RENNORIX
 
 	  protected internal string fget_ProxyUrl(  )
 	  {
-		return (backend as Internal.YrX).rVoF;
+		return (backend as T_WCSCapabilities).ProxyUrl;
 	  }
 	  protected internal void fset_ProxyUrl( string _value )
 	  {
-		(backend as Internal.YrX).rVoF = _value;
+		(backend as T_WCSCapabilities).ProxyUrl = _value;
 	  }
 
 	  protected internal string fget_LastUrl (  )
 	  {
-		return (backend as Internal.YrX).fVoX(  );
+		return (backend as T_WCSCapabilities).LastUrl;
 	  }
 
 	  protected internal TStrings fget_ImageFormats (  )
 	  {
-		return (backend as Internal.YrX).oVoP(  );
+		return (backend as T_WCSCapabilities).ImageFormats;
 	  }
 
 	  protected internal TStrings fget_AllCoverages (  )
 	  {
-		return (backend as Internal.YrX).AVoI(  );
+		return (backend as T_WCSCapabilities).AllCoverages;
 	  }
 
 	  protected internal TStrings fget_AllCRS (  )
 	  {
-		var isn = backend as Internal.YrX ;
+		var isn = backend as T_WCSCapabilities ;
 		// When a forced CRS exists on the backend, it replaces the backend CRS list text before
 		// the list is returned.
-		if ( !LorlaRel.RTL.__Global.IsStringEmpty( isn.SVoW(  ) ) )
-		  isn.fVrt.Text = isn.SVoW(  ) ;
+		if ( !LorlaRel.RTL.__Global.IsStringEmpty( isn.PredefinedCRS ) )
+		  isn.AllCRS.Text = isn.PredefinedCRS ;
 
 
-		return isn.AVof(  );
+		return isn.AllCRS;
 	  }
 
 	  protected internal string fget_ForcedCRS (  )
 	  {
-		var isn = backend as Internal.YrX ;
+		var isn = backend as T_WCSCapabilities ;
 		// A locally set forced CRS takes precedence over the backend value.
 		if ( !LorlaRel.RTL.__Global.IsStringEmpty( forcedCRS ) )
 		  return forcedCRS ;
 		else
-		  return isn.SVoW(  ) ;
+		  return isn.PredefinedCRS ;
 	  }
 	  protected internal void fset_ForcedCRS ( string _value )
 	  {
@@ -79,32 +79,32 @@ namespace LorlaRel.RENNORIX
 
 	  protected internal string fget_PredefinedVersion (  )
 	  {
-		return (backend as Internal.YrX).nVoA(  );
+		return (backend as T_WCSCapabilities).PredefinedVersion;
 	  }
 
 	  protected internal string fget_PredefinedFormat (  )
 	  {
-		return (backend as Internal.YrX).fVo6(  );
+		return (backend as T_WCSCapabilities).PredefinedFormat;
 	  }
 
 	  protected internal string fget_PredefinedStyles (  )
 	  {
-		return (backend as Internal.YrX).mVoJ(  );
+		return (backend as T_WCSCapabilities).PredefinedStyles;
 	  }
 
 	  protected internal TStrings fget_PredefinedCoverages (  )
 	  {
-		return (backend as Internal.YrX).zVoy(  );
+		return (backend as T_WCSCapabilities).PredefinedCoverages;
 	  }
 
 	  protected internal string fget_DefaultCRS (  )
 	  {
-		var isn = (backend as Internal.YrX) ;
+		var isn = (backend as T_WCSCapabilities) ;
 		// Returns an empty string when the CRS list is null or empty.
-		if ( isn.AVof(  ) != null )
+		if ( isn.AllCRS != null )
 		{
-		  if ( isn.AVof(  ).Count > 0 )
-			return (backend as Internal.YrX).AVof(  )[0];
+		  if ( isn.AllCRS.Count > 0 )
+			return (backend as T_WCSCapabilities).AllCRS[0];
 			else
 			return "" ;
 		}
@@ -114,47 +114,47 @@ namespace LorlaRel.RENNORIX
 
 	  protected internal long fget_TransmittedBytes(  )
 	  {
-		return (backend as Internal.YrX).hVo4(  ) ;
+		return (backend as T_WCSCapabilities).TransmittedBytes ;
 	  }
 
 	  protected internal string fget_ServiceVersion (  )
 	  {
-		return (backend as Internal.YrX).Version;
+		return (backend as T_WCSCapabilities).Version;
 	  }
 
 	  protected internal string fget_ServiceInfo (  )
 	  {
-		return (backend as Internal.YrX).dVos + "\r\n" + (backend as Internal.YrX).uVog ;
+		return (backend as T_WCSCapabilities).sTitle + "\r\n" + (backend as T_WCSCapabilities).sAbstract ;
 	  }
 
 	  protected internal int fget_CoveragesCount (  )
 	  {
-		var lcs = (backend as Internal.YrX) ;
-		var result = lcs.DVrR.Count ;
+		var lcs = (backend as T_WCSCapabilities) ;
+		var result = lcs.Coverage.Count ;
 		return result ;
 	  }
 
 	  protected internal DRAROVEL_WCSCoverage fget_Coverage( object _indexOrName )
 	  {
 		var  result = default( DRAROVEL_WCSCoverage );
-		var isn = (backend as Internal.YrX) ;
+		var isn = (backend as T_WCSCapabilities) ;
 		// Numeric arguments select by index and yield null when out of range. Other values match
 		// Name exactly, and the first match wins.
 		if ( LorlaRel.RTL.__Global.VarIsOrdinal( _indexOrName ) )
 		{
 		  var np = LorlaRel.RTL.__Global.VarToInt32( _indexOrName ) ;
-		  if ( ( np >= 0 ) && ( np < isn.DVrR.Count ) )
-			result = isn.DVrR[np];
+		  if ( ( np >= 0 ) && ( np < isn.Coverage.Count ) )
+			result = isn.Coverage[np];
 		  else
 			result = null ;
 		}
 		else
 		{
-		  for ( int i = 0 ; i <= isn.DVrR.Count - 1 ; i++ )
+		  for ( int i = 0 ; i <= isn.Coverage.Count - 1 ; i++ )
 		  {
-			if ( isn.DVrR[i].Name == LorlaRel.RTL.__Global.VarToString( _indexOrName ) )
+			if ( isn.Coverage[i].Name == LorlaRel.RTL.__Global.VarToString( _indexOrName ) )
 			{
-			  result = isn.DVrR[i];
+			  result = isn.Coverage[i];
 			  break;
 			}
 		  }
@@ -165,7 +165,7 @@ namespace LorlaRel.RENNORIX
 
 	  protected internal System.Drawing.Point fget_DescribedSize(  )
 	  {
-		return (backend as Internal.YrX).rVo7(  );
+		return (backend as T_WCSCapabilities).DescribedSize;
 	  }
 
 	  /// <summary>
@@ -175,16 +175,16 @@ namespace LorlaRel.RENNORIX
 	  {
 		var lp = default( bool );
 		var rp = default( bool );
-		var isn = (backend as Internal.YrX) ;
-		if ( (isn.EVoB as DRAROVEL_Layer).CS != null )
+		var isn = (backend as T_WCSCapabilities) ;
+		if ( (isn.oLayer as DRAROVEL_Layer).CS != null )
 		{
 		  // Ordinal string comparison, so a version such as "1.10.0" orders by characters, not by
 		  // numbers.
-		  if ( string.CompareOrdinal(isn.KVo0,"1.1.0") >= 0 )
+		  if ( string.CompareOrdinal(isn.Version,"1.1.0") >= 0 )
 		  {
-			lp = (isn.EVoB as DRAROVEL_Layer).CS.EPSG == 4326;
+			lp = (isn.oLayer as DRAROVEL_Layer).CS.EPSG == 4326;
 			if ( !lp )
-			  lp = (isn.EVoB as DRAROVEL_Layer).CS.ReversedCoordinates ;
+			  lp = (isn.oLayer as DRAROVEL_Layer).CS.ReversedCoordinates ;
 		  }
 		}
 		if ( !axisOrderIgnored )
@@ -225,7 +225,7 @@ namespace LorlaRel.RENNORIX
 		axisOrderReversed = false;
 		axisOrderIgnored = false;
 
-		backend = new Internal.YrX( viewer, layer ) ;
+		backend = new T_WCSCapabilities( viewer, layer ) ;
 	  }
 
 	  /// <summary>
@@ -239,35 +239,35 @@ namespace LorlaRel.RENNORIX
 	  /// </param>
 	  public void Load (  string _path,  Stream _xml )
 	  {
-		var isn = (backend as Internal.YrX) ;
+		var isn = (backend as T_WCSCapabilities) ;
 		bool lp = false ;
 		bool rp = false ;
 		// The second flag returned here chooses below between parsing the given XML and the
 		// alternative backend path.
-		isn.iVoq(_path, ref lp, ref rp) ;
+		isn.TestPath(_path, ref lp, ref rp) ;
 		// Connection settings are copied to the backend before any request, so changing them later
 		// has no effect on this load.
-		isn.QVrH = passwordEvent ;
+		isn.FOnPassword = passwordEvent ;
 		isn.TimeOut = TimeOut ;
 		isn.UserAgent = UserAgent ;
 		isn.ProxyUrl = ProxyUrl  ;
 
 		// A null stream means the description is fetched from _path.
 		if ( _xml == null )
-		  isn.hVo5( _path );
+		  isn.GetCapabilities( _path );
 
 		if ( !rp )
-		 isn.eVtz( _xml );
+		 isn.Parse( _xml );
 		else
-		  isn.PVob();
+		  isn.ParsePredefined();
 
 		// A coverage predefined for the layer takes priority over the backend's own default. The
 		// selected CRS is reset because it belonged to the previous coverage.
-		if ( isn.zVoy(  ).Count > 0 )
-		  defaultCoverage = isn.zVoy(  )[0];
+		if ( isn.PredefinedCoverages.Count > 0 )
+		  defaultCoverage = isn.PredefinedCoverages[0];
 		else
-		  defaultCoverage = isn.sVo1(  );
-		isn.RVop( defaultCoverage );
+		  defaultCoverage = isn.FindDefaultCoverage();
+		isn.SelectCoverage( defaultCoverage );
 		selectedCRS = "";
 		lastError = isn.Error  ;
 	  }
@@ -302,18 +302,18 @@ namespace LorlaRel.RENNORIX
 		 string      _coverage
 	  )
 	  {
-		var isn = (backend as Internal.YrX) ;
+		var isn = (backend as T_WCSCapabilities) ;
 		var sn = "" ;
 		var ig = "" ;
 		// A predefined version overrides the service version; a predefined format overrides
 		// _format.
-		if ( !LorlaRel.RTL.__Global.IsStringEmpty( isn.nVoA(  ) ) )
-		  ig = isn.nVoA(  ) ;
+		if ( !LorlaRel.RTL.__Global.IsStringEmpty( isn.PredefinedVersion ) )
+		  ig = isn.PredefinedVersion ;
 		else
 		  ig = isn.Version ;
 
 		if ( !LorlaRel.RTL.__Global.IsStringEmpty( _coverage ) )
-		  sn = isn.HVt0(_coverage) ;
+		  sn = isn.canonicalName(_coverage) ;
 		else
 		  sn = "" ;
 
@@ -331,12 +331,12 @@ namespace LorlaRel.RENNORIX
 		}
 		DRAROVEL_HttpResponse result = default( DRAROVEL_HttpResponse );
 		try {
-			if ( !LorlaRel.RTL.__Global.IsStringEmpty( isn.mVoJ(  ) ) ) {
-			  result = isn.eVoV( isn.Path, ig, _extent, ii, vi, _width, _height,
-								  isn.mVoJ(), sn, ignoreInternalURI, isAxisReversed() );
+			if ( !LorlaRel.RTL.__Global.IsStringEmpty( isn.PredefinedStyles ) ) {
+			  result = isn.GetMap( isn.Path, ig, _extent, ii, vi, _width, _height,
+								  isn.PredefinedStyles, sn, ignoreInternalURI, isAxisReversed() );
 			}
 			else {
-			  result = isn.eVoV( isn.Path, ig, _extent, ii, vi, _width, _height,
+			  result = isn.GetMap( isn.Path, ig, _extent, ii, vi, _width, _height,
 								  "", sn, ignoreInternalURI, isAxisReversed() );
 			}
 		} catch (Exception ) {
@@ -361,8 +361,8 @@ namespace LorlaRel.RENNORIX
 	  public  DRAROVEL_Extent GetExtent( string _crs )
 	  {
 		DRAROVEL_Extent ext ;
-		var isn = (backend as Internal.YrX) ;
-		ext = isn.bVoc(_crs) ;
+		var isn = (backend as T_WCSCapabilities) ;
+		ext = isn.GetMaxBndBox(_crs) ;
 		// The swap is applied before the "no world" test, so the fallback path below works on
 		// unswapped values.
 		if( isAxisReversed() )
@@ -379,7 +379,7 @@ namespace LorlaRel.RENNORIX
 		// the extent is left untouched.
 		if ( __Global.GisIsNoWorld( ext ) )
 		{
-		  ext = isn.XVoT();
+		  ext = isn.GetMaxLatLonBndBox();
 		  DRAROVEL_Tokenizer tok = new DRAROVEL_Tokenizer();
 		  DRAROVEL_CSCoordinateSystem src = null;
 		  DRAROVEL_CSCoordinateSystem dst = null;
@@ -422,12 +422,12 @@ namespace LorlaRel.RENNORIX
 		}
 		// A backend-defined limit clips the result, or becomes the result when no extent was
 		// found.
-		if (!__Global.GisIsNoWorld(isn.OVoz))
+		if (!__Global.GisIsNoWorld(isn.ePredefinedBBox))
 		{
 		  if (!__Global.GisIsNoWorld(ext))
-			ext = __Global.GisCommonExtent(ext, isn.OVoz);
+			ext = __Global.GisCommonExtent(ext, isn.ePredefinedBBox);
 		  else
-			ext = isn.OVoz;
+			ext = isn.ePredefinedBBox;
 		}
 
 		return ext;
@@ -449,10 +449,10 @@ namespace LorlaRel.RENNORIX
 	  /// </remarks>
 	  public bool VerifyCRS( string _crs )
 	  {
-		var isn = (backend as Internal.YrX) ;
+		var isn = (backend as T_WCSCapabilities) ;
 
 		// A CRS counts as usable only if the coverage yields a real extent in it.
-		var extTmp = isn.bVoc( _crs ) ;
+		var extTmp = isn.GetMaxBndBox( _crs ) ;
 		return !__Global.GisIsNoWorld( extTmp );
 	  }
 
@@ -473,10 +473,10 @@ namespace LorlaRel.RENNORIX
 	  {
 		// Returns null when no coverage list is loaded; the _cs argument is not used.
 		DRAROVEL_WCSCoverage result = default( DRAROVEL_WCSCoverage );
-		var isn = ( backend as Internal.YrX );
-		if ( isn.DVrR == null ) return result;
+		var isn = ( backend as T_WCSCapabilities );
+		if ( isn.Coverage == null ) return result;
 
-		result = isn.OVoN( _name ) ;
+		result = isn.FindCoverageByName( _name ) ;
 
 		return result;
 	  }
@@ -495,8 +495,8 @@ namespace LorlaRel.RENNORIX
 	  /// </returns>
 	  public  string MakeUrl (  string _query ,  string _path )
 	  {
-		var isn = (backend as Internal.YrX) ;
-		var result = isn.bVtU( _query, _path ) ;
+		var isn = (backend as T_WCSCapabilities) ;
+		var result = isn.formUrl( _query, _path ) ;
 		return result;
 	  }
 
@@ -510,8 +510,8 @@ namespace LorlaRel.RENNORIX
 	  /// </param>
 	  public void DescribeCoverage( DRAROVEL_WCSCoverage _cov )
 	  {
-		var isn = (backend as Internal.YrX) ;
-		isn.HVoS( _cov, ignoreInternalURI ) ;
+		var isn = (backend as T_WCSCapabilities) ;
+		isn.DescribeCoverage( _cov, ignoreInternalURI ) ;
 	  }
 	  #endregion Constructors
 

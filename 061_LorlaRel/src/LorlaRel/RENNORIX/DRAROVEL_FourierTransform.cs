@@ -132,7 +132,7 @@ namespace LorlaRel.RENNORIX
              float _imaginary
         )
         {
-            return LorlaRel.RTL.__Global.Sqrt( _real * _real + _imaginary * _imaginary ) ;
+            return (float)LorlaRel.RTL.__Global.Sqrt( _real * _real + _imaginary * _imaginary ) ;
         }
 
         internal float calculateArgument(
@@ -144,7 +144,7 @@ namespace LorlaRel.RENNORIX
             // NaN is returned when either part is zero, including purely real or purely imaginary
             // samples. Callers must handle NaN as well as the -pi..pi range.
             if ( ( _real != 0 ) && ( _imaginary != 0 ) )
-                result = LorlaRel.RTL.__Global.ArcTan2( _imaginary, _real ) ;
+                result = (float)LorlaRel.RTL.__Global.ArcTan2( _imaginary, _real ) ;
             else
                 result = float.NaN ;
             return result ;
@@ -783,7 +783,7 @@ namespace LorlaRel.RENNORIX
                 if ( w != LorlaRel.RTL.__Global.FloorS( w ) * 1.0 )
                 {
                     w = (float)( LorlaRel.RTL.__Global.FloorS( w ) + 1 ) ;
-                    w = LorlaRel.RTL.__Global.Power( 2.0f , w ) ;
+                    w = (float)LorlaRel.RTL.__Global.Power( 2.0f , w ) ;
                     n = (int)LorlaRel.RTL.__Global.RoundS( w ) ;
                 }
                 else
@@ -1047,7 +1047,7 @@ namespace LorlaRel.RENNORIX
                 if ( w != LorlaRel.RTL.__Global.FloorS( w ) * 1.0 )
                 {
                     w = (float)( LorlaRel.RTL.__Global.FloorS( w ) + 1 ) ;
-                    w = LorlaRel.RTL.__Global.Power( 2.0f , w ) ;
+                    w = (float)LorlaRel.RTL.__Global.Power( 2.0f , w ) ;
                     n_y = (int)LorlaRel.RTL.__Global.RoundS( w ) ;
                 }
                 else
@@ -1056,7 +1056,7 @@ namespace LorlaRel.RENNORIX
                 if ( _temp_1 != LorlaRel.RTL.__Global.FloorS( _temp_1 ) * 1.0 )
                 {
                     _temp_1 = (float)( LorlaRel.RTL.__Global.FloorS( _temp_1 ) + 1 ) ;
-                    _temp_1 = LorlaRel.RTL.__Global.Power( 2.0f , _temp_1 ) ;
+                    _temp_1 = (float)LorlaRel.RTL.__Global.Power( 2.0f , _temp_1 ) ;
                     n_x = (int)LorlaRel.RTL.__Global.RoundS( _temp_1 ) ;
                 }
                 else

@@ -41,8 +41,8 @@ namespace LorlaRel.RENNORIX
                 try
                 {
                     //mirror
-                    if (this.c80 != null)
-                        fil.c80 = this.c80;
+                    if (this.FOnBusy != null)
+                        fil.FOnBusy = this.FOnBusy;
 
                     fil.SourceLayer = this.SourceLayer;
                     fil.DestinationLayer = ltemp;
@@ -64,8 +64,8 @@ namespace LorlaRel.RENNORIX
                 try
                 {
                     //mirror
-                    if (this.c80 != null)
-                        fil.c80 = this.c80;
+                    if (this.FOnBusy != null)
+                        fil.FOnBusy = this.FOnBusy;
 
                     // The erosion reads the dilated temporary layer.
                     fil.SourceLayer = ltemp;

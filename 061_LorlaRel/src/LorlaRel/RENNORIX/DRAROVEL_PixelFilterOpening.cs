@@ -42,8 +42,8 @@ namespace LorlaRel.RENNORIX
                 try
                 {
                     //mirror
-                    if (this.c80 != null)
-                        fil.c80 = this.c80;
+                    if (this.FOnBusy != null)
+                        fil.FOnBusy = this.FOnBusy;
 
                     fil.SourceLayer = this.SourceLayer;
                     fil.DestinationLayer = ltemp;
@@ -66,8 +66,8 @@ namespace LorlaRel.RENNORIX
                 try
                 {
                     //mirror
-                    if (this.c80 != null)
-                        fil.c80 = this.c80;
+                    if (this.FOnBusy != null)
+                        fil.FOnBusy = this.FOnBusy;
 
                     // The second pass reads the erosion result, not the original source.
                     fil.SourceLayer = ltemp;

@@ -28,7 +28,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_LayerPixel ltemp = new DRAROVEL_LayerPixel();
 
             DRAROVEL_PixelFilterMorphological ofil = default(DRAROVEL_PixelFilterMorphological);
-            Internal.m8Q bfil = default(Internal.m8Q);
+            global::Internal.RasterAlgebraOverlay bfil = default(global::Internal.RasterAlgebraOverlay);
 
             try
             {
@@ -38,8 +38,8 @@ namespace LorlaRel.RENNORIX
                 try
                 {
                     //mirror
-                    if (this.c80 != null)
-                        ofil.c80 = this.c80;
+                    if (this.FOnBusy != null)
+                        ofil.FOnBusy = this.FOnBusy;
 
                     ofil.SourceLayer = this.SourceLayer;
                     ofil.DestinationLayer = ltemp;
@@ -57,25 +57,25 @@ namespace LorlaRel.RENNORIX
                 finally
                 {
                     object _obj = ofil; LorlaRel.RTL.__Global.FreeObject(ref _obj); ofil = (LorlaRel.RENNORIX.DRAROVEL_PixelFilterMorphological)_obj; }
-                bfil = new Internal.m8Q();
+                bfil = new global::Internal.RasterAlgebraOverlay();
                 try
                 {
                     //mirror
-                    if (this.c80 != null)
-                        bfil.viy = this.c80;
+                    if (this.FOnBusy != null)
+                        bfil.FBusyEvent = this.FOnBusy;
 
                     bfil.SourceLayer1 = this.SourceLayer;
                     bfil.SourceLayer2 = ltemp;
                     bfil.DestinationLayer = this.DestinationLayer;
                     bfil.Band = this.Band;
                     bfil.ColorSpace = this.ColorSpace;
-                    bfil.Operation = Internal.g8Y.Sub;
-                    bfil.sB0();
+                    bfil.Operation = T_pixelOperationType.Subtract;
+                    bfil.Execute();
                 }
 
                 finally
                 {
-                    object _obj = bfil; LorlaRel.RTL.__Global.FreeObject(ref _obj); bfil = (Internal.m8Q)_obj; }
+                    object _obj = bfil; LorlaRel.RTL.__Global.FreeObject(ref _obj); bfil = (global::Internal.RasterAlgebraOverlay)_obj; }
             }
             finally
             {

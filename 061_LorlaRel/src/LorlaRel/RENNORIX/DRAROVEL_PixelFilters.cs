@@ -52,12 +52,21 @@ namespace LorlaRel.RENNORIX
 		internal DRAROVEL_LayerPixel oDestinationLayer ;
 		internal int band;
 		internal DRAROVEL_PixelFilterColorSpace colorspace ;
-		internal DRAROVEL_BusyEvent raiseBusyEvent_perform;
+		internal DRAROVEL_BusyEvent FOnBusy;
 
 		public event DRAROVEL_BusyEvent BusyEvent
 		{
-			add { raiseBusyEvent_perform += value; }
-			remove { raiseBusyEvent_perform -= value; }
+			add { FOnBusy += value; }
+			remove { FOnBusy -= value; }
+		}
+
+		/// <summary>
+		/// Handler of the busy event (the one the pipeline operations set).
+		/// </summary>
+		public DRAROVEL_BusyEvent OnBusy
+		{
+			get { return FOnBusy; }
+			set { FOnBusy = value; }
 		}
 
 		public DRAROVEL_PixelFilterAbstract()
@@ -554,7 +563,7 @@ namespace LorlaRel.RENNORIX
 
 			Result = false;
 
-		 	if ( raiseBusyEvent_perform != null )
+		 	if ( FOnBusy != null )
 		 	{
                 abort = false;
 		 		event_args = new DRAROVEL_BusyEventArgs( _pos,
@@ -562,7 +571,7 @@ namespace LorlaRel.RENNORIX
 		 											 abort
 		 										   ) ;
 
-		 		raiseBusyEvent_perform( _sender, event_args ) ;
+		 		FOnBusy( _sender, event_args ) ;
 				Result = event_args.Abort ;
 		 	}
 			return Result;

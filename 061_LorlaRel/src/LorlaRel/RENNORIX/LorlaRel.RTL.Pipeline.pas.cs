@@ -54,7 +54,7 @@ namespace LorlaRel.RENNORIX {
 				slope.SlopeUnit = unit ;
 				// Busy events from the generator are passed on so the pipeline can report
 				// progress.
-				slope.FOnBusy = DoBusyEvent ;
+				slope.BusyEvent += DoBusyEvent ;
 				slope.Generate() ;
 				}
 				finally {

@@ -230,7 +230,7 @@ namespace LorlaRel.RENNORIX
 			{
 				// The age comes from the sidecar's file time, because the format stores no date of
 				// its own.
-				ctx.new_stats.FAge = __Global.GisFileAge(_path);
+				ctx.new_stats.lAge = __Global.GisFileAge(_path);
 				doc = new DRAROVEL_XMLDocument();
 				try
 				{
@@ -467,102 +467,102 @@ namespace LorlaRel.RENNORIX
 
 			if (_key == "Average")
 			{
-				_stats_result.Average.FValue = parseDouble(_node.NodeValue);
-				_stats_result.Average.FCalculated = true;
-				_stats_result.Average.FRequested = true;
+				_stats_result.Average.value = parseDouble(_node.NodeValue);
+				_stats_result.Average.calculated = true;
+				_stats_result.Average.requested = true;
 			}
 			else if (_key == "Count")
 			{
-				_stats_result.Count.FValue = LorlaRel.RTL.__Global.VarToInt32(_node.NodeValue);
-				_stats_result.Count.FCalculated = true;
-				_stats_result.Count.FRequested = true;
+				_stats_result.Count.value = LorlaRel.RTL.__Global.VarToInt32(_node.NodeValue);
+				_stats_result.Count.calculated = true;
+				_stats_result.Count.requested = true;
 			}
 			else if (_key == "CountMissings")
 			{
-				_stats_result.CountMissings.FValue = LorlaRel.RTL.__Global.VarToInt32(_node.NodeValue);
-				_stats_result.CountMissings.FCalculated = true;
-				_stats_result.CountMissings.FRequested = true;
+				_stats_result.CountMissings.value = LorlaRel.RTL.__Global.VarToInt32(_node.NodeValue);
+				_stats_result.CountMissings.calculated = true;
+				_stats_result.CountMissings.requested = true;
 			}
 			else if (_key == "Majority")
 			{
-				_stats_result.Majority.FValue = readVariable(ref ctx, _node.NodeValue);
-				_stats_result.Majority.FCalculated = true;
-				_stats_result.Majority.FRequested = true;
+				_stats_result.Majority.value = readVariable(ref ctx, _node.NodeValue);
+				_stats_result.Majority.calculated = true;
+				_stats_result.Majority.requested = true;
 			}
 			else if (_key == "Max")
 			{
-				_stats_result.Max.FValue = parseDouble(_node.NodeValue);
-				_stats_result.Max.FCalculated = true;
-				_stats_result.Max.FRequested = true;
+				_stats_result.Max.value = parseDouble(_node.NodeValue);
+				_stats_result.Max.calculated = true;
+				_stats_result.Max.requested = true;
 			}
 			else if (_key == "Median")
 			{
-				_stats_result.Median.FValue = parseDouble(_node.NodeValue);
-				_stats_result.Median.FCalculated = true;
-				_stats_result.Median.FRequested = true;
+				_stats_result.Median.value = parseDouble(_node.NodeValue);
+				_stats_result.Median.calculated = true;
+				_stats_result.Median.requested = true;
 			}
 			else if (_key == "Min")
 			{
-				_stats_result.Min.FValue = parseDouble(_node.NodeValue);
-				_stats_result.Min.FCalculated = true;
-				_stats_result.Min.FRequested = true;
+				_stats_result.Min.value = parseDouble(_node.NodeValue);
+				_stats_result.Min.calculated = true;
+				_stats_result.Min.requested = true;
 			}
 			else if (_key == "Minority")
 			{
-				_stats_result.Minority.FValue = readVariable(ref ctx, _node.NodeValue);
-				_stats_result.Minority.FCalculated = true;
-				_stats_result.Minority.FRequested = true;
+				_stats_result.Minority.value = readVariable(ref ctx, _node.NodeValue);
+				_stats_result.Minority.calculated = true;
+				_stats_result.Minority.requested = true;
 			}
 			else if (_key == "Range")
 			{
-				_stats_result.Range.FValue = parseDouble(_node.NodeValue);
-				_stats_result.Range.FCalculated = true;
-				_stats_result.Range.FRequested = true;
+				_stats_result.Range.value = parseDouble(_node.NodeValue);
+				_stats_result.Range.calculated = true;
+				_stats_result.Range.requested = true;
 			}
 			else if (_key == "StandardDeviation")
 			{
-				_stats_result.StandardDeviation.FValue = parseDouble(_node.NodeValue);
-				_stats_result.StandardDeviation.FCalculated = true;
-				_stats_result.StandardDeviation.FRequested = true;
+				_stats_result.StandardDeviation.value = parseDouble(_node.NodeValue);
+				_stats_result.StandardDeviation.calculated = true;
+				_stats_result.StandardDeviation.requested = true;
 			}
 			else if (_key == "Sum")
 			{
-				_stats_result.Sum.FValue = parseDouble(_node.NodeValue);
-				_stats_result.Sum.FCalculated = true;
-				_stats_result.Sum.FRequested = true;
+				_stats_result.Sum.value = parseDouble(_node.NodeValue);
+				_stats_result.Sum.calculated = true;
+				_stats_result.Sum.requested = true;
 			}
 			else if (_key == "Variance")
 			{
-				_stats_result.Variance.FValue = parseDouble(_node.NodeValue);
-				_stats_result.Variance.FCalculated = true;
-				_stats_result.Variance.FRequested = true;
+				_stats_result.Variance.value = parseDouble(_node.NodeValue);
+				_stats_result.Variance.calculated = true;
+				_stats_result.Variance.requested = true;
 			}
 			else if (_key == "Variety")
 			{
-				_stats_result.Variety.FValue = LorlaRel.RTL.__Global.VarToInt32(_node.NodeValue);
-				_stats_result.Variety.FCalculated = true;
-				_stats_result.Variety.FRequested = true;
+				_stats_result.Variety.value = LorlaRel.RTL.__Global.VarToInt32(_node.NodeValue);
+				_stats_result.Variety.calculated = true;
+				_stats_result.Variety.requested = true;
 			}
 			else if (_key == "Unique")
 			{
-				readNodeValues(ref ctx, _node.NodeValue, _stats_result.Unique.FValues, _stats_result.DatasetType);
-				_stats_result.Unique.FCalculated = true;
-				_stats_result.Unique.FRequested = true;
+				readNodeValues(ref ctx, _node.NodeValue, _stats_result.Unique.lst, _stats_result.DatasetType);
+				_stats_result.Unique.calculated = true;
+				_stats_result.Unique.requested = true;
 			}
 			else if (_key == "Percentile")
 			{
-				readNodeValues(ref ctx, _node.NodeValue, _stats_result.Percentile.FValues,
+				readNodeValues(ref ctx, _node.NodeValue, _stats_result.Percentile.lst,
 										_stats_result.DatasetType);
 				_stats_result.Percentile.Params = readParams(ref ctx, _node, DRAROVEL_StatisticalFunction.Percentile);
-				_stats_result.Percentile.FCalculated = true;
-				_stats_result.Percentile.FRequested = true;
+				_stats_result.Percentile.calculated = true;
+				_stats_result.Percentile.requested = true;
 			}
 			else if (_key == "Sample")
 			{
-				readNodeValues(ref ctx, _node.NodeValue, _stats_result.Sample.FValues, _stats_result.DatasetType);
+				readNodeValues(ref ctx, _node.NodeValue, _stats_result.Sample.lst, _stats_result.DatasetType);
 				_stats_result.Sample.Params = readParams(ref ctx, _node, DRAROVEL_StatisticalFunction.Sample);
-				_stats_result.Sample.FCalculated = true;
-				_stats_result.Sample.FRequested = true;
+				_stats_result.Sample.calculated = true;
+				_stats_result.Sample.requested = true;
 			}
 			else
 			{
@@ -700,9 +700,9 @@ namespace LorlaRel.RENNORIX
 				if (node.NodeName == NODE_STATISTICS)
 				{
 					if (node.HasAttribute(ATTRIBUTE_DATE))
-						ctx.new_stats.FAge = __Global.XMLStringToDateTime(LorlaRel.RTL.__Global.VarToString(node.get_ChildValues(ATTRIBUTE_DATE)));
+						ctx.new_stats.lAge = __Global.XMLStringToDateTime(LorlaRel.RTL.__Global.VarToString(node.get_ChildValues(ATTRIBUTE_DATE)));
 					else
-						ctx.new_stats.FAge = __Global.GisFileAge(ctx._path);
+						ctx.new_stats.lAge = __Global.GisFileAge(ctx._path);
 
 					if (node.HasAttribute(ATTRIBUTE_USE_BESSEL_CORRECTION))
 						ctx.new_stats.UseBesselCorrection = LorlaRel.RTL.__Global.VarToBoolean(node[ATTRIBUTE_USE_BESSEL_CORRECTION]);
@@ -748,27 +748,27 @@ namespace LorlaRel.RENNORIX
 			bool result = true;
 			if (_key == PAM_STATISTICS_MAXIMUM)
 			{
-				_stats_result.Max.FValue = parseDouble(_node.NodeValue);
-				_stats_result.Max.FCalculated = true;
-				_stats_result.Max.FRequested = true;
+				_stats_result.Max.value = parseDouble(_node.NodeValue);
+				_stats_result.Max.calculated = true;
+				_stats_result.Max.requested = true;
 			}
 			else if (_key == PAM_STATISTICS_MEAN)
 			{
-				_stats_result.Average.FValue = parseDouble(_node.NodeValue);
-				_stats_result.Average.FCalculated = true;
-				_stats_result.Average.FRequested = true;
+				_stats_result.Average.value = parseDouble(_node.NodeValue);
+				_stats_result.Average.calculated = true;
+				_stats_result.Average.requested = true;
 			}
 			else if (_key == PAM_STATISTICS_MINIMUM)
 			{
-				_stats_result.Min.FValue = parseDouble(_node.NodeValue);
-				_stats_result.Min.FCalculated = true;
-				_stats_result.Min.FRequested = true;
+				_stats_result.Min.value = parseDouble(_node.NodeValue);
+				_stats_result.Min.calculated = true;
+				_stats_result.Min.requested = true;
 			}
 			else if (_key == PAM_STATISTICS_STDDEV)
 			{
-				_stats_result.StandardDeviation.FValue = parseDouble(_node.NodeValue);
-				_stats_result.StandardDeviation.FCalculated = true;
-				_stats_result.StandardDeviation.FRequested = true;
+				_stats_result.StandardDeviation.value = parseDouble(_node.NodeValue);
+				_stats_result.StandardDeviation.calculated = true;
+				_stats_result.StandardDeviation.requested = true;
 			}
 			else
 			{

@@ -9,7 +9,7 @@ namespace LorlaRel.RENNORIX
 	using Encoding = System.Text.Encoding;
 	using RTL = LorlaRel.RTL;
 	using ME = System.Reflection.MemberInfo;
-	internal class T_WCSCapabilities : DRAROVEL_ObjectDisposable
+	internal partial class T_WCSCapabilities : DRAROVEL_ObjectDisposable
 	{
 		internal LorlaRel.XML.IXMLDocument xDoc;
 		internal string sProxyUrl;
