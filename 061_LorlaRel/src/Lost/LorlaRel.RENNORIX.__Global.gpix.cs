@@ -27,5 +27,16 @@ namespace LorlaRel.RENNORIX
     ///   BitsPerSample values of an RGB TIFF (three 8-bit samples).
     /// </summary>
     internal static ushort[] nRC = new ushort[] { 8, 8, 8 } ;
+
+    /// <summary>
+    ///   Tile types met while ADF grids are read, one slot per type (13 types and an end
+    ///   slot); 51 marks a free slot. NR2 counts the tiles of each type.
+    /// </summary>
+    internal static byte[]   uRD = new byte[] { 51, 51, 51, 51, 51, 51, 51, 51, 51, 51, 51, 51, 51, 51 } ;
+
+    /// <summary>
+    ///   Number of ADF tiles read of each type listed in uRD.
+    /// </summary>
+    internal static int[]    NR2 = new int[ 14 ] ;
   }
 }

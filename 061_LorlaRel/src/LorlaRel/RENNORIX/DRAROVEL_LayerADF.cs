@@ -19,7 +19,7 @@ namespace LorlaRel.RENNORIX
         /// Create an instance.
         /// </summary>
         public DRAROVEL_LayerADF() {
-            FSubType = FSubType | DRAROVEL_LayerSubType.Persistent;
+            FSubType = FSubType | (int)DRAROVEL_LayerSubType.Persistent;
             FIsGridImage = true;
             FIsNativeGridImage = true;
             FBandsCount = 1;

@@ -466,7 +466,7 @@ namespace LorlaRel.RENNORIX {
 		/// </summary>
 		public DRAROVEL_LayerBT() : base()
 		{
-			FSubType    |= DRAROVEL_LayerSubType.Persistent ;
+			FSubType    |= (int)DRAROVEL_LayerSubType.Persistent ;
 			FIsGridImage = true ;
 			FNoDataValue = -9999 ;
 			Params.Pixel.GridNoValue = FNoDataValue ;

@@ -295,8 +295,8 @@ namespace LorlaRel.RENNORIX
         {
             string result;
 
-            result = (FService as T_wmsCapabilities).xVLb + "\r\n" +
-              (FService as T_wmsCapabilities).PVL5;
+            result = (FService as T_wmsCapabilities).sTitle + "\r\n" +
+              (FService as T_wmsCapabilities).sAbstract;
             return result;
         }
 
@@ -314,12 +314,12 @@ namespace LorlaRel.RENNORIX
             wss = false;
             result = false;
             myo = FService as T_wmsCapabilities;
-            if ((myo.KVLR as DRAROVEL_Layer).CS != null) {
+            if ((myo.oLayer as DRAROVEL_Layer).CS != null) {
                     // Ordinal comparison of version strings: "1.3.0" and later pass, "1.1.1" does
                     // not.
-                    if (string.CompareOrdinal(myo.cVL1, "1.3.0") >= 0) {
-                            wss = (myo.KVLR as DRAROVEL_Layer).CS.EPSG == 4326;
-                            wss = !wss ? (myo.KVLR as DRAROVEL_Layer).CS.ReversedCoordinates : true;
+                    if (string.CompareOrdinal(myo.Version, "1.3.0") >= 0) {
+                            wss = (myo.oLayer as DRAROVEL_Layer).CS.EPSG == 4326;
+                            wss = !wss ? (myo.oLayer as DRAROVEL_Layer).CS.ReversedCoordinates : true;
                         }
                   }
 
@@ -387,10 +387,10 @@ namespace LorlaRel.RENNORIX
             myo = FService as T_wmsCapabilities;
             // wVAc reports through schemaPass and urlPass how the path is to be treated; urlPass
             // picks the capabilities source below.
-            myo.wVAc((_path), ref schemaPass, ref urlPass);
+            myo.TestPath((_path), ref schemaPass, ref urlPass);
 
             // Password, timeout, user agent and proxy are passed on before any request is made.
-            myo.bVLw = FPasswordEvent;
+            myo.FOnPassword = FPasswordEvent;
             myo.TimeOut = this.TimeOut;
             myo.UserAgent = this.UserAgent;
             myo.ProxyUrl = this.ProxyUrl;
@@ -398,18 +398,18 @@ namespace LorlaRel.RENNORIX
             // With no XML given, the path is stored on the service so capabilities can be fetched
             // from it.
             if (_xml ==null)
-                myo.sVAq(_path);
+                myo.GetCapabilities(_path);
 
             if (!urlPass)
             {
-                myo.TVAp(_xml);
+                myo.Parse(_xml);
             }
             else
             {
-                myo.WVAV();
+                myo.ParsePredefined();
             }
 
-            this.FDefaultLayer = myo.cVAt();
+            this.FDefaultLayer = myo.FindDefaultLayer();
             // The selected SRS is cleared on every load, so requests fall back to EPSG:4326 until
             // a caller sets it again.
             this.FSelectedSRS = "";
@@ -431,7 +431,7 @@ namespace LorlaRel.RENNORIX
         public void GetHierarchy(LorlaRel.RTL.TStrings _hierarchy, LorlaRel.RTL.TStrings _layers, LorlaRel.RTL.TStrings _categories)
         {
             T_wmsCapabilities myo = FService as T_wmsCapabilities;
-            myo.aVA1(myo.Layer, _layers, _hierarchy, _categories);
+            myo.Dump(myo.Layer, _layers, _hierarchy, _categories);
         }
         
         /// <summary>
@@ -499,9 +499,9 @@ namespace LorlaRel.RENNORIX
             {
                 // Predefined styles take precedence over the styles passed in.
                 if (!LorlaRel.RTL.__Global.IsStringEmpty(myo.PredefinedStyles))
-                    response = myo.IVAN(myo.Path, smt, _extent, sfm, scs, _width, _height, myo.PredefinedStyles, req, FIgnoreInternalURI, (this.IsAxisSwapped()));
+                    response = myo.GetMap(myo.Path, smt, _extent, sfm, scs, _width, _height, myo.PredefinedStyles, req, FIgnoreInternalURI, (this.IsAxisSwapped()));
                 else
-                    response = myo.IVAN(myo.Path, smt, _extent, sfm, scs, _width, _height, stl, req, FIgnoreInternalURI, (this.IsAxisSwapped()));
+                    response = myo.GetMap(myo.Path, smt, _extent, sfm, scs, _width, _height, stl, req, FIgnoreInternalURI, (this.IsAxisSwapped()));
 
             }
             catch (System.Exception)
@@ -572,7 +572,7 @@ namespace LorlaRel.RENNORIX
             cnt = _layers.Count - 1;
             i = cnt;
             if (i >= 0) do {
-              if (!myo.aVAS(myo.Layer, _layers[i]))
+              if (!myo.IsLayerQueryAble(myo.Layer, _layers[i]))
                 _layers.Delete(i);
               i--;
             } while (i >= 0);
@@ -595,17 +595,17 @@ namespace LorlaRel.RENNORIX
             // the list; otherwise the first listed format is used.
             if ((LorlaRel.RTL.__Global.IsStringEmpty(_infoFmt)) && (myo.FeaFormat != null) && (myo.FeaFormat.Count > 0))
             {
-                if (LorlaRel.RTL.__Global.IsStringEmpty(myo.aVAf()))
+                if (LorlaRel.RTL.__Global.IsStringEmpty(myo.PredefinedInfoFormat()))
                     sinfo = myo.FeaFormat[0];
-                else if (myo.FeaFormat.IndexOf(myo.aVAf()) >= 0)
-                    sinfo = myo.aVAf();
+                else if (myo.FeaFormat.IndexOf(myo.PredefinedInfoFormat()) >= 0)
+                    sinfo = myo.PredefinedInfoFormat();
                 else sinfo = myo.FeaFormat[0];
             }
             else
                 sinfo = _infoFmt;
 
             DRAROVEL_HttpResponse response;
-            response = myo.YVAT(myo.Path, smt, _extent, fmt, lay, _width, _height, req, sr_srs, sinfo, _feaCnt, _i, _j,
+            response = myo.GetFeatureInfo(myo.Path, smt, _extent, fmt, lay, _width, _height, req, sr_srs, sinfo, _feaCnt, _i, _j,
               FIgnoreInternalURI, (this.IsAxisSwapped()));
             return response;
         }
@@ -628,7 +628,7 @@ namespace LorlaRel.RENNORIX
             object tmpObj;
 
             myo = FService as T_wmsCapabilities;
-            result = myo.pVAP(myo.Layer, _srs);
+            result = myo.GetMaxBndBox(myo.Layer, _srs);
 
             // For a swapped axis order X and Y are exchanged, for example XMin=10,YMin=50 becomes
             // XMin=50,YMin=10.
@@ -647,7 +647,7 @@ namespace LorlaRel.RENNORIX
             // SRS parsed from the code after ':'.
             if (__Global.GisIsNoWorld(result))
             {
-                result = myo.GVAR(myo.Layer);
+                result = myo.GetMaxLatLonBndBox(myo.Layer);
                 part = new DRAROVEL_Tokenizer();
                 try
                 {
@@ -696,12 +696,12 @@ namespace LorlaRel.RENNORIX
 
             // When YVLH is set, the result is clipped to it, or replaced by it if no extent was
             // found.
-            if (!__Global.GisIsNoWorld(myo.YVLH))
+            if (!__Global.GisIsNoWorld(myo.ePredefinedBBox))
             {
                 if (!__Global.GisIsNoWorld(result))
-                    result = __Global.GisCommonExtent(result, myo.YVLH);
+                    result = __Global.GisCommonExtent(result, myo.ePredefinedBBox);
                 else
-                    result = myo.YVLH;
+                    result = myo.ePredefinedBBox;
             }
 
             return result;
@@ -724,7 +724,7 @@ namespace LorlaRel.RENNORIX
 
           myo = FService as T_wmsCapabilities;
           // The SRS counts as valid only when the layer has a bounding box for it.
-          rect = myo.pVAP(myo.Layer, _srs);
+          rect = myo.GetMaxBndBox(myo.Layer, _srs);
           result = !__Global.GisIsNoWorld(rect);
           return result;
         }
@@ -740,26 +740,26 @@ namespace LorlaRel.RENNORIX
             myo = FService as T_wmsCapabilities;
 
             // Returns null when no layer tree has been loaded.
-            if (myo.PVLC == null)
+            if (myo.Layer == null)
                 return result;
 
             result = new DRAROVEL_WMSLayer();
-            result.Name = myo.PVLC.Name;
-            result.Title = myo.PVLC.Title;
-            result.Info = myo.PVLC.Abstract;
+            result.Name = myo.Layer.name;
+            result.Title = myo.Layer.title;
+            result.Info = myo.Layer.info;
 
             // Only the first CRS and the first bounding box are copied to the root.
-            if (myo.PVLC.CRSList.Count > 0)
-                result.CRS = myo.PVLC.CRSList[0];
+            if (myo.Layer.srs.Count > 0)
+                result.CRS = myo.Layer.srs[0];
 
-            result.LatLonBBox = myo.PVLC.LatLonBBox;
+            result.LatLonBBox = myo.Layer.latLonBndBox;
 
-            if (myo.PVLC.BoundingBoxes.Count > 0)
-                result.CRSBBox = (myo.PVLC.BoundingBoxes[0] as global::Internal.WMSBoundingBox).Extent;
+            if (myo.Layer.boundingBox.Count > 0)
+                result.CRSBBox = (myo.Layer.boundingBox[0] as T_wmsBoundingBox).boundingBox;
 
-            result.Legend = myo.PVLC.LegendInfo.Url;
+            result.Legend = myo.Layer.legend.url;
 
-            CopySubLayers(myo.PVLC, result.SubLayers);
+            CopySubLayers(myo.Layer, result.SubLayers);
 
             return result;
         }
@@ -770,22 +770,22 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_WMSLayer FindLayer(string _name, DRAROVEL_CSCoordinateSystem _cs)
         {
             T_wmsCapabilities myo;
-            global::Internal.WMSLayerInfo lay;
+            T_wmsLayer lay;
             int i, ok;
             DRAROVEL_Tokenizer part;
             DRAROVEL_WMSLayer result = null;
 
             myo = FService as T_wmsCapabilities;
-            if (myo.PVLC == null)
+            if (myo.Layer == null)
                 return result;
 
-            lay = myo.sVAX(myo.PVLC, _name);
+            lay = myo.FindLayerByName(myo.Layer, _name);
 
             if (lay != null)
             {
                 result = new DRAROVEL_WMSLayer();
-                result.Name = lay.Name;
-                result.Title = lay.Title;
+                result.Name = lay.name;
+                result.Title = lay.title;
 
                 // With a known EPSG code, the CRS whose numeric part matches is picked, together
                 // with the bounding box at the same index. If none matches, CRS and CRSBBox keep
@@ -797,24 +797,24 @@ namespace LorlaRel.RENNORIX
                     {
                         ok = -1;
                         i = 0;
-                        if (i <= (lay.CRSList.Count - 1)) do
+                        if (i <= (lay.srs.Count - 1)) do
                         {
-                            part.Execute(lay.CRSList[i], new char[] { ':' });
+                            part.Execute(lay.srs[i], new char[] { ':' });
                             if ((part.Result.Count > 1) && (_cs.EPSG == LorlaRel.RTL.__Global.StrToInt(part.Result[1])))
                             {
                                 ok = i;
                                 break;
                             }
                             i++;
-                        } while (i <= (lay.CRSList.Count - 1));
+                        } while (i <= (lay.srs.Count - 1));
 
-                        if ((ok >= 0) && (ok < lay.CRSList.Count))
+                        if ((ok >= 0) && (ok < lay.srs.Count))
                         {
-                            result.CRS = lay.CRSList[ok];
+                            result.CRS = lay.srs[ok];
                             // The boxes are paired with CRS entries by index, so the index is
                             // checked against the box count on its own.
-                            if (ok < lay.BoundingBoxes.Count)
-                                result.CRSBBox = (lay.BoundingBoxes[ok] as global::Internal.WMSBoundingBox).Extent;
+                            if (ok < lay.boundingBox.Count)
+                                result.CRSBBox = (lay.boundingBox[ok] as T_wmsBoundingBox).boundingBox;
                         }
                     }
                     finally
@@ -824,20 +824,20 @@ namespace LorlaRel.RENNORIX
                 }
                 else
                 {
-                    if (lay.CRSList.Count > 0)
-                        result.CRS = lay.CRSList[0];
+                    if (lay.srs.Count > 0)
+                        result.CRS = lay.srs[0];
 
-                    if (lay.BoundingBoxes.Count > 0)
-                        result.CRSBBox = (lay.BoundingBoxes[0] as global::Internal.WMSBoundingBox).Extent;
+                    if (lay.boundingBox.Count > 0)
+                        result.CRSBBox = (lay.boundingBox[0] as T_wmsBoundingBox).boundingBox;
                 }
 
-                result.LatLonBBox = lay.LatLonBBox;
-                result.Legend = lay.LegendInfo.Url;
-                if (lay.Styles.Count > 0)
-                    result.Style = lay.Styles[0];
+                result.LatLonBBox = lay.latLonBndBox;
+                result.Legend = lay.legend.url;
+                if (lay.styles.Count > 0)
+                    result.Style = lay.styles[0];
 
-                result.MinScaleDenominator = lay.MinScaleDenominator;
-                result.MaxScaleDenominator = lay.MaxScaleDenominator;
+                result.MinScaleDenominator = lay.minScale;
+                result.MaxScaleDenominator = lay.maxScale;
             }
 
             return result;
@@ -852,7 +852,7 @@ namespace LorlaRel.RENNORIX
             string result;
 
             myo = FService as T_wmsCapabilities;
-            result = myo.lVHi(_query, _path);
+            result = myo.formUrl(_query, _path);
 
             return result;
         }
@@ -877,7 +877,7 @@ namespace LorlaRel.RENNORIX
                 {
                     // On failure the stream is freed and the exception is not passed on, so the
                     // caller gets a default response.
-                    result = myo.IVHQ(lay.Legend, myo.EVLy, myo.UVLG);
+                    result = myo.fetchHttp(lay.Legend, myo.sUserName, myo.sUserPass);
                 }
                 catch (System.Exception)
                 {
@@ -1228,63 +1228,63 @@ namespace LorlaRel.RENNORIX
         /// Adds one DRAROVEL_WMSLayer per style of each child, falling back to the parent's lat/lon
         /// box, CRS and bounding box where the child has none.
         /// </summary>
-        internal void CopySubLayers(global::Internal.WMSLayerInfo _src, LorlaRel.RTL.TObjectList<object> _dst)
+        internal void CopySubLayers(T_wmsLayer _src, LorlaRel.RTL.TObjectList<object> _dst)
         {
             int i, j;
-            global::Internal.WMSLayerInfo lay;
+            T_wmsLayer lay;
             DRAROVEL_WMSLayer obj;
 
-            if (_src.SubLayers.Count > 0) {
+            if (_src.subLayers.Count > 0) {
                     i = 0;
-                    if (i <= (_src.SubLayers.Count - 1))
+                    if (i <= (_src.subLayers.Count - 1))
                         do {
-                            lay = _src.SubLayers[i] as global::Internal.WMSLayerInfo;
+                            lay = _src.subLayers[i] as T_wmsLayer;
                             obj = null;
 
                             // A child with no styles adds no entry, and its own children are not
                             // visited.
-                            if (lay.Styles.Count > 0) {
+                            if (lay.styles.Count > 0) {
                                     j = 0;
-                                    if (j <= (lay.Styles.Count - 1))
+                                    if (j <= (lay.styles.Count - 1))
                                         do {
                                             obj = new DRAROVEL_WMSLayer();
-                                            obj.Name = lay.Name;
-                                            obj.Title = lay.Title;
-                                            obj.Info = lay.Abstract;
-                                            obj.LatLonBBox = lay.LatLonBBox;
+                                            obj.Name = lay.name;
+                                            obj.Title = lay.title;
+                                            obj.Info = lay.info;
+                                            obj.LatLonBBox = lay.latLonBndBox;
 
                                             if (__Global.GisIsNoWorld(obj.LatLonBBox))
-                                                obj.LatLonBBox = _src.LatLonBBox;
+                                                obj.LatLonBBox = _src.latLonBndBox;
 
-                                            if (lay.CRSList.Count > 0)
-                                                obj.CRS = lay.CRSList[0];
-                                            else if (_src.CRSList.Count > 0)
-                                                obj.CRS = _src.CRSList[0];
+                                            if (lay.srs.Count > 0)
+                                                obj.CRS = lay.srs[0];
+                                            else if (_src.srs.Count > 0)
+                                                obj.CRS = _src.srs[0];
 
-                                            if (lay.BoundingBoxes.Count > 0)
-                                                obj.CRSBBox = (lay.BoundingBoxes[0] as global::Internal.WMSBoundingBox).Extent;
-                                            else if (_src.BoundingBoxes.Count > 0)
-                                                obj.CRSBBox = (_src.BoundingBoxes[0] as global::Internal.WMSBoundingBox).Extent;
+                                            if (lay.boundingBox.Count > 0)
+                                                obj.CRSBBox = (lay.boundingBox[0] as T_wmsBoundingBox).boundingBox;
+                                            else if (_src.boundingBox.Count > 0)
+                                                obj.CRSBBox = (_src.boundingBox[0] as T_wmsBoundingBox).boundingBox;
 
                                             // The entry is added before its remaining fields are
                                             // filled; the list holds the same object, so those
                                             // later assignments still show in it.
                                             _dst.Add(obj);
-                                            obj.Legend = lay.LegendInfo.Url;
-                                            obj.Style = lay.Styles[j];
-                                            obj.MinScaleDenominator = lay.MinScaleDenominator;
-                                            obj.MaxScaleDenominator = lay.MaxScaleDenominator;
+                                            obj.Legend = lay.legend.url;
+                                            obj.Style = lay.styles[j];
+                                            obj.MinScaleDenominator = lay.minScale;
+                                            obj.MaxScaleDenominator = lay.maxScale;
                                             j++;
-                                        } while (j <= (lay.Styles.Count - 1));
+                                        } while (j <= (lay.styles.Count - 1));
                                 }
 
                             // The child's sub-layers go only under the last style entry made for
                             // it.
-                            if (lay.SubLayers.Count > 0)
+                            if (lay.subLayers.Count > 0)
                                 CopySubLayers(lay, obj.SubLayers);
 
                             i++;
-                        } while (i <= (_src.SubLayers.Count - 1));
+                        } while (i <= (_src.subLayers.Count - 1));
                 }
         }
     }

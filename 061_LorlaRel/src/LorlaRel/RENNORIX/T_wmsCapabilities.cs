@@ -7,7 +7,7 @@ using LorlaRel.RENNORIX;
 
 namespace LorlaRel.RENNORIX
 {
-	internal class T_wmsCapabilities :
+	internal partial class T_wmsCapabilities :
 		DRAROVEL_ObjectDisposable
 	{
 		internal IXMLDocument xDoc;
