@@ -851,7 +851,7 @@ namespace LorlaRel.RENNORIX
 			// The winner must occur at least twice and in at least half of the valid pixels,
 			// truncated. With 9 valid values the threshold is trunc(4.5) = 4, so a value seen 3
 			// times falls back to srcValue.
-			if ( ( maxCnt >= 2 ) && ( maxCnt >= GisFunctions.GisTruncS( 1.0 * iValueCnt / 2 ) ) )
+			if ( ( maxCnt >= 2 ) && ( maxCnt >= LorlaRel.RTL.__Global.TruncS( 1.0 * iValueCnt / 2 ) ) )
 			  v = Result ;
 			else
 			{
@@ -926,7 +926,7 @@ namespace LorlaRel.RENNORIX
 			}//for j
 			// The rarest value must also cover no more than half of the valid pixels, truncated.
 			// With 9 values that is at most 4 occurrences.
-			if ( ok && ( maxCnt <= GisFunctions.GisTruncS( 1.0 * iValueCnt / 2 ) ) )
+			if ( ok && ( maxCnt <= LorlaRel.RTL.__Global.TruncS( 1.0 * iValueCnt / 2 ) ) )
 			  v = Result ;
 			else
 			{
@@ -987,7 +987,7 @@ namespace LorlaRel.RENNORIX
 			}//for i
 			// The list holds iValueCnt sorted values. For 9 values the index is 4, the middle one.
 			// For 8 values the index is also 4, and the result averages indexes 3 and 4.
-			i = GisFunctions.GisTruncS( 1.0*iValueCnt / 2 ) ;
+			i = LorlaRel.RTL.__Global.TruncS( 1.0*iValueCnt / 2 ) ;
 			if ( iValueCnt % 2 != 0 )
 			  u = sortedValues[i] ;
 			else
@@ -1070,7 +1070,7 @@ namespace LorlaRel.RENNORIX
 						// Each pixel goes into the list as many times as its truncated weight, so
 						// a weight of 3 counts that value three times. A weight below 1 adds
 						// nothing.
-						m = GisFunctions.GisTruncS( weights[i] )- 1 ;
+						m = LorlaRel.RTL.__Global.TruncS( weights[i] )- 1 ;
 						int stop3_ = m ;
 						for( g = 0 ; g <= stop3_ ; g++ )
 						{
@@ -1085,7 +1085,7 @@ namespace LorlaRel.RENNORIX
 				}//for j
 				if ( !ins )
 				{
-					m = GisFunctions.GisTruncS( weights[i] )- 1 ;
+					m = LorlaRel.RTL.__Global.TruncS( weights[i] )- 1 ;
 					int stop3_ = m ;
 					for( g = 0 ; g <= stop3_ ; g++ )
 					{
@@ -1096,7 +1096,7 @@ namespace LorlaRel.RENNORIX
 			}//for i
 			// cnt is the total number of inserted copies, not the pixel count. With all 25 pixels
 			// valid and the default mask it is 16·1 + 8·2 + 3 = 35, so the median is at index 17.
-			i = GisFunctions.GisTruncS( 1.0*cnt / 2 ) ;
+			i = LorlaRel.RTL.__Global.TruncS( 1.0*cnt / 2 ) ;
 			if ( cnt % 2 != 0 )
 			  u = sortedValues[i] ;
 			else
