@@ -286,7 +286,7 @@ internal void DoBusyEvent(object _sender, DRAROVEL_BusyEventArgs _e)
                         // The progress threshold is turned off on each result, so every step is
                         // reported through the forwarding handler.
                         statistic.XBusyEvent.UseProgressThreshold = false;
-                        result = statistic.Calculate();
+                        result = statistic.doComplete();
                         if (result)
                         {
                             oGlobalAvailableStatisticList.Clear();
@@ -401,11 +401,11 @@ internal void DoBusyEvent(object _sender, DRAROVEL_BusyEventArgs _e)
                 {
                     if (stat.FastStatistics)
                     {
-                        statistic.FastStatisticsLimit = GetFastStatisticsSize();
+                        statistic.fListSize = GetFastStatisticsSize();
                     }
                     else
                     {
-                        statistic.FastStatisticsLimit = 16777216;
+                        statistic.fListSize = 16777216;
                     }
 
                 }
@@ -430,7 +430,7 @@ internal void DoBusyEvent(object _sender, DRAROVEL_BusyEventArgs _e)
         /// This frees and removes the named result from the dictionary and from both lists. An
         /// unknown name does nothing.
         /// </summary>
-        internal void RegisterStatistic(string _name)
+        internal void remove(string _name)
         {
             DRAROVEL_StatisticsLayerResult statistic;
 
@@ -447,7 +447,7 @@ internal void DoBusyEvent(object _sender, DRAROVEL_BusyEventArgs _e)
 
             oGlobalDefinedStatisticList.Remove(_name);
             oGlobalAvailableStatisticList.Remove(_name);
-        } // RegisterStatistic
+        } // remove
 
         /// <summary>
         /// Passes the sampled share, from 0 to 1, on to every result.
@@ -461,7 +461,7 @@ internal void DoBusyEvent(object _sender, DRAROVEL_BusyEventArgs _e)
                 
                 foreach (DRAROVEL_StatisticsLayerResult statistic in values)
                 {
-                    statistic.RegisterStatistic(_per_cent);
+                    statistic.setWeight(_per_cent);
                 }
             }
         } // RegisterStatistic
@@ -598,7 +598,7 @@ internal void DoBusyEvent(object _sender, DRAROVEL_BusyEventArgs _e)
             if( dStatisticResults.ContainsKey(_name ))
             {
                 statistic = dStatisticResults[ _name ];
-                statistic.AddStatistic(_functions);
+                statistic.addFunctions(_functions);
             }else
             {
                 // The field is checked before any state changes, so an unknown field throws and

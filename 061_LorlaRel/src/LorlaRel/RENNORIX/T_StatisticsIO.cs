@@ -616,7 +616,7 @@ namespace LorlaRel.RENNORIX
 			}
 			// This is called even when no item was recognised. The caller then removes the result
 			// because false is returned.
-			_stats_result.determineNeededVariables();
+			_stats_result.prepareFlags();
 
 			return result;
 		}
@@ -651,7 +651,7 @@ namespace LorlaRel.RENNORIX
 				// A field that the layer cannot resolve is skipped rather than treated as an
 				// error. Statistics saved for a since-removed field therefore do not block the
 				// rest of the file.
-				if (!ctx.new_stats.determineDatasetTypeNoExc(dataset_name, ref dataset_type))
+				if (!ctx.new_stats.CheckField(dataset_name, ref dataset_type))
 					continue;
 
 				object ignore_value;
@@ -661,7 +661,7 @@ namespace LorlaRel.RENNORIX
 				}
 				else
 				{
-					ignore_value = ctx.new_stats.getDefaultIgnoreValue();
+					ignore_value = ctx.new_stats.GetIgnoreValue();
 				}
 				ctx.new_stats.Add(dataset_name, DRAROVEL_StatisticalFunctions.EmptyStatistics(), 
 															ignore_value);
@@ -680,7 +680,7 @@ namespace LorlaRel.RENNORIX
 				}
 			}
 
-			ctx.new_stats.makeDefinedResultsAvailable();
+			ctx.new_stats.ResetAvailableStatisticsList();
 
 			return result;
 		}
@@ -883,10 +883,10 @@ namespace LorlaRel.RENNORIX
 					ctx.new_stats.remove(dataset_name);
 				}
 				else
-					stats_result.determineNeededVariables();
+					stats_result.prepareFlags();
 			}
 
-			ctx.new_stats.makeDefinedResultsAvailable();
+			ctx.new_stats.ResetAvailableStatisticsList();
 
 			return result;
 		}
