@@ -48,19 +48,19 @@ namespace LorlaRel.RENNORIX
                 case DRAROVEL_PixelFilterStructuringElementType.Diamond:
                     self.prepareDiamond();
                     break;
-                case DRAROVEL_PixelFilterStructuringElementType.Ellipse:
+                case DRAROVEL_PixelFilterStructuringElementType.Disk:
                     self.prepareEllipse();
                     break;
-                case DRAROVEL_PixelFilterStructuringElementType.HorizontalLine:
+                case DRAROVEL_PixelFilterStructuringElementType.LineHorizontal:
                     self.prepareHorizontalLine();
                     break;
-                case DRAROVEL_PixelFilterStructuringElementType.VerticalLine:
+                case DRAROVEL_PixelFilterStructuringElementType.LineVertical:
                     self.prepareVerticalLine();
                     break;
-                case DRAROVEL_PixelFilterStructuringElementType.DiagonalLine:
+                case DRAROVEL_PixelFilterStructuringElementType.LineLeftDiagonal:
                     self.prepareDiagonalLine();
                     break;
-                case DRAROVEL_PixelFilterStructuringElementType.DiagonalLine2:
+                case DRAROVEL_PixelFilterStructuringElementType.LineRightDiagonal:
                     self.prepareDiagonalLine2();
                     break;
                 case DRAROVEL_PixelFilterStructuringElementType.Custom:

@@ -860,15 +860,15 @@ namespace LorlaRel.RENNORIX
 					prepareMask("0,0,-1,-2,-1,0,0,0,1,-2,-4,-2,1,0,-1,-2,2,-6,2,-2,-1,-2,-1,0,12,0,-1,-2,-1,-2,2,-6,2,-2,-1,0,1,-2,-4,-2,1,0,0,0,-1,-2,-1,0,0", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.Gauss3x3:
+				case DRAROVEL_PixelFilterMaskType.Gaussian3x3:
 					prepareMask("1,4,1,4,12,4,1,4,1", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.Gauss5x5:
+				case DRAROVEL_PixelFilterMaskType.Gaussian5x5:
 					prepareMask("0,1,2,1,0,1,4,8,4,1,2,8,16,8,2,1,4,8,4,1,0,1,2,1,0", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.Gauss7x7:
+				case DRAROVEL_PixelFilterMaskType.Gaussian7x7:
 				prepareMask("1,1,2,2,2,1,1,1,2,2,4,2,2,1,2,2,4,8,4,2,2,2,4,8,16,8,4,2,2,2,4,8,4,2,2,1,2,2,4,2,2,1,1,1,2,2,2,1,1", ref mask);
 				break;
 
@@ -880,55 +880,55 @@ namespace LorlaRel.RENNORIX
 					prepareMask("-1,-1,-1,-1,-1,-1,-1,-1,-1,-1,-1,-1,24,-1,-1,-1,-1,-1,-1,-1,-1,-1,-1,-1,-1", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.FindEdgesN:
+				case DRAROVEL_PixelFilterMaskType.GradientNorth:
 					prepareMask("-1,-2,-1,0,0,0,1,2,1", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.FindEdgesE:
+				case DRAROVEL_PixelFilterMaskType.GradientEast:
 					prepareMask("1,0,-1,2,0,-2,1,0,-1", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.FindEdgesS:
+				case DRAROVEL_PixelFilterMaskType.GradientSouth:
 					prepareMask("1,2,1,0,0,0,-1,-2,-1", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.FindEdgesW:
+				case DRAROVEL_PixelFilterMaskType.GradientWest:
 					prepareMask("-1,0,1,-2,0,2,-1,0,1", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.FindEdgesNE:
+				case DRAROVEL_PixelFilterMaskType.GradientNortheast:
 					prepareMask("-2,-1,0,-1,0,1,0,1,2", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.FindEdgesSE:
+				case DRAROVEL_PixelFilterMaskType.GradientSoutheast:
 					prepareMask("0,-1,-2,1,0,-1,2,1,0", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.FindEdgesSW:
+				case DRAROVEL_PixelFilterMaskType.GradientSouthwest:
 					prepareMask("0,1,2,-1,0,1,-2,-1,0", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.FindEdgesNW:
+				case DRAROVEL_PixelFilterMaskType.GradientNorthwest:
 					prepareMask("2,1,0,1,0,-1,0,-1,-2", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.Laplace1:
+				case DRAROVEL_PixelFilterMaskType.Laplacian3x3:
 					prepareMask("-1,-1,-1,-1,8,-1,-1,-1,-1", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.Laplace2:
+				case DRAROVEL_PixelFilterMaskType.LineDetectorHorizontal:
 					prepareMask("-1,-1,-1,2,2,2,-1,-1,-1", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.Laplace3:
+				case DRAROVEL_PixelFilterMaskType.LineDetectorVertical:
 					prepareMask("-1,2,-1,-1,2,-1,-1,2,-1", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.Laplace4:
+				case DRAROVEL_PixelFilterMaskType.LineDetectorLeftDiagonal:
 					prepareMask("2,-1,-1,-1,2,-1,-1,-1,2", ref mask);
 				break;
 
-				case DRAROVEL_PixelFilterMaskType.Laplace5:
+				case DRAROVEL_PixelFilterMaskType.LineDetectorRightDiagonal:
 					prepareMask("-1,-1,2,-1,2,-1,2,-1,-1", ref mask);
 				break;
 
