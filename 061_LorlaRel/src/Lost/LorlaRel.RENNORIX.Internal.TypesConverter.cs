@@ -1,5 +1,6 @@
 // Stand-in: entry hooks that the protected build inserted at the start of the pixel-filter
-// constructors (__Global.IncGC, Internal.TypesConverter.Init: no arguments, no result), like the
+// constructors and of the pixel enumerator's LINQ factory (__Global.IncGC,
+// Internal.TypesConverter.Init, Internal.Startup.Ensure: no arguments, no result), like the
 // hooks in src/Internal/ProtectionHooks.cs. Their bodies are not in the tree; here they do nothing.
 // They are not the licence check: DRAROVEL_LicenseManager stays in force.
 
@@ -12,6 +13,15 @@ namespace LorlaRel.RENNORIX.Internal
   {
     /// <summary>Hook; does nothing here.</summary>
     internal static void Init() { }
+  }
+
+  /// <summary>
+  ///   Stand-in for a protection entry hook.
+  /// </summary>
+  internal static class Startup
+  {
+    /// <summary>Hook; does nothing here.</summary>
+    internal static void Ensure() { }
   }
 }
 

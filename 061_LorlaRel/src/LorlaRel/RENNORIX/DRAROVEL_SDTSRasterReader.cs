@@ -175,11 +175,11 @@ namespace LorlaRel.RENNORIX
                                 pdfSomY,
                                 pdfVal);
                 oSelf.adfTransform[0] = pdfSomX[0];
-                oSelf.adfTransform[1] = _poIREF.iV5v;
+                oSelf.adfTransform[1] = _poIREF.dfXResol;
                 oSelf.adfTransform[2] = 0.0;
                 oSelf.adfTransform[3] = pdfSomY[0];
                 oSelf.adfTransform[4] = 0.0;
-                oSelf.adfTransform[5] = -1.0 * _poIREF.IV5s;
+                oSelf.adfTransform[5] = -1.0 * _poIREF.dfYResol;
 
                 if (oSelf.szINTR == "CE")
                 {
@@ -413,7 +413,7 @@ namespace LorlaRel.RENNORIX
                 for (; nStep + 1 < (oSelf.nXSize) * nStride; nStep += 2)
                 {
                     nValue = BitConverter.ToInt16(_pData, nStep);
-                    nValue = __Global.jW(nValue);
+                    nValue = LorlaRel.RTL.__Global.Swap(nValue);
                     _pData[nStep] = BitConverter.GetBytes(nValue)[0];
                     _pData[nStep + 1] = BitConverter.GetBytes(nValue)[1];
                 }
@@ -424,7 +424,7 @@ namespace LorlaRel.RENNORIX
                 for (; nStep + 3 < (oSelf.nXSize) * nStride; nStep += 4)
                 {
                     nValue32 = BitConverter.ToInt32(_pData, nStep);
-                    nValue32 = __Global.cE(nValue32);
+                    nValue32 = (int)__Global.SwapLongInt((uint)nValue32);
                     _pData[nStep] = BitConverter.GetBytes(nValue32)[0];
                     _pData[nStep + 1] = BitConverter.GetBytes(nValue32)[1];
                     _pData[nStep + 2] = BitConverter.GetBytes(nValue32)[2];

@@ -9,10 +9,10 @@ namespace LorlaRel.RENNORIX
     {
       // These names are the first word of a script line and are looked up when each line is
       // parsed.
-      __Global.RegisterPipeline("Base.Say", DRAROVEL_PipelineSay.MetaClass.Instance);
-      __Global.RegisterPipeline("Base.SetCS", DRAROVEL_PipelineSetCS.MetaClass.Instance);
-      __Global.RegisterPipeline("Base.SetExtent", DRAROVEL_PipelineSetExtent.MetaClass.Instance);
-      __Global.RegisterPipeline("Base.SetVars", DRAROVEL_PipelineSetVars.MetaClass.Instance);
+      __Global.RegisterPipeline("Base.Say", T_Pipeline_BaseSay.MetaClass.Instance);
+      __Global.RegisterPipeline("Base.SetCS", T_Pipeline_BaseSetCS.MetaClass.Instance);
+      __Global.RegisterPipeline("Base.SetExtent", T_Pipeline_BaseSetExtent.MetaClass.Instance);
+      __Global.RegisterPipeline("Base.SetVars", T_Pipeline_BaseSetVars.MetaClass.Instance);
     }
   }
 }
