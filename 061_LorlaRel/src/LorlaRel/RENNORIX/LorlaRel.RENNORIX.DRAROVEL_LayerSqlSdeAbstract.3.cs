@@ -507,7 +507,7 @@ namespace LorlaRel.RENNORIX
                                             getCmd( 211 )       ,
                                             "NULL"              ,
                                             16391               ,
-                                            QqYS( Now() )       ,
+                                            dateTimeToUnixTime( Now() )       ,
                                             nmgeo               ,
                                             1                   ,
                                             "NULL"
@@ -524,7 +524,7 @@ namespace LorlaRel.RENNORIX
                                             getCmd( 211 )       ,
                                             "NULL"              ,
                                             16391               ,
-                                            QqYS( Now() )       ,
+                                            dateTimeToUnixTime( Now() )       ,
                                             nmgeo                 ,
                                             1                   ,
                                             "NULL"
@@ -543,7 +543,7 @@ namespace LorlaRel.RENNORIX
                                             ""                ,
                                             "''"              ,
                                             4                 ,
-                                            QqYS( Now() )     ,
+                                            dateTimeToUnixTime( Now() )     ,
                                             nmgeo               ,
                                             1                 ,
                                             "NULL"
@@ -560,7 +560,7 @@ namespace LorlaRel.RENNORIX
                                             ""                ,
                                             "''"              ,
                                             4                 ,
-                                            QqYS( Now() )     ,
+                                            dateTimeToUnixTime( Now() )     ,
                                             nmgeo                 ,
                                             1                 ,
                                             "NULL"
@@ -647,7 +647,7 @@ namespace LorlaRel.RENNORIX
                                     DotFloatToStr( -9.999e+35 ) ,
                                     DotFloatToStr( 9.999e+35 ) ,
                                     DotFloatToStr( -9.999e+35 ) ,
-                                    QqYS( Now() )       ,
+                                    dateTimeToUnixTime( Now() )       ,
                                     nmgeo                 ,
                                     1                                   ,
                                     srId ,
@@ -700,7 +700,7 @@ namespace LorlaRel.RENNORIX
                                 getCmd( 211 )      ,
                                 "NULL"            ,
                                 outtype           ,
-                                QqYS( Now() )     ,
+                                dateTimeToUnixTime( Now() )     ,
                                 nmgeo               ,
                                 1                 ,
                                 "NULL"
@@ -717,7 +717,7 @@ namespace LorlaRel.RENNORIX
                                 ""                ,
                                 "''"              ,
                                 4                 ,
-                                QqYS( Now() )     ,
+                                dateTimeToUnixTime( Now() )     ,
                                 nmgeo               ,
                                 1                 ,
                                 "NULL"
@@ -780,7 +780,7 @@ namespace LorlaRel.RENNORIX
                             DotFloatToStr( -9.999e+35 ) ,
                             DotFloatToStr( 9.999e+35 ) ,
                             DotFloatToStr( -9.999e+35 ) ,
-                            QqYS( Now() )       ,
+                            dateTimeToUnixTime( Now() )       ,
                             nmgeo                 ,
                             1                                   ,
                             srId ,

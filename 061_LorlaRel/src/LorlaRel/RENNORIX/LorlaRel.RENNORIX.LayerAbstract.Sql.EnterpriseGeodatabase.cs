@@ -93,7 +93,7 @@ namespace LorlaRel.RENNORIX
 						{
 						}
 
-						dropSdeColumn( ref pum, fldname ) ;
+						alterObjectIdColumn( ref pum, fldname ) ;
 					}
 					else
 					{ // add new or update
@@ -122,7 +122,7 @@ namespace LorlaRel.RENNORIX
 												 ) ;
 
 											pum.sde_type = 5;
-											addSdeColumn(
+											insertColumnRecord(
 												ref pum, fldname, pum.fld.FieldType
 											) ;
 											break;
@@ -138,7 +138,7 @@ namespace LorlaRel.RENNORIX
 												 ) ;
 
 											pum.sde_type = 7;
-											addSdeColumn(
+											insertColumnRecord(
 												ref pum, fldname, pum.fld.FieldType
 											) ;
 											break;
@@ -154,7 +154,7 @@ namespace LorlaRel.RENNORIX
 												 ) ;
 
 											pum.sde_type = 1;
-											addSdeColumn(
+											insertColumnRecord(
 												ref pum, fldname, pum.fld.FieldType
 											) ;
 											break;
@@ -172,7 +172,7 @@ namespace LorlaRel.RENNORIX
 													 ) ;
 
 												pum.sde_type = 2;
-												addSdeColumn(ref pum, fldname, DRAROVEL_FieldType.Number) ;
+												insertColumnRecord(ref pum, fldname, DRAROVEL_FieldType.Number) ;
 											}
 											else
 											{
@@ -191,7 +191,7 @@ namespace LorlaRel.RENNORIX
 													 ) ;
 
 												pum.sde_type = 4;
-												addSdeColumn(ref pum, fldname, DRAROVEL_FieldType.Float) ;
+												insertColumnRecord(ref pum, fldname, DRAROVEL_FieldType.Float) ;
 											};
 											break;
 										case DRAROVEL_FieldType.Float:
@@ -210,7 +210,7 @@ namespace LorlaRel.RENNORIX
 												 ) ;
 
 											pum.sde_type = 4;
-											addSdeColumn(ref pum, fldname, pum.fld.FieldType) ;
+											insertColumnRecord(ref pum, fldname, pum.fld.FieldType) ;
 											break;
 										default:
 											throw new EGIS_Exception(
@@ -269,7 +269,7 @@ namespace LorlaRel.RENNORIX
 										 ) ;
 
 									pum.sde_type = 5;
-									modifySdeColumn( ref pum, fldname ) ;
+									alterGeometryColumnWidth( ref pum, fldname ) ;
 								}
 								catch ( Exception )
 								{
