@@ -68,7 +68,7 @@ namespace LorlaRel.RENNORIX
 					defineData(fld);
 					// Geometry columns are recorded by list index as strings so freeData can find
 					// and release their object pointers before each new batch.
-					if (fld.SubDataType == TDataType.Geometry)
+					if (fld.SubDataType == TDataType.SdoGeometry)
 						FObjectFields.Add( IntToStr(i));
 				}
 				else
@@ -93,8 +93,8 @@ namespace LorlaRel.RENNORIX
 			_field.FInd = Marshal.AllocHGlobal(IntPtr.Size * FFetchRows);
 			// Buffers are zeroed so object slots start as null pointers, which freeObjectPtr
 			// relies on to skip rows that never received an object.
-			__Global.FillBufOCI(_field.FData, _field.Size * FFetchRows, 0);
-			__Global.FillBufOCI(_field.FInd, IntPtr.Size * FFetchRows, 0);
+			__Global.FillBytes(_field.FData, _field.Size * FFetchRows, 0);
+			__Global.FillBytes(_field.FInd, IntPtr.Size * FFetchRows, 0);
 
 			IntPtr pLen = new IntPtr();
 			IntPtr dataBuf;
@@ -134,7 +134,7 @@ namespace LorlaRel.RENNORIX
 					for (Int32 i = 0; i < FFetchRows; i++)
 					{
 						pHandle = new IntPtr();
-						__Global.checkError(
+						__Global.CheckOciError(
 							__Global.OCIDescriptorAlloc(FConnection.hEnv, ref pHandle, (uint)OciHandleType.OCI_DTYPE_LOB, 0, 0),
 							hError, FConnection.FIsUnicode
 						);
@@ -148,7 +148,7 @@ namespace LorlaRel.RENNORIX
 					for (Int32 i = 0; i < FFetchRows; i++)
 					{
                         pHandle = new IntPtr();
-						__Global.checkError(
+						__Global.CheckOciError(
 							__Global.OCIDescriptorAlloc(FConnection.hEnv, ref pHandle, (uint)OciHandleType.OCI_DTYPE_TIMESTAMP, 0, 0),
 							hError, FConnection.FIsUnicode
 						);
@@ -161,7 +161,7 @@ namespace LorlaRel.RENNORIX
 					for (Int32 i = 0; i < FFetchRows; i++)
 					{
 						pHandle = new IntPtr();
-						__Global.checkError(
+						__Global.CheckOciError(
 							__Global.OCIDescriptorAlloc(FConnection.hEnv, ref pHandle, (uint)OciHandleType.OCI_DTYPE_FILE, 0, 0),
 								hError, FConnection.FIsUnicode
 						);
@@ -176,7 +176,7 @@ namespace LorlaRel.RENNORIX
 
 			defHandle = new IntPtr();
 
-            __Global.checkError(__Global.
+            __Global.CheckOciError(__Global.
                 OCIDefineByPos(
 					hStmt, ref defHandle, hError, (uint)_field.FieldNo, dataBuf, dataSize, nDataType,
 					pIndP, pLen, 0, 0
@@ -191,19 +191,19 @@ namespace LorlaRel.RENNORIX
 				case TDataType.XML: 
 			    case TDataType.Array: 
 		        case TDataType.Table:
-		            __Global.checkError
+		            __Global.CheckOciError
 						(__Global.OCIDefineObject(defHandle, hError, _field.OCIObjectType, _field.FData, 0, 
 						pIndP, 0), hError, FConnection.FIsUnicode);
                     break;
                 case TDataType.Reference:
-		            __Global.checkError
+		            __Global.CheckOciError
 						(__Global.OCIDefineObject(defHandle, hError, 0, 
 						_field.FData, 0, 0, 0), hError, FConnection.FIsUnicode);
                     break;
             }
 			// The value skip is dataSize and the indicator skip is IntPtr.Size, so row i of the
 			// batch lands at FData + i * Size and FInd + i * IntPtr.Size.
-			__Global.checkError(__Global.
+			__Global.CheckOciError(__Global.
 				 OCIDefineArrayOfStruct(defHandle,hError,dataSize,
 				(uint)IntPtr.Size,0,0),
 				hError, FConnection.FIsUnicode);
@@ -231,8 +231,7 @@ namespace LorlaRel.RENNORIX
 				case TDataType.WideMemo: 
 					if ((_subDataType == TDataType.String) ||
 						(_subDataType == TDataType.WideString) ||
-						(_subDataType == TDataType.Bytes) ||
-						(_subDataType == TDataType.Graphic))
+						(_subDataType == TDataType.Bytes))
 						return (int)OciDataType.SQLT_STR;
 					else
 						return (int)OciDataType.SQLT_LNG; 
@@ -334,9 +333,9 @@ namespace LorlaRel.RENNORIX
 				case TDataType.WideString: 
 				case TDataType.ExtString: 
 					if (FConnection.FIsUnicode)
-						ret = __Global.PtrToStringOCI(buf.bufptr, (int)_field.length, FConnection.FIsUnicode);
+						ret = __Global.PtrToStringMax(buf.bufptr, (int)_field.length, FConnection.FIsUnicode);
 					else
-						ret = __Global.PtrToStringOCI(buf.bufptr, (int)_field.length, FConnection.FIsUnicode);
+						ret = __Global.PtrToStringMax(buf.bufptr, (int)_field.length, FConnection.FIsUnicode);
 					break;
 				case TDataType.OraClob:
 					ret = readClob(ref buf);
@@ -346,7 +345,7 @@ namespace LorlaRel.RENNORIX
 					break;
 				case TDataType.Memo:
 					if ((_field.SubDataType == TDataType.String) || (_field.SubDataType == TDataType.WideString))
-						ret = __Global.PtrToStringOCI(buf.bufptr, (int)_field.length, FConnection.FIsUnicode);
+						ret = __Global.PtrToStringMax(buf.bufptr, (int)_field.length, FConnection.FIsUnicode);
 					else
 						ret = NullVar();
 					break;
@@ -369,7 +368,7 @@ namespace LorlaRel.RENNORIX
 				fld = FFields[StrToInt(FObjectFields[i])] as TFieldDesc;
 				// This returns rather than continues, so the loop stops at the first non-geometry
 				// entry or the first field without buffers.
-				if (fld.SubDataType != TDataType.Geometry)
+				if (fld.SubDataType != TDataType.SdoGeometry)
 					return;
 				if (fld.FData == IntPtr.Zero || fld.FInd == IntPtr.Zero)
 					return;
@@ -385,7 +384,7 @@ namespace LorlaRel.RENNORIX
             IntPtr obj = Marshal.ReadIntPtr(_ptr);
 			if (obj != IntPtr.Zero)
 			{
-				__Global.checkError(__Global.OCIObjectFree(FConnection.hEnv, FConnection.hError, obj,
+				__Global.CheckOciError(__Global.OCIObjectFree(FConnection.hEnv, FConnection.hError, obj,
 					(ushort)OciObjectFreeFlags.OCI_OBJECTFREE_NONULL),
 					hError, FConnection.FIsUnicode);
                 // The slot is cleared after freeing so a second pass over the same row finds zero
@@ -435,27 +434,27 @@ namespace LorlaRel.RENNORIX
 			IntPtr phandle = new IntPtr();
 			Int32 len = 0;
 			IntPtr pName = __Global.
-                StringToHGlobalOCI(_param.FName, ref len, FConnection.FIsUnicode);
+                StringToHGlobal(_param.FName, ref len, FConnection.FIsUnicode);
 			try
          {
             var rc = __Global.
             OCIBindByName(hStmt, ref phandle, hError, pName, len, _param.FValue,
                 _param.FValueSize, dataType, _param.FIndicator, 0, 0, 0, 0, 0);
-				__Global.checkError(rc, hError, FConnection.FIsUnicode);
+				__Global.CheckOciError(rc, hError, FConnection.FIsUnicode);
          }
 			finally
 			{
-            __Global.FreeStringOCI(pName);
+            __Global.FreeHGlobal(pName);
 			}
 
 			// Object parameters are always bound against the connection's geometry type
 			// descriptor.
 			if (_param.FOCIDataType == TDataType.Object)
-				__Global.checkError( __Global.
+				__Global.CheckOciError( __Global.
                     OCIBindObject(phandle, hError, FConnection.hGeometryTDO, _param.FValue,
                                     0, _param.FIndicator, 0), hError, FConnection.FIsUnicode);
 			// Value and indicator skips let one bind cover an array of rows for batched DML.
-			__Global.checkError(__Global.
+			__Global.CheckOciError(__Global.
 				OCIBindArrayOfStruct(phandle, hError, (uint)_param.FValueSize, (uint)_param.FIndicatorSize, (uint)_param.FValueSize, 0),
 				hError, FConnection.FIsUnicode);
 		}
@@ -473,7 +472,7 @@ namespace LorlaRel.RENNORIX
 		{
 			Int64 ret = 0;
 			// The number is read as a signed 8-byte integer.
-			__Global.checkError(__Global.OCINumberToInt(_ctx.Owner.hError, _ctx.bufptr, 8, 2, ref ret), _ctx.Owner.hError, _ctx.Owner.FConnection.FIsUnicode);
+			__Global.CheckOciError(__Global.OCINumberToInt(_ctx.Owner.hError, _ctx.bufptr, 8, 2, ref ret), _ctx.Owner.hError, _ctx.Owner.FConnection.FIsUnicode);
 			return ret;
 		}
 		public static DateTime readDate(ref FieldBuffer _ctx)
@@ -502,10 +501,10 @@ namespace LorlaRel.RENNORIX
 			UInt32 Len = 0;
 			UInt32 pos;
 			System.IntPtr ptr = Marshal.ReadIntPtr(_ctx.bufptr);
-			__Global.checkError(__Global.OCILobLocatorIsInit(_ctx.Owner.FConnection.hEnv, _ctx.Owner.hError, ptr, ref lpResult), _ctx.Owner.hError, _ctx.Owner.FConnection.FIsUnicode);
+			__Global.CheckOciError(__Global.OCILobLocatorIsInit(_ctx.Owner.FConnection.hEnv, _ctx.Owner.hError, ptr, ref lpResult), _ctx.Owner.hError, _ctx.Owner.FConnection.FIsUnicode);
 			if (lpResult != 0)
 			{
-				__Global.checkError(__Global.OCILobGetLength(_ctx.Owner.FConnection.hSvcCtx, _ctx.Owner.hError, ptr, ref Len), _ctx.Owner.hError, _ctx.Owner.FConnection.FIsUnicode);
+				__Global.CheckOciError(__Global.OCILobGetLength(_ctx.Owner.FConnection.hSvcCtx, _ctx.Owner.hError, ptr, ref Len), _ctx.Owner.hError, _ctx.Owner.FConnection.FIsUnicode);
 				if (Len > 0)
 				{
 					// The result is a zero-based variant byte array of Len elements.
@@ -538,10 +537,10 @@ namespace LorlaRel.RENNORIX
 			System.IntPtr ptr = Marshal.ReadIntPtr(_ctx.bufptr);
 			string ret = "";
 
-			__Global.checkError(__Global.OCILobLocatorIsInit(_ctx.Owner.FConnection.hEnv, _ctx.Owner.hError, ptr, ref lpResult), _ctx.Owner.hError, _ctx.Owner.FConnection.FIsUnicode);
+			__Global.CheckOciError(__Global.OCILobLocatorIsInit(_ctx.Owner.FConnection.hEnv, _ctx.Owner.hError, ptr, ref lpResult), _ctx.Owner.hError, _ctx.Owner.FConnection.FIsUnicode);
 			if (lpResult != 0)
 			{
-				__Global.checkError(__Global.OCILobGetLength(_ctx.Owner.FConnection.hSvcCtx, _ctx.Owner.hError, ptr, ref Clen), _ctx.Owner.hError, _ctx.Owner.FConnection.FIsUnicode);
+				__Global.CheckOciError(__Global.OCILobGetLength(_ctx.Owner.FConnection.hSvcCtx, _ctx.Owner.hError, ptr, ref Clen), _ctx.Owner.hError, _ctx.Owner.FConnection.FIsUnicode);
 				if (Clen > 0)
 				{
 					Len = 0;
@@ -566,10 +565,10 @@ namespace LorlaRel.RENNORIX
 						// OCI_NEED_DATA means only part of the CLOB fit and is not treated as an
 						// error; the text read so far is still returned.
 						if (lpResult != (int)OciStatus.OCI_NEED_DATA)
-							__Global.checkError(lpResult, _ctx.Owner.hError, _ctx.Owner.FConnection.FIsUnicode);
+							__Global.CheckOciError(lpResult, _ctx.Owner.hError, _ctx.Owner.FConnection.FIsUnicode);
 
 						if (Len > 0)
-							ret = __Global.PtrToStringOCI(pBuf, (int)Len, _ctx.Owner.FConnection.FIsUnicode);
+							ret = __Global.PtrToStringMax(pBuf, (int)Len, _ctx.Owner.FConnection.FIsUnicode);
 				        }
 					finally
 					{
@@ -607,26 +606,26 @@ namespace LorlaRel.RENNORIX
 			// data; Execute then returns 0 without calling OCI.
 			if (!IsStringEmpty(_sql))
 			{
-				__Global.checkError(__Global.
+				__Global.CheckOciError(__Global.
 					OCIHandleAlloc(FConnection.hEnv, ref hStmt, (uint)OciHandleType.OCI_HTYPE_STMT, 0, 0),
 					hError, FConnection.FIsUnicode
 				);
-				pSQL = __Global.StringToHGlobalOCI(_sql, ref len, FConnection.FIsUnicode);
+				pSQL = __Global.StringToHGlobal(_sql, ref len, FConnection.FIsUnicode);
 				try
 				{
-					__Global.checkError(__Global.
+					__Global.CheckOciError(__Global.
 						OCIStmtPrepare(hStmt, hError, pSQL, (uint)len, (uint)OciParseMode.OCI_NTV_SYNTAX, 0),
 						hError, FConnection.FIsUnicode
 					);
 				}
 				finally
 				{
-					__Global.FreeStringOCI(pSQL);
+					__Global.FreeHGlobal(pSQL);
 				}
 				pAttrData = Marshal.AllocHGlobal(4);
 				try
 				{
-					__Global.checkError(__Global.
+					__Global.CheckOciError(__Global.
 						OCIAttrGet(hStmt, (uint)OciHandleType.OCI_HTYPE_STMT, pAttrData, 0,
 						(uint)OciAttribute.ATTR_STMT_TYPE, hError),	hError, FConnection.FIsUnicode
 					);
@@ -768,14 +767,14 @@ namespace LorlaRel.RENNORIX
 				if ((ret != (int)OciStatus.OCI_NO_DATA) && (ret != (int)OciStatus.OCI_SUCCESS))
 				{
 					FEof = true;
-					__Global.checkError(ret, hError, FConnection.FIsUnicode);
+					__Global.CheckOciError(ret, hError, FConnection.FIsUnicode);
 				}
 				else if (ret == (int)OciStatus.OCI_NO_DATA)
 				{
 					pAttrData = Marshal.AllocHGlobal(IntPtr.Size);
 					try
 					{
-   					    __Global.checkError(__Global.
+   					    __Global.CheckOciError(__Global.
 							OCIAttrGet(hStmt, (uint)OciHandleType.OCI_HTYPE_STMT,
 							pAttrData, 0, (uint)OciAttribute.ATTR_ROWS_FETCHED, hError),
 							hError, FConnection.FIsUnicode
@@ -830,7 +829,7 @@ namespace LorlaRel.RENNORIX
 
 			if ((fd.FData == IntPtr.Zero) || (fd.FInd == IntPtr.Zero))
 				return Obj;
-			if (fd.SubDataType != TDataType.Geometry)
+			if (fd.SubDataType != TDataType.SdoGeometry)
 				return Obj;
 			bufptr = fd.FData + (FRecordIdx * fd.Size);
 			pInd = fd.FInd + (FRecordIdx * IntPtr.Size);
@@ -855,12 +854,12 @@ namespace LorlaRel.RENNORIX
 			val2 = -1;
 			if (sdoind.sdo_gtype == (int)OciInd.OCI_IND_NOTNULL)
                 __Global.
-                    checkError(__Global.OCINumberToInt(hError, __Global.PtrToBufferOCI(sdo.sdo_gtype.buf, 0),  8, (uint)OciNumberFlags.OCI_NUMBER_SIGNED, ref val), hError, FConnection.FIsUnicode);
+                    CheckOciError(__Global.OCINumberToInt(hError, __Global.AddressOfElement(sdo.sdo_gtype.buf, 0),  8, (uint)OciNumberFlags.OCI_NUMBER_SIGNED, ref val), hError, FConnection.FIsUnicode);
 			FSDOGeometry.GType = (int)val;
 
 			if (sdoind.sdo_srid == (int)OciInd.OCI_IND_NOTNULL)
                 __Global.
-                    checkError(__Global.OCINumberToInt(hError, __Global.PtrToBufferOCI(sdo.sdo_srid.buf, 0), 8, (uint)OciNumberFlags.OCI_NUMBER_SIGNED, ref val2), hError, FConnection.FIsUnicode);
+                    CheckOciError(__Global.OCINumberToInt(hError, __Global.AddressOfElement(sdo.sdo_srid.buf, 0), 8, (uint)OciNumberFlags.OCI_NUMBER_SIGNED, ref val2), hError, FConnection.FIsUnicode);
 			FSDOGeometry.Srid = (int)val2;
 
 			// The point is used only when the point and both its X and Y are present; a missing Z
@@ -871,17 +870,17 @@ namespace LorlaRel.RENNORIX
 			{
 				dval = 0;
 				if (sdoind.sdo_point.x == (int)OciInd.OCI_IND_NOTNULL)
-					__Global.OCINumberToReal(hError, __Global.PtrToBufferOCI(sdo.sdo_point.x.buf, 0), 8, ref dval);
+					__Global.OCINumberToReal(hError, __Global.AddressOfElement(sdo.sdo_point.x.buf, 0), 8, ref dval);
 				FSDOGeometry.Point.X = dval;
 				dval = 0;
 				if (sdoind.sdo_point.y == (int)OciInd.OCI_IND_NOTNULL)
-					__Global.OCINumberToReal(hError, __Global.PtrToBufferOCI(sdo.sdo_point.y.buf, 0), 8, ref dval);
+					__Global.OCINumberToReal(hError, __Global.AddressOfElement(sdo.sdo_point.y.buf, 0), 8, ref dval);
 				FSDOGeometry.Point.Y = dval;
 
 				if (sdoind.sdo_point.z == (int)OciInd.OCI_IND_NOTNULL)
 				{
 					__Global.
-                        OCINumberToReal(hError, __Global.PtrToBufferOCI(sdo.sdo_point.z.buf, 0), 8, ref dval);
+                        OCINumberToReal(hError, __Global.AddressOfElement(sdo.sdo_point.z.buf, 0), 8, ref dval);
 					FSDOGeometry.Point.Z = dval;
 				}
 				else
@@ -898,7 +897,7 @@ namespace LorlaRel.RENNORIX
 			if (sdoind.sdo_elem_info == (int)OciInd.OCI_IND_NOTNULL)
 			{
                 __Global.
-                    checkError(__Global.OCICollSize(FConnection.hEnv, hError, sdo.sdo_elem_info, ref len1), hError, FConnection.FIsUnicode);
+                    CheckOciError(__Global.OCICollSize(FConnection.hEnv, hError, sdo.sdo_elem_info, ref len1), hError, FConnection.FIsUnicode);
 				FSDOGeometry.ElemInfoLen = len1;
 				Array.Resize(ref FSDOGeometry.ElemInfo, len1);
 				v = 0;
@@ -916,7 +915,7 @@ namespace LorlaRel.RENNORIX
 			if (sdoind.sdo_ordinates == (int)OciInd.OCI_IND_NOTNULL)
 			{
                 __Global.
-                    checkError(__Global.OCICollSize(FConnection.hEnv, hError, sdo.sdo_ordinates, ref len2), hError, FConnection.FIsUnicode);
+                    CheckOciError(__Global.OCICollSize(FConnection.hEnv, hError, sdo.sdo_ordinates, ref len2), hError, FConnection.FIsUnicode);
 				FSDOGeometry.CoordsLen = len2;
 				Array.Resize(ref FSDOGeometry.Coords, len2);
 				for (i = 0; i < len2; i++)
@@ -972,10 +971,10 @@ namespace LorlaRel.RENNORIX
 
 			ptr = Marshal.ReadIntPtr(bufptr);
 
-			__Global.checkError(__Global.OCILobLocatorIsInit(((IntPtr)FConnection.hEnv), ((IntPtr)hError), ptr, ref lpResult), hError, FConnection.FIsUnicode);
+			__Global.CheckOciError(__Global.OCILobLocatorIsInit(((IntPtr)FConnection.hEnv), ((IntPtr)hError), ptr, ref lpResult), hError, FConnection.FIsUnicode);
 			if (lpResult != 0)
 			{
-				__Global.checkError(__Global.OCILobGetLength(((IntPtr)FConnection.hSvcCtx), ((IntPtr)hError), ptr, ref Len), hError, FConnection.FIsUnicode);
+				__Global.CheckOciError(__Global.OCILobGetLength(((IntPtr)FConnection.hSvcCtx), ((IntPtr)hError), ptr, ref Len), hError, FConnection.FIsUnicode);
 				if (Len > 0)
 				{
 					Pos = 0;

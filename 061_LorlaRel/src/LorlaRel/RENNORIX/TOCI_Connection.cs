@@ -99,7 +99,7 @@ namespace LorlaRel.RENNORIX
             /// even when no transaction was started.
             /// </summary>
             protected internal void freeTransaction() {
-                __Global.checkError( __Global.OCIAttrSet( hSvcCtx,
+                __Global.CheckOciError( __Global.OCIAttrSet( hSvcCtx,
                                                           __Global.OCI_HTYPE_SVCCTX,
                                                           IntPtr.Zero,
                                                           0,
@@ -125,30 +125,30 @@ namespace LorlaRel.RENNORIX
 
                 // intRes receives the byte length of the marshalled name, which OCIDescribeAny
                 // needs as the name length.
-                resultPtr = __Global.StringToHGlobalOCI( _typeName, ref intRes, FIsUnicode ) ;
+                resultPtr = __Global.StringToHGlobal( _typeName, ref intRes, FIsUnicode ) ;
 
                 try {
-                    __Global.checkError( __Global.OCIDescribeAny( hSvcCtx, hError, resultPtr, (UInt32)intRes,
+                    __Global.CheckOciError( __Global.OCIDescribeAny( hSvcCtx, hError, resultPtr, (UInt32)intRes,
                                                                   __Global.OCI_OTYPE_NAME,
                                                                   __Global.OCI_DEFAULT,
                                                                   __Global.OCI_PTYPE_TYPE, hDescribe ),
                                          hError, FIsUnicode ) ;
                 } finally {
-                    __Global.FreeStringOCI( resultPtr ) ;
+                    __Global.FreeHGlobal( resultPtr ) ;
                 }
 
                 // One pointer-sized scratch cell receives each attribute value. It is reused for
                 // the parameter descriptor and then the type reference.
                 resultPtr = Marshal.AllocHGlobal( sizeof( IntPtr ) ) ;
                 try {
-                    __Global.checkError( __Global.OCIAttrGet( hDescribe, __Global.OCI_HTYPE_DESCRIBE, resultPtr,
+                    __Global.CheckOciError( __Global.OCIAttrGet( hDescribe, __Global.OCI_HTYPE_DESCRIBE, resultPtr,
                                                               0, __Global.OCI_ATTR_PARAM, hError ),
                                          hError, FIsUnicode ) ;
                     // The parameter descriptor belongs to hDescribe. It is valid only until the
                     // next describe on that handle.
                     stringPtr = Marshal.ReadIntPtr( resultPtr ) ;
 
-                    __Global.checkError( __Global.OCIAttrGet( stringPtr, __Global.OCI_DTYPE_PARAM, resultPtr,
+                    __Global.CheckOciError( __Global.OCIAttrGet( stringPtr, __Global.OCI_DTYPE_PARAM, resultPtr,
                                                               0, __Global.OCI_ATTR_REF_TDO, hError ),
                                          hError, FIsUnicode ) ;
                     ptrRef = Marshal.ReadIntPtr( resultPtr ) ;
@@ -160,7 +160,7 @@ namespace LorlaRel.RENNORIX
                 try {
                     // Pinning gives a type descriptor pointer that stays valid for the whole
                     // session, so it can be cached beyond this describe.
-                    __Global.checkError( __Global.OCIObjectPin( hEnv, hError, ptrRef, 0,
+                    __Global.CheckOciError( __Global.OCIObjectPin( hEnv, hError, ptrRef, 0,
                                                                 __Global.OCI_PIN_ANY,
                                                                 __Global.OCI_DURATION_SESSION,
                                                                 __Global.OCI_LOCK_NONE, resultPtr ),
@@ -234,17 +234,17 @@ namespace LorlaRel.RENNORIX
 
                     // Both of these calls allocate into hSvcCtx. The second overwrites the handle
                     // from the first, which is then never freed.
-                    __Global.checkError(
+                    __Global.CheckOciError(
                         __Global.OCIHandleAlloc( hEnv, ref hSvcCtx, __Global.OCI_HTYPE_SVCCTX, 0, 0 ),
                         hError, FIsUnicode ) ;
 
-                    __Global.checkError(
+                    __Global.CheckOciError(
                         __Global.OCIHandleAlloc( hEnv, ref hSvcCtx, __Global.OCI_HTYPE_SVCCTX, 0, 0 ),
                         hError, FIsUnicode ) ;
-                    __Global.checkError(
+                    __Global.CheckOciError(
                         __Global.OCIHandleAlloc( hEnv, ref hServer, __Global.OCI_HTYPE_SERVER, 0, 0 ),
                         hError, FIsUnicode ) ;
-                    __Global.checkError(
+                    __Global.CheckOciError(
                         __Global.OCIHandleAlloc( hEnv, ref hSession, __Global.OCI_HTYPE_SESSION, 0, 0 ),
                         hError, FIsUnicode ) ;
 
@@ -252,35 +252,35 @@ namespace LorlaRel.RENNORIX
                     int intRes = 0 ;
                     // Server is the connect string passed to OCIServerAttach. An empty one is
                     // handled by OCI's own defaults.
-                    resultPtr = __Global.StringToHGlobalOCI( Server, ref intRes, FIsUnicode ) ;
+                    resultPtr = __Global.StringToHGlobal( Server, ref intRes, FIsUnicode ) ;
                     try {
-                        __Global.checkError(
+                        __Global.CheckOciError(
                               __Global.OCIServerAttach( hServer, hError, resultPtr, intRes, __Global.OCI_DEFAULT ),
                               hError, FIsUnicode ) ;
                     } finally {
-                        __Global.FreeStringOCI( resultPtr ) ;
+                        __Global.FreeHGlobal( resultPtr ) ;
                     }
 
-                    resultPtr = __Global.StringToHGlobalOCI( User, ref intRes, FIsUnicode ) ;
+                    resultPtr = __Global.StringToHGlobal( User, ref intRes, FIsUnicode ) ;
                     try {
-                        __Global.checkError(
+                        __Global.CheckOciError(
                           __Global.OCIAttrSet( hSession, __Global.OCI_HTYPE_SESSION, resultPtr, (UInt32)intRes, __Global.OCI_ATTR_USERNAME, hError ),
                           hError, FIsUnicode ) ;
                     } finally {
-                        __Global.FreeStringOCI( resultPtr ) ;
+                        __Global.FreeHGlobal( resultPtr ) ;
                     }
-                    resultPtr = __Global.StringToHGlobalOCI( Password, ref intRes, FIsUnicode ) ;
+                    resultPtr = __Global.StringToHGlobal( Password, ref intRes, FIsUnicode ) ;
                     try {
-                        __Global.checkError(
+                        __Global.CheckOciError(
                           __Global.OCIAttrSet( hSession, __Global.OCI_HTYPE_SESSION, resultPtr, (UInt32)intRes, __Global.OCI_ATTR_PASSWORD, hError ),
                           hError, FIsUnicode ) ;
                     } finally {
-                        __Global.FreeStringOCI( resultPtr ) ;
+                        __Global.FreeHGlobal( resultPtr ) ;
                     }
 
                     // The server handle must be linked to the service context before
                     // OCISessionBegin, which runs through that context.
-                    __Global.checkError(
+                    __Global.CheckOciError(
                         __Global.OCIAttrSet( hSvcCtx, __Global.OCI_HTYPE_SVCCTX, hServer, 0, __Global.OCI_ATTR_SERVER, hError ),
                         hError, FIsUnicode ) ;
 
@@ -292,11 +292,11 @@ namespace LorlaRel.RENNORIX
                           LorlaRel.RTL.__Global.IsStringEmpty( Server    )
                         ) mode = __Global.OCI_CRED_EXT ;
 
-                    __Global.checkError(
+                    __Global.CheckOciError(
                         __Global.OCISessionBegin( hSvcCtx, hError, hSession, mode, __Global.OCI_DEFAULT ),
                         hError, FIsUnicode ) ;
 
-                    __Global.checkError(
+                    __Global.CheckOciError(
                         __Global.OCIAttrSet( hSvcCtx, __Global.OCI_HTYPE_SVCCTX, hSession, 0, __Global.OCI_ATTR_SESSION, hError ),
                         hError, FIsUnicode ) ;
 
@@ -310,10 +310,10 @@ namespace LorlaRel.RENNORIX
                     resultPtr = Marshal.AllocHGlobal( 1024 );
                     try {
                         Marshal.WriteInt16( resultPtr, 0, 0 ) ;
-                        __Global.checkError(
+                        __Global.CheckOciError(
                             __Global.OCIServerVersion( hSvcCtx, hError, resultPtr, 1024, __Global.OCI_HTYPE_SVCCTX ),
                             hError, FIsUnicode ) ;
-                        FVersion = __Global.PtrToStringOCI( resultPtr, FIsUnicode ) ;
+                        FVersion = __Global.PtrToString( resultPtr, FIsUnicode ) ;
                     } finally {
                         Marshal.FreeHGlobal( resultPtr ) ;
                     }
@@ -323,7 +323,7 @@ namespace LorlaRel.RENNORIX
 
                     // The describe handle is allocated only after the session starts. describeType
                     // and GetDescription both reuse this one handle.
-                    __Global.checkError(
+                    __Global.CheckOciError(
                         __Global.OCIHandleAlloc( hEnv, ref hDescribe, __Global.OCI_HTYPE_DESCRIBE, 0, 0 ),
                         hError, FIsUnicode ) ;
 
@@ -347,12 +347,12 @@ namespace LorlaRel.RENNORIX
                         freeTransaction() ;
 
                         if ( hSvcCtx != IntPtr.Zero ) {
-                            __Global.checkError( __Global.OCISessionEnd( hSvcCtx, hError, hSession, 0 ),
+                            __Global.CheckOciError( __Global.OCISessionEnd( hSvcCtx, hError, hSession, 0 ),
                                 hError, FIsUnicode ) ;
                         }
 
                         if ( hServer != IntPtr.Zero ) {
-                            __Global.checkError( __Global.OCIServerDetach( hServer, hError, 0 ),
+                            __Global.CheckOciError( __Global.OCIServerDetach( hServer, hError, 0 ),
                                 hError, FIsUnicode ) ;
                         }
                         if ( hServer  != IntPtr.Zero ) __Global.OCIHandleFree( hServer, __Global.OCI_HTYPE_SERVER   ) ;
@@ -384,31 +384,31 @@ namespace LorlaRel.RENNORIX
                     IntPtr resultPtr, stringPtr ;
                     int intRes = 0 ;
 
-                    resultPtr = __Global.StringToHGlobalOCI( _table, ref intRes, FIsUnicode ) ;
+                    resultPtr = __Global.StringToHGlobal( _table, ref intRes, FIsUnicode ) ;
                     try {
-                        __Global.checkError( __Global.OCIDescribeAny( hSvcCtx, hError, resultPtr, (UInt32)intRes,
+                        __Global.CheckOciError( __Global.OCIDescribeAny( hSvcCtx, hError, resultPtr, (UInt32)intRes,
                                                                       __Global.OCI_OTYPE_NAME,
                                                                       __Global.OCI_DEFAULT,
                                                                       __Global.OCI_PTYPE_TABLE, hDescribe ),
                                              hError, FIsUnicode ) ;
                     } finally {
-                        __Global.FreeStringOCI( resultPtr ) ;
+                        __Global.FreeHGlobal( resultPtr ) ;
                     }
 
                     resultPtr = Marshal.AllocHGlobal( sizeof( IntPtr ) ) ;
                     try {
-                        __Global.checkError( __Global.OCIAttrGet( hDescribe, __Global.OCI_HTYPE_DESCRIBE, resultPtr,
+                        __Global.CheckOciError( __Global.OCIAttrGet( hDescribe, __Global.OCI_HTYPE_DESCRIBE, resultPtr,
                                                                   0, __Global.OCI_ATTR_PARAM, hError ),
                                              hError, FIsUnicode ) ;
                         stringPtr = Marshal.ReadIntPtr( resultPtr ) ;
 
-                        __Global.checkError( __Global.OCIAttrGet( stringPtr, __Global.OCI_DTYPE_PARAM, resultPtr,
+                        __Global.CheckOciError( __Global.OCIAttrGet( stringPtr, __Global.OCI_DTYPE_PARAM, resultPtr,
                                                                   0, __Global.OCI_ATTR_NUM_COLS, hError ),
                                              hError, FIsUnicode ) ;
                         // The count is cut to 16 bits after reading 4 bytes.
                         _colListSize = (UInt16)Marshal.ReadInt32( resultPtr ) ;
 
-                        __Global.checkError( __Global.OCIAttrGet( stringPtr, __Global.OCI_DTYPE_PARAM, resultPtr,
+                        __Global.CheckOciError( __Global.OCIAttrGet( stringPtr, __Global.OCI_DTYPE_PARAM, resultPtr,
                                                                   0, __Global.OCI_ATTR_LIST_COLUMNS, hError ),
                                              hError, FIsUnicode ) ;
                         _phColList = Marshal.ReadIntPtr( resultPtr ) ;
@@ -447,13 +447,13 @@ namespace LorlaRel.RENNORIX
                         // pointer itself.
                         resultPtr = Marshal.AllocHGlobal( 4 ) ;
                         try {
-                            __Global.checkError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
+                            __Global.CheckOciError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
                                                                     resultPtr, __Global.OCI_ATTR_NAME, hError ),
                                                 hError, FIsUnicode ) ;
                             attributeSize = (UInt32)Marshal.ReadInt32 ( resultPtr ) ;
                             // The length OCI reports is capped at 512 before conversion, keeping a
                             // bad length from reading far past the name.
-                            fieldName = __Global.PtrToStringOCI ( Marshal.ReadIntPtr ( counterPtr ),
+                            fieldName = __Global.PtrToStringMax( Marshal.ReadIntPtr ( counterPtr ),
                                 (int)LorlaRel.RTL.__Global.Min( (long)attributeSize, 512L ),
                                 FIsUnicode
                             );
@@ -461,11 +461,11 @@ namespace LorlaRel.RENNORIX
                             Marshal.FreeHGlobal( resultPtr ) ;
                         }
 
-                        __Global.checkError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
+                        __Global.CheckOciError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
                                                             0, __Global.OCI_ATTR_DATA_TYPE, hError ),
                                             hError, FIsUnicode ) ;
                         dataType = (UInt16)Marshal.ReadInt32 ( counterPtr ) ;
-                        __Global.checkError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
+                        __Global.CheckOciError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
                                                             0, __Global.OCI_ATTR_DATA_SIZE, hError ),
                                             hError, FIsUnicode ) ;
                         rawSize = (UInt16)Marshal.ReadInt32 ( counterPtr ) ;
@@ -480,11 +480,11 @@ namespace LorlaRel.RENNORIX
                                 _field.DataType = TDataType.Object ;
                                 resultPtr = Marshal.AllocHGlobal( 4 ) ;
                                 try {
-                                    __Global.checkError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
+                                    __Global.CheckOciError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
                                                                         resultPtr, __Global.OCI_ATTR_TYPE_NAME, hError ),
                                                             hError, FIsUnicode ) ;
                                     attributeSize = (UInt32)Marshal.ReadInt32 ( resultPtr ) ;
-                                    typeName = __Global.PtrToStringOCI ( Marshal.ReadIntPtr ( counterPtr ),
+                                    typeName = __Global.PtrToStringMax( Marshal.ReadIntPtr ( counterPtr ),
                                         (int)LorlaRel.RTL.__Global.Min( (long)attributeSize, 512L ),
                                         FIsUnicode
                                     );
@@ -493,11 +493,11 @@ namespace LorlaRel.RENNORIX
                                 }
                                 resultPtr = Marshal.AllocHGlobal( 4 ) ;
                                 try {
-                                    __Global.checkError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
+                                    __Global.CheckOciError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
                                                                         resultPtr, __Global.OCI_ATTR_SCHEMA_NAME, hError ),
                                                          hError, FIsUnicode ) ;
                                     attributeSize = (UInt32)Marshal.ReadInt32 ( resultPtr ) ;
-                                    schemaName = __Global.PtrToStringOCI ( Marshal.ReadIntPtr ( counterPtr ),
+                                    schemaName = __Global.PtrToStringMax( Marshal.ReadIntPtr ( counterPtr ),
                                         (int)LorlaRel.RTL.__Global.Min( (long)attributeSize, 512L ),
                                         FIsUnicode
                                     );
@@ -550,11 +550,11 @@ namespace LorlaRel.RENNORIX
                                 break;
 
                             case __Global.SQLT_NUM: {
-                                    __Global.checkError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
+                                    __Global.CheckOciError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
                                                                               0, __Global.OCI_ATTR_PRECISION, hError ),
                                                          hError, FIsUnicode ) ;
                                     precSize = (UInt16)Marshal.ReadInt32 (counterPtr) ;
-                                    __Global.checkError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
+                                    __Global.CheckOciError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
                                                                               0, __Global.OCI_ATTR_SCALE, hError ),
                                                          hError, FIsUnicode ) ;
                                     scale = (SByte)Marshal.ReadInt32( counterPtr ) ;
@@ -703,7 +703,7 @@ namespace LorlaRel.RENNORIX
                                 // Attribute code 16 is passed directly as a number. The value read
                                 // back becomes the field length for the timestamp and interval
                                 // types.
-                                __Global.checkError( __Global.OCIAttrGet( paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
+                                __Global.CheckOciError( __Global.OCIAttrGet( paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
                                                                           0, 16, hError ),
                                                      hError, FIsUnicode ) ;
                                 _field.length = (UInt16)Marshal.ReadInt32( counterPtr ) ;
@@ -750,7 +750,7 @@ namespace LorlaRel.RENNORIX
                                 break;
                         }
 
-                        __Global.checkError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
+                        __Global.CheckOciError( __Global.OCIAttrGet (paramDesc, __Global.OCI_DTYPE_PARAM, counterPtr,
                                                             0, __Global.OCI_ATTR_IS_NULL, hError),
                                              hError, FIsUnicode ) ;
                         // Only the low byte of the is-null attribute is kept. Zero means the
@@ -790,7 +790,7 @@ namespace LorlaRel.RENNORIX
                         try {
                             TOCI_Command CMD = CreateCommand( "ALTER SESSION SET CURRENT_SCHEMA = " + _schema ) ;
                             try {
-                                __Global.checkError( CMD.ExecuteNonQuery( 1 ), CMD.hError, FIsUnicode ) ;
+                                __Global.CheckOciError( CMD.ExecuteNonQuery( 1 ), CMD.hError, FIsUnicode ) ;
                             } finally {
                                 object cmdObj = CMD ;
                                 LorlaRel.RTL.__Global.FreeObject( ref cmdObj ) ;
@@ -806,24 +806,24 @@ namespace LorlaRel.RENNORIX
                 /// Rollback overwrites hTrans and leaves the first one unfreed.
                 /// </summary>
                 public void StartTransaction() {
-                    __Global.checkError( __Global.OCIHandleAlloc( hEnv, ref hTrans,
+                    __Global.CheckOciError( __Global.OCIHandleAlloc( hEnv, ref hTrans,
                                                                   __Global.OCI_HTYPE_TRANS, 0, 0 ),
                         hError, FIsUnicode ) ;
 
-                    __Global.checkError( __Global.OCIAttrSet( hSvcCtx, __Global.OCI_HTYPE_SVCCTX, hTrans,
+                    __Global.CheckOciError( __Global.OCIAttrSet( hSvcCtx, __Global.OCI_HTYPE_SVCCTX, hTrans,
                                                               0, __Global.OCI_ATTR_TRANS, hError ),
                         hError, FIsUnicode ) ;
 
                     // The 30 is the timeout argument passed to OCITransStart for this new
                     // transaction.
-                    __Global.checkError( __Global.OCITransStart( hSvcCtx, hError,
+                    __Global.CheckOciError( __Global.OCITransStart( hSvcCtx, hError,
                                                                  30,
                                                                  __Global.OCI_TRANS_NEW ),
                         hError, FIsUnicode ) ;
                     FInTransaction = true ;
                 }
                 public void Commit() {
-                    __Global.checkError( __Global.OCITransCommit( hSvcCtx, hError, 0 ),
+                    __Global.CheckOciError( __Global.OCITransCommit( hSvcCtx, hError, 0 ),
                         hError, FIsUnicode ) ;
                     // After a commit or rollback, the handle is detached and freed so the next
                     // StartTransaction begins with a clean context.
@@ -831,7 +831,7 @@ namespace LorlaRel.RENNORIX
                     FInTransaction = false ;
                 }
                 public void Rollback() {
-                    __Global.checkError( __Global.OCITransRollback( hSvcCtx, hError, 0 ),
+                    __Global.CheckOciError( __Global.OCITransRollback( hSvcCtx, hError, 0 ),
                         hError, FIsUnicode ) ;
                     freeTransaction() ;
                     FInTransaction = false ;

@@ -1,0 +1,8 @@
+namespace LorlaRel.RENNORIX
+{
+  /// <summary>OCI null indicator values.</summary>
+  internal enum OciInd
+  {
+    OCI_IND_NOTNULL = 0
+  }
+}
