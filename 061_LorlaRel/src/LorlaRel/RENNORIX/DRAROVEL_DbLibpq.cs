@@ -143,7 +143,7 @@ namespace LorlaRel.RENNORIX
             nint proc;
             // Codes 0, 1 and 2 return quietly; every other code becomes an EGIS_Exception. No
             // handle is stored here, so the caller owns the result.
-            int status = __Global.STq(libpqRes);
+            int status = (int)__Global.PQresultStatus(libpqRes);
             switch (status)
             {
                 case 0: // PGRES_EMPTY_QUERY
@@ -152,20 +152,20 @@ namespace LorlaRel.RENNORIX
                     return;
             }
 
-            proc = __Global.OTT(libpqRes);
-            string my_error = __Global.rN6(proc);
+            proc = __Global.PQresultErrorMessage(libpqRes);
+            string my_error = __Global.PtrToUtf8String(proc);
             // The server text comes first, and _message is used only when that text is empty.
             if (LorlaRel.RTL.__Global.IsStringEmpty(my_error))
                 my_error = _message;
 
-            proc = __Global.kTc(libpqRes, 67); // PG_DIAG_SQLSTATE
-            my_error = my_error + "\r\n(State) " + __Global.rN6(proc);
+            proc = __Global.PQresultErrorField(libpqRes, 67); // PG_DIAG_SQLSTATE
+            my_error = my_error + "\r\n(State) " + __Global.PtrToUtf8String(proc);
 
-            proc = __Global.kTc(libpqRes, 80); // PG_DIAG_STATEMENT_POSITION
+            proc = __Global.PQresultErrorField(libpqRes, 80); // PG_DIAG_STATEMENT_POSITION
             // StrToIntDef turns a missing or non-numeric position into -1, so the message always
             // ends with a number.
             my_error = my_error + "\r\n(Position)" +
-                LorlaRel.RTL.__Global.IntToStr(LorlaRel.RTL.__Global.StrToIntDef(__Global.rN6(proc), -1));
+                LorlaRel.RTL.__Global.IntToStr(LorlaRel.RTL.__Global.StrToIntDef(__Global.PtrToUtf8String(proc), -1));
 
             throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_SERVER_ERROR), my_error, 0);
         }
@@ -176,7 +176,7 @@ namespace LorlaRel.RENNORIX
             // The result handle and code are stored before the check. On an error, sqlQueryClose
             // can still release the handle, and code 7 makes it roll back.
             cursors[_cursor].fStmtRS = libpqRes;
-            cursors[_cursor].fStmtRC = __Global.STq(libpqRes);
+            cursors[_cursor].fStmtRC = (int)__Global.PQresultStatus(libpqRes);
             switch (cursors[_cursor].fStmtRC)
             {
                 case 0: // PGRES_EMPTY_QUERY
@@ -185,22 +185,22 @@ namespace LorlaRel.RENNORIX
                 case 9: // PGRES_SINGLE_TUPLE
                     cursors[_cursor].fRowNum = 0;
                     // fAffCount falls back to 0 when the returned text is empty or not a number.
-                    cursors[_cursor].fAffCount = LorlaRel.RTL.__Global.StrToIntDef(__Global.rN6(__Global.pT6(libpqRes)), 0);
+                    cursors[_cursor].fAffCount = LorlaRel.RTL.__Global.StrToIntDef(__Global.PtrToUtf8String(__Global.pT6(libpqRes)), 0);
                     cursors[_cursor].fCount = __Global.GT1(libpqRes);
                     return;
             }
 
-            proc = __Global.OTT(libpqRes);
-            string my_error = __Global.rN6(proc);
+            proc = __Global.PQresultErrorMessage(libpqRes);
+            string my_error = __Global.PtrToUtf8String(proc);
             if (LorlaRel.RTL.__Global.IsStringEmpty(my_error))
                 my_error = _message;
 
-            proc = __Global.kTc(libpqRes, 67); // PG_DIAG_SQLSTATE
-            my_error = my_error + "\r\n(State) " + __Global.rN6(proc);
+            proc = __Global.PQresultErrorField(libpqRes, 67); // PG_DIAG_SQLSTATE
+            my_error = my_error + "\r\n(State) " + __Global.PtrToUtf8String(proc);
 
-            proc = __Global.kTc(libpqRes, 80); // PG_DIAG_STATEMENT_POSITION
+            proc = __Global.PQresultErrorField(libpqRes, 80); // PG_DIAG_STATEMENT_POSITION
             my_error = my_error + "\r\n(Position)" +
-                LorlaRel.RTL.__Global.IntToStr(LorlaRel.RTL.__Global.StrToIntDef(__Global.rN6(proc), -1));
+                LorlaRel.RTL.__Global.IntToStr(LorlaRel.RTL.__Global.StrToIntDef(__Global.PtrToUtf8String(proc), -1));
 
             throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_SERVER_ERROR), my_error, 0);
         }
@@ -211,7 +211,7 @@ namespace LorlaRel.RENNORIX
             // the next post, exec or sqlTableClose.
             tableStatements[_id].stmtT = libpqRes;
             nint proc;
-            switch (__Global.STq(libpqRes))
+            switch ((int)__Global.PQresultStatus(libpqRes))
             {
                 case 0: // PGRES_EMPTY_QUERY
                 case 1: // PGRES_COMMAND_OK
@@ -220,17 +220,17 @@ namespace LorlaRel.RENNORIX
                     return;
             }
 
-            proc = __Global.OTT(libpqRes);
-            string my_error = __Global.rN6(proc);
+            proc = __Global.PQresultErrorMessage(libpqRes);
+            string my_error = __Global.PtrToUtf8String(proc);
             if (LorlaRel.RTL.__Global.IsStringEmpty(my_error))
                 my_error = _message;
 
-            proc = __Global.kTc(libpqRes, 67); // PG_DIAG_SQLSTATE
-            my_error = my_error + "\r\n(State) " + __Global.rN6(proc);
+            proc = __Global.PQresultErrorField(libpqRes, 67); // PG_DIAG_SQLSTATE
+            my_error = my_error + "\r\n(State) " + __Global.PtrToUtf8String(proc);
 
-            proc = __Global.kTc(libpqRes, 80); // PG_DIAG_STATEMENT_POSITION
+            proc = __Global.PQresultErrorField(libpqRes, 80); // PG_DIAG_STATEMENT_POSITION
             my_error = my_error + "\r\n(Position)" +
-                LorlaRel.RTL.__Global.IntToStr(LorlaRel.RTL.__Global.StrToIntDef(__Global.rN6(proc), -1));
+                LorlaRel.RTL.__Global.IntToStr(LorlaRel.RTL.__Global.StrToIntDef(__Global.PtrToUtf8String(proc), -1));
 
             throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_SERVER_ERROR), my_error, 0);
         }
@@ -258,7 +258,7 @@ namespace LorlaRel.RENNORIX
                 // come back as 0.
                 if (cursors[info._cursor].fStmtRS != System.IntPtr.Zero)
                 {
-                    _name = __Global.rN6(__Global.rTX(cursors[info._cursor].fStmtRS, info._index));
+                    _name = __Global.PtrToUtf8String(__Global.rTX(cursors[info._cursor].fStmtRS, info._index));
                     _type = (int)__Global.HTt(cursors[info._cursor].fStmtRS, info._index);
                     info._dSize = __Global.STo(cursors[info._cursor].fStmtRS, info._index);
                     int mod = __Global.BTr(cursors[info._cursor].fStmtRS, info._index);
@@ -331,10 +331,10 @@ namespace LorlaRel.RENNORIX
                 "", _sqlParameters, global::Internal.u2w.MetaClass.Instance);
 
             if (sharedConnection != null)
-                connectionHandle = (sharedConnection as global::Internal.u2w).PVz1();
+                connectionHandle = (sharedConnection as global::Internal.u2w).get_conn();
 
             if (noticeDelegate == null)
-                noticeDelegate = new T_noticeDelegate(__Global.qNu);
+                unsafe { noticeDelegate = new T_noticeDelegate(__Global.qNu); }
             // The delegate is kept in noticeDelegate and created only once. The native side holds
             // only its function pointer, so the delegate must outlive the connection.
             __Global.vNs(connectionHandle, System.Runtime.InteropServices.Marshal.GetFunctionPointerForDelegate(noticeDelegate), arg);
@@ -423,15 +423,15 @@ namespace LorlaRel.RENNORIX
                         // open.
                         string tmpq = LorlaRel.RTL.__Global.Format("CLOSE %s", new object[] { cursors[_cursor].cursorName });
 
-                        tmp = __Global.UNA(tmpq, ref tmpLength);
+                        tmp = __Global.ptr_from_string(tmpq, ref tmpLength);
                         try
                         {
                             // internal silent implementation - no user defined error will be raised
-                            try { checkCursorResult(__Global.KNg((sharedConnection as global::Internal.u2w).PVz1(), tmp), "failed on PQexec in sqlQueryClose", _cursor); } catch (System.Exception) { }
+                            try { checkCursorResult(__Global.PQexec((sharedConnection as global::Internal.u2w).get_conn(), tmp), "failed on PQexec in sqlQueryClose", _cursor); } catch (System.Exception) { }
                         }
                         finally
                         {
-                            __Global.TNL(ref tmp);
+                            __Global.ptr_done(ref tmp);
                         }
 
                         if (FOnSQLExecute != null)
@@ -446,7 +446,7 @@ namespace LorlaRel.RENNORIX
                 }
                 // The result is always released and the row state reset. Setting code 2 leaves the
                 // cursor in the same neutral state sqlQueryOpen starts from.
-                __Global.DTy(cursors[_cursor].fStmtRS);
+                __Global.PQclear(cursors[_cursor].fStmtRS);
                 cursors[_cursor].fStmtRS = System.IntPtr.Zero;
                 cursors[_cursor].fRowNum = 0;
                 cursors[_cursor].fCount = 0;
@@ -468,8 +468,8 @@ namespace LorlaRel.RENNORIX
                 // sqlTablePrepared reports false afterwards.
                 try
                 {
-                    __Global.DTy(tableStatements[_id].stmtFP);
-                    __Global.DTy(tableStatements[_id].stmtT);
+                    __Global.PQclear(tableStatements[_id].stmtFP);
+                    __Global.PQclear(tableStatements[_id].stmtT);
                 }
                 finally
                 {
@@ -482,12 +482,12 @@ namespace LorlaRel.RENNORIX
                     // TNL takes the handle by ref, so the value it leaves is written back into the
                     // slot.
                     tmp = tableStatements[_id].pValues[i];
-                    __Global.TNL(ref tmp);
+                    __Global.ptr_done(ref tmp);
                     tableStatements[_id].pValues[i] = tmp;
                 }
 
                 tmp = tableStatements[_id].command;
-                __Global.TNL(ref tmp);
+                __Global.ptr_done(ref tmp);
                 tableStatements[_id].command = tmp;
             }
         }
@@ -509,13 +509,13 @@ namespace LorlaRel.RENNORIX
                     {
                         // The result of the previous run is released before the new one is stored
                         // by checkTableResult.
-                        __Global.DTy(tableStatements[_id].stmtT);
+                        __Global.PQclear(tableStatements[_id].stmtT);
                     }
                     finally
                     {
                         tableStatements[_id].stmtT = System.IntPtr.Zero;
                     }
-                    checkTableResult(__Global.MNU((sharedConnection as global::Internal.u2w).PVz1(), tableStatements[_id].command,
+                    checkTableResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tableStatements[_id].command,
                             tableStatements[_id].nParams, null, tableStatements[_id].pValues, tableStatements[_id].pLengths, tableStatements[_id].pFormats, 1),
                         "failed on PQexecParams in sqlTablePost", _id);
                 }
@@ -527,13 +527,13 @@ namespace LorlaRel.RENNORIX
                     for (i = 0; i <= HB0; i++)
                     {
                         tmp = tableStatements[_id].pValues[i];
-                        __Global.TNL(ref tmp);
+                        __Global.ptr_done(ref tmp);
                         tableStatements[_id].pValues[i] = tmp;
                     }
                 }
                 try
                 {
-                    __Global.DTy(tableStatements[_id].stmtT);
+                    __Global.PQclear(tableStatements[_id].stmtT);
                 }
                 finally
                 {
@@ -565,13 +565,13 @@ namespace LorlaRel.RENNORIX
                 {
                     try
                     {
-                        __Global.DTy(tableStatements[_id].stmtT);
+                        __Global.PQclear(tableStatements[_id].stmtT);
                     }
                     finally
                     {
                         tableStatements[_id].stmtT = System.IntPtr.Zero;
                     }
-                    checkTableResult(__Global.MNU((sharedConnection as global::Internal.u2w).PVz1(), tableStatements[_id].command,
+                    checkTableResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tableStatements[_id].command,
                             tableStatements[_id].nParams, null, tableStatements[_id].pValues, tableStatements[_id].pLengths, tableStatements[_id].pFormats, 1),
                         "failed on PQexecParams in sqlTablePost", _id);
                 }
@@ -581,13 +581,13 @@ namespace LorlaRel.RENNORIX
                     for (i = 0; i <= HB0; i++)
                     {
                         tmp = tableStatements[_id].pValues[i];
-                        __Global.TNL(ref tmp);
+                        __Global.ptr_done(ref tmp);
                         tableStatements[_id].pValues[i] = tmp;
                     }
                 }
                 try
                 {
-                    __Global.DTy(tableStatements[_id].stmtT);
+                    __Global.PQclear(tableStatements[_id].stmtT);
                 }
                 finally
                 {
@@ -620,7 +620,7 @@ namespace LorlaRel.RENNORIX
                 // layout. The text after it is kept unmanaged in command and later executed with
                 // the parameters.
                 sqlTablePrepare(_id, LorlaRel.RTL.__Global.Copy(_query, 0, LorlaRel.RTL.__Global.Pos(new string(';', 1), _query) - 0));
-                tableStatements[_id].command = __Global.UNA(LorlaRel.RTL.__Global.Copy(_query, LorlaRel.RTL.__Global.Pos(new string(';', 1), _query) + 1,
+                tableStatements[_id].command = __Global.ptr_from_string(LorlaRel.RTL.__Global.Copy(_query, LorlaRel.RTL.__Global.Pos(new string(';', 1), _query) + 1,
                     _query != null ? _query.Length : 0), ref tmpLength);
             }
         }
@@ -637,7 +637,7 @@ namespace LorlaRel.RENNORIX
             if (tableStatements[_id].stmtFP == System.IntPtr.Zero)
             {
                 sqlTablePrepare(_id, LorlaRel.RTL.__Global.Copy(_query, 0, LorlaRel.RTL.__Global.Pos(new string(';', 1), _query) - 0));
-                tableStatements[_id].command = __Global.UNA(LorlaRel.RTL.__Global.Copy(_query, LorlaRel.RTL.__Global.Pos(new string(';', 1), _query) + 1,
+                tableStatements[_id].command = __Global.ptr_from_string(LorlaRel.RTL.__Global.Copy(_query, LorlaRel.RTL.__Global.Pos(new string(';', 1), _query) + 1,
                     _query != null ? _query.Length : 0), ref tmpLength);
             }
         }
@@ -653,15 +653,15 @@ namespace LorlaRel.RENNORIX
             // layout until sqlTableClose.
             if (tableStatements[_id].stmtFP == System.IntPtr.Zero)
             {
-                tmp = __Global.UNA(_query, ref tmpLength);
+                tmp = __Global.ptr_from_string(_query, ref tmpLength);
                 try
                 {
-                    tableStatements[_id].stmtFP = __Global.MNU((sharedConnection as global::Internal.u2w).PVz1(), tmp, 0, null, null, null, null, 1);
+                    tableStatements[_id].stmtFP = __Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tmp, 0, null, null, null, null, 1);
                     checkResult(tableStatements[_id].stmtFP, "failed on PQexecParams in sqlTablePrepare");
                 }
                 finally
                 {
-                    __Global.TNL(ref tmp);
+                    __Global.ptr_done(ref tmp);
                 }
 
                 // The prepare query's result columns define the parameters. Column count becomes
@@ -757,15 +757,15 @@ namespace LorlaRel.RENNORIX
                     if (FOnSQLExecute != null)
                         FOnSQLExecute.Invoke(LorlaRel.RTL.__Global.Format("[%d] %s", new object[] { _cursor, tmpq }));
 
-                    tmp = __Global.UNA(tmpq, ref tmpLength);
+                    tmp = __Global.ptr_from_string(tmpq, ref tmpLength);
                     try
                     {
-                        checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).PVz1(), tmp, 0, null, null, null, null, 1),
+                        checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tmp, 0, null, null, null, null, 1),
                                 "failed on PQexecParams in sqlQueryOpen", _cursor);
                     }
                     finally
                     {
-                        __Global.TNL(ref tmp);
+                        __Global.ptr_done(ref tmp);
                     }
                 }
                 catch (System.Exception)
@@ -773,21 +773,21 @@ namespace LorlaRel.RENNORIX
                     // When RN9 reports 1 for the connection, tNf is called on it and the statement
                     // is sent once more. The BEGIN is reissued only if no cursor transaction is
                     // counted yet. Any other value rethrows the first error.
-                    if (__Global.RN9((sharedConnection as global::Internal.u2w).PVz1()) == 1)
+                    if (__Global.PQstatus((sharedConnection as global::Internal.u2w).get_conn()) == 1)
                     {
-                        __Global.tNf((sharedConnection as global::Internal.u2w).PVz1());
+                        __Global.tNf((sharedConnection as global::Internal.u2w).get_conn());
                         if (openCursorTransactions == 0)
                             sqlExec("BEGIN READ ONLY");
 
-                        tmp = __Global.UNA(tmpq, ref tmpLength);
+                        tmp = __Global.ptr_from_string(tmpq, ref tmpLength);
                         try
                         {
-                            checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).PVz1(), tmp, 0, null, null, null, null, 1),
+                            checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tmp, 0, null, null, null, null, 1),
                                     "failed on PQexecParams in sqlQueryOpen", _cursor);
                         }
                         finally
                         {
-                            __Global.TNL(ref tmp);
+                            __Global.ptr_done(ref tmp);
                         }
                     }
                     else
@@ -804,22 +804,22 @@ namespace LorlaRel.RENNORIX
                 if (FOnSQLExecute != null)
                     FOnSQLExecute.Invoke(LorlaRel.RTL.__Global.Format("[%d] %s", new object[] { _cursor, _query }));
 
-                tmp = __Global.UNA(_query, ref tmpLength);
+                tmp = __Global.ptr_from_string(_query, ref tmpLength);
                 try
                 {
                     try
                     {
-                        checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).PVz1(), tmp, 0, null, null, null, null, 1),
+                        checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tmp, 0, null, null, null, null, 1),
                             "failed on PQexecParams in sqlQueryOpen", _cursor);
                     }
                     catch (System.Exception)
                     {
                         // Same single retry as the cursor branch, reusing the unmanaged text in
                         // tmp. That text is released only in the outer finally.
-                        if (__Global.RN9((sharedConnection as global::Internal.u2w).PVz1()) == 1)
+                        if (__Global.PQstatus((sharedConnection as global::Internal.u2w).get_conn()) == 1)
                         {
-                            __Global.tNf((sharedConnection as global::Internal.u2w).PVz1());
-                            checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).PVz1(), tmp, 0, null, null, null, null, 1),
+                            __Global.tNf((sharedConnection as global::Internal.u2w).get_conn());
+                            checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tmp, 0, null, null, null, null, 1),
                                 "failed on PQexecParams in sqlQueryOpen", _cursor);
                         }
                         else
@@ -828,7 +828,7 @@ namespace LorlaRel.RENNORIX
                 }
                 finally
                 {
-                    __Global.TNL(ref tmp);
+                    __Global.ptr_done(ref tmp);
                 }
             }
 
@@ -870,16 +870,16 @@ namespace LorlaRel.RENNORIX
             if (FOnSQLExecute != null)
                 FOnSQLExecute.Invoke(_command);
 
-            tmp = __Global.UNA(_command, ref tmpLength);
+            tmp = __Global.ptr_from_string(_command, ref tmpLength);
             try
             {
-                tmp2 = __Global.KNg(connectionHandle, tmp);
+                tmp2 = __Global.PQexec(connectionHandle, tmp);
                 checkResult(tmp2, "Failed to exec command");
             }
             finally
             {
-                __Global.DTy(tmp2);
-                __Global.TNL(ref tmp);
+                __Global.PQclear(tmp2);
+                __Global.ptr_done(ref tmp);
             }
         }
 
@@ -892,18 +892,18 @@ namespace LorlaRel.RENNORIX
             {
                 string tmp_qry = LorlaRel.RTL.__Global.Format("MOVE ABSOLUTE 0 IN %s", new object[] { cursors[_cursor].cursorName });
 
-                tmp = __Global.UNA(tmp_qry, ref tmpLength);
+                tmp = __Global.ptr_from_string(tmp_qry, ref tmpLength);
                 try
                 {
                     if (FOnSQLExecute != null)
                         FOnSQLExecute.Invoke(LorlaRel.RTL.__Global.Format("[%d] %s", new object[] { _cursor, tmp_qry }));
 
-                    checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).PVz1(), tmp, 0, null, null, null, null, 1),
+                    checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tmp, 0, null, null, null, null, 1),
                         "failed on PQexecParams in sqlQueryMoveFirst", _cursor);
                 }
                 finally
                 {
-                    __Global.TNL(ref tmp);
+                    __Global.ptr_done(ref tmp);
                 }
                 sqlQueryMoveNext(_cursor);
             }
@@ -940,7 +940,7 @@ namespace LorlaRel.RENNORIX
                 // sqlQueryEof reports as the end.
                 string tmp_qry = LorlaRel.RTL.__Global.Format("FETCH FORWARD %d FROM %s", new object[] { RowsetSize, cursors[_cursor].cursorName });
 
-                tmp = __Global.UNA(tmp_qry, ref tmpLength);
+                tmp = __Global.ptr_from_string(tmp_qry, ref tmpLength);
                 try
                 {
                     if (FOnSQLExecute != null)
@@ -948,7 +948,7 @@ namespace LorlaRel.RENNORIX
 
                     try
                     {
-                        checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).PVz1(), tmp, 0, null, null, null, null, 1),
+                        checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tmp, 0, null, null, null, null, 1),
                             "failed on PQexecParams in sqlQueryMoveNext", _cursor);
                     }
                     catch (System.Exception)
@@ -961,7 +961,7 @@ namespace LorlaRel.RENNORIX
                 }
                 finally
                 {
-                    __Global.TNL(ref tmp);
+                    __Global.ptr_done(ref tmp);
                 }
             }
             else if (cursors[_cursor].fStmtRS != System.IntPtr.Zero)
@@ -1117,7 +1117,7 @@ namespace LorlaRel.RENNORIX
             nint tmp;
             int tmpLength = 0;
 
-            tmp = __Global.UNA(_name, ref tmpLength);
+            tmp = __Global.ptr_from_string(_name, ref tmpLength);
             int result;
             try
             {
@@ -1126,14 +1126,14 @@ namespace LorlaRel.RENNORIX
                 result = __Global.dTR(tableStatements[_id].stmtFP, tmp);
                 if (result < 0)
                 {
-                    __Global.TNL(ref tmp);
-                    tmp = __Global.UNA(quoteName(_name), ref tmpLength);
+                    __Global.ptr_done(ref tmp);
+                    tmp = __Global.ptr_from_string(quoteName(_name), ref tmpLength);
                     result = __Global.dTR(tableStatements[_id].stmtFP, tmp);
                 }
             }
             finally
             {
-                __Global.TNL(ref tmp);
+                __Global.ptr_done(ref tmp);
             }
             return result;
         }
@@ -1166,13 +1166,13 @@ namespace LorlaRel.RENNORIX
                     vt = __Global.GetVariantType(_val);
                     switch (vt)
                     {
-                        case DRAROVEL_VariantType.String: tableStatements[_id].pValues[i] = __Global.UNA(_val as string, ref tableStatements[_id].pLengths[i]); break;
-                        case DRAROVEL_VariantType.Char: tableStatements[_id].pValues[i] = __Global.UNA(_val as string, ref tableStatements[_id].pLengths[i]); break;
+                        case DRAROVEL_VariantType.WideString: tableStatements[_id].pValues[i] = __Global.ptr_from_string(_val as string, ref tableStatements[_id].pLengths[i]); break;
+                        case DRAROVEL_VariantType.AnsiString: tableStatements[_id].pValues[i] = __Global.ptr_from_string(_val as string, ref tableStatements[_id].pLengths[i]); break;
                         case DRAROVEL_VariantType.Boolean:
                             if (LorlaRel.RTL.__Global.VarToBoolean(_val))
-                                tableStatements[_id].pValues[i] = __Global.UNA(new string('1', 1), ref tableStatements[_id].pLengths[i]);
+                                tableStatements[_id].pValues[i] = __Global.ptr_from_string(new string('1', 1), ref tableStatements[_id].pLengths[i]);
                             else
-                                tableStatements[_id].pValues[i] = __Global.UNA(new string('0', 1), ref tableStatements[_id].pLengths[i]);
+                                tableStatements[_id].pValues[i] = __Global.ptr_from_string(new string('0', 1), ref tableStatements[_id].pLengths[i]);
                             break;
                     }
                     // Text-like values and uuid go out as text with format 0. libpq ignores the
@@ -1202,7 +1202,7 @@ namespace LorlaRel.RENNORIX
                 case 1700:
                     // numeric uses dot-decimal text to match the text format chosen for 1700 in
                     // sqlTablePrepare.
-                    tableStatements[_id].pValues[i] = __Global.UNA(LorlaRel.RTL.__Global.DotFloatToStr(LorlaRel.RTL.__Global.VarToDouble(_val)), ref tableStatements[_id].pLengths[i]);
+                    tableStatements[_id].pValues[i] = __Global.ptr_from_string(LorlaRel.RTL.__Global.DotFloatToStr(LorlaRel.RTL.__Global.VarToDouble(_val)), ref tableStatements[_id].pLengths[i]);
                     break;
                 // float
                 case 700:
@@ -1653,8 +1653,8 @@ namespace LorlaRel.RENNORIX
             // Without a connection the message is empty rather than an error.
             if (connectionHandle != System.IntPtr.Zero)
             {
-                proc = __Global.xNM(connectionHandle);
-                result = __Global.rN6(proc);
+                proc = __Global.PQerrorMessage(connectionHandle);
+                result = __Global.PtrToUtf8String(proc);
             }
 
             return result;
@@ -1908,8 +1908,8 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
-        /// Returns 0 when oVzt is 0 or above 64, or when the low 6 bits of yVzo exceed oVzt. These
-        /// bounds keep pointPos and the tVzr index in range.
+        /// Returns 0 when _buf is 0 or above 64, or when the low 6 bits of _rdwr exceed _buf. These
+        /// bounds keep pointPos and the _pub_key index in range.
         /// </summary>
         internal static double readNumeric(ref T_valueReader record, global::Internal.v2z _numeric_struct)
         {
@@ -1918,37 +1918,121 @@ namespace LorlaRel.RENNORIX
             int pos;
 
             double result = 0;
-            if (_numeric_struct.oVzt == 0)
+            if (_numeric_struct._buf == 0)
                 return result;
-            if ((_numeric_struct.oVzt > 64) || ((_numeric_struct.yVzo & 0x3F) > _numeric_struct.oVzt))
+            if ((_numeric_struct._buf > 64) || ((_numeric_struct._rdwr & 0x3F) > _numeric_struct._buf))
                 return result;
 
             digits = "";
-            // pointPos is oVzt minus the scale in the low 6 bits of yVzo. The decimal point goes
+            // pointPos is _buf minus the scale in the low 6 bits of _rdwr. The decimal point goes
             // before the digit at that position.
-            pointPos = (byte)(_numeric_struct.oVzt - (_numeric_struct.yVzo & 0x3F));
-            int HB0 = _numeric_struct.oVzt - 1;
+            pointPos = (byte)(_numeric_struct._buf - (_numeric_struct._rdwr & 0x3F));
+            int HB0 = _numeric_struct._buf - 1;
             for (pos = 0; pos <= HB0; pos++)
             {
                 if (pos == pointPos)
                 {
-                    // A point before the first digit gets a leading "0", so oVzt 2, scale 2 and
-                    // tVzr {0x05} give "0.05".
+                    // A point before the first digit gets a leading "0", so _buf 2, scale 2 and
+                    // _pub_key {0x05} give "0.05".
                     if (pos == 0)
                         digits += "0";
                     digits += ".";
                 }
 
-                // Digits are packed two per byte, high nibble first. oVzt 4, scale 2 and tVzr
+                // Digits are packed two per byte, high nibble first. _buf 4, scale 2 and _pub_key
                 // {0x12, 0x34} give "12.34".
                 if ((pos & 0x1) == 0)
-                    digits += new string((char)(short)(((_numeric_struct.tVzr[pos / 2] & 0xF0) >> 4) + 48), 1);
+                    digits += new string((char)(short)(((_numeric_struct._pub_key[pos / 2] & 0xF0) >> 4) + 48), 1);
                 else
-                    digits += new string((char)(short)((_numeric_struct.tVzr[pos / 2] & 0x0F) + 48), 1);
+                    digits += new string((char)(short)((_numeric_struct._pub_key[pos / 2] & 0x0F) + 48), 1);
             }
             result = LorlaRel.RTL.__Global.DotStrToFloat(digits);
 
             return result;
+        }
+
+        /// <summary>
+        /// Reads a big-endian int2 value.
+        /// </summary>
+        internal static short tVKC(ref T_valueReader record)
+        {
+            byte[] tmpdata = new byte[2];
+            System.Runtime.InteropServices.Marshal.Copy(record.ptvar, tmpdata, 0, 2);
+            return (short)((tmpdata[0] << 8) | tmpdata[1]);
+        }
+
+        /// <summary>
+        /// Reads a big-endian int4 value; readDate reads its day count through it.
+        /// </summary>
+        internal static int tVKf(ref T_valueReader record)
+        {
+            byte[] tmpdata = new byte[4];
+            System.Runtime.InteropServices.Marshal.Copy(record.ptvar, tmpdata, 0, 4);
+            return (tmpdata[0] << 24) | (tmpdata[1] << 16) | (tmpdata[2] << 8) | tmpdata[3];
+        }
+
+        /// <summary>
+        /// Reader of type 27 (tid); its reading is lost. Raises, so the value reads as Unassigned.
+        /// </summary>
+        internal static object CVKa(ref T_valueReader record)
+        {
+            throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_LAYERSQLERROR), "lost reader CVKa (type 27)", 0);
+        }
+
+        /// <summary>
+        /// Reads a binary numeric (int2 digit count, weight, sign and display scale, then the
+        /// base-10000 digits) into the packed decimal digits readNumeric takes: the digits from the
+        /// first integer position down to the display scale, two per byte. The sign is applied to
+        /// readNumeric's result.
+        /// </summary>
+        internal static double YVKh(ref T_valueReader record)
+        {
+            byte[] head = new byte[8];
+            System.Runtime.InteropServices.Marshal.Copy(record.ptvar, head, 0, 8);
+            int ndigits = (short)((head[0] << 8) | head[1]);
+            int weight  = (short)((head[2] << 8) | head[3]);
+            int sign    = (head[4] << 8) | head[5];
+            int dscale  = (short)((head[6] << 8) | head[7]);
+            int[] groups = new int[System.Math.Max(ndigits, 0)];
+            byte[] tmpdata = new byte[2 * groups.Length];
+            if (groups.Length > 0)
+                System.Runtime.InteropServices.Marshal.Copy(record.ptvar + 8, tmpdata, 0, tmpdata.Length);
+            for (int i = 0; i < groups.Length; i++)
+                groups[i] = (tmpdata[2 * i] << 8) | tmpdata[2 * i + 1];
+
+            // Decimal digits: group k stands for 10000^(weight - k); the integer part comes
+            // from groups 0..weight, the fraction gives dscale digits.
+            var text = new System.Text.StringBuilder();
+            for (int g = 0; g <= weight; g++)
+                text.Append((g < groups.Length ? groups[g] : 0).ToString("0000"));
+            var frac = new System.Text.StringBuilder();
+            for (int g = weight + 1; frac.Length < dscale; g++)
+                frac.Append((g >= 0 && g < groups.Length ? groups[g] : 0).ToString("0000"));
+            if (frac.Length > dscale)
+                frac.Length = dscale;
+            string digits = text.ToString().TrimStart('0') + frac.ToString();
+            int scale = dscale;
+            if (digits.Length > 64)
+            {
+                scale -= digits.Length - 64;
+                digits = digits.Substring(0, 64);
+            }
+            if (scale < 0)
+                scale = 0;
+
+            var bcd = new global::Internal.v2z();
+            bcd._buf = (byte)digits.Length;
+            bcd._rdwr = (byte)(scale & 0x3F);
+            for (int pos = 0; pos < digits.Length; pos++)
+            {
+                int d = digits[pos] - '0';
+                if ((pos & 0x1) == 0)
+                    bcd._pub_key[pos / 2] |= (byte)(d << 4);
+                else
+                    bcd._pub_key[pos / 2] |= (byte)d;
+            }
+            double result = readNumeric(ref record, bcd);
+            return sign == 0x4000 ? -result : result;
         }
 
         internal static bool readBoolean(ref T_valueReader record)
@@ -1992,7 +2076,7 @@ namespace LorlaRel.RENNORIX
             // When vVzO() is true, the 8 bytes are an integer divided by 1,000,000; otherwise they
             // are a double taken as is. Both branches must give the same unit before the division
             // by 86400 turns it into days.
-            if ((record.owner.sharedConnection as global::Internal.u2w).vVzO())
+            if ((record.owner.sharedConnection as global::Internal.u2w).is_INTEGER_DATETIMES())
                 tmpvalue = System.BitConverter.ToInt64(tmpdata, 0) / 1000000d;
             else
                 tmpvalue = System.BitConverter.ToDouble(tmpdata, 0);
@@ -2021,7 +2105,7 @@ namespace LorlaRel.RENNORIX
                 tmpdata[i] = tmpdata[7 - i];
                 tmpdata[7 - i] = a;
             }
-            if ((record.owner.sharedConnection as global::Internal.u2w).vVzO())
+            if ((record.owner.sharedConnection as global::Internal.u2w).is_INTEGER_DATETIMES())
                 tmpvalue = System.BitConverter.ToInt64(tmpdata, 0) / 1000000.0d;
             else
                 tmpvalue = System.BitConverter.ToDouble(tmpdata, 0);
@@ -2039,7 +2123,7 @@ namespace LorlaRel.RENNORIX
 
         internal static string readString(ref T_valueReader record)
         {
-            string result = __Global.rN6(record.ptvar);
+            string result = __Global.PtrToUtf8String(record.ptvar);
             return result;
         }
 
@@ -2223,7 +2307,7 @@ namespace LorlaRel.RENNORIX
 
             value = value * 86400d;
             tmpdata = System.BitConverter.GetBytes(value);
-            if ((sharedConnection as global::Internal.u2w).vVzO())
+            if ((sharedConnection as global::Internal.u2w).is_INTEGER_DATETIMES())
                 value = System.BitConverter.ToInt64(tmpdata, 0) * 1000000L;
             else
                 value = System.BitConverter.ToDouble(tmpdata, 0);
@@ -2250,7 +2334,7 @@ namespace LorlaRel.RENNORIX
             // readTimestamp adds back are taken off.
             value = value - 3155846400.0d;
             tmpdata = System.BitConverter.GetBytes(value);
-            if ((sharedConnection as global::Internal.u2w).vVzO())
+            if ((sharedConnection as global::Internal.u2w).is_INTEGER_DATETIMES())
                 value = System.BitConverter.ToInt64(tmpdata, 0) * 1000000L;
             else
                 value = System.BitConverter.ToDouble(tmpdata, 0);
