@@ -122,15 +122,15 @@ namespace LorlaRel.RENNORIX
       if ( LorlaRel.RTL.__Global.IsStringEmpty( sDLLPath ) )
         sDLLPath = "gdal300.dll";
 
-      GDAL = new DRAROVEL_LibraryGDAL();
-      if ( !( ( DRAROVEL_LibraryGDAL )GDAL ).Load( sDLLPath ) )
+      GDAL = new T_GDALLib();
+      if ( !( ( T_GDALLib )GDAL ).LoadDLL( sDLLPath ) )
         return result;
 
       result = true;
       lGDALLoaded = true;
       // All drivers are registered once, right after the first load. Driver lookups and opens
       // depend on this registration.
-      DRAROVEL_LibraryGDAL.RegisterAll();
+      T_GDALLib.GDALAllRegister();
 
       return result;
     }
@@ -149,21 +149,21 @@ namespace LorlaRel.RENNORIX
     )
     {
       int i;
-      DRAROVEL_LibraryGDALDriver drivers;
-      DRAROVEL_LibraryGDALDriver driver;
+      T_GDALDriver drivers;
+      T_GDALDriver driver;
       string ext;
       string result = "";
 
       if ( !loadedGDAL() )
         return result;
 
-      drivers = new DRAROVEL_LibraryGDALDriver( "",
-                                            GDAL as DRAROVEL_LibraryGDAL );
+      drivers = new T_GDALDriver( "",
+                                            GDAL as T_GDALLib );
       try
       {
         // The first driver whose extension matches (case ignored) wins, so ordering in GDAL's
         // driver list decides between drivers that share an extension.
-        for ( i = 0; i <= drivers.DriverCount - 1; i++ )
+        for ( i = 0; i <= drivers.GetDriverCount() - 1; i++ )
         {
           driver = drivers.GetDriver( i );
           try
@@ -171,10 +171,10 @@ namespace LorlaRel.RENNORIX
             if ( driver == null )
               continue;
 
-            ext = "." + driver.GetExtension();
+            ext = "." + driver.Extension;
             if ( LorlaRel.RTL.__Global.CompareText( ext, _ext ) == 0 )
             {
-              result = driver.GetShortName();
+              result = driver.ShortName;
               return result;
             }
           }
@@ -182,7 +182,7 @@ namespace LorlaRel.RENNORIX
           {
             object pDriver = driver;
             LorlaRel.RTL.__Global.FreeObject( ref pDriver );
-            driver = (DRAROVEL_LibraryGDALDriver)pDriver;
+            driver = (T_GDALDriver)pDriver;
           }
         } // for
       }
@@ -190,7 +190,7 @@ namespace LorlaRel.RENNORIX
       {
         object pDrivers = drivers;
         LorlaRel.RTL.__Global.FreeObject( ref pDrivers );
-        drivers = (DRAROVEL_LibraryGDALDriver)pDrivers;
+        drivers = (T_GDALDriver)pDrivers;
       }
 
       // This fallback covers extensions that no driver reports as its primary one. An empty result
@@ -243,25 +243,25 @@ namespace LorlaRel.RENNORIX
       int    _type
     )
     {
-      DRAROVEL_LibraryGDALDriver driver;
+      T_GDALDriver driver;
       bool result = false;
 
       if ( !loadedGDAL() )
         return result;
 
-      driver = new DRAROVEL_LibraryGDALDriver( _drv, GDAL as DRAROVEL_LibraryGDAL );
-      result = ( driver != null ) && driver.Loaded();
+      driver = new T_GDALDriver( _drv, GDAL as T_GDALLib );
+      result = ( driver != null ) && driver.IsValid;
       if ( !result )
         return result;
       ds = driver.CreateDataset( FPath, Width, Height, _bands, _type, pCreationOptions );
-      result = ( ds != null ) && ( ds as DRAROVEL_LibraryGDALDataset ).Loaded();
+      result = ( ds != null ) && ( ds as T_GDALDataset ).IsValid;
       if ( !result )
         return result;
       // A dataset that was created but has no valid georeference raises an exception instead of
       // returning false, so callers only see false for driver or creation failures.
-      if ( !( ds as DRAROVEL_LibraryGDALDataset ).SetExtent( Width, Height, FExtent, FCS ) )
+      if ( !( ds as T_GDALDataset ).Build( Width, Height, FExtent, FCS ) )
         throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_FILEWRITE ) + "\r\n" +
-          LorlaRel.RTL.__Global.Format( "%s", ( ds as DRAROVEL_LibraryGDALDataset ).LastErrorMsg ),
+          LorlaRel.RTL.__Global.Format( "%s", ( ds as T_GDALDataset ).LastError ),
           this.Path, 0
         );
 
@@ -543,7 +543,7 @@ namespace LorlaRel.RENNORIX
       string result = default( string );
 
       if ( ds != null )
-        result = ( ds as DRAROVEL_LibraryGDALDataset ).GetInfo() ;
+        result = ( ds as T_GDALDataset ).GetInfo() ;
 
       return result;
     }
@@ -560,12 +560,12 @@ namespace LorlaRel.RENNORIX
       if ( !loadedGDAL() )
         raiseGDALWrongInit();
 
-      ds = new DRAROVEL_LibraryGDALDataset( Path, 0,
-                                        GDAL as DRAROVEL_LibraryGDAL );
-      if ( !( ds as DRAROVEL_LibraryGDALDataset ).Loaded() )
+      ds = new T_GDALDataset( Path, 0,
+                                        GDAL as T_GDALLib );
+      if ( !( ds as T_GDALDataset ).IsValid )
         throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_FILEREAD ) + "\r\n" +
                                   LorlaRel.RTL.__Global.Format( "%s",
-                                                ( ds as DRAROVEL_LibraryGDALDataset ).LastErrorMsg ),
+                                                ( ds as T_GDALDataset ).LastError ),
                                   Path, 0
                                 );
 
@@ -589,12 +589,12 @@ namespace LorlaRel.RENNORIX
                 object pds = ds;
                 LorlaRel.RTL.__Global.FreeObject( ref pds );
                 ds = (object)pds;
-                ds = new DRAROVEL_LibraryGDALDataset( pTemp.get_ValueFromIndex( i ), 0,
-                                                  GDAL as DRAROVEL_LibraryGDAL );
-                if ( !( ds as DRAROVEL_LibraryGDALDataset ).Loaded() )
+                ds = new T_GDALDataset( pTemp.get_ValueFromIndex( i ), 0,
+                                                  GDAL as T_GDALLib );
+                if ( !( ds as T_GDALDataset ).IsValid )
                   throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_FILEREAD ) + "\r\n" +
                                             LorlaRel.RTL.__Global.Format( "%s",
-                                                ( ds as DRAROVEL_LibraryGDALDataset ).LastErrorMsg ),
+                                                ( ds as T_GDALDataset ).LastError ),
                                             sSubDataset, 0
                                           );
 
@@ -639,7 +639,7 @@ namespace LorlaRel.RENNORIX
         switch ( SubFormat.PixelFormat )
         {
           case DRAROVEL_PixelFormat.Bit1:
-          case DRAROVEL_PixelFormat.Gray8:  return createDataset(drv, 1, 1) ;
+          case DRAROVEL_PixelFormat.Bit8:   return createDataset(drv, 1, 1) ;
           case DRAROVEL_PixelFormat.RGB:    return createDataset(drv, 3, 1) ;
           case DRAROVEL_PixelFormat.ARGB:   return createDataset(drv, 4, 1) ;
           case DRAROVEL_PixelFormat.Custom:
@@ -665,7 +665,7 @@ namespace LorlaRel.RENNORIX
     {
       string ext;
       string drv;
-      DRAROVEL_LibraryGDALDriver driver;
+      T_GDALDriver driver;
       bool result = false;
 
       ext = __Global.GetFileExt( FPath ) ;
@@ -673,16 +673,16 @@ namespace LorlaRel.RENNORIX
 
       if ( !LorlaRel.RTL.__Global.IsStringEmpty(drv))
       {
-        driver = new DRAROVEL_LibraryGDALDriver( drv, GDAL as DRAROVEL_LibraryGDAL );
+        driver = new T_GDALDriver( drv, GDAL as T_GDALLib );
         try
         {
-          result = ( driver != null ) && driver.Loaded() && driver.CanCreate();
+          result = ( driver != null ) && driver.IsValid && driver.CanCreate;
         }
         finally
         {
           object pa5 = driver;
           LorlaRel.RTL.__Global.FreeObject( ref pa5 );
-          driver = (DRAROVEL_LibraryGDALDriver)pa5;
+          driver = (T_GDALDriver)pa5;
         }
       }
 
@@ -765,14 +765,14 @@ namespace LorlaRel.RENNORIX
       if ( ds == null ) return;
 
       int drv;
-      DRAROVEL_LibraryGDALDataset _ds = ds as DRAROVEL_LibraryGDALDataset;
-      _xSize = _ds.Width;
-      _ySize = _ds.Height;
+      T_GDALDataset _ds = ds as T_GDALDataset;
+      _xSize = _ds.XSize;
+      _ySize = _ds.YSize;
 
       if ( !LorlaRel.RTL.__Global.IsStringEmpty( _ds.Projection ) )
         _csWkt = _ds.Projection;
-      else if ( !LorlaRel.RTL.__Global.IsStringEmpty( _ds.ProjectionRef() ) )
-        _csWkt = _ds.ProjectionRef() ;
+      else if ( !LorlaRel.RTL.__Global.IsStringEmpty( _ds.Projection ) )
+        _csWkt = _ds.Projection ;
       else
         _csWkt = "";
 
@@ -787,15 +787,15 @@ namespace LorlaRel.RENNORIX
 
       _scaleX = _ds.ScaleX;
       _scaleY = _ds.ScaleY;
-      // The X extent always grows rightward from _ds.Min.X. A negative scale is negated, so with
+      // The X extent always grows rightward from _ds.Origin.X. A negative scale is negated, so with
       // scale -10 and 200 columns XMax is XMin + 2000.
       if ( _scaleX > 0 ) {
-        _extent.XMin = _ds.Min.X;
+        _extent.XMin = _ds.Origin.X;
         _extent.XMax = _extent.XMin + (_scaleX * _xSize);
       }
       else
       {
-        _extent.XMin = _ds.Min.X;
+        _extent.XMin = _ds.Origin.X;
         _extent.XMax = _extent.XMin - (_scaleX * _xSize);
       }
 
@@ -803,12 +803,12 @@ namespace LorlaRel.RENNORIX
       // down to YMin, whatever the scale's sign.
       if ( _scaleY > 0 )
       {
-        _extent.YMax = _ds.Min.Y;
+        _extent.YMax = _ds.Origin.Y;
         _extent.YMin = _extent.YMax - (_scaleY * _ySize);
       }
       else
       {
-        _extent.YMax = _ds.Min.Y;
+        _extent.YMax = _ds.Origin.Y;
         _extent.YMin = _extent.YMax + (_scaleY * _ySize);
       }
 
@@ -857,7 +857,7 @@ namespace LorlaRel.RENNORIX
         // when at least four slots exist, which keeps _channels[3] in range.
         for ( int i = 1; i <= _bands; i++ )
         {
-          drv = (_ds.GetRasterBand(i) as DRAROVEL_LibraryGDALRasterBand).ColorInterpretID;
+          drv = (_ds.GetRasterBand(i) as T_GDALRasterBand).ColorInt;
 
           if ( drv == 3 /* GCI_RedBand */ )
             _channels[2] = i;
@@ -914,20 +914,20 @@ namespace LorlaRel.RENNORIX
     {
       if ( ds == null ) return;
 
-      DRAROVEL_LibraryGDALRasterBand band;
-      DRAROVEL_LibraryGDALDataset _ds = ds as DRAROVEL_LibraryGDALDataset;
+      T_GDALRasterBand band;
+      T_GDALDataset _ds = ds as T_GDALDataset;
       band = _ds.GetRasterBand( _id );
 
       if ( band != null )
       {
-        _xSize    = band.Width;
-        _dataType = band.GetTypeName();
+        _xSize    = band.XSize;
+        _dataType = band.DataTypeName;
         _zMin     = (float)band.MinValue;
         _zMax     = (float)band.MaxValue;
         _noData   = band.NoDataValue;
-        _colorInt = band.GetColorInterpretationString();
-        _colors   = band.GetColorCount();
-        _dataSize = band.GetDataSize();
+        _colorInt = band.ColorIntName;
+        _colors   = band.ColorTableCount;
+        _dataSize = band.DataTypeSize;
       }
     }
 
@@ -951,13 +951,13 @@ namespace LorlaRel.RENNORIX
                                             int _colorIndex
   )
     {
-      DRAROVEL_LibraryGDALRasterBand band;
-      DRAROVEL_LibraryGDALDataset _ds;
+      T_GDALRasterBand band;
+      T_GDALDataset _ds;
       byte result = 0;
 
       if ( ds == null ) return result;
 
-      _ds = ds as DRAROVEL_LibraryGDALDataset;
+      _ds = ds as T_GDALDataset;
       band = _ds.GetRasterBand( _id );
 
       if ( band != null )
@@ -1005,8 +1005,8 @@ namespace LorlaRel.RENNORIX
     {
       if ( ds == null ) return;
 
-      DRAROVEL_LibraryGDALRasterBand band;
-      DRAROVEL_LibraryGDALDataset _ds = ds as DRAROVEL_LibraryGDALDataset;
+      T_GDALRasterBand band;
+      T_GDALDataset _ds = ds as T_GDALDataset;
       band = _ds.GetRasterBand( _id );
 
       // The buffer stays pinned for the native call, and the handle is freed even if RasterIO
@@ -1063,8 +1063,8 @@ namespace LorlaRel.RENNORIX
     {
       if ( ds == null ) return;
 
-      DRAROVEL_LibraryGDALRasterBand band;
-      DRAROVEL_LibraryGDALDataset _ds = ds as DRAROVEL_LibraryGDALDataset;
+      T_GDALRasterBand band;
+      T_GDALDataset _ds = ds as T_GDALDataset;
       band = _ds.GetRasterBand( _id );
 
       // The buffer type follows the band's own data type. The byte buffer must therefore be large
@@ -1074,7 +1074,7 @@ namespace LorlaRel.RENNORIX
       {
         if ( band != null )
           band.RasterIO( 0, _xOff, _yOff, _xSize, _ySize, hbuf.AddrOfPinnedObject(),
-                         _bufXSize, _bufYSize, band.DataTypeID );
+                         _bufXSize, _bufYSize, band.DataType );
       }
       finally
       {
@@ -1121,8 +1121,8 @@ namespace LorlaRel.RENNORIX
     {
       if ( ds == null ) return;
 
-      DRAROVEL_LibraryGDALRasterBand band;
-      DRAROVEL_LibraryGDALDataset _ds = ds as DRAROVEL_LibraryGDALDataset;
+      T_GDALRasterBand band;
+      T_GDALDataset _ds = ds as T_GDALDataset;
       band = _ds.GetRasterBand( _id );
 
       // Writes always pass byte data (type 1), and GDAL converts it to the band's type.
@@ -1178,8 +1178,8 @@ namespace LorlaRel.RENNORIX
     {
       if ( ds == null ) return;
 
-      DRAROVEL_LibraryGDALRasterBand band;
-      DRAROVEL_LibraryGDALDataset _ds = ds as DRAROVEL_LibraryGDALDataset;
+      T_GDALRasterBand band;
+      T_GDALDataset _ds = ds as T_GDALDataset;
       band = _ds.GetRasterBand( _id );
 
       GCHandle hbuf = GCHandle.Alloc( _buffer, GCHandleType.Pinned );
@@ -1212,22 +1212,22 @@ namespace LorlaRel.RENNORIX
 
       // This uses its own library instance and frees it afterwards. It therefore does not set
       // lGDALLoaded, and a later load goes through loadedGDAL again.
-      GDAL = new DRAROVEL_LibraryGDAL();
+      GDAL = new T_GDALLib();
       try
       {
-        if ( !( GDAL as DRAROVEL_LibraryGDAL ).Load( sDLLPath ) )
+        if ( !( GDAL as T_GDALLib ).LoadDLL( sDLLPath ) )
         {
           result = false;
           return result;
         }
 
-        DRAROVEL_LibraryGDAL.RegisterAll();
+        T_GDALLib.GDALAllRegister();
         // The handle is opened read-only (access 0) only to test recognition, and it is closed
         // immediately.
-        hds = DRAROVEL_LibraryGDAL.GDALOpen( __Global.PathToNative( FPath ), 0 );
+        hds = T_GDALLib.GDALOpen( __Global.ToPlatformPath( FPath ), 0 );
         result = __Global.AssignedPtr( hds );
         if ( result )
-          DRAROVEL_LibraryGDAL.GDALClose( hds );
+          T_GDALLib.GDALClose( hds );
       }
       finally
       {
@@ -1249,19 +1249,19 @@ namespace LorlaRel.RENNORIX
     )
     {
       int i;
-      DRAROVEL_LibraryGDALDriver drivers;
-      DRAROVEL_LibraryGDALDriver driver;
+      T_GDALDriver drivers;
+      T_GDALDriver driver;
       string mode = null;
       TStrings result = new TStringList();
 
       if ( !loadedGDAL() )
         return result;
 
-      drivers = new DRAROVEL_LibraryGDALDriver( "",
-                                            GDAL as DRAROVEL_LibraryGDAL );
+      drivers = new T_GDALDriver( "",
+                                            GDAL as T_GDALLib );
       try
       {
-        for ( i = 0; i <= drivers.DriverCount - 1; i++ )
+        for ( i = 0; i <= drivers.GetDriverCount() - 1; i++ )
         {
           driver = drivers.GetDriver( i );
           try
@@ -1271,20 +1271,20 @@ namespace LorlaRel.RENNORIX
               // The mode checks run in priority order: read-only, then create, then create-copy. A
               // driver with none of these keeps the previous driver's mode, because mode is not
               // reset on each iteration.
-              if ( driver.IsReadOnly() )
+              if ( driver.IsReadOnly )
                 mode = "ro";
-              else if ( driver.CanCreate() )
+              else if ( driver.CanCreate )
                 mode = "rw+";
-              else if ( driver.CanCreateCopy() )
+              else if ( driver.CanCreateCopy )
                 mode = "rw";
 
               // The item object holds the driver's CanCreate result as a boxed bool.
               result.AddObject( LorlaRel.RTL.__Global.Format( "[%s] %s (.%s | %s)",
-                                                 new object[] { driver.GetShortName(),
+                                                 new object[] { driver.ShortName,
                                                                 driver.LongName,
-                                                                driver.GetExtension(),
+                                                                driver.Extension,
                                                                 mode } ),
-                                (object)driver.CanCreate()
+                                (object)driver.CanCreate
                               );
             }
           }
@@ -1292,7 +1292,7 @@ namespace LorlaRel.RENNORIX
           {
             object pDriver = driver;
             LorlaRel.RTL.__Global.FreeObject( ref pDriver );
-            driver = (DRAROVEL_LibraryGDALDriver)pDriver;
+            driver = (T_GDALDriver)pDriver;
           }
         } // for
       }
@@ -1300,7 +1300,7 @@ namespace LorlaRel.RENNORIX
       {
         object pDrivers = drivers;
         LorlaRel.RTL.__Global.FreeObject( ref pDrivers );
-        drivers = (DRAROVEL_LibraryGDALDriver)pDrivers;
+        drivers = (T_GDALDriver)pDrivers;
       }
 
       return result;
@@ -1327,17 +1327,17 @@ namespace LorlaRel.RENNORIX
         return result;
 
       // Metadata needs an open dataset. The returned list is a copy, and the caller owns it.
-      if ( ( ds as DRAROVEL_LibraryGDALDataset ).HandleAssigned() &&
-           ( ds as DRAROVEL_LibraryGDALDataset ).Loaded() )
+      if ( ( ds as T_GDALDataset ).IsValid &&
+           ( ds as T_GDALDataset ).IsValid )
       {
-        meta = DRAROVEL_LibraryGDAL.GDALGetMetadata( ( ds as DRAROVEL_LibraryGDALDataset ).GetHandle(),
+        meta = T_GDALLib.GDALGetMetadata( ( ds as T_GDALDataset ).Handle,
                                                  __Global.StringToNative( _domain ) );
         if ( __Global.AssignedPtr( meta ) )
         {
           // The native list belongs to the dataset and is only read here, never destroyed.
-          count = DRAROVEL_LibraryGDAL.CSLCount( meta );
+          count = T_GDALLib.CSLCount( meta );
           for ( i = 0; i <= count - 1; i++ )
-            result.Add( __Global.NativeToString( DRAROVEL_LibraryGDAL.CSLGetField( meta, i ) ) );
+            result.Add( __Global.NativeToString( T_GDALLib.CSLGetField( meta, i ) ) );
         }
       }
 
@@ -1361,7 +1361,7 @@ namespace LorlaRel.RENNORIX
       if ( !loadedGDAL() )
         return;
 
-      DRAROVEL_LibraryGDAL.CPLSetConfigOption( __Global.StringToNative( _key ),
+      T_GDALLib.CPLSetConfigOption( __Global.StringToNative( _key ),
                                            __Global.StringToNative( _val ) );
     }
 
@@ -1409,7 +1409,7 @@ namespace LorlaRel.RENNORIX
       TStrings _options
     )
     {
-      DRAROVEL_LibraryGDALDriver driver;
+      T_GDALDriver driver;
       int strict;
       IntPtr hds;
       IntPtr options;
@@ -1421,10 +1421,10 @@ namespace LorlaRel.RENNORIX
       // options starts at zero so that the final destroy runs safely even when the driver check
       // throws before any string is added.
       options = IntPtr.Zero;
-      driver = new DRAROVEL_LibraryGDALDriver( _destDriver, GDAL as DRAROVEL_LibraryGDAL );
+      driver = new T_GDALDriver( _destDriver, GDAL as T_GDALLib );
       try
       {
-        if ( !driver.Loaded() )
+        if ( !driver.IsValid )
           throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_FILEWRITE ) + "\r\nInvalid driver name",
                                     Path, 0
                                   );
@@ -1437,30 +1437,30 @@ namespace LorlaRel.RENNORIX
         if ( _options != null )
         {
           for ( i = 0; i <= _options.Count - 1; i++ )
-            options = DRAROVEL_LibraryGDAL.CSLAddString( options, __Global.StringToNative( _options[i] ) );
+            options = T_GDALLib.CSLAddString( options, __Global.StringToNative( _options[i] ) );
         }
 
-        hds = DRAROVEL_LibraryGDAL.GDALCreateCopy( driver.GetHandle(),
+        hds = T_GDALLib.GDALCreateCopy( driver.Handle,
                                                __Global.StringToNative( _destFileName ),
-                                               ( ds as DRAROVEL_LibraryGDALDataset ).GetHandle(),
+                                               ( ds as T_GDALDataset ).Handle,
                                                strict, options, null, IntPtr.Zero );
         // The copy handle is closed at once so the destination is flushed. On failure the error
         // message is read from the source dataset.
         if ( __Global.AssignedPtr( hds ) )
-          DRAROVEL_LibraryGDAL.GDALClose( hds );
+          T_GDALLib.GDALClose( hds );
         else
           throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_FILEWRITE ) + "\r\n" +
                                     LorlaRel.RTL.__Global.Format( "%s",
-                                                  ( ds as DRAROVEL_LibraryGDALDataset ).LastErrorMsg ),
+                                                  ( ds as T_GDALDataset ).LastError ),
                                     Path, 0
                                   );
       }
       finally
       {
-        DRAROVEL_LibraryGDAL.CSLDestroy( options );
+        T_GDALLib.CSLDestroy( options );
         object pDriver = driver;
         LorlaRel.RTL.__Global.FreeObject( ref pDriver );
-        driver = (DRAROVEL_LibraryGDALDriver)pDriver;
+        driver = (T_GDALDriver)pDriver;
       }
     }
 
