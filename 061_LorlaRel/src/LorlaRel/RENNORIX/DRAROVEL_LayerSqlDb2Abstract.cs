@@ -72,7 +72,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         public DRAROVEL_LayerSqlDb2Abstract()
         {
-            FSubType = FSubType | DRAROVEL_LayerSubType.Persistent | DRAROVEL_LayerSubType.Exportable ;
+            FSubType = FSubType | (int)DRAROVEL_LayerSubType.Persistent | (int)DRAROVEL_LayerSubType.Exportable ;
         }
 
         #endregion
@@ -1526,7 +1526,7 @@ namespace LorlaRel.RENNORIX
                       } ;
 
                       fieldInfo.Saved      = true ;
-                      fieldInfo.ExportName = fieldInfo.a5Vx ;
+                      fieldInfo.ExportName = fieldInfo.NewName ;
                       fieldInfo.Name       = fieldInfo.ExportName ;
                       fieldInfo.Width      = fieldInfo.NewWidth ;
                       fieldInfo.Decimal    = fieldInfo.NewDecimal ;

@@ -100,7 +100,7 @@ namespace LorlaRel.RENNORIX
 		  /// </summary>
 		  public DRAROVEL_LayerSqlIfxAbstract()
 		  {
-			  FSubType |= DRAROVEL_LayerSubType.Persistent | DRAROVEL_LayerSubType.Exportable ;
+			  FSubType |= (int)DRAROVEL_LayerSubType.Persistent | (int)DRAROVEL_LayerSubType.Exportable ;
 		  }
 
 		#endregion
@@ -1080,7 +1080,7 @@ namespace LorlaRel.RENNORIX
 
 					  // A trailing comma is removed, so two fields give ",a,b".
 					  if  (Copy( columnsNames, columnsNames.Length, 1 ) == (',').ToString())
-					  Delete( ref columnsNames,columnsNames.Length, 1 ) ;
+					  LorlaRel.RTL.__Global.Delete( ref columnsNames,columnsNames.Length, 1 ) ;
 
 					  object obj = skipList ;
 					  FreeObject( ref obj ) ;
@@ -1141,7 +1141,7 @@ namespace LorlaRel.RENNORIX
 						  // for example "SE_ROW_ID,a,b".
 						  columnsNames = getCmd( 70 ) + "," + columnsNames;
 						  if  (Copy( columnsNames, columnsNames.Length, 1 ) == (',').ToString())
-							Delete( ref columnsNames,columnsNames.Length, 1 ) ;
+							LorlaRel.RTL.__Global.Delete( ref columnsNames,columnsNames.Length, 1 ) ;
 					  }
 					  oGisDb.sqlQueryClose( 0 ) ;
 				  }
@@ -1664,7 +1664,7 @@ namespace LorlaRel.RENNORIX
 					  }
 					}
 					fi.Saved   = true;
-					fi.ExportName = fi.a5Vx;
+					fi.ExportName = fi.NewName;
 					fi.Name          = fi.ExportName;
 					fi.Width         = fi.NewWidth;
 					fi.Decimal       = fi.NewDecimal;

@@ -735,12 +735,12 @@ namespace LorlaRel.RENNORIX
           throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_LAYERSQLERROR ),
                           LorlaRel.RTL.__Global.Format( "%s; %s",
                              Table, ex.Message
-                          ) ) ;
+                          ), 0 ) ;
         else
           throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_LAYERSQLERROR ),
                           LorlaRel.RTL.__Global.Format( "%s; %s",
                             __Global.GetSafeSQLPath( Path ), ex.Message
-                          ) ) ;
+                          ), 0 ) ;
       }
 
       // The geometry type is set once more after connecting, because the configuration may have
@@ -1114,7 +1114,7 @@ namespace LorlaRel.RENNORIX
                             ) ;
                             break ;
                 default :
-                            throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_WRONGFIELD ) ) ;
+                            throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_WRONGFIELD ), "", 0 ) ;
                 }
                 // This break only leaves the retry loop once the ALTER has succeeded. The switch
                 // has its own break statements.
@@ -1640,7 +1640,7 @@ namespace LorlaRel.RENNORIX
                     case DRAROVEL_FieldType.Float  :
                       macroTableSetField( 0 , fieldInfo.NewName, fld ) ;
                       break ;
-                    default                    : throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_WRONGFIELD ) ) ;
+                    default                    : throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_WRONGFIELD ), "", 0 ) ;
                   }
                 }
               }
@@ -1690,7 +1690,7 @@ namespace LorlaRel.RENNORIX
               }
               else
                 throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_SQLQUERY ),
-                                          oGisDb.GetLastErrorMessage() ) ;
+                                          oGisDb.GetLastErrorMessage(), 0 ) ;
             }
           }
       }
@@ -2258,7 +2258,7 @@ namespace LorlaRel.RENNORIX
           // An empty layer name is rejected.
           if ( ( tkz.Result.Count == 0 ) || LorlaRel.RTL.__Global.IsStringEmpty( tkz.Result[0] ) )
             throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_BADPARAM ),
-                                      "Layer" ) ;
+                                      "Layer", 0 ) ;
 
           switch ( tkz.Result.Count )
           {
@@ -2382,7 +2382,7 @@ namespace LorlaRel.RENNORIX
           // A table with no geometry or geography column cannot be opened as a layer.
           throw new EGIS_Exception(
             __Global._rsrc( __Global.GIS_RS_ERR_LAYERNOEXIST ),
-            Table
+            Table, 0
           ) ;
         }
     }
@@ -3456,7 +3456,7 @@ namespace LorlaRel.RENNORIX
     {
       // Layers of this type are marked persistent and exportable. The name and column strings
       // start empty, so macroParseConfig fills them from parameters.
-      FSubType = FSubType | DRAROVEL_LayerSubType.Persistent | DRAROVEL_LayerSubType.Exportable ;
+      FSubType = FSubType | (int)DRAROVEL_LayerSubType.Persistent | (int)DRAROVEL_LayerSubType.Exportable ;
       FIndexColumn     = "" ;
       FGeometryColumn  = "" ;
       FSrid            = "" ;
@@ -3544,7 +3544,7 @@ namespace LorlaRel.RENNORIX
       // dropped.
       if ( CS.EPSG > 999999 )
         throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_PRJ_NOTSAVEABLE ),
-                                  LorlaRel.RTL.__Global.Format( "EPSG %d > 999999", CS.EPSG )
+                                  LorlaRel.RTL.__Global.Format( "EPSG %d > 999999", CS.EPSG ), 0
                                 ) ;
 
       int            fieldLimit ;

@@ -3200,8 +3200,8 @@ namespace LorlaRel.RENNORIX
 
         public DRAROVEL_LayerSqlPgdbAbstract()
         {
-            FSubType = FSubType | DRAROVEL_LayerSubType.Persistent |
-                                  DRAROVEL_LayerSubType.Exportable;
+            FSubType = FSubType | (int)DRAROVEL_LayerSubType.Persistent |
+                                  (int)DRAROVEL_LayerSubType.Exportable;
         }
 
         internal String escapeXml( String _txt )

@@ -430,7 +430,7 @@ namespace LorlaRel.RENNORIX
 						l = (_data as string).Length / 2;
 					}
 
-					result = VarArrayCreate(new int[] { 0, l - 1 }, 5);
+					result = VarArrayCreate(new int[] { 0, l - 1 }, varByte);
 
 					bufb = OleVarToTBytes(result);
 					bufa = OleVarToTBytes(_data);

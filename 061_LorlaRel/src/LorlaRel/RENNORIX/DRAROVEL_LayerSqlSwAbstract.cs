@@ -87,7 +87,7 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		public DRAROVEL_LayerSqlSwAbstract() : base()
 		{
-			FSubType = FSubType | DRAROVEL_LayerSubType.Persistent | DRAROVEL_LayerSubType.Exportable ;
+			FSubType = FSubType | (int)DRAROVEL_LayerSubType.Persistent | (int)DRAROVEL_LayerSubType.Exportable ;
 		}
 
 		/// <summary>

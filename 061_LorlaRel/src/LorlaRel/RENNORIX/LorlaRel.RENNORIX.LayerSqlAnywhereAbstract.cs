@@ -785,7 +785,7 @@ namespace LorlaRel.RENNORIX
                         // stripped.
                         columnsNames = getCmd( 62 )  + "," + columnsNames;
                         if (Copy(columnsNames,StringLast(columnsNames),1) == new string(',' , 1))
-                            Delete(ref columnsNames, StringLast(columnsNames), 1);
+                            LorlaRel.RTL.__Global.Delete(ref columnsNames, StringLast(columnsNames), 1);
                     }
                     oGisDb.sqlQueryClose(0);
                 }
