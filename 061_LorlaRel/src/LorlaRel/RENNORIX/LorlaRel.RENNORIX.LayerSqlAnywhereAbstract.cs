@@ -1374,7 +1374,7 @@ namespace LorlaRel.RENNORIX
                                 }
                             }
                             fld.Saved = true;
-                            fld.ExportName = fld.FNewName;
+                            fld.ExportName = fld.NewName;
                             fld.Name = fld.ExportName;
                             fld.Width = fld.NewWidth;
                             fld.Decimal = fld.NewDecimal;

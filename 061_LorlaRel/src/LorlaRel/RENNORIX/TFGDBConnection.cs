@@ -53,7 +53,7 @@ namespace LorlaRel.RENNORIX
           // Zero is success; any other status raises an exception carrying the native error text
           // of this connection.
           if( _status != 0 ) {
-            String _errmsg = __Global.asFGDBString(
+            String _errmsg = __Global.PtrToUtf8String(
                          T_FGDBLib.FGDB_errmsg(this.FDB)
                         ) ;
             throw new EGIS_Exception(
@@ -102,7 +102,7 @@ namespace LorlaRel.RENNORIX
 
             // The working directory is switched to the configured folder for the duration of the
             // connect and restored in finally, even when the connect throws.
-            String _savedir = LorlaRel.RTL.__Global.ChangeDir( Params.get_Values( @"Config" ) ) ;
+            String _savedir = __Global.ChangeDir( Params.get_Values( @"Config" ) ) ;
             try {
               // The server path is sent as UTF-8 bytes, so names outside the ANSI code page
               // survive the call.
@@ -110,7 +110,7 @@ namespace LorlaRel.RENNORIX
               check( T_FGDBLib.FGDB_connect( this.FDB, data ) ) ;
             }
             finally {
-              LorlaRel.RTL.__Global.RestoreDir( _savedir ) ;
+              __Global.RestoreDir( _savedir ) ;
             }
 
         }//Open()

@@ -29,7 +29,7 @@ namespace LorlaRel.RENNORIX
             if( __Global.AssignedPtr( FDB ) ) {
 
                 IntPtr pM = __Global.sqlite3_errmsg( FDB );
-                errmsg = __Global.convertString( pM );
+                errmsg = __Global.PtrToUtf8String( pM );
             }
 
             if( LorlaRel.RTL.__Global.IsStringEmpty( errmsg ) ) {
