@@ -1958,6 +1958,18 @@ namespace LorlaRel.RENNORIX {
         }
 
         /// <summary>
+        ///   Cell at the current position of the traversal: the store's bitmap and grid at the
+        ///   current level, with the stream a cell is written through.
+        /// </summary>
+        public DRAROVEL_PixelStoreCell CurrentCell()
+        {
+            oResampleCell.bitmap = oBitmap;
+            oResampleCell.grid = oGrid;
+            oResampleCell.level = iCellLevel;
+            return oResampleCell;
+        }
+
+        /// <summary>
         ///   Write current cell into the database.
         /// </summary>
         public void WriteCell()

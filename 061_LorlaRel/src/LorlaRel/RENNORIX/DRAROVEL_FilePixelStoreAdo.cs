@@ -294,7 +294,7 @@ namespace LorlaRel.RENNORIX
             // longer than the data written to it.
             vb = LorlaRel.RTL.__Global.VarArrayCreate(
                 new int[]{0, (int) (LorlaRel.RTL.TStreamExtender.Size( _blob ) )},
-                EVarArrayType.array_of_byte
+                LorlaRel.RTL.__Global.varByte
             );
             int size = (int) (LorlaRel.RTL.TStreamExtender.Size( _blob ) );
             System.Array.Resize<byte>( ref buf, size );

@@ -257,7 +257,7 @@ namespace LorlaRel.RENNORIX
             byte[] buf = null;
             vb = LorlaRel.RTL.__Global.VarArrayCreate(
                 new int[]{0, (int) (LorlaRel.RTL.TStreamExtender.Size( _blob ) )},
-                EVarArrayType.array_of_byte
+                LorlaRel.RTL.__Global.varByte
             );
             int size = (int) (LorlaRel.RTL.TStreamExtender.Size( _blob ) );
             System.Array.Resize<byte>( ref buf, size );
