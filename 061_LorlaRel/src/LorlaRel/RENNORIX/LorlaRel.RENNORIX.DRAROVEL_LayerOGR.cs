@@ -81,7 +81,7 @@ namespace LorlaRel.RENNORIX
         // overrun; a null geometry leaves currShape as it was before this call.
         if ( poGeometry != ( IntPtr )0 ){
           size = __Global.V57(poGeometry);
-          wkb = LorlaRel.RTL.__Global.VarArrayCreate(new int[] { 0, size }, 5);
+          wkb = LorlaRel.RTL.__Global.VarArrayCreate(new int[] { 0, size }, LorlaRel.RTL.__Global.varByte);
           buf = wkb as byte[];
           try {
           __Global.n5D(poGeometry,1,buf);
@@ -369,9 +369,9 @@ namespace LorlaRel.RENNORIX
         // The native error call differs between 64-bit and 32-bit processes, chosen by pointer
         // size.
         if (System.IntPtr.Size == 8) {
-          result = __Global.gp4(__Global.Ipn());
+          result = __Global.PtrToUtf8String(__Global.Ipn());
         } else {
-          result = __Global.gp4(__Global.Mpw());
+          result = __Global.PtrToUtf8String(__Global.Mpw());
         }
         return result;
       }
@@ -422,7 +422,7 @@ namespace LorlaRel.RENNORIX
               switch ( ( int )( info.FieldType ) )
               {
                 case  ( int )DRAROVEL_FieldType.String :
-                  val = __Global.gp4(__Global.E5g(poFeature,fldIdx));
+                  val = __Global.PtrToUtf8String(__Global.E5g(poFeature,fldIdx));
                 break ;
                 case  ( int )DRAROVEL_FieldType.Number :
                   // Integer numbers are read as integers; numbers with decimals are read as
@@ -441,10 +441,10 @@ namespace LorlaRel.RENNORIX
                 break ;
                 case  ( int )DRAROVEL_FieldType.Boolean :
                   // Booleans are returned as the stored text, not converted.
-                  val = __Global.gp4(__Global.E5g(poFeature,fldIdx));
+                  val = __Global.PtrToUtf8String(__Global.E5g(poFeature,fldIdx));
                 break ;
                 case  ( int )DRAROVEL_FieldType.Date :
-                  str = __Global.gp4(__Global.E5g(poFeature,fldIdx));
+                  str = __Global.PtrToUtf8String(__Global.E5g(poFeature,fldIdx));
                   // Unparsable date text leaves the value unset (default), while empty text gives
                   // Unassigned.
                   if ( !LorlaRel.RTL.__Global.IsStringEmpty( str ) )
@@ -514,7 +514,7 @@ namespace LorlaRel.RENNORIX
                       switch (((int)(info.FieldType)))
                       {
                           case (int)DRAROVEL_FieldType.String:
-                              val = __Global.gp4(__Global.E5g(poFeature, fldIdx));
+                              val = __Global.PtrToUtf8String(__Global.E5g(poFeature, fldIdx));
                               break;
                           case (int)DRAROVEL_FieldType.Number:
                               if (info.Decimal == 0)
@@ -530,12 +530,12 @@ namespace LorlaRel.RENNORIX
                               val = __Global.f5U(poFeature, fldIdx);
                               break;
                           case (int)DRAROVEL_FieldType.Boolean:
-                              val = __Global.gp4(__Global.E5g(poFeature, fldIdx));
+                              val = __Global.PtrToUtf8String(__Global.E5g(poFeature, fldIdx));
                               break;
                           case (int)DRAROVEL_FieldType.Date:
                               // Unlike getFieldInternal, date text is converted directly here, so
                               // invalid text can raise instead of leaving the value unset.
-                              val = LorlaRel.RTL.__Global.StrToDateTime(__Global.gp4(__Global.E5g(poFeature, fldIdx)));
+                              val = LorlaRel.RTL.__Global.StrToDateTime(__Global.PtrToUtf8String(__Global.E5g(poFeature, fldIdx)));
                               break;
                       }
                   }
@@ -660,7 +660,7 @@ namespace LorlaRel.RENNORIX
             do {
               poFieldDef = __Global.M5z(poFeatureDef,idx);
               if ( poFieldDef != ( IntPtr )0 ){
-                fldName = __Global.gp4(__Global.spb(poFieldDef));
+                fldName = __Global.PtrToUtf8String(__Global.spb(poFieldDef));
                 poFieldType = (int)__Global.up5(poFieldDef);
                 width = (int)__Global.upp(poFieldDef);
                 decimals = (int)__Global.XpV(poFieldDef);
@@ -725,11 +725,11 @@ namespace LorlaRel.RENNORIX
           } else {
             __Global.tpP(poLayerSR,ref wktPtr);
           }
-          wkt = __Global.gp4(wktPtr);
+          wkt = __Global.PtrToUtf8String(wktPtr);
           SetCSByWKT( wkt );
         }
         // Shown as file info; only the driver name is reported.
-        FFileInfo = "OGR Driver: " + __Global.gp4(__Global.LpN(pahDriver)) ;
+        FFileInfo = "OGR Driver: " + __Global.PtrToUtf8String(__Global.LpN(pahDriver)) ;
         #endregion ctrl
       }
     }
@@ -1582,7 +1582,7 @@ return result;
                 lyr = __Global.L5B(hDS,idx);
                 if ( lyr != ( IntPtr )0 )
                 {
-                  res.Add(new DRAROVEL_LayerInfo( __Global.gp4(__Global.A5Q(lyr)), DRAROVEL_RegisteredLayerType.Vector, self.ogrToShapeType( __Global.Hpj(__Global.I5v(lyr)) ) ) );
+                  res.Add(new DRAROVEL_LayerInfo( __Global.PtrToUtf8String(__Global.A5Q(lyr)), DRAROVEL_RegisteredLayerType.Vector, self.ogrToShapeType( __Global.Hpj(__Global.u5e(lyr)) ) ) );
                 }
                 idx++ ;
               } while( idx != last );}            __Global.DpX(hDS);
@@ -1739,5 +1739,20 @@ return result;
     #pragma warning restore 1591
 
     #endregion T_cursorOgr
+
+    /// <summary>
+    ///   Field types of the vector library (OGRFieldType) the layer reads.
+    /// </summary>
+    internal enum FieldType
+    {
+      OFTInteger    = 0,
+      OFTReal       = 2,
+      OFTString     = 4,
+      OFTWideString = 6,
+      OFTDate       = 9,
+      OFTTime       = 10,
+      OFTDateTime   = 11,
+      OFTInteger64  = 12
+    }
   }
 }
