@@ -1126,7 +1126,7 @@ namespace LorlaRel.RENNORIX {
         /// </summary>
         public static void SelfRegisterLayer( )
         {
-            LorlaRel.RTL.__Global.RegisterLayer(
+            LorlaRel.RENNORIX.__Global.RegisterLayer(
                 @"DK-TTKLS",
                 @"SQL Layer Connector",
                 DRAROVEL_LayerSqlOgisAdo.MetaClass.Instance,

@@ -19,7 +19,7 @@ namespace LorlaRel.RENNORIX
         {
             // The ADO layer registers under the same name and extensions, so which connector
             // handles a path depends on which registration is used.
-            LorlaRel.RTL.__Global.RegisterLayer(
+            LorlaRel.RENNORIX.__Global.RegisterLayer(
                 @"DK-TTKLS",
                 @"SQL Layer Connector",
                 DRAROVEL_LayerSqlOgisAdoNet.MetaClass.Instance,
