@@ -322,7 +322,7 @@ internal class T_FontHelperConstructor
 {
   public T_FontHelperConstructor() {
       // Registers the CLR font factory as the global font helper when this constructor runs.
-      RENNORIX.__Global.FontHelper = new RENNORIX.DRAROVEL_FontFactoryCLR() ;
+      RENNORIX.__Global.FontHelper = new DRAROVEL_FontFactoryCLR() ;
   }
 }
 }
