@@ -19,7 +19,7 @@ namespace LorlaRel.RENNORIX.WPF
     [Description("Control for managing print preview.")]
     public partial class DRAROVEL_ControlPrintPreview : UserControl
     {
-        internal global::LorlaRel.RENNORIX.WPF.DRAROVEL_ControlPrintPreview api;
+        internal global::LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlPrintPreview api;
 
         /// <summary>
         /// Initializes a new instance of the class.
@@ -75,7 +75,7 @@ namespace LorlaRel.RENNORIX.WPF
         /// Access to RENNORIX API.
         /// </summary>
         [Browsable(false)]
-        public global::LorlaRel.RENNORIX.WPF.DRAROVEL_ControlPrintPreview API
+        public global::LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlPrintPreview API
         {
             get { return api; }
         }

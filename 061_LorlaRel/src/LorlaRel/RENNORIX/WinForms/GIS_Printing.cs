@@ -59,6 +59,43 @@ namespace LorlaRel.RENNORIX.WinForms
     public System.Drawing.Rectangle Rectangle { get { return pRectangle ; } }     
     public DRAROVEL_Printer Printer { get { return pPrinter ; } }
     public System.Drawing.Graphics Canvas { get { return pCanvas ; } }     
-  }       
-   
+  }
+
+  /// <summary>
+  /// Class for PrintDocument event arguments.
+  /// </summary>
+  public class DRAROVEL_PrintEventArgs : EventArgs
+  {
+    #region public Constructors
+
+    /// <summary>
+    /// Constructor.
+    /// </summary>
+    /// <param name="_printer">PrintDocument instance</param>
+    public DRAROVEL_PrintEventArgs( System.Drawing.Printing.PrintDocument _printer )
+      : base()
+    {
+       pTqC = ( System.Drawing.Printing.PrintDocument ) ( _printer );
+    }
+    #endregion public Constructors
+
+    #region public
+
+    /// <summary>
+    /// Gets the Printer object.
+    /// </summary>
+    public System.Drawing.Printing.PrintDocument Printer
+    {
+      get{return pTqC;}
+    }
+    #endregion public
+
+    #region private
+    /// <summary>
+    /// Internal reference to printer object.
+    /// </summary>
+    internal System.Drawing.Printing.PrintDocument pTqC;
+
+    #endregion private
+  } // DRAROVEL_PrintEventArgs class
 }
