@@ -259,7 +259,7 @@ namespace LorlaRel.RENNORIX.WinForms
       printManager = new DRAROVEL_PrintManager();
       printManager.Template = workTemplate;
       newElement.Created = false;
-      __Global.Settings.pTSC = false;
+      __Global.Settings.PrinterSimulation = false;
       __Global.Settings.QTSf = false;
       loadTemplate();
       if (currentPrinter.PageSize.X > currentPrinter.PageSize.Y)
@@ -481,7 +481,7 @@ namespace LorlaRel.RENNORIX.WinForms
       // another tick.
       tmrInit.Enabled = false;
       try {
-        __Global.Settings.YTSk = true;
+        __Global.Settings.PaintDisabled = true;
         Cursor = Cursors.AppStarting;
         prepareViewers();
         int count = builder.ElementsCount;
@@ -496,7 +496,7 @@ namespace LorlaRel.RENNORIX.WinForms
           }
         }
       } finally {
-        __Global.Settings.YTSk = false;
+        __Global.Settings.PaintDisabled = false;
         Cursor = Cursors.Default;
       }
     }
@@ -538,14 +538,14 @@ namespace LorlaRel.RENNORIX.WinForms
 
     internal void pageChanged()
     {
-      // In preview, layout and preview are refreshed at once. In wireframe mode (pTSC) the bounds
+      // In preview, layout and preview are refreshed at once. In wireframe mode (PrinterSimulation) the bounds
       // are updated directly. Otherwise the bounds update is deferred to tmrResize while QTSf is
       // set.
       if (pageControl.SelectedTab == tabPreview) {
         updateLayout();
         showPreview();
       }
-      else if (__Global.Settings.pTSC) {
+      else if (__Global.Settings.PrinterSimulation) {
         updateLayout();
       }
       else {
@@ -1320,7 +1320,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
     internal void doWireframeClick(object _sender, EventArgs _e)
     {
-      __Global.Settings.pTSC = chkWireframe.Checked;
+      __Global.Settings.PrinterSimulation = chkWireframe.Checked;
       ctlTemplate.InvalidateElements();
     }
 
@@ -1344,7 +1344,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
     internal void doFormClosing(object _sender, FormClosingEventArgs _e)
     {
-      Internal.vYO dlg = new Internal.vYO();
+      T_CloseForm dlg = new T_CloseForm();
       try {
         DialogResult res = dlg.ShowDialog();
         // Closing is cancelled unless the confirmation dialog returns OK. Even then, a requested
@@ -1991,7 +1991,7 @@ namespace LorlaRel.RENNORIX.WinForms
             positionForm.MaxValue = currentPrinter.PageSize.Y;
             positionForm.SetValues(element.Location.Bottom.Value, DRAROVEL_PrintUtils.UnitToText(element.Location.Bottom.Units), element.Location.Bottom.Anchor);
           }
-          if (positionForm.Execute(UTVW) == DialogResult.OK) {
+          if (positionForm.Execute(helpEvent) == DialogResult.OK) {
             if (name == "Left") {
               element.Location.Left.SetValues(positionForm.GetValue(), positionForm.GetUnit(), positionForm.GetAnchor());
               panel.Value = element.Location.Left.AsText();
@@ -2279,11 +2279,11 @@ namespace LorlaRel.RENNORIX.WinForms
       chkWireframe = new CheckBox();
       btnPreview = new Button();
       lblProgress = new Label();
-      btnMoveUp = new Internal.s7B();
-      btnMoveDown = new Internal.s7B();
-      btnMoveFront = new Internal.s7B();
-      btnMoveBack = new Internal.s7B();
-      btnDelete = new Internal.s7B();
+      btnMoveUp = new T_speedButton();
+      btnMoveDown = new T_speedButton();
+      btnMoveFront = new T_speedButton();
+      btnMoveBack = new T_speedButton();
+      btnDelete = new T_speedButton();
       toolTip = new ToolTip();
       pnlButtons = new Panel();
       btnSaveAs = new Button();
@@ -2293,7 +2293,7 @@ namespace LorlaRel.RENNORIX.WinForms
       splitter = new Splitter();
       pnlPages = new Panel();
       pnlRightMargin = new Panel();
-      pnlTools = new Internal.CYc();
+      pnlTools = new T_PanelSelectorProjections();
       pnlStructure = new Panel();
       pnlInspector = new Panel();
       pnlPalette = new Panel();
@@ -2310,7 +2310,7 @@ namespace LorlaRel.RENNORIX.WinForms
       lblPalette = new Label();
       pnlPaletteFooter = new Panel();
       tvPalette = new TreeView();
-      pageControl = new Internal.WYs();
+      pageControl = new T_ViewerTab();
       tabModel = new TabPage();
       tabPreview = new TabPage();
       ctlTemplate = new T_ControlPrintTemplate();
@@ -2524,8 +2524,8 @@ namespace LorlaRel.RENNORIX.WinForms
 
       pnlTools.Dock = DockStyle.Fill;
       pnlTools.BorderStyle = BorderStyle.None;
-      (pnlTools as Internal.CYc).YTSJ(null);
-      (pnlTools as Internal.CYc).OTSG(null);
+      (pnlTools as T_PanelSelectorProjections).SelectPanel = null;
+      (pnlTools as T_PanelSelectorProjections).ThumbPanel = null;
       pnlTools.Controls.Add(pnlInspector);
       pnlTools.Controls.Add(pnlPalette);
       pnlTools.Controls.Add(pnlStructure);
@@ -2700,7 +2700,7 @@ namespace LorlaRel.RENNORIX.WinForms
       // through the preview button.
       pageControl.ItemSize = new Size(0, 1);
       pageControl.SizeMode = TabSizeMode.Fixed;
-      __Global.Settings.tTSl = pageControl;
+      __Global.Settings.Utils = pageControl;
 
       tabModel.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_MODEL);
       tabModel.Controls.Add(ctlTemplate);
@@ -2743,8 +2743,8 @@ namespace LorlaRel.RENNORIX.WinForms
       tmrResize.Tick += new EventHandler(doResizeTimer);
       tmrResize.Enabled = false;
 
-      (pnlTools as Internal.CYc).YTSJ(pnlStructure);
-      (pnlTools as Internal.CYc).OTSG(pnlPalette);
+      (pnlTools as T_PanelSelectorProjections).SelectPanel = pnlStructure;
+      (pnlTools as T_PanelSelectorProjections).ThumbPanel = pnlPalette;
 
       // The minimum page width is the sum of the top-bar controls and the gaps between them, so
       // they never overlap.
@@ -2812,12 +2812,12 @@ namespace LorlaRel.RENNORIX.WinForms
     public void Lock()
     {
       SuspendLayout();
-      KTVJ();
+      lockWindow();
     }
 
     public void Unlock()
     {
-      TTVd();
+      unlockWindow();
       ResumeLayout(false);
       PerformLayout();
     }
@@ -2834,7 +2834,7 @@ namespace LorlaRel.RENNORIX.WinForms
       initTemplate(_template, _workingFolder);
       DialogResult result;
       try {
-        btnHelp.Visible = UTVW != null;
+        btnHelp.Visible = helpEvent != null;
         LorlaRel.RTL.__Global.GisScaleImageList(imlSource, imlIcons, ppiFix(96), 96);
         saveResult = DialogResult.Cancel;
         result = ShowDialog();
