@@ -153,10 +153,10 @@ namespace LorlaRel.RENNORIX.WinForms
 
 				DRAROVEL_LegendItemData LOCAL_data ;
 
-				// Sublayers are drawn only when the legend asks for integrated hierarchy. Without
+				// Sublayers are drawn only when the legend shows sublayers. Without
 				// a legend they are never drawn.
 				if ( ( ( oLegend != null ) &&
-						( ( (int)DRAROVEL_CommonLegendOptions.IntegratedHierarchyLayers &
+						( ( (int)DRAROVEL_ControlLegendOption.ShowSubLayers &
 							(int)oLegend.Options )
 						!=0 )  &&
 						( LOCAL_layer.SubLayers != null ) )
