@@ -81,7 +81,7 @@ namespace LorlaRel.RENNORIX.WinForms
 						addJoinNET(i, ref order);
 				}
 			}
-			if ( parent.ShowInternalFields )
+			if ( parent.ShowVirtualFields )
 			{
 				addPredefined("GIS_AREA", ref order);
 				addPredefined("GIS_LENGTH", ref order);

@@ -106,7 +106,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				}
 			}
 
-			if ( parent.ShowInternalFields )
+			if ( parent.ShowVirtualFields )
 			{
 				addPredefined("GIS_AREA", ref order);
 				addPredefined("GIS_LENGTH", ref order);
@@ -154,10 +154,10 @@ namespace LorlaRel.RENNORIX.WinForms
 
 			// Every panel gets its own copy of the parent's font, so later bold changes on one
 			// control do not affect the shared font.
-			this.Font        = parent.dry.Clone() as Font;
-			oPanel.Font      = parent.dry.Clone() as Font;
-			oPanelLeft.Font  = parent.dry.Clone() as Font;
-			oPanelRight.Font = parent.dry.Clone() as Font;
+			this.Font        = parent.Font.Clone() as Font;
+			oPanel.Font      = parent.Font.Clone() as Font;
+			oPanelLeft.Font  = parent.Font.Clone() as Font;
+			oPanelRight.Font = parent.Font.Clone() as Font;
 
 			if ( ( ( oShape != null ) || ( oLayer != null ) ) &&
 			     ( ( ( eLayout == DRAROVEL_LayoutType.OneColumn ) && ( oPanelRight.Controls.Count > 0 ) ) ||
