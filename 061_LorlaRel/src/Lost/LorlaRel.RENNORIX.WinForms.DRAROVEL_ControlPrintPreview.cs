@@ -173,6 +173,7 @@ namespace LorlaRel.RENNORIX.WinForms
             PrintDocument           doc ;
             DRAROVEL_PrinterPreview prn ;
             PrintController         controller ;
+            String                  name ;
 
             doc = _printer ;
             if ( doc == null )
@@ -182,6 +183,10 @@ namespace LorlaRel.RENNORIX.WinForms
                 prn = new DRAROVEL_PrinterPreview( doc ) ;
             else
                 prn = new DRAROVEL_CustomPrinterPreview( doc, _customPage ) ;
+
+            name = "" ;
+            if ( IsPrinter )
+                name = doc.PrinterSettings.PrinterName ;
 
             // a preview never goes to the printer itself
             controller = doc.PrintController ;
@@ -197,10 +202,7 @@ namespace LorlaRel.RENNORIX.WinForms
                     doc.Dispose() ;
             }
 
-            if ( IsPrinter )
-                return doc.PrinterSettings.PrinterName ;
-            else
-                return "" ;
+            return name ;
         }
 
         /// <summary>
