@@ -27,7 +27,7 @@ namespace LorlaRel.RENNORIX {
         }
         public DRAROVEL_ArcGISFeatureServerLayer() {
             Protection.RuntimeLoader.Initialize();
-            Internal.SdkInitializer.EnsureInitialized();
+            global::Internal.SdkInitializer.EnsureInitialized();
         }
     }
 }
@@ -103,7 +103,7 @@ namespace LorlaRel.RENNORIX {
                             }
                             node = __Global.JSONObjectFind("drawingInfo", info);
                             if (node != null) {
-                                layer.DrawingInfo = Internal.ArcGISRenderer.ParseDrawingInfo(node);
+                                layer.DrawingInfo = global::Internal.EsriJsonStyle.ParseDrawingInfo(node);
                             }
                             string fieldNames = "";
                             LorlaRel.RTL.TStringList fields = new LorlaRel.RTL.TStringList();
@@ -166,7 +166,7 @@ namespace LorlaRel.RENNORIX {
         }
         public DRAROVEL_ArcGISFeatureServer() {
             Protection.RuntimeLoader.Initialize();
-            Internal.SdkInitializer.EnsureInitialized();
+            global::Internal.SdkInitializer.EnsureInitialized();
             layersList = new LorlaRel.RTL.TList<DRAROVEL_ArcGISFeatureServerLayer>();
         }
         /// <summary>

@@ -388,7 +388,7 @@ namespace LorlaRel.RENNORIX
             _params.Add( getCmd( 74 ) + "=" );
 
             for( int i = 0; i < Fields.Count; i++ ) { 
-                if( ( FieldInfo( i ).Flags & DRAROVEL_FieldInfoFlags.NotAssigned ) == 0 )
+                if( ( FieldInfo( i ).Flags & DRAROVEL_FieldInfoFlags.Saved ) == 0 )
                     continue ; 
 
                 _params.Add( FieldInfo( i ).ExportName + "=" );
@@ -414,7 +414,7 @@ namespace LorlaRel.RENNORIX
 
             for( field = 0; field < Fields.Count; field++ ) { 
                 if ( (FieldInfo( field ).Flags &
-                     DRAROVEL_FieldInfoFlags.Exportable) == 0
+                     DRAROVEL_FieldInfoFlags.Saved) == 0
                 ) 
                 {
                     continue ;
@@ -1780,7 +1780,7 @@ namespace LorlaRel.RENNORIX
                         if( Fields.Count > 0 ) {
                         for( i = 0; i < Fields.Count; i++ ) {
                             if( ( FieldInfo( i ).Flags &
-                                  DRAROVEL_FieldInfoFlags.Exportable ) == 0
+                                  DRAROVEL_FieldInfoFlags.Saved ) == 0
                             )
                                 continue ;
 
@@ -1946,7 +1946,7 @@ namespace LorlaRel.RENNORIX
 
                         for( i = 0; i < Fields.Count; i++ ) {
                             if( ( FieldInfo( i ).Flags &
-                                  DRAROVEL_FieldInfoFlags.NotAssigned
+                                  DRAROVEL_FieldInfoFlags.Saved
                                 ) == 0
                             )
                                 continue ;

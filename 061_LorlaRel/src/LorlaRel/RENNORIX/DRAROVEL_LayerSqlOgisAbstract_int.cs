@@ -481,7 +481,7 @@ namespace LorlaRel.RENNORIX
             else
             {
                 for( i=0; i<Fields.Count; i++)
-                    if ( (FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.IsExportable) == 0 )
+                    if ( (FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Saved) == 0 )
                         continue ;
                     else {
                         if( !IsStringEmpty(gcs) ) gcs += "," ;
@@ -523,7 +523,7 @@ namespace LorlaRel.RENNORIX
                 else
                     _params.Add( nameColumnGeometry + "=" ) ;
                 for( int i=0; i<Fields.Count; i++)
-                    if ( (FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.IsExportable) == 0 )
+                    if ( (FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Saved) == 0 )
                         continue ;
                     else 
                         _params.Add( FieldInfo(i).ExportName + "=" ) ;
@@ -624,7 +624,7 @@ namespace LorlaRel.RENNORIX
                         vls.Append( safeParam( nameColumnGeometry ) ) ;
                     }
                     for( i=0; i<Fields.Count; i++)
-                        if ( (FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.IsExportable) == 0 )
+                        if ( (FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Saved) == 0 )
                             continue ;
                         else {
                             fls.Append( ',' ) ;
@@ -698,7 +698,7 @@ namespace LorlaRel.RENNORIX
             else
             {
                 for( i=0; i<Fields.Count; i++)
-                    if ( (FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.IsExportable) == 0 )
+                    if ( (FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Saved) == 0 )
                         continue ;
                     else {
                         if( !IsStringEmpty(str) ) str += "," ;
@@ -817,7 +817,7 @@ namespace LorlaRel.RENNORIX
                 else
                 {
                     for( i=0; i<Fields.Count; i++)
-                        if ( (FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.IsExportable) == 0 )
+                        if ( (FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Saved) == 0 )
                           continue ;
                         else {
                           vls.Append( safeName(FieldInfo(i).ExportName) ) ;
@@ -996,7 +996,7 @@ namespace LorlaRel.RENNORIX
                         oGisDb.sqlTableCreateParam(1, safeParam(nameColumnGeometry), DRAROVEL_DataType.Integer, DRAROVEL_SubDataType.Unknown, 8);
 
                 for( i=0; i<Fields.Count; i++)
-                    if ( (FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.IsExportable) == 0 )
+                    if ( (FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Saved) == 0 )
                      continue ;
                     else {
                       fldname    = safeParam( FieldInfo(i).ExportName ) ;
@@ -1094,7 +1094,7 @@ namespace LorlaRel.RENNORIX
             }
             else {
                 for( i=0; i<Fields.Count; i++)
-                    if ( (FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.IsExportable) == 0 )
+                    if ( (FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Saved) == 0 )
                       continue ;
                     else {
                       fldname = safeParam( FieldInfo(i).ExportName ) ;
@@ -2474,7 +2474,7 @@ namespace LorlaRel.RENNORIX
                 {
                    fld = FieldInfo(i);
 
-                   if ( (fld.Flags & DRAROVEL_FieldInfoFlags.IsExportable) == 0 )
+                   if ( (fld.Flags & DRAROVEL_FieldInfoFlags.Saved) == 0 )
                      continue ;
 
                    if (skipfld)

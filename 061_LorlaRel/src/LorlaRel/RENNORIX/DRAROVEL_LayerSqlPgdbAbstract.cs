@@ -301,7 +301,7 @@ namespace LorlaRel.RENNORIX
                     vals = getCmd( 74 );
                 }
                 for ( i = 0; i <= Fields.Count - 1; i++ ) {
-                    if ( ( FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Exported ) 
+                    if ( ( FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Saved ) 
                          ==0 
                        ) 
                         continue;
@@ -329,7 +329,7 @@ namespace LorlaRel.RENNORIX
             else
             {
                 for ( i = 0; i <= Fields.Count - 1; i++ ) {
-                    if ( ( FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Exported ) 
+                    if ( ( FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Saved ) 
                          ==0 
                        ) 
                         continue;
@@ -2147,7 +2147,7 @@ namespace LorlaRel.RENNORIX
                             pFieldInfo    = FieldInfo(j);
 
                             if ( ( pFieldInfo.Flags &
-                                   DRAROVEL_FieldInfoFlags.Exported
+                                   DRAROVEL_FieldInfoFlags.Saved
                                  ) == 0
                                )
                                 continue;
@@ -2432,7 +2432,7 @@ namespace LorlaRel.RENNORIX
                             pFieldInfo    = FieldInfo(j);
 
                             if ( ( pFieldInfo.Flags &
-                                   DRAROVEL_FieldInfoFlags.Required
+                                   DRAROVEL_FieldInfoFlags.Saved
                                  ) == 0
                                )
                                 continue;

@@ -114,7 +114,7 @@ namespace LorlaRel.RENNORIX
                                     for (i = 0; i <= Fields.Count - 1; i++)
                                     {
                                         fi = FieldInfo(i);
-                                        if ((fi.Flags & LorlaRel.RENNORIX.DRAROVEL_FieldInfoFlags.Exportable) == 0)
+                                        if ((fi.Flags & LorlaRel.RENNORIX.DRAROVEL_FieldInfoFlags.Saved) == 0)
                                             continue;
                                         // During an update, only fields the shape reports as
                                         // modified are sent. During an import, every exportable
@@ -353,7 +353,7 @@ namespace LorlaRel.RENNORIX
                 for (i = 0; i <= Fields.Count - 1; i++)
                 {
                     fi = FieldInfo(i);
-                    if ((fi.Flags & LorlaRel.RENNORIX.DRAROVEL_FieldInfoFlags.Visible) == 0)
+                    if ((fi.Flags & LorlaRel.RENNORIX.DRAROVEL_FieldInfoFlags.Saved) == 0)
                         continue;
                     // The column from getCmd(213) holds the link to the geometry row. It is never
                     // taken from the shape's attributes.

@@ -891,7 +891,7 @@ namespace LorlaRel.RENNORIX
                 for ( i = 0; i < Fields.Count; i++ )
                 {
                     fi = FieldInfo( i ) ;
-                    if ( ( DRAROVEL_FieldInfoFlags.DBF & fi.Flags ) == 0 )
+                    if ( ( DRAROVEL_FieldInfoFlags.Saved & fi.Flags ) == 0 )
                         continue;
 
                     fields.Append( ',' );
@@ -952,7 +952,7 @@ namespace LorlaRel.RENNORIX
                 for ( i = 0; i < Fields.Count; i++ )
                 {
                     fi = FieldInfo( i ) ;
-                    if ( ( DRAROVEL_FieldInfoFlags.DBF & fi.Flags ) == 0 )
+                    if ( ( DRAROVEL_FieldInfoFlags.Saved & fi.Flags ) == 0 )
                         continue;
 
                     if ( !_shp.IsFieldModifiedEx( i ) )
@@ -2030,7 +2030,7 @@ namespace LorlaRel.RENNORIX
                             {
                                 fldinfo = FieldInfo( i ) ;
 
-                                if ( ( DRAROVEL_FieldInfoFlags.Exportable & fldinfo.Flags ) == 0 )
+                                if ( ( DRAROVEL_FieldInfoFlags.Saved & fldinfo.Flags ) == 0 )
                                     continue;
 
                                 if ( !_import && ( !_shp.IsFieldModifiedEx( i ) ) )

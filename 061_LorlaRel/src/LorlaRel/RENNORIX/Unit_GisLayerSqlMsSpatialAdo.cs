@@ -235,7 +235,7 @@ namespace LorlaRel.RENNORIX
             SQLPrams.Add(LorlaRel.RTL.__Global.Format("%s=", new object[] { FGeometryColumn }));
             for (int i = 0; i <= Fields.Count - 1; i++)
             {
-                if ((FieldInfo(i).Flags & (Int32)DRAROVEL_FieldInfoFlags.External) == 0) continue;
+                if ((FieldInfo(i).Flags & (Int32)DRAROVEL_FieldInfoFlags.Saved) == 0) continue;
                 SQLPrams.Add(FieldInfo(i).ExportName + "=");
             }
 
@@ -285,7 +285,7 @@ namespace LorlaRel.RENNORIX
             SQLPrams.Add(LorlaRel.RTL.__Global.Format("%s=", new object[] { FGeometryColumn }));
             for (int i = 0; i <= Fields.Count - 1; i++)
             {
-                if ((FieldInfo(i).Flags & (Int32)DRAROVEL_FieldInfoFlags.External) == 0) continue;
+                if ((FieldInfo(i).Flags & (Int32)DRAROVEL_FieldInfoFlags.Saved) == 0) continue;
                 SQLPrams.Add(FieldInfo(i).ExportName + "=");
             }
 
