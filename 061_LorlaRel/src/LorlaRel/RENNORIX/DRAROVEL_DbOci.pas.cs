@@ -14,6 +14,11 @@ namespace LorlaRel.RENNORIX
 	public class DRAROVEL_DbOci : DRAROVEL_DbAbstract
 	{
 		/// <summary>
+		/// Code page of UTF-8, in which field values are handed on.
+		/// </summary>
+		private const int CP_UTF8 = 65001 ;
+
+		/// <summary>
 		/// State for one query cursor: its command, last fetch status, query text for reuse, and
 		/// cached column indexes, where -1 means not yet looked up.
 		/// </summary>
@@ -158,7 +163,7 @@ namespace LorlaRel.RENNORIX
 			   ALIAS_NAME = LorlaRel.RTL.__Global.Copy( ocistr , i + 1 , ( ocistr != null ? ocistr.Length : 0 ) - i );
 				  // The connection is shared and opened through the registry, so it must be
 				  // released through CloseAny, never freed directly.
-				  FConnection = __Global.SharedConnections().OpenAny(USER_NAME, PASSWORD, ALIAS_NAME, _sqlParameters.get_Values("Schema"), _sqlParameters, Internal.T_ociConnection.MetaClass.Instance);
+				  FConnection = __Global.SharedConnections().OpenAny(USER_NAME, PASSWORD, ALIAS_NAME, _sqlParameters.get_Values("Schema"), _sqlParameters, TOCI_Connection.MetaClass.Instance);
 			}
 			finally
 			{
@@ -169,7 +174,7 @@ namespace LorlaRel.RENNORIX
 		}
 		else
 		{
-			FConnection = __Global.SharedConnections().OpenAny(_sqlParameters.get_Values("User_Name"), _sqlParameters.get_Values("Password"), _sqlParameters.get_Values("Database"), _sqlParameters.get_Values("Schema"), _sqlParameters, Internal.T_ociConnection.MetaClass.Instance);
+			FConnection = __Global.SharedConnections().OpenAny(_sqlParameters.get_Values("User_Name"), _sqlParameters.get_Values("Password"), _sqlParameters.get_Values("Database"), _sqlParameters.get_Values("Schema"), _sqlParameters, TOCI_Connection.MetaClass.Instance);
 		}
 	}
 
@@ -192,49 +197,49 @@ namespace LorlaRel.RENNORIX
 				sqlTableClose(curstart);
 			}
 
-			__Global.SharedConnections().CloseAny( FConnection as Internal.T_ociConnection );
+			__Global.SharedConnections().CloseAny( FConnection as TOCI_Connection );
 			FConnection = null;
 		}
 
 		public override void sqlTransactUpdateStart()
 		{
 			if( options.UpdateTransact )
-				( FConnection as Internal.T_ociConnection ).StartTransaction();
+				( FConnection as TOCI_Connection ).StartTransaction();
 		}
 
 		public override void sqlTransactUpdateCommit()
 		{
 			if( options.UpdateTransact )
-				( FConnection as Internal.T_ociConnection ).Commit();
+				( FConnection as TOCI_Connection ).Commit();
 		}
 
 		public override void sqlTransactGlobalUpdateStart()
 		{
 			if( options.GlobalUpdateTransact )
-				( FConnection as Internal.T_ociConnection ).StartTransaction();
+				( FConnection as TOCI_Connection ).StartTransaction();
 		}
 
 		public override void sqlTransactGlobalUpdateCommit()
 		{
 			if( options.GlobalUpdateTransact )
-				( FConnection as Internal.T_ociConnection ).Commit();
+				( FConnection as TOCI_Connection ).Commit();
 		}
 
 		public override void sqlTransactRestructStart()
 		{
 			if( options.RestructTransact )
-				( FConnection as Internal.T_ociConnection ).StartTransaction();
+				( FConnection as TOCI_Connection ).StartTransaction();
 		}
 
 		public override void sqlTransactRestructCommit()
 		{
 			if( options.RestructTransact )
-				( FConnection as Internal.T_ociConnection ).Commit();
+				( FConnection as TOCI_Connection ).Commit();
 		}
 
 		public override void sqlTransactRollback()
 		{
-			( FConnection as Internal.T_ociConnection ).Rollback();
+			( FConnection as TOCI_Connection ).Rollback();
 		}
 
 
@@ -252,21 +257,21 @@ namespace LorlaRel.RENNORIX
 		{
 			if( FTables[_id] != null )
 			{
-				var cmd = ( FTables[_id] as Internal.T_ociCommand );
+				var cmd = ( FTables[_id] as TOCI_Command );
 				// A nonzero RowPos means rows were filled but the batch never reached BatchSize,
 				// so they are executed here before the command is freed. Any error from that final
 				// execute is discarded so closing always completes.
-				if( cmd.RowPos > 0 )
+				if( cmd.FDMLIndex > 0 )
 				{
 					try
 					{
-						__Global.ociCheckError(cmd.Execute(cmd.RowPos), cmd.ErrorHandle, cmd.Connection.EnvHandle);
+						__Global.CheckOciError(cmd.Execute(cmd.FDMLIndex), cmd.hError, cmd.FConnection.FIsUnicode);
 					}
 					catch (Exception)
 					{
 						;
 					}
-					cmd.RowPos = 0;
+					cmd.FDMLIndex = 0;
 				}
 				Object __temp_object1 = FTables[_id];
 				LorlaRel.RTL.__Global.FreeObject( ref __temp_object1 );
@@ -281,16 +286,16 @@ namespace LorlaRel.RENNORIX
 		{
 			if( FTables[_id] != null )
 			{
-				var cmd = ( FTables[_id] as Internal.T_ociCommand );
+				var cmd = ( FTables[_id] as TOCI_Command );
 				// RowPos counts rows filled into the parameter arrays; the batch is sent only when
 				// it reaches BatchSize exactly. With BatchSize 1 every post executes at once.
-				cmd.RowPos = cmd.RowPos + 1;
-				if( cmd.RowPos == cmd.BatchSize )
+				cmd.FDMLIndex = cmd.FDMLIndex + 1;
+				if( cmd.FDMLIndex == cmd.FDMLSize )
 				{
 					if( FOnSQLExecute != null )
 						FOnSQLExecute( " Post table " + LorlaRel.RTL.__Global.IntToStr( _id ) );
-					__Global.ociCheckError(cmd.Execute(cmd.BatchSize), cmd.ErrorHandle, cmd.Connection.EnvHandle);
-					cmd.RowPos = 0;
+					__Global.CheckOciError(cmd.Execute(cmd.FDMLSize), cmd.hError, cmd.FConnection.FIsUnicode);
+					cmd.FDMLIndex = 0;
 					// Outside batch mode the command is dropped after each full batch, so the next
 					// write must reopen the table.
 					if( !this.InBatchMode )
@@ -303,16 +308,16 @@ namespace LorlaRel.RENNORIX
 		{
 			if( FTables[_id] != null )
 			{
-				var cmd = ( FTables[_id] as Internal.T_ociCommand );
-				cmd.RowPos = cmd.RowPos + 1;
+				var cmd = ( FTables[_id] as TOCI_Command );
+				cmd.FDMLIndex = cmd.FDMLIndex + 1;
 				// Same counting as sqlTablePost, but the command is always kept open for further
 				// rows.
-				if( cmd.RowPos == cmd.BatchSize )
+				if( cmd.FDMLIndex == cmd.FDMLSize )
 				{
 					if( FOnSQLExecute != null )
 						FOnSQLExecute( " Execute table " + LorlaRel.RTL.__Global.IntToStr( _id ) );
-					__Global.ociCheckError(cmd.Execute(cmd.BatchSize), cmd.ErrorHandle, cmd.Connection.EnvHandle);
-					cmd.RowPos = 0;
+					__Global.CheckOciError(cmd.Execute(cmd.FDMLSize), cmd.hError, cmd.FConnection.FIsUnicode);
+					cmd.FDMLIndex = 0;
 				}
 			}
 		}
@@ -324,8 +329,8 @@ namespace LorlaRel.RENNORIX
 
 			if( FTables[_id] == null )
 			{
-				FTables[_id] = ( FConnection as Internal.T_ociConnection ).CreateCommand( _query );
-				( FTables[_id] as Internal.T_ociCommand ).BatchSize = 1;
+				FTables[_id] = ( FConnection as TOCI_Connection ).CreateCommand( _query );
+				( FTables[_id] as TOCI_Command ).FDMLSize = 1;
 			}
 		}
 
@@ -336,8 +341,8 @@ namespace LorlaRel.RENNORIX
 
 			if( FTables[_id] == null )
 			{
-				FTables[_id] = ( FConnection as Internal.T_ociConnection ).CreateCommand( _query );
-				( FTables[_id] as Internal.T_ociCommand ).BatchSize = 1;
+				FTables[_id] = ( FConnection as TOCI_Connection ).CreateCommand( _query );
+				( FTables[_id] as TOCI_Command ).FDMLSize = 1;
 			}
 		}
 
@@ -347,7 +352,7 @@ namespace LorlaRel.RENNORIX
 				FOnSQLExecute( _query );
 
 			if( FTables[_id] == null )
-				FTables[_id] = ( FConnection as Internal.T_ociConnection ).CreateCommand( _query );
+				FTables[_id] = ( FConnection as TOCI_Connection ).CreateCommand( _query );
 		}
 
 		public override Boolean sqlTablePrepared( Int32 _id )
@@ -382,18 +387,18 @@ namespace LorlaRel.RENNORIX
 			if( FOnSQLExecute != null )
 				FOnSQLExecute( _query );
 
-			Internal.T_ociConnection u = FConnection as Internal.T_ociConnection;
+			TOCI_Connection u = FConnection as TOCI_Connection;
 			FCursors[_cursor].FOCICommand = u.CreateCommand( _query );
 
-			var cmd = ( FCursors[_cursor].FOCICommand as Internal.T_ociCommand );
+			var cmd = ( FCursors[_cursor].FOCICommand as TOCI_Command );
 			// When open fails, the error check throws and the finally block frees the command, so
 			// the fetch below is only reached after a successful open.
-			FCursors[_cursor].FOCIStatus = cmd.Open( 0 );
+			FCursors[_cursor].FOCIStatus = cmd.Execute( 0 );
 			if( FCursors[_cursor].FOCIStatus != 0 )
 			{
 				try
 				{
-					__Global.ociCheckError(FCursors[_cursor].FOCIStatus, cmd.ErrorHandle, cmd.Connection.EnvHandle);
+					__Global.CheckOciError(FCursors[_cursor].FOCIStatus, cmd.hError, cmd.FConnection.FIsUnicode);
 				}
 				finally
 				{
@@ -401,9 +406,9 @@ namespace LorlaRel.RENNORIX
 				}
 			}
 
-			cmd = ( FCursors[_cursor].FOCICommand as Internal.T_ociCommand );
+			cmd = ( FCursors[_cursor].FOCICommand as TOCI_Command );
 			// Fetches the first row at once so Eof and field values are valid right after opening.
-			FCursors[_cursor].FOCIStatus = cmd.Fetch( cmd.StmtHandle, 2 );
+			FCursors[_cursor].FOCIStatus = cmd.Fetch( cmd.FFetchRows, 2 );
 
 			FCursors[_cursor].oldQuery = _query;
 			// Cached column indexes belong to the previous statement and are reset to -1, so the
@@ -425,16 +430,16 @@ namespace LorlaRel.RENNORIX
 			if( FOnSQLExecute != null )
 				FOnSQLExecute( _command );
 
-			var cmd = ( FConnection as Internal.T_ociConnection ).CreateCommand( _command );
+			var cmd = ( FConnection as TOCI_Connection ).CreateCommand( _command );
 			try
 			{
-				__Global.ociCheckError(cmd.Execute(1), cmd.ErrorHandle, (FConnection as Internal.T_ociConnection).EnvHandle);
+				__Global.CheckOciError(cmd.Execute(1), cmd.hError, cmd.FConnection.FIsUnicode);
 			}
 			finally
 			{
 				Object __temp_object2 = cmd;
 				LorlaRel.RTL.__Global.FreeObject( ref __temp_object2 );
-				cmd = (Internal.T_ociCommand)__temp_object2;
+				cmd = (TOCI_Command)__temp_object2;
 			}
 		}
 
@@ -443,13 +448,13 @@ namespace LorlaRel.RENNORIX
 			if( FCursors[_cursor].FOCICommand == null )
 				return;
 
-			var cmd = ( FCursors[_cursor].FOCICommand as Internal.T_ociCommand );
+			var cmd = ( FCursors[_cursor].FOCICommand as TOCI_Command );
 			// Resets the command's row state before fetching again from the start, so Eof and the
 			// current row describe the new fetch.
-			cmd.CurrentRow = -1;
-			cmd.RowsFetched = 0;
-			cmd.Eof = false;
-			FCursors[_cursor].FOCIStatus = cmd.Fetch( cmd.StmtHandle, 4 );
+			cmd.FRecordIdx = -1;
+			cmd.FLastFetched = 0;
+			cmd.FEof = false;
+			FCursors[_cursor].FOCIStatus = cmd.Fetch( cmd.FFetchRows, 4 );
 		}
 
 		public override void sqlQueryMoveNext( Int32 _cursor )
@@ -457,8 +462,8 @@ namespace LorlaRel.RENNORIX
 			if( FCursors[_cursor].FOCICommand == null )
 				return;
 
-			var cmd = ( FCursors[_cursor].FOCICommand as Internal.T_ociCommand );
-			FCursors[_cursor].FOCIStatus = cmd.Fetch( cmd.StmtHandle, 2 );
+			var cmd = ( FCursors[_cursor].FOCICommand as TOCI_Command );
+			FCursors[_cursor].FOCIStatus = cmd.Fetch( cmd.FFetchRows, 2 );
 		}
 
 		public override Boolean sqlQueryEof( Int32 _cursor )
@@ -466,8 +471,8 @@ namespace LorlaRel.RENNORIX
 			Boolean ret;
 			if( FCursors[_cursor].FOCICommand != null )
 			{
-				var cmd = ( FCursors[_cursor].FOCICommand as Internal.T_ociCommand );
-				ret = cmd.Eof;
+				var cmd = ( FCursors[_cursor].FOCICommand as TOCI_Command );
+				ret = cmd.FEof;
 			}
 			else
 				ret = true;
@@ -487,8 +492,8 @@ namespace LorlaRel.RENNORIX
 			Int32 ret;
 			if( FCursors[_cursor].FOCICommand != null )
 			{
-				var cmd = ( FCursors[_cursor].FOCICommand as Internal.T_ociCommand );
-				ret = cmd.FieldIndex( _name );
+				var cmd = ( FCursors[_cursor].FOCICommand as TOCI_Command );
+				ret = cmd.GetFieldIndex( _name );
 			}
 			else
 				ret = -1;
@@ -503,8 +508,8 @@ namespace LorlaRel.RENNORIX
 			Object ret;
 			if( i > -1 && FCursors[_cursor].FOCICommand != null )
 			{
-				var cmd = ( FCursors[_cursor].FOCICommand as Internal.T_ociCommand );
-				ret = cmd.GetFieldValue(i, iCodePage, CP_UTF8);
+				var cmd = ( FCursors[_cursor].FOCICommand as TOCI_Command );
+				ret = cmd.FieldValue(i, iCodePage, CP_UTF8);
 			}
 			else
 				ret = LorlaRel.RTL.__Global.Unassigned();
@@ -516,8 +521,8 @@ namespace LorlaRel.RENNORIX
 			Object ret;
 			if( FCursors[_cursor].FOCICommand != null )
 			{
-				var cmd = ( FCursors[_cursor].FOCICommand as Internal.T_ociCommand );
-				ret = cmd.GetFieldValue(_id, iCodePage, CP_UTF8);
+				var cmd = ( FCursors[_cursor].FOCICommand as TOCI_Command );
+				ret = cmd.FieldValue(_id, iCodePage, CP_UTF8);
 			}
 			else
 				ret = LorlaRel.RTL.__Global.Unassigned();
@@ -532,10 +537,10 @@ namespace LorlaRel.RENNORIX
 			if( LorlaRel.RTL.__Global.IsStringEmpty( _name ) || FTables[_id] == null )
 				return ret;
 
-			var cmd = ( FTables[_id] as Internal.T_ociCommand );
+			var cmd = ( FTables[_id] as TOCI_Command );
 			// The field is looked up by the table slot number, not by _name; _name is only checked
 			// for being empty.
-			ret = cmd.GetFieldValue(_id, iCodePage, CP_UTF8);
+			ret = cmd.FieldValue(_id, iCodePage, CP_UTF8);
 
 			return ret;
 		}
@@ -543,7 +548,7 @@ namespace LorlaRel.RENNORIX
 		public override Object sqlTableGetParam( Int32 _id, System.String _name )
 		{
 			Int32 num;
-			Internal.T_ociParam Fld;
+			TParamDesc Fld;
 			Object ret;
 			ret = LorlaRel.RTL.__Global.Unassigned();
 
@@ -552,38 +557,38 @@ namespace LorlaRel.RENNORIX
 
 			Fld = null;
 
-			var cmd = ( FTables[_id] as Internal.T_ociCommand );
-			num = cmd.ParamIndex( (System.String)safeParam( _name ) );
+			var cmd = ( FTables[_id] as TOCI_Command );
+			num = cmd.GetParamIndex( (System.String)safeParam( _name ) );
 			if (num > -1)
-				Fld = cmd.Params[num] as Internal.T_ociParam;
+				Fld = cmd.FParams[num] as TParamDesc;
 
 			if (Fld == null)
 				return ret;
 
-			switch( Fld.DataType )
+			switch( Fld.FDataType )
 			{
 				case DRAROVEL_DataType.String:
 					// Values are read from the row currently being filled, at position RowPos in
 					// the parameter arrays.
-					ret = Fld.GetString(cmd.RowPos);
+					ret = Fld.GetString(cmd.FDMLIndex);
 					break;
 				case DRAROVEL_DataType.Boolean:
-					ret = Fld.GetBoolean(cmd.RowPos);
+					ret = Fld.GetBoolean(cmd.FDMLIndex);
 					break;
 				case DRAROVEL_DataType.SmallInt:
-					ret = Fld.GetSmallInt(cmd.RowPos);
+					ret = Fld.GetSmallInt(cmd.FDMLIndex);
 					break;
 				case DRAROVEL_DataType.Integer:
-					ret = Fld.GetInteger(cmd.RowPos);
+					ret = Fld.GetInteger(cmd.FDMLIndex);
 					break;
 				case DRAROVEL_DataType.LargeInt:
-					ret = Fld.GetLargeInt(cmd.RowPos);
+					ret = Fld.GetLargeInt(cmd.FDMLIndex);
 					break;
 				case DRAROVEL_DataType.Float:
-					ret = Fld.GetFloat(cmd.RowPos);
+					ret = Fld.GetFloat(cmd.FDMLIndex);
 					break;
-				case DRAROVEL_DataType.Date:
-					ret = Fld.GetDate(cmd.RowPos);
+				case DRAROVEL_DataType.DateTime:
+					ret = Fld.GetDatTime(cmd.FDMLIndex);
 					break;
 				default:
 					ret = LorlaRel.RTL.__Global.Unassigned();
@@ -596,15 +601,15 @@ namespace LorlaRel.RENNORIX
 		public override void sqlTableSetField( Int32 _id, System.String _name, Object _val, Int32 _defSize )
 		{
 			Int32 num;
-			Internal.T_ociParam Fld = null;
+			TParamDesc Fld = null;
 
 			if( LorlaRel.RTL.__Global.IsStringEmpty( _name ) || FTables[_id] == null )
 				return;
 
-			var cmd = ( FTables[_id] as Internal.T_ociCommand );
-			num = cmd.ParamIndex(safeParam(_name));
+			var cmd = ( FTables[_id] as TOCI_Command );
+			num = cmd.GetParamIndex(safeParam(_name));
 			if (num > -1)
-				Fld = cmd.Params[num] as Internal.T_ociParam;
+				Fld = cmd.FParams[num] as TParamDesc;
 
 			if (Fld == null)
 			return;
@@ -613,42 +618,40 @@ namespace LorlaRel.RENNORIX
 			// the parameter type.
 			if (__Global.GetVariantType(_val) == DRAROVEL_VariantType.Nothing)
 			{
-				Fld.SetNull(cmd.RowPos, true);
+				Fld.SetNull(cmd.FDMLIndex, true);
 				return;
 			}
-			switch( Fld.DataType )
+			switch( Fld.FDataType )
 			{
 				case DRAROVEL_DataType.Unknown:
 					break;
 				case DRAROVEL_DataType.String:
-					Fld.SetString(cmd.RowPos, LorlaRel.RTL.__Global.VarToString(_val), CP_UTF8 );
+					Fld.SetString(cmd.FDMLIndex, LorlaRel.RTL.__Global.VarToString(_val), CP_UTF8 );
 					break;
 				case DRAROVEL_DataType.Boolean:
-					Fld.SetBoolean(cmd.RowPos, LorlaRel.RTL.__Global.VarToBoolean(_val));
+					Fld.SetBoolean(cmd.FDMLIndex, LorlaRel.RTL.__Global.VarToBoolean(_val));
 					break;
 				case DRAROVEL_DataType.SmallInt:
 					// Narrowed to 16 bits, so values outside the SmallInt range wrap.
-					Fld.SetSmallInt(cmd.RowPos, (short)LorlaRel.RTL.__Global.VarToInt32(_val));
+					Fld.SetSmallInt(cmd.FDMLIndex, (short)LorlaRel.RTL.__Global.VarToInt32(_val));
 					break;
 				case DRAROVEL_DataType.Integer:
-					Fld.SetInteger(cmd.RowPos, LorlaRel.RTL.__Global.VarToInt32(_val));
+					Fld.SetInteger(cmd.FDMLIndex, LorlaRel.RTL.__Global.VarToInt32(_val));
 					break;
 				case DRAROVEL_DataType.LargeInt:
-					Fld.SetLargeInt(cmd.RowPos, LorlaRel.RTL.__Global.VarToInt64(_val));
+					Fld.SetLargeInt(cmd.FDMLIndex, LorlaRel.RTL.__Global.VarToInt64(_val));
 					break;
 				case DRAROVEL_DataType.Float:
-					Fld.SetFloat(cmd.RowPos, LorlaRel.RTL.__Global.VarToDouble(_val));
+					Fld.SetFloat(cmd.FDMLIndex, LorlaRel.RTL.__Global.VarToDouble(_val));
 					break;
-				case DRAROVEL_DataType.Date:
-					Fld.SetDate(cmd.RowPos, LorlaRel.RTL.__Global.VarToDateTime(_val));
+				case DRAROVEL_DataType.DateTime:
+					Fld.SetDatTime(cmd.FDMLIndex, LorlaRel.RTL.__Global.VarToDateTime(_val));
 					break;
 				// Blob, geometry and unknown types are ignored here; geometry goes through
 				// sqlTableSetGeometry.
 				case DRAROVEL_DataType.Blob:
 					break;
-				case DRAROVEL_DataType.Geometry:
-					break;
-				case DRAROVEL_DataType.Unassigned:
+				case DRAROVEL_DataType.Object:
 					break;
 			}
 		}
@@ -671,39 +674,40 @@ namespace LorlaRel.RENNORIX
 
 			// Describes the columns of cursor 0 only, so a query must already be open on that
 			// cursor.
-			var cmd = ( FCursors[0].FOCICommand as Internal.T_ociCommand );
-			for( i = 0, cnt = cmd.Columns.Count - 1; i <= cnt; i++ )
+			var cmd = ( FCursors[0].FOCICommand as TOCI_Command );
+			for( i = 0, cnt = cmd.FFields.Count - 1; i <= cnt; i++ )
 			{
-				var column = ( cmd.Columns[i] as Internal.T_ociColumn );
-				switch( column.DataType )
+				var column = ( cmd.FFields[i] as TFieldDesc );
+				switch( column.OCIType )
 				{
-					case Internal.T_ociDataType.SQLT_AFC:
+					case __Global.SQLT_AFC:
 						// Character, raw and number columns are all reported as Number fields with
 						// the column's width and scale.
-						_addFieldEvent( _uidName, column.Name, DRAROVEL_FieldType.Number, column.Width, column.Decimal, true, 0 );
+						_addFieldEvent( _uidName, column.OCIName, DRAROVEL_FieldType.Number, column.length, column.Scale, true, 0 );
 						break;
-					case Internal.T_ociDataType.SQLT_AVC:
-						_addFieldEvent( _uidName, column.Name, DRAROVEL_FieldType.Number, column.Width, column.Decimal, true, 0 );
+					case __Global.SQLT_AVC:
+						_addFieldEvent( _uidName, column.OCIName, DRAROVEL_FieldType.Number, column.length, column.Scale, true, 0 );
 						break;
-					case Internal.T_ociDataType.SQLT_BIN:
-						_addFieldEvent( _uidName, column.Name, DRAROVEL_FieldType.Number, column.Width, column.Decimal, true, 0 );
+					case __Global.SQLT_BIN:
+						_addFieldEvent( _uidName, column.OCIName, DRAROVEL_FieldType.Number, column.length, column.Scale, true, 0 );
 						break;
-					case Internal.T_ociDataType.SQLT_NUM:
-						_addFieldEvent( _uidName, column.Name, DRAROVEL_FieldType.Number, column.Width, column.Decimal, true, 0 );
+					case __Global.SQLT_NUM:
+						_addFieldEvent( _uidName, column.OCIName, DRAROVEL_FieldType.Number, column.length, column.Scale, true, 0 );
 						break;
-					case Internal.T_ociDataType.SQLT_AFL:
-						_addFieldEvent( _uidName, column.Name, DRAROVEL_FieldType.Float, column.Width, column.Decimal, true, 0 );
+					case __Global.SQLT_IBFLOAT:
+					case __Global.SQLT_IBDOUBLE:
+						_addFieldEvent( _uidName, column.OCIName, DRAROVEL_FieldType.Float, column.length, column.Scale, true, 0 );
 						break;
-					case Internal.T_ociDataType.SQLT_ODT:
-					case Internal.T_ociDataType.SQLT_DAT:
-						_addFieldEvent( _uidName, column.Name, DRAROVEL_FieldType.Date, 0, 0, true, 0 );
+					case __Global.SQLT_ODT:
+					case __Global.SQLT_DAT:
+						_addFieldEvent( _uidName, column.OCIName, DRAROVEL_FieldType.Date, 0, 0, true, 0 );
 						break;
-					case Internal.T_ociDataType.SQLT_CLOB:
-					case Internal.T_ociDataType.SQLT_VST:
-					case Internal.T_ociDataType.SQLT_CHR:
-					case Internal.T_ociDataType.SQLT_STR:
-					case Internal.T_ociDataType.SQLT_LNG:
-						_addFieldEvent( _uidName, column.Name, DRAROVEL_FieldType.String, column.Width, column.Decimal, true, 0 );
+					case __Global.SQLT_CLOB:
+					case __Global.SQLT_VST:
+					case __Global.SQLT_CHR:
+					case __Global.SQLT_STR:
+					case __Global.SQLT_LNG:
+						_addFieldEvent( _uidName, column.OCIName, DRAROVEL_FieldType.String, column.length, column.Scale, true, 0 );
 						break;
 					// Column types not listed here produce no field.
 					default:
@@ -802,8 +806,8 @@ namespace LorlaRel.RENNORIX
 			System.IO.Stream ret;
 			if( i > -1 && FCursors[_cursor].FOCICommand != null )
 			{
-				var cmd = ( FCursors[_cursor].FOCICommand as Internal.T_ociCommand );
-				ret = cmd.GetBlobStream( i );
+				var cmd = ( FCursors[_cursor].FOCICommand as TOCI_Command );
+				ret = cmd.GetBlob( i );
 			}
 			else
 				ret = null;
@@ -822,8 +826,8 @@ namespace LorlaRel.RENNORIX
 				FCursors[_cursor].fColGeom = sqlQueryGetFieldIndex( _field, _cursor );
 			if( FCursors[_cursor].FOCICommand != null )
 			{
-				var cmd = ( FCursors[_cursor].FOCICommand as Internal.T_ociCommand );
-				geostream = cmd.GetBlobStream( FCursors[_cursor].fColGeom );
+				var cmd = ( FCursors[_cursor].FOCICommand as TOCI_Command );
+				geostream = cmd.GetBlob( FCursors[_cursor].fColGeom );
 
 				try
 				{
@@ -871,8 +875,8 @@ namespace LorlaRel.RENNORIX
 			}
 			if( FCursors[_cursor].FOCICommand != null )
 			{
-				var cmd = ( FCursors[_cursor].FOCICommand as Internal.T_ociCommand );
-				geostream = cmd.GetBlobStream( FCursors[_cursor].fColGeom );
+				var cmd = ( FCursors[_cursor].FOCICommand as TOCI_Command );
+				geostream = cmd.GetBlob( FCursors[_cursor].fColGeom );
 
 				try
 				{
@@ -905,8 +909,8 @@ namespace LorlaRel.RENNORIX
 			Object ret;
 			if( FCursors[_cursor].FOCICommand != null )
 			{
-				var cmd = ( FCursors[_cursor].FOCICommand as Internal.T_ociCommand );
-				ret = cmd.GetObject( FCursors[_cursor].fColGeom );
+				var cmd = ( FCursors[_cursor].FOCICommand as TOCI_Command );
+				ret = cmd.GetGeometry( FCursors[_cursor].fColGeom );
 			}
 			else
 				ret = null;
@@ -917,39 +921,37 @@ namespace LorlaRel.RENNORIX
 		public override void sqlTableSetGeometry( Int32 _id, System.String _name, Object _data, DRAROVEL_MemoryStream _blob )
 		{
 			Int32 num;
-			Internal.T_ociParam Fld = null;
+			TParamDesc Fld = null;
 
 			if( LorlaRel.RTL.__Global.IsStringEmpty( _name ) || FTables[_id] == null )
 				return;
 
-			var cmd = ( FTables[_id] as Internal.T_ociCommand );
-			num = cmd.ParamIndex(safeParam(_name));
+			var cmd = ( FTables[_id] as TOCI_Command );
+			num = cmd.GetParamIndex(safeParam(_name));
 			if (num > -1)
-				Fld = cmd.Params[num] as Internal.T_ociParam;
+				Fld = cmd.FParams[num] as TParamDesc;
 			if (Fld == null)
 				return;
 
-			Fld.SetGeometry(cmd.RowPos, _data);
-			// Setting a geometry clears the command's bound flag.
-			cmd.Bound = false;
+			Fld.SetBlob(cmd.FDMLIndex, _data);
 		}
 
 		public override void sqlTableSetGeometry( Int32 _id, String _name, Object _data )
 		{
 			Int32 num;
-			Internal.T_ociParam Fld = null;
+			TParamDesc Fld = null;
 
 			if( LorlaRel.RTL.__Global.IsStringEmpty( _name ) || FTables[_id] == null )
 				return;
 
-			var cmd = ( FTables[_id] as Internal.T_ociCommand );
-			num = cmd.ParamIndex(safeParam(_name));
+			var cmd = ( FTables[_id] as TOCI_Command );
+			num = cmd.GetParamIndex(safeParam(_name));
 			if (num > -1)
-				Fld = cmd.Params[num] as Internal.T_ociParam;
+				Fld = cmd.FParams[num] as TParamDesc;
 			if (Fld == null)
 				return;
 
-			Fld.SetObject(cmd.RowPos, _data);
+			Fld.SetObject(cmd.FDMLIndex, _data);
 		}
 
 		/// <inheritdoc/>
@@ -987,18 +989,18 @@ namespace LorlaRel.RENNORIX
 			if( FTables[_id] == null )
 				return;
 
-			var cmd = ( FTables[_id] as Internal.T_ociCommand );
+			var cmd = ( FTables[_id] as TOCI_Command );
 
-			Internal.T_ociParam Fld;
-			 Fld = cmd.NewParam();
-			Fld.Name = _name;
-			Fld.DataType = _type;
-			Fld.Size = _size;
+			TParamDesc Fld;
+			 Fld = cmd.addParam();
+			Fld.FName = _name;
+			Fld.FDataType = _type;
+			Fld.FBufferSize = _size;
 			// Each parameter holds one slot per batch row, so BatchSize must be set before
 			// parameters are created.
-			Fld.Count = cmd.BatchSize;
+			Fld.FDMLSize = cmd.FDMLSize;
 
-			cmd.AddParam( Fld );
+			cmd.bindParam( Fld );
 		}
 
 		public override void sqlBuild( System.String _path, DRAROVEL_Extent _extent, DRAROVEL_ShapeType _type, System.String _storage, System.String _layerName )

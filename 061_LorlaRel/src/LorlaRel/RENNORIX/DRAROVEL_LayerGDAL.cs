@@ -1685,8 +1685,8 @@ namespace LorlaRel.RENNORIX
 			this.fileScale = 1;
 			#endregion"gen.preinit"
 
-			FSubType |= (int)(DRAROVEL_LayerPixelCapabilities.RasterSupported |
-				DRAROVEL_LayerPixelCapabilities.DataSupported) ;
+			FSubType |= (int)(DRAROVEL_LayerSubType.Persistent |
+				DRAROVEL_LayerSubType.Exportable) ;
 		}
 
 		/// <summary>

@@ -48,6 +48,11 @@ namespace LorlaRel.RENNORIX {
 
         const int SQL_COMMANDS_NO = 95 ;
 
+        /// <summary>
+        /// Kind of the SQL layer; the constructor sets Dynamic.
+        /// </summary>
+        protected internal DRAROVEL_SqlLayerType SQLLayerType ;
+
         const int SQL_TABLE_MASTER        = 0  ;
         const int SQL_TABLE_GEOMETRY      = 1  ;
         const int SQL_TABLE_FEATURES      = 2  ;
@@ -3895,6 +3900,13 @@ namespace LorlaRel.RENNORIX {
 
             protected internal MetaClass()  {
                 FactoryCreate( this ) ;
+            }
+
+            /// <summary>
+            /// Start-up hook of the metaclass; its body is not in the tree, here it does nothing
+            /// (the other layer metaclasses have empty constructors).
+            /// </summary>
+            private static void FactoryCreate( DRAROVEL_LayerSqlAbstract.MetaClass _meta ) {
             }
 
             static MetaClass() {

@@ -4108,8 +4108,8 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_LayerSqlGmSdoAbstract()
             : base()
         {
-            FSubType |= (Int32)( DRAROVEL_SubType.Dim2 |
-                                    DRAROVEL_SubType.Dim3
+            FSubType |= (Int32)( DRAROVEL_LayerSubType.Dim2 |
+                                    DRAROVEL_LayerSubType.Dim3
                                   );
             lSrid = -1;
             sdoBuffer = null;

@@ -3797,7 +3797,7 @@ namespace LorlaRel.RENNORIX
 		{
 
 
-			FSubType |= DRAROVEL_LayerSubType.Enterprise;
+			FSubType |= (int)DRAROVEL_LayerSubType.Enterprise;
 
 			rowsetSize = 0;
 			columnList = new TStringList();

@@ -286,7 +286,7 @@ namespace LorlaRel.RENNORIX
             // A read-only layer loses the Cached subtype flag.
             if (readOnly)
                 //Reset savedit flag
-                FSubType = FSubType & (~DRAROVEL_SubType.Cached);
+                FSubType = FSubType & ~(int)DRAROVEL_LayerSubType.Cached;
 
             //Just for Oracle - remove unsupported constants
             if (FSQLParameters.get_Values("DriverID") == "Ora")
