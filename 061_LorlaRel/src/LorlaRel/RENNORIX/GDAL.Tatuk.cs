@@ -566,7 +566,7 @@ namespace LorlaRel.RENNORIX
       T_GDALDataset result ;
 
       if ( IsLibrary )
-        dataset = T_GDALLib.GDALCreate( Handle, __Global.toAPI( _filename ), _width, _height, _bands, _datatype, 0 ) ;
+        dataset = T_GDALLib.GDALCreate( Handle, __Global.toAPI( _filename ), _width, _height, _bands, _datatype, IntPtr.Zero ) ;
       else
         dataset = IntPtr.Zero ;
 
