@@ -480,11 +480,6 @@ namespace Internal
 							{
 							}
 		
-							public T_PvlEdit ( DRAROVEL_PvlContext _context, IGIS_PvlBase _parent, Object _proxy )
-									: base( _context, _parent, _proxy )
-							{
-							}
-		
 								
 						    new public class  MetaClass : DRAROVEL_PvlControlWinForms.MetaClass
 						    {
@@ -514,10 +509,6 @@ namespace Internal
 						            return new T_PvlEdit ( _context, _parent );
 						        }
 
-						        public  override object  @new( DRAROVEL_PvlContext _context, IGIS_PvlBase _parent, Object _proxy )
-						        {
-						            return new T_PvlEdit ( _context, _parent, _proxy );
-						        }
 		
 						    }
 
@@ -995,11 +986,6 @@ namespace Internal
 							{
 							}
 		
-							public T_PvlMemo ( DRAROVEL_PvlContext _context, IGIS_PvlBase _parent, Object _proxy )
-									: base( _context, _parent, _proxy )
-							{
-							}
-		
 								
 						    new public class  MetaClass : DRAROVEL_PvlControlWinForms.MetaClass
 						    {
@@ -1026,10 +1012,6 @@ namespace Internal
 						            return new T_PvlMemo ( _context, _parent );
 						        }
 
-						        public  override object  @new( DRAROVEL_PvlContext _context, IGIS_PvlBase _parent, Object _proxy )
-						        {
-						            return new T_PvlMemo ( _context, _parent, _proxy );
-						        }
 		
 						    }
 

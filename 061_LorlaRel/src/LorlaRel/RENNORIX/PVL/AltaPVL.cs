@@ -32,7 +32,7 @@ namespace LorlaRel.RENNORIX.PVL
             (oControl as RadioButton).Click += OnClickEv;
         }
 
-        internal override void OnClick(object _sender, EventArgs _e)
+        internal void OnClick(object _sender, EventArgs _e)
         {
             // The Click handler is detached while UncheckGroup and the callbacks run and
             // reattached in finally, so a re-raised Click on this control cannot re-enter OnClick,
@@ -41,10 +41,10 @@ namespace LorlaRel.RENNORIX.PVL
             {
                 (oControl as RadioButton).Click -= OnClickEv;
                 (oParent as DRAROVEL_PvlRadioButton).UncheckGroup(oParent as DRAROVEL_PvlRadioButton); //here is call to UnCheckGroup
-                // FOnClick runs before OnChangeEvent, and both receive oParent, the
+                // The OnClick callback runs before OnChangeEvent, and both receive oParent, the
                 // platform-neutral wrapper, not the native RadioButton.
-                if(FOnClick != null )
-                    FOnClick(oParent);
+                if(fget_OnClick() != null )
+                    fget_OnClick()(oParent);
                 if (OnChangeEvent != null)
                     OnChangeEvent(oParent);
             }
