@@ -1111,7 +1111,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc/>
-        protected internal Int32 fget_Width (
+        protected internal virtual Int32 fget_Width (
                                       )
         {
             // Native pixels are divided by PPIFix to give logical units. With PPIFix 1.5 a width
@@ -1145,7 +1145,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc/>
-        protected internal Int32 fget_Height (
+        protected internal virtual Int32 fget_Height (
                                        )
         {
             var result = (int) LorlaRel.RTL.__Global.RoundS( ( (double)( oControl as System.Windows.Forms.Control ).Height )
@@ -1176,7 +1176,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc/>
-        protected internal Int32 fget_Left (
+        protected internal virtual Int32 fget_Left (
                                      )
         {
             var result = (int) LorlaRel.RTL.__Global.RoundS( ( (double)( oControl as System.Windows.Forms.Control ).Left ) /
@@ -1191,7 +1191,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc/>
-        protected internal void fset_Left (
+        protected internal virtual void fset_Left (
                              Int32 _value
                        )
         {
@@ -1207,7 +1207,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc/>
-        protected internal Int32 fget_Top (
+        protected internal virtual Int32 fget_Top (
                                     )
         {
             var result = (int) LorlaRel.RTL.__Global.RoundS( ( (double)( oControl as System.Windows.Forms.Control ).Top ) /
@@ -1222,7 +1222,7 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <inheritdoc/>
-        protected internal void fset_Top (
+        protected internal virtual void fset_Top (
                              Int32 _value
                        )
         {
@@ -1284,7 +1284,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 
         /// <inheritdoc/>
-        protected internal void fset_Visible (
+        protected internal virtual void fset_Visible (
                                 Boolean _value
                           )
         {
