@@ -442,6 +442,31 @@ namespace LorlaRel.RENNORIX
 				}
 			}
 
+			/// <summary>
+			///   Runs K-means over the prepared points with the current number of classes.
+			/// </summary>
+			/// <returns>
+			///   True when the clustering ends without fault; then _clusters holds the cluster
+			///   number of each point.
+			/// </returns>
+			internal bool Bdd (
+					   double[][] _points ,
+					   ref int[]  _clusters
+					 )
+			{
+				T_KMeans km ;
+
+				km = new T_KMeans( _points ) ;
+				if ( !km.Run( NumClasses, KMEANS_MAX_ITERATIONS ) )
+				  return false ;
+
+				_clusters = km.Clusters ;
+				return true ;
+			}
+
+			// The original iteration limit is lost; this cap is this build's choice.
+			internal const int KMEANS_MAX_ITERATIONS = 100 ;
+
 			internal override int getDefaultNumClasses (
 					 )
 			{

@@ -457,6 +457,15 @@ namespace LorlaRel.RENNORIX
       }
 
       /// <summary>
+      /// Prepares a connection part before its path is resolved. The routine is lost
+      /// (nothing in the tree tells what it did); it raises EGIS_Exception naming it.
+      /// </summary>
+      internal static String Ox( String _connection )
+      {
+        throw new EGIS_Exception( "lost routine DRAROVEL_DbAbstract.Ox", "", 0 ) ;
+      }
+
+      /// <summary>
       /// Prepare final absolute path.
       /// </summary>
       /// <param name="_folder">

@@ -118,6 +118,17 @@ namespace LorlaRel.RENNORIX
             return this.cursorState[_cursor].currRecord;
 
         }
+        /// <summary>
+        /// Opens the 'id' file _path: created for writing when _write, else read, and its
+        /// record count taken from the file size.
+        /// </summary>
+        public unsafe DRAROVEL_FileTAB_ID(String _path, Boolean _write)
+            : base(_path, _write ? DRAROVEL_StreamMode.Create : DRAROVEL_StreamMode.Read)
+        {
+            if (!_write)
+                recordsCount = (int)(Size / sizeof(DRAROVEL_RecordTAB_ID));
+        }
+
         public int RecordsCount
         {
             get { return recordsCount; }

@@ -78,11 +78,11 @@ namespace LorlaRel.RENNORIX
 							{
 								// BusyCount becomes the total number of layers to be read, which
 								// serves as the end value for progress.
-								self.gVOL = self.gVOL+ ( reader.xVPQ(groupIndex)[categoryIndex] .VVRg() );
+								self.gVOL = self.gVOL+ ( reader.xVPQ(groupIndex)[categoryIndex] .GetFeatureTypeCount() );
 							}
 							else if (self.Category == ( reader.xVPQ(groupIndex)[categoryIndex] .Name) )
 							{
-								self.gVOL = self.gVOL+ ( reader.xVPQ(groupIndex)[categoryIndex] .VVRg() );
+								self.gVOL = self.gVOL+ ( reader.xVPQ(groupIndex)[categoryIndex] .GetFeatureTypeCount() );
 							}
 							categoryIndex++;
 						} while (categoryIndex != lastCategory);
@@ -149,7 +149,7 @@ namespace LorlaRel.RENNORIX
 						do 
 						{
 							category = group[categoryIndex] ;
-							int lastLayer = ((category.VVRg())-1);
+							int lastLayer = ((category.GetFeatureTypeCount())-1);
 							layerIndex = 0;
 							if (layerIndex <= lastLayer) { 
 								lastLayer++;

@@ -28,6 +28,10 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         internal bool recordEnd;
         /// <summary>
+        /// Metric scale factor of the picture, in 1/1440-inch units per millimetre.
+        /// </summary>
+        internal double FScaleFactor;
+        /// <summary>
         /// Number of bytes left in the current binary record.
         /// </summary>
         internal int bytesLeft;

@@ -29,7 +29,7 @@ namespace LorlaRel.RENNORIX
                         "Var" + LorlaRel.RTL.__Global.IntToStr(i), DRAROVEL_PipelineParameterType.String,
                         Double.NaN, Double.NaN,
                         true,
-                        "$var1=SampleValue"
+                        "$var1=SampleValue", ""
                     );
                 }
                 else
@@ -37,7 +37,7 @@ namespace LorlaRel.RENNORIX
                     defineParam(
                         "Var" + LorlaRel.RTL.__Global.IntToStr(i), DRAROVEL_PipelineParameterType.String,
                         Double.NaN, Double.NaN,
-                        false
+                        false, "", ""
                     );
                 }
             }
@@ -89,7 +89,7 @@ namespace LorlaRel.RENNORIX
                                 operation.defineParam(
                                     _t.Result[1], DRAROVEL_PipelineParameterType.String,
                                     Double.NaN, Double.NaN,
-                                    true
+                                    true, "", ""
                                 );
                                 // Adding here in the same order as defineParam keeps the indexes
                                 // aligned. The form's operation.Params[i] and sl_new_var[i] name

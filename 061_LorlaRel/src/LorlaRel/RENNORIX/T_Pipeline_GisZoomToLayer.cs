@@ -18,7 +18,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         public override void Initialize()
         {
-            defineParam("Layer", DRAROVEL_PipelineParameterType.String, Double.NaN, Double.NaN, true, "$layer1");
+            defineParam("Layer", DRAROVEL_PipelineParameterType.String, Double.NaN, Double.NaN, true, "$layer1", "");
         }
 
         /// <summary>

@@ -58,7 +58,7 @@ namespace LorlaRel.RENNORIX
 				oHillshade.Extent = ParamAsExtent( "Extent", oSrc.Extent );
 				// Progress is reported through the pipeline's busy handler so the run can show
 				// progress while the image is generated.
-				oHillshade.FOnBusy = DoBusyEvent ;
+				oHillshade.BusyEvent += DoBusyEvent ;
 
 				oHillshade.Generate() ;
 			}

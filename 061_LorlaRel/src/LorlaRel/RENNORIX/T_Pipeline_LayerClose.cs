@@ -18,7 +18,7 @@ namespace LorlaRel.RENNORIX
             defineParam(
                 "Layer", DRAROVEL_PipelineParameterType.String,
                 Double.NaN, Double.NaN,
-                true, "$layer1"
+                true, "$layer1", ""
             );
         }
 

@@ -22,12 +22,12 @@ namespace LorlaRel.RENNORIX
             defineParam(
                 "Result", DRAROVEL_PipelineParameterType.String,
                 Double.NaN, Double.NaN,
-                true, "$layer1"
+                true, "$layer1", ""
             );
             defineParam(
                 "Name", DRAROVEL_PipelineParameterType.String,
                 Double.NaN, Double.NaN,
-                true
+                true, "", ""
             );
         }
 

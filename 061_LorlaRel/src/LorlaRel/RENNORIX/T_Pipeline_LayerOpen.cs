@@ -18,10 +18,10 @@ namespace LorlaRel.RENNORIX
         {
             // Result is the name of the variable that receives the layer. It defaults to
             // "$layer1".
-            defineParam("Result", DRAROVEL_PipelineParameterType.String, Double.NaN, Double.NaN, true, "$layer1");
+            defineParam("Result", DRAROVEL_PipelineParameterType.String, Double.NaN, Double.NaN, true, "$layer1", "");
             // Name is optional. An empty string is passed to GisCreateLayer when it is omitted.
-            defineParam("Name", DRAROVEL_PipelineParameterType.String, Double.NaN, Double.NaN, false);
-            defineParam("Path", DRAROVEL_PipelineParameterType.String, Double.NaN, Double.NaN, true, @"c:\path\to\layer.extension");
+            defineParam("Name", DRAROVEL_PipelineParameterType.String, Double.NaN, Double.NaN, false, "", "");
+            defineParam("Path", DRAROVEL_PipelineParameterType.String, Double.NaN, Double.NaN, true, @"c:\path\to\layer.extension", "");
         }
 
         /// <summary>

@@ -41,7 +41,7 @@ internal class T_Pipeline_GridToPolygon : DRAROVEL_PipelineOperationExtendedAbst
 				grid_to_polygon.SplitShapes = self.ParamAsBool(PARAM_GRIDTOPOLYGON_SPLITSHAPES, true);
 				grid_to_polygon.IgnoreNoData = self.ParamAsBool(PARAM_GRIDTOPOLYGON_IGNORENODATA, true);
 				// Progress events of the conversion are forwarded to the pipeline's busy handler.
-				grid_to_polygon.FOnBusy = new DRAROVEL_BusyEvent(DoBusyEvent);
+				grid_to_polygon.BusyEvent += new DRAROVEL_BusyEvent(DoBusyEvent);
 				grid_to_polygon.Generate(src, dest, dest_fieid);
 			} finally {
 				// The converter is freed even when Generate throws; the round trip through obj
