@@ -650,7 +650,7 @@ namespace LorlaRel.RENNORIX
             {
                 // The Tag keeps the record's label id and is later used to match table rows in
                 // loadTable.
-                sa.Tag = LorlaRel.RTL.__Global.StrToInt( fetchChars( 10 ) ) ;
+                sa.Tag = (IntPtr)LorlaRel.RTL.__Global.StrToInt( fetchChars( 10 ) ) ;
                 pt.X = LorlaRel.RTL.__Global.DotStrToFloat( fetchChars( bs ) ) ;
                 pt.Y = LorlaRel.RTL.__Global.DotStrToFloat( fetchChars( bs ) ) ;
                 sa.AddPoint( pt ) ;
@@ -1120,7 +1120,7 @@ namespace LorlaRel.RENNORIX
                         while( ( i < valCount ) && ( sa != null ) )
                         {
                             i++;
-                            if (sa.Tag < i)
+                            if ((int)sa.Tag < i)
                                 v = parseRecord(i, val_layer, sa);
                             else
                                 v = false;
@@ -1245,7 +1245,7 @@ namespace LorlaRel.RENNORIX
 
                 // A positive Tag must equal the record number for the value to be set; a Tag of 0
                 // or less takes any record.
-                if( (sa.Tag > 0) && (sa.Tag != i) )
+                if( ((int)sa.Tag > 0) && ((int)sa.Tag != i) )
                 {
                     continue;
                 }
@@ -1334,7 +1334,7 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_LayerE00(
     )
         {
-            FSubType |= DRAROVEL_LayerSubType.Persistent | DRAROVEL_LayerSubType.InMemory ;
+            FSubType |= (int)DRAROVEL_LayerSubType.Persistent | (int)DRAROVEL_LayerSubType.InMemory ;
             arcList = null ;
             ShapeType = DRAROVEL_ShapeType.Unknown ;
         }

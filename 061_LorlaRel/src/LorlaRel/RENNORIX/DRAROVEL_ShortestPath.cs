@@ -434,7 +434,7 @@ namespace LorlaRel.RENNORIX {
                     }
                 }
                 // Shapes with TagInternal 2 get length 0 instead of the length field.
-                if ( lnShp.TagInternal != 2 ) {
+                if ( (int)lnShp.TagInternal != 2 ) {
                     if ( !LorlaRel.RTL.__Global.IsStringEmpty( FRoadLength)) {
                         p.FLength = LorlaRel.RTL.__Global.VarToDouble(
                         lnShp.GetField( FRoadLength )
@@ -731,11 +731,11 @@ namespace LorlaRel.RENNORIX {
                                 shp_arc = shp as LorlaRel.RENNORIX.DRAROVEL_ShapeArc;
                                 // Geocoding shapes with TagInternal <= 2 are added once, then
                                 // marked 999 so later updates skip them.
-                                if ( shp_arc.TagInternal <= 2 ) {
+                                if ( (int)shp_arc.TagInternal <= 2 ) {
                                     FNetwork.AddShape(
                                     shp_arc, FRoadLength
                                     ) ;
-                                    shp_arc.TagInternal = 999;
+                                    shp_arc.TagInternal = (IntPtr)999;
                                 }
                             }
                         }

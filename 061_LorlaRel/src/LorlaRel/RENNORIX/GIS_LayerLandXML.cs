@@ -45,7 +45,7 @@ namespace LorlaRel.RENNORIX {
                 // The file age is taken only when the file exists, so a layer whose file is not
                 // yet written keeps its previous age.
                 if (LorlaRel.RTL.__Global.SafeFileExists(Path))
-                    FAge = DRAROVEL_Utils.GisFileAge(Path);
+                    FAge = __Global.GisFileAge(Path);
                 FFileInfo = "LandXML";
             } finally {
                 Unlock();
@@ -75,7 +75,7 @@ namespace LorlaRel.RENNORIX {
 
             // Persistent and Importable mark the layer as one that can be saved and filled by
             // ImportLayer.
-            FSubType    |= DRAROVEL_LayerSubType.Persistent | DRAROVEL_LayerSubType.Importable ;
+            FSubType    |= (int)DRAROVEL_LayerSubType.Persistent | (int)DRAROVEL_LayerSubType.Importable ;
             FExportType = "";
         }
 
@@ -173,7 +173,7 @@ namespace LorlaRel.RENNORIX {
                       );
             
             // check if doesn't exists
-            if( RTL.DRAROVEL_Utils.SafeFileExists(_path) )
+            if( LorlaRel.RTL.__Global.SafeFileExists(_path) )
                 throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_FILEEXIST ), 
                                           _path,
                                           0
@@ -183,7 +183,7 @@ namespace LorlaRel.RENNORIX {
             // writes the initial, empty file.
             ImportLayer(
                         this,
-                        RTL.DRAROVEL_Utils.GisWholeWorld(),
+                        DRAROVEL_Utils.GisWholeWorld(),
                         DRAROVEL_ShapeType.Unknown,
                         "",
                         false
@@ -206,7 +206,7 @@ namespace LorlaRel.RENNORIX {
 
             // Write access is checked before the export starts, so a read-only target fails early
             // with a save error.
-            if( !RTL.DRAROVEL_Utils.CheckFileWriteAccessEx( Path, true, true, true ) )
+            if( !__Global.CheckFileWriteAccessEx( Path, true, true, true ) )
                 throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_LAYERSAVERROR ), 
                                           Path,
                                           0
@@ -243,7 +243,7 @@ namespace LorlaRel.RENNORIX {
                 // Unsaved changes are written by exporting this layer back into its own file.
                 ImportLayer(
                             this,
-                            RTL.DRAROVEL_Utils.GisWholeWorld(),
+                            DRAROVEL_Utils.GisWholeWorld(),
                             DRAROVEL_ShapeType.Unknown,
                             "",
                             false

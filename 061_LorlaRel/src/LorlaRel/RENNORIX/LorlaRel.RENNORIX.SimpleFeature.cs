@@ -172,31 +172,31 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public  void BuildShape( DRAROVEL_FileVPF _parent )
     {
-      _parent.FOnNewShape.Invoke( ShapeType, DRAROVEL_DimensionType.XY );
+      _parent.WVOR.Invoke( ShapeType, DRAROVEL_DimensionType.XY );
 
       if (Geometry != null)
       {
         // Each coordinate list becomes one part; a null part in the array is skipped, not sent as
         // an empty part.
-        _parent.FOnAddPart.Invoke();
+        _parent.gVOt.Invoke();
         for (int j = 0; j <= Geometry.Count - 1; j++)
-          _parent.FOnAddCoord.Invoke(Geometry[j]);
+          _parent.XVOo.Invoke(Geometry[j]);
       }
 
       for (int i = 0; i <= ((GeometryArray == null) ? 0 : GeometryArray.Length) - 1; i++)
       {
         if ( GeometryArray[i] != null  ) {
-          _parent.FOnAddPart. Invoke(); 
+          _parent.gVOt. Invoke(); 
           for (int j = 0; j <= GeometryArray[i].Count - 1; j++)
-            _parent.FOnAddCoord.Invoke( GeometryArray[i][j] );
+            _parent.XVOo.Invoke( GeometryArray[i][j] );
         }
       }
 
-      _parent.FOnEndShape.Invoke();
+      _parent.BVOP.Invoke();
       for ( int i = 0; i <= Values.Count -1 ; i++ )
       {
 FieldValue FieldValue = (FieldValue)Values.get_Objects(i);
-        _parent.FOnAddAttr.Invoke(FieldValue.Name, FieldValue.FieldType, FieldValue.Value);
+        _parent.rVOr.Invoke(FieldValue.Name, FieldValue.FieldType, FieldValue.Value);
       }
     }
     /// <summary>

@@ -551,7 +551,7 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public DRAROVEL_LayerFLT() : base()
     {
-      FSubType    |= DRAROVEL_LayerSubType.Persistent | DRAROVEL_LayerSubType.Exportable ;
+      FSubType    |= (int)DRAROVEL_LayerSubType.Persistent | (int)DRAROVEL_LayerSubType.Exportable ;
       FIsGridImage = true ;
 
       FIsNativeGridImage = true;

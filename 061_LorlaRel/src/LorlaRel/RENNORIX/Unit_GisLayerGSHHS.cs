@@ -110,7 +110,7 @@ namespace LorlaRel.RENNORIX
         public DRAROVEL_LayerGSHHS() {
             // Both arcs and polygons are allowed because readPolygon makes a polygon for a record
             // with a non-zero area and an arc for a record with zero area.
-            FSubType |= DRAROVEL_LayerSubType.Paint;
+            FSubType |= (int)DRAROVEL_LayerSubType.Paint;
             FSupportedShapes = DRAROVEL_ShapeType.Arc
                               | DRAROVEL_ShapeType.Polygon;
             // Records whose level is above this value are skipped, not loaded.
@@ -135,6 +135,17 @@ namespace LorlaRel.RENNORIX
         #endregion public
 
         #region static private
+
+        /// <summary>
+        /// Byte swap of one 32-bit value (callers swap only when _gshhs.flip is set).
+        /// </summary>
+        internal static int swapBytes( ref T_gshhs _gshhs, int _value )
+        {
+            uint v = (uint)_value ;
+
+            return (int)( ( v >> 24 ) | ( ( v >> 8 ) & 0xFF00 ) |
+                          ( ( v << 8 ) & 0xFF0000 ) | ( v << 24 ) ) ;
+        }
 
         /// <summary>
         /// Byte swap GSHHS_DATA_HEADER for x86.
