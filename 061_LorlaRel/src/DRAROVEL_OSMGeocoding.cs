@@ -145,7 +145,7 @@ namespace LorlaRel .RENNORIX {
 		/// </summary>
         public DRAROVEL_OSMServiceAbstract() {
          avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi ();
-            cc6.VTki();
+            global::Internal.cc6.VTki();
             FUserAgent = __Global.GetDefaultUserAgent("" ) ;
         }
 
@@ -276,7 +276,7 @@ namespace LorlaRel .RENNORIX {
         // The stream is freed even when a layer was opened from it.
         object __fp_1 = strm;
             LorlaRel.RTL.__Global.FreeObject( ref __fp_1 );
-        strm = (LorlaRel.RTL.DRAROVEL_MemoryStream  )__fp_1;
+        strm = (DRAROVEL_MemoryStream  )__fp_1;
         } // finally
         
                   return layer ;
@@ -318,7 +318,7 @@ namespace LorlaRel .RENNORIX {
      public DRAROVEL_OSMGeocoding()
     {
        avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi ();
-       cc6.VTki();
+       global::Internal.cc6.VTki();
 
             // Set default values
             FAddress = "";

@@ -316,6 +316,111 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 
+		/// <summary>
+		/// Writes one geometry: its header (type and precision, metadata flags, extended
+		/// dimensions, optional size and bounding box) followed by its body. The body goes first
+		/// into a buffer of its own, so that the size and the box can precede it. The box of a
+		/// geometry is added into the box of the geometry that holds it (a collection).
+		/// </summary>
+		private void writeGeometry(
+			DRAROVEL_Shape _shp, DRAROVEL_TwkbState _state
+		)
+		{
+			DRAROVEL_MemoryStream outer ;
+			DRAROVEL_MemoryStream body  ;
+			DRAROVEL_MemoryStream rest  ;
+			long[] outer_max = (long[])maximums.Clone() ;
+			long[] outer_min = (long[])minimums.Clone() ;
+			byte   type ;
+			byte   meta ;
+			byte[] buf  ;
+			int    i    ;
+
+			hasz = ( _shp.Dimension == DRAROVEL_DimensionType.XYZ  ) ||
+			       ( _shp.Dimension == DRAROVEL_DimensionType.XYZM ) ;
+			hasm = ( _shp.Dimension == DRAROVEL_DimensionType.XYM  ) ||
+			       ( _shp.Dimension == DRAROVEL_DimensionType.XYZM ) ;
+			varsize = 2 ;
+			if( hasz ) varsize++ ;
+			if( hasm ) varsize++ ;
+
+			factors[0] = LorlaRel.RTL.__Global.Power( 10d, (double)precxy ) ;
+			factors[1] = factors[0] ;
+			factors[2] = LorlaRel.RTL.__Global.Power( 10d, (double)precz ) ;
+			factors[3] = LorlaRel.RTL.__Global.Power( 10d, (double)precm ) ;
+			for( i = 0; i < 4; i++ )
+			{
+				accumulator[i] = 0 ;
+				maximums[i] = long.MinValue ;
+				minimums[i] = long.MaxValue ;
+			}
+
+			type = type_get( _shp, _state ) ;
+
+			// the body
+			outer = _state.gbuffer ;
+			body  = new DRAROVEL_MemoryStream() ;
+			rest  = new DRAROVEL_MemoryStream() ;
+			try
+			{
+				_state.gbuffer = body ;
+				writeShape( _shp, _state ) ;
+				_state.gbuffer = outer ;
+
+				// the header
+				outer.Write( new byte[] { (byte)( type | ( ( ( precxy << 1 ) ^ ( precxy >> 31 ) ) & 15 ) << 4 ) }, 1 ) ;
+				meta = 0 ;
+				if( flagbbox   ) meta |= 1 ;
+				if( flagsize   ) meta |= 2 ;
+				if( flagidlist && ( type >= 4 ) ) meta |= 4 ;
+				if( hasz || hasm ) meta |= 8 ;
+				outer.Write( new byte[] { meta }, 1 ) ;
+				if( hasz || hasm )
+					outer.Write( new byte[] { (byte)( ( hasz ? 1 : 0 ) | ( hasm ? 2 : 0 ) |
+					                                  ( ( precz & 7 ) << 2 ) | ( ( precm & 7 ) << 5 ) ) }, 1 ) ;
+
+				if( flagbbox )
+				{
+					for( i = 0; i < varsize; i++ )
+					{
+						if( minimums[i] > maximums[i] )
+						{
+							minimums[i] = 0 ;
+							maximums[i] = 0 ;
+						}
+						writeVarInt64( rest, minimums[i] ) ;
+						writeVarInt64( rest, maximums[i] - minimums[i] ) ;
+					}
+				}
+				buf = new byte[ (int)body.Size() ] ;
+				body.Position = 0 ;
+				body.Read( buf, buf.Length ) ;
+				rest.Write( buf, buf.Length ) ;
+
+				if( flagsize )
+					writeVarUInt64( outer, (ulong)rest.Size() ) ;
+				buf = new byte[ (int)rest.Size() ] ;
+				rest.Position = 0 ;
+				rest.Read( buf, buf.Length ) ;
+				outer.Write( buf, buf.Length ) ;
+			}
+			finally
+			{
+				_state.gbuffer = outer ;
+				object obj = body ;
+				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+				obj = rest ;
+				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+			}
+
+			// the box of an enclosing geometry takes this one in
+			for( i = 0; i < 4; i++ )
+			{
+				maximums[i] = Math.Max( outer_max[i], maximums[i] ) ;
+				minimums[i] = Math.Min( outer_min[i], minimums[i] ) ;
+			}
+		}
+
 		private void writePoint(
 			DRAROVEL_Point _pt, DRAROVEL_TwkbState _state
 		)

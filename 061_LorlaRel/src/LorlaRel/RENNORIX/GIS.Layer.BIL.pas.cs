@@ -173,7 +173,7 @@ namespace LorlaRel.RENNORIX
             }
             finally
             {
-                object g = a.ffile; RTL.__Global.FreeObject(ref g); a.ffile = (RC.DRAROVEL_BufferedFileStream)g;
+                object g = a.ffile; RTL.__Global.FreeObject(ref g); a.ffile = (DRAROVEL_BufferedFileStream)g;
             }
 
             // Wide samples are handled as 8-bit from here on, with the real width kept in the

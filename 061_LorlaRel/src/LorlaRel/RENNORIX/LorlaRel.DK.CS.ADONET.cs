@@ -1096,6 +1096,7 @@ Result = true;
                                       p_prop = null;
                                   }
                               }
+                          break;
                       }
                       break;
                   case DRAROVEL_DataType.GUID:

@@ -6,7 +6,7 @@ public class Unit_GisLayerWMTS
     {
         // Both extensions share one semicolon-separated string and register as a protocol-backed
         // pixel layer type.
-        global::__Global.RegisterLayer("DK-TTKWP", "Protocol Layer Connector", DRAROVEL_LayerWMTS.MetaClass.Instance, ".ttkwp;.ttklayer", DRAROVEL_RegisteredLayerType.Pixel, DRAROVEL_RegisteredFormatType.Protocol, 1, false);
+        __Global.RegisterLayer("DK-TTKWP", "Protocol Layer Connector", DRAROVEL_LayerWMTS.MetaClass.Instance, ".ttkwp;.ttklayer", DRAROVEL_RegisteredLayerType.Pixel, DRAROVEL_RegisteredFormatType.Protocol, 1, false);
     }
 
     public Unit_GisLayerWMTS()
