@@ -117,7 +117,7 @@ namespace LorlaRel.RENNORIX
             // The tolerance is 300 twips (a fifth of an inch) turned into pixels and divided by
             // Zoom, giving a map distance that is the same on screen at every zoom.
             pixel_el = FViewer.TwipsToPixels( 300 ) / FViewer.Zoom;
-            d = Internal.vZZ.MfY( _p1, _p2 );
+            d = global::Internal.EditorGeometry.Distance( _p1, _p2 );
             double i;
             // With the default PolarAngle of PI/2 the candidates are 2*PI, 3*PI/2, PI and PI/2,
             // four directions 90 degrees apart. 2*PI stands in for angle 0, which the loop never
@@ -125,9 +125,9 @@ namespace LorlaRel.RENNORIX
             i = 2 * Math.PI;
             while ( i > 0 )
             {
-                tmp_pt = Internal.vZZ.mfn( _p1, i, d );
+                tmp_pt = global::Internal.EditorGeometry.PointAtAngle( _p1, i, d );
 
-                dst = Internal.vZZ.MfY( tmp_pt, _p2 );
+                dst = global::Internal.EditorGeometry.Distance( tmp_pt, _p2 );
 
                 if ( dst < pixel_el )
                 {
@@ -183,8 +183,8 @@ namespace LorlaRel.RENNORIX
                 else
                     d = FViewer.VisibleExtent.YMax - FViewer.VisibleExtent.YMin;
 
-                double ang = Internal.vZZ.pfZ( _p2, _p1, true );
-                DRAROVEL_Point edge = Internal.vZZ.mfn( _p2, ang, d );
+                double ang = global::Internal.EditorGeometry.Angle( _p2, _p1, true );
+                DRAROVEL_Point edge = global::Internal.EditorGeometry.PointAtAngle( _p2, ang, d );
 
                 Point pte = FViewer.MapToScreen( edge );
                 pt = FViewer.MapToScreen( _p2 );
@@ -502,7 +502,7 @@ namespace LorlaRel.RENNORIX
                         // Intersaction of polar and tracing line
                         if (    FDrawTraceEdge
                              && FDrawPolarEdge
-                             && Internal.vZZ.uf2( FSnapPoint, FPolarPoint, __Global.GisPoint2DFrom3D( FEditor[ FEditor.PointCount - 1 ] ), FTracePoint, ref res_p )
+                             && global::Internal.EditorGeometry.LineIntersection( FSnapPoint, FPolarPoint, __Global.GisPoint2DFrom3D( FEditor[ FEditor.PointCount - 1 ] ), FTracePoint, ref res_p )
                            )
                         {
                             FDrawTraceEdge = false;

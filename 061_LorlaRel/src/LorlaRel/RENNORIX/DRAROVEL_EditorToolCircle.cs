@@ -24,8 +24,8 @@ namespace LorlaRel.RENNORIX
            Rectangle rr;
            str = LorlaRel.RTL.__Global.Format( "%f", new object[] { FDistance } );
            dim = FRenderer.CanvasTextExtent( str );
-           sc = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen( Internal.vZZ.Gff( FPoints[ 0 ], FPoints[ 1 ] ) );
-           rr = Internal.vZZ.Kfk( sc, dim );
+           sc = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen( global::Internal.EditorGeometry.MiddlePoint( FPoints[ 0 ], FPoints[ 1 ] ) );
+           rr = global::Internal.EditorGeometry.CenterRect( sc, dim );
            drawCanvasText( str, rr );
         }
 
@@ -88,13 +88,13 @@ namespace LorlaRel.RENNORIX
             points = LorlaRel.RTL.__Global.Max( 4, points );
 
             aspan = ada / points;
-            rad = Internal.vZZ.MfY( FPoints[ 0 ], FPoints[ 1 ] );
+            rad = global::Internal.EditorGeometry.Distance( FPoints[ 0 ], FPoints[ 1 ] );
             ii = 0 ;
             // 64 segments need 65 vertices: angles 0, 2*PI/64 up to 2*PI, so the last vertex
             // repeats the first and closes the ring.
             num=points + 1;
             do {
-                ptg = __Global.GisPoint3DFrom2D( Internal.vZZ.mfn( FPoints[ 0 ], min_angle, rad ) ) ;
+                ptg = __Global.GisPoint3DFrom2D( global::Internal.EditorGeometry.PointAtAngle( FPoints[ 0 ], min_angle, rad ) ) ;
                 // The first vertex goes through AddPointEx followed by DeletePoint(1); every later
                 // vertex is added with AddPoint.
                 if ( ii == 0 ) {

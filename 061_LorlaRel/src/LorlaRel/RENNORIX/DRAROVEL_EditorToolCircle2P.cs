@@ -19,12 +19,12 @@ namespace LorlaRel.RENNORIX {
       System.Drawing.Point p1 ;
       System.Drawing.Point p ;
 
-      DRAROVEL_Point pt = Internal.vZZ.Gff( FPoints[0], FPoints[1] ) ;
+      DRAROVEL_Point pt = global::Internal.EditorGeometry.MiddlePoint( FPoints[0], FPoints[1] ) ;
       p1 = ( FParent as DRAROVEL_EditorHelper ).Viewer.MapToScreen( pt ) ;
       p = p1 ;
 
       System.Drawing.Rectangle  rct ;
-      rct = Internal.vZZ.Kfk( p, size ) ;
+      rct = global::Internal.EditorGeometry.CenterRect( p, size ) ;
 
       drawCanvasText( str, rct ) ;
     }
@@ -55,10 +55,10 @@ namespace LorlaRel.RENNORIX {
       p1 = ( FParent as DRAROVEL_EditorHelper ).Viewer.MapToScreen( FPoints[0] ) ;
       p2 = ( FParent as DRAROVEL_EditorHelper ).Viewer.MapToScreen( FPoints[1] ) ;
 
-      diameter = Internal.vZZ.YfC( p1, p2 ) ;
+      diameter = global::Internal.EditorGeometry.IntDistance( p1, p2 ) ;
       distanceI = ( int )LorlaRel.RTL.__Global.RoundS( diameter / 2.0 ) ;
 
-      DRAROVEL_Point pt = Internal.vZZ.Gff( FPoints[0], FPoints[1] ) ;
+      DRAROVEL_Point pt = global::Internal.EditorGeometry.MiddlePoint( FPoints[0], FPoints[1] ) ;
       p = ( FParent as DRAROVEL_EditorHelper ).Viewer.MapToScreen( pt ) ;
 
       // The ellipse is placed by its top-left corner and size, so the centre is shifted back by
@@ -112,12 +112,12 @@ namespace LorlaRel.RENNORIX {
       angle_handler = angleStart ;
       // The radius is half the map distance between the two defining points, because they are
       // diameter ends.
-      radius = Internal.vZZ.MfY( FPoints[0], FPoints[1] ) / 2 ;
+      radius = global::Internal.EditorGeometry.Distance( FPoints[0], FPoints[1] ) / 2 ;
 
-      currentP = Internal.vZZ.Gff( FPoints[0], FPoints[1] ) ;
+      currentP = global::Internal.EditorGeometry.MiddlePoint( FPoints[0], FPoints[1] ) ;
 
       for( int i = 0 ; i <= segments ; i++ ) {
-        firstP = Internal.vZZ.mfn( currentP, angle_handler, radius ) ;
+        firstP = global::Internal.EditorGeometry.PointAtAngle( currentP, angle_handler, radius ) ;
         // The first vertex goes in through AddPointEx. After that, the two entries at index 1 are
         // deleted, and every later vertex is appended after it.
         if( i == 0 ) {

@@ -22,8 +22,8 @@ namespace LorlaRel.RENNORIX
             str = LorlaRel.RTL.__Global.Format( "%f", new object[] { FDistance } );
             dim = FRenderer.CanvasTextExtent( str );
             // The label sits between the last placed point and the point following the cursor.
-            sc = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen( Internal.vZZ.Gff( FPoints[ FPointsCount - 1 ], FPoints[ FPointsCount ] ) );
-            rr = Internal.vZZ.Kfk( sc, dim );
+            sc = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen( global::Internal.EditorGeometry.MiddlePoint( FPoints[ FPointsCount - 1 ], FPoints[ FPointsCount ] ) );
+            rr = global::Internal.EditorGeometry.CenterRect( sc, dim );
             drawCanvasText( str, rr );
         }
 
@@ -46,7 +46,7 @@ namespace LorlaRel.RENNORIX
             // Draws only when afj accepts the three points and gives a centre in ptc. The screen
             // radius is the value YfC gives for the screen centre and the third point, and a line
             // is drawn from the third point to the centre.
-            if ( Internal.vZZ.afj(
+            if ( global::Internal.EditorGeometry.CircleCenter(
                                       FPoints[ 0 ],
                                       FPoints[ 1 ],
                                       FPoints[ 2 ], ref ptc
@@ -64,7 +64,7 @@ namespace LorlaRel.RENNORIX
                 ptc_s = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen( ptc );
 
                 int r ;
-                r = Internal.vZZ.YfC( ptc_s, (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen( FPoints[ 2 ] ) ) ;
+                r = global::Internal.EditorGeometry.IntDistance( ptc_s, (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen( FPoints[ 2 ] ) ) ;
                 FRenderer.CanvasDrawEllipse( pt.X - r, pt.Y - r,
                                              2 * r, 2 * r
                                           );
@@ -89,7 +89,7 @@ namespace LorlaRel.RENNORIX
             // Same vertex generation as the centre-radius tool: 65 vertices with 2*PI/64 steps.
             // Here the centre is ptc from afj and the radius comes from the centre and the third
             // point. afj's result is not checked.
-            Internal.vZZ.afj( FPoints[ 0 ], FPoints[ 1 ], FPoints[ 2 ], ref ptc );
+            global::Internal.EditorGeometry.CircleCenter( FPoints[ 0 ], FPoints[ 1 ], FPoints[ 2 ], ref ptc );
             min_angle = 0;
             max_angle = 2 * Math.PI;
 
@@ -106,11 +106,11 @@ namespace LorlaRel.RENNORIX
             points = LorlaRel.RTL.__Global.Max( 4, points );
 
             aspan = ada / points;
-            rad = Internal.vZZ.MfY( ptc, FPoints[ 2 ] );
+            rad = global::Internal.EditorGeometry.Distance( ptc, FPoints[ 2 ] );
             ii = 0 ;
             num=points + 1;
             do {
-                ptg = __Global.GisPoint3DFrom2D( Internal.vZZ.mfn( ptc, min_angle, rad ) ) ;
+                ptg = __Global.GisPoint3DFrom2D( global::Internal.EditorGeometry.PointAtAngle( ptc, min_angle, rad ) ) ;
                 if ( ii == 0 ) {
                     Editor.AddPointEx( ptg ) ;
                     Editor.DeletePoint( 1 ) ;

@@ -37,7 +37,7 @@ namespace LorlaRel.RENNORIX {
       p = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen(
         FPoints[1]
         ) ;
-      len = Internal.vZZ.YfC(p1, p) ;
+      len = global::Internal.EditorGeometry.IntDistance(p1, p) ;
 
       // MinMove is given in twips and converted to pixels. Segments shorter than this on screen
       // get no label.
@@ -47,7 +47,7 @@ namespace LorlaRel.RENNORIX {
 
       drawPos = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen(FLabelPoint);
 
-      rct = Internal.vZZ.Kfk(drawPos, sizarrow) ;
+      rct = global::Internal.EditorGeometry.CenterRect(drawPos, sizarrow) ;
       drawCanvasText(dist, rct) ;
 
     }
@@ -77,7 +77,7 @@ namespace LorlaRel.RENNORIX {
       p = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen(
         FPoints[1]
         ) ;
-      len = Internal.vZZ.YfC(p1, p) ;
+      len = global::Internal.EditorGeometry.IntDistance(p1, p) ;
       min = Editor.MinMove ;
       minPixel = FRenderer.TwipsToPixels(min) ;
       if (len < minPixel) return ;
@@ -87,7 +87,7 @@ namespace LorlaRel.RENNORIX {
       // for the segment ends. For a relative angle it needs LastPoint, and drawing is skipped
       // while LastPoint.X still holds the 1.7e+308 sentinel.
       if (LockedParams.RelativeAngle==false) {
-        ptr = Internal.vZZ.Gff(
+        ptr = global::Internal.EditorGeometry.MiddlePoint(
           FPoints[0], FPoints[1]
           ) ;
         ptr.X = ptr.X + FDistance / 2.0 ;
@@ -96,14 +96,14 @@ namespace LorlaRel.RENNORIX {
         if(__Global.GisIsSameValue(LastPoint.X, 1.7e+308))
           return ;
 
-        ptr = Internal.vZZ.Hfx(LastPoint,FPoints[0], FPoints[1]);
+        ptr = global::Internal.EditorGeometry.Centroid(LastPoint,FPoints[0], FPoints[1]);
       }
 
       drawPos = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen(
         ptr
         ) ;
 
-      rct = Internal.vZZ.Kfk(drawPos, sizarrow) ;
+      rct = global::Internal.EditorGeometry.CenterRect(drawPos, sizarrow) ;
       drawCanvasText(angle, rct) ;
     }
 
@@ -129,7 +129,7 @@ namespace LorlaRel.RENNORIX {
       p = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen(
         FPoints[1]
         ) ;
-      len = Internal.vZZ.YfC(p1, p) ;
+      len = global::Internal.EditorGeometry.IntDistance(p1, p) ;
 
       min = Editor.MinMove ;
       minPixel = FRenderer.TwipsToPixels(min) ;
@@ -179,7 +179,7 @@ namespace LorlaRel.RENNORIX {
       p2 = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen(
         FPoints[1]
         ) ;
-      len = Internal.vZZ.YfC(p1, p2) ;
+      len = global::Internal.EditorGeometry.IntDistance(p1, p2) ;
 
       int min = Editor.MinMove;
       int minPixel = FRenderer.TwipsToPixels(min);
@@ -188,12 +188,12 @@ namespace LorlaRel.RENNORIX {
       prepareHelperPen() ;
 
       if (FPoints[0].Y<FPoints[1].Y) {
-        ang = Internal.vZZ.pfZ(FPoints[0],
+        ang = global::Internal.EditorGeometry.Angle(FPoints[0],
                      FPoints[1],
                      true) + System.Math.PI/2;
       }
       else {
-        ang = Internal.vZZ.pfZ(FPoints[0],
+        ang = global::Internal.EditorGeometry.Angle(FPoints[0],
                      FPoints[1],
                      true) - System.Math.PI/2;
       }
@@ -213,11 +213,11 @@ namespace LorlaRel.RENNORIX {
 
       pt = (FParent as DRAROVEL_EditorHelper).Viewer.ScreenToMap(tp);
 
-      dst=Internal.vZZ.MfY(ptr,pt);
-      p = Internal.vZZ.mfn(FPoints[0],
+      dst=global::Internal.EditorGeometry.Distance(ptr,pt);
+      p = global::Internal.EditorGeometry.PointAtAngle(FPoints[0],
                       ang,
                       dst);
-      pt = Internal.vZZ.mfn(FPoints[1],
+      pt = global::Internal.EditorGeometry.PointAtAngle(FPoints[1],
                       ang,
                       dst);
 
@@ -240,7 +240,7 @@ namespace LorlaRel.RENNORIX {
                    end2.X, end2.Y) ;
 
       // anchor of the distance label
-      FLabelPoint = Internal.vZZ.Gff( p, pt );
+      FLabelPoint = global::Internal.EditorGeometry.MiddlePoint( p, pt );
     }
 
     /// <summary>
@@ -275,12 +275,12 @@ namespace LorlaRel.RENNORIX {
 
          // The sign of the value returned for the three points picks the rotation direction. The
          // other branch rotates by the angle plus 180 degrees, negated.
-         if (Internal.vZZ.Ff0(FPoints[1], LastPoint, FPoints[0]) < 0) {
-           FPoints[1] = Internal.vZZ.pfF(LastPoint,FPoints[0],
+         if (global::Internal.EditorGeometry.CrossProduct(FPoints[1], LastPoint, FPoints[0]) < 0) {
+           FPoints[1] = global::Internal.EditorGeometry.AnglePoint(LastPoint,FPoints[0],
                           FPoints[1],
                           LorlaRel.RTL.__Global.DegToRad(FAngle));
          } else {
-           FPoints[1] = Internal.vZZ.pfF(LastPoint,FPoints[0],
+           FPoints[1] = global::Internal.EditorGeometry.AnglePoint(LastPoint,FPoints[0],
                           FPoints[1],
                           -LorlaRel.RTL.__Global.DegToRad(FAngle + 180)
                           );
@@ -386,7 +386,7 @@ namespace LorlaRel.RENNORIX {
       applyLockedParams();
 
       if(LockedParams.RelativeAngle==true)
-        FPoints[FPointsCount]=Internal.vZZ.pfF(FPreviousPoint,FPoints[0],
+        FPoints[FPointsCount]=global::Internal.EditorGeometry.AnglePoint(FPreviousPoint,FPoints[0],
                          FPoints[1], LorlaRel.RTL.__Global.DegToRad(FAngle));
 
       DRAROVEL_Point3D p = __Global.GisPoint3DFrom2D(FPoints[0]);

@@ -16,11 +16,11 @@ namespace LorlaRel.RENNORIX {
 
       System.Drawing.Point p ;
       DRAROVEL_Point pt_m ;
-      pt_m = Internal.vZZ.Gff(FPoints[0], FPoints[1]) ;
+      pt_m = global::Internal.EditorGeometry.MiddlePoint(FPoints[0], FPoints[1]) ;
       p = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen( pt_m ) ;
 
       System.Drawing.Rectangle  rct ;
-      rct = Internal.vZZ.Kfk(p, size) ;
+      rct = global::Internal.EditorGeometry.CenterRect(p, size) ;
 
       drawCanvasText(str, rct) ;
     }
@@ -53,7 +53,7 @@ namespace LorlaRel.RENNORIX {
       p = p2 ;
 
       System.Drawing.Rectangle  rct ;
-      rct = Internal.vZZ.Kfk(p, size) ;
+      rct = global::Internal.EditorGeometry.CenterRect(p, size) ;
 
       drawCanvasText(str, rct) ;
     }

@@ -4,6 +4,15 @@ namespace LorlaRel.RENNORIX
     public partial class DRAROVEL_LayerS57 : DRAROVEL_LayerCompoundVector
     {
         /// <summary>
+        /// Object class codes that lVDD does not know: _elayer keeps the style it has.
+        /// </summary>
+        internal void DontCare( String _s,
+                                DRAROVEL_LayerVector _elayer
+                              )
+        {
+        }
+
+        /// <summary>
         /// Styles _elayer according to the object class code in _s. Every known code sets Active,
         /// Caption, Name and the display parameters; unknown codes go to DontCare. _elayer must not
         /// be null for a known code, because the first member access on it would throw

@@ -30,11 +30,11 @@ namespace LorlaRel.RENNORIX
         internal LorlaRel.RTL.TStringList valueDescriptions;
         internal LorlaRel.RTL.TStringList attributeValueDescriptions;
         internal LorlaRel.RTL.TStringList recordDescriptions;
-        internal object pointFeatureData; // Internal.XKj
-        internal object lineFeatureData; // Internal.YKS
+        internal object pointFeatureData; // global::Internal.XKj
+        internal object lineFeatureData; // global::Internal.YKS
         internal object areaFeatureData; // Internal.x_Ka
-        internal object complexFeatureData; // Internal.fKq
-        internal object attributeRecordData; // Internal.LKi
+        internal object complexFeatureData; // global::Internal.fKq
+        internal object attributeRecordData; // global::Internal.LKi
         internal DRAROVEL_Point3D currentPoint;
         internal DRAROVEL_Point3DList pointBuffer;
         internal int xCoordWidth;
@@ -58,11 +58,11 @@ namespace LorlaRel.RENNORIX
             pos = 0;
             i = 0;
             l = 0;
-            Internal.LKi iEntityUnknown = (Internal.LKi)attributeRecordData;
+            global::Internal.LKi iEntityUnknown = (global::Internal.LKi)attributeRecordData;
             {
                 if (recordDescriptions.Find("44", ref ri))
                 {
-                    Internal.gK0 a4Data = recordDescriptions.get_Objects(ri) as Internal.gK0;
+                    global::Internal.gK0 a4Data = recordDescriptions.get_Objects(ri) as global::Internal.gK0;
                     while (l < (a4Data.RVfL != null ? a4Data.RVfL.Length : 0))
                     {
                         if (a4Data.RVfL[l] == "REC_DESCR")
@@ -96,7 +96,7 @@ namespace LorlaRel.RENNORIX
                             int attStart = l;
                             if (iEntityUnknown.YVxq > 0)
                             {
-                                System.Array.Resize<Internal.BKR>(ref iEntityUnknown.RVxN, iEntityUnknown.YVxq);
+                                System.Array.Resize<global::Internal.BKR>(ref iEntityUnknown.RVxN, iEntityUnknown.YVxq);
                                 {
                                     int lastIdx = iEntityUnknown.YVxq - 1;
                                     for (i = 0; i <= lastIdx; i++)
@@ -137,7 +137,7 @@ namespace LorlaRel.RENNORIX
                     iEntityUnknown.YVxq = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
                     if (iEntityUnknown.YVxq > 0)
                     {
-                        System.Array.Resize<Internal.BKR>(ref iEntityUnknown.RVxN, iEntityUnknown.YVxq);
+                        System.Array.Resize<global::Internal.BKR>(ref iEntityUnknown.RVxN, iEntityUnknown.YVxq);
                         {
                             int lastIdx = iEntityUnknown.YVxq - 1;
                             for (i = 0; i <= lastIdx; i++)
@@ -333,11 +333,11 @@ namespace LorlaRel.RENNORIX
             int pos;
             long lPos;
             long position;
-            Internal.XKj sdata;
-            Internal.SKC aContainer;
+            global::Internal.XKj sdata;
+            global::Internal.SKC aContainer;
             #endregion var
             lPos = fileStream.Position;
-            sdata = (Internal.XKj)pointFeatureData;
+            sdata = (global::Internal.XKj)pointFeatureData;
             try
             {
                 lLayerGDF.parsePointFeature();
@@ -364,7 +364,7 @@ namespace LorlaRel.RENNORIX
                 lLayerGDF.setFeatureClass(sdata.VVfk);
                 if (sdata.EVfw > 0)
                 {
-                    aContainer = new Internal.SKC();
+                    aContainer = new global::Internal.SKC();
                     System.Array.Resize<string>(ref aContainer.iVfo, sdata.EVfw);
                     {
                         int lastIdx = sdata.EVfw - 1;
@@ -391,10 +391,10 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_LayerGDF lLayerGDF = this;
 
             int pos, i;
-            Internal.XKj sdata;
+            global::Internal.XKj sdata;
             #endregion var
             pos = 2;
-            sdata = (Internal.XKj)pointFeatureData;
+            sdata = (global::Internal.XKj)pointFeatureData;
             sdata.xVfx = lLayerGDF.readStrDef(ref pos, 0, 10);
             sdata.KVfl = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
             sdata.VVfk = lLayerGDF.readStrDef(ref pos, 0, 4);
@@ -434,14 +434,14 @@ namespace LorlaRel.RENNORIX
             long lX, lY, lZ;
             long lPos;
             long Pos;
-            Internal.YKS sdata;
-            Internal.SKC aContainer;
+            global::Internal.YKS sdata;
+            global::Internal.SKC aContainer;
             #endregion var
             lX = 0;
             lY = 0;
             lZ = 0;
             lPos = fileStream.Position;
-            sdata = (Internal.YKS)lineFeatureData;
+            sdata = (global::Internal.YKS)lineFeatureData;
             try
             {
                 lLayerGDF.parseLineFeature();
@@ -478,7 +478,7 @@ namespace LorlaRel.RENNORIX
                 lLayerGDF.setFeatureClass(sdata.zVfj);
                 if (sdata.kVfD > 0)
                 {
-                    aContainer = new Internal.SKC();
+                    aContainer = new global::Internal.SKC();
                     System.Array.Resize<string>(ref aContainer.iVfo, sdata.kVfD);
                     {
                         int lastIdx = sdata.kVfD - 1;
@@ -507,10 +507,10 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_LayerGDF lLayerGDF = this;
 
             int pos, i, lfC;
-            Internal.YKS sdata;
+            global::Internal.YKS sdata;
             #endregion var
             pos = 2;
-            sdata = (Internal.YKS)lineFeatureData;
+            sdata = (global::Internal.YKS)lineFeatureData;
             sdata.tVf4 = lLayerGDF.readStrDef(ref pos, 0, 10);
             sdata.RVf9 = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
             sdata.zVfj = lLayerGDF.readStrDef(ref pos, 0, 4);
@@ -528,7 +528,7 @@ namespace LorlaRel.RENNORIX
 
             if (lfC > sdata.DVfa)
             {
-                System.Array.Resize<Internal.OKX>(ref sdata.cVf7, lfC);
+                System.Array.Resize<global::Internal.OKX>(ref sdata.cVf7, lfC);
             }
 
             sdata.DVfa = lfC;
@@ -562,12 +562,12 @@ namespace LorlaRel.RENNORIX
 
             int pos;
             long lPos;
-            Internal.fKq sdata;
+            global::Internal.fKq sdata;
             #endregion var
             lPos = fileStream.Position;
             try
             {
-                sdata = (Internal.fKq)complexFeatureData;
+                sdata = (global::Internal.fKq)complexFeatureData;
                 lLayerGDF.parseComplexFeature();
                 {
                     int lastIdx = sdata.jVf3 - 1;
@@ -631,10 +631,10 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_LayerGDF lLayerGDF = this;
 
             int pos, i;
-            Internal.fKq sdata;
+            global::Internal.fKq sdata;
             #endregion var
             pos = 2;
-            sdata = (Internal.fKq)complexFeatureData;
+            sdata = (global::Internal.fKq)complexFeatureData;
             sdata.MVfs = (uint)lLayerGDF.readIntDef(ref pos, 0, 10);
             sdata.fVfg = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
             sdata.IVfU = lLayerGDF.readStrDef(ref pos, 0, 4);
@@ -642,7 +642,7 @@ namespace LorlaRel.RENNORIX
             sdata.jVf3 = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
             if (sdata.jVf3 > 0)
             {
-                System.Array.Resize<Internal.vKv>(ref sdata.MVfm, sdata.jVf3);
+                System.Array.Resize<global::Internal.vKv>(ref sdata.MVfm, sdata.jVf3);
                 {
                     int lastIdx = sdata.jVf3 - 1;
                     for (i = 0; i <= lastIdx; i++)
@@ -676,7 +676,7 @@ namespace LorlaRel.RENNORIX
             #endregion var
             try
             {
-                Internal.yK1 hData;
+                global::Internal.yK1 hData;
                 hData.EVf6 = (int)lLayerGDF.readInt(ref pos, 2);
                 hData.SVfu = lLayerGDF.readStr(ref pos, 20);
                 hData.kVfJ = lLayerGDF.readStr(ref pos, 10);
@@ -779,10 +779,10 @@ namespace LorlaRel.RENNORIX
             edgeRecords = new LorlaRel.RTL.TDictionary<string, long>(System.StringComparer.OrdinalIgnoreCase);
             pointFeatureRecords = new LorlaRel.RTL.TDictionary<string, long>(System.StringComparer.OrdinalIgnoreCase);
             lineFeatureRecords = new LorlaRel.RTL.TDictionary<string, long>(System.StringComparer.OrdinalIgnoreCase);
-            pointFeatureData = new Internal.XKj();
-            lineFeatureData = new Internal.YKS();
-            complexFeatureData = new Internal.fKq();
-            attributeRecordData = new Internal.LKi();
+            pointFeatureData = new global::Internal.XKj();
+            lineFeatureData = new global::Internal.YKS();
+            complexFeatureData = new global::Internal.fKq();
+            attributeRecordData = new global::Internal.LKi();
             string lineBuffer = currentLine;
             LorlaRel.RTL.__Global.SetLengthStr(ref lineBuffer, 80);
             currentLine = lineBuffer;
@@ -836,13 +836,13 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_LayerGDF lLayerGDF = this;
 
             int pos, i, rc;
-            Internal.gK0 rec;
+            global::Internal.gK0 rec;
             #endregion var
             pos = 2;
             rc = (int)lLayerGDF.readInt(ref pos, 2);
             if (rc == 44)
             {
-                rec = new Internal.gK0();
+                rec = new global::Internal.gK0();
                 try
                 {
                     rec.fVfr = rc;
@@ -864,7 +864,7 @@ namespace LorlaRel.RENNORIX
                 {
                     object tmp_0 = rec;
                     LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
-                    rec = (Internal.gK0)tmp_0;
+                    rec = (global::Internal.gK0)tmp_0;
                 }
             }
             else if (rc == 18)
@@ -910,7 +910,7 @@ namespace LorlaRel.RENNORIX
 
             long lPosition, vPosition;
             int i;
-            Internal.YKS sdata;
+            global::Internal.YKS sdata;
             long X, Y, Z;
             #endregion var
             X = 0;
@@ -920,7 +920,7 @@ namespace LorlaRel.RENNORIX
             {
                 lPosition = vPosition;
                 fileStream.Position = lPosition;
-                sdata = (Internal.YKS)lineFeatureData;
+                sdata = (global::Internal.YKS)lineFeatureData;
                 lLayerGDF.readLine();
                 lLayerGDF.parseLineFeature();
                 {
@@ -1500,13 +1500,13 @@ namespace LorlaRel.RENNORIX
             int i, k;
             int vInt = 0;
             long lPosition;
-            Internal.LKi record;
-            Internal.SKC aContainer;
+            global::Internal.LKi record;
+            global::Internal.SKC aContainer;
             object result = LorlaRel.RTL.__Global.NullVar();
             #endregion var
             if (shapeAttributes.Find(LorlaRel.RTL.__Global.IntToStr(_uid), ref vInt))
             {
-                aContainer = shapeAttributes.get_Objects(vInt) as Internal.SKC;
+                aContainer = shapeAttributes.get_Objects(vInt) as global::Internal.SKC;
                 {
                     int lastIdx = aContainer.iVfo.Length - 1;
                     for (i = 0; i <= lastIdx; i++)
@@ -1514,7 +1514,7 @@ namespace LorlaRel.RENNORIX
                         if (attributeRecords.TryGetValue(aContainer.iVfo[i], out lPosition))
                         {
                             fileStream.Position = lPosition;
-                            record = (Internal.LKi)attributeRecordData;
+                            record = (global::Internal.LKi)attributeRecordData;
                             lLayerGDF.readLine();
                             lLayerGDF.readAttributeRecord();
                             {
