@@ -33,10 +33,10 @@ namespace LorlaRel.RENNORIX
 			System.Drawing.Point caption = FRenderer.CanvasTextExtent( txt ) ;
 			// Measures from the last fixed point to the cursor point, so FPointsCount must be at
 			// least 1; DoCanvasPaint returns early at 0.
-			DRAROVEL_Point pt = Internal.EditorUtils.MidPoint( FPoints[FPointsCount - 1], FPoints[FPointsCount] ) ;
+			DRAROVEL_Point pt = global::Internal.EditorGeometry.MiddlePoint( FPoints[FPointsCount - 1], FPoints[FPointsCount] ) ;
 			System.Drawing.Point sciPt = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen(pt) ;
 			System.Drawing.Point textLeftTop = sciPt;
-			System.Drawing.Rectangle textRect = Internal.EditorUtils.TextRect( textLeftTop, caption ) ;
+			System.Drawing.Rectangle textRect = global::Internal.EditorGeometry.CenterRect( textLeftTop, caption ) ;
 			drawCanvasText( txt, textRect ) ;
 		}
 
@@ -84,7 +84,7 @@ namespace LorlaRel.RENNORIX
 				{
 						case DRAROVEL_EditorToolArcMode.Manual:
 						{
-							if (Internal.EditorUtils.CalculateArcCenter( FPoints[0], FPoints[1], FPoints[2], ref focus ))
+							if (global::Internal.EditorGeometry.CircleCenter( FPoints[0], FPoints[1], FPoints[2], ref focus ))
 							{
 								prepareMainPen();
 								System.Drawing.Point centrePoint = (FParent as DRAROVEL_EditorHelper)
@@ -94,9 +94,9 @@ namespace LorlaRel.RENNORIX
 								System.Drawing.Point first = ( FParent as DRAROVEL_EditorHelper ).Viewer.MapToScreen( FPoints[2] );
 								// The radius is taken in screen pixels from the centre to the
 								// third point, so the preview matches the current zoom.
-								int radius = Internal.EditorUtils.ScreenDistance(radiusPoint, first );
+								int radius = global::Internal.EditorGeometry.IntDistance(radiusPoint, first );
 								FRenderer.CanvasDrawLine( pt2.X, pt2.Y, centrePoint.X, centrePoint.Y );
-								Internal.EditorUtils.CalculateArcAngles( FPoints[0], FPoints[2], FPoints[1], focus, ref angleStart, ref angleStop );
+								global::Internal.EditorGeometry.ArcAngles( FPoints[0], FPoints[2], FPoints[1], focus, ref angleStart, ref angleStop );
 								// Angles are negated when converted to degrees because screen Y
 								// grows downward while map angles turn the other way. The sweep is
 								// the stop angle minus the start angle.
@@ -122,7 +122,7 @@ namespace LorlaRel.RENNORIX
 						{
 							// The angle is measured from the centre to the cursor, so the arc's
 							// sweep follows the cursor around the centre.
-							param = Internal.EditorUtils.PointAngle( CenterPoint, FPoints[2], true );
+							param = global::Internal.EditorGeometry.Angle( CenterPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartCenterAngle( FPoints[0], FPoints[1], param );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
@@ -131,7 +131,7 @@ namespace LorlaRel.RENNORIX
 						case DRAROVEL_EditorToolArcMode.FromMiddleStartChord:
 						{
 							// The chord length is the distance from the start point to the cursor.
-							svX = Internal.EditorUtils.Distance( StartPoint, FPoints[2] );
+							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartCenterChord( StartPoint, CenterPoint, svX );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt0.X, pt0.Y, pt2.X, pt2.Y );
@@ -139,7 +139,7 @@ namespace LorlaRel.RENNORIX
 							break ;
 						case DRAROVEL_EditorToolArcMode.FromMiddleEndChord:
 						{
-							param = Internal.EditorUtils.PointAngle( StartPoint, FPoints[2], true );
+							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartEndAngle( StartPoint, EndPoint, param );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
@@ -148,7 +148,7 @@ namespace LorlaRel.RENNORIX
 						case DRAROVEL_EditorToolArcMode.FromMiddleTurnStart:
 						{
 							// The radius is the distance from the end point to the cursor.
-							svY = Internal.EditorUtils.Distance( EndPoint, FPoints[2] );
+							svY = global::Internal.EditorGeometry.Distance( EndPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartEndRadius( StartPoint, EndPoint, svY ) ;
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
@@ -163,7 +163,7 @@ namespace LorlaRel.RENNORIX
 							break ;
 						case DRAROVEL_EditorToolArcMode.FromMiddleRadiusChord:
 						{
-							param = Internal.EditorUtils.PointAngle( StartPoint, FPoints[2], true );
+							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartCenterAngle( StartPoint, CenterPoint, param );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
@@ -171,7 +171,7 @@ namespace LorlaRel.RENNORIX
 							break ;
 						case DRAROVEL_EditorToolArcMode.FromMiddleEndStart:
 						{
-							svX = Internal.EditorUtils.Distance( StartPoint, FPoints[2] );
+							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartCenterChord( StartPoint, CenterPoint, svX );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
@@ -249,22 +249,22 @@ namespace LorlaRel.RENNORIX
 							angleStop = 2 * Math.PI ;
 							rotation = 0 ;
 
-							if ( Internal.EditorUtils.CalculateArcCenter( FPoints[0], FPoints[2], FPoints[1], ref focus ) )
+							if ( global::Internal.EditorGeometry.CircleCenter( FPoints[0], FPoints[2], FPoints[1], ref focus ) )
 							{
-								Internal.EditorUtils.CalculateArcAngles( FPoints[0], FPoints[2], FPoints[1], focus, ref angleStart,
+								global::Internal.EditorGeometry.ArcAngles( FPoints[0], FPoints[2], FPoints[1], focus, ref angleStart,
 									ref angleStop );
 							}
 
-							svX = Internal.EditorUtils.Distance( focus, FPoints[2] );
+							svX = global::Internal.EditorGeometry.Distance( focus, FPoints[2] );
 							// Rotation is 0 here, so sinRot is 0 and cosRot is 1, and the formulas
 							// below reduce to X = r·cos + cx and Y = −r·sin + cy.
 							LorlaRel.RTL.__Global.SinCos( -rotation, ref sinRot, ref cosRot );
 							param = angleStop - angleStart;
 							if( param > 0)
-								angleTurn = Internal.EditorUtils.WrapAngle( (
+								angleTurn = global::Internal.EditorGeometry.FloatMod( (
 									angleStop - angleStart + (4 * Math.PI) ) , ( 2 * Math.PI ) );
 							else
-								angleTurn = Internal.EditorUtils.WrapAngle( (
+								angleTurn = global::Internal.EditorGeometry.FloatMod( (
 									angleStop - angleStart - (4 * Math.PI) ) , ( 2 * Math.PI ) );
 							// A zero turn between two different angles means a full revolution, so
 							// it is set to 2π instead of producing no arc.
@@ -315,25 +315,25 @@ namespace LorlaRel.RENNORIX
 							break ;
 						case DRAROVEL_EditorToolArcMode.FromMiddleStartEnd:
 						{
-							param = Internal.EditorUtils.PointAngle( CenterPoint, FPoints[2], true );
+							param = global::Internal.EditorGeometry.Angle( CenterPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartCenterAngle( FPoints[0], FPoints[1], param );
 						}
 							break ;
 						case DRAROVEL_EditorToolArcMode.FromMiddleStartChord:
 						{
-							svX = Internal.EditorUtils.Distance( StartPoint, FPoints[2] );
+							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartCenterChord( StartPoint, CenterPoint, svX);
 						}
 							break ;
 						case DRAROVEL_EditorToolArcMode.FromMiddleEndChord:
 						{
-							param = Internal.EditorUtils.PointAngle( StartPoint, FPoints[2], true );
+							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartEndAngle( StartPoint, EndPoint, param);
 						}
 							break ;
 						case DRAROVEL_EditorToolArcMode.FromMiddleTurnStart:
 						{
-							svY = Internal.EditorUtils.Distance( EndPoint, FPoints[2] );
+							svY = global::Internal.EditorGeometry.Distance( EndPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartEndRadius( StartPoint, EndPoint, svY );
 						}
 							break ;
@@ -344,13 +344,13 @@ namespace LorlaRel.RENNORIX
 							break ;
 						case DRAROVEL_EditorToolArcMode.FromMiddleRadiusChord:
 						{
-							param = Internal.EditorUtils.PointAngle( StartPoint, FPoints[2], true );
+							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartCenterAngle( StartPoint, CenterPoint, param);
 						}
 							break ;
 						case DRAROVEL_EditorToolArcMode.FromMiddleEndStart:
 						{
-							svX = Internal.EditorUtils.Distance( StartPoint, FPoints[2] );
+							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartCenterChord( StartPoint, CenterPoint, svX );
 						}
 							break ;
@@ -364,9 +364,9 @@ namespace LorlaRel.RENNORIX
 					// snapped arc.
 					param = vvArc.Angle2 - vvArc.Angle1;
 					if( param > 0)
-						angleTurn = Internal.EditorUtils.WrapAngle( (vvArc.Angle2 - vvArc.Angle1 + (4 * Math.PI) ) , ( 2 * Math.PI ) );
+						angleTurn = global::Internal.EditorGeometry.FloatMod( (vvArc.Angle2 - vvArc.Angle1 + (4 * Math.PI) ) , ( 2 * Math.PI ) );
 					else
-						angleTurn = Internal.EditorUtils.WrapAngle( (vvArc.Angle2 - vvArc.Angle1 - (
+						angleTurn = global::Internal.EditorGeometry.FloatMod( (vvArc.Angle2 - vvArc.Angle1 - (
 							4 * Math.PI) ) , ( 2 * Math.PI ) );
 					// angleStart and angleStop are still 0 outside Manual mode, so in these modes
 					// a zero turn is left at zero. The point count then falls to the minimum of 4.

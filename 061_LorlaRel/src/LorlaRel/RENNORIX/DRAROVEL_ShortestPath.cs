@@ -57,7 +57,7 @@ namespace LorlaRel.RENNORIX {
             // When OSMRouting is on, the results come from the alternative router and the local
             // fields are not read.
             if ( OSMRouting) {
-                result = (FRouter as LorlaRel.RENNORIX.Internal.FEg).hKf() ;
+                result = (FRouter as global::Internal.OsmPathFinder).Count ;
             }
             else {
                 result = FItems.Count ;
@@ -68,7 +68,7 @@ namespace LorlaRel.RENNORIX {
            ) {
             LorlaRel.RENNORIX.DRAROVEL_ShortestPathLink result ;
             if ( OSMRouting) {
-                result = (FRouter as LorlaRel.RENNORIX.Internal.FEg)[_idx] ;
+                result = (FRouter as global::Internal.OsmPathFinder)[_idx] ;
             }
             else {
                 result = FItems[ _idx ] ;
@@ -79,7 +79,7 @@ namespace LorlaRel.RENNORIX {
            ) {
             string result ;
             if ( OSMRouting) {
-                result = (FRouter as LorlaRel.RENNORIX.Internal.FEg).wKW() ;
+                result = (FRouter as global::Internal.OsmPathFinder).NameField ;
             }
             else {
                 result = FRoadName ;
@@ -90,7 +90,7 @@ namespace LorlaRel.RENNORIX {
            ) {
             string result ;
             if ( OSMRouting) {
-                result = (FRouter as LorlaRel.RENNORIX.Internal.FEg).LKY() ;
+                result = (FRouter as global::Internal.OsmPathFinder).CostField ;
             }
             else {
                 result = FRoadLength ;
@@ -101,7 +101,7 @@ namespace LorlaRel.RENNORIX {
            ) {
             LorlaRel.RENNORIX.DRAROVEL_LayerVector result ;
             if ( OSMRouting) {
-                result = (FRouter as LorlaRel.RENNORIX.Internal.FEg).Layer ;
+                result = (FRouter as global::Internal.OsmPathFinder).Layer ;
             }
             else {
                 result = FLayer ;
@@ -112,7 +112,7 @@ namespace LorlaRel.RENNORIX {
            ) {
             LorlaRel.RENNORIX.DRAROVEL_Extent result ;
             if ( OSMRouting) {
-                result = (FRouter as LorlaRel.RENNORIX.Internal.FEg).Extent ;
+                result = (FRouter as global::Internal.OsmPathFinder).Extent ;
             }
             else {
                 result = FExtent ;
@@ -123,7 +123,7 @@ namespace LorlaRel.RENNORIX {
            ) {
             int result ;
             if ( OSMRouting) {
-                result = (FRouter as LorlaRel.RENNORIX.Internal.FEg).CKZ() ;
+                result = (FRouter as global::Internal.OsmPathFinder).Compass8 ;
             }
             else {
                 result = FCompassBlocks ;
@@ -136,14 +136,14 @@ namespace LorlaRel.RENNORIX {
         /// </summary>
         protected internal void fset_CompassBlocks( int _val
                                                   ) {
-            (FRouter as LorlaRel.RENNORIX.Internal.FEg).xKh( _val) ;
+            (FRouter as global::Internal.OsmPathFinder).Compass8 = _val ;
             FCompassBlocks = _val ;
         }
         protected internal double fget_TotalCost(
            ) {
             double result ;
             if ( OSMRouting) {
-                result = (FRouter as LorlaRel.RENNORIX.Internal.FEg).TKn() ;
+                result = (FRouter as global::Internal.OsmPathFinder).Time ;
             }
             else {
                 result = FTotalCost ;
@@ -612,7 +612,7 @@ namespace LorlaRel.RENNORIX {
             FRoadName = "name";
             FRoadLength = "GIS_LENGTH";
             FOSMRouting = false ;
-            FRouter = new LorlaRel.RENNORIX.Internal.FEg( _viewer ) ;
+            FRouter = new global::Internal.OsmPathFinder( _viewer ) ;
         }
         public void Regenerate( LorlaRel.RENNORIX.DRAROVEL_LayerVector _layer
                               ) {
@@ -760,7 +760,7 @@ namespace LorlaRel.RENNORIX {
                             ) {
             // In OSM mode the position goes to the alternative router and no local search runs.
             if ( OSMRouting) {
-                (FRouter as LorlaRel.RENNORIX.Internal.FEg).JKd( _ptg, _prec) ;
+                (FRouter as global::Internal.OsmPathFinder).SetStartPoint( _ptg, _prec) ;
                 return ;
             }
             if ( Layer == null ) {
@@ -784,7 +784,7 @@ namespace LorlaRel.RENNORIX {
                            double _prec
                            ) {
             if ( OSMRouting) {
-                (FRouter as LorlaRel.RENNORIX.Internal.FEg).yKy( _ptg, _prec) ;
+                (FRouter as global::Internal.OsmPathFinder).SetEndPoint( _ptg, _prec) ;
                 return ;
             }
             if ( Layer == null ) {
@@ -811,7 +811,7 @@ namespace LorlaRel.RENNORIX {
                         ) {
             bool result ;
             if ( OSMRouting) {
-                result = (FRouter as LorlaRel.RENNORIX.Internal.FEg).gKG( _from, _to) ;
+                result = (FRouter as global::Internal.OsmPathFinder).Find( _from, _to) ;
                 return result ;
             }
             result = false ;

@@ -38,8 +38,12 @@ namespace LorlaRel.RENNORIX {
             // reading throws.
             Lock();
             try {
-                using (Internal.jVs object5 = new Internal.jVs()) {
-                    object5.kV9u(Path, this);
+                T_LandXML object5 = new T_LandXML();
+                try {
+                    object5.LoadLandXMLFile(Path, this);
+                } finally {
+                    object obj = object5;
+                    LorlaRel.RTL.__Global.FreeObject(ref obj);
                 }
 
                 // The file age is taken only when the file exists, so a layer whose file is not
@@ -213,12 +217,18 @@ namespace LorlaRel.RENNORIX {
                                         ) ;
             try
             {
-                using( Internal.jVs xV = new Internal.jVs() )
+                T_LandXML xV = new T_LandXML() ;
+                try
                 {
                     // The export type must be set before writing, because it selects which kind of
                     // objects are exported.
-                    xV.YV9k( FExportType ) ;
-                    xV.rV9J( Path, this, _layer, _extent, _type, _scope, _shape, _de9im, _truncated ) ;
+                    xV.ExportType = FExportType ;
+                    xV.SaveLandXMLFile( Path, this, _layer, _extent, _type, _scope, _shape, _de9im, _truncated ) ;
+                }
+                finally
+                {
+                    object obj = xV ;
+                    LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
                 }
             }
             finally
