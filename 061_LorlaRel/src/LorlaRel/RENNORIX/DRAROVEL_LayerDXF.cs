@@ -1336,7 +1336,7 @@ namespace LorlaRel.RENNORIX
 			currShape.Lock( DRAROVEL_Lock.Projection ) ;
 			currShape.AddPart(  ) ;
 			prepareOcs ( extrusion ) ;
-			Internal.dKx spline ;
+			TDWG_BSplineInterpolator spline ;
 			int newLen ;
 			while ( ! isEof && ! isPair ( 0, "" ) ) {
 				if ( isPair ( 5, "" ) ) {
@@ -1460,12 +1460,15 @@ namespace LorlaRel.RENNORIX
 				currShape.Smooth ( 25, false ) ;
 			}
 			else {
-				spline = new Internal.dKx(  ) ;
+				spline = new TDWG_BSplineInterpolator(  ) ;
 				try {
-					if ( spline.BVIr ( degree, ctrlPoints, knots, weights ) ) {
+					if ( spline.Prepare ( degree,
+										  ctrlPoints == null ? new LorlaRel.RTL.TList<DRAROVEL_Point3D>() : new LorlaRel.RTL.TList<DRAROVEL_Point3D>( ctrlPoints ),
+										  knots == null ? null : new LorlaRel.RTL.TList<double>( knots ),
+										  weights == null ? null : new LorlaRel.RTL.TList<double>( weights ) ) ) {
 						currShape.AddPoint3D ( ctrlPoints [ 0 ] ) ;
 						for ( param = 0 ; param < 1 ; param += 0.04 ) {
-							ptg = spline.IVIH ( param ) ;
+							ptg = spline.InterpolatePoint ( param ) ;
 							currShape.AddPoint3D ( ptg ) ;
 						}
 
@@ -1479,7 +1482,7 @@ namespace LorlaRel.RENNORIX
 				} finally {
 					object obj = spline;
 					LorlaRel.RTL.__Global.FreeObject(ref obj);
-					spline = (Internal.dKx)obj;
+					spline = (TDWG_BSplineInterpolator)obj;
 				}
 			}
 
