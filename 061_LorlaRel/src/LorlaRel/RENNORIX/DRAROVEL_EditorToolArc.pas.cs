@@ -82,7 +82,7 @@ namespace LorlaRel.RENNORIX
 				// through.
 				switch ( FMode )
 				{
-						case DRAROVEL_EditorToolArcMode.Manual:
+						case DRAROVEL_EditorToolArcMode.AmStartEndSecond:
 						{
 							if (global::Internal.EditorGeometry.CircleCenter( FPoints[0], FPoints[1], FPoints[2], ref focus ))
 							{
@@ -104,21 +104,21 @@ namespace LorlaRel.RENNORIX
 							}
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromStartEndRadius:
+						case DRAROVEL_EditorToolArcMode.AmStartSecondEnd:
 						{
 							ok = vvArc.BuildFromPoints( new DRAROVEL_Point[]{ FPoints[0], FPoints[1], FPoints[2] } );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromStartDirRadius:
+						case DRAROVEL_EditorToolArcMode.AmStartCenterEnd:
 						{
 							ok = vvArc.BuildFromStartCenterEnd( FPoints[0], FPoints[1], FPoints[2] ) ;
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleStartEnd:
+						case DRAROVEL_EditorToolArcMode.AmStartCenterAngle:
 						{
 							// The angle is measured from the centre to the cursor, so the arc's
 							// sweep follows the cursor around the centre.
@@ -128,7 +128,7 @@ namespace LorlaRel.RENNORIX
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleStartChord:
+						case DRAROVEL_EditorToolArcMode.AmStartCenterChord:
 						{
 							// The chord length is the distance from the start point to the cursor.
 							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
@@ -137,7 +137,7 @@ namespace LorlaRel.RENNORIX
 							FRenderer.CanvasDrawLine( pt0.X, pt0.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleEndChord:
+						case DRAROVEL_EditorToolArcMode.AmStartEndAngle:
 						{
 							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartEndAngle( StartPoint, EndPoint, param );
@@ -145,7 +145,7 @@ namespace LorlaRel.RENNORIX
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleTurnStart:
+						case DRAROVEL_EditorToolArcMode.AmStartEndRadius:
 						{
 							// The radius is the distance from the end point to the cursor.
 							svY = global::Internal.EditorGeometry.Distance( EndPoint, FPoints[2] );
@@ -154,14 +154,14 @@ namespace LorlaRel.RENNORIX
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleTurnChord:
+						case DRAROVEL_EditorToolArcMode.AmCenterStartEnd:
 						{
 							ok = vvArc.BuildFromStartCenterEnd( StartPoint, CenterPoint, FPoints[2] );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleRadiusChord:
+						case DRAROVEL_EditorToolArcMode.AmCenterStartAngle:
 						{
 							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartCenterAngle( StartPoint, CenterPoint, param );
@@ -169,7 +169,7 @@ namespace LorlaRel.RENNORIX
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleEndStart:
+						case DRAROVEL_EditorToolArcMode.AmCenterStartChord:
 						{
 							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartCenterChord( StartPoint, CenterPoint, svX );
@@ -241,7 +241,7 @@ namespace LorlaRel.RENNORIX
 				ok = false ;
 				switch ( FMode )
 				{
-						case DRAROVEL_EditorToolArcMode.Manual:
+						case DRAROVEL_EditorToolArcMode.AmStartEndSecond:
 						{
 							// These defaults describe a full circle with no rotation. They are
 							// used when no centre can be found for the three points.
@@ -303,52 +303,52 @@ namespace LorlaRel.RENNORIX
 							FLastPoint = FPoints[1];
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromStartEndRadius:
+						case DRAROVEL_EditorToolArcMode.AmStartSecondEnd:
 						{
 							ok = vvArc.BuildFromPoints( new DRAROVEL_Point[]{ FPoints[0], FPoints[1], FPoints[2] } );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromStartDirRadius:
+						case DRAROVEL_EditorToolArcMode.AmStartCenterEnd:
 						{
 							ok = vvArc.BuildFromStartCenterEnd( FPoints[0], FPoints[1], FPoints[2] );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleStartEnd:
+						case DRAROVEL_EditorToolArcMode.AmStartCenterAngle:
 						{
 							param = global::Internal.EditorGeometry.Angle( CenterPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartCenterAngle( FPoints[0], FPoints[1], param );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleStartChord:
+						case DRAROVEL_EditorToolArcMode.AmStartCenterChord:
 						{
 							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartCenterChord( StartPoint, CenterPoint, svX);
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleEndChord:
+						case DRAROVEL_EditorToolArcMode.AmStartEndAngle:
 						{
 							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartEndAngle( StartPoint, EndPoint, param);
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleTurnStart:
+						case DRAROVEL_EditorToolArcMode.AmStartEndRadius:
 						{
 							svY = global::Internal.EditorGeometry.Distance( EndPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartEndRadius( StartPoint, EndPoint, svY );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleTurnChord:
+						case DRAROVEL_EditorToolArcMode.AmCenterStartEnd:
 						{
 							ok = vvArc.BuildFromStartCenterEnd( StartPoint, CenterPoint, FPoints[2] );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleRadiusChord:
+						case DRAROVEL_EditorToolArcMode.AmCenterStartAngle:
 						{
 							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartCenterAngle( StartPoint, CenterPoint, param);
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleEndStart:
+						case DRAROVEL_EditorToolArcMode.AmCenterStartChord:
 						{
 							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartCenterChord( StartPoint, CenterPoint, svX );
@@ -412,7 +412,7 @@ namespace LorlaRel.RENNORIX
 			// the index mapping in collectPoints for the same mode.
 			switch ( FMode )
 			{
-					case DRAROVEL_EditorToolArcMode.Manual:
+					case DRAROVEL_EditorToolArcMode.AmStartEndSecond:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_FIRST_POINT ));
@@ -422,7 +422,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_SECOND_POINT ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromStartEndRadius:
+					case DRAROVEL_EditorToolArcMode.AmStartSecondEnd:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_FIRST_POINT ));
@@ -432,7 +432,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_LAST_POINT ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromStartDirRadius:
+					case DRAROVEL_EditorToolArcMode.AmStartCenterEnd:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_FIRST_POINT ));
@@ -442,7 +442,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_LAST_POINT ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleStartEnd:
+					case DRAROVEL_EditorToolArcMode.AmStartCenterAngle:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_FIRST_POINT ));
@@ -452,7 +452,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_ANGLE ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleStartChord:
+					case DRAROVEL_EditorToolArcMode.AmStartCenterChord:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_FIRST_POINT ));
@@ -462,7 +462,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_CHORD ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleEndChord:
+					case DRAROVEL_EditorToolArcMode.AmStartEndAngle:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_FIRST_POINT ));
@@ -472,7 +472,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_ANGLE ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleTurnStart:
+					case DRAROVEL_EditorToolArcMode.AmStartEndRadius:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_FIRST_POINT ));
@@ -482,7 +482,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_RADIUS ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleTurnChord:
+					case DRAROVEL_EditorToolArcMode.AmCenterStartEnd:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_CENTER_POINT ));
@@ -492,7 +492,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_LAST_POINT ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleRadiusChord:
+					case DRAROVEL_EditorToolArcMode.AmCenterStartAngle:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_CENTER_POINT ));
@@ -502,7 +502,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_ANGLE ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleEndStart:
+					case DRAROVEL_EditorToolArcMode.AmCenterStartChord:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_CENTER_POINT ));
@@ -526,7 +526,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Point pt = FPoints[index];
 			switch ( FMode )
 			{
-					case DRAROVEL_EditorToolArcMode.Manual:
+					case DRAROVEL_EditorToolArcMode.AmStartEndSecond:
 					{
 						if ( index == 0 )
 							StartPoint = pt;
@@ -536,7 +536,7 @@ namespace LorlaRel.RENNORIX
 							SecondPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromStartEndRadius:
+					case DRAROVEL_EditorToolArcMode.AmStartSecondEnd:
 					{
 						if ( index == 0 )
 							StartPoint = pt;
@@ -546,7 +546,7 @@ namespace LorlaRel.RENNORIX
 							EndPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromStartDirRadius:
+					case DRAROVEL_EditorToolArcMode.AmStartCenterEnd:
 					{
 						if ( index == 0 )
 							StartPoint = pt;
@@ -556,7 +556,7 @@ namespace LorlaRel.RENNORIX
 							EndPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleStartEnd:
+					case DRAROVEL_EditorToolArcMode.AmStartCenterAngle:
 					{
 						if ( index == 0 )
 							StartPoint = pt;
@@ -564,7 +564,7 @@ namespace LorlaRel.RENNORIX
 							CenterPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleStartChord:
+					case DRAROVEL_EditorToolArcMode.AmStartCenterChord:
 					{
 						if ( index == 0 )
 							StartPoint = pt;
@@ -572,7 +572,7 @@ namespace LorlaRel.RENNORIX
 							CenterPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleEndChord:
+					case DRAROVEL_EditorToolArcMode.AmStartEndAngle:
 					{
 						if ( index == 0 )
 							StartPoint = pt;
@@ -580,7 +580,7 @@ namespace LorlaRel.RENNORIX
 							EndPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleTurnStart:
+					case DRAROVEL_EditorToolArcMode.AmStartEndRadius:
 					{
 						if ( index == 0 )
 							StartPoint = pt;
@@ -588,7 +588,7 @@ namespace LorlaRel.RENNORIX
 							EndPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleTurnChord:
+					case DRAROVEL_EditorToolArcMode.AmCenterStartEnd:
 					{
 						if ( index == 0 )
 							CenterPoint = pt;
@@ -598,7 +598,7 @@ namespace LorlaRel.RENNORIX
 							EndPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleRadiusChord:
+					case DRAROVEL_EditorToolArcMode.AmCenterStartAngle:
 					{
 						if ( index == 0 )
 							CenterPoint = pt;
@@ -606,7 +606,7 @@ namespace LorlaRel.RENNORIX
 							StartPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleEndStart:
+					case DRAROVEL_EditorToolArcMode.AmCenterStartChord:
 					{
 						if ( index == 0 )
 							CenterPoint = pt;
