@@ -12,32 +12,17 @@ namespace LorlaRel.RENNORIX
 	public partial class DRAROVEL_LayerS57 : DRAROVEL_LayerCompoundVector
     {
          /// <summary>
-         /// Use native s57 draw over DRAROVEL_LayerVector
-         /// </summary>
-         public bool UseS57Draw
-         {
-              get
-              {
-                   return vVDi;
-              }
-              set
-              {
-                   vVDi = value;
-              }
-         }
-
-         /// <summary>
          /// Layer name passed to the S57 file reader.
          /// </summary>
          public string LayerName
          {
               get
               {
-                   return uVDe;
+                   return stateText;
               }
               set
               {
-                   uVDe = value;
+                   stateText = value;
               }
          }
 
@@ -61,9 +46,9 @@ namespace LorlaRel.RENNORIX
          /// </summary>
          internal void ttkNewShape( DRAROVEL_ShapeType _shape_type, DRAROVEL_DimensionType _dim_type )
          {
-              QVD8 = rVDB.CreateShape (_shape_type);
-              QVD8.Lock (DRAROVEL_Lock.Projection);
-              QVD8.AddPart();
+              currentShape = currentLayer.CreateShape (_shape_type);
+              currentShape.Lock (DRAROVEL_Lock.Projection);
+              currentShape.AddPart();
          }
 
          /// <summary>
@@ -72,25 +57,25 @@ namespace LorlaRel.RENNORIX
          /// </summary>
          internal void ttkEndShape (  )
          {
-              QVD8.Unlock();
+              currentShape.Unlock();
 
               // Polygon rings arrive as separate parts that may not form valid rings, so each part
               // is turned into an arc and the polygon is rebuilt from those edges.
-              if (QVD8.ShapeType == DRAROVEL_ShapeType.Polygon) {
+              if (currentShape.ShapeType == DRAROVEL_ShapeType.Polygon) {
                    // The list owns the arcs (true), so freeing the list in the finally block also
                    // frees every arc added to it.
                    LorlaRel.RTL.TObjectList<object> arcs = new LorlaRel.RTL.TObjectList<object>(true);
                    try {
                         DRAROVEL_ShapeArc shp;
-                        for (int proot = 0; proot <= QVD8.GetNumParts() -1; proot ++) 
+                        for (int proot = 0; proot <= currentShape.GetNumParts() -1; proot ++) 
                         {
                              shp = new LorlaRel.RENNORIX.DRAROVEL_ShapeArc();
                              shp.AddPart();
                              // The bound stops at size minus two, so the last vertex of each part
                              // is left out; for a part of 5 points only indexes 0 to 3 are copied.
-                             for (int ppt = 0; ppt <= QVD8.GetPartSize(proot) -2; ppt ++) 
+                             for (int ppt = 0; ppt <= currentShape.GetPartSize(proot) -2; ppt ++) 
                              {
-                                  shp.AddPoint3D(QVD8.GetPoint3D(proot,ppt));
+                                  shp.AddPoint3D(currentShape.GetPoint3D(proot,ppt));
                              }
                              arcs.Add(shp);
                         }
@@ -101,7 +86,7 @@ namespace LorlaRel.RENNORIX
                              // geometry it was read with.
                              if( shape != null)
                              {
-                                  QVD8.CopyGeometry( shape );
+                                  currentShape.CopyGeometry( shape );
                              }
                         } 
                         finally 
@@ -122,12 +107,12 @@ namespace LorlaRel.RENNORIX
 
          internal void ttkAddPart (  )
          {
-              QVD8.AddPart();
+              currentShape.AddPart();
          }
 
          internal void ttkAddPoint (  DRAROVEL_Point3D _pnt )
          {
-              QVD8.AddPoint3D(  _pnt );
+              currentShape.AddPoint3D(  _pnt );
          }
 
          /// <summary>
@@ -137,21 +122,21 @@ namespace LorlaRel.RENNORIX
          internal void ttkSetAttr( string _name, string _val, char _type)
          {
 
-              // rVDB may still be null here, and then no field is added.
-              if ( rVDB != null && rVDB.FindField( _name )<0)
+              // currentLayer may still be null here, and then no field is added.
+              if ( currentLayer != null && currentLayer.FindField( _name )<0)
               {
-                   rVDB.AddFieldInternal( _name, LorlaRel.RENNORIX.DRAROVEL_FieldType.String, 1, 0 );
+                   currentLayer.AddFieldInternal( _name, LorlaRel.RENNORIX.DRAROVEL_FieldType.String, 1, 0 );
               }
-              if (QVD8 != null && !LorlaRel.RTL.__Global.IsStringEmpty(_val))
+              if (currentShape != null && !LorlaRel.RTL.__Global.IsStringEmpty(_val))
               {
-                   QVD8.SetField(_name, _val);
+                   currentShape.SetField(_name, _val);
               }
          }
 
          internal void ttkSetLayer(string _name, string _type, int _layer_id)
          {
               DRAROVEL_LayerS57 s57layer = this;
-              s57layer.YVD7 (_name, _type, _layer_id);
+              s57layer.PrepareSubLayer (_name, _type, _layer_id);
          }
 
 
@@ -174,15 +159,15 @@ namespace LorlaRel.RENNORIX
               {
                    // All callbacks must be attached before ParseS57 runs, since the reader creates
                    // shapes and attributes only through them.
-                   VVDm = new DRAROVEL_FileS57(this.Path);
-                   ((DRAROVEL_FileS57)VVDm).OnNewShape = new T_ExecNewShapeEvent(ttkNewShape);
-                   ((DRAROVEL_FileS57)VVDm).OnEndShape = new T_ExecEndShapeEvent(ttkEndShape);
-                   ((DRAROVEL_FileS57)VVDm).OnAddPart = new T_ExecAddPartEvent(ttkAddPart);
-                   ((DRAROVEL_FileS57)VVDm).OnAddCoord = new T_ExecAddCoordEvent(ttkAddPoint);
-                   ((DRAROVEL_FileS57)VVDm).OnAddAttr = new T_ExecAddAttrEvent(ttkSetAttr);
-                   ((DRAROVEL_FileS57)VVDm).OnSetLayer = new T_ExecSetLayerEvent(ttkSetLayer);
-                   ((DRAROVEL_FileS57)VVDm).UseS57Draw = this.UseS57Draw;
-                   ((DRAROVEL_FileS57)VVDm).LayerName = this.LayerName;
+                   helperObject = new DRAROVEL_FileS57(this.Path);
+                   ((DRAROVEL_FileS57)helperObject).OnNewShape = new T_ExecNewShapeEvent(ttkNewShape);
+                   ((DRAROVEL_FileS57)helperObject).OnEndShape = new T_ExecEndShapeEvent(ttkEndShape);
+                   ((DRAROVEL_FileS57)helperObject).OnAddPart = new T_ExecAddPartEvent(ttkAddPart);
+                   ((DRAROVEL_FileS57)helperObject).OnAddCoord = new T_ExecAddCoordEvent(ttkAddPoint);
+                   ((DRAROVEL_FileS57)helperObject).OnAddAttr = new T_ExecAddAttrEvent(ttkSetAttr);
+                   ((DRAROVEL_FileS57)helperObject).OnSetLayer = new T_ExecSetLayerEvent(ttkSetLayer);
+                   ((DRAROVEL_FileS57)helperObject).UseS57Draw = this.UseS57Draw;
+                   ((DRAROVEL_FileS57)helperObject).LayerName = this.LayerName;
 
 
                         // need for best rendering in shape ExportTo and prob. in other places
@@ -193,7 +178,7 @@ namespace LorlaRel.RENNORIX
                    // original exception is not kept.
                    try
                    {
-                        ((DRAROVEL_FileS57)VVDm).ParseS57();
+                        ((DRAROVEL_FileS57)helperObject).ParseS57();
                    }
                    catch (System.Exception)
                    {
@@ -212,9 +197,9 @@ namespace LorlaRel.RENNORIX
                     this.RaiseBusyRelease(this);
                     // The reader is freed even when parsing fails, and the layer is marked
                     // unmodified because loading shapes counts as changes.
-                    object _oS57 = VVDm;
+                    object _oS57 = helperObject;
                     LorlaRel.RTL.__Global.FreeObject( ref _oS57 );
-                    VVDm = (object)_oS57;
+                    helperObject = (object)_oS57;
                     FIsModified = false ;
               }
          }
@@ -238,7 +223,7 @@ namespace LorlaRel.RENNORIX
          {
               FSubType   |= DRAROVEL_SubTypes.File ;
               // New layers use the native S-57 drawing by default.
-              vVDi = true;
+              UseS57Draw = true;
          }
 
          #endregion
