@@ -154,7 +154,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
                   // recorded once (SpPA skips points already listed); when it lies within
                   // Tolerance the end already touches it, so the crossing tests for this segment
                   // are skipped.
-                  if( ( dist <= WpPe ) && ( !SpPA( snaps[ k ], lnseg.A ) ) ) {
+                  if( ( dist <= WpPe ) && ( !FindAndCountPoint( snaps[ k ], lnseg.A ) ) ) {
                     snap.uprU = 1 ;
                     snap.Apr3 = lnseg.A ;
                     snap.Vpr0 = dist ;
@@ -165,7 +165,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 
                 lnseg.B = shp.GetPoint( j, l + 1 ) ;
                 dist = __Global.GisPoint2Point( lnseg.B, lnend.A ) ;
-                if( ( dist <= WpPe ) && ( !SpPA( snaps[ k ], lnseg.B ) ) ) {
+                if( ( dist <= WpPe ) && ( !FindAndCountPoint( snaps[ k ], lnseg.B ) ) ) {
                   snap.uprU = 1 ;
                   snap.Apr3 = lnseg.B ;
                   snap.Vpr0 = dist ;
@@ -247,7 +247,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
         // vertex, the crossing is used.
         for( var k = 0 ; k <= 1 ; k++ ) {
           if( snaps[ k ].Count > 0 ) {
-            snap = snaps[ k ][ gpPL( snaps[ k ] ) ] ;
+            snap = snaps[ k ][ FindBestPointIndex( snaps[ k ] ) ] ;
             ptend[ k ] = snap.Apr3 ;
             // A distance of zero means the end already sits on the vertex, so that alone does not
             // count as a change.
@@ -517,7 +517,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 
       // CpP6 builds the result from the marked points only when a mark was added or set.
       if( changed )
-        result = CpP6( ref work ) ;
+        result = BuildArcFromPoints( ref work ) ;
 
       // List items are freed one by one before the list itself.
       for( var i = work.ptlist.Count - 1 ; i >= 0 ; i-- ) {

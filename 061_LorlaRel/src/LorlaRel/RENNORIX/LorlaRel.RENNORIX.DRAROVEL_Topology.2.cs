@@ -315,7 +315,7 @@ namespace LorlaRel.RENNORIX
 			  param.c1v.LprP = param.sym_v.LprP;
 			  param.c1v.Dpro = param.sym_v.Dpro;
 			  param.c1v.MprS = true;
-			  vpPy( ref state, param.sym_v, param.c1v ) ;
+			  LinkCrossing( ref state, param.sym_v, param.c1v ) ;
 		 }
 		 internal static void vpPY( ref kpj state,ref Rpv param ) {
 			  param.c1v = new global::Internal.adp();
@@ -325,7 +325,7 @@ namespace LorlaRel.RENNORIX
 			  param.c1v.LprP = param.sym_v.LprP;
 			  param.c1v.Dpro = param.sym_v.Dpro;
 			  param.c1v.MprS = true;
-			  vpPy( ref state, param.sym_v, param.c1v ) ;
+			  LinkCrossing( ref state, param.sym_v, param.c1v ) ;
 		 }
 		 internal static void NpPI( ref kpj state ) {
 			  Rpv empty = default(Rpv);

@@ -43,7 +43,7 @@ namespace LorlaRel.RENNORIX
 							goto SplitByArcExit;
 						}
 						{
-							lpPu(ref context);
+							SplitShapeAtCrossings(ref context);
 						}
 						goto SplitByArcExit;
 					

@@ -517,7 +517,7 @@ namespace LorlaRel.RENNORIX {
 			state._shpA = _shpA;
 			state._shpB = _shpB;
 			state.de9im = _de9im;
-			bool result = PpP1( ref state );
+			bool result = CATGIS_RENNORIX11_CrossingOverlay_2_Execute( ref state );
 			if(result) {
 				global::Internal.HdZ chopA = HpPK as global::Internal.HdZ;
 				global::Internal.HdZ chopB = ypPz as global::Internal.HdZ;
@@ -552,7 +552,7 @@ namespace LorlaRel.RENNORIX {
 							case 3: {
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
-									if(LpPT( ref state , edge )) continue;
+									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.FdE track = chopA.wpon[edge];
 									global::Internal.adp vertex = track.mpoB[0];
 									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Inside) {
@@ -575,7 +575,7 @@ namespace LorlaRel.RENNORIX {
 							case 5: {
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
-									if(LpPT( ref state , edge )) continue;
+									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.FdE track = chopA.wpon[edge];
 									global::Internal.adp vertex = track.mpoB[0];
 									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Outside) {
@@ -621,7 +621,7 @@ namespace LorlaRel.RENNORIX {
 								result = false;
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
-									if(LpPT( ref state , edge )) continue;
+									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.FdE track = chopA.wpon[edge];
 									global::Internal.adp vertex = track.mpoB[0];
 									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Inside) {
@@ -643,7 +643,7 @@ namespace LorlaRel.RENNORIX {
 								result = false;
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
-									if(LpPT( ref state , edge )) continue;
+									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.FdE track = chopA.wpon[edge];
 									global::Internal.adp vertex = track.mpoB[0];
 									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Outside) {
