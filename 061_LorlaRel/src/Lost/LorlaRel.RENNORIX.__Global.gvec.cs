@@ -24,7 +24,12 @@ namespace LorlaRel.RENNORIX
         db += v * v ;
       }
 
-      return da.CompareTo( db ) ;
+      // As its obfuscated twin CompareByAverageDistance (over xNs): the difference saturates
+      // beyond 1000 and is otherwise rounded, so rows less than 0.5 apart count as equal.
+      if ( da - db > 1000 ) return 1 ;
+      if ( da - db < -1000 ) return -1 ;
+      long d = LorlaRel.RTL.__Global.RoundS( da - db ) ;
+      return d > 0 ? 1 : ( d < 0 ? -1 : 0 ) ;
     }
 
     /// <summary>
