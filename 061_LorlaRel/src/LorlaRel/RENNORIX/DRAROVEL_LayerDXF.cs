@@ -3074,7 +3074,7 @@ namespace LorlaRel.RENNORIX
 
 		internal void sortSubLayers(  )
 		{
-			SubLayers.Sort ( new System.Comparison<DRAROVEL_LayerAbstract>( __Global.tv ) ) ;
+			SubLayers.Sort ( new System.Comparison<DRAROVEL_LayerAbstract>( __Global.CompareLayerNames ) ) ;
 		}
 
 		internal DRAROVEL_LayerVector getSubLayer( String _name )

@@ -555,9 +555,10 @@ namespace LorlaRel.RENNORIX
                         FreeObj = polys;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);polys = (LorlaRel.RTL.TList<DRAROVEL_Shape>)FreeObj;
                         return result;
                     }
-                    // The order given by JJ decides which polygons are paired at the first level
-                    // and which one is polys[0], whose copy later carries the result's attributes.
-                    polys.Sort(new System.Comparison<DRAROVEL_Shape>(__Global.JJ));
+                    // The order given by CompareShapesByAreaDesc (largest area first) decides
+                    // which polygons are paired at the first level and which one is polys[0],
+                    // whose copy later carries the result's attributes.
+                    polys.Sort(new System.Comparison<DRAROVEL_Shape>(__Global.CompareShapesByAreaDesc));
                     kptA = busy;
                     upt5 = null;
                     gpPZ(ref state);
