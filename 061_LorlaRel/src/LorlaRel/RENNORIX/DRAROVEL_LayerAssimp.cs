@@ -118,7 +118,8 @@ namespace LorlaRel.RENNORIX
                 }
                 finally
                 {
-                    meta.Dispose() ;
+                    object metaObj = meta ;
+                    LorlaRel.RTL.__Global.FreeObject( ref metaObj ) ;
                 }
             }
             finally

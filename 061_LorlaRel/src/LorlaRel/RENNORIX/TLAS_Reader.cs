@@ -1717,7 +1717,7 @@ namespace LorlaRel.RENNORIX
                     break;
                 case GeoKeysCoordTrans.CT_Unknown:
                     return result;
-                case DRAROVEL_CSUndefined.GeoKeyValue :
+                case 32767 : // user-defined (GeoTIFF KvUserDefined)
                     return result;
                 default:
                     return result;
