@@ -45,12 +45,12 @@ namespace LorlaRel.RENNORIX
         {
 			// A new importer replaces any previous one on each call; the export methods need one
 			// to exist first.
-			importer = new wV3 (_file, viewer, logEvent ) ;
+			importer = new T_OsmProvider (_file, viewer, logEvent ) ;
 			// When both checks succeed the import ends here; otherwise the fallback step runs.
-			if ((importer as wV3).yVal() && (importer as wV3).TVaZ())
+			if ((importer as T_OsmProvider).OpenDatabase() && (importer as T_OsmProvider).IsDatabaseValid())
 				return;
 
-            (importer as wV3).nVah() ;
+            (importer as T_OsmProvider).LoadOSMFile() ;
         }
 
 		/// <summary>
@@ -63,14 +63,14 @@ namespace LorlaRel.RENNORIX
 		{
             // Busy notifications are sent only when a busy handler is present; release runs even
             // if export throws.
-            if ((importer as wV3).dVa2 != null)
-			    ((importer as wV3).dVa2).BusyPrepare( _layer, LorlaRel.RTL.__Global.Format( __Global._rsrc( __Global.GIS_RS_BUSY_EXPORT ), new Object[] { _layer.Name } ) );
+            if ((importer as T_OsmProvider).vwr != null)
+			    ((importer as T_OsmProvider).vwr).BusyPrepare( _layer, LorlaRel.RTL.__Global.Format( __Global._rsrc( __Global.GIS_RS_BUSY_EXPORT ), new Object[] { _layer.Name } ) );
 			try {
-				(importer as wV3).bVau(_layer);
+				(importer as T_OsmProvider).buildPoints(_layer);
 			}
 			finally {
-                if ((importer as wV3).dVa2 != null)
-			        ((importer as wV3).dVa2).BusyRelease( _layer );
+                if ((importer as T_OsmProvider).vwr != null)
+			        ((importer as T_OsmProvider).vwr).BusyRelease( _layer );
 			}
 		}
 
@@ -82,15 +82,15 @@ namespace LorlaRel.RENNORIX
 		/// </param>
 		public void ExportOsmLines(DRAROVEL_LayerVector _layer)
 		{
-            if ((importer as wV3).dVa2 != null)
-                ((importer as wV3).dVa2).BusyPrepare(_layer, LorlaRel.RTL.__Global.Format(__Global._rsrc(__Global.GIS_RS_BUSY_EXPORT), new Object[] { _layer.Name }));
+            if ((importer as T_OsmProvider).vwr != null)
+                ((importer as T_OsmProvider).vwr).BusyPrepare(_layer, LorlaRel.RTL.__Global.Format(__Global._rsrc(__Global.GIS_RS_BUSY_EXPORT), new Object[] { _layer.Name }));
             try
             {
-                (importer as wV3).xVaJ( _layer);
+                (importer as T_OsmProvider).buildLines( _layer);
 			}
 			finally {
-                if ((importer as wV3).dVa2 != null)
-                    ((importer as wV3).dVa2).BusyRelease(_layer);
+                if ((importer as T_OsmProvider).vwr != null)
+                    ((importer as T_OsmProvider).vwr).BusyRelease(_layer);
 			}
 		}
 
@@ -102,15 +102,15 @@ namespace LorlaRel.RENNORIX
 		/// </param>
 		public void ExportOsmPolygons(DRAROVEL_LayerVector _layer)
 		{
-            if ((importer as wV3).dVa2 != null)
-                ((importer as wV3).dVa2).BusyPrepare(_layer, LorlaRel.RTL.__Global.Format(__Global._rsrc(__Global.GIS_RS_BUSY_EXPORT), new Object[] { _layer.Name }));
+            if ((importer as T_OsmProvider).vwr != null)
+                ((importer as T_OsmProvider).vwr).BusyPrepare(_layer, LorlaRel.RTL.__Global.Format(__Global._rsrc(__Global.GIS_RS_BUSY_EXPORT), new Object[] { _layer.Name }));
             try
             {
-                (importer as wV3).PVad(_layer);
+                (importer as T_OsmProvider).buildPolygons(_layer);
 			}
 			finally {
-                if ((importer as wV3).dVa2 != null)
-                    ((importer as wV3).dVa2).BusyRelease(_layer);
+                if ((importer as T_OsmProvider).vwr != null)
+                    ((importer as T_OsmProvider).vwr).BusyRelease(_layer);
 			}
 		}
 
