@@ -12,7 +12,7 @@ namespace LorlaRel.RENNORIX {
 	/// </summary>
 	public class DRAROVEL_LineSymbolParser {
 		/// <summary>
-		/// Always holds an Internal.T_VLineStringParser; every method casts it back to that type.
+		/// Always holds an Internal.LineSymbolParser; every method casts it back to that type.
 		/// </summary>
 		internal object oParser;
 
@@ -20,7 +20,7 @@ namespace LorlaRel.RENNORIX {
 		/// Public constructor.
 		/// </summary>
 		public DRAROVEL_LineSymbolParser() : base() {
-			oParser = new Internal.T_VLineStringParser();
+			oParser = new global::Internal.LineSymbolParser();
 		}
 
 		/// <summary>
@@ -37,7 +37,7 @@ namespace LorlaRel.RENNORIX {
 		{
 			// Forwards to the inner parser; on failure the ref values mark the start and length of
 			// the bad statement.
-			bool res = (oParser as Internal.T_VLineStringParser).Parse(
+			bool res = (oParser as global::Internal.LineSymbolParser).Validate(
 				_str, ref _err_s, ref _err_l
 				);
 			return res;
@@ -53,7 +53,7 @@ namespace LorlaRel.RENNORIX {
 			string _str
 		)
 		{
-			string res = (oParser as Internal.T_VLineStringParser).Compactify(
+			string res = (oParser as global::Internal.LineSymbolParser).ToShortForm(
 				_str
 				);
 			return res;
@@ -69,7 +69,7 @@ namespace LorlaRel.RENNORIX {
 			string _str
 		)
 		{
-			string res = (oParser as Internal.T_VLineStringParser).Expand(
+			string res = (oParser as global::Internal.LineSymbolParser).ToPrettyForm(
 				_str
 			);
 			return res;
@@ -84,7 +84,7 @@ namespace LorlaRel.RENNORIX {
 			
 		)
 		{
-			bool res = (oParser as Internal.T_VLineStringParser).IsClosed(
+			bool res = (oParser as global::Internal.LineSymbolParser).IsComplete(
 				);
 			return res;
 		}
@@ -95,7 +95,7 @@ namespace LorlaRel.RENNORIX {
 		public void Reset(
 		)
 		{
-			(oParser as Internal.T_VLineStringParser).Reset(
+			(oParser as global::Internal.LineSymbolParser).Reset(
 				);
 		}
 	}
