@@ -145,5 +145,21 @@ namespace LorlaRel.RENNORIX
     {
       get { throw new EGIS_Exception( "DXF colour index table is not available", "", 0 ) ; }
     }
+
+    /// <summary>
+    ///   Orders Delaunay triangles (T_Triple) by their top vertex, Y first, then X; as
+    ///   ComparePointItems does for the obfuscated triangle type.
+    /// </summary>
+    internal static int YqX( object _item1, object _item2 )
+    {
+      DRAROVEL_Point3D val1 = ( _item1 as T_Triple ).t ;
+      DRAROVEL_Point3D val2 = ( _item2 as T_Triple ).t ;
+
+      if ( val1.Y < val2.Y ) return -1 ;
+      if ( val1.Y > val2.Y ) return 1 ;
+      if ( val1.X < val2.X ) return -1 ;
+      if ( val1.X > val2.X ) return 1 ;
+      return 0 ;
+    }
   }
 }

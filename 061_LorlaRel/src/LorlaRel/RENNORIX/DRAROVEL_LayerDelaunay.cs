@@ -32,18 +32,18 @@ namespace LorlaRel.RENNORIX
             int i;
             object obj;
 
-            // Gzn is non-null only after PrepareAltitudeData has succeeded. Its elements are freed
+            // triplesLst is non-null only after PrepareAltitudeData has succeeded. Its elements are freed
             // individually because the list is created with ownership set to false.
-            if ((delaunay as DE3).Gzn != null)
+            if ((delaunay as T_Triangulation).triplesLst != null)
             {
-                for (i = (int)((delaunay as DE3).Gzn.Count) - 1; i >= 0; i--)
+                for (i = (int)((delaunay as T_Triangulation).triplesLst.Count) - 1; i >= 0; i--)
                 {
-                    LorlaRel.RTL.__Global.FreeObjectNotNil((delaunay as DE3).Gzn[i] as pEX);
+                    LorlaRel.RTL.__Global.FreeObjectNotNil((delaunay as T_Triangulation).triplesLst[i] as T_Triple);
                 }
 
-                obj = (delaunay as DE3).Gzn;
+                obj = (delaunay as T_Triangulation).triplesLst;
                 LorlaRel.RTL.__Global.FreeObject(ref obj);
-                (delaunay as DE3).Gzn = null;
+                (delaunay as T_Triangulation).triplesLst = null;
             }
 
             obj = delaunay;
@@ -63,9 +63,9 @@ namespace LorlaRel.RENNORIX
         {
             // Dimension stays Unknown until the triangulation sets it, and PointAltitude returns
             // the sentinel while it is Unknown.
-            delaunay = new DE3();
+            delaunay = new T_Triangulation();
 
-            (delaunay as DE3).JzB = DRAROVEL_DimensionType.Unknown;
+            (delaunay as T_Triangulation).dimension = DRAROVEL_DimensionType.Unknown;
         }
 
         /// <inheritdoc/>
@@ -83,10 +83,10 @@ namespace LorlaRel.RENNORIX
             int i;
             object obj;
 
-            (delaunay as DE3).Ezi = true;
-            (delaunay as DE3).Gzn = new TObjectList<object>(false);
+            (delaunay as T_Triangulation).triangulate = true;
+            (delaunay as T_Triangulation).triplesLst = new TObjectList<object>(false);
 
-            (delaunay as DE3).Hzf(
+            (delaunay as T_Triangulation).prepareDataForImport(
                             _layer,
                             _extent,
                             _type,
@@ -97,15 +97,15 @@ namespace LorlaRel.RENNORIX
                           );
 
             // With no triangles the list is released and the layer gets no fields or shapes.
-            if ((delaunay as DE3).Gzn.Count == 0)
+            if ((delaunay as T_Triangulation).triplesLst.Count == 0)
             {
-                obj = (delaunay as DE3).Gzn;
+                obj = (delaunay as T_Triangulation).triplesLst;
                 LorlaRel.RTL.__Global.FreeObject(ref obj);
-                (delaunay as DE3).Gzn = null;
+                (delaunay as T_Triangulation).triplesLst = null;
                 return;
             }
 
-            (delaunay as DE3).jzC();
+            (delaunay as T_Triangulation).freeData();
 
             // Each polygon records the ids of its three source points, width 10 with no decimals.
             AddField("GIS_SRCID_A", DRAROVEL_FieldType.Number, 10, 0);
@@ -119,26 +119,26 @@ namespace LorlaRel.RENNORIX
                                          false,
                                          0,
                                          this,
-                                         (delaunay as DE3).JzB
+                                         (delaunay as T_Triangulation).dimension
                                        );
-            for (i = (int)((delaunay as DE3).Gzn.Count) - 1; i >= 0; i--)
+            for (i = (int)((delaunay as T_Triangulation).triplesLst.Count) - 1; i >= 0; i--)
             {
                 shp.Reset();
                 shp.Lock(DRAROVEL_Lock.Extent);
                 shp.AddPart();
                 {
-                    shp.AddPoint3D(((delaunay as DE3).Gzn[i] as pEX).B5bG);
-                    shp.AddPoint3D(((delaunay as DE3).Gzn[i] as pEX).a5bW);
-                    shp.AddPoint3D(((delaunay as DE3).Gzn[i] as pEX).S5by);
+                    shp.AddPoint3D(((delaunay as T_Triangulation).triplesLst[i] as T_Triple).t);
+                    shp.AddPoint3D(((delaunay as T_Triangulation).triplesLst[i] as T_Triple).r);
+                    shp.AddPoint3D(((delaunay as T_Triangulation).triplesLst[i] as T_Triple).b);
                 }
 
-                shp.SetField("GIS_SRCID_A", ((delaunay as DE3).Gzn[i] as pEX).R5bY);
-                shp.SetField("GIS_SRCID_B", ((delaunay as DE3).Gzn[i] as pEX).s5bI);
-                shp.SetField("GIS_SRCID_C", ((delaunay as DE3).Gzn[i] as pEX).C5bE);
+                shp.SetField("GIS_SRCID_A", ((delaunay as T_Triangulation).triplesLst[i] as T_Triple).t_src_id);
+                shp.SetField("GIS_SRCID_B", ((delaunay as T_Triangulation).triplesLst[i] as T_Triple).r_src_id);
+                shp.SetField("GIS_SRCID_C", ((delaunay as T_Triangulation).triplesLst[i] as T_Triple).b_src_id);
 
                 // Each triangle is freed as soon as its data is copied, so the list holds dead
                 // references until it is released below.
-                LorlaRel.RTL.__Global.FreeObjectNotNil((delaunay as DE3).Gzn[i] as pEX);
+                LorlaRel.RTL.__Global.FreeObjectNotNil((delaunay as T_Triangulation).triplesLst[i] as T_Triple);
 
                 shp.Unlock();
                 shp.AddToLayer();
@@ -146,9 +146,9 @@ namespace LorlaRel.RENNORIX
 
             obj = shp;
             LorlaRel.RTL.__Global.FreeObject(ref obj);
-            obj = (delaunay as DE3).Gzn;
+            obj = (delaunay as T_Triangulation).triplesLst;
             LorlaRel.RTL.__Global.FreeObject(ref obj);
-            (delaunay as DE3).Gzn = null;
+            (delaunay as T_Triangulation).triplesLst = null;
 
             // The extent is rebuilt from the added polygons.
             RecalcExtent();
@@ -236,10 +236,10 @@ namespace LorlaRel.RENNORIX
                 return;
             }
 
-            (delaunay as DE3).Ezi = true;
-            (delaunay as DE3).Gzn = new TObjectList<object>(false);
+            (delaunay as T_Triangulation).triangulate = true;
+            (delaunay as T_Triangulation).triplesLst = new TObjectList<object>(false);
 
-            (delaunay as DE3).Hzf(
+            (delaunay as T_Triangulation).prepareDataForImport(
                              _layer,
                              _extent,
                              _type,
@@ -250,14 +250,14 @@ namespace LorlaRel.RENNORIX
                             );
 
             // The lookup structures are kept alive here and not freed, because PointAltitude
-            // searches Gzn directly.
-            if ((delaunay as DE3).Gzn is null)
+            // searches triplesLst directly.
+            if ((delaunay as T_Triangulation).triplesLst is null)
             {
                 return;
             }
 
-            (delaunay as DE3).jzC();
-            (delaunay as DE3).Gzn.Sort(new TListSortCompare(__Global.YqX));
+            (delaunay as T_Triangulation).freeData();
+            (delaunay as T_Triangulation).triplesLst.Sort(new TListSortCompare(__Global.YqX));
 
             // Extremes are seeded with values near float max so the first triangle replaces them.
             // If the list is empty they stay inverted.
@@ -266,68 +266,68 @@ namespace LorlaRel.RENNORIX
             FExtent.YMin = 3.4e+38;
             FExtent.YMax = -3.4e+38;
 
-            pEX cr;
-            for (int i = 0; i <= (int)((delaunay as DE3).Gzn.Count) - 1; i++)
+            T_Triple cr;
+            for (int i = 0; i <= (int)((delaunay as T_Triangulation).triplesLst.Count) - 1; i++)
             {
-                cr = (delaunay as DE3).Gzn[i] as pEX;
+                cr = (delaunay as T_Triangulation).triplesLst[i] as T_Triple;
 
-                // Only B5bG is tested for YMax and only S5by and a5bW for YMin, so the triangle
-                // vertices are taken to be ordered with B5bG highest.
-                if (cr.B5bG.Y > FExtent.YMax)
+                // Only t is tested for YMax and only b and r for YMin, so the triangle
+                // vertices are taken to be ordered with t highest.
+                if (cr.t.Y > FExtent.YMax)
                 {
-                    FExtent.YMax = cr.B5bG.Y;
+                    FExtent.YMax = cr.t.Y;
                 }
 
                 {
                     // The else branches mean an X value that raises XMax is not also tested
                     // against XMin.
-                    if (cr.B5bG.X > FExtent.XMax)
+                    if (cr.t.X > FExtent.XMax)
                     {
-                        FExtent.XMax = cr.B5bG.X;
+                        FExtent.XMax = cr.t.X;
                     }
                     else
                     {
-                        if (cr.B5bG.X < FExtent.XMin)
+                        if (cr.t.X < FExtent.XMin)
                         {
-                            FExtent.XMin = cr.B5bG.X;
+                            FExtent.XMin = cr.t.X;
                         }
                     }
                 }
 
-                if (cr.S5by.Y < FExtent.YMin)
+                if (cr.b.Y < FExtent.YMin)
                 {
-                    FExtent.YMin = cr.S5by.Y;
+                    FExtent.YMin = cr.b.Y;
                 }
 
                 {
-                    if (cr.S5by.X > FExtent.XMax)
+                    if (cr.b.X > FExtent.XMax)
                     {
-                        FExtent.XMax = cr.S5by.X;
+                        FExtent.XMax = cr.b.X;
                     }
                     else
                     {
-                        if (cr.S5by.X < FExtent.XMin)
+                        if (cr.b.X < FExtent.XMin)
                         {
-                            FExtent.XMin = cr.S5by.X;
+                            FExtent.XMin = cr.b.X;
                         }
                     }
                 }
 
-                if (cr.a5bW.Y < FExtent.YMin)
+                if (cr.r.Y < FExtent.YMin)
                 {
-                    FExtent.YMin = cr.a5bW.Y;
+                    FExtent.YMin = cr.r.Y;
                 }
 
                 {
-                    if (cr.a5bW.X > FExtent.XMax)
+                    if (cr.r.X > FExtent.XMax)
                     {
-                        FExtent.XMax = cr.a5bW.X;
+                        FExtent.XMax = cr.r.X;
                     }
                     else
                     {
-                        if (cr.a5bW.X < FExtent.XMin)
+                        if (cr.r.X < FExtent.XMin)
                         {
-                            FExtent.XMin = cr.a5bW.X;
+                            FExtent.XMin = cr.r.X;
                         }
                     }
                 }
@@ -350,7 +350,7 @@ namespace LorlaRel.RENNORIX
             TriangleParams prm = new TriangleParams { _pt = _pt, pt = new DRAROVEL_Point3D[4] };
             DRAROVEL_Shape shp;
             int low, high, mid, idx;
-            pEX rc;
+            T_Triple rc;
             double xmin;
             double xmax;
             DRAROVEL_Extent ex;
@@ -362,13 +362,13 @@ namespace LorlaRel.RENNORIX
             float res = -99999;
 
             // Interpolation needs Z values, so only XYZ and XYZM data are interpolated.
-            if (((delaunay as DE3).JzB != DRAROVEL_DimensionType.XYZ) &&
-                ((delaunay as DE3).JzB != DRAROVEL_DimensionType.XYZM))
+            if (((delaunay as T_Triangulation).dimension != DRAROVEL_DimensionType.XYZ) &&
+                ((delaunay as T_Triangulation).dimension != DRAROVEL_DimensionType.XYZM))
             {
                 return res;
             }
 
-            if ((delaunay as DE3).Gzn != null)
+            if ((delaunay as T_Triangulation).triplesLst != null)
             {
                 // The extent is only meaningful after PrepareAltitudeData has recomputed it from
                 // the triangles.
@@ -381,18 +381,18 @@ namespace LorlaRel.RENNORIX
                     return res;
                 }
 
-                // Binary search over triangles sorted by the Y of B5bG, looking for a start index
+                // Binary search over triangles sorted by the Y of t, looking for a start index
                 // near _pt.Y. The loop stops once mid no longer moves past idx, so the result is a
                 // starting point for the scan, not an exact match.
-                high = (delaunay as DE3).Gzn.Count;
+                high = (delaunay as T_Triangulation).triplesLst.Count;
                 mid = (int)(high / 2);
                 low = 0;
                 idx = 0;
 
                 for (; ; )
                 {
-                    rc = (delaunay as DE3).Gzn[mid] as pEX;
-                    if (_pt.Y > rc.B5bG.Y)
+                    rc = (delaunay as T_Triangulation).triplesLst[mid] as T_Triple;
+                    if (_pt.Y > rc.t.Y)
                     {
                         low = mid;
                         if (idx >= mid)
@@ -417,42 +417,42 @@ namespace LorlaRel.RENNORIX
                 // Linear scan from mid. Triangles whose top vertex lies below the point, or whose
                 // other two vertices both lie above it, are skipped, and the remaining ones are
                 // also filtered by their X range before the exact inside test.
-                for (int i = mid; i <= (int)((delaunay as DE3).Gzn.Count) - 1; i++)
+                for (int i = mid; i <= (int)((delaunay as T_Triangulation).triplesLst.Count) - 1; i++)
                 {
-                    rc = (delaunay as DE3).Gzn[i] as pEX;
+                    rc = (delaunay as T_Triangulation).triplesLst[i] as T_Triple;
 
-                    if (_pt.Y > rc.B5bG.Y)
+                    if (_pt.Y > rc.t.Y)
                     {
                         continue;
                     }
 
-                    if ((_pt.Y < rc.S5by.Y) &&
-                        (_pt.Y < rc.a5bW.Y))
+                    if ((_pt.Y < rc.b.Y) &&
+                        (_pt.Y < rc.r.Y))
                     {
                         continue;
                     }
 
-                    if (rc.S5by.X < rc.B5bG.X)
+                    if (rc.b.X < rc.t.X)
                     {
-                        xmin = rc.S5by.X;
-                        xmax = rc.B5bG.X;
+                        xmin = rc.b.X;
+                        xmax = rc.t.X;
                     }
                     else
                     {
-                        xmin = rc.B5bG.X;
-                        xmax = rc.S5by.X;
+                        xmin = rc.t.X;
+                        xmax = rc.b.X;
                     }
 
                     {
-                        if (xmin > rc.a5bW.X)
+                        if (xmin > rc.r.X)
                         {
-                            xmin = rc.a5bW.X;
+                            xmin = rc.r.X;
                         }
                         else
                         {
-                            if (xmax < rc.a5bW.X)
+                            if (xmax < rc.r.X)
                             {
-                                xmax = rc.a5bW.X;
+                                xmax = rc.r.X;
                             }
                         }
                     }
@@ -464,9 +464,9 @@ namespace LorlaRel.RENNORIX
                         continue;
                     }
 
-                    prm.pt[0] = rc.B5bG;
-                    prm.pt[1] = rc.a5bW;
-                    prm.pt[2] = rc.S5by;
+                    prm.pt[0] = rc.t;
+                    prm.pt[1] = rc.r;
+                    prm.pt[2] = rc.b;
                     // Closes the ring so triangleAltitude can read edge z as pt[z]->pt[z+1] for z
                     // = 0..2.
                     prm.pt[3] = prm.pt[0];
