@@ -33,10 +33,10 @@ namespace LorlaRel.RENNORIX
 			System.Drawing.Point caption = FRenderer.CanvasTextExtent( txt ) ;
 			// Measures from the last fixed point to the cursor point, so FPointsCount must be at
 			// least 1; DoCanvasPaint returns early at 0.
-			DRAROVEL_Point pt = Internal.EditorUtils.MidPoint( FPoints[FPointsCount - 1], FPoints[FPointsCount] ) ;
+			DRAROVEL_Point pt = global::Internal.EditorGeometry.MiddlePoint( FPoints[FPointsCount - 1], FPoints[FPointsCount] ) ;
 			System.Drawing.Point sciPt = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen(pt) ;
 			System.Drawing.Point textLeftTop = sciPt;
-			System.Drawing.Rectangle textRect = Internal.EditorUtils.TextRect( textLeftTop, caption ) ;
+			System.Drawing.Rectangle textRect = global::Internal.EditorGeometry.CenterRect( textLeftTop, caption ) ;
 			drawCanvasText( txt, textRect ) ;
 		}
 
@@ -82,9 +82,9 @@ namespace LorlaRel.RENNORIX
 				// through.
 				switch ( FMode )
 				{
-						case DRAROVEL_EditorToolArcMode.Manual:
+						case DRAROVEL_EditorToolArcMode.AmStartEndSecond:
 						{
-							if (Internal.EditorUtils.CalculateArcCenter( FPoints[0], FPoints[1], FPoints[2], ref focus ))
+							if (global::Internal.EditorGeometry.CircleCenter( FPoints[0], FPoints[1], FPoints[2], ref focus ))
 							{
 								prepareMainPen();
 								System.Drawing.Point centrePoint = (FParent as DRAROVEL_EditorHelper)
@@ -94,9 +94,9 @@ namespace LorlaRel.RENNORIX
 								System.Drawing.Point first = ( FParent as DRAROVEL_EditorHelper ).Viewer.MapToScreen( FPoints[2] );
 								// The radius is taken in screen pixels from the centre to the
 								// third point, so the preview matches the current zoom.
-								int radius = Internal.EditorUtils.ScreenDistance(radiusPoint, first );
+								int radius = global::Internal.EditorGeometry.IntDistance(radiusPoint, first );
 								FRenderer.CanvasDrawLine( pt2.X, pt2.Y, centrePoint.X, centrePoint.Y );
-								Internal.EditorUtils.CalculateArcAngles( FPoints[0], FPoints[2], FPoints[1], focus, ref angleStart, ref angleStop );
+								global::Internal.EditorGeometry.ArcAngles( FPoints[0], FPoints[2], FPoints[1], focus, ref angleStart, ref angleStop );
 								// Angles are negated when converted to degrees because screen Y
 								// grows downward while map angles turn the other way. The sweep is
 								// the stop angle minus the start angle.
@@ -104,74 +104,74 @@ namespace LorlaRel.RENNORIX
 							}
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromStartEndRadius:
+						case DRAROVEL_EditorToolArcMode.AmStartSecondEnd:
 						{
 							ok = vvArc.BuildFromPoints( new DRAROVEL_Point[]{ FPoints[0], FPoints[1], FPoints[2] } );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromStartDirRadius:
+						case DRAROVEL_EditorToolArcMode.AmStartCenterEnd:
 						{
 							ok = vvArc.BuildFromStartCenterEnd( FPoints[0], FPoints[1], FPoints[2] ) ;
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleStartEnd:
+						case DRAROVEL_EditorToolArcMode.AmStartCenterAngle:
 						{
 							// The angle is measured from the centre to the cursor, so the arc's
 							// sweep follows the cursor around the centre.
-							param = Internal.EditorUtils.PointAngle( CenterPoint, FPoints[2], true );
+							param = global::Internal.EditorGeometry.Angle( CenterPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartCenterAngle( FPoints[0], FPoints[1], param );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleStartChord:
+						case DRAROVEL_EditorToolArcMode.AmStartCenterChord:
 						{
 							// The chord length is the distance from the start point to the cursor.
-							svX = Internal.EditorUtils.Distance( StartPoint, FPoints[2] );
+							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartCenterChord( StartPoint, CenterPoint, svX );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt0.X, pt0.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleEndChord:
+						case DRAROVEL_EditorToolArcMode.AmStartEndAngle:
 						{
-							param = Internal.EditorUtils.PointAngle( StartPoint, FPoints[2], true );
+							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartEndAngle( StartPoint, EndPoint, param );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleTurnStart:
+						case DRAROVEL_EditorToolArcMode.AmStartEndRadius:
 						{
 							// The radius is the distance from the end point to the cursor.
-							svY = Internal.EditorUtils.Distance( EndPoint, FPoints[2] );
+							svY = global::Internal.EditorGeometry.Distance( EndPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartEndRadius( StartPoint, EndPoint, svY ) ;
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleTurnChord:
+						case DRAROVEL_EditorToolArcMode.AmCenterStartEnd:
 						{
 							ok = vvArc.BuildFromStartCenterEnd( StartPoint, CenterPoint, FPoints[2] );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleRadiusChord:
+						case DRAROVEL_EditorToolArcMode.AmCenterStartAngle:
 						{
-							param = Internal.EditorUtils.PointAngle( StartPoint, FPoints[2], true );
+							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartCenterAngle( StartPoint, CenterPoint, param );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleEndStart:
+						case DRAROVEL_EditorToolArcMode.AmCenterStartChord:
 						{
-							svX = Internal.EditorUtils.Distance( StartPoint, FPoints[2] );
+							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartCenterChord( StartPoint, CenterPoint, svX );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
@@ -241,7 +241,7 @@ namespace LorlaRel.RENNORIX
 				ok = false ;
 				switch ( FMode )
 				{
-						case DRAROVEL_EditorToolArcMode.Manual:
+						case DRAROVEL_EditorToolArcMode.AmStartEndSecond:
 						{
 							// These defaults describe a full circle with no rotation. They are
 							// used when no centre can be found for the three points.
@@ -249,22 +249,22 @@ namespace LorlaRel.RENNORIX
 							angleStop = 2 * Math.PI ;
 							rotation = 0 ;
 
-							if ( Internal.EditorUtils.CalculateArcCenter( FPoints[0], FPoints[2], FPoints[1], ref focus ) )
+							if ( global::Internal.EditorGeometry.CircleCenter( FPoints[0], FPoints[2], FPoints[1], ref focus ) )
 							{
-								Internal.EditorUtils.CalculateArcAngles( FPoints[0], FPoints[2], FPoints[1], focus, ref angleStart,
+								global::Internal.EditorGeometry.ArcAngles( FPoints[0], FPoints[2], FPoints[1], focus, ref angleStart,
 									ref angleStop );
 							}
 
-							svX = Internal.EditorUtils.Distance( focus, FPoints[2] );
+							svX = global::Internal.EditorGeometry.Distance( focus, FPoints[2] );
 							// Rotation is 0 here, so sinRot is 0 and cosRot is 1, and the formulas
 							// below reduce to X = r·cos + cx and Y = −r·sin + cy.
 							LorlaRel.RTL.__Global.SinCos( -rotation, ref sinRot, ref cosRot );
 							param = angleStop - angleStart;
 							if( param > 0)
-								angleTurn = Internal.EditorUtils.WrapAngle( (
+								angleTurn = global::Internal.EditorGeometry.FloatMod( (
 									angleStop - angleStart + (4 * Math.PI) ) , ( 2 * Math.PI ) );
 							else
-								angleTurn = Internal.EditorUtils.WrapAngle( (
+								angleTurn = global::Internal.EditorGeometry.FloatMod( (
 									angleStop - angleStart - (4 * Math.PI) ) , ( 2 * Math.PI ) );
 							// A zero turn between two different angles means a full revolution, so
 							// it is set to 2π instead of producing no arc.
@@ -303,54 +303,54 @@ namespace LorlaRel.RENNORIX
 							FLastPoint = FPoints[1];
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromStartEndRadius:
+						case DRAROVEL_EditorToolArcMode.AmStartSecondEnd:
 						{
 							ok = vvArc.BuildFromPoints( new DRAROVEL_Point[]{ FPoints[0], FPoints[1], FPoints[2] } );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromStartDirRadius:
+						case DRAROVEL_EditorToolArcMode.AmStartCenterEnd:
 						{
 							ok = vvArc.BuildFromStartCenterEnd( FPoints[0], FPoints[1], FPoints[2] );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleStartEnd:
+						case DRAROVEL_EditorToolArcMode.AmStartCenterAngle:
 						{
-							param = Internal.EditorUtils.PointAngle( CenterPoint, FPoints[2], true );
+							param = global::Internal.EditorGeometry.Angle( CenterPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartCenterAngle( FPoints[0], FPoints[1], param );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleStartChord:
+						case DRAROVEL_EditorToolArcMode.AmStartCenterChord:
 						{
-							svX = Internal.EditorUtils.Distance( StartPoint, FPoints[2] );
+							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartCenterChord( StartPoint, CenterPoint, svX);
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleEndChord:
+						case DRAROVEL_EditorToolArcMode.AmStartEndAngle:
 						{
-							param = Internal.EditorUtils.PointAngle( StartPoint, FPoints[2], true );
+							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartEndAngle( StartPoint, EndPoint, param);
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleTurnStart:
+						case DRAROVEL_EditorToolArcMode.AmStartEndRadius:
 						{
-							svY = Internal.EditorUtils.Distance( EndPoint, FPoints[2] );
+							svY = global::Internal.EditorGeometry.Distance( EndPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartEndRadius( StartPoint, EndPoint, svY );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleTurnChord:
+						case DRAROVEL_EditorToolArcMode.AmCenterStartEnd:
 						{
 							ok = vvArc.BuildFromStartCenterEnd( StartPoint, CenterPoint, FPoints[2] );
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleRadiusChord:
+						case DRAROVEL_EditorToolArcMode.AmCenterStartAngle:
 						{
-							param = Internal.EditorUtils.PointAngle( StartPoint, FPoints[2], true );
+							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
 							ok = vvArc.BuildFromStartCenterAngle( StartPoint, CenterPoint, param);
 						}
 							break ;
-						case DRAROVEL_EditorToolArcMode.FromMiddleEndStart:
+						case DRAROVEL_EditorToolArcMode.AmCenterStartChord:
 						{
-							svX = Internal.EditorUtils.Distance( StartPoint, FPoints[2] );
+							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
 							ok = vvArc.BuildFromStartCenterChord( StartPoint, CenterPoint, svX );
 						}
 							break ;
@@ -364,9 +364,9 @@ namespace LorlaRel.RENNORIX
 					// snapped arc.
 					param = vvArc.Angle2 - vvArc.Angle1;
 					if( param > 0)
-						angleTurn = Internal.EditorUtils.WrapAngle( (vvArc.Angle2 - vvArc.Angle1 + (4 * Math.PI) ) , ( 2 * Math.PI ) );
+						angleTurn = global::Internal.EditorGeometry.FloatMod( (vvArc.Angle2 - vvArc.Angle1 + (4 * Math.PI) ) , ( 2 * Math.PI ) );
 					else
-						angleTurn = Internal.EditorUtils.WrapAngle( (vvArc.Angle2 - vvArc.Angle1 - (
+						angleTurn = global::Internal.EditorGeometry.FloatMod( (vvArc.Angle2 - vvArc.Angle1 - (
 							4 * Math.PI) ) , ( 2 * Math.PI ) );
 					// angleStart and angleStop are still 0 outside Manual mode, so in these modes
 					// a zero turn is left at zero. The point count then falls to the minimum of 4.
@@ -412,7 +412,7 @@ namespace LorlaRel.RENNORIX
 			// the index mapping in collectPoints for the same mode.
 			switch ( FMode )
 			{
-					case DRAROVEL_EditorToolArcMode.Manual:
+					case DRAROVEL_EditorToolArcMode.AmStartEndSecond:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_FIRST_POINT ));
@@ -422,7 +422,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_SECOND_POINT ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromStartEndRadius:
+					case DRAROVEL_EditorToolArcMode.AmStartSecondEnd:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_FIRST_POINT ));
@@ -432,7 +432,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_LAST_POINT ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromStartDirRadius:
+					case DRAROVEL_EditorToolArcMode.AmStartCenterEnd:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_FIRST_POINT ));
@@ -442,7 +442,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_LAST_POINT ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleStartEnd:
+					case DRAROVEL_EditorToolArcMode.AmStartCenterAngle:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_FIRST_POINT ));
@@ -452,7 +452,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_ANGLE ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleStartChord:
+					case DRAROVEL_EditorToolArcMode.AmStartCenterChord:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_FIRST_POINT ));
@@ -462,7 +462,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_CHORD ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleEndChord:
+					case DRAROVEL_EditorToolArcMode.AmStartEndAngle:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_FIRST_POINT ));
@@ -472,7 +472,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_ANGLE ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleTurnStart:
+					case DRAROVEL_EditorToolArcMode.AmStartEndRadius:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_FIRST_POINT ));
@@ -482,7 +482,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_RADIUS ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleTurnChord:
+					case DRAROVEL_EditorToolArcMode.AmCenterStartEnd:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_CENTER_POINT ));
@@ -492,7 +492,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_LAST_POINT ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleRadiusChord:
+					case DRAROVEL_EditorToolArcMode.AmCenterStartAngle:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_CENTER_POINT ));
@@ -502,7 +502,7 @@ namespace LorlaRel.RENNORIX
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_ANGLE ));
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleEndStart:
+					case DRAROVEL_EditorToolArcMode.AmCenterStartChord:
 					{
 						if (0 == FPointsCount)
 							notifyAction(__Global._rsrc( __Global.GIS_RS_EDITOR_SPECIFY_CENTER_POINT ));
@@ -526,7 +526,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Point pt = FPoints[index];
 			switch ( FMode )
 			{
-					case DRAROVEL_EditorToolArcMode.Manual:
+					case DRAROVEL_EditorToolArcMode.AmStartEndSecond:
 					{
 						if ( index == 0 )
 							StartPoint = pt;
@@ -536,7 +536,7 @@ namespace LorlaRel.RENNORIX
 							SecondPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromStartEndRadius:
+					case DRAROVEL_EditorToolArcMode.AmStartSecondEnd:
 					{
 						if ( index == 0 )
 							StartPoint = pt;
@@ -546,7 +546,7 @@ namespace LorlaRel.RENNORIX
 							EndPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromStartDirRadius:
+					case DRAROVEL_EditorToolArcMode.AmStartCenterEnd:
 					{
 						if ( index == 0 )
 							StartPoint = pt;
@@ -556,7 +556,7 @@ namespace LorlaRel.RENNORIX
 							EndPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleStartEnd:
+					case DRAROVEL_EditorToolArcMode.AmStartCenterAngle:
 					{
 						if ( index == 0 )
 							StartPoint = pt;
@@ -564,7 +564,7 @@ namespace LorlaRel.RENNORIX
 							CenterPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleStartChord:
+					case DRAROVEL_EditorToolArcMode.AmStartCenterChord:
 					{
 						if ( index == 0 )
 							StartPoint = pt;
@@ -572,7 +572,7 @@ namespace LorlaRel.RENNORIX
 							CenterPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleEndChord:
+					case DRAROVEL_EditorToolArcMode.AmStartEndAngle:
 					{
 						if ( index == 0 )
 							StartPoint = pt;
@@ -580,7 +580,7 @@ namespace LorlaRel.RENNORIX
 							EndPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleTurnStart:
+					case DRAROVEL_EditorToolArcMode.AmStartEndRadius:
 					{
 						if ( index == 0 )
 							StartPoint = pt;
@@ -588,7 +588,7 @@ namespace LorlaRel.RENNORIX
 							EndPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleTurnChord:
+					case DRAROVEL_EditorToolArcMode.AmCenterStartEnd:
 					{
 						if ( index == 0 )
 							CenterPoint = pt;
@@ -598,7 +598,7 @@ namespace LorlaRel.RENNORIX
 							EndPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleRadiusChord:
+					case DRAROVEL_EditorToolArcMode.AmCenterStartAngle:
 					{
 						if ( index == 0 )
 							CenterPoint = pt;
@@ -606,7 +606,7 @@ namespace LorlaRel.RENNORIX
 							StartPoint = pt;
 					}
 						break ;
-					case DRAROVEL_EditorToolArcMode.FromMiddleEndStart:
+					case DRAROVEL_EditorToolArcMode.AmCenterStartChord:
 					{
 						if ( index == 0 )
 							CenterPoint = pt;
