@@ -4,7 +4,7 @@ namespace Internal
   /// Candidate snap point of DRAROVEL_Topology (FindAndCountPoint/FindBestPointIndex), written from
   /// its callers: the point (Apr3), how many times it was found (uprU) and its distance (Vpr0).
   /// </summary>
-  internal class FdK
+  internal struct FdK
   {
     internal LorlaRel.RENNORIX.DRAROVEL_Point Apr3 ;
     internal int uprU ;
