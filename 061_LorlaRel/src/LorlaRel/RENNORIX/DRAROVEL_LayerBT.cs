@@ -70,7 +70,7 @@ namespace LorlaRel.RENNORIX {
             empty = default(DRAROVEL_LayerBT.T_LoadContext);
             ctx = empty;
 			ctx.Layer = this ;
-			ext = _Global.GisExtent( 0, 0, 0, 0 ) ;
+			ext = __Global.GisExtent( 0, 0, 0, 0 ) ;
 
 			try {
 				// Set default values
@@ -88,13 +88,13 @@ namespace LorlaRel.RENNORIX {
 				dataSize = ctx.Header.DataSize ;
 
 				if( ( FBitWidth <= 0 ) || ( FBitHeight <= 0 ) )
-					throw new EGIS_Exception(_Global._rsrc(_Global.GIS_RS_ERR_FILEREAD ), Path, 0);
+					throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_FILEREAD ), Path, 0);
 
 				if( _Global.SafeFileExists( Path ) ) {
 					long dataBytes = (long)FBitWidth * (long)FBitHeight *
 									 ( dataSize == 2 ? 2L : 4L ) + 256L ;
 					if( dataBytes > new FileInfo( Path ).Length )
-						throw new EGIS_Exception(_Global._rsrc(_Global.GIS_RS_ERR_FILEREAD ), Path, 0);
+						throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_FILEREAD ), Path, 0);
 				}
 
 				realLineWidth = ((FBitWidth * realBitCount + 7) / 8) ;
@@ -133,13 +133,13 @@ namespace LorlaRel.RENNORIX {
 					prepareMinMaxZ( 1 );
 				}
 
-				Extent3D = _Global.GisExtent3D( Extent.XMin, Extent.YMin, FMinZ,
+				Extent3D = __Global.GisExtent3D( Extent.XMin, Extent.YMin, FMinZ,
 												Extent.XMax, Extent.YMax, FMaxZ);
 
 				base.setUp();
 
 				if( _Global.SafeFileExists( Path ) )
-					FAge = _Global.GisFileAge( Path ) ;
+					FAge = __Global.GisFileAge( Path ) ;
 
 				FFileInfo = RTL.__Global.Format (
 							"Binary Terrian Grid Format(BT)\r\n%d x %d; " ,
@@ -153,7 +153,7 @@ namespace LorlaRel.RENNORIX {
 
 			}
 			catch( System.Exception ) {
-				throw new EGIS_Exception(_Global._rsrc(_Global.GIS_RS_ERR_FILEREAD ), Path, 0);
+				throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_FILEREAD ), Path, 0);
 			}
 		}
 
@@ -265,7 +265,7 @@ namespace LorlaRel.RENNORIX {
 				_buffer[_offset + pos + 2] = color.R;
 			}
 			catch( System.Exception ) {
-				throw new EGIS_Exception( _Global._rsrc( _Global.GIS_RS_ERR_FILEREAD ), self.Path, 0 );
+				throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_FILEREAD ), self.Path, 0 );
 			}
 			return result ;
 		}
@@ -298,7 +298,7 @@ namespace LorlaRel.RENNORIX {
 				}
 			}
 			catch( System.Exception ) {
-				throw new EGIS_Exception( _Global._rsrc( _Global.GIS_RS_ERR_FILEREAD ), self.Path, 0 );
+				throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_FILEREAD ), self.Path, 0 );
 			}
 
 			return result ;
@@ -371,7 +371,7 @@ namespace LorlaRel.RENNORIX {
 				}
 			}
 			catch( System.Exception ) {
-				throw new EGIS_Exception( _Global._rsrc( _Global.GIS_RS_ERR_FILEREAD ), self.Path, 0 );
+				throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_FILEREAD ), self.Path, 0 );
 			}
 			return result ;
 		}
@@ -524,23 +524,23 @@ namespace LorlaRel.RENNORIX {
 					default : epsg = 6326; break;
 				}
 
-				datum = _Global.CSDatumList().ByEPSG( epsg );
+				datum = __Global.CSDatumList().ByEPSG( epsg );
 				if( datum == null )
 					return ;
 
-				gcs = _Global.CSGeographicCoordinateSystemList().Prepare(
+				gcs = __Global.CSGeographicCoordinateSystemList().Prepare(
 										-1, "GCS_" + datum.WKT, datum.EPSG,
 										8901, 9122
 									) ;
 				if( gcs == null )
 					return ;
 				if( a.Header.HorizontalUnits > 0 ) {
-					prms = _Global.CSProjectedCoordinateSystemList().DefaultParamsForUTM( a.Header.UtmZone ) ;
+					prms = __Global.CSProjectedCoordinateSystemList().DefaultParamsForUTM( a.Header.UtmZone ) ;
 					switch( a.Header.HorizontalUnits ) {
-						case 1 : unit = _Global.CSUnitsList().ByEPSG(9001); break;
-						case 2 : unit = _Global.CSUnitsList().ByEPSG(9002); break;
-						case 3 : unit = _Global.CSUnitsList().ByEPSG(9003); break;
-						default : unit = _Global.CSUnitsList().ByEPSG(9001); break;
+						case 1 : unit = __Global.CSUnitsList().ByEPSG(9001); break;
+						case 2 : unit = __Global.CSUnitsList().ByEPSG(9002); break;
+						case 3 : unit = __Global.CSUnitsList().ByEPSG(9003); break;
+						default : unit = __Global.CSUnitsList().ByEPSG(9001); break;
 					}
 					if( a.Header.UtmZone > 0 )
 						name = _Global.Format( "UTM Zone %dN", a.Header.UtmZone ) ;
@@ -548,14 +548,14 @@ namespace LorlaRel.RENNORIX {
 						name = _Global.Format( "UTM Zone %dS", a.Header.UtmZone ) ;
 					if ( ( gcs != null ) && ( unit!= null) )
 					{
-						a.Layer.CS = _Global.CSProjectedCoordinateSystemList().Prepare(
+						a.Layer.CS = __Global.CSProjectedCoordinateSystemList().Prepare(
 							-1, name, gcs.EPSG, unit.EPSG,
 							9807,
 							prms
 							) ;
 					}
 					else
-						a.Layer.CS = _Global.CSUnknownCoordinateSystem() ;
+						a.Layer.CS = __Global.CSUnknownCoordinateSystem() ;
 				}
 				else {
 					a.Layer.CS = gcs ;

@@ -481,7 +481,7 @@ namespace LorlaRel.RENNORIX
             {
                 d = b.ReadFieldKey();
                 if (d == b.MakeKey(VALUE_STRING, 2))
-                    a.AddValue(T_MVTValueType.vtString, b.ReadText());
+                    a.AddValue(T_MVTValueType.String, b.ReadText());
                 else
                     if (d == b.MakeKey(VALUE_FLOAT, 5))
                 {
@@ -493,7 +493,7 @@ namespace LorlaRel.RENNORIX
                     // little-endian encoding only on little-endian hosts.
                     float j = 0;
                     j = BitConverter.ToSingle(i, 0);
-                    a.AddValue(T_MVTValueType.vtFloat, j);
+                    a.AddValue(T_MVTValueType.Float, j);
                 }
                 else
                         if (d == b.MakeKey(VALUE_DOUBLE, 1))
@@ -502,31 +502,31 @@ namespace LorlaRel.RENNORIX
                     b.readBuffer(i, 0u, 8u);
                     double g = 0;
                     g = BitConverter.ToDouble(i, 0);
-                    a.AddValue(T_MVTValueType.vtDouble, g);
+                    a.AddValue(T_MVTValueType.Double, g);
                 }
                 else
                             if (d == b.MakeKey(VALUE_INT, 0))
                 {
                     long k = b.readVarInt64();
-                    a.AddValue(T_MVTValueType.vtInt, k);
+                    a.AddValue(T_MVTValueType.Int64, k);
                 }
                 else
                                 if (d == b.MakeKey(VALUE_UINT, 0))
                 {
                     ulong l = b.readVarUInt64();
-                    a.AddValue(T_MVTValueType.vtUInt, l);
+                    a.AddValue(T_MVTValueType.UInt64, l);
                 }
                 else
                                     if (d == b.MakeKey(VALUE_SINT, 0))
                 {
                     long h = b.readVarSInt64();
-                    a.AddValue(T_MVTValueType.vtSInt, h);
+                    a.AddValue(T_MVTValueType.Sint64, h);
                 }
                 else
                                         if (d == b.MakeKey(VALUE_BOOL, 0))
                 {
                     uint m = b.readVarUInt32();
-                    a.AddValue(T_MVTValueType.vtBool, m);
+                    a.AddValue(T_MVTValueType.Boolean, m);
                 }
                 else
                                             b.SkipUnknownField(d, false);
