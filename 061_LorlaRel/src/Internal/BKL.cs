@@ -17,7 +17,7 @@ namespace Internal
 
 		protected internal override void setUp()
 		{
-			decoder = parentLayer.rVuu;
+			decoder = parentLayer.cadrgDecoder;
 			internalTransparentColor =
 				DRAROVEL_Color.FromARGB
 				  (
@@ -49,15 +49,15 @@ namespace Internal
 			}
 			else
 			{
-				FBitHeight = (int)(1536u * parentLayer.rVuu.BoundaryRectangleRecords[rectangleIndex].NumberOfFramesNS);
-				FBitWidth = (int)(1536u * parentLayer.rVuu.BoundaryRectangleRecords[rectangleIndex].NumberOfFramesEW);
+				FBitHeight = (int)(1536u * parentLayer.cadrgDecoder.BoundaryRectangleRecords[rectangleIndex].NumberOfFramesNS);
+				FBitWidth = (int)(1536u * parentLayer.cadrgDecoder.BoundaryRectangleRecords[rectangleIndex].NumberOfFramesEW);
 				realBitCount = 24;
 				realLineWidth = 3 * FBitWidth;
 				intLineWidth = realLineWidth;
-				FExtent.XMin = parentLayer.rVuu.BoundaryRectangleRecords[rectangleIndex].SWLowerLeftLongitude;
-				FExtent.XMax = parentLayer.rVuu.BoundaryRectangleRecords[rectangleIndex].NEUpperRightLongitude;
-				FExtent.YMax = parentLayer.rVuu.BoundaryRectangleRecords[rectangleIndex].NEUpperRightLatitude;
-				FExtent.YMin = parentLayer.rVuu.BoundaryRectangleRecords[rectangleIndex].SWLowerLeftLatitude;
+				FExtent.XMin = parentLayer.cadrgDecoder.BoundaryRectangleRecords[rectangleIndex].SWLowerLeftLongitude;
+				FExtent.XMax = parentLayer.cadrgDecoder.BoundaryRectangleRecords[rectangleIndex].NEUpperRightLongitude;
+				FExtent.YMax = parentLayer.cadrgDecoder.BoundaryRectangleRecords[rectangleIndex].NEUpperRightLatitude;
+				FExtent.YMin = parentLayer.cadrgDecoder.BoundaryRectangleRecords[rectangleIndex].SWLowerLeftLatitude;
 
 				System.Text.StringBuilder scaleText;
 				System.Text.StringBuilder digits;
@@ -69,7 +69,7 @@ namespace Internal
 
 				string text = LorlaRel.RTL.__Global.Trim(
 					LorlaRel.RTL.__Global.ConvertAnsiString(
-						parentLayer.rVuu.BoundaryRectangleRecords[rectangleIndex].ScaleOrResolution));
+						parentLayer.cadrgDecoder.BoundaryRectangleRecords[rectangleIndex].ScaleOrResolution));
 				int last = LorlaRel.RTL.__Global.StringLast(text);
 				// The scale text is cut at the first NUL or space, so only the first token is
 				// parsed.
@@ -171,8 +171,8 @@ namespace Internal
 					newMap = (DRAROVEL_FileCADRG_Map)obj;
 				}
 
-				scaleX = parentLayer.rVuu.BoundaryRectangleRecords[rectangleIndex].LongitudeHorizontalInterval;
-				scaleY = - parentLayer.rVuu.BoundaryRectangleRecords[rectangleIndex].LatitudeVerticalInterval;
+				scaleX = parentLayer.cadrgDecoder.BoundaryRectangleRecords[rectangleIndex].LongitudeHorizontalInterval;
+				scaleY = - parentLayer.cadrgDecoder.BoundaryRectangleRecords[rectangleIndex].LatitudeVerticalInterval;
 			}
 			// When the interval is known, the size comes from extent divided by interval, which
 			// overrides the frame-count size. For example, 10 degrees at 0.001 gives 10000 pixels.

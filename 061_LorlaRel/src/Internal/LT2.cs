@@ -851,7 +851,7 @@ namespace Internal
 							if ( _ptsCount > 0 )
 							{
 								System.Array.Resize<byte>( ref _buf, _ptsCount );
-								mDsV.ReadBuffer( _buf, _ptsCount );
+								mDsV.Read( _buf, _ptsCount );
 
 								// The right and bottom edges are pushed 32000 away so the text is
 								// never clipped by its rectangle.

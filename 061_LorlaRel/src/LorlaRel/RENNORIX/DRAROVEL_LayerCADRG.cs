@@ -40,7 +40,7 @@ namespace LorlaRel.RENNORIX
 			SubLayers = new TObjectList<DRAROVEL_LayerAbstract>( false ) ;	
 			int          i ; 
 			int          len;
-			DRAROVEL_LayerPixelCADRG layersub ; 
+			global::Internal.BKL layersub ; 
 			string       ch;
 
 			if (cadrgDecoder.BDSubLayersList != null)
@@ -59,7 +59,7 @@ namespace LorlaRel.RENNORIX
 			scaleY = -1.7e+308;
 			// When the frame-set list is missing, boundary rectangle records are used instead. A
 			// record whose scale text does not start with a digit is skipped, except when it is
-			// the only record. Skipped records leave gaps, so locallayerIndex stays the record
+			// the only record. Skipped records leave gaps, so rectangleIndex stays the record
 			// index, not the position in SubLayers.
 			for ( i=0; i<=len; i++ ) 
 			{ 
@@ -72,10 +72,10 @@ namespace LorlaRel.RENNORIX
 						continue;
 				}
 				// setup pixel layer; separate layer for each subfile   
-				layersub = new DRAROVEL_LayerPixelCADRG ( ) ;
+				layersub = new global::Internal.BKL ( ) ;
 				layersub.Path = "" ; 
-			    layersub.locallayer = this;
-				layersub.locallayerIndex = i ;
+			    layersub.parentLayer = this;
+				layersub.rectangleIndex = i ;
 				layersub.Name = IntToStr(i );           
 				layersub.	Caption = IntToStr(i );             	
 				layersub.setUp() ; 
@@ -103,11 +103,11 @@ namespace LorlaRel.RENNORIX
 			FPixelSize = GisPoint((FExtent.XMax - FExtent.XMin)/FBitWidth, (FExtent.YMax - FExtent.YMin)/FBitHeight);
 
 			// Sorting happens after all sub-layers are built. The paint order, and the reverse
-			// order used by Locate, follow CADRGSubLayersCompare rather than the TOC order.
-			SubLayers.Sort( new Comparison<DRAROVEL_LayerAbstract>( CADRGSubLayersCompare ) ) ;
+			// order used by Locate, follow __Global.CompareByScaleDesc rather than the TOC order.
+			SubLayers.Sort( new Comparison<DRAROVEL_LayerAbstract>( __Global.CompareByScaleDesc ) ) ;
 			UseConfig = false ; 
 			SetCSByEPSG(4326); 
-			if (SafeFileExists( Path ))
+			if (__Global.SafeFileExists( Path ))
 				FAge = GisFileAge( Path ) ;
 			FFileInfo = "CADRG - Compressed ARC Digitized Raster Graphics (TOC)\r\nCADRG support was written by Sam Example for the Example Agency and is provided 'as-is' without warranty. The Example Agency assumes no liability for damages or financial loss incurred in the use of this software. " ; 
 			}
@@ -193,7 +193,7 @@ namespace LorlaRel.RENNORIX
 
 			if (pl.SubLayers != null)
                 for ( i=0 ; i<=pl.SubLayers .Count -1 ; i++ )
-					((DRAROVEL_LayerPixelCADRG)pl.SubLayers[ i ]).IsGridImage = _isgrid;
+					((global::Internal.BKL)pl.SubLayers[ i ]).IsGridImage = _isgrid;
 		}
 
 		protected internal DRAROVEL_FileCADRG_MapSeries  getMapSeries(  )
@@ -217,14 +217,14 @@ namespace LorlaRel.RENNORIX
             int i;
             bool bres;
             bres = true;
-            DRAROVEL_LayerPixelCADRG pls;
+            global::Internal.BKL pls;
 
             // paint over all layers
             pl = this ; 
             ll = pl.Extent ; 
             for (i = 0; i <= pl.SubLayers.Count - 1; i++)
             {
-                pls = ((DRAROVEL_LayerPixelCADRG)pl.SubLayers[i]);
+                pls = ((global::Internal.BKL)pl.SubLayers[i]);
                 // The pixel cache dictionary of each sub-layer is freed before every paint, so
                 // cached lookups never carry over between calls.
                 object dct = pls.pixelCache.Dct;
@@ -362,8 +362,8 @@ namespace LorlaRel.RENNORIX
 				if (pl.SubLayers != null)
                     for (i = 0; i <= pl.SubLayers.Count - 1; i++)
 					{
-						((DRAROVEL_LayerPixelCADRG)pl.SubLayers[i]).fset_MinHeight(FMinZ) ; 
-						((DRAROVEL_LayerPixelCADRG)pl.SubLayers[i]).fset_MaxHeight(FMaxZ) ; 
+						((global::Internal.BKL)pl.SubLayers[i]).fset_MinHeight(FMinZ) ; 
+						((global::Internal.BKL)pl.SubLayers[i]).fset_MaxHeight(FMaxZ) ; 
 					}
 			}
 			// _grid[0] is read before _grid is checked for null. Rows are assumed to all have the
@@ -456,7 +456,7 @@ namespace LorlaRel.RENNORIX
 
 		public override void  ReadConfig()
 		{
-			DRAROVEL_LayerPixelCADRG pl;
+			global::Internal.BKL pl;
 			base .ReadConfig();
 			if (cadrgDecoder != null)
 			{
@@ -466,7 +466,7 @@ namespace LorlaRel.RENNORIX
 					cadrgDecoder.TransparentRed, cadrgDecoder.TransparentGreen, cadrgDecoder.TransparentBlue);
 				for(int i=0 ; i<=SubLayers .Count -1 ; i++ )
 				{
-					pl = ((DRAROVEL_LayerPixelCADRG)SubLayers[ i ]);
+					pl = ((global::Internal.BKL)SubLayers[ i ]);
 					pl.internalTransparentColor = internalTransparentColor;
 				}
 			}
@@ -480,7 +480,7 @@ namespace LorlaRel.RENNORIX
         {
             DRAROVEL_LayerCADRG pl;
             int      i;
-            DRAROVEL_LayerPixelCADRG pls;
+            global::Internal.BKL pls;
             bool result = false;
             bool transp = false;
 
@@ -491,7 +491,7 @@ namespace LorlaRel.RENNORIX
             // search stops at the first opaque hit, and it keeps going while hits are transparent.
             for (i = pl.SubLayers.Count - 1; i >= 0; i--)
             {
-                pls = ((DRAROVEL_LayerPixelCADRG)pl.SubLayers[i]);
+                pls = ((global::Internal.BKL)pl.SubLayers[i]);
                 pls.FViewer = pl.Viewer;
                 if ((_ptg.X < pls.Extent.XMin) || (_ptg.X > pls.Extent.XMax) || (_ptg.Y < pls.Extent.YMin) || (_ptg.Y > pls.Extent.YMax))
                     continue;
@@ -523,7 +523,7 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_LayerCADRG pl;
 			int      i;
-			DRAROVEL_LayerPixelCADRG pls;
+			global::Internal.BKL pls;
 			bool result = false;
 			bool transp = false;
 
@@ -532,7 +532,7 @@ namespace LorlaRel.RENNORIX
 				return result;
 			for (i = pl.SubLayers.Count - 1; i >= 0; i--)
 			{
-				pls = ((DRAROVEL_LayerPixelCADRG)pl.SubLayers[i]);
+				pls = ((global::Internal.BKL)pl.SubLayers[i]);
 				pls.FViewer = pl.Viewer;
 				if ((_ptg.X < pls.Extent.XMin) || (_ptg.X > pls.Extent.XMax) || (_ptg.Y < pls.Extent.YMin) || (_ptg.Y > pls.Extent.YMax)) 
 					continue;
@@ -577,16 +577,16 @@ namespace LorlaRel.RENNORIX
                 // recompute the scales or cell sizes.
                 for (int i = 0; i <= cadrgDecoder.BDSubLayersList.Count - 1; i++)
                 {
-                    DRAROVEL_LayerPixelCADRG layersub = new DRAROVEL_LayerPixelCADRG();
+                    global::Internal.BKL layersub = new global::Internal.BKL();
                     layersub.Path = "";
-                    layersub.locallayer = this;
-                    layersub.locallayerIndex = i;
+                    layersub.parentLayer = this;
+                    layersub.rectangleIndex = i;
                     layersub.setUp();
                     pl.Extent = GisMaxExtent(pl.Extent, layersub.Extent);
                     pl.SubLayers.Add(layersub);
                 }
 
-				pl.SubLayers.Sort( new Comparison<DRAROVEL_LayerAbstract>( CADRGSubLayersCompare ) ) ;
+				pl.SubLayers.Sort( new Comparison<DRAROVEL_LayerAbstract>( __Global.CompareByScaleDesc ) ) ;
 
 			}
 		}
