@@ -419,7 +419,7 @@ namespace LorlaRel.RENNORIX
                 // A field missing from the layer is created only when no schema was read, when
                 // FlattenXML is on, or for gml:id and gml:name. Otherwise, with a schema, values
                 // of elements not in the schema are dropped.
-                if ( (schemaFields as LorlaRel.RTL.TList<Internal.UVa>).Count  == 0 || this.FlattenXML ||((n == "gml:id") || (n == "gml:name")))
+                if ( (schemaFields as LorlaRel.RTL.TList<T_gmlFieldDef>).Count  == 0 || this.FlattenXML ||((n == "gml:id") || (n == "gml:name")))
                 {
                     newField = true;
                     this.AddFieldInternal(n, DRAROVEL_FieldType.String, 1, 0);
@@ -1446,15 +1446,15 @@ namespace LorlaRel.RENNORIX
             // element paths while reading.
             if( !FlattenXML )
             {
-                for( i = 0; i <= (schemaFields as LorlaRel.RTL.TList<Internal.UVa>).Count - 1; i++ )
+                for( i = 0; i <= (schemaFields as LorlaRel.RTL.TList<T_gmlFieldDef>).Count - 1; i++ )
                 {
-                    name = (schemaFields as LorlaRel.RTL.TList<Internal.UVa>)[i].LVk3;
+                    name = (schemaFields as LorlaRel.RTL.TList<T_gmlFieldDef>)[i]._name;
                     // Fields that already exist keep their definition. A schema field of the same
                     // name is skipped.
                     if( this.FindField(name) > -1 )
                         continue;
 
-                    switch( (schemaFields as LorlaRel.RTL.TList<Internal.UVa>)[i].BVkm )
+                    switch( (schemaFields as LorlaRel.RTL.TList<T_gmlFieldDef>)[i]._type )
                     {
                         case DRAROVEL_FieldType.String:
                             this.AddFieldInternal(name, DRAROVEL_FieldType.String, 1, 0);
@@ -1971,7 +1971,7 @@ namespace LorlaRel.RENNORIX
                 // the current feature type.
                 posList = collectedShapeTypes.Count - 1;
                 for( j = 0; j <= posList; j++ )
-                    (layerCollector as Internal.dVL).rVkQ( currentFeatureType, collectedShapeTypes[j] );
+                    (layerCollector as T_MultiValueDictionary).Add( currentFeatureType, collectedShapeTypes[j] );
             }
 
             // Attributes are kept for a nested feature, so the parent feature still receives them
@@ -2306,7 +2306,7 @@ namespace LorlaRel.RENNORIX
             requestedShapeType = DRAROVEL_ShapeType.Unknown;
             collectLayersOnly = false;
             collectedShapeTypes = new LorlaRel.RTL.TList<DRAROVEL_ShapeType>();
-            schemaFields = (	object ) new LorlaRel.RTL.TList<Internal.UVa>();
+            schemaFields = (	object ) new LorlaRel.RTL.TList<T_gmlFieldDef>();
             elementStack = new LorlaRel.RTL.TStringList();
             flatFieldNames = new LorlaRel.RTL.TStringList();
             // Flattened field names are kept sorted, so IndexOf can look them up quickly and
@@ -2549,7 +2549,7 @@ namespace LorlaRel.RENNORIX
                     {
                         me.Items.Clear();
                         me.Fields.Clear();
-                        (schemaFields as LorlaRel.RTL.TList<Internal.UVa>).Clear();
+                        (schemaFields as LorlaRel.RTL.TList<T_gmlFieldDef>).Clear();
                         Open();
                     }
                 }
@@ -2625,7 +2625,7 @@ namespace LorlaRel.RENNORIX
               // Listing runs a full Open in collect mode, which records feature types and geometry
               // kinds without creating shapes. The flag is cleared even when Open fails.
               collectLayersOnly = true;
-              layerCollector = new Internal.dVL();
+              layerCollector = new T_MultiValueDictionary();
               {
                 try
                 {
@@ -2633,13 +2633,13 @@ namespace LorlaRel.RENNORIX
                     string[] keys;
                     string item;
                     int i = 0;
-                    keys = (layerCollector as Internal.dVL).iVkK();
+                    keys = (layerCollector as T_MultiValueDictionary).GetKeys();
                     if (keys != null)
                     {
                         for (; i < keys.Length; i++)
                         {
                             item = keys[i];
-                            var ev = (layerCollector as Internal.dVL).eVkz(item);
+                            var ev = (layerCollector as T_MultiValueDictionary).GetValues(item);
                             if (ev != null)
                             {
                                 var enm = ev.GetEnumerator();
@@ -2647,11 +2647,11 @@ namespace LorlaRel.RENNORIX
                                 {
                                     while (enm.MoveNext())
                                     {
-                                        Internal.hVE l = enm.Current;
+                                        T_FeatureType l = enm.Current;
                                         lst.Add(new DRAROVEL_LayerInfo(item,
                                                 DRAROVEL_RegisteredLayerType.Vector,
-                                                l.mVki,
-                                                l.LVke));
+                                                l.SType,
+                                                l.Count));
                                     }
                                 }
                                 finally
@@ -3092,7 +3092,7 @@ namespace LorlaRel.RENNORIX
 
         internal static bool parseSchemaElement(ref TSchemaContext _context, LorlaRel.XML.IXMLNode _node)
         {
-            Internal.UVa field = new Internal.UVa();
+            T_gmlFieldDef field = new T_gmlFieldDef();
             String typeName;
             bool unknown;
             bool result = false;
@@ -3103,8 +3103,8 @@ namespace LorlaRel.RENNORIX
             if( _node.LocalName != "element" )
                 return result;
 
-            field.LVk3 = LorlaRel.RTL.__Global.VarToString(_node["name"]);
-            field.BVkm = DRAROVEL_FieldType.String;
+            field._name = LorlaRel.RTL.__Global.VarToString(_node["name"]);
+            field._type = DRAROVEL_FieldType.String;
             typeName = LorlaRel.RTL.__Global.VarToString(_node["type"]);
             // An element without a type attribute takes its type from an inline simpleType
             // restriction base.
@@ -3115,20 +3115,20 @@ namespace LorlaRel.RENNORIX
             // Type names are matched by substring in this order, so "string" is checked before the
             // number words. Names that match none of them are not turned into fields.
             if( containsText(ref _context, typeName, "string") )
-                field.BVkm = DRAROVEL_FieldType.String;
+                field._type = DRAROVEL_FieldType.String;
             else if( containsText(ref _context, typeName, "integer") || containsText(ref _context, typeName, "decimal") || containsText(ref _context, typeName, "long") )
-                field.BVkm = DRAROVEL_FieldType.Number;
+                field._type = DRAROVEL_FieldType.Number;
             else if( containsText(ref _context, typeName, "boolean") )
-                field.BVkm = DRAROVEL_FieldType.Boolean;
+                field._type = DRAROVEL_FieldType.Boolean;
             else if( containsText(ref _context, typeName, "float") || containsText(ref _context, typeName, "double") )
-                field.BVkm = DRAROVEL_FieldType.Float;
+                field._type = DRAROVEL_FieldType.Float;
             else if( containsText(ref _context, typeName, "date") )
-                field.BVkm = DRAROVEL_FieldType.Date;
+                field._type = DRAROVEL_FieldType.Date;
             else
                 unknown = true;
 
             if( !unknown )
-                (_context.layer.schemaFields as LorlaRel.RTL.TList<Internal.UVa>).Add(field);
+                (_context.layer.schemaFields as LorlaRel.RTL.TList<T_gmlFieldDef>).Add(field);
 
             return result;
         }
