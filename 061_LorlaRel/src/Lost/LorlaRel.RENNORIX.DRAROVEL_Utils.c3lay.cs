@@ -20,5 +20,14 @@ namespace LorlaRel.RENNORIX
         public static void ForceInit()
         {
         }
+
+        /// <summary>
+        /// Start-up hook that the heatmap and spline generators call in their constructors so that
+        /// the class is not linked out. Its body is lost; as a pure start-up hook it does nothing
+        /// here.
+        /// </summary>
+        public static void GisLinkerTrap()
+        {
+        }
     }
 }

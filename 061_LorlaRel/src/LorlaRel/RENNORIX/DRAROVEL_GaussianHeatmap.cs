@@ -56,7 +56,7 @@ namespace LorlaRel.RENNORIX
             /*
              * Do NOT delete! It prevents class from being linked out by linker
              */
-            Utils.GisLinkerTrap();
+            DRAROVEL_Utils.GisLinkerTrap();
             Internal.VALUE_LIST.Startup();
 
             Coordinate = DRAROVEL_VectorToGridCoordinate.None;
@@ -78,7 +78,7 @@ namespace LorlaRel.RENNORIX
             GenerateContext ctx = new GenerateContext() ;
 
             DRAROVEL_LayerPixelLock lck  ;
-            Internal.ADataSrc  lst  ;
+            global::Internal.ShapePointListStub  lst  ;
             float minval, maxval, v, xws, yws   ;
             int i, j, p2          ;
             double val, d, h      ;
@@ -106,14 +106,14 @@ namespace LorlaRel.RENNORIX
             yws = -3.4e38f;
             lck = _dst.LockPixels(_dstext, _dst.CS, true);
 
-            lst = new Internal.ADataSrc(Self.Coordinate, _srcfld);
+            lst = new global::Internal.ShapePointListStub(Self.Coordinate, _srcfld);
             try {
-                lst.readAll(_src, _dst, _dstext);
+                lst.Populate(_src, _dst, _dstext);
                 // An empty point list returns without painting, but the finally block still writes
                 // the untouched sentinels as MinHeight and MaxHeight.
                 if (lst.Count == 0) return;
 
-                BusyEvents.StartEvent(__Global._rsrc(__Global.GIS_RS_BUSY_INTERPOLATION_HEATMAP), lst.Count, null);
+                busyEventManager.StartEvent(__Global._rsrc(__Global.GIS_RS_BUSY_INTERPOLATION_HEATMAP), lst.Count, null);
                 try {
                     d = Self.Radius * Self.Radius;
                     ext = _dstext ;
@@ -136,7 +136,7 @@ namespace LorlaRel.RENNORIX
                     for ( p2 = 0; p2 < lst.Count; p2++ ) {
                         // Checked once per point; a true result stops generation, and the finally
                         // blocks still unlock the grid and store the range.
-                        if (BusyEvents.PushEvent()) return;
+                        if (busyEventManager.PushEvent()) return;
                         pnt = lst[p2];
                         val = lst.get_Value(p2);
                         // ir and jr are the top-left corner of the window around the point; cells
@@ -213,7 +213,7 @@ namespace LorlaRel.RENNORIX
                     }
                 }
                 finally {
-                    BusyEvents.EndEvent();
+                    busyEventManager.EndEvent();
                 }
             }
             finally {

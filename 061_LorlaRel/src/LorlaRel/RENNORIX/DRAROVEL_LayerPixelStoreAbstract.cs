@@ -1063,7 +1063,7 @@ namespace LorlaRel.RENNORIX
 
           if ( FStore != null ) {
             // The password callback is detached before the store is freed.
-            FStore.PasswordEvent = null;
+            FStore.FPasswordEvent = null;
             object obj = FStore;
             FreeObject( ref obj );
             FStore = (DRAROVEL_FilePixelStoreAbstract)obj;
@@ -1107,7 +1107,7 @@ namespace LorlaRel.RENNORIX
             // bitmap cache.
             scaledBmpCount = -1;
 
-            FStore.PasswordEvent = FOnPassword ;
+            FStore.FPasswordEvent = FOnPassword ;
             FStore.Open();
 
              scaleX = FStore.PixelSize ;

@@ -91,8 +91,8 @@ namespace LorlaRel.RENNORIX
 
 				name     = ParamAsString( "Name", "" ) ;
 				path     = ParamAsString( "Path", "" ) ;
-				cs       = ParamAsCS( "CS", (DRAROVEL_CSCoordinateSystem)LorlaRel.RTL.__Global.CSUnknownCoordinateSystem()) ;
-				extent   = ParamAsExtent( "Extent", LorlaRel.RTL.__Global.GisNoWorld()) ;
+				cs       = ParamAsCS( "CS", (DRAROVEL_CSCoordinateSystem)LorlaRel.RENNORIX.__Global.CSUnknownCoordinateSystem()) ;
+				extent   = ParamAsExtent( "Extent", LorlaRel.RENNORIX.__Global.GisNoWorld()) ;
 
 				// Width may also name a pixel layer variable, so a new layer can copy another
 				// layer's bitmap width.
@@ -121,7 +121,7 @@ namespace LorlaRel.RENNORIX
 				if ( LorlaRel.RTL.__Global.IsStringEmpty( path ) )
 					layPixel = new DRAROVEL_LayerPixel() ;
 				else
-					layPixel = (DRAROVEL_LayerPixel )LorlaRel.RTL.__Global.GisCreateLayer( name, path ) ;
+					layPixel = (DRAROVEL_LayerPixel )LorlaRel.RENNORIX.__Global.GisCreateLayer( name, path ) ;
 
 				layPixel.Name = name ;
 				// Values within 1e-12 of zero count as zero, so a tiny float from parsing still
