@@ -175,7 +175,7 @@ using LorlaRel.RENNORIX.SkiaSharp ;
                 )
               )
             )
-                FPen.oWOg.Transform = SharpDX.Matrix3x2.Translation( new SharpDX.Vector2( FOrigin.X, FOrigin.Y ) ) ;
+                FPen.DXBrush.Transform = SharpDX.Matrix3x2.Translation( new SharpDX.Vector2( FOrigin.X, FOrigin.Y ) ) ;
 
             result = FPen ;
             // Cleared only after building, so the next call reuses the stroke until a setter
@@ -487,7 +487,7 @@ using LorlaRel.RENNORIX.SkiaSharp ;
                  _state._canvas.skipFill = true;
               else
               if (_state._brush.FStyle != LorlaRel.RENNORIX.DRAROVEL_BrushStyle.Solid) {
-                 global::SkiaSharp.SKBitmap _pattern = _state._rnd.nWTk( _state._brush.FStyle, _state._brush.FColor );
+                 global::SkiaSharp.SKImage _pattern = _state._rnd.getBrushPattern( _state._brush.FStyle, _state._brush.FColor );
                  _state._brush.SkPaint.Shader = _pattern.ToShader( global::SkiaSharp.SKShaderTileMode.Repeat, global::SkiaSharp.SKShaderTileMode.Repeat) ;
                  _state._brush.SkPaint.Color = global::SkiaSharp.SKColors.White ;
                  _state._canvas.isBitmapFill = true;
