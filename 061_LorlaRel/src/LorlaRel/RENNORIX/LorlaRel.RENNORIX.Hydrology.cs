@@ -1,7 +1,7 @@
 namespace LorlaRel.RENNORIX
 {
     using System;
-    using Internal;
+    using global::Internal;
     using LorlaRel.RTL;
 
     /// <summary>
@@ -137,7 +137,7 @@ namespace LorlaRel.RENNORIX
             {
                 // The busy manager is assigned before the run so that progress is reported from
                 // the very start.
-                basin.lhE = busyEventManager;
+                basin.FBusyManager = busyEventManager;
                 // The threshold is set before HwV runs; it has no effect if set afterwards.
                 basin.Threshold = _threshold;
 
@@ -183,7 +183,7 @@ namespace LorlaRel.RENNORIX
             var fill = new CZO();
             try
             {
-                fill.lhE = busyEventManager;
+                fill.FBusyManager = busyEventManager;
                 // ApplySlope must be set before ehZ; see the _applySlope parameter for what each
                 // value means.
                 fill.ApplySlope = _applySlope;
@@ -222,7 +222,7 @@ namespace LorlaRel.RENNORIX
             var accumulation = new uZM();
             try
             {
-                accumulation.lhE = busyEventManager;
+                accumulation.FBusyManager = busyEventManager;
 
                 accumulation.Bwp( _flowDir, _extent, _flowAcc );
             }
@@ -262,7 +262,7 @@ namespace LorlaRel.RENNORIX
             var direction = new LZ4();
             try
             {
-                direction.lhE = busyEventManager;
+                direction.FBusyManager = busyEventManager;
                 // ResolveFlat must be set before QhK is called.
                 direction.ResolveFlat = _resolveFlat;
 
@@ -302,7 +302,7 @@ namespace LorlaRel.RENNORIX
             var resolve = new MZc();
             try
             {
-                resolve.lhE = busyEventManager;
+                resolve.FBusyManager = busyEventManager;
 
                 resolve.YhQ( _dem, _flowDir, _extent, _alteredDem );
             }
@@ -335,7 +335,7 @@ namespace LorlaRel.RENNORIX
             var sink = new vZs();
             try
             {
-                sink.lhE = busyEventManager;
+                sink.FBusyManager = busyEventManager;
 
                 sink.bhF( _dem, _extent, _sinks );
             }
@@ -384,7 +384,7 @@ namespace LorlaRel.RENNORIX
             var order = new EZ6();
             try
             {
-                order.lhE = busyEventManager;
+                order.FBusyManager = busyEventManager;
 
                 order.Method = _method;
                 // Only -1 triggers the automatic threshold; any other value, including 0 or other
@@ -439,15 +439,15 @@ namespace LorlaRel.RENNORIX
           )
         {
             // A worker used only for this call and freed in finally.
-            var stream = new iZg();
+            var stream = new HydrologyStreams();
             try
             {
-                stream.lhE = busyEventManager;
+                stream.FBusyManager = busyEventManager;
 
                 // 0 (the default) keeps every vertex.
                 stream.Threshold = _threshold;
 
-                stream.VwS( _flowDir, _streamsPix, _extent, _streamsVec, _orderField );
+                stream.Generate( _flowDir, _streamsPix, _extent, _streamsVec, _orderField );
             }
             finally
             {
@@ -485,12 +485,12 @@ namespace LorlaRel.RENNORIX
           )
         {
             // The vector outlet overload; outlet ids come from the integer field _field.
-            var watershed = new DZe();
+            var watershed = new HydrologyWatershed();
             try
             {
-                watershed.lhE = busyEventManager;
+                watershed.FBusyManager = busyEventManager;
 
-                watershed.fwc( _flowDir, _outlets, _field, _extent, _watershed );
+                watershed.GenerateFromVector( _flowDir, _outlets, _field, _extent, _watershed );
             }
             finally
             {
@@ -525,12 +525,12 @@ namespace LorlaRel.RENNORIX
         {
             // The pixel outlet overload; it shares the DZe worker type with the vector overload
             // but calls rw1.
-            var watershed = new DZe();
+            var watershed = new HydrologyWatershed();
             try
             {
-                watershed.lhE = busyEventManager;
+                watershed.FBusyManager = busyEventManager;
 
-                watershed.rw1( _flowDir, _outlets, _extent, _watershed );
+                watershed.GenerateFromGrid( _flowDir, _outlets, _extent, _watershed );
             }
             finally
             {
