@@ -49,6 +49,7 @@ namespace SharpDX.Direct3D10
     public class Texture2D : Resource
     {
         public Texture2D(Device _device, Texture2DDescription _description) { throw NoDevice.Error(); }
+        public Device Device => throw NoDevice.Error();
         public Texture2DDescription Description => throw NoDevice.Error();
         public SharpDX.DXGI.Surface AsSurface() { throw NoDevice.Error(); }
     }

@@ -116,6 +116,35 @@ namespace LorlaRel.RENNORIX.PVL
 			draroVelControlFont.prepareSymbol(draroVelControlFont.symbolChar);
 		}
 
+		// fires on a key in the symbol character box: a printable key first clears the box, so
+		// the typed character replaces the old one and the box keeps a single character
+		internal void actLetterKeyPress(object _sender, ref char _char)
+		{
+			if (_char < ' ')
+			{
+				return;
+			}
+			this.edtLetter.Text = "";
+		}
+
+		// fires on a key in the unicode box: only hex digits are taken, at most four of them;
+		// control keys such as Backspace pass
+		internal void actCodeKeyPress(object _sender, ref char _char)
+		{
+			if (_char < ' ')
+			{
+				return;
+			}
+			if (!((_char >= '0' && _char <= '9') || (_char >= 'a' && _char <= 'f') || (_char >= 'A' && _char <= 'F')))
+			{
+				_char = '\0';
+			}
+			if ((this.edtCode.Text != null ? this.edtCode.Text.Length : 0) == 4 && this.edtCode.SelectionLength == 0)
+			{
+				_char = '\0';
+			}
+		}
+
 		// fires after any checkbox has changed (style choose)
 		internal void actStyleClick(object _sender)
 		{

@@ -24,7 +24,7 @@ namespace LorlaRel.RENNORIX.PVL
 		{
 			set
 			{
-				vvedtValue.Precision = (byte)value;
+				vvedtValue.fset_Precision((byte)value);
 			}
 		}
 		protected internal override void DoInitForm()
@@ -77,8 +77,8 @@ namespace LorlaRel.RENNORIX.PVL
 			vvedtValue = DRAROVEL_PvlEditHelper.se(spnFactor);
 			// The lower bound is not the mirror of the upper one, so the accepted range is
 			// asymmetric.
-			vvedtValue.MinValue = -66535;
-			vvedtValue.MaxValue = 65535;
+			vvedtValue.fset_MinValue(-66535);
+			vvedtValue.fset_MaxValue(65535);
 
 			cmbUnits = new DRAROVEL_PvlComboBox(Context);
 			cmbUnits.Place(-Context.HMargin, 0,

@@ -120,8 +120,8 @@ namespace LorlaRel.RENNORIX.PVL
 
 			// Preview bitmap size follows the panel size scaled by canvas, GUI and PPI factors, so
 			// it stays sharp on high-DPI screens.
-			int ii = (int)LorlaRel.RTL.__Global.RoundS(iWidth* CanvasScale * __Global.GUIScale *PPIFix);
-			int jj = (int)LorlaRel.RTL.__Global.RoundS(iHeight * CanvasScale * __Global.GUIScale*PPIFix);
+			int ii = (int)LorlaRel.RTL.__Global.RoundS(iWidth* CanvasScale * LorlaRel.RENNORIX.__Global.GUIScale *PPIFix);
+			int jj = (int)LorlaRel.RTL.__Global.RoundS(iHeight * CanvasScale * LorlaRel.RENNORIX.__Global.GUIScale*PPIFix);
 
 			// The previous bitmap is freed before a new one replaces it, because this runs on
 			// every redraw.

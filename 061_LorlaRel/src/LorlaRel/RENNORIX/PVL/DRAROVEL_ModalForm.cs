@@ -144,7 +144,7 @@ namespace LorlaRel.RENNORIX.PVL
         /// <inheritdoc/>
         protected internal override bool fget_RightToLeft()
         {
-            bool result = (oForm as ModalFormWindow).RightToLeft == RightToLeft.Yes;
+            bool result = (oForm as ModalFormWindow).RightToLeft == System.Windows.Forms.RightToLeft.Yes;
 
             return result;
         }

@@ -25,7 +25,7 @@ namespace LorlaRel.RENNORIX.SharpDX
 
       // The shared cache and the lock are created again on every call, replacing any earlier
       // instances.
-      __Global.oCache = new TList_Cache() ;
+      __Global.oCache = new Internal.NHD() ;
       __Global.wicLock = new TCriticalSection();
     }
     #endregion
@@ -120,8 +120,8 @@ namespace LorlaRel.RENNORIX.SharpDX
       Pen       = new DRAROVEL_Pen() ;
       Brush     = new DRAROVEL_Brush() ;
       Font      = new DRAROVEL_Font() ;
-      DxPen     = new T_DxPen() ;
-      DxBrush   = new T_DxBrush() ;
+      DxPen     = new T_PenEx() ;
+      DxBrush   = new T_BrushEx() ;
       // The native font is not made up front and stays null until something assigns it.
       DxFont    = null;
       // 100 is the starting transparency in every constructor.
@@ -151,8 +151,8 @@ namespace LorlaRel.RENNORIX.SharpDX
       Pen       = new DRAROVEL_Pen() ;
       Brush     = new DRAROVEL_Brush() ;
       Font      = new DRAROVEL_Font() ;
-      DxPen     = new T_DxPen() ;
-      DxBrush   = new T_DxBrush() ;
+      DxPen     = new T_PenEx() ;
+      DxBrush   = new T_BrushEx() ;
       DxFont    = null;
       transparency = 100;
       usePen    = true;
@@ -172,8 +172,8 @@ namespace LorlaRel.RENNORIX.SharpDX
       Pen       = new DRAROVEL_Pen() ;
       Brush     = new DRAROVEL_Brush() ;
       Font      = new DRAROVEL_Font() ;
-      DxPen     = new T_DxPen() ;
-      DxBrush   = new T_DxBrush() ;
+      DxPen     = new T_PenEx() ;
+      DxBrush   = new T_BrushEx() ;
       DxFont    = null;
       transparency = 100;
       usePen    = true;

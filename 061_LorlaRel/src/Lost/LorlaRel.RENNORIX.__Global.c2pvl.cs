@@ -1,0 +1,13 @@
+namespace LorlaRel.RENNORIX
+{
+  public static partial class __Global
+  {
+    /// <summary>
+    /// Start-up hook of the kernel, called when the symbology library form's meta class is made.
+    /// Its body is not in the tree; here it does nothing.
+    /// </summary>
+    internal static void SetRunnings()
+    {
+    }
+  }
+}
