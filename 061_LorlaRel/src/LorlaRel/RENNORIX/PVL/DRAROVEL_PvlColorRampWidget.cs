@@ -89,7 +89,7 @@ namespace LorlaRel.RENNORIX.PVL
 		        chkShowAll = new DRAROVEL_PvlCheckBox(pnlCfg.Context);
 		        chkShowAll.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_WIZARD_RAMP_SHOWALL );
 		        chkShowAll.Visible = true;
-		        chkShowAll.Checked = cbRamp.ColorSchemas == DRAROVEL_ColorSchema.None;
+		        chkShowAll.Checked = cbRamp.ColorSchemas == (DRAROVEL_ColorSchema)0;
 
 		        chkShowNames = new DRAROVEL_PvlCheckBox(pnlCfg.Context);
 		        chkShowNames.Caption = LorlaRel.RENNORIX.__Global._rsrcna( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_WIZARD_RAMP_SHOWNAMES );
@@ -149,7 +149,7 @@ namespace LorlaRel.RENNORIX.PVL
 		        {
 		            // When nothing was remembered (None), unchecking falls back to all four groups
 		            // rather than passing None on.
-		            if( oldCS == LorlaRel.RENNORIX.DRAROVEL_ColorSchema.None )
+		            if( oldCS == (LorlaRel.RENNORIX.DRAROVEL_ColorSchema)0 )
 		                cbRamp.ColorSchemas = LorlaRel.RENNORIX.DRAROVEL_ColorSchema.Diverging
 		                                       | LorlaRel.RENNORIX.DRAROVEL_ColorSchema.Miscellaneous
 		                                       | LorlaRel.RENNORIX.DRAROVEL_ColorSchema.Qualitative
@@ -293,7 +293,7 @@ namespace LorlaRel.RENNORIX.PVL
 		            }
 		            else
 		            {
-		                if( oldCS == LorlaRel.RENNORIX.DRAROVEL_ColorSchema.None )
+		                if( oldCS == (LorlaRel.RENNORIX.DRAROVEL_ColorSchema)0 )
 		                    cbRamp.ColorSchemas = LorlaRel.RENNORIX.DRAROVEL_ColorSchema.Diverging
 		                                       | LorlaRel.RENNORIX.DRAROVEL_ColorSchema.Miscellaneous
 		                                       | LorlaRel.RENNORIX.DRAROVEL_ColorSchema.Qualitative
@@ -332,7 +332,7 @@ namespace LorlaRel.RENNORIX.PVL
 		            cbRamp.ColorSchemas = _value;
 		            // The Show all box is ticked only for None, the value doCreate also treats as
 		            // showing everything.
-		            chkShowAll.Checked  = _value == LorlaRel.RENNORIX.DRAROVEL_ColorSchema.None;
+		            chkShowAll.Checked  = _value == (LorlaRel.RENNORIX.DRAROVEL_ColorSchema)0;
 		            // The index is not reset here, so a previous index may now point at a
 		            // different ramp.
 		            cbRamp.Fill();

@@ -1199,21 +1199,21 @@ namespace LorlaRel.RENNORIX.PVL {
               }
               else {
                 try {
-                  switch( (DRAROVEL_VariantType)LorlaRel.RTL.__Global.VarType( uniqueValues[ i ] ) ) {
-                    case DRAROVEL_VariantType.Integer:
-                    case DRAROVEL_VariantType.Int64:
-                    case DRAROVEL_VariantType.Int16:
-                    case DRAROVEL_VariantType.TinyInt:
-                    case DRAROVEL_VariantType.Boolean:
-                    case DRAROVEL_VariantType.Byte:
-                    case DRAROVEL_VariantType.Otherwise:
-                    case DRAROVEL_VariantType.Error:
+                  switch( LorlaRel.RTL.__Global.VarType( uniqueValues[ i ] ) ) {
+                    case LorlaRel.RTL.__Global.varInteger:
+                    case LorlaRel.RTL.__Global.varInt64:
+                    case LorlaRel.RTL.__Global.varSmallint:
+                    case LorlaRel.RTL.__Global.varShortInt:
+                    case LorlaRel.RTL.__Global.varBoolean:
+                    case LorlaRel.RTL.__Global.varByte:
+                    case LorlaRel.RTL.__Global.varWord:
+                    case LorlaRel.RTL.__Global.varLongWord:
                       // Integer-like, boolean and other listed types are written as their plain
                       // string form. Dates become an SQL date macro. All other types are written
                       // as a float with a dot decimal separator, regardless of locale.
                       s = LorlaRel.RTL.__Global.Format( "%s=%s", sbxFormula.Text, LorlaRel.RTL.__Global.VarToString( uniqueValues[ i ] ) ) ;
                       break ;
-                    case DRAROVEL_VariantType.DateTime:
+                    case LorlaRel.RTL.__Global.varDate:
                       s = LorlaRel.RTL.__Global.Format( "%s=%s", sbxFormula.Text, LorlaRel.RENNORIX.__Global.DecodeDateTimeToSqlMacro( uniqueValues[ i ] ) ) ;
                       break ;
                     default:
@@ -2163,9 +2163,10 @@ namespace LorlaRel.RENNORIX.PVL {
       int i ;
 
       for( i = 0; i <= layer.Fields.Count - 1; ++i ) {
-        // Only fields with the StorageInDBF flag are offered. Number and Float fields are also
-        // listed as numeric fields.
-        if( ( (int)( layer.FieldInfo( i ).Flags ) & (int)( DRAROVEL_FieldInfoFlags.StorageInDBF ) ) == 0 ) {
+        // Only fields with flag bit 8 (saveable: not deleted, hidden or of the file format) are
+        // offered, as in the WinForms wizard. Number and Float fields are also listed as numeric
+        // fields.
+        if( ( (int)( layer.FieldInfo( i ).Flags ) & 8 ) == 0 ) {
           continue ;
         }
 

@@ -185,7 +185,7 @@ namespace LorlaRel.RENNORIX.PVL {
                           j <= l2;
                           j++ ) {
                         arColumns[ j ] = new DRAROVEL_PvlGridColumn( this );
-                        arColumns[ j ].vNla = __Global.CNWQ(j);
+                        arColumns[ j ].fsCaption = __Global.CNWQ(j);
                     }
                 }
 
@@ -269,7 +269,7 @@ namespace LorlaRel.RENNORIX.PVL {
             var l1 = arColumns == null ? 0 : arColumns.Length;
             // The new column's index is its slot, which is Length - 1, because slot 0 is the
             // header.
-            arColumns[ arColumns == null ? 0 : arColumns.Length - 1 ].vNla = __Global.CNWQ(l1 - 1);
+            arColumns[ arColumns == null ? 0 : arColumns.Length - 1 ].fsCaption = __Global.CNWQ(l1 - 1);
 
             if ( iUpdateCount > 0 ) return res;
 
@@ -1116,7 +1116,7 @@ namespace LorlaRel.RENNORIX.PVL {
 
                 // Only the first visible FitWidth column is stretched.
                 if ( arColumns[ j ].FitWidth && first ) {
-                    arColumns[ j ].ONlU = ScrollRect.Width - w ;
+                    arColumns[ j ].fWidth = ScrollRect.Width - w ;
                     first = false ;
                 }
                 w += arColumns[ j ].Width;
@@ -1157,23 +1157,23 @@ namespace LorlaRel.RENNORIX.PVL {
                 try {
                     switch ( arColumns[ ActiveCell.X ].FieldType ) {
 
-                        case DRAROVEL_FieldType.String:
+                        case DRAROVEL_PvlGridColumnType.String:
                             val = _char;
                             break;
 
-                        case DRAROVEL_FieldType.Number:
+                        case DRAROVEL_PvlGridColumnType.Number:
                             val = LorlaRel.RTL.__Global.VarToInt64( _char );
                             break;
 
-                        case DRAROVEL_FieldType.Float:
+                        case DRAROVEL_PvlGridColumnType.Float:
                             val = LorlaRel.RTL.__Global.VarToDouble( _char );
                             break;
 
-                        case DRAROVEL_FieldType.Boolean:
+                        case DRAROVEL_PvlGridColumnType.Boolean:
                             val = LorlaRel.RTL.__Global.VarToBoolean( _char );
                             break;
 
-                        case DRAROVEL_FieldType.Date:
+                        case DRAROVEL_PvlGridColumnType.Date:
                             val = LorlaRel.RTL.__Global.VarToDateTime( _char );
                             break;
                     }

@@ -112,7 +112,7 @@ namespace LorlaRel.RENNORIX.PVL
         ///   Native control.
         /// </summary>
         protected internal override object fget_NativeControl() {
-          return PlatformControl.fget_NativeControl();
+          return oPlatform.fget_NativeControl();
         }
 
         /// <summary>

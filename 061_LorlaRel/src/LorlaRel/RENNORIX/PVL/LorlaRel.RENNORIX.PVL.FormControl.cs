@@ -46,6 +46,20 @@ namespace LorlaRel.RENNORIX.PVL
              e_Change(m_Parent);
         }
 
+        /// <summary>
+        /// Drops a key the value cannot contain (sets it to #0), then hands the key to the
+        /// control's own key handler, with the parent control as sender, as doChange does.
+        /// </summary>
+        protected internal
+        void doKeyPress(
+            object _sender,
+            ref char _char
+        ) {if (!acceptKey(_char))
+             _char = '\0';
+           if (e_KeyPress!=null)
+             e_KeyPress(m_Parent, ref _char);
+        }
+
         public DRAROVEL_ValueValidatorEditableControlHelper(
             DRAROVEL_PvlControl _parent
         ): base (

@@ -7,10 +7,10 @@ namespace LorlaRel.RENNORIX.PVL {
     /// </summary>
     public class DRAROVEL_ValueValidatorComboBoxHelper : DRAROVEL_ValueValidatorEditableControlHelper {
 
-        protected internal override void setText( string _text ) { ((DRAROVEL_PvlComboBox)fControl).Text = _text; }
+        protected internal override void setText( string _text ) { ((DRAROVEL_PvlComboBox)m_Parent).Text = _text; }
 
         protected internal override string getText() {
-            string result = ((DRAROVEL_PvlComboBox)fControl).Text;
+            string result = ((DRAROVEL_PvlComboBox)m_Parent).Text;
             return result;
         }
 

@@ -708,9 +708,9 @@ namespace LorlaRel.RENNORIX.PVL
 		 internal void set_Object(int _index, object _value)
 		{
 			arColumns[_index - 1] = _value;
-			// Repaint is triggered only outside an update block. While fUpdateCount is above zero,
+			// Repaint is triggered only outside an update block. While iUpdateCount is above zero,
 			// callers rely on the grid to repaint when the block ends.
-			if (arGrid.fUpdateCount <= 0)
+			if (arGrid.iUpdateCount <= 0)
 				arGrid.InvalidateControl();
 		}
 	}
@@ -1405,6 +1405,21 @@ namespace Internal
 			}
 
 			return result;
+		}
+
+		/// <summary>
+		/// Key filter installed on the control: a key the value cannot hold is dropped (set to
+		/// #0), then the control's original key handler, if any, gets the key.
+		/// </summary>
+		internal void doKeyPress(Object _sender, ref char _key) {
+			if (!isKeyAllowed(_key)) {
+				_key = '\0';
+			}
+
+			LorlaRel.RENNORIX.PVL.DRAROVEL_PvlKeyPressEvent ev = Owner.getKeyPressEvent();
+			if (ev != null) {
+				ev.Invoke(Owner.getControl(), ref _key);
+			}
 		}
 	}
 }

@@ -512,7 +512,7 @@ namespace LorlaRel.RENNORIX.PVL {
 
 		/// <inheritdoc cref="IGIS_PvlForm.ShowModal"/>
 		public DRAROVEL_PvlModalResult ShowModal(System.Action<DRAROVEL_PvlModalResult> _proc, bool _free) {
-			DRAROVEL_PvlModalResult res = DRAROVEL_PvlModalResult.Unassigned;
+			DRAROVEL_PvlModalResult res = DRAROVEL_PvlModalResult.None;
 			System.Action<DRAROVEL_PvlModalResult> store_res = (_modal_result) =>
 				{
 					res = _modal_result;
