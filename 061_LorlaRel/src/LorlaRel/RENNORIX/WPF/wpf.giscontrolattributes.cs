@@ -18,7 +18,7 @@ namespace LorlaRel.RENNORIX.WPF
         /// Hosted Windows Forms editor. All public methods and properties forward to it, and its
         /// input events are raised again as WPF routed events.
         /// </summary>
-        internal global::LorlaRel.RENNORIX.WPF.DRAROVEL_ControlAttributes control;
+        internal global::LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlAttributes control;
         /// <summary>
         /// These fields are static because routed events belong to the type, not to an instance.
         /// They are filled the first time any instance is constructed.
@@ -207,7 +207,7 @@ namespace LorlaRel.RENNORIX.WPF
         #region Public Properites
 
         [Browsable(false)]
-        public global::LorlaRel.RENNORIX.WPF.DRAROVEL_ControlAttributes API { get { return this.control; } }
+        public global::LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlAttributes API { get { return this.control; } }
 
         [Browsable(false)]
         [DesignerSerializationVisibility(DesignerSerializationVisibility.Hidden)]
