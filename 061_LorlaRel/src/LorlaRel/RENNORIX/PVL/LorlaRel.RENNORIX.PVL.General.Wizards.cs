@@ -19,7 +19,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 			// Casts the object created in doCreate. An InvalidCastException is thrown if that
 			// object does not implement IGIS_PvlModalWizard.
-			IGIS_PvlModalWizard RESULT = (IGIS_PvlModalWizard)this.LNZ0;
+			IGIS_PvlModalWizard RESULT = (IGIS_PvlModalWizard)this.oForm;
 
 			#endregion <- statement
 
@@ -481,8 +481,8 @@ namespace LorlaRel.RENNORIX.PVL
 			#region -> Prolog
 
 			// Stored before DoBeforeCreate so the hooks can see them.
-			this.oNZg = _style;
-			this.gNZU = _icons;
+			this.oBorderStyle = _style;
+			this.iBorderIcons = _icons;
 
 			#endregion <- Prolog
 
@@ -494,7 +494,7 @@ namespace LorlaRel.RENNORIX.PVL
 			try
 			{
 				oPlatform = ctx.Platform.CreateObject(this, "ModalWizard");
-				this.LNZ0 = (IGIS_PvlForm)oPlatform;
+				this.oForm = (IGIS_PvlForm)oPlatform;
 			}
 			finally
 			{
@@ -551,7 +551,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 			// Runs only after all five button fields are assigned, so the platform step sees every
 			// button.
-			LNZ0.doInitButtons();
+			oForm.doInitButtons();
 
 			#endregion <- statement
 		}
@@ -619,7 +619,7 @@ namespace LorlaRel.RENNORIX.PVL
 			);
 
 			// Platform placement runs after the generic placement above.
-			LNZ0.doPlaceButtons();
+			oForm.doPlaceButtons();
 
 			#endregion <- statement
 		}
