@@ -25,7 +25,7 @@ namespace LorlaRel.RENNORIX.PVL
         {
             // The preview control is created once and kept until doDestroy releases it, so the
             // viewer assignment persists between previews.
-            oForm = new LorlaRel.RENNORIX.PVL.DRAROVEL_ControlPrintPreviewSimple();
+            oForm = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlPrintPreviewSimple();
         }
 
     #region DRAROVEL_PvlPrintPreviewSimple
@@ -33,13 +33,13 @@ namespace LorlaRel.RENNORIX.PVL
         protected internal override IGIS_Viewer fget_GIS_Viewer()
         {
             // Passes straight through to the wrapped preview; nothing is stored in this adapter.
-            return (oForm as LorlaRel.RENNORIX.PVL.DRAROVEL_ControlPrintPreviewSimple).GIS_Viewer;
+            return (oForm as LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlPrintPreviewSimple).GIS_Viewer;
         }
 
         /// <inheritdoc/>
         protected internal override void fset_GIS_Viewer(IGIS_Viewer _GIS)
         {
-            (oForm as LorlaRel.RENNORIX.PVL.DRAROVEL_ControlPrintPreviewSimple).GIS_Viewer = _GIS;
+            (oForm as LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlPrintPreviewSimple).GIS_Viewer = _GIS;
         }
 
         /// <inheritdoc/>
@@ -48,13 +48,13 @@ namespace LorlaRel.RENNORIX.PVL
             // The scale the preview produces is written to this local and discarded, because this
             // overload has no ref parameter. No print manager and an empty custom page are passed.
             double scale = 0;
-            (oForm as LorlaRel.RENNORIX.PVL.DRAROVEL_ControlPrintPreviewSimple).Preview(null, "", ref  scale);
+            (oForm as LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlPrintPreviewSimple).Preview(null, "", ref  scale);
         }
 
         /// <inheritdoc/>
         public override void Preview(ref double _scale)
         {
-            (oForm as LorlaRel.RENNORIX.PVL.DRAROVEL_ControlPrintPreviewSimple).Preview(null, "", ref _scale);
+            (oForm as LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlPrintPreviewSimple).Preview(null, "", ref _scale);
         }
 
         /// <inheritdoc/>
@@ -63,19 +63,19 @@ namespace LorlaRel.RENNORIX.PVL
             // Same as above but with a caller's print manager; the resulting scale is still
             // discarded.
             double scale = 0;
-            (oForm as LorlaRel.RENNORIX.PVL.DRAROVEL_ControlPrintPreviewSimple).Preview(_printManager, "", ref  scale);
+            (oForm as LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlPrintPreviewSimple).Preview(_printManager, "", ref  scale);
         }
 
         /// <inheritdoc/>
         public override void Preview(DRAROVEL_PrintManagerAbstract _printManager, ref double _scale)
         {
-            (oForm as LorlaRel.RENNORIX.PVL.DRAROVEL_ControlPrintPreviewSimple).Preview(_printManager, "", ref _scale);
+            (oForm as LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlPrintPreviewSimple).Preview(_printManager, "", ref _scale);
         }
 
         /// <inheritdoc/>
         public override void Preview(DRAROVEL_PrintManagerAbstract _printManager, string _customPage, ref double _scale)
         {
-            (oForm as LorlaRel.RENNORIX.PVL.DRAROVEL_ControlPrintPreviewSimple).Preview(_printManager, _customPage, ref _scale);
+            (oForm as LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlPrintPreviewSimple).Preview(_printManager, _customPage, ref _scale);
         }
 
         /// <inheritdoc/>

@@ -21,7 +21,7 @@ namespace LorlaRel.RENNORIX.PVL
         {
             // Wraps the toolkit's own WinForms editor rather than a system dialog, so doDestroy
             // must release it explicitly.
-            oForm = new LorlaRel.RENNORIX.PVL.DRAROVEL_LineSymbolEditor( true ) ;
+            oForm = new LorlaRel.RENNORIX.WinForms.DRAROVEL_LineSymbolEditor( true ) ;
         }
 
     #region DRAROVEL_PvlLineSymbolEditor
@@ -31,13 +31,13 @@ namespace LorlaRel.RENNORIX.PVL
         {
             // Passes straight through to the wrapped editor; the cast relies on the constructor's
             // assignment.
-            return ( oForm as LorlaRel.RENNORIX.PVL.DRAROVEL_LineSymbolEditor ).Symbol;
+            return ( oForm as LorlaRel.RENNORIX.WinForms.DRAROVEL_LineSymbolEditor ).Symbol;
         }
 
         /// <inheritdoc/>
         protected internal override void fset_Symbol( string _symbol )
         {
-            ( oForm as LorlaRel.RENNORIX.PVL.DRAROVEL_LineSymbolEditor ).Symbol = _symbol;
+            ( oForm as LorlaRel.RENNORIX.WinForms.DRAROVEL_LineSymbolEditor ).Symbol = _symbol;
         }
 
         /// <inheritdoc/>
@@ -59,7 +59,7 @@ namespace LorlaRel.RENNORIX.PVL
                                                    )
         {
             // Blocks until the editor closes.
-            var result = ( oForm as LorlaRel.RENNORIX.PVL.DRAROVEL_LineSymbolEditor ).Execute( _path, _onhelp ) ;
+            var result = ( oForm as LorlaRel.RENNORIX.WinForms.DRAROVEL_LineSymbolEditor ).Execute( _path, _onhelp ) ;
 
             // Unlike the file dialogs, results other than OK and Cancel map to None rather than
             // Cancel.

@@ -111,15 +111,6 @@ namespace LorlaRel.RENNORIX.PVL
             : base( _context )
         {
         }
-
-        /// <inheritdoc/>
-        public DRAROVEL_PvlActivation(
-            DRAROVEL_PvlContext _context,
-            object _proxy
-        )
-            : base( _context, _proxy )
-        {
-        }
         #endregion
 
         #region MetaClass
@@ -149,18 +140,6 @@ namespace LorlaRel.RENNORIX.PVL
             {
                 return new DRAROVEL_PvlActivation(
                     _context
-                );
-            }
-
-            /// <inheritdoc/>
-            public object @new(
-                DRAROVEL_PvlContext _context,
-                object _proxy
-            )
-            {
-                return new DRAROVEL_PvlActivation(
-                    _context,
-                    _proxy
                 );
             }
         }

@@ -81,14 +81,6 @@ namespace LorlaRel.RENNORIX.PVL {
                     : base( _context )
         {
         }
-        /// <inheritdoc cref="LorlaRel.RENNORIX.PVL.IGIS_PvlRotationComboBox"/>
-        public DRAROVEL_PvlRotationComboBox(
-                                        @DRAROVEL_PvlContext _context,
-                                        object _proxy
-                                        )
-                    : base( _context, _proxy )
-        {
-        }
 
         #endregion
 
@@ -147,32 +139,11 @@ namespace LorlaRel.RENNORIX.PVL {
                                             @DRAROVEL_PvlContext _context
                                             )
         {
-            // Mirrors the single-argument constructor; both overloads must stay in step with the
-            // public constructors.
+            // Mirrors the public constructor.
             return new DRAROVEL_PvlRotationComboBox(
                                           _context
                                                       );
 
-        }
-        /// <summary>
-        /// Create new instance of DRAROVEL_PvlRotationComboBox object.
-        /// <param name="_context">instance binding to context</param>
-        /// <param name="_proxy">proxy instance</param>
-        /// </summary>
-        /// <returns>
-        ///   An instance of type DRAROVEL_PvlRotationComboBox.
-        /// </returns>
-        public object @new(
-                                                          @DRAROVEL_PvlContext _context,
-                                                          object _proxy
-                                                          )
-        {
-
-            // Passes the proxy through unchanged to the base constructor.
-            return new DRAROVEL_PvlRotationComboBox(
-                                          _context,
-                                          _proxy
-                                                       );
         }
     }
 
