@@ -1137,5 +1137,335 @@ namespace LorlaRel.RENNORIX.WPF
     }
 
     #endregion
+      #region renderer
+
+    /// <summary>
+    ///   Renderer used to paint the viewer (the legend and the scale take a copy of it), as
+    ///   the WinForms control's Renderer.
+    /// </summary>
+    public DRAROVEL_RendererAbstract Renderer
+    {
+      get { return FRenderer ; }
+    }
+
+    #endregion
+
+    #region mouse steps of the other modes (as the WinForms control's mouse cases)
+
+    private static System.Drawing.Point pixelOf( Point _pt )
+    {
+      return LorlaRel.RTL.__Global.Point( (int)LorlaRel.RTL.__Global.RoundS( _pt.X ),
+                                          (int)LorlaRel.RTL.__Global.RoundS( _pt.Y ) ) ;
+    }
+
+    /// <summary>Press in Drag mode: a pan starts (LTEW) from the press point (TTEQ).</summary>
+    internal void tTWO( ref TQf ctx )
+    {
+      LTEW = true ;
+      TTEQ = ctx.pt ;
+      assignCursor() ;
+    }
+
+    /// <summary>Press in Zoom mode: a zoom window starts (zTEE); no corner is drawn yet.</summary>
+    internal void fTWX( ref TQf ctx )
+    {
+      zTEE = true ;
+      TTEQ = ctx.pt ;
+      HTEK = new System.Drawing.Point( int.MinValue, int.MinValue ) ;
+      assignCursor() ;
+    }
+
+    /// <summary>Press in ZoomEx mode: a vertical zoom drag starts (zTEE).</summary>
+    internal void nTWR( ref TQf ctx )
+    {
+      zTEE = true ;
+      TTEQ = ctx.pt ;
+      HTEK = new System.Drawing.Point( int.MinValue, int.MinValue ) ;
+      assignCursor() ;
+    }
+
+    /// <summary>
+    ///   Press in Select mode starts no drag; a double click centres the map on the point, as
+    ///   the WinForms control's Select case.
+    /// </summary>
+    internal void GTWP( ref TQf ctx )
+    {
+      if ( ctx._e.ClickCount == 2 )
+        CenterViewport( ScreenToMap( pixelOf( ctx.pt ) ) ) ;
+    }
+
+    /// <summary>Press in UserDefined mode: left to the application's own handlers.</summary>
+    internal void FTWo( ref TQf ctx )
+    {
+    }
+
+    /// <summary>
+    ///   Move in Drag mode: pans by start minus current; points outside the control are
+    ///   ignored.
+    /// </summary>
+    internal void PTWr( ref bQx ctx )
+    {
+      if ( !LTEW ) return ;
+      if ( ctx.pt.X < 0 || ctx.pt.Y < 0 || ctx.pt.X > ActualWidth || ctx.pt.Y > ActualHeight )
+        return ;
+
+      ATWK.DoDrag( (int)LorlaRel.RTL.__Global.RoundS( TTEQ.X - ctx.pt.X ),
+                   (int)LorlaRel.RTL.__Global.RoundS( TTEQ.Y - ctx.pt.Y ) ) ;
+      InvalidateVisual() ;
+    }
+
+    /// <summary>
+    ///   Move in Zoom mode: the corner is clamped into the control and kept (HTEK).
+    /// </summary>
+    internal void TTWH( ref bQx ctx )
+    {
+      if ( !zTEE ) return ;
+
+      ctx.x = (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.X ) ;
+      ctx.y = (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.Y ) ;
+      if ( ctx.x < 0 ) ctx.x = 0 ;
+      if ( ctx.y < 0 ) ctx.y = 0 ;
+      if ( ctx.x > ActualWidth  ) ctx.x = (int)LorlaRel.RTL.__Global.RoundS( ActualWidth  ) - 1 ;
+      if ( ctx.y > ActualHeight ) ctx.y = (int)LorlaRel.RTL.__Global.RoundS( ActualHeight ) - 1 ;
+
+      HTEK = new System.Drawing.Point( ctx.x, ctx.y ) ;
+    }
+
+    /// <summary>
+    ///   Move in ZoomEx mode: zooms around the press point by the vertical travel since the
+    ///   last move, as the WinForms control's ZoomEx case.
+    /// </summary>
+    internal void rTWA( ref bQx ctx )
+    {
+      if ( !zTEE ) return ;
+
+      ctx.x = (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.X ) ;
+      ctx.y = (int)LorlaRel.RTL.__Global.RoundS( ctx.pt.Y ) ;
+      if ( HTEK.X != int.MinValue )
+      {
+        double z = LorlaRel.RTL.__Global.Power( 1.0 +
+                     ( LorlaRel.RTL.__Global.Abs( ctx.y - HTEK.Y ) * 1.0 / ActualHeight ), 10 ) ;
+        if ( z == 1.0 ) return ;
+        if ( HTEK.Y > ctx.y ) z = 1.0 / z ;
+        ATWK.DoZoom( TTEQ.X, TTEQ.Y, z, false, false ) ;
+        InvalidateVisual() ;
+      }
+      HTEK = new System.Drawing.Point( ctx.x, ctx.y ) ;
+    }
+
+    /// <summary>Move in Select mode: no action.</summary>
+    internal void WTWL( ref bQx ctx )
+    {
+    }
+
+    /// <summary>Move in UserDefined mode: left to the application's own handlers.</summary>
+    internal void gTWu( ref bQx ctx )
+    {
+    }
+
+    /// <summary>Release in Drag mode: the pan ends with a delayed update.</summary>
+    internal void JTWJ( ref HQT ctx )
+    {
+      if ( !LTEW ) return ;
+      LTEW = false ;
+      ATWK.FitScreenAnimation() ;
+      ATWK.UpdateDelayed() ;
+    }
+
+    /// <summary>
+    ///   Release in Zoom mode: zooms to the window between the press point and the last kept
+    ///   corner; without a corner the view stays.
+    /// </summary>
+    internal void KTWd( ref HQT ctx )
+    {
+      if ( !zTEE ) return ;
+      zTEE = false ;
+      if ( HTEK.X != int.MinValue )
+      {
+        ATWK.DoZoom( (int)LorlaRel.RTL.__Global.RoundS( TTEQ.X ),
+                     (int)LorlaRel.RTL.__Global.RoundS( TTEQ.Y ),
+                     HTEK.X, HTEK.Y ) ;
+        ATWK.UpdateDelayed() ;
+      }
+    }
+
+    /// <summary>Release in ZoomEx mode: the zoom drag ends with a delayed update.</summary>
+    internal void VTWy( ref HQT ctx )
+    {
+      if ( !zTEE ) return ;
+      zTEE = false ;
+      ATWK.FitScreenAnimation() ;
+      ATWK.UpdateDelayed() ;
+    }
+
+    /// <summary>Release in Select mode: no action (a double click is taken on the press).</summary>
+    internal void cTWG( ref HQT ctx )
+    {
+    }
+
+    /// <summary>Release in UserDefined mode: left to the application's own handlers.</summary>
+    internal void eTWE( ref HQT ctx )
+    {
+    }
+
+    #endregion
+
+    #region touch manipulation steps
+
+    /// <summary>
+    ///   One finger starts an edit drag (STEY) at the point, as a press in Edit mode; nearest
+    ///   when Control is not held.
+    /// </summary>
+    internal void hTWk( Point _pt, DRAROVEL_PointerMode _pointer )
+    {
+      STEY = true ;
+      Editor.PointerMode = _pointer ;
+      Editor.MouseBegin( pixelOf( _pt ),
+                         ( Keyboard.Modifiers & ModifierKeys.Control ) != ModifierKeys.Control ) ;
+    }
+
+    /// <summary>An active edit drag ends at the point, as a release in Edit mode.</summary>
+    internal void RTWZ( Point _pt, DRAROVEL_PointerMode _pointer )
+    {
+      if ( !STEY ) return ;
+      Editor.MouseEnd( pixelOf( _pt ) ) ;
+      STEY = false ;
+    }
+
+    /// <summary>
+    ///   A pan or pinch in Edit mode ends as outside Edit mode: the view settles with a
+    ///   delayed update.
+    /// </summary>
+    internal void UTWx( Point _pt, DRAROVEL_PointerMode _pointer )
+    {
+      ATWK.FitScreenAnimation() ;
+      ATWK.UpdateDelayed() ;
+    }
+
+    /// <summary>
+    ///   A tap in Select mode: the tap events come from the gesture end; a double tap centres
+    ///   the map on the point, as a double click does.
+    /// </summary>
+    internal void XTWl( Point _pt, DRAROVEL_PointerMode _pointer )
+    {
+      if ( ATWK.GestureState.DownCount == 2 )
+        CenterViewport( ScreenToMap( pixelOf( _pt ) ) ) ;
+    }
+
+    /// <summary>The first one-finger delta in Edit mode starts an edit drag.</summary>
+    internal void RTWf( ref kQG ctx )
+    {
+      hTWk( ctx.pt, ctx.pointer ) ;
+    }
+
+    /// <summary>The first delta of a pan or pinch starts the gesture from the extent shown.</summary>
+    internal void fTWY( ref kQG ctx )
+    {
+      ATWK.GestureBegin() ;
+    }
+
+    /// <summary>A one-finger delta of an edit drag moves the edited point.</summary>
+    internal void lTWC( ref kQG ctx )
+    {
+      Editor.MouseMove( pixelOf( ctx.pt ) ) ;
+    }
+
+    /// <summary>
+    ///   A pan or pinch delta: the view moves by the whole translation since the start and
+    ///   zooms by the whole scale around the origin.
+    /// </summary>
+    internal void MTWI( ref kQG ctx )
+    {
+      ATWK.GestureCancelLongTap() ;
+      ATWK.DoDrag( -(int)LorlaRel.RTL.__Global.RoundS( ctx._e.CumulativeManipulation.Translation.X ),
+                   -(int)LorlaRel.RTL.__Global.RoundS( ctx._e.CumulativeManipulation.Translation.Y ) ) ;
+      if ( ctx._e.CumulativeManipulation.Scale.X != 1.0 )
+        ATWK.DoZoom( ctx.pt.X, ctx.pt.Y, ctx._e.CumulativeManipulation.Scale.X, false, false ) ;
+      InvalidateVisual() ;
+    }
+
+    #endregion
+
+    #region paint steps
+
+    /// <summary>State of the paint in progress, handed from wTWh to the drawing steps.</summary>
+    internal vQt FPaintState ;
+
+    /// <summary>
+    ///   Starts a paint (pTER) on the drawing context; nothing is drawn while a paint is
+    ///   running or the canvas has no area.
+    /// </summary>
+    internal bool wTWh( System.Windows.Media.DrawingContext _dc )
+    {
+      if ( pTER ) return false ;
+      if ( ( ControlCanvasWidth() <= 0 ) || ( ControlCanvasHeight() <= 0 ) ) return false ;
+
+      pTER = true ;
+      FPaintState = default( vQt ) ;
+      FPaintState.vo = this ;
+      FPaintState._dc = _dc ;
+      return true ;
+    }
+
+    /// <summary>
+    ///   Whole drawing: every layer at the visible extent into a bitmap of the canvas size,
+    ///   which is then drawn on the context.
+    /// </summary>
+    internal void mTWg()
+    {
+      DRAROVEL_Bitmap bmp = new DRAROVEL_Bitmap( ControlCanvasWidth(), ControlCanvasHeight() ) ;
+      try
+      {
+        double scale = 0.0 ;
+        drawToBitmap( bmp.NativeBitmap as System.Drawing.Bitmap, VisibleExtent, ref scale, false ) ;
+        YTWQ.ViewerStretchBitmapFast( bmp, FPaintState._dc,
+                                      LorlaRel.RTL.__Global.Rect( 0, 0, ControlCanvasWidth(), ControlCanvasHeight() ) ) ;
+      }
+      finally
+      {
+        Object obj = bmp ;
+        LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
+      }
+    }
+
+    /// <summary>Tiled drawing: the tiler's cached tiles and the overlays (QtPaint).</summary>
+    internal void oTWU()
+    {
+      QtPaint( ref FPaintState ) ;
+    }
+
+    /// <summary>Ends the paint: the paint flag and its state are cleared.</summary>
+    internal void vTWw( System.Windows.Media.DrawingContext _dc )
+    {
+      pTER = false ;
+      FPaintState = default( vQt ) ;
+    }
+
+    /// <summary>The topmost basemap context holds a drawn basemap.</summary>
+    internal static bool OTWD( ref vQt a )
+    {
+      return ( a.vo.XTEo != null ) && ( a.vo.XTEo.BaseMap != null ) ;
+    }
+
+    /// <summary>
+    ///   The finished group (empty or one drawing) is frozen before it is drawn on the
+    ///   context.
+    /// </summary>
+    internal static void dTW2( ref vQt a )
+    {
+      if ( a.dg.CanFreeze )
+        a.dg.Freeze() ;
+    }
+
+    /// <summary>
+    ///   Tiled drawing into a bitmap: drawn whole, as the tiles hold the same layers at the
+    ///   same extent.
+    /// </summary>
+    private void WTWS( ref T_paintState state )
+    {
+      hTW1( ref state ) ;
+    }
+
+    #endregion
   }
 }

@@ -827,13 +827,13 @@ namespace LorlaRel.RENNORIX.WPF {
 	if (ATWK.UpdateCancelOptional()) return;
 	if (self.IsBusy) return;
 	switch (UTEy) {
-		case DRAROVEL_ViewerMode.None:
+		case DRAROVEL_ViewerMode.Drag:
 			tTWO( ref ctx);
 			break;
-		case DRAROVEL_ViewerMode.ZoomIn:
+		case DRAROVEL_ViewerMode.Zoom:
 			fTWX( ref ctx);
 			break;
-		case DRAROVEL_ViewerMode.ZoomOut:
+		case DRAROVEL_ViewerMode.ZoomEx:
 			nTWR( ref ctx);
 			break;
 		case DRAROVEL_ViewerMode.Select:
@@ -842,7 +842,7 @@ namespace LorlaRel.RENNORIX.WPF {
 		case DRAROVEL_ViewerMode.Edit:
 			UTWt( ref ctx);
 			break;
-		case DRAROVEL_ViewerMode.CustomEvent:
+		case DRAROVEL_ViewerMode.UserDefined:
 			FTWo( ref ctx);
 			break;
 	}
@@ -894,13 +894,13 @@ namespace LorlaRel.RENNORIX.WPF {
 	}
 
 	switch (UTEy) {
-		case DRAROVEL_ViewerMode.None:
+		case DRAROVEL_ViewerMode.Drag:
 			PTWr( ref ctx);
 			break;
-		case DRAROVEL_ViewerMode.ZoomIn:
+		case DRAROVEL_ViewerMode.Zoom:
 			TTWH( ref ctx);
 			break;
-		case DRAROVEL_ViewerMode.ZoomOut:
+		case DRAROVEL_ViewerMode.ZoomEx:
 			rTWA( ref ctx);
 			break;
 		case DRAROVEL_ViewerMode.Select:
@@ -909,7 +909,7 @@ namespace LorlaRel.RENNORIX.WPF {
 		case DRAROVEL_ViewerMode.Edit:
 			YTW6( ref ctx);
 			break;
-		case DRAROVEL_ViewerMode.CustomEvent:
+		case DRAROVEL_ViewerMode.UserDefined:
 			gTWu( ref ctx);
 			break;
 	}
@@ -937,13 +937,13 @@ namespace LorlaRel.RENNORIX.WPF {
 	self.assignCursor();
 
 	switch (UTEy) {
-		case DRAROVEL_ViewerMode.None:
+		case DRAROVEL_ViewerMode.Drag:
 			JTWJ( ref ctx);
 			break;
-		case DRAROVEL_ViewerMode.ZoomIn:
+		case DRAROVEL_ViewerMode.Zoom:
 			KTWd( ref ctx);
 			break;
-		case DRAROVEL_ViewerMode.ZoomOut:
+		case DRAROVEL_ViewerMode.ZoomEx:
 			VTWy( ref ctx);
 			break;
 		case DRAROVEL_ViewerMode.Select:
@@ -952,7 +952,7 @@ namespace LorlaRel.RENNORIX.WPF {
 		case DRAROVEL_ViewerMode.Edit:
 			HTWW( ref ctx);
 			break;
-		case DRAROVEL_ViewerMode.CustomEvent:
+		case DRAROVEL_ViewerMode.UserDefined:
 			eTWE( ref ctx);
 			break;
 	}

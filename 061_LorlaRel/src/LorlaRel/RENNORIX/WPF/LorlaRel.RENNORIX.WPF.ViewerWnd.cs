@@ -391,10 +391,10 @@ namespace LorlaRel.RENNORIX.WPF
         case DRAROVEL_Viewer3DMode.CameraRotation : Cursor = CursorForCameraRotation ; break ;
         case DRAROVEL_Viewer3DMode.CameraXYZ      : Cursor = CursorForCameraXYZ      ; break ;
         case DRAROVEL_Viewer3DMode.CameraXY       : Cursor = CursorForCameraXY       ; break ;
-        case DRAROVEL_Viewer3DMode.CameraZoom     : Cursor = CursorForCameraZoom     ; break ;
+        case DRAROVEL_Viewer3DMode.Zoom           : Cursor = CursorForCameraZoom     ; break ;
         case DRAROVEL_Viewer3DMode.SunPosition    : Cursor = CursorForSunPosition    ; break ;
         // Picking objects in 3D reuses the 2D select cursor.
-        case DRAROVEL_Viewer3DMode.PickObject     : Cursor = CursorForSelect         ; break ;
+        case DRAROVEL_Viewer3DMode.Select         : Cursor = CursorForSelect         ; break ;
       }
     }
 

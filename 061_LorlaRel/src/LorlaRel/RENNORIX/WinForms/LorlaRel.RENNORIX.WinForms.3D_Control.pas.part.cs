@@ -98,7 +98,7 @@ namespace LorlaRel.RENNORIX.WinForms
       /// </summary>
       public DRAROVEL_Control3D()
          : base() {
-         __Global.EnsureLibraryTyped();
+         LorlaRel.RENNORIX.__Global.EnsureLibraryTyped();
 
          FRestoreModeCounter = 0;
 
