@@ -521,7 +521,7 @@ namespace LorlaRel.RENNORIX.WinForms
     internal void updateLayout()
     {
       if (ctlTemplate.Visible)
-        ctlTemplate.OnResize(new EventArgs());
+        ctlTemplate.doResize(new EventArgs());
       updateBounds();
     }
 
@@ -551,7 +551,7 @@ namespace LorlaRel.RENNORIX.WinForms
       else {
         __Global.Settings.QTSf = true;
         if (ctlTemplate.Visible)
-          ctlTemplate.OnResize(new EventArgs());
+          ctlTemplate.doResize(new EventArgs());
         tmrResize.Enabled = true;
       }
     }

@@ -128,6 +128,14 @@ namespace LorlaRel.RENNORIX.WinForms
         #region Protected
 
             /// <summary>
+            /// Runs the resize layout for the designer form, which lays the page out again.
+            /// </summary>
+            internal void doResize( System.EventArgs _e )
+            {
+                OnResize( _e ) ;
+            }
+
+            /// <summary>
             /// Fits the whole page into the control with a 26 px margin while keeping its aspect
             /// ratio, centres it, and then rescales every element.
             /// </summary>
