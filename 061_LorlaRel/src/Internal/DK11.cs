@@ -385,7 +385,7 @@ namespace Internal
 
 			internal  short Value3;
 
-			internal  arM Kind;
+			internal  ShortRect Kind;
 
 			internal  short Value4;
 

@@ -480,7 +480,22 @@ namespace LorlaRel.RENNORIX
     {
         Persistent = 1,
         Exportable = 2,
-        InMemory = 4
+        InMemory = 4,
+        // The values of the bits below are shown nowhere in the tree; they take the next free bits.
+        ReadOnly = 8,
+        WhiteBox = 16,
+        Importable = 32,
+        Editable = 64,
+        Basemap = 128,
+        Joins = 256,
+        Snap = 512,
+        Enterprise = 1024,
+        StructureRename = 2048,
+        Paint = 4096,
+        Raster = 8192,
+        Treeless = 16384,
+        LayerNative = 32768,
+        Wmts = 65536
     } // DRAROVEL_LayerSubType
 
     public enum DRAROVEL_LayerTiledMode

@@ -10,81 +10,6 @@ namespace LorlaRel.RENNORIX
 {
 
     /// <summary>
-    ///   Defines how cell of the target pixel layer will be processed.
-    /// </summary>
-    public enum DRAROVEL_PointCloudAssignment
-    {
-        /// <summary>
-        ///   Cell value will be the number of intersecting points
-        ///   in XY - no other behaviors apply.
-        /// </summary>
-        Count = 0,
-        /// <summary>
-        ///   Cell value will be the value of the first intersecting point.
-        /// </summary>
-        First,
-        /// <summary>
-        ///   Cell value will be the value of the last intersecting point.
-        /// </summary>
-        Last,
-        /// <summary>
-        ///   Cell value will be the minimum value of the intersecting points.
-        /// </summary>
-        Minimum,
-        /// <summary>
-        ///   Cell value will be the maximum value of the intersecting points.
-        /// </summary>
-        Maximum,
-        /// <summary>
-        ///   Cell value will be the arithmetic average value of the intersecting points.
-        /// </summary>
-        Mean,
-        /// <summary>
-        ///   Cell value will be the difference between the maximum and the minimum
-        ///   value of the intersecting points.
-        /// </summary>
-        Range,
-        /// <summary>
-        ///   Cell value will be distance based idw average value
-        ///   of the intersecting points.
-        /// </summary>
-        IDW,
-        /// <summary>
-        ///   Cell value will be the value of the point nearest to the cell center.
-        /// </summary>
-        NearestNeighbor
-    }
-
-    /// <summary>
-    ///   Defines the way the empty cells of the target pixel layer will be filled.
-    /// </summary>
-    public enum DRAROVEL_PointCloudFormula
-    {
-        /// <summary>
-        ///   Empty cells will be filled by cell default value.
-        /// </summary>
-        DefaultValue = 0,
-        /// <summary>
-        ///   Empty cells will be filled by linear average method
-        ///   based on surrounding cell values.
-        /// </summary>
-        Mean,
-        /// <summary>
-        ///   Empty cells will be filled by 2D distance based idw average method
-        ///   based on surrounding cell values.
-        /// </summary>
-        IDW,
-        /// <summary>
-        ///   Empty cells will be filled by the value of the nearest surrounding cell.
-        /// </summary>
-        NearestPoint,
-        /// <summary>
-        ///   Empty cells will be filled using 3D triangulation method.
-        /// </summary>
-        Triangulation
-    }
-
-    /// <summary>
     ///   Component for interpolating point clouds with assigning Z or M
     ///   value to RGB Float pixel raster.
     /// </summary>
@@ -126,10 +51,10 @@ namespace LorlaRel.RENNORIX
         ///       - DRAROVEL_PointCloudAssignment.Last - value of the last point;
         ///   </para>
         ///   <para>
-        ///       - DRAROVEL_PointCloudAssignment.Minimum - smallest value;
+        ///       - DRAROVEL_PointCloudAssignment.Min - smallest value;
         ///   </para>
         ///   <para>
-        ///       - DRAROVEL_PointCloudAssignment.Maximum - largest value;
+        ///       - DRAROVEL_PointCloudAssignment.Max - largest value;
         ///   </para>
         ///   <para>
         ///       - DRAROVEL_PointCloudAssignment.Mean - arithmetic average of values;
@@ -166,7 +91,7 @@ namespace LorlaRel.RENNORIX
         ///         distance weighting,
         ///   </para>
         ///   <para>
-        ///       - DRAROVEL_PointCloudFormula.NearestPoint - nearest point value,
+        ///       - DRAROVEL_PointCloudFormula.NearestNeighbor - nearest point value,
         ///   </para>
         ///   <para>
         ///       - DRAROVEL_PointCloudFormula.Triangulation – triangulation of
@@ -356,7 +281,7 @@ namespace LorlaRel.RENNORIX
                 Context.idw_exacts = new TList<System.Drawing.Point>();
             // Points are counted first so that progress can be reported against the total.
             count = countPoints(ref Context);
-            z41.StartEvent(__Global._rsrc(__Global.GIS_RS_BUSY_INTERPOLATION_PCTOGRID), count, null);
+            busyEventManager.StartEvent(__Global._rsrc(__Global.GIS_RS_BUSY_INTERPOLATION_PCTOGRID), count, null);
             Context.lp_lock = FTarget.LockPixels(FTargetExtent, FTarget.CS, true);
             try
             {
@@ -371,7 +296,7 @@ namespace LorlaRel.RENNORIX
                         {
                             // A cancel request returns right away, and the finally block still
                             // unlocks the pixels and publishes the limits gathered so far.
-                            if (z41.PushEvent())
+                            if (busyEventManager.PushEvent())
                                 return;
                             Context.p3d = Context.shp.GetPoint3D(i, j);
                             Context.x = 
@@ -394,8 +319,8 @@ namespace LorlaRel.RENNORIX
                                     break;
                                 case DRAROVEL_PointCloudAssignment.First:
                                 case DRAROVEL_PointCloudAssignment.Last:
-                                case DRAROVEL_PointCloudAssignment.Minimum:
-                                case DRAROVEL_PointCloudAssignment.Maximum:
+                                case DRAROVEL_PointCloudAssignment.Min:
+                                case DRAROVEL_PointCloudAssignment.Max:
                                 case DRAROVEL_PointCloudAssignment.Mean:
                                 case DRAROVEL_PointCloudAssignment.Range:
                                 case DRAROVEL_PointCloudAssignment.IDW:
@@ -409,10 +334,10 @@ namespace LorlaRel.RENNORIX
                                         case DRAROVEL_PointCloudAssignment.Last:
                                             assignLast(ref Context);
                                             break;
-                                        case DRAROVEL_PointCloudAssignment.Minimum:
+                                        case DRAROVEL_PointCloudAssignment.Min:
                                             assignMinimum(ref Context);
                                             break;
-                                        case DRAROVEL_PointCloudAssignment.Maximum:
+                                        case DRAROVEL_PointCloudAssignment.Max:
                                             assignMaximum(ref Context);
                                             break;
                                         case DRAROVEL_PointCloudAssignment.Mean:
@@ -465,7 +390,7 @@ namespace LorlaRel.RENNORIX
                     LorlaRel.RTL.__Global.FreeObject(ref obj);
                     Context.idw_exacts = obj as TList<System.Drawing.Point>;
                 }
-                z41.EndEvent();
+                busyEventManager.EndEvent();
             }
         }
         internal static float pointValue(
@@ -480,14 +405,14 @@ namespace LorlaRel.RENNORIX
             {
                 switch (C.self.Coordinate)
                 {
-                    case DRAROVEL_DimensionType.XYZ:
+                    case DRAROVEL_VectorToGridCoordinate.Z:
                         Result = (float)(C.p3d.Z);
                         break;
-                    case DRAROVEL_DimensionType.XYM:
+                    case DRAROVEL_VectorToGridCoordinate.M:
                         Result = (float)(C.p3d.M);
                         break;
-                    case DRAROVEL_DimensionType.XYZM:
-                        // With XYZM, Z and M are added together, for example Z 10 and M 2 give 12.
+                    case DRAROVEL_VectorToGridCoordinate.ZM:
+                        // With ZM, Z and M are added together, for example Z 10 and M 2 give 12.
                         Result = (float)(C.p3d.Z + C.p3d.M);
                         break;
                 }
@@ -522,13 +447,13 @@ namespace LorlaRel.RENNORIX
             ref T_InterpolateContext C
         )
         {
-            // When XTD holds for the cell, the first point sets its count to 1. Otherwise the
+            // When IsNoDataSingle holds for the cell, the first point sets its count to 1. Otherwise the
             // count is increased by one.
-            if (__Global.XTD(C.lp_lock.Grid[C.y][C.x]))
+            if (__Global.IsNoDataSingle(C.lp_lock.Grid[C.y][C.x]))
                 C.lp_lock.Grid[C.y][C.x] = 1;
             else
                 C.lp_lock.Grid[C.y][C.x] = C.lp_lock.Grid[C.y][C.x] + 1;
-          __Global.zTa(ref C.self.FMinValue, ref C.self.FMaxValue, C.lp_lock.Grid[C.y][C.x]);
+          __Global.ExtendRange(ref C.self.FMinValue, ref C.self.FMaxValue, C.lp_lock.Grid[C.y][C.x]);
         }
 
         internal static void assignFirst(
@@ -536,10 +461,10 @@ namespace LorlaRel.RENNORIX
         )
         {
             // Only the first point to reach a cell writes it, and later points are ignored.
-            if (__Global.XTD(C.lp_lock.Grid[C.y][C.x]))
+            if (__Global.IsNoDataSingle(C.lp_lock.Grid[C.y][C.x]))
             {
                 C.lp_lock.Grid[C.y][C.x] = C.val;
-              __Global.zTa(ref C.self.FMinValue, ref C.self.FMaxValue, C.val);
+              __Global.ExtendRange(ref C.self.FMinValue, ref C.self.FMaxValue, C.val);
             }
         }
 
@@ -548,17 +473,17 @@ namespace LorlaRel.RENNORIX
         )
         {
             C.lp_lock.Grid[C.y][C.x] = C.val;
-          __Global.zTa(ref C.self.FMinValue, ref C.self.FMaxValue, C.val);
+          __Global.ExtendRange(ref C.self.FMinValue, ref C.self.FMaxValue, C.val);
         }
 
         internal static void assignMinimum(
             ref T_InterpolateContext C
         )
         {
-            if ((__Global.XTD(C.lp_lock.Grid[C.y][C.x]) || (C.val < C.lp_lock.Grid[C.y][C.x])))
+            if ((__Global.IsNoDataSingle(C.lp_lock.Grid[C.y][C.x]) || (C.val < C.lp_lock.Grid[C.y][C.x])))
             {
                 C.lp_lock.Grid[C.y][C.x] = C.val;
-              __Global.zTa(ref C.self.FMinValue, ref C.self.FMaxValue, C.val);
+              __Global.ExtendRange(ref C.self.FMinValue, ref C.self.FMaxValue, C.val);
             }
         }
 
@@ -566,10 +491,10 @@ namespace LorlaRel.RENNORIX
             ref T_InterpolateContext C
         )
         {
-            if ((__Global.XTD(C.lp_lock.Grid[C.y][C.x]) || (C.val > C.lp_lock.Grid[C.y][C.x])))
+            if ((__Global.IsNoDataSingle(C.lp_lock.Grid[C.y][C.x]) || (C.val > C.lp_lock.Grid[C.y][C.x])))
             {
                 C.lp_lock.Grid[C.y][C.x] = C.val;
-              __Global.zTa(ref C.self.FMinValue, ref C.self.FMaxValue, C.val);
+              __Global.ExtendRange(ref C.self.FMinValue, ref C.self.FMaxValue, C.val);
             }
         }
 
@@ -579,7 +504,7 @@ namespace LorlaRel.RENNORIX
         {
             // arr counts the points while the grid holds their sum, and finishMean divides the
             // two.
-            if (__Global.XTD(C.lp_lock.Grid[C.y][C.x]))
+            if (__Global.IsNoDataSingle(C.lp_lock.Grid[C.y][C.x]))
             {
                 C.arr[C.y][C.x] = 1;
                 C.lp_lock.Grid[C.y][C.x] = C.val;
@@ -596,7 +521,7 @@ namespace LorlaRel.RENNORIX
         )
         {
             // arr keeps the minimum and the grid keeps the maximum.
-            if (__Global.XTD(C.lp_lock.Grid[C.y][C.x]))
+            if (__Global.IsNoDataSingle(C.lp_lock.Grid[C.y][C.x]))
             {
                 C.arr[C.y][C.x] = C.val;
                 C.lp_lock.Grid[C.y][C.x] = C.val;
@@ -631,7 +556,7 @@ namespace LorlaRel.RENNORIX
                 // With Exponent 2, a point 2 units from the centre weighs 1/4 and a point 1 unit
                 // away weighs 1.
                 C.idw_wght = 1.0 / Math.Pow(C.dist, C.self.FExponent);
-                if (__Global.XTD(C.lp_lock.Grid[C.y][C.x]))
+                if (__Global.IsNoDataSingle(C.lp_lock.Grid[C.y][C.x]))
                 {
                     C.arr[C.y][C.x] = C.idw_wght;
                     C.lp_lock.Grid[C.y][C.x] = (float)(C.val * C.idw_wght);
@@ -661,20 +586,20 @@ namespace LorlaRel.RENNORIX
                     C.self.FTarget.CS
                 )  
             );
-            if (__Global.XTD(C.lp_lock.Grid[C.y][C.x]))
+            if (__Global.IsNoDataSingle(C.lp_lock.Grid[C.y][C.x]))
             {
                 // The distance is kept in arr, so a later point replaces the value only when it is
                 // strictly closer. On a tie, the first point wins.
                 C.arr[C.y][C.x] = C.dist;
                 C.lp_lock.Grid[C.y][C.x] = C.val;
-              __Global.zTa(ref C.self.FMinValue, ref C.self.FMaxValue, C.val);
+              __Global.ExtendRange(ref C.self.FMinValue, ref C.self.FMaxValue, C.val);
             }
             else
                 if (C.arr[C.y][C.x] > C.dist)
                 {
                     C.arr[C.y][C.x] = C.dist;
                     C.lp_lock.Grid[C.y][C.x] = C.val;
-                  __Global.zTa(ref C.self.FMinValue, ref C.self.FMaxValue, C.val);
+                  __Global.ExtendRange(ref C.self.FMinValue, ref C.self.FMaxValue, C.val);
                 }
         }
 
@@ -689,10 +614,10 @@ namespace LorlaRel.RENNORIX
             for (y = C.lp_lock.Bounds.Top; y <= C.lp_lock.Bounds.Bottom; y++)
                 for (x = C.lp_lock.Bounds.Left; x <= C.lp_lock.Bounds.Right; x++)
                 {
-                    if (__Global.XTD(C.lp_lock.Grid[y][x]))
+                    if (__Global.IsNoDataSingle(C.lp_lock.Grid[y][x]))
                     {
                         C.lp_lock.Grid[y][x] = 0;
-                      __Global.zTa(ref C.self.FMinValue, ref C.self.FMaxValue, 0);
+                      __Global.ExtendRange(ref C.self.FMinValue, ref C.self.FMaxValue, 0);
                     }
                 }
         }
@@ -705,13 +630,13 @@ namespace LorlaRel.RENNORIX
             for (y = C.lp_lock.Bounds.Top; y <= C.lp_lock.Bounds.Bottom; y++)
                 for (x = C.lp_lock.Bounds.Left; x <= C.lp_lock.Bounds.Right; x++)
                 {
-                    if (!__Global.XTD(C.lp_lock.Grid[y][x]))
+                    if (!__Global.IsNoDataSingle(C.lp_lock.Grid[y][x]))
                     {
                         // Turns the accumulated sum into the average, for example values 3, 5 and
                         // 10 over a count of 3 give 6.
                         C.lp_lock.Grid[y][x] = (float)(C.lp_lock.Grid[y][x] /
                             C.arr[y][x]);
-                      __Global.zTa(ref C.self.FMinValue, ref C.self.FMaxValue, C.lp_lock.Grid[y][x]);
+                      __Global.ExtendRange(ref C.self.FMinValue, ref C.self.FMaxValue, C.lp_lock.Grid[y][x]);
                     }
                     else
                         C.self.FEmptyCells.Add(LorlaRel.RTL.__Global.Point(x, y));
@@ -726,13 +651,13 @@ namespace LorlaRel.RENNORIX
             for (y = C.lp_lock.Bounds.Top; y <= C.lp_lock.Bounds.Bottom; y++)
                 for (x = C.lp_lock.Bounds.Left; x <= C.lp_lock.Bounds.Right; x++)
                 {
-                    if (!__Global.XTD(C.lp_lock.Grid[y][x]))
+                    if (!__Global.IsNoDataSingle(C.lp_lock.Grid[y][x]))
                     {
                         // The maximum held in the grid minus the minimum held in arr gives the
                         // range, for example 12 - 4 = 8.
                         C.lp_lock.Grid[y][x] = (float)(C.lp_lock.Grid[y][x] -
                             C.arr[y][x]);
-                      __Global.zTa(ref C.self.FMinValue, ref C.self.FMaxValue, C.lp_lock.Grid[y][x]);
+                      __Global.ExtendRange(ref C.self.FMinValue, ref C.self.FMaxValue, C.lp_lock.Grid[y][x]);
                     }
                     else
                         C.self.FEmptyCells.Add(LorlaRel.RTL.__Global.Point(x, y));
@@ -753,13 +678,13 @@ namespace LorlaRel.RENNORIX
                     {
                     }
                     else
-                        if (!__Global.XTD(C.lp_lock.Grid[y][x]))
+                        if (!__Global.IsNoDataSingle(C.lp_lock.Grid[y][x]))
                         {
                             // Weighted sum over total weight, for example values 10 at weight 1
                             // and 20 at weight 1/4 give 12.5 / 1.25 = 10.
                             C.lp_lock.Grid[y][x] = (float)(C.lp_lock.Grid[y][x] /
                                 C.arr[y][x]);
-                          __Global.zTa(ref C.self.FMinValue, ref C.self.FMaxValue, C.lp_lock.Grid[y][x]);
+                          __Global.ExtendRange(ref C.self.FMinValue, ref C.self.FMaxValue, C.lp_lock.Grid[y][x]);
                         }
                         else
                             C.self.FEmptyCells.Add(LorlaRel.RTL.__Global.Point(x, y));
@@ -822,7 +747,7 @@ namespace LorlaRel.RENNORIX
                                             case DRAROVEL_PointCloudFormula.IDW:
                                                 fillIdw(ref Context);
                                                 break;
-                                            case DRAROVEL_PointCloudFormula.NearestPoint:
+                                            case DRAROVEL_PointCloudFormula.NearestNeighbor:
                                                 fillNearest(ref Context);
                                                 break;
                                         }
@@ -835,7 +760,7 @@ namespace LorlaRel.RENNORIX
                                 step = -1;
                             // If no neighbour gave a value, XTD still holds for the cell. The cell
                             // stays in the list and the index moves on one step.
-                            if ((__Global.XTD(Context.lp_lock.Grid[Context.y_null]
+                            if ((__Global.IsNoDataSingle(Context.lp_lock.Grid[Context.y_null]
                                 [Context.x_null])))
                                 i += step;
                             else
@@ -848,7 +773,7 @@ namespace LorlaRel.RENNORIX
                                     Context.lp_lock.Grid[Context.y_null][Context.x_null] =
                                      (float)(Context.lp_lock.Grid[Context.y_null]
                                        [Context.x_null] / Context.sum);
-                              __Global.zTa(ref FMinValue, ref FMaxValue, Context.lp_lock.Grid[Context.
+                              __Global.ExtendRange(ref FMinValue, ref FMaxValue, Context.lp_lock.Grid[Context.
                                 y_null][Context.x_null]);
                                 // When walking backward, the index is also stepped back after
                                 // removal. When walking forward, the next entry slides into index
@@ -881,7 +806,7 @@ namespace LorlaRel.RENNORIX
                 // limits once.
                 C.lp_lock.Grid[C.y_null][C.x_null] = C.self.DefaultValue;
             }
-            __Global.zTa(ref C.self.FMinValue, ref C.self.FMaxValue, C.self.DefaultValue);
+            __Global.ExtendRange(ref C.self.FMinValue, ref C.self.FMaxValue, C.self.DefaultValue);
         }
         internal static void fillTriangulation(
             ref T_FillContext C
@@ -915,7 +840,7 @@ namespace LorlaRel.RENNORIX
                             {
                             }
                             else
-                                if (!__Global.XTD(C.lp_lock.Grid[idx][i]))
+                                if (!__Global.IsNoDataSingle(C.lp_lock.Grid[idx][i]))
                             {
                                 C.p3d = __Global.GisPoint3DFrom2D(C.lp_lock.
                                   RasterToMap(LorlaRel.RTL.__Global.Point(i, idx), C.self.FTarget.CS));
@@ -941,10 +866,10 @@ namespace LorlaRel.RENNORIX
                           Point(pix.X, pix.Y), C.self.FTarget.CS));
                         // Cells whose triangulated altitude gives XTD stay unchanged, for example
                         // points outside the TIN.
-                        if (!__Global.XTD(C.val))
+                        if (!__Global.IsNoDataSingle(C.val))
                         {
                             C.lp_lock.Grid[pix.Y][pix.X] = C.val;
-                          __Global.zTa(ref C.self.FMinValue, ref C.self.FMaxValue, C.val);
+                          __Global.ExtendRange(ref C.self.FMinValue, ref C.self.FMaxValue, C.val);
                         }
                     }
             }
@@ -959,12 +884,12 @@ namespace LorlaRel.RENNORIX
             ref T_FillContext C
         )
         {
-            if (!__Global.XTD(C.lp_lock.Grid[C.y][C.x]))
+            if (!__Global.IsNoDataSingle(C.lp_lock.Grid[C.y][C.x]))
             {
                 C.sum = C.sum + 1;
                 // The first valued neighbour replaces the empty marker, and later ones are added
                 // to it. The division by sum happens in fillEmptyCells.
-                if (__Global.XTD(C.lp_lock.Grid[C.y_null][C.x_null]))
+                if (__Global.IsNoDataSingle(C.lp_lock.Grid[C.y_null][C.x_null]))
                     C.lp_lock.Grid[C.y_null][C.x_null] = C.val;
                 else
                     C.lp_lock.Grid[C.y_null][C.x_null] = C.lp_lock.Grid[C.y_null][C.x_null] +
@@ -979,9 +904,9 @@ namespace LorlaRel.RENNORIX
             // found so far.
             C.dist = __Global.GisPoint2Point(__Global.GisPoint(C.x_null, C.y_null),
                 __Global.GisPoint(C.x, C.y));
-            if (!__Global.XTD(C.lp_lock.Grid[C.y][C.x]))
+            if (!__Global.IsNoDataSingle(C.lp_lock.Grid[C.y][C.x]))
             {
-                if (__Global.XTD(C.lp_lock.Grid[C.y_null][C.x_null]))
+                if (__Global.IsNoDataSingle(C.lp_lock.Grid[C.y_null][C.x_null]))
                 {
                     C.sum = C.dist;
                     C.lp_lock.Grid[C.y_null][C.x_null] = C.val;
@@ -1003,10 +928,10 @@ namespace LorlaRel.RENNORIX
             // The centre cell is skipped by the caller, so dist is at least 1 here. A neighbour
             // one column away weighs 1 and a diagonal one weighs 1/2 at Exponent 2.
             C.idw_wght = 1.0 / Math.Pow(C.dist, C.self.FExponent);
-            if (!__Global.XTD(C.lp_lock.Grid[C.y][C.x]))
+            if (!__Global.IsNoDataSingle(C.lp_lock.Grid[C.y][C.x]))
             {
                 C.sum = C.sum + C.idw_wght;
-                if (__Global.XTD(C.lp_lock.Grid[C.y_null][C.x_null]))
+                if (__Global.IsNoDataSingle(C.lp_lock.Grid[C.y_null][C.x_null]))
                     C.lp_lock.Grid[C.y_null][C.x_null] = (float)(C.val * C.idw_wght);
                 else
                     C.lp_lock.Grid[C.y_null][C.x_null] =
@@ -1030,7 +955,7 @@ namespace LorlaRel.RENNORIX
                     for (y = rtl_using1.Bounds.Top; y <= rtl_using1.Bounds.Bottom; y++)
                         for (x = rtl_using1.Bounds.Left; x <= rtl_using1.Bounds.Right; x++)
                         {
-                            if (__Global.XTD(rtl_using1.Grid[y][x]))
+                            if (__Global.IsNoDataSingle(rtl_using1.Grid[y][x]))
                             {
                                 FEmptyCells.Add(LorlaRel.RTL.__Global.Point(x, y));
                             }

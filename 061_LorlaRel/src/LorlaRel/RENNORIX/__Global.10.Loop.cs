@@ -31,56 +31,8 @@ namespace LorlaRel.RENNORIX
             if (registry == null)
             {
                 LorlaRel.RENNORIX.Internal.q8f list = new LorlaRel.RENNORIX.Internal.q8f();
-                list.Me3(new LorlaRel.RENNORIX.Internal.t8x());
-                list.Me3(new LorlaRel.RENNORIX.Internal.S8T());
-                list.Me3(new LorlaRel.RENNORIX.Internal.z8G());
-                list.Me3(new LorlaRel.RENNORIX.Internal.B83());
-                list.Me3(new LorlaRel.RENNORIX.Internal.J8t());
-                list.Me3(new LorlaRel.RENNORIX.Internal.c8C());
-                list.Me3(new LorlaRel.RENNORIX.Internal.v80());
-                list.Me3(new LorlaRel.RENNORIX.Internal.N81());
-                list.Me3(new LorlaRel.RENNORIX.Internal.K8X());
-                list.Me3(new LorlaRel.RENNORIX.Internal.d8j());
-                list.Me3(new LorlaRel.RENNORIX.Internal.G8S());
-                list.Me3(new LorlaRel.RENNORIX.Internal.i8v());
-                list.Me3(new LorlaRel.RENNORIX.Internal.G8q());
-                list.Me3(new LorlaRel.RENNORIX.Internal.a8R());
-                list.Me3(new LorlaRel.RENNORIX.Internal.t8i());
-                list.Me3(new LorlaRel.RENNORIX.Internal.Q8y());
-                list.Me3(new LorlaRel.RENNORIX.Internal.q8o());
-                list.Me3(new LorlaRel.RENNORIX.Internal.U85());
-                list.Me3(new LorlaRel.RENNORIX.Internal.N8w());
-                list.Me3(new LorlaRel.RENNORIX.Internal.e8z());
-                list.Me3(new LorlaRel.RENNORIX.Internal.fEJ());
-                list.Me3(new LorlaRel.RENNORIX.Internal.jEN());
-                list.Me3(new LorlaRel.RENNORIX.Internal.aEZ());
-                list.Me3(new LorlaRel.RENNORIX.Internal.cEu());
-                list.Me3(new LorlaRel.RENNORIX.Internal.hEa());
-                list.Me3(new LorlaRel.RENNORIX.Internal.bE8());
-                list.Me3(new LorlaRel.RENNORIX.Internal.rEE());
-                list.Me3(new LorlaRel.RENNORIX.Internal.SEL());
-                list.Me3(new LorlaRel.RENNORIX.Internal.jE9());
-                list.Me3(new LorlaRel.RENNORIX.Internal.gEn());
-                list.Me3(new LorlaRel.RENNORIX.Internal.HEA());
-                list.Me3(new LorlaRel.RENNORIX.Internal.NEp());
-                list.Me3(new LorlaRel.RENNORIX.Internal.WEd());
-                list.Me3(new LorlaRel.RENNORIX.Internal.PEh());
-                list.Me3(new LorlaRel.RENNORIX.Internal.DEl());
-                list.Me3(new LorlaRel.RENNORIX.Internal.zED());
-                list.Me3(new LorlaRel.RENNORIX.Internal.JEb());
-                list.Me3(new LorlaRel.RENNORIX.Internal.FEr());
-                list.Me3(new LorlaRel.RENNORIX.Internal.gEK());
-                list.Me3(new LorlaRel.RENNORIX.Internal.sEV());
-                list.Me3(new LorlaRel.RENNORIX.Internal.CE2());
-                list.Me3(new LorlaRel.RENNORIX.Internal.TEU());
-                list.Me3(new LorlaRel.RENNORIX.Internal.eEP());
-                list.Me3(new LorlaRel.RENNORIX.Internal.gEH());
-                list.Me3(new LorlaRel.RENNORIX.Internal.gE7());
-                list.Me3(new LorlaRel.RENNORIX.Internal.hEY());
-                list.Me3(new LorlaRel.RENNORIX.Internal.SEQ());
-                list.Me3(new LorlaRel.RENNORIX.Internal.UEm());
-                list.Me3(new LorlaRel.RENNORIX.Internal.sEF());
-                list.Me3(new LorlaRel.RENNORIX.Internal.wEO());
+                // The providers that filled the registry are lost with their data.
+                throw new EGIS_Exception("the layer-provider registry is not available", "", 0);
                 registry = list;
             }
             return registry;
@@ -163,11 +115,11 @@ namespace LorlaRel.RENNORIX
             }
         }
 
-        internal static Boolean IsGreater(LorlaRel.RENNORIX.Internal.Vl0 a_v1, LorlaRel.RENNORIX.Internal.Vl0 a_v2) { return a_v1 > a_v2; }
+        internal static Boolean IsGreater(DWG_Version a_v1, DWG_Version a_v2) { return a_v1 > a_v2; }
 
-        internal static Boolean IsLess(LorlaRel.RENNORIX.Internal.Vl0 a_v1, LorlaRel.RENNORIX.Internal.Vl0 a_v2) { return a_v1 < a_v2; }
+        internal static Boolean IsLess(DWG_Version a_v1, DWG_Version a_v2) { return a_v1 < a_v2; }
 
-        internal static Boolean IsEqual(LorlaRel.RENNORIX.Internal.Vl0 a_v1, LorlaRel.RENNORIX.Internal.Vl0 a_v2) { return a_v1 == a_v2; }
+        internal static Boolean IsEqual(DWG_Version a_v1, DWG_Version a_v2) { return a_v1 == a_v2; }
 
         /// <summary>
         /// Orders nodes by X, then by Y.
@@ -202,7 +154,7 @@ namespace LorlaRel.RENNORIX
                     try
                     {
                         if (primaryProvider == null)
-                            primaryProvider = new LorlaRel.RENNORIX.Internal.a9Z();
+                            throw new EGIS_Exception("the primary layer provider (a9Z) is not available", "", 0);
                     }
                     finally
                     {
@@ -231,7 +183,7 @@ namespace LorlaRel.RENNORIX
                     try
                     {
                         if (secondaryProvider == null)
-                            secondaryProvider = new LorlaRel.RENNORIX.Internal.b9a();
+                            throw new EGIS_Exception("the secondary layer provider (b9a) is not available", "", 0);
                     }
                     finally
                     {
@@ -440,8 +392,8 @@ namespace LorlaRel.RENNORIX
                 // Substituting x = a_pt1.X into (x-cx)^2 + (y-cy)^2 = r^2 gives y^2 - 2cy*y +
                 // (cy^2 + (x-cx)^2 - r^2) = 0, so a = 1 and these are the b and c terms.
                 deltaI = -2 * a_ptSphere.Y;
-                deltaII = LorlaRel.RTL.__Global.Sqr(a_ptSphere.Y) + LorlaRel.RTL.__Global.Sqr(a_pt1.X - (a_ptSphere.X)) - LorlaRel.RTL.__Global.Sqr(a_ptRadius);
-                deltaIII = LorlaRel.RTL.__Global.Sqr(deltaI) - 4 * a * deltaII;
+                deltaII = (float)(LorlaRel.RTL.__Global.Sqr(a_ptSphere.Y) + LorlaRel.RTL.__Global.Sqr(a_pt1.X - (a_ptSphere.X)) - LorlaRel.RTL.__Global.Sqr(a_ptRadius));
+                deltaIII = (float)(LorlaRel.RTL.__Global.Sqr(deltaI) - 4 * a * deltaII);
                 Result = 0;
                 // An exact zero discriminant is needed for the tangent case; with floats a
                 // near-tangent line usually falls into one of the other branches.
@@ -466,10 +418,10 @@ namespace LorlaRel.RENNORIX
                 // (m^2+1)x^2 + 2(mc - cx - m*cy)x + (c^2 - 2c*cy + cy^2 + cx^2 - r^2) = 0.
                 m = (float)(((double)(a_pt2.Y - a_pt1.Y)) / (a_pt2.X - a_pt1.X));
                 c = a_pt1.Y - (m * a_pt1.X);
-                a = LorlaRel.RTL.__Global.Sqr(m) + 1;
+                a = (float)(LorlaRel.RTL.__Global.Sqr(m) + 1);
                 deltaI = 2 * (m * c - (a_ptSphere.X) - (m * a_ptSphere.Y));
-                deltaII = LorlaRel.RTL.__Global.Sqr(c) - 2 * c * (a_ptSphere.Y) + LorlaRel.RTL.__Global.Sqr(a_ptSphere.Y) + LorlaRel.RTL.__Global.Sqr(a_ptSphere.X) - LorlaRel.RTL.__Global.Sqr(a_ptRadius);
-                deltaIII = LorlaRel.RTL.__Global.Sqr(deltaI) - 4 * a * deltaII;
+                deltaII = (float)(LorlaRel.RTL.__Global.Sqr(c) - 2 * c * (a_ptSphere.Y) + LorlaRel.RTL.__Global.Sqr(a_ptSphere.Y) + LorlaRel.RTL.__Global.Sqr(a_ptSphere.X) - LorlaRel.RTL.__Global.Sqr(a_ptRadius));
+                deltaIII = (float)(LorlaRel.RTL.__Global.Sqr(deltaI) - 4 * a * deltaII);
                 Result = 0;
                 if (deltaIII == 0)                         // Tangent
                 {
@@ -481,10 +433,10 @@ namespace LorlaRel.RENNORIX
                 else if (deltaIII > 0)
                 {
                     Result = 2;
-                    temp = (-deltaI - LorlaRel.RTL.__Global.Sqrt(deltaIII)) / (2 * a);
+                    temp = (float)((-deltaI - LorlaRel.RTL.__Global.Sqrt(deltaIII)) / (2 * a));
                     a_ptOut1.Y = m * temp + c;
                     a_ptOut1.X = temp;
-                    temp = (-deltaI + LorlaRel.RTL.__Global.Sqrt(deltaIII)) / (2 * a);
+                    temp = (float)((-deltaI + LorlaRel.RTL.__Global.Sqrt(deltaIII)) / (2 * a));
                     a_ptOut2.Y = m * temp + c;
                     a_ptOut2.X = temp;
                 }
