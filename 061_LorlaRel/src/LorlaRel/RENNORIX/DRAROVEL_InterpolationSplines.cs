@@ -5,6 +5,7 @@ namespace LorlaRel.RENNORIX
     using System.Drawing ;
     using LorlaRel.RTL ;
     using LorlaRel.RENNORIX ;
+    using Utils = LorlaRel.RENNORIX.__Global ;
 
     /// <summary>
     ///   Class used for interpolation of thin-plate splines.
@@ -233,7 +234,7 @@ namespace LorlaRel.RENNORIX
             ctx.lst = new Internal.ADataSrc(Self.Coordinate, _srcfld);
             // Progress counts grid cells, not points, because the work is done once per cell.
             allcnt = (lck.Bounds.Height + 1) * (lck.Bounds.Width + 1);
-            BusyEvents.StartEvent(__Global._rsrc(__Global.GIS_RS_BUSY_INTERPOLATION_SPLINES), allcnt, null);
+            busyEventManager.StartEvent(__Global._rsrc(__Global.GIS_RS_BUSY_INTERPOLATION_SPLINES), allcnt, null);
             try {
                 // if windowed then read no data
                 // else read all
@@ -248,7 +249,7 @@ namespace LorlaRel.RENNORIX
 
                 for (i = lck.Bounds.Top; i <= lck.Bounds.Bottom; i++) {
                     for (j = lck.Bounds.Left; j <= lck.Bounds.Right; j++) {
-                        if (BusyEvents.PushEvent()) return;
+                        if (busyEventManager.PushEvent()) return;
                         pt = lck.RasterToMap(LorlaRel.RTL.__Global.Point(j, i),
                                              _dst.CS);
 
@@ -313,7 +314,7 @@ namespace LorlaRel.RENNORIX
                 obj = ctx.lst;
                 LorlaRel.RTL.__Global.FreeObject(ref obj);
                 ctx.lst = null;
-                BusyEvents.EndEvent();
+                busyEventManager.EndEvent();
             }
         }
 
