@@ -801,7 +801,7 @@ namespace LorlaRel.RENNORIX
 		/// <inheritdoc/>
 		public DRAROVEL_LayerWMTS()
 		{
-			FSubType |= DRAROVEL_LayerSubType.Wmts;
+			FSubType |= (int)DRAROVEL_LayerSubType.Wmts;
 			userAgent = __Global.GetDefaultUserAgent("ttkWP");
 			proxyUrl = "";
 			referer = "";
