@@ -37,8 +37,8 @@ namespace LorlaRel.RENNORIX
 
     public DRAROVEL_LayerVoronoi()
     {
-      voronoiData = new Internal.DE3() ;
-      ((Internal.DE3)voronoiData).JzB = DRAROVEL_DimensionType.Unknown ;
+      voronoiData = new T_Triangulation() ;
+      ((T_Triangulation)voronoiData).dimension = DRAROVEL_DimensionType.Unknown ;
     }
 
     public override DRAROVEL_Layer.MetaClass GetMetaClass()
@@ -62,9 +62,9 @@ namespace LorlaRel.RENNORIX
     internal struct TraceState
     {
       public DRAROVEL_LayerVoronoi     fw        ;
-      public Internal.vEC          vl        ;
-      public Internal.eE0          e         ;
-      public Internal.vEC          cs        ;
+      public T_VoroSite          vl        ;
+      public T_VoroEdge          e         ;
+      public T_VoroSite          cs        ;
       public bool                  backward  ;
       public DRAROVEL_ShapePolygon     polygon   ;
       public long                  df        ;
@@ -79,7 +79,7 @@ namespace LorlaRel.RENNORIX
       TraceState a ;
       a = new TraceState();
       a.fw = this ;
-      ImportStructure( ((Internal.DE3)voronoiData).qz3 ); 
+      ImportStructure( ((T_Triangulation)voronoiData).baseLayer ); 
 
       // Fields are added only when missing, so importing again keeps existing source fields.
       if( FieldInfo( FindField( "GIS_SRCID" ) ) == null )
@@ -99,9 +99,9 @@ namespace LorlaRel.RENNORIX
       edgeIndex = 0;
 
       double s ;
-      s = LorlaRel.RTL.__Global.Abs( ((Internal.DE3)voronoiData).zz8.XMax );
-      if( s < LorlaRel.RTL.__Global.Abs( ((Internal.DE3)voronoiData).zz8.YMax ) )
-        s = LorlaRel.RTL.__Global.Abs( ((Internal.DE3)voronoiData).zz8.YMax );
+      s = LorlaRel.RTL.__Global.Abs( ((T_Triangulation)voronoiData).voronoiExtent.XMax );
+      if( s < LorlaRel.RTL.__Global.Abs( ((T_Triangulation)voronoiData).voronoiExtent.YMax ) )
+        s = LorlaRel.RTL.__Global.Abs( ((T_Triangulation)voronoiData).voronoiExtent.YMax );
 
       // df sets the rounding grid for roundPoint: 1e16 is divided by 10 once per decimal digit of
       // the largest absolute XMax/YMax. For example, s = 5000 takes five divisions (down to 0.05),
@@ -120,29 +120,29 @@ namespace LorlaRel.RENNORIX
       for(;;)
       {
         if( a.polygon == null ) {
-          a.polygon = new DRAROVEL_ShapePolygon( null, null, false, -1, this, ((Internal.DE3)voronoiData).JzB );
+          a.polygon = new DRAROVEL_ShapePolygon( null, null, false, -1, this, ((T_Triangulation)voronoiData).dimension );
           a.polygon.Lock( DRAROVEL_Lock.Extent );
           a.polygon.AddPart() ;
 
           // When no edges were collected, one polygon covering the whole extent is emitted for the
           // first source point, and tracing stops.
-          if( ((Internal.DE3)voronoiData).Ezh.Count == 0 )
+          if( ((T_Triangulation)voronoiData).edgesLst.Count == 0 )
           {
             long srcId ;
-            srcId = ((Internal.DE3)voronoiData).cz4[0].ozQ ;
-            a.ptb = ((Internal.DE3)voronoiData).qz3.GetShape( srcId ).GetPoint3D( 0, 0 ) ;
-            a.polygon.CopyFields( ((Internal.DE3)voronoiData).qz3.GetShape( srcId ) ) ;
+            srcId = ((T_Triangulation)voronoiData).sitesArray[0].src_id ;
+            a.ptb = ((T_Triangulation)voronoiData).baseLayer.GetShape( srcId ).GetPoint3D( 0, 0 ) ;
+            a.polygon.CopyFields( ((T_Triangulation)voronoiData).baseLayer.GetShape( srcId ) ) ;
             a.polygon.SetField( "GIS_SRCID", srcId ) ;
             a.polygon.SetField( "GIS_SRC_X", a.ptb.X ) ;
             a.polygon.SetField( "GIS_SRC_Y", a.ptb.Y ) ;
-            a.ptb.X = ((Internal.DE3)voronoiData).zz8.XMax;
-            a.ptb.Y = ((Internal.DE3)voronoiData).zz8.YMax;
+            a.ptb.X = ((T_Triangulation)voronoiData).voronoiExtent.XMax;
+            a.ptb.Y = ((T_Triangulation)voronoiData).voronoiExtent.YMax;
             a.polygon.AddPoint3D( a.ptb ) ;
-            a.ptb.Y = ((Internal.DE3)voronoiData).zz8.YMin;
+            a.ptb.Y = ((T_Triangulation)voronoiData).voronoiExtent.YMin;
             a.polygon.AddPoint3D( a.ptb );
-            a.ptb.X = ((Internal.DE3)voronoiData).zz8.XMin;
+            a.ptb.X = ((T_Triangulation)voronoiData).voronoiExtent.XMin;
             a.polygon.AddPoint3D( a.ptb ) ;
-            a.ptb.Y = ((Internal.DE3)voronoiData).zz8.YMax;
+            a.ptb.Y = ((T_Triangulation)voronoiData).voronoiExtent.YMax;
             a.polygon.AddPoint3D( a.ptb );
             a.polygon.Unlock() ;
             a.polygon.AddToLayer() ;
@@ -154,47 +154,47 @@ namespace LorlaRel.RENNORIX
         a.e = firstOpenEdge( ref a ) ;
         if( a.e == null) break;
 
-        Internal.eE0 startEdge;
+        T_VoroEdge startEdge;
         startEdge = a.e;
 
-        if( a.e.b5bO == 1 )
+        if( a.e.runs == 1 )
         {
           a.backward = false ;
-          if( a.e.p5b5( a.e.Q5b1[0].ize ) ) {
-            a.cs = a.e.Q5b1[1];
-            a.e.V5bS = true;
+          if( a.e.IsOnLeft( a.e.reg[0].coord ) ) {
+            a.cs = a.e.reg[1];
+            a.e.rused = true;
           } else {
-            a.cs = a.e.Q5b1[0];
-            a.e.V5bS = false;
+            a.cs = a.e.reg[0];
+            a.e.rused = false;
           }
         }
         else
         {
-          if( a.e.V5bS )
-            a.cs = a.e.Q5b1[0];
+          if( a.e.rused )
+            a.cs = a.e.reg[0];
           else
-            a.cs = a.e.Q5b1[1];
+            a.cs = a.e.reg[1];
 
-          if( a.e.p5b5( a.cs.ize ) )
+          if( a.e.IsOnLeft( a.cs.coord ) )
             a.backward = true ;
           else
             a.backward = false;
         }
 
-        Internal.vEC firstc;
-        Internal.vEC nextc;
+        T_VoroSite firstc;
+        T_VoroSite nextc;
         bool nf;
         if( a.backward == BACKWARD )
         {
-          firstc = a.e.c5bc[1];
-          nf     = a.e.C5bV[1];
-          nextc  = a.e.c5bc[0];
+          firstc = a.e.ep[1];
+          nf     = a.e.endcut[1];
+          nextc  = a.e.ep[0];
         }
         else
         {
-          firstc = a.e.c5bc[0];
-          nf     = a.e.C5bV[0];
-          nextc  = a.e.c5bc[1];
+          firstc = a.e.ep[0];
+          nf     = a.e.endcut[0];
+          nextc  = a.e.ep[1];
         }
 
         forward.Add( a.e );
@@ -281,10 +281,10 @@ namespace LorlaRel.RENNORIX
         }
 
         if( nf ) {
-          double x1 = ((Internal.DE3)voronoiData).zz8.XMin;
-          double x2 = ((Internal.DE3)voronoiData).zz8.XMax;
-          double y1 = ((Internal.DE3)voronoiData).zz8.YMin;
-          double y2 = ((Internal.DE3)voronoiData).zz8.YMax;
+          double x1 = ((T_Triangulation)voronoiData).voronoiExtent.XMin;
+          double x2 = ((T_Triangulation)voronoiData).voronoiExtent.XMax;
+          double y1 = ((T_Triangulation)voronoiData).voronoiExtent.YMin;
+          double y2 = ((T_Triangulation)voronoiData).voronoiExtent.YMax;
 
           // For a cell cut by the extent, this walks pte around the extent border, adding one
           // corner per step, until pte and ptb share a side. The direction is fixed: the XMin side
@@ -321,10 +321,10 @@ namespace LorlaRel.RENNORIX
         // One polygon object is reused: after it is added to the layer it is reset and reopened
         // with a fresh part for the next cell.
         forward.Clear();
-        a.polygon.CopyFields( ((Internal.DE3)voronoiData).qz3.GetShape( a.cs.ozQ ) ) ;
-        a.polygon.SetField( "GIS_SRCID", a.cs.ozQ ) ;
-        a.polygon.SetField( "GIS_SRC_X", a.cs.ize.X ) ;
-        a.polygon.SetField( "GIS_SRC_Y", a.cs.ize.Y ) ;
+        a.polygon.CopyFields( ((T_Triangulation)voronoiData).baseLayer.GetShape( a.cs.src_id ) ) ;
+        a.polygon.SetField( "GIS_SRCID", a.cs.src_id ) ;
+        a.polygon.SetField( "GIS_SRC_X", a.cs.coord.X ) ;
+        a.polygon.SetField( "GIS_SRC_Y", a.cs.coord.Y ) ;
         a.polygon.Unlock() ;
         a.polygon.AddToLayer() ;
         a.polygon.Reset() ;
@@ -363,93 +363,93 @@ namespace LorlaRel.RENNORIX
     {
       DRAROVEL_LayerVoronoi self = this ;
 
-      ((Internal.DE3)voronoiData).Ezi = false ;
-      ((Internal.DE3)voronoiData).Hzf( _layer, _extent, _type, _scope, _shape, _de9im, _truncated );
+      ((T_Triangulation)voronoiData).triangulate = false ;
+      ((T_Triangulation)voronoiData).prepareDataForImport( _layer, _extent, _type, _scope, _shape, _de9im, _truncated );
 
 
-      // Without Mzj there is nothing to trace and the layer stays empty.
-      if( ((Internal.DE3)voronoiData).Mzj == null ) return ;
+      // Without leftEnd there is nothing to trace and the layer stays empty.
+      if( ((T_Triangulation)voronoiData).leftEnd == null ) return ;
 
-      Internal.BE1 node ;
-      Internal.eE0      last      ;
-      node = ((Internal.DE3)voronoiData).Mzj.n5bH ;
+      T_VoroHalfEdge node ;
+      T_VoroEdge      last      ;
+      node = ((T_Triangulation)voronoiData).leftEnd.ELright ;
       last = null;
 
       for(;;)
       {
-        Internal.eE0 edge ;
+        T_VoroEdge edge ;
 
-        edge  = node.K5bA ;
+        edge  = node.ELedge ;
         if( edge == null ) break;
-        if( edge.V5bS == false )
+        if( edge.rused == false )
         {
-          edge.V5bS = true ;
+          edge.rused = true ;
 
-          if( ( edge.Q5b1[0] != null || edge.Q5b1[1] != null ) || ( ((Internal.DE3)voronoiData).Ezh.Count == 0 ) )
+          if( ( edge.reg[0] != null || edge.reg[1] != null ) || ( ((T_Triangulation)voronoiData).edgesLst.Count == 0 ) )
           {
-            ((Internal.DE3)voronoiData).Dzy( edge );
-            if( edge.K5bX == false ) {
-              if( edge.c5bc[0] == null && edge.c5bc[1] == null ) {
+            ((T_Triangulation)voronoiData).cutEdge( edge );
+            if( edge.outofext == false ) {
+              if( edge.ep[0] == null && edge.ep[1] == null ) {
                 if( last != null ) {
-                  Internal.vEC cell ;
-                  cell = new Internal.vEC() ;
-                  ((Internal.DE3)voronoiData).Yzk.Add(cell);
-                  cell.fzK[0] = last ;
-                  cell.fzK[1] = edge ;
-                  if( last.c5bc[0] == null ) {
-                    edge.c5bc[0] = cell ;
-                    last.c5bc[0] = cell ;
+                  T_VoroSite cell ;
+                  cell = new T_VoroSite() ;
+                  ((T_Triangulation)voronoiData).sitesLst.Add(cell);
+                  cell.neighbors[0] = last ;
+                  cell.neighbors[1] = edge ;
+                  if( last.ep[0] == null ) {
+                    edge.ep[0] = cell ;
+                    last.ep[0] = cell ;
                   }
                   else {
-                    last.c5bc[1] = cell ;
-                    edge.c5bc[1] = cell ;
+                    last.ep[1] = cell ;
+                    edge.ep[1] = cell ;
                   }
                 }
                 last = edge ;
               }
             }
-            ((Internal.DE3)voronoiData).Ezh.Add( edge );
+            ((T_Triangulation)voronoiData).edgesLst.Add( edge );
           }
         }
-        // The walk includes the node KzM itself and stops after it.
-        if( node == ((Internal.DE3)voronoiData).KzM) break;
-        node = node.n5bH ;
+        // The walk includes the node rightEnd itself and stops after it.
+        if( node == ((T_Triangulation)voronoiData).rightEnd) break;
+        node = node.ELright ;
       }
 
-      // Polygons can only be built after all edges are collected in Ezh.
+      // Polygons can only be built after all edges are collected in edgesLst.
       self.buildPolygons();
-      ((Internal.DE3)voronoiData).jzC();
+      ((T_Triangulation)voronoiData).freeData();
 
       RecalcExtent();
     }
 
     /// <summary>
-    /// This collapses a too-short edge to its midpoint and marks it merged (s5bR) so it is not
+    /// This collapses a too-short edge to its midpoint and marks it merged (redefnbr) so it is not
     /// merged twice. Each other edge gets at most one end snapped, and the scan stops after four
     /// snaps.
     /// </summary>
-    internal static void mergeNearPoints( ref TraceState a, Internal.eE0 c )
+    internal static void mergeNearPoints( ref TraceState a, T_VoroEdge c )
     {
       int k ;
 
-      Internal.eE0 edge ;
-      Internal.eE0 item ;
+      T_VoroEdge edge ;
+      T_VoroEdge item ;
       double d ;
 
-      DRAROVEL_Point3D pt = c.y5bp[0] ; pt.X = c.y5bp[0].X + ( c.y5bp[1].X - c.y5bp[0].X ) / 2 ;
-      pt.Y = c.y5bp[0].Y + ( c.y5bp[1].Y - c.y5bp[0].Y ) / 2 ;
-      c.s5bR = true ;
-      c.y5bp[0] = pt ;
-      c.y5bp[1] = pt ;
-      // d is a tolerance scaled by Hz2. Endpoints of other edges within d on both axes are snapped
+      DRAROVEL_Point3D pt = c.pts[0] ; pt.X = c.pts[0].X + ( c.pts[1].X - c.pts[0].X ) / 2 ;
+      pt.Y = c.pts[0].Y + ( c.pts[1].Y - c.pts[0].Y ) / 2 ;
+      c.redefnbr = true ;
+      c.pts[0] = pt ;
+      c.pts[1] = pt ;
+      // d is a tolerance scaled by prec_factor. Endpoints of other edges within d on both axes are snapped
       // onto the new midpoint. The dy + dx > 0 test skips points that already coincide.
-      d = ( (Internal.DE3)a.fw.voronoiData ).Hz2 * 1.0e-16 ;
+      d = ( (T_Triangulation)a.fw.voronoiData ).prec_factor * 1.0e-16 ;
 
       double dx, dy ;
 
       k = 0 ;
       int icnt;
-      icnt = ((Internal.DE3)a.fw.voronoiData).Ezh.Count - 1;
+      icnt = ((T_Triangulation)a.fw.voronoiData).edgesLst.Count - 1;
       int idx;
       idx = 0;
       if (idx <= icnt)
@@ -457,25 +457,25 @@ namespace LorlaRel.RENNORIX
       	icnt++;
       	do
       	{
-      		item = ((Internal.DE3)a.fw.voronoiData).Ezh[idx] as Internal.eE0 ;
+      		item = ((T_Triangulation)a.fw.voronoiData).edgesLst[idx] as T_VoroEdge ;
         if( item != c )
         {
           edge = item ;
 
-          dx = LorlaRel.RTL.__Global.Abs( edge.y5bp[0].X - pt.X ) ;
-          dy = LorlaRel.RTL.__Global.Abs( edge.y5bp[0].Y - pt.Y ) ;
+          dx = LorlaRel.RTL.__Global.Abs( edge.pts[0].X - pt.X ) ;
+          dy = LorlaRel.RTL.__Global.Abs( edge.pts[0].Y - pt.Y ) ;
           if( ( dx <= d ) && ( dy <= d ) && ( dy + dx > 0 ) )
           {
-            edge.y5bp[0] = pt ;
+            edge.pts[0] = pt ;
             k++ ;
           }
           else
           {
-            dx = LorlaRel.RTL.__Global.Abs( edge.y5bp[1].X - pt.X ) ;
-            dy = LorlaRel.RTL.__Global.Abs( edge.y5bp[1].Y - pt.Y ) ;
+            dx = LorlaRel.RTL.__Global.Abs( edge.pts[1].X - pt.X ) ;
+            dy = LorlaRel.RTL.__Global.Abs( edge.pts[1].Y - pt.Y ) ;
             if( ( dx <= d ) && ( dy <= d ) && ( dy + dx > 0 ) )
             {
-              edge.y5bp[1] = pt ;
+              edge.pts[1] = pt ;
               k++ ;
             }
           }
@@ -490,15 +490,15 @@ namespace LorlaRel.RENNORIX
     }
 
     /// <summary>
-    /// An edge can border two cells, so b5bO &lt; 2 limits each edge to two traversals. The
-    /// matching edge must have the current source (cs) on one of its sides. V5bS records which
+    /// An edge can border two cells, so runs &lt; 2 limits each edge to two traversals. The
+    /// matching edge must have the current source (cs) on one of its sides. rused records which
     /// side, and backward records which end joins vertex x.
     /// </summary>
-    internal static Internal.eE0 nextEdge( ref TraceState a )
+    internal static T_VoroEdge nextEdge( ref TraceState a )
     {
       int i;
-      Internal.vEC x ;
-      Internal.eE0 xa ;
+      T_VoroSite x ;
+      T_VoroEdge xa ;
 
       xa = null ;
       if( a.vl == null ) return xa;
@@ -508,27 +508,27 @@ namespace LorlaRel.RENNORIX
       icnt = 4;
       do
       {
-        if( ( x.fzK[ i ] != null ) &&
-            ( x.fzK[ i ] != a.e ) &&
-            ( x.fzK[ i ].b5bO < 2 )
+        if( ( x.neighbors[ i ] != null ) &&
+            ( x.neighbors[ i ] != a.e ) &&
+            ( x.neighbors[ i ].runs < 2 )
           )
         {
-          if( x.fzK[ i ].Q5b1[ 0 ] == a.cs )
+          if( x.neighbors[ i ].reg[ 0 ] == a.cs )
           {
-            xa = x.fzK[ i ] ;
-            xa.b5bO++ ;
-            xa.V5bS = false ;
-            if( xa.c5bc[ 0 ] == x ) a.backward = false ;
+            xa = x.neighbors[ i ] ;
+            xa.runs++ ;
+            xa.rused = false ;
+            if( xa.ep[ 0 ] == x ) a.backward = false ;
             else a.backward = true ;
             return xa ;
           }
           else
-            if( x.fzK[ i ].Q5b1[ 1 ] == a.cs )
+            if( x.neighbors[ i ].reg[ 1 ] == a.cs )
           {
-            xa = x.fzK[ i ] ;
-            xa.b5bO++ ;
-            xa.V5bS = true ;
-            if( xa.c5bc[ 0 ] == x ) a.backward = false ;
+            xa = x.neighbors[ i ] ;
+            xa.runs++ ;
+            xa.rused = true ;
+            if( xa.ep[ 0 ] == x ) a.backward = false ;
             else a.backward = true ;
             return xa ;
           }
@@ -536,14 +536,14 @@ namespace LorlaRel.RENNORIX
       }
       while (++i != icnt);
 
-      // A dead end at a cut end (C5bV) clears vl, so the caller knows the chain left the extent
+      // A dead end at a cut end (endcut) clears vl, so the caller knows the chain left the extent
       // and must close along the border.
       if( xa == null ){
         if( a.backward ){
-          if( a.e.C5bV[ 0 ] ) a.vl = null;
+          if( a.e.endcut[ 0 ] ) a.vl = null;
         }
         else
-        if( a.e.C5bV[ 1 ] ) a.vl = null;
+        if( a.e.endcut[ 1 ] ) a.vl = null;
       }
       return xa ;
     }
@@ -554,11 +554,11 @@ namespace LorlaRel.RENNORIX
       isBackward = true;
 
       if( a.backward == isBackward ) {
-         a.vl = a.e.c5bc[ 0 ];
+         a.vl = a.e.ep[ 0 ];
       }
       else
       {
-        a.vl = a.e.c5bc[ 1 ];
+        a.vl = a.e.ep[ 1 ];
       }
     }
 
@@ -566,7 +566,7 @@ namespace LorlaRel.RENNORIX
     {
         CutPoints ct ;
         int i ;
-        Internal.vEC cell  ;
+        T_VoroSite cell  ;
         int j ;
         bool hasPoint ;
 
@@ -574,26 +574,26 @@ namespace LorlaRel.RENNORIX
 
         if( backward )
         {
-          cell = ( ev[ 0 ] as Internal.eE0 ).c5bc[ 0 ] ;
-          a.ptb = ( ev[ 0 ] as Internal.eE0 ).y5bp[ 1 ] ;
-          a.pte = ( ev[ 0 ] as Internal.eE0 ).y5bp[ 0 ] ;
+          cell = ( ev[ 0 ] as T_VoroEdge ).ep[ 0 ] ;
+          a.ptb = ( ev[ 0 ] as T_VoroEdge ).pts[ 1 ] ;
+          a.pte = ( ev[ 0 ] as T_VoroEdge ).pts[ 0 ] ;
         }
         else
         {
-          cell = ( ev[ 0 ] as Internal.eE0 ).c5bc[ 1 ] ;
-          a.ptb = ( ev[ 0 ] as Internal.eE0 ).y5bp[ 0 ] ;
-          a.pte = ( ev[ 0 ] as Internal.eE0 ).y5bp[ 1 ] ;
+          cell = ( ev[ 0 ] as T_VoroEdge ).ep[ 1 ] ;
+          a.ptb = ( ev[ 0 ] as T_VoroEdge ).pts[ 0 ] ;
+          a.pte = ( ev[ 0 ] as T_VoroEdge ).pts[ 1 ] ;
         }
 
         // Cut and corner points take Z and M from the source point, so every vertex of a cell
         // carries its source's Z/M.
-        a.ptb.Z  = a.cs.ize.Z ;
-        a.ptb.M  = a.cs.ize.M ;
-        a.pte.Z  = a.cs.ize.Z ;
-        a.pte.M  = a.cs.ize.M ;
+        a.ptb.Z  = a.cs.coord.Z ;
+        a.ptb.M  = a.cs.coord.M ;
+        a.pte.Z  = a.cs.coord.Z ;
+        a.pte.M  = a.cs.coord.M ;
 
-        // K5bX edges add no vertices; hasPoint tracks whether any vertex was written yet.
-        if( ( ev[ 0 ] as Internal.eE0 ).K5bX == false ) {
+        // outofext edges add no vertices; hasPoint tracks whether any vertex was written yet.
+        if( ( ev[ 0 ] as T_VoroEdge ).outofext == false ) {
           a.polygon.AddPoint3D( roundPoint( ref a, ref ct, a.ptb ) ) ;
           a.polygon.AddPoint3D( roundPoint( ref a, ref ct, a.pte ) ) ;
           ct.lvpt = a.pte;
@@ -604,7 +604,7 @@ namespace LorlaRel.RENNORIX
 
         if( ev.Count == 1 ) return;
 
-        // Trailing K5bX edges are dropped from the range, but index 0 is never reached here.
+        // Trailing outofext edges are dropped from the range, but index 0 is never reached here.
         j = 1 ;
         i = ev.Count - 1 ;
         if( i >= j )
@@ -612,7 +612,7 @@ namespace LorlaRel.RENNORIX
           j--;
           do
           {
-            if( ( ev[ i ] as Internal.eE0 ).K5bX == false )
+            if( ( ev[ i ] as T_VoroEdge ).outofext == false )
               break ;
             i--;
           }
@@ -626,40 +626,40 @@ namespace LorlaRel.RENNORIX
           do {
             // The shared cell decides which end of this edge continues the ring; the other end
             // becomes the new pte.
-            if( ( cell == ( ev[ i ] as Internal.eE0 ).c5bc[ 1 ] ) ) {
-                if( ( ev[ i ] as Internal.eE0 ).K5bX == false )
+            if( ( cell == ( ev[ i ] as T_VoroEdge ).ep[ 1 ] ) ) {
+                if( ( ev[ i ] as T_VoroEdge ).outofext == false )
                 {
-                  a.endcut =( ev[ i ] as Internal.eE0 ).C5bV[ 1 ];
+                  a.endcut =( ev[ i ] as T_VoroEdge ).endcut[ 1 ];
                   if( a.endcut ){
-                    ct.expt = ( ev[ i ] as Internal.eE0 ).y5bp[ 1 ];
-                    ct.expt.Z = a.cs.ize.Z ;
-                    ct.expt.M = a.cs.ize.M ;
+                    ct.expt = ( ev[ i ] as T_VoroEdge ).pts[ 1 ];
+                    ct.expt.Z = a.cs.coord.Z ;
+                    ct.expt.M = a.cs.coord.M ;
                     if( hasPoint ) addCornerPoint( ref a, ref ct ) ;
                   }
                 }
-                a.pte = ( ev[ i ] as Internal.eE0 ).y5bp[ 0 ];
-                a.pte.Z  = a.cs.ize.Z ;
-                a.pte.M  = a.cs.ize.M ;
-                cell = ( ev[ i ] as Internal.eE0 ).c5bc[ 0 ];
+                a.pte = ( ev[ i ] as T_VoroEdge ).pts[ 0 ];
+                a.pte.Z  = a.cs.coord.Z ;
+                a.pte.M  = a.cs.coord.M ;
+                cell = ( ev[ i ] as T_VoroEdge ).ep[ 0 ];
             }
             else {
-              if( ( ev[ i ] as Internal.eE0 ).K5bX == false )
+              if( ( ev[ i ] as T_VoroEdge ).outofext == false )
               {
-                  a.endcut =( ev[ i ] as Internal.eE0 ).C5bV[ 0 ];
+                  a.endcut =( ev[ i ] as T_VoroEdge ).endcut[ 0 ];
                   if( a.endcut ){
-                    ct.expt = ( ev[ i ] as Internal.eE0 ).y5bp[ 0 ];
-                    ct.expt.Z = a.cs.ize.Z ;
-                    ct.expt.M = a.cs.ize.M ;
+                    ct.expt = ( ev[ i ] as T_VoroEdge ).pts[ 0 ];
+                    ct.expt.Z = a.cs.coord.Z ;
+                    ct.expt.M = a.cs.coord.M ;
                     if( hasPoint ) addCornerPoint( ref a, ref ct ) ;
                   }
               }
-              a.pte = ( ev[ i ] as Internal.eE0 ).y5bp[ 1 ];
-              a.pte.Z  = a.cs.ize.Z ;
-              a.pte.M  = a.cs.ize.M ;
-              cell = ( ev[ i ] as Internal.eE0 ).c5bc[ 1 ];
+              a.pte = ( ev[ i ] as T_VoroEdge ).pts[ 1 ];
+              a.pte.Z  = a.cs.coord.Z ;
+              a.pte.M  = a.cs.coord.M ;
+              cell = ( ev[ i ] as T_VoroEdge ).ep[ 1 ];
             }
 
-            if( ( ev[ i ] as Internal.eE0 ).K5bX == false ){
+            if( ( ev[ i ] as T_VoroEdge ).outofext == false ){
               if( a.endcut ) {
                 // If the ring has no point yet, the cut point becomes its start.
                 if( hasPoint == false ) a.ptb = ct.expt;
@@ -682,29 +682,29 @@ namespace LorlaRel.RENNORIX
     {
       DRAROVEL_Point3D ps ;
 
-      ps.Z = a.cs.ize.Z ;
-      ps.M = a.cs.ize.M ;
+      ps.Z = a.cs.coord.Z ;
+      ps.M = a.cs.coord.M ;
 
       if( ( ct.lvpt.X != ct.expt.X ) &&
           ( ct.lvpt.Y != ct.expt.Y ) )
       {
-        if( ct.lvpt.X == ((Internal.DE3)a.fw.voronoiData).zz8.XMin ) {
-          ps.X = ((Internal.DE3)a.fw.voronoiData).zz8.XMin;
-        } else if( ct.lvpt.X == ((Internal.DE3)a.fw.voronoiData).zz8.XMax ) {
-          ps.X = ((Internal.DE3)a.fw.voronoiData).zz8.XMax;
-        } else if( ct.expt.X == ((Internal.DE3)a.fw.voronoiData).zz8.XMin ) {
-          ps.X = ((Internal.DE3)a.fw.voronoiData).zz8.XMin;
+        if( ct.lvpt.X == ((T_Triangulation)a.fw.voronoiData).voronoiExtent.XMin ) {
+          ps.X = ((T_Triangulation)a.fw.voronoiData).voronoiExtent.XMin;
+        } else if( ct.lvpt.X == ((T_Triangulation)a.fw.voronoiData).voronoiExtent.XMax ) {
+          ps.X = ((T_Triangulation)a.fw.voronoiData).voronoiExtent.XMax;
+        } else if( ct.expt.X == ((T_Triangulation)a.fw.voronoiData).voronoiExtent.XMin ) {
+          ps.X = ((T_Triangulation)a.fw.voronoiData).voronoiExtent.XMin;
         } else {
-          ps.X = ((Internal.DE3)a.fw.voronoiData).zz8.XMax;
+          ps.X = ((T_Triangulation)a.fw.voronoiData).voronoiExtent.XMax;
         }
-        if( ct.lvpt.Y == ((Internal.DE3)a.fw.voronoiData).zz8.YMin ) {
-          ps.Y = ((Internal.DE3)a.fw.voronoiData).zz8.YMin ;
-        } else if( ct.lvpt.Y == ((Internal.DE3)a.fw.voronoiData).zz8.YMax ) {
-          ps.Y = ((Internal.DE3)a.fw.voronoiData).zz8.YMax ;
-        } else if( ct.expt.Y == ((Internal.DE3)a.fw.voronoiData).zz8.YMin ) {
-          ps.Y = ((Internal.DE3)a.fw.voronoiData).zz8.YMin ;
+        if( ct.lvpt.Y == ((T_Triangulation)a.fw.voronoiData).voronoiExtent.YMin ) {
+          ps.Y = ((T_Triangulation)a.fw.voronoiData).voronoiExtent.YMin ;
+        } else if( ct.lvpt.Y == ((T_Triangulation)a.fw.voronoiData).voronoiExtent.YMax ) {
+          ps.Y = ((T_Triangulation)a.fw.voronoiData).voronoiExtent.YMax ;
+        } else if( ct.expt.Y == ((T_Triangulation)a.fw.voronoiData).voronoiExtent.YMin ) {
+          ps.Y = ((T_Triangulation)a.fw.voronoiData).voronoiExtent.YMin ;
         } else {
-          ps.Y = ((Internal.DE3)a.fw.voronoiData).zz8.YMax ;
+          ps.Y = ((T_Triangulation)a.fw.voronoiData).voronoiExtent.YMax ;
         }
         a.polygon.AddPoint3D( ps ) ;
       }
@@ -731,36 +731,36 @@ namespace LorlaRel.RENNORIX
 
     /// <summary>
     /// The scan resumes at edgeIndex, so edges already exhausted are not rescanned. It takes the
-    /// first edge used fewer than twice that is not K5bX and not degenerate. Claiming it increments
-    /// b5bO.
+    /// first edge used fewer than twice that is not outofext and not degenerate. Claiming it increments
+    /// runs.
     /// </summary>
-    internal static Internal.eE0 firstOpenEdge( ref TraceState a )
+    internal static T_VoroEdge firstOpenEdge( ref TraceState a )
     {
       int i ;
       double ptf ;
-      Internal.eE0 e;
+      T_VoroEdge e;
 
-      Internal.eE0 found ;
+      T_VoroEdge found ;
       found = null;
 
-      ptf = ((Internal.DE3)a.fw.voronoiData).Hz2 * 1.0e-16;
+      ptf = ((T_Triangulation)a.fw.voronoiData).prec_factor * 1.0e-16;
 
       int icnt;
-      icnt = ((Internal.DE3)a.fw.voronoiData).Ezh.Count - 1;
+      icnt = ((T_Triangulation)a.fw.voronoiData).edgesLst.Count - 1;
       i = a.fw.edgeIndex;
       if (i <= icnt)
       {
       	icnt++;
       	do
       	{
-      		e = ((Internal.DE3)a.fw.voronoiData).Ezh[i] as Internal.eE0;
-        if( ( e.b5bO < 2 ) && ( e.K5bX == false ) )
+      		e = ((T_Triangulation)a.fw.voronoiData).edgesLst[i] as T_VoroEdge;
+        if( ( e.runs < 2 ) && ( e.outofext == false ) )
         {
-          if( ( LorlaRel.RTL.__Global.Abs( e.y5bp[ 0 ].X - e.y5bp[ 1 ].X ) > ptf ) ||
-              ( LorlaRel.RTL.__Global.Abs( e.y5bp[ 0 ].Y - e.y5bp[ 1 ].Y ) > ptf )
+          if( ( LorlaRel.RTL.__Global.Abs( e.pts[ 0 ].X - e.pts[ 1 ].X ) > ptf ) ||
+              ( LorlaRel.RTL.__Global.Abs( e.pts[ 0 ].Y - e.pts[ 1 ].Y ) > ptf )
             )
           {
-            e.b5bO++ ;
+            e.runs++ ;
             found = e;
             a.fw.edgeIndex = i;
             break ;
@@ -777,27 +777,27 @@ namespace LorlaRel.RENNORIX
     {
       int i ;
       double ptf ;
-      Internal.eE0 e ;
+      T_VoroEdge e ;
       // Edges no longer than ptf on both axes are treated as degenerate. They must be merged
       // before tracing, because firstOpenEdge skips them.
-      ptf = ((Internal.DE3)a.fw.voronoiData).Hz2 * 1.0e-16;
+      ptf = ((T_Triangulation)a.fw.voronoiData).prec_factor * 1.0e-16;
 
       int iicnt;
-      iicnt = ((Internal.DE3)a.fw.voronoiData).Ezh.Count - 1;
+      iicnt = ((T_Triangulation)a.fw.voronoiData).edgesLst.Count - 1;
       i = 0;
       if (i <= iicnt)
       {
       	iicnt++;
       	do
       	{
-      		e = ((Internal.DE3)a.fw.voronoiData).Ezh[i] as Internal.eE0;
-        if( ( e.K5bX == false ) )
+      		e = ((T_Triangulation)a.fw.voronoiData).edgesLst[i] as T_VoroEdge;
+        if( ( e.outofext == false ) )
         {
-          if(  ( LorlaRel.RTL.__Global.Abs( e.y5bp[ 0 ].X - e.y5bp[ 1 ].X ) <= ptf ) &&
-               ( LorlaRel.RTL.__Global.Abs( e.y5bp[ 0 ].Y - e.y5bp[ 1 ].Y ) <= ptf )
+          if(  ( LorlaRel.RTL.__Global.Abs( e.pts[ 0 ].X - e.pts[ 1 ].X ) <= ptf ) &&
+               ( LorlaRel.RTL.__Global.Abs( e.pts[ 0 ].Y - e.pts[ 1 ].Y ) <= ptf )
             )
           {
-            if( e.s5bR == false )
+            if( e.redefnbr == false )
             {
               mergeNearPoints( ref a, e ) ;
             }
