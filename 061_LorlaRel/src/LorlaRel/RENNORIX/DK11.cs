@@ -121,12 +121,13 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 	}
-	public class DRAROVEL_WebUtils
+	public partial class DRAROVEL_WebUtils
 	{
 		/// <summary>
 		/// Fetches a URL or, when the text has no "://", a local file, into _strm or a new
 		/// MemoryStream. Status 0 means nothing was attempted, 200 or 404 report a local file, 1
 		/// means an exception, 3 means a short read; anything else comes from the HTTP fetch.
+		/// _headers are extra request headers ("Name: value" lines) sent with an HTTP fetch.
 		/// </summary>
 		public static DRAROVEL_HttpResponse HttpFetch(
 													string _url,
@@ -138,7 +139,8 @@ namespace LorlaRel.RENNORIX
 													string _referer = "",
 													string _user = "",
 													string _pass = "",
-													bool _decompress = true
+													bool _decompress = true,
+													string _headers = ""
 												 )
 		{
 			DRAROVEL_HttpResponse resp = new DRAROVEL_HttpResponse();
@@ -240,16 +242,29 @@ namespace LorlaRel.RENNORIX
 			}
 			try
 			{
-				LorlaRel.RTL.__Global.HttpFetchStream(
-														url,
-														httpsetts,
-														ref resp.Status,
-														ref resp.ContentLength,
-														ref resp.ContentType,
-														ref resp.ContentExpires,
-														ref resp.Headers,
-														ref resp.Stream
-													 );
+				if (LorlaRel.RTL.__Global.IsStringEmpty(_headers))
+					LorlaRel.RTL.__Global.HttpFetchStream(
+															url,
+															httpsetts,
+															ref resp.Status,
+															ref resp.ContentLength,
+															ref resp.ContentType,
+															ref resp.ContentExpires,
+															ref resp.Headers,
+															ref resp.Stream
+														 );
+				else
+					LorlaRel.RTL.__Global.HttpFetchStream(
+															url,
+															httpsetts,
+															_headers,
+															ref resp.Status,
+															ref resp.ContentLength,
+															ref resp.ContentType,
+															ref resp.ContentExpires,
+															ref resp.Headers,
+															ref resp.Stream
+														 );
 				resp.Stream.Position = 0;
 				// A server that announced more bytes than arrived yields Status 3 and the raw,
 				// undecompressed stream.
