@@ -29,8 +29,6 @@ namespace Internal
 	internal delegate bool ContourLineCallback( double _level, int _points, float[] _adfX, float[] _adfY, ContourLineInfo _info );
 	internal delegate float FloatFunction( float _val );
 	internal delegate void ProcedureCallback();
-	[System.Runtime.InteropServices.UnmanagedFunctionPointer(System.Runtime.InteropServices.CallingConvention.Cdecl)]
-	internal delegate void NativeFunctionCallback( nint _ctx, int _nargs, nint _args );
 	/// <summary>
 	/// The pointers are passed raw, so they are valid only for the duration of the call and must
 	/// not be stored past it.
@@ -367,17 +365,6 @@ namespace Internal
 		internal struct NativeHandleRecordB {
 			public  nint Handle;
 		}
-		/// <summary>
-		/// The texture is held by reference, so copying the struct shares one Direct3D texture
-		/// object, and releasing it through one copy affects every other copy.
-		/// </summary>
-		internal struct TextureEntry {
-			internal  int Width;
-
-			internal  int Height;
-
-			internal  SharpDX.Direct3D9.Texture Texture;
-		}
 		internal struct ShortFieldRecord {
 			internal  short Value1;
 
@@ -390,15 +377,6 @@ namespace Internal
 			internal  short Value4;
 
 			internal  short Value5;
-		}
-		internal struct IntQuad {
-			internal  int Value1;
-
-			internal  int Value2;
-
-			internal  int Value3;
-
-			internal  int Value4;
 		}
 		internal struct PointValue {
 			internal  int Id;
@@ -441,44 +419,8 @@ namespace Internal
 
 			internal  float M44;
 		}
-		internal struct StringRecord {
-			internal  string Text1;
-
-			internal  string Text2;
-
-			internal  string Text3;
-
-			internal  string Text4;
-
-			internal  string Text5;
-
-			internal  string Text6;
-
-			internal  string Text7;
-
-			internal  string Text8;
-
-			internal  string Text9;
-
-			internal  string Text10;
-
-			internal  string Text11;
-
-			internal  string Text12;
-
-			internal  string Text13;
-
-			internal  string Text14;
-
-			internal  string Text15;
-		}
 		internal struct NativeHandleRecordC {
 			public  nint Handle;
-		}
-		internal struct FieldDefinition {
-			internal  string Name;
-
-			internal  LorlaRel.RENNORIX.DRAROVEL_FieldType FieldType;
 		}
 		internal struct OptionRecord {
 			internal  int Value1;
