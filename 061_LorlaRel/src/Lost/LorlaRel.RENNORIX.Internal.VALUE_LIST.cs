@@ -1,16 +1,14 @@
 namespace LorlaRel.RENNORIX.Internal
 {
-    /// <summary>
-    ///   Start-up hook that the interpolators' constructors call (VALUE_LIST.Startup); lost from
-    ///   the tree. Like the kernel's other start-up hooks (Internal.Initializer) it does nothing here.
-    /// </summary>
-    internal static class VALUE_LIST
+  /// <summary>
+  /// Start-up hook of the value-list unit that the heatmap and spline generators call in their
+  /// constructors. Its body is lost; as a pure start-up hook it does nothing here.
+  /// </summary>
+  internal static class VALUE_LIST
+  {
+    /// <summary>Start-up hook; does nothing here.</summary>
+    internal static void Startup()
     {
-        /// <summary>
-        ///   Start-up hook; lost, does nothing here.
-        /// </summary>
-        internal static void Startup()
-        {
-        }
     }
+  }
 }

@@ -39,13 +39,5 @@ namespace LorlaRel.RENNORIX
         {
             throw new EGIS_Exception("the routine nS0 of ExpandPixelBits is lost", "", 0);
         }
-
-        /// <summary>
-        ///   Linker trap that the interpolators' constructors call so that the linker keeps their
-        ///   classes; lost; nothing is linked out here, so it does nothing.
-        /// </summary>
-        internal static void GisLinkerTrap()
-        {
-        }
     }
 }

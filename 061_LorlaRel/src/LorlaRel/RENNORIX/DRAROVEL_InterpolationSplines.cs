@@ -5,7 +5,6 @@ namespace LorlaRel.RENNORIX
     using System.Drawing ;
     using LorlaRel.RTL ;
     using LorlaRel.RENNORIX ;
-    using Utils = LorlaRel.RENNORIX.__Global ;
 
     /// <summary>
     ///   Class used for interpolation of thin-plate splines.
@@ -186,7 +185,7 @@ namespace LorlaRel.RENNORIX
             /*
              * Do NOT delete! It prevents class from being linked out by linker
              */
-            Utils.GisLinkerTrap();
+            DRAROVEL_Utils.GisLinkerTrap();
             Internal.VALUE_LIST.Startup();
 
             windowed    = false ;
@@ -213,7 +212,7 @@ namespace LorlaRel.RENNORIX
             GenerateContext ctx = new GenerateContext() ;
 
             DRAROVEL_LayerPixelLock lck  ;
-            Internal.ADataSrc  wlst  ;
+            global::Internal.ShapePointListStub  wlst  ;
             DRAROVEL_Point  pt       ;
             int i, j          ;
             float val, minval, maxval   ;
@@ -231,7 +230,7 @@ namespace LorlaRel.RENNORIX
             minval = 3.4e38f;
             maxval = -3.4e38f;
             lck = _dst.LockPixels(_dstext, _dst.CS, true);
-            ctx.lst = new Internal.ADataSrc(Self.Coordinate, _srcfld);
+            ctx.lst = new global::Internal.ShapePointListStub(Self.Coordinate, _srcfld);
             // Progress counts grid cells, not points, because the work is done once per cell.
             allcnt = (lck.Bounds.Height + 1) * (lck.Bounds.Width + 1);
             busyEventManager.StartEvent(__Global._rsrc(__Global.GIS_RS_BUSY_INTERPOLATION_SPLINES), allcnt, null);
@@ -240,7 +239,7 @@ namespace LorlaRel.RENNORIX
                 // else read all
 
                 if (Self.Windowed == false) {
-                    ctx.lst.readAll( _src, _dst, _dstext);
+                    ctx.lst.Populate( _src, _dst, _dstext);
                     if (ctx.lst.Count == 0) return;
                     solve(ref ctx);
                     // An empty coefficient array from the solver leaves the grid unwritten.
@@ -258,14 +257,14 @@ namespace LorlaRel.RENNORIX
                                 rs = __Global.GisExtent(pt.X - Self.Radius, pt.Y - Self.Radius, pt.X + Self.Radius, pt.Y + Self.Radius);
                                 // The candidate list is capped at MaxPoints and then filtered to
                                 // the points within Radius of the cell centre.
-                                wlst = new Internal.ADataSrc(Self.Coordinate, _srcfld);
-                                wlst.Threshold = Self.MaxPoints;
-                                wlst.readAll(_src, _dst, rs);
-                                wlst.readFrom(pt, Self.Radius);
-                                // When assignFrom reports the same point set as before, the
+                                wlst = new global::Internal.ShapePointListStub(Self.Coordinate, _srcfld);
+                                wlst.threshold = Self.MaxPoints;
+                                wlst.Populate(_src, _dst, rs);
+                                wlst.Sort(pt, Self.Radius);
+                                // When IsSameAs reports the same point set as before, the
                                 // previous coefficients are kept and the new list is freed;
                                 // otherwise the new list replaces the old one and is solved again.
-                                reuse = ctx.lst.assignFrom(wlst);
+                                reuse = ctx.lst.IsSameAs(wlst);
                                 if ( reuse )
                                 {
                                     obj = wlst;
@@ -492,7 +491,7 @@ namespace LorlaRel.RENNORIX
             public DRAROVEL_InterpolationSplines owner  ;
             public DRAROVEL_LayerPixel           dst    ;
             public double[]                  coeffs ;
-            public Internal.ADataSrc         lst    ;
+            public global::Internal.ShapePointListStub         lst    ;
             public double[]                  func   ;
         }
 
