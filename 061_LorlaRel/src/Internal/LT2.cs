@@ -660,7 +660,7 @@ namespace Internal
 			int _align                                                    ;
 			int _textHeight                                               ;
 			int _ptsCount                                                 ;
-			DRAROVEL_Point[] _pts                                             ;
+			PointF[] _pts                                                     ;
 			int[] _arcs                                                   ;
 			byte[] _buf                                                   ;
 			int _w                                                        ;
@@ -742,7 +742,7 @@ namespace Internal
 							// retreive a polyline data
 							if ( ( FDs1 as pTI ).uDH2 > ( ( _pts != null ) ? _pts.Length : 0 ) - 1 )
 							{
-								System.Array.Resize<DRAROVEL_Point>( ref _pts, ( FDs1 as pTI ).uDH2 );
+								System.Array.Resize<PointF>( ref _pts, ( FDs1 as pTI ).uDH2 );
 							}
 
 							for ( int i = 0 ; i < ( FDs1 as pTI ).uDH2 ; i++ )
@@ -759,7 +759,7 @@ namespace Internal
 								// 300) lands exactly on _p1 + _p2.
 								_pt.X = ( _tx * _m2 - _ty * _m1 ) * _scale * _factor + _p1.X + _p2.X ;
 								_pt.Y = ( _tx * _m1 + _ty * _m2 ) * _scale           + _p1.Y + _p2.Y ;
-								_pts[ i ] = _pt                            ;
+								_pts[ i ] = new PointF( (float)_pt.X, (float)_pt.Y ) ;
 							}
 
 							// retreive a subpolylines number

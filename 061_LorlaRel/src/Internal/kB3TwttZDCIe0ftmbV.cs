@@ -67,12 +67,12 @@ namespace Internal
 			// Scale factor relative to the 96 DPI baseline, e.g. 144 DPI gives 1.5 and 96 gives
 			// 1.0.
 			ppiFix = (float)(ppi / 96.0);
-			((pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoInitForm();
-			((pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoInitContext();
-			((pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoInitButtons();
-			((pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoPlaceButtons();
-			((pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoInitPages();
-			((pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoInitControls();
+			(((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoInitForm();
+			(((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoInitContext();
+			(((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoInitButtons();
+			(((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoPlaceButtons();
+			(((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoInitPages();
+			(((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoInitControls();
 			// Set only after every hook has returned, so a hook that throws leaves the form marked
 			// as not initialised.
 			initialized = true ;
@@ -116,8 +116,8 @@ namespace Internal
 		protected override void OnShown(System.EventArgs e)
 		{
 			base.OnShown(e);
-			(pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard).DoShowForm();
-			(pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard).DoPlaceButtons();
+			((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard).DoShowForm();
+			((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard).DoPlaceButtons();
 		}
 
 		public virtual MetaClass GetMetaClass()

@@ -41,9 +41,9 @@ namespace LorlaRel
 
             protected internal override Double fget_Value(int _idx)
             {
-                // With no field given and GridValue chosen, every point counts as 1.0 whatever
+                // With no field given and no coordinate (None) chosen, every point counts as 1.0 whatever
                 // Prepare stored, so the grid reflects only where points are.
-                if(bCoord && (eCoord == DRAROVEL_VectorToGridCoordinate.GridValue)) return 1.0;
+                if(bCoord && (eCoord == DRAROVEL_VectorToGridCoordinate.None)) return 1.0;
                 TList<T_pointValue> l = Sorted ? lSorted : lBase;
                 // An index equal to Count gives 0.0 instead of failing; any index past that still
                 // goes to the list and fails there.

@@ -3175,18 +3175,12 @@ namespace LorlaRel.RENNORIX
             protected internal MetaClass() {}
 
 		    /// <summary>
-		    /// The creator delegate lets the layer registry build GML layers without knowing the
-		    /// type.
+		    /// The layer registry builds GML layers through @new without knowing the type.
 		    /// </summary>
 		    static MetaClass()
 		    {
 			    // Initializes the metaclass members.
 			    Instance = new DRAROVEL_LayerGML.MetaClass();
-		        {
-                    // Override creator for the class.
-				    Instance.oH2 = delegate() {
-					    return new DRAROVEL_LayerGML(); };
-			    }
 		    }
 
             /// <inheritdoc/>

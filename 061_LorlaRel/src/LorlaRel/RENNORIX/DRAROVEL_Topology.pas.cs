@@ -1273,7 +1273,7 @@ namespace LorlaRel.RENNORIX
 			// The static call runs before any field is set.
 			global::Internal.cc6.VTki();
 
-			this.epPQ = LorlaRel.RENNORIX.__Global.oOa ;
+			this.epPQ = LorlaRel.RENNORIX.__Global.forceShapeFixing ;
 			this.Upt6 = false ;
 			this.Wptu = false ;
 			this.HpPK = null ;

@@ -467,7 +467,7 @@ namespace LorlaRel.RENNORIX
 			  KpPC(ref state,ref param);
 			 (state.km.ypPz as global::Internal.HdZ).Eptw( space   );
 			  space.tpom = -( (state.km.ypPz as global::Internal.HdZ).Aptz().tpom );
-			  space.Hpo8 = (state.km.ypPz as global::Internal.HdZ).Aptz() as Internal.gpk;
+			  space.Hpo8 = (state.km.ypPz as global::Internal.HdZ).Aptz() as global::Internal.FdE;
 		 }
 		 /// <summary>
 		 /// Reset to TTT every edge side of the HpPK contours that is not tagged TX or TY.

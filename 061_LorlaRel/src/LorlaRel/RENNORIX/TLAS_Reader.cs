@@ -600,7 +600,7 @@ namespace LorlaRel.RENNORIX
           ) : base()
         {
 
-            DRAROVEL_LicenseProvider.Check();
+            LorlaRel.RENNORIX.__Global.VerifyLicense( (Object)null );
 
             FHeader = new TLAS_PublicHeaderBlock();
             FVLR = new LorlaRel.RTL.TObjectList<object>(true);

@@ -118,6 +118,20 @@ namespace LorlaRel.RENNORIX
 			return res;	
 		}
 		/// <summary>
+		/// Creates a bitmap of _size.X by _size.Y pixels from premultiplied B,G,R,A bytes, four
+		/// bytes per pixel; with _opaque the alpha bytes are ignored.
+		/// </summary>
+		public static global::SharpDX.Direct2D1.Bitmap CreateBitmap( global::SharpDX.Direct2D1.RenderTarget _target, System.Drawing.Point _size, byte[] _data, bool _opaque )
+		{
+			global::SharpDX.Direct2D1.BitmapProperties bmp_prop = new global::SharpDX.Direct2D1.BitmapProperties(new global::SharpDX.Direct2D1.PixelFormat( global::SharpDX.DXGI.Format.B8G8R8A8_UNorm,
+                                                                                                                            _opaque ? global::SharpDX.Direct2D1.AlphaMode.Ignore : global::SharpDX.Direct2D1.AlphaMode.Premultiplied));
+			global::SharpDX.Direct2D1.Bitmap res = new global::SharpDX.Direct2D1.Bitmap(_target,
+				                                new global::SharpDX.Size2(_size.X, _size.Y),
+				                                bmp_prop);
+			res.CopyFromMemory(_data, 4 * _size.X);
+			return res;
+		}
+		/// <summary>
 		/// Creates an empty premultiplied BGRA bitmap of _size.X by _size.Y pixels.
 		/// </summary>
 		public static global::SharpDX.Direct2D1.Bitmap CreateBitmap( global::SharpDX.Direct2D1.RenderTarget _target, System.Drawing.Point _size )
