@@ -60,18 +60,18 @@ namespace LorlaRel.RENNORIX
 			double svX, svY, param;
 			double angleStart, angleStop;
 			bool ok ;
-			Internal.ArcBuilder vvArc ;
-			Internal.ArcParams arcParams ;
+			global::Internal.CircularArc vvArc ;
+			global::Internal.CZu arcParams ;
 			System.Drawing.Point pt0, pt1, pt2;
 			DRAROVEL_Point []useArray;
 			focus = new DRAROVEL_Point();
 			angleStart = 0 ;
 			angleStop = 0 ;
-			vvArc = new Internal.ArcBuilder();
-			arcParams = new Internal.ArcParams();
-			arcParams.SegmentCount = 45;
-			arcParams.StepError = 0.1;
-			vvArc.Setup( arcParams );
+			vvArc = new global::Internal.CircularArc();
+			arcParams = new global::Internal.CZu();
+			arcParams.ofB = 45;
+			arcParams.nf8 = 0.1;
+			vvArc.SetParams( arcParams );
 			ok = false ;
 		  {
 				pt0 = ( FParent as DRAROVEL_EditorHelper ).Viewer.MapToScreen( FPoints[0] );
@@ -106,14 +106,14 @@ namespace LorlaRel.RENNORIX
 							break ;
 						case DRAROVEL_EditorToolArcMode.AmStartSecondEnd:
 						{
-							ok = vvArc.BuildFromPoints( new DRAROVEL_Point[]{ FPoints[0], FPoints[1], FPoints[2] } );
+							ok = vvArc.FitIntoThreePoints( new DRAROVEL_Point[]{ FPoints[0], FPoints[1], FPoints[2] } );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
 						case DRAROVEL_EditorToolArcMode.AmStartCenterEnd:
 						{
-							ok = vvArc.BuildFromStartCenterEnd( FPoints[0], FPoints[1], FPoints[2] ) ;
+							ok = vvArc.FitStartCenterEnd( FPoints[0], FPoints[1], FPoints[2] ) ;
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
@@ -123,7 +123,7 @@ namespace LorlaRel.RENNORIX
 							// The angle is measured from the centre to the cursor, so the arc's
 							// sweep follows the cursor around the centre.
 							param = global::Internal.EditorGeometry.Angle( CenterPoint, FPoints[2], true );
-							ok = vvArc.BuildFromStartCenterAngle( FPoints[0], FPoints[1], param );
+							ok = vvArc.FitStartCenterAngle( FPoints[0], FPoints[1], param );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
@@ -132,7 +132,7 @@ namespace LorlaRel.RENNORIX
 						{
 							// The chord length is the distance from the start point to the cursor.
 							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
-							ok = vvArc.BuildFromStartCenterChord( StartPoint, CenterPoint, svX );
+							ok = vvArc.FitStartCenterChord( StartPoint, CenterPoint, svX );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt0.X, pt0.Y, pt2.X, pt2.Y );
 						}
@@ -140,7 +140,7 @@ namespace LorlaRel.RENNORIX
 						case DRAROVEL_EditorToolArcMode.AmStartEndAngle:
 						{
 							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
-							ok = vvArc.BuildFromStartEndAngle( StartPoint, EndPoint, param );
+							ok = vvArc.FitStartEndAngle( StartPoint, EndPoint, param );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
@@ -149,14 +149,14 @@ namespace LorlaRel.RENNORIX
 						{
 							// The radius is the distance from the end point to the cursor.
 							svY = global::Internal.EditorGeometry.Distance( EndPoint, FPoints[2] );
-							ok = vvArc.BuildFromStartEndRadius( StartPoint, EndPoint, svY ) ;
+							ok = vvArc.FitStartEndRadius( StartPoint, EndPoint, svY ) ;
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
 							break ;
 						case DRAROVEL_EditorToolArcMode.AmCenterStartEnd:
 						{
-							ok = vvArc.BuildFromStartCenterEnd( StartPoint, CenterPoint, FPoints[2] );
+							ok = vvArc.FitStartCenterEnd( StartPoint, CenterPoint, FPoints[2] );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
@@ -164,7 +164,7 @@ namespace LorlaRel.RENNORIX
 						case DRAROVEL_EditorToolArcMode.AmCenterStartAngle:
 						{
 							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
-							ok = vvArc.BuildFromStartCenterAngle( StartPoint, CenterPoint, param );
+							ok = vvArc.FitStartCenterAngle( StartPoint, CenterPoint, param );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
@@ -172,7 +172,7 @@ namespace LorlaRel.RENNORIX
 						case DRAROVEL_EditorToolArcMode.AmCenterStartChord:
 						{
 							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
-							ok = vvArc.BuildFromStartCenterChord( StartPoint, CenterPoint, svX );
+							ok = vvArc.FitStartCenterChord( StartPoint, CenterPoint, svX );
 							prepareHelperPen();
 							FRenderer.CanvasDrawLine( pt1.X, pt1.Y, pt2.X, pt2.Y );
 						}
@@ -183,11 +183,11 @@ namespace LorlaRel.RENNORIX
 					// Snapping is applied here as in addArc, so the preview shows the same arc
 					// that will be inserted while Ctrl is held.
 					if ((FParent as DRAROVEL_EditorHelper).CtrlPressed)
-							vvArc.SnapArcAngle();
+							global::Internal.CircularArcSnap.SnapArcAngle( ref vvArc );
 					prepareMainPen();
 					// The preview always uses 45 points, whatever the sweep; addArc scales the
 					// count with the angle instead.
-					useArray = vvArc.GetArcPoints( 45 );
+					useArray = vvArc.Linearize( 45 );
 					System.Drawing.Point[] arr1;int len3 = useArray== null?0:useArray.Length;
 					arr1 = new System.Drawing.Point[len3];
 					for( int ii__=0; ii__<len3; ii__++)
@@ -216,8 +216,8 @@ namespace LorlaRel.RENNORIX
 			bool ok ;
 			double angleTurn;
 			DRAROVEL_Point focus ;
-			Internal.ArcBuilder vvArc;
-			Internal.ArcParams arcParams ;
+			global::Internal.CircularArc vvArc;
+			global::Internal.CZu arcParams ;
 		  {
 				pt = new DRAROVEL_Point3D();
 				sinRot = 0 ;
@@ -227,14 +227,14 @@ namespace LorlaRel.RENNORIX
 				angleStart = 0 ;
 				angleStop = 0 ;
 				focus = new DRAROVEL_Point();
-				vvArc = new Internal.ArcBuilder();
+				vvArc = new global::Internal.CircularArc();
 				// Every vertex insertion below sits between beginUpdatingEditor and
 				// endUpdatingEditor, which is reached on every path through the switch.
 				beginUpdatingEditor();
-				arcParams = new Internal.ArcParams();
-				arcParams.SegmentCount = 45;
-				arcParams.StepError = 0.1;
-				vvArc.Setup( arcParams );
+				arcParams = new global::Internal.CZu();
+				arcParams.ofB = 45;
+				arcParams.nf8 = 0.1;
+				vvArc.SetParams( arcParams );
 				// Locked parameters are applied before the arc is built, as in DoCanvasPaint, so
 				// the inserted arc matches the last preview.
 				applyLockedParams();
@@ -305,53 +305,53 @@ namespace LorlaRel.RENNORIX
 							break ;
 						case DRAROVEL_EditorToolArcMode.AmStartSecondEnd:
 						{
-							ok = vvArc.BuildFromPoints( new DRAROVEL_Point[]{ FPoints[0], FPoints[1], FPoints[2] } );
+							ok = vvArc.FitIntoThreePoints( new DRAROVEL_Point[]{ FPoints[0], FPoints[1], FPoints[2] } );
 						}
 							break ;
 						case DRAROVEL_EditorToolArcMode.AmStartCenterEnd:
 						{
-							ok = vvArc.BuildFromStartCenterEnd( FPoints[0], FPoints[1], FPoints[2] );
+							ok = vvArc.FitStartCenterEnd( FPoints[0], FPoints[1], FPoints[2] );
 						}
 							break ;
 						case DRAROVEL_EditorToolArcMode.AmStartCenterAngle:
 						{
 							param = global::Internal.EditorGeometry.Angle( CenterPoint, FPoints[2], true );
-							ok = vvArc.BuildFromStartCenterAngle( FPoints[0], FPoints[1], param );
+							ok = vvArc.FitStartCenterAngle( FPoints[0], FPoints[1], param );
 						}
 							break ;
 						case DRAROVEL_EditorToolArcMode.AmStartCenterChord:
 						{
 							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
-							ok = vvArc.BuildFromStartCenterChord( StartPoint, CenterPoint, svX);
+							ok = vvArc.FitStartCenterChord( StartPoint, CenterPoint, svX);
 						}
 							break ;
 						case DRAROVEL_EditorToolArcMode.AmStartEndAngle:
 						{
 							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
-							ok = vvArc.BuildFromStartEndAngle( StartPoint, EndPoint, param);
+							ok = vvArc.FitStartEndAngle( StartPoint, EndPoint, param);
 						}
 							break ;
 						case DRAROVEL_EditorToolArcMode.AmStartEndRadius:
 						{
 							svY = global::Internal.EditorGeometry.Distance( EndPoint, FPoints[2] );
-							ok = vvArc.BuildFromStartEndRadius( StartPoint, EndPoint, svY );
+							ok = vvArc.FitStartEndRadius( StartPoint, EndPoint, svY );
 						}
 							break ;
 						case DRAROVEL_EditorToolArcMode.AmCenterStartEnd:
 						{
-							ok = vvArc.BuildFromStartCenterEnd( StartPoint, CenterPoint, FPoints[2] );
+							ok = vvArc.FitStartCenterEnd( StartPoint, CenterPoint, FPoints[2] );
 						}
 							break ;
 						case DRAROVEL_EditorToolArcMode.AmCenterStartAngle:
 						{
 							param = global::Internal.EditorGeometry.Angle( StartPoint, FPoints[2], true );
-							ok = vvArc.BuildFromStartCenterAngle( StartPoint, CenterPoint, param);
+							ok = vvArc.FitStartCenterAngle( StartPoint, CenterPoint, param);
 						}
 							break ;
 						case DRAROVEL_EditorToolArcMode.AmCenterStartChord:
 						{
 							svX = global::Internal.EditorGeometry.Distance( StartPoint, FPoints[2] );
-							ok = vvArc.BuildFromStartCenterChord( StartPoint, CenterPoint, svX );
+							ok = vvArc.FitStartCenterChord( StartPoint, CenterPoint, svX );
 						}
 							break ;
 				}
@@ -359,14 +359,14 @@ namespace LorlaRel.RENNORIX
 				if (ok)
 				{
 					if ((FParent as DRAROVEL_EditorHelper).CtrlPressed)
-							vvArc.SnapArcAngle();
+							global::Internal.CircularArcSnap.SnapArcAngle( ref vvArc );
 					// The sweep is taken after any Ctrl snap, so the point count matches the
 					// snapped arc.
-					param = vvArc.Angle2 - vvArc.Angle1;
+					param = vvArc.EndAngle - vvArc.StartAngle;
 					if( param > 0)
-						angleTurn = global::Internal.EditorGeometry.FloatMod( (vvArc.Angle2 - vvArc.Angle1 + (4 * Math.PI) ) , ( 2 * Math.PI ) );
+						angleTurn = global::Internal.EditorGeometry.FloatMod( (vvArc.EndAngle - vvArc.StartAngle + (4 * Math.PI) ) , ( 2 * Math.PI ) );
 					else
-						angleTurn = global::Internal.EditorGeometry.FloatMod( (vvArc.Angle2 - vvArc.Angle1 - (
+						angleTurn = global::Internal.EditorGeometry.FloatMod( (vvArc.EndAngle - vvArc.StartAngle - (
 							4 * Math.PI) ) , ( 2 * Math.PI ) );
 					// angleStart and angleStop are still 0 outside Manual mode, so in these modes
 					// a zero turn is left at zero. The point count then falls to the minimum of 4.
@@ -384,7 +384,7 @@ namespace LorlaRel.RENNORIX
 					arcPointCount = (int)LorlaRel.RTL.__Global.RoundS(System.Math.Abs(angleTurn) / (2 * Math.PI) * 90);
 					arcPointCount = System.Math.Max( 4, arcPointCount);
 					// multiply points
-					DRAROVEL_Point[] FPointsArc = vvArc.GetArcPoints( arcPointCount );
+					DRAROVEL_Point[] FPointsArc = vvArc.Linearize( arcPointCount );
 					int len5 = FPointsArc== null?0:FPointsArc.Length;
 					int i__;
 					int len6__ = len5 - 1;
@@ -399,7 +399,7 @@ namespace LorlaRel.RENNORIX
 					}
 					// The builder's end point replaces FPoints[1], which DoMouseUp copies to
 					// FPoints[0] to start the next arc.
-					FPoints[1] = vvArc.GetEndPoint( true );
+					FPoints[1] = vvArc.EndPoint( true );
 					FLastPoint = FPoints[1];
 				}
 				endUpdatingEditor();
