@@ -781,7 +781,9 @@ namespace LorlaRel.RENNORIX
 			{                                           // T
 				_ctx.mshp.HasPartDescriptors = true;       // T
 				_ctx.mshp.PartDescriptors.Resize( 1 );     // T
-				_ctx.mshp.PartDescriptors[ 0 ] = DRAROVEL_Utils.GisPartDescriptor(   DRAROVEL_PartDescriptorFeature.TVColor,0,0,0);  // T
+				// Part type 6 marks a mesh with texture coordinates or vertex colours, as the Assimp
+				// reader writes it.
+				_ctx.mshp.PartDescriptors[ 0 ] = __Global.GisPartDescriptor(   6,0,0,0);  // T
 			}                                           // T
 
 			int tidx = 0;                              // T
