@@ -1000,7 +1000,7 @@ namespace LorlaRel.RENNORIX
 
 			switch (Lptc)
 			{
-				case DRAROVEL_TopologyCombineType.ExtentOfOtherLayer:
+				case DRAROVEL_TopologyCombineType.SymmetricalDifference:
 					if ((((global::Internal.FdA)_base).gprq == global::Internal.Fpw.Dangle) ||
 						(((global::Internal.FdA)_base).gprq == global::Internal.Fpw.CommonTopoNodeDD)
 					   )
@@ -1009,7 +1009,7 @@ namespace LorlaRel.RENNORIX
 						Result = true;
 					}
 					break;
-				case DRAROVEL_TopologyCombineType.ExtentOfThisLayer:
+				case DRAROVEL_TopologyCombineType.Difference:
 					if ((((global::Internal.FdA)_base).gprq == global::Internal.Fpw.CellUl) ||
 						(((global::Internal.FdA)_base).gprq == global::Internal.Fpw.CommonTopoNodeDD)
 					   )
@@ -1020,7 +1020,7 @@ namespace LorlaRel.RENNORIX
 					break;
 				// For both layers, the node class is checked together with its owning layer, so
 				// that EE nodes are kept only on the layer whose branch matches.
-				case DRAROVEL_TopologyCombineType.ExtentOfBothLayers:
+				case DRAROVEL_TopologyCombineType.Union:
 					if (((((global::Internal.FdA)_base).gprq == global::Internal.Fpw.Dangle) ||
 						 (((global::Internal.FdA)_base).gprq == global::Internal.Fpw.CommonTopoNodeEE)) &&
 						(((global::Internal.FdA)_base).Spr5.dprH == HpPK)
@@ -1039,7 +1039,7 @@ namespace LorlaRel.RENNORIX
 					}
 					break;
 				// Any node class other than Dangle or CellUl is rejected for the common area.
-				case DRAROVEL_TopologyCombineType.CommonAreaOfBothLayers:
+				case DRAROVEL_TopologyCombineType.Intersection:
 					if (((global::Internal.FdA)_base).gprq == global::Internal.Fpw.Dangle)
 					{
 						n = 0;

@@ -612,8 +612,8 @@ namespace LorlaRel.RENNORIX
             object item1 ,
             object item2
         ) {
-            DRAROVEL_Point3D val1   = (item1 as Internal.vEC).ize ;
-            DRAROVEL_Point3D val2   = (item2 as Internal.vEC).ize ;
+            DRAROVEL_Point3D val1   = (item1 as T_VoroSite).coord ;
+            DRAROVEL_Point3D val2   = (item2 as T_VoroSite).coord ;
             int result  ;
                 if ( val1.Y < val2.Y ) {
                     result = -1 ;
