@@ -28,6 +28,11 @@ namespace LorlaRel.RENNORIX.WinForms
         internal DRAROVEL_CSUnits    oUnits ;
         internal object              oEventSource ;
         internal bool                bChanged ;
+        internal bool                bAllowNull ;
+        internal bool                bShowBtnOk ;
+        internal bool                bShowBtnCancel ;
+        internal bool                bRightToLeftFromTranslation ;
+        internal T_ScrollBox         oScrollBox ;
 
         /// <summary>
         ///   Create the control.
@@ -44,6 +49,11 @@ namespace LorlaRel.RENNORIX.WinForms
             oUnits                = null ;
             oEventSource          = null ;
             bChanged              = false ;
+            bAllowNull            = true ;
+            bShowBtnOk            = false ;
+            bShowBtnCancel        = false ;
+            bRightToLeftFromTranslation = false ;
+            oScrollBox            = null ;
         }
 
         #region Properties
@@ -129,9 +139,181 @@ namespace LorlaRel.RENNORIX.WinForms
             get { return oEventSource ; }
         }
 
+        /// <summary>
+        ///   If true, a field may be left empty (NULL) when the changes are saved.
+        /// </summary>
+        [DefaultValue( true )]
+        public bool AllowNull
+        {
+            get { return bAllowNull ; }
+            set { bAllowNull = value ; }
+        }
+
+        /// <summary>
+        ///   If true, an OK button is shown.
+        /// </summary>
+        [DefaultValue( false )]
+        public bool ShowBtnOk
+        {
+            get { return bShowBtnOk ; }
+            set { bShowBtnOk = value ; }
+        }
+
+        /// <summary>
+        ///   If true, a Cancel button is shown.
+        /// </summary>
+        [DefaultValue( false )]
+        public bool ShowBtnCancel
+        {
+            get { return bShowBtnCancel ; }
+            set { bShowBtnCancel = value ; }
+        }
+
+        /// <summary>
+        ///   EPSG code of the units in which lengths and areas are shown (0 if none).
+        /// </summary>
+        [DefaultValue( 0 )]
+        public int UnitsEPSG
+        {
+            get { return oUnits == null ? 0 : oUnits.EPSG ; }
+            set { oUnits = LorlaRel.RENNORIX.__Global.CSUnitsList().ByEPSG( value ) ; }
+        }
+
+        /// <summary>
+        ///   If true, RightToLeft follows the bidi state of the current translation.
+        ///   Turning it off leaves RightToLeft as it is.
+        /// </summary>
+        [DefaultValue( false )]
+        public bool RightToLeftFromTranslation
+        {
+            get { return bRightToLeftFromTranslation ; }
+            set {
+                if ( value == bRightToLeftFromTranslation )
+                    return ;
+                bRightToLeftFromTranslation = value ;
+                if ( bRightToLeftFromTranslation )
+                    RightToLeft = LorlaRel.RENNORIX.__Global._rsbidi() ? RightToLeft.Yes : RightToLeft.No ;
+            }
+        }
+
         #endregion Properties
 
+        #region Public Methods
+
+        /// <summary>
+        ///   Display an empty attribute editor.
+        /// </summary>
+        public void Clear()
+        {
+            if ( oScrollBox != null ) {
+                oScrollBox.ClearFields() ;
+                oScrollBox.ResetViewer() ;
+            }
+            bChanged = false ;
+        }
+
+        /// <summary>
+        ///   Display the attributes of a new shape of the proper layer type.
+        /// </summary>
+        public void NewShape( DRAROVEL_Shape _shape )
+        {
+            ShowShape( _shape ) ;
+        }
+
+        /// <summary>
+        ///   Display the attributes of a shape (editable unless ReadOnly).
+        /// </summary>
+        public void ShowShape( DRAROVEL_Shape _shape )
+        {
+            Clear() ;
+            if ( ( _shape == null ) || ( _shape.Layer == null ) )
+                return ;
+
+            prepareScrollBox() ;
+            if ( bReadOnly )
+                oScrollBox.InitiateFieldsForViewing( _shape.Layer, _shape, 1 ) ;
+            else
+                oScrollBox.InitiateFieldsForEditing( _shape.Layer, _shape, 1 ) ;
+            oScrollBox.CancelChanges() ;
+            oScrollBox.UpdateLayout() ;
+            bChanged = false ;
+        }
+
+        /// <summary>
+        ///   Display the selected shapes of a layer: one selected shape is shown, several give
+        ///   the statistics of the selection.
+        /// </summary>
+        public void ShowSelected( DRAROVEL_LayerVector _layer )
+        {
+            Clear() ;
+            if ( ( _layer == null ) || ( _layer.SelectedList.Count == 0 ) )
+                return ;
+
+            if ( _layer.SelectedList.Count == 1 ) {
+                ShowShape( _layer.GetShape( _layer.SelectedList[ 0 ] ) ) ;
+                return ;
+            }
+
+            prepareScrollBox() ;
+            oScrollBox.InitiateStatistics( _layer, true ) ;
+            oScrollBox.UpdateLayout() ;
+        }
+
+        /// <summary>
+        ///   Cancel all changes made in the attributes.
+        /// </summary>
+        public void CancelChanges()
+        {
+            if ( oScrollBox != null )
+                oScrollBox.CancelChanges() ;
+            bChanged = false ;
+        }
+
+        /// <summary>
+        ///   Save the changes made in the attribute values since the last ShowShape.
+        /// </summary>
+        /// <returns>
+        ///   true if the values passed validation; otherwise false
+        /// </returns>
+        public bool SaveChanges()
+        {
+            String msg = "" ;
+
+            if ( ( oScrollBox == null ) || ( oScrollBox.Shape == null ) || bReadOnly )
+                return true ;
+
+            if ( !oScrollBox.validateFields( ref msg ) ) {
+                MessageBox.Show( msg ) ;
+                return false ;
+            }
+            oScrollBox.UpdateLayer() ;
+            bChanged = false ;
+            return true ;
+        }
+
+        /// <summary>
+        ///   Copy the shown names and values to the clipboard.
+        /// </summary>
+        public void CopyToClipboard()
+        {
+            if ( oScrollBox != null )
+                oScrollBox.CopyToClipboard() ;
+        }
+
+        #endregion Public Methods
+
         #region Internal
+
+        /// <summary>
+        ///   Create the scroll box that holds the rows, filling the control.
+        /// </summary>
+        private void prepareScrollBox()
+        {
+            if ( oScrollBox != null )
+                return ;
+            oScrollBox = new T_ScrollBox( this ) ;
+            oScrollBox.Dock = DockStyle.Fill ;
+        }
 
         /// <summary>
         ///   An editor got the focus: it is scrolled into view.

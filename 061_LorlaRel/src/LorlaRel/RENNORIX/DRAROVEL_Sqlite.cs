@@ -52,7 +52,7 @@ namespace LorlaRel.RENNORIX
 						break ;
 					}
 					case   SQLITE_TEXT : {
-						vv = __Global.convertString( __Global.sqlite3_value_text( p ) )  ;
+						vv = __Global.utf8ArrayToStr( __Global.sqlite3_value_text( p ) )  ;
 						break ;
 					}
 					case   SQLITE_BLOB : {
@@ -82,7 +82,7 @@ namespace LorlaRel.RENNORIX
 						// Dates arrive as text. An empty string gives an unassigned value. Text
 						// that DateTime.TryParse accepts becomes a DateTime, and anything else is
 						// passed through VarAsType with type code 17.
-						vs =  __Global.convertString( __Global.sqlite3_value_text( p ) )  ;
+						vs =  __Global.utf8ArrayToStr( __Global.sqlite3_value_text( p ) )  ;
 						if ( LorlaRel.RTL.__Global.IsStringEmpty( vs ) )
 							vv = LorlaRel.RTL.__Global.Unassigned() ;
 						else if ( DateTime.TryParse ( vs , out dt ) ) {
@@ -96,7 +96,7 @@ namespace LorlaRel.RENNORIX
 					}
 					case   SQLITE_BOOLEAN : {
 						// Booleans arrive as text and are converted by VarToBoolean.
-						vs = __Global.convertString( __Global.sqlite3_value_text( p ) )  ;
+						vs = __Global.utf8ArrayToStr( __Global.sqlite3_value_text( p ) )  ;
 						vv = LorlaRel.RTL.__Global.VarToBoolean( vs ) ;
 						break ;
 					}
@@ -384,17 +384,17 @@ namespace LorlaRel.RENNORIX
 				if ( ( itm.ScopeFactor == _scopeFactor) && ( itm.ScopePos.X == _scopePos.X) && ( itm.ScopePos.Y == _scopePos.Y) ){
 					if ( FPixelStore.IsGrid ) {
 						itm.objStream.Position = 0 ;
-						FPixelStore.objGrid.LoadFromStream( itm.objStream ) ;
+						FPixelStore.oGrid.LoadFromStream( itm.objStream ) ;
 					}
 					else{
 						// The current bitmap is freed and replaced with a new one before loading,
 						// so nothing from the previous image is kept.
-						object bmp = FPixelStore.objBmp ;
+						object bmp = FPixelStore.oBitmap ;
 						LorlaRel.RTL.__Global.FreeObject( ref bmp ) ;
-						FPixelStore.objBmp = bmp as DRAROVEL_Bitmap ;
-						FPixelStore.objBmp = new DRAROVEL_Bitmap();
+						FPixelStore.oBitmap = bmp as DRAROVEL_Bitmap ;
+						FPixelStore.oBitmap = new DRAROVEL_Bitmap();
 						itm.objStream.Position = 0 ;
-						FPixelStore.objBmp.LoadFromStream( itm.objStream ) ;
+						FPixelStore.oBitmap.LoadFromStream( itm.objStream ) ;
 					}
 					moveTop(i) ;
 					Result = true ;
@@ -414,9 +414,9 @@ namespace LorlaRel.RENNORIX
 			itm.ScopePos.X = rec._scopePos.X;
 			itm.ScopePos.Y = rec._scopePos.Y;
 			if ( rec.owner.FPixelStore.IsGrid )
-				rec.owner.FPixelStore.objGrid.SaveToStream( itm.objStream ) ;
+				rec.owner.FPixelStore.oGrid.SaveToStream( itm.objStream ) ;
 			else
-				rec.owner.FPixelStore.objBmp.SaveToStream( itm.objStream ) ;
+				rec.owner.FPixelStore.oBitmap.SaveToStream( itm.objStream ) ;
 		}
 
 		/// <summary>

@@ -468,6 +468,18 @@ namespace LorlaRel.RENNORIX
         {
             public static readonly DRAROVEL_FilePixel.MetaClass Instance = new DRAROVEL_FilePixel.MetaClass() ;
 
+            /// <summary>What the format can do.</summary>
+            public DRAROVEL_FormatCapabilities Capabilities ;
+
+            /// <summary>Description of the format.</summary>
+            public string FormatDescription ;
+
+            /// <summary>Default file filter of the format.</summary>
+            public string DefaultFilter ;
+
+            /// <summary>File extensions of the format, separated by "|".</summary>
+            public string Extension ;
+
             protected internal MetaClass()
             {
             }
