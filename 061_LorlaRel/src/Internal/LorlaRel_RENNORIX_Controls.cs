@@ -444,9 +444,16 @@ namespace Internal {
 			return this.Preview( _pageno , _doc , _pmgr ) ;
 		}
 
+		string LorlaRel.RENNORIX.PVL.IGIS_PvlControlPrintPreview.Preview( int _pageno , object _doc , LorlaRel.RENNORIX.DRAROVEL_PrintManagerAbstract _pmgr, ref double _scale ) {
+			return this.Preview( _pageno , _doc , _pmgr , ref _scale ) ;
+		}
+
+		string LorlaRel.RENNORIX.PVL.IGIS_PvlControlPrintPreview.Preview( int _pageno , object _doc , LorlaRel.RENNORIX.DRAROVEL_PrintManagerAbstract _pmgr, string _customPage, ref double _scale ) {
+			return this.Preview( _pageno , _doc , _pmgr , _customPage , ref _scale ) ;
+		}
+
 			/// <summary>
-			/// This overload also returns the pixel density through _pixelsInMM. It is not part of
-			/// the interface, so only callers holding this class can reach it.
+			/// This overload also returns the pixel density through _pixelsInMM.
 			/// </summary>
 			protected internal string Preview( int _pageno , object _doc , LorlaRel.RENNORIX.DRAROVEL_PrintManagerAbstract _pmgr, ref  double _pixelsInMM ) {
 				string result__ = ((oControl) as DRAROVEL_ControlPrintPreview).Preview(  _pageno ,  (PrintDocument)_doc ,  _pmgr ,  ref   _pixelsInMM );

@@ -592,7 +592,9 @@ namespace LorlaRel.RENNORIX {
     DateTime,
     Memo,
     Blob,
-    Object
+    Object,
+    Geometry,
+    GUID
   }
 
   /// <summary>

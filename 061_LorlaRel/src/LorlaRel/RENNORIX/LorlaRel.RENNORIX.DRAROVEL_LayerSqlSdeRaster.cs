@@ -70,11 +70,11 @@ namespace LorlaRel.RENNORIX
         // sublayer's extent takes that extent whole instead of growing from a real point.
         for ( int i = 0 ; i < this.RasterIdList.Count ; i++ )
         {
-          Internal.LayerSqlSdeRasterAbstract layer = null;
+          T_subLayerSqlSdeRaster layer = null;
 
           try
           {
-            layer = new Internal.LayerSqlSdeRasterAbstract();
+            layer = new T_subLayerSqlSdeRaster();
 
             layer.Path = this.Path;
             // The sublayer name is the parent name plus ";raster_id=<id>", so each stored raster
@@ -84,7 +84,7 @@ namespace LorlaRel.RENNORIX
 
             // A raster id that does not parse as an integer fails here, and the whole setUp fails
             // with it.
-            layer.setCurrentRaster( LorlaRel.RTL.__Global.StrToInt( RasterIdList[i] ) );
+            layer.RasterId = LorlaRel.RTL.__Global.StrToInt( RasterIdList[i] ) ;
 
             layer.oGisDb = this.oGisDb ;
             layer.FSQLParameters.Assign(        // assign parameters after Path asignment
@@ -126,9 +126,9 @@ namespace LorlaRel.RENNORIX
         // Any setup failure is rethrown as a layer SQL error; the path is shown through
         // GetSafeSQLPath, or left blank when Path is empty.
         if ( LorlaRel.RTL.__Global.IsStringEmpty( this.Path ) )
-          throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_LAYERSQLERROR ), LorlaRel.RTL.__Global.Format("%s; %s", "", e.Message )  ) ;
+          throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_LAYERSQLERROR ), LorlaRel.RTL.__Global.Format("%s; %s", "", e.Message ), 0 ) ;
         else
-          throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_LAYERSQLERROR ), LorlaRel.RTL.__Global.Format("%s; %s", __Global.GetSafeSQLPath( this.Path ), e.Message )  )  ;
+          throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_LAYERSQLERROR ), LorlaRel.RTL.__Global.Format("%s; %s", __Global.GetSafeSQLPath( this.Path ), e.Message ), 0 )  ;
 
       }
     }
@@ -150,7 +150,7 @@ namespace LorlaRel.RENNORIX
 
       for ( int i = 0 ; i < SubLayers.Count ; ++i )
       {
-        Internal.LayerSqlSdeRasterAbstract layer = SubLayers[i] as Internal.LayerSqlSdeRasterAbstract;
+        T_subLayerSqlSdeRaster layer = SubLayers[i] as T_subLayerSqlSdeRaster;
 
         // Each sublayer draws through the parent's viewer, so the viewer is reassigned before
         // every use.
@@ -207,7 +207,7 @@ namespace LorlaRel.RENNORIX
       bool ret = false ;
       for ( int i = 0 ; i < SubLayers.Count ; ++i )
       {
-        Internal.LayerSqlSdeRasterAbstract layer = SubLayers[i] as Internal.LayerSqlSdeRasterAbstract;
+        T_subLayerSqlSdeRaster layer = SubLayers[i] as T_subLayerSqlSdeRaster;
 
         layer.FViewer = Viewer; // assign shared viewer
 
@@ -263,7 +263,7 @@ namespace LorlaRel.RENNORIX
 
       for ( int i = 0 ; i < SubLayers.Count ; ++i )
       {
-        Internal.LayerSqlSdeRasterAbstract layer = SubLayers[i] as Internal.LayerSqlSdeRasterAbstract;
+        T_subLayerSqlSdeRaster layer = SubLayers[i] as T_subLayerSqlSdeRaster;
 
         layer.FViewer = Viewer; // assign shared viewer
 
@@ -304,7 +304,7 @@ namespace LorlaRel.RENNORIX
       bool ret = false ;
       for ( int i = 0 ; i < SubLayers.Count ; ++i )
       {
-        Internal.LayerSqlSdeRasterAbstract layer = SubLayers[i] as Internal.LayerSqlSdeRasterAbstract;
+        T_subLayerSqlSdeRaster layer = SubLayers[i] as T_subLayerSqlSdeRaster;
 
         layer.FViewer = Viewer; // assign shared viewer
 
@@ -345,9 +345,9 @@ namespace LorlaRel.RENNORIX
           oGisDb.sqlQueryOpen( getCmd(3), 0);
           while ( !oGisDb.sqlQueryEof(0) )
           {
-            table = LorlaRel.RTL.__Global.VarToString( oGisDb.sqlQueryGetField("TABLE_NAME" ))  ;
-            user = LorlaRel.RTL.__Global.VarToString( oGisDb.sqlQueryGetField("OWNER" )) ;
-            database = LorlaRel.RTL.__Global.VarToString( oGisDb.sqlQueryGetField("DATABASE_NAME" )) ;
+            table = LorlaRel.RTL.__Global.VarToString( oGisDb.sqlQueryGetField("TABLE_NAME", 0))  ;
+            user = LorlaRel.RTL.__Global.VarToString( oGisDb.sqlQueryGetField("OWNER", 0)) ;
+            database = LorlaRel.RTL.__Global.VarToString( oGisDb.sqlQueryGetField("DATABASE_NAME", 0)) ;
 
             // Each entry is "table;owner;database", the same order parseTableName reads back as
             // name, schema and catalog.
@@ -416,7 +416,7 @@ namespace LorlaRel.RENNORIX
       // Only MS SQL and Oracle are accepted; the engine name from the dialect list goes into the
       // error.
       if ( !( oGisDb.IsMsSql || oGisDb.IsOracle ) )
-        throw new EGIS_Exception(  __Global._rsrc( __Global.GIS_RS_ERR_UNSUPPORTEDDIALECT ), FSQLDialectList.get_Values("ENGINE") ) ;
+        throw new EGIS_Exception(  __Global._rsrc( __Global.GIS_RS_ERR_UNSUPPORTEDDIALECT ), FSQLDialectList.get_Values("ENGINE"), 0 ) ;
 
       oGisDb.sqlConnect( oGisDb.sqlBaseFolder(this), FSQLParameters ) ;
 
@@ -465,11 +465,11 @@ namespace LorlaRel.RENNORIX
         // When no row matches, the raster column fields keep whatever values they held before.
         if ( !oGisDb.sqlQueryEof(0) )
         {
-          rasterColumn = LorlaRel.RTL.__Global.VarToString ( oGisDb.sqlQueryGetField("RASTER_COLUMN") );
-          rasterTableName = LorlaRel.RTL.__Global.VarToString ( oGisDb.sqlQueryGetField("TABLE_NAME") );
-          rasterColumnId = LorlaRel.RTL.__Global.VarToInt32 ( oGisDb.sqlQueryGetField("RASTERCOLUMN_ID") );
-          rasterColumnMask = LorlaRel.RTL.__Global.VarToInt32 ( oGisDb.sqlQueryGetField("RASTERCOLUMN_MASK") );
-          object o = oGisDb.sqlQueryGetField("SRID") ;
+          rasterColumn = LorlaRel.RTL.__Global.VarToString ( oGisDb.sqlQueryGetField("RASTER_COLUMN", 0) );
+          rasterTableName = LorlaRel.RTL.__Global.VarToString ( oGisDb.sqlQueryGetField("TABLE_NAME", 0) );
+          rasterColumnId = LorlaRel.RTL.__Global.VarToInt32 ( oGisDb.sqlQueryGetField("RASTERCOLUMN_ID", 0) );
+          rasterColumnMask = LorlaRel.RTL.__Global.VarToInt32 ( oGisDb.sqlQueryGetField("RASTERCOLUMN_MASK", 0) );
+          object o = oGisDb.sqlQueryGetField("SRID", 0) ;
           // A null SRID is stored as -1.
           if ( !LorlaRel.RTL.__Global.VarIsNull( o ) )
             rasterSrid = LorlaRel.RTL.__Global.VarToInt32( o );
@@ -486,9 +486,9 @@ namespace LorlaRel.RENNORIX
         // Errors here name the Table value when Path is empty, unlike setUp, which leaves that
         // part blank.
         if ( LorlaRel.RTL.__Global.IsStringEmpty( Path ) )
-          throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_LAYERSQLERROR ), LorlaRel.RTL.__Global.Format("%s; %s", Table, e.Message )  ) ;
+          throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_LAYERSQLERROR ), LorlaRel.RTL.__Global.Format("%s; %s", Table, e.Message ), 0 ) ;
         else
-          throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_LAYERSQLERROR ), LorlaRel.RTL.__Global.Format("%s; %s", __Global.GetSafeSQLPath( Path ), e.Message )  ) ;
+          throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_LAYERSQLERROR ), LorlaRel.RTL.__Global.Format("%s; %s", __Global.GetSafeSQLPath( Path ), e.Message ), 0 ) ;
       }
 
     }
@@ -501,7 +501,7 @@ namespace LorlaRel.RENNORIX
       oGisDb.sqlQueryOpen( LorlaRel.RTL.__Global.Format( "SELECT * FROM %s RAS", RasterTable), 0);
       while ( !oGisDb.sqlQueryEof(0) )
       {
-        this.RasterIdList.Add( LorlaRel.RTL.__Global.VarToString( oGisDb.sqlQueryGetField("raster_id") ) );
+        this.RasterIdList.Add( LorlaRel.RTL.__Global.VarToString( oGisDb.sqlQueryGetField("raster_id", 0) ) );
         oGisDb.sqlQueryMoveNext(0);
 
       }
@@ -542,7 +542,7 @@ namespace LorlaRel.RENNORIX
       // Command 8 selects the spatial reference row by SRID; an unknown id yields an empty string.
       oGisDb.sqlQueryOpen( LorlaRel.RTL.__Global.Format( getCmd(8), _id ), 0 ) ;
       if ( !oGisDb.sqlQueryEof(0) )
-        wkt = LorlaRel.RTL.__Global.VarToString( oGisDb.sqlQueryGetField("SRTEXT") ) ;
+        wkt = LorlaRel.RTL.__Global.VarToString( oGisDb.sqlQueryGetField("SRTEXT", 0) ) ;
       oGisDb.sqlQueryClose(0) ;
 
       return wkt ;
@@ -645,7 +645,7 @@ namespace LorlaRel.RENNORIX
 
         // An empty first token, the table name, is rejected as a bad parameter.
         if ( tkn.Result.Count == 0 || LorlaRel.RTL.__Global.IsStringEmpty( tkn.Result[0] ) )
-          throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_BADPARAM ), "Layer" ) ;
+          throw new EGIS_Exception( __Global._rsrc( __Global.GIS_RS_ERR_BADPARAM ), "Layer", 0 ) ;
 
         switch ( tkn.Result.Count )
         {

@@ -98,7 +98,7 @@ namespace LorlaRel.RENNORIX
                         }
                     }
                     else
-                        itm.ObjStream.ReadBuffer(this.FSDERaster[_descBand - 1].CellBuffer, this.FSDERaster.FCellBufferSize);
+                        itm.ObjStream.ReadBuffer(ref this.FSDERaster[_descBand - 1].FCellBuffer, this.FSDERaster.FCellBufferSize);
                     // A hit is promoted to the front so it is the last to be evicted.
                     moveTop(_i);
                     _result = true;

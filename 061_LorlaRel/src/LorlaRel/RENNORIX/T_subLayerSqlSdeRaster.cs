@@ -658,7 +658,7 @@ namespace LorlaRel.RENNORIX
                          )
                       )
                     {
-                        __Global.unpackNBits( FBlockBufferSize, FCellBufferSize, ref band.FCellBuffer, band.CellDepth ) ;
+                        __Global.ExpandPixelBits( FBlockBufferSize, FCellBufferSize, ref band.FCellBuffer, band.CellDepth ) ;
                     }
 
                     // create Grid

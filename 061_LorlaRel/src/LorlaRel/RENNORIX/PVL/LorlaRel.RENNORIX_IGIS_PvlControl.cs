@@ -1614,6 +1614,27 @@ namespace LorlaRel.RENNORIX.PVL
         string Preview(int _pageNumber, object _printer, DRAROVEL_PrintManagerAbstract _printManager);
 
         /// <summary>
+        /// Preview a page at a scale.
+        /// </summary>
+        /// <param name="_pageNumber">page number</param>
+        /// <param name="_printer">printer</param>
+        /// <param name="_printManager">print manager</param>
+        /// <param name="_scale">preview scale; the scale used is written back</param>
+        /// <returns>preview result</returns>
+        string Preview(int _pageNumber, object _printer, DRAROVEL_PrintManagerAbstract _printManager, ref double _scale);
+
+        /// <summary>
+        /// Preview a page of a custom page template at a scale.
+        /// </summary>
+        /// <param name="_pageNumber">page number</param>
+        /// <param name="_printer">printer</param>
+        /// <param name="_printManager">print manager</param>
+        /// <param name="_customPage">custom page template</param>
+        /// <param name="_scale">preview scale; the scale used is written back</param>
+        /// <returns>preview result</returns>
+        string Preview(int _pageNumber, object _printer, DRAROVEL_PrintManagerAbstract _printManager, string _customPage, ref double _scale);
+
+        /// <summary>
         /// Print on a printer.
         /// </summary>
         /// <param name="_printer">printer</param>
