@@ -300,6 +300,22 @@ namespace LorlaRel.RENNORIX.WinForms
                 oScrollBox.CopyToClipboard() ;
         }
 
+        /// <summary>
+        ///   Handle an event of a subscribed object: when the viewer is going away
+        ///   (event 0, as in the other WinForms controls) the shown shape is dropped.
+        /// </summary>
+        /// <param name="_sender">sender object</param>
+        /// <param name="_event">event type</param>
+        /// <param name="_context">event context</param>
+        public void SubscribedEvent( object _sender, int _event, object _context )
+        {
+            switch ( _event ) {
+                case 0 :            // viewer destroy
+                    Clear() ;
+                    break ;
+            }
+        }
+
         #endregion Public Methods
 
         #region Internal
