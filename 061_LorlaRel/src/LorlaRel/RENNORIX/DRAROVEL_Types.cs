@@ -592,7 +592,10 @@ namespace LorlaRel.RENNORIX {
     DateTime,
     Memo,
     Blob,
-    Object
+    Object,
+    Geometry,
+    GUID,
+    Path
   }
 
   /// <summary>

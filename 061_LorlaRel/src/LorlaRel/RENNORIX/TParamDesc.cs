@@ -84,7 +84,7 @@ namespace LorlaRel.RENNORIX
             if (FValueSize > 0)
             {
                 FValue = Marshal.AllocHGlobal(FValueSize * FDMLSize);
-                __Global.FillBufOCI(FValue, FValueSize * FDMLSize, 0);
+                __Global.FillBytes(FValue, FValueSize * FDMLSize, 0);
             }
             // The indicators are 16-bit flags, one per row, and all rows start as NULL (-1).
             // Filling the bytes with 255 gives -1 in every Int16.
@@ -92,7 +92,7 @@ namespace LorlaRel.RENNORIX
             if (FDMLSize > 1)
             {
                 FIndicator = Marshal.AllocHGlobal(2 * FDMLSize);
-                __Global.FillBufOCI(FIndicator, 2 * FDMLSize, 255);
+                __Global.FillBytes(FIndicator, 2 * FDMLSize, 255);
             }
             else
             {
@@ -127,12 +127,12 @@ namespace LorlaRel.RENNORIX
 
                     // The elem_info and ordinates collections are created once per row here.
                     // SetObject then trims and refills them instead of recreating them.
-                    __Global.checkError(__Global.OCIObjectNew(FOwner.FConnection.hEnv,
+                    __Global.CheckOciError(__Global.OCIObjectNew(FOwner.FConnection.hEnv,
                         FOwner.FConnection.hError, FOwner.FConnection.hSvcCtx, 247,
                         FOwner.FConnection.hElemArrayTDO, 0, 10, 0, ref geom.sdo_elem_info),
                         FOwner.hError, FOwner.FConnection.FIsUnicode);
 
-                    __Global.checkError(__Global.OCIObjectNew(FOwner.FConnection.hEnv,
+                    __Global.CheckOciError(__Global.OCIObjectNew(FOwner.FConnection.hEnv,
                         FOwner.FConnection.hError, FOwner.FConnection.hSvcCtx, 247,
                         FOwner.FConnection.hOrdnArrayTDO, 0, 10, 0, ref geom.sdo_ordinates),
                         FOwner.hError, FOwner.FConnection.FIsUnicode);
@@ -161,7 +161,7 @@ namespace LorlaRel.RENNORIX
                         IntPtr lob = IntPtr.Zero;
                         // Each row gets its own LOB locator descriptor, which must be released
                         // with OCIDescriptorFree rather than FreeHGlobal.
-                        __Global.checkError(__Global.OCIDescriptorAlloc(FOwner.FConnection.hEnv, ref lob, OCI.OCI_DTYPE_LOB, 0, 0),
+                        __Global.CheckOciError(__Global.OCIDescriptorAlloc(FOwner.FConnection.hEnv, ref lob, (uint)OciHandleType.OCI_DTYPE_LOB, 0, 0),
                             FOwner.hError, FOwner.FConnection.FIsUnicode);
                         Marshal.WriteIntPtr(p, lob);
                     }
@@ -207,7 +207,7 @@ namespace LorlaRel.RENNORIX
                         IntPtr p = FValue + i * FValueSize;
                         IntPtr loc = Marshal.ReadIntPtr(p);
                         if (__Global.AssignedPtr(loc))
-                            __Global.OCIDescriptorFree(loc, OCI.OCI_DTYPE_LOB);
+                            __Global.OCIDescriptorFree(loc, (uint)OciHandleType.OCI_DTYPE_LOB);
                     }
                 }
 
@@ -260,11 +260,11 @@ namespace LorlaRel.RENNORIX
                     IntPtr loc = Marshal.StringToHGlobalUni(_value);
                     try
                     {
-                        __Global.CopyBufferOCI(loc, p, (UInt32)(l * 2));
+                        __Global.MoveBytes(loc, p, (UInt32)(l * 2));
                     }
                     finally
                     {
-                        __Global.FreeString(loc);
+                        __Global.FreeHGlobal(loc);
                     }
                     // Writes a two-byte zero terminator just after the copied characters.
                     Marshal.WriteInt16(p, l * 2, 0);
@@ -278,11 +278,11 @@ namespace LorlaRel.RENNORIX
                     IntPtr loc = Marshal.StringToHGlobalAnsi(_value);
                     try
                     {
-                        __Global.CopyBufferOCI(loc, p, (UInt32)l);
+                        __Global.MoveBytes(loc, p, (UInt32)l);
                     }
                     finally
                     {
-                        __Global.FreeString(loc);
+                        __Global.FreeHGlobal(loc);
                     }
                     Marshal.WriteByte(p, l, 0);
                     SetNull(_index, false);
@@ -311,7 +311,7 @@ namespace LorlaRel.RENNORIX
             IntPtr p = FValue + _index * FValueSize;
             Int64 l = _value;
             // The value is stored as an 8-byte signed integer converted into the row's OCINumber.
-            __Global.checkError(__Global.OCINumberFromInt(FOwner.hError, ref l, 8, OCI.OCI_NUMBER_SIGNED, p),
+            __Global.CheckOciError(__Global.OCINumberFromInt(FOwner.hError, ref l, 8, (uint)OciNumberFlags.OCI_NUMBER_SIGNED, p),
                 FOwner.hError, FOwner.FConnection.FIsUnicode);
             SetNull(_index, false);
         }
@@ -390,7 +390,7 @@ namespace LorlaRel.RENNORIX
                         Marshal.WriteInt64(p, i);
                         break;
                     case TDataType.DateTime :
-                        __Global.FillBufOCI(p, FValueSize, 0);
+                        __Global.FillBytes(p, FValueSize, 0);
                         break;
                     case TDataType.Memo :
                     case TDataType.Blob :
@@ -437,8 +437,8 @@ namespace LorlaRel.RENNORIX
             {
                 ind.sdo_srid = 0;
                 Int64 l = sdo.Srid;
-                __Global.checkError(__Global.OCINumberFromInt(FOwner.hError, ref l, 4,
-                    OCI.OCI_NUMBER_SIGNED, __Global.PtrToBufferOCI(geom.sdo_srid.buf, 0)),
+                __Global.CheckOciError(__Global.OCINumberFromInt(FOwner.hError, ref l, 4,
+                    (uint)OciNumberFlags.OCI_NUMBER_SIGNED, __Global.AddressOfElement(geom.sdo_srid.buf, 0)),
                     FOwner.hError, FOwner.FConnection.FIsUnicode);
             }
 
@@ -454,12 +454,12 @@ namespace LorlaRel.RENNORIX
                 ind.sdo_elem_info = -1;
                 ind.sdo_ordinates = -1;
                 d = sdo.Point.X;
-                __Global.checkError(__Global.OCINumberFromReal(FOwner.hError, ref d, 8,
-                    __Global.PtrToBufferOCI(geom.sdo_point.x.buf, 0)),
+                __Global.CheckOciError(__Global.OCINumberFromReal(FOwner.hError, ref d, 8,
+                    __Global.AddressOfElement(geom.sdo_point.x.buf, 0)),
                     FOwner.hError, FOwner.FConnection.FIsUnicode);
                 d = sdo.Point.Y;
-                __Global.checkError(__Global.OCINumberFromReal(FOwner.hError, ref d, 8,
-                    __Global.PtrToBufferOCI(geom.sdo_point.y.buf, 0)),
+                __Global.CheckOciError(__Global.OCINumberFromReal(FOwner.hError, ref d, 8,
+                    __Global.AddressOfElement(geom.sdo_point.y.buf, 0)),
                     FOwner.hError, FOwner.FConnection.FIsUnicode);
                 // A GType in the 2000s means a 2-D geometry, so Z is sent as NULL. For example,
                 // 2001 / 1000 = 2.
@@ -468,63 +468,64 @@ namespace LorlaRel.RENNORIX
                 else
                 {
                     d = sdo.Point.Z;
-                    __Global.checkError(__Global.OCINumberFromReal(FOwner.hError, ref d, 8,
-                        __Global.PtrToBufferOCI(geom.sdo_point.z.buf, 0)),
+                    __Global.CheckOciError(__Global.OCINumberFromReal(FOwner.hError, ref d, 8,
+                        __Global.AddressOfElement(geom.sdo_point.z.buf, 0)),
                         FOwner.hError, FOwner.FConnection.FIsUnicode);
                     ind.sdo_point.z = 0;
                 }
             }
             else
             {
-                ind.sdo_point._atomic = OCI.OCI_IND_NULL;
+                ind.sdo_point._atomic = (short)OciInd.OCI_IND_NULL;
                 ind.sdo_elem_info = 0;
                 ind.sdo_ordinates = 0;
                 //Trim arrays
                 Int32 sz = 0;
                 // The collections are trimmed to empty first, so values left from an earlier row
                 // binding are not kept ahead of the new ones.
-                __Global.checkError(__Global.OCICollSize(FOwner.FConnection.hEnv,
+                __Global.CheckOciError(__Global.OCICollSize(FOwner.FConnection.hEnv,
                     FOwner.FConnection.hError, geom.sdo_elem_info, ref sz),
                     FOwner.hError, FOwner.FConnection.FIsUnicode);
-                __Global.checkError(__Global.OCICollTrim(FOwner.FConnection.hEnv,
+                __Global.CheckOciError(__Global.OCICollTrim(FOwner.FConnection.hEnv,
                     FOwner.FConnection.hError, sz, geom.sdo_elem_info),
                     FOwner.hError, FOwner.FConnection.FIsUnicode);
-                __Global.checkError(__Global.OCICollSize(FOwner.FConnection.hEnv,
+                __Global.CheckOciError(__Global.OCICollSize(FOwner.FConnection.hEnv,
                     FOwner.FConnection.hError, geom.sdo_ordinates, ref sz),
                     FOwner.hError, FOwner.FConnection.FIsUnicode);
-                __Global.checkError(__Global.OCICollTrim(FOwner.FConnection.hEnv,
+                __Global.CheckOciError(__Global.OCICollTrim(FOwner.FConnection.hEnv,
                     FOwner.FConnection.hError, sz, geom.sdo_ordinates),
                     FOwner.hError, FOwner.FConnection.FIsUnicode);
 
                 // A single OCINumber scratch buffer is reused, because OCICollAppend takes each
                 // element from it.
                 OCINumber num = new OCINumber();
+                num.buf = new Byte[22];
                 for (int i = 0; i < sdo.ElemInfoLen; i++)
                 {
                     Int64 l = sdo.ElemInfo[i];
-                    __Global.checkError(__Global.OCINumberFromInt(FOwner.FConnection.hError, ref l, 4,
-                        OCI.OCI_NUMBER_SIGNED, __Global.PtrToBufferOCI(num.buf, 0)),
+                    __Global.CheckOciError(__Global.OCINumberFromInt(FOwner.FConnection.hError, ref l, 4,
+                        (uint)OciNumberFlags.OCI_NUMBER_SIGNED, __Global.AddressOfElement(num.buf, 0)),
                         FOwner.hError, FOwner.FConnection.FIsUnicode);
-                    __Global.checkError(__Global.OCICollAppend(FOwner.FConnection.hEnv, FOwner.FConnection.hError, 
-                        __Global.PtrToBufferOCI(num.buf, 0), 0, geom.sdo_elem_info),
+                    __Global.CheckOciError(__Global.OCICollAppend(FOwner.FConnection.hEnv, FOwner.FConnection.hError, 
+                        __Global.AddressOfElement(num.buf, 0), 0, geom.sdo_elem_info),
                         FOwner.hError, FOwner.FConnection.FIsUnicode);
                 }
 
                 for (int i = 0; i < sdo.CoordsLen; i++)
                 {
                     d = sdo.Coords[i];
-                    __Global.checkError(__Global.OCINumberFromReal(FOwner.FConnection.hError, ref d, 8,
-                        __Global.PtrToBufferOCI(num.buf, 0)),
+                    __Global.CheckOciError(__Global.OCINumberFromReal(FOwner.FConnection.hError, ref d, 8,
+                        __Global.AddressOfElement(num.buf, 0)),
                         FOwner.hError, FOwner.FConnection.FIsUnicode);
-                    __Global.checkError(__Global.OCICollAppend(FOwner.FConnection.hEnv, FOwner.FConnection.hError, 
-                        __Global.PtrToBufferOCI(num.buf, 0), 0, geom.sdo_ordinates),
+                    __Global.CheckOciError(__Global.OCICollAppend(FOwner.FConnection.hEnv, FOwner.FConnection.hError, 
+                        __Global.AddressOfElement(num.buf, 0), 0, geom.sdo_ordinates),
                         FOwner.hError, FOwner.FConnection.FIsUnicode);
                 }
             }
 
             Int64 i1 = sdo.GType;
-            __Global.checkError(__Global.OCINumberFromInt(FOwner.FConnection.hError, ref i1, 4,
-                    OCI.OCI_NUMBER_SIGNED, __Global.PtrToBufferOCI(geom.sdo_gtype.buf, 0)),
+            __Global.CheckOciError(__Global.OCINumberFromInt(FOwner.FConnection.hError, ref i1, 4,
+                    (uint)OciNumberFlags.OCI_NUMBER_SIGNED, __Global.AddressOfElement(geom.sdo_gtype.buf, 0)),
                     FOwner.hError, FOwner.FConnection.FIsUnicode);
 
 
@@ -548,7 +549,7 @@ namespace LorlaRel.RENNORIX
         {
             IntPtr p = Marshal.ReadIntPtr(FValue + _index * FValueSize);
             Int32 b = 0;
-            __Global.checkError(__Global.OCILobLocatorIsInit(FOwner.FConnection.hEnv,
+            __Global.CheckOciError(__Global.OCILobLocatorIsInit(FOwner.FConnection.hEnv,
                 FOwner.FConnection.hError, p, ref b),
                 FOwner.hError, FOwner.FConnection.FIsUnicode);
             // The write is skipped unless the locator is initialized, meaning the statement has
@@ -557,7 +558,7 @@ namespace LorlaRel.RENNORIX
             {
                 // Trimming to zero first makes the LOB hold exactly the new bytes, with no tail
                 // left from older contents.
-                __Global.checkError(__Global.OCILobTrim(FOwner.FConnection.hSvcCtx,
+                __Global.CheckOciError(__Global.OCILobTrim(FOwner.FConnection.hSvcCtx,
                     FOwner.hError, p, 0),
                     FOwner.hError, FOwner.FConnection.FIsUnicode);
                 // LOB offsets are 1-based. An empty or null array leaves the LOB empty after the
@@ -568,8 +569,8 @@ namespace LorlaRel.RENNORIX
 
                 if (bufLen > 0)
                 {
-                    __Global.checkError(__Global.OCILobWrite(FOwner.FConnection.hSvcCtx, FOwner.hError,
-                        p, ref l, offset, __Global.PtrToBufferOCI(FBlobData[_index], 0), bufLen, 0, 0, 0, 0, 1),
+                    __Global.CheckOciError(__Global.OCILobWrite(FOwner.FConnection.hSvcCtx, FOwner.hError,
+                        p, ref l, offset, __Global.AddressOfElement(FBlobData[_index], 0), bufLen, 0, 0, 0, 0, 1),
                         FOwner.hError, FOwner.FConnection.FIsUnicode);
                 }
             }
@@ -579,7 +580,7 @@ namespace LorlaRel.RENNORIX
         public String GetString(Int32 _index)
         {
             IntPtr p = FValue + _index * FValueSize;
-            String s = __Global.PtrToStringOCI(p, FValueSize, FOwner.FConnection.FIsUnicode);
+            String s = __Global.PtrToStringMax(p, FValueSize, FOwner.FConnection.FIsUnicode);
             return s;
         }
 
@@ -601,8 +602,8 @@ namespace LorlaRel.RENNORIX
         {
             IntPtr p = FValue + _index * FValueSize;
             Int64 i = 0;
-            __Global.checkError(__Global.OCINumberToInt(FOwner.hError,
-                p, 8, OCI.OCI_NUMBER_SIGNED, ref i),
+            __Global.CheckOciError(__Global.OCINumberToInt(FOwner.hError,
+                p, 8, (uint)OciNumberFlags.OCI_NUMBER_SIGNED, ref i),
                 FOwner.hError, FOwner.FConnection.FIsUnicode);
             return i;
         }
