@@ -594,7 +594,8 @@ namespace LorlaRel.RENNORIX {
     Blob,
     Object,
     Geometry,
-    GUID
+    GUID,
+    Path
   }
 
   /// <summary>
