@@ -13,7 +13,7 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     /// Implementation of a GML layer.
     /// </summary>
-    public class DRAROVEL_LayerGML : DRAROVEL_LayerVector
+    public partial class DRAROVEL_LayerGML : DRAROVEL_LayerVector
     {
         private const String GML_FILE_DESCRIPTION = "Geographic Markup Language (GML)";
 
