@@ -495,7 +495,10 @@ namespace LorlaRel.RENNORIX
         Raster = 8192,
         Treeless = 16384,
         LayerNative = 32768,
-        Wmts = 65536
+        Wmts = 65536,
+        Dim2 = 131072,
+        Dim3 = 262144,
+        Cached = 524288
     } // DRAROVEL_LayerSubType
 
     public enum DRAROVEL_LayerTiledMode

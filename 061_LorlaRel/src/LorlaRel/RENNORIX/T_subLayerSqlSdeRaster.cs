@@ -1571,7 +1571,7 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
         public T_subLayerSqlSdeRaster()
         {
-            FSubType |= DRAROVEL_LayerSubType.LayerNative;
+            FSubType |= (int)DRAROVEL_LayerSubType.LayerNative;
             FRasterBandList= new LorlaRel.RTL.TObjectList<object>();
             FCacheMode = true;
             FCacheList= new LorlaRel.RENNORIX.T_SDECacheList(this);

@@ -23,6 +23,14 @@ namespace LorlaRel.RENNORIX.PVL
             /// <inheritdoc/>
             public override System.Type ActualType() { return typeof(DRAROVEL_PvlContext); }
 
+            /// <summary>
+            /// Creates the platform form of an older-generation generic form; its body is lost
+            /// from the tree, so it raises.
+            /// </summary>
+            public virtual DRAROVEL_PvlGenericFormAbstract InitializeForm(Object _owner, DRAROVEL_PvlGenericFormAbstract _master) {
+                throw new EGIS_Exception("DRAROVEL_PvlContext.InitializeForm is lost from this build", "DRAROVEL_PvlContext", 0);
+            }
+
 		    /// <summary>
 		    /// Constructor.
 		    /// </summary>
