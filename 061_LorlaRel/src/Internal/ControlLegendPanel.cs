@@ -52,7 +52,7 @@ namespace Internal
 		internal int       llefbot      ;
 		internal int       lcontrolcount;
 		internal string    lname        ;
-		protected internal DRAROVEL_ControlLegendForm parentcontrol ;
+		protected internal LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlLegendForm parentcontrol ;
 #endregion
 #region protected methods internal
 		protected internal virtual bool fget_HasPreview()
@@ -545,7 +545,7 @@ namespace Internal
 		/// Constructor.
 		/// </summary>
 		/// <param name="parent">parent legend form</param>
-		public ControlLegendPanel( DRAROVEL_ControlLegendForm parent )
+		public ControlLegendPanel( LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlLegendForm parent )
 		{
 			this.AutoScroll = true ;
 			parentcontrol = parent;

@@ -518,7 +518,7 @@ namespace Internal {
         }
 
         /// <inheritdoc/>
-        public override DRAROVEL_PvlBase.MetaClass GetMetaClass(){
+        public override DRAROVEL_PvlControl.MetaClass GetMetaClass(){
             // Returns the shared metaclass instance, so type lookups resolve to this class.
             return MetaClass.Instance;
         }

@@ -1,6 +1,6 @@
 namespace Internal {
 #pragma warning disable 1591
-	internal class LegendFormQueryPanel : neV {
+	internal class LegendFormQueryPanel : LegendSectionPage {
 
 		#region Private
 
@@ -18,10 +18,10 @@ namespace Internal {
 		{
 			base.doCreate( context ) ;
 
-			lblQuery = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlLabel( jAUg.Context ) ;
-			srchQuery = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlSearchBox( jAUg.Context ) ;
-			lblLegend = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlLabel( jAUg.Context ) ;
-			edtLegend = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEdit( jAUg.Context ) ;
+			lblQuery = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlLabel( grpSection.Context ) ;
+			srchQuery = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlSearchBox( grpSection.Context ) ;
+			lblLegend = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlLabel( grpSection.Context ) ;
+			edtLegend = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEdit( grpSection.Context ) ;
 		}
 
 		public override void Place( int clientWidth           ,
@@ -46,16 +46,16 @@ namespace Internal {
 
 			// The controls are stacked top to bottom, each placed below the previous one with the
 			// same width, starting from the margin-reduced panel width.
-			lblQuery.Place( jAUg.Width - 2 * jAUg.Context.HMargin, 0, null, jAUg.Context.HMargin, UAUM, jAUg.Context.VMargin ) ;
-			srchQuery.Place( lblQuery.Width, 0, null, jAUg.Context.HMargin, lblQuery, jAUg.Context.VSpace );
-			lblLegend.Place( srchQuery.Width, 0, null, jAUg.Context.HMargin, srchQuery, jAUg.Context.VSpace );
-			edtLegend.Place( lblLegend.Width, 0, null, jAUg.Context.HMargin, lblLegend, jAUg.Context.VSpace );
+			lblQuery.Place( grpSection.Width - 2 * grpSection.Context.HMargin, 0, null, grpSection.Context.HMargin, btnMaxClear, grpSection.Context.VMargin ) ;
+			srchQuery.Place( lblQuery.Width, 0, null, grpSection.Context.HMargin, lblQuery, grpSection.Context.VSpace );
+			lblLegend.Place( srchQuery.Width, 0, null, grpSection.Context.HMargin, srchQuery, grpSection.Context.VSpace );
+			edtLegend.Place( lblLegend.Width, 0, null, grpSection.Context.HMargin, lblLegend, grpSection.Context.VSpace );
 
 			// The panel height ends one vertical margin below the legend edit, and the form area
 			// height below is derived from it.
-			jAUg.Height = edtLegend.Top + edtLegend.Height + jAUg.Context.VMargin ;
+			grpSection.Height = edtLegend.Top + edtLegend.Height + grpSection.Context.VMargin ;
 
-			oForm.uA5o.Height = jAUg.Top + jAUg.Height + self.Context.VMargin ;
+			oForm.currentPanel.Height = grpSection.Top + grpSection.Height + self.Context.VMargin ;
 		}
 
 		#endregion
@@ -71,8 +71,8 @@ namespace Internal {
 			if ( oMVC.SectionCount == 0 )
 				return ;
 
-			yAvF.Query  = srchQuery.Text ;
-			yAvF.Legend = edtLegend.Text ;
+			oMVC.Section.Query  = srchQuery.Text ;
+			oMVC.Section.Legend = edtLegend.Text ;
 		}
 
 		protected internal override void initData()
@@ -88,7 +88,7 @@ namespace Internal {
 			self.lockUpdates() ;
 			try
 			{
-			   yAvF.Callback = doCallback ;
+			   oMVC.Section.Callback = doCallback ;
 
 			   lblQuery.Caption = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_QUERY  ) ;
 			   lblLegend.Caption = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_LEGEND ) ;
@@ -96,7 +96,7 @@ namespace Internal {
 			   srchQuery.OnChange = doQueryChange;
 			   srchQuery.DropDownParent = oForm ;
 
-			   oForm.eALv( srchQuery ) ;
+			   oForm.fillSearchBox( srchQuery ) ;
 
 			   // The edit is cleared before its change handler is attached, so this reset does not
 			   // go through doLegendChange.
@@ -105,10 +105,10 @@ namespace Internal {
 
 			   // The query is assigned before the legend, so the stored legend is the value left
 			   // in the edit even if the query change copies itself into it.
-			   srchQuery.Text = yAvF.Query ;
-			   edtLegend.Text = yAvF.Legend ;
+			   srchQuery.Text = oMVC.Section.Query ;
+			   edtLegend.Text = oMVC.Section.Legend ;
 
-			   yAvF.DoVisibleClick() ;
+			   oMVC.Section.DoVisibleClick() ;
 			}
 			finally {
 				self.unlockUpdates() ;
@@ -119,18 +119,18 @@ namespace Internal {
 		{
 			LorlaRel.RENNORIX.PVL.DRAROVEL_PvlTreeNode nd ;
 
-			nd = oForm.kA5q.Selected ;
+			nd = oForm.navigationPanel.Selected ;
 			if ( nd == null ) return ;
 			var parentNd = nd.Parent ;
 			if ( parentNd == null ) return ;
 			// Only nodes directly under the tree root get a caption here. An empty legend falls
 			// back to the section resource text plus a one-based index, so SectionIndex 0 gives
 			// "<section text> 1".
-			if ( (object)parentNd == (object)oForm.kA5q.Root )
+			if ( (object)parentNd == (object)oForm.navigationPanel.Root )
 			   if ( LorlaRel.RTL.__Global.IsStringEmpty( edtLegend.Text ) )
 				  nd.Caption = LorlaRel.RTL.__Global.Format( "%s %d",
 										new object[] { LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_SECTION  ),
-													   oForm.iA5T.SectionIndex + 1 } ) ;
+													   oForm.layerLegendMVC.SectionIndex + 1 } ) ;
 			   else
 				  nd.Caption = edtLegend.Text ;
 		}
@@ -151,12 +151,12 @@ namespace Internal {
 
 		protected internal void doQueryChange(object _sender )
 		{
-			yAvF.DoQueryChange();
+			oMVC.Section.DoQueryChange();
 		}
 
 		protected internal void doLegendChange(object _sender )
 		{
-			yAvF.DoLegendChange();
+			oMVC.Section.DoLegendChange();
 		}
 		public LegendFormQueryPanel(   LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext              _context,
 						   LorlaRel.RENNORIX.DRAROVEL_ControlLegendFormMVC _mvc,
@@ -167,7 +167,7 @@ namespace Internal {
 
 		#endregion
 
-		public override LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase.MetaClass GetMetaClass()
+		public override LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControl.MetaClass GetMetaClass()
 		{
 			return MetaClass.Instance;
 		}
@@ -203,7 +203,7 @@ namespace Internal {
 
 		#endregion
 
-		public new class MetaClass : neV.MetaClass {
+		public new class MetaClass : LegendSectionPage.MetaClass {
 			#region static_fields
 
 			public new static readonly LegendFormQueryPanel.MetaClass Instance;

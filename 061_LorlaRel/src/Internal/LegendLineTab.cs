@@ -11,7 +11,7 @@ namespace Internal
   ///     Implement a tab in Legend.
   ///   </para>
   /// </summary>
-  internal class LegendLineTab : sNz
+  internal class LegendLineTab : T_Panel
   {
       private const int LEGEND_EVENT_ITEM_CHANGED = 60;
       private const int LEGEND_EVENT_DOPATTERNCHANGE = 100;
@@ -400,7 +400,7 @@ namespace Internal
       }
 
       /// <inheritdoc/>
-      public override DRAROVEL_PvlBase.MetaClass GetMetaClass()
+      public override DRAROVEL_PvlControl.MetaClass GetMetaClass()
       {
           return MetaClass.Instance;
       }
@@ -408,7 +408,7 @@ namespace Internal
       /// <summary>
       ///   Metaclass for an instance.
       /// </summary>
-      public new class MetaClass : sNz.MetaClass
+      public new class MetaClass : T_Panel.MetaClass
       {
           /// <summary>
           /// Only instance of meta class.

@@ -764,7 +764,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
     ///   control owner
     /// </param>
     public LegendPanelAbstract(
-                DRAROVEL_ControlLegendForm _viewer
+                LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlLegendForm _viewer
               ) : base()
     {
         // Scrolling lets a derived panel hold more controls than fit in the 256 x 256 starting
@@ -803,7 +803,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
 
     private string itemText ;
 
-    protected DRAROVEL_ControlLegendForm legendForm ;
+    protected LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlLegendForm legendForm ;
 
     public string GetItemText() {
       return itemText ;

@@ -3,7 +3,7 @@ using System;
 namespace Internal
 {
 	#region Internal
-	internal class LegendSectionPage : sNz
+	internal class LegendSectionPage : LorlaRel.RENNORIX.PVL.T_Panel
 	{
 	    protected LorlaRel.RENNORIX.PVL.DRAROVEL_PvlGroupBox grpSection;
 	    protected LorlaRel.RENNORIX.PVL.DRAROVEL_PvlCheckBox chkVisible;
@@ -107,7 +107,7 @@ namespace Internal
 	      // The group and the hosting panel grow to fit the last row, so this must run after the
 	      // Clear buttons are placed.
 	      grpSection.Height = btnMaxClear.Top +btnMaxClear.Height +ctx.VMargin;
-	      oForm.uA5o.Height = grpSection.Top +grpSection.Height +self.Context.VMargin;
+	      oForm.currentPanel.Height = grpSection.Top +grpSection.Height +self.Context.VMargin;
 	    }
 
 	    // Save all control parameters to the class parameters
@@ -502,7 +502,7 @@ namespace Internal
 	    /// This returns the shared metaclass instance, which is built once by the static
 	    /// constructor.
 	    /// </summary>
-	    public override LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase.MetaClass GetMetaClass()
+	    public override LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControl.MetaClass GetMetaClass()
 	    {
 	      return LegendSectionPage.MetaClass.Instance;
 	    }
@@ -599,7 +599,7 @@ namespace Internal
 	
 		#region MetaClass
 		#pragma warning disable 1591
-		public class MetaClass : sNz.MetaClass
+		public class MetaClass : LorlaRel.RENNORIX.PVL.T_Panel.MetaClass
 	    {
 	      #pragma warning disable 0067 // Disable never used warning
 	      #pragma warning disable 0649 // Disable never set warning

@@ -192,7 +192,7 @@ namespace LorlaRel.RENNORIX.PVL
                     // points, line gives arcs, area gives polygons. Any other page gives Unknown.
                     if (currentPanel is global::Internal.Pec)
                         tp = DRAROVEL_ShapeType.Point;
-                    else if (currentPanel is Internal.QeM)
+                    else if (currentPanel is global::Internal.LegendLineTab)
                         tp = DRAROVEL_ShapeType.Arc;
                     else if (currentPanel is global::Internal.Ley)
                         tp = DRAROVEL_ShapeType.Polygon;
@@ -704,11 +704,11 @@ namespace LorlaRel.RENNORIX.PVL
                     switch (selIndex)
                     {
                         case 0:
-                            currentPanel = new Internal.oNv(scrollPanel.Context, this.layerLegendMVC, this);
+                            currentPanel = new global::Internal.T_PanelGeneral(scrollPanel.Context, this.layerLegendMVC, this);
                             break;
 
                         case 1:
-                            currentPanel = new Internal.RN3(scrollPanel.Context, this.layerLegendMVC, this);
+                            currentPanel = new global::Internal.T_PanelSections(scrollPanel.Context, this.layerLegendMVC, this);
                             break;
 
                         default:
@@ -756,9 +756,9 @@ namespace LorlaRel.RENNORIX.PVL
                     }
 
                     if (layerLegendMVC.IsVector)
-                        currentPanel = new Internal.deQ(scrollPanel.Context, this.layerLegendMVC, this);
+                        currentPanel = new global::Internal.LegendFormQueryPanel(scrollPanel.Context, this.layerLegendMVC, this);
                     else
-                        currentPanel = new Internal.neV(scrollPanel.Context, this.layerLegendMVC, this);
+                        currentPanel = new global::Internal.LegendSectionPage(scrollPanel.Context, this.layerLegendMVC, this);
 
                     iPrevIndex = navigationPanel.SelectedIndex - 2;
                     stPrevParam = "";
@@ -796,7 +796,7 @@ namespace LorlaRel.RENNORIX.PVL
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_MARKER)))
                         currentPanel = new global::Internal.Pec(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_LINE)))
-                        currentPanel = new Internal.QeM(scrollPanel.Context, this.layerLegendMVC, this);
+                        currentPanel = new global::Internal.LegendLineTab(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_AREA)))
                         currentPanel = new global::Internal.Ley(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_LABEL)))
