@@ -118,41 +118,41 @@ namespace Internal
 	      if( oMVC.SectionCount==0 ) return;
 
 	      // section visibility
-	      yAvF.Visible = chkVisible.Checked;
+	      oMVC.Section.Visible = chkVisible.Checked;
 
 	      // section scale range
 	      if( oMVC.Section.UseLevels ) {
 	        // A level that does not parse falls back to 1; the scale branch below uses 0 instead,
 	        // so the two modes have different lower defaults.
 	        try {
-	          yAvF.MinLevel = LorlaRel.RTL.__Global.DotStrToFloat( cmbMinLevel.Text );
+	          oMVC.Section.MinLevel = LorlaRel.RTL.__Global.DotStrToFloat( cmbMinLevel.Text );
 	        }
 	        catch( Exception ) {
-	          yAvF.MinLevel = 1;
+	          oMVC.Section.MinLevel = 1;
 	        }
 	        try {
 	          // A level that does not parse falls back to 30, which is outside the 0 to 22 range
 	          // the level lists offer.
-	          yAvF.MaxLevel = LorlaRel.RTL.__Global.DotStrToFloat( cmbMaxLevel.Text );
+	          oMVC.Section.MaxLevel = LorlaRel.RTL.__Global.DotStrToFloat( cmbMaxLevel.Text );
 	        }
 	        catch( Exception ) {
-	          yAvF.MaxLevel = 30;
+	          oMVC.Section.MaxLevel = 30;
 	        }
 	      }
 	      else {
 	        try {
-	          yAvF.MinScale = LorlaRel.RENNORIX.PVL.__Global.qA2l( cmbMinScale.Text, 0 );
+	          oMVC.Section.MinScale = LorlaRel.RENNORIX.PVL.__Global.qA2l( cmbMinScale.Text, 0 );
 	        }
 	        catch( Exception ) {
-	          yAvF.MinScale = 0;
+	          oMVC.Section.MinScale = 0;
 	        }
 	        try {
 	          // The upper fallback is 1.7e+308, close to the largest double, so a blank or
 	          // unparsable maximum scale stores no practical upper limit.
-	          yAvF.MaxScale = LorlaRel.RENNORIX.PVL.__Global.qA2l( cmbMaxScale.Text, 1.7e+308 );
+	          oMVC.Section.MaxScale = LorlaRel.RENNORIX.PVL.__Global.qA2l( cmbMaxScale.Text, 1.7e+308 );
 	        }
 	        catch( Exception ) {
-	          yAvF.MaxScale = 1.7e+308;
+	          oMVC.Section.MaxScale = 1.7e+308;
 	        }
 	      }
 	    }
@@ -168,7 +168,7 @@ namespace Internal
 	      self.lockUpdates();
 	      try {
 	        // fill GUI data
-	        yAvF.Callback = new LorlaRel.RENNORIX.DRAROVEL_ControlLegendCallbackEvent( doCallback );
+	        oMVC.Section.Callback = new LorlaRel.RENNORIX.DRAROVEL_ControlLegendCallbackEvent( doCallback );
 
 	        // set caption of all controls
 	        grpSection.Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_SECTION);
@@ -264,15 +264,15 @@ namespace Internal
 	        btnMaxClear.OnClick = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent( doMaxClearClick );
 
 	        // set default values to all controls
-	        chkVisible.Checked = yAvF.Visible;
+	        chkVisible.Checked = oMVC.Section.Visible;
 
 	        // The section's UseLevels flag decides which pair of edits is shown and which stored
 	        // values are loaded; the other pair keeps its empty text.
 	        if( oMVC.Section.UseLevels ) {
 	          btnChangeMode.Caption = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_CHANGE_SCALE );
 
-	          cmbMinLevel.Text = LorlaRel.RTL.__Global.DotFloatToStr( yAvF.MinLevel );
-	          cmbMaxLevel.Text = LorlaRel.RTL.__Global.DotFloatToStr( yAvF.MaxLevel );
+	          cmbMinLevel.Text = LorlaRel.RTL.__Global.DotFloatToStr( oMVC.Section.MinLevel );
+	          cmbMaxLevel.Text = LorlaRel.RTL.__Global.DotFloatToStr( oMVC.Section.MaxLevel );
 
 	          cmbMinScale.Visible = false;
 	          cmbMaxScale.Visible = false;
@@ -285,8 +285,8 @@ namespace Internal
 	        else {
 	          btnChangeMode.Caption = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_CHANGE_LEVEL );
 
-	          cmbMinScale.Text = LorlaRel.RENNORIX.PVL.__Global.fA26( yAvF.MinScale );
-	          cmbMaxScale.Text = LorlaRel.RENNORIX.PVL.__Global.fA26( yAvF.MaxScale );
+	          cmbMinScale.Text = LorlaRel.RENNORIX.PVL.__Global.fA26( oMVC.Section.MinScale );
+	          cmbMaxScale.Text = LorlaRel.RENNORIX.PVL.__Global.fA26( oMVC.Section.MaxScale );
 
 	          cmbMinScale.Visible = true;
 	          cmbMaxScale.Visible = true;
@@ -298,8 +298,8 @@ namespace Internal
 	        }
 	        // Both change handlers run once after loading, so the Clear buttons start in a state
 	        // that matches the loaded text.
-	        yAvF.DoMinChange();
-	        yAvF.DoMaxChange();
+	        oMVC.Section.DoMinChange();
+	        oMVC.Section.DoMaxChange();
 	      }
 	      finally {
 	        self.unlockUpdates();
@@ -380,14 +380,14 @@ namespace Internal
 
 	    // Section visibility checked event
 	    protected internal void doVisibleClick( object _sender ) {
-	      yAvF.DoVisibleClick();
+	      oMVC.Section.DoVisibleClick();
 	    }
 
 	    // Minimum scale change "set minimum scale to current" button event
 	    protected internal void doMinCurrentClick( object _sender ) {
 	      // The form logic takes the value from the current map view and reports it back through
 	      // the UPDATING_MINSCALE callback.
-	      yAvF.DoMinClick();
+	      oMVC.Section.DoMinClick();
 	    }
 
 	    // Minimum scale change "set minimum scale to current (rounded)" button event
@@ -430,19 +430,19 @@ namespace Internal
 	    // Minimum scale removal button change event
 	    protected internal void doMinClearClick( object _sender ) {
 	      // The clear request goes to the form logic, which answers with CLEARED_MINSCALE.
-	      yAvF.DoMinClear();
+	      oMVC.Section.DoMinClear();
 	    }
 
 	    // Minimum scale text change event
 	    protected internal void doMinChange( object _sender ) {
 	      // This handler is shared by the scale and level edits, and the form logic decides on the
 	      // Clear button state.
-	      yAvF.DoMinChange();
+	      oMVC.Section.DoMinChange();
 	    }
 
 	    // Maximum scale change "set maximum scale to current" button event
 	    protected internal void doMaxCurrentClick( object _sender ) {
-	      yAvF.DoMaxClick();
+	      oMVC.Section.DoMaxClick();
 	    }
 
 	    // Maximum scale change "set maximum scale to current (rounded)" button event
@@ -483,13 +483,13 @@ namespace Internal
 
 	    // Maximum scale removal button change event
 	    protected internal void doMaxClearClick( object _sender ) {
-	      yAvF.DoMaxClear();
+	      oMVC.Section.DoMaxClear();
 	    }
 
 	    // Maximum scale text change event
 	    protected internal void doMaxChange( object _sender ) {
 	      // This handler is shared by the maximum scale and level edits.
-	      yAvF.DoMaxChange();
+	      oMVC.Section.DoMaxChange();
 	    }
 
 	    #region internal block (global for this file)

@@ -411,13 +411,13 @@ namespace LorlaRel.RENNORIX.PVL
         internal void initIconsList()
         {
             this.iiIcons = new DRAROVEL_PvlIconsList(this.Context);
-            this.iiIcons.AddFromResource("DRAROVEL_PVL_LEGENDFORMIMAGE_ADD", ".png");
-            this.iiIcons.AddFromResource("DRAROVEL_PVL_LEGENDFORMIMAGE_DELETE", ".png");
-            this.iiIcons.AddFromResource("DRAROVEL_PVL_LEGENDFORMIMAGE_CLEAR", ".png");
-            this.iiIcons.AddFromResource("DRAROVEL_PVL_LEGENDFORMIMAGE_BTNDOWN", ".png");
-            this.iiIcons.AddFromResource("DRAROVEL_PVL_LEGENDFORMIMAGE_BTNUP", ".png");
-            this.iiIcons.AddFromResource("DRAROVEL_PVL_LEGENDFORMIMAGE_OPEN", ".png");
-            this.iiIcons.AddFromResource("DRAROVEL_PVL_LEGENDFORMIMAGE_SAVE", ".png");
+            this.iiIcons.AddFromResource("DRAROVEL_PVL_LEGENDFORMIMAGE_ADD", DRAROVEL_PvlResourceExtension.PNG);
+            this.iiIcons.AddFromResource("DRAROVEL_PVL_LEGENDFORMIMAGE_DELETE", DRAROVEL_PvlResourceExtension.PNG);
+            this.iiIcons.AddFromResource("DRAROVEL_PVL_LEGENDFORMIMAGE_CLEAR", DRAROVEL_PvlResourceExtension.PNG);
+            this.iiIcons.AddFromResource("DRAROVEL_PVL_LEGENDFORMIMAGE_BTNDOWN", DRAROVEL_PvlResourceExtension.PNG);
+            this.iiIcons.AddFromResource("DRAROVEL_PVL_LEGENDFORMIMAGE_BTNUP", DRAROVEL_PvlResourceExtension.PNG);
+            this.iiIcons.AddFromResource("DRAROVEL_PVL_LEGENDFORMIMAGE_OPEN", DRAROVEL_PvlResourceExtension.PNG);
+            this.iiIcons.AddFromResource("DRAROVEL_PVL_LEGENDFORMIMAGE_SAVE", DRAROVEL_PvlResourceExtension.PNG);
 
             this.btnAdd = new DRAROVEL_PvlIconButton(this.Context);
             this.btnAdd.IconsList = this.iiIcons;
@@ -700,7 +700,7 @@ namespace LorlaRel.RENNORIX.PVL
                     this.btnDelete.Enabled = false;
                     this.btnDown.Enabled = false;
                     this.btnUp.Enabled = false;
-                    int selIndex = navigationPanel.SelectedIndex;
+                    int selIndex = nodeIndex(navigationPanel.Selected);
                     switch (selIndex)
                     {
                         case 0:
@@ -730,23 +730,23 @@ namespace LorlaRel.RENNORIX.PVL
                     this.btnDelete.Enabled = (layerLegendMVC.SectionCount != 1);
                     // Up is disabled on the first section (tree index 2) and Down on the last
                     // child of the root.
-                    this.btnUp.Enabled = (navigationPanel.SelectedIndex != 2);
-                    this.btnDown.Enabled = (navigationPanel.SelectedIndex != (parent.Count - 1));
+                    this.btnUp.Enabled = (nodeIndex(navigationPanel.Selected) != 2);
+                    this.btnDown.Enabled = (nodeIndex(navigationPanel.Selected) != (parent.Count - 1));
                     // Section nodes sit after the two fixed root nodes, so tree index 2 maps to
                     // section 0. For example, tree index 5 is section 3.
-                    layerLegendMVC.SectionIndex = navigationPanel.SelectedIndex - 2;
+                    layerLegendMVC.SectionIndex = nodeIndex(navigationPanel.Selected) - 2;
 
                     // If the user last viewed a sub-page such as Marker in another section, jump
                     // to the page with the same caption in this section. iPrevIndex is set before
                     // the call so that call does not trigger the jump again.
                     if (!string.IsNullOrEmpty(stPrevParam) &&
-                        (tn.Index - 2) != iPrevIndex)
+                        (nodeIndex(tn) - 2) != iPrevIndex)
                     {
                         for (int i = 0; i <= tn.Count - 1; i++)
                         {
                             if (tn[i].Caption == stPrevParam)
                             {
-                                iPrevIndex = tn.Index - 2;
+                                iPrevIndex = nodeIndex(tn) - 2;
 
                                 LegendForm_OnSelectChange(tn[i]);
                                 bSkipEvent = true;
@@ -760,7 +760,7 @@ namespace LorlaRel.RENNORIX.PVL
                     else
                         currentPanel = new global::Internal.LegendSectionPage(scrollPanel.Context, this.layerLegendMVC, this);
 
-                    iPrevIndex = navigationPanel.SelectedIndex - 2;
+                    iPrevIndex = nodeIndex(navigationPanel.Selected) - 2;
                     stPrevParam = "";
 
                     bSkipEvent = false;
@@ -775,8 +775,8 @@ namespace LorlaRel.RENNORIX.PVL
                         tn = navigationPanel.Selected;
 
                     parent = tn.Parent;
-                    if ((parent.Index - 2) != layerLegendMVC.SectionIndex)
-                        layerLegendMVC.SectionIndex = parent.Index - 2;
+                    if ((nodeIndex(parent) - 2) != layerLegendMVC.SectionIndex)
+                        layerLegendMVC.SectionIndex = nodeIndex(parent) - 2;
 
                     this.btnDelete.Enabled = false;
                     this.btnDown.Enabled = false;
@@ -789,7 +789,7 @@ namespace LorlaRel.RENNORIX.PVL
                         item.Expanded = false;
                     navigationPanel.OnSelectChange = LegendForm_OnSelectChange;
                     parent.Expanded = true;
-                    layerLegendMVC.SectionIndex = parent.Index - 2;
+                    layerLegendMVC.SectionIndex = nodeIndex(parent) - 2;
 
                     if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_RENDERER)))
                         currentPanel = new global::Internal.weF(scrollPanel.Context, this.layerLegendMVC, this);
@@ -968,7 +968,7 @@ namespace LorlaRel.RENNORIX.PVL
             layerLegendMVC.SectionMove(false);
             DRAROVEL_PvlTreeNode tn = this.navigationPanel.Root[layerLegendMVC.SectionIndex + 2];
             layerLegendMVC.SectionIndex = layerLegendMVC.SectionIndex + 1;
-            tn.MoveNode(tn.Parent, tn.Index + 1);
+            tn.MoveNode(tn.Parent, nodeIndex(tn) + 1);
             this.navigationPanel.Selected = tn;
         }
 
@@ -980,7 +980,7 @@ namespace LorlaRel.RENNORIX.PVL
             layerLegendMVC.SectionMove(true);
             DRAROVEL_PvlTreeNode tn = this.navigationPanel.Root[layerLegendMVC.SectionIndex + 2];
             layerLegendMVC.SectionIndex = layerLegendMVC.SectionIndex - 1;
-            tn.MoveNode(tn.Parent, tn.Index - 1);
+            tn.MoveNode(tn.Parent, nodeIndex(tn) - 1);
             this.navigationPanel.Selected = tn;
         }
 
@@ -1115,6 +1115,42 @@ namespace LorlaRel.RENNORIX.PVL
             // This runs after the window is unlocked, so the select handler is not blocked by the
             // lock check and builds the first section's panel.
             this.navigationPanel.Selected = this.navigationPanel.Root[2];
+        }
+
+        internal int iWindowLocks;
+
+        /// <inheritdoc/>
+        public override void LockWindow()
+        {
+            iWindowLocks++;
+            base.LockWindow();
+        }
+
+        /// <inheritdoc/>
+        public override void UnlockWindow()
+        {
+            base.UnlockWindow();
+            if (iWindowLocks > 0)
+                iWindowLocks--;
+        }
+
+        /// <summary>
+        ///   True between LockWindow and its matching UnlockWindow.
+        /// </summary>
+        internal bool IsLocked()
+        {
+            return iWindowLocks > 0;
+        }
+
+        /// <summary>
+        ///   Position of a node among the children of its parent; -1 for no node or the root.
+        ///   Under the root, 0 is General, 1 is Sections and 2 and up are the sections.
+        /// </summary>
+        internal static int nodeIndex(DRAROVEL_PvlTreeNode _node)
+        {
+            if (_node == null || _node.Parent == null)
+                return -1;
+            return _node.Parent.lstNodes.IndexOf(_node);
         }
 
         internal void showHidepreviewLayer(
