@@ -122,8 +122,8 @@ namespace Internal {
                         // The renderer is a new instance and the PPI is copied, so previews match
                         // the form's viewer without sharing its renderer. A None background keeps
                         // the bitmap transparent.
-                        viewer.Renderer = (( DRAROVEL_ControlLegendForm)oForm).oViewer.Renderer.CreateInstance();
-                        viewer.CustomPPI = (( DRAROVEL_ControlLegendForm)oForm).oViewer.PPI;
+                        viewer.Renderer = oForm.viewerWnd.Renderer.CreateInstance();
+                        viewer.CustomPPI = oForm.viewerWnd.PPI;
                         viewer.Color = DRAROVEL_Color.None;
 
                 layer = new DRAROVEL_LayerVector();
@@ -241,8 +241,8 @@ namespace Internal {
             viewer = new DRAROVEL_PvlViewerBmp( ( int)LorlaRel.RTL.__Global.RoundS(W), ( int)LorlaRel.RTL.__Global.RoundS(H));
 
             try{
-                        viewer.Renderer = (( DRAROVEL_ControlLegendForm)oForm).oViewer.Renderer.CreateInstance();
-                        viewer.CustomPPI = (( DRAROVEL_ControlLegendForm)oForm).oViewer.PPI;
+                        viewer.Renderer = oForm.viewerWnd.Renderer.CreateInstance();
+                        viewer.CustomPPI = oForm.viewerWnd.PPI;
                         viewer.Color = DRAROVEL_Color.None;
 
                 layer = new DRAROVEL_LayerVector();
@@ -334,8 +334,8 @@ namespace Internal {
                 viewer = new DRAROVEL_PvlViewerBmp( ( int)LorlaRel.RTL.__Global.RoundS(W), ( int)LorlaRel.RTL.__Global.RoundS(H));
 
             try{
-                        viewer.Renderer = (( DRAROVEL_ControlLegendForm)oForm).oViewer.Renderer.CreateInstance();
-                        viewer.CustomPPI = (( DRAROVEL_ControlLegendForm)oForm).oViewer.PPI;
+                        viewer.Renderer = oForm.viewerWnd.Renderer.CreateInstance();
+                        viewer.CustomPPI = oForm.viewerWnd.PPI;
                 viewer.Color = DRAROVEL_Color.None;
 
                 layer = new DRAROVEL_LayerVector();
@@ -433,8 +433,8 @@ namespace Internal {
                 viewer = new DRAROVEL_PvlViewerBmp( ( int)LorlaRel.RTL.__Global.RoundS(W), ( int)LorlaRel.RTL.__Global.RoundS(H));
 
             try{
-                        viewer.Renderer = (( DRAROVEL_ControlLegendForm)oForm).oViewer.Renderer.CreateInstance();
-                        viewer.CustomPPI = (( DRAROVEL_ControlLegendForm)oForm).oViewer.PPI;
+                        viewer.Renderer = oForm.viewerWnd.Renderer.CreateInstance();
+                        viewer.CustomPPI = oForm.viewerWnd.PPI;
                 viewer.Color = DRAROVEL_Color.None;
 
                 layer = new DRAROVEL_LayerVector();

@@ -71,8 +71,8 @@ namespace Internal {
 			if ( oMVC.SectionCount == 0 )
 				return ;
 
-			oMVC.Section.Query  = srchQuery.Text ;
-			oMVC.Section.Legend = edtLegend.Text ;
+			oSection.Query  = srchQuery.Text ;
+			oSection.Legend = edtLegend.Text ;
 		}
 
 		protected internal override void initData()
@@ -88,7 +88,7 @@ namespace Internal {
 			self.lockUpdates() ;
 			try
 			{
-			   oMVC.Section.Callback = doCallback ;
+			   oSection.Callback = doCallback ;
 
 			   lblQuery.Caption = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_QUERY  ) ;
 			   lblLegend.Caption = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_LEGEND ) ;
@@ -105,10 +105,10 @@ namespace Internal {
 
 			   // The query is assigned before the legend, so the stored legend is the value left
 			   // in the edit even if the query change copies itself into it.
-			   srchQuery.Text = oMVC.Section.Query ;
-			   edtLegend.Text = oMVC.Section.Legend ;
+			   srchQuery.Text = oSection.Query ;
+			   edtLegend.Text = oSection.Legend ;
 
-			   oMVC.Section.DoVisibleClick() ;
+			   oSection.DoVisibleClick() ;
 			}
 			finally {
 				self.unlockUpdates() ;
@@ -151,12 +151,12 @@ namespace Internal {
 
 		protected internal void doQueryChange(object _sender )
 		{
-			oMVC.Section.DoQueryChange();
+			oSection.DoQueryChange();
 		}
 
 		protected internal void doLegendChange(object _sender )
 		{
-			oMVC.Section.DoLegendChange();
+			oSection.DoLegendChange();
 		}
 		public LegendFormQueryPanel(   LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext              _context,
 						   LorlaRel.RENNORIX.DRAROVEL_ControlLegendFormMVC _mvc,

@@ -11,7 +11,7 @@ namespace Internal
   ///     Implement a tab in Legend.
   ///   </para>
   /// </summary>
-  internal class LegendLineTab : T_Panel
+  internal class LegendLineTab : DRAROVEL_PvlPanelLegendFormCT
   {
       private const int LEGEND_EVENT_ITEM_CHANGED = 60;
       private const int LEGEND_EVENT_DOPATTERNCHANGE = 100;
@@ -86,56 +86,56 @@ namespace Internal
           // Controls are placed relative to siblings placed earlier, so this order must be kept;
           // moving a call makes it refer to a control not yet positioned.
           lblStyle.Place(
-              tAvr, 0, null, ctx.HMargin, null, ctx.VMargin
+              iWidthThird1, 0, null, ctx.HMargin, null, ctx.VMargin
           );
           lblColor.Place(
-              zAvS, 0, lblStyle, ctx.HSpace, null, ctx.VMargin
+              iWidthThird2, 0, lblStyle, ctx.HSpace, null, ctx.VMargin
           );
           lblPattern.Place(
-              AAv4, 0, lblColor, ctx.HSpace, null, ctx.VMargin
+              iWidthThird3, 0, lblColor, ctx.HSpace, null, ctx.VMargin
           );
           cmbStyle.Place(
-              tAvr, 0, null, ctx.HMargin, lblStyle, ctx.VSpace
+              iWidthThird1, 0, null, ctx.HMargin, lblStyle, ctx.VSpace
           );
           // Custom combo boxes get their height fixed right after placement, before any control is
           // placed below them.
           customComboBoxHeight(cmbStyle);
 
           cmbColor.Place(
-              zAvS, 0, cmbStyle, ctx.HSpace, lblColor, ctx.VSpace
+              iWidthThird2, 0, cmbStyle, ctx.HSpace, lblColor, ctx.VSpace
           );
           customComboBoxHeight(cmbColor);
 
           cmbPattern.Place(
-              AAv4, 0, cmbColor, ctx.HSpace, lblPattern, ctx.VSpace
+              iWidthThird3, 0, cmbColor, ctx.HSpace, lblPattern, ctx.VSpace
           );
           customComboBoxHeight(cmbPattern);
 
           lblWidth.Place(
-              tAvr, 0, null, ctx.HMargin, cmbPattern, ctx.VSpace
+              iWidthThird1, 0, null, ctx.HMargin, cmbPattern, ctx.VSpace
           );
           // Gap and rotation labels hang below cmbColor while the width label hangs below
           // cmbPattern.
           lblSymbolGap.Place(
-              zAvS, 0, lblWidth, ctx.HSpace, cmbColor, ctx.VSpace
+              iWidthThird2, 0, lblWidth, ctx.HSpace, cmbColor, ctx.VSpace
           );
           lblSymbolRotate.Place(
-              AAv4, 0, lblSymbolGap, ctx.HSpace, cmbColor, ctx.VSpace
+              iWidthThird3, 0, lblSymbolGap, ctx.HSpace, cmbColor, ctx.VSpace
           );
           cmbWidth.Place(
-              tAvr, 0, null, ctx.HMargin, lblWidth, ctx.VSpace
+              iWidthThird1, 0, null, ctx.HMargin, lblWidth, ctx.VSpace
           );
           cmbSymbolGap.Place(
-              zAvS, 0, cmbWidth, ctx.HSpace, lblSymbolGap, ctx.VSpace
+              iWidthThird2, 0, cmbWidth, ctx.HSpace, lblSymbolGap, ctx.VSpace
           );
           cmbSymbolRotate.Place(
-              AAv4, 0, cmbSymbolGap, ctx.HSpace, lblSymbolRotate, ctx.VSpace
+              iWidthThird3, 0, cmbSymbolGap, ctx.HSpace, lblSymbolRotate, ctx.VSpace
           );
           lblSmartSize.Place(
-              tAvr, 0, null, ctx.HMargin, cmbWidth, ctx.VSpace
+              iWidthThird1, 0, null, ctx.HMargin, cmbWidth, ctx.VSpace
           );
           cmbSmartSize.Place(
-              tAvr, 0, null, ctx.HMargin, lblSmartSize, ctx.VSpace
+              iWidthThird1, 0, null, ctx.HMargin, lblSmartSize, ctx.VSpace
           );
           // The group height is taken from its lowest control, cmbSmartSize, plus the margin;
           // adding a lower control means changing this line.
@@ -146,41 +146,41 @@ namespace Internal
           grpOutline.Place(grpLine.Width, 200, null, 0, grpLine, Context.VSpace);
           ctx = grpOutline.Context;
           lblOutlineStyle.Place(
-              tAvr, 0, null, ctx.HMargin, null, ctx.VMargin
+              iWidthThird1, 0, null, ctx.HMargin, null, ctx.VMargin
           );
           lblOutlineColor.Place(
-              zAvS, 0, lblOutlineStyle, ctx.HSpace, null, ctx.VMargin
+              iWidthThird2, 0, lblOutlineStyle, ctx.HSpace, null, ctx.VMargin
           );
           lblOutlinePattern.Place(
-              AAv4, 0, lblOutlineColor, ctx.HSpace, null, ctx.VMargin
+              iWidthThird3, 0, lblOutlineColor, ctx.HSpace, null, ctx.VMargin
           );
           cmbOutlineStyle.Place(
-              tAvr, 0, null, ctx.HMargin, lblOutlineStyle, ctx.VSpace
+              iWidthThird1, 0, null, ctx.HMargin, lblOutlineStyle, ctx.VSpace
           );
           customComboBoxHeight(cmbOutlineStyle);
 
           cmbOutlineColor.Place(
-              zAvS, 0, cmbOutlineStyle, ctx.HSpace, lblOutlineColor, ctx.VSpace
+              iWidthThird2, 0, cmbOutlineStyle, ctx.HSpace, lblOutlineColor, ctx.VSpace
           );
           customComboBoxHeight(cmbOutlineColor);
 
           cmbOutlinePattern.Place(
-              AAv4, 0, cmbOutlineColor, ctx.HSpace, lblOutlinePattern, ctx.VSpace
+              iWidthThird3, 0, cmbOutlineColor, ctx.HSpace, lblOutlinePattern, ctx.VSpace
           );
           customComboBoxHeight(cmbOutlinePattern);
 
           lblOutlineWidth.Place(
-              tAvr, 0, null, ctx.HMargin, cmbOutlineStyle, ctx.VSpace
+              iWidthThird1, 0, null, ctx.HMargin, cmbOutlineStyle, ctx.VSpace
           );
           cmbOutlineWidth.Place(
-              tAvr, 0, null, ctx.HMargin, lblOutlineWidth, ctx.VSpace
+              iWidthThird1, 0, null, ctx.HMargin, lblOutlineWidth, ctx.VSpace
           );
           // The outline group ends at cmbOutlineWidth, its lowest control.
           grpOutline.Height = cmbOutlineWidth.Top + cmbOutlineWidth.Height + ctx.VMargin;
 
-          // The checkbox width is the sum of tAvr and zAvS, spanning two columns.
+          // The checkbox width is the sum of iWidthThird1 and iWidthThird2, spanning two columns.
           chkShowLegend.Place(
-              tAvr + zAvS, 0, null, Context.HMargin, grpOutline, Context.VMargin
+              iWidthThird1 + iWidthThird2, 0, null, Context.HMargin, grpOutline, Context.VMargin
           );
 
           // The tab height follows the checkbox, the lowest control on the tab.
@@ -219,7 +219,7 @@ namespace Internal
       lockUpdates();
       try
       {
-      yAvF = oMVC.Section;
+      oSection = oMVC.Section;
       lineMvc=oMVC.Line;
       // The callback is attached before the Do calls at the end so their notifications reach this
       // tab.
@@ -230,15 +230,15 @@ namespace Internal
       lblColor.Caption=__Global._rsrc(__Global.GIS_RS_LEGEND_PRM_COLOR) ;
       // Field names are assigned before each Fill, and each Value is set only after all Fills, so
       // the stored text can match a filled item.
-      cmbStyle.Fields.Assign(oForm.iA5T.FieldNames);
+      cmbStyle.Fields.Assign(oForm.layerLegendMVC.FieldNames);
       cmbStyle.FillStyle(true);
       cmbStyle.OnChange=onPatternChange;
-      cmbStyle.GetBitmapEvent=rAva;
-      cmbPattern.Fields.Assign(oForm.iA5T.FieldNames);
+      cmbStyle.GetBitmapEvent=getBitmapLine;
+      cmbPattern.Fields.Assign(oForm.layerLegendMVC.FieldNames);
       cmbPattern.FillPattern(true);
       cmbPattern.OnChange=onPatternChange;
-      cmbPattern.GetBitmapEvent=qAvn;
-      cmbColor.Fields.Assign(oForm.iA5T.FieldNames);
+      cmbPattern.GetBitmapEvent=getBitmapPattern;
+      cmbColor.Fields.Assign(oForm.layerLegendMVC.FieldNames);
       cmbColor.Fill(true, true);
       cmbColor.OnChange=onControlChange;
       lblWidth.Caption=__Global._rsrc(__Global.GIS_RS_LEGEND_PRM_WIDTH) ;
@@ -272,14 +272,14 @@ namespace Internal
       cmbOutlineStyle.Fields.Assign(oMVC.FieldNames);
       cmbOutlineStyle.FillStyle(true);
       cmbOutlineStyle.OnChange=onOutlinePatternChange;
-      cmbOutlineStyle.GetBitmapEvent=rAva;
+      cmbOutlineStyle.GetBitmapEvent=getBitmapLine;
       cmbOutlineColor.Fields.Assign(oMVC.FieldNames);
       cmbOutlineColor.Fill(true, true);
       cmbOutlineColor.OnChange=onControlChange;
       // The outline pattern gets no field names and is filled with false, unlike the line pattern.
       cmbOutlinePattern.FillPattern(false);
       cmbOutlinePattern.OnChange=onOutlinePatternChange;
-      cmbOutlinePattern.GetBitmapEvent=qAvn;
+      cmbOutlinePattern.GetBitmapEvent=getBitmapPattern;
       lblOutlineWidth.Caption=__Global._rsrc(__Global.GIS_RS_LEGEND_PRM_WIDTH) ;
       cmbOutlineWidth.Fields.Assign(oMVC.FieldNames);
       cmbOutlineWidth.Fill(false, true, true, true);
@@ -311,13 +311,13 @@ namespace Internal
       {
       // The button is disabled first and re-enabled only when there is a layer, so with no layer
       // the method returns with it left disabled and the preview params are not touched.
-      oForm.mA5F.Enabled=false;
-      if ( oForm.YA5w.IsEmpty )
+      oForm.btnPreviewSave.Enabled=false;
+      if ( oForm.previewLayer.IsEmpty )
           return;
-      oForm.mA5F.Enabled=true;
+      oForm.btnPreviewSave.Enabled=true;
       // Only the first item is used, and it is cast to DRAROVEL_Layer and its Params to
       // DRAROVEL_ParamsSectionVector, so any other item type throws here.
-      DRAROVEL_Layer layer=(DRAROVEL_Layer)oForm.YA5w.Items[0];
+      DRAROVEL_Layer layer=(DRAROVEL_Layer)oForm.previewLayer.Items[0];
       DRAROVEL_ParamsSectionVector @params=(DRAROVEL_ParamsSectionVector)layer.Params;
       // The current tab values are written into the preview layer before the overrides below, so
       // those overrides always win over what the section holds.
@@ -341,8 +341,8 @@ namespace Internal
       // point.
       @params.Line.Color = LorlaRel.RENNORIX.PVL.__Global.VA2T(@params.Line.Color, @params.Line.ColorAsText);
       @params.Line.OutlineColor = LorlaRel.RENNORIX.PVL.__Global.VA2T(@params.Line.OutlineColor, @params.Line.OutlineColorAsText);
-      @params.Line.Width = LorlaRel.RENNORIX.PVL.__Global.WA2M(oForm.YA5w as IGIS_Viewer, @params.Line.Width, @params.Line.WidthAsText, 240);
-      @params.Line.OutlineWidth = LorlaRel.RENNORIX.PVL.__Global.WA2M(oForm.YA5w as IGIS_Viewer, @params.Line.OutlineWidth, @params.Line.OutlineWidthAsText, 180);
+      @params.Line.Width = LorlaRel.RENNORIX.PVL.__Global.WA2M(oForm.previewLayer as IGIS_Viewer, @params.Line.Width, @params.Line.WidthAsText, 240);
+      @params.Line.OutlineWidth = LorlaRel.RENNORIX.PVL.__Global.WA2M(oForm.previewLayer as IGIS_Viewer, @params.Line.OutlineWidth, @params.Line.OutlineWidthAsText, 180);
       @params.Line.SymbolRotate = LorlaRel.RENNORIX.PVL.__Global.aA29(@params.Line.SymbolRotate, @params.Line.SymbolRotateAsText);
       }
       /// <inheritdoc/>
@@ -408,7 +408,7 @@ namespace Internal
       /// <summary>
       ///   Metaclass for an instance.
       /// </summary>
-      public new class MetaClass : T_Panel.MetaClass
+      public new class MetaClass : DRAROVEL_PvlPanelLegendFormCT.MetaClass
       {
           /// <summary>
           /// Only instance of meta class.

@@ -3,7 +3,7 @@ using System;
 namespace Internal
 {
 	#region Internal
-	internal class LegendSectionPage : LorlaRel.RENNORIX.PVL.T_Panel
+	internal class LegendSectionPage : DRAROVEL_PvlPanelLegendFormCT
 	{
 	    protected LorlaRel.RENNORIX.PVL.DRAROVEL_PvlGroupBox grpSection;
 	    protected LorlaRel.RENNORIX.PVL.DRAROVEL_PvlCheckBox chkVisible;
@@ -118,41 +118,41 @@ namespace Internal
 	      if( oMVC.SectionCount==0 ) return;
 
 	      // section visibility
-	      oMVC.Section.Visible = chkVisible.Checked;
+	      oSection.Visible = chkVisible.Checked;
 
 	      // section scale range
-	      if( oMVC.Section.UseLevels ) {
+	      if( oSection.UseLevels ) {
 	        // A level that does not parse falls back to 1; the scale branch below uses 0 instead,
 	        // so the two modes have different lower defaults.
 	        try {
-	          oMVC.Section.MinLevel = LorlaRel.RTL.__Global.DotStrToFloat( cmbMinLevel.Text );
+	          oSection.MinLevel = LorlaRel.RTL.__Global.DotStrToFloat( cmbMinLevel.Text );
 	        }
 	        catch( Exception ) {
-	          oMVC.Section.MinLevel = 1;
+	          oSection.MinLevel = 1;
 	        }
 	        try {
 	          // A level that does not parse falls back to 30, which is outside the 0 to 22 range
 	          // the level lists offer.
-	          oMVC.Section.MaxLevel = LorlaRel.RTL.__Global.DotStrToFloat( cmbMaxLevel.Text );
+	          oSection.MaxLevel = LorlaRel.RTL.__Global.DotStrToFloat( cmbMaxLevel.Text );
 	        }
 	        catch( Exception ) {
-	          oMVC.Section.MaxLevel = 30;
+	          oSection.MaxLevel = 30;
 	        }
 	      }
 	      else {
 	        try {
-	          oMVC.Section.MinScale = LorlaRel.RENNORIX.PVL.__Global.qA2l( cmbMinScale.Text, 0 );
+	          oSection.MinScale = LorlaRel.RENNORIX.PVL.__Global.qA2l( cmbMinScale.Text, 0 );
 	        }
 	        catch( Exception ) {
-	          oMVC.Section.MinScale = 0;
+	          oSection.MinScale = 0;
 	        }
 	        try {
 	          // The upper fallback is 1.7e+308, close to the largest double, so a blank or
 	          // unparsable maximum scale stores no practical upper limit.
-	          oMVC.Section.MaxScale = LorlaRel.RENNORIX.PVL.__Global.qA2l( cmbMaxScale.Text, 1.7e+308 );
+	          oSection.MaxScale = LorlaRel.RENNORIX.PVL.__Global.qA2l( cmbMaxScale.Text, 1.7e+308 );
 	        }
 	        catch( Exception ) {
-	          oMVC.Section.MaxScale = 1.7e+308;
+	          oSection.MaxScale = 1.7e+308;
 	        }
 	      }
 	    }
@@ -168,7 +168,7 @@ namespace Internal
 	      self.lockUpdates();
 	      try {
 	        // fill GUI data
-	        oMVC.Section.Callback = new LorlaRel.RENNORIX.DRAROVEL_ControlLegendCallbackEvent( doCallback );
+	        oSection.Callback = new LorlaRel.RENNORIX.DRAROVEL_ControlLegendCallbackEvent( doCallback );
 
 	        // set caption of all controls
 	        grpSection.Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_SECTION);
@@ -264,15 +264,15 @@ namespace Internal
 	        btnMaxClear.OnClick = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent( doMaxClearClick );
 
 	        // set default values to all controls
-	        chkVisible.Checked = oMVC.Section.Visible;
+	        chkVisible.Checked = oSection.Visible;
 
 	        // The section's UseLevels flag decides which pair of edits is shown and which stored
 	        // values are loaded; the other pair keeps its empty text.
-	        if( oMVC.Section.UseLevels ) {
+	        if( oSection.UseLevels ) {
 	          btnChangeMode.Caption = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_CHANGE_SCALE );
 
-	          cmbMinLevel.Text = LorlaRel.RTL.__Global.DotFloatToStr( oMVC.Section.MinLevel );
-	          cmbMaxLevel.Text = LorlaRel.RTL.__Global.DotFloatToStr( oMVC.Section.MaxLevel );
+	          cmbMinLevel.Text = LorlaRel.RTL.__Global.DotFloatToStr( oSection.MinLevel );
+	          cmbMaxLevel.Text = LorlaRel.RTL.__Global.DotFloatToStr( oSection.MaxLevel );
 
 	          cmbMinScale.Visible = false;
 	          cmbMaxScale.Visible = false;
@@ -285,8 +285,8 @@ namespace Internal
 	        else {
 	          btnChangeMode.Caption = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_CHANGE_LEVEL );
 
-	          cmbMinScale.Text = LorlaRel.RENNORIX.PVL.__Global.fA26( oMVC.Section.MinScale );
-	          cmbMaxScale.Text = LorlaRel.RENNORIX.PVL.__Global.fA26( oMVC.Section.MaxScale );
+	          cmbMinScale.Text = LorlaRel.RENNORIX.PVL.__Global.fA26( oSection.MinScale );
+	          cmbMaxScale.Text = LorlaRel.RENNORIX.PVL.__Global.fA26( oSection.MaxScale );
 
 	          cmbMinScale.Visible = true;
 	          cmbMaxScale.Visible = true;
@@ -298,8 +298,8 @@ namespace Internal
 	        }
 	        // Both change handlers run once after loading, so the Clear buttons start in a state
 	        // that matches the loaded text.
-	        oMVC.Section.DoMinChange();
-	        oMVC.Section.DoMaxChange();
+	        oSection.DoMinChange();
+	        oSection.DoMaxChange();
 	      }
 	      finally {
 	        self.unlockUpdates();
@@ -308,7 +308,7 @@ namespace Internal
 	
 	    // Switch between scale and level mode
 	    protected internal void doChangeModeClick( object _sender ) {
-	      if( !oMVC.Section.UseLevels ) {
+	      if( !oSection.UseLevels ) {
 	        btnChangeMode.Caption = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_CHANGE_SCALE );
 
 	        cmbMinScale.Visible = false;
@@ -326,7 +326,7 @@ namespace Internal
 
 	        // The mode flag is written to the section at once, so saveData later writes the pair
 	        // that is now visible.
-	        oMVC.Section.UseLevels = true;
+	        oSection.UseLevels = true;
 	      }
 	      else {
 	        btnChangeMode.Caption = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_CHANGE_LEVEL );
@@ -342,7 +342,7 @@ namespace Internal
 	        btnMinClear.Enabled = !LorlaRel.RTL.__Global.IsStringEmpty( cmbMinScale.Text );
 	        btnMaxClear.Enabled = !LorlaRel.RTL.__Global.IsStringEmpty( cmbMaxScale.Text );
 
-	        oMVC.Section.UseLevels = false;
+	        oSection.UseLevels = false;
 	      }
 	    }
 
@@ -380,19 +380,19 @@ namespace Internal
 
 	    // Section visibility checked event
 	    protected internal void doVisibleClick( object _sender ) {
-	      oMVC.Section.DoVisibleClick();
+	      oSection.DoVisibleClick();
 	    }
 
 	    // Minimum scale change "set minimum scale to current" button event
 	    protected internal void doMinCurrentClick( object _sender ) {
 	      // The form logic takes the value from the current map view and reports it back through
 	      // the UPDATING_MINSCALE callback.
-	      oMVC.Section.DoMinClick();
+	      oSection.DoMinClick();
 	    }
 
 	    // Minimum scale change "set minimum scale to current (rounded)" button event
 	    protected internal void doMinRoundClick( object _sender ) {
-	      if( oMVC.Section.UseLevels ) {
+	      if( oSection.UseLevels ) {
 	        // Rounding needs an existing value; with an empty edit the user is shown an error
 	        // instead and the text stays as it is.
 	        if( !LorlaRel.RTL.__Global.IsStringEmpty( cmbMinLevel.Text ) ) {
@@ -430,24 +430,24 @@ namespace Internal
 	    // Minimum scale removal button change event
 	    protected internal void doMinClearClick( object _sender ) {
 	      // The clear request goes to the form logic, which answers with CLEARED_MINSCALE.
-	      oMVC.Section.DoMinClear();
+	      oSection.DoMinClear();
 	    }
 
 	    // Minimum scale text change event
 	    protected internal void doMinChange( object _sender ) {
 	      // This handler is shared by the scale and level edits, and the form logic decides on the
 	      // Clear button state.
-	      oMVC.Section.DoMinChange();
+	      oSection.DoMinChange();
 	    }
 
 	    // Maximum scale change "set maximum scale to current" button event
 	    protected internal void doMaxCurrentClick( object _sender ) {
-	      oMVC.Section.DoMaxClick();
+	      oSection.DoMaxClick();
 	    }
 
 	    // Maximum scale change "set maximum scale to current (rounded)" button event
 	    protected internal void doMaxRoundClick( object _sender ) {
-	      if( oMVC.Section.UseLevels ) {
+	      if( oSection.UseLevels ) {
 	        // Rounding the maximum follows the same rule as rounding the minimum: an empty edit
 	        // produces an error and no change.
 	        if( !LorlaRel.RTL.__Global.IsStringEmpty( cmbMaxLevel.Text ) ) {
@@ -483,13 +483,13 @@ namespace Internal
 
 	    // Maximum scale removal button change event
 	    protected internal void doMaxClearClick( object _sender ) {
-	      oMVC.Section.DoMaxClear();
+	      oSection.DoMaxClear();
 	    }
 
 	    // Maximum scale text change event
 	    protected internal void doMaxChange( object _sender ) {
 	      // This handler is shared by the maximum scale and level edits.
-	      oMVC.Section.DoMaxChange();
+	      oSection.DoMaxChange();
 	    }
 
 	    #region internal block (global for this file)
@@ -513,7 +513,7 @@ namespace Internal
 
 	    // updating min scale
 	    internal void updateMinScale() {
-	      if( oMVC.Section.UseLevels ) {
+	      if( oSection.UseLevels ) {
 	        // The level is multiplied by 1.01 and then floored, so a level just below a whole
 	        // number rounds up. For example, 12.99 gives 13.12 and then 13, while 12 gives 12.12
 	        // and then 12.
@@ -533,7 +533,7 @@ namespace Internal
 
 	    // min scale cleared
 	    internal void clearMinScale() {
-	      if( oMVC.Section.UseLevels ) {
+	      if( oSection.UseLevels ) {
 	        // An empty text stands for no limit; saving it falls back to the defaults used in
 	        // saveData.
 	        cmbMinLevel.Text = "";
@@ -560,7 +560,7 @@ namespace Internal
 
 	    // updating max scale
 	    internal void updateMaxScale() {
-	      if( oMVC.Section.UseLevels ) {
+	      if( oSection.UseLevels ) {
             cmbMaxLevel.Text =
 	          LorlaRel.RTL.__Global.DotFloatToStr(
 	            LorlaRel.RTL.__Global.RoundS( oForm.jA5M.Level * 0.99 )
@@ -577,7 +577,7 @@ namespace Internal
 
 	    // maximum scale cleared
 	    internal void clearMaxScale() {
-	      if( oMVC.Section.UseLevels ) {
+	      if( oSection.UseLevels ) {
 	        cmbMaxLevel.Text = "";
 	      }
 	      else {
@@ -599,7 +599,7 @@ namespace Internal
 	
 		#region MetaClass
 		#pragma warning disable 1591
-		public class MetaClass : LorlaRel.RENNORIX.PVL.T_Panel.MetaClass
+		public new class MetaClass : DRAROVEL_PvlPanelLegendFormCT.MetaClass
 	    {
 	      #pragma warning disable 0067 // Disable never used warning
 	      #pragma warning disable 0649 // Disable never set warning

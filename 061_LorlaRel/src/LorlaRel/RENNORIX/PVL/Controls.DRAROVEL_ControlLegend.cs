@@ -34,12 +34,12 @@ namespace LorlaRel.RENNORIX.PVL
 		{
 			T_Panel this_ = this;
 			// The preview button stays disabled while the shape ramp is empty.
-			this_.oForm.btnPreview.Enabled = false;
+			this_.oForm.btnPreviewSave.Enabled = false;
 
-			if (this_.oForm.ShapeRamp.IsEmpty)
+			if (this_.oForm.previewLayer.IsEmpty)
 				return;
 
-			this_.oForm.btnPreview.Enabled = true;
+			this_.oForm.btnPreviewSave.Enabled = true;
 		}
 
 		protected internal virtual System.Boolean fget_HasPreview()
