@@ -339,11 +339,11 @@ namespace Internal
       // The AsText values may refer to fields or expressions; these calls resolve them into
       // concrete values the preview renderer can draw, keeping the current value as the starting
       // point.
-      @params.Line.Color = LorlaRel.RENNORIX.PVL.__Global.VA2T(@params.Line.Color, @params.Line.ColorAsText);
-      @params.Line.OutlineColor = LorlaRel.RENNORIX.PVL.__Global.VA2T(@params.Line.OutlineColor, @params.Line.OutlineColorAsText);
-      @params.Line.Width = LorlaRel.RENNORIX.PVL.__Global.WA2M(oForm.previewLayer as IGIS_Viewer, @params.Line.Width, @params.Line.WidthAsText, 240);
-      @params.Line.OutlineWidth = LorlaRel.RENNORIX.PVL.__Global.WA2M(oForm.previewLayer as IGIS_Viewer, @params.Line.OutlineWidth, @params.Line.OutlineWidthAsText, 180);
-      @params.Line.SymbolRotate = LorlaRel.RENNORIX.PVL.__Global.aA29(@params.Line.SymbolRotate, @params.Line.SymbolRotateAsText);
+      @params.Line.Color = LorlaRel.RENNORIX.WinForms.__Global.normalize_color(@params.Line.Color, @params.Line.ColorAsText);
+      @params.Line.OutlineColor = LorlaRel.RENNORIX.WinForms.__Global.normalize_color(@params.Line.OutlineColor, @params.Line.OutlineColorAsText);
+      @params.Line.Width = LorlaRel.RENNORIX.WinForms.__Global.normalize_size(oForm.previewLayer as IGIS_Viewer, @params.Line.Width, @params.Line.WidthAsText, 240);
+      @params.Line.OutlineWidth = LorlaRel.RENNORIX.WinForms.__Global.normalize_size(oForm.previewLayer as IGIS_Viewer, @params.Line.OutlineWidth, @params.Line.OutlineWidthAsText, 180);
+      @params.Line.SymbolRotate = LorlaRel.RENNORIX.WinForms.__Global.normalize_angle(@params.Line.SymbolRotate, @params.Line.SymbolRotateAsText);
       }
       /// <inheritdoc/>
       protected internal override void PreparePreview(IGIS_Viewer a)
