@@ -89,7 +89,7 @@ namespace Internal
 
 			if ( _e.Value == "FIELD" )
 			{
-				using ( DRAROVEL_ControlFieldFactor frm = new DRAROVEL_ControlFieldFactor( this ) )
+				using ( LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor frm = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor( this ) )
 				{
 					frm.FillFields( parentcontrol.layer.FieldNames );
 					frm.FillUnits( DRAROVEL_FieldFactorUnitsType.Size );
@@ -129,7 +129,7 @@ namespace Internal
 
 			if ( _e.Value == "FIELD" )
 			{
-				using ( DRAROVEL_ControlFieldFactor frm = new DRAROVEL_ControlFieldFactor( this ) )
+				using ( LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor frm = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor( this ) )
 				{
 					frm.FillFields( parentcontrol.layer.FieldNames );
 					frm.FillUnits( DRAROVEL_FieldFactorUnitsType.Measure );
@@ -168,7 +168,7 @@ namespace Internal
 
 			if ( _e.Value == "FIELD" )
 			{
-				using ( DRAROVEL_ControlFieldFactor frm = new DRAROVEL_ControlFieldFactor( this ) )
+				using ( LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor frm = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor( this ) )
 				{
 					frm.FillFields( parentcontrol.layer.FieldNames );
 					frm.FillUnits( DRAROVEL_FieldFactorUnitsType.Angular );
@@ -240,7 +240,7 @@ namespace Internal
 			}
 			else if ( _e.Value == "CODE" )
 			{
-				using ( DRAROVEL_LineSymbolEditor dlg = new DRAROVEL_LineSymbolEditor(true) )
+				using ( LorlaRel.RENNORIX.WinForms.DRAROVEL_LineSymbolEditor dlg = new LorlaRel.RENNORIX.WinForms.DRAROVEL_LineSymbolEditor(true) )
 				{
 					string symbol;
 					LorlaRel.RENNORIX.__Global.SplitParamAsText( ((DRAROVEL_PenStyleComboBox)_sender).Value, ref type, ref val, ref sdum ) ;
@@ -254,7 +254,7 @@ namespace Internal
 			}
 			else if ( _e.Value == "FIELD" )
 			{
-				using ( DRAROVEL_ControlFieldFactor frm = new DRAROVEL_ControlFieldFactor( this ) )
+				using ( LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor frm = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor( this ) )
 				{
 					frm.FillFields( parentcontrol.layer.FieldNames );
 					frm.FillUnits( DRAROVEL_FieldFactorUnitsType.NoScale );
@@ -277,7 +277,7 @@ namespace Internal
 
 			if ( _e.Value == "FIELD" )
 			{	
-				using ( DRAROVEL_ControlFieldFactor frm = new DRAROVEL_ControlFieldFactor(this) )
+				using ( LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor frm = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor(this) )
 				{
 					frm.FillFields( parentcontrol.layer.FieldNames );
 					frm.FillUnits( DRAROVEL_FieldFactorUnitsType.NoScale );

@@ -122,7 +122,7 @@ namespace Internal {
                         // The renderer is a new instance and the PPI is copied, so previews match
                         // the form's viewer without sharing its renderer. A None background keeps
                         // the bitmap transparent.
-                        viewer.Renderer = oForm.viewerWnd.Renderer.CreateInstance();
+                        viewer.Renderer = (oForm.viewerWnd.ViewerParent.ControlRenderer() as DRAROVEL_RendererAbstract).CreateInstance();
                         viewer.CustomPPI = oForm.viewerWnd.PPI;
                         viewer.Color = DRAROVEL_Color.None;
 
@@ -241,7 +241,7 @@ namespace Internal {
             viewer = new DRAROVEL_PvlViewerBmp( ( int)LorlaRel.RTL.__Global.RoundS(W), ( int)LorlaRel.RTL.__Global.RoundS(H));
 
             try{
-                        viewer.Renderer = oForm.viewerWnd.Renderer.CreateInstance();
+                        viewer.Renderer = (oForm.viewerWnd.ViewerParent.ControlRenderer() as DRAROVEL_RendererAbstract).CreateInstance();
                         viewer.CustomPPI = oForm.viewerWnd.PPI;
                         viewer.Color = DRAROVEL_Color.None;
 
@@ -334,7 +334,7 @@ namespace Internal {
                 viewer = new DRAROVEL_PvlViewerBmp( ( int)LorlaRel.RTL.__Global.RoundS(W), ( int)LorlaRel.RTL.__Global.RoundS(H));
 
             try{
-                        viewer.Renderer = oForm.viewerWnd.Renderer.CreateInstance();
+                        viewer.Renderer = (oForm.viewerWnd.ViewerParent.ControlRenderer() as DRAROVEL_RendererAbstract).CreateInstance();
                         viewer.CustomPPI = oForm.viewerWnd.PPI;
                 viewer.Color = DRAROVEL_Color.None;
 
@@ -433,7 +433,7 @@ namespace Internal {
                 viewer = new DRAROVEL_PvlViewerBmp( ( int)LorlaRel.RTL.__Global.RoundS(W), ( int)LorlaRel.RTL.__Global.RoundS(H));
 
             try{
-                        viewer.Renderer = oForm.viewerWnd.Renderer.CreateInstance();
+                        viewer.Renderer = (oForm.viewerWnd.ViewerParent.ControlRenderer() as DRAROVEL_RendererAbstract).CreateInstance();
                         viewer.CustomPPI = oForm.viewerWnd.PPI;
                 viewer.Color = DRAROVEL_Color.None;
 

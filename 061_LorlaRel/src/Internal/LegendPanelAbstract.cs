@@ -59,7 +59,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
     {
         string retV = "" ;
         if (e.Value == "FIELD") {
-            using (  var frmf = new DRAROVEL_ControlFieldFactor(this) ) {
+            using (  var frmf = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor(this) ) {
               frmf.FillFields( legendForm.ag7Q.FieldNames ) ;
               frmf.FillUnits( DRAROVEL_FieldFactorUnitsType.Size ) ;
 
@@ -114,7 +114,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
         string retV = "" ;
 
         if (e.Value == "FIELD") {
-            using ( var frmf = new DRAROVEL_ControlFieldFactor(this) ) {
+            using ( var frmf = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor(this) ) {
               frmf.FillFields( legendForm.ag7Q.FieldNames ) ;
               frmf.FillUnits( DRAROVEL_FieldFactorUnitsType.Measure ) ;
 
@@ -163,7 +163,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
 
         if (e.Value == "FIELD")
         {
-            using (var frmf = new DRAROVEL_ControlFieldFactor(this))
+            using (var frmf = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor(this))
             {
                 frmf.FillFields(legendForm.ag7Q.FieldNames);
                 frmf.FillUnits(DRAROVEL_FieldFactorUnitsType.Angular);
@@ -246,7 +246,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
                       );
       }
       else if (e.Value == "CODE") {
-        using ( var dlg = new DRAROVEL_LineSymbolEditor(true)) {
+        using ( var dlg = new LorlaRel.RENNORIX.WinForms.DRAROVEL_LineSymbolEditor(true)) {
 
             // The current value of the picker is split so that an existing "CODE" entry can seed
             // the editor. Any other kind of entry starts the editor blank.
@@ -263,7 +263,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
         }
       }
       else if (e.Value == "FIELD") {
-        using ( var frmf = new DRAROVEL_ControlFieldFactor(this) ) {
+        using ( var frmf = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor(this) ) {
 
           frmf.FillFields( legendForm.ag7Q.FieldNames ) ;
           frmf.FillUnits( DRAROVEL_FieldFactorUnitsType.NoScale ) ;
@@ -323,7 +323,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
       DRAROVEL_Color color;
 
       if (e.Value == "FIELD") {
-          var frmf= new DRAROVEL_ControlFieldFactor(this);
+          var frmf= new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor(this);
 
           frmf.FillFields( legendForm.ag7Q.FieldNames ) ;
           frmf.FillUnits( DRAROVEL_FieldFactorUnitsType.Color ) ;

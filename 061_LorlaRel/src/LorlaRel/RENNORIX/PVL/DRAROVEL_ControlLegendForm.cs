@@ -19,7 +19,7 @@ namespace LorlaRel.RENNORIX.PVL
         internal DRAROVEL_ControlLegendFormMVC layerLegendMVC;
         internal DRAROVEL_HelpEvent onHelp;
         internal IGIS_Viewer viewerCopy;
-        internal DRAROVEL_PvlViewerWnd viewerWnd;
+        internal IGIS_Viewer viewerWnd;
         internal DRAROVEL_PvlIconsList iiIcons;
         internal DRAROVEL_PvlIconButton btnAdd;
         internal DRAROVEL_PvlIconButton btnDelete;
@@ -341,8 +341,8 @@ namespace LorlaRel.RENNORIX.PVL
             legend = _legend;
             viewerCopy = _layer.Viewer.Ref;
 
-            this.viewerWnd = new DRAROVEL_PvlViewerWnd(this.Context);
-            this.viewerWnd.NativeControl = _layer.Viewer.Ref.ViewerParent;
+            // The viewer of the layer itself: the preview takes its renderer, PPI and colour.
+            this.viewerWnd = _layer.Viewer.Ref;
 
             this.onHelp = _onhelp;
             this.BtnHelp.Visible = this.onHelp != null;
@@ -663,7 +663,7 @@ namespace LorlaRel.RENNORIX.PVL
 
             if (viewerWnd != null)
                     {
-                previewLayer.Renderer = viewerWnd.Renderer.CreateInstance();
+                previewLayer.Renderer = (viewerWnd.ViewerParent.ControlRenderer() as DRAROVEL_RendererAbstract).CreateInstance();
                 // The preview bitmap is resized when the viewer PPI changes, and on the first
                 // selection, when fLastPPIFix is still 0. With PPIFix 1 the scale comes from the
                 // PPI, so 144 PPI gives 1.5, and a 130 px panel gets a 195 px bitmap.
