@@ -1,0 +1,48 @@
+using LorlaRel.RENNORIX.PVL;
+
+namespace LorlaRel.RENNORIX.Internal
+{
+  /// <summary>
+  ///   The "Label" page of the PVL legend form (DRAROVEL_ControlLegendForm). Its controls are
+  ///   lost: showing or saving it raises.
+  /// </summary>
+  internal class pej : global::Internal.DRAROVEL_PvlPanelLegendFormCT
+  {
+    public pej( DRAROVEL_PvlContext _context, DRAROVEL_ControlLegendFormMVC _mvc, DRAROVEL_ControlLegendForm _form )
+      : base( _context, _mvc, _form )
+    {
+    }
+
+    protected internal override void initData()
+    {
+      throw new EGIS_Exception( "lost: the Label page of the PVL legend form", "", 0 ) ;
+    }
+
+    protected internal override void saveData()
+    {
+      throw new EGIS_Exception( "lost: the Label page of the PVL legend form", "", 0 ) ;
+    }
+  }
+
+  /// <summary>
+  ///   The "Grid" page of the PVL legend form (DRAROVEL_ControlLegendForm). Its controls are
+  ///   lost: showing or saving it raises.
+  /// </summary>
+  internal class hea : global::Internal.DRAROVEL_PvlPanelLegendFormCT
+  {
+    public hea( DRAROVEL_PvlContext _context, DRAROVEL_ControlLegendFormMVC _mvc, DRAROVEL_ControlLegendForm _form )
+      : base( _context, _mvc, _form )
+    {
+    }
+
+    protected internal override void initData()
+    {
+      throw new EGIS_Exception( "lost: the Grid page of the PVL legend form", "", 0 ) ;
+    }
+
+    protected internal override void saveData()
+    {
+      throw new EGIS_Exception( "lost: the Grid page of the PVL legend form", "", 0 ) ;
+    }
+  }
+}
