@@ -89,7 +89,7 @@ namespace Internal
 
 			if ( _e.Value == "FIELD" )
 			{
-				using ( LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor frm = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor( this ) )
+				using ( LorlaRel.RENNORIX.PVL.DRAROVEL_ControlFieldFactor frm = new LorlaRel.RENNORIX.PVL.DRAROVEL_ControlFieldFactor( this ) )
 				{
 					frm.FillFields( parentcontrol.layer.FieldNames );
 					frm.FillUnits( DRAROVEL_FieldFactorUnitsType.Size );
@@ -129,7 +129,7 @@ namespace Internal
 
 			if ( _e.Value == "FIELD" )
 			{
-				using ( LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor frm = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor( this ) )
+				using ( LorlaRel.RENNORIX.PVL.DRAROVEL_ControlFieldFactor frm = new LorlaRel.RENNORIX.PVL.DRAROVEL_ControlFieldFactor( this ) )
 				{
 					frm.FillFields( parentcontrol.layer.FieldNames );
 					frm.FillUnits( DRAROVEL_FieldFactorUnitsType.Measure );
@@ -168,7 +168,7 @@ namespace Internal
 
 			if ( _e.Value == "FIELD" )
 			{
-				using ( LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor frm = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor( this ) )
+				using ( LorlaRel.RENNORIX.PVL.DRAROVEL_ControlFieldFactor frm = new LorlaRel.RENNORIX.PVL.DRAROVEL_ControlFieldFactor( this ) )
 				{
 					frm.FillFields( parentcontrol.layer.FieldNames );
 					frm.FillUnits( DRAROVEL_FieldFactorUnitsType.Angular );
@@ -254,7 +254,7 @@ namespace Internal
 			}
 			else if ( _e.Value == "FIELD" )
 			{
-				using ( LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor frm = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor( this ) )
+				using ( LorlaRel.RENNORIX.PVL.DRAROVEL_ControlFieldFactor frm = new LorlaRel.RENNORIX.PVL.DRAROVEL_ControlFieldFactor( this ) )
 				{
 					frm.FillFields( parentcontrol.layer.FieldNames );
 					frm.FillUnits( DRAROVEL_FieldFactorUnitsType.NoScale );
@@ -277,7 +277,7 @@ namespace Internal
 
 			if ( _e.Value == "FIELD" )
 			{	
-				using ( LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor frm = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor(this) )
+				using ( LorlaRel.RENNORIX.PVL.DRAROVEL_ControlFieldFactor frm = new LorlaRel.RENNORIX.PVL.DRAROVEL_ControlFieldFactor(this) )
 				{
 					frm.FillFields( parentcontrol.layer.FieldNames );
 					frm.FillUnits( DRAROVEL_FieldFactorUnitsType.NoScale );

@@ -9,7 +9,7 @@ namespace Internal
     /// <summary>
     /// General legend editor panel class.
     /// </summary>
-    internal class LegendGeneralPanel : ceZ
+    internal class LegendGeneralPanel : LegendPanelAbstract
     {
 
         internal LorlaRel.RENNORIX.DRAROVEL_ControlLegendFormMVC_General general;
@@ -90,7 +90,7 @@ namespace Internal
             cmbTransparency = new System.Windows.Forms.ComboBox();
             // The interpretation controls exist only for pixel layers. Every later use of them is
             // guarded by IsPixel or IsGrid, and touching them otherwise would dereference null.
-            if (EgxM.ag7Q.IsPixel)
+            if (legendForm.cLFMVC.IsPixel)
             {
                 lblInterpretation = new System.Windows.Forms.Label();
                 cmbInterpretation = new System.Windows.Forms.ComboBox();
@@ -102,7 +102,7 @@ namespace Internal
             edtComments = new System.Windows.Forms.TextBox();
             // The scope, code page and aggregation controls exist only for vector layers. Read and
             // Write touch them only under the same type test.
-            if (EgxM.ag7Q.Layer is LorlaRel.RENNORIX.DRAROVEL_LayerVector)
+            if (legendForm.cLFMVC.Layer is LorlaRel.RENNORIX.DRAROVEL_LayerVector)
             {
                 lblScope = new System.Windows.Forms.Label();
                 cmbScope = new System.Windows.Forms.ComboBox();
@@ -123,7 +123,7 @@ namespace Internal
             grpParams.SuspendLayout();
             grpPaint.SuspendLayout();
             grpInfo.SuspendLayout();
-            if (EgxM.ag7Q.IsVector)
+            if (legendForm.cLFMVC.IsVector)
                 grpAggregation.SuspendLayout();
 
             // Groups are added to the panel before their children are placed, so that PlaceControl
@@ -131,7 +131,7 @@ namespace Internal
             __FormRef__.Panel.Controls.Add(grpInfo);
             __FormRef__.Panel.Controls.Add(grpPaint);
             __FormRef__.Panel.Controls.Add(grpParams);
-            if (EgxM.ag7Q.IsVector)
+            if (legendForm.cLFMVC.IsVector)
                 __FormRef__.Panel.Controls.Add(grpAggregation);
             grpParams.Controls.Add(btnCS);
             grpParams.Controls.Add(edtCS);
@@ -142,7 +142,7 @@ namespace Internal
             grpParams.Controls.Add(lblName);
             grpParams.Controls.Add(edtPath);
             grpParams.Controls.Add(lblPath);
-            if (EgxM.ag7Q.IsPixel)
+            if (legendForm.cLFMVC.IsPixel)
             {
                 grpPaint.Controls.Add(cmbInterpretation);
                 grpPaint.Controls.Add(lblInterpretation);
@@ -154,7 +154,7 @@ namespace Internal
             grpPaint.Controls.Add(chkBasemap);
             grpPaint.Controls.Add(chkUseConfig);
             grpPaint.Controls.Add(chkCachedPaint);
-            if (EgxM.ag7Q.Layer is LorlaRel.RENNORIX.DRAROVEL_LayerVector)
+            if (legendForm.cLFMVC.Layer is LorlaRel.RENNORIX.DRAROVEL_LayerVector)
             {
                 grpPaint.Controls.Add(cmbScope);
                 grpPaint.Controls.Add(lblScope);
@@ -173,7 +173,7 @@ namespace Internal
             grpInfo.Controls.Add(lblInfo);
             int top, i;
 
-            var rightToLeft = EgxM.RightToLeft;
+            var rightToLeft = legendForm.RightToLeft;
             AnchorStyles anchor;
             // With right-to-left layout, the groups keep their distance from the right edge
             // instead of the left when the panel is resized.
@@ -182,119 +182,119 @@ namespace Internal
             else
                 anchor = AnchorStyles.Top | AnchorStyles.Left;
 
-            grpParams.Top = __FormRef__.kg7U(4);
-            grpParams.Height = __FormRef__.kg7U(512);
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, grpParams, __FormRef__.kg7U(8), __FormRef__.kg7U(380));
+            grpParams.Top = __FormRef__.ScalePixels(4);
+            grpParams.Height = __FormRef__.ScalePixels(512);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, grpParams, __FormRef__.ScalePixels(8), __FormRef__.ScalePixels(380));
             grpParams.Anchor = anchor;
             grpParams.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_TAB_PARAMS);
             grpParams.TabIndex = 0;
-            top = __FormRef__.kg7U(24);
+            top = __FormRef__.ScalePixels(24);
             lblPath.Top = top;
             lblPath.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_PATH);
             lblPath.Size = lblPath.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblPath, __FormRef__.kg7U(16), lblPath.Width);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblPath, __FormRef__.ScalePixels(16), lblPath.Width);
             // Each label is followed by a 2-unit gap to its field, and each field by a 9-unit gap
             // to the next label.
-            top = top + lblPath.Height + __FormRef__.kg7U(2);
+            top = top + lblPath.Height + __FormRef__.ScalePixels(2);
             edtPath.Top = top;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtPath, __FormRef__.kg7U(16), -1);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtPath, __FormRef__.ScalePixels(16), -1);
             edtPath.Text = "";
             edtPath.ReadOnly = true;
             edtPath.TabIndex = 0;
-            top = top + edtPath.Height + __FormRef__.kg7U(9);
+            top = top + edtPath.Height + __FormRef__.ScalePixels(9);
             lblName.Top = top;
             lblName.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_NAME);
             lblName.Size = lblName.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblName, __FormRef__.kg7U(16), lblName.Width);
-            top = top + lblName.Height + __FormRef__.kg7U(2);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblName, __FormRef__.ScalePixels(16), lblName.Width);
+            top = top + lblName.Height + __FormRef__.ScalePixels(2);
             edtName.Top = top;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtName, __FormRef__.kg7U(16), -1);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtName, __FormRef__.ScalePixels(16), -1);
             edtName.Text = "test";
             edtName.ReadOnly = true;
             edtName.TabIndex = 1;
-            top = top + edtName.Height + __FormRef__.kg7U(9);
+            top = top + edtName.Height + __FormRef__.ScalePixels(9);
             lblCaption.Top = top;
             lblCaption.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_CAPTION);
             lblCaption.Size = lblCaption.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblCaption, __FormRef__.kg7U(16), lblCaption.Width);
-            top = top + lblCaption.Height + __FormRef__.kg7U(2);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblCaption, __FormRef__.ScalePixels(16), lblCaption.Width);
+            top = top + lblCaption.Height + __FormRef__.ScalePixels(2);
             edtCaption.Top = top;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtCaption, __FormRef__.kg7U(16), -1);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtCaption, __FormRef__.ScalePixels(16), -1);
             edtCaption.Text = "test";
             edtCaption.TabIndex = 2;
-            top = top + edtCaption.Height + __FormRef__.kg7U(9);
+            top = top + edtCaption.Height + __FormRef__.ScalePixels(9);
             lblCS.Top = top;
             lblCS.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_CS);
             lblCS.Size = lblCS.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblCS, __FormRef__.kg7U(16), lblCS.Width);
-            top = top + lblCS.Height + __FormRef__.kg7U(2);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblCS, __FormRef__.ScalePixels(16), lblCS.Width);
+            top = top + lblCS.Height + __FormRef__.ScalePixels(2);
             edtCS.Top = top;
             // The edit box leaves 107 units to its right. The button takes that space: an 8-unit
             // gap plus 99 units of width.
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtCS, __FormRef__.kg7U(16), grpParams.Width - 2 * __FormRef__.kg7U(16) - __FormRef__.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtCS, __FormRef__.ScalePixels(16), grpParams.Width - 2 * __FormRef__.ScalePixels(16) - __FormRef__.ScalePixels(107));
             edtCS.Text = "WGS 84 (epsg:4326)";
             edtCS.ReadOnly = true;
             edtCS.TabIndex = 3;
             // The button starts 2 pixels higher than the edit box and is 4 units taller, so it
             // overhangs the edit box slightly above and below.
             btnCS.Top = top - 2;
-            btnCS.Height = edtCS.Height + __FormRef__.kg7U(4);
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, edtCS, btnCS, __FormRef__.kg7U(8), __FormRef__.kg7U(107) - __FormRef__.kg7U(8));
+            btnCS.Height = edtCS.Height + __FormRef__.ScalePixels(4);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, edtCS, btnCS, __FormRef__.ScalePixels(8), __FormRef__.ScalePixels(107) - __FormRef__.ScalePixels(8));
             btnCS.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_SELECT);
             btnCS.Click += doCSClick;
             btnCS.TabIndex = 4;
-            top = top + edtCS.Height + __FormRef__.kg7U(16);
+            top = top + edtCS.Height + __FormRef__.ScalePixels(16);
             // The group width follows the path box, which was stretched with width -1, plus a
             // 16-unit right margin.
-            grpParams.Width = edtPath.Left + edtPath.Width + __FormRef__.kg7U(16);
+            grpParams.Width = edtPath.Left + edtPath.Width + __FormRef__.ScalePixels(16);
             // The group height is the running top after the last row, replacing the 512
             // placeholder used during layout.
             grpParams.Height = top;
-            grpPaint.Top = grpParams.Top + grpParams.Height + __FormRef__.kg7U(8);
-            grpPaint.Height = __FormRef__.kg7U(512);
+            grpPaint.Top = grpParams.Top + grpParams.Height + __FormRef__.ScalePixels(8);
+            grpPaint.Height = __FormRef__.ScalePixels(512);
             // The 512 height is only provisional, so that children can be placed before the real
             // height is known. It is reset once the last row is laid out.
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, grpPaint, __FormRef__.kg7U(8), __FormRef__.kg7U(380));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, grpPaint, __FormRef__.ScalePixels(8), __FormRef__.ScalePixels(380));
             grpPaint.Anchor = anchor;
             grpPaint.Text = __Global._rsrc(__Global.GIS_RS_BUSY_PAINT);
             grpPaint.TabIndex = 1;
-            top = __FormRef__.kg7U(24);
+            top = __FormRef__.ScalePixels(24);
             chkBasemap.Top = top;
             chkBasemap.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_BASEMAP);
             chkBasemap.Size = chkBasemap.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, chkBasemap, __FormRef__.kg7U(16), __FormRef__.kg7U(182));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, chkBasemap, __FormRef__.ScalePixels(16), __FormRef__.ScalePixels(182));
             chkBasemap.TabIndex = 0;
-            top = top + chkBasemap.Height + __FormRef__.kg7U(3);
+            top = top + chkBasemap.Height + __FormRef__.ScalePixels(3);
             chkCachedPaint.Top = top;
             chkCachedPaint.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_CACHEDPAINT);
             chkCachedPaint.Size = chkCachedPaint.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, chkCachedPaint, __FormRef__.kg7U(16), __FormRef__.kg7U(182));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, chkCachedPaint, __FormRef__.ScalePixels(16), __FormRef__.ScalePixels(182));
             chkCachedPaint.TabIndex = 0;
-            top = top + chkCachedPaint.Height + __FormRef__.kg7U(3);
+            top = top + chkCachedPaint.Height + __FormRef__.ScalePixels(3);
             chkIgnoreShapeParams.Top = top;
             chkIgnoreShapeParams.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_IGNORESHAPEPARAMS);
             chkIgnoreShapeParams.Size = chkIgnoreShapeParams.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, chkIgnoreShapeParams, __FormRef__.kg7U(16), __FormRef__.kg7U(182));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, chkIgnoreShapeParams, __FormRef__.ScalePixels(16), __FormRef__.ScalePixels(182));
             chkIgnoreShapeParams.TabIndex = 1;
             // The control is still created and placed for other layer types, but the user can
             // change it only on vector layers.
-            chkIgnoreShapeParams.Enabled = (EgxM.ag7Q.Layer is LorlaRel.RENNORIX.DRAROVEL_LayerVector);
-            top = top + chkIgnoreShapeParams.Height + __FormRef__.kg7U(3);
+            chkIgnoreShapeParams.Enabled = (legendForm.cLFMVC.Layer is LorlaRel.RENNORIX.DRAROVEL_LayerVector);
+            top = top + chkIgnoreShapeParams.Height + __FormRef__.ScalePixels(3);
             chkMultipassRendering.Top = top;
             chkMultipassRendering.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_MULTIPASSRENDERING);
             chkMultipassRendering.Size = chkMultipassRendering.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, chkMultipassRendering, __FormRef__.kg7U(16), __FormRef__.kg7U(182));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, chkMultipassRendering, __FormRef__.ScalePixels(16), __FormRef__.ScalePixels(182));
             chkMultipassRendering.TabIndex = 2;
-            chkMultipassRendering.Enabled = (EgxM.ag7Q.Layer is LorlaRel.RENNORIX.DRAROVEL_LayerVector);
+            chkMultipassRendering.Enabled = (legendForm.cLFMVC.Layer is LorlaRel.RENNORIX.DRAROVEL_LayerVector);
 
             // The transparency and interpretation controls form a second column at 256 units. This
             // column restarts at the same top as the checkboxes beside it.
-            top = __FormRef__.kg7U(24);
+            top = __FormRef__.ScalePixels(24);
             lblTransparency.Top = top;
             lblTransparency.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_TRANSPARENCY);
             lblTransparency.Size = lblTransparency.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblTransparency, __FormRef__.kg7U(256), lblTransparency.Width);
-            top = top + lblTransparency.Height + __FormRef__.kg7U(2);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblTransparency, __FormRef__.ScalePixels(256), lblTransparency.Width);
+            top = top + lblTransparency.Height + __FormRef__.ScalePixels(2);
             cmbTransparency.AutoCompleteMode = System.Windows.Forms.AutoCompleteMode.None;
             cmbTransparency.DropDownHeight = 108;
             cmbTransparency.BeginUpdate();
@@ -311,7 +311,7 @@ namespace Internal
             cmbTransparency.Items.Add("100");
             cmbTransparency.EndUpdate();
             cmbTransparency.Top = top;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, cmbTransparency, __FormRef__.kg7U(256), __FormRef__.kg7U(107) - __FormRef__.kg7U(24));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, cmbTransparency, __FormRef__.ScalePixels(256), __FormRef__.ScalePixels(107) - __FormRef__.ScalePixels(24));
             // No item is preselected. Read sets the actual value through the validator.
             cmbTransparency.SelectedIndex = -1;
             cmbTransparency.TabIndex = 3;
@@ -319,19 +319,19 @@ namespace Internal
             vvlTransparency = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ValueValidatorComboBoxHelper(cmbTransparency) as LorlaRel.RENNORIX.WinForms.IGIS_ValueValidator;
             vvlTransparency.MinVal = 0;
             vvlTransparency.MaxVal = 100;
-            top = top + cmbTransparency.Height + __FormRef__.kg7U(9);
-            if (EgxM.ag7Q.IsPixel)
+            top = top + cmbTransparency.Height + __FormRef__.ScalePixels(9);
+            if (legendForm.cLFMVC.IsPixel)
             {
                 lblInterpretation.Top = top;
                 lblInterpretation.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_INTERPRETATION);
                 lblInterpretation.Size = lblInterpretation.PreferredSize;
-                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblInterpretation, __FormRef__.kg7U(256), lblInterpretation.Width);
+                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblInterpretation, __FormRef__.ScalePixels(256), lblInterpretation.Width);
                 lblInterpretation.Visible = true;
-                top = top + lblInterpretation.Height + __FormRef__.kg7U(2);
+                top = top + lblInterpretation.Height + __FormRef__.ScalePixels(2);
                 cmbInterpretation.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
                 cmbInterpretation.DropDownHeight = 108;
                 cmbInterpretation.Top = top;
-                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, cmbInterpretation, __FormRef__.kg7U(256), __FormRef__.kg7U(107) - __FormRef__.kg7U(24));
+                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, cmbInterpretation, __FormRef__.ScalePixels(256), __FormRef__.ScalePixels(107) - __FormRef__.ScalePixels(24));
                 cmbInterpretation.SelectedIndex = -1;
                 cmbInterpretation.Items.Add(__Global._rsrc(__Global.GIS_RS_LEGEND_PRM_DEFAULT));
                 cmbInterpretation.Items.Add(__Global._rsrc(__Global.GIS_RS_LEGEND_PAG_PIXEL));
@@ -343,18 +343,18 @@ namespace Internal
             // The left column continues below the last checkbox, whatever height the right column
             // reached. If the right column grows taller, the two can overlap.
             top = chkMultipassRendering.Top + chkMultipassRendering.Height;
-            if (EgxM.ag7Q.Layer is LorlaRel.RENNORIX.DRAROVEL_LayerVector)
+            if (legendForm.cLFMVC.Layer is LorlaRel.RENNORIX.DRAROVEL_LayerVector)
             {
-                top = top + __FormRef__.kg7U(9);
+                top = top + __FormRef__.ScalePixels(9);
                 lblScope.Top = top;
                 lblScope.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_SCOPE);
                 lblScope.Size = lblScope.PreferredSize;
-                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblScope, __FormRef__.kg7U(16), lblScope.Width);
-                top = top + lblScope.Height + __FormRef__.kg7U(2);
+                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblScope, __FormRef__.ScalePixels(16), lblScope.Width);
+                top = top + lblScope.Height + __FormRef__.ScalePixels(2);
                 cmbScope.Top = top;
-                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, cmbScope, __FormRef__.kg7U(16), -1);
+                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, cmbScope, __FormRef__.ScalePixels(16), -1);
                 cmbScope.SelectedIndex = -1;
-                EgxM.rgpB(cmbScope);
+                legendForm.rgpB(cmbScope);
                 cmbScope.TabIndex = 5;
 
                 top = cmbScope.Top + cmbScope.Height;
@@ -362,33 +362,33 @@ namespace Internal
             else
                 top = chkMultipassRendering.Top + chkMultipassRendering.Height;
 
-            top = top + __FormRef__.kg7U(3);
+            top = top + __FormRef__.ScalePixels(3);
             chkUseConfig.Top = top;
             chkUseConfig.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_USECONFIG);
             chkUseConfig.Size = chkUseConfig.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, chkUseConfig, __FormRef__.kg7U(16), __FormRef__.kg7U(304));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, chkUseConfig, __FormRef__.ScalePixels(16), __FormRef__.ScalePixels(304));
             chkUseConfig.TabIndex = 6;
             top = top + chkUseConfig.Height;
-            top = top + __FormRef__.kg7U(16);
+            top = top + __FormRef__.ScalePixels(16);
             grpPaint.Height = top;
-            if(EgxM.ag7Q.IsVector)
+            if(legendForm.cLFMVC.IsVector)
             {
                 // The aggregation group sits 4 units below the paint group, which must already
                 // have its final height.
-                grpAggregation.Top = grpPaint.Top + grpPaint.Height + __FormRef__.kg7U(4);
-                grpAggregation.Height = __FormRef__.kg7U(512);
-                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, grpAggregation, __FormRef__.kg7U(8), __FormRef__.kg7U(380));
+                grpAggregation.Top = grpPaint.Top + grpPaint.Height + __FormRef__.ScalePixels(4);
+                grpAggregation.Height = __FormRef__.ScalePixels(512);
+                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, grpAggregation, __FormRef__.ScalePixels(8), __FormRef__.ScalePixels(380));
                 grpAggregation.Anchor = anchor;
                 grpAggregation.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_AGGREGATION);
-                top = __FormRef__.kg7U(24);
+                top = __FormRef__.ScalePixels(24);
                 lblAggregationMethod.Top = top;
-                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblAggregationMethod, __FormRef__.kg7U(16), lblAggregationMethod.Width);
+                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblAggregationMethod, __FormRef__.ScalePixels(16), lblAggregationMethod.Width);
                 lblAggregationMethod.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_AGGR_METHOD);
                 lblAggregationMethod.Size = lblAggregationMethod.PreferredSize;
-                top = top + lblAggregationMethod.Height + __FormRef__.kg7U(2);
+                top = top + lblAggregationMethod.Height + __FormRef__.ScalePixels(2);
                 cmbAggregationMethod.Top = top;
                 cmbAggregationMethod.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
-                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, cmbAggregationMethod, __FormRef__.kg7U(16), -1);
+                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, cmbAggregationMethod, __FormRef__.ScalePixels(16), -1);
                 cmbAggregationMethod.BeginUpdate();
                 // The selection is cleared before the items are refilled, so index 0 can be chosen
                 // afterwards.
@@ -405,7 +405,7 @@ namespace Internal
                         // Combo items are added in the factory's Names order. Read, Write and
                         // doAggregationChanged rely on that order staying the same for the panel's
                         // lifetime.
-                        aggregator = LorlaRel.RENNORIX.DRAROVEL_DynamicAggregatorFactory.CreateInstance(name, EgxM.ag7Q.Layer as LorlaRel.RENNORIX.DRAROVEL_LayerVector);
+                        aggregator = LorlaRel.RENNORIX.DRAROVEL_DynamicAggregatorFactory.CreateInstance(name, legendForm.cLFMVC.Layer as LorlaRel.RENNORIX.DRAROVEL_LayerVector);
                         try
                         {
                             // The instance is created only to read its caption. The finally block
@@ -431,25 +431,25 @@ namespace Internal
                 // From here on, every change of method goes to the model, which reports back
                 // through callback code 3.
                 cmbAggregationMethod.SelectedIndexChanged += doAggregateChange;
-                top = top + cmbAggregationMethod.Height + __FormRef__.kg7U(8);
+                top = top + cmbAggregationMethod.Height + __FormRef__.ScalePixels(8);
                 lblAggregationRadius.Top = top;
-                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblAggregationRadius, __FormRef__.kg7U(16), lblAggregationRadius.Width);
+                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblAggregationRadius, __FormRef__.ScalePixels(16), lblAggregationRadius.Width);
                 lblAggregationRadius.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_AGGR_RADIUS);
                 lblAggregationRadius.Size = lblAggregationRadius.PreferredSize;
                 lblAggregationThreshold.Top = top;
-                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblAggregationThreshold, __FormRef__.kg7U(136), lblAggregationThreshold.Width);
+                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblAggregationThreshold, __FormRef__.ScalePixels(136), lblAggregationThreshold.Width);
                 lblAggregationThreshold.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_AGGR_THRESHOLD);
                 lblAggregationThreshold.Size = lblAggregationThreshold.PreferredSize;
-                top = top + lblAggregationThreshold.Height + __FormRef__.kg7U(2);
+                top = top + lblAggregationThreshold.Height + __FormRef__.ScalePixels(2);
                 cmbAggregationRadius.Top = top;
-                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, cmbAggregationRadius, __FormRef__.kg7U(16), __FormRef__.kg7U(107));
+                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, cmbAggregationRadius, __FormRef__.ScalePixels(16), __FormRef__.ScalePixels(107));
                 cmbAggregationRadius.Anchor = anchor;
                 // The radius list is filled by the size combo itself, and its CustomEvent goes to
-                // Sg7O.
+                // CustomSizeValue.
                 cmbAggregationRadius.FillAggregation();
-                cmbAggregationRadius.CustomEvent += Sg7O;
+                cmbAggregationRadius.CustomEvent += CustomSizeValue;
                 edtAggregationThreshold.Top = top;
-                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtAggregationThreshold, __FormRef__.kg7U(136), __FormRef__.kg7U(107));
+                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtAggregationThreshold, __FormRef__.ScalePixels(136), __FormRef__.ScalePixels(107));
                 // Any edit of the threshold is reported to the model as a control change.
                 edtAggregationThreshold.TextChanged += doControlChange;
                 vvlAggregationThreshold = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ValueValidatorEditHelper(edtAggregationThreshold) as LorlaRel.RENNORIX.WinForms.IGIS_ValueValidator;
@@ -458,66 +458,66 @@ namespace Internal
                 // fractions.
                 vvlAggregationThreshold.MaxVal = Int32.MaxValue;
                 vvlAggregationThreshold.Precision = 0;
-                top = top + edtAggregationThreshold.Height + __FormRef__.kg7U(16);
+                top = top + edtAggregationThreshold.Height + __FormRef__.ScalePixels(16);
                 grpAggregation.Height = top;
             }
             // On vector layers, the info group goes below the aggregation group; otherwise it goes
             // directly below the paint group.
-            if (EgxM.ag7Q.IsVector)
-                grpInfo.Top = grpAggregation.Top + grpAggregation.Height + __FormRef__.kg7U(8);
+            if (legendForm.cLFMVC.IsVector)
+                grpInfo.Top = grpAggregation.Top + grpAggregation.Height + __FormRef__.ScalePixels(8);
             else
-                grpInfo.Top = grpPaint.Top + grpPaint.Height + __FormRef__.kg7U(8);
-            grpInfo.Height = __FormRef__.kg7U(512);
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, grpInfo, __FormRef__.kg7U(8), __FormRef__.kg7U(380));
+                grpInfo.Top = grpPaint.Top + grpPaint.Height + __FormRef__.ScalePixels(8);
+            grpInfo.Height = __FormRef__.ScalePixels(512);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, grpInfo, __FormRef__.ScalePixels(8), __FormRef__.ScalePixels(380));
             grpInfo.Anchor = anchor;
             grpInfo.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_TAB_INFO);
             grpInfo.TabIndex = 2;
-            top = __FormRef__.kg7U(24);
+            top = __FormRef__.ScalePixels(24);
             lblInfo.Top = top;
             lblInfo.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_INFO);
             lblInfo.Size = lblInfo.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblInfo, __FormRef__.kg7U(16), lblInfo.Width);
-            top = top + lblInfo.Height + __FormRef__.kg7U(2);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblInfo, __FormRef__.ScalePixels(16), lblInfo.Width);
+            top = top + lblInfo.Height + __FormRef__.ScalePixels(2);
             edtInfo.Top = top;
-            edtInfo.Height = __FormRef__.kg7U(64);
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtInfo, __FormRef__.kg7U(16), -1);
+            edtInfo.Height = __FormRef__.ScalePixels(64);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtInfo, __FormRef__.ScalePixels(16), -1);
             edtInfo.Text = "";
             edtInfo.Multiline = true;
             edtInfo.ReadOnly = true;
             edtInfo.WordWrap = true;
             edtInfo.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             edtInfo.TabIndex = 0;
-            top = top + edtInfo.Height + __FormRef__.kg7U(8);
+            top = top + edtInfo.Height + __FormRef__.ScalePixels(8);
             lblComments.Top = top;
             lblComments.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_COMMENTS);
             lblComments.Size = lblComments.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblComments, __FormRef__.kg7U(16), lblComments.Width);
-            top = top + lblComments.Height + __FormRef__.kg7U(2);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblComments, __FormRef__.ScalePixels(16), lblComments.Width);
+            top = top + lblComments.Height + __FormRef__.ScalePixels(2);
             edtComments.Top = top;
-            edtComments.Height = __FormRef__.kg7U(64);
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtComments, __FormRef__.kg7U(16), -1);
+            edtComments.Height = __FormRef__.ScalePixels(64);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtComments, __FormRef__.ScalePixels(16), -1);
             edtComments.Multiline = true;
             edtComments.WordWrap = true;
             edtComments.ScrollBars = System.Windows.Forms.ScrollBars.Vertical;
             edtComments.TabIndex = 1;
 
-            top = top + edtComments.Height + __FormRef__.kg7U(8);
+            top = top + edtComments.Height + __FormRef__.ScalePixels(8);
 
-            if (EgxM.ag7Q.Layer is LorlaRel.RENNORIX.DRAROVEL_LayerVector)
+            if (legendForm.cLFMVC.Layer is LorlaRel.RENNORIX.DRAROVEL_LayerVector)
             {
                 lblCodePage.Top = top;
                 lblCodePage.Text = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_CODEPAGE);
                 lblCodePage.Size = lblCodePage.PreferredSize;
-                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblCodePage, __FormRef__.kg7U(16), lblCodePage.Width);
-                top = top + lblCodePage.Height + __FormRef__.kg7U(2);
+                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, lblCodePage, __FormRef__.ScalePixels(16), lblCodePage.Width);
+                top = top + lblCodePage.Height + __FormRef__.ScalePixels(2);
                 edtCodePage.Top = top;
-                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtCodePage, __FormRef__.kg7U(16), __FormRef__.kg7U(72));
+                LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, edtCodePage, __FormRef__.ScalePixels(16), __FormRef__.ScalePixels(72));
                 edtCodePage.TabIndex = 2;
                 vvlCodePage = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ValueValidatorEditHelper(edtCodePage) as LorlaRel.RENNORIX.WinForms.IGIS_ValueValidator;
                 vvlCodePage.MinVal = 0;
                 // Code pages are limited to 0..65535, the range of UInt16.
                 vvlCodePage.MaxVal = UInt16.MaxValue;
-                top = top + edtCodePage.Height + __FormRef__.kg7U(16);
+                top = top + edtCodePage.Height + __FormRef__.ScalePixels(16);
             }
 
             // The info group ends 16 units below the code page row on vector layers, or 8 units
@@ -534,10 +534,10 @@ namespace Internal
         {
             base.init();
 
-            Ngxe(__Global._rsrc(__Global.GIS_RS_LEGEND_PAG_GENERAL));
+            SetItemText(__Global._rsrc(__Global.GIS_RS_LEGEND_PAG_GENERAL));
             // The model must be in place before initControls, Read and Write, which all read from
             // or write to it.
-            general = EgxM.ag7Q.General;
+            general = legendForm.cLFMVC.General;
             // Registering the callback lets the model send requests (choose a coordinate system,
             // aggregation changed) back to this panel.
             general.Callback = doCallback;
@@ -548,9 +548,9 @@ namespace Internal
 
         public override void Read()
         {
-            // The calls to ag7L and Eg75 are paired through try/finally, so the closing call runs
+            // The calls to LockUpdate and UnlockUpdate are paired through try/finally, so the closing call runs
             // even when reading a property throws.
-            ag7L();
+            LockUpdate();
             try
             {
                 // Path and name are read-only here. Write does not copy them back, so they only
@@ -570,7 +570,7 @@ namespace Internal
                 edtInfo.Text = general.FileInformation;
                 edtComments.Text = general.Comments;
 
-                if (EgxM.ag7Q.Layer is DRAROVEL_LayerVector)
+                if (legendForm.cLFMVC.Layer is DRAROVEL_LayerVector)
                 {
                     cmbScope.Text = general.Scope;
                     vvlCodePage.Value = general.CodePage;
@@ -588,11 +588,11 @@ namespace Internal
                     cmbAggregationRadius.Value = general.AggregationRadius;
                     vvlAggregationThreshold.Value = general.AggregationThreshold;
                 }
-                else if (EgxM.ag7Q.IsGrid)
+                else if (legendForm.cLFMVC.IsGrid)
                 {
                     cmbInterpretation.SelectedIndex = general.Interpretation;
                 }
-                else if (EgxM.ag7Q.IsPixel)
+                else if (legendForm.cLFMVC.IsPixel)
                 {
                     cmbInterpretation.SelectedIndex = general.Interpretation;
                 }
@@ -601,14 +601,14 @@ namespace Internal
             }
             finally
             {
-                Eg75();
+                UnlockUpdate();
             }
 
             // Read may leave the aggregation combo at index 0, the same value set during
             // initControls. Assigning an unchanged SelectedIndex raises no SelectedIndexChanged,
             // so the off state is pushed through explicitly here. This keeps the radius and
             // threshold controls in step.
-            if ((EgxM.ag7Q.Layer is DRAROVEL_LayerVector) && cmbAggregationMethod.SelectedIndex == 0)
+            if ((legendForm.cLFMVC.Layer is DRAROVEL_LayerVector) && cmbAggregationMethod.SelectedIndex == 0)
                 general.DoAggregateChange();
         }
 
@@ -629,7 +629,7 @@ namespace Internal
 
             general.Comments = edtComments.Text;
 
-            if (EgxM.ag7Q.Layer is DRAROVEL_LayerVector)
+            if (legendForm.cLFMVC.Layer is DRAROVEL_LayerVector)
             {
                 general.Scope = cmbScope.Text;
                 // As with transparency, a fractional code page is floored, so 1250.9 is stored as
@@ -647,11 +647,11 @@ namespace Internal
                 // The threshold is floored the same way before it is stored.
                 general.AggregationThreshold = LorlaRel.RTL.__Global.FloorS(vvlAggregationThreshold.Value);
             }
-            else if (EgxM.ag7Q.IsGrid)
+            else if (legendForm.cLFMVC.IsGrid)
             {
                 general.Interpretation = cmbInterpretation.SelectedIndex;
             }
-            else if (EgxM.ag7Q.IsPixel)
+            else if (legendForm.cLFMVC.IsPixel)
             {
                 general.Interpretation = cmbInterpretation.SelectedIndex;
             }
@@ -719,7 +719,7 @@ namespace Internal
             LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem cs = general.CS;
             // cs starts as the current system and is replaced only when the dialog returns OK. On
             // cancel, the unchanged system is written back at the next step.
-            dlg.Execute(general.CS, EgxM.Ygro, modalResult =>
+            dlg.Execute(general.CS, legendForm.Ygro, modalResult =>
             {
                 if (modalResult == LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalResult.OK)
                     cs = dlg.CS;
@@ -746,7 +746,7 @@ namespace Internal
                 string name = DRAROVEL_DynamicAggregatorFactory.Names[cmbAggregationMethod.SelectedIndex - 1];
                 if (cmbAggregationMethod.Tag != (object)cmbAggregationMethod.SelectedIndex)
                 {
-                    aggregator = DRAROVEL_DynamicAggregatorFactory.CreateInstance(name, EgxM.ag7Q.Layer as DRAROVEL_LayerVector);
+                    aggregator = DRAROVEL_DynamicAggregatorFactory.CreateInstance(name, legendForm.cLFMVC.Layer as DRAROVEL_LayerVector);
                     try
                     {
                         // When CreateInstance returns null, the radius and threshold keep their

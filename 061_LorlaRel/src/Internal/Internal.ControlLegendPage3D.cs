@@ -10,7 +10,7 @@ namespace Internal {
 	/// M-value, ground-alignment and basement controls exist only for vector layers, so any code
 	/// touching them checks IsVector first.
 	/// </summary>
-	internal sealed class ControlLegendPage3D : ceZ {
+	internal sealed class ControlLegendPage3D : LegendPanelAbstract {
 		// Form fields
 		#pragma warning disable 169
 		private _Ref.DRAROVEL_ControlLegendFormMVC_3D mvc ;
@@ -61,16 +61,16 @@ namespace Internal {
 			// In right-to-left layouts the controls stay pinned to the right edge when the page
 			// resizes, and otherwise to the left. The same anchor is reused for every control
 			// below.
-			if ( EgxM.RightToLeft == RightToLeft.Yes) {
+			if ( legendForm.RightToLeft == RightToLeft.Yes) {
 				_rightAnchor = AnchorStyles.Top | AnchorStyles.Right;
 			}
 			else {
 				_rightAnchor = AnchorStyles.Top | AnchorStyles.Left;
 			}
 
-			Ngxe( _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PAG_3D ) );
+			SetItemText( _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PAG_3D ) );
 
-			mvc = EgxM.ag7Q.View3D;
+			mvc = legendForm.cLFMVC.View3D;
 
 			// The model reports mode changes through this callback. The callback toggles which
 			// controls are visible, so clicks and Read never change visibility directly.
@@ -78,7 +78,7 @@ namespace Internal {
 
 			// The terrain (DEM) option is offered only for vector or grid layers. When this is
 			// false, rbtnAsDem is never created, so every use of it must check this flag.
-			isDemAllowed = EgxM.ag7Q.IsVector || EgxM.ag7Q.IsGrid;
+			isDemAllowed = legendForm.cLFMVC.IsVector || legendForm.cLFMVC.IsGrid;
 
 			#region dmensions
 			_top = 16;
@@ -90,14 +90,14 @@ namespace Internal {
 			rbtnAs2D.Top = _top;
 			rbtnAs2D.Text = _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PRM_TREAT_AS_2D );
 			rbtnAs2D.Size = rbtnAs2D.PreferredSize;
-			_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, rbtnAs2D, kg7U(16), kg7U(256)) ;
+			_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, rbtnAs2D, ScalePixels(16), ScalePixels(256)) ;
 			// Flat is checked by default, until Read applies the layer's stored mode.
 			rbtnAs2D.Checked = true;
 			rbtnAs2D.Anchor = _rightAnchor;
 			rbtnAs2D.Click += doAs2DClick;
 			// Each row moves _top down by its own height plus a gap, so the rows stack without
 			// overlapping. Removing a row shifts everything below it.
-			_top += rbtnAs2D.Height + kg7U(2);
+			_top += rbtnAs2D.Height + ScalePixels(2);
 			#endregion
 
 			#region draping
@@ -107,10 +107,10 @@ namespace Internal {
 				rbtnAsDem.Top = _top;
 				rbtnAsDem.Text = _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PRM_TREAT_AS_DEM );
 				rbtnAsDem.Size = rbtnAsDem.PreferredSize;
-				_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, rbtnAsDem, kg7U(16), kg7U(256)) ;
+				_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, rbtnAsDem, ScalePixels(16), ScalePixels(256)) ;
 				rbtnAsDem.Anchor = _rightAnchor;
 				rbtnAsDem.Click += doAsDEMClick;
-				_top += rbtnAsDem.Height + kg7U(2);
+				_top += rbtnAsDem.Height + ScalePixels(2);
 			}
 			#endregion
 
@@ -120,10 +120,10 @@ namespace Internal {
 			rbtnAs3D.Top = _top;
 			rbtnAs3D.Text = _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PRM_TREAT_AS_3DSHAPES );
 			rbtnAs3D.Size = rbtnAs3D.PreferredSize;
-			_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, rbtnAs3D, kg7U(16), kg7U(256)) ;
+			_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, rbtnAs3D, ScalePixels(16), ScalePixels(256)) ;
 			rbtnAs3D.Anchor = _rightAnchor;
 			rbtnAs3D.Click += doAs3DClick;
-			_top += rbtnAs3D.Height + kg7U(10);
+			_top += rbtnAs3D.Height + ScalePixels(10);
 			#endregion
 
 			#region normalized z/m
@@ -132,29 +132,29 @@ namespace Internal {
 			lblNormalizedZ.Top = _top;
 			// The M column starts at 16+216 = 232 scaled units, so the Z and M controls sit side
 			// by side on the same row.
-			_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, lblNormalizedZ, 2*kg7U(16), lblNormalizedZ.Width) ;
+			_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, lblNormalizedZ, 2*ScalePixels(16), lblNormalizedZ.Width) ;
 			lblNormalizedZ.Anchor = _rightAnchor;
 			lblNormalizedZ.Text = _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PRM_NORMALIZED_Z_LBL );
 			lblNormalizedZ.Size = lblNormalizedZ.PreferredSize;
 
-			if (EgxM.ag7Q.IsVector)
+			if (legendForm.cLFMVC.IsVector)
 			{
 				lblNormalizedM = new System.Windows.Forms.Label();
 				lblNormalizedM.Parent = Panel;
 				lblNormalizedM.Top = _top;
-				_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, lblNormalizedM, kg7U(16)+kg7U(216), lblNormalizedM.Width) ;
+				_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, lblNormalizedM, ScalePixels(16)+ScalePixels(216), lblNormalizedM.Width) ;
 				lblNormalizedM.Anchor = _rightAnchor;
 				lblNormalizedM.Text = _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PRM_NORMALIZED_M_LBL );
 				lblNormalizedM.Size = lblNormalizedM.PreferredSize;
 			}
-			_top += lblNormalizedZ.Height + kg7U(2);
+			_top += lblNormalizedZ.Height + ScalePixels(2);
 
 			cmbNormalizedZ = new ComboBox();
 			Panel.Controls.Add( cmbNormalizedZ );
 			cmbNormalizedZ.DropDownStyle = ComboBoxStyle.DropDownList;
 			cmbNormalizedZ.Top = _top;
 			cmbNormalizedZ.Size = cmbNormalizedZ.PreferredSize;
-			_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, cmbNormalizedZ, kg7U(32), cmbNormalizedZ.Width) ;
+			_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, cmbNormalizedZ, ScalePixels(32), cmbNormalizedZ.Width) ;
 			cmbNormalizedZ.Anchor = _rightAnchor;
 			cmbNormalizedZ.BeginUpdate();
 			// Items are added in the same order as DRAROVEL_3DNormalizationType, because Read and
@@ -165,14 +165,14 @@ namespace Internal {
 			cmbNormalizedZ.Items.Add( _Ref.__Global._rsrcna( _Ref.__Global.GIS_RS_LEGEND_PRM_NORMALIZED_Z_RANGE ) );
 			cmbNormalizedZ.EndUpdate();
 
-			if (EgxM.ag7Q.IsVector)
+			if (legendForm.cLFMVC.IsVector)
 			{
 				cmbNormalizedM = new ComboBox();
 				Panel.Controls.Add( cmbNormalizedM );
 				cmbNormalizedM.DropDownStyle = ComboBoxStyle.DropDownList;
 				cmbNormalizedM.Top = _top;
 				cmbNormalizedM.Size = cmbNormalizedM.PreferredSize;
-				_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, cmbNormalizedM, kg7U(16)+kg7U(216), cmbNormalizedM.Width) ;
+				_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, cmbNormalizedM, ScalePixels(16)+ScalePixels(216), cmbNormalizedM.Width) ;
 				cmbNormalizedM.Anchor = _rightAnchor;
 				cmbNormalizedM.BeginUpdate();
 				cmbNormalizedM.Items.Add( _Ref.__Global._rsrcna( _Ref.__Global.GIS_RS_LEGEND_PRM_NORMALIZED_M_OFF ) );
@@ -180,7 +180,7 @@ namespace Internal {
 				cmbNormalizedM.Items.Add( _Ref.__Global._rsrcna( _Ref.__Global.GIS_RS_LEGEND_PRM_NORMALIZED_M_RANGE ) );
 				cmbNormalizedM.EndUpdate();
 			}
-			_top += cmbNormalizedZ.Height + kg7U(16);
+			_top += cmbNormalizedZ.Height + ScalePixels(16);
 			#endregion
 
 			#region oversample
@@ -189,43 +189,43 @@ namespace Internal {
 			lblScaleZ.Top = _top;
 			lblScaleZ.Text = _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PRM_SCALE_Z );
 			lblScaleZ.Size = lblScaleZ.PreferredSize;
-			_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, lblScaleZ, kg7U(32), lblScaleZ.Width) ;
+			_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, lblScaleZ, ScalePixels(32), lblScaleZ.Width) ;
 			lblScaleZ.Anchor = _rightAnchor;
 
-			if (EgxM.ag7Q.IsVector)
+			if (legendForm.cLFMVC.IsVector)
 			{
 				lblScaleM = new System.Windows.Forms.Label();
 				Panel.Controls.Add( lblScaleM );
 				lblScaleM.Top = _top;
 				lblScaleM.Text = _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PRM_SCALE_M );
 				lblScaleM.Size = lblScaleM.PreferredSize;
-				_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, lblScaleM, kg7U(232), lblScaleM.Width) ;
+				_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, lblScaleM, ScalePixels(232), lblScaleM.Width) ;
 				lblScaleM.Anchor = _rightAnchor;
 			}
-			_top += lblScaleZ.Height + kg7U(2);
+			_top += lblScaleZ.Height + ScalePixels(2);
 
 			edtScaleZ = new TextBox();
 			Panel.Controls.Add( edtScaleZ );
 			edtScaleZ.Top = _top;
-			_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, edtScaleZ, kg7U(32), kg7U(107)) ;
+			_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, edtScaleZ, ScalePixels(32), ScalePixels(107)) ;
 			edtScaleZ.Anchor = _rightAnchor;
 			vvedtScaleZ = new _Ref.WinForms.DRAROVEL_ValueValidatorEditHelper(edtScaleZ) as _Ref.WinForms.IGIS_ValueValidator;
 			// The box shows percent, so -999..999 limits the scale factor to -9.99..9.99.
 			vvedtScaleZ.MinVal = -999;
 			vvedtScaleZ.MaxVal = 999;
 
-			if (EgxM.ag7Q.IsVector)
+			if (legendForm.cLFMVC.IsVector)
 			{
 				edtScaleM = new TextBox();
 				Panel.Controls.Add( edtScaleM );
 				edtScaleM.Top = _top;
-				_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, edtScaleM, kg7U(232), kg7U(107)) ;
+				_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, edtScaleM, ScalePixels(232), ScalePixels(107)) ;
 				edtScaleM.Anchor = _rightAnchor;
 				vvedtScaleM = new _Ref.WinForms.DRAROVEL_ValueValidatorEditHelper(edtScaleM) as _Ref.WinForms.IGIS_ValueValidator;
 				vvedtScaleM.MinVal = -999;
 				vvedtScaleM.MaxVal = 999;
 			}
-			_top += edtScaleZ.Height + kg7U(16);
+			_top += edtScaleZ.Height + ScalePixels(16);
 			#endregion
 
 			#region false z/m
@@ -234,43 +234,43 @@ namespace Internal {
 			lblFalseZ.Top = _top;
 			lblFalseZ.Text = _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PRM_FALSE_Z );
 			lblFalseZ.Size = lblFalseZ.PreferredSize;
-			_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, lblFalseZ, kg7U(32), lblFalseZ.Width) ;
+			_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, lblFalseZ, ScalePixels(32), lblFalseZ.Width) ;
 			lblFalseZ.Anchor = _rightAnchor;
 
-			if (EgxM.ag7Q.IsVector)
+			if (legendForm.cLFMVC.IsVector)
 			{
 				lblFalseM = new Label();
 				Panel.Controls.Add( lblFalseM );
 				lblFalseM.Top = _top;
 				lblFalseM.Text = _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PRM_FALSE_M );
 				lblFalseM.Size = lblFalseM.PreferredSize;
-				_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, lblFalseM, kg7U(232), lblFalseM.Width) ;
+				_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, lblFalseM, ScalePixels(232), lblFalseM.Width) ;
 				lblFalseM.Anchor = _rightAnchor;
 			}
-			_top += lblFalseZ.Height + kg7U(2);
+			_top += lblFalseZ.Height + ScalePixels(2);
 
 			cmbFalseZ = new _Ref.WinForms.DRAROVEL_SizeComboBox();
 			Panel.Controls.Add( cmbFalseZ );
 			cmbFalseZ.Top = _top;
-			_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, cmbFalseZ, kg7U(32), kg7U(107)) ;
+			_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, cmbFalseZ, ScalePixels(32), ScalePixels(107)) ;
 			cmbFalseZ.Anchor = _rightAnchor;
 			// The Z size combo gets the same IsVector flag as the M combo, so the choice of units
 			// depends on the layer kind.
-			cmbFalseZ.FillRealWorldUnits(EgxM.ag7Q.IsVector);
-			cmbFalseZ.CustomEvent += Kg7z;
+			cmbFalseZ.FillRealWorldUnits(legendForm.cLFMVC.IsVector);
+			cmbFalseZ.CustomEvent += CustomMeasureValue;
 
 			// Raster layers stop here. The M controls and the terrain alignment rows are never
 			// created for them.
-			if ( !EgxM.ag7Q.IsVector ) return;
+			if ( !legendForm.cLFMVC.IsVector ) return;
 
 			cmbFalseM = new _Ref.WinForms.DRAROVEL_SizeComboBox();
 			Panel.Controls.Add( cmbFalseM );
 			cmbFalseM.Top = _top;
-			_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, cmbFalseM, kg7U(232), kg7U(107)) ;
+			_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, cmbFalseM, ScalePixels(232), ScalePixels(107)) ;
 			cmbFalseM.Anchor = _rightAnchor;
-			cmbFalseM.FillRealWorldUnits(EgxM.ag7Q.IsVector);
-			cmbFalseM.CustomEvent += Kg7z;
-			_top += cmbFalseZ.Height + kg7U(16);
+			cmbFalseM.FillRealWorldUnits(legendForm.cLFMVC.IsVector);
+			cmbFalseM.CustomEvent += CustomMeasureValue;
+			_top += cmbFalseZ.Height + ScalePixels(16);
 			#endregion
 
 			#region Terrain sample
@@ -279,21 +279,21 @@ namespace Internal {
 			lblAdjustZ.Top = _top;
 			lblAdjustZ.Text = _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PRM_ADJUST_Z );
 			lblAdjustZ.Size = lblAdjustZ.PreferredSize;
-			_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, lblAdjustZ, kg7U(32), lblAdjustZ.Width) ;
+			_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, lblAdjustZ, ScalePixels(32), lblAdjustZ.Width) ;
 			lblAdjustZ.Anchor = _rightAnchor;
 			lblAdjustBasement = new System.Windows.Forms.Label();
 			Panel.Controls.Add( lblAdjustBasement );
 			lblAdjustBasement.Top = _top;
 			lblAdjustBasement.Text = _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PRM_ADJUST_BASEMENT );
 			lblAdjustBasement.Size = lblAdjustBasement.PreferredSize;
-			_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, lblAdjustBasement, kg7U(232), lblAdjustBasement.Width) ;
+			_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, lblAdjustBasement, ScalePixels(232), lblAdjustBasement.Width) ;
 			lblAdjustBasement.Anchor = _rightAnchor;
-			_top += lblAdjustZ.Height + kg7U(2);
+			_top += lblAdjustZ.Height + ScalePixels(2);
 
 			cmbAdjustZ = new ComboBox();
 			Panel.Controls.Add( cmbAdjustZ );
 			cmbAdjustZ.Top = _top;
-			_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, cmbAdjustZ, kg7U(32), kg7U(107)) ;
+			_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, cmbAdjustZ, ScalePixels(32), ScalePixels(107)) ;
 			cmbAdjustZ.Anchor = _rightAnchor;
 			cmbAdjustZ.DropDownStyle = ComboBoxStyle.DropDownList;
 			cmbAdjustZ.BeginUpdate();
@@ -307,7 +307,7 @@ namespace Internal {
 			cmbAdjustBasement = new ComboBox();
 			Panel.Controls.Add( cmbAdjustBasement );
 			cmbAdjustBasement.Top = _top;
-			_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, cmbAdjustBasement, kg7U(232), kg7U(107)) ;
+			_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, cmbAdjustBasement, ScalePixels(232), ScalePixels(107)) ;
 			cmbAdjustBasement.Anchor = _rightAnchor;
 			cmbAdjustBasement.DropDownStyle = ComboBoxStyle.DropDownList;
 			cmbAdjustBasement.BeginUpdate();
@@ -326,9 +326,9 @@ namespace Internal {
 		}
 
 		public override void Read() {
-			// Read is bracketed by ag7L and Eg75 in a try/finally, so the closing call still runs
+			// Read is bracketed by LockUpdate and UnlockUpdate in a try/finally, so the closing call still runs
 			// if loading throws.
-			ag7L();
+			LockUpdate();
 			try {
 				switch ( mvc.TreatLayerAs ) {
 					// Each branch also tells the model about the mode, which then calls back to
@@ -356,7 +356,7 @@ namespace Internal {
 				cmbFalseZ.Value = mvc.FalseZ;
 				// Raster layers have no M or alignment controls, so reading stops after the Z
 				// values.
-				if ( !EgxM.ag7Q.IsVector ) return;
+				if ( !legendForm.cLFMVC.IsVector ) return;
 				cmbNormalizedM.SelectedIndex = (int)( mvc.NormalizedM );
 				vvedtScaleM.Value = 100*mvc.ScaleM;
 				cmbFalseM.Value = mvc.FalseM;
@@ -380,7 +380,7 @@ namespace Internal {
 				cmbAdjustBasement.EndUpdate();
 			}
 			finally {
-				Eg75();
+				UnlockUpdate();
 			}
 		}
 
@@ -401,7 +401,7 @@ namespace Internal {
 			// multiplication in Read.
 			mvc.ScaleZ = vvedtScaleZ.Value/100;
 			mvc.FalseZ = cmbFalseZ.Value;
-			if ( EgxM.ag7Q.IsVector ) {
+			if ( legendForm.cLFMVC.IsVector ) {
 				mvc.NormalizedM = (_Ref.DRAROVEL_3DNormalizationType)(cmbNormalizedM.SelectedIndex );
 				mvc.ScaleM = vvedtScaleM.Value/100;
 				mvc.FalseM = cmbFalseM.Value;
@@ -465,7 +465,7 @@ namespace Internal {
 			edtScaleZ.Visible = ( false );
 			lblFalseZ.Visible = ( false );
 			cmbFalseZ.Visible = ( false );
-			if ( EgxM.ag7Q.IsVector )
+			if ( legendForm.cLFMVC.IsVector )
 			{
 				lblNormalizedM.Visible = ( false );
 				cmbNormalizedM.Visible = ( false );
@@ -490,7 +490,7 @@ namespace Internal {
 			edtScaleZ.Visible = ( true );
 			lblFalseZ.Visible = ( true );
 			cmbFalseZ.Visible = ( true );
-			if ( EgxM.ag7Q.IsVector )
+			if ( legendForm.cLFMVC.IsVector )
 			{
 				lblNormalizedM.Visible = ( false );
 				cmbNormalizedM.Visible = ( false );
@@ -512,7 +512,7 @@ namespace Internal {
 			edtScaleZ.Visible = ( true );
 			lblFalseZ.Visible = ( true );
 			cmbFalseZ.Visible = ( true );
-			if ( EgxM.ag7Q.IsVector )
+			if ( legendForm.cLFMVC.IsVector )
 			{
 				lblNormalizedM.Visible = ( true );
 				cmbNormalizedM.Visible = ( true );

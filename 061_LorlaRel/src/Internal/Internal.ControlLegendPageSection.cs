@@ -8,7 +8,7 @@ namespace Internal {
 	/// Page listing the layer's styling sections. Each row shows the section's visibility, scale
 	/// range and query. Double-clicking a row selects that section's node in the dialog tree.
 	/// </summary>
-	internal class ControlLegendPageSection : ceZ {
+	internal class ControlLegendPageSection : LegendPanelAbstract {
 		// Form designer fields
 		protected System.Windows.Forms.GroupBox gpbSections;
 		protected System.Windows.Forms.ListBox lstSections;
@@ -33,16 +33,16 @@ namespace Internal {
 			// and the tree selection is left unchanged.
 			ind = lstSections.SelectedIndex + 1;
 			for ( i=0; i<ind;i++)
-				tn = EgxM.rg7s.Nodes[1].Nodes[i];
+				tn = legendForm.tvwList.Nodes[1].Nodes[i];
 			if ( tn != null)
-				EgxM.rg7s.SelectedNode = tn;
+				legendForm.tvwList.SelectedNode = tn;
 		}
 
 		protected internal override void init() {
 			base.init();
-			Ngxe( _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PAG_SECTIONS ) );
+			SetItemText( _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PAG_SECTIONS ) );
 			AnchorStyles _rightAnchor;
-			if ( EgxM.RightToLeft == RightToLeft.Yes) {
+			if ( legendForm.RightToLeft == RightToLeft.Yes) {
 				_rightAnchor = AnchorStyles.Top | AnchorStyles.Right;
 			}
 			else {
@@ -52,17 +52,17 @@ namespace Internal {
 			gpbSections = new System.Windows.Forms.GroupBox();
 			gpbSections.SuspendLayout();
 			Panel.Controls.Add( gpbSections );
-			gpbSections.Top = kg7U(4);
-			gpbSections.Height = kg7U(200);
-			_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, gpbSections, kg7U(8), kg7U(380)) ;
+			gpbSections.Top = ScalePixels(4);
+			gpbSections.Height = ScalePixels(200);
+			_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, gpbSections, ScalePixels(8), ScalePixels(380)) ;
 			gpbSections.Anchor = _rightAnchor;
 			gpbSections.Text = _Ref.__Global._rsrc( _Ref.__Global.GIS_RS_LEGEND_PAG_SECTIONS );
 			
 			lstSections = new System.Windows.Forms.ListBox();
 			gpbSections.Controls.Add( lstSections );
-			lstSections.Top = kg7U(24);
-			lstSections.Height = kg7U(160);
-			_Ref.WinForms.__Global.PlaceControl(EgxM.RightToLeft, null, lstSections, kg7U(16), kg7U(348)) ;
+			lstSections.Top = ScalePixels(24);
+			lstSections.Height = ScalePixels(160);
+			_Ref.WinForms.__Global.PlaceControl(legendForm.RightToLeft, null, lstSections, ScalePixels(16), ScalePixels(348)) ;
 			lstSections.Anchor = _rightAnchor;
 			lstSections.DoubleClick +=new System.EventHandler(doSectionsDoubleClick);
 			gpbSections.ResumeLayout(false);
@@ -82,14 +82,14 @@ namespace Internal {
 				// SectionIndex acts as a cursor that the loop moves. It is saved here and restored
 				// in finally, so the current section is unchanged even if reading a section
 				// throws.
-				isec = EgxM.ag7Q.SectionIndex;
-				for (i=0; i < EgxM.ag7Q.SectionCount ; i++)
+				isec = legendForm.cLFMVC.SectionIndex;
+				for (i=0; i < legendForm.cLFMVC.SectionCount ; i++)
 				{
-					EgxM.ag7Q.SectionIndex = i;
-					section = EgxM.ag7Q.Section;
+					legendForm.cLFMVC.SectionIndex = i;
+					section = legendForm.cLFMVC.Section;
 					// Only vector sections have a query. Other layer kinds show an empty query
 					// column.
-					if (EgxM.ag7Q.IsVector)
+					if (legendForm.cLFMVC.IsVector)
 						strQuery = section.Query;
 					else
 						strQuery = "";
@@ -105,7 +105,7 @@ namespace Internal {
 			}
 			finally
 			{
-				EgxM.ag7Q.SectionIndex = isec;
+				legendForm.cLFMVC.SectionIndex = isec;
 			}
 
 		}

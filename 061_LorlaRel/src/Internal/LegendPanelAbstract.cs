@@ -59,8 +59,8 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
     {
         string retV = "" ;
         if (e.Value == "FIELD") {
-            using (  var frmf = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor(this) ) {
-              frmf.FillFields( legendForm.ag7Q.FieldNames ) ;
+            using (  var frmf = new LorlaRel.RENNORIX.PVL.DRAROVEL_ControlFieldFactor(this) ) {
+              frmf.FillFields( legendForm.cLFMVC.FieldNames ) ;
               frmf.FillUnits( DRAROVEL_FieldFactorUnitsType.Size ) ;
 
               // The callback fills retV. The method returns whatever retV holds once Execute
@@ -114,8 +114,8 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
         string retV = "" ;
 
         if (e.Value == "FIELD") {
-            using ( var frmf = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor(this) ) {
-              frmf.FillFields( legendForm.ag7Q.FieldNames ) ;
+            using ( var frmf = new LorlaRel.RENNORIX.PVL.DRAROVEL_ControlFieldFactor(this) ) {
+              frmf.FillFields( legendForm.cLFMVC.FieldNames ) ;
               frmf.FillUnits( DRAROVEL_FieldFactorUnitsType.Measure ) ;
 
               frmf.Execute( legendForm.Ygro,
@@ -163,9 +163,9 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
 
         if (e.Value == "FIELD")
         {
-            using (var frmf = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor(this))
+            using (var frmf = new LorlaRel.RENNORIX.PVL.DRAROVEL_ControlFieldFactor(this))
             {
-                frmf.FillFields(legendForm.ag7Q.FieldNames);
+                frmf.FillFields(legendForm.cLFMVC.FieldNames);
                 frmf.FillUnits(DRAROVEL_FieldFactorUnitsType.Angular);
                 frmf.Execute(
                     legendForm.Ygro,
@@ -263,9 +263,9 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
         }
       }
       else if (e.Value == "FIELD") {
-        using ( var frmf = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor(this) ) {
+        using ( var frmf = new LorlaRel.RENNORIX.PVL.DRAROVEL_ControlFieldFactor(this) ) {
 
-          frmf.FillFields( legendForm.ag7Q.FieldNames ) ;
+          frmf.FillFields( legendForm.cLFMVC.FieldNames ) ;
           frmf.FillUnits( DRAROVEL_FieldFactorUnitsType.NoScale ) ;
 
           frmf.Execute( legendForm.Ygro,
@@ -323,9 +323,9 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
       DRAROVEL_Color color;
 
       if (e.Value == "FIELD") {
-          var frmf= new LorlaRel.RENNORIX.WinForms.DRAROVEL_ControlFieldFactor(this);
+          var frmf= new LorlaRel.RENNORIX.PVL.DRAROVEL_ControlFieldFactor(this);
 
-          frmf.FillFields( legendForm.ag7Q.FieldNames ) ;
+          frmf.FillFields( legendForm.cLFMVC.FieldNames ) ;
           frmf.FillUnits( DRAROVEL_FieldFactorUnitsType.Color ) ;
 
           frmf.Execute( legendForm.Ygro,
