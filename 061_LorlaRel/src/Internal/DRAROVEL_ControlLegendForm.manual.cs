@@ -354,7 +354,7 @@ namespace Internal
                 cmbScope.Top = top;
                 LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, cmbScope, __FormRef__.ScalePixels(16), -1);
                 cmbScope.SelectedIndex = -1;
-                legendForm.rgpB(cmbScope);
+                legendForm.getFieldNames(cmbScope);
                 cmbScope.TabIndex = 5;
 
                 top = cmbScope.Top + cmbScope.Height;
@@ -719,7 +719,7 @@ namespace Internal
             LorlaRel.RENNORIX.DRAROVEL_CSCoordinateSystem cs = general.CS;
             // cs starts as the current system and is replaced only when the dialog returns OK. On
             // cancel, the unchanged system is written back at the next step.
-            dlg.Execute(general.CS, legendForm.Ygro, modalResult =>
+            dlg.Execute(general.CS, legendForm.helpEvent, modalResult =>
             {
                 if (modalResult == LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalResult.OK)
                     cs = dlg.CS;

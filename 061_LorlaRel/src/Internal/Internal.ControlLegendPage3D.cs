@@ -448,6 +448,11 @@ namespace Internal {
 			mvc.DoAs3DClick();
 		}
 
+		// The page's designer part is lost; init(), run by the base constructor, builds all its
+		// controls, so the designer hook has nothing left to do.
+		private void InitializeComponent() {
+		}
+
 		public  ControlLegendPage3D( _Ref.WinForms.DRAROVEL_ControlLegendForm _owner )
 			: base( _owner )
 		{

@@ -124,6 +124,11 @@ namespace Internal {
 		public override void Write() {
 		}
 
+		// The page's designer part is lost; init(), run by the base constructor, builds all its
+		// controls, so the designer hook has nothing left to do.
+		private void InitializeComponent() {
+		}
+
 		public  ControlLegendPageSection( _Ref.WinForms.DRAROVEL_ControlLegendForm _owner )
 			: base( _owner )
 		{

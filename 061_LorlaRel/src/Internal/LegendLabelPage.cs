@@ -4,7 +4,7 @@ namespace Internal
 {
     #region DRAROVEL_LabelLabelMVC
 
-    internal class LegendLabelPage : ceZ
+    internal class LegendLabelPage : LegendPanelAbstract
     {
 
         private LorlaRel.RENNORIX.DRAROVEL_ControlLegendFormMVC_Label labelMvc;
@@ -138,15 +138,15 @@ namespace Internal
             LegendLabelPage page = this;
 
             int ctop = default(int);
-            System.Windows.Forms.RightToLeft rtl = EgxM.RightToLeft;
+            System.Windows.Forms.RightToLeft rtl = legendForm.RightToLeft;
 
             grpValue = new System.Windows.Forms.GroupBox();
             page.Panel.Controls.Add(grpValue);
-            grpValue.Top = page.kg7U(4);
+            grpValue.Top = page.ScalePixels(4);
             // The height set here is only provisional, so child controls have room while they are
             // laid out. It is replaced at the end once the last row's bottom is known.
-            grpValue.Height = page.kg7U(256);
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, grpValue, page.kg7U(8), page.kg7U(380));
+            grpValue.Height = page.ScalePixels(256);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, grpValue, page.ScalePixels(8), page.ScalePixels(380));
             if (rtl == System.Windows.Forms.RightToLeft.Yes)
                 grpValue.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             else
@@ -163,11 +163,11 @@ namespace Internal
             grpValue.Controls.Add(chkVisible);
             grpValue.Controls.Add(chkAllocator);
             grpValue.Controls.Add(chkAvoidDuplicates);
-            ctop = page.kg7U(24);
+            ctop = page.ScalePixels(24);
             cmbValue.AutoCompleteMode = System.Windows.Forms.AutoCompleteMode.None;
             cmbValue.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbValue, page.kg7U(16), -1);
-            cmbValue.Fill(EgxM.ag7Q.FieldNames);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbValue, page.ScalePixels(16), -1);
+            cmbValue.Fill(legendForm.cLFMVC.FieldNames);
             // No field is preselected, so the value stays empty until Read sets it. An empty value
             // disables the rest of the page in doUpdate.
             cmbValue.SelectedIndex = -1;
@@ -175,27 +175,27 @@ namespace Internal
             // label model, not only picks from the list.
             cmbValue.TextChanged += new System.EventHandler(doFieldChange);
 
-            ctop = ctop + cmbValue.Height + page.kg7U(6);
+            ctop = ctop + cmbValue.Height + page.ScalePixels(6);
             chkVisible.Top = ctop;
             chkVisible.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_VISIBLE);
             chkVisible.Size = chkVisible.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkVisible, page.kg7U(16), page.kg7U(120));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkVisible, page.ScalePixels(16), page.ScalePixels(120));
             chkVisible.Checked = true;
             chkAllocator.Top = ctop;
             chkAllocator.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_AVOIDOVERLAP);
             chkAllocator.Size = chkAllocator.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkAllocator, page.kg7U(136), page.kg7U(120));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkAllocator, page.ScalePixels(136), page.ScalePixels(120));
             chkAllocator.Checked = true;
             chkAvoidDuplicates.Top = ctop;
             chkAvoidDuplicates.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_AVOIDDUPLICATES);
             chkAvoidDuplicates.Size = chkAvoidDuplicates.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkAvoidDuplicates, page.kg7U(256), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkAvoidDuplicates, page.ScalePixels(256), page.ScalePixels(107));
             chkAvoidDuplicates.Checked = true;
             grpValue.ResumeLayout(false);
 
             // The final height is the last row's top, plus the check box height, plus a 16-unit
             // bottom margin.
-            grpValue.Height = ctop + chkVisible.Height + page.kg7U(16);
+            grpValue.Height = ctop + chkVisible.Height + page.ScalePixels(16);
 
             dlgFont = new System.Windows.Forms.FontDialog();
         }
@@ -205,13 +205,13 @@ namespace Internal
             LegendLabelPage page = this;
 
             int ctop = default(int);
-            System.Windows.Forms.RightToLeft rtl = EgxM.RightToLeft;
+            System.Windows.Forms.RightToLeft rtl = legendForm.RightToLeft;
 
             grpLabel = new System.Windows.Forms.GroupBox();
             page.Panel.Controls.Add(grpLabel);
-            grpLabel.Top = grpFont.Top + grpFont.Height + page.kg7U(8);
-            grpLabel.Height = page.kg7U(512);
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, grpLabel, page.kg7U(8), page.kg7U(380));
+            grpLabel.Top = grpFont.Top + grpFont.Height + page.ScalePixels(8);
+            grpLabel.Height = page.ScalePixels(512);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, grpLabel, page.ScalePixels(8), page.ScalePixels(380));
             if (rtl == System.Windows.Forms.RightToLeft.Yes)
                 grpLabel.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             else
@@ -243,78 +243,78 @@ namespace Internal
             grpLabel.Controls.Add(cmbWidth);
             grpLabel.Controls.Add(cmbHeight);
             grpLabel.Controls.Add(cmbSmartSize);
-            ctop = page.kg7U(24);
+            ctop = page.ScalePixels(24);
             lblColor.Top = ctop;
             lblColor.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_COLOR);
             lblColor.Size = lblColor.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblColor, page.kg7U(16), lblColor.Width);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblColor, page.ScalePixels(16), lblColor.Width);
             lblPattern.Top = ctop;
             lblPattern.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_PATTERN);
             lblPattern.Size = lblPattern.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblPattern, page.kg7U(136), lblPattern.Width);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblPattern, page.ScalePixels(136), lblPattern.Width);
             lblShield.Top = ctop;
             lblShield.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_SHIELD);
             lblShield.Size = lblShield.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblShield, page.kg7U(256), lblShield.Width);
-            ctop = ctop + lblShield.Height + page.kg7U(2);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblShield, page.ScalePixels(256), lblShield.Width);
+            ctop = ctop + lblShield.Height + page.ScalePixels(2);
 
             cmbColor.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbColor, page.kg7U(16), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbColor, page.ScalePixels(16), page.ScalePixels(107));
             cmbColor.Fill(true, true);
             cmbColor.SelectedIndexChanged += new System.EventHandler(doControlChange);
             cmbColor.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(mgxW);
 
             cmbPattern.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbPattern, page.kg7U(136), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbPattern, page.ScalePixels(136), page.ScalePixels(107));
             cmbPattern.Fill(true);
             cmbPattern.SelectedIndexChanged += new System.EventHandler(doPatternChange);
             cmbPattern.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(vgxi);
             cmbPattern.GetBitmapEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperGetBitmapEvent(xgxN);
 
             cmbShield.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbShield, page.kg7U(256), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbShield, page.ScalePixels(256), page.ScalePixels(107));
             cmbShield.Fill();
             cmbShield.SelectedIndexChanged += new System.EventHandler(doShieldChange);
             cmbShield.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(zgxt);
             cmbShield.GetBitmapEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperGetBitmapEvent(Dgxb);
-            ctop = ctop + cmbShield.Height + page.kg7U(8);
+            ctop = ctop + cmbShield.Height + page.ScalePixels(8);
 
             lblWidth.Top = ctop;
             lblWidth.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_WIDTH);
             lblWidth.Size = lblWidth.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblWidth, page.kg7U(16), lblWidth.Width);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblWidth, page.ScalePixels(16), lblWidth.Width);
             lblHeight.Top = ctop;
             lblHeight.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_HEIGHT);
             lblHeight.Size = lblHeight.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblHeight, page.kg7U(136), lblHeight.Width);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblHeight, page.ScalePixels(136), lblHeight.Width);
             lblSmartSize.Top = ctop;
             lblSmartSize.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_SMART_SIZE);
             lblSmartSize.Size = lblSmartSize.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblSmartSize, page.kg7U(256), lblSmartSize.Width);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblSmartSize, page.ScalePixels(256), lblSmartSize.Width);
 
-            ctop = ctop + lblWidth.Height + page.kg7U(2);
+            ctop = ctop + lblWidth.Height + page.ScalePixels(2);
 
             cmbWidth.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbWidth, page.kg7U(16), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbWidth, page.ScalePixels(16), page.ScalePixels(107));
             cmbWidth.Fill(true, false, false, false);
             cmbWidth.SelectedIndexChanged += new System.EventHandler(doControlChange);
-            cmbWidth.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(Sg7O);
+            cmbWidth.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(CustomSizeValue);
 
             cmbHeight.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbHeight, page.kg7U(136), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbHeight, page.ScalePixels(136), page.ScalePixels(107));
             cmbHeight.Fill(true, false, false, false);
             cmbHeight.SelectedIndexChanged += new System.EventHandler(doControlChange);
-            cmbHeight.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(Sg7O);
+            cmbHeight.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(CustomSizeValue);
 
             cmbSmartSize.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbSmartSize, page.kg7U(256), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbSmartSize, page.ScalePixels(256), page.ScalePixels(107));
             cmbSmartSize.Fill(false, false, true, false);
             cmbSmartSize.SelectedIndexChanged += new System.EventHandler(doControlChange);
-            cmbSmartSize.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(Sg7O);
+            cmbSmartSize.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(CustomSizeValue);
 
             grpLabel.ResumeLayout(false);
 
-            ctop = ctop + cmbHeight.Height + page.kg7U(16);
+            ctop = ctop + cmbHeight.Height + page.ScalePixels(16);
             grpLabel.Height = ctop;
         }
 
@@ -323,13 +323,13 @@ namespace Internal
             LegendLabelPage page = this;
 
             int ctop = default(int);
-            System.Windows.Forms.RightToLeft rtl = EgxM.RightToLeft;
+            System.Windows.Forms.RightToLeft rtl = legendForm.RightToLeft;
 
             grpFont = new System.Windows.Forms.GroupBox();
             page.Panel.Controls.Add(grpFont);
-            grpFont.Top = grpValue.Top + grpValue.Height + page.kg7U(8);
-            grpFont.Height = page.kg7U(512);
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, grpFont, page.kg7U(8), page.kg7U(380));
+            grpFont.Top = grpValue.Top + grpValue.Height + page.ScalePixels(8);
+            grpFont.Height = page.ScalePixels(512);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, grpFont, page.ScalePixels(8), page.ScalePixels(380));
             if (rtl == System.Windows.Forms.RightToLeft.Yes)
                 grpFont.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             else
@@ -359,70 +359,70 @@ namespace Internal
             grpFont.Controls.Add(chkShadow);
             grpFont.Controls.Add(chkItalic);
             grpFont.Controls.Add(chkStrikeout);
-            ctop = page.kg7U(24);
+            ctop = page.ScalePixels(24);
             lblFontName.Top = ctop;
             lblFontName.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_NAME);
             lblFontName.Size = lblFontName.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblFontName, page.kg7U(16), lblFontName.Width);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblFontName, page.ScalePixels(16), lblFontName.Width);
             lblFontSize.Top = ctop;
             lblFontSize.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_SIZE);
             lblFontSize.Size = lblFontSize.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblFontSize, page.kg7U(136), lblFontSize.Width);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblFontSize, page.ScalePixels(136), lblFontSize.Width);
             lblFontColor.Top = ctop;
             lblFontColor.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_COLOR);
             lblFontColor.Size = lblFontColor.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblFontColor, page.kg7U(256), lblFontColor.Width);
-            ctop = ctop + lblFontName.Height + page.kg7U(2);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblFontColor, page.ScalePixels(256), lblFontColor.Width);
+            ctop = ctop + lblFontName.Height + page.ScalePixels(2);
 
             cmbFontName.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbFontName, page.kg7U(16), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbFontName, page.ScalePixels(16), page.ScalePixels(107));
             cmbFontName.Fill();
             cmbFontName.SelectedIndexChanged += new System.EventHandler(doControlChange);
 
             cmbFontSize.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbFontSize, page.kg7U(136), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbFontSize, page.ScalePixels(136), page.ScalePixels(107));
             cmbFontSize.Fill(true, false, true, true);
             cmbFontSize.SelectedIndexChanged += new System.EventHandler(doControlChange);
-            cmbFontSize.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(Sg7O);
+            cmbFontSize.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(CustomSizeValue);
 
             cmbFontColor.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbFontColor, page.kg7U(256), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbFontColor, page.ScalePixels(256), page.ScalePixels(107));
             cmbFontColor.Fill(true, true);
             cmbFontColor.SelectedIndexChanged += new System.EventHandler(doControlChange);
             cmbFontColor.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(mgxW);
-            ctop = ctop + cmbFontColor.Height + page.kg7U(4);
+            ctop = ctop + cmbFontColor.Height + page.ScalePixels(4);
 
             chkBold.Top = ctop;
             chkBold.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGFONT_CHKBOLD);
             chkBold.Size = chkBold.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkBold, page.kg7U(16), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkBold, page.ScalePixels(16), page.ScalePixels(107));
             chkBold.Click += new System.EventHandler(doControlChange);
             chkUnderline.Top = ctop;
             chkUnderline.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGFONT_CHKUNDERLINE);
             chkUnderline.Size = chkUnderline.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkUnderline, page.kg7U(136), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkUnderline, page.ScalePixels(136), page.ScalePixels(107));
             chkUnderline.Click += new System.EventHandler(doControlChange);
             chkShadow.Top = ctop;
             chkShadow.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_SHADOW);
             chkShadow.Size = chkShadow.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkShadow, page.kg7U(256), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkShadow, page.ScalePixels(256), page.ScalePixels(107));
             chkShadow.Click += new System.EventHandler(doShadowChange);
-            ctop = ctop + chkBold.Height + page.kg7U(2);
+            ctop = ctop + chkBold.Height + page.ScalePixels(2);
 
             chkItalic.Top = ctop;
             chkItalic.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGFONT_CHKITALIC);
             chkItalic.Size = chkItalic.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkItalic, page.kg7U(16), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkItalic, page.ScalePixels(16), page.ScalePixels(107));
             chkItalic.Click += new System.EventHandler(doControlChange);
             chkStrikeout.Top = ctop;
             chkStrikeout.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_DLGFONT_STRIKEOUT);
             chkStrikeout.Size = chkStrikeout.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkStrikeout, page.kg7U(136), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkStrikeout, page.ScalePixels(136), page.ScalePixels(107));
             chkStrikeout.Click += new System.EventHandler(doControlChange);
 
             grpFont.ResumeLayout(false);
 
-            grpFont.Height = ctop + chkItalic.Height + page.kg7U(16);
+            grpFont.Height = ctop + chkItalic.Height + page.ScalePixels(16);
         }
 
         internal void buildOutlineGroup()
@@ -430,13 +430,13 @@ namespace Internal
             LegendLabelPage page = this;
 
             int ctop = default(int);
-            System.Windows.Forms.RightToLeft rtl = EgxM.RightToLeft;
+            System.Windows.Forms.RightToLeft rtl = legendForm.RightToLeft;
 
             grpOutline = new System.Windows.Forms.GroupBox();
             page.Panel.Controls.Add(grpOutline);
-            grpOutline.Top = grpLabel.Top + grpLabel.Height + page.kg7U(8);
-            grpOutline.Height = page.kg7U(512);
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, grpOutline, page.kg7U(8), page.kg7U(380));
+            grpOutline.Top = grpLabel.Top + grpLabel.Height + page.ScalePixels(8);
+            grpOutline.Height = page.ScalePixels(512);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, grpOutline, page.ScalePixels(8), page.ScalePixels(380));
             if (rtl == System.Windows.Forms.RightToLeft.Yes)
                 grpOutline.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             else
@@ -460,57 +460,57 @@ namespace Internal
             grpOutline.Controls.Add(cmbOutlinePattern);
             grpOutline.Controls.Add(lblOutlineWidth);
             grpOutline.Controls.Add(cmbOutlineWidth);
-            ctop = page.kg7U(24);
+            ctop = page.ScalePixels(24);
             lblOutlineStyle.Top = ctop;
             lblOutlineStyle.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_STYLE);
             lblOutlineStyle.Size = lblOutlineStyle.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblOutlineStyle, page.kg7U(16), lblOutlineStyle.Width);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblOutlineStyle, page.ScalePixels(16), lblOutlineStyle.Width);
             lblOutlineColor.Top = ctop;
             lblOutlineColor.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_COLOR);
             lblOutlineColor.Size = lblOutlineColor.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblOutlineColor, page.kg7U(136), lblOutlineColor.Width);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblOutlineColor, page.ScalePixels(136), lblOutlineColor.Width);
             lblOutlinePattern.Top = ctop;
             lblOutlinePattern.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_PATTERN);
             lblOutlinePattern.Size = lblOutlinePattern.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblOutlinePattern, page.kg7U(256), lblOutlinePattern.Width);
-            ctop = ctop + lblOutlineStyle.Height + page.kg7U(2);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblOutlinePattern, page.ScalePixels(256), lblOutlinePattern.Width);
+            ctop = ctop + lblOutlineStyle.Height + page.ScalePixels(2);
 
             cmbOutlineStyle.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbOutlineStyle, page.kg7U(16), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbOutlineStyle, page.ScalePixels(16), page.ScalePixels(107));
             cmbOutlineStyle.Fill(false);
             cmbOutlineStyle.SelectedIndexChanged += new System.EventHandler(doOPatternChange);
             cmbOutlineStyle.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(vgxi);
             cmbOutlineStyle.GetBitmapEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperGetBitmapEvent(QgxA);
 
             cmbOutlineColor.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbOutlineColor, page.kg7U(136), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbOutlineColor, page.ScalePixels(136), page.ScalePixels(107));
             cmbOutlineColor.Fill(true, true);
             cmbOutlineColor.SelectedIndexChanged += new System.EventHandler(doControlChange);
             cmbOutlineColor.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(mgxW);
 
             cmbOutlinePattern.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbOutlinePattern, page.kg7U(256), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbOutlinePattern, page.ScalePixels(256), page.ScalePixels(107));
             cmbOutlinePattern.Fill(false);
             cmbOutlinePattern.SelectedIndexChanged += new System.EventHandler(doOPatternChange);
             cmbOutlinePattern.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(vgxi);
             cmbOutlinePattern.GetBitmapEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperGetBitmapEvent(xgxN);
-            ctop = ctop + cmbOutlinePattern.Height + page.kg7U(8);
+            ctop = ctop + cmbOutlinePattern.Height + page.ScalePixels(8);
 
             lblOutlineWidth.Top = ctop;
             lblOutlineWidth.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_WIDTH);
             lblOutlineWidth.Size = lblOutlineWidth.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblOutlineWidth, page.kg7U(16), lblOutlineWidth.Width);
-            ctop = ctop + lblOutlineWidth.Height + page.kg7U(2);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblOutlineWidth, page.ScalePixels(16), lblOutlineWidth.Width);
+            ctop = ctop + lblOutlineWidth.Height + page.ScalePixels(2);
 
             cmbOutlineWidth.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbOutlineWidth, page.kg7U(16), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbOutlineWidth, page.ScalePixels(16), page.ScalePixels(107));
             cmbOutlineWidth.Fill(false, true, true, true);
             cmbOutlineWidth.SelectedIndexChanged += new System.EventHandler(doControlChange);
-            cmbOutlineWidth.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(Sg7O);
+            cmbOutlineWidth.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(CustomSizeValue);
 
             grpOutline.ResumeLayout(false);
 
-            ctop = ctop + cmbOutlineWidth.Height + page.kg7U(16);
+            ctop = ctop + cmbOutlineWidth.Height + page.ScalePixels(16);
             grpOutline.Height = ctop;
         }
 
@@ -519,13 +519,13 @@ namespace Internal
             LegendLabelPage page = this;
 
             int ctop = default(int);
-            System.Windows.Forms.RightToLeft rtl = EgxM.RightToLeft;
+            System.Windows.Forms.RightToLeft rtl = legendForm.RightToLeft;
 
             grpPosition = new System.Windows.Forms.GroupBox();
             page.Panel.Controls.Add(grpPosition);
-            grpPosition.Top = grpOutline.Top + grpOutline.Height + page.kg7U(8);
-            grpPosition.Height = page.kg7U(512);
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, grpPosition, page.kg7U(8), page.kg7U(380));
+            grpPosition.Top = grpOutline.Top + grpOutline.Height + page.ScalePixels(8);
+            grpPosition.Height = page.ScalePixels(512);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, grpPosition, page.ScalePixels(8), page.ScalePixels(380));
             if (rtl == System.Windows.Forms.RightToLeft.Yes)
                 grpPosition.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             else
@@ -567,24 +567,24 @@ namespace Internal
             grpPosition.Controls.Add(btnDownCenter);
             grpPosition.Controls.Add(btnDownRight);
             grpPosition.Controls.Add(pnlPositionField);
-            ctop = page.kg7U(24);
+            ctop = page.ScalePixels(24);
             lblAlignment.Top = ctop;
             lblAlignment.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_ALIGNMENT);
             lblAlignment.Size = lblAlignment.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblAlignment, page.kg7U(16), lblAlignment.Width);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblAlignment, page.ScalePixels(16), lblAlignment.Width);
             lblRotate.Top = ctop;
             lblRotate.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_LABELROTATE);
             lblRotate.Size = lblRotate.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblRotate, page.kg7U(136), lblRotate.Width);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblRotate, page.ScalePixels(136), lblRotate.Width);
             lblPosition.Top = ctop;
             lblPosition.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_POSITION);
             lblPosition.Size = lblPosition.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblPosition, page.kg7U(256), lblPosition.Width);
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblPosition, page.ScalePixels(256), lblPosition.Width);
 
-            ctop = ctop + lblAlignment.Height + page.kg7U(2);
+            ctop = ctop + lblAlignment.Height + page.ScalePixels(2);
 
             cmbAlignment.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbAlignment, page.kg7U(16), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbAlignment, page.ScalePixels(16), page.ScalePixels(107));
             cmbAlignment.DropDownStyle = System.Windows.Forms.ComboBoxStyle.DropDownList;
             cmbAlignment.BeginUpdate();
             cmbAlignment.Items.Add(LorlaRel.RENNORIX.__Global._rsrcna(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_SINGLELINE));
@@ -599,7 +599,7 @@ namespace Internal
             cmbAlignment.TabIndex = 0;
 
             cmbRotate.Top = ctop;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbRotate, page.kg7U(136), page.kg7U(107));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbRotate, page.ScalePixels(136), page.ScalePixels(107));
             cmbRotate.Fill(true);
             cmbRotate.SelectedIndexChanged += new System.EventHandler(doControlChange);
             cmbRotate.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(Sgxd);
@@ -612,22 +612,22 @@ namespace Internal
                 // whose combo spans 16 to 16+107. The grid therefore starts three button widths
                 // before that edge: 16 + 107 - 3*23 = 54 units, before scaling. In left-to-right
                 // layout it sits in the third column at 256.
-                btnUpLeft.Left = page.kg7U(16) + page.kg7U(107) - 3 * page.kg7U(23);
+                btnUpLeft.Left = page.ScalePixels(16) + page.ScalePixels(107) - 3 * page.ScalePixels(23);
             }
             else
-                btnUpLeft.Left = page.kg7U(256);
-            btnUpLeft.Width = page.kg7U(23);
-            btnUpLeft.Height = page.kg7U(23);
+                btnUpLeft.Left = page.ScalePixels(256);
+            btnUpLeft.Width = page.ScalePixels(23);
+            btnUpLeft.Height = page.ScalePixels(23);
             btnUpLeft.Click += new System.EventHandler(doPositionClick);
             btnUpCenter.Top = ctop;
             btnUpCenter.Left = btnUpLeft.Left + btnUpLeft.Width;
-            btnUpCenter.Width = page.kg7U(23);
-            btnUpCenter.Height = page.kg7U(23);
+            btnUpCenter.Width = page.ScalePixels(23);
+            btnUpCenter.Height = page.ScalePixels(23);
             btnUpCenter.Click += new System.EventHandler(doPositionClick);
             btnUpRight.Top = ctop;
             btnUpRight.Left = btnUpCenter.Left + btnUpCenter.Width;
-            btnUpRight.Width = page.kg7U(23);
-            btnUpRight.Height = page.kg7U(23);
+            btnUpRight.Width = page.ScalePixels(23);
+            btnUpRight.Height = page.ScalePixels(23);
             btnUpRight.Click += new System.EventHandler(doPositionClick);
             btnPositionField.Top = ctop;
             if (rtl == System.Windows.Forms.RightToLeft.Yes)
@@ -637,7 +637,7 @@ namespace Internal
             // The field button is made square from its own height. In right-to-left layout its
             // Left is computed before this, using the width it had then.
             btnPositionField.Width = btnPositionField.Height;
-            btnPositionField.FieldsList.Assign(EgxM.ag7Q.FieldNamesEx);
+            btnPositionField.FieldsList.Assign(legendForm.cLFMVC.FieldNamesEx);
             // The blank entry at index 0 lets the user clear the field. An empty field makes Write
             // fall back to the grid flags and makes doPosition show the grid again.
             btnPositionField.FieldsList.Insert(0, "");
@@ -647,39 +647,39 @@ namespace Internal
             chkFlow.Top = ctop;
             chkFlow.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_FLOW);
             chkFlow.Size = chkFlow.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkFlow, page.kg7U(16), page.kg7U(182));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkFlow, page.ScalePixels(16), page.ScalePixels(182));
 
             btnMiddleLeft.Top = ctop;
             btnMiddleLeft.Left = btnUpLeft.Left;
-            btnMiddleLeft.Width = page.kg7U(23);
-            btnMiddleLeft.Height = page.kg7U(23);
+            btnMiddleLeft.Width = page.ScalePixels(23);
+            btnMiddleLeft.Height = page.ScalePixels(23);
             btnMiddleLeft.Click += new System.EventHandler(doPositionClick);
             btnMiddleCenter.Top = ctop;
             btnMiddleCenter.Left = btnMiddleLeft.Left + btnMiddleLeft.Width;
-            btnMiddleCenter.Width = page.kg7U(23);
-            btnMiddleCenter.Height = page.kg7U(23);
+            btnMiddleCenter.Width = page.ScalePixels(23);
+            btnMiddleCenter.Height = page.ScalePixels(23);
             btnMiddleCenter.Click += new System.EventHandler(doPositionClick);
             btnMiddleRight.Top = ctop;
             btnMiddleRight.Left = btnMiddleCenter.Left + btnMiddleCenter.Width;
-            btnMiddleRight.Width = page.kg7U(23);
-            btnMiddleRight.Height = page.kg7U(23);
+            btnMiddleRight.Width = page.ScalePixels(23);
+            btnMiddleRight.Height = page.ScalePixels(23);
             btnMiddleRight.Click += new System.EventHandler(doPositionClick);
             ctop = ctop + btnMiddleLeft.Height;
 
             btnDownLeft.Top = ctop;
             btnDownLeft.Left = btnUpLeft.Left;
-            btnDownLeft.Width = page.kg7U(23);
-            btnDownLeft.Height = page.kg7U(23);
+            btnDownLeft.Width = page.ScalePixels(23);
+            btnDownLeft.Height = page.ScalePixels(23);
             btnDownLeft.Click += new System.EventHandler(doPositionClick);
             btnDownCenter.Top = ctop;
             btnDownCenter.Left = btnDownLeft.Left + btnDownLeft.Width;
-            btnDownCenter.Width = page.kg7U(23);
-            btnDownCenter.Height = page.kg7U(23);
+            btnDownCenter.Width = page.ScalePixels(23);
+            btnDownCenter.Height = page.ScalePixels(23);
             btnDownCenter.Click += new System.EventHandler(doPositionClick);
             btnDownRight.Top = ctop;
             btnDownRight.Left = btnDownCenter.Left + btnDownCenter.Width;
-            btnDownRight.Width = page.kg7U(23);
-            btnDownRight.Height = page.kg7U(23);
+            btnDownRight.Width = page.ScalePixels(23);
+            btnDownRight.Height = page.ScalePixels(23);
             btnDownRight.Click += new System.EventHandler(doPositionClick);
             btnUpLeft.TabIndex = 2;
             btnUpCenter.TabIndex = 3;
@@ -703,7 +703,7 @@ namespace Internal
             pnlPositionField.Visible = false;
             grpPosition.ResumeLayout(false);
 
-            grpPosition.Height = ctop + btnDownRight.Height + page.kg7U(16);
+            grpPosition.Height = ctop + btnDownRight.Height + page.ScalePixels(16);
         }
 
         /// <summary>
@@ -716,9 +716,9 @@ namespace Internal
 
             base.init();
 
-            page.Ngxe(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_LABEL));
+            page.SetItemText(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_LABEL));
 
-            labelMvc = EgxM.ag7Q.Label;
+            labelMvc = legendForm.cLFMVC.Label;
             labelMvc.Callback = new LorlaRel.RENNORIX.DRAROVEL_ControlLegendCallbackEvent(doCallback);
 
             // The build order is fixed. Each group takes its Top from the Top and final Height of
@@ -731,16 +731,16 @@ namespace Internal
             page.buildOutlineGroup();
             page.buildPositionGroup();
 
-            System.Windows.Forms.RightToLeft rtl = EgxM.RightToLeft;
+            System.Windows.Forms.RightToLeft rtl = legendForm.RightToLeft;
 
             chkShowLegend = new System.Windows.Forms.CheckBox();
             page.Panel.Controls.Add(chkShowLegend);
             // This check box goes below the position group, so it has to be created after
             // buildPositionGroup has set the group's final height.
-            chkShowLegend.Top = grpPosition.Top + grpPosition.Height + page.kg7U(8);
+            chkShowLegend.Top = grpPosition.Top + grpPosition.Height + page.ScalePixels(8);
             chkShowLegend.Text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_INCLUDEINLEGEND);
             chkShowLegend.Size = chkShowLegend.PreferredSize;
-            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkShowLegend, page.kg7U(16), page.kg7U(182));
+            LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, chkShowLegend, page.ScalePixels(16), page.ScalePixels(182));
             if (rtl == System.Windows.Forms.RightToLeft.Yes)
                 chkShowLegend.Anchor = System.Windows.Forms.AnchorStyles.Top | System.Windows.Forms.AnchorStyles.Right;
             else
@@ -757,7 +757,7 @@ namespace Internal
 
             // These two page calls bracket the loading of controls. The finally block makes sure
             // the closing call runs even if one of the setters throws.
-            page.ag7L();
+            page.LockUpdate();
 
             try
             {
@@ -883,7 +883,7 @@ namespace Internal
             }
             finally
             {
-                page.Eg75();
+                page.UnlockUpdate();
             }
         }
         public override void Write()
@@ -1025,16 +1025,16 @@ namespace Internal
         {
             // The preview stays disabled whenever there is nothing to draw. It is only re-enabled
             // once a preview item exists.
-            EgxM.Vg78.Enabled = false;
+            legendForm.Vg78.Enabled = false;
 
-            if (EgxM.ig7M.IsEmpty)
+            if (legendForm.ig7M.IsEmpty)
                 return;
 
-            EgxM.Vg78.Enabled = true;
+            legendForm.Vg78.Enabled = true;
 
             // The first preview item is expected to be a layer with vector parameters. Both casts
             // use "as", so any other type gives null instead of throwing.
-            var lr = EgxM.ig7M.Items[0] as LorlaRel.RENNORIX.DRAROVEL_Layer;
+            var lr = legendForm.ig7M.Items[0] as LorlaRel.RENNORIX.DRAROVEL_Layer;
             var psc = lr.Params as LorlaRel.RENNORIX.DRAROVEL_ParamsSectionVector;
 
             labelMvc.SectionWrite(psc);
@@ -1080,8 +1080,8 @@ namespace Internal
             psc.Labels.FontColor = LorlaRel.RENNORIX.WinForms.__Global.normalize_color(psc.Labels.FontColor, psc.Labels.FontColorAsText);
             psc.Labels.Color = LorlaRel.RENNORIX.WinForms.__Global.normalize_color(psc.Labels.Color, psc.Labels.ColorAsText);
             psc.Labels.OutlineColor = LorlaRel.RENNORIX.WinForms.__Global.normalize_color(psc.Labels.OutlineColor, psc.Labels.OutlineColorAsText);
-            psc.Labels.OutlineWidth = LorlaRel.RENNORIX.WinForms.__Global.normalize_size(EgxM.ig7M as LorlaRel.RENNORIX.IGIS_Viewer, psc.Labels.OutlineWidth, psc.Labels.OutlineWidthAsText, 180);
-            psc.Labels.FontSize = LorlaRel.RENNORIX.WinForms.__Global.normalize_size(EgxM.ig7M as LorlaRel.RENNORIX.IGIS_Viewer, psc.Labels.FontSize, psc.Labels.FontSizeAsText, 480);
+            psc.Labels.OutlineWidth = LorlaRel.RENNORIX.WinForms.__Global.normalize_size(legendForm.ig7M as LorlaRel.RENNORIX.IGIS_Viewer, psc.Labels.OutlineWidth, psc.Labels.OutlineWidthAsText, 180);
+            psc.Labels.FontSize = LorlaRel.RENNORIX.WinForms.__Global.normalize_size(legendForm.ig7M as LorlaRel.RENNORIX.IGIS_Viewer, psc.Labels.FontSize, psc.Labels.FontSizeAsText, 480);
 
             psc.Labels.Rotate = LorlaRel.RENNORIX.WinForms.__Global.normalize_angle(psc.Labels.Rotate, psc.Labels.RotateAsText);
         }

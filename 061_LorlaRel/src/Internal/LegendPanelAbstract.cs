@@ -48,7 +48,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
     }
 
     protected internal int ScalePixels(int _Pixels) {
-        return  legendForm.Wgrh( _Pixels ) ;
+        return  legendForm.ppiFix( _Pixels ) ;
     }
 
     /// <summary>
@@ -65,7 +65,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
 
               // The callback fills retV. The method returns whatever retV holds once Execute
               // returns, so a result exists only if the callback has run by then.
-              frmf.Execute( legendForm.Ygro,
+              frmf.Execute( legendForm.helpEvent,
                             _modal_result =>
                             {
                               if ( _modal_result != DRAROVEL_PvlModalResult.OK )
@@ -85,7 +85,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
             // false selects the non-angular unit list. CustomRotationValue passes true to the same
             // dialog.
             dlg.FillUnits(false);
-            dlg.Execute( legendForm.Ygro,
+            dlg.Execute( legendForm.helpEvent,
                          _modal_result =>
                          {
                            if ( _modal_result != DRAROVEL_PvlModalResult.OK )
@@ -118,7 +118,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
               frmf.FillFields( legendForm.cLFMVC.FieldNames ) ;
               frmf.FillUnits( DRAROVEL_FieldFactorUnitsType.Measure ) ;
 
-              frmf.Execute( legendForm.Ygro,
+              frmf.Execute( legendForm.helpEvent,
                             _modal_result =>
                             {
                               if ( _modal_result != DRAROVEL_PvlModalResult.OK )
@@ -136,7 +136,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
             var dlg = new DRAROVEL_ControlSizeForm(this);
 
             dlg.FillRealWorldUnits();
-            dlg.Execute( legendForm.Ygro,
+            dlg.Execute( legendForm.helpEvent,
                          _modal_result =>
                          {
                            if ( _modal_result != DRAROVEL_PvlModalResult.OK )
@@ -168,7 +168,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
                 frmf.FillFields(legendForm.cLFMVC.FieldNames);
                 frmf.FillUnits(DRAROVEL_FieldFactorUnitsType.Angular);
                 frmf.Execute(
-                    legendForm.Ygro,
+                    legendForm.helpEvent,
                     _modal_result =>
                     {
                         if (_modal_result != DRAROVEL_PvlModalResult.OK)
@@ -186,7 +186,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
             var dlg = new DRAROVEL_ControlSizeForm(this);
 
             dlg.FillUnits(true);
-            dlg.Execute( legendForm.Ygro,
+            dlg.Execute( legendForm.helpEvent,
                          _modal_result =>
                          {
                            if ( _modal_result != DRAROVEL_PvlModalResult.OK )
@@ -220,7 +220,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
       if (e.Value == "SYMBOL") {
           var frms = new DRAROVEL_ControlSymbology(this);
 
-          frms.Execute("",  legendForm.Ygro,
+          frms.Execute("",  legendForm.helpEvent,
                        _modal_result =>
                        {
                          if ( _modal_result != DRAROVEL_PvlModalResult.OK )
@@ -235,7 +235,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
       else if (e.Value == "TEXTURE") {
           var frmb = new DRAROVEL_ControlBitmap(this);
 
-          frmb.Execute("", legendForm.Ygro,
+          frmb.Execute("", legendForm.helpEvent,
                        _modal_result =>
                        {
                          if ( _modal_result != DRAROVEL_PvlModalResult.OK )
@@ -258,7 +258,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
 
             // Unlike the other helper dialogs, this editor returns its result directly rather than
             // through a callback.
-            if ( dlg.Execute( symbol, legendForm.Ygro ) == System.Windows.Forms.DialogResult.OK )
+            if ( dlg.Execute( symbol, legendForm.helpEvent ) == System.Windows.Forms.DialogResult.OK )
                retV = LorlaRel.RENNORIX.__Global.ConstructParamAsText( "CODE", "" + dlg.Symbol , "" ) ;
         }
       }
@@ -268,7 +268,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
           frmf.FillFields( legendForm.cLFMVC.FieldNames ) ;
           frmf.FillUnits( DRAROVEL_FieldFactorUnitsType.NoScale ) ;
 
-          frmf.Execute( legendForm.Ygro,
+          frmf.Execute( legendForm.helpEvent,
                         _modal_result =>
                         {
                           if ( _modal_result != DRAROVEL_PvlModalResult.OK )
@@ -295,7 +295,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
 
           frmf.OnlySVG = true;
           frmf.OnlyCategory = "Shields";
-          frmf.Execute("", legendForm.Ygro,
+          frmf.Execute("", legendForm.helpEvent,
                        _modal_result =>
                        {
                          if ( _modal_result != DRAROVEL_PvlModalResult.OK )
@@ -328,7 +328,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
           frmf.FillFields( legendForm.cLFMVC.FieldNames ) ;
           frmf.FillUnits( DRAROVEL_FieldFactorUnitsType.Color ) ;
 
-          frmf.Execute( legendForm.Ygro,
+          frmf.Execute( legendForm.helpEvent,
                         _modal_result =>
                         {
                           if ( _modal_result != DRAROVEL_PvlModalResult.OK )
@@ -351,7 +351,7 @@ internal class LegendPanelAbstract : System.Windows.Forms.Panel
               color = DRAROVEL_Color.White ;
           }
 
-          frmc.Execute( color, legendForm.Ygro,
+          frmc.Execute( color, legendForm.helpEvent,
                         _modal_result =>
                         {
                           if ( _modal_result != DRAROVEL_PvlModalResult.OK )
