@@ -141,7 +141,7 @@ namespace Internal
 	      }
 	      else {
 	        try {
-	          oSection.MinScale = LorlaRel.RENNORIX.PVL.__Global.qA2l( cmbMinScale.Text, 0 );
+	          oSection.MinScale = LorlaRel.RENNORIX.WinForms.__Global.prepareScale( cmbMinScale.Text, 0 );
 	        }
 	        catch( Exception ) {
 	          oSection.MinScale = 0;
@@ -149,7 +149,7 @@ namespace Internal
 	        try {
 	          // The upper fallback is 1.7e+308, close to the largest double, so a blank or
 	          // unparsable maximum scale stores no practical upper limit.
-	          oSection.MaxScale = LorlaRel.RENNORIX.PVL.__Global.qA2l( cmbMaxScale.Text, 1.7e+308 );
+	          oSection.MaxScale = LorlaRel.RENNORIX.WinForms.__Global.prepareScale( cmbMaxScale.Text, 1.7e+308 );
 	        }
 	        catch( Exception ) {
 	          oSection.MaxScale = 1.7e+308;
@@ -255,11 +255,11 @@ namespace Internal
 	        cmbMaxLevel.EndUpdate();
 	        cmbMaxLevel.OnChange = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent( doMaxChange );
 
-	        btnMinClear.IconsList = oForm.FA5H;
+	        btnMinClear.IconsList = oForm.iiIcons;
 			btnMinClear.IconIndex = 2;
 	        btnMinClear.OnClick = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent( doMinClearClick );
 
-	        btnMaxClear.IconsList = oForm.FA5H;
+	        btnMaxClear.IconsList = oForm.iiIcons;
 			btnMaxClear.IconIndex = 2;
 	        btnMaxClear.OnClick = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent( doMaxClearClick );
 
@@ -285,8 +285,8 @@ namespace Internal
 	        else {
 	          btnChangeMode.Caption = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_CHANGE_LEVEL );
 
-	          cmbMinScale.Text = LorlaRel.RENNORIX.PVL.__Global.fA26( oSection.MinScale );
-	          cmbMaxScale.Text = LorlaRel.RENNORIX.PVL.__Global.fA26( oSection.MaxScale );
+	          cmbMinScale.Text = LorlaRel.RENNORIX.WinForms.__Global.prepareScale( oSection.MinScale );
+	          cmbMaxScale.Text = LorlaRel.RENNORIX.WinForms.__Global.prepareScale( oSection.MaxScale );
 
 	          cmbMinScale.Visible = true;
 	          cmbMaxScale.Visible = true;
@@ -298,8 +298,8 @@ namespace Internal
 	        }
 	        // Both change handlers run once after loading, so the Clear buttons start in a state
 	        // that matches the loaded text.
-	        oSection.DoMinChange();
-	        oSection.DoMaxChange();
+	        oSection.DoMinScaleChange();
+	        oSection.DoMaxScaleChange();
 	      }
 	      finally {
 	        self.unlockUpdates();
@@ -387,7 +387,7 @@ namespace Internal
 	    protected internal void doMinCurrentClick( object _sender ) {
 	      // The form logic takes the value from the current map view and reports it back through
 	      // the UPDATING_MINSCALE callback.
-	      oSection.DoMinClick();
+	      oSection.DoMinScaleClick();
 	    }
 
 	    // Minimum scale change "set minimum scale to current (rounded)" button event
@@ -397,8 +397,8 @@ namespace Internal
 	        // instead and the text stays as it is.
 	        if( !LorlaRel.RTL.__Global.IsStringEmpty( cmbMinLevel.Text ) ) {
 	          cmbMinLevel.Text =
-	            LorlaRel.RENNORIX.PVL.__Global.fA26(
-	              LorlaRel.RENNORIX.PVL.__Global.RA20( LorlaRel.RENNORIX.PVL.__Global.qA2l( cmbMinLevel.Text, 0 ), 0 )
+	            LorlaRel.RENNORIX.WinForms.__Global.prepareScale(
+	              LorlaRel.RENNORIX.PVL.__Global.RA20( LorlaRel.RENNORIX.WinForms.__Global.prepareScale( cmbMinLevel.Text, 0 ), 0 )
 	            );
 	        }
 	        else {
@@ -413,8 +413,8 @@ namespace Internal
 		    // This has the same rule in scale mode, with a scale-specific error message.
 		    if( !LorlaRel.RTL.__Global.IsStringEmpty( cmbMinScale.Text ) ) {
               cmbMinScale.Text =
-                LorlaRel.RENNORIX.PVL.__Global.fA26(
-                  LorlaRel.RENNORIX.PVL.__Global.RA20( LorlaRel.RENNORIX.PVL.__Global.qA2l( cmbMinScale.Text, 0 ), 0 )
+                LorlaRel.RENNORIX.WinForms.__Global.prepareScale(
+                  LorlaRel.RENNORIX.PVL.__Global.RA20( LorlaRel.RENNORIX.WinForms.__Global.prepareScale( cmbMinScale.Text, 0 ), 0 )
                 );
             }
             else {
@@ -430,19 +430,19 @@ namespace Internal
 	    // Minimum scale removal button change event
 	    protected internal void doMinClearClick( object _sender ) {
 	      // The clear request goes to the form logic, which answers with CLEARED_MINSCALE.
-	      oSection.DoMinClear();
+	      oSection.DoMinScaleClear();
 	    }
 
 	    // Minimum scale text change event
 	    protected internal void doMinChange( object _sender ) {
 	      // This handler is shared by the scale and level edits, and the form logic decides on the
 	      // Clear button state.
-	      oSection.DoMinChange();
+	      oSection.DoMinScaleChange();
 	    }
 
 	    // Maximum scale change "set maximum scale to current" button event
 	    protected internal void doMaxCurrentClick( object _sender ) {
-	      oSection.DoMaxClick();
+	      oSection.DoMaxScaleClick();
 	    }
 
 	    // Maximum scale change "set maximum scale to current (rounded)" button event
@@ -452,8 +452,8 @@ namespace Internal
 	        // produces an error and no change.
 	        if( !LorlaRel.RTL.__Global.IsStringEmpty( cmbMaxLevel.Text ) ) {
 	          cmbMaxLevel.Text =
-	            LorlaRel.RENNORIX.PVL.__Global.fA26(
-	              LorlaRel.RENNORIX.PVL.__Global.RA20( LorlaRel.RENNORIX.PVL.__Global.qA2l( cmbMaxLevel.Text, 0 ), 0 )
+	            LorlaRel.RENNORIX.WinForms.__Global.prepareScale(
+	              LorlaRel.RENNORIX.PVL.__Global.RA20( LorlaRel.RENNORIX.WinForms.__Global.prepareScale( cmbMaxLevel.Text, 0 ), 0 )
 	            );
 	        }
 	        else {
@@ -467,8 +467,8 @@ namespace Internal
 	      else {
 	        if( !LorlaRel.RTL.__Global.IsStringEmpty( cmbMaxScale.Text ) ) {
 	          cmbMaxScale.Text =
-	            LorlaRel.RENNORIX.PVL.__Global.fA26(
-	              LorlaRel.RENNORIX.PVL.__Global.RA20( LorlaRel.RENNORIX.PVL.__Global.qA2l( cmbMaxScale.Text, 0 ), 0 )
+	            LorlaRel.RENNORIX.WinForms.__Global.prepareScale(
+	              LorlaRel.RENNORIX.PVL.__Global.RA20( LorlaRel.RENNORIX.WinForms.__Global.prepareScale( cmbMaxScale.Text, 0 ), 0 )
 	            );
 	        }
 	        else {
@@ -483,13 +483,13 @@ namespace Internal
 
 	    // Maximum scale removal button change event
 	    protected internal void doMaxClearClick( object _sender ) {
-	      oSection.DoMaxClear();
+	      oSection.DoMaxScaleClear();
 	    }
 
 	    // Maximum scale text change event
 	    protected internal void doMaxChange( object _sender ) {
 	      // This handler is shared by the maximum scale and level edits.
-	      oSection.DoMaxChange();
+	      oSection.DoMaxScaleChange();
 	    }
 
 	    #region internal block (global for this file)
@@ -518,13 +518,13 @@ namespace Internal
 	        // number rounds up. For example, 12.99 gives 13.12 and then 13, while 12 gives 12.12
 	        // and then 12.
 	        cmbMinLevel.Text = LorlaRel.RTL.__Global.DotFloatToStr(
-	          LorlaRel.RTL.__Global.FloorS( oForm.jA5M.Level * 1.01 )
+	          LorlaRel.RTL.__Global.FloorS( oForm.viewerWnd.Level * 1.01 )
 	        );
 	      }
 	      else {
 	        cmbMinScale.Text =
-	          LorlaRel.RENNORIX.PVL.__Global.fA26(
-	            LorlaRel.RENNORIX.PVL.__Global.RA20( oForm.jA5M.ScaleAsFloat, 1 )
+	          LorlaRel.RENNORIX.WinForms.__Global.prepareScale(
+	            LorlaRel.RENNORIX.PVL.__Global.RA20( oForm.viewerWnd.ScaleAsFloat, 1 )
 	          );
 	      }
 	      // A value has just been set, so clearing is possible.
@@ -563,13 +563,13 @@ namespace Internal
 	      if( oSection.UseLevels ) {
             cmbMaxLevel.Text =
 	          LorlaRel.RTL.__Global.DotFloatToStr(
-	            LorlaRel.RTL.__Global.RoundS( oForm.jA5M.Level * 0.99 )
+	            LorlaRel.RTL.__Global.RoundS( oForm.viewerWnd.Level * 0.99 )
 	          );
 	      }
 	      else {
 	        cmbMaxScale.Text =
-	          LorlaRel.RENNORIX.PVL.__Global.fA26(
-	            LorlaRel.RENNORIX.PVL.__Global.RA20( oForm.jA5M.ScaleAsFloat, -1 )
+	          LorlaRel.RENNORIX.WinForms.__Global.prepareScale(
+	            LorlaRel.RENNORIX.PVL.__Global.RA20( oForm.viewerWnd.ScaleAsFloat, -1 )
 	          );
 	      }
 	      btnMaxClear.Enabled = true;
