@@ -311,10 +311,10 @@ namespace Internal
       {
       // The button is disabled first and re-enabled only when there is a layer, so with no layer
       // the method returns with it left disabled and the preview params are not touched.
-      oForm.btnPreviewSave.Enabled=false;
+      oForm.tmrLegendFormPreview.Enabled=false;
       if ( oForm.previewLayer.IsEmpty )
           return;
-      oForm.btnPreviewSave.Enabled=true;
+      oForm.tmrLegendFormPreview.Enabled=true;
       // Only the first item is used, and it is cast to DRAROVEL_Layer and its Params to
       // DRAROVEL_ParamsSectionVector, so any other item type throws here.
       DRAROVEL_Layer layer=(DRAROVEL_Layer)oForm.previewLayer.Items[0];

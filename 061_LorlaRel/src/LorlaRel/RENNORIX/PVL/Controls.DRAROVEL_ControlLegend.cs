@@ -33,13 +33,14 @@ namespace LorlaRel.RENNORIX.PVL
 		protected internal virtual void UpdatePreview()
 		{
 			T_Panel this_ = this;
-			// The preview button stays disabled while the shape ramp is empty.
-			this_.oForm.btnPreviewSave.Enabled = false;
+			// The preview timer is stopped before the empty check, so an empty preview leaves it
+			// stopped until a layer is present.
+			this_.oForm.tmrLegendFormPreview.Enabled = false;
 
 			if (this_.oForm.previewLayer.IsEmpty)
 				return;
 
-			this_.oForm.btnPreviewSave.Enabled = true;
+			this_.oForm.tmrLegendFormPreview.Enabled = true;
 		}
 
 		protected internal virtual System.Boolean fget_HasPreview()
