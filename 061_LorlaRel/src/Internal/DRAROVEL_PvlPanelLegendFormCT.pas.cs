@@ -122,8 +122,8 @@ namespace Internal {
                         // The renderer is a new instance and the PPI is copied, so previews match
                         // the form's viewer without sharing its renderer. A None background keeps
                         // the bitmap transparent.
-                        viewer.Renderer = (( DRAROVEL_ControlLegendForm)oForm).oViewer.Renderer.CreateInstance();
-                        viewer.CustomPPI = (( DRAROVEL_ControlLegendForm)oForm).oViewer.PPI;
+                        viewer.Renderer = (oForm.viewerWnd.ViewerParent.ControlRenderer() as DRAROVEL_RendererAbstract).CreateInstance();
+                        viewer.CustomPPI = oForm.viewerWnd.PPI;
                         viewer.Color = DRAROVEL_Color.None;
 
                 layer = new DRAROVEL_LayerVector();
@@ -241,8 +241,8 @@ namespace Internal {
             viewer = new DRAROVEL_PvlViewerBmp( ( int)LorlaRel.RTL.__Global.RoundS(W), ( int)LorlaRel.RTL.__Global.RoundS(H));
 
             try{
-                        viewer.Renderer = (( DRAROVEL_ControlLegendForm)oForm).oViewer.Renderer.CreateInstance();
-                        viewer.CustomPPI = (( DRAROVEL_ControlLegendForm)oForm).oViewer.PPI;
+                        viewer.Renderer = (oForm.viewerWnd.ViewerParent.ControlRenderer() as DRAROVEL_RendererAbstract).CreateInstance();
+                        viewer.CustomPPI = oForm.viewerWnd.PPI;
                         viewer.Color = DRAROVEL_Color.None;
 
                 layer = new DRAROVEL_LayerVector();
@@ -334,8 +334,8 @@ namespace Internal {
                 viewer = new DRAROVEL_PvlViewerBmp( ( int)LorlaRel.RTL.__Global.RoundS(W), ( int)LorlaRel.RTL.__Global.RoundS(H));
 
             try{
-                        viewer.Renderer = (( DRAROVEL_ControlLegendForm)oForm).oViewer.Renderer.CreateInstance();
-                        viewer.CustomPPI = (( DRAROVEL_ControlLegendForm)oForm).oViewer.PPI;
+                        viewer.Renderer = (oForm.viewerWnd.ViewerParent.ControlRenderer() as DRAROVEL_RendererAbstract).CreateInstance();
+                        viewer.CustomPPI = oForm.viewerWnd.PPI;
                 viewer.Color = DRAROVEL_Color.None;
 
                 layer = new DRAROVEL_LayerVector();
@@ -433,8 +433,8 @@ namespace Internal {
                 viewer = new DRAROVEL_PvlViewerBmp( ( int)LorlaRel.RTL.__Global.RoundS(W), ( int)LorlaRel.RTL.__Global.RoundS(H));
 
             try{
-                        viewer.Renderer = (( DRAROVEL_ControlLegendForm)oForm).oViewer.Renderer.CreateInstance();
-                        viewer.CustomPPI = (( DRAROVEL_ControlLegendForm)oForm).oViewer.PPI;
+                        viewer.Renderer = (oForm.viewerWnd.ViewerParent.ControlRenderer() as DRAROVEL_RendererAbstract).CreateInstance();
+                        viewer.CustomPPI = oForm.viewerWnd.PPI;
                 viewer.Color = DRAROVEL_Color.None;
 
                 layer = new DRAROVEL_LayerVector();
@@ -518,7 +518,7 @@ namespace Internal {
         }
 
         /// <inheritdoc/>
-        public override DRAROVEL_PvlBase.MetaClass GetMetaClass(){
+        public override DRAROVEL_PvlControl.MetaClass GetMetaClass(){
             // Returns the shared metaclass instance, so type lookups resolve to this class.
             return MetaClass.Instance;
         }
