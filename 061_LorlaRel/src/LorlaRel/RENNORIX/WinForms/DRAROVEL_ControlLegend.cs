@@ -306,6 +306,25 @@ namespace LorlaRel.RENNORIX.WinForms {
 			}
 
 			/// <summary>
+			///   Print the legend onto a PDF canvas within the given rectangle.
+			///   The PDF renderer is lost from this build: the call raises.
+			/// </summary>
+			public void PrintPdf( object _pdf, System.Drawing.Rectangle _rect )
+			{
+				throw new EGIS_Exception( "lost routine DRAROVEL_ControlLegend.PrintPdf (the PDF renderer is lost)", "", 0 ) ;
+			}
+
+			/// <summary>
+			///   Hierarchy groups shown by the legend. Nothing in this build holds them (the legend
+			///   keeps one group, GIS_Group): the property is lost and raises.
+			/// </summary>
+			public LorlaRel.RTL.TList<IGIS_HierarchyGroup> GIS_Groups
+			{
+				get { throw new EGIS_Exception( "lost property DRAROVEL_ControlLegend.GIS_Groups", "", 0 ) ; }
+				set { throw new EGIS_Exception( "lost property DRAROVEL_ControlLegend.GIS_Groups", "", 0 ) ; }
+			}
+
+			/// <summary>
 			///   Print the legend to the clipboard.
 			/// </summary>
 			public void PrintClipboard()

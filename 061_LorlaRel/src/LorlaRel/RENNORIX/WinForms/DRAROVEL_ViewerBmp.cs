@@ -109,6 +109,126 @@ namespace LorlaRel.RENNORIX.WinForms
     )
       : base( _bitmap, _renderer )
     { }
+
+    /// <summary>
+    ///   Open and display project file; on completion the callback gets the result.
+    /// </summary>
+    /// <param name="_path">project file</param>
+    /// <param name="_callback">procedure called upon completion; may be null</param>
+    /// <exception cref="EGIS_Exception">
+    ///   If file cannot be opened (the returned task is faulted and the callback is not called).
+    /// </exception>
+    public System.Threading.Tasks.Task<IGIS_AsyncResult> OpenAsync(
+      string _path,
+      DRAROVEL_AsyncCallback _callback
+    )
+    {
+      return openAsync( () => Open( _path ), _callback ) ;
+    }
+
+    /// <summary>
+    ///   Open and display project file; on completion the callback gets the result.
+    /// </summary>
+    /// <param name="_path">project file</param>
+    /// <param name="_strict">If true then enforce strict CS checking for internal project file.</param>
+    /// <param name="_callback">procedure called upon completion; may be null</param>
+    public System.Threading.Tasks.Task<IGIS_AsyncResult> OpenAsync(
+      string _path,
+      bool _strict,
+      DRAROVEL_AsyncCallback _callback
+    )
+    {
+      return openAsync( () => Open( _path, _strict ), _callback ) ;
+    }
+
+    /// <summary>
+    ///   Open and display project file with provided config file; on completion the callback
+    ///   gets the result.
+    /// </summary>
+    /// <param name="_configFile">config file</param>
+    /// <param name="_path">project file</param>
+    /// <param name="_callback">procedure called upon completion; may be null</param>
+    public System.Threading.Tasks.Task<IGIS_AsyncResult> OpenExAsync(
+      DRAROVEL_ConfigAbstract _configFile,
+      string _path,
+      DRAROVEL_AsyncCallback _callback
+    )
+    {
+      return openAsync( () => OpenEx( _configFile, _path ), _callback ) ;
+    }
+
+    /// <summary>
+    ///   Open and display project file with provided config file; on completion the callback
+    ///   gets the result.
+    /// </summary>
+    /// <param name="_configFile">config file</param>
+    /// <param name="_path">project file</param>
+    /// <param name="_strict">If true then enforce strict CS checking for internal project file.</param>
+    /// <param name="_callback">procedure called upon completion; may be null</param>
+    public System.Threading.Tasks.Task<IGIS_AsyncResult> OpenExAsync(
+      DRAROVEL_ConfigAbstract _configFile,
+      string _path,
+      bool _strict,
+      DRAROVEL_AsyncCallback _callback
+    )
+    {
+      return openAsync( () => OpenEx( _configFile, _path, _strict ), _callback ) ;
+    }
+
+    /// <summary>
+    ///   Runs the open on the caller's thread (the viewer and an open-file dialog belong to it)
+    ///   and hands back a completed task: a result with no error and no data, also passed to the
+    ///   callback; a failed open gives a faulted task.
+    /// </summary>
+    private System.Threading.Tasks.Task<IGIS_AsyncResult> openAsync(
+      System.Action _open,
+      DRAROVEL_AsyncCallback _callback
+    )
+    {
+      System.Threading.Tasks.TaskCompletionSource<IGIS_AsyncResult> tcs =
+        new System.Threading.Tasks.TaskCompletionSource<IGIS_AsyncResult>() ;
+      IGIS_AsyncResult res ;
+      try
+      {
+        _open() ;
+        res = new DRAROVEL_AsyncResult() ;
+        if ( _callback != null )
+          _callback( res ) ;
+      }
+      catch ( System.Exception e )
+      {
+        tcs.SetException( e ) ;
+        return tcs.Task ;
+      }
+      tcs.SetResult( res ) ;
+      return tcs.Task ;
+    }
+
+    /// <summary>
+    ///   Print the viewer content to a PDF stream.
+    ///   The PDF renderer is lost from this build: the call raises.
+    /// </summary>
+    public void PrintPdf(
+      System.IO.Stream _stream,
+      float _ppi,
+      float _precision
+    )
+    {
+      throw new EGIS_Exception( "lost routine DRAROVEL_ViewerBmp.PrintPdf (the PDF renderer is lost)", "", 0 ) ;
+    }
+
+    /// <summary>
+    ///   Print the viewer content to a PDF file.
+    ///   The PDF renderer is lost from this build: the call raises.
+    /// </summary>
+    public void PrintPdf(
+      string _path,
+      float _ppi,
+      float _precision
+    )
+    {
+      throw new EGIS_Exception( "lost routine DRAROVEL_ViewerBmp.PrintPdf (the PDF renderer is lost)", "", 0 ) ;
+    }
   }
 
 }
