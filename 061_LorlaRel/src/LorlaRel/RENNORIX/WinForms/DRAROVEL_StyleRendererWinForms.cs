@@ -401,12 +401,12 @@ namespace LorlaRel.RENNORIX.WinForms
 			if (_tempBitmap != null)
 			{
 				System.Drawing.Graphics _g = System.Drawing.Graphics.FromImage(_tempBitmap);
-                _g.DrawImage(_bitmap.GetData(LorlaRel.RENNORIX.__Global.NativeBitmapFactory(), null) as System.Drawing.Bitmap, _left, _top);
+                _g.DrawImage(_bitmap.GetData(LorlaRel.RENNORIX.__Global.NativeBitmapFactory, null) as System.Drawing.Bitmap, _left, _top);
 				_g.Dispose();
 			}
 			else
 			{
-				this.graphics.DrawImage(_bitmap.GetData(LorlaRel.RENNORIX.__Global.NativeBitmapFactory(), null) as System.Drawing.Bitmap, _left, _top);
+				this.graphics.DrawImage(_bitmap.GetData(LorlaRel.RENNORIX.__Global.NativeBitmapFactory, null) as System.Drawing.Bitmap, _left, _top);
 			}
 		}
 
