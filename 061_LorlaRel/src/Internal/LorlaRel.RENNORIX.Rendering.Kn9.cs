@@ -8,7 +8,7 @@ namespace Internal
 /// <summary>
 /// Renders a layer grid reprojected into the output coordinate system.
 /// </summary>
-internal class GridReprojector
+internal partial class GridReprojector
 {
     private const double EPS = 1e-12;
 

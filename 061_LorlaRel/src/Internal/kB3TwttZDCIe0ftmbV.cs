@@ -68,10 +68,8 @@ namespace Internal
 			// 1.0.
 			ppiFix = (float)(ppi / 96.0);
 			(((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoInitForm();
-			(((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoInitContext();
-			(((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoInitButtons();
-			(((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoPlaceButtons();
-			(((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoInitPages();
+			(((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).doInitButtons();
+			(((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).doPlaceButtons();
 			(((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard)).DoInitControls();
 			// Set only after every hook has returned, so a hook that throws leaves the form marked
 			// as not initialised.
@@ -116,8 +114,8 @@ namespace Internal
 		protected override void OnShown(System.EventArgs e)
 		{
 			base.OnShown(e);
-			((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard).DoShowForm();
-			((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard).DoPlaceButtons();
+			((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard).doShowForm();
+			((object)pvlForm as LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalWizard).doPlaceButtons();
 		}
 
 		public virtual MetaClass GetMetaClass()

@@ -85,6 +85,16 @@ namespace LorlaRel.RENNORIX
                 owner.currentLayer = layer;
                 owner.RegisterSubLayer(name, owner.currentLayer);
             }
+
+            /// <summary>
+            /// Makes the sub-layer reachable by Get under _name; Get searches the sub-layers by
+            /// name, so a layer that Add has already taken in needs nothing more.
+            /// </summary>
+            internal void RegisterSubLayer(string _name, DRAROVEL_LayerVector _layer)
+            {
+                if (_layer != null && Get(_name) == null)
+                    Add(_layer);
+            }
         #endregion Private
     }
 }

@@ -889,7 +889,6 @@ namespace LorlaRel.RENNORIX
                 // Row-major scan: the column wraps to Left and the row advances until it passes
                 // Bottom.
                 if( row <= Math.Abs(dataAll[0].Bounds.Bottom ) ) {
-                    pixelitem.FSource = dataAll[0].FSource ;
                     pixelitem.center = dataAll[0].RasterToMap( LorlaRel.RTL.__Global.Point( col, row ), null ) ;
                     pt = dataAll[0].RasterToMap( LorlaRel.RTL.__Global.Point( col, row ), null ) ;
     

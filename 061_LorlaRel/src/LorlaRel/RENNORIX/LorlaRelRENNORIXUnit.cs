@@ -816,7 +816,10 @@ namespace LorlaRel.RENNORIX
         LineDetectorVertical = 21,
         LineDetectorLeftDiagonal = 22,
         LineDetectorRightDiagonal = 23,
-        Custom = 24
+        Custom = 24,
+        Sharpen3x3 = 25,
+        Sharpen5x5 = 26,
+        Sharpen7x7 = 27
     } // DRAROVEL_PixelFilterMaskType
 
     public enum DRAROVEL_PixelFilterStructuringElementType

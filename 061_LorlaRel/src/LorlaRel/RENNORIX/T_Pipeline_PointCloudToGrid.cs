@@ -145,7 +145,7 @@ namespace LorlaRel.RENNORIX
                   cloud2grid.UseDefaultValue    = ParamAsBool( PARAM_USE_DEFVAL, T_INTERPOLATION.USE_DEFVAL ) ;
 			      cloud2grid.WindowSize         = ParamAsInt( PARAM_WINDOW_SIZE, T_INTERPOLATION.WINDOW_SIZE ) ;
 
-				cloud2grid.FOnBusy = DoBusyEvent ;
+				cloud2grid.fadd_BusyEvent( DoBusyEvent ) ;
 
 				// Both layers are used over their full extents; this step offers no Extent
 				// parameter.

@@ -734,7 +734,7 @@ namespace LorlaRel.RENNORIX {
 		/// </summary>
 		public DRAROVEL_LayerJPG() : base()
 		{
-			FSubType |= ( DRAROVEL_LayerSubType.Raster
+			FSubType |= (int)( DRAROVEL_LayerSubType.Raster
 						  | DRAROVEL_LayerSubType.Treeless
 						) ;
 			FBitmapFormat = DRAROVEL_BitmapFormat.ARGB ;
