@@ -19,6 +19,7 @@ namespace LorlaRel.RENNORIX
             public int _pixCount;
             public byte[] buf;
             public int[] _buffer;
+            public int _offset;
 	    }
 	    /// <summary>
 	    /// Pixels of the tile being saved plus the colour (RGB only) that clearNoData turns into 0.
@@ -517,6 +518,7 @@ namespace LorlaRel.RENNORIX
 			var state = new LinePixelsState();
 			state._pixCount = _pixCount;
 			state._buffer = _buffer;
+			state._offset = _offset;
 			int         result;
 
 			if ( isBuilt )
@@ -606,6 +608,40 @@ namespace LorlaRel.RENNORIX
 				temp = a.buf[2*i];
 				a.buf[2*i] = a.buf[2*i+1];
 				a.buf[2*i+1] = temp;
+			}
+		}
+
+		/// <summary>
+		/// Turns the _pixCount swapped 16-bit words of buf (high byte first) into ARGB pixels of
+		/// _buffer from _offset, for the 5-6-5 layout (red 5, green 6, blue 5 bits).
+		/// </summary>
+		internal static void convert565Pixels(ref LinePixelsState a)
+		{
+			int tVar = a._pixCount-1;
+			for ( int i = 0; i<=tVar; ++i)
+			{
+				int w = ( a.buf[2*i] << 8 ) | a.buf[2*i+1];
+				int r = ( w >> 11 ) & 0x1F;
+				int g = ( w >> 5 ) & 0x3F;
+				int b = w & 0x1F;
+				a._buffer[a._offset+i] = unchecked((int)0xFF000000) | ( ( r * 255 / 31 ) << 16 ) | ( ( g * 255 / 63 ) << 8 ) | ( b * 255 / 31 );
+			}
+		}
+
+		/// <summary>
+		/// Turns the _pixCount swapped 16-bit words of buf (high byte first) into ARGB pixels of
+		/// _buffer from _offset, for the 5-5-5 layout (top bit unused, 5 bits per colour).
+		/// </summary>
+		internal static void convert555Pixels(ref LinePixelsState a)
+		{
+			int tVar = a._pixCount-1;
+			for ( int i = 0; i<=tVar; ++i)
+			{
+				int w = ( a.buf[2*i] << 8 ) | a.buf[2*i+1];
+				int r = ( w >> 10 ) & 0x1F;
+				int g = ( w >> 5 ) & 0x1F;
+				int b = w & 0x1F;
+				a._buffer[a._offset+i] = unchecked((int)0xFF000000) | ( ( r * 255 / 31 ) << 16 ) | ( ( g * 255 / 31 ) << 8 ) | ( b * 255 / 31 );
 			}
 		}
 

@@ -638,14 +638,14 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
-        /// Uses the same Y-then-X order as CompareVertexItems, applied to a different item type.
+        /// Uses the same Y-then-X order as CompareVertexItems, applied to triangles (T_Triple) by their top vertex.
         /// </summary>
         internal static   int ComparePointItems(
             object item1 ,
             object item2
         ) {
-            DRAROVEL_Point3D val1   = (item1 as Internal.pEX).B5bG ;
-            DRAROVEL_Point3D val2   = (item2 as Internal.pEX).B5bG ;
+            DRAROVEL_Point3D val1   = (item1 as T_Triple).t ;
+            DRAROVEL_Point3D val2   = (item2 as T_Triple).t ;
             int result  ;
                 if ( val1.Y < val2.Y ) {
                     result = -1 ;
