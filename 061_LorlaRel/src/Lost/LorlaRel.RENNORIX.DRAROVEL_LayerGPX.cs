@@ -1,0 +1,58 @@
+namespace LorlaRel.RENNORIX
+{
+  /// <summary>
+  ///   GPX vector layer (the OSM router reads its routes through it). Its reader is lost: only the members that callers use stand here, and opening
+  ///   the layer raises.
+  /// </summary>
+  public class DRAROVEL_LayerGPX : DRAROVEL_LayerVector
+  {
+    /// <summary>
+    ///   Create the layer.
+    /// </summary>
+    public DRAROVEL_LayerGPX() : base()
+    {
+    }
+
+    /// <inheritdoc/>
+    protected internal override void setUp()
+    {
+      throw new EGIS_Exception( "lost routine DRAROVEL_LayerGPX.setUp (the reader of this format is not in the tree)", Path, 0 ) ;
+    }
+
+    /// <inheritdoc/>
+    override public DRAROVEL_Layer.MetaClass GetMetaClass()
+    {
+      return DRAROVEL_LayerGPX.MetaClass.Instance;
+    }
+
+    /// <summary>
+    ///   Metaclass for the class.
+    /// </summary>
+    new public class MetaClass : DRAROVEL_LayerVector.MetaClass
+    {
+      /// <summary>
+      ///   Singleton variable.
+      /// </summary>
+      new public static readonly MetaClass Instance = new MetaClass() ;
+
+      /// <summary>
+      ///   Constructor for singleton variable.
+      /// </summary>
+      protected internal MetaClass() : base()
+      {
+      }
+
+      /// <inheritdoc/>
+      override public System.Type ActualType()
+      {
+        return typeof( DRAROVEL_LayerGPX ) ;
+      }
+
+      /// <inheritdoc/>
+      override public object @new()
+      {
+        return new DRAROVEL_LayerGPX() ;
+      }
+    }
+  }
+}
