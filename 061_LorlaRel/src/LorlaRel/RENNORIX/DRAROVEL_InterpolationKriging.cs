@@ -116,7 +116,7 @@ public class DRAROVEL_InterpolationKriging : DRAROVEL_VectorToGridAbstract
 		KrigingContext locals = new KrigingContext();
 		DRAROVEL_Extent srcext;
 		DRAROVEL_LayerPixelLock gridp;
-		Internal.aup srclst;
+		global::Internal.ShapePointListStub srclst;
 		bool b;
 		float val, minval, maxval;
 		int j, i, n;
@@ -129,11 +129,11 @@ public class DRAROVEL_InterpolationKriging : DRAROVEL_VectorToGridAbstract
 		minval = 3.4e+38f;
 		maxval = -3.4e+38f;
 		gridp = locals._dst.LockPixels(_dstext, locals._dst.CS, true);
-		locals.lst = new Internal.aup(__old6.Coordinate, _srcfld);
+		locals.lst = new global::Internal.ShapePointListStub(__old6.Coordinate, _srcfld);
 		// Cell count for progress; bounds are inclusive, hence the +1 on each side.
 		m1 = (long)(((gridp.Bounds.Bottom - gridp.Bounds.Top + 1) * (gridp.Bounds.Right - gridp.Bounds.Left + 1)));
 
-		z41.StartEvent( LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_BUSY_INTERPOLATION_KRIGING ),
+		busyEventManager.StartEvent( LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_BUSY_INTERPOLATION_KRIGING ),
 						m1,
 						null
 		              );
@@ -141,7 +141,7 @@ public class DRAROVEL_InterpolationKriging : DRAROVEL_VectorToGridAbstract
 		{
 			if ( ! __old6.Windowed )
 			{
-				locals.lst.mjW(_src, locals._dst, _dstext);
+				locals.lst.Populate(_src, locals._dst, _dstext);
 				if ( locals.lst.Count == 0 )
 					return;
 
@@ -166,7 +166,7 @@ public class DRAROVEL_InterpolationKriging : DRAROVEL_VectorToGridAbstract
 			{
 				for ( i = gridp.Bounds.Left; i <= gridp.Bounds.Right; i++ )
 				{
-					needstop = z41.PushEvent();
+					needstop = busyEventManager.PushEvent();
 					if ( needstop )
 						return;
 
@@ -183,25 +183,25 @@ public class DRAROVEL_InterpolationKriging : DRAROVEL_VectorToGridAbstract
 												 );
 						// Candidates are first taken from the square window, limited by MaxPoints,
 						// then narrowed to the radius circle.
-						srclst = new Internal.aup(__old6.Coordinate, _srcfld);
+						srclst = new global::Internal.ShapePointListStub(__old6.Coordinate, _srcfld);
 						srclst.Threshold = __old6.MaxPoints;
-						srclst.mjW(_src, locals._dst, srcext);
-						srclst.fjY(locals.pt, __old6.Radius);
+						srclst.Populate(_src, locals._dst, srcext);
+						srclst.Limit(locals.pt, __old6.Radius);
 
 						// When the neighbour set matches the previous cell, mjI returns true and
 						// the previous solved system is reused.
-						b = locals.lst.mjI(srclst);
+						b = locals.lst.IsSameAs(srclst);
 						if ( b )
 						{
 							object t_srclst = srclst ;
-							LorlaRel.RTL.__Global.FreeObject( ref t_srclst ) ; srclst = (Internal.aup)t_srclst ;
+							LorlaRel.RTL.__Global.FreeObject( ref t_srclst ) ; srclst = (global::Internal.ShapePointListStub)t_srclst ;
 						}
 						else
 						{
 							// Otherwise the new list becomes the working list and the system must
 							// be rebuilt.
 							object t_locals_lst = locals.lst ;
-							LorlaRel.RTL.__Global.FreeObject( ref t_locals_lst ) ; locals.lst = (Internal.aup)t_locals_lst ;
+							LorlaRel.RTL.__Global.FreeObject( ref t_locals_lst ) ; locals.lst = (global::Internal.ShapePointListStub)t_locals_lst ;
 							locals.lst = srclst;
 						}
 
@@ -259,13 +259,13 @@ public class DRAROVEL_InterpolationKriging : DRAROVEL_VectorToGridAbstract
 			// If no cell was computed, the layer still gets min/max of +3.4e38 and -3.4e38.
 			locals._dst.MinHeight = minval;
 			locals._dst.MaxHeight = maxval;
-			z41.EndEvent();
+			busyEventManager.EndEvent();
 
 			object t_locals_mvg = locals.mvg ;
 			LorlaRel.RTL.__Global.FreeObject(ref t_locals_mvg) ; locals.mvg = (DRAROVEL_SquareMatrix)t_locals_mvg ;
 
 			object t_locals_lst = locals.lst ;
-			LorlaRel.RTL.__Global.FreeObject(ref t_locals_lst) ; locals.lst = (Internal.aup)t_locals_lst;
+			LorlaRel.RTL.__Global.FreeObject(ref t_locals_lst) ; locals.lst = (global::Internal.ShapePointListStub)t_locals_lst;
 
 			locals._dst.UnlockPixels(ref gridp);
 		}
@@ -382,7 +382,7 @@ public class DRAROVEL_InterpolationKriging : DRAROVEL_VectorToGridAbstract
 	#region structures
 	internal struct KrigingContext
 	{
-		public Internal.aup lst;
+		public global::Internal.ShapePointListStub lst;
 		public DRAROVEL_Point pt;
 		public DRAROVEL_InterpolationKriging fg;
 		public DRAROVEL_LayerPixel _dst;

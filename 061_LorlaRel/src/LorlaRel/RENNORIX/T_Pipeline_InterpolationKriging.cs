@@ -36,7 +36,7 @@ namespace LorlaRel.RENNORIX
             // The semivariance model is fixed to Gaussian and cannot be changed through
             // parameters.
             interKrig.Semivariance = new DRAROVEL_SemivarianceGaussian();
-            interKrig.FOnBusy = DoBusyEvent;
+            interKrig.fadd_BusyEvent(DoBusyEvent);
             interKrig.Generate(oSrc, oSrc.Extent, lsFld, oDst, oDst.Extent);
          }
          finally
