@@ -132,6 +132,14 @@ internal class GisLogger : DRAROVEL_Object
     return __self.getDebugging();
   }// IsDebugging
 
+  /// <summary>
+  ///   Debug state, under the name the fuller twin (CC3.cs) gives it.
+  /// </summary>
+  public bool Debug
+  {
+    get { return getDebugging(); }
+  }// Debug
+
   public bool IsDetailed()
   {
     GisLogger __self = this;

@@ -46,7 +46,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		bool result;
 
 		if (__Global.xOk==null) __Global.xOk=new global::Internal.GisLogger();
-		result = __Global.xOk.IsDebugging();
+		result = __Global.xOk.Debug;
 		return result;
 		#endregion
 	}
