@@ -61,7 +61,7 @@ namespace LorlaRel.RENNORIX
 
 		internal struct T_setupContext
 		{
-			public Internal.DRAROVEL_DgnStorage stg   ;
+			public global::Internal.vCc stg   ;
 			public DRAROVEL_LayerDGN            layer ;
 		}
 
@@ -1319,7 +1319,7 @@ namespace LorlaRel.RENNORIX
 						case 5: // color table
 							if( elmLevel == 1 ) {// as per documentation, only for level 1
 								stream.ReadInteger( ref tmp, 2 ) ;
-								stream.ReadBuffer( colorTable, 768 ) ;
+								stream.ReadBuffer( ref colorTable, 768 ) ;
 							}
 
 							stream.Position = elmPos + 2 * elmSize + 4;
@@ -1881,13 +1881,13 @@ namespace LorlaRel.RENNORIX
 				FSubType |= 4 ;
 				Lock() ;
 				try {
-					ctx.stg = new Internal.DRAROVEL_DgnStorage() ;
+					ctx.stg = new global::Internal.vCc() ;
 					try {
-						ctx.stg.Open( Path ) ;
-						names = ctx.stg.DictionaryStreams() ;
+						ctx.stg.cWBS( Path ) ;
+						names = ctx.stg.IWBB() ;
 						try {
 							dictionaryOnly = true ;
-							readStreams( ref ctx, names, ctx.stg.DictionaryStorage ) ;
+							readStreams( ref ctx, names, ctx.stg.iWBj ) ;
 						}
 						finally {
 							dictionaryOnly = false ;
@@ -1898,10 +1898,10 @@ namespace LorlaRel.RENNORIX
 
 						buildSubLayers( ref ctx ) ;
 
-						names = ctx.stg.ModelStreams() ;
+						names = ctx.stg.eWBY() ;
 						try {
 							readHeader( ref ctx ) ;
-							readStreams( ref ctx, names, ctx.stg.ModelStorage ) ;
+							readStreams( ref ctx, names, ctx.stg.iWBZ ) ;
 						}
 						finally {
 							obj = names ;
@@ -1912,7 +1912,7 @@ namespace LorlaRel.RENNORIX
 					finally {
 						obj = ctx.stg ;
 						LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-						ctx.stg = ( Internal.DRAROVEL_DgnStorage )obj ;
+						ctx.stg = ( global::Internal.vCc )obj ;
 					}
 				}
 				finally {
@@ -2833,7 +2833,7 @@ namespace LorlaRel.RENNORIX
 		internal static void readStreams(
 			ref T_setupContext           _ctx     ,
 			LorlaRel.RTL.TStrings        _names   ,
-			Internal.DRAROVEL_DgnStorageNode _storage
+			global::Internal.tCF             _storage
 		) {
 			int                    i    ;
 			int                    size ;
@@ -2844,7 +2844,7 @@ namespace LorlaRel.RENNORIX
 			ms = new System.IO.MemoryStream() ;
 			try {
 				for( i = 0 ; i <= _names.Count - 1 ; i++ ) {
-					strm = _ctx.stg.OpenStream( _names[ i ], _storage ) ;
+					strm = _ctx.stg.JWBc( _names[ i ], _storage ) ;
 					try {
 						ms.Position   = 0 ;
 						strm.Position = 16 ;
@@ -2852,7 +2852,7 @@ namespace LorlaRel.RENNORIX
 						LorlaRel.RTL.TStreamExtender.CopyFrom( ms, strm, LorlaRel.RTL.TStreamExtender.Size( strm ) - strm.Position ) ;
 						try {
 							if( size > 0 ) {
-								_ctx.layer.stream = _ctx.stg.Decompress( ms ) as DRAROVEL_MemoryStream ;
+								_ctx.layer.stream = _ctx.stg.uWBI( ms ) as DRAROVEL_MemoryStream ;
 								_ctx.layer.cReadAbstract() ;
 							}
 						}
@@ -2882,9 +2882,9 @@ namespace LorlaRel.RENNORIX
 			System.IO.Stream strm ;
 			object           obj  ;
 
-			strm = _ctx.stg.HeaderStream() ;
+			strm = _ctx.stg.DWB1() ;
 			try {
-				_ctx.layer.stream = _ctx.stg.Decompress( strm ) as DRAROVEL_MemoryStream ;
+				_ctx.layer.stream = _ctx.stg.uWBI( strm ) as DRAROVEL_MemoryStream ;
 				_ctx.layer.cReadMasterUnits() ;
 			}
 			finally {
