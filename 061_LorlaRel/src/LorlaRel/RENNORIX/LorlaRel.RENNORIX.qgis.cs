@@ -285,7 +285,7 @@ namespace LorlaRel.RENNORIX
 	/// "text-style"/"placement" elements, and the oldest per-element form. If the same setting
 	/// appears in more than one layout, the one read last wins.
 	/// </summary>
-	public class T_labelattrs
+	public partial class T_labelattrs
 	{
 
 		internal string ffieldname;

@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX
 {
     #region Project
 
-    internal class T_maplayer        : T_srs
+    internal partial class T_maplayer        : T_srs
     {
         internal String ftype ;
         internal String fid ;
