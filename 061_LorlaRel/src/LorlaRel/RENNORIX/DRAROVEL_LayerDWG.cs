@@ -2147,7 +2147,7 @@ namespace LorlaRel.RENNORIX
 
             internal static void _sortSubLayers( ref CBuildStruct _struct )
             {
-                _struct.mw.SubLayers.Sort( new Comparison<DRAROVEL_LayerAbstract>( __Global.GisCompareLayers ) );
+                _struct.mw.SubLayers.Sort( new Comparison<DRAROVEL_LayerAbstract>( __Global.CompareLayerNames ) );
             }
 
         #endregion
