@@ -38,8 +38,8 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
-        /// Only codes of 7000000 or more get a numbered suffix when their WKT is taken. For
-        /// example, "X" taken gives "X_1", or "X_2" if "X_1" is taken too.
+        /// A WKT that is taken gets a numbered suffix. For example, "X" taken gives "X_1", or
+        /// "X_2" if "X_1" is taken too.
         /// </summary>
         protected internal string uniqueWkt(
           int _epsg,
@@ -50,9 +50,6 @@ namespace LorlaRel.RENNORIX
             string wkt1,
                    wkt2 = null;
             string res; // null not allowed
-
-            if (__Global.El(_epsg) < 7000000)
-                return _wkt;
 
             if (ByWKT(_wkt) == null)
                 return _wkt;
@@ -270,10 +267,6 @@ namespace LorlaRel.RENNORIX
             LockThread();
             try
             {
-                if (ByWKT(_wkt) != null)
-                    if (FUniqueWkt)
-                        throw new Exception("Duplicated WKT");
-
                 // The WKT may gain a suffix through uniqueWkt, so the stored WKT can differ from
                 // the one passed in.
                 prj = Add(new DRAROVEL_CSAbstract(_epsg, uniqueWkt(_epsg, _wkt)));
