@@ -1,0 +1,227 @@
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+
+namespace VELVATEC.Tatuk
+{
+    /// <summary>
+    /// The legend of a map layer: a list of items, each drawing the shapes its query selects in its own way.
+    /// </summary>
+    public class LegendManager : BindingList<VectorLayerLegendParameters>, IDisposable
+    {
+        private readonly VectorType _LayerVectorType;
+        private readonly MapLayer _MapLayer;
+        private readonly LabelParameters _Labels = new LabelParameters();
+        private string _Name = string.Empty;
+        private bool _IsDisposed;
+
+        public LegendManager(VectorType layerVectorType)
+        {
+            _LayerVectorType = layerVectorType;
+        }
+
+        public LegendManager(VectorType layerVectorType, MapLayer mapLayer)
+            : this(layerVectorType)
+        {
+            _MapLayer = mapLayer;
+        }
+
+        /// <summary>
+        /// Raised when a property of the legend (not its items) changed.
+        /// </summary>
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>
+        /// Raised after the legend was saved under a name.
+        /// </summary>
+        public event EventHandler<LegendSavedEventArgs> AltSave;
+
+        protected virtual void OnPropertyChanged(string propertyName)
+        {
+            PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null) handler(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        protected virtual void OnAltSave(string name)
+        {
+            EventHandler<LegendSavedEventArgs> handler = AltSave;
+            if (handler != null) handler(this, new LegendSavedEventArgs(name));
+        }
+
+        public VectorType LayerVectorType { get { return _LayerVectorType; } }
+
+        /// <summary>
+        /// The layer the legend draws; null for an unbound legend.
+        /// </summary>
+        public MapLayer MapLayer { get { return _MapLayer; } }
+
+        public string Name
+        {
+            get { return _Name; }
+            set
+            {
+                if (_Name != value)
+                {
+                    _Name = value;
+                    OnPropertyChanged("Name");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The label settings kept with the legend.
+        /// </summary>
+        public LabelParameters Labels { get { return _Labels; } }
+
+        public bool IsDisposed { get { return _IsDisposed; } }
+
+        /// <summary>
+        /// Adds an item for the query, drawn as the layer is by default.
+        /// </summary>
+        public VectorLayerLegendParameters AddQuery(LegendQuery query)
+        {
+            VectorLayerLegendParameters item = new VectorLayerLegendParameters(query);
+            if (_MapLayer != null)
+            {
+                VectorLayerParameters target = item;
+                _MapLayer.VectorParameters.CopyValuesTo(ref target, VectorType.All);
+            }
+            Add(item);
+            return item;
+        }
+
+        /// <summary>
+        /// Replaces the items with copies of those of <paramref name="copyFrom"/>.
+        /// </summary>
+        public void SetItems(IEnumerable<VectorLayerLegendParameters> copyFrom)
+        {
+            List<VectorLayerLegendParameters> items = copyFrom.Select(i => i.Copy()).ToList();
+            bool raise = RaiseListChangedEvents;
+            RaiseListChangedEvents = false;
+            try
+            {
+                ClearItems();
+                foreach (VectorLayerLegendParameters item in items) Add(item);
+            }
+            finally
+            {
+                RaiseListChangedEvents = raise;
+            }
+            ResetBindings();
+        }
+
+        public void SetLabels(LabelParameters labels)
+        {
+            if (labels == null) return;
+            FeatureParameters.CopyValues(labels, _Labels);
+        }
+
+        /// <summary>
+        /// Sets each item visible when its field is still one of the layer's legend fields.
+        /// </summary>
+        public virtual void InspectForVisibility()
+        {
+            foreach (VectorLayerLegendParameters item in Items)
+            {
+                item.Visible = item.Query != null && item.Query.MinValue != null;
+            }
+        }
+
+        public virtual void ClearLegend()
+        {
+            Clear();
+            Name = string.Empty;
+        }
+
+        public virtual LegendManager Clone()
+        {
+            return Clone(null);
+        }
+
+        public virtual LegendManager Clone(MapLayer mapLayer)
+        {
+            LegendManager clone = new LegendManager(_LayerVectorType, mapLayer);
+            clone.Name = Name;
+            clone.SetItems(this);
+            clone.SetLabels(_Labels);
+            return clone;
+        }
+
+        /// <summary>
+        /// Copies the name and items into <paramref name="copyTo"/> (made when null).
+        /// </summary>
+        public virtual void CopyValuesTo(ref LegendManager copyTo)
+        {
+            if (copyTo == null) copyTo = new LegendManager(_LayerVectorType);
+            copyTo.Name = Name;
+            copyTo.SetItems(this);
+            copyTo.SetLabels(_Labels);
+        }
+
+        /// <summary>
+        /// Takes the items of another legend, and the labels given.
+        /// </summary>
+        public virtual void ImportFromLegendManager(LegendManager copyFrom, LabelParameters labels)
+        {
+            if (copyFrom == null) throw new ArgumentNullException("copyFrom");
+            Name = copyFrom.Name;
+            SetItems(copyFrom);
+            SetLabels(labels);
+            if (_MapLayer != null && labels != null)
+            {
+                FeatureParameters.CopyValues(labels, _MapLayer.VectorParameters.Labels);
+            }
+        }
+
+        /// <summary>
+        /// Loads a stored legend; where legends are stored is the caller's, so the base has none to load.
+        /// </summary>
+        public virtual void Load()
+        {
+            throw new NotSupportedException("LegendManager.Load: the base legend has no store (lost).");
+        }
+
+        /// <summary>
+        /// Saves the legend; where legends are stored is the caller's, so the base has none to save to.
+        /// </summary>
+        public virtual void Save()
+        {
+            throw new NotSupportedException("LegendManager.Save: the base legend has no store (lost).");
+        }
+
+        /// <summary>
+        /// Deletes a stored legend; where legends are stored is the caller's, so the base has none.
+        /// </summary>
+        public virtual void Delete()
+        {
+            throw new NotSupportedException("LegendManager.Delete: the base legend has no store (lost).");
+        }
+
+        public void Dispose()
+        {
+            Dispose(true);
+            GC.SuppressFinalize(this);
+        }
+
+        protected virtual void Dispose(bool disposing)
+        {
+            _IsDisposed = true;
+        }
+    }
+
+    /// <summary>
+    /// The name a legend was saved under.
+    /// </summary>
+    public class LegendSavedEventArgs : EventArgs
+    {
+        private readonly string _Name;
+
+        public LegendSavedEventArgs(string name)
+        {
+            _Name = name;
+        }
+
+        public string Name { get { return _Name; } }
+    }
+}

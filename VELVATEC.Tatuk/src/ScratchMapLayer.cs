@@ -1,0 +1,59 @@
+using System;
+using LorlaRel.RENNORIX;
+
+namespace VELVATEC.Tatuk
+{
+    /// <summary>
+    /// A map layer held in memory only, for shapes drawn while working (selections, markers, previews).
+    /// </summary>
+    public class ScratchMapLayer : MapLayer
+    {
+        private readonly bool _Hidden;
+
+        public ScratchMapLayer()
+            : this(false)
+        {
+        }
+
+        /// <summary>
+        /// A scratch layer with a unique name; <paramref name="hidden"/> keeps it out of the viewer's
+        /// legend.
+        /// </summary>
+        public ScratchMapLayer(bool hidden)
+        {
+            _Hidden = hidden;
+            Name = "Scratch_" + Guid.NewGuid().ToString("N");
+            DisplayName = "Scratch";
+            Type = LayerType.Vector;
+            DRAROVEL_LayerVector layer = new DRAROVEL_LayerVector();
+            layer.Name = Name;
+            layer.HideFromLegend = hidden;
+            DRAROVELLayer = layer;
+        }
+
+        /// <summary>
+        /// Makes a scratch layer, opened.
+        /// </summary>
+        public static ScratchMapLayer Create()
+        {
+            ScratchMapLayer layer = new ScratchMapLayer();
+            layer.OpenLayer();
+            return layer;
+        }
+
+        public bool Hidden { get { return _Hidden; } }
+
+        public override bool CanOpen()
+        {
+            return DRAROVELLayer != null;
+        }
+
+        public override object Clone()
+        {
+            ScratchMapLayer clone = new ScratchMapLayer(_Hidden);
+            CreateDeepCopy(clone, true);
+            clone.Name = clone.DRAROVELLayer.Name;
+            return clone;
+        }
+    }
+}
