@@ -93,7 +93,7 @@ namespace VELVATEC.Tatuk
         {
             List<LabelField> fields = new List<LabelField>();
             fields.Add(LabelField.EMPTY);
-            DRAROVEL_LayerVector layer = _MapLayer.DRAROVELLayer;
+            DRAROVEL_LayerVector layer = _MapLayer.DRAROVELLayer as DRAROVEL_LayerVector;
             if (layer != null)
             {
                 foreach (DRAROVEL_FieldInfo field in layer.Fields)
@@ -112,7 +112,7 @@ namespace VELVATEC.Tatuk
         {
             string field = labelFieldName ?? string.Empty;
             _MapLayer.VectorParameters.Labels.Field = field;
-            DRAROVEL_LayerVector layer = _MapLayer.DRAROVELLayer;
+            DRAROVEL_LayerVector layer = _MapLayer.DRAROVELLayer as DRAROVEL_LayerVector;
             if (layer != null)
             {
                 layer.Params.Labels.Field = field;

@@ -128,6 +128,15 @@ namespace VELVATEC.Tatuk
             }
         }
 
+        /// <summary>
+        /// Applies the legend to its layer again.
+        /// </summary>
+        public virtual void Reapply()
+        {
+            InspectForVisibility();
+            if (_MapLayer != null) _MapLayer.Update();
+        }
+
         public virtual void ClearLegend()
         {
             Clear();

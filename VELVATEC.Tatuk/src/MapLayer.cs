@@ -14,7 +14,7 @@ namespace VELVATEC.Tatuk
     /// A layer of the map: wraps a vector layer of the GIS kernel (<see cref="DRAROVELLayer"/>), carries its
     /// drawing settings, its selection, its labels and its legend, and puts it on a viewer.
     /// </summary>
-    public abstract class MapLayer : INotifyPropertyChanged, IDisposable, ICloneable, IEquatable<MapLayer>
+    public abstract partial class MapLayer : INotifyPropertyChanged, IDisposable, ICloneable, IEquatable<MapLayer>
     {
         /// <summary>
         /// Key to hush with <see cref="HushHelper"/> while many changes are made: <see cref="Update"/> then
@@ -28,7 +28,7 @@ namespace VELVATEC.Tatuk
         /// </summary>
         public const string IGNORE_SELECTION_CHANGED = "IgnoreSelectionChanged";
 
-        private DRAROVEL_LayerVector _DRAROVELLayer;
+        private DRAROVEL_LayerAbstract _DRAROVELLayer;
         private int _ID;
         private string _Name = string.Empty;
         private string _DisplayName = string.Empty;
@@ -67,6 +67,7 @@ namespace VELVATEC.Tatuk
 
         protected virtual void OnSelectionChanged()
         {
+            ResetSelectionInfo();
             if (HushHelper.IsKeyHushed(IGNORE_SELECTION_CHANGED)) return;
             EventHandler handler = SelectionChanged;
             if (handler != null) handler(this, EventArgs.Empty);
@@ -77,27 +78,44 @@ namespace VELVATEC.Tatuk
         #region Kernel layer
 
         /// <summary>
-        /// The kernel's vector layer this layer wraps; null until the layer is opened.
+        /// The kernel's layer this layer wraps; null until the layer is opened.
         /// </summary>
-        public DRAROVEL_LayerVector DRAROVELLayer
+        public DRAROVEL_LayerAbstract DRAROVELLayer
         {
             get { return _DRAROVELLayer; }
             protected set
             {
                 _DRAROVELLayer = value;
-                if (_DRAROVELLayer != null)
+                DRAROVEL_Layer layer = value as DRAROVEL_Layer;
+                if (layer != null)
                 {
-                    if (!string.IsNullOrEmpty(_Name)) _DRAROVELLayer.Name = _Name;
-                    if (!string.IsNullOrEmpty(_DisplayName)) _DRAROVELLayer.Caption = _DisplayName;
-                    _DRAROVELLayer.Active = _Visible;
-                    _DRAROVELLayer.Transparency = _Transparency;
+                    if (!string.IsNullOrEmpty(_Name)) layer.Name = _Name;
+                    if (!string.IsNullOrEmpty(_DisplayName)) layer.Caption = _DisplayName;
+                    layer.Active = _Visible;
+                    layer.Transparency = _Transparency;
                 }
             }
         }
 
+        /// <summary>
+        /// The kernel layer as a layer with a name, extent and viewer; null when there is none.
+        /// </summary>
+        protected DRAROVEL_Layer KernelLayer
+        {
+            get { return _DRAROVELLayer as DRAROVEL_Layer; }
+        }
+
+        /// <summary>
+        /// The kernel layer as a vector layer; null when there is none or it holds no shapes (a raster).
+        /// </summary>
+        protected DRAROVEL_LayerVector VectorLayer
+        {
+            get { return _DRAROVELLayer as DRAROVEL_LayerVector; }
+        }
+
         public static explicit operator DRAROVEL_LayerVector(MapLayer mapLayer)
         {
-            return mapLayer == null ? null : mapLayer.DRAROVELLayer;
+            return mapLayer == null ? null : mapLayer.VectorLayer;
         }
 
         /// <summary>
@@ -110,14 +128,28 @@ namespace VELVATEC.Tatuk
 
         public DRAROVEL_CSCoordinateSystem CS
         {
-            get { return RequireOpen().CS; }
-            set { RequireOpen().CS = value; }
+            get { return RequireLayer().CS; }
+            set { RequireLayer().CS = value; }
         }
 
+        /// <summary>
+        /// The kernel layer; raises when there is none.
+        /// </summary>
+        protected DRAROVEL_Layer RequireLayer()
+        {
+            DRAROVEL_Layer layer = KernelLayer;
+            if (layer == null) throw new MapLayerException("Layer not open.");
+            return layer;
+        }
+
+        /// <summary>
+        /// The kernel vector layer; raises when there is none.
+        /// </summary>
         protected DRAROVEL_LayerVector RequireOpen()
         {
-            if (_DRAROVELLayer == null) throw new MapLayerException("Layer not open.");
-            return _DRAROVELLayer;
+            DRAROVEL_LayerVector layer = VectorLayer;
+            if (layer == null) throw new MapLayerException("Layer not open.");
+            return layer;
         }
 
         #endregion
@@ -132,11 +164,11 @@ namespace VELVATEC.Tatuk
 
         public string Name
         {
-            get { return _DRAROVELLayer != null ? _DRAROVELLayer.Name : _Name; }
+            get { return KernelLayer != null ? KernelLayer.Name : _Name; }
             set
             {
                 _Name = value;
-                if (_DRAROVELLayer != null) _DRAROVELLayer.Name = value;
+                if (KernelLayer != null) KernelLayer.Name = value;
                 OnPropertyChanged("Name");
             }
         }
@@ -149,7 +181,7 @@ namespace VELVATEC.Tatuk
                 if (_DisplayName != value)
                 {
                     _DisplayName = value;
-                    if (_DRAROVELLayer != null) _DRAROVELLayer.Caption = value;
+                    if (KernelLayer != null) KernelLayer.Caption = value;
                     OnPropertyChanged("DisplayName");
                 }
             }
@@ -163,7 +195,7 @@ namespace VELVATEC.Tatuk
                 if (_Visible != value)
                 {
                     _Visible = value;
-                    if (_DRAROVELLayer != null) _DRAROVELLayer.Active = value;
+                    if (KernelLayer != null) KernelLayer.Active = value;
                     OnPropertyChanged("Visible");
                 }
             }
@@ -180,7 +212,7 @@ namespace VELVATEC.Tatuk
                 if (_Transparency != value)
                 {
                     _Transparency = value;
-                    if (_DRAROVELLayer != null) _DRAROVELLayer.Transparency = value;
+                    if (KernelLayer != null) KernelLayer.Transparency = value;
                     OnPropertyChanged("Transparency");
                 }
             }
@@ -265,9 +297,9 @@ namespace VELVATEC.Tatuk
         public virtual BindingList<LegendField> GetLegendFieldList()
         {
             BindingList<LegendField> list = new BindingList<LegendField>();
-            if (_DRAROVELLayer != null)
+            if (VectorLayer != null)
             {
-                foreach (DRAROVEL_FieldInfo field in _DRAROVELLayer.Fields)
+                foreach (DRAROVEL_FieldInfo field in VectorLayer.Fields)
                 {
                     if (field.Deleted || field.Hidden) continue;
                     list.Add(new LegendField(DALRINOR.MapComponent.LegendFieldType.Normal, field.NewName, field.NewName));
@@ -329,13 +361,21 @@ namespace VELVATEC.Tatuk
         /// </summary>
         public virtual int SelectionInfoLimit { get; set; }
 
-        public bool IsDisposed { get { return _IsDisposed; } }
+        public bool IsDisposed
+        {
+            get { return _IsDisposed; }
+            protected set { _IsDisposed = value; }
+        }
 
-        public bool IsDisposing { get { return _IsDisposing; } }
+        public bool IsDisposing
+        {
+            get { return _IsDisposing; }
+            protected set { _IsDisposing = value; }
+        }
 
         public bool IsOpen
         {
-            get { return _DRAROVELLayer != null && _DRAROVELLayer.IsOpened; }
+            get { return KernelLayer != null && KernelLayer.IsOpened; }
         }
 
         public bool IsLocked { get { return _IsLocked; } }
@@ -357,7 +397,7 @@ namespace VELVATEC.Tatuk
         /// </summary>
         public virtual void OpenLayer()
         {
-            DRAROVEL_LayerVector layer = RequireOpen();
+            DRAROVEL_Layer layer = RequireLayer();
             if (!layer.IsOpened) layer.Open();
         }
 
@@ -393,7 +433,7 @@ namespace VELVATEC.Tatuk
         public void AddLayerToViewer(IGIS_Viewer viewer)
         {
             if (viewer == null) throw new ArgumentNullException("viewer");
-            DRAROVEL_LayerVector layer = RequireOpen();
+            DRAROVEL_Layer layer = RequireLayer();
             if (!layer.IsOpened) OpenLayer();
             if (viewer.Get(layer.Name) == null) viewer.Add(layer);
             _Viewer = viewer;
@@ -409,9 +449,10 @@ namespace VELVATEC.Tatuk
         /// </summary>
         public void RemoveLayerFromMap()
         {
-            if (_Viewer != null && _DRAROVELLayer != null && _Viewer.Get(_DRAROVELLayer.Name) != null)
+            DRAROVEL_Layer layer = KernelLayer;
+            if (_Viewer != null && layer != null && _Viewer.Get(layer.Name) != null)
             {
-                _Viewer.Delete(_DRAROVELLayer.Name);
+                _Viewer.Delete(layer.Name);
             }
             _Viewer = null;
         }
@@ -513,11 +554,11 @@ namespace VELVATEC.Tatuk
 
         public virtual void ClearSelections(bool updateViewer)
         {
-            if (_DRAROVELLayer != null)
+            if (VectorLayer != null)
             {
                 foreach (int uid in _SelectedUIDs)
                 {
-                    DRAROVEL_Shape shape = _DRAROVELLayer.GetShape(uid);
+                    DRAROVEL_Shape shape = VectorLayer.GetShape(uid);
                     if (shape != null) shape.IsSelected = false;
                 }
             }
@@ -552,7 +593,7 @@ namespace VELVATEC.Tatuk
             bool changed = false;
             foreach (int uid in UIDs)
             {
-                DRAROVEL_Shape shape = _DRAROVELLayer == null ? null : _DRAROVELLayer.GetShape(uid);
+                DRAROVEL_Shape shape = VectorLayer == null ? null : VectorLayer.GetShape(uid);
                 if (shape == null) continue;
                 shape.IsSelected = true;
                 changed |= _SelectedUIDs.Add(uid);
@@ -563,7 +604,7 @@ namespace VELVATEC.Tatuk
 
         public virtual void DeselectShape(int uid)
         {
-            DeselectShape(_DRAROVELLayer == null ? null : _DRAROVELLayer.GetShape(uid));
+            DeselectShape(VectorLayer == null ? null : VectorLayer.GetShape(uid));
         }
 
         public virtual void DeselectShape(DRAROVEL_Shape shape)
@@ -635,6 +676,7 @@ namespace VELVATEC.Tatuk
             _IsDisposing = true;
             try
             {
+                OnDisposing();
                 if (disposing)
                 {
                     RemoveLayerFromMap();
@@ -648,6 +690,17 @@ namespace VELVATEC.Tatuk
                 _IsDisposing = false;
                 _IsDisposed = true;
             }
+        }
+
+        /// <summary>
+        /// Raised when the layer starts to be disposed.
+        /// </summary>
+        public event EventHandler Disposing;
+
+        protected virtual void OnDisposing()
+        {
+            EventHandler handler = Disposing;
+            if (handler != null) handler(this, EventArgs.Empty);
         }
 
         public override bool Equals(object obj)

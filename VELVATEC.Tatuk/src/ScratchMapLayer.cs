@@ -28,7 +28,7 @@ namespace VELVATEC.Tatuk
             DRAROVEL_LayerVector layer = new DRAROVEL_LayerVector();
             layer.Name = Name;
             layer.HideFromLegend = hidden;
-            DRAROVELLayer = layer;
+            base.DRAROVELLayer = layer;
         }
 
         /// <summary>
@@ -42,6 +42,14 @@ namespace VELVATEC.Tatuk
         }
 
         public bool Hidden { get { return _Hidden; } }
+
+        /// <summary>
+        /// The kernel's in-memory vector layer holding the shapes.
+        /// </summary>
+        public new DRAROVEL_LayerVector DRAROVELLayer
+        {
+            get { return (DRAROVEL_LayerVector)base.DRAROVELLayer; }
+        }
 
         public override bool CanOpen()
         {
