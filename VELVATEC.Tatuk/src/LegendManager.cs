@@ -14,6 +14,7 @@ namespace VELVATEC.Tatuk
         private readonly MapLayer _MapLayer;
         private readonly LabelParameters _Labels = new LabelParameters();
         private string _Name = string.Empty;
+        private string _SavedLegendPath = string.Empty;
         private bool _IsDisposed;
 
         public LegendManager(VectorType layerVectorType)
@@ -32,10 +33,17 @@ namespace VELVATEC.Tatuk
         /// </summary>
         public event PropertyChangedEventHandler PropertyChanged;
 
-        /// <summary>
-        /// Raised after the legend was saved under a name.
-        /// </summary>
-        public event EventHandler<LegendSavedEventArgs> AltSave;
+        /// <summary>Raised after the legend was applied to its layer.</summary>
+        public event EventHandler Applied;
+
+        /// <summary>Raised after the legend was saved.</summary>
+        public event EventHandler Saved;
+
+        /// <summary>Raised after a stored legend was loaded.</summary>
+        public event EventHandler Loaded;
+
+        /// <summary>Raised after the legend was cleared.</summary>
+        public event EventHandler Cleared;
 
         protected virtual void OnPropertyChanged(string propertyName)
         {
@@ -43,10 +51,25 @@ namespace VELVATEC.Tatuk
             if (handler != null) handler(this, new PropertyChangedEventArgs(propertyName));
         }
 
+        /// <summary>
+        /// Tells the listeners the legend was saved under <paramref name="name"/> by its own store.
+        /// </summary>
         protected virtual void OnAltSave(string name)
         {
-            EventHandler<LegendSavedEventArgs> handler = AltSave;
-            if (handler != null) handler(this, new LegendSavedEventArgs(name));
+            OnSaved();
+        }
+
+        protected virtual void OnApplied() { Raise(Applied); }
+
+        protected virtual void OnSaved() { Raise(Saved); }
+
+        protected virtual void OnLoaded() { Raise(Loaded); }
+
+        protected virtual void OnCleared() { Raise(Cleared); }
+
+        private void Raise(EventHandler handler)
+        {
+            if (handler != null) handler(this, EventArgs.Empty);
         }
 
         public VectorType LayerVectorType { get { return _LayerVectorType; } }
@@ -67,6 +90,39 @@ namespace VELVATEC.Tatuk
                     OnPropertyChanged("Name");
                 }
             }
+        }
+
+        /// <summary>
+        /// The file the legend was last saved to or loaded from; empty when none.
+        /// </summary>
+        public string SavedLegendPath
+        {
+            get { return _SavedLegendPath; }
+            set
+            {
+                string path = value ?? string.Empty;
+                if (_SavedLegendPath != path)
+                {
+                    _SavedLegendPath = path;
+                    OnPropertyChanged("SavedLegendPath");
+                }
+            }
+        }
+
+        /// <summary>
+        /// The items as the legend window lists them.
+        /// </summary>
+        public List<LegendItemInfo> GetLegendItemList()
+        {
+            return Items.Select(i => new LegendItemInfo(i, _LayerVectorType)).ToList();
+        }
+
+        /// <summary>
+        /// Shows the window that builds the legend; the window is lost.
+        /// </summary>
+        public virtual void ShowLegendBuilder()
+        {
+            throw new NotSupportedException("LegendManager.ShowLegendBuilder: the legend builder window is lost.");
         }
 
         /// <summary>
@@ -135,12 +191,15 @@ namespace VELVATEC.Tatuk
         {
             InspectForVisibility();
             if (_MapLayer != null) _MapLayer.Update();
+            OnApplied();
         }
 
         public virtual void ClearLegend()
         {
             Clear();
             Name = string.Empty;
+            SavedLegendPath = string.Empty;
+            OnCleared();
         }
 
         public virtual LegendManager Clone()
@@ -217,20 +276,5 @@ namespace VELVATEC.Tatuk
         {
             _IsDisposed = true;
         }
-    }
-
-    /// <summary>
-    /// The name a legend was saved under.
-    /// </summary>
-    public class LegendSavedEventArgs : EventArgs
-    {
-        private readonly string _Name;
-
-        public LegendSavedEventArgs(string name)
-        {
-            _Name = name;
-        }
-
-        public string Name { get { return _Name; } }
     }
 }
