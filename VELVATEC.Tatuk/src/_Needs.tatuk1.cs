@@ -32,3 +32,11 @@ namespace VELVATEC.Tatuk
         public override int GetHashCode() { return XMin.GetHashCode() ^ YMax.GetHashCode(); }
     }
 }
+
+namespace VELVATEC.Tatuk
+{
+    // Private copy of tatuk2's VELVATECPoint, only its name; deleted once tatuk2's VELVATECPoint is in.
+    public struct VELVATECPoint
+    {
+    }
+}
