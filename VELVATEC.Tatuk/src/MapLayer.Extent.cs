@@ -16,6 +16,19 @@ namespace VELVATEC.Tatuk
         }
 
         /// <summary>
+        /// The shapes within the extent.
+        /// </summary>
+        public List<DRAROVEL_Shape> GetShapes(Extent extent)
+        {
+            List<DRAROVEL_Shape> shapes = new List<DRAROVEL_Shape>();
+            foreach (DRAROVEL_Shape shape in RequireOpen().Loop((DRAROVEL_Extent)extent))
+            {
+                shapes.Add(shape.MakeEditable());
+            }
+            return shapes;
+        }
+
+        /// <summary>
         /// The units of the layer's coordinate system; null when it has none.
         /// </summary>
         public DRAROVEL_CSUnits GetUnits()
