@@ -20,10 +20,21 @@ namespace VELVATEC.Tatuk
             OutlineWidth = 1;
         }
 
+        /// <summary>
+        /// Raised when a setting changed.
+        /// </summary>
+        public event EventHandler Changed;
+
+        protected void OnChanged()
+        {
+            EventHandler handler = Changed;
+            if (handler != null) handler(this, EventArgs.Empty);
+        }
+
         public Color Color
         {
             get { return _Color; }
-            set { _Color = value; }
+            set { _Color = value; OnChanged(); }
         }
 
         /// <summary>
@@ -32,15 +43,21 @@ namespace VELVATEC.Tatuk
         public int ColorOle
         {
             get { return ColorTranslator.ToOle(_Color); }
-            set { _Color = ColorTranslator.FromOle(value); }
+            set { _Color = ColorTranslator.FromOle(value); OnChanged(); }
         }
 
-        public Pattern Pattern { get; set; }
+        private Pattern _Pattern;
+
+        public Pattern Pattern
+        {
+            get { return _Pattern; }
+            set { _Pattern = value; OnChanged(); }
+        }
 
         public Color OutlineColor
         {
             get { return _OutlineColor; }
-            set { _OutlineColor = value; }
+            set { _OutlineColor = value; OnChanged(); }
         }
 
         /// <summary>
@@ -49,14 +66,32 @@ namespace VELVATEC.Tatuk
         public int OutlineColorOle
         {
             get { return ColorTranslator.ToOle(_OutlineColor); }
-            set { _OutlineColor = ColorTranslator.FromOle(value); }
+            set { _OutlineColor = ColorTranslator.FromOle(value); OnChanged(); }
         }
 
-        public Pattern OutlinePattern { get; set; }
+        private Pattern _OutlinePattern;
 
-        public LineStyle OutlineStyle { get; set; }
+        public Pattern OutlinePattern
+        {
+            get { return _OutlinePattern; }
+            set { _OutlinePattern = value; OnChanged(); }
+        }
 
-        public int OutlineWidth { get; set; }
+        private LineStyle _OutlineStyle;
+
+        public LineStyle OutlineStyle
+        {
+            get { return _OutlineStyle; }
+            set { _OutlineStyle = value; OnChanged(); }
+        }
+
+        private int _OutlineWidth;
+
+        public int OutlineWidth
+        {
+            get { return _OutlineWidth; }
+            set { _OutlineWidth = value; OnChanged(); }
+        }
 
         /// <summary>
         /// Copies the shared settings, and those of the kind when both sides are of the same kind.
@@ -90,14 +125,32 @@ namespace VELVATEC.Tatuk
             Size = 1;
         }
 
-        public PointStyle Style { get; set; }
+        private PointStyle _Style;
 
-        public int Size { get; set; }
+        public PointStyle Style
+        {
+            get { return _Style; }
+            set { _Style = value; OnChanged(); }
+        }
+
+        private int _Size;
+
+        public int Size
+        {
+            get { return _Size; }
+            set { _Size = value; OnChanged(); }
+        }
 
         /// <summary>
         /// The symbol drawn for a point, or null for the plain marker.
         /// </summary>
-        public DRAROVEL_SymbolAbstract Symbol { get; set; }
+        private DRAROVEL_SymbolAbstract _Symbol;
+
+        public DRAROVEL_SymbolAbstract Symbol
+        {
+            get { return _Symbol; }
+            set { _Symbol = value; OnChanged(); }
+        }
 
         protected override void CopyValuesTo(FeatureParameters copyTo)
         {
@@ -123,9 +176,21 @@ namespace VELVATEC.Tatuk
             Width = 1;
         }
 
-        public LineStyle Style { get; set; }
+        private LineStyle _Style;
 
-        public int Width { get; set; }
+        public LineStyle Style
+        {
+            get { return _Style; }
+            set { _Style = value; OnChanged(); }
+        }
+
+        private int _Width;
+
+        public int Width
+        {
+            get { return _Width; }
+            set { _Width = value; OnChanged(); }
+        }
 
         protected override void CopyValuesTo(FeatureParameters copyTo)
         {
@@ -160,33 +225,81 @@ namespace VELVATEC.Tatuk
             Position = DRAROVEL_LabelPosition.UpRight;
         }
 
-        public bool Visible { get; set; }
+        private bool _Visible;
 
-        public string Field { get; set; }
+        public bool Visible
+        {
+            get { return _Visible; }
+            set { _Visible = value; OnChanged(); }
+        }
 
-        public Font Font { get; set; }
+        private string _Field;
+
+        public string Field
+        {
+            get { return _Field; }
+            set { _Field = value; OnChanged(); }
+        }
+
+        private Font _Font;
+
+        public Font Font
+        {
+            get { return _Font; }
+            set { _Font = value; OnChanged(); }
+        }
 
         public Color FontColor
         {
             get { return _FontColor; }
-            set { _FontColor = value; }
+            set { _FontColor = value; OnChanged(); }
         }
 
         public int FontColorOle
         {
             get { return ColorTranslator.ToOle(_FontColor); }
-            set { _FontColor = ColorTranslator.FromOle(value); }
+            set { _FontColor = ColorTranslator.FromOle(value); OnChanged(); }
         }
 
-        public bool Allocator { get; set; }
+        private bool _Allocator;
 
-        public bool Duplicates { get; set; }
+        public bool Allocator
+        {
+            get { return _Allocator; }
+            set { _Allocator = value; OnChanged(); }
+        }
 
-        public DRAROVEL_LabelAlignment Alignment { get; set; }
+        private bool _Duplicates;
 
-        public DRAROVEL_LabelPosition Position { get; set; }
+        public bool Duplicates
+        {
+            get { return _Duplicates; }
+            set { _Duplicates = value; OnChanged(); }
+        }
 
-        public int Width { get; set; }
+        private DRAROVEL_LabelAlignment _Alignment;
+
+        public DRAROVEL_LabelAlignment Alignment
+        {
+            get { return _Alignment; }
+            set { _Alignment = value; OnChanged(); }
+        }
+
+        private DRAROVEL_LabelPosition _Position;
+
+        public DRAROVEL_LabelPosition Position
+        {
+            get { return _Position; }
+            set { _Position = value; OnChanged(); }
+        }
+
+        private int _Width;
+
+        public int Width
+        {
+            get { return _Width; }
+            set { _Width = value; OnChanged(); }
+        }
 
         protected override void CopyValuesTo(FeatureParameters copyTo)
         {

@@ -48,6 +48,10 @@ namespace VELVATEC.Tatuk
 
         protected MapLayer()
         {
+            _VectorParameters.Point.Changed += (sender, e) => OnVectorParametersChanged(VectorType.Point);
+            _VectorParameters.Line.Changed += (sender, e) => OnVectorParametersChanged(VectorType.Line);
+            _VectorParameters.Polygon.Changed += (sender, e) => OnVectorParametersChanged(VectorType.Polygon);
+            _VectorParameters.Labels.Changed += (sender, e) => OnVectorParametersChanged(VectorType.None);
         }
 
         #region Events
