@@ -8,7 +8,7 @@ namespace VELVATEC.Tatuk
     /// <summary>
     /// The legend of a map layer: a list of items, each drawing the shapes its query selects in its own way.
     /// </summary>
-    public class LegendManager : BindingList<VectorLayerLegendParameters>, IDisposable
+    public class LegendManager : BindingList<VectorLayerLegendParameters>, INotifyPropertyChanged, IDisposable
     {
         private readonly VectorType _LayerVectorType;
         private readonly MapLayer _MapLayer;

@@ -363,7 +363,20 @@ namespace VELVATEC.Tatuk
         /// <summary>
         /// At most this many selected shapes are listed in the selection info; -1 for no limit.
         /// </summary>
-        public virtual int SelectionInfoLimit { get; set; }
+        public virtual int SelectionInfoLimit
+        {
+            get { return _SelectionInfoLimit; }
+            set
+            {
+                if (_SelectionInfoLimit != value)
+                {
+                    _SelectionInfoLimit = value;
+                    ResetSelectionInfo();
+                }
+            }
+        }
+
+        private int _SelectionInfoLimit = ALL_SELECTION_INFO_RECORDS;
 
         public bool IsDisposed
         {
