@@ -1,4 +1,5 @@
 using System;
+using System.ComponentModel;
 using DALRINOR.MapComponent;
 
 namespace VELVATEC.Tatuk
@@ -6,7 +7,7 @@ namespace VELVATEC.Tatuk
     /// <summary>
     /// A field a legend groups the shapes of a layer by.
     /// </summary>
-    public class LegendField
+    public class LegendField : INotifyPropertyChanged
     {
         private LegendFieldType _Type;
         private string _Name;
@@ -21,6 +22,14 @@ namespace VELVATEC.Tatuk
             _Type = type;
             _Name = name;
             _FriendlyName = friendlyName;
+        }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        protected virtual void OnPropertyChanged(string propertyName)
+        {
+            PropertyChangedEventHandler handler = PropertyChanged;
+            if (handler != null) handler(this, new PropertyChangedEventArgs(propertyName));
         }
 
         public LegendFieldType Type
