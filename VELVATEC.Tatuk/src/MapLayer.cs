@@ -43,6 +43,7 @@ namespace VELVATEC.Tatuk
         private readonly HashSet<int> _SelectedUIDs = new HashSet<int>();
         private Color _SelectionColor = Color.Yellow;
         private bool _IsLocked;
+        private readonly object _SyncRoot = new object();
         private bool _IsDisposed;
         private bool _IsDisposing;
 
@@ -530,6 +531,17 @@ namespace VELVATEC.Tatuk
         public void DeleteShape(int uid)
         {
             DeleteShape(uid, false);
+        }
+
+        /// <summary>
+        /// Deletes the shape while holding the layer, so no other thread works on it at the same time.
+        /// </summary>
+        public void DeleteShapeSynchronized(int uid, bool saveImmediately)
+        {
+            lock (_SyncRoot)
+            {
+                DeleteShape(uid, saveImmediately);
+            }
         }
 
         public void RevertShapes()
