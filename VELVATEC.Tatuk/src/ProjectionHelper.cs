@@ -1,0 +1,34 @@
+using System;
+using LorlaRel.RENNORIX;
+
+namespace VELVATEC.Tatuk
+{
+    /// <summary>
+    /// Projects WGS 84 longitudes and latitudes (degrees) into a map coordinate system.
+    /// </summary>
+    public class ProjectionHelper
+    {
+        private readonly DRAROVEL_CSCoordinateSystem _CS;
+
+        public ProjectionHelper(DRAROVEL_CSCoordinateSystem cs)
+        {
+            if (cs == null)
+                throw new ArgumentNullException("cs");
+            _CS = cs;
+        }
+
+        /// <summary>The map coordinate system projected into.</summary>
+        public DRAROVEL_CSCoordinateSystem CS
+        {
+            get { return _CS; }
+        }
+
+        /// <summary>Replaces a longitude (x) and latitude (y) in degrees by the map coordinates of that place.</summary>
+        public void Project(ref double x, ref double y)
+        {
+            DRAROVEL_Point pt = _CS.FromWGS(new DRAROVEL_Point(x * TatukUtils.DEGREES_TO_RADIANS, y * TatukUtils.DEGREES_TO_RADIANS));
+            x = pt.X;
+            y = pt.Y;
+        }
+    }
+}
