@@ -163,9 +163,10 @@ namespace VELVATEC.Tatuk
             {
                 foreach (MapLayer layer in _Options.LayerOptions.Layers)
                 {
-                    if (layer != null && layer.DRAROVELLayer != null && layer.DRAROVELLayer.Viewer != null && layer.DRAROVELLayer.Viewer.Ref != null)
+                    DRAROVEL_Layer kernelLayer = layer == null ? null : layer.DRAROVELLayer as DRAROVEL_Layer;
+                    if (kernelLayer != null && kernelLayer.Viewer != null && kernelLayer.Viewer.Ref != null)
                     {
-                        viewer = layer.DRAROVELLayer.Viewer.Ref;
+                        viewer = kernelLayer.Viewer.Ref;
                         break;
                     }
                 }

@@ -3,6 +3,6 @@ namespace VELVATEC.Tatuk
 {
     public class MapLayer
     {
-        public LorlaRel.RENNORIX.DRAROVEL_Layer DRAROVELLayer { get; set; }
+        public LorlaRel.RENNORIX.DRAROVEL_LayerAbstract DRAROVELLayer { get; set; }
     }
 }
