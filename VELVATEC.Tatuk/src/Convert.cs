@@ -23,7 +23,7 @@ namespace VELVATEC.Tatuk
         {
             public static double ToRadians(double degrees)
             {
-                return degrees * TatukUtils.DEGREES_TO_RADIANS;
+                return degrees * (Math.PI / 180.0);
             }
         }
     }

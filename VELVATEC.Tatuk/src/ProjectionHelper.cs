@@ -26,7 +26,7 @@ namespace VELVATEC.Tatuk
         /// <summary>Replaces a longitude (x) and latitude (y) in degrees by the map coordinates of that place.</summary>
         public void Project(ref double x, ref double y)
         {
-            DRAROVEL_Point pt = _CS.FromWGS(new DRAROVEL_Point(x * TatukUtils.DEGREES_TO_RADIANS, y * TatukUtils.DEGREES_TO_RADIANS));
+            DRAROVEL_Point pt = _CS.FromWGS(new DRAROVEL_Point(x * (Math.PI / 180.0), y * (Math.PI / 180.0)));
             x = pt.X;
             y = pt.Y;
         }
