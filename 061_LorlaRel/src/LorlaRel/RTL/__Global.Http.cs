@@ -17,6 +17,18 @@ namespace LorlaRel.RTL
             ref int _status, ref long _contentLength, ref string _contentType,
             ref DateTime _contentExpires, ref string _headers, ref Stream _stream)
         {
+            HttpFetchStream(_url, _settings, null, ref _status, ref _contentLength, ref _contentType,
+                ref _contentExpires, ref _headers, ref _stream);
+        }
+
+        /// <summary>
+        /// Like HttpFetchStream, and sends the extra request headers of _headers with the request
+        /// ("Name: value" lines separated by CR LF, the form of the kernel's Headers settings).
+        /// </summary>
+        public static void HttpFetchStream(string _url, DRAROVEL_HttpSettings _settings, string _headers,
+            ref int _status, ref long _contentLength, ref string _contentType,
+            ref DateTime _contentExpires, ref string _headersOut, ref Stream _stream)
+        {
             HttpWebRequest req = (HttpWebRequest)WebRequest.Create(_url);
             req.Method = "GET";
             if (_settings.Timeout > 0)
@@ -38,6 +50,12 @@ namespace LorlaRel.RTL
                     proxy.Credentials = new NetworkCredential(_settings.ProxyUser, _settings.ProxyPass, _settings.ProxyDomain);
                 req.Proxy = proxy;
             }
+            foreach (string line in (_headers ?? "").Split(new[] { "\r\n", "\n" }, StringSplitOptions.RemoveEmptyEntries))
+            {
+                int sep = line.IndexOf(':');
+                if (sep > 0)
+                    req.Headers[line.Substring(0, sep).Trim()] = line.Substring(sep + 1).Trim();
+            }
 
             HttpWebResponse resp;
             try
@@ -52,7 +70,7 @@ namespace LorlaRel.RTL
             {
                 _status = (int)resp.StatusCode;
                 _contentType = resp.ContentType ?? "";
-                _headers = resp.Headers.ToString();
+                _headersOut = resp.Headers.ToString();
                 DateTime expires;
                 if (DateTime.TryParse(resp.Headers[HttpResponseHeader.Expires], out expires))
                     _contentExpires = expires;
