@@ -10,6 +10,7 @@ using DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Roadsoft.Shared.PCL;
+using VELVATEC.Common.DB;
 
 namespace VELVATEC.Roadsoft.Core.Filter
 {

@@ -7,7 +7,6 @@ using System.Diagnostics;
 using System.Windows.Forms;
 
 using VELVATEC.Roadsoft.Core.Filter;
-using DALRINOR.Roadsoft.Core.App;
 using VisualHint.SmartPropertyGrid;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.Extensions;
@@ -15,11 +14,9 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.WinForms;
 using DALRINOR.SmartPropertyGrid;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Sign.OM;
 using DALRINOR.Common.PCL.UtilityTypes;
 using DALRINOR.Common.DB;
 using DALRINOR.Entity;
-using DALRINOR.Entity.StorageRules;
 
 namespace VELVATEC.Roadsoft.Core.Reports
 			{
