@@ -347,7 +347,7 @@ namespace VELVATEC.Roadsoft.Core.Filter
         {
             get
             {
-                return string.Format("{0} {1}(s) [unfiltered]", ((LorlaRel.RENNORIX.DRAROVEL_List)((LorlaRel.RENNORIX.DRAROVEL_LayerVector)_MapLayer.DRAROVELLayer).Items).Count, this._RSLayerType.EnumName);
+                return string.Format("{0} {1}(s) [unfiltered]", ((LorlaRel.RENNORIX.DRAROVEL_LayerVector)_MapLayer.DRAROVELLayer).Items.Count, this._RSLayerType.EnumName);
             }
         }
 

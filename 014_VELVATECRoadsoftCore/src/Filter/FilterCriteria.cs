@@ -180,16 +180,16 @@ namespace VELVATEC.Roadsoft.Core.Filter
                     return string.Format("{0} {1} ({2})", this.Field.Name, currentOperator, this.ValuesAsString);
                 }
 
-                string field = string.Format("{0}.{1}", this.Field.Table, this.Field.Name);
+                string @field = string.Format("{0}.{1}", this.Field.Table, this.Field.Name);
 
                 if (this.Field.Format == FilterFieldFormat.DateTime)
                 {
-                    field = string.Format("CONVERT(varchar(10), {0}, 120)", field);
+                    @field = string.Format("CONVERT(varchar(10), {0}, 120)", @field);
                 }
 
                 if (currentOperator.Contains("IN"))
                 {
-                    return string.Format("{0} {1} ({2})", field, currentOperator, this.ValuesAsString);
+                    return string.Format("{0} {1} ({2})", @field, currentOperator, this.ValuesAsString);
                 }
                 if (currentOperator == "LIKE")
                 {
@@ -201,14 +201,14 @@ namespace VELVATEC.Roadsoft.Core.Filter
                 }
                 if (currentOperator == "EMPTY")
                 {
-                    return "LTRIM(RTRIM(ISNULL(" + field + ", '')))=''";
+                    return "LTRIM(RTRIM(ISNULL(" + @field + ", '')))=''";
                 }
                 if (currentOperator == "NOT EMPTY")
                 {
-                    return "LTRIM(RTRIM(ISNULL(" + field + ", '')))!=''";
+                    return "LTRIM(RTRIM(ISNULL(" + @field + ", '')))!=''";
                 }
 
-                return string.Format("{0} {1} {2}", field, currentOperator, this.ValuesAsString);
+                return string.Format("{0} {1} {2}", @field, currentOperator, this.ValuesAsString);
             }
         }
 

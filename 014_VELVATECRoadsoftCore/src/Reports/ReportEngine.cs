@@ -18,6 +18,7 @@ using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core.Filter;
 
 using VisualHint.SmartPropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace VELVATEC.Roadsoft.Core.Reports
 {

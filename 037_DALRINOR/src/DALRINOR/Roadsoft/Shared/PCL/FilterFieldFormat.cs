@@ -8,6 +8,15 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		Date = 1,
 		Decimal = 2,
 		Integer = 3,
-		String = 4
+		String = 4,
+		/// <summary>
+		/// The names the filter builder gives the same formats.
+		/// </summary>
+		DateTime = Date,
+		Text = String,
+		Int = Integer,
+		Whole = Integer,
+		Float = Decimal,
+		Numeric = Decimal
 	}
 }

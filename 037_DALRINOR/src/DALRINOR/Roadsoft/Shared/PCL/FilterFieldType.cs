@@ -16,6 +16,18 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		/// (a name the list offers).
 		/// </summary>
 		Decimal = 6,
-		ClassType = 7
+		ClassType = 7,
+		/// <summary>
+		/// The kinds the filter builder's editors tell apart (logical, single, no-data, parent,
+		/// alias, integer and the lookup dialogs).
+		/// </summary>
+		Lgl = 8,
+		Single = 9,
+		NdNd = 10,
+		Parent = 11,
+		Alias = 12,
+		Integer = 13,
+		FilterLookupWithDialog = 14,
+		FilterPopupEditWithMultiSelectDialog = 15
 	}
 }
