@@ -373,7 +373,7 @@ namespace VELVATEC.Roadsoft.Core
 
         public Extent DefaultExtent {
             get {
-                if (_DefaultExtent == null) {
+                if (_DefaultExtent == Extent.Empty) {
                     _DefaultExtent = GetDefaultExtent();
                 }
                 return _DefaultExtent;
@@ -409,7 +409,7 @@ namespace VELVATEC.Roadsoft.Core
         }
 
         public bool IsDefaultExtentNull {
-            get { return _DefaultExtent == null; }
+            get { return _DefaultExtent == Extent.Empty; }
         }
 
         public RSMapLayerBindingList MapLayers {
@@ -561,7 +561,7 @@ namespace VELVATEC.Roadsoft.Core
 
             // Apply locking if viewer is not null:
             bool viewerAlreadyLocked = false;
-            VELVATEC.Tatuk.Extent viewerExtent = null;
+            VELVATEC.Tatuk.Extent viewerExtent = VELVATEC.Tatuk.Extent.Empty;
             if (this.Viewer != null) {
                 viewerAlreadyLocked = this.Viewer.IsLocked;
                 if (viewerAlreadyLocked == false) {
@@ -658,7 +658,7 @@ namespace VELVATEC.Roadsoft.Core
         }
 
         private Extent GetDefaultExtent() {
-            Extent defaultExtent = null;
+            Extent defaultExtent = Extent.Empty;
 
             DataRow dr = VELVATEC.Common.DB.DALUtils.Procs.GetDataRow(CoreUtils.GlobalUserInfo.ConnectionInfo, "dbo.MAP_GetDefaultExtent", null);
             if (dr != null) {
@@ -1227,16 +1227,16 @@ namespace VELVATEC.Roadsoft.Core
         #region Save methods
 
         public void Save() {
-            Save(null);
+            Save(Extent.Empty);
         }
 
         /// <summary>
-        /// A null extent means the viewer's current visible extent, so this needs a viewer and an
+        /// An empty extent means the viewer's current visible extent, so this needs a viewer and an
         /// active layer; any failure is wrapped in ViewException.
         /// </summary>
         private void Save(Extent extent) {
             try {
-                if (extent == null) {
+                if (extent == Extent.Empty) {
                     extent = (Extent)_Viewer.VisibleExtent;
                 }
 

@@ -16,6 +16,9 @@ namespace DALRINOR.Common.WinForms
         private readonly ProgressBar _MainProgress;
         private readonly ProgressBar _SubProgress;
 
+        /// <summary>A percentage for work whose progress can't be measured: the bar runs as a marquee.</summary>
+        public const int NO_PROGRESS = -1;
+
         public ProgressHelper() : this(string.Empty) { }
 
         public ProgressHelper(string mainStatus) : this(mainStatus, null) { }

@@ -9,12 +9,13 @@ namespace DALRINOR.Common
 	/// pending (and so coalesce repeated events into it), or schedule one. A pending event that is
 	/// asked for with restart set waits its whole delay again (the last of a burst of events counts).
 	/// </summary>
-	public static class DelayedEventHandler
+	public static partial class DelayedEventHandler
 	{
 		private sealed class Pending
 		{
 			public Timer Timer;
 			public int Delay;
+			public Action Action;
 		}
 
 		private static readonly Dictionary<Tuple<object, string>, Pending> _Pending = new Dictionary<Tuple<object, string>, Pending>();
@@ -57,7 +58,7 @@ namespace DALRINOR.Common
 				Pending old;
 				if (_Pending.TryGetValue(key, out old))
 					old.Timer.Dispose();
-				var pending = new Pending { Delay = delay };
+				var pending = new Pending { Delay = delay, Action = action };
 				pending.Timer = new Timer(state => {
 					lock (_Pending)
 					{

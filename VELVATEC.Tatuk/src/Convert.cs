@@ -6,7 +6,7 @@ namespace VELVATEC.Tatuk
     /// <summary>
     /// Unit conversions used with map coordinates.
     /// </summary>
-    public static class Convert
+    public static partial class Convert
     {
         /// <summary>Converts a distance from one coordinate-system unit to another.</summary>
         public static double Measurement(double value, DRAROVEL_CSUnits fromUnits, DRAROVEL_CSUnits toUnits)

@@ -9,10 +9,12 @@ namespace VELVATEC.Tatuk
         Default = 0,
         New = Default,
         SelectNew = Default,
+        SELECT = Default,
 
         /// <summary>The found shapes are added to the selection.</summary>
         Union = 1,
         AddToSelection = Union,
+        ADD_TO = Union,
 
         /// <summary>Only selected shapes that are also found stay selected.</summary>
         Intersect = 2,
@@ -20,6 +22,7 @@ namespace VELVATEC.Tatuk
 
         /// <summary>The found shapes leave the selection.</summary>
         RemoveFromSelection = 3,
+        REMOVE_FROM = RemoveFromSelection,
 
         /// <summary>Each found shape changes between selected and not.</summary>
         Toggle = 4
