@@ -816,7 +816,7 @@ namespace VELVATEC.Roadsoft.Core
 
             Dictionary<int, RoadsoftLayerType> knownBadLayers;
 
-            using (DataSet data = VELVATEC.Common.DB.DALUtils.Procs.GetDataSet(CoreUtils.GlobalUserInfo.ConnectionInfo, "dbo.VIEW_SelectView", DataTableType.DataRow, "@ViewID", viewID)) {
+            using (DataSet data = VELVATEC.Common.DB.DALUtils.Procs.GetDataSet(CoreUtils.GlobalUserInfo.ConnectionInfo, "dbo.VIEW_SelectView", 2, "@ViewID", viewID)) {
 
                 DataTable viewTable = data.Tables[0];
                 DataTable viewLayersTable = data.Tables[1];
