@@ -4,7 +4,6 @@ using System.Xml;
 using System.IO;
 using System.Runtime.Serialization;
 using System.Data;
-using Microsoft.SqlServer.Management.Common;
 
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Extensions.PCL;

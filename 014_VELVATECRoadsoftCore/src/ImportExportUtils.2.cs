@@ -17,7 +17,6 @@ using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Shared.PCL;
 
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Shared.ImportZLK;
 
 namespace VELVATEC.Roadsoft.Core
 {

@@ -31,7 +31,7 @@ public static partial class ImportExportUtils
         if (!SharedUtils.TempTableExists(trans, "#IMP_ROAD_IBR"))
         {
             string SQL3 = "CREATE TABLE[#IMP_ROAD_IBR] ([ID][int] IDENTITY(1, 1) NOT NULL,\r\n                                    [SegmentID] [int] NOT NULL,\r\n                                    [RatingDate] [smalldatetime] NOT NULL,\r\n                                    [WidthRating] [tinyint] NOT NULL DEFAULT(0),\r\n                                    [DrainageRating] [tinyint] NOT NULL DEFAULT(0),\r\n                                    [StructureRating] [tinyint] NOT NULL DEFAULT(0),\r\n                                     [EditedBy] [varchar](50) NULL,\r\n                                   [Memo] [varchar](max) NULL,\r\n                                     [Rating] [tinyint] NOT NULL,\r\n                                    [Description] [varchar](50) NOT NULL,\r\n                                    [Abbreviation] [varchar](50) NOT NULL)";
-            ((DALRINOR.Common.DB.PCL.DALUtils.DAL)DALUtils.Inline).ExecuteNonQuery((System.Data.Common.DbTransaction)trans, SQL3, (object[])null);
+            DALUtils.Inline.ExecuteNonQuery((System.Data.Common.DbTransaction)trans, SQL3, (object[])null);
         }
         ObjectHandle objHandle = (ObjectHandle)Activator.CreateInstance(AppDomain.CurrentDomain, "VELVATEC.Roadsoft.Road.OM", "VELVATEC.Roadsoft.Road.OM.RoadCustomFieldsAddOn");
         List<ICustomFieldHelper> list;
@@ -56,26 +56,26 @@ public static partial class ImportExportUtils
             // imported codes to local ones and flag duplicates; the procedure expects them to
             // exist.
             string SQL = "ALTER TABLE #IMP_ROAD_zlk_SurfaceSubType ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0, IsUsed BIT NULL DEFAULT 0;\r\n                  ALTER TABLE #IMP_ROAD_zlk_Treatment ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0, IsUsed BIT NULL DEFAULT 0; \r\n                  ALTER TABLE #IMP_MS_Curve ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0;\r\n                  ALTER TABLE #IMP_RoutineMaintenance_kind ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0 ";
-            ((DALRINOR.Common.DB.PCL.DALUtils.DAL)DALUtils.Inline).ExecuteNonQuery((System.Data.Common.DbTransaction)trans, SQL, (object[])null);
+            DALUtils.Inline.ExecuteNonQuery((System.Data.Common.DbTransaction)trans, SQL, (object[])null);
             SQL = "ALTER TABLE #IMP_ROAD_Segment ADD OldID INT NULL DEFAULT 0, NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0;\r\n             ALTER TABLE #IMP_TTK_RptSeg_FEA ADD NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0;\r\n             ALTER TABLE #IMP_PROJECT ADD OldID INT NULL DEFAULT 0, NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0;\r\n             ALTER TABLE #IMP_RoutineMaintenance_scheduled ADD OldID INT NULL DEFAULT 0, NewID INT NULL DEFAULT 0, IsDuplicate BIT NULL DEFAULT 0";
-            ((DALRINOR.Common.DB.PCL.DALUtils.DAL)DALUtils.Inline).ExecuteNonQuery((System.Data.Common.DbTransaction)trans, SQL, (object[])null);
+            DALUtils.Inline.ExecuteNonQuery((System.Data.Common.DbTransaction)trans, SQL, (object[])null);
             // Unknown or missing surface subtypes fall back to code 30 in both segments and
             // history; the 300 is the command timeout in seconds for these larger updates.
             SQL = "update #IMP_ROAD_Segment SET SurfaceSubType=30 where SurfaceSubType not in(select code from #IMP_ROAD_zlk_SurfaceSubType) or isnull(SurfaceSubType,-1) = -1;\r\n                  update #IMP_ROAD_History SET SurfaceSubType=30 where SurfaceSubType not in(select code from #IMP_ROAD_zlk_SurfaceSubType) or isnull(SurfaceSubType,-1) = -1";
-            ((DALRINOR.Common.DB.PCL.DALUtils.DAL)DALUtils.Inline).ExecuteNonQuery((System.Data.Common.DbTransaction)trans, SQL, 300, (object[])null);
+            DALUtils.Inline.ExecuteNonQuery((System.Data.Common.DbTransaction)trans, SQL, 300, (object[])null);
             // Codes not present in the local lookup tables are reset to 0 so inserts do not point
             // at codes that do not exist locally; a missing Purpose is treated as 99 and so also
             // becomes 0.
             SQL = "update #IMP_ROAD_Segment SET Act51 = 0 where Act51 not in(select code from zlkROAD_Act51);\r\n                  update #IMP_ROAD_Segment SET NFC = 0 where NFC not in(select code from zlkROAD_FunctionClass);\r\n                  update #IMP_ROAD_Segment SET RU_L = 0 where RU_L not in(select code from zlkROAD_RuralUrbanDesignation);\r\n                  update #IMP_ROAD_Segment SET RU_R = 0 where RU_R not in(select code from zlkROAD_RuralUrbanDesignation) ;\r\n                  update #IMP_ROAD_Segment SET CityTwp = 0 where CityTwp not in(select code from zlkROAD_Ownership);\r\n                  update #IMP_ROAD_History SET Purpose=0 where Purpose not in(select Code from ROAD_zlk_RatingPurpose) or isnull(Purpose,99) = 99";
-            ((DALRINOR.Common.DB.PCL.DALUtils.DAL)DALUtils.Inline).ExecuteNonQuery((System.Data.Common.DbTransaction)trans, SQL, 300, (object[])null);
+            DALUtils.Inline.ExecuteNonQuery((System.Data.Common.DbTransaction)trans, SQL, 300, (object[])null);
 
             // When attachments are not wanted, the staged photo, file and feature rows are emptied
             // so the procedure imports none of them, while the tables still exist for it.
             if (!hasDocAttachments) {
                 SQL = "TRUNCATE TABLE #IMP_Road_PhotoStore;\r\nTRUNCATE TABLE #IMP_Road_FileStore;\r\nTRUNCATE TABLE #IMP_Road_Features;";
-                ((DALRINOR.Common.DB.PCL.DALUtils.DAL)DALUtils.Inline).ExecuteNonQuery((System.Data.Common.DbTransaction)trans, SQL, 300, (object[])null);
+                DALUtils.Inline.ExecuteNonQuery((System.Data.Common.DbTransaction)trans, SQL, 300, (object[])null);
             }
-        ((DALRINOR.Common.DB.PCL.DALUtils.DAL)DALUtils.Procs).ExecuteNonQuery((System.Data.Common.DbTransaction)trans, "dbo.IMPORT_RoadData", 300, (object[])new object[2] { "@OverlayGeneric", overlayGeneric });
+        DALUtils.Procs.ExecuteNonQuery((System.Data.Common.DbTransaction)trans, "dbo.IMPORT_RoadData", 300, (object[])new object[2] { "@OverlayGeneric", overlayGeneric });
     }
     
     private static void ImportSidewalkData(SqlTransaction trans, out List<ICustomFieldHelper> dbSetsToRefresh, bool hasDocAttachments)
@@ -293,7 +293,7 @@ public static partial class ImportExportUtils
             // Copies Bridge_Memo's structure with no rows, assuming StructureNumber -1 never
             // occurs, so older exports still have an empty memo staging table.
             string Sql = "SELECT * INTO #IMP_BridgeMemo FROM dbo.Bridge_Memo WHERE StructureNumber=-1";
-            ((DALRINOR.Common.DB.PCL.DALUtils.DAL)DALRINOR.Common.DB.PCL.DALUtils.Inline).ExecuteNonQuery((System.Data.Common.DbTransaction)trans, Sql, (object[])null);
+            DALRINOR.Common.DB.PCL.DALUtils.Inline.ExecuteNonQuery((System.Data.Common.DbTransaction)trans, Sql, (object[])null);
            
         }
         // Older exports lack InternalUse; it is added and set to 0 for every staged row.

@@ -13,7 +13,6 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.CustomFields;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Utils;
-using DALRINOR.Common.WinForms.DocumentationProvider;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Shared.PCL;

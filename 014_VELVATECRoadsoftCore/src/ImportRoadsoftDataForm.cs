@@ -6,8 +6,6 @@ using System.Windows.Forms;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Common.DB;
 using DALRINOR.Roadsoft.Shared.PCL;
-using DALRINOR.Roadsoft.Custom.OM.PCL.App.CustomLine.DBContext;
-using DALRINOR.Roadsoft.Custom.OM.PCL.App.CustomPoint.DBContext;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace VELVATEC.Roadsoft.Core

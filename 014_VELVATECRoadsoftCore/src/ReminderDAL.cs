@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DALUtils;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.WinForms.BindingLists;

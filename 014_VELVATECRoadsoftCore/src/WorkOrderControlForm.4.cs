@@ -4,29 +4,16 @@ using System.Data.SqlClient;
 using System.IO;
 using System.Windows.Forms;
 
-using VELVATEC.GridLocatePlugIn;
 
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.WorkOrder;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.ExceptionHandling.WinForms;
 using DALRINOR.Entity;
 using DALRINOR.Roadsoft.Shared.PCL;
-using DALRINOR.Roadsoft.Sign.OM;
 using VELVATEC.Tatuk;
 using DALRINOR.Entity.View.WinForms;
 using VELVATEC.Roadsoft.Core.Forms;
-using DALRINOR.Common.Resources.PCL;
-using DALRINOR.Windows.Forms;
-using VELVATEC.Common.Controls;
-using DALRINOR.Roadsoft.Shared.Extensions.Map;
-using VELVATEC.Roadsoft.Shared.Map;
-using DALRINOR.Roadsoft.Shared.Events;
-using VELVATEC.LorlaRel.Map;
-using VELVATEC.Roadsoft.Forms;
-using VELVATEC.Roadsoft.Forms.Forms;
-using DALRINOR.Common.PCL.Extensions;
 
 namespace VELVATEC.Roadsoft.Core {
     /// <summary>

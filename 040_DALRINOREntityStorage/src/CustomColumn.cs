@@ -216,6 +216,11 @@ namespace DALRINOR.Entity.Storage
             set { _Schema = value; OnPropertyChanged(nameof(Schema)); }
         }
 
+        /// <summary>The place of the field among the fields of its table.</summary>
+        [Browsable(false)]
+        [Column("Order", SqlDbType.Int)]
+        public int Order { get; set; }
+
         private string _AbbreviatedName = "";
         private bool _IsActive = true;
 

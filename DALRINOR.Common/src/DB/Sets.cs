@@ -156,6 +156,8 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 	public interface ICustomType : ILookupValue
 	{
 		string DisplayName { get; set; }
+		/// <summary>The key that names the type the same in every database.</summary>
+		string Guid { get; }
 		/// <summary>The built-in kind of the type; its ID read as a CustomFieldTypes value.</summary>
 		CustomFields.CustomFieldTypes Type { get; }
 		SqlDbType DbType { get; }

@@ -14,6 +14,9 @@ namespace VisualHint.SmartPropertyGrid
         private readonly bool _Deep;
         private readonly bool _VisibleOnly;
 
+        /// <summary>A position in no grid, past the last row.</summary>
+        public PropertyEnumerator() : this(null, null) { }
+
         internal PropertyEnumerator(PropertyGrid grid, Property property, bool deep = true, bool visibleOnly = false)
         {
             Grid = grid;

@@ -29,6 +29,23 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         /// <summary>
         /// Referenced by the rectangle that bounds the shape.
         /// </summary>
-        Rectangle = 6
+        Rectangle = 6,
+        /// <summary>
+        /// A layer whose kind is not known.
+        /// </summary>
+        Unknown = -1,
+        /// <summary>
+        /// The names of the import and export code: a line on one link is SegmentWithinLink, both
+        /// point kinds are points, a polygon is Polygon; a layer without geometry is None, and one
+        /// without a reference of a known kind is Unknown.
+        /// </summary>
+        SingleLine = SegmentWithinLink,
+        LRSSingleLinkReference = SegmentWithinLink,
+        PointSingleLinkReference = PointAsPoint,
+        PointLRSReference = PointAsPerpendicularLine,
+        LRSPolygonReference = Polygon,
+        NoGeometry = None,
+        NotSpatial = None,
+        NoReference = Unknown
     }
 }
