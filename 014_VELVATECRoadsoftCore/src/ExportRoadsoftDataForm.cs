@@ -22,6 +22,7 @@ using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Core.EntityMirroring;
 using DALRINOR.Roadsoft.Shared.PCL;
+using RoadsoftModuleTypeLegacy = DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleTypeLookup.RoadsoftModule;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 
 namespace VELVATEC.Roadsoft.Core

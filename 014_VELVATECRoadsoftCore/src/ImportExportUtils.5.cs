@@ -36,7 +36,7 @@ ELSE
 BEGIN
    Select NULL As Exist
 END";
-            var exist = DALUtils.GetScalar(trans, sql, System.Data.CommandType.Text, "@TableName", layer.TatukLayerName + "_FEA");
+            var exist = DALUtils.Inline.GetScalar(trans, sql, "@TableName", layer.TatukLayerName + "_FEA");
             if (exist == DBNull.Value)
             {
                 // Creates the layer's feature tables. The true return tells the caller they were
@@ -165,7 +165,7 @@ END";
             // The dbset is reinitialized once here and then locked, so the AddCustomField calls
             // below don't each trigger their own reinitialize. It is unlocked only briefly, for
             // the single forced refresh inside the loop.
-            cfd.ReInitialize(null);
+            cfd.ReInitialize((System.Data.Common.DbTransaction)null);
             cfd.DisableInitialize = true; //keeps from automatically initializing
             // The caller refreshes these helpers after the import so the new columns show up in
             // the UI schema.

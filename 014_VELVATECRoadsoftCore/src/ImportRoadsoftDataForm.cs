@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Common.DB;
 using DALRINOR.Roadsoft.Shared.PCL;
+using RoadsoftModuleTypeLegacy = DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleTypeLookup.RoadsoftModule;
 using ICSharpCode.SharpZipLib.Zip;
 
 namespace VELVATEC.Roadsoft.Core
@@ -301,8 +302,8 @@ namespace VELVATEC.Roadsoft.Core
 
             _DataTypeDT.Columns.Add("IsSelected", typeof(bool));
             // Adding this column because technically custom pt and custom ln can be imported with the same name, so in this case you will need to see the display name underneath to keep them separate
-            if (_ExportContents.DataTypes.Contains(CustomPoint.RoadsoftLayerType.Name) ||
-                _ExportContents.DataTypes.Contains(CustomLine.RoadsoftLayerType.Name))
+            if (_ExportContents.DataTypes.Contains(DALRINOR.Roadsoft.Custom.OM.PCL.App.CustomPoint.DBContext.CustomPoint.RoadsoftLayerType.Name) ||
+                _ExportContents.DataTypes.Contains(DALRINOR.Roadsoft.Custom.OM.PCL.App.CustomLine.DBContext.CustomLine.RoadsoftLayerType.Name))
             {
                 _DataTypeDT.Columns.Add("DisplayName", typeof(string));
             }

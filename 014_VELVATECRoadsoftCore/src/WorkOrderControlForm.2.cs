@@ -435,11 +435,11 @@ namespace VELVATEC.Roadsoft.Core
 
     private DataTable GetAllWorkOrders()
     {
-      bool hasCulvRdWrite = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Culvert] == ModulePermissions.Write;
-      bool hasGrailRdWrite = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Guardrail] == ModulePermissions.Write;
-      bool hasSidewalkRdWrite = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Sidewalk] == ModulePermissions.Write;
-      bool hasSignRdWrite = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Sign] == ModulePermissions.Write;
-      bool hasSignalRdWrite = CoreUtils.GlobalUserInfo[RoadsoftModuleType.TrafficSignal] == ModulePermissions.Write;
+      bool hasCulvRdWrite = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Culvert] == ModulePermissions.ReadWrite;
+      bool hasGrailRdWrite = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Guardrail] == ModulePermissions.ReadWrite;
+      bool hasSidewalkRdWrite = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Sidewalk] == ModulePermissions.ReadWrite;
+      bool hasSignRdWrite = CoreUtils.GlobalUserInfo[RoadsoftModuleType.Sign] == ModulePermissions.ReadWrite;
+      bool hasSignalRdWrite = CoreUtils.GlobalUserInfo[RoadsoftModuleType.TrafficSignal] == ModulePermissions.ReadWrite;
       DataTable result = Procs.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "WorkOrder_ListWorkOrders",
  new object[]
  {

@@ -186,6 +186,8 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		Task EditCustomFields();
 		Task<ICustomColumn> AddCustomField(string seedName, bool noInterface = false);
 		Task<ICustomColumn> AddCustomField(ICustomColumn newColumn, bool noInterface = false);
+		/// <summary>Tells the users of the set that its columns and definitions changed.</summary>
+		void CallCustomFieldUpdateTriggers();
 		/// <summary>The set whose custom fields these are.</summary>
 		IDBSet HostDBSet { get; }
 		/// <summary>Raised inside the transaction that changes the definitions, then after it.</summary>

@@ -82,6 +82,9 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 
 		public static DataTable GetDataTable(DbTransaction transaction, string sql, params object[] args) => Fill(transaction.Connection, transaction, sql, args);
 
+		/// <summary>The rows that sql reads on the command's connection, inside its transaction if it has one.</summary>
+		public static DataTable GetDataTable(DbCommand command, string sql, params object[] args) => Fill(command.Connection, command.Transaction, sql, args);
+
 		/// <summary>The first row of the result, or null when there is none.</summary>
 		public static DataRow GetDataRow(IDBConnectionProvider provider, string sql, params object[] args) => FirstRow(GetDataTable(provider, sql, args));
 

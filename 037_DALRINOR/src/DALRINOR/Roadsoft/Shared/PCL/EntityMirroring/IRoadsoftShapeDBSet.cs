@@ -18,6 +18,11 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         /// </summary>
         ShapeGroupSelectionViewModel RetrieveMapSelection(PR prno, Guid sessionID, bool allowNone = false);
         ShapeGroupSelectionViewModel RetrieveMapSelection(Guid session, bool allowNone = false);
+        /// <summary>
+        /// The sets whose records go along with this set's records, keyed by their initializers, and the
+        /// relationships that lead to them.
+        /// </summary>
+        Dictionary<IEntityDBInitializer, IDBSet> BuildDependentEntityInitializerList(out List<IRelationshipResolver> relationships);
         DataTable GetRoadsoftDataStatistics();
 
         MapShapeLayerAttribute ShapeLayer { get; set; }
