@@ -156,6 +156,8 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 	public interface ICustomType : ILookupValue
 	{
 		string DisplayName { get; set; }
+		/// <summary>The key that names the type the same in every database.</summary>
+		string Guid { get; }
 		/// <summary>The built-in kind of the type; its ID read as a CustomFieldTypes value.</summary>
 		CustomFields.CustomFieldTypes Type { get; }
 		SqlDbType DbType { get; }
@@ -184,6 +186,8 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		Task EditCustomFields();
 		Task<ICustomColumn> AddCustomField(string seedName, bool noInterface = false);
 		Task<ICustomColumn> AddCustomField(ICustomColumn newColumn, bool noInterface = false);
+		/// <summary>Tells the users of the set that its columns and definitions changed.</summary>
+		void CallCustomFieldUpdateTriggers();
 		/// <summary>The set whose custom fields these are.</summary>
 		IDBSet HostDBSet { get; }
 		/// <summary>Raised inside the transaction that changes the definitions, then after it.</summary>
