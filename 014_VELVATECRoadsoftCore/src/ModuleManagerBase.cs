@@ -533,15 +533,15 @@ namespace VELVATEC.Roadsoft.Core
             }
         }
 
-        protected bool CheckPermissions(VELVATEC.Roadsoft.Shared.ModulePermissions requiredPerms)
+        protected bool CheckPermissions(ModulePermissions requiredPerms)
         {
             return CheckPermissions(requiredPerms, string.Empty);
         }
 
-        protected bool CheckPermissions(VELVATEC.Roadsoft.Shared.ModulePermissions requiredPerms, string deniedMessage)
+        protected bool CheckPermissions(ModulePermissions requiredPerms, string deniedMessage)
         {
             RoadsoftModuleType moduleType = ImplementsModule();
-            VELVATEC.Roadsoft.Shared.ModulePermissions currUserPerms = CoreUtils.GlobalUserInfo[moduleType];
+            ModulePermissions currUserPerms = CoreUtils.GlobalUserInfo[moduleType];
             // This relies on permission levels being ordered by their numeric value, with a higher
             // value meaning more rights.
             if (currUserPerms < requiredPerms)

@@ -110,7 +110,7 @@ namespace DALRINOR.Common.PCL
 		}
 
 		/// <summary>The [Description] of the enum value, else its name.</summary>
-		public static string GetEnumDescription(Enum value)
+		public static string GetEnumDescription(this Enum value)
 		{
 			var field = value.GetType().GetField(value.ToString());
 			var description = field?.GetCustomAttributes(typeof(DescriptionAttribute), false).OfType<DescriptionAttribute>().FirstOrDefault();

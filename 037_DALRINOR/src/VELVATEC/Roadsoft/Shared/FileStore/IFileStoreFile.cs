@@ -6,7 +6,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
 	/// A document kept in the file store (FSID) and attached to a feature of a module. Its content is File;
 	/// Hash names the content (and the blob where the content is kept in cloud storage).
 	/// </summary>
-	public interface IFileStoreFile
+	public partial interface IFileStoreFile
 	{
 		int FSID { get; }
 		RoadsoftModuleType Module { get; }
@@ -20,7 +20,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
 	/// <summary>
 	/// A photo in the file store, which has a thumbnail besides its content.
 	/// </summary>
-	public interface IPhotoStoreFile : IFileStoreFile
+	public partial interface IPhotoStoreFile : IFileStoreFile
 	{
 	}
 }

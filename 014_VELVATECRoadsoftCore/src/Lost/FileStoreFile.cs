@@ -1,0 +1,69 @@
+using System;
+using System.Data;
+using System.Drawing;
+using System.IO;
+using DALRINOR.Roadsoft.Shared.PCL;
+
+namespace VELVATEC.Roadsoft.Shared.FileStore
+{
+    /// <summary>
+    /// A document of the file store, read from a row of the file store procedures; its content is
+    /// read from the store on first use.
+    /// </summary>
+    public class FileStoreFile : IFileStoreFile
+    {
+        private readonly FileStoreManager _Manager;
+        private byte[] _File;
+
+        public FileStoreFile(FileStoreManager manager, DataRow row)
+        {
+            _Manager = manager;
+            FSID = Convert.ToInt32(row["FSID"]);
+            Module = (RoadsoftModuleType)Convert.ToInt32(row["ModuleID"]);
+            FeatureID = Convert.ToInt32(row["FeatureID"]);
+            OriginalFilename = row["OriginalFilename"] as string;
+            Hash = row["Hash"] as string;
+            Comment = row["Comment"] as string;
+        }
+
+        public int FSID { get; private set; }
+
+        public RoadsoftModuleType Module { get; private set; }
+
+        public int FeatureID { get; private set; }
+
+        public string OriginalFilename { get; set; }
+
+        public string Hash { get; private set; }
+
+        public string Comment { get; set; }
+
+        public byte[] File
+        {
+            get { return _File ?? (_File = _Manager.LoadFile(this)); }
+        }
+
+        public bool WaitingOnLoad
+        {
+            get { return _File == null; }
+        }
+
+        public Icon FileIcon
+        {
+            get
+            {
+                string path = Path.Combine(Path.GetTempPath(), "FileStoreIcons");
+                Directory.CreateDirectory(path);
+                WriteFile(path, true);
+                return Icon.ExtractAssociatedIcon(Path.Combine(path, OriginalFilename));
+            }
+        }
+
+        public void WriteFile(string path, bool overwrite)
+        {
+            string fileName = Path.Combine(path, OriginalFilename);
+            if (overwrite || !System.IO.File.Exists(fileName))
+                System.IO.File.WriteAllBytes(fileName, File);
+        }
+    }
+}
