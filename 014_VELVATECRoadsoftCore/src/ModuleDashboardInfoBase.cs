@@ -9,6 +9,7 @@ using C1.Win.C1FlexGrid;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VisualHint.SmartPropertyGrid;
 using System.ComponentModel;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
@@ -750,11 +751,11 @@ namespace VELVATEC.Roadsoft.Core
                 this.Chart.ChartGroups[1].ChartData.SeriesList.Clear();
                 this.Chart.ChartLabels.LabelsCollection.Clear();
 
-                this.Chart.ChartArea.Style.Border.BorderStyle = C1.Win.C1Chart.BorderStyleEnum.None;
+                this.Chart.ChartArea.Style.Border.BorderStyle = C1.Win.C1ChartBase.BorderStyleEnum.None;
                 Style style = this.Chart.ChartLabels.DefaultLabelStyle;
                 style.BackColor = SystemColors.Info;
                 style.Opaque = true;
-                style.Border.BorderStyle = C1.Win.C1Chart.BorderStyleEnum.Solid;
+                style.Border.BorderStyle = C1.Win.C1ChartBase.BorderStyleEnum.Solid;
 
                 // This is the same palette rule as the bar chart: more than four summary rows
                 // switch to the large palette. The slice index must stay within the chosen

@@ -6,6 +6,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;

@@ -184,7 +184,7 @@ namespace DALRINOR.Common.PCL
 			}
 		}
 
-		public static object DeserializeByteArray(byte[] data)
+		public static object DeserializeByteArray(this byte[] data)
 		{
 			using (var stream = new MemoryStream(data))
 			{
