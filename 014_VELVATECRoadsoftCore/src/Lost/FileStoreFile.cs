@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Drawing;
 using System.IO;
+using DALRINOR.Common.DB.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 
 namespace VELVATEC.Roadsoft.Shared.FileStore
@@ -15,15 +16,33 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
         private readonly FileStoreManager _Manager;
         private byte[] _File;
 
-        public FileStoreFile(FileStoreManager manager, DataRow row)
+        public FileStoreFile(IDBConnectionProvider connectionProvider, FileStoreManager manager, DataRow row)
+            : this(connectionProvider, manager, row, true)
         {
+        }
+
+        /// <param name="delayLoadFile">False reads the content now; true reads it when File is first asked for.</param>
+        public FileStoreFile(IDBConnectionProvider connectionProvider, FileStoreManager manager, DataRow row, bool delayLoadFile)
+        {
+            if (manager == null)
+                throw new ArgumentNullException("manager");
             _Manager = manager;
+            ConnectionProvider = connectionProvider;
             FSID = Convert.ToInt32(row["FSID"]);
             Module = (RoadsoftModuleType)Convert.ToInt32(row["ModuleID"]);
             FeatureID = Convert.ToInt32(row["FeatureID"]);
             OriginalFilename = row["OriginalFilename"] as string;
             Hash = row["Hash"] as string;
             Comment = row["Comment"] as string;
+            if (!delayLoadFile)
+                _File = manager.LoadFile(this);
+        }
+
+        public IDBConnectionProvider ConnectionProvider { get; private set; }
+
+        protected FileStoreManager Manager
+        {
+            get { return _Manager; }
         }
 
         public int FSID { get; private set; }
@@ -64,6 +83,34 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
             string fileName = Path.Combine(path, OriginalFilename);
             if (overwrite || !System.IO.File.Exists(fileName))
                 System.IO.File.WriteAllBytes(fileName, File);
+        }
+    }
+
+    /// <summary>
+    /// A photo of the file store; its thumbnail is kept in the photo store (PS_PhotoStore) and read on first use.
+    /// </summary>
+    public class PhotoStoreFile : FileStoreFile, IPhotoStoreFile
+    {
+        private byte[] _Thumbnail;
+
+        public PhotoStoreFile(IDBConnectionProvider connectionProvider, PhotoStoreManager manager, DataRow row)
+            : this(connectionProvider, manager, row, true)
+        {
+        }
+
+        public PhotoStoreFile(IDBConnectionProvider connectionProvider, PhotoStoreManager manager, DataRow row, bool delayLoadFile)
+            : base(connectionProvider, manager, row, delayLoadFile)
+        {
+        }
+
+        public Image ToThumbnailImage()
+        {
+            if (_Thumbnail == null)
+                _Thumbnail = Manager.LoadThumbnail(this);
+            using (MemoryStream stream = new MemoryStream(_Thumbnail))
+            {
+                return new Bitmap(Image.FromStream(stream));
+            }
         }
     }
 }

@@ -119,7 +119,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
             IFileStoreFile file;
             using (DataTable tbl = _DAL.AddFile(module, featureID, fileName, comment, UserInfo.UserName))
             {
-                file = new FileStoreFile(this, tbl.Rows[0]);
+                file = new FileStoreFile(ConnectionProvider, this, tbl.Rows[0]);
             }
             OnFileOperations(FileStoreActionType.Add, file);
             return file;
@@ -147,7 +147,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
             using (tbl)
             {
                 foreach (DataRow row in tbl.Rows)
-                    files.Add(new FileStoreFile(this, row));
+                    files.Add(new FileStoreFile(ConnectionProvider, this, row));
             }
             return files;
         }
@@ -184,6 +184,11 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
             return _DAL.LoadFile(file);
         }
 
+        internal byte[] LoadThumbnail(IPhotoStoreFile file)
+        {
+            return _DAL.LoadThumbnail(file);
+        }
+
         protected void OnFileOperations(FileStoreActionType action, IFileStoreFile file)
         {
             FileStoreEventHandler handler;
@@ -203,7 +208,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
     /// </summary>
     public class PhotoStoreManager : FileStoreManager
     {
-        private static readonly string[] _ImageExtensions = { ".jpg", ".jpeg", ".png", ".bmp", ".gif", ".tif", ".tiff" };
+        private static readonly string[] _ImageExtensions = { ".jpg", ".jpeg", ".png", ".bmp", ".gif", ".tif" };
 
         public PhotoStoreManager(IDBConnectionProvider connectionProvider, RSUserInfo userInfo)
             : base(connectionProvider, userInfo)
@@ -223,9 +228,28 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
             throw new NotSupportedException("PhotoStoreManager.AddPhoto is lost: the photo store's procedures are not known.");
         }
 
+        /// <summary>
+        /// The photo that the IDs name: FileStore takes the file store ID; ModuleFeature the file store ID, the
+        /// module ID and the feature ID. Null when there is none.
+        /// </summary>
         public IPhotoStoreFile GetPhoto(PhotoStoreIDQueryType queryType, params int[] ids)
         {
-            throw new NotSupportedException("PhotoStoreManager.GetPhoto is lost: the photo store's procedures are not known.");
+            object[] args;
+            switch (queryType)
+            {
+                case PhotoStoreIDQueryType.FileStore:
+                    args = new object[] { "@FSID", ids[0] };
+                    break;
+                case PhotoStoreIDQueryType.ModuleFeature:
+                    args = new object[] { "@FSID", ids[0], "@ModuleID", ids[1], "@FeatureID", ids[2] };
+                    break;
+                default:
+                    throw new NotSupportedException("PhotoStoreManager.GetPhoto by " + queryType + " is lost: the photo store's procedures are not known.");
+            }
+            using (DataTable tbl = FileStoreDAL.GetFile(args))
+            {
+                return tbl.Rows.Count == 0 ? null : new PhotoStoreFile(ConnectionProvider, this, tbl.Rows[0]);
+            }
         }
     }
 }
