@@ -186,11 +186,11 @@ namespace VELVATEC.Roadsoft.Core
         {
             DALBase.ExecuteDbTransaction(transaction =>
             {
-                DALUtils.ExecuteNonQuery(transaction, "\r\n" +
+                DALUtils.Inline.ExecuteNonQuery(transaction, "\r\n" +
                     "DELETE FROM [UserModuleSettings]\r\n" +
                     "WHERE [UserID] = @UserID\r\n" +
                     "AND [ModuleID] = @ModuleID\r\n" +
-                    "AND [PluginName] = @PluginName", CommandType.Text, "@UserID", CoreUtils.GlobalUserInfo.ID, "@ModuleID", module.ID, "@PluginName", settings.GetType().FullName);
+                    "AND [PluginName] = @PluginName", "@UserID", CoreUtils.GlobalUserInfo.ID, "@ModuleID", module.ID, "@PluginName", settings.GetType().FullName);
             },
             CoreUtils.GlobalUserInfo.ConnectionInfo);
         }
