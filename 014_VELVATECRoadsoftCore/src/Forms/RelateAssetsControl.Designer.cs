@@ -53,7 +53,7 @@ namespace VELVATEC.Roadsoft.Core.Forms
             Size = new Size(336, 336),
             TabIndex = 1,
             UseCompatibleStateImageBehavior = false,
-            View = View.Details
+            View = System.Windows.Forms.View.Details
           };
           _ListViewLayers.DrawItem += _ListViewLayers_DrawItem;
           _ListViewLayers.SelectedIndexChanged += _listViewLayers_SelectedIndexChanged;
