@@ -6,6 +6,7 @@ using System.Linq;
 using System.Runtime.CompilerServices;
 using System.Threading;
 using System.Windows.Forms;
+using DialogResult = System.Windows.Forms.DialogResult;
 
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
@@ -533,15 +534,15 @@ namespace VELVATEC.Roadsoft.Core
             }
         }
 
-        protected bool CheckPermissions(VELVATEC.Roadsoft.Shared.ModulePermissions requiredPerms)
+        protected bool CheckPermissions(ModulePermissions requiredPerms)
         {
             return CheckPermissions(requiredPerms, string.Empty);
         }
 
-        protected bool CheckPermissions(VELVATEC.Roadsoft.Shared.ModulePermissions requiredPerms, string deniedMessage)
+        protected bool CheckPermissions(ModulePermissions requiredPerms, string deniedMessage)
         {
             RoadsoftModuleType moduleType = ImplementsModule();
-            VELVATEC.Roadsoft.Shared.ModulePermissions currUserPerms = CoreUtils.GlobalUserInfo[moduleType];
+            ModulePermissions currUserPerms = CoreUtils.GlobalUserInfo[moduleType];
             // This relies on permission levels being ordered by their numeric value, with a higher
             // value meaning more rights.
             if (currUserPerms < requiredPerms)

@@ -110,7 +110,7 @@ namespace DALRINOR.Common.PCL
 		}
 
 		/// <summary>The [Description] of the enum value, else its name.</summary>
-		public static string GetEnumDescription(Enum value)
+		public static string GetEnumDescription(this Enum value)
 		{
 			var field = value.GetType().GetField(value.ToString());
 			var description = field?.GetCustomAttributes(typeof(DescriptionAttribute), false).OfType<DescriptionAttribute>().FirstOrDefault();
@@ -184,7 +184,7 @@ namespace DALRINOR.Common.PCL
 			}
 		}
 
-		public static object DeserializeByteArray(byte[] data)
+		public static object DeserializeByteArray(this byte[] data)
 		{
 			using (var stream = new MemoryStream(data))
 			{
