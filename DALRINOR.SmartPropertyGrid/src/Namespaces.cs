@@ -17,3 +17,13 @@ namespace SmartPropertyGrid.PropertySpecs
     {
     }
 }
+
+namespace DALRINOR.SmartPropertyGrid.UI.DropDown
+{
+    /// <summary>
+    /// The namespace of the property grid's drop-down UI that the guardrail module's dashboard info (036) imports; none of its members is called yet.
+    /// </summary>
+    public static class DropDownUIHelpers
+    {
+    }
+}
