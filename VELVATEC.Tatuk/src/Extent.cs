@@ -7,7 +7,7 @@ namespace VELVATEC.Tatuk
     /// A rectangle in map units, exchanged freely with the kernel's <see cref="DRAROVEL_Extent"/>.
     /// <see cref="Empty"/> (all zero) marks "no extent yet".
     /// </summary>
-    public struct Extent : IEquatable<Extent>
+    public partial struct Extent : IEquatable<Extent>
     {
         public double XMin;
         public double YMin;

@@ -3,8 +3,8 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Roadsoft.Shared;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using DALRINOR.Roadsoft.Shared.PCL.Notifications;
-using DALRINOR.Roadsoft.Shared.PCL.Utilities;
+using DALRINOR.Roadsoft.Shared.PCL.Reports;
+using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -14,7 +14,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Data.Common;
 using System.Linq;
-using DALRINOR.Roadsoft.Shared.Notifications;
 using System.Windows.Forms;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring

@@ -6,7 +6,6 @@ using System.Linq;
 using System.Reflection;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.CustomFields;
-using DALRINOR.Common.DB.PCL.Evaluate;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.Storage.TSQL;

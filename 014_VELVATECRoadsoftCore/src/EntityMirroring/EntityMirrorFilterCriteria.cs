@@ -9,7 +9,6 @@ using System.Linq;
 using System.Reflection;
 using System.Text;
 using VELVATEC.Roadsoft.Core.Filter;
-using VELVATEC.Roadsoft.Shared.PCL.Filtering.OM;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring
 {

@@ -7,7 +7,6 @@ using DALRINOR.Common.DB.PCL.CustomFields;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Entity.Shared;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
@@ -16,7 +15,6 @@ using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Forms;
 using VELVATEC.Roadsoft.Shared.Forms.EntityMirroring;
-using VELVATEC.Roadsoft.Shared.LookupEdit;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring

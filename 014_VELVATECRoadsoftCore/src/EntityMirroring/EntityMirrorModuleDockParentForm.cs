@@ -13,7 +13,6 @@ using DALRINOR.Common.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.WinForms.BindingLists;
-using DALRINOR.Entity.Shared;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.View.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL;
@@ -23,8 +22,6 @@ using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Forms;
 using VELVATEC.Roadsoft.Shared.Forms.EntityMirroring;
-using VELVATEC.Roadsoft.Shared.Linq;
-using VELVATEC.Roadsoft.Shared.UserPermissions;
 using WeifenLuo.WinFormsUI.Docking;
 using VisualHint.SmartPropertyGrid;
 

@@ -10,7 +10,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
     using DALRINOR.Roadsoft.Shared.PCL;
     using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
     using DALRINOR.WinForms.Controls;
-    using Microsoft.ExceptionMessageBox;
+    using Microsoft.SqlServer.MessageBox;
     using System;
     using System.Collections.Generic;
     using System.Drawing;

@@ -8,7 +8,6 @@ using DALRINOR.Common.Utils;
 using DALRINOR.Entity;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using DALRINOR.Roadsoft.Shared.PCL.SharedDAL.OM;
 using LorlaRel.RENNORIX;
 using VELVATEC.Tatuk;
 using VELVATEC.Roadsoft.Shared;

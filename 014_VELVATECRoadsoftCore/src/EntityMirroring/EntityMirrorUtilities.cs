@@ -10,33 +10,21 @@ using System.Runtime.InteropServices;
 using System.Text;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using DALRINOR.Common.Controls;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.CustomFields;
-using DALRINOR.Common.Data;
 using DALRINOR.Common.Extensions;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Common.Geometry;
 using DALRINOR.Common.PCL;
-using DALRINOR.Common.Reporting;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.WinForms;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.View.Core;
-using DALRINOR.Roadsoft.Sign.OM.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using DALRINOR.Tatuk;
 using VELVATEC.Roadsoft.Core.Reports;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Shared.EntityMirroring;
 using VELVATEC.Roadsoft.Shared.Forms;
 using VELVATEC.Roadsoft.Shared.Forms.EntityMirroring;
-using VELVATEC.Roadsoft.Shared.Forms.TraitAssociationForm;
-using VELVATEC.Roadsoft.Shared.Forms.UI;
-using VELVATEC.Roadsoft.Shared.Forms.UI.ModuleMain;
-using LorlaRel.NG;
-using View.Core.Data;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring
 {

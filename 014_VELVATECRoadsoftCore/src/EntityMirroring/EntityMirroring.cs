@@ -305,7 +305,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     shape.AddPart();
                     shape.AddPoint(ptMap);
                     shape = (DRAROVEL_ShapePoint)layerVector.AddShape(shape);
-                    StartShapeUID = shape.Uid;
+                    StartShapeUID = (int)shape.Uid;
                     _Viewer.InvalidateExtent(_Viewer.Extent);
                 }
             }
@@ -398,12 +398,12 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             if (refPoint != null)
             {
                 lr.LinkID = refPoint.FWSegID;
-                lr.MeasurePoint = refPoint.Milepoint;
+                lr.MeasurePoint = (double)refPoint.Milepoint;
                 // Side is narrowed to short for OffsetPosition.
                 lr.OffsetPosition = (short)refPoint.Side;
                 lr.CorridorID = refPoint.PR.PRNo;
                 lr.PointID = refPoint.PtID;
-                lr.RefMiles = refPoint.ReferenceMiles;
+                lr.RefMiles = (double)refPoint.ReferenceMiles;
             }
 
             return lr;

@@ -14,7 +14,7 @@ using System.Linq;
 using System.Windows.Forms;
 using VELVATEC.Tatuk;
 using VELVATEC.Roadsoft.Shared;
-using DALRINOR.Roadsoft.Sidewalk.OM.PCL.SidewalkModel;
+using DALRINOR.Roadsoft.Sidewalk.OM.PCL;
 using LorlaRel.RENNORIX;
 using System.ComponentModel;
 using System.Data;

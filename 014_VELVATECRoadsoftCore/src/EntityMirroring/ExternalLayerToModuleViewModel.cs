@@ -52,7 +52,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
         public BindingList<RSMapLayer> SourceLayerOptions { get; }
 
         public Type Type { get; }
-        public static readonly DALRINOR.Entity.Storage.ContainerLookupValue<PropertyInfo> NoMapping = new DALRINOR.Entity.Storage.ContainerLookupValue<PropertyInfo>(0, "No Mapping", null);
+        public static readonly ContainerLookupValue<PropertyInfo> NoMapping = new ContainerLookupValue<PropertyInfo>(0, "No Mapping", null);
 
         /// <summary>
         /// Both commands are built here, so their CanExecute checks read the live SelectedDataRow
@@ -678,9 +678,9 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
             }
         }
 
-        IEnumerable<DRAROVEL_FieldInfo> GetLookupList(DRAROVEL_ObjectList propertyList) {
+        IEnumerable<DRAROVEL_FieldInfo> GetLookupList(IEnumerable<DRAROVEL_FieldInfo> propertyList) {
             List<DRAROVEL_FieldInfo> results = new List<DRAROVEL_FieldInfo>();
-            foreach (DRAROVEL_FieldInfo field in (DRAROVEL_List)propertyList) {
+            foreach (DRAROVEL_FieldInfo field in propertyList) {
                 results.Add(field);
             }
             return results;

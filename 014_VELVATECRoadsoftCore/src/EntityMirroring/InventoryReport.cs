@@ -1,10 +1,11 @@
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
+using DALRINOR.Roadsoft.Shared.PCL.Reports;
+using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
 using System.Collections.Generic;
 using VELVATEC.Roadsoft.Shared.Forms;
 using System.Data;
 using VELVATEC.Roadsoft.Core.Reports;
 using System.Data.SqlClient;
-using DALRINOR.Roadsoft.Shared.PCL.Utilities;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Roadsoft.Shared;
 using VELVATEC.Common.DB.DALUtils;

@@ -218,6 +218,8 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		IEnumerable<ICustomColumn> CustomColumns { get; }
 		IEnumerable<DALRINOR.Common.PCL.PropertyInstanceBase> CustomFields { get; }
 		DALRINOR.Common.PCL.PropertyInstanceBase FieldInstanceForColumn(ICustomColumn custColumn);
+		/// <summary>Adds a value named fieldName to the lookup table of the custom column.</summary>
+		ICustomLookupValue CreateLookupValue(ICustomColumn propInfoCustomColumn, string fieldName);
 		/// <summary>Raised when IsDirty changes.</summary>
 		event EventHandler DirtyStateChanged;
 	}

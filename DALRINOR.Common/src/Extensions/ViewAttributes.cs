@@ -83,6 +83,7 @@ namespace DALRINOR.Common.Extensions.PCL
 		Map,
 		ObjectComboBox,
 		Header,
+		Picker,
 		None = Default,
 
 		// The views a property is shown in; combined with | and with one editor kind above.
