@@ -432,7 +432,6 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                         TabText = _MapLayer.DisplayName + " Inventory",
                         CloseButtonVisible = false,
                         Permissions = _Permissions,
-                        Settings = _Settings,
                         ShowDefaultEditButton = false
                     };
                     _AssetContent.ShowPrintScreenButton = true;

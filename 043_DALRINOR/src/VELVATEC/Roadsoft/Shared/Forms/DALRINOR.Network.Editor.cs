@@ -18,7 +18,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
     /// A docking content for working with a Roadsoft asset in a generic way. The content displays the asset in a
     /// data-bound property grid, and inculcates the standard Roadsoft data saving/reverting lifecycle.
     /// </summary>
-    public sealed class EntityContent : BindingDockContent
+    public class EntityContent : BindingDockContent
     {
         #region EVENTS
 
@@ -236,7 +236,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
         }
 
         private FlowLayoutPanel _ButtonsPanel;
-        private FlowLayoutPanel ButtonsPanel
+        protected FlowLayoutPanel ButtonsPanel
         {
             get
             {
@@ -494,7 +494,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
         }
 
         private VisualHint.SmartPropertyGrid.PropertyGrid _SmartPropertyGrid;
-        private VisualHint.SmartPropertyGrid.PropertyGrid SmartPropertyGrid
+        public VisualHint.SmartPropertyGrid.PropertyGrid SmartPropertyGrid
         {
             get
             {
