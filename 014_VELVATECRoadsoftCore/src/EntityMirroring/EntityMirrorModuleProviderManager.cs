@@ -73,7 +73,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             // created, so the release version is written directly and no upgrade runs.
             if (!_InitializedDBContextModuleManagers.Any())
             {
-                DAL.Inline
+                DALRINOR.Common.DB.PCL.DAL.Inline
                     .ExecuteNonQuery(connectionInfo,
                         "UPDATE [dbo].[DBVersion] SET EMVersion=@EMVersion",
                         "@EMVersion", releaseVersion.ToString());
@@ -199,7 +199,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         {
             // The stored EMVersion must parse as a Version; a null or malformed value throws here
             // before any transaction is opened.
-            Version emVersion = new Version((string)DAL.Inline.GetScalar(
+            Version emVersion = new Version((string)DALRINOR.Common.DB.PCL.DAL.Inline.GetScalar(
                 connectionInfo,
                 "SELECT EMVersion FROM [dbo].[DBVersion]"
             ));
@@ -424,7 +424,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                             // The version is stamped inside the transaction, so it commits
                             // together with the schema and field changes.
-                            DAL.Inline
+                            DALRINOR.Common.DB.PCL.DAL.Inline
                                 .ExecuteNonQuery(transaction,
                                     "UPDATE [dbo].[DBVersion] SET EMVersion=@EMVersion",
                                     "@EMVersion", currRSVersion.ToString());
