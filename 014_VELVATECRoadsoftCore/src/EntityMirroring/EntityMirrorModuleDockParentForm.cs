@@ -780,12 +780,12 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                 switch (declaredModel.Type)
                 {
-                    case ModuleListModelType.ModelType.ModelType:
+                    case ModuleListModelType.ModelType.SubAsset:
                         modelListContent =
                                 ModelListContentBase.CreateSubAssetDockContent(resolver, dockForm._Permissions, dockForm._Settings);
                         preferredDockState = DockState.DockLeftAutoHide;
                         break;
-                    case ModuleListModelType.ModelType.ActivityType:
+                    case ModuleListModelType.ModelType.Activity:
                         modelListContent =
                                 ModelListContentBase.CreateActivityDockContent(resolver, dockForm._Permissions, dockForm._Settings);
                         preferredDockState = DockState.DockRightAutoHide;
