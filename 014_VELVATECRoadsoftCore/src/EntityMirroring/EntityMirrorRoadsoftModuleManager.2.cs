@@ -93,7 +93,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 // Adds the suffix on every non-null assignment, so assigning a network module
                 // again appends " (Read Only)" a second time. Needs ModuleDockParent set first;
                 // without it no marker is added.
-                if (networkModule != null && ModuleDockParent != null && CoreUtils.GlobalUserInfo[ModuleDockParent.Module.Self] != ModulePermissions.ReadWrite)
+                if (networkModule != null && ModuleDockParent != null && CoreUtils.GlobalUserInfo[ModuleDockParent.Module] != ModulePermissions.ReadWrite)
                 {
                     networkModule.DockParentForm.TabText += " (Read Only)";
                 }

@@ -198,7 +198,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 // exactly one data manager.
                 if (_DataManager == null)
                 {
-                    DataManager = new EntityMirrorRoadsoftDataManager<T>(ShapeDBSet, MapLayer, this);
+                    DataManager = new EntityMirrorRoadsoftDataManager<T>(ShapeDBSet, (BuiltinMapLayer)MapLayer, this);
                 }
                 return _DataManager;
             }
@@ -597,14 +597,14 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
             var moduleMenu = new ClonableToolStripMenuItem(MapLayer.DisplayName, ModuleBitmap);
             var dataInterfaceMenu = new ClonableToolStripMenuItem(
-                "Open " + RSLayerType.Name + " Data Interface...", CoreResources.DataInterfaceImage);
+                "Open " + RSLayerType.Name + " Data Interface...", (Image)CoreResources.DataInterfaceImage);
             dataInterfaceMenu.Click += (s, e) => ShowDataInterface();
 
-            var workOrderMenu = new ClonableToolStripMenuItem("Work Order Manager...", CoreResources.WorkOrderImage);
+            var workOrderMenu = new ClonableToolStripMenuItem("Work Order Manager...", (Image)CoreResources.WorkOrderImage);
             workOrderMenu.Enabled = hasModuleWriteAccess;
             workOrderMenu.Click += (s, e) => ShowWorkOrderManager();
 
-            var generateWorkOrderMenu = new ClonableToolStripMenuItem("Generate Work Orders...", CoreResources.WorkOrderImage);
+            var generateWorkOrderMenu = new ClonableToolStripMenuItem("Generate Work Orders...", (Image)CoreResources.WorkOrderImage);
             generateWorkOrderMenu.Enabled = hasModuleWriteAccess;
             generateWorkOrderMenu.Click += (s, e) => ShowDataInterfaceForWorkOrders();
 
@@ -624,7 +624,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 }
             }
 
-            var docMenu = new ClonableToolStripMenuItem("Attached Documents", CoreResources.DocumentsImage, DocumentsMenu_Click);
+            var docMenu = new ClonableToolStripMenuItem("Attached Documents", (Image)CoreResources.DocumentsImage, DocumentsMenu_Click);
 
             this.WorkOrderMenu();
 
@@ -795,7 +795,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                 _MapLayer.ModuleManager = this;
 
-                ModuleSelectionManager.Initialize(MapLayer, ShapeDBSet, IsNetworkModule);
+                ModuleSelectionManager.Initialize((BuiltinMapLayer)MapLayer, ShapeDBSet, IsNetworkModule);
                 if (ModuleSelectionManager.Selection == null)
                     ModuleSelectionManager.InitializeSelectionFromMap(false);
                 else
@@ -828,7 +828,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             {
                 // application module
                 var permissions = CoreUtils.GlobalUserInfo[_Module];
-                ModuleDockParent = new EntityMirrorModuleDockParentForm(ShapeDBSet, _Settings, permissions, DataManager, this, MapLayer, ViewManager, ModuleSelectionManager)
+                ModuleDockParent = new EntityMirrorModuleDockParentForm(ShapeDBSet, _Settings, permissions, DataManager, this, (BuiltinMapLayer)MapLayer, ViewManager, ModuleSelectionManager)
                 {
                     Icon = Icon.FromHandle(ModuleBitmap.GetHicon()),
                     TabText = MapLayer.DisplayName,
@@ -899,7 +899,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                         }
                         return false;
                     }).ToList();
-                ModuleSelectionManager.Initialize(MapLayer, ShapeDBSet, IsNetworkModule);
+                ModuleSelectionManager.Initialize((BuiltinMapLayer)MapLayer, ShapeDBSet, IsNetworkModule);
 
                 // The network module is rebuilt only when absent or its window has been disposed,
                 // and is then shared with every compatible module.
@@ -921,7 +921,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             {
                 if (initializeData)
                 {
-                    ModuleSelectionManager.Initialize(MapLayer, ShapeDBSet, IsNetworkModule);
+                    ModuleSelectionManager.Initialize((BuiltinMapLayer)MapLayer, ShapeDBSet, IsNetworkModule);
                 }
                 ShowForm(moduleDockParent);
             }
@@ -1007,13 +1007,13 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 // layers from the linear reference; other types throw.
                 switch (LinearReferenceType)
                 {
-                    case LinearReferenceType.PointCorridor:
-                    case LinearReferenceType.PointCityTwp:
-                        prno = infoData.PointReference.CorridorID;
+                    case LinearReferenceType.PointAsPoint:
+                    case LinearReferenceType.PointAsPerpendicularLine:
+                        prno = ((IPoint)infoData).PointReference.CorridorID;
                         break;
 
-                    case LinearReferenceType.LinearCorridor:
-                    case LinearReferenceType.LinearCityTwp:
+                    case LinearReferenceType.SegmentWithinLink:
+                    case LinearReferenceType.SegmentSpanningLinks:
                     case LinearReferenceType.Polygon:
                         prno = infoData.LinearReference.CorridorID;
                         break;

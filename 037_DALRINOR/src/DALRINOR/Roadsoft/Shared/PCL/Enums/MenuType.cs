@@ -54,6 +54,18 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         [Description("Reset Module Settings")]
         ModuleSettingsReset,
         [Description("Pavement Management")]
-        PavementManagement
+        PavementManagement,
+        [Description("Module : Add or Draw Feature")]
+        ADD_VECTOR_MENU,
+        [Description("Module : Add Records")]
+        ADD_RECORDS_MENU,
+        [Description("Module : Management")]
+        ADD_MODULE_MANAGEMENT_MENU,
+        [Description("Module : Export")]
+        ADD_MODULE_EXPORT_MENU,
+        [Description("Module : Popular Tools")]
+        ADD_BUILTIN_POPULAR_MENU,
+        [Description("Module : More Tools")]
+        ADD_BUILTIN_OVERFLOW_MENU
     }
 }
