@@ -17,6 +17,7 @@ using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.View.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
+using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring.ReportCustomization;
 using DALRINOR.WinForms.Controls;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;

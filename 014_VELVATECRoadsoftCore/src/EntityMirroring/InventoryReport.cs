@@ -76,7 +76,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         {
             // The query runs with @IsFiltered so the SQL can limit rows to the current filter;
             // unlike the sub-entity report, no sub-report tables are merged.
-            var ds = DAL.Inline.GetDataSet(connection, Query, CommandType.Text, new object[] { "@IsFiltered", isFiltered });
+            var ds = VELVATEC.Common.DB.DALUtils.DAL.Inline.GetDataSet(connection, Query, CommandType.Text, new object[] { "@IsFiltered", isFiltered });
 
             CorrectPRNameForNonPRs(ds);
 

@@ -11,7 +11,7 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 	/// parameters: args lists name and value pairs ("@ID", 5, "@Name", "x", ...); a single list
 	/// argument holding such pairs is read the same way, and null means no parameters.
 	/// </summary>
-	public abstract class Inline
+	public abstract partial class Inline
 	{
 		/// <summary>Other names of the helpers (DAL.Inline) derive from it to share its members.</summary>
 		protected Inline() { }
