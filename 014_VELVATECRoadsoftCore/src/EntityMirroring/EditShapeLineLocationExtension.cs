@@ -7,6 +7,7 @@ using System.Drawing;
 using LorlaRel.RENNORIX.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using VELVATEC.Tatuk;
+using Convert = System.Convert;
 using System.Diagnostics;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Common.DB.PCL;
@@ -234,7 +235,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     scratchMapShape.Params.Labels.Value = "Left click to select then drag " + ModuleLayer.Name + " point.";
                     scratchMapShape.Params.Labels.Visible = true;
                     scratchMapShape.Params.Labels.Color = System.Drawing.Color.Transparent;
-                    scratchMapShape.Params.Labels.Font = new System.Drawing.Font("Arial", 14, FontStyle.Regular, GraphicsUnit.Point, 0);
+                    scratchMapShape.Params.Labels.Font.Name = "Arial"; scratchMapShape.Params.Labels.Font.Size = 14;
                     scratchMapShape.Params.Labels.Allocator = false;
                 }
                 else
@@ -298,7 +299,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 _EditShapes.ProposedLinearReferenceShape.Params.Labels.Value = "Right click to apply linear reference on " + refs.SegmentAlias + " to current selection.";
                 _EditShapes.ProposedLinearReferenceShape.Params.Labels.Visible = true;
                 _EditShapes.ProposedLinearReferenceShape.Params.Labels.Color = System.Drawing.Color.Transparent;
-                _EditShapes.ProposedLinearReferenceShape.Params.Labels.Font = new System.Drawing.Font("Arial", 14, FontStyle.Regular, GraphicsUnit.Point, 0);
+                _EditShapes.ProposedLinearReferenceShape.Params.Labels.Font.Name = "Arial"; _EditShapes.ProposedLinearReferenceShape.Params.Labels.Font.Size = 14;
                 _EditShapes.ProposedLinearReferenceShape.Params.Labels.Allocator = false;
 
                 Trace.WriteLine("Added linear reference");
@@ -445,7 +446,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     _Viewer.MouseUp -= viewer_MouseUpDuringEdit;
                     _Viewer.MouseMove -= viewer_MouseMoveLineEdit;
                     _Viewer.MouseLeave -= viewer_MouseLeaveLineEdit;
-                    _Viewer.ModeChange -= viewer_ModeChange;
+                    _Viewer.ModeChangeEvent -= viewer_ModeChange;
 
                     // Scratch edits are reverted before the layers are removed and disposed, so no
                     // temporary shapes are left on the map.
@@ -518,7 +519,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 // IsInEdit is set before switching to EditSnap, and ModeChange is hooked only
                 // after the switch, so the mode change made here does not end the edit at once.
                 _Viewer.Mode = DRAROVEL_ViewerMode.EditSnap;
-                _Viewer.ModeChange += viewer_ModeChange;
+                _Viewer.ModeChangeEvent += viewer_ModeChange;
 
    
             }
@@ -637,7 +638,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                 // The old marker's Uid is captured before the replacement is added, so the right
                 // end (BPT or EPT) is reassigned and the old marker is then deleted.
-                int id = _EditShapes.CurrentIntersectionShape.Uid;
+                int id = (int)_EditShapes.CurrentIntersectionShape.Uid;
                 DRAROVEL_Shape s = new DRAROVEL_ShapePoint();
 
                 s.AddPart();

@@ -11,6 +11,7 @@ using DALRINOR.Common.Utils;
 using VELVATEC.Roadsoft.Shared.OM;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Tatuk;
+using Convert = System.Convert;
 using System.ComponentModel;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.Common.DB.PCL;
@@ -297,8 +298,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     pointReference.MeasurePoint);
                 _EditShapes.ProposedLinearReferenceShape.Params.Labels.Visible = true;
                 _EditShapes.ProposedLinearReferenceShape.Params.Labels.Color = System.Drawing.Color.Transparent;
-                _EditShapes.ProposedLinearReferenceShape.Params.Labels.Font = new System.Drawing.Font("Arial", 14,
-                    System.Drawing.FontStyle.Regular, System.Drawing.GraphicsUnit.Point, (byte)(0));
+                _EditShapes.ProposedLinearReferenceShape.Params.Labels.Font.Name = "Arial";
+                _EditShapes.ProposedLinearReferenceShape.Params.Labels.Font.Size = 14;
                 // Disabling the allocator keeps the label drawn even where it would overlap other
                 // labels.
                 _EditShapes.ProposedLinearReferenceShape.Params.Labels.Allocator = false;
@@ -412,7 +413,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 _SelectionNotifier.SelectedShapeChanged -= SelectionNotifierSelectedShapeChanged;
                 _Viewer.MouseMove -= ViewerMouseMove;
                 _Viewer.MouseClick -= ViewerMouseClick;
-                _Viewer.ModeChange -= ViewerModeChange;
+                _Viewer.ModeChangeEvent -= ViewerModeChange;
 
                 // The scratch shapes are reverted before the layer is removed and disposed. After
                 // this point ScratchMap is null until the next EnterEdit.
@@ -469,7 +470,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 _Viewer.Mode = LorlaRel.RENNORIX.DRAROVEL_ViewerMode.UserDefined;
                 IsInEdit = true;
 
-                _Viewer.ModeChange += ViewerModeChange;
+                _Viewer.ModeChangeEvent += ViewerModeChange;
             }
 
             private void InitializeEdit(ModelComparisonForm comparisonForm, PointReference pointRef,

@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using VELVATEC.Tatuk;
+using Convert = System.Convert;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring
 {
@@ -100,7 +101,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                 // Takes the first intersection returned for this road and measure point. First
                 // throws if the road has none.
-                var nearestIntersection = MapPointEdit.GetIntersections((VELVATEC.Roadsoft.Shared.OM.PR)p, (double)mp).First();
+                var nearestIntersection = MapPointEdit.GetIntersections((DALRINOR.Roadsoft.Shared.PCL.PR)p, (double)mp).First();
 
                 // RefMiles is the offset from that intersection. For example, mp 2.250 with the
                 // intersection at 2.100 gives 0.150.
@@ -151,7 +152,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     scratchMapShape.Params.Labels.Value = "Left click to select then drag " + ModuleLayer.Name + " point.";
                     scratchMapShape.Params.Labels.Visible = true;
                     scratchMapShape.Params.Labels.Color = Color.Transparent;
-                    scratchMapShape.Params.Labels.Font = new Font("Arial", 14, FontStyle.Regular, GraphicsUnit.Point, 0);
+                    scratchMapShape.Params.Labels.Font.Name = "Arial"; scratchMapShape.Params.Labels.Font.Size = 14;
                     scratchMapShape.Params.Labels.Allocator = false;
                 }
                 else
@@ -221,7 +222,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                     this._EditShapes.ProposedLinearReferenceShape.Params.Labels.Visible = true;
                     this._EditShapes.ProposedLinearReferenceShape.Params.Labels.Color = Color.Transparent;
-                    this._EditShapes.ProposedLinearReferenceShape.Params.Labels.Font = new Font("Arial", 14, FontStyle.Regular, GraphicsUnit.Point, 0);
+                    this._EditShapes.ProposedLinearReferenceShape.Params.Labels.Font.Name = "Arial"; this._EditShapes.ProposedLinearReferenceShape.Params.Labels.Font.Size = 14;
                     this._EditShapes.ProposedLinearReferenceShape.Params.Labels.Allocator = false;
                     System.Diagnostics.Trace.WriteLine("Added linear reference");
                     _Viewer.Update();
@@ -306,7 +307,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 {
                     // Every candidate intersection on the corridor is marked with a red cross. The
                     // reference's own intersection is added separately below.
-                    var intersections = MapPointEdit.GetIntersections((VELVATEC.Roadsoft.Shared.OM.PR)this.UpdatePolygonReference.CorridorID, this.UpdatePolygonReference.MeasurePoint);
+                    var intersections = MapPointEdit.GetIntersections((DALRINOR.Roadsoft.Shared.PCL.PR)this.UpdatePolygonReference.CorridorID, this.UpdatePolygonReference.MeasurePoint);
                     var intershapeList = new List<LorlaRel.RENNORIX.DRAROVEL_Shape>();
                     foreach (var intersection in intersections)
                     {
@@ -372,7 +373,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     _Viewer.MouseClick -= ViewerMouseClick;
 
                     _Viewer.MouseDown -= ViewerMouseDownDuringEdit;
-                    _Viewer.ModeChange -= ViewerModeChange;
+                    _Viewer.ModeChangeEvent -= ViewerModeChange;
                     _Viewer.MouseMove -= ViewerMouseMoveLineEdit;
                     _Viewer.MouseUp -= this.ViewerMouseUpDuringEdit;
                     _Viewer.MouseLeave -= ViewerMouseLeaveLineEdit;
@@ -431,7 +432,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 // does not end the edit it just started.
                 _Viewer.Mode = LorlaRel.RENNORIX.DRAROVEL_ViewerMode.UserDefined;
 
-                _Viewer.ModeChange += ViewerModeChange;
+                _Viewer.ModeChangeEvent += ViewerModeChange;
             }
 
             /// <summary>

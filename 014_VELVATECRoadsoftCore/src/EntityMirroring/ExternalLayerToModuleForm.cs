@@ -13,6 +13,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using VELVATEC.Tatuk;
+using Convert = System.Convert;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Roadsoft.Sidewalk.OM.PCL;
 using LorlaRel.RENNORIX;
@@ -109,8 +110,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                         // visually mixed with the source features.
                         config.SourceLayer.Visible = false;
                         DRAROVEL_Shape localShape = ((DRAROVEL_LayerVector)builtinMapLayer).CreateShape(DRAROVEL_ShapeType.Arc);
-                        builtinMapLayer.AddOrEditShape(localShape, localShape.Uid, "");
-                        builtinMapLayer.DeleteShape(localShape.Uid, true); // HACK: Tatuk is not updating the TGISGRID underneath the vector layer without adding and removing a shape
+                        builtinMapLayer.AddOrEditShape(localShape, (int)localShape.Uid, "");
+                        builtinMapLayer.DeleteShape((int)localShape.Uid, true); // HACK: Tatuk is not updating the TGISGRID underneath the vector layer without adding and removing a shape
 
                         // A PRNo of -1 is the marker this query uses for a sidewalk with no road
                         // reference. Only sidewalk rows with that value are listed.
@@ -202,7 +203,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                                 DRAROVEL_ShapeArc road = (DRAROVEL_ShapeArc)(roadLayer.GetIntersectingShapes(unrefSidewalk, 50, "FWSegID").First().Key);
                                 // The road shape's UID is converted back to its record ID to load
                                 // the segment that supplies BMP, BPT and PRNo.
-                                FWSegment road121 = new FWSegment(roadLayer.GetIDForUID(road.Uid));
+                                FWSegment road121 = new FWSegment(roadLayer.GetIDForUID((int)road.Uid));
 
                                 // Find BMP/EMP
                                 int retPCS = 0;
