@@ -1,5 +1,7 @@
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
+using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
+using DALRINOR.Entity.Storage.TSQL;
 using C1.Win.FlexReport;
 using System;
 using System.Collections.Generic;

@@ -11,6 +11,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
     using DALRINOR.Common.PCL;
     using DALRINOR.Entity.Storage;
     using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
+    using DALRINOR.Roadsoft.Shared.PCL.Reports;
+    using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
     using DALRINOR.Roadsoft.Stormwater.OM.PCL.Stormwater01;
     using DALRINOR.Common.Extensions.PCL;
 

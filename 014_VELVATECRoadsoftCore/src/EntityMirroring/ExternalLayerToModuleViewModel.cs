@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
 using System.Linq;
@@ -174,7 +175,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
                             }
                             if (shortestArc != null) {
                                 BuiltinMapLayer intLayer = (BuiltinMapLayer)this.ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Intersection];
-                                FWSegment closestSegment = new FWSegment(((BuiltinMapLayer)pointGenerator.RoadLayer).GetIDForUID(shortestArc.Uid));
+                                FWSegment closestSegment = new FWSegment(((BuiltinMapLayer)pointGenerator.RoadLayer).GetIDForUID((int)shortestArc.Uid));
                                 // Finds the segments that meet at intersections at either end of
                                 // the nearest segment. The one whose direction is closest to the
                                 // sidewalk replaces it.
