@@ -193,7 +193,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             // table itself, so no table is joined twice under its own name.
             var joinedInitializerList = new List<EntityDBInitializer>()
             {
-                shapeDBSet.EntityInitializer
+                (EntityDBInitializer)shapeDBSet.EntityInitializer
             };
 
 
@@ -228,9 +228,9 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 // If the table is reached through a calculated view column, that column's own join
                 // SQL is used, and only the first matching column counts. An unsupported join type
                 // throws.
-                foreach (var calculatedColumn in shapeDBSet.EntityInitializer.ViewCalculatedColumnAttributes)
+                foreach (var calculatedColumn in ((EntityDBInitializer)shapeDBSet.EntityInitializer).ViewCalculatedColumnAttributes)
                 {
-                    var calculation = calculatedColumn.Value.GetColumnCalculation(shapeDBSet.EntityInitializer, calculationParameters);
+                    var calculation = calculatedColumn.Value.GetColumnCalculation((EntityDBInitializer)shapeDBSet.EntityInitializer, calculationParameters);
                     if (table == calculation.TableAccess.Name)
                     {
                         switch (joinType)
@@ -381,7 +381,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     // are skipped, except the final hop, which gets an alias.
                     if (!joinListList.Contains(joinList))
                     {
-                        hostInitializer = joinList.Last.Value.ForeignInitializer;
+                        hostInitializer = (EntityDBInitializer)joinList.Last.Value.ForeignInitializer;
 
                         // do the joins
                         for (LinkedListNode<IRelationshipResolver> node = joinList.First; node != null; node = node.Next)
@@ -389,7 +389,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                             if (!joinedInitializerList.Contains(node.Value.ForeignInitializer))
                             {
                                 joinStr += Join(node.Value, joinType);
-                                joinedInitializerList.Add(node.Value.ForeignInitializer);
+                                joinedInitializerList.Add((EntityDBInitializer)node.Value.ForeignInitializer);
                             }
                             else if (node.Next == null) // the end of the list has a table that already has been joined 
                             {
@@ -409,12 +409,12 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     }
                     else // This relationship was already accounted for
                     {
-                        hostInitializer = joinList.Last.Value.ForeignInitializer;
+                        hostInitializer = (EntityDBInitializer)joinList.Last.Value.ForeignInitializer;
                     }
                 }
                 else
                 {
-                    hostInitializer = shapeDBSet.EntityInitializer;
+                    hostInitializer = (EntityDBInitializer)shapeDBSet.EntityInitializer;
                 }
 
                 // Check for Custom Lookup Fields
@@ -425,7 +425,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                         if (!joinedInitializerList.Contains(hostInitializer.CustomFieldsInitializer))
                         {
                             joinStr += JoinCustom(hostInitializer, hostInitializer.CustomFieldsInitializer);
-                            joinedInitializerList.Add(hostInitializer.CustomFieldsInitializer);
+                            joinedInitializerList.Add((EntityDBInitializer)hostInitializer.CustomFieldsInitializer);
                         }
                     }
                     else
@@ -439,12 +439,12 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                                 if (!joinedInitializerList.Contains(hostInitializer.CustomFieldsInitializer))
                                 {
                                     joinStr += JoinCustom(hostInitializer, hostInitializer.CustomFieldsInitializer);
-                                    joinedInitializerList.Add(hostInitializer.CustomFieldsInitializer);
+                                    joinedInitializerList.Add((EntityDBInitializer)hostInitializer.CustomFieldsInitializer);
                                 }
                                 if (!joinedInitializerList.Contains(lookupInitializer))
                                 {
-                                    joinStr += JoinCustomFieldLookup(hostInitializer.CustomFieldsInitializer, lookupInitializer, lookupCustomField);
-                                    joinedInitializerList.Add(lookupInitializer);
+                                    joinStr += JoinCustomFieldLookup((EntityDBInitializer)hostInitializer.CustomFieldsInitializer, (EntityDBInitializer)lookupInitializer, lookupCustomField);
+                                    joinedInitializerList.Add((EntityDBInitializer)lookupInitializer);
                                 }
                             }
                         }
@@ -483,7 +483,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     switch (_DBSet.ShapeLayer.LinearReferenceType)
                     {
                         case LinearReferenceType.Point:
-                        case LinearReferenceType.DBSelectedPoint:
+                        case LinearReferenceType.PointAsPerpendicularLine:
                             {
                                 // avoid circular referencing
                                 var locDevInitializer = (EntityDBInitializer)SharedDAL.OM.Network.PointReference.EntityInitializer;
@@ -541,7 +541,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                                 continue;
                             }
 
-                        case LinearReferenceType.LineSegment:
+                        case LinearReferenceType.SegmentWithinLink:
                             {
                                 // avoid circular referencing
                                 var locDevInitializer = (EntityDBInitializer)SharedDAL.OM.Network.LineSingleLinkReference.EntityInitializer;
@@ -763,8 +763,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                                                 {
                                                     rel = relationship;
                                                     custFieldInit = (EntityDBInitializer)relationship.RelData.ForeignInitializer.CustomFieldsInitializer;
-                                                    custFieldLookupInit = lookupInitializer;
-                                                    custFieldLookupColumn = customFieldLookup;
+                                                    custFieldLookupInit = (EntityDBInitializer)lookupInitializer;
+                                                    custFieldLookupColumn = (CustomColumn)customFieldLookup;
                                                 }
                                             }
                                         }

@@ -112,6 +112,8 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		Date = 7,
 		YesNoFlag = 8,
 		/// <summary>The built-in Lookup type (ID 1) by the name the filter and legend code gives it.</summary>
-		BuiltInLookup = Lookup
+		BuiltInLookup = Lookup,
+		/// <summary>The lookup type of a custom field, by the name the entity-mirroring filter gives it.</summary>
+		CustomLookup = Lookup
 	}
 }
