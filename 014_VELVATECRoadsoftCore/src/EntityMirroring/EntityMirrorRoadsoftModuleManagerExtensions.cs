@@ -109,14 +109,14 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
             switch (moduleManager.LinearReferenceType)
             {
-                case LinearReferenceType.Point:
-                case LinearReferenceType.System:
+                case LinearReferenceType.PointAsPoint:
+                case LinearReferenceType.PointAsPerpendicularLine:
                     if (MessageBox.Show("Edit the " + moduleManager.RSLayerType.Name + " Location?", "Edit Location", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
                         didEdit = AddEditPointLocation(moduleManager, moduleManager.CurrentModuleSelection);
                     }
                     break;
-                case LinearReferenceType.Line:
+                case LinearReferenceType.SegmentWithinLink:
                     if (MessageBox.Show("Edit the " + moduleManager.RSLayerType.Name + " Location?", "Edit Location", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
                         didEdit = AddEditSegmentWithinLinkLocation(moduleManager, moduleManager.CurrentModuleSelection);
@@ -128,7 +128,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                         didEdit = AddEditPolygonWithinLinkLocation(moduleManager, moduleManager.CurrentModuleSelection);
                     }
                     break;
-                case LinearReferenceType.MultiLink:
+                case LinearReferenceType.SegmentSpanningLinks:
                     break;
                 case LinearReferenceType.None:
                     throw new ArgumentOutOfRangeException();
@@ -179,7 +179,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 var network = RoadsoftNetwork.BuiltinNetworks.FirstOrDefault(rsNetwork => rsNetwork.ID == networkAtt.LinearNetworkID);
 
                 // This can still return null, and the point is then edited with no network link.
-                pRef = Network.PointReference.Retrieve(network, moduleManager.RSLayerType, ((IShape)editable));
+                pRef = SharedDAL.OM.Network.PointReference.Retrieve(network, moduleManager.RSLayerType, ((IShape)editable));
             }
 
 
@@ -280,7 +280,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             var network = RoadsoftNetwork.BuiltinNetworks.FirstOrDefault(rsNetwork => rsNetwork.ID == networkAtt.LinearNetworkID);
             // Edits through the linear-reference form only when the line has a stored single-link
             // reference; otherwise the free vertex editor is used and no reference is saved.
-            var lineSingleLink = Network.LineSingleLinkReference.Retrieve(network, moduleManager.RSLayerType, (IShape)editable);
+            var lineSingleLink = SharedDAL.OM.Network.LineSingleLinkReference.Retrieve(network, moduleManager.RSLayerType, (IShape)editable);
             int newUID;
             using (moduleManager.ModuleSelectionManager.BeginSelectionEventLock())
             {
