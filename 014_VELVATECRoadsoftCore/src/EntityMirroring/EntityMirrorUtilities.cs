@@ -357,9 +357,9 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         {
             switch (editor.Editor)
             {
-                case ModelEditorAttribute.EditorType.None:
+                case ModelEditorAttribute.EditorType.Default:
                     break;
-                case ModelEditorAttribute.EditorType.MapAssociation:
+                case ModelEditorAttribute.EditorType.MultipleMapAssociatedAssets:
                     ShowMapAssociationEditor(foreignType, args.EditEntity, args.Action, editor.CorrespondingProperty);
                     break;
                 default:
