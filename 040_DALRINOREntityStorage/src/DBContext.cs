@@ -11,7 +11,7 @@ namespace DALRINOR.Entity.Storage
 	/// Base context that builds its DBSet properties by reflection and registers itself in a static
 	/// list until Dispose.
 	/// </summary>
-	public abstract class DBContext : DALBase, IStorageContext
+	public abstract class DBContext : DALBase, IStorageContext, IDisposable
 	{
 		/// <summary>
 		/// Shared across all contexts with no locking; Dispose removes an instance.

@@ -369,7 +369,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                                             // the upgrade on every start.
                                             if (update.UpdateAttribute.Type
                                                 == DBContextUpdateAttribute
-                                                    .UpdateType.Add)
+                                                    .UpdateType.Create)
                                             {
                                                 foreach (var filterField in
                                                          filterfields)

@@ -667,7 +667,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             return filters;
         }
 
-        public static List<EntityMirrorFilterField> ParseFilterFields(IRoadsoftShapeDBSet rsShapeDBSet, EntityDBInitializer currInitializer, IRelationshipResolver relationship, String entityDisplayName, List<RSLegendFieldFlatModel> legendFields, List<EntityMirrorLabelField> labelFields)
+        public static List<EntityMirrorFilterField> ParseFilterFields(this IRoadsoftShapeDBSet rsShapeDBSet, EntityDBInitializer currInitializer, IRelationshipResolver relationship, String entityDisplayName, List<RSLegendFieldFlatModel> legendFields, List<EntityMirrorLabelField> labelFields)
         {
             List<EntityMirrorFilterField> filterFields = new List<EntityMirrorFilterField>();
             IMirrorableEntity rsShapeEntity = null;
