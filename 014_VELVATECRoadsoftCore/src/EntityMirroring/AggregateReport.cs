@@ -5,6 +5,7 @@ using DALRINOR.Roadsoft.Shared;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.Roadsoft.Shared.PCL.Reports;
 using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
+using DALRINOR.Roadsoft.Shared.PCL.Reports.Exceptions;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -130,7 +130,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             if (MessageBox.Show(ParentForm, confirmText + _SubmissionVM.ConfirmNote + surveyWarnings, "Confirm " + _AssetName + " Submission", MessageBoxButtons.OKCancel) != DialogResult.OK)
             {
                 responseMessage = "There is no message; Submission was cancelled by the user.";
-                return SubmissionStatusResult.Cancelled;
+                return SubmissionStatusResult.Cancel;
             }
 
             try
@@ -173,7 +173,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                             var dialogResult = MessageBox.Show(ParentForm, surveyInformation, _AssetName + " Submission Failed", MessageBoxButtons.AbortRetryIgnore);
                             // Once any failure dialog has been shown, the whole run reports
                             // Failed, even if a later retry succeeds.
-                            returnValue = SubmissionStatusResult.Failed;
+                            returnValue = SubmissionStatusResult.Failure;
                             if (dialogResult == DialogResult.Abort)
                             {
                                 shouldAbort = true;
@@ -202,7 +202,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             }
             catch (Exception e)
             {
-                returnValue = SubmissionStatusResult.Failed;
+                returnValue = SubmissionStatusResult.Failure;
                 CommonUtils.DisplayException(e, ParentForm);
             }
             return returnValue;
@@ -234,10 +234,10 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                         case SubmissionStatusResult.Success:
                             message = _AssetName + " have been submitted successfully.";
                             break;
-                        case SubmissionStatusResult.Failed:
+                        case SubmissionStatusResult.Failure:
                             message = string.Format("{0} submission process has ended. But it looks like it may be incomplete." + Environment.NewLine + Environment.NewLine + "The server most recently responded with:" + Environment.NewLine + "{1}", _AssetName, recentResponse);
                             break;
-                        case SubmissionStatusResult.Cancelled:
+                        case SubmissionStatusResult.Cancel:
                             message = _AssetName + " submission was cancelled by the user.";
                             break;
                         default:

@@ -86,7 +86,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             printScreenSubReports.Add(history);
 
             var aggregates = BuildAggregateTypeReports(dbSet,
-                reportFormSettings, ReportFamily.ColumnReverse, foreign);
+                reportFormSettings, ReportFamily.SubInventoryReport, foreign);
 
             foreach (var aggregate in aggregates)
             {
@@ -102,7 +102,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         {
             // Uses the ColumnReverse family with a null suffix, so the ID depends only on the
             // foreign table name.
-            var reportID = RoadsoftShapeDBSetReportExtensions.BuildReportID(ReportFamily.ColumnReverse, foreign.ForeignInitializer.Table.Name, null);
+            var reportID = RoadsoftShapeDBSetReportExtensions.BuildReportID(ReportFamily.SubInventoryReport, foreign.ForeignInitializer.Table.Name, null);
 
             var hostAssetName = dbSet.RoadsoftLayerType.Description;
             var foreignTypeDescriptor = foreign.ForeignInitializer.Type.DisplayName();
@@ -199,7 +199,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             // The activity summary uses the StackedActivity family, while sub-asset summaries use
             // ColumnReverse.
             var aggregates = BuildAggregateTypeReports(dbSet,
-                 reportFormSettings, ReportFamily.StackedActivity, foreign);
+                 reportFormSettings, ReportFamily.ActivityReport, foreign);
 
             foreach (var aggregate in aggregates)
             {
@@ -280,7 +280,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             IRelationshipResolver foreign, EntityMirrorModuleSettings reportFormSettings)
             where TShape : class, IMirrorableShapeEntity, new()
         {
-            var reportID = RoadsoftShapeDBSetReportExtensions.BuildReportID(ReportFamily.StackedActivity, $"MostRecent{foreign.ForeignInitializer.Table.Name}");
+            var reportID = RoadsoftShapeDBSetReportExtensions.BuildReportID(ReportFamily.ActivityReport, $"MostRecent{foreign.ForeignInitializer.Table.Name}");
             var hostAssetName = dbSet.RoadsoftLayerType.Description;
             var foreignTypeDescriptor = foreign.ForeignInitializer.Type.DisplayName();
             var reportTitle = $"Latest {foreignTypeDescriptor}";
@@ -322,7 +322,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             IRelationshipResolver foreign, EntityMirrorModuleSettings reportFormSettings)
             where TShape : class, IMirrorableShapeEntity, new()
         {
-            var reportID = RoadsoftShapeDBSetReportExtensions.BuildReportID(ReportFamily.StackedActivity, $"{foreign.ForeignInitializer.Table.Name}History");
+            var reportID = RoadsoftShapeDBSetReportExtensions.BuildReportID(ReportFamily.ActivityReport, $"{foreign.ForeignInitializer.Table.Name}History");
             var hostAssetName = dbSet.RoadsoftLayerType.Description;
             var foreignTypeDescriptor = foreign.ForeignInitializer.Type.DisplayName();
             var reportTitle = $"{foreignTypeDescriptor} History";

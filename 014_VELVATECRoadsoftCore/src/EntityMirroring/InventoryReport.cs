@@ -30,7 +30,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             _DBSet = dbSet;
             _ReportFormSettings = (EntityMirrorReportFormSettings)reportFormSettings.ReportFormSettings;
 
-            var id = RoadsoftShapeDBSetReportExtensions.BuildReportID(ReportFamily.Inventory, null, null);
+            var id = RoadsoftShapeDBSetReportExtensions.BuildReportID(ReportFamily.InventoryReport, null, null);
 
             string dataSourceName;
             // The display name from the current map view is used when the layer is in it;
