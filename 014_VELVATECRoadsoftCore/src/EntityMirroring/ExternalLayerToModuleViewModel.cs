@@ -579,7 +579,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
                     return false;
                 }
 
-                if (pi.HasAttribute<ColumnAttribute>()) {
+                if (pi.GetCustomAttribute<ColumnAttribute>() != null) {
                     return true;
                 }
 

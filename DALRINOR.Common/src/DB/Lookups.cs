@@ -27,6 +27,9 @@ namespace DALRINOR.Common.DB.PCL
 		protected virtual void OnPropertyChanged(string propertyName) =>
 			PropertyChanged?.Invoke(this, new System.ComponentModel.PropertyChangedEventArgs(propertyName));
 
+		/// <summary>The blank choice of a lookup list (ID 0, no description); callers compare with this one instance.</summary>
+		public static readonly LookupValue Empty = new LookupValue();
+
 		public LookupValue() { }
 
 		public LookupValue(int id, string description)
