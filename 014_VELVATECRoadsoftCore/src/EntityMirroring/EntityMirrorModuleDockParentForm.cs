@@ -13,18 +13,16 @@ using DALRINOR.Common.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.WinForms.BindingLists;
-using DALRINOR.Entity.Shared;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.View.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
+using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring.ReportCustomization;
 using DALRINOR.WinForms.Controls;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Forms;
 using VELVATEC.Roadsoft.Shared.Forms.EntityMirroring;
-using VELVATEC.Roadsoft.Shared.Linq;
-using VELVATEC.Roadsoft.Shared.UserPermissions;
 using WeifenLuo.WinFormsUI.Docking;
 using VisualHint.SmartPropertyGrid;
 
@@ -435,7 +433,6 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                         TabText = _MapLayer.DisplayName + " Inventory",
                         CloseButtonVisible = false,
                         Permissions = _Permissions,
-                        Settings = _Settings,
                         ShowDefaultEditButton = false
                     };
                     _AssetContent.ShowPrintScreenButton = true;
@@ -784,12 +781,12 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                 switch (declaredModel.Type)
                 {
-                    case ModuleListModelType.ModelType.ModelType:
+                    case ModuleListModelType.ModelType.SubAsset:
                         modelListContent =
                                 ModelListContentBase.CreateSubAssetDockContent(resolver, dockForm._Permissions, dockForm._Settings);
                         preferredDockState = DockState.DockLeftAutoHide;
                         break;
-                    case ModuleListModelType.ModelType.ActivityType:
+                    case ModuleListModelType.ModelType.Activity:
                         modelListContent =
                                 ModelListContentBase.CreateActivityDockContent(resolver, dockForm._Permissions, dockForm._Settings);
                         preferredDockState = DockState.DockRightAutoHide;

@@ -1,11 +1,11 @@
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
+using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
+using DALRINOR.Entity.Storage.TSQL;
 using C1.Win.FlexReport;
 using System;
 using System.Collections.Generic;
 using C1.Report;
-using BeldaTor;
-using C1.Win.Pdf;
 using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
@@ -16,13 +16,13 @@ using VELVATEC.Roadsoft.Core.Filter;
 using System.Drawing;
 using System.Diagnostics;
 using VELVATEC.Roadsoft.Core.Reports;
+using ReportInfo = VELVATEC.Roadsoft.Core.Reports.ReportInfo;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Common.PCL;
 using DALRINOR.WinForms.Controls;
 using System.Windows.Forms;
 using VisualHint.SmartPropertyGrid;
 using DALRINOR.Common.Extensions.PCL;
-using C1.Win.FlexViewer;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.Entity.View.WinForms;
 

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using System.ComponentModel.DataAnnotations;
 using System.Data;
 using System.Linq;
@@ -52,7 +53,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
         public BindingList<RSMapLayer> SourceLayerOptions { get; }
 
         public Type Type { get; }
-        public static readonly DALRINOR.Entity.Storage.ContainerLookupValue<PropertyInfo> NoMapping = new DALRINOR.Entity.Storage.ContainerLookupValue<PropertyInfo>(0, "No Mapping", null);
+        public static readonly ContainerLookupValue<PropertyInfo> NoMapping = new ContainerLookupValue<PropertyInfo>(0, "No Mapping", null);
 
         /// <summary>
         /// Both commands are built here, so their CanExecute checks read the live SelectedDataRow
@@ -174,7 +175,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
                             }
                             if (shortestArc != null) {
                                 BuiltinMapLayer intLayer = (BuiltinMapLayer)this.ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Intersection];
-                                FWSegment closestSegment = new FWSegment(((BuiltinMapLayer)pointGenerator.RoadLayer).GetIDForUID(shortestArc.Uid));
+                                FWSegment closestSegment = new FWSegment(((BuiltinMapLayer)pointGenerator.RoadLayer).GetIDForUID((int)shortestArc.Uid));
                                 // Finds the segments that meet at intersections at either end of
                                 // the nearest segment. The one whose direction is closest to the
                                 // sidewalk replaces it.
@@ -578,7 +579,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
                     return false;
                 }
 
-                if (pi.HasAttribute<ColumnAttribute>()) {
+                if (pi.GetCustomAttribute<ColumnAttribute>() != null) {
                     return true;
                 }
 
@@ -678,9 +679,9 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
             }
         }
 
-        IEnumerable<DRAROVEL_FieldInfo> GetLookupList(DRAROVEL_ObjectList propertyList) {
+        IEnumerable<DRAROVEL_FieldInfo> GetLookupList(IEnumerable<DRAROVEL_FieldInfo> propertyList) {
             List<DRAROVEL_FieldInfo> results = new List<DRAROVEL_FieldInfo>();
-            foreach (DRAROVEL_FieldInfo field in (DRAROVEL_List)propertyList) {
+            foreach (DRAROVEL_FieldInfo field in propertyList) {
                 results.Add(field);
             }
             return results;

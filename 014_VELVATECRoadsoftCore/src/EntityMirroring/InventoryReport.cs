@@ -1,10 +1,11 @@
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
+using DALRINOR.Roadsoft.Shared.PCL.Reports;
+using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
 using System.Collections.Generic;
 using VELVATEC.Roadsoft.Shared.Forms;
 using System.Data;
 using VELVATEC.Roadsoft.Core.Reports;
 using System.Data.SqlClient;
-using DALRINOR.Roadsoft.Shared.PCL.Utilities;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Roadsoft.Shared;
 using VELVATEC.Common.DB.DALUtils;
@@ -29,7 +30,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             _DBSet = dbSet;
             _ReportFormSettings = (EntityMirrorReportFormSettings)reportFormSettings.ReportFormSettings;
 
-            var id = RoadsoftShapeDBSetReportExtensions.BuildReportID(ReportFamily.Inventory, null, null);
+            var id = RoadsoftShapeDBSetReportExtensions.BuildReportID(ReportFamily.InventoryReport, null, null);
 
             string dataSourceName;
             // The display name from the current map view is used when the layer is in it;
@@ -75,7 +76,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         {
             // The query runs with @IsFiltered so the SQL can limit rows to the current filter;
             // unlike the sub-entity report, no sub-report tables are merged.
-            var ds = DAL.Inline.GetDataSet(connection, Query, CommandType.Text, new object[] { "@IsFiltered", isFiltered });
+            var ds = VELVATEC.Common.DB.DALUtils.DAL.Inline.GetDataSet(connection, Query, CommandType.Text, new object[] { "@IsFiltered", isFiltered });
 
             CorrectPRNameForNonPRs(ds);
 
