@@ -33,7 +33,7 @@ namespace VELVATEC.Roadsoft.Core
     [ComVisible(true)]
     [Guid("14873320-ACA3-4c28-A07F-EBF0164B6D22")]
     [ProgId("VELVATEC.Roadsoft.Core.RSSqlMapLayer")]
-    public class BuiltinMapLayer : RSMapLayer, IRSSqlMapLayer, ISqlMapLayer, IEquatable<VELVATEC.Tatuk.SqlMapLayer>
+    public partial class BuiltinMapLayer : RSMapLayer, IRSSqlMapLayer, ISqlMapLayer, IEquatable<VELVATEC.Tatuk.SqlMapLayer>
     {
         /// <summary>
         /// Cached legend fields available for this layer.
@@ -47,7 +47,7 @@ namespace VELVATEC.Roadsoft.Core
         /// <param name="tatukLayerName"></param>
         public static void CreateDBLayer(string tatukLayerName)
         {
-            CreateDBLayer(tatukLayerName, null as Extent);
+            CreateDBLayer(tatukLayerName, Extent.Empty);
         }
 
         /// <summary>
@@ -77,7 +77,7 @@ namespace VELVATEC.Roadsoft.Core
         /// <param name="tatukLayerName"></param>
         public static void CreateDBLayer(string tatukLayerName, RoadsoftLayerType layerType, DRAROVEL_ShapeType shapeType)
         {
-            CreateDBLayer(tatukLayerName, layerType, shapeType, null as Extent);
+            CreateDBLayer(tatukLayerName, layerType, shapeType, Extent.Empty);
         }
 
         /// <summary>
@@ -112,7 +112,7 @@ namespace VELVATEC.Roadsoft.Core
                     }
                 }
 
-                if (extent != null)
+                if (extent != Extent.Empty)
                 {
                     extnt = extent;
                 }
@@ -677,7 +677,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
                 else if (layerExtent.XMin == layerExtent.XMax || layerExtent.YMin == layerExtent.YMax)
                 {
                     // Buffer very small extents
-                    TatukUtils.BufferExtent(ref layerExtent, 25, this.DRAROVELLayer.Viewer);
+                    TatukUtils.BufferExtent(ref layerExtent, 25, this.DRAROVELLayer.Viewer.Ref);
                 }
 
                 Trace.WriteLine("Base Extent: " + base.Extent, typeof(BuiltinMapLayer).Name);
@@ -1100,7 +1100,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
 
             // Must run after SaveAll so the new UID already exists in the feature table that the
             // merge reads.
-            AddOrEditShape_UpdateUserFeatureAndSelection(newShape.Uid, newID, oldUID);
+            AddOrEditShape_UpdateUserFeatureAndSelection((int)newShape.Uid, newID, oldUID);
 
             // Also removes the old shape from this layer's own cached copy, which the separate
             // SqlMapLayer above does not update.
@@ -1109,9 +1109,9 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
                 ((DRAROVEL_LayerVector)this).Delete(oldUID);
             }
 
-            this.OnShapeAddedOrEdited(newShape.Uid);
+            this.OnShapeAddedOrEdited((int)newShape.Uid);
 
-            return newShape.Uid;
+            return (int)newShape.Uid;
         }
 
         /// <summary>
@@ -1645,7 +1645,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
             RSLegendField field = null;
             DALBase.ExecuteDbTransaction(delegate(DbTransaction transaction)
             {
-                DALRINOR.MapComponent.LegendFieldType lft = DALRINOR.MapComponent.LegendFieldType.Database;
+                DALRINOR.MapComponent.LegendFieldType lft = DALRINOR.MapComponent.LegendFieldType.Normal;
                 string valueSource = string.Empty, name = string.Empty, friendlyName = string.Empty, dataSource = string.Empty;
 
                 object[] parameters = { 
@@ -1927,7 +1927,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
             if (condVis == 1) //Always:(1) Visible
                 return true;
 
-            double currentScale = this.DRAROVELLayer.Viewer.ScaleAsFloat;
+            double currentScale = this.DRAROVELLayer.Viewer.Ref.ScaleAsFloat;
 
             switch (condVis)
             {
@@ -2048,12 +2048,12 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
                 }
                 if (this.RSLayerType == RoadsoftLayerType.Road)
                 {
-                    base.VectorParameters.Labels.Position = DRAROVEL_LabelPositions.Flow | DRAROVEL_LabelPositions.UpCenter;
+                    base.VectorParameters.Labels.Position = DRAROVEL_LabelPosition.Flow | DRAROVEL_LabelPosition.UpCenter;
                 }
 
                 if (this.IsJurisdictionalLayer)
                 {
-                    base.VectorParameters.Labels.Position = DRAROVEL_LabelPositions.Flow | DRAROVEL_LabelPositions.MiddleCenter;
+                    base.VectorParameters.Labels.Position = DRAROVEL_LabelPosition.Flow | DRAROVEL_LabelPosition.MiddleCenter;
                 }
 
 
@@ -2434,7 +2434,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
             bool layerAlreadyLocked = shallowLayer.IsLocked;
 
             shallowLayer.Lock();
-            shallowLayer.Viewer.Lock();
+            shallowLayer.Viewer.Ref.Lock();
 
             try
             {
@@ -2540,7 +2540,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
                 }
 
                 //Unlock viewer
-                shallowLayer.Viewer.Unlock();
+                shallowLayer.Viewer.Ref.Unlock();
                 // Runs in finally so the map redraws even if the database work fails.
                 this.Update();
             }
@@ -2599,7 +2599,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
             int oldUID = int.Parse(shapeToBeSplit.GetField("ID").ToString());
 
             // Insert new user feature data!!!
-            this.CopyShapeUserFeatureData(shapeToBeSplit.Uid, (resLeftShape as DRAROVEL_Shape).Uid, (resRightShape as DRAROVEL_Shape).Uid, true);
+            this.CopyShapeUserFeatureData((int)shapeToBeSplit.Uid, (int)(resLeftShape as DRAROVEL_Shape).Uid, (int)(resRightShape as DRAROVEL_Shape).Uid, true);
 
             //Refresh our shapes ("undeletes" deleted shapes in the cache.)
             this.DRAROVELLayer.RevertAll();
@@ -3176,7 +3176,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
                                 newRow.ItemArray = row.ItemArray;
 
                                 //Need to add these on the UI Thread ?!?
-                                DRAROVELLayer.Viewer.FindForm().DoOnUIThread(() => this.SelectionInfoDataTable.Rows.Add(newRow));
+                                ((System.Windows.Forms.Control)DRAROVELLayer.Viewer.Ref).FindForm().DoOnUIThread(() => this.SelectionInfoDataTable.Rows.Add(newRow));
 
                                 // Stops once the limit is reached. Rows already present before the
                                 // call count toward the limit.

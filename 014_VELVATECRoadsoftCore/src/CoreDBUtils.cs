@@ -3,7 +3,7 @@ namespace VELVATEC.Roadsoft.Core
     /// <summary>
     /// Roadsoft database helpers shared by the map program and its modules.
     /// </summary>
-    public static class CoreDBUtils
+    public static partial class CoreDBUtils
     {
         /// <summary>
         /// Set by the map's /migr: switch: the framework migration runs to ForceMigrationVersion instead of the

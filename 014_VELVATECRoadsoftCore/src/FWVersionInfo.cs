@@ -9,7 +9,7 @@ namespace VELVATEC.Roadsoft.Core
     /// The framework (map data) licence of a Roadsoft database: its state and jurisdiction, read from the
     /// database's FW_VersionInfo table or from the framework licence file of a distribution.
     /// </summary>
-    public class FWVersionInfo
+    public partial class FWVersionInfo
     {
         /// <summary>Reads the licence that the database holds (its FW_VersionInfo table).</summary>
         public FWVersionInfo(IDBConnectionProvider connectionInfo)

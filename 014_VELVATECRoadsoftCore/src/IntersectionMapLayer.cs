@@ -317,7 +317,7 @@ WHEN NOT MATCHED BY TARGET
 
 			// Zooms to the circles rather than the points so the whole search radius is in view.
 			Extent selectionExtent = TatukUtils.GetExtent( _ScratchLayer, _Intersections.Values.ToList() );
-			if( selectionExtent == null ) {
+			if( selectionExtent == Extent.Empty ) {
 				selectionExtent = viewExtent;
 			}
 

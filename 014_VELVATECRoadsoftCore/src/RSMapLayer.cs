@@ -68,7 +68,7 @@ namespace VELVATEC.Roadsoft.Core {
         }
 
         public bool IsImportable {
-            get { return GetImportableType() != Importable.No; }
+            get { return GetImportableType() != Importable.Unspecified; }
         }
 
         public bool IsJurisdictionalLayer {
@@ -137,7 +137,7 @@ namespace VELVATEC.Roadsoft.Core {
         /// errors.
         /// </summary>
         protected virtual void Load(int id) {
-            using (DataTable dataTable = CoreUtils.Procs.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "VIEW_SelectViewLayer", "@ID", id))
+            using (DataTable dataTable = Procs.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "VIEW_SelectViewLayer", "@ID", id))
             {
                 if (dataTable == null || dataTable.Rows.Count <= 0) {
                     throw new MapLayerException("Failed to load information using 'VIEW_SelectViewLayer' for ID#" + id);
@@ -190,7 +190,7 @@ namespace VELVATEC.Roadsoft.Core {
                 // A font that cannot be deserialized falls back to the default rather than failing
                 // the load.
                 try {
-                    labelFont = (Font)((IPortableObject)DALRINOR.Common.PCL.PortableUtils.DeserializeByteArray((byte[])row["LabelsFont"])).ActualObject;
+                    labelFont = (Font)DALRINOR.Common.PCL.PortableUtils.DeserializeByteArray((byte[])row["LabelsFont"]);
                 }
                 catch (SerializationException) { }
             }
@@ -201,7 +201,7 @@ namespace VELVATEC.Roadsoft.Core {
             VectorParameters.Labels.OutlineStyle = (LineStyle)(byte)row["LabelsOutlineStyle"];
             VectorParameters.Labels.OutlineWidth = (int)row["LabelsOutlineWidth"];
             VectorParameters.Labels.Pattern = (Pattern)(byte)row["LabelsPattern"];
-            VectorParameters.Labels.Position = (DRAROVEL_LabelPositions)(Int16)row["LabelsPosition"];
+            VectorParameters.Labels.Position = (DRAROVEL_LabelPosition)(Int16)row["LabelsPosition"];
             // The label width is always 5000 and is not read from the row.
             VectorParameters.Labels.Width = 5000;
 
@@ -250,7 +250,7 @@ namespace VELVATEC.Roadsoft.Core {
 
             // ShapeType is stored as a byte and widened to int before the cast to the LorlaRel
             // shape type.
-            VectorType type = Convert.ToVectorType((DRAROVEL_ShapeType)((int)((int)((byte)row["ShapeType"]))));
+            VectorType type = Tatuk.Convert.ToVectorType((DRAROVEL_ShapeType)((int)((int)((byte)row["ShapeType"]))));
             this.VectorTypes = type;
             switch (type) {
                 case VectorType.Point:
@@ -350,7 +350,7 @@ namespace VELVATEC.Roadsoft.Core {
                     outlineWidth = VectorParameters.Polygon.OutlineWidth;
                     break;
             }
-            CoreUtils.Procs.ExecuteNonQuery(transaction, "dbo.VIEW_LayerRenderingUpdate",
+            Procs.ExecuteNonQuery(transaction, "dbo.VIEW_LayerRenderingUpdate",
                 "@ViewLayerID", ID,
                 "@Color", colorOle,
                 "@Pattern", pattern,
@@ -395,7 +395,7 @@ namespace VELVATEC.Roadsoft.Core {
         public void SaveVisibleState(DbTransaction transaction) {
             // A layer that is disposed or being disposed is not saved.
             if (IsDisposed || IsDisposing) return;
-            CoreUtils.Procs.ExecuteNonQuery(transaction, "VIEW_LayerRenderingUpdateVisible", "@ViewLayerID", this.ID,
+            Procs.ExecuteNonQuery(transaction, "VIEW_LayerRenderingUpdateVisible", "@ViewLayerID", this.ID,
                 "@Visible", this.Visible);
         }
 

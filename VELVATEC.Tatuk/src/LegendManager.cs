@@ -230,6 +230,11 @@ namespace VELVATEC.Tatuk
         /// <summary>
         /// Takes the items of another legend, and the labels given.
         /// </summary>
+        public void ImportFromLegendManager(LegendManager copyFrom)
+        {
+            ImportFromLegendManager(copyFrom, copyFrom == null ? null : copyFrom.Labels);
+        }
+
         public virtual void ImportFromLegendManager(LegendManager copyFrom, LabelParameters labels)
         {
             if (copyFrom == null) throw new ArgumentNullException("copyFrom");

@@ -99,6 +99,7 @@ namespace VELVATEC.Tatuk
                     layer.Active = _Visible;
                     layer.Transparency = _Transparency;
                 }
+                ApplyScopeFilter();
             }
         }
 
@@ -118,7 +119,7 @@ namespace VELVATEC.Tatuk
             get { return _DRAROVELLayer as DRAROVEL_LayerVector; }
         }
 
-        public static explicit operator DRAROVEL_LayerVector(MapLayer mapLayer)
+        public static implicit operator DRAROVEL_LayerVector(MapLayer mapLayer)
         {
             return mapLayer == null ? null : mapLayer.VectorLayer;
         }
@@ -455,6 +456,7 @@ namespace VELVATEC.Tatuk
             if (!layer.IsOpened) OpenLayer();
             if (viewer.Get(layer.Name) == null) viewer.Add(layer);
             _Viewer = viewer;
+            RunPendingViewerActions();
             OnAddedToViewer();
         }
 

@@ -1,0 +1,78 @@
+using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Threading;
+using LorlaRel.RENNORIX;
+
+namespace VELVATEC.Tatuk
+{
+    public abstract partial class MapLayer
+    {
+        private string _ScopeFilter = string.Empty;
+        private readonly List<ThreadStart> _PendingViewerActions = new List<ThreadStart>();
+
+        /// <summary>
+        /// The condition (in the kernel's query syntax) a shape must meet to be part of the layer;
+        /// empty for all shapes. It is handed to the kernel layer now and whenever one is set.
+        /// </summary>
+        public string ScopeFilter
+        {
+            get { return _ScopeFilter; }
+            set
+            {
+                _ScopeFilter = value ?? string.Empty;
+                ApplyScopeFilter();
+                OnPropertyChanged("ScopeFilter");
+            }
+        }
+
+        private void ApplyScopeFilter()
+        {
+            DRAROVEL_LayerVector layer = VectorLayer;
+            if (layer != null) layer.Scope = _ScopeFilter;
+        }
+
+        /// <summary>
+        /// The kernel vector layer as it stands, without opening it; null when there is none.
+        /// </summary>
+        public DRAROVEL_LayerVector GetShallowDRAROVELLayer()
+        {
+            return VectorLayer;
+        }
+
+        /// <summary>
+        /// The selection info table if it was built already; null otherwise (it is not built here).
+        /// </summary>
+        protected DataTable GetSelectionInfoDataTable()
+        {
+            return _SelectionInfoDataTable;
+        }
+
+        /// <summary>
+        /// Runs the action now when the layer is on a viewer; otherwise once it is added to one.
+        /// </summary>
+        public void RunOnlyIfOnViewer(ThreadStart action)
+        {
+            if (action == null) return;
+            if (IsOnViewer)
+            {
+                action();
+            }
+            else
+            {
+                lock (_PendingViewerActions) _PendingViewerActions.Add(action);
+            }
+        }
+
+        private void RunPendingViewerActions()
+        {
+            ThreadStart[] actions;
+            lock (_PendingViewerActions)
+            {
+                actions = _PendingViewerActions.ToArray();
+                _PendingViewerActions.Clear();
+            }
+            foreach (ThreadStart action in actions) action();
+        }
+    }
+}
