@@ -7,7 +7,6 @@ using DALRINOR.Common.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using LorlaRel.RENNORIX;
 using VELVATEC.Common.DB;
-using DALUtils = VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 
 namespace VELVATEC.Roadsoft.Core

@@ -158,7 +158,7 @@ namespace VELVATEC.Roadsoft.Core {
 
             string legendPath = "";
 
-            using (DataTable dataTable = Core.CoreUtils.Procs.GetDataTable(Core.CoreUtils.GlobalUserInfo.ConnectionInfo, "VIEW_SelectViewLayer", "@ID", id))
+            using (DataTable dataTable = Procs.GetDataTable(Core.CoreUtils.GlobalUserInfo.ConnectionInfo, "VIEW_SelectViewLayer", "@ID", id))
             {
                 if (dataTable == null || dataTable.Rows.Count <= 0) {
                     throw new MapLayerException("Failed to load information using 'VIEW_SelectViewLayer' for ID#" + id);
@@ -209,7 +209,7 @@ namespace VELVATEC.Roadsoft.Core {
         /// </summary>
         private void SaveLegendPath(string path)
         {
-            Core.CoreUtils.InlineDAL.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo,
+            Inline.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo,
                                                         "UPDATE VIEW_LayersExternal SET LastSavedLegendPath=@Path WHERE ViewLayerID=@ViewLayerID",
                                                         "@Path", path, "@ViewLayerID", this.ID);
         }

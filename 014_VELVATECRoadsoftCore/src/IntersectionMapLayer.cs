@@ -154,7 +154,7 @@ WHEN NOT MATCHED BY TARGET
 					_ScratchLayer.VectorParameters.Labels.OutlineColor = Color.Black;
 					_ScratchLayer.VectorParameters.Labels.OutlinePattern = Pattern.Solid;
 					_ScratchLayer.VectorParameters.Labels.Pattern = Pattern.Solid;
-					_ScratchLayer.VectorParameters.Labels.Position = DRAROVEL_LabelPositions.UpLeft;
+					_ScratchLayer.VectorParameters.Labels.Position = DRAROVEL_LabelPosition.UpLeft;
 					_ScratchLayer.VectorParameters.Labels.Width = 5000;
 					return _ScratchLayer;
 				}
@@ -249,7 +249,7 @@ WHEN NOT MATCHED BY TARGET
 				// A duplicate PtID makes Add throw, which is why callers check for an existing
 				// circle first.
 				if (ptID != INVALID_ID) {
-					_Intersections.Add(ptID, newShape.Uid);
+					_Intersections.Add(ptID, (int)newShape.Uid);
 				}
 
 				if (IsCrashLayerLoadedAndVisible) {
@@ -310,7 +310,7 @@ WHEN NOT MATCHED BY TARGET
 			// The base call uses a zero buffer; the buffer is applied once below to the extent of
 			// the circles.
 			base.GetSelectionExtent( 0d, bufferUnits );
-			var viewExtent = this.DRAROVELLayer.Viewer.VisibleExtent;
+			var viewExtent = this.DRAROVELLayer.Viewer.Ref.VisibleExtent;
 			if( Type != LayerType.Vector || IsSelectionEmpty ) {
 				return viewExtent;
 			}

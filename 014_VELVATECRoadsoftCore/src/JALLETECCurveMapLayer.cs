@@ -212,7 +212,7 @@ namespace VELVATEC.Roadsoft.Core
             bool wasLocked = drarovelLayer.IsLocked;
             // Locking batches the redraw; the layer is unlocked only if this call did the locking.
             drarovelLayer.Lock();
-            drarovelLayer.Viewer.Lock();
+            drarovelLayer.Viewer.Ref.Lock();
             try
             {
                 using (var s1 = new HushHelper(this.SelectedUIDs))
@@ -249,7 +249,7 @@ namespace VELVATEC.Roadsoft.Core
                 {
                     drarovelLayer.Unlock();
                 }
-                drarovelLayer.Viewer.Unlock();
+                drarovelLayer.Viewer.Ref.Unlock();
                 this.Update();
             }
 
@@ -274,10 +274,10 @@ namespace VELVATEC.Roadsoft.Core
             var selExtent = extent;
 
             // If CS of layer is defined and is different from the CS of the viewer...
-            if ((layer.CS.EPSG != DRAROVEL_Utils.CSUnknownCoordinateSystem.EPSG) && (layer.CS.EPSG != layer.Viewer.CS.EPSG))
+            if ((layer.CS.EPSG != DRAROVEL_Utils.CSUnknownCoordinateSystem.EPSG) && (layer.CS.EPSG != layer.Viewer.Ref.CS.EPSG))
             {
                 //Reproject the extent to our layer's coordinate system
-                selExtent = (Extent)layer.CS.ExtentFromCS(layer.Viewer.CS, (DRAROVEL_Extent)extent);
+                selExtent = (Extent)layer.CS.ExtentFromCS(layer.Viewer.Ref.CS, (DRAROVEL_Extent)extent);
             }
 
             using (var sih = new HushHelper(SelectionInfoHushSync))
@@ -309,7 +309,7 @@ namespace VELVATEC.Roadsoft.Core
                     //create longform string from selected jalletec curve IDs
                     string extentUids = uids.CreateXmlIDString("UIDS", "UID");
 
-                    Extent procExtent = null;
+                    Extent procExtent = Extent.Empty;
 
                     HashSet<int> uidHash = new HashSet<int>();
 
@@ -367,7 +367,7 @@ namespace VELVATEC.Roadsoft.Core
                                     // Remove from the list any shapes that are already selected.
                                     for (int i = shapesInExtent.Count - 1; i >= 0; i--)
                                     {
-                                        if (this.SelectedUIDs.Contains(shapesInExtent[i].Uid)) 
+                                        if (this.SelectedUIDs.Contains((int)shapesInExtent[i].Uid)) 
                                             shapesInExtent.RemoveAt(i);
                                     }
 
@@ -380,7 +380,7 @@ namespace VELVATEC.Roadsoft.Core
                                     // Remove from the list any shapes that are not already selected.
                                     for (int i = shapesInExtent.Count - 1; i >= 0; i--)
                                     {
-                                        if (!this.SelectedUIDs.Contains(shapesInExtent[i].Uid))
+                                        if (!this.SelectedUIDs.Contains((int)shapesInExtent[i].Uid))
                                             shapesInExtent.RemoveAt(i);
                                     }
 

@@ -133,8 +133,8 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
             referenceMilepoint = referenceMP;
             // The UIDs and IDs are read now because deleting and re-adding shapes below gives them
             // new UIDs.
-            int oldShapeUID = segmentsToAdjust[0].Uid;
-            int oldShapeUID2 = segmentsToAdjust[1].Uid;
+            int oldShapeUID = (int)segmentsToAdjust[0].Uid;
+            int oldShapeUID2 = (int)segmentsToAdjust[1].Uid;
 
             int id1 = segmentsToAdjust[0].Field<int>("ID");
             int id2 = segmentsToAdjust[1].Field<int>("ID");
@@ -196,7 +196,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
 
             // Only the first old shape's user feature row is copied onto both new shapes. The
             // second old shape's row is not carried over.
-            CopyShapeUserFeatureData(oldShapeUID, shape1.Uid, shape2.Uid, true);
+            CopyShapeUserFeatureData(oldShapeUID, (int)shape1.Uid, (int)shape2.Uid, true);
 
             // Reverting reloads the displayed layer from the saved data, so it shows the new
             // shapes instead of its stale in-memory copy.
@@ -210,7 +210,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
             {
                 // The new UIDs are selected while hushed, so no selection-changed event is raised
                 // for them.
-                SelectShapes(new[] { shape1.Uid, shape2.Uid }, false);
+                SelectShapes(new[] { (int)shape1.Uid, (int)shape2.Uid }, false);
             }
 
             return true;
@@ -278,7 +278,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
 
             // The user feature row of the deleted shape's UID is the one moved onto the merged
             // shape.
-            CopyShapeUserFeatureData(uidToDelete, newShape.Uid, true);
+            CopyShapeUserFeatureData(uidToDelete, (int)newShape.Uid, true);
             DRAROVELLayer.RevertAll();
 
             // Update() calls Toggle/Show Selections which we don't want to happen, when we do our shape selects 
@@ -377,10 +377,10 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
             Extent ext = extent;
             // The extent is converted only when the layer has a known coordinate system that
             // differs from the viewer's.
-            if (layer.CS.EPSG != DRAROVEL_Utils.CSUnknownCoordinateSystem.EPSG && layer.CS.EPSG != layer.Viewer.CS.EPSG)
+            if (layer.CS.EPSG != DRAROVEL_Utils.CSUnknownCoordinateSystem.EPSG && layer.CS.EPSG != layer.Viewer.Ref.CS.EPSG)
             {
                 //convert extent to shape layer CS, we should use a different one than provided.
-                ext = (Extent) layer.CS.ExtentFromCS(layer.Viewer.CS, extent);
+                ext = (Extent) layer.CS.ExtentFromCS(layer.Viewer.Ref.CS, extent);
             }
 
             using (new HushHelper(SelectionInfoHushSync))
@@ -396,7 +396,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
                     if (shape.IsInsideExtent(extent, DRAROVEL_InsideType.Partial) && IsShapeConditionallyVisible(shape))
                     {
                         shapeCopies.Add(shape.CreateCopy());
-                        shapeUIDs.Add(shape.Uid);
+                        shapeUIDs.Add((int)shape.Uid);
                     }
                 }
 
@@ -406,7 +406,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
                     return false;
                 }
 
-                Extent procExtentBox = null;
+                Extent procExtentBox = Extent.Empty;
                 var uidsProcSelected = new HashSet<int>();
 
                 // Ask the database for information about the selected markings
@@ -443,7 +443,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
                         shapeCopies = new List<DRAROVEL_Shape>();
                         foreach (DRAROVEL_Shape shape in layer.Loop(procExtentBox))
                         {
-                            if (uidsProcSelected.Contains(shape.Uid))
+                            if (uidsProcSelected.Contains((int)shape.Uid))
                             {
                                 shapeCopies.Add(shape.CreateCopy());
                             }
@@ -464,7 +464,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
                             // to be visited.
                             for (int i = shapeCopies.Count - 1; i >= 0; --i)
                             {
-                                if (SelectedUIDs.Contains(shapeCopies[i].Uid))
+                                if (SelectedUIDs.Contains((int)shapeCopies[i].Uid))
                                 {
                                     shapeCopies.RemoveAt(i);
                                 }
@@ -477,7 +477,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
                             // Only shapes that are currently selected can be toggled off.
                             for (int i = shapeCopies.Count - 1; i >= 0; --i)
                             {
-                                if (!SelectedUIDs.Contains(shapeCopies[i].Uid))
+                                if (!SelectedUIDs.Contains((int)shapeCopies[i].Uid))
                                 {
                                     shapeCopies.RemoveAt(i);
                                 }
@@ -526,7 +526,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
             string referenceLeftPath = String.Empty;
             // The UID is kept so the old shape can still be deselected after deleting it changes
             // the layer.
-            int shapeToBeSplitUID = shapeToBeSplit.Uid;
+            int shapeToBeSplitUID = (int)shapeToBeSplit.Uid;
             refIsFeet = isFeet;
             referenceMilepoint = referenceMP;
 
@@ -582,7 +582,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
             }
 
             // The original shape's user feature row is copied to both halves.
-            CopyShapeUserFeatureData(shapeToBeSplit.Uid, shape1.Uid, shape2.Uid, true);
+            CopyShapeUserFeatureData((int)shapeToBeSplit.Uid, (int)shape1.Uid, (int)shape2.Uid, true);
 
             DRAROVELLayer.RevertAll();
             // calling update to restore the layer since the edit forms basically make a mess of the layer when the OK 
@@ -596,7 +596,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
                 // The old UID is deselected and the two halves are selected while hushed, so only
                 // one consistent selection state is reported.
                 DeselectShape(shapeToBeSplitUID, true);
-                SelectShapes(new[] { shape1.Uid, shape2.Uid }, false);
+                SelectShapes(new[] { (int)shape1.Uid, (int)shape2.Uid }, false);
             }
             // Update() calls Toggle/Show Selections which we don't want to happen, when we do our shape selects 
             // below we want them to paint

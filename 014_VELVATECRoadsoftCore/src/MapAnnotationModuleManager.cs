@@ -320,7 +320,7 @@ namespace VELVATEC.Roadsoft.Core
 
                     ViewManager.CurrentView.ActiveLayer.Update();
                     // finally, show the Map Annotation module...show all Map Annotation objects (already active)...show selected
-                    ModuleInfo moduleInfo = new ModuleInfo(newShape.Uid);
+                    ModuleInfo moduleInfo = new ModuleInfo((int)newShape.Uid);
                     // The new shape's Uid is handed to the module so the list can show it as
                     // selected.
                     Show(moduleInfo);

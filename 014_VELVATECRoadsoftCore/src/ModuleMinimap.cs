@@ -632,7 +632,7 @@ namespace VELVATEC.Roadsoft.Core
 					var connectedRoads = fSegMap.GetIntersectingShapes( segmentShape, 40.0, "ID" );
 					foreach ( var connSegmentShape in connectedRoads.Keys )
 					{
-						int uid = connSegmentShape.Uid;
+						int uid = (int)connSegmentShape.Uid;
 						int connSegmentID = int.Parse( connSegmentShape.GetField( "ID" ).ToSafeString() );
 
 						if ( !connectedSegsUIDDictionary.ContainsKey( connSegmentID ) && !ModuleMinimapInfo.MiniMapFWSegUIDs.Contains( uid ) )

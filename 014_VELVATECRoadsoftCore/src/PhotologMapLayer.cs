@@ -114,7 +114,7 @@ namespace VELVATEC.Roadsoft.Core
             if (shp.Layer != this.DRAROVELLayer)
                 throw new InvalidOperationException("Specified shape is not located on the '" + this.DRAROVELLayer.Name + "' layer.");
 
-            Int32 uid = shp.Uid;
+            Int32 uid = (int)shp.Uid;
             String imagePath = shp.GetField(this.PhotologModuleInfo.TTKPhotoFieldName).ToSafeString();
             // The cast assumes ShapeID holds a boxed Int32. Any other stored type throws.
             Int32 shapeID = (Int32)shp.GetField(SHAPE_ID_COLUMN);

@@ -135,8 +135,8 @@ namespace VELVATEC.Roadsoft.Core {
          DRAROVEL_ShapeArc modifiedShape1 = null;
          DRAROVEL_ShapeArc modifiedShape2 = null;
          double adjustMP = -1.0;
-         int newUid1 = segmentsToAdjust[0].Uid;
-         int newUid2 = segmentsToAdjust[1].Uid;
+         int newUid1 = (int)segmentsToAdjust[0].Uid;
+         int newUid2 = (int)segmentsToAdjust[1].Uid;
 
          // A null FWSegID on the first segment makes this cast throw.
          int oldFWSegID = (int)segmentsToAdjust[0].GetField("FWSegID");
@@ -176,7 +176,7 @@ namespace VELVATEC.Roadsoft.Core {
          // UID match to the pieces of the split shape because the UID of the original shape for this layer can
          // be different than the UIDs of the old original and new shapes for the road layer (i.e. when adjusting
          // multiple previous segments this gets a little messy).
-         CopyShapeUserFeatureData(newUid1, modifiedShape1.Uid, modifiedShape2.Uid, true);
+         CopyShapeUserFeatureData(newUid1, (int)modifiedShape1.Uid, (int)modifiedShape2.Uid, true);
 
          // RevertAll drops the in-memory edits on this layer so it reloads the shapes just saved
          // through the separate layer instance.
@@ -189,7 +189,7 @@ namespace VELVATEC.Roadsoft.Core {
             DeselectShape(newUid1);
             DeselectShape(newUid2);
 
-            this.SelectShapes(new[] { modifiedShape1.Uid, modifiedShape2.Uid }, false);
+            this.SelectShapes(new[] { (int)modifiedShape1.Uid, (int)modifiedShape2.Uid }, false);
          }
 
          return true;
@@ -266,7 +266,7 @@ namespace VELVATEC.Roadsoft.Core {
          // UID match to the pieces of the split shape because the UID of the original shape for this layer can
          // be different than the UIDs of the old original and new shapes for the road layer (i.e. when adjusting
          // multiple previous segments this gets a little messy).
-         CopyShapeUserFeatureData(uidToDelete, roadModified.Uid, true);
+         CopyShapeUserFeatureData(uidToDelete, (int)roadModified.Uid, true);
 
          this.DRAROVELLayer.RevertAll();
 
@@ -294,8 +294,8 @@ namespace VELVATEC.Roadsoft.Core {
          // The query extent is reprojected only when the layer has a known coordinate system that
          // differs from the viewer's. The centroid test below still uses the viewer extent.
          if ((vectorLayer.CS.EPSG != DRAROVEL_Utils.CSUnknownCoordinateSystem.EPSG) &&
-             (vectorLayer.CS.EPSG != vectorLayer.Viewer.CS.EPSG))
-            queryExtent = (Extent)vectorLayer.CS.ExtentFromCS(vectorLayer.Viewer.CS, extent);
+             (vectorLayer.CS.EPSG != vectorLayer.Viewer.Ref.CS.EPSG))
+            queryExtent = (Extent)vectorLayer.CS.ExtentFromCS(vectorLayer.Viewer.Ref.CS, extent);
 
          using (new HushHelper(MapLayer.SelectionInfoHushSync))
          using (new HushHelper(this.SelectedUIDs)) {
@@ -309,7 +309,7 @@ namespace VELVATEC.Roadsoft.Core {
                if (curShp.IsInsideExtent(extent, DRAROVEL_InsideType.Centroid) &&
                    this.IsShapeConditionallyVisible(curShp)) {
                   computedSelection.Add(curShp.CreateCopy());
-                  uids.Add(curShp.Uid);
+                  uids.Add((int)curShp.Uid);
                }
             }
 
@@ -317,7 +317,7 @@ namespace VELVATEC.Roadsoft.Core {
             if (computedSelection.Count == 0)
                return false;
 
-            Extent newShapesExtent = null;
+            Extent newShapesExtent = Extent.Empty;
             var newUIDs = new HashSet<int>();
             // The candidate UIDs are sent as XML to the stored procedure chosen for the current
             // select-by attribute.
@@ -351,7 +351,7 @@ namespace VELVATEC.Roadsoft.Core {
                   // rectangle, because the attribute selection can reach shapes outside what was
                   // dragged.
                   computedSelection = (from DRAROVEL_Shape k in vectorLayer.Loop(newShapesExtent)
-                                       where newUIDs.Contains(k.Uid)
+                                       where newUIDs.Contains((int)k.Uid)
                                        select k.CreateCopy()).ToList();
 
                   if (selectionMode == MapSelectionMode.New) {
@@ -366,7 +366,7 @@ namespace VELVATEC.Roadsoft.Core {
                      // Union skips shapes that are already selected, because toggling them again
                      // would deselect them.
                      for (int i = computedSelection.Count - 1; i >= 0; i--) {
-                        if (this.SelectedUIDs.Contains(computedSelection[i].Uid)) {
+                        if (this.SelectedUIDs.Contains((int)computedSelection[i].Uid)) {
                            computedSelection.RemoveAt(i);
                         }
                      }
@@ -377,7 +377,7 @@ namespace VELVATEC.Roadsoft.Core {
                      // Intersect keeps only shapes that are already selected. Toggling them then
                      // removes them, so the selection shrinks.
                      for (int i = computedSelection.Count - 1; i >= 0; i--) {
-                        if (!this.SelectedUIDs.Contains(computedSelection[i].Uid)) {
+                        if (!this.SelectedUIDs.Contains((int)computedSelection[i].Uid)) {
                            computedSelection.RemoveAt(i);
                         }
                      }
@@ -468,7 +468,7 @@ namespace VELVATEC.Roadsoft.Core {
          double splitPoint = -1.0;
          string newFWSegmentSID = String.Empty;
 
-         int shapeUid = ((DRAROVEL_Shape)shapeToBeSplit).Uid;
+         int shapeUid = (int)((DRAROVEL_Shape)shapeToBeSplit).Uid;
          int shapeID = ((DRAROVEL_Shape)shapeToBeSplit).Field<int>("ID");
 
          Dictionary<DRAROVEL_Shape, int> intersectingWidths = this.GetIntersectingShapes(shapeToBeSplit, 40, "FWSegID");
@@ -512,7 +512,7 @@ namespace VELVATEC.Roadsoft.Core {
          // UID match to the pieces of the split shape because the UID of the original shape for this layer can
          // be different than the UIDs of the old original and new shapes for the road layer (i.e. when adjusting
          // multiple previous segments this gets a little messy).
-         CopyShapeUserFeatureData(((DRAROVEL_Shape)shapeToBeSplit).Uid, modifiedShape1.Uid, modifiedShape2.Uid, true);
+         CopyShapeUserFeatureData((int)((DRAROVEL_Shape)shapeToBeSplit).Uid, (int)modifiedShape1.Uid, (int)modifiedShape2.Uid, true);
 
          // Revert the layer first, then redraw, so the new pieces from the saved road layer show
          // before they are selected.
@@ -521,7 +521,7 @@ namespace VELVATEC.Roadsoft.Core {
 
          using (new HushHelper(RoadMapLayer.IGNORE_SELECTION_CHANGED)) {
             DeselectShape(shapeUid, true);
-            SelectShapes(new[] { modifiedShape1.Uid, modifiedShape2.Uid }, false);
+            SelectShapes(new[] { (int)modifiedShape1.Uid, (int)modifiedShape2.Uid }, false);
 
          }
 

@@ -634,7 +634,7 @@ INNER JOIN RSUser.TTK_CrashJALLETEC_FEA f ON g.UID = f.UID; ";
                 var src = (DRAROVEL_LayerVector)fwSegLayer;
                 var dest = (DRAROVEL_LayerVector)culvertLayer;
                 dest.Path = Path.GetTempPath(); // location where temp/scratch files are written
-                dest.Busy += Viewer_Busy;
+                dest.BusyEvent += Viewer_Busy;
 
                 var fwSegUIDs = dt.AsEnumerable().Select(r => (int)r["UID"]).Distinct().ToList();
 
@@ -644,7 +644,7 @@ INNER JOIN RSUser.TTK_CrashJALLETEC_FEA f ON g.UID = f.UID; ";
                     while (leum.MoveNext())
                     {
                         var shp = (DRAROVEL_Shape)leum.Current;
-                        var uid = shp.Uid;
+                        var uid = (int)shp.Uid;
 
                         if (fwSegUIDs.Contains(uid))
                         {
@@ -705,7 +705,7 @@ INNER JOIN RSUser.TTK_CrashJALLETEC_FEA f ON g.UID = f.UID; ";
                 OnShapeCreatorStatusUpdated("saving culvert shapes");
 
                 dest.SaveAll();
-                dest.Busy -= Viewer_Busy;
+                dest.BusyEvent -= Viewer_Busy;
             }
         }
 
@@ -790,7 +790,7 @@ ORDER BY shp.uid, d.MP ";
 
                 var src = (DRAROVEL_LayerVector)fwSegLayer;
                 var dest = (DRAROVEL_LayerVector)drivewayLayer;
-                dest.Busy += Viewer_Busy;
+                dest.BusyEvent += Viewer_Busy;
 
                 var curUid = -1;
                 DRAROVEL_Shape fwSeg = null;
@@ -872,7 +872,7 @@ ORDER BY shp.uid, d.MP ";
                 OnShapeCreatorStatusUpdated("saving driveway shapes");
 
                 dest.SaveAll();
-                dest.Busy -= Viewer_Busy;
+                dest.BusyEvent -= Viewer_Busy;
             }
         }
 
@@ -929,7 +929,7 @@ WHERE shp.ID IS NULL");
                     {
                         var src = (DRAROVEL_LayerVector)fwSegLayer;
                         var dest = (DRAROVEL_LayerVector)guardrailLayer;
-                        dest.Busy += Viewer_Busy;
+                        dest.BusyEvent += Viewer_Busy;
 
                         var lastctr = 0;
                         var i = 0;
@@ -999,7 +999,7 @@ WHERE shp.ID IS NULL");
                         OnShapeCreatorStatusUpdated("saving single segment shapes");
 
                         dest.SaveAll();
-                        dest.Busy -= Viewer_Busy;
+                        dest.BusyEvent -= Viewer_Busy;
                     }
                 }
 
@@ -1077,7 +1077,7 @@ WHERE shp.ID IS NULL");
                     using (var guardrailLayer = SqlMapLayer.Load(CoreUtils.GlobalUserInfo.ConnectionInfo, SharedUtils.GetTatukLayerNameForLayer(RoadsoftLayerType.Guardrail)))
                     {
                         var dest = (DRAROVEL_LayerVector)guardrailLayer;
-                        dest.Busy += Viewer_Busy;
+                        dest.BusyEvent += Viewer_Busy;
 
                         var lastctr = 0;
                         var i = 0;
@@ -1364,7 +1364,7 @@ WHERE shp.ID IS NULL");
                         OnShapeCreatorStatusUpdated("saving multi-segment shapes");
 
                         dest.SaveAll();
-                        dest.Busy -= Viewer_Busy;
+                        dest.BusyEvent -= Viewer_Busy;
                     }
                 }
 
@@ -1428,7 +1428,7 @@ WHERE shp.ID IS NULL");
                 while (leum.MoveNext())
                 {
                     var shp = (DRAROVEL_Shape)leum.Current;
-                    var uid = shp.Uid;
+                    var uid = (int)shp.Uid;
 
                     if (fwSegUIDs.Contains(uid))
                     {
@@ -1523,7 +1523,7 @@ DROP TABLE #segs;";
             using (var linearPMarkLayer = SqlMapLayer.Load(CoreUtils.GlobalUserInfo.ConnectionInfo, layerName))
             {
                 var dest = (DRAROVEL_LayerVector)linearPMarkLayer;
-                dest.Busy += Viewer_Busy;
+                dest.BusyEvent += Viewer_Busy;
 
                 sql = @"CREATE TABLE #segs (ID INT NOT NULL PRIMARY KEY);
 INSERT INTO #segs
@@ -1596,7 +1596,7 @@ DROP TABLE #segs;";
                 OnShapeCreatorStatusUpdated("saving Linear PMark shapes");
 
                 dest.SaveAll();
-                dest.Busy -= Viewer_Busy;
+                dest.BusyEvent -= Viewer_Busy;
             }
         }
 
@@ -1655,7 +1655,7 @@ DROP TABLE #segs;";
                     if (dt.Rows.Count == 0)
                         return;
 
-                    ((DRAROVEL_LayerVector)curveLayer.DRAROVELLayer).Busy += Viewer_Busy;
+                    ((DRAROVEL_LayerVector)curveLayer.DRAROVELLayer).BusyEvent += Viewer_Busy;
 
                     OnShapeCreatorStatusUpdated(logContext);
 
@@ -1706,7 +1706,7 @@ DROP TABLE #segs;";
                     OnShapeCreatorStatusUpdated("Saving single-segment shapes");
 
                     ((DRAROVEL_LayerVector)curveLayer.DRAROVELLayer).SaveAll();
-                    ((DRAROVEL_LayerVector)curveLayer.DRAROVELLayer).Busy -= Viewer_Busy;
+                    ((DRAROVEL_LayerVector)curveLayer.DRAROVELLayer).BusyEvent -= Viewer_Busy;
                 }
             }
             catch (Exception ex)
@@ -1756,7 +1756,7 @@ DROP TABLE #segs;";
                         SqlMapLayer.Load(CoreUtils.GlobalUserInfo.ConnectionInfo, SharedUtils.GetTatukLayerNameForLayer(RoadsoftLayerType.JALLETECCurve)))
                     {
                         var curveLayer = (DRAROVEL_LayerVector)jalletecCurveLayer;
-                        curveLayer.Busy += Viewer_Busy;
+                        curveLayer.BusyEvent += Viewer_Busy;
 
                         var oldval = 0;
                         var ctr = 0;
@@ -1843,7 +1843,7 @@ DROP TABLE #segs;";
                         OnShapeCreatorStatusUpdated("Saving multi-segment shapes");
 
                         curveLayer.SaveAll();
-                        curveLayer.Busy -= Viewer_Busy;
+                        curveLayer.BusyEvent -= Viewer_Busy;
                     }
                 }
             }
@@ -1879,7 +1879,7 @@ DROP TABLE #segs;";
 
                     var src = (DRAROVEL_LayerVector)fwSegLayer;
                     var dest = (DRAROVEL_LayerVector)pMarkLayer;
-                    dest.Busy += Viewer_Busy;
+                    dest.BusyEvent += Viewer_Busy;
 
                     var lastMp = -1d;
 
@@ -1894,7 +1894,7 @@ DROP TABLE #segs;";
                         while (leum.MoveNext())
                         {
                             var shp = (DRAROVEL_Shape)leum.Current;
-                            var uid = shp.Uid;
+                            var uid = (int)shp.Uid;
 
                             if (fwsegUIDs.Contains(uid))
                             {
@@ -1952,7 +1952,7 @@ DROP TABLE #segs;";
                     OnShapeCreatorStatusUpdated("saving Point PMark shapes");
 
                     dest.SaveAll();
-                    dest.Busy -= Viewer_Busy;
+                    dest.BusyEvent -= Viewer_Busy;
                 }
             }
         }
@@ -1982,7 +1982,7 @@ DROP TABLE #segs;";
 
                 var src = (DRAROVEL_LayerVector)fwSegLayer;
                 var dest = (DRAROVEL_LayerVector)sidewalkLayer;
-                dest.Busy += Viewer_Busy;
+                dest.BusyEvent += Viewer_Busy;
 
                 var fwsegUIDs = dt.AsEnumerable().Select(r => (int)r["UID"]).Distinct().ToList();
 
@@ -1991,7 +1991,7 @@ DROP TABLE #segs;";
                     while (leum.MoveNext())
                     {
                         var shp = (DRAROVEL_Shape)leum.Current;
-                        var uid = shp.Uid;
+                        var uid = (int)shp.Uid;
 
                         if (fwsegUIDs.Contains(uid))
                         {
@@ -2052,7 +2052,7 @@ DROP TABLE #segs;";
                 OnShapeCreatorStatusUpdated("saving sidewalk shapes");
 
                 dest.SaveAll();
-                dest.Busy -= Viewer_Busy;
+                dest.BusyEvent -= Viewer_Busy;
             }
         }
 
@@ -2126,7 +2126,7 @@ DROP TABLE #segs;";
 
                 var src = (DRAROVEL_LayerVector)fwSegLayer;
                 var dest = (DRAROVEL_LayerVector)supportLayer;
-                dest.Busy += Viewer_Busy;
+                dest.BusyEvent += Viewer_Busy;
 
                 var fwsegUIDs = dt.AsEnumerable().Select(r => (int)r["UID"]).Distinct().ToList();
 
@@ -2135,7 +2135,7 @@ DROP TABLE #segs;";
                     while (leum.MoveNext())
                     {
                         var shp = (DRAROVEL_Shape)leum.Current;
-                        var uid = shp.Uid;
+                        var uid = (int)shp.Uid;
 
                         if (fwsegUIDs.Contains(uid))
                         {
@@ -2212,7 +2212,7 @@ DROP TABLE #segs;";
                 OnShapeCreatorStatusUpdated("saving support shapes");
 
                 dest.SaveAll();
-                dest.Busy -= Viewer_Busy;
+                dest.BusyEvent -= Viewer_Busy;
             }
         }
 
@@ -2270,7 +2270,7 @@ ORDER BY shp.UID, t.MP";
 
                     var src = (DRAROVEL_LayerVector)fwSegLayer;
                     var dest = (DRAROVEL_LayerVector)trafficCountLayer;
-                    dest.Busy += Viewer_Busy;
+                    dest.BusyEvent += Viewer_Busy;
 
                     var fwsegUIDs = dt.AsEnumerable().Select(r => (int)r["UID"]).Distinct().ToList();
 
@@ -2279,7 +2279,7 @@ ORDER BY shp.UID, t.MP";
                         while (leum.MoveNext())
                         {
                             var shp = (DRAROVEL_Shape)leum.Current;
-                            var uid = shp.Uid;
+                            var uid = (int)shp.Uid;
 
                             if (fwsegUIDs.Contains(uid))
                             {
@@ -2338,7 +2338,7 @@ ORDER BY shp.UID, t.MP";
                     OnShapeCreatorStatusUpdated("saving traffic count shapes");
 
                     dest.SaveAll();
-                    dest.Busy -= Viewer_Busy;
+                    dest.BusyEvent -= Viewer_Busy;
                 }
             }
         }
@@ -2377,7 +2377,7 @@ ORDER BY shp.UID, t.MP";
 
                     var src = (DRAROVEL_LayerVector)fwSegLayer;
                     var dest = (DRAROVEL_LayerVector)trafficSignalLayer;
-                    dest.Busy += Viewer_Busy;
+                    dest.BusyEvent += Viewer_Busy;
 
                     var fwsegUIDs = dt.AsEnumerable().Select(r => (int)r["UID"]).Distinct().ToList();
 
@@ -2386,7 +2386,7 @@ ORDER BY shp.UID, t.MP";
                         while (leum.MoveNext())
                         {
                             var shp = (DRAROVEL_Shape)leum.Current;
-                            var uid = shp.Uid;
+                            var uid = (int)shp.Uid;
 
                             if (fwsegUIDs.Contains(uid))
                             {
@@ -2445,7 +2445,7 @@ ORDER BY shp.UID, t.MP";
                     OnShapeCreatorStatusUpdated("saving traffic signal shapes");
 
                     dest.SaveAll();
-                    dest.Busy -= Viewer_Busy;
+                    dest.BusyEvent -= Viewer_Busy;
                 }
             }
         }
@@ -3040,7 +3040,7 @@ WHERE c.CrashYear=@Year AND (Abs(c.MP - i.Mp)*5280 <= 500) AND ISNULL(c.ImportCo
             if (_e.EndPos <= 0)
                 return;
 
-            var pct = _e.Pos * 100 / _e.EndPos;
+            var pct = (int)(_e.Pos * 100 / _e.EndPos);
 
             OnShapeCreatorStatusUpdated(pct);
             Trace.WriteLine(string.Format("Saving Shapes...{0} of {1}: {2}%", _e.Pos, _e.EndPos, pct), typeof(ShapeCreator).Name);

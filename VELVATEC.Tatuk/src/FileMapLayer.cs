@@ -37,6 +37,19 @@ namespace VELVATEC.Tatuk
         public FileLayerFormat LayerFormat { get { return _LayerFormat; } }
 
         /// <summary>
+        /// The file's path, kept relative to the file's own folder.
+        /// </summary>
+        public DALRINOR.Common.PCL.RelativeFilePath.RelativeFilePath RelativePathInfo
+        {
+            get
+            {
+                var path = new DALRINOR.Common.PCL.RelativeFilePath.RelativeFilePath();
+                path.Repath(Path.GetDirectoryName(_Filename), _Filename, DALRINOR.Common.PCL.RelativeFilePath.PathType.Auto);
+                return path;
+            }
+        }
+
+        /// <summary>
         /// Opens the file as a layer.
         /// </summary>
         public static FileMapLayer Load(string filename)

@@ -256,6 +256,14 @@ namespace VELVATEC.Tatuk
         }
 
         /// <summary>
+        /// Loads a legend saved to a file. Lost: the legend file's format is not known.
+        /// </summary>
+        public virtual void Load(string path)
+        {
+            throw new NotSupportedException("LegendManager.Load(path) is lost: the legend file's format is not known.");
+        }
+
+        /// <summary>
         /// Saves the legend; where legends are stored is the caller's, so the base has none to save to.
         /// </summary>
         public virtual void Save()

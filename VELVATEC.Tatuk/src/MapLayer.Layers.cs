@@ -74,5 +74,32 @@ namespace VELVATEC.Tatuk
             }
             foreach (ThreadStart action in actions) action();
         }
+
+        /// <summary>
+        /// Deselects the shape; the viewer is redrawn only when <paramref name="updateViewer"/> is set.
+        /// </summary>
+        public void DeselectShape(int uid, bool updateViewer)
+        {
+            DRAROVEL_Shape shape = VectorLayer == null ? null : VectorLayer.GetShape(uid);
+            if (shape != null) shape.IsSelected = false;
+            if (_SelectedUIDs.Remove(uid)) OnSelectionChanged();
+            if (updateViewer) Update();
+        }
+
+        /// <summary>
+        /// Deselects the shapes, then redraws once.
+        /// </summary>
+        public void DeselectShapes(IEnumerable<int> uids)
+        {
+            bool changed = false;
+            foreach (int uid in uids)
+            {
+                DRAROVEL_Shape shape = VectorLayer == null ? null : VectorLayer.GetShape(uid);
+                if (shape != null) shape.IsSelected = false;
+                changed |= _SelectedUIDs.Remove(uid);
+            }
+            if (changed) OnSelectionChanged();
+            Update();
+        }
     }
 }

@@ -192,30 +192,30 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             // An all-zero extent means the viewer has not been sized yet. The pipe is still
             // recorded with an empty arrow list, so RepaintAllFlowIndicators redraws it once a
             // zoom supplies a real extent.
-            if (DRAROVELLayer.Viewer.VisibleExtent.XMin == 0 && DRAROVELLayer.Viewer.VisibleExtent.XMax == 0 &&
-                DRAROVELLayer.Viewer.VisibleExtent.YMin == 0 && DRAROVELLayer.Viewer.VisibleExtent.YMax == 0) { //the visible extent for the tatuk viewer is all 0
+            if (DRAROVELLayer.Viewer.Ref.VisibleExtent.XMin == 0 && DRAROVELLayer.Viewer.Ref.VisibleExtent.XMax == 0 &&
+                DRAROVELLayer.Viewer.Ref.VisibleExtent.YMin == 0 && DRAROVELLayer.Viewer.Ref.VisibleExtent.YMax == 0) { //the visible extent for the tatuk viewer is all 0
                 // Guarded because Dictionary.Add throws on a duplicate key; a second call for the
                 // same pipe before the viewer has an extent keeps the first direction and
                 // location.
-                if (!FlowShapeUIDs.ContainsKey(pipeShape.Uid)) {
-                    FlowShapeUIDs.Add(pipeShape.Uid, new List<int>());
-                    FlowShapeDirections.Add(pipeShape.Uid, flowDirection);
-                    FlowShapeStructureLocations.Add(pipeShape.Uid, structureLocation);
+                if (!FlowShapeUIDs.ContainsKey((int)pipeShape.Uid)) {
+                    FlowShapeUIDs.Add((int)pipeShape.Uid, new List<int>());
+                    FlowShapeDirections.Add((int)pipeShape.Uid, flowDirection);
+                    FlowShapeStructureLocations.Add((int)pipeShape.Uid, structureLocation);
                 }
                 return; //we cannot calculate screen points and get lengths from shape points to screen when the viewer doesn't have an extent
             }
             // Any arrows already drawn for this pipe are removed before drawing, so repainting
             // never stacks duplicates and the Add calls at the end cannot hit an existing key.
-            if (FlowShapeUIDs.ContainsKey(pipeShape.Uid)) {
-                foreach (int uid in FlowShapeUIDs[pipeShape.Uid]) {
+            if (FlowShapeUIDs.ContainsKey((int)pipeShape.Uid)) {
+                foreach (int uid in FlowShapeUIDs[(int)pipeShape.Uid]) {
                     DRAROVEL_Shape shape = FlowLayer.DRAROVELLayer.GetShape(uid);
                     shape.IsHidden = true;
                     FlowLayer.DRAROVELLayer.Delete(uid);
                     shape.Invalidate();
                 }
-                FlowShapeUIDs.Remove(pipeShape.Uid);
-                FlowShapeDirections.Remove(pipeShape.Uid);
-                FlowShapeStructureLocations.Remove(pipeShape.Uid);
+                FlowShapeUIDs.Remove((int)pipeShape.Uid);
+                FlowShapeDirections.Remove((int)pipeShape.Uid);
+                FlowShapeStructureLocations.Remove((int)pipeShape.Uid);
             }
 
             // A pipe with fewer than two points has no segment to place an arrow on, so it gets no
@@ -251,8 +251,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 while (isInlet ? boundIndex < pipeShape.GetNumPoints() - 1 : boundIndex > 0) {
                     DRAROVEL_Point p1 = pipeShape.GetPoint(0, boundIndex);
                     DRAROVEL_Point p2 = pipeShape.GetPoint(0, boundIndex + (isInlet ? 1 : -1));
-                    isValid &= (int) Math.Sqrt(Math.Pow(DRAROVELLayer.Viewer.MapToScreen(p2).X - DRAROVELLayer.Viewer.MapToScreen(p1).X, 2) +
-                               Math.Pow(DRAROVELLayer.Viewer.MapToScreen(p2).Y - DRAROVELLayer.Viewer.MapToScreen(p1).Y, 2)) >= (segmentLengthToArrowTip + 4 * arrowWidth);
+                    isValid &= (int) Math.Sqrt(Math.Pow(DRAROVELLayer.Viewer.Ref.MapToScreen(p2).X - DRAROVELLayer.Viewer.Ref.MapToScreen(p1).X, 2) +
+                               Math.Pow(DRAROVELLayer.Viewer.Ref.MapToScreen(p2).Y - DRAROVELLayer.Viewer.Ref.MapToScreen(p1).Y, 2)) >= (segmentLengthToArrowTip + 4 * arrowWidth);
                     boundIndex += isInlet ? 1 : -1;
                 }
                 
@@ -270,7 +270,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     // Arrows are built in screen pixels around the segment midpoint and converted
                     // back to map coordinates, so their size is fixed on screen and must be
                     // rebuilt whenever the zoom changes.
-                    Point midpoint = DRAROVELLayer.Viewer.MapToScreen(middle);
+                    Point midpoint = DRAROVELLayer.Viewer.Ref.MapToScreen(middle);
                     if (flowDirection == FlowDirectionLookupValue.Inlet.ID || flowDirection == FlowDirectionLookupValue.Outlet.ID) {
                         // Screen Y grows downward, so Y offsets are added where X offsets are
                         // subtracted; this puts the back point half an arrow behind the midpoint.
@@ -280,69 +280,69 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                         double smallAngle = Math.Asin(arrowWidth / arrowLength); //this is the small angle between a side and end of arrow
                         DRAROVEL_Shape shape = FlowLayer.DRAROVELLayer.CreateShape(DRAROVEL_ShapeType.Arc);
                         shape.AddPart();
-                        shape.AddPoint(DRAROVELLayer.Viewer.ScreenToMap(new Point((int) (backpoint.X - Math.Cos(angle + smallAngle) * arrowLength), (int) (backpoint.Y + Math.Sin(angle + smallAngle) * arrowLength))));
-                        shape.AddPoint(DRAROVELLayer.Viewer.ScreenToMap(backpoint));
-                        shape.AddPoint(DRAROVELLayer.Viewer.ScreenToMap(new Point((int) (backpoint.X - Math.Cos(angle - smallAngle) * arrowLength), (int) (backpoint.Y + Math.Sin(angle - smallAngle) * arrowLength))));
+                        shape.AddPoint(DRAROVELLayer.Viewer.Ref.ScreenToMap(new Point((int) (backpoint.X - Math.Cos(angle + smallAngle) * arrowLength), (int) (backpoint.Y + Math.Sin(angle + smallAngle) * arrowLength))));
+                        shape.AddPoint(DRAROVELLayer.Viewer.Ref.ScreenToMap(backpoint));
+                        shape.AddPoint(DRAROVELLayer.Viewer.Ref.ScreenToMap(new Point((int) (backpoint.X - Math.Cos(angle - smallAngle) * arrowLength), (int) (backpoint.Y + Math.Sin(angle - smallAngle) * arrowLength))));
                         shape.LocalParams = true;
                         shape.Params = pipeShape.IsSelected ? SelectedFlowParams : FlowParams;
                         shape.IsHidden = !isValid;
                         shape.Invalidate();
-                        shapes.Add(shape.Uid);
+                        shapes.Add((int)shape.Uid);
                     }
                     else {
                         // Any direction other than Inlet or Outlet is drawn as three parallel bars
                         // along the segment instead of an arrow head.
                         DRAROVEL_Shape shape = FlowLayer.DRAROVELLayer.CreateShape(DRAROVEL_ShapeType.Arc);
-                        shapes.Add(shape.Uid);
+                        shapes.Add((int)shape.Uid);
                         shape.AddPart();
                         Point point = midpoint;
                         point.X = (int) (midpoint.X - Math.Cos(angle) * segmentLengthToArrowTip - Math.Cos(angle - Math.PI / 2) * (arrowWidth - Math.Abs(FlowParams.Line.Width)));
                         point.Y = (int) (midpoint.Y + Math.Sin(angle) * segmentLengthToArrowTip + Math.Sin(angle - Math.PI / 2) * (arrowWidth - Math.Abs(FlowParams.Line.Width)));
-                        shape.AddPoint(DRAROVELLayer.Viewer.ScreenToMap(point));
+                        shape.AddPoint(DRAROVELLayer.Viewer.Ref.ScreenToMap(point));
                         point.X = (int) (midpoint.X - Math.Cos(angle + Math.PI) * segmentLengthToArrowTip - Math.Cos(angle - Math.PI / 2) * (arrowWidth - Math.Abs(FlowParams.Line.Width)));
                         point.Y = (int) (midpoint.Y + Math.Sin(angle + Math.PI) * segmentLengthToArrowTip + Math.Sin(angle - Math.PI / 2) * (arrowWidth - Math.Abs(FlowParams.Line.Width)));
-                        shape.AddPoint(DRAROVELLayer.Viewer.ScreenToMap(point));
+                        shape.AddPoint(DRAROVELLayer.Viewer.Ref.ScreenToMap(point));
                         shape.LocalParams = true;
                         shape.Params = pipeShape.IsSelected ? SelectedFlowParams : FlowParams;
                         shape.IsHidden = !isValid;
                         shape.Invalidate();
-                        shapes.Add(shape.Uid);
+                        shapes.Add((int)shape.Uid);
                         shape = FlowLayer.DRAROVELLayer.CreateShape(DRAROVEL_ShapeType.Arc);
-                        shapes.Add(shape.Uid);
+                        shapes.Add((int)shape.Uid);
                         shape.AddPart();
                         point.X = (int) (midpoint.X - Math.Cos(angle) * segmentLengthToArrowTip);
                         point.Y = (int) (midpoint.Y + Math.Sin(angle) * segmentLengthToArrowTip);
-                        shape.AddPoint(DRAROVELLayer.Viewer.ScreenToMap(point));
+                        shape.AddPoint(DRAROVELLayer.Viewer.Ref.ScreenToMap(point));
                         point.X = (int) (midpoint.X - Math.Cos(angle + Math.PI) * segmentLengthToArrowTip);
                         point.Y = (int) (midpoint.Y + Math.Sin(angle + Math.PI) * segmentLengthToArrowTip);
-                        shape.AddPoint(DRAROVELLayer.Viewer.ScreenToMap(point)); 
+                        shape.AddPoint(DRAROVELLayer.Viewer.Ref.ScreenToMap(point)); 
                         shape.LocalParams = true;
                         shape.Params = pipeShape.IsSelected ? SelectedFlowParams : FlowParams;
                         shape.IsHidden = !isValid;
                         shape.Invalidate();
-                        shapes.Add(shape.Uid);
+                        shapes.Add((int)shape.Uid);
                         shape = FlowLayer.DRAROVELLayer.CreateShape(DRAROVEL_ShapeType.Arc);
-                        shapes.Add(shape.Uid);
+                        shapes.Add((int)shape.Uid);
                         shape.AddPart();
                         point.X = (int) (midpoint.X - Math.Cos(angle) * segmentLengthToArrowTip - Math.Cos(angle + Math.PI / 2) * (arrowWidth - Math.Abs(FlowParams.Line.Width)));
                         point.Y = (int) (midpoint.Y + Math.Sin(angle) * segmentLengthToArrowTip + Math.Sin(angle + Math.PI / 2) * (arrowWidth - Math.Abs(FlowParams.Line.Width)));
-                        shape.AddPoint(DRAROVELLayer.Viewer.ScreenToMap(point));
+                        shape.AddPoint(DRAROVELLayer.Viewer.Ref.ScreenToMap(point));
                         point.X = (int) (midpoint.X - Math.Cos(angle + Math.PI) * segmentLengthToArrowTip - Math.Cos(angle + Math.PI / 2) * (arrowWidth - Math.Abs(FlowParams.Line.Width)));
                         point.Y = (int) (midpoint.Y + Math.Sin(angle + Math.PI) * segmentLengthToArrowTip + Math.Sin(angle + Math.PI / 2) * (arrowWidth - Math.Abs(FlowParams.Line.Width)));
-                        shape.AddPoint(DRAROVELLayer.Viewer.ScreenToMap(point));
+                        shape.AddPoint(DRAROVELLayer.Viewer.Ref.ScreenToMap(point));
                         shape.LocalParams = true;
                         shape.Params = pipeShape.IsSelected ? SelectedFlowParams : FlowParams;
                         shape.IsHidden = !isValid;
                         shape.Invalidate();
-                        shapes.Add(shape.Uid);
+                        shapes.Add((int)shape.Uid);
                     }
                     i1 += isInlet ? 1 : -1;
                 }
                 // Recorded only after drawing so the stored direction and structure location let
                 // RepaintAllFlowIndicators rebuild the same arrows after a zoom.
-                FlowShapeUIDs.Add(pipeShape.Uid, shapes);
-                FlowShapeDirections.Add(pipeShape.Uid, flowDirection);
-                FlowShapeStructureLocations.Add(pipeShape.Uid, structureLocation);
+                FlowShapeUIDs.Add((int)pipeShape.Uid, shapes);
+                FlowShapeDirections.Add((int)pipeShape.Uid, flowDirection);
+                FlowShapeStructureLocations.Add((int)pipeShape.Uid, structureLocation);
             }
         }
 
@@ -368,14 +368,14 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         {
             _ZoomUpdate = false;
             // The starting extent is captured so the first paint can be compared against it.
-            _PreviousExtent = (Extent) DRAROVELLayer.Viewer.VisibleExtent;
+            _PreviousExtent = (Extent) DRAROVELLayer.Viewer.Ref.VisibleExtent;
             FlowLayer.AddLayerToViewer(DRAROVELLayer.Viewer);
             // Moves the arrow layer by the number of viewer items so that it ends up at one end of
             // the layer order.
-            FlowLayer.DRAROVELLayer.Move(-(FlowLayer.DRAROVELLayer.Viewer.Items).Count);
+            FlowLayer.DRAROVELLayer.Move(-(FlowLayer.DRAROVELLayer.Viewer.Ref.Items).Count);
             Disposing += DrainagePipeMapLayer_Disposing;
             DRAROVELLayer.PaintLayer += PaintFlowLayer;
-            DRAROVELLayer.Viewer.ZoomChange += ZoomFlowLayer;
+            DRAROVELLayer.Viewer.Ref.ZoomChange += ZoomFlowLayer;
             PropertyChanged += UpdateFlowLayerVisibility;
             SelectionChanged += UpdateFlowShapeSelection;
             ShapeAddedOrEdited += CreateFlowIndicatorForNewShape;
@@ -414,7 +414,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             // When neither a zoom nor an extent change happened (a plain repaint or pan-free
             // refresh), every arrow is hidden first and only re-shown as its pipe is actually
             // drawn, so arrows never show for pipes the layer skipped.
-            if (!_ZoomUpdate && (Extent) DRAROVELLayer.Viewer.VisibleExtent == _PreviousExtent) {
+            if (!_ZoomUpdate && (Extent) DRAROVELLayer.Viewer.Ref.VisibleExtent == _PreviousExtent) {
                 DRAROVELLayer.PaintShape += PaintFlowShape;
                 foreach (int pipeUID in FlowShapeUIDs.Keys.ToList()) {
                     foreach (int uid in FlowShapeUIDs[pipeUID]) {
@@ -434,7 +434,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             }
             // Stored after every paint so the next paint can tell whether the extent moved since
             // this one.
-            _PreviousExtent = (Extent) DRAROVELLayer.Viewer.VisibleExtent;
+            _PreviousExtent = (Extent) DRAROVELLayer.Viewer.Ref.VisibleExtent;
             DRAROVELLayer.PaintLayer += PaintFlowLayer;
         }
 
