@@ -321,7 +321,7 @@ WHEN NOT MATCHED BY TARGET
 				selectionExtent = viewExtent;
 			}
 
-			TatukUtils.BufferExtent( ref selectionExtent, bufferSize, bufferUnits, this.DRAROVELLayer.Viewer );
+			TatukUtils.BufferExtent( ref selectionExtent, bufferSize, bufferUnits, this.DRAROVELLayer.Viewer.Ref );
 			return selectionExtent;
 		}
 		public override int GetUIDForID(String assetID) {

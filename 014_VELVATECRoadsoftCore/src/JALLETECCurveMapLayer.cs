@@ -290,14 +290,14 @@ namespace VELVATEC.Roadsoft.Core
                     bool wasLocked;
 
                     //check extent for jalletec curve shapes to select
-                    foreach (var shape in layer.Loop(selExtent))
+                    foreach (DRAROVEL_Shape shape in layer.Loop(selExtent))
                     {
                         // Containment is tested against the original viewer-space extent; hidden
                         // shapes are excluded.
-                        if (shape.IsInsideExtent(extent) && IsShapeConditionallyVisible(shape))
+                        if (shape.IsInsideExtent(extent, DRAROVEL_InsideType.Full) && IsShapeConditionallyVisible(shape))
                         {
                             shapesInExtent.Add(shape.CreateCopy());
-                            uids.Add(shape.Uid);
+                            uids.Add((int)shape.Uid);
                         }
                     }
 
@@ -342,9 +342,9 @@ namespace VELVATEC.Roadsoft.Core
 
                             // Only UIDs returned by the procedure are selected, searched within
                             // its tighter extent.
-                            foreach (var shape in layer.Loop(procExtent))
+                            foreach (DRAROVEL_Shape shape in layer.Loop(procExtent))
                             {
-                                if (uidHash.Contains(shape.Uid))
+                                if (uidHash.Contains((int)shape.Uid))
                                 {
                                     shapesInExtent.Add(shape.CreateCopy());
                                 }

@@ -366,7 +366,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
             var trueSelection = false;
             // Without an attribute filter, the base selection is used, and each selected UID gets
             // an empty tooltip.
-            if (SelectByAttribute == SelectLMarkByAttributeType.None)
+            if (SelectByAttribute == SelectLMarkByAttributeType.LinearSegment)
             {
                 var returnVal = base.SelectShapes(extent, selectionMode);
                 SelectByTooltips = base.SelectedUIDs.ToDictionary(k => k, v => String.Empty);

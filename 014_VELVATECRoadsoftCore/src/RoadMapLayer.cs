@@ -280,7 +280,7 @@ namespace VELVATEC.Roadsoft.Core {
       public override bool SelectShapes(Extent extent, MapSelectionMode selectionMode) {
          bool selectionChanged = false;
 
-         if (this.SelectByAttribute == SelectRoadByAttributeType.NoSelect) {
+         if (this.SelectByAttribute == SelectRoadByAttributeType.RoadSegment) {
             bool retVal = base.SelectShapes(extent, selectionMode);
             // Plain selection has no attribute text, so every selected UID gets an empty tooltip.
             // This keeps SelectByTooltips in step with the selection.
@@ -297,7 +297,7 @@ namespace VELVATEC.Roadsoft.Core {
              (vectorLayer.CS.EPSG != vectorLayer.Viewer.Ref.CS.EPSG))
             queryExtent = (Extent)vectorLayer.CS.ExtentFromCS(vectorLayer.Viewer.Ref.CS, extent);
 
-         using (new HushHelper(MapLayer.SelectionInfoHushSync))
+         using (new HushHelper(SelectionInfoHushSync))
          using (new HushHelper(this.SelectedUIDs)) {
             var computedSelection = new List<DRAROVEL_Shape>();
             var uids = new List<int>();

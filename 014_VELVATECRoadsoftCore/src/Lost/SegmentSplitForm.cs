@@ -22,5 +22,36 @@ namespace VELVATEC.Roadsoft.Shared
         {
             throw new NotSupportedException("SegmentSplitForm.SplitSegment is lost: the split dialog is not in this repository.");
         }
+
+        /// <summary>
+        /// Shows the dialog for moving the split point shared by two adjacent segments; true when the
+        /// user confirmed, with the two reshaped segments and the new mile point. Lost.
+        /// </summary>
+        public static bool AdjustSplit(List<DRAROVEL_Shape> segmentsToAdjust, int segment1ID, int segment2ID, double bmp, double emp, double originalSplitPoint,
+            int forRate, int totalMiles, IEnumerable<MapLayer> mapLayersToDisplay, Dictionary<DRAROVEL_Shape, int> intersectingShapes, Form hostingForm,
+            out DRAROVEL_ShapeArc shape1, out DRAROVEL_ShapeArc shape2, out double adjustMP)
+        {
+            throw new NotSupportedException("SegmentSplitForm.AdjustSplit is lost: the split dialog is not in this repository.");
+        }
+
+        /// <summary>
+        /// Like <see cref="AdjustSplit"/>, with the split point measured from a reference point. Lost.
+        /// </summary>
+        public static bool AdjustSplitWithReference(List<DRAROVEL_Shape> segmentsToAdjust, int segment1ID, int segment2ID, double bmp, double emp, double originalSplitPoint,
+            double referenceMP, int prno, MapLayer fwsegMapLayer, IEnumerable<MapLayer> mapLayersToDisplay, Dictionary<DRAROVEL_Shape, int> intersectingShapes, Form hostingForm, bool isFeet,
+            ref DRAROVEL_ShapeArc shape1, ref DRAROVEL_ShapeArc shape2, ref double newSplitMP, ref double referenceMilepoint, ref bool refIsFeet)
+        {
+            throw new NotSupportedException("SegmentSplitForm.AdjustSplitWithReference is lost: the split dialog is not in this repository.");
+        }
+
+        /// <summary>
+        /// Like <see cref="SplitSegment"/>, with the split point measured from a reference point. Lost.
+        /// </summary>
+        public static bool SplitSegmentWithReference(DRAROVEL_ShapeArc shapeToBeSplit, int segmentID, double bmp, double emp, double referenceMP,
+            int prno, MapLayer fwsegMapLayer, IEnumerable<MapLayer> mapLayersToDisplay, Dictionary<DRAROVEL_Shape, int> intersectingShapes, Form hostingForm, bool isFeet,
+            ref DRAROVEL_ShapeArc shape1, ref DRAROVEL_ShapeArc shape2, ref string referenceLeftPath, ref double newSplitMP, ref double referenceMilepoint, ref bool refIsFeet)
+        {
+            throw new NotSupportedException("SegmentSplitForm.SplitSegmentWithReference is lost: the split dialog is not in this repository.");
+        }
     }
 }

@@ -9,7 +9,7 @@ namespace VELVATEC.Common.DB
     /// script of one, and dropping one. Names may carry their schema ("[roadsoft].[DBVersionInfo]"); they go
     /// to the server as parameters.
     /// </summary>
-    public static class CommonDBUtils
+    public static partial class CommonDBUtils
     {
         private const string ExistsSql = "SELECT CASE WHEN OBJECT_ID(@Name) IS NOT NULL AND OBJECTPROPERTY(OBJECT_ID(@Name), @Property) = 1 THEN 1 ELSE 0 END";
 

@@ -6,7 +6,7 @@ namespace VELVATEC.Tatuk.Linq
     /// <summary>
     /// Typed reading of a shape's attribute fields.
     /// </summary>
-    public static class ShapeExtensions
+    public static partial class LinqExtensionMethods
     {
         /// <summary>
         /// The field's value as <typeparamref name="T"/>; default(T) when the field holds null.

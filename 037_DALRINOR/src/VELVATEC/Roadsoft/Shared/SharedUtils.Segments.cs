@@ -1,0 +1,23 @@
+namespace VELVATEC.Roadsoft.Shared
+{
+    public static partial class SharedUtils
+    {
+        /// <summary>
+        /// Where a mile point lies between a segment's beginning and end mile points, as a fraction of
+        /// the segment (BMP 2.0, EMP 4.0, mile point 2.5 give 0.25).
+        /// </summary>
+        public static double PercentOfSegment(double bmp, double emp, double mp)
+        {
+            return (mp - bmp) / (emp - bmp);
+        }
+
+        /// <summary>
+        /// Splits the road segment at the mile point in the database; the new segment's ID, or 0 when
+        /// the split failed. Lost: the procedure it runs is not known.
+        /// </summary>
+        public static int SplitSegment(DALRINOR.Common.DB.PCL.IDBConnectionProvider connection, int segmentID, double splitMP, string newFWSegmentSID)
+        {
+            throw new System.NotSupportedException("SharedUtils.SplitSegment is lost: the procedure that splits a road segment is not known.");
+        }
+    }
+}
