@@ -161,7 +161,7 @@ namespace VELVATEC.Roadsoft.Core
             // A dialog taller than the screen's working area is cut to 90 percent of that height.
             if (this.Height > workingArea)
             {
-                this.Height = Convert.ToInt32(workingArea * 0.9);
+                this.Height = System.Convert.ToInt32(workingArea * 0.9);
             }
 
             // From January to June the current year is excluded from rating history by default.

@@ -268,10 +268,10 @@ namespace VELVATEC.Roadsoft.Core
                 Browser.CoreWebView2.SourceChanged += BrowserMapLocationChanged;
 
                 //Unattach View Manager manipulators for StreetView
-                _ViewManager.CurrentView.Viewer.VisibleExtentChange -= StreetViewChanged;
+                _ViewManager.CurrentView.Viewer.VisibleExtentChangeEvent -= StreetViewChanged;
                 _ViewManager.CurrentView.Viewer.AfterVisibleExtentChanged += ViewChangedRS;
                 _ViewManager.CurrentView.Viewer.MouseClick += RSMapFocused;
-                _ViewManager.CurrentView.Viewer.ZoomChange += RSMapFocused;
+                _ViewManager.CurrentView.Viewer.ZoomChangeEvent += RSMapFocused;
                 // Only the BrowserMap state makes BrowserMapLocationChanged react. The reload
                 // below rebuilds the URL from the main map's centre instead of the street-view
                 // point.
@@ -445,7 +445,7 @@ namespace VELVATEC.Roadsoft.Core
                 if (StreetViewForm != null)
                 {
                     StreetViewForm.GoogleMaps = null;
-                    _ViewManager.CurrentView.Viewer.VisibleExtentChange -= StreetViewChanged;
+                    _ViewManager.CurrentView.Viewer.VisibleExtentChangeEvent -= StreetViewChanged;
                     StreetViewForm.FormClosed -= StreetViewClosed;
                 }
             }
@@ -511,7 +511,7 @@ namespace VELVATEC.Roadsoft.Core
                 Browser.CoreWebView2.SourceChanged += BrowserMapLocationChanged;
                 _ViewManager.CurrentView.Viewer.AfterVisibleExtentChanged += ViewChangedRS;
                 _ViewManager.CurrentView.Viewer.MouseClick += RSMapFocused;
-                _ViewManager.CurrentView.Viewer.ZoomChange += RSMapFocused;
+                _ViewManager.CurrentView.Viewer.ZoomChangeEvent += RSMapFocused;
             }
 
             ShowMap();
@@ -562,7 +562,7 @@ namespace VELVATEC.Roadsoft.Core
             DrawLabel.Paint += PaintCurrentLocation;
 
             //Add Event Handlers
-            _ViewManager.CurrentView.Viewer.VisibleExtentChange += StreetViewChanged;
+            _ViewManager.CurrentView.Viewer.VisibleExtentChangeEvent += StreetViewChanged;
             StreetViewForm.FormClosed += StreetViewClosed;
             Browser.CoreWebView2.SourceChanged += CheckArrowLocationAccuracy;
 
@@ -570,7 +570,7 @@ namespace VELVATEC.Roadsoft.Core
             Browser.CoreWebView2.SourceChanged -= BrowserMapLocationChanged;
             _ViewManager.CurrentView.Viewer.AfterVisibleExtentChanged -= ViewChangedRS;
             _ViewManager.CurrentView.Viewer.MouseClick -= RSMapFocused;
-            _ViewManager.CurrentView.Viewer.ZoomChange -= RSMapFocused;
+            _ViewManager.CurrentView.Viewer.ZoomChangeEvent -= RSMapFocused;
 
 
             //Repaint the form

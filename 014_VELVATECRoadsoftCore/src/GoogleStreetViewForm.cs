@@ -132,7 +132,7 @@ namespace VELVATEC.Roadsoft.Core
             // The heading is zero until a Street View URL supplies one.
             OrientationDegree = 0;
             // These handlers are removed again in IsClosed.
-            _ViewManager.CurrentView.Viewer.ZoomChange += RecenterOnZoom;
+            _ViewManager.CurrentView.Viewer.ZoomChangeEvent += RecenterOnZoom;
             _ViewManager.CurrentView.Viewer.AfterPaint += DrawCurrentLocation;
             Browser.CoreWebView2.SourceChanged += GoogleStreetViewChanged;
             UpdateUrl(coord);
@@ -311,7 +311,7 @@ namespace VELVATEC.Roadsoft.Core
         {
             this.DoOnUIThread(delegate
             {
-                _ViewManager.CurrentView.Viewer.ZoomChange -= RecenterOnZoom;
+                _ViewManager.CurrentView.Viewer.ZoomChangeEvent -= RecenterOnZoom;
                 // Unhooking the paint handler before the refresh means the redraw no longer draws
                 // the marker.
                 _ViewManager.CurrentView.Viewer.AfterPaint -= DrawCurrentLocation;

@@ -316,7 +316,7 @@ namespace VELVATEC.Roadsoft.Core
                     // redraw, so only the new annotation appears selected.
                     ViewManager.CurrentView.ActiveLayer.ClearSelections(false);
 
-                    ViewManager.CurrentView.ActiveLayer.SelectShape(newShape.Uid);
+                    ViewManager.CurrentView.ActiveLayer.SelectShape((int)newShape.Uid);
 
                     ViewManager.CurrentView.ActiveLayer.Update();
                     // finally, show the Map Annotation module...show all Map Annotation objects (already active)...show selected

@@ -222,10 +222,10 @@ namespace VELVATEC.Roadsoft.Core
             TPR pr = new TPR((Int32)row["PRNo"]);
             Int32 fwSegID = (Int32)row["FWSegID"];
             String mpStr = row["PtID"].ToSafeString();
-            Decimal rel = Convert.ToDecimal(row["RefMiles"]);
-            Decimal atMP = Convert.ToDecimal(row["MP"]);
-            Decimal bMP = Convert.ToDecimal(row["BMP"]);
-            Decimal eMP = Convert.ToDecimal(row["EMP"]);
+            Decimal rel = System.Convert.ToDecimal(row["RefMiles"]);
+            Decimal atMP = System.Convert.ToDecimal(row["MP"]);
+            Decimal bMP = System.Convert.ToDecimal(row["BMP"]);
+            Decimal eMP = System.Convert.ToDecimal(row["EMP"]);
             String bpt = row["BPT"].ToSafeString();
             String ept = row["EPT"].ToSafeString();
 

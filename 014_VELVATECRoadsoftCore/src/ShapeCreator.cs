@@ -2928,11 +2928,11 @@ UPDATE dbo.Crash SET TSC=99 WHERE TSC=0;";
                                 {
                                     if (!ary[icol].Trim()
                                                   .IsNullOrEmpty())
-                                        dr[icol] = Convert.ChangeType(ary[icol].Trim(), dt.Columns[icol].DataType);
+                                        dr[icol] = System.Convert.ChangeType(ary[icol].Trim(), dt.Columns[icol].DataType);
                                 }
                                 else
                                 {
-                                    dr[icol] = Convert.ChangeType(ary[icol], dt.Columns[icol].DataType);
+                                    dr[icol] = System.Convert.ChangeType(ary[icol], dt.Columns[icol].DataType);
                                 }
                             }
 

@@ -101,5 +101,13 @@ namespace VELVATEC.Tatuk
             if (changed) OnSelectionChanged();
             Update();
         }
+
+        /// <summary>
+        /// Selects the shape of that UID, clearing the selection first when asked.
+        /// </summary>
+        public void SelectShape(int uid, bool clearFirst)
+        {
+            SelectShape(GetShape(uid), clearFirst);
+        }
     }
 }

@@ -77,8 +77,8 @@ namespace VELVATEC.Roadsoft.Core.Forms
 
             // Sizes the form to 60% of that area. For example, a working area 1920 wide by 1040
             // high gives 1152 by 624.
-            this.Height = Convert.ToInt32(screenHeight * 0.6);
-            this.Width = Convert.ToInt32(screenWidth * 0.6);
+            this.Height = System.Convert.ToInt32(screenHeight * 0.6);
+            this.Width = System.Convert.ToInt32(screenWidth * 0.6);
             
             // The handler is named Form_Shown but is attached to Load, so the grid is filled
             // before the form first appears.

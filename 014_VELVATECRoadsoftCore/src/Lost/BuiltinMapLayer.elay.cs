@@ -33,7 +33,7 @@ namespace VELVATEC.Roadsoft.Core
         /// The other shapes of this layer lying within <paramref name="distance"/> (layer units) of
         /// the shape, each with the integer value of its field <paramref name="fieldName"/>.
         /// </summary>
-        protected Dictionary<DRAROVEL_Shape, int> GetIntersectingShapes(DRAROVEL_Shape shape, double distance, string fieldName)
+        public Dictionary<DRAROVEL_Shape, int> GetIntersectingShapes(DRAROVEL_Shape shape, double distance, string fieldName)
         {
             Dictionary<DRAROVEL_Shape, int> result = new Dictionary<DRAROVEL_Shape, int>();
             DRAROVEL_Extent extent = shape.Extent;

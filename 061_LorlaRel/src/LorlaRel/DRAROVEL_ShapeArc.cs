@@ -16,7 +16,7 @@ namespace LorlaRel
         /// <summary>
         ///   Shape for arc elements (lines).
         /// </summary>
-        public class DRAROVEL_ShapeArc : DRAROVEL_Shape
+        public partial class DRAROVEL_ShapeArc : DRAROVEL_Shape
         {
             #region private
 

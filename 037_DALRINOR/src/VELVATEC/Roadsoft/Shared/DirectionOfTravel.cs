@@ -1,0 +1,15 @@
+namespace VELVATEC.Roadsoft.Shared
+{
+    /// <summary>
+    /// Which way a piece runs along its framework segment, as stored (1, 0, -1): with the segment's
+    /// mile points, not yet known, or against them.
+    /// </summary>
+    public enum DirectionOfTravel
+    {
+        Reverse = -1,
+        Backward = Reverse,
+        Unchecked = 0,
+        None = Unchecked,
+        Forward = 1
+    }
+}
