@@ -121,7 +121,7 @@ namespace VELVATEC.Roadsoft.Core
             Object[] arguments = { "@PhotologID", this.PhotologModuleInfo.ID, "@ShapeID", shapeID };
 
             ReferencedPoint refPoint = null;
-            using (DataTable refPtTable = ((VELVATEC.Common.DB.DALUtils.DAL)VELVATEC.Common.DB.DALUtils.Procs).GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "PL_ReferencedPoint_R", arguments))
+            using (DataTable refPtTable = VELVATEC.Common.DB.DALUtils.DAL.Procs.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "PL_ReferencedPoint_R", arguments))
             {
                 refPoint = ProcessReferencedPointTable(refPtTable);
             }
@@ -139,7 +139,7 @@ namespace VELVATEC.Roadsoft.Core
             Object[] arguments = { "@PhotologID", this.PhotologModuleInfo.ID, "@SessionID", sessionID };
             String columnName = this.PhotologModuleInfo.TTKPhotoFieldName;
 
-            using (DataTable allPLsTbl = ((VELVATEC.Common.DB.DALUtils.DAL)VELVATEC.Common.DB.DALUtils.Procs).GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, PhotologModuleInfo.PLsFromRoadSelProcName, arguments))
+            using (DataTable allPLsTbl = VELVATEC.Common.DB.DALUtils.DAL.Procs.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, PhotologModuleInfo.PLsFromRoadSelProcName, arguments))
             {
                 foreach (DataRow row in allPLsTbl.Rows)
                 {

@@ -13,8 +13,6 @@ namespace DALRINOR.Common.Extensions.PCL
 	/// </summary>
 	public static class ObjectExtensions
 	{
-		public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
-
 		/// <summary>The exception's type and message, then those of each inner exception, one a line.</summary>
 		public static string ToHumanReadableString(this Exception exception)
 		{

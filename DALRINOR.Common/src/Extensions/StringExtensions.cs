@@ -7,6 +7,8 @@ namespace DALRINOR.Common.Extensions.PCL
 	/// </summary>
 	public static class StringExtensions
 	{
+		public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
+
 		/// <summary>
 		/// Whether two strings are equal, case ignored (ordinal); two nulls are equal, a null and a string are not.
 		/// </summary>

@@ -19,5 +19,20 @@ namespace VELVATEC.Roadsoft.Shared
         {
             throw new System.NotSupportedException("SharedUtils.SplitSegment is lost: the procedure that splits a road segment is not known.");
         }
+
+        /// <summary>
+        /// Deletes every file and subfolder in the folder, keeping the folder; a folder that does not
+        /// exist is left so.
+        /// </summary>
+        public static void EmptyFolder(string folder)
+        {
+            var directory = new System.IO.DirectoryInfo(folder);
+            if (!directory.Exists)
+                return;
+            foreach (System.IO.FileInfo file in directory.GetFiles())
+                file.Delete();
+            foreach (System.IO.DirectoryInfo subfolder in directory.GetDirectories())
+                subfolder.Delete(true);
+        }
     }
 }
