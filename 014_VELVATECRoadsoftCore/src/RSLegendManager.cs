@@ -70,7 +70,7 @@ namespace VELVATEC.Roadsoft.Core
             if (builtInLegendField == null)
                 return null;
 
-            LegendValueList legendValueList = mapLayer.GetLegendFieldValueList(builtInLegendField);
+            var legendValueList = mapLayer.GetLegendFieldValueList(builtInLegendField);
 
             legendItems = new RSLegendManager(mapLayer.VectorTypes);
 
@@ -1183,7 +1183,7 @@ namespace VELVATEC.Roadsoft.Core
                     insertCommand.AddParameter("@MinVisibleScale", DbType.Double, 0, "MinVisibleScale");
                     insertCommand.AddParameter("@MaxVisibleScale", DbType.Double, 0, "MaxVisibleScale");
                     
-                    using (DbDataAdapter itemsAdapter = ((SqlServerConnectionInfo)CoreUtils.GlobalUserInfo.ConnectionInfo).CreateDataAdapter())
+                    using (DbDataAdapter itemsAdapter = ((DALRINOR.Entity.Storage.TSQL.SqlServerConnectionInfo)CoreUtils.GlobalUserInfo.ConnectionInfo).CreateDataAdapter())
                     {
                         itemsAdapter.SelectCommand = selectCommand;
                         itemsAdapter.InsertCommand = insertCommand;
@@ -1230,7 +1230,7 @@ namespace VELVATEC.Roadsoft.Core
                                 itemRow["MinValue"] = itemParms.Query.MinValue.Value;
                                 if (itemParms.Query.MaxValue != null)
                                     itemRow["MaxValue"] = itemParms.Query.MaxValue.Value;
-                                itemRow["Label"] = itemParms.Query.MinValue.ValueDescription;
+                                itemRow["Label"] = itemParms.Query.MinValue.Description;
 
                                 itemRow["MinVisibleScale"] = itemParms.MinVisibleScale;
                                 itemRow["MaxVisibleScale"] = itemParms.MaxVisibleScale;

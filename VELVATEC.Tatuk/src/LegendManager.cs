@@ -11,7 +11,7 @@ namespace VELVATEC.Tatuk
     public class LegendManager : BindingList<VectorLayerLegendParameters>, INotifyPropertyChanged, IDisposable
     {
         private readonly VectorType _LayerVectorType;
-        private readonly MapLayer _MapLayer;
+        private MapLayer _MapLayer;
         private readonly LabelParameters _Labels = new LabelParameters();
         private string _Name = string.Empty;
         private string _SavedLegendPath = string.Empty;
@@ -65,6 +65,14 @@ namespace VELVATEC.Tatuk
 
         protected virtual void OnLoaded() { Raise(Loaded); }
 
+        /// <summary>
+        /// Tells the listeners the legend named <paramref name="name"/> was loaded by its own store.
+        /// </summary>
+        protected virtual void OnLoaded(string name)
+        {
+            OnLoaded();
+        }
+
         protected virtual void OnCleared() { Raise(Cleared); }
 
         private void Raise(EventHandler handler)
@@ -78,6 +86,14 @@ namespace VELVATEC.Tatuk
         /// The layer the legend draws; null for an unbound legend.
         /// </summary>
         public MapLayer MapLayer { get { return _MapLayer; } }
+
+        /// <summary>
+        /// Detaches the legend from its layer, so changes to it no longer reach the layer.
+        /// </summary>
+        public void UnbindFromMapLayer()
+        {
+            _MapLayer = null;
+        }
 
         public string Name
         {

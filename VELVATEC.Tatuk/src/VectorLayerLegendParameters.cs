@@ -30,6 +30,12 @@ namespace VELVATEC.Tatuk
 
         public bool Visible { get; set; }
 
+        /// <summary>
+        /// Kept out of the legend the user sees (an item the layer draws by itself, such as a
+        /// conditional-visibility class); it is still drawn.
+        /// </summary>
+        public bool Hidden { get; set; }
+
         public double MinVisibleScale { get; set; }
 
         public double MaxVisibleScale { get; set; }

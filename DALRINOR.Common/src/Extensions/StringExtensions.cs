@@ -9,6 +9,10 @@ namespace DALRINOR.Common.Extensions.PCL
 	{
 		public static bool IsNullOrEmpty(this string value) => string.IsNullOrEmpty(value);
 
+		/// <summary>Replaces each occurrence of <paramref name="oldValue"/>, case ignored, with <paramref name="newValue"/> taken literally.</summary>
+		public static string ReplaceCaseInsensitive(this string value, string oldValue, string newValue) =>
+			System.Text.RegularExpressions.Regex.Replace(value, System.Text.RegularExpressions.Regex.Escape(oldValue), (newValue ?? string.Empty).Replace("$", "$$"), System.Text.RegularExpressions.RegexOptions.IgnoreCase);
+
 		/// <summary>
 		/// Whether two strings are equal, case ignored (ordinal); two nulls are equal, a null and a string are not.
 		/// </summary>
