@@ -147,7 +147,7 @@ namespace VELVATEC.Roadsoft.Core
                   DALUtils.Inline.ExecuteNonQuery(transaction, "DELETE FROM dbo.Legend WHERE ID=@ID", "@ID", id);
                   //Set LegendID to 0 (default built-in legend) to avoid having legend with nonexistent id in layer rendering table.
                   DALUtils.Inline.ExecuteNonQuery(transaction, "UPDATE dbo.VIEW_LayerRendering SET LegendID=0 WHERE LegendID=@ID", "@ID", id);
-              });
+              }, CoreUtils.GlobalUserInfo.ConnectionInfo);
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace VELVATEC.Roadsoft.Core
                     int? retVal = (int?)DALUtils.Procs.GetScalar(transaction, "LEGEND_GetIDForName", paramArray);
                     legendID = retVal ?? DEFAULT_LEGENDID;
                 }
-            );
+            , CoreUtils.GlobalUserInfo.ConnectionInfo);
 
             return legendID;
         }
@@ -222,7 +222,7 @@ namespace VELVATEC.Roadsoft.Core
                         }
                     }
                 }
-            );
+            , CoreUtils.GlobalUserInfo.ConnectionInfo);
             return legends;
         }
 #endregion Static Methods
@@ -1139,7 +1139,7 @@ namespace VELVATEC.Roadsoft.Core
                     this.ID = id;
                     this.Name = name;
                 }
-            );
+            , CoreUtils.GlobalUserInfo.ConnectionInfo);
 
             this.OnAltSave(name);
         }

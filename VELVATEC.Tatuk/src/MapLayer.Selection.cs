@@ -54,6 +54,7 @@ namespace VELVATEC.Tatuk
                 }
                 return _SelectionInfoDataTable;
             }
+            protected set { _SelectionInfoDataTable = value; }
         }
 
         /// <summary>

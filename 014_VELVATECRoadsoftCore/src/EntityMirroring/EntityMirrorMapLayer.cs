@@ -458,7 +458,7 @@ WHERE sel.UserSessionID=@SessionID AND sel.LayerID=@RSLayerType AND shp.UID IS N
                 DataRow newRow = SelectionInfoDataTable.NewRow();
                 newRow.ItemArray = row.ItemArray;
 
-                ((System.Windows.Forms.Control) DRAROVELLayer.Viewer).FindForm().DoOnUIThread(() => SelectionInfoDataTable.Rows.Add(newRow), true);
+                ((System.Windows.Forms.Control) DRAROVELLayer.Viewer.Ref).FindForm().DoOnUIThread(() => SelectionInfoDataTable.Rows.Add(newRow), true);
 
                 // Adding stops once the row count reaches the limit, unless the limit is
                 // ALL_SELECTION_INFO_RECORDS. Rows that are already in the table count toward the
