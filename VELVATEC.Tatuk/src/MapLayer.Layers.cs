@@ -109,5 +109,15 @@ namespace VELVATEC.Tatuk
         {
             SelectShape(GetShape(uid), clearFirst);
         }
+
+        /// <summary>
+        /// Has the viewer redraw the area of the shape; nothing when the layer is not on a viewer.
+        /// </summary>
+        public void InvalidateShape(int uid)
+        {
+            if (_Viewer == null || VectorLayer == null) return;
+            DRAROVEL_Shape shape = VectorLayer.GetShape(uid);
+            if (shape != null) _Viewer.InvalidateExtent(shape.ProjectedExtent);
+        }
     }
 }

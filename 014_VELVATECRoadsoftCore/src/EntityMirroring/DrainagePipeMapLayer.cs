@@ -369,12 +369,12 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             _ZoomUpdate = false;
             // The starting extent is captured so the first paint can be compared against it.
             _PreviousExtent = (Extent) DRAROVELLayer.Viewer.Ref.VisibleExtent;
-            FlowLayer.AddLayerToViewer(DRAROVELLayer.Viewer);
+            FlowLayer.AddLayerToViewer(DRAROVELLayer.Viewer.Ref);
             // Moves the arrow layer by the number of viewer items so that it ends up at one end of
             // the layer order.
             FlowLayer.DRAROVELLayer.Move(-(FlowLayer.DRAROVELLayer.Viewer.Ref.Items).Count);
             Disposing += DrainagePipeMapLayer_Disposing;
-            DRAROVELLayer.PaintLayer += PaintFlowLayer;
+            DRAROVELLayer.PaintLayerEvent += PaintFlowLayer;
             DRAROVELLayer.Viewer.Ref.ZoomChangeEvent += ZoomFlowLayer;
             PropertyChanged += UpdateFlowLayerVisibility;
             SelectionChanged += UpdateFlowShapeSelection;
@@ -406,23 +406,23 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             }
         }
 
-        private void PaintFlowLayer(object sender, DRAROVEL_PaintLayerEventArgs e)
+        private void PaintFlowLayer(object sender, DRAROVEL_LayerEventArgs e)
         {
             // The handler unhooks itself while painting and re-hooks at the end, so the nested
             // e.Layer.Paint() call cannot re-enter it.
-            DRAROVELLayer.PaintLayer -= PaintFlowLayer;
+            DRAROVELLayer.PaintLayerEvent -= PaintFlowLayer;
             // When neither a zoom nor an extent change happened (a plain repaint or pan-free
             // refresh), every arrow is hidden first and only re-shown as its pipe is actually
             // drawn, so arrows never show for pipes the layer skipped.
             if (!_ZoomUpdate && (Extent) DRAROVELLayer.Viewer.Ref.VisibleExtent == _PreviousExtent) {
-                DRAROVELLayer.PaintShape += PaintFlowShape;
+                DRAROVELLayer.PaintShapeEvent += PaintFlowShape;
                 foreach (int pipeUID in FlowShapeUIDs.Keys.ToList()) {
                     foreach (int uid in FlowShapeUIDs[pipeUID]) {
                         FlowLayer.DRAROVELLayer.GetShape(uid).IsHidden = true;
                     }
                 }
                 e.Layer.Paint();
-                DRAROVELLayer.PaintShape -= PaintFlowShape;
+                DRAROVELLayer.PaintShapeEvent -= PaintFlowShape;
             }
             else {
                 e.Layer.Paint();
@@ -435,23 +435,23 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             // Stored after every paint so the next paint can tell whether the extent moved since
             // this one.
             _PreviousExtent = (Extent) DRAROVELLayer.Viewer.Ref.VisibleExtent;
-            DRAROVELLayer.PaintLayer += PaintFlowLayer;
+            DRAROVELLayer.PaintLayerEvent += PaintFlowLayer;
         }
 
-        private void PaintFlowShape(object sender, DRAROVEL_PaintShapeEventArgs e)
+        private void PaintFlowShape(object sender, DRAROVEL_ShapeEventArgs e)
         {
             // Unhooked around e.Shape.Draw() so drawing the pipe cannot raise this handler again
             // for the same shape.
-            DRAROVELLayer.PaintShape -= PaintFlowShape;
+            DRAROVELLayer.PaintShapeEvent -= PaintFlowShape;
             e.Shape.Draw();
             // Only pipes that were given arrows are in FlowShapeUIDs; pipes with fewer than two
             // points or not yet painted are skipped here.
-            if (FlowShapeUIDs.ContainsKey(e.Shape.Uid)) {
-                foreach (int uid in FlowShapeUIDs[e.Shape.Uid]) {
+            if (FlowShapeUIDs.ContainsKey((int)e.Shape.Uid)) {
+                foreach (int uid in FlowShapeUIDs[(int)e.Shape.Uid]) {
                     FlowLayer.DRAROVELLayer.GetShape(uid).IsHidden = false;
                 }
             }
-            DRAROVELLayer.PaintShape += PaintFlowShape;
+            DRAROVELLayer.PaintShapeEvent += PaintFlowShape;
         }
 
         private void UpdateFlowLayerVisibility(object sender, PropertyChangedEventArgs e)
