@@ -6,7 +6,7 @@ namespace VELVATEC.Roadsoft.Shared
     /// <summary>
     /// Base of the Roadsoft and laptop data collector dialogs.
     /// </summary>
-    public class RSLDCBaseForm : Form
+    public partial class RSLDCBaseForm : Form
     {
     }
 
