@@ -316,11 +316,11 @@ namespace VELVATEC.Roadsoft.Core
                     // redraw, so only the new annotation appears selected.
                     ViewManager.CurrentView.ActiveLayer.ClearSelections(false);
 
-                    ViewManager.CurrentView.ActiveLayer.SelectShape(newShape.Uid);
+                    ViewManager.CurrentView.ActiveLayer.SelectShape((int)newShape.Uid);
 
                     ViewManager.CurrentView.ActiveLayer.Update();
                     // finally, show the Map Annotation module...show all Map Annotation objects (already active)...show selected
-                    ModuleInfo moduleInfo = new ModuleInfo(newShape.Uid);
+                    ModuleInfo moduleInfo = new ModuleInfo((int)newShape.Uid);
                     // The new shape's Uid is handed to the module so the list can show it as
                     // selected.
                     Show(moduleInfo);

@@ -114,14 +114,14 @@ namespace VELVATEC.Roadsoft.Core
             if (shp.Layer != this.DRAROVELLayer)
                 throw new InvalidOperationException("Specified shape is not located on the '" + this.DRAROVELLayer.Name + "' layer.");
 
-            Int32 uid = shp.Uid;
+            Int32 uid = (int)shp.Uid;
             String imagePath = shp.GetField(this.PhotologModuleInfo.TTKPhotoFieldName).ToSafeString();
             // The cast assumes ShapeID holds a boxed Int32. Any other stored type throws.
             Int32 shapeID = (Int32)shp.GetField(SHAPE_ID_COLUMN);
             Object[] arguments = { "@PhotologID", this.PhotologModuleInfo.ID, "@ShapeID", shapeID };
 
             ReferencedPoint refPoint = null;
-            using (DataTable refPtTable = ((VELVATEC.Common.DB.DALUtils.DAL)VELVATEC.Common.DB.DALUtils.Procs).GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "PL_ReferencedPoint_R", arguments))
+            using (DataTable refPtTable = VELVATEC.Common.DB.DALUtils.DAL.Procs.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "PL_ReferencedPoint_R", arguments))
             {
                 refPoint = ProcessReferencedPointTable(refPtTable);
             }
@@ -139,7 +139,7 @@ namespace VELVATEC.Roadsoft.Core
             Object[] arguments = { "@PhotologID", this.PhotologModuleInfo.ID, "@SessionID", sessionID };
             String columnName = this.PhotologModuleInfo.TTKPhotoFieldName;
 
-            using (DataTable allPLsTbl = ((VELVATEC.Common.DB.DALUtils.DAL)VELVATEC.Common.DB.DALUtils.Procs).GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, PhotologModuleInfo.PLsFromRoadSelProcName, arguments))
+            using (DataTable allPLsTbl = VELVATEC.Common.DB.DALUtils.DAL.Procs.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, PhotologModuleInfo.PLsFromRoadSelProcName, arguments))
             {
                 foreach (DataRow row in allPLsTbl.Rows)
                 {
@@ -222,10 +222,10 @@ namespace VELVATEC.Roadsoft.Core
             TPR pr = new TPR((Int32)row["PRNo"]);
             Int32 fwSegID = (Int32)row["FWSegID"];
             String mpStr = row["PtID"].ToSafeString();
-            Decimal rel = Convert.ToDecimal(row["RefMiles"]);
-            Decimal atMP = Convert.ToDecimal(row["MP"]);
-            Decimal bMP = Convert.ToDecimal(row["BMP"]);
-            Decimal eMP = Convert.ToDecimal(row["EMP"]);
+            Decimal rel = System.Convert.ToDecimal(row["RefMiles"]);
+            Decimal atMP = System.Convert.ToDecimal(row["MP"]);
+            Decimal bMP = System.Convert.ToDecimal(row["BMP"]);
+            Decimal eMP = System.Convert.ToDecimal(row["EMP"]);
             String bpt = row["BPT"].ToSafeString();
             String ept = row["EPT"].ToSafeString();
 

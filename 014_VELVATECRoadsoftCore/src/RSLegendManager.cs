@@ -70,7 +70,7 @@ namespace VELVATEC.Roadsoft.Core
             if (builtInLegendField == null)
                 return null;
 
-            LegendValueList legendValueList = mapLayer.GetLegendFieldValueList(builtInLegendField);
+            var legendValueList = mapLayer.GetLegendFieldValueList(builtInLegendField);
 
             legendItems = new RSLegendManager(mapLayer.VectorTypes);
 
@@ -147,7 +147,7 @@ namespace VELVATEC.Roadsoft.Core
                   DALUtils.Inline.ExecuteNonQuery(transaction, "DELETE FROM dbo.Legend WHERE ID=@ID", "@ID", id);
                   //Set LegendID to 0 (default built-in legend) to avoid having legend with nonexistent id in layer rendering table.
                   DALUtils.Inline.ExecuteNonQuery(transaction, "UPDATE dbo.VIEW_LayerRendering SET LegendID=0 WHERE LegendID=@ID", "@ID", id);
-              });
+              }, CoreUtils.GlobalUserInfo.ConnectionInfo);
         }
 
         /// <summary>
@@ -192,7 +192,7 @@ namespace VELVATEC.Roadsoft.Core
                     int? retVal = (int?)DALUtils.Procs.GetScalar(transaction, "LEGEND_GetIDForName", paramArray);
                     legendID = retVal ?? DEFAULT_LEGENDID;
                 }
-            );
+            , CoreUtils.GlobalUserInfo.ConnectionInfo);
 
             return legendID;
         }
@@ -222,7 +222,7 @@ namespace VELVATEC.Roadsoft.Core
                         }
                     }
                 }
-            );
+            , CoreUtils.GlobalUserInfo.ConnectionInfo);
             return legends;
         }
 #endregion Static Methods
@@ -1139,7 +1139,7 @@ namespace VELVATEC.Roadsoft.Core
                     this.ID = id;
                     this.Name = name;
                 }
-            );
+            , CoreUtils.GlobalUserInfo.ConnectionInfo);
 
             this.OnAltSave(name);
         }
@@ -1183,7 +1183,7 @@ namespace VELVATEC.Roadsoft.Core
                     insertCommand.AddParameter("@MinVisibleScale", DbType.Double, 0, "MinVisibleScale");
                     insertCommand.AddParameter("@MaxVisibleScale", DbType.Double, 0, "MaxVisibleScale");
                     
-                    using (DbDataAdapter itemsAdapter = ((SqlServerConnectionInfo)CoreUtils.GlobalUserInfo.ConnectionInfo).CreateDataAdapter())
+                    using (DbDataAdapter itemsAdapter = ((DALRINOR.Entity.Storage.TSQL.SqlServerConnectionInfo)CoreUtils.GlobalUserInfo.ConnectionInfo).CreateDataAdapter())
                     {
                         itemsAdapter.SelectCommand = selectCommand;
                         itemsAdapter.InsertCommand = insertCommand;
@@ -1230,7 +1230,7 @@ namespace VELVATEC.Roadsoft.Core
                                 itemRow["MinValue"] = itemParms.Query.MinValue.Value;
                                 if (itemParms.Query.MaxValue != null)
                                     itemRow["MaxValue"] = itemParms.Query.MaxValue.Value;
-                                itemRow["Label"] = itemParms.Query.MinValue.ValueDescription;
+                                itemRow["Label"] = itemParms.Query.MinValue.Description;
 
                                 itemRow["MinVisibleScale"] = itemParms.MinVisibleScale;
                                 itemRow["MaxVisibleScale"] = itemParms.MaxVisibleScale;
