@@ -1,4 +1,4 @@
-using C1.Win.SuperTooltip;
+using C1.Win.C1SuperTooltip;
 using DALRINOR.Common;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;

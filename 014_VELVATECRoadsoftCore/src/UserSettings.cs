@@ -359,7 +359,7 @@ namespace VELVATEC.Roadsoft.Core
             if (!DelayedEventHandler.DelayedEvent(this, delayedMethodName))
             {
                 // Start a timer to fire after 500ms and collapse other calls to Save during that time
-                DelayedEventHandler.DelayedEvent(this, delayedMethodName, SynchronizationContext.Current, 500, new ThreadStart(() =>
+                DelayedEventHandler.DelayedEvent(this, delayedMethodName, SynchronizationContext.Current, 500, new Action(() =>
                 {
                     // The write runs later, through the captured SynchronizationContext. Changes
                     // made before the 500 ms timer fires are included, but a process that exits

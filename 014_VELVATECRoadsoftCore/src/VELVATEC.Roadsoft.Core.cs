@@ -13,7 +13,7 @@ using LorlaRel.RENNORIX.WinForms;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Properties;
 using VELVATEC.Tatuk;
-using VELVATEC.Tatuk.TatukUtils;
+using static VELVATEC.Tatuk.TatukUtils;
 using VisualHint.SmartPropertyGrid;
 using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
