@@ -44,7 +44,7 @@ namespace VELVATEC.Roadsoft.Core
                 sql = "SELECT Code, Description FROM zlkWO_Status WHERE Description <> 'Completed' ORDER BY " + descriptionField;
             }
 
-            using (DataTable dt = DAL.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, sql))
+            using (DataTable dt = Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, sql))
             {
                 // Each row is read by position: the first column is taken as the code and the
                 // second as the description, so the lookup table must list Code then Description
@@ -75,7 +75,7 @@ namespace VELVATEC.Roadsoft.Core
 
             DropDownLookupValue result = null;
 
-            using (DataTable dt = DAL.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "SELECT " + descriptionField + " FROM " + tableName + " WHERE Code=" + id))
+            using (DataTable dt = Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "SELECT " + descriptionField + " FROM " + tableName + " WHERE Code=" + id))
             {
                 // Zero or several matching codes throw a CoreException rather than returning null
                 // or the first row.
