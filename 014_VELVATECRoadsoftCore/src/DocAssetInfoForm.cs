@@ -372,7 +372,7 @@ namespace VELVATEC.Roadsoft.Core
                                         FROM  dbo.CULV_PhotoStore 
                                         WHERE FSID = @pid ";
 
-                    DataTable dt = DAL.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, stream_crossing_query, "@pid", e.PropertyEnum.Property.Id);
+                    DataTable dt = Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, stream_crossing_query, "@pid", e.PropertyEnum.Property.Id);
                     if (dt.Rows.Count > 0)
                     {
                         stream_crossing = true;
@@ -760,7 +760,7 @@ namespace VELVATEC.Roadsoft.Core
                                 INNER JOIN RSUser.TTK_Bridge_FEA s ON t.ID = s.ID
                                 INNER JOIN FS_Features f ON t.STRU = f.FeatureID
                                 WHERE f.ModuleID = 1 AND f.FSID = @FSID";
-                        using (DataTable dt = DAL.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, sql,
+                        using (DataTable dt = Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, sql,
                         "@FSID", file.FSID))
                         {
                             var parameters = from aRow in dt.AsEnumerable()
@@ -790,7 +790,7 @@ namespace VELVATEC.Roadsoft.Core
                         string sql = @"SELECT t.UID FROM FS_Features f
                             INNER JOIN " + layer + @" t ON t.ID = f.FeatureID
                             WHERE f.ModuleID = @ModuleID AND f.FSID = @FSID";
-                        using (DataTable dt = DAL.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, sql,
+                        using (DataTable dt = Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, sql,
                         "@ModuleID", _CurrentModule.ID, "@FSID", file.FSID))
                         {
                             var parameters = from aRow in dt.AsEnumerable()

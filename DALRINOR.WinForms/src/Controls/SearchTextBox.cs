@@ -25,6 +25,13 @@ namespace DALRINOR.WinForms.Controls
 
         public event EventHandler Search;
 
+        /// <summary>How the box sizes itself while AutoSize is on.</summary>
+        public AutoSizeMode AutoSizeMode
+        {
+            get { return GetAutoSizeMode(); }
+            set { SetAutoSizeMode(value); }
+        }
+
         /// <summary>The grey hint shown while the box is empty.</summary>
         public string SearchPrompt
         {

@@ -92,7 +92,7 @@ namespace VisualHint.SmartPropertyGrid
     /// The value of a property row. It reads and writes a member of a target object (by reflection),
     /// or, for a managed property, keeps the value itself.
     /// </summary>
-    public class PropertyValue
+    public partial class PropertyValue
     {
         /// <summary>The outcome of validating a value: Validated, or a failure that carries the ErrorCode bit.</summary>
         [Flags]
