@@ -9,7 +9,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.WinForms;
 using VELVATEC.Tatuk;
-using VELVATEC.Tatuk.TatukUtils;
+using static VELVATEC.Tatuk.TatukUtils;
 using Image = System.Drawing.Image;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring

@@ -11,7 +11,6 @@ using DALRINOR.SmartPropertyGrid;
 
 using System.Windows.Forms;
 
-using VELVATEC.Roadsoft.Shared.ViewInterface;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring
 {

@@ -5,7 +5,6 @@ using DALRINOR.Entity.View.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.WinForms.Controls;
-using Microsoft.ExceptionMessageBox;
 using System;
 using System.Collections.Generic;
 using System.Collections.ObjectModel;
@@ -19,7 +18,6 @@ using System.Windows.Forms;
 using VELVATEC.Roadsoft.Core.Forms;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Forms;
-using VELVATEC.Roadsoft.Shared.Linq;
 using VELVATEC.Roadsoft.Shared.Properties;
 using WeifenLuo.WinFormsUI.Docking;
 

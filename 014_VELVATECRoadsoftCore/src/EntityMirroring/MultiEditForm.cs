@@ -19,12 +19,11 @@ using System.Reflection;
 using System.Threading;
 using System.Windows.Forms;
 using VELVATEC.Roadsoft.Shared.Forms;
-using VELVATEC.Roadsoft.Shared.Linq;
 using VisualHint.SmartPropertyGrid;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring
 {
-    public sealed class MultiEditForm<T> : RoadsoftBindingDockContent
+    public sealed class MultiEditForm<T> : BindingDockContent
         where T : ISelectable
     {
         public event EventHandler UpdateApplied;

@@ -1,5 +1,4 @@
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Common.Spatial;
 using DALRINOR.Common.Utils;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.WinForms;

@@ -3,9 +3,8 @@ using System.Collections.Generic;
 using System.Diagnostics;
 using System.Drawing;
 using System.Linq;
-using DALRINOR.Roadsoft.Core;
-using DALRINOR.Roadsoft.Core.Database;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
+using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring {
     [DebuggerDisplay("Label={Label}, Field={DetailField.Name}")]

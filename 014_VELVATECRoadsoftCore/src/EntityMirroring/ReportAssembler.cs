@@ -18,7 +18,6 @@ using DALRINOR.Roadsoft.Custom.OM.PCL.Entity;
 using DALRINOR.Roadsoft.Shared.BL.Extensions;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using DALRINOR.Roadsoft.Shared.PCL.SharedDAL.OM;
 using VELVATEC.Roadsoft.Core.Reports;
 using TArea = DALRINOR.Roadsoft.Custom.OM.PCL.Entity.Area;
 using Border = BeldaTor.Border;

@@ -4,6 +4,7 @@ using System.Drawing;
 using System.Linq;
 using System.Text.RegularExpressions;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
+using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring
 {

@@ -4,7 +4,6 @@ using System.Data.Entity.Infrastructure;
 using System.Windows.Forms;
 using System.Windows;
 using DALRINOR.Common.Utils;
-using DALRINOR.Tatuk;
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.WinForms;
 

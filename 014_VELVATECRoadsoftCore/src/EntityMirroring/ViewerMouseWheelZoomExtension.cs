@@ -4,7 +4,6 @@ using System.Data.Entity.Infrastructure;
 using System.Diagnostics;
 using System.Windows.Forms;
 using DALRINOR.Common.Extensions.PCL;
-using DALRINOR.Tatuk;
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.WinForms;
 
