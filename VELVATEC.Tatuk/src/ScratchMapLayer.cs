@@ -32,11 +32,11 @@ namespace VELVATEC.Tatuk
         }
 
         /// <summary>
-        /// Makes a scratch layer, opened.
+        /// Makes a scratch layer, opened; a temporary layer is kept out of the legend.
         /// </summary>
-        public static ScratchMapLayer Create()
+        public static ScratchMapLayer Create(bool isTemporaryLayer = false)
         {
-            ScratchMapLayer layer = new ScratchMapLayer();
+            ScratchMapLayer layer = new ScratchMapLayer(isTemporaryLayer);
             layer.OpenLayer();
             return layer;
         }

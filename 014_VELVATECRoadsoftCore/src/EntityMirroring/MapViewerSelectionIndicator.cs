@@ -70,7 +70,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             _SelectShapeScratchLayer.DRAROVELLayer.Params.Line.Color = Color.Aqua;
 
             _SelectShapeScratchLayer.DRAROVELLayer.Params.Area.OutlineStyle = DRAROVEL_PenStyle.Solid;
-            _SelectShapeScratchLayer.DRAROVELLayer.Params.Area.OutlinePattern = DRAROVEL_BrushStyle.Diagonal;
+            _SelectShapeScratchLayer.DRAROVELLayer.Params.Area.OutlinePattern = DRAROVEL_BrushStyle.FDiagonal;
             _SelectShapeScratchLayer.DRAROVELLayer.Params.Area.OutlineWidth = -4;
             _SelectShapeScratchLayer.DRAROVELLayer.Params.Area.Color = Color.Aqua;
             _SelectShapeScratchLayer.DRAROVELLayer.Params.Area.OutlineColor = Color.Aqua;
@@ -110,13 +110,13 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         /// </summary>
         public IReadOnlyDictionary<DRAROVEL_LayerVector, IEnumerable<int>> MapSelections =>
             new ReadOnlyDictionary<DRAROVEL_LayerVector, IEnumerable<int>>(
-                _Selections.ToDictionary(kvp => kvp.Key, kv => kv.Value.Select(sel => sel.SelectedShape.Uid)));
+                _Selections.ToDictionary(kvp => kvp.Key, kv => kv.Value.Select(sel => (int)sel.SelectedShape.Uid)));
 
         private DRAROVEL_Shape AddArcSelection(DRAROVEL_ShapeArc shp)
         {
             // The buffer distance is 5 in the shape's coordinate units. Points use 10 so a single
             // location gets a visibly larger outline.
-            DRAROVEL_Shape buffer = shp.MakeBuffer(5);
+            DRAROVEL_Shape buffer = TatukTopology.MakeBuffer(shp, 5);
             buffer = buffer.AsArc(); //conversion to arc required to cope with incorrect MapInfo generated latlongs - see MMSRAP-1824
 
             // The copy returned by AddShape belongs to the scratch layer. Its Uid is what
@@ -127,8 +127,17 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
         private DRAROVEL_Shape AddPointSelection(DRAROVEL_ShapePoint shp)
         {
-            DRAROVEL_Shape buffer = shp.MakeBuffer(10);
+            DRAROVEL_Shape buffer = TatukTopology.MakeBuffer(shp, 10);
             buffer = buffer.AsArc(); //conversion to arc required to cope with incorrect MapInfo generated latlongs - see MMSRAP-1824
+            buffer = _SelectShapeScratchLayer.DRAROVELLayer.AddShape(buffer.CreateCopy());
+
+            return buffer;
+        }
+
+        private DRAROVEL_Shape AddMultiPointSelection(DRAROVEL_ShapeMultiPoint shp)
+        {
+            DRAROVEL_Shape buffer = TatukTopology.MakeBuffer(shp, 10);
+            buffer = buffer.AsArc();
             buffer = _SelectShapeScratchLayer.DRAROVELLayer.AddShape(buffer.CreateCopy());
 
             return buffer;
@@ -136,7 +145,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
         private DRAROVEL_Shape AddPolygonSelection(DRAROVEL_ShapePolygon shp)
         {
-            DRAROVEL_Shape buffer = shp.MakeBuffer(5);
+            DRAROVEL_Shape buffer = TatukTopology.MakeBuffer(shp, 5);
             buffer = buffer.AsArc(); //conversion to arc required to cope with incorrect MapInfo generated latlongs - see MMSRAP-1824
             buffer = _SelectShapeScratchLayer.DRAROVELLayer.AddShape(buffer.CreateCopy());
 
@@ -153,7 +162,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     break;
 
                 case DRAROVEL_ShapeType.MultiPoint:
-                    selectionShape = AddMultiPointSelection((DRAROVEL_ShapePoint)shp);
+                    selectionShape = AddMultiPointSelection((DRAROVEL_ShapeMultiPoint)shp);
                     break;
 
                 case DRAROVEL_ShapeType.Arc:
@@ -225,7 +234,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         {
             if (_Selections.TryGetValue(layer, out var selectedShapes))
             {
-                return selectedShapes.Select(sel => sel.SelectedShape.Uid);
+                return selectedShapes.Select(sel => (int)sel.SelectedShape.Uid);
             }
 
             // An untracked layer yields an empty sequence, not an error.
