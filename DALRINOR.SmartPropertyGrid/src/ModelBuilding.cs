@@ -74,7 +74,7 @@ namespace DALRINOR.SmartPropertyGrid
 
                 var root = grid.AppendRootCategory(0, model.DisplayName);
                 int id = 1;
-                foreach (var meta in model.Properties)
+                foreach (var meta in model.Properties.Where(m => m.Visible))
                 {
                     AppendMetaData(grid, root, meta, target, isFilter, ref id);
                 }

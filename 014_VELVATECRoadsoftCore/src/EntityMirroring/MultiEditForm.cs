@@ -23,7 +23,7 @@ using VisualHint.SmartPropertyGrid;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring
 {
-    public sealed class MultiEditForm<T> : BindingDockContent
+    public sealed class MultiEditForm<T> : RoadsoftBindingDockContent
         where T : ISelectable
     {
         public event EventHandler UpdateApplied;
@@ -343,8 +343,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     var model = typeof(T).BuildModelForView(true, "", typeof(T).TypeInformationLabel());
 
                     //Remove uneditable properties from the view part
-                    foreach (var pmd in model.Where(pmd => pmd.ReadonlyDefault || pmd.Editor == ViewType.READ_ONLY ||
-                            pmd.Editor == ViewType.HIDDEN || pmd.Editor == ViewType.IMMUTABLE).ToList())
+                    foreach (var pmd in model.Where(pmd => pmd.ReadonlyDefault || pmd.Editor == ViewType.ReadOnly ||
+                            pmd.Editor == ViewType.Hidden || pmd.Editor == ViewType.Immutable).ToList())
                     {
                         model.Remove(pmd);
                     }
@@ -362,7 +362,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     // which causes a container to display around some properties.
                     foreach (var prop in model)
                     {
-                        prop.XAppendRule = PropertyGridAppendRule.NONE;
+                        prop.XAppendRule = PropertyGridAppendRule.None;
                     }
 
                     _SmartPropertyGrid.BuildFromModel(model, _MultiEditableCollection.Entity, true);
@@ -514,8 +514,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 multiEditFrm.LookupEditRequested += assetContentLookupEditRequested;
                 if (multiEditableCollection.Entity is IInstanceDataEntity)
                 {
-                    ((multiEditableCollection.Entity as IInstanceDataEntity).EditCustomFieldLookup
-                        = contentCustomFieldLookupEditRequested.Invoke);
+                    (multiEditableCollection.Entity as IInstanceDataEntity).EditCustomFieldLookup
+                        = contentCustomFieldLookupEditRequested.Invoke;
                 }
                 multiEditFrm.ShowDialog(Form.ActiveForm);
 
@@ -524,8 +524,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                 if (multiEditableCollection.Entity is IInstanceDataEntity)
                 {
-                    ((multiEditableCollection.Entity as IInstanceDataEntity).EditCustomFieldLookup =
-                        null);
+                    (multiEditableCollection.Entity as IInstanceDataEntity).EditCustomFieldLookup =
+                        null;
                 }
             }
             return result;
@@ -729,7 +729,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             // supported and any other link kind throws.
             if (e.Grid == SmartPropertyGrid)
             {
-                if (e.LinkClicked == SmartPropertyGridExtensions.SPGExtensionsEvent.LookupEditNeeded)
+                if (e.LinkClicked == SmartPropertyGridExtensions.PropertyTypeIDs.LookupEdit)
                 {
                     PropertyEnumerator xparent = (e.Args as PropertyEventArgs).PropertyEnum.Parent;
                     var entityBeingEdited = (IDatabaseEntity)e.BindingContext;

@@ -78,6 +78,8 @@ namespace DALRINOR.Common.Extensions.PCL
 		DisplayLabel,
 		DatePicker,
 		CheckedTreeView,
+		ExpandableList,
+		Immutable,
 		CalendarDate,
 		AssetAssociation,
 		Map,

@@ -154,6 +154,10 @@ namespace DALRINOR.Common.PCL
 		public int Order { get; set; }
 		/// <summary>The property's [Description] (a run-time property's description).</summary>
 		public string Description { get; set; }
+		/// <summary>Whether a grid built from the view shows the property.</summary>
+		public bool Visible { get; set; } = true;
+		/// <summary>Where the property's editor goes relative to the one before it.</summary>
+		public PropertyGridAppendRule XAppendRule { get; set; }
 		/// <summary>Properties shown under this one, such as commands.</summary>
 		public ObservableCollection<PropertyMetaData> ChildNodes { get; } = new ObservableCollection<PropertyMetaData>();
 	}

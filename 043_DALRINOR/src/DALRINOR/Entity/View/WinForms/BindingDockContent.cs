@@ -84,7 +84,7 @@ namespace DALRINOR.Entity.View.WinForms
         /// <summary>Handles the exceptions of the windows' own housekeeping (the size kept in the settings); unset, they are traced.</summary>
         public static Action<Exception> BaseFormExceptionHandler { get; set; }
 
-        public ICTTSettings Settings { get; }
+        public ICTTSettings Settings { get; protected set; }
 
         /// <summary>Whether the window reads and writes its size in Settings.</summary>
         protected bool HasSettings { get; set; }
