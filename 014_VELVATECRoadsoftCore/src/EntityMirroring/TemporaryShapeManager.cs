@@ -33,7 +33,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         /// <param name="viewer">The viewer used to project the Mouse Point</param>
         /// <param name="mouseArgs">The position of the new shape</param>
         /// <returns>The shape that was added to the <paramref name="layer"/></returns>
-        public static DRAROVEL_Shape AddPointAsShape(this ScratchMapLayer layer, DRAROVEL_Viewer viewer, MouseEventArgs mouseArgs)
+        public static DRAROVEL_Shape AddPointAsShape(this ScratchMapLayer layer, IGIS_Viewer viewer, MouseEventArgs mouseArgs)
         {
             // Screen pixels are converted to map coordinates before the point is stored, so the
             // scratch shape keeps its map position when the view pans or zooms.
@@ -52,7 +52,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         /// <param name="viewer">The viewer used to project the Mouse Point</param>
         /// <param name="loc">The location of the new shape</param>
         /// <returns>The shape that was added to the <paramref name="layer"/></returns>
-        public static DRAROVEL_Shape AddPointAsShape(this ScratchMapLayer layer, DRAROVEL_Viewer viewer, DRAROVEL_Point loc)
+        public static DRAROVEL_Shape AddPointAsShape(this ScratchMapLayer layer, IGIS_Viewer viewer, DRAROVEL_Point loc)
         {
             var shape = new DRAROVEL_ShapePoint();
             shape.AddPart();
