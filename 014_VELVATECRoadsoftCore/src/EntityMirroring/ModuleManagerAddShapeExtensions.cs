@@ -613,7 +613,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                                 // If no intersection matches, Rows[0] throws. The inner catch then
                                 // shows the error, no point is added and the temporary point stays
                                 // on the scratch layer.
-                                DataRow myRow = ((DALUtils.DAL)DALUtils.Inline).GetDataTable(((IDAL)manager.DBSet).ConnectionProvider
+                                DataRow myRow = DALUtils.Inline.GetDataTable(((IDAL)manager.DBSet).ConnectionProvider
                                     , SQLSearch,
                                     "@Milepoint", myRefPoint.Milepoint,
                                     "@prno", myRefPoint.PR.PRNo).Rows[0];

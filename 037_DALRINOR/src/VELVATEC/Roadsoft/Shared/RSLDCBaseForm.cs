@@ -15,5 +15,7 @@ namespace VELVATEC.Roadsoft.Shared
     /// </summary>
     public class RSLDCBaseDockableForm : DockContent
     {
+        /// <summary>The key the dock panel saves and restores the window's place under.</summary>
+        public string PersistString => GetPersistString();
     }
 }

@@ -7,7 +7,7 @@ namespace VELVATEC.Roadsoft.Shared
     /// <summary>
     /// Helpers the Roadsoft modules share.
     /// </summary>
-    public static class SharedUtils
+    public static partial class SharedUtils
     {
         /// <summary>
         /// Writes the IDs as one XML list for a procedure parameter: a root element holding one element per ID,
