@@ -220,13 +220,13 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             {
                 switch (module.DBSet.ShapeLayer.LinearReferenceType)
                 {
-                    case LinearReferenceType.Point:
-                    case LinearReferenceType.Device:
+                    case LinearReferenceType.PointAsPoint:
+                    case LinearReferenceType.PointAsPerpendicularLine:
                         _PointModules.Add(module);
                         break;
 
-                    case LinearReferenceType.Line:
-                    case LinearReferenceType.SubLine:
+                    case LinearReferenceType.SegmentSpanningLinks:
+                    case LinearReferenceType.SegmentWithinLink:
                         _LineModules.Add(module);
                         break;
 

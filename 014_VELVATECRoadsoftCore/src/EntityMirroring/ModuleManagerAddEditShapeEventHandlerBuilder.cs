@@ -43,7 +43,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             MapShapeLayerAttribute shapeLayerAttribute = shapeSet.ShapeLayer;
             // Every menu entry that edits data is enabled only when the user has Write permission
             // for this module. The reporting entry does not depend on this.
-            var writePermissions = CoreUtils.GlobalUserInfo[shapeSet.RoadsoftModuleType] == ModulePermissions.Write;
+            var writePermissions = CoreUtils.GlobalUserInfo[shapeSet.RoadsoftModuleType] == ModulePermissions.ReadWrite;
 
             ClonableToolStripMenuItem addTollStripMenuItem, importStripMenuItem;
             EventHandler handler = manager.ImportShapesEventHandler(shapeSet, viewManager, manager.ModuleBitmap);

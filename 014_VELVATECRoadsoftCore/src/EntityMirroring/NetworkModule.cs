@@ -144,8 +144,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 		{
 			List<ToolStripItem> retVal = new List<ToolStripItem>();
 
-			bool openPermissions = (int)modManager.Permissions == (int)ModulePermissions.Open;
-			bool editPermissions = (int)modManager.Permissions == (int)ModulePermissions.Edit;
+			bool openPermissions = (int)modManager.Permissions == (int)ModulePermissions.Read;
+			bool editPermissions = (int)modManager.Permissions == (int)ModulePermissions.ReadWrite;
 
 			EventHandler toolstripItemClickHandlerOpenSaved = (o, a) =>
 			{
