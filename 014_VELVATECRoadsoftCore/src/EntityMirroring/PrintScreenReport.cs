@@ -7,6 +7,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
     using DALRINOR.Common.DB.PCL;
     using DALRINOR.Roadsoft.Shared.PCL;
     using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
+    using DALRINOR.Roadsoft.Shared.PCL.Reports;
+    using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
 
     using System;
     using System.Collections.Generic;

@@ -14,12 +14,12 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Entity.Storage;
-using DALRINOR.Roadsoft.Custom.OM.PCL.Entity;
-using DALRINOR.Roadsoft.Shared.BL.Extensions;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
+using DALRINOR.Roadsoft.Shared.PCL.Reports;
+using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
 using VELVATEC.Roadsoft.Core.Reports;
-using TArea = DALRINOR.Roadsoft.Custom.OM.PCL.Entity.Area;
+using ReportInfo = VELVATEC.Roadsoft.Core.Reports.ReportInfo;
 using Border = BeldaTor.Border;
 using DashStyle = BeldaTor.DashStyle;
 
