@@ -7,7 +7,7 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.DockPanelSuite;
 using DALRINOR.Roadsoft.Shared.PCL;
-using MapPointEdit;
+using static VELVATEC.Roadsoft.Core.MapPointEdit;
 using LorlaRel.RENNORIX;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Core.Properties;

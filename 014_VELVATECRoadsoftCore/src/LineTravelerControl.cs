@@ -313,11 +313,11 @@ namespace VELVATEC.Roadsoft.Core
 			}
 			DRAROVEL_Extent extent = DRAROVEL_Utils.GisExtent(0.0, -3000.0, 48000.0, 103000.0);
 			DRAROVEL_LayerVector layer = new DRAROVEL_LayerVector();
-			((DRAROVEL_LayerAbstract)layer).Name = "GUIDES";
-			((DRAROVEL_LayerAbstract)layer).Extent = extent;
+			((DRAROVEL_Layer)layer).Name = "GUIDES";
+			((DRAROVEL_Layer)layer).Extent = extent;
 			((DRAROVEL_Viewer)traveler).Add((DRAROVEL_LayerAbstract)(object)layer);
 			((DRAROVEL_Viewer)traveler).VisibleExtent = extent;
-			((DRAROVEL_LayerAbstract)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
+			((DRAROVEL_Layer)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
 			layer.AddField("offset", (DRAROVEL_FieldType)1, 4, 3);
 			// The step grows with the segment length so the number of lines stays readable. For
 			// example, maxLength 5 gives step 0.5 and lines at 0, 0.5 … 4.5, which is 10 lines. A
@@ -358,8 +358,8 @@ namespace VELVATEC.Roadsoft.Core
 					double offset = mile.ToTravelerFromMiles(maxLength);
 					DRAROVEL_ShapeArc line = (DRAROVEL_ShapeArc)(object)layer.CreateShape((DRAROVEL_ShapeType)16);
 					((DRAROVEL_Shape)line).AddPart();
-					((DRAROVEL_Shape)line).AddPoint(DRAROVEL_Utils.GisPoint(((DRAROVEL_LayerAbstract)layer).Extent.XMin, offset));
-					((DRAROVEL_Shape)line).AddPoint(DRAROVEL_Utils.GisPoint(((DRAROVEL_LayerAbstract)layer).Extent.XMax, offset));
+					((DRAROVEL_Shape)line).AddPoint(DRAROVEL_Utils.GisPoint(((DRAROVEL_Layer)layer).Extent.XMin, offset));
+					((DRAROVEL_Shape)line).AddPoint(DRAROVEL_Utils.GisPoint(((DRAROVEL_Layer)layer).Extent.XMax, offset));
 					((DRAROVEL_Shape)line).SetField("offset", (object)offset);
 					((DRAROVEL_Shape)line).Params.Line.Width = -1;
 					((DRAROVEL_Shape)line).Params.Line.Style = (DRAROVEL_PenStyle)2;
@@ -380,8 +380,8 @@ namespace VELVATEC.Roadsoft.Core
 			}
 			DRAROVEL_Extent extent = DRAROVEL_Utils.GisExtent(0.0, -3000.0, 48000.0, 103000.0);
 			DRAROVEL_LayerVector layer = new DRAROVEL_LayerVector();
-			((DRAROVEL_LayerAbstract)layer).Name = "INTS";
-			((DRAROVEL_LayerAbstract)layer).Extent = extent;
+			((DRAROVEL_Layer)layer).Name = "INTS";
+			((DRAROVEL_Layer)layer).Extent = extent;
 			((DRAROVEL_Viewer)traveler).Add((DRAROVEL_LayerAbstract)(object)layer);
 			layer.AddField("Name", (DRAROVEL_FieldType)0, 255, 0);
 			// This assigns only the local parameter; from here on the lookups use the dictionary
@@ -416,8 +416,8 @@ namespace VELVATEC.Roadsoft.Core
 				offset = distance.ToTravelerFromMiles(maxLength);
 				DRAROVEL_ShapeArc firstLine = (DRAROVEL_ShapeArc)(object)layer.CreateShape((DRAROVEL_ShapeType)16);
 				((DRAROVEL_Shape)firstLine).AddPart();
-				((DRAROVEL_Shape)firstLine).AddPoint(DRAROVEL_Utils.GisPoint(((DRAROVEL_LayerAbstract)layer).Extent.XMin, offset));
-				((DRAROVEL_Shape)firstLine).AddPoint(DRAROVEL_Utils.GisPoint(((DRAROVEL_LayerAbstract)layer).Extent.XMax, offset));
+				((DRAROVEL_Shape)firstLine).AddPoint(DRAROVEL_Utils.GisPoint(((DRAROVEL_Layer)layer).Extent.XMin, offset));
+				((DRAROVEL_Shape)firstLine).AddPoint(DRAROVEL_Utils.GisPoint(((DRAROVEL_Layer)layer).Extent.XMax, offset));
 				((DRAROVEL_Shape)firstLine).SetField("Name", (object)intersectionInfoList[pointID].Name);
 				((DRAROVEL_Shape)firstLine).Params.Line.Width = -1;
 				((DRAROVEL_ParamsFeature)((DRAROVEL_Shape)firstLine).Params.Line).Color = Color.FromArgb(100, 100, 100);
@@ -434,8 +434,8 @@ namespace VELVATEC.Roadsoft.Core
 			offset = distance.ToTravelerFromMiles(maxLength);
 			DRAROVEL_ShapeArc lastLine = (DRAROVEL_ShapeArc)(object)layer.CreateShape((DRAROVEL_ShapeType)16);
 			((DRAROVEL_Shape)lastLine).AddPart();
-			((DRAROVEL_Shape)lastLine).AddPoint(DRAROVEL_Utils.GisPoint(((DRAROVEL_LayerAbstract)layer).Extent.XMin, offset));
-			((DRAROVEL_Shape)lastLine).AddPoint(DRAROVEL_Utils.GisPoint(((DRAROVEL_LayerAbstract)layer).Extent.XMax, offset));
+			((DRAROVEL_Shape)lastLine).AddPoint(DRAROVEL_Utils.GisPoint(((DRAROVEL_Layer)layer).Extent.XMin, offset));
+			((DRAROVEL_Shape)lastLine).AddPoint(DRAROVEL_Utils.GisPoint(((DRAROVEL_Layer)layer).Extent.XMax, offset));
 			((DRAROVEL_Shape)lastLine).SetField("Name", (object)intersectionInfoList[pointID].Name);
 			((DRAROVEL_Shape)lastLine).Params.Line.Width = -1;
 			((DRAROVEL_ParamsFeature)((DRAROVEL_Shape)lastLine).Params.Line).Color = Color.FromArgb(100, 100, 100);
@@ -458,11 +458,11 @@ namespace VELVATEC.Roadsoft.Core
 			}
 			DRAROVEL_Extent extent = DRAROVEL_Utils.GisExtent(-3000.0, -3000.0, 3000.0, 103000.0);
 			DRAROVEL_LayerVector layer = new DRAROVEL_LayerVector();
-			((DRAROVEL_LayerAbstract)layer).Name = "Guardrail";
-			((DRAROVEL_LayerAbstract)layer).Extent = extent;
+			((DRAROVEL_Layer)layer).Name = "Guardrail";
+			((DRAROVEL_Layer)layer).Extent = extent;
 			((DRAROVEL_Viewer)traveler).Add((DRAROVEL_LayerAbstract)(object)layer);
 			layer.AddField("label", (DRAROVEL_FieldType)0, 255, 0);
-			((DRAROVEL_LayerAbstract)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
+			((DRAROVEL_Layer)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
 			// These invisible points, with size 0, mark the span ends. MouseDown measures against
 			// them to decide which end the user grabbed.
 			_TravelerTopGrailPoint = (DRAROVEL_ShapePoint)(object)layer.CreateShape((DRAROVEL_ShapeType)4);
@@ -519,7 +519,7 @@ namespace VELVATEC.Roadsoft.Core
 			DRAROVEL_Extent extent = DRAROVEL_Utils.GisExtent(-12000.0, -3000.0, 12000.0, 103000.0);
 			DRAROVEL_LayerVector layer = CreateSidelineLayer("Sidelines", extent);
 			((DRAROVEL_Viewer)traveler).Add((DRAROVEL_LayerAbstract)(object)layer);
-			((DRAROVEL_LayerAbstract)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
+			((DRAROVEL_Layer)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
 			double leftX = -6000.0;
 			DRAROVEL_ShapeArc line = (DRAROVEL_ShapeArc)(object)layer.CreateShape((DRAROVEL_ShapeType)16);
 			Color color = Color.FromArgb(213, 94, 0);
@@ -659,10 +659,10 @@ namespace VELVATEC.Roadsoft.Core
 			((DRAROVEL_Viewer)traveler).Invalidate();
 			DRAROVEL_Extent extent = DRAROVEL_Utils.GisExtent(-6000.0, -3000.0, 6000.0, 103000.0);
 			DRAROVEL_LayerVector layer = new DRAROVEL_LayerVector();
-			((DRAROVEL_LayerAbstract)layer).Name = TRAV_UNDERLN_LYR;
-			((DRAROVEL_LayerAbstract)layer).Extent = extent;
+			((DRAROVEL_Layer)layer).Name = TRAV_UNDERLN_LYR;
+			((DRAROVEL_Layer)layer).Extent = extent;
 			((DRAROVEL_Viewer)traveler).Add((DRAROVEL_LayerAbstract)(object)layer);
-			((DRAROVEL_LayerAbstract)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
+			((DRAROVEL_Layer)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
 			// Green end markers. UpdateReferencedIntersection shows only the one at the referenced
 			// end.
 			_TravelerTopIntPoint = (DRAROVEL_ShapePoint)(object)layer.CreateShape((DRAROVEL_ShapeType)4);
@@ -772,8 +772,8 @@ namespace VELVATEC.Roadsoft.Core
 		private DRAROVEL_LayerVector CreateSidelineLayer(string sidelines, DRAROVEL_Extent extent)
 		{
 			DRAROVEL_LayerVector layer = new DRAROVEL_LayerVector();
-			((DRAROVEL_LayerAbstract)layer).Name = sidelines;
-			((DRAROVEL_LayerAbstract)layer).Extent = extent;
+			((DRAROVEL_Layer)layer).Name = sidelines;
+			((DRAROVEL_Layer)layer).Extent = extent;
 			layer.AddField("label", (DRAROVEL_FieldType)0, 255, 0);
 			layer.Params.Labels.Field = "label";
 			layer.Params.Labels.Alignment = (DRAROVEL_LabelAlignment)1;

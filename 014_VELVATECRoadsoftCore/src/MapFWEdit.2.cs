@@ -4,7 +4,6 @@ using System.Linq;
 using System.Windows.Forms;
 using LorlaRel.RENNORIX;
 using VELVATEC.Roadsoft.Shared;
-using DALRINOR.Common.Controls;
 using VELVATEC.Tatuk;
 using DALRINOR.Common.Utils;
 using System.Data.Common;

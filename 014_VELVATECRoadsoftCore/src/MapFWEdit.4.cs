@@ -1,11 +1,10 @@
 using C1.Win.C1Chart;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1Input;
-using DALRINOR.Common.ErrorLog;
 using DALRINOR.Common.Extensions;
 using DALRINOR.Entity;
 using DALRINOR.Roadsoft.Shared.PCL;
-using Microsoft.ExceptionMessageBox;
+using Microsoft.SqlServer.MessageBox;
 using System.Data.SqlClient;
 using System.Windows.Forms;
 using System.Windows.Forms.VisualStyles;

@@ -11,12 +11,10 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Entity.Storage.TSQL;
 using VELVATEC.Tatuk;
 using LorlaRel.RENNORIX;
-using VELVATEC.Roadsoft.Sign.OM.PCL;
 using DALRINOR.MapComponent;
 using DALRINOR.Entity;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.WinForms;
-using DALRINOR.MapComponent.Module.WinForms;
 using LorlaRel.RENNORIX.WinForms;
 
 namespace VELVATEC.Roadsoft.Core

@@ -9,8 +9,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using DALRINOR.Common.Collections.PCL.Generic;
-using DALRINOR.Lib.PCLCompat;
 using DALRINOR.Entity.View.WinForms;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Common.DB.PCL;
@@ -20,16 +18,11 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL;
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.WinForms;
-using LorlaRel.RENNORIX.Symbol;
 using VELVATEC.Common.DB;
 using VELVATEC.Common.DB.DALUtils;
-using VELVATEC.Roadsoft.Connect.PointStorage;
-using VELVATEC.Roadsoft.Sign.OM.PCL;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
-using Line = LorlaRel.RENNORIX.Line;
 
-using Polygon = LorlaRel.RENNORIX.Polygon;
 
 
 #endregion

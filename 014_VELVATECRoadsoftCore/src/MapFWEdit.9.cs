@@ -76,7 +76,7 @@ public partial class MapFWEdit : RSLDCBaseForm
 				(enumerator as IDisposable).Dispose();
 			}
 		}
-		((LorlaRel.RENNORIX.DRAROVEL_LayerAbstract)layer).SaveAll();
+		((LorlaRel.RENNORIX.DRAROVEL_Layer)layer).SaveAll();
 	}
 
 	/// <summary>
@@ -159,7 +159,7 @@ public partial class MapFWEdit : RSLDCBaseForm
 					(enumerator as IDisposable).Dispose();
 				}
 			}
-			((LorlaRel.RENNORIX.DRAROVEL_LayerAbstract)draroVel_LayerVector2).SaveAll();
+			((LorlaRel.RENNORIX.DRAROVEL_Layer)draroVel_LayerVector2).SaveAll();
 		}
 		using SqlDataAdapter sqlDataAdapter = new SqlDataAdapter();
 		using SqlConnection sqlConnection = new SqlConnection(((SqlServerConnectionInfo)CoreUtils.GlobalUserInfo.ConnectionInfo).ADONETConnectionString);
@@ -205,7 +205,7 @@ public partial class MapFWEdit : RSLDCBaseForm
 			{
 				((MapLayer)sqlMapLayer).AddLayerToViewer((LorlaRel.RENNORIX.DRAROVEL_Viewer)scratchMap.Viewer);
 				LorlaRel.RENNORIX.DRAROVEL_LayerVector layer = (LorlaRel.RENNORIX.DRAROVEL_LayerVector)(MapLayer)sqlMapLayer;
-				LorlaRel.RENNORIX.DRAROVEL_ShortestPath draroVel_ShortestPath = new LorlaRel.RENNORIX.DRAROVEL_ShortestPath(((LorlaRel.RENNORIX.DRAROVEL_LayerAbstract)layer).Viewer);
+				LorlaRel.RENNORIX.DRAROVEL_ShortestPath draroVel_ShortestPath = new LorlaRel.RENNORIX.DRAROVEL_ShortestPath(((LorlaRel.RENNORIX.DRAROVEL_Layer)layer).Viewer);
 				// Regenerate builds the routing data in a temporary file. RoadName = "ID" makes
 				// each path item's Name the framework segment ID, which is parsed below.
 				draroVel_ShortestPath.StoragePath = Path.GetTempFileName();
@@ -295,13 +295,13 @@ public partial class MapFWEdit : RSLDCBaseForm
 							// goes to the update below with its values unchanged.
 							if (!draroVel_ShortestPath.Find(pt, pt2))
 							{
-								((LorlaRel.RENNORIX.DRAROVEL_LayerAbstract)layer).RevertAll();
+								((LorlaRel.RENNORIX.DRAROVEL_Layer)layer).RevertAll();
 								list.Add(num);
 								continue;
 							}
 							if (draroVel_ShortestPath.ItemsCount == 0)
 							{
-								((LorlaRel.RENNORIX.DRAROVEL_LayerAbstract)layer).RevertAll();
+								((LorlaRel.RENNORIX.DRAROVEL_Layer)layer).RevertAll();
 								list.Add(num);
 								continue;
 							}
@@ -354,7 +354,7 @@ public partial class MapFWEdit : RSLDCBaseForm
 									num7 += (decimal)dataRow2["EMP"] - (decimal)dataRow2["BMP"];
 								}
 							}
-							((LorlaRel.RENNORIX.DRAROVEL_LayerAbstract)layer).RevertAll();
+							((LorlaRel.RENNORIX.DRAROVEL_Layer)layer).RevertAll();
 						}
 						val = double.Parse(draroVel_ShapeArc.GetField("Bmp").ToString());
 						double num12 = double.Parse(draroVel_ShapeArc.GetField("Emp").ToString());
@@ -467,7 +467,7 @@ public partial class MapFWEdit : RSLDCBaseForm
 						disposable4.Dispose();
 					}
 				}
-				((LorlaRel.RENNORIX.DRAROVEL_LayerAbstract)draroVel_LayerVector).SaveAll();
+				((LorlaRel.RENNORIX.DRAROVEL_Layer)draroVel_LayerVector).SaveAll();
 			}
 		}
 		using SqlDataAdapter sqlDataAdapter = new SqlDataAdapter();

@@ -3,11 +3,8 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL;
-using DALRINOR.Tatuk11;
-using C1.C1Schema;
 using C1.Win.C1FlexGrid;
-using C1.Win.Document;
-using Microsoft.ExceptionMessageBox;
+using Microsoft.SqlServer.MessageBox;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
@@ -16,29 +13,17 @@ using System.Drawing;
 using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
-using VELVATEC.Roadsoft.Sign.OM.PCL;
-using VELVATEC.Roadsoft.Pavement.OM.PCL;
-using VELVATEC.Roadsoft.Stormwater.OM.PCL;
-using VELVATEC.Roadsoft.Patching.OM.PCL;
-using VELVATEC.Roadsoft.RetroReflectometer.OM.PCL;
-using VELVATEC.Roadsoft.Sidewalk.OM.PCL;
 using VELVATEC.Tatuk;
 
 using LorlaRel.RENNORIX;
 using VELVATEC.Roadsoft.Shared.OM;
 using VELVATEC.Common.DB;
-using VELVATEC.Common.Components;
 using VELVATEC.Roadsoft.Shared;
 
-using VELVATEC.Shared;
 using DALRINOR.Common;
-using DALRINOR.Tatuk;
-using C1.Win.Pdf;
 using System.ServiceModel;
-using VELVATEC.Roadsoft.Pavement;
 using VELVATEC.Roadsoft.Shared.Properties;
 using System.Runtime.Serialization.Json;
-using VELVATEC.Roadsoft.Sidewalk;
 using LorlaRel.RENNORIX.WinForms;
 
 namespace VELVATEC.Roadsoft.Core
@@ -132,6 +117,15 @@ namespace VELVATEC.Roadsoft.Core
         private Button _ToggleRoad;
         private Button _MapItButton;
         private Button _ToggleLabelButton;
+
+        /// <summary>
+        /// Builds the form's controls and hooks their events. The designer part of MapFWEdit is not
+        /// in the tree, so the layout of its tool strip, viewer and property grid is lost.
+        /// </summary>
+        private void InitializeComponent()
+        {
+            throw new NotSupportedException("MapFWEdit.InitializeComponent is lost: the designer layout of the framework edit form is not in the tree.");
+        }
 
 
 

@@ -3,7 +3,6 @@ using System.Windows.Forms;
 using DALRINOR.Common.Utils;
 using DALRINOR.GPS;
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Shared.Linq;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
 using System.Diagnostics;

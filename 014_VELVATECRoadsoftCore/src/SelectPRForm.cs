@@ -8,6 +8,7 @@ namespace VELVATEC.Roadsoft.Core {
     using DALRINOR.Common.Extensions.PCL;
     using DALRINOR.Common.Utils;
     using DALRINOR.Roadsoft.Shared.PCL;
+    using DALRINOR.Roadsoft.Shared.TSQL.PCL;
     using DALRINOR.WinForms.Controls;
     using VELVATEC.Roadsoft.Shared.Properties;
     using VELVATEC.Roadsoft.Shared;

@@ -7,6 +7,8 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.OM;
+using DALRINOR.Roadsoft.Shared.PCL;
+using DALRINOR.Roadsoft.Shared.TSQL.PCL;
 
 using DALRINOR.WinForms.Controls;
 

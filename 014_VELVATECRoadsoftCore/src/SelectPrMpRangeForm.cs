@@ -13,6 +13,7 @@ namespace VELVATEC.Roadsoft.Core
 	using VELVATEC.Common.DB;
 	using VELVATEC.Roadsoft.Shared;
 	using VELVATEC.Roadsoft.Shared.OM;
+	using DALRINOR.Roadsoft.Shared.PCL;
 
 	public partial class SelectPrMpRangeForm : RSLDCBaseForm
 	{

@@ -12,10 +12,10 @@ using DALRINOR.Common;
 using DALRINOR.Common.Utils;
 using DALRINOR.WinForms.Controls;
 using LorlaRel.RENNORIX.WinForms;
-using VELVATEC.Ixlelio.Shared;
+using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
-using VELVATEC.Ixlelio.Shared.Properties;
-using VELVATEC.Ixlelio.Shared.OM;
+using VELVATEC.Roadsoft.Shared.Properties;
+using VELVATEC.Roadsoft.Shared.OM;
 
 namespace VELVATEC.Ixlelio.Core
 {
@@ -661,7 +661,7 @@ namespace VELVATEC.Ixlelio.Core
 
       double yMax = _RoadLayer.Extent.YMax;
 
-      _Map.VisibleExtent = VELVATEC.Tatuk.Extent.Create(xMin, yMin, xMax, yMax);
+      _Map.VisibleExtent = VELVATEC.Tatuk.Extent.Create(xMin, xMax, yMin, yMax);
     }
 
     private void DrawRoad()

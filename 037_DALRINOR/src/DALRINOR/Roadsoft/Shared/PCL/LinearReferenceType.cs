@@ -7,6 +7,17 @@ namespace DALRINOR.Roadsoft.Shared.PCL
     {
         None = 0,
         /// <summary>
+        /// How a point or segment editor places its shape: a point by its coordinates alone
+        /// (GeoReference) or along the road (LinearReference); a line along the road through fixed
+        /// points (LRS, FixedPoints) or an area through floating points (Area, FloatingPoints).
+        /// </summary>
+        GeoReference = 7,
+        LinearReference = 8,
+        LRS = SegmentSpanningLinks,
+        FixedPoints = SegmentSpanningLinks,
+        Area = Polygon,
+        FloatingPoints = Polygon,
+        /// <summary>
         /// PointAsPoint and PointAsPerpendicularLine both reference a single point; they differ in
         /// how it is drawn.
         /// </summary>

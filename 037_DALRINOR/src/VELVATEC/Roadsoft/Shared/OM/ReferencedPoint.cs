@@ -8,6 +8,16 @@ namespace VELVATEC.Roadsoft.Shared.OM
 	/// </summary>
 	public class ReferencedPoint
 	{
+		/// <summary>The PtID of a point that is not measured from a framework point.</summary>
+		public const string NULL_PTID = null;
+
+		public ReferencedPoint(int referencedShapeUID, PR pr, SideOfStreetOffset side, string ptID, decimal referenceMiles,
+		                       decimal milepoint, int fwSegID, int originalFWSegID, decimal bmp, decimal emp)
+			: this(referencedShapeUID, pr, ptID, referenceMiles, milepoint, fwSegID, originalFWSegID, bmp, emp)
+		{
+			Side = side;
+		}
+
 		public ReferencedPoint(int referencedShapeUID, PR pr, string ptID, decimal referenceMiles, decimal milepoint, int fwSegID,
 		                       int originalFWSegID, decimal bmp, decimal emp)
 		{
@@ -25,9 +35,12 @@ namespace VELVATEC.Roadsoft.Shared.OM
 		/// <summary>UID of the shape that stands at this point (-1 where none yet).</summary>
 		public int ReferencedShapeUID { get; set; }
 		public PR PR { get; private set; }
+		public SideOfStreetOffset Side { get; set; }
 		public string PtID { get; private set; }
 		/// <summary>Distance from PtID; negative where it is measured back from the segment's end.</summary>
 		public decimal ReferenceMiles { get; private set; }
+		/// <summary>ReferenceMiles in feet.</summary>
+		public decimal ReferencedFeet => ReferenceMiles * 5280;
 		public decimal Milepoint { get; private set; }
 		public int FWSegID { get; private set; }
 		public int OriginalFWSegID { get; private set; }

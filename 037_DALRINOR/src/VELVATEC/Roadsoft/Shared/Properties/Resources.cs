@@ -44,6 +44,7 @@ namespace VELVATEC.Roadsoft.Shared.Properties
         public static Bitmap find => Image(nameof(find));
         public static Bitmap folder_find => Image(nameof(folder_find));
         public static Bitmap folder_key => Image(nameof(folder_key));
+        public static Bitmap image => Image(nameof(image));
         public static Bitmap Key_Add => Image(nameof(Key_Add));
         public static Bitmap Key_Info => Image(nameof(Key_Info));
         public static Bitmap Map_Annotation => Image(nameof(Map_Annotation));
@@ -62,6 +63,7 @@ namespace VELVATEC.Roadsoft.Shared.Properties
         public static Bitmap segment16 => Image(nameof(segment16));
         public static Bitmap segment32 => Image(nameof(segment32), 32);
         public static Bitmap table_multiple => Image(nameof(table_multiple));
+        public static Bitmap tool_select_bare => Image(nameof(tool_select_bare));
         public static Bitmap undo_blue => Image(nameof(undo_blue));
         public static Bitmap undo_green => Image(nameof(undo_green));
         public static Bitmap weather_clouds => Image(nameof(weather_clouds));

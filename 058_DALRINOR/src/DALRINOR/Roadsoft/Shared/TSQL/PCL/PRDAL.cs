@@ -15,7 +15,7 @@ namespace DALRINOR.Roadsoft.Shared.TSQL.PCL
     /// Data access for PR display names, read from PRName_View over the connection provider given
     /// at construction.
     /// </summary>
-    public class PRDAL : IPRDAL, IDAL
+    public partial class PRDAL : IPRDAL, IDAL
     {
         private IDBConnectionProvider _ConnectionProvider;
         private Dictionary<int, PR> _LoadedPRs = new Dictionary<int, PR>();
