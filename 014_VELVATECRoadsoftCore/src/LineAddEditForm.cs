@@ -1,4 +1,5 @@
 using System;
+using Convert = System.Convert;
 using System.Collections.Generic;
 using System.Drawing;
 using System.Linq;
@@ -10,6 +11,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using static VELVATEC.Roadsoft.Core.MapPointEdit;
 using LorlaRel.RENNORIX;
 using VELVATEC.Roadsoft.Shared;
+using VELVATEC.Roadsoft.Shared.OM;
 using VELVATEC.Roadsoft.Core.Properties;
 using WeifenLuo.WinFormsUI.Docking;
 using VELVATEC.Tatuk;
@@ -598,8 +600,8 @@ namespace VELVATEC.Roadsoft.Core
                                 // 0.001-mile minimum. Values in feet use the default formatting
                                 // and may carry a fraction. The key filter only blocks typing a
                                 // new '.'.
-                                LengthTextBox.Text = Shared.SharedUtils.Convert.Feet.ToMiles(currentLength).ToString("0.000");
-                                ReferenceDistanceTextBox.Text = Shared.SharedUtils.Convert.Feet.ToMiles(currentRefDist).ToString("0.000");
+                                LengthTextBox.Text = Shared.Length.SharedUtilsPCL.Convert.Feet.ToMiles(currentLength).ToString("0.000");
+                                ReferenceDistanceTextBox.Text = Shared.Length.SharedUtilsPCL.Convert.Feet.ToMiles(currentRefDist).ToString("0.000");
                                 // The chosen units are written back to the view manager. The next
                                 // time ReferenceData is set on a fresh form, it starts in these
                                 // units.
@@ -608,8 +610,8 @@ namespace VELVATEC.Roadsoft.Core
                             else
                             {
                                 MeasurementTypeButton.Text = @"Feet";
-                                LengthTextBox.Text = Shared.SharedUtils.Convert.Miles.ToFeet(currentLength).ToString();
-                                ReferenceDistanceTextBox.Text = Shared.SharedUtils.Convert.Miles.ToFeet(currentRefDist).ToString();
+                                LengthTextBox.Text = Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet(currentLength).ToString();
+                                ReferenceDistanceTextBox.Text = Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet(currentRefDist).ToString();
                                 _ViewManager.ReferenceDistanceUnits = @"Feet";
                             }
                         }
@@ -1231,7 +1233,7 @@ namespace VELVATEC.Roadsoft.Core
 
                 // The rest of this method works in miles. For example, 10 feet becomes about
                 // 0.0019 miles.
-                if (ReferenceData.Units == Units.Feet) length = (double)Shared.SharedUtils.Convert.Feet.ToMiles((decimal)length);
+                if (ReferenceData.Units == Units.Feet) length = (double)Shared.Length.SharedUtilsPCL.Convert.Feet.ToMiles((decimal)length);
 
                 if (length < MIN_LENGTH)
                 {
@@ -1352,7 +1354,7 @@ namespace VELVATEC.Roadsoft.Core
                     return;
                 }
 
-                if (ReferenceData.Units == Units.Feet) refDist = (double)Shared.SharedUtils.Convert.Feet.ToMiles((decimal)refDist);
+                if (ReferenceData.Units == Units.Feet) refDist = (double)Shared.Length.SharedUtilsPCL.Convert.Feet.ToMiles((decimal)refDist);
 
                 // Only negative values are rejected, so zero is accepted even though the message
                 // says "> 0".

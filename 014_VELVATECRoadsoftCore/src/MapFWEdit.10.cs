@@ -39,7 +39,7 @@ namespace VELVATEC.Roadsoft.Core
 							while (enumerator.MoveNext())
 							{
 								LorlaRel.RENNORIX.DRAROVEL_Shape draroVel_Shape = (LorlaRel.RENNORIX.DRAROVEL_Shape)enumerator.Current;
-								int uid = draroVel_Shape.Uid;
+								int uid = (int)draroVel_Shape.Uid;
 								// Only framework shapes carrying this segment's sidewalks are
 								// processed; the rest of the layer is skipped.
 								if (!uids.Contains(uid))

@@ -1,4 +1,5 @@
 using System;
+using Convert = System.Convert;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
@@ -93,7 +94,7 @@ namespace VELVATEC.Roadsoft.Core
                                     {
                                         int fwSegID = Convert.ToInt32(shp2.GetField("ID"));
 
-                                        _FWSegment = new VELVATEC.Roadsoft.Shared.FWSegment(fwSegID);
+                                        _FWSegment = new FWSegment(fwSegID);
 
                                         PopulateFWSegGrid();
 

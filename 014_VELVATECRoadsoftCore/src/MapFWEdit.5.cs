@@ -1,4 +1,5 @@
 using System;
+using Convert = System.Convert;
 using System.Windows.Forms;
 using System.Data.SqlClient;
 using System.Data;

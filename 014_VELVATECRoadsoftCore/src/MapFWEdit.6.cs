@@ -347,7 +347,7 @@ namespace VELVATEC.Roadsoft.Core
                     if (crossUID <= 0)
                     {
                         pointShp = (LorlaRel.RENNORIX.DRAROVEL_ShapePoint)pointLayer.CreateShape(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Point);
-                        crossUID = pointShp.Uid;
+                        crossUID = (int)pointShp.Uid;
                         pointShp.AddPart();
                         pointShp.AddPoint(fixPt);
                     }
@@ -387,7 +387,7 @@ namespace VELVATEC.Roadsoft.Core
                                 // first arc returned always wins unless a closer one follows.
                                 if (dist3 < dist2)
                                 {
-                                    vert = matchArc.Uid;
+                                    vert = (int)matchArc.Uid;
                                     dist2 = dist3;
                                 }
                                 matchArc = ((LorlaRel.RENNORIX.DRAROVEL_LayerVector)_FWSegLayer.DRAROVELLayer).FindNext() as LorlaRel.RENNORIX.DRAROVEL_ShapeArc;
@@ -397,7 +397,7 @@ namespace VELVATEC.Roadsoft.Core
                             // The chosen arc is copied into a scratch layer so LocateEx only
                             // considers that one arc; the copy is deleted right after so the next
                             // row starts with an empty layer.
-                            vert = tempArcLayer.AddShape(matchArc).Uid;
+                            vert = (int)tempArcLayer.AddShape(matchArc).Uid;
                             int refCrash = 0;
                             tempArcLayer.LocateEx(fixPt, 200, clipType, ref dist2, ref refCrash, ref nearestPt);
                             tempArcLayer.Delete(vert);

@@ -1,4 +1,5 @@
 using System;
+using Convert = System.Convert;
 using System.ComponentModel;
 using System.Data;
 using System.Drawing;

@@ -150,11 +150,11 @@ namespace VELVATEC.Roadsoft.Core
                             int sidewalkID = (int)sidewalkRow["ID"];
                             decimal sidewalkBMP = (decimal)sidewalkRow["BMP"];
                             decimal sidewalkEMP = (decimal)sidewalkRow["EMP"];
-                            int tNewLength = SharedUtils.Convert.Miles.ToFeet((newFromMp_ - sidewalkBMP));
+                            int tNewLength = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet((newFromMp_ - sidewalkBMP));
 
                             DALUtils.Inline.ExecuteNonQuery(transaction, "UPDATE dbo.Sidewalk SET EMP=@MP, Length=@NewLength WHERE ID = @ID",
                                                                          new object[] { "@ID", sidewalkID, "@NewLength", tNewLength, "@MP", newFromMp_ });
-                            tNewLength = SharedUtils.Convert.Miles.ToFeet((sidewalkEMP - newFromMp_));
+                            tNewLength = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet((sidewalkEMP - newFromMp_));
 
                             // The copy starts at the split milepoint, so the BMP>=@MP rule in the
                             // batch below moves it to the new segment.
@@ -481,7 +481,7 @@ namespace VELVATEC.Roadsoft.Core
                 
                 foreach (DRAROVEL_Shape shp in fromlayer.Loop())
                 {
-                    int uid = shp.Uid;
+                    int uid = (int)shp.Uid;
 
                     if (!segmentIDs.Contains(uid))
                         continue;

@@ -79,20 +79,20 @@ namespace VELVATEC.Roadsoft.Core
         /// Feet are converted from miles as a decimal. Miles are shown to three places, for example
         /// 0.250.
         /// </summary>
-        public string ReferenceDistanceString { get { return (Units == LineAddEditForm.Units.Feet ? SharedUtils.Convert.Miles.ToFeet((decimal)ReferenceDistance).ToString() : ReferenceDistance.ToString("0.000")); } }
-        public string CurrentLengthString { get { return (Units == LineAddEditForm.Units.Feet ? SharedUtils.Convert.Miles.ToFeet((decimal)CurrentLength).ToString() : CurrentLength.ToString("0.000")); } }
+        public string ReferenceDistanceString { get { return (Units == LineAddEditForm.Units.Feet ? VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet((decimal)ReferenceDistance).ToString() : ReferenceDistance.ToString("0.000")); } }
+        public string CurrentLengthString { get { return (Units == LineAddEditForm.Units.Feet ? VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet((decimal)CurrentLength).ToString() : CurrentLength.ToString("0.000")); } }
 
-        public string SegBotToCurBottomDistanceString { get { return (_Units == LineAddEditForm.Units.Feet ? SharedUtils.Convert.Miles.ToFeet((decimal)SegBotToCurBotDistance).ToString() : SegBotToCurBotDistance.ToString("0.000")); } }
+        public string SegBotToCurBottomDistanceString { get { return (_Units == LineAddEditForm.Units.Feet ? VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet((decimal)SegBotToCurBotDistance).ToString() : SegBotToCurBotDistance.ToString("0.000")); } }
         public double SegBotToCurBotDistance { get { return CurrentBottomMP - SegmentBottomMP; } }
 
         public double SegTopToCurBotDistance { get { return SegmentTopMP - CurrentBottomMP; } }
-        public string SegTopToCurBotDistanceString { get { return (_Units == LineAddEditForm.Units.Feet ? SharedUtils.Convert.Miles.ToFeet((decimal)SegTopToCurBotDistance).ToString() : SegTopToCurBotDistance.ToString("0.000")); } }
+        public string SegTopToCurBotDistanceString { get { return (_Units == LineAddEditForm.Units.Feet ? VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet((decimal)SegTopToCurBotDistance).ToString() : SegTopToCurBotDistance.ToString("0.000")); } }
  
         public double SegBotToCurTopDistance { get { return CurrentTopMP - SegmentBottomMP; } }
-        public string SegBotToCurTopDistanceString { get { return (_Units == LineAddEditForm.Units.Feet ? SharedUtils.Convert.Miles.ToFeet((decimal)SegBotToCurTopDistance).ToString() : SegBotToCurTopDistance.ToString("0.000")); } }
+        public string SegBotToCurTopDistanceString { get { return (_Units == LineAddEditForm.Units.Feet ? VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet((decimal)SegBotToCurTopDistance).ToString() : SegBotToCurTopDistance.ToString("0.000")); } }
 
         public double SegTopToCurTopDistance { get { return SegmentTopMP - CurrentTopMP; } }
-        public string SegTopToCurTopDistanceString { get { return (_Units == LineAddEditForm.Units.Feet ? SharedUtils.Convert.Miles.ToFeet((decimal)SegTopToCurTopDistance).ToString() : SegTopToCurTopDistance.ToString("0.000")); } }
+        public string SegTopToCurTopDistanceString { get { return (_Units == LineAddEditForm.Units.Feet ? VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet((decimal)SegTopToCurTopDistance).ToString() : SegTopToCurTopDistance.ToString("0.000")); } }
 
         public LineReferenceData(int prno, int fwSegID, double maxLength)
         {

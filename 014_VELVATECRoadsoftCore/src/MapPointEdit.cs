@@ -1272,7 +1272,7 @@ namespace VELVATEC.Roadsoft.Core
             intShape.Params.Marker.Style = DRAROVEL_MarkerStyle.DiagCross;
             intShape.Params.Marker.Size = -15;
             intShape.Params.Marker.Color = System.Drawing.Color.Red;
-            _IntersectionUID = intShape.Uid;
+            _IntersectionUID = (int)intShape.Uid;
             // _IntersectionMP must follow the choice, because the reference-distance validation
             // and milepoint resets measure from it.
             _IntersectionMP = refMP;
@@ -1608,7 +1608,7 @@ namespace VELVATEC.Roadsoft.Core
                         newShape.Params.Marker.Style = DRAROVEL_MarkerStyle.DiagCross;
                         newShape.Params.Marker.Size = -15;
                         newShape.Params.Marker.Color = System.Drawing.Color.Red;
-                        _IntersectionUID = newShape.Uid;
+                        _IntersectionUID = (int)newShape.Uid;
                     }
                     else
                     {
@@ -1670,7 +1670,7 @@ namespace VELVATEC.Roadsoft.Core
             cloneShape.Params.Line.Color = Color.Orange;
 
             // id, prno, ptId, refMP, milepoint, fwseg ids, bmp, emp
-            _LinearReferenceData = new ReferencedPoint(fwShape.Uid, prno, ReferencedPoint.NULL_PTID, 0, milepoint, fwsegUID, fwsegUID, bmp, emp);
+            _LinearReferenceData = new ReferencedPoint((int)fwShape.Uid, prno, ReferencedPoint.NULL_PTID, 0, milepoint, fwsegUID, fwsegUID, bmp, emp);
             // GetPRShapes needs _LinearReferenceData set first, because it filters by its road
             // number and segment ID.
             GetPRShapes();
@@ -2218,7 +2218,7 @@ namespace VELVATEC.Roadsoft.Core
                     && _GPSShape.Extent.YMin >= _FWSegLayer.Extent.YMin && _GPSShape.Extent.YMin <= _FWSegLayer.Extent.YMax)
                 {
 
-                    _GPSMapLayer.ZoomTo(_GPSShape.Uid, 100); //added padding to counteract framwork segment labels being partially offscreen
+                    _GPSMapLayer.ZoomTo((int)_GPSShape.Uid, 100); //added padding to counteract framwork segment labels being partially offscreen
                     if (_LinearReferenceData == null)
                     {
                       MessageBox.Show(this, "Unable to linear reference using the entered coordinates.", "Locate by Lat/Lon", MessageBoxButtons.OK, MessageBoxIcon.Error);

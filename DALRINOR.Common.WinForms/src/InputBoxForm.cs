@@ -85,6 +85,16 @@ namespace DALRINOR.Common.WinForms
         public static DialogResult Show(string title, string prompt, string defaultResponse, InputBoxValidatingHandler validator, out string response) =>
             Show(title, prompt, defaultResponse, validator, null, out response);
 
+        /// <summary>Shows the box with defaultResponse filled in; on OK response holds the text typed, on Cancel it is left as it was.</summary>
+        public static DialogResult Show(string title, string prompt, string defaultResponse, ref string response)
+        {
+            string typed;
+            var result = Show(title, prompt, defaultResponse, null, null, out typed);
+            if (result == DialogResult.OK)
+                response = typed;
+            return result;
+        }
+
         /// <summary>Shows the box; on OK response holds the text typed, on Cancel the default response.</summary>
         public static DialogResult Show(string title, string prompt, string defaultResponse, InputBoxValidatingHandler validator, IWin32Window owner, out string response)
         {

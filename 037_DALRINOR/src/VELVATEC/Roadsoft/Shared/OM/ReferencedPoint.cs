@@ -36,12 +36,12 @@ namespace VELVATEC.Roadsoft.Shared.OM
 		public int ReferencedShapeUID { get; set; }
 		public PR PR { get; private set; }
 		public SideOfStreetOffset Side { get; set; }
-		public string PtID { get; private set; }
+		public string PtID { get; set; }
 		/// <summary>Distance from PtID; negative where it is measured back from the segment's end.</summary>
-		public decimal ReferenceMiles { get; private set; }
+		public decimal ReferenceMiles { get; set; }
 		/// <summary>ReferenceMiles in feet.</summary>
 		public decimal ReferencedFeet => ReferenceMiles * 5280;
-		public decimal Milepoint { get; private set; }
+		public decimal Milepoint { get; set; }
 		public int FWSegID { get; private set; }
 		public int OriginalFWSegID { get; private set; }
 		public decimal BMP { get; private set; }
