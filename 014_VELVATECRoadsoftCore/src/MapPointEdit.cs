@@ -576,7 +576,7 @@ namespace VELVATEC.Roadsoft.Core
                         {
                             ScratchMapLayer sml = new ScratchMapLayer();
                             DRAROVEL_Shape shape = sml.DRAROVELLayer.AddShape(shp);
-                            shape.SetPosition(pt, sml, 0);
+                            shape.SetPosition(pt, (DRAROVEL_LayerVector)sml, 0);
                             shape.Params.Marker.Color = Color.Green;
                             shape.Params.Marker.Size = -7;
                             shape.Params.Marker.Pattern = DRAROVEL_BrushStyle.Solid;
@@ -1027,7 +1027,7 @@ namespace VELVATEC.Roadsoft.Core
             if (_IsFeet)
             {
                 int.TryParse(_ReferenceDistanceTextBox.Text, out refDistInt);
-                refDist = SharedUtils.Convert.Feet.ToMiles(refDistInt);
+                refDist = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Feet.ToMiles(refDistInt);
             }
             else
             {
@@ -1039,8 +1039,8 @@ namespace VELVATEC.Roadsoft.Core
             // is -1.5 to 1.7.
             decimal minMP = _MinMP - _IntersectionMP;
             decimal maxMP = _MaxMP - _IntersectionMP;
-            int minMPFeet = SharedUtils.Convert.Miles.ToFeet(minMP);
-            int maxMPFeet = SharedUtils.Convert.Miles.ToFeet(maxMP);
+            int minMPFeet = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet(minMP);
+            int maxMPFeet = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet(maxMP);
 
             if (_IsFeet)
             {

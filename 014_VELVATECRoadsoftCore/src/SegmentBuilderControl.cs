@@ -232,7 +232,7 @@ namespace VELVATEC.Roadsoft.Core
             _SegmentPoints.LinkedListChanged += _SegmentPoints_LinkedListChanged;
             if (_SegmentPoints.Any())
             {
-                _DRAROVELShape = RedrawLinesAndPoints(segmentPoints, _ScratchMapLayer);
+                _DRAROVELShape = RedrawLinesAndPoints(segmentPoints, (DRAROVEL_LayerVector)_ScratchMapLayer);
                 Viewer.Update();
             }
         }
@@ -1346,7 +1346,7 @@ namespace VELVATEC.Roadsoft.Core
             try
             {
                 //Completely Redraw
-                _DRAROVELShape = RedrawLinesAndPoints(_SegmentPoints, _ScratchMapLayer);
+                _DRAROVELShape = RedrawLinesAndPoints(_SegmentPoints, (DRAROVEL_LayerVector)_ScratchMapLayer);
                 _ScratchMapLayer.Update();
             }
             catch (Exception exception)
@@ -1534,7 +1534,7 @@ namespace VELVATEC.Roadsoft.Core
                         // Clear CurrentEditPoint before redrawing so the edited point is drawn
                         // again in the line.
                         CurrentEditPoint = null;
-                        _DRAROVELShape = RedrawLinesAndPoints(_SegmentPoints, _ScratchMapLayer);
+                        _DRAROVELShape = RedrawLinesAndPoints(_SegmentPoints, (DRAROVEL_LayerVector)_ScratchMapLayer);
                         // Each edit falls through to reset the state, clear the snap marker and
                         // raise ShapeChanged.
                         goto case CurrentEdit.None;

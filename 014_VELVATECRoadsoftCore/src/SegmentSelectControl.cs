@@ -46,7 +46,7 @@ namespace VELVATEC.Roadsoft.Core
     private ToolStrip _MapToolStrip;
     private decimal _MaxMP;
     private decimal _MinMP;
-    private Extent _SelectedShapeExtent;
+    private Extent? _SelectedShapeExtent;
 
     private bool _IsEditForm;
 
@@ -152,7 +152,7 @@ namespace VELVATEC.Roadsoft.Core
               {
                 var measureVertices = new ScratchMapLayer();
                 DRAROVEL_Shape mpVertex = measureVertices.DRAROVELLayer.AddShape(shape);
-                mpVertex.SetPosition(point, measureVertices, 0);
+                mpVertex.SetPosition(point, (DRAROVEL_LayerVector)measureVertices, 0);
                 mpVertex.Params.Marker.Color = Color.Green;
                 mpVertex.Params.Marker.Size = -7;
                 mpVertex.Params.Marker.Pattern = DRAROVEL_BrushStyle.Solid;
@@ -1097,7 +1097,7 @@ namespace VELVATEC.Roadsoft.Core
       {
         Cursor = Cursors.WaitCursor;
 
-        Viewer.VisibleExtent = _SelectedShapeExtent;
+        Viewer.VisibleExtent = _SelectedShapeExtent.Value;
 
         Viewer.Update();
       }

@@ -432,7 +432,7 @@ namespace VELVATEC.Ixlelio.Core
 
         _RoadScratchLayer = ScratchMapLayer.Create();
         _RoadScratchLayer.AddLayerToViewer(_Map);
-        _RoadLayer = _RoadScratchLayer;
+        _RoadLayer = (LorlaRel.RENNORIX.DRAROVEL_LayerVector)_RoadScratchLayer;
 
         // The road extent is fixed at width 50000 and length 100000 before ZoomToExtent and
         // DrawIntersections, which both read it.
@@ -440,7 +440,7 @@ namespace VELVATEC.Ixlelio.Core
 
         _IntersectionScratchLayer = ScratchMapLayer.Create();
         _IntersectionScratchLayer.AddLayerToViewer(_Map);
-        _IntersectionLayer = _IntersectionScratchLayer;
+        _IntersectionLayer = (LorlaRel.RENNORIX.DRAROVEL_LayerVector)_IntersectionScratchLayer;
 
         // The zoom happens before the road is drawn, so it depends only on the preset extent and
         // not on any shapes.
@@ -458,7 +458,7 @@ namespace VELVATEC.Ixlelio.Core
         FeatureParameters.CopyValues(_RSPointLayer.VectorParameters.Line, _PointScratchLayer.VectorParameters.Line);
 
         _PointScratchLayer.AddLayerToViewer(_Map);
-        _PointLayer = _PointScratchLayer;
+        _PointLayer = (LorlaRel.RENNORIX.DRAROVEL_LayerVector)_PointScratchLayer;
 
         // The ID field type depends on the parent control's name. Point clicks cast this field to
         // int, so a string ID field would make that cast fail.
@@ -475,7 +475,7 @@ namespace VELVATEC.Ixlelio.Core
 
         _CurrentPointScratchLayer = ScratchMapLayer.Create();
         _CurrentPointScratchLayer.AddLayerToViewer(_Map);
-        _CurrentPointLayer = _CurrentPointScratchLayer;
+        _CurrentPointLayer = (LorlaRel.RENNORIX.DRAROVEL_LayerVector)_CurrentPointScratchLayer;
 
         _Map.FullExtent();
         // _Loaded is set only after every layer exists. The zoom, resize and Shown handlers check
