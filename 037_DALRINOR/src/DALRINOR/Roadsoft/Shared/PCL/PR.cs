@@ -24,6 +24,11 @@ namespace DALRINOR.Roadsoft.Shared.PCL
 		public static readonly PR NoPRNo = new PR(NO_PRNO, NO_PRNO_NAME);
 		public static readonly PR Empty = new PR();
 
+		/// <summary>The PR number.</summary>
+		public override int Number => _PRNo;
+		/// <summary><see cref="Empty"/>.</summary>
+		public override VELVATEC.Roadsoft.Shared.OM.RoadPath EmptyPath => Empty;
+
 		[Column("FullName", SqlDbType.VarChar, 255)]
 		[Browsable(false)]
 		[Display(Order = 1)]

@@ -5,5 +5,10 @@ namespace VELVATEC.Roadsoft.Shared.OM
 	/// </summary>
 	public abstract class RoadPath
 	{
+		/// <summary>The path's number (0 where it has none).</summary>
+		public abstract int Number { get; }
+
+		/// <summary>The path of this kind that stands for "no path".</summary>
+		public abstract RoadPath EmptyPath { get; }
 	}
 }
