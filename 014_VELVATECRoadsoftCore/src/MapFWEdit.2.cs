@@ -1,10 +1,10 @@
 using System;
+using Convert = System.Convert;
 using System.Collections.Generic;
 using System.Linq;
 using System.Windows.Forms;
 using LorlaRel.RENNORIX;
 using VELVATEC.Roadsoft.Shared;
-using DALRINOR.Common.Controls;
 using VELVATEC.Tatuk;
 using DALRINOR.Common.Utils;
 using System.Data.Common;
@@ -94,7 +94,7 @@ namespace VELVATEC.Roadsoft.Core
                                     {
                                         int fwSegID = Convert.ToInt32(shp2.GetField("ID"));
 
-                                        _FWSegment = new VELVATEC.Roadsoft.Shared.FWSegment(fwSegID);
+                                        _FWSegment = new FWSegment(fwSegID);
 
                                         PopulateFWSegGrid();
 

@@ -9,8 +9,6 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
-using DALRINOR.Common.Collections.PCL.Generic;
-using DALRINOR.Lib.PCLCompat;
 using DALRINOR.Entity.View.WinForms;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Common.DB.PCL;
@@ -20,16 +18,11 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL;
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.WinForms;
-using LorlaRel.RENNORIX.Symbol;
 using VELVATEC.Common.DB;
 using VELVATEC.Common.DB.DALUtils;
-using VELVATEC.Roadsoft.Connect.PointStorage;
-using VELVATEC.Roadsoft.Sign.OM.PCL;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
-using Line = LorlaRel.RENNORIX.Line;
 
-using Polygon = LorlaRel.RENNORIX.Polygon;
 
 
 #endregion
@@ -157,11 +150,11 @@ namespace VELVATEC.Roadsoft.Core
                             int sidewalkID = (int)sidewalkRow["ID"];
                             decimal sidewalkBMP = (decimal)sidewalkRow["BMP"];
                             decimal sidewalkEMP = (decimal)sidewalkRow["EMP"];
-                            int tNewLength = SharedUtils.Convert.Miles.ToFeet((newFromMp_ - sidewalkBMP));
+                            int tNewLength = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet((newFromMp_ - sidewalkBMP));
 
                             DALUtils.Inline.ExecuteNonQuery(transaction, "UPDATE dbo.Sidewalk SET EMP=@MP, Length=@NewLength WHERE ID = @ID",
                                                                          new object[] { "@ID", sidewalkID, "@NewLength", tNewLength, "@MP", newFromMp_ });
-                            tNewLength = SharedUtils.Convert.Miles.ToFeet((sidewalkEMP - newFromMp_));
+                            tNewLength = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet((sidewalkEMP - newFromMp_));
 
                             // The copy starts at the split milepoint, so the BMP>=@MP rule in the
                             // batch below moves it to the new segment.
@@ -488,7 +481,7 @@ namespace VELVATEC.Roadsoft.Core
                 
                 foreach (DRAROVEL_Shape shp in fromlayer.Loop())
                 {
-                    int uid = shp.Uid;
+                    int uid = (int)shp.Uid;
 
                     if (!segmentIDs.Contains(uid))
                         continue;
