@@ -501,6 +501,7 @@ namespace VELVATEC.Roadsoft.Map {
             // Owned by the splash so the login window stays above it and closes along with it.
             _SplashForm.AddOwnedForm(_LoginForm);
             _LoginForm.FormClosed += _LoginForm_FormClosed;
+            _LoginForm.RequestDefaultPasswords += _SqlDBLoginForm_RequestDefaultPasswords;
             _LoginForm.Show();
             // Raised after Show so handlers can act on a visible login form.
             OnLoginLoaded();
