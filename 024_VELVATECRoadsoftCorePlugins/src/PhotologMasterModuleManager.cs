@@ -14,6 +14,7 @@ using DALRINOR.Common.Utils;
 using DALRINOR.Common.WinForms;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Shared.PCL;
+using Enums = DALRINOR.Roadsoft.Shared.PCL.Enums;
 using VELVATEC.Common.DB;
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core.Plugins.Properties;

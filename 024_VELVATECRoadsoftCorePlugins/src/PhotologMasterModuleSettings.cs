@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.Runtime.Serialization;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Utils;
-using Microsoft.ExceptionMessageBox;
+using Microsoft.SqlServer.MessageBox;
 using System.ComponentModel;
 using System.Collections.ObjectModel;
 using DALRINOR.Common.DB.PCL;

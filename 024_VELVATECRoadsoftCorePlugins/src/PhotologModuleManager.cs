@@ -23,7 +23,7 @@ using System.Diagnostics;
 using System.IO;
 using LorlaRel.RENNORIX;
 using VELVATEC.Common.ExceptionHandling;
-using Microsoft.ExceptionMessageBox;
+using Microsoft.SqlServer.MessageBox;
 
 #endregion
 

@@ -7,7 +7,7 @@ using VELVATEC.Roadsoft.Shared;
 using System.Threading;
 using System.ComponentModel;
 using C1.Win.C1SuperTooltip;
-using DALRINOR.Common.Extensions.UIExtensions;
+using DALRINOR.Common.Extensions;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common;

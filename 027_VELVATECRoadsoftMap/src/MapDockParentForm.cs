@@ -19,7 +19,7 @@ using DALRINOR.DockPanelSuite;
 using DALRINOR.ExceptionHandling.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.WinForms.Controls;
-using Microsoft.ExceptionMessageBox;
+using Microsoft.SqlServer.MessageBox;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
