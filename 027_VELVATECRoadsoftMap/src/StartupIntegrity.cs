@@ -45,7 +45,7 @@ namespace VELVATEC.Roadsoft.Map
 			// A corrupt status can only be cleared by restoring a backup. The message is
 			// marshalled with DoOnUIThread so it is owned by the form even when called off the UI
 			// thread.
-			if (dbVersionInfo.Status == RoadsoftDBStatus.Corrupt)
+			if (dbVersionInfo.Status == RoadsoftDBStatus.ImportOrMigrationFailed)
 			{
 				ownerForm.DoOnUIThread(
 					() =>
@@ -64,8 +64,8 @@ namespace VELVATEC.Roadsoft.Map
 
 			// Importing and Migrating both mean the database is locked. The user is told to wait
 			// rather than restore.
-			if (dbVersionInfo.Status == RoadsoftDBStatus.Importing ||
-				dbVersionInfo.Status == RoadsoftDBStatus.Migrating)
+			if (dbVersionInfo.Status == RoadsoftDBStatus.ImportInProgress ||
+				dbVersionInfo.Status == RoadsoftDBStatus.MigrationInProgress)
 			{
 				ownerForm.DoOnUIThread(
 					() =>
