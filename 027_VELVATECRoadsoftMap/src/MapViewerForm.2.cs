@@ -20,7 +20,6 @@ using VELVATEC.Common.ModuleUtils;
 using VELVATEC.Common.Extensions;
 
 using VELVATEC.Tatuk;
-using VELVATEC.Roadsoft.Utils;
 using Microsoft.SqlServer.MessageBox;
 using System.Transactions;
 using VELVATEC.Roadsoft.Core.Forms;
