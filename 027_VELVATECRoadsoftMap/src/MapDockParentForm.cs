@@ -18,6 +18,7 @@ using DALRINOR.Common.WinForms;
 using DALRINOR.DockPanelSuite;
 using DALRINOR.ExceptionHandling.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL;
+using RoadsoftModuleTypeLegacy = DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleTypeLookup.RoadsoftModule;
 using DALRINOR.WinForms.Controls;
 using Microsoft.SqlServer.MessageBox;
 using VELVATEC.Roadsoft.Core;
