@@ -20,7 +20,7 @@ using DALRINOR.ExceptionHandling.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL;
 using RoadsoftModuleTypeLegacy = DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleTypeLookup.RoadsoftModule;
 using DALRINOR.WinForms.Controls;
-using Microsoft.ExceptionMessageBox;
+using Microsoft.SqlServer.MessageBox;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
