@@ -1197,7 +1197,7 @@ namespace VELVATEC.Roadsoft.Core
       }
     }
 
-    private void _Viewer_PaintException(object sender, DRAROVEL_PaintExceptionArgs e)
+    private void _Viewer_PaintException(object sender, DRAROVEL_PaintExceptionEventArgs e)
     {
       try
       {

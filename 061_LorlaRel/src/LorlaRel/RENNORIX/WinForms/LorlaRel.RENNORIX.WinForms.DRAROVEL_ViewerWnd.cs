@@ -1224,6 +1224,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			}
 
 			manager = new DRAROVEL_PrintManager();
+			applyPrintSettings( manager );
 			try {
 				manager.Print(this.fGIS_IView as IGIS_Viewer, prn);
 			} finally {
@@ -1390,6 +1391,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		public string Copyright
 		{
 			get { return fget_Copyright() ; }
+			set { } // designers write back the text they read; the kernel's own text stands
 		}
 
 		/// <summary>
