@@ -8,7 +8,7 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     ///   Root of all layers; DRAROVEL_Layer holds their common behaviour.
     /// </summary>
-    public abstract class DRAROVEL_LayerAbstract : DRAROVEL_ObjectDisposable
+    public abstract partial class DRAROVEL_LayerAbstract : DRAROVEL_ObjectDisposable
     {
     }
 

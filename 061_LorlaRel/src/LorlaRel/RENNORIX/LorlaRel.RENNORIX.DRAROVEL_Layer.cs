@@ -4354,7 +4354,7 @@ namespace LorlaRel.RENNORIX
        /// <summary>
        ///   Coordinate system of a layer.
        /// </summary>
-       public DRAROVEL_CSCoordinateSystem CS
+       public override DRAROVEL_CSCoordinateSystem CS
        {
            get
            {
