@@ -406,7 +406,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             }
         }
 
-        private void PaintFlowLayer(object sender, DRAROVEL_PaintLayerEventArgs e)
+        private void PaintFlowLayer(object sender, DRAROVEL_LayerEventArgs e)
         {
             // The handler unhooks itself while painting and re-hooks at the end, so the nested
             // e.Layer.Paint() call cannot re-enter it.
@@ -438,7 +438,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             DRAROVELLayer.PaintLayer += PaintFlowLayer;
         }
 
-        private void PaintFlowShape(object sender, DRAROVEL_PaintShapeEventArgs e)
+        private void PaintFlowShape(object sender, DRAROVEL_ShapeEventArgs e)
         {
             // Unhooked around e.Shape.Draw() so drawing the pipe cannot raise this handler again
             // for the same shape.

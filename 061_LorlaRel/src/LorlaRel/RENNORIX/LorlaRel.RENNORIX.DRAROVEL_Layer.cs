@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     ///   Base class for all GIS layers.
     /// </summary>
-    public abstract class DRAROVEL_Layer : DRAROVEL_LayerAbstract
+    public abstract partial class DRAROVEL_Layer : DRAROVEL_LayerAbstract
     {
         #region structures
         public struct T_View3D
