@@ -9,7 +9,7 @@ namespace LorlaRel.RENNORIX.WinForms
     /// Members of the window based map control that its callers (forms and their designers) name
     /// and the control lacks: event names without the Event suffix handed on to the events, the
     /// device, paint and scroll settings, and the print settings that Print hands to its print
-    /// manager.
+    /// manager; the cast to the kernel viewer it shows.
     /// </summary>
     public partial class DRAROVEL_ViewerWnd
     {
@@ -29,6 +29,17 @@ namespace LorlaRel.RENNORIX.WinForms
         private Color FPrintTitleFontColor = SystemColors.WindowText;
         private Color FPrintSubtitleFontColor = SystemColors.WindowText;
         private Color FPrintFooterFontColor = SystemColors.WindowText;
+
+        /// <summary>
+        /// The kernel viewer this window shows, for callers that cast the window to DRAROVEL_Viewer.
+        /// </summary>
+        /// <param name="_wnd">
+        /// viewer window
+        /// </param>
+        public static explicit operator LorlaRel.RENNORIX.DRAROVEL_Viewer( DRAROVEL_ViewerWnd _wnd )
+        {
+            return _wnd == null ? null : _wnd.fGIS_IView;
+        }
 
         /// <summary>
         /// Invoked when mode or editor mode changed; same as ModeChangeEvent.

@@ -19,7 +19,7 @@ namespace LorlaRel.RENNORIX
     /// <inheritdoc cref="T:LorlaRel.RENNORIX.IGIS_Viewer"/>
     /// </summary>
     [ToolboxItem(false)]
-    public class DRAROVEL_Viewer : DRAROVEL_UncountedInterfacedObject, IGIS_Viewer, IDisposable
+    public partial class DRAROVEL_Viewer : DRAROVEL_UncountedInterfacedObject, IGIS_Viewer, IDisposable
     {
 
 //#region Fields
