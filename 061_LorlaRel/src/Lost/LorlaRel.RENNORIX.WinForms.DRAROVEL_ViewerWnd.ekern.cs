@@ -9,7 +9,7 @@ namespace LorlaRel.RENNORIX.WinForms
     /// Members of the window based map control that its callers (forms and their designers) name
     /// and the control lacks: event names without the Event suffix handed on to the events, the
     /// device, paint and scroll settings, and the print settings that Print hands to its print
-    /// manager; the cast to the kernel viewer it shows.
+    /// manager; the export to an image file; the cast to the kernel viewer it shows.
     /// </summary>
     public partial class DRAROVEL_ViewerWnd
     {
@@ -191,6 +191,43 @@ namespace LorlaRel.RENNORIX.WinForms
         public Color PrintFooterFontColor {
             get { return FPrintFooterFontColor; }
             set { FPrintFooterFontColor = value; }
+        }
+
+        /// <summary>
+        /// Exports the map within an extent to an image file; the file's extension gives the
+        /// pixel layer that is written. The image is as wide as the window, its height follows
+        /// the extent's aspect.
+        /// </summary>
+        /// <param name="_path">
+        /// image file
+        /// </param>
+        /// <param name="_extent">
+        /// extent to export
+        /// </param>
+        public void ExportToImage( string _path, DRAROVEL_Extent _extent )
+        {
+            DRAROVEL_LayerPixel lp = DRAROVEL_Utils.GisCreateLayer( "", _path ) as DRAROVEL_LayerPixel;
+            if ( lp == null )
+                throw new EGIS_Exception( "ExportToImage: no image layer writes this file", _path, 0 );
+            DRAROVEL_PixelExportManager exporter = null;
+            DRAROVEL_ViewerBmp drawer = null;
+            try {
+                DRAROVEL_LayerPixelSubFormat subFormat = new DRAROVEL_LayerPixelSubFormat(
+                    DRAROVEL_PixelFormat.RGB, false, DRAROVEL_PixelSubFormat.None,
+                    DRAROVEL_CompressionType.None, 100 );
+                lp.Build( _path, false, CS, _extent, Math.Max( 1, ClientSize.Width ), 0, subFormat );
+                exporter = new DRAROVEL_PixelExportManager( lp );
+                drawer = new DRAROVEL_ViewerBmp();
+                exporter.ExportFrom( this, drawer as IGIS_ViewerBmp, _extent, 96 );
+                lp.SaveAll();
+            } finally {
+                object obj = drawer;
+                LorlaRel.RTL.__Global.FreeObject( ref obj );
+                obj = exporter;
+                LorlaRel.RTL.__Global.FreeObject( ref obj );
+                obj = lp;
+                LorlaRel.RTL.__Global.FreeObject( ref obj );
+            }
         }
 
         /// <summary>
