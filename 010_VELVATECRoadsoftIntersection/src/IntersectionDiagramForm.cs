@@ -523,19 +523,19 @@ namespace VELVATEC.Roadsoft.Intersection
                             // they fall, so they sit away from the intersection.
                             if (((LineField)_Modelshapes[i].Tag).Equals(LineField.NRoadName))
                             {
-                                deepcopy.Params.Labels.Position = DRAROVEL_LabelPositions.UpCenter;
+                                deepcopy.Params.Labels.Position = DRAROVEL_LabelPosition.UpCenter;
                             }
                             else if (IsHorizontal(deepcopy.Params.Labels.Rotate))
                             {
                                 if (deepcopy.Centroid().X < _Viewer.Center.X)
-                                    deepcopy.Params.Labels.Position = DRAROVEL_LabelPositions.UpRight;
+                                    deepcopy.Params.Labels.Position = DRAROVEL_LabelPosition.UpRight;
                                 else
-                                    deepcopy.Params.Labels.Position = DRAROVEL_LabelPositions.UpLeft;
+                                    deepcopy.Params.Labels.Position = DRAROVEL_LabelPosition.UpLeft;
                             }
                             else if ((deepcopy.Centroid().Y > _Viewer.Center.Y) && ((deepcopy.Params.Labels.Rotate >= (Math.PI / 4) && deepcopy.Params.Labels.Rotate <= (Math.PI / 2)) || (deepcopy.Params.Labels.Rotate >= (5 * Math.PI / 4) && deepcopy.Params.Labels.Rotate <= (3 * Math.PI / 2))) || (deepcopy.Centroid().Y < _Viewer.Center.Y) && ((deepcopy.Params.Labels.Rotate >= (Math.PI / 2) && deepcopy.Params.Labels.Rotate <= (3 * Math.PI / 4)) || (deepcopy.Params.Labels.Rotate >= (3 * Math.PI / 2) && deepcopy.Params.Labels.Rotate <= (7 * Math.PI / 4))))
-                                deepcopy.Params.Labels.Position = DRAROVEL_LabelPositions.UpRight;
+                                deepcopy.Params.Labels.Position = DRAROVEL_LabelPosition.UpRight;
                             else
-                                deepcopy.Params.Labels.Position = DRAROVEL_LabelPositions.UpLeft;
+                                deepcopy.Params.Labels.Position = DRAROVEL_LabelPosition.UpLeft;
                         }
                         else
                         {
@@ -547,19 +547,19 @@ namespace VELVATEC.Roadsoft.Intersection
                             // label's format would move it off centre only for lines in this half.
                             if (deepcopy.Params.Labels.Value.Contains("PR:"))
                             {
-                                deepcopy.Params.Labels.Position = DRAROVEL_LabelPositions.DownCenter;
+                                deepcopy.Params.Labels.Position = DRAROVEL_LabelPosition.DownCenter;
                             }
                             else if (IsHorizontal(deepcopy.Params.Labels.Rotate))
                             {
                                 if (deepcopy.Centroid().X < _Viewer.Center.X)
-                                    deepcopy.Params.Labels.Position = DRAROVEL_LabelPositions.DownRight;
+                                    deepcopy.Params.Labels.Position = DRAROVEL_LabelPosition.DownRight;
                                 else
-                                    deepcopy.Params.Labels.Position = DRAROVEL_LabelPositions.DownLeft;
+                                    deepcopy.Params.Labels.Position = DRAROVEL_LabelPosition.DownLeft;
                             }
                             else if ((deepcopy.Centroid().Y > _Viewer.Center.Y) && ((deepcopy.Params.Labels.Rotate >= (Math.PI / 4) && deepcopy.Params.Labels.Rotate <= (Math.PI / 2)) || (deepcopy.Params.Labels.Rotate >= (5 * Math.PI / 4) && deepcopy.Params.Labels.Rotate <= (3 * Math.PI / 2))) || (deepcopy.Centroid().Y < _Viewer.Center.Y) && ((deepcopy.Params.Labels.Rotate >= (Math.PI / 2) && deepcopy.Params.Labels.Rotate <= (3 * Math.PI / 4)) || (deepcopy.Params.Labels.Rotate >= (3 * Math.PI / 2) && deepcopy.Params.Labels.Rotate <= (7 * Math.PI / 4))))
-                                deepcopy.Params.Labels.Position = DRAROVEL_LabelPositions.DownRight;
+                                deepcopy.Params.Labels.Position = DRAROVEL_LabelPosition.DownRight;
                             else
-                                deepcopy.Params.Labels.Position = DRAROVEL_LabelPositions.DownLeft;
+                                deepcopy.Params.Labels.Position = DRAROVEL_LabelPosition.DownLeft;
                         }
                         deepcopy.Tag = _Modelshapes[i].Tag;
                         deepcopy.Params.Labels.Allocator = false;
@@ -1031,7 +1031,7 @@ namespace VELVATEC.Roadsoft.Intersection
             this._Viewer.Device = DRAROVEL_Device.WPF;
             this._Viewer.Dock = System.Windows.Forms.DockStyle.Fill;
             this._Viewer.FullPaint = true;
-            this._Viewer.MultiUserMode = DRAROVEL_MultiUser.Sharped;
+            this._Viewer.MultiUserMode = DRAROVEL_MultiUser.Default;
             this._Viewer.Name = "ScratchMap_Viewer";
             this._TableLayoutPanel.SetColumnSpan(this._Viewer, 2);
             this._Viewer.PrinterModeForceBitmap = false;
@@ -1184,7 +1184,7 @@ namespace VELVATEC.Roadsoft.Intersection
             this._Viewer.FullPaint = true;
             this._Viewer.Location = new System.Drawing.Point(3, 52);
             this._Viewer.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
-            this._Viewer.MultiUserMode = LorlaRel.RENNORIX.DRAROVEL_MultiUser.Sharped;
+            this._Viewer.MultiUserMode = LorlaRel.RENNORIX.DRAROVEL_MultiUser.Default;
             this._Viewer.Name = "_Viewer";
             this._Viewer.PrinterModeForceBitmap = false;
             this._Viewer.PrinterTileSize = 2700;

@@ -116,7 +116,7 @@ WHERE ishp.UID=@UID AND s.MMUTCD IN ('R1-1', 'R1-2') AND (sup.RefMiles*5280)<=@r
 				}
 				foundShape.Params.Marker.Color = Color.Red;
 				foundShape.Params.Marker.OutlineColor = Color.Black;
-				foundShape.Params.Labels.Position = DRAROVEL_LabelPositions.UpRight;
+				foundShape.Params.Labels.Position = DRAROVEL_LabelPosition.UpRight;
 				foundShape.Params.Labels.Allocator = true;
 				foundShape.Params.Labels.Color = Color.Red;
 				foundShape.Params.Labels.OutlineColor = Color.Red;
@@ -177,7 +177,7 @@ WHERE ishp.UID=@UID AND (sig.RefMiles*5280)<=@radiusInFeet";
 				foundShape.Params.Marker.Style = DRAROVEL_MarkerStyle.DiagCross;
 				foundShape.Params.Marker.Color = Color.Silver;
 				foundShape.Params.Marker.OutlineColor = Color.Black;
-				foundShape.Params.Labels.Position = DRAROVEL_LabelPositions.UpRight;
+				foundShape.Params.Labels.Position = DRAROVEL_LabelPosition.UpRight;
 				foundShape.Params.Labels.Color = Color.Black;
 				foundShape.Params.Labels.OutlineColor = Color.Black;
 				foundShape.Params.Labels.FontColor = Color.Black;

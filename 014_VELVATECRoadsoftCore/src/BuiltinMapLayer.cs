@@ -2048,12 +2048,12 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
                 }
                 if (this.RSLayerType == RoadsoftLayerType.Road)
                 {
-                    base.VectorParameters.Labels.Position = DRAROVEL_LabelPositions.Flow | DRAROVEL_LabelPositions.UpCenter;
+                    base.VectorParameters.Labels.Position = DRAROVEL_LabelPosition.Flow | DRAROVEL_LabelPosition.UpCenter;
                 }
 
                 if (this.IsJurisdictionalLayer)
                 {
-                    base.VectorParameters.Labels.Position = DRAROVEL_LabelPositions.Flow | DRAROVEL_LabelPositions.MiddleCenter;
+                    base.VectorParameters.Labels.Position = DRAROVEL_LabelPosition.Flow | DRAROVEL_LabelPosition.MiddleCenter;
                 }
 
 

@@ -154,7 +154,7 @@ WHEN NOT MATCHED BY TARGET
 					_ScratchLayer.VectorParameters.Labels.OutlineColor = Color.Black;
 					_ScratchLayer.VectorParameters.Labels.OutlinePattern = Pattern.Solid;
 					_ScratchLayer.VectorParameters.Labels.Pattern = Pattern.Solid;
-					_ScratchLayer.VectorParameters.Labels.Position = DRAROVEL_LabelPositions.UpLeft;
+					_ScratchLayer.VectorParameters.Labels.Position = DRAROVEL_LabelPosition.UpLeft;
 					_ScratchLayer.VectorParameters.Labels.Width = 5000;
 					return _ScratchLayer;
 				}

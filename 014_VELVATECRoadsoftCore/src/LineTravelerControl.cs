@@ -551,7 +551,7 @@ namespace VELVATEC.Roadsoft.Core
 			((DRAROVEL_Shape)line).SetField("label", (object)ReferenceData.SegBotToCurBottomDistanceString);
 			((DRAROVEL_Shape)line).Params.Labels.Value = ReferenceData.SegBotToCurBottomDistanceString;
 			((DRAROVEL_Shape)line).Params.Labels.Alignment = (DRAROVEL_LabelAlignment)1;
-			((DRAROVEL_Shape)line).Params.Labels.Position = (DRAROVEL_LabelPositions)8;
+			((DRAROVEL_Shape)line).Params.Labels.Position = (DRAROVEL_LabelPosition)8;
 			((DRAROVEL_Shape)line).Params.Labels.Allocator = false;
 			((DRAROVEL_ParamsFeature)((DRAROVEL_Shape)line).Params.Labels).Color = Color.White;
 			((DRAROVEL_ParamsFeature)((DRAROVEL_Shape)line).Params.Labels).Pattern = (DRAROVEL_BrushStyle)0;
@@ -570,7 +570,7 @@ namespace VELVATEC.Roadsoft.Core
 			((DRAROVEL_ParamsFeature)((DRAROVEL_Shape)line).Params.Line).Color = color;
 			((DRAROVEL_Shape)line).Params.Labels.Value = ReferenceData.SegTopToCurBotDistanceString;
 			((DRAROVEL_Shape)line).Params.Labels.Alignment = (DRAROVEL_LabelAlignment)1;
-			((DRAROVEL_Shape)line).Params.Labels.Position = (DRAROVEL_LabelPositions)8;
+			((DRAROVEL_Shape)line).Params.Labels.Position = (DRAROVEL_LabelPosition)8;
 			((DRAROVEL_Shape)line).Params.Labels.Allocator = false;
 			((DRAROVEL_ParamsFeature)((DRAROVEL_Shape)line).Params.Labels).Color = Color.White;
 			((DRAROVEL_ParamsFeature)((DRAROVEL_Shape)line).Params.Labels).Pattern = (DRAROVEL_BrushStyle)0;
@@ -610,7 +610,7 @@ namespace VELVATEC.Roadsoft.Core
 			((DRAROVEL_ParamsFeature)((DRAROVEL_Shape)line).Params.Line).Color = color;
 			((DRAROVEL_Shape)line).Params.Labels.Value = ReferenceData.SegBotToCurTopDistanceString;
 			((DRAROVEL_Shape)line).Params.Labels.Alignment = (DRAROVEL_LabelAlignment)1;
-			((DRAROVEL_Shape)line).Params.Labels.Position = (DRAROVEL_LabelPositions)8;
+			((DRAROVEL_Shape)line).Params.Labels.Position = (DRAROVEL_LabelPosition)8;
 			((DRAROVEL_Shape)line).Params.Labels.Allocator = false;
 			((DRAROVEL_ParamsFeature)((DRAROVEL_Shape)line).Params.Labels).Color = Color.White;
 			((DRAROVEL_ParamsFeature)((DRAROVEL_Shape)line).Params.Labels).Pattern = (DRAROVEL_BrushStyle)0;
@@ -621,7 +621,7 @@ namespace VELVATEC.Roadsoft.Core
 			((DRAROVEL_Shape)line).Params.Labels.Width = 5000;
 			if (labelAbove)
 			{
-				((DRAROVEL_Shape)line).Params.Labels.Position = (DRAROVEL_LabelPositions)32;
+				((DRAROVEL_Shape)line).Params.Labels.Position = (DRAROVEL_LabelPosition)32;
 			}
 			line = (DRAROVEL_ShapeArc)(object)layer.CreateShape((DRAROVEL_ShapeType)16);
 			((DRAROVEL_Shape)line).AddPart();
@@ -631,7 +631,7 @@ namespace VELVATEC.Roadsoft.Core
 			((DRAROVEL_ParamsFeature)((DRAROVEL_Shape)line).Params.Line).Color = color;
 			((DRAROVEL_Shape)line).Params.Labels.Value = ReferenceData.SegTopToCurTopDistanceString;
 			((DRAROVEL_Shape)line).Params.Labels.Alignment = (DRAROVEL_LabelAlignment)1;
-			((DRAROVEL_Shape)line).Params.Labels.Position = (DRAROVEL_LabelPositions)8;
+			((DRAROVEL_Shape)line).Params.Labels.Position = (DRAROVEL_LabelPosition)8;
 			((DRAROVEL_Shape)line).Params.Labels.Allocator = false;
 			((DRAROVEL_ParamsFeature)((DRAROVEL_Shape)line).Params.Labels).Color = Color.White;
 			((DRAROVEL_ParamsFeature)((DRAROVEL_Shape)line).Params.Labels).Pattern = (DRAROVEL_BrushStyle)0;
@@ -642,7 +642,7 @@ namespace VELVATEC.Roadsoft.Core
 			((DRAROVEL_Shape)line).Params.Labels.Width = 5000;
 			if (labelAbove)
 			{
-				((DRAROVEL_Shape)line).Params.Labels.Position = (DRAROVEL_LabelPositions)32;
+				((DRAROVEL_Shape)line).Params.Labels.Position = (DRAROVEL_LabelPosition)32;
 			}
 		}
 
@@ -777,7 +777,7 @@ namespace VELVATEC.Roadsoft.Core
 			layer.AddField("label", (DRAROVEL_FieldType)0, 255, 0);
 			layer.Params.Labels.Field = "label";
 			layer.Params.Labels.Alignment = (DRAROVEL_LabelAlignment)1;
-			layer.Params.Labels.Position = (DRAROVEL_LabelPositions)8;
+			layer.Params.Labels.Position = (DRAROVEL_LabelPosition)8;
 			layer.Params.Labels.Allocator = false;
 			((DRAROVEL_ParamsFeature)layer.Params.Labels).Color = Color.White;
 			((DRAROVEL_ParamsFeature)layer.Params.Labels).Pattern = (DRAROVEL_BrushStyle)0;

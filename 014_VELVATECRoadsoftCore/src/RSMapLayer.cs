@@ -201,7 +201,7 @@ namespace VELVATEC.Roadsoft.Core {
             VectorParameters.Labels.OutlineStyle = (LineStyle)(byte)row["LabelsOutlineStyle"];
             VectorParameters.Labels.OutlineWidth = (int)row["LabelsOutlineWidth"];
             VectorParameters.Labels.Pattern = (Pattern)(byte)row["LabelsPattern"];
-            VectorParameters.Labels.Position = (DRAROVEL_LabelPositions)(Int16)row["LabelsPosition"];
+            VectorParameters.Labels.Position = (DRAROVEL_LabelPosition)(Int16)row["LabelsPosition"];
             // The label width is always 5000 and is not read from the row.
             VectorParameters.Labels.Width = 5000;
 

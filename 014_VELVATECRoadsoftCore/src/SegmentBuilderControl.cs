@@ -714,22 +714,22 @@ namespace VELVATEC.Roadsoft.Core
             {
                 if (snapLabel.Centroid().Y < _Viewer.VisibleExtent.YMin + (_Viewer.VisibleExtent.YMax - _Viewer.VisibleExtent.YMin) / 2)
                 {
-                    snapLabel.Params.Labels.Position = DRAROVEL_LabelPositions.UpRight;
+                    snapLabel.Params.Labels.Position = DRAROVEL_LabelPosition.UpRight;
                 }
                 else
                 {
-                    snapLabel.Params.Labels.Position = DRAROVEL_LabelPositions.DownRight;
+                    snapLabel.Params.Labels.Position = DRAROVEL_LabelPosition.DownRight;
                 }
             }
             else
             {
                 if (snapLabel.Centroid().Y < _Viewer.VisibleExtent.YMin + (_Viewer.VisibleExtent.YMax - _Viewer.VisibleExtent.YMin) / 2)
                 {
-                    snapLabel.Params.Labels.Position = DRAROVEL_LabelPositions.UpLeft;
+                    snapLabel.Params.Labels.Position = DRAROVEL_LabelPosition.UpLeft;
                 }
                 else
                 {
-                    snapLabel.Params.Labels.Position = DRAROVEL_LabelPositions.DownLeft;
+                    snapLabel.Params.Labels.Position = DRAROVEL_LabelPosition.DownLeft;
                 }
             }
         }

@@ -493,7 +493,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 				_RoadLayer.VectorParameters.Labels.Color = Color.Black;
                 var font = new Font( _RoadLayer.VectorParameters.Labels.Font.FontFamily, 10 );
 				_RoadLayer.VectorParameters.Labels.Font = font;
-				_RoadLayer.VectorParameters.Labels.Position = default( DRAROVEL_LabelPositions );
+				_RoadLayer.VectorParameters.Labels.Position = default( DRAROVEL_LabelPosition );
 
 				// Add selection fields
 				_SegmentSelectionLayer.AddField( "SegUID", DRAROVEL_FieldType.Number, 15, 0 );

@@ -127,7 +127,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 layer1.Params.Labels.OutlineWidth = 0;
                 layer1.Params.Labels.Alignment = DRAROVEL_LabelAlignment.Follow;
                 layer1.Params.Labels.Duplicates = false;
-                layer1.Params.Labels.Position = DRAROVEL_LabelPositions.Flow;
+                layer1.Params.Labels.Position = DRAROVEL_LabelPosition.Flow;
                 layer1.Params.Labels.Visible = true;
                 // The road network layer is added before the count layer, so the counts are drawn
                 // over it.
@@ -258,7 +258,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
             this._Viewer.FullPaint = true;
             this._Viewer.Location = new System.Drawing.Point(3, 28);
             this._Viewer.Mode = LorlaRel.RENNORIX.DRAROVEL_ViewerMode.Zoom;
-            this._Viewer.MultiUserMode = LorlaRel.RENNORIX.DRAROVEL_MultiUser.MultiUserAdvanced;
+            this._Viewer.MultiUserMode = LorlaRel.RENNORIX.DRAROVEL_MultiUser.Default;
             this._Viewer.Name = "_Viewer";
             this._Viewer.PrinterModeForceBitmap = false;
             this._Viewer.PrinterTileSize = 2700;

@@ -1074,7 +1074,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 _RoadMapLayer.VectorParameters.Labels.Color = _RoadMapLayer.VectorParameters.Labels.FontColor = Color.Black;
                 Font font = new Font(_RoadMapLayer.VectorParameters.Labels.Font.FontFamily, 10);
                 _RoadMapLayer.VectorParameters.Labels.Font = font;
-                _RoadMapLayer.VectorParameters.Labels.Position = DRAROVEL_LabelPositions.AboveCenter;
+                _RoadMapLayer.VectorParameters.Labels.Position = DRAROVEL_LabelPosition.AboveCenter;
 
                 //Station Segments Scratch layer
                 TCSegNetworkScratchLayer = new ScratchMapLayer();

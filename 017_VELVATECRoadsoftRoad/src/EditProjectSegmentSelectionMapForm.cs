@@ -614,7 +614,7 @@ internal class EditProjectSegmentSelectionMapForm : Shared.RSLDCBaseForm
             RoadLayer.VectorParameters.Labels.Color = RoadLayer.VectorParameters.Labels.FontColor = Color.Black;
             Font defLabelFont = new Font(RoadLayer.VectorParameters.Labels.Font.FontFamily, 10);
             RoadLayer.VectorParameters.Labels.Font = defLabelFont;
-            RoadLayer.VectorParameters.Labels.Position = DRAROVEL_LabelPositions.PositionDefault;
+            RoadLayer.VectorParameters.Labels.Position = DRAROVEL_LabelPosition.PositionDefault;
 
             // Gives the selection layer the UID field that highlight copies are tagged and
             // searched with.

@@ -1505,7 +1505,7 @@ namespace VELVATEC.Roadsoft.Road
             roadLayer.Params.Line.Color = Color.Gray;
             roadLayer.Params.Labels.Alignment = DRAROVEL_LabelAlignment.Follow;
             roadLayer.Params.Labels.Allocator = true;
-            roadLayer.Params.Labels.Position = DRAROVEL_LabelPositions.Flow;
+            roadLayer.Params.Labels.Position = DRAROVEL_LabelPosition.Flow;
             roadLayer.Params.Labels.Field = "Label";
             roadLayer.Params.Labels.Color = Color.Black;
             roadLayer.Params.Labels.OutlineColor = Color.Black;

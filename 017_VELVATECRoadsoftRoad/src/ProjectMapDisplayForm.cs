@@ -919,7 +919,7 @@ namespace VELVATEC.Roadsoft.Road
             road.Params.Line.Color = System.Drawing.Color.Gray;
             road.Params.Labels.Alignment = DRAROVEL_LabelAlignment.Follow;
             road.Params.Labels.Allocator = true;
-            road.Params.Labels.Position = DRAROVEL_LabelPositions.Flow;
+            road.Params.Labels.Position = DRAROVEL_LabelPosition.Flow;
             road.Params.Labels.Field = "Label";
             road.Params.Labels.Color = System.Drawing.Color.Black;
             road.Params.Labels.OutlineColor = System.Drawing.Color.Black;
@@ -1216,7 +1216,7 @@ namespace VELVATEC.Roadsoft.Road
             this._Viewer.FullPaint = true;
             this._Viewer.IncrementalPaint = false;
             this._Viewer.Location = new System.Drawing.Point(3, 49);
-            this._Viewer.MultiUserMode = LorlaRel.RENNORIX.DRAROVEL_MultiUser.Exclusive;
+            this._Viewer.MultiUserMode = LorlaRel.RENNORIX.DRAROVEL_MultiUser.Default;
             this._Viewer.Name = "_Viewer";
             this._Viewer.PrinterModeForceBitmap = false;
             this._Viewer.PrinterTileSize = 2700;

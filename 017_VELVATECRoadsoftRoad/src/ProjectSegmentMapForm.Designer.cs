@@ -156,7 +156,7 @@ namespace VELVATEC.Roadsoft.Road
             this._Viewer.FullPaint = true;
             this._Viewer.Location = new Point(3, 43);
             this._Viewer.Margin = new Padding(3, 4, 3, 4);
-            this._Viewer.MultiUserMode = DRAROVEL_MultiUser.Off;
+            this._Viewer.MultiUserMode = DRAROVEL_MultiUser.Default;
             this._Viewer.Name = "_Viewer";
             this._Viewer.PrinterModeForceBitmap = false;
             this._Viewer.PrinterTileSize = 2700;

@@ -690,7 +690,7 @@ namespace VELVATEC.Roadsoft.Road
                 RoadLayer.VectorParameters.Labels.Color = RoadLayer.VectorParameters.Labels.FontColor = Color.Black;
                 Font font1 = new Font(RoadLayer.VectorParameters.Labels.Font.FontFamily, 10);
                 RoadLayer.VectorParameters.Labels.Font = font1;
-                RoadLayer.VectorParameters.Labels.Position = default(DRAROVEL_LabelPositions);
+                RoadLayer.VectorParameters.Labels.Position = default(DRAROVEL_LabelPosition);
 
                 // The field is added here as "SegUID", and UpdateRoadSelection writes it as
                 // "segUID"; the two only match if field names are looked up without regard to

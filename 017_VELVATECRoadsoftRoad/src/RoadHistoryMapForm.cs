@@ -1052,7 +1052,7 @@ namespace VELVATEC.Roadsoft.Road
             layer.Params.Line.Color = Color.Gray;
             layer.Params.Labels.Alignment = DRAROVEL_LabelAlignment.Follow;
             layer.Params.Labels.Allocator = true;
-            layer.Params.Labels.Position = DRAROVEL_LabelPositions.Flow;
+            layer.Params.Labels.Position = DRAROVEL_LabelPosition.Flow;
             layer.Params.Labels.Field = "Label";
             layer.Params.Labels.Color = Color.Black;
             layer.Params.Labels.OutlineColor = Color.Black;

@@ -48,7 +48,7 @@ namespace VELVATEC.Roadsoft.Road
             
                 layer.Params.Labels.Alignment = DRAROVEL_LabelAlignment.Follow;
                 layer.Params.Labels.Allocator = true;
-                layer.Params.Labels.Position = DRAROVEL_LabelPositions.Flow;
+                layer.Params.Labels.Position = DRAROVEL_LabelPosition.Flow;
                 layer.Params.Labels.Field = "Label";
                 layer.Params.Labels.Color = Color.Black;
                 layer.Params.Labels.OutlineColor = Color.Black;
@@ -108,7 +108,7 @@ namespace VELVATEC.Roadsoft.Road
 
                 roadLayer.Params.Labels.Alignment = DRAROVEL_LabelAlignment.Follow;
                 roadLayer.Params.Labels.Allocator = true;
-                roadLayer.Params.Labels.Position = DRAROVEL_LabelPositions.Flow;
+                roadLayer.Params.Labels.Position = DRAROVEL_LabelPosition.Flow;
                 roadLayer.Params.Labels.Field = "Label";
                 roadLayer.Params.Labels.Color = Color.Black;
                 roadLayer.Params.Labels.OutlineColor = Color.Black;

@@ -77,7 +77,7 @@ namespace VELVATEC.Roadsoft.Road
             this._NetworkViewerWnd.Dock = System.Windows.Forms.DockStyle.Fill;
             this._NetworkViewerWnd.FullPaint = true;
             this._NetworkViewerWnd.Location = new System.Drawing.Point(3, 42);
-            this._NetworkViewerWnd.MultiUserMode = LorlaRel.RENNORIX.DRAROVEL_MultiUser.Local;
+            this._NetworkViewerWnd.MultiUserMode = LorlaRel.RENNORIX.DRAROVEL_MultiUser.Default;
             this._NetworkViewerWnd.Name = "_NetworkViewerWnd";
             this._NetworkViewerWnd.PrinterModeForceBitmap = false;
             this._NetworkViewerWnd.PrinterTileSize = 2700;

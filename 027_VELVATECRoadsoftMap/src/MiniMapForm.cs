@@ -231,7 +231,7 @@ namespace VELVATEC.Roadsoft.Map
             this._MiniMapViewer.Dock = System.Windows.Forms.DockStyle.Fill;
             this._MiniMapViewer.FullPaint = true;
             this._MiniMapViewer.Location = new System.Drawing.Point(0, 0);
-            this._MiniMapViewer.MultiUserMode = LorlaRel.RENNORIX.DRAROVEL_MultiUser.Single;
+            this._MiniMapViewer.MultiUserMode = LorlaRel.RENNORIX.DRAROVEL_MultiUser.Default;
             this._MiniMapViewer.Name = "_MiniMapViewer";
             this._MiniMapViewer.PrinterModeForceBitmap = false;
             this._MiniMapViewer.PrinterTileSize = 1024;

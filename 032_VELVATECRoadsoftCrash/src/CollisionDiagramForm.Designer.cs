@@ -282,7 +282,7 @@ namespace VELVATEC.Roadsoft.Crash
             _Viewer.FullPaint = true;
             _Viewer.Location = new System.Drawing.Point(293, 52);
             _Viewer.Margin = new System.Windows.Forms.Padding(3, 4, 3, 4);
-            _Viewer.MultiUserMode = LorlaRel.RENNORIX.DRAROVEL_MultiUser.None;
+            _Viewer.MultiUserMode = LorlaRel.RENNORIX.DRAROVEL_MultiUser.Default;
             _Viewer.Name = "_Viewer";
             _Viewer.PrinterModeForceBitmap = false;
             _Viewer.PrinterTileSize = 1024;

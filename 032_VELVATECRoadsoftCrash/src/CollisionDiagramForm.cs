@@ -1415,7 +1415,7 @@ namespace VELVATEC.Roadsoft.Crash
                         {
                             s.Params.Labels.Value = count.ToString();
                             s.Params.Labels.Alignment = DRAROVEL_LabelAlignment.Center;
-                            s.Params.Labels.Position = DRAROVEL_LabelPositions.MiddleCenter;
+                            s.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleCenter;
                             s.Params.Labels.Allocator = false;
                             s.Params.Marker.Size = 0;
                             // A zero count hides the number so that empty slots show no text.
@@ -1824,7 +1824,7 @@ namespace VELVATEC.Roadsoft.Crash
                 label.SetField("LegIndex", -1);
                 label.Params.Labels.Value = crashType.ToString();
                 label.Params.Labels.Alignment = DRAROVEL_LabelAlignment.Center;
-                label.Params.Labels.Position = DRAROVEL_LabelPositions.MiddleCenter;
+                label.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleCenter;
                 label.Params.Labels.Allocator = false;
                 label.Params.Marker.Size = 0;
                 label.Params.Labels.Visible = true;

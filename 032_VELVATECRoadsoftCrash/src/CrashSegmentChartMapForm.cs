@@ -372,7 +372,7 @@ namespace VELVATEC.Roadsoft.Crash
 
 					_ChartRan = false;
 
-					_Viewer.Mode = DRAROVEL_ViewerMode.Selecting;
+					_Viewer.Mode = DRAROVEL_ViewerMode.Select;
 					SetMapModeToolbarButtons();
 					_Viewer.VisibleExtent = _CrashModuleManager.ViewManager.CurrentView.Viewer.VisibleExtent;
 				}, true);
@@ -393,17 +393,17 @@ namespace VELVATEC.Roadsoft.Crash
 			{
 				if (sender == _SelectButton)
 				{
-					_Viewer.Mode = DRAROVEL_ViewerMode.Selecting;
+					_Viewer.Mode = DRAROVEL_ViewerMode.Select;
 					SetMapModeToolbarButtons();
 				}
 				else if (sender == _PanButton)
 				{
-					_Viewer.Mode = DRAROVEL_ViewerMode.Dragging;
+					_Viewer.Mode = DRAROVEL_ViewerMode.Drag;
 					SetMapModeToolbarButtons();
 				}
 				else if (sender == _ZoomButton)
 				{
-					_Viewer.Mode = DRAROVEL_ViewerMode.Zooming;
+					_Viewer.Mode = DRAROVEL_ViewerMode.Zoom;
 					SetMapModeToolbarButtons();
 				}
 				else if (sender == _ZoomOutButton)
@@ -466,7 +466,7 @@ namespace VELVATEC.Roadsoft.Crash
 				// Holding the middle button pans temporarily. The previous mode is saved here and
 				// restored in MouseUp.
 				_PrevMode = _Viewer.Mode;
-				_Viewer.Mode = DRAROVEL_ViewerMode.Dragging;
+				_Viewer.Mode = DRAROVEL_ViewerMode.Drag;
 				_Viewer.ModeMouseButton = MouseButtons.Middle;
 
 				_Viewer.Update();
@@ -474,7 +474,7 @@ namespace VELVATEC.Roadsoft.Crash
 			// A segment list is opened only for a left click in Select mode after a chart exists.
 			if(e.Button != MouseButtons.Left)
 				return;
-			if(_Viewer.Mode != DRAROVEL_ViewerMode.Selecting)
+			if(_Viewer.Mode != DRAROVEL_ViewerMode.Select)
 				return;
 			if (!_ChartRan)
 				return;
@@ -585,9 +585,9 @@ namespace VELVATEC.Roadsoft.Crash
 
 		private void SetMapModeToolbarButtons()
 		{
-			_SelectButton.Checked = _Viewer.Mode == DRAROVEL_ViewerMode.Selecting;
-			_PanButton.Checked = _Viewer.Mode == DRAROVEL_ViewerMode.Dragging;
-			_ZoomButton.Checked = _Viewer.Mode == DRAROVEL_ViewerMode.Zooming;
+			_SelectButton.Checked = _Viewer.Mode == DRAROVEL_ViewerMode.Select;
+			_PanButton.Checked = _Viewer.Mode == DRAROVEL_ViewerMode.Drag;
+			_ZoomButton.Checked = _Viewer.Mode == DRAROVEL_ViewerMode.Zoom;
 		}
 
 		private void ZoomOut()
@@ -1102,7 +1102,7 @@ namespace VELVATEC.Roadsoft.Crash
 			rtsLayer.Params.Labels.FontColor = System.Drawing.Color.White;
 			rtsLayer.Params.Labels.AssignSizeToFont((float)9);
 			rtsLayer.Params.Labels.Color = System.Drawing.Color.Black;
-			rtsLayer.Params.Labels.Position = DRAROVEL_LabelPositions.MiddleCenter | DRAROVEL_LabelPositions.Follow;
+			rtsLayer.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleCenter | DRAROVEL_LabelPosition.Follow;
 			rtsLayer.Params.Chart.Size = DRAROVEL_Utils.GIS_RENDER_SIZE();
 			rtsLayer.Params.Render.StartSize = 350;
 			rtsLayer.Params.Render.EndSize = 10000;

@@ -25,7 +25,7 @@ namespace VELVATEC.Roadsoft.Guardrail
             this._FWSegLayer.VectorParameters.Labels.Field = "Name";
 
             this._FWSegLayer.VectorParameters.Labels.Alignment = DRAROVEL_LabelAlignment.LeftMiddle;
-            this._FWSegLayer.VectorParameters.Labels.Position = DRAROVEL_LabelPositions.AlongLine;
+            this._FWSegLayer.VectorParameters.Labels.Position = DRAROVEL_LabelPosition.AlongLine;
 
             this._FWSegLayer.VectorParameters.Labels.Color = this._FWSegLayer.VectorParameters.Labels.FontColor = System.Drawing.Color.Black;
             // The same font object is given to both segment layers.
@@ -42,7 +42,7 @@ namespace VELVATEC.Roadsoft.Guardrail
             this._RoadSegLayer.VectorParameters.Labels.Field = "Name";
 
             this._RoadSegLayer.VectorParameters.Labels.Alignment = DRAROVEL_LabelAlignment.LeftMiddle;
-            this._RoadSegLayer.VectorParameters.Labels.Position = DRAROVEL_LabelPositions.AlongLine;
+            this._RoadSegLayer.VectorParameters.Labels.Position = DRAROVEL_LabelPosition.AlongLine;
 
             this._RoadSegLayer.VectorParameters.Labels.Color = this._FWSegLayer.VectorParameters.Labels.FontColor = System.Drawing.Color.Black;
 

@@ -34,7 +34,7 @@ namespace VELVATEC.Roadsoft.Guardrail
             //Set up sideLayer to show line labels
             sideLayer.Params.Labels.Field = "label";
             sideLayer.Params.Labels.Alignment = DRAROVEL_LabelAlignment.LeftJustify;
-            sideLayer.Params.Labels.Position = DRAROVEL_LabelPositions.MiddleLeft;
+            sideLayer.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleLeft;
             sideLayer.Params.Labels.Allocator = false;
             sideLayer.Params.Labels.Color = Color.White;
             sideLayer.Params.Labels.Pattern = DRAROVEL_BrushStyle.Solid;
@@ -110,7 +110,7 @@ namespace VELVATEC.Roadsoft.Guardrail
             shp.Params.Labels.Value = label;
 
             shp.Params.Labels.Alignment = DRAROVEL_LabelAlignment.LeftJustify;
-            shp.Params.Labels.Position = DRAROVEL_LabelPositions.MiddleLeft;
+            shp.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleLeft;
             shp.Params.Labels.Allocator = false;
             shp.Params.Labels.Color = Color.White;
             shp.Params.Labels.Pattern = DRAROVEL_BrushStyle.Solid;
@@ -144,7 +144,7 @@ namespace VELVATEC.Roadsoft.Guardrail
             }
 
             shp.Params.Labels.Alignment = DRAROVEL_LabelAlignment.LeftJustify;
-            shp.Params.Labels.Position = DRAROVEL_LabelPositions.MiddleLeft;
+            shp.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleLeft;
             shp.Params.Labels.Allocator = false;
             shp.Params.Labels.Color = Color.White;
             shp.Params.Labels.Pattern = DRAROVEL_BrushStyle.Solid;
@@ -222,7 +222,7 @@ namespace VELVATEC.Roadsoft.Guardrail
                 shp.Params.Labels.Value = dif.ToString("0.000");
             }
             shp.Params.Labels.Alignment = DRAROVEL_LabelAlignment.LeftJustify;
-            shp.Params.Labels.Position = DRAROVEL_LabelPositions.MiddleLeft;
+            shp.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleLeft;
             shp.Params.Labels.Allocator = false;
             shp.Params.Labels.Color = Color.White;
             shp.Params.Labels.Pattern = DRAROVEL_BrushStyle.Solid;
@@ -233,7 +233,7 @@ namespace VELVATEC.Roadsoft.Guardrail
             shp.Params.Labels.Width = 5000;
             if (justify)
             {
-                shp.Params.Labels.Position = DRAROVEL_LabelPositions.MiddleRight;
+                shp.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleRight;
             }
 
             shp = sideLayer.CreateShape(DRAROVEL_ShapeType.Arc);
@@ -257,7 +257,7 @@ namespace VELVATEC.Roadsoft.Guardrail
             }
 
             shp.Params.Labels.Alignment = DRAROVEL_LabelAlignment.LeftJustify;
-            shp.Params.Labels.Position = DRAROVEL_LabelPositions.MiddleLeft;
+            shp.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleLeft;
             shp.Params.Labels.Allocator = false;
             shp.Params.Labels.Color = Color.White;
             shp.Params.Labels.Pattern = DRAROVEL_BrushStyle.Solid;
@@ -268,7 +268,7 @@ namespace VELVATEC.Roadsoft.Guardrail
             shp.Params.Labels.Width = 5000;
             if (justify)
             {
-                shp.Params.Labels.Position = DRAROVEL_LabelPositions.MiddleRight;
+                shp.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleRight;
             }
         }
 

@@ -148,7 +148,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 					FullPaint = true,
 					IncrementalPaint = false,
 					Location = new Point(0, 0),
-					MultiUserMode = DRAROVEL_MultiUser.None,
+					MultiUserMode = DRAROVEL_MultiUser.Default,
 					Name = "_Viewer",
 					PrinterModeForceBitmap = false,
 					PrinterTileSize = 1024,

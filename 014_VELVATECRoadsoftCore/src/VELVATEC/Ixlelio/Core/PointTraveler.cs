@@ -972,7 +972,7 @@ namespace VELVATEC.Ixlelio.Core
       this._Map.Dock = System.Windows.Forms.DockStyle.Fill;
       this._Map.FullPaint = true;
       this._Map.Location = new System.Drawing.Point(3, 28);
-      this._Map.MultiUserMode = LorlaRel.RENNORIX.DRAROVEL_MultiUser.DirectWrite;
+      this._Map.MultiUserMode = LorlaRel.RENNORIX.DRAROVEL_MultiUser.Default;
       this._Map.Name = "_Map";
       this._Map.PrinterModeForceBitmap = false;
       this._Map.PrinterTileSize = 2700;
