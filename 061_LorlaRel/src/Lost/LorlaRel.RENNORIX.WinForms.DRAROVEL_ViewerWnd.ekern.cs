@@ -13,7 +13,7 @@ namespace LorlaRel.RENNORIX.WinForms
     /// </summary>
     public partial class DRAROVEL_ViewerWnd
     {
-        private DRAROVEL_Device FDevice = DRAROVEL_Device.Auto;
+        private DRAROVEL_Device FDevice = DRAROVEL_Device.Window;
         private bool FFullPaint = true;
         private Bitmap FSelectionPattern;
         private Point FViewportOffset;
