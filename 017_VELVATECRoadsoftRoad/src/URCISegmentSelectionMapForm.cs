@@ -494,7 +494,7 @@ namespace VELVATEC.Roadsoft.Road
                     //  
                     if (selectionBounds.XMin == selectionBounds.XMax && selectionBounds.YMin == selectionBounds.YMax)
                     {
-                        double offset = this._NetworkViewerWnd.PixelsToMapUnits(3);
+                        double offset = TatukUtils.PixelsToMapUnits(this._NetworkViewerWnd, 3);
 
                         selectionBounds.XMin -= offset;
                         selectionBounds.XMax += offset;

@@ -678,9 +678,9 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
             }
         }
 
-        IEnumerable<DRAROVEL_FieldInfo> GetLookupList(DRAROVEL_ObjectList propertyList) {
+        IEnumerable<DRAROVEL_FieldInfo> GetLookupList(IEnumerable<DRAROVEL_FieldInfo> propertyList) {
             List<DRAROVEL_FieldInfo> results = new List<DRAROVEL_FieldInfo>();
-            foreach (DRAROVEL_FieldInfo field in (DRAROVEL_List)propertyList) {
+            foreach (DRAROVEL_FieldInfo field in propertyList) {
                 results.Add(field);
             }
             return results;
