@@ -20,16 +20,13 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Stormwater.OM.PCL;
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.WinForms;
-using LorlaRel.RENNORIX.Symbol;
 using VELVATEC.Common.DB;
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Connect.PointStorage;
 using VELVATEC.Roadsoft.Sign.OM.PCL;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
-using Line = LorlaRel.RENNORIX.Line;
 
-using Polygon = LorlaRel.RENNORIX.Polygon;
 
 
 #endregion

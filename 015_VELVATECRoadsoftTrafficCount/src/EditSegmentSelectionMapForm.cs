@@ -582,7 +582,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 				//shape to the _SegmentSelectionLayer's cs.
 
 				//First make a duplicate copy
-				DRAROVEL_ShapeEditable duplicateShape = shape.MakeEditable();
+				DRAROVEL_Shape duplicateShape = shape.MakeEditable();
 
 				//Second add the duplicate copy as a shape to the selection layer
 				_SegmentSelectionLayer.AddShape( duplicateShape.CreateCopy() )

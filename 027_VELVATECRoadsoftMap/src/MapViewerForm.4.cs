@@ -6,8 +6,6 @@ using System.Drawing;
 using System.Windows.Forms;
 using System.Security.Permissions;
 using LorlaRel.RENNORIX;
-using LorlaRel.VisualEffects;
-using LorlaRel.Runtime;
 
 using VELVATEC.Tatuk;
 using VELVATEC.Common;

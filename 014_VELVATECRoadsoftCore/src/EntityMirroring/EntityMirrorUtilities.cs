@@ -35,7 +35,6 @@ using VELVATEC.Roadsoft.Shared.Forms.EntityMirroring;
 using VELVATEC.Roadsoft.Shared.Forms.TraitAssociationForm;
 using VELVATEC.Roadsoft.Shared.Forms.UI;
 using VELVATEC.Roadsoft.Shared.Forms.UI.ModuleMain;
-using LorlaRel.NG;
 using View.Core.Data;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring
