@@ -240,9 +240,9 @@ namespace LorlaRel.RENNORIX.WinForms
         {
             _manager.FModeForceBitmap = FPrinterModeForceBitmap;
             _manager.TileSize = FPrinterTileSize;
-            _manager.Title    = FPrintTitle;
-            _manager.Subtitle = FPrintSubtitle;
-            _manager.Footer   = FPrintFooter;
+            _manager.Title    = FPrintTitle    ?? "";
+            _manager.Subtitle = FPrintSubtitle ?? "";
+            _manager.Footer   = FPrintFooter   ?? "";
             applyPrintFont( _manager.TitleFont,    FPrintTitleFont,    FPrintTitleFontColor    );
             applyPrintFont( _manager.SubtitleFont, FPrintSubtitleFont, FPrintSubtitleFontColor );
             applyPrintFont( _manager.FooterFont,   FPrintFooterFont,   FPrintFooterFontColor   );
