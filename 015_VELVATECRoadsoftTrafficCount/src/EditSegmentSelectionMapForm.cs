@@ -493,7 +493,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 				_RoadLayer.VectorParameters.Labels.Color = Color.Black;
                 var font = new Font( _RoadLayer.VectorParameters.Labels.Font.FontFamily, 10 );
 				_RoadLayer.VectorParameters.Labels.Font = font;
-				_RoadLayer.VectorParameters.Labels.Position = default( DRAROVEL_LabelPositions );
+				_RoadLayer.VectorParameters.Labels.Position = default( DRAROVEL_LabelPosition );
 
 				// Add selection fields
 				_SegmentSelectionLayer.AddField( "SegUID", DRAROVEL_FieldType.Number, 15, 0 );
@@ -582,7 +582,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 				//shape to the _SegmentSelectionLayer's cs.
 
 				//First make a duplicate copy
-				DRAROVEL_ShapeEditable duplicateShape = shape.MakeEditable();
+				DRAROVEL_Shape duplicateShape = shape.MakeEditable();
 
 				//Second add the duplicate copy as a shape to the selection layer
 				_SegmentSelectionLayer.AddShape( duplicateShape.CreateCopy() )
