@@ -70,7 +70,17 @@ namespace C1.Win.FlexReport
 			var body = new RenderSection();
 			body.PageLayouts.Default.PageSettings = awz.ToPageSettings();
 			doc.Body.Children.Add(body);
+			AddBands(body, body);
+			return doc;
+		}
 
+		/// <summary>
+		/// Adds the bands of the report's rows to <paramref name="body"/>; the page header and footer
+		/// go to <paramref name="pages"/> (null for a subreport, which prints no page bands). A
+		/// subreport prints all its rows each time the band holding it is printed.
+		/// </summary>
+		void AddBands(RenderObject body, RenderSection pages)
+		{
 			string[] columns = new string[0];
 			var rows = new List<object[]>();
 			IC1FlexReportRecordset rs = DataSource.GetRecordset();
@@ -87,8 +97,11 @@ namespace C1.Win.FlexReport
 			}
 
 			object[] first = rows.Count > 0 ? rows[0] : null;
-			body.PageLayouts.Default.PageHeader = CreateBand(awv.PageHeader, columns, first);
-			body.PageLayouts.Default.PageFooter = CreateBand(awv.PageFooter, columns, first);
+			if (pages != null)
+			{
+				pages.PageLayouts.Default.PageHeader = CreateBand(awv.PageHeader, columns, first);
+				pages.PageLayouts.Default.PageFooter = CreateBand(awv.PageFooter, columns, first);
+			}
 			AddBand(body, awv.Header, columns, first);
 
 			var nodes = new GroupNode[aww.Count];
@@ -115,7 +128,6 @@ namespace C1.Win.FlexReport
 					AddBand(body, aww[g].SectionFooter, columns, rows[rows.Count - 1]);
 
 			AddBand(body, awv.Footer, columns, rows.Count > 0 ? rows[rows.Count - 1] : null);
-			return doc;
 		}
 
 		static object GroupValue(Group group, string[] columns, object[] row)
@@ -129,8 +141,15 @@ namespace C1.Win.FlexReport
 		void AddBand(RenderObject body, Section section, string[] columns, object[] row)
 		{
 			RenderArea band = CreateBand(section, columns, row);
-			if (band != null)
-				body.Children.Add(band);
+			if (band == null)
+				return;
+			body.Children.Add(band);
+			foreach (FieldBase fb in section.Fields)
+			{
+				var sub = fb is SubreportField ? ((SubreportField)fb).Subreport : fb is Field ? ((Field)fb).Subreport : null;
+				if (sub != null && fb.Visible)
+					sub.AddBands(body, null);
+			}
 		}
 
 		/// <summary>
@@ -142,12 +161,34 @@ namespace C1.Win.FlexReport
 			if (!section.Visible || section.Height <= 0)
 				return null;
 			var band = new RenderArea(TwipsToDocument(section.Height));
+			if (section.BackColor.A != 0)
+				band.Style.BackColor = section.BackColor;
 			foreach (FieldBase fb in section.Fields)
 			{
+				var image = fb as ImageField;
+				if (image != null && image.Visible && image.Picture != null)
+					band.Children.Add(new RenderImage(image.Picture) { Left = TwipsToDocument(image.Left), Top = TwipsToDocument(image.Top), Width = TwipsToDocument(image.Width) });
 				var field = fb as Field;
-				if (field == null || !field.Visible)
+				if (field == null || !field.Visible || field.Subreport != null)
 					continue;
-				var p = new RenderParagraph(field.GetText(columns, row)) { Left = TwipsToDocument(field.Left), Top = TwipsToDocument(field.Top), Width = TwipsToDocument(field.Width) };
+				string text;
+				try
+				{
+					text = field.GetText(columns, row);
+				}
+				catch (Exception ex) when (OnReportError(ex))
+				{
+					continue;
+				}
+				if (field.Height <= 0 && string.IsNullOrEmpty(text) && field.Border != null && field.Border.Width > 0)
+				{
+					// a field without height and text draws its border: a horizontal line
+					var line = new RenderArea(TwipsToDocument(field.Border.Width)) { Left = TwipsToDocument(field.Left), Top = TwipsToDocument(field.Top), Width = TwipsToDocument(field.Width) };
+					line.Style.BackColor = field.Border.Color;
+					band.Children.Add(line);
+					continue;
+				}
+				var p = new RenderParagraph(text) { Left = TwipsToDocument(field.Left), Top = TwipsToDocument(field.Top), Width = TwipsToDocument(field.Width) };
 				p.Style.Font = field.Font.ToFont();
 				p.Style.TextColor = field.ForeColor;
 				var back = field.Background as C1SolidBrush;

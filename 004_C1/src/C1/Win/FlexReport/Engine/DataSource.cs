@@ -9,7 +9,7 @@ namespace C1.Win.FlexReport
 	/// The rows a report is made from: a <see cref="DataTable"/>, a <see cref="DataView"/> or an
 	/// <see cref="IC1FlexReportRecordset"/>.
 	/// </summary>
-	public class DataSource
+	public partial class DataSource
 	{
 		/// <summary>
 		/// Gets or sets the name of the data source.

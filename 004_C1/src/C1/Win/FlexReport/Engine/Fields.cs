@@ -12,7 +12,7 @@ namespace C1.Win.FlexReport
 	/// Base class of the objects placed on a report section, at a position in twips (1/1440 inch)
 	/// from the section's top left corner.
 	/// </summary>
-	public abstract class FieldBase
+	public abstract partial class FieldBase
 	{
 		public string Name { get; set; }
 		public double Left { get; set; }
@@ -64,7 +64,7 @@ namespace C1.Win.FlexReport
 	/// A field showing text: its <see cref="Text"/>, or when <see cref="Calculated"/> is set, the
 	/// value of the data column that <see cref="Text"/> names (brackets allowed) in the current row.
 	/// </summary>
-	public class Field : FieldBase
+	public partial class Field : FieldBase
 	{
 		public string Text { get; set; }
 		public bool Calculated { get; set; }
@@ -88,14 +88,14 @@ namespace C1.Win.FlexReport
 			int i = Array.IndexOf(columns, column);
 			if (i < 0)
 				throw new ArgumentException(string.Format("{0}: {1}", Name, Text));
-			return row == null ? null : Convert.ToString(row[i]);
+			return row == null ? null : FormatValue(row[i]);
 		}
 	}
 
 	/// <summary>
 	/// The fields of a section, or (read-only) of the whole report.
 	/// </summary>
-	public class FieldCollection : Collection<FieldBase>
+	public partial class FieldCollection : Collection<FieldBase>
 	{
 		readonly Section _section;
 		readonly C1FlexReport _report;

@@ -8,7 +8,7 @@ namespace C1.Win.FlexReport
 	/// Breaks the rows into runs of the same <see cref="GroupBy"/> column value, with a header
 	/// before and a footer after each run. The rows are taken in their order.
 	/// </summary>
-	public class Group
+	public partial class Group
 	{
 		public string Name { get; set; }
 
@@ -69,7 +69,7 @@ namespace C1.Win.FlexReport
 	/// The groups of a report, outermost first; each added group gets its header and footer
 	/// sections (at most four groups, as the section types allow).
 	/// </summary>
-	public class GroupCollection : Collection<Group>
+	public partial class GroupCollection : Collection<Group>
 	{
 		readonly C1FlexReport _report;
 

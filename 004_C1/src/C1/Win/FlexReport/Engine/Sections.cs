@@ -9,7 +9,7 @@ namespace C1.Win.FlexReport
 	/// A band of a report: its fields are printed once for each time the band occurs (each row for
 	/// the detail, each group for group headers and footers, each page for page headers and footers).
 	/// </summary>
-	public class Section
+	public partial class Section
 	{
 		readonly FieldCollection _fields;
 

@@ -1,0 +1,38 @@
+namespace C1.Win.FlexReport
+{
+	/// <summary>
+	/// A field showing a text, placed in its section at a position and size in twips.
+	/// </summary>
+	public class TextField : Field
+	{
+		public TextField()
+		{
+		}
+
+		public TextField(string name, string text, double left, double top, double width, double height)
+		{
+			Name = name;
+			Text = text;
+			Left = left;
+			Top = top;
+			Width = width;
+			Height = height;
+		}
+	}
+
+	/// <summary>
+	/// A field holding a report: the subreport's rows are printed after the band that holds the field.
+	/// </summary>
+	public class SubreportField : FieldBase
+	{
+		public C1FlexReport Subreport { get; set; }
+	}
+
+	/// <summary>
+	/// A field showing a picture, scaled into the field's area.
+	/// </summary>
+	public class ImageField : FieldBase
+	{
+		public System.Drawing.Image Picture { get; set; }
+	}
+}
