@@ -599,7 +599,7 @@ namespace VELVATEC.Roadsoft.Core
 				// Single quotes are doubled so a display name can sit inside a quoted alias, e.g.
 				// O'Neil becomes 'O''Neil'.
 				string alias = (newCust.DisplayName ?? string.Empty).Replace("'", "''");
-				if (newCust.CustomType.Type == CustomFieldTypes.CUSTOMLOOKUP)
+				if (newCust.CustomType.Type == CustomFieldTypes.CustomLookup)
 				{
 					// A lookup field shows its Description through an INNER JOIN on the lookup
 					// table, keyed by the custom column name against the lookup ID.
@@ -687,7 +687,7 @@ namespace VELVATEC.Roadsoft.Core
 						}
 
 						sql = "SELECT " + isSelectedField + " cf.ID" + selectedFields
-							+ " FROM " + _InstanceDataObject.DBSet.CustomFieldHelper.CustomFieldsDBSet.EntityInitializer.Table.Name + " cf "
+							+ " FROM " + ((IDatabaseEntity)_InstanceDataObject).DBSet.CustomFieldHelper.CustomFieldsDBSet.EntityInitializer.Table.Name + " cf "
 							+ join + customJoins + orderBy;
 						_GridDataTable = DAL.Inline.GetDataTable(transaction, sql);
 						transaction.Commit();
@@ -797,7 +797,7 @@ namespace VELVATEC.Roadsoft.Core
 				"@" + prop.CustomColumn.Name, prop.CustomColumn.CustomType.ImitationTypeToDBColumnValue(prop.GetValue(_InstanceDataObject)),
 			};
 
-			var cTable = _InstanceDataObject.DBSet.CustomFieldHelper.CustomFieldsDBSet.EntityInitializer.Table;
+			var cTable = ((IDatabaseEntity)_InstanceDataObject).DBSet.CustomFieldHelper.CustomFieldsDBSet.EntityInitializer.Table;
 			string columnName = prop.CustomColumn.Name;
 			var a = prop.CustomColumn.Attribute;
 			// Builds the procedure's parameter declaration from the column attribute. It is placed

@@ -51,7 +51,7 @@ namespace VELVATEC.Roadsoft.Core
         private bool _GenerateWorkOrders = false;
 
         private SelectionHandler SelectionAction;
-        private VELVATEC.Tatuk.MapLayer _MapLayer;
+        private RSMapLayer _MapLayer;
         #endregion
 
         #region Constructors
@@ -206,7 +206,7 @@ namespace VELVATEC.Roadsoft.Core
 
                 // Any result other than Cancel unchecks the limit and reloads the grid with the
                 // new filter.
-                if (FilterBuilderForm.GetUnsavedFilterBuilder(_ModuleManager.MapLayer, this, true, filterId: out filterId, filterBuilderList: out newFilterBuilderList, criteriaString: out newCriteriaString) != DialogResult.Cancel)
+                if (FilterBuilderForm.GetUnsavedFilterBuilder(_ModuleManager.MapLayer, this, true, out filterId, out newFilterBuilderList, out newCriteriaString) != DialogResult.Cancel)
                 {
                     _LimitedCheckbox.Checked = false;
                     SetCriteriaText();

@@ -209,7 +209,7 @@ namespace VELVATEC.Roadsoft.Core {
 				// The survey check runs over all selected rows before any confirmation, so nothing
 				// is deleted unless every row passes.
 				foreach (DataGridViewRow row in dataGrid.SelectedRows) {
-					string s = row.DataBoundItem.As<DataRowView>().Row.ItemArray[1].ToString();
+					string s = (row.DataBoundItem as DataRowView).Row.ItemArray[1].ToString();
 					// files that belong to a stream crossing survey cannot be removed here
 					const string query = @"SELECT *
                                             FROM dbo.FS_FileStore INNER JOIN dbo.CULV_PhotoStore

@@ -41,7 +41,7 @@ END";
             {
                 // Creates the layer's feature tables. The true return tells the caller they were
                 // just created.
-                VELVATEC.Roadsoft.Core.EntityMirroring.EntityMirrorMapLayer.Load(layer, layer.TatukLayerName);
+                VELVATEC.Roadsoft.Core.EntityMirroring.EntityMirrorMapLayer.Load(layer, layer.TatukLayerName, -1);
                 return true;
             }
 

@@ -164,7 +164,7 @@ namespace VELVATEC.Roadsoft.Core
 					{
 						// The _FEA table name is checked for an ID column first. Layers with no
 						// such table or no ID column skip the prompt, and no assets are added.
-						string tableName = _ViewManager.CurrentView.ActiveLayer.DRAROVELLayer.Name + "_FEA";
+						string tableName = ((LorlaRel.RENNORIX.DRAROVEL_Layer)_ViewManager.CurrentView.ActiveLayer.DRAROVELLayer).Name + "_FEA";
                         //is active layer in database?
                         if (LayerContainsIDColumn(tableName))
                         {

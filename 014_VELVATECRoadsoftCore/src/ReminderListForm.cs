@@ -313,7 +313,7 @@ namespace VELVATEC.Roadsoft.Core
             // column, and at least one ID is selected.
             if (_ViewManager.CurrentView.ActiveLayer is BuiltinMapLayer)
             {
-                String tableName = _ViewManager.CurrentView.ActiveLayer.DRAROVELLayer.Name + "_FEA";
+                String tableName = ((LorlaRel.RENNORIX.DRAROVEL_Layer)_ViewManager.CurrentView.ActiveLayer.DRAROVELLayer).Name + "_FEA";
 
                 // Probing for an ID column first keeps the selected-ID procedure from running
                 // against a layer without one.

@@ -7,8 +7,6 @@ using System.Drawing;
 using System.IO;
 using System.Linq;
 using System.Windows.Forms;
-using BeldaTor;
-using C1.Report;
 using C1.Win.FlexReport;
 using C1.Win.FlexViewer;
 using DALRINOR.Common.Utils;
@@ -16,10 +14,6 @@ using DALRINOR.DockPanelSuite;
 using VELVATEC.Roadsoft.Core.Properties;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Common.PCL;
-using FieldBase = C1.Report.FieldBase; 
-using Field = C1.Win.FlexReport.Field;
-using TextField = C1.Report.TextField;
-using SubreportField = C1.Report.SubreportField;
 #endregion
 
 namespace VELVATEC.Roadsoft.Core
@@ -225,12 +219,12 @@ namespace VELVATEC.Roadsoft.Core
         /// </summary>
         private void SetupReportForViewer()
         {
-            C1.Report.FlexReport flexReport = new C1.Report.FlexReport();
+            C1FlexReport flexReport = new C1FlexReport();
             // Throws if the file or the named report is missing. Form_Shown catches the exception
             // and shows it to the user.
             flexReport.Load(_ReportFile, _ReportName);
 
-            C1.Report.FieldBase field = flexReport.Fields.FindByName("RSVer");
+            FieldBase field = flexReport.Fields.FindByName("RSVer");
             string fieldText = "Roadsoft Version " + CoreUtils.ReleaseVersionString;
 
             // When no RSVer field exists, field is null. Both type checks then fail, and the
@@ -300,13 +294,13 @@ namespace VELVATEC.Roadsoft.Core
                         if (field is SubreportField)
                             (field as SubreportField).Subreport.DataSource.Recordset = _ReportDataSet.Tables[i];
                         else
-                            (field as C1.Report.Field).Subreport.DataSource.Recordset = _ReportDataSet.Tables[i];
+                            (field as Field).Subreport.DataSource.Recordset = _ReportDataSet.Tables[i];
                     }
                     else
                     {
                         // Every nested match is bound, and a name found nowhere is skipped without
                         // error.
-                        foreach (C1.Report.FieldBase f in flexReport.Fields)
+                        foreach (FieldBase f in flexReport.Fields)
                         {
                             if (f is SubreportField)
                             {

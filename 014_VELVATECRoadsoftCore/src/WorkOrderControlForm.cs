@@ -261,7 +261,7 @@ namespace VELVATEC.Roadsoft.Core
 		void CurrentView_ActiveLayerChanged( object sender, ActiveLayerChangedEventArgs<RSMapLayer> e )
 		{
 			try {
-				e.PreviousMapLayer.SelectionChanged -= ActiveLayer_SelectionChanged;
+				e.PreviousActiveLayer.SelectionChanged -= ActiveLayer_SelectionChanged;
 				e.ActiveLayer.SelectionChanged += ActiveLayer_SelectionChanged;
 			}
 			catch ( Exception exc ) {

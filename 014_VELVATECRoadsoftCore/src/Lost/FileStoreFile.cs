@@ -11,7 +11,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
     /// A document of the file store, read from a row of the file store procedures; its content is
     /// read from the store on first use.
     /// </summary>
-    public class FileStoreFile : IFileStoreFile
+    public partial class FileStoreFile : IFileStoreFile
     {
         private readonly FileStoreManager _Manager;
         private byte[] _File;

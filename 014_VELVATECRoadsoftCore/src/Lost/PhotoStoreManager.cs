@@ -80,7 +80,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
     /// Adds, reads and removes the documents that features of the modules refer to, through the
     /// file store procedures, and raises an event after each change.
     /// </summary>
-    public class FileStoreManager
+    public partial class FileStoreManager
     {
         private readonly IFileStoreDAL _DAL;
 

@@ -206,7 +206,7 @@ namespace VELVATEC.Roadsoft.Core.Reports
 			{
 				// C# string concatenation treats null as empty, so this is false only when all
 				// three parts are null or empty.
-				return !ObjectExtensions.IsNullOrEmpty(_UserFooter + _UserHeading + _UserSubHeading);
+				return !StringExtensions.IsNullOrEmpty(_UserFooter + _UserHeading + _UserSubHeading);
 			}
 		}
 		/// <summary>
