@@ -20,17 +20,6 @@ namespace C1.Win.FlexReport
 		/// Gets or sets how the field's height follows its content.
 		/// </summary>
 		public AutoSizeBehavior AutoHeight { get; set; }
-	}
-
-	/// <summary>
-	/// The text placement and frame of a field, and the report it can hold in place of text.
-	/// </summary>
-	public partial class Field
-	{
-		/// <summary>
-		/// Gets or sets where the text sits in the field.
-		/// </summary>
-		public FieldAlignEnum Align { get; set; } = FieldAlignEnum.General;
 
 		/// <summary>
 		/// Gets or sets the colour behind the field: a solid <see cref="FieldBase.Background"/>,
@@ -51,8 +40,6 @@ namespace C1.Win.FlexReport
 		/// </summary>
 		public C1.Win.BeldaTor.Util.Border Border { get; set; }
 
-		public bool WordWrap { get; set; } = true;
-
 		/// <summary>
 		/// Gets or sets the space in twips between the field's edges and its text.
 		/// </summary>
@@ -60,6 +47,19 @@ namespace C1.Win.FlexReport
 		public double MarginRight { get; set; }
 		public double MarginTop { get; set; }
 		public double MarginBottom { get; set; }
+	}
+
+	/// <summary>
+	/// The text placement of a field, and the report it can hold in place of text.
+	/// </summary>
+	public partial class Field
+	{
+		/// <summary>
+		/// Gets or sets where the text sits in the field.
+		/// </summary>
+		public FieldAlignEnum Align { get; set; } = FieldAlignEnum.General;
+
+		public bool WordWrap { get; set; } = true;
 
 		/// <summary>
 		/// Gets or sets the format of a calculated value: a .NET format string applied to values

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Data;
 using System.Drawing;
 
 namespace C1.Win.FlexReport
@@ -56,5 +58,22 @@ namespace C1.Win.FlexReport
 		/// handed in through <see cref="Recordset"/>.
 		/// </summary>
 		public string RecordSource { get; set; }
+
+		/// <summary>
+		/// Gets the rows that the row filter <paramref name="filter"/> keeps (all for null or
+		/// empty); only rows of a data table or data view can be filtered.
+		/// </summary>
+		internal IC1FlexReportRecordset GetRecordset(string filter)
+		{
+			if (string.IsNullOrEmpty(filter))
+				return GetRecordset();
+			var view = Recordset as DataView;
+			var table = view != null ? view.Table : Recordset as DataTable;
+			if (table == null)
+				throw new NotSupportedException("A subreport filter needs the subreport's rows in a data table or data view.");
+			if (view != null && !string.IsNullOrEmpty(view.RowFilter))
+				filter = "(" + view.RowFilter + ") AND (" + filter + ")";
+			return new DataViewRecordset(new DataView(table, filter, view != null ? view.Sort : string.Empty, DataViewRowState.CurrentRows));
+		}
 	}
 }

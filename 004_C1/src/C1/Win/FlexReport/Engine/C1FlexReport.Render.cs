@@ -77,13 +77,13 @@ namespace C1.Win.FlexReport
 		/// <summary>
 		/// Adds the bands of the report's rows to <paramref name="body"/>; the page header and footer
 		/// go to <paramref name="pages"/> (null for a subreport, which prints no page bands). A
-		/// subreport prints all its rows each time the band holding it is printed.
+		/// subreport prints the rows that its field's filter keeps for the row of the band holding it.
 		/// </summary>
-		void AddBands(RenderObject body, RenderSection pages)
+		void AddBands(RenderObject body, RenderSection pages, string filter = null)
 		{
 			string[] columns = new string[0];
 			var rows = new List<object[]>();
-			IC1FlexReportRecordset rs = DataSource.GetRecordset();
+			IC1FlexReportRecordset rs = DataSource.GetRecordset(filter);
 			if (rs != null)
 			{
 				columns = rs.GetFieldNames();
@@ -146,9 +146,18 @@ namespace C1.Win.FlexReport
 			body.Children.Add(band);
 			foreach (FieldBase fb in section.Fields)
 			{
-				var sub = fb is SubreportField ? ((SubreportField)fb).Subreport : fb is Field ? ((Field)fb).Subreport : null;
-				if (sub != null && fb.Visible)
-					sub.AddBands(body, null);
+				var subField = fb as SubreportField;
+				var sub = subField != null ? subField.Subreport : fb is Field ? ((Field)fb).Subreport : null;
+				if (sub == null || !fb.Visible)
+					continue;
+				try
+				{
+					string filter = subField != null && subField.SubreportFilter != null ? subField.SubreportFilter.GetText(columns, row) : null;
+					sub.AddBands(body, null, filter);
+				}
+				catch (Exception ex) when (OnReportError(ex))
+				{
+				}
 			}
 		}
 

@@ -41,7 +41,7 @@ namespace C1.Win.FlexReport
 	/// <summary>
 	/// A text of a report, given as it is or as a script expression.
 	/// </summary>
-	public class ScriptStringValue
+	public partial class ScriptStringValue
 	{
 		public string Value { get; set; }
 	}
