@@ -1,4 +1,3 @@
-using System;
 using DALRINOR.Roadsoft.Shared.PCL;
 
 namespace VELVATEC.Roadsoft.Core
@@ -6,12 +5,8 @@ namespace VELVATEC.Roadsoft.Core
     public partial class FWVersionInfo
     {
         /// <summary>
-        /// The kind of jurisdiction the framework covers. Where the licence tells it is lost: the
-        /// FW_VersionInfo read gives only the state, jurisdiction code and name.
+        /// The kind of jurisdiction the framework covers (the FW_VersionInfo table's JurisdictionType column).
         /// </summary>
-        public FWJurisdictionType JurisdictionType
-        {
-            get { throw new NotSupportedException("FWVersionInfo.JurisdictionType is lost: the licence field it is read from is not known."); }
-        }
+        public FWJurisdictionType JurisdictionType { get; set; }
     }
 }

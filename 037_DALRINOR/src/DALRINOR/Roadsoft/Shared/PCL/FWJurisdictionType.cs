@@ -13,6 +13,21 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		City = 6,
 		CDP = 7,
 		Custom = 8,
-		MPO = 10
+		MPO = 10,
+		// The members below are named by callers, but no file shows their values: these are chosen (free ones).
+		None = -1,
+		Region = 11,
+		Default = 12,
+		JALLETEC = 13,
+		NDOT = 14,
+		SD = 15,
+		County_MWTBC = 16,
+		City_MWTBC = 17,
+		County_NDOT = 18,
+		CountyCityTownship = 19,
+		CityOnly = 20,
+		TownshipOnly = 21,
+		CityOrTownship = 22,
+		Region5CityOrCounty = 23
 	}
 }
