@@ -191,14 +191,14 @@ namespace VELVATEC.Roadsoft.Core {
         }
         
 
-        public void ImportShapeFileToDatabase(DRAROVEL_Viewer viewer) {
+        public void ImportShapeFileToDatabase(IGIS_Viewer viewer) {
             ImportShapeFileToDatabase(viewer, null);
         }
         /// <summary>
         /// When mapLayer is null, a database layer for RelatedLayer is created and loaded here,
         /// then disposed afterwards. A layer passed in by the caller is left open.
         /// </summary>
-        public void ImportShapeFileToDatabase(DRAROVEL_Viewer viewer, RSMapLayer mapLayer) {
+        public void ImportShapeFileToDatabase(IGIS_Viewer viewer, RSMapLayer mapLayer) {
             if (_FileName.EndsWith(".sql", StringComparison.OrdinalIgnoreCase)) {
                 LoadShapesFromSqlScript();
                 return;

@@ -254,9 +254,9 @@ namespace VELVATEC.Roadsoft.Core
 
             EntityMirrorMapLayer tmpCustomLayer = null;
             if (layerType == DALRINOR.Roadsoft.Custom.OM.PCL.App.CustomPoint.DBContext.CustomPoint.RoadsoftLayerType) {
-                tmpCustomLayer = CustomPointMapLayer.Load();
+                tmpCustomLayer = CustomPointMapLayer.Load(-1);
             } else if (layerType == DALRINOR.Roadsoft.Custom.OM.PCL.App.CustomLine.DBContext.CustomLine.RoadsoftLayerType) {
-                tmpCustomLayer = CustomLineMapLayer.Load();
+                tmpCustomLayer = CustomLineMapLayer.Load(-1);
             } else {
                 throw new Exception("Invalid custom layer type");
             }

@@ -1283,13 +1283,13 @@ namespace VELVATEC.Roadsoft.Core
 
         public DRAROVEL_CSUnits CoordinateUnits
         {
-            get { return CoordinateSystem.Geocs.Units; }
+            get { return ((DRAROVEL_CSGeographicCoordinateSystem)CoordinateSystem).Units; }
         }
 
         /// <summary>
         /// Coordinates are always reported in WGS84, whatever projection the viewer uses.
         /// </summary>
-        public DRAROVEL_CSProjectedCoordinateSystem CoordinateSystem
+        public DRAROVEL_CSCoordinateSystem CoordinateSystem
         {
             get { return TatukUtils.WGS84CoordinateSystem; }
         }

@@ -462,6 +462,7 @@ namespace VELVATEC.Tatuk
 
         protected virtual void OnAddedToViewer()
         {
+            AddedToViewer?.Invoke(this, EventArgs.Empty);
         }
 
         /// <summary>

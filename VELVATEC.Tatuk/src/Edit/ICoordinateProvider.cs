@@ -31,6 +31,6 @@ namespace VELVATEC.Tatuk.Edit
 
         DRAROVEL_CSUnits CoordinateUnits { get; }
 
-        DRAROVEL_CSProjectedCoordinateSystem CoordinateSystem { get; }
+        DRAROVEL_CSCoordinateSystem CoordinateSystem { get; }
     }
 }
