@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Runtime.CompilerServices;
 using System.Windows.Forms;
 using DALRINOR.Common.Utils;
+using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.SmartPropertyGrid;
 using LorlaRel.RENNORIX;
 using VELVATEC.Roadsoft.Shared.Utility;
@@ -406,7 +407,7 @@ namespace VELVATEC.Roadsoft.Core
                         if (dist < minDistance || (minDistance == -1 && lyr.DefaultShapeType == DRAROVEL_ShapeType.Point))
                         {
                             minDistance = dist;
-                            closestUid = extractedShape.Uid;
+                            closestUid = (int)extractedShape.Uid;
                             closestLayer = lyr;
                             closestUidMapLayer = item;
                         }
@@ -426,7 +427,7 @@ namespace VELVATEC.Roadsoft.Core
                             if (dist < minDistance || (minDistance == -1 && lyr.DefaultShapeType != DRAROVEL_ShapeType.Point))
                             {
                                 minDistance = dist;
-                                closestUid = extractedShape.Uid;
+                                closestUid = (int)extractedShape.Uid;
                                 closestLayer = lyr;
                                 closestUidMapLayer = item;
                             }

@@ -599,14 +599,14 @@ namespace VELVATEC.Roadsoft.Core
             // This must run after SaveAll and outside the using block, because newPoint.Uid is
             // only final once the layer has saved and it is still read after the SQL layer is
             // disposed.
-            AddOrEditShape_UpdateUserFeatureAndSelection(newPoint.Uid, newID, oldUID);
+            AddOrEditShape_UpdateUserFeatureAndSelection((int)newPoint.Uid, newID, oldUID);
 
             if (oldUID > 0)
             {
                 ((DRAROVEL_LayerVector)this).Delete(oldUID);
             }
 
-            return newPoint.Uid;
+            return (int)newPoint.Uid;
         }
         public override void ApplyFilter(bool skipUpdateViewer)
         {

@@ -89,6 +89,9 @@ namespace DALRINOR.Entity.Storage.TSQL
 
 		public DbDataAdapter CreateDataAdapter() => new SqlDataAdapter();
 
+		/// <summary>An adapter that fills from the given select command.</summary>
+		public DbDataAdapter CreateDataAdapter(DbCommand selectCommand) => new SqlDataAdapter((SqlCommand)selectCommand);
+
 		/// <summary>Whether a connection can be opened with these values.</summary>
 		public bool TestConnection()
 		{

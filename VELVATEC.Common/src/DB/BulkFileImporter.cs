@@ -1,0 +1,38 @@
+using System;
+using System.Data.SqlClient;
+
+namespace VELVATEC.Common.DB
+{
+    /// <summary>Progress of a bulk file import: the percentage done.</summary>
+    public class BulkFileImporterEventArgs : EventArgs
+    {
+        public BulkFileImporterEventArgs(int pctDone)
+        {
+            PctDone = pctDone;
+        }
+
+        public int PctDone { get; private set; }
+    }
+
+    /// <summary>
+    /// Imports a framework data text file into a database table, reporting its progress.
+    /// </summary>
+    public class BulkFileImporter
+    {
+        public event EventHandler<BulkFileImporterEventArgs> BulkFileImporterStatusUpdated;
+
+        /// <summary>
+        /// Lost: the layout of the framework's data text files (their delimiters, header and column order) is not
+        /// in this repository.
+        /// </summary>
+        public void Import(SqlTransaction transaction, string fileName, string tableName)
+        {
+            throw new NotSupportedException("BulkFileImporter.Import is lost: the layout of the framework data text files is not known.");
+        }
+
+        protected void OnStatusUpdated(int pctDone)
+        {
+            BulkFileImporterStatusUpdated?.Invoke(this, new BulkFileImporterEventArgs(pctDone));
+        }
+    }
+}
