@@ -10,6 +10,12 @@ namespace VELVATEC.Roadsoft.Core
         Basemap,
         Bridge,
         Crash,
-        CrashReload
+        CrashReload,
+        // Named by the callers of GetLocalDataDistributionInfo; FrameworkLoadForm words them as Framework Data.
+        ManualRefresh,
+        Prepare,
+        Quick,
+        Select,
+        Static
     }
 }
