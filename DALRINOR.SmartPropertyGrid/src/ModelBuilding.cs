@@ -118,8 +118,17 @@ namespace DALRINOR.SmartPropertyGrid
             {
                 // The typed Value of the kinds of run-time property, else the untyped one.
                 var member = instance.GetType().GetProperty("Value", BindingFlags.Public | BindingFlags.Instance) != null ? "Value" : nameof(PropertyInstanceBase.ValueAsObject);
-                var row = grid.AppendProperty(parent, id++, instance.Label, instance, member, instance.Description ?? string.Empty);
-                Dress(grid, row, instance, false);
+                PropertyEnumerator row;
+                if ((instance as ObjectPropertyInstance)?.CustomViewBuilder is IViewBuilder<PropertyGrid, PropertyEnumerator> builder)
+                {
+                    builder.CreateView(instance, grid, parent, member, instance, out row);
+                    id++;
+                }
+                else
+                {
+                    row = grid.AppendProperty(parent, id++, instance.Label, instance, member, instance.Description ?? string.Empty);
+                    Dress(grid, row, instance, false);
+                }
                 foreach (var child in instance.ChildNodes.OfType<PropertyInstanceBase>())
                 {
                     AppendInstances(grid, row, new[] { child }, ref id);

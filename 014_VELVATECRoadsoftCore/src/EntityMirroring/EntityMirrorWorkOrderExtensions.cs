@@ -52,7 +52,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
         private static void ShowWorkOrderControl<T, TWorkOrder>(EntityMirrorRoadsoftModuleManager<T> manager)
             where TWorkOrder : WorkOrderBase<TWorkOrder>, IWorkOrder, new()
-            where T : MirrorableShapeBaseModel<T>, new()
+            where T : MirrorableShapeBaseModel<T>, ITypeCategoryEntity, new()
         {
             var assets = manager.ShapeDBSet.Retrieve();
             var shapeWorkOrders = new List<WorkOrderFlatModel<T, TWorkOrder>>();
@@ -60,7 +60,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             // One flat row per asset activity, so an asset with two work orders of three
             // activities each gives six rows; work orders without activities add no rows.
             foreach (var a in assets)
-                foreach (var wo in a.WorkOrdersBase)
+                foreach (TWorkOrder wo in a.WorkOrdersBase)
                     foreach (var ao in wo.AssetActivities)
                         shapeWorkOrders.Add(new WorkOrderFlatModel<T, TWorkOrder>
                                             {
@@ -88,7 +88,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                             WorkOrderItem = dummyWorkOrder.AssetActivities.First()
                         };
             // The dialog is modal and disposed when it closes.
-            using (var control = new EntityMirrorWorkOrderControl<T, TWorkOrder>(shapeWorkOrders, dummy, manager.CurrentMapLayer, manager.FilterBuilder))
+            using (var control = new EntityMirrorWorkOrderControl<T, TWorkOrder>(shapeWorkOrders, dummy, manager.CurrentMapLayer, (EntityMirrorFilterBuilder)manager.FilterBuilder))
             {
                 control.ShowDialog();
             }

@@ -224,6 +224,10 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		DALRINOR.Common.PCL.PropertyInstanceBase FieldInstanceForColumn(ICustomColumn custColumn);
 		/// <summary>Adds a value named fieldName to the lookup table of the custom column.</summary>
 		ICustomLookupValue CreateLookupValue(ICustomColumn propInfoCustomColumn, string fieldName);
+		/// <summary>Adds a custom column to the table (asking the user unless noInterface); null when none was added.</summary>
+		Task<ICustomColumn> AddCustomField(string seedName, bool noInterface = false);
+		/// <summary>Lets the user edit the table's custom columns.</summary>
+		Task EditCustomFields();
 		/// <summary>Raised when IsDirty changes.</summary>
 		event EventHandler DirtyStateChanged;
 	}

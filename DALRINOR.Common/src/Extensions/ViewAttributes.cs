@@ -84,6 +84,9 @@ namespace DALRINOR.Common.Extensions.PCL
 		ObjectComboBox,
 		Header,
 		Picker,
+		RichTextComboBox,
+		LookupComboBox,
+		MemberOrNestedModel,
 		None = Default,
 
 		// The views a property is shown in; combined with | and with one editor kind above.

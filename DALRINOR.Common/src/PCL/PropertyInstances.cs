@@ -72,8 +72,8 @@ namespace DALRINOR.Common.PCL
 	/// </summary>
 	public class ObjectPropertyInstance : PropertyInstanceBase
 	{
-		public ObjectPropertyInstance(string label, string propertyName, string description, ViewType viewType, float position,
-			IEnumerable<ValidationAttribute> attributes, double columnSpan = 1)
+		public ObjectPropertyInstance(string label, string propertyName, string description, ViewType viewType, float position = 0,
+			IEnumerable<ValidationAttribute> attributes = null, double columnSpan = 1)
 			: base(label, propertyName, description, viewType, position, attributes, columnSpan) { }
 
 		/// <summary>A property that stands for no property of a model: its name is its label.</summary>
@@ -90,6 +90,11 @@ namespace DALRINOR.Common.PCL
 		public System.Collections.IEnumerable ValueOptions { get; set; }
 		/// <summary>The name of the property that lists the choices.</summary>
 		public string PickerOptions { get; set; }
+		/// <summary>
+		/// Builds the property's row in place of the grid's own editor (an IViewBuilder of the grid's kind); null for the
+		/// editor its view type gives.
+		/// </summary>
+		public object CustomViewBuilder { get; set; }
 	}
 
 	/// <summary>

@@ -9,6 +9,10 @@ namespace DALRINOR.Roadsoft.Shared.PCL
     {
         Roadsoft = 0,
         LDC,
-        Mobile
+        Mobile,
+        /// <summary>
+        /// Available in both the desktop application and the LDC.
+        /// </summary>
+        Both
     }
 }

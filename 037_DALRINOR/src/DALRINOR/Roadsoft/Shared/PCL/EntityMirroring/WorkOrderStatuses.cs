@@ -14,6 +14,12 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         [Display(Name = "On Hold")]
         OnHold,
         [Display(Name = "Completed")]
-        Completed
+        Completed,
+        /// <summary>
+        /// The assets as inventoried, with no work-order status: the status of a report that is not
+        /// about work orders.
+        /// </summary>
+        [Display(Name = "Inventoried")]
+        Inventoried
     }
 }

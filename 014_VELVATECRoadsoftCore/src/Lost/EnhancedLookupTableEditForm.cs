@@ -1,0 +1,173 @@
+using DALRINOR.Common.DB.PCL;
+using DALRINOR.Roadsoft.Shared.PCL;
+using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Linq;
+using System.Windows.Forms;
+
+namespace VELVATEC.Roadsoft.Shared.Forms
+{
+    /// <summary>
+    /// Lists the values of a lookup table in a grid. With read/write permission on the module and an
+    /// editable lookup, values can be added, changed and removed: each change goes through the
+    /// lookup's own Create, Update and Delete. A value that a record uses (one of the current values
+    /// handed in, or one the database shows in use) is not removed.
+    /// </summary>
+    public class EnhancedLookupTableEditForm : RSLDCBaseForm
+    {
+        private readonly IEnhancedLookup<EnhancedLookupValue> _Lookup;
+        private readonly Dictionary<string, EnhancedLookupValue> _CurrentValues;
+        private readonly bool _CanEdit;
+        private readonly BindingList<EnhancedLookupValue> _Values;
+        private DataGridView _Grid;
+        private Button _AddButton;
+        private Button _DeleteButton;
+        private Button _CloseButton;
+
+        /// <summary>
+        /// The lookup managers of the loaded modules, by module.
+        /// </summary>
+        public static Dictionary<RoadsoftModuleType, ILookupManager> LookupManagerDictionary { get; set; } = new Dictionary<RoadsoftModuleType, ILookupManager>();
+
+        public EnhancedLookupTableEditForm(RoadsoftModuleType moduleType, IEnhancedLookup<EnhancedLookupValue> lookup, ModulePermissions permissions, Dictionary<string, EnhancedLookupValue> currentValues)
+        {
+            if (lookup == null) throw new ArgumentNullException("lookup");
+            _Lookup = lookup;
+            _CurrentValues = currentValues ?? new Dictionary<string, EnhancedLookupValue>();
+            _CanEdit = permissions == ModulePermissions.ReadWrite && lookup.IsEditable;
+            _Values = new BindingList<EnhancedLookupValue>(lookup.ToList());
+            InitializeComponent();
+            Text = (string.IsNullOrEmpty(lookup.LookupName) ? lookup.Table : lookup.LookupName) + (moduleType == null ? "" : " (" + moduleType.Name + ")");
+            _Grid.DataSource = _Values;
+            _Grid.ReadOnly = !_CanEdit;
+            _AddButton.Enabled = _CanEdit;
+            _DeleteButton.Enabled = _CanEdit;
+        }
+
+        /// <summary>
+        /// Shows the lookup's values for editing; the lookup is reloaded afterwards.
+        /// </summary>
+        public static void EditLookup(RoadsoftModuleType moduleType, IEnhancedLookup<EnhancedLookupValue> lookup, ModulePermissions permissions, Dictionary<string, EnhancedLookupValue> currentValues = null)
+        {
+            using (var form = new EnhancedLookupTableEditForm(moduleType, lookup, permissions, currentValues))
+                form.ShowDialog();
+            lookup.Refresh();
+        }
+
+        public static void EditLookup(IEnhancedLookup<EnhancedLookupValue> lookup, ModulePermissions permissions)
+        {
+            EditLookup(null, lookup, permissions);
+        }
+
+        /// <summary>
+        /// Edits a lookup that belongs to the one module named.
+        /// </summary>
+        public static void ShowDialogSingleModule(RoadsoftModuleType moduleType, IEnhancedLookup<EnhancedLookupValue> lookup, ModulePermissions permissions)
+        {
+            EditLookup(moduleType, lookup, permissions);
+        }
+
+        private void CallLookup(string method, EnhancedLookupValue value)
+        {
+            var args = new object[] { value };
+            _Lookup.GetType().GetMethod(method).Invoke(_Lookup, args);
+        }
+
+        private void AddButton_Click(object sender, EventArgs e)
+        {
+            var valueType = _Lookup.GetType().GetMethod("Default").ReturnType;
+            var value = (EnhancedLookupValue)Activator.CreateInstance(valueType);
+            value.UserDefined = true;
+            value.Description = "New value";
+            try
+            {
+                CallLookup("Create", value);
+                _Values.Add(value);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, (ex.InnerException ?? ex).Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void DeleteButton_Click(object sender, EventArgs e)
+        {
+            var value = _Grid.CurrentRow?.DataBoundItem as EnhancedLookupValue;
+            if (value == null) return;
+            if (_CurrentValues.Values.Contains(value) || value.IsInUse())
+            {
+                MessageBox.Show(this, "\"" + value.Description + "\" is in use and cannot be removed.", Text, MessageBoxButtons.OK, MessageBoxIcon.Information);
+                return;
+            }
+
+            if (MessageBox.Show(this, "Remove \"" + value.Description + "\"?", Text, MessageBoxButtons.YesNo, MessageBoxIcon.Question) != DialogResult.Yes) return;
+            try
+            {
+                CallLookup("Delete", value);
+                _Values.Remove(value);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, (ex.InnerException ?? ex).Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            }
+        }
+
+        private void Grid_RowValidating(object sender, DataGridViewCellCancelEventArgs e)
+        {
+            if (!_CanEdit || !_Grid.IsCurrentRowDirty) return;
+            var value = _Grid.Rows[e.RowIndex].DataBoundItem as EnhancedLookupValue;
+            if (value == null) return;
+            if (value.IsBlank() || value.IsTooLong())
+            {
+                MessageBox.Show(this, value.IsBlank() ? "A description is required." : "A name, abbreviation or description is too long.", Text, MessageBoxButtons.OK, MessageBoxIcon.Warning);
+                e.Cancel = true;
+                return;
+            }
+
+            _Grid.EndEdit();
+            try
+            {
+                CallLookup("Update", value);
+            }
+            catch (Exception ex)
+            {
+                MessageBox.Show(this, (ex.InnerException ?? ex).Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+                e.Cancel = true;
+            }
+        }
+
+        private void InitializeComponent()
+        {
+            _Grid = new DataGridView();
+            _AddButton = new Button();
+            _DeleteButton = new Button();
+            _CloseButton = new Button();
+            var buttons = new FlowLayoutPanel();
+            SuspendLayout();
+            _Grid.Dock = DockStyle.Fill;
+            _Grid.AllowUserToAddRows = false;
+            _Grid.AllowUserToDeleteRows = false;
+            _Grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
+            _Grid.SelectionMode = DataGridViewSelectionMode.FullRowSelect;
+            _Grid.RowValidating += Grid_RowValidating;
+            _AddButton.Text = "&Add";
+            _AddButton.Click += AddButton_Click;
+            _DeleteButton.Text = "&Delete";
+            _DeleteButton.Click += DeleteButton_Click;
+            _CloseButton.Text = "&Close";
+            _CloseButton.DialogResult = DialogResult.Cancel;
+            buttons.Dock = DockStyle.Bottom;
+            buttons.FlowDirection = FlowDirection.RightToLeft;
+            buttons.AutoSize = true;
+            buttons.Controls.AddRange(new Control[] { _CloseButton, _DeleteButton, _AddButton });
+            CancelButton = _CloseButton;
+            ClientSize = new System.Drawing.Size(560, 400);
+            Controls.Add(_Grid);
+            Controls.Add(buttons);
+            StartPosition = FormStartPosition.CenterParent;
+            ResumeLayout(false);
+            PerformLayout();
+        }
+    }
+}
