@@ -46,6 +46,27 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         LRSPolygonReference = Polygon,
         NoGeometry = None,
         NotSpatial = None,
-        NoReference = Unknown
+        NoReference = Unknown,
+        /// <summary>
+        /// The names of the entity-mirroring layers: a point is referenced at a location
+        /// (PointReference, Location); a line on one link (Linear, SubSegment, Single, and LDC, the
+        /// layers whose lines are LineSingleLinkReference rows) or across links (Polyline,
+        /// FullSegment). Nodes, intersections, preset locations, parts of a segment and the
+        /// alphanumeric and numeric road references are kinds of their own.
+        /// </summary>
+        PointReference = PointAsPoint,
+        Location = PointAsPoint,
+        Linear = SegmentWithinLink,
+        SubSegment = SegmentWithinLink,
+        Single = SegmentWithinLink,
+        LDC = SegmentWithinLink,
+        Polyline = SegmentSpanningLinks,
+        FullSegment = SegmentSpanningLinks,
+        Node = 9,
+        Intersection = 10,
+        Preset = 11,
+        PartialSegment = 12,
+        Alphanumeric = 13,
+        Numeric = 14
     }
 }
