@@ -234,7 +234,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                                 // The editor opens with a single linear reference prefilled from
                                 // the values computed above. The user can still change them before
                                 // saving.
-                                var mapPointConfig = MapPointEdit.MapPointEditConfiguration.Configuration(new MapShapeLayerAttribute(typeof(SidewalkMapLayer)), LinearReferenceType.Single, moduleType.Name, true);
+                                var mapPointConfig = MapPointEdit.MapPointEditConfiguration.Configuration(new MapShapeLayerAttribute(typeof(SidewalkModel.SidewalkMapLayer)), LinearReferenceType.Single, moduleType.Name, true);
                                 var result = LineAddEditForm.EditLine(viewManager, builtinMapLayer.RSLayerType, null, unrefSidewalk, reference, mapPointConfig);
                                 // A null result means the edit was not saved, so the row stays in
                                 // the list.
@@ -245,7 +245,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                                     // window closes, and the closing prompt is skipped because no
                                     // rows remain.
                                     unrefDataGrid.Rows.RemoveAt((unrefDataGrid.SelectedRows[0].Index));
-                                    builtinMapLayer.Save();
+                                    builtinMapLayer.SaveAll();
                                     if (unrefDataGrid.Rows.Count == 0)
                                         unrefForm.Close();
                                 }

@@ -133,7 +133,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
                         if (entity is IPoint) {
                             DRAROVEL_ShapePoint shapePoint = shape.AsPoint();
                             IPoint point = entity as IPoint;
-                            GeoPosition wgs84Point = new GeoPosition(shape.GetFirstPoint(), layer.Viewer.CS);
+                            GeoPosition wgs84Point = new GeoPosition(shape.GetFirstPoint(), layer.Viewer.Ref.CS);
                             try {
                                 // A failure here is shown and the loop goes on. The entity is
                                 // already created, so it keeps no point reference, and its shape
@@ -248,7 +248,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
                                 singlePoint.AddPart();
                                 singlePoint.AddPoint(shape.GetPoint(0, pointNumber));
                                 // The position is computed but not used below.
-                                GeoPosition wgs84Point = new GeoPosition(shape.GetFirstPoint(), layer.Viewer.CS);
+                                GeoPosition wgs84Point = new GeoPosition(shape.GetFirstPoint(), layer.Viewer.Ref.CS);
                                 try {
                                     ReferencedPoint refPoint = pointGenerator.GetReferencedPoint(singlePoint, ref precisionList);
                                     if (refPoint != null) {

@@ -263,7 +263,7 @@ namespace VELVATEC.Roadsoft.Core.Forms
       {
         // Entity-mirror layers give a per-asset description; other layers fall back to the layer
         // type name, so all their selections share one display string.
-        shpName = (currentActiveLayer as EntityMirrorMapLayer).GetAssetDescriptionForUID(shp.Uid);
+        shpName = (currentActiveLayer as EntityMirrorMapLayer).GetAssetDescriptionForUID((int)shp.Uid);
       }
       else
       {
@@ -325,7 +325,7 @@ namespace VELVATEC.Roadsoft.Core.Forms
         {
           DRAROVEL_Shape shp = ((DRAROVEL_LayerVector)(object)CurrentActiveLayer.DRAROVELLayer).GetShape(shpUID);
 
-          var prop = this.CurrentSelectionSmartPropertyGrid.AppendSubCategory(root, shp.Uid, "Shape UID: " + shp.Uid.ToSafeString());
+          var prop = this.CurrentSelectionSmartPropertyGrid.AppendSubCategory(root, (int)shp.Uid, "Shape UID: " + shp.Uid.ToSafeString());
           prop.Property.Tag = CurrentActiveLayer;
 
           foreach (DRAROVEL_FieldInfo fieldInfo in fieldInfoList)
@@ -341,7 +341,7 @@ namespace VELVATEC.Roadsoft.Core.Forms
           // link is offered only when several assets may be related. Its Tag holds the shape UID,
           // which the click handler reads back.
           if (!this.IsSingleAssetMode)
-            this.CurrentSelectionSmartPropertyGrid.AppendHyperLinkProperty(root, shp.Uid, "Add To Selection...", "Add To Selection").Property.Tag = shp.Uid;
+            this.CurrentSelectionSmartPropertyGrid.AppendHyperLinkProperty(root, (int)shp.Uid, "Add To Selection...", "Add To Selection").Property.Tag = (int)shp.Uid;
         } //foreach shpUID      
       }
     }
@@ -361,7 +361,7 @@ namespace VELVATEC.Roadsoft.Core.Forms
         DRAROVEL_Shape shp = shapefile.FindFirst(this._Viewer.Extent,
           "ID=" + selection.AssetID,
           null, "T********", true);
-        var prop = this.RelatedShapesSmartPropertyGrid.AppendSubCategory(root, shp.Uid, "Shape UID: " + shp.Uid.ToSafeString());
+        var prop = this.RelatedShapesSmartPropertyGrid.AppendSubCategory(root, (int)shp.Uid, "Shape UID: " + shp.Uid.ToSafeString());
         prop.Property.Tag = CurrentActiveLayer;
 
         foreach (DRAROVEL_FieldInfo fieldInfo in fieldInfoList)
@@ -441,7 +441,7 @@ namespace VELVATEC.Roadsoft.Core.Forms
 
         // The shape is highlighted on the map before the grid is rebuilt, because the grid lists
         // CurrentActiveLayer.SelectedUIDs.
-        this.CurrentActiveLayer.SelectShape(shp.Uid, true);
+        this.CurrentActiveLayer.SelectShape((int)shp.Uid, true);
 
         this.CurrentSelection = mapSelectionData;
         if (this.IsSingleAssetMode)
