@@ -9,17 +9,20 @@ using System.Windows.Forms;
 namespace VELVATEC.Roadsoft.Shared.Forms
 {
     /// <summary>
-    /// Lists the values of a lookup table in a grid. With read/write permission on the module and an
+    /// Lists the values of a lookup table in a grid (for a whole module, a list of the module's
+    /// lookups picks the table). With read/write permission on the module and an
     /// editable lookup, values can be added, changed and removed: each change goes through the
     /// lookup's own Create, Update and Delete. A value that a record uses (one of the current values
     /// handed in, or one the database shows in use) is not removed.
     /// </summary>
     public class EnhancedLookupTableEditForm : RSLDCBaseForm
     {
-        private readonly IEnhancedLookup<EnhancedLookupValue> _Lookup;
+        private IEnhancedLookup<EnhancedLookupValue> _Lookup;
         private readonly Dictionary<string, EnhancedLookupValue> _CurrentValues;
-        private readonly bool _CanEdit;
-        private readonly BindingList<EnhancedLookupValue> _Values;
+        private readonly ModulePermissions _Permissions;
+        private bool _CanEdit;
+        private BindingList<EnhancedLookupValue> _Values;
+        private ListBox _LookupList;
         private DataGridView _Grid;
         private Button _AddButton;
         private Button _DeleteButton;
@@ -33,12 +36,56 @@ namespace VELVATEC.Roadsoft.Shared.Forms
         public EnhancedLookupTableEditForm(RoadsoftModuleType moduleType, IEnhancedLookup<EnhancedLookupValue> lookup, ModulePermissions permissions, Dictionary<string, EnhancedLookupValue> currentValues)
         {
             if (lookup == null) throw new ArgumentNullException("lookup");
-            _Lookup = lookup;
             _CurrentValues = currentValues ?? new Dictionary<string, EnhancedLookupValue>();
-            _CanEdit = permissions == ModulePermissions.ReadWrite && lookup.IsEditable;
-            _Values = new BindingList<EnhancedLookupValue>(lookup.ToList());
+            _Permissions = permissions;
             InitializeComponent();
-            Text = (string.IsNullOrEmpty(lookup.LookupName) ? lookup.Table : lookup.LookupName) + (moduleType == null ? "" : " (" + moduleType.Name + ")");
+            _LookupList.Visible = false;
+            ShowLookup(lookup);
+            Text = LookupName(lookup) + (moduleType == null ? "" : " (" + moduleType.Name + ")");
+        }
+
+        /// <summary>
+        /// Edits the lookups of a module: those its lookup manager (in <see cref="LookupManagerDictionary"/>)
+        /// holds as properties, singly or as a list.
+        /// </summary>
+        public EnhancedLookupTableEditForm(RoadsoftModuleType moduleType, ModulePermissions permissions)
+        {
+            _CurrentValues = new Dictionary<string, EnhancedLookupValue>();
+            _Permissions = permissions;
+            InitializeComponent();
+            Text = "Lookups (" + moduleType.Name + ")";
+            ILookupManager manager;
+            if (!LookupManagerDictionary.TryGetValue(moduleType, out manager)) return;
+            var lookups = new List<IEnhancedLookup<EnhancedLookupValue>>();
+            foreach (var property in manager.GetType().GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance))
+            {
+                if (property.GetIndexParameters().Length > 0) continue;
+                object value = property.GetValue(property.GetGetMethod().IsStatic ? null : manager);
+                if (value is IEnhancedLookup<EnhancedLookupValue> single)
+                    lookups.Add(single);
+                else if (value is IEnumerable<IEnhancedLookup> list)
+                    lookups.AddRange(list.OfType<IEnhancedLookup<EnhancedLookupValue>>());
+            }
+            _LookupList.DisplayMember = "Key";
+            _LookupList.ValueMember = "Value";
+            _LookupList.DataSource = lookups.Distinct().Select(l => new KeyValuePair<string, IEnhancedLookup<EnhancedLookupValue>>(LookupName(l), l))
+                .OrderBy(kv => kv.Key).ToList();
+            _LookupList.SelectedIndexChanged += (sender, e) =>
+            {
+                var lookup = _LookupList.SelectedValue as IEnhancedLookup<EnhancedLookupValue>;
+                if (lookup != null) ShowLookup(lookup);
+            };
+            if (_LookupList.Items.Count > 0)
+                ShowLookup((IEnhancedLookup<EnhancedLookupValue>)_LookupList.SelectedValue);
+        }
+
+        private static string LookupName(IEnhancedLookup lookup) => string.IsNullOrEmpty(lookup.LookupName) ? lookup.Table : lookup.LookupName;
+
+        private void ShowLookup(IEnhancedLookup<EnhancedLookupValue> lookup)
+        {
+            _Lookup = lookup;
+            _CanEdit = _Permissions == ModulePermissions.ReadWrite && lookup.IsEditable;
+            _Values = new BindingList<EnhancedLookupValue>(lookup.ToList());
             _Grid.DataSource = _Values;
             _Grid.ReadOnly = !_CanEdit;
             _AddButton.Enabled = _CanEdit;
@@ -76,6 +123,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
 
         private void AddButton_Click(object sender, EventArgs e)
         {
+            if (_Lookup == null) return;
             var valueType = _Lookup.GetType().GetMethod("Default").ReturnType;
             var value = (EnhancedLookupValue)Activator.CreateInstance(valueType);
             value.UserDefined = true;
@@ -139,6 +187,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
 
         private void InitializeComponent()
         {
+            _LookupList = new ListBox();
             _Grid = new DataGridView();
             _AddButton = new Button();
             _DeleteButton = new Button();
@@ -157,6 +206,9 @@ namespace VELVATEC.Roadsoft.Shared.Forms
             _DeleteButton.Click += DeleteButton_Click;
             _CloseButton.Text = "&Close";
             _CloseButton.DialogResult = DialogResult.Cancel;
+            _LookupList.Dock = DockStyle.Left;
+            _LookupList.Width = 180;
+            _LookupList.IntegralHeight = false;
             buttons.Dock = DockStyle.Bottom;
             buttons.FlowDirection = FlowDirection.RightToLeft;
             buttons.AutoSize = true;
@@ -164,6 +216,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
             CancelButton = _CloseButton;
             ClientSize = new System.Drawing.Size(560, 400);
             Controls.Add(_Grid);
+            Controls.Add(_LookupList);
             Controls.Add(buttons);
             StartPosition = FormStartPosition.CenterParent;
             ResumeLayout(false);
