@@ -89,6 +89,9 @@ namespace DALRINOR.Common.Extensions.PCL
 		FileName,
 		ImageFileName,
 		UnforcedHyperlinkDropDownList,
+		RichTextComboBox,
+		LookupComboBox,
+		MemberOrNestedModel,
 		None = Default,
 
 		// The views a property is shown in; combined with | and with one editor kind above.
