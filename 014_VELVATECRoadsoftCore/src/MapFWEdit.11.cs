@@ -18,8 +18,8 @@ namespace VELVATEC.Roadsoft.Core
     public partial class MapFWEdit : RSLDCBaseForm
     {
         /// <summary>
-        /// Explicit start at 1 so the default value 0 never maps to a real edit mode.
+        /// The real edit modes start at 1, so the default value 0 is None and never maps to a real edit mode.
         /// </summary>
-        private enum MapEditMode { AddNewSegment = 1, EditExisting, SplitSegment, MergeSegments }
+        private enum MapEditMode { None = 0, AddNewSegment = 1, EditExisting, SplitSegment, MergeSegments }
     }
 }

@@ -87,7 +87,7 @@ namespace VELVATEC.Roadsoft.Core
                                 _DistanceLabel.BackColor = System.Drawing.Color.White;
                                 if (!_PickNewShape)
                                 {
-                                    shp2 = (DRAROVEL_ShapeArc)(_FWSegLayer.DRAROVELLayer.LocateEx(gisPoint, dist, -1, ref distance, ref id, ref trueClick));
+                                    shp2 = (DRAROVEL_ShapeArc)(((DRAROVEL_LayerVector)_FWSegLayer.DRAROVELLayer).LocateEx(gisPoint, dist, -1, ref distance, ref id, ref trueClick));
                                     if (shp2 == null)
                                         break;
                                     else
@@ -162,7 +162,7 @@ namespace VELVATEC.Roadsoft.Core
                                 {
                                     if (_MergeShape)
                                     {
-                                        DRAROVEL_ShapeArc shape3 = (DRAROVEL_ShapeArc)(_FWSegLayer.DRAROVELLayer.LocateEx(gisPoint, dist, -1, ref distance, ref id, ref trueClick));
+                                        DRAROVEL_ShapeArc shape3 = (DRAROVEL_ShapeArc)(((DRAROVEL_LayerVector)_FWSegLayer.DRAROVELLayer).LocateEx(gisPoint, dist, -1, ref distance, ref id, ref trueClick));
                                         if (shape3 == null)
                                         {
                                             MessageBox.Show("Shape not found. Unable to merge.", "Invalid shape", MessageBoxButtons.OK, MessageBoxIcon.Hand);
@@ -657,7 +657,7 @@ namespace VELVATEC.Roadsoft.Core
             {
                 // The map shape is added and saved only after the commit, so the layer never shows
                 // a segment the database does not contain.
-                DRAROVEL_Shape newShp =  (DRAROVEL_Shape)(DRAROVEL_ShapeArc)(_FWSegLayer.DRAROVELLayer.AddShape((DRAROVEL_Shape)_EditShape));
+                DRAROVEL_Shape newShp =  (DRAROVEL_Shape)(DRAROVEL_ShapeArc)(((DRAROVEL_LayerVector)_FWSegLayer.DRAROVELLayer).AddShape((DRAROVEL_Shape)_EditShape));
                 newShp.SetField("ID", myFwSeg.ID);
                 newShp.SetField("PRNo", myFwSeg.PRNo);
                 newShp.SetField("BMP", myFwSeg.BMP);

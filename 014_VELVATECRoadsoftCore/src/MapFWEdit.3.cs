@@ -367,7 +367,7 @@ namespace VELVATEC.Roadsoft.Core
 			if (success)
 			{
 				// remove the feature from the layer in LorlaRel
-				this._FWSegLayer.DRAROVELLayer.Delete(this._FWSegment.UID);
+				((DRAROVEL_LayerVector)this._FWSegLayer.DRAROVELLayer).Delete(this._FWSegment.UID);
 				// SaveAll persists the feature removal to the layer's storage, not just the
 				// in-memory view.
 				this._FWSegLayer.DRAROVELLayer.SaveAll();

@@ -205,7 +205,7 @@ public partial class MapFWEdit : RSLDCBaseForm
 			{
 				((MapLayer)sqlMapLayer).AddLayerToViewer((LorlaRel.RENNORIX.DRAROVEL_Viewer)scratchMap.Viewer);
 				LorlaRel.RENNORIX.DRAROVEL_LayerVector layer = (LorlaRel.RENNORIX.DRAROVEL_LayerVector)(MapLayer)sqlMapLayer;
-				LorlaRel.RENNORIX.DRAROVEL_ShortestPath draroVel_ShortestPath = new LorlaRel.RENNORIX.DRAROVEL_ShortestPath(((LorlaRel.RENNORIX.DRAROVEL_Layer)layer).Viewer);
+				LorlaRel.RENNORIX.DRAROVEL_ShortestPath draroVel_ShortestPath = new LorlaRel.RENNORIX.DRAROVEL_ShortestPath(((LorlaRel.RENNORIX.DRAROVEL_Layer)layer).Viewer.Ref);
 				// Regenerate builds the routing data in a temporary file. RoadName = "ID" makes
 				// each path item's Name the framework segment ID, which is parsed below.
 				draroVel_ShortestPath.StoragePath = Path.GetTempFileName();

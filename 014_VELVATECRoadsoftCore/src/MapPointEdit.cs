@@ -723,7 +723,7 @@ namespace VELVATEC.Roadsoft.Core
             // The stored segment ID is mapped to the shape UID through the feature table. The cast
             // fails if no row matches.
             int fwUID = GetFWSegUID(currentLocation.FWSegID);
-            DRAROVEL_ShapeArc lineShape = (DRAROVEL_ShapeArc)_FWSegLayer.DRAROVELLayer.GetShape(fwUID);
+            DRAROVEL_ShapeArc lineShape = (DRAROVEL_ShapeArc)((DRAROVEL_LayerVector)_FWSegLayer.DRAROVELLayer).GetShape(fwUID);
             if (lineShape == null)
             {
                 return;
@@ -1284,7 +1284,7 @@ namespace VELVATEC.Roadsoft.Core
             double dist = 0;
             int side = -1;
             DRAROVEL_Point rotation = new DRAROVEL_Point(double.NaN, double.NaN);
-            DRAROVEL_Shape fwsegShape = _FWSegLayer.DRAROVELLayer.LocateEx(mapPoint, tolerance, -1, ref dist, ref side, ref rotation);
+            DRAROVEL_Shape fwsegShape = ((DRAROVEL_LayerVector)_FWSegLayer.DRAROVELLayer).LocateEx(mapPoint, tolerance, -1, ref dist, ref side, ref rotation);
 
             if (fwsegShape == null)
             {
@@ -1596,7 +1596,7 @@ namespace VELVATEC.Roadsoft.Core
                 // shape, so it is referenced but not drawn.
                 if (uid > -1)
                 {
-                    DRAROVEL_Shape intShape = _IntLayer.DRAROVELLayer.GetShape(uid);
+                    DRAROVEL_Shape intShape = ((DRAROVEL_LayerVector)_IntLayer.DRAROVELLayer).GetShape(uid);
                     DRAROVEL_Shape newShape = _IntScratchMapLayer.DRAROVELLayer.AddShape(intShape);
 
                     newShape.SetField("PtID", ptID);
@@ -1824,7 +1824,7 @@ namespace VELVATEC.Roadsoft.Core
             {
                 double dist = increment;
                 int side = 0;
-                fwsegShape = _FWSegLayer.DRAROVELLayer.LocateEx(mapPoint, increment, -1, ref dist, ref side, ref rotation);
+                fwsegShape = ((DRAROVEL_LayerVector)_FWSegLayer.DRAROVELLayer).LocateEx(mapPoint, increment, -1, ref dist, ref side, ref rotation);
                 if (fwsegShape != null)
                 {
                     break;
@@ -1942,7 +1942,7 @@ namespace VELVATEC.Roadsoft.Core
             this._IsGPSLocated = false;
             this._GPSMapLayer.DRAROVELLayer.RevertAll();
             int fwUID = GetFWSegUID(this._LinearReferenceData.PR.PRNo, milepoint);
-            DRAROVEL_Shape fwsegShape = this._FWSegLayer.DRAROVELLayer.GetShape(fwUID);
+            DRAROVEL_Shape fwsegShape = ((DRAROVEL_LayerVector)this._FWSegLayer.DRAROVELLayer).GetShape(fwUID);
             decimal bmp = Convert.ToDecimal(fwsegShape.GetField("BMP"));
             decimal emp = Convert.ToDecimal(fwsegShape.GetField("EMP"));
 

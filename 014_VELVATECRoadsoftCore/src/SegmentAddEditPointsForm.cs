@@ -291,7 +291,7 @@ namespace VELVATEC.Roadsoft.Core
             var segmentPointManagerControl = new SegmentPointManagerControl(_SegmentPoints);
             segmentPointManagerControl.SelectedSegmentPointChanged += (sender, args) =>
             {
-                _SegmentBuilder.FlashShape(segmentPointManagerControl.SelectedSegmentPoint.ShapePoint.Uid);
+                _SegmentBuilder.FlashShape((int)segmentPointManagerControl.SelectedSegmentPoint.ShapePoint.Uid);
             };
             var pointsDockContent = new DockContent();
             pointsDockContent.Controls.Add(segmentPointManagerControl);

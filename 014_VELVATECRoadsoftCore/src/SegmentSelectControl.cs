@@ -540,7 +540,7 @@ namespace VELVATEC.Roadsoft.Core
           string name = iRow["Name"].ToSafeString();
 
           var uid = (int)iRow["UID"];
-          DRAROVEL_Shape srcIntShape = _IntLayer.DRAROVELLayer.GetShape(uid);
+          DRAROVEL_Shape srcIntShape = ((DRAROVEL_LayerVector)_IntLayer.DRAROVELLayer).GetShape(uid);
 
           DRAROVEL_Shape intShape = _IntScratchMapLayer.DRAROVELLayer.AddShape(srcIntShape);
           intShape.SetField("PtID", ptId);
@@ -661,7 +661,7 @@ namespace VELVATEC.Roadsoft.Core
     {
       var whereClause = $"ID={fwSegID}";
       // The cast fails if no segment has this ID.
-      DRAROVEL_ShapeArc selectedShape = (DRAROVEL_ShapeArc)_FWSegLayer.DRAROVELLayer.FindFirst(_FWSegLayer.Extent, whereClause);
+      DRAROVEL_ShapeArc selectedShape = (DRAROVEL_ShapeArc)((DRAROVEL_LayerVector)_FWSegLayer.DRAROVELLayer).FindFirst(_FWSegLayer.Extent, whereClause);
       DRAROVEL_Point pt = selectedShape.GetFirstPoint();
       GenerateReferenceInformation(selectedShape, pt);
     }
@@ -1148,7 +1148,7 @@ namespace VELVATEC.Roadsoft.Core
         var pt = Viewer.ScreenToMap(DRAROVEL_Utils.Point(e.X, e.Y));
 
         // When we click on the map, we should snap to the nearby shape.
-        var fwSegLocate = _FWSegLayer.DRAROVELLayer.Locate(pt, 5d / Viewer.Zoom);
+        var fwSegLocate = ((DRAROVEL_LayerVector)_FWSegLayer.DRAROVELLayer).Locate(pt, 5d / Viewer.Zoom);
         if (fwSegLocate != null)
         {
           GenerateReferenceInformation(fwSegLocate, pt);

@@ -42,10 +42,10 @@ namespace DALRINOR.Roadsoft.Shared.PCL
 		[Column("PRNo", SqlDbType.Int)]
 		[Browsable(false)]
 		[Display(Order = 0)]
-		public int PRNo
+		public override int PRNo
 		{
 			get { return _PRNo; }
-			private set { _PRNo = value; }
+			protected set { _PRNo = value; }
 		}
 
 		//All casts implicit is deliberate here

@@ -8,6 +8,9 @@ namespace VELVATEC.Roadsoft.Shared.OM
 		/// <summary>The path's number (0 where it has none).</summary>
 		public abstract int Number { get; }
 
+		/// <summary>The PR the path runs along (a PR's own number).</summary>
+		public abstract int PRNo { get; protected set; }
+
 		/// <summary>The path of this kind that stands for "no path".</summary>
 		public abstract RoadPath EmptyPath { get; }
 	}
