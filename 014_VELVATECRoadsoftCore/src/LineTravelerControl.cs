@@ -317,7 +317,7 @@ namespace VELVATEC.Roadsoft.Core
 			((DRAROVEL_Layer)layer).Extent = extent;
 			((DRAROVEL_Viewer)traveler).Add((DRAROVEL_LayerAbstract)(object)layer);
 			((DRAROVEL_Viewer)traveler).VisibleExtent = extent;
-			((DRAROVEL_Layer)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
+			((DRAROVEL_Layer)layer).Move(((DRAROVEL_Viewer)traveler).Items.Count);
 			layer.AddField("offset", (DRAROVEL_FieldType)1, 4, 3);
 			// The step grows with the segment length so the number of lines stays readable. For
 			// example, maxLength 5 gives step 0.5 and lines at 0, 0.5 … 4.5, which is 10 lines. A
@@ -462,7 +462,7 @@ namespace VELVATEC.Roadsoft.Core
 			((DRAROVEL_Layer)layer).Extent = extent;
 			((DRAROVEL_Viewer)traveler).Add((DRAROVEL_LayerAbstract)(object)layer);
 			layer.AddField("label", (DRAROVEL_FieldType)0, 255, 0);
-			((DRAROVEL_Layer)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
+			((DRAROVEL_Layer)layer).Move(((DRAROVEL_Viewer)traveler).Items.Count);
 			// These invisible points, with size 0, mark the span ends. MouseDown measures against
 			// them to decide which end the user grabbed.
 			_TravelerTopGrailPoint = (DRAROVEL_ShapePoint)(object)layer.CreateShape((DRAROVEL_ShapeType)4);
@@ -519,7 +519,7 @@ namespace VELVATEC.Roadsoft.Core
 			DRAROVEL_Extent extent = DRAROVEL_Utils.GisExtent(-12000.0, -3000.0, 12000.0, 103000.0);
 			DRAROVEL_LayerVector layer = CreateSidelineLayer("Sidelines", extent);
 			((DRAROVEL_Viewer)traveler).Add((DRAROVEL_LayerAbstract)(object)layer);
-			((DRAROVEL_Layer)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
+			((DRAROVEL_Layer)layer).Move(((DRAROVEL_Viewer)traveler).Items.Count);
 			double leftX = -6000.0;
 			DRAROVEL_ShapeArc line = (DRAROVEL_ShapeArc)(object)layer.CreateShape((DRAROVEL_ShapeType)16);
 			Color color = Color.FromArgb(213, 94, 0);
@@ -662,7 +662,7 @@ namespace VELVATEC.Roadsoft.Core
 			((DRAROVEL_Layer)layer).Name = TRAV_UNDERLN_LYR;
 			((DRAROVEL_Layer)layer).Extent = extent;
 			((DRAROVEL_Viewer)traveler).Add((DRAROVEL_LayerAbstract)(object)layer);
-			((DRAROVEL_Layer)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
+			((DRAROVEL_Layer)layer).Move(((DRAROVEL_Viewer)traveler).Items.Count);
 			// Green end markers. UpdateReferencedIntersection shows only the one at the referenced
 			// end.
 			_TravelerTopIntPoint = (DRAROVEL_ShapePoint)(object)layer.CreateShape((DRAROVEL_ShapeType)4);

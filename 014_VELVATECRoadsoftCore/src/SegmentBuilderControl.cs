@@ -596,7 +596,7 @@ namespace VELVATEC.Roadsoft.Core
             p.Params.Labels.Value = currentAction;
             p.Params.Labels.Visible = true;
             p.Params.Labels.Color = Color.Transparent;
-            p.Params.Labels.Font = new Font("Arial", 14, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            p.Params.Labels.Font.Name = "Arial"; p.Params.Labels.Font.Size = 14;
         }
 
         /// <summary>
@@ -706,7 +706,7 @@ namespace VELVATEC.Roadsoft.Core
             snapLabel.Params.Marker.Pattern = DRAROVEL_BrushStyle.Solid;
             snapLabel.Params.Labels.Value = "Snap Shape: " + snappedToLayer.DisplayName;
             snapLabel.Params.Labels.Visible = true;
-            snapLabel.Params.Labels.Font = new Font("Arial", 14, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+            snapLabel.Params.Labels.Font.Name = "Arial"; snapLabel.Params.Labels.Font.Size = 14;
             snapLabel.Params.Labels.Pattern = DRAROVEL_BrushStyle.Clear;
             // Sends the label toward the centre of the view, based on which quarter the snap point
             // is in, so it stays on screen.
@@ -1236,7 +1236,7 @@ namespace VELVATEC.Roadsoft.Core
                 // edit, the second point shows "0".
                 shapePoint.Params.Labels.Value = ptCount.ToString();
                 shapePoint.Params.Labels.Color = Color.DarkGreen;
-                shapePoint.Params.Labels.Font = new Font("Arial", 14, FontStyle.Regular, GraphicsUnit.Point, ((byte)(0)));
+                shapePoint.Params.Labels.Font.Name = "Arial"; shapePoint.Params.Labels.Font.Size = 14;
                 shapePoint.Params.Labels.OutlineBackcolor = Color.Orange;
                 shapePoint.Params.Labels.Pattern = DRAROVEL_BrushStyle.Clear;
 
