@@ -241,10 +241,10 @@ namespace VELVATEC.Roadsoft.Core
 			_EditCaption = "Edit the Length and/or Reference Distance using the traveler on the right." + Environment.NewLine + "Click 'OK' when finished.";
 			DRAROVEL_ViewerWnd viewer = new DRAROVEL_ViewerWnd();
 			viewer.AllowDrop = true;
-			((DRAROVEL_Viewer)viewer).BackColor = SystemColors.Window;
+			viewer.BackColor = SystemColors.Window;
 			((Panel)viewer).BorderStyle = BorderStyle.Fixed3D;
-			((DRAROVEL_Viewer)viewer).Copyright = "LorlaRel Developer Kernel. 10.42.0.15400  (c)2000-2016 LorlaRel. ALL RIGHTS RESERVED.";
-			((DRAROVEL_Viewer)viewer).CS = (DRAROVEL_CSCoordinateSystem)_DrarovelCSUnknownCoordinateSystem2;
+			viewer.Copyright = "LorlaRel Developer Kernel. 10.42.0.15400  (c)2000-2016 LorlaRel. ALL RIGHTS RESERVED.";
+			viewer.CS = (DRAROVEL_CSCoordinateSystem)_DrarovelCSUnknownCoordinateSystem2;
 			((Control)viewer).Cursor = Cursors.Default;
 			viewer.CursorForDrag = Cursors.Default;
 			viewer.CursorForEdit = Cursors.Default;
@@ -252,37 +252,37 @@ namespace VELVATEC.Roadsoft.Core
 			viewer.CursorForUserDefined = Cursors.Default;
 			viewer.CursorForZoom = Cursors.Default;
 			viewer.CursorForZoomEx = Cursors.Default;
-			((DRAROVEL_Viewer)viewer).Device = (DRAROVEL_Device)1;
+			viewer.Device = (DRAROVEL_Device)1;
 			((Control)viewer).Dock = DockStyle.Fill;
-			((DRAROVEL_Viewer)viewer).FullPaint = true;
+			viewer.FullPaint = true;
 			((Control)viewer).Location = new Point(0, 0);
 
-			((DRAROVEL_Viewer)viewer).MultiUserMode = (DRAROVEL_MultiUser)0;
+			viewer.MultiUserMode = (DRAROVEL_MultiUser)0;
 			((Control)viewer).Name = "_Traveler";
-			((DRAROVEL_Viewer)viewer).PrinterModeForceBitmap = false;
-			((DRAROVEL_Viewer)viewer).PrinterTileSize = 1024;
-			((DRAROVEL_Viewer)viewer).PrintFooter = null;
-			((DRAROVEL_Viewer)viewer).PrintFooterFont = new Font("Arial", 10f, FontStyle.Regular, GraphicsUnit.Point, 0);
-			((DRAROVEL_Viewer)viewer).PrintFooterFontColor = SystemColors.WindowText;
-			((DRAROVEL_Viewer)viewer).PrintSubtitle = null;
-			((DRAROVEL_Viewer)viewer).PrintSubtitleFont = new Font("Arial", 14f, FontStyle.Bold, GraphicsUnit.Point, 0);
-			((DRAROVEL_Viewer)viewer).PrintSubtitleFontColor = SystemColors.WindowText;
-			((DRAROVEL_Viewer)viewer).PrintTitle = null;
-			((DRAROVEL_Viewer)viewer).PrintTitleFont = new Font("Arial", 18f, FontStyle.Bold, GraphicsUnit.Point, 0);
-			((DRAROVEL_Viewer)viewer).PrintTitleFontColor = SystemColors.WindowText;
-			((DRAROVEL_Viewer)viewer).RotationAngle = 0.0;
-			((DRAROVEL_Viewer)viewer).ScaleAsFloat = 1.0;
-			((DRAROVEL_Viewer)viewer).ScaleAsText = "1:1";
-			((DRAROVEL_Viewer)viewer).SelectionColor = Color.White;
-			((DRAROVEL_Viewer)viewer).SelectionPattern = null;
+			viewer.PrinterModeForceBitmap = false;
+			viewer.PrinterTileSize = 1024;
+			viewer.PrintFooter = null;
+			viewer.PrintFooterFont = new Font("Arial", 10f, FontStyle.Regular, GraphicsUnit.Point, 0);
+			viewer.PrintFooterFontColor = SystemColors.WindowText;
+			viewer.PrintSubtitle = null;
+			viewer.PrintSubtitleFont = new Font("Arial", 14f, FontStyle.Bold, GraphicsUnit.Point, 0);
+			viewer.PrintSubtitleFontColor = SystemColors.WindowText;
+			viewer.PrintTitle = null;
+			viewer.PrintTitleFont = new Font("Arial", 18f, FontStyle.Bold, GraphicsUnit.Point, 0);
+			viewer.PrintTitleFontColor = SystemColors.WindowText;
+			viewer.RotationAngle = 0.0;
+			viewer.ScaleAsFloat = 1.0;
+			viewer.ScaleAsText = "1:1";
+			viewer.SelectionColor = Color.White;
+			viewer.SelectionPattern = null;
 
 			((Control)viewer).Size = new Size(300, 200);
 			((Control)viewer).TabIndex = 4;
-			((DRAROVEL_Viewer)viewer).TemporaryScaleInternal = 0.0;
+			viewer.TemporaryScaleInternal = 0.0;
 			viewer.View3D = false;
-			((DRAROVEL_Viewer)viewer).ViewportOffset = new Point(0, 0);
-			((DRAROVEL_Viewer)viewer).Zoom = 0.0;
-			((DRAROVEL_Viewer)viewer).ZoomEx = 0.0;
+			viewer.ViewportOffset = new Point(0, 0);
+			viewer.Zoom = 0.0;
+			viewer.ZoomEx = 0.0;
 			_Traveler = viewer;
 
 			ToolStripContainer toolStripContainer = new ToolStripContainer();
@@ -317,7 +317,7 @@ namespace VELVATEC.Roadsoft.Core
 			((DRAROVEL_Layer)layer).Extent = extent;
 			((DRAROVEL_Viewer)traveler).Add((DRAROVEL_LayerAbstract)(object)layer);
 			((DRAROVEL_Viewer)traveler).VisibleExtent = extent;
-			((DRAROVEL_Layer)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
+			((DRAROVEL_Layer)layer).Move(((DRAROVEL_Viewer)traveler).Items.Count);
 			layer.AddField("offset", (DRAROVEL_FieldType)1, 4, 3);
 			// The step grows with the segment length so the number of lines stays readable. For
 			// example, maxLength 5 gives step 0.5 and lines at 0, 0.5 … 4.5, which is 10 lines. A
@@ -462,7 +462,7 @@ namespace VELVATEC.Roadsoft.Core
 			((DRAROVEL_Layer)layer).Extent = extent;
 			((DRAROVEL_Viewer)traveler).Add((DRAROVEL_LayerAbstract)(object)layer);
 			layer.AddField("label", (DRAROVEL_FieldType)0, 255, 0);
-			((DRAROVEL_Layer)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
+			((DRAROVEL_Layer)layer).Move(((DRAROVEL_Viewer)traveler).Items.Count);
 			// These invisible points, with size 0, mark the span ends. MouseDown measures against
 			// them to decide which end the user grabbed.
 			_TravelerTopGrailPoint = (DRAROVEL_ShapePoint)(object)layer.CreateShape((DRAROVEL_ShapeType)4);
@@ -519,7 +519,7 @@ namespace VELVATEC.Roadsoft.Core
 			DRAROVEL_Extent extent = DRAROVEL_Utils.GisExtent(-12000.0, -3000.0, 12000.0, 103000.0);
 			DRAROVEL_LayerVector layer = CreateSidelineLayer("Sidelines", extent);
 			((DRAROVEL_Viewer)traveler).Add((DRAROVEL_LayerAbstract)(object)layer);
-			((DRAROVEL_Layer)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
+			((DRAROVEL_Layer)layer).Move(((DRAROVEL_Viewer)traveler).Items.Count);
 			double leftX = -6000.0;
 			DRAROVEL_ShapeArc line = (DRAROVEL_ShapeArc)(object)layer.CreateShape((DRAROVEL_ShapeType)16);
 			Color color = Color.FromArgb(213, 94, 0);
@@ -662,7 +662,7 @@ namespace VELVATEC.Roadsoft.Core
 			((DRAROVEL_Layer)layer).Name = TRAV_UNDERLN_LYR;
 			((DRAROVEL_Layer)layer).Extent = extent;
 			((DRAROVEL_Viewer)traveler).Add((DRAROVEL_LayerAbstract)(object)layer);
-			((DRAROVEL_Layer)layer).Move(((DRAROVEL_List)((DRAROVEL_Viewer)traveler).Items).Count);
+			((DRAROVEL_Layer)layer).Move(((DRAROVEL_Viewer)traveler).Items.Count);
 			// Green end markers. UpdateReferencedIntersection shows only the one at the referenced
 			// end.
 			_TravelerTopIntPoint = (DRAROVEL_ShapePoint)(object)layer.CreateShape((DRAROVEL_ShapeType)4);
