@@ -8,7 +8,7 @@ using System.Data;
 using System.Linq;
 using System.Windows.Forms;
 using VELVATEC.Common.DB.DALUtils;
-using VELVATEC.Roadsoft.Sign.OM.PCL;
+using VELVATEC.Roadsoft.Sign.PCL.OM;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Common.DB.PCL;

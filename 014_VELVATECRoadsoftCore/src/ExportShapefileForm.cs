@@ -25,7 +25,7 @@ using VELVATEC.Roadsoft.Core.EntityMirroring;
 using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
-using DALRINOR.Tatuk11;
+using Utils = VELVATEC.Tatuk.Utils.Utils;
 using LorlaRel.RENNORIX;
 using Trace = System.Diagnostics.Trace;
 using DALRINOR.Roadsoft.Shared.PCL;

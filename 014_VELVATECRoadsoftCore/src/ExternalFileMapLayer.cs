@@ -196,7 +196,7 @@ namespace VELVATEC.Roadsoft.Core {
         }
 
         public override void OpenLayer() {
-            LorlaRel.RENNORIX.DRAROVEL_LayerAbstract layer = DRAROVELLayer;
+            LorlaRel.RENNORIX.DRAROVEL_Layer layer = DRAROVELLayer;
             // OpenLayer may replace the layer object through the ref argument, so the result is
             // written back to DRAROVELLayer.
             FileMapLayer.OpenLayer(ref layer);

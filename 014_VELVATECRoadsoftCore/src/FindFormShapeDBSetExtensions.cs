@@ -10,7 +10,7 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using DALRINOR.Roadsoft.Shared.PCL.SharedDAL.OM;
+using static DALRINOR.Roadsoft.Shared.PCL.SharedDAL;
 using DALRINOR.WinForms.Controls;
 using System.ComponentModel;
 
@@ -24,6 +24,7 @@ namespace VELVATEC.Roadsoft.Core
      */
     public static class FindFormShapeDBSetExtensions
     {
+        private static RoadsoftDBContext Network => OM.Network;
 
         /// <summary>
         /// One entry in the Find form's search-by list. PropertyInfo is set only for

@@ -9,6 +9,7 @@ using System.Threading;
 using System.Windows.Forms;
 using DALRINOR.Common;
 using DALRINOR.Common.Extensions;
+using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Roadsoft.Shared.PCL;
 using Microsoft.Web.WebView2.Core;

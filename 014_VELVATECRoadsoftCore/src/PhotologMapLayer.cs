@@ -9,7 +9,7 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL.UtilityTypes;
 using LorlaRel.RENNORIX;
 using DALRINOR.Roadsoft.Shared.PCL;
-using TPR = VELVATEC.Roadsoft.Shared.OM.PR;
+using TPR = DALRINOR.Roadsoft.Shared.PCL.PR;
 
 namespace VELVATEC.Roadsoft.Core
 {

@@ -52,6 +52,11 @@ namespace DALRINOR.Entity.Storage.TSQL
 		public string Password { get => _Password; set => Set(ref _Password, value); }
 		public bool UseWindowsAuthentication { get => _UseWindowsAuthentication; set => Set(ref _UseWindowsAuthentication, value); }
 
+		/// <summary>Whether a connection may keep several result sets open at once (MARS).</summary>
+		public bool MultipleActiveResultSets { get => _MultipleActiveResultSets; set => Set(ref _MultipleActiveResultSets, value); }
+
+		private bool _MultipleActiveResultSets;
+
 		public SqlImplementation Implementation => SqlImplementation.SqlServer;
 
 		public ISQLLanguageService LanguageService => TsqlLanguageService.Current;
@@ -71,7 +76,7 @@ namespace DALRINOR.Entity.Storage.TSQL
 
 		private SqlConnectionStringBuilder Builder()
 		{
-			var builder = new SqlConnectionStringBuilder { DataSource = Server, InitialCatalog = Database };
+			var builder = new SqlConnectionStringBuilder { DataSource = Server, InitialCatalog = Database, MultipleActiveResultSets = MultipleActiveResultSets };
 			if (UseWindowsAuthentication)
 			{
 				builder.IntegratedSecurity = true;

@@ -8,6 +8,8 @@ namespace DALRINOR.MapComponent
 	public enum LegendFieldType : short
 	{
 		Normal = 0,
-		Query = 1
+		Query = 1,
+		/// <summary>The name the entity-mirroring layers give Normal: the values as the layer's data holds them.</summary>
+		Data = Normal
 	}
 }

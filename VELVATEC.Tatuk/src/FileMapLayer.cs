@@ -75,7 +75,7 @@ namespace VELVATEC.Tatuk
         /// <summary>
         /// Opens the kernel layer given.
         /// </summary>
-        public static void OpenLayer(ref DRAROVEL_LayerAbstract layer)
+        public static void OpenLayer(ref DRAROVEL_Layer layer)
         {
             DRAROVEL_Layer kernelLayer = layer as DRAROVEL_Layer;
             if (kernelLayer == null) throw new MapLayerException("Layer not open.");

@@ -28,7 +28,7 @@ namespace VELVATEC.Tatuk
         /// </summary>
         public const string IGNORE_SELECTION_CHANGED = "IgnoreSelectionChanged";
 
-        private DRAROVEL_LayerAbstract _DRAROVELLayer;
+        private DRAROVEL_Layer _DRAROVELLayer;
         private int _ID;
         private string _Name = string.Empty;
         private string _DisplayName = string.Empty;
@@ -85,7 +85,7 @@ namespace VELVATEC.Tatuk
         /// <summary>
         /// The kernel's layer this layer wraps; null until the layer is opened.
         /// </summary>
-        public DRAROVEL_LayerAbstract DRAROVELLayer
+        public DRAROVEL_Layer DRAROVELLayer
         {
             get { return _DRAROVELLayer; }
             protected set

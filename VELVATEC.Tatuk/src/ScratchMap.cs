@@ -18,6 +18,13 @@ namespace VELVATEC.Tatuk
             Viewer = new DRAROVEL_Viewer(_Bitmap);
         }
 
+        /// <summary>A scratch map that holds <paramref name="layer"/>.</summary>
+        public ScratchMap(MapLayer layer) : this()
+        {
+            if (layer == null) throw new ArgumentNullException("layer");
+            Viewer.Add(layer.DRAROVELLayer);
+        }
+
         /// <summary>The viewer of the scratch map; layers added to it are drawn nowhere.</summary>
         public DRAROVEL_Viewer Viewer { get; }
 

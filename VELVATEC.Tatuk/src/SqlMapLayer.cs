@@ -61,6 +61,15 @@ namespace VELVATEC.Tatuk
         }
 
         /// <summary>
+        /// Makes a stored layer with the fields, indexes <paramref name="fieldsToIndex"/>, and opens it.
+        /// </summary>
+        /// <param name="flag">An option of the stored layer whose meaning no caller shows.</param>
+        public static SqlMapLayer CreateDBLayer(IDBConnectionProvider connectionInfo, string layerName, DRAROVEL_ShapeType shapeType, DRAROVEL_Extent extent, IEnumerable<DRAROVEL_FieldInfo> fields, IEnumerable<string> fieldsToIndex, bool flag)
+        {
+            throw new NotSupportedException("SqlMapLayer.CreateDBLayer: how the map library keeps its layers in the database is lost.");
+        }
+
+        /// <summary>
         /// Drops the stored layer.
         /// </summary>
         public static void DeleteDBLayer(IDBConnectionProvider connectionInfo, string layerName)

@@ -1,10 +1,9 @@
 using DALRINOR.Common;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Roadsoft.Custom.OM.PCL;
-using DALRINOR.Roadsoft.Custom.OM.PCL.App;
+using static DALRINOR.Roadsoft.Custom.OM.PCL.App;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
-using DALRINOR.LorlaRel;
 using System.Collections.Generic;
 using System.Drawing;
 

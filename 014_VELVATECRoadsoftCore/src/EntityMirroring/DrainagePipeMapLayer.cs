@@ -103,7 +103,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             var temp = (EntityMirrorMapLayer<DrainagePipe>) EntityMirrorMapLayer.Load(layer, shapeKey, id); // load the dbset
             if (temp != null)
             {
-                result = new DrainagePipeMapLayer(temp.DBSet, layer, shapeKey, id)
+                result = new DrainagePipeMapLayer(temp.RoadsoftShapeDBSet, layer, shapeKey, id)
                     {ID = id, Visible = temp.Visible};
                 temp.Dispose();
             }

@@ -477,7 +477,7 @@ WHERE sel.UserSessionID=@SessionID AND sel.LayerID=@RSLayerType AND shp.UID IS N
             if (HushHelper.IsKeyHushed(SelectionInfoHushSync))
                 return;
 
-            DataTable displayTable = RoadsoftShapeDBSet.RetrieveSelectionInfoDisplayTable(shape.Uid);
+            DataTable displayTable = RoadsoftShapeDBSet.RetrieveSelectionInfoDisplayTable((int)shape.Uid);
             if (_CurrentSelectionInfoColumnConfiguration != null)
             {
                 try
@@ -487,7 +487,7 @@ WHERE sel.UserSessionID=@SessionID AND sel.LayerID=@RSLayerType AND shp.UID IS N
                 catch (Exception e)
                 {
                     CommonUtils.DisplayException(e);
-                    displayTable = RoadsoftShapeDBSet.RetrieveSelectionInfoDisplayTable(shape.Uid);   
+                    displayTable = RoadsoftShapeDBSet.RetrieveSelectionInfoDisplayTable((int)shape.Uid);   
                 }
             }
 

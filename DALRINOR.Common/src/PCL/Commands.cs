@@ -117,8 +117,8 @@ namespace DALRINOR.Common.PCL
 			return description?.Description ?? value.ToString();
 		}
 
-		/// <summary>The value of the enum whose description (or name) is the text; ArgumentException when none is.</summary>
-		public static T GetEnumValueFromDescription<T>(string description)
+		/// <summary>The value of the enum whose description (or name) is the text; null when none is.</summary>
+		public static T? GetEnumValueFromDescription<T>(string description) where T : struct
 		{
 			foreach (Enum value in Enum.GetValues(typeof(T)))
 			{
@@ -128,7 +128,7 @@ namespace DALRINOR.Common.PCL
 				}
 			}
 
-			throw new ArgumentException("No " + typeof(T).Name + " is described as \"" + description + "\".", nameof(description));
+			return null;
 		}
 
 		/// <summary>Writes the settings object to the file as XML (the folder is created when missing).</summary>
@@ -201,7 +201,7 @@ namespace DALRINOR.Common.PCL
 	/// Shows an enum's values by their [Description] (in a property grid or a list) and reads them
 	/// back from that text.
 	/// </summary>
-	public class EnumDescriptionTypeConverter<T> : EnumConverter
+	public class EnumDescriptionTypeConverter<T> : EnumConverter where T : struct
 	{
 		public EnumDescriptionTypeConverter() : base(typeof(T)) { }
 
@@ -218,7 +218,7 @@ namespace DALRINOR.Common.PCL
 		public override object ConvertFrom(ITypeDescriptorContext context, CultureInfo culture, object value)
 		{
 			var text = value as string;
-			return text != null ? PortableUtils.GetEnumValueFromDescription<T>(text) : base.ConvertFrom(context, culture, value);
+			return (text != null ? PortableUtils.GetEnumValueFromDescription<T>(text) : null) ?? base.ConvertFrom(context, culture, value);
 		}
 	}
 }

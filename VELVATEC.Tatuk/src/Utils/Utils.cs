@@ -17,5 +17,14 @@ namespace VELVATEC.Tatuk.Utils
         {
             throw new NotSupportedException("Utils.ExportSqlLayerToFileGeodatabase: the kernel's file geodatabase writer is not in the build.");
         }
+
+        /// <summary>
+        /// Writes the layer file at <paramref name="layerPath"/> into a file geodatabase as a feature class; raises
+        /// NotSupportedException for the same reason as <see cref="ExportSqlLayerToFileGeodatabase"/>.
+        /// </summary>
+        public static bool ExportFileLayertoFileGeodatabase(string layerPath, string featureClassName, string outputPath)
+        {
+            throw new NotSupportedException("Utils.ExportFileLayertoFileGeodatabase: the kernel's file geodatabase writer is not in the build.");
+        }
     }
 }

@@ -97,6 +97,10 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 		public static DataSet GetDataSet(IDBConnectionProvider provider, string procedureName, int tableCount, params object[] args) =>
 			Inline.WithConnection(provider, conn => GetDataSet(conn, procedureName, tableCount, args));
 
+		/// <summary>As the provider overload; newConnection is accepted for the callers that pass it, a provider always gives a new connection.</summary>
+		public static DataSet GetDataSet(IDBConnectionProvider provider, bool newConnection, string procedureName, int tableCount, params object[] args) =>
+			GetDataSet(provider, procedureName, tableCount, args);
+
 		public static DataSet GetDataSet(DbConnection connection, string procedureName, int tableCount, params object[] args) =>
 			Inline.FillSet(connection, null, procedureName, tableCount, args, Proc);
 

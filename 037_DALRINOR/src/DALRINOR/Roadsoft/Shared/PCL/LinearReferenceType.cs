@@ -46,6 +46,20 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         LRSPolygonReference = Polygon,
         NoGeometry = None,
         NotSpatial = None,
-        NoReference = Unknown
+        NoReference = Unknown,
+        /// <summary>
+        /// The names of the entity-mirroring layers and the find form, as the tables they read tell:
+        /// LineSingleLink(Reference) is SegmentWithinLink; LinearReferenceAndMeasure and
+        /// LinearReferenceAndProjectedMeasure read point references (PointAsPoint,
+        /// PointAsPerpendicularLine); Timepoint reads polygon references (Polygon); the kinds that
+        /// neither handles are ControlSectionAndMeasure (SegmentSpanningLinks) and NoReferences (Unknown).
+        /// </summary>
+        LineSingleLinkReference = SegmentWithinLink,
+        LineSingleLink = SegmentWithinLink,
+        LinearReferenceAndMeasure = PointAsPoint,
+        LinearReferenceAndProjectedMeasure = PointAsPerpendicularLine,
+        Timepoint = Polygon,
+        ControlSectionAndMeasure = SegmentSpanningLinks,
+        NoReferences = Unknown
     }
 }

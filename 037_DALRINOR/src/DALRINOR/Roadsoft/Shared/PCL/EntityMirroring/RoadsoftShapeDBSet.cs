@@ -780,7 +780,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         /// are inner; with a term they turn left so features outside the temporary segments can
         /// still match. The caller must have created #segs.
         /// </summary>
-        public string BuildFeaturePointLinearReferenceQuery(EntityDBInitializer linearReferenceEntityInitializer, string userFeatureTableName, bool includeArchived, string whereClauseTerm = null)
+        public string BuildFeaturePointLinearReferenceQuery(IEntityDBInitializer linearReferenceEntityInitializer, string userFeatureTableName, bool includeArchived, string whereClauseTerm = null)
         {
             var tsql = SQLLanguageService.GetImplementation(SqlImplementation.TSQL);
                         
@@ -839,7 +839,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         /// Line version of the point query; the segment range test uses only the start milepost, so
         /// a line is kept when it begins inside a segment.
         /// </summary>
-        public string BuildFeatureLineSingleLinkLinearReferenceQuery(EntityDBInitializer linearReferenceEntityInitializer, ColumnAttribute prColAtrr, ColumnAttribute startMP, ColumnAttribute endMP, string userFeatureTableName, bool includeArchived, string whereClauseTerm = null)
+        public string BuildFeatureLineSingleLinkLinearReferenceQuery(IEntityDBInitializer linearReferenceEntityInitializer, ColumnAttribute prColAtrr, ColumnAttribute startMP, ColumnAttribute endMP, string userFeatureTableName, bool includeArchived, string whereClauseTerm = null)
         {
             var tsql = SQLLanguageService.GetImplementation(SqlImplementation.TSQL);
 
@@ -888,7 +888,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
             return lastQuery;
         }
         
-        public string BuildFeaturePointPRNoQuery(EntityDBInitializer linearReferenceEntityInitializer, ColumnAttribute prColAtrr, ColumnAttribute milePointCol, string userFeatureTableName, bool includeArchived, int layerType)
+        public string BuildFeaturePointPRNoQuery(IEntityDBInitializer linearReferenceEntityInitializer, ColumnAttribute prColAtrr, ColumnAttribute milePointCol, string userFeatureTableName, bool includeArchived, int layerType)
         {
             var lrEntityType = linearReferenceEntityInitializer;
             var tsql = SQLLanguageService.GetImplementation(SqlImplementation.TSQL);
@@ -920,7 +920,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
             return lastQuery;
         }
 
-        public string BuildFeatureLineSingleLinkPRNoQuery(EntityDBInitializer linearReferenceEntityInitializer, ColumnAttribute prColAtrr, ColumnAttribute startMP, ColumnAttribute endMP, string userFeatureTableName, bool includeArchived)
+        public string BuildFeatureLineSingleLinkPRNoQuery(IEntityDBInitializer linearReferenceEntityInitializer, ColumnAttribute prColAtrr, ColumnAttribute startMP, ColumnAttribute endMP, string userFeatureTableName, bool includeArchived)
         {
             var tsql = SQLLanguageService.GetImplementation(SqlImplementation.TSQL);
             var lrEntityType = linearReferenceEntityInitializer;
