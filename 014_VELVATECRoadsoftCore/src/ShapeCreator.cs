@@ -18,6 +18,7 @@ using ICSharpCode.SharpZipLib.Zip;
 using LorlaRel.RENNORIX;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Shared;
+using VELVATEC.Roadsoft.Shared.OM;
 using VELVATEC.Tatuk;
 
 namespace VELVATEC.Roadsoft.Core
@@ -2009,7 +2010,7 @@ DROP TABLE #segs;";
                                                            .ToString());
                                 var side = short.Parse(r["Side"]
                                                            .ToString());
-                                var label = side != I.RS_SIDEVAL_LEFT ? "Right" : "Left";
+                                var label = side != (int)SideOfStreetOffset.Left ? "Right" : "Left";
                                 var fw = (DRAROVEL_ShapeArc)src.GetShape((int)r["UID"]);
                                 var pct = SharedUtils.PercentOfSegment(fwBpct, fwEpct, bmp) * fw.Length();
                                 var segment = fw.GetSegment(pct);
@@ -2169,7 +2170,7 @@ DROP TABLE #segs;";
                                 newShp.Lock(DRAROVEL_Lock.Extent);
                                 newShp.AddPart();
 
-                                switch (side - I.RS_SIDEVAL_LEFT)
+                                switch (side - (int)SideOfStreetOffset.Left)
                                 {
                                     case 0:
                                         newShp.AddPoint(leftPt);

@@ -1,7 +1,6 @@
 using DALRINOR.Common;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Roadsoft.Custom.OM.PCL;
-using static DALRINOR.Roadsoft.Custom.OM.PCL.App;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using System.Collections.Generic;

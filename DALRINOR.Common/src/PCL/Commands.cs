@@ -117,6 +117,10 @@ namespace DALRINOR.Common.PCL
 			return description?.Description ?? value.ToString();
 		}
 
+		/// <summary>The lines of the text file, read in the encoding and split at <paramref name="lineDelimiter"/> alone (other line breaks stay in the lines).</summary>
+		public static System.Collections.Generic.List<string> ReadWeirdTextFile(string path, string lineDelimiter, System.Text.Encoding encoding) =>
+			File.ReadAllText(path, encoding).Split(new[] { lineDelimiter }, StringSplitOptions.None).ToList();
+
 		/// <summary>The value of the enum whose description (or name) is the text; null when none is.</summary>
 		public static T? GetEnumValueFromDescription<T>(string description) where T : struct
 		{

@@ -31,6 +31,20 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         /// </summary>
         Rectangle = 6,
         /// <summary>
+        /// The names of the entity-mirroring layers and the find form, as the tables they read tell:
+        /// LineSingleLink(Reference) is SegmentWithinLink; LinearReferenceAndMeasure and
+        /// LinearReferenceAndProjectedMeasure read point references (PointAsPoint,
+        /// PointAsPerpendicularLine); Timepoint reads polygon references (Polygon); the kinds that
+        /// neither handles are ControlSectionAndMeasure (SegmentSpanningLinks) and NoReferences (Unknown).
+        /// </summary>
+        LineSingleLinkReference = SegmentWithinLink,
+        LineSingleLink = SegmentWithinLink,
+        LinearReferenceAndMeasure = PointAsPoint,
+        LinearReferenceAndProjectedMeasure = PointAsPerpendicularLine,
+        Timepoint = Polygon,
+        ControlSectionAndMeasure = SegmentSpanningLinks,
+        NoReferences = -1,
+        /// <summary>
         /// A layer whose kind is not known.
         /// </summary>
         Unknown = -1,
@@ -46,20 +60,6 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         LRSPolygonReference = Polygon,
         NoGeometry = None,
         NotSpatial = None,
-        NoReference = Unknown,
-        /// <summary>
-        /// The names of the entity-mirroring layers and the find form, as the tables they read tell:
-        /// LineSingleLink(Reference) is SegmentWithinLink; LinearReferenceAndMeasure and
-        /// LinearReferenceAndProjectedMeasure read point references (PointAsPoint,
-        /// PointAsPerpendicularLine); Timepoint reads polygon references (Polygon); the kinds that
-        /// neither handles are ControlSectionAndMeasure (SegmentSpanningLinks) and NoReferences (Unknown).
-        /// </summary>
-        LineSingleLinkReference = SegmentWithinLink,
-        LineSingleLink = SegmentWithinLink,
-        LinearReferenceAndMeasure = PointAsPoint,
-        LinearReferenceAndProjectedMeasure = PointAsPerpendicularLine,
-        Timepoint = Polygon,
-        ControlSectionAndMeasure = SegmentSpanningLinks,
-        NoReferences = Unknown
+        NoReference = Unknown
     }
 }
