@@ -516,7 +516,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 var config = ((IInstanceDataEntity)obj).CustomData;
                 foreach (var cc in config.CustomColumns)
                 {
-                    mappablePropertyList.Add(new PropertyDefinitionWrapper(cc));
+                    mappablePropertyList.Add(new PropertyDefinitionWrapper((CustomColumn)cc));
                 }
             }
             return mappablePropertyList;

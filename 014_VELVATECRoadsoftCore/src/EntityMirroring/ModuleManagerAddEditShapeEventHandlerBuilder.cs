@@ -38,6 +38,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         )
         {
             ClonableToolStripMenuItem menuItem = null;
+            // The lists filled here are the four that GenerateMenus creates before it calls this
+            // method: management (import), export (reporting), add/draw, and add records.
 
             Type entityType = shapeSet.EntityInitializer.Type;
             MapShapeLayerAttribute shapeLayerAttribute = shapeSet.ShapeLayer;
@@ -51,11 +53,11 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             {
                 Enabled = writePermissions
             };
-            menus[MenuType.Tools].Add(importStripMenuItem);
+            menus[MenuType.ADD_MODULE_MANAGEMENT_MENU].Add(importStripMenuItem);
 
             var showReports = manager.ShowReportsEventHandler(shapeSet);
             var resourcePoint = new ClonableToolStripMenuItem(manager.MapLayer.DisplayName+" Reporting...",Resources.drainage_report, showReports);
-            menus[MenuType.Reports].Add(resourcePoint);
+            menus[MenuType.ADD_MODULE_EXPORT_MENU].Add(resourcePoint);
 
             // Which add and draw entries appear depends on the layer's linear reference type.
             // Point layers get a single Add item, link assets get both Add and Draw, and
@@ -77,8 +79,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     // The same action goes on the tertiary toolbar menu and, as a clone, on the
                     // right-click menu. A ToolStripItem can belong to only one owner at a time,
                     // which is why a clone is needed.
-                    menus[MenuType.UITertiary].Add(addTollStripMenuItem);
-                    menus[MenuType.Right].Add(addTollStripMenuItem.Clone());
+                    menus[MenuType.ADD_VECTOR_MENU].Add(addTollStripMenuItem);
+                    menus[MenuType.ADD_RECORDS_MENU].Add(addTollStripMenuItem.Clone());
                     break;
                 case LinearReferenceType.LinkAsset:
                     bitmap = manager.ModuleBitmap;
@@ -94,10 +96,10 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                         Enabled = writePermissions
                     };
 
-                    menus[MenuType.UITertiary].Add(addTollStripMenuItem);
-                    menus[MenuType.Right].Add(addTollStripMenuItem.Clone());
-                    menus[MenuType.UITertiary].Add(menuItem);
-                    menus[MenuType.Right].Add(menuItem.Clone());
+                    menus[MenuType.ADD_VECTOR_MENU].Add(addTollStripMenuItem);
+                    menus[MenuType.ADD_RECORDS_MENU].Add(addTollStripMenuItem.Clone());
+                    menus[MenuType.ADD_VECTOR_MENU].Add(menuItem);
+                    menus[MenuType.ADD_RECORDS_MENU].Add(menuItem.Clone());
                     break;
                 case LinearReferenceType.PolygonAsset:
                     throw new ArgumentOutOfRangeException();
@@ -112,8 +114,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                         Enabled = writePermissions
                     };
 
-                    menus[MenuType.UITertiary].Add(menuItem);
-                    menus[MenuType.Right].Add(menuItem.Clone());
+                    menus[MenuType.ADD_VECTOR_MENU].Add(menuItem);
+                    menus[MenuType.ADD_RECORDS_MENU].Add(menuItem.Clone());
                     break;
                 default:
                     throw new ArgumentOutOfRangeException();

@@ -408,7 +408,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                             EdgeModule = actuatedModule,
                             Config = nodeConfig1,
                             NodeModule = shp1Module,
-                            NodeUID = shp1.Uid,
+                            NodeUID = (int)shp1.Uid,
                         });
                     }
 
@@ -419,7 +419,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                             EdgeModule = actuatedModule,
                             Config = nodeConfig2,
                             NodeModule = shp2Module,
-                            NodeUID = shp2.Uid,
+                            NodeUID = (int)shp2.Uid,
                         });
                     }
 
@@ -561,7 +561,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     // system.
                     var tatukShape = scratchShapeManager.PointsAsPoint().CreateCopy();
 
-                    var geoPos = new GeoPosition(tatukShape.GetFirstPoint(), tatukShape.Viewer.CS);
+                    var geoPos = new GeoPosition(tatukShape.GetFirstPoint(), tatukShape.Viewer.Ref.CS);
                     var Lat = geoPos.Latitude;
                     var Lon = geoPos.Longitude;
 

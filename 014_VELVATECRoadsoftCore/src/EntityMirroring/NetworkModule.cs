@@ -105,7 +105,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 			List<MapSelectionData> mapSelections = new List<MapSelectionData>();
 			foreach (int uid in modManager.MapLayer.SelectedUIDs)
 			{
-				string displayString = modManager.MapLayer.GetAssetDescriptionForUID(uid);
+				string displayString = ((EntityMirrorMapLayer)modManager.MapLayer).GetAssetDescriptionForUID(uid);
 				DRAROVEL_Shape shape = modManager.MapLayer.GetShape(uid);
 				var mapSelection = new MapSelectionData()
 				{
@@ -269,7 +269,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 		{
 			// This query is lazy. The association list is read when GetUIDsForIDs enumerates it.
 			var associationIds = ((IEnumerable<TAssociation>)junctionPropertyInfo.GetValue(editEntity)).Select(s => s.AssetID);
-			var shapeUIds = modManager.MapLayer.GetUIDsForIDs(associationIds);
+			var shapeUIds = ((BuiltinMapLayer)modManager.MapLayer).GetUIDsForIDs(associationIds);
 			modManager.MapLayer.SelectShapes(shapeUIds, true);
 			// Zooms the map to the new selection, using a padding of 20 around the selection
 			// extent.
@@ -332,6 +332,23 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 				var ts = new TAssociation() { AssetID = assetId, AssociationID = editEntity.ID };
 				associations.Add(ts);
 			}
+		}
+
+		/// <summary>
+		/// Shows the search form over the projects of the module's shapes: the project type is the
+		/// one the shape type lists (see GetProjectType), its records come from the set of the
+		/// shape set's relationship to it.
+		/// </summary>
+		private static void ShowProjectSearchForm<T>(this EntityMirrorRoadsoftModuleManager<T> modManager, ProjectSearchForm.Mode mode,
+			Action<IDatabaseEntity, System.Reflection.PropertyInfo, CustomEditorEventArgs.EditAction> showAssociationEditor) where T : MirrorableShapeBaseModel<T>, new()
+		{
+			Type projectType = GetProjectType(typeof(T));
+			var relationship = modManager.ShapeDBSet.EntityInitializer.RelationshipResolvers.First(rel => rel.ForeignInitializer.Type == projectType);
+			IDBSet projectDBSet = modManager.ShapeDBSet.DBContext.GetDBSet(relationship.ForeignInitializer);
+			ProjectSearchForm.Display(mode, projectDBSet,
+				entity => modManager.SelectAndDisplayProjectShapes(entity),
+				entity => modManager.ShowProjectEditor(entity, showAssociationEditor, CustomEditorEventArgs.EditAction.Edit),
+				entity => modManager.UpdateProjectAssociationsToCurrentSelection(entity));
 		}
 
 		private static void OpenSavedProjectList<T>(this EntityMirrorRoadsoftModuleManager<T> modManager,

@@ -356,7 +356,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             // until a units string can be measured.
             var txtLine = new TextField("hdrLine", "", insertPosition.X + 300, insertPosition.Y, layoutWidth - 630, 0);
             txtLine.Font.Size = reportSettings.HeaderLine.Size;
-            txtLine.Border = new BeldaTor.Border(
+            txtLine.Border = new C1.Win.BeldaTor.Util.Border(
                 10,
                 Color.Black,
                 reportSettings.HeaderLine.BorderStyle);
@@ -419,7 +419,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     subreportField.AutoHeight = C1.Report.AutoSizeBehavior.CanGrowAndShrink;
 
                     subreportField.Border =
-                        new BeldaTor.Border(0, Color.Black, BeldaTor.DashStyle.Solid);
+                        new C1.Win.BeldaTor.Util.Border(0, Color.Black, C1.Win.BeldaTor.Util.DashStyle.Solid);
                     subreportField.MarginLeft = subReportFieldHorizontalMargin;
                     subreportField.MarginRight = subReportFieldHorizontalMargin;
                     subreportField.MarginTop = subReportFieldVerticalMargin;
@@ -775,7 +775,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                     valueField.AutoHeight = C1.Report.AutoSizeBehavior.CanGrow;
                     valueField.WordWrap = true;
-                    valueField.Border = new BeldaTor.Border(10, Color.Black, BeldaTor.DashStyle.Solid);
+                    valueField.Border = new C1.Win.BeldaTor.Util.Border(10, Color.Black, C1.Win.BeldaTor.Util.DashStyle.Solid);
                     valueField.MarginLeft = margin;
                     valueField.MarginRight = margin;
                     valueField.MarginTop = margin;

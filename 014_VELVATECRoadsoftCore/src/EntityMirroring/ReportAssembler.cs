@@ -20,8 +20,8 @@ using DALRINOR.Roadsoft.Shared.PCL.Reports;
 using DALRINOR.Roadsoft.Shared.PCL.Reports.Helpers;
 using VELVATEC.Roadsoft.Core.Reports;
 using ReportInfo = VELVATEC.Roadsoft.Core.Reports.ReportInfo;
-using Border = BeldaTor.Border;
-using DashStyle = BeldaTor.DashStyle;
+using Border = C1.Win.BeldaTor.Util.Border;
+using DashStyle = C1.Win.BeldaTor.Util.DashStyle;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring
 {

@@ -31,6 +31,15 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         /// </summary>
         Rectangle = 6,
         /// <summary>
+        /// The names of the module menu builder: a point asset (and one placed relative to a
+        /// point, RelativeDynamicSegment) gets an Add entry, a link asset Add and Draw entries, a
+        /// fixed-length polygon (the bounding rectangle) a Draw entry.
+        /// </summary>
+        RelativeDynamicSegment = PointAsPerpendicularLine,
+        LinkAsset = SegmentWithinLink,
+        PolygonAsset = Polygon,
+        FixedLengthPolygonAsset = Rectangle,
+        /// <summary>
         /// A layer whose kind is not known.
         /// </summary>
         Unknown = -1,
