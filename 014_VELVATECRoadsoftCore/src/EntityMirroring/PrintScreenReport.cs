@@ -21,6 +21,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
     using DALRINOR.Common.Extensions;
 
     using VELVATEC.Roadsoft.Core.Reports;
+    using ReportInfo = VELVATEC.Roadsoft.Core.Reports.ReportInfo;
 
     internal class PrintScreenReport<TShape> : ReportAssembler
         where TShape : class, IMirrorableShapeEntity, new()
@@ -60,7 +61,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 (EntityMirrorReportFormSettings)reportFormSettings.ReportFormSettings;
 #pragma warning disable 618
             var reportID = DALRINOR.Roadsoft.Shared.PCL.EntityMirroring.RoadsoftShapeDBSetReportExtensions.BuildReportID(
-                ReportFamily.PrintScreen,
+                ReportFamily.PrintScreenReport,
                 (String)null,
                 (String)null);
 #pragma warning restore 618
@@ -192,10 +193,10 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             fld.Font.Size = reportSettings.DetailFieldValue.Size;
             fld.Font.Name = reportSettings.DetailFieldValue.FontName;
             fld.Calculated = true;
-            fld.Align = FieldAlignEnum.LeftCenter;
+            fld.Align = FieldAlignEnum.LeftMiddle;
             // Check-box values are shown through an iif expression that maps the text "True" to
             // TrueString and anything else to FalseString.
-            if (field.ViewType == ViewType.BooleanCheckBox)
+            if (field.ViewType == ViewType.CheckBox)
             {
                 fld.Text = "iif(" + field.FieldColumnName + "=\"True\", \"" + field.TrueString + "\",\""
                            + field.FalseString + "\")";
@@ -205,7 +206,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         }
 
         protected override void ConfigureReportDetails(
-            C1.Report.Layout layout,
+            C1.Win.FlexReport.Layout layout,
             Section pageHeader,
             Section pageDetail,
             GroupCollection groups,
@@ -338,7 +339,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             // fields.
             LayoutReportDetailFields(
                 _LocationDetailFields.Where(
-                    rdf => rdf.GroupType != ReportDetailField.GroupTypes.Location && rdf.GroupNumber != 3),
+                    rdf => rdf.GroupType != ReportDetailField.GroupTypes.HeaderAndFooter && rdf.GroupNumber != 3),
                 ref insertPosition,
                 spacing,
                 columnWidth,
@@ -359,7 +360,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             txtLine.Border = new C1.Win.BeldaTor.Util.Border(
                 10,
                 Color.Black,
-                reportSettings.HeaderLine.BorderStyle);
+                ToDashStyle(reportSettings.HeaderLine.BorderStyle));
 
             txtLine = (TextField)pageDetail.Fields.Add(txtLine);
 
@@ -378,7 +379,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             
             insertPosition.Y += spacing.Y;
 
-            LayoutReportDetailFields(ReportDetailFields.Where(rdf => (!rdf.IsSubReport && rdf.Visible && rdf.DisplayGroup && rdf.GroupNumber == 0 && rdf.GroupType != ReportDetailField.GroupTypes.Location)),
+            LayoutReportDetailFields(ReportDetailFields.Where(rdf => (!rdf.IsSubReport && rdf.Visible && rdf.DisplayGroup && rdf.GroupNumber == 0 && rdf.GroupType != ReportDetailField.GroupTypes.HeaderAndFooter)),
                 ref insertPosition,
                 spacing,
                 columnWidth,
@@ -416,7 +417,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     subreportField.Width = contentWidth;
                     subreportField.Height = subReportFieldHeight;
                     subreportField = (SubreportField)pageDetail.Fields.Add(subreportField);
-                    subreportField.AutoHeight = C1.Report.AutoSizeBehavior.CanGrowAndShrink;
+                    subreportField.AutoHeight = AutoSizeBehavior.CanGrowAndShrink;
 
                     subreportField.Border =
                         new C1.Win.BeldaTor.Util.Border(0, Color.Black, C1.Win.BeldaTor.Util.DashStyle.Solid);
@@ -625,9 +626,9 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 // the properties above or the layout pass has run.
                 this._ReportDetailFields = this._DBSet.BuildReportPrintScreenFields(
                     this._PrintScreenSubReports,
-                    ref this._QueryGroups,
-                    ref this._LocationDetailFields,
-                    ref this._SubReportQueryKey);
+                    out this._QueryGroups,
+                    out this._LocationDetailFields,
+                    out this._SubReportQueryKey);
             }
         }
 
@@ -651,7 +652,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             // only next to the field that owns them, and memo fields are handled after the grid.
             foreach (var field in fields.OrderBy(rdf => rdf.Index))
             {
-                if (!field.IsUnitsField && field.ViewType != ViewType.MemoView)
+                if (!field.IsUnitsField && field.ViewType != ViewType.Memo)
                 {
                     double unitsFieldLeftMargin = 0;
 
@@ -722,7 +723,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                             unitField.Font.Size = reportSettings.DetailFieldValue.Size;
                             unitField.Font.Name = reportSettings.DetailFieldValue.FontName;
                             unitField.Calculated = true;
-                            unitField.Align = FieldAlignEnum.LeftCenter;
+                            unitField.Align = FieldAlignEnum.LeftMiddle;
                             unitField = (Field)pageDetail.Fields.Add(unitField);
                         }
                     }
@@ -750,7 +751,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 // Each memo spans the full width, with its label on one line and a bordered,
                 // word-wrapped value below it. The value can grow taller than its starting height,
                 // which is the label height.
-                foreach (var field in fields.Where(rdf => rdf.ViewType == ViewType.MemoView))
+                foreach (var field in fields.Where(rdf => rdf.ViewType == ViewType.Memo))
                 {
                     var labSize = this._CreationGraphics.MeasureString(field.FieldName, labelFont);
                     maxHeight = ReportAssembler.ToTwips(labSize.Height);
@@ -762,7 +763,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                         new SizeF(layoutWidth, maxHeight),
                         labelFont);
 
-                    nameField.Align = FieldAlignEnum.LeftCenter;
+                    nameField.Align = FieldAlignEnum.LeftMiddle;
 
                     insertPosition.Y = insertPosition.Y + maxHeight + spacing.Y;
 
@@ -773,7 +774,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                     var valueField = AddValueField(field, pageDetail, reportSettings, insertPosition, new SizeF(layoutWidth, maxHeight));
 
-                    valueField.AutoHeight = C1.Report.AutoSizeBehavior.CanGrow;
+                    valueField.AutoHeight = AutoSizeBehavior.CanGrow;
                     valueField.WordWrap = true;
                     valueField.Border = new C1.Win.BeldaTor.Util.Border(10, Color.Black, C1.Win.BeldaTor.Util.DashStyle.Solid);
                     valueField.MarginLeft = margin;

@@ -49,23 +49,23 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             {
                 case LinearReferenceType.Point:
                     {
-                        _LinearReferenceDBSet = Network.PointReference;
+                        _LinearReferenceDBSet = SharedDAL.OM.Network.PointReference;
                         break;
                     }
 
                 case LinearReferenceType.LineSolitary:
                     {
-                        _LinearReferenceDBSet = Network.PointReference;
+                        _LinearReferenceDBSet = SharedDAL.OM.Network.PointReference;
                         break;
                     }
                 case LinearReferenceType.LineLink:
                     {
-                        _LinearReferenceDBSet = Network.LineSingleLinkReference;
+                        _LinearReferenceDBSet = SharedDAL.OM.Network.LineSingleLinkReference;
                         break;
                     }
                 case LinearReferenceType.Polygon:
                     {
-                        _LinearReferenceDBSet = Network.PolygonReference;
+                        _LinearReferenceDBSet = SharedDAL.OM.Network.PolygonReference;
                         break;
                     }
                 default:
@@ -78,7 +78,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             // The memo switch is exposed as the only report property and defaults to on. ShowMemos
             // reads it back as a bool.
             _ShowMemos = new ObjectPropertyInstance("Show Memo(s):", "Display long fields like memos on report?",
-                ViewType.YesNo, 0, null, 3) { Value = true };
+                ViewType.CheckBox, 0, null, 3) { Value = true };
             ReportProperties = new List<PropertyInstanceBase> { _ShowMemos };
         }
 
@@ -305,7 +305,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             // The report footer repeats the first report field as a label and value pair. It is
             // shown only when at least one field is marked for the footer part, and the first
             // field is always used whichever field carries that mark.
-            if (ReportFields.Any(rf => rf.ReportPart == ReportPart.Footer))
+            if (ReportFields.Any(rf => rf.ReportPart == ReportPart.ReportFooter))
             {
                 ReportDetailField firstField = ReportFields.First();
                 var fontStyle = reportSettings.PageHeaderField.Bold ? FontStyle.Bold : FontStyle.Regular;
@@ -522,7 +522,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
             headerHorizontalLine.Font.Size = reportSettings.HeaderLine.Size;
             headerHorizontalLine.Border = new Border(lineWidth, Color.Black,
-                reportSettings.HeaderLine.BorderStyle);
+                ToDashStyle(reportSettings.HeaderLine.BorderStyle));
 
             pageHeader.Fields.Add(headerHorizontalLine);
 
@@ -653,7 +653,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                             newValueField.Format = field.DetailField.FieldFormat;
                         }
 
-                        if (field.DetailField.ViewType == ViewType.YesNo)
+                        if (field.DetailField.ViewType == ViewType.CheckBox)
                         {
                             // Yes/No columns print the configured true and false strings in place
                             // of the raw value. This assumes the column renders as the text
@@ -1042,7 +1042,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                     if (group.DetailField.DisplayGroup)
                     {
-                        if (group.DetailField.GroupType == ReportDetailField.GroupTypes.Label)
+                        if (group.DetailField.GroupType == ReportDetailField.GroupTypes.Header)
                         {
                             sectionScape = groupNewLevel.SectionHeader;
                             sectionHeaderMargin = currentX;
@@ -1080,7 +1080,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                             currentX += group.ValueWidth + (float)reportDetailFieldSettings.FieldSpacing;
                             sectionScape.Height = Math.Max(ToTwips(group.LabelHeight), sectionScape.Height);
                         }
-                        else if (group.DetailField.GroupType == ReportDetailField.GroupTypes.Result)
+                        else if (group.DetailField.GroupType == ReportDetailField.GroupTypes.Footer)
                         {
                             sectionScape = groupNewLevel.SectionFooter;
                             sectionHeaderMargin = topGroupX;
@@ -1149,9 +1149,18 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             }
         }
 
+        /// <summary>
+        /// The dash style of a border drawn in the style the report settings name (the same name).
+        /// </summary>
+        internal static DashStyle ToDashStyle(BorderStyleEnum borderStyle)
+        {
+            return (DashStyle)Enum.Parse(typeof(DashStyle), borderStyle.ToString());
+        }
+
         protected void FormatLayout(C1.Win.FlexReport.C1FlexReport report, ReportSettings.LayoutSettings layoutSettings)
         {
-            report.Layout.Orientation = layoutSettings.Orientation;
+            // The settings name the orientation by the C1.Report kind; the engine takes its own kind of the same name.
+            report.Layout.Orientation = (C1.Win.FlexReport.OrientationEnum)Enum.Parse(typeof(C1.Win.FlexReport.OrientationEnum), layoutSettings.Orientation.ToString());
             report.Layout.Width = layoutSettings.Width;
             report.Layout.MarginLeft = layoutSettings.MarginLeft;
             report.Layout.MarginRight = layoutSettings.MarginRight;

@@ -40,6 +40,17 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         PolygonAsset = Polygon,
         FixedLengthPolygonAsset = Rectangle,
         /// <summary>
+        /// The names of the entity-mirroring reports: a point (MolePoint, LineSolitary) reads the
+        /// point references and keeps its measure point; a line on a link (LineLink, Link) reads the
+        /// single-link line references; DistanceFromError is the polygon kind, shown without a
+        /// measure point.
+        /// </summary>
+        MolePoint = PointAsPerpendicularLine,
+        LineSolitary = PointAsPerpendicularLine,
+        LineLink = SegmentWithinLink,
+        Link = SegmentWithinLink,
+        DistanceFromError = Polygon,
+        /// <summary>
         /// A layer whose kind is not known.
         /// </summary>
         Unknown = -1,
