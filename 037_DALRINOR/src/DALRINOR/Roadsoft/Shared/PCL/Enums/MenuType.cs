@@ -66,6 +66,12 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         [Description("Module : Popular Tools")]
         ADD_BUILTIN_POPULAR_MENU,
         [Description("Module : More Tools")]
-        ADD_BUILTIN_OVERFLOW_MENU
+        ADD_BUILTIN_OVERFLOW_MENU,
+        /// <summary>
+        /// The names the modules give the Reporting menu that their report entries go to.
+        /// </summary>
+        Reports = Reporting,
+        ReportsMenu = Reporting,
+        ReportMenu = Reporting
     }
 }
