@@ -1,95 +1,146 @@
 using System;
 using System.Collections.Generic;
+using System.Linq;
+using DALRINOR.Roadsoft.Shared.PCL;
 using LorlaRel.RENNORIX;
-using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared.OM;
 using VELVATEC.Tatuk;
-using Convert = System.Convert;
 
 namespace VELVATEC.Roadsoft.Shared
 {
     /// <summary>
-    /// Locates points on the framework: the nearest framework segment of the road layer within a
-    /// search distance gives the PR, the milepoint (the point's share of the segment's length applied
-    /// to its milepoint range) and the reference point (the nearer segment end, with the distance
-    /// from it, negative when measured back from the end). The framework segments read are kept for
-    /// the generator's lifetime.
+    /// Locates points on the framework: the framework segment nearest a point (within the snap
+    /// search distances) gives the PR, the milepoint (the point's share of the segment's length
+    /// applied to its BMP-EMP range) and the segment. The road names of the PRs it meets are kept
+    /// for the generator's life.
     /// </summary>
     public class ReferencedPointGenerator : IDisposable
     {
-        /// <summary>The search distance, in metres, of each slot of the search list a caller leaves at zero.</summary>
-        private const double SEARCH_STEP_METERS = 5;
+        /// <summary>
+        /// The step, in metres, of the snap search distances filled into empty slots of the
+        /// callers' list (slot i searches (i + 1) steps away).
+        /// </summary>
+        private const double SEARCH_STEP_METERS = 5.0;
 
-        private readonly Dictionary<int, FWSegment> _Segments = new Dictionary<int, FWSegment>();
+        private readonly DRAROVEL_LayerVector _FrameworkLayer;
+        private readonly DRAROVEL_CSUnits _LayerUnits;
+        private readonly Dictionary<int, string> _RoadNames = new Dictionary<int, string>();
 
-        public ReferencedPointGenerator(MapLayer roadLayer)
+        /// <param name="frameworkLayer">The framework segment layer, loaded in a viewer.</param>
+        public ReferencedPointGenerator(MapLayer frameworkLayer)
         {
-            if (roadLayer == null) throw new ArgumentNullException("roadLayer");
-            RoadLayer = roadLayer;
+            if (frameworkLayer == null)
+            {
+                throw new ArgumentNullException(nameof(frameworkLayer));
+            }
+            RoadLayer = frameworkLayer;
+            _FrameworkLayer = (DRAROVEL_LayerVector)frameworkLayer.DRAROVELLayer;
+            _LayerUnits = frameworkLayer.GetUnits();
         }
 
-        /// <summary>
-        /// The framework segment layer the points are located on.
-        /// </summary>
+        /// <summary>The framework segment layer that the points are located on.</summary>
         public MapLayer RoadLayer { get; }
 
         /// <summary>
-        /// Locates the point on the nearest framework segment. The search distances (in the road
-        /// layer's units) are tried in order until a segment is found; a slot at zero or below is
-        /// set first to its step of 5 metres (5, 10, 15 ... metres), so the list the caller keeps
-        /// across calls holds the distances used. Null when no segment is within the last distance.
+        /// The point located on the nearest framework segment, or null when no segment lies within
+        /// the search distances. <paramref name="searchDistances"/> holds the snap search
+        /// distances (layer units), tried in order; slots that are not positive are filled here.
         /// </summary>
         public ReferencedPoint GetReferencedPoint(DRAROVEL_ShapePoint point, ref List<double> searchDistances)
         {
-            if (point == null) throw new ArgumentNullException("point");
-            if (searchDistances == null) throw new ArgumentNullException("searchDistances");
-
-            var layer = (DRAROVEL_LayerVector)RoadLayer.DRAROVELLayer;
-            DRAROVEL_Point mapPoint = point.GetFirstPoint();
-            for (int i = 0; i < searchDistances.Count; i++)
-            {
-                if (searchDistances[i] <= 0)
-                    searchDistances[i] = TatukUtils.UnitsMeters.ToUnits(RoadLayer.GetUnits(), SEARCH_STEP_METERS * (i + 1));
-
-                double distance = searchDistances[i];
-                int part = 0;
-                DRAROVEL_Point projected = new DRAROVEL_Point(double.NaN, double.NaN);
-                DRAROVEL_Shape shape = layer.LocateEx(mapPoint, searchDistances[i], -1, ref distance, ref part, ref projected);
-                if (shape != null)
-                    return Reference((DRAROVEL_ShapeArc)shape, mapPoint);
-            }
-
-            return null;
+            return GetReferencedPoint(point, null, ref searchDistances);
         }
 
-        private ReferencedPoint Reference(DRAROVEL_ShapeArc segmentShape, DRAROVEL_Point mapPoint)
+        /// <summary>
+        /// As <see cref="GetReferencedPoint(DRAROVEL_ShapePoint, ref List{double})"/>, keeping only
+        /// a segment whose road has the name <paramref name="roadName"/> (case ignored); null when
+        /// the nearest segment is on another road.
+        /// </summary>
+        public ReferencedPoint GetReferencedPoint(DRAROVEL_ShapePoint point, string roadName, ref List<double> searchDistances)
         {
-            int fwSegID = Convert.ToInt32(segmentShape.GetField("ID"));
-            FWSegment segment;
-            if (!_Segments.TryGetValue(fwSegID, out segment))
+            if (point == null)
             {
-                segment = new FWSegment(fwSegID);
-                _Segments[fwSegID] = segment;
+                throw new ArgumentNullException(nameof(point));
+            }
+            if (searchDistances == null)
+            {
+                searchDistances = new List<double>();
+            }
+            FillSearchDistances(searchDistances);
+
+            DRAROVEL_Point mapPoint = point.GetFirstPoint();
+            DRAROVEL_Shape segment = null;
+            foreach (double searchDistance in searchDistances)
+            {
+                double distance = searchDistance;
+                int part = 0;
+                DRAROVEL_Point projected = new DRAROVEL_Point(double.NaN, double.NaN);
+                segment = _FrameworkLayer.LocateEx(mapPoint, searchDistance, -1, ref distance, ref part, ref projected);
+                if (segment != null)
+                {
+                    break;
+                }
+            }
+            if (segment == null)
+            {
+                return null;
+            }
+
+            int fwSegID = System.Convert.ToInt32(segment.GetField("ID"));
+            int prNo = System.Convert.ToInt32(segment.GetField("PRNo"));
+            decimal bmp = System.Convert.ToDecimal(segment.GetField("BMP"));
+            decimal emp = System.Convert.ToDecimal(segment.GetField("EMP"));
+
+            string name = GetRoadName(prNo);
+            if (!string.IsNullOrEmpty(roadName) && !string.Equals(name, roadName.Trim(), StringComparison.OrdinalIgnoreCase))
+            {
+                return null;
             }
 
             DRAROVEL_Point closestPoint = new DRAROVEL_Point();
-            segmentShape.Distance2Part(mapPoint, 0.0, 0, ref closestPoint);
+            segment.Distance2Part(mapPoint, 0.0, 0, ref closestPoint);
+            DRAROVEL_ShapeArc arc = (DRAROVEL_ShapeArc)segment;
             int p = 0, c = 0;
             double k = 0;
-            double fraction = segmentShape.GetDistanceOnLine(closestPoint, ref p, ref c, ref k) / segmentShape.Length();
-            decimal milepoint = decimal.Round(segment.BMP + Convert.ToDecimal(fraction) * (segment.EMP - segment.BMP), 3);
+            double distanceOnLine = arc.GetDistanceOnLine(closestPoint, ref p, ref c, ref k);
+            decimal milepoint = bmp + System.Convert.ToDecimal(distanceOnLine / segment.Length()) * (emp - bmp);
+            milepoint = decimal.Round(milepoint, 3);
 
-            decimal fromBegin = milepoint - segment.BMP;
-            decimal toEnd = segment.EMP - milepoint;
-            string ptID = fromBegin <= toEnd ? segment.BPT : segment.EPT;
-            decimal referenceMiles = fromBegin <= toEnd ? fromBegin : -toEnd;
-
-            return new ReferencedPoint((int)segmentShape.Uid, segment.PRNo, ptID, referenceMiles, milepoint, fwSegID, fwSegID, segment.BMP, segment.EMP);
+            return new ReferencedPoint((int)point.Uid, new PR(prNo, name), null, 0m, milepoint,
+                fwSegID, fwSegID, bmp, emp);
         }
 
+        private void FillSearchDistances(List<double> searchDistances)
+        {
+            for (int i = 0; i < searchDistances.Count; i++)
+            {
+                if (searchDistances[i] <= 0)
+                {
+                    searchDistances[i] = VELVATEC.Tatuk.Convert.Measurement((i + 1) * SEARCH_STEP_METERS, TatukUtils.UnitsMeters, _LayerUnits);
+                }
+            }
+            if (searchDistances.Count == 0)
+            {
+                searchDistances.Add(VELVATEC.Tatuk.Convert.Measurement(SEARCH_STEP_METERS, TatukUtils.UnitsMeters, _LayerUnits));
+            }
+        }
+
+        private string GetRoadName(int prNo)
+        {
+            string name;
+            if (!_RoadNames.TryGetValue(prNo, out name))
+            {
+                PR pr = prNo > 0 ? PR.RetrivePRs(new[] { prNo }).FirstOrDefault() : null;
+                name = pr != null ? pr.Name : string.Empty;
+                _RoadNames.Add(prNo, name);
+            }
+            return name;
+        }
+
+        /// <summary>Forgets the road names kept.</summary>
         public void Dispose()
         {
-            _Segments.Clear();
+            _RoadNames.Clear();
         }
     }
 }

@@ -56,6 +56,26 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         ControlSectionAndMeasure = SegmentSpanningLinks,
         NoReferences = -1,
         /// <summary>
+        /// The names of the module menu builder: a point asset (and one placed relative to a
+        /// point, RelativeDynamicSegment) gets an Add entry, a link asset Add and Draw entries, a
+        /// fixed-length polygon (the bounding rectangle) a Draw entry.
+        /// </summary>
+        RelativeDynamicSegment = PointAsPerpendicularLine,
+        LinkAsset = SegmentWithinLink,
+        PolygonAsset = Polygon,
+        FixedLengthPolygonAsset = Rectangle,
+        /// <summary>
+        /// The names of the entity-mirroring reports: a point (MolePoint, LineSolitary) reads the
+        /// point references and keeps its measure point; a line on a link (LineLink, Link) reads the
+        /// single-link line references; DistanceFromError is the polygon kind, shown without a
+        /// measure point.
+        /// </summary>
+        MolePoint = PointAsPerpendicularLine,
+        LineSolitary = PointAsPerpendicularLine,
+        LineLink = SegmentWithinLink,
+        Link = SegmentWithinLink,
+        DistanceFromError = Polygon,
+        /// <summary>
         /// A layer whose kind is not known.
         /// </summary>
         Unknown = -1,
