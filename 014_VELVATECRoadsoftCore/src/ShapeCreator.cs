@@ -1069,7 +1069,7 @@ WHERE shp.ID IS NULL");
                     fwSegLayer.AddLayerToViewer(scratchMap.Viewer);
                     var src = (DRAROVEL_LayerVector)fwSegLayer;
 
-                    var shortestPath = new DRAROVEL_ShortestPath(src.Viewer);
+                    var shortestPath = new DRAROVEL_ShortestPath(src.Viewer.Ref);
                     shortestPath.StoragePath = Path.GetTempFileName();
                     shortestPath.Regenerate(src);
                     shortestPath.LoadTheData(src);

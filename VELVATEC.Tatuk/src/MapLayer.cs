@@ -567,11 +567,11 @@ namespace VELVATEC.Tatuk
         #region Selection
 
         /// <summary>
-        /// The UIDs of the selected shapes.
+        /// The UIDs of the selected shapes: the layer's own set, which callers add to and hush by.
         /// </summary>
-        public IEnumerable<int> SelectedUIDs
+        public HashSet<int> SelectedUIDs
         {
-            get { return _SelectedUIDs.ToList(); }
+            get { return _SelectedUIDs; }
         }
 
         public bool IsSelectionEmpty

@@ -17,6 +17,12 @@ namespace VELVATEC.Tatuk
             _CS = cs;
         }
 
+        /// <summary>The coordinate system given as a framework stores it: an EPSG code, else its WKT.</summary>
+        public ProjectionHelper(string projection)
+            : this(int.TryParse(projection, out int epsg) ? DRAROVEL_CSFactory.ByEPSG(epsg) : DRAROVEL_CSFactory.ByWKT(projection))
+        {
+        }
+
         /// <summary>The map coordinate system projected into.</summary>
         public DRAROVEL_CSCoordinateSystem CS
         {

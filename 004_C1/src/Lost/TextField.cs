@@ -42,10 +42,10 @@ namespace C1.Win.FlexReport
 	}
 
 	/// <summary>
-	/// A field showing a picture, scaled into the field's area.
+	/// A field showing a picture (an image; other values show nothing), scaled into the field's area.
 	/// </summary>
 	public class ImageField : FieldBase
 	{
-		public System.Drawing.Image Picture { get; set; }
+		public object Picture { get; set; }
 	}
 }

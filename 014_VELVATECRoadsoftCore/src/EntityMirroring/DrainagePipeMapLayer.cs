@@ -375,7 +375,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             FlowLayer.DRAROVELLayer.Move(-(FlowLayer.DRAROVELLayer.Viewer.Ref.Items).Count);
             Disposing += DrainagePipeMapLayer_Disposing;
             DRAROVELLayer.PaintLayerEvent += PaintFlowLayer;
-            DRAROVELLayer.Viewer.Ref.ZoomChangeEvent += ZoomFlowLayer;
+            ((DRAROVEL_Viewer)DRAROVELLayer.Viewer.Ref).ZoomChangeEvent += ZoomFlowLayer;
             PropertyChanged += UpdateFlowLayerVisibility;
             SelectionChanged += UpdateFlowShapeSelection;
             ShapeAddedOrEdited += CreateFlowIndicatorForNewShape;

@@ -35,7 +35,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         private IDBSet _LinearReferenceDBSet;
         public abstract string Query { get; }
 
-        public IEnumerable<PropertyInstanceBase> ReportProperties { get; protected set; } =
+        public List<PropertyInstanceBase> ReportProperties { get; protected set; } =
             new List<PropertyInstanceBase>();
 
         public bool ShowInReportEngine { get; protected set; } = true;

@@ -1,7 +1,7 @@
 namespace LorlaRel.RENNORIX
 {
     /// <summary>
-    ///   Members of a layer that its callers name without the Event suffix.
+    ///   Members of a layer that its callers name without the Event suffix, and its paint setting.
     /// </summary>
     public abstract partial class DRAROVEL_Layer
     {
@@ -13,5 +13,11 @@ namespace LorlaRel.RENNORIX
             add    { PaintLayerEvent += value; }
             remove { PaintLayerEvent -= value; }
         }
+
+        /// <summary>
+        ///   If True, the layer is painted in steps while it draws; kept as a setting, the
+        ///   renderer does not act on it yet.
+        /// </summary>
+        public bool IncrementalPaint { get; set; }
     }
 }

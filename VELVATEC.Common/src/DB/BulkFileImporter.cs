@@ -3,7 +3,7 @@ using System.Data.SqlClient;
 
 namespace VELVATEC.Common.DB
 {
-    /// <summary>Progress of a bulk file import: the percentage done.</summary>
+    /// <summary>Progress of a bulk file import: the percentage done, or a status text (with no percentage).</summary>
     public class BulkFileImporterEventArgs : EventArgs
     {
         public BulkFileImporterEventArgs(int pctDone)
@@ -11,7 +11,14 @@ namespace VELVATEC.Common.DB
             PctDone = pctDone;
         }
 
+        public BulkFileImporterEventArgs(string status)
+        {
+            Status = status;
+        }
+
         public int PctDone { get; private set; }
+
+        public string Status { get; private set; }
     }
 
     /// <summary>
@@ -28,6 +35,18 @@ namespace VELVATEC.Common.DB
         public void Import(SqlTransaction transaction, string fileName, string tableName)
         {
             throw new NotSupportedException("BulkFileImporter.Import is lost: the layout of the framework data text files is not known.");
+        }
+
+        /// <summary>Lost, as the three-argument form: the meaning of the flag is not known either.</summary>
+        public void Import(SqlTransaction transaction, string fileName, string tableName, bool flag)
+        {
+            Import(transaction, fileName, tableName);
+        }
+
+        /// <summary>Lost, as the three-argument form: a file whose fields the given delimiter separates.</summary>
+        public void Import(SqlTransaction transaction, string fileName, string delimiter, string tableName, bool flag)
+        {
+            Import(transaction, fileName, tableName);
         }
 
         protected void OnStatusUpdated(int pctDone)

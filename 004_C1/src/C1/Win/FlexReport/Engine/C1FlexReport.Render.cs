@@ -175,8 +175,8 @@ namespace C1.Win.FlexReport
 			foreach (FieldBase fb in section.Fields)
 			{
 				var image = fb as ImageField;
-				if (image != null && image.Visible && image.Picture != null)
-					band.Children.Add(new RenderImage(image.Picture) { Left = TwipsToDocument(image.Left), Top = TwipsToDocument(image.Top), Width = TwipsToDocument(image.Width) });
+				if (image != null && image.Visible && image.Picture is System.Drawing.Image picture)
+					band.Children.Add(new RenderImage(picture) { Left = TwipsToDocument(image.Left), Top = TwipsToDocument(image.Top), Width = TwipsToDocument(image.Width) });
 				var field = fb as Field;
 				if (field == null || !field.Visible || field.Subreport != null)
 					continue;

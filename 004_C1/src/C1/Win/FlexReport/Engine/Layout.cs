@@ -71,6 +71,7 @@ namespace C1.Win.FlexReport
 		string _name = "Arial";
 		float _size = 10f;
 		FontStyle _style;
+		byte _gdiCharSet = 1;
 
 		public FontHolder()
 		{
@@ -89,6 +90,7 @@ namespace C1.Win.FlexReport
 				_name = font.Name;
 				_size = font.SizeInPoints;
 				_style = font.Style;
+				_gdiCharSet = font.GdiCharSet;
 			}
 		}
 
@@ -99,7 +101,7 @@ namespace C1.Win.FlexReport
 		/// </summary>
 		public Font Font
 		{
-			get { return _font ?? InternalFont ?? (InternalFont = new Font(_name, _size, _style)); }
+			get { return _font ?? InternalFont ?? (InternalFont = new Font(_name, _size, _style, GraphicsUnit.Point, _gdiCharSet)); }
 		}
 
 		/// <summary>
@@ -113,6 +115,7 @@ namespace C1.Win.FlexReport
 		public float Size { get { return _size; } set { _size = value; Changed("Size"); } }
 		public bool Bold { get { return (_style & FontStyle.Bold) != 0; } set { SetStyle(FontStyle.Bold, value); Changed("Bold"); } }
 		public bool Italic { get { return (_style & FontStyle.Italic) != 0; } set { SetStyle(FontStyle.Italic, value); Changed("Italic"); } }
+		public byte GdiCharSet { get { return _gdiCharSet; } set { _gdiCharSet = value; Changed("GdiCharSet"); } }
 
 		public string FontFamilyName
 		{
