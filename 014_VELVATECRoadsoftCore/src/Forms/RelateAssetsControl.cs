@@ -334,7 +334,7 @@ namespace VELVATEC.Roadsoft.Core.Forms
 
             SpatialShapeField shpField = new SpatialShapeField(fieldInfo.NewName, fieldValue, shp.Uid,
               CurrentActiveLayer.Name);
-            CurrentSelectionSmartPropertyGrid.AppendProperty(prop, shp.Uid, fieldInfo.NewName, shpField,
+            CurrentSelectionSmartPropertyGrid.AppendProperty(prop, (int)shp.Uid, fieldInfo.NewName, shpField,
               "FieldValue").Property.Tag = CurrentActiveLayer;
           }
           // In single-asset mode a click already replaces the selection, so the Add To Selection
@@ -370,7 +370,7 @@ namespace VELVATEC.Roadsoft.Core.Forms
 
           SpatialShapeField shpField = new SpatialShapeField(fieldInfo.NewName, fieldValue, shp.Uid,
             CurrentActiveLayer.Name);
-          this.RelatedShapesSmartPropertyGrid.AppendProperty(prop, shp.Uid, fieldInfo.NewName, shpField,
+          this.RelatedShapesSmartPropertyGrid.AppendProperty(prop, (int)shp.Uid, fieldInfo.NewName, shpField,
             "FieldValue").Property.Tag = CurrentActiveLayer;
         }
         // Each associated shape is shown collapsed so that several fit in the half-height grid.
