@@ -242,7 +242,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 						}
 
 						// delete the scratch map shape
-		                ScratchMapLayer.DeleteShape(scratchShp.Uid);
+		                ScratchMapLayer.DeleteShape((int)scratchShp.Uid);
 
 						// save the scratch map layer shape
 		                ScratchMapLayer.DRAROVELLayer.SaveAll();

@@ -8,7 +8,7 @@ namespace LorlaRel.RENNORIX
     ///   Reference to the viewer that a layer or an object belongs to; layers share one
     ///   reference, so a viewer can be re-parented by setting Ref once.
     /// </summary>
-    public class DRAROVEL_ViewerRef
+    public partial class DRAROVEL_ViewerRef
     {
         /// <summary>
         ///   The viewer, or null.

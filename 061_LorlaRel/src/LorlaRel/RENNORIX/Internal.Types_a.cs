@@ -675,7 +675,7 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     ///   Editor edited points style parameters.
     /// </summary>
-    public class DRAROVEL_EditorEditingPointsStyle : TPersistent
+    public partial class DRAROVEL_EditorEditingPointsStyle : TPersistent
     {
     #region private
 

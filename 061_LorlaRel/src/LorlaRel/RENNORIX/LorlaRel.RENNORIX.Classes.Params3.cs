@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX
   /// <summary>
   /// Labels parameters (around a shape). Do not Free this item directly.
   /// </summary>
-  public class DRAROVEL_ParamsLabel : DRAROVEL_ParamsFeature
+  public partial class DRAROVEL_ParamsLabel : DRAROVEL_ParamsFeature
   {
     /// <summary>
     /// Singleton meta class that reports and creates DRAROVEL_ParamsLabel for type-based construction.

@@ -135,7 +135,13 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// User defined.
         /// </summary>
-        UserDefined = 5
+        UserDefined = 5,
+
+        /// <summary>
+        /// Editing with snapping to the editor's snap layers; same as Edit (the editor snaps
+        /// whenever its SnapLayer is set).
+        /// </summary>
+        EditSnap = Edit
     }
 
     /// <summary>

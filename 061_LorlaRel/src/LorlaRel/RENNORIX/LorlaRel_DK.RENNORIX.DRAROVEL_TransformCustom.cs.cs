@@ -216,7 +216,7 @@ namespace LorlaRel.RENNORIX
         }
     }
 
-    public struct DRAROVEL_Extent
+    public partial struct DRAROVEL_Extent
     {
         public double XMin;
         public double YMin;
