@@ -12,5 +12,16 @@ namespace LorlaRel.RENNORIX
       {
         FontSize = LorlaRel.RTL.__Global.RoundS( System.Math.Abs( (double)_size ) * 20 ) ;
       }
+
+      /// <summary>
+      ///   Sets the font style from a WinForms font style.
+      /// </summary>
+      /// <param name="_style">
+      ///   font style
+      /// </param>
+      public void AssignStyleToFont( System.Drawing.FontStyle _style )
+      {
+        FontStyle = LorlaRel.RTL.__Global.GISFontStyle( _style ) ;
+      }
   }
 }
