@@ -23,11 +23,10 @@ using DALRINOR.Common.Utils;
 using DALRINOR.Entity;
 using DALRINOR.WinForms.Controls;
 
-using VELVATEC.Roadsoft.Custom;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.FileStore;
 using FileStoreFile = VELVATEC.Roadsoft.Shared.FileStore.FileStoreFile;
-using Microsoft.ExceptionMessageBox;
+using Microsoft.SqlServer.MessageBox;
 using System.Collections;
 
 

@@ -2,8 +2,13 @@ using System;
 using System.Collections.Generic;
 using System.Data;
 using System.Drawing;
+using System.Drawing.Drawing2D;
+using System.Drawing.Imaging;
 using System.IO;
+using System.Linq;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.DB.PCL.DALUtils;
+using DALRINOR.Common.PCL.Security;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared.FileStore.DAL;
@@ -226,6 +231,103 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
         public IFileStoreFile AddPhoto(RoadsoftModuleType module, int featureID, string fileName)
         {
             throw new NotSupportedException("PhotoStoreManager.AddPhoto is lost: the photo store's procedures are not known.");
+        }
+
+        /// <summary>
+        /// Stores the photo in the album and refers the feature to it.
+        /// </summary>
+        public IFileStoreFile AddPhoto(RoadsoftModuleType module, int featureID, int albumID, string fileName, string comment)
+        {
+            throw new NotSupportedException("PhotoStoreManager.AddPhoto is lost: the photo store's procedures are not known.");
+        }
+
+        /// <summary>
+        /// Whether a photo with the content of the file <paramref name="fileName"/> (the same hash) is
+        /// in the photo store; <paramref name="file"/> is that stored photo, or null.
+        /// </summary>
+        public bool ContainsFile(string fileName, out FileStoreFile file)
+        {
+            string hash = Security.CreateHashString(File.ReadAllBytes(fileName));
+            using (DataTable tbl = Inline.GetDataTable(ConnectionProvider, @"
+                SELECT TOP 1 fs.ID AS FSID, ISNULL(f.ModuleID, 0) AS ModuleID, ISNULL(f.FeatureID, 0) AS FeatureID,
+                       fs.OriginalFilename, fs.[Hash], fs.Comment
+                  FROM [dbo].[FS_FileStore] AS fs
+                       INNER JOIN [dbo].[PS_PhotoStore] AS ps ON ps.FSID = fs.ID
+                       LEFT JOIN [dbo].[FS_Features] AS f ON f.FSID = fs.ID
+                 WHERE fs.[Hash] = @Hash", new object[] { "@Hash", hash }))
+            {
+                file = tbl.Rows.Count == 0 ? null : new PhotoStoreFile(ConnectionProvider, this, tbl.Rows[0]);
+            }
+            return file != null;
+        }
+
+        /// <summary>
+        /// The image of the file scaled to fit a square of <paramref name="size"/> pixels, encoded in
+        /// <paramref name="format"/>.
+        /// </summary>
+        public static Image CreateThumbnail(string fileName, int size, ImageFormat format)
+        {
+            using (Image image = Image.FromFile(fileName))
+            {
+                double scale = Math.Min(1.0, Math.Min((double)size / image.Width, (double)size / image.Height));
+                int width = Math.Max(1, (int)(image.Width * scale));
+                int height = Math.Max(1, (int)(image.Height * scale));
+                using (Bitmap thumb = new Bitmap(width, height))
+                {
+                    using (Graphics g = Graphics.FromImage(thumb))
+                    {
+                        g.InterpolationMode = InterpolationMode.HighQualityBicubic;
+                        g.DrawImage(image, 0, 0, width, height);
+                    }
+                    MemoryStream stream = new MemoryStream();
+                    thumb.Save(stream, format);
+                    stream.Position = 0;
+                    return Image.FromStream(stream);
+                }
+            }
+        }
+
+        /// <summary>
+        /// The position that the photo's EXIF GPS tags hold (X the longitude, Y the latitude, in
+        /// degrees), or Coordinate2D.Empty when it holds none.
+        /// </summary>
+        public static VELVATEC.Tatuk.Coordinate2D GetImageLocation(string fileName)
+        {
+            using (Image image = Image.FromFile(fileName))
+            {
+                int[] ids = image.PropertyIdList;
+                // 1/2: latitude reference and value, 3/4: longitude reference and value.
+                if (!ids.Contains(1) || !ids.Contains(2) || !ids.Contains(3) || !ids.Contains(4))
+                    return VELVATEC.Tatuk.Coordinate2D.Empty;
+                double latitude = ReadDegrees(image.GetPropertyItem(2));
+                double longitude = ReadDegrees(image.GetPropertyItem(4));
+                if (ReadReference(image.GetPropertyItem(1)) == 'S')
+                    latitude = -latitude;
+                if (ReadReference(image.GetPropertyItem(3)) == 'W')
+                    longitude = -longitude;
+                return new VELVATEC.Tatuk.Coordinate2D(longitude, latitude);
+            }
+        }
+
+        private static char ReadReference(PropertyItem item)
+        {
+            return item.Value.Length == 0 ? '\0' : (char)item.Value[0];
+        }
+
+        /// <summary>Degrees, minutes and seconds as three unsigned rationals.</summary>
+        private static double ReadDegrees(PropertyItem item)
+        {
+            double result = 0;
+            double unit = 1;
+            for (int i = 0; i + 8 <= item.Value.Length && i < 24; i += 8)
+            {
+                uint numerator = BitConverter.ToUInt32(item.Value, i);
+                uint denominator = BitConverter.ToUInt32(item.Value, i + 4);
+                if (denominator != 0)
+                    result += (double)numerator / denominator / unit;
+                unit *= 60;
+            }
+            return result;
         }
 
         /// <summary>

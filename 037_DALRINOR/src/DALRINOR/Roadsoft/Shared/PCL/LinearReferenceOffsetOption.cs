@@ -17,6 +17,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         Left = 1 ,
         Center = 2,
         Right = 4,
+        /// <summary>The left side or the crown line (the road's centre): Left | Center.</summary>
+        LeftCrownLine = Left | Center,
         All = 7
     }
 }

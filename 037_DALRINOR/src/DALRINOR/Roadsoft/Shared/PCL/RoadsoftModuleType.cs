@@ -64,6 +64,14 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             set { base.Description = value; }
         }
 
+        /// <summary>
+        /// Returns this instance, letting a binding path point at the object itself.
+        /// </summary>
+        public RoadsoftModuleType Self
+        {
+            get { return this; }
+        }
+
         [StringLength(25)]
         [ColumnAttribute("LegacyName", System.Data.SqlDbType.VarChar)]
         public string LegacyName { get; set; }

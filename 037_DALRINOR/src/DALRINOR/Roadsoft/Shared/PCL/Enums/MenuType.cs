@@ -68,6 +68,11 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         [Description("Module : More Tools")]
         ADD_BUILTIN_OVERFLOW_MENU,
         /// <summary>
+        /// The names the map annotations give the map viewer's Add Feature button and its menu's Add Feature item.
+        /// </summary>
+        Layer = AddFeature,
+        View = MapContextAddFeature,
+        /// <summary>
         /// The names the modules give the Reporting menu that their report entries go to.
         /// </summary>
         Reports = Reporting,
