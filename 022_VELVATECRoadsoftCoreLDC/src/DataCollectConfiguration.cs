@@ -2,7 +2,7 @@ using System.Collections.Generic;
 using System.ComponentModel;
 using System.Runtime.CompilerServices;
 using DALRINOR.Roadsoft.Shared.PCL;
-using VELVATEC.Roadsoft.Shared.LDCUtils;
+using static VELVATEC.Roadsoft.Shared.LDCUtils;
 
 namespace VELVATEC.Roadsoft.Core.LDC
 {

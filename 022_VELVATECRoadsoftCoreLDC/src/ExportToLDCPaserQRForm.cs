@@ -184,7 +184,7 @@ namespace VELVATEC.Roadsoft.Core.LDC
                 {
                     // make sure it creates the file and won't append    
                     if (!LDCUtils.CreateLDCDatabase(config.DBNameMinusExtension, CoreUtils.GlobalUserInfo.ConnectionInfo, this._ViewManager.CurrentFrameworkVersionInfo, false, LDCUtils.MobileCollectionMode.ONLINE_AND_OFFLINE, false,
-                        jurisdictionCode, jurisdictionName, false, false, ref this._LiteConnectionInfo))
+                        jurisdictionCode, jurisdictionName, false, false, out this._LiteConnectionInfo))
                     {
                         return false;
                     }
