@@ -205,7 +205,7 @@ namespace VELVATEC.Roadsoft.Core.Plugins
                 // A copy is added because fwSegsLayer was disposed when the using block ended.
                 var _ = (DRAROVEL_ShapeArc)_ScratchVLayer.AddShape(foundShape.CreateCopy());
 
-                _ScratchLayer.ZoomTo(travPoint.Uid, 25);
+                _ScratchLayer.ZoomTo((int)travPoint.Uid, 25);
 
                 var msg = string.Format("PRNo: {0}\r\nMP: {1}\r\nPTID: {2}", prNumber, milepoint, ptID);
 
@@ -260,7 +260,7 @@ namespace VELVATEC.Roadsoft.Core.Plugins
             gpsShape.Params.Marker.OutlineWidth = -2;
 
             // The view zooms to the new point every time a location is added.
-            _ScratchLayer.ZoomTo(gpsShape.Uid, 25);
+            _ScratchLayer.ZoomTo((int)gpsShape.Uid, 25);
             return result;
         }
 
