@@ -1179,7 +1179,7 @@ namespace VELVATEC.Roadsoft.Core.LDC
 						var shp = tatukVector.FindFirst(LorlaRel.RENNORIX.DRAROVEL_Utils.GisWholeWorld());
 						while (shp != null)
 						{
-							var shapeID = Convert.ToInt32(shp.GetField("ID"));
+							var shapeID = System.Convert.ToInt32(shp.GetField("ID"));
 							var ptWGS84 = destCS.ToWGS(shp.GetPoint(0, 0));
 							// ToWGS returns radians. For example, 0.7854 rad * (180/π) ≈ 45.0°.
 							var rad2Dec = 180.0 / Math.PI;
@@ -1252,7 +1252,7 @@ namespace VELVATEC.Roadsoft.Core.LDC
 
 					while (shp != null)
 					{
-						fwID = Convert.ToInt32(shp.GetField("ID"));
+						fwID = System.Convert.ToInt32(shp.GetField("ID"));
 						int partIndex = -1;
 						int maxIndex = shp.GetNumPoints() - 1;
 						// First throws when a shape ID has no framework segment record. That

@@ -95,6 +95,28 @@ namespace DALRINOR.Common.WinForms
             return result;
         }
 
+        /// <summary>
+        /// Shows the box at location (centred on the owner when it is Point.Empty). What the last flag did when
+        /// set is lost.
+        /// </summary>
+        public static DialogResult Show(string title, string prompt, string defaultResponse, InputBoxValidatingHandler validator, IWin32Window owner,
+            Point location, out string response, bool lastFlag)
+        {
+            if (lastFlag)
+                throw new NotSupportedException("InputBoxForm.Show: what its last flag did is lost.");
+            using (var form = new InputBoxForm(title, prompt, defaultResponse, validator))
+            {
+                if (!location.IsEmpty)
+                {
+                    form.StartPosition = FormStartPosition.Manual;
+                    form.Location = location;
+                }
+                var result = owner == null ? form.ShowDialog() : form.ShowDialog(owner);
+                response = result == DialogResult.OK ? form.Response : defaultResponse;
+                return result;
+            }
+        }
+
         /// <summary>Shows the box; on OK response holds the text typed, on Cancel the default response.</summary>
         public static DialogResult Show(string title, string prompt, string defaultResponse, InputBoxValidatingHandler validator, IWin32Window owner, out string response)
         {

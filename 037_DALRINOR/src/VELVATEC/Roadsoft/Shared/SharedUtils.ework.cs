@@ -49,7 +49,7 @@ namespace VELVATEC.Roadsoft.Shared
         /// <summary>
         /// The module that the layer belongs to; Unspecified when no module has the layer.
         /// </summary>
-        public static RoadsoftModuleType GetModule(RoadsoftLayerType layer)
+        public static RoadsoftModuleType GetModule(this RoadsoftLayerType layer)
         {
             return RoadsoftModuleType.Modules.FirstOrDefault(module => module.LayerID == layer.ID) ?? RoadsoftModuleType.Unspecified;
         }

@@ -28,6 +28,24 @@ namespace DALRINOR.Roadsoft.Shared.PCL
 
         private static RoadsoftLayerType _Stormwater;
 
+        public static RoadsoftLayerType CustomLine
+        {
+            get { return (_CustomLine ?? (_CustomLine = Modules.First(mo => mo.ID == (int)RoadsoftLayerTypeLookup.RoadsoftLayerTypeEnum.CustomLine))); }
+        }
+
+        public static RoadsoftLayerType CustomPoint
+        {
+            get { return (_CustomPoint ?? (_CustomPoint = Modules.First(mo => mo.ID == (int)RoadsoftLayerTypeLookup.RoadsoftLayerTypeEnum.CustomPoint))); }
+        }
+
+        /// <summary>The stormwater drainage structure layer (layer 38, as the stormwater model's map layer defines it).</summary>
+        public static RoadsoftLayerType DrainageStructure
+        {
+            get { return (_DrainageStructure ?? (_DrainageStructure = Modules.First(mo => mo.ID == 38))); }
+        }
+
+        private static RoadsoftLayerType _DrainageStructure;
+
         /// <summary>
         /// True only when the matching enum member carries a BasemapLayerAttribute; its contents
         /// are not read, only its presence.

@@ -44,6 +44,12 @@ namespace VELVATEC.Roadsoft.Shared.OM
 		{
 			return string.Format("{0} ({1} {2:0.000} - {3} {4:0.000})", PRName, BPT, BMP, EPT, EMP);
 		}
+
+		/// <summary>All framework segments, through the shared data access (DALShared.OMDAL).</summary>
+		public static DALRINOR.Common.WinForms.BindingLists.SortableBindingList<FrameworkSegment> Retrieve() => DALShared.OMDAL.FrameworkSegment.Retrieve();
+
+		/// <summary>The framework segment with the ID, through the shared data access (DALShared.OMDAL).</summary>
+		public static FrameworkSegment Retrieve(int fwSegID) => DALShared.OMDAL.FrameworkSegment.Retrieve(fwSegID);
 	}
 
 	/// <summary>

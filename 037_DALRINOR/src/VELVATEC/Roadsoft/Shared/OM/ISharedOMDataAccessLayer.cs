@@ -6,5 +6,6 @@ namespace VELVATEC.Roadsoft.Shared.OM
 	public interface ISharedOMDataAccessLayer
 	{
 		IReminderDAL Reminder { get; }
+		IFrameworkSegmentDAL FrameworkSegment { get; }
 	}
 }
