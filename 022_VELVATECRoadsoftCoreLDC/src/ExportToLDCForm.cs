@@ -11,6 +11,7 @@ using System.Windows.Forms;
 
 using ICSharpCode.SharpZipLib.Zip;
 
+using DALRINOR.AzureStorage;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions;
 using DALRINOR.Common.Extensions.PCL;

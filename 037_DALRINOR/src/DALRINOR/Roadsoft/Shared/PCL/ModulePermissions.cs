@@ -20,6 +20,11 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         [Description("Read-only access")]
         Read = 1,
         [Description("Read/Write access")]
-        ReadWrite = 2
+        ReadWrite = 2,
+        /// <summary>The names the user screens give the levels; same descriptions, so either name shows alike.</summary>
+        [Description("Read-only access")]
+        ReadOnly = Read,
+        [Description("Read/Write access")]
+        Full = ReadWrite
     }
 }
