@@ -46,6 +46,14 @@ namespace DALRINOR.Roadsoft.Shared.PCL
 
         private static RoadsoftLayerType _DrainageStructure;
 
+        /// <summary>The stormwater drainage pipe layer (layer 40, as the stormwater model's map layer defines it).</summary>
+        public static RoadsoftLayerType DrainagePipe
+        {
+            get { return (_DrainagePipe ?? (_DrainagePipe = Modules.First(mo => mo.ID == 40))); }
+        }
+
+        private static RoadsoftLayerType _DrainagePipe;
+
         /// <summary>
         /// True only when the matching enum member carries a BasemapLayerAttribute; its contents
         /// are not read, only its presence.

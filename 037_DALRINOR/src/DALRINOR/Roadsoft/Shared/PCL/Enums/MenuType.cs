@@ -66,6 +66,13 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         [Description("Module : Popular Tools")]
         ADD_BUILTIN_POPULAR_MENU,
         [Description("Module : More Tools")]
-        ADD_BUILTIN_OVERFLOW_MENU
+        ADD_BUILTIN_OVERFLOW_MENU,
+        [Description("Third Party")]
+        ThirdParty,
+        [Description("Bridges")]
+        Bridges,
+        /// <summary>The Settings menu under the name the map program gives it.</summary>
+        [Description("Settings")]
+        Options = Settings
     }
 }
