@@ -7,6 +7,7 @@ using System.Data.SqlClient;
 using DALRINOR.Entity.Storage.SQLite;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Common.DB.PCL;
+// Named as Common:: below, since inside VELVATEC.Roadsoft a plain Common is the namespace VELVATEC.Common.
 using Common = DALRINOR.Common;
 using DALRINOR.Common.WinForms;
 using VELVATEC.Roadsoft.Shared;
@@ -41,7 +42,7 @@ namespace VELVATEC.Roadsoft.Core.LDC
         #region Private Fields
 
         private ViewManager _ViewManager;
-        private VELVATEC.Roadsoft.Shared.UserSettings _UserSettings;
+        private UserSettings _UserSettings;
 
         // to store the LDC connection information for the generated LDC file...
         private SQLiteConnectionInfo _LiteConnectionInfo;
@@ -124,7 +125,7 @@ namespace VELVATEC.Roadsoft.Core.LDC
             }
             catch (Exception ex)
             {
-                Common.Utils.CommonUtils.DisplayException(ex, this);
+                Common::Utils.CommonUtils.DisplayException(ex, this);
             }
         }
 
@@ -308,7 +309,7 @@ namespace VELVATEC.Roadsoft.Core.LDC
                     }
                     catch (Exception ex)
                     {
-                        Common.Utils.CommonUtils.DisplayException(ex, this);
+                        Common::Utils.CommonUtils.DisplayException(ex, this);
                         success = false;
                         break;
                     }
@@ -436,7 +437,7 @@ namespace VELVATEC.Roadsoft.Core.LDC
             }
             catch (Exception ex)
             {
-                Common.Utils.CommonUtils.DisplayException(ex, this);
+                Common::Utils.CommonUtils.DisplayException(ex, this);
                 return false;
             }
 
@@ -461,7 +462,7 @@ namespace VELVATEC.Roadsoft.Core.LDC
             {
                 // A zip failure is only shown to the user and is not reported back, so ExportData
                 // still counts that county as a success.
-                Common.Utils.CommonUtils.DisplayException(ex);
+                Common::Utils.CommonUtils.DisplayException(ex);
             }
         }
 
