@@ -385,7 +385,7 @@ namespace VELVATEC.Roadsoft.Core.Plugins
 
 				// Only the file name of each link is kept, so a link stored as a full path from
 				// another machine is tried against the chosen directory by name alone.
-				if ( ! RelativeFilePath.Repath( Path.GetFileName( entry ), pathOfPhotoDirectory, ref resultingPath ) )
+				if ( ! RelativeFilePath.Repath( Path.GetFileName( entry ), pathOfPhotoDirectory, out resultingPath ) )
 				{
 					return true;
 				}

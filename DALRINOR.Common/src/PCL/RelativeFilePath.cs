@@ -68,6 +68,29 @@ namespace DALRINOR.Common.PCL.RelativeFilePath
         }
 
         /// <summary>
+        /// Finds the file of <paramref name="path"/> under another folder: the path's file name with as much of
+        /// its folders as lie under that folder too, the longest such tail first. True when the file is found there;
+        /// <paramref name="result"/> then holds its path, otherwise the file name under the folder.
+        /// </summary>
+        public static bool Repath(string path, string newBasePath, out string result)
+        {
+            string[] parts = (path ?? string.Empty).Split(new[] { Path.DirectorySeparatorChar, Path.AltDirectorySeparatorChar, '\\' },
+                StringSplitOptions.RemoveEmptyEntries);
+            result = parts.Length == 0 ? string.Empty : Path.Combine(newBasePath ?? string.Empty, parts[parts.Length - 1]);
+            for (int first = 0; first < parts.Length; first++)
+            {
+                string candidate = Path.Combine(newBasePath ?? string.Empty, string.Join(Path.DirectorySeparatorChar.ToString(), parts, first, parts.Length - first));
+                if (File.Exists(candidate))
+                {
+                    result = candidate;
+                    return true;
+                }
+            }
+
+            return false;
+        }
+
+        /// <summary>
         /// True when a path is set and its file exists.
         /// </summary>
         public bool IsValid()
