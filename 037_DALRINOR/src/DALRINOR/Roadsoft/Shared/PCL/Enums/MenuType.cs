@@ -71,8 +71,61 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         ThirdParty,
         [Description("Bridges")]
         Bridges,
-        /// <summary>The Settings menu under the name the map program gives it.</summary>
+        [Description("Windows")]
+        Windows,
+        // The names the map program and the core menus give the menus above (the menus of the main form,
+        // the map viewer and its context menu); each shares its menu's value and description.
         [Description("Settings")]
-        Options = Settings
+        Options = Settings,
+        [Description("File")]
+        FileMenu = File,
+        [Description("Tools")]
+        ToolsMenu = Tools,
+        [Description("Root")]
+        TopLevel = Root,
+        [Description("Settings")]
+        ParentMenu = Settings,
+        [Description("Help")]
+        ParentMenu_2 = Help,
+        [Description("Foo")]
+        ParentMenu_3 = Foo,
+        [Description("Reporting")]
+        ReportMenu = Reporting,
+        [Description("Map Context")]
+        MapMenu = MapContext,
+        [Description("Map Context")]
+        Map = MapContext,
+        [Description("Map Context : Add Feature")]
+        AddFeatureMenuItem = MapContextAddFeature,
+        [Description("Network Drop Down")]
+        AddNetworkMenuItem = NetworkDropDown,
+        [Description("Network Drop Down")]
+        Network = NetworkDropDown,
+        [Description("Import")]
+        ImportMenu = Import,
+        [Description("Import")]
+        RoadFile = Import,
+        [Description("Add Feature")]
+        AddFeatureMenu = AddFeature,
+        [Description("Export")]
+        ExportMenu = Export,
+        [Description("Export")]
+        MapFile = Export,
+        [Description("LDC")]
+        ParentLDCMenu = LDC,
+        [Description("Asset Management")]
+        ParentAMMenu = AssetManagement,
+        [Description("Safety Analysis")]
+        ParentSAMenu = SafetyAnalysis,
+        [Description("Help : Support Utilities")]
+        SupportUtility = HelpSupportUtils,
+        [Description("Project Drop Down")]
+        AddProjectMenuItem = ProjectDropDown,
+        [Description("Routine Maintenance Drop Down")]
+        AddRoutineMaintenanceMenuItem = RMaintDropDown,
+        [Description("SettingsReset")]
+        ModuleSettings = SettingsReset,
+        [Description("Pavement Management")]
+        ParentPMMenu = PavementManagement
     }
 }
