@@ -3,6 +3,7 @@ using DALRINOR.Common.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.DockPanelSuite;
 using DALRINOR.Entity.Storage.TSQL;
+using DALRINOR.SmartPropertyGrid;
 using System;
 using System.ComponentModel;
 using System.Data;

@@ -8,11 +8,13 @@ namespace VELVATEC.Tatuk
     public abstract partial class MapLayer
     {
         /// <summary>
-        /// The extent of the layer's shapes.
+        /// The extent of the layer's shapes; set, the extent the kernel layer reports (as a preview layer
+        /// with one shape is framed).
         /// </summary>
         public virtual Extent Extent
         {
             get { return new Extent(RequireLayer().Extent); }
+            set { RequireLayer().Extent = (DRAROVEL_Extent)value; }
         }
 
         /// <summary>

@@ -12,6 +12,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         /// </summary>
         Unspecified = 0,
         Shapefile = 1,
-        Data = 2
+        Data = 2,
+        /// <summary>The layer is loaded whole by its module's plug-in (the map viewer hands such imports to the plug-in).</summary>
+        StaticLayer = 4
     }
 }
