@@ -529,7 +529,7 @@ namespace VELVATEC.Roadsoft.Core.LDC
 					short filterID = 0;
 					var filterName = String.Empty;
 					var modConfig = (DataCollectModuleConfiguration)args.PropertyEnum.Property.Tag;
-					if (!FilterBuilderForm.GetFilterIDAndName(_ViewManager.CurrentView.MapLayers[modConfig.LayerType], ref filterID, ref filterName))
+					if (!FilterBuilderForm.GetFilterIDAndName(_ViewManager.CurrentView.MapLayers[modConfig.LayerType], out filterID, out filterName))
 						return;
 					modConfig.FilterID = filterID;
 					modConfig.FilterName = filterName;
@@ -1187,7 +1187,7 @@ namespace VELVATEC.Roadsoft.Core.LDC
 							var lon = ptWGS84.X * rad2Dec;
 							var lat = ptWGS84.Y * rad2Dec;
 
-							var connInfo = CoreUtils.GlobalUserInfo.ConnectionInfo;
+							IDBConnectionProvider connInfo = CoreUtils.GlobalUserInfo.ConnectionInfo;
 							// With liteConnection the update targets the SQLite package instead of
 							// the server.
 							if (liteConnection)

@@ -89,7 +89,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
     /// <summary>
     /// A photo of the file store; its thumbnail is kept in the photo store (PS_PhotoStore) and read on first use.
     /// </summary>
-    public class PhotoStoreFile : FileStoreFile, IPhotoStoreFile
+    public partial class PhotoStoreFile : FileStoreFile, IPhotoStoreFile
     {
         private byte[] _Thumbnail;
 

@@ -211,7 +211,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
     /// <summary>
     /// The file store with the photos in it: photos are the files with one of ImageExtensions.
     /// </summary>
-    public class PhotoStoreManager : FileStoreManager
+    public partial class PhotoStoreManager : FileStoreManager
     {
         private static readonly string[] _ImageExtensions = { ".jpg", ".jpeg", ".png", ".bmp", ".gif", ".tif" };
 
