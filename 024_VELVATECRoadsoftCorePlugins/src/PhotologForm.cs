@@ -222,6 +222,20 @@ namespace VELVATEC.Roadsoft.Core.Plugins
             this.PopulateRoadLayerSelections();
 		}
 
+		/// <summary>
+		/// Shows the given log: it joins the list of logs when it is not in it yet and becomes the selected one.
+		/// </summary>
+		internal void SetPhotologInfo(PhotologSlaveModuleInfo moduleInfo)
+		{
+			if (this.PhotologInfo == null || !this.PhotologInfo.Contains(moduleInfo))
+			{
+				List<PhotologSlaveModuleInfo> photologInfo = new List<PhotologSlaveModuleInfo>(this.PhotologInfo ?? new List<PhotologSlaveModuleInfo>());
+				photologInfo.Add(moduleInfo);
+				this.PhotologInfo = photologInfo;
+			}
+			this.SelectedPhotologInfo = moduleInfo;
+		}
+
 		#region Event Handlers (Others)
 
 		private void PhotologForm_Shown(object sender, EventArgs e)

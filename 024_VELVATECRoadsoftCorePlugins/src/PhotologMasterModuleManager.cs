@@ -147,7 +147,7 @@ namespace VELVATEC.Roadsoft.Core.Plugins
 
             // Calling the procedure with no arguments lists every module, while DeleteSlaveModule
             // calls the same procedure with @ID.
-            using (DataTable dt = Procs.GetDataTable("PL_Modules_DURPSert"))
+            using (DataTable dt = Procs.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "PL_Modules_DURPSert"))
             {
                 // save it to an array so we can dispose of the data inside
                 results = dt.AsEnumerable().Select(row => new PhotologSlaveModuleInfo((int)row["ID"], (Guid)row["GUID"], row["Name"].ToSafeString(), row["TTKLayerName"].ToSafeString(), row["TTKPhotoFieldName"].ToSafeString(), row["DefinedBy"].ToSafeString(), (DateTime)row["DefinedDate"], (DateTime)row["LastModifiedDate"])).ToArray<SlaveModuleInfo>(); 
