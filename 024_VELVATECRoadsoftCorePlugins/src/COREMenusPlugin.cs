@@ -27,6 +27,7 @@ using DALRINOR.WinForms.Controls;
 using Microsoft.SqlServer.MessageBox;
 using SmartPropertyGrid;
 using LorlaRel.RENNORIX;
+using VELVATEC.Common.DB;
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.Core.LDC;
@@ -443,7 +444,7 @@ namespace VELVATEC.Roadsoft.Core.Plugins
                 {
                     // Runs on a thread-pool thread through delegate BeginInvoke; errors are
                     // marshalled back to the UI thread for display.
-                    CommonDBUtils.RebuildDatabaseIndexes(_ConnInfo, HostingForm, true, 30);
+                    CommonDBUtils.RebuildDatabaseIndexes(_ConnInfo, HostingForm);
                     _DunDidit = true;
                 }
                 catch (Exception ex)
@@ -2081,7 +2082,7 @@ namespace VELVATEC.Roadsoft.Core.Plugins
                 }
 
                 List<string> _ImportedTables = new List<string>();
-                _Result = ImportExportUtils.ImportRSExport(ViewManager, HostingForm, _ImportFile, ref _ImportedTables);
+                _Result = ImportExportUtils.ImportRSExport(ViewManager, HostingForm, _ImportFile, out _ImportedTables);
                 if (_Result == ImportStatus.Success)
                 {
                     //We need to validate that the legal systems have default alias (we do it BEFORE fixing bricks)
@@ -2089,7 +2090,7 @@ namespace VELVATEC.Roadsoft.Core.Plugins
 
                     // ROAD_FixBrick and post-import processing run only when road data was part of
                     // the import.
-                    if (_ImportedTables.Contains(ExportDataType.RoadData.ToString()))
+                    if (_ImportedTables.Contains(ExportDataType.Road.ToString()))
                     {
                         DALUtils.Procs.GetScalar(CoreUtils.GlobalUserInfo.ConnectionInfo, "dbo.ROAD_FixBrick");
                         object[] impo = new object[] { "Import" };

@@ -66,5 +66,12 @@ namespace VELVATEC.Roadsoft.Core {
             Password = Security.CreateHashString(UserName, UserName);
             ResetPassword(Password, transaction);
         }
+
+        /// <summary>
+        /// Turns the database's password rules on or off. Lost: where the setting is stored no file shows.
+        /// </summary>
+        public void TogglePasswordRules() {
+            throw new NotSupportedException("RSUserInfo.TogglePasswordRules is lost: where the password rules setting is stored is not known.");
+        }
     }
 }

@@ -21,6 +21,8 @@ namespace DALRINOR.WinForms.Controls
             _OnClick = onClick;
         }
 
+        public ClonableToolStripMenuItem(string text, Image image, params ToolStripItem[] dropDownItems) : base(text, image, dropDownItems) { }
+
         public ClonableToolStripMenuItem Clone()
         {
             var copy = new ClonableToolStripMenuItem(Text, Image, _OnClick)

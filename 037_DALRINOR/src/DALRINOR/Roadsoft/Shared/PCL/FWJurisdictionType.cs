@@ -28,6 +28,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		CityOnly = 20,
 		TownshipOnly = 21,
 		CityOrTownship = 22,
-		Region5CityOrCounty = 23
+		Region5CityOrCounty = 23,
+		University = 24
 	}
 }

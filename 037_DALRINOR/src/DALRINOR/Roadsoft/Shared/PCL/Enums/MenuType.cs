@@ -136,6 +136,11 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         [Description("SettingsReset")]
         ModuleSettings = SettingsReset,
         [Description("Pavement Management")]
-        ParentPMMenu = PavementManagement
+        ParentPMMenu = PavementManagement,
+        // The map-tools and database menus of the core menus: no file shows their values; chosen (free) ones.
+        [Description("Map Tools")]
+        MapTools = 100,
+        [Description("Database")]
+        Database = 101
     }
 }
