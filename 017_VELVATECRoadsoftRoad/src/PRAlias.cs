@@ -4,7 +4,6 @@ using System.Data;
 using System.Data.SqlClient;
 using System.ComponentModel;
 using DALRINOR.Common.DB.PCL;
-using VELVATEC.Roadsoft.DAL.OM;
 using VELVATEC.Roadsoft.Road;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Shared;
