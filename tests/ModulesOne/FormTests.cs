@@ -15,6 +15,7 @@ namespace Tests.ModulesOne
 	{
 		private class CurveList : ICurveDAL, IRoadOMDataAccessLayer
 		{
+			public IOtherRatingDAL OtherRating => null;
 			public ICurveDAL Curve => this;
 			public ICurveDetailDAL CurveDetail => null;
 			public IAliasDAL Alias => null;
