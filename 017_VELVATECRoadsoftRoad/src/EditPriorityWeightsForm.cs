@@ -207,7 +207,7 @@ namespace VELVATEC.Roadsoft.Road
 
                 PropertyEnumerator rootEnum = _PropertyGrid_NFC.AppendRootCategory(0, "National Function Class (NFC) Weights");
 
-                DAL.ExecuteDbTransaction(transaction => {
+                DALBase.ExecuteDbTransaction(transaction => {
                     using (DataTable table = DAL.Inline.GetDataTable(transaction, "SELECT * FROM zlkROAD_FunctionClass Order by Code"))
                     {
                         foreach (DataRow dr in table.Rows)
@@ -251,7 +251,7 @@ namespace VELVATEC.Roadsoft.Road
 
                 PropertyEnumerator rootEnum = _PropertyGrid_Legal.AppendRootCategory(0, "Legal System Weights");
 
-                DAL.ExecuteDbTransaction(transaction => {
+                DALBase.ExecuteDbTransaction(transaction => {
                     using (DataTable table = DAL.Inline.GetDataTable(transaction, "SELECT * FROM zlkROAD_Act51 Order by Code"))
                     {
                         foreach (DataRow dr in table.Rows)
@@ -295,7 +295,7 @@ namespace VELVATEC.Roadsoft.Road
 
                 PropertyEnumerator rootEnum = _PropertyGrid_Commercial.AppendRootCategory(0, "% Commercial Weights");
 
-                DAL.ExecuteDbTransaction(transaction => {
+                DALBase.ExecuteDbTransaction(transaction => {
                     using (DataTable table = DAL.Inline.GetDataTable(transaction, "SELECT * FROM zlkROAD_CommercialWeights Order by Code"))
                     {
                         foreach (DataRow dr in table.Rows)
@@ -339,7 +339,7 @@ namespace VELVATEC.Roadsoft.Road
 
                 PropertyEnumerator rootEnum = _PropertyGrid_TrafficVolume.AppendRootCategory(0, "Traffic Volume Weights");
 
-                DAL.ExecuteDbTransaction(transaction => {
+                DALBase.ExecuteDbTransaction(transaction => {
                     using (DataTable table = DAL.Inline.GetDataTable(transaction, "SELECT * FROM zlkROAD_TrafficVolume Order by Code"))
                     {
                         foreach (DataRow dr in table.Rows)
