@@ -5,15 +5,12 @@ using System.Windows.Forms;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Core.Filter;
 using DALRINOR.Common.Utils;
-using Microsoft.ExceptionMessageBox;
 using VELVATEC.Roadsoft.Shared;
 using System.Collections.Generic;
 using System.Data.Common;
 using VELVATEC.Common.DB.DALUtils;
 using DALRINOR.Common.WinForms;
-using VELVATEC.Roadsoft.Core.Utils;
 using System.Windows.Forms.Design;
-using DALRINOR.Common.Types.PCL.DTO;
 using DALRINOR.Entity.Storage.TSQL;
 
 namespace VELVATEC.Roadsoft.Road
