@@ -16,6 +16,7 @@ namespace Tests.ModulesOne
 		private class CurveList : ICurveDAL, IRoadOMDataAccessLayer
 		{
 			public IOtherRatingDAL OtherRating => null;
+			public IProjectDAL Project => null;
 			public ISegmentDAL Segment => null;
 			public ICurveDAL Curve => this;
 			public ICurveDetailDAL CurveDetail => null;
