@@ -8,7 +8,7 @@ namespace DALRINOR.Common.PCL.BindingLists
 	/// <summary>
 	/// Builds the key/value lists that combo boxes bind to (DisplayMember "Key", ValueMember "Value").
 	/// </summary>
-	public static class BindingListHelper
+	public static partial class BindingListHelper
 	{
 		/// <summary>
 		/// One pair per item: the key is the item's <paramref name="keyProperty"/>, the value its
