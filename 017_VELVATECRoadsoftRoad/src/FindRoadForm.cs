@@ -70,9 +70,9 @@ namespace VELVATEC.Roadsoft.Road
 
       // City, township and CTSHP builds hide jurisdiction limiting. The same rule is reapplied on
       // every search type change.
-      _IsCityOrTwpDistro = CoreDBUtils.CurrentFWVersionInfo.JurisdictionType == FWJurisdictionType.CTSHP ||
-                           CoreDBUtils.CurrentFWVersionInfo.JurisdictionType == FWJurisdictionType.CITY ||
-                           CoreDBUtils.CurrentFWVersionInfo.JurisdictionType == FWJurisdictionType.TOWNSHIP;
+      _IsCityOrTwpDistro = CoreDBUtils.CurrentFWVersionInfo.JurisdictionType == FWJurisdictionType.CityOrTownship ||
+                           CoreDBUtils.CurrentFWVersionInfo.JurisdictionType == FWJurisdictionType.CityOnly ||
+                           CoreDBUtils.CurrentFWVersionInfo.JurisdictionType == FWJurisdictionType.TownshipOnly;
       _LabelLimitJurisdictions.Visible = !_IsCityOrTwpDistro;
       _JurisdictionSearchTextBox.Visible = !_IsCityOrTwpDistro;
 
@@ -170,7 +170,7 @@ namespace VELVATEC.Roadsoft.Road
       // offset only works while CONTAINS, EXACT and STARTSWITH sit at 0, 1 and 2.
       switch ((RoadNameSearchOption)((int)_SearchOption - 3))
       {
-        case RoadNameSearchOption.CONTAINS:
+        case RoadNameSearchOption.Contains:
           labelStart += string.Format("contains {0}", searchStr); //also used in search label
           inlineSQL += "INSERT INTO #foundSegs\r\n" +
             "SELECT DISTINCT shp.UID, seg.FWSegID, seg.ID, '' AS FullName, seg.PRNo, seg.Bmp, seg.Emp, seg.FromDesc, seg.ToDesc, zOwn.Description as CityTwp, c.County , seg.UserInvID \r\nFROM dbo.ROAD_Segment seg " +
@@ -184,7 +184,7 @@ namespace VELVATEC.Roadsoft.Road
           "\r\nSELECT * FROM #foundSegs WHERE 1=1";
           break;
 
-        case RoadNameSearchOption.EXACT:
+        case RoadNameSearchOption.ExactMatch:
           labelStart += string.Format(" = {0}", searchStr) + "";
           inlineSQL += "INSERT INTO #foundSegs\r\n" +
             "SELECT DISTINCT shp.UID, seg.FWSegID, seg.ID, '' AS FullName, seg.PRNo, seg.Bmp, seg.Emp, seg.FromDesc, seg.ToDesc, zOwn.Description as CityTwp, c.County , seg.UserInvID \r\nFROM dbo.ROAD_Segment seg " +
@@ -198,7 +198,7 @@ namespace VELVATEC.Roadsoft.Road
           "\r\nSELECT * FROM #foundSegs WHERE 1=1";
           break;
 
-        case RoadNameSearchOption.STARTSWITH:
+        case RoadNameSearchOption.StartsWith:
           labelStart += string.Format("starts with {0}", searchStr);
           inlineSQL += "INSERT INTO #foundSegs\r\n" +
             "SELECT DISTINCT shp.UID, seg.FWSegID, seg.ID, '' AS FullName, seg.PRNo, seg.Bmp, seg.Emp, seg.FromDesc, seg.ToDesc, zOwn.Description as CityTwp, c.County , seg.UserInvID \r\nFROM dbo.ROAD_Segment seg " +
@@ -542,7 +542,7 @@ namespace VELVATEC.Roadsoft.Road
 
       switch (_SearchOption)
       {
-        case RoadNameSearchOption.CONTAINS:
+        case RoadNameSearchOption.Contains:
           labelStart += string.Format("contains {0}", searchStr); //also used in search label
           inlineSQL += "INSERT INTO #foundSegs\r\n" +
             "SELECT DISTINCT shp.UID, seg.FWSegID, seg.ID, '' AS FullName, seg.PRNo, seg.Bmp, seg.Emp, seg.FromDesc, seg.ToDesc, zOwn.Description as CityTwp, c.County, seg.UserInvID \r\nFROM dbo.ROAD_Segment seg " +
@@ -556,7 +556,7 @@ namespace VELVATEC.Roadsoft.Road
           "\r\nSELECT * FROM #foundSegs WHERE 1=1";
           break;
 
-        case RoadNameSearchOption.EXACT:
+        case RoadNameSearchOption.ExactMatch:
           labelStart += string.Format(" = {0}", searchStr) + "";
           inlineSQL += "INSERT INTO #foundSegs\r\n" +
             "SELECT DISTINCT shp.UID, seg.FWSegID, seg.ID, '' AS FullName, seg.PRNo, seg.Bmp, seg.Emp, seg.FromDesc, seg.ToDesc, zOwn.Description as CityTwp, c.County, seg.UserInvID \r\nFROM dbo.ROAD_Segment seg " +
@@ -570,7 +570,7 @@ namespace VELVATEC.Roadsoft.Road
           "\r\nSELECT * FROM #foundSegs WHERE 1=1";
           break;
 
-        case RoadNameSearchOption.STARTSWITH:
+        case RoadNameSearchOption.StartsWith:
           labelStart += string.Format("starts with {0}", searchStr);
           inlineSQL += "INSERT INTO #foundSegs\r\n" +
             "SELECT DISTINCT shp.UID, seg.FWSegID, seg.ID, '' AS FullName, seg.PRNo, seg.Bmp, seg.Emp, seg.FromDesc, seg.ToDesc, zOwn.Description as CityTwp, c.County, seg.UserInvID \r\nFROM dbo.ROAD_Segment seg " +
@@ -597,7 +597,7 @@ namespace VELVATEC.Roadsoft.Road
 
     private void DoSearch(string inlineSQL, string orderBy, string searchLabel, params object[] parameters)
     {
-      _FindFeatureControl.DoSearch(FindFeatureControl.QueryType.INLINE, inlineSQL + orderBy, searchLabel, parameters);
+      _FindFeatureControl.DoSearch(FindFeatureControl.QueryType.Inline, inlineSQL + orderBy, searchLabel, parameters);
     }
 
   }
