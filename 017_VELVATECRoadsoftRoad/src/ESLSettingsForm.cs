@@ -29,8 +29,8 @@ namespace VELVATEC.Roadsoft.Road
         private DataTable _TreatmentDT = null;
         private ViewManager _ViewManager = null;
         private OM.Curve _Curve = null;
-        private NLCurve.Model _Model = null;
-        private NLCurve.Model _SGModel = null;
+        private NLCurve.Model _Model;
+        private NLCurve.Model _SGModel;
         private int _PrePoints = 0;
         private int _PostPoints = 0;
         private int? _SubTypeID = null;

@@ -25,6 +25,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         [Description("Read-only access")]
         ReadOnly = Read,
         [Description("Read/Write access")]
-        Full = ReadWrite
+        Full = ReadWrite,
+        [Description("Read/Write access")]
+        Write = ReadWrite
     }
 }
