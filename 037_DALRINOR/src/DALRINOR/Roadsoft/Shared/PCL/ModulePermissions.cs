@@ -21,12 +21,12 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         Read = 1,
         [Description("Read/Write access")]
         ReadWrite = 2,
+        [Description("Read/Write access")]
+        Write = ReadWrite,
         /// <summary>The names the user screens give the levels; same descriptions, so either name shows alike.</summary>
         [Description("Read-only access")]
         ReadOnly = Read,
         [Description("Read/Write access")]
-        Full = ReadWrite,
-        [Description("Read/Write access")]
-        Write = ReadWrite
+        Full = ReadWrite
     }
 }
