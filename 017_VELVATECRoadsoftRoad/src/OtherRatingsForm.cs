@@ -12,6 +12,7 @@ using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Road.Properties;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
+using DALRINOR.Roadsoft.Shared.PCL;
 using System.Linq;
 
 namespace VELVATEC.Roadsoft.Road
