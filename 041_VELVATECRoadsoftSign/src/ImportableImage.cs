@@ -11,6 +11,7 @@ using DALRINOR.Common.DB.PCL.DALUtils;
 using System.Diagnostics;
 using System.Collections.Generic;
 using System.Linq;
+using DALRINOR.Common.Extensions.PCL;
 
 namespace VELVATEC.Roadsoft.Sign
 {

@@ -57,6 +57,12 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         public bool BoldSymbol { get; set; }
         public SheetShape SheetShape { get; set; }
 
+        /// <summary>Whether the library already holds the code mutcd.</summary>
+        public static bool MutcdExists(string mutcd)
+        {
+            return DAL.OMDAL.SignLibraryItem.MutcdExists(mutcd);
+        }
+
         [Browsable(false)]
         public bool IsDisposed { get; private set; }
 

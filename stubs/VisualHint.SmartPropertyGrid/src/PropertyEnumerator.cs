@@ -25,6 +25,23 @@ namespace VisualHint.SmartPropertyGrid
             _VisibleOnly = visibleOnly;
         }
 
+        private bool _Restricted;
+        private Property _RestrictParent;
+
+        /// <summary>
+        /// When set, a deep walk stays among the rows of this level (the current row's siblings) and the rows
+        /// under them: it reaches RightBound instead of climbing above the current row's parent.
+        /// </summary>
+        public bool RestrictedToThisLevelAndUnder
+        {
+            get { return _Restricted; }
+            set
+            {
+                _Restricted = value;
+                _RestrictParent = value ? Property?.ParentProperty : null;
+            }
+        }
+
         public PropertyGrid Grid { get; }
         public Property Property { get; private set; }
 
@@ -98,7 +115,8 @@ namespace VisualHint.SmartPropertyGrid
             return this;
         }
 
-        public PropertyEnumerator Clone() => new PropertyEnumerator(Grid, Property, _Deep, _VisibleOnly);
+        public PropertyEnumerator Clone() =>
+            new PropertyEnumerator(Grid, Property, _Deep, _VisibleOnly) { _Restricted = _Restricted, _RestrictParent = _RestrictParent };
 
         private IEnumerable<Property> Shown(IEnumerable<Property> rows) => _VisibleOnly ? rows.Where(p => p.Visible) : rows;
 
@@ -124,6 +142,7 @@ namespace VisualHint.SmartPropertyGrid
             {
                 var next = NextSibling(p);
                 if (next != null) return next;
+                if (_Restricted && p.ParentProperty == _RestrictParent) return null;
             }
 
             return null;
