@@ -1,10 +1,14 @@
 using System;
+using System.Collections.Generic;
+using System.ComponentModel;
+using System.Data;
 
 namespace VELVATEC.Roadsoft.Sign.PCL.OM
 {
     /// <summary>A blanket replacement group of signs (SIGN_RetroBlanketGroup).</summary>
-    public class RetroBlanketGroup
+    public class RetroBlanketGroup : IEditableObject
     {
+        private RetroBlanketGroup _Snapshot;
         public RetroBlanketGroup() { }
 
         public RetroBlanketGroup(int id, string description, short replacementYear, string memo)
@@ -19,11 +23,53 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         public string Description { get; set; } = "";
         public short ReplacementYear { get; set; }
         public string Memo { get; set; } = "";
+
+        /// <summary>All blanket groups, ordered by description.</summary>
+        public static List<RetroBlanketGroup> GetRetroBlanketGroups()
+        {
+            var groups = new List<RetroBlanketGroup>();
+            foreach (DataRow row in DAL.OMDAL.RetroBlanketGroup.GetRetroBlanketGroups().Rows)
+            {
+                groups.Add(new RetroBlanketGroup(Convert.ToInt32(row["ID"]), row["Description"] as string ?? "",
+                    Convert.ToInt16(row["ReplacementYear"]), row["Memo"] as string ?? ""));
+            }
+            return groups;
+        }
+
+        /// <summary>Keeps the current values, so that CancelEdit can restore them.</summary>
+        public void BeginEdit()
+        {
+            if (_Snapshot == null)
+                _Snapshot = (RetroBlanketGroup)MemberwiseClone();
+        }
+
+        /// <summary>Puts back the values kept by BeginEdit.</summary>
+        public void CancelEdit()
+        {
+            if (_Snapshot == null) return;
+            Description = _Snapshot.Description;
+            ReplacementYear = _Snapshot.ReplacementYear;
+            Memo = _Snapshot.Memo;
+            _Snapshot = null;
+        }
+
+        /// <summary>Saves the edited group.</summary>
+        public void EndEdit()
+        {
+            DAL.OMDAL.RetroBlanketGroup.Save(this);
+            _Snapshot = null;
+        }
+
+        /// <summary>Groups are the same row when their IDs match.</summary>
+        public override bool Equals(object obj) => obj is RetroBlanketGroup other && other.ID == ID;
+
+        public override int GetHashCode() => ID;
     }
 
     /// <summary>A control group of signs (SIGN_RetroControlGroup).</summary>
-    public class RetroControlGroup
+    public class RetroControlGroup : IEditableObject
     {
+        private RetroControlGroup _Snapshot;
         public RetroControlGroup() { }
 
         public RetroControlGroup(int id, string description, RetroCondition condition, string memo)
@@ -38,6 +84,61 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         public string Description { get; set; } = "";
         public RetroCondition Condition { get; set; }
         public string Memo { get; set; } = "";
+
+        /// <summary>All control groups, ordered by description.</summary>
+        public static List<RetroControlGroup> GetRetroControlGroups()
+        {
+            var groups = new List<RetroControlGroup>();
+            foreach (DataRow row in DAL.OMDAL.RetroControlGroup.GetRetroControlGroups().Rows)
+            {
+                groups.Add(new RetroControlGroup(Convert.ToInt32(row["ID"]), row["Description"] as string ?? "",
+                    (RetroCondition)Convert.ToByte(row["Condition"]), row["Memo"] as string ?? ""));
+            }
+            return groups;
+        }
+
+        /// <summary>Whether any sign is assigned to this group.</summary>
+        public bool IsGroupUsed()
+        {
+            int? assigned = DAL.OMDAL.RetroControlGroup.SignsAssigned(ID);
+            return assigned.HasValue && assigned.Value >= 1;
+        }
+
+        /// <summary>Deletes the group; true once it is deleted.</summary>
+        public bool Delete()
+        {
+            DAL.OMDAL.RetroControlGroup.Delete(ID);
+            return true;
+        }
+
+        /// <summary>Keeps the current values, so that CancelEdit can restore them.</summary>
+        public void BeginEdit()
+        {
+            if (_Snapshot == null)
+                _Snapshot = (RetroControlGroup)MemberwiseClone();
+        }
+
+        /// <summary>Puts back the values kept by BeginEdit.</summary>
+        public void CancelEdit()
+        {
+            if (_Snapshot == null) return;
+            Description = _Snapshot.Description;
+            Condition = _Snapshot.Condition;
+            Memo = _Snapshot.Memo;
+            _Snapshot = null;
+        }
+
+        /// <summary>Saves the edited group.</summary>
+        public void EndEdit()
+        {
+            DAL.OMDAL.RetroControlGroup.Save(this);
+            _Snapshot = null;
+        }
+
+        /// <summary>Groups are the same row when their IDs match.</summary>
+        public override bool Equals(object obj) => obj is RetroControlGroup other && other.ID == ID;
+
+        public override int GetHashCode() => ID;
     }
 
     /// <summary>A measured retroreflectivity reading of a sign (SIGN_RetroMeasurement).</summary>
