@@ -289,7 +289,7 @@ ORDER BY alias.Name, g.RefEndMP";
       void DoSearch(string inlineSQL, string searchLabel, params object[] parameters) {
          // The remaining arguments are passed as name/value pairs, such as "@ID" followed by its
          // value.
-         _FindFeatureControl.DoSearch(FindFeatureControl.QueryType.SQL, inlineSQL, searchLabel, parameters);
+         _FindFeatureControl.DoSearch(FindFeatureControl.QueryType.Inline, inlineSQL, searchLabel, parameters);
       }
 
       protected override void Dispose(bool disposing) {

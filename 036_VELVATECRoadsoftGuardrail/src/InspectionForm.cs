@@ -5,6 +5,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DALRINOR.Common.Utils;
+using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.SmartPropertyGrid;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Guardrail.OM;

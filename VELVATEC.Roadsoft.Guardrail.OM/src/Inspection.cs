@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace VELVATEC.Roadsoft.Guardrail.OM
@@ -61,6 +62,12 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
         public string PoliceRptNum { get; set; }
         public string Memo { get; set; }
         public bool IsNew { get; set; }
+
+        /// <summary>All inspections of the guardrail grailID.</summary>
+        public static IEnumerable<Inspection> GetInspections(int grailID)
+        {
+            return DAL.OMDAL.Inspection.LoadActivities(grailID);
+        }
 
         /// <summary>The inspection with the record ID id among the guardrail's, or null.</summary>
         public static Inspection GetInspection(int id, int grailID)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace VELVATEC.Roadsoft.Guardrail.OM
@@ -32,6 +33,12 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
         public WorkAuthorizationLookupValue WorkAuth { get; set; }
         public string Memo { get; set; }
         public bool IsNew { get; set; }
+
+        /// <summary>All maintenance records of the guardrail grailID.</summary>
+        public static IEnumerable<Maintenance> GetMaintenanceList(int grailID)
+        {
+            return DAL.OMDAL.Maintenance.LoadActivities(grailID);
+        }
 
         /// <summary>The maintenance with the record ID id among the guardrail's, or null.</summary>
         public static Maintenance GetMaintenance(int id, int grailID)

@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Linq;
 
 namespace VELVATEC.Roadsoft.Guardrail.OM
@@ -42,6 +43,12 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
         public string AssignedTo { get; set; }
         public string Comments { get; set; }
         public bool IsUpdated { get; set; }
+
+        /// <summary>All work orders of the guardrail grailID.</summary>
+        public static IEnumerable<WorkOrder> GetWorkOrders(int grailID)
+        {
+            return DAL.OMDAL.WorkOrder.LoadActivities(grailID);
+        }
 
         /// <summary>The work order with the record ID id among the guardrail's work orders, or null.</summary>
         public static WorkOrder GetWorkOrder(int id, int grailID)
