@@ -10,6 +10,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         ICrewListDAL CrewList { get; }
         IInspectionDAL Inspection { get; }
         IMaintenanceDAL Maintenance { get; }
+        IMUTCDDAL MUTCD { get; }
         IRetroBlanketGroupDAL RetroBlanketGroup { get; }
         IRetroControlGroupDAL RetroControlGroup { get; }
         IRetroMeasurementDAL RetroMeasurement { get; }
