@@ -220,7 +220,7 @@ namespace VELVATEC.Roadsoft.Intersection
 
 			// This text describes the search and is passed with the query to the results control.
 			string extraInfo = string.Format("Control Section = {0}", ctrlsec);
-			_FindFeatureControl.DoSearch(FindFeatureControl.QueryType.Table, sql, extraInfo, "@ctrlsec", ctrlsec);
+			_FindFeatureControl.DoSearch(FindFeatureControl.QueryType.Inline, sql, extraInfo, "@ctrlsec", ctrlsec);
 		}
 
 		private void SearchByPtID(string ptID)
@@ -237,7 +237,7 @@ namespace VELVATEC.Roadsoft.Intersection
 			}
 
 			string extrainfo = "Point ID = " + ptID;
-			_FindFeatureControl.DoSearch(FindFeatureControl.QueryType.Table, sql, extrainfo, "@ID", ptID);
+			_FindFeatureControl.DoSearch(FindFeatureControl.QueryType.Inline, sql, extrainfo, "@ID", ptID);
 		}
 
 		private void SearchByPrNo(int prNo)
@@ -256,7 +256,7 @@ namespace VELVATEC.Roadsoft.Intersection
 			sql += " ORDER BY fwI.MP";
 
 			string extraInfo = "PRNo = " + prNo;
-			_FindFeatureControl.DoSearch(FindFeatureControl.QueryType.Table, sql, extraInfo, "@PRNo", prNo);
+			_FindFeatureControl.DoSearch(FindFeatureControl.QueryType.Inline, sql, extraInfo, "@PRNo", prNo);
 		}
 
 		private void SearchByRoadName(string roadSearchStr)
@@ -296,7 +296,7 @@ namespace VELVATEC.Roadsoft.Intersection
 				parms.Add("@IntName");
 				parms.Add(intNameSearchStr);
 			}
-			_FindFeatureControl.DoSearch(FindFeatureControl.QueryType.Table, sql, extraInfo, parms.ToArray());
+			_FindFeatureControl.DoSearch(FindFeatureControl.QueryType.Inline, sql, extraInfo, parms.ToArray());
 		}
 	}
 }

@@ -10,7 +10,7 @@ using DALRINOR.Common.Utils;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.WinForms.Controls;
 using VELVATEC.Roadsoft.Intersection.OM;
-using VELVATEC.Roadsoft.Intersection.OM.DAL;
+using static VELVATEC.Roadsoft.Intersection.OM.DAL;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
 using VELVATEC.Tatuk.Convert;

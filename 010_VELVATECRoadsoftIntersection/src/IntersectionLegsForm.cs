@@ -8,7 +8,7 @@ using System.Linq;
 using System.Windows.Forms;
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Intersection.OM;
-using VELVATEC.Roadsoft.Intersection.OM.DAL;
+using static VELVATEC.Roadsoft.Intersection.OM.DAL;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Intersection.Properties;
 using VELVATEC.Roadsoft.Shared;
