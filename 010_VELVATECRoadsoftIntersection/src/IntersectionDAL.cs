@@ -23,6 +23,7 @@ using LorlaRel.RENNORIX;
 namespace VELVATEC.Roadsoft.Intersection
 {
     using DAL = VELVATEC.Common.DB.DALUtils;
+    using Convert = System.Convert;
     class IntersectionDAL : DALBase, IIntersectionDAL
     {
         public IntersectionDAL(IDBConnectionProvider connectionProvider) : base(connectionProvider)
@@ -81,7 +82,7 @@ WHERE i.ID = @ID";
                WHERE ID = @ID;";
 
             // Geometry and TrafficControl must be LookupValue instances, or the casts throw.
-            DAL.ExecuteNonQuery(ConnectionProvider, sqlQuery, CommandType.Text,
+            DAL.Inline.ExecuteNonQuery(ConnectionProvider, sqlQuery,
                 "@ID", intersection.ID, "@Name", intersection.Name, "@Geometry", ((LookupValue)intersection.Geometry).ID,
                 "@TrafficControl", ((LookupValue)intersection.TrafficControl).ID, "@IsMaintained", intersection.IsMaintained, "@Memo", intersection.Memo);
         }
@@ -119,7 +120,7 @@ ORDER BY f.PRNo, f.Bmp";
             DRAROVEL_Point toPt;
             // The layer is disposed at the end of the method, so all shape reads and the save
             // happen inside it.
-            using (DRAROVEL_LayerVector layer = BuiltinMapLayer.Load(DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerType.FrameworkSegment) as DRAROVEL_LayerVector)
+            using (DRAROVEL_LayerVector layer = BuiltinMapLayer.Load(DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerType.FrameworkSegment).DRAROVELLayer as DRAROVEL_LayerVector)
             {
                 List<double> angles = new List<double>();
                 List<string> quadrants = new List<string>();
