@@ -90,4 +90,17 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
     {
         NotSet = 0,
     }
+
+    /// <summary>
+    /// The kind of retro group that signs are assigned to. Not stored; the values are chosen here. The
+    /// group managers name the kinds Blanket and Sign (a control group is a group of signs), the
+    /// assignment form BlanketGroup and ControlGroup: each pair is one kind.
+    /// </summary>
+    public enum RetroGroupType
+    {
+        BlanketGroup = 0,
+        ControlGroup = 1,
+        Blanket = BlanketGroup,
+        Sign = ControlGroup,
+    }
 }
