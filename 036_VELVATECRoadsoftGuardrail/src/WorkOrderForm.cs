@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using System.Linq;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VisualHint.SmartPropertyGrid;
