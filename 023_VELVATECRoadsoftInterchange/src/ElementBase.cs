@@ -337,11 +337,11 @@ namespace VELVATEC.Roadsoft.Interchange {
                     // The loop walks up the type hierarchy, because GetFields does not return
                     // private fields declared in base types.
                     while (types != null) {
-                        foreach (FieldInfo field in types.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic)) {
-                            if (exclusions.IsAssignableFrom(field.FieldType))
+                        foreach (FieldInfo @field in types.GetFields(BindingFlags.Public | BindingFlags.Instance | BindingFlags.NonPublic)) {
+                            if (exclusions.IsAssignableFrom(@field.FieldType))
                                 continue;
 
-                            list.Add(field);
+                            list.Add(@field);
                         }
 
                         types = types.BaseType;
@@ -351,10 +351,10 @@ namespace VELVATEC.Roadsoft.Interchange {
                     StringBuilder debugOut = new StringBuilder();
                     debugOut.AppendLine(string.Empty);
                     debugOut.AppendLine("\tField\tCurrent\tOriginal");
-                    foreach (var field in list) {
-                        object orig = field.GetValue(_DetailsClone);
-                        object curr = field.GetValue(Details);
-                        debugOut.AppendLine("\t " + field.Name + "\t" + Convert.ToString(curr) + "\t" + Convert.ToString(orig));
+                    foreach (var @field in list) {
+                        object orig = @field.GetValue(_DetailsClone);
+                        object curr = @field.GetValue(Details);
+                        debugOut.AppendLine("\t " + @field.Name + "\t" + Convert.ToString(curr) + "\t" + Convert.ToString(orig));
 
                         // A field that was null in the snapshot never counts as changed, even if
                         // it now holds a value; comparison uses the original value's Equals

@@ -104,7 +104,7 @@ namespace VELVATEC.Roadsoft.Interchange
             dockPaneStripToolWindowGradient1.InactiveTabGradient = tabGradient7;
             dockPaneStripSkin1.ToolWindowGradient = dockPaneStripToolWindowGradient1;
             dockPanelSkin1.DockPaneStripSkin = dockPaneStripSkin1;
-            this._DockPanel.Skin = dockPanelSkin1;
+            this._DockPanel.Skin.AutoHideStripSkin = dockPanelSkin1.AutoHideStripSkin; this._DockPanel.Skin.DockPaneStripSkin = dockPanelSkin1.DockPaneStripSkin;
             this._DockPanel.TabIndex = 1;
             // 
             // InterchangeModuleDockParent

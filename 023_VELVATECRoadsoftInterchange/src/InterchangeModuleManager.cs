@@ -498,16 +498,16 @@ namespace VELVATEC.Roadsoft.Interchange
             var dataMenuItems = new List<ToolStripItem>();
 
             var _EditInterchangeModuleMenuItem = new ClonableToolStripMenuItem(
-    "Edit Interchanges...", Interchange.Properties.Resources.edit_page_purple, _EditInterchangeModuleMenuItem_Click) { Enabled = hasEditRights };
+    "Edit Interchanges...", Properties.Resources.edit_page_purple, _EditInterchangeModuleMenuItem_Click) { Enabled = hasEditRights };
 
             var _ExportInterchangeToCSVModuleMenuItem = new ClonableToolStripMenuItem(
-                "Export Interchanges to CSV...", Interchange.Properties.Resources.table_go, _ExportInterchangeToCSVModuleMenuItem_Click) { Enabled = hasEditRights };
+                "Export Interchanges to CSV...", Properties.Resources.table_go, _ExportInterchangeToCSVModuleMenuItem_Click) { Enabled = hasEditRights };
 
             // Attached documents also require the user not to be read-only.
             var docsMenu = new ClonableToolStripMenuItem("Attached Documents", CoreResources.DocumentsImage, docsMenu_Click) { Enabled = CoreUtils.GlobalUserInfo[ImplementsModule()] == ModulePermissions.ReadWrite && !CoreUtils.GlobalUserInfo.ReadOnly };
 
             var interchangeMgrMenu = new ClonableToolStripMenuItem(
-                "Interchange Management", Interchange.Properties.Resources.arrow_branch,
+                "Interchange Management", Properties.Resources.arrow_branch,
                 new ToolStripItem[] { _EditInterchangeModuleMenuItem, _ExportInterchangeToCSVModuleMenuItem,
                     new ToolStripSeparator(), docsMenu});
 

@@ -83,6 +83,14 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         Bridges,
         [Description("Windows")]
         Windows,
+        // The names the Interchange module gives its menus; no file shows their values: chosen (management menu,
+        // the dock layout reset under Windows as the Sign module has it, the module settings reset under Settings).
+        [Description("Asset Management")]
+        DataMenu = AssetManagement,
+        [Description("Windows")]
+        ViewMenu = Windows,
+        [Description("Settings")]
+        SettingsMenu = Settings,
         // The names the map program and the core menus give the menus above (the menus of the main form,
         // the map viewer and its context menu); each shares its menu's value and description.
         [Description("Settings")]
