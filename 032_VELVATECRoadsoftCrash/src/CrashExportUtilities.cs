@@ -53,7 +53,7 @@ namespace VELVATEC.Roadsoft.Crash
             #region Final path and downloads check
             switch (fileType)
             {
-                case ExternalExportFileType.SHP:
+                case ExternalExportFileType.Shapefile:
                     dialogFilter = "ESRI Shapefile|*.shp";
                     title += " Shapefile";
                     break;
@@ -124,7 +124,7 @@ namespace VELVATEC.Roadsoft.Crash
                 {
                     switch (fileType)
                     {
-                        case ExternalExportFileType.SHP:
+                        case ExternalExportFileType.Shapefile:
                         case ExternalExportFileType.KML:
                         case ExternalExportFileType.DBF:
                             exportSuccess = ExportToShapefileOrKML(moduleManager, fileType, fileName, DBStagingPath, shapeName, outputTable, shapeCreator, hiddenColumns);
@@ -165,7 +165,7 @@ namespace VELVATEC.Roadsoft.Crash
                             var text = fileType.ToSafeString();
                             // SHP reads as "SHP created", while the other types get " File"
                             // appended, for example "KML File created in: ...".
-                            if (fileType != ExternalExportFileType.SHP)
+                            if (fileType != ExternalExportFileType.Shapefile)
                             {
                                 text += " File";
                             }
@@ -273,7 +273,7 @@ FROM dbo.CRASH INNER JOIN #Filter ON dbo.CRASH.ID=#Filter.ID";
 
             switch (fileType)
             {
-                case ExternalExportFileType.SHP:
+                case ExternalExportFileType.Shapefile:
                     fileExt = "Shapefile";
                     break;
                 case ExternalExportFileType.KML:

@@ -30,7 +30,7 @@ namespace VELVATEC.Roadsoft.Crash
         public DriverDetailsForm(CrashDataManager crashDataManager, ViewManager viewManager)
         {
             InitializeComponent();
-            _SmartPropertyGrid.SetStyle( DALRINORPropertyGridStyle.ReadOnlyWithComments );
+            _SmartPropertyGrid.SetStyle( SmartPropertyGridExtensions.DALRINORPropertyGridStyle.ReadOnlyWithComments );
             _SmartPropertyGrid.InPlaceCtrlVisible += _SmartPropertyGrid_InPlaceCtrlVisible;
             
             _CrashDataManager = crashDataManager;

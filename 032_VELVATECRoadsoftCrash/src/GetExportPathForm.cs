@@ -122,7 +122,7 @@ namespace VELVATEC.Roadsoft.Crash
         {
             switch (ExportType)
             {
-                case ExportFormStyle.CRIS:
+                case ExportFormStyle.CRISExport:
                     this.Text = "Export Crash Data as CRIS File";
                     break;
                 default:

@@ -577,7 +577,7 @@ namespace VELVATEC.Roadsoft.Crash
 				{
 					return;
 				}
-				ExportData(ExternalExportFileType.DBFFile);
+				ExportData(ExternalExportFileType.DBF);
 			}
 			catch(Exception ex)
 			{
@@ -1161,7 +1161,7 @@ namespace VELVATEC.Roadsoft.Crash
 
 				var sp = "*.*";
 
-				if(fileType == ExternalExportFileType.DBFFile)
+				if(fileType == ExternalExportFileType.DBF)
 				{
 					sp = "*.dbf";
 				}

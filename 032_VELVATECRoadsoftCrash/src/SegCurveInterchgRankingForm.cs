@@ -342,7 +342,7 @@ namespace VELVATEC.Roadsoft.Crash
 		}
 		private void _ShapefileToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			try { ExportData(ExternalExportFileType.Shape); }
+			try { ExportData(ExternalExportFileType.Shapefile); }
 			catch (Exception ex) { CommonUtils.DisplayException(ex, this); }
 		}
 		private void _DBFFileToolStripMenuItem_Click(object sender, EventArgs e)

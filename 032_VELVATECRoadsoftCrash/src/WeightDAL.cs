@@ -4,6 +4,7 @@ using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Crash.OM;
 
