@@ -34,6 +34,7 @@ using VELVATEC.Tatuk;
 using VELVATEC.Tatuk.Converters;
 
 using Utils = LorlaRel.RENNORIX.DRAROVEL_Utils;
+using DALRINOR.Roadsoft.Shared.PCL;
 
 namespace VELVATEC.Roadsoft.Crash
 {

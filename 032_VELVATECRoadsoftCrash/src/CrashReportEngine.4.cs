@@ -12,6 +12,7 @@ using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Common.DB.DALUtils;
+using DALRINOR.Roadsoft.Shared.PCL;
 
 namespace VELVATEC.Roadsoft.Crash
 {

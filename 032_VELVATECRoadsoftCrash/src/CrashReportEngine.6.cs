@@ -10,6 +10,7 @@ using System.Linq.Expressions;
 using VELVATEC.Roadsoft.Core.Reports;
 using VELVATEC.Roadsoft.Shared.OM;
 using VisualHint.SmartPropertyGrid;
+using DALRINOR.Roadsoft.Shared.PCL;
 
 namespace VELVATEC.Roadsoft.Crash
 {

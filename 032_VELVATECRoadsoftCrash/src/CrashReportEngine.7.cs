@@ -21,6 +21,7 @@ using C1.C1Report;
 using System.Data.SqlClient;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Forms;
+using DALRINOR.Roadsoft.Shared.PCL;
 
 namespace VELVATEC.Roadsoft.Crash
 {

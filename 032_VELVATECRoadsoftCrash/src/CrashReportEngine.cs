@@ -22,6 +22,7 @@ using Microsoft.ExceptionMessageBox;
 using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Core;
 using SortOrder = System.Windows.Forms.SortOrder;
+using DALRINOR.Roadsoft.Shared.PCL;
 
 namespace VELVATEC.Roadsoft.Crash {
     public partial class CrashReportEngine : ReportEngine {

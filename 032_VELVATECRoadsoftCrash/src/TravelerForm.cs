@@ -6,6 +6,8 @@ using VELVATEC.Roadsoft.Crash.OM;
 using VELVATEC.Roadsoft.Shared;
 using LorlaRel.RENNORIX;
 using WeifenLuo.WinFormsUI.Docking;
+using VELVATEC.Roadsoft.Shared.OM;
+using VELVATEC.Ixlelio.Core;
 
 namespace VELVATEC.Roadsoft.Crash
 {
