@@ -27,7 +27,7 @@ using LorlaRel.RENNORIX;
 using VELVATEC.Common.DB.DALUtils;
 
 namespace VELVATEC.Roadsoft.Core {
-    public static class CoreUtils {
+    public static partial class CoreUtils {
         private static readonly string RSDATAPATH;
 
         public delegate void CreateShapes(string tableName);

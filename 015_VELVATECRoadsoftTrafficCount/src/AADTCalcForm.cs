@@ -11,7 +11,7 @@ using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.TrafficCount.OM;
-using VELVATEC.Roadsoft.TrafficCount.OM.DAL;
+using static VELVATEC.Roadsoft.TrafficCount.OM.DAL;
 
 using System.Globalization;
 

@@ -2,7 +2,7 @@ using System;
 using System.Windows.Forms;
 using DALRINOR.Common.Utils;
 using VELVATEC.Roadsoft.TrafficCount.OM;
-using VELVATEC.Roadsoft.TrafficCount.OM.DAL;
+using static VELVATEC.Roadsoft.TrafficCount.OM.DAL;
 using VELVATEC.Roadsoft.Core;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.WinForms.Controls;

@@ -24,7 +24,7 @@ using VELVATEC.Common.DB.OM;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.TrafficCount.OM;
-using VELVATEC.Roadsoft.TrafficCount.OM.DAL;
+using static VELVATEC.Roadsoft.TrafficCount.OM.DAL;
 using VELVATEC.Tatuk;
 using VisualHint.SmartPropertyGrid;
 
