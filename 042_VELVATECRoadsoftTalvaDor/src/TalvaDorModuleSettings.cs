@@ -205,7 +205,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
             if ( !DelayedEventHandler.DelayedEvent( this, delayEventHandle ) )
             {
                 DelayedEventHandler.DelayedEvent(this, delayEventHandle, System.Threading.SynchronizationContext.Current, 500,
-                new System.Threading.ThreadStart(delegate()
+                new Action(delegate()
                 {
                     OnPropertyChanged( "ReportEngineSettings" );
                 }));

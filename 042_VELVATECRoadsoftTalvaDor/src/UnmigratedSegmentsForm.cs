@@ -10,6 +10,7 @@ using System.ComponentModel;
 using System.Collections.Generic;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Tatuk;
+using View = VELVATEC.Roadsoft.Core.View;
 
 namespace VELVATEC.Roadsoft.TalvaDor
 {
