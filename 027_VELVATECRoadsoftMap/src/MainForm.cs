@@ -26,6 +26,7 @@ using Microsoft.SqlServer.MessageBox;
 using VELVATEC.Common;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
+using View = VELVATEC.Roadsoft.Core.View;
 using VELVATEC.Roadsoft.Map.Properties;
 using VELVATEC.Roadsoft.Shared;
 using WeifenLuo.WinFormsUI.Docking;
@@ -2338,7 +2339,7 @@ namespace VELVATEC.Roadsoft.Map
                 if (e.Control && e.Shift && e.Alt && e.KeyCode == Keys.D)
                 {
                     string key = string.Empty;
-                    DALRINOR.Common.WinForms.InputBoxForm.Show("Debug Mode Password", "Enter the password to enable debug mode:", ref key);
+                    DALRINOR.Common.WinForms.InputBoxForm.Show("Debug Mode Password", "Enter the password to enable debug mode:", out key);
                     if (key != "DEBUG_MODE_PASSWORD_PLACEHOLDER")
                     {
                         MessageBox.Show(this, "Incorrect Password", "Debug Mode Password", MessageBoxButtons.OK, MessageBoxIcon.Information);

@@ -12,6 +12,7 @@ using DALRINOR.Common.WinForms;
 using DALRINOR.SmartPropertyGrid;
 
 using VELVATEC.Roadsoft.Core;
+using View = VELVATEC.Roadsoft.Core.View;
 using VELVATEC.Roadsoft.Shared;
 
 using VisualHint.SmartPropertyGrid;

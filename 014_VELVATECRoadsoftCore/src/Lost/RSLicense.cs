@@ -18,5 +18,13 @@ namespace VELVATEC.Roadsoft.Core
         public DateTime ExpireDate { get; }
 
         public bool IsExpired => Now > ExpireDate;
+
+        /// <summary>
+        /// How long before the expiry date the map starts to warn. No file gives the span: 30 days is chosen.
+        /// </summary>
+        public static TimeSpan DefaultNagTimeSpan => TimeSpan.FromDays(30);
+
+        /// <summary>Whether the licence expires before the given span from now has passed.</summary>
+        public bool ExpiresWithin(TimeSpan span) => Now + span > ExpireDate;
     }
 }

@@ -100,7 +100,7 @@ namespace DALRINOR.WinForms.Controls
         }
 
         /// <summary>The image scaled by the control's screen resolution (96 dpi = 100 %).</summary>
-        public static Image RescaleImageForHighDPI(Image image, Control control)
+        public static Image RescaleImageForHighDPI(this Image image, Control control)
         {
             if (image == null || control == null)
             {

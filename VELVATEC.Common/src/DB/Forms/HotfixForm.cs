@@ -15,6 +15,9 @@ namespace VELVATEC.Common.DB
     /// </summary>
     public class HotfixForm : DatabaseFormBase
     {
+        /// <summary>Raised after a hotfix script was applied in full.</summary>
+        public event EventHandler SuccessfulHotfixApplied;
+
         private readonly TextBox _FileBox = new TextBox { Dock = DockStyle.Fill };
 
         public HotfixForm(Predicate<string> isValidDB)
@@ -69,6 +72,7 @@ namespace VELVATEC.Common.DB
                 }
             }, db);
             Log($"The hotfix ({batches.Count} batch(es)) was applied to {db.Database}.");
+            SuccessfulHotfixApplied?.Invoke(this, EventArgs.Empty);
         }
     }
 }
