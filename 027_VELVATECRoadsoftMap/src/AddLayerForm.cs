@@ -174,7 +174,7 @@ namespace VELVATEC.Roadsoft.Map
 
                     // If we found numeric chars at the end, build a suffixNumbers integer to use
                     if (suffixChars.Count > 0)
-                        suffix = Convert.ToInt32(new string(suffixChars.ToArray()));
+                        suffix = System.Convert.ToInt32(new string(suffixChars.ToArray()));
 
                     // Truncate the layer name to remove any numeric suffix
                     layer.DisplayName = layer.DisplayName.Substring(0, layer.DisplayName.Length - suffixChars.Count);
@@ -670,7 +670,7 @@ namespace VELVATEC.Roadsoft.Map
             List<RoadsoftLayerType> layersList = layersArray.ToList();
 
             //// create the bindable builtin layers list that we use (converting key to Description and keeping the RoadsoftLayerType object as the value)
-            _BuiltInLayersDescriptionList = BindingListHelper.GenerateBindableList(layersList, "Description", "Self");
+            _BuiltInLayersDescriptionList = BindingListHelper.GenerateBindableList<RoadsoftLayerType, string, RoadsoftLayerType>(layersList, "Description", "Self");
             _BuiltinLayersListBox.DisplayMember = "Key";
             _BuiltinLayersListBox.ValueMember = "Value";
             _BuiltinLayersListBox.DataSource = _BuiltInLayersDescriptionList;

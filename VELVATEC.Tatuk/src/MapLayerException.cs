@@ -7,7 +7,7 @@ namespace VELVATEC.Tatuk
     /// Raised when a map layer can't do what is asked of it.
     /// </summary>
     [Serializable]
-    public class MapLayerException : Exception
+    public class MapLayerException : VELVATECTatukException
     {
         public MapLayerException() { }
         public MapLayerException(string message) : base(message) { }

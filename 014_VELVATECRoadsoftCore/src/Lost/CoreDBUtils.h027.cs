@@ -34,6 +34,12 @@ namespace VELVATEC.Roadsoft.Core
             throw new NotSupportedException("CoreDBUtils.CreateIntersectionShapes is lost.");
         }
 
+        /// <summary>Records in the database that a hotfix was applied (where and how is lost).</summary>
+        public static void AuditDBHotfixApplied()
+        {
+            throw new NotSupportedException("CoreDBUtils.AuditDBHotfixApplied is lost.");
+        }
+
         /// <summary>Whether the crash data is the state's own crash database (how the map told it is lost).</summary>
         public static bool IsJALLETECCrashDB
         {

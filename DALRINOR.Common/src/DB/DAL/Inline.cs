@@ -52,6 +52,10 @@ namespace DALRINOR.Common.DB.PCL
 			return result;
 		}
 
+		/// <summary>As ExecuteDbTransaction, handing the work four arguments and returning what it returns.</summary>
+		public static TResult ExecuteDbTransaction<T1, T2, T3, T4, TResult>(Func<DbTransaction, T1, T2, T3, T4, TResult> work, T1 arg1, T2 arg2, T3 arg3, T4 arg4, IDBConnectionProvider connectionProvider, DbTransaction outerTransaction = null) =>
+			ExecuteDbTransaction(transaction => work(transaction, arg1, arg2, arg3, arg4), connectionProvider, outerTransaction);
+
 		/// <summary>
 		/// Runs the work inside the caller's transaction when one is given; else in a transaction of its own on
 		/// a new connection of the provider, committed when the work ends and rolled back when it throws.

@@ -374,6 +374,24 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         private static RoadsoftLayerType _Miscellaneous;
 
         /// <summary>
+        /// The logging and maintenance layers (the map hides them from users without rights to them). No file gives
+        /// their IDs: 600 and 601 are chosen; null while the table has no row with that ID.
+        /// </summary>
+        public static RoadsoftLayerType Logging
+        {
+            get { return _Logging ?? (_Logging = Modules.FirstOrDefault(mo => mo.ID == 600)); }
+        }
+
+        private static RoadsoftLayerType _Logging;
+
+        public static RoadsoftLayerType Maintenance
+        {
+            get { return _Maintenance ?? (_Maintenance = Modules.FirstOrDefault(mo => mo.ID == 601)); }
+        }
+
+        private static RoadsoftLayerType _Maintenance;
+
+        /// <summary>
         /// Returns -1 when the enum member has no ModuleAttribute, or when the ID has no enum
         /// member at all.
         /// </summary>
