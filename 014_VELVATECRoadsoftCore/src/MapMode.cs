@@ -21,6 +21,26 @@ namespace VELVATEC.Roadsoft.Core
         [Description("Edit")] Edit,
         [Description("Measure Tool")] MeasureTool,
         [Description("Select by Attribute")] SelectByAttribute,
-        [Description("Single Select for Info")] SingleSelect
+        [Description("Single Select for Info")] SingleSelect,
+
+        // The names the map's forms use. The map's buttons set ZoomWithMouse, Measure and SingleElementSelection
+        // and check ZoomExtend, Measure and SpatialSelect; they are the same modes.
+        SelectByPointRectangle = SelectPointRectangle,
+        SelectByCircle = SelectCircle,
+        SelectByLasso = SelectLasso,
+        SelectByPolygon = SelectPolygon,
+        ZoomWithMouse = ZoomEx,
+        ZoomExtend = ZoomEx,
+        Measure = MeasureTool,
+        Measuring = MeasureTool,
+        SingleElementSelection = SingleSelect,
+        SpatialSelect = SingleSelect,
+        // Chosen: the map falls back from these modes to "the single-select attribute mode" (Attributes_SS), taken
+        // as SelectByAttribute; no code sets the four others, which stand as modes of their own.
+        Attributes_SS = SelectByAttribute,
+        Attributes = SingleSelect + 1,
+        DragZoom,
+        Geometric_Edit_2,
+        Geometric_Edit_2_Nodes
     }
 }

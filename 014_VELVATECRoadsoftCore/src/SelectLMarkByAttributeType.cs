@@ -23,6 +23,12 @@ namespace VELVATEC.Roadsoft.Core
         [Description( "PR" )]
         [Sort( ListSortDirection.Ascending, 2 )]
         [AssociatedSQL( "LMARK_GetSegsByPR" )]
-        PR
+        PR,
+
+        // The map's select menu names it (with a separator after it). No file gives its place, text or select
+        // procedure: it stands at the end, with no procedure (selecting by it is lost).
+        [Description( "Selection" )]
+        [Sort( ListSortDirection.Ascending, 3 )]
+        Selection
     }
 }

@@ -45,6 +45,16 @@ namespace VELVATEC.Roadsoft.Core
         [Description( "Lanes" )]
         [Sort( ListSortDirection.Ascending, 6 )]
         [AssociatedSQL( "ROAD_GetSegsByLanes" )]
-        Lanes
+        Lanes,
+
+        // The map's select menu names these two (it puts a separator after each). No file gives their place, their
+        // text or their select procedure: they stand at the end, with no procedure (selecting by them is lost).
+        [Description( "Road ID" )]
+        [Sort( ListSortDirection.Ascending, 7 )]
+        RoadID,
+
+        [Description( "Selection" )]
+        [Sort( ListSortDirection.Ascending, 8 )]
+        Selection
     }
 }

@@ -5,6 +5,8 @@ namespace VELVATEC.Roadsoft.Map {
     /// </summary>
     public enum CoordinateFormat {
         Degrees = 0,
-        Decimal = 1
+        Decimal = 1,
+        // The viewer writes Lat_Lon as degrees (latitude, longitude strings).
+        Lat_Lon = Degrees
     }
 }

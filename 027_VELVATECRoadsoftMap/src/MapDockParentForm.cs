@@ -627,7 +627,7 @@ namespace VELVATEC.Roadsoft.Map
 				// Attribute rows are fetched only for built-in layers, because the cast to
 				// BuiltinMapLayer would fail for an external layer.
 				if (ViewManager.CurrentShape != null && ViewManager.CurrentView.ActiveLayer.RSLayerType != RoadsoftLayerType.External)
-				    tableToStore = ((BuiltinMapLayer)ViewManager.CurrentView.ActiveLayer).GetInfoForUID(ViewManager.CurrentShape.Uid);
+				    tableToStore = ((BuiltinMapLayer)ViewManager.CurrentView.ActiveLayer).GetInfoForUID((int)ViewManager.CurrentShape.Uid);
 
 				// use the scratch layer for selection shapes
 				DRAROVEL_LayerVector scratchLayer = (DRAROVEL_LayerVector)ViewManager.CurrentView.ScratchLayer.DRAROVELLayer;

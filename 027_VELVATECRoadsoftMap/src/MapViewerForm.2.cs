@@ -412,10 +412,10 @@ namespace VELVATEC.Roadsoft.Map
                 var zoomToItem = sender as ToolStripMenuItem;
                 if (zoomToItem == null) return;
 
-                var jExtent = zoomToItem.Tag as Extent;
+                var jExtent = zoomToItem.Tag as Extent?;
                 if (jExtent == null) return;
 
-                CurrentView.Viewer.VisibleExtent = jExtent;
+                CurrentView.Viewer.VisibleExtent = jExtent.Value;
             }
             catch (Exception ex)
             {

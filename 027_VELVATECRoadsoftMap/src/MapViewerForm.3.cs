@@ -437,7 +437,7 @@ namespace VELVATEC.Roadsoft.Map
 
 					// Queue some module switch fun
 					DelayedEventHandler.DelayedEvent(this, delayedEventKey, context, 250,
-						(ThreadStart)(() =>
+						(Action)(() =>
 						{
 							OnEventHandlerEvent(ViewModuleRequest);
 						}

@@ -143,7 +143,7 @@ namespace VELVATEC.Roadsoft.Map {
         }
 
         private void ShowZoomToJurisdictionForm() {
-            base.OnEventHandlerEvent(this.ZoomToJurisdictionRequest);
+            this.OnEventHandlerEvent(this.ZoomToJurisdictionRequest);
         }
 
         private void SetZoomToLayer(global::VELVATEC.Roadsoft.Core.RSMapLayer mapLayer) {

@@ -187,7 +187,7 @@ namespace VELVATEC.Roadsoft.Map {
 			// The saved setting is cast straight to the enum, so a stored number outside the
 			// enum's range is kept as it is.
 			_CoordinateLabelFormat = (CoordinateFormat)Properties.Settings.Default.CoordinateFormat;
-			_OpenDataInterfaceMenu.Image = VELVATEC.Roadsoft.Core.CoreResources.DataInterfaceImage;
+			_OpenDataInterfaceMenu.Image = (System.Drawing.Image)VELVATEC.Roadsoft.Core.CoreResources.DataInterfaceImage;
 		}
 
         /// <summary>

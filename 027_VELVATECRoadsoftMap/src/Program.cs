@@ -11,6 +11,9 @@ namespace VELVATEC.Roadsoft.Map
     [STAThread]
     static void Main(string[] args)
     {
+      // The core reads the map's assembly (its version, copyright, scripts folder) from here.
+      VELVATEC.Roadsoft.Core.CoreProvisions.VELVATECRoadsoftMapAssembly = typeof(Program).Assembly;
+
       Application.EnableVisualStyles();
       Application.SetCompatibleTextRenderingDefault(false);
 

@@ -22,7 +22,7 @@ namespace VELVATEC.Roadsoft.Map
     public class ZoomToJurisdictionForm : RSLDCBaseDockableForm
     {
         private ViewManager _ViewManager = null;
-        private DRAROVEL_Viewer _Viewer = null;
+        private LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerWnd _Viewer = null;
         private BindingList<JurisdictionExtent> _JurisdictionExtentsList = null;
         private List<TreeNode> _CurrentNodeMatches = new List<TreeNode>();
         private int _LastNodeIndex = 0;
@@ -150,7 +150,7 @@ namespace VELVATEC.Roadsoft.Map
             {
                 // Grouping nodes, such as type nodes and county nodes without a County record,
                 // carry no Extent and do nothing when selected.
-                var extent = e.Node.Tag as Extent;
+                var extent = e.Node.Tag as Extent?;
 
                 if (extent == null)
                 {
@@ -160,7 +160,7 @@ namespace VELVATEC.Roadsoft.Map
                 // Repaints the disabled state before setting the extent, which blocks until the
                 // viewer is done.
                 _RegionalJurisdictionsTreeView.Refresh();
-                _ViewManager.CurrentView.Viewer.VisibleExtent = extent;
+                _ViewManager.CurrentView.Viewer.VisibleExtent = extent.Value;
             }
             catch (Exception ex)
             {

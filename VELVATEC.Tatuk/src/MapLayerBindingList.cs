@@ -17,6 +17,31 @@ namespace VELVATEC.Tatuk
         public MapLayerBindingList(IEnumerable<T> list) : base(list.ToList()) { }
 
         /// <summary>
+        /// Moves the layer to the index, raising one ItemMoved change (new and old index).
+        /// </summary>
+        public void Move(T item, int newIndex)
+        {
+            int oldIndex = IndexOf(item);
+            if (oldIndex < 0 || oldIndex == newIndex)
+                return;
+
+            bool raise = RaiseListChangedEvents;
+            RaiseListChangedEvents = false;
+            try
+            {
+                RemoveItem(oldIndex);
+                InsertItem(newIndex, item);
+            }
+            finally
+            {
+                RaiseListChangedEvents = raise;
+            }
+
+            if (raise)
+                OnListChanged(new ListChangedEventArgs(ListChangedType.ItemMoved, newIndex, oldIndex));
+        }
+
+        /// <summary>
         /// Returns the first layer with the name (case-insensitive), or null when none is in the list.
         /// </summary>
         public virtual T this[String layerName]

@@ -36,7 +36,7 @@ namespace LorlaRel.RENNORIX.WinForms
         /// <param name="_wnd">
         /// viewer window
         /// </param>
-        public static explicit operator LorlaRel.RENNORIX.DRAROVEL_Viewer( DRAROVEL_ViewerWnd _wnd )
+        public static implicit operator LorlaRel.RENNORIX.DRAROVEL_Viewer( DRAROVEL_ViewerWnd _wnd )
         {
             return _wnd == null ? null : _wnd.fGIS_IView;
         }

@@ -209,6 +209,21 @@ namespace LorlaRel.RENNORIX.WinForms{
 		}
 		#endregion Glow
 
+		/// <summary>
+		/// Colour of the scale's text (the control's ForeColor).
+		/// </summary>
+		public System.Drawing.Color TextColor {
+			get { return ForeColor ; }
+			set { ForeColor = value ; }
+		}
+
+		/// <summary>
+		/// Whether the scale is drawn on a thread of its own. It is always drawn on the control's thread, as with
+		/// false.
+		/// </summary>
+		[System.ComponentModel.DefaultValue( false )]
+		public bool FreeThread { get ; set ; }
+
 		#region Transparent
 		/// <summary>
 		/// Is control transparent.

@@ -5,6 +5,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 	/// </summary>
 	public enum FWJurisdictionType : int {
 		State = 0,
+		// Chosen: the map's "all of the state" framework, taken as the State framework.
+		AllWI = State,
 		PlanningRegion = 1,
 		JALLETECRegion = 2,
 		TSCRegion = 3,
