@@ -124,7 +124,7 @@ namespace VELVATEC.Roadsoft.Crash.RalvoTix
 					{
 						//NOTE:Exceptions on this thread (i.e. when moving view to crash area) are not caught and handled by the DALRINORExceptionHandler used in the main app!
 						BuiltinMapLayer layer = null;
-						using (new HushHelper(MapLayer.UpdateHushSync))
+						using (new HushHelper(VELVATEC.Tatuk.MapLayer.UpdateHushSync))
 						{
 							VELVATEC.Roadsoft.Core.View v = this.ViewManager.CurrentView;
 							string currLabelField = string.Empty;

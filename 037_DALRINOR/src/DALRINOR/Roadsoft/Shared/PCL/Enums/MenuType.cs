@@ -115,6 +115,9 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         ImportMenu = Import,
         [Description("Import")]
         RoadFile = Import,
+        // The data menu the crash import and Sign name; no file shows a menu of its own for it: chosen to be Import.
+        [Description("Import")]
+        Data = Import,
         [Description("Add Feature")]
         AddFeatureMenu = AddFeature,
         [Description("Export")]
