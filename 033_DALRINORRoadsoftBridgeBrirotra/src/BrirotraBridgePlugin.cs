@@ -30,6 +30,7 @@ using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
 using RoadsoftLayerType = DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerType;
 using RoadsoftModuleType = DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType;
+using View = VELVATEC.Roadsoft.Core.View;
 
 namespace DALRINOR.Roadsoft.Bridge.Brirotra
 {
@@ -162,7 +163,7 @@ namespace DALRINOR.Roadsoft.Bridge.Brirotra
                     //Open the bridge layer with no filter to ensure it will be populated with ALL the database records on reroute
                     HostingForm.DoOnUIThread(delegate
                     {
-                        using (new HushHelper(MapLayer.UpdateHushSync))
+                        using (new HushHelper(VELVATEC.Tatuk.MapLayer.UpdateHushSync))
                         {
                             var view = ViewManager.CurrentView;
 
@@ -190,7 +191,7 @@ namespace DALRINOR.Roadsoft.Bridge.Brirotra
                         // already loaded, its label field and label visibility are captured first
                         // so they can be restored after the user feature table is rebuilt.
                         BuiltinMapLayer layer;
-                        using (new HushHelper(MapLayer.UpdateHushSync))
+                        using (new HushHelper(VELVATEC.Tatuk.MapLayer.UpdateHushSync))
                         {
                             var view = ViewManager.CurrentView;
 

@@ -8,7 +8,7 @@ namespace DALRINOR.WinForms.Controls
     /// A menu item that can be copied (with its click handler and sub-items), so one item can stand in several
     /// menus at once (a tool strip item belongs to one strip only).
     /// </summary>
-    public class ClonableToolStripMenuItem : ToolStripMenuItem
+    public partial class ClonableToolStripMenuItem : ToolStripMenuItem
     {
         private readonly EventHandler _OnClick;
 

@@ -91,6 +91,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         FileMenu = File,
         [Description("Tools")]
         ToolsMenu = Tools,
+        [Description("Tools")]
+        Tool = Tools,
         [Description("Root")]
         TopLevel = Root,
         [Description("Settings")]
