@@ -29,13 +29,13 @@ namespace VELVATEC.Roadsoft.Core
         /// <summary>
         /// GetObject returns null when no resource has this name.
         /// </summary>
-        public static object DataInterfaceImage => _ResMan.GetObject("datainterface", _CurrentCultureInfo);
+        public static System.Drawing.Image DataInterfaceImage => (System.Drawing.Image)_ResMan.GetObject("datainterface", _CurrentCultureInfo);
 
-        public static object DashboardImage => _ResMan.GetObject("dashboard", _CurrentCultureInfo);
+        public static System.Drawing.Image DashboardImage => (System.Drawing.Image)_ResMan.GetObject("dashboard", _CurrentCultureInfo);
 
-        public static object WorkOrderImage => _ResMan.GetObject("WorkOrder", _CurrentCultureInfo);
+        public static System.Drawing.Image WorkOrderImage => (System.Drawing.Image)_ResMan.GetObject("WorkOrder", _CurrentCultureInfo);
 
 
-        public static object DocumentsImage => _ResMan.GetObject("photos", _CurrentCultureInfo);
+        public static System.Drawing.Image DocumentsImage => (System.Drawing.Image)_ResMan.GetObject("photos", _CurrentCultureInfo);
     }
 }

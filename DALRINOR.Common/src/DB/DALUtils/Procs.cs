@@ -9,7 +9,7 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 	/// Runs stored procedures on a connection provider, an open connection or a transaction;
 	/// parameters are name and value pairs as for Inline.
 	/// </summary>
-	public abstract class Procs
+	public abstract partial class Procs
 	{
 		/// <summary>Other names of the helpers (DAL.Procs) derive from it to share its members.</summary>
 		protected Procs() { }

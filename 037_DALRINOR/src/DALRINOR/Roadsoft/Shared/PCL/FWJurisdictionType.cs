@@ -18,6 +18,13 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		None = -1,
 		Region = 11,
 		Default = 12,
+		// Chosen (free) values too: the owner groups of the bridge reports name these frameworks.
+		WashingtonState = 25,
+		TribalNation = 26,
+		NationalParks = 27,
+		StateParks = 28,
+		RegionalTransportationPlanningOrganization = 29,
+		FederalForestService = 30,
 		JALLETEC = 13,
 		NDOT = 14,
 		SD = 15,

@@ -141,6 +141,13 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         [Description("SettingsReset")]
         ModuleSettings = SettingsReset,
         [Description("Pavement Management")]
-        ParentPMMenu = PavementManagement
+        ParentPMMenu = PavementManagement,
+        // The names the bridge module gives its management menu and the two reset menus of Settings.
+        [Description("Asset Management")]
+        ModuleMenuContainer = AssetManagement,
+        [Description("SettingsReset")]
+        OptionsResetDockWindowState = SettingsReset,
+        [Description("Reset Module Settings")]
+        OptionsResetModuleSettings = ModuleSettingsReset
     }
 }
