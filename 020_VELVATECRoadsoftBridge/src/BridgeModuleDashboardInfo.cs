@@ -504,13 +504,13 @@ namespace VELVATEC.Roadsoft.Bridge
             this.Chart.ChartGroups[1].ChartData.SeriesList.Clear();
             this.Chart.ChartLabels.LabelsCollection.Clear();
 
-            this.Chart.ChartArea.Style.Border.BorderStyle = C1.Win.C1Chart.BorderStyleEnum.Solid;
+            this.Chart.ChartArea.Style.Border.BorderStyle = C1.Win.C1ChartBase.BorderStyleEnum.Solid;
 
             // Set up the default label style
             Style style = this.Chart.ChartLabels.DefaultLabelStyle;
             style.BackColor = SystemColors.Info;
             style.Opaque = true;
-            style.Border.BorderStyle = C1.Win.C1Chart.BorderStyleEnum.Dot;
+            style.Border.BorderStyle = C1.Win.C1ChartBase.BorderStyleEnum.Dot;
 
             string[] colorValues = ModuleDashboardInfoBase.GoodFairPoorColorValues.ToArray();
             // Colours are picked by row position. When there are more than four rows, the

@@ -14,5 +14,15 @@ namespace C1.Win.C1Chart
         /// Indicates the element of multiple data points, most often the entire series.
         /// </summary>
         Series,
+
+        /// <summary>
+        /// Indicates the text of the chart's labels (named by the dashboards; its value is chosen: the next free one).
+        /// </summary>
+        Text,
+
+        /// <summary>
+        /// The same element as <see cref="Text"/>, under the name the culvert dashboard gives it.
+        /// </summary>
+        LabelText = Text,
     }
 }

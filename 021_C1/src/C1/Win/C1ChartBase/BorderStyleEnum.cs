@@ -60,5 +60,9 @@ namespace C1.Win.C1ChartBase
 		/// Display an opaque border around the control.
 		/// </summary>
 		Opaque,
+		/// <summary>
+		/// The dotted border the dashboards name; the chart draws no dotted border, so it is drawn dashed.
+		/// </summary>
+		Dot = Dashed,
 	};
 }
