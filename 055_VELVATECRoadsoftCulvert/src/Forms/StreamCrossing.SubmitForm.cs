@@ -151,7 +151,7 @@ namespace VELVATEC.Roadsoft.Culvert.Forms
                 Int16 id = 0;
                 string n = string.Empty;
 
-                if (!FilterBuilderForm.GetFilterIDAndName(_ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Culvert], ref id, ref n))
+                if (!FilterBuilderForm.GetFilterIDAndName(_ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Culvert], out id, out n))
                 {
                     return; //user cancelled
                 }
