@@ -9,6 +9,7 @@ using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Core.Filter;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Roadsoft.Culvert.OM.PCL;
+using VELVATEC.Common.DB;
 
 namespace VELVATEC.Roadsoft.Culvert
 {
