@@ -10,6 +10,7 @@ namespace VELVATEC.Roadsoft.TrafficSignal.OM
     {
         public int LocationID { get; set; }
         public int PRNo { get; set; }
+        public decimal Milepoint { get; set; }
         public int UID { get; set; }
         public double Latitude { get; set; }
         public double Longitude { get; set; }
