@@ -8,7 +8,7 @@ namespace DALRINOR.WinForms.Controls
     /// A menu item that can be copied (with its click handler and sub-items), so one item can stand in several
     /// menus at once (a tool strip item belongs to one strip only).
     /// </summary>
-    public partial class ClonableToolStripMenuItem : ToolStripMenuItem
+    public class ClonableToolStripMenuItem : ToolStripMenuItem
     {
         private readonly EventHandler _OnClick;
 
@@ -20,6 +20,8 @@ namespace DALRINOR.WinForms.Controls
         {
             _OnClick = onClick;
         }
+
+        public ClonableToolStripMenuItem(string text, Image image, params ToolStripItem[] dropDownItems) : base(text, image, dropDownItems) { }
 
         public ClonableToolStripMenuItem Clone()
         {

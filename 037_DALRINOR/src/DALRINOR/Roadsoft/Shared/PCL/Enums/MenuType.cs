@@ -120,6 +120,13 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         // The data menu the crash import and Sign name; no file shows a menu of its own for it: chosen to be Import.
         [Description("Import")]
         Data = Import,
+        // The names the bridge module gives its management menu and the two reset menus of Settings.
+        [Description("Asset Management")]
+        ModuleMenuContainer = AssetManagement,
+        [Description("SettingsReset")]
+        OptionsResetDockWindowState = SettingsReset,
+        [Description("Reset Module Settings")]
+        OptionsResetModuleSettings = ModuleSettingsReset,
         [Description("Add Feature")]
         AddFeatureMenu = AddFeature,
         [Description("Export")]
@@ -141,13 +148,6 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         [Description("SettingsReset")]
         ModuleSettings = SettingsReset,
         [Description("Pavement Management")]
-        ParentPMMenu = PavementManagement,
-        // The names the bridge module gives its management menu and the two reset menus of Settings.
-        [Description("Asset Management")]
-        ModuleMenuContainer = AssetManagement,
-        [Description("SettingsReset")]
-        OptionsResetDockWindowState = SettingsReset,
-        [Description("Reset Module Settings")]
-        OptionsResetModuleSettings = ModuleSettingsReset
+        ParentPMMenu = PavementManagement
     }
 }
