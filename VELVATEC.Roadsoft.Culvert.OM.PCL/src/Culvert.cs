@@ -107,5 +107,11 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         {
             _ID = id;
         }
+
+        /// <summary>Stores the culvert through the culvert data access layer.</summary>
+        public void Save()
+        {
+            DAL.OMDAL.Culvert.Save(this);
+        }
     }
 }

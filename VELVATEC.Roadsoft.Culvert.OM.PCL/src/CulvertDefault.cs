@@ -56,5 +56,11 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public decimal DepthOfCover { get { return _DepthOfCover; } set { SetField(ref _DepthOfCover, value, nameof(DepthOfCover)); } }
         public short DepthOfCoverUnit { get { return _DepthOfCoverUnit; } set { SetField(ref _DepthOfCoverUnit, value, nameof(DepthOfCoverUnit)); } }
         public bool UseDefaults { get { return _UseDefaults; } set { SetField(ref _UseDefaults, value, nameof(UseDefaults)); } }
+
+        /// <summary>Stores the defaults through the culvert data access layer.</summary>
+        public void Save()
+        {
+            DAL.OMDAL.CulvertDefault.Save(this);
+        }
     }
 }
