@@ -99,6 +99,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         FileMenu = File,
         [Description("Tools")]
         ToolsMenu = Tools,
+        [Description("Tools")]
+        Tool = Tools,
         [Description("Root")]
         TopLevel = Root,
         [Description("Settings")]
@@ -123,6 +125,16 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         ImportMenu = Import,
         [Description("Import")]
         RoadFile = Import,
+        // The data menu the crash import and Sign name; no file shows a menu of its own for it: chosen to be Import.
+        [Description("Import")]
+        Data = Import,
+        // The names the bridge module gives its management menu and the two reset menus of Settings.
+        [Description("Asset Management")]
+        ModuleMenuContainer = AssetManagement,
+        [Description("SettingsReset")]
+        OptionsResetDockWindowState = SettingsReset,
+        [Description("Reset Module Settings")]
+        OptionsResetModuleSettings = ModuleSettingsReset,
         [Description("Add Feature")]
         AddFeatureMenu = AddFeature,
         [Description("Export")]
