@@ -32,7 +32,7 @@ namespace VELVATEC.Roadsoft.Road
 				int totalRecords = 0;
 				// If the count doesn't parse, TryParse leaves 0, so the caption reads "0 URCI
 				// Sample(s) [unfiltered]".
-				Int32.TryParse(((DALUtils.DAL)DALUtils.Inline).GetScalar(CoreUtils.GlobalUserInfo.ConnectionInfo, "SELECT COUNT(ID) FROM dbo.URCI_Sample WITH (NOLOCK)").ToSafeString(), out totalRecords);
+				Int32.TryParse(DALUtils.Inline.GetScalar(CoreUtils.GlobalUserInfo.ConnectionInfo, "SELECT COUNT(ID) FROM dbo.URCI_Sample WITH (NOLOCK)").ToSafeString(), out totalRecords);
 				return String.Format("{0} URCI Sample(s) [unfiltered]", totalRecords);
 			}
 		}
@@ -57,14 +57,14 @@ namespace VELVATEC.Roadsoft.Road
 			if ( !CommonDBUtils.TempTableExists(connection, "#URCIData") )
 			{
 				string sqlStmt = "CREATE TABLE #URCIData (SampleID int, DistressType smallint, Severity varchar(1), Quantity numeric(6,1), Density numeric(6,1), DeductValue smallint)";
-				((DALUtils.DAL)DALUtils.Inline).ExecuteNonQuery(connection, sqlStmt);
+				DALUtils.Inline.ExecuteNonQuery(connection, sqlStmt);
 
 				// The SampleID index serves the join to URCI_Sample.ID built in the join clause.
 				sqlStmt = "INSERT INTO #URCIData\r\n"
 					+ "                SELECT SampleID, DistressType, Severity, Quantity, Density, DeductValue\r\n"
 					+ "                FROM dbo.URCI_SampleData WITH (NOLOCK)\r\n"
 					+ "                CREATE INDEX IX_tmpURCIData on #URCIData (SampleID);";
-				((DALUtils.DAL)DALUtils.Inline).ExecuteNonQuery(connection, sqlStmt);
+				DALUtils.Inline.ExecuteNonQuery(connection, sqlStmt);
 			}
 		}
 

@@ -8,6 +8,7 @@ using DALRINOR.Common.PCL;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
 using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 namespace VELVATEC.Roadsoft.Road.MultiEdit
 {
@@ -31,10 +32,10 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
         protected MultiEditBase()
         {
             _SessionID = CoreUtils.GlobalUserInfo.SessionID;
-            DataTable dt = DALUtils.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo,
+            DataTable dt = DALUtils.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo,
                 @"
                         SELECT * 
-                        FROM [dbo].[ROAD_zlk_SurfaceSubType]", CommandType.Text, null);
+                        FROM [dbo].[ROAD_zlk_SurfaceSubType]");
 
             _SubsurfaceToSurface = new List<KeyValuePair<int, int>>();
             foreach (DataRow dr in dt.Rows)

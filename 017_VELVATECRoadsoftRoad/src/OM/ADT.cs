@@ -36,6 +36,9 @@ namespace VELVATEC.Roadsoft.Road.OM
         /// <summary>Whether the count was measured rather than estimated.</summary>
         public bool Actual { get { return _Actual; } set { Set(ref _Actual, value, nameof(Actual)); } }
 
+        /// <summary>Whether any value was set to something else since the count was made.</summary>
+        public bool DataChanged { get; private set; }
+
         /// <summary>Whether the count is not in the database yet.</summary>
         public bool IsNew => ID == NEW_ID;
 
@@ -73,6 +76,7 @@ namespace VELVATEC.Roadsoft.Road.OM
             if (EqualityComparer<T>.Default.Equals(field, value))
                 return;
             field = value;
+            DataChanged = true;
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }

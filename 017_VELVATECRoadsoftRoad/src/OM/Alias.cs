@@ -34,6 +34,12 @@ namespace VELVATEC.Roadsoft.Road.OM
         public bool IsDefault { get; set; }
         public bool UserDefined { get; set; }
 
+        /// <summary>A copy of the alias with the same ID and values.</summary>
+        public Alias Clone()
+        {
+            return (Alias)MemberwiseClone();
+        }
+
         /// <summary>
         /// Saves the alias for the given segment through <see cref="DAL.OMDAL"/> and keeps the ID
         /// that the database returns.

@@ -1,4 +1,4 @@
-namespace VELVATEC.Ixlelio.Road
+namespace VELVATEC.Roadsoft.Road
 {
     partial class OptimizeTreatmentUseForm
     {

@@ -5,17 +5,17 @@ using System.Windows.Forms;
 using C1.Win.C1FlexGrid;
 using DALRINOR.Common.Utils;
 using DALRINOR.WinForms.Controls;
-using VELVATEC.Ixlelio.Road.OM.Strategy;
+using VELVATEC.Roadsoft.Road.OM.Strategy;
 using System.Drawing;
 using Control = System.Windows.Forms.Control;
-using TreatmentType = VELVATEC.Ixlelio.Road.OM.TreatmentType;
+using TreatmentType = VELVATEC.Roadsoft.Road.OM.TreatmentType;
 
-namespace VELVATEC.Ixlelio.Road
+namespace VELVATEC.Roadsoft.Road
 {
     /// <summary>
     /// Optimize Design Form
     /// </summary>
-    public partial class OptimizeTreatmentUseForm : VELVATEC.Ixlelio.Shared.RSLDCBaseDockableForm
+    public partial class OptimizeTreatmentUseForm : VELVATEC.Roadsoft.Shared.RSLDCBaseDockableForm
     {
         #region Attributes
 
@@ -368,9 +368,9 @@ namespace VELVATEC.Ixlelio.Road
             // the Treatment column. Every row loop after this point has to skip these nodes.
             _DesignGrid.Subtotal(AggregateEnum.None, 0, _SUBTYPENAME, _SUBTYPENAME, _TREATMENT, "{0}");
 
-            Image StraightImage15 = VELVATEC.Ixlelio.Road.Properties.Resources.PM.RescaleImageForHighDPI(this);
-            Image StraightImage1 = VELVATEC.Ixlelio.Road.Properties.Resources.Recon.RescaleImageForHighDPI(this);
-            Image StraightImage2 = VELVATEC.Ixlelio.Road.Properties.Resources.Rehab.RescaleImageForHighDPI(this);
+            Image StraightImage15 = VELVATEC.Roadsoft.Road.Properties.Resources.PM.RescaleImageForHighDPI(this);
+            Image StraightImage1 = VELVATEC.Roadsoft.Road.Properties.Resources.Recon.RescaleImageForHighDPI(this);
+            Image StraightImage2 = VELVATEC.Roadsoft.Road.Properties.Resources.Rehab.RescaleImageForHighDPI(this);
             foreach (Row row in _DesignGrid.Rows)
             {
                 if (!row.IsNode && row.Index > 0)
@@ -456,7 +456,7 @@ namespace VELVATEC.Ixlelio.Road
             _NoCellStyle = _DesignGrid.Styles.Add("no");
             _NoCellStyle.BackColor = _MainBackColor;
             _NoCellStyle.Border.Color = _MainBorderColor;
-            _CheckImage = VELVATEC.Ixlelio.Road.Properties.Resources.check.RescaleImageForHighDPI(this);
+            _CheckImage = VELVATEC.Roadsoft.Road.Properties.Resources.check.RescaleImageForHighDPI(this);
         }
 
         /// <summary>

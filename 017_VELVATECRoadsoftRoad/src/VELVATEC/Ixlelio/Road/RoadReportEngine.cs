@@ -4,14 +4,14 @@ using System.Data;
 using System.Data.SqlClient;
 using System.Linq;
 using DALRINOR.Common.Extensions.PCL;
-using VELVATEC.Ixlelio.Core;
-using VELVATEC.Ixlelio.Core.Reports;
-using VELVATEC.Ixlelio.Road.OM;
+using VELVATEC.Roadsoft.Core;
+using VELVATEC.Roadsoft.Core.Reports;
+using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Common.DB;
 using VELVATEC.Common.DB.DALUtils;
 using VisualHint.SmartPropertyGrid;
 
-namespace VELVATEC.Ixlelio.Road
+namespace VELVATEC.Roadsoft.Road
 {
     public class RoadReportEngine : ReportEngine
     {

@@ -1,5 +1,5 @@
 using DALRINOR.Common;
-using DALRINOR.Common.Utilities;
+using DALRINOR.Common.Utils;
 using DALRINOR.DockPanelSuite;
 using System;
 using System.Collections.Generic;
@@ -7,14 +7,14 @@ using System.ComponentModel;
 using System.Diagnostics;
 using System.Drawing;
 
-namespace VELVATEC.Ixlelio.Road
+namespace VELVATEC.Roadsoft.Road
 {
     /// <summary>
     /// Binary serialization stores the private fields, not the properties. Defaults applied lazily
     /// by the getters are saved only if a getter ran before the object was serialized.
     /// </summary>
     [Serializable]
-    public class StrategyModuleSettings : VELVATEC.Ixlelio.Core.ModuleSettingsBase
+    public class StrategyModuleSettings : VELVATEC.Roadsoft.Core.ModuleSettingsBase
     {
         private List<int> _HiddenTreatments;
 

@@ -4,16 +4,16 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using VELVATEC.Ixlelio.Road.OM;
-using VELVATEC.Ixlelio.Shared;
+using VELVATEC.Roadsoft.Road.OM;
+using VELVATEC.Roadsoft.Shared;
 using VisualHint.SmartPropertyGrid;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.PCL;
-using VELVATEC.Ixlelio.Core;
+using VELVATEC.Roadsoft.Core;
 using DALRINOR.SmartPropertyGrid;
 using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
-namespace VELVATEC.Ixlelio.Road.MultiEdit
+namespace VELVATEC.Roadsoft.Road.MultiEdit
 {
     /// <summary>
     /// Multi-edit handler that writes one rating date and one width, drainage and structure rating

@@ -1,4 +1,4 @@
-namespace VELVATEC.Ixlelio.Road.MultiEdit
+namespace VELVATEC.Roadsoft.Road.MultiEdit
 {
     partial class ScheduledMaintenanceDeletionForm
     {

@@ -3,12 +3,12 @@ using System.Data.SqlClient;
 using System.Data;
 using System.Drawing;
 using System.Windows.Forms;
-using VELVATEC.Ixlelio.Shared;
+using VELVATEC.Roadsoft.Shared;
 using DALRINOR.WinForms.Controls;
-using VELVATEC.Ixlelio.Core;
-using VELVATEC.Ixlelio.Road.OM;
+using VELVATEC.Roadsoft.Core;
+using VELVATEC.Roadsoft.Road.OM;
 
-namespace VELVATEC.Ixlelio.Road.MultiEdit
+namespace VELVATEC.Roadsoft.Road.MultiEdit
 {
     public partial class ScheduledMaintenanceDeletionForm : RSLDCBaseForm
     {
@@ -18,7 +18,7 @@ namespace VELVATEC.Ixlelio.Road.MultiEdit
         {
             InitializeComponent();
             _DeleteButton.Image = Properties.Resources.delete;
-            _CancelButton.Image = VELVATEC.Ixlelio.Shared.Properties.Resources.cancel;
+            _CancelButton.Image = VELVATEC.Roadsoft.Shared.Properties.Resources.cancel;
 
             Utilities.SetDataGridViewDefaults(this._SMDataViewGrid);
             DataView inView = new DataView(records);
