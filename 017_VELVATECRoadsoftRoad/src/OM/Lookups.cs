@@ -1,0 +1,342 @@
+using System;
+using System.Diagnostics;
+using DALRINOR.Roadsoft.Shared.PCL;
+using VELVATEC.Roadsoft.Shared.EnhancedLookup;
+
+namespace VELVATEC.Roadsoft.Road.OM
+{
+    /// <summary>
+    /// Holds one lazily created instance of each road lookup; each is loaded on first access and then
+    /// kept until refreshed. The tables are those that the module's SQL and the core's lookup editor
+    /// (LookupManager) name; a lookup whose table no file names raises when it is first read.
+    /// </summary>
+    public partial class Lookups : ILookupManager
+    {
+        private static ILookupManager _Instance;
+        private static DefaultLookup<ACTypeLookupValue> _ACTypeLookup;
+
+        /// <summary>The pavement (asphalt) type values (ROAD_zlk_ACType).</summary>
+        public static DefaultLookup<ACTypeLookupValue> ACTypeLookup
+        { [DebuggerStepThrough] get { return _ACTypeLookup ?? (_ACTypeLookup = new DefaultLookup<ACTypeLookupValue>(ACTypeLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<BaseMaterialLookupValue> _BaseMaterialLookup;
+
+        /// <summary>The base material values (ROAD_zlk_BaseMatl).</summary>
+        public static DefaultLookup<BaseMaterialLookupValue> BaseMaterialLookup
+        { [DebuggerStepThrough] get { return _BaseMaterialLookup ?? (_BaseMaterialLookup = new DefaultLookup<BaseMaterialLookupValue>(BaseMaterialLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<BaseTreatmentLookupValue> _BaseTreatmentLookup;
+
+        /// <summary>The base treatment values (ROAD_zlk_BaseTreat).</summary>
+        public static DefaultLookup<BaseTreatmentLookupValue> BaseTreatmentLookup
+        { [DebuggerStepThrough] get { return _BaseTreatmentLookup ?? (_BaseTreatmentLookup = new DefaultLookup<BaseTreatmentLookupValue>(BaseTreatmentLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<SubBaseMaterialLookupValue> _SubBaseMaterialLookup;
+
+        /// <summary>The subbase material values (ROAD_zlk_SubbaseMatl).</summary>
+        public static DefaultLookup<SubBaseMaterialLookupValue> SubBaseMaterialLookup
+        { [DebuggerStepThrough] get { return _SubBaseMaterialLookup ?? (_SubBaseMaterialLookup = new DefaultLookup<SubBaseMaterialLookupValue>(SubBaseMaterialLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<SubBaseTreatmentLookupValue> _SubBaseTreatmentLookup;
+
+        /// <summary>The subbase treatment values (ROAD_zlk_SubbaseTreat).</summary>
+        public static DefaultLookup<SubBaseTreatmentLookupValue> SubBaseTreatmentLookup
+        { [DebuggerStepThrough] get { return _SubBaseTreatmentLookup ?? (_SubBaseTreatmentLookup = new DefaultLookup<SubBaseTreatmentLookupValue>(SubBaseTreatmentLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<SubgradeTreatmentLookupValue> _SubgradeTreatmentLookup;
+
+        /// <summary>The subgrade treatment values (ROAD_zlk_SubgrdTreat).</summary>
+        public static DefaultLookup<SubgradeTreatmentLookupValue> SubgradeTreatmentLookup
+        { [DebuggerStepThrough] get { return _SubgradeTreatmentLookup ?? (_SubgradeTreatmentLookup = new DefaultLookup<SubgradeTreatmentLookupValue>(SubgradeTreatmentLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<SubgradeSoilSystemLookupValue> _SubgradeSoilSystemLookup;
+
+        /// <summary>The subgrade soil system values (ROAD_zlk_SubgrdSoilSys).</summary>
+        public static DefaultLookup<SubgradeSoilSystemLookupValue> SubgradeSoilSystemLookup
+        { [DebuggerStepThrough] get { return _SubgradeSoilSystemLookup ?? (_SubgradeSoilSystemLookup = new DefaultLookup<SubgradeSoilSystemLookupValue>(SubgradeSoilSystemLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<SurfaceSpecificationLookupValue> _SurfaceSpecificationLookup;
+
+        /// <summary>The surface specification values (ROAD_zlk_SurfSpec).</summary>
+        public static DefaultLookup<SurfaceSpecificationLookupValue> SurfaceSpecificationLookup
+        { [DebuggerStepThrough] get { return _SurfaceSpecificationLookup ?? (_SurfaceSpecificationLookup = new DefaultLookup<SurfaceSpecificationLookupValue>(SurfaceSpecificationLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<ShoulderTypeLookupValue> _ShoulderTypeLookup;
+
+        /// <summary>The shoulder type values (zlkROAD_ShoulderType).</summary>
+        public static DefaultLookup<ShoulderTypeLookupValue> ShoulderTypeLookup
+        { [DebuggerStepThrough] get { return _ShoulderTypeLookup ?? (_ShoulderTypeLookup = new DefaultLookup<ShoulderTypeLookupValue>(ShoulderTypeLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<Generic1LookupValue> _Generic1Lookup;
+
+        /// <summary>The first user-defined inventory field values (zlkROAD_InvGeneric1).</summary>
+        public static DefaultLookup<Generic1LookupValue> Generic1Lookup
+        { [DebuggerStepThrough] get { return _Generic1Lookup ?? (_Generic1Lookup = new DefaultLookup<Generic1LookupValue>(Generic1LookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<Generic2LookupValue> _Generic2Lookup;
+
+        /// <summary>The second user-defined inventory field values (zlkROAD_InvGeneric2).</summary>
+        public static DefaultLookup<Generic2LookupValue> Generic2Lookup
+        { [DebuggerStepThrough] get { return _Generic2Lookup ?? (_Generic2Lookup = new DefaultLookup<Generic2LookupValue>(Generic2LookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<Generic3LookupValue> _Generic3Lookup;
+
+        /// <summary>The third user-defined inventory field values (zlkROAD_InvGeneric3).</summary>
+        public static DefaultLookup<Generic3LookupValue> Generic3Lookup
+        { [DebuggerStepThrough] get { return _Generic3Lookup ?? (_Generic3Lookup = new DefaultLookup<Generic3LookupValue>(Generic3LookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<Generic4LookupValue> _Generic4Lookup;
+
+        /// <summary>The fourth user-defined inventory field values (zlkROAD_InvGeneric4).</summary>
+        public static DefaultLookup<Generic4LookupValue> Generic4Lookup
+        { [DebuggerStepThrough] get { return _Generic4Lookup ?? (_Generic4Lookup = new DefaultLookup<Generic4LookupValue>(Generic4LookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<LegalSystemLookupValue> _LegalSystemLookup;
+
+        /// <summary>The legal system (Act 51) values (zlkROAD_Act51).</summary>
+        public static DefaultLookup<LegalSystemLookupValue> LegalSystemLookup
+        { [DebuggerStepThrough] get { return _LegalSystemLookup ?? (_LegalSystemLookup = new DefaultLookup<LegalSystemLookupValue>(LegalSystemLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        /// <summary>The national highway system values. No file names the table they are read from, so reading them raises.</summary>
+        public static DefaultLookup<NHSLookupValue> NHSLookup
+        { get { throw new NotSupportedException("The table of Lookups.NHSLookup is lost."); } }
+        /// <summary>The restriction type values. No file names the table they are read from, so reading them raises.</summary>
+        public static DefaultLookup<RestrictionTypeLookupValue> RestrictionTypeLookup
+        { get { throw new NotSupportedException("The table of Lookups.RestrictionTypeLookup is lost."); } }
+        /// <summary>The curb and gutter type values. No file names the table they are read from, so reading them raises.</summary>
+        public static DefaultLookup<CurbGutterTypeLookupValue> CurbGutterTypeLookup
+        { get { throw new NotSupportedException("The table of Lookups.CurbGutterTypeLookup is lost."); } }
+        /// <summary>The curb and gutter reveal values. No file names the table they are read from, so reading them raises.</summary>
+        public static DefaultLookup<CurbGutterRevealLookupValue> CurbGutterRevealLookup
+        { get { throw new NotSupportedException("The table of Lookups.CurbGutterRevealLookup is lost."); } }
+        /// <summary>The curb and gutter configuration values. No file names the table they are read from, so reading them raises.</summary>
+        public static DefaultLookup<CurbGutterConfigurationLookupValue> CurbGutterConfigurationLookup
+        { get { throw new NotSupportedException("The table of Lookups.CurbGutterConfigurationLookup is lost."); } }
+        /// <summary>Created on first read; no locking, as in the other modules' lookups.</summary>
+        public static ILookupManager Instance
+        { get { return _Instance ?? (_Instance = new Lookups()); } }
+
+        public RoadsoftModuleType ModuleType { get { return RoadsoftModuleType.Road; } }
+
+        public String Name { get { return "Road"; } }
+
+        /// <summary>The values of the lookup whose value type is given; other types are not handled.</summary>
+        public Object[] FindValuesByType(Type type)
+        {
+            if (type == typeof(ACTypeLookupValue))
+                return ACTypeLookup.ToArray();
+            else if (type == typeof(BaseMaterialLookupValue))
+                return BaseMaterialLookup.ToArray();
+            else if (type == typeof(BaseTreatmentLookupValue))
+                return BaseTreatmentLookup.ToArray();
+            else if (type == typeof(SubBaseMaterialLookupValue))
+                return SubBaseMaterialLookup.ToArray();
+            else if (type == typeof(SubBaseTreatmentLookupValue))
+                return SubBaseTreatmentLookup.ToArray();
+            else if (type == typeof(SubgradeTreatmentLookupValue))
+                return SubgradeTreatmentLookup.ToArray();
+            else if (type == typeof(SubgradeSoilSystemLookupValue))
+                return SubgradeSoilSystemLookup.ToArray();
+            else if (type == typeof(SurfaceSpecificationLookupValue))
+                return SurfaceSpecificationLookup.ToArray();
+            else if (type == typeof(ShoulderTypeLookupValue))
+                return ShoulderTypeLookup.ToArray();
+            else if (type == typeof(Generic1LookupValue))
+                return Generic1Lookup.ToArray();
+            else if (type == typeof(Generic2LookupValue))
+                return Generic2Lookup.ToArray();
+            else if (type == typeof(Generic3LookupValue))
+                return Generic3Lookup.ToArray();
+            else if (type == typeof(Generic4LookupValue))
+                return Generic4Lookup.ToArray();
+            else if (type == typeof(LegalSystemLookupValue))
+                return LegalSystemLookup.ToArray();
+            else throw new NotImplementedException();
+        }
+
+        /// <summary>Refreshes only the lookups that have already been loaded.</summary>
+        public static void RefreshLookups()
+        {
+            _ACTypeLookup?.Refresh();
+            _BaseMaterialLookup?.Refresh();
+            _BaseTreatmentLookup?.Refresh();
+            _SubBaseMaterialLookup?.Refresh();
+            _SubBaseTreatmentLookup?.Refresh();
+            _SubgradeTreatmentLookup?.Refresh();
+            _SubgradeSoilSystemLookup?.Refresh();
+            _SurfaceSpecificationLookup?.Refresh();
+            _ShoulderTypeLookup?.Refresh();
+            _Generic1Lookup?.Refresh();
+            _Generic2Lookup?.Refresh();
+            _Generic3Lookup?.Refresh();
+            _Generic4Lookup?.Refresh();
+            _LegalSystemLookup?.Refresh();
+        }
+    }
+
+    /// <summary>One pavement (asphalt) type value of ROAD_zlk_ACType.</summary>
+    public class ACTypeLookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "ROAD_zlk_ACType";
+
+        public ACTypeLookupValue() { }
+        public ACTypeLookupValue(int id, string desc) : base(id, desc) { }
+        public ACTypeLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One base material value of ROAD_zlk_BaseMatl.</summary>
+    public class BaseMaterialLookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "ROAD_zlk_BaseMatl";
+
+        public BaseMaterialLookupValue() { }
+        public BaseMaterialLookupValue(int id, string desc) : base(id, desc) { }
+        public BaseMaterialLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One base treatment value of ROAD_zlk_BaseTreat.</summary>
+    public class BaseTreatmentLookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "ROAD_zlk_BaseTreat";
+
+        public BaseTreatmentLookupValue() { }
+        public BaseTreatmentLookupValue(int id, string desc) : base(id, desc) { }
+        public BaseTreatmentLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One subbase material value of ROAD_zlk_SubbaseMatl.</summary>
+    public class SubBaseMaterialLookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "ROAD_zlk_SubbaseMatl";
+
+        public SubBaseMaterialLookupValue() { }
+        public SubBaseMaterialLookupValue(int id, string desc) : base(id, desc) { }
+        public SubBaseMaterialLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One subbase treatment value of ROAD_zlk_SubbaseTreat.</summary>
+    public class SubBaseTreatmentLookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "ROAD_zlk_SubbaseTreat";
+
+        public SubBaseTreatmentLookupValue() { }
+        public SubBaseTreatmentLookupValue(int id, string desc) : base(id, desc) { }
+        public SubBaseTreatmentLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One subgrade treatment value of ROAD_zlk_SubgrdTreat.</summary>
+    public class SubgradeTreatmentLookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "ROAD_zlk_SubgrdTreat";
+
+        public SubgradeTreatmentLookupValue() { }
+        public SubgradeTreatmentLookupValue(int id, string desc) : base(id, desc) { }
+        public SubgradeTreatmentLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One subgrade soil system value of ROAD_zlk_SubgrdSoilSys.</summary>
+    public class SubgradeSoilSystemLookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "ROAD_zlk_SubgrdSoilSys";
+
+        public SubgradeSoilSystemLookupValue() { }
+        public SubgradeSoilSystemLookupValue(int id, string desc) : base(id, desc) { }
+        public SubgradeSoilSystemLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One surface specification value of ROAD_zlk_SurfSpec.</summary>
+    public class SurfaceSpecificationLookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "ROAD_zlk_SurfSpec";
+
+        public SurfaceSpecificationLookupValue() { }
+        public SurfaceSpecificationLookupValue(int id, string desc) : base(id, desc) { }
+        public SurfaceSpecificationLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One shoulder type value of zlkROAD_ShoulderType.</summary>
+    public class ShoulderTypeLookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "zlkROAD_ShoulderType";
+
+        public ShoulderTypeLookupValue() { }
+        public ShoulderTypeLookupValue(int id, string desc) : base(id, desc) { }
+        public ShoulderTypeLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One first user-defined inventory field value of zlkROAD_InvGeneric1.</summary>
+    public class Generic1LookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "zlkROAD_InvGeneric1";
+
+        public Generic1LookupValue() { }
+        public Generic1LookupValue(int id, string desc) : base(id, desc) { }
+        public Generic1LookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One second user-defined inventory field value of zlkROAD_InvGeneric2.</summary>
+    public class Generic2LookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "zlkROAD_InvGeneric2";
+
+        public Generic2LookupValue() { }
+        public Generic2LookupValue(int id, string desc) : base(id, desc) { }
+        public Generic2LookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One third user-defined inventory field value of zlkROAD_InvGeneric3.</summary>
+    public class Generic3LookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "zlkROAD_InvGeneric3";
+
+        public Generic3LookupValue() { }
+        public Generic3LookupValue(int id, string desc) : base(id, desc) { }
+        public Generic3LookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One fourth user-defined inventory field value of zlkROAD_InvGeneric4.</summary>
+    public class Generic4LookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "zlkROAD_InvGeneric4";
+
+        public Generic4LookupValue() { }
+        public Generic4LookupValue(int id, string desc) : base(id, desc) { }
+        public Generic4LookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One legal system (Act 51) value of zlkROAD_Act51.</summary>
+    public class LegalSystemLookupValue : DefaultLookupValue
+    {
+        public const string TABLE = "zlkROAD_Act51";
+
+        public LegalSystemLookupValue() { }
+        public LegalSystemLookupValue(int id, string desc) : base(id, desc) { }
+        public LegalSystemLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One national highway system value.</summary>
+    public class NHSLookupValue : DefaultLookupValue
+    {
+        public NHSLookupValue() { }
+        public NHSLookupValue(int id, string desc) : base(id, desc) { }
+        public NHSLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One restriction type value.</summary>
+    public class RestrictionTypeLookupValue : DefaultLookupValue
+    {
+        public RestrictionTypeLookupValue() { }
+        public RestrictionTypeLookupValue(int id, string desc) : base(id, desc) { }
+        public RestrictionTypeLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One curb and gutter type value.</summary>
+    public class CurbGutterTypeLookupValue : DefaultLookupValue
+    {
+        public CurbGutterTypeLookupValue() { }
+        public CurbGutterTypeLookupValue(int id, string desc) : base(id, desc) { }
+        public CurbGutterTypeLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One curb and gutter reveal value.</summary>
+    public class CurbGutterRevealLookupValue : DefaultLookupValue
+    {
+        public CurbGutterRevealLookupValue() { }
+        public CurbGutterRevealLookupValue(int id, string desc) : base(id, desc) { }
+        public CurbGutterRevealLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+
+    /// <summary>One curb and gutter configuration value.</summary>
+    public class CurbGutterConfigurationLookupValue : DefaultLookupValue
+    {
+        public CurbGutterConfigurationLookupValue() { }
+        public CurbGutterConfigurationLookupValue(int id, string desc) : base(id, desc) { }
+        public CurbGutterConfigurationLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+    }
+}
