@@ -5,6 +5,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 	/// </summary>
 	public enum FWJurisdictionType : int {
 		State = 0,
+		OS = 40, Psp = 41, Ssp = 42, CountyReg = 43, Federal = 44, // named by 017's SmallSegmentToolForm; no file shows the values: chosen (free)
 		PlanningRegion = 1,
 		JALLETECRegion = 2,
 		TSCRegion = 3,
