@@ -1888,7 +1888,7 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
         /// </summary>
         /// <param name="uid"></param>
         /// <returns></returns>
-        public int GetIDForUID(int uid)
+        public override int GetIDForUID(int uid)
         {
             // Throws if the UID has no row, because Rows[0] is read directly.
             return int.Parse(GetIDsForUIDs(new[] { uid }).Rows[0][0].ToString());

@@ -27,7 +27,7 @@ namespace VELVATEC.Roadsoft.Core {
     ProgId("VELVATEC.Roadsoft.Core.RSMapLayer"),
     ClassInterface(ClassInterfaceType.None),
     Guid("A41BA758-7619-46b7-98C3-98DDE08DDC9F")]
-    public abstract class RSMapLayer : MapLayer, IRSMapLayer, IDisposable {
+    public abstract partial class RSMapLayer : MapLayer, IRSMapLayer, IDisposable {
 
         /// <summary>
         /// An ID meaning the layer has no database row; Load is skipped for it.

@@ -21,6 +21,8 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common;
 using VELVATEC.Roadsoft.Road.OM;
 using System.Threading;
+using Label = System.Windows.Forms.Label;
+using PRDetails = VELVATEC.Roadsoft.Shared.OM.PRDetails;
 #endregion
 
 namespace VELVATEC.Roadsoft.Road
