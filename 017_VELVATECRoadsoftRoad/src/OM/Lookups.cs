@@ -98,6 +98,12 @@ namespace VELVATEC.Roadsoft.Road.OM
         /// <summary>The curb and gutter configuration values. No file names the table they are read from, so reading them raises.</summary>
         public static DefaultLookup<CurbGutterConfigurationLookupValue> CurbGutterConfigurationLookup
         { get { throw new NotSupportedException("The table of Lookups.CurbGutterConfigurationLookup is lost."); } }
+        private static SurfaceSubTypeLookup _SurfaceSubTypeLookup;
+
+        /// <summary>The surface subtypes (ROAD_zlk_SurfaceSubType).</summary>
+        public static SurfaceSubTypeLookup SurfaceSubTypeLookup
+        { [DebuggerStepThrough] get { return _SurfaceSubTypeLookup ?? (_SurfaceSubTypeLookup = new SurfaceSubTypeLookup()); } }
+
         /// <summary>Created on first read; no locking, as in the other modules' lookups.</summary>
         public static ILookupManager Instance
         { get { return _Instance ?? (_Instance = new Lookups()); } }
@@ -144,6 +150,7 @@ namespace VELVATEC.Roadsoft.Road.OM
         public static void RefreshLookups()
         {
             _ACTypeLookup?.Refresh();
+            _SurfaceSubTypeLookup?.Refresh();
             _BaseMaterialLookup?.Refresh();
             _BaseTreatmentLookup?.Refresh();
             _SubBaseMaterialLookup?.Refresh();
