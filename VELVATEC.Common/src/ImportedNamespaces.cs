@@ -307,3 +307,13 @@ namespace VELVATEC.Common.DatabaseHelpers
     {
     }
 }
+
+namespace VELVATEC.Constants
+{
+    /// <summary>
+    /// The namespace of the constants that the road module's RoutineMaintenanceKindForm (017) imports; none of its members is called yet.
+    /// </summary>
+    public static class ConstantsNamespace
+    {
+    }
+}

@@ -3,7 +3,7 @@ using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
 using DALRINOR.Common.Extensions.PCL;
-using VELVATEC.Roadsoft.Road.OM.RoutineMaintenance;
+using static VELVATEC.Roadsoft.Road.OM.RoutineMaintenance;
 using VELVATEC.Roadsoft.Shared;
 using VisualHint.SmartPropertyGrid;
 

@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Linq;
 
 namespace VELVATEC.Roadsoft.Road.OM
@@ -8,7 +9,7 @@ namespace VELVATEC.Roadsoft.Road.OM
     /// A routine maintenance job: its kind, place, dates, funding, status and costs, and the
     /// segments it was done on. Loaded and stored through <see cref="DAL.OMDAL"/>.
     /// </summary>
-    public class RoutineMaintenance
+    public class RoutineMaintenance : INotifyPropertyChanged
     {
         public enum StatusId
         {
@@ -20,6 +21,11 @@ namespace VELVATEC.Roadsoft.Road.OM
         /// <summary>A kind of routine maintenance activity.</summary>
         public class KindInformation
         {
+            /// <summary>A kind that is not in the database yet (ID -1).</summary>
+            public KindInformation() : this(-1, string.Empty, string.Empty)
+            {
+            }
+
             public KindInformation(int id, string name, string description)
             {
                 ID = id;
@@ -36,6 +42,14 @@ namespace VELVATEC.Roadsoft.Road.OM
                 return Name;
             }
 
+            /// <summary>Takes the ID, name and description of the other kind.</summary>
+            public void Copy(KindInformation other)
+            {
+                ID = other.ID;
+                Name = other.Name;
+                Description = other.Description;
+            }
+
             public static IEnumerable<KindInformation> GetAllKinds()
             {
                 return DAL.OMDAL.RoutineMaintenance.GetAllKinds();
@@ -44,6 +58,17 @@ namespace VELVATEC.Roadsoft.Road.OM
             public static KindInformation GetKindByID(int id)
             {
                 return DAL.OMDAL.RoutineMaintenance.GetKindByID(id);
+            }
+
+            /// <summary>Stores the kind (a new one is added).</summary>
+            public void Save()
+            {
+                DAL.OMDAL.RoutineMaintenance.Store(this);
+            }
+
+            public static void Delete(KindInformation kind)
+            {
+                DAL.OMDAL.RoutineMaintenance.Delete(kind);
             }
         }
 
@@ -98,17 +123,31 @@ namespace VELVATEC.Roadsoft.Road.OM
             Memo = memo;
         }
 
-        public int ID { get; set; }
-        public KindInformation Kind { get; set; }
-        public string Location { get; set; }
-        public string Description { get; set; }
-        public DateTime StartDate { get; set; }
-        public DateTime FinishDate { get; set; }
-        public string SourceFund { get; set; }
-        public StatusId Status { get; set; }
-        public long EstimatedCosts { get; set; }
-        public long TotalCosts { get; set; }
-        public string Memo { get; set; }
+        private int _ID;
+        private KindInformation _Kind;
+        private string _Location;
+        private string _Description;
+        private DateTime _StartDate;
+        private DateTime _FinishDate;
+        private string _SourceFund;
+        private StatusId _Status;
+        private long _EstimatedCosts;
+        private long _TotalCosts;
+        private string _Memo;
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public int ID { get { return _ID; } set { Set(ref _ID, value, nameof(ID)); } }
+        public KindInformation Kind { get { return _Kind; } set { Set(ref _Kind, value, nameof(Kind)); } }
+        public string Location { get { return _Location; } set { Set(ref _Location, value, nameof(Location)); } }
+        public string Description { get { return _Description; } set { Set(ref _Description, value, nameof(Description)); } }
+        public DateTime StartDate { get { return _StartDate; } set { Set(ref _StartDate, value, nameof(StartDate)); } }
+        public DateTime FinishDate { get { return _FinishDate; } set { Set(ref _FinishDate, value, nameof(FinishDate)); } }
+        public string SourceFund { get { return _SourceFund; } set { Set(ref _SourceFund, value, nameof(SourceFund)); } }
+        public StatusId Status { get { return _Status; } set { Set(ref _Status, value, nameof(Status)); } }
+        public long EstimatedCosts { get { return _EstimatedCosts; } set { Set(ref _EstimatedCosts, value, nameof(EstimatedCosts)); } }
+        public long TotalCosts { get { return _TotalCosts; } set { Set(ref _TotalCosts, value, nameof(TotalCosts)); } }
+        public string Memo { get { return _Memo; } set { Set(ref _Memo, value, nameof(Memo)); } }
 
         /// <summary>The job's segments, read from the database on first use; none for an unsaved job.</summary>
         public List<Segment> Segments
@@ -124,6 +163,11 @@ namespace VELVATEC.Roadsoft.Road.OM
         public static RoutineMaintenance LoadByID(int id)
         {
             return DAL.OMDAL.RoutineMaintenance.LoadByID(id);
+        }
+
+        public static IEnumerable<RoutineMaintenance> GetAllRoutineMaintenance()
+        {
+            return DAL.OMDAL.RoutineMaintenance.GetAllRoutineMaintenance();
         }
 
         public static IEnumerable<RoutineMaintenance> GetAllRoutineMaintenance(Segment segment)
@@ -162,6 +206,14 @@ namespace VELVATEC.Roadsoft.Road.OM
         public static void DeleteFromDatabase(RoutineMaintenance routineMaintenance)
         {
             DAL.OMDAL.RoutineMaintenance.DeleteFromDatabase(routineMaintenance);
+        }
+
+        private void Set<T>(ref T field, T value, string propertyName)
+        {
+            if (EqualityComparer<T>.Default.Equals(field, value))
+                return;
+            field = value;
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
         }
     }
 
