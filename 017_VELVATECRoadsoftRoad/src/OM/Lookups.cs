@@ -98,6 +98,10 @@ namespace VELVATEC.Roadsoft.Road.OM
         /// <summary>The curb and gutter configuration values. No file names the table they are read from, so reading them raises.</summary>
         public static DefaultLookup<CurbGutterConfigurationLookupValue> CurbGutterConfigurationLookup
         { get { throw new NotSupportedException("The table of Lookups.CurbGutterConfigurationLookup is lost."); } }
+        /// <summary>The national function classes: the shared lookup.</summary>
+        public static NFCLookup NFCLookup
+        { [DebuggerStepThrough] get { return VELVATEC.Roadsoft.Shared.SharedLookups.NFCLookup; } }
+
         private static SurfaceSubTypeLookup _SurfaceSubTypeLookup;
 
         /// <summary>The surface subtypes (ROAD_zlk_SurfaceSubType).</summary>
