@@ -102,6 +102,12 @@ namespace VELVATEC.Roadsoft.Road.OM
         public static NFCLookup NFCLookup
         { [DebuggerStepThrough] get { return VELVATEC.Roadsoft.Shared.SharedLookups.NFCLookup; } }
 
+        private static SurfaceTypeLookup _SurfaceTypeLookup;
+
+        /// <summary>The surface types (zlkROAD_SurfaceType).</summary>
+        public static SurfaceTypeLookup SurfaceTypeLookup
+        { [DebuggerStepThrough] get { return _SurfaceTypeLookup ?? (_SurfaceTypeLookup = new SurfaceTypeLookup()); } }
+
         private static SurfaceSubTypeLookup _SurfaceSubTypeLookup;
 
         /// <summary>The surface subtypes (ROAD_zlk_SurfaceSubType).</summary>
@@ -155,6 +161,7 @@ namespace VELVATEC.Roadsoft.Road.OM
         {
             _ACTypeLookup?.Refresh();
             _SurfaceSubTypeLookup?.Refresh();
+            _SurfaceTypeLookup?.Refresh();
             _BaseMaterialLookup?.Refresh();
             _BaseTreatmentLookup?.Refresh();
             _SubBaseMaterialLookup?.Refresh();

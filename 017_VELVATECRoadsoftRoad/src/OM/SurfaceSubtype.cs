@@ -137,6 +137,39 @@ namespace VELVATEC.Roadsoft.Road.OM
         }
     }
 
+    /// <summary>A surface type of zlkROAD_SurfaceType.</summary>
+    public class SurfaceTypeLookupValue : EnhancedLookupValue
+    {
+        /// <summary>The surface type of code 0, which stands for "no surface type" (its code is chosen).</summary>
+        public static readonly SurfaceTypeLookupValue UndefinedValue = new SurfaceTypeLookupValue { ID = 0, Description = "Undefined", Abbreviation = "Undefined" };
+
+        public override string ToString()
+        {
+            return Description;
+        }
+    }
+
+    /// <summary>The surface types of zlkROAD_SurfaceType.</summary>
+    public class SurfaceTypeLookup : Lookup<SurfaceTypeLookupValue>
+    {
+        public SurfaceTypeLookup()
+            : base("SELECT * FROM [dbo].[zlkROAD_SurfaceType]", DALRINOR.Roadsoft.Shared.PCL.SharedDAL.OM.ConnectionProvider)
+        {
+        }
+
+        /// <summary>The subtypes of the given surface type that are not archived.</summary>
+        public List<SurfaceSubtype> GetFilteredListExcludeArchived(int surfaceTypeID)
+        {
+            var list = new List<SurfaceSubtype>();
+            foreach (SurfaceSubtype subtype in Lookups.SurfaceSubTypeLookup)
+            {
+                if (subtype.SurfTypeID == surfaceTypeID && !subtype.Archive)
+                    list.Add(subtype);
+            }
+            return list;
+        }
+    }
+
     public interface ISurfaceSubtypeDAL
     {
         SurfaceSubtype Insert(SurfaceSubtype surfaceSubtype);
