@@ -3,7 +3,7 @@ namespace VisualHint.SmartPropertyGrid
 {
     public partial class PropertyGrid
     {
-        public enum DisableModes { None }
+        public enum DisableModes { None, ValueColumn }
 
         public DisableModes DisableMode { get; set; }
 
