@@ -28,6 +28,12 @@ namespace VELVATEC.Roadsoft.Road.OM
         /// <summary>ID a rating takes once it is deleted from the database.</summary>
         public const int DELETED_RATING = -1;
 
+        /// <summary>Whether the surface subtype is a paved one: it is rated as pavement.</summary>
+        public static bool IsPaved(SurfaceSubtype subtype)
+        {
+            return subtype != null && subtype.RatingTypeValue == SurfaceSubtype.RatingType.Pavement;
+        }
+
         private int _ID = NEW_ID;
         private int _SegmentID;
         private DateTime _Date = DateTime.Today;
