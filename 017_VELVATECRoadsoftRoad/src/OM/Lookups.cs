@@ -102,6 +102,17 @@ namespace VELVATEC.Roadsoft.Road.OM
         public static NFCLookup NFCLookup
         { [DebuggerStepThrough] get { return VELVATEC.Roadsoft.Shared.SharedLookups.NFCLookup; } }
 
+        private static CityTownshipOwnershipLookup _CityTownshipOwnershipLookup;
+        private static CityTownshipLookup _CityTownshipLookup;
+
+        /// <summary>The road owners (zlkROAD_Ownership).</summary>
+        public static CityTownshipOwnershipLookup CityTownshipOwnershipLookup
+        { [DebuggerStepThrough] get { return _CityTownshipOwnershipLookup ?? (_CityTownshipOwnershipLookup = new CityTownshipOwnershipLookup()); } }
+
+        /// <summary>The cities and townships (zlkFW_FIPS).</summary>
+        public static CityTownshipLookup CityTownshipLookup
+        { [DebuggerStepThrough] get { return _CityTownshipLookup ?? (_CityTownshipLookup = new CityTownshipLookup()); } }
+
         private static SurfaceTypeLookup _SurfaceTypeLookup;
 
         /// <summary>The surface types (zlkROAD_SurfaceType).</summary>
@@ -162,6 +173,8 @@ namespace VELVATEC.Roadsoft.Road.OM
             _ACTypeLookup?.Refresh();
             _SurfaceSubTypeLookup?.Refresh();
             _SurfaceTypeLookup?.Refresh();
+            _CityTownshipOwnershipLookup?.Refresh();
+            _CityTownshipLookup?.Refresh();
             _BaseMaterialLookup?.Refresh();
             _BaseTreatmentLookup?.Refresh();
             _SubBaseMaterialLookup?.Refresh();
