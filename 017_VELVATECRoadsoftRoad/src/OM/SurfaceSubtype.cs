@@ -47,7 +47,7 @@ namespace VELVATEC.Roadsoft.Road.OM
             CurveID = curveID;
             Curve = curve;
             Archive = archive;
-            MireSurfaceType = mireSurfaceType;
+            MireSurfaceType = (MIRESurfaceType)mireSurfaceType;
         }
 
         /// <summary>The code of the subtype's surface type.</summary>
@@ -63,7 +63,7 @@ namespace VELVATEC.Roadsoft.Road.OM
         public string Curve { get; set; }
         public bool Archive { get; set; }
         /// <summary>The code of the subtype's Model Inventory of Roadway Elements (MIRE) surface type.</summary>
-        public byte MireSurfaceType { get; set; }
+        public MIRESurfaceType MireSurfaceType { get; set; }
 
         /// <summary>The subtype with the given ID, or null when there is none.</summary>
         public static SurfaceSubtype LoadFromID(int subtypeID)
@@ -124,7 +124,7 @@ namespace VELVATEC.Roadsoft.Road.OM
                     if (Has(row, "DefRSWidth")) value.DefaultRightShoulderWidth = System.Convert.ToDecimal(row["DefRSWidth"]);
                     if (Has(row, "CurveID")) value.CurveID = System.Convert.ToInt16(row["CurveID"]);
                     if (Has(row, "Archive")) value.Archive = System.Convert.ToBoolean(row["Archive"]);
-                    if (Has(row, "MIRESurfaceType")) value.MireSurfaceType = System.Convert.ToByte(row["MIRESurfaceType"]);
+                    if (Has(row, "MIRESurfaceType")) value.MireSurfaceType = (MIRESurfaceType)System.Convert.ToByte(row["MIRESurfaceType"]);
                     values.Add(value);
                 }
             }
@@ -135,6 +135,14 @@ namespace VELVATEC.Roadsoft.Road.OM
         {
             return row.Table.Columns.Contains(column) && row[column] != DBNull.Value;
         }
+    }
+
+    /// <summary>
+    /// A Model Inventory of Roadway Elements (MIRE) surface type (the codes of zlkROAD_MIRESurfaceType).
+    /// No file names the codes, so the type holds none by name; a value is the stored code.
+    /// </summary>
+    public enum MIRESurfaceType : byte
+    {
     }
 
     /// <summary>A surface type of zlkROAD_SurfaceType.</summary>
