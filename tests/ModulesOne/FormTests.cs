@@ -25,6 +25,7 @@ namespace Tests.ModulesOne
 			public IIBRPresetDAL IBRPreset => null;
 			public IADTDAL ADT => null;
 			public ILDCRatingDAL LDCRating => null;
+			public ISurfaceSubtypeDAL SurfaceSubtype => null;
 			public VELVATEC.Roadsoft.Road.OM.Curve Load(short curveID) => null;
 			public void Delete(short curveID) { }
 			public void Save(VELVATEC.Roadsoft.Road.OM.Curve curve) { }
