@@ -7,6 +7,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		State = 0,
 		// Chosen: the map's "all of the state" framework, taken as the State framework.
 		AllWI = State,
+		OS = 40, Psp = 41, Ssp = 42, CountyReg = 43, Federal = 44, // named by 017's SmallSegmentToolForm; no file shows the values: chosen (free)
 		PlanningRegion = 1,
 		JALLETECRegion = 2,
 		TSCRegion = 3,
