@@ -31,7 +31,7 @@ namespace VELVATEC.Roadsoft.Core
 
         #region Nested Classes and Enums
 
-        public enum QueryType { Inline, StoredProc }
+        public enum QueryType { Inline, StoredProc, INLINE = Inline, Location = Inline, HomeSearch = Inline, FromInlineSQL = Inline, Selection = Inline, SQL = Inline, Sql = Inline, InlineSQL = Inline, InlineSQLStatement = Inline, Table = Inline, Search = Inline }
         public enum SearchOption {Contains, ExactMatch, StartsWith } 
         #endregion
 

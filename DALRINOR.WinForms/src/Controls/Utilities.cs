@@ -65,7 +65,7 @@ namespace DALRINOR.WinForms.Controls
         }
 
         /// <summary>The [Display(Name)] or [DisplayName] of the object's property, else the property's name.</summary>
-        public static string GetDisplayAttribute(object obj, string propertyName)
+        public static string GetDisplayAttribute(this object obj, string propertyName)
         {
             var property = obj?.GetType().GetProperty(propertyName);
             if (property == null)
@@ -79,7 +79,7 @@ namespace DALRINOR.WinForms.Controls
         }
 
         /// <summary>The [Description] or [Display(Description)] of the object's property, else "".</summary>
-        public static string GetDescriptionAttribute(object obj, string propertyName)
+        public static string GetDescriptionAttribute(this object obj, string propertyName)
         {
             var property = obj?.GetType().GetProperty(propertyName);
             if (property == null)

@@ -6,5 +6,6 @@ namespace VELVATEC.Roadsoft
     /// </summary>
     public enum CulvertChannelWaterwayRatings : short
     {
+        Unknown = 0, // code chosen, no file shows it: the driveway DAL writes 0 where no culvert condition is set
     }
 }
