@@ -4,6 +4,8 @@ using System;
 using System.Collections.Generic;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
+using VELVATEC.Roadsoft.Shared.OM;
+using DALRINOR.Roadsoft.Shared.PCL;
 
 namespace VELVATEC.Roadsoft.Driveway
 {

@@ -17,7 +17,7 @@ using VELVATEC.Tatuk;
 using VELVATEC.Roadsoft.Shared.Properties;
 using VELVATEC.Roadsoft.Shared.OM;
 
-namespace VELVATEC.Ixlelio.Core
+namespace VELVATEC.Roadsoft.Core
 {
   public class PointTraveler : UserControl
   {
