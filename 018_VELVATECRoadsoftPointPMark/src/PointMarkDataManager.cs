@@ -23,8 +23,8 @@ using VELVATEC.Common.DB.DALUtils;
 
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.PointPMark.OM;
-using VELVATEC.Roadsoft.PointPMark.OM.DAL;
 using VELVATEC.Roadsoft.Shared.OM;
+using View = VELVATEC.Roadsoft.Core.View;
 
 
 namespace VELVATEC.Roadsoft.PointPMark

@@ -99,6 +99,12 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
             DAL.OMDAL.PointMark.Save(this);
         }
 
+        /// <summary>Removes the point marking and its custom field values.</summary>
+        public void Delete()
+        {
+            DAL.OMDAL.PointMarkLocation.Delete(_ID);
+        }
+
         public int ID { get { return _ID; } set { SetField(ref _ID, value, nameof(ID)); } }
         public decimal AreaOfMaterial { get { return _AreaOfMaterial; } set { SetField(ref _AreaOfMaterial, value, nameof(AreaOfMaterial)); } }
         public bool BlackContrast { get { return _BlackContrast; } set { SetField(ref _BlackContrast, value, nameof(BlackContrast)); } }
