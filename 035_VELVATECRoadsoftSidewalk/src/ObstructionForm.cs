@@ -11,6 +11,7 @@ using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VisualHint.SmartPropertyGrid;
 using static VELVATEC.Roadsoft.Core.CoreUtils;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 
 namespace VELVATEC.Roadsoft.Sidewalk {
 	/// <summary>

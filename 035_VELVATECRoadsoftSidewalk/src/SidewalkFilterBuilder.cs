@@ -8,6 +8,7 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Sidewalk.OM.PCL;
+using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Core.Filter;
 

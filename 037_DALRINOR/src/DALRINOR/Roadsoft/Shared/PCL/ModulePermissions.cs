@@ -25,6 +25,11 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         [Description("Read-only access")]
         ReadOnly = Read,
         [Description("Read/Write access")]
-        Full = ReadWrite
+        Full = ReadWrite,
+        /// <summary>More names the module screens give the levels.</summary>
+        NoAccess = None,
+        ModuleRead = Read,
+        Admin = ReadWrite,
+        writable = ReadWrite
     }
 }
