@@ -22,6 +22,7 @@ using DALRINOR.Winforms.Drawing;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Roadsoft.Sidewalk.OM.PCL;
 using VELVATEC.Common.DB.DALUtils;
+using ReportInfo = VELVATEC.Roadsoft.Core.Reports.ReportInfo;
 
 
 namespace VELVATEC.Roadsoft.Sidewalk
