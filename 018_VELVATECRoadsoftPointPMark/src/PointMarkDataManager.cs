@@ -23,6 +23,7 @@ using VELVATEC.Common.DB.DALUtils;
 
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.PointPMark.OM;
+using static VELVATEC.Roadsoft.PointPMark.OM.DAL;
 using VELVATEC.Roadsoft.Shared.OM;
 using View = VELVATEC.Roadsoft.Core.View;
 

@@ -132,5 +132,17 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
         public MaterialLookupValue Material { get { return _Material; } set { SetField(ref _Material, value, nameof(Material)); } }
         public int PRNo { get { return _PRNo; } set { SetField(ref _PRNo, value, nameof(PRNo)); } }
         public int UID { get { return _UID; } set { SetField(ref _UID, value, nameof(UID)); } }
+
+        /// <summary>The lateral offset as text; text that is no number leaves the offset unchanged.</summary>
+        public string LateralOffsetString { get { return LateralOffset.ToString(); } set { decimal temp; if (decimal.TryParse(value, out temp)) LateralOffset = temp; } }
+
+        /// <summary>The material thickness as text; text that is no number leaves the thickness unchanged.</summary>
+        public string MaterialThicknessString { get { return MaterialThickness.ToString(); } set { decimal temp; if (decimal.TryParse(value, out temp)) MaterialThickness = temp; } }
+
+        /// <summary>The length as text; text that is no number leaves the length unchanged.</summary>
+        public string LengthString { get { return Length.ToString(); } set { decimal temp; if (decimal.TryParse(value, out temp)) Length = temp; } }
+
+        /// <summary>The width as text; text that is no number leaves the width unchanged.</summary>
+        public string WidthString { get { return Width.ToString(); } set { decimal temp; if (decimal.TryParse(value, out temp)) Width = temp; } }
     }
 }
