@@ -1,6 +1,7 @@
 using System.Data;
 using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Roadsoft.Shared.PCL;
+using VELVATEC.Roadsoft.Shared.OM;
 
 namespace VELVATEC.Roadsoft.Driveway.OM
 {
@@ -40,6 +41,7 @@ namespace VELVATEC.Roadsoft.Driveway.OM
 
         /// <summary>The culvert under the driveway; null for a new driveway without one.</summary>
         public Culvert culvert;
+        public DrivewayCustomFieldsAddOn CustomFields { get; set; }
 
         /// <summary>Reads the driveway with this ID, its location and its culvert.</summary>
         public Driveway(int id)
@@ -94,14 +96,14 @@ namespace VELVATEC.Roadsoft.Driveway.OM
         }
 
         /// <summary>A new driveway at a route location, not yet saved (ID 0).</summary>
-        public Driveway(int prno, decimal milepoint, decimal referenceMiles, int ptID, int fwSegID, short rsSide, bool isGPS, decimal latitude, decimal longitude)
+        public Driveway(int prno, decimal milepoint, decimal referenceMiles, string ptID, int fwSegID, short rsSide, bool isGPS, decimal latitude, decimal longitude)
         {
             PRNo = prno;
             Milepoint = milepoint;
             ReferenceMiles = referenceMiles;
             PtID = ptID;
             FrameworkSegmentID = fwSegID;
-            RSside = rsSide;
+            RSside = (SideOfStreetOffset)rsSide;
             IsGPS = isGPS;
             Latitude = latitude;
             Longitude = longitude;

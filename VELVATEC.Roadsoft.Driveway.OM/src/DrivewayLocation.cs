@@ -4,6 +4,7 @@ using System.ComponentModel;
 using System.Data;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
+using VELVATEC.Roadsoft.Shared.OM;
 
 namespace VELVATEC.Roadsoft.Driveway.OM
 {
@@ -20,13 +21,13 @@ namespace VELVATEC.Roadsoft.Driveway.OM
         private PR _PR;
         private decimal _Milepoint;
         private decimal _ReferenceMiles;
-        private int _PtID;
+        private string _PtID;
         private int _FrameworkSegmentID;
         private string _IntersectionName;
         private bool _IsGPS;
         private decimal _Latitude;
         private decimal _Longitude;
-        private short _RSside;
+        private SideOfStreetOffset _RSside;
         private string _Address;
         private string _Description;
         private string _ControlSection;
@@ -53,12 +54,12 @@ namespace VELVATEC.Roadsoft.Driveway.OM
                     _Milepoint = row["MP"].ToValueOrDefault<decimal>();
                     _UID = row["UID"].ToValueOrDefault<int>();
                     _ReferenceMiles = row["RefMiles"].ToValueOrDefault<decimal>();
-                    _PtID = row["PtID"].ToValueOrDefault<int>();
+                    _PtID = row["PtID"].ToValueOrDefault<string>();
                     _IntersectionName = row["IntName"].ToValueOrDefault<string>();
                     _IsGPS = row["bGPS"].ToValueOrDefault<bool>();
                     _Longitude = row["Longitude"].ToValueOrDefault<decimal>();
                     _Latitude = row["Latitude"].ToValueOrDefault<decimal>();
-                    _RSside = row["RSside"].ToValueOrDefault<short>();
+                    _RSside = (SideOfStreetOffset)row["RSside"].ToValueOrDefault<short>();
                     _Address = row["Address"].ToValueOrDefault<string>();
                     _Description = row["sDesc"].ToValueOrDefault<string>();
                     _ControlSection = row["ControlSection"].ToValueOrDefault<string>();
@@ -81,7 +82,7 @@ namespace VELVATEC.Roadsoft.Driveway.OM
                         _ID = row["ID"].ToValueOrDefault<int>(),
                         _PRNo = prno,
                         _Milepoint = row["MP"].ToValueOrDefault<decimal>(),
-                        _RSside = row["RSside"].ToValueOrDefault<short>()
+                        _RSside = (SideOfStreetOffset)row["RSside"].ToValueOrDefault<short>()
                     });
                 }
             }
@@ -106,13 +107,13 @@ namespace VELVATEC.Roadsoft.Driveway.OM
         public decimal ReferenceMiles { get { return _ReferenceMiles; } set { SetField(ref _ReferenceMiles, value, nameof(ReferenceMiles)); } }
         /// <summary>The reference distance in whole feet (5280 to the mile).</summary>
         public decimal ReferenceFeet { get { return Math.Round(_ReferenceMiles * 5280m); } }
-        public int PtID { get { return _PtID; } set { SetField(ref _PtID, value, nameof(PtID)); } }
+        public string PtID { get { return _PtID; } set { SetField(ref _PtID, value, nameof(PtID)); } }
         public int FrameworkSegmentID { get { return _FrameworkSegmentID; } set { SetField(ref _FrameworkSegmentID, value, nameof(FrameworkSegmentID)); } }
         public string IntersectionName { get { return _IntersectionName; } set { SetField(ref _IntersectionName, value, nameof(IntersectionName)); } }
         public bool IsGPS { get { return _IsGPS; } set { SetField(ref _IsGPS, value, nameof(IsGPS)); } }
         public decimal Latitude { get { return _Latitude; } set { SetField(ref _Latitude, value, nameof(Latitude)); } }
         public decimal Longitude { get { return _Longitude; } set { SetField(ref _Longitude, value, nameof(Longitude)); } }
-        public short RSside { get { return _RSside; } set { SetField(ref _RSside, value, nameof(RSside)); } }
+        public SideOfStreetOffset RSside { get { return _RSside; } set { SetField(ref _RSside, value, nameof(RSside)); } }
         public string Address { get { return _Address; } set { SetField(ref _Address, value, nameof(Address)); } }
         public string Description { get { return _Description; } set { SetField(ref _Description, value, nameof(Description)); } }
         public string ControlSection { get { return _ControlSection; } set { SetField(ref _ControlSection, value, nameof(ControlSection)); } }

@@ -14,6 +14,9 @@ namespace DALRINOR.Common.DB.PCL
 	{
 		private static readonly Dictionary<SqlImplementation, ISQLLanguageService> _Services = new Dictionary<SqlImplementation, ISQLLanguageService>();
 
+		/// <summary>The service that writes SQL for SQL Server (T-SQL).</summary>
+		public static ISQLLanguageService TSQL => GetImplementation(SqlImplementation.TSQL);
+
 		public static void Register(SqlImplementation implementation, ISQLLanguageService service)
 		{
 			lock (_Services)
