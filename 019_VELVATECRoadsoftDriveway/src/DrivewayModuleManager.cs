@@ -571,7 +571,7 @@ namespace VELVATEC.Roadsoft.Driveway
             base.ReportEngine = new DrivewayReportEngine(this._Settings.ReportFormSettings);
 
             // Custom fields from the driveway context are made available to the filter builder.
-            base.FilterBuilder.CustomFieldsDBSet = DrivewayCustomFieldsApp.DBContext.DrivewayCustomFields.CustomFieldHelper.CustomFieldsDBSet;
+            base.FilterBuilder.CustomFieldsDBSet = (CustomFieldsDBSet)DrivewayCustomFieldsApp.DBContext.DrivewayCustomFields.CustomFieldHelper.CustomFieldsDBSet;
         }
 
         protected override void InitializeSettings()
