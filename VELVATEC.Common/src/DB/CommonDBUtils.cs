@@ -49,7 +49,7 @@ namespace VELVATEC.Common.DB
             System.Convert.ToInt32(Inline.GetScalar(connectionInfo, ExistsSql, "@Name", viewName, "@Property", "IsView")) == 1;
 
         /// <summary>Whether a temporary table ("#Name") exists for the session of this connection.</summary>
-        public static bool TempTableExists(DbConnection connection, string tableName) =>
+        public static bool TempTableExists(this DbConnection connection, string tableName) =>
             Inline.GetScalar(connection, "SELECT OBJECT_ID(N'tempdb..' + @Name, N'U')", "@Name", tableName) is int;
 
         /// <summary>Whether the table holds any row; false when there is no such table.</summary>

@@ -13,6 +13,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.PavementMark.OM;
+using VELVATEC.Common.DB;
 
 namespace VELVATEC.Roadsoft.PavementMark.Linear
 {
@@ -223,10 +224,10 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
                     // Picks the first lookup custom field whose name appears inside the table
                     // name; if none matches, First throws InvalidOperationException, and if one
                     // field name is contained in another, the earlier key in the dictionary wins.
-                    ICustomColumn cc = LinearMarkCustomFieldsApp.DBContext.LinearMarkCustomFields.CustomFieldHelper.CustomFieldsDBSet.CustomLookupFields.Keys.First(
+                    ICustomColumn cc = ((CustomFieldsDBSet)LinearMarkCustomFieldsApp.DBContext.LinearMarkCustomFields.CustomFieldHelper.CustomFieldsDBSet).CustomLookupFields.Keys.First(
                         (cf) => table.ToLower().Contains(cf.Name.ToLower())
                     );
-                    TableAttribute ta = ((EntityDBInitializer)LinearMarkCustomFieldsApp.DBContext.LinearMarkCustomFields.CustomFieldHelper.CustomFieldsDBSet.LookupInitializer(cc)).Table;
+                    TableAttribute ta = ((EntityDBInitializer)((CustomFieldsDBSet)LinearMarkCustomFieldsApp.DBContext.LinearMarkCustomFields.CustomFieldHelper.CustomFieldsDBSet).LookupInitializer(cc)).Table;
 
                     // Joins the lookup table by its own schema and name against the custom field
                     // column of the same name, so each lookup criterion adds one join;
