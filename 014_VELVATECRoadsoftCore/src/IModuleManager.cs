@@ -55,6 +55,7 @@ namespace VELVATEC.Roadsoft.Core
         }
 
         void Find();
+        RSMapLayer MapLayer { get; }
 
         FilterBuilder FilterBuilder
         {

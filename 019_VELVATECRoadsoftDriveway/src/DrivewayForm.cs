@@ -880,7 +880,7 @@ namespace VELVATEC.Roadsoft.Driveway
             // Listeners are notified before the map layer, and the layer is told the record was
             // edited, keyed by UID.
             this.OnDrivewayUpdated(_DrivewayDataManager.CurrentDriveway);
-            DrivewayLayer.DataUpdated(LayerDataUpdatedEventArgs.UpdateType.edited, _DrivewayDataManager.CurrentDriveway.UID);
+            DrivewayLayer.DataUpdated(LayerDataUpdatedEventArgs.UpdateType.SingleShape, _DrivewayDataManager.CurrentDriveway.UID);
             // Refreshes the indicator after the save so Save and Undo return to their normal look
             // once DataChanged is false.
             UpdateUnsavedChangesIndication();

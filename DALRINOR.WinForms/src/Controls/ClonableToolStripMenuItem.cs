@@ -21,6 +21,11 @@ namespace DALRINOR.WinForms.Controls
             _OnClick = onClick;
         }
 
+        public ClonableToolStripMenuItem(string text, Image image, EventHandler onClick, string name) : base(text, image, onClick, name)
+        {
+            _OnClick = onClick;
+        }
+
         public ClonableToolStripMenuItem(string text, Image image, params ToolStripItem[] dropDownItems) : base(text, image, dropDownItems) { }
 
         public ClonableToolStripMenuItem Clone()

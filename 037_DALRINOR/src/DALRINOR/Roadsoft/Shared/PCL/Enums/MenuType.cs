@@ -157,6 +157,18 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         ModuleSettings = SettingsReset,
         [Description("Pavement Management")]
         ParentPMMenu = PavementManagement,
+        // The names the Driveway module gives its menus; no file shows their values: chosen (its Tools, Edit, Reports,
+        // Synch and Window regions: Tools, Add Feature, Reporting, the management menu, Windows).
+        [Description("Tools")]
+        Process = Tools,
+        [Description("Add Feature")]
+        Edit = AddFeature,
+        [Description("Reporting")]
+        Evaluations = Reporting,
+        [Description("Asset Management")]
+        Actions = AssetManagement,
+        [Description("Windows")]
+        Window = Windows,
         // The map-tools and database menus of the core menus: no file shows their values; chosen (free) ones.
         [Description("Map Tools")]
         MapTools = 100,
