@@ -6,7 +6,7 @@ using VELVATEC.Roadsoft.Shared.OM;
 namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 {
     /// <summary>A linear marking segment (LMARK_LinearSegment).</summary>
-    public class Segment
+    public partial class Segment
     {
         public int ID { get; set; }
     }

@@ -111,7 +111,7 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
         /// </summary>
         public SortableBindingList<Inspection> Retrieve(FrameworkSegment frameworkSegment)
         {
-            DataTable table = DALUtilsAsync.Inline.GetDataTable(ConnectionProvider, _RETRIEVE_BY_FRAMEWORKSEGMENT, new object[] { "@FWSegID", frameworkSegment.ID });
+            DataTable table = DALUtilsAsync.Inline.GetDataTable(ConnectionProvider, _RETRIEVE_BY_FRAMEWORKSEGMENT, new object[] { "@FWSegID", frameworkSegment.FWSegID });
             return PopulateList(table);
         }
 
