@@ -3,7 +3,7 @@ using DALRINOR.Common.DB.PCL;
 namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 {
     /// <summary>A linear mark type (LMARK_LinearType).</summary>
-    public class LinearMarkType : LookupValue
+    public partial class LinearMarkType : LookupValue
     {
         public LinearMarkType() { }
         public LinearMarkType(int id, string desc) : base(id, desc) { }

@@ -6,7 +6,7 @@ using System.Linq;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Common.WinForms.BindingLists;
-using VELVATEC.PavementMark.Shared.DALUtilsAsync;
+using Inline = VELVATEC.PavementMark.Shared.DALUtilsAsync.Inline;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;
 using ImageFile = System.Drawing.Image;
 
