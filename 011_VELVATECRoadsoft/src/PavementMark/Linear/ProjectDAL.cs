@@ -185,7 +185,7 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
 
         public SortableBindingList<Project> Retrieve(FrameworkSegment fwseg)
         {
-            DataTable table = DAL.Inline.GetDataTable(ConnectionProvider, _RETRIEVE_BY_FWSEGID, "@FWSegID", fwseg.ID);
+            DataTable table = DAL.Inline.GetDataTable(ConnectionProvider, _RETRIEVE_BY_FWSEGID, "@FWSegID", fwseg.FWSegID);
 
             return PopulateList(table);
         }
