@@ -2,14 +2,16 @@ using DALRINOR.Common.DB.PCL;
 
 namespace VELVATEC.Roadsoft.PavementMark.OM
 {
-    /// <summary>Unit a marking width is stored in (tinyint code).</summary>
+    /// <summary>Unit a marking width is stored in (tinyint code; no file shows the codes).</summary>
     public enum WidthUnit : byte
     {
+        Inches = 1 // code guessed
     }
 
-    /// <summary>Unit a marking offset is stored in (tinyint code).</summary>
+    /// <summary>Unit a marking offset is stored in (tinyint code; no file shows the codes).</summary>
     public enum OffsetUnit : byte
     {
+        Feet = 1 // code guessed
     }
 
     /// <summary>A marking material code.</summary>
