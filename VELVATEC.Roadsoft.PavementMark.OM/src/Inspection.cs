@@ -83,13 +83,10 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
         /// <summary>The framework segment the marking segment lies on (FWSegID).</summary>
         public int FWSegID { get; set; }
 
-        /// <summary>
-        /// The marking segments of a framework segment, read through SegmentDAL; the holder that
-        /// hands the OM its data access layer is not in the build yet, so this raises.
-        /// </summary>
+        /// <summary>The marking segments of a framework segment, read through the segment DAL.</summary>
         public static SortableBindingList<Segment> RetrieveByFrameworkSegment(IFrameworkSegment frameworkSegment, bool joinWithShapeTable = true, bool archived = false)
         {
-            throw new NotSupportedException("Segment.RetrieveByFrameworkSegment: the linear marking OM's data access holder is lost.");
+            return DAL.OMDAL.Segment.RetrieveByFrameworkSegment(frameworkSegment, joinWithShapeTable, archived);
         }
     }
 }

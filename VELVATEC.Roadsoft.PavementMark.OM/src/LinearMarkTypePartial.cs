@@ -19,7 +19,7 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
     /// <summary>
     /// One side of a linear mark type (LMARK_LinearPartial): a colour and a line style.
     /// </summary>
-    public class LinearMarkTypePartial : LookupValue
+    public partial class LinearMarkTypePartial : LookupValue
     {
         private string _Name;
         private bool _UserDefined;
