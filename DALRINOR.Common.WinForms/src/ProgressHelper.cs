@@ -85,6 +85,8 @@ namespace DALRINOR.Common.WinForms
 
         public void SetSubStatus(string status) => OnUI(() => _SubLabel.Text = status);
 
+        public void SetSubStatus(int percent) => OnUI(() => SetBar(_SubProgress, percent));
+
         public void SetSubStatus(string status, int percent) => OnUI(() =>
         {
             _SubLabel.Text = status;

@@ -3,7 +3,7 @@ using DALRINOR.Common.DB.PCL;
 namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 {
     /// <summary>A marking colour of LMARK_zlk_Color.</summary>
-    public class ColorLookupValue : LookupValue
+    public partial class ColorLookupValue : LookupValue
     {
         public ColorLookupValue() { }
         public ColorLookupValue(int id, string desc) : base(id, desc) { }
