@@ -3,7 +3,7 @@ using DALRINOR.Common.DB.PCL;
 namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 {
     /// <summary>A marking colour of LMARK_zlk_Color.</summary>
-    public class ColorLookupValue : LookupValue
+    public partial class ColorLookupValue : LookupValue
     {
         public ColorLookupValue() { }
         public ColorLookupValue(int id, string desc) : base(id, desc) { }
@@ -19,7 +19,7 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
     /// <summary>
     /// One side of a linear mark type (LMARK_LinearPartial): a colour and a line style.
     /// </summary>
-    public class LinearMarkTypePartial : LookupValue
+    public partial class LinearMarkTypePartial : LookupValue
     {
         private string _Name;
         private bool _UserDefined;
