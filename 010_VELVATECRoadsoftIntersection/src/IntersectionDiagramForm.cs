@@ -13,7 +13,8 @@ using VELVATEC.Roadsoft.Intersection.OM;
 using static VELVATEC.Roadsoft.Intersection.OM.DAL;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
-using VELVATEC.Tatuk.Convert;
+using static VELVATEC.Tatuk.Convert;
+using Convert = System.Convert;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
 using LorlaRel.RENNORIX;
@@ -394,7 +395,7 @@ namespace VELVATEC.Roadsoft.Intersection
 
             //Add North-South label which contains "label" "Something Rd" and is placed west of the model and vertical 
             DRAROVEL_Shape shape = layer.CreateShape(DRAROVEL_ShapeType.Arc);
-            shape.Tag = 0;
+            shape.Tag = (IntPtr)0;
             shape.Lock(DRAROVEL_Lock.Extent);
             shape.AddPart();
             shape.AddPoint(DRAROVEL_Utils.GisPoint(_XStart - _SeparatorSize * 1.5 - _SymbolSize / 2, _YStart + 3 * _SeparatorSize + 6 * _SymbolSize));
@@ -409,7 +410,7 @@ namespace VELVATEC.Roadsoft.Intersection
 
             //Add label which contains "label" "Something Rd" and is placed east of the model and vertical. 
             shape = layer.CreateShape(DRAROVEL_ShapeType.Arc);
-            shape.Tag = 0;
+            shape.Tag = (IntPtr)0;
             shape.Lock(DRAROVEL_Lock.Extent);
             shape.AddPart();
             shape.AddPoint(DRAROVEL_Utils.GisPoint(_XStart + (multiplier + 2) * _SymbolSize + 2.5 * _SeparatorSize + _SymbolSize / 2, _YStart + 12 * _SymbolSize + 3 * _SeparatorSize));
@@ -424,7 +425,7 @@ namespace VELVATEC.Roadsoft.Intersection
 
             //Add the East-West road label and place it north of the model.
             shape = layer.CreateShape(DRAROVEL_ShapeType.Arc);
-            shape.Tag = 1;
+            shape.Tag = (IntPtr)1;
             shape.Lock(DRAROVEL_Lock.Extent);
             shape.AddPart();
             shape.AddPoint(DRAROVEL_Utils.GisPoint(_XStart - _SeparatorSize - _SymbolSize * 2, _YStart + 12 * _SymbolSize + 3 * _SeparatorSize));

@@ -79,7 +79,7 @@ namespace VELVATEC.Roadsoft.Intersection
         // The event that gets fired when an intersection is updated
         public event UpdateIntersectionEventHandler IntersectionUpdated;
 
-        void OnIntersectionUpdated(Intersection intersection)
+        void OnIntersectionUpdated(VELVATEC.Roadsoft.Intersection.OM.Intersection intersection)
         {
             // Setup the args and raise the event
             UpdateIntersectionEventArgs args = new UpdateIntersectionEventArgs(intersection);

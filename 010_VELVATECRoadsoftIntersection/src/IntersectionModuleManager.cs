@@ -185,7 +185,7 @@ namespace VELVATEC.Roadsoft.Intersection
 
 						// The output is written in the projection given by this WKT string,
 						// whatever the map currently shows.
-						Utils.ExportSqlLayerToFileGeodatabase(CoreUtils.GlobalUserInfo.ConnectionInfo, dblayer,
+						VELVATEC.Tatuk.Utils.Utils.ExportSqlLayerToFileGeodatabase(CoreUtils.GlobalUserInfo.ConnectionInfo, dblayer,
 							"IntersectionGeometry", outputPath,
 							"PROJCS[\"NAD_1983_Renteno_GeoRef_Meters\",GEOGCS[\"GCS_North_American_1983\",DATUM[\"North_American_Datum_1983\",SPHEROID[\"GRS_1980\",6378137,298.257222101],TOWGS84[0,0,0,0,0,0,0]],PRIMEM[\"Greenwich\",0],UNIT[\"Degree\",0.0174532925199433]],PROJECTION[\"Hotine_Oblique_Mercator_Azimuth_Natural_Origin\",AUTHORITY[\"EPSG\",\"9812\"]],PARAMETER[\"False_Easting\",2546731.496],PARAMETER[\"False_Northing\",-4354009.816],PARAMETER[\"Scale_Factor\",0.9996],PARAMETER[\"Longitude_Of_Center\",-86],PARAMETER[\"Latitude_Of_Center\",45.3091666666667],PARAMETER[\"Azimuth\",337.25556],PARAMETER[\"XY_Plane_Rotation\",337.25556],UNIT[\"Meter\",1,AUTHORITY[\"EPSG\",\"9001\"]],AUTHORITY[\"EPSG\",\"3078\"]]");
 

@@ -911,7 +911,7 @@ namespace VELVATEC.Roadsoft.Core {
         /// compass direction of each leg as it leaves the intersection. The nine out arrays always
         /// have length 8. Only the first N entries, where N is the return value, are filled.
         /// </summary>
-        public static int GetLegsDirectionsAndSegmentsFromPointID(string pointID, decimal radius, out int[] fwsegmentIDs, out IntLegDirection[] cardinalDirections, out int[] degrees, out string[] legNames, out int[] prnos, out int[] controlSections, out decimal[] milepoints, out decimal[] bmps, out decimal[] emps) {
+        public static int GetLegsDirectionsAndSegmentsFromPointID(string pointID, decimal radius, ref int[] fwsegmentIDs, ref IntLegDirection[] cardinalDirections, ref int[] degrees, ref string[] legNames, ref int[] prnos, ref int[] controlSections, ref decimal[] milepoints, ref decimal[] bmps, ref decimal[] emps) {
             // Fixed size 8: if a ninth segment meets the point, writing it throws IndexOutOfRange.
             // The catch below shows the error, and the count of legs already filled is still
             // returned.

@@ -17,6 +17,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         /// </summary>
         [Description("No access")]
         None = 0,
+        Edit = ReadWrite,
         [Description("Read-only access")]
         Read = 1,
         [Description("Read/Write access")]

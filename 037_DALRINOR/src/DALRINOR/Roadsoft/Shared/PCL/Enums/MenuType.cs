@@ -157,6 +157,9 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         ModuleSettings = SettingsReset,
         [Description("Pavement Management")]
         ParentPMMenu = PavementManagement,
+        // The intersection module's management menu; no file shows its value: chosen to be the module management menu.
+        [Description("Module : Management")]
+        ModuleSpecific = ADD_MODULE_MANAGEMENT_MENU,
         // The map-tools and database menus of the core menus: no file shows their values; chosen (free) ones.
         [Description("Map Tools")]
         MapTools = 100,
