@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using DALRINOR.Common.Extensions.PCL;
 
 namespace VELVATEC.Roadsoft.PointPMark.OM
 {
@@ -35,5 +38,38 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
         public string AssignedTo { get { return _AssignedTo; } set { SetField(ref _AssignedTo, value, nameof(AssignedTo)); } }
         public string Comments { get { return _Comments; } set { SetField(ref _Comments, value, nameof(Comments)); } }
         public string UserWorkOrderID { get { return _UserWorkOrderID; } set { SetField(ref _UserWorkOrderID, value, nameof(UserWorkOrderID)); } }
+
+        /// <summary>
+        /// All work orders of the point marking pointMarkID, in the order PMarkPointWorkOrder_List returns them.
+        /// The rows carry the fields under the names PMarkPointWorkOrder_Update takes them (as the guardrail
+        /// module's work order list reads them).
+        /// </summary>
+        public static IList<WorkOrder> GetWorkOrders(int pointMarkID)
+        {
+            var list = new List<WorkOrder>();
+            using (DataTable dt = DAL.OMDAL.WorkOrder.GetWorkOrders(pointMarkID))
+            {
+                foreach (DataRow row in dt.Rows)
+                {
+                    list.Add(new WorkOrder
+                    {
+                        _ID = row["ID"].ToValueOrDefault<int>(),
+                        _PointMarkID = pointMarkID,
+                        _UserWorkOrderID = row["UserWorkOrderID"].ToValueOrDefault<string>(),
+                        _Activity = Lookups.ActivityLookup.GetByID(row["Activity"].ToValueOrDefault<int>()),
+                        _Status = (StatusWorkOrder)row["Status"].ToValueOrDefault<short>(),
+                        _Priority = (PriorityWorkOrder)row["woPriority"].ToValueOrDefault<short>(),
+                        _DateEntered = row["EnteredDate"].ToValueOrDefault<DateTime>(),
+                        _DateCompleted = row["ComplDate"].ToValueOrDefault<DateTime>(),
+                        _DescriptionShort = row["ShortDesc"].ToValueOrDefault<string>(),
+                        _Description = row["Description"].ToValueOrDefault<string>(),
+                        _AuthorizedBy = row["WorkAuthBy"].ToValueOrDefault<string>(),
+                        _AssignedTo = row["AssignedTo"].ToValueOrDefault<string>(),
+                        _Comments = row["WorkerComments"].ToValueOrDefault<string>()
+                    });
+                }
+            }
+            return list;
+        }
     }
 }

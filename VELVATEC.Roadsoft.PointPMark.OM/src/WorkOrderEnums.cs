@@ -8,7 +8,8 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
         Open,
         [Description("On Hold")]
         OnHold,
-        Completed
+        Completed,
+        Complete = Completed
     }
 
     /// <summary>Priority of a point marking work order.</summary>
