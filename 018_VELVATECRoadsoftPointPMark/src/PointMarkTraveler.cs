@@ -5,6 +5,7 @@ using VELVATEC.Roadsoft.Core;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.PointPMark.OM;
+using VELVATEC.Roadsoft.Shared.OM;
 using LorlaRel.RENNORIX;
 
 namespace VELVATEC.Roadsoft.PointPMark

@@ -7,9 +7,8 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
     /// <summary>
     /// One point pavement marking (PMARK_Point) with the route location its map feature has.
     /// </summary>
-    public class PointMark : PointMarkModelBase
+    public class PointMark : PointMarkLocation
     {
-        private int _ID;
         private decimal _AreaOfMaterial;
         private bool _BlackContrast;
         private short _Condition;
@@ -34,8 +33,6 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
         private ColorLookupValue _Color;
         private MarkTypeLookupValue _MarkType;
         private MaterialLookupValue _Material;
-        private int _PRNo;
-        private int _UID;
 
         public PointMark()
         {
@@ -82,15 +79,7 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
                 _MarkType = Lookups.MarkTypeLookup.GetByID(row["MarkType"].ToValueOrDefault<int>());
                 _Material = new MaterialLookupValue(row["Material"].ToValueOrDefault<int>(), string.Empty);
             }
-            using (DataTable dt = DAL.OMDAL.PointMarkLocation.GetPointMarkLocation(id))
-            {
-                if (dt.Rows.Count > 0)
-                {
-                    DataRow row = dt.Rows[0];
-                    _PRNo = row["PRNo"].ToValueOrDefault<int>();
-                    _UID = row["UID"].ToValueOrDefault<int>();
-                }
-            }
+            LoadLocation(id);
         }
 
         /// <summary>Stores the marking through the point marking data access layer.</summary>
@@ -105,7 +94,6 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
             DAL.OMDAL.PointMarkLocation.Delete(_ID);
         }
 
-        public int ID { get { return _ID; } set { SetField(ref _ID, value, nameof(ID)); } }
         public decimal AreaOfMaterial { get { return _AreaOfMaterial; } set { SetField(ref _AreaOfMaterial, value, nameof(AreaOfMaterial)); } }
         public bool BlackContrast { get { return _BlackContrast; } set { SetField(ref _BlackContrast, value, nameof(BlackContrast)); } }
         public short Condition { get { return _Condition; } set { SetField(ref _Condition, value, nameof(Condition)); } }
@@ -130,8 +118,6 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
         public ColorLookupValue Color { get { return _Color; } set { SetField(ref _Color, value, nameof(Color)); } }
         public MarkTypeLookupValue MarkType { get { return _MarkType; } set { SetField(ref _MarkType, value, nameof(MarkType)); } }
         public MaterialLookupValue Material { get { return _Material; } set { SetField(ref _Material, value, nameof(Material)); } }
-        public int PRNo { get { return _PRNo; } set { SetField(ref _PRNo, value, nameof(PRNo)); } }
-        public int UID { get { return _UID; } set { SetField(ref _UID, value, nameof(UID)); } }
 
         /// <summary>The lateral offset as text; text that is no number leaves the offset unchanged.</summary>
         public string LateralOffsetString { get { return LateralOffset.ToString(); } set { decimal temp; if (decimal.TryParse(value, out temp)) LateralOffset = temp; } }
