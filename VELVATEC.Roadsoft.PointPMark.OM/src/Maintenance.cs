@@ -1,11 +1,13 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 
 namespace VELVATEC.Roadsoft.PointPMark.OM
 {
     /// <summary>
     /// One maintenance record of a point marking (PMARK_Maintenance).
     /// </summary>
-    public class Maintenance : PointMarkModelBase
+    public class Maintenance : PointMarkActivity
     {
         private int _ID;
         private int _PMarkID;
@@ -17,6 +19,12 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
 
         public Maintenance()
         {
+        }
+
+        /// <summary>A new maintenance record of the point marking pmarkID.</summary>
+        public Maintenance(int pmarkID)
+        {
+            _PMarkID = pmarkID;
         }
 
         public Maintenance(int id, int pmarkID, DateTime workDate, string crew, WorkTypeLookupValue workType, string memo, bool isNew)
@@ -37,5 +45,27 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
         public WorkTypeLookupValue WorkType { get { return _WorkType; } set { SetField(ref _WorkType, value, nameof(WorkType)); } }
         public string Memo { get { return _Memo; } set { SetField(ref _Memo, value, nameof(Memo)); } }
         public bool IsNew { get { return _IsNew; } set { SetField(ref _IsNew, value, nameof(IsNew)); } }
+
+        /// <summary>The maintenance records of the point marking pmarkID, latest work date first.</summary>
+        public static IEnumerable<Maintenance> GetMaintenanceList(int pmarkID)
+        {
+            return DAL.OMDAL.Maintenance.LoadActivities(pmarkID);
+        }
+
+        /// <summary>The maintenance record id among the point marking's records, or null.</summary>
+        public static Maintenance GetMaintenance(int id, int pmarkID)
+        {
+            return GetMaintenanceList(pmarkID).FirstOrDefault(m => m.ID == id);
+        }
+
+        public void Delete()
+        {
+            DAL.OMDAL.Maintenance.Delete(this);
+        }
+
+        protected override void Save()
+        {
+            DAL.OMDAL.Maintenance.Save(this);
+        }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Linq;
 using DALRINOR.Common.Extensions.PCL;
 
 namespace VELVATEC.Roadsoft.PointPMark.OM
@@ -8,7 +9,7 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
     /// <summary>
     /// One work order of a point marking (PMarkPointWorkOrder_Update).
     /// </summary>
-    public class WorkOrder : PointMarkModelBase
+    public class WorkOrder : PointMarkActivity
     {
         private int _ID;
         private int _PointMarkID;
@@ -70,6 +71,17 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
                 }
             }
             return list;
+        }
+
+        /// <summary>The work order id among the point marking's work orders, or null.</summary>
+        public static WorkOrder GetWorkOrder(int id, int pointMarkID)
+        {
+            return GetWorkOrders(pointMarkID).FirstOrDefault(w => w.ID == id);
+        }
+
+        protected override void Save()
+        {
+            DAL.OMDAL.WorkOrder.Save(this);
         }
     }
 }

@@ -9,7 +9,9 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
         [Description("On Hold")]
         OnHold,
         Completed,
-        Complete = Completed
+        Complete = Completed,
+        // No file shows its stored code: chosen, the next free one.
+        Scheduled = 3
     }
 
     /// <summary>Priority of a point marking work order.</summary>
