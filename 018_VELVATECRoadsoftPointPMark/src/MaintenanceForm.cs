@@ -9,6 +9,7 @@ using System.Windows.Forms;
 
 using VELVATEC.Roadsoft.PointPMark.OM;
 using VELVATEC.Roadsoft.Shared;
+using DALRINOR.Roadsoft.Shared.PCL;
 
 using VELVATEC.Roadsoft.Shared.Forms;
 

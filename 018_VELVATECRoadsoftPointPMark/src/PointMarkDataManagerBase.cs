@@ -29,7 +29,8 @@ namespace VELVATEC.Roadsoft.PointPMark
         public enum SoftwareProductEnum
         {
             LDC,
-            Roadsoft
+            Roadsoft,
+            StandAlone
         }
 
         public const string NO_POINTMARK_SELECTED = "No Point Mark Selected";
