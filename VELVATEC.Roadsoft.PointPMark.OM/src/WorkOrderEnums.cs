@@ -8,7 +8,10 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
         Open,
         [Description("On Hold")]
         OnHold,
-        Completed
+        Completed,
+        Complete = Completed,
+        // No file shows its stored code: chosen, the next free one.
+        Scheduled = 3
     }
 
     /// <summary>Priority of a point marking work order.</summary>
