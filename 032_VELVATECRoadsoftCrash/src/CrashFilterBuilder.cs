@@ -1064,7 +1064,7 @@ WHERE UserSessionID=@SessionID AND LayerID=@LayerType";
                 // filter description.
                 List<string> values = new List<string>() { string.Format("Manually Selected Items (Saved Network Name): {0}", filterName) };
 
-                FilterCriteria criteria = InstantiateFilterCriteria(field, "=", crashNumbers, values);
+                FilterCriteria criteria = InstantiateFilterCriteria(field, "=", crashNumbers, values, (byte)1);
                 base.CriteriaList.Add(criteria);
                 this.Save(filterName, values[0], filterShared, saveAsFilterID, group);
             }
