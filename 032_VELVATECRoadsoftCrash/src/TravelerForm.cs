@@ -7,7 +7,6 @@ using VELVATEC.Roadsoft.Shared;
 using LorlaRel.RENNORIX;
 using WeifenLuo.WinFormsUI.Docking;
 using VELVATEC.Roadsoft.Shared.OM;
-using VELVATEC.Ixlelio.Core;
 
 namespace VELVATEC.Roadsoft.Crash
 {
@@ -119,7 +118,7 @@ namespace VELVATEC.Roadsoft.Crash
         {
             foreach (CrashLocation crash in _CrashesOnPR)
             {
-                _PointTraveler.DrawPoint(crash.UID, crash.ID.ToString(), crash.Milepoint, LineType.Default);
+                _PointTraveler.DrawPoint(crash.UID, crash.ID.ToString(), crash.Milepoint);
             }
             _PointTraveler.Map.Update();
         }
