@@ -100,7 +100,7 @@ namespace VELVATEC.Roadsoft.Crash
                 _SmartPropertyGrid.AppendProperty(e1, level, "Route Class", _Crash, "RouteClass", "");
                 _SmartPropertyGrid.AppendProperty(e1, level, "Route Number", _Crash, "RouteNo", "");
 
-                PropertyEntry pe1_3 = _SmartPropertyGrid.AppendProperty(e1, level, "Trunkline", _Crash, "Trunkline", "");
+                PropertyEnumerator pe1_3 = _SmartPropertyGrid.AppendProperty(e1, level, "Trunkline", _Crash, "Trunkline", "");
                 // Each yes/no field maps the bool values true and false to "Yes" and "No" so the
                 // grid shows words instead of True/False; every boolean row appended must repeat
                 // this call to match.
@@ -133,37 +133,37 @@ namespace VELVATEC.Roadsoft.Crash
                 //->> Crash Involvements ------------------------
                 PropertyEnumerator e4 = _SmartPropertyGrid.AppendRootCategory(0, "Crash Involvements");
 
-                PropertyEntry pe4_1_1 = _SmartPropertyGrid.AppendProperty(e4, level, "Animal", _Crash, "Animal", "");
+                PropertyEnumerator pe4_1_1 = _SmartPropertyGrid.AppendProperty(e4, level, "Animal", _Crash, "Animal", "");
                 pe4_1_1.Property.Value.ResetDisplayedValues(true, new object[] { true, "Yes", false, "No" });
 
-                PropertyEntry pe4_1_2 = _SmartPropertyGrid.AppendProperty(e4, level, "Bicyclist", _Crash, "Bicycle", "");
+                PropertyEnumerator pe4_1_2 = _SmartPropertyGrid.AppendProperty(e4, level, "Bicyclist", _Crash, "Bicycle", "");
                 pe4_1_2.Property.Value.ResetDisplayedValues(true, new object[] { true, "Yes", false, "No" });
 
-                PropertyEntry pe4_1_3 = _SmartPropertyGrid.AppendProperty(e4, level, "Emergency Vehicle", _Crash, "EmergVeh", "");
+                PropertyEnumerator pe4_1_3 = _SmartPropertyGrid.AppendProperty(e4, level, "Emergency Vehicle", _Crash, "EmergVeh", "");
                 pe4_1_3.Property.Value.ResetDisplayedValues(true, new object[] { true, "Yes", false, "No" });
 
-                PropertyEntry pe4_1_4 = _SmartPropertyGrid.AppendProperty(e4, level, "Farm Equipment", _Crash, "FarmEquip", "");
+                PropertyEnumerator pe4_1_4 = _SmartPropertyGrid.AppendProperty(e4, level, "Farm Equipment", _Crash, "FarmEquip", "");
                 pe4_1_4.Property.Value.ResetDisplayedValues(true, new object[] { true, "Yes", false, "No" });
 
-                PropertyEntry pe4_1_5 = _SmartPropertyGrid.AppendProperty(e4, level, "Motorcycle", _Crash, "MotorCycl", "");
+                PropertyEnumerator pe4_1_5 = _SmartPropertyGrid.AppendProperty(e4, level, "Motorcycle", _Crash, "MotorCycl", "");
                 pe4_1_5.Property.Value.ResetDisplayedValues(true, new object[] { true, "Yes", false, "No" });
 
-                PropertyEntry pe4_1_6 = _SmartPropertyGrid.AppendProperty(e4, level, "Off Road Vehicle", _Crash, "OffRdVeh", "");
+                PropertyEnumerator pe4_1_6 = _SmartPropertyGrid.AppendProperty(e4, level, "Off Road Vehicle", _Crash, "OffRdVeh", "");
                 pe4_1_6.Property.Value.ResetDisplayedValues(true, new object[] { true, "Yes", false, "No" });
 
-                PropertyEntry pe4_1_7 = _SmartPropertyGrid.AppendProperty(e4, level, "Pedestian", _Crash, "Pedstrian", "");
+                PropertyEnumerator pe4_1_7 = _SmartPropertyGrid.AppendProperty(e4, level, "Pedestian", _Crash, "Pedstrian", "");
                 pe4_1_7.Property.Value.ResetDisplayedValues(true, new object[] { true, "Yes", false, "No" });
 
-                PropertyEntry pe4_1_8 = _SmartPropertyGrid.AppendProperty(e4, level, "School Bus", _Crash, "SchoolBus", "");
+                PropertyEnumerator pe4_1_8 = _SmartPropertyGrid.AppendProperty(e4, level, "School Bus", _Crash, "SchoolBus", "");
                 pe4_1_8.Property.Value.ResetDisplayedValues(true, new object[] { true, "Yes", false, "No" });
 
-                PropertyEntry pe4_1_9 = _SmartPropertyGrid.AppendProperty(e4, level, "Snowmobile", _Crash, "Snwmobile", "");
+                PropertyEnumerator pe4_1_9 = _SmartPropertyGrid.AppendProperty(e4, level, "Snowmobile", _Crash, "Snwmobile", "");
                 pe4_1_9.Property.Value.ResetDisplayedValues(true, new object[] { true, "Yes", false, "No" });
 
-                PropertyEntry pe4_1_10 = _SmartPropertyGrid.AppendProperty(e4, level, "Train", _Crash, "Train", "");
+                PropertyEnumerator pe4_1_10 = _SmartPropertyGrid.AppendProperty(e4, level, "Train", _Crash, "Train", "");
                 pe4_1_10.Property.Value.ResetDisplayedValues(true, new object[] { true, "Yes", false, "No" });
 
-                PropertyEntry pe4_1_11 = _SmartPropertyGrid.AppendProperty(e4, level, "Truck or Bus", _Crash, "TruckBus", "");
+                PropertyEnumerator pe4_1_11 = _SmartPropertyGrid.AppendProperty(e4, level, "Truck or Bus", _Crash, "TruckBus", "");
                 pe4_1_11.Property.Value.ResetDisplayedValues(true, new object[] { true, "Yes", false, "No" });
                 //<<- Crash Involvements ------------------------
 
