@@ -83,17 +83,21 @@ namespace VELVATEC.Roadsoft.Crash
         /// Unit that the top-N count is read in; the name is printed after the number, e.g. "10
         /// Percent".
         /// </summary>
-        public enum CurveRankTopWhatUnit { Percent = 0, Segments = 1 }
+        // AllCrashes: the name the cap of TopN at 100 reads; it caps a percent, so it stands for Percent (chosen).
+        public enum CurveRankTopWhatUnit { Percent = 0, Segments = 1, AllCrashes = Percent }
 
-        public enum IntRankTopWhatUnit { Percent = 0, Intersections = 1 }
+        // AllCrashes: as in CurveRankTopWhatUnit (chosen).
+        public enum IntRankTopWhatUnit { Percent = 0, Intersections = 1, AllCrashes = Percent }
 
         public enum IntchgRankTopWhatUnit { Percent = 0, Interchanges = 1 }
 
         public enum SegRankTopWhatUnit { Percent = 0, Segments = 1 }
 
-        public enum SegRank_PerMileTopWhatUnit { Percent = 0, Segments = 1 }
+        // Row: the name the cap of TopN at 100 reads; it caps a percent, so it stands for Percent (chosen).
+        public enum SegRank_PerMileTopWhatUnit { Percent = 0, Segments = 1, Row = Percent }
 
-        public enum SortOrder { Descending = 0, Ascending = 1 }
+        // The ranking forms name the two directions Asc/Desc and SortAscending/SortDescending.
+        public enum SortOrder { Descending = 0, Ascending = 1, Desc = Descending, Asc = Ascending, SortDescending = Descending, SortAscending = Ascending }
 
         /// <summary>
         /// Builds the label-name to text map the report layout fills in; keys must match control
