@@ -31,6 +31,7 @@ using VELVATEC.Roadsoft.Shared.OM;
 using VELVATEC.Roadsoft.Crash.OM;
 using VELVATEC.Roadsoft.Shared.Properties;
 using VELVATEC.Tatuk;
+using Convert = System.Convert;
 using VELVATEC.Tatuk.Converters;
 
 using Utils = LorlaRel.RENNORIX.DRAROVEL_Utils;
@@ -1056,18 +1057,18 @@ namespace VELVATEC.Roadsoft.Crash
                             _NumberOfFatals[legIndex] = _NumberOfFatals[legIndex] + 1;
                             break;
                         }
-                    case Severity.Injury:
+                    case Severity.PersonalInj:
                         {
                             _NumberOfInjuries[legIndex] = _NumberOfInjuries[legIndex] + 1;
                             break;
                         }
-                    case Severity.PDO:
+                    case Severity.PropDamageOnly:
                         {
                             _NumberOfPDOs[legIndex] = _NumberOfPDOs[legIndex] + 1;
                             break;
                         }
                     // Crashes of unknown severity are counted as PDO.
-                    case Severity.Unknown:
+                    case Severity.Uncoded:
                         {
                             _NumberOfPDOs[legIndex] = _NumberOfPDOs[legIndex] + 1;
                             break;
@@ -1086,17 +1087,17 @@ namespace VELVATEC.Roadsoft.Crash
                             _NumberOfFatalsUnknownLeg = _NumberOfFatalsUnknownLeg + 1;
                             break;
                         }
-                    case Severity.Injury:
+                    case Severity.PersonalInj:
                         {
                             _NumberOfInjuriesUnknownLeg = _NumberOfInjuriesUnknownLeg + 1;
                             break;
                         }
-                    case Severity.PDO:
+                    case Severity.PropDamageOnly:
                         {
                             _NumberOfPDOsUnknownLeg = _NumberOfPDOsUnknownLeg + 1;
                             break;
                         }
-                    case Severity.Unknown:
+                    case Severity.Uncoded:
                         {
                             _NumberOfPDOsUnknownLeg = _NumberOfPDOsUnknownLeg + 1;
                             break;
@@ -1355,7 +1356,7 @@ namespace VELVATEC.Roadsoft.Crash
                     int crashType = Convert.ToInt32(shape.GetField("CrashType"));
                     int crashGroup = Convert.ToInt32(shape.GetField("CrashGroup"));
 
-                    Severity severity = Severity.Unknown;
+                    Severity severity = Severity.Uncoded;
                     int count = 0;
                     bool collisionExists = false;
                     // This finds the crash group that matches this leg, direction, crash type and
@@ -1390,13 +1391,13 @@ namespace VELVATEC.Roadsoft.Crash
                         case Severity.Fatal:
                             shapeColor = Color.Red;
                             break;
-                        case Severity.Injury:
+                        case Severity.PersonalInj:
                             shapeColor = Color.AliceBlue;
                             break;
-                        case Severity.PDO:
+                        case Severity.PropDamageOnly:
                             shapeColor = Color.Gray;
                             break;
-                        case Severity.Unknown:
+                        case Severity.Uncoded:
                             shapeColor = Color.Gray;
                             break;
                     }

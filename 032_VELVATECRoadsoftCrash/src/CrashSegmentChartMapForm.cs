@@ -31,6 +31,7 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Entity.Storage.TSQL;
 using VELVATEC.Tatuk;
+using Convert = System.Convert;
 using DALRINOR.Roadsoft.Shared.PCL;
 
 #endregion // Using Directives
