@@ -4,11 +4,6 @@ using System.Data.Common;
 using System.Data.SqlClient;
 using DALRINOR.Common.DB.PCL;
 
-// The models' data access is reached through statics (SharedDAL.OM, the modules' App, the
-// storage manager) that each test sets, and Mono can fail loading the DAL types from two test
-// classes at once ("VTable setup ... failed"): the tests run one at a time.
-[assembly: Xunit.CollectionBehavior(DisableTestParallelization = true)]
-
 namespace Tests.SharedModels
 {
 	/// <summary>
