@@ -13,7 +13,6 @@ using DALRINOR.SmartPropertyGrid;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Culvert.OM.PCL;
-using VELVATEC.Roadsoft.Culvert.Shared;
 using VELVATEC.Roadsoft.Shared;
 using VisualHint.SmartPropertyGrid;
 using DescriptionAttribute = System.ComponentModel.DescriptionAttribute;

@@ -4,7 +4,6 @@ using System.Linq;
 using VELVATEC.Roadsoft.Culvert.OM.PCL;
 using VELVATEC.Roadsoft.Core;
 using DALRINOR.Common.DB.PCL;
-using VELVATEC.Roadsoft.Culvert.Shared;
 using System.Data;
 using DALRINOR.Common.Utils;
 using System.ComponentModel;

@@ -1,14 +1,16 @@
 using System;
+using System.Data;
+using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.DB.PCL;
 
 namespace VELVATEC.Roadsoft.Culvert.OM.PCL
 {
     /// <summary>
-    /// One culvert as dbo.Culvert_Update stores it (codes of its lookups as lookup values).
+    /// One culvert as dbo.Culvert_Select reads and dbo.Culvert_Update stores it (codes of its lookups
+    /// as lookup values), at its location.
     /// </summary>
-    public class Culvert : CulvertModelBase
+    public class Culvert : CulvertLocation
     {
-        private int _ID;
         private string _UserCulvertNo;
         private WaterwayLookupValue _Waterway;
         private short _SkewAngle;
@@ -46,13 +48,11 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         private string _WallThicknessNote;
         private LookupValue _Owner;
         private LookupValue _Custodian;
+        private CulvertTypeLookupValue _Type;
+        private CulvertCustomFieldsAddOn _CustomFields;
         private short _InspectionFrequency;
         private short _NextInspectionYear;
-        private bool _IsGPS;
-        private decimal _Latitude;
-        private decimal _Longitude;
 
-        public int ID { get { return _ID; } set { SetField(ref _ID, value, nameof(ID)); } }
         public string UserCulvertNo { get { return _UserCulvertNo; } set { SetField(ref _UserCulvertNo, value, nameof(UserCulvertNo)); } }
         public WaterwayLookupValue Waterway { get { return _Waterway; } set { SetField(ref _Waterway, value, nameof(Waterway)); } }
         public short SkewAngle { get { return _SkewAngle; } set { SetField(ref _SkewAngle, value, nameof(SkewAngle)); } }
@@ -90,11 +90,10 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public string WallThicknessNote { get { return _WallThicknessNote; } set { SetField(ref _WallThicknessNote, value, nameof(WallThicknessNote)); } }
         public LookupValue Owner { get { return _Owner; } set { SetField(ref _Owner, value, nameof(Owner)); } }
         public LookupValue Custodian { get { return _Custodian; } set { SetField(ref _Custodian, value, nameof(Custodian)); } }
+        /// <summary>The legacy culvert type (dbo.CULVERT.Type, a code of zlkCULV_Type).</summary>
+        public CulvertTypeLookupValue Type { get { return _Type; } set { SetField(ref _Type, value, nameof(Type)); } }
         public short InspectionFrequency { get { return _InspectionFrequency; } set { SetField(ref _InspectionFrequency, value, nameof(InspectionFrequency)); } }
         public short NextInspectionYear { get { return _NextInspectionYear; } set { SetField(ref _NextInspectionYear, value, nameof(NextInspectionYear)); } }
-        public bool IsGPS { get { return _IsGPS; } set { SetField(ref _IsGPS, value, nameof(IsGPS)); } }
-        public decimal Latitude { get { return _Latitude; } set { SetField(ref _Latitude, value, nameof(Latitude)); } }
-        public decimal Longitude { get { return _Longitude; } set { SetField(ref _Longitude, value, nameof(Longitude)); } }
 
         /// <summary>The culvert's scheduled maintenance (activity, month, year and material of the next work).</summary>
         public ScheduledMaintenance scheduledMaintenance { get; } = new ScheduledMaintenance();
@@ -103,15 +102,102 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         {
         }
 
+        /// <summary>Reads the culvert with this ID and its location.</summary>
         public Culvert(int id)
+            : base(id)
         {
-            _ID = id;
+            ReadCulvert();
+        }
+
+        /// <summary>The culvert's custom field values, read on first use.</summary>
+        public CulvertCustomFieldsAddOn CustomFields
+        {
+            get { return _CustomFields ?? (_CustomFields = CulvertCustomFieldsApp.DBContext.CulvertCustomFields.Retrieve(ID)); }
+            set { _CustomFields = value; }
+        }
+
+        /// <summary>
+        /// Reads the columns of dbo.Culvert_Select (named as the parameters of dbo.Culvert_Update and
+        /// the dbo.CULVERT columns the module's queries name).
+        /// </summary>
+        private void ReadCulvert()
+        {
+            using (DataTable dt = DAL.OMDAL.Culvert.GetCulvert(ID))
+            {
+                if (dt.Rows.Count != 1)
+                {
+                    throw new CulvertOMException(dt.Rows.Count + " rows returned for culvert " + ID + " when 1 was expected.");
+                }
+                DataRow row = dt.Rows[0];
+                UserCulvertNo = row["UserCvrtNo"].ToValueOrDefault<string>();
+                Waterway = new WaterwayLookupValue(row["Waterway"].ToValueOrDefault<int>(), string.Empty);
+                SkewAngle = row["SkewAngle"].ToValueOrDefault<short>();
+                NumberOfCulverts = row["NumCulvs"].ToValueOrDefault<short>();
+                DateBuilt = row["DateBuilt"].ToValueOrDefault<DateTime>();
+                IsInlandLakesAct = row["fINLkesAct"].ToValueOrDefault<bool>();
+                IsWetlandProtectionAct = row["fWetProAct"].ToValueOrDefault<bool>();
+                Description = row["sDesc"].ToValueOrDefault<string>();
+                EntranceStructure = new EndStructureLookupValue(row["EntrStruct"].ToValueOrDefault<int>(), string.Empty);
+                ExitStructure = new EndStructureLookupValue(row["ExitStruct"].ToValueOrDefault<int>(), string.Empty);
+                Memo = row["Memo"].ToValueOrDefault<string>();
+                Height = row["Height"].ToValueOrDefault<decimal>();
+                Width = row["Width"].ToValueOrDefault<decimal>();
+                HeightUnit = row["SizeUnit"].ToValueOrDefault<short>();
+                WidthUnit = row["WidthUnit"].ToValueOrDefault<short>();
+                Length = row["Length"].ToValueOrDefault<decimal>();
+                LengthUnit = row["LengthUnit"].ToValueOrDefault<short>();
+                Span = row["Span"].ToValueOrDefault<decimal>();
+                SpanUnit = row["SpanUnit"].ToValueOrDefault<short>();
+                Rise = row["Rise"].ToValueOrDefault<decimal>();
+                RiseUnit = row["RiseUnit"].ToValueOrDefault<short>();
+                DepthOfCover = row["DepthCovr"].ToValueOrDefault<decimal>();
+                DepthOfCoverUnit = row["CovrUnit"].ToValueOrDefault<short>();
+                UpstreamRoadSurfaceElevation = row["UpRoadElev"].ToValueOrDefault<decimal>();
+                DownstreamRoadSurfaceElevation = row["DnRoadElev"].ToValueOrDefault<decimal>();
+                UpstreamInvertElevation = row["UpInvertElev"].ToValueOrDefault<decimal>();
+                DownstreamInvertElevation = row["DnInvertElev"].ToValueOrDefault<decimal>();
+                ElevationUnit = row["ElevUnit"].ToValueOrDefault<short>();
+                scheduledMaintenance.Activity = new ActivityLookupValue(row["SMActivity"].ToValueOrDefault<int>(), string.Empty);
+                scheduledMaintenance.Month = row["SMMonth"].ToValueOrDefault<short>();
+                scheduledMaintenance.Year = row["SMYear"].ToValueOrDefault<short>();
+                scheduledMaintenance.MaterialType = (MaterialType)row["SMMaterialType"].ToValueOrDefault<byte>();
+                scheduledMaintenance.MaterialSubtype = new MaterialSubtypeLookupValue(row["SMMaterialSubType"].ToValueOrDefault<int>(), string.Empty);
+                MaterialType = (MaterialType)row["MaterialType"].ToValueOrDefault<byte>();
+                MaterialSubtype = new MaterialSubtypeLookupValue(row["MaterialSubType"].ToValueOrDefault<int>(), string.Empty);
+                ShapeType = (ShapeType)row["ShapeType"].ToValueOrDefault<byte>();
+                Shape = new ShapeLookupValue(row["Shape"].ToValueOrDefault<int>(), string.Empty);
+                Type = new CulvertTypeLookupValue(row["Type"].ToValueOrDefault<int>(), string.Empty);
+                WallThickness = row["WallThickness"].ToValueOrDefault<decimal>();
+                WallThicknessUnit = row["WallThicknessUnit"].ToValueOrDefault<short>();
+                WallThicknessNote = row["WallThicknessNote"].ToValueOrDefault<string>();
+                Owner = new LookupValue(row["OwnerCode"].ToValueOrDefault<int>(), string.Empty);
+                Custodian = new LookupValue(row["CustodianCode"].ToValueOrDefault<int>(), string.Empty);
+                InspectionFrequency = row["InspectionFrequency"].ToValueOrDefault<short>();
+                NextInspectionYear = row["NextInspectionYear"].ToValueOrDefault<short>();
+            }
+            DataChanged = false;
+        }
+
+        /// <summary>
+        /// Drops the edits since the culvert was read or saved: a stored culvert reads its location
+        /// and data again; the custom field values are read again on their next use.
+        /// </summary>
+        public void Undo()
+        {
+            if (ID > 0)
+            {
+                ReadLocation();
+                ReadCulvert();
+            }
+            _CustomFields = null;
+            DataChanged = false;
         }
 
         /// <summary>Stores the culvert through the culvert data access layer.</summary>
         public void Save()
         {
             DAL.OMDAL.Culvert.Save(this);
+            DataChanged = false;
         }
     }
 }

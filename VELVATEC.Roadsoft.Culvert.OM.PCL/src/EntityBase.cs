@@ -11,6 +11,10 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
     {
         public event PropertyChangedEventHandler PropertyChanged;
 
+        /// <summary>True once a property changed since the model was read or saved.</summary>
+        [Browsable(false)]
+        public bool DataChanged { get; set; }
+
         protected void OnPropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
@@ -21,6 +25,7 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
             if (EqualityComparer<T>.Default.Equals(field, value))
                 return false;
             field = value;
+            DataChanged = true;
             OnPropertyChanged(propertyName);
             return true;
         }

@@ -148,4 +148,25 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         {
         }
     }
+
+    /// <summary>
+    /// One legacy culvert type code of zlkCULV_Type (dbo.CULVERT.Type).
+    /// </summary>
+    public class CulvertTypeLookupValue : LookupValue
+    {
+        public CulvertTypeLookupValue() { }
+        public CulvertTypeLookupValue(int id, string desc) : base(id, desc) { }
+    }
+
+    /// <summary>
+    /// The values of zlkCULV_Type, read through DAL.OMDAL, sorted by description.
+    /// </summary>
+    public class CulvertTypeLookup : Lookup<CulvertTypeLookupValue>
+    {
+        public CulvertTypeLookup() :
+            base("SELECT Code, Description FROM zlkCULV_Type ORDER BY Description",
+            DAL.OMDAL.ConnectionProvider)
+        {
+        }
+    }
 }

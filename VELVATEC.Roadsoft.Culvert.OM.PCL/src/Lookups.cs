@@ -13,6 +13,7 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         private static ActivityLookup _ActivityLookup;
         private static ActivityTypeLookup _ActivityTypeLookup;
         private static WorkAuthorizationLookup _WorkAuthorizationLookup;
+        private static CulvertTypeLookup _CulvertTypeLookup;
 
         public static WaterwayLookup WaterwayLookup
         {
@@ -49,6 +50,11 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
             get { return _WorkAuthorizationLookup ?? (_WorkAuthorizationLookup = new WorkAuthorizationLookup()); }
         }
 
+        public static CulvertTypeLookup CulvertTypeLookup
+        {
+            get { return _CulvertTypeLookup ?? (_CulvertTypeLookup = new CulvertTypeLookup()); }
+        }
+
         public static void RefreshLookups()
         {
             _WaterwayLookup = null;
@@ -58,6 +64,7 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
             _ActivityLookup = null;
             _ActivityTypeLookup = null;
             _WorkAuthorizationLookup = null;
+            _CulvertTypeLookup = null;
         }
     }
 }

@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using DALRINOR.Common.DB.PCL;
 
 namespace VELVATEC.Roadsoft.Culvert.OM.PCL
 {
@@ -44,6 +45,15 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public static bool IsDuplicate(string name, short id = 0)
         {
             return DAL.OMDAL.Waterway.IsDuplicate(name, id);
+        }
+
+        /// <summary>
+        /// Fills CULV_Water from the names of the hydrography layer. How the layer's names are read
+        /// and matched is lost with the assembly that held it.
+        /// </summary>
+        public static void LoadWaterwaysFromHydrographyLayer(IDBConnectionProvider connectionProvider)
+        {
+            throw new NotSupportedException("Waterway.LoadWaterwaysFromHydrographyLayer is lost.");
         }
 
         /// <summary>Every waterway of CULV_Water, sorted by name.</summary>
