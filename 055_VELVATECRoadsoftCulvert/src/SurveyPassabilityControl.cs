@@ -68,7 +68,7 @@ namespace VELVATEC.Roadsoft.Culvert
                         int spanID = e.PropertyEnum.Property.Id;
                         // The delete is limited to the current survey's ID, so a span ID that
                         // belongs to another survey removes nothing.
-                        DAL.ExecuteNonQuery(OMDAL.ConnectionProvider, "DELETE FROM CULV_StreamCrossingSpan WHERE ID=@ID AND SurveyID=@SurveyID",
+                        DALUtils.Inline.ExecuteNonQuery(OMDAL.ConnectionProvider, "DELETE FROM CULV_StreamCrossingSpan WHERE ID=@ID AND SurveyID=@SurveyID",
                             "@ID", spanID,
                             "@SurveyID", _Survey.ID);
 
@@ -353,7 +353,7 @@ namespace VELVATEC.Roadsoft.Culvert
 
             // Calculated Passability must be calculated during the continuity check.  Will be on the continuity check form and read-only here.
             rootCategoryHandle = _SmartPropertyGrid.AppendRootCategory(0, "Passability Ratings");
-            _SmartPropertyGrid.SetPropertyReadOnly(
+            SmartPropertyGridExtensions.SetPropertyReadOnly(
                 _SmartPropertyGrid.AppendProperty(rootCategoryHandle, survey.ID, "Calculated Passability",
                 survey, "CalculatedPassability",
                 "Values: 0 - Most species cannot pass at most stream flows; 0.5 - Some species cannot pass at most stream flows; 0.9 - Barrier at high flows; 1 - No passage problem."));

@@ -55,6 +55,15 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
             get { return _CulvertTypeLookup ?? (_CulvertTypeLookup = new CulvertTypeLookup()); }
         }
 
+        /// <summary>
+        /// The outlet types a stream crossing survey offers. No file shows the table they are read
+        /// from: lost.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<DALRINOR.Common.DB.PCL.LookupValue> OutletTypeLookup
+        {
+            get { throw new System.NotSupportedException("Lookups.OutletTypeLookup is lost (no file shows its table)."); }
+        }
+
         public static void RefreshLookups()
         {
             _WaterwayLookup = null;

@@ -332,6 +332,11 @@ namespace VisualHint.SmartPropertyGrid
         {
         }
 
+        public PropertyValueDisplayedAsAttribute(bool useItemsAsValues, object[] list)
+            : this((ICollection)list)
+        {
+        }
+
         public string[] DisplayedValues { get; }
 
         /// <summary>The objects offered, in the order of DisplayedValues.</summary>
