@@ -827,10 +827,10 @@ namespace VELVATEC.Roadsoft.Culvert
             _RooTableLayoutPanel.Controls.Add(_RequiredText, 0, 1);
             _RooTableLayoutPanel.SetColumnSpan(_RequiredText, 2);
             propEnum.Property.BackColor = Color.LightGoldenrodYellow;
-            propEnum = _SmartPropertyGrid.AppendManagedProperty(informationCategory, (int)RatingFields.CulvertRating, "Culvert Rating", typeof(VELVATEC.Roadsoft.Culvert.OM.PCL.CulvertChannelWaterwayRatings), CulvertChannelWaterwayRatings.NotRated, "Automatic selection based on lowest culvert element rating. Selection is editable.");
+            propEnum = _SmartPropertyGrid.AppendManagedProperty(informationCategory, (int)RatingFields.CulvertRating, "Culvert Rating", typeof(CulvertChannelWaterwayRatings), CulvertChannelWaterwayRatings.NotRated, "Automatic selection based on lowest culvert element rating. Selection is editable.");
             AppendCulvertRatingComponents(propEnum, "");
-            propEnum = _SmartPropertyGrid.AppendManagedProperty(informationCategory, (int)RatingFields.ChannelRating, "Channel Rating", typeof(VELVATEC.Roadsoft.Culvert.OM.PCL.CulvertChannelWaterwayRatings), CulvertChannelWaterwayRatings.NotRated, "Assessment of the stream channel which might affect the hydraulic performance of this culvert");
-            propEnum = _SmartPropertyGrid.AppendManagedProperty(informationCategory, (int)RatingFields.WaterwayRating, "Waterway Rating", typeof(VELVATEC.Roadsoft.Culvert.OM.PCL.CulvertChannelWaterwayRatings), CulvertChannelWaterwayRatings.NotRated, "Assessment of the culvert's ability to handle peak flows (high water marks, watershed changes, and stream channel changes).");            
+            propEnum = _SmartPropertyGrid.AppendManagedProperty(informationCategory, (int)RatingFields.ChannelRating, "Channel Rating", typeof(CulvertChannelWaterwayRatings), CulvertChannelWaterwayRatings.NotRated, "Assessment of the stream channel which might affect the hydraulic performance of this culvert");
+            propEnum = _SmartPropertyGrid.AppendManagedProperty(informationCategory, (int)RatingFields.WaterwayRating, "Waterway Rating", typeof(CulvertChannelWaterwayRatings), CulvertChannelWaterwayRatings.NotRated, "Assessment of the culvert's ability to handle peak flows (high water marks, watershed changes, and stream channel changes).");            
             propEnum = _SmartPropertyGrid.AppendManagedProperty(informationCategory, (int)RatingFields.Inspector, "Inspector", typeof(System.String), String.Empty, "The name(s) of the inspector(s).");
             propEnum = _SmartPropertyGrid.AppendManagedProperty(informationCategory, (int)RatingFields.Memo, "Memo", typeof(System.String), String.Empty, "Additional culvert rating information.", new EditorAttribute(typeof(TextBoxEditor), typeof(System.Drawing.Design.UITypeEditor)));
             propEnum.Property.Look = new PropertyMultilineEditLook();
@@ -1040,9 +1040,9 @@ namespace VELVATEC.Roadsoft.Culvert
         {
             DateTime date = (DateTime)_SmartPropertyGrid.FindProperty((int)RatingFields.Date).Property.Value.GetValue();
             date = date.Date; //No time, only date should be stored.                        
-            var culvertRating = (VELVATEC.Roadsoft.Culvert.OM.PCL.CulvertChannelWaterwayRatings)_SmartPropertyGrid.FindProperty((int)RatingFields.CulvertRating).Property.Value.GetValue();
-            var channelRating = (VELVATEC.Roadsoft.Culvert.OM.PCL.CulvertChannelWaterwayRatings)_SmartPropertyGrid.FindProperty((int)RatingFields.ChannelRating).Property.Value.GetValue();            
-            var waterwayRating = (VELVATEC.Roadsoft.Culvert.OM.PCL.CulvertChannelWaterwayRatings)_SmartPropertyGrid.FindProperty((int)RatingFields.WaterwayRating).Property.Value.GetValue();
+            var culvertRating = (CulvertChannelWaterwayRatings)_SmartPropertyGrid.FindProperty((int)RatingFields.CulvertRating).Property.Value.GetValue();
+            var channelRating = (CulvertChannelWaterwayRatings)_SmartPropertyGrid.FindProperty((int)RatingFields.ChannelRating).Property.Value.GetValue();            
+            var waterwayRating = (CulvertChannelWaterwayRatings)_SmartPropertyGrid.FindProperty((int)RatingFields.WaterwayRating).Property.Value.GetValue();
             
             String memo = _SmartPropertyGrid.FindProperty((int)RatingFields.Memo).Property.Value.GetValue().ToSafeString();
             memo = BuildRatingMemo(memo);

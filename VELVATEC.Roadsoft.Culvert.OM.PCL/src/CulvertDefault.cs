@@ -1,4 +1,5 @@
 using System;
+using DALRINOR.Common.DB.PCL;
 
 namespace VELVATEC.Roadsoft.Culvert.OM.PCL
 {
@@ -56,6 +57,20 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public decimal DepthOfCover { get { return _DepthOfCover; } set { SetField(ref _DepthOfCover, value, nameof(DepthOfCover)); } }
         public short DepthOfCoverUnit { get { return _DepthOfCoverUnit; } set { SetField(ref _DepthOfCoverUnit, value, nameof(DepthOfCoverUnit)); } }
         public bool UseDefaults { get { return _UseDefaults; } set { SetField(ref _UseDefaults, value, nameof(UseDefaults)); } }
+
+        // Values the multi-edit form sets on many culverts at once (dbo.CULVERT's DateBuilt, OwnerCode,
+        // CustodianCode, InspectionFrequency and NextInspectionYear); CulvertDefault_Upsert does not store them.
+        private DateTime _DateBuilt;
+        private LookupValue _Owner;
+        private LookupValue _Custodian;
+        private short _InspectionFrequency;
+        private short _NextInspectionYear;
+
+        public DateTime DateBuilt { get { return _DateBuilt; } set { SetField(ref _DateBuilt, value, nameof(DateBuilt)); } }
+        public LookupValue Owner { get { return _Owner; } set { SetField(ref _Owner, value, nameof(Owner)); } }
+        public LookupValue Custodian { get { return _Custodian; } set { SetField(ref _Custodian, value, nameof(Custodian)); } }
+        public short InspectionFrequency { get { return _InspectionFrequency; } set { SetField(ref _InspectionFrequency, value, nameof(InspectionFrequency)); } }
+        public short NextInspectionYear { get { return _NextInspectionYear; } set { SetField(ref _NextInspectionYear, value, nameof(NextInspectionYear)); } }
 
         /// <summary>Stores the defaults through the culvert data access layer.</summary>
         public void Save()

@@ -1,4 +1,6 @@
+using System;
 using System.Collections.Generic;
+using System.Reflection;
 using System.ComponentModel;
 
 namespace VELVATEC.Roadsoft.Culvert.OM.PCL
@@ -14,6 +16,32 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         /// <summary>True once a property changed since the model was read or saved.</summary>
         [Browsable(false)]
         public bool DataChanged { get; set; }
+
+        private object _EditCopy;
+
+        /// <summary>Keeps the values as they are now, so CancelEdit can bring them back.</summary>
+        public void BeginEdit()
+        {
+            _EditCopy = MemberwiseClone();
+        }
+
+        /// <summary>Brings back the values kept by BeginEdit (nothing happens without one).</summary>
+        public void CancelEdit()
+        {
+            if (_EditCopy == null)
+                return;
+            for (Type t = GetType(); t != null && t != typeof(object); t = t.BaseType)
+            {
+                foreach (FieldInfo field in t.GetFields(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.DeclaredOnly))
+                {
+                    if (field.Name == nameof(_EditCopy) || typeof(Delegate).IsAssignableFrom(field.FieldType))
+                        continue;
+                    field.SetValue(this, field.GetValue(_EditCopy));
+                }
+            }
+            _EditCopy = null;
+            OnPropertyChanged(string.Empty);
+        }
 
         protected void OnPropertyChanged(string propertyName)
         {

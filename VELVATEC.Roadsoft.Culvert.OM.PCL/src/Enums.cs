@@ -20,7 +20,12 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         [Description("Steel Plate")]
         SteelPlate = 7,
         Timber = 8,
-        Other = 9
+        Other = 9,
+        // The names the activity and inspection forms give: no file shows codes of their own, so each
+        // stands for the code above that it means (no material set, or one that has no inspection).
+        None = Unknown,
+        UnknownToBeSet = Unknown,
+        NoneOrOther = Other
     }
 
     /// <summary>

@@ -169,4 +169,27 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         {
         }
     }
+
+    /// <summary>
+    /// One owner or custodian of a culvert (a code of dbo.FW_CountyCityList_VIEW, which the culvert's
+    /// CustodianCode refers to).
+    /// </summary>
+    public class OwnershipLookupValue : LookupValue
+    {
+        public OwnershipLookupValue() { }
+        public OwnershipLookupValue(int id, string desc) : base(id, desc) { }
+    }
+
+    /// <summary>
+    /// The jurisdictions of dbo.FW_CountyCityList_VIEW, read through DAL.OMDAL, sorted by name; owner
+    /// and custodian share them.
+    /// </summary>
+    public class OwnershipLookup : Lookup<OwnershipLookupValue>
+    {
+        public OwnershipLookup() :
+            base("SELECT Code, Jurisdiction AS Description FROM dbo.FW_CountyCityList_VIEW ORDER BY Jurisdiction",
+            DAL.OMDAL.ConnectionProvider)
+        {
+        }
+    }
 }

@@ -14,6 +14,7 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         private static ActivityTypeLookup _ActivityTypeLookup;
         private static WorkAuthorizationLookup _WorkAuthorizationLookup;
         private static CulvertTypeLookup _CulvertTypeLookup;
+        private static OwnershipLookup _OwnershipLookup;
 
         public static WaterwayLookup WaterwayLookup
         {
@@ -55,6 +56,11 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
             get { return _CulvertTypeLookup ?? (_CulvertTypeLookup = new CulvertTypeLookup()); }
         }
 
+        public static OwnershipLookup OwnershipLookup
+        {
+            get { return _OwnershipLookup ?? (_OwnershipLookup = new OwnershipLookup()); }
+        }
+
         /// <summary>
         /// The outlet types a stream crossing survey offers. No file shows the table they are read
         /// from: lost.
@@ -74,6 +80,7 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
             _ActivityTypeLookup = null;
             _WorkAuthorizationLookup = null;
             _CulvertTypeLookup = null;
+            _OwnershipLookup = null;
         }
     }
 }

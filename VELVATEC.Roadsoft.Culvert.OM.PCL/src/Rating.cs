@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using DALRINOR.Common.Extensions.PCL;
 
 namespace VELVATEC.Roadsoft.Culvert.OM.PCL
 {
@@ -24,5 +27,59 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public short WaterwayRating { get { return _WaterwayRating; } set { SetField(ref _WaterwayRating, value, nameof(WaterwayRating)); } }
         public string Inspector { get { return _Inspector; } set { SetField(ref _Inspector, value, nameof(Inspector)); } }
         public string Memo { get { return _Memo; } set { SetField(ref _Memo, value, nameof(Memo)); } }
+
+        /// <summary>The rating with this ID of the culvert, or null when there is none.</summary>
+        public static Rating GetRating(int culvertID, int ratingID)
+        {
+            using (DataTable dt = DAL.OMDAL.Rating.GetRating(culvertID, ratingID))
+            {
+                return dt.Rows.Count == 0 ? null : FromRow(dt.Rows[0]);
+            }
+        }
+
+        /// <summary>The ratings of the culvert.</summary>
+        public static List<Rating> GetRatings(int culvertID)
+        {
+            var list = new List<Rating>();
+            using (DataTable dt = DAL.OMDAL.Rating.GetRatings(culvertID))
+            {
+                foreach (DataRow row in dt.Rows)
+                    list.Add(FromRow(row));
+            }
+            return list;
+        }
+
+        /// <summary>A rating from a row of CULV_Ratings (ID, CulvertID, RateDate, Rating, ChnnlRatng, WatrwayRtg, Inspector, Memo).</summary>
+        private static Rating FromRow(DataRow row)
+        {
+            return new Rating
+            {
+                _ID = row["ID"].ToValueOrDefault<int>(),
+                _CulvertID = row["CulvertID"].ToValueOrDefault<int>(),
+                _Date = row["RateDate"].ToValueOrDefault<DateTime>(),
+                _CulvertRating = row["Rating"].ToValueOrDefault<short>(),
+                _ChannelRating = row["ChnnlRatng"].ToValueOrDefault<short>(),
+                _WaterwayRating = row["WatrwayRtg"].ToValueOrDefault<short>(),
+                _Inspector = row["Inspector"].ToValueOrDefault<string>(),
+                _Memo = row["Memo"].ToValueOrDefault<string>()
+            };
+        }
+
+        public void Save()
+        {
+            DAL.OMDAL.Rating.Save(this);
+            DataChanged = false;
+        }
+
+        /// <summary>Stores the edits made since BeginEdit.</summary>
+        public void EndEdit()
+        {
+            Save();
+        }
+
+        public void Delete()
+        {
+            DAL.OMDAL.Rating.Delete(this);
+        }
     }
 }

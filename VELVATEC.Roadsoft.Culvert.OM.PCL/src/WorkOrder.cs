@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using DALRINOR.Common.Extensions.PCL;
 
 namespace VELVATEC.Roadsoft.Culvert.OM.PCL
 {
@@ -34,5 +37,67 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public string AssignedTo { get { return _AssignedTo; } set { SetField(ref _AssignedTo, value, nameof(AssignedTo)); } }
         public string Comments { get { return _Comments; } set { SetField(ref _Comments, value, nameof(Comments)); } }
         public string UserWorkOrderID { get { return _UserWorkOrderID; } set { SetField(ref _UserWorkOrderID, value, nameof(UserWorkOrderID)); } }
+
+        /// <summary>The work order with this ID of the culvert, or null when there is none.</summary>
+        public static WorkOrder GetWorkOrder(int id, int culvertID)
+        {
+            using (DataTable dt = DAL.OMDAL.WorkOrder.GetWorkOrder(id, culvertID))
+            {
+                return dt.Rows.Count == 0 ? null : FromRow(dt.Rows[0]);
+            }
+        }
+
+        /// <summary>The work orders of the culvert.</summary>
+        public static List<WorkOrder> GetWorkOrders(int culvertID)
+        {
+            var list = new List<WorkOrder>();
+            using (DataTable dt = DAL.OMDAL.WorkOrder.GetWorkOrders(culvertID))
+            {
+                foreach (DataRow row in dt.Rows)
+                    list.Add(FromRow(row));
+            }
+            return list;
+        }
+
+        /// <summary>
+        /// A work order from a row of CulvertWorkOrder_Select (columns named as the parameters of
+        /// CulvertWorkOrder_Update, ComplDate and Status as the dashboard reads CULV_WorkOrder).
+        /// </summary>
+        private static WorkOrder FromRow(DataRow row)
+        {
+            return new WorkOrder
+            {
+                _ID = row["ID"].ToValueOrDefault<int>(),
+                _CulvertID = row["CulvertID"].ToValueOrDefault<int>(),
+                _Activity = new ActivityLookupValue(row["Activity"].ToValueOrDefault<int>(), string.Empty),
+                _Status = (StatusWorkOrder)row["Status"].ToValueOrDefault<int>(),
+                _Priority = (PriorityWorkOrder)row["woPriority"].ToValueOrDefault<int>(),
+                _DateEntered = row["EnteredDate"].ToValueOrDefault<DateTime>(),
+                _DateCompleted = row["ComplDate"].ToValueOrDefault<DateTime>(),
+                _DescriptionShort = row["ShortDesc"].ToValueOrDefault<string>(),
+                _Description = row["Description"].ToValueOrDefault<string>(),
+                _AuthorizedBy = row["WorkAuthBy"].ToValueOrDefault<string>(),
+                _AssignedTo = row["AssignedTo"].ToValueOrDefault<string>(),
+                _Comments = row["WorkerComments"].ToValueOrDefault<string>(),
+                _UserWorkOrderID = row["UserWorkOrderID"].ToValueOrDefault<string>()
+            };
+        }
+
+        public void Save()
+        {
+            DAL.OMDAL.WorkOrder.Save(this);
+            DataChanged = false;
+        }
+
+        /// <summary>Stores the edits made since BeginEdit.</summary>
+        public void EndEdit()
+        {
+            Save();
+        }
+
+        public void Delete()
+        {
+            DAL.OMDAL.WorkOrder.Delete(this);
+        }
     }
 }

@@ -8,7 +8,9 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         Open,
         [Description("On Hold")]
         OnHold,
-        Completed
+        Completed,
+        // The status a new work order starts with: no file shows a code of its own, so it stands for Open.
+        NotCompleted = Open
     }
 
     /// <summary>Priority of a culvert work order.</summary>

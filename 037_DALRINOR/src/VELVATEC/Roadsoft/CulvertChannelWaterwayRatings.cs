@@ -7,5 +7,7 @@ namespace VELVATEC.Roadsoft
     public enum CulvertChannelWaterwayRatings : short
     {
         Unknown = 0, // code chosen, no file shows it: the driveway DAL writes 0 where no culvert condition is set
+        NotRated = Unknown, // the culvert activity form's name for a rating not given
+        Good = 1, // code chosen, no file shows it: the rating a new culvert rating starts with
     }
 }
