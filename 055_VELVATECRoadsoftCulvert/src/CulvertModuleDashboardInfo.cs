@@ -18,6 +18,8 @@ using VELVATEC.Roadsoft.Core.Reports;
 using VELVATEC.Roadsoft.Culvert.Properties;
 using VELVATEC.Roadsoft.Culvert.OM.PCL;
 using VisualHint.SmartPropertyGrid;
+using BorderStyleEnum = C1.Win.C1ChartBase.BorderStyleEnum;
+using Label = C1.Win.C1Chart.Label;
 
 namespace VELVATEC.Roadsoft.Culvert
 {

@@ -192,4 +192,13 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         {
         }
     }
+
+    /// <summary>
+    /// One city, county or township the culvert dashboard filters by (Lookups.TownShipLookup).
+    /// </summary>
+    public class TownshipLookupValue : LookupValue
+    {
+        public TownshipLookupValue() { }
+        public TownshipLookupValue(int id, string desc) : base(id, desc) { }
+    }
 }

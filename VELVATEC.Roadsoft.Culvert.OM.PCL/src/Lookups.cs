@@ -62,6 +62,15 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         }
 
         /// <summary>
+        /// The cities, counties and townships the culvert dashboard offers. No file shows the table
+        /// they are read from: lost.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<TownshipLookupValue> TownShipLookup
+        {
+            get { throw new System.NotSupportedException("Lookups.TownShipLookup is lost (no file shows its table)."); }
+        }
+
+        /// <summary>
         /// The outlet types a stream crossing survey offers. No file shows the table they are read
         /// from: lost.
         /// </summary>
