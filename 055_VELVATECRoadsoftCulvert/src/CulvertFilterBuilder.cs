@@ -416,7 +416,7 @@ FROM dbo.Culvert WITH (NOLOCK) WHERE SpanUnit=0 AND Span>0";
                         joinClause += " INNER JOIN " + "CulvertCustomFields" + " ON dbo.Culvert.ID=CulvertCustomFields.ID ";
                         isCulvertCustomFieldsAdded = true;
                     }
-                    var customFieldsDBSet = CulvertCustomFieldsApp.DBContext.CulvertCustomFields.CustomFieldHelper.CustomFieldsDBSet;
+                    var customFieldsDBSet = (DALRINOR.Entity.Storage.CustomFieldsDBSet)CulvertCustomFieldsApp.DBContext.CulvertCustomFields.CustomFieldHelper.CustomFieldsDBSet;
                     var customColumn = customFieldsDBSet.CustomLookupFields.Keys.First(cc => table.ToLower().Contains(cc.Name.ToLower()));
                     var lookupTableAttribute =
                         customFieldsDBSet.LookupInitializer(customColumn).Table
