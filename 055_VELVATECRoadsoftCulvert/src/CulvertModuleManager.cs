@@ -30,9 +30,9 @@ using LorlaRel.RENNORIX;
 using VELVATEC.Roadsoft.Culvert.Forms;
 using VELVATEC.Roadsoft.Culvert.OM.PCL;
 using VELVATEC.Roadsoft.Culvert.Properties;
-using VELVATEC.Roadsoft.Tatuk;
 using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.Core.Reports;
+using View = VELVATEC.Roadsoft.Core.View;
 
 #pragma warning restore 108,114
 
@@ -316,7 +316,7 @@ namespace VELVATEC.Roadsoft.Culvert
 					BuiltinMapLayer newLayer = null;
 					// Map updates are suppressed while the layer is removed and reloaded. Update()
 					// afterwards redraws once.
-					using (new HushHelper(MapLayer.UpdateHushSync))
+					using (new HushHelper(VELVATEC.Tatuk.MapLayer.UpdateHushSync))
 					{
 						View view = ViewManager.CurrentView;
 						string labelField = string.Empty;
@@ -570,7 +570,7 @@ namespace VELVATEC.Roadsoft.Culvert
               
 				int culvertID = 0;
 
-				using (DbConnection conn = DAL.OMDAL.ConnectionProvider.CreateConnection(true))
+				using (DbConnection conn = OM.PCL.DAL.OMDAL.ConnectionProvider.CreateConnection(true))
 				{
 					conn.Open();
 					using (DbTransaction parentTrans = conn.BeginTransaction())
@@ -727,7 +727,7 @@ namespace VELVATEC.Roadsoft.Culvert
 
 				Boolean saved = false;
 
-				using (DbConnection conn = DAL.OMDAL.ConnectionProvider.CreateConnection(true))
+				using (DbConnection conn = OM.PCL.DAL.OMDAL.ConnectionProvider.CreateConnection(true))
 				{
 					conn.Open();
 					using (DbTransaction parentTrans = conn.BeginTransaction())
@@ -959,7 +959,7 @@ namespace VELVATEC.Roadsoft.Culvert
 			CulvertCustomFieldsApp.Initialize(CoreUtils.GlobalUserInfo.ConnectionInfo);
 			var contextMan = new DBContextManager(CulvertCustomFieldsApp.DBContext, SQLLanguageService.TSQL);
 
-			DAL.OMDAL = new CulvertSQLServerDataAccessLayer(CoreUtils.GlobalUserInfo.ConnectionInfo);
+			OM.PCL.DAL.OMDAL = new CulvertSQLServerDataAccessLayer(CoreUtils.GlobalUserInfo.ConnectionInfo);
 			PhotoStoreManager = new CulvertPhotoStoreManager(CoreUtils.GlobalUserInfo.ConnectionInfo, CoreUtils.GlobalUserInfo);
 			ReportEngine = new CulvertReportEngine(_Settings.ReportFormSettings);
 		}

@@ -1,11 +1,17 @@
+using System;
+using System.Linq;
+using DALRINOR.Roadsoft.Shared.PCL;
+
 namespace VELVATEC.Roadsoft.Culvert.OM.PCL
 {
     /// <summary>
     /// Shared culvert lookups, each read on first access and reused; RefreshLookups drops them
     /// so the next access reads them again.
     /// </summary>
-    public static class Lookups
+    public class Lookups : ILookupManager
     {
+        private static ILookupManager _Instance;
+
         private static WaterwayLookup _WaterwayLookup;
         private static EndStructureLookup _EndStructureLookup;
         private static MaterialSubtypeLookup _MaterialSubtypeLookup;
@@ -77,6 +83,39 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public static System.Collections.Generic.IEnumerable<DALRINOR.Common.DB.PCL.LookupValue> OutletTypeLookup
         {
             get { throw new System.NotSupportedException("Lookups.OutletTypeLookup is lost (no file shows its table)."); }
+        }
+
+        /// <summary>The culvert lookups as the lookup editors of the map reach them.</summary>
+        public static ILookupManager Instance()
+        {
+            return _Instance ?? (_Instance = new Lookups());
+        }
+
+        public RoadsoftModuleType ModuleType { get { return RoadsoftModuleType.Culvert; } }
+
+        public String Name { get { return "Culvert"; } }
+
+        public Object[] FindValuesByType(Type type)
+        {
+            if (type == typeof(WaterwayLookupValue))
+                return WaterwayLookup.ToArray();
+            else if (type == typeof(EndStructureLookupValue))
+                return EndStructureLookup.ToArray();
+            else if (type == typeof(MaterialSubtypeLookupValue))
+                return MaterialSubtypeLookup.ToArray();
+            else if (type == typeof(ShapeLookupValue))
+                return ShapeLookup.ToArray();
+            else if (type == typeof(ActivityLookupValue))
+                return ActivityLookup.ToArray();
+            else if (type == typeof(ActivityTypeLookupValue))
+                return ActivityTypeLookup.ToArray();
+            else if (type == typeof(WorkAuthorizationLookupValue))
+                return WorkAuthorizationLookup.ToArray();
+            else if (type == typeof(CulvertTypeLookupValue))
+                return CulvertTypeLookup.ToArray();
+            else if (type == typeof(OwnershipLookupValue))
+                return OwnershipLookup.ToArray();
+            else throw new NotImplementedException();
         }
 
         public static void RefreshLookups()
