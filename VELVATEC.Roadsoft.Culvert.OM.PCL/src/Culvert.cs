@@ -116,6 +116,12 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
             set { _CustomFields = value; }
         }
 
+        /// <summary>The culvert's inspections, newest first, read anew on each use.</summary>
+        public System.Collections.Generic.IEnumerable<Inspection> InspectionList
+        {
+            get { return DAL.OMDAL.Inspection.LoadActivities(ID); }
+        }
+
         /// <summary>
         /// Reads the columns of dbo.Culvert_Select (named as the parameters of dbo.Culvert_Update and
         /// the dbo.CULVERT columns the module's queries name).

@@ -223,5 +223,11 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public InspectionRating cbTimberConnectionsMissingMembers { get { return _cbTimberConnectionsMissingMembers; } set { SetField(ref _cbTimberConnectionsMissingMembers, value, nameof(cbTimberConnectionsMissingMembers)); } }
         /// <summary>True for an inspection not yet saved (the IsNew column where the row holds one).</summary>
         public bool IsNew { get { return _IsNew; } set { SetField(ref _IsNew, value, nameof(IsNew)); } }
+
+        /// <summary>Removes the inspection through the culvert data access layer.</summary>
+        public void Delete()
+        {
+            DAL.OMDAL.Inspection.Delete(this);
+        }
     }
 }

@@ -214,5 +214,21 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         {
             ErosionList = DAL.OMDAL.StreamCrossingErosion.GetStreamCrossingErosionItems(ID);
         }
+
+        /// <summary>Stores the survey through the culvert data access layer.</summary>
+        public void Save()
+        {
+            DAL.OMDAL.StreamCrossingSurvey.Save(this);
+            DataChanged = false;
+        }
+
+        /// <summary>
+        /// The passability the survey's measurements give. How it is scored is not shown by any file:
+        /// lost.
+        /// </summary>
+        public decimal GeneratePassability()
+        {
+            throw new NotSupportedException("StreamCrossingSurvey.GeneratePassability is lost (no file shows how passability is scored).");
+        }
     }
 }
