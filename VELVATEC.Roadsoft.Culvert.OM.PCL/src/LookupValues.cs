@@ -148,4 +148,57 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         {
         }
     }
+
+    /// <summary>
+    /// One legacy culvert type code of zlkCULV_Type (dbo.CULVERT.Type).
+    /// </summary>
+    public class CulvertTypeLookupValue : LookupValue
+    {
+        public CulvertTypeLookupValue() { }
+        public CulvertTypeLookupValue(int id, string desc) : base(id, desc) { }
+    }
+
+    /// <summary>
+    /// The values of zlkCULV_Type, read through DAL.OMDAL, sorted by description.
+    /// </summary>
+    public class CulvertTypeLookup : Lookup<CulvertTypeLookupValue>
+    {
+        public CulvertTypeLookup() :
+            base("SELECT Code, Description FROM zlkCULV_Type ORDER BY Description",
+            DAL.OMDAL.ConnectionProvider)
+        {
+        }
+    }
+
+    /// <summary>
+    /// One owner or custodian of a culvert (a code of dbo.FW_CountyCityList_VIEW, which the culvert's
+    /// CustodianCode refers to).
+    /// </summary>
+    public class OwnershipLookupValue : LookupValue
+    {
+        public OwnershipLookupValue() { }
+        public OwnershipLookupValue(int id, string desc) : base(id, desc) { }
+    }
+
+    /// <summary>
+    /// The jurisdictions of dbo.FW_CountyCityList_VIEW, read through DAL.OMDAL, sorted by name; owner
+    /// and custodian share them.
+    /// </summary>
+    public class OwnershipLookup : Lookup<OwnershipLookupValue>
+    {
+        public OwnershipLookup() :
+            base("SELECT Code, Jurisdiction AS Description FROM dbo.FW_CountyCityList_VIEW ORDER BY Jurisdiction",
+            DAL.OMDAL.ConnectionProvider)
+        {
+        }
+    }
+
+    /// <summary>
+    /// One city, county or township the culvert dashboard filters by (Lookups.TownShipLookup).
+    /// </summary>
+    public class TownshipLookupValue : LookupValue
+    {
+        public TownshipLookupValue() { }
+        public TownshipLookupValue(int id, string desc) : base(id, desc) { }
+    }
 }

@@ -1,11 +1,17 @@
+using System;
+using System.Linq;
+using DALRINOR.Roadsoft.Shared.PCL;
+
 namespace VELVATEC.Roadsoft.Culvert.OM.PCL
 {
     /// <summary>
     /// Shared culvert lookups, each read on first access and reused; RefreshLookups drops them
     /// so the next access reads them again.
     /// </summary>
-    public static class Lookups
+    public class Lookups : ILookupManager
     {
+        private static ILookupManager _Instance;
+
         private static WaterwayLookup _WaterwayLookup;
         private static EndStructureLookup _EndStructureLookup;
         private static MaterialSubtypeLookup _MaterialSubtypeLookup;
@@ -13,6 +19,8 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         private static ActivityLookup _ActivityLookup;
         private static ActivityTypeLookup _ActivityTypeLookup;
         private static WorkAuthorizationLookup _WorkAuthorizationLookup;
+        private static CulvertTypeLookup _CulvertTypeLookup;
+        private static OwnershipLookup _OwnershipLookup;
 
         public static WaterwayLookup WaterwayLookup
         {
@@ -49,6 +57,67 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
             get { return _WorkAuthorizationLookup ?? (_WorkAuthorizationLookup = new WorkAuthorizationLookup()); }
         }
 
+        public static CulvertTypeLookup CulvertTypeLookup
+        {
+            get { return _CulvertTypeLookup ?? (_CulvertTypeLookup = new CulvertTypeLookup()); }
+        }
+
+        public static OwnershipLookup OwnershipLookup
+        {
+            get { return _OwnershipLookup ?? (_OwnershipLookup = new OwnershipLookup()); }
+        }
+
+        /// <summary>
+        /// The cities, counties and townships the culvert dashboard offers. No file shows the table
+        /// they are read from: lost.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<TownshipLookupValue> TownShipLookup
+        {
+            get { throw new System.NotSupportedException("Lookups.TownShipLookup is lost (no file shows its table)."); }
+        }
+
+        /// <summary>
+        /// The outlet types a stream crossing survey offers. No file shows the table they are read
+        /// from: lost.
+        /// </summary>
+        public static System.Collections.Generic.IEnumerable<DALRINOR.Common.DB.PCL.LookupValue> OutletTypeLookup
+        {
+            get { throw new System.NotSupportedException("Lookups.OutletTypeLookup is lost (no file shows its table)."); }
+        }
+
+        /// <summary>The culvert lookups as the lookup editors of the map reach them.</summary>
+        public static ILookupManager Instance()
+        {
+            return _Instance ?? (_Instance = new Lookups());
+        }
+
+        public RoadsoftModuleType ModuleType { get { return RoadsoftModuleType.Culvert; } }
+
+        public String Name { get { return "Culvert"; } }
+
+        public Object[] FindValuesByType(Type type)
+        {
+            if (type == typeof(WaterwayLookupValue))
+                return WaterwayLookup.ToArray();
+            else if (type == typeof(EndStructureLookupValue))
+                return EndStructureLookup.ToArray();
+            else if (type == typeof(MaterialSubtypeLookupValue))
+                return MaterialSubtypeLookup.ToArray();
+            else if (type == typeof(ShapeLookupValue))
+                return ShapeLookup.ToArray();
+            else if (type == typeof(ActivityLookupValue))
+                return ActivityLookup.ToArray();
+            else if (type == typeof(ActivityTypeLookupValue))
+                return ActivityTypeLookup.ToArray();
+            else if (type == typeof(WorkAuthorizationLookupValue))
+                return WorkAuthorizationLookup.ToArray();
+            else if (type == typeof(CulvertTypeLookupValue))
+                return CulvertTypeLookup.ToArray();
+            else if (type == typeof(OwnershipLookupValue))
+                return OwnershipLookup.ToArray();
+            else throw new NotImplementedException();
+        }
+
         public static void RefreshLookups()
         {
             _WaterwayLookup = null;
@@ -58,6 +127,8 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
             _ActivityLookup = null;
             _ActivityTypeLookup = null;
             _WorkAuthorizationLookup = null;
+            _CulvertTypeLookup = null;
+            _OwnershipLookup = null;
         }
     }
 }
