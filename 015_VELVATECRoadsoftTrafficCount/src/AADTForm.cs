@@ -9,7 +9,6 @@ using DALRINOR.WinForms.Controls;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.TrafficCount.OM;
-using VELVATEC.Roadsoft.TrafficCount.OM.DAL.OMDAL;
 using VELVATEC.Roadsoft.TrafficCount.Properties;
 
 namespace VELVATEC.Roadsoft.TrafficCount
@@ -287,7 +286,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                     DateTime.Parse("1/1/1900 12:00:00 AM"), "");
             // Only AADT and AADTYear are copied back from the result; the ADT date and source of
             // the latest entry stay at their placeholder values.
-            var temp = StationAADTDAL.GetLatestYear(StationDataManager.CurrentStation.ID, StationDataManager.CurrentStation.LatestAADT);
+            var temp = OM.DAL.OMDAL.StationAADTDAL.GetLatestYear(StationDataManager.CurrentStation.ID, StationDataManager.CurrentStation.LatestAADT);
             StationDataManager.CurrentStation.LatestAADT.AADT = temp.AADT;
             StationDataManager.CurrentStation.LatestAADT.AADTYear = temp.AADTYear;
         }

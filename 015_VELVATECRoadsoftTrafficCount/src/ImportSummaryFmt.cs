@@ -311,14 +311,14 @@ namespace VELVATEC.Roadsoft.TrafficCount
                             // where Bmp < Emp <= segment Emp, so a point sitting on an existing
                             // segment start is never split. No split happens when zero or several
                             // segments match.
-                            using (DataTable dt = Procs.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "SELECT Emp FROM [dbo].[ROAD_Segment] WHERE PRNo = " + PRNo.ToString() + " and Emp = " + Emp.ToString(), null))
+                            using (DataTable dt = DAL.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "SELECT Emp FROM [dbo].[ROAD_Segment] WHERE PRNo = " + PRNo.ToString() + " and Emp = " + Emp.ToString(), null))
                             {
                                 if (dt.Rows.Count == 0)
                                 {
                                     //Split the road and network event at this point
 
                                     using (DataTable dt2 =
-                                        Procs.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo,
+                                        DAL.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo,
                                             "SELECT ID, FWSegID FROM [dbo].[ROAD_Segment] WHERE PRNo = " + PRNo.ToString() + " and " + Emp.ToString() + " > Bmp and " + Emp.ToString() + " <= Emp ",
                                             null))
                                     {
@@ -333,13 +333,13 @@ namespace VELVATEC.Roadsoft.TrafficCount
                                     }
                                 }
                             }
-                            using (DataTable dt = Procs.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "SELECT Bmp FROM [dbo].[ROAD_Segment] WHERE PRNo = " + PRNo.ToString() + " and Bmp = " + Bmp.ToString(), null))
+                            using (DataTable dt = DAL.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "SELECT Bmp FROM [dbo].[ROAD_Segment] WHERE PRNo = " + PRNo.ToString() + " and Bmp = " + Bmp.ToString(), null))
                             {
                                 if (dt.Rows.Count == 0)
                                 {
                                     //Split the road and network event at this point
                                     using (DataTable dt2 =
-                                        Procs.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo,
+                                        DAL.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo,
                                             "SELECT ID, FWSegID FROM [dbo].[ROAD_Segment] WHERE PRNo = " + PRNo.ToString() + " and " + Bmp.ToString() + " >= Bmp and " + Bmp.ToString() + " < Emp ",
                                             null))
                                     {
@@ -489,7 +489,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
         private int GetDurationCode(string duration)
         {
             var code = 0;
-            using (DataTable dt = Procs.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo,
+            using (DataTable dt = DAL.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo,
                 "SELECT D.code FROM zlkTCOUNT_Durations D WHERE D.[Description] = @Duration or D.Abbreviation = @Duration",
                 "@Duration", duration))
             {

@@ -1119,7 +1119,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
         private void UpdateDBImportHistory(string file)
         {
-            DALUtils.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, "DBImportHistory_Insert", CommandType.StoredProcedure,
+            DALUtils.Procs.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, "DBImportHistory_Insert",
                 "@ImportName", file,
                 "@DataType", "NTFA",
                 "@LDCData", 0,

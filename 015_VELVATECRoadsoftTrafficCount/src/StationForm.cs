@@ -1349,7 +1349,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
             {
                 ExecuteDbTransaction(transaction =>
                 {
-                    using (DataTable dt = ((VELVATEC.Common.DB.DALUtils.DAL)VELVATEC.Common.DB.DALUtils.Procs).GetDataTable(transaction, "TCOUNT_GetStationByUserStationID", "@UserStationID", this.StationDataManager.CurrentStation.UserStationID))
+                    using (DataTable dt = DAL.Procs.GetDataTable(transaction, "TCOUNT_GetStationByUserStationID", "@UserStationID", this.StationDataManager.CurrentStation.UserStationID))
                     {
                         if (dt.Rows.Count > 0)
                         {
