@@ -38,6 +38,7 @@ namespace VELVATEC.Roadsoft.Core
         // Chosen: the map falls back from these modes to "the single-select attribute mode" (Attributes_SS), taken
         // as SelectByAttribute; no code sets the four others, which stand as modes of their own.
         Attributes_SS = SelectByAttribute,
+        Normal = SelectPointRectangle, // 015's segment map: its Normal mode sets the viewer to select
         Attributes = SingleSelect + 1,
         DragZoom,
         Geometric_Edit_2,

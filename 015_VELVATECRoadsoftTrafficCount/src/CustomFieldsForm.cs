@@ -241,7 +241,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 		private bool GetWritePermissions(bool showMessage)
 		{
 			// Only the Editor permission counts as write access. Any other level is read-only.
-			if (CoreUtils.GlobalUserInfo[RoadsoftModuleType.TrafficCount] != Shared.ModulePermissions.Editor)
+			if (CoreUtils.GlobalUserInfo[RoadsoftModuleType.TrafficCount] != ModulePermissions.Editor)
 			{
 				if (showMessage)
 				{

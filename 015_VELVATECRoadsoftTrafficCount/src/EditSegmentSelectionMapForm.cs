@@ -201,7 +201,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 						// returned it for the wider query extent.
 						if ( shape.IsInsideExtent(mapExtent, DRAROVEL_InsideType.Centroid) == true )
 						{
-							int roadSegID = shape.Uid;
+							int roadSegID = (int)shape.Uid;
 							bool deselect = false;
 
 							// The station check compares the "ID" field against the station's

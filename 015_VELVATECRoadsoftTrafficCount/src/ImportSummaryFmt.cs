@@ -14,7 +14,7 @@ using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.TrafficCount.OM;
 
-using Utils = VELVATEC.Roadsoft.TrafficCount.OM.Utils;
+using Utils = VELVATEC.Roadsoft.TrafficCount.Utils;
 
 
 namespace VELVATEC.Roadsoft.TrafficCount

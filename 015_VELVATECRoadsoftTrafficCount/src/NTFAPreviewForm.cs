@@ -141,7 +141,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 // shape.
                 foreach (DRAROVEL_Shape shp in layer2.Loop())
                 {
-                    listshp.Add(shp.Uid);
+                    listshp.Add((int)shp.Uid);
                 }
 
                 // Every shape of the previewed file is selected, so the attribute grid below lists

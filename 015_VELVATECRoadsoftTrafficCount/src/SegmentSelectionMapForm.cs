@@ -948,7 +948,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
         {
             DRAROVEL_Shape shpStart, shpEnd;
 
-            int rdUID = rdShp.Uid;
+            int rdUID = (int)rdShp.Uid;
 
             // Each road shape gets at most one pair of end-point markers. A repeated call for the
             // same UID does nothing.
@@ -969,7 +969,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
             // The pair is stored as {start UID, end UID} under the road shape's UID, which is the
             // key DeleteEndPoints later uses to remove both markers.
-            this.PointUIDs.Add(rdShp.Uid, new int[2] { shpStart.Uid, shpEnd.Uid });
+            this.PointUIDs.Add((int)rdShp.Uid, new int[2] { (int)shpStart.Uid, (int)shpEnd.Uid });
         }
 
         private void DeleteEndPoints(int rdUid)
@@ -1098,18 +1098,18 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 // the layer together with its end points. Any other UID is copied into the layer,
                 // given its ID field, and given end points.
                 DRAROVEL_Shape editShape = baseLayer.GetShape(rdSegID).MakeEditable();
-                if (crossRefLookup.ContainsKey(editShape.Uid))
+                if (crossRefLookup.ContainsKey((int)editShape.Uid))
                 {
-                    destinationLayer.Delete(crossRefLookup[editShape.Uid]);
-                    crossRefLookup.Remove(editShape.Uid);
-                    DeleteEndPoints(editShape.Uid);
+                    destinationLayer.Delete(crossRefLookup[(int)editShape.Uid]);
+                    crossRefLookup.Remove((int)editShape.Uid);
+                    DeleteEndPoints((int)editShape.Uid);
                 }
                 else
                 {
                     DRAROVEL_Shape copyShape = destinationLayer.AddShape(editShape, false);
                     // crossRefLookup maps a road-layer UID to the UID of its copy in the scratch
                     // layer. DoSegmentSplit and ZoomToSelection rely on this mapping.
-                    crossRefLookup.Add(editShape.Uid, copyShape.Uid);
+                    crossRefLookup.Add((int)editShape.Uid, (int)copyShape.Uid);
 
                     int sshpID = editShape.Field<int>("ID");
                     copyShape.SetField("ID", sshpID);

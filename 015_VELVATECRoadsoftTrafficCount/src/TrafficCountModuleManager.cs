@@ -588,7 +588,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                             // The insert procedure returns the new station key through the @ID
                             // output parameter; it is read back after the call, so the parameter
                             // must keep ParameterDirection.Output and stay in the list passed in.
-                            DALUtils.Procs.ExecuteNonQueryWithOutput(trans, "TCOUNT_StationInsert", list,
+                            DALUtils.Procs.ExecuteNonQueryWithOutput((System.Data.Common.DbTransaction)trans, "TCOUNT_StationInsert", list,
                                     "@PRNo", rp.PR.PRNo,
                                     "@PtID", rp.PtID,
                                     "@FWSegID", rp.FWSegID,
@@ -629,8 +629,8 @@ namespace VELVATEC.Roadsoft.TrafficCount
 				{
 					try
 					{
-						//Update the Map
-						((BuiltinMapLayer)ModuleLayer).AddOrEditShape(shape, stationID);
+						//Update the Map (a new shape takes the label the other modules give theirs; no two-argument form stands)
+						((BuiltinMapLayer)ModuleLayer).AddOrEditShape(shape, stationID, "Undefined");
 
 						ViewManager.CurrentView.ActiveLayer = ModuleLayer;
 
@@ -704,7 +704,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 					{
 						try
 						{
-							DALUtils.Inline.ExecuteNonQuery(trans, @"UPDATE TCOUNT_Station 
+							DALUtils.Inline.ExecuteNonQuery((System.Data.Common.DbTransaction)trans, @"UPDATE TCOUNT_Station 
                           SET PRNo=@PRNO, 
                               PtID=@PtID, 
                               FWSegID=@FWSegID, 
@@ -871,7 +871,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
 			// InitializeSettings must already have run, since _Settings is dereferenced here.
 			ReportEngine = new TrafficCountReportEngine(_Settings.ReportFormSettings);
-			FilterBuilder.CustomFieldsDBSet = OM.TrafficCountCustomFieldsApp.DBContext.TrafficCountCustomFields.CustomFieldHelper.CustomFieldsDBSet;
+			FilterBuilder.CustomFieldsDBSet = (DALRINOR.Entity.Storage.CustomFieldsDBSet)OM.TrafficCountCustomFieldsApp.DBContext.TrafficCountCustomFields.CustomFieldHelper.CustomFieldsDBSet;
 			OM.DAL.OMDAL = new TrafficCountSQLServerDataAccessLayer();
 		}
 

@@ -16,7 +16,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
     /// <summary>
     /// Database helpers for traffic counts; each call opens and closes its own connection.
     /// </summary>
-    internal static class Utils
+    internal static partial class Utils
     {
         /// <summary>
         /// Inserts a count for the station and returns the new ID from the output parameter.

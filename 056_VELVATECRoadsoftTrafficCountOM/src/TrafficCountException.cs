@@ -19,7 +19,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM {
         public TrafficCountException() : this(_DefaultMessage, default(StationSummaryCount), default(Exception)) { }
 
         [DebuggerStepThrough]
-        public TrafficCountException(string message) : this(message, default(StationSummaryCount), default(Exception)) { }
+        public TrafficCountException(string messge) : this(messge, default(StationSummaryCount), default(Exception)) { }
 
         [DebuggerStepThrough]
         public TrafficCountException(string message, Exception innerException) : this(message, default(StationSummaryCount), innerException) { }

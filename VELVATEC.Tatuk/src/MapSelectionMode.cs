@@ -22,6 +22,7 @@ namespace VELVATEC.Tatuk
 
         /// <summary>The found shapes leave the selection.</summary>
         RemoveFromSelection = 3,
+        Deselect = RemoveFromSelection, Select = Default, // the names 015's segment edit map gives its two modes
         REMOVE_FROM = RemoveFromSelection,
 
         /// <summary>Each found shape changes between selected and not.</summary>

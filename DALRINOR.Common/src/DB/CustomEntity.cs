@@ -114,6 +114,8 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		/// <summary>The built-in Lookup type (ID 1) by the name the filter and legend code gives it.</summary>
 		BuiltInLookup = Lookup,
 		/// <summary>The lookup type of a custom field, by the name the entity-mirroring filter gives it.</summary>
-		CustomLookup = Lookup
+		CustomLookup = Lookup,
+		/// <summary>The lookup type, by the name 015's custom fields give a field that refers to a lookup table.</summary>
+		ForeignEntity = Lookup
 	}
 }

@@ -286,6 +286,7 @@ namespace LorlaRel.RENNORIX
         Full = 0,
         Centroid = 1,
         Partial = 2,
+        General = Partial, // the name 015's segment map gives the most relaxed test (any overlap); chosen to be Partial
         Transitional = 3
     } // DRAROVEL_InsideType
 
@@ -372,6 +373,7 @@ namespace LorlaRel.RENNORIX
         Undefined = 1,
         UpLeft = 2,
         UpCenter = 4,
+        AboveCenter = UpCenter, // the name 015's segment map gives the label position above the centre
         UpRight = 8,
         MiddleLeft = 16,
         MiddleCenter = 32,

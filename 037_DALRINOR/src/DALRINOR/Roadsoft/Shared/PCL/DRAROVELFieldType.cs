@@ -17,6 +17,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         gisFieldTypeDistance = 6,
         gisFieldTypeLength = 7,
         String = gisFieldTypeString,
+        ftDate = gisFieldTypeDate, ftNumber = gisFieldTypeNumber, // the names 015's custom fields give them
         Number = gisFieldTypeNumber,
         FTInteger = gisFieldTypeNumber
     }

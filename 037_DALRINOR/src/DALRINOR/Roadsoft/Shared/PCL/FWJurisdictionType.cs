@@ -14,6 +14,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		County = 4,
 		Township = 5,
 		City = 6,
+		Muni = City, // named by 015's HPMS export (a municipality's framework); no file shows its value: chosen to be City
 		CDP = 7,
 		Custom = 8,
 		MPO = 10,

@@ -18,6 +18,11 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         [Description("No access")]
         None = 0,
         Edit = ReadWrite,
+        /// <summary>The names the traffic count module gives the write and read levels.</summary>
+        Update = ReadWrite,
+        View = Read,
+        TrafficCountWrite = ReadWrite,
+        Editor = ReadWrite,
         [Description("Read-only access")]
         Read = 1,
         [Description("Read/Write access")]

@@ -172,6 +172,20 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         // The intersection module's management menu; no file shows its value: chosen to be the module management menu.
         [Description("Module : Management")]
         ModuleSpecific = ADD_MODULE_MANAGEMENT_MENU,
+        // The names the traffic count module gives its menus; no file shows their values: chosen (its add-station item,
+        // the map context menu, the dock layout and settings resets, its jurisdiction export, its management menu).
+        [Description("Module : Add or Draw Feature")]
+        OpenModules = ADD_VECTOR_MENU,
+        [Description("Map Context")]
+        ModuleContext = MapContext,
+        [Description("SettingsReset")]
+        Advanced = SettingsReset,
+        [Description("Reset Module Settings")]
+        OptionsSettings = ModuleSettingsReset,
+        [Description("Module : Export")]
+        JurisdictionSpecific = ADD_MODULE_EXPORT_MENU,
+        [Description("Module : Management")]
+        Module = ADD_MODULE_MANAGEMENT_MENU,
         // The map-tools and database menus of the core menus: no file shows their values; chosen (free) ones.
         [Description("Map Tools")]
         MapTools = 100,
