@@ -8,7 +8,6 @@ using System.Data.SqlClient;
 using System.Threading.Tasks;
 using System.Windows.Forms.VisualStyles;
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Core.Mapping;
 using VELVATEC.Roadsoft.TalvaDor.RALLANEXCulvertService;
 
 namespace VELVATEC.Roadsoft.TalvaDor

@@ -18,6 +18,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.WinForms.Controls;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Common;
+using Convert = System.Convert;
 
 namespace VELVATEC.Roadsoft.TalvaDor
 {

@@ -15,7 +15,7 @@ namespace DALRINOR.AzureStorage
     /// (for example "https://host/account", optionally followed by a "?sas" query), never from
     /// the connection string's account name, so no call goes to a fixed address.
     /// </summary>
-    public class AzureStorageHelper
+    public partial class AzureStorageHelper
     {
         /// <summary>Name of the application setting that holds the blob endpoint.</summary>
         public const string ENDPOINT_SETTING = "AzureStorage.BlobEndpoint";

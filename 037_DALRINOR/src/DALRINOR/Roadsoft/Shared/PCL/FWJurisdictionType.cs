@@ -17,6 +17,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		CDP = 7,
 		Custom = 8,
 		MPO = 10,
+		// Named by 042 (MIRE, RALLANEX, report and menu code); no file shows the values: chosen (free). The two spellings of one kind share a value.
+		CountyRoadCommission = 31, County_Road_Commission = CountyRoadCommission, CityOrVillage = 32, Municipality = CityOrVillage, LocalAgency = 33, StateCrash = 34, County_RALLANEX = 35, CityTown = 36, JALLETEC_NonMaintained = 37, CountyContractedElissewhere = 38,
 		// The members below are named by callers, but no file shows their values: these are chosen (free ones).
 		None = -1,
 		Region = 11,
