@@ -12,6 +12,7 @@ using DALRINOR.Common.Extensions;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.WinForms;
+using DALRINOR.Common.Utils;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.WinForms.Controls.ResponsiveControl;
 using VELVATEC.Roadsoft.Core;

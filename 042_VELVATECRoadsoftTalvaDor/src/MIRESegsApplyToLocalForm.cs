@@ -2,6 +2,7 @@ using DALRINOR.Common.Extensions;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.WinForms;
+using DALRINOR.Common.Utils;
 using DALRINOR.Entity.Storage.TSQL;
 using System;
 using System.Collections.Generic;

@@ -1,0 +1,13 @@
+namespace LorlaRel.RENNORIX
+{
+    public partial class DRAROVEL_ViewerRef
+    {
+        /// <summary>
+        ///   Redraws the whole map of the viewer, if there is one (as Update).
+        /// </summary>
+        public void Refresh()
+        {
+            Update();
+        }
+    }
+}
