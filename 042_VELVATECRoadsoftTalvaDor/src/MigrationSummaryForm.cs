@@ -3,17 +3,14 @@ using System.Collections.Generic;
 using System.Data.SqlClient;
 using System.Linq;
 using System.Windows.Forms;
-using DALRINOR.Common.Constants;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Core.LDC;
-using VELVATEC.Roadsoft.Core.LoadSave;
 using VELVATEC.Roadsoft.Core.Reports;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Shared.ServiceForms;
 using VELVATEC.Roadsoft.TalvaDor.Properties;
 
 namespace VELVATEC.Roadsoft.TalvaDor

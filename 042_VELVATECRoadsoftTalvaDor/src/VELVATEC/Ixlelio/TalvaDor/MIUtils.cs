@@ -1,11 +1,11 @@
 using System.Collections.Generic;
 using DALRINOR.Common.DB;
-using MigrationReportEngine;
+using static VELVATEC.Roadsoft.TalvaDor.MigrationReportEngine;
 using VELVATEC.Common.DB;
-using VELVATEC.Ixlelio.Core;
-using VELVATEC.Ixlelio.Road;
+using VELVATEC.Roadsoft.Core;
+using VELVATEC.Roadsoft.Road;
 
-namespace VELVATEC.Ixlelio.TalvaDor
+namespace VELVATEC.Roadsoft.TalvaDor
 {
     internal static class MIUtils
     {
