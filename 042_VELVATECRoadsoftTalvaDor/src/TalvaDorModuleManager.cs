@@ -34,6 +34,7 @@ using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Tatuk;
 using DALRINOR.Common.Utils;
 using View = VELVATEC.Roadsoft.Core.View;
+using Convert = System.Convert;
 
 namespace VELVATEC.Roadsoft.TalvaDor
 {

@@ -14,6 +14,8 @@ namespace DALRINOR.WinForms.Controls
 
         public ClonableToolStripMenuItem() { }
 
+        public ClonableToolStripMenuItem(string text) : base(text) { }
+
         public ClonableToolStripMenuItem(string text, Image image) : base(text, image) { }
 
         public ClonableToolStripMenuItem(string text, Image image, EventHandler onClick) : base(text, image, onClick)

@@ -33,6 +33,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         NoAccess = None,
         ModuleRead = Read,
         Admin = ReadWrite,
-        writable = ReadWrite
+        writable = ReadWrite,
+        Editable = ReadWrite
     }
 }

@@ -176,6 +176,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         [Description("Map Tools")]
         MapTools = 100,
         [Description("Database")]
-        Database = 101
+        Database = 101,
+        // The admin-tools, crash-tools and utilities menus the RALLANEX/migration module names: no file shows their values; chosen (free) ones.
+        [Description("Admin Tools")] AdminTools = 102, [Description("Crash Tools")] CrashTools = 103, [Description("Utilities")] Utilities = 104
     }
 }
