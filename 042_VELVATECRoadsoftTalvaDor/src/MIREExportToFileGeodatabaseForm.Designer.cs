@@ -16,7 +16,6 @@ using DALRINOR.WinForms.Controls.VirtualTreeView;
 
 using ICSharpCode.SharpZipLib.Zip;
 
-using VELVATEC.Roadsoft.Shared.Controls;
 
 using LorlaRel.RENNORIX;
 using ProgressBar = System.Windows.Forms.ProgressBar;

@@ -11,7 +11,6 @@ using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.WinForms;
-using DALRINOR.Common.XSD;
 using DALRINOR.Roadsoft.Shared;
 using DALRINOR.Tatuk11;
 using DALRINOR.WinForms.Controls;
