@@ -2,7 +2,6 @@
 /// The treatment contract that ImcgiClient calls. No file shows the service's own namespace, so the
 /// contract keeps the default one.
 /// </summary>
-[global::System.CodeDom.Compiler.GeneratedCodeAttribute("System.ServiceModel", "3.0.0.0")]
 [global::System.ServiceModel.ServiceContractAttribute(ConfigurationName="Imcgi")]
 public interface Imcgi {
     
