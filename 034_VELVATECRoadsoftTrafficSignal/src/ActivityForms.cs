@@ -10,6 +10,7 @@ using System.Drawing.Design;
 using VisualHint.SmartPropertyGrid;
 
 using DALRINOR.Common.Utils;
+using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.ExceptionHandling.WinForms;
 
@@ -23,6 +24,7 @@ using DALRINOR.SmartPropertyGrid;
 
 namespace VELVATEC.Roadsoft.TrafficSignal
 {
+    using DAL = OM.DAL; // the OM's DAL, which this file imports; the project-wide DAL alias would hide it
     public partial class ActivityForm : RSLDCBaseForm
     {
         internal const string SIGNALNAME = "Fill signal and category descriptions";

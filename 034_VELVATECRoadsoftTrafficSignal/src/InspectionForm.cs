@@ -7,6 +7,7 @@ using System.Linq;
 using System.Windows.Forms;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Utils;
+using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;

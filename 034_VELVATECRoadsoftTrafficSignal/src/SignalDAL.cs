@@ -166,7 +166,7 @@ namespace VELVATEC.Roadsoft.TrafficSignal
                 "@MaintainedBy", signal.MaintainedBy);
 
             // Save Custom Fields
-            ((DatabaseEntity)signal.CustomFields).Save();
+            ((IDatabaseEntity)signal.CustomFields).Save();
         }
     }
 }

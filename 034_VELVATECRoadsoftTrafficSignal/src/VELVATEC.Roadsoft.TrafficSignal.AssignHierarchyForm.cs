@@ -6,6 +6,7 @@ using System.Drawing;
 using System.Windows.Forms;
 using DALRINOR.Common;
 using DALRINOR.Common.Utils;
+using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.WinForms.Controls;
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;

@@ -11,6 +11,7 @@ using System.Data.Common;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.Common.Utils;
+using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.DB.PCL;
 
 namespace VELVATEC.Roadsoft.TrafficSignal

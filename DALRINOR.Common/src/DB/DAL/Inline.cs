@@ -1,10 +1,10 @@
 using System;
 using System.Data;
 using System.Data.Common;
-using Utils = DALRINOR.Common.DB.PCL.DALUtils.Inline;
-
 namespace DALRINOR.Common.DB.PCL.DAL
 {
+	using Utils = DALRINOR.Common.DB.PCL.DALUtils.Inline;
+
 	/// <summary>
 	/// The same SQL helpers as DALUtils.Inline, under the name the DAL callers use.
 	/// </summary>
@@ -42,7 +42,7 @@ namespace DALRINOR.Common.DB.PCL
 		public static int ExecuteNonQuery(IDBConnectionProvider connectionProvider, string commandText, CommandType commandType) =>
 			commandType == CommandType.StoredProcedure
 				? DALUtils.Procs.ExecuteNonQuery(connectionProvider, commandText)
-				: Utils.ExecuteNonQuery(connectionProvider, commandText);
+				: DALUtils.Inline.ExecuteNonQuery(connectionProvider, commandText);
 
 		/// <summary>As ExecuteDbTransaction, returning what the work returns.</summary>
 		public static T ExecuteDbTransaction<T>(Func<DbTransaction, T> work, IDBConnectionProvider connectionProvider, DbTransaction outerTransaction = null)

@@ -27,10 +27,10 @@ namespace DALRINOR.Common.Extensions.PCL
 
 		/// <summary>
 		/// A new, not yet opened, connection. ADO.NET commits every command on its own unless the
-		/// caller begins a transaction, so both modes (autoCommit true or false) get the same
-		/// plain connection; with false the caller begins and commits its transactions.
+		/// caller begins a transaction, so the flag (onlyIfExists, as the callers name it) gives the
+		/// same plain connection either way.
 		/// </summary>
-		public static DbConnection CreateConnection(this DALRINOR.Common.DB.PCL.IDBConnectionProvider provider, bool autoCommit) => provider.CreateConnection();
+		public static DbConnection CreateConnection(this DALRINOR.Common.DB.PCL.IDBConnectionProvider provider, bool onlyIfExists) => provider.CreateConnection();
 
 		/// <summary>Adds a parameter named name of the given type, with no value yet, to the command.</summary>
 		public static DbParameter AddParameter(this DbCommand command, string name, System.Data.DbType type)
