@@ -270,8 +270,8 @@ LEFT JOIN SIGNAL_Lens len WITH (NOLOCK) on len.SignalID=SIGNAL.ID";
                     }
                     // First throws if no lookup field name is contained in the table name. When
                     // several names match, dictionary order decides which one is used.
-                    ICustomColumn LookupCustomField = TrafficSignalCustomFieldsApp.DBContext.TrafficSignalCustomFields.CustomFieldHelper.CustomFieldsDBSet.CustomLookupFields.Keys.First(cc => table.ToLower().Contains(cc.Name.ToLower()));
-                    var Table = TrafficSignalCustomFieldsApp.DBContext.TrafficSignalCustomFields.CustomFieldHelper.CustomFieldsDBSet.LookupInitializer(LookupCustomField).Table;
+                    ICustomColumn LookupCustomField = ((CustomFieldsDBSet)TrafficSignalCustomFieldsApp.DBContext.TrafficSignalCustomFields.CustomFieldHelper.CustomFieldsDBSet).CustomLookupFields.Keys.First(cc => table.ToLower().Contains(cc.Name.ToLower()));
+                    var Table = ((CustomFieldsDBSet)TrafficSignalCustomFieldsApp.DBContext.TrafficSignalCustomFields.CustomFieldHelper.CustomFieldsDBSet).LookupInitializer(LookupCustomField).Table;
                     JoinStatement += " INNER JOIN " + Table.Schema + "." + Table.Name + " ON " + Table.Schema + "." + Table.Name + ".ID=SIGNAL_LocationCustomFields." + LookupCustomField.Name + " ";
                 }
             }

@@ -27,7 +27,7 @@ namespace VELVATEC.Roadsoft.TrafficSignal
         private List<string> _SignalList;
         private List<SignalLocation> _Signals;
         internal SignalLocation _signal;
-        private PR _SelectedPR;
+        private DALRINOR.Roadsoft.Shared.PCL.PR _SelectedPR;
         private DataTable _SelectionSignalDataTable;
         public enum MemoActionType : int
         {

@@ -7,6 +7,15 @@ namespace VELVATEC.Roadsoft.TrafficSignal.OM
     /// </summary>
     public class DeviceCategory
     {
+        /// <summary>
+        /// The device with the given code, read through zlkSIGNAL_Device_Select. Which columns of that
+        /// procedure's row hold which value no file shows, so the device can't be read here.
+        /// </summary>
+        public DeviceCategory(Int16 deviceID)
+        {
+            throw new NotSupportedException("DeviceCategory(short): the columns of the zlkSIGNAL_Device_Select row are lost.");
+        }
+
         public DeviceCategory(Int16 deviceID, string device, string category, string devAbbrev, string catAbbrev,
                               bool lensApplies, bool dirFacesApplies, bool timingApplies)
         {

@@ -29,6 +29,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         ReadOnly = Read,
         [Description("Read/Write access")]
         Full = ReadWrite,
+        /// <summary>The names the traffic signal and guardrail screens give the write level.</summary>
+        EditModule = ReadWrite, UpdateDelete = ReadWrite, FullControl = ReadWrite, Editable = ReadWrite, Enabled = ReadWrite, PermReadWrite = ReadWrite,
         /// <summary>More names the module screens give the levels.</summary>
         NoAccess = None,
         ModuleRead = Read,
