@@ -40,7 +40,6 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         NoAccess = None,
         ModuleRead = Read,
         Admin = ReadWrite,
-        writable = ReadWrite,
-        Editable = ReadWrite
+        writable = ReadWrite
     }
 }
