@@ -19,7 +19,7 @@ namespace VELVATEC.Common.DB.DALUtils
     /// <summary>
     /// The same helpers as DAL.Inline and DAL.Procs.
     /// </summary>
-    public static class DAL
+    public static partial class DAL
     {
         public abstract class Inline : DALRINOR.Common.DB.PCL.DALUtils.Inline
         {
