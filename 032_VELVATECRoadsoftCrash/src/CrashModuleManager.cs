@@ -11,6 +11,7 @@ namespace VELVATEC.Roadsoft.Crash {
 	using System.Threading;
 	using System.Windows.Forms;
 	using DALRINOR.Common.DB.PCL;
+	using DALRINOR.Common.Extensions;
 	using DALRINOR.Common.Extensions.PCL;
 	using DALRINOR.Common.PCL;
 	using DALRINOR.Common.Utils;
@@ -251,7 +252,7 @@ namespace VELVATEC.Roadsoft.Crash {
 									"Roadsoft will now reload the map to reflect the updated data.",
 									"Clear Crash data Successful", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
 					// The map is reloaded so that layers and grids drop the removed crash years.
-					ViewManager.RequestMainFormReload();
+					ViewManager.RequestMainFormReload(RestartMode.DataOnly);
 				}
 			}
 			catch (Exception ex) {
@@ -1440,7 +1441,7 @@ namespace VELVATEC.Roadsoft.Crash {
 
 				BuiltinMapLayer layer = null;
 				// Lets silence those annoying FlexGrid Hushes
-				using (new HushHelper(MapLayer.UpdateHushSync)) {
+				using (new HushHelper(VELVATEC.Tatuk.MapLayer.UpdateHushSync)) {
 
 					View currentView = ViewManager.CurrentView;
 

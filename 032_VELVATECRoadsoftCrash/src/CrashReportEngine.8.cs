@@ -84,17 +84,19 @@ namespace VELVATEC.Roadsoft.Crash
         /// Percent".
         /// </summary>
         // AllCrashes: the name the cap of TopN at 100 reads; it caps a percent, so it stands for Percent (chosen).
-        public enum CurveRankTopWhatUnit { Percent = 0, Segments = 1, AllCrashes = Percent }
+        public enum CurveRankTopWhatUnit { Percent = 0, Segments = 1, AllCrashes = Percent, rankCurveByPercent = Percent, rankCurveByTopN = Segments }
 
         // AllCrashes: as in CurveRankTopWhatUnit (chosen).
         public enum IntRankTopWhatUnit { Percent = 0, Intersections = 1, AllCrashes = Percent }
 
-        public enum IntchgRankTopWhatUnit { Percent = 0, Interchanges = 1 }
+        public enum IntchgRankTopWhatUnit { Percent = 0, Interchanges = 1, rankIntchgByPercent = Percent, rankIntchgByTopN = Interchanges }
 
-        public enum SegRankTopWhatUnit { Percent = 0, Segments = 1 }
+        public enum SegRankTopWhatUnit { Percent = 0, Segments = 1, rankSegByPercent = Percent, rankSegByTopN = Segments }
 
         // Row: the name the cap of TopN at 100 reads; it caps a percent, so it stands for Percent (chosen).
         public enum SegRank_PerMileTopWhatUnit { Percent = 0, Segments = 1, Row = Percent }
+
+        // The ranking form (SegCurveInterchgRankingForm) names the units rankXByPercent and rankXByTopN.
 
         // The ranking forms name the two directions Asc/Desc and SortAscending/SortDescending.
         public enum SortOrder { Descending = 0, Ascending = 1, Desc = Descending, Asc = Ascending, SortDescending = Descending, SortAscending = Ascending }

@@ -196,7 +196,7 @@ namespace VELVATEC.Roadsoft.Crash {
                     OnPropertyChanged("UserIntRadius");
                     // The radius is copied to the module settings only when it changes, so the
                     // settings are not refreshed by assigning the current value again.
-                    _CrashModuleManager.Settings.RadiusInFeet = _UserIntRadius;
+                    ((CrashModuleSettings)_CrashModuleManager.Settings).RadiusInFeet = _UserIntRadius;
                 }
             }
         }
@@ -256,7 +256,7 @@ namespace VELVATEC.Roadsoft.Crash {
                     _UserIncludeInterchangeInfluenceAreas = value;
                     OnPropertyChanged("UserIncludeInterchangeInfluenceAreas");
                     // The module settings follow the flag only when it changes value.
-                    _CrashModuleManager.Settings.IncludeInfluenceArea = _UserIncludeInterchangeInfluenceAreas;
+                    ((CrashModuleSettings)_CrashModuleManager.Settings).IncludeInfluenceArea = _UserIncludeInterchangeInfluenceAreas;
                 }
             }
         }
@@ -270,7 +270,7 @@ namespace VELVATEC.Roadsoft.Crash {
                     OnPropertyChanged("UserTCFA");
                     // Each crash cost value is passed to the module settings on change, so the
                     // settings stay in step with edits made through the string forms below.
-                    _CrashModuleManager.Settings.TCFA = _UserTCFA;
+                    ((CrashModuleSettings)_CrashModuleManager.Settings).TCFA = _UserTCFA;
                 }
             }
         }
@@ -292,7 +292,7 @@ namespace VELVATEC.Roadsoft.Crash {
                 if (_UserTCIA != value) {
                     _UserTCIA = value;
                     OnPropertyChanged("UserTCIA");
-                    _CrashModuleManager.Settings.TCIA = _UserTCIA;
+                    ((CrashModuleSettings)_CrashModuleManager.Settings).TCIA = _UserTCIA;
                 }
             }
         }
@@ -309,7 +309,7 @@ namespace VELVATEC.Roadsoft.Crash {
                 if (_UserTCPDO != value) {
                     _UserTCPDO = value;
                     OnPropertyChanged("UserTCPDO");
-                    _CrashModuleManager.Settings.TCPDO = _UserTCPDO;
+                    ((CrashModuleSettings)_CrashModuleManager.Settings).TCPDO = _UserTCPDO;
                 }
             }
         }

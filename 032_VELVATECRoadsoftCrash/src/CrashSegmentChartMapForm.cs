@@ -262,7 +262,7 @@ namespace VELVATEC.Roadsoft.Crash
 				BindingList<FilterCriteria> originalList = new BindingList<FilterCriteria>();
 				string originalCriteriaString = null;
 
-                if (FilterBuilderForm.GetUnsavedFilterBuilder((Core.RSMapLayer)_CrashModuleManager.ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Crash], (IWin32Window)this, ref originalid, ref originalList, ref originalCriteriaString) != DialogResult.Cancel)
+                if (FilterBuilderForm.GetUnsavedFilterBuilder((Core.RSMapLayer)_CrashModuleManager.ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Crash], (IWin32Window)this, out originalid, out originalList, out originalCriteriaString) != DialogResult.Cancel)
                 {
                     this._CriteriaTextBox.Text = "Filter:\r\n" + _QuickFilterCriteriaString + "\r\n\r\n\r\nAdvanced Filter:\r\n\r\n" + _CrashModuleManager.FilterBuilder.CriteriaString;
                     CreateCharts();

@@ -282,7 +282,7 @@ namespace VELVATEC.Roadsoft.Crash
 				string criteriaString = null;
 
 				var savedLayerForReporting = _CrashModuleManager.ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Crash] as BuiltinMapLayer;
-				if(FilterBuilderForm.GetUnsavedFilterBuilder(savedLayerForReporting, this, ref tempId, ref tempList, ref criteriaString) != DialogResult.Cancel)
+				if(FilterBuilderForm.GetUnsavedFilterBuilder(savedLayerForReporting, this, out tempId, out tempList, out criteriaString) != DialogResult.Cancel)
 				{
 					var showAnimals = _CrashModuleManager.AnimalCrashesIncluded ? "Included" : "Excluded";
 					_CriteriaTextBox.Text = "Filter:\r\n\r\nAnimal Crashes:  " + showAnimals + _QuickFilterCriteriaString + "\r\n\r\n" + "\r\nAdvanced Filter:\r\n\r\n" +

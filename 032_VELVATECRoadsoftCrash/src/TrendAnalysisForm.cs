@@ -486,7 +486,7 @@ namespace VELVATEC.Roadsoft.Crash
 
                 if (FilterBuilderForm.GetUnsavedFilterBuilder(
                         _CrashModuleManager.ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Crash] as BuiltinMapLayer,
-                        this, ref filterID, ref bindingList, ref filterName) != System.Windows.Forms.DialogResult.Cancel)
+                        this, out filterID, out bindingList, out filterName) != System.Windows.Forms.DialogResult.Cancel)
                 {
                     if (_CrashModuleManager.FilterBuilder.CriteriaString == "")  // dialog result not "Cancel", nothing to filter with
                     {

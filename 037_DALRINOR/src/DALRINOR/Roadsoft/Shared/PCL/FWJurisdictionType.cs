@@ -39,6 +39,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		TownshipOnly = 21,
 		CityOrTownship = 22,
 		Region5CityOrCounty = 23,
-		University = 24
+		University = 24,
+		StateDOT = JALLETEC, DistrictFIPSAccess = 31 // named by 032's crash ranking: StateDOT is the state DOT's framework (JALLETEC); DistrictFIPSAccess's value no file shows: chosen (free)
 	}
 }

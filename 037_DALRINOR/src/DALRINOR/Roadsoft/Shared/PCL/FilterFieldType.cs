@@ -28,6 +28,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		Alias = 12,
 		Integer = 13,
 		FilterLookupWithDialog = 14,
-		FilterPopupEditWithMultiSelectDialog = 15
+		FilterPopupEditWithMultiSelectDialog = 15,
+		Property = 16 // named by 032's crash filter builder (a field for a property, such as ud10); no file shows the value: chosen (free)
 	}
 }

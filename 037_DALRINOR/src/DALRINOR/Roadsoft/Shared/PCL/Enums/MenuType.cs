@@ -172,6 +172,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         // The intersection module's management menu; no file shows its value: chosen to be the module management menu.
         [Description("Module : Management")]
         ModuleSpecific = ADD_MODULE_MANAGEMENT_MENU,
+        // The crash module's names for its module-management subset, its module-settings reset and its map-rendering (debug) entry; no file shows their values: chosen.
+        [Description("Module : Management")] Modules_AddModule = ADD_MODULE_MANAGEMENT_MENU, [Description("Reset Module Settings")] Modules_RemoveModule = ModuleSettingsReset, [Description("Foo")] Debug = Foo,
         // The map-tools and database menus of the core menus: no file shows their values; chosen (free) ones.
         [Description("Map Tools")]
         MapTools = 100,
