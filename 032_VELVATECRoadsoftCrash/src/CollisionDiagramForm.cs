@@ -1128,7 +1128,7 @@ namespace VELVATEC.Roadsoft.Crash
 
         private void FormatBlockLine(DRAROVEL_Shape line, List<int> BlockDistances, int index)
         {
-            line.Tag = (int)LineField.BlockSize;
+            line.Tag = (IntPtr)(int)LineField.BlockSize;
             line.Lock(DRAROVEL_Lock.Extent);
             line.AddPart();
 
@@ -1157,7 +1157,7 @@ namespace VELVATEC.Roadsoft.Crash
         {
             //create neorth/south label
             DRAROVEL_Shape nsRoadLabel = _PolyLegLayer.DRAROVELLayer.CreateShape(DRAROVEL_ShapeType.Arc);
-            nsRoadLabel.Tag = (int)LineField.EWRoadName;
+            nsRoadLabel.Tag = (IntPtr)(int)LineField.EWRoadName;
             nsRoadLabel.Lock(DRAROVEL_Lock.Extent);
             nsRoadLabel.AddPart();
             nsRoadLabel.AddPoint(Utils.GisPoint(_XStart - _SeparatorSize * 1.5 - _SymbolSize / 2, _YStart + 3 * _SeparatorSize + 6 * _SymbolSize));
@@ -1172,7 +1172,7 @@ namespace VELVATEC.Roadsoft.Crash
 
             //create east/west label
             DRAROVEL_Shape ewRoadLabel = _PolyLegLayer.DRAROVELLayer.CreateShape(DRAROVEL_ShapeType.Arc);
-            ewRoadLabel.Tag = (int)LineField.EWRoadName;
+            ewRoadLabel.Tag = (IntPtr)(int)LineField.EWRoadName;
             ewRoadLabel.Lock(DRAROVEL_Lock.Extent);
             ewRoadLabel.AddPart();
             ewRoadLabel.AddPoint(Utils.GisPoint(_XStart + (multiplier + 2) * _SymbolSize + 2.5 * _SeparatorSize + (_SymbolSize / 2), _YStart + 12 * _SymbolSize + 3 * _SeparatorSize));
@@ -1187,7 +1187,7 @@ namespace VELVATEC.Roadsoft.Crash
 
 
             DRAROVEL_Shape eastwestLine = _PolyLegLayer.DRAROVELLayer.CreateShape(DRAROVEL_ShapeType.Arc);
-            eastwestLine.Tag = (int)LineField.NRoadName;
+            eastwestLine.Tag = (IntPtr)(int)LineField.NRoadName;
             eastwestLine.Lock(DRAROVEL_Lock.Extent);
             eastwestLine.AddPart();
             eastwestLine.AddPoint(Utils.GisPoint(_XStart - _SeparatorSize - (_SymbolSize * 2), _YStart + 12 * _SymbolSize + 3 * _SeparatorSize));

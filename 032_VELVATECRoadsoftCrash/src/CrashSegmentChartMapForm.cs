@@ -1104,7 +1104,7 @@ namespace VELVATEC.Roadsoft.Crash
 			rtsLayer.Params.Labels.FontColor = System.Drawing.Color.White;
 			rtsLayer.Params.Labels.AssignSizeToFont((float)9);
 			rtsLayer.Params.Labels.Color = System.Drawing.Color.Black;
-			rtsLayer.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleCenter | DRAROVEL_LabelPosition.Follow;
+			rtsLayer.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleCenter | DRAROVEL_LabelPosition.Flow;
 			rtsLayer.Params.Chart.Size = DRAROVEL_Utils.GIS_RENDER_SIZE();
 			rtsLayer.Params.Render.StartSize = 350;
 			rtsLayer.Params.Render.EndSize = 10000;

@@ -589,7 +589,7 @@ namespace VELVATEC.Roadsoft.Crash
 		{
 			try
 			{
-				ExportData(ExternalExportFileType.CSVFile);
+				ExportData(ExternalExportFileType.CSV);
 			}
 			catch(Exception ex)
 			{
@@ -605,7 +605,7 @@ namespace VELVATEC.Roadsoft.Crash
 				{
 					return;
 				}
-				ExportData(ExternalExportFileType.KmlFile);
+				ExportData(ExternalExportFileType.KML);
 			}
 			catch(Exception ex)
 			{
@@ -617,7 +617,7 @@ namespace VELVATEC.Roadsoft.Crash
 		{
 			try
 			{
-				ExportData(ExternalExportFileType.TextFile);
+				ExportData(ExternalExportFileType.TXT);
 			}
 			catch(Exception ex)
 			{
@@ -629,7 +629,7 @@ namespace VELVATEC.Roadsoft.Crash
 		{
 			try
 			{
-				ExportData(ExternalExportFileType.XMLFile);
+				ExportData(ExternalExportFileType.XML);
 			}
 			catch(Exception ex)
 			{

@@ -362,7 +362,7 @@ namespace VELVATEC.Roadsoft.Crash
 		}
 		private void _TextFileToolStripMenuItem_Click(object sender, EventArgs e)
 		{
-			try { ExportData(ExternalExportFileType.Text); }
+			try { ExportData(ExternalExportFileType.TXT); }
 			catch (Exception ex) { CommonUtils.DisplayException(ex, this); }
 		}
 		private void _XMLFileToolStripMenuItem_Click(object sender, EventArgs e)

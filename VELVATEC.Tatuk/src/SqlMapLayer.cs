@@ -8,7 +8,7 @@ namespace VELVATEC.Tatuk
     /// <summary>
     /// A map layer whose shapes are stored in a database.
     /// </summary>
-    public class SqlMapLayer : MapLayer, ISqlMapLayer, IEquatable<SqlMapLayer>
+    public partial class SqlMapLayer : MapLayer, ISqlMapLayer, IEquatable<SqlMapLayer>
     {
         private readonly IDBConnectionProvider _ConnectionInfo;
         private readonly string _LayerName;

@@ -29,6 +29,12 @@ namespace Microsoft.SqlServer.MessageBox
             Symbol = ExceptionMessageBoxSymbol.Error;
         }
 
+        public ExceptionMessageBox(Exception exception, ExceptionMessageBoxButtons buttons, ExceptionMessageBoxSymbol symbol) : this(exception)
+        {
+            Buttons = buttons;
+            Symbol = symbol;
+        }
+
         public ExceptionMessageBox(string text) : this(text, string.Empty) { }
 
         public ExceptionMessageBox(string text, string caption) : this(text, caption, ExceptionMessageBoxButtons.OK) { }
