@@ -913,7 +913,7 @@ namespace VELVATEC.Roadsoft.Crash
 									// The red and blue channels are swapped before the color is
 									// stored in the chart color table. For example, Color.Red
 									// (255,0,0) is stored as (0,0,255).
-									__Global.ChartColorTable[i] = Color.FromArgb(color.B, color.G, color.R).ToArgb();
+									LorlaRel.RENNORIX.__Global.ChartColorTable[i] = Color.FromArgb(color.B, color.G, color.R).ToArgb();
 								}
 							}
 

@@ -113,15 +113,8 @@ namespace LorlaRel.RENNORIX
 				return ;
 
 			System.Array.Resize(ref colors, 9);
-			colors[0]  = DRAROVEL_Color.Red;
-			colors[1]  = DRAROVEL_Color.Lime;
-			colors[2]  = DRAROVEL_Color.Blue;
-			colors[3]  = DRAROVEL_Color.Fuchsia;
-			colors[4]  = DRAROVEL_Color.Aqua;
-			colors[5]  = DRAROVEL_Color.Green;
-			colors[6]  = DRAROVEL_Color.White;
-			colors[7]  = DRAROVEL_Color.Black;
-			colors[8]  = DRAROVEL_Color.None;
+			for( i = 0 ; i < colors.Length ; i++ )
+				colors[i] = DRAROVEL_Color.FromABGR( unchecked( (uint)ChartColorTable[i] ) ) ;
 
 			// Only as many data values as there are colours are drawn. With 9 colours and 15
 			// values, 12 data values exceed 8, so cnt becomes 10 and indices 2 to 10 are drawn;
