@@ -25,7 +25,6 @@ using DALRINOR.Common.WinForms;
 using C1.Win.C1SuperTooltip;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.WinForms.Controls;
-using BeldaTor;
 using DALRINOR.Common.Extensions;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.PCL;

@@ -1171,7 +1171,7 @@ namespace VELVATEC.Roadsoft.Crash
 		}
 		private void LoadInterchangeTypeList()
 		{
-			using (var con = OMDAL.DAL.ConnectionProvider.CreateConnection(true))
+			using (var con = ((IDAL)VELVATEC.Roadsoft.Crash.OM.DAL.OMDAL).ConnectionProvider.CreateConnection(true))
 			{
 				con.Open();
 				using (var zlk = VELVATEC.Common.DB.DALUtils.DAL.Inline.GetDataTable(con, "SELECT z.code, z.description FROM zlkINTCHG_InterchangeType z ORDER BY z.description"))
