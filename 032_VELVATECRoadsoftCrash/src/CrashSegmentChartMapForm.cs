@@ -25,7 +25,6 @@ using DALRINOR.Common.WinForms;
 using C1.Win.C1SuperTooltip;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.WinForms.Controls;
-using BeldaTor;
 using DALRINOR.Common.Extensions;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.PCL;
@@ -262,7 +261,7 @@ namespace VELVATEC.Roadsoft.Crash
 				BindingList<FilterCriteria> originalList = new BindingList<FilterCriteria>();
 				string originalCriteriaString = null;
 
-                if (FilterBuilderForm.GetUnsavedFilterBuilder((Core.RSMapLayer)_CrashModuleManager.ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Crash], (IWin32Window)this, ref originalid, ref originalList, ref originalCriteriaString) != DialogResult.Cancel)
+                if (FilterBuilderForm.GetUnsavedFilterBuilder((Core.RSMapLayer)_CrashModuleManager.ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Crash], (IWin32Window)this, out originalid, out originalList, out originalCriteriaString) != DialogResult.Cancel)
                 {
                     this._CriteriaTextBox.Text = "Filter:\r\n" + _QuickFilterCriteriaString + "\r\n\r\n\r\nAdvanced Filter:\r\n\r\n" + _CrashModuleManager.FilterBuilder.CriteriaString;
                     CreateCharts();
@@ -913,7 +912,7 @@ namespace VELVATEC.Roadsoft.Crash
 									// The red and blue channels are swapped before the color is
 									// stored in the chart color table. For example, Color.Red
 									// (255,0,0) is stored as (0,0,255).
-									__Global.ChartColorTable[i] = Color.FromArgb(color.B, color.G, color.R).ToArgb();
+									LorlaRel.RENNORIX.__Global.ChartColorTable[i] = Color.FromArgb(color.B, color.G, color.R).ToArgb();
 								}
 							}
 
@@ -1104,7 +1103,7 @@ namespace VELVATEC.Roadsoft.Crash
 			rtsLayer.Params.Labels.FontColor = System.Drawing.Color.White;
 			rtsLayer.Params.Labels.AssignSizeToFont((float)9);
 			rtsLayer.Params.Labels.Color = System.Drawing.Color.Black;
-			rtsLayer.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleCenter | DRAROVEL_LabelPosition.Follow;
+			rtsLayer.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleCenter | DRAROVEL_LabelPosition.Flow;
 			rtsLayer.Params.Chart.Size = DRAROVEL_Utils.GIS_RENDER_SIZE();
 			rtsLayer.Params.Render.StartSize = 350;
 			rtsLayer.Params.Render.EndSize = 10000;

@@ -282,7 +282,7 @@ namespace VELVATEC.Roadsoft.Crash
 				string criteriaString = null;
 
 				var savedLayerForReporting = _CrashModuleManager.ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Crash] as BuiltinMapLayer;
-				if(FilterBuilderForm.GetUnsavedFilterBuilder(savedLayerForReporting, this, ref tempId, ref tempList, ref criteriaString) != DialogResult.Cancel)
+				if(FilterBuilderForm.GetUnsavedFilterBuilder(savedLayerForReporting, this, out tempId, out tempList, out criteriaString) != DialogResult.Cancel)
 				{
 					var showAnimals = _CrashModuleManager.AnimalCrashesIncluded ? "Included" : "Excluded";
 					_CriteriaTextBox.Text = "Filter:\r\n\r\nAnimal Crashes:  " + showAnimals + _QuickFilterCriteriaString + "\r\n\r\n" + "\r\nAdvanced Filter:\r\n\r\n" +
@@ -589,7 +589,7 @@ namespace VELVATEC.Roadsoft.Crash
 		{
 			try
 			{
-				ExportData(ExternalExportFileType.CSVFile);
+				ExportData(ExternalExportFileType.CSV);
 			}
 			catch(Exception ex)
 			{
@@ -605,7 +605,7 @@ namespace VELVATEC.Roadsoft.Crash
 				{
 					return;
 				}
-				ExportData(ExternalExportFileType.KmlFile);
+				ExportData(ExternalExportFileType.KML);
 			}
 			catch(Exception ex)
 			{
@@ -617,7 +617,7 @@ namespace VELVATEC.Roadsoft.Crash
 		{
 			try
 			{
-				ExportData(ExternalExportFileType.TextFile);
+				ExportData(ExternalExportFileType.TXT);
 			}
 			catch(Exception ex)
 			{
@@ -629,7 +629,7 @@ namespace VELVATEC.Roadsoft.Crash
 		{
 			try
 			{
-				ExportData(ExternalExportFileType.XMLFile);
+				ExportData(ExternalExportFileType.XML);
 			}
 			catch(Exception ex)
 			{
