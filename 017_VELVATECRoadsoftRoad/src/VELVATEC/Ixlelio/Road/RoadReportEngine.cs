@@ -160,6 +160,44 @@ namespace VELVATEC.Roadsoft.Road
         private List<string> MileageTypes { get; }
 
         /// <summary>
+        /// The road reports of the report list. Grouping labels and their procedure codes are those the
+        /// AM plan template engine shows for the same procedures, and County; the labels of the NFC,
+        /// SurfType and SurfSubType codes and the code of "Road Name" stand in no file, so those groupings
+        /// are not offered. The user defined choices are the four labels of ROAD_GenericRef, each
+        /// standing for its generic number (1 to 4).
+        /// </summary>
+        public RoadReportEngine(ReportEngineSettings reportFormSettings)
+            : base(DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerType.Road, reportFormSettings)
+        {
+            _LookupCache = new List<LookupCacheItem>();
+            _ReportGrouping = new Dictionary<string, string>
+            {
+                { "Legal System", "Act51" },
+                { "City/Twp", "CityTwp" },
+                { "County", "County" }
+            };
+            _JurisdictionType = new Dictionary<string, byte>();
+            MileageTypes = new List<string> { "Centerline", "Lane" };
+
+            _UserDefined = new Dictionary<string, string>();
+            using (var dataTable = Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo,
+                "SELECT InvLblGen1, InvLblGen2, InvLblGen3, InvLblGen4 from ROAD_GenericRef ", null))
+            {
+                if (dataTable.Rows.Count > 0)
+                {
+                    for (var i = 1; i <= 4; i++)
+                    {
+                        var label = dataTable.Rows[0]["InvLblGen" + i].ToString();
+                        if (!_UserDefined.ContainsKey(label))
+                        {
+                            _UserDefined.Add(label, i.ToString());
+                        }
+                    }
+                }
+            }
+        }
+
+        /// <summary>
         /// Drops every cached lookup so the next report setup reads min/max dates, years and custom
         /// fields from the database again.
         /// </summary>
