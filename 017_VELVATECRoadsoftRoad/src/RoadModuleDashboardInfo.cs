@@ -423,13 +423,13 @@ namespace VELVATEC.Roadsoft.Road {
 			Chart.ChartLabels.LabelsCollection.Clear();
 
 			//  Set the chart border.
-			Chart.ChartArea.Style.Border.BorderStyle = C1.Win.C1Chart.BorderStyleEnum.Dot;
+			Chart.ChartArea.Style.Border.BorderStyle = C1.Win.C1ChartBase.BorderStyleEnum.Dot;
 
 			// Tweak the label style defaults.
 			Style tlsDefault = Chart.ChartLabels.DefaultLabelStyle;
 			tlsDefault.BackColor = SystemColors.Info;
 			tlsDefault.Opaque = true;
-			tlsDefault.Border.BorderStyle = C1.Win.C1Chart.BorderStyleEnum.DashedLine;
+			tlsDefault.Border.BorderStyle = C1.Win.C1ChartBase.BorderStyleEnum.Dashed;
 
 			var ColorArr = GoodFairPoorColorValues.ToArray();
 
@@ -501,7 +501,7 @@ namespace VELVATEC.Roadsoft.Road {
 			Chart.ToolTip.Enabled = true;
 
 			//  Determine when the tool tip appears.
-			Chart.ToolTip.PlotElement = PlotElementEnum.DataPoint;
+			Chart.ToolTip.PlotElement = PlotElementEnum.Points;
 
 			Chart.Visible = true;
 			Chart.Invalidate();

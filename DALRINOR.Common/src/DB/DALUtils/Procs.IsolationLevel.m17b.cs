@@ -5,6 +5,10 @@ namespace DALRINOR.Common.DB.PCL.DALUtils
 {
 	public abstract partial class Procs
 	{
+		/// <summary>As Inline.GetDataSet of a provider: runs the procedure (or text, as <paramref name="type"/> says) on a new connection.</summary>
+		public static DataSet GetDataSet(IDBConnectionProvider provider, string procedureName, CommandType type, params object[] args) =>
+			Inline.GetDataSet(provider, procedureName, type, args);
+
 		/// <summary>
 		/// Runs a stored procedure on an open connection inside a transaction of the given isolation level
 		/// (the report procedures read with ReadUncommitted) and reads every result into the tables of a data
