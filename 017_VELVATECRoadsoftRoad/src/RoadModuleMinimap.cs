@@ -168,11 +168,11 @@ namespace VELVATEC.Roadsoft.Road
                     // the same segment ID.
                     _SegmentShapes.Add(segId, sRoad.CreateCopy());
 
-                    Dictionary<DRAROVEL_Shape, double> shapes = _ModuleMapLayer.GetIntersectingShapes(s, 40, "ID");
+                    Dictionary<DRAROVEL_Shape, int> shapes = ((BuiltinMapLayer)_ModuleMapLayer).GetIntersectingShapes(s, 40, "ID");
 
                     foreach (DRAROVEL_Shape s2 in shapes.Keys)
                     {
-                        int uid2 = s2.Uid;
+                        int uid2 = (int)s2.Uid;
                         int segId2 = int.Parse(s2.GetField("ID").ToSafeString());
                         // Keyed by segment ID, so a road crossing several selected segments is
                         // added once. The first shape found is the one kept.
