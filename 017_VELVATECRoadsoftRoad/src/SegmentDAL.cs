@@ -268,7 +268,7 @@ namespace VELVATEC.Roadsoft.Road
         {
             try
             {
-                using (DataSet ds = _RawData = ((DALUtils.DAL)DALUtils.Procs).GetDataSet(this.ConnectionProvider, true,
+                using (DataSet ds = _RawData = DALUtils.Procs.GetDataSet(this.ConnectionProvider, true,
                                                                                          "dbo.ROAD_GetSegmentData", 8,
                                                                                          "@SegmentID", segmentID))
                 {
@@ -295,7 +295,7 @@ namespace VELVATEC.Roadsoft.Road
         {
             try
             {
-                using (DataSet ds = _RawData = ((DALUtils.DAL)DALUtils.Procs).GetDataSet(this.ConnectionProvider, true,
+                using (DataSet ds = _RawData = DALUtils.Procs.GetDataSet(this.ConnectionProvider, true,
                                                                                          "dbo.ROAD_GetSegmentList", 8,
                                                                                          "@IDs", ListToDataTable(IDs)))
                 {
@@ -327,7 +327,7 @@ namespace VELVATEC.Roadsoft.Road
                 // Segment, History, OtherRatings, Aliases, ScheduledMaintenance, ADT, URCI and
                 // IBR.
                 byte numSets = (byte) (segTableOnly ? 1 : 8);
-                using (DataSet ds = _RawData = ((DALUtils.DAL)DALUtils.Procs).GetDataSet(this.ConnectionProvider, true,
+                using (DataSet ds = _RawData = DALUtils.Procs.GetDataSet(this.ConnectionProvider, true,
                                                                                          "dbo.ROAD_GetSegmentList", numSets,
                                                                                          "@IDs", table,
                                                                                          "@segOnly", segTableOnly))
@@ -385,7 +385,7 @@ namespace VELVATEC.Roadsoft.Road
         {
             try
             {
-                using (DataTable dt = ((DALUtils.DAL)DALUtils.Procs).GetDataTable(this.ConnectionProvider,
+                using (DataTable dt = DALUtils.Procs.GetDataTable(this.ConnectionProvider,
                                                                                   "ROAD_GetSelectedSegmentInfo",
                                                                                   "@SessionID", SessionID,
                                                                                   "@PRNoToInclude", -1))
@@ -471,7 +471,7 @@ namespace VELVATEC.Roadsoft.Road
         /// </summary>
         public bool IsSplit(Segment segment)
         {
-            return (bool)((DALUtils.DAL)DALUtils.Procs).GetScalar(this.ConnectionProvider, true, "ROAD_IsSplit",
+            return (bool)DALUtils.Procs.GetScalar(this.ConnectionProvider, true, "ROAD_IsSplit",
                                                                "@FWSegID", segment.FrameworkSegmentID);
         }
 
@@ -497,7 +497,7 @@ namespace VELVATEC.Roadsoft.Road
                 "@ThruLanes", segment.ThruLanes
             };
 
-            ((DALUtils.DAL)DALUtils.Procs).ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_SegmentUpdate", @params);
+            DALUtils.Procs.ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_SegmentUpdate", @params);
         }
 
         public void SaveAADT(int segmentID, AADT aadt)
@@ -510,7 +510,7 @@ namespace VELVATEC.Roadsoft.Road
                 "@Source", aadt.Source
             };
 
-            ((DALUtils.DAL)DALUtils.Procs).ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_AADTSave", args);
+            DALUtils.Procs.ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_AADTSave", args);
         }
 
         /// <summary>
@@ -527,7 +527,7 @@ namespace VELVATEC.Roadsoft.Road
                 "@RatingYearR", cgRight.RatingYear, "@ConfigurationR", cgRight.Configuration.ID, "@YearBuiltR", cgRight.YearBuilt, "@RevealR", cgRight.Reveal.ID
             };
 
-            ((DALUtils.DAL)DALUtils.Procs).ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_CurbGutterSave", args);
+            DALUtils.Procs.ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_CurbGutterSave", args);
         }
 
         public void SaveGenericFields(int segmentID, GenericFields generics)
@@ -539,7 +539,7 @@ namespace VELVATEC.Roadsoft.Road
                 "@Generic3", generics.Generic3.ID, "@Generic4", generics.Generic4.ID
             };
 
-            ((DALUtils.DAL)DALUtils.Procs).ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_GenericFieldsSave", args);
+            DALUtils.Procs.ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_GenericFieldsSave", args);
         }
 
         /// <summary>
@@ -571,7 +571,7 @@ namespace VELVATEC.Roadsoft.Road
                 "@TypeL2", shLeft2.Type.ID, "@TypeR2", shRight2.Type.ID, "@WidthL2", shLeft2.Width, "@WidthR2", shRight2.Width
             };
 
-            ((DALUtils.DAL)DALUtils.Procs).ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_ShoulderSave", args);
+            DALUtils.Procs.ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_ShoulderSave", args);
         }
 
         public void SaveSurfaceDesign(int segmentID, SurfaceDesign design)
@@ -594,7 +594,7 @@ namespace VELVATEC.Roadsoft.Road
                 "@SurfaceGeotextile", design.SurfaceGeotextile, "@BaseGeotextile", design.BaseGeotextile, "@SubBaseGeotextile", design.SubBaseGeotextile
             };
 
-            ((DALUtils.DAL)DALUtils.Procs).ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_SurfaceDesignSave", args);
+            DALUtils.Procs.ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_SurfaceDesignSave", args);
         }
 
         /// <summary>
@@ -610,7 +610,7 @@ namespace VELVATEC.Roadsoft.Road
                 "@MIRESurfaceType", (byte)subtypeLookupValue.MireSurfaceType
             };
 
-            ((DALUtils.DAL)DALUtils.Procs).ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_SegmentSurfaceTypeUpdate", args);
+            DALUtils.Procs.ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_SegmentSurfaceTypeUpdate", args);
         }
 
         public void SaveRestriction(int segmentID, Restriction restriction)
@@ -620,7 +620,7 @@ namespace VELVATEC.Roadsoft.Road
                 "@SegmentID", segmentID, "@RestrictType", restriction.RestrictionType.ID, "@RestrictMemo", restriction.Memo
             };
 
-            ((DALUtils.DAL)DALUtils.Procs).ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_RestrictionSave", args);
+            DALUtils.Procs.ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_RestrictionSave", args);
         }
 
         /// <summary>
@@ -635,7 +635,7 @@ namespace VELVATEC.Roadsoft.Road
                 "@TrafVolDesign", (byte)trafVol.VolumeDesign, "@Commercial", trafVol.Commercial
             };
 
-            ((DALUtils.DAL)DALUtils.Procs).ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_TrafficSave", args);
+            DALUtils.Procs.ExecuteNonQuery(this.ConnectionProvider, "dbo.ROAD_TrafficSave", args);
         }
     }
 }

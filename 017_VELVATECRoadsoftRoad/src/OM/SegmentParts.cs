@@ -1,0 +1,244 @@
+using System.Collections.Generic;
+using System.Data;
+
+namespace VELVATEC.Roadsoft.Road.OM
+{
+    /// <summary>
+    /// The place of a segment on the framework: route (PR number and name), mileposts, framework segment,
+    /// shape UID and control section (columns of dbo.ROAD_Segment).
+    /// </summary>
+    public class SegmentInfo
+    {
+        public SegmentInfo(int segmentID, int frameworkSegmentID, int prNo, decimal bmp, decimal emp, string prName, int uid, bool selected,
+                           int controlSection, decimal csBmp, decimal csEmp, string userInventoryID)
+        {
+            SegmentID = segmentID;
+            FrameworkSegmentID = frameworkSegmentID;
+            PRNo = prNo;
+            BMP = bmp;
+            EMP = emp;
+            PRName = prName;
+            UID = uid;
+            Selected = selected;
+            ControlSection = controlSection;
+            CSBmp = csBmp;
+            CSEmp = csEmp;
+            UserInventoryID = userInventoryID;
+        }
+
+        public int SegmentID { get; private set; }
+        public int FrameworkSegmentID { get; private set; }
+        public int PRNo { get; private set; }
+        public decimal BMP { get; private set; }
+        public decimal EMP { get; private set; }
+        public string PRName { get; private set; }
+        public int UID { get; private set; }
+        public bool Selected { get; set; }
+        public int ControlSection { get; private set; }
+        public decimal CSBmp { get; private set; }
+        public decimal CSEmp { get; private set; }
+        public string UserInventoryID { get; private set; }
+    }
+
+    /// <summary>
+    /// The PASER rating of a paved segment (column CurrRating; treatments reset to it). Only the names the
+    /// callers use stand here; their codes stand in no file and are chosen: 0 for no rating, 10 the top of
+    /// the PASER scale for Excellent.
+    /// </summary>
+    public enum PavementPaserRatings
+    {
+        NoRating = 0,       // chosen code
+        Excellent = 10      // chosen code
+    }
+
+    /// <summary>One side's curb and gutter: type, rating and its year, configuration, year built and reveal.</summary>
+    public class CurbGutter
+    {
+        private readonly short _ConfigurationID;
+        private readonly short _RevealID;
+        private readonly byte _TypeID;
+
+        public CurbGutter(byte typeID, byte rating, short ratingYear, short configurationID, short yearBuilt, short revealID)
+        {
+            _TypeID = typeID;
+            Rating = rating;
+            RatingYear = ratingYear;
+            _ConfigurationID = configurationID;
+            YearBuilt = yearBuilt;
+            _RevealID = revealID;
+            Type = Lookups.CurbGutterTypeLookup.GetByID(typeID) ?? new CurbGutterTypeLookupValue(typeID, string.Empty);
+            Configuration = Lookups.CurbGutterConfigurationLookup.GetByID(configurationID) ?? new CurbGutterConfigurationLookupValue(configurationID, string.Empty);
+            Reveal = Lookups.CurbGutterRevealLookup.GetByID(revealID) ?? new CurbGutterRevealLookupValue(revealID, string.Empty);
+        }
+
+        public CurbGutterTypeLookupValue Type { get; set; }
+        public byte Rating { get; set; }
+        public short RatingYear { get; set; }
+        public CurbGutterConfigurationLookupValue Configuration { get; set; }
+        public short YearBuilt { get; set; }
+        public CurbGutterRevealLookupValue Reveal { get; set; }
+    }
+
+    /// <summary>The curb and gutter of both sides of a segment.</summary>
+    public class CurbGutters
+    {
+        public CurbGutters(byte typeL, byte ratingL, short ratingYearL, short configurationL, short yearBuiltL, short revealL,
+                           byte typeR, byte ratingR, short ratingYearR, short configurationR, short yearBuiltR, short revealR)
+        {
+            Left = new CurbGutter(typeL, ratingL, ratingYearL, configurationL, yearBuiltL, revealL);
+            Right = new CurbGutter(typeR, ratingR, ratingYearR, configurationR, yearBuiltR, revealR);
+        }
+
+        public CurbGutter Left { get; set; }
+        public CurbGutter Right { get; set; }
+    }
+
+    /// <summary>The two shoulders of each side of a segment (1: next to the road, 2: beyond it).</summary>
+    public class Shoulders
+    {
+        public Shoulders(byte typeL1, decimal widthL1, byte typeL2, decimal widthL2, byte typeR1, decimal widthR1, byte typeR2, decimal widthR2)
+        {
+            Left1 = new Shoulder(typeL1, widthL1);
+            Left2 = new Shoulder(typeL2, widthL2);
+            Right1 = new Shoulder(typeR1, widthR1);
+            Right2 = new Shoulder(typeR2, widthR2);
+        }
+
+        public Shoulder Left1 { get; set; }
+        public Shoulder Left2 { get; set; }
+        public Shoulder Right1 { get; set; }
+        public Shoulder Right2 { get; set; }
+    }
+
+    /// <summary>
+    /// The traffic volume of a segment: actual and design volume (low/medium/high), whether the actual one is
+    /// estimated, and the commercial share. It is read-only when the traffic count module supplies it.
+    /// </summary>
+    public class TrafficVolume
+    {
+        public TrafficVolume(byte volume, bool volumeIsEstimated, byte volumeDesign, decimal commercial, bool fromTrafficCountModule)
+        {
+            Volume = (LowMediumHighVolume)volume;
+            VolumeIsEstimated = volumeIsEstimated;
+            VolumeDesign = (LowMediumHighVolume)volumeDesign;
+            Commercial = commercial;
+            ReadOnly = fromTrafficCountModule;
+        }
+
+        public LowMediumHighVolume Volume { get; set; }
+        public bool VolumeIsEstimated { get; set; }
+        public LowMediumHighVolume VolumeDesign { get; set; }
+        public decimal Commercial { get; set; }
+        public bool ReadOnly { get; private set; }
+    }
+
+    /// <summary>A restriction on a segment: its type and a memo.</summary>
+    public class Restriction
+    {
+        public Restriction(byte restrictionTypeID, string memo)
+        {
+            RestrictionType = Lookups.RestrictionTypeLookup.GetByID(restrictionTypeID) ?? new RestrictionTypeLookupValue(restrictionTypeID, string.Empty);
+            Memo = memo;
+        }
+
+        public RestrictionTypeLookupValue RestrictionType { get; set; }
+        public string Memo { get; set; }
+    }
+
+    /// <summary>
+    /// The pavement design of a segment, layer by layer (surface, intermediate, leveling, base, subbase,
+    /// subgrade): specifications, materials, thicknesses, asphalt types, treatments and notes, with the
+    /// structural number, ESAL and geotextiles.
+    /// </summary>
+    public class SurfaceDesign
+    {
+        public SurfaceDesign(string surfaceSpecificationNotes, byte baseMaterial, decimal surfaceThickness, string baseSpecificationNotes,
+                             decimal baseThickness, byte subBaseMaterial, string subBaseSpecificationNotes, decimal subBaseThickness,
+                             int surfaceSpecification, int wearingACType, int intermediateSpecification, decimal intermediateThickness,
+                             int intermediateACType, int levelingSpecification, decimal levelingThickness, int levelingACType,
+                             int baseSpecification, int baseTreatment, int subBaseSpecification, int subBaseTreatment,
+                             short subgradeSoilSystem, int subgradeGroupClass, int subgradeTreatment, decimal totalStructuralNo,
+                             int esal, string surfaceGeotextile, string baseGeotextile, string subBaseGeotextile)
+        {
+            SurfaceSpecificationNotes = surfaceSpecificationNotes;
+            BaseMaterial = Lookups.BaseMaterialLookup.GetByID(baseMaterial) ?? new BaseMaterialLookupValue(baseMaterial, string.Empty);
+            SurfaceThickness = surfaceThickness;
+            BaseSpecificationNotes = baseSpecificationNotes;
+            BaseThickness = baseThickness;
+            SubBaseMaterial = Lookups.SubBaseMaterialLookup.GetByID(subBaseMaterial) ?? new SubBaseMaterialLookupValue(subBaseMaterial, string.Empty);
+            SubBaseSpecificationNotes = subBaseSpecificationNotes;
+            SubBaseThickness = subBaseThickness;
+            SurfaceSpecification = Lookups.SurfaceSpecificationLookup.GetByID(surfaceSpecification) ?? new SurfaceSpecificationLookupValue(surfaceSpecification, string.Empty);
+            WearingACType = ACType(wearingACType);
+            IntermediateSpecification = Lookups.SurfaceSpecificationLookup.GetByID(intermediateSpecification) ?? new SurfaceSpecificationLookupValue(intermediateSpecification, string.Empty);
+            IntermediateThickness = intermediateThickness;
+            IntermediateACType = ACType(intermediateACType);
+            LevelingSpecification = Lookups.SurfaceSpecificationLookup.GetByID(levelingSpecification) ?? new SurfaceSpecificationLookupValue(levelingSpecification, string.Empty);
+            LevelingThickness = levelingThickness;
+            LevelingACType = ACType(levelingACType);
+            BaseSpecification = Lookups.BaseSpecificationLookup.GetByID(baseSpecification) ?? new BaseSpecificationLookupValue(baseSpecification, string.Empty);
+            BaseTreatment = Lookups.BaseTreatmentLookup.GetByID(baseTreatment) ?? new BaseTreatmentLookupValue(baseTreatment, string.Empty);
+            SubBaseSpecification = Lookups.SubBaseSpecificationLookup.GetByID(subBaseSpecification) ?? new SubBaseSpecificationLookupValue(subBaseSpecification, string.Empty);
+            SubBaseTreatment = Lookups.SubBaseTreatmentLookup.GetByID(subBaseTreatment) ?? new SubBaseTreatmentLookupValue(subBaseTreatment, string.Empty);
+            SubgradeSoilSystem = Lookups.SubgradeSoilSystemLookup.GetByID(subgradeSoilSystem) ?? new SubgradeSoilSystemLookupValue(subgradeSoilSystem, string.Empty);
+            SubgradeGroupClass = Lookups.SubgradeGroupClassificationLookup.GetByID(subgradeGroupClass) ?? new SubgradeGroupClassificationLookupValue(subgradeGroupClass, string.Empty);
+            SubgradeTreatment = Lookups.SubgradeTreatmentLookup.GetByID(subgradeTreatment) ?? new SubgradeTreatmentLookupValue(subgradeTreatment, string.Empty);
+            TotalStructuralNo = totalStructuralNo;
+            ESAL = esal;
+            SurfaceGeotextile = surfaceGeotextile;
+            BaseGeotextile = baseGeotextile;
+            SubBaseGeotextile = subBaseGeotextile;
+        }
+
+        private static ACTypeLookupValue ACType(int id)
+        {
+            return Lookups.ACTypeLookup.GetByID(id) ?? new ACTypeLookupValue(id, string.Empty);
+        }
+
+        public string SurfaceSpecificationNotes { get; set; }
+        public SurfaceSpecificationLookupValue SurfaceSpecification { get; set; }
+        public decimal SurfaceThickness { get; set; }
+        public ACTypeLookupValue WearingACType { get; set; }
+        public SurfaceSpecificationLookupValue IntermediateSpecification { get; set; }
+        public decimal IntermediateThickness { get; set; }
+        public ACTypeLookupValue IntermediateACType { get; set; }
+        public SurfaceSpecificationLookupValue LevelingSpecification { get; set; }
+        public decimal LevelingThickness { get; set; }
+        public ACTypeLookupValue LevelingACType { get; set; }
+        public BaseMaterialLookupValue BaseMaterial { get; set; }
+        public BaseSpecificationLookupValue BaseSpecification { get; set; }
+        public string BaseSpecificationNotes { get; set; }
+        public decimal BaseThickness { get; set; }
+        public BaseTreatmentLookupValue BaseTreatment { get; set; }
+        public SubBaseMaterialLookupValue SubBaseMaterial { get; set; }
+        public SubBaseSpecificationLookupValue SubBaseSpecification { get; set; }
+        public string SubBaseSpecificationNotes { get; set; }
+        public decimal SubBaseThickness { get; set; }
+        public SubBaseTreatmentLookupValue SubBaseTreatment { get; set; }
+        public SubgradeSoilSystemLookupValue SubgradeSoilSystem { get; set; }
+        public SubgradeGroupClassificationLookupValue SubgradeGroupClass { get; set; }
+        public SubgradeTreatmentLookupValue SubgradeTreatment { get; set; }
+        public decimal TotalStructuralNo { get; set; }
+        public int ESAL { get; set; }
+        public string SurfaceGeotextile { get; set; }
+        public string BaseGeotextile { get; set; }
+        public string SubBaseGeotextile { get; set; }
+    }
+
+    public partial interface ISegmentDAL
+    {
+        Segment GetSegment(int segmentID);
+        IEnumerable<Segment> GetSegmentsInfo(System.Guid SessionID);
+        DataRow GetSegmentInfo(int segmentID);
+        bool IsSplit(Segment segment);
+        void SaveCurbGutters(int segmentID, CurbGutter cgLeft, CurbGutter cgRight);
+        void SaveGenericFields(int segmentID, GenericFields generics);
+        void SaveLDCRating(Segment segment);
+        void SaveLDCMemo(Segment segment);
+        void SaveShoulders(int segmentID, Shoulder shLeft1, Shoulder shRight1, Shoulder shLeft2, Shoulder shRight2);
+        void SaveSurfaceDesign(int segmentID, SurfaceDesign design);
+        void SaveSurfaceType(int segmentID, SurfaceSubtype subtypeLookupValue);
+        void SaveRestriction(int segmentID, Restriction restriction);
+        void SaveTrafficVolume(int segmentID, TrafficVolume trafVol);
+    }
+}
