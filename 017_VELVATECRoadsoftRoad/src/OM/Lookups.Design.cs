@@ -1,4 +1,6 @@
 using System;
+using System.Collections.Generic;
+using System.Linq;
 using System.Diagnostics;
 using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Core;
@@ -8,22 +10,22 @@ namespace VELVATEC.Roadsoft.Road.OM
 {
     public partial class Lookups
     {
-        private static DefaultLookup<BaseSpecificationLookupValue> _BaseSpecificationLookup;
-        private static DefaultLookup<SubBaseSpecificationLookupValue> _SubBaseSpecificationLookup;
-        private static DefaultLookup<SubgradeGroupClassificationLookupValue> _SubgradeGroupClassificationLookup;
+        private static SubGroupLookup<BaseSpecificationLookupValue> _BaseSpecificationLookup;
+        private static SubGroupLookup<SubBaseSpecificationLookupValue> _SubBaseSpecificationLookup;
+        private static SubGroupLookup<SubgradeGroupClassificationLookupValue> _SubgradeGroupClassificationLookup;
         private static Lookup<CountyLookupValue> _CountyLookup;
 
-        /// <summary>The base specification values (ROAD_zlk_BaseSpec).</summary>
-        public static DefaultLookup<BaseSpecificationLookupValue> BaseSpecificationLookup
-        { [DebuggerStepThrough] get { return _BaseSpecificationLookup ?? (_BaseSpecificationLookup = new DefaultLookup<BaseSpecificationLookupValue>(BaseSpecificationLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        /// <summary>The base specification values of all materials (ROAD_zlk_BaseSpec).</summary>
+        public static SubGroupLookup<BaseSpecificationLookupValue> BaseSpecificationLookup
+        { [DebuggerStepThrough] get { return _BaseSpecificationLookup ?? (_BaseSpecificationLookup = new SubGroupLookup<BaseSpecificationLookupValue>(BaseSpecificationLookupValue.TABLE, BaseSpecificationLookupValue.SUBGROUP, SubGroupLookupValue.DEFAULT_ORDERING)); } }
 
         /// <summary>The subbase specification values (ROAD_zlk_SubBaseSpec).</summary>
-        public static DefaultLookup<SubBaseSpecificationLookupValue> SubBaseSpecificationLookup
-        { [DebuggerStepThrough] get { return _SubBaseSpecificationLookup ?? (_SubBaseSpecificationLookup = new DefaultLookup<SubBaseSpecificationLookupValue>(SubBaseSpecificationLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        public static SubGroupLookup<SubBaseSpecificationLookupValue> SubBaseSpecificationLookup
+        { [DebuggerStepThrough] get { return _SubBaseSpecificationLookup ?? (_SubBaseSpecificationLookup = new SubGroupLookup<SubBaseSpecificationLookupValue>(SubBaseSpecificationLookupValue.TABLE, SubBaseSpecificationLookupValue.SUBGROUP, SubGroupLookupValue.DEFAULT_ORDERING)); } }
 
         /// <summary>The subgrade group classification values (ROAD_zlk_SubgrdGrpCls).</summary>
-        public static DefaultLookup<SubgradeGroupClassificationLookupValue> SubgradeGroupClassificationLookup
-        { [DebuggerStepThrough] get { return _SubgradeGroupClassificationLookup ?? (_SubgradeGroupClassificationLookup = new DefaultLookup<SubgradeGroupClassificationLookupValue>(SubgradeGroupClassificationLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        public static SubGroupLookup<SubgradeGroupClassificationLookupValue> SubgradeGroupClassificationLookup
+        { [DebuggerStepThrough] get { return _SubgradeGroupClassificationLookup ?? (_SubgradeGroupClassificationLookup = new SubGroupLookup<SubgradeGroupClassificationLookupValue>(SubgradeGroupClassificationLookupValue.TABLE, SubgradeGroupClassificationLookupValue.SUBGROUP, SubGroupLookupValue.DEFAULT_ORDERING)); } }
 
         /// <summary>
         /// The counties by county code (the segment's CountyL/CountyR/OwnerCo), read as the interchange module
@@ -49,34 +51,43 @@ namespace VELVATEC.Roadsoft.Road.OM
         { get { throw new NotSupportedException("The table of Lookups.IRRCodeLookup is lost."); } }
     }
 
-    /// <summary>One base specification value of ROAD_zlk_BaseSpec.</summary>
-    public class BaseSpecificationLookupValue : DefaultLookupValue
+    /// <summary>One base specification value of ROAD_zlk_BaseSpec, grouped by its base material (MatlID).</summary>
+    public class BaseSpecificationLookupValue : SubGroupLookupValue
     {
         public const string TABLE = "ROAD_zlk_BaseSpec";
+        public const string SUBGROUP = "MatlID";
 
         public BaseSpecificationLookupValue() { }
         public BaseSpecificationLookupValue(int id, string desc) : base(id, desc) { }
-        public BaseSpecificationLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+        public BaseSpecificationLookupValue(int id, string desc, int subGroup, bool inactive) : base(id, desc, subGroup, inactive) { }
+
+        public override string SubGroupColumn { get { return SUBGROUP; } }
     }
 
-    /// <summary>One subbase specification value of ROAD_zlk_SubBaseSpec.</summary>
-    public class SubBaseSpecificationLookupValue : DefaultLookupValue
+    /// <summary>One subbase specification value of ROAD_zlk_SubBaseSpec, grouped by its subbase material (MatlID).</summary>
+    public class SubBaseSpecificationLookupValue : SubGroupLookupValue
     {
         public const string TABLE = "ROAD_zlk_SubBaseSpec";
+        public const string SUBGROUP = "MatlID";
 
         public SubBaseSpecificationLookupValue() { }
         public SubBaseSpecificationLookupValue(int id, string desc) : base(id, desc) { }
-        public SubBaseSpecificationLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+        public SubBaseSpecificationLookupValue(int id, string desc, int subGroup, bool inactive) : base(id, desc, subGroup, inactive) { }
+
+        public override string SubGroupColumn { get { return SUBGROUP; } }
     }
 
-    /// <summary>One subgrade group classification value of ROAD_zlk_SubgrdGrpCls.</summary>
-    public class SubgradeGroupClassificationLookupValue : DefaultLookupValue
+    /// <summary>One subgrade group classification value of ROAD_zlk_SubgrdGrpCls, grouped by its soil system (SoilSysID).</summary>
+    public class SubgradeGroupClassificationLookupValue : SubGroupLookupValue
     {
         public const string TABLE = "ROAD_zlk_SubgrdGrpCls";
+        public const string SUBGROUP = "SoilSysID";
 
         public SubgradeGroupClassificationLookupValue() { }
         public SubgradeGroupClassificationLookupValue(int id, string desc) : base(id, desc) { }
-        public SubgradeGroupClassificationLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
+        public SubgradeGroupClassificationLookupValue(int id, string desc, int subGroup, bool inactive) : base(id, desc, subGroup, inactive) { }
+
+        public override string SubGroupColumn { get { return SUBGROUP; } }
     }
 
     /// <summary>One IRR class value.</summary>
@@ -91,5 +102,56 @@ namespace VELVATEC.Roadsoft.Road.OM
     {
         public IRRCodeLookupValue() { }
         public IRRCodeLookupValue(int id, string desc) : base(id, desc) { }
+    }
+
+    public partial class BaseMaterialLookupValue
+    {
+        private List<BaseSpecificationLookupValue> _BaseSpecificationLookup;
+
+        /// <summary>The base specifications of this base material (the values of <see cref="Lookups.BaseSpecificationLookup"/> in its group), taken on first read.</summary>
+        public List<BaseSpecificationLookupValue> BaseSpecificationLookup
+        {
+            get { return _BaseSpecificationLookup ?? (_BaseSpecificationLookup = Lookups.BaseSpecificationLookup.Where(v => v.SubGroupID == ID).ToList()); }
+        }
+
+        /// <summary>Takes the base specifications of this base material again on the next read, after the lookup was edited.</summary>
+        public void RefreshBaseSpecificationLookup()
+        {
+            _BaseSpecificationLookup = null;
+        }
+    }
+
+    public partial class SubBaseMaterialLookupValue
+    {
+        private List<SubBaseSpecificationLookupValue> _SubBaseSpecificationLookup;
+
+        /// <summary>The subbase specifications of this subbase material (the values of <see cref="Lookups.SubBaseSpecificationLookup"/> in its group), taken on first read.</summary>
+        public List<SubBaseSpecificationLookupValue> SubBaseSpecificationLookup
+        {
+            get { return _SubBaseSpecificationLookup ?? (_SubBaseSpecificationLookup = Lookups.SubBaseSpecificationLookup.Where(v => v.SubGroupID == ID).ToList()); }
+        }
+
+        /// <summary>Takes the subbase specifications of this subbase material again on the next read, after the lookup was edited.</summary>
+        public void RefreshSubBaseSpecificationLookup()
+        {
+            _SubBaseSpecificationLookup = null;
+        }
+    }
+
+    public partial class SubgradeSoilSystemLookupValue
+    {
+        private List<SubgradeGroupClassificationLookupValue> _SubgradeGroupClassificationLookup;
+
+        /// <summary>The subgrade group classes of this soil system (the values of <see cref="Lookups.SubgradeGroupClassificationLookup"/> in its group), taken on first read.</summary>
+        public List<SubgradeGroupClassificationLookupValue> SubgradeGroupClassificationLookup
+        {
+            get { return _SubgradeGroupClassificationLookup ?? (_SubgradeGroupClassificationLookup = Lookups.SubgradeGroupClassificationLookup.Where(v => v.SubGroupID == ID).ToList()); }
+        }
+
+        /// <summary>Takes the subgrade group classes of this soil system again on the next read, after the lookup was edited.</summary>
+        public void RefreshSubgradeGroupClassificationLookup()
+        {
+            _SubgradeGroupClassificationLookup = null;
+        }
     }
 }

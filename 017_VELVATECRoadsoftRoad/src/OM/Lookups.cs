@@ -202,7 +202,7 @@ namespace VELVATEC.Roadsoft.Road.OM
     }
 
     /// <summary>One base material value of ROAD_zlk_BaseMatl.</summary>
-    public class BaseMaterialLookupValue : DefaultLookupValue
+    public partial class BaseMaterialLookupValue : DefaultLookupValue
     {
         public const string TABLE = "ROAD_zlk_BaseMatl";
 
@@ -222,7 +222,7 @@ namespace VELVATEC.Roadsoft.Road.OM
     }
 
     /// <summary>One subbase material value of ROAD_zlk_SubbaseMatl.</summary>
-    public class SubBaseMaterialLookupValue : DefaultLookupValue
+    public partial class SubBaseMaterialLookupValue : DefaultLookupValue
     {
         public const string TABLE = "ROAD_zlk_SubbaseMatl";
 
@@ -252,7 +252,7 @@ namespace VELVATEC.Roadsoft.Road.OM
     }
 
     /// <summary>One subgrade soil system value of ROAD_zlk_SubgrdSoilSys.</summary>
-    public class SubgradeSoilSystemLookupValue : DefaultLookupValue
+    public partial class SubgradeSoilSystemLookupValue : DefaultLookupValue
     {
         public const string TABLE = "ROAD_zlk_SubgrdSoilSys";
 

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using System.ComponentModel;
 using System.Data;
 
 namespace VELVATEC.Roadsoft.Road.OM
@@ -150,8 +151,42 @@ namespace VELVATEC.Roadsoft.Road.OM
     /// subgrade): specifications, materials, thicknesses, asphalt types, treatments and notes, with the
     /// structural number, ESAL and geotextiles.
     /// </summary>
-    public class SurfaceDesign
+    public class SurfaceDesign : INotifyPropertyChanged
     {
+        private string _SurfaceSpecificationNotes;
+        private SurfaceSpecificationLookupValue _SurfaceSpecification;
+        private decimal _SurfaceThickness;
+        private ACTypeLookupValue _WearingACType;
+        private SurfaceSpecificationLookupValue _IntermediateSpecification;
+        private decimal _IntermediateThickness;
+        private ACTypeLookupValue _IntermediateACType;
+        private SurfaceSpecificationLookupValue _LevelingSpecification;
+        private decimal _LevelingThickness;
+        private ACTypeLookupValue _LevelingACType;
+        private BaseMaterialLookupValue _BaseMaterial;
+        private BaseSpecificationLookupValue _BaseSpecification;
+        private string _BaseSpecificationNotes;
+        private decimal _BaseThickness;
+        private BaseTreatmentLookupValue _BaseTreatment;
+        private SubBaseMaterialLookupValue _SubBaseMaterial;
+        private SubBaseSpecificationLookupValue _SubBaseSpecification;
+        private string _SubBaseSpecificationNotes;
+        private decimal _SubBaseThickness;
+        private SubBaseTreatmentLookupValue _SubBaseTreatment;
+        private SubgradeSoilSystemLookupValue _SubgradeSoilSystem;
+        private SubgradeGroupClassificationLookupValue _SubgradeGroupClass;
+        private SubgradeTreatmentLookupValue _SubgradeTreatment;
+        private decimal _TotalStructuralNo;
+        private int _ESAL;
+        private string _SurfaceGeotextile;
+        private string _BaseGeotextile;
+        private string _SubBaseGeotextile;
+
+        /// <summary>A blank design, as the multi-segment editor starts from.</summary>
+        public SurfaceDesign()
+        {
+        }
+
         public SurfaceDesign(string surfaceSpecificationNotes, byte baseMaterial, decimal surfaceThickness, string baseSpecificationNotes,
                              decimal baseThickness, byte subBaseMaterial, string subBaseSpecificationNotes, decimal subBaseThickness,
                              int surfaceSpecification, int wearingACType, int intermediateSpecification, decimal intermediateThickness,
@@ -188,6 +223,7 @@ namespace VELVATEC.Roadsoft.Road.OM
             SurfaceGeotextile = surfaceGeotextile;
             BaseGeotextile = baseGeotextile;
             SubBaseGeotextile = subBaseGeotextile;
+            DataChanged = false;
         }
 
         private static ACTypeLookupValue ACType(int id)
@@ -195,34 +231,48 @@ namespace VELVATEC.Roadsoft.Road.OM
             return Lookups.ACTypeLookup.GetByID(id) ?? new ACTypeLookupValue(id, string.Empty);
         }
 
-        public string SurfaceSpecificationNotes { get; set; }
-        public SurfaceSpecificationLookupValue SurfaceSpecification { get; set; }
-        public decimal SurfaceThickness { get; set; }
-        public ACTypeLookupValue WearingACType { get; set; }
-        public SurfaceSpecificationLookupValue IntermediateSpecification { get; set; }
-        public decimal IntermediateThickness { get; set; }
-        public ACTypeLookupValue IntermediateACType { get; set; }
-        public SurfaceSpecificationLookupValue LevelingSpecification { get; set; }
-        public decimal LevelingThickness { get; set; }
-        public ACTypeLookupValue LevelingACType { get; set; }
-        public BaseMaterialLookupValue BaseMaterial { get; set; }
-        public BaseSpecificationLookupValue BaseSpecification { get; set; }
-        public string BaseSpecificationNotes { get; set; }
-        public decimal BaseThickness { get; set; }
-        public BaseTreatmentLookupValue BaseTreatment { get; set; }
-        public SubBaseMaterialLookupValue SubBaseMaterial { get; set; }
-        public SubBaseSpecificationLookupValue SubBaseSpecification { get; set; }
-        public string SubBaseSpecificationNotes { get; set; }
-        public decimal SubBaseThickness { get; set; }
-        public SubBaseTreatmentLookupValue SubBaseTreatment { get; set; }
-        public SubgradeSoilSystemLookupValue SubgradeSoilSystem { get; set; }
-        public SubgradeGroupClassificationLookupValue SubgradeGroupClass { get; set; }
-        public SubgradeTreatmentLookupValue SubgradeTreatment { get; set; }
-        public decimal TotalStructuralNo { get; set; }
-        public int ESAL { get; set; }
-        public string SurfaceGeotextile { get; set; }
-        public string BaseGeotextile { get; set; }
-        public string SubBaseGeotextile { get; set; }
+        public string SurfaceSpecificationNotes { get { return _SurfaceSpecificationNotes; } set { Set(ref _SurfaceSpecificationNotes, value, nameof(SurfaceSpecificationNotes)); } }
+        public SurfaceSpecificationLookupValue SurfaceSpecification { get { return _SurfaceSpecification; } set { Set(ref _SurfaceSpecification, value, nameof(SurfaceSpecification)); } }
+        public decimal SurfaceThickness { get { return _SurfaceThickness; } set { Set(ref _SurfaceThickness, value, nameof(SurfaceThickness)); } }
+        public ACTypeLookupValue WearingACType { get { return _WearingACType; } set { Set(ref _WearingACType, value, nameof(WearingACType)); } }
+        public SurfaceSpecificationLookupValue IntermediateSpecification { get { return _IntermediateSpecification; } set { Set(ref _IntermediateSpecification, value, nameof(IntermediateSpecification)); } }
+        public decimal IntermediateThickness { get { return _IntermediateThickness; } set { Set(ref _IntermediateThickness, value, nameof(IntermediateThickness)); } }
+        public ACTypeLookupValue IntermediateACType { get { return _IntermediateACType; } set { Set(ref _IntermediateACType, value, nameof(IntermediateACType)); } }
+        public SurfaceSpecificationLookupValue LevelingSpecification { get { return _LevelingSpecification; } set { Set(ref _LevelingSpecification, value, nameof(LevelingSpecification)); } }
+        public decimal LevelingThickness { get { return _LevelingThickness; } set { Set(ref _LevelingThickness, value, nameof(LevelingThickness)); } }
+        public ACTypeLookupValue LevelingACType { get { return _LevelingACType; } set { Set(ref _LevelingACType, value, nameof(LevelingACType)); } }
+        public BaseMaterialLookupValue BaseMaterial { get { return _BaseMaterial; } set { Set(ref _BaseMaterial, value, nameof(BaseMaterial)); } }
+        public BaseSpecificationLookupValue BaseSpecification { get { return _BaseSpecification; } set { Set(ref _BaseSpecification, value, nameof(BaseSpecification)); } }
+        public string BaseSpecificationNotes { get { return _BaseSpecificationNotes; } set { Set(ref _BaseSpecificationNotes, value, nameof(BaseSpecificationNotes)); } }
+        public decimal BaseThickness { get { return _BaseThickness; } set { Set(ref _BaseThickness, value, nameof(BaseThickness)); } }
+        public BaseTreatmentLookupValue BaseTreatment { get { return _BaseTreatment; } set { Set(ref _BaseTreatment, value, nameof(BaseTreatment)); } }
+        public SubBaseMaterialLookupValue SubBaseMaterial { get { return _SubBaseMaterial; } set { Set(ref _SubBaseMaterial, value, nameof(SubBaseMaterial)); } }
+        public SubBaseSpecificationLookupValue SubBaseSpecification { get { return _SubBaseSpecification; } set { Set(ref _SubBaseSpecification, value, nameof(SubBaseSpecification)); } }
+        public string SubBaseSpecificationNotes { get { return _SubBaseSpecificationNotes; } set { Set(ref _SubBaseSpecificationNotes, value, nameof(SubBaseSpecificationNotes)); } }
+        public decimal SubBaseThickness { get { return _SubBaseThickness; } set { Set(ref _SubBaseThickness, value, nameof(SubBaseThickness)); } }
+        public SubBaseTreatmentLookupValue SubBaseTreatment { get { return _SubBaseTreatment; } set { Set(ref _SubBaseTreatment, value, nameof(SubBaseTreatment)); } }
+        public SubgradeSoilSystemLookupValue SubgradeSoilSystem { get { return _SubgradeSoilSystem; } set { Set(ref _SubgradeSoilSystem, value, nameof(SubgradeSoilSystem)); } }
+        public SubgradeGroupClassificationLookupValue SubgradeGroupClass { get { return _SubgradeGroupClass; } set { Set(ref _SubgradeGroupClass, value, nameof(SubgradeGroupClass)); } }
+        public SubgradeTreatmentLookupValue SubgradeTreatment { get { return _SubgradeTreatment; } set { Set(ref _SubgradeTreatment, value, nameof(SubgradeTreatment)); } }
+        public decimal TotalStructuralNo { get { return _TotalStructuralNo; } set { Set(ref _TotalStructuralNo, value, nameof(TotalStructuralNo)); } }
+        public int ESAL { get { return _ESAL; } set { Set(ref _ESAL, value, nameof(ESAL)); } }
+        public string SurfaceGeotextile { get { return _SurfaceGeotextile; } set { Set(ref _SurfaceGeotextile, value, nameof(SurfaceGeotextile)); } }
+        public string BaseGeotextile { get { return _BaseGeotextile; } set { Set(ref _BaseGeotextile, value, nameof(BaseGeotextile)); } }
+        public string SubBaseGeotextile { get { return _SubBaseGeotextile; } set { Set(ref _SubBaseGeotextile, value, nameof(SubBaseGeotextile)); } }
+
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        /// <summary>Whether any value was set to something else since the design was made.</summary>
+        public bool DataChanged { get; private set; }
+
+        private void Set<T>(ref T field, T value, string propertyName)
+        {
+            if (EqualityComparer<T>.Default.Equals(field, value))
+                return;
+            field = value;
+            DataChanged = true;
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
     }
 
     public partial interface ISegmentDAL
