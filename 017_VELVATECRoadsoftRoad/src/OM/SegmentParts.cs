@@ -52,32 +52,57 @@ namespace VELVATEC.Roadsoft.Road.OM
         Excellent = 10      // chosen code
     }
 
-    /// <summary>One side's curb and gutter: type, rating and its year, configuration, year built and reveal.</summary>
-    public class CurbGutter
+    /// <summary>
+    /// One side's curb and gutter: type, rating and its year, configuration, year built and reveal. The lookup
+    /// values are taken from their lookups; a code a lookup lacks reads as a value with that code and no
+    /// description. Setting a value notifies the change.
+    /// </summary>
+    public class CurbGutter : INotifyPropertyChanged
     {
-        private readonly short _ConfigurationID;
-        private readonly short _RevealID;
-        private readonly byte _TypeID;
+        private CurbGutterTypeLookupValue _Type;
+        private byte _Rating;
+        private short _RatingYear;
+        private CurbGutterConfigurationLookupValue _Configuration;
+        private short _YearBuilt;
+        private CurbGutterRevealLookupValue _Reveal;
 
         public CurbGutter(byte typeID, byte rating, short ratingYear, short configurationID, short yearBuilt, short revealID)
         {
-            _TypeID = typeID;
-            Rating = rating;
-            RatingYear = ratingYear;
-            _ConfigurationID = configurationID;
-            YearBuilt = yearBuilt;
-            _RevealID = revealID;
-            Type = Lookups.CurbGutterTypeLookup.GetByID(typeID) ?? new CurbGutterTypeLookupValue(typeID, string.Empty);
-            Configuration = Lookups.CurbGutterConfigurationLookup.GetByID(configurationID) ?? new CurbGutterConfigurationLookupValue(configurationID, string.Empty);
-            Reveal = Lookups.CurbGutterRevealLookup.GetByID(revealID) ?? new CurbGutterRevealLookupValue(revealID, string.Empty);
+            _Type = Lookups.CurbGutterTypeLookup.GetByID(typeID) ?? new CurbGutterTypeLookupValue(typeID, string.Empty);
+            _Rating = rating;
+            _RatingYear = ratingYear;
+            _Configuration = Lookups.CurbGutterConfigurationLookup.GetByID(configurationID) ?? new CurbGutterConfigurationLookupValue(configurationID, string.Empty);
+            _YearBuilt = yearBuilt;
+            _Reveal = Lookups.CurbGutterRevealLookup.GetByID(revealID) ?? new CurbGutterRevealLookupValue(revealID, string.Empty);
         }
 
-        public CurbGutterTypeLookupValue Type { get; set; }
-        public byte Rating { get; set; }
-        public short RatingYear { get; set; }
-        public CurbGutterConfigurationLookupValue Configuration { get; set; }
-        public short YearBuilt { get; set; }
-        public CurbGutterRevealLookupValue Reveal { get; set; }
+        public event PropertyChangedEventHandler PropertyChanged;
+
+        public CurbGutterTypeLookupValue Type { get { return _Type; } set { Set(ref _Type, value, nameof(Type)); } }
+        public byte Rating { get { return _Rating; } set { Set(ref _Rating, value, nameof(Rating)); } }
+        public short RatingYear { get { return _RatingYear; } set { Set(ref _RatingYear, value, nameof(RatingYear)); } }
+        public CurbGutterConfigurationLookupValue Configuration { get { return _Configuration; } set { Set(ref _Configuration, value, nameof(Configuration)); } }
+        public short YearBuilt { get { return _YearBuilt; } set { Set(ref _YearBuilt, value, nameof(YearBuilt)); } }
+        public CurbGutterRevealLookupValue Reveal { get { return _Reveal; } set { Set(ref _Reveal, value, nameof(Reveal)); } }
+
+        /// <summary>Sets the values of the target to those of the source, through its setters (so it notifies each change).</summary>
+        public static void CopyValues(CurbGutter source, CurbGutter target)
+        {
+            target.Type = source.Type;
+            target.Rating = source.Rating;
+            target.RatingYear = source.RatingYear;
+            target.Configuration = source.Configuration;
+            target.YearBuilt = source.YearBuilt;
+            target.Reveal = source.Reveal;
+        }
+
+        private void Set<T>(ref T field, T value, string propertyName)
+        {
+            if (EqualityComparer<T>.Default.Equals(field, value))
+                return;
+            field = value;
+            PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
     }
 
     /// <summary>The curb and gutter of both sides of a segment.</summary>

@@ -8,5 +8,8 @@ namespace VisualHint.SmartPropertyGrid
 
         public PropertyEnumerator AppendManagedProperty(PropertyEnumerator parent, int id, string name, System.Type type, object initialValue) =>
             AppendManagedProperty(parent, id, name, type, initialValue, string.Empty);
+
+        public PropertyEnumerator AppendHyperLinkProperty(PropertyEnumerator parent, int id, string name) =>
+            AppendHyperLinkProperty(parent, id, name, string.Empty);
     }
 }
