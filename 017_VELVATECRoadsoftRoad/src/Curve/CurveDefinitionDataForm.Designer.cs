@@ -221,7 +221,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
 
         private bool GetWritePermissions(bool showMessage)
         {
-            if (VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Road] != VELVATEC.Roadsoft.Shared.ModulePermissions.Edit)
+            if (VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Road] != DALRINOR.Roadsoft.Shared.PCL.ModulePermissions.Edit)
             {
                 if (showMessage) MessageBox.Show("You do not have write permissions for the Road Layer", "Permission Denied.", MessageBoxButtons.OK, MessageBoxIcon.Warning);
                 return false;
