@@ -54,36 +54,52 @@ namespace VELVATEC.Roadsoft.Road.OM
 
     /// <summary>
     /// One side's curb and gutter: type, rating and its year, configuration, year built and reveal. The lookup
-    /// values are taken from their lookups; a code a lookup lacks reads as a value with that code and no
-    /// description. Setting a value notifies the change.
+    /// values are taken from their lookups when read (as <see cref="Shoulder"/> does); a code a lookup lacks
+    /// reads as a value with that code and no description. Setting a value notifies the change.
     /// </summary>
     public class CurbGutter : INotifyPropertyChanged
     {
-        private CurbGutterTypeLookupValue _Type;
+        private int _TypeID;
         private byte _Rating;
         private short _RatingYear;
-        private CurbGutterConfigurationLookupValue _Configuration;
+        private int _ConfigurationID;
         private short _YearBuilt;
-        private CurbGutterRevealLookupValue _Reveal;
+        private int _RevealID;
 
         public CurbGutter(byte typeID, byte rating, short ratingYear, short configurationID, short yearBuilt, short revealID)
         {
-            _Type = Lookups.CurbGutterTypeLookup.GetByID(typeID) ?? new CurbGutterTypeLookupValue(typeID, string.Empty);
+            _TypeID = typeID;
             _Rating = rating;
             _RatingYear = ratingYear;
-            _Configuration = Lookups.CurbGutterConfigurationLookup.GetByID(configurationID) ?? new CurbGutterConfigurationLookupValue(configurationID, string.Empty);
+            _ConfigurationID = configurationID;
             _YearBuilt = yearBuilt;
-            _Reveal = Lookups.CurbGutterRevealLookup.GetByID(revealID) ?? new CurbGutterRevealLookupValue(revealID, string.Empty);
+            _RevealID = revealID;
         }
 
         public event PropertyChangedEventHandler PropertyChanged;
 
-        public CurbGutterTypeLookupValue Type { get { return _Type; } set { Set(ref _Type, value, nameof(Type)); } }
+        public CurbGutterTypeLookupValue Type
+        {
+            get { return Lookups.CurbGutterTypeLookup.GetByID(_TypeID) ?? new CurbGutterTypeLookupValue(_TypeID, string.Empty); }
+            set { Set(ref _TypeID, value == null ? 0 : value.ID, nameof(Type)); }
+        }
+
         public byte Rating { get { return _Rating; } set { Set(ref _Rating, value, nameof(Rating)); } }
         public short RatingYear { get { return _RatingYear; } set { Set(ref _RatingYear, value, nameof(RatingYear)); } }
-        public CurbGutterConfigurationLookupValue Configuration { get { return _Configuration; } set { Set(ref _Configuration, value, nameof(Configuration)); } }
+
+        public CurbGutterConfigurationLookupValue Configuration
+        {
+            get { return Lookups.CurbGutterConfigurationLookup.GetByID(_ConfigurationID) ?? new CurbGutterConfigurationLookupValue(_ConfigurationID, string.Empty); }
+            set { Set(ref _ConfigurationID, value == null ? 0 : value.ID, nameof(Configuration)); }
+        }
+
         public short YearBuilt { get { return _YearBuilt; } set { Set(ref _YearBuilt, value, nameof(YearBuilt)); } }
-        public CurbGutterRevealLookupValue Reveal { get { return _Reveal; } set { Set(ref _Reveal, value, nameof(Reveal)); } }
+
+        public CurbGutterRevealLookupValue Reveal
+        {
+            get { return Lookups.CurbGutterRevealLookup.GetByID(_RevealID) ?? new CurbGutterRevealLookupValue(_RevealID, string.Empty); }
+            set { Set(ref _RevealID, value == null ? 0 : value.ID, nameof(Reveal)); }
+        }
 
         /// <summary>Sets the values of the target to those of the source, through its setters (so it notifies each change).</summary>
         public static void CopyValues(CurbGutter source, CurbGutter target)
@@ -158,16 +174,26 @@ namespace VELVATEC.Roadsoft.Road.OM
         public bool ReadOnly { get; private set; }
     }
 
-    /// <summary>A restriction on a segment: its type and a memo.</summary>
+    /// <summary>
+    /// A restriction on a segment: its type (taken from its lookup when read; a code the lookup lacks reads
+    /// as a value with that code and no description) and a memo.
+    /// </summary>
     public class Restriction
     {
+        private int _RestrictionTypeID;
+
         public Restriction(byte restrictionTypeID, string memo)
         {
-            RestrictionType = Lookups.RestrictionTypeLookup.GetByID(restrictionTypeID) ?? new RestrictionTypeLookupValue(restrictionTypeID, string.Empty);
+            _RestrictionTypeID = restrictionTypeID;
             Memo = memo;
         }
 
-        public RestrictionTypeLookupValue RestrictionType { get; set; }
+        public RestrictionTypeLookupValue RestrictionType
+        {
+            get { return Lookups.RestrictionTypeLookup.GetByID(_RestrictionTypeID) ?? new RestrictionTypeLookupValue(_RestrictionTypeID, string.Empty); }
+            set { _RestrictionTypeID = value == null ? 0 : value.ID; }
+        }
+
         public string Memo { get; set; }
     }
 
