@@ -40,11 +40,12 @@ namespace VELVATEC.Roadsoft.Road.OM
             }
         }
 
-        public int FrameworkSegmentID { get { return SegmentInfo.FrameworkSegmentID; } }
-        public PR PR { get { return new PR(PRNo, SegmentInfo.PRName); } }
-        public int UID { get { return SegmentInfo.UID; } }
-        public bool Selected { get { return SegmentInfo.Selected; } set { SegmentInfo.Selected = value; } }
-        public int ControlSection { get { return SegmentInfo.ControlSection; } }
+        // A segment known only by its ID (the strategy model's) has no SegmentInfo: it reads as 0, no name, not selected.
+        public int FrameworkSegmentID { get { return SegmentInfo?.FrameworkSegmentID ?? 0; } }
+        public PR PR { get { return new PR(PRNo, SegmentInfo?.PRName ?? string.Empty); } }
+        public int UID { get { return SegmentInfo?.UID ?? 0; } }
+        public bool Selected { get { return SegmentInfo?.Selected ?? false; } set { if (SegmentInfo != null) SegmentInfo.Selected = value; } }
+        public int ControlSection { get { return SegmentInfo?.ControlSection ?? 0; } }
 
         public string FromDescription { get; set; }
         public string ToDescription { get; set; }
