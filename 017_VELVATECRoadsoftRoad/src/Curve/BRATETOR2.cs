@@ -17,6 +17,7 @@ using VELVATEC.Roadsoft.Road.Curve.Forms;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Tatuk;
+using Convert = System.Convert;
 using LorlaRel.RENNORIX;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.WinForms;
@@ -24,7 +25,7 @@ using DALRINOR.Entity.Storage.TSQL;
 
 namespace VELVATEC.Roadsoft.Road.Curve
 {
-    public class BRATETOR2
+    public class BRATETOR
     {
         private DataTable _Output;
         private ViewManager _ViewManager;
@@ -78,7 +79,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             cutOff = cutOff.AddDays(1);
             RoadFilterBuilder currentview = new RoadFilterBuilder();
             currentview.PopulateFilter_LegacySync(filterID);
-            BRATETOR2 bratetor = new BRATETOR2();
+            BRATETOR bratetor = new BRATETOR();
             bratetor._filterParms = new object[] { "@sessionID", CoreUtils.GlobalUserInfo.SessionID, "@legacyLayerName", RoadsoftLayerType.Road.LegacyName, "@cutOffDate", cutOff};
             using (DataSet ds = DALUtils.Procs.GetDataSet(CoreUtils.GlobalUserInfo.ConnectionInfo, "dbo.ROAD_GetHistoryForBRATETOR", 2, 120, bratetor._filterParms))
             {
@@ -102,7 +103,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             using (var runner = new LongProcessRunnerForm(delegate() {
                 try
                 {
-                    BRATETOR2 bratetor = new BRATETOR2(viewmanager, id, endDate);
+                    BRATETOR bratetor = new BRATETOR(viewmanager, id, endDate);
                     allGood = true;
                     output = bratetor.Output;
                 }
@@ -125,7 +126,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
         {
             try
             {
-                BRATETOR2 bratetor = new BRATETOR2(id, endDate, isPlanner);
+                BRATETOR bratetor = new BRATETOR(id, endDate, isPlanner);
                 return bratetor.Output;
             }
             catch (Exception ex)
@@ -139,7 +140,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
         {
             try
             {
-                BRATETOR2 bratetor = new BRATETOR2(history);
+                BRATETOR bratetor = new BRATETOR(history);
                 return bratetor.Output;
             }
             catch (Exception ex)
@@ -161,7 +162,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             {
                 try
                 {
-                    BRATETOR2 bratetor = new BRATETOR2(viewmanager, segments);
+                    BRATETOR bratetor = new BRATETOR(viewmanager, segments);
                     allGood = true;
                 }
                 catch (Exception ex)
@@ -180,14 +181,14 @@ namespace VELVATEC.Roadsoft.Road.Curve
 
         public static void RebuildBRATETOR_List(Guid sessionID, List<int> segments, bool showmsg)
         {
-            new BRATETOR2(sessionID, segments);
+            new BRATETOR(sessionID, segments);
         }
 
         public static void RebuildBRATETOR_Segment(ViewManager viewmanager, int segmentID)
         {
             List<int> list = new List<int>();
             list.Add(segmentID);
-            new BRATETOR2(viewmanager, list);
+            new BRATETOR(viewmanager, list);
         }
 
         public static void RebuildBRATETOR_Resets(ViewManager viewmanager)
@@ -202,7 +203,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             {
                 try
                 {
-                    new BRATETOR2(viewmanager, true);
+                    new BRATETOR(viewmanager, true);
                     allGood = true;
                 }
                 catch (Exception ex)
@@ -222,7 +223,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
         public static Dictionary<int, CurveDisplayData> BuildCurve(ViewManager viewmanager, DataTable history, int SubTypeID, bool fromESL = false)
         {
             Dictionary<int, CurveDisplayData> output = new Dictionary<int, CurveDisplayData>();
-            BRATETOR2 bratetor = new BRATETOR2(viewmanager, history, SubTypeID, fromESL);
+            BRATETOR bratetor = new BRATETOR(viewmanager, history, SubTypeID, fromESL);
 
             CurveDisplayData data;
             var min = bratetor._sections.Keys.Min();
@@ -253,10 +254,10 @@ namespace VELVATEC.Roadsoft.Road.Curve
         #endregion
 
         #region Constructors
-        private BRATETOR2()
+        private BRATETOR()
         { }
 
-        private BRATETOR2(ViewManager viewmanager)
+        private BRATETOR(ViewManager viewmanager)
         {
             _ViewManager = viewmanager;
             PullSettings();
@@ -283,7 +284,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             _SinglePointMethod = _Settings.SinglePointMethod;
         }
 
-        private BRATETOR2(ViewManager viewmanager, short filterID) : this(viewmanager)
+        private BRATETOR(ViewManager viewmanager, short filterID) : this(viewmanager)
         {
             if (SetupFilter(filterID))
             {
@@ -291,7 +292,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             }
         }
 
-        private BRATETOR2(short filterID, DateTime? maxDate, bool isPlanner = false)
+        private BRATETOR(short filterID, DateTime? maxDate, bool isPlanner = false)
         {
             PullSettings();
             _filterParms = new object[] { "@sessionID", CoreUtils.GlobalUserInfo.SessionID, "@legacyLayerName", RoadsoftLayerType.Road.LegacyName };
@@ -301,7 +302,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             ExecuteBRATETORBuild(maxDate);
         }
 
-        private BRATETOR2(DataTable history)
+        private BRATETOR(DataTable history)
         {
             PullSettings();
             _isPlanner = true;
@@ -312,7 +313,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             ExecuteBRATETORBuild(date);
         }
 
-        private BRATETOR2(ViewManager viewmanager, List<int> segments) : this(viewmanager)
+        private BRATETOR(ViewManager viewmanager, List<int> segments) : this(viewmanager)
         {
             if (SetupList(segments))
             {
@@ -320,7 +321,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             }
         }
 
-        private BRATETOR2(ViewManager viewmanager, short filterID, DateTime? maxDate) : this(viewmanager)
+        private BRATETOR(ViewManager viewmanager, short filterID, DateTime? maxDate) : this(viewmanager)
         {
             if (SetupFilter(filterID))
             {
@@ -328,7 +329,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             }
         }
 
-        private BRATETOR2(Guid sessionID, List<int> segments)
+        private BRATETOR(Guid sessionID, List<int> segments)
         {
             PullSettings();
             _filterParms = new object[] { "@sessionID", sessionID, "@legacyLayerName", RoadsoftLayerType.Road.LegacyName };
@@ -338,7 +339,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             }
         }
 
-        private BRATETOR2(ViewManager viewmanager, bool reset) : this(viewmanager)
+        private BRATETOR(ViewManager viewmanager, bool reset) : this(viewmanager)
         {
             if (SetupResets())
             {
@@ -346,7 +347,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             }
         }
 
-        private BRATETOR2(ViewManager viewmanager, DataTable history, int SubTypeID, bool fromESL = false) : this(viewmanager)
+        private BRATETOR(ViewManager viewmanager, DataTable history, int SubTypeID, bool fromESL = false) : this(viewmanager)
         {
             _RoadMod = true;
             _SegmentHistory = history;
