@@ -19,6 +19,7 @@ namespace Tests.ModulesTwo
 		// with write rights in every module. (The view manager itself needs the map window, so only its framework
 		// information is set.)
 		[Theory]
+		[InlineData(typeof(VELVATEC.Roadsoft.TrafficCount.TrafficCountModuleManager))]
 		[InlineData(typeof(VELVATEC.Roadsoft.Driveway.DrivewayModuleManager))]
 		[InlineData(typeof(VELVATEC.Roadsoft.Bridge.BridgeModuleManager))]
 		[InlineData(typeof(VELVATEC.Roadsoft.Interchange.InterchangeModuleManager))]
@@ -38,7 +39,7 @@ namespace Tests.ModulesTwo
 			db.Answer = new DataTable();
 
 			var user = new RSUserInfo(1, "tester", "", true, "", "", null);
-			foreach (RoadsoftModuleType module in RoadsoftModuleType.Modules.Concat(new[] { RoadsoftModuleType.Bridge, RoadsoftModuleType.Driveway, RoadsoftModuleType.Interchange }))
+			foreach (RoadsoftModuleType module in RoadsoftModuleType.Modules.Concat(new[] { RoadsoftModuleType.TrafficCount, RoadsoftModuleType.Bridge, RoadsoftModuleType.Driveway, RoadsoftModuleType.Interchange }))
 				user[module] = ModulePermissions.ReadWrite;
 			CoreUtils.GlobalUserInfo = user;
 			var distribution = (DistributionInfo)FormatterServices.GetUninitializedObject(typeof(DistributionInfo));
