@@ -1,4 +1,6 @@
 using System.Collections.Generic;
+using System.Windows.Forms;
+using VELVATEC.Roadsoft.Interchange;
 using Xunit;
 using InterchangeItem = VELVATEC.Roadsoft.Interchange.Interchange;
 
@@ -20,6 +22,21 @@ namespace Tests.ModulesTwo
 			Assert.True(first != other);
 			Assert.False(first == null);
 			Assert.Equal(2, new HashSet<InterchangeItem> { first, again, other }.Count);
+		}
+	
+		// The summary form opens with no interchange current: both summaries are blank, the designer's
+		// sample texts gone.
+		[Fact]
+		public void SummaryFormOpensBlankWithNoInterchange()
+		{
+			using (var form = new InterchangeSummaryForm(new InterchangeDataManager(null, null)))
+			{
+				form.Show();
+				Assert.Equal(string.Empty, form.Controls.Find("_InterchangeSummaryLabel", true)[0].Text);
+				Assert.Equal(string.Empty, form.Controls.Find("_ElementSummaryLabel", true)[0].Text);
+				Assert.Equal(string.Empty, form.ICN);
+				form.Close();
+			}
 		}
 	}
 }
