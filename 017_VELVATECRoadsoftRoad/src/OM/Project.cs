@@ -24,6 +24,16 @@ namespace VELVATEC.Roadsoft.Road.OM
 
         public event PropertyChangedEventHandler PropertyChanged;
 
+        public Project()
+        {
+        }
+
+        /// <summary>A project known only by its ID; its other values are not read.</summary>
+        public Project(int id)
+        {
+            _ID = id;
+        }
+
         public int ID { get { return _ID; } set { Set(ref _ID, value, nameof(ID)); } }
         public ProjectStatus Status { get { return _Status; } set { Set(ref _Status, value, nameof(Status)); } }
 

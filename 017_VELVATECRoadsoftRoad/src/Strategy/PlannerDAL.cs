@@ -7,6 +7,7 @@ using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Road.OM.Strategy;
 using Segment = VELVATEC.Roadsoft.Road.OM.Strategy.Planner.Segment;
+using SurfaceSubtype = VELVATEC.Roadsoft.Road.OM.Strategy.SurfaceSubtype;
 using VELVATEC.Roadsoft.Road.Curve;
 using DALRINOR.Common.DB.PCL.DAL;
 

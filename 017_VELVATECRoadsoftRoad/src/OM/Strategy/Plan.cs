@@ -1,0 +1,30 @@
+namespace VELVATEC.Roadsoft.Road.OM.Strategy
+{
+    /// <summary>
+    /// One year's use of a treatment on a subtype in a strategy (table Strategy_Plan).
+    /// </summary>
+    public class Plan
+    {
+        public Plan(Strategy strategy)
+        {
+            Strategy = strategy;
+            StrategyID = strategy?.StrategyID ?? 0;
+        }
+
+        public Strategy Strategy { get; private set; }
+        public int ID { get; set; }
+        public int StrategyID { get; set; }
+        public int SubTypeID { get; set; }
+        public int TreatmentID { get; set; }
+        public int ProjectID { get; set; }
+        public int Year { get; set; }
+        public decimal LaneMiles { get; set; }
+        public bool Projects { get; set; }
+        public bool Optimized { get; set; }
+        public decimal CostPerLaneMile { get; set; }
+        public int TreatmentType { get; set; }
+
+        /// <summary>The plan's cost: its lane-miles at its cost per lane-mile.</summary>
+        public decimal Cost { get { return LaneMiles * CostPerLaneMile; } }
+    }
+}

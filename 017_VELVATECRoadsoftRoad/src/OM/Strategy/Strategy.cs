@@ -1,0 +1,332 @@
+using System;
+using System.Collections.Generic;
+using System.Linq;
+
+namespace VELVATEC.Roadsoft.Road.OM.Strategy
+{
+    /// <summary>
+    /// A pavement strategy (table dbo.Strategy, stored by PM_Strategy_Save): the network filter it runs on, the
+    /// years it plans, its inflation, and the subtypes, treatments, plans and budget constraints that belong to it.
+    /// The lists are read through <see cref="DAL.OMDAL"/>.Strategy.
+    /// </summary>
+    public class Strategy
+    {
+        /// <summary>How much of a strategy is read.</summary>
+        public enum LoadType
+        {
+            Static,
+            Dynamic
+        }
+
+        // The default (new, unsaved) strategy; the ID of a saved one comes from PM_Strategy_Save. Chosen values:
+        // no file shows them, and 0 is the ID the DAL never sends to the database.
+        public const int DEFAULT_STRATEGY_ID = 0;
+        public const string DEFAULT_STRATEGY_NAME = "New Strategy";
+        public const Int16 DEFAULT_NETWORK_ID = 0;
+        public const string DEFAULT_NETWORK_NAME = "";
+
+        private List<SurfaceSubtype> _SubTypes;
+        private List<Treatment> _Treatments;
+        private List<Plan> _Plans;
+        private List<Segment> _Segments;
+        private List<OptimizeOverallBudget> _ConstraintsOverallBudget;
+        private List<OptimizeSubtypeBudget> _ConstraintsSubtypeBudget;
+        private List<OptimizeTreatmentBudget> _ConstraintsTreatmentBudget;
+
+        public Strategy()
+        {
+        }
+
+        public Strategy(int strategyID, string strategyName, Int16 filterID, string filterName, string memo, int years,
+                        int baseYear, double inflation, DateTime dateRun, bool optimized, bool projects)
+        {
+            StrategyID = strategyID;
+            StrategyName = strategyName;
+            FilterID = filterID;
+            FilterName = filterName;
+            Memo = memo;
+            Years = years;
+            BaseYear = baseYear;
+            Inflation = inflation;
+            DateRun = dateRun;
+            Optimized = optimized;
+            Projects = projects;
+        }
+
+        #region Stored fields
+        public int StrategyID { get; set; }
+        public int ID { get { return StrategyID; } }
+        public string StrategyName { get; set; }
+        public Int16 FilterID { get; set; }
+        public string FilterName { get; set; }
+        public string Memo { get; set; }
+        public int Years { get; set; }
+        public int BaseYear { get; set; }
+        /// <summary>Yearly inflation, in percent.</summary>
+        public double Inflation { get; set; }
+        public DateTime DateRun { get; set; }
+        public bool Optimized { get; set; }
+        public bool Projects { get; set; }
+        public bool NewAndUnsaved { get; set; }
+        public bool Modified { get; set; }
+        /// <summary>Whether budgets stay the same every year instead of growing with inflation.</summary>
+        public bool InflationBudgetConstant { get; set; }
+        #endregion
+
+        #region Lists
+        /// <summary>The strategy's surface subtypes, each with its Use flag.</summary>
+        public List<SurfaceSubtype> SubTypes
+        {
+            get { return _SubTypes ?? (_SubTypes = DAL.OMDAL.Strategy.SurfaceSubtype.GetListFromStrategy(StrategyID)); }
+            set { _SubTypes = value; }
+        }
+
+        /// <summary>The subtypes (the same list as <see cref="SubTypes"/>).</summary>
+        public List<SurfaceSubtype> SST { get { return SubTypes; } }
+
+        public List<Treatment> Treatments
+        {
+            get { return _Treatments ?? (_Treatments = DAL.OMDAL.Strategy.Treatment.GetStratList(StrategyID)); }
+            set { _Treatments = value; }
+        }
+
+        /// <summary>The treatments the optimizer may use: those of the subtypes in use.</summary>
+        public List<Treatment> TreatmentsOptimized
+        {
+            get
+            {
+                var used = new HashSet<int>(SubTypes.Where(s => s.Use).Select(s => s.ID));
+                return Treatments.Where(t => t.Use && used.Contains(t.SubTypeID)).ToList();
+            }
+        }
+
+        public List<Plan> Plans
+        {
+            get { return _Plans ?? (_Plans = StrategyID == DEFAULT_STRATEGY_ID ? new List<Plan>() : DAL.OMDAL.Strategy.Plan.GetList(this)); }
+            set { _Plans = value; }
+        }
+
+        public List<Segment> Segments
+        {
+            get { return _Segments ?? (_Segments = DAL.OMDAL.Strategy.Segment.GetList(StrategyID)); }
+            set { _Segments = value; }
+        }
+
+        public List<OptimizeOverallBudget> ConstraintsOverallBudget
+        {
+            get { return _ConstraintsOverallBudget ?? (_ConstraintsOverallBudget = DAL.OMDAL.Strategy.OptimizeOverallBudget.GetList(StrategyID)); }
+            set { _ConstraintsOverallBudget = value; }
+        }
+
+        public List<OptimizeSubtypeBudget> ConstraintsSubtypeBudget
+        {
+            get { return _ConstraintsSubtypeBudget ?? (_ConstraintsSubtypeBudget = DAL.OMDAL.Strategy.OptimizeSubtypeBudget.GetList(StrategyID)); }
+            set { _ConstraintsSubtypeBudget = value; }
+        }
+
+        public List<OptimizeTreatmentBudget> ConstraintsTreatmentBudget
+        {
+            get { return _ConstraintsTreatmentBudget ?? (_ConstraintsTreatmentBudget = DAL.OMDAL.Strategy.OptimizeTreatmentBudget.GetList(StrategyID)); }
+            set { _ConstraintsTreatmentBudget = value; }
+        }
+
+        /// <summary>
+        /// The budget limits the optimizer reads, one per year, subtype and treatment (built by
+        /// <see cref="LoadOptimizerConstraints"/>).
+        /// </summary>
+        public List<OptimizerConstraint> ConstraintsOptimizer { get; private set; } = new List<OptimizerConstraint>();
+
+        /// <summary>Per plan year (1 = the first year after the base year), the factor costs grow by.</summary>
+        public Dictionary<int, double> InflationMultiplier { get; private set; } = new Dictionary<int, double>();
+
+        /// <summary>Per calendar year, the lane-miles of the network by subtype, BRATETOR and rating, after treatments.</summary>
+        public Dictionary<int, List<Summary>> StateMatrix { get; private set; } = new Dictionary<int, List<Summary>>();
+
+        /// <summary>Per calendar year, the lane-miles of the network before that year's treatments.</summary>
+        public Dictionary<int, List<Summary>> StateMatrix_preTreatment { get; private set; } = new Dictionary<int, List<Summary>>();
+
+        /// <summary>The network of the strategy's filter, by subtype and BRATETOR.</summary>
+        public List<Summary> FilterSummary { get; private set; }
+        #endregion
+
+        #region Methods
+        public static Strategy Load(int strategyID)
+        {
+            return DAL.OMDAL.Strategy.Strategy.Load(strategyID);
+        }
+
+        public static Strategy Load(string name)
+        {
+            return DAL.OMDAL.Strategy.Strategy.Load(name);
+        }
+
+        public static List<Strategy> GetList()
+        {
+            return DAL.OMDAL.Strategy.Strategy.GetList();
+        }
+
+        public void Save()
+        {
+            DAL.OMDAL.Strategy.Strategy.Save(this);
+        }
+
+        /// <summary>Reads the subtypes of the strategy again.</summary>
+        public void LoadSubTypes()
+        {
+            _SubTypes = DAL.OMDAL.Strategy.SurfaceSubtype.GetListFromStrategy(StrategyID);
+        }
+
+        /// <summary>
+        /// Joins the three budget lists into the rows the optimizer reads: one row per treatment budget, carrying its
+        /// subtype's and its year's limits; then one per subtype budget without treatment rows; then one per year.
+        /// The optimizer takes the first row that matches a year (overall), a year and subtype (subtype limits), or a
+        /// year, subtype and treatment (treatment limits).
+        /// </summary>
+        public void LoadOptimizerConstraints()
+        {
+            var rows = new List<OptimizerConstraint>();
+            Func<int, OptimizeOverallBudget> overall = year => ConstraintsOverallBudget.FirstOrDefault(o => o.Year == year)
+                                                                ?? ConstraintsOverallBudget.FirstOrDefault(o => o.Year == 0);
+            Func<int, int, OptimizeSubtypeBudget> subtype = (year, sub) => ConstraintsSubtypeBudget.FirstOrDefault(o => o.Year == year && o.SubtypeID == sub)
+                                                                ?? ConstraintsSubtypeBudget.FirstOrDefault(o => o.Year == 0 && o.SubtypeID == sub);
+            Func<int, int, int, OptimizeTreatmentBudget> treatment = (year, sub, treat) => ConstraintsTreatmentBudget.FirstOrDefault(o => o.Year == year && o.SubtypeID == sub && o.TreatmentID == treat)
+                                                                ?? ConstraintsTreatmentBudget.FirstOrDefault(o => o.Year == 0 && o.SubtypeID == sub && o.TreatmentID == treat);
+            foreach (int year in Enumerable.Range(0, Years + 1))
+            {
+                var o = overall(year);
+                foreach (var sub in SubTypes.Where(s => s.Use))
+                {
+                    var st = subtype(year, sub.ID);
+                    foreach (var treat in Treatments.Where(t => t.SubTypeID == sub.ID))
+                    {
+                        var tr = treatment(year, sub.ID, treat.TreatmentID);
+                        rows.Add(new OptimizerConstraint
+                        {
+                            Year = year,
+                            SubTypeID = sub.ID,
+                            TreatmentID = treat.TreatmentID,
+                            MinBudget = o?.MinBudget ?? 0,
+                            MaxBudget = o?.MaxBudget ?? 0,
+                            ST_MinBudget = st?.MinBudget ?? 0,
+                            ST_MaxBudget = st?.MaxBudget ?? 0,
+                            TR_MinBudget = tr?.MinBudget ?? 0,
+                            TR_MaxBudget = tr?.MaxBudget ?? 0
+                        });
+                    }
+                }
+                rows.Add(new OptimizerConstraint { Year = year, MinBudget = o?.MinBudget ?? 0, MaxBudget = o?.MaxBudget ?? 0 });
+            }
+            ConstraintsOptimizer = rows;
+        }
+
+        /// <summary>
+        /// The multiplier of each plan year: (1 + Inflation/100) to the power of the year, from 0 to Years + 1.
+        /// </summary>
+        public void YearlyInflation_Build()
+        {
+            InflationMultiplier = Enumerable.Range(0, Years + 2)
+                                            .ToDictionary(year => year, year => Math.Pow(1.0 + Inflation / 100.0, year));
+        }
+
+        /// <summary>Sets each plan's cost per lane-mile from its treatment's cost and its year's inflation.</summary>
+        public void UpdatePlanCosts()
+        {
+            if (InflationMultiplier.Count == 0)
+                YearlyInflation_Build();
+            foreach (var plan in Plans)
+            {
+                var treat = Treatments.FirstOrDefault(t => t.TreatmentID == plan.TreatmentID && t.SubTypeID == plan.SubTypeID);
+                if (treat == null)
+                    continue;
+                double mult;
+                plan.CostPerLaneMile = (decimal)treat.Cost * (decimal)(InflationMultiplier.TryGetValue(plan.Year, out mult) ? mult : 1.0);
+            }
+        }
+
+        /// <summary>Reads what a strategy needs before its subtypes are chosen: its subtypes and treatments.</summary>
+        public void PreLoad()
+        {
+            LoadSubTypes();
+            _Treatments = null;
+        }
+
+        /// <summary>Reads the strategy's lists; Dynamic also reads its plans and budget constraints.</summary>
+        public void Load(LoadType loadType)
+        {
+            _Treatments = null;
+            _Segments = null;
+            if (loadType == LoadType.Dynamic)
+            {
+                _Plans = null;
+                _ConstraintsOverallBudget = null;
+                _ConstraintsSubtypeBudget = null;
+                _ConstraintsTreatmentBudget = null;
+                YearlyInflation_Build();
+                LoadOptimizerConstraints();
+            }
+        }
+
+        /// <summary>
+        /// Lost: the network simulation that ages the lane-miles of each subtype year by year along its
+        /// deterioration curve and applies the plans stands in no file.
+        /// </summary>
+        public void UpdateStateMatrix()
+        {
+            throw new NotSupportedException("Strategy.UpdateStateMatrix is lost: the strategy's network simulation stands in no file.");
+        }
+
+        /// <summary>Lost: the lane-miles each plan may treat follow from the lost simulation.</summary>
+        public void UpdatePlanMiles()
+        {
+            throw new NotSupportedException("Strategy.UpdatePlanMiles is lost: it follows from the strategy's network simulation, which stands in no file.");
+        }
+
+        /// <summary>Lost: the network summary of the strategy's filter (its query stands in no file).</summary>
+        public void FilterSummary_Build()
+        {
+            throw new NotSupportedException("Strategy.FilterSummary_Build is lost: the network summary query stands in no file.");
+        }
+
+        /// <summary>Lost: the rating-to-BRATETOR pairs of a deterioration curve.</summary>
+        public List<RatingBRATETORPair> RatingMap(int curveID)
+        {
+            throw new NotSupportedException("Strategy.RatingMap is lost: the curve's rating map stands in no file.");
+        }
+
+        /// <summary>Lost: the lane-miles a treatment may still treat in a year follow from the lost simulation.</summary>
+        public decimal Remnant(Treatment treatment, int year)
+        {
+            throw new NotSupportedException("Strategy.Remnant is lost: it follows from the strategy's network simulation, which stands in no file.");
+        }
+        #endregion
+
+        public override string ToString()
+        {
+            return StrategyName;
+        }
+    }
+
+    /// <summary>One cell of the network state: the lane-miles of a subtype at a BRATETOR and rating.</summary>
+    public class Summary
+    {
+        public int SubTypeID { get; set; }
+        public string SubTypeName { get; set; }
+        public int Bratetor { get; set; }
+        public int Rating { get; set; }
+        public decimal LaneMiles { get; set; }
+    }
+
+    /// <summary>The budget limits of one year (and subtype and treatment) that the optimizer reads.</summary>
+    public class OptimizerConstraint
+    {
+        public int Year { get; set; }
+        public int SubTypeID { get; set; }
+        public int TreatmentID { get; set; }
+        public long MinBudget { get; set; }
+        public long MaxBudget { get; set; }
+        public long ST_MinBudget { get; set; }
+        public long ST_MaxBudget { get; set; }
+        public long TR_MinBudget { get; set; }
+        public long TR_MaxBudget { get; set; }
+    }
+}

@@ -1,0 +1,27 @@
+using System.Linq;
+
+namespace VELVATEC.Roadsoft.Road.OM.Strategy
+{
+    /// <summary>
+    /// A road surface subtype as a strategy uses it (table Strategy_Subtype): the road subtype and whether the
+    /// strategy includes it.
+    /// </summary>
+    public class SurfaceSubtype
+    {
+        public OM.SurfaceSubtype RoadOM { get; set; }
+        public int StrategyID { get; set; }
+        public bool Use { get; set; }
+
+        public int ID { get { return RoadOM.ID; } }
+        public string Subtype { get { return RoadOM.Description; } }
+        public short CurveID { get { return RoadOM.CurveID; } }
+
+        /// <summary>The lane-miles of the strategy's segments of this subtype (0 when none is read yet).</summary>
+        public decimal LaneMiles { get; set; }
+
+        public override string ToString()
+        {
+            return Subtype;
+        }
+    }
+}

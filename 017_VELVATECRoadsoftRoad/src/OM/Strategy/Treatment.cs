@@ -1,0 +1,32 @@
+namespace VELVATEC.Roadsoft.Road.OM.Strategy
+{
+    /// <summary>
+    /// A road treatment as a strategy uses it (table Strategy_Treatments): the road treatment, the subtype it is
+    /// applied to and its base cost.
+    /// </summary>
+    public class Treatment
+    {
+        public OM.Treatment TreatmentOM { get; set; }
+        public int StrategyID { get; set; }
+        public int SubTypeID { get; set; }
+        public bool Use { get; set; }
+
+        private decimal? _BaseCost;
+        /// <summary>The cost per lane-mile; the road treatment's until the strategy sets its own.</summary>
+        public decimal BaseCost { get { return _BaseCost ?? (decimal)TreatmentOM.CostPerLaneMile; } set { _BaseCost = value; } }
+
+        public int TreatmentID { get { return TreatmentOM.ID; } }
+        public string Name { get { return TreatmentOM.Name; } }
+        public string Type { get { return TreatmentOM.Type; } }
+        public int TypeCode { get { return TreatmentOM.TypeCode; } }
+        public int MinTrig { get { return TreatmentOM.MinTrig; } }
+        public int MaxTrig { get { return TreatmentOM.MaxTrig; } }
+        public int Reset { get { return TreatmentOM.Reset; } }
+        public double Cost { get { return (double)BaseCost; } }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+    }
+}

@@ -1,0 +1,97 @@
+using System.Collections.Generic;
+
+namespace VELVATEC.Roadsoft.Road.OM
+{
+    /// <summary>
+    /// The kind of a treatment (zlkROAD_TreatmentType.Code; codes above 0 are real kinds). The codes stand in
+    /// no file: the ones below are chosen (0 for none, as the callers cast a zero to it).
+    /// </summary>
+    public enum TreatmentType : byte
+    {
+        NONE = 0,
+        Preventative = 1,       // chosen code
+        Rehabilitation = 2,     // chosen code
+        Reconstruction = 3,     // chosen code
+        PreventativeMaintenance = Preventative,
+        PR = Preventative,
+        Rehab = Rehabilitation,
+        D = Rehabilitation,
+        Recon = Reconstruction,
+        C = Reconstruction
+    }
+
+    /// <summary>
+    /// A road treatment (table zlkROAD_Treatment, read by ROAD_GetTreatments): the surface type it belongs to,
+    /// the rating range that triggers it, the rating it resets to and its costs.
+    /// </summary>
+    public class Treatment
+    {
+        /// <summary>The treatment of ActivityID 0, handed out without a database call.</summary>
+        public static readonly Treatment UndefinedTreatment = new Treatment("", "", 0, 0, 0, 0, 0, 0, false, "", "", 0, 0, 0, 0, 0, 0, false);
+
+        public Treatment(string name, string type, byte minTrig, byte maxTrig, byte reset, double surface, double shoulder,
+                         double costPerLaneMile, bool resurfacing, string rallanexClass, string rallanexTreatment, int surfTypeID,
+                         short id, int typeCode, int rallanexClassCode, int rallanexTreatmentCode, int rallanexLifeExpectancy, bool archived)
+        {
+            Name = name;
+            Type = type;
+            MinTrig = minTrig;
+            MaxTrig = maxTrig;
+            Reset = reset;
+            Surface = surface;
+            Shoulder = shoulder;
+            CostPerLaneMile = costPerLaneMile;
+            Resurfacing = resurfacing;
+            RALLANEXClass = rallanexClass;
+            RALLANEXTreatment = rallanexTreatment;
+            SurfTypeID = surfTypeID;
+            ID = id;
+            TypeCode = typeCode;
+            RALLANEXClassCode = rallanexClassCode;
+            RALLANEXTreatmentCode = rallanexTreatmentCode;
+            RALLANEXLifeExpectancy = rallanexLifeExpectancy;
+            Archived = archived;
+        }
+
+        public short ID { get; set; }
+        public string Name { get; set; }
+        public string Type { get; set; }
+        public byte MinTrig { get; set; }
+        public byte MaxTrig { get; set; }
+        public byte Reset { get; set; }
+        /// <summary>Surface cost, $ per square yard.</summary>
+        public double Surface { get; set; }
+        /// <summary>Shoulder cost, $ per square yard.</summary>
+        public double Shoulder { get; set; }
+        public double CostPerLaneMile { get; set; }
+        public bool Resurfacing { get; set; }
+        public string RALLANEXClass { get; set; }
+        public string RALLANEXTreatment { get; set; }
+        public int SurfTypeID { get; set; }
+        public int TypeCode { get; set; }
+        public int RALLANEXClassCode { get; set; }
+        public int RALLANEXTreatmentCode { get; set; }
+        public int RALLANEXLifeExpectancy { get; set; }
+        public bool Archived { get; set; }
+
+        public override string ToString()
+        {
+            return Name;
+        }
+    }
+
+    public interface ITreatmentDAL
+    {
+        void Delete(int ID);
+        void Archive(Treatment treat);
+        void Save(Treatment treat);
+        Treatment LoadFromID(int ActivityID);
+        List<Treatment> GetTreatmentsBySurfaceType(int surfTypeID);
+    }
+
+    public partial interface IRoadOMDataAccessLayer
+    {
+        ITreatmentDAL Treatment { get; }
+        Strategy.IStrategyDALs Strategy { get; }
+    }
+}
