@@ -1,7 +1,7 @@
 using System;
 using System.Windows.Forms;
 using System.Collections.Generic;
-using VELVATEC.Roadsoft.Road.Strategy.Forms.Controls;
+using VELVATEC.Roadsoft.Road.Forms;
 using VELVATEC.Roadsoft.Road.OM.Strategy;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Common.Utils;

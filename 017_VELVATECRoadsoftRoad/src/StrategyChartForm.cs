@@ -14,7 +14,7 @@ using System.Windows.Forms;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Road.OM.Strategy;
 using VELVATEC.Roadsoft.Road.Properties;
-using VELVATEC.Roadsoft.Road.Strategy.Forms;
+using VELVATEC.Roadsoft.Road.Forms;
 using VELVATEC.Roadsoft.Shared;
 
 namespace VELVATEC.Roadsoft.Road

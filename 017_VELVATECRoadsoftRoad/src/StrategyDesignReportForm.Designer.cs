@@ -38,7 +38,7 @@ namespace VELVATEC.Roadsoft.Road
             this._DividerPanel2 = new System.Windows.Forms.Panel();
             this._DisplayGroupComboBox = new System.Windows.Forms.ComboBox();
             this._LabelReportType = new System.Windows.Forms.Label();
-            this._CompareStrategySelectionControl = new global::VELVATEC.Roadsoft.Road.Strategy.Forms.Controls.CompareStrategySelectionControl();
+            this._CompareStrategySelectionControl = new global::VELVATEC.Roadsoft.Road.Forms.CompareStrategySelectionControl();
             this._TableLayoutPanel.SuspendLayout();
             ((System.ComponentModel.ISupportInitialize)(this._OptionsPropertyGrid)).BeginInit();
             this._ToolStrip.SuspendLayout();
@@ -242,7 +242,7 @@ namespace VELVATEC.Roadsoft.Road
         private System.Windows.Forms.ToolStripButton _ExportButton;
         private System.Windows.Forms.ComboBox _DisplayGroupComboBox;
         private System.Windows.Forms.Label _LabelReportType;
-        private global::VELVATEC.Roadsoft.Road.Strategy.Forms.Controls.CompareStrategySelectionControl _CompareStrategySelectionControl;
+        private global::VELVATEC.Roadsoft.Road.Forms.CompareStrategySelectionControl _CompareStrategySelectionControl;
         private System.Windows.Forms.Panel _DividerPanel2;
     }
 }

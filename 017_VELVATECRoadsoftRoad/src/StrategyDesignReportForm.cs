@@ -14,7 +14,7 @@ using VELVATEC.Roadsoft.Core.Reports;
 using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.Road.OM.Strategy;
 using VELVATEC.Roadsoft.Road.Properties;
-using VELVATEC.Roadsoft.Road.Strategy.Forms.Controls;
+using VELVATEC.Roadsoft.Road.Forms;
 using VELVATEC.Roadsoft.Shared;
 using SmartPropertyGridExtensions = DALRINOR.SmartPropertyGrid.SmartPropertyGridExtensions;
 

@@ -7,7 +7,7 @@ using DALRINOR.Common.DB.PCL.DAL;
 
 using VELVATEC.Roadsoft.Road.OM.Strategy;
 
-namespace VELVATEC.Roadsoft.Road.Strategy
+namespace VELVATEC.Roadsoft.Road.Strategies
 {
 	internal class OptimizeOverallBudgetDAL : DALBase, IOptimizeOverallBudgetDAL
 	{

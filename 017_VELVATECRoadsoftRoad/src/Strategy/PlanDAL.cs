@@ -6,7 +6,7 @@ using System.Data;
 using System.Linq;
 using VELVATEC.Roadsoft.Road.OM.Strategy;
 
-namespace VELVATEC.Roadsoft.Road.Strategy {
+namespace VELVATEC.Roadsoft.Road.Strategies {
     internal class PlanDAL : DALBase, IPlanDAL {
 
         public PlanDAL(IDBConnectionProvider connectionProvider)

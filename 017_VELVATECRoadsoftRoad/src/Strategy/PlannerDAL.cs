@@ -11,7 +11,7 @@ using SurfaceSubtype = VELVATEC.Roadsoft.Road.OM.Strategy.SurfaceSubtype;
 using VELVATEC.Roadsoft.Road.Curve;
 using DALRINOR.Common.DB.PCL.DAL;
 
-namespace VELVATEC.Roadsoft.Road.Strategy
+namespace VELVATEC.Roadsoft.Road.Strategies
 {
     internal class PlannerDAL : DALRINOR.Common.DB.PCL.DALBase, IPlannerDAL
     {

@@ -7,7 +7,7 @@ using VELVATEC.Roadsoft.Road.OM.Strategy;
 using DALRINOR.Common.DB.PCL.DAL;
 
 
-namespace VELVATEC.Roadsoft.Road.Strategy
+namespace VELVATEC.Roadsoft.Road.Strategies
 {
     /// <summary>
     /// Reads and writes the road projects that belong to a strategy, keyed by strategy and project

@@ -13,7 +13,7 @@ using static VELVATEC.Roadsoft.Road.OM.DAL;
 using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Road.OM.Strategy;
 
-namespace VELVATEC.Roadsoft.Road.Strategy
+namespace VELVATEC.Roadsoft.Road.Strategies
 {
     #region SegmentDAL
 

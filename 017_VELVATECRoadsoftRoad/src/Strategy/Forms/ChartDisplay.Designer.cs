@@ -1,4 +1,4 @@
-namespace VELVATEC.Roadsoft.Road.Strategy.Forms
+namespace VELVATEC.Roadsoft.Road.Forms
 {
     partial class ChartDisplay
     {

@@ -4,7 +4,7 @@ using System.Windows.Forms;
 using C1.Win.C1Chart;
 using DALRINOR.WinForms.Controls;
 
-namespace VELVATEC.Roadsoft.Road.Strategy.Forms
+namespace VELVATEC.Roadsoft.Road.Forms
 {
     public partial class ChartDisplay : UserControl
     {

@@ -9,7 +9,7 @@ using VELVATEC.Roadsoft.Road.OM.Strategy;
 using VELVATEC.Roadsoft.Road.Properties;
 using VELVATEC.Roadsoft.Shared;
 
-namespace VELVATEC.Roadsoft.Road.Strategy.Forms.Controls
+namespace VELVATEC.Roadsoft.Road.Forms
 {
     public partial class CompareStrategySelectionControl : UserControl
     {
