@@ -3,15 +3,15 @@ using System.Collections.Generic;
 namespace VELVATEC.Roadsoft.Road.OM
 {
     /// <summary>
-    /// The kind of a treatment (zlkROAD_TreatmentType.Code; codes above 0 are real kinds). The codes stand in
-    /// no file: the ones below are chosen (0 for none, as the callers cast a zero to it).
+    /// The kind of a treatment (zlkROAD_TreatmentType.Code; codes above 0 are real kinds): 3 preventive,
+    /// 2 rehabilitation, 1 reconstruction (as the strategy charts count them), 0 none.
     /// </summary>
     public enum TreatmentType : byte
     {
         NONE = 0,
-        Preventative = 1,       // chosen code
-        Rehabilitation = 2,     // chosen code
-        Reconstruction = 3,     // chosen code
+        Reconstruction = 1,
+        Rehabilitation = 2,
+        Preventative = 3,
         PreventativeMaintenance = Preventative,
         PR = Preventative,
         Rehab = Rehabilitation,

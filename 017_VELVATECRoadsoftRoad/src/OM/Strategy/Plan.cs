@@ -1,3 +1,5 @@
+using System.Linq;
+
 namespace VELVATEC.Roadsoft.Road.OM.Strategy
 {
     /// <summary>
@@ -23,6 +25,22 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
         public bool Optimized { get; set; }
         public decimal CostPerLaneMile { get; set; }
         public int TreatmentType { get; set; }
+        /// <summary>The lane-miles the planner's projects apply of this plan.</summary>
+        public decimal Applied { get; set; }
+        /// <summary>The lane-miles this plan may still treat.</summary>
+        public decimal Remaining { get; set; }
+
+        /// <summary>The strategy's treatment of this plan (its treatment on its subtype).</summary>
+        public Treatment Treatment
+        {
+            get { return Strategy?.Treatments.FirstOrDefault(t => t.TreatmentID == TreatmentID && t.SubTypeID == SubTypeID); }
+        }
+
+        /// <summary>The strategy's subtype of this plan.</summary>
+        public SurfaceSubtype Subtype
+        {
+            get { return Strategy?.SubTypes.FirstOrDefault(s => s.ID == SubTypeID); }
+        }
 
         /// <summary>The plan's cost: its lane-miles at its cost per lane-mile.</summary>
         public decimal Cost { get { return LaneMiles * CostPerLaneMile; } }

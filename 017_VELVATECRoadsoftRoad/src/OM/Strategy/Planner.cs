@@ -21,7 +21,9 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             public int PRNo { get { return RoadOM.PRNo; } }
             public decimal Bmp { get { return RoadOM.BMP; } }
             public decimal Emp { get { return RoadOM.EMP; } }
-            public decimal LaneMiles { get { return (Emp - Bmp) * RoadOM.Lanes; } }
+            public int Lanes { get { return RoadOM.Lanes; } }
+            public decimal LaneMiles { get { return (Emp - Bmp) * Lanes; } }
+            public int Bratetor { get { return RoadOM.BRATETOR; } }
             /// <summary>The segment's rating in the planner's year.</summary>
             public byte Rating { get; set; }
             /// <summary>The years of the segment's model curve.</summary>
@@ -58,6 +60,8 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             public int Color { get; set; }
             public int SortOrder { get; set; }
             public List<Segment> Segments { get; set; } = new List<Segment>();
+            /// <summary>Whether the segments of a project linked to a road project were changed.</summary>
+            public bool SegmentsModified { get; set; }
 
             /// <summary>
             /// Fills the project's segments from its stored segments (by PR number and mileposts), taken from the
@@ -173,6 +177,16 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
 
         /// <summary>Per calendar year, the segments after that year's projects.</summary>
         public Dictionary<int, List<Segment>> StateMatrix { get; private set; } = new Dictionary<int, List<Segment>>();
+
+        /// <summary>The segments at the base year, before any project (empty until the state is built).</summary>
+        public List<Segment> InitialStateVector
+        {
+            get
+            {
+                List<Segment> state;
+                return StateMatrix_preTreatment.TryGetValue(BaseYear, out state) ? state : new List<Segment>();
+            }
+        }
 
         /// <summary>Per calendar year, the segments before that year's projects.</summary>
         public Dictionary<int, List<Segment>> StateMatrix_preTreatment { get; private set; } = new Dictionary<int, List<Segment>>();

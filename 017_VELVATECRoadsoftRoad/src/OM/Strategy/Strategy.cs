@@ -145,6 +145,16 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
         /// <summary>Per calendar year, the lane-miles of the network before that year's treatments.</summary>
         public Dictionary<int, List<Summary>> StateMatrix_preTreatment { get; private set; } = new Dictionary<int, List<Summary>>();
 
+        /// <summary>The network at the base year, before any treatment (empty until the state is built).</summary>
+        public List<Summary> InitialStateVector
+        {
+            get
+            {
+                List<Summary> state;
+                return StateMatrix_preTreatment.TryGetValue(BaseYear, out state) ? state : new List<Summary>();
+            }
+        }
+
         /// <summary>The network of the strategy's filter, by subtype and BRATETOR.</summary>
         public List<Summary> FilterSummary { get; private set; }
         #endregion
@@ -168,6 +178,12 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
         public void Save()
         {
             DAL.OMDAL.Strategy.Strategy.Save(this);
+        }
+
+        /// <summary>The strategy's subtypes with their Use flags.</summary>
+        public List<SurfaceSubtype> GetSubtypeIDsAndUseValues()
+        {
+            return SubTypes;
         }
 
         /// <summary>Reads the subtypes of the strategy again.</summary>
