@@ -15,6 +15,7 @@ using VELVATEC.Roadsoft.Road.OM;
 
 using DALRINOR.WinForms.Controls;
 using DALRINOR.Common.Extensions;
+using Strategy = VELVATEC.Roadsoft.Road.OM.Strategy.Strategy;
 
 namespace VELVATEC.Roadsoft.Road {
     public partial class PlannerCreateForm : RSLDCBaseForm {

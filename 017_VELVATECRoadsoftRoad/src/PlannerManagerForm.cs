@@ -18,6 +18,7 @@ using DALRINOR.WinForms.Controls;
 
 // Extensions, PCL ---
 using DALRINOR.Common.Extensions.PCL;
+using Strategy = VELVATEC.Roadsoft.Road.OM.Strategy.Strategy;
 
 namespace VELVATEC.Roadsoft.Road
 {

@@ -27,6 +27,7 @@ namespace VELVATEC.Roadsoft.Road
     using Shared.PCL;
     using Road.OM.Strategy;
     using VELVATEC.Roadsoft.Road.OM;
+    using SurfaceSubtype = VELVATEC.Roadsoft.Road.OM.Strategy.SurfaceSubtype;
 
     public partial class StrategyCreateForm : RSLDCBaseForm
         {

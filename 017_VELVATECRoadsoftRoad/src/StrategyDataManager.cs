@@ -18,6 +18,9 @@ using System.ComponentModel;
 using VELVATEC.Common.DB.DALUtils;
 using static VELVATEC.Roadsoft.Road.OM.DAL;
 using SurfaceSubtype = VELVATEC.Roadsoft.Road.OM.Strategy.SurfaceSubtype;
+using Strategy = VELVATEC.Roadsoft.Road.OM.Strategy.Strategy;
+using Segment = VELVATEC.Roadsoft.Road.OM.Strategy.Segment;
+using Treatment = VELVATEC.Roadsoft.Road.OM.Strategy.Treatment;
 
 namespace VELVATEC.Roadsoft.Road {
     public class StrategyDataManager : System.ComponentModel.INotifyPropertyChanged {

@@ -26,6 +26,7 @@ using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Road.OM.Strategy;
 using DALRINOR.Common.Utils;
+using Strategy = VELVATEC.Roadsoft.Road.OM.Strategy.Strategy;
 
 namespace VELVATEC.Roadsoft.Road
 {

@@ -12,6 +12,7 @@ using VELVATEC.Roadsoft.Road.OM.Strategy;
 using VELVATEC.Roadsoft.Shared;
 using C1.Win.C1FlexGrid;
 using C1.Win.C1SuperTooltip;
+using Treatment = VELVATEC.Roadsoft.Road.OM.Strategy.Treatment;
 
 namespace VELVATEC.Roadsoft.Road
 {
@@ -362,7 +363,7 @@ namespace VELVATEC.Roadsoft.Road
                         // The row moved to another year, so its unit cost is rebuilt from the base
                         // treatment cost times that year's inflation multiplier, which is indexed
                         // by year index (BaseYear maps to 1).
-                        cost = _Strategy.Treatments.Where(str => str.SubTypeID == subtypeID && str.TreatmentID == treatmentID).Single().Cost * _Strategy.InflationMultiplier[yearIdx];
+                        cost = (decimal)(_Strategy.Treatments.Where(str => str.SubTypeID == subtypeID && str.TreatmentID == treatmentID).Single().Cost * _Strategy.InflationMultiplier[yearIdx]);
 
                         this._DesignGrid.SetData(e.Row, this._DesignGrid.Cols[_COST].Index, cost);
 
@@ -618,7 +619,7 @@ namespace VELVATEC.Roadsoft.Road
                 _DesignGrid.Rows[insertIndex][_DesignGrid.Cols[_YEAR].Index] = yearInGrid + YearIncDec;
                 // Cost for the new row uses the neighbouring year's inflation multiplier (yearIdx
                 // + YearIncDec), not the source row's.
-                cost = _Strategy.Treatments.Where(str => str.SubTypeID == subtypeID && str.TreatmentID == treatmentID).Single().Cost * _Strategy.InflationMultiplier[yearIdx + YearIncDec];
+                cost = (decimal)(_Strategy.Treatments.Where(str => str.SubTypeID == subtypeID && str.TreatmentID == treatmentID).Single().Cost * _Strategy.InflationMultiplier[yearIdx + YearIncDec]);
                 _DesignGrid.Rows[insertIndex][_DesignGrid.Cols[_COST].Index] = cost;
 
                 if (_Strategy.InflationBudgetConstant)

@@ -11,6 +11,7 @@ using VELVATEC.Roadsoft.Core;
 using DALRINOR.Common.Utils;
 using DALRINOR.Common.Extensions;
 using DALRINOR.Common.Extensions.PCL;
+using Strategy = VELVATEC.Roadsoft.Road.OM.Strategy.Strategy;
 
 namespace VELVATEC.Roadsoft.Road
 {

@@ -207,6 +207,19 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             return DAL.OMDAL.Strategy.Planner.GetList();
         }
 
+        /// <summary>The strategy a filter based planner's filter settings make (the default strategy when none is stored).</summary>
+        public static Strategy FilterStrategy(int planID)
+        {
+            return DAL.OMDAL.Strategy.Planner.FilterStrategy(planID);
+        }
+
+        /// <summary>Plans from the given strategy, read as loadType says.</summary>
+        public void Load(Strategy strategy, Strategy.LoadType loadType)
+        {
+            strategy.Load(loadType);
+            _Strategy = strategy;
+        }
+
         public static void Delete(int planID)
         {
             DAL.OMDAL.Strategy.Planner.Delete(planID);

@@ -11,11 +11,20 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
     /// </summary>
     public class Strategy
     {
-        /// <summary>How much of a strategy is read.</summary>
+        /// <summary>
+        /// How much of a strategy is read. The callers name it in several spellings; all read the strategy's
+        /// lists (treatments, segments, plans and budget constraints). StrategyButNotSubTypesNorDecisionTreeParameters
+        /// leaves the subtypes as they are, as every kind does here.
+        /// </summary>
         public enum LoadType
         {
-            Static,
-            Dynamic
+            Dynamic,
+            Full = Dynamic,
+            Complete = Dynamic,
+            Everything = Dynamic,
+            WithSections = Dynamic,
+            Load = Dynamic,
+            StrategyButNotSubTypesNorDecisionTreeParameters = Dynamic
         }
 
         // The default (new, unsaved) strategy; the ID of a saved one comes from PM_Strategy_Save. Chosen values:
@@ -266,20 +275,28 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             _Treatments = null;
         }
 
-        /// <summary>Reads the strategy's lists; Dynamic also reads its plans and budget constraints.</summary>
+        /// <summary>Reads the strategy's lists again: treatments, segments, plans and budget constraints.</summary>
         public void Load(LoadType loadType)
         {
             _Treatments = null;
             _Segments = null;
-            if (loadType == LoadType.Dynamic)
-            {
-                _Plans = null;
-                _ConstraintsOverallBudget = null;
-                _ConstraintsSubtypeBudget = null;
-                _ConstraintsTreatmentBudget = null;
-                YearlyInflation_Build();
-                LoadOptimizerConstraints();
-            }
+            _Plans = null;
+            _ConstraintsOverallBudget = null;
+            _ConstraintsSubtypeBudget = null;
+            _ConstraintsTreatmentBudget = null;
+            YearlyInflation_Build();
+            LoadOptimizerConstraints();
+        }
+
+        /// <summary>The name of the first planner that uses the strategy, or null/empty when none does.</summary>
+        public static string InUse(int strategyID)
+        {
+            return DAL.OMDAL.Strategy.Strategy.InUse(strategyID);
+        }
+
+        public static void Delete(int strategyID)
+        {
+            DAL.OMDAL.Strategy.Strategy.Delete(strategyID);
         }
 
         /// <summary>

@@ -24,6 +24,12 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
         public int Reset { get { return TreatmentOM.Reset; } }
         public double Cost { get { return (double)BaseCost; } }
 
+        /// <summary>
+        /// The treatment as the design grids list it: its name, then after a '|' its trigger range and the
+        /// rating it resets to ("Range" and "=>" are the parts the planner's tool tip reads).
+        /// </summary>
+        public string TreatmentGridName { get { return Name + "|Range " + MinTrig + "-" + MaxTrig + " => " + Reset; } }
+
         public override string ToString()
         {
             return Name;
