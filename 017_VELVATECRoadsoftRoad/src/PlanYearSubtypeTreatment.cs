@@ -8,7 +8,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using System.Linq;
-using VELVATEC.Roadsoft.Road.OM.Strategy.Planner;
+using static VELVATEC.Roadsoft.Road.OM.Strategy.Planner;
 
 namespace VELVATEC.Roadsoft.Road {
 	public partial class PlanYearSubtypeTreatment : UserControl {

@@ -31,7 +31,7 @@ using VELVATEC.Roadsoft.Core.Reports;
 using VELVATEC.Roadsoft.Report.Dashboard;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Road.OM.Data;
-using VELVATEC.Roadsoft.Road.OM.Strategy.Planner;
+using static VELVATEC.Roadsoft.Road.OM.Strategy.Planner;
 using VELVATEC.Roadsoft.Road.Properties;
 using VELVATEC.Roadsoft.Shared.DS.Logic;
 using VELVATEC.Tatuk;

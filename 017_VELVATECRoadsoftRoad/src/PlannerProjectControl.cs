@@ -7,7 +7,7 @@ using System.Windows.Forms;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.WinForms.Controls;
-using VELVATEC.Roadsoft.Road.OM.Strategy.Planner;
+using static VELVATEC.Roadsoft.Road.OM.Strategy.Planner;
 using Project = VELVATEC.Roadsoft.Road.OM.Strategy.Planner.Project;
 using Segment = VELVATEC.Roadsoft.Road.OM.Strategy.Planner.Segment;
 

@@ -167,7 +167,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
                 }
                 message += "You must select a Surface Type for the selected segments before adding a Scheduled Maintenance.";
             }
-            if (Maintenance.Treatment == null || Maintenance.Treatment == Treatment.UndefinedValue)
+            if (Maintenance.Treatment == null || Maintenance.Treatment == OM.Treatment.UndefinedValue)
             {
                 if (message.Length > 0)
                 {
@@ -313,7 +313,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
 
             // Throws when SurfaceSubType is null. Treatments whose names contain "New
             // Construction" are never offered.
-            Treatment[] treatments = OMDAL.Treatment.GetTreatmentsBySurfaceType((int)Maintenance.SurfaceSubType.SurfTypeID)
+            OM.Treatment[] treatments = OMDAL.Treatment.GetTreatmentsBySurfaceType((int)Maintenance.SurfaceSubType.SurfTypeID)
                 .Where(t => !t.Name.Contains("New Construction")).ToArray();
             
             PropertyEnumerator rootProp = PropertyGrid.FindProperty((int)Properties.SmTopLevel);

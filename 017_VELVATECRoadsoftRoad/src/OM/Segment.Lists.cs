@@ -10,6 +10,7 @@ namespace VELVATEC.Roadsoft.Road.OM
         private BindingList<OtherRating> _OtherRatingList;
         private BindingList<IBR> _IBRList;
         private BindingList<ADT> _ADTList;
+        private BindingList<ScheduledMaintenance> _ScheduledMaintenanceList;
 
         /// <summary>
         /// The result sets the segment was loaded with (tables named by SegmentDAL.Set_RawData_TableNames:
@@ -67,6 +68,27 @@ namespace VELVATEC.Roadsoft.Road.OM
                         Date = Convert.ToDateTime(row["ADT_Date"]),
                         Count = Convert.ToInt32(row["ADT"]),
                         Actual = Convert.ToBoolean(row["Actual"])
+                    }).ToList()));
+            }
+        }
+
+        /// <summary>
+        /// The treatments scheduled on the segment (table "ScheduledMaintenance" of <see cref="RawData"/>; its columns
+        /// as the multi-edit's scheduled maintenance rows name them: ID, ScheduledDate, SurfaceSubType, TreatmentCode,
+        /// ProjectID).
+        /// </summary>
+        public BindingList<ScheduledMaintenance> ScheduledMaintenanceList
+        {
+            get
+            {
+                return _ScheduledMaintenanceList ?? (_ScheduledMaintenanceList = new BindingList<ScheduledMaintenance>(Rows("ScheduledMaintenance")
+                    .Select(row => new ScheduledMaintenance(ID)
+                    {
+                        ID = Convert.ToInt32(row["ID"]),
+                        ScheduledDate = Convert.ToDateTime(row["ScheduledDate"]),
+                        SurfaceSubType = Lookups.SurfaceSubTypeLookup.GetByID(Convert.ToInt32(row["SurfaceSubType"])),
+                        Treatment = DAL.OMDAL.Treatment.LoadFromID(Convert.ToInt32(row["TreatmentCode"])),
+                        ProjectID = row["ProjectID"] == DBNull.Value ? 0 : Convert.ToInt32(row["ProjectID"])
                     }).ToList()));
             }
         }

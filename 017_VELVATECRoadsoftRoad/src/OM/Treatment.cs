@@ -28,6 +28,7 @@ namespace VELVATEC.Roadsoft.Road.OM
     {
         /// <summary>The treatment of ActivityID 0, handed out without a database call.</summary>
         public static readonly Treatment UndefinedTreatment = new Treatment("", "", 0, 0, 0, 0, 0, 0, false, "", "", 0, 0, 0, 0, 0, 0, false);
+        public static Treatment UndefinedValue { get { return UndefinedTreatment; } }
 
         public Treatment(string name, string type, byte minTrig, byte maxTrig, byte reset, double surface, double shoulder,
                          double costPerLaneMile, bool resurfacing, string rallanexClass, string rallanexTreatment, int surfTypeID,
@@ -77,6 +78,18 @@ namespace VELVATEC.Roadsoft.Road.OM
         public override string ToString()
         {
             return Name;
+        }
+
+        /// <summary>Treatments are the same when their IDs are (a list read again holds new objects).</summary>
+        public override bool Equals(object obj)
+        {
+            var other = obj as Treatment;
+            return other != null && other.ID == ID;
+        }
+
+        public override int GetHashCode()
+        {
+            return ID;
         }
     }
 
