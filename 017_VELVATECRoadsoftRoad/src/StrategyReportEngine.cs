@@ -839,7 +839,7 @@ namespace VELVATEC.Roadsoft.Road
                     .Treatments.Where(t => t.TreatmentID == project.TreatmentID && t.SubTypeID == project.SubTypeID).Single();
                 // The inflation multipliers are indexed from the base year as 1. With base year
                 // 2020, a 2022 project uses index 3.
-                decimal inflationMultiplier = _Planner.Strategy.InflationMultiplier[project.Year - _Planner.Strategy.BaseYear + 1];
+                decimal inflationMultiplier = (decimal)_Planner.Strategy.InflationMultiplier[project.Year - _Planner.Strategy.BaseYear + 1];
                 decimal costPerMile = PlannerDataManager.CostperLaneMile(_Planner, project);
                 // There is one row per distinct road name in a project. Segments of the same road
                 // are summed into that row.

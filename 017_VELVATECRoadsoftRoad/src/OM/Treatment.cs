@@ -64,6 +64,10 @@ namespace VELVATEC.Roadsoft.Road.OM
         public double Surface { get; set; }
         /// <summary>Shoulder cost, $ per square yard.</summary>
         public double Shoulder { get; set; }
+        /// <summary>The surface cost as text (the current culture's number format).</summary>
+        public string SurfaceString { get { return Surface.ToString(); } set { Surface = double.Parse(value); } }
+        /// <summary>The shoulder cost as text (the current culture's number format).</summary>
+        public string ShoulderString { get { return Shoulder.ToString(); } set { Shoulder = double.Parse(value); } }
         public double CostPerLaneMile { get; set; }
         public bool Resurfacing { get; set; }
         public string RALLANEXClass { get; set; }

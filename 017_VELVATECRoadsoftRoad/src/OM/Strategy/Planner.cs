@@ -145,7 +145,7 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             set { _Strategy = value; }
         }
 
-        public int Years { get { return Strategy.Years; } }
+        public int Years { get { return Strategy.Years; } set { Strategy.Years = value; } }
         public int BaseYear { get { return Strategy.BaseYear; } }
 
         public List<Project> Projects

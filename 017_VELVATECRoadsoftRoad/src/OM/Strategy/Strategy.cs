@@ -288,6 +288,26 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             LoadOptimizerConstraints();
         }
 
+        /// <summary>Reads the strategy's lists again (as <see cref="Load(LoadType)"/>).</summary>
+        public void Load()
+        {
+            Load(LoadType.Dynamic);
+        }
+
+        /// <summary>Reads the strategy's treatments again.</summary>
+        public void LoadTreatments()
+        {
+            _Treatments = DAL.OMDAL.Strategy.Treatment.GetStratList(StrategyID);
+        }
+
+        /// <summary>Reads the strategy's plans again; with costs true their costs are set again too.</summary>
+        public void LoadPlans(bool costs)
+        {
+            _Plans = StrategyID == DEFAULT_STRATEGY_ID ? new List<Plan>() : DAL.OMDAL.Strategy.Plan.GetList(this);
+            if (costs)
+                UpdatePlanCosts();
+        }
+
         /// <summary>The name of the first planner that uses the strategy, or null/empty when none does.</summary>
         public static string InUse(int strategyID)
         {
@@ -347,6 +367,8 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
         public int Bratetor { get; set; }
         public int Rating { get; set; }
         public decimal LaneMiles { get; set; }
+        /// <summary>The description of the subtype's RALLANEX class.</summary>
+        public string RALLANEX_Desc { get; set; }
     }
 
     /// <summary>The budget limits of one year (and subtype and treatment) that the optimizer reads.</summary>

@@ -19,9 +19,9 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
         public string Name { get { return TreatmentOM.Name; } }
         public string Type { get { return TreatmentOM.Type; } }
         public int TypeCode { get { return TreatmentOM.TypeCode; } }
-        public int MinTrig { get { return TreatmentOM.MinTrig; } }
-        public int MaxTrig { get { return TreatmentOM.MaxTrig; } }
-        public int Reset { get { return TreatmentOM.Reset; } }
+        public byte MinTrig { get { return TreatmentOM.MinTrig; } }
+        public byte MaxTrig { get { return TreatmentOM.MaxTrig; } }
+        public byte Reset { get { return TreatmentOM.Reset; } }
         public double Cost { get { return (double)BaseCost; } }
 
         /// <summary>
