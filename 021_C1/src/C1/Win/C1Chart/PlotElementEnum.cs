@@ -24,5 +24,11 @@ namespace C1.Win.C1Chart
         /// The same element as <see cref="Text"/>, under the name the culvert dashboard gives it.
         /// </summary>
         LabelText = Text,
+
+        /// <summary>
+        /// The same element as <see cref="Points"/>, under the names the strategy charts give their tool tips.
+        /// </summary>
+        AnyPoint = Points,
+        Element = Points,
     }
 }

@@ -13,7 +13,7 @@ namespace VELVATEC.Roadsoft.Shared
     /// <summary>
     /// Base of the Roadsoft windows that dock in the map program's dock panel.
     /// </summary>
-    public class RSLDCBaseDockableForm : DockContent
+    public partial class RSLDCBaseDockableForm : DockContent
     {
         /// <summary>The key the dock panel saves and restores the window's place under.</summary>
         public string PersistString => GetPersistString();
