@@ -340,10 +340,18 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             throw new NotSupportedException("Strategy.FilterSummary_Build is lost: the network summary query stands in no file.");
         }
 
-        /// <summary>Lost: the rating-to-BRATETOR pairs of a deterioration curve.</summary>
+        private readonly Dictionary<int, List<RatingBRATETORPair>> _RatingMaps = new Dictionary<int, List<RatingBRATETORPair>>();
+
+        /// <summary>The rating-to-BRATETOR pairs of a deterioration curve (the curve's BRATETORRatingMap), read once per curve.</summary>
         public List<RatingBRATETORPair> RatingMap(int curveID)
         {
-            throw new NotSupportedException("Strategy.RatingMap is lost: the curve's rating map stands in no file.");
+            List<RatingBRATETORPair> map;
+            if (!_RatingMaps.TryGetValue(curveID, out map))
+            {
+                map = new OM.Curve((short)curveID).BRATETORRatingMap;
+                _RatingMaps[curveID] = map;
+            }
+            return map;
         }
 
         /// <summary>Lost: the lane-miles a treatment may still treat in a year follow from the lost simulation.</summary>

@@ -16,6 +16,14 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
         public string Subtype { get { return RoadOM.Description; } }
         public short CurveID { get { return RoadOM.CurveID; } }
 
+        private OM.Curve _Curve;
+        private OM.Curve Curve { get { return _Curve ?? (_Curve = new OM.Curve(CurveID)); } }
+
+        /// <summary>The highest rating of the subtype's deterioration curve.</summary>
+        public byte MaxRating { get { return Curve.BRATETORRatingMap.Max(pair => pair.Rating); } }
+        /// <summary>The lowest rating of the subtype's deterioration curve.</summary>
+        public byte MinRating { get { return Curve.BRATETORRatingMap.Min(pair => pair.Rating); } }
+
         /// <summary>The lane-miles of the strategy's segments of this subtype (0 when none is read yet).</summary>
         public decimal LaneMiles { get; set; }
 
