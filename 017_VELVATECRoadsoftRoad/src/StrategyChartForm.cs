@@ -265,7 +265,7 @@ namespace VELVATEC.Roadsoft.Road
         {
             // Anything other than ReadWrite on the Road module counts as no write access.
             var access = Core.CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Road];
-            if (access != ModulePermissions.ReadWrite)
+            if (access != DALRINOR.Roadsoft.Shared.PCL.ModulePermissions.ReadWrite)
             {
                 if (showMessage)
                     MessageBox.Show("You do not have write permissions for the Road Layer", "Permission Denied.", MessageBoxButtons.OK, MessageBoxIcon.Warning);
@@ -416,7 +416,7 @@ namespace VELVATEC.Roadsoft.Road
             LimitToSubtype = null;
 
             // This form owns the data manager it was given and disposes it along with itself.
-            StrategyDataManager.Dispose();
+            StrategyDataManager.DetonateEvents();
 
             base.Dispose(disposing);
         }

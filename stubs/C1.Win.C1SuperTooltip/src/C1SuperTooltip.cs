@@ -131,6 +131,13 @@ namespace C1.Win.C1SuperTooltip
             _tip.SetToolTip(control, text);
         }
 
+        /// <summary>A tool strip item shows its tooltip itself: the text becomes the item's ToolTipText.</summary>
+        public void SetToolTip(ToolStripItem item, string text)
+        {
+            if (item == null) return;
+            item.ToolTipText = text;
+        }
+
         /// <summary>Shows a text at a point in the control's client coordinates; a duration below 1 keeps it shown.</summary>
         public void Show(string text, IWin32Window window, Point location, int duration)
         {
