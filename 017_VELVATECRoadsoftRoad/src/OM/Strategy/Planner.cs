@@ -22,7 +22,8 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             public decimal Bmp { get { return RoadOM.BMP; } }
             public decimal Emp { get { return RoadOM.EMP; } }
             public int Lanes { get { return RoadOM.Lanes; } }
-            public decimal LaneMiles { get { return (Emp - Bmp) * Lanes; } }
+            public decimal Miles { get { return Emp - Bmp; } }
+            public decimal LaneMiles { get { return Miles * Lanes; } }
             public int Bratetor { get { return RoadOM.BRATETOR; } }
             /// <summary>The segment's rating in the planner's year.</summary>
             public byte Rating { get; set; }
