@@ -245,12 +245,14 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
         }
 
         /// <summary>
-        /// The multiplier of each plan year: (1 + Inflation/100) to the power of the year, from 0 to Years + 1.
+        /// The multiplier of each plan year, from the yearly inflation (in percent): plan year 1 is the base year,
+        /// at its own cost, and each later year grows by the inflation once more: (1 + Inflation/100)^(year - 1).
+        /// Years 0 to Years + 1 are set (year 0 as the base year).
         /// </summary>
         public void YearlyInflation_Build()
         {
             InflationMultiplier = Enumerable.Range(0, Years + 2)
-                                            .ToDictionary(year => year, year => Math.Pow(1.0 + Inflation / 100.0, year));
+                                            .ToDictionary(year => year, year => Math.Pow(1.0 + Inflation / 100.0, Math.Max(year - 1, 0)));
         }
 
         /// <summary>Sets each plan's cost per lane-mile from its treatment's cost and its year's inflation.</summary>
@@ -328,10 +330,19 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             throw new NotSupportedException("Strategy.UpdateStateMatrix is lost: the strategy's network simulation stands in no file.");
         }
 
-        /// <summary>Lost: the lane-miles each plan may treat follow from the lost simulation.</summary>
+        /// <summary>
+        /// Holds each plan's budget constant under new inflation: its cost per lane-mile is set again (as
+        /// <see cref="UpdatePlanCosts"/> does) and its lane-miles become the budget over the new cost.
+        /// </summary>
         public void UpdatePlanMiles()
         {
-            throw new NotSupportedException("Strategy.UpdatePlanMiles is lost: it follows from the strategy's network simulation, which stands in no file.");
+            var budgets = Plans.ToDictionary(plan => plan, plan => plan.LaneMiles * plan.CostPerLaneMile);
+            UpdatePlanCosts();
+            foreach (var plan in Plans)
+            {
+                if (plan.CostPerLaneMile > 0)
+                    plan.LaneMiles = budgets[plan] / plan.CostPerLaneMile;
+            }
         }
 
         /// <summary>Lost: the network summary of the strategy's filter (its query stands in no file).</summary>
