@@ -365,10 +365,18 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             return map;
         }
 
-        /// <summary>Lost: the lane-miles a treatment may still treat in a year follow from the lost simulation.</summary>
+        /// <summary>
+        /// The lane-miles a treatment may treat in a plan year (1 = the base year): the lane-miles of its subtype
+        /// whose rating lies in its trigger range, in that year's state before treatment (as the planner counts
+        /// its candidates); 0 when that year's state is not built.
+        /// </summary>
         public decimal Remnant(Treatment treatment, int year)
         {
-            throw new NotSupportedException("Strategy.Remnant is lost: it follows from the strategy's network simulation, which stands in no file.");
+            List<Summary> state;
+            if (!StateMatrix_preTreatment.TryGetValue(BaseYear + year - 1, out state))
+                return 0m;
+            return state.Where(sm => sm.SubTypeID == treatment.SubTypeID && treatment.MinTrig <= sm.Rating && sm.Rating <= treatment.MaxTrig)
+                        .Sum(sm => sm.LaneMiles);
         }
         #endregion
 
