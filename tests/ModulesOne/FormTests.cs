@@ -29,6 +29,9 @@ namespace Tests.ModulesOne
 			public IADTDAL ADT => null;
 			public ILDCRatingDAL LDCRating => null;
 			public ISurfaceSubtypeDAL SurfaceSubtype => null;
+			public ITreatmentDAL Treatment => null;
+			public IScheduledMaintenanceDAL ScheduledMaintenance => null;
+			public VELVATEC.Roadsoft.Road.OM.Strategy.IStrategyDALs Strategy => null;
 			public VELVATEC.Roadsoft.Road.OM.Curve Load(short curveID) => null;
 			public void Delete(short curveID) { }
 			public void Save(VELVATEC.Roadsoft.Road.OM.Curve curve) { }
