@@ -14,6 +14,8 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
 
         public int ID { get { return RoadOM.ID; } }
         public string Subtype { get { return RoadOM.Description; } }
+        /// <summary>The surface type the subtype belongs to.</summary>
+        public string Surface { get { return RoadOM.SurfaceType; } }
         public short CurveID { get { return RoadOM.CurveID; } }
 
         private OM.Curve _Curve;
