@@ -41,8 +41,5 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
         {
             get { return Strategy?.SubTypes.FirstOrDefault(s => s.ID == SubTypeID); }
         }
-
-        /// <summary>The plan's cost: its lane-miles at its cost per lane-mile.</summary>
-        public decimal Cost { get { return LaneMiles * CostPerLaneMile; } }
     }
 }
