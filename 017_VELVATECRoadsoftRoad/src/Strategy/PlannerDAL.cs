@@ -7,10 +7,11 @@ using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Road.OM.Strategy;
 using Segment = VELVATEC.Roadsoft.Road.OM.Strategy.Planner.Segment;
+using SurfaceSubtype = VELVATEC.Roadsoft.Road.OM.Strategy.SurfaceSubtype;
 using VELVATEC.Roadsoft.Road.Curve;
 using DALRINOR.Common.DB.PCL.DAL;
 
-namespace VELVATEC.Roadsoft.Road.Strategy
+namespace VELVATEC.Roadsoft.Road.Strategies
 {
     internal class PlannerDAL : DALRINOR.Common.DB.PCL.DALBase, IPlannerDAL
     {
