@@ -9,5 +9,6 @@ namespace VELVATEC.Roadsoft.Core
         ImportInProgress,
         ImportOrMigrationFailed,
         MigrationInProgress,
+        OK = Valid, FrameworkInMigration = MigrationInProgress, HadMigrationErrors = ImportOrMigrationFailed, // named by 042's framework migration: aliases (chosen) of the members of the same meaning
     }
 }

@@ -755,7 +755,7 @@ INNER JOIN RSUser.TTK_CrashJALLETEC_FEA f ON g.UID = f.UID; ";
             CreateDrivewayShapes(coordinateSystem);
         }
 
-        private void CreateDrivewayShapes(string projection)
+        public void CreateDrivewayShapes(string projection)
         {
             using (var scratchMap = new ScratchMap())
             {

@@ -12,8 +12,8 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.WinForms.Controls;
 using DALRINOR.ExceptionHandling.WinForms;
 using VELVATEC.Common.DB.DALUtils;
-using DALRINOR.Roadsoft.Shared.PCL.Misc;
-using VELVATEC.Roadsoft.Core.Data;
+//using DALRINOR.Roadsoft.Shared.PCL.Misc;
+//using VELVATEC.Roadsoft.Core.Data;
 using DALRINOR.Entity.Storage.TSQL;
 
 namespace VELVATEC.Roadsoft.TalvaDor

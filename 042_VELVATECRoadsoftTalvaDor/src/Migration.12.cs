@@ -8,7 +8,7 @@ using System.Linq;
 using System.Windows.Forms;
 using System.Linq.Expressions;
 using DALRINOR.Common.WinForms;
-using DALRINOR.Common.Collections;
+//using DALRINOR.Common.Collections;
 using DALRINOR.Common.Extensions;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.DB;
@@ -16,13 +16,13 @@ using DALRINOR.Entity;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Forms;
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Core.Resources;
+//using VELVATEC.Roadsoft.Core.Resources;
 using VELVATEC.Roadsoft.Road;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Shared.Resources;
-using DALRINOR.Common.DB.Expressions;
-using DALRINOR.FrameworkMaps;
+//using VELVATEC.Roadsoft.Shared.Resources;
+//using DALRINOR.Common.DB.Expressions;
+//using DALRINOR.FrameworkMaps;
 using DALRINOR.Roadsoft.Shared.PCL;
 
 namespace VELVATEC.Roadsoft.TalvaDor

@@ -6,7 +6,7 @@ using System.Linq;
 using DALRINOR.Common.WinForms;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
-using DALRINOR.Roadsoft.Shared.PCL.Migration;
+//using DALRINOR.Roadsoft.Shared.PCL.Migration;
 using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Common.DB.DALUtils;
 namespace VELVATEC.Roadsoft.TalvaDor

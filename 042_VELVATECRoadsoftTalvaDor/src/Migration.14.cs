@@ -32,7 +32,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
 
 				// Create table to hold Old RoutineMaintenance Data
 				string szSQL = "CREATE TABLE #OldFW_RMaint (RMaintID int NOT NULL, oPRNo int NOT NULL DEFAULT(-1), oBmp numeric(6, 3) DEFAULT(-1), oEmp numeric(6, 3) DEFAULT(-1), nBPRNO int DEFAULT(-1), nBFWSeg int DEFAULT(-1), nBmp numeric(6, 3) DEFAULT(-1), nEmp Numeric(6, 3) DEFAULT(-1), nEPRNO int DEFAULT(-1), nEFWSeg int DEFAULT(-1), BPT varchar(40) DEFAULT('-1'), EPT varchar(40) DEFAULT('-1'), bNew bit DEFAULT(0))";
-				DAL.ExecuteNonQuery(_Transaction, szSQL);
+				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
 
 				// Delete duplicate RoutineMaintenance_Segment records because they don't serve any purpose and only cause problems
 				szSQL = @"WITH CTE_delete AS
@@ -42,12 +42,12 @@ namespace VELVATEC.Roadsoft.TalvaDor
                      )
                      DELETE FROM [CTE_delete]
                      WHERE rid > 1; ";
-				DAL.ExecuteNonQuery(_Transaction, szSQL);
+				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
 
 				// We want to convert Old RoutineMaintenance data so that we use the same domain as the other migration tables.
 				// Insert data from RoutineMaintenance_Segment data into temp table to make converting data easier 
 				szSQL = "INSERT INTO #OldFW_RMaint (RMaintID, oPRNo, obmp, oemp, bNew) SELECT RMaintID, PRNo, BMP, EMP, 0 FROM RoutineMaintenance_Segment";
-				DAL.ExecuteNonQuery(_Transaction, szSQL);
+				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
 
 
 				// Break up the RoutineMaintenance Segments that cross other PR's
@@ -56,18 +56,18 @@ namespace VELVATEC.Roadsoft.TalvaDor
 				// 2) Identify the segments from OldFW_RMaint that have endpoints on another segment in the NewFW_Migr table
 				//    Place these endpoints on a temp table to be processed
 				szSQL = "SELECT DISTINCT migr.opr, CASE WHEN migr.obpt is null THEN migr.obmp ELSE migr.oemp END as mp INTO #OldFW_SplitRMSegs FROM #NewFW_Migr migr INNER JOIN #OldFW_RMaint r ON migr.opr=r.oPRNo WHERE (migr.obpt is null AND migr.oept is not null) OR (migr.oept is null AND migr.obpt is not null)";
-				DAL.ExecuteNonQuery(_Transaction, szSQL);
+				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
 
 				// Split the RoutineMaintenance Segments into pairs, using the criteria in the query to select what data will be returned  
 				bool bProcessAdditionalUpdates = false;
 				// 1) We need to split the RoutineMaintenances up at the points determined in the previous query to avoid non-interpretable matches
 				// 2) The query below selects the data from the table #OldFW_SplitRMSegs created above.  This data holds the Routine Maintenance pr number and the mp where the segments need to be split
 				szSQL = "SELECT DISTINCT oPR, MP FROM #OldFW_SplitRMSegs ORDER BY oPR, MP";
-				using (DataTable oSplitTable = DAL.GetDataTable(_Transaction, szSQL))
+				using (DataTable oSplitTable = DALUtils.Inline.GetDataTable(_Transaction, szSQL))
 				{
 					// This query returns the RoutineMaintenance Segments that will need to be split
 					szSQL = "SELECT RMaintID, oPRNo, obmp, oemp, bNew FROM #OldFW_RMaint ORDER BY oPRNo, oBMP";
-					using (DataTable oSplitSegsTable = DAL.GetDataTable(_Transaction, szSQL))
+					using (DataTable oSplitSegsTable = DALUtils.Inline.GetDataTable(_Transaction, szSQL))
 					{
 						int iProcessed = 0;
 						int iTotalCount = oSplitTable.Rows.Count;
@@ -147,7 +147,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
 				szSQL = "update #OldFW_RMaint set nbprno = m.npr, nbmp = cast(m.nbmp + ((t.obmp - m.obmp) / (m.oemp - m.obmp)) * (m.nemp - m.nbmp) as numeric (6,3)) FROM #OldFW_RMaint t INNER JOIN  #NewFW_Migr m ON t.oPRNo = m.opr AND t.obmp >= m.obmp AND t.obmp < m.oemp WHERE  m.revers <> 1;" + Environment.NewLine +
 					"   update #OldFW_RMaint set neprno = m2.npr, nemp = cast(m2.nbmp + ((t.oemp - m2.obmp) / (m2.oemp - m2.obmp)) * (m2.nemp - m2.nbmp) as numeric (6,3)) FROM  #OldFW_RMaint t INNER JOIN  #NewFW_Migr m2 ON t.oPRNo = m2.opr AND t.oemp > m2.obmp AND t.oemp <= m2.oemp WHERE  m2.revers <> 1";
 
-				DAL.ExecuteNonQuery(_Transaction, szSQL);
+				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
 
 				// The problem with the section above is that previous correlations might not always be recorded as a nbpr even if the segment occurs in the new FW geodatabase. (for example, see CP90009A.shp, record #769)
 				// We need to take care of these cases by restricting our queries to including only PR's with no new nbpr data
@@ -157,7 +157,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
 		 UPDATE #OldFW_RMaint SET neprno = m2.npr, nemp = CAST(m2.nbmp + ((t.oemp - m2.nbmp) / (m2.nemp - m2.nbmp)) * (m2.nemp - m2.nbmp) as numeric (6,3))
 	   FROM  #OldFW_RMaint t INNER JOIN  #NewFW_Migr m2 ON t.oPRNo = m2.npr AND t.oemp > m2.nbmp AND t.oemp <= m2.nemp
 	   WHERE  m2.revers <> 1 AND neprno=0 AND m2.opr=0; ";
-				DAL.ExecuteNonQuery(_Transaction, szSQL);
+				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
 
 				// If the nbprno and/or neprno is still less than one it means that the routine maintenance segments touches a new section of roadway
 				// We need to either extend the bmp or emp to encompass the range when it matches multiple records.
@@ -176,18 +176,18 @@ namespace VELVATEC.Roadsoft.TalvaDor
 		  WHERE m.revers <> 1 AND t.neprno=0 AND m.opr=0 
 		  GROUP BY t.RMaintID, m.npr
 		  ) g ON l.RMaintID=g.RMaintID; ";
-				DAL.ExecuteNonQuery(_Transaction, szSQL);
+				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
 
 
 				// For segments where the domain flipped in the migration, assign the routine maintenance accordingly
 				szSQL = "update #OldFW_RMaint set neprno = m.npr, nemp = cast(m.nemp - ((t.obmp - m.obmp) / (m.oemp - m.obmp)) * (m.nemp - m.nbmp)as numeric (6,3)) FROM  #OldFW_RMaint t INNER JOIN  #NewFW_Migr m ON t.oPRNo = m.opr AND t.obmp >= m.obmp AND t.obmp < m.oemp WHERE  m.revers = 1;" + Environment.NewLine +
 					"   update #OldFW_RMaint set nbprno = m2.npr, nbmp = cast(m2.nemp - ((t.oemp - m2.obmp) / (m2.oemp - m2.obmp)) * (m2.nemp - m2.nbmp) as numeric (6,3)) FROM  #OldFW_RMaint t INNER JOIN  #NewFW_Migr m2 ON t.oPRNo = m2.opr AND t.oemp > m2.obmp AND t.oemp <= m2.oemp WHERE  m2.revers = 1";
-				DAL.ExecuteNonQuery(_Transaction, szSQL);
+				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
 
 				// Update FWSeg values
 				szSQL = "UPDATE #OldFW_RMaint SET #OldFW_RMaint.nBFWSeg = #NewFW_FW_FWSegMst.ID, #OldFW_RMaint.BPT = #NewFW_FW_FWSegMst.BPT FROM #OldFW_RMaint INNER JOIN #NewFW_FW_FWSegMst ON #OldFW_RMaint.nBPRNo = #NewFW_FW_FWSegMst.PRNo AND #OldFW_RMaint.nBMP >= #NewFW_FW_FWSegMst.BMP AND #OldFW_RMaint.nBMP < #NewFW_FW_FWSegMst.EMP;" + Environment.NewLine +
 					"   UPDATE #OldFW_RMaint SET #OldFW_RMaint.nEFWSeg = #NewFW_FW_FWSegMst.ID, #OldFW_RMaint.EPT = #NewFW_FW_FWSegMst.EPT FROM #OldFW_RMaint INNER JOIN #NewFW_FW_FWSegMst ON #OldFW_RMaint.nEPRNo = #NewFW_FW_FWSegMst.PRNo AND #OldFW_RMaint.nEMP > #NewFW_FW_FWSegMst.BMP AND #OldFW_RMaint.nEMP <= #NewFW_FW_FWSegMst.EMP";
-				DAL.ExecuteNonQuery(_Transaction, szSQL);
+				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
 
 
 				// There might be cases where the segment is slightly short/long so the metadata will not be correctly retrieved from the segments above
@@ -195,24 +195,24 @@ namespace VELVATEC.Roadsoft.TalvaDor
 				// return the data for the next closest segment, which could be modified.
 				szSQL = "UPDATE #OldFW_RMaint SET #OldFW_RMaint.nBFWSeg = #NewFW_FW_FWSegMst.ID, #OldFW_RMaint.BPT = #NewFW_FW_FWSegMst.BPT FROM #OldFW_RMaint INNER JOIN #NewFW_FW_FWSegMst ON #OldFW_RMaint.nBPRNo = #NewFW_FW_FWSegMst.PRNo AND #OldFW_RMaint.nBMP >= #NewFW_FW_FWSegMst.BMP AND #OldFW_RMaint.nBMP < #NewFW_FW_FWSegMst.EMP WHERE #OldFW_RMaint.nBFWSeg < 1;" + Environment.NewLine +
 					"   UPDATE #OldFW_RMaint SET #OldFW_RMaint.nEFWSeg = #NewFW_FW_FWSegMst.ID, #OldFW_RMaint.EPT = #NewFW_FW_FWSegMst.EPT FROM #OldFW_RMaint INNER JOIN #NewFW_FW_FWSegMst ON #OldFW_RMaint.nEPRNo = #NewFW_FW_FWSegMst.PRNo AND #OldFW_RMaint.nEMP > #NewFW_FW_FWSegMst.BMP AND #OldFW_RMaint.nEMP <= #NewFW_FW_FWSegMst.EMP WHERE #OldFW_RMaint.nEFWSeg < 1";
-				DAL.ExecuteNonQuery(_Transaction, szSQL);
+				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
 
 				// In some cases where an additional pair of bmps have been added, we need to insert them as well
 				szSQL = @"INSERT INTO dbo.RoutineMaintenance_Segment (RMaintID, PRNo, BMP, EMP) SELECT RMaintID, nBPRNo, nBMP, nEMP FROM #OldFW_RMaint WHERE nBFWSeg > 0 AND bNew = 1 ";
-				DAL.ExecuteNonQuery(_Transaction, szSQL);
+				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
 
 				// Update the old data 
 				szSQL = @"UPDATE rSeg SET rSeg.PRNo = #OldFW_RMaint.nBPRNo, rSeg.BMP = #OldFW_RMaint.nBmp, rSeg.EMP = #OldFW_RMaint.nEmp FROM RoutineMaintenance_Segment rSeg INNER JOIN #OldFW_RMaint ON rSeg.RMaintID = #OldFW_RMaint.RMaintID WHERE #OldFW_RMaint.oBMP = rSeg.BMP  AND #OldFW_RMaint.oPRNo = rSeg.PRNo and #OldFW_RMaint.nEPRNO > 0 AND #OldFW_RMaint.bNew = 0";
-				DAL.ExecuteNonQuery(_Transaction, szSQL);
+				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
 
 				// We don't need to worry about records that have the same new FW Segment ID
 				// Delete those records to speed up queries
 				szSQL = @"DELETE #OldFW_RMaint FROM #OldFW_RMaint WHERE (nBFWSeg = nEFWSeg AND nBFWSeg > 0) OR (nBFWSeg > 0 and nEmp > 0)";
-				DAL.ExecuteNonQuery(_Transaction, szSQL);
+				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
 
 				// We know that the routine maintenance segment couldn't be interpolated to the new route, so getting rid of this data will prevent any potential invalid calibrations from occurring.
 				szSQL = @"DELETE rSeg FROM dbo.RoutineMaintenance_Segment rSeg INNER JOIN #OldFW_RMaint ON rSeg.RMaintID = #OldFW_RMaint.RMaintID AND rSeg.PRNo = #OldFW_RMaint.oPRNo AND rSeg.Bmp = #OldFW_RMaint.oBmp";
-				DAL.ExecuteNonQuery(_Transaction, szSQL);
+				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
 
 				_StatusForm.SetStatusComplete(szStep);
 			}

@@ -8,15 +8,15 @@ using System.Data.Sql;
 using System.Data.Common;
 using System.Windows.Forms;
 using System.Drawing.Printing;
-using DALRINOR.Common.InputOutput.StreamMapper;
-using DALRINOR.Common.Mapping;
+//using DALRINOR.Common.InputOutput.StreamMapper;
+//using DALRINOR.Common.Mapping;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.WinForms;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Road;
-using VELVATEC.Roadsoft.Road.Specifications;
-using VELVATEC.Roadsoft.Storage;
+//using VELVATEC.Roadsoft.Road.Specifications;
+//using VELVATEC.Roadsoft.Storage;
 
 namespace VELVATEC.Roadsoft.TalvaDor
 {

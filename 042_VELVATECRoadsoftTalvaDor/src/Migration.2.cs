@@ -8,7 +8,7 @@ using System.IO;
 using DALRINOR.Common;
 using VELVATEC.Common.DB;
 using VELVATEC.Common.DB.DALUtils;
-using VELVATEC.Roadsoft.Utils;
+//using VELVATEC.Roadsoft.Utils;
 using VELVATEC.Roadsoft.Core;
 using DALRINOR.Common.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL;

@@ -10,11 +10,10 @@ using System.Data.SqlClient;
 using VELVATEC.Common.DB;
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Road.Divides.OperationManager;
-using VELVATEC.Roadsoft.Road.Layers;
+//using VELVATEC.Roadsoft.Road.Divides.OperationManager;
+//using VELVATEC.Roadsoft.Road.Layers;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Common.DB.DALUtils.SQLStatementComponents;
-using DALUtils = VELVATEC.Common.DB.DALUtils.DALUtils;
 
 #endregion
 

@@ -8,7 +8,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Road.OM.RoadObjects;
+//using VELVATEC.Roadsoft.Road.OM.RoadObjects;
 
 namespace VELVATEC.Roadsoft.TalvaDor
 {

@@ -20,7 +20,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
         string sql = "SELECT ID, PRNo, Latitude AS Lat, Longitude as Lon, MP, RefMiles, PtID FROM dbo.TCOUNT_Station WHERE GPSLocation=1 ORDER BY PRNo";
         using (System.Data.SqlClient.SqlDataAdapter da = new System.Data.SqlClient.SqlDataAdapter())
         {
-          using (System.Data.DataTable dt = ((VELVATEC.Common.DB.DALUtils.DAL)(VELVATEC.Common.DB.DALUtils.Inline)).GetDataTable(((DALRINOR.Common.DB.PCL.IDBConnectionProvider)(VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo.ConnectionInfo)), sql))
+          using (System.Data.DataTable dt = DALUtils.Inline.GetDataTable(((DALRINOR.Common.DB.PCL.IDBConnectionProvider)(VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo.ConnectionInfo)), sql))
           {
             // Returning here leaves _Transaction untouched and skips SetStatusComplete.
             if ((dt.Rows.Count == 0))
@@ -47,7 +47,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
           sql = "UPDATE s SET s.FWSegID = fw.ID FROM dbo.TCOUNT_Station s "
                   + "INNER JOIN FW_FWSegMst fw ON s.PRNo = fw.PRNo AND s.MP >= fw.BMP AND s.MP <= fw.EMP "
                   + "WHERE s.GPSLocation=1 ";
-          ((VELVATEC.Common.DB.DALUtils.DAL)(VELVATEC.Common.DB.DALUtils.Inline)).ExecuteNonQuery(((System.Data.Common.DbTransaction)(_Transaction)), sql);
+          DALUtils.Inline.ExecuteNonQuery(((System.Data.Common.DbTransaction)(_Transaction)), sql);
           // The link update runs after the using block so it sees the MP values just written
           // inside the same transaction.
           _Transaction.Commit();
@@ -74,7 +74,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
       try
       {
         VELVATEC.Roadsoft.Core.ShapeCreator sc = new VELVATEC.Roadsoft.Core.ShapeCreator();
-        sc.ShapeCreatorStatusUpdated += new VELVATEC.Roadsoft.Shared.ShapeCreatorStatusUpdatedEventHandler(ShapeCreatorStatusUpdated);
+        sc.ShapeCreatorStatusUpdated += new VELVATEC.Roadsoft.Core.ShapeCreatorStatusUpdatedEventHandler(ShapeCreatorStatusUpdated);
         sc.CreateTrafficCountShapes();
         _StatusForm.SetStatusComplete(_Task);
         _StatusForm.UpdateProgress(0);
@@ -97,7 +97,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
       try
       {
         VELVATEC.Roadsoft.Core.ShapeCreator sc = new VELVATEC.Roadsoft.Core.ShapeCreator();
-        sc.ShapeCreatorStatusUpdated += new VELVATEC.Roadsoft.Shared.ShapeCreatorStatusUpdatedEventHandler(ShapeCreatorStatusUpdated);
+        sc.ShapeCreatorStatusUpdated += new VELVATEC.Roadsoft.Core.ShapeCreatorStatusUpdatedEventHandler(ShapeCreatorStatusUpdated);
         sc.CreateTrafficSignalShapes();
         _StatusForm.SetStatusComplete(_Task);
         _StatusForm.UpdateProgress(0);
@@ -117,7 +117,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
         string sql = "SELECT ID, CorridorID as PRNo, Latitude AS Lat, Longitude as Lon, MeasurePoint as MP, RefMiles, PointID as PtID FROM Network.PointReference WHERE CorridorID>0 ORDER BY CorridorID ";
         using (System.Data.SqlClient.SqlDataAdapter da = new System.Data.SqlClient.SqlDataAdapter())
         {
-          using (System.Data.DataTable dt = ((VELVATEC.Common.DB.DALUtils.DAL)(VELVATEC.Common.DB.DALUtils.Inline)).GetDataTable(((DALRINOR.Common.DB.PCL.IDBConnectionProvider)(VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo.ConnectionInfo)), sql))
+          using (System.Data.DataTable dt = DALUtils.Inline.GetDataTable(((DALRINOR.Common.DB.PCL.IDBConnectionProvider)(VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo.ConnectionInfo)), sql))
           {
             if ((dt.Rows.Count == 0))
             {
@@ -140,7 +140,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
                        UPDATE c SET c.LinkID = fw.ID FROM Network.PointReference c
                            INNER JOIN dbo.FW_FWSegMst fw ON c.CorridorID = fw.PRNo AND c.MeasurePoint >= fw.BMP AND c.MeasurePoint <= fw.EMP;
                        UPDATE Network.PointReference SET CorridorID = 0 WHERE LinkID = -1; ";
-          ((VELVATEC.Common.DB.DALUtils.DAL)(VELVATEC.Common.DB.DALUtils.Inline)).ExecuteNonQuery(((System.Data.Common.DbTransaction)(_Transaction)), sql);
+          DALUtils.Inline.ExecuteNonQuery(((System.Data.Common.DbTransaction)(_Transaction)), sql);
           _Transaction.Commit();
         }
         _StatusForm.SetStatusComplete(_Task);
@@ -159,7 +159,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
       try
       {
         VELVATEC.Roadsoft.Core.ShapeCreator sc = new VELVATEC.Roadsoft.Core.ShapeCreator();
-        sc.ShapeCreatorStatusUpdated += new VELVATEC.Roadsoft.Shared.ShapeCreatorStatusUpdatedEventHandler(ShapeCreatorStatusUpdated);
+        sc.ShapeCreatorStatusUpdated += new VELVATEC.Roadsoft.Core.ShapeCreatorStatusUpdatedEventHandler(ShapeCreatorStatusUpdated);
         // The drainage lines always get rebuilt. Custom lines are rebuilt only when their feature
         // table exists.
         sc.CreateLinearReferencedLineShapes("TTK_Storm_DrainageLine", 40);
@@ -243,7 +243,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
     
     private void DropTempTable(string table)
     {
-      ((VELVATEC.Common.DB.DALUtils.DAL)(VELVATEC.Common.DB.DALUtils.Inline)).ExecuteNonQuery(((System.Data.Common.DbTransaction)(_Transaction)), ("IF (SELECT OBJECT_ID(\'tempdb.." + (table.Replace("\'", "\'\'") + "\')) IS NOT NULL DROP TABLE ")) + (table), new object[0]);
+      DALUtils.Inline.ExecuteNonQuery(((System.Data.Common.DbTransaction)(_Transaction)), ("IF (SELECT OBJECT_ID(\'tempdb.." + (table.Replace("\'", "\'\'") + "\')) IS NOT NULL DROP TABLE ")) + (table), new object[0]);
     }
     #endregion
     
@@ -251,7 +251,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
     
     private void EmptyTable(string tableName)
     {
-      ((VELVATEC.Common.DB.DALUtils.DAL)(VELVATEC.Common.DB.DALUtils.Procs)).ExecuteNonQuery(((System.Data.Common.DbTransaction)(_Transaction)), "dbo.UTIL_EmptyTable", 600, "@tableName", tableName);
+      DALUtils.Procs.ExecuteNonQuery(((System.Data.Common.DbTransaction)(_Transaction)), "dbo.UTIL_EmptyTable", 600, "@tableName", tableName);
     }
     
     private bool ExtractBasemapDataFile(string dataFile)
@@ -325,7 +325,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
     {
       if ((_FWIntTable == null))
       {
-        _FWIntTable = ((VELVATEC.Common.DB.DALUtils.DAL)(VELVATEC.Common.DB.DALUtils.Inline)).GetDataTable(((System.Data.Common.DbTransaction)(_Transaction)), "SELECT PtID, MP, PRNo FROM dbo.FW_Intersection WHERE ptType IN (1,9)", 120);
+        _FWIntTable = DALUtils.Inline.GetDataTable(((System.Data.Common.DbTransaction)(_Transaction)), "SELECT PtID, MP, PRNo FROM dbo.FW_Intersection WHERE ptType IN (1,9)", 120);
       }
       System.Data.DataRow[] introws = _FWIntTable.Select(("PRNo=" + prNo.ToString()));
       if ((introws.Length == 0))
@@ -356,7 +356,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
       // applied in memory, not per query.
       if ((_FWIntTable == null))
       {
-        _FWIntTable = ((VELVATEC.Common.DB.DALUtils.DAL)(VELVATEC.Common.DB.DALUtils.Inline)).GetDataTable(((DALRINOR.Common.DB.PCL.IDBConnectionProvider)(VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo.ConnectionInfo)), "SELECT PtID, MP, PRNo FROM dbo.FW_Intersection WHERE ptType IN (1,9)", 120);
+        _FWIntTable = DALUtils.Inline.GetDataTable(((DALRINOR.Common.DB.PCL.IDBConnectionProvider)(VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo.ConnectionInfo)), "SELECT PtID, MP, PRNo FROM dbo.FW_Intersection WHERE ptType IN (1,9)", 120);
       }
       refMiles = 0;
       ptID = "";
@@ -385,7 +385,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
     {
       if ((_FWIntTable == null))
       {
-        _FWIntTable = ((VELVATEC.Common.DB.DALUtils.DAL)(VELVATEC.Common.DB.DALUtils.Inline)).GetDataTable(((System.Data.Common.DbTransaction)(_Transaction)), "SELECT PtID, MP, PRNo FROM dbo.FW_Intersection WHERE ptType IN (1,9)", 120);
+        _FWIntTable = DALUtils.Inline.GetDataTable(((System.Data.Common.DbTransaction)(_Transaction)), "SELECT PtID, MP, PRNo FROM dbo.FW_Intersection WHERE ptType IN (1,9)", 120);
       }
       System.Data.DataRow[] introws = _FWIntTable.Select(("PRNo=" + prNo.ToString()));
       if ((introws.Length == 0))
@@ -413,7 +413,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
     {
       // get table schema (from the db if it is not a temp table
       // we need the column names, datatypes (for inserting) and the column default values (for rows not in the file)
-      using (System.Data.DataTable dt = ((VELVATEC.Common.DB.DALUtils.DAL)(VELVATEC.Common.DB.DALUtils.Inline)).GetDataTable(((System.Data.Common.DbTransaction)(_Transaction)), string.Format("SELECT * FROM {0} WHERE 1=0", tableName)))
+      using (System.Data.DataTable dt = DALUtils.Inline.GetDataTable(((System.Data.Common.DbTransaction)(_Transaction)), string.Format("SELECT * FROM {0} WHERE 1=0", tableName)))
       {
         // Load the default values for this table
         System.Collections.Generic.Dictionary<string, string> defaults = new System.Collections.Generic.Dictionary<string, string>();
@@ -424,7 +424,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
           // database, matches by prefix, and then switches back.
           defaultsSql = string.Format("USE tempdb; select COLUMN_NAME, COLUMN_DEFAULT from INFORMATION_SCHEMA.COLUMNS where TABLE_NAME  LIKE \'{0}%\' and COLUMN_DEFAULT is not null; USE \"{1}\"", tableName.Replace("\'", "\'\'"), ((DALRINOR.Entity.Storage.TSQL.SqlServerConnectionInfo)(VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo.ConnectionInfo)).Database.Replace("\"", "\"\""));
         }
-        using (System.Data.DataTable dtDefaults = ((VELVATEC.Common.DB.DALUtils.DAL)(VELVATEC.Common.DB.DALUtils.Inline)).GetDataTable(((System.Data.Common.DbTransaction)(_Transaction)), defaultsSql))
+        using (System.Data.DataTable dtDefaults = DALUtils.Inline.GetDataTable(((System.Data.Common.DbTransaction)(_Transaction)), defaultsSql))
         {
           foreach (System.Data.DataRow defaultRow in dtDefaults.Rows)
           {
@@ -587,7 +587,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
           // use the --BATCH-- start of line as our signal to use the 'go'
           if ((line == "--BATCH--"))
           {
-            ((VELVATEC.Common.DB.DALUtils.DAL)(VELVATEC.Common.DB.DALUtils.Inline)).ExecuteNonQuery(((System.Data.Common.DbTransaction)(_Transaction)), sb.ToString(), 3600);
+            DALUtils.Inline.ExecuteNonQuery(((System.Data.Common.DbTransaction)(_Transaction)), sb.ToString(), 3600);
             sb.Clear();
           }
           else
@@ -606,7 +606,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
       // Whatever text follows the last marker runs as a final batch.
       if ((sb.Length > 0))
       {
-        ((VELVATEC.Common.DB.DALUtils.DAL)(VELVATEC.Common.DB.DALUtils.Inline)).ExecuteNonQuery(((System.Data.Common.DbTransaction)(_Transaction)), sb.ToString(), 3600);
+        DALUtils.Inline.ExecuteNonQuery(((System.Data.Common.DbTransaction)(_Transaction)), sb.ToString(), 3600);
       }
       _StatusForm.UpdateProgress(0);
     }

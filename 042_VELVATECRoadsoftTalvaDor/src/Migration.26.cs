@@ -30,7 +30,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
                 var total = refTable.Rows.Count;
                 // Uid of the single search point, reused for every row; zero means it has not been
                 // created yet.
-                var uidToUse = 0;
+                long uidToUse = 0;
 
                 using (var scratchMap = new ScratchMap())
                 {
@@ -124,7 +124,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
                             closestShape =
                                 segmentTatukLayer.FindFirst(bufferShape.Extent, "PRNo=" + prNo.ToString(), bufferShape, "T********") as DRAROVEL_ShapeArc;
 
-                            var closeshapeuid = 0;
+                            long closeshapeuid = 0;
                             // Get the closest line
                             if (closestShape != null)
                             {

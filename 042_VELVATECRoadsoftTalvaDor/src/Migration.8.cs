@@ -12,11 +12,11 @@ using VELVATEC.Common.DB.IdentityModificationObjects;
 using VELVATEC.Common.DB.MySQL;
 using VELVATEC.Common.Interfaces;
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Log;
-using VELVATEC.Roadsoft.Plugin;
+//using VELVATEC.Roadsoft.Log;
+//using VELVATEC.Roadsoft.Plugin;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Common.DB;
-using VELVATEC.Roadsoft.Utils;
+//using VELVATEC.Roadsoft.Utils;
 
 
 namespace VELVATEC.Roadsoft.TalvaDor

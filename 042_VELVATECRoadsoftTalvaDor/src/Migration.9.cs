@@ -5,10 +5,10 @@ using Station = System.Double;
 
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Core.DBManagement;
+//using VELVATEC.Roadsoft.Core.DBManagement;
 
 using DALRINOR.Common.WinForms;
-using VELVATEC.Roadsoft.Utilities;
+//using VELVATEC.Roadsoft.Utilities;
 using DALRINOR.Common;
 using DALRINOR.Common.Extensions;
 using ICSharpCode.SharpZipLib.Zip;

@@ -1,5 +1,5 @@
 using DALRINOR.Common.DB;
-using DALRINOR.Common.DB.Exceptions;
+//using DALRINOR.Common.DB.Exceptions;
 using DALRINOR.Common.Extensions;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
@@ -23,7 +23,7 @@ using VELVATEC.Common.DB;
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Shared.GIS;
+//using VELVATEC.Shared.GIS;
 
 namespace VELVATEC.Roadsoft.TalvaDor
 {
@@ -219,7 +219,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
                     {
                         CreateLinearReferencedLineShapes();
                     }
-                    (Procs as DAL).ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, "dbo.FW_DeleteShapeTables", "@ShapeTableName", "TTK_RptSeg");
+                    DALUtils.Procs.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, "dbo.FW_DeleteShapeTables", "@ShapeTableName", "TTK_RptSeg");
                     _StatusForm.SetStatus("Creating Road Shapes");
                     RoadShapeCreator rsc = new RoadShapeCreator();
                     // Negative progress values are treated as a reset to zero and a zero value
@@ -283,7 +283,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
                                 // version 1 exists after the reload.
                                 string sql = @"DELETE FROM dbo.Crash_Update WHERE UpdateVersionEnum=1;
 INSERT INTO dbo.Crash_Update SELECT 0, 1";
-                                (Inline as DAL).ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, sql);
+                                DALUtils.Inline.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, sql);
                                 _StatusForm.SetStatusComplete("Reloading Crash Data/Shapes");
                             }
                         }
@@ -437,7 +437,7 @@ Would you like to upload your Roadsoft Data Statistics now?";
                 }
 
                 ValidateDataUtils.ValidateDefaultAliases(_HostingForm, true);
-                _ViewManager.ProcessPostImport("Migration");
+                _ViewManager.ProcessPostImport(new object[] { "Migration" });
                 ValidateDataUtils.ShowMigrationSummary = _UnmigratedData.Count > 0;
             }
             // A full restart always follows, whether the migration succeeded or was rolled back.
@@ -575,7 +575,7 @@ Would you like to upload your Roadsoft Data Statistics now?";
             CommonDBUtils.DropTable(_Transaction, "dbo.MIGR_RatingSegsNotMigrated");
             CommonDBUtils.DropTable(_Transaction, "dbo.MIGR_RoadNetworksNotMigrated");
             CommonDBUtils.DropTable(_Transaction, "dbo.MIGR_TCOUNTSegmentNotMigrated");
-            (Procs as DAL).ExecuteNonQuery(_Transaction, "dbo.FW_DeleteShapeTables", "@ShapeTableName", "TTK_FW_MIGRIssues");
+            DALUtils.Procs.ExecuteNonQuery(_Transaction, "dbo.FW_DeleteShapeTables", "@ShapeTableName", "TTK_FW_MIGRIssues");
         }
         #endregion
     }

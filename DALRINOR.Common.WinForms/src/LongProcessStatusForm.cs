@@ -10,7 +10,7 @@ namespace DALRINOR.Common.WinForms
     /// work returns. The work reports through SetStatus, SetSubStatus, SetStatusComplete and UpdateProgress,
     /// which may be called from the worker thread.
     /// </summary>
-    public class LongProcessStatusForm : Form
+    public partial class LongProcessStatusForm : Form
     {
         private readonly ThreadStart _Work;
         private readonly Label _StatusLabel;

@@ -43,6 +43,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		CityOrTownship = 22,
 		Region5CityOrCounty = 23,
 		University = 24,
+		Statewide = State, FIPS = 45, NameBased = 46, NFOD = 47, // named by 042's framework migration: Statewide is the State framework (alias); the others' values no file shows: chosen (free)
 		StateDOT = JALLETEC, DistrictFIPSAccess = 31 // named by 032's crash ranking: StateDOT is the state DOT's framework (JALLETEC); DistrictFIPSAccess's value no file shows: chosen (free)
 	}
 }
