@@ -54,6 +54,20 @@ namespace VELVATEC.Roadsoft.Road.OM
             Archived = archived;
         }
 
+        /// <summary>Loads the treatment of this ActivityID through the road OM's DAL.</summary>
+        public Treatment(short activityID)
+        {
+            Treatment stored = DAL.OMDAL.Treatment.LoadFromID(activityID);
+            foreach (var property in typeof(Treatment).GetProperties())
+                if (property.CanWrite && property.GetIndexParameters().Length == 0)
+                    property.SetValue(this, property.GetValue(stored));
+        }
+
+        public void Save()
+        {
+            DAL.OMDAL.Treatment.Save(this);
+        }
+
         public short ID { get; set; }
         public string Name { get; set; }
         public string Type { get; set; }
