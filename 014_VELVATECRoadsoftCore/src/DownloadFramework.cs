@@ -70,6 +70,9 @@ namespace VELVATEC.Roadsoft.Core
 
             [Description("Installation")]
             Installation,
+
+            /// <summary>The sign image package the Sign module imports (the Signs package, by the file it awaits).</summary>
+            MANAGED,
         }
 
         public void Get(DocDownloadType docdownloadtype, string currentframeworkmapversion,string docsfilelocation,bool unzip)
@@ -82,6 +85,7 @@ namespace VELVATEC.Roadsoft.Core
                 switch (docdownloadtype)
                 {
                     case DocDownloadType.Signs:
+                    case DocDownloadType.MANAGED:
                         folderarchivename = DistributionInfo.DownloadDocs.SIGNS;
                         break;
                     case DocDownloadType.HSPTS:

@@ -36,6 +36,20 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
             return groups;
         }
 
+        /// <summary>Whether any sign is assigned to this group.</summary>
+        public bool IsGroupUsed()
+        {
+            int? assigned = DAL.OMDAL.RetroBlanketGroup.SignsAssigned(ID);
+            return assigned.HasValue && assigned.Value >= 1;
+        }
+
+        /// <summary>Deletes the group; true once it is deleted.</summary>
+        public bool Delete()
+        {
+            DAL.OMDAL.RetroBlanketGroup.Delete(ID);
+            return true;
+        }
+
         /// <summary>Keeps the current values, so that CancelEdit can restore them.</summary>
         public void BeginEdit()
         {
@@ -215,8 +229,73 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
     }
 
     /// <summary>A sheeting product (SIGN_RetroProduct).</summary>
-    public class RetroProduct
+    public class RetroProduct : IEditableObject
     {
+        private RetroProduct _Snapshot;
+        public RetroProduct() { }
+
+        public RetroProduct(short id, RetroTypeLookupValue retroType, string manufacturer, string brandName, string seriesNumber,
+            short warranty, string currentLotNumber, string memo)
+        {
+            ID = id;
+            RetroType = retroType;
+            Manufacturer = manufacturer;
+            BrandName = brandName;
+            SeriesNumber = seriesNumber;
+            Warranty = warranty;
+            CurrentLotNumber = currentLotNumber;
+            Memo = memo;
+        }
+
+        /// <summary>All products, ordered by manufacturer, brand and series.</summary>
+        public static List<RetroProduct> GetRetroProducts()
+        {
+            var products = new List<RetroProduct>();
+            foreach (DataRow row in DAL.OMDAL.RetroProduct.GetRetroProducts().Rows)
+            {
+                int retroType = Convert.ToInt32(row["RetroType"]);
+                products.Add(new RetroProduct(Convert.ToInt16(row["ID"]),
+                    Lookups.RetroTypeLookup.GetByID(retroType) ?? new RetroTypeLookupValue(retroType, ""),
+                    row["Manufacturer"] as string ?? "", row["BrandName"] as string ?? "", row["SeriesNumber"] as string ?? "",
+                    row["Warranty"] == DBNull.Value ? (short)0 : Convert.ToInt16(row["Warranty"]),
+                    row["CurrentLotNumber"] as string ?? "", row["Memo"] as string ?? ""));
+            }
+            return products;
+        }
+
+        /// <summary>Keeps the current values, so that CancelEdit can restore them.</summary>
+        public void BeginEdit()
+        {
+            if (_Snapshot == null)
+                _Snapshot = (RetroProduct)MemberwiseClone();
+        }
+
+        /// <summary>Puts back the values kept by BeginEdit.</summary>
+        public void CancelEdit()
+        {
+            if (_Snapshot == null) return;
+            RetroType = _Snapshot.RetroType;
+            Manufacturer = _Snapshot.Manufacturer;
+            BrandName = _Snapshot.BrandName;
+            SeriesNumber = _Snapshot.SeriesNumber;
+            Warranty = _Snapshot.Warranty;
+            CurrentLotNumber = _Snapshot.CurrentLotNumber;
+            Memo = _Snapshot.Memo;
+            _Snapshot = null;
+        }
+
+        /// <summary>Saves the edited product.</summary>
+        public void EndEdit()
+        {
+            DAL.OMDAL.RetroProduct.Save(this);
+            _Snapshot = null;
+        }
+
+        /// <summary>Products are the same row when their IDs match.</summary>
+        public override bool Equals(object obj) => obj is RetroProduct other && other.ID == ID;
+
+        public override int GetHashCode() => ID;
+
         public short ID { get; set; }
         public RetroTypeLookupValue RetroType { get; set; }
         public string Manufacturer { get; set; } = "";
