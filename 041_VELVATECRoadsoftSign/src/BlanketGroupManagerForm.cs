@@ -66,7 +66,7 @@ namespace VELVATEC.Roadsoft.Sign
 
 			_ViewManager = viewManager;
 			// The session ID is passed to RetroGroupSelectForm when signs are added.
-			_SessionID = ((UserInfo)CoreUtils.GlobalUserInfo).SessionID;
+			_SessionID = ((RSUserInfo)CoreUtils.GlobalUserInfo).SessionID;
 
 			PopulateBlanketList();
 		}

@@ -16,6 +16,7 @@ using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
+using VELVATEC.Roadsoft.Shared.OM;
 
 using MapLayer = VELVATEC.Tatuk.MapLayer;
 #endregion

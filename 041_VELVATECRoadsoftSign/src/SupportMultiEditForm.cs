@@ -12,6 +12,7 @@ using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Common.DB;
 using VisualHint.SmartPropertyGrid;
 using DALRINOR.SmartPropertyGrid;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.Entity.Storage.TSQL;
