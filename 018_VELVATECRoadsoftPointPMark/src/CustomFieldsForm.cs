@@ -6,7 +6,7 @@ using System.Reflection;
 using System.Windows.Forms;
 using System.Drawing;
 
-using Action = DALRINOR.Common.PCL.Action;
+using Action = System.Action;
 using VisualHint.SmartPropertyGrid;
 using DALRINOR.SmartPropertyGrid;
 using VELVATEC.Roadsoft.PointPMark.OM;
@@ -447,7 +447,7 @@ namespace VELVATEC.Roadsoft.PointPMark
             // through it.
             if (newCol.CustomType.Type == CustomFieldTypes.Lookup)
             {
-                tableName = ((CustomFieldsDBSet)((DatabaseEntity)DataManager.CurrentPointMark.CustomFields).DBSet.CustomFieldHelper.CustomFieldsDBSet).LookupInitializer(newCol).Table.Name;
+                tableName = ((CustomFieldsDBSet)DataManager.CurrentPointMark.CustomFields.DBSet.CustomFieldHelper.CustomFieldsDBSet).LookupInitializer(newCol).Table.Name;
                 columns = "Description";
 
                 format = FilterFieldFormat.VarChar;

@@ -379,7 +379,7 @@ namespace VELVATEC.Roadsoft.PointPMark
             if (HushHelper.IsKeyHushed(IGNORE_SELECTION_CHANGED))
                 return;//return if currently in hush, prevents duplicate selects from the map and the PR Grid
 
-            SelectPRinGrid(new VELVATEC.Roadsoft.Shared.OM.PR(_CurrentPR.PRNo, _CurrentPR.Name));
+            SelectPRinGrid(new PR(_CurrentPR.PRNo, _CurrentPR.Name));
             if (_SelectedPRDataGridView.SelectedRows.Count < 1)
             {
                 return;

@@ -24,7 +24,7 @@ using VELVATEC.Roadsoft.Shared.FileStore;
 using VELVATEC.Roadsoft.Shared.OM;
 using LorlaRel.RENNORIX;
 using DALRINOR.Common.DB.PCL;
-using RSSharedType = VELVATEC.Roadsoft.Shared;
+using RSSharedType = DALRINOR.Roadsoft.Shared.PCL;
 using SharedPCLType = DALRINOR.Roadsoft.Shared.PCL;
 using System.Linq;
 
@@ -660,7 +660,7 @@ namespace VELVATEC.Roadsoft.PointPMark
 			new DBContextManager(OM.PointMarkCustomFieldsApp.DBContext, SQLLanguageService.TSQL);
 
 			this.ReportEngine = new PointPavementMarkingReportEngine(this._Settings.ReportFormSettings);
-			this.FilterBuilder.CustomFieldsDBSet = OM.PointMarkCustomFieldsApp.DBContext.PointMarkCustomFields.CustomFieldHelper.CustomFieldsDBSet;
+			this.FilterBuilder.CustomFieldsDBSet = (CustomFieldsDBSet)OM.PointMarkCustomFieldsApp.DBContext.PointMarkCustomFields.CustomFieldHelper.CustomFieldsDBSet;
 		}
 
 		protected override void InitializeSettings()

@@ -10,6 +10,8 @@ namespace DALRINOR.MapComponent
 		Normal = 0,
 		Query = 1,
 		/// <summary>The name the entity-mirroring layers give Normal: the values as the layer's data holds them.</summary>
-		Data = Normal
+		Data = Normal,
+		/// <summary>The name the modules' custom field legends give the query legend (dates, numbers, lookups by a legend query).</summary>
+		Discrete = Query
 	}
 }

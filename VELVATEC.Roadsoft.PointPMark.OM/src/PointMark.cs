@@ -88,6 +88,19 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
             DAL.OMDAL.PointMark.Save(this);
         }
 
+        private PointMarkCustomFieldsAddOn _CustomFields;
+        private bool _IsDirty;
+
+        /// <summary>The custom field values of the marking, read on first access.</summary>
+        public PointMarkCustomFieldsAddOn CustomFields
+        {
+            get { return _CustomFields ?? (_CustomFields = PointMarkCustomFieldsApp.DBContext.PointMarkCustomFields.Retrieve(ID)); }
+            set { _CustomFields = value; }
+        }
+
+        /// <summary>Whether the marking has changes not yet saved (the custom fields form sets it).</summary>
+        public bool IsDirty { get { return _IsDirty; } set { SetField(ref _IsDirty, value, nameof(IsDirty)); } }
+
         /// <summary>Removes the point marking and its custom field values.</summary>
         public void Delete()
         {

@@ -7,5 +7,9 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
         public PointMarkOMException(string message) : base(message)
         {
         }
+
+        public PointMarkOMException(string message, Exception innerException) : base(message, innerException)
+        {
+        }
     }
 }

@@ -18,6 +18,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         gisFieldTypeLength = 7,
         String = gisFieldTypeString,
         Number = gisFieldTypeNumber,
-        FTInteger = gisFieldTypeNumber
+        FTInteger = gisFieldTypeNumber,
+        Date = gisFieldTypeDate
     }
 }

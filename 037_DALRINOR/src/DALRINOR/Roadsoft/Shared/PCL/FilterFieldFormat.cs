@@ -17,6 +17,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		Int = Integer,
 		Whole = Integer,
 		Float = Decimal,
-		Numeric = Decimal
+		Numeric = Decimal,
+		VarChar = String
 	}
 }

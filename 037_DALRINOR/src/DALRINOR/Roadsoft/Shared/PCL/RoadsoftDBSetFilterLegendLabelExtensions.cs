@@ -242,7 +242,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             return false;
         }
 
-        public static FilterFieldFormat GetFilterFieldFormat(SqlDbType colAttrType)
+        public static FilterFieldFormat GetFilterFieldFormat(this SqlDbType colAttrType)
         {
             switch (colAttrType)
             {
@@ -291,7 +291,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             }
         }
 
-        public static FilterFieldType GetFilterFieldType(Type propertyType, FilterFieldFormat format, out byte columns)
+        public static FilterFieldType GetFilterFieldType(this Type propertyType, FilterFieldFormat format, out byte columns)
         {
             columns = 1;
             switch (format)
@@ -343,7 +343,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         /// The returned string is stored as a comma-separated operator list. Each format/type
         /// combination that has no operator set throws, so it can never be saved.
         /// </summary>
-        public static string BuildFilterFieldOperators(FilterFieldFormat format, FilterFieldType fieldType)
+        public static string BuildFilterFieldOperators(this FilterFieldFormat format, FilterFieldType fieldType)
         {
             switch (format)
             {
@@ -405,7 +405,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             }
         }
 
-        public static string BuildFilterFieldRecordSource(TableAttribute table, ColumnAttribute colAttr)
+        public static string BuildFilterFieldRecordSource(this TableAttribute table, ColumnAttribute colAttr)
         {
             // Date columns are listed newest first; every other type is listed ascending. Bit
             // columns read their choices from zlk_Boolean instead of distinct column values.

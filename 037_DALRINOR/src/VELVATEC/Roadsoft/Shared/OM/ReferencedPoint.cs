@@ -18,6 +18,13 @@ namespace VELVATEC.Roadsoft.Shared.OM
 			Side = side;
 		}
 
+		/// <summary>A point whose segment milepoints are not given (zero), as the modules build it from a stored location.</summary>
+		public ReferencedPoint(int referencedShapeUID, PR pr, SideOfStreetOffset side, string ptID, decimal referenceMiles,
+		                       decimal milepoint, int fwSegID, int originalFWSegID)
+			: this(referencedShapeUID, pr, side, ptID, referenceMiles, milepoint, fwSegID, originalFWSegID, 0m, 0m)
+		{
+		}
+
 		public ReferencedPoint(int referencedShapeUID, PR pr, string ptID, decimal referenceMiles, decimal milepoint, int fwSegID,
 		                       int originalFWSegID, decimal bmp, decimal emp)
 		{

@@ -169,6 +169,15 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         Actions = AssetManagement,
         [Description("Windows")]
         Window = Windows,
+        // The names the point marking module gives its add and map context menus and its two reset items.
+        [Description("Add Feature")]
+        AddMenu = AddFeature,
+        [Description("Map Context")]
+        MapContextMenu = MapContext,
+        [Description("SettingsReset")]
+        ResetModuleDockPanelSettingsMenuItem = SettingsReset,
+        [Description("Reset Module Settings")]
+        ResetModuleSettingsMenuItem = ModuleSettingsReset,
         // The intersection module's management menu; no file shows its value: chosen to be the module management menu.
         [Description("Module : Management")]
         ModuleSpecific = ADD_MODULE_MANAGEMENT_MENU,
