@@ -201,14 +201,14 @@ namespace VELVATEC.Roadsoft.Sign
 			foreach (DALRINOR.Entity.Storage.CustomColumn newColumn in e.NewColumns)
 			{
 				RoadsoftDBSetFilterLegendLabelExtensions.EntityMirrorFilterField newFilterField =
-					CustomFieldUtils.ParseFilterField(newColumn, e.CustomFieldHelper.CustomFieldsDBSet, _IsSupport);
+					CustomFieldUtils.ParseFilterField(newColumn, (DALRINOR.Entity.Storage.CustomFieldsDBSet)e.CustomFieldHelper.CustomFieldsDBSet, _IsSupport);
 				newFilterFields.Add(newFilterField);
 
 				// String fields get a filter field but no legend field, so the legend and filter
 				// lists can differ in length.
 				if (newColumn.CustomType.ImitationType != typeof(string)) // filterfields are created for all types
 				{
-					RSLegendFieldFlatModel legendField2 = CustomFieldUtils.ParseLegendFields(newColumn, e.CustomFieldHelper.CustomFieldsDBSet);
+					RSLegendFieldFlatModel legendField2 = CustomFieldUtils.ParseLegendFields(newColumn, (DALRINOR.Entity.Storage.CustomFieldsDBSet)e.CustomFieldHelper.CustomFieldsDBSet);
 					newLegendFields.Add(legendField2);
 				}
 			}
@@ -226,14 +226,14 @@ namespace VELVATEC.Roadsoft.Sign
 			foreach (DALRINOR.Entity.Storage.CustomColumn removedColumn in e.RemovedColumns)
 			{
 				RoadsoftDBSetFilterLegendLabelExtensions.EntityMirrorFilterField removedFilterField =
-					CustomFieldUtils.ParseFilterField(removedColumn, e.CustomFieldHelper.CustomFieldsDBSet, _IsSupport);
+					CustomFieldUtils.ParseFilterField(removedColumn, (DALRINOR.Entity.Storage.CustomFieldsDBSet)e.CustomFieldHelper.CustomFieldsDBSet, _IsSupport);
 				removedFilterFields.Add(removedFilterField);
 
 				// Mirrors the creation rule above, so string columns have only a filter field to
 				// delete.
 				if (removedColumn.CustomType.ImitationType != typeof(string)) // filterfields are removed for all types
 				{
-					RSLegendFieldFlatModel legendField = CustomFieldUtils.ParseLegendFields(removedColumn, e.CustomFieldHelper.CustomFieldsDBSet);
+					RSLegendFieldFlatModel legendField = CustomFieldUtils.ParseLegendFields(removedColumn, (DALRINOR.Entity.Storage.CustomFieldsDBSet)e.CustomFieldHelper.CustomFieldsDBSet);
 					removedFields.Add(legendField);
 				}
 			}

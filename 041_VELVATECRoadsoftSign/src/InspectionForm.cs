@@ -6,6 +6,7 @@ using System.Windows.Forms;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
+using DALRINOR.Roadsoft.Shared.PCL;
 using VisualHint.SmartPropertyGrid;
 using DALRINOR.SmartPropertyGrid;
 

@@ -11,6 +11,7 @@ using DALRINOR.Common.Extensions;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL;
 using DALRINOR.Common.Utils;
+using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Common.WinForms;
 using DALRINOR.SmartPropertyGrid;
 using DALRINOR.WinForms.Controls;

@@ -17,6 +17,7 @@ using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.GPS;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
+using DALRINOR.Roadsoft.Shared.PCL.Enums;
 using DALRINOR.WinForms.Controls;
 using Microsoft.SqlServer.MessageBox;
 using LorlaRel.RENNORIX;
@@ -564,7 +565,7 @@ FROM dbo.SIGN_Support s LEFT JOIN dbo.ROAD_AliasPR pr ON s.PRNo=pr.PRNo WHERE bG
                 mutcdCode = "Undefined";
 
             newID = 0;
-            using(DbConnection conn = DAL.OMDAL.ConnectionProvider.CreateConnection(true))
+            using(DbConnection conn = Sign.PCL.OM.DAL.OMDAL.ConnectionProvider.CreateConnection(true))
             {
                 conn.Open();
                 using(DbTransaction trans = conn.BeginTransaction())
@@ -840,7 +841,7 @@ FROM dbo.SIGN_Support s LEFT JOIN dbo.ROAD_AliasPR pr ON s.PRNo=pr.PRNo WHERE bG
 
                 bool good = false;
                 //- release and update record/shape - must be in a using block to ensure a proper discard/release of file - !IIS hates locked files!
-                using(DbConnection conn = DAL.OMDAL.ConnectionProvider.CreateConnection(true))
+                using(DbConnection conn = Sign.PCL.OM.DAL.OMDAL.ConnectionProvider.CreateConnection(true))
                 {
                     conn.Open();
                     using(DbTransaction trans = conn.BeginTransaction())
@@ -1076,7 +1077,7 @@ FROM dbo.SIGN_Support s LEFT JOIN dbo.ROAD_AliasPR pr ON s.PRNo=pr.PRNo WHERE bG
             CheckForCustomFieldUpdates();
 
             base.Initialize(viewManager);
-            DAL.OMDAL = new SignSQLServerDataAccessLayer();
+            Sign.PCL.OM.DAL.OMDAL = new SignSQLServerDataAccessLayer();
             base.ReportEngine = new SignReportEngine(_Settings.ReportFormSettings);
             base.ViewManager.AddStartupTask(() => { 
                 InitializationTask(); 

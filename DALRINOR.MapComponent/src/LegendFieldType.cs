@@ -12,6 +12,8 @@ namespace DALRINOR.MapComponent
 		/// <summary>The name the entity-mirroring layers give Normal: the values as the layer's data holds them.</summary>
 		Data = Normal,
 		/// <summary>The name the modules' custom field legends give the query legend (dates, numbers, lookups by a legend query).</summary>
-		Discrete = Query
+		Discrete = Query,
+		/// <summary>The name the Sign module's custom field legends give the same query legend.</summary>
+		Gradient = Query
 	}
 }

@@ -19,6 +19,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         String = gisFieldTypeString,
         Number = gisFieldTypeNumber,
         FTInteger = gisFieldTypeNumber,
-        Date = gisFieldTypeDate
+        Date = gisFieldTypeDate,
+        Int = gisFieldTypeNumber,
+        Float = gisFieldTypeFloat
     }
 }

@@ -29,6 +29,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         ReadOnly = Read,
         [Description("Read/Write access")]
         Full = ReadWrite,
+        Editor = ReadWrite,
         FullAccess = ReadWrite,
         /// <summary>More names the module screens give the levels.</summary>
         NoAccess = None,
