@@ -9,6 +9,8 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
     /// </summary>
     public class SignLibraryItem : INotifyPropertyChanged, IDisposable
     {
+        protected SignLibraryItem() { }
+
         public SignLibraryItem(byte[] image, string mutcdCode, string description, SignType signType, FunctionalClass functionClass,
             BackgroundColor backColor, LegendColor legColor, LegendColor auxColor1, LegendColor auxColor2, bool boldSymbol, SheetShape sheetShape)
         {

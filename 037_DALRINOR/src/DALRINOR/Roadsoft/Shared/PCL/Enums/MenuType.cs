@@ -178,6 +178,15 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         ResetModuleDockPanelSettingsMenuItem = SettingsReset,
         [Description("Reset Module Settings")]
         ResetModuleSettingsMenuItem = ModuleSettingsReset,
+        // The names the Sign module gives its menus: its add tool and the clone of it, as the shared add-feature
+        // builder puts them in the vector and records menus; its validation/rebuild utilities: chosen to be the
+        // support utilities of Help.
+        [Description("Module : Add or Draw Feature")]
+        MainTool = ADD_VECTOR_MENU,
+        [Description("Module : Add Records")]
+        DBAppBar = ADD_RECORDS_MENU,
+        [Description("Help : Support Utilities")]
+        UtilitiesSub = HelpSupportUtils,
         // The intersection module's management menu; no file shows its value: chosen to be the module management menu.
         [Description("Module : Management")]
         ModuleSpecific = ADD_MODULE_MANAGEMENT_MENU,
