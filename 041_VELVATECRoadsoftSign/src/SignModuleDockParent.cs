@@ -821,7 +821,7 @@ namespace VELVATEC.Roadsoft.Sign
 					}
 					GetSelectedPR();
 
-				}, executeIfControlReady: false);
+				});
 			}
 			catch (Exception exc)
 			{

@@ -31,6 +31,7 @@ using VELVATEC.Roadsoft.Shared.OM;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
 using VELVATEC.Roadsoft.Sign.Properties;
 using VELVATEC.Tatuk;
+using View = VELVATEC.Roadsoft.Core.View;
 
 namespace VELVATEC.Roadsoft.Sign
 {
@@ -771,7 +772,7 @@ FROM dbo.SIGN_Support s LEFT JOIN dbo.ROAD_AliasPR pr ON s.PRNo=pr.PRNo WHERE bG
                             {
                                 //- re-select data in layer - ensures that related abilities function correctly
                                 BuiltinMapLayer layer = null;
-                                using(new HushHelper(MapLayer.UpdateHushSync))
+                                using(new HushHelper(VELVATEC.Tatuk.MapLayer.UpdateHushSync))
                                 {
                                     if(!ViewManager.CurrentView.IsLayerLoaded(RoadsoftLayerType.Sign))
                                     {

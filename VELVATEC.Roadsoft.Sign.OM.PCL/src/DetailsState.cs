@@ -15,7 +15,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
     {
         private static IEnumerable<PropertyInfo> Values(Type type) =>
             type.GetProperties(BindingFlags.Public | BindingFlags.Instance)
-                .Where(p => p.CanRead && p.CanWrite && p.GetIndexParameters().Length == 0
+                .Where(p => p.CanRead && p.GetSetMethod() != null && p.GetIndexParameters().Length == 0
                     && p.Name != "CustomFields" && p.Name != "Signs");
 
         /// <summary>Each non-null column of the row goes to the writable value of the same name.</summary>

@@ -59,6 +59,45 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         public bool BoldSymbol { get; set; }
         public SheetShape SheetShape { get; set; }
 
+        private SignLibraryItem _Stored;
+
+        /// <summary>Whether a new image was given since the edit began.</summary>
+        [Browsable(false)]
+        public bool ImageUpdated { get; set; }
+
+        /// <summary>Keeps the current values, so that ChangesPending can compare with them.</summary>
+        public void BeginEdit()
+        {
+            _Stored = (SignLibraryItem)MemberwiseClone();
+            ImageUpdated = false;
+        }
+
+        /// <summary>Whether the entry changed since BeginEdit.</summary>
+        public bool ChangesPending()
+        {
+            return ImageUpdated || (_Stored != null && DetailsState.Differs(this, _Stored));
+        }
+
+        /// <summary>Saves the entry with its image.</summary>
+        public void EndEdit()
+        {
+            DAL.OMDAL.SignLibraryItem.Save(this, Image);
+            _Stored = null;
+            ImageUpdated = false;
+        }
+
+        /// <summary>The number of inventory signs that use the code mutcd.</summary>
+        public static int CountOfSignsUsingCode(string mutcd)
+        {
+            return DAL.OMDAL.SignLibraryItem.CountOfSignsUsingCode(mutcd);
+        }
+
+        /// <summary>Removes the code mutcd from the library.</summary>
+        public static void DeleteMUTCD(string mutcd)
+        {
+            DAL.OMDAL.SignLibraryItem.Delete(mutcd);
+        }
+
         /// <summary>Whether the library already holds the code mutcd.</summary>
         public static bool MutcdExists(string mutcd)
         {

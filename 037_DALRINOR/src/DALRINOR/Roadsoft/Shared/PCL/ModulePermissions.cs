@@ -31,6 +31,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         Full = ReadWrite,
         Editor = ReadWrite,
         FullAccess = ReadWrite,
+        Modify = ReadWrite,
         /// <summary>More names the module screens give the levels.</summary>
         NoAccess = None,
         ModuleRead = Read,
