@@ -13,6 +13,7 @@ using System;
 using System.Data;
 using System.Data.SqlClient;
 using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 
 
 

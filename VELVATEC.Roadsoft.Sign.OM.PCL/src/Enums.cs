@@ -35,9 +35,13 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         TYPE_99 = 99,
     }
 
-    /// <summary>Level at which sign defaults are kept (global, by sign type, by MUTCD code); no caller in the tree names a level.</summary>
+    /// <summary>Level at which sign defaults are kept (global, by sign type, by MUTCD code).</summary>
     public enum SignDefaultHierarchy : byte
     {
+        // The levels the default forms keep values at; no file shows their codes: chosen (free) ones.
+        Global = 0,
+        SignType = 1,
+        Code = 2,
     }
 
     /// <summary>Pay code of a sign.</summary>
