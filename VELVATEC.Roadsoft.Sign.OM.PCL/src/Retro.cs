@@ -160,6 +160,28 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
     {
         public RetroMeasurement() { }
 
+        /// <summary>The readings of a sign's retro record (SIGN_GetRetroMeasurement, each column to the value of the same name).</summary>
+        public static List<RetroMeasurement> GetRetroMeasurements(int retroID)
+        {
+            var measurements = new List<RetroMeasurement>();
+            foreach (DataRow row in DAL.OMDAL.RetroMeasurement.GetRetroMeasurement(retroID).Rows)
+            {
+                var measurement = new RetroMeasurement();
+                DetailsState.Fill(measurement, row);
+                measurements.Add(measurement);
+            }
+            return measurements;
+        }
+
+        /// <summary>Starts an edit; the reading is written by EndEdit.</summary>
+        public void BeginEdit() { }
+
+        /// <summary>Saves the reading.</summary>
+        public void EndEdit()
+        {
+            DAL.OMDAL.RetroMeasurement.Save(this);
+        }
+
         public RetroMeasurement(int id, int retroID, DateTime date, short backgroundReading, short legendReading,
             short aux1Reading, short aux2Reading, BackgroundColor backgroundColor, LegendColor legendColor,
             LegendColor auxColor1, LegendColor auxColor2, string instrument, bool isFailed, string memo)
@@ -200,6 +222,15 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
     public class RetroVisual
     {
         public RetroVisual() { }
+
+        /// <summary>Starts an edit; the assessment is written by EndEdit.</summary>
+        public void BeginEdit() { }
+
+        /// <summary>Saves the assessment.</summary>
+        public void EndEdit()
+        {
+            DAL.OMDAL.RetroVisual.Save(this);
+        }
 
         public RetroVisual(int id, int retroID, RetroVisualProcedureType procedureType, DateTime date, RetroCondition condition,
             string inspectors, bool sixtyYearsPlus, string vehicle, bool headlightsChecked, string memo)
