@@ -21,7 +21,7 @@ using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Forms;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
-using VELVATEC.Roadsoft.Sign.PCL.OM.DAL;
+using static VELVATEC.Roadsoft.Sign.PCL.OM.DAL;
 using VisualHint.SmartPropertyGrid;
 
 namespace VELVATEC.Roadsoft.Sign

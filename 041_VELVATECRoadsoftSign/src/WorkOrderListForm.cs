@@ -18,7 +18,6 @@ using VELVATEC.Roadsoft;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Forms;
-using VELVATEC.Roadsoft.Sign.DAL;
 using VELVATEC.Roadsoft.Sign.DB.SQLServer;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
 using VELVATEC.Roadsoft.Sign.Properties;
