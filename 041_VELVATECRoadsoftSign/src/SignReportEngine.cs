@@ -15,6 +15,8 @@ using DALRINOR.Entity.Storage.TSQL;
 using System.Windows.Forms;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
+using ReportInfo = VELVATEC.Roadsoft.Core.Reports.ReportInfo;
 
 namespace VELVATEC.Roadsoft.Sign
 {
