@@ -11,7 +11,7 @@ namespace VELVATEC.Roadsoft.Core
     /// </summary>
     public class LayerDataUpdatedEventArgs : EventArgs
     {
-        public enum UpdateType { SingleShape, PR, EntireSelection, /* one record's data saved; value chosen */ DataSet = SingleShape }
+        public enum UpdateType { SingleShape, PR, EntireSelection, /* one record's data saved; value chosen */ DataSet = SingleShape, /* the Sign form's name for one shape's data; value chosen */ Selected = SingleShape }
 
         private int _PRNo;
         private int _ShapeUID;

@@ -30,6 +30,15 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         public bool ArchiveInd { get; set; }
         public DateTime? ArchiveDate { get; set; }
 
+        /// <summary>The place of the sign among the signs of its support.</summary>
+        public int Ordering { get; set; }
+
+        /// <summary>Moves the sign to place ordering among the signs of its support.</summary>
+        public void Reorder(int ordering)
+        {
+            DAL.OMDAL.Sign.Reorder(SupportID, ordering, ID);
+        }
+
         /// <summary>The sign with this ID on this support (SIGN_GetSign), or null when there is none.</summary>
         public static Sign GetSign(int id, int supportID)
         {
@@ -51,7 +60,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// <summary>
         /// A sign from a row: the columns of its library entry under the names the library lists
         /// (Code, Description, SignImage, SignType, FuncCat, the colours, BoldSymbol, SheetShape),
-        /// with ID, ArchiveInd and ArchiveDate; a column the row lacks leaves its default.
+        /// with ID, ArchiveInd, ArchiveDate and Ordering; a column the row lacks leaves its default.
         /// </summary>
         private static Sign FromRow(DataRow row, int supportID)
         {
@@ -68,11 +77,13 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
             }
 
             byte[] image = Get<byte[]>("SignImage", null);
-            return new Sign(Get("SupportID", supportID), Get("ID", 0), Get("Code", ""), Get("Description", ""),
+            var sign = new Sign(Get("SupportID", supportID), Get("ID", 0), Get("Code", ""), Get("Description", ""),
                 image != null && image.Length == 0 ? null : image, Get("SignType", SignType.Undefined),
                 Get("FuncCat", FunctionalClass.Unknown), Get("BackgroundColor", BackgroundColor.Undefined),
                 Get("LegendColor", LegendColor.Undefined), Get("AuxColor1", LegendColor.Undefined), Get("AuxColor2", LegendColor.Undefined),
                 Get("BoldSymbol", false), Get("SheetShape", SheetShape.Undefined), Get("ArchiveInd", false), Get<DateTime?>("ArchiveDate", null));
+            sign.Ordering = Get("Ordering", 0);
+            return sign;
         }
     }
 }

@@ -13,7 +13,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
     /// the map feature) and its signs. It keeps a copy of its values as last read or saved:
     /// DataChanged compares with it and Undo goes back to it.
     /// </summary>
-    public class SupportDetails
+    public class SupportDetails : Support
     {
         private const string SELECT_LOCATION =
             "SELECT fea.UID, s.PRNo, s.PtID, s.FWSegID, s.MP, s.RefMiles, s.RSside, s.user_X, s.user_Y, s.bGPS, s.ArchiveInd " +
@@ -103,6 +103,12 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                 DetailsState.Copy(_Stored, this);
         }
 
+        /// <summary>Deletes the support.</summary>
+        public void Delete()
+        {
+            DAL.OMDAL.Support.Delete(ID);
+        }
+
         public void Archive()
         {
             DAL.OMDAL.Support.Archive(ID);
@@ -117,12 +123,6 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
             Keep();
         }
 
-        public int ID { get; set; }
-        /// <summary>The map feature of the support.</summary>
-        public int UID { get; set; } = -1;
-        public int PRNo { get; set; } = PR.NULL_PRNo;
-        /// <summary>The PR the support stands on.</summary>
-        public PR PR => new PR(PRNo);
         public string PtID { get; set; }
         public int FrameworkSegmentID { get; set; }
         public decimal Milepoint { get; set; }

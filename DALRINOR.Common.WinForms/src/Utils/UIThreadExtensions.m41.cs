@@ -15,3 +15,25 @@ namespace DALRINOR.Common.WinForms
         }
     }
 }
+
+namespace DALRINOR.Common.Extensions
+{
+    /// <summary>
+    /// Holds back a control's redrawing while many of its children change.
+    /// </summary>
+    public static class DrawingSuspensionExtensions
+    {
+        /// <summary>Stops laying out the control until ResumeDrawing.</summary>
+        public static void SuspendDrawing(this Control control)
+        {
+            control.SuspendLayout();
+        }
+
+        /// <summary>Lays out and redraws the control again.</summary>
+        public static void ResumeDrawing(this Control control)
+        {
+            control.ResumeLayout(true);
+            control.Refresh();
+        }
+    }
+}
