@@ -10,6 +10,7 @@ using DALRINOR.Entity.Storage;
 using VELVATEC.Roadsoft.Core.Layer;
 using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Roadsoft.Core.Filter;
+using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core.Linking;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
@@ -539,7 +540,7 @@ RIGHT OUTER JOIN SIGN_Support sup ON sup.ID=g.SupportID";
 					}
 
 					var supportCustomFieldsDBContext = VELVATEC.Roadsoft.Sign.PCL.OM.SupportCustomFieldsApp.DBContext;
-					CustomFieldsDBSet fedCF = ((DBSetInternal<SupportCustomFieldsAddOn>)supportCustomFieldsDBContext.SupportCustomFields).CustomFieldHelper.CustomFieldsDBSet;
+					CustomFieldsDBSet fedCF = (CustomFieldsDBSet)((DBSetInternal<SupportCustomFieldsAddOn>)supportCustomFieldsDBContext.SupportCustomFields).CustomFieldHelper.CustomFieldsDBSet;
 
 					// First throws InvalidOperationException if no lookup column name is contained
 					// in the table name. Matching uses substring containment, so the first key
@@ -569,7 +570,7 @@ RIGHT OUTER JOIN SIGN_Support sup ON sup.ID=g.SupportID";
 					}
 
 					var signCustomFieldsDBContext = VELVATEC.Roadsoft.Sign.PCL.OM.SignCustomFieldsApp.DBContext;
-					CustomFieldsDBSet sigCF = ((DBSetInternal<SignCustomFieldsAddOn>)signCustomFieldsDBContext.SignCustomFields).CustomFieldHelper.CustomFieldsDBSet;
+					CustomFieldsDBSet sigCF = (CustomFieldsDBSet)((DBSetInternal<SignCustomFieldsAddOn>)signCustomFieldsDBContext.SignCustomFields).CustomFieldHelper.CustomFieldsDBSet;
 
 					var sigCCFound = sigCF.CustomLookupFields.Keys.First(
 						delegate(ICustomColumn cc)

@@ -71,6 +71,12 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                 DetailsState.Copy(_Stored, this);
         }
 
+        /// <summary>Deletes the sign.</summary>
+        public void Delete()
+        {
+            DAL.OMDAL.Sign.Delete(ID, SupportID);
+        }
+
         public void Archive()
         {
             DAL.OMDAL.Sign.Archive(ID, SupportID);
