@@ -19,7 +19,9 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Common.DB;
-using PR = VELVATEC.Roadsoft.Shared.OM.PR;
+using PR = DALRINOR.Roadsoft.Shared.PCL.PR;
+using PRDetails = VELVATEC.Roadsoft.Shared.OM.PRDetails;
+using View = VELVATEC.Roadsoft.Core.View;
 using MapLayer = VELVATEC.Tatuk.MapLayer;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
 using WeifenLuo.WinFormsUI.Docking;
@@ -821,7 +823,7 @@ namespace VELVATEC.Roadsoft.Sign
 					}
 					GetSelectedPR();
 
-				}, executeIfControlReady: false);
+				});
 			}
 			catch (Exception exc)
 			{

@@ -19,6 +19,9 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         String = gisFieldTypeString,
         ftDate = gisFieldTypeDate, ftNumber = gisFieldTypeNumber, // the names 015's custom fields give them
         Number = gisFieldTypeNumber,
-        FTInteger = gisFieldTypeNumber
+        FTInteger = gisFieldTypeNumber,
+        Date = gisFieldTypeDate,
+        Int = gisFieldTypeNumber,
+        Float = gisFieldTypeFloat
     }
 }
