@@ -14,18 +14,20 @@ namespace Tests.ModulesTwo
 	{
 		// The Map's plug-in loader makes each module manager with its parameterless constructor, files it under the
 		// module it implements, hands it the view manager and asks it for its menus. No server runs here: the database
-		// answers the framework row of the county (jurisdiction type 4) whose crash import the RalvoTix plug-in offers
-		// (state 18, jurisdiction 39) and an empty module list; the user is a power user
-		// with write rights in every module. (The view manager itself needs the map window, so only its framework
-		// information is set.)
+		// answers the framework row of a county (jurisdiction type 4, code 39) of the state the module serves (26; the
+		// importers of another record system: 18, whose county 39's crash import the RalvoTix plug-in offers) and an
+		// empty module list; the user is a power user with write rights in the module. (The view manager itself needs
+		// the map window, so only its framework information is set, where its constructor puts it.)
 		[Theory]
-		[InlineData(typeof(VELVATEC.Roadsoft.TrafficCount.TrafficCountModuleManager))]
-		[InlineData(typeof(VELVATEC.Roadsoft.Driveway.DrivewayModuleManager))]
-		[InlineData(typeof(VELVATEC.Roadsoft.Bridge.BridgeModuleManager))]
-		[InlineData(typeof(VELVATEC.Roadsoft.Interchange.InterchangeModuleManager))]
-		[InlineData(typeof(VELVATEC.Roadsoft.Crash.RalvoTix.RalvoTixPlugin))]
-		[InlineData(typeof(DALRINOR.Roadsoft.Bridge.Brirotra.BrirotraBridgePlugin))]
-		public void ModuleManagerLoadsAndOffersMenus(Type type)
+		[InlineData(typeof(VELVATEC.Roadsoft.TrafficCount.TrafficCountModuleManager), 26)]
+		[InlineData(typeof(VELVATEC.Roadsoft.PointPMark.PointPavementMarkingModuleManager), 26)]
+		[InlineData(typeof(VELVATEC.Roadsoft.Driveway.DrivewayModuleManager), 26)]
+		[InlineData(typeof(VELVATEC.Roadsoft.Bridge.BridgeModuleManager), 26)]
+		[InlineData(typeof(VELVATEC.Roadsoft.Interchange.InterchangeModuleManager), 26)]
+		[InlineData(typeof(VELVATEC.Roadsoft.Crash.RalvoTix.RalvoTixPlugin), 18)]
+		[InlineData(typeof(DALRINOR.Roadsoft.Bridge.Brirotra.BrirotraBridgePlugin), 18)]
+		[InlineData(typeof(VELVATEC.Roadsoft.TalvaDor.TalvaDorModuleManager), 26)]
+		public void ModuleManagerLoadsAndOffersMenus(Type type, int state)
 		{
 			CoreProvisions.VELVATECRoadsoftMapAssembly = typeof(VELVATEC.Roadsoft.Map.PluginManager).Assembly;
 			var db = new ScriptedProvider();
@@ -34,22 +36,21 @@ namespace Tests.ModulesTwo
 			db.Answer.Columns.Add("JurisdictionCode");
 			db.Answer.Columns.Add("JurisdictionName");
 			db.Answer.Columns.Add("JurisdictionType");
-			db.Answer.Rows.Add("18", "39", "Test County", "4");
+			db.Answer.Rows.Add(state.ToString(), "39", "Test County", "4");
 			var framework = new FWVersionInfo(db);
 			db.Answer = new DataTable();
 
-			var user = new RSUserInfo(1, "tester", "", true, "", "", null);
-			foreach (RoadsoftModuleType module in RoadsoftModuleType.Modules.Concat(new[] { RoadsoftModuleType.TrafficCount, RoadsoftModuleType.Bridge, RoadsoftModuleType.Driveway, RoadsoftModuleType.Interchange }))
-				user[module] = ModulePermissions.ReadWrite;
-			CoreUtils.GlobalUserInfo = user;
+			CoreUtils.GlobalUserInfo = new RSUserInfo(1, "tester", "", true, "", "", null);
 			var distribution = (DistributionInfo)FormatterServices.GetUninitializedObject(typeof(DistributionInfo));
 			SetField(distribution, "_FrameworkVersionInfo", framework);
 			SetField(distribution, "_IsValid", true);
 			var view = (ViewManager)FormatterServices.GetUninitializedObject(typeof(ViewManager));
 			SetField(view, "_CurrentDistributionInfo", distribution);
+			CoreDBUtils.CurrentFWVersionInfo = framework;
 
 			var manager = (IModuleManager)Activator.CreateInstance(type);
 			Assert.NotNull(manager.ImplementsModule());
+			CoreUtils.GlobalUserInfo[manager.ImplementsModule()] = ModulePermissions.ReadWrite;
 			SetField(manager, "_ViewManager", view);
 			var menus = ((ModuleManagerBase)manager).GetMenus();
 			Assert.NotEmpty(menus.Values.SelectMany(items => items));
