@@ -11,7 +11,8 @@ namespace VELVATEC.Roadsoft.Core
     /// </summary>
     public class LayerDataUpdatedEventArgs : EventArgs
     {
-        public enum UpdateType { SingleShape, PR, EntireSelection, /* one record's data saved (DataSet, Edit); value chosen */ DataSet = SingleShape, Edit = SingleShape }
+        public enum UpdateType { SingleShape, PR, EntireSelection, /* one record's data saved (DataSet, Edit); value chosen */ DataSet = SingleShape, Edit = SingleShape,
+            /* names the modules use (chosen: one shape by its UID; UIDList a PR with its UIDs) */ ObjectUpdated = SingleShape, Geometry = SingleShape, Any = SingleShape, Edited = SingleShape, ByRSID = SingleShape, UIDList = PR }
 
         private int _PRNo;
         private int _ShapeUID;

@@ -6,7 +6,7 @@ using DALRINOR.Common.Extensions.PCL;
 namespace VELVATEC.Roadsoft.Core
 {
     [TypeConverter(typeof(SimpleAuditDataConverter))]
-    public class SimpleAuditData
+    public partial class SimpleAuditData
     : INotifyPropertyChanged
     {
         private DateTime _Date;

@@ -8,6 +8,7 @@ using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Culvert.OM.PCL;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.FileStore;
+using VELVATEC.Roadsoft.Core;
 using System.Collections.Generic;
 using System.Data;
 using System.IO;

@@ -8,7 +8,7 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
     /// Shared culvert lookups, each read on first access and reused; RefreshLookups drops them
     /// so the next access reads them again.
     /// </summary>
-    public class Lookups : ILookupManager
+    public partial class Lookups : ILookupManager
     {
         private static ILookupManager _Instance;
 

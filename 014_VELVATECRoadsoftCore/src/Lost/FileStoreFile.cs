@@ -28,14 +28,8 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
                 throw new ArgumentNullException("manager");
             _Manager = manager;
             ConnectionProvider = connectionProvider;
-            FSID = Convert.ToInt32(row["FSID"]);
-            Module = (RoadsoftModuleType)Convert.ToInt32(row["ModuleID"]);
-            FeatureID = Convert.ToInt32(row["FeatureID"]);
-            OriginalFilename = row["OriginalFilename"] as string;
-            Hash = row["Hash"] as string;
-            Comment = row["Comment"] as string;
-            if (!delayLoadFile)
-                _File = manager.LoadFile(this);
+            if (row != null)
+                Load(row, delayLoadFile);
         }
 
         public IDBConnectionProvider ConnectionProvider { get; private set; }
@@ -45,15 +39,14 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
             get { return _Manager; }
         }
 
-        public int FSID { get; private set; }
+        public int FSID { get; protected set; }
 
-        public RoadsoftModuleType Module { get; private set; }
+        public RoadsoftModuleType Module { get; protected set; }
 
-        public int FeatureID { get; private set; }
 
         public string OriginalFilename { get; set; }
 
-        public string Hash { get; private set; }
+        public string Hash { get; protected set; }
 
         public string Comment { get; set; }
 

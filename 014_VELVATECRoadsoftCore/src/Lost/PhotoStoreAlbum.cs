@@ -7,7 +7,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
     /// <summary>
     /// The albums of the photo store (rows of PS_PhotoStoreAlbums).
     /// </summary>
-    public class PhotoStoreAlbum
+    public partial class PhotoStoreAlbum
     {
         /// <summary>
         /// The albums of the photo store. Lost: which column of PS_PhotoStoreAlbums holds an album's name no file tells.

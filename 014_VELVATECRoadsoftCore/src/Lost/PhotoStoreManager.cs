@@ -33,7 +33,8 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
         FileStore,
         PhotoStore,
         /// <summary>The file store ID, the module ID and the feature ID.</summary>
-        ModuleFeature
+        ModuleFeature,
+        /* names other callers use (chosen: the same keys) */ FSID = FileStore, GUID = ModuleFeature
     }
 
     /// <summary>
@@ -44,7 +45,8 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
         Success,
         Fail,
         Error,
-        FileNotFound
+        FileNotFound,
+        /* names other callers use; CANCEL chosen */ SUCCESS = Success, FAILURE = Fail, CANCEL = 4
     }
 
     public class FileStoreEventArgs : EventArgs
@@ -196,6 +198,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
 
         protected void OnFileOperations(FileStoreActionType action, IFileStoreFile file)
         {
+            if (DALRINOR.Common.PCL.HushHelper.IsKeyHushed(FileOpEventHushSync)) return;
             FileStoreEventHandler handler;
             switch (action)
             {

@@ -10,7 +10,7 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
 	{
 		int FSID { get; }
 		RoadsoftModuleType Module { get; }
-		int FeatureID { get; }
+		int FeatureID { get; set; }
 		string OriginalFilename { get; }
 		string Hash { get; }
 		byte[] File { get; }
