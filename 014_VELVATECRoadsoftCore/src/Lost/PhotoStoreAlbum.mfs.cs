@@ -3,7 +3,10 @@ using DALRINOR.Common.DB.PCL;
 
 namespace VELVATEC.Roadsoft.Shared.FileStore
 {
-    public partial class PhotoStoreAlbum
+    /// <summary>
+    /// An album of the photo store and its photos (enumerating the album enumerates Photos).
+    /// </summary>
+    public partial class PhotoStoreAlbum : IEnumerable<IPhotoStoreFile>
     {
         private readonly List<IPhotoStoreFile> _Photos = new List<IPhotoStoreFile>();
 
@@ -24,6 +27,16 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
             get { return _Photos; }
         }
 
+        public IEnumerator<IPhotoStoreFile> GetEnumerator()
+        {
+            return _Photos.GetEnumerator();
+        }
+
+        System.Collections.IEnumerator System.Collections.IEnumerable.GetEnumerator()
+        {
+            return GetEnumerator();
+        }
+
         /// <summary>
         /// The album <paramref name="albumID"/> with its photos, as <paramref name="manager"/> reads them.
         /// </summary>
@@ -32,6 +45,16 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
             PhotoStoreAlbum album = new PhotoStoreAlbum(connectionProvider, albumID);
             manager.PopulateAlbum(album);
             return album;
+        }
+
+        /// <summary>
+        /// The album that <paramref name="albumInfo"/> names, with its photos, as <paramref name="manager"/> reads them.
+        /// </summary>
+        public static PhotoStoreAlbum GetAlbum(IDBConnectionProvider connectionProvider, PhotoStoreManager manager, PhotoStoreAlbumInfo albumInfo)
+        {
+            if (albumInfo == null)
+                throw new System.ArgumentNullException("albumInfo");
+            return GetAlbum(connectionProvider, manager, albumInfo.ID);
         }
     }
 }

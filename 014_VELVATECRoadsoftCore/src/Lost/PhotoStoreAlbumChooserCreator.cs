@@ -9,7 +9,7 @@ namespace VELVATEC.Roadsoft.Shared
     /// Chooses an album of the photo store, or (with CreateNewInfo chosen) names a new album that
     /// CreateAlbum creates. The albums are listed when the control is first shown.
     /// </summary>
-    public class PhotoStoreAlbumChooserCreator : UserControl
+    public partial class PhotoStoreAlbumChooserCreator : UserControl
     {
         private readonly ComboBox _AlbumComboBox;
         private readonly TextBox _NewAlbumTextBox;
@@ -21,7 +21,7 @@ namespace VELVATEC.Roadsoft.Shared
             layout.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 50));
             _AlbumComboBox = new ComboBox { Dock = DockStyle.Fill, DropDownStyle = ComboBoxStyle.DropDownList };
             _NewAlbumTextBox = new TextBox { Dock = DockStyle.Fill, Visible = false };
-            _AlbumComboBox.SelectedIndexChanged += (s, e) => _NewAlbumTextBox.Visible = SelectedAlbumInfo == PhotoStoreAlbumInfo.CreateNewInfo;
+            _AlbumComboBox.SelectedIndexChanged += (s, e) => { _NewAlbumTextBox.Visible = SelectedAlbumInfo == PhotoStoreAlbumInfo.CreateNewInfo; OnSelectedAlbumInfoChanged(); };
             layout.Controls.Add(_AlbumComboBox, 0, 0);
             layout.Controls.Add(_NewAlbumTextBox, 1, 0);
             Controls.Add(layout);
@@ -56,8 +56,11 @@ namespace VELVATEC.Roadsoft.Shared
             base.OnLoad(e);
             if (DesignMode)
                 return;
-            _AlbumComboBox.Items.Add(PhotoStoreAlbumInfo.CreateNewInfo);
-            _AlbumComboBox.SelectedIndex = 0;
+            if (IncludeCreateNew)
+            {
+                _AlbumComboBox.Items.Add(PhotoStoreAlbumInfo.CreateNewInfo);
+                _AlbumComboBox.SelectedIndex = 0;
+            }
             try
             {
                 LoadAlbums();

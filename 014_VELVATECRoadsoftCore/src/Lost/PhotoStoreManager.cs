@@ -231,9 +231,13 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
             get { return _ImageExtensions; }
         }
 
+        /// <summary>
+        /// Stores the photo in no album (album 0, as the culvert photo store's test form adds photos) and
+        /// refers the feature to it.
+        /// </summary>
         public IFileStoreFile AddPhoto(RoadsoftModuleType module, int featureID, string fileName)
         {
-            throw new NotSupportedException("PhotoStoreManager.AddPhoto is lost: the photo store's procedures are not known.");
+            return AddPhoto(module, featureID, 0, fileName, string.Empty);
         }
 
         /// <summary>
@@ -241,7 +245,34 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
         /// </summary>
         public IFileStoreFile AddPhoto(RoadsoftModuleType module, int featureID, int albumID, string fileName, string comment)
         {
-            throw new NotSupportedException("PhotoStoreManager.AddPhoto is lost: the photo store's procedures are not known.");
+            if (string.IsNullOrEmpty(fileName))
+                throw new ArgumentNullException("fileName");
+            if (!File.Exists(fileName))
+                throw new FileNotFoundException(null, fileName);
+
+            DataRow row;
+            using (DataTable tbl = FileStoreDAL.AddFile(module, featureID, fileName, comment, UserInfo.UserName))
+            {
+                row = tbl.Rows[0];
+            }
+            DateTime dateTaken = GetImageDate(fileName);
+            VELVATEC.Tatuk.Coordinate2D location = GetImageLocation(fileName);
+            bool located = !double.IsNaN(location.X) && !double.IsNaN(location.Y);
+            // The photo row of PS_PhotoStore (its columns as the data import writes them); a file the
+            // store already held (the same hash) keeps its photo row. QueryDateTaken: the day taken (chosen).
+            Inline.ExecuteNonQuery(ConnectionProvider, @"
+                IF NOT EXISTS (SELECT FSID FROM [dbo].[PS_PhotoStore] WHERE FSID = @FSID)
+                   INSERT INTO [dbo].[PS_PhotoStore] ([FSID], [AlbumID], [DateTaken], [QueryDateTaken], [Latitude], [Longitude], [Thumbnail])
+                   VALUES (@FSID, @AlbumID, @DateTaken, @QueryDateTaken, @Latitude, @Longitude, @Thumbnail)",
+                "@FSID", Convert.ToInt32(row["FSID"]), "@AlbumID", albumID, "@DateTaken", dateTaken, "@QueryDateTaken", dateTaken.Date,
+                "@Latitude", located ? (object)location.Y : DBNull.Value, "@Longitude", located ? (object)location.X : DBNull.Value,
+                "@Thumbnail", GetThumbnail(fileName));
+
+            PhotoStoreFile file = new PhotoStoreFile(ConnectionProvider, this, row);
+            file.DateTaken = dateTaken;
+            file.AlbumID = albumID;
+            OnFileOperations(PhotoStoreActionType.Add, file);
+            return file;
         }
 
         /// <summary>

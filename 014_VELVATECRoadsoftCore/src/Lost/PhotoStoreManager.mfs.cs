@@ -201,22 +201,33 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
         }
 
         /// <summary>
-        /// Puts the photos of the album (PS_PhotoStore rows with its AlbumID) into album.Photos.
+        /// Puts the photos of the album into album.Photos: all of them here; a module's manager puts its own.
         /// </summary>
         protected internal virtual void PopulateAlbum(PhotoStoreAlbum album)
         {
+            foreach (IPhotoStoreFile photo in GetPhotos(album.ID))
+                album.Photos.Add(photo);
+        }
+
+        /// <summary>
+        /// The photos of the album (the PS_PhotoStore rows with its AlbumID).
+        /// </summary>
+        public IEnumerable<IPhotoStoreFile> GetPhotos(int albumID)
+        {
             List<int> ids = new List<int>();
-            using (DataTable tbl = Inline.GetDataTable(ConnectionProvider, "SELECT FSID FROM dbo.PS_PhotoStore WHERE AlbumID=@AlbumID", new object[] { "@AlbumID", album.ID }))
+            using (DataTable tbl = Inline.GetDataTable(ConnectionProvider, "SELECT FSID FROM dbo.PS_PhotoStore WHERE AlbumID=@AlbumID", new object[] { "@AlbumID", albumID }))
             {
                 foreach (DataRow row in tbl.Rows)
                     ids.Add(Convert.ToInt32(row["FSID"]));
             }
+            List<IPhotoStoreFile> photos = new List<IPhotoStoreFile>(ids.Count);
             foreach (int fsid in ids)
             {
                 IPhotoStoreFile photo = GetPhoto(PhotoStoreIDQueryType.FSID, fsid);
                 if (photo != null)
-                    album.Photos.Add(photo);
+                    photos.Add(photo);
             }
+            return photos;
         }
 
         /// <summary>
