@@ -33,11 +33,15 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
         }
 
         /// <summary>
-        /// Writes the content to the file <paramref name="fileName"/> (a full path), replacing it.
+        /// Writes the content to the file <paramref name="fileName"/> (a full path), replacing it; where
+        /// <paramref name="fileName"/> is a folder, to OriginalFilename in it. Returns the file written.
         /// </summary>
-        public void WriteFile(string fileName)
+        public string WriteFile(string fileName)
         {
+            if (System.IO.Directory.Exists(fileName))
+                fileName = System.IO.Path.Combine(fileName, OriginalFilename);
             System.IO.File.WriteAllBytes(fileName, File);
+            return fileName;
         }
 
         /// <summary>
