@@ -2432,7 +2432,7 @@ namespace VELVATEC.Roadsoft.TrafficSignal
 
         internal void ShowLookUp(String tableName)
         {
-            ModulePermissions perm = CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.TrafficSignal];
+            DALRINOR.Roadsoft.Shared.PCL.ModulePermissions perm = CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.TrafficSignal];
             switch (tableName)
             {
                 case "zlkSIGNAL_LightStyle":

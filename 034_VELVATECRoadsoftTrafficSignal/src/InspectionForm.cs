@@ -12,7 +12,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Shared.Forms.Rendering;
+using DALRINOR.SmartPropertyGrid;
 using VELVATEC.Roadsoft.TrafficSignal.OM;
 using VisualHint.SmartPropertyGrid;
 

@@ -510,9 +510,9 @@ namespace VELVATEC.Roadsoft.TrafficSignal
 					// Lens and direction rows take IDs 1, 2, 3 and so on. These stay clear of the
 					// negative PropertyIDs values, so FindProperty on those IDs never hits a list
 					// row.
-					var ent = this._SmartPropertyGrid.AppendManagedProperty(lens, loop, "Lens " + loop.ToString(), typeof(string), RV.ToString(), "Style of lens for the signal.");
-					ent.Property.Feel = this._SmartPropertyGrid.GetRegisteredFeel("button");
-					ent.Property.Tag = "Lens";
+					var entLens = this._SmartPropertyGrid.AppendManagedProperty(lens, loop, "Lens " + loop.ToString(), typeof(string), RV.ToString(), "Style of lens for the signal.");
+					entLens.Property.Feel = this._SmartPropertyGrid.GetRegisteredFeel("button");
+					entLens.Property.Tag = "Lens";
 					loop++;
 				}
 			}
@@ -531,9 +531,9 @@ namespace VELVATEC.Roadsoft.TrafficSignal
 				{
 					object RV = DALUtils.Inline.GetScalar(CoreUtils.GlobalUserInfo.ConnectionInfo, "Select Abbreviation from zlkSIGNAL_DirFaces Where Code = @num", new object[] { "@num", value });
 
-					var ent = this._SmartPropertyGrid.AppendManagedProperty(direcs, loop, "Direction " + loop.ToString(), typeof(string), RV.ToString(), "Direction the signal faces.");
-					ent.Property.Feel = this._SmartPropertyGrid.GetRegisteredFeel("button");
-					ent.Property.Tag = "DirFaces";
+					var entDir = this._SmartPropertyGrid.AppendManagedProperty(direcs, loop, "Direction " + loop.ToString(), typeof(string), RV.ToString(), "Direction the signal faces.");
+					entDir.Property.Feel = this._SmartPropertyGrid.GetRegisteredFeel("button");
+					entDir.Property.Tag = "DirFaces";
 					loop++;
 				}
 			}

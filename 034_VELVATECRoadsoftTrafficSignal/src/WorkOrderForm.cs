@@ -6,6 +6,7 @@ using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.TrafficSignal.OM;
 using VELVATEC.Roadsoft.Shared;
 using VisualHint.SmartPropertyGrid;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 using System.Data.Common;
 
 using DALRINOR.Roadsoft.Shared.PCL;

@@ -1,4 +1,7 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using DALRINOR.Common.Extensions.PCL;
 
 namespace VELVATEC.Roadsoft.TrafficSignal.OM
 {
@@ -8,12 +11,37 @@ namespace VELVATEC.Roadsoft.TrafficSignal.OM
     public class DeviceCategory
     {
         /// <summary>
-        /// The device with the given code, read through zlkSIGNAL_Device_Select. Which columns of that
-        /// procedure's row hold which value no file shows, so the device can't be read here.
+        /// The device with the given code, read through zlkSIGNAL_Device_Select (the columns that
+        /// zlkSIGNAL_Device_Update saves).
         /// </summary>
         public DeviceCategory(Int16 deviceID)
         {
-            throw new NotSupportedException("DeviceCategory(short): the columns of the zlkSIGNAL_Device_Select row are lost.");
+            DeviceID = deviceID;
+            using (DataTable dt = DAL.OMDAL.DeviceCategory.GetDevice(deviceID))
+            {
+                if (dt.Rows.Count > 0)
+                {
+                    DataRow row = dt.Rows[0];
+                    Device = row["Device"].ToValueOrDefault<string>() ?? "";
+                    DevAbbrev = row["DevAbbrev"].ToValueOrDefault<string>() ?? "";
+                    Category = row["Category"].ToValueOrDefault<string>() ?? "";
+                    CatAbbrev = row["CatAbbrev"].ToValueOrDefault<string>() ?? "";
+                    LensApplies = row["Lens"].ToValueOrDefault<bool>();
+                    DirFacesApplies = row["DirFaces"].ToValueOrDefault<bool>();
+                    TimingApplies = row["Timing"].ToValueOrDefault<bool>();
+                }
+            }
+        }
+
+        /// <summary>The device with the given code.</summary>
+        public static DeviceCategory GetDevice(Int16 deviceID)
+        {
+            return new DeviceCategory(deviceID);
+        }
+
+        public void Save()
+        {
+            DAL.OMDAL.DeviceCategory.Save(this);
         }
 
         public DeviceCategory(Int16 deviceID, string device, string category, string devAbbrev, string catAbbrev,

@@ -1,4 +1,5 @@
 using System;
+using System.Data;
 
 namespace VELVATEC.Roadsoft.TrafficSignal.OM
 {
@@ -12,13 +13,70 @@ namespace VELVATEC.Roadsoft.TrafficSignal.OM
         }
 
         /// <summary>
-        /// The signal with the given ID at the given location, read through SIGNAL_GetTrafficSignal.
-        /// Which columns of that procedure's row hold which value no file shows, so the signal can't be
-        /// read here.
+        /// The signal with the given ID at the given location, read through SIGNAL_GetTrafficSignal (the
+        /// columns that SIGNAL_UpdateInv saves).
         /// </summary>
         public Signal(int signalID, int locationID)
         {
-            throw new NotSupportedException("Signal(int, int): the columns of the SIGNAL_GetTrafficSignal row are lost.");
+            Load(signalID);
+            if (LocationID == 0)
+            {
+                LocationID = locationID;
+                DataChanged = false;
+            }
+        }
+
+        /// <summary>Reads the signal with the given ID and its location again from the database.</summary>
+        public void Load(int signalID)
+        {
+            using (DataTable dt = DAL.OMDAL.Signal.GetTrafficSignal(signalID))
+            {
+                if (dt.Rows.Count > 0)
+                {
+                    DataRow row = dt.Rows[0];
+                    ReadLocation(row);
+                    DeviceID = Column<short>(row, "DeviceID");
+                    DeviceDescr = Column<string>(row, "DeviceDescr") ?? "";
+                    CategoryDescr = Column<string>(row, "CategoryDescr") ?? "";
+                    DateIntoOpr = Column<DateTime>(row, "DateIntoOpr");
+                    Manufacturer = Lookups.ManufacturerLookup.GetByID(Column<int>(row, "Manufacturer"));
+                    ModelNo = Column<string>(row, "ModelNo") ?? "";
+                    SideOfStreet = Lookups.DirFacesLookup.GetByID(Column<int>(row, "SideOfStreet"));
+                    Hierarchy = Column<byte>(row, "Hierarchy");
+                    Pole1 = Column<byte>(row, "Pole1");
+                    Pole2 = Column<byte>(row, "Pole2");
+                    SignalMeterNo = Column<string>(row, "SignalMeterNo") ?? "";
+                    TrafCtlOrderNo = Column<string>(row, "TrafCtlOrderNo") ?? "";
+                    SignalMemo = Column<string>(row, "Memo") ?? "";
+                    ArchiveDate = Column<DateTime>(row, "ArchiveDate");
+                    ArchiveInd = Column<bool>(row, "ArchiveInd");
+                }
+            }
+            ID = signalID;
+            DataChanged = false;
+        }
+
+        /// <summary>Writes the signal and its location (SIGNAL_UpdateInv).</summary>
+        public void Save()
+        {
+            DAL.OMDAL.Signal.Save(this);
+            DataChanged = false;
+        }
+
+        /// <summary>Drops the unsaved changes: the signal is read again.</summary>
+        public void Undo()
+        {
+            Load(ID);
+        }
+
+        public int GetSignalCountOnPole(int signalID)
+        {
+            return DAL.OMDAL.Signal.GetSignalCountOnPole(signalID);
+        }
+
+        public int GetSignalCountOnSpan(int signalID)
+        {
+            return DAL.OMDAL.Signal.GetSignalCountOnSpan(signalID);
         }
 
         /// <summary>Deletes the signal (its faces too, and its location once no signal is left there); returns the signals left at the location.</summary>

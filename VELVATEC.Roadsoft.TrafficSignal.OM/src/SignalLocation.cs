@@ -1,6 +1,9 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Data;
+using DALRINOR.Common.Extensions.PCL;
+using DALRINOR.Roadsoft.Shared.PCL;
 
 namespace VELVATEC.Roadsoft.TrafficSignal.OM
 {
@@ -15,12 +18,93 @@ namespace VELVATEC.Roadsoft.TrafficSignal.OM
         }
 
         /// <summary>
-        /// The location with the given ID, read through SIGNAL_GetSignalLocation. Which columns of that
-        /// procedure's row hold which value no file shows, so the location can't be read here.
+        /// The location with the given ID, read through SIGNAL_GetSignalLocation (the columns of the
+        /// location that SIGNAL_UpdateInv saves and the module's SQL reads from SIGNAL_Location).
         /// </summary>
         public SignalLocation(int locationID)
         {
-            throw new NotSupportedException("SignalLocation(int): the columns of the SIGNAL_GetSignalLocation row are lost.");
+            using (DataTable dt = DAL.OMDAL.SignalLocation.GetSignalLocation(locationID))
+            {
+                if (dt.Rows.Count > 0)
+                {
+                    ReadLocation(dt.Rows[0]);
+                }
+            }
+            LocationID = locationID;
+            DataChanged = false;
+        }
+
+        /// <summary>The value of a column of the row, or the type's default when the row lacks the column or holds null.</summary>
+        protected static T Column<T>(DataRow row, string name)
+        {
+            return row.Table.Columns.Contains(name) ? row[name].ToValueOrDefault<T>() : default(T);
+        }
+
+        /// <summary>Reads the location's columns from a row of SIGNAL_GetSignalLocation or SIGNAL_GetTrafficSignal.</summary>
+        protected void ReadLocation(DataRow row)
+        {
+            LocationID = row.Table.Columns.Contains("LocationID") ? Column<int>(row, "LocationID") : Column<int>(row, "ID");
+            PRNo = Column<int>(row, "PRNo");
+            PR = new PR(PRNo);
+            Milepoint = Column<decimal>(row, "MP");
+            // RefMiles: the name the other modules' location rows give the reference miles (chosen).
+            ReferenceMiles = Column<decimal>(row, "RefMiles");
+            FrameworkSegmentID = Column<int>(row, "FWSegID");
+            UID = Column<int>(row, "UID");
+            Latitude = Column<double>(row, "Latitude");
+            Longitude = Column<double>(row, "Longitude");
+            IsGPS = Column<bool>(row, "IsGPS");
+            PtID = Column<string>(row, "PtID") ?? "";
+            AgencyID = Column<int>(row, "AgencyID");
+            LocationInfo = Column<string>(row, "LocationInfo") ?? "";
+            IntMeterNo = Column<string>(row, "IntMtrNo") ?? "";
+            BillableKWH = Column<decimal>(row, "KWH");
+            BillableRate = Column<decimal>(row, "Rate");
+            UtilCo = Lookups.UtilityCoLookup.GetByID(Column<int>(row, "Utility"));
+            BatteryBackup = Column<bool>(row, "BatteryBackup");
+            OffPeakMode = (OffPeakModes)Column<int>(row, "OffPeakMode");
+            OffPeakStart = Column<DateTime>(row, "OffPeakStart");
+            OffPeakStop = Column<DateTime>(row, "OffPeakStop");
+            IntMemo = Column<string>(row, "IntMemo") ?? "";
+            MaintainedBy = Column<string>(row, "MaintainedBy") ?? "";
+            CommCabPRNo = Column<int>(row, "CommCabPRNo");
+            CommCabMP = Column<decimal>(row, "CommCabMP");
+            // CommCabDir: the cabinet's direction, named after CommCabPRNo/CommCabMP (chosen).
+            CommCabDir = Lookups.DirFacesLookup.GetByID(Column<int>(row, "CommCabDir"));
+        }
+
+        /// <summary>Reads the location's link to its communication cabinet (SIGNAL_NetworkGetByLoc: the PRNo, MP and Dir that SIGNAL_NetworkUpdate stores).</summary>
+        public void GetNetwork(int locationID)
+        {
+            bool changed = DataChanged;
+            int prno = 0;
+            decimal mp = 0;
+            int dir = 0;
+            using (DataTable dt = DAL.OMDAL.SignalLocation.GetNetwork(locationID))
+            {
+                if (dt.Rows.Count > 0)
+                {
+                    prno = Column<int>(dt.Rows[0], "PRNo");
+                    mp = Column<decimal>(dt.Rows[0], "MP");
+                    dir = Column<int>(dt.Rows[0], "Dir");
+                }
+            }
+            CommCabPRNo = prno;
+            CommCabMP = mp;
+            CommCabDir = Lookups.DirFacesLookup.GetByID(dir);
+            DataChanged = changed;
+        }
+
+        /// <summary>Removes every location's link to the cabinet at this PR and milepoint.</summary>
+        public void DeleteNetwork(int commCabPRNo, decimal commCabMP)
+        {
+            DAL.OMDAL.SignalLocation.DeleteNetwork(commCabPRNo, commCabMP);
+        }
+
+        /// <summary>Links the location to the cabinet at this PR, milepoint and direction (zeros remove the link).</summary>
+        public void UpdateNetwork(int locationID, int prno, decimal mp, byte dir)
+        {
+            DAL.OMDAL.SignalLocation.UpdateNetwork(locationID, prno, mp, dir);
         }
 
         /// <summary>The location of a map feature (the feature's ID is the location's ID).</summary>
@@ -76,8 +160,8 @@ namespace VELVATEC.Roadsoft.TrafficSignal.OM
         public UtilityCoLookupValue UtilCo { get { return _UtilCo; } set { Set(ref _UtilCo, value, nameof(UtilCo)); } }
         private bool _BatteryBackup;
         public bool BatteryBackup { get { return _BatteryBackup; } set { Set(ref _BatteryBackup, value, nameof(BatteryBackup)); } }
-        private bool _OffPeakMode;
-        public bool OffPeakMode { get { return _OffPeakMode; } set { Set(ref _OffPeakMode, value, nameof(OffPeakMode)); } }
+        private OffPeakModes _OffPeakMode;
+        public OffPeakModes OffPeakMode { get { return _OffPeakMode; } set { Set(ref _OffPeakMode, value, nameof(OffPeakMode)); } }
         private DateTime _OffPeakStart;
         public DateTime OffPeakStart { get { return _OffPeakStart; } set { Set(ref _OffPeakStart, value, nameof(OffPeakStart)); } }
         private DateTime _OffPeakStop;
@@ -86,6 +170,21 @@ namespace VELVATEC.Roadsoft.TrafficSignal.OM
         public string IntMemo { get { return _IntMemo; } set { Set(ref _IntMemo, value, nameof(IntMemo)); } }
         private string _MaintainedBy = "";
         public string MaintainedBy { get { return _MaintainedBy; } set { Set(ref _MaintainedBy, value, nameof(MaintainedBy)); } }
+
+        private PR _PR;
+        public PR PR { get { return _PR ?? (_PR = new PR(_PRNo)); } set { Set(ref _PR, value, nameof(PR)); } }
+        private decimal _ReferenceMiles;
+        public decimal ReferenceMiles { get { return _ReferenceMiles; } set { Set(ref _ReferenceMiles, value, nameof(ReferenceMiles)); } }
+        /// <summary>The reference miles in feet.</summary>
+        public decimal ReferenceFeet { get { return Math.Round(_ReferenceMiles * 5280m); } }
+        private int _FrameworkSegmentID;
+        public int FrameworkSegmentID { get { return _FrameworkSegmentID; } set { Set(ref _FrameworkSegmentID, value, nameof(FrameworkSegmentID)); } }
+        private int _CommCabPRNo;
+        public int CommCabPRNo { get { return _CommCabPRNo; } set { Set(ref _CommCabPRNo, value, nameof(CommCabPRNo)); } }
+        private decimal _CommCabMP;
+        public decimal CommCabMP { get { return _CommCabMP; } set { Set(ref _CommCabMP, value, nameof(CommCabMP)); } }
+        private DirFacesLookupValue _CommCabDir;
+        public DirFacesLookupValue CommCabDir { get { return _CommCabDir; } set { Set(ref _CommCabDir, value, nameof(CommCabDir)); } }
 
         private TrafficSignalCustomFieldsAddOn _CustomFields;
         public TrafficSignalCustomFieldsAddOn CustomFields { get { return _CustomFields; } set { Set(ref _CustomFields, value, nameof(CustomFields)); } }

@@ -82,6 +82,7 @@ namespace DALRINOR.Common.DB.PCL
 	public class EnhancedLookupValue : LookupValue, System.ComponentModel.INotifyPropertyChanged
 	{
 		public EnhancedLookupValue() { }
+		public const int DefaultID = 0; // the ID of a lookup's empty (default) entry; no file shows its code: 0 chosen, the ID the modules read as "none"
 
 		public EnhancedLookupValue(int id, string description, string abbreviation) : base(id, description, abbreviation) { }
 

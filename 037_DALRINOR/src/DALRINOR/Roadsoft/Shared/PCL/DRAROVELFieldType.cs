@@ -19,6 +19,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         String = gisFieldTypeString,
         ftDate = gisFieldTypeDate, ftNumber = gisFieldTypeNumber, // the names 015's custom fields give them
         Number = gisFieldTypeNumber,
-        FTInteger = gisFieldTypeNumber
+        FTInteger = gisFieldTypeNumber,
+        GISDate = gisFieldTypeDate, Integer = gisFieldTypeNumber, Numeric = gisFieldTypeNumber // the names 034's and 036's custom fields give them (chosen aliases)
     }
 }

@@ -40,6 +40,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         NoAccess = None,
         ModuleRead = Read,
         Admin = ReadWrite,
-        writable = ReadWrite
+        writable = ReadWrite,
+        FullAccess = ReadWrite // the traffic signal work order form's name for write access (alias, chosen)
     }
 }

@@ -194,6 +194,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         [Description("Database")]
         Database = 101,
         // The admin-tools, crash-tools and utilities menus the RALLANEX/migration module names: no file shows their values; chosen (free) ones.
+        // The traffic signal module's feature, feature context and management menus; no file shows their values: chosen aliases. 
+        [Description("Add Feature")] Feature = AddFeature, [Description("Map Context : Add Feature")] FeatureContext = MapContextAddFeature, [Description("Module : Management")] Management = ADD_MODULE_MANAGEMENT_MENU,
         [Description("Admin Tools")] AdminTools = 102, [Description("Crash Tools")] CrashTools = 103, [Description("Utilities")] Utilities = 104
     }
 }
