@@ -11,7 +11,7 @@ namespace VELVATEC.Roadsoft.Core
     /// </summary>
     public class LayerDataUpdatedEventArgs : EventArgs
     {
-        public enum UpdateType { SingleShape, PR, EntireSelection, /* one record's data saved (DataSet, Edit); value chosen */ DataSet = SingleShape, Edit = SingleShape }
+        public enum UpdateType { SingleShape, PR, EntireSelection, /* one record's data saved (DataSet, Edit); value chosen */ DataSet = SingleShape, Edit = SingleShape, Attribute = SingleShape /* the guardrail form's name for it; chosen */ }
 
         private int _PRNo;
         private int _ShapeUID;

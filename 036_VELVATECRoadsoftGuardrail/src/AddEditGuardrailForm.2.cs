@@ -121,7 +121,7 @@ namespace VELVATEC.Roadsoft.Guardrail
                 {
                     // The value is converted first, so every later comparison is in miles no
                     // matter which unit is shown.
-                    refDist = SharedUtils.Convert.Feet.ToMiles(refDist);
+                    refDist = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Feet.ToMiles(refDist);
                 }
                 if (refDist < 0)
                 {
@@ -800,9 +800,9 @@ namespace VELVATEC.Roadsoft.Guardrail
                         // Segments that are already selected are skipped. So are segments that
                         // touch more than one selected segment, which would otherwise be added
                         // twice.
-                        if (!_SegShapes.ContainsKey(shape.Key.Uid) && !ids.Contains(shape.Key.Uid))
+                        if (!_SegShapes.ContainsKey((int)shape.Key.Uid) && !ids.Contains((int)shape.Key.Uid))
                         {
-                            ids.Add(shape.Key.Uid);
+                            ids.Add((int)shape.Key.Uid);
                             var tmpShape = segLayer.AddShape(shape.Key, true);
                             //Let's get the overall extents of the FWSegs
                             if (_FWSegExtent == null)

@@ -347,7 +347,7 @@ namespace VELVATEC.Roadsoft.Guardrail
                         endPoint = endShp.GetLastPoint();
                     }
 
-                    var sp = new DRAROVEL_ShortestPath(lyr.Viewer);
+                    var sp = new DRAROVEL_ShortestPath(lyr.Viewer.Ref);
                     // The routing network is written to a new temp file on each call.
                     sp.StoragePath = Path.GetTempFileName();
                     sp.Regenerate(lyr);
@@ -459,14 +459,14 @@ namespace VELVATEC.Roadsoft.Guardrail
                 _UnitsButton.Text = "Miles";
                 // Miles are shown to three decimals. Converting back to feet starts from that
                 // rounded value, so switching back and forth can shift the figure slightly.
-                _LengthTextBox.Text = SharedUtils.Convert.Feet.ToMiles(length).ToString("0.000");
-                _RefDistTextBox.Text = SharedUtils.Convert.Feet.ToMiles(refDist).ToString("0.000");
+                _LengthTextBox.Text = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Feet.ToMiles(length).ToString("0.000");
+                _RefDistTextBox.Text = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Feet.ToMiles(refDist).ToString("0.000");
             }
             else
             {
                 _UnitsButton.Text = "Feet";
-                _LengthTextBox.Text = SharedUtils.Convert.Miles.ToFeet(length).ToString();
-                _RefDistTextBox.Text = SharedUtils.Convert.Miles.ToFeet(refDist).ToString();
+                _LengthTextBox.Text = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet(length).ToString();
+                _RefDistTextBox.Text = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet(refDist).ToString();
             }
 
             Traveler_AddSidelines();

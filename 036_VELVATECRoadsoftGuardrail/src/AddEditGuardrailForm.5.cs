@@ -2,7 +2,7 @@ using System;
 using System.Drawing;
 using LorlaRel.RENNORIX;
 using VELVATEC.Roadsoft.Shared;
-using VELVATEC.Roadsoft.Shared.SharedUtils.Convert;
+using static VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert;
 
 namespace VELVATEC.Roadsoft.Guardrail
 {

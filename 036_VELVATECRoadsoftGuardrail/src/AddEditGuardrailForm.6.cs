@@ -5,7 +5,7 @@ using System.Windows.Forms;
 using VELVATEC.Roadsoft.Guardrail.OM;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Common.Utils;
-using VELVATEC.Roadsoft.Shared.SharedUtils;
+using static VELVATEC.Roadsoft.Shared.SharedUtils;
 using VELVATEC.Tatuk;
 
 namespace VELVATEC.Roadsoft.Guardrail

@@ -576,7 +576,7 @@ namespace VELVATEC.Roadsoft.Guardrail
                 {
                     // All checks below compare miles against milepoints, so feet input is
                     // converted first.
-                    length = VELVATEC.Roadsoft.Shared.SharedUtils.Convert.Feet.ToMiles(length);
+                    length = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Feet.ToMiles(length);
                 }
 
                 // In miles, 0.001 is about 5.28 feet, which is where the "5 feet" in the message
@@ -594,7 +594,7 @@ namespace VELVATEC.Roadsoft.Guardrail
                 {
                     // The reference distance box uses the same units as the length box, so it is
                     // converted as well. Only the local copy changes, not the text.
-                    decRefDist = VELVATEC.Roadsoft.Shared.SharedUtils.Convert.Feet.ToMiles(decRefDist); //Don't want to modify text box
+                    decRefDist = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Feet.ToMiles(decRefDist); //Don't want to modify text box
                 }
 
                 // The reference point decides which way the length runs. Measured from the far

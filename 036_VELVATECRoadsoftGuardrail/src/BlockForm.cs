@@ -55,7 +55,7 @@ namespace VELVATEC.Roadsoft.Guardrail
             _ReadOnly = false;
             //if user has none or read only set readonly flag.
             if (Core.CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Guardrail] !=
-                Shared.ModulePermissions.Edit)
+                DALRINOR.Roadsoft.Shared.PCL.ModulePermissions.Edit)
             {
                 _ReadOnly = true;
             }

@@ -19,6 +19,7 @@ using VELVATEC.Roadsoft.Guardrail.OM;
 using VELVATEC.Roadsoft.Guardrail.Properties;
 using VELVATEC.Roadsoft.Shared;
 using CoreUtils = VELVATEC.Roadsoft.Core.CoreUtils;
+using CustomFields = DALRINOR.Common.DB.PCL.CustomFields;
 
 namespace VELVATEC.Roadsoft.Guardrail
 {

@@ -6,13 +6,14 @@ using System.Data;
 using System.Drawing;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.DALUtils;
+using DAL = DALRINOR.Common.DB.PCL.DALUtils.DAL;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.PCL.PropertyControl;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.SmartPropertyGrid.UI.DropDown;
-using VELVATEC.Roadsoft.Common.DB;
+using VELVATEC.Common.DB;
 using VELVATEC.Roadsoft.Core;
-using VELVATEC.Roadsoft.Core.CoreUtils;
+using static VELVATEC.Roadsoft.Core.CoreUtils;
 using VELVATEC.Roadsoft.Core.Reports;
 using System.Windows.Forms;
 using VELVATEC.Roadsoft.Guardrail.OM;
@@ -20,7 +21,7 @@ using VELVATEC.Roadsoft.Road.OM;
 using VisualHint.SmartPropertyGrid;
 using DALRINOR.SmartPropertyGrid;
 using VELVATEC.Roadsoft.Guardrail.Properties;
-using VELVATEC.Roadsoft.Common.CoreUtils;
+using static VELVATEC.Roadsoft.Core.CoreUtils;
 
 namespace VELVATEC.Roadsoft.Guardrail
 {

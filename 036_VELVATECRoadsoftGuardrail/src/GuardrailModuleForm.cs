@@ -190,7 +190,7 @@ namespace VELVATEC.Roadsoft.Guardrail {
 			_ReadOnly = false;
             // Any permission other than ReadWrite makes the form read-only. The Load handler then
             // disables Save and the grid.
-            if (VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Guardrail] != ModulePermissions.ReadWrite)
+            if (VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Guardrail] != DALRINOR.Roadsoft.Shared.PCL.ModulePermissions.ReadWrite)
             {
 				_ReadOnly = true;
 			}

@@ -22,7 +22,7 @@ using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.FileStore;
 using VELVATEC.Tatuk;
 using LorlaRel.RENNORIX;
-using VELVATEC.Roadsoft.Shared.SharedUtils;
+using static VELVATEC.Roadsoft.Shared.SharedUtils;
 using VELVATEC.Roadsoft.Guardrail.OM;
 using System.Diagnostics;
 using DALRINOR.Common.Utils;
@@ -369,7 +369,7 @@ namespace VELVATEC.Roadsoft.Guardrail
             // background for drawing. The Road layer is left out of this list.
             var displayLayers = CurrentView.MapLayers.Where(l => l.Visible && l.RSLayerType != RoadsoftLayerType.Road).OrderByDescending(l => l.ID).ToList();
             // A null result means the user cancelled or built no shape, and nothing is saved.
-            var shapeInfo = AddEditGuardrailForm.AddGuardrail(validationTable, Viewer.CS.FullWKT, displayLayers, HostingForm);
+            var shapeInfo = AddEditGuardrailForm.AddGuardrail(validationTable, ViewManager.Viewer.CS.FullWKT, displayLayers, HostingForm);
 
             if (shapeInfo == null) return;
 
@@ -378,7 +378,7 @@ namespace VELVATEC.Roadsoft.Guardrail
             var newID = 0;
 
             var calcMiles = shapeInfo.CalcLenMiles;
-            var calcLengthFeet = VELVATEC.Roadsoft.Shared.SharedUtils.Convert.Miles.ToFeet(calcMiles);
+            var calcLengthFeet = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet(calcMiles);
 
             using (var cn = DAL.OMDAL.ConnectionProvider.CreateConnection(true))
             {
@@ -508,7 +508,7 @@ namespace VELVATEC.Roadsoft.Guardrail
                 }
 
                 var displayLayers = CurrentView.MapLayers.Where(l => l.Visible && l.RSLayerType != RoadsoftLayerType.Road).OrderByDescending(l => l.ID).ToList();
-                var shapeInfo = AddEditGuardrailForm.EditGuardrail(guardrail, Viewer.CS.FullWKT, displayLayers, HostingForm);
+                var shapeInfo = AddEditGuardrailForm.EditGuardrail(guardrail, ViewManager.Viewer.CS.FullWKT, displayLayers, HostingForm);
 
                 if (shapeInfo == null) return;
 
@@ -516,7 +516,7 @@ namespace VELVATEC.Roadsoft.Guardrail
                 var newGuardrailSuccess = false;
 
                 var calcMiles = shapeInfo.CalcLenMiles;
-                var calcLengthFeet = VELVATEC.Roadsoft.Shared.SharedUtils.Convert.Miles.ToFeet(calcMiles);
+                var calcLengthFeet = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet(calcMiles);
 
                 using (var cn = DAL.OMDAL.ConnectionProvider.CreateConnection(true))
                 {
@@ -717,7 +717,7 @@ namespace VELVATEC.Roadsoft.Guardrail
             // The report engine uses the report settings from _Settings, so settings must already
             // be loaded.
             ReportEngine = new GuardrailReportEngine(_Settings.ReportFormSettings);
-            FilterBuilder.CustomFieldsDBSet = GuardrailCustomFieldsApp.DBContext.GuardrailCustomFields.CustomFieldHelper.CustomFieldsDBSet;
+            FilterBuilder.CustomFieldsDBSet = (CustomFieldsDBSet)GuardrailCustomFieldsApp.DBContext.GuardrailCustomFields.CustomFieldHelper.CustomFieldsDBSet;
 		}
 
 		protected override void InitializeSettings()

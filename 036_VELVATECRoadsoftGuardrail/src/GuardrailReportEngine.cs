@@ -46,7 +46,7 @@ namespace VELVATEC.Roadsoft.Guardrail
         {
             // Only the first row of GRAIL_GenericRef is read; its four label columns are cast
             // straight to string.
-            DataRow row = ((VELVATEC.Common.DB.DALUtils.DAL)DALUtils.Inline).GetDataRow(
+            DataRow row = DALUtils.Inline.GetDataRow(
                 (DALRINOR.Common.DB.PCL.IDBConnectionProvider)CoreUtils.GlobalUserInfo.ConnectionInfo, "select * from GRAIL_GenericRef WITH (NOLOCK)");
 
             //only this report will use _UserDefined, so it's active all the time...fine to just do this up front
@@ -137,7 +137,7 @@ namespace VELVATEC.Roadsoft.Guardrail
         {
             // The (byte)2 matches the two tables this proc returns: the main table and the
             // material table that SubGrailMaterial reads at index 1.
-            ReportDataSet = ((VELVATEC.Common.DB.DALUtils.DAL)DALUtils.Procs).GetDataSet((DALRINOR.Common.DB.PCL.IDBConnectionProvider)CoreUtils.GlobalUserInfo.ConnectionInfo,
+            ReportDataSet = DALUtils.Procs.GetDataSet((DALRINOR.Common.DB.PCL.IDBConnectionProvider)CoreUtils.GlobalUserInfo.ConnectionInfo,
                 "dbo.GRAILRPT_PrintScreen", (byte)2, "@GrailID", guardrailID);
 
             return ReportDataSet != null && ReportDataSet.Tables.Count > 0 && ReportDataSet.Tables[0].Rows.Count > 0;
@@ -198,15 +198,15 @@ namespace VELVATEC.Roadsoft.Guardrail
                 // TABLE does not fail.
                 conn.Open();
 
-                ((VELVATEC.Common.DB.DALUtils.DAL)DALUtils.Inline).ExecuteNonQuery(conn, "if (SELECT OBJECT_ID('tempdb..#SelectedWorkOrders') ) is not null drop table #SelectedWorkOrders");
+                DALUtils.Inline.ExecuteNonQuery(conn, "if (SELECT OBJECT_ID('tempdb..#SelectedWorkOrders') ) is not null drop table #SelectedWorkOrders");
 
                 const string sql = "CREATE TABLE #SelectedWorkOrders (WorkOrderID int, AssetID int, SubAssID int) ";
-                ((VELVATEC.Common.DB.DALUtils.DAL)DALUtils.Inline).ExecuteNonQuery(conn, sql);
+                DALUtils.Inline.ExecuteNonQuery(conn, sql);
 
                 // SubAssID is always 0 because guardrail work orders are tracked per guardrail and
                 // have no sub-asset.
                 const string sql2 = "INSERT INTO #SelectedWorkOrders (WorkOrderID, AssetID, SubAssID) SELECT WOItemID, GrailID, 0 FROM GRAIL_WOGrail WHERE WOItemID=@WorkOrderID ";
-                ((VELVATEC.Common.DB.DALUtils.DAL)DALUtils.Inline).ExecuteNonQuery(conn, sql2, "@WorkOrderID", workOrderID);
+                DALUtils.Inline.ExecuteNonQuery(conn, sql2, "@WorkOrderID", workOrderID);
 
                 var parms = new object[]
                 {
@@ -215,7 +215,7 @@ namespace VELVATEC.Roadsoft.Guardrail
 
                 // WorkOrderControl_PrintFull reads #SelectedWorkOrders, which is why the table is
                 // filled before this call.
-                ReportDataSet = ((VELVATEC.Common.DB.DALUtils.DAL)DALUtils.Procs).GetDataSet(conn, "WorkOrderControl_PrintFull", 1, parms);
+                ReportDataSet = DALUtils.Procs.GetDataSet(conn, "WorkOrderControl_PrintFull", 1, parms);
 
                 return ReportDataSet != null && ReportDataSet.Tables.Count > 0 && ReportDataSet.Tables[0].Rows.Count > 0;
             }
@@ -227,34 +227,34 @@ namespace VELVATEC.Roadsoft.Guardrail
 
         private void GenerateReportDataSet_Condition(SqlConnection connection, bool isFiltered)
         {
-            ReportDataSet = ((VELVATEC.Common.DB.DALUtils.DAL)DALUtils.Procs).GetDataSet(connection, "dbo.GRAILRPT_Condition", 1, "@IsFiltered", isFiltered);
+            ReportDataSet = DALUtils.Procs.GetDataSet(connection, "dbo.GRAILRPT_Condition", 1, "@IsFiltered", isFiltered);
         }
 
         private void GenerateReportDataSet_Inspection(SqlConnection connection, bool isFiltered)
         {
             // Inspection and MaintHist request 2 tables because their subreports read table index
             // 1.
-            ReportDataSet = ((VELVATEC.Common.DB.DALUtils.DAL)DALUtils.Procs).GetDataSet(connection, "dbo.GRAILRPT_Inspection", 2, "@IsFiltered", isFiltered);
+            ReportDataSet = DALUtils.Procs.GetDataSet(connection, "dbo.GRAILRPT_Inspection", 2, "@IsFiltered", isFiltered);
         }
 
         private void GenerateReportDataSet_Inv(SqlConnection connection, bool isFiltered)
         {
-            ReportDataSet = ((VELVATEC.Common.DB.DALUtils.DAL)DALUtils.Procs).GetDataSet(connection, "dbo.GRAILRPT_Inv", 1, "@IsFiltered", isFiltered);
+            ReportDataSet = DALUtils.Procs.GetDataSet(connection, "dbo.GRAILRPT_Inv", 1, "@IsFiltered", isFiltered);
         }
 
         private void GenerateReportDataSet_LenSum(SqlConnection connection, bool isFiltered)
         {
-            ReportDataSet = ((VELVATEC.Common.DB.DALUtils.DAL)DALUtils.Procs).GetDataSet(connection, "dbo.GRAILRPT_LenSum", 1, "@IsFiltered", isFiltered);
+            ReportDataSet = DALUtils.Procs.GetDataSet(connection, "dbo.GRAILRPT_LenSum", 1, "@IsFiltered", isFiltered);
         }
 
         private void GenerateReportDataSet_MaintHist(SqlConnection connection, bool isFiltered)
         {
-            ReportDataSet = ((VELVATEC.Common.DB.DALUtils.DAL)DALUtils.Procs).GetDataSet(connection, "dbo.GRAILRPT_MaintHist", 2, "@IsFiltered", isFiltered);
+            ReportDataSet = DALUtils.Procs.GetDataSet(connection, "dbo.GRAILRPT_MaintHist", 2, "@IsFiltered", isFiltered);
         }
 
         private void GenerateReportDataSet_NotMigr(SqlConnection connection)
         {
-            ReportDataSet = ((VELVATEC.Common.DB.DALUtils.DAL)DALUtils.Procs).GetDataSet(connection, "dbo.GRAILRPT_NotMigr", 1);
+            ReportDataSet = DALUtils.Procs.GetDataSet(connection, "dbo.GRAILRPT_NotMigr", 1);
         }
 
         private void GenerateReportDataSet_UserDefined(SqlConnection connection, bool isFiltered)
@@ -273,7 +273,7 @@ namespace VELVATEC.Roadsoft.Guardrail
             //1-based index coming out of database proc (1-4 generics available)
             if (index < 1 || index > 4) index = 1;
 
-            ReportDataSet = ((VELVATEC.Common.DB.DALUtils.DAL)DALUtils.Procs).GetDataSet(connection, "dbo.GRAILRPT_UserDefined", 1, "@IsFiltered", isFiltered, "@Which_Generic", index);
+            ReportDataSet = DALUtils.Procs.GetDataSet(connection, "dbo.GRAILRPT_UserDefined", 1, "@IsFiltered", isFiltered, "@Which_Generic", index);
         }
 
         public override void SetupReportOptions(ReportInfo reportInfo, VisualHint.SmartPropertyGrid.PropertyGrid propertyGrid, VisualHint.SmartPropertyGrid.PropertyEnumerator rootEnum)

@@ -12,6 +12,7 @@ using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Guardrail.OM;
 using DALRINOR.Common.Search.Providers;
 using DALRINOR.Common.DB.PCL;
+using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.Utils;
 using DALRINOR.SmartPropertyGrid;
 
@@ -388,7 +389,7 @@ namespace VELVATEC.Roadsoft.Guardrail
         {
             // The permissions are looked up for the Guardrail module and passed to the lookup
             // editor.
-            ModulePermissions userModulePermissions = VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Guardrail];
+            DALRINOR.Roadsoft.Shared.PCL.ModulePermissions userModulePermissions = VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Guardrail];
             // The table name has to match one of the three literals used by the menu handlers; any
             // other name does nothing.
             if (tableName == "zlkGRAIL_WorkType")

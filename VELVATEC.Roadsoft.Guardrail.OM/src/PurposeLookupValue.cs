@@ -14,6 +14,10 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
         public PurposeLookupValue()
         { }
 
+        public PurposeLookupValue(int id, string desc)
+            : base(id, desc)
+        { }
+
         public override IEnhancedLookup Lookup { get { return Lookups.PurposeLookup; } }
 
         public override String Table { get { return TABLE; } }

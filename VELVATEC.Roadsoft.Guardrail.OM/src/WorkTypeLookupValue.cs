@@ -14,6 +14,10 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
         public WorkTypeLookupValue()
         { }
 
+        public WorkTypeLookupValue(int id, string desc)
+            : base(id, desc)
+        { }
+
         public override IEnhancedLookup Lookup { get { return Lookups.WorkTypeLookup; } }
 
         public override String Table { get { return TABLE; } }

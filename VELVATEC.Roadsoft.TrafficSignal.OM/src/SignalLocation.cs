@@ -43,6 +43,7 @@ namespace VELVATEC.Roadsoft.TrafficSignal.OM
         /// <summary>Reads the location's columns from a row of SIGNAL_GetSignalLocation or SIGNAL_GetTrafficSignal.</summary>
         protected void ReadLocation(DataRow row)
         {
+            _CustomFields = null;
             LocationID = row.Table.Columns.Contains("LocationID") ? Column<int>(row, "LocationID") : Column<int>(row, "ID");
             PRNo = Column<int>(row, "PRNo");
             PR = new PR(PRNo);
@@ -187,6 +188,11 @@ namespace VELVATEC.Roadsoft.TrafficSignal.OM
         public DirFacesLookupValue CommCabDir { get { return _CommCabDir; } set { Set(ref _CommCabDir, value, nameof(CommCabDir)); } }
 
         private TrafficSignalCustomFieldsAddOn _CustomFields;
-        public TrafficSignalCustomFieldsAddOn CustomFields { get { return _CustomFields; } set { Set(ref _CustomFields, value, nameof(CustomFields)); } }
+        /// <summary>The location's custom fields (keyed by the location's ID), read when first asked for.</summary>
+        public TrafficSignalCustomFieldsAddOn CustomFields
+        {
+            get { return _CustomFields ?? (_CustomFields = TrafficSignalCustomFieldsApp.DBContext.TrafficSignalCustomFields.Retrieve(LocationID)); }
+            set { Set(ref _CustomFields, value, nameof(CustomFields)); }
+        }
     }
 }

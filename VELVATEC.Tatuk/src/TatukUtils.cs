@@ -99,7 +99,7 @@ namespace VELVATEC.Tatuk
         }
 
         /// <summary>A copy of the extent grown by the given number of screen pixels on every side.</summary>
-        public static Extent BufferedExtent(Extent extent, double pixels, IGIS_Viewer viewer)
+        public static Extent BufferedExtent(this Extent extent, double pixels, IGIS_Viewer viewer)
         {
             BufferExtent(ref extent, pixels, null, viewer);
             return extent;

@@ -360,7 +360,8 @@ namespace LorlaRel.RENNORIX
         LeftJustify = 1,
         Center = 2,
         RightJustify = 3,
-        Follow = 4
+        Follow = 4,
+        LeftMiddle = LeftJustify // the name 036's guardrail map gives left-justified labels (chosen alias)
     } // DRAROVEL_LabelAlignment
 
     /// <summary>
@@ -381,7 +382,8 @@ namespace LorlaRel.RENNORIX
         DownLeft = 128,
         DownCenter = 256,
         DownRight = 512,
-        Flow = 1024
+        Flow = 1024,
+        AlongLine = Flow // the name 036's guardrail map gives labels that follow the line (chosen alias)
     } // DRAROVEL_LabelPosition
 
     /// <summary>

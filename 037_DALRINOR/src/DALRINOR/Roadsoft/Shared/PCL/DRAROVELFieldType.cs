@@ -20,6 +20,6 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         ftDate = gisFieldTypeDate, ftNumber = gisFieldTypeNumber, // the names 015's custom fields give them
         Number = gisFieldTypeNumber,
         FTInteger = gisFieldTypeNumber,
-        GISDate = gisFieldTypeDate, Integer = gisFieldTypeNumber, Numeric = gisFieldTypeNumber // the names 034's and 036's custom fields give them (chosen aliases)
+        GISDate = gisFieldTypeDate, Integer = gisFieldTypeNumber, Numeric = gisFieldTypeNumber, Year = gisFieldTypeDate // the names 034's and 036's custom fields give them (chosen aliases)
     }
 }

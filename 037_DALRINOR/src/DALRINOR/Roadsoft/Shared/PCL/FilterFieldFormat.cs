@@ -17,6 +17,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		Int = Integer,
 		Whole = Integer,
 		Float = Decimal,
-		Numeric = Decimal
+		Numeric = Decimal,
+		Lookup = String // the guardrail custom fields' name for a lookup field filtered on its Description text (chosen, as 034 does)
 	}
 }

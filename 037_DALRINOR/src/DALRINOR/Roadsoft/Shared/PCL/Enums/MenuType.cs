@@ -196,6 +196,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         // The admin-tools, crash-tools and utilities menus the RALLANEX/migration module names: no file shows their values; chosen (free) ones.
         // The traffic signal module's feature, feature context and management menus; no file shows their values: chosen aliases. 
         [Description("Add Feature")] Feature = AddFeature, [Description("Map Context : Add Feature")] FeatureContext = MapContextAddFeature, [Description("Module : Management")] Management = ADD_MODULE_MANAGEMENT_MENU,
+        // The guardrail module's add, context, management, settings-reset and shape-rebuild menus; no file shows their values: chosen aliases.
+        [Description("Add Feature")] ModuleLayer = AddFeature, [Description("Map Context : Add Feature")] ModuleLayerContext = MapContextAddFeature, [Description("Module : Management")] Roadsoft = ADD_MODULE_MANAGEMENT_MENU, [Description("SettingsReset")] RSModuleSettings = SettingsReset, [Description("Reset Module Settings")] RSModuleSettingsContext = ModuleSettingsReset, [Description("Tools")] ShapeFileMenu = Tools,
         [Description("Admin Tools")] AdminTools = 102, [Description("Crash Tools")] CrashTools = 103, [Description("Utilities")] Utilities = 104
     }
 }
