@@ -18,12 +18,8 @@ namespace VELVATEC.Roadsoft.TrafficSignal.OM
         /// </summary>
         public Signal(int signalID, int locationID)
         {
+            LocationID = locationID;
             Load(signalID);
-            if (LocationID == 0)
-            {
-                LocationID = locationID;
-                DataChanged = false;
-            }
         }
 
         /// <summary>Reads the signal with the given ID and its location again from the database.</summary>

@@ -40,11 +40,12 @@ namespace VELVATEC.Roadsoft.TrafficSignal.OM
             return row.Table.Columns.Contains(name) ? row[name].ToValueOrDefault<T>() : default(T);
         }
 
-        /// <summary>Reads the location's columns from a row of SIGNAL_GetSignalLocation or SIGNAL_GetTrafficSignal.</summary>
+        /// <summary>Reads the location's columns from a row of SIGNAL_GetSignalLocation or SIGNAL_GetTrafficSignal (the location's ID only where the row has a LocationID column).</summary>
         protected void ReadLocation(DataRow row)
         {
             _CustomFields = null;
-            LocationID = row.Table.Columns.Contains("LocationID") ? Column<int>(row, "LocationID") : Column<int>(row, "ID");
+            if (row.Table.Columns.Contains("LocationID"))
+                LocationID = Column<int>(row, "LocationID");
             PRNo = Column<int>(row, "PRNo");
             PR = new PR(PRNo);
             Milepoint = Column<decimal>(row, "MP");
