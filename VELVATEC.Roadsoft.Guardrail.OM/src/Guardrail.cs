@@ -111,35 +111,64 @@ namespace VELVATEC.Roadsoft.Guardrail.OM
         /// <summary>The guardrail's four generic fields.</summary>
         public GenericFields GenericFields { get; set; }
 
-        public string UserGrailID { get; set; } = "";
-        public decimal LengthCalculated { get; set; }
-        public decimal LengthUser { get; set; }
-        public Unit_UserLength LengthUnit { get; set; }
-        public PurposeLookupValue Purpose { get; set; }
-        public GuardrailTypeLookupValue GuardrailType { get; set; }
-        public decimal TopRailHeight { get; set; }
-        public decimal Clearance { get; set; }
-        public GlobalLengthUnit ClearanceUnit { get; set; }
-        public string OldClearance { get; set; } = "";
-        public decimal PostSpacing { get; set; }
-        public GlobalLengthUnit PostSpacingUnit { get; set; }
-        public string OldPostSpacing { get; set; } = "";
-        public decimal LatOffset { get; set; }
-        public decimal LateralOffset { get; set; }
-        public GlobalLengthUnit OffsetUnit { get; set; }
-        public decimal RailHeight { get; set; }
-        public GlobalLengthUnit HeightUnit { get; set; }
-        public DateTime DateBuilt { get; set; }
-        public DateTime DateInventoried { get; set; }
-        public byte SideOfStreet { get; set; }
-        public EndLookupValue ApproachEnd { get; set; }
-        public EndLookupValue DepartingEnd { get; set; }
-        public bool IsApproachFlared { get; set; }
-        public bool IsDepartingFlared { get; set; }
-        public bool HasReflectors { get; set; }
-        public int ReflectorCount { get; set; }
-        public string Description { get; set; } = "";
-        public string Memo { get; set; } = "";
+        private string _UserGrailID = "";
+        public string UserGrailID { get { return _UserGrailID; } set { Set(ref _UserGrailID, value, nameof(UserGrailID)); } }
+        private decimal _LengthCalculated;
+        public decimal LengthCalculated { get { return _LengthCalculated; } set { Set(ref _LengthCalculated, value, nameof(LengthCalculated)); } }
+        private decimal _LengthUser;
+        public decimal LengthUser { get { return _LengthUser; } set { Set(ref _LengthUser, value, nameof(LengthUser)); } }
+        private Unit_UserLength _LengthUnit;
+        public Unit_UserLength LengthUnit { get { return _LengthUnit; } set { Set(ref _LengthUnit, value, nameof(LengthUnit)); } }
+        private PurposeLookupValue _Purpose;
+        public PurposeLookupValue Purpose { get { return _Purpose; } set { Set(ref _Purpose, value, nameof(Purpose)); } }
+        private GuardrailTypeLookupValue _GuardrailType;
+        public GuardrailTypeLookupValue GuardrailType { get { return _GuardrailType; } set { Set(ref _GuardrailType, value, nameof(GuardrailType)); } }
+        private decimal _TopRailHeight;
+        public decimal TopRailHeight { get { return _TopRailHeight; } set { Set(ref _TopRailHeight, value, nameof(TopRailHeight)); } }
+        private decimal _Clearance;
+        public decimal Clearance { get { return _Clearance; } set { Set(ref _Clearance, value, nameof(Clearance)); } }
+        private GlobalLengthUnit _ClearanceUnit;
+        public GlobalLengthUnit ClearanceUnit { get { return _ClearanceUnit; } set { Set(ref _ClearanceUnit, value, nameof(ClearanceUnit)); } }
+        private string _OldClearance = "";
+        public string OldClearance { get { return _OldClearance; } set { Set(ref _OldClearance, value, nameof(OldClearance)); } }
+        private decimal _PostSpacing;
+        public decimal PostSpacing { get { return _PostSpacing; } set { Set(ref _PostSpacing, value, nameof(PostSpacing)); } }
+        private GlobalLengthUnit _PostSpacingUnit;
+        public GlobalLengthUnit PostSpacingUnit { get { return _PostSpacingUnit; } set { Set(ref _PostSpacingUnit, value, nameof(PostSpacingUnit)); } }
+        private string _OldPostSpacing = "";
+        public string OldPostSpacing { get { return _OldPostSpacing; } set { Set(ref _OldPostSpacing, value, nameof(OldPostSpacing)); } }
+        private decimal _LatOffset;
+        public decimal LatOffset { get { return _LatOffset; } set { Set(ref _LatOffset, value, nameof(LatOffset)); } }
+        private decimal _LateralOffset;
+        public decimal LateralOffset { get { return _LateralOffset; } set { Set(ref _LateralOffset, value, nameof(LateralOffset)); } }
+        private GlobalLengthUnit _OffsetUnit;
+        public GlobalLengthUnit OffsetUnit { get { return _OffsetUnit; } set { Set(ref _OffsetUnit, value, nameof(OffsetUnit)); } }
+        private decimal _RailHeight;
+        public decimal RailHeight { get { return _RailHeight; } set { Set(ref _RailHeight, value, nameof(RailHeight)); } }
+        private GlobalLengthUnit _HeightUnit;
+        public GlobalLengthUnit HeightUnit { get { return _HeightUnit; } set { Set(ref _HeightUnit, value, nameof(HeightUnit)); } }
+        private DateTime _DateBuilt;
+        public DateTime DateBuilt { get { return _DateBuilt; } set { Set(ref _DateBuilt, value, nameof(DateBuilt)); } }
+        private DateTime _DateInventoried;
+        public DateTime DateInventoried { get { return _DateInventoried; } set { Set(ref _DateInventoried, value, nameof(DateInventoried)); } }
+        private byte _SideOfStreet;
+        public byte SideOfStreet { get { return _SideOfStreet; } set { Set(ref _SideOfStreet, value, nameof(SideOfStreet)); } }
+        private EndLookupValue _ApproachEnd;
+        public EndLookupValue ApproachEnd { get { return _ApproachEnd; } set { Set(ref _ApproachEnd, value, nameof(ApproachEnd)); } }
+        private EndLookupValue _DepartingEnd;
+        public EndLookupValue DepartingEnd { get { return _DepartingEnd; } set { Set(ref _DepartingEnd, value, nameof(DepartingEnd)); } }
+        private bool _IsApproachFlared;
+        public bool IsApproachFlared { get { return _IsApproachFlared; } set { Set(ref _IsApproachFlared, value, nameof(IsApproachFlared)); } }
+        private bool _IsDepartingFlared;
+        public bool IsDepartingFlared { get { return _IsDepartingFlared; } set { Set(ref _IsDepartingFlared, value, nameof(IsDepartingFlared)); } }
+        private bool _HasReflectors;
+        public bool HasReflectors { get { return _HasReflectors; } set { Set(ref _HasReflectors, value, nameof(HasReflectors)); } }
+        private int _ReflectorCount;
+        public int ReflectorCount { get { return _ReflectorCount; } set { Set(ref _ReflectorCount, value, nameof(ReflectorCount)); } }
+        private string _Description = "";
+        public string Description { get { return _Description; } set { Set(ref _Description, value, nameof(Description)); } }
+        private string _Memo = "";
+        public string Memo { get { return _Memo; } set { Set(ref _Memo, value, nameof(Memo)); } }
 
         /// <summary>The guardrail's custom fields (keyed by its ID), read when first asked for.</summary>
         public GuardrailCustomFieldsAddOn CustomFields
