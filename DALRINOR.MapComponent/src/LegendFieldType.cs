@@ -16,6 +16,7 @@ namespace DALRINOR.MapComponent
 		/// <summary>The name the modules' custom field legends give the query legend (dates, numbers, lookups by a legend query).</summary>
 		Discrete = Query,
 		/// <summary>The name the Sign module's custom field legends give the same query legend.</summary>
-		Gradient = Query
+		Gradient = Query,
+		Register = Normal, Exact = Normal // the names 034's and 036's custom fields give it for their legend fields (chosen aliases)
 	}
 }

@@ -22,6 +22,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         FTInteger = gisFieldTypeNumber,
         Date = gisFieldTypeDate,
         Int = gisFieldTypeNumber,
-        Float = gisFieldTypeFloat
+        Float = gisFieldTypeFloat,
+        GISDate = gisFieldTypeDate, Integer = gisFieldTypeNumber, Numeric = gisFieldTypeNumber, Year = gisFieldTypeDate // the names 034's and 036's custom fields give them (chosen aliases)
     }
 }

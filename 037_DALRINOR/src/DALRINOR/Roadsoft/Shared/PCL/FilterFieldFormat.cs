@@ -18,6 +18,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		Whole = Integer,
 		Float = Decimal,
 		Numeric = Decimal,
-		VarChar = String
+		VarChar = String,
+		Lookup = String // the guardrail custom fields' name for a lookup field filtered on its Description text (chosen, as 034 does)
 	}
 }
