@@ -27,6 +27,8 @@ namespace Tests.ModulesTwo
 		[InlineData(typeof(VELVATEC.Roadsoft.Crash.RalvoTix.RalvoTixPlugin), 18)]
 		[InlineData(typeof(DALRINOR.Roadsoft.Bridge.Brirotra.BrirotraBridgePlugin), 18)]
 		[InlineData(typeof(VELVATEC.Roadsoft.TalvaDor.TalvaDorModuleManager), 26)]
+		[InlineData(typeof(VELVATEC.Roadsoft.TrafficSignal.TrafficSignalModuleManager), 26)]
+		[InlineData(typeof(VELVATEC.Roadsoft.Guardrail.GuardrailModuleManager), 26)]
 		public void ModuleManagerLoadsAndOffersMenus(Type type, int state)
 		{
 			CoreProvisions.VELVATECRoadsoftMapAssembly = typeof(VELVATEC.Roadsoft.Map.PluginManager).Assembly;
