@@ -29,6 +29,7 @@ using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.Shared;
 
 using PropertyChangedEventArgs = VisualHint.SmartPropertyGrid.PropertyChangedEventArgs;
+using BorderStyleEnum = C1.Win.C1ChartBase.BorderStyleEnum;
 
 namespace VELVATEC.Roadsoft.Crash
 {

@@ -96,7 +96,8 @@ namespace C1.Win.C1Chart
 	public enum ColorGeneration
 	{
 		CurrentPlatform, Office, Grayscale, Apex, Aspect, Civic, Concourse, Equity, Flow, Foundry, Median, Metro, Module,
-		Opulent, Oriel, Origin, Paper, Solstice, ColoredTechnic, Trek, Urban, Verve, Custom, CopyCurrentToCustom
+		Opulent, Oriel, Origin, Paper, Solstice, ColoredTechnic, Trek, Urban, Verve, Custom, CopyCurrentToCustom,
+		None = Custom, Standard = CurrentPlatform, Technic = ColoredTechnic // chosen aliases (names the crash trend chart uses; they keep the palette lookup's values)
 	}
 
 	/// <summary>How a label is attached to the chart.</summary>

@@ -64,5 +64,6 @@ namespace C1.Win.C1ChartBase
 		/// The dotted border the dashboards name; the chart draws no dotted border, so it is drawn dashed.
 		/// </summary>
 		Dot = Dashed,
+		Rounded = Opaque + 1, ThickOutset = Opaque + 2, // chosen values (names the crash trend chart uses); the border factory draws unlisted styles solid
 	};
 }
