@@ -10,6 +10,7 @@ namespace VELVATEC.Roadsoft.Shared
         Backward = Reverse,
         Unchecked = 0,
         None = Unchecked,
-        Forward = 1
+        Forward = 1,
+        Invalid = -2 // chosen free value: a stored direction that is none of 1, 0, -1 (the linear marking segment DAL reads it so)
     }
 }
