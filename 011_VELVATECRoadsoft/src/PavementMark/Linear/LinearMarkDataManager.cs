@@ -259,8 +259,8 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
                             bmp,
                             _ViewManager.HostingForm,
                             measureIsFeet,
-                            ref targetIsFeet,
-                            ref targetMP);
+                            out targetIsFeet,
+                            out targetMP);
                     }
 
                     // The chosen milepoint is saved only when the adjustment succeeds, rounded to
@@ -443,8 +443,8 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
                             (double)CurrentSegment.EMP,
                             _ViewManager.HostingForm,
                             measureIsFeet,
-                            ref targetIsFeet,
-                            ref targetMP);
+                            out targetIsFeet,
+                            out targetMP);
                     }
 
                     if (uid > 0)
