@@ -12,6 +12,7 @@ namespace DALRINOR.MapComponent
 		/// <summary>The name the entity-mirroring layers give Normal: the values as the layer's data holds them.</summary>
 		Data = Normal,
 		/// <summary>The name 015's custom fields give it for date and number fields; chosen to be Normal.</summary>
-		Value = Normal
+		Value = Normal,
+		Unique = Normal // chosen alias: the unique-value legend the linear marking custom fields name
 	}
 }

@@ -8,7 +8,7 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
     /// One linear marking of a segment (LMARK_Linear): its type, material, width, offset and side,
     /// its place left to right (LtoROffset), a memo and whether it is recessed.
     /// </summary>
-    public class LinearMark
+    public partial class LinearMark
     {
         /// <summary>The width and the offset of a marking, in its width and offset units.</summary>
         public class Measurements

@@ -116,6 +116,7 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		/// <summary>The lookup type of a custom field, by the name the entity-mirroring filter gives it.</summary>
 		CustomLookup = Lookup,
 		/// <summary>The lookup type, by the name 015's custom fields give a field that refers to a lookup table.</summary>
-		ForeignEntity = Lookup
+		ForeignEntity = Lookup,
+		ForiegnEntity = Lookup // the spelling the linear marking custom fields use
 	}
 }

@@ -129,7 +129,7 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
             //add legend fields
             var legendFields = new List<RSLegendFieldFlatModel>();
             var filterFields = new List<EntityMirrorFilterField>();
-            foreach (var newColumn in e.NewColumns)
+            foreach (CustomColumn newColumn in e.NewColumns)
             {
                 // Every new column gets a filter entry, but only non-string columns get a legend
                 // entry. Both lists are written on the caller's transaction, so they commit or
@@ -159,7 +159,7 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
             // Removed columns are parsed with the same rules as added ones. The delete statements
             // match rows on every stored value, so the parsed name, table, description and type
             // have to equal what was inserted when the field was created.
-            foreach (var columnToRemove in e.RemovedColumns)
+            foreach (CustomColumn columnToRemove in e.RemovedColumns)
             {
                 EntityMirrorFilterField filterFieldToRemove = ParseLinearMarkFilterField(columnToRemove, (EntityDBInitializer)e.CustomFieldHelper.CustomFieldsDBSet.EntityInitializer);
                 deletedFilterFields.Add(filterFieldToRemove);

@@ -19,6 +19,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         String = gisFieldTypeString,
         ftDate = gisFieldTypeDate, ftNumber = gisFieldTypeNumber, // the names 015's custom fields give them
         Number = gisFieldTypeNumber,
-        FTInteger = gisFieldTypeNumber
+        FTInteger = gisFieldTypeNumber,
+        ftString = gisFieldTypeString // the name the linear marking custom fields give it
     }
 }

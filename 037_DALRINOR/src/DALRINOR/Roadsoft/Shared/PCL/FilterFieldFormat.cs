@@ -17,6 +17,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		Int = Integer,
 		Whole = Integer,
 		Float = Decimal,
-		Numeric = Decimal
+		Numeric = Decimal,
+		ffLookupList = 5 // chosen free value: a field shown as a lookup list (linear marking custom fields); no file shows its code
 	}
 }

@@ -40,6 +40,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         NoAccess = None,
         ModuleRead = Read,
         Admin = ReadWrite,
-        writable = ReadWrite
+        writable = ReadWrite,
+        AllPermissions = ReadWrite // the name the linear marking custom fields give the highest level
     }
 }
