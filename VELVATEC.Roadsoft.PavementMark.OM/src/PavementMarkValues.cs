@@ -15,10 +15,10 @@ namespace VELVATEC.Roadsoft.PavementMark.OM
     }
 
     /// <summary>A marking material code.</summary>
-    public class MaterialLookupValue : LookupValue
+    public class MaterialLookupValue : EnhancedLookupValue
     {
         public MaterialLookupValue() { }
-        public MaterialLookupValue(int id, string desc) : base(id, desc) { }
+        public MaterialLookupValue(int id, string desc) : base(id, desc, null) { }
     }
 
     /// <summary>The side of the road an offset is measured from.</summary>

@@ -24,21 +24,21 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
     }
 
     /// <summary>A contractor code (LMARK_Project.Contractor).</summary>
-    public class ContractorLookupValue : LookupValue
+    public class ContractorLookupValue : EnhancedLookupValue
     {
         public ContractorLookupValue() { }
-        public ContractorLookupValue(int id, string desc) : base(id, desc) { }
+        public ContractorLookupValue(int id, string desc) : base(id, desc, null) { }
     }
 
     /// <summary>A project number of LMARK_zlk_ProjectNumber (ID, Name).</summary>
-    public class ProjectNumberLookupValue : LookupValue
+    public class ProjectNumberLookupValue : EnhancedLookupValue
     {
         public ProjectNumberLookupValue() { }
-        public ProjectNumberLookupValue(int id, string desc) : base(id, desc) { }
+        public ProjectNumberLookupValue(int id, string desc) : base(id, desc, null) { }
     }
 
     /// <summary>A marking project (LMARK_Project), linked to framework segments by LMARK_ProjectFWSegMst.</summary>
-    public class Project
+    public partial class Project
     {
         public Project(decimal actualCost, decimal actualMaterial, DateTime completionDate, ContractorLookupValue contractor, DateTime enteredDate,
             DateTime estimatedCompletionDate, decimal estimatedCost, decimal estimatedMaterial, int id, MaterialLookupValue material, SegmentLengthUnit materialUnits,
@@ -108,19 +108,19 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
     public partial class Lookups
     {
         /// <summary>The contractor codes: their table is lost.</summary>
-        public static Lookup<ContractorLookupValue> ContractorLookup
+        public static EnhancedLookup<ContractorLookupValue> ContractorLookup
         {
             get { throw new NotSupportedException("Lookups.ContractorLookup: the linear marking contractor table is lost."); }
         }
 
         /// <summary>The marking materials: their table is lost.</summary>
-        public static Lookup<MaterialLookupValue> MaterialLookup
+        public static EnhancedLookup<MaterialLookupValue> MaterialLookup
         {
             get { throw new NotSupportedException("Lookups.MaterialLookup: the linear marking material table is lost."); }
         }
 
         /// <summary>The project numbers of LMARK_zlk_ProjectNumber: how the lookup is filled is lost.</summary>
-        public static Lookup<ProjectNumberLookupValue> ProjectNumberLookup
+        public static EnhancedLookup<ProjectNumberLookupValue> ProjectNumberLookup
         {
             get { throw new NotSupportedException("Lookups.ProjectNumberLookup: how the linear marking project number lookup is filled is lost."); }
         }

@@ -43,6 +43,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
         private PR _CurrentPR;
         private Segment _CurrentSegment;
         private LinearMark _CurrentLinearMark;
+        private SortableBindingList<Project> _Projects;
 
         /// <summary>
         /// <paramref name="option"/> and <paramref name="text"/>: no caller shows what they mean
@@ -108,6 +109,7 @@ namespace VELVATEC.PavementMark.Shared.Linear
             set
             {
                 _CurrentSegment = value;
+                _Projects = null;
                 SegmentSelectionChanged?.Invoke(this, EventArgs.Empty);
                 OnPropertyChanged("CurrentSegment");
             }
@@ -121,6 +123,19 @@ namespace VELVATEC.PavementMark.Shared.Linear
                 _CurrentLinearMark = value;
                 LinearMarkSelectionChanged?.Invoke(this, EventArgs.Empty);
                 OnPropertyChanged("CurrentLinearMark");
+            }
+        }
+
+        /// <summary>The projects of the current segment (read when the segment becomes current).</summary>
+        public SortableBindingList<Project> Projects
+        {
+            get
+            {
+                if (_Projects == null)
+                {
+                    _Projects = CurrentSegment == null ? new SortableBindingList<Project>() : DAL.OMDAL.Project.Retrieve(CurrentSegment);
+                }
+                return _Projects;
             }
         }
 
@@ -146,6 +161,15 @@ namespace VELVATEC.PavementMark.Shared.Linear
                 }
                 return segments;
             });
+        }
+
+        /// <summary>Takes a project just created for the ticked segments into the current segment's projects.</summary>
+        public void AddCreatedProjectForCheckedSegments(Project project)
+        {
+            if (project != null && !Projects.Any(p => p.ID == project.ID))
+            {
+                Projects.Add(project);
+            }
         }
 
         /// <summary>Whether the framework segment of the current segment holds other segments (it was split).</summary>

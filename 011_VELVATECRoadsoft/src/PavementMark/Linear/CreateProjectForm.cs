@@ -16,6 +16,7 @@ using DALRINOR.SmartPropertyGrid;
 using VisualHint.SmartPropertyGrid;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Core.Filter;
+using VELVATEC.Roadsoft.PavementMark.OM;
 using VELVATEC.Roadsoft.PavementMark.OM.Linear;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Forms;
@@ -78,8 +79,8 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
 			this._SaveButton.Image = VELVATEC.Roadsoft.Shared.Properties.Resources.accept;
 
 			var style = SmartPropertyGridExtensions.DALRINORPropertyGridStyle.EditableWithComments;
-			style.TabStopOnUnits = true;
 			this._SmartPropertyGrid.SetStyle(style);
+			this._SmartPropertyGrid.SetTabStopOnUnits();
 
 			this._FilterBuilder = new LinearMarkFilterBuilder();
 			this._LookupManager = new LookupManager();
