@@ -13,7 +13,7 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
     /// A default template of linear markings (LMARK_LinearDefaults): mark type, material, width,
     /// offset and side that a new marking starts with.
     /// </summary>
-    public class LinearMarkDefaultLookupValue : LookupValue
+    public class LinearMarkDefaultLookupValue : EnhancedLookupValue
     {
         public LinearMarkDefaultLookupValue()
         {
@@ -35,8 +35,6 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
             Recessed = recessed;
         }
 
-        public string Name { get; set; }
-        public bool UserDefined { get; set; }
         public LinearMarkType MarkType { get; set; }
         public MaterialLookupValue Material { get; set; }
         public int Width { get; set; }

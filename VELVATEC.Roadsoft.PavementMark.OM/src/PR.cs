@@ -9,6 +9,11 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
             Name = name;
         }
 
+        /// <summary>The route with this number (its name is not read).</summary>
+        public PR(int prNo) : this(prNo, null)
+        {
+        }
+
         public int PRNo { get; set; }
         public string Name { get; set; }
     }

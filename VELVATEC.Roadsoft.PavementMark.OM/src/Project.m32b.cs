@@ -98,3 +98,29 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
         }
     }
 }
+
+namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
+{
+    public partial class Lookups
+    {
+        /// <summary>The linear marking default templates (LMARK_LinearDefaults): how the lookup is filled is lost.</summary>
+        public static EnhancedLookup<LinearMarkDefaultLookupValue> LinearDefaultLookup
+        {
+            get { throw new NotSupportedException("Lookups.LinearDefaultLookup: how the linear marking defaults lookup is filled is lost."); }
+        }
+
+        /// <summary>Reads the lookups anew: each of them is lost (see its property), so none is held to refresh.</summary>
+        public static void RefreshLookups()
+        {
+        }
+    }
+
+    public partial class Project
+    {
+        /// <summary>Closes the project: which status code marks a project closed is in no file.</summary>
+        public void Close()
+        {
+            throw new NotSupportedException("Project.Close: the linear marking project's closed status is lost.");
+        }
+    }
+}

@@ -163,6 +163,39 @@ namespace VELVATEC.PavementMark.Shared.Linear
             });
         }
 
+        /// <summary>The segments of the current route that are ticked (selected on the map).</summary>
+        public IEnumerable<Segment> CurrentFrameworkSegmentList
+        {
+            get { return CurrentSegmentList.Where(s => s.Checked).ToList(); }
+        }
+
+        /// <summary>Makes the route current (<paramref name="initiator"/> tells what asked for it).</summary>
+        public void UpdateCurrentPR(PR pr, SegmentChangeInitiatorEnum initiator)
+        {
+            CurrentPR = pr;
+        }
+
+        /// <summary>
+        /// Whether the current segment is too short to split: one of no length is (chosen; the
+        /// shortest length the maker allowed to split is in no file).
+        /// </summary>
+        public bool CurrentSegmentIsTooShortToSplit()
+        {
+            return CurrentSegment != null && CurrentSegment.EMP <= CurrentSegment.BMP;
+        }
+
+        /// <summary>Whether the segment has a project still open: which status marks a project open is in no file.</summary>
+        public bool HasOpenProject(Segment segment)
+        {
+            throw new NotSupportedException("LinearMarkDataManagerBase.HasOpenProject: the linear marking project's open status is lost.");
+        }
+
+        /// <summary>The segment's open project: which status marks a project open is in no file.</summary>
+        public Project GetOpenProject(Segment segment)
+        {
+            throw new NotSupportedException("LinearMarkDataManagerBase.GetOpenProject: the linear marking project's open status is lost.");
+        }
+
         /// <summary>Takes a project just created for the ticked segments into the current segment's projects.</summary>
         public void AddCreatedProjectForCheckedSegments(Project project)
         {

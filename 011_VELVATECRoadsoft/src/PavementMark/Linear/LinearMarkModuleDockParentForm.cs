@@ -905,7 +905,7 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
                 var table = DALRINOR.Common.DB.PCL.DALUtils.Inline.GetDataTable( CoreUtils.GlobalUserInfo.ConnectionInfo, sql );
                 if( table.Rows.Count > 0 ) {
                     var currentPRNo = (int)table.Rows[ 0 ][ 0 ];
-                    _LMDataManager.UpdateCurrentPR( new VELVATEC.Roadsoft.Shared.OM.PR( currentPRNo ), LinearMarkDataManagerBase.SegmentChangeInitiatorEnum.Map );
+                    _LMDataManager.UpdateCurrentPR( new VELVATEC.Roadsoft.PavementMark.OM.Linear.PR( currentPRNo ), LinearMarkDataManagerBase.SegmentChangeInitiatorEnum.Map );
                 }
             }
         }
