@@ -14,8 +14,9 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
     /// </summary>
     public enum SegmentLengthUnit
     {
-        Miles = 1, // code guessed
-        Decimeters = 2 // code guessed
+        Feet = 2, // = GlobalLengthUnit.Feet: the module manager stores GlobalLengthUnit codes in LMARK_LinearSegment's unit columns
+        Miles = 4, // = GlobalLengthUnit.Miles (as Feet)
+        Decimeters = 9 // code chosen (GlobalLengthUnit has no decimeters): apart from the shared codes
     }
 
     /// <summary>The unit of a project's volume of material (LMARK_Project.VolumeMaterialUnit, int code).</summary>

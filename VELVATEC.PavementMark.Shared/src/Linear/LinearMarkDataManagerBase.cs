@@ -236,6 +236,19 @@ namespace VELVATEC.PavementMark.Shared.Linear
             return shapes;
         }
 
+        /// <summary>
+        /// The table's column names, comma-separated (for copying a row with INSERT ... SELECT);
+        /// <paramref name="withoutIdentity"/> leaves out the identity column, which such a copy
+        /// cannot set (the meaning of the flag is chosen from its one caller).
+        /// </summary>
+        public static string GetCSVofColumnNames(string tableName, bool withoutIdentity)
+        {
+            const string sql = @"SELECT c.name FROM sys.columns c WHERE c.object_id = OBJECT_ID(@TableName) AND (@WithoutIdentity = 0 OR c.is_identity = 0) ORDER BY c.column_id";
+            System.Data.DataTable table = DALRINOR.Common.DB.PCL.DALUtils.Inline.GetDataTable(DAL.OMDAL.Segment.ConnectionProvider, sql,
+                "@TableName", tableName, "@WithoutIdentity", withoutIdentity);
+            return string.Join(", ", table.Rows.Cast<System.Data.DataRow>().Select(row => "[" + row[0] + "]"));
+        }
+
         public virtual void Dispose()
         {
             SegmentsByUID.Clear();

@@ -30,7 +30,7 @@ using VELVATEC.Roadsoft.Shared.Length;
 using VELVATEC.Roadsoft.Shared.OM;
 using VELVATEC.Roadsoft.Shared.PCL;
 using LorlaRel.RENNORIX;
-using DALRINOR.Roadsoft.Shared.PCL.Utils;
+using static DALRINOR.Roadsoft.Shared.PCL.Utils;
 
 namespace VELVATEC.Roadsoft.PavementMark.Linear
 {
@@ -49,11 +49,11 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
                             "     1. Make the Linear Pavement Mark layer active.\r\n" +
                             "     2. Select the road segments you wish to work with.\r\n" +
                             "     3. Click View Module.";
-                MessageBox.Show(_HostingForm, msg, "Add Linear Pavement Marks", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                MessageBox.Show(HostingForm, msg, "Add Linear Pavement Marks", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
             }
             catch (Exception ex)
             {
-                CommonUtils.DisplayException(ex, _HostingForm);
+                CommonUtils.DisplayException(ex, HostingForm);
             }
         }
 
@@ -71,7 +71,7 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
             }
             catch (Exception ex)
             {
-                CommonUtils.DisplayException(ex, _HostingForm);
+                CommonUtils.DisplayException(ex, HostingForm);
             }
         }
 
@@ -83,7 +83,7 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
             }
             catch (Exception ex)
             {
-                CommonUtils.DisplayException(ex, _HostingForm);
+                CommonUtils.DisplayException(ex, HostingForm);
             }
         }
 
@@ -294,7 +294,7 @@ UNION SELECT ID, EMP-BMP, 0 FROM FW_FWSegMst WHERE ID NOT IN(SELECT FWSegID FROM
                     MessageBox.Show(nMissing.ToString() + msgA, "Fixed Segments");
                     // Shapes are rebuilt for all linear marks after the rows change, so the map
                     // geometry matches the new mileage.
-                    using (ProgressHelper progressHelper = new ProgressHelper("Recreating Linear Pavement Marking Shapes...", _HostingForm))
+                    using (ProgressHelper progressHelper = new ProgressHelper("Recreating Linear Pavement Marking Shapes...", HostingForm))
                     {
                         var sc = new ShapeCreator();
                         sc.ShapeCreatorStatusUpdated += (sender2, e2) =>
@@ -335,7 +335,7 @@ UNION SELECT ID, EMP-BMP, 0 FROM FW_FWSegMst WHERE ID NOT IN(SELECT FWSegID FROM
             // Shape updates run as a startup task, after initialization, rather than inline.
             viewManager.AddStartupTask(() => DoStartupTask());
             ReportEngine = new LinearMarkReportEngine(_Settings.ReportFormSettings);
-            FilterBuilder.CustomFieldsDBSet = LinearMarkCustomFieldsApp.DBContext.LinearMarkCustomFields.CustomFieldHelper.CustomFieldsDBSet;
+            FilterBuilder.CustomFieldsDBSet = (CustomFieldsDBSet)LinearMarkCustomFieldsApp.DBContext.LinearMarkCustomFields.CustomFieldHelper.CustomFieldsDBSet;
         }
 
         protected override void InitializeSettings()
@@ -403,7 +403,7 @@ UNION SELECT ID, EMP-BMP, 0 FROM FW_FWSegMst WHERE ID NOT IN(SELECT FWSegID FROM
                 // is selected on the active layer.
                 if (this.ViewManager.CurrentView.ActiveLayer.IsSelectionEmpty)
                 {
-                    MessageBox.Show(_HostingForm, "Please select a segment to view in the module.", "No Selection Found", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
+                    MessageBox.Show(HostingForm, "Please select a segment to view in the module.", "No Selection Found", MessageBoxButtons.OK, MessageBoxIcon.Asterisk);
                     return;
                 }
 

@@ -12,7 +12,7 @@ namespace VELVATEC.Roadsoft.Shared.OM
 	/// A framework segment: the PR it runs along, its begin and end points (PtID) with their milepoints, the
 	/// PR's name, the segment's shape UID and the two framework points it joins.
 	/// </summary>
-	public class FrameworkSegment : IFrameworkSegment
+	public partial class FrameworkSegment : IFrameworkSegment
 	{
 		public FrameworkSegment(int fwSegID, int prNo, string bpt, string ept, decimal bmp, decimal emp, string prName, int uid,
 		                        FrameworkPoint beginPoint, FrameworkPoint endPoint)

@@ -193,6 +193,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         MapTools = 100,
         [Description("Database")]
         Database = 101,
+        AddRoadData = AddFeature, SetToDefaults_ModuleWindow = SettingsReset, SetToDefaults_Settings = ModuleSettingsReset, ModuleTools = ADD_MODULE_MANAGEMENT_MENU, // the linear marking module's menus; no file shows their values: chosen (its add item, the two resets, its management menu)
         // The admin-tools, crash-tools and utilities menus the RALLANEX/migration module names: no file shows their values; chosen (free) ones.
         [Description("Admin Tools")] AdminTools = 102, [Description("Crash Tools")] CrashTools = 103, [Description("Utilities")] Utilities = 104
     }
