@@ -117,6 +117,7 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		CustomLookup = Lookup,
 		/// <summary>The lookup type, by the name 015's custom fields give a field that refers to a lookup table.</summary>
 		ForeignEntity = Lookup,
-		SingleEntity = Lookup // the name 034's custom fields give a field that refers to one lookup entry (chosen alias)
+		SingleEntity = Lookup, // the name 034's custom fields give a field that refers to one lookup entry (chosen alias)
+		ForiegnEntity = Lookup // the spelling the linear marking custom fields use
 	}
 }

@@ -23,6 +23,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         Date = gisFieldTypeDate,
         Int = gisFieldTypeNumber,
         Float = gisFieldTypeFloat,
-        GISDate = gisFieldTypeDate, Integer = gisFieldTypeNumber, Numeric = gisFieldTypeNumber, Year = gisFieldTypeDate // the names 034's and 036's custom fields give them (chosen aliases)
+        GISDate = gisFieldTypeDate, Integer = gisFieldTypeNumber, Numeric = gisFieldTypeNumber, Year = gisFieldTypeDate, // the names 034's and 036's custom fields give them (chosen aliases)
+        ftString = gisFieldTypeString // the name the linear marking custom fields give it
     }
 }

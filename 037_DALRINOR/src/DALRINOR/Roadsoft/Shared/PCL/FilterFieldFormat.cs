@@ -19,6 +19,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		Float = Decimal,
 		Numeric = Decimal,
 		VarChar = String,
-		Lookup = String // the guardrail custom fields' name for a lookup field filtered on its Description text (chosen, as 034 does)
+		Lookup = String, // the guardrail custom fields' name for a lookup field filtered on its Description text (chosen, as 034 does)
+		ffLookupList = 5 // chosen free value: a field shown as a lookup list (linear marking custom fields); no file shows its code
 	}
 }

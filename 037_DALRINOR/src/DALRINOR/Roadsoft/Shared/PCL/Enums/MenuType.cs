@@ -211,6 +211,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         MapTools = 100,
         [Description("Database")]
         Database = 101,
+        AddRoadData = AddFeature, SetToDefaults_ModuleWindow = SettingsReset, SetToDefaults_Settings = ModuleSettingsReset, ModuleTools = ADD_MODULE_MANAGEMENT_MENU, // the linear marking module's menus; no file shows their values: chosen (its add item, the two resets, its management menu)
         // The admin-tools, crash-tools and utilities menus the RALLANEX/migration module names: no file shows their values; chosen (free) ones.
         // The traffic signal module's feature, feature context and management menus; no file shows their values: chosen aliases. 
         [Description("Add Feature")] Feature = AddFeature, [Description("Map Context : Add Feature")] FeatureContext = MapContextAddFeature, [Description("Module : Management")] Management = ADD_MODULE_MANAGEMENT_MENU,
