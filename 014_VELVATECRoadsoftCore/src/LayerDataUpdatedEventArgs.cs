@@ -14,7 +14,8 @@ namespace VELVATEC.Roadsoft.Core
         public enum UpdateType { SingleShape, PR, EntireSelection, /* one record's data saved (DataSet, Edit); value chosen */ DataSet = SingleShape, Edit = SingleShape,
             /* the Sign form's name for one shape's data; value chosen */ Selected = SingleShape,
             /* names the modules use (chosen: one shape by its UID; UIDList a PR with its UIDs) */ ObjectUpdated = SingleShape, Geometry = SingleShape, Any = SingleShape, Edited = SingleShape, ByRSID = SingleShape, UIDList = PR,
-            /* the guardrail form's name for it; chosen */ Attribute = SingleShape }
+            /* the guardrail form's name for it; chosen */ Attribute = SingleShape,
+            /* the linear marking layer's name for one row's shape; chosen */ Row = SingleShape }
 
         private int _PRNo;
         private int _ShapeUID;
