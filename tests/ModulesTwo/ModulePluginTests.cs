@@ -17,7 +17,8 @@ namespace Tests.ModulesTwo
 		// answers the framework row of a county (jurisdiction type 4, code 39) of the state the module serves (26; the
 		// importers of another record system: 18, whose county 39's crash import the RalvoTix plug-in offers) and an
 		// empty module list; the user is a power user with write rights in the module. (The view manager itself needs
-		// the map window, so only its framework information is set, where its constructor puts it.)
+		// the map window, so only its framework information is set, where its constructor puts it. The crash module's
+		// menus read its settings, which its Initialize reads from the database: it is not taken here.)
 		[Theory]
 		[InlineData(typeof(VELVATEC.Roadsoft.TrafficCount.TrafficCountModuleManager), 26)]
 		[InlineData(typeof(VELVATEC.Roadsoft.PointPMark.PointPavementMarkingModuleManager), 26)]
