@@ -1524,12 +1524,12 @@ namespace VELVATEC.Roadsoft.Sign
 
 		private void SetupC1ReportCustomLayout_PrintSign(C1FlexReport c1Report)
 		{
-			c1Report.Layout.Orientation = C1.Report.OrientationEnum.Portrait;
+			c1Report.Layout.Orientation = C1.Win.FlexReport.OrientationEnum.Portrait;
 
 			// The subreport fields must exist in the layout file, or the lookup or the cast
 			// throws.
-			C1FlexReport subSignInspection = (C1FlexReport)(c1Report.Fields["SubSignInsp"] as C1.Report.Field).Subreport;
-			C1FlexReport subSignMaint = (C1FlexReport)(c1Report.Fields["SubSignMaint"] as C1.Report.Field).Subreport;
+			C1FlexReport subSignInspection = (C1FlexReport)(c1Report.Fields["SubSignInsp"] as C1.Win.FlexReport.Field).Subreport;
+			C1FlexReport subSignMaint = (C1FlexReport)(c1Report.Fields["SubSignMaint"] as C1.Win.FlexReport.Field).Subreport;
 
 			// if no records row count 0for either subreport hide it/shrink it down to no Height to eliminate empty space in the report
 			if (ReportDataSet.Tables[1].Rows.Count == 0)
@@ -1551,15 +1551,15 @@ namespace VELVATEC.Roadsoft.Sign
 		}
 		private void SetupC1ReportCustomLayout_PrintSupport(C1FlexReport c1Report)
 		{
-			c1Report.Layout.Orientation = C1.Report.OrientationEnum.Portrait;
+			c1Report.Layout.Orientation = C1.Win.FlexReport.OrientationEnum.Portrait;
 			// cast from base C1Report type to FlexReport type so we can access inner fields
 
-			C1FlexReport subSupportSign = (C1FlexReport)(c1Report.Fields["SubSupportSign"] as C1.Report.Field).Subreport;
-			C1FlexReport subSupportInspection = (C1FlexReport)(c1Report.Fields["SubSupportInsp"] as C1.Report.Field).Subreport;
-			C1FlexReport subSupportMaint = (C1FlexReport)(c1Report.Fields["SubSupportMaint"] as C1.Report.Field).Subreport;
-			C1FlexReport subSign = (C1FlexReport)(c1Report.Fields["SubSign"] as C1.Report.Field).Subreport;
-			C1FlexReport subSignInspection = (C1FlexReport)(c1Report.Fields["SubSignInsp"] as C1.Report.Field).Subreport;
-			C1FlexReport subSignMaint = (C1FlexReport)(c1Report.Fields["SubSignMaint"] as C1.Report.Field).Subreport;
+			C1FlexReport subSupportSign = (C1FlexReport)(c1Report.Fields["SubSupportSign"] as C1.Win.FlexReport.Field).Subreport;
+			C1FlexReport subSupportInspection = (C1FlexReport)(c1Report.Fields["SubSupportInsp"] as C1.Win.FlexReport.Field).Subreport;
+			C1FlexReport subSupportMaint = (C1FlexReport)(c1Report.Fields["SubSupportMaint"] as C1.Win.FlexReport.Field).Subreport;
+			C1FlexReport subSign = (C1FlexReport)(c1Report.Fields["SubSign"] as C1.Win.FlexReport.Field).Subreport;
+			C1FlexReport subSignInspection = (C1FlexReport)(c1Report.Fields["SubSignInsp"] as C1.Win.FlexReport.Field).Subreport;
+			C1FlexReport subSignMaint = (C1FlexReport)(c1Report.Fields["SubSignMaint"] as C1.Win.FlexReport.Field).Subreport;
 
 			// if no records row count 0for either subreport hide it/shrink it down to no Height to eliminate empty space in the report
 			if (ReportDataSet.Tables[1].Rows.Count == 0)
@@ -1605,9 +1605,9 @@ namespace VELVATEC.Roadsoft.Sign
 		}
 		private void SetupC1ReportCustomLayout_SignMaintWRsnByTimePeriod(C1FlexReport c1Report)
 		{
-			C1FlexReport subReportsignreasons = (C1FlexReport)(c1Report.Fields["subSignReasons"] as C1.Report.Field).Subreport;
+			C1FlexReport subReportsignreasons = (C1FlexReport)(c1Report.Fields["subSignReasons"] as C1.Win.FlexReport.Field).Subreport;
 			
-			c1Report.Layout.Orientation = C1.Report.OrientationEnum.Portrait;
+			c1Report.Layout.Orientation = C1.Win.FlexReport.OrientationEnum.Portrait;
 
 			// Needs at least one row, and the ReasonCount column must be a non-null int. Zero
 			// falls back to 6 columns.
@@ -1676,7 +1676,7 @@ namespace VELVATEC.Roadsoft.Sign
 			}
 
 			// Uses the same column count as the sign subreport, so both grids stay aligned.
-			C1FlexReport subReportsupportreasons = (C1FlexReport)(c1Report.Fields["subSupportReasons"] as C1.Report.Field).Subreport;
+			C1FlexReport subReportsupportreasons = (C1FlexReport)(c1Report.Fields["subSupportReasons"] as C1.Win.FlexReport.Field).Subreport;
 			if (colCount < 13)
 			{
 				subReportsupportreasons.Fields["S13"].Visible = false;
@@ -1769,10 +1769,10 @@ namespace VELVATEC.Roadsoft.Sign
 			{
 				scaleMultiplier = cellWidth / 850;  //  850 kind of works for the number of pixel laid out originally for 12 columns of data, but designer isn't very scientific when he drops things in, doesn't line up
 			}
-			yearFontSize = (float)((c1Report.Fields["YearLbl"] as C1.Report.Field).Font.Size * scaleMultiplier);
+			yearFontSize = (float)((c1Report.Fields["YearLbl"] as C1.Win.FlexReport.Field).Font.Size * scaleMultiplier);
 			DataReportYHeight = (double)(c1Report.Sections["Detail"].Height * scaleMultiplier);
-			(c1Report.Fields["YearLbl"] as C1.Report.Field).Font.Size = yearFontSize;
-			(c1Report.Fields["WorkYear"] as C1.Report.Field).Font.Size = yearFontSize;
+			(c1Report.Fields["YearLbl"] as C1.Win.FlexReport.Field).Font.Size = yearFontSize;
+			(c1Report.Fields["WorkYear"] as C1.Win.FlexReport.Field).Font.Size = yearFontSize;
 			// Shifts the year label left by the width it gains, so its right edge stays where it
 			// was. The Left values must be set before the widths, because they use the old widths.
 			c1Report.Fields["YearLbl"].Left = c1Report.Fields["YearLbl"].Left - (c1Report.Fields["YearLbl"].Width * scaleMultiplier - c1Report.Fields["YearLbl"].Width);
@@ -1803,8 +1803,8 @@ namespace VELVATEC.Roadsoft.Sign
 				c1Report.Fields["R" + index.ToString()].Left = NewLeft;
 				c1Report.Fields["SR" + index.ToString()].Left = NewLeft - 20;
 
-				(c1Report.Fields["H" + index.ToString()] as C1.Report.Field).Font.Size = yearFontSize;
-				(c1Report.Fields["R" + index.ToString()] as C1.Report.Field).Font.Size = yearFontSize;
+				(c1Report.Fields["H" + index.ToString()] as C1.Win.FlexReport.Field).Font.Size = yearFontSize;
+				(c1Report.Fields["R" + index.ToString()] as C1.Win.FlexReport.Field).Font.Size = yearFontSize;
 				c1Report.Fields["H" + index.ToString()].Height = c1Report.Fields["H" + index.ToString()].Height * scaleMultiplier;
 				c1Report.Fields["S" + index.ToString()].Height = c1Report.Fields["H" + index.ToString()].Height;
 				c1Report.Fields["R" + index.ToString()].Height = DataReportYHeight;

@@ -69,6 +69,8 @@ namespace C1.Win.BeldaTor
 						y = Place(page, new[] { f }, settings.LeftMargin, y, width);
 					}
 				}
+				if (MaxPages > 0 && _pages.Count > MaxPages)
+					_pages.RemoveRange(MaxPages, _pages.Count - MaxPages);
 				if (_pages.Count == 0)
 					_pages.Add(new C1Page(this, 0, PageSettings));
 			}

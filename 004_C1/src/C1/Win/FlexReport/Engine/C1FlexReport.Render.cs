@@ -69,6 +69,7 @@ namespace C1.Win.FlexReport
 			var doc = new BeldaTor.BeldaTor();
 			var body = new RenderSection();
 			body.PageLayouts.Default.PageSettings = awz.ToPageSettings();
+			doc.MaxPages = MaxPages;
 			doc.Body.Children.Add(body);
 			AddBands(body, body);
 			return doc;

@@ -11,7 +11,7 @@ namespace C1.Win.FlexReport
 	/// The page layout of a report, in twips (1/1440 inch): letter-size pages in the orientation,
 	/// with the margins; <see cref="Width"/> is the width that the report's fields are laid out in.
 	/// </summary>
-	public class Layout
+	public partial class Layout
 	{
 		const double LetterWidth = 12240, LetterHeight = 15840;
 
@@ -45,7 +45,7 @@ namespace C1.Win.FlexReport
 			return new C1PageSettings
 			{
 				Width = C1FlexReport.TwipsToDocument(landscape ? LetterHeight : LetterWidth),
-				Height = C1FlexReport.TwipsToDocument(landscape ? LetterWidth : LetterHeight),
+				Height = C1FlexReport.TwipsToDocument(CustomHeight > 0 ? CustomHeight : landscape ? LetterWidth : LetterHeight),
 				LeftMargin = C1FlexReport.TwipsToDocument(MarginLeft),
 				TopMargin = C1FlexReport.TwipsToDocument(MarginTop),
 				RightMargin = C1FlexReport.TwipsToDocument(MarginRight),

@@ -64,7 +64,7 @@ namespace C1.Win.FlexReport
 	/// <summary>
 	/// The report's own sections: detail, report header and footer, page header and footer.
 	/// </summary>
-	public class SectionCollection : ReadOnlyCollection<Section>
+	public partial class SectionCollection : ReadOnlyCollection<Section>
 	{
 		internal SectionCollection(C1FlexReport report)
 			: base(new List<Section>())
