@@ -1,5 +1,6 @@
 using System;
 using System.ComponentModel;
+using PropertyChangedEventArgs = System.ComponentModel.PropertyChangedEventArgs;
 using System.Drawing;
 using System.Windows.Forms;
 using DALRINOR.Roadsoft.PCL.OM;

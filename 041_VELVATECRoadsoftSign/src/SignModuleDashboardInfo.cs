@@ -1066,7 +1066,7 @@ namespace VELVATEC.Roadsoft.Sign
                 //used to clear the labels from the chart
                 Chart.ChartLabels.LabelsCollection.Clear();
 
-                Chart.ChartArea.Style.Border.BorderStyle = C1.Win.C1Chart.BorderStyleEnum.Thick;
+                Chart.ChartArea.Style.Border.BorderStyle = C1.Win.C1ChartBase.BorderStyleEnum.Thick;
                 //gets the series data for the chart graph
                 ChartDataSeries series = seriesList.AddNewSeries();
                 series.Label = YChartLabel;
@@ -1114,14 +1114,14 @@ namespace VELVATEC.Roadsoft.Sign
                 Chart.ChartGroups[0].ChartData.SeriesList.Clear();
                 Chart.ChartGroups[1].ChartData.SeriesList.Clear();
                 Chart.ChartLabels.LabelsCollection.Clear();
-                Chart.ChartArea.Style.Border.BorderStyle = C1.Win.C1Chart.BorderStyleEnum.Rounded;
+                Chart.ChartArea.Style.Border.BorderStyle = C1.Win.C1ChartBase.BorderStyleEnum.Rounded;
 
                 //creating the labels for the slices
                 Style labelStyle = Chart.ChartLabels.DefaultLabelStyle;
                 //label styling
                 labelStyle.BackColor = SystemColors.Info;
                 labelStyle.Opaque = true;
-                labelStyle.Border.BorderStyle = C1.Win.C1Chart.BorderStyleEnum.Thick;
+                labelStyle.Border.BorderStyle = C1.Win.C1ChartBase.BorderStyleEnum.Thick;
 
                 string[] colors = ColorValues2.ToArray();
                 // Four or fewer result rows switch to the GoodFairPoor palette, otherwise

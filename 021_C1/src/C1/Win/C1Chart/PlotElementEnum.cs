@@ -9,6 +9,7 @@ namespace C1.Win.C1Chart
         /// Indicates the element of a single data point.
         /// </summary>
         Points,
+        DataPoint = Points, // the single data point under the name the sign dashboard gives it
 
         /// <summary>
         /// Indicates the element of multiple data points, most often the entire series.

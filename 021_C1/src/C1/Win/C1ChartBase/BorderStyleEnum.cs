@@ -60,9 +60,11 @@ namespace C1.Win.C1ChartBase
 		/// Display an opaque border around the control.
 		/// </summary>
 		Opaque,
+		Thick = Opaque + 3, // chosen value (the name the sign dashboard uses); drawn solid like the other unlisted styles
 		/// <summary>
 		/// The dotted border the dashboards name; the chart draws no dotted border, so it is drawn dashed.
 		/// </summary>
 		Dot = Dashed,
+		Rounded = Opaque + 1, ThickOutset = Opaque + 2, // chosen values (names the crash trend chart uses); the border factory draws unlisted styles solid
 	};
 }
