@@ -60,6 +60,7 @@ namespace C1.Win.C1ChartBase
 		/// Display an opaque border around the control.
 		/// </summary>
 		Opaque,
+		Thick = Opaque + 3, // chosen value (the name the sign dashboard uses); drawn solid like the other unlisted styles
 		/// <summary>
 		/// The dotted border the dashboards name; the chart draws no dotted border, so it is drawn dashed.
 		/// </summary>
