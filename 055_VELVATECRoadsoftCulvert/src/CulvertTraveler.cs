@@ -15,7 +15,8 @@ using VELVATEC.Roadsoft.Culvert.OM.PCL;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Shared;
 
-using OMPR = VELVATEC.Roadsoft.Shared.OM.PR;
+using VELVATEC.Roadsoft.Shared.OM;
+using OMPR = DALRINOR.Roadsoft.Shared.PCL.PR; // the route class PRDetails derives from (no part holds it as VELVATEC.Roadsoft.Shared.OM.PR)
 using CulvertOM = VELVATEC.Roadsoft.Culvert.OM.PCL.Culvert;
 
 #endregion

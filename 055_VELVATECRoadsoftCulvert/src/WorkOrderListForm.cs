@@ -25,6 +25,7 @@ using VELVATEC.Roadsoft.Shared.Forms;
 using VELVATEC.Roadsoft.Culvert.OM.PCL;
 
 using VisualHint.SmartPropertyGrid;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
  #endregion
 
 

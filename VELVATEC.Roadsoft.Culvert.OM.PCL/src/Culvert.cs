@@ -109,6 +109,32 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
             ReadCulvert();
         }
 
+        /// <summary>Reads the culvert with this ID and its location again (after its inspections changed).</summary>
+        public void Load(int id)
+        {
+            ID = id;
+            ReadLocation();
+            ReadCulvert();
+        }
+
+        /// <summary>
+        /// The coordinates of the culvert's entrance, as text ("none" when unset, as the culvert form reads it). Lost: no
+        /// query, procedure or DAL of the module shows a column for the entrance's coordinates.
+        /// </summary>
+        public string LatLonEntranceString
+        {
+            get { throw new NotSupportedException("Culvert.LatLonEntranceString is lost: no file shows the entrance coordinate columns."); }
+        }
+
+        /// <summary>
+        /// The coordinates of the culvert's exit, as text ("none" when unset, as the culvert form reads it). Lost: no
+        /// query, procedure or DAL of the module shows a column for the exit's coordinates.
+        /// </summary>
+        public string LatLonExitString
+        {
+            get { throw new NotSupportedException("Culvert.LatLonExitString is lost: no file shows the exit coordinate columns."); }
+        }
+
         /// <summary>The culvert's custom field values, read on first use.</summary>
         public CulvertCustomFieldsAddOn CustomFields
         {

@@ -56,4 +56,13 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         VerticalEllipse = 12,
         Other = 13
     }
+
+    /// <summary>
+    /// The unit codes of the culvert's measures (SpanUnit, RiseUnit, CovrUnit, SizeUnit, LengthUnit: smallint columns).
+    /// </summary>
+    public static class Unit
+    {
+        /// <summary>The unset unit: the culvert filters find measures without a unit by "...Unit=0".</summary>
+        public const short Unknown = 0;
+    }
 }

@@ -188,6 +188,10 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public InspectionRating vasEndTreatmentsScour { get { return _vasEndTreatmentsScour; } set { SetField(ref _vasEndTreatmentsScour, value, nameof(vasEndTreatmentsScour)); } }
         public InspectionRating vasEndTreatmentsSettlement { get { return _vasEndTreatmentsSettlement; } set { SetField(ref _vasEndTreatmentsSettlement, value, nameof(vasEndTreatmentsSettlement)); } }
         public InspectionRating CulvertBarrel { get { return _CulvertBarrel; } set { SetField(ref _CulvertBarrel, value, nameof(CulvertBarrel)); } }
+        /// <summary>The culvert barrel rating as the inspection list shows it (a button row opening the inspection).</summary>
+        public InspectionRating CulvertBarrelIR { get { return _CulvertBarrel; } }
+        /// <summary>The vicinity and appurtenant structures rating as the inspection list shows it.</summary>
+        public InspectionRating VicinityAndAppurtenantStructuresIR { get { return _VicinityAndAppurtenantStructures; } }
         public InspectionRating cbConcreteSlabbing { get { return _cbConcreteSlabbing; } set { SetField(ref _cbConcreteSlabbing, value, nameof(cbConcreteSlabbing)); } }
         public InspectionRating cbConcreteCracking { get { return _cbConcreteCracking; } set { SetField(ref _cbConcreteCracking, value, nameof(cbConcreteCracking)); } }
         public InspectionRating cbConcreteDeterioration { get { return _cbConcreteDeterioration; } set { SetField(ref _cbConcreteDeterioration, value, nameof(cbConcreteDeterioration)); } }

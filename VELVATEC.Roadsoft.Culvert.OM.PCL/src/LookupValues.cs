@@ -9,6 +9,15 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
     {
         public WaterwayLookupValue() { }
         public WaterwayLookupValue(int id, string desc) : base(id, desc) { }
+
+        private static WaterwayLookupValue _Undefined;
+        /// <summary>
+        /// The unset waterway (id 0, Undefined), built once and shared, as the defaults form compares it by reference.
+        /// </summary>
+        public static WaterwayLookupValue Undefined
+        {
+            get { return _Undefined ?? (_Undefined = new WaterwayLookupValue(0, "Undefined")); }
+        }
     }
 
     /// <summary>
@@ -26,19 +35,19 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
     /// <summary>
     /// One entrance or exit structure code of zlkCULV_EndStructure.
     /// </summary>
-    public class EndStructureLookupValue : LookupValue
+    public class EndStructureLookupValue : EnhancedLookupValue
     {
         public EndStructureLookupValue() { }
-        public EndStructureLookupValue(int id, string desc) : base(id, desc) { }
+        public EndStructureLookupValue(int id, string desc) : base(id, desc, "") { }
     }
 
     /// <summary>
     /// The values of zlkCULV_EndStructure, read through DAL.OMDAL, sorted by description.
     /// </summary>
-    public class EndStructureLookup : Lookup<EndStructureLookupValue>
+    public class EndStructureLookup : EnhancedLookup<EndStructureLookupValue>
     {
         public EndStructureLookup() :
-            base("SELECT Code, Description FROM zlkCULV_EndStructure ORDER BY Description",
+            base("SELECT Code, Description FROM zlkCULV_EndStructure", "ORDER BY Description",
             DAL.OMDAL.ConnectionProvider)
         {
         }
@@ -47,19 +56,19 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
     /// <summary>
     /// One material subtype code of zlkCULV_MaterialSubType.
     /// </summary>
-    public class MaterialSubtypeLookupValue : LookupValue
+    public class MaterialSubtypeLookupValue : EnhancedLookupValue
     {
         public MaterialSubtypeLookupValue() { }
-        public MaterialSubtypeLookupValue(int id, string desc) : base(id, desc) { }
+        public MaterialSubtypeLookupValue(int id, string desc) : base(id, desc, "") { }
     }
 
     /// <summary>
     /// The values of zlkCULV_MaterialSubType, read through DAL.OMDAL, sorted by description.
     /// </summary>
-    public class MaterialSubtypeLookup : Lookup<MaterialSubtypeLookupValue>
+    public class MaterialSubtypeLookup : EnhancedLookup<MaterialSubtypeLookupValue>
     {
         public MaterialSubtypeLookup() :
-            base("SELECT Code, Description FROM zlkCULV_MaterialSubType ORDER BY Description",
+            base("SELECT Code, Description FROM zlkCULV_MaterialSubType", "ORDER BY Description",
             DAL.OMDAL.ConnectionProvider)
         {
         }
@@ -89,19 +98,19 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
     /// <summary>
     /// One maintenance activity code of zlkCULV_Activity.
     /// </summary>
-    public class ActivityLookupValue : LookupValue
+    public class ActivityLookupValue : EnhancedLookupValue
     {
         public ActivityLookupValue() { }
-        public ActivityLookupValue(int id, string desc) : base(id, desc) { }
+        public ActivityLookupValue(int id, string desc) : base(id, desc, "") { }
     }
 
     /// <summary>
     /// The values of zlkCULV_Activity, read through DAL.OMDAL, sorted by description.
     /// </summary>
-    public class ActivityLookup : Lookup<ActivityLookupValue>
+    public class ActivityLookup : EnhancedLookup<ActivityLookupValue>
     {
         public ActivityLookup() :
-            base("SELECT Code, Description FROM zlkCULV_Activity ORDER BY Description",
+            base("SELECT Code, Description FROM zlkCULV_Activity", "ORDER BY Description",
             DAL.OMDAL.ConnectionProvider)
         {
         }
@@ -110,19 +119,19 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
     /// <summary>
     /// One activity type code of zlkCULV_ActivityType.
     /// </summary>
-    public class ActivityTypeLookupValue : LookupValue
+    public class ActivityTypeLookupValue : EnhancedLookupValue
     {
         public ActivityTypeLookupValue() { }
-        public ActivityTypeLookupValue(int id, string desc) : base(id, desc) { }
+        public ActivityTypeLookupValue(int id, string desc) : base(id, desc, "") { }
     }
 
     /// <summary>
     /// The values of zlkCULV_ActivityType, read through DAL.OMDAL, sorted by description.
     /// </summary>
-    public class ActivityTypeLookup : Lookup<ActivityTypeLookupValue>
+    public class ActivityTypeLookup : EnhancedLookup<ActivityTypeLookupValue>
     {
         public ActivityTypeLookup() :
-            base("SELECT Code, Description FROM zlkCULV_ActivityType ORDER BY Description",
+            base("SELECT Code, Description FROM zlkCULV_ActivityType", "ORDER BY Description",
             DAL.OMDAL.ConnectionProvider)
         {
         }
@@ -131,19 +140,19 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
     /// <summary>
     /// One work authorization code of zlkCULV_WorkAuthorization.
     /// </summary>
-    public class WorkAuthorizationLookupValue : LookupValue
+    public class WorkAuthorizationLookupValue : EnhancedLookupValue
     {
         public WorkAuthorizationLookupValue() { }
-        public WorkAuthorizationLookupValue(int id, string desc) : base(id, desc) { }
+        public WorkAuthorizationLookupValue(int id, string desc) : base(id, desc, "") { }
     }
 
     /// <summary>
     /// The values of zlkCULV_WorkAuthorization, read through DAL.OMDAL, sorted by description.
     /// </summary>
-    public class WorkAuthorizationLookup : Lookup<WorkAuthorizationLookupValue>
+    public class WorkAuthorizationLookup : EnhancedLookup<WorkAuthorizationLookupValue>
     {
         public WorkAuthorizationLookup() :
-            base("SELECT Code, Description FROM zlkCULV_WorkAuthorization ORDER BY Description",
+            base("SELECT Code, Description FROM zlkCULV_WorkAuthorization", "ORDER BY Description",
             DAL.OMDAL.ConnectionProvider)
         {
         }

@@ -18,5 +18,10 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public short Year { get { return _Year; } set { SetField(ref _Year, value, nameof(Year)); } }
         public MaterialType MaterialType { get { return _MaterialType; } set { SetField(ref _MaterialType, value, nameof(MaterialType)); } }
         public MaterialSubtypeLookupValue MaterialSubtype { get { return _MaterialSubtype; } set { SetField(ref _MaterialSubtype, value, nameof(MaterialSubtype)); } }
+
+        // The culvert type the culvert form shows under the scheduled material rows (only when its ID is above 0). No column
+        // of dbo.Culvert_Select/Culvert_Update holds it, so it is not read or stored: it starts unset (ID 0).
+        private CulvertTypeLookupValue _CulvertType = new CulvertTypeLookupValue();
+        public CulvertTypeLookupValue CulvertType { get { return _CulvertType; } set { SetField(ref _CulvertType, value, nameof(CulvertType)); } }
     }
 }

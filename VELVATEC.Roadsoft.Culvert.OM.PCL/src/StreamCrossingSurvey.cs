@@ -1,4 +1,6 @@
 using System;
+using System.Data;
+using DALRINOR.Common.Extensions.PCL;
 using System.Collections.ObjectModel;
 using DALRINOR.Common.DB.PCL;
 
@@ -87,10 +89,102 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         private decimal _DefinedPassability;
         private string _PassabilityComments;
 
+        /// <summary>The survey with these keys, read from CulvertStreamCrossing_SurveySelect when it is stored.</summary>
         public StreamCrossingSurvey(int culvertID, int surveyID)
         {
             _CulvertID = culvertID;
             _ID = surveyID;
+            ReadSurvey();
+        }
+
+        /// <summary>
+        /// Reads the survey's row; its columns are named as the parameters of CulvertStreamCrossing_SurveyUpsert.
+        /// A survey not stored yet (no row) keeps its unset values.
+        /// </summary>
+        private void ReadSurvey()
+        {
+            using (DataTable dt = DAL.OMDAL.StreamCrossingSurvey.GetStreamCrossingSurvey(_CulvertID, _ID))
+            {
+                if (dt.Rows.Count == 0)
+                    return;
+                DataRow row = dt.Rows[0];
+                SiteID = row["SiteID"].ToValueOrDefault<string>();
+                Observers = row["Observers"].ToValueOrDefault<string>();
+                SurveyDate = row["SurveyDate"].ToValueOrDefault<DateTime>();
+                AdjacentLandowner = row["AdjacentLandowner"].ToValueOrDefault<string>();
+                LocationComments = row["LocationComments"].ToValueOrDefault<string>();
+                CrossingType = row["CrossingType"].ToValueOrDefault<short>();
+                OutletType = new LookupValue(row["OutletType"].ToValueOrDefault<int>(), string.Empty);
+                SubstrateInStructure = row["SubstrateInStructure"].ToValueOrDefault<short>();
+                GeneralCondition = row["GeneralCondition"].ToValueOrDefault<short>();
+                PluggedPercent = row["PluggedPercent"].ToValueOrDefault<short>();
+                PluggedLocation = (LocationPluggedCrushed)row["PluggedLocation"].ToValueOrDefault<short>();
+                CrushedPercent = row["CrushedPercent"].ToValueOrDefault<short>();
+                CrushedLocation = (LocationPluggedCrushed)row["CrushedLocation"].ToValueOrDefault<short>();
+                IsRustedThrough = row["IsRustedThrough"].ToValueOrDefault<bool>();
+                StructureInterior = row["StructureInterior"].ToValueOrDefault<short>();
+                StructureWaterDepthInlet = row["StructureWaterDepthInlet"].ToValueOrDefault<decimal>();
+                StructureWaterDepthOutlet = row["StructureWaterDepthOutlet"].ToValueOrDefault<decimal>();
+                StructureEmbeddedDepthInlet = row["StructureEmbeddedDepthInlet"].ToValueOrDefault<decimal>();
+                StructureEmbeddedDepthOutlet = row["StructureEmbeddedDepthOutlet"].ToValueOrDefault<decimal>();
+                StructureWaterVelocityInlet = row["StructureWaterVelocityInlet"].ToValueOrDefault<decimal>();
+                StructureWaterVelocityOutlet = row["StructureWaterVelocityOutlet"].ToValueOrDefault<decimal>();
+                StructureWaterVelocityMeasured = row["StructureWaterVelocityMeasured"].ToValueOrDefault<decimal>();
+                StructureWaterVelocityMeasuredWith = (MeasureWith)row["StructureWaterVelocityMeasuredWith"].ToValueOrDefault<short>();
+                IsPerched = row["IsPerched"].ToValueOrDefault<bool>();
+                PerchHeight = row["PerchHeight"].ToValueOrDefault<decimal>();
+                StreamFlow = row["StreamFlow"].ToValueOrDefault<short>();
+                IsScourPoolPresent = row["IsScourPoolPresent"].ToValueOrDefault<bool>();
+                ScourPoolLength = row["ScourPoolLength"].ToValueOrDefault<decimal>();
+                ScourPoolWidth = row["ScourPoolWidth"].ToValueOrDefault<decimal>();
+                ScourPoolDepth = row["ScourPoolDepth"].ToValueOrDefault<decimal>();
+                IsUpstreamPondPresent = row["IsUpstreamPondPresent"].ToValueOrDefault<bool>();
+                UpstreamPondLength = row["UpstreamPondLength"].ToValueOrDefault<decimal>();
+                UpstreamPondWidth = row["UpstreamPondWidth"].ToValueOrDefault<decimal>();
+                RiffleWaterDepth = row["RiffleWaterDepth"].ToValueOrDefault<decimal>();
+                RiffleBankFullWidth = row["RiffleBankfullWidth"].ToValueOrDefault<decimal>();
+                RiffleWettedWidth = row["RiffleWettedWidth"].ToValueOrDefault<decimal>();
+                RiffleWaterVelocity = row["RiffleWaterVelocity"].ToValueOrDefault<decimal>();
+                RiffleMeasuredWith = (MeasureWith)row["RiffleMeasuredWith"].ToValueOrDefault<short>();
+                RiffleSubstrate = row["RiffleSubstrate"].ToValueOrDefault<short>();
+                RoadSurface = row["RoadSurface"].ToValueOrDefault<short>();
+                RoadCondition = row["RoadCondition"].ToValueOrDefault<short>();
+                RoadWidth = row["RoadWidth"].ToValueOrDefault<decimal>();
+                LocationOfLowPoint = row["LocationOfLowPoint"].ToValueOrDefault<short>();
+                RunOffPath = row["RunOffPath"].ToValueOrDefault<short>();
+                FillDepthUpStream = row["FillDepthUpStream"].ToValueOrDefault<decimal>();
+                FillDepthDownStream = row["FillDepthDownStream"].ToValueOrDefault<decimal>();
+                SlopeUpStream = row["SlopeUpStream"].ToValueOrDefault<short>();
+                SlopeDownStream = row["SlopeDownStream"].ToValueOrDefault<short>();
+                ApproachLengthLeft = row["ApproachLengthLeft"].ToValueOrDefault<decimal>();
+                ApproachLengthRight = row["ApproachLengthRight"].ToValueOrDefault<decimal>();
+                ApproachSlopeLeft = row["ApproachSlopeLeft"].ToValueOrDefault<short>();
+                ApproachSlopeRight = row["ApproachSlopeRight"].ToValueOrDefault<short>();
+                VegetationDitchLeft = row["VegetationDitchLeft"].ToValueOrDefault<short>();
+                VegetationDitchRight = row["VegetationDitchRight"].ToValueOrDefault<short>();
+                IsErosionPresent = row["IsErosionPresent"].ToValueOrDefault<bool>();
+                IsErosionCorrectable = row["IsErosionCorrectable"].ToValueOrDefault<bool>();
+                ErosionExtent = row["ErosionExtent"].ToValueOrDefault<short>();
+                ErosionNotes = row["ErosionNotes"].ToValueOrDefault<string>();
+                IsPrioritySite = row["IsPrioritySite"].ToValueOrDefault<bool>();
+                PriorityReason = row["PriorityReason"].ToValueOrDefault<short>();
+                PriorityComments = row["PriorityComments"].ToValueOrDefault<string>();
+                FutureVisit = row["FutureVisit"].ToValueOrDefault<bool>();
+                FutureComments = row["FutureComments"].ToValueOrDefault<string>();
+                NonNativeInvasiveSpecies = row["NonNativeInvasiveSpecies"].ToValueOrDefault<bool>();
+                SpeciesObserved = row["SpeciesObserved"].ToValueOrDefault<string>();
+                IsHeadChanged = row["IsHeadChanged"].ToValueOrDefault<bool>();
+                HeadChangeComments = row["HeadChangeComments"].ToValueOrDefault<string>();
+                IsBackwatered = row["IsBackwatered"].ToValueOrDefault<bool>();
+                BackwaterComments = row["BackwaterComments"].ToValueOrDefault<string>();
+                IsOvertopping = row["IsOvertopping"].ToValueOrDefault<bool>();
+                OvertoppingComments = row["OvertoppingComments"].ToValueOrDefault<string>();
+                IsSubstrateEntireLength = row["IsSubstrateEntireLength"].ToValueOrDefault<bool>();
+                CalculatedPassability = row["CalculatedPassability"].ToValueOrDefault<decimal>();
+                DefinedPassability = row["DefinedPassability"].ToValueOrDefault<decimal>();
+                PassabilityComments = row["PassabilityComments"].ToValueOrDefault<string>();
+            }
+            DataChanged = false;
         }
 
         public int ID { get { return _ID; } set { SetField(ref _ID, value, nameof(ID)); } }

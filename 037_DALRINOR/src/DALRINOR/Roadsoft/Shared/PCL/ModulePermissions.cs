@@ -35,6 +35,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         [Description("Read/Write access")]
         Full = ReadWrite,
         /// <summary>The names the traffic signal and guardrail screens give the write level.</summary>
+        /// <summary>The culvert rating form's name for the write level.</summary>
+        [Description("Read/Write access")] RW = ReadWrite,
         EditModule = ReadWrite, UpdateDelete = ReadWrite, FullControl = ReadWrite, Editable = ReadWrite, Enabled = ReadWrite, PermReadWrite = ReadWrite,
         /// <summary>More names the module screens give the levels.</summary>
         NoAccess = None,
