@@ -27,7 +27,7 @@ using DALRINOR.Entity.View.WinForms;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using DALRINOR.Roadsoft.Shared.PCL.Enums;
-using DALRINOR.Roadsoft.Shared.PCL.SharedDAL.OM;
+using static DALRINOR.Roadsoft.Shared.PCL.SharedDAL; // SharedDAL is a class: imported as the sidewalk OM imports it
 using DALRINOR.Roadsoft.Sidewalk.OM.PCL;
 using LorlaRel.DK.WinForms;
 using LorlaRel.RENNORIX;
@@ -37,15 +37,16 @@ using VELVATEC.Roadsoft.Core.EntityMirroring;
 using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.Core.Forms;
 using VELVATEC.Roadsoft.Core.Forms.DataInterface;
-using VELVATEC.Roadsoft.Core.MapPointEdit;
+using static VELVATEC.Roadsoft.Core.MapPointEdit; // MapPointEdit is a class: its nested MapPointEditConfiguration, as 014 names it
+using DALRINOR.WinForms.Controls; // ClonableToolStripMenuItem
 using VELVATEC.Roadsoft.Core.Reports;
 using VELVATEC.Roadsoft.Sidewalk.Properties;
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.Forms;
 using VELVATEC.Roadsoft.Shared.Reports;
-using VELVATEC.Roadsoft.Shared.SharedDAL.OM.Repository;
-using VELVATEC.Roadsoft.Shared.SharedDAL.TSQL;
-using VELVATEC.Roadsoft.Shared.SharedDAL.TSQL.OM.Repository;
+// using VELVATEC.Roadsoft.Shared.SharedDAL.OM.Repository; (no part can hold it: a namespace VELVATEC.Roadsoft.Shared.SharedDAL would hide the SharedDAL class that part 037 names inside VELVATEC.Roadsoft.Shared)
+// using VELVATEC.Roadsoft.Shared.SharedDAL.TSQL; (no part can hold it: a namespace VELVATEC.Roadsoft.Shared.SharedDAL would hide the SharedDAL class that part 037 names inside VELVATEC.Roadsoft.Shared)
+// using VELVATEC.Roadsoft.Shared.SharedDAL.TSQL.OM.Repository; (no part can hold it: a namespace VELVATEC.Roadsoft.Shared.SharedDAL would hide the SharedDAL class that part 037 names inside VELVATEC.Roadsoft.Shared)
 using VELVATEC.Roadsoft.Shared.Statics;
 using VELVATEC.Tatuk;
 using VELVATEC.Tatuk.Linq;

@@ -17,3 +17,13 @@ namespace VELVATEC.Roadsoft.Shared.Features.Look
     {
     }
 }
+
+namespace VELVATEC.Roadsoft.Shared.Statics
+{
+    /// <summary>
+    /// The namespace of the shared statics that the sidewalk module manager imports; none of its members is called yet.
+    /// </summary>
+    public static class SharedStaticsNamespace
+    {
+    }
+}
