@@ -21,6 +21,7 @@ using VELVATEC.Roadsoft.Shared.Forms;
 using VELVATEC.Tatuk;
 using VELVATEC.Roadsoft.Culvert.Properties;
 using DALRINOR.Common.Extensions.PCL;
+using Convert = System.Convert; // System.Convert.ChangeType (VELVATEC.Tatuk has a Convert too)
 
 namespace VELVATEC.Roadsoft.Culvert
 {
@@ -136,7 +137,7 @@ namespace VELVATEC.Roadsoft.Culvert
             var newFilterFields = new List<RoadsoftDBSetFilterLegendLabelExtensions.EntityMirrorFilterField>();
 
             // Figure out which columns are new, so they can be added to the database.
-            foreach (var newCol in e.NewColumns)
+            foreach (CustomColumn newCol in e.NewColumns)
             {
                 // The same initializer applies to every column; it supplies the custom field table
                 // whose name becomes the filter FieldTable.
@@ -161,7 +162,7 @@ namespace VELVATEC.Roadsoft.Culvert
             //Deleting legend and filter fields
             var deletedColsFlatModel = new List<RSLegendFieldFlatModel>();
             var filterColsForDelete = new List<RoadsoftDBSetFilterLegendLabelExtensions.EntityMirrorFilterField>();
-            foreach (var deleteCol in e.RemovedColumns)
+            foreach (CustomColumn deleteCol in e.RemovedColumns)
             {
                 var culvertCustom = (EntityDBInitializer)((CustomFieldsDBSet)e.CustomFieldHelper.CustomFieldsDBSet).EntityInitializer;
                 var filterField = ParseCulvertFilterField(deleteCol, culvertCustom);

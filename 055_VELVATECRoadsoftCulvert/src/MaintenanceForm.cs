@@ -5,6 +5,7 @@ using System.Collections.Generic;
 using System.Linq;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.Performance;
+using DALRINOR.Common.Extensions.PCL; // CreateConnection(bool)
 using DALRINOR.Common.Utils;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.SmartPropertyGrid;

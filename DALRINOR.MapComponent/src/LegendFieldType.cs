@@ -11,6 +11,8 @@ namespace DALRINOR.MapComponent
 		Query = 1,
 		/// <summary>The name the entity-mirroring layers give Normal: the values as the layer's data holds them.</summary>
 		Data = Normal,
+		/// <summary>The culvert custom fields' name for legend values read through a query (YEAR() of a date, a number): chosen to be Query; the sidewalk's name for values as they stand: chosen to be Normal.</summary>
+		Calculated = Query, NumeralOrString = Normal,
 		/// <summary>The name 015's custom fields give it for date and number fields; chosen to be Normal.</summary>
 		Value = Normal
 	}

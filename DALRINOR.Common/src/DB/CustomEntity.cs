@@ -115,6 +115,8 @@ namespace DALRINOR.Common.DB.PCL.CustomFields
 		BuiltInLookup = Lookup,
 		/// <summary>The lookup type of a custom field, by the name the entity-mirroring filter gives it.</summary>
 		CustomLookup = Lookup,
+		/// <summary>The lookup type, by the names the culvert and sidewalk custom fields give a field that refers to a lookup table (chosen aliases).</summary>
+		ForeignKey = Lookup, LookupValueCustomField = Lookup,
 		/// <summary>The lookup type, by the name 015's custom fields give a field that refers to a lookup table.</summary>
 		ForeignEntity = Lookup
 	}

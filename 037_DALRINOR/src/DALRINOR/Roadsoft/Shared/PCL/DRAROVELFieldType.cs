@@ -18,6 +18,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         gisFieldTypeLength = 7,
         String = gisFieldTypeString,
         ftDate = gisFieldTypeDate, ftNumber = gisFieldTypeNumber, // the names 015's custom fields give them
+        DateTime = gisFieldTypeDate, TGISINTEGER = gisFieldTypeNumber, TGISDOUBLE = gisFieldTypeFloat, // the names the culvert and sidewalk custom fields give them (chosen aliases)
         Number = gisFieldTypeNumber,
         FTInteger = gisFieldTypeNumber
     }

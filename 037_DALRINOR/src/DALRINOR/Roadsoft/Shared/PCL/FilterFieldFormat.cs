@@ -17,6 +17,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		Int = Integer,
 		Whole = Integer,
 		Float = Decimal,
+		String_LimitToList = 5, // chosen free value: a text field picked from its lookup table's list (the culvert custom-field filters); no file shows its code
 		Numeric = Decimal
 	}
 }
