@@ -20,6 +20,7 @@ using DALRINOR.Roadsoft.Sidewalk.OM.PCL;
 using DALRINOR.Shared.DAL.TSQL;
 
 using VELVATEC.Roadsoft.Core;
+using VELVATEC.Roadsoft.Core.EntityMirroring; // ModelListInitializationHelper
 using VELVATEC.Roadsoft.Shared;
 using VELVATEC.Roadsoft.Shared.DAL.TSQL;
 using VELVATEC.Roadsoft.Shared.Forms.EntityMirroring;
@@ -39,6 +40,7 @@ using VELVATEC.Roadsoft.Map.Controller;
 using VELVATEC.Roadsoft.Shared.DataAccess;
 
 using SidewalkApp = DALRINOR.Roadsoft.Sidewalk.OM.PCL.App;
+using Action = System.Action; // not C1.Win.C1Chart.Action
 
 namespace VELVATEC.Roadsoft.Sidewalk
 {
@@ -59,7 +61,7 @@ namespace VELVATEC.Roadsoft.Sidewalk
             var workAttr = workOrderProp.GetCustomAttribute<ForeignAttribute>();
             // The resolver is matched by the relationship name on the WorkOrders property's
             // Foreign attribute. If no resolver matches, FirstOrDefault hands null to the panel.
-            var workResolver = SidewalkApp.OM.Resolvers.FirstOrDefault(res => res.InputData.RelationshipName == workAttr.RelationshipName);
+            var workResolver = App.OM.Resolvers.FirstOrDefault(res => res.InputData.RelationshipName == workAttr.RelationshipName);
             var workOrderContent = new ActivityContent<WorkOrder>(workResolver, settings);
 
             workOrderContent.TabText = typeof(WorkOrder).DisplayName();
@@ -101,7 +103,7 @@ namespace VELVATEC.Roadsoft.Sidewalk
 
             var inspectionProp = typeof(SidewalkModel).GetRuntimeProperty(nameof(SidewalkModel.Inspections));
             var inspAttr = inspectionProp.GetCustomAttribute<ForeignAttribute>();
-            var inspResolver = SidewalkApp.OM.Resolvers.FirstOrDefault(res => res.InputData.RelationshipName == inspAttr.RelationshipName);
+            var inspResolver = App.OM.Resolvers.FirstOrDefault(res => res.InputData.RelationshipName == inspAttr.RelationshipName);
             var inspectionContent = new ActivityContent<Inspection>(inspResolver, settings);
 
             inspectionContent.TabText = typeof(Inspection).DisplayName();

@@ -22,7 +22,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms.EntityMirroring
     /// get the buttons enabled. The lookup-edit events are offered to the host; the model editor edits lookups
     /// itself, so the list raises none of them yet.
     /// </summary>
-    public class ModelListContentBase : BindingDockContent
+    public partial class ModelListContentBase : BindingDockContent
     {
         /// <summary>
         /// Carries the record that was created, saved or deleted.
