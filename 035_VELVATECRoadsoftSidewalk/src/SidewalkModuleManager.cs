@@ -52,6 +52,9 @@ using VELVATEC.Tatuk;
 using VELVATEC.Tatuk.Linq;
 using DALRINOR.Common.DB.PCL.DALUtils;
 using LinqExtensionMethods = VELVATEC.Tatuk.Linq.LinqExtensionMethods;
+using Convert = System.Convert; // not VELVATEC.Tatuk.Convert
+using DALRINOR.MapComponent; // LegendFieldType
+using WeifenLuo.WinFormsUI.Docking; // DockState
 
 namespace VELVATEC.Roadsoft.Sidewalk
 {
@@ -1672,7 +1675,7 @@ namespace VELVATEC.Roadsoft.Sidewalk
 
 					using (new HushHelper("IgnoreSelectionChanged"))
 					{ 
-						numSplits = layer.SplitSegmentAndShape(worker, shapeArc, CurrentSidewalk.FWSegID, (double)CurrentSidewalk.BMP, (double)CurrentSidewalk.EMP, ViewManager.HostingForm, ref splitResult);
+						numSplits = layer.SplitSegmentAndShape(worker, shapeArc, CurrentSidewalk.FWSegID, (double)CurrentSidewalk.BMP, (double)CurrentSidewalk.EMP, ViewManager.HostingForm, out splitResult);
 					}
 					if (numSplits > 0)
 					{

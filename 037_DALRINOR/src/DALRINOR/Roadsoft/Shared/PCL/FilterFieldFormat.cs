@@ -18,6 +18,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		Whole = Integer,
 		Float = Decimal,
 		String_LimitToList = 5, // chosen free value: a text field picked from its lookup table's list (the culvert custom-field filters); no file shows its code
+		CheckboxList = 6, // chosen free value: a field picked from a list of check boxes (the sidewalk custom-field filters); no file shows its code
 		Numeric = Decimal
 	}
 }
