@@ -1,4 +1,4 @@
-using VELVATEC.Roadsoft.Shared.Forms.EntityMirroring;
+using DALRINOR.Entity.View.WinForms;
 using WeifenLuo.WinFormsUI.Docking;
 
 namespace VELVATEC.Roadsoft.Core.EntityMirroring
@@ -8,13 +8,13 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
     /// </summary>
     public class ModelListInitializationHelper
     {
-        public ModelListInitializationHelper(ModelListContentBase content, DockState defaultDockState)
+        public ModelListInitializationHelper(BindingDockContent content, DockState defaultDockState)
         {
             Content = content;
             DefaultDockState = defaultDockState;
         }
 
-        public ModelListContentBase Content { get; }
+        public BindingDockContent Content { get; } // a list window, or another bound window such as the sidewalk obstructions
 
         public DockState DefaultDockState { get; }
     }

@@ -29,7 +29,7 @@ namespace VELVATEC.Roadsoft.Shared
             object found = DALUtils.Inline.GetScalar(trans,
                 "SELECT COUNT(*) FROM tempdb.sys.columns WHERE object_id = OBJECT_ID(@TableName) AND name = @ColumnName",
                 "@TableName", "tempdb.." + tableName, "@ColumnName", columnName);
-            return found != null && found != DBNull.Value && Convert.ToInt32(found) > 0;
+            return found != null && found != DBNull.Value && System.Convert.ToInt32(found) > 0;
         }
 
         /// <summary>

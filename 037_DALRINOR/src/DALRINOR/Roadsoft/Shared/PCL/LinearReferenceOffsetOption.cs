@@ -19,6 +19,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         Right = 4,
         /// <summary>The left side or the crown line (the road's centre): Left | Center.</summary>
         LeftCrownLine = Left | Center,
+        EOandReversed = 8, // chosen free value (the next free flag): the sidewalk editor's offset option; no file shows its code
         All = 7
     }
 }

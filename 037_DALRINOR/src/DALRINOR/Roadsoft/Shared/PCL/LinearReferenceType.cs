@@ -107,6 +107,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         LDC = SegmentWithinLink,
         Polyline = SegmentSpanningLinks,
         FullSegment = SegmentSpanningLinks,
+        OffsetLine = 15, // chosen free value: a line drawn offset from the road (the sidewalk editor); no file shows its code
         Node = 9,
         Intersection = 10,
         Preset = 11,

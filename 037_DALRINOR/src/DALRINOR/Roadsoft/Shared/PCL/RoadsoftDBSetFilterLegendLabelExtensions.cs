@@ -200,7 +200,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         /// <summary>
         /// Delete legend fields from Roadsoft table by their properties
         /// </summary>
-        public static void DeleteLegendFieldsByProperties<T>(RoadsoftShapeDBSet<T> rsShapeDBSet, List<RSLegendFieldFlatModel> deleteFields, DbTransaction transaction) where T : class, IMirrorableShapeEntity, new()
+        public static void DeleteLegendFieldsByProperties<T>(this RoadsoftShapeDBSet<T> rsShapeDBSet, List<RSLegendFieldFlatModel> deleteFields, DbTransaction transaction) where T : class, IMirrorableShapeEntity, new()
         {
             DeleteLegendFieldsByProperties(rsShapeDBSet.RoadsoftLayerType.ID, deleteFields, transaction);
         }

@@ -682,7 +682,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
         /// 
         /// This is called by the BindingContextChanged and PropertyChanged events  of this panel, when it is also visible.
         /// </summary>
-        private void Build()
+        public void Build()
         {
             try
             {
