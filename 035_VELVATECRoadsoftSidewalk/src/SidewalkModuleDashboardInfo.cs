@@ -13,6 +13,7 @@ using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Core.Reports;
 using VELVATEC.Roadsoft.Sidewalk.Properties;
 using VisualHint.SmartPropertyGrid;
+using BorderStyleEnum = C1.Win.C1ChartBase.BorderStyleEnum; // the chart's, as the culvert dashboard names it
 
 namespace VELVATEC.Roadsoft.Sidewalk
 {

@@ -24,5 +24,7 @@ namespace C1.Win.C1Chart
         /// The same element as <see cref="Text"/>, under the name the culvert dashboard gives it.
         /// </summary>
         LabelText = Text,
+        /// <summary>The chart's axes, as the sidewalk dashboard names them (its value is chosen: the next free one).</summary>
+        Axis = 3,
     }
 }
