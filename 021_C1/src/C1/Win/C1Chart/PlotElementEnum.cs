@@ -31,5 +31,7 @@ namespace C1.Win.C1Chart
         /// </summary>
         AnyPoint = Points,
         Element = Points,
+        /// <summary>The chart's axes, as the sidewalk dashboard names them (its value is chosen: the next free one).</summary>
+        Axis = 3,
     }
 }

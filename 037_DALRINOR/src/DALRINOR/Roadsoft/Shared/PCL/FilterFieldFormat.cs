@@ -20,6 +20,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL {
 		Numeric = Decimal,
 		VarChar = String,
 		Lookup = String, // the guardrail custom fields' name for a lookup field filtered on its Description text (chosen, as 034 does)
-		ffLookupList = 5 // chosen free value: a field shown as a lookup list (linear marking custom fields); no file shows its code
+		ffLookupList = 5, // chosen free value: a field shown as a lookup list (linear marking custom fields); no file shows its code
+		String_LimitToList = 5, // chosen free value: a text field picked from its lookup table's list (the culvert custom-field filters); no file shows its code
+		CheckboxList = 6 // chosen free value: a field picked from a list of check boxes (the sidewalk custom-field filters); no file shows its code
 	}
 }

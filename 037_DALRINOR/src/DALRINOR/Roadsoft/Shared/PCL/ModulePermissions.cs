@@ -38,6 +38,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         EditModule = ReadWrite, UpdateDelete = ReadWrite, FullControl = ReadWrite, Editable = ReadWrite, Enabled = ReadWrite, PermReadWrite = ReadWrite,
         FullAccess = ReadWrite,
         Modify = ReadWrite,
+        /// <summary>The culvert rating form's name for the write level.</summary>
+        [Description("Read/Write access")] RW = ReadWrite,
         /// <summary>More names the module screens give the levels.</summary>
         NoAccess = None,
         ModuleRead = Read,

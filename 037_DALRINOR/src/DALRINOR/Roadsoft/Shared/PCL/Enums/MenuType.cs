@@ -206,6 +206,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         Module = ADD_MODULE_MANAGEMENT_MENU,
         // The crash module's names for its module-management subset, its module-settings reset and its map-rendering (debug) entry; no file shows their values: chosen.
         [Description("Module : Management")] Modules_AddModule = ADD_MODULE_MANAGEMENT_MENU, [Description("Reset Module Settings")] Modules_RemoveModule = ModuleSettingsReset, [Description("Foo")] Debug = Foo,
+        // The culvert and sidewalk modules' names (add tool and its clone in the vector and records menus, management menu, debug entry, dock-layout and settings resets, shape rebuild as Driveway's Actions, data import); no file shows their values: chosen; Prometric (a disabled placeholder item) a free chosen value.
+        [Description("Module : Add or Draw Feature")] EditMenuMapUnder = ADD_VECTOR_MENU, [Description("Module : Add Records")] DataInterface = ADD_RECORDS_MENU, [Description("Module : Management")] ModuleMenu = ADD_MODULE_MANAGEMENT_MENU, [Description("Foo")] DebugMenu = Foo, [Description("SettingsReset")] MDToolsModules = SettingsReset, [Description("Reset Module Settings")] MDToolsSettings = ModuleSettingsReset, [Description("Asset Management")] MdToolsFmsToFw2 = AssetManagement, [Description("Module : Add or Draw Feature")] EditTools = ADD_VECTOR_MENU, [Description("Module : Add Records")] BaseLayer = ADD_RECORDS_MENU, [Description("Module : Management")] Management = ADD_MODULE_MANAGEMENT_MENU, [Description("SettingsReset")] DataTools = SettingsReset, [Description("Asset Management")] ShapeManagement = AssetManagement, [Description("Import")] DataImport = Import, [Description("Prometric")] Prometric = 105,
         // The map-tools and database menus of the core menus: no file shows their values; chosen (free) ones.
         [Description("Map Tools")]
         MapTools = 100,
@@ -213,8 +215,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         Database = 101,
         AddRoadData = AddFeature, SetToDefaults_ModuleWindow = SettingsReset, SetToDefaults_Settings = ModuleSettingsReset, ModuleTools = ADD_MODULE_MANAGEMENT_MENU, // the linear marking module's menus; no file shows their values: chosen (its add item, the two resets, its management menu)
         // The admin-tools, crash-tools and utilities menus the RALLANEX/migration module names: no file shows their values; chosen (free) ones.
-        // The traffic signal module's feature, feature context and management menus; no file shows their values: chosen aliases. 
-        [Description("Add Feature")] Feature = AddFeature, [Description("Map Context : Add Feature")] FeatureContext = MapContextAddFeature, [Description("Module : Management")] Management = ADD_MODULE_MANAGEMENT_MENU,
+        // The traffic signal module's feature and feature context menus (its management menu: Management, above); no file shows their values: chosen aliases. 
+        [Description("Add Feature")] Feature = AddFeature, [Description("Map Context : Add Feature")] FeatureContext = MapContextAddFeature,
         // The guardrail module's add, context, management, settings-reset and shape-rebuild menus; no file shows their values: chosen aliases.
         [Description("Add Feature")] ModuleLayer = AddFeature, [Description("Map Context : Add Feature")] ModuleLayerContext = MapContextAddFeature, [Description("Module : Management")] Roadsoft = ADD_MODULE_MANAGEMENT_MENU, [Description("SettingsReset")] RSModuleSettings = SettingsReset, [Description("Reset Module Settings")] RSModuleSettingsContext = ModuleSettingsReset, [Description("Tools")] ShapeFileMenu = Tools,
         [Description("Admin Tools")] AdminTools = 102, [Description("Crash Tools")] CrashTools = 103, [Description("Utilities")] Utilities = 104
