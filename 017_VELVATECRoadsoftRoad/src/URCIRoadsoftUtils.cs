@@ -21,6 +21,7 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using System.Linq;
+using OMDAL = VELVATEC.Roadsoft.Road.OM.DAL;
 
 namespace VELVATEC.Roadsoft.Road
 {
@@ -318,7 +319,7 @@ namespace VELVATEC.Roadsoft.Road
             milePoint = Decimal.Round(milePoint, 3);
 
             // Create a new MilePoint
-            return new ReferencedPoint(queryShape.Uid, PRNo, ReferencedPoint.NULL_PTID,
+            return new ReferencedPoint((int)queryShape.Uid, PRNo, ReferencedPoint.NULL_PTID,
                                        0.0000m, milePoint, FWSegID, FWSegID, FWSegBMP, FWSegEMP);
         }
 

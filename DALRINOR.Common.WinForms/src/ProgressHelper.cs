@@ -19,6 +19,11 @@ namespace DALRINOR.Common.WinForms
         /// <summary>A percentage for work whose progress can't be measured: the bar runs as a marquee.</summary>
         public const int NO_PROGRESS = -1;
 
+        private static int _OpenWindows;
+
+        /// <summary>Whether a progress window is open.</summary>
+        public static bool IsProgressHelperDefined => System.Threading.Volatile.Read(ref _OpenWindows) > 0;
+
         public ProgressHelper() : this(string.Empty) { }
 
         public ProgressHelper(string mainStatus) : this(mainStatus, null) { }
@@ -70,6 +75,8 @@ namespace DALRINOR.Common.WinForms
             }
 
             _Form.Show(ownerForm);
+            System.Threading.Interlocked.Increment(ref _OpenWindows);
+            _Form.Disposed += (sender, e) => System.Threading.Interlocked.Decrement(ref _OpenWindows);
             Application.DoEvents();
         }
 

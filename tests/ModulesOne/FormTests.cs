@@ -29,6 +29,7 @@ namespace Tests.ModulesOne
 			public IADTDAL ADT => null;
 			public ILDCRatingDAL LDCRating => null;
 			public ISurfaceSubtypeDAL SurfaceSubtype => null;
+			public DALRINOR.Common.DB.PCL.IDBConnectionProvider ConnectionProvider => null;
 			public VELVATEC.Roadsoft.Road.OM.Curve Load(short curveID) => null;
 			public void Delete(short curveID) { }
 			public void Save(VELVATEC.Roadsoft.Road.OM.Curve curve) { }

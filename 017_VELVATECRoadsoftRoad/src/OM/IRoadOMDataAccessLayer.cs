@@ -3,7 +3,7 @@ namespace VELVATEC.Roadsoft.Road.OM
     /// <summary>
     /// The data access objects of the road object model, one per table group.
     /// </summary>
-    public partial interface IRoadOMDataAccessLayer
+    public partial interface IRoadOMDataAccessLayer : DALRINOR.Common.DB.PCL.IDAL
     {
         ICurveDAL Curve { get; }
         ICurveDetailDAL CurveDetail { get; }
