@@ -21,7 +21,6 @@ using System.Text;
 using System.Windows.Forms;
 using System.Xml;
 using System.Linq;
-using OMDAL = VELVATEC.Roadsoft.Road.OM.DAL;
 
 namespace VELVATEC.Roadsoft.Road
 {
@@ -88,7 +87,7 @@ namespace VELVATEC.Roadsoft.Road
                 {
                     segmentLay.OpenLayer();
 
-                    int totalURCISamples = (Int32)DALUtils.Inline.GetScalar(OMDAL.OMDAL.ConnectionProvider,
+                    int totalURCISamples = (Int32)DALUtils.Inline.GetScalar(OM.DAL.OMDAL.ConnectionProvider,
                                                                             "SELECT COUNT(*) FROM URCI_Sample");
                     string urciSampleIDsStr = SharedUtils.CreateXmlIDString(urciSampleIDsToBuild, "URCISAMPLES", "sample");
                     
@@ -102,7 +101,7 @@ namespace VELVATEC.Roadsoft.Road
                         List<string> indexedFldNames = new List<string>();
                         Extent spatialExtent = Extent.Empty;
 
-                        using (var dt = OMDAL.Procs.GetDataTable(OMDAL.OMDAL.ConnectionProvider,
+                        using (var dt = DALUtils.Procs.GetDataTable(OM.DAL.OMDAL.ConnectionProvider,
                                                                 "MAP_ListShapeFields",
                                                                 "@LayerType", (short)RoadsoftLayerType.URCISample))
                         {
@@ -120,7 +119,7 @@ namespace VELVATEC.Roadsoft.Road
 
                         string targetTable = SharedUtils.GetTatukLayerNameForLayer(RoadsoftLayerType.URCISample);
 
-                        OMDAL.Procs.ExecuteNonQuery(OMDAL.OMDAL.ConnectionProvider,
+                        DALUtils.Procs.ExecuteNonQuery(OM.DAL.OMDAL.ConnectionProvider,
                                                     "FW_DeleteShapeTables", "@ShapeTableName", targetTable);
 
                         SqlMapLayer.CreateDBLayer((IDBConnectionProvider)CoreUtils.GlobalUserInfo.ConnectionInfo,
@@ -135,7 +134,7 @@ namespace VELVATEC.Roadsoft.Road
                         // are skipped for falling outside a segment keep it below 100 until the
                         // explicit SetSubStatus(100).
                         totalURCISamples = urciSampleIDsToBuild.Count();
-                        OMDAL.Procs.ExecuteNonQuery(OMDAL.OMDAL.ConnectionProvider,
+                        DALUtils.Procs.ExecuteNonQuery(OM.DAL.OMDAL.ConnectionProvider,
                                                     "URCI_DeleteURCIShapes", 
                                                     "@URCISamples", urciSampleIDsStr);
                     }
@@ -158,7 +157,7 @@ namespace VELVATEC.Roadsoft.Road
                                     INNER JOIN FW_FWSegMst AS fwseg ON urci.PRNo = fwseg.PRNo
                                     INNER JOIN RSUser.TTK_FWSeg_FEA AS fwsegShp ON fwsegShp.ID = fwseg.ID
                                 WHERE (urci.bmp>=fwseg.bmp and urci.emp<=fwseg.emp) AND urciShp.UID IS NULL";
-                        using (DataTable DT = OMDAL.Inline.GetDataTable(OMDAL.OMDAL.ConnectionProvider, cmdText))
+                        using (DataTable DT = DALUtils.Inline.GetDataTable(OM.DAL.OMDAL.ConnectionProvider, cmdText))
                         {
                             Int32 prevSegUid = -1;
                             DRAROVEL_ShapeArc segShape = null;
@@ -246,13 +245,13 @@ namespace VELVATEC.Roadsoft.Road
                         // sample's InspectionDate in SQL style 107.
                         cmdText = "IF NOT EXISTS (SELECT * FROM syscolumns WHERE id=OBJECT_ID('TTK_URCI_FEA') AND name='Label')\r\n" +
                                     "ALTER TABLE RSUser.TTK_URCI_FEA ADD Label VARCHAR(254)";
-                        OMDAL.Inline.ExecuteNonQuery(OMDAL.OMDAL.ConnectionProvider, cmdText);
+                        DALUtils.Inline.ExecuteNonQuery(OM.DAL.OMDAL.ConnectionProvider, cmdText);
 
                         cmdText = "UPDATE shp\r\n" +
                                     "SET shp.Label = convert(varchar, sample.InspectionDate, 107)\r\n" +
                                     "FROM RSUser.TTK_URCI_FEA shp\r\n" +
                                     "INNER JOIN dbo.URCI_Sample sample ON shp.ID=sample.ID ";
-                        OMDAL.Inline.ExecuteNonQuery(OMDAL.OMDAL.ConnectionProvider, cmdText);
+                        DALUtils.Inline.ExecuteNonQuery(OM.DAL.OMDAL.ConnectionProvider, cmdText);
 
                         progressHelper.SetSubStatus(100);
                         progressHelper.HideSubProgress();
@@ -465,7 +464,7 @@ namespace VELVATEC.Roadsoft.Road
                                 unpaved.WriteXml(xw);
                                 xml = xw.ToString();
                             }
-                            OMDAL.Procs.ExecuteNonQuery(OMDAL.OMDAL.ConnectionProvider,
+                            DALUtils.Procs.ExecuteNonQuery(OM.DAL.OMDAL.ConnectionProvider,
                                                         "URCI_ImporteCognitionNonPaved", 
                                                         "@XML", xml);
                             MessageBox.Show(ownerForm, "The selected .dbf file imported successfully.",
@@ -534,7 +533,7 @@ namespace VELVATEC.Roadsoft.Road
                 // The procedure returns one row per distress. The rows for a single sample have to
                 // be next to each other, because a new sample begins whenever the date or the
                 // start coordinates differ from the row before.
-                using (var tbl = OMDAL.Procs.GetDataTable(OMDAL.OMDAL.ConnectionProvider, "URCI_ImportUAVxml",
+                using (var tbl = DALUtils.Procs.GetDataTable(OM.DAL.OMDAL.ConnectionProvider, "URCI_ImportUAVxml",
                                                             "@xmlDocument", target.GetXml()))
                 {
                     // load the layer we want to use to find mileposts
@@ -659,7 +658,7 @@ namespace VELVATEC.Roadsoft.Road
                                     {
                                         try
                                         {
-                                            Int32.TryParse(DALUtils.Inline.GetScalar(OMDAL.OMDAL.ConnectionProvider,
+                                            Int32.TryParse(DALUtils.Inline.GetScalar(OM.DAL.OMDAL.ConnectionProvider,
                                                     @"INSERT INTO URCI_Sample (InspectionDate,Inspector,Remarks,Width,Length,Area,PRNo,BMP,EMP,BegLatitude,BegLongitude,EndLatitude,EndLongitude,TotalDeductValue,qValue,URCI,Rating)
                                 VALUES (@InspectionDate,@Inspector,'',@Width,@Length,@Area,@PRNo,@BMP,@EMP,@BegLatitude,@BegLongitude,@EndLatitude,@EndLongitude,0,0,0,'Undefined');
                                 SELECT Scope_Identity() AS [ID]",
@@ -688,7 +687,7 @@ namespace VELVATEC.Roadsoft.Road
                                                 if (previousSampleID > 0)
                                                 {
                                                     // tie the samples to the same FW segments we did last time
-                                                    DALUtils.Inline.ExecuteNonQuery(OMDAL.OMDAL.ConnectionProvider,
+                                                    DALUtils.Inline.ExecuteNonQuery(OM.DAL.OMDAL.ConnectionProvider,
                                                                                     @"INSERT INTO URCI_SampleAppliesTo (SampleID, FWSegID, PRNo, BMP, EMP)
                                          SELECT @NewSampleID, FWSegID, PRNo, BMP, EMP FROM URCI_SampleAppliesTo 
                                          WHERE SampleID=@PreviousSampleID ",
@@ -697,7 +696,7 @@ namespace VELVATEC.Roadsoft.Road
                                                 }
                                                 else
                                                 {
-                                                    DALUtils.Inline.ExecuteNonQuery(OMDAL.OMDAL.ConnectionProvider,
+                                                    DALUtils.Inline.ExecuteNonQuery(OM.DAL.OMDAL.ConnectionProvider,
                                                     @"INSERT INTO URCI_SampleAppliesTo (SampleID, FWSegID, PRNo, BMP, EMP)
                                          VALUES (@SampleID, @FWSegID, @PRNo, @BMP, @EMP)", "@SampleID", sampleID,
                                                     "@BMP", (decimal)curSample.BegFWSegBMP,
@@ -758,7 +757,7 @@ namespace VELVATEC.Roadsoft.Road
                                     severity, (double)densityDec);
 
                                 string dbSeverity = URCIUtils.GetDBSeverity(severity);
-                                DALUtils.Inline.ExecuteNonQuery(OMDAL.OMDAL.ConnectionProvider,
+                                DALUtils.Inline.ExecuteNonQuery(OM.DAL.OMDAL.ConnectionProvider,
                                     @"INSERT INTO URCI_SampleData ( SampleID, DistressType, Severity, Quantity, Density, DeductValue)
                                     VALUES( @SampleID, @DistressType, @Severity, @Quantity, @Density, @DeductValue)",
                                     "@SampleID", sampleID,

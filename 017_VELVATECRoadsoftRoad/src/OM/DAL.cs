@@ -9,10 +9,6 @@ namespace VELVATEC.Roadsoft.Road.OM
     public static class DAL
     {
         private static IRoadOMDataAccessLayer _RoadOMDAL;
-        /// <summary>The SQL helpers under the name callers use with this class (OMDAL.Inline, OMDAL.Procs).</summary>
-        public abstract class Inline : global::DALRINOR.Common.DB.PCL.DALUtils.Inline { }
-        public abstract class Procs : global::DALRINOR.Common.DB.PCL.DALUtils.Procs { }
-
         public static IRoadOMDataAccessLayer OMDAL { [DebuggerStepThrough] get { return _RoadOMDAL; } [DebuggerStepThrough] set { if (_RoadOMDAL != value) { _RoadOMDAL = value; } } }
     }
 }
