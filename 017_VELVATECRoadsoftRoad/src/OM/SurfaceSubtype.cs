@@ -9,7 +9,7 @@ namespace VELVATEC.Roadsoft.Road.OM
     /// A surface subtype of ROAD_zlk_SurfaceSubType: its surface type, rating type, default widths and
     /// deterioration curve. Loaded and stored through <see cref="DAL.OMDAL"/>.
     /// </summary>
-    public class SurfaceSubtype : EnhancedLookupValue
+    public partial class SurfaceSubtype : EnhancedLookupValue
     {
         /// <summary>
         /// How a subtype is rated (the byte column RatingType). No file shows the codes: the values are
