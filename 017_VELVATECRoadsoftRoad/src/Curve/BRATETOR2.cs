@@ -25,7 +25,7 @@ using DALRINOR.Entity.Storage.TSQL;
 
 namespace VELVATEC.Roadsoft.Road.Curve
 {
-    public class BRATETOR
+    public partial class BRATETOR
     {
         private DataTable _Output;
         private ViewManager _ViewManager;

@@ -1,6 +1,7 @@
 namespace VELVATEC.Roadsoft.Road.Curve
 {
     using DALRINOR.Common.Utils;
+    using DALRINOR.Roadsoft.Shared.PCL;
     using DALRINOR.SmartPropertyGrid;
     using System;
     using System.Collections.Generic;
@@ -93,7 +94,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
         {
             try
             {
-                PopulatePropertyGrid(VELVATEC.Roadsoft.Road.BRATETOR.CurveSettingsFromDB(out Values));
+                PopulatePropertyGrid(BRATETOR.CurveSettingsFromDB(out Values));
             }
             catch (Exception ex)
             {
@@ -141,8 +142,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
                     // removed.
                     query = string.Join("_", "Curve_Setting", RemoveWhitespace(setting.GetDescription()));
 
-                    var dbUtil = Procs;
-                    dbUtil.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo,
+                    Procs.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo,
                         "SETTINGS_ChangeGlobalSetting",
                         "@newKey", query,
                         "@newValue", replaceValue);

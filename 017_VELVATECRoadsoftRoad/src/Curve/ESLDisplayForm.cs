@@ -540,9 +540,9 @@ namespace VELVATEC.Roadsoft.Road.Curve
                                 // ratings.
                                 cdpYear = modelYears.FirstOrDefault(yr => Math.Floor(CurveFunctions.FitFunction(yr, alpha, DSL, cdpPrime, maxRtg, pred_model)) == (next_stuff.Default.CriticalDistressPoint - adjustForScale - 1)) - 1;
                                 daysInYear = (new DateTime(Convert.ToInt32(cdpYear - next_stuff.Shift), 12, 31)).DayOfYear;
-                                var years = (Enumerable.Range(1, daysInYear).ToArray().Select(day => ((Convert.ToDouble(day) - 0.5) / Convert.ToDouble(daysInYear)) + cdpYear).ToArray()).FirstOrDefault(dy => Math.Floor(
+                                var nextYears = (Enumerable.Range(1, daysInYear).ToArray().Select(day => ((Convert.ToDouble(day) - 0.5) / Convert.ToDouble(daysInYear)) + cdpYear).ToArray()).FirstOrDefault(dy => Math.Floor(
                                     CurveFunctions.FitFunction(dy, alpha, DSL, cdpPrime, maxRtg, pred_model)) == (next_stuff.Default.CriticalDistressPoint - adjustForScale - 1)) - (currentYear + next_stuff.Shift);
-                                next_stuff.RemainingServiceLife = Convert.ToInt32(years);
+                                next_stuff.RemainingServiceLife = Convert.ToInt32(nextYears);
 
                                 // The last observed rating point before the joint with a rating
                                 // within 0.5 of 4 becomes the measured CDP crossing. If there is
@@ -584,7 +584,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
                                 }
                                 else
                                 {
-                                    cdpAfterJoint = years + currentYear;
+                                    cdpAfterJoint = nextYears + currentYear;
                                 }
                                 break;
                             }
