@@ -262,7 +262,7 @@ DROP TABLE #MergedSegs";
 
           // The 240 second timeout allows for the full-table rebuild above. On failure the
           // exception reaches DisplayException and the success message is not shown.
-          DALUtils.Inline.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, sql, timeOut: 240);
+          DALUtils.Inline.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, sql, timeout: 240);
         }
 
         MessageBox.Show(this.HostingForm

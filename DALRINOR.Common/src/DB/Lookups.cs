@@ -178,6 +178,9 @@ namespace DALRINOR.Common.DB.PCL
 	{
 		public Lookup() { }
 
+		/// <summary>Raised when a property of the list changes (the list's own event, public as its users subscribe to it).</summary>
+		public new event System.ComponentModel.PropertyChangedEventHandler PropertyChanged { add { base.PropertyChanged += value; } remove { base.PropertyChanged -= value; } }
+
 		public Lookup(IEnumerable<T> values) : base(values) { }
 
 		/// <summary>A list read from the table named by T's Table attribute.</summary>

@@ -183,6 +183,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         public static RoadsoftModuleType MapAnnotation => Get(RoadsoftModuleTypeLookup.RoadsoftModule.MapAnnotation);
         public static RoadsoftModuleType CustomPoint => Get(RoadsoftModuleTypeLookup.RoadsoftModule.CustomPoint);
         public static RoadsoftModuleType CustomLine => Get(RoadsoftModuleTypeLookup.RoadsoftModule.CustomLine);
+        public static RoadsoftModuleType Strategy => Get(RoadsoftModuleTypeLookup.RoadsoftModule.Strategy);
 
         /// <summary>Lets a module be used wherever an int ID is expected.</summary>
         public static implicit operator int(RoadsoftModuleType module)

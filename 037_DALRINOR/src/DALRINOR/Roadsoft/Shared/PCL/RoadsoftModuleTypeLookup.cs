@@ -157,6 +157,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             [Layer(RoadsoftLayerTypeLookup.RoadsoftLayerTypeEnum.URCISample)]
             [ModuleDefaultPermissions(ModulePermissions.ReadWrite)]
             URCISample = 22,
+            [Description("Strategy")] Strategy = 600, // the road module's strategy settings are stored under it; no file shows its ID: chosen (free)
             [Description("Map Annotation")]
             [Layer(RoadsoftLayerTypeLookup.RoadsoftLayerTypeEnum.MapAnnotation)]
             [ModuleDefaultPermissions(ModulePermissions.ReadWrite)]

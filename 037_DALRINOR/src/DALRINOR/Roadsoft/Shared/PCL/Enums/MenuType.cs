@@ -188,6 +188,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.Enums
         Module = ADD_MODULE_MANAGEMENT_MENU,
         // The crash module's names for its module-management subset, its module-settings reset and its map-rendering (debug) entry; no file shows their values: chosen.
         [Description("Module : Management")] Modules_AddModule = ADD_MODULE_MANAGEMENT_MENU, [Description("Reset Module Settings")] Modules_RemoveModule = ModuleSettingsReset, [Description("Foo")] Debug = Foo,
+        // The road module's menus; no file shows their values: chosen (its management menu, map context menu, project and routine maintenance drop downs, its power-user tools).
+        [Description("Module : Management")] Road = ADD_MODULE_MANAGEMENT_MENU, [Description("Map Context")] WidgetMap = MapContext, [Description("Project Drop Down")] ProjectIcons = ProjectDropDown, [Description("Routine Maintenance Drop Down")] RMaintIcons = RMaintDropDown, [Description("Admin Tools")] Other = AdminTools,
         // The map-tools and database menus of the core menus: no file shows their values; chosen (free) ones.
         [Description("Map Tools")]
         MapTools = 100,
