@@ -571,7 +571,7 @@ DROP TABLE #MergedSegs";
         var strategyManager = new StrategyDataManager(this.ViewManager, this._StrategyModuleSettings);
         // A null list is passed on purpose, so the report form starts without a preselected
         // strategy.
-        List<Strategy> selectedStrats = null;
+        List<OM.Strategy.Strategy> selectedStrats = null;
         using (StrategyDesignReportForm reportForm = new StrategyDesignReportForm(strategyManager, selectedStrats, false))
         {
           reportForm.ShowDialog(this.HostingForm);
@@ -1374,7 +1374,7 @@ DROP TABLE #MergedSegs";
 
       // The BRATETOR check is queued as a startup task and does not run inline here.
       this.ViewManager.AddStartupTask(() => this.InitializationTask());
-      this.FilterBuilder.CustomFieldsDBSet = OM.RoadCustomFieldsApp.DBContext.RoadCustomFields.CustomFieldHelper.CustomFieldsDBSet;
+      this.FilterBuilder.CustomFieldsDBSet = (DALRINOR.Entity.Storage.CustomFieldsDBSet)OM.RoadCustomFieldsApp.DBContext.RoadCustomFields.CustomFieldHelper.CustomFieldsDBSet;
       this.CurrentView.ActiveLayerChanged += this.CurrentView_ActiveLayerChanged;
       // Ctrl+Alt+E reveals the new ESL calculator menu and the curve-from-history option. Nothing
       // here hides them again; they stay visible until the menus are rebuilt (GenerateMenus resets
