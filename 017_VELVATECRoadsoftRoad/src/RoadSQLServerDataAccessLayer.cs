@@ -343,7 +343,7 @@ namespace VELVATEC.Roadsoft.Road
             {
 				if (_StrategyDALs == null)
                 {
-					_StrategyDALs = new VELVATEC.Roadsoft.Road.Strategy.StrategyDALs(ConnectionProvider);
+					_StrategyDALs = new VELVATEC.Roadsoft.Road.Strategies.StrategyDALs(ConnectionProvider);
 				}
 				return _StrategyDALs;
 			}

@@ -16,6 +16,7 @@ namespace Tests.ModulesOne
 		private class CurveList : ICurveDAL, IRoadOMDataAccessLayer
 		{
 			public IOtherRatingDAL OtherRating => null;
+			public DALRINOR.Common.DB.PCL.IDBConnectionProvider ConnectionProvider => null;
 			public IProjectDAL Project => null;
 			public ISegmentDAL Segment => null;
 			public ICurveDAL Curve => this;
@@ -29,7 +30,6 @@ namespace Tests.ModulesOne
 			public IADTDAL ADT => null;
 			public ILDCRatingDAL LDCRating => null;
 			public ISurfaceSubtypeDAL SurfaceSubtype => null;
-			public DALRINOR.Common.DB.PCL.IDBConnectionProvider ConnectionProvider => null;
 			public VELVATEC.Roadsoft.Road.OM.Curve Load(short curveID) => null;
 			public void Delete(short curveID) { }
 			public void Save(VELVATEC.Roadsoft.Road.OM.Curve curve) { }
