@@ -5,7 +5,7 @@ using DALRINOR.Common.Utils;
 using DALRINOR.Common.WinForms.BindingLists;
 using DALRINOR.Entity.Core;
 using DALRINOR.Roadsoft.Shared.PCL;
-using DALRINOR.Roadsoft.Shared.PCL.Utils;
+using static DALRINOR.Roadsoft.Shared.PCL.Utils;
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;

@@ -257,6 +257,7 @@ namespace VELVATEC.Roadsoft.Road
             // Cleared after every segment, so in a list every segment after the first gets RawData
             // = null.
             _FirstListItem = false;
+            segment.AcceptChanges();
             return segment;
             }
 

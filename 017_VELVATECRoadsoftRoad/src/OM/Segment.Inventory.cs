@@ -44,7 +44,7 @@ namespace VELVATEC.Roadsoft.Road.OM
         public int FrameworkSegmentID { get { return SegmentInfo?.FrameworkSegmentID ?? 0; } }
         public PR PR { get { return new PR(PRNo, SegmentInfo?.PRName ?? string.Empty); } }
         public int UID { get { return SegmentInfo?.UID ?? 0; } }
-        public bool Selected { get { return SegmentInfo?.Selected ?? false; } set { if (SegmentInfo != null) SegmentInfo.Selected = value; } }
+        public bool Selected { get { return SegmentInfo?.Selected ?? false; } set { if (SegmentInfo != null && SegmentInfo.Selected != value) { SegmentInfo.Selected = value; OnSelectionChanged(); } } }
         public int ControlSection { get { return SegmentInfo?.ControlSection ?? 0; } }
 
         public string FromDescription { get; set; }
