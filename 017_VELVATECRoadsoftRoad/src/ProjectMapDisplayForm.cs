@@ -14,7 +14,7 @@ using DALRINOR.Common.Utils;
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.WinForms;
 using VELVATEC.Roadsoft.Road.OM;
-using VELVATEC.Roadsoft.Road.OM.Strategy.Planner;
+using static VELVATEC.Roadsoft.Road.OM.Strategy.Planner;
 using VELVATEC.Roadsoft.Shared;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Common.Extensions;

@@ -1011,11 +1011,11 @@ namespace VELVATEC.Roadsoft.Road
                     this._StrategyDataManager.Strategy.DateRun = this._HistoricalDate;
                     this._StrategyDataManager.Strategy.FilterID = this._FilterID;
                     this._StrategyDataManager.Strategy.FilterName = this._FilterName;
-                    this._StrategyDataManager.Strategy.StrategyID = Strategy.DEFAULT_STRATEGY_ID;
-                    this._StrategyDataManager.Strategy.Load(Strategy.LoadType.Everything);
+                    this._StrategyDataManager.Strategy.StrategyID = OM.Strategy.Strategy.DEFAULT_STRATEGY_ID;
+                    this._StrategyDataManager.Strategy.Load(OM.Strategy.Strategy.LoadType.Everything);
 
                     this._PlannerDataManager.Planner = new Planner();
-                    this._PlannerDataManager.Planner.Load(this._StrategyDataManager.Strategy, Strategy.LoadType.StrategyButNotSubTypesNorDecisionTreeParameters);
+                    this._PlannerDataManager.Planner.Load(this._StrategyDataManager.Strategy, OM.Strategy.Strategy.LoadType.StrategyButNotSubTypesNorDecisionTreeParameters);
 
                     DataTable planYears = StrategyDataManager.RebuildBRATETORAtBaseYear(this._StrategyDataManager.Strategy, true);
                     this._PlannerDataManager.Planner.InitializeStateMatrix(planYears);

@@ -7,7 +7,7 @@ namespace VELVATEC.Roadsoft.Road.OM
     /// from the shoulder type lookup when read; a code the lookup lacks reads as a value with that code
     /// and no description. Setting a value notifies the change.
     /// </summary>
-    public class Shoulder : INotifyPropertyChanged
+    public class Shoulder : INotifyPropertyChanged, DALRINOR.Roadsoft.Shared.PCL.IShoulder
     {
         private byte _TypeID;
         private decimal _Width;
@@ -33,6 +33,19 @@ namespace VELVATEC.Roadsoft.Road.OM
             }
         }
 
+        /// <summary>The code of the shoulder's type.</summary>
+        public byte TypeID
+        {
+            get { return _TypeID; }
+            set
+            {
+                if (_TypeID == value)
+                    return;
+                _TypeID = value;
+                OnPropertyChanged(nameof(Type));
+            }
+        }
+
         public decimal Width
         {
             get { return _Width; }
@@ -43,6 +56,13 @@ namespace VELVATEC.Roadsoft.Road.OM
                 _Width = value;
                 OnPropertyChanged(nameof(Width));
             }
+        }
+
+        /// <summary>Gives the target shoulder the type and width of the source.</summary>
+        public static void CopyValues(DALRINOR.Roadsoft.Shared.PCL.IShoulder source, DALRINOR.Roadsoft.Shared.PCL.IShoulder target)
+        {
+            target.TypeID = source.TypeID;
+            target.Width = source.Width;
         }
 
         protected void OnPropertyChanged(string propertyName)
