@@ -117,12 +117,15 @@ namespace DALRINOR.Common.PCL
 			return description?.Description ?? value.ToString();
 		}
 
+		/// <summary>The [Description] of the enum value, else its name (the form callers name the enum type in).</summary>
+		public static string GetEnumDescription<T>(this T value) where T : struct => GetEnumDescription((Enum)(object)value);
+
 		/// <summary>The lines of the text file, read in the encoding and split at <paramref name="lineDelimiter"/> alone (other line breaks stay in the lines).</summary>
 		public static System.Collections.Generic.List<string> ReadWeirdTextFile(string path, string lineDelimiter, System.Text.Encoding encoding) =>
 			File.ReadAllText(path, encoding).Split(new[] { lineDelimiter }, StringSplitOptions.None).ToList();
 
 		/// <summary>The value of the enum whose description (or name) is the text; null when none is.</summary>
-		public static T? GetEnumValueFromDescription<T>(string description) where T : struct
+		public static T? GetEnumValueFromDescription<T>(this string description) where T : struct
 		{
 			foreach (Enum value in Enum.GetValues(typeof(T)))
 			{
