@@ -32,6 +32,7 @@ namespace Tests.ModulesOne
 			public ISurfaceSubtypeDAL SurfaceSubtype => null;
 			public ITreatmentDAL Treatment => null;
 			public IScheduledMaintenanceDAL ScheduledMaintenance => null;
+			public IHistoryDAL History => null;
 			public VELVATEC.Roadsoft.Road.OM.Strategy.IStrategyDALs Strategy => null;
 			public VELVATEC.Roadsoft.Road.OM.Curve Load(short curveID) => null;
 			public void Delete(short curveID) { }
