@@ -30,6 +30,10 @@ namespace Tests.ModulesTwo
 		[InlineData(typeof(VELVATEC.Roadsoft.TalvaDor.TalvaDorModuleManager), 26)]
 		[InlineData(typeof(VELVATEC.Roadsoft.TrafficSignal.TrafficSignalModuleManager), 26)]
 		[InlineData(typeof(VELVATEC.Roadsoft.Guardrail.GuardrailModuleManager), 26)]
+		[InlineData(typeof(VELVATEC.Roadsoft.Sidewalk.SidewalkModuleManager), 26)]
+		[InlineData(typeof(VELVATEC.Roadsoft.Sign.SignModuleManager), 26)]
+		[InlineData(typeof(VELVATEC.Roadsoft.Culvert.CulvertModuleManager), 26)]
+		[InlineData(typeof(VELVATEC.Roadsoft.PavementMark.Linear.LinearMarkModuleManager), 26)]
 		public void ModuleManagerLoadsAndOffersMenus(Type type, int state)
 		{
 			CoreProvisions.VELVATECRoadsoftMapAssembly = typeof(VELVATEC.Roadsoft.Map.PluginManager).Assembly;
@@ -43,7 +47,7 @@ namespace Tests.ModulesTwo
 			var framework = new FWVersionInfo(db);
 			db.Answer = new DataTable();
 
-			CoreUtils.GlobalUserInfo = new RSUserInfo(1, "tester", "", true, "", "", null);
+			CoreUtils.GlobalUserInfo = new RSUserInfo(1, "tester", "", true, "", "", new ScriptedLogin(db));
 			var distribution = (DistributionInfo)FormatterServices.GetUninitializedObject(typeof(DistributionInfo));
 			SetField(distribution, "_FrameworkVersionInfo", framework);
 			SetField(distribution, "_IsValid", true);

@@ -1,8 +1,6 @@
-using System.Data.Common;
 using System.Linq;
 using System.Windows.Forms;
 using DALRINOR.Common.DB.PCL;
-using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using Tests.SharedModels;
 using VELVATEC.Roadsoft.Core;
@@ -38,14 +36,6 @@ namespace Tests.ModulesTwo
 					grid.Columns.Cast<DataGridViewColumn>().Where(c => c.Visible).Select(c => c.HeaderText));
 				form.Close();
 			}
-		}
-
-		// The user's login, whose connections are the scripted database's.
-		private class ScriptedLogin : SqlDBConnectionInfo, IDBConnectionProvider
-		{
-			private readonly ScriptedProvider _Db;
-			public ScriptedLogin(ScriptedProvider db) => _Db = db;
-			DbConnection IDBConnectionProvider.CreateConnection() => _Db.CreateConnection();
 		}
 	}
 }
