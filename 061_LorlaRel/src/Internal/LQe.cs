@@ -12,7 +12,7 @@ namespace Internal
     /// Every member casts oControl to DRAROVEL_ViewerWnd with "as", so if doCreate has not run or
     /// stored another type, the cast gives null and the call throws NullReferenceException.
     /// </summary>
-    class LQe : DRAROVEL_PvlControlWinForms, IGIS_PvlViewerWnd, IGIS_Viewer, IGIS_ViewerWnd
+    partial class LQe : DRAROVEL_PvlControlWinForms, IGIS_PvlViewerWnd, IGIS_Viewer, IGIS_ViewerWnd
     {
         /// <summary>
         /// Creates the native viewer and attaches it to the context's parent. Every other member

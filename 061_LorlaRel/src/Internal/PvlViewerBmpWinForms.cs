@@ -5,7 +5,7 @@ namespace Internal {
     /// doCreate having stored that type. If oControl is still unset or of another type, the cast
     /// yields null and the member access throws NullReferenceException.
     /// </summary>
-    internal class PvlViewerBmpWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_PvlObjectWinForms, LorlaRel.RENNORIX.PVL.IGIS_PvlViewerBmp, LorlaRel.RENNORIX.IGIS_Viewer, LorlaRel.RENNORIX.IGIS_ViewerBmp {
+    internal partial class PvlViewerBmpWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_PvlObjectWinForms, LorlaRel.RENNORIX.PVL.IGIS_PvlViewerBmp, LorlaRel.RENNORIX.IGIS_Viewer, LorlaRel.RENNORIX.IGIS_ViewerBmp {
         /// <summary>
         /// Plain holders behind the public paint-event properties near the end of the class. The
         /// interface accessors for the same events read and write the control instead, so the two

@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX
     /// device pixels of the page being printed (the canvas handed over by SetPrinter).
     /// DRAROVEL_PrinterPreview derives from it to print into a bitmap.
     /// </summary>
-    public class DRAROVEL_Printer : DRAROVEL_ObjectDisposable, IGIS_Printer
+    public partial class DRAROVEL_Printer : DRAROVEL_ObjectDisposable, IGIS_Printer
     {
         protected internal PrintDocument FPrinter;
         protected internal Graphics FCanvas;

@@ -285,6 +285,7 @@ namespace LorlaRel.RENNORIX.WinForms
             if ( pm == null )
                 pm = defaultPrintManager() ;
 
+            if ( _printManager == null && oGIS_Viewer is DRAROVEL_ViewerWnd ) ( (DRAROVEL_ViewerWnd)oGIS_Viewer ).applyPrintSettings( (DRAROVEL_PrintManager)pm ) ;
             oPrintManager = _printManager ;
             oPageNumber   = Math.Max( 1, _pageNumber ) ;
 

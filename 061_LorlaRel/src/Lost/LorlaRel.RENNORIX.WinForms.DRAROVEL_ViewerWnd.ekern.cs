@@ -246,6 +246,7 @@ namespace LorlaRel.RENNORIX.WinForms
             applyPrintFont( _manager.TitleFont,    FPrintTitleFont,    FPrintTitleFontColor    );
             applyPrintFont( _manager.SubtitleFont, FPrintSubtitleFont, FPrintSubtitleFontColor );
             applyPrintFont( _manager.FooterFont,   FPrintFooterFont,   FPrintFooterFontColor   );
+            _manager.FPrintPageEvent = printPageHandler();
         }
 
         private static void applyPrintFont( DRAROVEL_Font _target, Font _font, Color _color )

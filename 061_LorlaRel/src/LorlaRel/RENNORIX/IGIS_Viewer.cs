@@ -9,7 +9,7 @@ namespace LorlaRel.RENNORIX {
 	/// <summary>
 	///   Interface for viewer.
 	/// </summary>
-	public interface IGIS_Viewer : IInterface {
+	public partial interface IGIS_Viewer : IInterface {
 		/// <summary>
 		///   Getter for property AutoStyle.
 		/// </summary>

@@ -17,7 +17,7 @@ namespace LorlaRel.RENNORIX.Common
   /// offscreen paint. Can be also used from within scripts directly
   /// controlling DRAROVEL_Viewer object.
   /// </summary>
-  public class DRAROVEL_ViewerBmp :
+  public partial class DRAROVEL_ViewerBmp :
     DRAROVEL_BaseObjectDisposable,
     IGIS_Viewer,
     IGIS_ViewerParent,

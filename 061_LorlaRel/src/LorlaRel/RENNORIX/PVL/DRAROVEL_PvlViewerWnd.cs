@@ -12,7 +12,7 @@ namespace LorlaRel.RENNORIX.PVL
   /// side. Each interface member is implemented explicitly and forwards to one internal method, so
   /// that one method serves every interface that declares it.
   /// </summary>
-  public class DRAROVEL_PvlViewerWnd : DRAROVEL_PvlControl, IGIS_PvlViewerWnd, IGIS_Viewer, IGIS_ViewerWnd
+  public partial class DRAROVEL_PvlViewerWnd : DRAROVEL_PvlControl, IGIS_PvlViewerWnd, IGIS_Viewer, IGIS_ViewerWnd
   {
 
     /// <inheritdoc/>

@@ -5,7 +5,7 @@ using GDI = System.Drawing ;
 namespace LorlaRel.RENNORIX.WinForms
 {
   // Event args attribute for PrintPage event call back.
-  public class DRAROVEL_PrintPageEventArgs : EventArgs 
+  public partial class DRAROVEL_PrintPageEventArgs : EventArgs 
   {
       internal DRAROVEL_PrintManager pPrintManager ;
       /// <summary>

@@ -6,7 +6,7 @@ namespace LorlaRel.RENNORIX.WinForms{
 	[System.ComponentModel.ToolboxItem(true)]
 	[System.Drawing.ToolboxBitmap(typeof(DRAROVEL_ControlScale))]
 	[System.ComponentModel.Description("Visual control for displaying map scale.")]
-	public class DRAROVEL_ControlScale : System.Windows.Forms.Panel, IGIS_Subscribe, IGIS_PrintableControl
+	public partial class DRAROVEL_ControlScale : System.Windows.Forms.Panel, IGIS_Subscribe, IGIS_PrintableControl
 	{
 		#region .ctor
 		/// <summary>
