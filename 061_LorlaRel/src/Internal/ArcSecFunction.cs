@@ -24,7 +24,7 @@ namespace Internal {
         return float.NaN;
       else {
         try {
-          return LorlaRel.RTL.__Global.ArcSec( (float)v );
+          return (float)LorlaRel.RTL.__Global.ArcSec( (float)v );
         }
         catch (Exception) {
           return float.NaN;

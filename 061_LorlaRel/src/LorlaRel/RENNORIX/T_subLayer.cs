@@ -29,7 +29,7 @@ namespace LorlaRel.RENNORIX
 
 		protected internal override void doDestroy()
 		{
-			__Global.FreeObject( ref Layer ) ;
+			LorlaRel.RTL.__Global.FreeObject( ref Layer ) ;
 
 			base.doDestroy();
 		}
