@@ -476,8 +476,6 @@ namespace LorlaRel.XML
     /// </summary>
     public abstract class IXMLNodeList
     {
-        /// <summary>The nodes in order (foreach over the list).</summary>
-        public System.Collections.Generic.IEnumerator<IXMLNode> GetEnumerator() { for ( int i = 0; i < Count; i++ ) yield return this[i]; }
 
         #region .ctor
 
