@@ -451,7 +451,7 @@ namespace LorlaRel.RENNORIX
             _t3y = v[ tids[_no].Id3 ].Tv;
         }
 
-        protected override void doDestroy()
+        protected internal override void doDestroy()
         {
             System.Array.Resize(ref v, 0);
             System.Array.Resize(ref tpnts, 0);
