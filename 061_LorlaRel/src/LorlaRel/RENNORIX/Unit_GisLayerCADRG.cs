@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX {
     /// </summary>
     public class Unit_GisLayerCADRG {
         public static void SelfRegisterLayer() {
-            RTL.__Global.RegisterLayer("DK-CADRG",
+            LorlaRel.RENNORIX.__Global.RegisterLayer("DK-CADRG",
             "CADRG - Compressed ARC Digitized Raster Graphics (TOC)",
             (DRAROVEL_Layer.MetaClass)DRAROVEL_LayerCADRG.MetaClass.Instance,
             ".toc",
