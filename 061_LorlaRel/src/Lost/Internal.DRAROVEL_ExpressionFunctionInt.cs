@@ -32,12 +32,6 @@ namespace Internal
       fValues.Add( value );
     }
 
-    /// <summary>Arguments not read yet.</summary>
-    public int Count
-    {
-      get { return fValues.Count; }
-    }
-
     /// <summary>
     /// Takes the last argument not read yet; NaN when none is left.
     /// </summary>
