@@ -24,10 +24,8 @@ namespace LorlaRel.RENNORIX
                     return fInstance;
                 }
             }
-            public override Type    ActualType {
-                get {
+            public override Type    ActualType() {
                     return typeof( DRAROVEL_LayerWFSGML );
-                }
             }
             /// <summary>
             /// The single instance is created once, when the class is first used.
