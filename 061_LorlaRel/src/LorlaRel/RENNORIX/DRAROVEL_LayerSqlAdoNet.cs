@@ -2,7 +2,7 @@ using System;
 
 namespace LorlaRel.RENNORIX
 {
-    using DRAROVEL_RTL_math = global::LorlaRel.RTL.Math;
+    using DRAROVEL_RTL_math = global::LorlaRel.RTL.__Global;
     using LorlaRel.RTL;
 
     /// <summary>
