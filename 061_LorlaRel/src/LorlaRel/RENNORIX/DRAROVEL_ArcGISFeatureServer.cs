@@ -34,6 +34,7 @@ namespace LorlaRel.RENNORIX {
 namespace LorlaRel.RENNORIX {
     public class DRAROVEL_ArcGISFeatureServer : DRAROVEL_ObjectDisposable {
         internal string url;
+        internal string name;
         internal LorlaRel.RTL.TList<DRAROVEL_ArcGISFeatureServerLayer> layersList;
         /// <summary>
         /// Adds one entry to layersList for each layer whose info could be fetched. It never clears
@@ -169,6 +170,8 @@ namespace LorlaRel.RENNORIX {
             global::Internal.SdkInitializer.EnsureInitialized();
             layersList = new LorlaRel.RTL.TList<DRAROVEL_ArcGISFeatureServerLayer>();
         }
+        /// <summary>A server of a folder (DRAROVEL_ArcGISServerFolder): its name and URL.</summary>
+        public DRAROVEL_ArcGISFeatureServer(string _name, string _url) : this() { name = _name; url = _url; }
         /// <summary>
         /// Layers accumulate across calls. Open does not clear results from an earlier Open.
         /// </summary>

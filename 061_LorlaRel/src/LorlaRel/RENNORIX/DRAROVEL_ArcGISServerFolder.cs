@@ -113,7 +113,7 @@ namespace LorlaRel.RENNORIX {
     /// </summary>
     public DRAROVEL_ArcGISServerFolder()
       : base() {
-      Internal.UnitInitialization.Initialize();
+      global::Internal.UnitInitialization.Initialize();
       FServers = new TList<DRAROVEL_ArcGISFeatureServer>();
     }
 
