@@ -96,7 +96,17 @@ ORDER BY ProjectNum, Location";
 
         public List<int> GetSegmentIDs(int projectID)
         {
-            throw new NotImplementedException("Project GetSegmentIDs not implemented for Roadsoft.");
+            // The road segments lying wholly inside one of the project's ranges (the test the
+            // orphaned project segment repair uses).
+            string sql = @"SELECT DISTINCT seg.ID
+FROM dbo.PROJ_Segment f INNER JOIN dbo.ROAD_Segment seg ON f.PRNo=seg.PRNo
+WHERE f.ProjectID=@ProjectID AND seg.bmp>=f.Bmp AND seg.emp<=f.Emp";
+            DataTable dt = Inline.GetDataTable(ConnectionProvider, true, sql,
+                "@ProjectID", projectID);
+            var ids = new List<int>();
+            foreach (DataRow row in dt.Rows)
+                ids.Add(Convert.ToInt32(row[0]));
+            return ids;
         }
 
         public void Delete(Project project)

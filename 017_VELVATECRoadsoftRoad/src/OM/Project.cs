@@ -5,19 +5,23 @@ using System.Data;
 namespace VELVATEC.Roadsoft.Road.OM
 {
     /// <summary>
-    /// The status of a road project (column PROJECT.Status, described in zlkPROJ_Status). Only the
-    /// default stands here: the codes of Proposed, Planned, Approved and Completed stand in no file.
+    /// The status of a road project (column PROJECT.Status, described in zlkPROJ_Status). The codes
+    /// of Proposed, Planned, Approved and Completed stand in no file: they are chosen.
     /// </summary>
     public enum ProjectStatus : short
     {
-        Undefined = 0
+        Undefined = 0,
+        Proposed = 1,  // chosen
+        Planned = 2,   // chosen
+        Approved = 3,  // chosen
+        Completed = 4  // chosen
     }
 
     /// <summary>
     /// A road project (table dbo.PROJECT). Stored through <see cref="DAL.OMDAL"/>; each setter
     /// notifies a change.
     /// </summary>
-    public class Project : INotifyPropertyChanged
+    public partial class Project : INotifyPropertyChanged
     {
         private int _ID;
         private ProjectStatus _Status;
@@ -28,10 +32,11 @@ namespace VELVATEC.Roadsoft.Road.OM
         {
         }
 
-        /// <summary>A project known only by its ID; its other values are not read.</summary>
+        /// <summary>The stored project with the given ID (its dbo.PROJECT row and its segments).</summary>
         public Project(int id)
         {
             _ID = id;
+            Load();
         }
 
         public int ID { get { return _ID; } set { Set(ref _ID, value, nameof(ID)); } }
