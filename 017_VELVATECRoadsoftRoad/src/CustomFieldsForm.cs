@@ -210,7 +210,7 @@ namespace VELVATEC.Roadsoft.Road
 		/// </summary>
 		private bool GetWritePermissions(bool showMessage)
 		{
-			if (VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Road] != VELVATEC.Roadsoft.Shared.ModulePermissions.WriteLock)
+			if (VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Road] != DALRINOR.Roadsoft.Shared.PCL.ModulePermissions.WriteLock)
 			{
 				if (showMessage) System.Windows.Forms.MessageBox.Show("You do not have write permissions for the Road Layer", "Permission Denied.", System.Windows.Forms.MessageBoxButtons.OK, System.Windows.Forms.MessageBoxIcon.Exclamation);
 				return false;

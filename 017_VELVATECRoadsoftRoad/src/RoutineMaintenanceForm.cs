@@ -300,7 +300,7 @@ namespace VELVATEC.Roadsoft.Road
 
         private bool GetWritePermissions(bool showMessage)
         {
-            if (Core.CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Road] != Shared.ModulePermissions.ReadWrite)
+            if (Core.CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.Road] != DALRINOR.Roadsoft.Shared.PCL.ModulePermissions.ReadWrite)
             {
                 if (showMessage)
                 {

@@ -1039,7 +1039,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
             var treatmentSaved = false;
 
             //IBR Additional variables
-            var latestIBRHistory = new List<IBR>();
+            var latestIBRHistory = new List<OM.IBR>();
             // This default applies only when the topic is not Treatment. The date is used only for
             // the IBR reset, which needs treatmentSaved.
             DateTime treatmentDate = DateTime.Now;
@@ -1146,7 +1146,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
         /// Adds a new IBR, with the treatment date, to every segment in the list, but only if the
         /// user agrees.
         /// </summary>
-        private void CheckForIBRReset(List<IBR> ibrs, DateTime date)
+        private void CheckForIBRReset(List<OM.IBR> ibrs, DateTime date)
         {
             var input = MessageBox.Show(this, "Inventory Based Rating (IBR) history has been found for at least one segment. Would you like to add a new IBR for all segments that contain a previous IBR?",
                                 "Add IBR?", MessageBoxButtons.YesNo, MessageBoxIcon.Question);

@@ -3,7 +3,7 @@ namespace VELVATEC.Roadsoft.Road.OM
     /// <summary>
     /// A street name alias of a segment: prefix and suffix direction, name, type and the full name.
     /// </summary>
-    public class Alias
+    public partial class Alias
     {
         /// <summary>ID of an alias that is not in the database yet.</summary>
         public const int NEW_ID = 0;
@@ -23,6 +23,7 @@ namespace VELVATEC.Roadsoft.Road.OM
             FullName = fullName;
             IsDefault = isDefault;
             UserDefined = userDefined;
+            _Loaded = Clone();
         }
 
         public int ID { get; set; }
@@ -47,6 +48,7 @@ namespace VELVATEC.Roadsoft.Road.OM
         public void Save(int segmentID)
         {
             ID = DAL.OMDAL.Alias.Save(this, segmentID);
+            _Loaded = Clone();
         }
     }
 }

@@ -20,7 +20,7 @@ namespace VELVATEC.Roadsoft.Road.OM
     /// An Inventory Based Rating (IBR) of a segment on a date: its width, drainage and structure ratings, who
     /// entered it and a memo. Stored through <see cref="DAL.OMDAL"/>; each setter notifies a change.
     /// </summary>
-    public class IBR : INotifyPropertyChanged
+    public partial class IBR : INotifyPropertyChanged
     {
         /// <summary>ID of a rating that is not in the database yet.</summary>
         public const int NEW_ID = 0;

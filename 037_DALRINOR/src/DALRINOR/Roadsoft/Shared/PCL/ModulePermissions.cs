@@ -45,6 +45,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         ModuleRead = Read,
         Admin = ReadWrite,
         writable = ReadWrite,
-        AllPermissions = ReadWrite // the name the linear marking custom fields give the highest level
+        AllPermissions = ReadWrite, // the name the linear marking custom fields give the highest level
+        EditForm = ReadWrite, WriteLock = ReadWrite // the names the road module form and its custom fields form give the write level
     }
 }

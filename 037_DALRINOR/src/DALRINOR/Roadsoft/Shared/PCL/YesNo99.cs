@@ -15,7 +15,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         [Description("Yes")]
         Yes = 1,
         [Description("Uncoded")]
-        Uncoded = 99
+        Uncoded = 99,
+        Null = 255 // chosen: no value given (the road module form shows JALLETEC's paved flag only when it differs)
     }
 
 }
