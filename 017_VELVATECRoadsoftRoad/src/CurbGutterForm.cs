@@ -5,6 +5,7 @@ using VELVATEC.Roadsoft.Shared;
 using System.Windows.Forms;
 using VELVATEC.Roadsoft.Shared.Forms;
 using VisualHint.SmartPropertyGrid;
+using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 using VELVATEC.Roadsoft.Core;
 using DALRINOR.Common.DB.PCL;
 using VELVATEC.Roadsoft.Shared.EnhancedLookup;
