@@ -383,6 +383,8 @@ namespace VisualHint.SmartPropertyGrid
             Format = format;
         }
 
+        public PropertyDateTimeLook(System.Windows.Forms.DateTimePickerFormat format) : this(format.ToString()) { }
+
         public string Format { get; }
     }
 
