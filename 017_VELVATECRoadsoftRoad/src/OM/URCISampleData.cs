@@ -10,11 +10,22 @@ namespace VELVATEC.Roadsoft.Road.OM
     {
         public int ID { get; set; }
         public int SampleID { get; set; }
-        public int DistressType { get; set; }
-        public string Severity { get; set; }
-        public double Quantity { get; set; }
-        public double Density { get; set; }
+        public URCI_DistressType DistressType { get; set; }
+        /// <summary>The severity; stored as its name (URCI_SampleData.Severity).</summary>
+        public URCI_Severity Severity { get; set; }
+        public decimal Quantity { get; set; }
+        public decimal Density { get; set; }
         public double DeductValue { get; set; }
+
+        public void Save()
+        {
+            DAL.OMDAL.URCISampleData.Save(this);
+        }
+
+        public void Delete()
+        {
+            DAL.OMDAL.URCISampleData.Delete(this);
+        }
 
         /// <summary>Loads the data row with the given ID of the given sample, or null when there is none.</summary>
         public static URCISampleData GetSampleData(int sampleDataID, int sampleID)
@@ -33,16 +44,25 @@ namespace VELVATEC.Roadsoft.Road.OM
             return list;
         }
 
+        /// <summary>The severity of its stored name; names of levels that stand in no file are lost.</summary>
+        private static URCI_Severity ReadSeverity(string name)
+        {
+            URCI_Severity severity;
+            if (System.Enum.TryParse(name, out severity))
+                return severity;
+            throw new System.NotSupportedException("URCI_Severity '" + name + "' is lost.");
+        }
+
         private static URCISampleData FromRow(DataRow row)
         {
             return new URCISampleData
             {
                 ID = System.Convert.ToInt32(row["ID"]),
                 SampleID = System.Convert.ToInt32(row["SampleID"]),
-                DistressType = System.Convert.ToInt32(row["DistressType"]),
-                Severity = row["Severity"].ToString(),
-                Quantity = System.Convert.ToDouble(row["Quantity"]),
-                Density = System.Convert.ToDouble(row["Density"]),
+                DistressType = (URCI_DistressType)System.Convert.ToInt16(row["DistressType"]),
+                Severity = ReadSeverity(row["Severity"].ToString()),
+                Quantity = System.Convert.ToDecimal(row["Quantity"]),
+                Density = System.Convert.ToDecimal(row["Density"]),
                 DeductValue = System.Convert.ToDouble(row["DeductValue"]),
             };
         }

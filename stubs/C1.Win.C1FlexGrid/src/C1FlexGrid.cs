@@ -215,6 +215,14 @@ namespace C1.Win.C1FlexGrid
             for (int i = 0; i < parts.Length && Cols.Fixed + i < Cols.Count; i++) SetData(r.Index, Cols.Fixed + i, parts[i]);
             return r;
         }
+        /// <summary>Inserts, at the given row index, a row filled like <see cref="AddItem(string)"/>.</summary>
+        public Row AddItem(string item, int index)
+        {
+            var r = Rows.Insert(index);
+            var parts = (item ?? "").Split('\t');
+            for (int i = 0; i < parts.Length && Cols.Fixed + i < Cols.Count; i++) SetData(r.Index, Cols.Fixed + i, parts[i]);
+            return r;
+        }
         public void RemoveItem(int index) => Rows.Remove(index);
 
         public void Select(int row, int col)
