@@ -266,7 +266,7 @@ namespace VELVATEC.Roadsoft.Road
 
             foreach (DALRINOR.Roadsoft.Shared.PCL.RoadsoftDBSetFilterLegendLabelExtensions.EntityMirrorFilterField field in deleteFields)
             {
-                ((DALRINOR.Common.DB.PCL.DALUtils.DAL)DALRINOR.Common.DB.PCL.DALUtils.Inline).ExecuteNonQuery(transaction, sqlDelete,
+                DALRINOR.Common.DB.PCL.DALUtils.Inline.ExecuteNonQuery(transaction, sqlDelete,
                             "@FieldName", field.Name,
                             "@FieldTable", field.Table,
                             "@FieldDescription", field.Description,
@@ -287,12 +287,12 @@ namespace VELVATEC.Roadsoft.Road
             // MAX(ID) on an empty table comes back as DBNull, and Convert.ChangeType of DBNull to
             // int throws, so at least one row must already exist. The next IDs are handed out in
             // memory and only the shared transaction keeps them consistent.
-            int ID = (int)(System.Convert.ChangeType(((DALRINOR.Common.DB.PCL.DALUtils.DAL)DALRINOR.Common.DB.PCL.DALUtils.Inline).GetScalar(transaction, "SELECT MAX(ID) FROM [dbo].[zlkFILTERFields_Road]"), typeof(int)));
+            int ID = (int)(System.Convert.ChangeType(DALRINOR.Common.DB.PCL.DALUtils.Inline.GetScalar(transaction, "SELECT MAX(ID) FROM [dbo].[zlkFILTERFields_Road]"), typeof(int)));
             // For example, if MAX(ID) is 40, three new fields get IDs 41, 42 and 43.
             ID = ID + 1;
             foreach (DALRINOR.Roadsoft.Shared.PCL.RoadsoftDBSetFilterLegendLabelExtensions.EntityMirrorFilterField filterField in filterFields)
             {
-                ((DALRINOR.Common.DB.PCL.DALUtils.DAL)DALRINOR.Common.DB.PCL.DALUtils.Inline).ExecuteNonQuery(transaction, sqlInsert1,
+                DALRINOR.Common.DB.PCL.DALUtils.Inline.ExecuteNonQuery(transaction, sqlInsert1,
                                             "@ID", ID,
                                             "@FieldName", filterField.Name,
                                             "@FieldTable", filterField.Table,
@@ -349,7 +349,7 @@ namespace VELVATEC.Roadsoft.Road
                               INNER JOIN dbo." + roadCustomTable.Name + @" ON s.ID=dbo." + roadCustomTable.Name + @".ID 
                              ORDER BY " + ValueListOrderByExpression;
             }
-            else if (DALRINOR.Common.Extensions.PCL.TypeExtensions.IsNumeric(newCol.CustomType.ImitationType) || newCol.CustomType.ImitationType == typeof(bool))
+            else if (DALRINOR.Common.Extensions.PCL.ObjectExtensions.IsNumeric(newCol.CustomType.ImitationType) || newCol.CustomType.ImitationType == typeof(bool))
             {
                 LegendFieldType = DALRINOR.MapComponent.LegendFieldType.VALUE_LIST;
                 FieldType = DALRINOR.Roadsoft.Shared.PCL.DRAROVELFieldType.Number;
@@ -440,7 +440,7 @@ namespace VELVATEC.Roadsoft.Road
                 FilterFieldName = "Description";
                 FieldFormat = DALRINOR.Roadsoft.Shared.PCL.FilterFieldFormat.Text;
                 DALRINOR.Common.DB.PCL.ColumnAttribute descriptionColumn;
-                RecordSource = DALRINOR.Roadsoft.Shared.PCL.RoadsoftDBSetFilterLegendLabelExtensions.BuildFilterFieldLookupRecordSource((DALRINOR.Common.DB.PCL.CustomFields.ICustomColumn)(newCol), roadCustom, out descriptionColumn);
+                RecordSource = DALRINOR.Roadsoft.Shared.PCL.RoadsoftDBSetFilterLegendLabelExtensions.BuildFilterFieldLookupRecordSource(newCol, roadCustom, out descriptionColumn);
             }
             else
             {

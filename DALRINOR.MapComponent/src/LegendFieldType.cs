@@ -20,6 +20,7 @@ namespace DALRINOR.MapComponent
 		/// <summary>The name the Sign module's custom field legends give the same query legend.</summary>
 		Gradient = Query,
 		Register = Normal, Exact = Normal, // the names 034's and 036's custom fields give it for their legend fields (chosen aliases)
-		Unique = Normal // chosen alias: the unique-value legend the linear marking custom fields name
+		Unique = Normal, // chosen alias: the unique-value legend the linear marking custom fields name
+		VALUE_LIST = Query // chosen alias: the road custom fields' legend of the values a query lists
 	}
 }
