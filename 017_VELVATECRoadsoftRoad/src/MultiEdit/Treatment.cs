@@ -30,7 +30,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
         private DateTime _Date;
         private bool _DoesNotAffectRating;
         private bool _HasHistory;
-        private List<IBR> _LatestIBRHistory;
+        private List<OM.IBR> _LatestIBRHistory;
         private bool _HasMultipleSurfaces;
         private string _Memo;
         private PavementPaserRatings _Rating;
@@ -124,7 +124,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
             get { return _HasMultipleSurfaces; }
         }
 
-        public List<IBR> LatestIBRHistory
+        public List<OM.IBR> LatestIBRHistory
         {
             get { return _LatestIBRHistory; }
         }
@@ -402,10 +402,10 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
             // The date defaults to today. It is not reloaded from the segments.
             _Date = DateTime.Now.Date;
 
-            _LatestIBRHistory = new List<IBR>();
+            _LatestIBRHistory = new List<OM.IBR>();
             List<int> segIds = view.ToTable().AsEnumerable().Select(r => (int) r["ID"]).ToList();
 
-            _LatestIBRHistory = IBR.GetLatestIBRs(segIds);
+            _LatestIBRHistory = OM.IBR.GetLatestIBRs(segIds);
             
             if (PropertyGrid != null)
             {

@@ -34,6 +34,12 @@ namespace VELVATEC.Roadsoft.Road.OM
             return subtype != null && subtype.RatingTypeValue == SurfaceSubtype.RatingType.Pavement;
         }
 
+        /// <summary>The latest rating of each of these segments.</summary>
+        public static List<IBR> GetLatestIBRs(List<int> segmentIDs)
+        {
+            return DAL.OMDAL.IBR.GetLatestIBRs(segmentIDs);
+        }
+
         private int _ID = NEW_ID;
         private int _SegmentID;
         private DateTime _Date = DateTime.Today;

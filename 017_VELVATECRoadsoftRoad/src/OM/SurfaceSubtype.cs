@@ -58,7 +58,7 @@ namespace VELVATEC.Roadsoft.Road.OM
         public decimal DefaultRoadWidth { get; set; }
         public decimal DefaultLeftShoulderWidth { get; set; }
         public decimal DefaultRightShoulderWidth { get; set; }
-        public short CurveID { get; set; }
+        public int CurveID { get; set; }
         /// <summary>The name of the subtype's deterioration curve.</summary>
         public string Curve { get; set; }
         public bool Archive { get; set; }

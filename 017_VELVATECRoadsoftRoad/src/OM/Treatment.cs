@@ -17,7 +17,8 @@ namespace VELVATEC.Roadsoft.Road.OM
         Rehab = Rehabilitation,
         D = Rehabilitation,
         Recon = Reconstruction,
-        C = Reconstruction
+        C = Reconstruction,
+        Resurface = 4 // chosen: no file shows its code; the multi-edit compares a treatment's Type with this name
     }
 
     /// <summary>

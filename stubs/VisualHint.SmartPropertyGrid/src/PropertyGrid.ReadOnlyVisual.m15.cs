@@ -3,7 +3,7 @@ namespace VisualHint.SmartPropertyGrid
 {
     public partial class PropertyGrid
     {
-        public enum ReadOnlyVisuals { FullEnabled }
+        public enum ReadOnlyVisuals { FullEnabled, Fields, Light }
 
         public ReadOnlyVisuals ReadOnlyVisual { get; set; }
     }

@@ -16,7 +16,7 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
         public string Subtype { get { return RoadOM.Description; } }
         /// <summary>The surface type the subtype belongs to.</summary>
         public string Surface { get { return RoadOM.SurfaceType; } }
-        public short CurveID { get { return RoadOM.CurveID; } }
+        public short CurveID { get { return (short)RoadOM.CurveID; } }
 
         private OM.Curve _Curve;
         private OM.Curve Curve { get { return _Curve ?? (_Curve = new OM.Curve(CurveID)); } }
