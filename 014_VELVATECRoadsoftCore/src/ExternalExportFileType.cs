@@ -19,6 +19,7 @@ namespace VELVATEC.Roadsoft.Core
         [Description("TXT - Tab-Delimited text file")] TXT,
         [Description("DBF - Database file")] DBF,
         [Description("XML - Extensible Markup Language file")] XML,
-        [Description("ESRI File Geodatabase")]  Geodatabase
+        [Description("ESRI File Geodatabase")]  Geodatabase,
+        ProjectsShapefile = Shapefile // chosen: the road project search exports its projects as a shapefile
     }
 }

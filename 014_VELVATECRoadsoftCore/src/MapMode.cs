@@ -42,6 +42,7 @@ namespace VELVATEC.Roadsoft.Core
         Attributes = SingleSelect + 1,
         DragZoom,
         Geometric_Edit_2,
-        Geometric_Edit_2_Nodes
+        Geometric_Edit_2_Nodes,
+        ZoomInTarget = Zoom, ZoomInDrag = ZoomEx // the project segment map's names: its buttons set the viewer's Zoom and ZoomEx modes by them
     }
 }

@@ -7,6 +7,7 @@ namespace VELVATEC.Roadsoft.Core
     {
         RoadProject,
         RoadRoutineMaintenance,
-        RoadPlanner
+        RoadPlanner,
+        ProjectMapView = RoadProject, RoutineMaintenanceMapView = RoadRoutineMaintenance, PlannerMapView = RoadPlanner, DrillDown, Select // the names the road forms use; DrillDown and Select: chosen
     }
 }

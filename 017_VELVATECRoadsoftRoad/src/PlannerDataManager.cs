@@ -482,7 +482,7 @@ namespace VELVATEC.Roadsoft.Road
                 newProj.Rating = (PavementPaserRatings)(int)newProj.Treatment.Reset;
 
 
-                var newID = VELVATEC.Roadsoft.Forms.ProjectAddEditForm.AddProjectFromPlanner(_ViewManager, newProj);
+                var newID = ProjectAddEditForm.AddProjectFromPlanner(_ViewManager, newProj);
 
                 // -1 means the add form created no project; only on success is the link stored and
                 // the planner saved, which also persists RoadProjectID.

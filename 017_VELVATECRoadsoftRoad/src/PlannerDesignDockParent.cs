@@ -26,7 +26,7 @@ using VELVATEC.Roadsoft.Core.Filter;
 using VELVATEC.Roadsoft.Shared;
 
 using VELVATEC.Roadsoft.Road.OM.Strategy;
-using VELVATEC.Roadsoft.Road.Control;
+using VELVATEC.Roadsoft.Road.Controls;
 using VELVATEC.Roadsoft.Road.Properties;
 
 namespace VELVATEC.Roadsoft.Road {

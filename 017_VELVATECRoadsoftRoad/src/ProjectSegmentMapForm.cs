@@ -566,7 +566,7 @@ namespace VELVATEC.Roadsoft.Road
 
         private void CreateEndPoints(DRAROVEL_Shape rdShp)
         {
-            int uid = rdShp.Uid;
+            int uid = (int)rdShp.Uid;
 
             // Each road shape gets its end point markers only once. Entries are never removed, so
             // segments dropped from the project keep their markers after a resegment.
@@ -585,7 +585,7 @@ namespace VELVATEC.Roadsoft.Road
 
             // Keyed by the road shape uid, with the uids of its first-point and last-point marker
             // shapes in that order.
-            _PointUIDs.Add(rdShp.Uid, new int[] { firstPoly.Uid, lastPoly.Uid });
+            _PointUIDs.Add((int)rdShp.Uid, new int[] { (int)firstPoly.Uid, (int)lastPoly.Uid });
         }
 
         /// <summary>
@@ -772,9 +772,9 @@ namespace VELVATEC.Roadsoft.Road
                     extent = (Extent)DRAROVEL_Utils.GisMaxExtent(extent, selShape.Extent);
                 }
 
-                if (!_SelectedSegs.Contains(selShape.Uid))
+                if (!_SelectedSegs.Contains((int)selShape.Uid))
                 {
-                    _SelectedSegs.Add(selShape.Uid);
+                    _SelectedSegs.Add((int)selShape.Uid);
                 }
             }
 

@@ -31,6 +31,12 @@ namespace VELVATEC.Roadsoft.Road.OM
         public static readonly Treatment UndefinedTreatment = new Treatment("", "", 0, 0, 0, 0, 0, 0, false, "", "", 0, 0, 0, 0, 0, 0, false);
         public static Treatment UndefinedValue { get { return UndefinedTreatment; } }
 
+        /// <summary>The treatments of a surface type.</summary>
+        public static List<Treatment> GetTreatmentsBySurfaceType(int surfTypeID)
+        {
+            return DAL.OMDAL.Treatment.GetTreatmentsBySurfaceType(surfTypeID);
+        }
+
         public Treatment(string name, string type, byte minTrig, byte maxTrig, byte reset, double surface, double shoulder,
                          double costPerLaneMile, bool resurfacing, string rallanexClass, string rallanexTreatment, int surfTypeID,
                          short id, int typeCode, int rallanexClassCode, int rallanexTreatmentCode, int rallanexLifeExpectancy, bool archived)
