@@ -239,7 +239,7 @@ internal class EditProjectSegmentSelectionMapForm : Shared.RSLDCBaseForm
                     // that merely crosses the rectangle is ignored.
                     if (shp.IsInsideExtent((DRAROVEL_Extent)e2, DRAROVEL_InsideType.Center))
                     {
-                        int segUID = shp.Uid;
+                        int segUID = (int)shp.Uid;
 
                         bool removed = false;
 
@@ -525,7 +525,7 @@ internal class EditProjectSegmentSelectionMapForm : Shared.RSLDCBaseForm
     /// </summary>
     private void CreateEndPoints(DRAROVEL_Shape rdShp)
     {
-        int segUID = rdShp.Uid;
+        int segUID = (int)rdShp.Uid;
 
         // A segment that already has markers is skipped, so selecting it again does not create
         // duplicates. Entries stay in the map after the segment is deselected.
@@ -549,7 +549,7 @@ internal class EditProjectSegmentSelectionMapForm : Shared.RSLDCBaseForm
         endPoint.AddPoint(rdShp.GetLastPoint());
 
         // Maps the segment UID to the UIDs of its start and end markers.
-        _PointUIDs.Add(rdShp.Uid, new[] { beginPoint.Uid, endPoint.Uid });
+        _PointUIDs.Add((int)rdShp.Uid, new[] { (int)beginPoint.Uid, (int)endPoint.Uid });
     }
 
     private void InitializeLayers()
@@ -689,7 +689,7 @@ internal class EditProjectSegmentSelectionMapForm : Shared.RSLDCBaseForm
 
             // Duplicate IDs in the project list add only one entry to each list, but each
             // duplicate still adds another highlight copy.
-            if(!_SelectedSegs.Contains(selectedShape.Uid)) _SelectedSegs.Add(selectedShape.Uid);
+            if(!_SelectedSegs.Contains((int)selectedShape.Uid)) _SelectedSegs.Add((int)selectedShape.Uid);
             if(!_SelectedSegmentIDs.Contains(segmentID)) _SelectedSegmentIDs.Add(segmentID);
         }
 

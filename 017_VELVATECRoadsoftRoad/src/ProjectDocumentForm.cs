@@ -480,7 +480,7 @@ namespace VELVATEC.Roadsoft.Road
             this._ListView.TabIndex = 1;
             this._ListView.TileSize = new Size(168, 30);
             this._ListView.UseCompatibleStateImageBehavior = false;
-            this._ListView.View = View.List;
+            this._ListView.View = System.Windows.Forms.View.List;
             this._ListView.AfterLabelEdit += new LabelEditEventHandler(this.LabelEditComplete);
             this._ListView.ItemSelectionChanged += new ListViewItemSelectionChangedEventHandler(this.MultiSelectRenamePrevention);
             this._ListView.DoubleClick += new EventHandler(this.ListViewItem_DoubleClick);

@@ -24,6 +24,7 @@ namespace VELVATEC.Tatuk
         RemoveFromSelection = 3,
         Deselect = RemoveFromSelection, Select = Default, // the names 015's segment edit map gives its two modes
         REMOVE_FROM = RemoveFromSelection,
+        Add = Union, Remove = RemoveFromSelection, // the names the road project's segment selection map gives its two modes
 
         /// <summary>Each found shape changes between selected and not.</summary>
         Toggle = 4

@@ -287,6 +287,7 @@ namespace LorlaRel.RENNORIX
         Centroid = 1,
         Partial = 2,
         General = Partial, // the name 015's segment map gives the most relaxed test (any overlap); chosen to be Partial
+        Center = Centroid, // the name the road project's segment selection map gives the centre test (chosen alias)
         Transitional = 3
     } // DRAROVEL_InsideType
 
@@ -372,6 +373,7 @@ namespace LorlaRel.RENNORIX
     public enum DRAROVEL_LabelPosition
     {
         Undefined = 1,
+        PositionDefault = Undefined, // the road project's segment selection map resets labels by this name (chosen alias)
         UpLeft = 2,
         UpCenter = 4,
         AboveCenter = UpCenter, // the name 015's segment map gives the label position above the centre
