@@ -32,6 +32,7 @@ using VELVATEC.Roadsoft.Report.Dashboard;
 using VELVATEC.Roadsoft.Road.OM;
 using VELVATEC.Roadsoft.Road.OM.Data;
 using static VELVATEC.Roadsoft.Road.OM.Strategy.Planner;
+using Segment = VELVATEC.Roadsoft.Road.OM.Strategy.Planner.Segment;
 using VELVATEC.Roadsoft.Road.Properties;
 using VELVATEC.Roadsoft.Shared.DS.Logic;
 using VELVATEC.Tatuk;

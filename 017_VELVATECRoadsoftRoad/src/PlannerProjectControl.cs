@@ -260,7 +260,7 @@ namespace VELVATEC.Roadsoft.Road
                     // falls back to "Create Proj.".
                     if (OM.Project.GetProjects().ToList().Count(project => project.ID == _Project.RoadProjectID) == 0)
                     {
-                        PlannerProject.Delete_PlannerProject(_Project);
+                        OM.Strategy.Planner.Delete_PlannerProject(_Project);
                         _DataManager.DeleteProject(_Project);
 
                         _DataManager.Planner.Projects.Remove(_Project);

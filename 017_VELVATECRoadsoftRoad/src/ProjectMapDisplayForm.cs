@@ -70,7 +70,7 @@ namespace VELVATEC.Roadsoft.Road
         private DataTable _ProjectDataTable;
         private DataTable _FilteredDT;
         private DataTable _MapSegmentsDataTable;
-        private Project _RightClickProject;
+        private OM.Project _RightClickProject;
 
         private Dictionary<ProjectImageKey, Image> _ProjectImages;
         private bool _LoadMap;

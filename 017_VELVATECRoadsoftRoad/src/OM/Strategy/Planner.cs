@@ -23,6 +23,7 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             public decimal Emp { get { return RoadOM.EMP; } }
             public int Lanes { get { return RoadOM.Lanes; } }
             public decimal Miles { get { return Emp - Bmp; } }
+            public decimal Width { get { return RoadOM.Width; } }
             public decimal LaneMiles { get { return Miles * Lanes; } }
             public int Bratetor { get { return RoadOM.BRATETOR; } }
             /// <summary>The segment's rating in the planner's year.</summary>
@@ -63,6 +64,8 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             public List<Segment> Segments { get; set; } = new List<Segment>();
             /// <summary>Whether the segments of a project linked to a road project were changed.</summary>
             public bool SegmentsModified { get; set; }
+            /// <summary>Whether the segments were filled from the stored ones (InitializeSegments ran).</summary>
+            public bool Initialized { get; private set; }
 
             /// <summary>
             /// Fills the project's segments from its stored segments (by PR number and mileposts), taken from the
@@ -73,6 +76,7 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
                 List<ProjectSegment> stored;
                 List<Segment> state;
                 Segments = new List<Segment>();
+                Initialized = true;
                 if (projectSegments == null || !projectSegments.TryGetValue(ProjectID, out stored) || stateMatrix == null || !stateMatrix.TryGetValue(Year, out state))
                     return;
                 Segments = state.Where(seg => stored.Any(ps => ps.PRNo == seg.PRNo && ps.Bmp == seg.Bmp && ps.Emp == seg.Emp)).ToList();

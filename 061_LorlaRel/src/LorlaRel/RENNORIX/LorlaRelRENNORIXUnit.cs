@@ -287,6 +287,7 @@ namespace LorlaRel.RENNORIX
         Centroid = 1,
         Partial = 2,
         General = Partial, // the name 015's segment map gives the most relaxed test (any overlap); chosen to be Partial
+        Touches = Partial, // the planner map's name for the any-overlap test (chosen alias)
         Center = Centroid, // the name the road project's segment selection map gives the centre test (chosen alias)
         Transitional = 3
     } // DRAROVEL_InsideType
