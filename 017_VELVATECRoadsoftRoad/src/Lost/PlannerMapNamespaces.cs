@@ -7,3 +7,13 @@ namespace VELVATEC.Roadsoft.Road.OM.Data
     {
     }
 }
+
+namespace VELVATEC.Roadsoft.Road.Report
+{
+    /// <summary>
+    /// The namespace of the road reports that the project map settings import; none of its members is called yet.
+    /// </summary>
+    public static class ReportNamespace
+    {
+    }
+}
