@@ -17,7 +17,8 @@ namespace VELVATEC.Roadsoft.Road.OM
         Rehab = Rehabilitation,
         D = Rehabilitation,
         Recon = Reconstruction,
-        C = Reconstruction
+        C = Reconstruction,
+        Resurface = 4 // chosen: no file shows its code; the multi-edit compares a treatment's Type with this name
     }
 
     /// <summary>
@@ -29,6 +30,12 @@ namespace VELVATEC.Roadsoft.Road.OM
         /// <summary>The treatment of ActivityID 0, handed out without a database call.</summary>
         public static readonly Treatment UndefinedTreatment = new Treatment("", "", 0, 0, 0, 0, 0, 0, false, "", "", 0, 0, 0, 0, 0, 0, false);
         public static Treatment UndefinedValue { get { return UndefinedTreatment; } }
+
+        /// <summary>The treatments of a surface type.</summary>
+        public static List<Treatment> GetTreatmentsBySurfaceType(int surfTypeID)
+        {
+            return DAL.OMDAL.Treatment.GetTreatmentsBySurfaceType(surfTypeID);
+        }
 
         public Treatment(string name, string type, byte minTrig, byte maxTrig, byte reset, double surface, double shoulder,
                          double costPerLaneMile, bool resurfacing, string rallanexClass, string rallanexTreatment, int surfTypeID,
