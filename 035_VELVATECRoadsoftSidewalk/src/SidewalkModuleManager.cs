@@ -1009,7 +1009,7 @@ namespace VELVATEC.Roadsoft.Sidewalk
 		{
 			// The stored length is in feet, taken from the mile span. For example, BMP 1.000 and
 			// EMP 1.100 give 0.1 mi, which is 528 ft.
-			int newlength = SharedUtils.Convert.Miles.ToFeet(newemp - newbmp);
+			int newlength = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet(newemp - newbmp);
 			return (int)Procs.GetScalar(transaction, "dbo.Sidewalk_CopySidewalk",
 				"@ID", originalID,
 				"@NewBMP", newbmp,
@@ -1431,7 +1431,7 @@ namespace VELVATEC.Roadsoft.Sidewalk
 			CurrentSidewalk.BMP = item.BMP;
 			CurrentSidewalk.EMP = item.EMP;
 			// CalculatedLength is in miles and is stored in feet.
-			CurrentSidewalk.Length = (double)SharedUtils.Convert.Miles.ToFeet((decimal)data.LinearReference.CalculatedLength);
+			CurrentSidewalk.Length = (double)VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet((decimal)data.LinearReference.CalculatedLength);
 			CurrentSidewalk.Save();
 
 			var originalFeature = (ViewManager.CurrentView.MapLayers[LayerType]).GetShape(uid);
@@ -1474,7 +1474,7 @@ namespace VELVATEC.Roadsoft.Sidewalk
 
 			// Length starts as the calculated miles and is replaced with whole feet before saving.
 			// For example, 0.25 mi becomes 1320.
-			int newLength = SharedUtils.Convert.Miles.ToFeet((decimal)newSidewalk.Length);
+			int newLength = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet((decimal)newSidewalk.Length);
 			newSidewalk.Length = newLength;
 
 			newSidewalk.FWSegID = line.LinearReference.LinkID;
@@ -1523,7 +1523,7 @@ namespace VELVATEC.Roadsoft.Sidewalk
 						{
 							CurrentSidewalk.BMP = Convert.ToDecimal(data.ElementAt(1).GetField("BMP"));
 							CurrentSidewalk.EMP = Convert.ToDecimal(data.ElementAt(1).GetField("EMP"));
-							CurrentSidewalk.Length = (double)SharedUtils.Convert.Miles.ToFeet(Convert.ToDecimal(data.ElementAt(1).GetField("Length")));
+							CurrentSidewalk.Length = (double)VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet(Convert.ToDecimal(data.ElementAt(1).GetField("Length")));
 							CurrentSidewalk.Save(transaction);
 							item.BMP = CurrentSidewalk.BMP;
 							item.EMP = CurrentSidewalk.EMP;

@@ -44,7 +44,7 @@ namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
                         {
 
                             // Adjust ORIGINAL Sidewalk record to end at the split milepoint.
-                            int newLength = SharedUtils.Convert.Miles.ToFeet((decimal)(splitMilepoint -  bmp));
+                            int newLength = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet((decimal)(splitMilepoint -  bmp));
                             // The original keeps its bmp. With bmp 1.00 and a split at 1.25, the
                             // length is ToFeet(0.25), about 1320 ft.
                             Inline.ExecuteNonQuery(trans, "UPDATE [dbo.Sidewalk] SET emp = @MP, Length=@Length, IsUpdated=1, IsAdjusted=1 WHERE ID=@ID ",
@@ -53,7 +53,7 @@ namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
                                 "@Length", newLength);
 
                             // Adjust NEW Sidewalk record to start at the split milepoint.
-                            newLength = SharedUtils.Convert.Miles.ToFeet((decimal)(emp - splitMilepoint));
+                            newLength = VELVATEC.Roadsoft.Shared.Length.SharedUtilsPCL.Convert.Miles.ToFeet((decimal)(emp - splitMilepoint));
                             // The copy keeps the emp copied from the original; only the copy is
                             // flagged IsNew.
                             Inline.ExecuteNonQuery(trans, "UPDATE [dbo.Sidewalk] SET bmp = @MP, Length=@Length, IsUpdated=1, IsAdjusted=1, IsNew=1 WHERE ID=@ID ",

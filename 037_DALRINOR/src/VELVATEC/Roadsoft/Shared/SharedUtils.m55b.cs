@@ -9,22 +9,6 @@ namespace VELVATEC.Roadsoft.Shared
     public static partial class SharedUtils
     {
         /// <summary>
-        /// Unit conversions by the names the sidewalk, guardrail and sidewalk-split code call (SharedUtils.Convert.Miles.ToFeet).
-        /// Inside SharedUtils this name hides System.Convert: write System.Convert there.
-        /// </summary>
-        public static class Convert
-        {
-            public static class Miles
-            {
-                /// <summary>The length in whole feet (5280 to the mile), rounded to the nearest foot (chosen).</summary>
-                public static int ToFeet(decimal miles)
-                {
-                    return (int)Math.Round(miles * 5280m);
-                }
-            }
-        }
-
-        /// <summary>
         /// A table with one column per public readable property of <typeparamref name="T"/> (nullable types by their
         /// underlying type) and one row per item; null values are DBNull.
         /// </summary>
