@@ -47,6 +47,12 @@ namespace DALRINOR.Entity.Storage
 				manager.EnsureDBContextExists();
 			}
 
+			// An entity that holds custom data, in a table that keeps custom fields, reads them through the set over its
+			// custom-fields table (its initializer's CustomFieldsInitializer).
+			IEntityDBInitializer customFieldsInitializer = (_OwnerDBSet.EntityInitializer as EntityDBInitializer)?.CustomFieldsInitializer;
+			if (customFieldsInitializer != null && typeof(IInstanceDataEntity).IsAssignableFrom(typeof(T)))
+				CustomFieldsDBSet = Storage.CustomFieldsDBSet.GetCustomFieldsDBSet(_OwnerDBSet.ConnectionProvider, languageService, customFieldsInitializer);
+
 			// Subscribes to a static event and is never removed, so every helper ever created is
 			// kept alive and reinitialized on any column change for this T.
 			InstanceColumnsChanged += (sender, args) =>

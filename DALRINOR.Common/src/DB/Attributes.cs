@@ -77,8 +77,9 @@ namespace DALRINOR.Common.DB.PCL
 		public string Name { get; set; }
 		public string Schema { get; set; }
 		public bool IsDataCollectEditable { get; set; }
-		public bool IncludeSettingsTable { get; set; }
-		public bool IncludeCustomFieldsTable { get; set; }
+		/// <summary>A table keeps its settings table and its custom-fields table unless its attribute says not.</summary>
+		public bool IncludeSettingsTable { get; set; } = true;
+		public bool IncludeCustomFieldsTable { get; set; } = true;
 		public bool InitializeDBContext { get; set; } = true;
 		public InheritanceRule Inheritance { get; set; }
 
