@@ -5,6 +5,7 @@ using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
 using LorlaRel.XML;
 using LorlaRel;
+using __Global = LorlaRel.RTL.__Global;
 namespace Internal {
    #pragma warning disable 1591
    internal class FlyFileWriter {
@@ -145,14 +146,14 @@ namespace Internal {
    }
 
    public void LoadFromFile( string a ) {
-      IG lc = default( IG );
+      FlyOverXmlHandler lc = default( FlyOverXmlHandler );
 
       if ( FlyOver == null ) {
          return ;
       }
-      lc = new IG( ) ;
+      lc = new FlyOverXmlHandler( ) ;
       try {
-         lc.qrU = FlyOver ;
+         lc.FlyOver = FlyOver ;
          lc.LoadFromFile( a ) ;
       }
       finally {

@@ -855,7 +855,7 @@ namespace LorlaRel.RENNORIX
                 // An empty collection writes no file at all.
                 if (cams.Count == 0)
                     return;
-                Internal.DRAROVEL_3DFlyOverFile ss_ = new Internal.DRAROVEL_3DFlyOverFile();
+                global::Internal.FlyFileWriter ss_ = new global::Internal.FlyFileWriter();
                 try
                 {
                     ss_.FlyOver = this;
@@ -884,7 +884,7 @@ namespace LorlaRel.RENNORIX
                 // The collection is cleared before reading, so a failed load leaves it empty or
                 // partly filled.
                 FF.Clear();
-                Internal.DRAROVEL_3DFlyOverFile ss_ = new Internal.DRAROVEL_3DFlyOverFile();
+                global::Internal.FlyFileWriter ss_ = new global::Internal.FlyFileWriter();
                 try
                 {
                     ss_.FlyOver = this;
