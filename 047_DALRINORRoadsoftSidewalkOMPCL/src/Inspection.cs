@@ -130,7 +130,7 @@ namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
 
         [Browsable(false)]
         [Column("GUID")]
-        public string Guid { get; set; }
+        public string Guid { get; set; } = System.Guid.NewGuid().ToString();
 
         /// <summary>
         /// -1 marks a record that has not been stored yet. Save uses this value to choose Create or

@@ -14,6 +14,8 @@ namespace Tests.SharedModels
 	{
 		public List<DbCommand> Commands { get; } = new List<DbCommand>();
 		public DataTable Answer { get; set; } = new DataTable();
+		/// <summary>The table a query answers with when it is not <see cref="Answer"/> (null: Answer).</summary>
+		public System.Func<string, DataTable> AnswerFor { get; set; }
 		public string ADONETConnectionString => "scripted";
 		public string Database => "scripted";
 		public SqlImplementation Implementation => SqlImplementation.SqlServer;
@@ -67,6 +69,6 @@ namespace Tests.SharedModels
 		public override int ExecuteNonQuery() => 0;
 		public override object ExecuteScalar() => 1;
 		protected override DbParameter CreateDbParameter() => new SqlParameter();
-		protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) => _Provider.Answer.CreateDataReader();
+		protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) => (_Provider.AnswerFor?.Invoke(CommandText) ?? _Provider.Answer).CreateDataReader();
 	}
 }
