@@ -27,7 +27,7 @@ namespace LorlaRel.RENNORIX
         /// </param>
         public DRAROVEL_FontReader(String _facename, Boolean _bold, Boolean _italic)
         {
-            RENNORIX.Internal.Bootstrap.Initialize();
+            ModuleRuntime.Bootstrap.Initialize();
             fontReader = new RENNORIX.Internal.TTFFont(_facename, _bold, _italic);
         }
 
@@ -39,7 +39,7 @@ namespace LorlaRel.RENNORIX
         /// </param>
         internal DRAROVEL_FontReader(Object _object)
         {
-            RENNORIX.Internal.Bootstrap.Initialize();
+            ModuleRuntime.Bootstrap.Initialize();
             // The as cast makes the field null when the object is not a TTFFont, and every later
             // member then fails on access.
             fontReader = _object as RENNORIX.Internal.TTFFont;

@@ -96,7 +96,7 @@ namespace LorlaRel.RENNORIX
 			// The canvas origin moves to its top-left corner; PDF y grows upward, so the offset is
 			// page height minus top. Example: page height 842 and top 100 give a y translation of
 			// 742.
-			Parent.AddRawPdf( LorlaRel.RTL.__Global.Format( "1 0 0 1 %s %s cm", LorlaRel.RTL.__Global.DotFloatToStrPrec( fLeft, 2 ), LorlaRel.RTL.__Global.DotFloatToStrPrec( -( -pageObject().fPageHeight + fTop ), 2 ) ) );
+			Parent.AddRawPdf( LorlaRel.RTL.__Global.Format( "1 0 0 1 %s %s cm", LorlaRel.RTL.__Global.DotFloatToStrPrec( fLeft, 2 ), LorlaRel.RTL.__Global.DotFloatToStrPrec( -( -pageObject().height + fTop ), 2 ) ) );
 			// The clip rectangle runs downward from the origin, hence the negative height,
 			// matching the y flip that every drawing call applies.
 			Parent.AddRawPdf( LorlaRel.RTL.__Global.Format( "0 0  %s %s re", LorlaRel.RTL.__Global.DotFloatToStrPrec( fWidth, 2 ), LorlaRel.RTL.__Global.DotFloatToStrPrec( -fHeight, 2 ) ) );
@@ -281,8 +281,8 @@ namespace LorlaRel.RENNORIX
 
 			if( _startAngle != 0.0f )
 			{
-				cosT = LorlaRel.RTL.__Global.Cos( _startAngle );
-				sinT = LorlaRel.RTL.__Global.Sin( _startAngle );
+				cosT = (float)LorlaRel.RTL.__Global.Cos( _startAngle );
+				sinT = (float)LorlaRel.RTL.__Global.Sin( _startAngle );
 				pt2.X = pt1.X * cosT + ( vec.X ) * sinT;
 				pt2.Y = pt1.Y * cosT + ( vec.Y ) * sinT;
 				vec.X = ( vec.X ) * cosT - pt1.X * sinT;
@@ -321,8 +321,8 @@ namespace LorlaRel.RENNORIX
 			pt4.X = endPt.X - cpY * vec.X;
 			pt4.Y = endPt.Y - cpY * vec.Y;
 
-			cosT = LorlaRel.RTL.__Global.Cos( tmp );
-			sinT = LorlaRel.RTL.__Global.Sin( tmp );
+			cosT = (float)LorlaRel.RTL.__Global.Cos( tmp );
+			sinT = (float)LorlaRel.RTL.__Global.Sin( tmp );
 			for( idx = 0;
 				idx <= count - 1;
 				idx++ )
@@ -364,10 +364,10 @@ namespace LorlaRel.RENNORIX
 			// Angles are measured as ArcTan2(dx, dy) in flipped-y space, which matches the
 			// start-angle convention of the other overload, where angle 0 lies on the vertical
 			// radius.
-			startAngle = LorlaRel.RTL.__Global.ArcTan2( ( _startPoint.X - center.X ),
+			startAngle = (float)LorlaRel.RTL.__Global.ArcTan2( ( _startPoint.X - center.X ),
 										-_startPoint.Y - center.Y );
 
-			endAngle = LorlaRel.RTL.__Global.ArcTan2( ( _endPoint.X - center.X ),
+			endAngle = (float)LorlaRel.RTL.__Global.ArcTan2( ( _endPoint.X - center.X ),
 											-_endPoint.Y - center.Y );
 			// The sweep is the plain difference between the two angles, so its sign, and with it
 			// the drawing direction, follows from their order.
@@ -504,9 +504,9 @@ namespace LorlaRel.RENNORIX
 
 			// Font metrics are in 1/1000 em and are scaled to the font size. Example: an ascent of
 			// 905 at size 8 gives 7.24.
-			res.Ascent = (float)( ( (double)( font.fTTF.Ascent ) / 1000.0 ) * fFontSize );
-			res.Descent = (float)( ( (double)( font.fTTF.Descent ) / 1000.0 ) * fFontSize );
-			res.CapHeight = (float)( ( (double)( font.fTTF.CapHeight ) / 1000.0 ) * fFontSize );
+			res.Ascent = (float)( ( (double)( font.reader.Ascent ) / 1000.0 ) * fFontSize );
+			res.Descent = (float)( ( (double)( font.reader.Descent ) / 1000.0 ) * fFontSize );
+			res.CapHeight = (float)( ( (double)( font.reader.CapHeight ) / 1000.0 ) * fFontSize );
 			return res;
 		}
 
@@ -528,18 +528,18 @@ namespace LorlaRel.RENNORIX
 
 			// The height is ascent plus descent; this reads as the full line height only if
 			// Descent is stored as a positive value.
-			size.Y = (float)( ( font.fTTF.Ascent + font.fTTF.Descent ) / 1000.0 * fFontSize );
+			size.Y = (float)( ( font.reader.Ascent + font.reader.Descent ) / 1000.0 * fFontSize );
 			size.X = 0;
 			for( i = 0 ; i <= LorlaRel.RTL.__Global.StringLast( _text ) ; i++ )
 			{
 				// Glyph indices are cached per font, so each character is looked up in the font
 				// file at most once.
-				if( !font.fGlyphIndecies.TryGetValue( _text[(int)( i )], out glyph ) )
+				if( !font.imap.TryGetValue( _text[(int)( i )], out glyph ) )
 				{
-					glyph = font.fTTF.GlyphIndex( _text[(int)i] );
-					font.fGlyphIndecies.Add( _text[(int)i], glyph ) ;
+					glyph = font.reader.GlyphIndex( _text[(int)i] );
+					font.imap.Add( _text[(int)i], glyph ) ;
 				}
-				size.X = (float)( size.X + (uint)( font.fTTF.GlyphWidth( (UInt16)( glyph ) ) ) / 1000.0 * fFontSize );
+				size.X = (float)( size.X + (uint)( font.reader.GlyphWidth( (UInt16)( glyph ) ) ) / 1000.0 * fFontSize );
 			}
 			return size;
 		}
@@ -563,7 +563,7 @@ namespace LorlaRel.RENNORIX
 			font = Page.GetFont( fFontName, fFontBold, fFontItalic );
 			// The caller's point is the top of the text; adding the ascent moves it to the
 			// baseline that Td expects.
-			y = (Single)( _pt.Y + font.fTTF.Ascent / 1000.0 * fFontSize );
+			y = (Single)( _pt.Y + font.reader.Ascent / 1000.0 * fFontSize );
 
 
 			AddRawPdf( "BT" );
@@ -571,10 +571,10 @@ namespace LorlaRel.RENNORIX
 			AddRawPdf( LorlaRel.RTL.__Global.Format( "%s %s Td", LorlaRel.RTL.__Global.DotFloatToStrPrec( _pt.X, 2 ), LorlaRel.RTL.__Global.DotFloatToStrPrec( -y, 2 ) ) );
 			for( i = 0 ; i <= LorlaRel.RTL.__Global.StringLast( _text ) ; i++ )
 			{
-				if( !font.fGlyphIndecies.TryGetValue( _text[(int)i], out glyph ) )
+				if( !font.imap.TryGetValue( _text[(int)i], out glyph ) )
 				{
-					glyph = font.fTTF.GlyphIndex( _text[(int)i] );
-					font.fGlyphIndecies.Add( _text[(int)i], glyph ) ;
+					glyph = font.reader.GlyphIndex( _text[(int)i] );
+					font.imap.Add( _text[(int)i], glyph ) ;
 				}
 				// Each glyph is written as four hex digits, which fits a two-byte glyph encoding;
 				// indices above FFFF would widen the string.

@@ -179,7 +179,7 @@ namespace LorlaRel.RENNORIX
 				{
 					// Each page renders its canvases into its content before writing itself, so
 					// drawing must finish before the document is closed.
-					p.renderPage();
+					p.writeBody();
 					p.writeContent();
 				}
 			}
@@ -248,8 +248,8 @@ namespace LorlaRel.RENNORIX
 			var res = new DRAROVEL_PdfPage( this, _width, _height );
 			AddObject( res );
 			// The page content object is registered right after its page and receives the next id.
-			res.fContent = new DRAROVEL_PdfPageContent( res );
-			AddObject( res.fContent );
+			res.content = new DRAROVEL_PdfPageContent( res );
+			AddObject( res.content );
 			fPages.Add( res );
 			return res;
 		}

@@ -454,8 +454,8 @@ namespace LorlaRel.RENNORIX {
 
       // The optional-content properties come from the document-wide layer list, so every page
       // lists all layers, not only those it draws on.
-      if( Pdf.layers != null ) {
-        foreach( var oLayer in Pdf.layers ) {
+      if( Pdf.fLayers != null ) {
+        foreach( var oLayer in Pdf.fLayers ) {
           Parent.AddRawPdf( Format( "/Lay.%s %d 0 R",
                                      new object[] {
                                        oLayer.Name,
@@ -617,7 +617,7 @@ namespace LorlaRel.RENNORIX {
 
       // Fonts are shared across the whole document through usedfonts. A page that reuses one only
       // adds it to its own list, and only once, so its resource dictionary names it exactly once.
-      if( Pdf.usedfonts.TryGetValue( str, out font ) ) {
+      if( Pdf.fFonts.TryGetValue( str, out font ) ) {
         if( fonts.IndexOf( font ) < 0 ) {
           fonts.Add( font ) ;
         }
@@ -629,7 +629,7 @@ namespace LorlaRel.RENNORIX {
       font = new DRAROVEL_PdfFont( this, str, _name, _bold, _italic ) ;
       Pdf.AddObject( font ) ;
       fonts.Add( font ) ;
-      Pdf.usedfonts.Add( str, font ) ;
+      Pdf.fFonts.Add( str, font ) ;
 
       return font ;
     }
@@ -641,20 +641,20 @@ namespace LorlaRel.RENNORIX {
       DRAROVEL_PdfImage img ;
 
       // Images are shared document-wide by Guid, so the same bitmap is embedded only once.
-      if( Pdf.usedimages.TryGetValue( _image.Guid, out img ) ) {
+      if( Pdf.fImages.TryGetValue( _image.Guid, out img ) ) {
         return img ;
       }
 
       img = new DRAROVEL_PdfImage( this ) ;
-      Pdf.usedimages.Add( _image.Guid, img ) ;
+      Pdf.fImages.Add( _image.Guid, img ) ;
       Pdf.AddObject( img ) ;
       images.Add( img ) ;
-      img.image = _image.Bitmap;
+      img.inImage = _image.Bitmap;
 
       // Every new image gets its own mask object, registered before writeContent runs so it
       // already has an object id.
-      img.mask       = new DRAROVEL_PdfImage( this ) ;
-      Pdf.AddObject( img.mask ) ;
+      img.inAlphaImage       = new DRAROVEL_PdfImage( this ) ;
+      Pdf.AddObject( img.inAlphaImage ) ;
 
       // The image is written immediately and its memory released, so the bitmap is not held until
       // the page is written.

@@ -43,7 +43,7 @@ namespace LorlaRel.RENNORIX
             : base(_parent)
         {
             // The name is converted with ToTatukString; the caption is kept exactly as given.
-            inName = _name.ToTatukString();
+            inName = __Global.ToPdfLayerName(_name);
             inCaption = _caption;
         }
         #endregion // Constructors
