@@ -140,7 +140,7 @@ namespace LorlaRel.RENNORIX
 
         public PrintDocument Printer { get { return FPrinter; } }
         public bool VirtualPrinter { get { return FVirtualPrinter; } }
-        public int PageNumber { get { return FPageNumber; } set { FPageNumber = value; } }
+        public int PageNumber { get { return fget_PageNumber(); } set { fset_PageNumber(value); } }
         public int PpiX { get { return fget_PpiX(); } }
         public int PpiY { get { return fget_PpiY(); } }
         public int PageWidth { get { return fget_PageWidth(); } }
