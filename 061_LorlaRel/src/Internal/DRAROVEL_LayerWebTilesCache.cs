@@ -150,7 +150,7 @@ namespace Internal
                 if (items.TryGetValue(aUid, out item))
                 {
                     // mV0m serves an entry whatever its age.
-                    if ( ( item.Expires >= lastCacheExpire ) || ( Layer.mV0m ) )
+                    if ( ( item.Expires >= lastCacheExpire ) || ( Layer.expirationsDisabled ) )
                     {
                         Result = true;
                         oData = item.Data;
@@ -174,14 +174,14 @@ namespace Internal
                 else
                 {
                     // try take from disk
-                    if (Layer.MV0B)
+                    if (Layer.fileCache)
                     {
                         // Acts as a fallback time when no cached file exists.
                         DateTime LastWriteTimeUTC = LorlaRel.RTL.__Global.EncodeDateTime(1900, 1, 1, 0, 0, 0, 0);
                         // The disk path is cV0i, then bV0e, then the uid with every colon turned
                         // into a directory separator, plus ".tile"; uid "5:10:12" maps to
                         // .../5/10/12.tile.
-                        String cachedFileName = Layer.cV0i + new String(LorlaRel.RENNORIX.__Global.GisEnvironmentInfo().DirSep, 1) + Layer.bV0e + new String(LorlaRel.RENNORIX.__Global.GisEnvironmentInfo().DirSep, 1) +
+                        String cachedFileName = Layer.cachePath + new String(LorlaRel.RENNORIX.__Global.GisEnvironmentInfo().DirSep, 1) + Layer.cacheName + new String(LorlaRel.RENNORIX.__Global.GisEnvironmentInfo().DirSep, 1) +
                             aUid.Replace((char)':', LorlaRel.RENNORIX.__Global.GisEnvironmentInfo().DirSep) + ".tile";
                         if (LorlaRel.RTL.__Global.FileExists(cachedFileName))
                         {
@@ -190,7 +190,7 @@ namespace Internal
                             // reads back the expiry of the cached file.
                             LastWriteTimeUTC = fi.LastWriteTime;
                             LastWriteTimeUTC = LorlaRel.RTL.__Global.DateTimeToUTC(LastWriteTimeUTC);
-                            if ((LastWriteTimeUTC >= lastCacheExpire) || (Layer.mV0m))
+                            if ((LastWriteTimeUTC >= lastCacheExpire) || (Layer.expirationsDisabled))
                             {
                                 Result = true;
                                 DRAROVEL_FileStream fs = new DRAROVEL_FileStream(cachedFileName, FILE_MODE_OPEN_SHARED);
@@ -206,7 +206,7 @@ namespace Internal
                                 // The disk file does not store the content type, so it is taken
                                 // from the layer's oV02 setting; any other value leaves the
                                 // caller's content type unchanged.
-                                switch (Layer.oV02)
+                                switch (Layer.imgFormat)
                                 {
                                     case 0:
                                         oContentType = "image/jpg";
@@ -292,11 +292,11 @@ namespace Internal
                     items.Add(aUid, item);
 
                     // caching to disk
-                    if (this.Layer.MV0B)
+                    if (this.Layer.fileCache)
                     {
                         // The path is built from the uid's colon-separated parts, matching the
                         // layout that TryGetTile reads.
-                        string cachedFileName = Layer.cV0i + new String(LorlaRel.RENNORIX.__Global.GisEnvironmentInfo().DirSep, 1) + Layer.bV0e;
+                        string cachedFileName = Layer.cachePath + new String(LorlaRel.RENNORIX.__Global.GisEnvironmentInfo().DirSep, 1) + Layer.cacheName;
                         DRAROVEL_Tokenizer tk = new DRAROVEL_Tokenizer();
                         try
                         {

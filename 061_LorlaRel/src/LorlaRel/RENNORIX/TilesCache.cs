@@ -37,7 +37,7 @@ namespace LorlaRel.RENNORIX
 
 		protected internal override void doDestroy()
 		{
-			__Global.FreeObject(ref ContentStream);
+			LorlaRel.RTL.__Global.FreeObject(ref ContentStream);
 
 			base.doDestroy();
 		}
@@ -100,8 +100,8 @@ namespace LorlaRel.RENNORIX
 					LorlaRel.RTL.__Global.FreeObjectNotNil( o.Value ) ;
 				}
 			}
-			__Global.FreeObject(ref oCacheItems) ;
-			__Global.FreeObject(ref oLock) ;
+			LorlaRel.RTL.__Global.FreeObject(ref oCacheItems) ;
+			LorlaRel.RTL.__Global.FreeObject(ref oLock) ;
 
 			base.doDestroy();
 		}
@@ -135,7 +135,7 @@ namespace LorlaRel.RENNORIX
 				T_tilesCacheItem Result;
 				if ( oCacheItems.TryGetValue( _uid, out Result ) )
 				{
-					if ( (Result.ContentExpires >= earliestExpiry) || oParent.bNoExpiration )
+					if ( (Result.ContentExpires >= earliestExpiry) || oParent.expirationsDisabled )
 					{
 						// Found it and still alive -> Return content
 						res   = true;
@@ -157,15 +157,15 @@ namespace LorlaRel.RENNORIX
 
 						removeLRU(Result) ;
 						// The caller receives null and "EMPTY", so it fetches the tile again.
-						__Global.FreeObject(ref Result) ;
+						LorlaRel.RTL.__Global.FreeObject(ref Result) ;
 					}
 				}
-				else if (oParent.bFileCache)
+				else if (oParent.fileCache)
 				{
 					// Not in-memory, check file-cache
 
 					DateTime creationDate = LorlaRel.RTL.__Global.EncodeDateTime(1900,1,1,0,0,0,0) ;
-					string path = oParent.sCacheFolder + new string(__Global.GisEnvironmentInfo().DirSep,1) + oParent.sCacheName ;
+					string path = oParent.cachePath + new string(__Global.GisEnvironmentInfo().DirSep,1) + oParent.cacheName ;
 					path += new string(__Global.GisEnvironmentInfo().DirSep,1) ;
 					// A Uid such as "a:b:c" maps to the subfolders a/b and the file c.tile, the
 					// same layout PutUrl writes.
@@ -178,7 +178,7 @@ namespace LorlaRel.RENNORIX
 						// _expires.
 						creationDate = fi.LastWriteTime ;
 						creationDate = LorlaRel.RTL.__Global.DateTimeToUTC(creationDate) ;
-						if ( (creationDate >= earliestExpiry) || oParent.bNoExpiration )
+						if ( (creationDate >= earliestExpiry) || oParent.expirationsDisabled )
 						{
 							// Found in file-cache and still alive -> Return content and also keep it in memory
 
@@ -190,7 +190,7 @@ namespace LorlaRel.RENNORIX
 							}
 							// A file has no stored content type, so the type comes from the layer
 							// format.
-							switch (oParent.iFormat)
+							switch ((DRAROVEL_TilesServerFormat)oParent.imgFormat)
 							{
 								case DRAROVEL_TilesServerFormat.Jpg: _type = "image/jpg" ; break;
 								case DRAROVEL_TilesServerFormat.Png: _type = "image/png";  break;
@@ -226,7 +226,7 @@ namespace LorlaRel.RENNORIX
 					oCacheItems.Remove(Result.Uid);
 
 					removeLRU(Result);
-					__Global.FreeObject(ref Result);
+					LorlaRel.RTL.__Global.FreeObject(ref Result);
 					Result = null;
 				}
 
@@ -260,7 +260,7 @@ namespace LorlaRel.RENNORIX
 					if (Result.ContentStream != null) iCacheSize -= TStreamExtender.Size(Result.ContentStream) ;
 					oCacheItems.Remove(_uid);
 					removeLRU(Result);
-					__Global.FreeObject(ref Result);
+					LorlaRel.RTL.__Global.FreeObject(ref Result);
 					Result = null ;
 				}
 				else
@@ -276,9 +276,9 @@ namespace LorlaRel.RENNORIX
 					if (_stream != null) iCacheSize += TStreamExtender.Size(_stream);
 					oCacheItems.Add(_uid, Result);
 
-					if ( oParent.bFileCache)
+					if ( oParent.fileCache)
 					{
-						string path = oParent.sCacheFolder + new string(__Global.GisEnvironmentInfo().DirSep,1) + oParent.sCacheName ;
+						string path = oParent.cachePath + new string(__Global.GisEnvironmentInfo().DirSep,1) + oParent.cacheName ;
 
 						DRAROVEL_Tokenizer tkn = new DRAROVEL_Tokenizer() ;
 						try
@@ -298,7 +298,7 @@ namespace LorlaRel.RENNORIX
 						}
 						finally
 						{
-							__Global.FreeObject( ref tkn ) ;
+							LorlaRel.RTL.__Global.FreeObject( ref tkn ) ;
 						}
 
 						path += ".tile" ;
