@@ -62,7 +62,7 @@
 			styler = null ;
 		}
 		
-		public override bool GetRawBitmap( DRAROVEL_Extent _extent, Int32[] _bitmap, Int32 _width, Int32 _height )
+		public override bool GetBitmap( DRAROVEL_Extent _extent, Int32[] _bitmap, Int32 _width, Int32 _height )
 		{
 			DRAROVEL_LayerMVTPixel self = this;
 			// Tile side in pixels is the ratio of the layer extent to the requested extent times
@@ -74,7 +74,7 @@
 			// width feeds RenderSize, the tile being square.
 			if ( w == 0 ) w = 1 ;
 			self.RenderSize( w, styler ) ;
-			bool res = base.GetRawBitmap( _extent, _bitmap, _width, _height ) ;
+			bool res = base.GetBitmap( _extent, _bitmap, _width, _height ) ;
             return res;
 		}
 		
@@ -119,9 +119,9 @@
 			obj.lv.Extent = self.Extent;
 			obj.lv.Stream = self.Stream;
 			obj.lv.Path = "";
-			obj.lv.MVMW = tileLevel;
+			obj.lv.styleLevel = tileLevel;
 			obj.lv.Params.Style = self.Params.Style;
-			obj.lv.YVMY = styler;
+			obj.lv.styler = styler;
 
 			try
 			{
