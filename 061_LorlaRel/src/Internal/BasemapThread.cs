@@ -32,44 +32,44 @@ namespace Internal
 				if (LorlaRel.RTL.__Global.GetTickCount() < helper.nextTryTick)
 					return;
 
-                helper.isBusy = true;
+                helper.bRunning = true;
 
-				helper.localViewer.CS    = helper.parentViewer.CS ;
-				helper.localViewer.CustomPPI = helper.parentViewer.PPI ;
+				helper.oViewer.CS    = helper.oParent.CS ;
+				helper.oViewer.CustomPPI = helper.oParent.PPI ;
 
 			    // Rotation is copied from the parent only for requests without RotationFast;
 			    // otherwise the view renders unrotated.
-			    helper.localViewer .RotationAngle = 0 ;
+			    helper.oViewer .RotationAngle = 0 ;
 
             // copy input queue to local queue
-				helper.queueLock.Enter();
+				helper.rCriticalSection.Enter();
 			    LorlaRel.RENNORIX.DRAROVEL_BasemapHelperRequest request ;
 			    try
 			    {
 						  // One request is taken and the rest are discarded, so each pass renders
 						  // a single request.
-						  request = helper.requestQueue.Pop() ;
-					  helper.requestQueue.Clear() ;
+						  request = helper.fStack.Pop() ;
+					  helper.fStack.Clear() ;
 				}
-			    finally { helper.queueLock.Leave(); }
+			    finally { helper.rCriticalSection.Leave(); }
 
             // fill local viewer
-				helper.viewerLock.Enter();
+				helper.sCriticalSection.Enter();
 				try
 				{
-					bool incremental = helper.parentViewer.IncrementalPaint;
+					bool incremental = helper.oParent.IncrementalPaint;
 					// Copying stops at the first layer that is not a basemap, or at once when
 					// incremental paint is off, so only the leading run of basemap layers is
 					// rendered; inactive basemap layers are skipped without ending the run.
-					for ( int i = 0; i < helper.parentViewer.Items.Count; i++ )
+					for ( int i = 0; i < helper.oParent.Items.Count; i++ )
 					{
-						LorlaRel.RENNORIX.DRAROVEL_Layer LayerIdentifier = helper.parentViewer.Items[ i ] as LorlaRel.RENNORIX.DRAROVEL_Layer ;
+						LorlaRel.RENNORIX.DRAROVEL_Layer LayerIdentifier = helper.oParent.Items[ i ] as LorlaRel.RENNORIX.DRAROVEL_Layer ;
 						if ( incremental && LayerIdentifier .Basemap )
 						{
 							if (LayerIdentifier.Active)
 							{
-								helper.localViewer.Add(helper.parentViewer.Items[i]);
-								helper.localViewer.AttachLayer(LayerIdentifier);
+								helper.oViewer.Add(helper.oParent.Items[i]);
+								helper.oViewer.AttachLayer(LayerIdentifier);
 
 								// Vector layers are flagged so that subscribers are notified once
 								// the pass ends.
@@ -83,27 +83,27 @@ namespace Internal
 				}
 				finally
 				{
-					helper.viewerLock.Leave();
+					helper.sCriticalSection.Leave();
 				}
 
 				bool drawn = false;
 
 				try
 				{
-					helper.localViewer.Color = LorlaRel.RENNORIX.DRAROVEL_Color.None;
-				    ( helper .localViewer as IGIS_ViewerBmp ) .SetSize( request.Width, request.Height);
-					helper.localViewer.RecalcExtent();
+					helper.oViewer.Color = LorlaRel.RENNORIX.DRAROVEL_Color.None;
+				    ( helper.oViewer as IGIS_ViewerBmp ) .SetSize( request.Width, request.Height);
+					helper.oViewer.RecalcExtent();
 
 					if (!request.RotationFast)
 					{
-						helper.localViewer.RotationPoint = helper.parentViewer.RotationPoint;
-						helper.localViewer.RotationAngle = helper.parentViewer.RotationAngle;
+						helper.oViewer.RotationPoint = helper.oParent.RotationPoint;
+						helper.oViewer.RotationAngle = helper.oParent.RotationAngle;
 					}
 
-					if (!LorlaRel.RENNORIX.__Global.GisIsSameExtent(helper.localViewer.VisibleExtent, request.Extent))
-						helper.localViewer.VisibleExtent = request.Extent;
+					if (!LorlaRel.RENNORIX.__Global.GisIsSameExtent(helper.oViewer.VisibleExtent, request.Extent))
+						helper.oViewer.VisibleExtent = request.Extent;
 					else
-						( helper .localViewer as IGIS_ViewerBmp ) .Draw();
+						( helper.oViewer as IGIS_ViewerBmp ) .Draw();
 
 					drawn = true;
 					helper.nextTryTick = 0;
@@ -122,76 +122,76 @@ namespace Internal
 
 				bool repaint = false;
 				bool notify = false;
-				helper.viewerLock.Enter();
+				helper.sCriticalSection.Enter();
 				try
 				{
 					repaint = false;
 					if (drawn)
 					{
-						helper.lastExtent = helper.localViewer.VisibleExtent;
-						helper.lastUid = Guid.NewGuid();
+						helper.oDstExtent = helper.oViewer.VisibleExtent;
+						helper.uidInputHash = Guid.NewGuid();
 
 						if (!request.RotationFast)
 						{
-							helper.lastRotationPoint = helper.localViewer.RotationPoint;
-							helper.lastRotationAngle = helper.localViewer.RotationAngle;
+							helper.oRotationPoint = helper.oViewer.RotationPoint;
+							helper.tmpRotationAngle = helper.oViewer.RotationAngle;
 						}
 
-						if (!helper.localViewer.IsEmpty &&
-							!LorlaRel.RENNORIX.__Global.GisIsEmptyExtent(helper.lastExtent))
+						if (!helper.oViewer.IsEmpty &&
+							!LorlaRel.RENNORIX.__Global.GisIsEmptyExtent(helper.oDstExtent))
 						{
-							helper.bitmap.Assign(((IGIS_ViewerBmp)helper.localViewer).GIS_Bitmap);
+							helper.tmpBitmap.Assign(((IGIS_ViewerBmp)helper.oViewer).GIS_Bitmap);
 						}
 						else
-							if (helper.bitmap.Width > 0)
+							if (helper.tmpBitmap.Width > 0)
 							{
-								object obj = helper.bitmap;
+								object obj = helper.tmpBitmap;
 								LorlaRel.RTL.__Global.FreeObject(ref obj);
-								helper.bitmap = (LorlaRel.RENNORIX.DRAROVEL_Bitmap)obj;
-								helper.bitmap = new LorlaRel.RENNORIX.DRAROVEL_Bitmap();
+								helper.tmpBitmap = (LorlaRel.RENNORIX.DRAROVEL_Bitmap)obj;
+								helper.tmpBitmap = new LorlaRel.RENNORIX.DRAROVEL_Bitmap();
 							}
 
 						// A changed layer count forces a repaint even when there is no image, so a
 						// basemap that has gone is cleared from the parent.
-						repaint = (helper.bitmap.Width > 0) || (helper.lastLayerCount != helper.localViewer.Items.Count);
-						helper.lastLayerCount = helper.localViewer.Items.Count;
+						repaint = (helper.tmpBitmap.Width > 0) || (helper.iActive != helper.oViewer.Items.Count);
+						helper.iActive = helper.oViewer.Items.Count;
 					}
 					
 					notify = false;
-					for ( int i = 0; i < helper.localViewer.Items.Count; i++ )
+					for ( int i = 0; i < helper.oViewer.Items.Count; i++ )
 					{
 						// Layers are attached back to the parent even when drawing failed.
-						helper.parentViewer.AttachLayer(helper.localViewer.Items[i]);
+						helper.oParent.AttachLayer(helper.oViewer.Items[i]);
 
-						if ((helper.localViewer.Items[ i ] as DRAROVEL_Layer) .BasemapDraw)
+						if ((helper.oViewer.Items[ i ] as DRAROVEL_Layer) .BasemapDraw)
 						{
 							notify = true;
-							(helper.localViewer.Items[ i ] as DRAROVEL_Layer).BasemapDraw = false;
+							(helper.oViewer.Items[ i ] as DRAROVEL_Layer).BasemapDraw = false;
 						}
 
 					}
-					helper.localViewer.Close();
+					helper.oViewer.Close();
 				}
 				finally
 				{
-					helper.viewerLock.Leave();
+					helper.sCriticalSection.Leave();
 				}
 
 				// Parent callbacks run after viewerLock is released and are skipped once the
 				// helper is terminating.
-				if (helper.isTerminating)
+				if (helper.iTerminate)
 					return;
 
 				if (notify)
-					helper.parentViewer.NotifySubscribers(1, null);
+					helper.oParent.NotifySubscribers(1, null);
 				
-				if (helper.isTerminating)
+				if (helper.iTerminate)
 					return;
 
 				if(repaint)
-					( helper .parentViewer as LorlaRel.RENNORIX.IGIS_ViewerParent ) .ControlRepaint() ;
+					( helper.oParent as LorlaRel.RENNORIX.IGIS_ViewerParent ) .ControlRepaint() ;
 			}
-			finally { helper.isBusy = false; }
+			finally { helper.bRunning = false; }
 		}
 	}
 }

@@ -70,6 +70,7 @@ namespace LorlaRel.RENNORIX
 		internal   long           iChangeHash   ;
 		internal   int            iActive       ;
 		internal   long           iTimestampHash ;
+		internal   int            nextTryTick   ;  // after a failed draw, no draw is tried before this tick
 
 		#endregion Other
 
@@ -381,8 +382,8 @@ namespace LorlaRel.RENNORIX
 
 				// Set before the thread starts; WaitFor polls this flag.
 				bRunning = true ;
-				var thread =  new Internal.RequestWork( true );
-				thread.FCallingObject = this;
+				var thread =  new global::Internal.BasemapThread( true );
+				thread.helper = this;
 				// The thread object frees itself and no reference to it is kept.
 				thread.FreeOnTerminate = true;
 				thread.Start();
