@@ -16,7 +16,7 @@ namespace Internal
 		/// </summary>
 		internal void buildMultiPolygon(DRAROVEL_OSMRelation relation)
 		{
-			this.layer.LVMn(relation.id);
+			this.layer.StartPolygon(relation.id);
 			TObjectList<object> arcs = new TObjectList<object>(false);
 			TObjectList<object> polygons = new TObjectList<object>(false);
 			try
@@ -27,7 +27,7 @@ namespace Internal
 					DRAROVEL_Shape shape = null;
 					// The feature record is 9 bytes: the shape uid as an Int64 in bytes 0-7, then
 					// the sublayer index in byte 8, as written by AddWay.
-					if (this.layer.TVMQ.GetFeature(relation.members[i].id, ref featureData))
+					if (this.layer.wayStream.GetFeature(relation.members[i].id, ref featureData))
 					{
 						long uid = BitConverter.ToInt64(featureData, 0);
 						shape = (this.layer[featureData[8]] as DRAROVEL_LayerVector).GetShape(uid);
@@ -49,9 +49,9 @@ namespace Internal
 							// absorbed into the multipolygon.
 							shape.IsHidden = false;
 						}
-						for (int j = 0; j <= this.layer.OVMg.Layer.Fields.Count - 1; j++)
+						for (int j = 0; j <= this.layer.currentShape.Layer.Fields.Count - 1; j++)
 						{
-							DRAROVEL_FieldInfo fieldInfo = this.layer.OVMg.Layer.Fields[j];
+							DRAROVEL_FieldInfo fieldInfo = this.layer.currentShape.Layer.Fields[j];
 							if (!(fieldInfo.Name == "osm_id"))
 							{
 								if (shape.Layer.FindField(fieldInfo.Name) > -1)
@@ -59,7 +59,7 @@ namespace Internal
 									object fieldEx = shape.GetFieldEx(fieldInfo.Name);
 									if (!LorlaRel.RTL.__Global.VarIsEmpty(fieldEx) && !LorlaRel.RTL.__Global.VarIsNull(fieldEx))
 									{
-										this.layer.OVMg.SetField(fieldInfo.Name, fieldEx);
+										this.layer.currentShape.SetField(fieldInfo.Name, fieldEx);
 									}
 								}
 							}
@@ -72,7 +72,7 @@ namespace Internal
 				{
 					for (int k = 0; k <= polygons.Count - 1; k++)
 					{
-						this.layer.OVMg.AppendGeometry(polygons[k] as DRAROVEL_Shape);
+						this.layer.currentShape.AppendGeometry(polygons[k] as DRAROVEL_Shape);
 					}
 				}
 				if (arcs.Count > 0)
@@ -80,7 +80,7 @@ namespace Internal
 					DRAROVEL_Shape builtShape = DRAROVEL_GeometryFactory.GisBuildShapeFromEdges(arcs, DRAROVEL_ShapeType.Polygon, 0.0, null, null, false, -1L, null, false);
 					if (builtShape != null)
 					{
-						this.layer.OVMg.AppendGeometry(builtShape);
+						this.layer.currentShape.AppendGeometry(builtShape);
 					}
 					// The built shape is freed after appending its geometry, also when it is null.
 					object obj = builtShape;
@@ -107,7 +107,7 @@ namespace Internal
 		/// </summary>
 		internal void buildMultiLine(DRAROVEL_OSMRelation relation)
 		{
-			this.layer.KVMw(relation.id);
+			this.layer.StartLine(relation.id);
 			TObjectList<object> arcs = new TObjectList<object>(false);
 			try
 			{
@@ -115,7 +115,7 @@ namespace Internal
 				for (int i = 0; i <= relation.members.Count - 1; i++)
 				{
 					DRAROVEL_Shape shape = null;
-					if (this.layer.TVMQ.GetFeature(relation.members[i].id, ref featureData))
+					if (this.layer.wayStream.GetFeature(relation.members[i].id, ref featureData))
 					{
 						long uid = BitConverter.ToInt64(featureData, 0);
 						shape = (this.layer[featureData[8]] as DRAROVEL_LayerVector).GetShape(uid);
@@ -127,9 +127,9 @@ namespace Internal
 							arcs.Add(shape);
 							shape.IsHidden = true;
 						}
-						for (int j = 0; j <= this.layer.OVMg.Layer.Fields.Count - 1; j++)
+						for (int j = 0; j <= this.layer.currentShape.Layer.Fields.Count - 1; j++)
 						{
-							DRAROVEL_FieldInfo fieldInfo = this.layer.OVMg.Layer.Fields[j];
+							DRAROVEL_FieldInfo fieldInfo = this.layer.currentShape.Layer.Fields[j];
 							if (!(fieldInfo.Name == "osm_id"))
 							{
 								if (shape.Layer.FindField(fieldInfo.Name) > -1)
@@ -137,7 +137,7 @@ namespace Internal
 									object fieldEx = shape.GetFieldEx(fieldInfo.Name);
 									if (!LorlaRel.RTL.__Global.VarIsEmpty(fieldEx) && !LorlaRel.RTL.__Global.VarIsNull(fieldEx))
 									{
-										this.layer.OVMg.SetField(fieldInfo.Name, fieldEx);
+										this.layer.currentShape.SetField(fieldInfo.Name, fieldEx);
 									}
 								}
 							}
@@ -149,7 +149,7 @@ namespace Internal
 					DRAROVEL_Shape builtShape = DRAROVEL_GeometryFactory.GisBuildShapeFromEdges(arcs, DRAROVEL_ShapeType.Arc, 0.0, null, null, false, -1L, null, false);
 					if (builtShape != null)
 					{
-						this.layer.OVMg.AppendGeometry(builtShape);
+						this.layer.currentShape.AppendGeometry(builtShape);
 					}
 					object obj = builtShape;
 					LorlaRel.RTL.__Global.FreeObject(ref obj);
@@ -176,13 +176,13 @@ namespace Internal
 		{
 			// The counter is unsigned, so wrapping past its maximum only shifts the every-200
 			// shake.
-			this.layer.OVMv += 1U;
-			if (this.layer.OVMv % 200U == 0U)
+			this.layer.nodeCount += 1U;
+			if (this.layer.nodeCount % 200U == 0U)
 			{
 				this.layer.HourglassShake();
 			}
 			// Every node's position is stored so ways read later can look up their coordinates.
-			this.layer.YVMe.AddFeature(node.id, node.ptg);
+			this.layer.nodeStream.AddFeature(node.id, node.ptg);
 			// A point is created only when at least one tag is not in the ignored set; untagged
 			// nodes only feed the lookup.
 			if (this.layer.AdditionalNodes)
@@ -198,104 +198,104 @@ namespace Internal
 				}
 				if (flag)
 				{
-					this.layer.LVMh(node.id);
-					this.layer.OVMg.AddPoint(node.ptg);
+					this.layer.StartPoint(node.id);
+					this.layer.currentShape.AddPoint(node.ptg);
 					for (int j = 0; j <= node.attrs.Count - 1; j++)
 					{
-						this.layer.HVM4(node.attrs[j].Key, node.attrs[j].Value, this.layer.OVMg);
+						this.layer.AddShapeTag(node.attrs[j].Key, node.attrs[j].Value, this.layer.currentShape);
 					}
-					this.layer.OVMg.Unlock();
+					this.layer.currentShape.Unlock();
 				}
 			}
 		}
 
 		public void AddWay(DRAROVEL_OSMWay way)
 		{
-			this.layer.OVMv += 1U;
-			if (this.layer.OVMv % 200U == 0U)
+			this.layer.nodeCount += 1U;
+			if (this.layer.nodeCount % 200U == 0U)
 			{
 				this.layer.HourglassShake();
 			}
-			// PVMB picks the target: 0 builds a polygon, 1 an arc. A way whose first and last refs
+			// partIndex picks the target: 0 builds a polygon, 1 an arc. A way whose first and last refs
 			// match starts as a polygon, then its tags may turn it back into an arc.
-			this.layer.PVMB = 1;
+			this.layer.partIndex = 1;
 			if (way.refs.Count > 0)
 			{
-				this.layer.zVMm = way.refs[0];
-				this.layer.MVM8 = way.refs[way.refs.Count - 1];
+				this.layer.wayId = way.refs[0];
+				this.layer.lastId = way.refs[way.refs.Count - 1];
 			}
 			// With no refs the ends kept from the previous way are compared.
-			if (this.layer.zVMm == this.layer.MVM8)
+			if (this.layer.wayId == this.layer.lastId)
 			{
-				this.layer.PVMB = 0;
+				this.layer.partIndex = 0;
 			}
-			if (this.layer.PVMB == 0)
+			if (this.layer.partIndex == 0)
 			{
 				for (int i = 0; i <= way.attrs.Count - 1; i++)
 				{
 					if (way.attrs[i].Key == "area" && way.attrs[i].Value == "yes")
 					{
-						this.layer.PVMB = 0;
+						this.layer.partIndex = 0;
 					}
 					else if (way.attrs[i].Key == "area" && way.attrs[i].Value == "no")
 					{
-						this.layer.PVMB = 1;
+						this.layer.partIndex = 1;
 					}
 					else if (way.attrs[i].Key == "junction" && way.attrs[i].Value == "roundabout")
 					{
-						this.layer.PVMB = 1;
+						this.layer.partIndex = 1;
 					}
 					else if (way.attrs[i].Key == "barrier")
 					{
-						this.layer.PVMB = 1;
+						this.layer.partIndex = 1;
 					}
 					else if (way.attrs[i].Key == "highway" && way.attrs[i].Value == "services")
 					{
-						this.layer.PVMB = 1;
+						this.layer.partIndex = 1;
 					}
 				}
 			}
-			// No value here is negative, so this return is reached only if PVMB is set lower
+			// No value here is negative, so this return is reached only if partIndex is set lower
 			// elsewhere.
-			if (this.layer.PVMB <= -1)
+			if (this.layer.partIndex <= -1)
 			{
 				return;
 			}
-			switch (this.layer.PVMB)
+			switch (this.layer.partIndex)
 			{
 			case 0:
-				this.layer.LVMn(way.id);
+				this.layer.StartPolygon(way.id);
 				break;
 			case 1:
-				this.layer.KVMw(way.id);
+				this.layer.StartLine(way.id);
 				break;
 			}
 			byte[] array = null;
 			Array.Resize<byte>(ref array, 9);
 			// Records uid and sublayer index so relations can later find this shape.
-			Buffer.BlockCopy(BitConverter.GetBytes(this.layer.OVMg.Uid), 0, array, 0, 8);
-			array[8] = (byte)this.layer.PVMB;
-			this.layer.TVMQ.AddFeature(way.id, array);
+			Buffer.BlockCopy(BitConverter.GetBytes(this.layer.currentShape.Uid), 0, array, 0, 8);
+			array[8] = (byte)this.layer.partIndex;
+			this.layer.wayStream.AddFeature(way.id, array);
 			for (int j = 0; j <= way.refs.Count - 1; j++)
 			{
 				// Refs without a stored node are skipped, so the shape may have fewer points than
 				// the way.
-				if (this.layer.YVMe.GetFeature2D(way.refs[j], ref this.layer.kVMU))
+				if (this.layer.nodeStream.GetFeature2D(way.refs[j], ref this.layer.currentPoint))
 				{
-					this.layer.OVMg.AddPoint(this.layer.kVMU);
+					this.layer.currentShape.AddPoint(this.layer.currentPoint);
 				}
 			}
 			for (int k = 0; k <= way.attrs.Count - 1; k++)
 			{
-				this.layer.HVM4(way.attrs[k].Key, way.attrs[k].Value, this.layer.OVMg);
+				this.layer.AddShapeTag(way.attrs[k].Key, way.attrs[k].Value, this.layer.currentShape);
 			}
-			this.layer.OVMg.Unlock();
+			this.layer.currentShape.Unlock();
 		}
 
 		public void AddRelation(DRAROVEL_OSMRelation relation)
 		{
-			this.layer.OVMv += 1U;
-			if (this.layer.OVMv % 200U == 0U)
+			this.layer.nodeCount += 1U;
+			if (this.layer.nodeCount % 200U == 0U)
 			{
 				this.layer.HourglassShake();
 			}
@@ -337,9 +337,9 @@ namespace Internal
 			// Relation tags are applied after the members' so they override copied values.
 			for (int j = 0; j <= relation.attrs.Count - 1; j++)
 			{
-				this.layer.HVM4(relation.attrs[j].Key, relation.attrs[j].Value, this.layer.OVMg);
+				this.layer.AddShapeTag(relation.attrs[j].Key, relation.attrs[j].Value, this.layer.currentShape);
 			}
-			this.layer.OVMg.Unlock();
+			this.layer.currentShape.Unlock();
 		}
 
 		public void SetExtent(DRAROVEL_Extent extent)

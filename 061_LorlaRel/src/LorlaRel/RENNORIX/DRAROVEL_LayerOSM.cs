@@ -9,6 +9,7 @@ namespace LorlaRel.RENNORIX
 
 	using LorlaRel.RTL;
 	using Internal;
+	using OsmTagFilter = global::Internal.OsmTagFilter;
 
 	/// <summary>
 	/// Main class for OSM layer. Class forward layer's initialization and parsing to XML_or PBF parser.
@@ -236,13 +237,13 @@ namespace LorlaRel.RENNORIX
 			Object obj;
 			try
 			{
-				JVX handler = new JVX(this);
+				global::Internal.OSMLayerHandler handler = new global::Internal.OSMLayerHandler(this);
 				try
 				{
-	                parser.NodeEvent = new DRAROVEL_OnNodeEvent(handler.CV7T);
-	                parser.WayEvent = new DRAROVEL_OnWayEvent(handler.WV7c);
-	                parser.RelationEvent = new DRAROVEL_OnRelationEvent(handler.EV71);
-	                parser.ExtentEvent = new DRAROVEL_OnExtentEvent(handler.DV7S);
+	                parser.NodeEvent = new DRAROVEL_OnNodeEvent(handler.AddNode);
+	                parser.WayEvent = new DRAROVEL_OnWayEvent(handler.AddWay);
+	                parser.RelationEvent = new DRAROVEL_OnRelationEvent(handler.AddRelation);
+	                parser.ExtentEvent = new DRAROVEL_OnExtentEvent(handler.SetExtent);
 	                parser.Parse(self.Path);
 				}
 				finally
