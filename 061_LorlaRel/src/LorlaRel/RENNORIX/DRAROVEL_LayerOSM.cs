@@ -61,6 +61,7 @@ namespace LorlaRel.RENNORIX
 
         internal Boolean additionalNodes ;
         internal Boolean skipShape ;
+        internal Boolean addingObject ;
 		internal String currentKey ;
 		internal String currentValue ;
 		internal UInt32 nodeCount;
@@ -217,7 +218,7 @@ namespace LorlaRel.RENNORIX
         internal void ParseOsm()
         {
 			DRAROVEL_LayerOSM self = this ;
-            gVG parser = new gVG(this);
+            T_OsmSaxMemHdl parser = new T_OsmSaxMemHdl(this);
 			try
 			{
             parser.LoadFromFile(self.Path);

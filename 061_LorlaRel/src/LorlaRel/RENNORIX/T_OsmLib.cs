@@ -125,7 +125,7 @@ namespace LorlaRel.RENNORIX
 			// Only node and way set this flag; the branches below run only while it is set.
 			if (( _lname == "node" ) || ( _lname == "way") ) {
 				layerOSM.addingObject = true;
-				layerOSM.oAttributes.Clear();
+				layerOSM.tagList.Clear();
 			}
 
 			if ( layerOSM.addingObject ) {
@@ -134,81 +134,81 @@ namespace LorlaRel.RENNORIX
 					if ( _lname == "node" ) {
 						for ( int i=0; i<=_attribs.Length-1; i++ ) {
 							if (_attribs.GetLocalName(i) == "lat")
-								layerOSM.currPtg.Y = DotStrToFloat(_attribs.GetValue(i)) ;
+								layerOSM.currentPoint.Y = DotStrToFloat(_attribs.GetValue(i)) ;
 							else if (_attribs.GetLocalName(i) == "lon")
-								layerOSM.currPtg.X = DotStrToFloat(_attribs.GetValue(i)) ;
+								layerOSM.currentPoint.X = DotStrToFloat(_attribs.GetValue(i)) ;
 							else if (_attribs.GetLocalName(i) == "id")
-								layerOSM.currId = StrToInt64(_attribs.GetValue(i)) ;
+								layerOSM.currentId = StrToInt64(_attribs.GetValue(i)) ;
 						}
 
 						// Every node is stored, tagged or not, so ways can later resolve their nd
 						// refs.
-						layerOSM.nodeList.AddFeature( layerOSM.currId , layerOSM.currPtg );
+						layerOSM.nodeStream.AddFeature( layerOSM.currentId , layerOSM.currentPoint );
 					}
 					else if ( _lname == "way") {
 						for ( int i=0; i<=_attribs.Length-1; i++ ) {
 							if (_attribs.GetLocalName(i) == "id") {
-								layerOSM.currId = StrToInt64(_attribs.GetValue(i)) ;
+								layerOSM.currentId = StrToInt64(_attribs.GetValue(i)) ;
 								break;
 							}
 						}
 
-						layerOSM.currType = 1;
-						layerOSM.firstRef = -1;
-						layerOSM.lastRef = -1;
+						layerOSM.partIndex = 1;
+						layerOSM.wayId = -1;
+						layerOSM.lastId = -1;
 					}
 					else if ( _lname == "nd" ) {
-						layerOSM.currRef = -1;
+						layerOSM.relationId = -1;
 						for ( int i=0; i<=_attribs.Length-1; i++ ) {
 							if (_attribs.GetLocalName(i) == "ref") {
-								layerOSM.currRef = StrToInt64(_attribs.GetValue(i));
+								layerOSM.relationId = StrToInt64(_attribs.GetValue(i));
 								break;
 							}
 						}
 						// firstRef and lastRef are compared at the way's end to detect a closed
 						// ring.
-						if ( layerOSM.firstRef == -1 )
-							layerOSM.firstRef = layerOSM.currRef;
+						if ( layerOSM.wayId == -1 )
+							layerOSM.wayId = layerOSM.relationId;
 
-						layerOSM.lastRef = layerOSM.currRef;
+						layerOSM.lastId = layerOSM.relationId;
 
 						// Refs to nodes not seen earlier add no point, so a way can end up shorter
 						// than its ref list.
-						if (( layerOSM.currRef != -1 )  && ( layerOSM.nodeList.GetFeature2D( layerOSM.currRef, ref layerOSM.currPtg ) ))
-							(layerOSM.ptgList).Add( layerOSM.currPtg );
+						if (( layerOSM.relationId != -1 )  && ( layerOSM.nodeStream.GetFeature2D( layerOSM.relationId, ref layerOSM.currentPoint ) ))
+							(layerOSM.pointList).Add( layerOSM.currentPoint );
 					}
 					else if ( _lname == "tag" ) {
 						for ( int i=0; i<=_attribs.Length-1; i++ ) {
 							if (_attribs.GetLocalName(i) == "k")
-								layerOSM.fieldName = _attribs.GetValue(i);
+								layerOSM.currentKey = _attribs.GetValue(i);
 							else if (_attribs.GetLocalName(i) == "v")
-								layerOSM.fieldValue = _attribs.GetValue(i) ;
+								layerOSM.currentValue = _attribs.GetValue(i) ;
 						}
 
-						layerOSM.addAtrToArray( layerOSM.fieldName, layerOSM.fieldValue );
+						layerOSM.AddTag( layerOSM.currentKey, layerOSM.currentValue );
 					}
 					else if ( _lname == "relation" ) {
 						for ( int i=0; i<= _attribs.Length-1; i++ ) {
 							if (_attribs.GetLocalName(i) == "id") {
-								layerOSM.currId = StrToInt64(_attribs.GetValue(i));
+								layerOSM.currentId = StrToInt64(_attribs.GetValue(i));
 								break ;
 							}
 
 						}
 					}
 					else if ( _lname == "member" ) {
-						layerOSM.currRef = -1;
+						layerOSM.relationId = -1;
 						for ( int i=0; i<=_attribs.Length-1; i++ ) {
 							if (_attribs.GetLocalName(i) == "ref") {
-								layerOSM.currRef = StrToInt64(_attribs.GetValue(i));
+								layerOSM.relationId = StrToInt64(_attribs.GetValue(i));
 								break;
 							}
 						}
 
 						// Only positive refs are kept, as strings parsed back at the relation's
 						// end.
-						if (layerOSM.currRef > 0)
-							(layerOSM.members).Add( IntToStr(layerOSM.currRef) );
+						if (layerOSM.relationId > 0)
+							(layerOSM.memberList).Add( IntToStr(layerOSM.relationId) );
 					}
 				}
 			}
@@ -226,10 +226,10 @@ namespace LorlaRel.RENNORIX
 			byte[] data = null;
 
 			base.EndElement( _uri, _lname, _qname );
-			layerOSM.elementNo++;
+			layerOSM.nodeCount++;
 
 			// The hourglass is updated once per 200 closed elements.
-			if ((layerOSM.elementNo % 200) == 0)
+			if ((layerOSM.nodeCount % 200) == 0)
 			{
 				layerOSM.HourglassShake();
 			}
@@ -237,11 +237,11 @@ namespace LorlaRel.RENNORIX
 			if ( _lname == "node" ) {
 				if ( layerOSM.AdditionalNodes ) {
 					bool nodeCandidate = false;
-					for ( int i=0; i<= layerOSM.oAttributes.Count-1; i++ )
+					for ( int i=0; i<= layerOSM.tagList.Count-1; i++ )
 					{
 						// A node becomes a point only if it has a tag outside the ignore list;
 						// e.g. a node tagged only created_by is dropped.
-						if(!attrHelper.attrNameIgnored(layerOSM.oAttributes[i].Name))
+						if(!attrHelper.attrNameIgnored(layerOSM.tagList[i].jVMx))
 						{
 							nodeCandidate = true;
 							break;
@@ -249,18 +249,18 @@ namespace LorlaRel.RENNORIX
 					}
 					if(nodeCandidate)
 					{
-						layerOSM.addPoint(layerOSM.currId);
-						layerOSM.currShp.AddPoint(layerOSM.currPtg);
-						for ( int i=0; i<= layerOSM.oAttributes.Count-1; i++ )
-							layerOSM.addAtrToShp(layerOSM.oAttributes[i].Name,layerOSM.oAttributes[i].Value,layerOSM.currShp
+						layerOSM.StartPoint(layerOSM.currentId);
+						layerOSM.currentShape.AddPoint(layerOSM.currentPoint);
+						for ( int i=0; i<= layerOSM.tagList.Count-1; i++ )
+							layerOSM.AddShapeTag(layerOSM.tagList[i].jVMx,layerOSM.tagList[i].jVMl,layerOSM.currentShape
 							);
 
-						layerOSM.currShp.Unlock();
+						layerOSM.currentShape.Unlock();
 					}
 				}
 
 				layerOSM.addingObject = false;
-				layerOSM.oAttributes.Clear();
+				layerOSM.tagList.Clear();
 
 				return;
 			}
@@ -269,55 +269,55 @@ namespace LorlaRel.RENNORIX
 
 				// A way whose first and last node refs match is closed, so it starts as an area;
 				// an unclosed way stays a line.
-				if ( layerOSM.firstRef == layerOSM.lastRef )
-					layerOSM.currType = 0;
+				if ( layerOSM.wayId == layerOSM.lastId )
+					layerOSM.partIndex = 0;
 
 				// Closed ways fall back to lines for area=no, roundabouts, any barrier tag or
 				// highway=services; area=yes keeps the area.
-				if (layerOSM.currType == 0 ) {
-					if ( layerOSM.attrPairIndex( "area", "yes" ) > -1 )
-						layerOSM.currType = 0;
-					else if (layerOSM.attrPairIndex( "area", "no") > -1 )
-						layerOSM.currType = 1;
-					else if (layerOSM.attrPairIndex( "junction", "roundabout") > -1 )
-						layerOSM.currType = 1;
-					else if (layerOSM.attrNameIndex("barrier") > -1 )
-						layerOSM.currType = 1;
-					else if (layerOSM.attrPairIndex( "highway", "services") > -1 )
-						layerOSM.currType = 1;
+				if (layerOSM.partIndex == 0 ) {
+					if ( layerOSM.FindTagValue( "area", "yes" ) > -1 )
+						layerOSM.partIndex = 0;
+					else if (layerOSM.FindTagValue( "area", "no") > -1 )
+						layerOSM.partIndex = 1;
+					else if (layerOSM.FindTagValue( "junction", "roundabout") > -1 )
+						layerOSM.partIndex = 1;
+					else if (layerOSM.FindTag("barrier") > -1 )
+						layerOSM.partIndex = 1;
+					else if (layerOSM.FindTagValue( "highway", "services") > -1 )
+						layerOSM.partIndex = 1;
 				}
 
-				if ( layerOSM.currType > -1 ) {
+				if ( layerOSM.partIndex > -1 ) {
 
-					switch ( layerOSM.currType )
+					switch ( layerOSM.partIndex )
 					{
 						case 1:
-							layerOSM.addLine(layerOSM.currId);
+							layerOSM.StartLine(layerOSM.currentId);
 							break;
 						case 0:
-							layerOSM.addPolygon(layerOSM.currId);
+							layerOSM.StartPolygon(layerOSM.currentId);
 							break;
 					}
 
 					// The record is 8 bytes of shape uid followed by the type byte; the relation
 					// end reads it back to pick the sublayer and shape.
 					Array.Resize<byte>( ref data,  9 );
-					Buffer.BlockCopy(BitConverter.GetBytes( layerOSM.currShp.Uid ), 0, data, 0, 8 );
-					data[8] = (byte)layerOSM.currType ;
-					layerOSM.wayList.AddFeature(layerOSM.currId, data );
+					Buffer.BlockCopy(BitConverter.GetBytes( layerOSM.currentShape.Uid ), 0, data, 0, 8 );
+					data[8] = (byte)layerOSM.partIndex ;
+					layerOSM.wayStream.AddFeature(layerOSM.currentId, data );
 
 
 					// Points and tags go into currShp after addLine or addPolygon.
-					for ( int i = 0; i<=layerOSM.ptgList.Count-1; i++ )
-						layerOSM.currShp.AddPoint( layerOSM.ptgList[ i ] );
+					for ( int i = 0; i<=layerOSM.pointList.Count-1; i++ )
+						layerOSM.currentShape.AddPoint( layerOSM.pointList[ i ] );
 
-					for (int i = 0; i<= layerOSM.oAttributes.Count-1; i++)
-						layerOSM.addAtrToShp(layerOSM.oAttributes[ i ].Name, layerOSM.oAttributes[ i ].Value, layerOSM.currShp );
+					for (int i = 0; i<= layerOSM.tagList.Count-1; i++)
+						layerOSM.AddShapeTag(layerOSM.tagList[ i ].jVMx, layerOSM.tagList[ i ].jVMl, layerOSM.currentShape );
 
-					layerOSM.oAttributes.Clear();
-					layerOSM.currType = -1;
-					layerOSM.ptgList.Clear();
-					layerOSM.currShp.Unlock();
+					layerOSM.tagList.Clear();
+					layerOSM.partIndex = -1;
+					layerOSM.pointList.Clear();
+					layerOSM.currentShape.Unlock();
 
 					return;
 				}
@@ -326,28 +326,28 @@ namespace LorlaRel.RENNORIX
 			}
 
 			if ( _lname == "relation" ) {
-				layerOSM.currType = 1;
-				if (layerOSM.attrPairIndex( "type", "multipolygon") >-1 )
-					layerOSM.currType = 0;
+				layerOSM.partIndex = 1;
+				if (layerOSM.FindTagValue( "type", "multipolygon") >-1 )
+					layerOSM.partIndex = 0;
 
-				switch ( layerOSM.currType )
+				switch ( layerOSM.partIndex )
 				{
 					case 1:
-						layerOSM.addLine(layerOSM.currId);
+						layerOSM.StartLine(layerOSM.currentId);
 						break;
 					case 0:
-						layerOSM.addPolygon(layerOSM.currId);
+						layerOSM.StartPolygon(layerOSM.currentId);
 						break;
 				}
 
-				if (layerOSM.currType >= 0)
+				if (layerOSM.partIndex >= 0)
 				{
-					layerOSM.currShp.Reset();
+					layerOSM.currentShape.Reset();
 
-					for ( int m = 0; m<=layerOSM.members.Count-1; m++ ) {
+					for ( int m = 0; m<=layerOSM.memberList.Count-1; m++ ) {
 						shpLayer = null;
 						// Only members found among stored ways contribute geometry and fields.
-						if (layerOSM.wayList.GetFeature( StrToInt64(layerOSM.members[m]), ref data )) {
+						if (layerOSM.wayStream.GetFeature( StrToInt64(layerOSM.memberList[m]), ref data )) {
 							k = BitConverter.ToInt64(data, 0);
 							shpLayer = ((layerOSM[data[8]]) as DRAROVEL_LayerVector).GetShape(k);
 						}
@@ -357,9 +357,9 @@ namespace LorlaRel.RENNORIX
 							shpLayer.Lock( DRAROVEL_Lock.Projection );
 							for ( int i=0; i<= shpLayer.GetNumParts() -1; i++ ) {
 								
-								layerOSM.currShp.AddPart();
+								layerOSM.currentShape.AddPart();
 								for ( int j=0; j<= shpLayer.GetPartSize( i ) -1; j++ )
-									layerOSM.currShp.AddPoint3D(shpLayer.GetPoint3D( i, j ));
+									layerOSM.currentShape.AddPoint3D(shpLayer.GetPoint3D( i, j ));
 	
 							}
 							  
@@ -368,8 +368,8 @@ namespace LorlaRel.RENNORIX
 							// merged relation shape.
 							shpLayer.IsHidden = true;
 
-							for (int i = 0; i<=layerOSM.currShp.Layer.Fields.Count -1; i++) {
-								fi = layerOSM.currShp.Layer.Fields[ i ];
+							for (int i = 0; i<=layerOSM.currentShape.Layer.Fields.Count -1; i++) {
+								fi = layerOSM.currentShape.Layer.Fields[ i ];
 								// The relation keeps its own osm_id; other fields are copied from
 								// each member, later members overwriting earlier ones.
 								if ( fi.Name == 
@@ -380,22 +380,22 @@ namespace LorlaRel.RENNORIX
 								if (shpLayer.Layer.FindField( fi.Name ) > -1 ) {
 									o = shpLayer.GetFieldEx( fi.Name );
 									if ( !VarIsEmpty(o) && !VarIsNull(o) )
-										layerOSM.currShp.SetField( fi.Name, o );
+										layerOSM.currentShape.SetField( fi.Name, o );
 								}
 							}
 						}
 					}
 
 					// Relation tags are applied last, after every member field has been copied.
-					for ( int i = 0; i<= layerOSM.oAttributes.Count-1; i++)
-						layerOSM.addAtrToShp(layerOSM.oAttributes[ i ].Name, layerOSM.oAttributes[ i ].Value, layerOSM.currShp );
+					for ( int i = 0; i<= layerOSM.tagList.Count-1; i++)
+						layerOSM.AddShapeTag(layerOSM.tagList[ i ].jVMx, layerOSM.tagList[ i ].jVMl, layerOSM.currentShape );
 
-					layerOSM.currShp.Unlock();
+					layerOSM.currentShape.Unlock();
 				}
 
-				layerOSM.oAttributes.Clear();
-				layerOSM.currType = -1;
-				layerOSM.members.Clear();
+				layerOSM.tagList.Clear();
+				layerOSM.partIndex = -1;
+				layerOSM.memberList.Clear();
 
 				return;
 			}
