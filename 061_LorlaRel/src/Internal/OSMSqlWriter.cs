@@ -17,9 +17,9 @@ namespace Internal
 		protected internal void ReportProgress()
 		{
 			this.counter += 1L;
-			if (this.counter % 10000L == 0L && this.writer.dVa2 != null)
+			if (this.counter % 10000L == 0L && this.writer.vwr != null)
 			{
-				this.writer.dVa2.HourglassShake();
+				this.writer.vwr.HourglassShake();
 			}
 			if (this.counter % 1000000L != 0L)
 			{
@@ -27,7 +27,7 @@ namespace Internal
 			}
 			if (this.inNodes)
 			{
-				this.writer.lVaE(LorlaRel.RTL.__Global.Format(" processed %d", new object[]
+				this.writer.log(LorlaRel.RTL.__Global.Format(" processed %d", new object[]
 				{
 					this.nodeCount
 				}));
@@ -35,7 +35,7 @@ namespace Internal
 			}
 			if (this.inWays)
 			{
-				this.writer.lVaE(LorlaRel.RTL.__Global.Format(" processed %d", new object[]
+				this.writer.log(LorlaRel.RTL.__Global.Format(" processed %d", new object[]
 				{
 					this.wayCount
 				}));
@@ -43,14 +43,14 @@ namespace Internal
 			}
 			if (this.inRelations)
 			{
-				this.writer.lVaE(LorlaRel.RTL.__Global.Format(" processed %d", new object[]
+				this.writer.log(LorlaRel.RTL.__Global.Format(" processed %d", new object[]
 				{
 					this.relationCount
 				}));
 			}
 		}
 
-		public OSMSqlWriter(wV3 owner)
+		public OSMSqlWriter(T_OsmProvider owner)
 		{
 			this.writer = owner;
 			this.counter = 0L;
@@ -67,25 +67,25 @@ namespace Internal
 			long id = node.id;
 			double y = node.ptg.Y;
 			double x = node.ptg.X;
-			this.writer.tVa7 = 0;
-			this.writer.cVa9 = id;
+			this.writer.ObjectType = 0;
+			this.writer.ObjectId = id;
 			// The node row stays open until all tags are posted, because poi is known only after
 			// the loop.
-			this.writer.xVaw.sqlTableAppend(0, "INSERT INTO node(id, lat, lon, poi) VALUES(:id, :lat, :lon, :poi)");
-			this.writer.xVaw.sqlTableSetField(0, "id", id, -1);
-			this.writer.xVaw.sqlTableSetField(0, "lat", y, -1);
-			this.writer.xVaw.sqlTableSetField(0, "lon", x, -1);
+			this.writer.Db.sqlTableAppend(0, "INSERT INTO node(id, lat, lon, poi) VALUES(:id, :lat, :lon, :poi)");
+			this.writer.Db.sqlTableSetField(0, "id", id, -1);
+			this.writer.Db.sqlTableSetField(0, "lat", y, -1);
+			this.writer.Db.sqlTableSetField(0, "lon", x, -1);
 			int poi = 0;
 			for (int i = 0; i <= node.attrs.Count - 1; i++)
 			{
 				string key = node.attrs[i].Key;
 				string value = node.attrs[i].Value;
-				this.writer.xVaw.sqlTableAppend(3, "INSERT INTO tag ( object_id, object_type, key, val ) VALUES (:object_id, :object_type, :key, :val)");
-				this.writer.xVaw.sqlTableSetField(3, "object_id", this.writer.cVa9, -1);
-				this.writer.xVaw.sqlTableSetField(3, "object_type", this.writer.tVa7, -1);
-				this.writer.xVaw.sqlTableSetField(3, "key", key, -1);
-				this.writer.xVaw.sqlTableSetField(3, "val", value, -1);
-				this.writer.xVaw.sqlTablePost(3);
+				this.writer.Db.sqlTableAppend(3, "INSERT INTO tag ( object_id, object_type, key, val ) VALUES (:object_id, :object_type, :key, :val)");
+				this.writer.Db.sqlTableSetField(3, "object_id", this.writer.ObjectId, -1);
+				this.writer.Db.sqlTableSetField(3, "object_type", this.writer.ObjectType, -1);
+				this.writer.Db.sqlTableSetField(3, "key", key, -1);
+				this.writer.Db.sqlTableSetField(3, "val", value, -1);
+				this.writer.Db.sqlTablePost(3);
 				// Only the last tag decides poi: a node whose last tag is note gets 0 even if
 				// earlier tags were meaningful. Object type 0 marks nodes.
 				if (key == "created_by" || key == "converted_by" || key == "ele" || key == "source" || key == "time" || key == "attribution" || key == "note" || key == "fixme")
@@ -97,12 +97,12 @@ namespace Internal
 					poi = 1;
 				}
 			}
-			this.writer.xVaw.sqlTableSetField(0, "poi", poi, -1);
-			this.writer.xVaw.sqlTablePost(0);
+			this.writer.Db.sqlTableSetField(0, "poi", poi, -1);
+			this.writer.Db.sqlTablePost(0);
 			this.nodeCount += 1L;
 			if (!this.inNodes)
 			{
-				this.writer.eVaY(" nodes");
+				this.writer.logBegin(" nodes");
 			}
 			this.inNodes = true;
 			this.ReportProgress();
@@ -111,66 +111,66 @@ namespace Internal
 		public void AddWay(DRAROVEL_OSMWay way)
 		{
 			long id = way.id;
-			this.writer.cVa9 = id;
-			this.writer.zVaj = 1L;
-			this.writer.PVaM = -1L;
-			this.writer.tVa7 = 1;
-			this.writer.xVaw.sqlTableAppend(1, "INSERT INTO way (id, closed) VALUES (:id, :closed)");
-			this.writer.xVaw.sqlTableSetField(1, "id", id, -1);
+			this.writer.ObjectId = id;
+			this.writer.PosId = 1L;
+			this.writer.FirstId = -1L;
+			this.writer.ObjectType = 1;
+			this.writer.Db.sqlTableAppend(1, "INSERT INTO way (id, closed) VALUES (:id, :closed)");
+			this.writer.Db.sqlTableSetField(1, "id", id, -1);
 			// The first way closes the node section: the node total is reported and the section
 			// counter advances once.
 			if (this.inNodes)
 			{
-				this.writer.aVaI(this.nodeCount);
-				this.writer.RVaF++;
-				this.writer.KVaW();
+				this.writer.logEnd(this.nodeCount);
+				this.writer.lastPos++;
+				this.writer.busyShakeEx();
 			}
 			this.inNodes = false;
 			if (!this.inWays)
 			{
-				this.writer.eVaY(" ways");
+				this.writer.logBegin(" ways");
 			}
 			this.inWays = true;
 			for (int i = 0; i <= way.refs.Count - 1; i++)
 			{
 				long nodeId = way.refs[i];
 				// -1 marks "no first ref yet", so the first node id is kept for the closed test.
-				if (this.writer.PVaM == -1L)
+				if (this.writer.FirstId == -1L)
 				{
-					this.writer.PVaM = nodeId;
+					this.writer.FirstId = nodeId;
 				}
-				this.writer.yVaa = nodeId;
-				this.writer.xVaw.sqlTableAppend(4, "INSERT INTO way_member ( way_id, pos_id, node_id ) VALUES (:way_id, :pos_id, :node_id )");
-				this.writer.xVaw.sqlTableSetField(4, "way_id", this.writer.cVa9, -1);
+				this.writer.LastId = nodeId;
+				this.writer.Db.sqlTableAppend(4, "INSERT INTO way_member ( way_id, pos_id, node_id ) VALUES (:way_id, :pos_id, :node_id )");
+				this.writer.Db.sqlTableSetField(4, "way_id", this.writer.ObjectId, -1);
 				// Positions start at 1 and follow the order of the refs.
-				this.writer.xVaw.sqlTableSetField(4, "pos_id", this.writer.zVaj, -1);
-				this.writer.xVaw.sqlTableSetField(4, "node_id", nodeId, -1);
-				this.writer.xVaw.sqlTablePost(4);
-				this.writer.zVaj += 1L;
+				this.writer.Db.sqlTableSetField(4, "pos_id", this.writer.PosId, -1);
+				this.writer.Db.sqlTableSetField(4, "node_id", nodeId, -1);
+				this.writer.Db.sqlTablePost(4);
+				this.writer.PosId += 1L;
 			}
 			// With no refs, yVaa keeps the last node of an earlier way, so closed depends on
 			// leftover state.
-			if (this.writer.PVaM == this.writer.yVaa)
+			if (this.writer.FirstId == this.writer.LastId)
 			{
-				this.writer.xVaw.sqlTableSetField(1, "closed", 1, -1);
+				this.writer.Db.sqlTableSetField(1, "closed", 1, -1);
 			}
 			else
 			{
-				this.writer.xVaw.sqlTableSetField(1, "closed", 0, -1);
+				this.writer.Db.sqlTableSetField(1, "closed", 0, -1);
 			}
-			this.writer.xVaw.sqlTablePost(1);
-			this.writer.PVaM = -1L;
+			this.writer.Db.sqlTablePost(1);
+			this.writer.FirstId = -1L;
 			this.wayCount += 1L;
 			for (int i = 0; i <= way.attrs.Count - 1; i++)
 			{
 				string key = way.attrs[i].Key;
 				string value = way.attrs[i].Value;
-				this.writer.xVaw.sqlTableAppend(3, "INSERT INTO tag ( object_id, object_type, key, val ) VALUES (:object_id, :object_type, :key, :val)");
-				this.writer.xVaw.sqlTableSetField(3, "object_id", this.writer.cVa9, -1);
-				this.writer.xVaw.sqlTableSetField(3, "object_type", this.writer.tVa7, -1);
-				this.writer.xVaw.sqlTableSetField(3, "key", key, -1);
-				this.writer.xVaw.sqlTableSetField(3, "val", value, -1);
-				this.writer.xVaw.sqlTablePost(3);
+				this.writer.Db.sqlTableAppend(3, "INSERT INTO tag ( object_id, object_type, key, val ) VALUES (:object_id, :object_type, :key, :val)");
+				this.writer.Db.sqlTableSetField(3, "object_id", this.writer.ObjectId, -1);
+				this.writer.Db.sqlTableSetField(3, "object_type", this.writer.ObjectType, -1);
+				this.writer.Db.sqlTableSetField(3, "key", key, -1);
+				this.writer.Db.sqlTableSetField(3, "val", value, -1);
+				this.writer.Db.sqlTablePost(3);
 			}
 			this.ReportProgress();
 		}
@@ -178,23 +178,23 @@ namespace Internal
 		public void AddRelation(DRAROVEL_OSMRelation relation)
 		{
 			long id = relation.id;
-			this.writer.cVa9 = id;
-			this.writer.zVaj = 1L;
-			this.writer.tVa7 = 2;
-			this.writer.xVaw.sqlTableAppend(2, "INSERT INTO relation ( id, type ) VALUES (:id, :type)");
-			this.writer.xVaw.sqlTableSetField(2, "id", id, -1);
+			this.writer.ObjectId = id;
+			this.writer.PosId = 1L;
+			this.writer.ObjectType = 2;
+			this.writer.Db.sqlTableAppend(2, "INSERT INTO relation ( id, type ) VALUES (:id, :type)");
+			this.writer.Db.sqlTableSetField(2, "id", id, -1);
 			// The first relation closes the way section in the same way nodes are closed by the
 			// first way.
 			if (this.inWays)
 			{
-				this.writer.aVaI(this.wayCount);
-				this.writer.RVaF++;
-				this.writer.KVaW();
+				this.writer.logEnd(this.wayCount);
+				this.writer.lastPos++;
+				this.writer.busyShakeEx();
 			}
 			this.inWays = false;
 			if (!this.inRelations)
 			{
-				this.writer.eVaY(" relations");
+				this.writer.logBegin(" relations");
 			}
 			this.inRelations = true;
 			for (int i = 0; i <= relation.members.Count - 1; i++)
@@ -218,34 +218,34 @@ namespace Internal
 					break;
 				}
 				string role = relation.members[i].role;
-				this.writer.xVaw.sqlTableAppend(5, "INSERT INTO relation_member ( relation_id, pos_id, member_id, member_type, role ) VALUES (:relation_id, :pos_id, :member_id, :member_type, :role )");
-				this.writer.xVaw.sqlTableSetField(5, "relation_id", this.writer.cVa9, -1);
-				this.writer.xVaw.sqlTableSetField(5, "pos_id", this.writer.zVaj, -1);
-				this.writer.xVaw.sqlTableSetField(5, "member_id", memberId, -1);
-				this.writer.xVaw.sqlTableSetField(5, "member_type", member_type, -1);
-				this.writer.xVaw.sqlTableSetField(5, "role", role, -1);
-				this.writer.xVaw.sqlTablePost(5);
-				this.writer.zVaj += 1L;
+				this.writer.Db.sqlTableAppend(5, "INSERT INTO relation_member ( relation_id, pos_id, member_id, member_type, role ) VALUES (:relation_id, :pos_id, :member_id, :member_type, :role )");
+				this.writer.Db.sqlTableSetField(5, "relation_id", this.writer.ObjectId, -1);
+				this.writer.Db.sqlTableSetField(5, "pos_id", this.writer.PosId, -1);
+				this.writer.Db.sqlTableSetField(5, "member_id", memberId, -1);
+				this.writer.Db.sqlTableSetField(5, "member_type", member_type, -1);
+				this.writer.Db.sqlTableSetField(5, "role", role, -1);
+				this.writer.Db.sqlTablePost(5);
+				this.writer.PosId += 1L;
 			}
 			for (int i = 0; i <= relation.attrs.Count - 1; i++)
 			{
 				string key = relation.attrs[i].Key;
 				string value = relation.attrs[i].Value;
-				this.writer.xVaw.sqlTableAppend(3, "INSERT INTO tag ( object_id, object_type, key, val ) VALUES (:object_id, :object_type, :key, :val)");
-				this.writer.xVaw.sqlTableSetField(3, "object_id", this.writer.cVa9, -1);
-				this.writer.xVaw.sqlTableSetField(3, "object_type", this.writer.tVa7, -1);
-				this.writer.xVaw.sqlTableSetField(3, "key", key, -1);
-				this.writer.xVaw.sqlTableSetField(3, "val", value, -1);
-				this.writer.xVaw.sqlTablePost(3);
+				this.writer.Db.sqlTableAppend(3, "INSERT INTO tag ( object_id, object_type, key, val ) VALUES (:object_id, :object_type, :key, :val)");
+				this.writer.Db.sqlTableSetField(3, "object_id", this.writer.ObjectId, -1);
+				this.writer.Db.sqlTableSetField(3, "object_type", this.writer.ObjectType, -1);
+				this.writer.Db.sqlTableSetField(3, "key", key, -1);
+				this.writer.Db.sqlTableSetField(3, "val", value, -1);
+				this.writer.Db.sqlTablePost(3);
 				// The relation row takes the value of the last type tag; without one, EVaD keeps
 				// its value from an earlier relation.
-				if (this.writer.tVa7 == 2 && key == "type")
+				if (this.writer.ObjectType == 2 && key == "type")
 				{
-					this.writer.EVaD = value;
+					this.writer.RelType = value;
 				}
 			}
-			this.writer.xVaw.sqlTableSetField(2, "type", this.writer.EVaD, -1);
-			this.writer.xVaw.sqlTablePost(2);
+			this.writer.Db.sqlTableSetField(2, "type", this.writer.RelType, -1);
+			this.writer.Db.sqlTablePost(2);
 			this.relationCount += 1L;
 			this.ReportProgress();
 		}
@@ -257,7 +257,7 @@ namespace Internal
 		{
 		}
 
-		private wV3 writer;
+		private T_OsmProvider writer;
 
 		private long counter;
 

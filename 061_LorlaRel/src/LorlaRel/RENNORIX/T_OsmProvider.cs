@@ -61,14 +61,14 @@ namespace LorlaRel.RENNORIX
 				// other extension is read as XML.
 				if (LorlaRel.RTL.__Global.UpperCase(__Global.GetFileExt(FilePath)) == ".PBF")
 				{
-					using (T_PbfBuilder bld = new T_PbfBuilder(this))
+					global::Internal.OSMSqlWriter bld = new global::Internal.OSMSqlWriter(this);
 					{
-						using (DRAROVEL_PBFParser parser = new DRAROVEL_PBFParser())
+						DRAROVEL_PBFParser parser = new DRAROVEL_PBFParser();
 						{
-							parser.NodeEvent = new DRAROVEL_OnNodeEvent(bld.doNode);
-							parser.WayEvent = new DRAROVEL_OnWayEvent(bld.doWay);
-							parser.RelationEvent = new DRAROVEL_OnRelationEvent(bld.doRelation);
-							parser.ExtentEvent = new DRAROVEL_OnExtentEvent(bld.doExtent);
+							parser.NodeEvent = new DRAROVEL_OnNodeEvent(bld.AddNode);
+							parser.WayEvent = new DRAROVEL_OnWayEvent(bld.AddWay);
+							parser.RelationEvent = new DRAROVEL_OnRelationEvent(bld.AddRelation);
+							parser.ExtentEvent = new DRAROVEL_OnExtentEvent(bld.SetExtent);
 
 							parser.Parse(FilePath);
 						}
@@ -77,7 +77,7 @@ namespace LorlaRel.RENNORIX
 					// parsed rows.
 					return;
 				}
-				using (T_OsmSaxSqlHdl hdl = new T_OsmSaxSqlHdl(this))
+				T_OsmSaxSqlHdl hdl = new T_OsmSaxSqlHdl(this);
 				{
 					try
 					{
@@ -129,7 +129,7 @@ namespace LorlaRel.RENNORIX
 				config.Text = config.Text + "\r\n" + __Global.GetSQLDialect("SQLITE");
 
 				Db.sqlInitialize(config, config);
-				Db.sqlConnect(config);
+				Db.sqlConnect("", config);
 			}
 			finally
 			{

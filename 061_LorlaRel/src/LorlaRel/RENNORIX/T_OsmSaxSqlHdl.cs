@@ -49,9 +49,9 @@ namespace LorlaRel.RENNORIX
 				// 4 way_member and 5 relation_member. A node row is complete from its attributes
 				// alone, so it is posted at once.
 				provider.Db.sqlTableAppend( 0, "INSERT INTO node(id, lat, lon) VALUES(:id, :lat, :lon)" ) ;
-				provider.Db.sqlTableSetField(0, "id", id ) ;
-				provider.Db.sqlTableSetField(0, "lat", lat ) ;
-				provider.Db.sqlTableSetField(0, "lon", lon ) ;
+				provider.Db.sqlTableSetField(0, "id", id , -1) ;
+				provider.Db.sqlTableSetField(0, "lat", lat , -1) ;
+				provider.Db.sqlTableSetField(0, "lon", lon , -1) ;
 				provider.Db.sqlTablePost( 0 ) ;
 				nodes++;
 
@@ -70,7 +70,7 @@ namespace LorlaRel.RENNORIX
 				// The way row stays unposted until EndElement. Its "closed" field can only be
 				// known once every nd child has been read.
 				provider.Db.sqlTableAppend( 1, "INSERT INTO way (id, closed) VALUES (:id, :closed)" ) ;
-				provider.Db.sqlTableSetField( 1, "id", id );
+				provider.Db.sqlTableSetField( 1, "id", id , -1);
 
 				// The first way ends the node phase. This assumes the file lists all nodes before
 				// ways, and all ways before relations.
@@ -92,10 +92,10 @@ namespace LorlaRel.RENNORIX
 				provider.LastId = ref_ ;
 
 				provider.Db.sqlTableAppend( 4, "INSERT INTO way_member ( way_id, pos_id, node_id ) VALUES (:way_id, :pos_id, :node_id )" ) ;
-				provider.Db.sqlTableSetField( 4, "way_id", provider.ObjectId ) ;
+				provider.Db.sqlTableSetField( 4, "way_id", provider.ObjectId , -1) ;
 				// pos_id is 1-based and counts nd (or member) children in document order.
-				provider.Db.sqlTableSetField( 4, "pos_id", provider.PosId ) ;
-				provider.Db.sqlTableSetField( 4, "node_id", ref_ ) ;
+				provider.Db.sqlTableSetField( 4, "pos_id", provider.PosId , -1) ;
+				provider.Db.sqlTableSetField( 4, "node_id", ref_ , -1) ;
 				provider.Db.sqlTablePost(4) ;
 				provider.PosId ++;
 			} else if ( _lname == "relation" ) {
@@ -107,7 +107,7 @@ namespace LorlaRel.RENNORIX
 				// The relation row stays unposted until EndElement. Its type comes from a child
 				// tag that arrives after this start element.
 				provider.Db.sqlTableAppend(2, "INSERT INTO relation ( id, type ) VALUES (:id, :type)" ) ;
-				provider.Db.sqlTableSetField( 2, "id", id ) ;
+				provider.Db.sqlTableSetField( 2, "id", id , -1) ;
 
 				if (doWays) {
 					provider.logEnd(ways);
@@ -132,11 +132,11 @@ namespace LorlaRel.RENNORIX
 				ts = _attribs.GetValueFromQName("role");
 
 				provider.Db.sqlTableAppend(5, "INSERT INTO relation_member ( relation_id, pos_id, member_id, member_type, role ) VALUES (:relation_id, :pos_id, :member_id, :member_type, :role )" ) ;
-				provider.Db.sqlTableSetField( 5, "relation_id", provider.ObjectId ) ;
-				provider.Db.sqlTableSetField( 5, "pos_id", provider.PosId ) ;
-				provider.Db.sqlTableSetField( 5, "member_id", ref_ ) ;
-				provider.Db.sqlTableSetField( 5, "member_type", tp ) ;
-				provider.Db.sqlTableSetField( 5, "role", ts ) ;
+				provider.Db.sqlTableSetField( 5, "relation_id", provider.ObjectId , -1) ;
+				provider.Db.sqlTableSetField( 5, "pos_id", provider.PosId , -1) ;
+				provider.Db.sqlTableSetField( 5, "member_id", ref_ , -1) ;
+				provider.Db.sqlTableSetField( 5, "member_type", tp , -1) ;
+				provider.Db.sqlTableSetField( 5, "role", ts , -1) ;
 				provider.Db.sqlTablePost(5) ;
 				provider.PosId ++;
 			} else if ( _lname == "tag" ) {
@@ -144,12 +144,12 @@ namespace LorlaRel.RENNORIX
 				String v = _attribs.GetValueFromQName("v") ;
 
 				provider.Db.sqlTableAppend(3, "INSERT INTO tag ( object_id, object_type, key, val ) VALUES (:object_id, :object_type, :key, :val)" ) ;
-				provider.Db.sqlTableSetField(3, "object_id", provider.ObjectId ) ;
+				provider.Db.sqlTableSetField(3, "object_id", provider.ObjectId , -1) ;
 				// Tags are child elements, so they attach to whichever node, way or relation was
 				// started last.
-				provider.Db.sqlTableSetField(3, "object_type", provider.ObjectType ) ;
-				provider.Db.sqlTableSetField(3, "key", k ) ;
-				provider.Db.sqlTableSetField(3, "val", v ) ;
+				provider.Db.sqlTableSetField(3, "object_type", provider.ObjectType , -1) ;
+				provider.Db.sqlTableSetField(3, "key", k , -1) ;
+				provider.Db.sqlTableSetField(3, "val", v , -1) ;
 				provider.Db.sqlTablePost(3) ;
 
 				// The type value is kept until the relation closes and is written to the row
@@ -170,16 +170,16 @@ namespace LorlaRel.RENNORIX
 				// A way counts as closed when its first and last node refs are equal. For example,
 				// refs 5,8,9,5 give closed = 1.
 				if ( provider.FirstId == provider.LastId ) {
-					provider.Db.sqlTableSetField( 1, "closed", 1 ) ;
+					provider.Db.sqlTableSetField( 1, "closed", 1 , -1) ;
 				} else {
-					provider.Db.sqlTableSetField( 1, "closed", 0 ) ;
+					provider.Db.sqlTableSetField( 1, "closed", 0 , -1) ;
 				}
 				provider.Db.sqlTablePost(1) ;
 				provider.FirstId = -1 ;
 
 				ways ++ ;
 			} else if ( _lname == "relation" ) {
-				provider.Db.sqlTableSetField(2, "type", provider.RelType ) ;
+				provider.Db.sqlTableSetField(2, "type", provider.RelType , -1) ;
 				provider.Db.sqlTablePost(2) ;
 				relations ++ ;
 			} else if ( _lname == "osm" ) {
