@@ -390,17 +390,17 @@ namespace LorlaRel.RENNORIX
 
 				switch( unitMode )
 				{
-					case LorlaRel.RENNORIX.DRAROVEL_LayerECW_CellSizeUnits.Meters:
+					case LorlaRel.RENNORIX.DRAROVEL_LayerECW_CellSizeUnits.ECW_CELL_UNITS_METERS:
 						{
 							EPSG = 9001 ; //meters
 							break ;
 						}
-					case LorlaRel.RENNORIX.DRAROVEL_LayerECW_CellSizeUnits.Degrees:
+					case LorlaRel.RENNORIX.DRAROVEL_LayerECW_CellSizeUnits.ECW_CELL_UNITS_DEGREES:
 						{
 							EPSG = 9122 ; //degrees
 							break ;
 						}
-					case LorlaRel.RENNORIX.DRAROVEL_LayerECW_CellSizeUnits.Feet:
+					case LorlaRel.RENNORIX.DRAROVEL_LayerECW_CellSizeUnits.ECW_CELL_UNITS_FEET:
 						{
 							EPSG = 9002 ; //feet
 							break ;

@@ -163,7 +163,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// File Cell (pixel) type.
         /// </summary>
-        public int eCellType;
+        public DRAROVEL_LayerECW_NCSCellType eCellType;
 
         /// <summary>
         /// Pointer to band descriptions.
