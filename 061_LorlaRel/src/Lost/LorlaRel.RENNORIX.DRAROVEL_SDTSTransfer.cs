@@ -8,7 +8,9 @@ namespace LorlaRel.RENNORIX
   /// catalog (CATD) that the layer's path names, the internal reference (IREF) and the external
   /// reference (XREF) modules that the catalog lists, and keeps every catalog entry of a known
   /// layer type whose file is present as a layer of the transfer. The layers are then reached by
-  /// index: their type, their module name and a reader over them.
+  /// index: their type, their module name and a reader over them. The vector readers
+  /// (GetLayerIndexedReader) stay with the transfer, which frees them; a raster reader goes to
+  /// the caller.
   /// </summary>
   public class DRAROVEL_SDTSTransfer : DRAROVEL_ObjectDisposable
   {
@@ -18,6 +20,7 @@ namespace LorlaRel.RENNORIX
 
     private int[] layerCATDEntry = new int[ 0 ] ;
     private DRAROVEL_SDTSLayerType[] layerType = new DRAROVEL_SDTSLayerType[ 0 ] ;
+    private DRAROVEL_SDTSIndexedReader[] layerReader = new DRAROVEL_SDTSIndexedReader[ 0 ] ;
 
     /// <summary>Catalog of the transfer.</summary>
     public DRAROVEL_SDTS_CATD CATD
@@ -82,6 +85,7 @@ namespace LorlaRel.RENNORIX
       }
       Array.Resize( ref layerCATDEntry, count ) ;
       Array.Resize( ref layerType, count ) ;
+      layerReader = new DRAROVEL_SDTSIndexedReader[ count ] ;
 
       return true ;
     }
@@ -132,9 +136,74 @@ namespace LorlaRel.RENNORIX
       return reader ;
     }
 
-    /// <summary>Frees the catalog and the references.</summary>
+    /// <summary>
+    /// Reader over vector layer _layer (point, line, polygon or attribute module), opened on the
+    /// layer's file and kept for later calls; null for a raster, an unknown layer or a module that
+    /// can't be opened. The transfer frees it.
+    /// </summary>
+    public DRAROVEL_SDTSIndexedReader GetLayerIndexedReader( int _layer )
+    {
+      if ( ( _layer < 0 ) || ( _layer >= layerReader.Length ) )
+        return null ;
+      if ( layerReader[ _layer ] != null )
+        return layerReader[ _layer ] ;
+
+      string path = catd.GetEntryFilePath( layerCATDEntry[ _layer ] ) ;
+      DRAROVEL_SDTSIndexedReader reader = null ;
+      bool opened = false ;
+      switch ( layerType[ _layer ] )
+      {
+        case DRAROVEL_SDTSLayerType.Point :
+          {
+            DRAROVEL_SDTSPointReader r = new DRAROVEL_SDTSPointReader( iref ) ;
+            opened = r.Open( path ) ;
+            reader = r ;
+            break ;
+          }
+        case DRAROVEL_SDTSLayerType.Line :
+          {
+            DRAROVEL_SDTSLineReader r = new DRAROVEL_SDTSLineReader( iref ) ;
+            opened = r.Open( path ) ;
+            reader = r ;
+            break ;
+          }
+        case DRAROVEL_SDTSLayerType.Poly :
+          {
+            DRAROVEL_SDTSPolygonReader r = new DRAROVEL_SDTSPolygonReader() ;
+            opened = r.Open( path ) ;
+            reader = r ;
+            break ;
+          }
+        case DRAROVEL_SDTSLayerType.Attr :
+          {
+            DRAROVEL_SDTSAttrReader r = new DRAROVEL_SDTSAttrReader() ;
+            opened = r.Open( path ) ;
+            reader = r ;
+            break ;
+          }
+        default :
+          return null ;
+      }
+
+      if ( !opened )
+      {
+        object r = reader ;
+        LorlaRel.RTL.__Global.FreeObject( ref r ) ;
+        return null ;
+      }
+      layerReader[ _layer ] = reader ;
+      return reader ;
+    }
+
+    /// <summary>Frees the layer readers, the catalog and the references.</summary>
     protected internal override void doDestroy()
     {
+      for ( int i = 0 ; i < layerReader.Length ; i++ )
+      {
+        object r = layerReader[ i ] ;
+        LorlaRel.RTL.__Global.FreeObject( ref r ) ;
+        layerReader[ i ] = null ;
+      }
       object o = catd ;
       LorlaRel.RTL.__Global.FreeObject( ref o ) ;
       catd = null ;
