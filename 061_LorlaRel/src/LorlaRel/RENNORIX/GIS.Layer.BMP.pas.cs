@@ -27,6 +27,7 @@ namespace Internal
 {
     using System;
     using LorlaRel.RENNORIX;
+    using LorlaRel.RENNORIX.Internal;
 
     internal class TiffStripContext
     {
