@@ -128,19 +128,19 @@ namespace Internal {
           tnN rotz = Identity() ;
           tnN result = Identity() ;
           
-          rotz.rXvg = LorlaRel.RTL.__Global.Cos( ang.X ) ;
+          rotz.rXvg = (float)LorlaRel.RTL.__Global.Cos( ang.X ) ;
           rotz.XXv7 = rotz.rXvg ;
-          rotz.vXv8 = LorlaRel.RTL.__Global.Sin( ang.X ) ;
+          rotz.vXv8 = (float)LorlaRel.RTL.__Global.Sin( ang.X ) ;
           rotz.HXvJ = -(rotz.vXv8) ;
           
-          roty.NXv4 = LorlaRel.RTL.__Global.Cos( ang.Y ) ;
+          roty.NXv4 = (float)LorlaRel.RTL.__Global.Cos( ang.Y ) ;
           roty.XXv7 = roty.NXv4 ;
-          roty.gXvl = LorlaRel.RTL.__Global.Sin( ang.Y ) ;
+          roty.gXvl = (float)LorlaRel.RTL.__Global.Sin( ang.Y ) ;
           roty.xXvT = -(roty.gXvl) ;
           
-          rotx.NXv4 = LorlaRel.RTL.__Global.Cos( ang.Z ) ;
+          rotx.NXv4 = (float)LorlaRel.RTL.__Global.Cos( ang.Z ) ;
           rotx.rXvg = rotx.NXv4 ;
-          rotx.PXv9 = LorlaRel.RTL.__Global.Sin( ang.Z ) ;
+          rotx.PXv9 = (float)LorlaRel.RTL.__Global.Sin( ang.Z ) ;
           rotx.RXvf = -(rotx.PXv9) ;
           
           // The order of the products is fixed. Changing it changes the combined rotation for any
