@@ -24,7 +24,7 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     ///   Abstract layer for SQL GeoPackage Coverage files.
     /// </summary>
-    public abstract class DRAROVEL_LayerSqlGpkgAbstract : DRAROVEL_LayerVectorSqlAbstract
+    public abstract partial class DRAROVEL_LayerSqlGpkgAbstract : DRAROVEL_LayerVectorSqlAbstract
     {
         /// <summary>
         ///   Internal properties to handle directions;
@@ -1032,7 +1032,7 @@ namespace LorlaRel.RENNORIX
         }
 
 
-        protected internal void sqlTableAppend(
+        protected internal virtual void sqlTableAppend(
                                    Int32    _id,
                                    String   _table
                                  )
@@ -1052,7 +1052,7 @@ namespace LorlaRel.RENNORIX
         }
 
 
-        protected internal void sqlTableOpenWrite(
+        protected internal virtual void sqlTableOpenWrite(
                                    Int32    _id,
                                    String   _table,
                                    DRAROVEL_Shape _shp,

@@ -17,10 +17,10 @@ namespace LorlaRel.RENNORIX
                       ".ttkls;.ttklayer",
                       DRAROVEL_RegisteredLayerType.Vector,
                       DRAROVEL_RegisteredFormatType.Server,
-                      DRAROVEL_RegisteredOperationType.Read
-                      | DRAROVEL_RegisteredOperationType.Write
-                      | DRAROVEL_RegisteredOperationType.Create
-                      | DRAROVEL_RegisteredOperationType.Merge,
+                      ( 1 << (int)DRAROVEL_RegisteredOperationType.Read )
+                      | ( 1 << (int)DRAROVEL_RegisteredOperationType.Write )
+                      | ( 1 << (int)DRAROVEL_RegisteredOperationType.Create )
+                      | ( 1 << (int)DRAROVEL_RegisteredOperationType.Merge ),
                       true
                     );
         }
