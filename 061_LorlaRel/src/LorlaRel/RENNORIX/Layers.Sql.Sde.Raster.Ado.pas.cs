@@ -1,9 +1,7 @@
 namespace LorlaRel.RENNORIX {
 	using System;
-	using VB = LorlaRel.RTL.VB;
 	using System.Windows.Forms;
 	using LorlaRel.RTL;
-	using RasterSDK = LorlaRel.RasterSDK;
 
 	using ADODB;
 

@@ -1,0 +1,14 @@
+namespace Internal
+{
+  /// <summary>
+  ///   User's external SQL function (XAX in Euud_SQL.cs), written from its caller: it gets the
+  ///   function arguments and the cursor and returns the function result.
+  /// </summary>
+  /// <param name="args">
+  ///   function arguments
+  /// </param>
+  /// <param name="cursor">
+  ///   cursor
+  /// </param>
+  internal delegate object NA1( object[] args, int cursor ) ;
+}
