@@ -168,7 +168,7 @@ namespace Internal {
                             item.Data.ReadSingle( ref FFile[ _target - 1 ].CellGrid[ row ][ col ], 4 ) ;
                 }
                 else
-                    item.Data.ReadBuffer( FFile[ _target - 1 ].CellBuffer, FFile.CellBufferSize ) ;
+                    item.Data.ReadBuffer( ref FFile[ _target - 1 ].FCellBuffer, FFile.CellBufferSize ) ;
 
                 // A hit becomes the most recently used entry, so eviction removes the least
                 // recently used one.
