@@ -5,7 +5,7 @@ namespace LorlaRel.RENNORIX {
 	using LorlaRel.RENNORIX;
 	using System.Collections.Generic;
 	
-	using Internal;
+	using global::Internal;
 
 	public class DRAROVEL_LayerSqlSdoAdoNet : DRAROVEL_LayerSqlSdoAbstract
 	{

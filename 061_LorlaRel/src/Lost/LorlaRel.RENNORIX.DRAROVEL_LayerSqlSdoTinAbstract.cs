@@ -1,0 +1,50 @@
+namespace LorlaRel.RENNORIX
+{
+  using System ;
+
+  /// <summary>
+  ///   Abstract SQL layer of the Oracle Spatial SDO_TIN (triangulated irregular network) data type,
+  ///   written from its caller DRAROVEL_LayerSqlSdoTinOci (DRAROVEL_LayerSqlSdoTinOci.cs), which
+  ///   only picks the database driver (oGisDb) and the metaclass. The layer's SQL commands and the
+  ///   reading of the data type are lost: preparing the command list, which the layer does when it
+  ///   connects, raises.
+  /// </summary>
+  public abstract class DRAROVEL_LayerSqlSdoTinAbstract : DRAROVEL_LayerVectorSqlAbstract
+  {
+    /// <inheritdoc/>
+    protected internal override void prepareCommandList()
+    {
+      throw new EGIS_Exception(
+        "DRAROVEL_LayerSqlSdoTinAbstract.prepareCommandList is lost: the Oracle Spatial SDO_TIN (triangulated irregular network) layer is not in this build",
+        Path, 0 ) ;
+    }
+
+    /// <summary>
+    ///   Metaclass of DRAROVEL_LayerSqlSdoTinAbstract.
+    /// </summary>
+    public new class MetaClass : DRAROVEL_LayerVectorSqlAbstract.MetaClass
+    {
+      /// <summary>
+      ///   Shared instance.
+      /// </summary>
+      public new static readonly MetaClass Instance = new MetaClass() ;
+
+      protected internal MetaClass()
+      {
+      }
+
+      /// <inheritdoc/>
+      public override Type ActualType()
+      {
+        return typeof( DRAROVEL_LayerSqlSdoTinAbstract ) ;
+      }
+
+      /// <inheritdoc/>
+      public override object @new()
+      {
+        // The class is abstract; derived metaclasses create the instances.
+        throw new Exception( "abstract method" ) ;
+      }
+    }
+  }
+}
