@@ -317,9 +317,9 @@ public partial class DRAROVEL_FileFGDB : DRAROVEL_ObjectDisposable
       self.ReadSQLParamsFromPath(_path, _name);
       // Opens the database through the shared connection pool. The native dataset handle is taken
       // from the pooled connection.
-      _connection = __Global.SharedConnections().OpenAny("", "", _layerMeta.get_Values("Path"), "", _layerMeta, DRAROVEL_FileFGDBSharedConnection.MetaClass.Instance) ;
+      _connection = __Global.SharedConnections().OpenAny("", "", _layerMeta.get_Values("Path"), "", _layerMeta, TFGDBConnection.MetaClass.Instance) ;
       if ( _connection != null )
-         dsrc = (_connection as DRAROVEL_FileFGDBSharedConnection).GetHandle() ;
+         dsrc = (_connection as TFGDBConnection).DB ;
 
       // Returns true even when no connection was opened. In that case dsrc stays zero and later
       // calls do nothing.
@@ -413,7 +413,7 @@ public partial class DRAROVEL_FileFGDB : DRAROVEL_ObjectDisposable
       // A pooled connection is given back to the pool. Only a dataset made by NewDatabase is
       // deleted directly.
       if ( self._connection != null )
-          __Global.SharedConnections().CloseAny( self._connection as DRAROVEL_FileFGDBSharedConnection ) ;
+          __Global.SharedConnections().CloseAny( self._connection as TFGDBConnection ) ;
       else
       if ( self.isConnected(dsrc) )
          {DRAROVEL_Library.FGDBDelete(dsrc);}
