@@ -23,6 +23,11 @@ namespace LorlaRel.RENNORIX.PVL {
         /// </summary>
         void Validate(
         );
+        /// <summary>
+        /// True if the validated text is valid.
+        /// </summary>
+        bool fget_IsValid(
+        );
     }
     /// <summary>
     /// Numeric validation over a double value; the range lies between MinValue and MaxValue, and

@@ -734,6 +734,7 @@ namespace Internal
 		/// True when the owner's text is valid; each validator kind decides.
 		/// </summary>
 		protected internal abstract Boolean fget_IsValid();
+		Boolean LorlaRel.RENNORIX.PVL.IGIS_Validator<T>.fget_IsValid() { return fget_IsValid(); }
 		/// <summary>
 		/// Replaces the control's own change handler. It re-validates first and then forwards to
 		/// the handler stored in the owner (ChangeEvent), so user handlers see the highlighted
