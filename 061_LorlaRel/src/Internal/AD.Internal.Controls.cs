@@ -683,7 +683,7 @@ namespace Internal
       // The previous bitmap is released and the field reset before reallocation, because the
       // slider is rebuilt on each color change.
       object oGis = FBitmap;
-      __Global.FreeObject(ref oGis);
+      LorlaRel.RTL.__Global.FreeObject(ref oGis);
       FBitmap = (System.Drawing.Bitmap)oGis;
 
       FBitmap = new System.Drawing.Bitmap(self.Width, self.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
@@ -697,7 +697,7 @@ namespace Internal
         self.drawColorSlider();
 
       oGis = FBuffer;
-      __Global.FreeObject(ref oGis);
+      LorlaRel.RTL.__Global.FreeObject(ref oGis);
       FBuffer = (System.Drawing.Bitmap)oGis;
       FBuffer = new System.Drawing.Bitmap(self.Width, self.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
