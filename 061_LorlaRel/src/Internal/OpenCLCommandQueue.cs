@@ -1,3 +1,5 @@
+using __Global = LorlaRel.RENNORIX.OpenCL.__Global;
+using mO4 = LorlaRel.RENNORIX.Internal.DRAROVEL_OpenCLEvent;
 using System;
 using LorlaRel.RENNORIX.OpenCL;
 using LorlaRel.RENNORIX;
@@ -63,7 +65,7 @@ namespace Internal
 
             // The read is blocking (1) from offset 0, and clFinish runs only when the enqueue
             // succeeded, so an earlier error code stays in the shared field.
-            __Global.oclError = __Global.clEnqueueReadBuffer( this.QueueHandle, buffer.BufferHandle, 1, 0, (IntPtr)(long)(ulong)size, data, 0, null, out eventHandle);
+            __Global.oclError = __Global.clEnqueueReadBuffer( this.QueueHandle, buffer.BufferHandle, 1, IntPtr.Zero, (IntPtr)(long)(ulong)size, data, 0, null, out eventHandle);
             if (__Global.oclError != 0)
                 return;
 
@@ -78,7 +80,7 @@ namespace Internal
         {
             mO4 eventHandle;
 
-            __Global.oclError = __Global.clEnqueueWriteBuffer( this.QueueHandle, buffer.BufferHandle, 1, 0, (IntPtr)(long)(ulong)size, data, 0, null, out eventHandle);
+            __Global.oclError = __Global.clEnqueueWriteBuffer( this.QueueHandle, buffer.BufferHandle, 1, IntPtr.Zero, (IntPtr)(long)(ulong)size, data, 0, null, out eventHandle);
             if (__Global.oclError != 0)
                 return;
 
@@ -127,7 +129,7 @@ namespace Internal
                 region[j] = (IntPtr)(long)(ulong)regionValues[j];
 
             // Row and slice pitch 0 let OpenCL take the host data as tightly packed.
-            __Global.oclError = __Global.clEnqueueReadImage( this.QueueHandle, image.LgI, 1, origin, region, 0, 0, data, 0, null, out eventHandle);
+            __Global.oclError = __Global.clEnqueueReadImage( this.QueueHandle, image.LgI, 1, origin, region, IntPtr.Zero, IntPtr.Zero, data, 0, null, out eventHandle);
             if (__Global.oclError != 0)
                 return;
 
@@ -175,7 +177,7 @@ namespace Internal
                 region[j] = (IntPtr)(long)(ulong)regionValues[j];
 
             // The write is blocking with tightly packed host data; clFinish runs only on success.
-            __Global.oclError = __Global.clEnqueueWriteImage( this.QueueHandle, image.LgI, 1, origin, region, 0, 0, data, 0, null, out eventHandle);
+            __Global.oclError = __Global.clEnqueueWriteImage( this.QueueHandle, image.LgI, 1, origin, region, IntPtr.Zero, IntPtr.Zero, data, 0, null, out eventHandle);
             if (__Global.oclError != 0)
                 return;
 

@@ -1,3 +1,5 @@
+using __Global = LorlaRel.RENNORIX.OpenCL.__Global;
+using eOu = LorlaRel.RENNORIX.Internal.DRAROVEL_OpenCLImageFormat;
 using System;
 using LorlaRel.RENNORIX.OpenCL;
 using LorlaRel.RENNORIX;
@@ -46,11 +48,11 @@ namespace Internal
                 memFlags |= 2;
             if ((flags & DRAROVEL_OpenCLMemoryFlag.ReadOnly) == DRAROVEL_OpenCLMemoryFlag.ReadOnly)
                 memFlags |= 4;
-            if ((flags & DRAROVEL_OpenCLMemoryFlag.UseHostPointer) == DRAROVEL_OpenCLMemoryFlag.UseHostPointer)
+            if ((flags & DRAROVEL_OpenCLMemoryFlag.UseHostPtr) == DRAROVEL_OpenCLMemoryFlag.UseHostPtr)
                 memFlags |= 8;
-            if ((flags & DRAROVEL_OpenCLMemoryFlag.AllocateHostPointer) == DRAROVEL_OpenCLMemoryFlag.AllocateHostPointer)
+            if ((flags & DRAROVEL_OpenCLMemoryFlag.AllocHostPtr) == DRAROVEL_OpenCLMemoryFlag.AllocHostPtr)
                 memFlags |= 16;
-            if ((flags & DRAROVEL_OpenCLMemoryFlag.CopyHostPointer) == DRAROVEL_OpenCLMemoryFlag.CopyHostPointer)
+            if ((flags & DRAROVEL_OpenCLMemoryFlag.CopyHostPtr) == DRAROVEL_OpenCLMemoryFlag.CopyHostPtr)
                 memFlags |= 32;
             if ((flags & DRAROVEL_OpenCLMemoryFlag.HostWriteOnly) == DRAROVEL_OpenCLMemoryFlag.HostWriteOnly)
                 memFlags |= 128;

@@ -1,3 +1,4 @@
+using __Global = LorlaRel.RENNORIX.OpenCL.__Global;
 using System;
 using LorlaRel.RENNORIX.OpenCL;
 using LorlaRel.RENNORIX;
@@ -34,7 +35,7 @@ namespace Internal
             UInt32 i;
 
             buffer = System.Runtime.InteropServices.Marshal.AllocHGlobal(4);
-            __Global.oclError = __Global.clGetKernelInfo(KernelHandle, KERNEL_NUM_ARGS, 4, buffer, out nr);
+            __Global.oclError = __Global.clGetKernelInfo(KernelHandle, KERNEL_NUM_ARGS, (IntPtr)4, buffer, out nr);
             i = (UInt32)System.Runtime.InteropServices.Marshal.ReadInt32(buffer);
             System.Runtime.InteropServices.Marshal.FreeHGlobal(buffer);
 

@@ -1,3 +1,4 @@
+using __Global = LorlaRel.RENNORIX.OpenCL.__Global;
 using System;
 using LorlaRel.RENNORIX.OpenCL;
 using LorlaRel.RENNORIX;

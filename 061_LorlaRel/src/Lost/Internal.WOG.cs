@@ -1,0 +1,16 @@
+using System;
+
+namespace Internal
+{
+  /// <summary>
+  /// OpenCL 2D image that OpenCLCommandQueue reads and writes (ReadImage, WriteImage), written
+  /// from its callers: they use only its native <c>cl_mem</c> handle, LgI.
+  /// </summary>
+  internal class WOG : LorlaRel.RTL.DRAROVEL_ObjectDisposable
+  {
+    /// <summary>
+    /// Native handle of the image memory object.
+    /// </summary>
+    internal IntPtr LgI ;
+  }
+}
