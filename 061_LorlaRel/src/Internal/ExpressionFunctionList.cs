@@ -1,3 +1,5 @@
+using CdI = LorlaRel.RENNORIX.T_FunctionDelegate;
+using bdp = LorlaRel.RENNORIX.T_FunctionParser;
 using System;
 
 using LorlaRel.RTL;
@@ -123,11 +125,11 @@ internal class ExpressionFunctionList : LorlaRel.RTL.TObjectList<object>
     bdp item = new bdp();
     CdI func ;
     if ( fFunctions.TryGetValue( name, out func ) )
-      item.MtX9( name, func ) ;
+      item.Prepare( name, func ) ;
     else
     {
       func = new CdI( FuncUnknown );
-      item.MtX9( name, func ) ;
+      item.Prepare( name, func ) ;
     }
     int result = this.Add( item ) ;
 

@@ -1,3 +1,4 @@
+using kdl = System.Single;
 using System;
 using LorlaRel.RENNORIX;
 

@@ -1,3 +1,4 @@
+using uDN = LorlaRel.RENNORIX.WinForms.T_comPortRXCharEvent;
 using System ;
 using System.Collections.Generic ;
 using System.Linq ;

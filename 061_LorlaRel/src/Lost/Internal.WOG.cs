@@ -3,8 +3,8 @@ using System;
 namespace Internal
 {
   /// <summary>
-  /// OpenCL 2D image that OpenCLCommandQueue reads and writes (ReadImage, WriteImage), written
-  /// from its callers: they use only its native <c>cl_mem</c> handle, LgI.
+  /// OpenCL memory object that OpenCLCommandQueue reads and writes as a 2D image (ReadImage,
+  /// WriteImage), written from its callers: they use only its native <c>cl_mem</c> handle, LgI.
   /// </summary>
   internal class WOG : LorlaRel.RTL.DRAROVEL_ObjectDisposable
   {
