@@ -1,3 +1,4 @@
+using QgisMapLayer = LorlaRel.RENNORIX.T_maplayer;
 using System;
 
 namespace Internal
@@ -47,7 +48,7 @@ namespace Internal
 								// A layer whose loading throws is freed and skipped; the Add
 								// inside the try also throws on a duplicate id, so the second
 								// layer with that id is dropped.
-								layer.LoadFromXml(child);
+								layer.readXML(child);
 								layers.Add(layer.Id,layer);
 								}
 							catch (System.Exception)

@@ -1,3 +1,4 @@
+using oA6 = LorlaRel.RENNORIX.T_maplayer;
 namespace Internal
 {
 	using System;
@@ -24,7 +25,7 @@ namespace Internal
 				if (o.NodeName == "maplayer") {
 					oA6 x = new oA6();
 					try {
-						x.e5ep(o);
+						x.readXML(o);
 						layers.Add(x.Id, x);
 					}
 					catch (Exception) {

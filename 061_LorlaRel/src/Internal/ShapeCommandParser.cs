@@ -1,3 +1,4 @@
+using __Global = LorlaRel.RTL.__Global;
 using System;
 using System.Text;
 using LorlaRel.RTL;
