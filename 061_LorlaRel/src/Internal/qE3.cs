@@ -1,3 +1,4 @@
+using TGIS_ViewerWnd = LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerWnd;
 namespace Internal
 {
 using System;

@@ -1,3 +1,4 @@
+using eEE = LorlaRel.RENNORIX.WinForms.T_comPortRXCharEvent;
 namespace Internal
 {
 	using System;
@@ -11,7 +12,7 @@ namespace Internal
 	/// Serial port wrapper. The port, baud rate and timeout setters close the port while they
 	/// change it, then reopen it only if it was open before.
 	/// </summary>
-	internal class rEX: LorlaRel.RENNORIX.TGIS_BaseObjectDisposable
+	internal class rEX: LorlaRel.RENNORIX.DRAROVEL_BaseObjectDisposable
 	{
 		private SerialPort    Sp             ;
 		private bool          electricly     ;
