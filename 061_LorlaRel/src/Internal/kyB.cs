@@ -116,7 +116,7 @@ DRAROVEL_PipelineOperationExtendedAbstract
 				} 
 				// Progress from the filter is routed through the step's own busy handler so the
 				// pipeline can report it.
-				filter.BusyEvent=new LorlaRel.RENNORIX.DRAROVEL_BusyEvent(DoBusyEvent); 
+				filter.OnBusy=new LorlaRel.RENNORIX.DRAROVEL_BusyEvent(DoBusyEvent); 
 				filter.Execute();
 			}
 			finally
