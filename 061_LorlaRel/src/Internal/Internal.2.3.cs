@@ -148,7 +148,7 @@ namespace Internal
 		/// Returns a pointer straight into the in-memory buffer, so nothing has to be released per
 		/// fragment; the context is left zero.
 		/// </summary>
-		public  void ReadFileFragment( ref  System.IntPtr fragmentStart, long fileOffset, long fragmentSize, ref  System.IntPtr fragmentContext )
+		public  void ReadFileFragment( out System.IntPtr fragmentStart, long fileOffset, long fragmentSize, out System.IntPtr fragmentContext )
 		{
 			// The lock is created per call and is not shared between calls.
 			LorlaRel.RTL.TCriticalSection iObj = new LorlaRel.RTL.TCriticalSection();
