@@ -1,3 +1,5 @@
+using GAH = LorlaRel.RENNORIX.T_mapcanvas;
+using UAY = LorlaRel.RENNORIX.T_legend;
 namespace Internal
 {
 	using LorlaRel.RTL;
@@ -16,9 +18,9 @@ namespace Internal
 		public void Load(LorlaRel.XML.IXMLNode node)
 		{
 			mapCanvas = new GAH();
-			mapCanvas.n53z(node.ChildNodes.FindNode("mapcanvas"));
+			mapCanvas.readXML(node.ChildNodes.FindNode("mapcanvas"));
 			legend = new UAY();
-			legend.P5mA(node.ChildNodes.FindNode("legend"));
+			legend.readXML(node.ChildNodes.FindNode("legend"));
 			projectLayers = new ProjectLayers();
 			projectLayers.Load(node.ChildNodes.FindNode("projectlayers"));
 		}

@@ -1,3 +1,5 @@
+using Xdj = LorlaRel.RENNORIX.T_mapcanvas;
+using sd7 = LorlaRel.RENNORIX.T_legend;
 namespace Internal
 {
 	/// <summary>
@@ -44,9 +46,9 @@ namespace Internal
 			// Each part is rebuilt on every load; a missing section is passed on as a null node,
 			// and whether that is handled depends on the loader receiving it.
 			mapCanvas = new Xdj();
-			mapCanvas.Ctij(node.ChildNodes.FindNode("mapcanvas"));
+			mapCanvas.readXML(node.ChildNodes.FindNode("mapcanvas"));
 			legend = new sd7();
-			legend.gtte(node.ChildNodes.FindNode("legend"));
+			legend.readXML(node.ChildNodes.FindNode("legend"));
 			layers = new QgisProjectLayers();
 			layers.LoadFromXml(node.ChildNodes.FindNode("projectlayers"));
 		}
