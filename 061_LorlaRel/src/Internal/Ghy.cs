@@ -1,3 +1,4 @@
+using ohi = Internal.RPM;
 namespace Internal
 {
     internal partial class Ghy : LorlaRel.RENNORIX.DRAROVEL_CSAbstractList
