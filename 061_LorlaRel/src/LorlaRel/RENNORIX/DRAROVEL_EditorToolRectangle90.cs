@@ -28,12 +28,12 @@ namespace LorlaRel.RENNORIX
       txt = LorlaRel.RTL.__Global.Format( @"%f", new object[] { FDistance } ) ;
       ext = FRenderer.CanvasTextExtent( txt );
       pen = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen(
-              EditorGeometry.__GetHelperDistancePoint(
+              global::Internal.EditorGeometry.MiddlePoint(
                 FPoints[FPointsCount - 1 ],
                 FPoints[FPointsCount]
                 )
             ) ;
-      r = EditorGeometry.Rectangle_Middle( pen, ext ) ;
+      r = global::Internal.EditorGeometry.CenterRect( pen, ext ) ;
       drawCanvasText( txt, r ) ;
     }
 
@@ -48,7 +48,7 @@ namespace LorlaRel.RENNORIX
       txt = LorlaRel.RTL.__Global.Format( @"%.1f°", new object[] { Math.Abs(FAngle) } ) ;
       ext = FRenderer.CanvasTextExtent( txt );
       pen = (FParent as DRAROVEL_EditorHelper).Viewer.MapToScreen(
-              EditorGeometry.__GetHelperDistancePoint(
+              global::Internal.EditorGeometry.MiddlePoint(
                 FPoints[0],
                 FPoints[1]
                 )
@@ -56,7 +56,7 @@ namespace LorlaRel.RENNORIX
       // This moves the label half a side length to the right, away from the distance label, which
       // is placed at the same helper point.
       pen.X += FDistanceI / 2 ;
-      r = EditorGeometry.Rectangle_Middle( pen, ext ) ;
+      r = global::Internal.EditorGeometry.CenterRect( pen, ext ) ;
       drawCanvasText( txt, r ) ;
     }
 
@@ -105,10 +105,10 @@ namespace LorlaRel.RENNORIX
 
       // Slot 2 is replaced by its perpendicular projection, so the quad keeps a right angle at
       // corner 1 however the cursor moves.
-      FPoints[2] = EditorGeometry.GetPerpendicularPoint( FPoints[0], FPoints[1], FPoints[2] ) ;
+      FPoints[2] = global::Internal.EditorGeometry.PerpendicularPoint( FPoints[0], FPoints[1], FPoints[2] ) ;
       // Corner 3 is corner 2 shifted by the vector from corner 0 to corner 1, which closes a
       // parallelogram. With 0=(0,0), 1=(4,0) and 2=(4,3), corner 3 is (8,3).
-      FPoints[3] = EditorGeometry.GetPointByVector( FPoints[2],
+      FPoints[3] = global::Internal.EditorGeometry.MovePoint( FPoints[2],
                             FPoints[1].X - FPoints[0].X,
                             FPoints[1].Y - FPoints[0].Y
                           ) ;
@@ -177,8 +177,8 @@ namespace LorlaRel.RENNORIX
       beginUpdatingEditor() ;
       applyLockedParams() ;
 
-      FPoints[2] = EditorGeometry.GetPerpendicularPoint( FPoints[0], FPoints[1], FPoints[2] ) ;
-      FPoints[3] = EditorGeometry.GetPointByVector( FPoints[2],
+      FPoints[2] = global::Internal.EditorGeometry.PerpendicularPoint( FPoints[0], FPoints[1], FPoints[2] ) ;
+      FPoints[3] = global::Internal.EditorGeometry.MovePoint( FPoints[2],
                             FPoints[1].X - FPoints[0].X,
                             FPoints[1].Y - FPoints[0].Y
                           ) ;

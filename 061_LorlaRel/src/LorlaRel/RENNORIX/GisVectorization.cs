@@ -6,7 +6,6 @@ using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
 using System.Windows;
 using System.Windows.Controls;
-using ttkSys = LorlaRel.Utils;
 using RtlGlobal = LorlaRel.RTL.__Global;
 using RennorixGlobal = LorlaRel.RENNORIX.__Global;
 
@@ -21,7 +20,7 @@ namespace LorlaRel.RENNORIX
 		public static void SelfRegisterPipeline(
 		)
 		{
-			__Global.RegisterPipeline( "Vectorization.GridToPolygon", global::Internal.PipelineGridToPolygon.MetaClass.Instance ) ;
+			__Global.RegisterPipeline( "Vectorization.GridToPolygon", T_Pipeline_GridToPolygon.MetaClass.Instance ) ;
 		}
 	}
 }
