@@ -76,12 +76,12 @@ namespace Internal
 		/// <summary>
 		/// MetaClass. Used for reflection mechanism.
 		/// </summary>
-		public class MetaClass
+		public new class MetaClass : DRAROVEL_PipelineOperationExtendedAbstract.MetaClass
 		{
 			/// <summary>
 			/// MetaClass Instance.
 			/// </summary>
-			public static readonly global::Internal.PipelineReclass.MetaClass Instance  = new global::Internal.PipelineReclass.MetaClass() ;
+			public static readonly new global::Internal.PipelineReclass.MetaClass Instance  = new global::Internal.PipelineReclass.MetaClass() ;
 			/// <summary>
 			/// MetaClass entry.
 			/// </summary>
@@ -91,7 +91,7 @@ namespace Internal
 			/// <summary>
 			/// Type of actual Object.
 			/// </summary>
-			public virtual Type ActualType()
+			public override Type ActualType()
 			{
 				return typeof(global::Internal.PipelineReclass);
 			}
@@ -111,7 +111,7 @@ namespace Internal
 			/// <param name="_name">Name.</param>
 			/// <param name="_line">Line.</param>
 			/// <returns><see cref="DRAROVEL_PipelineOperationAbstract"/></returns>
-			public  Object @new ( LorlaRel.RENNORIX.DRAROVEL_Pipeline _pipeline,
+			public override Object @new ( LorlaRel.RENNORIX.DRAROVEL_Pipeline _pipeline,
 								  String _name,
 								  int _line
 								) 
@@ -356,7 +356,7 @@ namespace Internal
         /// <summary>
         /// Get MetaClass of current object. Reclass.
         /// </summary>
-        public new virtual MetaClass GetMetaClass() {
+        public override DRAROVEL_PipelineOperationAbstract.MetaClass GetMetaClass() {
             return MetaClass.Instance ;
         }
     }

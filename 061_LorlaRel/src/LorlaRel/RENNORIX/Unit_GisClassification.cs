@@ -17,7 +17,7 @@ namespace LorlaRel.RENNORIX
         public static void SelfRegisterPipeline()
         {
             // The reclassify pipeline step is registered under the name Reclassification.
-            __Global.RegisterPipeline( "Reclassification", Internal.DRAROVEL_PipelineClassifyReclassify.MetaClass.Instance ) ;
+            __Global.RegisterPipeline( "Reclassification", global::Internal.PipelineReclass.MetaClass.Instance ) ;
         }
     }
 }
