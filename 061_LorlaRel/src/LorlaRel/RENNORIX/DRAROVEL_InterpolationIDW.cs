@@ -76,13 +76,13 @@ public class DRAROVEL_InterpolationIDW : DRAROVEL_VectorToGridAbstract
 		vmin = Single.MaxValue;
 		vmax = Single.MinValue;
 		gridp = locals._dst.LockPixels(_dstext, locals._dst.CS, true);
-		locals.lst = new Internal.aup(__old6.Coordinate, _srcfld);
+		locals.lst = new global::Internal.ShapePointListStub(__old6.Coordinate, _srcfld);
 		try
 		{
 			// Progress total uses Height+1 by Width+1 cells, matching the inclusive bounds.
 			m1 = (long)(((gridp.Bounds.Height + 1) * (gridp.Bounds.Width + 1)));
 
-			z41.StartEvent( LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_BUSY_INTERPOLATION_IDW ),
+			busyEventManager.StartEvent( LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_BUSY_INTERPOLATION_IDW ),
 							m1,
 							null
 			              );
@@ -90,7 +90,7 @@ public class DRAROVEL_InterpolationIDW : DRAROVEL_VectorToGridAbstract
 			{
 				if ( ! __old6.Windowed )
 				{
-					locals.lst.mjW(_src, locals._dst, _dstext);
+					locals.lst.Populate(_src, locals._dst, _dstext);
 					if ( locals.lst.Count == 0 )
 						return;
 				}
@@ -99,7 +99,7 @@ public class DRAROVEL_InterpolationIDW : DRAROVEL_VectorToGridAbstract
 				{
 					for ( i = gridp.Bounds.Left; i <= gridp.Bounds.Right; i++ )
 					{
-						needstop = z41.PushEvent();
+						needstop = busyEventManager.PushEvent();
 						if ( needstop )
 							return;
 
@@ -115,7 +115,7 @@ public class DRAROVEL_InterpolationIDW : DRAROVEL_VectorToGridAbstract
 													 );
 							// In windowed mode the same list is refilled for each cell from the
 							// square around it.
-							locals.lst.mjW(_src, locals._dst, srcext);
+							locals.lst.Populate(_src, locals._dst, srcext);
 							if ( locals.lst.Count == 0 )
 							{
 								gridp.Grid[j][i] = emptyValue( ref locals );
@@ -168,13 +168,13 @@ public class DRAROVEL_InterpolationIDW : DRAROVEL_VectorToGridAbstract
 			{
 				locals._dst.MinHeight = vmin;
 				locals._dst.MaxHeight = vmax;
-				z41.EndEvent();
+				busyEventManager.EndEvent();
 			}
 		}
 		finally
 		{
 			object t_locals_lst = locals.lst ;
-			LorlaRel.RTL.__Global.FreeObject( ref t_locals_lst ) ; locals.lst = (Internal.aup)t_locals_lst ;
+			LorlaRel.RTL.__Global.FreeObject( ref t_locals_lst ) ; locals.lst = (global::Internal.ShapePointListStub)t_locals_lst ;
 			locals._dst.UnlockPixels( ref gridp ) ;
 		}
 	}
@@ -243,7 +243,7 @@ public class DRAROVEL_InterpolationIDW : DRAROVEL_VectorToGridAbstract
 
 	internal struct IdwContext
 	{
-		public Internal.aup lst;
+		public global::Internal.ShapePointListStub lst;
 		public DRAROVEL_Point pt;
 		public DRAROVEL_InterpolationIDW fh;
 		public double dist;

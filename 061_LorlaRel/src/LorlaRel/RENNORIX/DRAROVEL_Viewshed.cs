@@ -853,7 +853,7 @@ namespace LorlaRel.RENNORIX
               case DRAROVEL_ViewshedObserverElevation.M:
                 a.p0.Z = a.p0.M + observerOffset(ref a, shp);
                 break;
-              case DRAROVEL_ViewshedObserverElevation.ZPlusM:
+              case DRAROVEL_ViewshedObserverElevation.ZM:
                 a.p0.Z = a.p0.Z + a.p0.M + observerOffset(ref a, shp);
                 break;
               case DRAROVEL_ViewshedObserverElevation.OnDem:
@@ -1295,7 +1295,7 @@ namespace LorlaRel.RENNORIX
             case DRAROVEL_ViewshedObserverElevation.M:
               a.p0.Z = a.p0.M + observerOffset(ref a, shp);
               break;
-            case DRAROVEL_ViewshedObserverElevation.ZPlusM:
+            case DRAROVEL_ViewshedObserverElevation.ZM:
               a.p0.Z = a.p0.Z + a.p0.M + observerOffset(ref a, shp);
               break;
             case DRAROVEL_ViewshedObserverElevation.OnDem:
@@ -1627,7 +1627,7 @@ namespace LorlaRel.RENNORIX
           case DRAROVEL_ViewshedObserverElevation.M:
             a.p0.Z = a.p0.M + observerOffset(ref a, shp);
             break;
-          case DRAROVEL_ViewshedObserverElevation.ZPlusM:
+          case DRAROVEL_ViewshedObserverElevation.ZM:
             a.p0.Z = a.p0.Z + a.p0.M + observerOffset(ref a, shp);
             break;
           case DRAROVEL_ViewshedObserverElevation.OnDem:
@@ -2213,7 +2213,7 @@ namespace LorlaRel.RENNORIX
               case DRAROVEL_ViewshedObserverElevation.M:
                 a.p0.Z = a.p0.M + transmitterOffset(ref a, shp);
                 break;
-              case DRAROVEL_ViewshedObserverElevation.ZPlusM:
+              case DRAROVEL_ViewshedObserverElevation.ZM:
                 a.p0.Z = a.p0.Z + a.p0.M + transmitterOffset(ref a, shp);
                 break;
               case DRAROVEL_ViewshedObserverElevation.OnDem:
