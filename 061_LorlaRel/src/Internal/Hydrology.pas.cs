@@ -1,5 +1,6 @@
 namespace Internal {
   using System;
+  using SFS = PipelineOperationHydrology;
   using LorlaRel.RENNORIX;
 
   /// <summary>
@@ -18,7 +19,7 @@ namespace Internal {
       ) {
       // The first input layer is defined before base.Initialize so it precedes the shared
       // parameters; the slope flag is defined after, so it is listed last.
-      defineParam( mFD , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
+      defineParam( SOURCE_DEM , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
               ) ;
       base.Initialize();
       // Declared default is true, and Execute also falls back to true, so an omitted ApplySlope
@@ -37,9 +38,9 @@ namespace Internal {
       DRAROVEL_Extent extent ;
       bool apply_slope ;
 
-      // Elevation is read from the parameter registered as mFD; Destination must name a pixel
+      // Elevation is read from the parameter registered as SOURCE_DEM; Destination must name a pixel
       // layer, since the fill writes a raster.
-      elevation       = ParamAsLayerPixel( mFD );
+      elevation       = ParamAsLayerPixel( SOURCE_DEM );
       destination = ParamAsLayerPixel( "Destination" );
 
       // When no Extent is given, the whole elevation layer is processed.
@@ -53,7 +54,7 @@ namespace Internal {
       {
         // The threshold is switched off so that every busy notification reaches the pipeline's
         // DoBusyEvent handler.
-        obj.A8B.UseProgressThreshold = false;
+        obj.busyEventManager.UseProgressThreshold = false;
         obj.BusyEvent    += new DRAROVEL_BusyEvent( DoBusyEvent );
 
         // The whole computation happens here; any exception skips base.Execute but still frees obj
@@ -161,7 +162,7 @@ namespace Internal {
       ) {
       // Only the flow direction input is defined before the shared parameters; this operation has
       // no extra options.
-      defineParam( xFF , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
+      defineParam( SOURCE_FLOW_DIRECTION , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
               ) ;
       base.Initialize();
     }
@@ -177,7 +178,7 @@ namespace Internal {
 
       // The input must already be a flow direction raster, not elevation; accumulation counts
       // cells draining through each cell.
-      flowdir       = ParamAsLayerPixel( xFF );
+      flowdir       = ParamAsLayerPixel( SOURCE_FLOW_DIRECTION );
       destination = ParamAsLayerPixel( "Destination" );
 
       // The extent defaults to the flow direction layer's full extent.
@@ -186,7 +187,7 @@ namespace Internal {
       obj                      = new DRAROVEL_Hydrology();  
       try
       {
-        obj.A8B.UseProgressThreshold = false;
+        obj.busyEventManager.UseProgressThreshold = false;
         obj.BusyEvent    += new DRAROVEL_BusyEvent( DoBusyEvent );
 
         // Any exception skips base.Execute, but the finally block still releases obj.
@@ -289,7 +290,7 @@ namespace Internal {
     /// </summary>
     public override void  Initialize (
       ) {
-      defineParam( mFD , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
+      defineParam( SOURCE_DEM , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
               ) ;
       base.Initialize();
       // The declared default is false, yet Execute falls back to true when reading it, so the two
@@ -308,7 +309,7 @@ namespace Internal {
       DRAROVEL_Extent extent ;
       bool resolve_flat ;
 
-      elevation       = ParamAsLayerPixel( mFD );
+      elevation       = ParamAsLayerPixel( SOURCE_DEM );
       destination = ParamAsLayerPixel( "Destination" );
 
       extent       = ParamAsExtent( "Extent", elevation.Extent );
@@ -318,7 +319,7 @@ namespace Internal {
       obj        = new DRAROVEL_Hydrology();  
       try
       {
-        obj.A8B.UseProgressThreshold = false;
+        obj.busyEventManager.UseProgressThreshold = false;
         obj.BusyEvent    += new DRAROVEL_BusyEvent( DoBusyEvent );
 
         // With resolve_flat set, flat regions receive directions in this same pass, so a separate
@@ -420,9 +421,9 @@ namespace Internal {
       ) {
       // Two required inputs are defined before the shared parameters: the elevation layer and the
       // flow direction layer.
-      defineParam( mFD , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
+      defineParam( SOURCE_DEM , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
               ) ;
-      defineParam( xFF , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
+      defineParam( SOURCE_FLOW_DIRECTION , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
               ) ;
       base.Initialize();
     }
@@ -448,7 +449,7 @@ namespace Internal {
       obj        = new DRAROVEL_Hydrology();  
       try
       {
-        obj.A8B.UseProgressThreshold = false;
+        obj.busyEventManager.UseProgressThreshold = false;
         obj.BusyEvent    += new DRAROVEL_BusyEvent( DoBusyEvent );
 
         // Writes the corrected flow directions into destination.
@@ -554,16 +555,16 @@ namespace Internal {
     /// </summary>
     public override void  Initialize (
       ) {
-      defineParam( xFF , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
+      defineParam( SOURCE_FLOW_DIRECTION , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
               ) ;
-      defineParam( cFr , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
+      defineParam( SOURCE_STREAM , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
               ) ;
       base.Initialize();
       // Allowed values are listed after '!'; an unrecognised name later falls back to Strahler.
       defineParam( PARAM_METHOD , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , false , "Strahler" , "!Hack|Shreve|Strahler|Topological"
               ) ;
       // A MaxOrder of -1 means no maximum order, per the parameter description below.
-      defineParam( IFf , DRAROVEL_PipelineParameterType.Int , -1 , double.NaN , false , LorlaRel.RTL.__Global.IntToStr(-1) , ""
+      defineParam( "MaxOrder" , DRAROVEL_PipelineParameterType.Int , -1 , double.NaN , false , LorlaRel.RTL.__Global.IntToStr(-1) , ""
               ) ;
     }
     /// <summary>
@@ -580,14 +581,14 @@ namespace Internal {
       string so_method;
       DRAROVEL_HydrologyStreamOrderMethod method;
 
-      flowdir       = ParamAsLayerPixel( xFF );
+      flowdir       = ParamAsLayerPixel( SOURCE_FLOW_DIRECTION );
       // The streams raster marks which cells belong to streams; flowdir gives their connectivity.
-      streams       = ParamAsLayerPixel( cFr );
+      streams       = ParamAsLayerPixel( SOURCE_STREAM );
       destination   = ParamAsLayerPixel( "Destination" );
 
       extent        = ParamAsExtent( "Extent", flowdir.Extent );
 
-      max_order     = ParamAsInt   ( IFf, -1 );
+      max_order     = ParamAsInt   ( "MaxOrder", -1 );
       so_method     = ParamAsString( PARAM_METHOD, "Strahler" );
 
       // String comparison is case-sensitive; "strahler" or any other unlisted value silently
@@ -601,7 +602,7 @@ namespace Internal {
       obj        = new DRAROVEL_Hydrology();  
       try
       {
-        obj.A8B.UseProgressThreshold = false;
+        obj.busyEventManager.UseProgressThreshold = false;
         obj.BusyEvent    += new DRAROVEL_BusyEvent( DoBusyEvent );
 
         // max_order is passed unchanged, so -1 reaches the computation as "no limit".
@@ -700,7 +701,7 @@ namespace Internal {
     /// </summary>
     public override void  Initialize (
       ) {
-      defineParam( xFF , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
+      defineParam( SOURCE_FLOW_DIRECTION , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
               ) ;
       // The stream raster is read from the literal key "SourceStream".
       defineParam( "SourceStream" , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
@@ -709,7 +710,7 @@ namespace Internal {
       // An empty Field, the default, means no stream order attribute is written.
       defineParam( "Field" , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , false , "" , ""
               ) ;
-      defineParam( IFf , DRAROVEL_PipelineParameterType.Int , -1 , double.NaN , false , LorlaRel.RTL.__Global.IntToStr(-1) , ""
+      defineParam( "MaxOrder" , DRAROVEL_PipelineParameterType.Int , -1 , double.NaN , false , LorlaRel.RTL.__Global.IntToStr(-1) , ""
               ) ;
     }
     /// <summary>
@@ -725,21 +726,21 @@ namespace Internal {
       int max_order ;
       string so_field ;
 
-      flowdir       = ParamAsLayerPixel( xFF );
+      flowdir       = ParamAsLayerPixel( SOURCE_FLOW_DIRECTION );
       streams       = ParamAsLayerPixel( "SourceStream" );
       // Destination is a vector layer here; the polylines are added to it.
       destination   = ParamAsLayerVector( "Destination" );
 
       extent        = ParamAsExtent( "Extent", flowdir.Extent );
 
-      max_order     = ParamAsInt   ( IFf, -1 );
+      max_order     = ParamAsInt   ( "MaxOrder", -1 );
       // The empty default passes through to StreamToPolyline as "no field".
       so_field      = ParamAsString( "Field", "" );
 
       obj        = new DRAROVEL_Hydrology();  
       try
       {
-        obj.A8B.UseProgressThreshold = false;
+        obj.busyEventManager.UseProgressThreshold = false;
         obj.BusyEvent    += new DRAROVEL_BusyEvent( DoBusyEvent );
 
         // max_order of -1 means no order limit.
@@ -838,10 +839,10 @@ namespace Internal {
     /// </summary>
     public override void  Initialize (
       ) {
-      defineParam( xFF , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
+      defineParam( SOURCE_FLOW_DIRECTION , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
               ) ;
       // The outlets layer may be vector or grid; Execute dispatches on its type.
-      defineParam( oF4 , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
+      defineParam( SOURCE_OUTLETS , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , true , "" , ""
               ) ;
       base.Initialize();
       defineParam( "Field" , DRAROVEL_PipelineParameterType.String , double.NaN , double.NaN , false , "" , ""
@@ -859,9 +860,9 @@ namespace Internal {
       DRAROVEL_Extent extent ;
       string so_field ;
 
-      flowdir       = ParamAsLayerPixel( xFF );
+      flowdir       = ParamAsLayerPixel( SOURCE_FLOW_DIRECTION );
       // Read as a generic layer so that either a vector or a pixel layer is accepted.
-      outlets       = ParamAsLayer     ( oF4 );
+      outlets       = ParamAsLayer     ( SOURCE_OUTLETS );
       destination   = ParamAsLayerPixel( "Destination" );
       extent        = ParamAsExtent    ( "Extent", flowdir.Extent );
       // Field names the outlet ID attribute and is used only for vector outlets.
@@ -870,7 +871,7 @@ namespace Internal {
       obj        = new DRAROVEL_Hydrology();  
       try
       {
-        obj.A8B.UseProgressThreshold = false;
+        obj.busyEventManager.UseProgressThreshold = false;
         obj.BusyEvent    += new DRAROVEL_BusyEvent( DoBusyEvent );
 
         // An outlets layer that is neither vector nor grid gets no call at all, leaving

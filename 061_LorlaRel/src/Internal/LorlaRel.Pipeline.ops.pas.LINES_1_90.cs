@@ -101,6 +101,17 @@ namespace Internal {
          /// </summary>
          public static readonly MetaClass Instance ;
 
+         /// <summary>
+         /// Name of the operation, set by the metaclass of each hydrology step.
+         /// </summary>
+         public string Name ;
+
+         /// <summary>
+         /// Parameter names of the step with their descriptions, in order; a name can repeat.
+         /// </summary>
+         protected internal System.Collections.Specialized.NameValueCollection operationParamDefinitions =
+           new System.Collections.Specialized.NameValueCollection() ;
+
          protected internal MetaClass()
          {
          }

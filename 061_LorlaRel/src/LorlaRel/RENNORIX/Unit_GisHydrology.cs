@@ -11,15 +11,15 @@ namespace LorlaRel.RENNORIX
     public static void SelfRegisterPipeline(
     )
     {
-      __Global.RegisterPipeline( "Hydrology.Basin", Internal.rZj.MetaClass.Instance  ) ;
-      __Global.RegisterPipeline( "Hydrology.Fill", Internal.eZS.MetaClass.Instance  ) ;
-      __Global.RegisterPipeline( "Hydrology.FlowAccumulation", Internal.bZv.MetaClass.Instance  ) ;
-      __Global.RegisterPipeline( "Hydrology.FlowDirection", Internal.NZq.MetaClass.Instance  ) ;
-      __Global.RegisterPipeline( "Hydrology.ResolveFlat", Internal.eZR.MetaClass.Instance  ) ;
-      __Global.RegisterPipeline( "Hydrology.Sink", Internal.IZi.MetaClass.Instance  ) ;
-      __Global.RegisterPipeline( "Hydrology.StreamOrder", Internal.uZy.MetaClass.Instance  ) ;
-      __Global.RegisterPipeline( "Hydrology.StreamToPolyline", Internal.NZo.MetaClass.Instance  ) ;
-      __Global.RegisterPipeline( "Hydrology.Watershed", Internal.FZ5.MetaClass.Instance  ) ;
+      __Global.RegisterPipeline( "Hydrology.Basin", global::Internal.PipelineOperationBasin.MetaClass.Instance  ) ;
+      __Global.RegisterPipeline( "Hydrology.Fill", global::Internal.PipelineHydrologyFill.MetaClass.Instance  ) ;
+      __Global.RegisterPipeline( "Hydrology.FlowAccumulation", global::Internal.PipelineHydrologyFlowAccumulation.MetaClass.Instance  ) ;
+      __Global.RegisterPipeline( "Hydrology.FlowDirection", global::Internal.PipelineHydrologyFlowDirection.MetaClass.Instance  ) ;
+      __Global.RegisterPipeline( "Hydrology.ResolveFlat", global::Internal.PipelineHydrologyResolveFlat.MetaClass.Instance  ) ;
+      __Global.RegisterPipeline( "Hydrology.Sink", global::Internal.PipelineHydrologySink.MetaClass.Instance  ) ;
+      __Global.RegisterPipeline( "Hydrology.StreamOrder", global::Internal.PipelineHydrologyStreamOrder.MetaClass.Instance  ) ;
+      __Global.RegisterPipeline( "Hydrology.StreamToPolyline", global::Internal.PipelineHydrologyStreamToPolyline.MetaClass.Instance  ) ;
+      __Global.RegisterPipeline( "Hydrology.Watershed", global::Internal.PipelineHydrologyWatershed.MetaClass.Instance  ) ;
     }
 
     public Unit_GisHydrology(
