@@ -43,10 +43,10 @@ namespace LorlaRel.RENNORIX
             __Global.RegisterPipeline("Filter.UniqueCount", T_Pipeline_FilterUniqueCount.MetaClass.Instance);
             __Global.RegisterPipeline("Filter.Erosion", T_Pipeline_FilterErosion.MetaClass.Instance);
             __Global.RegisterPipeline("Filter.Dilation", T_Pipeline_FilterDilation.MetaClass.Instance);
-            __Global.RegisterPipeline("Filter.Opening", L82.MetaClass.Instance);
-            __Global.RegisterPipeline("Filter.Closing", C8U.MetaClass.Instance);
-            __Global.RegisterPipeline("Filter.TopHat", d8P.MetaClass.Instance);
-            __Global.RegisterPipeline("Filter.BottomHat", I8H.MetaClass.Instance);
+            __Global.RegisterPipeline("Filter.Opening", global::Internal.PipelineOperationOpening.MetaClass.Instance);
+            __Global.RegisterPipeline("Filter.Closing", global::Internal.PipelineOperationClosing.MetaClass.Instance);
+            __Global.RegisterPipeline("Filter.TopHat", global::Internal.PipelineFilterTopHat.MetaClass.Instance);
+            __Global.RegisterPipeline("Filter.BottomHat", T_Pipeline_FilterBottomHat.MetaClass.Instance);
         }
     }
 }
