@@ -214,9 +214,9 @@ namespace LorlaRel.RENNORIX
 
             for ( shape_num = 0 ; shape_num <= _agg_items.Count -1 ; shape_num++ )
             {
-                DRAROVEL_AggregationItem agg_item =
+                T_AggregatorItemAbstract agg_item =
                     _agg_items[shape_num] as
-                    DRAROVEL_AggregationItem;
+                    T_AggregatorItemAbstract;
                 int nshp = agg_item.Count ;
 
                 // Items below Threshold are not drawn and their member shapes stay visible; they
@@ -229,9 +229,9 @@ namespace LorlaRel.RENNORIX
 
                 // When clustering, the member points are hidden so only the cluster symbol is
                 // drawn in their place.
-                if ( LagsIsClustered() && agg_item.List != null )
+                if ( LagsIsClustered() && agg_item.uids != null )
                 {
-                    foreach ( long uid in agg_item.List )
+                    foreach ( long uid in agg_item.uids )
                         HideShape( uid );
                 }
 

@@ -145,7 +145,7 @@ namespace LorlaRel.RENNORIX
         {
             DRAROVEL_AggregatorClusteringAbstract cluster = this ;
             // The cluster symbol is placed at the running average position of its members.
-            DRAROVEL_Point centroid = ( _agg_item as DRAROVEL_AggregationItem ).Position;
+            DRAROVEL_Point centroid = ( _agg_item as T_AggregatorItemAbstract ).Position;
             return cluster.LagsClusterShape( centroid );
         }
 

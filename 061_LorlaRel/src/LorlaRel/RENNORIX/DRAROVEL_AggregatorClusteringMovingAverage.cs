@@ -82,7 +82,7 @@ namespace LorlaRel.RENNORIX
         }
 
         internal static void lggsAggregateAddShape( ref lggsLagsCycle cycle,
-                                                    DRAROVEL_AggregationItem agg_item,
+                                                    T_AggregatorItemAbstract agg_item,
                                                     DRAROVEL_Point centroid,
                                                     long uid )
         {
@@ -98,7 +98,7 @@ namespace LorlaRel.RENNORIX
 
                 // screenCentroid = universal(agg_item.Position ) - offset
                 // save screen position in the cell item to reduce calculations
-                agg_item.SetCenterNoTest(
+                agg_item.PositionOnScreen = (
                          __Global.GisPoint( screen_centroid.X - cycle.
                                    _offset.X, screen_centroid.Y - cycle.
                                    _offset.Y )
@@ -151,9 +151,9 @@ namespace LorlaRel.RENNORIX
             int agg_items_count = _agg_items.Count - 1;
             for( int i = 0; i <= agg_items_count; ++i )
             {
-                DRAROVEL_AggregationItem agg_item =
+                T_AggregatorItemAbstract agg_item =
                     _agg_items[i] as
-                    DRAROVEL_AggregationItem;
+                    T_AggregatorItemAbstract;
 
                 double dist ;
 
@@ -168,7 +168,7 @@ namespace LorlaRel.RENNORIX
                 }
                 else
 
-                    dist = __Global.GisPoint2Point( ptg, agg_item.GetCenter() );
+                    dist = __Global.GisPoint2Point( ptg, agg_item.PositionOnScreen );
 
                 // On equal distances the earlier cluster wins, because the test is strictly less
                 // than.
@@ -181,15 +181,15 @@ namespace LorlaRel.RENNORIX
 
             if ( item_num > -1 )
             {
-                DRAROVEL_AggregationItem agg_item = _agg_items[item_num] as
-                       DRAROVEL_AggregationItem;
+                T_AggregatorItemAbstract agg_item = _agg_items[item_num] as
+                       T_AggregatorItemAbstract;
                     
                 lggsAggregateAddShape( ref cycle, agg_item, shp_pos, _shp.Uid ) ;
             }
             else
             {
-                DRAROVEL_AggregationItem agg_item =
-                new DRAROVEL_AggregateClusterItemDedicated();
+                T_AggregatorItemAbstract agg_item =
+                new T_AggregatorItemMovingAverage();
                 // beyond the radius, so a new cell will be created
                 lggsAggregateAddShape( ref cycle, agg_item, shp_pos, _shp.Uid ) ;
                 _agg_items.Add( agg_item );
