@@ -95,35 +95,35 @@ namespace LorlaRel.RENNORIX
 		protected internal long fget_Uid(Int32 _idx)
 		{
 			if (OSMGeocoding)
-				return (osmGeocoder as Geocoding).fget_Uid( _idx);
+				return (osmGeocoder as global::Internal.GeocodingEngine).fgetUid( _idx);
 			else
 				return ((foundUids[_idx]) as GEOuid).UID_val;
 		}
 		protected internal long fget_UidEx(Int32 _idx)
 		{
 			if (OSMGeocoding)
-				return (osmGeocoder as Geocoding).fget_UidEx( _idx);
+				return (osmGeocoder as global::Internal.GeocodingEngine).fgetUidEx( _idx);
 			else
 				return ((foundUidsEx[_idx]) as GEOuid).UID_val;
 		}
 		protected internal DRAROVEL_Point fget_Point(Int32 _idx)
 		{
 			if (OSMGeocoding)
-				return (osmGeocoder as Geocoding).fget_Point( _idx);
+				return (osmGeocoder as global::Internal.GeocodingEngine).fgetPoint( _idx);
 			else
 				return ((foundPoints[_idx]) as GEOpoint).GEO_val;
 		}
 		protected internal String fget_Query(Int32 _idx)
 		{
 			if (OSMGeocoding)
-				return (osmGeocoder as Geocoding).fget_Query( _idx);
+				return (osmGeocoder as global::Internal.GeocodingEngine).fgetAddress( _idx);
 			else
 				return foundQueries[_idx];
 		}
 		protected internal String fget_QueryEx(Int32 _idx)
 		{
 			if (OSMGeocoding)
-				return (osmGeocoder as Geocoding).fget_QueryEx( _idx);
+				return (osmGeocoder as global::Internal.GeocodingEngine).fgetAddressText( _idx);
 			else
 				return foundQueriesEx[_idx];
 		}
@@ -587,7 +587,7 @@ namespace LorlaRel.RENNORIX
 							shp = (DRAROVEL_ShapeArc)ms;
 							// Split pieces and connectors in the results layer carry a non-zero
 							// TagInternal and must not act as road ends.
-							if (shp.TagInternal != 0) // skip fake shapes
+							if ((int)shp.TagInternal != 0) // skip fake shapes
 								continue;
 
 							ptg = shp.GetPoint(0, 0);
@@ -1518,7 +1518,7 @@ namespace LorlaRel.RENNORIX
 			
 			// The alternate geocoder is always created, but it is used only when OSMGeocoding is
 			// true.
-			osmGeocoder = new Geocoding(_layer, _shpType );
+			osmGeocoder = new global::Internal.GeocodingEngine(_layer, _shpType );
 		}
 
 		/// <summary>
@@ -1528,7 +1528,7 @@ namespace LorlaRel.RENNORIX
 		{
 			// The local lists and the results layer are cleared even in OSM mode.
 			if (OSMGeocoding)
-				(osmGeocoder as Geocoding).Clear();
+				(osmGeocoder as global::Internal.GeocodingEngine).Clear();
 			
 			clearFound();
 			addedAddresses.Clear();
@@ -1723,7 +1723,7 @@ namespace LorlaRel.RENNORIX
 			// In OSM mode every public call is handed to the alternate geocoder, and the local
 			// lists stay empty.
 			if (OSMGeocoding)
-				return (osmGeocoder as Geocoding).Match( _addr, ref _resolvedAddresses, ref _resolvedAddresses2);
+				return (osmGeocoder as global::Internal.GeocodingEngine).Match( _addr, ref _resolvedAddresses, ref _resolvedAddresses2);
 			
 			bool res = false;
 			String fAddr = null;
@@ -1775,7 +1775,7 @@ namespace LorlaRel.RENNORIX
 		public int Parse(String _addr)
 		{
 			if (OSMGeocoding)
-				return (osmGeocoder as Geocoding).Parse( _addr);
+				return (osmGeocoder as global::Internal.GeocodingEngine).Parse( _addr);
 			
 			return Parse(_addr,
 							 true,
@@ -1813,7 +1813,7 @@ namespace LorlaRel.RENNORIX
 						bool _addToLayer)
 		{
 			if (OSMGeocoding)
-				return (osmGeocoder as Geocoding).Parse( _addr,  _firstMatch, _addToLayer);
+				return (osmGeocoder as global::Internal.GeocodingEngine).ParseLimited( _addr,  _firstMatch, _addToLayer);
 			
 			int res = 0;
 
@@ -1896,7 +1896,7 @@ namespace LorlaRel.RENNORIX
 						  bool   _addToLayer    = true)
 		{
 			if (OSMGeocoding)
-				return (osmGeocoder as Geocoding).ParseEx( _addr, _firstMatch, _extendedScope, _addToLayer);
+				return (osmGeocoder as global::Internal.GeocodingEngine).ParseEx( _addr, _firstMatch, _extendedScope, _addToLayer);
 			
 			int res = 0;
 
@@ -2005,7 +2005,7 @@ namespace LorlaRel.RENNORIX
 						  bool                _addToLayer    = true)
 		{
 			if (OSMGeocoding)
-				return (osmGeocoder as Geocoding).ParseEx( _resolvedAddresses,  _resolvedAddresses2,  _firstMatch, _extendedScope, _addToLayer);
+				return (osmGeocoder as global::Internal.GeocodingEngine).ParseLists( _resolvedAddresses,  _resolvedAddresses2,  _firstMatch, _extendedScope, _addToLayer);
 			
 			int res = 0;
 
@@ -2080,7 +2080,7 @@ namespace LorlaRel.RENNORIX
 									 ref String _address)
 		{
 			if (OSMGeocoding)
-				return (osmGeocoder as Geocoding).ReverseGeocode( _ptg,  _prec, ref _shp, ref _address);
+				return (osmGeocoder as global::Internal.GeocodingEngine).Reverse( _ptg,  _prec, ref _shp, ref _address);
 
 			return ReverseGeocode(_ptg,
 									 _prec,
@@ -2141,7 +2141,7 @@ namespace LorlaRel.RENNORIX
 				double dr = 0;
 				if (OSMGeocoding)
 				{
-					res = (osmGeocoder as Geocoding).ReverseGeocode( _ptg,  _prec, ref a._shp, ref _address,  _additionalQuery);
+					res = (osmGeocoder as global::Internal.GeocodingEngine).ReverseEx( _ptg,  _prec, ref a._shp, ref _address,  _additionalQuery);
 					return res ;
 				}
 
@@ -2358,7 +2358,7 @@ namespace LorlaRel.RENNORIX
 									  1);
 						shp0.SetField("GEOCODESPLITMVALUE",
 									  disl);
-						shp0.TagInternal = 1; // dummy
+						shp0.TagInternal = (IntPtr)1; // dummy
 						shp0.Reset();
 						shp0.AddPart();
 
@@ -2399,7 +2399,7 @@ namespace LorlaRel.RENNORIX
 									  2);
 						shp1.SetField("GEOCODESPLITMVALUE",
 									  disl);
-						shp1.TagInternal = 1; // dummy
+						shp1.TagInternal = (IntPtr)1; // dummy
 						shp1.Reset();
 						shp1.AddPart();
 						shp1.AddPoint(shpr.GetPointOnLine(value,0));
@@ -2428,7 +2428,7 @@ namespace LorlaRel.RENNORIX
 								  3);
 					shp2.SetField("GEOCODESPLITMVALUE",
 								  disl);
-					shp2.TagInternal = 2; // helper
+					shp2.TagInternal = (IntPtr)2; // helper
 					shp2.Reset();
 					shp2.AddPart();
 					shp2.AddPoint(shpr.GetPointOnLine(value, 0));
@@ -2944,7 +2944,7 @@ namespace LorlaRel.RENNORIX
                           disl);
                         // TagInternal 1 marks generated split pieces. Crossing searches skip any
                         // shape whose TagInternal is not 0.
-                        shp1.TagInternal = 1; // dummy
+                        shp1.TagInternal = (IntPtr)1; // dummy
                         shp1.Reset();
                         shp1.AddPart();
 
@@ -2990,7 +2990,7 @@ namespace LorlaRel.RENNORIX
                           2);
                         shp2.SetField("GEOCODESPLITMVALUE",
                           disl);
-                        shp2.TagInternal = 1; // dummy
+                        shp2.TagInternal = (IntPtr)1; // dummy
                         shp2.Reset();
                         shp2.AddPart();
                         shp2.AddPoint(state.shp.GetPointOnLine(dis,0));
@@ -3032,7 +3032,7 @@ namespace LorlaRel.RENNORIX
                           disl);
                         // TagInternal 2 marks the connector from the point on the line to the
                         // offset point, used for reverse geocoding.
-                        shp3.TagInternal = 2; // helper
+                        shp3.TagInternal = (IntPtr)2; // helper
                         shp3.Reset();
                         shp3.AddPart();
                         shp3.AddPoint(state.shp.GetPointOnLine(dis, 0));
@@ -3289,7 +3289,7 @@ namespace LorlaRel.RENNORIX
 					{
                         if (!(item is DRAROVEL_ShapeArc)) continue;
                         state.shp = (DRAROVEL_ShapeArc)item;
-                        if (state.shp.TagInternal != 0) continue; // skip fake shapes
+                        if ((int)state.shp.TagInternal != 0) continue; // skip fake shapes
 
                         DRAROVEL_ShapeArc shper = state.shp;
                         state.ptg = shper.GetPoint(0, 0);
@@ -3540,7 +3540,7 @@ namespace LorlaRel.RENNORIX
                          1);
                     shp1.SetField("GEOCODESPLITMVALUE",
                          disl);
-                    shp1.TagInternal = 1; // dummy
+                    shp1.TagInternal = (IntPtr)1; // dummy
                     shp1.Reset();
                     shp1.AddPart();
 
@@ -3582,7 +3582,7 @@ namespace LorlaRel.RENNORIX
                           2);
                     shp2.SetField("GEOCODESPLITMVALUE",
                           disl);
-                    shp2.TagInternal = 1; // dummy
+                    shp2.TagInternal = (IntPtr)1; // dummy
                     shp2.Reset();
                     shp2.AddPart();
                     shp2.AddPoint(((DRAROVEL_ShapeArc)(state.shp)).GetPointOnLine(dis, 0));
@@ -3619,7 +3619,7 @@ namespace LorlaRel.RENNORIX
                               3);
                         shp3.SetField("GEOCODESPLITMVALUE",
                               disl);
-                        shp3.TagInternal = 2; // helper
+                        shp3.TagInternal = (IntPtr)2; // helper
                         shp3.Reset();
                         shp3.AddPart();
                         shp3.AddPoint(((DRAROVEL_ShapeArc)(state.shp)).GetPointOnLine(dis, 0));
