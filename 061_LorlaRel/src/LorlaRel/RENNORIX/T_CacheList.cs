@@ -90,7 +90,7 @@ namespace LorlaRel.RENNORIX
                     }
                     else
                     {
-                        item.ObjStream.ReadBuffer(this.FGeoraster[_descBand - 1].CellBuffer, this.FGeoraster.CellBufferSize);
+                        item.ObjStream.ReadBytesCnt(this.FGeoraster[_descBand - 1].CellBuffer, this.FGeoraster.CellBufferSize);
                     }
                     list.moveTop(i);
                     found = true;
