@@ -19,14 +19,14 @@ namespace Internal {
         /// Kept sorted ascending by Level; FindLevel's binary search and ProcessRect's level range
         /// search both depend on that order.
         /// </summary>
-        private LorlaRel.RTL.TList<uQf> levels;
+        private LorlaRel.RTL.TList<ContourLevel> levels;
         private bool noDataActive;
         private double noDataValue;
         private bool fixedLevels;
         private double contourInterval;
         private double contourBase;
-        private JQG writer;
-        private QQW writerInfo;
+        private ContourWriter writer;
+        private ContourInfo writerInfo;
 
         /// <summary>
         /// Joins the segment onto an open contour of the same level whose end matches the segment's
@@ -43,27 +43,27 @@ namespace Internal {
          ) {
             ContourGenerator self = this ;
             int index;
-            uQf levelItem;
-            vQ6 contour;
+            ContourLevel levelItem;
+            ContourSegment contour;
             levelItem = self.FindLevel( level );
             // The lookup uses whichever end has the smaller Y, so the search is made from the
             // upper end of the segment.
             if(startY<endY) {
-                index = levelItem.NEw( startX,startY );
+                index = levelItem.FindContour( startX,startY );
                 }
             else {
-                index = levelItem.NEw( endX,endY );
+                index = levelItem.FindContour( endX,endY );
                 }
             if(index!=-1) {
                 contour = levelItem[index];
-                contour.AE0( startX,startY,endX,endY,leftHigh );
-                levelItem.TEk( index );
+                contour.AddSegment( startX,startY,endX,endY,leftHigh );
+                levelItem.SortContour( index );
                 return false;
                 }
             else {
-                contour = new vQ6( level );
-                contour.AE0( startX,startY,endX,endY,leftHigh );
-                levelItem.gEE( contour );
+                contour = new ContourSegment( level );
+                contour.AddSegment( startX,startY,endX,endY,leftHigh );
+                levelItem.AddContour( contour );
                 return false;
                 }
             }
@@ -440,15 +440,15 @@ namespace Internal {
         /// Returns the level entry, inserting a new one at the sorted position if it is absent.
         /// This keeps levels ordered and maxLevel current.
         /// </summary>
-        protected internal uQf FindLevel(
+        protected internal ContourLevel FindLevel(
              double level
             ) {
             int low = 0 ;
             int high = levelCount-1 ;
             int middle ;
             double middleLevel ;
-            uQf newLevel ;
-            uQf result ;
+            ContourLevel newLevel ;
+            ContourLevel result ;
             while(low<=high) {
                 middle = (high+low)/2;
                 middleLevel = levels[middle].Level;
@@ -463,7 +463,7 @@ namespace Internal {
                     return result ;
                     }
                 }
-            newLevel = new uQf( level );
+            newLevel = new ContourLevel( level );
             levels.Insert( high+1, newLevel ) ;
             levelCount++;
             if(newLevel.Level>maxLevel) {
@@ -475,7 +475,7 @@ namespace Internal {
 
         /// <summary>
         /// Sends finished contours to the writer and frees them. With onlyUnused, contours that
-        /// took a segment on this row (tET) are kept open. Stops as soon as the writer returns
+        /// took a segment on this row (IsClosed) are kept open. Stops as soon as the writer returns
         /// true.
         /// </summary>
         protected internal bool EjectContours(
@@ -484,49 +484,49 @@ namespace Internal {
             int levelIndex ;
             bool stop = false ;
 
-            uQf levelItem ;
+            ContourLevel levelItem ;
             int contourIndex,otherIndex;
-            vQ6 contour,other;
+            ContourSegment contour,other;
             object obj;
             levelIndex = 0;
             while((levelIndex<levelCount)&&(!stop)
                 ) {
                 levelItem = levels[levelIndex];
                 contourIndex = 0;
-                while((contourIndex<levelItem.pEC())&&(!stop)) {
+                while((contourIndex<levelItem.GetCount())&&(!stop)) {
                     contour = levelItem[ contourIndex ];
-                    if((onlyUnused)&&(contour.tET)
+                    if((onlyUnused)&&(contour.IsClosed)
                         ) {
                         contourIndex++;
                         continue ;
                         }
                     else {
                         // The contour is removed before the merge test. It is written only if no
-                        // other contour at that level accepts it (CE6); either way the object is
+                        // other contour at that level accepts it (AddContour); either way the object is
                         // freed.
-                        levelItem.sEq( contourIndex );
+                        levelItem.DeleteContour( contourIndex );
                         otherIndex = 0;
-                        for(; otherIndex<levelItem.pEC(); otherIndex++) {
+                        for(; otherIndex<levelItem.GetCount(); otherIndex++) {
                             other = levelItem[ otherIndex ];
-                            if(other.CE6( contour )
+                            if(other.AddContour( contour )
                                 ) {
                                 break;
                                 }
                             }
-                        if(otherIndex==levelItem.pEC()) {
+                        if(otherIndex==levelItem.GetCount()) {
                             if((writer!=null)) {
-                                contour.vEl ();
+                                contour.ReverseIfAroundPit ();
                                 stop = writer(
-                                    contour.GE9,
-                                    contour.lEM,
-                                    contour.hE7,
-                                    contour.PEx,
+                                    contour.Height,
+                                    contour.NodeCount,
+                                    contour.NodesX,
+                                    contour.NodesY,
                                     writerInfo);
                                 }
                             }
                         obj = contour;
                         __Global.FreeObject( ref obj );
-                        contour = (vQ6)obj;
+                        contour = (ContourSegment)obj;
                         }
                     }
                 levelIndex++;
@@ -549,7 +549,7 @@ namespace Internal {
             }
             object o = levels;
             __Global.FreeObject( ref o );
-            levels = (LorlaRel.RTL.TList<uQf>)o;
+            levels = (LorlaRel.RTL.TList<ContourLevel>)o;
             lastLine = null;
             thisLine = null;
             base.doDestroy();
@@ -568,8 +568,8 @@ namespace Internal {
         public ContourGenerator(
             int sizeX ,
             int sizeY ,
-            JQG writerFunc ,
-            QQW writerData
+            ContourWriter writerFunc ,
+            ContourInfo writerData
             )
         {
             //class init///
@@ -589,7 +589,7 @@ namespace Internal {
             contourBase = 0.0; 
             maxLevel = -1.7e+308; 
             levelCount = 0; 
-            levels = new LorlaRel.RTL.TList<uQf>(); 
+            levels = new LorlaRel.RTL.TList<ContourLevel>(); 
             fixedLevels = false; 
             }
 
@@ -661,7 +661,7 @@ namespace Internal {
             int pixel;
             double ratio;
             int levelIndex,contourIndex;
-            uQf levelItem;
+            ContourLevel levelItem;
             bool stop;
 
             // The buffers are swapped rather than reallocated. The incoming row is copied, so the
@@ -707,14 +707,14 @@ namespace Internal {
                 last++;
             do {
                 levelItem = levels [ levelIndex ];
-                lastContour = levelItem.pEC()-1;
+                lastContour = levelItem.GetCount()-1;
                 contourIndex = 0;
                 if(contourIndex <= lastContour) {
                     lastContour++;
                     // Clears the used flags so that EjectContours can tell which contours this row
                     // extended.
                     do {
-                        levelItem[ contourIndex ].tET = false;
+                        levelItem[ contourIndex ].IsClosed = false;
                         contourIndex++;
                     } while(contourIndex != lastContour) ;
                 }
