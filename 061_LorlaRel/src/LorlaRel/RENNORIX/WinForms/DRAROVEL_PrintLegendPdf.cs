@@ -723,7 +723,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					&& ( !FLegend.IsExpanded(sub_layer) ) )
 						return ;
 				if ( ( FLegend != null )
-					 && ( (int) FLegend.Options & (int) DRAROVEL_ControlLegendFlag.SubLayers ) != 0 ) {
+					 && ( (int) FLegend.Options & (int) DRAROVEL_ControlLegendOption.ShowSubLayers ) != 0 ) {
 
 					if ( sub_layer.SubLayers != null ) {
 						// The level is raised while sublayers are drawn and lowered again

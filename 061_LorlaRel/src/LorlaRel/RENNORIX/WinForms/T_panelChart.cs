@@ -329,7 +329,7 @@ namespace LorlaRel.RENNORIX.WinForms
       cmbVal1.TextChanged +=  doValue1Change;
       // Fields are added after the TextChanged handler is attached, so any text change caused by
       // filling also goes through the caption-follow logic.
-      oParentWindow.fillComboBoxWithFields(cmbVal1);
+      oParentWindow.getFieldNames(cmbVal1);
       edtVal1.Top = h;
       // The caption box and colour swatch are placed relative to the previous control, so they
       // follow the combo in either reading direction.
@@ -352,7 +352,7 @@ namespace LorlaRel.RENNORIX.WinForms
       cmbVal2.DropDownHeight = 8 * cmbVal2.ItemHeight;
       cmbVal2.SelectedIndex = -1;
       cmbVal2.TextChanged +=  doValue2Change;
-      oParentWindow.fillComboBoxWithFields(cmbVal2);
+      oParentWindow.getFieldNames(cmbVal2);
       edtVal2.Top = h;
       __Global.PlaceControl( rtl, cmbVal2, edtVal2,       self.ppiFix(  4), self.ppiFix(123) );
       edtVal2.TextChanged +=  doLegend2Change;
@@ -372,7 +372,7 @@ namespace LorlaRel.RENNORIX.WinForms
       cmbVal3.DropDownHeight = 8 * cmbVal3.ItemHeight;
       cmbVal3.SelectedIndex = -1;
       cmbVal3.TextChanged +=  doValue3Change;
-      oParentWindow.fillComboBoxWithFields(cmbVal3);
+      oParentWindow.getFieldNames(cmbVal3);
       edtVal3.Top = h;
       __Global.PlaceControl( rtl, cmbVal3, edtVal3,       self.ppiFix(  4), self.ppiFix(123) );
       edtVal3.TextChanged +=  doLegend3Change;
@@ -392,7 +392,7 @@ namespace LorlaRel.RENNORIX.WinForms
       cmbVal4.DropDownHeight = 8 * cmbVal4.ItemHeight;
       cmbVal4.SelectedIndex = -1;
       cmbVal4.TextChanged +=  doValue4Change;
-      oParentWindow.fillComboBoxWithFields(cmbVal4);
+      oParentWindow.getFieldNames(cmbVal4);
       edtVal4.Top = h;
       __Global.PlaceControl( rtl, cmbVal4, edtVal4,       self.ppiFix(  4), self.ppiFix(123) );
       edtVal4.TextChanged +=  doLegend4Change;
@@ -412,7 +412,7 @@ namespace LorlaRel.RENNORIX.WinForms
       cmbVal5.DropDownHeight = 8 * cmbVal5.ItemHeight;
       cmbVal5.SelectedIndex = -1;
       cmbVal5.TextChanged +=  doValue5Change;
-      oParentWindow.fillComboBoxWithFields(cmbVal5);
+      oParentWindow.getFieldNames(cmbVal5);
       edtVal5.Top = h;
       __Global.PlaceControl( rtl, cmbVal5, edtVal5,       self.ppiFix(  4), self.ppiFix(123) );
       edtVal5.TextChanged +=  doLegend5Change;
@@ -432,7 +432,7 @@ namespace LorlaRel.RENNORIX.WinForms
       cmbVal6.DropDownHeight = 8 * cmbVal6.ItemHeight;
       cmbVal6.SelectedIndex = -1;
       cmbVal6.TextChanged +=  doValue6Change;
-      oParentWindow.fillComboBoxWithFields(cmbVal6);
+      oParentWindow.getFieldNames(cmbVal6);
       edtVal6.Top = h;
       __Global.PlaceControl( rtl, cmbVal6, edtVal6,       self.ppiFix(  4), self.ppiFix(123) );
       edtVal6.TextChanged +=  doLegend6Change;
@@ -452,7 +452,7 @@ namespace LorlaRel.RENNORIX.WinForms
       cmbVal7.DropDownHeight = 8 * cmbVal7.ItemHeight;
       cmbVal7.SelectedIndex = -1;
       cmbVal7.TextChanged +=  doValue7Change;
-      oParentWindow.fillComboBoxWithFields(cmbVal7);
+      oParentWindow.getFieldNames(cmbVal7);
       edtVal7.Top = h;
       __Global.PlaceControl( rtl, cmbVal7, edtVal7,       self.ppiFix(  4), self.ppiFix(123) );
       edtVal7.TextChanged +=  doLegend7Change;
@@ -472,7 +472,7 @@ namespace LorlaRel.RENNORIX.WinForms
       cmbVal8.DropDownHeight = 8 * cmbVal8.ItemHeight;
       cmbVal8.SelectedIndex = -1;
       cmbVal8.TextChanged +=  doValue8Change;
-      oParentWindow.fillComboBoxWithFields(cmbVal8);
+      oParentWindow.getFieldNames(cmbVal8);
       edtVal8.Top = h;
       __Global.PlaceControl( rtl, cmbVal8, edtVal8,       self.ppiFix(  4), self.ppiFix(123) );
       edtVal8.TextChanged +=  doLegend8Change;

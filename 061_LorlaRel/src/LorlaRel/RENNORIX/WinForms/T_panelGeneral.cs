@@ -484,7 +484,7 @@ namespace LorlaRel.RENNORIX.WinForms
               cmbScope, ppiFix(  16 ), -1 );
         cmbScope.SelectedIndex = -1 ;
         // Scope offers the layer's fields; the parent form fills the list.
-        oParentWindow.fillComboBoxWithFields( cmbScope ) ;
+        oParentWindow.getFieldNames( cmbScope ) ;
         cmbScope.TabIndex = 5 ;
         pos = cmbScope.Top + cmbScope.Height ;
       }

@@ -286,7 +286,7 @@ namespace LorlaRel.RENNORIX.WinForms
             btnAdd.Height = ppiFix(25);
             __Global.PlaceControl(rtlf, null, btnAdd, ppiFix(16), ppiFix(25));
             btnAdd.Click += new EventHandler(doAddClick);
-            btnAdd.ImageList = (ImageList)oParentWindow.imgListScld;
+            btnAdd.ImageList = (ImageList)oParentWindow.maliBig;
             btnAdd.ImageIndex = 0;
 
             lstGrid.Top = top;
@@ -309,7 +309,7 @@ namespace LorlaRel.RENNORIX.WinForms
             btnRemove.Height = ppiFix(25);
             __Global.PlaceControl(rtlf, null, btnRemove, ppiFix(16), ppiFix(25));
             btnRemove.Click += new EventHandler(doDeleteClick);
-            btnRemove.ImageList = (ImageList)oParentWindow.imgListScld;
+            btnRemove.ImageList = (ImageList)oParentWindow.maliBig;
             btnRemove.ImageIndex = 2;
 
             top += btnRemove.Height + ppiFix(8);
@@ -317,7 +317,7 @@ namespace LorlaRel.RENNORIX.WinForms
             btnClear.Height = ppiFix(25);
             __Global.PlaceControl(rtlf, null, btnClear, ppiFix(16), ppiFix(25));
             btnClear.Click += new EventHandler(doClearClick);
-            btnClear.ImageList = (ImageList)oParentWindow.imgListScld;
+            btnClear.ImageList = (ImageList)oParentWindow.maliBig;
             btnClear.ImageIndex = 1;
 
             // Placed under the list rather than under the buttons, because the list is the taller

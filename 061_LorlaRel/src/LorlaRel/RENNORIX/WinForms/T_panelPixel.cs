@@ -459,7 +459,7 @@ namespace LorlaRel.RENNORIX.WinForms
             __Global.PlaceControl(rtl, null, btnAdd, me.ppiFix(16), me.ppiFix(25));
             btnAdd.Click +=
                 new System.EventHandler(doAddClick);
-            btnAdd.ImageList = oParentWindow.imgListScld;
+            btnAdd.ImageList = oParentWindow.maliBig;
             btnAdd.ImageIndex = 0;
             lstZones.Top = y;
             lstZones.Height = me.ppiFix(100);
@@ -481,7 +481,7 @@ namespace LorlaRel.RENNORIX.WinForms
             __Global.PlaceControl(rtl, null, btnRemove, me.ppiFix(16), me.ppiFix(25));
             btnRemove.Click +=
                 new System.EventHandler(doDeleteClick);
-            btnRemove.ImageList = oParentWindow.imgListScld;
+            btnRemove.ImageList = oParentWindow.maliBig;
             btnRemove.ImageIndex = 2;
             y = y + btnRemove.Height + me.ppiFix(8);
             btnClear.Top = y;
@@ -489,7 +489,7 @@ namespace LorlaRel.RENNORIX.WinForms
             __Global.PlaceControl(rtl, null, btnClear, me.ppiFix(16), me.ppiFix(25));
             btnClear.Click +=
                 new System.EventHandler(doClearClick);
-            btnClear.ImageList = oParentWindow.imgListScld;
+            btnClear.ImageList = oParentWindow.maliBig;
             btnClear.ImageIndex = 1;
 
             gpbTransparency.ResumeLayout(false);

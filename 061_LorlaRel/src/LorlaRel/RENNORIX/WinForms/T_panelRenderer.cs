@@ -120,7 +120,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			cmbExpression.SelectedIndex = -1;
 			cmbExpression.DropDownHeight = 105;
 			cmbExpression.TextChanged += new EventHandler(this.doExpressionChange);
-			oParentWindow.fillComboBoxWithFields(cmbExpression);
+			oParentWindow.getFieldNames(cmbExpression);
 			// The rounding label and field are positioned relative to cmbExpression, so they sit
 			// beside it on the same row in either reading direction.
 			__Global.PlaceControl(_r2l, cmbExpression, lblRounding, pnl.ppiFix(16), pnl.ppiFix(75));

@@ -47,7 +47,7 @@ namespace LorlaRel.RENNORIX.WinForms {
            doQueryChange
          ); 
          cmbQuery.DropDownHeight = 105; 
-         oParentWindow.fillComboBoxWithFields (cmbQuery);  
+         oParentWindow.getFieldNames(cmbQuery);  
          ly =ly +cmbQuery.Height +ppiFix(8); 
          // create Legend
          lblLegend.Top =ly; 

@@ -2,6 +2,7 @@ using System.Drawing;
 using System.Windows.Forms;
 
 using LorlaRel.RENNORIX;
+using LorlaRel.RENNORIX.PVL;
 using DRAROVEL_RTL = LorlaRel.RTL;
 
 namespace LorlaRel.RENNORIX.WinForms
@@ -64,7 +65,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					dlgFactor.FillUnits(DRAROVEL_FieldFactorUnitsType.Size);
 					// The result has the form field, factor and unit, built from the dialog's text
 					// boxes as they were entered.
-					if( dlgFactor.Execute(oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted )
+					if( dlgFactor.Execute(oParentWindow.helpEvent) == System.Windows.Forms.DialogResult.OK )
 					{
 						res = LorlaRel.RENNORIX.__Global.ConstructNumberAsText(dlgFactor.cmbFields.Text, dlgFactor.edtFactor.Text, dlgFactor.cmbUnits.Text);
 					}
@@ -79,11 +80,12 @@ namespace LorlaRel.RENNORIX.WinForms
 			}
 			else if( _e.Value == "CUSTOM" )
 			{
-				dlgSizes = new DRAROVEL_ControlSizeForm();
+				dlgSizes = new DRAROVEL_ControlSizeForm(this);
 				try
 				{
 					dlgSizes.FillUnits(false);
-					res = dlgSizes.Execute(oParentWindow.helpEvent);
+					if( dlgSizes.Execute(oParentWindow.helpEvent, null) == DRAROVEL_PvlModalResult.OK )
+						res = (dlgSizes.isRotation ? "ANGLE:" : "SIZE:") + dlgSizes.spnFactor.Text + " " + dlgSizes.cmbUnits.Text;
 				}
 				finally
 				{
@@ -107,7 +109,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					dlgFactor.FillUnits(DRAROVEL_FieldFactorUnitsType.Measure);
 					// Unlike its sibling handlers, this field dialog is opened without the help
 					// handler.
-					if( dlgFactor.Execute(null) == DRAROVEL_TriState.Accepted )
+					if( dlgFactor.Execute(null) == System.Windows.Forms.DialogResult.OK )
 					{
 						res = LorlaRel.RENNORIX.__Global.ConstructNumberAsText(dlgFactor.cmbFields.Text, dlgFactor.edtFactor.Text, dlgFactor.cmbUnits.Text);
 					}
@@ -120,13 +122,14 @@ namespace LorlaRel.RENNORIX.WinForms
 			}
 			else if( _e.Value == "CUSTOM" )
 			{
-				dlgSizes = new DRAROVEL_ControlSizeForm();
+				dlgSizes = new DRAROVEL_ControlSizeForm(this);
 				try
 				{
 					// The custom dialog here offers real-world measure units instead of screen
 					// size units.
 					dlgSizes.FillRealWorldUnits();
-					res = dlgSizes.Execute(oParentWindow.helpEvent);
+					if( dlgSizes.Execute(oParentWindow.helpEvent, null) == DRAROVEL_PvlModalResult.OK )
+						res = (dlgSizes.isRotation ? "ANGLE:" : "SIZE:") + dlgSizes.spnFactor.Text + " " + dlgSizes.cmbUnits.Text;
 				}
 				finally
 				{
@@ -148,7 +151,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				{
 					dlgFactor.FillFields(oParentWindow.cLFMVC.FieldNames);
 					dlgFactor.FillUnits(DRAROVEL_FieldFactorUnitsType.Angular);
-					if( dlgFactor.Execute(oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted)
+					if( dlgFactor.Execute(oParentWindow.helpEvent) == System.Windows.Forms.DialogResult.OK)
 					{
 						res = LorlaRel.RENNORIX.__Global.ConstructNumberAsText(
 							dlgFactor.cmbFields.Text,
@@ -165,12 +168,13 @@ namespace LorlaRel.RENNORIX.WinForms
 			}
 			else if( _e.Value == "CUSTOM" )
 			{
-				dlgSizes = new DRAROVEL_ControlSizeForm();
+				dlgSizes = new DRAROVEL_ControlSizeForm(this);
 				try
 				{
 					// Passing true selects angular units for the rotation value.
 					dlgSizes.FillUnits(true);
-					res = dlgSizes.Execute(oParentWindow.helpEvent) ;
+					if( dlgSizes.Execute(oParentWindow.helpEvent, null) == DRAROVEL_PvlModalResult.OK )
+						res = (dlgSizes.isRotation ? "ANGLE:" : "SIZE:") + dlgSizes.spnFactor.Text + " " + dlgSizes.cmbUnits.Text;
 				}
 				finally
 				{
@@ -182,7 +186,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		}
 		protected internal string doCustomPattern(object _sender, DRAROVEL_ComboBoxHelperCustomEventArgs _e)
 		{
-			DRAROVEL_ControlLegendSYM dlgSymbol;
+			DRAROVEL_ControlSymbology dlgSymbol;
 			DRAROVEL_ControlLegendBMP dlgBitmap;
 			DRAROVEL_LineSymbolEditor dlgCode;
 			DRAROVEL_ControlFieldFactor dlgFactor;
@@ -192,10 +196,10 @@ namespace LorlaRel.RENNORIX.WinForms
 
 			if( _e.Value == "SYMBOL" )
 			{
-				dlgSymbol = new DRAROVEL_ControlLegendSYM();
+				dlgSymbol = new DRAROVEL_ControlSymbology(this);
 				try
 				{
-					if( dlgSymbol.Execute("",oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted )
+					if( dlgSymbol.Execute("",oParentWindow.helpEvent, null) == DRAROVEL_PvlModalResult.OK )
 					{
 						if( dlgSymbol.Symbol != null )
 						{
@@ -214,7 +218,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				dlgBitmap = new DRAROVEL_ControlLegendBMP();
 				try
 				{
-					if( dlgBitmap.Execute("", oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted )
+					if( dlgBitmap.Execute("", oParentWindow.helpEvent) == System.Windows.Forms.DialogResult.OK )
 					{
 						if( dlgBitmap.Bitmap != null )
 						{
@@ -245,7 +249,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					{
 						_extra = "";
 					}
-					if( dlgCode.Execute(_extra, oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted )
+					if( dlgCode.Execute(_extra, oParentWindow.helpEvent) == System.Windows.Forms.DialogResult.OK )
 					{
 						res = LorlaRel.RENNORIX.__Global.ConstructParamAsText("CODE", "" + dlgCode.Symbol, "");
 					}
@@ -263,7 +267,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				{
 					dlgFactor.FillFields(oParentWindow.cLFMVC.FieldNames);
 					dlgFactor.FillUnits(DRAROVEL_FieldFactorUnitsType.NoScale);
-					if( dlgFactor.Execute(oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted )
+					if( dlgFactor.Execute(oParentWindow.helpEvent) == System.Windows.Forms.DialogResult.OK )
 					{
 						res = LorlaRel.RENNORIX.__Global.ConstructNumberAsText(dlgFactor.cmbFields.Text, dlgFactor.edtFactor.Text, dlgFactor.cmbUnits.Text);
 					}
@@ -288,7 +292,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				{
 					dlgFactor.FillFields(oParentWindow.cLFMVC.FieldNames);
 					dlgFactor.FillUnits(DRAROVEL_FieldFactorUnitsType.NoScale);
-					if( dlgFactor.Execute(oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted )
+					if( dlgFactor.Execute(oParentWindow.helpEvent) == System.Windows.Forms.DialogResult.OK )
 					{
 						// A colour taken from a field stores only the field name; the factor and
 						// unit entered in the dialog are ignored.
@@ -312,7 +316,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				{
 					// The colour dialog always opens on white; the current value of the combo box
 					// is not passed to it.
-					if( dlg.Execute(DRAROVEL_Color.White, oParentWindow.helpEvent) == DRAROVEL_TriState.Accepted )
+					if( dlg.Execute(DRAROVEL_Color.White, oParentWindow.helpEvent) == System.Windows.Forms.DialogResult.OK )
 					{
 						res = LorlaRel.RENNORIX.__Global.ConstructParamAsText(
 							"ARGB",
@@ -404,7 +408,7 @@ namespace LorlaRel.RENNORIX.WinForms
 						shp.Params.Area.Pattern = DRAROVEL_BrushStyle.Clear;
 						lbl.Params.Labels.Value = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_BRUSH_SOLID);
 					}
-					lbl.Params.Labels.Position = DRAROVEL_LabelPosition.Center;
+					lbl.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleCenter;
 					lbl.Params.Labels.FontName = _e.Font.Name;
 					lbl.Params.Labels.FontSize = DRAROVEL_ParamsLabelFont.PtToFontSize((int)DRAROVEL_RTL.__Global.RoundS(_e.Font.Size));
 					lbl.Params.Labels.Color = DRAROVEL_RTL.__Global.GISColor(_e.ForeColor);
@@ -487,7 +491,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				else
 					shp.Params.Line.WidthAsText = "SIZE:2dip";
 
-				if (shp.Params.Line.Style == DRAROVEL_LineStyle.Clear)
+				if (shp.Params.Line.Style == DRAROVEL_PenStyle.Clear)
 				{
 					lbl = lv.CreateShape(DRAROVEL_ShapeType.Point);
 					lbl.Lock(DRAROVEL_Lock.Extent);
@@ -496,7 +500,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					lbl.Unlock();
 
 					lbl.Params.Labels.Value = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_BRUSH_CLEAR);
-					lbl.Params.Labels.Position = DRAROVEL_LabelPosition.Center;
+					lbl.Params.Labels.Position = DRAROVEL_LabelPosition.MiddleCenter;
 					lbl.Params.Labels.FontName = _e.Font.Name;
 					lbl.Params.Labels.FontSize = DRAROVEL_ParamsLabelFont.PtToFontSize((int)DRAROVEL_RTL.__Global.RoundS(_e.Font.Size));
 					lbl.Params.Labels.Color = DRAROVEL_RTL.__Global.GISColor(_e.ForeColor);
