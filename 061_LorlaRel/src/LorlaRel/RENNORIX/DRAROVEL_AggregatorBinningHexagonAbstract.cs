@@ -43,13 +43,13 @@ namespace LorlaRel.RENNORIX
 
         #region internal
 
-        internal double hex_yMid;
-        internal double hex_yDim;
-        internal double hex_xDim1;
+        internal double halfRadius;
+        internal double hexRadius;
+        internal double hexStep;
         internal double hex_xDim2;
-        internal double hex_xDim3;
-        internal double hex_yDimH;
-        internal double hex_xDimH;
+        internal double hexDoubleStep;
+        internal double apothem;
+        internal double hexAcross;
 
         #endregion internal
 
@@ -113,12 +113,12 @@ namespace LorlaRel.RENNORIX
             int closest1HexIndex = GetClosest1HexIndex( ptg, _cols_rows, _offset );
             int closest2HexIndex = GetClosest2HexIndex( ptg, _cols_rows, _offset );
 
-            DRAROVEL_AggregationItem agg_item1 = _agg_items[closest1HexIndex] as
-                                             DRAROVEL_AggregationItem;
-            DRAROVEL_Point center1 = agg_item1.GetCenter();
+            Internal.DRAROVEL_AggregateItem agg_item1 = _agg_items[closest1HexIndex] as
+                                             Internal.DRAROVEL_AggregateItem;
+            DRAROVEL_Point center1 = agg_item1.GetGridPoint();
 
-            agg_item1 = _agg_items[closest2HexIndex] as DRAROVEL_AggregationItem;
-            DRAROVEL_Point center2 = agg_item1.GetCenter();
+            agg_item1 = _agg_items[closest2HexIndex] as Internal.DRAROVEL_AggregateItem;
+            DRAROVEL_Point center2 = agg_item1.GetGridPoint();
 
             double dist1 ;
             double dist2 ;
@@ -136,7 +136,7 @@ namespace LorlaRel.RENNORIX
 
             // On a tie the second candidate wins.
             int best_index = dist1 < dist2 ? closest1HexIndex : closest2HexIndex;
-            agg_item1 = _agg_items[best_index] as DRAROVEL_AggregationItem;
+            agg_item1 = _agg_items[best_index] as Internal.DRAROVEL_AggregateItem;
             agg_item1.Add( shp_pos, _shp.Uid );
         }
 
@@ -147,13 +147,13 @@ namespace LorlaRel.RENNORIX
             // yDim = 2/sqrt(3) * radius, about 1.1547 * radius; for a radius of 30 this gives yDim
             // ≈ 34.64, yMid ≈ 17.32, xDim1 ≈ 51.96, xDim2 ≈ 69.28, xDim3 ≈ 103.92, xDimH = 60,
             // yDimH = 30.
-            hex_yDim = 2.0 * Math.Sqrt(3.0) / 3.0 * agg_radius_val;
-            hex_yMid = hex_yDim / 2.0;
-            hex_xDim1 = 1.5 * hex_yDim;
-            hex_xDim2 = 2.0 * hex_yDim;
-            hex_xDim3 = 3.0 * hex_yDim;
-            hex_xDimH = 2.0 * agg_radius_val;
-            hex_yDimH = agg_radius_val;
+            hexRadius = 2.0 * Math.Sqrt(3.0) / 3.0 * agg_radius_val;
+            halfRadius = hexRadius / 2.0;
+            hexStep = 1.5 * hexRadius;
+            hex_xDim2 = 2.0 * hexRadius;
+            hexDoubleStep = 3.0 * hexRadius;
+            hexAcross = 2.0 * agg_radius_val;
+            apothem = agg_radius_val;
         }
         /// <summary>
         /// Creates one item per grid cell, column by column, so the index of cell (x, y) is x *
@@ -173,10 +173,10 @@ namespace LorlaRel.RENNORIX
             for( int x = 0; x <= max_x - 1; x++ )
                 for( int y = 0; y <= max_y - 1; y++ )
                 {
-                    DRAROVEL_AggregationItem agg_item ;
-                    agg_item = new DRAROVEL_AggregateHexagonItemDedicated();
+                    Internal.DRAROVEL_AggregateItem agg_item ;
+                    agg_item = new Internal.DRAROVEL_AggregateGridItem();
                     
-                    agg_item.SetCenterNoTest( HexFromXY( x, y, _offset ) );
+                    agg_item.SetGridPoint( HexFromXY( x, y, _offset ) );
                     _agg_items.Add( agg_item );
                 }
 
@@ -188,7 +188,7 @@ namespace LorlaRel.RENNORIX
                                        )
         {
             DRAROVEL_AggregatorBinningHexagonAbstract hex = this ;
-            DRAROVEL_Point centroid = (_agg_item as DRAROVEL_AggregationItem).GetCenter();
+            DRAROVEL_Point centroid = (_agg_item as Internal.DRAROVEL_AggregateItem).GetGridPoint();
 
             DRAROVEL_PointList plist = CreateHexagonPointList(centroid);
             try

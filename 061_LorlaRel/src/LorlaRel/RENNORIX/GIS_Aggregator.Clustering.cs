@@ -16,30 +16,30 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		internal DRAROVEL_AggregatorBinningHexagonAbstract hexBinning;
 
-		internal override void addShapeToItem(DRAROVEL_Shape _shp, LorlaRel.RTL.TObjectList<object> _agg_items, System.Drawing.Point _cols_rows, System.Drawing.Point _offset, DRAROVEL_CSCoordinateSystem _cs)
+		internal override void LagsAddShape(DRAROVEL_Shape _shp, LorlaRel.RTL.TObjectList<object> _agg_items, System.Drawing.Point _cols_rows, System.Drawing.Point _offset, DRAROVEL_CSCoordinateSystem _cs)
 		{
-			hexBinning.addShapeToItem(_shp, _agg_items, _cols_rows, _offset, _cs);
+			hexBinning.LagsAddShape(_shp, _agg_items, _cols_rows, _offset, _cs);
 		}
 
-		internal override void prepareSizes()
+		internal override void LggsCalcRAdiusInUni()
 		{
-			base.prepareSizes();
+			base.LggsCalcRAdiusInUni();
 			// The inner binning's sizes are only recomputed when the radius has changed;
-			// base.prepareSizes runs first so that Radius is current.
+			// base.LggsCalcRAdiusInUni runs first so that Radius is current.
 			if( hexBinning.Radius == Radius )
 				return;
 			hexBinning.Radius = Radius;
-			hexBinning.prepareSizes();
+			hexBinning.LggsCalcRAdiusInUni();
 		}
 
-		internal override void prepareItems(LorlaRel.RTL.TObjectList<object> _agg_items, System.Drawing.Point _cols_rows, System.Drawing.Point _offset)
+		internal override void LagsResetItems(LorlaRel.RTL.TObjectList<object> _agg_items, System.Drawing.Point _cols_rows, System.Drawing.Point _offset)
 		{
-			hexBinning.prepareItems(_agg_items, _cols_rows, _offset);
+			hexBinning.LagsResetItems(_agg_items, _cols_rows, _offset);
 		}
 
-		internal override System.Drawing.Point gridSize(double _width, double _height)
+		internal override System.Drawing.Point LagsGetColsRows(double _width, double _height)
 		{
-			var result = hexBinning.gridSize(_width, _height);
+			var result = hexBinning.LagsGetColsRows(_width, _height);
 			return result;
 		}
 
@@ -47,22 +47,22 @@ namespace LorlaRel.RENNORIX
 		/// Clustering draws its own hexagon around the grid point. In screen mode the point is in
 		/// pixels and is converted to map coordinates first.
 		/// </summary>
-		internal override DRAROVEL_Shape itemToShape(object _agg_item, System.Drawing.Point _offset)
+		internal override DRAROVEL_Shape LagsCreateAggregatedShape(object _agg_item, System.Drawing.Point _offset)
 		{
 			DRAROVEL_Point c ;
 			var pt = (_agg_item as Internal.DRAROVEL_AggregateItem).GetGridPoint();
-			if( useMapUnits )
+			if( agg_radius_pp )
 				c = pt;
 			else
 				c = Layer.Viewer.Ref.ScreenToMapEx(pt);
 
-			var result = hexagonShape(c);
+			var result = hexBinning.LagsCreateAggregatedShape(_agg_item, _offset);
 			return result;
 		}
 
-		internal override DRAROVEL_Extent alignExtent(DRAROVEL_Extent _ext_draw, DRAROVEL_Extent _ext_map)
+		internal override DRAROVEL_Extent LagsCheckBounds(DRAROVEL_Extent _ext_draw, DRAROVEL_Extent _ext_map)
 		{
-			var result = hexBinning.alignExtent(_ext_draw, _ext_map);
+			var result = hexBinning.LagsCheckBounds(_ext_draw, _ext_map);
 			return result;
 		}
 
@@ -225,29 +225,29 @@ hexBinning = new DRAROVEL_AggregatorBinningHexagonPointy( _layer );
 
 		internal DRAROVEL_AggregatorBinningSquare squareBinning;
 
-		internal override void addShapeToItem(DRAROVEL_Shape _shp, LorlaRel.RTL.TObjectList<object> _agg_items, System.Drawing.Point _cols_rows, System.Drawing.Point _offset, DRAROVEL_CSCoordinateSystem _cs)
+		internal override void LagsAddShape(DRAROVEL_Shape _shp, LorlaRel.RTL.TObjectList<object> _agg_items, System.Drawing.Point _cols_rows, System.Drawing.Point _offset, DRAROVEL_CSCoordinateSystem _cs)
 		{
 			// The cell for each shape is picked by the square binning, so the items built below
 			// must follow its column-major order.
-			squareBinning.addShapeToItem(_shp, _agg_items, _cols_rows, _offset, _cs);
+			squareBinning.LagsAddShape(_shp, _agg_items, _cols_rows, _offset, _cs);
 		}
 
-		internal override void prepareSizes()
+		internal override void LggsCalcRAdiusInUni()
 		{
-			base.prepareSizes();
+			base.LggsCalcRAdiusInUni();
 			if( squareBinning.Radius == Radius )
 				return;
 			squareBinning.Radius = Radius;
-			squareBinning.prepareSizes();
+			squareBinning.LggsCalcRAdiusInUni();
 		}
 
-		internal override void prepareItems(LorlaRel.RTL.TObjectList<object> _agg_items, System.Drawing.Point _cols_rows, System.Drawing.Point _offset)
+		internal override void LagsResetItems(LorlaRel.RTL.TObjectList<object> _agg_items, System.Drawing.Point _cols_rows, System.Drawing.Point _offset)
 		{
 			int width  = _cols_rows.X;
 			int height = _cols_rows.Y;
 			_agg_items.Capacity = width * height ;
 
-			double sz = halfCell * 2;
+			double sz = agg_radius_val * 2;
 			Internal.DRAROVEL_AggregateItem item;
 			DRAROVEL_Point pt;
 			int i;
@@ -259,16 +259,16 @@ hexBinning = new DRAROVEL_AggregatorBinningHexagonPointy( _layer );
 			for( i = 0, iq = width - 1 ; i <= iq ; ++i )
 			{
 				// Each item's grid point is the cell center, which is the origin plus half a cell.
-				// For example, with halfCell 50, column 2 is at 250 plus the X offset.
-				xmap = (int)(LorlaRel.RTL.__Global.RoundS(i * sz + halfCell) + _offset.X);
+				// For example, with agg_radius_val 50, column 2 is at 250 plus the X offset.
+				xmap = (int)(LorlaRel.RTL.__Global.RoundS(i * sz + agg_radius_val) + _offset.X);
 				for( j = 0, jq = height - 1 ; j <= jq ; ++j ) {
 					item = new Internal.DRAROVEL_AggregateGridItem();
-					ymap = (int)(LorlaRel.RTL.__Global.RoundS(j * sz + halfCell) + _offset.Y);
+					ymap = (int)(LorlaRel.RTL.__Global.RoundS(j * sz + agg_radius_val) + _offset.Y);
 					pt = __Global.GisPoint(xmap, ymap);
 					item.SetGridPoint(pt);
 					// In map units the center is already a map position; otherwise the pixel
 					// center is converted to map coordinates.
-					if( useMapUnits )
+					if( agg_radius_pp )
 						item.Position = pt;
 					else {
 						item.SetGridPoint(pt);
@@ -279,15 +279,15 @@ hexBinning = new DRAROVEL_AggregatorBinningHexagonPointy( _layer );
 			}
 		}
 
-		internal override System.Drawing.Point gridSize(double _width, double _height)
+		internal override System.Drawing.Point LagsGetColsRows(double _width, double _height)
 		{
-			var result = squareBinning.gridSize(_width, _height);
+			var result = squareBinning.LagsGetColsRows(_width, _height);
 			return result;
 		}
 
-		internal override DRAROVEL_Extent alignExtent(DRAROVEL_Extent _ext_draw, DRAROVEL_Extent _ext_map)
+		internal override DRAROVEL_Extent LagsCheckBounds(DRAROVEL_Extent _ext_draw, DRAROVEL_Extent _ext_map)
 		{
-			var result = squareBinning.alignExtent(_ext_draw, _ext_map);
+			var result = squareBinning.LagsCheckBounds(_ext_draw, _ext_map);
 			return result;
 		}
 

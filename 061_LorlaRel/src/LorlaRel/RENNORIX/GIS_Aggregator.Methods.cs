@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX
 	public class DRAROVEL_AggregatorBinningHexagonFlat : DRAROVEL_AggregatorBinningHexagonAbstract
 	{
 
-		internal override System.Drawing.Point gridSize(double _width, double _height)
+		internal override System.Drawing.Point LagsGetColsRows(double _width, double _height)
 		{
 			// Flat-topped columns sit hexStep apart; adding halfRadius and then 1 makes the count
 			// cover a partly filled last column. A width of zero still yields one column.
@@ -24,7 +24,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 
-		internal override DRAROVEL_PointList hexagonPoints(DRAROVEL_Point _center)
+		internal override DRAROVEL_PointList CreateHexagonPointList(DRAROVEL_Point _center)
 		{
 			double cx = _center.X;
 			double cy = _center.Y;
@@ -47,7 +47,7 @@ namespace LorlaRel.RENNORIX
 		/// pair number. The index is column-major, colnum * rows + rownum, to match how the items
 		/// are laid out.
 		/// </summary>
-		internal override int evenCellIndex(DRAROVEL_Point _ptg, System.Drawing.Point _cols_rows, System.Drawing.Point _offset)
+		internal override int GetClosest1HexIndex(DRAROVEL_Point _ptg, System.Drawing.Point _cols_rows, System.Drawing.Point _offset)
 		{
 			int cols  = _cols_rows.X;
 			int rows  = _cols_rows.Y;
@@ -65,7 +65,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 
-		internal override int oddCellIndex(DRAROVEL_Point _ptg, System.Drawing.Point _cols_rows, System.Drawing.Point _offset)
+		internal override int GetClosest2HexIndex(DRAROVEL_Point _ptg, System.Drawing.Point _cols_rows, System.Drawing.Point _offset)
 		{
 			int cols  = _cols_rows.X;
 			int rows  = _cols_rows.Y;
@@ -75,13 +75,13 @@ namespace LorlaRel.RENNORIX
 			// it and then using *2+1 gives only odd column numbers.
 			int colnum = (int)LorlaRel.RTL.__Global.FloorS((_ptg.X - _offset.X - halfRadius)/hexDoubleStep)*2+1;
 			// The apothem added here undoes the half-row downward shift that odd columns have in
-			// cellCenter.
+			// HexFromXY.
 			int rownum = (int)LorlaRel.RTL.__Global.FloorS((_ptg.Y - _offset.Y + apothem)/hexAcross);
 			int result = LorlaRel.RTL.__Global.Max(0, LorlaRel.RTL.__Global.Min(count-1, colnum*rows+rownum));
 			return result;
 		}
 
-		internal override DRAROVEL_Point cellCenter(int _x, int _y, System.Drawing.Point _offset)
+		internal override DRAROVEL_Point HexFromXY(int _x, int _y, System.Drawing.Point _offset)
 		{
 			// Odd columns are moved down by one apothem, which gives the zig-zag flat-topped
 			// layout; _x % 2 == 1 only matches odd columns when _x is non-negative.
@@ -96,21 +96,21 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 
-		internal override DRAROVEL_Extent alignExtent(DRAROVEL_Extent _ext_draw, DRAROVEL_Extent _ext_map)
+		internal override DRAROVEL_Extent LagsCheckBounds(DRAROVEL_Extent _ext_draw, DRAROVEL_Extent _ext_map)
 		{
 			// cr1 is the cell that holds the draw origin, measured from the map origin. It is made
 			// even so the aligned extent always begins on an even column, keeping the column
 			// parity the same from one redraw to the next.
-			var cr1 = gridSize(_ext_draw.XMin - _ext_map.XMin,
+			var cr1 = LagsGetColsRows(_ext_draw.XMin - _ext_map.XMin,
 				_ext_draw.YMin - _ext_map.YMin);
 			if( LorlaRel.RTL.__Global.Odd(cr1.X) )
 				cr1.X = cr1.X - 1;
 
-			var cr2 = gridSize(_ext_draw.XMax - _ext_map.XMin,
+			var cr2 = LagsGetColsRows(_ext_draw.XMax - _ext_map.XMin,
 				_ext_draw.YMax - _ext_map.YMin);
 
 			// Starting two cells before cr1 leaves a margin of cells that partly overlap the left
-			// and bottom edges, while cr2 from gridSize already rounds up past the far edge.
+			// and bottom edges, while cr2 from LagsGetColsRows already rounds up past the far edge.
 			DRAROVEL_Extent result = __Global.GisExtent(
 				_ext_map.XMin + (cr1.X-2) * hexStep,
 				_ext_map.YMin + (cr1.Y-2) * hexAcross,
@@ -174,7 +174,7 @@ namespace LorlaRel.RENNORIX
 		/// This is the flat version turned 90 degrees: here rows are the hexStep axis and columns
 		/// the hexAcross axis.
 		/// </summary>
-		internal override System.Drawing.Point gridSize(double _width, double _height)
+		internal override System.Drawing.Point LagsGetColsRows(double _width, double _height)
 		{
 			int height = (int)LorlaRel.RTL.__Global.FloorS((_height+halfRadius)/hexStep)+1;
 			int width = (int)LorlaRel.RTL.__Global.FloorS((_width+apothem)/hexAcross)+1;
@@ -184,7 +184,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 
-		internal override DRAROVEL_PointList hexagonPoints(DRAROVEL_Point _center)
+		internal override DRAROVEL_PointList CreateHexagonPointList(DRAROVEL_Point _center)
 		{
 			double cx = _center.X;
 			double cy = _center.Y;
@@ -200,7 +200,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 
-		internal override int evenCellIndex(DRAROVEL_Point _ptg, System.Drawing.Point _cols_rows, System.Drawing.Point _offset)
+		internal override int GetClosest1HexIndex(DRAROVEL_Point _ptg, System.Drawing.Point _cols_rows, System.Drawing.Point _offset)
 		{
 			int cols  = _cols_rows.X;
 			int rows  = _cols_rows.Y;
@@ -212,7 +212,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 
-		internal override int oddCellIndex(DRAROVEL_Point _ptg, System.Drawing.Point _cols_rows, System.Drawing.Point _offset)
+		internal override int GetClosest2HexIndex(DRAROVEL_Point _ptg, System.Drawing.Point _cols_rows, System.Drawing.Point _offset)
 		{
 			int cols  = _cols_rows.X;
 			int rows  = _cols_rows.Y;
@@ -226,7 +226,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 
-		internal override DRAROVEL_Point cellCenter(int _x, int _y, System.Drawing.Point _offset)
+		internal override DRAROVEL_Point HexFromXY(int _x, int _y, System.Drawing.Point _offset)
 		{
 			double xd = _x * hexAcross + apothem + _offset.X;
 			double yd = _y * hexStep + halfRadius + _offset.Y;
@@ -239,16 +239,16 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 
-		internal override DRAROVEL_Extent alignExtent(DRAROVEL_Extent _ext_draw, DRAROVEL_Extent _ext_map)
+		internal override DRAROVEL_Extent LagsCheckBounds(DRAROVEL_Extent _ext_draw, DRAROVEL_Extent _ext_map)
 		{
-			var cr1 = gridSize(_ext_draw.XMin - _ext_map.XMin,
+			var cr1 = LagsGetColsRows(_ext_draw.XMin - _ext_map.XMin,
 				_ext_draw.YMin - _ext_map.YMin);
 			// In this layout the row number is the one that must stay even, so the stagger holds
 			// across redraws.
 			if( LorlaRel.RTL.__Global.Odd(cr1.Y) )
 				cr1.Y = cr1.Y - 1;
 
-			var cr2 = gridSize(_ext_draw.XMax - _ext_map.XMin,
+			var cr2 = LagsGetColsRows(_ext_draw.XMax - _ext_map.XMin,
 				_ext_draw.YMax - _ext_map.YMin);
 
 			DRAROVEL_Extent result = __Global.GisExtent(
@@ -310,7 +310,7 @@ namespace LorlaRel.RENNORIX
 	public class DRAROVEL_AggregatorBinningSquare : DRAROVEL_AggregatorBinningAbstract
 	{
 
-		internal override void addShapeToItem(DRAROVEL_Shape _shp, LorlaRel.RTL.TObjectList<object> _agg_items, System.Drawing.Point _cols_rows, System.Drawing.Point _offset, DRAROVEL_CSCoordinateSystem _cs)
+		internal override void LagsAddShape(DRAROVEL_Shape _shp, LorlaRel.RTL.TObjectList<object> _agg_items, System.Drawing.Point _cols_rows, System.Drawing.Point _offset, DRAROVEL_CSCoordinateSystem _cs)
 		{
 			DRAROVEL_Point centroid = _shp.Centroid() ;
 
@@ -320,7 +320,7 @@ namespace LorlaRel.RENNORIX
 
 			System.Drawing.Point sa ;
 
-			if( useMapUnits )
+			if( agg_radius_pp )
 			{
 				centroid = vwr.CS.ToCS(_cs, centroid);
 				sa = LorlaRel.RTL.__Global.Point(
@@ -339,20 +339,20 @@ namespace LorlaRel.RENNORIX
 			// The cell size is rounded to whole units because sa is an integer point. Integer
 			// division truncates toward zero, so small negative offsets fall into cell 0 before
 			// the clamp.
-			int squarSize = (int)LorlaRel.RTL.__Global.RoundS(2 * halfCell);
+			int squarSize = (int)LorlaRel.RTL.__Global.RoundS(2 * agg_radius_val);
 			int colNum = LorlaRel.RTL.__Global.Max(0, LorlaRel.RTL.__Global.Min(cols-1, sa.X / squarSize));
 			int rowNum = LorlaRel.RTL.__Global.Max(0, LorlaRel.RTL.__Global.Min(rows-1, sa.Y / squarSize));
-			// Column-major order, which must match the nested loops in prepareItems (outer over
+			// Column-major order, which must match the nested loops in LagsResetItems (outer over
 			// columns, inner over rows).
 			int binNum = colNum*rows+rowNum;
 
-			// This relies on prepareItems having already filled _agg_items with cols*rows items; a
+			// This relies on LagsResetItems having already filled _agg_items with cols*rows items; a
 			// cast that fails here would give null.
-			var item = _agg_items[binNum] as Internal.DRAROVEL_AggregateItem;
+			var item = _agg_items[binNum] as T_AggregatorItemAbstract;
 			item.Add(centroid, _shp.Uid);
 		}
 
-		internal override void prepareItems(LorlaRel.RTL.TObjectList<object> _agg_items, System.Drawing.Point _cols_rows, System.Drawing.Point _offset)
+		internal override void LagsResetItems(LorlaRel.RTL.TObjectList<object> _agg_items, System.Drawing.Point _cols_rows, System.Drawing.Point _offset)
 		{
 			int width  = _cols_rows.X;
 			int height = _cols_rows.Y;
@@ -377,9 +377,9 @@ namespace LorlaRel.RENNORIX
 
 		}
 
-		internal override System.Drawing.Point gridSize(double _width, double _height)
+		internal override System.Drawing.Point LagsGetColsRows(double _width, double _height)
 		{
-			double sz     = 2 * halfCell;
+			double sz     = 2 * agg_radius_val;
 			// Ceiling means a partial cell at the far edge still counts, so for example a width of
 			// 250 with cells of 100 gives 3 columns. A size of zero gives zero cells.
 			int    width  = (int)LorlaRel.RTL.__Global.CeilS(_width/sz);
@@ -389,16 +389,16 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 
-		internal override DRAROVEL_Shape itemToShape(object _agg_item, System.Drawing.Point _offset)
+		internal override DRAROVEL_Shape LagsCreateAggregatedShape(object _agg_item, System.Drawing.Point _offset)
 		{
 			var pt = (_agg_item as Internal.DRAROVEL_AggregateItem).GetGridPoint();
 
 			int mx = (int)LorlaRel.RTL.__Global.RoundS(pt.X) ;
 			int my = (int)LorlaRel.RTL.__Global.RoundS(pt.Y) ;
-			int sz = (int)LorlaRel.RTL.__Global.RoundS(2 * halfCell );
+			int sz = (int)LorlaRel.RTL.__Global.RoundS(2 * agg_radius_val );
 
 			// The grid point holds the column and row, and the rectangle covers that cell. It uses
-			// the same rounded size as addShapeToItem, so outlines line up with the binning.
+			// the same rounded size as LagsAddShape, so outlines line up with the binning.
 			System.Drawing.Rectangle r = LorlaRel.RTL.__Global.Rect(
 				mx       * sz + _offset.X,
 				my       * sz + _offset.Y,
@@ -408,7 +408,7 @@ namespace LorlaRel.RENNORIX
 
 			DRAROVEL_Extent e ;
 
-			if( useMapUnits )
+			if( agg_radius_pp )
 				e = __Global.GisExtent(r.Left, r.Top, r.Right, r.Bottom);
 			else
 				e = Layer.Viewer.Ref.ScreenToMapRect(r);
@@ -427,9 +427,9 @@ namespace LorlaRel.RENNORIX
 			return result ;
 		}
 
-		internal override DRAROVEL_Extent alignExtent(DRAROVEL_Extent _ext_draw, DRAROVEL_Extent _ext_map)
+		internal override DRAROVEL_Extent LagsCheckBounds(DRAROVEL_Extent _ext_draw, DRAROVEL_Extent _ext_map)
 		{
-			double sz = 2 * halfCell ;
+			double sz = 2 * agg_radius_val ;
 
 			// Floor on the minimum and ceiling on the maximum widen the draw extent out to whole
 			// cells measured from the map origin. For example, with a size of 100 and offsets

@@ -29,11 +29,17 @@ namespace LorlaRel.RENNORIX
 
             internal const bool SPREAD_DEF_CS = false ;
 
+            // Whether raw shapes are used and whether the default CS is spread; the constructor
+            // sets them. The aggregator base built here has no such switch and reads neither.
+            internal bool fld_RawUsed ;
+
+            internal bool fld_DefaultCSIsUsed ;
+
         #endregion private
 
         #region fine-tuned method
 
-            internal override void algAddAggregated( DRAROVEL_Shape     _shp,
+            internal override void LagsAddShape( DRAROVEL_Shape     _shp,
                                                     TObjectList<object> _agg_items,
                                                     Point      _cols_rows,
                                                     Point      _offset,
@@ -42,13 +48,13 @@ namespace LorlaRel.RENNORIX
             {
                 // Bin placement comes entirely from the square binning, so both aggregators share
                 // one grid layout.
-                binning_algorithm.algAddAggregated( _shp, _agg_items, _cols_rows, _offset, _cs ) ;
+                binning_algorithm.LagsAddShape( _shp, _agg_items, _cols_rows, _offset, _cs ) ;
             }
 
 
-            internal override void algChangeRadius()
+            internal override void LggsCalcRAdiusInUni()
             {
-                base.algChangeRadius() ;
+                base.LggsCalcRAdiusInUni() ;
 
                 // If the radius is unchanged, the square binning's recalculation is skipped. The
                 // base class has already run by this point.
@@ -57,21 +63,21 @@ namespace LorlaRel.RENNORIX
 
                 // The new radius must be copied before recalculating, or the square binning would
                 // work from its old radius.
-                binning_algorithm.algChangeRadius() ;
+                binning_algorithm.LggsCalcRAdiusInUni() ;
             }
 
 
-            internal override void algConvert()
+            internal override void LggsCalcThresholdInUni()
             {
-                base.algConvert() ;
+                base.LggsCalcThresholdInUni() ;
 
-                // This runs after base.algConvert, so the threshold of 1 overrides whatever the
+                // This runs after base.LggsCalcThresholdInUni, so the threshold of 1 overrides whatever the
                 // base conversion set.
                 this.Threshold = 1 ;
             }
 
 
-            internal override void algPrepareAggItems( TObjectList<object>  _agg_items,
+            internal override void LagsResetItems( TObjectList<object>  _agg_items,
                                                        Point           _cols_rows,
                                                        Point           _offset
                                                      )
@@ -83,35 +89,35 @@ namespace LorlaRel.RENNORIX
                 // dimensions. A 10 by 8 grid gives 80 items, all filled below.
                 _agg_items.Capacity = rows * cols ;
 
-                Internal.DRAROVEL_AggregatorShapeReductionClass o;
+                T_AggregatorItemOnlyFirst o;
                 // Every bin gets its own reduction item up front, so empty bins still exist as
                 // items with Count 0.
                 for( var c = 0; c < rows; ++c ) {
                     for( var r = 0; r < cols; ++r ) {
-                        o = new Internal.DRAROVEL_AggregatorShapeReductionClass() ;
+                        o = new T_AggregatorItemOnlyFirst() ;
                         _agg_items.Add( o ) ;
                     }
                 }
             }
 
 
-            internal override void algPreparePresentation( Point _agg_min_max ) {
+            internal override void LagsCenterLegend( Point _agg_min_max ) {
 
                 return ;
             }
 
 
-            internal override Point algPrepareScreenSize( double _width, double _height )
+            internal override Point LagsGetColsRows( double _width, double _height )
             {
                 // The screen grid size also comes from the square binning, keeping it consistent
-                // with algAddAggregated.
-                var res = binning_algorithm.algPrepareScreenSize( _width, _height ) ;
+                // with LagsAddShape.
+                var res = binning_algorithm.LagsGetColsRows( _width, _height ) ;
 
                 return res ;
             }
 
 
-            internal override void doPrepareLayer()
+            internal override void LagsPrepareLayer()
             {
                 // When a configuration is in use, the layer parameters are left as configured and
                 // none of the defaults below are applied.
@@ -125,14 +131,14 @@ namespace LorlaRel.RENNORIX
             }
 
 
-            internal override bool fget_UseFuture() {
+            internal override bool LagsIsClustered() {
                 var res = false ;
 
                 return res ;
             }
 
 
-            internal override DRAROVEL_Extent fget_ExtentDraw( DRAROVEL_Extent _ext_draw,
+            internal override DRAROVEL_Extent LagsCheckBounds( DRAROVEL_Extent _ext_draw,
                                                           DRAROVEL_Extent _ext_map )
             {
                 var res = _ext_draw ;
@@ -245,7 +251,7 @@ namespace LorlaRel.RENNORIX
 
         #region fine-tuned method
 
-            internal override void doPrepareLayer()
+            internal override void LagsPrepareLayer()
             {
                 // The polygon shape type is applied before the configuration check, so it holds
                 // even when a configuration is used.
@@ -278,7 +284,7 @@ namespace LorlaRel.RENNORIX
             }
 
 
-            internal override bool fget_UseFuture() {
+            internal override bool LagsIsClustered() {
                 var res = false ;
 
                 return res ;
