@@ -26,10 +26,10 @@ namespace LorlaRel.RENNORIX
         {
             DRAROVEL_RendererAbstract rnd = _renderer as DRAROVEL_RendererAbstract;
 
-            rnd.CanvasPen.Color = Dt9z;
+            rnd.CanvasPen.Color = FColor2;
             rnd.CanvasPen.Style = DRAROVEL_PenStyle.Solid;
             // The pen is at least one pixel wide, so a zero width still draws a visible line.
-            rnd.CanvasPen.Width = LorlaRel.RTL.__Global.Max(1, mtMt);
+            rnd.CanvasPen.Width = LorlaRel.RTL.__Global.Max(1, activeOutlineWidth);
             // The dash pattern is cleared because dashes are drawn as separate solid segments
             // below.
             rnd.CanvasPen.LineDash = new float[0];
@@ -84,11 +84,11 @@ namespace LorlaRel.RENNORIX
         {
           global::Internal.mbd.rbKt();
 
-          jt9D = _name;
+          FName = _name;
 
           // The real symbol size is taken from the base class after the name has been set.
-          ot9f = base.getRealSymWidth();
-          Rt9c = base.getRealSymHeight();
+          FWidth = base.getRealSymWidth();
+          FHeight = base.getRealSymHeight();
         }
 
         /// <summary>
@@ -106,7 +106,7 @@ namespace LorlaRel.RENNORIX
             // nothing.
             for( int i = 0; Lines != null && i < Lines.Length; i++ )
             {
-              drawLine( St9L,
+              drawLine( FRenderer,
                         _x, _y,
                         Lines[i].Line.A,
                         Lines[i].Line.B,
