@@ -7,13 +7,11 @@ namespace Internal {
   /// Runs a stream-order pass over a direction grid and an accumulation grid, writing into an
   /// output layer; the order method picks which processor routine runs.
   /// </summary>
-  internal class LFJ : OFk {
+  internal class LFJ : HydrologyOperation {
     private DRAROVEL_HydrologyStreamOrderMethod orderMethod;
     public LFJ()
     : base ()
     {
-      DK_CS.__Global.__InitUnit();
-      __Global.__InitUnit();
       orderMethod = DRAROVEL_HydrologyStreamOrderMethod.Strahler;
     }
 
@@ -22,8 +20,8 @@ namespace Internal {
       LFJ self = this;
       // Both the accumulation and the output layer are checked against the direction layer before
       // any pixels are locked.
-      self.YDN(directionLayer, accumulationLayer);
-      self.YDN(directionLayer, outputLayer);
+      self.checkLayers(directionLayer, accumulationLayer);
+      self.checkLayers(directionLayer, outputLayer);
       directionLayer.Open();
       accumulationLayer.Open();
       outputLayer.Open();
@@ -35,16 +33,16 @@ namespace Internal {
       // All three locks use the direction layer's coordinate system, so cells line up by row and
       // column; only the output lock is writable.
       DRAROVEL_LayerPixelLock outputLock = outputLayer.LockPixels(extent, directionLayer.CS, true);
-      KFx directionGrid = new KFx(directionLock);
-      KFx accumulationGrid = new KFx(accumulationLock);
-      KFx outputGrid = new KFx(outputLock);
-      pFO processor = lFn.eFa(yDA, orderMethod);
+      HydrologyGrid directionGrid = new HydrologyGrid(directionLock);
+      HydrologyGrid accumulationGrid = new HydrologyGrid(accumulationLock);
+      HydrologyGrid outputGrid = new HydrologyGrid(outputLock);
+      pFO processor = HydrologyStreamProcessorFactory.Create(FBusyManager, orderMethod);
       try {
         // Method values 0 and 3 go to an HFp processor and 1 and 2 to an oFo processor; any other
         // value runs nothing and leaves the output untouched.
         switch ((int)orderMethod) {
           case 0:
-            (processor as HFp).KFC(directionGrid, accumulationGrid, outputGrid, self.Threshold);
+            (processor as HydrologyStreamProcessor).StreamOrderELF(directionGrid, accumulationGrid, outputGrid, self.Threshold);
             break;
 
           case 1:
@@ -56,7 +54,7 @@ namespace Internal {
             break;
 
           case 3:
-            (processor as HFp).MFh(directionGrid, accumulationGrid, outputGrid, self.Threshold);
+            (processor as HydrologyStreamProcessor).StreamOrderS3(directionGrid, accumulationGrid, outputGrid, self.Threshold);
             break;
         }
       }
@@ -68,13 +66,13 @@ namespace Internal {
         processor = (pFO)obj;
         obj = directionGrid;
         LorlaRel.RTL.__Global.FreeObject(ref obj);
-        directionGrid = (KFx)obj;
+        directionGrid = (HydrologyGrid)obj;
         obj = accumulationGrid;
         LorlaRel.RTL.__Global.FreeObject(ref obj);
-        accumulationGrid = (KFx)obj;
+        accumulationGrid = (HydrologyGrid)obj;
         obj = outputGrid;
         LorlaRel.RTL.__Global.FreeObject(ref obj);
-        outputGrid = (KFx)obj;
+        outputGrid = (HydrologyGrid)obj;
         directionLayer.UnlockPixels(ref directionLock);
         accumulationLayer.UnlockPixels(ref accumulationLock);
         outputLayer.UnlockPixels(ref outputLock);
@@ -92,10 +90,10 @@ namespace Internal {
 
     public int Threshold {
       get {
-        return NDg;
+        return FThreshold;
       }
       set {
-        NDg = value;
+        FThreshold = value;
       }
     }
   }

@@ -381,7 +381,7 @@ namespace LorlaRel.RENNORIX
             int threshold;
 
             // A worker used only for this call and freed in finally.
-            var order = new EZ6();
+            var order = new LFJ();
             try
             {
                 order.FBusyManager = busyEventManager;
@@ -397,7 +397,7 @@ namespace LorlaRel.RENNORIX
                 order.Threshold = threshold;
 
                 // The threshold and method must be set before ywR runs.
-                order.ywR( _flowDir, _flowAcc, _extent, _streams );
+                order.BDZ( _flowDir, _flowAcc, _extent, _streams );
             }
             finally
             {
