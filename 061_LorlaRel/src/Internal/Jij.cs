@@ -2,73 +2,9 @@ using System;
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
 namespace Internal {
-	internal class WfsFetchThread : TThread {
-	  internal DRAROVEL_FileWFS wfsFile ;
-      internal DRAROVEL_WFSFeature feature ;
-      internal string url ;
-      protected internal override void Execute(  ) {
-			DRAROVEL_HttpResponse response = default(DRAROVEL_HttpResponse);
-            {
-				// A repeat of the last successful URL reuses the held data, only rewinding it, so
-				// the same request is not sent twice.
-				if( feature.LastUrl != url ) {
-					// Old data is freed before the new request, so a failed request leaves Data
-					// cleared, not stale.
-					object o = feature.Data ;
-					LorlaRel.RTL.__Global.FreeObject( ref o );
-					feature.Data = (System.IO.Stream)o;
-					try {
-						response = wfsFile.fWRE( url, wfsFile.hWns, wfsFile.tWnH ) ;
-						feature.HTTPStatus = response.Status ;
-						if( response.Status == 200 ) {// ok
-							feature.Data = response.Stream ;
-							feature.Data.Position = 0 ;
-							feature.LastUrl = url ;
-							feature.gWRM = DRAROVEL_WFSFetchState.Ready ;
-						}
-						else {// failure with Http error
-							// On an HTTP error the body is still kept and LastUrl set, so a caller
-							// can read the server's error text; the state marks it as a server
-							// error.
-							feature.Data = response.Stream ;
-							feature.LastUrl = url ;
-							feature.gWRM = DRAROVEL_WFSFetchState.ErrorFromServer ;
-						}
-					}
-					catch( System.Exception ) {
-						feature.gWRM = DRAROVEL_WFSFetchState.ErrorFromServer ;
-						return;
-					}
-				}
-				else {
-					if( feature.Data != null )
-						feature.Data.Position = 0 ;
-					feature.gWRM = DRAROVEL_WFSFetchState.Ready ;
-				}
-			}
-		}
-	    public WfsFetchThread( bool addToQueue):base( addToQueue) {}
-	}
 	internal class WfsExtentUrl{
 	  internal DRAROVEL_Extent extent ;
       internal string url ;
-	}
-	internal class StringPair{
-	  internal string first ;
-      internal string second ;
-	}
-	internal class TiffStripState{
-	  internal int position ;
-      internal int count ;
-      internal DRAROVEL_FileTIFFDecoder decoder ;
-      internal DRAROVEL_FileTIFF_StripInfo64[] strips ;
-      internal int size ;
-      internal byte mode ;
-      internal bool done ;
-      public Lig owner ;
-      public  TiffStripState() {
-			System.Array.Resize<DRAROVEL_FileTIFF_StripInfo64>(ref strips, 1) ;
-		}
 	}
 }
 namespace LorlaRel.RENNORIX {
@@ -203,10 +139,10 @@ namespace LorlaRel.RENNORIX {
 					if( l.Format == "PBF" ) {
 					DRAROVEL_GPBReader reader = new DRAROVEL_GPBReader( buffer, (uint)bufferSize );
 					try{
-						Internal.kip ret=new Internal.kip();
+						global::Internal.kip ret=new global::Internal.kip();
 						try{
 							ret.Read(reader);
-							Internal.FiU.tWcG( ret, importLayer) ;
+							global::Internal.FiU.tWcG( ret, importLayer) ;
 							if (ret.FWcq().eWcQ() != null)
 								return ret.FWcq().eWcQ().lWft();
 						}
@@ -214,7 +150,7 @@ namespace LorlaRel.RENNORIX {
 						{
 							object o = ret ;
 							LorlaRel.RTL.__Global.FreeObject( ref o );
-							ret = (Internal.kip)o;
+							ret = (global::Internal.kip)o;
 						}
 					}
 					finally {
@@ -458,7 +394,7 @@ namespace LorlaRel.RENNORIX {
 				int step = 4000 ;
 				int oldcnt = l.Items.Count ;
 				bool abort = false ;
-				Internal.mii bx = null ;
+				global::Internal.mii bx = null ;
 				// Paging loop. Each round starts one background fetch of up to step (4000)
 				// features from offset limit, and the loop runs while importBuffer reports another
 				// page is wanted. An aborted round never sets fetchedExtent, so the next draw
@@ -466,7 +402,7 @@ namespace LorlaRel.RENNORIX {
 				while( doLoop ) {
 					if( !SL.IsFetchingData() && !SL.IsDataReady() ) {
 						SL.PrepareFetchingData() ;
-						bx = new Internal.mii(true) ;
+						bx = new global::Internal.mii(true) ;
 						bx.BWDD = SL;
 						bx.OWDF = limit ;
 						bx.BWDr = step ;
@@ -500,7 +436,7 @@ namespace LorlaRel.RENNORIX {
 
 						object bo = bx ;
 						LorlaRel.RTL.__Global.FreeObject( ref bo );
-						bx = (Internal.mii)bo ;
+						bx = (global::Internal.mii)bo ;
 					}
 
 					abort = l.HourglassShake() ;
@@ -510,7 +446,7 @@ namespace LorlaRel.RENNORIX {
 						if( bx!=null ) bx.WaitFor();
 						object bo = bx ;
 						LorlaRel.RTL.__Global.FreeObject( ref bo );
-						bx = (Internal.mii)bo ;
+						bx = (global::Internal.mii)bo ;
 						break;
 					}
 				}

@@ -2,6 +2,9 @@ using System;
 
 using LorlaRel.RTL;
 using LorlaRel.RENNORIX;
+using Li5 = Internal.PbfField;
+using Ni2 = Internal.PbfValue;
+using aiD = Internal.PbfReferenceInfo;
 
 namespace Internal {
     #region JiK

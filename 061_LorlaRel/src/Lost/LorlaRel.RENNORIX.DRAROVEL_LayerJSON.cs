@@ -19,6 +19,15 @@ namespace LorlaRel.RENNORIX
       throw new EGIS_Exception( "lost routine DRAROVEL_LayerJSON.setUp (the reader of this format is not in the tree)", Path, 0 ) ;
     }
 
+    /// <summary>
+    ///   Adds the features read from Stream (the ArcGIS feature-service layer hands its JSON pages
+    ///   to the layer this way). The reader is lost: raises.
+    /// </summary>
+    public void AddFromStream()
+    {
+      throw new EGIS_Exception( "lost routine DRAROVEL_LayerJSON.AddFromStream (the reader of this format is not in the tree)", Path, 0 ) ;
+    }
+
     /// <inheritdoc/>
     override public DRAROVEL_Layer.MetaClass GetMetaClass()
     {

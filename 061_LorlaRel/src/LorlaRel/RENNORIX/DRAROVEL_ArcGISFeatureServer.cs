@@ -3,7 +3,7 @@ namespace LorlaRel.RENNORIX {
     /// <summary>
     /// One layer described by the service. The layer owns DrawingInfo and frees it on destroy.
     /// </summary>
-    public class DRAROVEL_ArcGISFeatureServerLayer : DRAROVEL_ObjectDisposable {
+    public partial class DRAROVEL_ArcGISFeatureServerLayer : DRAROVEL_ObjectDisposable {
         public int Id;
         public string Name;
         public string Description;
@@ -32,7 +32,7 @@ namespace LorlaRel.RENNORIX {
     }
 }
 namespace LorlaRel.RENNORIX {
-    public class DRAROVEL_ArcGISFeatureServer : DRAROVEL_ObjectDisposable {
+    public partial class DRAROVEL_ArcGISFeatureServer : DRAROVEL_ObjectDisposable {
         internal string url;
         internal string name;
         internal LorlaRel.RTL.TList<DRAROVEL_ArcGISFeatureServerLayer> layersList;

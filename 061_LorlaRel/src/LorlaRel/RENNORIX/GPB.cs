@@ -247,7 +247,7 @@ public sbyte unzigzag8(byte _val)
 }
 } // DRAROVEL_VarIntReader
 
-public class DRAROVEL_GPBReader : DRAROVEL_VarIntReader 
+public partial class DRAROVEL_GPBReader : DRAROVEL_VarIntReader 
 {
 // https://developers.google.com/protocol-buffers/docs/encoding
 public const int WT_VARINT = 0;
@@ -272,7 +272,7 @@ public int GetFieldNumber(int _key) { return (_key>>3); }
 public int MakeKey(int _field, int _wireType) { return (_field<<3) | _wireType; }
 public int MakeKey(int _field, DRAROVEL_GPBWireTyped _wireType) { return MakeKey(_field, (int)_wireType); }
 public uint ReadSize() { return readVarUInt32(); }
-public int ReadFieldKey() { return readVarInt32(); }
+public int ReadFieldKey() { lastKey = readVarInt32(); return lastKey; }
 
 public string ReadText()
 {

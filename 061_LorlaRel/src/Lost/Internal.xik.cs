@@ -1,0 +1,24 @@
+namespace Internal
+{
+  using LorlaRel.RENNORIX;
+
+  /// <summary>
+  /// Extent message of the ArcGIS feature-service PBF messages (the extent of Ei4, the envelope of
+  /// LiR in Ty8Bg8j.cs); written from those callers, which only make it and read it from a length-
+  /// delimited field. Its fields are lost (no file names them), so reading any field of it raises.
+  /// </summary>
+  internal class xik : MiN
+  {
+    public xik()
+    {
+    }
+
+    /// <summary>
+    /// The fields of xik are lost: raises.
+    /// </summary>
+    protected internal override bool smso( DRAROVEL_GPBReader reader, int fieldNumber, int wireType )
+    {
+      throw new EGIS_Exception( "lost: the fields of xik (ArcGIS feature-service PBF message)", "", 0 ) ;
+    }
+  }
+}
