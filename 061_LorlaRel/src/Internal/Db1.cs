@@ -66,7 +66,7 @@ namespace Internal
                 compressed = item.KVV2 ();
                 buffer = context.KVVn;
                 buffer.aVqr ();
-                rec.RV11 = buffer.XVqb ();
+                rec.DataPointer = buffer.XVqb ();
                 buffer.SVqH(TVN1);
                 for (int stop1 = rec .qV1Z -1,
                          index = 0; index <=stop1 ; index ++)
@@ -85,7 +85,7 @@ namespace Internal
                 rec.UV1h = TVN1;
                 // The recorded size is the whole buffer length, including the centre written
                 // before the points.
-                rec.PV1S = (uint)(buffer.sVqd);
+                rec.DataSize = (uint)(buffer.sVqd);
                 rec.KVV7(EVNc);
                 // With no points, the label point stays at (0,0).
                 if (self.KVNC(ref firstPoint) !=-1  )

@@ -48,7 +48,7 @@ namespace Internal
                 Point pt ;
                 DRAROVEL_ShapePoint shape ;
                 DRAROVEL_Point point ;
-                sra rec ;
+                TabPointObject rec ;
                 point = default (LorlaRel.RENNORIX.DRAROVEL_Point);
                 shape = (object)BVNS as DRAROVEL_ShapePoint;
                 if (shape !=null )
@@ -56,13 +56,13 @@ namespace Internal
                     point = shape.GetPoint(0,0);
                 }
                 pt = context.mVVO(point,false );
-                rec = (object)item as sra;
-                rec.tV1O = pt;
+                rec = (object)item as TabPointObject;
+                rec.Location = pt;
                 rec.KVV7(LorlaRel .RENNORIX .__Global .gVy (pt.X ,pt.Y ,pt.X ,pt.Y ));
                 // Registers the symbol style with the context. The returned index has to fit in a
                 // byte.
                 HVNt = context.YVVo(zVNo);
-                rec.FV1X = (byte)(HVNt);
+                rec.SymbolId = (byte)(HVNt);
             }
         }
 

@@ -6,7 +6,7 @@ namespace Internal
     /// Drawing record whose coordinates are written either as 16-bit offsets from UV1h or as full
     /// 32-bit values, chosen by KVV2().
     /// </summary>
-    internal class ard : urZ
+    internal class ard : TabDataObject
     {
         public int qV1Z;
 
@@ -24,7 +24,7 @@ namespace Internal
             // The base part is written first so readers see the shared header before this record's
             // fields.
             record.hVVD(writer);
-            writer.FVV0(((urZ)record).RV11);
+            writer.FVV0(((TabDataObject)record).DataPointer);
             writer.FVV0(record.qV1Z);
             // The zero ints and bytes keep the field layout fixed; readers rely on each value's
             // position.
@@ -47,20 +47,20 @@ namespace Internal
                 // UV1h is written in full so each offset can be added back to it.
                 writer.FVV0(record.UV1h.X);
                 writer.FVV0(record.UV1h.Y);
-                writer.QVVm((short)(((urZ)record).WVVg.SVqv - record.UV1h.X));
-                writer.QVVm((short)(((urZ)record).WVVg.tVqs - record.UV1h.Y));
-                writer.QVVm((short)(((urZ)record).WVVg.eVqg - record.UV1h.X));
-                writer.QVVm((short)(((urZ)record).WVVg.OVqU - record.UV1h.Y));
+                writer.QVVm((short)(((TabDataObject)record).WVVg.SVqv - record.UV1h.X));
+                writer.QVVm((short)(((TabDataObject)record).WVVg.tVqs - record.UV1h.Y));
+                writer.QVVm((short)(((TabDataObject)record).WVVg.eVqg - record.UV1h.X));
+                writer.QVVm((short)(((TabDataObject)record).WVVg.OVqU - record.UV1h.Y));
             }
             else
             {
                 // Full values are written in the same order as the offsets, without UV1h.
                 writer.FVV0(record.uV1n);
                 writer.FVV0(record.LV14);
-                writer.FVV0(((urZ)record).WVVg.SVqv);
-                writer.FVV0(((urZ)record).WVVg.tVqs);
-                writer.FVV0(((urZ)record).WVVg.eVqg);
-                writer.FVV0(((urZ)record).WVVg.OVqU);
+                writer.FVV0(((TabDataObject)record).WVVg.SVqv);
+                writer.FVV0(((TabDataObject)record).WVVg.tVqs);
+                writer.FVV0(((TabDataObject)record).WVVg.eVqg);
+                writer.FVV0(((TabDataObject)record).WVVg.OVqU);
             }
         }
 
@@ -75,7 +75,7 @@ namespace Internal
             cc6.VTki();
         }
 
-        public new class MetaClass : urZ.MetaClass
+        public new class MetaClass : TabDataObject.MetaClass
         {
             public static readonly ard.MetaClass Instance;
 

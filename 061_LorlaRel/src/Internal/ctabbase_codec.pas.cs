@@ -603,6 +603,10 @@ namespace Internal
 		internal int blockSize;
 		internal int lastId;
 		internal Cb3 blockManager;
+		public TabIdFile(string path, DRAROVEL_StreamMode mode) : base(path, mode) // constructor: the file holds none; opens the .ID file path
+		{
+			fileName = path;
+		}
 		protected internal override void doDestroy() // destructor
 		{
 			unchecked

@@ -86,19 +86,19 @@ namespace Internal
                 {
                 offset = 0;
                 }
-                crp rec = (object)item as crp;
-                rec.RV11 = offset;
-                rec.PV1S = (uint)(length);
-                rec.IV1u = OVNY ;
+                TabTextObject rec = (object)item as TabTextObject;
+                rec.DataPointer = offset;
+                rec.DataSize = (uint)(length);
+                rec.Justification = OVNY ;
                 // The angle is stored in tenths of a degree, so 12.34 becomes 123.
-                rec.YV1J = (int)(LorlaRel .RTL .__Global .RoundS (HVNu *10 ));
-                rec.GV1d = RVNI ;
-                rec.jV1y = iVNW .R ;
-                rec.gV1G = iVNW .G ;
-                rec.cV1W = iVNW .B ;
-                rec.gV1E = qVNE .R ;
-                rec.nV1Y = qVNE .G ;
-                rec.iV1I = qVNE .B ;
+                rec.Angle = (int)(LorlaRel .RTL .__Global .RoundS (HVNu *10 ));
+                rec.FontStyle = RVNI ;
+                rec.ForeRed = iVNW .R ;
+                rec.ForeGreen = iVNW .G ;
+                rec.ForeBlue = iVNW .B ;
+                rec.BackRed = qVNE .R ;
+                rec.BackGreen = qVNE .G ;
+                rec.BackBlue = qVNE .B ;
                 // Recomputes the rotated box in map units only. The integer bounds are converted
                 // below from oVNT, and EVNc is not used.
                 self.mKCD(null );
@@ -112,16 +112,16 @@ namespace Internal
                 // Sets the anchor to the centre of the box if no anchor is cached yet.
                 self.NVNA();
                 pt = context.mVVO(UVNy,false );
-                rec.RV1C = pt.X;
-                rec.lV1f = pt.Y;
+                rec.LineEndX = pt.X;
+                rec.LineEndY = pt.Y;
                 // The height is converted as a vertical distance through the context. Only its Y
                 // component is used.
-                rec.jV1x = context.JVV6(LorlaRel .RENNORIX .__Global .GisPoint (0 ,JVNJ )).Y;
+                rec.TextHeight = context.JVV6(LorlaRel .RENNORIX .__Global .GisPoint (0 ,JVNJ )).Y;
                 vVNr = context.QVVr(jVNH);
-                rec.wV1l = (byte)(vVNr);
+                rec.FontId = (byte)(vVNr);
                 rec.KVV7(bounds);
                 WVNO = context.wVVP(vVNX);
-                rec.nV1k = (byte)(WVNO);
+                rec.PenId = (byte)(WVNO);
             }
         }
 

@@ -127,14 +127,14 @@ namespace Internal
                 zbj self =this ;
                 DRAROVEL_ShapeArc arc ;
                 pbx buffer ;
-                IrL line ;
+                TabLineObject line ;
                 DRAROVEL_Point point ,
                            endPoint ;
                 int count,
                     bytes,
                     offset;
                 bool compressed;
-                tr9 rec ;
+                TabPolyObject rec ;
                 int parts ;
                 IbX [] partInfo = null;
                 bool large;
@@ -147,15 +147,15 @@ namespace Internal
                 // write nothing.
                 if (((tVNq ==5 )||(tVNq ==4 ))&&(BVNS .ShapeType ==DRAROVEL_ShapeType .Arc ) && (BVNS .GetNumPoints ()==2 ))
                 {
-                    line = (object)item as IrL;
+                    line = (object)item as TabLineObject;
                     arc = (object)BVNS as DRAROVEL_ShapeArc;
                     point = arc.GetPoint(0,0);
                     endPoint = arc.GetPoint(0,1);
-                    line.mV1R = context.mVVO(point,false );
-                    line.AV1P = context.mVVO(endPoint,false );
-                    line.KVV7(LorlaRel .RENNORIX .__Global .gVy (line.mV1R.X ,line.mV1R.Y ,line.AV1P .X ,line.AV1P .Y ));
+                    line.StartPoint = context.mVVO(point,false );
+                    line.EndPoint = context.mVVO(endPoint,false );
+                    line.KVV7(LorlaRel .RENNORIX .__Global .gVy (line.StartPoint.X ,line.StartPoint.Y ,line.EndPoint.X ,line.EndPoint.Y ));
                     WVNO = context.wVVP(vVNX);
-                    line.FV1t = (byte)(WVNO);
+                    line.PenId = (byte)(WVNO);
                 }
                 else if (((tVNq ==8 )||(tVNq ==7 ))&&(BVNS .ShapeType ==DRAROVEL_ShapeType .Arc  ))
                 {
@@ -173,23 +173,23 @@ namespace Internal
                                 buffer.GVqA(context.mVVO(point,false),compressed);
                             }
                     bytes = buffer.sVqd;
-                    rec = (object)item as tr9;
-                    rec.RV11 = offset;
-                    rec.PV1S = (uint)(bytes);
-                    rec.UV1o = 1;
-                    rec.DV16 = smoothFlag;
+                    rec = (object)item as TabPolyObject;
+                    rec.DataPointer = offset;
+                    rec.DataSize = (uint)(bytes);
+                    rec.SectionCount = 1;
+                    rec.Smooth = smoothFlag;
                     rec.KVV7(EVNc);
                     if (self.kVNn(ref midPoint)!=-1 )
                     {
-                        rec.NV1r = context .mVVO (midPoint ,false );
+                        rec.LabelPoint = context .mVVO (midPoint ,false );
                     }
                     else
                     {
-                        rec.NV1r = TVN1 ;
+                        rec.LabelPoint = TVN1 ;
                     }
-                    rec.oV1H = TVN1;
+                    rec.CompressedOrigin = TVN1;
                     WVNO = context.wVVP(vVNX);
-                    rec.NV1A = (byte)(WVNO);
+                    rec.PenId = (byte)(WVNO);
                 }
                 else if (((tVNq ==38 )||(tVNq ==37 )||(tVNq ==50 )||(tVNq ==49 ))&&(BVNS .ShapeType ==DRAROVEL_ShapeType .Arc  ))
                 {
@@ -252,23 +252,23 @@ namespace Internal
                                         }
                             }
                     bytes = buffer.sVqd;
-                    rec = (object)item as tr9;
-                    rec.RV11 = offset;
-                    rec.PV1S = (uint)(bytes);
-                    rec.UV1o = (ushort)(parts);
-                    rec.DV16 = smoothFlag;
+                    rec = (object)item as TabPolyObject;
+                    rec.DataPointer = offset;
+                    rec.DataSize = (uint)(bytes);
+                    rec.SectionCount = (ushort)(parts);
+                    rec.Smooth = smoothFlag;
                     rec.KVV7(EVNc);
                     if (self.kVNn(ref midPoint) !=-1 )
                     {
-                        rec.NV1r = context.mVVO(midPoint,false );
+                        rec.LabelPoint = context.mVVO(midPoint,false );
                     }
                     else
                     {
-                        rec.NV1r = TVN1;
+                        rec.LabelPoint = TVN1;
                     }
-                    rec.oV1H = TVN1;
+                    rec.CompressedOrigin = TVN1;
                     WVNO = context.wVVP(vVNX);
-                    rec.NV1A = (byte)(WVNO);
+                    rec.PenId = (byte)(WVNO);
                 }
             }
         }

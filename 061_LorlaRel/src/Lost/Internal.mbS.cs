@@ -1,13 +1,31 @@
-// Stands in for the lost region record of the MapInfo .MAP format (part of the lost .MAP writer).
+// Stands in for the lost region record writer of the MapInfo .MAP format (part of the lost .MAP
+// writer). Written from its caller (TabLayerBase.ShapeToRecord in ctabbase_codec.pas.cs, which
+// makes it for polygon and multipatch shapes, beside zbj for arcs and Db1 for multipoints).
 //
-// The TAB codec creates it for a region object; its fields are lost with the writer, so this is a
-// plain class.
+// Its code is lost with the writer (the readable form, T_FeatureRegion in
+// LorlaRel_RENNORIX.4.cs, stays out), so checking and writing a region raise
+// EGIS_Exception("MapInfo .MAP writing is not available").
 namespace Internal
 {
   /// <summary>
-  /// Region record of a .MAP file. Plain stand-in.
+  /// Writer of a region shape into a .MAP file. Plain stand-in.
   /// </summary>
-  internal class mbS : RbW
+  internal class mbS : Jbt
   {
+    /// <summary>
+    /// Gives the region's record type. Always raises EGIS_Exception.
+    /// </summary>
+    public override int Validate( mbI context )
+    {
+      throw new LorlaRel.RENNORIX.EGIS_Exception( GbT.NOT_AVAILABLE, "mbS.Validate", 0 ) ;
+    }
+
+    /// <summary>
+    /// Writes the region into item. Always raises EGIS_Exception.
+    /// </summary>
+    public override void Write( mbI context, RbW item )
+    {
+      throw new LorlaRel.RENNORIX.EGIS_Exception( GbT.NOT_AVAILABLE, "mbS.Write", 0 ) ;
+    }
   }
 }

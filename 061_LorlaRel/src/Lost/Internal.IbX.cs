@@ -1,0 +1,26 @@
+// Written from its caller (zbj.Write, the polyline record writer): the header of one section
+// (part) of a multi-section polyline, which zbj fills per part and hands to the coordinate block
+// (pbx.uVqL). Its readable form is T_Section (T_Feature.cs, out).
+namespace Internal
+{
+  using System;
+
+  using LorlaRel.RENNORIX.Internal;
+
+  /// <summary>
+  /// Header of one section of a polyline or region in a .MAP file.
+  /// </summary>
+  internal struct IbX
+  {
+    /// <summary>Number of vertices of the section.</summary>
+    internal Int32 fVNl ;
+    /// <summary>Number of holes of the section.</summary>
+    internal UInt16 IVNk ;
+    /// <summary>Bounds of the section in the file's integer coordinates.</summary>
+    internal obG kVNZ ;
+    /// <summary>Offset of the section's vertices from the start of the shape's data.</summary>
+    internal Int32 RVNh ;
+    /// <summary>Index of the section's first vertex among all the shape's vertices.</summary>
+    internal Int32 jVNw ;
+  }
+}
