@@ -1,9 +1,11 @@
 // Stands in for the lost MapInfo .MAP writer GbT (the writer is lost as a whole engine).
 //
 // The TAB export (DRAROVEL_FileTAB.Write) creates it, opens it on the destination path, sets its
-// projection header and bounds, and hands every shape to it. Nothing of the writer stands in the
-// tree, so opening and every other member the export uses raise EGIS_Exception("MapInfo .MAP
-// writing is not available"): an export to TAB fails before any file is written.
+// projection header and bounds, and hands every shape to it. It is a TAB layer (TabLayerBase,
+// ctabbase_codec.pas.cs), whose ShapeToRecord makes the record writer of each shape. The file
+// core (header, object, coordinate and index blocks) stands nowhere in the tree, so opening and
+// every other member the export uses raise EGIS_Exception("MapInfo .MAP writing is not
+// available"): an export to TAB fails before any file is written.
 namespace Internal
 {
   using System;
@@ -11,9 +13,10 @@ namespace Internal
   using LorlaRel.RENNORIX;
 
   /// <summary>
-  /// MapInfo .MAP/.ID writer used by the TAB export. Plain stand-in: no member writes anything.
+  /// MapInfo .MAP/.ID writer used by the TAB export. Plain stand-in: it makes the record writers
+  /// of the shapes, but no member writes anything.
   /// </summary>
-  internal class GbT
+  internal class GbT : TabLayerBase
   {
     /// <summary>
     /// Message of the error that every writing member raises.
@@ -28,7 +31,7 @@ namespace Internal
     /// <summary>
     /// Opens the .MAP/.ID pair for path _path. Always raises EGIS_Exception.
     /// </summary>
-    internal void OpenEx( String _path )
+    public override int OpenEx( String _path )
     {
       throw new EGIS_Exception( NOT_AVAILABLE, _path, 0 ) ;
     }
@@ -50,11 +53,11 @@ namespace Internal
     }
 
     /// <summary>
-    /// Builds the record writer for shape _shape. Always raises EGIS_Exception.
+    /// Builds the record writer for shape _shape, with the shape's style (ShapeToRecord).
     /// </summary>
     internal Jbt CVci( DRAROVEL_Shape _shape )
     {
-      throw new EGIS_Exception( NOT_AVAILABLE, "", 0 ) ;
+      return ShapeToRecord( _shape ) ;
     }
 
     /// <summary>
@@ -84,7 +87,7 @@ namespace Internal
     /// <summary>
     /// Closes the files. Always raises EGIS_Exception.
     /// </summary>
-    internal void Close()
+    public override void Close()
     {
       throw new EGIS_Exception( NOT_AVAILABLE, "", 0 ) ;
     }
