@@ -9,7 +9,7 @@ namespace Internal {
 
     #pragma warning disable 1591
 
-    internal class De7 : sNz
+    internal class De7 : DRAROVEL_PvlPanelLegendFormCT
     {
         #region Private (private)
 
@@ -118,46 +118,46 @@ namespace Internal {
                 )   ;
                 DRAROVEL_PvlContext c = gpbColors.Context   ;
                 lblRed.Place(
-                    tAvr , 0 , null , c.HMargin , null , c.VMargin
+                    iWidthThird1 , 0 , null , c.HMargin , null , c.VMargin
                 )   ;
                 lblGreen.Place(
-                    zAvS , 0 , lblRed , c.HSpace , null , c.VMargin
+                    iWidthThird2 , 0 , lblRed , c.HSpace , null , c.VMargin
                 )   ;
                 lblBlue.Place(
-                    AAv4 , 0 , lblGreen , c.HSpace , null , c.VMargin
+                    iWidthThird3 , 0 , lblGreen , c.HSpace , null , c.VMargin
                 )   ;
                 edtRed.Place(
-                    tAvr ,   0   , null , c.HMargin , lblRed , c.VSpace
+                    iWidthThird1 ,   0   , null , c.HMargin , lblRed , c.VSpace
                 )   ;
                 edtGreen.Place(
-                    zAvS ,   0   , edtRed , c.HSpace , lblGreen , c.VSpace
+                    iWidthThird2 ,   0   , edtRed , c.HSpace , lblGreen , c.VSpace
                 )   ;
                 edtBlue.Place(
-                    AAv4 , 0 , edtGreen ,  c.VSpace , lblBlue , c.VSpace
+                    iWidthThird3 , 0 , edtGreen ,  c.VSpace , lblBlue , c.VSpace
                 )   ;
                 lblBrightness.Place(
-                    tAvr ,   0   , null , c.HMargin , edtRed , c.VSpace
+                    iWidthThird1 ,   0   , null , c.HMargin , edtRed , c.VSpace
                 )   ;
                 lblContrast.Place(
-                    zAvS , 0 , lblBrightness , c.HSpace , edtGreen , c.VSpace
+                    iWidthThird2 , 0 , lblBrightness , c.HSpace , edtGreen , c.VSpace
                 )   ;
                 edtBrightness.Place(
-                    tAvr ,   0   , null , c.HMargin , lblBrightness , c.VSpace
+                    iWidthThird1 ,   0   , null , c.HMargin , lblBrightness , c.VSpace
                 )   ;
                 edtContrast.Place(
-                    zAvS , 0 , edtBrightness , c.HSpace , lblContrast , c.VSpace
+                    iWidthThird2 , 0 , edtBrightness , c.HSpace , lblContrast , c.VSpace
                 )   ;
                 chkInversion.Place(
-                    tAvr , 0 , null , c.HMargin , edtBrightness , c.VSpace
+                    iWidthThird1 , 0 , null , c.HMargin , edtBrightness , c.VSpace
                 )   ;
                 chkGrayScale.Place(
-                    zAvS , 0 , chkInversion , c.HSpace , edtContrast , c.VSpace
+                    iWidthThird2 , 0 , chkInversion , c.HSpace , edtContrast , c.VSpace
                 )   ;
                 chkHistogram.Place(
-                    AAv4 , 0 , chkGrayScale ,c.HSpace , edtContrast , c.VSpace
+                    iWidthThird3 , 0 , chkGrayScale ,c.HSpace , edtContrast , c.VSpace
                 )   ;
                 chkContrastEnhanced.Place(
-                    tAvr , 0 , null , c.HMargin , chkInversion , c.VSpace
+                    iWidthThird1 , 0 , null , c.HMargin , chkInversion , c.VSpace
                 )   ;
                 // Group heights are first placed at 200, then shrunk to fit their last row of
                 // controls.
@@ -169,34 +169,34 @@ namespace Internal {
                 )   ;
                 c = gpbBands.Context   ;
                 lblRedBand.Place(
-                    tAvr , 0 , null , c.HMargin , null , c.VMargin
+                    iWidthThird1 , 0 , null , c.HMargin , null , c.VMargin
                 )   ;
                 lblGreenBand.Place(
-                    zAvS , 0 , lblRedBand ,c.HSpace , null , c.VMargin
+                    iWidthThird2 , 0 , lblRedBand ,c.HSpace , null , c.VMargin
                 )   ;
                 lblBlueBand.Place(
-                    AAv4 , 0 , lblGreenBand , c.HSpace , null , c.VMargin
+                    iWidthThird3 , 0 , lblGreenBand , c.HSpace , null , c.VMargin
                 )   ;
                 cmbRedBand.Place(
-                    tAvr , 0   , null , c.HMargin , lblRedBand , c.VSpace
+                    iWidthThird1 , 0   , null , c.HMargin , lblRedBand , c.VSpace
                 )   ;
                 cmbGreenBand.Place(
-                    zAvS , 0 , cmbRedBand , c.HSpace , lblGreenBand , c.VSpace
+                    iWidthThird2 , 0 , cmbRedBand , c.HSpace , lblGreenBand , c.VSpace
                 )   ;
                 cmbBlueBand.Place(
-                    AAv4 , 0 , cmbGreenBand , c.VSpace , lblBlueBand , c.VSpace
+                    iWidthThird3 , 0 , cmbGreenBand , c.VSpace , lblBlueBand , c.VSpace
                 )   ;
                 lblAlphaBand.Place(
-                    tAvr ,   0   , null , c.HMargin , cmbRedBand , c.VSpace
+                    iWidthThird1 ,   0   , null , c.HMargin , cmbRedBand , c.VSpace
                 )   ;
                 lblPage.Place(
-                    zAvS , 0 , lblAlphaBand , c.HSpace , cmbGreenBand , c.VSpace
+                    iWidthThird2 , 0 , lblAlphaBand , c.HSpace , cmbGreenBand , c.VSpace
                 )   ;
                 cmbAlphaBand.Place(
-                    tAvr ,   0   , null , c.HMargin , lblAlphaBand , c.VSpace
+                    iWidthThird1 ,   0   , null , c.HMargin , lblAlphaBand , c.VSpace
                 )   ;
                 cmbPage.Place(
-                    zAvS , 0 , cmbAlphaBand , c.HSpace ,lblPage , c.VSpace
+                    iWidthThird2 , 0 , cmbAlphaBand , c.HSpace ,lblPage , c.VSpace
                 )   ;
                 gpbBands.Height =
                     cmbAlphaBand.Top +  cmbAlphaBand.Height +  c.VMargin
@@ -225,8 +225,8 @@ namespace Internal {
                 gpbTransparency.Height = grdZones.Top + grdZones.Height + c.VMargin  ;
                 // The reset button is right-aligned and two thirds of the third column's width,
                 // rounded. For example, with a column width of 150 it gets 100.
-                btnReset.Place( (int)RtlGlobal.RoundS( AAv4 * 2 / 3.0 ) , 0 , null , -self.Context.HMargin , gpbTransparency , self.Context.VSpace )   ;
-                chkShowLegend.Place( tAvr + zAvS , 0 , null , self.Context.HMargin , gpbTransparency , self.Context.VSpace )   ;
+                btnReset.Place( (int)RtlGlobal.RoundS( iWidthThird3 * 2 / 3.0 ) , 0 , null , -self.Context.HMargin , gpbTransparency , self.Context.VSpace )   ;
+                chkShowLegend.Place( iWidthThird1 + iWidthThird2 , 0 , null , self.Context.HMargin , gpbTransparency , self.Context.VSpace )   ;
                 // The page height follows the last control, so Place must run before anything
                 // reads Height.
                 self.Height = chkShowLegend.Top + chkShowLegend.Height + self.Context.VMargin   ;
@@ -300,14 +300,14 @@ namespace Internal {
                         // Colour columns 1 and 3 hold the ARGB value as a variant; it is read as a
                         // 64-bit integer and narrowed to 32 bits, so only the low 32 bits reach
                         // FromARGB.
-                        mvcPixel.ParamsPixel.TransparentZones.Add(
+                        mvcPixel.ParamsPixel.TransparentZones.Add( new DRAROVEL_PixelTransparentZone { FromColorStart =
                             DRAROVEL_Color.FromARGB(
                                 (
                                     UInt32
                                 )(
                                     RtlGlobal.VarToUInt64( grdZones.get_Cell( 1 , i ) )
                                 )
-                            ) ,
+                            ) , FromColorStop =
                             DRAROVEL_Color.FromARGB(
                                 (
                                     UInt32
@@ -315,7 +315,7 @@ namespace Internal {
                                     RtlGlobal.VarToUInt64( grdZones.get_Cell( 3 , i ) )
                                 )
                             )
-                        )   ;
+                        } .AsString( ) )   ;
                     }
                 } }
             }
@@ -330,7 +330,7 @@ namespace Internal {
                 // initialisation; unlockUpdates runs even if filling throws.
                 self.lockUpdates( )   ;
                 try {
-                    yAvF = oMVC.Section   ;
+                    oSection = oMVC.Section   ;
                     mvcPixel = oMVC.Pixel   ;
                     // The callback is attached first, so later changes made through the MVC reach
                     // doLegendCallback; while the lock is held, only its rebuild branch takes
@@ -506,13 +506,13 @@ namespace Internal {
                         LorlaRel.RENNORIX.__Global._rsrc(
                             __Global.GIS_RS_LEGEND_PRM_TRANSPARENCY
                         )   ;
-                    btnAddZone.IconsList = oForm.FA5H   ;
+                    btnAddZone.IconsList = oForm.iiIcons   ;
                     btnAddZone.IconIndex = 0            ;
                     btnAddZone.OnClick =
                         new DRAROVEL_PvlEvent(
                             doAddZoneClick
                         )   ;
-                    btnDeleteZone.IconsList = oForm.FA5H   ;
+                    btnDeleteZone.IconsList = oForm.iiIcons   ;
                     btnDeleteZone.IconIndex = 1            ;
                     // Delete starts disabled even if zones were loaded; add or an edit in the grid
                     // enables it.
@@ -521,7 +521,7 @@ namespace Internal {
                         new DRAROVEL_PvlEvent(
                             doDeleteZoneClick
                         )   ;
-                    btnClearZones.IconsList = oForm.FA5H   ;
+                    btnClearZones.IconsList = oForm.iiIcons   ;
                     btnClearZones.IconIndex = 2            ;
                     btnClearZones.OnClick =
                         new DRAROVEL_PvlEvent(
@@ -554,7 +554,7 @@ namespace Internal {
                     grdZones[ 4 ].FieldType =
                         DRAROVEL_PvlGridColumnType.String   ;
                     grdZones.ColumnsHeader =
-                        DRAROVEL_PvlGridHeader.First   ;
+                        DRAROVEL_PVlGridHeader.First   ;
                     grdZones.set_Cell(
                         1 , 1 ,
                         LorlaRel.RENNORIX.__Global._rsrcna(
@@ -593,8 +593,8 @@ namespace Internal {
                             ) {
                             grdZones.AddRow( )   ;
                         }
-                        DRAROVEL_PixelTransparentZone zone =
-                            mvcPixel.ParamsPixel.TransparentZones[ i ]                          ;
+                        DRAROVEL_PixelTransparentZone zone = new DRAROVEL_PixelTransparentZone( ) ; zone.FromString(
+                            mvcPixel.ParamsPixel.TransparentZones[ i ] )                          ;
                         // Each zone fills four cells: start colour as ARGB, its hex text, stop
                         // colour as ARGB, its hex text. doGridEndEdit relies on each colour column
                         // being directly left of its hex column.
@@ -664,14 +664,14 @@ namespace Internal {
 
             protected internal override void UpdatePreview(
             ) {
-                oForm.mA5F.Enabled = false   ;
+                oForm.tmrLegendFormPreview.Enabled = false   ;
                 // The preview control stays disabled while the preview viewer has no layers.
-                if ( oForm.YA5w.IsEmpty ) {
+                if ( oForm.previewLayer.IsEmpty ) {
                     return   ;
                 }
-                oForm.mA5F.Enabled = true    ;
+                oForm.tmrLegendFormPreview.Enabled = true    ;
                 DRAROVEL_LayerPixel layer =
-                    ( oForm.YA5w.Items[ 0 ] ) as DRAROVEL_LayerPixel   ;
+                    ( oForm.previewLayer.Items[ 0 ] ) as DRAROVEL_LayerPixel   ;
                 // The preview layer is prepared again only when page or band choices differ, since
                 // those change which data the layer reads. Other settings are written onto the
                 // existing layer below.
@@ -692,12 +692,12 @@ namespace Internal {
                     mvcPixel.ParamsPixel.BlueBand
                     ) {
                     mvcPixel.PreparePreview(
-                         oForm.YA5w
+                         oForm.previewLayer
                     )   ;
                     // PreparePreview may replace the viewer's layer, so it is fetched again before
                     // params are written.
                     layer =
-                        ( oForm.YA5w.Items[ 0 ] ) as DRAROVEL_LayerPixel   ;
+                        ( oForm.previewLayer.Items[ 0 ] ) as DRAROVEL_LayerPixel   ;
                 }
                 DRAROVEL_ParamsSectionPixel sectionParams =
                     layer.Params   ;
@@ -752,7 +752,7 @@ namespace Internal {
             ) {
                 // Reset clears the grid but does not call saveData here; the reset in the MVC is
                 // expected to report back through the callback.
-                grdZones.ClearAll( )   ;
+                grdZones.Clear( )   ;
                 btnDeleteZone.Enabled = false    ;
                 mvcPixel.DoReset( )   ;
             }
@@ -947,12 +947,12 @@ namespace Internal {
         #endregion
 
         #region meta
-            public override DRAROVEL_PvlBase.MetaClass GetMetaClass()
+            public override DRAROVEL_PvlControl.MetaClass GetMetaClass()
             {
                 return De7.MetaClass.Instance;
             }
 
-            public new class MetaClass : sNz.MetaClass
+            public new class MetaClass : DRAROVEL_PvlPanelLegendFormCT.MetaClass
             {
                 public static readonly De7.MetaClass Instance = new De7.MetaClass();
 

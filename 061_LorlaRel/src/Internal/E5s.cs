@@ -478,6 +478,12 @@ protected internal LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase fget_DropDownParent()
 {LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase result__ = FDropDownParent;return result__;
 }
 
+LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase LorlaRel.RENNORIX.PVL.IGIS_PvlSearchBox.fget_DropDownParent()
+{return fget_DropDownParent();}
+
+void LorlaRel.RENNORIX.PVL.IGIS_PvlSearchBox.fset_DropDownParent(LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase p0)
+{fset_DropDownParent(p0);}
+
 
 /// <inheritdoc/>
 protected internal int fget_FontSize() 

@@ -7,7 +7,7 @@ using __Global = LorlaRel.RENNORIX.__Global;
 
 namespace Internal
 {
-    internal class Ley : sNz
+    internal class Ley : DRAROVEL_PvlPanelLegendFormCT
     {
         private DRAROVEL_ControlLegendFormMVC_Area oArea;
 
@@ -116,31 +116,31 @@ namespace Internal
             // once that child has been placed, at line 141.
             gpbArea.Place( _width - self.Context.HMargin, 200, null, 0, null, self.Context.VMargin );
                 ctx = gpbArea.Context;
-                // Three columns of widths tAvr, zAvS and AAv4 are used. Each label sits above its
+                // Three columns of widths iWidthThird1, iWidthThird2 and iWidthThird3 are used. Each label sits above its
                 // combo box, and each combo box is anchored to the label above it and to the combo
                 // box on its left.
-                lblPattern.Place( tAvr, 0, null, ctx.HMargin, null, ctx.VMargin );
-                lblColor .Place( zAvS , 0, lblPattern, ctx.HSpace, null, ctx.VMargin );
-                cmbPattern .Place( tAvr , 0, null, ctx.HMargin, lblPattern, ctx.VSpace );
+                lblPattern.Place( iWidthThird1, 0, null, ctx.HMargin, null, ctx.VMargin );
+                lblColor .Place( iWidthThird2 , 0, lblPattern, ctx.HSpace, null, ctx.VMargin );
+                cmbPattern .Place( iWidthThird1 , 0, null, ctx.HMargin, lblPattern, ctx.VSpace );
                 // The custom bitmap and color combo boxes get their height adjusted right after
                 // placing, before later rows use them as vertical anchors.
                 self.customComboBoxHeight( cmbPattern );
-                cmbColor .Place( zAvS, 0, cmbPattern, ctx.HSpace , lblColor, ctx.VSpace );
+                cmbColor .Place( iWidthThird2, 0, cmbPattern, ctx.HSpace , lblColor, ctx.VSpace );
                 self.customComboBoxHeight( cmbColor );
-                lblSymbolSize .Place( tAvr, 0, null, ctx.HMargin    , cmbPattern, ctx.VSpace );
-                lblSymbolGap .Place( zAvS, 0, lblSymbolSize, ctx.HSpace, cmbColor, ctx.VSpace );
-                lblSymbolRotate .Place( AAv4, 0, lblSymbolGap, ctx.HSpace, cmbColor, ctx.VSpace );
-                cmbSymbolSize .Place( tAvr, 0, null, ctx.HMargin    , lblSymbolSize, ctx.VSpace );
-                cmbSymbolGap .Place( zAvS, 0, cmbSymbolSize, ctx.HSpace, lblSymbolGap, ctx.VSpace );
-                cmbSymbolRotate .Place( AAv4, 0, cmbSymbolGap, ctx.HSpace, lblSymbolRotate, ctx.VSpace );
-                lblOffsetX .Place( tAvr, 0, null, ctx.HMargin    , cmbSymbolSize, ctx.HSpace );
-                lblOffsetY .Place( zAvS, 0, lblOffsetX, ctx.HSpace, cmbSymbolSize, ctx.HSpace );
-                lblOffsetPosition .Place( AAv4, 0, lblOffsetY, ctx.HSpace, cmbSymbolSize, ctx.HSpace );
-                cmbOffsetX .Place( tAvr, 0, null, ctx.HMargin    , lblOffsetX, ctx.HSpace );
-                cmbOffsetY .Place( zAvS, 0, cmbOffsetX, ctx.HSpace, lblOffsetY, ctx.HSpace );
-                cmbOffsetPosition .Place( AAv4, 0, cmbOffsetY, ctx.HSpace, lblOffsetPosition, ctx.HSpace );
-                lblSmartSize .Place( tAvr, 0, null, ctx.HMargin    , cmbOffsetX, ctx.VSpace );
-                cmbSmartSize .Place( tAvr, 0, null, ctx.HMargin    , lblSmartSize, ctx.VSpace );
+                lblSymbolSize .Place( iWidthThird1, 0, null, ctx.HMargin    , cmbPattern, ctx.VSpace );
+                lblSymbolGap .Place( iWidthThird2, 0, lblSymbolSize, ctx.HSpace, cmbColor, ctx.VSpace );
+                lblSymbolRotate .Place( iWidthThird3, 0, lblSymbolGap, ctx.HSpace, cmbColor, ctx.VSpace );
+                cmbSymbolSize .Place( iWidthThird1, 0, null, ctx.HMargin    , lblSymbolSize, ctx.VSpace );
+                cmbSymbolGap .Place( iWidthThird2, 0, cmbSymbolSize, ctx.HSpace, lblSymbolGap, ctx.VSpace );
+                cmbSymbolRotate .Place( iWidthThird3, 0, cmbSymbolGap, ctx.HSpace, lblSymbolRotate, ctx.VSpace );
+                lblOffsetX .Place( iWidthThird1, 0, null, ctx.HMargin    , cmbSymbolSize, ctx.HSpace );
+                lblOffsetY .Place( iWidthThird2, 0, lblOffsetX, ctx.HSpace, cmbSymbolSize, ctx.HSpace );
+                lblOffsetPosition .Place( iWidthThird3, 0, lblOffsetY, ctx.HSpace, cmbSymbolSize, ctx.HSpace );
+                cmbOffsetX .Place( iWidthThird1, 0, null, ctx.HMargin    , lblOffsetX, ctx.HSpace );
+                cmbOffsetY .Place( iWidthThird2, 0, cmbOffsetX, ctx.HSpace, lblOffsetY, ctx.HSpace );
+                cmbOffsetPosition .Place( iWidthThird3, 0, cmbOffsetY, ctx.HSpace, lblOffsetPosition, ctx.HSpace );
+                lblSmartSize .Place( iWidthThird1, 0, null, ctx.HMargin    , cmbOffsetX, ctx.VSpace );
+                cmbSmartSize .Place( iWidthThird1, 0, null, ctx.HMargin    , lblSmartSize, ctx.VSpace );
             // The group height is the bottom of cmbSmartSize plus the inner margin. For example,
             // with Top 150, Height 22 and VMargin 8, the height is 180. gpbOutline is placed below
             // gpbArea, so this height must be set before line 143.
@@ -148,28 +148,28 @@ namespace Internal
 
             gpbOutline.Place( gpbArea.Width, 200, null, 0, gpbArea, self.Context.VSpace );
                 ctx = gpbOutline.Context;
-                lblOStyle .Place( tAvr, 0, null, ctx.HMargin, null, ctx.VMargin );
-                lblOColor .Place( zAvS, 0, lblOStyle, ctx.HSpace, null, ctx.VMargin );
-                lblOPattern .Place( AAv4, 0, lblOColor, ctx.HSpace, null, ctx.VMargin );
-                cmbOStyle .Place( tAvr, 0, null, ctx.HMargin    , lblOStyle, ctx.VSpace );
+                lblOStyle .Place( iWidthThird1, 0, null, ctx.HMargin, null, ctx.VMargin );
+                lblOColor .Place( iWidthThird2, 0, lblOStyle, ctx.HSpace, null, ctx.VMargin );
+                lblOPattern .Place( iWidthThird3, 0, lblOColor, ctx.HSpace, null, ctx.VMargin );
+                cmbOStyle .Place( iWidthThird1, 0, null, ctx.HMargin    , lblOStyle, ctx.VSpace );
                 self.customComboBoxHeight( cmbOStyle );
-                cmbOColor .Place( zAvS, 0, cmbOStyle, ctx.HSpace , lblOColor, ctx.VSpace );
+                cmbOColor .Place( iWidthThird2, 0, cmbOStyle, ctx.HSpace , lblOColor, ctx.VSpace );
                 self.customComboBoxHeight( cmbOColor );
-                cmbOPattern .Place( AAv4, 0, cmbOColor, ctx.HSpace, lblOPattern, ctx.VSpace );
+                cmbOPattern .Place( iWidthThird3, 0, cmbOColor, ctx.HSpace, lblOPattern, ctx.VSpace );
                 self.customComboBoxHeight( cmbOPattern );
-                lblOWidth .Place( tAvr, 0, null, ctx.HMargin    , cmbOStyle, ctx.VSpace );
-                lblOSymbolGap .Place( zAvS, 0, lblOWidth, ctx.HSpace, cmbOColor, ctx.VSpace );
-                lblOSymbolRotate .Place( AAv4, 0, lblOSymbolGap, ctx.HSpace, cmbOPattern, ctx.VSpace );
-                cmbOWidth .Place( tAvr, 0, null, ctx.HMargin    , lblOWidth, ctx.VSpace );
-                cmbOSymbolGap .Place( zAvS, 0, cmbOWidth, ctx.HSpace, lblOSymbolGap, ctx.VSpace );
-                cmbOSymbolRotate .Place( AAv4, 0, cmbOSymbolGap, ctx.HSpace, lblOSymbolRotate, ctx.VSpace );
+                lblOWidth .Place( iWidthThird1, 0, null, ctx.HMargin    , cmbOStyle, ctx.VSpace );
+                lblOSymbolGap .Place( iWidthThird2, 0, lblOWidth, ctx.HSpace, cmbOColor, ctx.VSpace );
+                lblOSymbolRotate .Place( iWidthThird3, 0, lblOSymbolGap, ctx.HSpace, cmbOPattern, ctx.VSpace );
+                cmbOWidth .Place( iWidthThird1, 0, null, ctx.HMargin    , lblOWidth, ctx.VSpace );
+                cmbOSymbolGap .Place( iWidthThird2, 0, cmbOWidth, ctx.HSpace, lblOSymbolGap, ctx.VSpace );
+                cmbOSymbolRotate .Place( iWidthThird3, 0, cmbOSymbolGap, ctx.HSpace, lblOSymbolRotate, ctx.VSpace );
             // Same rule as for gpbArea: the height follows the last row. The check box below is
             // anchored to this group, so this height must be set first.
             gpbOutline.Height = cmbOSymbolRotate.Top + cmbOSymbolRotate.Height + ctx.VMargin;
 
             // The check box spans the first two columns plus nothing for the gap, so its width is
-            // tAvr + zAvS.
-            chkShowLegend.Place( tAvr + zAvS, 0, null, self.Context.HMargin  , gpbOutline, self.Context.VMargin );
+            // iWidthThird1 + iWidthThird2.
+            chkShowLegend.Place( iWidthThird1 + iWidthThird2, 0, null, self.Context.HMargin  , gpbOutline, self.Context.VMargin );
 
             // The page height follows the check box, the lowest control, so a parent that sizes
             // the page from Height gets the full content.
@@ -234,7 +234,7 @@ namespace Internal
             try {
                 // Section and area are taken again on every initData so the page follows the
                 // section currently selected in oMVC.
-                self.yAvF         = self.oMVC.Section;
+                self.oSection         = self.oMVC.Section;
                 self.oArea   = self.oMVC.Area;
                 // The callback is assigned, not added with +=, so calling initData again replaces
                 // the handler instead of stacking duplicates that would each save and refresh the
@@ -244,11 +244,11 @@ namespace Internal
                 gpbArea.Caption      = __Global ._rsrc(__Global.GIS_RS_LEGEND_TAB_AREA);
                     lblPattern.Caption  = __Global ._rsrc(__Global.GIS_RS_LEGEND_PRM_PATTERN);
                     lblColor.Caption  = __Global ._rsrc(__Global.GIS_RS_LEGEND_PRM_COLOR);
-                    cmbPattern.Fields.Assign( oForm.iA5T.FieldNames ) ;
+                    cmbPattern.Fields.Assign( oForm.layerLegendMVC.FieldNames ) ;
                     cmbPattern.FillPattern(true);
                     cmbPattern.OnChange = self.doPatternChange;
-                    cmbPattern.GetBitmapEvent = self.qAvn;
-                    cmbColor.Fields.Assign( oForm.iA5T.FieldNames ) ;
+                    cmbPattern.GetBitmapEvent = self.getBitmapPattern;
+                    cmbColor.Fields.Assign( oForm.layerLegendMVC.FieldNames ) ;
                     cmbColor.Fill( true, true );
                     cmbColor.OnChange = self.doControlChange;
                     lblSymbolSize.Caption  = __Global ._rsrc(__Global.GIS_RS_LEGEND_PRM_SYMBOLSIZE);
@@ -304,13 +304,13 @@ namespace Internal
                     cmbOStyle.Fields.Assign( self.oMVC.FieldNames ) ;
                     cmbOStyle.FillStyle(true);
                     cmbOStyle.OnChange = self.doOutlinePatternChange;
-                    cmbOStyle.GetBitmapEvent = self.rAva;
+                    cmbOStyle.GetBitmapEvent = self.getBitmapLine;
                     cmbOColor.Fields.Assign( self.oMVC.FieldNames ) ;
                     cmbOColor.Fill( true, true );
                     cmbOColor.OnChange = self.doControlChange;
                     cmbOPattern.FillPattern(false);
                     cmbOPattern.OnChange = self.doOutlinePatternChange;
-                    cmbOPattern.GetBitmapEvent = self.qAvn;
+                    cmbOPattern.GetBitmapEvent = self.getBitmapPattern;
                     lblOWidth.Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_WIDTH);
                     lblOSymbolGap.Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_SYMBOLGAP);
                     lblOSymbolRotate.Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_SYMBOLROTATE);
@@ -366,18 +366,18 @@ namespace Internal
             Ley self;
 
             self = this;
-            // The preview control stays disabled whenever YA5w holds no layer, and this method
+            // The preview control stays disabled whenever previewLayer holds no layer, and this method
             // then returns without writing anything; it is re-enabled only once a layer is there
             // to receive the section.
-            self.oForm.mA5F.Enabled = false;
-            if ( self.oForm.YA5w.IsEmpty )
+            self.oForm.tmrLegendFormPreview.Enabled = false;
+            if ( self.oForm.previewLayer.IsEmpty )
                 return;
-            self.oForm.mA5F.Enabled = true;
+            self.oForm.tmrLegendFormPreview.Enabled = true;
 
             DRAROVEL_Layer layer;
             DRAROVEL_ParamsSectionVector section;
 
-            layer = self.oForm.YA5w.Items[0] as DRAROVEL_Layer;
+            layer = self.oForm.previewLayer.Items[0] as DRAROVEL_Layer;
             section = layer.Params as DRAROVEL_ParamsSectionVector;
             // The section is written first so that the resets below override whatever the page
             // copied in. Order matters: resetting before SectionWrite would be undone.
@@ -399,13 +399,13 @@ namespace Internal
             // The AsText values can name a field rather than a fixed value. These calls turn them
             // into concrete values the preview can draw, and fall back to the current property
             // value passed as the first argument.
-            section.Area.Color             = LorlaRel.RENNORIX.PVL.__Global.VA2T( section.Area.Color              , section.Area.ColorAsText );
-            section.Area.OutlineColor      = LorlaRel.RENNORIX.PVL.__Global.VA2T( section.Area.OutlineColor       , section.Area.OutlineColorAsText );
+            section.Area.Color             = LorlaRel.RENNORIX.WinForms.__Global.normalize_color( section.Area.Color              , section.Area.ColorAsText );
+            section.Area.OutlineColor      = LorlaRel.RENNORIX.WinForms.__Global.normalize_color( section.Area.OutlineColor       , section.Area.OutlineColorAsText );
             // The viewer is passed because size and width text may be in units that need the
             // viewer to convert. 360 is passed for the symbol size and 180 for the outline width.
-            section.Area.SymbolSize        = LorlaRel.RENNORIX.PVL.__Global.WA2M( self.oForm.YA5w as IGIS_Viewer, section.Area.SymbolSize, section.Area.SymbolSizeAsText, 360 ) ;
-            section.Area.OutlineWidth      = LorlaRel.RENNORIX.PVL.__Global.WA2M( self.oForm.YA5w as IGIS_Viewer, section.Area.OutlineWidth, section.Area.OutlineWidthAsText, 180 ) ;
-            section.Area.SymbolRotate      = LorlaRel.RENNORIX.PVL.__Global.aA29( section.Area.SymbolRotate       , section.Area.SymbolRotateAsText );
+            section.Area.SymbolSize        = LorlaRel.RENNORIX.WinForms.__Global.normalize_size( self.oForm.previewLayer as IGIS_Viewer, section.Area.SymbolSize, section.Area.SymbolSizeAsText, 360 ) ;
+            section.Area.OutlineWidth      = LorlaRel.RENNORIX.WinForms.__Global.normalize_size( self.oForm.previewLayer as IGIS_Viewer, section.Area.OutlineWidth, section.Area.OutlineWidthAsText, 180 ) ;
+            section.Area.SymbolRotate      = LorlaRel.RENNORIX.WinForms.__Global.normalize_angle( section.Area.SymbolRotate       , section.Area.SymbolRotateAsText );
         }
 
         protected internal override void PreparePreview(
@@ -477,14 +477,14 @@ namespace Internal
         {}
         #endregion
 
-        public override DRAROVEL_PvlBase.MetaClass GetMetaClass()
+        public override DRAROVEL_PvlControl.MetaClass GetMetaClass()
         {
             return Ley.MetaClass.Instance;
         }
 
         #region MetaClass
 
-        public class MetaClass : sNz.MetaClass
+        public class MetaClass : DRAROVEL_PvlPanelLegendFormCT.MetaClass
         {
             public static readonly MetaClass Instance;
 

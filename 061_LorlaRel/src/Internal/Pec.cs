@@ -8,7 +8,7 @@ using __Global = LorlaRel.RENNORIX.__Global;
 
 namespace Internal
 {
-    internal class Pec : sNz
+    internal class Pec : DRAROVEL_PvlPanelLegendFormCT
     {
         private DRAROVEL_ControlLegendFormMVC_Marker markerMvc;
 
@@ -88,8 +88,8 @@ namespace Internal
         }
 
         /// <summary>
-        /// Layout is built in two columns of controls inside each group box, using the widths tAvr,
-        /// zAvS and AAv4. Each control is placed relative to a sibling, so the placement order
+        /// Layout is built in two columns of controls inside each group box, using the widths iWidthThird1,
+        /// iWidthThird2 and iWidthThird3. Each control is placed relative to a sibling, so the placement order
         /// matters.
         /// </summary>
         public override void Place(int width, int height, DRAROVEL_PvlControl xSibling, int xDelta, DRAROVEL_PvlControl ySibling, int yDelta)
@@ -100,44 +100,44 @@ namespace Internal
             // of the last control.
             gbMarker.Place(width - self.Context.HMargin, 200, null, 0, null, self.Context.VMargin);
             DRAROVEL_PvlContext ctx = gbMarker.Context;
-            lblStyle.Place(tAvr, 0, null, ctx.HMargin, null, ctx.VMargin);
-            lblColor.Place(zAvS, 0, lblStyle, ctx.HSpace, null, ctx.VMargin);
-            lblPattern.Place(AAv4, 0, lblColor, ctx.HSpace, null, ctx.VMargin);
-            cmbStyle.Place(tAvr, 0, null, ctx.HMargin, lblStyle, ctx.VSpace);
+            lblStyle.Place(iWidthThird1, 0, null, ctx.HMargin, null, ctx.VMargin);
+            lblColor.Place(iWidthThird2, 0, lblStyle, ctx.HSpace, null, ctx.VMargin);
+            lblPattern.Place(iWidthThird3, 0, lblColor, ctx.HSpace, null, ctx.VMargin);
+            cmbStyle.Place(iWidthThird1, 0, null, ctx.HMargin, lblStyle, ctx.VSpace);
             // Each combo box gets its final height before the next control is placed against it,
             // otherwise the next row would use the unadjusted height.
             self.customComboBoxHeight(cmbStyle);
-            cmbColor.Place(zAvS, 0, cmbStyle, ctx.HSpace, lblColor, ctx.VSpace);
+            cmbColor.Place(iWidthThird2, 0, cmbStyle, ctx.HSpace, lblColor, ctx.VSpace);
             self.customComboBoxHeight(cmbColor);
-            cmbPattern.Place(AAv4, 0, cmbColor, ctx.HSpace, lblPattern, ctx.VSpace);
+            cmbPattern.Place(iWidthThird3, 0, cmbColor, ctx.HSpace, lblPattern, ctx.VSpace);
             self.customComboBoxHeight(cmbPattern);
-            lblSize.Place(tAvr, 0, null, ctx.HMargin, cmbPattern, ctx.VSpace);
+            lblSize.Place(iWidthThird1, 0, null, ctx.HMargin, cmbPattern, ctx.VSpace);
             // The rotation label is anchored below cmbColor, which puts it in the same row as
             // lblSize.
-            lblSymbolRotate.Place(zAvS, 0, lblSize, ctx.HSpace, cmbColor, ctx.VSpace);
-            cmbSize.Place(tAvr, 0, null, ctx.HMargin, lblSize, ctx.VSpace);
-            cmbSymbolRotate.Place(AAv4, 0, cmbSize, ctx.HSpace, lblSymbolRotate, ctx.VSpace);
-            lblSmartSize.Place(tAvr, 0, null, ctx.HMargin, cmbSize, ctx.VSpace);
-            cmbSmartSize.Place(tAvr, 0, null, ctx.HMargin, lblSmartSize, ctx.VSpace);
+            lblSymbolRotate.Place(iWidthThird2, 0, lblSize, ctx.HSpace, cmbColor, ctx.VSpace);
+            cmbSize.Place(iWidthThird1, 0, null, ctx.HMargin, lblSize, ctx.VSpace);
+            cmbSymbolRotate.Place(iWidthThird3, 0, cmbSize, ctx.HSpace, lblSymbolRotate, ctx.VSpace);
+            lblSmartSize.Place(iWidthThird1, 0, null, ctx.HMargin, cmbSize, ctx.VSpace);
+            cmbSmartSize.Place(iWidthThird1, 0, null, ctx.HMargin, lblSmartSize, ctx.VSpace);
             // Group height equals the bottom of the last control plus the margin. For example, Top
             // 150, Height 22 and VMargin 8 give 180.
             gbMarker.Height = cmbSmartSize.Top + cmbSmartSize.Height + ctx.VMargin;
             gbOutline.Place(gbMarker.Width, 200, null, 0, gbMarker, self.Context.VSpace);
             ctx = gbOutline.Context;
-            lblOutlineStyle.Place(tAvr, 0, null, ctx.HMargin, null, ctx.VMargin);
-            lblOutlineColor.Place(zAvS, 0, lblOutlineStyle, ctx.HSpace, null, ctx.VMargin);
-            lblOutlinePattern.Place(AAv4, 0, lblOutlineColor, ctx.HSpace, null, ctx.VMargin);
-            cmbOutlineStyle.Place(tAvr, 0, null, ctx.HMargin, lblOutlineStyle, ctx.VSpace);
+            lblOutlineStyle.Place(iWidthThird1, 0, null, ctx.HMargin, null, ctx.VMargin);
+            lblOutlineColor.Place(iWidthThird2, 0, lblOutlineStyle, ctx.HSpace, null, ctx.VMargin);
+            lblOutlinePattern.Place(iWidthThird3, 0, lblOutlineColor, ctx.HSpace, null, ctx.VMargin);
+            cmbOutlineStyle.Place(iWidthThird1, 0, null, ctx.HMargin, lblOutlineStyle, ctx.VSpace);
             self.customComboBoxHeight(cmbOutlineStyle);
-            cmbOutlineColor.Place(zAvS, 0, cmbOutlineStyle, ctx.HSpace, lblOutlineColor, ctx.VSpace);
+            cmbOutlineColor.Place(iWidthThird2, 0, cmbOutlineStyle, ctx.HSpace, lblOutlineColor, ctx.VSpace);
             self.customComboBoxHeight(cmbOutlineColor);
-            cmbOutlinePattern.Place(AAv4, 0, cmbOutlineColor, ctx.HSpace, lblOutlinePattern, ctx.VSpace);
+            cmbOutlinePattern.Place(iWidthThird3, 0, cmbOutlineColor, ctx.HSpace, lblOutlinePattern, ctx.VSpace);
             self.customComboBoxHeight(cmbOutlinePattern);
-            lblOutlineWidth.Place(tAvr, 0, null, ctx.HMargin, cmbOutlineStyle, ctx.VSpace);
-            cmbOutlineWidth.Place(tAvr, 0, null, ctx.HMargin, lblOutlineWidth, ctx.VSpace);
+            lblOutlineWidth.Place(iWidthThird1, 0, null, ctx.HMargin, cmbOutlineStyle, ctx.VSpace);
+            cmbOutlineWidth.Place(iWidthThird1, 0, null, ctx.HMargin, lblOutlineWidth, ctx.VSpace);
             gbOutline.Height = cmbOutlineWidth.Top + cmbOutlineWidth.Height + ctx.VMargin;
             // The check box spans the first two column widths.
-            chkShowLegend.Place(tAvr + zAvS, 0, null, self.Context.HMargin, gbOutline, self.Context.VMargin);
+            chkShowLegend.Place(iWidthThird1 + iWidthThird2, 0, null, self.Context.HMargin, gbOutline, self.Context.VMargin);
             // The panel height follows the check box bottom, so it grows with any rows added
             // above.
             self.Height = chkShowLegend.Top + chkShowLegend.Height + self.Context.VMargin;
@@ -180,7 +180,7 @@ namespace Internal
             self.lockUpdates();
             try
             {
-                yAvF = oMVC.Section;
+                oSection = oMVC.Section;
                 markerMvc = oMVC.Marker;
                 // The callback is bound here and not in doCreate, so every reload reattaches it to
                 // the marker model of the current section.
@@ -189,15 +189,15 @@ namespace Internal
                 lblStyle.Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_STYLE);
                 lblPattern.Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_PATTERN);
                 lblColor.Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_COLOR);
-                cmbStyle.Fields.Assign(oForm.iA5T.FieldNames);
+                cmbStyle.Fields.Assign(oForm.layerLegendMVC.FieldNames);
                 cmbStyle.FillMarker(true);
                 cmbStyle.OnChange = new DRAROVEL_PvlEvent(doPatternChange);
-                cmbStyle.GetBitmapEvent = new DRAROVEL_PvlComboBoxHelperGetBitmapEvent(yAv8);
-                cmbPattern.Fields.Assign(oForm.iA5T.FieldNames);
+                cmbStyle.GetBitmapEvent = new DRAROVEL_PvlComboBoxHelperGetBitmapEvent(getBitmapMarker);
+                cmbPattern.Fields.Assign(oForm.layerLegendMVC.FieldNames);
                 cmbPattern.FillPattern(true);
                 cmbPattern.OnChange = new DRAROVEL_PvlEvent(doPatternChange);
-                cmbPattern.GetBitmapEvent = new DRAROVEL_PvlComboBoxHelperGetBitmapEvent(qAvn);
-                cmbColor.Fields.Assign(oForm.iA5T.FieldNames);
+                cmbPattern.GetBitmapEvent = new DRAROVEL_PvlComboBoxHelperGetBitmapEvent(getBitmapPattern);
+                cmbColor.Fields.Assign(oForm.layerLegendMVC.FieldNames);
                 cmbColor.Fill(true, true);
                 cmbColor.OnChange = new DRAROVEL_PvlEvent(doControlChange);
                 lblSize.Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_SIZE);
@@ -225,13 +225,13 @@ namespace Internal
                 cmbOutlineStyle.Fields.Assign(oMVC.FieldNames);
                 cmbOutlineStyle.FillStyle(true);
                 cmbOutlineStyle.OnChange = new DRAROVEL_PvlEvent(doOutlinePatternChange);
-                cmbOutlineStyle.GetBitmapEvent = new DRAROVEL_PvlComboBoxHelperGetBitmapEvent(rAva);
+                cmbOutlineStyle.GetBitmapEvent = new DRAROVEL_PvlComboBoxHelperGetBitmapEvent(getBitmapLine);
                 cmbOutlineColor.Fields.Assign(oMVC.FieldNames);
                 cmbOutlineColor.Fill(true, true);
                 cmbOutlineColor.OnChange = new DRAROVEL_PvlEvent(doControlChange);
                 cmbOutlinePattern.FillPattern(false);
                 cmbOutlinePattern.OnChange = new DRAROVEL_PvlEvent(doOutlinePatternChange);
-                cmbOutlinePattern.GetBitmapEvent = new DRAROVEL_PvlComboBoxHelperGetBitmapEvent(qAvn);
+                cmbOutlinePattern.GetBitmapEvent = new DRAROVEL_PvlComboBoxHelperGetBitmapEvent(getBitmapPattern);
                 lblOutlineWidth.Caption = __Global._rsrc(__Global.GIS_RS_LEGEND_PRM_WIDTH);
                 cmbOutlineWidth.Fields.Assign(oMVC.FieldNames);
                 cmbOutlineWidth.Fill(false, true, true, true);
@@ -270,15 +270,15 @@ namespace Internal
         /// </summary>
         protected internal override void UpdatePreview()
         {
-            oForm.mA5F.Enabled = false;
-            if (oForm.YA5w.IsEmpty)
+            oForm.tmrLegendFormPreview.Enabled = false;
+            if (oForm.previewLayer.IsEmpty)
             {
                 return;
             }
-            oForm.mA5F.Enabled = true;
+            oForm.tmrLegendFormPreview.Enabled = true;
             // Only the first item is used as the preview layer. Its params are overwritten with
             // this section's values on every refresh.
-            DRAROVEL_Layer layer = oForm.YA5w.Items[0] as DRAROVEL_Layer;
+            DRAROVEL_Layer layer = oForm.previewLayer.Items[0] as DRAROVEL_Layer;
             DRAROVEL_ParamsSectionVector prms = layer.Params as DRAROVEL_ParamsSectionVector;
             markerMvc.SectionWrite(prms);
             // Labels, chart, and query are cleared so the preview draws the bare marker only. A
@@ -298,11 +298,11 @@ namespace Internal
             section.MaxScale = 1.7E+308;
             // The text forms written by SectionWrite are turned back into concrete values for
             // drawing here. Each call takes the current value together with its text form.
-            prms.Marker.Color = LorlaRel.RENNORIX.PVL.__Global.VA2T(prms.Marker.Color, prms.Marker.ColorAsText);
-            prms.Marker.OutlineColor = LorlaRel.RENNORIX.PVL.__Global.VA2T(prms.Marker.OutlineColor, prms.Marker.OutlineColorAsText);
-            prms.Marker.Size = LorlaRel.RENNORIX.PVL.__Global.WA2M(oForm.YA5w as IGIS_Viewer, prms.Marker.Size, prms.Marker.SizeAsText, 480);
-            prms.Marker.OutlineWidth = LorlaRel.RENNORIX.PVL.__Global.WA2M(oForm.YA5w as IGIS_Viewer, prms.Marker.OutlineWidth, prms.Marker.OutlineWidthAsText, 180);
-            prms.Marker.SymbolRotate = LorlaRel.RENNORIX.PVL.__Global.aA29(prms.Marker.SymbolRotate, prms.Marker.SymbolRotateAsText);
+            prms.Marker.Color = LorlaRel.RENNORIX.WinForms.__Global.normalize_color(prms.Marker.Color, prms.Marker.ColorAsText);
+            prms.Marker.OutlineColor = LorlaRel.RENNORIX.WinForms.__Global.normalize_color(prms.Marker.OutlineColor, prms.Marker.OutlineColorAsText);
+            prms.Marker.Size = LorlaRel.RENNORIX.WinForms.__Global.normalize_size(oForm.previewLayer as IGIS_Viewer, prms.Marker.Size, prms.Marker.SizeAsText, 480);
+            prms.Marker.OutlineWidth = LorlaRel.RENNORIX.WinForms.__Global.normalize_size(oForm.previewLayer as IGIS_Viewer, prms.Marker.OutlineWidth, prms.Marker.OutlineWidthAsText, 180);
+            prms.Marker.SymbolRotate = LorlaRel.RENNORIX.WinForms.__Global.normalize_angle(prms.Marker.SymbolRotate, prms.Marker.SymbolRotateAsText);
         }
 
         protected internal override void PreparePreview(IGIS_Viewer viewer)
@@ -361,12 +361,12 @@ namespace Internal
         {
         }
 
-        public override DRAROVEL_PvlBase.MetaClass GetMetaClass()
+        public override DRAROVEL_PvlControl.MetaClass GetMetaClass()
         {
             return Pec.MetaClass.Instance;
         }
 
-        public class MetaClass : sNz.MetaClass
+        public class MetaClass : DRAROVEL_PvlPanelLegendFormCT.MetaClass
         {
             public readonly static Pec.MetaClass Instance;
 

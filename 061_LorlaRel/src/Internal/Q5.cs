@@ -123,6 +123,16 @@ namespace Internal
 
         }
 
+        bool IGIS_PvlTree.fget_ReadOnly()
+        {
+            return fget_ReadOnly();
+        }
+
+        void IGIS_PvlTree.fset_ReadOnly(bool value)
+        {
+            fset_ReadOnly(value);
+        }
+
         /// <inheritdoc/>
         protected internal void fset_OnSelectChange(
             DRAROVEL_PvlEvent value

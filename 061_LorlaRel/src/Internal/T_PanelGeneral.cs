@@ -160,7 +160,7 @@ namespace Internal
             this.memComments.Place(this.lblInfo.Width, 32, null, ctx.HMargin, this.lblComments, ctx.VSpace);
             // A code page applies only to vector layers. For other layers its controls are hidden,
             // and initData then sizes the info group to end at the comments memo.
-            if (this.oForm.iA5T.IsVector)
+            if (this.oForm.layerLegendMVC.IsVector)
             {
                 this.lblCodePage.Place((int)(LorlaRel.RTL.__Global.RoundS(this.gpbInfo.Width / (double)4) - ctx.HMargin), 0, null, ctx.HMargin, this.memComments, ctx.VSpace);
                 // The code page box is four times its own height wide, so it stays narrow for a
@@ -312,7 +312,7 @@ namespace Internal
                     // computed next then includes the scope box.
                     this.ckbUseConfig.Top = this.sbxScope.Top + this.sbxScope.Height + this.gpbPaint.Context.VSpace;
                     this.lblScope.Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_SCOPE);
-                    this.oForm.eALv(this.sbxScope);
+                    this.oForm.fillSearchBox(this.sbxScope);
                     this.sbxScope.Text = this.mvcGeneral.Scope;
                 }
                 else
@@ -475,7 +475,7 @@ namespace Internal
         public T_PanelGeneral(DRAROVEL_PvlContext context, LorlaRel.RENNORIX.DRAROVEL_ControlLegendFormMVC mvc, LorlaRel.RENNORIX.PVL.DRAROVEL_ControlLegendForm form ) : base( context, mvc, form )
         {
         }
-        public override DRAROVEL_PvlBase.MetaClass GetMetaClass()
+        public override DRAROVEL_PvlControl.MetaClass GetMetaClass()
         {
             return T_PanelGeneral.MetaClass.Instance ;
         }
@@ -488,7 +488,7 @@ namespace Internal
             state.dlg = new DRAROVEL_PvlControlCSSystem(ctx);
             state.cs = this.mvcGeneral.CS;
             Action<DRAROVEL_PvlModalResult> onResult = new Action<DRAROVEL_PvlModalResult>(state.onModalResult);
-            state.dlg.Execute(this.mvcGeneral.CS, this.oForm.oA59, onResult );
+            state.dlg.Execute(this.mvcGeneral.CS, this.oForm.onHelp, onResult );
             // Execute is given a callback, and this line reads state.cs right after the call. It
             // holds the dialog choice only if onModalResult has already run by then. Otherwise it
             // keeps the coordinate system copied into state before the call.
@@ -509,7 +509,7 @@ namespace Internal
                 // Tag keeps the method index last applied. Defaults from the aggregator are loaded
                 // only when the selection really changes, so values the user typed survive
                 // repeated callbacks for the same method.
-                if (this.cmbAggMethod.Tag != this.cmbAggMethod.ItemIndex)
+                if (this.cmbAggMethod.Tag != (IntPtr)this.cmbAggMethod.ItemIndex)
                 {
                     aggregator = DRAROVEL_DynamicAggregatorFactory.CreateInstance(str, this.oMVC.Layer as DRAROVEL_LayerVector );
                     try
@@ -537,7 +537,7 @@ namespace Internal
             }
             // Tag is updated on both branches, so switching to "off" and back to the same method
             // reloads that method's defaults.
-            this.cmbAggMethod.Tag = this.cmbAggMethod.ItemIndex;
+            this.cmbAggMethod.Tag = (IntPtr)this.cmbAggMethod.ItemIndex;
         }
 
         public class MetaClass : LorlaRel.RENNORIX.PVL.T_Panel.MetaClass

@@ -40,9 +40,9 @@ namespace Internal
         }
 
         /// <summary>
-        /// Sizes the group box to end a set distance above oForm.gA53, pins the button to the group
+        /// Sizes the group box to end a set distance above oForm.btnWizard, pins the button to the group
         /// box's bottom-left corner and fills the space above it with the grid. It then reloads the
-        /// grid and fits oForm.uA5o to the group box's bottom edge.
+        /// grid and fits oForm.scrollPanel to the group box's bottom edge.
         /// </summary>
         public override void Place(int a, int b, DRAROVEL_PvlControl c, int d, DRAROVEL_PvlControl e, int f)
         {
@@ -50,7 +50,7 @@ namespace Internal
             base.Place(a, b, c, d, e, f);
             grpSections.Place(
                 a - h.Context.HMargin,
-                oForm.gA53.Top - h.Context.VSpace - 3 * h.Context.VMargin,
+                oForm.btnWizard.Top - h.Context.VSpace - 3 * h.Context.VMargin,
                 null,
                 0,
                 null,
@@ -76,7 +76,7 @@ namespace Internal
 
             initData();
 
-            oForm.uA5o.Height = grpSections.Top + grpSections.Height + h.Context.VMargin;
+            oForm.scrollPanel.Height = grpSections.Top + grpSections.Height + h.Context.VMargin;
         }
 
         /// <summary>
@@ -138,7 +138,7 @@ namespace Internal
                         {
                             // A scale that will not parse falls back to 0 for the minimum and
                             // 1.7e+308 for the maximum, which leaves that bound open.
-                            b.MinScale = LorlaRel.RENNORIX.PVL.__Global.qA2l(VarToString((gridSections.get_Cell(4, a + 2)))
+                            b.MinScale = LorlaRel.RENNORIX.WinForms.__Global.prepareScale(VarToString((gridSections.get_Cell(4, a + 2)))
                                 , 0);
                         }
                         catch (System.Exception)
@@ -147,7 +147,7 @@ namespace Internal
                         }
                         try
                         {
-                            b.MaxScale = LorlaRel.RENNORIX.PVL.__Global.qA2l(VarToString((gridSections.get_Cell(5, a + 2)))
+                            b.MaxScale = LorlaRel.RENNORIX.WinForms.__Global.prepareScale(VarToString((gridSections.get_Cell(5, a + 2)))
                                 , 1.7e+308);
                         }
                         catch (System.Exception)
@@ -191,7 +191,7 @@ namespace Internal
                 {
                     // Columns are recreated on every call, so the layout can change between vector
                     // and non-vector layers.
-                    gridSections.ClearAll();
+                    gridSections.Clear();
                     gridSections.AddColumn();
                     gridSections.AddColumn();
                     gridSections.AddColumn();
@@ -237,7 +237,7 @@ namespace Internal
                         gridSections.set_Cell(6, 1, LorlaRel.RENNORIX.__Global._rsrc(__Global.GIS_RS_LEGEND_PRM_QUERYSHORT));
                         gridSections.set_Cell(7, 1, LorlaRel.RENNORIX.__Global._rsrc(__Global.GIS_RS_LEGEND_SEC_RENDERER));
                     }
-                    gridSections.ColumnsHeader = DRAROVEL_PvlGridHeader.First;
+                    gridSections.ColumnsHeader = DRAROVEL_PVlGridHeader.First;
 
                     sectionCount = oMVC.SectionCount;
                     // Remembered so the loop can move SectionIndex freely and the finally block
@@ -302,8 +302,8 @@ namespace Internal
                             }
                             else
                             {
-                                gridSections.set_Cell(4, a + 2, LorlaRel.RENNORIX.PVL.__Global.fA26(b1.MinScale));
-                                gridSections.set_Cell(5, a + 2, LorlaRel.RENNORIX.PVL.__Global.fA26(b1.MaxScale));
+                                gridSections.set_Cell(4, a + 2, LorlaRel.RENNORIX.WinForms.__Global.prepareScale(b1.MinScale));
+                                gridSections.set_Cell(5, a + 2, LorlaRel.RENNORIX.WinForms.__Global.prepareScale(b1.MaxScale));
                             }
 
                             if (oMVC.IsVector)
@@ -347,7 +347,7 @@ namespace Internal
         /// </summary>
         internal void doGotoSectionClick(object a)
         {
-            DRAROVEL_PvlTreeNode b = oForm.kA5q.Root[3];
+            DRAROVEL_PvlTreeNode b = oForm.navigationPanel.Root[3];
             int c;
             int d = gridSections.ActiveCell.Y - 1;
             c = 0;
@@ -356,13 +356,13 @@ namespace Internal
                 d++;
                 do
                 {
-                    b = oForm.kA5q.Root[c + 2];
+                    b = oForm.navigationPanel.Root[c + 2];
                     c++;
                 } while (c != d);
             }
             if (b != null)
             {
-                oForm.kA5q.Selected = b;
+                oForm.navigationPanel.Selected = b;
             }
         }
 
@@ -379,7 +379,7 @@ namespace Internal
             : base(a, b, c)
         { }
 
-        public override DRAROVEL_PvlBase.MetaClass GetMetaClass()
+        public override DRAROVEL_PvlControl.MetaClass GetMetaClass()
         {
             return MetaClass.Instance;
         }
@@ -413,7 +413,7 @@ namespace Internal
         }
 
         /// <summary>
-        /// Leaving the grid with no active cell disables oForm.KA57. A caption edit is copied
+        /// Leaving the grid with no active cell disables oForm.btnDelete. A caption edit is copied
         /// straight into the matching tree node, so the tree follows the grid before anything is
         /// saved.
         /// </summary>
@@ -421,14 +421,14 @@ namespace Internal
         {
             if (!gridSections.IsActiveCell)
             {
-                oForm.KA57.Enabled = false;
+                oForm.btnDelete.Enabled = false;
                 return;
             }
             if (editColumn == 1)
             {
                 // Uses the same row-to-node mapping as doGotoSectionClick: grid row r goes to
                 // Root[r].
-                DRAROVEL_PvlTreeNode b = oForm.kA5q.Root[editRow - 2 + 2];
+                DRAROVEL_PvlTreeNode b = oForm.navigationPanel.Root[editRow - 2 + 2];
                 string c = VarToString(gridSections.get_Cell(editColumn, editRow));
                 if (IsStringEmpty(c))
                 {

@@ -10,7 +10,7 @@ namespace Internal {
   /// </summary>
   internal class
     Ueh
-    : sNz
+    : DRAROVEL_PvlPanelLegendFormCT
   {
     #region Fields
 
@@ -175,9 +175,9 @@ namespace Internal {
 
       // X offset of the right-hand M column relative to the left-hand Z controls each M control is
       // anchored to.
-      int secondColumnOffset = zAvS - 2 * cfg.HMargin ;
+      int secondColumnOffset = iWidthThird2 - 2 * cfg.HMargin ;
       lblNormalizedZ.Place(
-        tAvr,
+        iWidthThird1,
         0,
         null,
         2 * cfg.HMargin,
@@ -185,7 +185,7 @@ namespace Internal {
         cfg.VMargin
       );
       cmbNormalizedZ.Place(
-        tAvr,
+        iWidthThird1,
         0,
         null,
         2 * cfg.HMargin,
@@ -194,7 +194,7 @@ namespace Internal {
       );
       if (oMVC.IsVector) {
         lblNormalizedM.Place(
-          AAv4,
+          iWidthThird3,
           0,
           lblNormalizedZ,
           secondColumnOffset,
@@ -202,7 +202,7 @@ namespace Internal {
           cfg.VMargin
         );
         cmbNormalizedM.Place(
-          AAv4,
+          iWidthThird3,
           0,
           lblNormalizedZ,
           secondColumnOffset,
@@ -212,7 +212,7 @@ namespace Internal {
       }
 
       lblScaleZ.Place(
-        tAvr,
+        iWidthThird1,
         0,
         null,
         2 * cfg.HMargin,
@@ -220,7 +220,7 @@ namespace Internal {
         cfg.VSpace
       );
       edtScaleZ.Place(
-        tAvr,
+        iWidthThird1,
         0,
         null,
         2 * cfg.HMargin,
@@ -229,7 +229,7 @@ namespace Internal {
       );
       if (oMVC.IsVector) {
         lblScaleM.Place(
-          AAv4,
+          iWidthThird3,
           0,
           lblScaleZ,
           secondColumnOffset,
@@ -237,7 +237,7 @@ namespace Internal {
           cfg.VSpace
         );
         edtScaleM.Place(
-          AAv4,
+          iWidthThird3,
           0,
           edtScaleZ,
           secondColumnOffset,
@@ -247,7 +247,7 @@ namespace Internal {
       }
 
       lblFalseZ.Place(
-        tAvr,
+        iWidthThird1,
         0,
         null,
         2 * cfg.HMargin,
@@ -255,7 +255,7 @@ namespace Internal {
         cfg.VSpace
       );
       cmbFalseZ.Place(
-        tAvr,
+        iWidthThird1,
         0,
         null,
         2 * cfg.HMargin,
@@ -264,7 +264,7 @@ namespace Internal {
       );
       if (oMVC.IsVector) {
         lblFalseM.Place(
-          AAv4,
+          iWidthThird3,
           0,
           lblFalseZ,
           secondColumnOffset,
@@ -272,7 +272,7 @@ namespace Internal {
           cfg.VSpace
         );
         cmbFalseM.Place(
-          AAv4,
+          iWidthThird3,
           0,
           cmbFalseZ,
           secondColumnOffset,
@@ -282,7 +282,7 @@ namespace Internal {
       }
 
       lblAdjustZ.Place(
-        tAvr,
+        iWidthThird1,
         0,
         null,
         2 * cfg.HMargin,
@@ -290,7 +290,7 @@ namespace Internal {
         cfg.VSpace
       );
       cmbAdjustZ.Place(
-        tAvr,
+        iWidthThird1,
         0,
         null,
         2 * cfg.HMargin,
@@ -299,7 +299,7 @@ namespace Internal {
       );
       if (oMVC.IsVector) {
         lblAdjustBasement.Place(
-          AAv4,
+          iWidthThird3,
           0,
           lblAdjustZ,
           secondColumnOffset,
@@ -307,7 +307,7 @@ namespace Internal {
           cfg.VSpace
         );
         cmbAdjustBasement.Place(
-          AAv4,
+          iWidthThird3,
           0,
           cmbAdjustZ,
           secondColumnOffset,
@@ -391,7 +391,7 @@ namespace Internal {
       lockUpdates();
 
       try {
-        yAvF = oMVC.Section;
+        oSection = oMVC.Section;
         view3D = oMVC.View3D ;
 
         grpBox.Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_3D);
@@ -646,14 +646,14 @@ namespace Internal {
     public Ueh(LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext _context, LorlaRel.RENNORIX.DRAROVEL_ControlLegendFormMVC _mvc, LorlaRel.RENNORIX.PVL.DRAROVEL_ControlLegendForm _form) : base(_context, _mvc, _form) {}
 
     /// <inheritdoc/>
-    public override LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase.MetaClass GetMetaClass()
+    public override LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControl.MetaClass GetMetaClass()
     {
       return Ueh.MetaClass.Instance;
     } //GetMetaClass
 
     public class
       MetaClass
-      : sNz.MetaClass
+      : DRAROVEL_PvlPanelLegendFormCT.MetaClass
     {
       public static readonly new Ueh.MetaClass Instance = new Ueh.MetaClass();
 

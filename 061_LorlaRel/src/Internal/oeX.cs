@@ -5,7 +5,7 @@ using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.PVL;
 namespace Internal
 {
-   internal class oeX : sNz
+   internal class oeX : DRAROVEL_PvlPanelLegendFormCT
    {
 	   private DRAROVEL_ControlLegendFormMVC_Chart mvcChart;
 	   private DRAROVEL_PvlCheckBox chkShowLegend;
@@ -24,35 +24,35 @@ namespace Internal
 	   private DRAROVEL_PvlLabel lblNo1;
 	   private DRAROVEL_PvlSearchBox cmbValue1;
 	   private DRAROVEL_PvlEdit edtLegend1;
-	   private DRAROVEL_PvlColorPreview clrColor1;
+	   private LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview clrColor1;
 	   private DRAROVEL_PvlLabel lblNo2;
 	   private DRAROVEL_PvlSearchBox cmbValue2;
 	   private DRAROVEL_PvlEdit edtLegend2;
-	   private DRAROVEL_PvlColorPreview clrColor2;
+	   private LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview clrColor2;
 	   private DRAROVEL_PvlLabel lblNo3;
 	   private DRAROVEL_PvlSearchBox cmbValue3;
 	   private DRAROVEL_PvlEdit edtLegend3;
-	   private DRAROVEL_PvlColorPreview clrColor3;
+	   private LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview clrColor3;
 	   private DRAROVEL_PvlLabel lblNo4;
 	   private DRAROVEL_PvlSearchBox cmbValue4;
 	   private DRAROVEL_PvlEdit edtLegend4;
-	   private DRAROVEL_PvlColorPreview clrColor4;
+	   private LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview clrColor4;
 	   private DRAROVEL_PvlLabel lblNo5;
 	   private DRAROVEL_PvlSearchBox cmbValue5;
 	   private DRAROVEL_PvlEdit edtLegend5;
-	   private DRAROVEL_PvlColorPreview clrColor5;
+	   private LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview clrColor5;
 	   private DRAROVEL_PvlLabel lblNo6;
 	   private DRAROVEL_PvlSearchBox cmbValue6;
 	   private DRAROVEL_PvlEdit edtLegend6;
-	   private DRAROVEL_PvlColorPreview clrColor6;
+	   private LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview clrColor6;
 	   private DRAROVEL_PvlLabel lblNo7;
 	   private DRAROVEL_PvlSearchBox cmbValue7;
 	   private DRAROVEL_PvlEdit edtLegend7;
-	   private DRAROVEL_PvlColorPreview clrColor7;
+	   private LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview clrColor7;
 	   private DRAROVEL_PvlLabel lblNo8;
 	   private DRAROVEL_PvlSearchBox cmbValue8;
 	   private DRAROVEL_PvlEdit edtLegend8;
-	   private DRAROVEL_PvlColorPreview clrColor8;
+	   private LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview clrColor8;
 	   private bool legend1Modified;
 	   private bool legend2Modified;
 	   private bool legend3Modified;
@@ -80,35 +80,35 @@ namespace Internal
 		   b.lblNo1 = new DRAROVEL_PvlLabel( b.gbxValues.Context );
 		   b.cmbValue1 = new DRAROVEL_PvlSearchBox( b.gbxValues.Context );
 		   b.edtLegend1 = new DRAROVEL_PvlEdit( b.gbxValues.Context );
-		   b.clrColor1 = new DRAROVEL_PvlColorPreview( b.gbxValues.Context );
+		   b.clrColor1 = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview( b.gbxValues.Context );
 		   b.lblNo2 = new DRAROVEL_PvlLabel( b.gbxValues.Context );
 		   b.cmbValue2 = new DRAROVEL_PvlSearchBox( b.gbxValues.Context );
 		   b.edtLegend2 = new DRAROVEL_PvlEdit( b.gbxValues.Context );
-		   b.clrColor2 = new DRAROVEL_PvlColorPreview( b.gbxValues.Context );
+		   b.clrColor2 = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview( b.gbxValues.Context );
 		   b.lblNo3 = new DRAROVEL_PvlLabel( b.gbxValues.Context );
 		   b.cmbValue3 = new DRAROVEL_PvlSearchBox( b.gbxValues.Context );
 		   b.edtLegend3 = new DRAROVEL_PvlEdit( b.gbxValues.Context );
-		   b.clrColor3 = new DRAROVEL_PvlColorPreview( b.gbxValues.Context );
+		   b.clrColor3 = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview( b.gbxValues.Context );
 		   b.lblNo4 = new DRAROVEL_PvlLabel( b.gbxValues.Context );
 		   b.cmbValue4 = new DRAROVEL_PvlSearchBox( b.gbxValues.Context );
 		   b.edtLegend4 = new DRAROVEL_PvlEdit( b.gbxValues.Context );
-		   b.clrColor4 = new DRAROVEL_PvlColorPreview( b.gbxValues.Context );
+		   b.clrColor4 = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview( b.gbxValues.Context );
 		   b.lblNo5 = new DRAROVEL_PvlLabel( b.gbxValues.Context );
 		   b.cmbValue5 = new DRAROVEL_PvlSearchBox( b.gbxValues.Context );
 		   b.edtLegend5 = new DRAROVEL_PvlEdit( b.gbxValues.Context );
-		   b.clrColor5 = new DRAROVEL_PvlColorPreview( b.gbxValues.Context );
+		   b.clrColor5 = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview( b.gbxValues.Context );
 		   b.lblNo6 = new DRAROVEL_PvlLabel( b.gbxValues.Context );
 		   b.cmbValue6 = new DRAROVEL_PvlSearchBox( b.gbxValues.Context );
 		   b.edtLegend6 = new DRAROVEL_PvlEdit( b.gbxValues.Context );
-		   b.clrColor6 = new DRAROVEL_PvlColorPreview( b.gbxValues.Context );
+		   b.clrColor6 = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview( b.gbxValues.Context );
 		   b.lblNo7 = new DRAROVEL_PvlLabel( b.gbxValues.Context );
 		   b.cmbValue7 = new DRAROVEL_PvlSearchBox( b.gbxValues.Context );
 		   b.edtLegend7 = new DRAROVEL_PvlEdit( b.gbxValues.Context );
-		   b.clrColor7 = new DRAROVEL_PvlColorPreview( b.gbxValues.Context );
+		   b.clrColor7 = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview( b.gbxValues.Context );
 		   b.lblNo8 = new DRAROVEL_PvlLabel( b.gbxValues.Context );
 		   b.cmbValue8 = new DRAROVEL_PvlSearchBox( b.gbxValues.Context );
 		   b.edtLegend8 = new DRAROVEL_PvlEdit( b.gbxValues.Context );
-		   b.clrColor8 = new DRAROVEL_PvlColorPreview( b.gbxValues.Context );
+		   b.clrColor8 = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlColorPreview( b.gbxValues.Context );
 		   b.chkShowLegend = new DRAROVEL_PvlCheckBox( b.Context );
 	   }
 	   public override void Place(int a,int b,DRAROVEL_PvlControl c,int d,DRAROVEL_PvlControl e,int f)
@@ -117,14 +117,14 @@ namespace Internal
 		   base.Place( a, b, c, d, e, f ) ;
 		   k.gbxChart.Place( a - k.Context.HMargin, 200, null, 0, null, k.Context.VMargin ) ;
 		   DRAROVEL_PvlContext g = k.gbxChart.Context;
-		   k.lblStyle.Place( sNz.tAvr, 0, null, g.HMargin, null, g.VMargin );
-		   k.lblMinimum.Place( sNz.zAvS, 0, k.lblStyle, g.HSpace, null, g.VMargin );
-		   k.lblMaximum.Place( sNz.AAv4, 0, k.lblMinimum, g.HSpace, null, g.VMargin );
-		   k.cmbStyle.Place( sNz.tAvr, 0, null, g.HMargin, k.lblStyle, g.VSpace );
-		   k.edtMinimum.Place( sNz.zAvS, 0, k.cmbStyle, g.HSpace, k.lblMinimum, g.VSpace );
-		   k.edtMaximum.Place( sNz.AAv4, 0, k.edtMinimum, g.HSpace, k.lblMaximum, g.VSpace );
-		   k.lblSize.Place( sNz.tAvr, 0, null, g.HMargin, k.cmbStyle, g.VSpace );
-		   k.cmbSize.Place( sNz.tAvr, 0, null, g.HMargin, k.lblSize, g.VSpace );
+		   k.lblStyle.Place( k.iWidthThird1, 0, null, g.HMargin, null, g.VMargin );
+		   k.lblMinimum.Place( k.iWidthThird2, 0, k.lblStyle, g.HSpace, null, g.VMargin );
+		   k.lblMaximum.Place( k.iWidthThird3, 0, k.lblMinimum, g.HSpace, null, g.VMargin );
+		   k.cmbStyle.Place( k.iWidthThird1, 0, null, g.HMargin, k.lblStyle, g.VSpace );
+		   k.edtMinimum.Place( k.iWidthThird2, 0, k.cmbStyle, g.HSpace, k.lblMinimum, g.VSpace );
+		   k.edtMaximum.Place( k.iWidthThird3, 0, k.edtMinimum, g.HSpace, k.lblMaximum, g.VSpace );
+		   k.lblSize.Place( k.iWidthThird1, 0, null, g.HMargin, k.cmbStyle, g.VSpace );
+		   k.cmbSize.Place( k.iWidthThird1, 0, null, g.HMargin, k.lblSize, g.VSpace );
 		   // The group height is set after its last control is placed, because it depends on that
 		   // control's final top.
 		   k.gbxChart.Height = (int)( k.cmbSize.Top + k.cmbSize.Height + g.VMargin );
@@ -178,7 +178,7 @@ namespace Internal
 		   k.gbxValues.Height = (int)( k.clrColor8.Top + k.clrColor8.Height + g.VMargin );
 		   // The page height is derived from the checkbox last, so it covers everything placed
 		   // above.
-		   k.chkShowLegend.Place( sNz.tAvr + sNz.zAvS, 0, null, k.Context.HMargin, k.gbxValues, g.VSpace );
+		   k.chkShowLegend.Place( k.iWidthThird1 + k.iWidthThird2, 0, null, k.Context.HMargin, k.gbxValues, g.VSpace );
 		   k.Height = (int)( k.chkShowLegend.Top + k.chkShowLegend.Height + k.Context.VMargin ) ;
 		   // Data is loaded at the end of layout, after every control exists and has its position.
 		   k.initData();
@@ -231,7 +231,7 @@ namespace Internal
 		   b.lockUpdates();
 		   try
 		   {
-			   b.yAvF = b.oMVC.Section;
+			   b.oSection = b.oMVC.Section;
 			   b.mvcChart = ( DRAROVEL_ControlLegendFormMVC_Chart )b.oMVC.Chart;
 			   b.mvcChart.Callback = new DRAROVEL_ControlLegendCallbackEvent( b.doCallback ) ;
 			   b.gbxChart.Caption = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_TAB_CHART ) ;
@@ -269,7 +269,7 @@ namespace Internal
 			   b.lblLegends.Caption = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_LEGENDS ) ;
 			   b.lblNo1.Caption = new string( '1', 1 ) ;
 			   b.cmbValue1.OnChange  = b.doValue1Change;
-			   b.oForm.eALv( b.cmbValue1 ) ;
+			   b.oForm.fillSearchBox( b.cmbValue1 ) ;
 			   b.edtLegend1.OnChange  = b.doLegend1Change;
 			   b.clrColor1.Color = DRAROVEL_Color.Red;
 			   // Value n comes from RenderChart token n+1, because tokens 0 and 1 hold the limits.
@@ -280,7 +280,7 @@ namespace Internal
 			   b.clrColor1.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )0 ];
 			   b.lblNo2.Caption = new string( '2', 1 ) ;
 			   b.cmbValue2.OnChange  = b.doValue2Change;
-			   b.oForm.eALv( b.cmbValue2 ) ;
+			   b.oForm.fillSearchBox( b.cmbValue2 ) ;
 			   b.edtLegend2.OnChange  = b.doLegend2Change;
 			   b.clrColor2.Color = DRAROVEL_Color.Lime;
 			   b.cmbValue2.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 3 ) ;
@@ -288,7 +288,7 @@ namespace Internal
 			   b.clrColor2.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )1 ];
 			   b.lblNo3.Caption = new string( '3', 1 ) ;
 			   b.cmbValue3.OnChange  = b.doValue3Change;
-			   b.oForm.eALv( b.cmbValue3 ) ;
+			   b.oForm.fillSearchBox( b.cmbValue3 ) ;
 			   b.edtLegend3.OnChange  = b.doLegend3Change;
 			   b.clrColor3.Color = DRAROVEL_Color.Blue;
 			   b.cmbValue3.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 4 ) ;
@@ -296,7 +296,7 @@ namespace Internal
 			   b.clrColor3.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )2 ];
 			   b.lblNo4.Caption = new string( '4', 1 ) ;
 			   b.cmbValue4.OnChange  = b.doValue4Change;
-			   b.oForm.eALv( b.cmbValue4 ) ;
+			   b.oForm.fillSearchBox( b.cmbValue4 ) ;
 			   b.edtLegend4.OnChange  = b.doLegend4Change;
 			   b.clrColor4.Color = DRAROVEL_Color.Fuchsia;
 			   b.cmbValue4.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 5 ) ;
@@ -304,7 +304,7 @@ namespace Internal
 			   b.clrColor4.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )3 ];
 			   b.lblNo5.Caption = new string( '5', 1 ) ;
 			   b.cmbValue5.OnChange  = b.doValue5Change;
-			   b.oForm.eALv( b.cmbValue5 ) ;
+			   b.oForm.fillSearchBox( b.cmbValue5 ) ;
 			   b.edtLegend5.OnChange  = b.doLegend5Change;
 			   b.clrColor5.Color = DRAROVEL_Color.Aqua;
 			   b.cmbValue5.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 6 ) ;
@@ -312,7 +312,7 @@ namespace Internal
 			   b.clrColor5.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )4 ];
 			   b.lblNo6.Caption = new string( '6', 1 ) ;
 			   b.cmbValue6.OnChange  = b.doValue6Change;
-			   b.oForm.eALv( b.cmbValue6 ) ;
+			   b.oForm.fillSearchBox( b.cmbValue6 ) ;
 			   b.edtLegend6.OnChange  = b.doLegend6Change;
 			   b.clrColor6.Color = DRAROVEL_Color.Green;
 			   b.cmbValue6.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 7 ) ;
@@ -320,7 +320,7 @@ namespace Internal
 			   b.clrColor6.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )5 ];
 			   b.lblNo7.Caption = new string( '7', 1 ) ;
 			   b.cmbValue7.OnChange  = b.doValue7Change;
-			   b.oForm.eALv( b.cmbValue7 ) ;
+			   b.oForm.fillSearchBox( b.cmbValue7 ) ;
 			   b.edtLegend7.OnChange  = b.doLegend7Change;
 			   b.clrColor7.Color = DRAROVEL_Color.White;
 			   b.cmbValue7.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 8 ) ;
@@ -328,7 +328,7 @@ namespace Internal
 			   b.clrColor7.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )6 ];
 			   b.lblNo8.Caption = new string( '8', 1 ) ;
 			   b.cmbValue8.OnChange  = b.doValue8Change;
-			   b.oForm.eALv( b.cmbValue8 ) ;
+			   b.oForm.fillSearchBox( b.cmbValue8 ) ;
 			   b.edtLegend8.OnChange  = b.doLegend8Change;
 			   b.clrColor8.Color = DRAROVEL_Color.Black;
 			   b.cmbValue8.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 9 ) ;
@@ -375,13 +375,13 @@ namespace Internal
 	   protected internal override void UpdatePreview()
 	   {
 		   oeX b = this;
-		   b.oForm.mA5F.Enabled = false;
-		   if ( b.oForm.YA5w.IsEmpty )
+		   b.oForm.tmrLegendFormPreview.Enabled = false;
+		   if ( b.oForm.previewLayer.IsEmpty )
 		   {
 			   return;
 		   }
-		   b.oForm.mA5F.Enabled = true;
-		   DRAROVEL_Layer c = b.oForm.YA5w.Items[ ( int )0 ] as DRAROVEL_Layer;
+		   b.oForm.tmrLegendFormPreview.Enabled = true;
+		   DRAROVEL_Layer c = b.oForm.previewLayer.Items[ ( int )0 ] as DRAROVEL_Layer;
 		   DRAROVEL_ParamsSectionVector d = c.Params as DRAROVEL_ParamsSectionVector;
 		   b.mvcChart.SectionWrite( d ) ;
 		   // A marker size of 0 keeps the preview showing only the chart.
@@ -421,7 +421,7 @@ namespace Internal
 		   // -200 for a viewer 400 wide.
 		   if ( d.Chart.Size == -268435455 )
 		   {
-			   d.Chart.Size = -( b.oForm.YA5w.Width / 2 );
+			   d.Chart.Size = -( b.oForm.previewLayer.Width / 2 );
 		   }
 		   // With the query cleared and the zoom and scale ranges opened to 0 through 1.7e+308,
 		   // the sample feature is shown at any view scale.
@@ -431,7 +431,7 @@ namespace Internal
 		   h.MaxZoom = 1.7e+308;
 		   h.MinScale = 0;
 		   h.MaxScale = 1.7e+308;
-		   d.Chart.Size = LorlaRel.RENNORIX.PVL.__Global.WA2M( b.oForm.YA5w as IGIS_Viewer, d.Chart.Size, d.Chart.SizeAsText, 480 );
+		   d.Chart.Size = LorlaRel.RENNORIX.WinForms.__Global.normalize_size( b.oForm.previewLayer as IGIS_Viewer, d.Chart.Size, d.Chart.SizeAsText, 480 );
 	   }
 	   protected internal override void PreparePreview(IGIS_Viewer a)
 	   {
@@ -598,7 +598,7 @@ namespace Internal
                {
                }
 	   #pragma warning restore 1591
-	   public override DRAROVEL_PvlBase.MetaClass GetMetaClass()
+	   public override DRAROVEL_PvlControl.MetaClass GetMetaClass()
 	   {
 	       return oeX.MetaClass.Instance;
 	   }
@@ -824,7 +824,7 @@ namespace Internal
 				legend8Modified = true;
 			}
 		}
-		public class MetaClass : sNz.MetaClass
+		public class MetaClass : DRAROVEL_PvlPanelLegendFormCT.MetaClass
 		{
 			public static readonly oeX.MetaClass Instance;
 			protected internal MetaClass()

@@ -10,7 +10,7 @@ namespace Internal
 	/// independent value ranges, each with a zone count, min/max limits, start/end sizes, and
 	/// either start/end colours or a colour ramp.
 	/// </summary>
-	internal class weF : sNz
+	internal class weF : DRAROVEL_PvlPanelLegendFormCT
 	{
 		/// <summary>
 		/// Codes the renderer sends through its callback. doCallback ignores any other code.
@@ -84,12 +84,12 @@ namespace Internal
 		{
 		}
 
-		public override LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase.MetaClass GetMetaClass()
+		public override LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControl.MetaClass GetMetaClass()
 		{
 			return weF.MetaClass.Instance;
 		}
 
-		public class MetaClass : sNz.MetaClass
+		public class MetaClass : DRAROVEL_PvlPanelLegendFormCT.MetaClass
 		{
 			public static readonly MetaClass Instance;
 			
@@ -204,63 +204,63 @@ namespace Internal
 			gbxRenderer.Height = (sbxExpression.Top + sbxExpression.Height + g.VMargin);
 			gbxDefault.Place(gbxRenderer.Width, 200, null, 0, gbxRenderer, h.Context.VSpace);
 			g = gbxDefault.Context;
-			lblDefaultSize.Place(h.OAvf, 0, null, g.HMargin, null, g.VMargin);
-			cmbDefaultSize.Place(h.lAvc, 0, null, g.HMargin, lblDefaultSize, g.VSpace);
-			lblDefaultColor.Place(h.OAvf, 0, lblDefaultSize, g.HSpace, null, g.VMargin);
-			cmbDefaultColor.Place(h.lAvc, 0, cmbDefaultSize, g.HSpace, lblDefaultColor, g.VSpace);
+			lblDefaultSize.Place(h.iWidthHalf1, 0, null, g.HMargin, null, g.VMargin);
+			cmbDefaultSize.Place(h.iWidthHalf2, 0, null, g.HMargin, lblDefaultSize, g.VSpace);
+			lblDefaultColor.Place(h.iWidthHalf1, 0, lblDefaultSize, g.HSpace, null, g.VMargin);
+			cmbDefaultColor.Place(h.iWidthHalf2, 0, cmbDefaultSize, g.HSpace, lblDefaultColor, g.VSpace);
 			h.customComboBoxHeight(cmbDefaultColor);
 			gbxDefault.Height = (cmbDefaultColor.Top + cmbDefaultColor.Height + g.VMargin);
 			gbxFirst.Place(gbxRenderer.Width, 200, null, 0, gbxDefault, h.Context.VSpace);
 			g = gbxFirst.Context;
-			lblZones.Place(h.OAvf, 0, null, g.HMargin, null, g.VMargin);
-			edtZones.Place(h.OAvf, 0, null, g.HMargin, lblZones, g.VSpace);
-			lblMinVal.Place(h.OAvf, 0, null, g.HMargin, edtZones, g.VSpace);
-			lblMaxVal.Place(h.lAvc, 0, lblMinVal, g.HSpace, edtZones, g.VSpace);
-			edtMinVal.Place(h.OAvf, 0, null, g.HMargin, lblMinVal, g.VSpace);
-			edtMaxVal.Place(h.lAvc, 0, edtMinVal, g.HSpace, lblMaxVal, g.VSpace);
-			lblStartSize.Place(h.OAvf, 0, null, g.HMargin, edtMinVal, g.VSpace);
-			lblEndSize.Place(h.lAvc, 0, lblStartSize, g.HSpace, edtMaxVal, g.VSpace);
-			cmbStartSize.Place(h.OAvf, 0, null, g.HMargin, lblStartSize, g.VSpace);
-			cmbEndSize.Place(h.lAvc, 0, cmbStartSize, g.HSpace, lblEndSize, g.VSpace);
+			lblZones.Place(h.iWidthHalf1, 0, null, g.HMargin, null, g.VMargin);
+			edtZones.Place(h.iWidthHalf1, 0, null, g.HMargin, lblZones, g.VSpace);
+			lblMinVal.Place(h.iWidthHalf1, 0, null, g.HMargin, edtZones, g.VSpace);
+			lblMaxVal.Place(h.iWidthHalf2, 0, lblMinVal, g.HSpace, edtZones, g.VSpace);
+			edtMinVal.Place(h.iWidthHalf1, 0, null, g.HMargin, lblMinVal, g.VSpace);
+			edtMaxVal.Place(h.iWidthHalf2, 0, edtMinVal, g.HSpace, lblMaxVal, g.VSpace);
+			lblStartSize.Place(h.iWidthHalf1, 0, null, g.HMargin, edtMinVal, g.VSpace);
+			lblEndSize.Place(h.iWidthHalf2, 0, lblStartSize, g.HSpace, edtMaxVal, g.VSpace);
+			cmbStartSize.Place(h.iWidthHalf1, 0, null, g.HMargin, lblStartSize, g.VSpace);
+			cmbEndSize.Place(h.iWidthHalf2, 0, cmbStartSize, g.HSpace, lblEndSize, g.VSpace);
 			// The colour and ramp controls are indented by four horizontal margins, so they read
 			// as options under their radio buttons.
 			rbtnColor.Place(+lblMaxVal.Left + lblMaxVal.Width - 4 * g.HMargin, 0, null, g.HMargin, cmbStartSize, 2 * g.VSpace);
-			lblStartColor.Place(h.aAvB, 0, null, 4 * g.HMargin, rbtnColor, g.VSpace);
-			lblEndColor.Place(h.yAvJ, 0, lblStartColor, g.HSpace, rbtnColor, g.VSpace);
-			cmbStartColor.Place(h.aAvB, 0, null, 4 * g.HMargin, lblStartColor, g.VSpace);
+			lblStartColor.Place(h.iDivHalf1, 0, null, 4 * g.HMargin, rbtnColor, g.VSpace);
+			lblEndColor.Place(h.iDivHalf2, 0, lblStartColor, g.HSpace, rbtnColor, g.VSpace);
+			cmbStartColor.Place(h.iDivHalf1, 0, null, 4 * g.HMargin, lblStartColor, g.VSpace);
 			h.customComboBoxHeight(cmbStartColor);
-			cmbEndColor.Place(h.yAvJ, 0, cmbStartColor, g.HSpace, lblEndColor, g.VSpace);
+			cmbEndColor.Place(h.iDivHalf2, 0, cmbStartColor, g.HSpace, lblEndColor, g.VSpace);
 			h.customComboBoxHeight(cmbEndColor);
 			rbtnRamp.Place(rbtnColor.Width, 0, null, g.HMargin, cmbStartColor, g.VSpace);
 			cmbRamp.Place(rbtnRamp.Width, 0, null, 4 * g.HMargin, rbtnRamp, g.VSpace);
 			h.rampComboBoxHeight(cmbRamp);
-			chkReverse.Place(h.tAvr, 0, null, 4 * g.HMargin, cmbRamp, g.VSpace);
-			chkDiscrete.Place(h.zAvS, 0, chkReverse, g.HSpace, cmbRamp, g.VSpace);
+			chkReverse.Place(h.iWidthThird1, 0, null, 4 * g.HMargin, cmbRamp, g.VSpace);
+			chkDiscrete.Place(h.iWidthThird2, 0, chkReverse, g.HSpace, cmbRamp, g.VSpace);
 			gbxFirst.Height = (chkReverse.Top + chkReverse.Height + g.VMargin);
 			gbxSecond.Place(gbxRenderer.Width, 200, null, 0, gbxFirst, h.Context.VSpace);
 			g = gbxSecond.Context;
-			lblZonesEx.Place(h.OAvf, 0, null, g.HMargin, null, g.VMargin);
-			edtZonesEx.Place(h.OAvf, 0, null, g.HMargin, lblZonesEx, g.VSpace);
-			lblMinValEx.Place(h.OAvf, 0, null, g.HMargin, edtZonesEx, g.VSpace);
-			lblMaxValEx.Place(h.lAvc, 0, lblMinValEx, g.HSpace, edtZonesEx, g.VSpace);
-			edtMinValEx.Place(h.OAvf, 0, null, g.HMargin, lblMinValEx, g.VSpace);
-			edtMaxValEx.Place(h.lAvc, 0, edtMinValEx, g.HSpace, lblMaxValEx, g.VSpace);
-			lblStartSizeEx.Place(h.OAvf, 0, null, g.HMargin, edtMinValEx, g.VSpace);
-			lblEndSizeEx.Place(h.lAvc, 0, lblStartSizeEx, g.HSpace, edtMaxValEx, g.VSpace);
-			cmbStartSizeEx.Place(h.OAvf, 0, null, g.HMargin, lblStartSizeEx, g.VSpace);
-			cmbEndSizeEx.Place(h.lAvc, 0, cmbStartSizeEx, g.HSpace, lblEndSizeEx, g.VSpace);
+			lblZonesEx.Place(h.iWidthHalf1, 0, null, g.HMargin, null, g.VMargin);
+			edtZonesEx.Place(h.iWidthHalf1, 0, null, g.HMargin, lblZonesEx, g.VSpace);
+			lblMinValEx.Place(h.iWidthHalf1, 0, null, g.HMargin, edtZonesEx, g.VSpace);
+			lblMaxValEx.Place(h.iWidthHalf2, 0, lblMinValEx, g.HSpace, edtZonesEx, g.VSpace);
+			edtMinValEx.Place(h.iWidthHalf1, 0, null, g.HMargin, lblMinValEx, g.VSpace);
+			edtMaxValEx.Place(h.iWidthHalf2, 0, edtMinValEx, g.HSpace, lblMaxValEx, g.VSpace);
+			lblStartSizeEx.Place(h.iWidthHalf1, 0, null, g.HMargin, edtMinValEx, g.VSpace);
+			lblEndSizeEx.Place(h.iWidthHalf2, 0, lblStartSizeEx, g.HSpace, edtMaxValEx, g.VSpace);
+			cmbStartSizeEx.Place(h.iWidthHalf1, 0, null, g.HMargin, lblStartSizeEx, g.VSpace);
+			cmbEndSizeEx.Place(h.iWidthHalf2, 0, cmbStartSizeEx, g.HSpace, lblEndSizeEx, g.VSpace);
 			rbtnColorEx.Place(+lblMaxVal.Left + lblMaxVal.Width - g.HMargin, 0, null, g.HMargin, cmbStartSizeEx, 2 * g.VSpace);
-			lblStartColorEx.Place(h.aAvB, 0, null, 4 * g.HMargin, rbtnColorEx, g.VSpace);
-			lblEndColorEx.Place(h.yAvJ, 0, lblStartColorEx, g.HSpace, rbtnColorEx, g.VSpace);
-			cmbStartColorEx.Place(h.aAvB, 0, null, 4 * g.HMargin, lblStartColorEx, g.VSpace);
+			lblStartColorEx.Place(h.iDivHalf1, 0, null, 4 * g.HMargin, rbtnColorEx, g.VSpace);
+			lblEndColorEx.Place(h.iDivHalf2, 0, lblStartColorEx, g.HSpace, rbtnColorEx, g.VSpace);
+			cmbStartColorEx.Place(h.iDivHalf1, 0, null, 4 * g.HMargin, lblStartColorEx, g.VSpace);
 			h.customComboBoxHeight(cmbStartColorEx);
-			cmbEndColorEx.Place(h.yAvJ, 0, cmbStartColorEx, g.HSpace, lblEndColorEx, g.VSpace);
+			cmbEndColorEx.Place(h.iDivHalf2, 0, cmbStartColorEx, g.HSpace, lblEndColorEx, g.VSpace);
 			h.customComboBoxHeight(cmbEndColorEx);
 			rbtnRampEx.Place(rbtnColor.Width, 0, null, g.HMargin, cmbStartColor, g.VSpace);
 			cmbRampEx.Place(rbtnRamp.Width, 0, null, 4 * g.HMargin, rbtnRamp, g.VSpace);
 			h.rampComboBoxHeight(cmbRampEx);
-			chkReverseEx.Place(h.tAvr, 0, null, 4 * g.HMargin, cmbRampEx, g.VSpace);
-			chkDiscreteEx.Place(h.zAvS, 0, chkReverseEx, g.HSpace, cmbRampEx, g.VSpace);
+			chkReverseEx.Place(h.iWidthThird1, 0, null, 4 * g.HMargin, cmbRampEx, g.VSpace);
+			chkDiscreteEx.Place(h.iWidthThird2, 0, chkReverseEx, g.HSpace, cmbRampEx, g.VSpace);
 			gbxSecond.Height = (chkReverseEx.Top + chkReverseEx.Height + g.VMargin);
 			// The page height ends at the bottom of the last group box.
 			h.Height = (gbxSecond.Top + gbxSecond.Height);
@@ -331,7 +331,7 @@ namespace Internal
 			h.lockUpdates();
 			try
 			{
-				h.yAvF = h.oMVC.Section;
+				h.oSection = h.oMVC.Section;
 				h.renderer = h.oMVC.Renderer;
 				// The renderer reports validation needs through this callback, and doCallback
 				// sends each code to the matching doValidate method.
@@ -385,7 +385,7 @@ namespace Internal
 				vvlRound.MinValue = -10;
 				vvlRound.MaxValue = 10;
 				vvlRound.Value = h.renderer.ParamsRender.Round;
-				h.oForm.eALv(sbxExpression);
+				h.oForm.fillSearchBox(sbxExpression);
 				sbxExpression.OnChange = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent(h.doExpressionChange);
 				// The selection is cleared first, so the stored expression text is shown as typed
 				// rather than replaced by a list item.

@@ -8,7 +8,7 @@ namespace LorlaRel.RENNORIX
     /// Keeps per-section copies of visibility, scale range, query and legend text; each list holds
     /// one entry per section, indexed by the parent's SectionIndex.
     /// </summary>
-    public class DRAROVEL_ControlLegendFormMVC_Section : DRAROVEL_ControlLegendFormMVC_Panel
+    public partial class DRAROVEL_ControlLegendFormMVC_Section : DRAROVEL_ControlLegendFormMVC_Panel
     {
         internal LorlaRel.RTL.TList<bool> FVisible ;
         internal LorlaRel.RTL.TList<double> FMinScale ;
@@ -197,6 +197,7 @@ namespace LorlaRel.RENNORIX
             FVisible.Add( ps.Visible ) ;
             FMinScale.Add( ps.MinScale ) ;
             FMaxScale.Add( ps.MaxScale );
+            levelsRead( ps ) ;
             // Query exists only on vector sections, so it is added only when IsVector holds; the
             // same guard is repeated on delete, move and write.
             if( oParent.IsVector ) {
@@ -213,6 +214,7 @@ namespace LorlaRel.RENNORIX
             FVisible.RemoveAt( oParent.SectionIndex ) ;
             FMinScale.RemoveAt( oParent.SectionIndex );
             FMaxScale.RemoveAt( oParent.SectionIndex );
+            levelsDelete( ) ;
             if( oParent.IsVector ) {
                 FQuery.RemoveAt( oParent.SectionIndex );
             }
@@ -246,6 +248,7 @@ namespace LorlaRel.RENNORIX
             d        = FMaxScale[src];
             FMaxScale.RemoveAt( src );
             FMaxScale.Insert( dst, d );
+            levelsMove( src, dst ) ;
             if( oParent.IsVector ) {
                 s        = FQuery[src];
                 FQuery.RemoveAt( src );
@@ -271,6 +274,7 @@ namespace LorlaRel.RENNORIX
                 oParent.currentSection.Visible        = FVisible[i];
                 oParent.currentSection.MinScale       = FMinScale[i];
                 oParent.currentSection.MaxScale       = FMaxScale[i];
+                levelsWrite( i ) ;
                 if( oParent.IsVector )
                     (oParent.currentSection as DRAROVEL_ParamsSectionVector).Query = FQuery[i] ;
                 oParent.currentSection.Legend         = FLegend[i];

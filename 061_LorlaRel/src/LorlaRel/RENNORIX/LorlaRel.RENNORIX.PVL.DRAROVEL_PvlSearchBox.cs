@@ -484,6 +484,25 @@ namespace LorlaRel.RENNORIX
 			}
 
 			/// <summary>
+			///   Control over which the drop-down list opens.
+			/// </summary>
+			public DRAROVEL_PvlBase DropDownParent {
+				get { return PlatformControl.fget_DropDownParent(); }
+				set { PlatformControl.fset_DropDownParent( value ); }
+			}
+
+			DRAROVEL_PvlBase IGIS_PvlSearchBox.fget_DropDownParent(
+			) {
+				return DropDownParent;
+			}
+
+			void IGIS_PvlSearchBox.fset_DropDownParent(
+				DRAROVEL_PvlBase _value
+			) {
+				DropDownParent = _value;
+			}
+
+			/// <summary>
 			///   Font size.
 			/// </summary>
 			public int FontSize { 

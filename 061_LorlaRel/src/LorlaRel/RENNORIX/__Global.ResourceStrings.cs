@@ -1221,6 +1221,30 @@ namespace LorlaRel.RENNORIX
         public static System.String GIS_RS_EPSG_907046;
         public static System.String GIS_RS_EPSG_907047;
         public static System.String GIS_RS_EPSG_907048;
+        public static System.String GIS_RS_BTN_GOTOSECTION;
+        public static System.String GIS_RS_DLG_ERROR_CAPTION;
+        public static System.String GIS_RS_ERR_NO_LEVEL;
+        public static System.String GIS_RS_ERR_NO_SCALE;
+        public static System.String GIS_RS_ERR_TRANSPARENCY_NO_ZONES;
+        public static System.String GIS_RS_LEGEND_PAG_DEFAULT;
+        public static System.String GIS_RS_LEGEND_PRM_CHANGE_LEVEL;
+        public static System.String GIS_RS_LEGEND_PRM_CHANGE_SCALE;
+        public static System.String GIS_RS_LEGEND_PRM_FROMCOLOR;
+        public static System.String GIS_RS_LEGEND_PRM_MAXLEVEL;
+        public static System.String GIS_RS_LEGEND_PRM_MINLEVEL;
+        public static System.String GIS_RS_LEGEND_PRM_OFFSETPOS;
+        public static System.String GIS_RS_LEGEND_PRM_OFFSETPOS_DOWNLEFT;
+        public static System.String GIS_RS_LEGEND_PRM_OFFSETPOS_DOWNRIGHT;
+        public static System.String GIS_RS_LEGEND_PRM_OFFSETPOS_UPLEFT;
+        public static System.String GIS_RS_LEGEND_PRM_OFFSETPOS_UPRIGHT;
+        public static System.String GIS_RS_LEGEND_PRM_OFFSETX;
+        public static System.String GIS_RS_LEGEND_PRM_OFFSETY;
+        public static System.String GIS_RS_LEGEND_PRM_QUERYSHORT;
+        public static System.String GIS_RS_LEGEND_PRM_SCALE_ROUND;
+        public static System.String GIS_RS_LEGEND_PRM_TOCOLOR;
+        public static System.String GIS_RS_LEGEND_PRM_USELEVELS;
+        public static System.String GIS_RS_LEGEND_TAB_BANDS;
+        public static System.String GIS_RS_LEGEND_TAB_COLORS;
         #endregion
 
         #region kernel keys and tags whose text the resource strings above share

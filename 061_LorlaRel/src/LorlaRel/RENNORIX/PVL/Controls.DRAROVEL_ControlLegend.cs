@@ -101,7 +101,7 @@ namespace LorlaRel.RENNORIX.PVL
 			base.doCreate(_context);
 			// Copies the form's viewer scale into the context after base creation, before any
 			// placement uses it.
-			this_.Context.InternalScale = this_.oForm.fViewerScale;
+			this_.Context.InternalScale = this_.oForm.fLastPPIFix;
 			this_.Scrollable = false;
 		}
 		#endregion

@@ -495,6 +495,12 @@ namespace LorlaRel.RENNORIX.PVL
         }
 
         /// <summary>
+        /// Scale of the viewer whose values the controls of this context stand for; the legend
+        /// form's pages (T_Panel) set it from the form's viewer PPI fix when they are made.
+        /// </summary>
+        public float InternalScale { get; set; }
+
+        /// <summary>
         /// Get Pixel per inch.
         /// </summary>
         public int PPI {

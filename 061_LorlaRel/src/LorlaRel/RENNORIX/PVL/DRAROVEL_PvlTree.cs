@@ -84,6 +84,28 @@ namespace LorlaRel.RENNORIX.PVL
         void IGIS_PvlTree.fset_OnSelectChange( DRAROVEL_PvlEvent _value ) {
           fset_OnSelectChange( _value );
         } 
+
+        /// <summary>
+        ///   True if the user can not edit the node captions.
+        /// </summary>
+        protected internal bool fget_ReadOnly() {
+          return PlatformControl.fget_ReadOnly();
+        }
+
+        bool IGIS_PvlTree.fget_ReadOnly() {
+          return fget_ReadOnly();
+        }
+
+        /// <summary>
+        ///   True if the user can not edit the node captions.
+        /// </summary>
+        protected internal void fset_ReadOnly( bool _value ) {
+          PlatformControl.fset_ReadOnly( _value );
+        }
+
+        void IGIS_PvlTree.fset_ReadOnly( bool _value ) {
+          fset_ReadOnly( _value );
+        }
         #endregion
 
         /// <summary>
@@ -120,6 +142,14 @@ namespace LorlaRel.RENNORIX.PVL
         public  DRAROVEL_PvlEvent OnSelectChange {
           get { return fget_OnSelectChange(); }
           set { fset_OnSelectChange( value ); }
+        }
+
+        /// <summary>
+        ///   True if the user can not edit the node captions.
+        /// </summary>
+        public  bool ReadOnly {
+          get { return fget_ReadOnly(); }
+          set { fset_ReadOnly( value ); }
         }
 
 

@@ -222,5 +222,19 @@ namespace LorlaRel.RENNORIX.PVL {
         /// </summary>
         void SetBackgroundDefault(
         );
+        /// <summary>
+        /// Control over which the drop-down list opens.
+        /// </summary>
+        LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase fget_DropDownParent(
+        );
+        /// <summary>
+        /// Control over which the drop-down list opens.
+        /// </summary>
+        /// <param name="_value">
+        ///   new value
+        /// </param>
+        void fset_DropDownParent(
+           LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase _value
+        );
     }//~iterface IGIS_PvlSearchBox
 } // namespace LorlaRel.RENNORIX.PVL

@@ -51,5 +51,21 @@ namespace LorlaRel.RENNORIX.PVL {
         void CreateRoot(
         );
 
+        /// <summary>
+        /// True if the user can not edit the node captions.
+        /// </summary>
+        bool fget_ReadOnly(
+        );
+
+        /// <summary>
+        /// True if the user can not edit the node captions.
+        /// </summary>
+        /// <param name="_value">
+        ///   new value
+        /// </param>
+        void fset_ReadOnly(
+           bool _value
+        );
+
     } // ~interface IGIS_PvlTree
 } // namespace LorlaRel.RENNORIX.PVL

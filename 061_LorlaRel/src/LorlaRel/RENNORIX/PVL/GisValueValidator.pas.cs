@@ -117,5 +117,20 @@ namespace LorlaRel.RENNORIX.PVL {
             get;
             set;
         }
+
+        /// <summary>
+        /// Min value allowed; mirrors fget_MinValue and fset_MinValue.
+        /// </summary>
+        double MinValue { get; set; }
+
+        /// <summary>
+        /// Max value allowed; mirrors fget_MaxValue and fset_MaxValue.
+        /// </summary>
+        double MaxValue { get; set; }
+
+        /// <summary>
+        /// Number of digits after comma; mirrors fget_Precision and fset_Precision.
+        /// </summary>
+        byte Precision { get; set; }
     }
 } // namespace LorlaRel.RENNORIX.PVL
