@@ -42,7 +42,7 @@ namespace Internal
         /// <summary>
         /// Sizes the group box to end a set distance above oForm.btnWizard, pins the button to the group
         /// box's bottom-left corner and fills the space above it with the grid. It then reloads the
-        /// grid and fits oForm.scrollPanel to the group box's bottom edge.
+        /// grid and fits oForm.currentPanel to the group box's bottom edge.
         /// </summary>
         public override void Place(int a, int b, DRAROVEL_PvlControl c, int d, DRAROVEL_PvlControl e, int f)
         {
@@ -76,7 +76,7 @@ namespace Internal
 
             initData();
 
-            oForm.scrollPanel.Height = grpSections.Top + grpSections.Height + h.Context.VMargin;
+            oForm.currentPanel.Height = grpSections.Top + grpSections.Height + h.Context.VMargin;
         }
 
         /// <summary>
