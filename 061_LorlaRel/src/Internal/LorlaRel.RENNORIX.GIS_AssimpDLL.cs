@@ -131,3 +131,36 @@ namespace Internal
 
     #pragma warning restore 1591
 }
+
+namespace Internal
+{
+    #region Using directives
+
+    using System;
+    using System.Runtime.InteropServices;
+
+    #endregion
+
+    #pragma warning disable 1591
+
+    ///<summary>
+    /// Assimp string.
+    ///</summary>
+    [CLSCompliant(false)]
+    internal struct  GIS_AiString
+    {
+        internal uint   length                      ;
+        [MarshalAs(UnmanagedType.ByValArray,
+        SizeConst = GIS_AssimpConsts.MAXLEN - 1)]
+        internal byte[] data                        ;
+
+        public GIS_AiString(
+        )
+        {
+            data = new byte[GIS_AssimpConsts.MAXLEN] ;
+        }
+
+    }
+
+    #pragma warning restore 1591
+}

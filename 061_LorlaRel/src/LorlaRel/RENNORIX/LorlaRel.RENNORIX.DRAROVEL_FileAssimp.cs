@@ -72,9 +72,9 @@ namespace LorlaRel.RENNORIX
             }
 
             path = "assimp.dll" ;
-            // LoadAssimpAction throws when the library cannot be loaded, so this false branch is
+            // LoadDLL throws when the library cannot be loaded, so this false branch is
             // reached only if it returns false without throwing.
-            if( !global::Internal.GIS_AssimpDLL.LoadAssimpAction( path ) )
+            if( !T_AssimpLib.LoadDLL( path ) )
               return result ;
 
             result   = true ;
@@ -140,7 +140,7 @@ namespace LorlaRel.RENNORIX
             /// </returns>
             public bool Open( string _path, int _flags )
             {
-                Internal.KhB assimp ;
+                T_AssimpContext assimp ;
                 int flags ;
                 // Open loads the native library first and returns false if it cannot be loaded.
                 bool result = doLoad() ;
@@ -148,7 +148,7 @@ namespace LorlaRel.RENNORIX
                 if( !result )
                   return result;
 
-                assimp = new Internal.KhB() ;
+                assimp = new T_AssimpContext() ;
                 try {
 
                     // Any _flags value outside 0 to 3 keeps flags at 0, so the import runs with no
@@ -183,7 +183,7 @@ namespace LorlaRel.RENNORIX
                     }
 
                     // scene stays null when the import fails, and Open then returns false.
-                    scene = assimp.tpYy( _path, flags );
+                    scene = assimp.ImportFile( _path, flags );
                     result = ( scene != null ) ;
                 }
                 finally {
@@ -206,18 +206,18 @@ namespace LorlaRel.RENNORIX
                 DRAROVEL_LayerVector _layer
             )
             {
-                Internal.zhe mesh = new Internal.zhe() ;
+                T_AssimpRenderer mesh = new T_AssimpRenderer() ;
                 try {
                     // Without an opened scene this does nothing and the layer is left unchanged.
                     if( scene != null ) {
                         // All options are handed to the mesh builder before the build call in the
                         // next steps.
-                        mesh.vpYh( UseMaterials );
+                        mesh.UseMaterials = UseMaterials ;
                         mesh.AxisOrder = AxisOrder ;
-                        mesh.EpYj( Translate );
+                        mesh.Translate = Translate ;
                         mesh.Scale = Scale ;
-                        mesh.UpY2( Rotate );
-                        mesh.mpYW( scene as Internal.vhM, _layer );
+                        mesh.Rotate = Rotate ;
+                        mesh.Render( scene as T_Scene, _layer );
                     }
                 }
                 finally {
@@ -238,15 +238,15 @@ namespace LorlaRel.RENNORIX
                 if( !doLoad() )
                   return result;
 
-                Internal.GIS_AiString strExtensions = default( Internal.GIS_AiString ) ;
+                T_aiString strExtensions = default( T_aiString ) ;
 
-                global::Internal.GIS_AssimpDLL.GetExtensionList( ref strExtensions );
+                T_AssimpLib.aiGetExtensionList( ref strExtensions );
 
                 // Only the first length bytes are valid, so the copy stops at the native length.
-                var data = new byte[strExtensions.length] ;
+                var data = new byte[strExtensions.Length] ;
 
-                Buffer.BlockCopy( strExtensions.data, 0, data, 0, (int)strExtensions.length );
-                result = Encoding.UTF8.GetString( data, 0, (int)strExtensions.length );
+                Buffer.BlockCopy( strExtensions.Data, 0, data, 0, (int)strExtensions.Length );
+                result = Encoding.UTF8.GetString( data, 0, (int)strExtensions.Length );
 
                 return result ;
             }
@@ -332,37 +332,4 @@ namespace LorlaRel.RENNORIX
 
         #endregion // Properties
     }
-}
-
-namespace Internal
-{
-    #region Using directives
-
-    using System;
-    using System.Runtime.InteropServices;
-
-    #endregion
-
-    #pragma warning disable 1591
-
-    ///<summary>
-    /// Assimp string.
-    ///</summary>
-    [CLSCompliant(false)]
-    internal struct  GIS_AiString
-    {
-        internal uint   length                      ;
-        [MarshalAs(UnmanagedType.ByValArray,
-        SizeConst = GIS_AssimpConsts.MAXLEN - 1)]
-        internal byte[] data                        ;
-
-        public GIS_AiString(
-        )
-        {
-            data = new byte[GIS_AssimpConsts.MAXLEN] ;
-        }
-
-    }
-
-    #pragma warning restore 1591
 }
