@@ -98,7 +98,7 @@ namespace LorlaRel.RENNORIX.WinForms {
       ) {
          System.Windows.Forms.TreeNode aNodeSection ;
          System.Windows.Forms.TreeNode aNodeGroup ;
-         aNodeSection =oParentWindow.tvPages.SelectedNode ; 
+         aNodeSection =oParentWindow.tvwList.SelectedNode ; 
          if (aNodeSection==  null) {
             return ; 
          }
