@@ -109,7 +109,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
       gpbSection.ResumeLayout( false ) ;
       // The group ends below the last row; a page that adds controls below extends it.
-      gpbSection.Height = btnMaxScaleCur.Top + btnMaxScaleCur.Height + ppiFix( 16 ) ;
+      gpbSection.Height = btnMaxScaleCur.Top + cmbMaxScale.Height + ppiFix( 16 ) ;
     }
 
     /// <summary>
