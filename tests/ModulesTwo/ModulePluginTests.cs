@@ -34,6 +34,8 @@ namespace Tests.ModulesTwo
 		[InlineData(typeof(VELVATEC.Roadsoft.Sign.SignModuleManager), 26)]
 		[InlineData(typeof(VELVATEC.Roadsoft.Culvert.CulvertModuleManager), 26)]
 		[InlineData(typeof(VELVATEC.Roadsoft.PavementMark.Linear.LinearMarkModuleManager), 26)]
+		[InlineData(typeof(VELVATEC.Roadsoft.Intersection.IntersectionModuleManager), 26)]
+		[InlineData(typeof(VELVATEC.Roadsoft.Road.RoadModuleManager), 26)]
 		public void ModuleManagerLoadsAndOffersMenus(Type type, int state)
 		{
 			CoreProvisions.VELVATECRoadsoftMapAssembly = typeof(VELVATEC.Roadsoft.Map.PluginManager).Assembly;
@@ -53,6 +55,17 @@ namespace Tests.ModulesTwo
 			SetField(distribution, "_IsValid", true);
 			var view = (ViewManager)FormatterServices.GetUninitializedObject(typeof(ViewManager));
 			SetField(view, "_CurrentDistributionInfo", distribution);
+			// The road module's menus show its project and maintenance menus by the current view's active layer (a
+			// layer of the map's kernel, which its licence check refuses here): the view and its road layer are set
+			// where their constructors put them.
+			const int road = 17;   // the Road layer's ID (RoadsoftLayerTypeLookup.RoadsoftLayerTypeEnum, internal)
+			if (RoadsoftLayerType.Modules.GetByID(road) == null)
+				RoadsoftLayerType.Modules.Add(new RoadsoftLayerType { ID = road, Name = "Road" });
+			var layer = (BuiltinMapLayer)FormatterServices.GetUninitializedObject(typeof(BuiltinMapLayer));
+			SetField(layer, "_RSLayerType", RoadsoftLayerType.Road);
+			var current = (View)FormatterServices.GetUninitializedObject(typeof(View));
+			SetField(current, "_ActiveLayer", layer);
+			SetField(view, "_CurrentView", current);
 			CoreDBUtils.CurrentFWVersionInfo = framework;
 
 			var manager = (IModuleManager)Activator.CreateInstance(type);
