@@ -80,7 +80,7 @@ namespace VELVATEC.Roadsoft.Map {
 
         /// <summary>
         /// True when the user signed in with the initial password (the user's own ID, as a new or reset user
-        /// gets it), which must be changed before going on.
+        /// gets it) or, under the password rules, with one past its age; it must be changed before going on.
         /// </summary>
         public bool PasswordExpired { get; private set; }
 
@@ -156,9 +156,12 @@ namespace VELVATEC.Roadsoft.Map {
                 _UserInfo.ConnectionInfo = _ConnectionInfo;
                 _UserInfo.SessionID = Guid.NewGuid();
                 _UserInfo.ID = Convert.ToInt32(user["ID"]);
+                _UserInfo.PasswordRulesEnabled = RSUserInfo.ReadPasswordRulesEnabled(_ConnectionInfo);
                 CoreUtils.GlobalUserInfo = _UserInfo;
 
-                PasswordExpired = password.Equals(_UserInfo.UserName, StringComparison.OrdinalIgnoreCase);
+                // Under the password rules a password also expires with its age.
+                PasswordExpired = password.Equals(_UserInfo.UserName, StringComparison.OrdinalIgnoreCase)
+                                  || (_UserInfo.PasswordRulesEnabled && PasswordAgeValidator.IsExpired(_ConnectionInfo, _UserInfo.UserName));
                 EmptyFWDataFolder = !string.Equals(_OriginalServer, _ConnectionInfo.Server, StringComparison.OrdinalIgnoreCase)
                                     || !string.Equals(_OriginalDatabase, _ConnectionInfo.Database, StringComparison.OrdinalIgnoreCase);
 

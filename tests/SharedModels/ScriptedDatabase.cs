@@ -16,6 +16,8 @@ namespace Tests.SharedModels
 		public DataTable Answer { get; set; } = new DataTable();
 		/// <summary>The table a query answers with when it is not <see cref="Answer"/> (null: Answer).</summary>
 		public System.Func<string, DataTable> AnswerFor { get; set; }
+		/// <summary>The value a scalar query answers with (null: 1).</summary>
+		public System.Func<DbCommand, object> ScalarFor { get; set; }
 		public string ADONETConnectionString => "scripted";
 		public string Database => "scripted";
 		public SqlImplementation Implementation => SqlImplementation.SqlServer;
@@ -67,7 +69,7 @@ namespace Tests.SharedModels
 		public override void Cancel() { }
 		public override void Prepare() { }
 		public override int ExecuteNonQuery() => 0;
-		public override object ExecuteScalar() => 1;
+		public override object ExecuteScalar() => _Provider.ScalarFor?.Invoke(this) ?? 1;
 		protected override DbParameter CreateDbParameter() => new SqlParameter();
 		protected override DbDataReader ExecuteDbDataReader(CommandBehavior behavior) => (_Provider.AnswerFor?.Invoke(CommandText) ?? _Provider.Answer).CreateDataReader();
 	}

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.ComponentModel;
 using System.Data.Common;
+using System.Linq;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Shared.PCL;
@@ -138,15 +139,29 @@ namespace VELVATEC.Roadsoft.Core {
         }
 
         /// <summary>
-        /// Checks a new user name and password against the password rules. With the rules off any
-        /// credential passes; the rules themselves are lost.
+        /// The shortest password the password rules allow.
+        /// </summary>
+        public const int MinimumPasswordLength = 8;
+
+        /// <summary>
+        /// Checks a new user name and password against the password rules (as the password change form shows
+        /// them): at least 8 characters, standard Windows characters only (letters, digits, keyboard symbols and
+        /// the space) and not used by the user within the last year. With the rules off any credential passes.
         /// </summary>
         public bool ValidateNewCredential(string userName, string password, out string failedReason) {
             failedReason = null;
             if (!PasswordRulesEnabled)
                 return true;
 
-            throw new NotSupportedException("RSUserInfo.ValidateNewCredential: the password rules are lost.");
+            password = password ?? string.Empty;
+            if (password.Length < MinimumPasswordLength)
+                failedReason = "Password must be at least " + MinimumPasswordLength + " characters long.";
+            else if (password.Any(c => c < ' ' || c > '~'))
+                failedReason = "Password may only hold standard Windows characters (letters, digits, keyboard symbols and spaces).";
+            else if (PasswordAgeValidator.WasUsedRecently(ConnectionInfo, userName, password))
+                failedReason = "Password cannot be reused within 1 year.";
+
+            return failedReason == null;
         }
 
         public override string ToString() {

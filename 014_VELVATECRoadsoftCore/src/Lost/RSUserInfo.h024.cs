@@ -68,10 +68,26 @@ namespace VELVATEC.Roadsoft.Core {
         }
 
         /// <summary>
-        /// Turns the database's password rules on or off. Lost: where the setting is stored no file shows.
+        /// The GlobalSettings key (SETTINGS_GetGlobalSetting/SETTINGS_ChangeGlobalSetting) of the database's password
+        /// rules; "1" when they are on. Name chosen: no file shows where the setting was stored.
+        /// </summary>
+        public const string PasswordRulesSettingKey = "PasswordRules";
+
+        /// <summary>
+        /// Whether the database's password rules are on (its global setting <see cref="PasswordRulesSettingKey"/>).
+        /// </summary>
+        public static bool ReadPasswordRulesEnabled(IDBConnectionProvider connectionInfo) {
+            object value = DALUtils.Procs.GetScalar(connectionInfo, "SETTINGS_GetGlobalSetting", "@newKey", PasswordRulesSettingKey);
+            return value != null && !(value is DBNull) && (value.ToString() == "1" || value.ToString().Equals("True", StringComparison.OrdinalIgnoreCase));
+        }
+
+        /// <summary>
+        /// Turns the database's password rules on or off, for every user of the database.
         /// </summary>
         public void TogglePasswordRules() {
-            throw new NotSupportedException("RSUserInfo.TogglePasswordRules is lost: where the password rules setting is stored is not known.");
+            bool enabled = !PasswordRulesEnabled;
+            DALUtils.Procs.ExecuteNonQuery(ConnectionInfo, "SETTINGS_ChangeGlobalSetting", "@newKey", PasswordRulesSettingKey, "@newValue", enabled ? 1 : 0);
+            PasswordRulesEnabled = enabled;
         }
     }
 }

@@ -24,6 +24,11 @@ namespace VELVATEC.Roadsoft.Core
         public string Description { get; set; }
 
         /// <summary>
+        /// The view itself, as a list's value member (the map layers form binds its views list by it).
+        /// </summary>
+        public ViewInfo Self => this;
+
+        /// <summary>
         /// Reads the view's record (dbo.VIEW_SelectView, whose columns match the parameters of
         /// dbo.VIEW_Update); a view that is not found gives a ViewInfo with the ID EMPTY_VIEW_ID.
         /// </summary>
