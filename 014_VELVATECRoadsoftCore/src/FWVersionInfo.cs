@@ -135,22 +135,31 @@ namespace VELVATEC.Roadsoft.Core
             get { throw new NotSupportedException("FWVersionInfo.License is lost: the format of the licence string is not known."); }
         }
 
-        /// <summary>The cloud storage container of this framework's distribution. Lost: its naming is not known.</summary>
+        /// <summary>
+        /// The cloud storage container of this framework's distribution. Lost: the names under which the maker's
+        /// storage holds the distributions are data that no file holds (and no table the code reads).
+        /// </summary>
         public string CloudContainerName
         {
-            get { throw new NotSupportedException("FWVersionInfo.CloudContainerName is lost: the naming of the framework containers is not known."); }
+            get { throw new NotSupportedException("FWVersionInfo.CloudContainerName is lost: the naming of the framework containers on the maker's cloud storage is data that no file holds."); }
         }
 
-        /// <summary>The file of this framework's distribution in its container. Lost: its naming is not known.</summary>
+        /// <summary>
+        /// The file of this framework's distribution in its container. Lost: the names under which the maker's
+        /// storage holds the distributions are data that no file holds (and no table the code reads).
+        /// </summary>
         public string CloudFileName
         {
-            get { throw new NotSupportedException("FWVersionInfo.CloudFileName is lost: the naming of the framework distribution files is not known."); }
+            get { throw new NotSupportedException("FWVersionInfo.CloudFileName is lost: the naming of the framework distribution files on the maker's cloud storage is data that no file holds."); }
         }
 
-        /// <summary>Lost: which guid the framework took as its default version is not known.</summary>
+        /// <summary>
+        /// Lost: the guid that the framework took as its default version is a fixed value that no file holds;
+        /// nothing calls it.
+        /// </summary>
         public string GetDefaultVersionGuid()
         {
-            throw new NotSupportedException("FWVersionInfo.GetDefaultVersionGuid is lost: the default version guid is not known.");
+            throw new NotSupportedException("FWVersionInfo.GetDefaultVersionGuid is lost: the default version guid is a value that no file holds.");
         }
 
         public FWVersionInfo Clone() => (FWVersionInfo)MemberwiseClone();

@@ -30,6 +30,7 @@ namespace Tests.RoadsoftCore
 			files.Rows.Add((byte)2, "zlkROAD_Surface.txt", "dbo.zlkROAD_Surface", false, false, (short)0, "");
 			files.Rows.Add((byte)3, "zlkROAD_Lanes.txt", "dbo.zlkROAD_Lanes", true, false, (short)0, "");
 			files.Rows.Add((byte)4, "FWSeg.shp", "RSUser.TTK_FWSeg", false, false, (short)1, "Basemap.zip");
+			files.Rows.Add((byte)5, "FW_AliasPR.txt", "dbo.FW_AliasPR", false, false, (short)0, "");
 
 			CoreProvisions.VELVATECRoadsoftMapAssembly = typeof(VELVATEC.Roadsoft.Map.PluginManager).Assembly;
 			var db = new ScriptedProvider();
@@ -40,7 +41,7 @@ namespace Tests.RoadsoftCore
 		}
 
 		// A database that holds its framework passes the map's first start check, and of the base framework tables
-		// (required files with a table, no shapes) only the empty one is listed for loading.
+		// (required files with a table, no shapes) only the empty lookup table is listed for loading.
 		[Fact]
 		public void FrameworkPresentListsOnlyTheEmptyBaseTables()
 		{

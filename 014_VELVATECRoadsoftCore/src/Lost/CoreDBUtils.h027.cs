@@ -64,8 +64,9 @@ namespace VELVATEC.Roadsoft.Core
         }
 
         /// <summary>
-        /// The tables of the database's base framework files (FW_DistributionFileInfoList: required data files with a
-        /// table, no shapes) that are absent or hold no rows.
+        /// The lookup tables (zlk...) of the database's base framework files (FW_DistributionFileInfoList: required
+        /// data files with a table, no shapes) that are absent or hold no rows. The framework's other tables may be
+        /// empty for a jurisdiction; a lookup table never is.
         /// </summary>
         public static List<string> GetMissingRSDBBaseLookupTableNames(IDBConnectionProvider connectionInfo)
         {
@@ -77,7 +78,8 @@ namespace VELVATEC.Roadsoft.Core
                     var dfi = new DistributionFileInfo(Convert.ToByte(row["Index"]), row["FileName"].ToString(), row["RoadsoftTableName"].ToString(),
                                                        Convert.ToBoolean(row["Optional"]), Convert.ToBoolean(row["Migration"]),
                                                        Convert.ToInt32(row["RSLayerID"]), row["ZipFile"].ToSafeString());
-                    if (dfi.IsBaseFrameworkFile && !missing.Contains(dfi.RoadsoftTableName) &&
+                    string table = dfi.RoadsoftTableName.Split('.').Last().Trim('[', ']');
+                    if (dfi.IsBaseFrameworkFile && table.StartsWith("zlk", StringComparison.OrdinalIgnoreCase) && !missing.Contains(dfi.RoadsoftTableName) &&
                         !CommonDBUtils.TableHasRows(dfi.RoadsoftTableName, connectionInfo))
                         missing.Add(dfi.RoadsoftTableName);
                 }
