@@ -1,7 +1,12 @@
 using System;
 using System.Collections.Generic;
 using System.ComponentModel;
+using System.Drawing;
+using System.IO;
 using System.Linq;
+using System.Windows.Forms;
+using System.Xml.Linq;
+using DALRINOR.MapComponent;
 
 namespace VELVATEC.Tatuk
 {
@@ -13,6 +18,9 @@ namespace VELVATEC.Tatuk
         private readonly VectorType _LayerVectorType;
         private MapLayer _MapLayer;
         private readonly LabelParameters _Labels = new LabelParameters();
+        /// <summary>The legend files offered by the file dialogs (extension chosen: .legend, an XML file).</summary>
+        private const string LEGEND_FILE_FILTER = "Legend files (*.legend)|*.legend|All files (*.*)|*.*";
+
         private string _Name = string.Empty;
         private string _SavedLegendPath = string.Empty;
         private bool _IsDisposed;
@@ -134,11 +142,18 @@ namespace VELVATEC.Tatuk
         }
 
         /// <summary>
-        /// Shows the window that builds the legend; the window is lost.
+        /// Shows the window that builds the legend from the values of one of the layer's fields; the legend takes
+        /// its items and is applied to the layer when the window is accepted.
         /// </summary>
         public virtual void ShowLegendBuilder()
         {
-            throw new NotSupportedException("LegendManager.ShowLegendBuilder: the legend builder window is lost.");
+            if (_MapLayer == null) throw new InvalidOperationException("The legend is not bound to a map layer.");
+            using (LegendBuilderForm form = new LegendBuilderForm(this))
+            {
+                if (form.ShowDialog() != DialogResult.OK) return;
+                SetItems(form.Items);
+            }
+            Reapply();
         }
 
         /// <summary>
@@ -264,35 +279,147 @@ namespace VELVATEC.Tatuk
         }
 
         /// <summary>
-        /// Loads a stored legend; where legends are stored is the caller's, so the base has none to load.
+        /// Loads a legend file that the user picks.
         /// </summary>
         public virtual void Load()
         {
-            throw new NotSupportedException("LegendManager.Load: the base legend has no store (lost).");
+            using (OpenFileDialog dialog = new OpenFileDialog { Title = "Load Legend", Filter = LEGEND_FILE_FILTER, FileName = SavedLegendPath })
+            {
+                if (dialog.ShowDialog() != DialogResult.OK) return;
+                Load(dialog.FileName);
+            }
         }
 
         /// <summary>
-        /// Loads a legend saved to a file. Lost: the legend file's format is not known.
+        /// Loads a legend saved to a file by <see cref="Save(string)"/>: its name, items and labels.
         /// </summary>
         public virtual void Load(string path)
         {
-            throw new NotSupportedException("LegendManager.Load(path) is lost: the legend file's format is not known.");
+            if (string.IsNullOrEmpty(path)) throw new ArgumentNullException("path");
+            XElement root = XDocument.Load(path).Root;
+            if (root == null || root.Name != "Legend") throw new FormatException("'" + path + "' is not a legend file.");
+
+            List<VectorLayerLegendParameters> items = new List<VectorLayerLegendParameters>();
+            foreach (XElement element in root.Elements("Item"))
+            {
+                LegendField field = new LegendField((LegendFieldType)Enum.Parse(typeof(LegendFieldType), (string)element.Attribute("FieldType")),
+                    (string)element.Attribute("Field"), (string)element.Attribute("FieldFriendlyName"));
+                string maxValue = (string)element.Attribute("MaxValue");
+                LegendQuery query = new LegendQuery(field, new LegendValue((string)element.Attribute("MinValue"), (string)element.Attribute("Label")),
+                    maxValue == null ? null : new LegendValue(maxValue));
+                VectorLayerLegendParameters item = new VectorLayerLegendParameters(query);
+                item.Visible = (bool)element.Attribute("Visible");
+                item.MinVisibleScale = (double)element.Attribute("MinVisibleScale");
+                item.MaxVisibleScale = (double)element.Attribute("MaxVisibleScale");
+                ReadFeature(element.Element("Point"), item.Point);
+                ReadFeature(element.Element("Line"), item.Line);
+                ReadFeature(element.Element("Polygon"), item.Polygon);
+                items.Add(item);
+            }
+            XElement labels = root.Element("Labels");
+            if (labels != null)
+            {
+                _Labels.Visible = (bool)labels.Attribute("Visible");
+                _Labels.Field = (string)labels.Attribute("Field");
+                ReadFeature(labels, _Labels);
+            }
+            Name = (string)root.Attribute("Name") ?? string.Empty;
+            SetItems(items);
+            SavedLegendPath = path;
+            OnLoaded(Name);
         }
 
         /// <summary>
-        /// Saves the legend; where legends are stored is the caller's, so the base has none to save to.
+        /// Saves the legend to a file that the user picks.
         /// </summary>
         public virtual void Save()
         {
-            throw new NotSupportedException("LegendManager.Save: the base legend has no store (lost).");
+            using (SaveFileDialog dialog = new SaveFileDialog { Title = "Save Legend", Filter = LEGEND_FILE_FILTER, FileName = SavedLegendPath })
+            {
+                if (dialog.ShowDialog() != DialogResult.OK) return;
+                Save(dialog.FileName);
+            }
         }
 
         /// <summary>
-        /// Deletes a stored legend; where legends are stored is the caller's, so the base has none.
+        /// Saves the legend to a file (format chosen: an XML file holding per item what the database's saved
+        /// legend items hold: field, values, label, drawing and visible scales; and the labels).
+        /// </summary>
+        public virtual void Save(string path)
+        {
+            if (string.IsNullOrEmpty(path)) throw new ArgumentNullException("path");
+            XElement root = new XElement("Legend", new XAttribute("Name", Name), new XAttribute("VectorType", _LayerVectorType));
+            foreach (VectorLayerLegendParameters item in Items)
+            {
+                XElement element = new XElement("Item",
+                    new XAttribute("Field", item.Query.Field.Name ?? string.Empty),
+                    new XAttribute("FieldFriendlyName", item.Query.Field.FriendlyName ?? string.Empty),
+                    new XAttribute("FieldType", item.Query.Field.Type),
+                    new XAttribute("MinValue", item.Query.MinValue == null ? string.Empty : item.Query.MinValue.Text),
+                    new XAttribute("Label", item.Query.MinValue == null ? string.Empty : item.Query.MinValue.Description),
+                    new XAttribute("Visible", item.Visible),
+                    new XAttribute("MinVisibleScale", item.MinVisibleScale),
+                    new XAttribute("MaxVisibleScale", item.MaxVisibleScale),
+                    WriteFeature("Point", item.Point, new XAttribute("Style", item.Point.Style), new XAttribute("Size", item.Point.Size)),
+                    WriteFeature("Line", item.Line, new XAttribute("Style", item.Line.Style), new XAttribute("Width", item.Line.Width)),
+                    WriteFeature("Polygon", item.Polygon));
+                if (item.Query.MaxValue != null) element.Add(new XAttribute("MaxValue", item.Query.MaxValue.Text));
+                root.Add(element);
+            }
+            root.Add(WriteFeature("Labels", _Labels, new XAttribute("Visible", _Labels.Visible), new XAttribute("Field", _Labels.Field ?? string.Empty)));
+            new XDocument(root).Save(path);
+            SavedLegendPath = path;
+            OnAltSave(Name);
+        }
+
+        /// <summary>
+        /// Deletes a legend file that the user picks; when it is the file this legend came from, the legend is cleared.
         /// </summary>
         public virtual void Delete()
         {
-            throw new NotSupportedException("LegendManager.Delete: the base legend has no store (lost).");
+            using (OpenFileDialog dialog = new OpenFileDialog { Title = "Delete Legend", Filter = LEGEND_FILE_FILTER, FileName = SavedLegendPath })
+            {
+                if (dialog.ShowDialog() != DialogResult.OK) return;
+                File.Delete(dialog.FileName);
+                if (string.Equals(Path.GetFullPath(dialog.FileName), SavedLegendPath.Length == 0 ? string.Empty : Path.GetFullPath(SavedLegendPath), StringComparison.OrdinalIgnoreCase))
+                    ClearLegend();
+            }
+        }
+
+        private static XElement WriteFeature(string name, FeatureParameters feature, params object[] more)
+        {
+            XElement element = new XElement(name,
+                new XAttribute("Color", feature.Color.ToArgb()),
+                new XAttribute("Pattern", feature.Pattern),
+                new XAttribute("OutlineColor", feature.OutlineColor.ToArgb()),
+                new XAttribute("OutlinePattern", feature.OutlinePattern),
+                new XAttribute("OutlineStyle", feature.OutlineStyle),
+                new XAttribute("OutlineWidth", feature.OutlineWidth));
+            element.Add(more);
+            return element;
+        }
+
+        private static void ReadFeature(XElement element, FeatureParameters feature)
+        {
+            if (element == null) return;
+            feature.Color = Color.FromArgb((int)element.Attribute("Color"));
+            feature.Pattern = (Pattern)Enum.Parse(typeof(Pattern), (string)element.Attribute("Pattern"));
+            feature.OutlineColor = Color.FromArgb((int)element.Attribute("OutlineColor"));
+            feature.OutlinePattern = (Pattern)Enum.Parse(typeof(Pattern), (string)element.Attribute("OutlinePattern"));
+            feature.OutlineStyle = (LineStyle)Enum.Parse(typeof(LineStyle), (string)element.Attribute("OutlineStyle"));
+            feature.OutlineWidth = (int)element.Attribute("OutlineWidth");
+            PointParameters point = feature as PointParameters;
+            if (point != null)
+            {
+                point.Style = (PointStyle)Enum.Parse(typeof(PointStyle), (string)element.Attribute("Style"));
+                point.Size = (int)element.Attribute("Size");
+            }
+            LineParameters line = feature as LineParameters;
+            if (line != null)
+            {
+                line.Style = (LineStyle)Enum.Parse(typeof(LineStyle), (string)element.Attribute("Style"));
+                line.Width = (int)element.Attribute("Width");
+            }
         }
 
         public void Dispose()

@@ -20,6 +20,19 @@ namespace VELVATEC.Tatuk
         private const int EPSG_STATUTE_MILE = 9093;
         private const int EPSG_WGS84 = 4326;
 
+        /// <summary>
+        /// The offset of <see cref="CreateOffsetLines(DRAROVEL_ShapeArc, out DRAROVEL_ShapeArc, out DRAROVEL_ShapeArc)"/>
+        /// in layer units: the guardrail lines drawn with it are placed 10 metres beside the road, as the guardrail
+        /// form places them (value chosen from the callers: the guardrail form's 10 m and the linear shapes' 10).
+        /// </summary>
+        public const double DEFAULT_OFFSET_DISTANCE = 10.0;
+
+        /// <summary>The step between the search distances of a GPS position's search, in metres.</summary>
+        private const double SEARCH_STEP_METERS = 10.0;
+
+        /// <summary>The field of a segment layer holding the road's name (the name the segment editor reads).</summary>
+        private const string ROAD_NAME_FIELD = "PRName";
+
         private static readonly Random _Random = new Random();
         private static DRAROVEL_Topology _TatukTopology;
 
@@ -125,10 +138,10 @@ namespace VELVATEC.Tatuk
             arcMinus = TatukTopology.MakeOffsetLine(arc, -distance) as DRAROVEL_ShapeArc;
         }
 
-        /// <summary>The offset lines at the default offset distance, which is lost.</summary>
+        /// <summary>The offset lines at <see cref="DEFAULT_OFFSET_DISTANCE"/> layer units.</summary>
         public static void CreateOffsetLines(DRAROVEL_ShapeArc arc, out DRAROVEL_ShapeArc arcPlus, out DRAROVEL_ShapeArc arcMinus)
         {
-            throw new NotSupportedException("TatukUtils.CreateOffsetLines(arc, out, out): its default offset distance is lost.");
+            CreateOffsetLines(arc, DEFAULT_OFFSET_DISTANCE, out arcPlus, out arcMinus);
         }
 
         /// <summary>Joins arcs into one arc.</summary>
@@ -194,16 +207,114 @@ namespace VELVATEC.Tatuk
             return shape;
         }
 
-        /// <summary>The road segment shape that a GPS position falls on; its search rules are lost.</summary>
+        /// <summary>
+        /// The road segment shape nearest to a GPS position (WGS 84 degrees), searched at growing distances
+        /// (10 m steps up to <paramref name="maxBufferSize"/> metres) among the shapes that <paramref name="query"/>
+        /// selects and, when <paramref name="roadName"/> is given and the layer has a road name field, that lie on
+        /// that road. <paramref name="pointOut"/> gets the point of the segment nearest to the position. Null when
+        /// no segment lies within the largest distance.
+        /// </summary>
         public static DRAROVEL_Shape GetIntersectingSegmentShapeFromPoint(ProjectionHelper projection, DRAROVEL_LayerVector layer, double latitude, double longitude, ref DRAROVEL_Point pointOut, string query, string roadName, double maxBufferSize)
         {
-            throw new NotSupportedException("TatukUtils.GetIntersectingSegmentShapeFromPoint: its search rules are lost.");
+            if (projection == null)
+                throw new ArgumentNullException("projection");
+            if (layer == null)
+                throw new ArgumentNullException("layer");
+
+            double x = longitude;
+            double y = latitude;
+            projection.Project(ref x, ref y);
+            DRAROVEL_Point point = new DRAROVEL_Point(x, y);
+            DRAROVEL_CSCoordinateSystem layerCS = layer.CS;
+            if (layerCS != null && projection.CS != null && layerCS.EPSG != projection.CS.EPSG)
+                point = layerCS.FromWGS(projection.CS.ToWGS(point));
+
+            bool byName = !string.IsNullOrEmpty(roadName) && layer.FindField(ROAD_NAME_FIELD) >= 0;
+            DRAROVEL_CSUnits layerUnits = LayerUnits(layer);
+            DRAROVEL_ShapePoint pointShape = new DRAROVEL_ShapePoint(DRAROVEL_DimensionType.XY);
+            pointShape.Lock(DRAROVEL_Lock.Extent);
+            pointShape.AddPart();
+            pointShape.AddPoint(point);
+            pointShape.Unlock();
+
+            foreach (double metres in SearchSteps(maxBufferSize))
+            {
+                double distance = layerUnits == null ? metres : Convert.Measurement(metres, UnitsMeters, layerUnits);
+                long uid = ClosestShapeUid(layer, pointShape, distance, query, byName ? roadName.Trim() : null);
+                if (uid >= 0)
+                {
+                    DRAROVEL_Shape found = layer.GetShape(uid);
+                    DRAROVEL_Point onShape = new DRAROVEL_Point();
+                    found.Distance2Part(point, 0.0, 0, ref onShape);
+                    pointOut = onShape;
+                    return found;
+                }
+            }
+            return null;
         }
 
-        /// <summary>The road segment shape closest to a line or polygon; its search rules are lost.</summary>
+        /// <summary>
+        /// The road segment shape nearest to a line or polygon: the distances (layer units) are tried in order and
+        /// the first that reaches a segment gives the nearest one within it; where segments lie equally near, the
+        /// one nearest the shape's centre is taken. Null when none lies within the last distance.
+        /// </summary>
         public static DRAROVEL_Shape GetClosestSegmentShapeFromLineOrPolyShape(DRAROVEL_LayerVector layer, DRAROVEL_Shape shape, IEnumerable<double> bufferDistances)
         {
-            throw new NotSupportedException("TatukUtils.GetClosestSegmentShapeFromLineOrPolyShape: its search rules are lost.");
+            if (layer == null)
+                throw new ArgumentNullException("layer");
+            if (shape == null)
+                throw new ArgumentNullException("shape");
+            if (bufferDistances == null)
+                throw new ArgumentNullException("bufferDistances");
+
+            foreach (double distance in bufferDistances)
+            {
+                long uid = ClosestShapeUid(layer, shape, distance, string.Empty, null);
+                if (uid >= 0)
+                    return layer.GetShape(uid);
+            }
+            return null;
+        }
+
+        /// <summary>The search distances in metres: one step each 10 m up to the largest, which is always searched.</summary>
+        private static IEnumerable<double> SearchSteps(double maxBufferSize)
+        {
+            for (double metres = SEARCH_STEP_METERS; metres < maxBufferSize; metres += SEARCH_STEP_METERS)
+                yield return metres;
+            yield return Math.Max(maxBufferSize, 0);
+        }
+
+        /// <summary>
+        /// The UID of the layer's shape nearest to <paramref name="shape"/> within <paramref name="distance"/>
+        /// (ties: nearest the shape's centre), or -1. <paramref name="roadName"/>, when not null, keeps only shapes
+        /// of that road.
+        /// </summary>
+        private static long ClosestShapeUid(DRAROVEL_LayerVector layer, DRAROVEL_Shape shape, double distance, string query, string roadName)
+        {
+            DRAROVEL_Extent extent = shape.Extent;
+            DRAROVEL_Extent search = new Extent(extent.XMin - distance, extent.XMax + distance, extent.YMin - distance, extent.YMax + distance);
+            DRAROVEL_Point centre = shape.Centroid();
+            long bestUid = -1;
+            double bestDistance = double.MaxValue;
+            double bestCentre = double.MaxValue;
+            foreach (DRAROVEL_Shape candidate in layer.Loop(search, query ?? string.Empty))
+            {
+                if (roadName != null && !string.Equals(System.Convert.ToString(candidate.GetField(ROAD_NAME_FIELD)).Trim(), roadName, StringComparison.OrdinalIgnoreCase))
+                    continue;
+                DRAROVEL_Line line = new DRAROVEL_Line();
+                double d = shape.Distance2Shape(candidate, ref line);
+                if (d < 0 || d > distance)
+                    continue;
+                DRAROVEL_Point onCandidate = new DRAROVEL_Point();
+                double c = candidate.Distance2Part(centre, 0.0, 0, ref onCandidate);
+                if (d < bestDistance || (d == bestDistance && c < bestCentre))
+                {
+                    bestUid = candidate.Uid;
+                    bestDistance = d;
+                    bestCentre = c;
+                }
+            }
+            return bestUid;
         }
 
         /// <summary>A random named colour (system colours left out).</summary>
@@ -224,7 +335,16 @@ namespace VELVATEC.Tatuk
 
         private static DRAROVEL_CSUnits ViewerUnits(IGIS_Viewer viewer)
         {
-            DRAROVEL_CSCoordinateSystem cs = viewer.CS;
+            return CSUnits(viewer.CS);
+        }
+
+        private static DRAROVEL_CSUnits LayerUnits(DRAROVEL_LayerVector layer)
+        {
+            return CSUnits(layer.CS);
+        }
+
+        private static DRAROVEL_CSUnits CSUnits(DRAROVEL_CSCoordinateSystem cs)
+        {
             if (cs is DRAROVEL_CSProjectedCoordinateSystem)
                 return ((DRAROVEL_CSProjectedCoordinateSystem)cs).Units;
             if (cs is DRAROVEL_CSGeographicCoordinateSystem)
