@@ -213,7 +213,11 @@ namespace VELVATEC.Tatuk
             switch (fieldType)
             {
                 case DRAROVEL_FieldType.Number:
-                    if (decimals > 0) return "decimal(" + Math.Max(width, decimals + 1) + "," + decimals + ")";
+                    if (decimals > 0)
+                    {
+                        int scale = Math.Min(decimals, 37);
+                        return "decimal(" + Math.Min(Math.Max(width, scale + 1), 38) + "," + scale + ")";
+                    }
                     return width > 9 ? "bigint" : "int";
                 case DRAROVEL_FieldType.Float: return "float";
                 case DRAROVEL_FieldType.Boolean: return "bit";
