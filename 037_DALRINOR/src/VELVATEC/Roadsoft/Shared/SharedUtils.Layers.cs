@@ -54,12 +54,45 @@ namespace VELVATEC.Roadsoft.Shared
         }
 
         /// <summary>
-        /// Splits the sidewalk segment of a framework segment at the mile point in the database; the new
-        /// sidewalk segment's ID, or 0 when nothing was split. Lost: the procedure it runs is not known.
+        /// Splits the sidewalk segment of a framework segment at the mile point in the database, as the
+        /// framework editor splits the sidewalks that span its split: the sidewalk is cut to end at the
+        /// mile point and dbo.Sidewalk_CopySidewalk copies it from there to its old end, both lengths
+        /// in feet. The new sidewalk segment's ID, or 0 when nothing was split (no such sidewalk on the
+        /// framework segment).
         /// </summary>
         public static int SplitSideWalkSegment(DALRINOR.Common.DB.PCL.IDBConnectionProvider connection, int segmentID, double bmp, double emp, double splitMP, int fwSegID)
         {
-            throw new System.NotSupportedException("SharedUtils.SplitSideWalkSegment is lost: the procedure that splits a sidewalk segment is not known.");
+            decimal mp = (decimal)splitMP;
+            using (var conn = connection.CreateConnection())
+            {
+                conn.Open();
+                using (var transaction = conn.BeginTransaction())
+                {
+                    try
+                    {
+                        int updated = DALRINOR.Common.DB.PCL.DALUtils.Inline.ExecuteNonQuery(transaction,
+                            "UPDATE dbo.Sidewalk SET EMP=@MP, Length=@NewLength WHERE ID=@ID AND FWSegID=@FWSegID",
+                            "@ID", segmentID, "@FWSegID", fwSegID, "@MP", mp,
+                            "@NewLength", Length.SharedUtilsPCL.Convert.Miles.ToFeet(mp - (decimal)bmp));
+                        if (updated == 0)
+                        {
+                            transaction.Rollback();
+                            return 0;
+                        }
+
+                        object newID = DALRINOR.Common.DB.PCL.DALUtils.Procs.GetScalar(transaction, "dbo.Sidewalk_CopySidewalk",
+                            "@ID", segmentID, "@NewBMP", mp, "@NewEMP", (decimal)emp,
+                            "@NewLength", Length.SharedUtilsPCL.Convert.Miles.ToFeet((decimal)emp - mp));
+                        transaction.Commit();
+                        return newID == null || newID == System.DBNull.Value ? 0 : System.Convert.ToInt32(newID);
+                    }
+                    catch (System.Exception ex)
+                    {
+                        transaction.Rollback();
+                        throw new RSSharedException("Exception thrown trying to Split a Sidewalk Segment", ex);
+                    }
+                }
+            }
         }
     }
 }

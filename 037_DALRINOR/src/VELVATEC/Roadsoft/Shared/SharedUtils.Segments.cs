@@ -12,12 +12,29 @@ namespace VELVATEC.Roadsoft.Shared
         }
 
         /// <summary>
-        /// Splits the road segment at the mile point in the database; the new segment's ID, or 0 when
-        /// the split failed. Lost: the procedure it runs is not known.
+        /// Splits the road segment at the mile point in the database, in a transaction of its own; the
+        /// new segment's ID, or 0 when the split failed.
         /// </summary>
         public static int SplitSegment(DALRINOR.Common.DB.PCL.IDBConnectionProvider connection, int segmentID, double splitMP, string newFWSegmentSID)
         {
-            throw new System.NotSupportedException("SharedUtils.SplitSegment is lost: the procedure that splits a road segment is not known.");
+            using (var conn = connection.CreateConnection())
+            {
+                conn.Open();
+                using (var transaction = conn.BeginTransaction())
+                {
+                    try
+                    {
+                        int newID = SplitSegment(transaction, segmentID, splitMP, newFWSegmentSID);
+                        transaction.Commit();
+                        return newID;
+                    }
+                    catch (System.Exception ex)
+                    {
+                        transaction.Rollback();
+                        throw new RSSharedException("Exception thrown trying to Split a Road Segment", ex);
+                    }
+                }
+            }
         }
 
         /// <summary>
