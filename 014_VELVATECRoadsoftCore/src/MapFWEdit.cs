@@ -119,12 +119,230 @@ namespace VELVATEC.Roadsoft.Core
         private Button _ToggleLabelButton;
 
         /// <summary>
-        /// Builds the form's controls and hooks their events. The designer part of MapFWEdit is not
-        /// in the tree, so the layout of its tool strip, viewer and property grid is lost.
+        /// Builds the form's controls and hooks their events: the map tool strip above, the viewer on
+        /// the left and, on the right, the edit-mode buttons (Tag: the MapEditMode), the segment's
+        /// property grid, the snap distance and the toggle buttons. The images are set by the
+        /// constructor.
         /// </summary>
         private void InitializeComponent()
         {
-            throw new NotSupportedException("MapFWEdit.InitializeComponent is lost: the designer layout of the framework edit form is not in the tree.");
+            this.components = new System.ComponentModel.Container();
+            this._RootToolStripContainer = new ToolStripContainer();
+            this._TableLayoutPanel = new TableLayoutPanel();
+            this._Viewer = new DRAROVEL_ViewerWnd();
+            this._FlowLayoutPanel = new FlowLayoutPanel();
+            this._AddShapeRadioButton = new RadioButton();
+            this._EditShapeRadioButton = new RadioButton();
+            this._SplitShapeRadioButton = new RadioButton();
+            this._SmartPropertyGrid = new VisualHint.SmartPropertyGrid.PropertyGrid();
+            this._DistanceLabel = new Label();
+            this._ToggleRoad = new Button();
+            this._ToggleLabelButton = new Button();
+            this._MapItButton = new Button();
+            this._MapToolStrip = new ToolStrip();
+            this._SelectButton = new ToolStripButton();
+            this._PanButton = new ToolStripButton();
+            this._ZoomButton = new ToolStripButton();
+            this._ZoomExButton = new ToolStripButton();
+            this._toolStripSeparator = new ToolStripSeparator();
+            this._ZoomOutButton = new ToolStripButton();
+            this._ZoomToFullExtentButton = new ToolStripButton();
+            this._ToolStrip1 = new ToolStripSeparator();
+            this._UndoButton = new ToolStripButton();
+            this._RedoButton = new ToolStripButton();
+            this._DeleteShapeButton = new ToolStripButton();
+            this._ChangeWindingButton = new ToolStripButton();
+            this._MergeShapeButton = new ToolStripButton();
+            this._NewPRButton = new ToolStripButton();
+            this._SetPRButton = new ToolStripButton();
+            this._ToolStrip2 = new ToolStripSeparator();
+            this._SaveMapButton = new ToolStripButton();
+            this._CancelMapButton = new ToolStripButton();
+            ((System.ComponentModel.ISupportInitialize)(this._SmartPropertyGrid)).BeginInit();
+            this._RootToolStripContainer.ContentPanel.SuspendLayout();
+            this._RootToolStripContainer.TopToolStripPanel.SuspendLayout();
+            this._RootToolStripContainer.SuspendLayout();
+            this._TableLayoutPanel.SuspendLayout();
+            this._FlowLayoutPanel.SuspendLayout();
+            this._MapToolStrip.SuspendLayout();
+            this.SuspendLayout();
+            // 
+            // _RootToolStripContainer
+            // 
+            this._RootToolStripContainer.ContentPanel.Controls.Add(this._TableLayoutPanel);
+            this._RootToolStripContainer.Dock = DockStyle.Fill;
+            this._RootToolStripContainer.Name = "_RootToolStripContainer";
+            this._RootToolStripContainer.TopToolStripPanel.Controls.Add(this._MapToolStrip);
+            // 
+            // _TableLayoutPanel
+            // 
+            this._TableLayoutPanel.ColumnCount = 2;
+            this._TableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Percent, 100F));
+            this._TableLayoutPanel.ColumnStyles.Add(new ColumnStyle(SizeType.Absolute, 300F));
+            this._TableLayoutPanel.Controls.Add(this._Viewer, 0, 0);
+            this._TableLayoutPanel.Controls.Add(this._FlowLayoutPanel, 1, 0);
+            this._TableLayoutPanel.Dock = DockStyle.Fill;
+            this._TableLayoutPanel.Name = "_TableLayoutPanel";
+            this._TableLayoutPanel.RowCount = 1;
+            this._TableLayoutPanel.RowStyles.Add(new RowStyle(SizeType.Percent, 100F));
+            // 
+            // _Viewer
+            // 
+            this._Viewer.Dock = DockStyle.Fill;
+            this._Viewer.Name = "_Viewer";
+            this._Viewer.KeyDown += new KeyEventHandler(this._Viewer_KeyDown);
+            this._Viewer.MouseDown += new MouseEventHandler(this._Viewer_MouseDown);
+            this._Viewer.MouseUp += new MouseEventHandler(this._Viewer_MouseUp);
+            // 
+            // _FlowLayoutPanel
+            // 
+            this._FlowLayoutPanel.Controls.Add(this._AddShapeRadioButton);
+            this._FlowLayoutPanel.Controls.Add(this._EditShapeRadioButton);
+            this._FlowLayoutPanel.Controls.Add(this._SplitShapeRadioButton);
+            this._FlowLayoutPanel.Controls.Add(this._SmartPropertyGrid);
+            this._FlowLayoutPanel.Controls.Add(this._DistanceLabel);
+            this._FlowLayoutPanel.Controls.Add(this._ToggleRoad);
+            this._FlowLayoutPanel.Controls.Add(this._ToggleLabelButton);
+            this._FlowLayoutPanel.Controls.Add(this._MapItButton);
+            this._FlowLayoutPanel.Dock = DockStyle.Fill;
+            this._FlowLayoutPanel.Name = "_FlowLayoutPanel";
+            // 
+            // _AddShapeRadioButton
+            // 
+            this._AddShapeRadioButton.Appearance = Appearance.Button;
+            this._AddShapeRadioButton.Name = "_AddShapeRadioButton";
+            this._AddShapeRadioButton.Size = new Size(90, 23);
+            this._AddShapeRadioButton.Tag = "1";
+            this._AddShapeRadioButton.Text = "Add";
+            this._AddShapeRadioButton.TextAlign = ContentAlignment.MiddleCenter;
+            this._AddShapeRadioButton.CheckedChanged += new EventHandler(this._MapSelectionMode_CheckedChanged);
+            // 
+            // _EditShapeRadioButton
+            // 
+            this._EditShapeRadioButton.Appearance = Appearance.Button;
+            this._EditShapeRadioButton.Name = "_EditShapeRadioButton";
+            this._EditShapeRadioButton.Size = new Size(90, 23);
+            this._EditShapeRadioButton.Tag = "2";
+            this._EditShapeRadioButton.Text = "Edit";
+            this._EditShapeRadioButton.TextAlign = ContentAlignment.MiddleCenter;
+            this._EditShapeRadioButton.CheckedChanged += new EventHandler(this._MapSelectionMode_CheckedChanged);
+            // 
+            // _SplitShapeRadioButton
+            // 
+            this._SplitShapeRadioButton.Appearance = Appearance.Button;
+            this._SplitShapeRadioButton.Name = "_SplitShapeRadioButton";
+            this._SplitShapeRadioButton.Size = new Size(90, 23);
+            this._SplitShapeRadioButton.Tag = "3";
+            this._SplitShapeRadioButton.Text = "Split";
+            this._SplitShapeRadioButton.TextAlign = ContentAlignment.MiddleCenter;
+            this._SplitShapeRadioButton.CheckedChanged += new EventHandler(this._MapSelectionMode_CheckedChanged);
+            // 
+            // _SmartPropertyGrid
+            // 
+            this._SmartPropertyGrid.Name = "_SmartPropertyGrid";
+            this._SmartPropertyGrid.Size = new Size(290, 400);
+            this._SmartPropertyGrid.LabelColumnWidthRatio = 0.4;
+            // 
+            // _DistanceLabel
+            // 
+            this._DistanceLabel.BackColor = Color.White;
+            this._DistanceLabel.BorderStyle = BorderStyle.FixedSingle;
+            this._DistanceLabel.Name = "_DistanceLabel";
+            this._DistanceLabel.Size = new Size(290, 23);
+            this._DistanceLabel.Text = "Distance";
+            this._DistanceLabel.TextAlign = ContentAlignment.MiddleCenter;
+            // 
+            // _ToggleRoad
+            // 
+            this._ToggleRoad.Name = "_ToggleRoad";
+            this._ToggleRoad.Size = new Size(90, 23);
+            this._ToggleRoad.Text = "Toggle Layers";
+            this._ToggleRoad.Click += new EventHandler(this._ToggleRoad_Click);
+            // 
+            // _ToggleLabelButton
+            // 
+            this._ToggleLabelButton.Name = "_ToggleLabelButton";
+            this._ToggleLabelButton.Size = new Size(90, 23);
+            this._ToggleLabelButton.Text = "Toggle Labels";
+            this._ToggleLabelButton.Click += new EventHandler(this._ToggleLabelButton_Click);
+            // 
+            // _MapItButton
+            // 
+            this._MapItButton.Name = "_MapItButton";
+            this._MapItButton.Size = new Size(90, 23);
+            this._MapItButton.Text = "Map It";
+            this._MapItButton.Click += new EventHandler(this._MapItButton_Click);
+            // 
+            // _MapToolStrip
+            // 
+            this._MapToolStrip.Dock = DockStyle.None;
+            this._MapToolStrip.Items.AddRange(new ToolStripItem[] {
+            this._SelectButton,
+            this._PanButton,
+            this._ZoomButton,
+            this._ZoomExButton,
+            this._toolStripSeparator,
+            this._ZoomOutButton,
+            this._ZoomToFullExtentButton,
+            this._ToolStrip1,
+            this._UndoButton,
+            this._RedoButton,
+            this._DeleteShapeButton,
+            this._ChangeWindingButton,
+            this._MergeShapeButton,
+            this._NewPRButton,
+            this._SetPRButton,
+            this._ToolStrip2,
+            this._SaveMapButton,
+            this._CancelMapButton});
+            this._MapToolStrip.Name = "_MapToolStrip";
+            InitializeMapToolButton(this._SelectButton, "_SelectButton", "Select");
+            InitializeMapToolButton(this._PanButton, "_PanButton", "Pan");
+            InitializeMapToolButton(this._ZoomButton, "_ZoomButton", "Zoom");
+            InitializeMapToolButton(this._ZoomExButton, "_ZoomExButton", "Zoom In");
+            InitializeMapToolButton(this._ZoomOutButton, "_ZoomOutButton", "Zoom Out");
+            InitializeMapToolButton(this._ZoomToFullExtentButton, "_ZoomToFullExtentButton", "Zoom to Full Extent");
+            InitializeMapToolButton(this._UndoButton, "_UndoButton", "Undo");
+            InitializeMapToolButton(this._RedoButton, "_RedoButton", "Redo");
+            InitializeMapToolButton(this._DeleteShapeButton, "_DeleteShapeButton", "Delete Segment");
+            InitializeMapToolButton(this._ChangeWindingButton, "_ChangeWindingButton", "Change Direction");
+            InitializeMapToolButton(this._MergeShapeButton, "_MergeShapeButton", "Merge Segments");
+            InitializeMapToolButton(this._NewPRButton, "_NewPRButton", "New PR");
+            InitializeMapToolButton(this._SetPRButton, "_SetPRButton", "Set PR");
+            this._SetPRButton.DisplayStyle = ToolStripItemDisplayStyle.Text;
+            InitializeMapToolButton(this._SaveMapButton, "_SaveMapButton", "Save");
+            InitializeMapToolButton(this._CancelMapButton, "_CancelMapButton", "Cancel");
+            // 
+            // MapFWEdit
+            // 
+            this.ClientSize = new Size(1000, 700);
+            this.Controls.Add(this._RootToolStripContainer);
+            this.KeyPreview = true;
+            this.Name = "MapFWEdit";
+            this.StartPosition = FormStartPosition.CenterParent;
+            this.Text = "Framework Edit";
+            this.Load += new EventHandler(this.MapFWEdit_Load);
+            this.Shown += new EventHandler(this.MapFWEdit_Shown);
+            ((System.ComponentModel.ISupportInitialize)(this._SmartPropertyGrid)).EndInit();
+            this._MapToolStrip.ResumeLayout(false);
+            this._MapToolStrip.PerformLayout();
+            this._FlowLayoutPanel.ResumeLayout(false);
+            this._TableLayoutPanel.ResumeLayout(false);
+            this._RootToolStripContainer.ContentPanel.ResumeLayout(false);
+            this._RootToolStripContainer.TopToolStripPanel.ResumeLayout(false);
+            this._RootToolStripContainer.TopToolStripPanel.PerformLayout();
+            this._RootToolStripContainer.ResumeLayout(false);
+            this._RootToolStripContainer.PerformLayout();
+            this.ResumeLayout(false);
+        }
+
+        private void InitializeMapToolButton(ToolStripButton button, string name, string text)
+        {
+            button.DisplayStyle = ToolStripItemDisplayStyle.Image;
+            button.Name = name;
+            button.Text = text;
+            button.ToolTipText = text;
+            button.Click += new EventHandler(this.MapToolBar_Button_Click);
         }
 
 
