@@ -263,19 +263,21 @@ namespace VELVATEC.Roadsoft.Shared
         /// <summary>
         /// Shows the dialog for splitting the shape; true when the user confirmed a split, with the
         /// two halves, the split's description (handed on as <paramref name="bearing"/>) and the mile
-        /// point of the split. Every caller passes 0 for <paramref name="forRate"/> and
+        /// point of the split. With <paramref name="askDescription"/> (the road layer, which hands the
+        /// description on to the database split; the sidewalk layer passes false) the dialog asks for
+        /// the description. Every caller passes 0 for <paramref name="forRate"/> and
         /// <paramref name="totalMiles"/>; the dialog reads neither.
         /// </summary>
         public static bool SplitSegment(DRAROVEL_ShapeArc shapeToBeSplit, int segmentID, double bmp, double emp, int forRate, int totalMiles,
             IEnumerable<MapLayer> mapLayersToDisplay, Dictionary<DRAROVEL_Shape, int> intersectingShapes, Form hostingForm,
-            out DRAROVEL_ShapeArc leftShape, out DRAROVEL_ShapeArc rightShape, out string bearing, out double splitMP, bool sidewalk)
+            out DRAROVEL_ShapeArc leftShape, out DRAROVEL_ShapeArc rightShape, out string bearing, out double splitMP, bool askDescription)
         {
             leftShape = null;
             rightShape = null;
             bearing = string.Empty;
             splitMP = -1;
-            var title = (sidewalk ? "Split Sidewalk Segment " : "Split Road Segment ") + segmentID;
-            using (var form = new SegmentSplitForm(shapeToBeSplit, bmp, emp, (bmp + emp) / 2, title, string.Empty, !sidewalk, mapLayersToDisplay, Nearby(intersectingShapes)))
+            var title = "Split Segment " + segmentID;
+            using (var form = new SegmentSplitForm(shapeToBeSplit, bmp, emp, (bmp + emp) / 2, title, string.Empty, askDescription, mapLayersToDisplay, Nearby(intersectingShapes)))
             {
                 if (form.ShowDialog(hostingForm) != DialogResult.OK || form.SplitMP < 0)
                     return false;
