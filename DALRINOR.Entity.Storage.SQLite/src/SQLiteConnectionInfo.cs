@@ -24,9 +24,8 @@ namespace DALRINOR.Entity.Storage.SQLite
 
 		public SqlImplementation Implementation => SqlImplementation.SQLite;
 
-		/// <summary>The SQLite dialect of entity storage (SQLiteLanguageService) is lost.</summary>
-		public ISQLLanguageService LanguageService =>
-			throw new NotSupportedException("SQLiteConnectionInfo.LanguageService: the SQLite language service is lost.");
+		/// <summary>The SQLite dialect of entity storage.</summary>
+		public ISQLLanguageService LanguageService => SQLiteLanguageService.Current;
 
 		public string ADONETConnectionString =>
 			new SQLiteConnectionStringBuilder { DataSource = FilePath, Version = 3 }.ConnectionString;

@@ -48,7 +48,10 @@ namespace VELVATEC.Roadsoft.Shared
         /// <summary>Creates the named album and chooses it.</summary>
         public void CreateAlbum()
         {
-            throw new NotSupportedException("PhotoStoreAlbumChooserCreator.CreateAlbum is lost: the photo store's album table is not known.");
+            PhotoStoreAlbumInfo album = PhotoStoreAlbum.CreateAlbum(PSManager.ConnectionProvider, _NewAlbumTextBox.Text.Trim());
+            _NewAlbumTextBox.Text = string.Empty;
+            _AlbumComboBox.Items.Add(album);
+            _AlbumComboBox.SelectedItem = album;
         }
 
         protected override void OnLoad(EventArgs e)
@@ -73,7 +76,14 @@ namespace VELVATEC.Roadsoft.Shared
 
         private void LoadAlbums()
         {
-            throw new NotSupportedException("PhotoStoreAlbumChooserCreator's album list is lost: the photo store's album table is not known.");
+            if (PSManager == null)
+                return;
+            if (IncludeUndefined)
+                _AlbumComboBox.Items.Add(new PhotoStoreAlbumInfo(0, "Undefined")); // name chosen: the photos in no album (AlbumID 0)
+            foreach (PhotoStoreAlbumInfo album in PhotoStoreAlbum.GetAlbumInfos(PSManager.ConnectionProvider))
+                _AlbumComboBox.Items.Add(album);
+            if (_AlbumComboBox.SelectedIndex < 0 && _AlbumComboBox.Items.Count > 0)
+                _AlbumComboBox.SelectedIndex = 0;
         }
     }
 }

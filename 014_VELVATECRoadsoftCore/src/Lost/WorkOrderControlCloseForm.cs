@@ -1,14 +1,19 @@
 using System;
+using System.Data;
+using System.Linq;
 using System.Windows.Forms;
 using DALRINOR.Roadsoft.Shared.PCL;
+using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Shared;
 
 namespace VELVATEC.Roadsoft.Core
 {
     /// <summary>
     /// Asks for the completion date of the work orders being closed. For signs and culverts the close
-    /// also takes a maintenance authorization and reason; the lists those come from are lost, so reading
-    /// them raises NotSupportedException.
+    /// also takes the maintenance authorization and reason that the maintenance records get: for signs the
+    /// authorizations given before (typed freely, as the sign activity form offers them) and a work reason
+    /// (zlkSIGN_WorkReason), for culverts a work authorization (zlkCULV_WorkAuthorization) and an activity
+    /// type (zlkCULV_ActivityType, which the culvert maintenance form edits as its work reasons).
     /// </summary>
     public class WorkOrderControlCloseForm : RSLDCBaseForm
     {
@@ -16,6 +21,10 @@ namespace VELVATEC.Roadsoft.Core
         private ViewManager _ViewManager;
         private Label _CompletionDateLabel;
         private DateTimePicker _CompletionDatePicker;
+        private Label _AuthorizationLabel;
+        private ComboBox _AuthorizationComboBox;
+        private Label _ReasonLabel;
+        private ComboBox _ReasonComboBox;
         private Button _OKButton;
         private Button _CancelButton;
 
@@ -33,6 +42,44 @@ namespace VELVATEC.Roadsoft.Core
             _ViewManager = viewManager;
             _AssetType = assetType;
             _CompletionDatePicker.Value = DateTime.Today;
+            if (_AssetType == RoadsoftLayerType.Sign.ToString())
+            {
+                _AuthorizationComboBox.DropDownStyle = ComboBoxStyle.DropDown;
+                using (DataTable tbl = Procs.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, true, "SIGN_Maint_Get_WorkAuthorizationByMaxDate"))
+                {
+                    _AuthorizationComboBox.Items.AddRange(tbl.Rows.Cast<DataRow>().Where(row => !row.IsNull(0)).Select(row => (object)row[0].ToString()).ToArray());
+                }
+                FillLookup(_ReasonComboBox, "zlkSIGN_WorkReason");
+            }
+            else if (_AssetType == RoadsoftLayerType.Culvert.ToString())
+            {
+                FillLookup(_AuthorizationComboBox, "zlkCULV_WorkAuthorization");
+                FillLookup(_ReasonComboBox, "zlkCULV_ActivityType");
+            }
+            else
+            {
+                // Other asset types close with the completion date alone.
+                _AuthorizationLabel.Visible = _AuthorizationComboBox.Visible = false;
+                _ReasonLabel.Visible = _ReasonComboBox.Visible = false;
+                _OKButton.Top = _CancelButton.Top = 70;
+                ClientSize = new System.Drawing.Size(224, 105);
+            }
+        }
+
+        private static void FillLookup(ComboBox comboBox, string tableName)
+        {
+            comboBox.Items.AddRange(DropDownLookupValue.GetDropDownList(tableName).ToArray<object>());
+            if (comboBox.Items.Count > 0)
+                comboBox.SelectedIndex = 0;
+        }
+
+        /// <summary>The code of the chosen lookup value, or the text chosen or typed; empty when none.</summary>
+        private static string ValueOf(ComboBox comboBox)
+        {
+            DropDownLookupValue lookupValue = comboBox.SelectedItem as DropDownLookupValue;
+            if (lookupValue != null)
+                return lookupValue.ID.ToString();
+            return comboBox.Text;
         }
 
         /// <summary>The day the work was completed.</summary>
@@ -41,22 +88,26 @@ namespace VELVATEC.Roadsoft.Core
             get { return _CompletionDatePicker.Value.Date; }
         }
 
-        /// <summary>Lost: the sign and culvert authorization list is not known.</summary>
+        /// <summary>Who authorized the work (signs: the text; culverts: the code of the work authorization).</summary>
         public string MaintenanceAuthorization
         {
-            get { throw new NotSupportedException("WorkOrderControlCloseForm.MaintenanceAuthorization is lost: the authorization list of " + (_AssetType ?? RoadsoftLayerType.Unknown.ToString()) + " work orders is not known."); }
+            get { return ValueOf(_AuthorizationComboBox); }
         }
 
-        /// <summary>Lost: the sign and culvert maintenance reason list is not known.</summary>
+        /// <summary>The code of the work reason (signs) or activity type (culverts) of the maintenance.</summary>
         public string MaintenanceReason
         {
-            get { throw new NotSupportedException("WorkOrderControlCloseForm.MaintenanceReason is lost: the maintenance reason list of " + (_AssetType ?? RoadsoftLayerType.Unknown.ToString()) + " work orders is not known."); }
+            get { return ValueOf(_ReasonComboBox); }
         }
 
         private void InitializeComponent()
         {
             _CompletionDateLabel = new Label();
             _CompletionDatePicker = new DateTimePicker();
+            _AuthorizationLabel = new Label();
+            _AuthorizationComboBox = new ComboBox();
+            _ReasonLabel = new Label();
+            _ReasonComboBox = new ComboBox();
             _OKButton = new Button();
             _CancelButton = new Button();
             SuspendLayout();
@@ -70,23 +121,47 @@ namespace VELVATEC.Roadsoft.Core
             _CompletionDatePicker.Size = new System.Drawing.Size(200, 20);
             _CompletionDatePicker.TabIndex = 0;
 
+            _AuthorizationLabel.AutoSize = true;
+            _AuthorizationLabel.Location = new System.Drawing.Point(12, 65);
+            _AuthorizationLabel.Text = "Authorized By";
+
+            _AuthorizationComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            _AuthorizationComboBox.Name = "_AuthorizationComboBox";
+            _AuthorizationComboBox.Location = new System.Drawing.Point(12, 85);
+            _AuthorizationComboBox.Size = new System.Drawing.Size(200, 21);
+            _AuthorizationComboBox.TabIndex = 1;
+
+            _ReasonLabel.AutoSize = true;
+            _ReasonLabel.Location = new System.Drawing.Point(12, 115);
+            _ReasonLabel.Text = "Reason";
+
+            _ReasonComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            _ReasonComboBox.Name = "_ReasonComboBox";
+            _ReasonComboBox.Location = new System.Drawing.Point(12, 135);
+            _ReasonComboBox.Size = new System.Drawing.Size(200, 21);
+            _ReasonComboBox.TabIndex = 2;
+
             _OKButton.Text = "OK";
             _OKButton.DialogResult = DialogResult.OK;
-            _OKButton.Location = new System.Drawing.Point(56, 70);
+            _OKButton.Location = new System.Drawing.Point(56, 170);
             _OKButton.Size = new System.Drawing.Size(75, 23);
-            _OKButton.TabIndex = 1;
+            _OKButton.TabIndex = 3;
 
             _CancelButton.Text = "Cancel";
             _CancelButton.DialogResult = DialogResult.Cancel;
-            _CancelButton.Location = new System.Drawing.Point(137, 70);
+            _CancelButton.Location = new System.Drawing.Point(137, 170);
             _CancelButton.Size = new System.Drawing.Size(75, 23);
-            _CancelButton.TabIndex = 2;
+            _CancelButton.TabIndex = 4;
 
             AcceptButton = _OKButton;
             CancelButton = _CancelButton;
-            ClientSize = new System.Drawing.Size(224, 105);
+            ClientSize = new System.Drawing.Size(224, 205);
             Controls.Add(_CompletionDateLabel);
             Controls.Add(_CompletionDatePicker);
+            Controls.Add(_AuthorizationLabel);
+            Controls.Add(_AuthorizationComboBox);
+            Controls.Add(_ReasonLabel);
+            Controls.Add(_ReasonComboBox);
             Controls.Add(_OKButton);
             Controls.Add(_CancelButton);
             FormBorderStyle = FormBorderStyle.FixedDialog;

@@ -29,12 +29,18 @@ namespace VELVATEC.Roadsoft.Shared
             return path;
         }
 
-        /// <summary>The data-collector program's local data folder; where it lies is lost.</summary>
+        /// <summary>
+        /// The data-collector program's local data folder, under the user's local application data beside
+        /// Roadsoft's own folders (name chosen: VELVATEC\LDC\Data). It exists only where the data collector
+        /// is installed.
+        /// </summary>
         public static string LDCDataLocalFolder =>
-            throw new NotSupportedException("SharedUtils.LDCDataLocalFolder is lost: the data collector's data folder is not known.");
+            Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.LocalApplicationData), "VELVATEC", "LDC", "Data");
 
-        /// <summary>The folder of the data-collector program that Roadsoft exports go to directly; where it lies is lost.</summary>
-        public static string RSToLDCFolder =>
-            throw new NotSupportedException("SharedUtils.RSToLDCFolder is lost: the data collector's import folder is not known.");
+        /// <summary>
+        /// The folder of the data-collector program that Roadsoft exports go to directly, inside its data
+        /// folder (name chosen: RSToLDC).
+        /// </summary>
+        public static string RSToLDCFolder => Path.Combine(LDCDataLocalFolder, "RSToLDC");
     }
 }
