@@ -97,13 +97,13 @@ namespace DALRINOR.Common.WinForms
 
         /// <summary>
         /// Shows the box at location (centred on the owner when it is Point.Empty). What the last flag did when
-        /// set is lost.
+        /// set no file shows (the one caller, the LDC export's display name, passes false): set, it raises.
         /// </summary>
         public static DialogResult Show(string title, string prompt, string defaultResponse, InputBoxValidatingHandler validator, IWin32Window owner,
             Point location, out string response, bool lastFlag)
         {
             if (lastFlag)
-                throw new NotSupportedException("InputBoxForm.Show: what its last flag did is lost.");
+                throw new NotSupportedException("InputBoxForm.Show: what its last flag did is in no file (its only caller passes false).");
             using (var form = new InputBoxForm(title, prompt, defaultResponse, validator))
             {
                 if (!location.IsEmpty)
