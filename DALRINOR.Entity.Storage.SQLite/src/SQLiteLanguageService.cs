@@ -193,8 +193,8 @@ namespace DALRINOR.Entity.Storage.SQLite
 		public string CreateEntity(IEntityDBInitializer initializer) => CreateEntity(initializer, false, null);
 
 		/// <summary>
-		/// The INSERT of one record, followed by the new key (the row id when the key is generated or, with
-		/// identityInsert, the key written; -1 when the key was given otherwise).
+		/// The INSERT of one record, followed by the new key (the key generated or, with identityInsert, the key
+		/// written, which entity storage computes in the statement for SQLite; -1 when the key was given otherwise).
 		/// </summary>
 		public string CreateEntity(IEntityDBInitializer initializer, bool identityInsert, IEnumerable<ICustomColumn> customColumns)
 		{
@@ -204,7 +204,10 @@ namespace DALRINOR.Entity.Storage.SQLite
 				.Where(c => identityInsert || !generatedKey || !c.Equals(key)).ToList();
 			string insert = "INSERT INTO " + TableKey(initializer.Table) + " (" + string.Join(", ", columns.Select(c => "[" + c.ColumnName + "]")) + ") VALUES ("
 				+ string.Join(", ", columns.Select(c => "@" + c.ColumnName)) + ");";
-			return insert + (generatedKey || identityInsert ? " SELECT last_insert_rowid();" : " SELECT -1;");
+			// The key of the row just written (an identity key is the row id only where the column is INTEGER PRIMARY KEY).
+			return insert + (generatedKey || identityInsert
+				? " SELECT [" + key.ColumnName + "] FROM " + TableKey(initializer.Table) + " WHERE rowid = last_insert_rowid();"
+				: " SELECT -1;");
 		}
 
 		public string RetrieveEntities(IEntityDBInitializer initializer, bool includeDeleted, IEnumerable<ICustomColumn> customColumns) =>
