@@ -43,9 +43,12 @@ namespace VELVATEC.Roadsoft.Core.Forms
         /// </summary>
         public Task<MapSelectionData> EditRelatedAsset(RoadsoftModuleType relateToModuleType)
         {
+            // The module's layers: those its layer types name, its own layer, and those of its loaded modules.
+            var moduleLayerIDs = new HashSet<int>(EntityMirrorRoadsoftModuleManager.LoadedModules
+                .Where(loaded => loaded.ImplementsModule()?.ID == relateToModuleType.ID).Select(loaded => loaded.RSLayerType.ID)) { relateToModuleType.LayerID };
             MapSelectionData picked = null;
-            PickAssets(layer => layer.RSLayerType.ModuleID == relateToModuleType.ID, 1, Enumerable.Empty<MapSelectionData>(), null,
-                selections => picked = selections.FirstOrDefault());
+            PickAssets(layer => layer.RSLayerType.ModuleID == relateToModuleType.ID || moduleLayerIDs.Contains(layer.RSLayerType.ID), 1,
+                Enumerable.Empty<MapSelectionData>(), null, selections => picked = selections.FirstOrDefault());
             return Task.FromResult(picked);
         }
 
