@@ -19,29 +19,15 @@ namespace DALRINOR.ExceptionHandling.WinForms
 namespace VELVATEC.ErrorHandling
 {
     /// <summary>
-    /// The display texts by key: each key names its text, which the road and sign dashboards show in
-    /// the same places of their option grids.
+    /// The display texts by key, a string table read by name: as the string tables of the Translation folders, each
+    /// key stands as its own text (no wording is made up).
     /// </summary>
     public static class ErrorDisplay
     {
         /// <summary>The text of the key.</summary>
         public static string DisplayMessage(DALRINOR.ExceptionHandling.WinForms.DisplayKey key)
         {
-            switch (key)
-            {
-                case DALRINOR.ExceptionHandling.WinForms.DisplayKey.LabelOptions:
-                    return "Options";
-                case DALRINOR.ExceptionHandling.WinForms.DisplayKey.LabelCenterlineOrLaneMileage:
-                    return "Centerline or Lane Mileage";
-                case DALRINOR.ExceptionHandling.WinForms.DisplayKey.LabelFederalLocalAllRoads:
-                    return "Federal Aid, Local, or All Roads";
-                case DALRINOR.ExceptionHandling.WinForms.DisplayKey.LabelPavedUnpavedAllRoads:
-                    return "Paved, Unpaved, or All Roads";
-                case DALRINOR.ExceptionHandling.WinForms.DisplayKey.LabelCityCountryStateAllRoads:
-                    return "City, County, State, or All Roads";
-                default:
-                    return key.ToString();
-            }
+            return key.ToString();
         }
     }
 }
