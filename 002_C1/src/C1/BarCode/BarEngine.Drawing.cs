@@ -157,6 +157,50 @@ namespace C1.BarCode
 				case BarStyle.RSS14Stacked:
 					result = new Gs1StackedBarCode();
 					break;
+				case BarStyle.RSS14StackedOmnidirectional:
+					result = new CompositeBarCodeGroup();
+					break;
+				case BarStyle.RSSLimited:
+					result = new CompositeBarCodeGroup.CompositePlainBarCode();
+					break;
+				case BarStyle.RSSExpanded:
+					result = new CompositeBarCodeGroup.CompositeLinearBarCode();
+					break;
+				case BarStyle.RSSExpandedStacked:
+					var stacked = new CompositeBarCodeGroup.RssExpandedStackedBarCode();
+					((RssExpandedStackedOptions)stacked.Options).RowCount = RSSRowCount;
+					result = stacked;
+					break;
+				case BarStyle.DataMatrix:
+					var dataMatrix = new CompositeBarCodeGroup.DataMatrixBarCode();
+					var dataMatrixOptions = (DataMatrixOptions)dataMatrix.Options;
+					dataMatrixOptions.EccMode = DataMatrixEccMode;
+					dataMatrixOptions.Ecc200SymbolSize = DataMatrixEcc200SymbolSize;
+					dataMatrixOptions.Ecc200EncodingMode = DataMatrixEcc200EncodingMode;
+					dataMatrixOptions.Ecc000_140SymbolSize = DataMatrixEcc000_140SymbolSize;
+					dataMatrixOptions.StructuredAppend = DataMatrixStructuredAppend;
+					dataMatrixOptions.StructureNumber = DataMatrixStructureNumber;
+					dataMatrixOptions.FileIdentifier = DataMatrixFileIdentifier;
+					if (DataMatrixEncoding != null)
+					{
+						dataMatrixOptions.CodePageEncoding = DataMatrixEncoding;
+					}
+					result = dataMatrix;
+					break;
+				case BarStyle.MicroPDF417:
+					var microPdf = new CompositeBarCodeGroup.MicroPdf417BarCode();
+					var microPdfOptions = (MicroPDF417Options)microPdf.Options;
+					microPdfOptions.CompactionMode = MicroPDF417CompactionMode;
+					microPdfOptions.Version = MicroPDF417Version;
+					microPdfOptions.SegmentIndex = MicroPDF417SegmentIndex;
+					microPdfOptions.SegmentCount = MicroPDF417SegmentCount;
+					microPdfOptions.FileID = MicroPDF417FileID;
+					if (MicroPDF417Encoding != null)
+					{
+						microPdfOptions.Encoding = MicroPDF417Encoding;
+					}
+					result = microPdf;
+					break;
 				default:
 					throw new BarCodeException("The code type " + CodeType + " has no encoder in this build.");
 			}

@@ -82,21 +82,25 @@ namespace C1.BarCode
         ECC200 = 5,
     }
 
+    // The ECC 200 encoder indexes its cost table by the modes' values, ASCII 0 to Base256 5;
+    // value chosen: Auto follows them as 6.
     public enum DataMatrixEcc200EncodingMode
     {
-        Auto = 0,
-        ASCII = 1,
-        C40 = 2,
-        Text = 3,
-        X12 = 4,
-        EDIFACT = 5,
-        Base256 = 6,
+        ASCII = 0,
+        C40 = 1,
+        Text = 2,
+        X12 = 3,
+        EDIFACT = 4,
+        Base256 = 5,
+        Auto = 6,
     }
 
+    // The ECC 200 encoder reads a value of 0 and up as an index into its size table and a negative
+    // one as automatic, -2 searching the square sizes; values chosen: SquareAuto -2, RectangularAuto -1.
     public enum DataMatrixEcc200SymbolSize
     {
-        SquareAuto = 0,
-        RectangularAuto = 1,
+        SquareAuto = -2,
+        RectangularAuto = -1,
     }
 
     public enum DataMatrixEcc000_140SymbolSize
