@@ -148,6 +148,9 @@ namespace C1.BarCode
 					code49Options.Group = Code49Group;
 					result = code49;
 					break;
+				case BarStyle.Code39x:
+					result = new Code39BarCode { WideToNarrowRatio = NWRatio };
+					break;
 				case BarStyle.RSS14:
 					result = new Gs1CompositeBarCode();
 					break;
