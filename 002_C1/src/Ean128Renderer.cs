@@ -32,16 +32,35 @@ internal class Ean128Renderer : BarCodeRenderer
 
 	private List<int> values;
 
+	/// <summary>
+	/// The one code set of plain Code 128 A, B or C (101, 100, 99); 0 switches sets as the data asks.
+	/// </summary>
+	public int CodeSet;
+
+	/// <summary>
+	/// Whether FNC1 follows the start character (GS1-128); plain Code 128 has none.
+	/// </summary>
+	public bool Gs1 = true;
+
 	protected override void Validate()
 	{
 		base.Validate();
-		values = Encode(encodedBytes);
+		values = Encode(encodedBytes, CodeSet, Gs1);
 	}
 
 	/// <summary>
 	/// The symbol values: start, FNC1, data, check (sum of value times position, modulo 103), stop.
 	/// </summary>
 	internal static List<int> Encode(byte[] data)
+	{
+		return Encode(data, 0, true);
+	}
+
+	/// <summary>
+	/// The symbol values in one code set (codeSet not 0) or switching sets, with or without the
+	/// FNC1 of GS1-128 after the start.
+	/// </summary>
+	internal static List<int> Encode(byte[] data, int codeSet, bool gs1)
 	{
 		var result = new List<int>();
 		int set = 0;
@@ -55,7 +74,7 @@ internal class Ean128Renderer : BarCodeRenderer
 			}
 			return n;
 		};
-		bool leadingFnc1 = data.Length > 0 && data[0] == 0xF0;
+		bool leadingFnc1 = gs1 && data.Length > 0 && data[0] == 0xF0;
 		if (leadingFnc1)
 		{
 			i = 1;
@@ -64,7 +83,11 @@ internal class Ean128Renderer : BarCodeRenderer
 		{
 			int run = digitRun(i);
 			int wanted;
-			if (run >= 2 && (set == CodeC || run >= 4 || i + run == data.Length || result.Count == 0))
+			if (codeSet != 0)
+			{
+				wanted = codeSet;
+			}
+			else if (run >= 2 && (set == CodeC || run >= 4 || i + run == data.Length || result.Count == 0))
 			{
 				wanted = CodeC;
 			}
@@ -85,7 +108,10 @@ internal class Ean128Renderer : BarCodeRenderer
 				if (set == 0)
 				{
 					result.Add(wanted == CodeA ? StartA : wanted == CodeB ? StartB : StartC);
-					result.Add(Fnc1);
+					if (gs1)
+					{
+						result.Add(Fnc1);
+					}
 				}
 				else
 				{
@@ -98,12 +124,16 @@ internal class Ean128Renderer : BarCodeRenderer
 				result.Add(Fnc1);
 				i++;
 			}
+			else if (set == CodeC && run < 2)
+			{
+				throw new BarCodeException("Code 128 C has no character for \"" + (char)data[i] + "\".");
+			}
 			else if (set == CodeC)
 			{
 				result.Add((data[i] - '0') * 10 + data[i + 1] - '0');
 				i += 2;
 			}
-			else if (data[i] > 127 || (set == CodeB && data[i] < 32))
+			else if (data[i] > 127 || (set == CodeB && data[i] < 32) || (set == CodeA && data[i] >= 96))
 			{
 				throw new BarCodeException("Code 128 has no character for byte " + data[i] + ".");
 			}
@@ -116,7 +146,10 @@ internal class Ean128Renderer : BarCodeRenderer
 		if (result.Count == 0)
 		{
 			result.Add(StartC);
-			result.Add(Fnc1);
+			if (gs1)
+			{
+				result.Add(Fnc1);
+			}
 		}
 		int check = result[0];
 		for (int k = 1; k < result.Count; k++)

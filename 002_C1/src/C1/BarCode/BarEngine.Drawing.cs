@@ -148,6 +148,18 @@ namespace C1.BarCode
 					code49Options.Group = Code49Group;
 					result = code49;
 					break;
+				case BarStyle.Code_128_A:
+					result = new Code128BarCode(101);
+					break;
+				case BarStyle.Code_128_B:
+					result = new Code128BarCode(100);
+					break;
+				case BarStyle.Code_128_C:
+					result = new Code128BarCode(99);
+					break;
+				case BarStyle.Code_128auto:
+					result = new Code128BarCode(0);
+					break;
 				case BarStyle.Code39x:
 					result = new Code39BarCode { WideToNarrowRatio = NWRatio };
 					break;
