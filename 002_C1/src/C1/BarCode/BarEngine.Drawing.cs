@@ -160,6 +160,38 @@ namespace C1.BarCode
 				case BarStyle.Code_128auto:
 					result = new Code128BarCode(0);
 					break;
+				case BarStyle.Code_93:
+				case BarStyle.Code93x:
+					bool fullAscii = CodeType == BarStyle.Code93x;
+					result = new LinearBarCode(() => new Code93Renderer { FullAscii = fullAscii });
+					break;
+				case BarStyle.Code25intlv:
+					float ratio = NWRatio;
+					result = new LinearBarCode(() => new Interleaved2of5Renderer { WideToNarrowRatio = ratio });
+					break;
+				case BarStyle.MSI:
+					result = new LinearBarCode(() => new MsiRenderer());
+					break;
+				case BarStyle.EAN_8:
+				case BarStyle.EAN_8_ADDON_2E_UP:
+				case BarStyle.EAN_8_ADDON_5E_UP:
+					result = new LinearBarCode(() => new EanUpcRenderer { Symbology = EanUpcRenderer.Kind.Ean8 });
+					break;
+				case BarStyle.UPC_A:
+				case BarStyle.UPC_A_ADDON_2E_UP:
+				case BarStyle.UPC_A_ADDON_5E_UP:
+					result = new LinearBarCode(() => new EanUpcRenderer { Symbology = EanUpcRenderer.Kind.UpcA });
+					break;
+				case BarStyle.UPC_E_ADDON_2E_UP:
+				case BarStyle.UPC_E_ADDON_5E_UP:
+					result = new LinearBarCode(() => new EanUpcRenderer { Symbology = EanUpcRenderer.Kind.UpcE });
+					break;
+				case BarStyle.EAN128_UPCA_UPCE_2E_UP:
+					result = new LinearBarCode(() => new EanUpcRenderer { Symbology = EanUpcRenderer.Kind.AddOn2 });
+					break;
+				case BarStyle.EAN128_UPCA_UPCE_5_UP:
+					result = new LinearBarCode(() => new EanUpcRenderer { Symbology = EanUpcRenderer.Kind.AddOn5 });
+					break;
 				case BarStyle.Code39x:
 					result = new Code39BarCode { WideToNarrowRatio = NWRatio };
 					break;
