@@ -67,5 +67,37 @@ namespace Tests.ControlBase
             Assert.Equal(expected.ToString(), Modules(CodeType.Code_93, "HELLO 93", expected.Length, out string error));
             Assert.Null(error);
         }
+
+        // PostNet "12345": each digit two full bars of five (weights 7, 4, 2, 1, 0) and the check
+        // digit 5 that brings the sum to 20, between full frame bars.
+        [Fact]
+        public void PostNetBarsCarryDigitsAndCheckDigit()
+        {
+            using (var form = new Form())
+            {
+                var control = new C1BarCode { AutoSize = false, Width = 400, Height = 60, CodeType = CodeType.PostNet, Text = "12345" };
+                form.Controls.Add(control);
+                form.Show();
+                using (var image = (Bitmap)control.Image)
+                {
+                    int bottom = image.Height - 1;
+                    while (bottom > 0 && !HasDark(image, bottom)) bottom--;
+                    int top = 0;
+                    while (!HasDark(image, top)) top++;
+                    var bars = new StringBuilder();
+                    for (int x = 0; x < image.Width; x++)
+                        if (image.GetPixel(x, bottom).R < 128 && (x == 0 || image.GetPixel(x - 1, bottom).R >= 128))
+                            bars.Append(image.GetPixel(x, top + 1).R < 128 ? '1' : '0');
+                    Assert.Equal("1" + "00011" + "00101" + "00110" + "01001" + "01010" + "01010" + "1", bars.ToString());
+                }
+            }
+        }
+
+        private static bool HasDark(Bitmap image, int y)
+        {
+            for (int x = 0; x < image.Width; x++)
+                if (image.GetPixel(x, y).R < 128) return true;
+            return false;
+        }
     }
 }

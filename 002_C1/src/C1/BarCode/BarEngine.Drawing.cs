@@ -192,6 +192,12 @@ namespace C1.BarCode
 				case BarStyle.EAN128_UPCA_UPCE_5_UP:
 					result = new LinearBarCode(() => new EanUpcRenderer { Symbology = EanUpcRenderer.Kind.AddOn5 });
 					break;
+				case BarStyle.PostNet:
+					result = new LinearBarCode(() => new PostalRenderer { Symbology = PostalRenderer.Kind.PostNet });
+					break;
+				case BarStyle.RM4SCC:
+					result = new LinearBarCode(() => new PostalRenderer { Symbology = PostalRenderer.Kind.Rm4scc });
+					break;
 				case BarStyle.Code39x:
 					result = new Code39BarCode { WideToNarrowRatio = NWRatio };
 					break;
