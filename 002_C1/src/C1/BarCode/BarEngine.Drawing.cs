@@ -198,6 +198,12 @@ namespace C1.BarCode
 				case BarStyle.RM4SCC:
 					result = new LinearBarCode(() => new PostalRenderer { Symbology = PostalRenderer.Kind.Rm4scc });
 					break;
+				case BarStyle.cbsCCA:
+					result = new CompositeBarCodeGroup.Gs1CompositeIndexedBarCode(GS1CompositeColumn);
+					break;
+				case BarStyle.cbsCCB:
+					result = new CompositeBarCodeGroup.Gs1CompositeCountedBarCode(GS1CompositeColumn);
+					break;
 				case BarStyle.Code39x:
 					result = new Code39BarCode { WideToNarrowRatio = NWRatio };
 					break;
@@ -208,13 +214,13 @@ namespace C1.BarCode
 					result = new Gs1LinearBarCode();
 					break;
 				case BarStyle.RSS14Stacked:
-					result = new Gs1StackedBarCode();
+					result = new Gs1StackedBarCode { CompositeType = GS1CompositeType };
 					break;
 				case BarStyle.RSS14StackedOmnidirectional:
 					result = new CompositeBarCodeGroup();
 					break;
 				case BarStyle.RSSLimited:
-					result = new CompositeBarCodeGroup.CompositePlainBarCode();
+					result = new CompositeBarCodeGroup.CompositePlainBarCode { CompositeType = GS1CompositeType };
 					break;
 				case BarStyle.RSSExpanded:
 					result = new CompositeBarCodeGroup.CompositeLinearBarCode();
