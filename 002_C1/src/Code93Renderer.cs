@@ -42,19 +42,58 @@ internal class Code93Renderer : WidthsRenderer
 		{
 			throw new BarCodeException("Code 93 has no character for byte " + b + ".");
 		}
-		if (b == 0) return "bU";
-		if (b <= 26) return "a" + (char)('A' + b - 1);
-		if (b <= 31) return "b" + (char)('A' + b - 27);
-		if (c == ' ' || c == '$' || c == '%' || c == '+') return c.ToString();
-		if (c <= ',') return "c" + (char)('A' + c - '!');
-		if (c <= '9') return c.ToString();
-		if (c == ':') return "cZ";
-		if (c <= '?') return "b" + (char)('F' + c - ';');
-		if (c == '@') return "bV";
-		if (c <= 'Z') return c.ToString();
-		if (c <= '_') return "b" + (char)('K' + c - '[');
-		if (c == '`') return "bW";
-		if (c <= 'z') return "d" + (char)('A' + c - 'a');
+		if (b == 0)
+		{
+			return "bU";
+		}
+		if (b <= 26)
+		{
+			return "a" + (char)('A' + b - 1);
+		}
+		if (b <= 31)
+		{
+			return "b" + (char)('A' + b - 27);
+		}
+		if (c == ' ' || c == '$' || c == '%' || c == '+')
+		{
+			return c.ToString();
+		}
+		if (c <= ',')
+		{
+			return "c" + (char)('A' + c - '!');
+		}
+		if (c <= '9')
+		{
+			return c.ToString();
+		}
+		if (c == ':')
+		{
+			return "cZ";
+		}
+		if (c <= '?')
+		{
+			return "b" + (char)('F' + c - ';');
+		}
+		if (c == '@')
+		{
+			return "bV";
+		}
+		if (c <= 'Z')
+		{
+			return c.ToString();
+		}
+		if (c <= '_')
+		{
+			return "b" + (char)('K' + c - '[');
+		}
+		if (c == '`')
+		{
+			return "bW";
+		}
+		if (c <= 'z')
+		{
+			return "d" + (char)('A' + c - 'a');
+		}
 		return "b" + (char)('P' + c - '{');
 	}
 

@@ -94,18 +94,30 @@ internal class EanUpcRenderer : WidthsRenderer
 				digits = Checked("EAN-8", Digits("EAN-8", 7, 8), 7);
 				QuietModules = 7;
 				AddModules("101");
-				for (int i = 0; i < 4; i++) AddModules(Odd(digits[i]));
+				for (int i = 0; i < 4; i++)
+				{
+					AddModules(Odd(digits[i]));
+				}
 				AddModules("01010");
-				for (int i = 4; i < 8; i++) AddModules(Right(digits[i]));
+				for (int i = 4; i < 8; i++)
+				{
+					AddModules(Right(digits[i]));
+				}
 				AddModules("101");
 				break;
 			case Kind.UpcA:
 				digits = Checked("UPC-A", Digits("UPC-A", 11, 12), 11);
 				QuietModules = 9;
 				AddModules("101");
-				for (int i = 0; i < 6; i++) AddModules(Odd(digits[i]));
+				for (int i = 0; i < 6; i++)
+				{
+					AddModules(Odd(digits[i]));
+				}
 				AddModules("01010");
-				for (int i = 6; i < 12; i++) AddModules(Right(digits[i]));
+				for (int i = 6; i < 12; i++)
+				{
+					AddModules(Right(digits[i]));
+				}
 				AddModules("101");
 				break;
 			case Kind.UpcE:
@@ -127,7 +139,10 @@ internal class EanUpcRenderer : WidthsRenderer
 				int parity = UpcEParity[check - '0'] ^ (digits[0] == '1' ? 0x3F : 0);
 				QuietModules = 9;
 				AddModules("101");
-				for (int i = 0; i < 6; i++) AddModules((parity >> (5 - i) & 1) != 0 ? Even(digits[i + 1]) : Odd(digits[i + 1]));
+				for (int i = 0; i < 6; i++)
+				{
+					AddModules((parity >> (5 - i) & 1) != 0 ? Even(digits[i + 1]) : Odd(digits[i + 1]));
+				}
 				AddModules("010101");
 				break;
 			default:
@@ -140,7 +155,10 @@ internal class EanUpcRenderer : WidthsRenderer
 				AddModules("1011");
 				for (int i = 0; i < digits.Length; i++)
 				{
-					if (i > 0) AddModules("01");
+					if (i > 0)
+					{
+						AddModules("01");
+					}
 					AddModules((set >> (digits.Length - 1 - i) & 1) != 0 ? Even(digits[i]) : Odd(digits[i]));
 				}
 				break;
