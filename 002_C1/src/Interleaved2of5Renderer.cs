@@ -5,7 +5,8 @@ using C1.BarCode;
 /// five spaces between them, two of each five wide; a narrow start of two bars and two spaces,
 /// and a stop of a wide bar, a narrow space and a narrow bar. The optional check digit is the
 /// modulo 10 one of EAN. The digit count with it must be even (the control puts a 0 before an odd
-/// count).
+/// count). The digit patterns are the standard's table as the open library ZXing.Net holds it
+/// (ITFReader, Apache-2.0).
 /// </summary>
 internal class Interleaved2of5Renderer : WidthsRenderer
 {

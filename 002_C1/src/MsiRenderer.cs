@@ -3,7 +3,8 @@ using C1.BarCode;
 /// <summary>
 /// MSI (modified Plessey): each digit as four bits from the most significant, a one bit a wide bar
 /// and a narrow space (modules "110"), a zero bit a narrow bar and a wide space ("100"), between
-/// the start "110" and the stop "1001", with the optional modulo 10 (Luhn) check digit.
+/// the start "110" and the stop "1001", with the optional modulo 10 (Luhn) check digit, as the
+/// open library ZXing.Net reads it (MSIReader, Apache-2.0).
 /// </summary>
 internal class MsiRenderer : WidthsRenderer
 {

@@ -9,7 +9,8 @@ using Color = System.Drawing.Color;
 /// digit that brings the digit sum to a multiple of ten. RM4SCC (Royal Mail 4-state): each of the
 /// 36 characters four bars, two with an ascender and two with a descender (the character's row
 /// and column in the 6 x 6 table of 0-9 and A-Z), between an ascender start bar and a full stop
-/// bar, with the check character of the row sums and column sums modulo 6.
+/// bar, with the check character of the row sums and column sums modulo 6. The tables are the
+/// postal services' published ones (USPS and Royal Mail).
 /// </summary>
 internal class PostalRenderer : BarCodeRenderer
 {
