@@ -148,6 +148,65 @@ namespace C1.BarCode
 					code49Options.Group = Code49Group;
 					result = code49;
 					break;
+				case BarStyle.Code_128_A:
+					result = new Code128BarCode(101);
+					break;
+				case BarStyle.Code_128_B:
+					result = new Code128BarCode(100);
+					break;
+				case BarStyle.Code_128_C:
+					result = new Code128BarCode(99);
+					break;
+				case BarStyle.Code_128auto:
+					result = new Code128BarCode(0);
+					break;
+				case BarStyle.Code_93:
+				case BarStyle.Code93x:
+					bool fullAscii = CodeType == BarStyle.Code93x;
+					result = new LinearBarCode(() => new Code93Renderer { FullAscii = fullAscii });
+					break;
+				case BarStyle.Code25intlv:
+					float ratio = NWRatio;
+					result = new LinearBarCode(() => new Interleaved2of5Renderer { WideToNarrowRatio = ratio });
+					break;
+				case BarStyle.MSI:
+					result = new LinearBarCode(() => new MsiRenderer());
+					break;
+				case BarStyle.EAN_8:
+				case BarStyle.EAN_8_ADDON_2E_UP:
+				case BarStyle.EAN_8_ADDON_5E_UP:
+					result = new LinearBarCode(() => new EanUpcRenderer { Symbology = EanUpcRenderer.Kind.Ean8 });
+					break;
+				case BarStyle.UPC_A:
+				case BarStyle.UPC_A_ADDON_2E_UP:
+				case BarStyle.UPC_A_ADDON_5E_UP:
+					result = new LinearBarCode(() => new EanUpcRenderer { Symbology = EanUpcRenderer.Kind.UpcA });
+					break;
+				case BarStyle.UPC_E_ADDON_2E_UP:
+				case BarStyle.UPC_E_ADDON_5E_UP:
+					result = new LinearBarCode(() => new EanUpcRenderer { Symbology = EanUpcRenderer.Kind.UpcE });
+					break;
+				case BarStyle.EAN128_UPCA_UPCE_2E_UP:
+					result = new LinearBarCode(() => new EanUpcRenderer { Symbology = EanUpcRenderer.Kind.AddOn2 });
+					break;
+				case BarStyle.EAN128_UPCA_UPCE_5_UP:
+					result = new LinearBarCode(() => new EanUpcRenderer { Symbology = EanUpcRenderer.Kind.AddOn5 });
+					break;
+				case BarStyle.PostNet:
+					result = new LinearBarCode(() => new PostalRenderer { Symbology = PostalRenderer.Kind.PostNet });
+					break;
+				case BarStyle.RM4SCC:
+					result = new LinearBarCode(() => new PostalRenderer { Symbology = PostalRenderer.Kind.Rm4scc });
+					break;
+				case BarStyle.cbsCCA:
+					result = new CompositeBarCodeGroup.Gs1CompositeIndexedBarCode(GS1CompositeColumn);
+					break;
+				case BarStyle.cbsCCB:
+					result = new CompositeBarCodeGroup.Gs1CompositeCountedBarCode(GS1CompositeColumn);
+					break;
+				case BarStyle.Code39x:
+					result = new Code39BarCode { WideToNarrowRatio = NWRatio };
+					break;
 				case BarStyle.RSS14:
 					result = new Gs1CompositeBarCode();
 					break;
@@ -155,7 +214,51 @@ namespace C1.BarCode
 					result = new Gs1LinearBarCode();
 					break;
 				case BarStyle.RSS14Stacked:
-					result = new Gs1StackedBarCode();
+					result = new Gs1StackedBarCode { CompositeType = GS1CompositeType };
+					break;
+				case BarStyle.RSS14StackedOmnidirectional:
+					result = new CompositeBarCodeGroup();
+					break;
+				case BarStyle.RSSLimited:
+					result = new CompositeBarCodeGroup.CompositePlainBarCode { CompositeType = GS1CompositeType };
+					break;
+				case BarStyle.RSSExpanded:
+					result = new CompositeBarCodeGroup.CompositeLinearBarCode();
+					break;
+				case BarStyle.RSSExpandedStacked:
+					var stacked = new CompositeBarCodeGroup.RssExpandedStackedBarCode();
+					((RssExpandedStackedOptions)stacked.Options).RowCount = RSSRowCount;
+					result = stacked;
+					break;
+				case BarStyle.DataMatrix:
+					var dataMatrix = new CompositeBarCodeGroup.DataMatrixBarCode();
+					var dataMatrixOptions = (DataMatrixOptions)dataMatrix.Options;
+					dataMatrixOptions.EccMode = DataMatrixEccMode;
+					dataMatrixOptions.Ecc200SymbolSize = DataMatrixEcc200SymbolSize;
+					dataMatrixOptions.Ecc200EncodingMode = DataMatrixEcc200EncodingMode;
+					dataMatrixOptions.Ecc000_140SymbolSize = DataMatrixEcc000_140SymbolSize;
+					dataMatrixOptions.StructuredAppend = DataMatrixStructuredAppend;
+					dataMatrixOptions.StructureNumber = DataMatrixStructureNumber;
+					dataMatrixOptions.FileIdentifier = DataMatrixFileIdentifier;
+					if (DataMatrixEncoding != null)
+					{
+						dataMatrixOptions.CodePageEncoding = DataMatrixEncoding;
+					}
+					result = dataMatrix;
+					break;
+				case BarStyle.MicroPDF417:
+					var microPdf = new CompositeBarCodeGroup.MicroPdf417BarCode();
+					var microPdfOptions = (MicroPDF417Options)microPdf.Options;
+					microPdfOptions.CompactionMode = MicroPDF417CompactionMode;
+					microPdfOptions.Version = MicroPDF417Version;
+					microPdfOptions.SegmentIndex = MicroPDF417SegmentIndex;
+					microPdfOptions.SegmentCount = MicroPDF417SegmentCount;
+					microPdfOptions.FileID = MicroPDF417FileID;
+					if (MicroPDF417Encoding != null)
+					{
+						microPdfOptions.Encoding = MicroPDF417Encoding;
+					}
+					result = microPdf;
 					break;
 				default:
 					throw new BarCodeException("The code type " + CodeType + " has no encoder in this build.");
