@@ -1068,6 +1068,21 @@ namespace C1.Win.GaldaTia
 			PrintInfo.ShowOptionsDialog = committedShowOptions;			
 		}
 
+		/// <summary>
+		/// Exports the specified rows to a delimited text file, each value between prefix and
+		/// suffix, optionally with a line of column captions first.
+		/// </summary>
+		[C1Description("GaldaTia.ExportToDelimitedFile", "Exports the specified rows from the grid to the specified file as delimited text.")]
+		public void ExportToDelimitedFile(string outPath, RowSelectorEnum selector, string delim = " ", string prefix = "", string suffix = "", bool headers = false, System.Text.Encoding encoding = null)
+		{
+			GridExporter exporter = encoding == null ? new GridExporter(outPath) : new GridExporter(outPath, encoding);
+			if (!exporter.OpenForExport())
+			{
+				throw new System.Exception(Strings.FilePathCanNotBeFound);
+			}
+			exporter.ExportGrid(this, selector, delim, prefix, suffix, headers);
+		}
+
 		#endregion
 	}
 }
