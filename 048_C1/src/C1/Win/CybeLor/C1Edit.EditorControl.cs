@@ -325,7 +325,16 @@ namespace C1.Win.CybeLor
 
 		internal void WmNCPaintSingleline(ref Message m)
 		{
-			IntPtr hdc = Win32.GetWindowDC(m.HWnd);
+			IntPtr hdc = IntPtr.Zero;
+			// Where the window API is missing (Mono off Windows) there is no window DC and the
+			// border is not painted here.
+			try
+			{
+				hdc = Win32.GetWindowDC(m.HWnd);
+			}
+			catch (EntryPointNotFoundException)
+			{
+			}
 
 			if (hdc != IntPtr.Zero)
 			{

@@ -1669,7 +1669,15 @@ namespace C1.Win.GaldaTia.BaseGrid
 				return false;
 
 			Rectangle rectangle = new Rectangle(0, 0, this.nonClientRect.right, this.nonClientRect.bottom);
-			IntPtr hdc = C1.Util.Win.Win32.GetWindowDC(m.HWnd);
+			IntPtr hdc = IntPtr.Zero;
+			// Where the window API is missing (Mono off Windows) there is no window DC either.
+			try
+			{
+				hdc = C1.Util.Win.Win32.GetWindowDC(m.HWnd);
+			}
+			catch (EntryPointNotFoundException)
+			{
+			}
 			bool success = false;
 			if (hdc != IntPtr.Zero)
 			{
