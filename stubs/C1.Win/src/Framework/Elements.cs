@@ -241,17 +241,22 @@ namespace C1.Framework
 
         protected override Size MeasureContent(Graphics g) => _control == null ? Size.Empty : _control.PreferredSize;
 
+        private Rectangle _placed;
+
         /// <summary>Parents the control to the host and moves it over the element's content box.</summary>
         public virtual void UpdateControlBounds()
         {
             Control host = HostControl;
             if (_control == null || host == null) return;
             Control top = HostPanel ?? _control;
-            if (top.Parent != host) top.Parent = host;
+            if (top.Parent != host) { top.Parent = host; _placed = Rectangle.Empty; }
             if (top != _control && _control.Parent != top) { _control.Parent = top; _control.Dock = DockStyle.Fill; }
             Rectangle r = ScreenBounds;
             r = Style.Deflate(new Rectangle(r.Location, r.Size));
-            top.Bounds = r;
+            // Mono lays the parent out again on every Bounds set and that layout repaints the host,
+            // which renders this element again; a text box keeps its own height, so its bounds can
+            // stay unlike the ones set: bounds already set once are not set again.
+            if (top.Bounds != r && r != _placed) { _placed = r; top.Bounds = r; }
             top.Visible = IsVisible;
         }
 

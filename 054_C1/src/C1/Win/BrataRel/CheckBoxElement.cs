@@ -52,9 +52,9 @@ namespace C1.Win.BrataRel
 					if (value != this.checkState)
 					{
 						this.checkState = value;
-						// While the component is initializing, the state is stored silently: no
+						// While the panel is initializing, the state is stored silently: no
 						// CheckedChanged event, no hot reset and no repaint.
-						if (!((IInputComponent)this.owner.InputComponent).Initializing)
+						if (!this.owner.InputComponent.IsInitializing)
 						{
 							// Hot is cleared before the event and set again afterwards if the
 							// element is still focused or under the pointer. Toggling hot this way

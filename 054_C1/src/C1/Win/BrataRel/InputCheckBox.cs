@@ -255,7 +255,14 @@ namespace C1.Win.BrataRel
 			{
 				// release possible mouse capture (user can change Checked state through keyboard),
 				// so we need to do it here and not in the OnMouseUp
-				Win32.ReleaseCapture();
+				// Where the window API is missing (Mono off Windows) there is no capture to release.
+				try
+				{
+					Win32.ReleaseCapture();
+				}
+				catch (EntryPointNotFoundException)
+				{
+				}
 				this.OnCheckedChanged(e);
 				// CheckedChanged is raised before BoundValueChanged, so handlers see the new state
 				// first.

@@ -779,6 +779,12 @@ namespace C1.Win.BrataRel
 
 		internal void RaiseValidated(EventArgs e)
 		{
+			// The validated value goes back to its source through the bindings that update on
+			// validation (the default mode), as a control's bindings do when it is validated.
+			if (_dataBindings != null)
+				foreach (Binding binding in _dataBindings)
+					if (binding.IsBinding && binding.DataSourceUpdateMode == DataSourceUpdateMode.OnValidation)
+						binding.WriteValue();
 			Validated?.Invoke(this, e);
 		}
 
