@@ -519,6 +519,9 @@ namespace C1.Util.DX.WIC
 
         public void SetResolution(double dpiX, double dpiY)
         {
+            // GDI+, which shows these bitmaps, takes no resolution of 0 (Mono's bitmaps made in
+            // memory have it): the bitmap then keeps its own.
+            if (dpiX <= 0 || dpiY <= 0) return;
             _dpiX = dpiX;
             _dpiY = dpiY;
         }
