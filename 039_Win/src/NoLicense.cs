@@ -55,7 +55,7 @@ internal sealed class NoLicense<T> : LicenseData<T> where T : ProductInfo, new()
 
 	public bool IsDesignTime
 	{
-		get { return LicenseChecker.IsDesignTimeLicensed; }
+		get { return LicenseChecker.IsRuntimeLicensed; }
 	}
 
 	public bool IsValidated
