@@ -7,6 +7,21 @@ namespace VELVATEC.Roadsoft.Shared
 {
     public class LDCTable
     {
+        /// <summary>
+        /// The table of the data-collector database that lists each table copied into it, with its module and
+        /// data type (columns ModuleID, DataType, TableName, TableOrder; name chosen: LDC_ExportTables).
+        /// </summary>
+        public const string ExportTablesName = "LDC_ExportTables";
+
+        /// <summary>
+        /// The view of the modules and data types that a data-collector database holds, with the TableOrder of each
+        /// one's first table (columns ModuleID, DataType, FirstTable, TableCount; name chosen: LDC_ExportedModules).
+        /// </summary>
+        public const string ExportedModulesView = "LDC_ExportedModules";
+
+        /// <summary>The table of a data-collector database's own settings, one Key/Value row each (name chosen: LDC_DBInfo).</summary>
+        public const string DBInfoTableName = "LDC_DBInfo";
+
         public LDCTable(int id, RoadsoftModuleType moduleType, string tableName, string createScript)
         { 
             _ID = id;
