@@ -48,6 +48,12 @@ namespace VELVATEC.Roadsoft.Shared
 		/// <summary>The table of the Roadsoft database's specs for the data collector, one Key/Value row each (name chosen: RoadsoftSpecs).</summary>
 		public const string RoadsoftSpecsTable = "RoadsoftSpecs";
 
+		/// <summary>The file links of the entity-mirror layers' features, as their LDC import reads them (#LDC_FS_Features).</summary>
+		public const string FSFeaturesTable = "FS_Features";
+
+		/// <summary>The photos of the entity-mirror layers' features (name chosen after the Roadsoft table).</summary>
+		public const string PhotoStoreTable = "PS_PhotoStore";
+
 		/// <summary>The table of the attached documents of the exported features (name chosen: DocAssetStore).</summary>
 		public const string DocAssetStoreTable = "DocAssetStore";
 
@@ -101,13 +107,17 @@ namespace VELVATEC.Roadsoft.Shared
 
 		/// <summary>
 		/// Creates the tables that every data-collector database holds: the list of the tables copied into it
-		/// (LDCTable.ExportTablesName) and the Roadsoft specs.
+		/// (LDCTable.ExportTablesName), the Roadsoft specs, and the file links and photos of the entity-mirror
+		/// layers' features (the columns their export queries give; rsFeatureID and rsFSID, the Roadsoft feature
+		/// and file that a link stands for, are read by the LDC import of those layers).
 		/// </summary>
 		public static void CreateCommonTables(SQLiteConnectionInfo liteConnection)
 		{
 			ExecuteLite(liteConnection,
 				"CREATE TABLE IF NOT EXISTS [" + LDCTable.ExportTablesName + "] ([ModuleID] INTEGER NOT NULL, [DataType] varchar(50) NOT NULL, [TableName] varchar(128) NOT NULL, [TableOrder] INTEGER NOT NULL)",
-				"CREATE TABLE IF NOT EXISTS [" + RoadsoftSpecsTable + "] ([Key] varchar(50) NOT NULL PRIMARY KEY, [Value] TEXT NULL)");
+				"CREATE TABLE IF NOT EXISTS [" + RoadsoftSpecsTable + "] ([Key] varchar(50) NOT NULL PRIMARY KEY, [Value] TEXT NULL)",
+				"CREATE TABLE IF NOT EXISTS [" + FSFeaturesTable + "] ([FSID] INTEGER NULL, [ModuleID] INTEGER NULL, [FeatureID] INTEGER NULL, [status] INTEGER NULL, [rsFeatureID] INTEGER NULL, [rsFSID] INTEGER NULL)",
+				"CREATE TABLE IF NOT EXISTS [" + PhotoStoreTable + "] ([FSID] INTEGER NULL, [AlbumID] INTEGER NULL, [DateTaken] DATETIME NULL, [QueryDateTaken] DATETIME NULL, [Latitude] FLOAT NULL, [Longitude] FLOAT NULL, [Thumbnail] BLOB NULL)");
 		}
 
 		/// <summary>Creates the view of the modules and data types that the database holds (read by the statistics and the import).</summary>
@@ -283,14 +293,18 @@ namespace VELVATEC.Roadsoft.Shared
 
 		/// <summary>
 		/// Copies the rows of an entity-mirror layer's export tables (its set's LDC export queries, run with
-		/// @isFiltered so that a filtered export takes the rows of the #Filter table alone) and enters the tables
-		/// under the layer's name.
+		/// @isFiltered so that a filtered export takes the rows of the #Filter table alone), the file links and
+		/// photos of its features that the same queries give after them (into the common FS_Features and
+		/// PS_PhotoStore tables), and its shapes: the set's shape query copies the layer's feature and geometry rows
+		/// into two shape tables on the server, which are read into &lt;layer&gt;_FEA and &lt;layer&gt;_GEO (as the
+		/// LDC import reads them back) and then dropped. The tables are entered under the layer's name.
 		/// </summary>
 		public static bool PopulateEntityMirrorTablesAndShapes<T>(RoadsoftShapeDBSet<T> dbSet, SQLiteConnectionInfo liteConnection, IDBConnectionProvider roadsoftConnection,
 			SqlConnection openConnection, bool isFiltered, bool isForMobile, RoadsoftLayerType layerType) where T : class, IMirrorableShapeEntity, new()
 		{
 			var exportTables = dbSet.LDCExport;
-			if (exportTables.TableNames.Count > 0 && !string.IsNullOrWhiteSpace(exportTables.GetTablesQuery))
+			var tableNames = exportTables.TableNames.ToList();
+			if (tableNames.Count > 0 && !string.IsNullOrWhiteSpace(exportTables.GetTablesQuery))
 			{
 				using (var cmd = openConnection.CreateCommand())
 				{
@@ -298,10 +312,39 @@ namespace VELVATEC.Roadsoft.Shared
 					cmd.CommandTimeout = 0;
 					cmd.Parameters.AddWithValue("@isFiltered", isFiltered);
 					using (var reader = cmd.ExecuteReader())
-						CopyResultSets(liteConnection, reader, exportTables.TableNames);
+						CopyResultSets(liteConnection, reader, tableNames.Concat(new[] { FSFeaturesTable, PhotoStoreTable }).ToList());
+				}
+				// A file link that went out is the Roadsoft file of that ID.
+				ExecuteLite(liteConnection, "UPDATE [" + FSFeaturesTable + "] SET [rsFSID] = [FSID] WHERE [rsFSID] IS NULL");
+			}
+
+			if (!string.IsNullOrWhiteSpace(exportTables.GetShapesQuery))
+			{
+				// As the export form names its shape tables: unique by the time, plain, at most 44 characters.
+				string shapeTable = ("TTK_LDC_" + DateTime.Now.ToFileTimeUtc()).Replace('-', '_');
+				if (shapeTable.Length > 44)
+					shapeTable = shapeTable.Substring(0, 44);
+				DALRINOR.Common.DB.PCL.DALUtils.Procs.ExecuteNonQuery(openConnection, "FW_DeleteShapeTables", "@ShapeTableName", shapeTable);
+				try
+				{
+					DALRINOR.Common.DB.PCL.DALUtils.Inline.ExecuteNonQuery(openConnection, exportTables.GetShapesQuery, 0,
+						"@tatukName", shapeTable, "@layerName", layerType.TatukLayerName, "@isFiltered", isFiltered);
+					foreach (var part in new[] { "_FEA", "_GEO" })
+					{
+						using (var data = DALRINOR.Common.DB.PCL.DALUtils.Inline.GetDataTable(openConnection, "SELECT * FROM [RSUser].[" + shapeTable + part + "]"))
+						{
+							CreateDBTable(liteConnection, CreateTableScript(layerType.TatukLayerName + part, data), layerType.TatukLayerName + part);
+							InsertRows(liteConnection, data, layerType.TatukLayerName + part);
+						}
+						tableNames.Add(layerType.TatukLayerName + part);
+					}
+				}
+				finally
+				{
+					DALRINOR.Common.DB.PCL.DALUtils.Procs.ExecuteNonQuery(openConnection, "FW_DeleteShapeTables", "@ShapeTableName", shapeTable);
 				}
 			}
-			RegisterTables(liteConnection, layerType.GetModule().ID, layerType.EnumName, exportTables.TableNames);
+			RegisterTables(liteConnection, layerType.GetModule().ID, layerType.Name, tableNames);
 			return true;
 		}
 
@@ -488,16 +531,25 @@ namespace VELVATEC.Roadsoft.Shared
 			ImportFromLDC(ldcFile, roadsoftConnection, owner, affectedLayers, userName);
 
 		/// <summary>
-		/// Imports the data of the legacy modules that the data-collector database holds into the Roadsoft
-		/// database, in one transaction: each module's tables are staged in the temp tables of a Roadsoft import
-		/// (#IMP_&lt;table&gt;) and imported by that import's steps for the module's data type; the layer of each
-		/// module imported is added to affectedLayers.
+		/// Imports the data that the data-collector database holds into the Roadsoft database, in one
+		/// transaction. A legacy module's tables are staged in the temp tables of a Roadsoft import
+		/// (#IMP_&lt;table&gt;) and imported by that import's steps for the module's data type. An entity-mirror
+		/// layer's tables, with the file links, photos and network tables that went out with them, are staged as
+		/// #LDC_&lt;table&gt; and imported by the layer's set (its LDC import queries). The layer of each module
+		/// imported is added to affectedLayers; map annotations, framework changes and layer defaults went out as
+		/// the collector's reference data and are not imported.
 		/// </summary>
 		public static void ImportFromLDC(SQLiteConnectionInfo liteConnection, IDBConnectionProvider roadsoftConnection, List<RoadsoftLayerType> affectedLayers)
 		{
 			var exported = DALRINOR.Common.DB.PCL.DALUtils.Inline.GetDataTable(liteConnection,
 				"SELECT [ModuleID], [DataType], [TableName] FROM [" + LDCTable.ExportTablesName + "] ORDER BY [TableOrder]");
-			var dataTypes = exported.Rows.Cast<DataRow>().GroupBy(row => row["DataType"].ToString()).ToList();
+			var dataTypes = exported.Rows.Cast<DataRow>().GroupBy(row => row["DataType"].ToString())
+				.Where(group => !IsReferenceData(group.Key)).ToList();
+			var legacy = dataTypes.Where(group => VELVATEC.Roadsoft.Core.ImportExportUtils.DataTypeEnumDictionary.ContainsKey(group.Key)).ToList();
+			var mirrored = dataTypes.Except(legacy).ToList();
+			bool isForMobile = Convert.ToString(DALRINOR.Common.DB.PCL.DALUtils.Inline.GetScalar(liteConnection,
+				"SELECT [Value] FROM [" + DBInfoTable + "] WHERE [Key] = @Key", "@Key", "IsForMobile")) == bool.TrueString;
+
 			using (var conn = new SqlConnection(roadsoftConnection.ADONETConnectionString))
 			{
 				conn.Open();
@@ -505,21 +557,28 @@ namespace VELVATEC.Roadsoft.Shared
 				{
 					var versionInfo = DBVersionInfo.Load((DALRINOR.Entity.Storage.TSQL.SqlDBConnectionInfo)roadsoftConnection, trans);
 					versionInfo.UpdateRoadsoftDBStatus(trans, RoadsoftDBStatus.ImportInProgress);
-					foreach (var dataType in dataTypes)
+					foreach (var dataType in legacy)
 					{
-						// Map annotations, framework changes and layer defaults went out as the collector's reference data.
-						if (!VELVATEC.Roadsoft.Core.ImportExportUtils.DataTypeEnumDictionary.ContainsKey(dataType.Key))
-						{
-							if (IsReferenceData(dataType.Key))
-								continue;
-							throw new NotSupportedException("LDCUtils.ImportFromLDC: the import of the entity-mirror layer " + dataType.Key + " from a data-collector database is not written yet.");
-						}
 						foreach (var row in dataType)
-							StageTable(liteConnection, trans, row["TableName"].ToString());
+							StageTable(liteConnection, trans, row["TableName"].ToString(), VELVATEC.Roadsoft.Core.ImportExportUtils.StagedImportTableName(row["TableName"].ToString()));
 						VELVATEC.Roadsoft.Core.ImportExportUtils.ImportStagedData(trans, true, dataType.Key, out _);
 						var module = new RoadsoftModuleType { ID = Convert.ToInt32(dataType.First()["ModuleID"]) };
 						if (module.LayerID >= 0)
 							affectedLayers?.Add((RoadsoftLayerType)module.LayerID);
+					}
+					if (mirrored.Count > 0)
+					{
+						var shared = DALRINOR.Common.DB.PCL.DALUtils.Inline.GetDataTable(liteConnection,
+							"SELECT [name] FROM sqlite_master WHERE [type] = 'table' AND ([name] LIKE 'Network.%' OR [name] IN (@FS, @PS))", "@FS", FSFeaturesTable, "@PS", PhotoStoreTable)
+							.Rows.Cast<DataRow>().Select(row => row[0].ToString());
+						foreach (var table in shared.Concat(mirrored.SelectMany(group => group.Select(row => row["TableName"].ToString()))))
+							StageTable(liteConnection, trans, table, "[#LDC_" + table.Replace("]", "]]") + "]");
+						foreach (var dataType in mirrored)
+						{
+							var layerType = RoadsoftLayerType.Modules.First(layer => layer.Name == dataType.Key);
+							VELVATEC.Roadsoft.Core.EntityMirroring.GenericRoadsoftModuleUtils.PluginManager.GetShapeDBSet(layerType).ImportFromLDC(trans, roadsoftConnection, isForMobile, null);
+							affectedLayers?.Add(layerType);
+						}
 					}
 					versionInfo.UpdateRoadsoftDBStatus(trans, RoadsoftDBStatus.Valid);
 					trans.Commit();
@@ -679,10 +738,9 @@ namespace VELVATEC.Roadsoft.Shared
 			}
 		}
 
-		/// <summary>Stages a table of the data-collector database in the temp table of a Roadsoft import.</summary>
-		private static void StageTable(SQLiteConnectionInfo liteConnection, SqlTransaction trans, string tableName)
+		/// <summary>Stages a table of the data-collector database in a temp table of the import's transaction.</summary>
+		private static void StageTable(SQLiteConnectionInfo liteConnection, SqlTransaction trans, string tableName, string stagedName)
 		{
-			string stagedName = VELVATEC.Roadsoft.Core.ImportExportUtils.StagedImportTableName(tableName);
 			using (var data = DALRINOR.Common.DB.PCL.DALUtils.Inline.GetDataTable(liteConnection, "SELECT * FROM " + QuoteName(tableName)))
 			{
 				DALRINOR.Common.DB.PCL.DALUtils.Inline.ExecuteNonQuery(trans,
