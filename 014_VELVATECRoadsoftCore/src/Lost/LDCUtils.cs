@@ -120,7 +120,7 @@ namespace VELVATEC.Roadsoft.Shared
 				"CREATE TABLE IF NOT EXISTS [" + PhotoStoreTable + "] ([FSID] INTEGER NULL, [AlbumID] INTEGER NULL, [DateTaken] DATETIME NULL, [QueryDateTaken] DATETIME NULL, [Latitude] FLOAT NULL, [Longitude] FLOAT NULL, [Thumbnail] BLOB NULL)");
 		}
 
-		/// <summary>Creates the view of the modules and data types that the database holds (read by the statistics and the import).</summary>
+		/// <summary>Creates the view of the modules and data types that the database holds, with the order of each one's first table (read by the statistics).</summary>
 		public static void CreateCommonViews(SQLiteConnectionInfo liteConnection)
 		{
 			ExecuteLite(liteConnection,
