@@ -21,6 +21,8 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         private static WorkAuthorizationLookup _WorkAuthorizationLookup;
         private static CulvertTypeLookup _CulvertTypeLookup;
         private static OwnershipLookup _OwnershipLookup;
+        private static DALRINOR.Common.DB.PCL.Lookup<TownshipLookupValue> _TownShipLookup;
+        private static DALRINOR.Common.DB.PCL.Lookup<DALRINOR.Common.DB.PCL.LookupValue> _OutletTypeLookup;
 
         public static WaterwayLookup WaterwayLookup
         {
@@ -68,21 +70,31 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         }
 
         /// <summary>
-        /// The cities, counties and townships the culvert dashboard offers. No file shows the table
-        /// they are read from: lost.
+        /// The cities, counties and townships the culvert dashboard offers, read through DAL.OMDAL,
+        /// sorted by description. Table chosen: zlkROAD_Ownership, the one the dashboard's own
+        /// city/township list reads (CulvertModuleDashboardInfo.GetAllCityTownships).
         /// </summary>
         public static System.Collections.Generic.IEnumerable<TownshipLookupValue> TownShipLookup
         {
-            get { throw new System.NotSupportedException("Lookups.TownShipLookup is lost (no file shows its table)."); }
+            get
+            {
+                return _TownShipLookup ?? (_TownShipLookup = new DALRINOR.Common.DB.PCL.Lookup<TownshipLookupValue>(
+                    "SELECT Code, Description FROM dbo.zlkROAD_Ownership ORDER BY Description", DAL.OMDAL.ConnectionProvider));
+            }
         }
 
         /// <summary>
-        /// The outlet types a stream crossing survey offers. No file shows the table they are read
-        /// from: lost.
+        /// The outlet types a stream crossing survey offers (CULV_StreamCrossingSurvey.OutletType),
+        /// read through DAL.OMDAL, sorted by description.
         /// </summary>
         public static System.Collections.Generic.IEnumerable<DALRINOR.Common.DB.PCL.LookupValue> OutletTypeLookup
         {
-            get { throw new System.NotSupportedException("Lookups.OutletTypeLookup is lost (no file shows its table)."); }
+            get
+            {
+                // name chosen: zlkCULV_OutletType, as the module's other code tables (zlkCULV_Shape, zlkCULV_EndStructure)
+                return _OutletTypeLookup ?? (_OutletTypeLookup = new DALRINOR.Common.DB.PCL.Lookup<DALRINOR.Common.DB.PCL.LookupValue>(
+                    "SELECT Code, Description FROM zlkCULV_OutletType ORDER BY Description", DAL.OMDAL.ConnectionProvider));
+            }
         }
 
         /// <summary>The culvert lookups as the lookup editors of the map reach them.</summary>
@@ -129,6 +141,8 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
             _WorkAuthorizationLookup = null;
             _CulvertTypeLookup = null;
             _OwnershipLookup = null;
+            _TownShipLookup = null;
+            _OutletTypeLookup = null;
         }
     }
 }

@@ -8,9 +8,7 @@ namespace VELVATEC.Roadsoft.Driveway.OM
 {
     /// <summary>
     /// Holds one lazily created instance of each driveway lookup; each is loaded on first access
-    /// and kept until refreshed. Only the surface type table (zlkDW_SurfaceType) is known: the
-    /// tables of the drive types, culvert types and end structures are lost, so reading those
-    /// lookups raises.
+    /// and kept until refreshed, from the module's zlkDW_ tables.
     /// </summary>
     public class Lookups : ILookupManager
     {
@@ -20,14 +18,14 @@ namespace VELVATEC.Roadsoft.Driveway.OM
         private static DefaultLookup<CulvertTypeLookupValue> _CulvertTypeLookup;
         private static DefaultLookup<EndStructureLookupValue> _EndStructureLookup;
 
-        /// <summary>The table of the drive types: lost.</summary>
-        public static string DriveTypeTable { get { throw new NotSupportedException("Lookups.DriveTypeTable: the driveway drive type table is lost."); } }
+        /// <summary>The table of the drive types.</summary>
+        public static string DriveTypeTable { get { return "zlkDW_DriveType"; } } // name chosen: as zlkDW_SurfaceType
 
-        /// <summary>The table of the driveway culvert types: lost.</summary>
-        public static string CulvertTypeTable { get { throw new NotSupportedException("Lookups.CulvertTypeTable: the driveway culvert type table is lost."); } }
+        /// <summary>The table of the driveway culvert types.</summary>
+        public static string CulvertTypeTable { get { return "zlkDW_CulvertType"; } } // name chosen: as zlkDW_SurfaceType
 
-        /// <summary>The table of the driveway culvert end structures: lost.</summary>
-        public static string EndStructureTable { get { throw new NotSupportedException("Lookups.EndStructureTable: the driveway culvert end structure table is lost."); } }
+        /// <summary>The table of the driveway culvert end structures.</summary>
+        public static string EndStructureTable { get { return "zlkDW_EndStructure"; } } // name chosen: as zlkDW_SurfaceType (and the culverts' zlkCULV_EndStructure)
 
         public static DefaultLookup<DriveTypeLookupValue> DriveTypeLookup
         { [DebuggerStepThrough] get { return _DriveTypeLookup ?? (_DriveTypeLookup = new DefaultLookup<DriveTypeLookupValue>(DriveTypeTable, DefaultLookupValue.DEFAULT_ORDERING)); } }

@@ -70,9 +70,8 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
     }
 
     /// <summary>
-    /// Shared point marking lookups, each read on first access and kept until refreshed. The
-    /// activity table is zlkPMARK_Activity; the tables of the colours, materials and maintenance
-    /// work types are lost, so reading those lookups raises.
+    /// Shared point marking lookups, each read on first access and kept until refreshed, from the
+    /// module's zlkPMARK_ tables.
     /// </summary>
     public class Lookups : ILookupManager
     {
@@ -83,14 +82,14 @@ namespace VELVATEC.Roadsoft.PointPMark.OM
         private static DefaultLookup<MaterialLookupValue> _MaterialLookup;
         private static DefaultLookup<WorkTypeLookupValue> _WorkTypeLookup;
 
-        /// <summary>The table of the marking colours: lost.</summary>
-        public static string ColorTable { get { throw new NotSupportedException("Lookups.ColorTable: the point marking colour table is lost."); } }
+        /// <summary>The table of the marking colours.</summary>
+        public static string ColorTable { get { return "zlkPMARK_Color"; } } // name chosen: as zlkPMARK_Activity and zlkPMARK_PointType
 
-        /// <summary>The table of the marking materials: lost.</summary>
-        public static string MaterialTable { get { throw new NotSupportedException("Lookups.MaterialTable: the point marking material table is lost."); } }
+        /// <summary>The table of the marking materials.</summary>
+        public static string MaterialTable { get { return "zlkPMARK_Material"; } } // name chosen: as zlkPMARK_Activity and zlkPMARK_PointType
 
-        /// <summary>The table of the maintenance work types: lost.</summary>
-        public static string WorkTypeTable { get { throw new NotSupportedException("Lookups.WorkTypeTable: the point marking maintenance work type table is lost."); } }
+        /// <summary>The table of the maintenance work types.</summary>
+        public static string WorkTypeTable { get { return "zlkPMARK_WorkType"; } } // name chosen: as zlkPMARK_Activity (and zlkSIGN_WorkType, zlkGRAIL_WorkType)
 
         public static MarkTypeLookup MarkTypeLookup
         {
