@@ -14,6 +14,12 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
     /// <summary>The marking colours of LMARK_zlk_Color.</summary>
     public class ColorLookup : Lookup<ColorLookupValue>
     {
+        /// <summary>The colours as stored (columns chosen: the name, abbreviation and description columns as LMARK_LinearPartial's).</summary>
+        public ColorLookup(IDBConnectionProvider connectionProvider)
+            : base("SELECT ID, Name, Abbreviation, Description FROM LMARK_zlk_Color ORDER BY ID", connectionProvider)
+        {
+        }
+
         public bool ContainsID(int id)
         {
             return this.Any(v => v.ID == id);
@@ -22,16 +28,20 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 
     public partial class Lookups
     {
-        /// <summary>The colours of LMARK_zlk_Color as a lookup: how it is filled is lost.</summary>
+        private static ColorLookup _ColorLookup;
+        private static Lookup<LineStyleLookupValue> _LineStyleLookup;
+
+        /// <summary>The colours of LMARK_zlk_Color, read through DAL.OMDAL on first access.</summary>
         public static ColorLookup ColorLookup
         {
-            get { throw new NotSupportedException("Lookups.ColorLookup: how the linear marking colour lookup is filled is lost."); }
+            get { return _ColorLookup ?? (_ColorLookup = new ColorLookup(DAL.OMDAL.LinearMarkType.ConnectionProvider)); }
         }
 
-        /// <summary>The line styles: their table is lost.</summary>
+        /// <summary>The line styles (solid, broken, ...), read through DAL.OMDAL on first access.</summary>
         public static Lookup<LineStyleLookupValue> LineStyleLookup
         {
-            get { throw new NotSupportedException("Lookups.LineStyleLookup: the linear marking line style table is lost."); }
+            // name chosen: LMARK_zlk_LineStyle, as LMARK_zlk_Color
+            get { return _LineStyleLookup ?? (_LineStyleLookup = new Lookup<LineStyleLookupValue>("SELECT ID, Description, Abbreviation FROM LMARK_zlk_LineStyle ORDER BY ID", DAL.OMDAL.LinearMarkType.ConnectionProvider)); }
         }
     }
 }

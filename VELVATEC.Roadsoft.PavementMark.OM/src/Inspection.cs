@@ -62,15 +62,14 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
     }
 
     /// <summary>
-    /// The linear marking lookups, each read on first access. The table of the marking conditions
-    /// is lost, so reading that lookup raises.
+    /// The linear marking lookups, each read on first access.
     /// </summary>
     public partial class Lookups
     {
         private static DefaultLookup<ConditionLookupValue> _ConditionLookup;
 
-        /// <summary>The table of the marking conditions: lost.</summary>
-        public static string ConditionTable { get { throw new NotSupportedException("Lookups.ConditionTable: the linear marking condition table is lost."); } }
+        /// <summary>The table of the marking conditions.</summary>
+        public static string ConditionTable { get { return "LMARK_zlk_Condition"; } } // name chosen: as LMARK_zlk_Color and LMARK_zlk_ProjectNumber
 
         public static DefaultLookup<ConditionLookupValue> ConditionLookup
         {

@@ -73,10 +73,13 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 
     public partial class Lookups
     {
-        /// <summary>The offset sides: their table is lost.</summary>
+        private static Lookup<OffsetSideLookupValue> _OffsetSideLookup;
+
+        /// <summary>The offset sides, read through DAL.OMDAL on first access.</summary>
         public static Lookup<OffsetSideLookupValue> OffsetSideLookup
         {
-            get { throw new NotSupportedException("Lookups.OffsetSideLookup: the linear marking offset side table is lost."); }
+            // name chosen: LMARK_zlk_OffsetSide, as LMARK_zlk_Color
+            get { return _OffsetSideLookup ?? (_OffsetSideLookup = new Lookup<OffsetSideLookupValue>("SELECT ID, Description, Abbreviation FROM LMARK_zlk_OffsetSide ORDER BY ID", DAL.OMDAL.LinearMark.ConnectionProvider)); }
         }
     }
 }

@@ -56,22 +56,27 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 
     public partial class Lookups
     {
-        /// <summary>The partials of LMARK_LinearPartial as a lookup: how it is filled is lost.</summary>
+        private static Lookup<LinearMarkTypePartial> _PartialLookup;
+        private static Lookup<SafetyPriorityLookupValue> _SafetyPriorityLookup;
+        private static Lookup<LinearMarkType> _LinearMarkTypeLookup;
+
+        /// <summary>The partials of LMARK_LinearPartial, read through DAL.OMDAL on first access.</summary>
         public static Lookup<LinearMarkTypePartial> PartialLookup
         {
-            get { throw new NotSupportedException("Lookups.PartialLookup: how the linear marking partial lookup is filled is lost."); }
+            get { return _PartialLookup ?? (_PartialLookup = new LinearMarkTypePartialLookup(DAL.OMDAL.LinearMarkTypePartial.ConnectionProvider)); }
         }
 
-        /// <summary>The safety priority codes: their table is lost.</summary>
+        /// <summary>The safety priority codes, read through DAL.OMDAL on first access.</summary>
         public static Lookup<SafetyPriorityLookupValue> SafetyPriorityLookup
         {
-            get { throw new NotSupportedException("Lookups.SafetyPriorityLookup: the linear marking safety priority table is lost."); }
+            // name chosen: LMARK_zlk_SafetyPriority, as LMARK_zlk_Color
+            get { return _SafetyPriorityLookup ?? (_SafetyPriorityLookup = new Lookup<SafetyPriorityLookupValue>("SELECT ID, Description, Abbreviation FROM LMARK_zlk_SafetyPriority ORDER BY ID", DAL.OMDAL.LinearMarkType.ConnectionProvider)); }
         }
 
-        /// <summary>The mark types of LMARK_LinearType as a lookup: how it is filled is lost.</summary>
+        /// <summary>The mark types of LMARK_LinearType, read through the mark type DAL on first access.</summary>
         public static Lookup<LinearMarkType> LinearMarkTypeLookup
         {
-            get { throw new NotSupportedException("Lookups.LinearMarkTypeLookup: how the linear mark type lookup is filled is lost."); }
+            get { return _LinearMarkTypeLookup ?? (_LinearMarkTypeLookup = new LinearMarkTypeLookup(DAL.OMDAL.LinearMarkType.ConnectionProvider)); }
         }
     }
 }

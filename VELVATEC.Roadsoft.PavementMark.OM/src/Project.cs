@@ -108,22 +108,28 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 
     public partial class Lookups
     {
-        /// <summary>The contractor codes: their table is lost.</summary>
+        private static EnhancedLookup<ContractorLookupValue> _ContractorLookup;
+        private static EnhancedLookup<MaterialLookupValue> _MaterialLookup;
+        private static EnhancedLookup<ProjectNumberLookupValue> _ProjectNumberLookup;
+
+        /// <summary>The contractor codes, read through DAL.OMDAL on first access.</summary>
         public static EnhancedLookup<ContractorLookupValue> ContractorLookup
         {
-            get { throw new NotSupportedException("Lookups.ContractorLookup: the linear marking contractor table is lost."); }
+            // name chosen: LMARK_zlk_Contractor, as LMARK_zlk_ProjectNumber
+            get { return _ContractorLookup ?? (_ContractorLookup = new LinearMarkLookup<ContractorLookupValue>("LMARK_zlk_Contractor", DAL.OMDAL.Project.ConnectionProvider)); }
         }
 
-        /// <summary>The marking materials: their table is lost.</summary>
+        /// <summary>The marking materials, read through DAL.OMDAL on first access.</summary>
         public static EnhancedLookup<MaterialLookupValue> MaterialLookup
         {
-            get { throw new NotSupportedException("Lookups.MaterialLookup: the linear marking material table is lost."); }
+            // name chosen: LMARK_zlk_Material, as LMARK_zlk_ProjectNumber
+            get { return _MaterialLookup ?? (_MaterialLookup = new LinearMarkLookup<MaterialLookupValue>("LMARK_zlk_Material", DAL.OMDAL.Project.ConnectionProvider)); }
         }
 
-        /// <summary>The project numbers of LMARK_zlk_ProjectNumber: how the lookup is filled is lost.</summary>
+        /// <summary>The project numbers of LMARK_zlk_ProjectNumber, read through DAL.OMDAL on first access.</summary>
         public static EnhancedLookup<ProjectNumberLookupValue> ProjectNumberLookup
         {
-            get { throw new NotSupportedException("Lookups.ProjectNumberLookup: how the linear marking project number lookup is filled is lost."); }
+            get { return _ProjectNumberLookup ?? (_ProjectNumberLookup = new LinearMarkLookup<ProjectNumberLookupValue>("LMARK_zlk_ProjectNumber", DAL.OMDAL.Project.ConnectionProvider)); }
         }
     }
 }

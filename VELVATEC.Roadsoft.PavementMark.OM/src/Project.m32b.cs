@@ -47,10 +47,20 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
             DAL.OMDAL.Project.AddSelectedSegmentsToProject(this, useMap, layerType, sessionID);
         }
 
-        /// <summary>The names of the values a project still needs before it is stored: which ones are required is in no file.</summary>
+        /// <summary>
+        /// The names of the values a project still needs before it is stored: each lookup value that
+        /// the project is stored by (its project number, contractor, status, priority and material),
+        /// named by the property the project form edits it through.
+        /// </summary>
         public BindingList<string> UnmetRequirements()
         {
-            throw new NotSupportedException("Project.UnmetRequirements: the linear marking project's required fields are lost.");
+            var unmet = new BindingList<string>();
+            if (ProjectNumber == null) unmet.Add(nameof(ProjectNumberString));
+            if (Contractor == null) unmet.Add(nameof(ContractorString));
+            if (Status == null) unmet.Add(nameof(Status));
+            if (Priority == null) unmet.Add(nameof(Priority));
+            if (Material == null) unmet.Add(nameof(MaterialString));
+            return unmet;
         }
 
         public void SyncProjectNumber()
@@ -103,24 +113,42 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 {
     public partial class Lookups
     {
-        /// <summary>The linear marking default templates (LMARK_LinearDefaults): how the lookup is filled is lost.</summary>
+        private static EnhancedLookup<LinearMarkDefaultLookupValue> _LinearDefaultLookup;
+
+        /// <summary>The linear marking default templates (LMARK_LinearDefaults), read through DAL.OMDAL on first access.</summary>
         public static EnhancedLookup<LinearMarkDefaultLookupValue> LinearDefaultLookup
         {
-            get { throw new NotSupportedException("Lookups.LinearDefaultLookup: how the linear marking defaults lookup is filled is lost."); }
+            get { return _LinearDefaultLookup ?? (_LinearDefaultLookup = new LinearDefaultLookup(DAL.OMDAL.LinearDefault.ConnectionProvider)); }
         }
 
-        /// <summary>Reads the lookups anew: each of them is lost (see its property), so none is held to refresh.</summary>
+        /// <summary>
+        /// Reads the lookups already loaded anew, the code tables before the partials, mark types
+        /// and defaults that refer to them.
+        /// </summary>
         public static void RefreshLookups()
         {
+            foreach (IEnhancedLookup lookup in new IEnhancedLookup[] { _ColorLookup, _LineStyleLookup, _OffsetSideLookup, _SafetyPriorityLookup, _ConditionLookup,
+                _ContractorLookup, _MaterialLookup, _ProjectNumberLookup, _PartialLookup, _LinearMarkTypeLookup, _LinearDefaultLookup })
+            {
+                if (lookup != null)
+                    lookup.Refresh();
+            }
         }
     }
 
     public partial class Project
     {
-        /// <summary>Closes the project: which status code marks a project closed is in no file.</summary>
+        /// <summary>Whether the project is still open: its status is not the complete one of zlkWO_Status.</summary>
+        public bool IsOpen
+        {
+            get { return Status == null || Status.ID != (int)StatusLookup.Status.Complete; }
+        }
+
+        /// <summary>Closes the project: stores it with the complete status of zlkWO_Status.</summary>
         public void Close()
         {
-            throw new NotSupportedException("Project.Close: the linear marking project's closed status is lost.");
+            Status = SharedLookups.StatusLookup.GetByID((int)StatusLookup.Status.Complete);
+            DAL.OMDAL.Project.Update(this);
         }
     }
 }

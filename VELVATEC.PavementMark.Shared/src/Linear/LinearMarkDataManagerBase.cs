@@ -184,16 +184,16 @@ namespace VELVATEC.PavementMark.Shared.Linear
             return CurrentSegment != null && CurrentSegment.EMP <= CurrentSegment.BMP;
         }
 
-        /// <summary>Whether the segment has a project still open: which status marks a project open is in no file.</summary>
+        /// <summary>Whether the segment's framework segment has a project still open (not complete).</summary>
         public bool HasOpenProject(Segment segment)
         {
-            throw new NotSupportedException("LinearMarkDataManagerBase.HasOpenProject: the linear marking project's open status is lost.");
+            return GetOpenProject(segment) != null;
         }
 
-        /// <summary>The segment's open project: which status marks a project open is in no file.</summary>
+        /// <summary>The first project of the segment's framework segment still open (not complete); null when none is.</summary>
         public Project GetOpenProject(Segment segment)
         {
-            throw new NotSupportedException("LinearMarkDataManagerBase.GetOpenProject: the linear marking project's open status is lost.");
+            return DAL.OMDAL.Project.Retrieve(segment).FirstOrDefault(project => project.IsOpen);
         }
 
         /// <summary>Takes a project just created for the ticked segments into the current segment's projects.</summary>
