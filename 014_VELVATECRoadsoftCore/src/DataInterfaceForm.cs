@@ -103,6 +103,19 @@ namespace VELVATEC.Roadsoft.Core
             _GenerateWorkOrdersButton.Visible = generateWorkOrders;
             _OpenWorkOrderLabel.Visible = generateWorkOrders;
         }
+
+        /// <summary>
+        /// The form opened on the given assets (a table of their IDs, as the layer's selected IDs)
+        /// under the given caption: it starts limited to them instead of the layer's selection.
+        /// </summary>
+        protected DataInterfaceForm(ModuleManagerBase moduleManager, IModuleSettings settings, DataTable assets, string caption)
+            : this(moduleManager, settings)
+        {
+            _Assets = assets;
+            Text = caption;
+        }
+
+        private readonly DataTable _Assets;
         #endregion
 
         #region ControlEvents
@@ -140,7 +153,7 @@ namespace VELVATEC.Roadsoft.Core
 
                 // A non-empty result turns on the "Limit to Original Dataset" checkbox, so the
                 // first grid load is restricted to the assets selected when the form opened.
-                _OriginalDataTable = GetDataTableOfSelectedIDs();
+                _OriginalDataTable = _Assets ?? GetDataTableOfSelectedIDs();
                 
                 if (_OriginalDataTable != null && _OriginalDataTable.Rows.Count > 0)
                 {

@@ -17,13 +17,12 @@ namespace VELVATEC.Roadsoft.Crash
         }
 
         /// <summary>
-        /// The crash list of a ranking, trend, chart or collision diagram row under the given caption. How the
-        /// form limited itself to the crashes of the table is in no file: this constructor is lost.
+        /// The crash list of a ranking, trend, chart or collision diagram row under the given caption: the
+        /// data interface limited to the crashes of the table (their IDs, in its ID column).
         /// </summary>
         public CrashDataInterfaceForm(CrashModuleManager crashModuleManager, IModuleSettings settings, DataTable crashes, string caption)
-            : base(crashModuleManager, settings)
+            : base(crashModuleManager, settings, crashes, caption)
         {
-            throw new NotSupportedException("CrashDataInterfaceForm(CrashModuleManager, IModuleSettings, DataTable, string) is lost: no file shows how the crash list of a table is shown.");
         }
     }
 }
