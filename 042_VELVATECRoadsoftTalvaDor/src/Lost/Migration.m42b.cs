@@ -14,11 +14,19 @@ namespace VELVATEC.Roadsoft.TalvaDor
     internal partial class Migration
     {
         /// <summary>
-        /// Migrates the framework's intersection data. No file shows what this step moved: lost.
+        /// The intersection step: as the steps beside it rebuild their layer's shapes on the new framework, it
+        /// rebuilds the intersection layer's shapes (RSUser.TTK_Intersection_FEA) from the new framework's
+        /// intersections, through the call the map's start-up check makes when that table is empty.
         /// </summary>
         private void MigrateIntersection()
         {
-            throw new NotSupportedException("Migration.MigrateIntersection is lost: no file shows what the intersection step of the framework migration does.");
+            const string statusText = "Creating Intersection Shapes";
+            _StatusForm.SetStatus(statusText);
+
+            if (!CoreDBUtils.CreateIntersectionShapes())
+                throw new CoreException("The intersection shapes could not be created on the new framework.");
+
+            _StatusForm.SetStatusComplete(statusText);
         }
 
         /// <summary>

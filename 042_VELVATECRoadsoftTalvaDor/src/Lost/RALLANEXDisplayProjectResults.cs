@@ -63,12 +63,16 @@ namespace VELVATEC.Roadsoft.TalvaDor.Forms
         }
 
         /// <summary>
-        /// The road project rows of the range (the treatments of the ExportingProjects tables that
-        /// RALLANEXProjectDataAggregator joins). No file holds the query that reads them: lost.
+        /// The road project rows of the range (the treatments of the ExportingProjects tables), read as
+        /// the bridge projects are (RALLANEX_GetBridgeProjectData with the range), then joined by
+        /// RALLANEXProjectDataAggregator: adjoining segments of one project made one row, with its distance.
         /// </summary>
         private DataTable GetProjectData()
         {
-            throw new NotSupportedException("RALLANEXDisplayProjectResults.GetProjectData is lost: no file holds the query of the " + ExportType + " road projects.");
+            // name chosen: RALLANEX_GetRoadProjectData, as RALLANEX_GetBridgeProjectData; @exportType tells "Current" from "Planned"
+            DataTable treatments = DALUtils.Procs.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "RALLANEX_GetRoadProjectData",
+                "@startTime", StartDate, "@endTime", EndDate, "@exportType", ExportType);
+            return RALLANEXProjectDataAggregator.AddDistancesToTable(RALLANEXProjectDataAggregator.AggregateSequentialSegmentsOnPRNo(treatments));
         }
     }
 }
