@@ -117,22 +117,33 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
             ReadCulvert();
         }
 
+        /// <summary>The coordinates of the culvert's entrance and exit (0 when unset).</summary>
+        public decimal EntranceLatitude { get; set; }
+        public decimal EntranceLongitude { get; set; }
+        public decimal ExitLatitude { get; set; }
+        public decimal ExitLongitude { get; set; }
+
         /// <summary>
-        /// The coordinates of the culvert's entrance, as text ("none" when unset, as the culvert form reads it). Lost: no
-        /// query, procedure or DAL of the module shows a column for the entrance's coordinates.
+        /// The coordinates of the culvert's entrance as "latitude, longitude" (as the bridge's Lat/Lon), or
+        /// "none" when unset, as the culvert form reads it.
         /// </summary>
         public string LatLonEntranceString
         {
-            get { throw new NotSupportedException("Culvert.LatLonEntranceString is lost: no file shows the entrance coordinate columns."); }
+            get { return LatLonString(EntranceLatitude, EntranceLongitude); }
         }
 
         /// <summary>
-        /// The coordinates of the culvert's exit, as text ("none" when unset, as the culvert form reads it). Lost: no
-        /// query, procedure or DAL of the module shows a column for the exit's coordinates.
+        /// The coordinates of the culvert's exit as "latitude, longitude" (as the bridge's Lat/Lon), or "none"
+        /// when unset, as the culvert form reads it.
         /// </summary>
         public string LatLonExitString
         {
-            get { throw new NotSupportedException("Culvert.LatLonExitString is lost: no file shows the exit coordinate columns."); }
+            get { return LatLonString(ExitLatitude, ExitLongitude); }
+        }
+
+        private static string LatLonString(decimal latitude, decimal longitude)
+        {
+            return latitude == 0 && longitude == 0 ? "none" : string.Format("{0}, {1}", latitude, longitude);
         }
 
         /// <summary>The culvert's custom field values, read on first use.</summary>
@@ -206,6 +217,15 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
                 Custodian = new LookupValue(row["CustodianCode"].ToValueOrDefault<int>(), string.Empty);
                 InspectionFrequency = row["InspectionFrequency"].ToValueOrDefault<short>();
                 NextInspectionYear = row["NextInspectionYear"].ToValueOrDefault<short>();
+                // column names chosen (no file shows them): as Latitude/Longitude of the location, with the
+                // Entr/Exit prefixes of EntrStruct/ExitStruct; a culvert row without them has no entrance or exit point
+                if (row.Table.Columns.Contains("EntrLatitude"))
+                {
+                    EntranceLatitude = row["EntrLatitude"].ToValueOrDefault<decimal>();
+                    EntranceLongitude = row["EntrLongitude"].ToValueOrDefault<decimal>();
+                    ExitLatitude = row["ExitLatitude"].ToValueOrDefault<decimal>();
+                    ExitLongitude = row["ExitLongitude"].ToValueOrDefault<decimal>();
+                }
             }
             DataChanged = false;
         }

@@ -317,12 +317,12 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         }
 
         /// <summary>
-        /// The passability the survey's measurements give. How it is scored is not shown by any file:
-        /// lost.
+        /// The passability the survey's measurements give. It raises: its scoring (the weights and score
+        /// tables of the measurements) is data that no file holds and no table the code reads can hold.
         /// </summary>
         public decimal GeneratePassability()
         {
-            throw new NotSupportedException("StreamCrossingSurvey.GeneratePassability is lost (no file shows how passability is scored).");
+            throw new NotSupportedException("StreamCrossingSurvey.GeneratePassability is lost: the passability scoring (the weights and score tables of the survey measurements) is in no file.");
         }
     }
 }

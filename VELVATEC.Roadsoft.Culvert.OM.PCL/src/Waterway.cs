@@ -48,12 +48,16 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         }
 
         /// <summary>
-        /// Fills CULV_Water from the names of the hydrography layer. How the layer's names are read
-        /// and matched is lost with the assembly that held it.
+        /// Fills CULV_Water from the names of the hydrography layer's features (RSUser.TTK_FW_Hydro_FEA, which
+        /// the culvert data manager makes sure is imported first): each name not blank and not yet a waterway is
+        /// added once.
         /// </summary>
         public static void LoadWaterwaysFromHydrographyLayer(IDBConnectionProvider connectionProvider)
         {
-            throw new NotSupportedException("Waterway.LoadWaterwaysFromHydrographyLayer is lost.");
+            // column name chosen: Name, as CULV_Water's
+            DALRINOR.Common.DB.PCL.DALUtils.Inline.ExecuteNonQuery(connectionProvider,
+                "INSERT INTO dbo.CULV_Water (Name) SELECT DISTINCT h.[Name] FROM RSUser.TTK_FW_Hydro_FEA h " +
+                "WHERE h.[Name] IS NOT NULL AND h.[Name] <> '' AND NOT EXISTS (SELECT 1 FROM dbo.CULV_Water w WHERE w.Name = h.[Name])");
         }
 
         /// <summary>Every waterway of CULV_Water, sorted by name.</summary>
