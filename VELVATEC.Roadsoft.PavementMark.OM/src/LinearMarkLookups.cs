@@ -8,9 +8,9 @@ using DALRINOR.Common.DB.PCL.DALUtils;
 namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
 {
     /// <summary>
-    /// A linear marking code table of named values (ID, Name, Abbreviation, Description and
-    /// UserDefined, as LMARK_LinearPartial and LMARK_LinearDefaults hold them), sorted by name.
-    /// The values a user adds, changes and removes are stored in the table.
+    /// A linear marking code table of named values, sorted by name (columns chosen: ID and Name as
+    /// LMARK_zlk_ProjectNumber's, with Abbreviation, Description and UserDefined as LMARK_LinearPartial
+    /// and LMARK_LinearDefaults hold them). The values a user adds, changes and removes are stored in the table.
     /// </summary>
     public class LinearMarkLookup<T> : EnhancedLookup<T> where T : EnhancedLookupValue, new()
     {
