@@ -114,8 +114,21 @@ namespace VELVATEC.Roadsoft.PavementMark.OM.Linear
             }
         }
 
+        /// <summary>
+        /// Stores a new template; one made without a mark type (the lookup editor's new value) starts
+        /// from the default linear marking's type, material, units and side.
+        /// </summary>
         public override LinearMarkDefaultLookupValue Create(ref LinearMarkDefaultLookupValue val)
         {
+            if (val.MarkType == null)
+            {
+                LinearMark mark = DAL.OMDAL.LinearMark.Default();
+                val.MarkType = mark.MarkType;
+                val.Material = mark.Material;
+                val.WidthUnit = mark.WidthUnit;
+                val.OffsetUnit = mark.OffsetUnit;
+                val.OffsetSide = mark.OffsetSide;
+            }
             val = DAL.OMDAL.LinearDefault.Create(val.Name, val.Abbreviation, val.Description, val.UserDefined, val.MarkType, val.Material, val.Width, val.WidthUnit,
                 val.Offset, val.OffsetUnit, val.OffsetSide, val.Recessed);
             Add(val);
