@@ -42,13 +42,16 @@ namespace VELVATEC.Roadsoft.Road.OM
             }
         }
 
-        /// <summary>The IRR class values. No file names the table they are read from, so reading them raises.</summary>
-        public static DefaultLookup<IRRClassLookupValue> IRRClassLookup
-        { get { throw new NotSupportedException("The table of Lookups.IRRClassLookup is lost."); } }
+        private static DefaultLookup<IRRClassLookupValue> _IRRClassLookup;
+        private static DefaultLookup<IRRCodeLookupValue> _IRRCodeLookup;
 
-        /// <summary>The IRR code values. No file names the table they are read from, so reading them raises.</summary>
+        /// <summary>The IRR class values (zlkFW_IRRClass).</summary>
+        public static DefaultLookup<IRRClassLookupValue> IRRClassLookup
+        { [DebuggerStepThrough] get { return _IRRClassLookup ?? (_IRRClassLookup = new DefaultLookup<IRRClassLookupValue>(IRRClassLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+
+        /// <summary>The IRR code values (zlkFW_IRRCode).</summary>
         public static DefaultLookup<IRRCodeLookupValue> IRRCodeLookup
-        { get { throw new NotSupportedException("The table of Lookups.IRRCodeLookup is lost."); } }
+        { [DebuggerStepThrough] get { return _IRRCodeLookup ?? (_IRRCodeLookup = new DefaultLookup<IRRCodeLookupValue>(IRRCodeLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
     }
 
     /// <summary>One base specification value of ROAD_zlk_BaseSpec, grouped by its base material (MatlID).</summary>
@@ -90,16 +93,20 @@ namespace VELVATEC.Roadsoft.Road.OM
         public override string SubGroupColumn { get { return SUBGROUP; } }
     }
 
-    /// <summary>One IRR class value.</summary>
+    /// <summary>One IRR class value of zlkFW_IRRClass.</summary>
     public class IRRClassLookupValue : DefaultLookupValue
     {
+        public const string TABLE = "zlkFW_IRRClass";   // name chosen: as the framework's zlkFW_NHS, beside its FW_FWSegIRRData
+
         public IRRClassLookupValue() { }
         public IRRClassLookupValue(int id, string desc) : base(id, desc) { }
     }
 
-    /// <summary>One IRR code value.</summary>
+    /// <summary>One IRR code value of zlkFW_IRRCode.</summary>
     public class IRRCodeLookupValue : DefaultLookupValue
     {
+        public const string TABLE = "zlkFW_IRRCode";   // name chosen: as the framework's zlkFW_NHS, beside its FW_FWSegIRRData
+
         public IRRCodeLookupValue() { }
         public IRRCodeLookupValue(int id, string desc) : base(id, desc) { }
     }

@@ -8,7 +8,7 @@ namespace VELVATEC.Roadsoft.Road.OM
     /// <summary>
     /// Holds one lazily created instance of each road lookup; each is loaded on first access and then
     /// kept until refreshed. The tables are those that the module's SQL and the core's lookup editor
-    /// (LookupManager) name; a lookup whose table no file names raises when it is first read.
+    /// (LookupManager) name; where no file names a lookup's table, its name follows its neighbours' and is marked as chosen.
     /// </summary>
     public partial class Lookups : ILookupManager
     {
@@ -83,21 +83,31 @@ namespace VELVATEC.Roadsoft.Road.OM
         /// <summary>The legal system (Act 51) values (zlkROAD_Act51).</summary>
         public static DefaultLookup<LegalSystemLookupValue> LegalSystemLookup
         { [DebuggerStepThrough] get { return _LegalSystemLookup ?? (_LegalSystemLookup = new DefaultLookup<LegalSystemLookupValue>(LegalSystemLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
-        /// <summary>The national highway system values. No file names the table they are read from, so reading them raises.</summary>
+        private static DefaultLookup<NHSLookupValue> _NHSLookup;
+
+        /// <summary>The national highway system values (zlkFW_NHS).</summary>
         public static DefaultLookup<NHSLookupValue> NHSLookup
-        { get { throw new NotSupportedException("The table of Lookups.NHSLookup is lost."); } }
-        /// <summary>The restriction type values. No file names the table they are read from, so reading them raises.</summary>
+        { [DebuggerStepThrough] get { return _NHSLookup ?? (_NHSLookup = new DefaultLookup<NHSLookupValue>(NHSLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<RestrictionTypeLookupValue> _RestrictionTypeLookup;
+
+        /// <summary>The restriction type values (zlkROAD_RestrictType).</summary>
         public static DefaultLookup<RestrictionTypeLookupValue> RestrictionTypeLookup
-        { get { throw new NotSupportedException("The table of Lookups.RestrictionTypeLookup is lost."); } }
-        /// <summary>The curb and gutter type values. No file names the table they are read from, so reading them raises.</summary>
+        { [DebuggerStepThrough] get { return _RestrictionTypeLookup ?? (_RestrictionTypeLookup = new DefaultLookup<RestrictionTypeLookupValue>(RestrictionTypeLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<CurbGutterTypeLookupValue> _CurbGutterTypeLookup;
+
+        /// <summary>The curb and gutter type values (zlkROAD_CurbType).</summary>
         public static DefaultLookup<CurbGutterTypeLookupValue> CurbGutterTypeLookup
-        { get { throw new NotSupportedException("The table of Lookups.CurbGutterTypeLookup is lost."); } }
-        /// <summary>The curb and gutter reveal values. No file names the table they are read from, so reading them raises.</summary>
+        { [DebuggerStepThrough] get { return _CurbGutterTypeLookup ?? (_CurbGutterTypeLookup = new DefaultLookup<CurbGutterTypeLookupValue>(CurbGutterTypeLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<CurbGutterRevealLookupValue> _CurbGutterRevealLookup;
+
+        /// <summary>The curb and gutter reveal values (zlkROAD_CurbReveal).</summary>
         public static DefaultLookup<CurbGutterRevealLookupValue> CurbGutterRevealLookup
-        { get { throw new NotSupportedException("The table of Lookups.CurbGutterRevealLookup is lost."); } }
-        /// <summary>The curb and gutter configuration values. No file names the table they are read from, so reading them raises.</summary>
+        { [DebuggerStepThrough] get { return _CurbGutterRevealLookup ?? (_CurbGutterRevealLookup = new DefaultLookup<CurbGutterRevealLookupValue>(CurbGutterRevealLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
+        private static DefaultLookup<CurbGutterConfigurationLookupValue> _CurbGutterConfigurationLookup;
+
+        /// <summary>The curb and gutter configuration values (zlkROAD_CurbConfiguration).</summary>
         public static DefaultLookup<CurbGutterConfigurationLookupValue> CurbGutterConfigurationLookup
-        { get { throw new NotSupportedException("The table of Lookups.CurbGutterConfigurationLookup is lost."); } }
+        { [DebuggerStepThrough] get { return _CurbGutterConfigurationLookup ?? (_CurbGutterConfigurationLookup = new DefaultLookup<CurbGutterConfigurationLookupValue>(CurbGutterConfigurationLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
         /// <summary>The national function classes: the shared lookup.</summary>
         public static NFCLookup NFCLookup
         { [DebuggerStepThrough] get { return VELVATEC.Roadsoft.Shared.SharedLookups.NFCLookup; } }
@@ -188,6 +198,14 @@ namespace VELVATEC.Roadsoft.Road.OM
             _Generic3Lookup?.Refresh();
             _Generic4Lookup?.Refresh();
             _LegalSystemLookup?.Refresh();
+            _NHSLookup?.Refresh();
+            _RestrictionTypeLookup?.Refresh();
+            _CurbGutterTypeLookup?.Refresh();
+            _CurbGutterRevealLookup?.Refresh();
+            _CurbGutterConfigurationLookup?.Refresh();
+            _IRRClassLookup?.Refresh();
+            _IRRCodeLookup?.Refresh();
+            _RatingPurposeLookup?.Refresh();
         }
     }
 
@@ -331,41 +349,51 @@ namespace VELVATEC.Roadsoft.Road.OM
         public LegalSystemLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
     }
 
-    /// <summary>One national highway system value.</summary>
+    /// <summary>One national highway system value of zlkFW_NHS (the framework table that the shared road entity model names).</summary>
     public class NHSLookupValue : DefaultLookupValue
     {
+        public const string TABLE = "zlkFW_NHS";
+
         public NHSLookupValue() { }
         public NHSLookupValue(int id, string desc) : base(id, desc) { }
         public NHSLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
     }
 
-    /// <summary>One restriction type value.</summary>
+    /// <summary>One restriction type value of zlkROAD_RestrictType.</summary>
     public class RestrictionTypeLookupValue : DefaultLookupValue
     {
+        public const string TABLE = "zlkROAD_RestrictType";   // name chosen: zlkROAD_ and the segment's column RestrictType
+
         public RestrictionTypeLookupValue() { }
         public RestrictionTypeLookupValue(int id, string desc) : base(id, desc) { }
         public RestrictionTypeLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
     }
 
-    /// <summary>One curb and gutter type value.</summary>
+    /// <summary>One curb and gutter type value of zlkROAD_CurbType.</summary>
     public class CurbGutterTypeLookupValue : DefaultLookupValue
     {
+        public const string TABLE = "zlkROAD_CurbType";   // name chosen: zlkROAD_ and the segment's columns CurbTypeL/R
+
         public CurbGutterTypeLookupValue() { }
         public CurbGutterTypeLookupValue(int id, string desc) : base(id, desc) { }
         public CurbGutterTypeLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
     }
 
-    /// <summary>One curb and gutter reveal value.</summary>
+    /// <summary>One curb and gutter reveal value of zlkROAD_CurbReveal.</summary>
     public class CurbGutterRevealLookupValue : DefaultLookupValue
     {
+        public const string TABLE = "zlkROAD_CurbReveal";   // name chosen: zlkROAD_ and the segment's columns CurbRevealL/R
+
         public CurbGutterRevealLookupValue() { }
         public CurbGutterRevealLookupValue(int id, string desc) : base(id, desc) { }
         public CurbGutterRevealLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
     }
 
-    /// <summary>One curb and gutter configuration value.</summary>
+    /// <summary>One curb and gutter configuration value of zlkROAD_CurbConfiguration.</summary>
     public class CurbGutterConfigurationLookupValue : DefaultLookupValue
     {
+        public const string TABLE = "zlkROAD_CurbConfiguration";   // name chosen: zlkROAD_ and the segment's columns CurbConfigurationL/R
+
         public CurbGutterConfigurationLookupValue() { }
         public CurbGutterConfigurationLookupValue(int id, string desc) : base(id, desc) { }
         public CurbGutterConfigurationLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }

@@ -21,9 +21,11 @@ namespace VELVATEC.Roadsoft.Road.OM
         Validated = 1       // chosen code
     }
 
-    /// <summary>One purpose of a rating (why a rating was taken).</summary>
+    /// <summary>One purpose of a rating (why a rating was taken) of zlkROAD_RatingPurpose.</summary>
     public class RatingPurposeLookupValue : DefaultLookupValue
     {
+        public const string TABLE = "zlkROAD_RatingPurpose";   // name chosen: as the rating tables zlkROAD_SurfaceRating and zlkROAD_RatingStatus
+
         public RatingPurposeLookupValue() { }
         public RatingPurposeLookupValue(int id, string desc) : base(id, desc) { }
         public RatingPurposeLookupValue(int id, string abbr, string desc) : base(id, abbr, desc) { }
@@ -31,8 +33,10 @@ namespace VELVATEC.Roadsoft.Road.OM
 
     public partial class Lookups
     {
-        /// <summary>The rating purposes.</summary>
+        private static DefaultLookup<RatingPurposeLookupValue> _RatingPurposeLookup;
+
+        /// <summary>The rating purposes (zlkROAD_RatingPurpose).</summary>
         public static DefaultLookup<RatingPurposeLookupValue> RatingPurposeLookup
-        { get { throw new NotSupportedException("The table of Lookups.RatingPurposeLookup is lost."); } }
+        { [System.Diagnostics.DebuggerStepThrough] get { return _RatingPurposeLookup ?? (_RatingPurposeLookup = new DefaultLookup<RatingPurposeLookupValue>(RatingPurposeLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); } }
     }
 }

@@ -34,6 +34,14 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             public OM.Curve defCurve { get; set; }
             /// <summary>The fitted curve (alpha, DSL, critical distress point) the segment's rating is read from.</summary>
             public OM.Curve baseCurve { get; set; }
+            /// <summary>Where on its curve's time axis (<see cref="ModelYear"/>) the segment stands in the planner's year.</summary>
+            internal double Age { get; set; }
+
+            /// <summary>The segment as it stands in another year: the same road segment with its own rating.</summary>
+            internal Segment Copy()
+            {
+                return (Segment)MemberwiseClone();
+            }
         }
 
         /// <summary>A planned project (table Planner_Project): a treatment of a subtype in a year, on some segments.</summary>
@@ -259,16 +267,117 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             Modified = false;
         }
 
-        /// <summary>Lost: the planner's yearly network state built from the base year's ratings stands in no file.</summary>
+        private List<Segment> _BaseYearSegments = new List<Segment>();
+
+        /// <summary>
+        /// Takes the segments of the base year from the BRATETOR rebuild's rows (ID, CurrRating, and the planner's
+        /// columns Curve, Default, Shift and ModelYear) for the strategy's segments, and builds the state of the
+        /// planner's years from them (<see cref="UpdateStateMatrix"/>). A segment's place on its curve's time
+        /// axis is its year plus its shift, as the rebuild fits it.
+        /// </summary>
         public void InitializeStateMatrix(System.Data.DataTable baseYearBRATETORRatings)
         {
-            throw new NotSupportedException("Planner.InitializeStateMatrix is lost: the planner's network simulation stands in no file.");
+            var rows = new Dictionary<int, System.Data.DataRow>();
+            if (baseYearBRATETORRatings != null)
+            {
+                foreach (System.Data.DataRow row in baseYearBRATETORRatings.Rows)
+                    rows[Convert.ToInt32(row["ID"])] = row;
+            }
+            bool planner = baseYearBRATETORRatings != null && baseYearBRATETORRatings.Columns.Contains("ModelYear");
+            _BaseYearSegments = new List<Segment>();
+            foreach (var seg in Strategy.Segments)
+            {
+                System.Data.DataRow row;
+                if (!rows.TryGetValue(seg.SegmentID, out row))
+                    continue;
+                _BaseYearSegments.Add(new Segment
+                {
+                    RoadOM = seg.RoadOM,
+                    Rating = Convert.ToByte(row["CurrRating"]),
+                    baseCurve = planner ? row["Curve"] as OM.Curve : null,
+                    defCurve = planner ? row["Default"] as OM.Curve : null,
+                    ModelYear = planner ? row["ModelYear"] as double[] : null,
+                    Age = BaseYear + (planner && row["Shift"] != DBNull.Value ? Convert.ToDouble(row["Shift"]) : 0)
+                });
+            }
+            UpdateStateMatrix();
         }
 
-        /// <summary>Lost: the planner's yearly network state after its projects stands in no file.</summary>
+        /// <summary>
+        /// Builds the planner's years from the base year's segments: before each year's projects
+        /// (<see cref="StateMatrix_preTreatment"/>), then with the segments of that year's projects set to their
+        /// treatment's reset rating (<see cref="StateMatrix"/>), then one year on along each segment's fitted
+        /// curve into the next year. A project's segments are those it holds once filled, else its stored ones.
+        /// </summary>
         public void UpdateStateMatrix()
         {
-            throw new NotSupportedException("Planner.UpdateStateMatrix is lost: the planner's network simulation stands in no file.");
+            var pre = new Dictionary<int, List<Segment>>();
+            var post = new Dictionary<int, List<Segment>>();
+            List<Segment> state = _BaseYearSegments.Select(seg => seg.Copy()).ToList();
+            for (int year = BaseYear; year < BaseYear + Years; year++)
+            {
+                if (year > BaseYear)
+                    state = state.Select(AgeOneYear).ToList();
+                pre[year] = state;
+                var treated = new Dictionary<int, Treatment>();
+                foreach (var proj in Projects.Where(p => p.Year == year))
+                {
+                    var treat = Strategy.Treatments.FirstOrDefault(t => t.TreatmentID == proj.TreatmentID && t.SubTypeID == proj.SubTypeID);
+                    if (treat == null)
+                        continue;
+                    List<ProjectSegment> stored;
+                    IEnumerable<int> ids = proj.Initialized
+                        ? proj.Segments.Select(seg => seg.SegmentID)
+                        : ProjectSegments.TryGetValue(proj.ProjectID, out stored)
+                            ? state.Where(seg => stored.Any(ps => ps.PRNo == seg.PRNo && ps.Bmp == seg.Bmp && ps.Emp == seg.Emp)).Select(seg => seg.SegmentID)
+                            : Enumerable.Empty<int>();
+                    foreach (int id in ids)
+                        treated[id] = treat;
+                }
+                state = state.Select(seg => treated.ContainsKey(seg.SegmentID) ? Reset(seg, treated[seg.SegmentID]) : seg).ToList();
+                post[year] = state;
+            }
+            StateMatrix_preTreatment = pre;
+            StateMatrix = post;
+        }
+
+        /// <summary>Whether the segment's curve is known (the rebuild ran for the planner).</summary>
+        private static bool HasCurve(Segment seg)
+        {
+            return seg.baseCurve != null && seg.defCurve != null && seg.ModelYear != null && seg.ModelYear.Length > 0;
+        }
+
+        /// <summary>The segment a year on: its rating is its fitted curve's there, never higher than it was.</summary>
+        private static Segment AgeOneYear(Segment seg)
+        {
+            Segment aged = seg.Copy();
+            aged.Age = seg.Age + 1;
+            if (HasCurve(seg))
+                aged.Rating = Math.Min(seg.Rating, DAL.OMDAL.Strategy.Planner.BaseRating(aged.Age, aged).Rating);
+            return aged;
+        }
+
+        /// <summary>
+        /// The segment after a treatment: at the treatment's reset rating, placed on its curve at the first model
+        /// year whose rating is no higher than that.
+        /// </summary>
+        private static Segment Reset(Segment seg, Treatment treat)
+        {
+            Segment reset = seg.Copy();
+            reset.Rating = treat.Reset;
+            if (HasCurve(seg))
+            {
+                var dal = DAL.OMDAL.Strategy.Planner;
+                foreach (double modelYear in seg.ModelYear)
+                {
+                    if (dal.BaseRating(modelYear, seg).Rating <= treat.Reset)
+                    {
+                        reset.Age = modelYear;
+                        break;
+                    }
+                }
+            }
+            return reset;
         }
         #endregion
 

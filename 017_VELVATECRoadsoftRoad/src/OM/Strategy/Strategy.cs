@@ -322,12 +322,124 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
         }
 
         /// <summary>
-        /// Lost: the network simulation that ages the lane-miles of each subtype year by year along its
-        /// deterioration curve and applies the plans stands in no file.
+        /// Builds the network state of each plan year from the strategy's segments: the base year's lane-miles by
+        /// subtype, BRATETOR and rating (as <see cref="FilterSummary_Build"/> counts them), then year by year each
+        /// year's plans applied (<see cref="StateMatrix"/>) and the network aged one year along each subtype's
+        /// deterioration curve into the next (<see cref="StateMatrix_preTreatment"/>). Keys are calendar years,
+        /// plan year 1 being the base year.
         /// </summary>
         public void UpdateStateMatrix()
         {
-            throw new NotSupportedException("Strategy.UpdateStateMatrix is lost: the strategy's network simulation stands in no file.");
+            if (InflationMultiplier.Count == 0)
+                YearlyInflation_Build();
+            var pre = new Dictionary<int, List<Summary>>();
+            var post = new Dictionary<int, List<Summary>>();
+            List<Summary> state = BaseYearState();
+            for (int year = 1; year <= Years; year++)
+            {
+                if (year > 1)
+                    state = Age(state);
+                pre[BaseYear + year - 1] = state;
+                foreach (var plan in Plans.Where(p => p.Year == year && p.LaneMiles > 0))
+                    state = Apply(state, plan);
+                post[BaseYear + year - 1] = state;
+            }
+            StateMatrix_preTreatment = pre;
+            StateMatrix = post;
+        }
+
+        /// <summary>The lane-miles of the strategy's segments by subtype, BRATETOR and current rating.</summary>
+        private List<Summary> BaseYearState()
+        {
+            return Segments.GroupBy(seg => new { seg.SubTypeID, seg.Bratetor, Rating = (int)seg.RoadOM.CurrentRating })
+                           .Select(g => new Summary
+                           {
+                               SubTypeID = g.Key.SubTypeID,
+                               SubTypeName = g.First().SubTypeName,
+                               Bratetor = g.Key.Bratetor,
+                               Rating = g.Key.Rating,
+                               LaneMiles = g.Sum(seg => seg.LaneMiles),
+                               RALLANEX_Desc = g.First().RoadOM.SurfaceSubtype.SurfaceType
+                           }).ToList();
+        }
+
+        /// <summary>The rating map of a subtype's curve; none when the strategy does not hold the subtype.</summary>
+        private List<RatingBRATETORPair> SubtypeMap(int subTypeID)
+        {
+            var sub = SubTypes.FirstOrDefault(s => s.ID == subTypeID);
+            return sub == null ? new List<RatingBRATETORPair>() : RatingMap(sub.CurveID);
+        }
+
+        /// <summary>
+        /// One year on: each cell's BRATETOR drops by one and its rating becomes the curve's rating at the new
+        /// BRATETOR (past the curve's end the rating of its lowest BRATETOR, above its top the rating it had); a
+        /// rating never rises without a treatment.
+        /// </summary>
+        private List<Summary> Age(List<Summary> state)
+        {
+            var aged = state.Select(sm =>
+            {
+                var map = SubtypeMap(sm.SubTypeID);
+                int bratetor = sm.Bratetor - 1;
+                int rating = sm.Rating;
+                if (map.Count > 0)
+                {
+                    var pair = map.FirstOrDefault(p => p.BRATETOR == bratetor);
+                    if (pair == null && bratetor < map.Min(p => p.BRATETOR))
+                        pair = map.First(p => p.BRATETOR == map.Min(q => q.BRATETOR));
+                    if (pair != null)
+                        rating = Math.Min(rating, pair.Rating);
+                }
+                return new Summary { SubTypeID = sm.SubTypeID, SubTypeName = sm.SubTypeName, Bratetor = bratetor, Rating = rating, LaneMiles = sm.LaneMiles, RALLANEX_Desc = sm.RALLANEX_Desc };
+            });
+            return Merge(aged);
+        }
+
+        /// <summary>
+        /// Applies a plan: its lane-miles are taken from the cells of its subtype whose rating lies in its
+        /// treatment's trigger range, the same share of each (all of them when the plan asks for more), and are
+        /// shared out evenly over the BRATETORs of the curve at the treatment's reset rating (the BRATETORs of the
+        /// nearest rating when the curve has none at it).
+        /// </summary>
+        private List<Summary> Apply(List<Summary> state, Plan plan)
+        {
+            Treatment treat = plan.Treatment;
+            if (treat == null)
+                return state;
+            var triggered = state.Where(sm => sm.SubTypeID == plan.SubTypeID && treat.MinTrig <= sm.Rating && sm.Rating <= treat.MaxTrig).ToList();
+            decimal available = triggered.Sum(sm => sm.LaneMiles);
+            if (available <= 0)
+                return state;
+            decimal share = Math.Min(1m, plan.LaneMiles / available);
+            var result = state.Select(sm => triggered.Contains(sm)
+                ? new Summary { SubTypeID = sm.SubTypeID, SubTypeName = sm.SubTypeName, Bratetor = sm.Bratetor, Rating = sm.Rating, LaneMiles = sm.LaneMiles * (1 - share), RALLANEX_Desc = sm.RALLANEX_Desc }
+                : sm).ToList();
+            var map = SubtypeMap(plan.SubTypeID);
+            List<int> resets = new List<int>();
+            if (map.Count > 0)
+            {
+                int nearest = map.Select(p => Math.Abs(p.Rating - treat.Reset)).Min();
+                resets = map.Where(p => Math.Abs(p.Rating - treat.Reset) == nearest).Select(p => p.BRATETOR).Distinct().ToList();
+            }
+            else
+            {
+                resets.Add(triggered.Max(sm => sm.Bratetor));
+            }
+            Summary first = triggered[0];
+            foreach (int bratetor in resets)
+            {
+                result.Add(new Summary { SubTypeID = first.SubTypeID, SubTypeName = first.SubTypeName, Bratetor = bratetor, Rating = treat.Reset, LaneMiles = available * share / resets.Count, RALLANEX_Desc = first.RALLANEX_Desc });
+            }
+            return Merge(result);
+        }
+
+        /// <summary>Joins the cells of the same subtype, BRATETOR and rating; empty cells are dropped.</summary>
+        private static List<Summary> Merge(IEnumerable<Summary> cells)
+        {
+            return cells.Where(sm => sm.LaneMiles > 0)
+                        .GroupBy(sm => new { sm.SubTypeID, sm.Bratetor, sm.Rating })
+                        .Select(g => new Summary { SubTypeID = g.Key.SubTypeID, SubTypeName = g.First().SubTypeName, Bratetor = g.Key.Bratetor, Rating = g.Key.Rating, LaneMiles = g.Sum(sm => sm.LaneMiles), RALLANEX_Desc = g.First().RALLANEX_Desc })
+                        .ToList();
         }
 
         /// <summary>
@@ -345,10 +457,18 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             }
         }
 
-        /// <summary>Lost: the network summary of the strategy's filter (its query stands in no file).</summary>
+        /// <summary>
+        /// Counts the network of the strategy's filter (its segments, as the BRATETOR rebuild left them) by
+        /// subtype, BRATETOR and rating, sets each subtype's lane-miles, and builds the network state of the plan
+        /// years from it (<see cref="UpdateStateMatrix"/>). The RALLANEX category of a subtype stands in no
+        /// column: its surface type stands for it.
+        /// </summary>
         public void FilterSummary_Build()
         {
-            throw new NotSupportedException("Strategy.FilterSummary_Build is lost: the network summary query stands in no file.");
+            FilterSummary = BaseYearState();
+            foreach (var sub in SubTypes)
+                sub.LaneMiles = FilterSummary.Where(sm => sm.SubTypeID == sub.ID).Sum(sm => sm.LaneMiles);
+            UpdateStateMatrix();
         }
 
         private readonly Dictionary<int, List<RatingBRATETORPair>> _RatingMaps = new Dictionary<int, List<RatingBRATETORPair>>();
