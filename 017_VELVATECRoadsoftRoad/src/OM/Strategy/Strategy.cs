@@ -351,7 +351,7 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
         /// <summary>The lane-miles of the strategy's segments by subtype, BRATETOR and current rating.</summary>
         private List<Summary> BaseYearState()
         {
-            return Segments.GroupBy(seg => new { seg.SubTypeID, seg.Bratetor, Rating = (int)seg.RoadOM.CurrentRating })
+            return Merge(Segments.GroupBy(seg => new { seg.SubTypeID, seg.Bratetor, Rating = (int)seg.RoadOM.CurrentRating })
                            .Select(g => new Summary
                            {
                                SubTypeID = g.Key.SubTypeID,
@@ -360,7 +360,7 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
                                Rating = g.Key.Rating,
                                LaneMiles = g.Sum(seg => seg.LaneMiles),
                                RALLANEX_Desc = g.First().RoadOM.SurfaceSubtype.SurfaceType
-                           }).ToList();
+                           }));
         }
 
         /// <summary>The rating map of a subtype's curve; none when the strategy does not hold the subtype.</summary>
@@ -433,13 +433,26 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
             return Merge(result);
         }
 
-        /// <summary>Joins the cells of the same subtype, BRATETOR and rating; empty cells are dropped.</summary>
-        private static List<Summary> Merge(IEnumerable<Summary> cells)
+        /// <summary>
+        /// Joins the cells of the same subtype, BRATETOR and rating and drops the empty ones, but keeps a cell (empty
+        /// when no lane-mile is in it) for each point of the curve of each subtype in use: the state is a matrix
+        /// over the curves' points, as the optimizer reads it.
+        /// </summary>
+        private List<Summary> Merge(IEnumerable<Summary> cells)
         {
-            return cells.Where(sm => sm.LaneMiles > 0)
-                        .GroupBy(sm => new { sm.SubTypeID, sm.Bratetor, sm.Rating })
-                        .Select(g => new Summary { SubTypeID = g.Key.SubTypeID, SubTypeName = g.First().SubTypeName, Bratetor = g.Key.Bratetor, Rating = g.Key.Rating, LaneMiles = g.Sum(sm => sm.LaneMiles), RALLANEX_Desc = g.First().RALLANEX_Desc })
-                        .ToList();
+            var merged = cells.Where(sm => sm.LaneMiles > 0)
+                              .GroupBy(sm => new { sm.SubTypeID, sm.Bratetor, sm.Rating })
+                              .Select(g => new Summary { SubTypeID = g.Key.SubTypeID, SubTypeName = g.First().SubTypeName, Bratetor = g.Key.Bratetor, Rating = g.Key.Rating, LaneMiles = g.Sum(sm => sm.LaneMiles), RALLANEX_Desc = g.First().RALLANEX_Desc })
+                              .ToList();
+            foreach (var sub in SubTypes.Where(s => s.Use))
+            {
+                foreach (var pair in RatingMap(sub.CurveID))
+                {
+                    if (!merged.Any(sm => sm.SubTypeID == sub.ID && sm.Bratetor == pair.BRATETOR && sm.Rating == pair.Rating))
+                        merged.Add(new Summary { SubTypeID = sub.ID, SubTypeName = sub.Subtype, Bratetor = pair.BRATETOR, Rating = pair.Rating, LaneMiles = 0m, RALLANEX_Desc = sub.Surface });
+                }
+            }
+            return merged;
         }
 
         /// <summary>
@@ -465,7 +478,7 @@ namespace VELVATEC.Roadsoft.Road.OM.Strategy
         /// </summary>
         public void FilterSummary_Build()
         {
-            FilterSummary = BaseYearState();
+            FilterSummary = BaseYearState().Where(sm => sm.LaneMiles > 0).ToList();
             foreach (var sub in SubTypes)
                 sub.LaneMiles = FilterSummary.Where(sm => sm.SubTypeID == sub.ID).Sum(sm => sm.LaneMiles);
             UpdateStateMatrix();
