@@ -24,9 +24,9 @@ namespace VELVATEC.Roadsoft.Road.OM
     }
 
     /// <summary>
-    /// Units and ratings of URCI samples. The unit conversions and a sample's area are computed; the
-    /// rating tables (density scale, deduct values, URCI from the total deduct value and q) and the
-    /// stored severity codes stand in no file: those members raise as lost.
+    /// Units and ratings of URCI samples. The unit conversions, a sample's area, a distress's density and the
+    /// stored one-letter severity codes are computed; the rating tables (deduct values, URCI from the total
+    /// deduct value and q) stand in no file: those members raise as lost.
     /// </summary>
     public static class URCIUtils
     {
@@ -51,11 +51,16 @@ namespace VELVATEC.Roadsoft.Road.OM
             return width * (double)Math.Abs(emp - bmp) * FEET_PER_MILE;
         }
 
+        /// <summary>
+        /// The density of a distress: its quantity in percent of the sample's area (URCI_SampleData.Density is a
+        /// numeric(6,1), beside the quantity's numeric(6,1): a fraction would not keep); 0 for a sample without area.
+        /// </summary>
         public static double GetDensity(double area, double quantity)
         {
-            throw new NotSupportedException("URCIUtils.GetDensity is lost (the density scale of a URCI distress stands in no file).");
+            return area > 0 ? quantity / area * 100.0 : 0.0;
         }
 
+        /// <summary>Lost: the deduct value curves of the URCI distresses (by severity and density) stand in no file.</summary>
         public static short GetDeductValue(URCI_DistressType distressType, URCI_Severity severity, double density)
         {
             throw new NotSupportedException("URCIUtils.GetDeductValue is lost (the URCI deduct value tables stand in no file).");
@@ -66,19 +71,35 @@ namespace VELVATEC.Roadsoft.Road.OM
             return GetDeductValue(distressType, severity, GetDensity(area, quantity));
         }
 
+        /// <summary>Lost: the URCI rating curves (URCI from the total deduct value and q) and their rating names stand in no file.</summary>
         public static void GetURCIValues(short totalDeductValue, short qValue, out short urci, out string ratingDescription)
         {
             throw new NotSupportedException("URCIUtils.GetURCIValues is lost (the URCI rating curves stand in no file).");
         }
 
+        /// <summary>
+        /// The stored code of a severity: URCI_SampleData.Severity is a varchar(1), read back upper-cased, so the
+        /// code is the first letter of the severity's name, upper-cased.
+        /// </summary>
         public static string GetDBSeverity(URCI_Severity severity)
         {
-            throw new NotSupportedException("URCIUtils.GetDBSeverity is lost (the stored severity codes stand in no file).");
+            return severity.ToString().Substring(0, 1).ToUpperInvariant();
         }
 
+        /// <summary>
+        /// The severity of a stored code (<see cref="GetDBSeverity"/>); none stored is Undefined. A code of a level
+        /// that stands in no file (only Undefined does) raises as lost.
+        /// </summary>
         public static URCI_Severity GetSeverityFromDB(string dbSeverity)
         {
-            throw new NotSupportedException("URCIUtils.GetSeverityFromDB is lost (the stored severity codes stand in no file).");
+            if (string.IsNullOrWhiteSpace(dbSeverity))
+                return URCI_Severity.Undefined;
+            foreach (URCI_Severity severity in Enum.GetValues(typeof(URCI_Severity)))
+            {
+                if (GetDBSeverity(severity) == dbSeverity.Trim().ToUpperInvariant())
+                    return severity;
+            }
+            throw new NotSupportedException("URCI severity '" + dbSeverity + "' is lost (the severity levels stand in no file).");
         }
     }
 }
