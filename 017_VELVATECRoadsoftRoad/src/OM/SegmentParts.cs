@@ -87,6 +87,13 @@ namespace VELVATEC.Roadsoft.Road.OM
         public byte Rating { get { return _Rating; } set { Set(ref _Rating, value, nameof(Rating)); } }
         public short RatingYear { get { return _RatingYear; } set { Set(ref _RatingYear, value, nameof(RatingYear)); } }
 
+        /// <summary>The rating year as the multi-edit grid edits it: blank for none (0); set through <see cref="RatingYear"/>.</summary>
+        public string RatingYearString
+        {
+            get { return _RatingYear == 0 ? string.Empty : _RatingYear.ToString(); }
+            set { RatingYear = string.IsNullOrWhiteSpace(value) ? (short)0 : short.Parse(value); }
+        }
+
         public CurbGutterConfigurationLookupValue Configuration
         {
             get { return Lookups.CurbGutterConfigurationLookup.GetByID(_ConfigurationID) ?? new CurbGutterConfigurationLookupValue(_ConfigurationID, string.Empty); }
@@ -94,6 +101,13 @@ namespace VELVATEC.Roadsoft.Road.OM
         }
 
         public short YearBuilt { get { return _YearBuilt; } set { Set(ref _YearBuilt, value, nameof(YearBuilt)); } }
+
+        /// <summary>The year built as the multi-edit grid edits it: blank for none (0); set through <see cref="YearBuilt"/>.</summary>
+        public string YearBuiltString
+        {
+            get { return _YearBuilt == 0 ? string.Empty : _YearBuilt.ToString(); }
+            set { YearBuilt = string.IsNullOrWhiteSpace(value) ? (short)0 : short.Parse(value); }
+        }
 
         public CurbGutterRevealLookupValue Reveal
         {
