@@ -44,13 +44,13 @@ namespace VELVATEC.Roadsoft.Road.OM
             return list;
         }
 
-        /// <summary>The severity of its stored name; names of levels that stand in no file are lost.</summary>
+        /// <summary>
+        /// The severity of its stored code (URCI_SampleData.Severity is a varchar(1): the procedures keep the first
+        /// letter of the name they are sent), read as the URCI import reads it.
+        /// </summary>
         private static URCI_Severity ReadSeverity(string name)
         {
-            URCI_Severity severity;
-            if (System.Enum.TryParse(name, out severity))
-                return severity;
-            throw new System.NotSupportedException("URCI_Severity '" + name + "' is lost.");
+            return URCIUtils.GetSeverityFromDB(name);
         }
 
         private static URCISampleData FromRow(DataRow row)
