@@ -37,7 +37,8 @@ namespace Tests.ModulesOne
 			public ITreatmentDAL Treatment => null;
 			public IScheduledMaintenanceDAL ScheduledMaintenance => null;
 			public IHistoryDAL History => null;
-			public VELVATEC.Roadsoft.Road.OM.Strategy.IStrategyDALs Strategy => null;
+			public VELVATEC.Roadsoft.Road.OM.Strategy.IStrategyDALs Strategies { get; set; }
+			public VELVATEC.Roadsoft.Road.OM.Strategy.IStrategyDALs Strategy => Strategies;
 			public VELVATEC.Roadsoft.Road.OM.Curve Load(short curveID)
 			{
 				var curve = new VELVATEC.Roadsoft.Road.OM.Curve { ID = curveID, CriticalDistressPoint = 4 };
@@ -111,6 +112,72 @@ namespace Tests.ModulesOne
 			Assert.Equal(6m, decimal.Round(next.Where(s => s.Rating == 3).Sum(s => s.LaneMiles), 3));
 			Assert.Equal(6m, next.Where(s => s.Rating == 7).Sum(s => s.LaneMiles));
 			Assert.Equal(16m, decimal.Round(next.Sum(s => s.LaneMiles), 3));
+		}
+
+		/// <summary>The strategy DALs with only the planner's: the road module's own, which reads a segment's fitted curve.</summary>
+		private class PlannerCurves : S.IStrategyDALs
+		{
+			public S.IOptimizeOverallBudgetDAL OptimizeOverallBudget => null;
+			public S.IOptimizeSubtypeBudgetDAL OptimizeSubtypeBudget => null;
+			public S.IOptimizeTreatmentBudgetDAL OptimizeTreatmentBudget => null;
+			public S.IPlanDAL Plan => null;
+			public S.IPlannerDAL Planner { get; } = (S.IPlannerDAL)System.Activator.CreateInstance(
+				typeof(S.Planner).Assembly.GetType("VELVATEC.Roadsoft.Road.Strategies.PlannerDAL"), new object[] { null });
+			public S.IProjectDAL Project => null;
+			public S.ISegmentDAL Segment => null;
+			public S.IStrategyDAL Strategy => null;
+			public S.ISurfaceSubtypeDAL SurfaceSubtype => null;
+			public S.ITreatmentDAL Treatment => null;
+		}
+
+		// The planner takes the base year's segments from the BRATETOR rebuild's rows; a project's stored
+		// segments take its treatment's reset rating in its year, and from there every segment follows its
+		// fitted curve year by year (the treated one from the top of it).
+		[Fact]
+		public void PlannerTreatsItsProjectsSegmentsAndAgesTheNetworkAlongTheirCurves()
+		{
+			var data = new OneCurve { Strategies = new PlannerCurves() };
+			DAL.OMDAL = data;
+			var subtype = new OMSurfaceSubtype { ID = 1, Description = "Asphalt", CurveID = 5 };
+			var overlay = new OMTreatment("Overlay", "Resurface", 3, 6, 10, 0, 0, 0, false, "", "", 0, 0, 0, 0, 0, 0, false) { ID = 7 };
+			StrategySegment treated = Road(subtype, 2, 5), untreated = Road(subtype, 3, 5);
+			treated.RoadOM.ID = 11;
+			treated.RoadOM.PRNo = 100;
+			untreated.RoadOM.ID = 12;
+			untreated.RoadOM.PRNo = 200;
+			var strategy = new StrategyModel
+			{
+				Years = 3,
+				BaseYear = 2020,
+				Treatments = new List<StrategyTreatment> { new StrategyTreatment { TreatmentOM = overlay, SubTypeID = 1, Use = true } },
+				Segments = new List<StrategySegment> { treated, untreated }
+			};
+			var planner = new S.Planner { Strategy = strategy };
+			planner.Projects.Add(new S.Planner.Project(1, 5, 2020, 1, 7, 0, 0));
+			planner.ProjectSegments = new Dictionary<int, List<S.Planner.ProjectSegment>> { { 5, new List<S.Planner.ProjectSegment> { new S.Planner.ProjectSegment(5, 100, 0, 2) } } };
+
+			// Both segments stand ten years down a curve that falls from 10 to 4 in twelve years.
+			var fitted = new VELVATEC.Roadsoft.Road.OM.Curve { Alpha = 1, DSL = 12, CriticalDistressPointPrime = 6, CurveModel = 1 };
+			var rows = new DataTable();
+			rows.Columns.Add("ID", typeof(int));
+			rows.Columns.Add("CurrRating", typeof(int));
+			rows.Columns.Add("Curve", typeof(VELVATEC.Roadsoft.Road.OM.Curve));
+			rows.Columns.Add("Default", typeof(VELVATEC.Roadsoft.Road.OM.Curve));
+			rows.Columns.Add("Shift", typeof(double));
+			rows.Columns.Add("ModelYear", typeof(double[]));
+			foreach (int id in new[] { 11, 12 })
+				rows.Rows.Add(id, 5, fitted, data.Load(5), -2010.0, Enumerable.Range(0, 31).Select(y => (double)y).ToArray());
+			planner.InitializeStateMatrix(rows);
+
+			System.Func<int, int, int> before = (year, id) => planner.StateMatrix_preTreatment[year].Single(s => s.SegmentID == id).Rating;
+			System.Func<int, int, int> after = (year, id) => planner.StateMatrix[year].Single(s => s.SegmentID == id).Rating;
+			Assert.Equal(new[] { 2020, 2021, 2022 }, planner.StateMatrix.Keys.OrderBy(y => y));
+			Assert.Equal(5, before(2020, 11));
+			Assert.Equal(10, after(2020, 11));
+			Assert.Equal(5, after(2020, 12));
+			Assert.True(before(2021, 11) >= 9);
+			Assert.True(before(2022, 12) < 5);
+			Assert.Same(planner.InitialStateVector, planner.StateMatrix_preTreatment[2020]);
 		}
 	}
 }
