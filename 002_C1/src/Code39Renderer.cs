@@ -1,8 +1,5 @@
-using System;
-using System.Collections.Generic;
 using System.Text;
 using C1.BarCode;
-using Color = System.Drawing.Color;
 
 /// <summary>
 /// Code 39 in its full ASCII (extended) form, the control's default symbology: each byte becomes
@@ -12,10 +9,9 @@ using Color = System.Drawing.Color;
 /// apart, with ten narrow modules of quiet zone on either side. The character patterns are the
 /// standard's table as the open library ZXing.Net holds it (Code39Reader, Apache-2.0).
 /// </summary>
-internal class Code39Renderer : BarCodeRenderer
+internal class Code39Renderer : WidthsRenderer
 {
 	private const string Alphabet = "0123456789ABCDEFGHIJKLMNOPQRSTUVWXYZ-. $/+%";
-	private const int QuietModules = 10;
 
 	// Nine elements a character, bar first; a set bit (from the left) is wide.
 	private static readonly int[] Patterns =
@@ -31,29 +27,38 @@ internal class Code39Renderer : BarCodeRenderer
 	/// <summary>How many times a narrow element a wide one is.</summary>
 	public double WideToNarrowRatio = 2;
 
-	private List<int> patterns;
-
-	protected override void Validate()
+	protected override void Encode()
 	{
-		base.Validate();
 		var text = new StringBuilder();
 		foreach (byte b in encodedBytes)
 		{
 			text.Append(Extended(b));
 		}
-		patterns = new List<int> { StartStop };
+		AddCharacter(StartStop);
 		int sum = 0;
 		foreach (char c in text.ToString())
 		{
 			int value = Alphabet.IndexOf(c);
 			sum += value;
-			patterns.Add(Patterns[value]);
+			AddCharacter(Patterns[value]);
 		}
 		if (WithCheckDigit)
 		{
-			patterns.Add(Patterns[sum % 43]);
+			AddCharacter(Patterns[sum % 43]);
 		}
-		patterns.Add(StartStop);
+		AddCharacter(StartStop);
+	}
+
+	/// <summary>
+	/// A character's nine elements, one narrow space after the character before it.
+	/// </summary>
+	private void AddCharacter(int pattern)
+	{
+		Add(false, 1);
+		for (int k = 0; k < 9; k++)
+		{
+			Add(k % 2 == 0, ((pattern >> (8 - k)) & 1) != 0 ? WideToNarrowRatio : 1);
+		}
 	}
 
 	/// <summary>
@@ -116,55 +121,5 @@ internal class Code39Renderer : BarCodeRenderer
 			return "+" + (char)(c - 32);
 		}
 		return "%" + (char)('P' + b - 123);
-	}
-
-	private double ModuleCount()
-	{
-		return patterns.Count * (6 + 3 * WideToNarrowRatio) + patterns.Count - 1 + 2 * QuietModules;
-	}
-
-	protected override void FitModuleWidth()
-	{
-		if (ModuleSize == -1)
-		{
-			ModuleSize = 250.0;
-		}
-		if (Dpi != -1)
-		{
-			ApplyResolution();
-		}
-		if (RequestedSize.Width > 0)
-		{
-			ModuleSize = Math.Max(ModuleSize, RequestedSize.Width / ModuleCount());
-		}
-	}
-
-	protected override C1.Win.Interop.Size CalculateSize()
-	{
-		baseWidth = ModuleCount() * ModuleSize;
-		// An unset bar height is a quarter of the width, and at least 15 modules.
-		if (ModuleRatio == -1.0)
-		{
-			ModuleRatio = Math.Max(baseWidth / 4, ModuleSize * 15);
-		}
-		return new C1.Win.Interop.Size((int)baseWidth, (int)ModuleRatio);
-	}
-
-	protected override void DrawBars(IDrawingDevice device, Color color)
-	{
-		double x = QuietModules * ModuleSize;
-		foreach (int pattern in patterns)
-		{
-			for (int k = 0; k < 9; k++)
-			{
-				double width = ((pattern >> (8 - k)) & 1) != 0 ? WideToNarrowRatio * ModuleSize : ModuleSize;
-				if (k % 2 == 0)
-				{
-					DrawBar(device, color, x, 0, x + width, ModuleRatio);
-				}
-				x += width;
-			}
-			x += ModuleSize;
-		}
 	}
 }

@@ -12,7 +12,7 @@ using Color = System.Drawing.Color;
 /// bar, with the check character of the row sums and column sums modulo 6. The tables are the
 /// postal services' published ones (USPS and Royal Mail).
 /// </summary>
-internal class PostalRenderer : BarCodeRenderer
+internal class PostalRenderer : LinearRenderer
 {
 	internal enum Kind
 	{
@@ -25,7 +25,6 @@ internal class PostalRenderer : BarCodeRenderer
 	// highest bit.
 	private static readonly int[] Rm4sccBars = { 0x3, 0x5, 0x6, 0x9, 0xA, 0xC };
 	private const double Space = 1.2;
-	private const int QuietModules = 10;
 
 	public Kind Symbology;
 
@@ -95,36 +94,15 @@ internal class PostalRenderer : BarCodeRenderer
 		}
 	}
 
-	private double ModuleCount()
+	protected override double ModuleCount()
 	{
 		return bars.Count + (bars.Count - 1) * Space + 2 * QuietModules;
 	}
 
-	protected override void FitModuleWidth()
+	/// <summary>Eight bar widths.</summary>
+	protected override double DefaultBarHeight()
 	{
-		if (ModuleSize == -1)
-		{
-			ModuleSize = 250.0;
-		}
-		if (Dpi != -1)
-		{
-			ApplyResolution();
-		}
-		if (RequestedSize.Width > 0)
-		{
-			ModuleSize = Math.Max(ModuleSize, RequestedSize.Width / ModuleCount());
-		}
-	}
-
-	protected override C1.Win.Interop.Size CalculateSize()
-	{
-		baseWidth = ModuleCount() * ModuleSize;
-		// An unset bar height is eight bar widths.
-		if (ModuleRatio == -1.0)
-		{
-			ModuleRatio = ModuleSize * 8;
-		}
-		return new C1.Win.Interop.Size((int)baseWidth, (int)ModuleRatio);
+		return ModuleSize * 8;
 	}
 
 	protected override void DrawBars(IDrawingDevice device, Color color)

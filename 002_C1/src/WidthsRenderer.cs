@@ -5,16 +5,12 @@ using Color = System.Drawing.Color;
 
 /// <summary>
 /// A linear symbol as a row of bars and spaces measured in modules: the symbologies below fill in
-/// the row from the text, and this class sizes it to the requested width (with the quiet zone on
-/// either side) and draws its bars.
+/// the row from the text, and this class measures it in modules and draws its bars.
 /// </summary>
-internal abstract class WidthsRenderer : BarCodeRenderer
+internal abstract class WidthsRenderer : LinearRenderer
 {
 	private readonly List<double> widths = new List<double>();
 	private bool lastDark;
-
-	/// <summary>Light modules on either side of the symbol.</summary>
-	protected int QuietModules = 10;
 
 	/// <summary>Fills the row from the encoded bytes.</summary>
 	protected abstract void Encode();
@@ -83,7 +79,7 @@ internal abstract class WidthsRenderer : BarCodeRenderer
 		return (char)('0' + (10 - sum % 10) % 10);
 	}
 
-	private double ModuleCount()
+	protected override double ModuleCount()
 	{
 		double count = 2 * QuietModules;
 		foreach (double width in widths)
@@ -91,33 +87,6 @@ internal abstract class WidthsRenderer : BarCodeRenderer
 			count += width;
 		}
 		return count;
-	}
-
-	protected override void FitModuleWidth()
-	{
-		if (ModuleSize == -1)
-		{
-			ModuleSize = 250.0;
-		}
-		if (Dpi != -1)
-		{
-			ApplyResolution();
-		}
-		if (RequestedSize.Width > 0)
-		{
-			ModuleSize = Math.Max(ModuleSize, RequestedSize.Width / ModuleCount());
-		}
-	}
-
-	protected override C1.Win.Interop.Size CalculateSize()
-	{
-		baseWidth = ModuleCount() * ModuleSize;
-		// An unset bar height is a quarter of the width, and at least 15 modules.
-		if (ModuleRatio == -1.0)
-		{
-			ModuleRatio = Math.Max(baseWidth / 4, ModuleSize * 15);
-		}
-		return new C1.Win.Interop.Size((int)baseWidth, (int)ModuleRatio);
 	}
 
 	protected override void DrawBars(IDrawingDevice device, Color color)
