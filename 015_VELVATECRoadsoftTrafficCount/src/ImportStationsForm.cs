@@ -24,13 +24,13 @@ namespace VELVATEC.Roadsoft.TrafficCount
     private const string PR_MP_MISSING = "Error:  PR and Milepoint must be filled to add a station.  Blanks changed to -1.  Record skipped.";
     private const string EMP_LE_BMP = "Error:  Incoming emp must be greater than bmp.  Record skipped.";
     private const string NO_INT = "Error: No matching intersection within framework to reference this PR and Milepoint.";
-    private const string WARNING_MP_FOR_PR_STNID_MATCH = "Warning:  Existing station was used but MP differs by >0.5 for match on PR and User Station ID.";
-    private const string EXISTING_STN_USED = "Existing station was used.";
+    internal const string WARNING_MP_FOR_PR_STNID_MATCH = "Warning:  Existing station was used but MP differs by >0.5 for match on PR and User Station ID.";
+    internal const string EXISTING_STN_USED = "Existing station was used.";
     private const string STN_ALREADY_CREATED = "Station already created/updated.";
-    private const string TOTAL_STATIONS_ADDED = "Total Stations Added:  ";
+    internal const string TOTAL_STATIONS_ADDED = "Total Stations Added:  ";
     #endregion
     #region Members
-    string csvString = "Reason, Traffic ID, PR, Milepoint";
+    internal string csvString = "Reason, Traffic ID, PR, Milepoint";
     private TrafficCountModuleSettings _TCSettings = new TrafficCountModuleSettings();
     private ViewManager _ViewManager;
     private List<string> _RecentImportFiles;
@@ -46,9 +46,9 @@ namespace VELVATEC.Roadsoft.TrafficCount
     /// True while the current group's station was created in this import, not matched to an
     /// existing one.
     /// </summary>
-    private bool _NewStn;
-    private int _TotalBadRows;
-    private int _TotalStationsAdded;
+    internal bool _NewStn;
+    internal int _TotalBadRows;
+    internal int _TotalStationsAdded;
     private DataView _DataView;
     #endregion
 
@@ -56,7 +56,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
     /// <summary>
     /// Holds one parsed file row. Numeric fields hold -1 when the cell was blank.
     /// </summary>
-    private struct ParsedData
+    internal struct ParsedData
     {
       public string FWver;
       public string StatID;
@@ -123,6 +123,13 @@ namespace VELVATEC.Roadsoft.TrafficCount
       // it.
       _FWver = ViewManager.CurrentFrameworkMapVersion;
     } // ImportCountsForm.ImportCountsForm()
+
+    /// <summary>
+    /// The form without a window of its own, for the import steps that ImportStationData runs
+    /// </summary>
+    internal ImportStationsForm()
+    {
+    }
     #endregion
 
     #region Properties
@@ -465,7 +472,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
       return true;
     } // ImportCountsForm.ProcessIncomingFile()
 
-    private void CreateStation(ParsedData _ParsedRowData, out int StationID)
+    internal void CreateStation(ParsedData _ParsedRowData, out int StationID)
     {
       try
       {
@@ -532,7 +539,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
       }
     } // ImportCountsForm.CreateStation_Part2()
 
-    private void Add_AADT(int StationID, Int16 Year, int aadt)
+    internal void Add_AADT(int StationID, Int16 Year, int aadt)
     {
       try
       {
@@ -558,7 +565,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
       }
     }
 
-    private void StationUpdate(ParsedData dtaRow, int StationID)
+    internal void StationUpdate(ParsedData dtaRow, int StationID)
     {
       try
       {
@@ -602,7 +609,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
     /// </summary>
     /// <param name="row">Row from incoming file</param>
     /// <returns></returns>
-    private bool CheckRequiredFields(ParsedData row)
+    internal bool CheckRequiredFields(ParsedData row)
     {
       bool goodData = true;
       try
@@ -634,7 +641,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
     /// </summary>
     /// <param name="row">Row from incoming file</param>
     /// <param name="reason">Reason that data is not being imported</param>
-    private void BadData(ParsedData row, string reason)
+    internal void BadData(ParsedData row, string reason)
     {
       string stringRow = string.Empty;
       stringRow = reason + "," + row.StatID.ToString() + "," + row.PRofStn.ToString()
