@@ -164,22 +164,10 @@ namespace VELVATEC.Roadsoft.Road.Curve
 
             int top = _Curve.BRATETORRatingMap[0].BRATETOR;
             double[] years = _Curve.BRATETORRatingMap.Select(p => (double)(top - p.BRATETOR)).ToArray();
-            AddSeries("Years at Rating", years, _Curve.BRATETORRatingMap.Select(p => (double)p.Rating).ToArray(), Color.Red, LinePatternEnum.None, SymbolShapeEnum.Dot);
+            CurveDisplayForm.AddSeries(_Chart, "Years at Rating", years, _Curve.BRATETORRatingMap.Select(p => (double)p.Rating).ToArray(), Color.Red, LinePatternEnum.None, SymbolShapeEnum.Dot);
             int model = _Curve.CurveModel == 0 ? _Curve.SuggestedModel : _Curve.CurveModel;
             if (model > 0 && model <= _Curve.ModelCurves.Count)
-                AddSeries(((NLCurve.Model)model).GetEnumDescription(), years, _Curve.ModelCurves[model - 1], Color.RoyalBlue, LinePatternEnum.Solid, SymbolShapeEnum.None);
-        }
-
-        private void AddSeries(string label, double[] xs, double[] ys, Color color, LinePatternEnum pattern, SymbolShapeEnum shape)
-        {
-            var series = new ChartDataSeries { Label = label };
-            series.X.CopyDataIn(xs);
-            series.Y.CopyDataIn(ys);
-            series.LineStyle.Color = color;
-            series.LineStyle.Pattern = pattern;
-            series.SymbolStyle.Shape = shape;
-            series.SymbolStyle.OutlineColor = color;
-            _Chart.ChartGroups.Group0.ChartData.SeriesList.Add(series);
+                CurveDisplayForm.AddSeries(_Chart, ((NLCurve.Model)model).GetEnumDescription(), years, _Curve.ModelCurves[model - 1], Color.RoyalBlue, LinePatternEnum.Solid, SymbolShapeEnum.None);
         }
 
         private void LoadCurve()

@@ -162,13 +162,14 @@ namespace VELVATEC.Roadsoft.Road.Curve
 
             Dictionary<int, CurveDisplayData> sections = BRATETOR.BuildCurve(_ViewManager, _History.Copy(), _Segment.SurfaceSubtype.ID, false);
             var ordered = sections.OrderBy(s => s.Key).Select(s => s.Value).ToList();
-            AddSeries("Rating Points", ordered.SelectMany(s => s.Xyears).ToArray(), ordered.SelectMany(s => s.Ypoints).ToArray(), Color.Red, LinePatternEnum.None, SymbolShapeEnum.Dot);
-            AddSeries("Default Curve", ordered.SelectMany(s => s.DefaultYears).ToArray(), ordered.SelectMany(s => s.DefaultRatings).ToArray(), Color.Black, LinePatternEnum.Dash, SymbolShapeEnum.None);
+            AddSeries(_Chart, "Rating Points", ordered.SelectMany(s => s.Xyears).ToArray(), ordered.SelectMany(s => s.Ypoints).ToArray(), Color.Red, LinePatternEnum.None, SymbolShapeEnum.Dot);
+            AddSeries(_Chart, "Default Curve", ordered.SelectMany(s => s.DefaultYears).ToArray(), ordered.SelectMany(s => s.DefaultRatings).ToArray(), Color.Black, LinePatternEnum.Dash, SymbolShapeEnum.None);
             foreach (CurveDisplayData section in ordered)
-                AddSeries("Estimated Curve", section.DefaultYears, section.EstimatedRatings, Color.RoyalBlue, LinePatternEnum.Solid, SymbolShapeEnum.None);
+                AddSeries(_Chart, "Estimated Curve", section.DefaultYears, section.EstimatedRatings, Color.RoyalBlue, LinePatternEnum.Solid, SymbolShapeEnum.None);
         }
 
-        private void AddSeries(string label, double[] xs, double[] ys, Color color, LinePatternEnum pattern, SymbolShapeEnum shape)
+        /// <summary>Adds a series of the points to the chart's first group (none where a list is missing).</summary>
+        internal static void AddSeries(C1Chart chart, string label, double[] xs, double[] ys, Color color, LinePatternEnum pattern, SymbolShapeEnum shape)
         {
             if (xs == null || ys == null)
                 return;
@@ -179,7 +180,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             series.LineStyle.Pattern = pattern;
             series.SymbolStyle.Shape = shape;
             series.SymbolStyle.OutlineColor = color;
-            _Chart.ChartGroups.Group0.ChartData.SeriesList.Add(series);
+            chart.ChartGroups.Group0.ChartData.SeriesList.Add(series);
         }
 
         /// <summary>
