@@ -100,6 +100,20 @@ namespace VELVATEC.Roadsoft.Core
             get { return ValueOf(_ReasonComboBox); }
         }
 
+        /// <summary>Lays out a caption and, below it, its drop-down list.</summary>
+        private static void LayOutList(Label label, string text, ComboBox comboBox, string name, int top, int tabIndex)
+        {
+            label.AutoSize = true;
+            label.Location = new System.Drawing.Point(12, top);
+            label.Text = text;
+
+            comboBox.DropDownStyle = ComboBoxStyle.DropDownList;
+            comboBox.Name = name;
+            comboBox.Location = new System.Drawing.Point(12, top + 20);
+            comboBox.Size = new System.Drawing.Size(200, 21);
+            comboBox.TabIndex = tabIndex;
+        }
+
         private void InitializeComponent()
         {
             _CompletionDateLabel = new Label();
@@ -121,25 +135,8 @@ namespace VELVATEC.Roadsoft.Core
             _CompletionDatePicker.Size = new System.Drawing.Size(200, 20);
             _CompletionDatePicker.TabIndex = 0;
 
-            _AuthorizationLabel.AutoSize = true;
-            _AuthorizationLabel.Location = new System.Drawing.Point(12, 65);
-            _AuthorizationLabel.Text = "Authorized By";
-
-            _AuthorizationComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
-            _AuthorizationComboBox.Name = "_AuthorizationComboBox";
-            _AuthorizationComboBox.Location = new System.Drawing.Point(12, 85);
-            _AuthorizationComboBox.Size = new System.Drawing.Size(200, 21);
-            _AuthorizationComboBox.TabIndex = 1;
-
-            _ReasonLabel.AutoSize = true;
-            _ReasonLabel.Location = new System.Drawing.Point(12, 115);
-            _ReasonLabel.Text = "Reason";
-
-            _ReasonComboBox.DropDownStyle = ComboBoxStyle.DropDownList;
-            _ReasonComboBox.Name = "_ReasonComboBox";
-            _ReasonComboBox.Location = new System.Drawing.Point(12, 135);
-            _ReasonComboBox.Size = new System.Drawing.Size(200, 21);
-            _ReasonComboBox.TabIndex = 2;
+            LayOutList(_AuthorizationLabel, "Authorized By", _AuthorizationComboBox, "_AuthorizationComboBox", 65, 1);
+            LayOutList(_ReasonLabel, "Reason", _ReasonComboBox, "_ReasonComboBox", 115, 2);
 
             _OKButton.Text = "OK";
             _OKButton.DialogResult = DialogResult.OK;
