@@ -44,8 +44,8 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
 
     /// <summary>
     /// A value of one of the sign and support material and type lists (substrate, background and
-    /// legend material, support type and material, base type, locale type). The tables these are
-    /// stored in are lost: their lists raise when read.
+    /// legend material, support type and material, base type, locale type), each list read from a
+    /// zlkSIGN_ table of its own like the work type and reason lists.
     /// </summary>
     public class SignMaterialLookupValue : DefaultLookupValue
     {
@@ -54,11 +54,109 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         public SignMaterialLookupValue(int id, string description) : base(id, description) { }
     }
 
+    /// <summary>Substrate material of a sign (zlkSIGN_SubstrateMaterial).</summary>
+    public class SubstrateMaterialLookupValue : SignMaterialLookupValue
+    {
+        public const string TABLE = "zlkSIGN_SubstrateMaterial"; // name chosen: no file names this table; zlkSIGN_ and the list's name, as the work type and reason tables
+
+        public SubstrateMaterialLookupValue() { }
+
+        public SubstrateMaterialLookupValue(int id, string description) : base(id, description) { }
+
+        public override IEnhancedLookup Lookup { get { return Lookups.SubstrateMaterialLookup; } }
+
+        public override string Table { get { return TABLE; } }
+    }
+
+    /// <summary>Background material of a sign (zlkSIGN_BackgroundMaterial).</summary>
+    public class BackgroundMaterialLookupValue : SignMaterialLookupValue
+    {
+        public const string TABLE = "zlkSIGN_BackgroundMaterial"; // name chosen: no file names this table; zlkSIGN_ and the list's name, as the work type and reason tables
+
+        public BackgroundMaterialLookupValue() { }
+
+        public BackgroundMaterialLookupValue(int id, string description) : base(id, description) { }
+
+        public override IEnhancedLookup Lookup { get { return Lookups.BackgroundMaterialLookup; } }
+
+        public override string Table { get { return TABLE; } }
+    }
+
+    /// <summary>Legend material of a sign (zlkSIGN_LegendMaterial).</summary>
+    public class LegendMaterialLookupValue : SignMaterialLookupValue
+    {
+        public const string TABLE = "zlkSIGN_LegendMaterial"; // name chosen: no file names this table; zlkSIGN_ and the list's name, as the work type and reason tables
+
+        public LegendMaterialLookupValue() { }
+
+        public LegendMaterialLookupValue(int id, string description) : base(id, description) { }
+
+        public override IEnhancedLookup Lookup { get { return Lookups.LegendMaterialLookup; } }
+
+        public override string Table { get { return TABLE; } }
+    }
+
+    /// <summary>Type of a support (zlkSIGN_SupportType).</summary>
+    public class SupportTypeLookupValue : SignMaterialLookupValue
+    {
+        public const string TABLE = "zlkSIGN_SupportType"; // name chosen: no file names this table; zlkSIGN_ and the list's name, as the work type and reason tables
+
+        public SupportTypeLookupValue() { }
+
+        public SupportTypeLookupValue(int id, string description) : base(id, description) { }
+
+        public override IEnhancedLookup Lookup { get { return Lookups.SupportTypeLookup; } }
+
+        public override string Table { get { return TABLE; } }
+    }
+
+    /// <summary>Material of a support (zlkSIGN_SupportMaterial).</summary>
+    public class SupportMaterialLookupValue : SignMaterialLookupValue
+    {
+        public const string TABLE = "zlkSIGN_SupportMaterial"; // name chosen: no file names this table; zlkSIGN_ and the list's name, as the work type and reason tables
+
+        public SupportMaterialLookupValue() { }
+
+        public SupportMaterialLookupValue(int id, string description) : base(id, description) { }
+
+        public override IEnhancedLookup Lookup { get { return Lookups.SupportMaterialLookup; } }
+
+        public override string Table { get { return TABLE; } }
+    }
+
+    /// <summary>How a support is secured at ground level (zlkSIGN_BaseType).</summary>
+    public class BaseTypeLookupValue : SignMaterialLookupValue
+    {
+        public const string TABLE = "zlkSIGN_BaseType"; // name chosen: no file names this table; zlkSIGN_ and the list's name, as the work type and reason tables
+
+        public BaseTypeLookupValue() { }
+
+        public BaseTypeLookupValue(int id, string description) : base(id, description) { }
+
+        public override IEnhancedLookup Lookup { get { return Lookups.BaseTypeLookup; } }
+
+        public override string Table { get { return TABLE; } }
+    }
+
+    /// <summary>Where a support is situated (zlkSIGN_LocaleType).</summary>
+    public class LocaleTypeLookupValue : SignMaterialLookupValue
+    {
+        public const string TABLE = "zlkSIGN_LocaleType"; // name chosen: no file names this table; zlkSIGN_ and the list's name, as the work type and reason tables
+
+        public LocaleTypeLookupValue() { }
+
+        public LocaleTypeLookupValue(int id, string description) : base(id, description) { }
+
+        public override IEnhancedLookup Lookup { get { return Lookups.LocaleTypeLookup; } }
+
+        public override string Table { get { return TABLE; } }
+    }
+
     /// <summary>
     /// The sign module's lookups, each read on first access and kept until refreshed. The
     /// maintenance activity and reason lists are zlkSIGN_WorkType and zlkSIGN_WorkReason, the
-    /// sheeting types SIGN_RetroType; the tables of the material and support type lists are lost,
-    /// so reading those lists raises.
+    /// sheeting types SIGN_RetroType, the material and support type lists the zlkSIGN_ table of
+    /// each list's value type.
     /// </summary>
     public class Lookups : ILookupManager
     {
@@ -66,6 +164,13 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         private static DefaultLookup<WorkTypeLookupValue> _WorkTypeLookup;
         private static DefaultLookup<WorkReasonLookupValue> _WorkReasonLookup;
         private static Lookup<RetroTypeLookupValue> _RetroTypeLookup;
+        private static DefaultLookup<SubstrateMaterialLookupValue> _SubstrateMaterialLookup;
+        private static DefaultLookup<BackgroundMaterialLookupValue> _BackgroundMaterialLookup;
+        private static DefaultLookup<LegendMaterialLookupValue> _LegendMaterialLookup;
+        private static DefaultLookup<SupportTypeLookupValue> _SupportTypeLookup;
+        private static DefaultLookup<SupportMaterialLookupValue> _SupportMaterialLookup;
+        private static DefaultLookup<BaseTypeLookupValue> _BaseTypeLookup;
+        private static DefaultLookup<LocaleTypeLookupValue> _LocaleTypeLookup;
 
         public static DefaultLookup<WorkTypeLookupValue> WorkTypeLookup
         {
@@ -82,23 +187,39 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
             get { return _RetroTypeLookup ?? (_RetroTypeLookup = new Lookup<RetroTypeLookupValue>(DAL.ConnectionProvider)); }
         }
 
-        public static EnhancedLookup<SignMaterialLookupValue> SubstrateMaterialLookup { get { throw Lost(nameof(SubstrateMaterialLookup)); } }
-
-        public static EnhancedLookup<SignMaterialLookupValue> BackgroundMaterialLookup { get { throw Lost(nameof(BackgroundMaterialLookup)); } }
-
-        public static EnhancedLookup<SignMaterialLookupValue> LegendMaterialLookup { get { throw Lost(nameof(LegendMaterialLookup)); } }
-
-        public static EnhancedLookup<SignMaterialLookupValue> SupportTypeLookup { get { throw Lost(nameof(SupportTypeLookup)); } }
-
-        public static EnhancedLookup<SignMaterialLookupValue> SupportMaterialLookup { get { throw Lost(nameof(SupportMaterialLookup)); } }
-
-        public static EnhancedLookup<SignMaterialLookupValue> BaseTypeLookup { get { throw Lost(nameof(BaseTypeLookup)); } }
-
-        public static EnhancedLookup<SignMaterialLookupValue> LocaleTypeLookup { get { throw Lost(nameof(LocaleTypeLookup)); } }
-
-        private static NotSupportedException Lost(string name)
+        public static DefaultLookup<SubstrateMaterialLookupValue> SubstrateMaterialLookup
         {
-            return new NotSupportedException("Lookups." + name + ": the table of this sign lookup is lost.");
+            get { return _SubstrateMaterialLookup ?? (_SubstrateMaterialLookup = new DefaultLookup<SubstrateMaterialLookupValue>(SubstrateMaterialLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); }
+        }
+
+        public static DefaultLookup<BackgroundMaterialLookupValue> BackgroundMaterialLookup
+        {
+            get { return _BackgroundMaterialLookup ?? (_BackgroundMaterialLookup = new DefaultLookup<BackgroundMaterialLookupValue>(BackgroundMaterialLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); }
+        }
+
+        public static DefaultLookup<LegendMaterialLookupValue> LegendMaterialLookup
+        {
+            get { return _LegendMaterialLookup ?? (_LegendMaterialLookup = new DefaultLookup<LegendMaterialLookupValue>(LegendMaterialLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); }
+        }
+
+        public static DefaultLookup<SupportTypeLookupValue> SupportTypeLookup
+        {
+            get { return _SupportTypeLookup ?? (_SupportTypeLookup = new DefaultLookup<SupportTypeLookupValue>(SupportTypeLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); }
+        }
+
+        public static DefaultLookup<SupportMaterialLookupValue> SupportMaterialLookup
+        {
+            get { return _SupportMaterialLookup ?? (_SupportMaterialLookup = new DefaultLookup<SupportMaterialLookupValue>(SupportMaterialLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); }
+        }
+
+        public static DefaultLookup<BaseTypeLookupValue> BaseTypeLookup
+        {
+            get { return _BaseTypeLookup ?? (_BaseTypeLookup = new DefaultLookup<BaseTypeLookupValue>(BaseTypeLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); }
+        }
+
+        public static DefaultLookup<LocaleTypeLookupValue> LocaleTypeLookup
+        {
+            get { return _LocaleTypeLookup ?? (_LocaleTypeLookup = new DefaultLookup<LocaleTypeLookupValue>(LocaleTypeLookupValue.TABLE, DefaultLookupValue.DEFAULT_ORDERING)); }
         }
 
         public static Lookups Instance()
@@ -118,6 +239,20 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                 return WorkReasonLookup.ToArray();
             else if (type == typeof(RetroTypeLookupValue))
                 return RetroTypeLookup.ToArray();
+            else if (type == typeof(SubstrateMaterialLookupValue))
+                return SubstrateMaterialLookup.ToArray();
+            else if (type == typeof(BackgroundMaterialLookupValue))
+                return BackgroundMaterialLookup.ToArray();
+            else if (type == typeof(LegendMaterialLookupValue))
+                return LegendMaterialLookup.ToArray();
+            else if (type == typeof(SupportTypeLookupValue))
+                return SupportTypeLookup.ToArray();
+            else if (type == typeof(SupportMaterialLookupValue))
+                return SupportMaterialLookup.ToArray();
+            else if (type == typeof(BaseTypeLookupValue))
+                return BaseTypeLookup.ToArray();
+            else if (type == typeof(LocaleTypeLookupValue))
+                return LocaleTypeLookup.ToArray();
             else throw new NotImplementedException();
         }
 
@@ -132,6 +267,20 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                 _WorkReasonLookup.Refresh();
             if (_RetroTypeLookup != null)
                 _RetroTypeLookup.Refresh();
+            if (_SubstrateMaterialLookup != null)
+                _SubstrateMaterialLookup.Refresh();
+            if (_BackgroundMaterialLookup != null)
+                _BackgroundMaterialLookup.Refresh();
+            if (_LegendMaterialLookup != null)
+                _LegendMaterialLookup.Refresh();
+            if (_SupportTypeLookup != null)
+                _SupportTypeLookup.Refresh();
+            if (_SupportMaterialLookup != null)
+                _SupportMaterialLookup.Refresh();
+            if (_BaseTypeLookup != null)
+                _BaseTypeLookup.Refresh();
+            if (_LocaleTypeLookup != null)
+                _LocaleTypeLookup.Refresh();
         }
     }
 }

@@ -4,6 +4,7 @@ using System.Data;
 using System.Windows.Forms;
 using DALRINOR.SmartPropertyGrid;
 using VELVATEC.Roadsoft.Shared;
+using VELVATEC.Roadsoft.Shared.EnhancedLookup;
 using VELVATEC.Roadsoft.Sign.PCL.OM;
 using VisualHint.SmartPropertyGrid;
 
@@ -47,11 +48,11 @@ namespace VELVATEC.Roadsoft.Sign
                 DataRow row = table.Rows[0];
                 supportDefault.LatOffset = Read<double>(row, "LatOffset");
                 supportDefault.Description = Read<string>(row, "sDesc") ?? "";
-                supportDefault.LocaleType = ReadLookup(row, "LocaleType");
+                supportDefault.LocaleType = ReadLookup(row, "LocaleType", Lookups.LocaleTypeLookup);
                 supportDefault.SideOfStreet = Read<byte>(row, "SideOfSt");
-                supportDefault.Type = ReadLookup(row, "Type");
-                supportDefault.Material = ReadLookup(row, "Material");
-                supportDefault.BaseType = ReadLookup(row, "BaseType");
+                supportDefault.Type = ReadLookup(row, "Type", Lookups.SupportTypeLookup);
+                supportDefault.Material = ReadLookup(row, "Material", Lookups.SupportMaterialLookup);
+                supportDefault.BaseType = ReadLookup(row, "BaseType", Lookups.BaseTypeLookup);
                 supportDefault.NumberOfLegs = Read<short>(row, "NumLegs");
                 supportDefault.Length = Read<double>(row, "iLength");
                 supportDefault.LengthUnit = Read<byte>(row, "LengthUnit");
@@ -72,9 +73,11 @@ namespace VELVATEC.Roadsoft.Sign
             return (T)Convert.ChangeType(row[column], typeof(T), System.Globalization.CultureInfo.InvariantCulture);
         }
 
-        private static SignMaterialLookupValue ReadLookup(DataRow row, string column)
+        /// <summary>The value of the list with the column's ID (one the list lacks without its description).</summary>
+        private static T ReadLookup<T>(DataRow row, string column, DefaultLookup<T> lookup) where T : SignMaterialLookupValue, new()
         {
-            return new SignMaterialLookupValue(Read<int>(row, column), "");
+            int id = Read<int>(row, column);
+            return lookup.GetByID(id) ?? new T { ID = id };
         }
 
         /// <summary>

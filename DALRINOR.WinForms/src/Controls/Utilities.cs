@@ -35,11 +35,19 @@ namespace DALRINOR.WinForms.Controls
             }
         }
 
-        /// <summary>A read-only look: whole rows selected, no row headers, no adding or deleting rows, columns filling the width.</summary>
+        /// <summary>A read-only look: whole rows selected, no row headers, no adding or deleting rows, columns filling the width
+        /// (frozen columns, which a grid can't size to fill, keep their width).</summary>
         public static void SetDataGridViewDefaults(this DataGridView grid)
         {
             SetCommonGridDefaults(grid);
             grid.AllowUserToResizeColumns = false;
+            foreach (DataGridViewColumn column in grid.Columns)
+            {
+                if (column.Frozen && column.AutoSizeMode == DataGridViewAutoSizeColumnMode.NotSet)
+                {
+                    column.AutoSizeMode = DataGridViewAutoSizeColumnMode.None;
+                }
+            }
             grid.AutoSizeColumnsMode = DataGridViewAutoSizeColumnsMode.Fill;
         }
 
