@@ -365,8 +365,8 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
         }
 
         /// <summary>
-        /// The photo that the IDs name: FileStore takes the file store ID; ModuleFeature the file store ID, the
-        /// module ID and the feature ID. Null when there is none.
+        /// The photo that the IDs name: FileStore takes the file store ID; PhotoStore the ID of its photo store row;
+        /// ModuleFeature the file store ID, the module ID and the feature ID. Null when there is none.
         /// </summary>
         public IPhotoStoreFile GetPhoto(PhotoStoreIDQueryType queryType, params int[] ids)
         {
@@ -376,11 +376,19 @@ namespace VELVATEC.Roadsoft.Shared.FileStore
                 case PhotoStoreIDQueryType.FileStore:
                     args = new object[] { "@FSID", ids[0] };
                     break;
+                case PhotoStoreIDQueryType.PhotoStore:
+                    // The photo store row's key (name chosen: PS_PhotoStore.ID, the key as PS_PhotoStoreAlbums and
+                    // FS_FileStore name theirs) gives the file store ID of its photo.
+                    object fsid = Inline.GetScalar(ConnectionProvider, "SELECT FSID FROM dbo.PS_PhotoStore WHERE ID=@ID", "@ID", ids[0]);
+                    if (fsid == null || fsid == DBNull.Value)
+                        return null;
+                    args = new object[] { "@FSID", Convert.ToInt32(fsid) };
+                    break;
                 case PhotoStoreIDQueryType.ModuleFeature:
                     args = new object[] { "@FSID", ids[0], "@ModuleID", ids[1], "@FeatureID", ids[2] };
                     break;
                 default:
-                    throw new NotSupportedException("PhotoStoreManager.GetPhoto by " + queryType + " is lost: the photo store's procedures are not known.");
+                    throw new ArgumentOutOfRangeException("queryType");
             }
             using (DataTable tbl = FileStoreDAL.GetFile(args))
             {
