@@ -80,5 +80,20 @@ namespace Tests.ModulesTwo
 			Assert.Contains(db.Commands, c => c.CommandText.Contains("INSERT INTO zlkSIGN_SubstrateMaterial"));
 			Assert.Equal(2, added.ID);
 		}
+
+		// The support multi-edit form is made with its selection grid in the house look: its columns fill the
+		// width while the frozen check box column keeps its own width (a grid can't fill with a frozen column).
+		[Fact]
+		public void SupportMultiEditFormKeepsItsFrozenSelectionColumn()
+		{
+			Connect();
+			using (var form = new SupportMultiEditForm())
+			{
+				var grid = (DataGridView)form.Controls.Find("_SelectedSupportsDataGridView", true)[0];
+				Assert.Equal(DataGridViewAutoSizeColumnsMode.Fill, grid.AutoSizeColumnsMode);
+				Assert.True(grid.Columns["selectedColumn"].Frozen);
+				Assert.Equal(DataGridViewAutoSizeColumnMode.None, grid.Columns["selectedColumn"].AutoSizeMode);
+			}
+		}
 	}
 }
