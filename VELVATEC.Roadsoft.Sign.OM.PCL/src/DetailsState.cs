@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Linq;
 using System.Reflection;
+using DALRINOR.Common.DB.PCL;
 
 namespace VELVATEC.Roadsoft.Sign.PCL.OM
 {
@@ -33,7 +34,45 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                     property.SetValue(target, Enum.ToObject(type, Convert.ToInt64(value)));
                 else if (typeof(IConvertible).IsAssignableFrom(type))
                     property.SetValue(target, Convert.ChangeType(value, type, System.Globalization.CultureInfo.InvariantCulture));
+                else if (typeof(LookupValue).IsAssignableFrom(type) && value is IConvertible)
+                    property.SetValue(target, LookupValueOf(type, property.Name, Convert.ToInt32(value)));
             }
+        }
+
+        /// <summary>
+        /// The value with this code of the list that a lookup value of this type or name is chosen from (the
+        /// maintenance activities and reasons, the sheeting types, the sign and support materials and types); a
+        /// code the list lacks as a value of its own.
+        /// </summary>
+        private static LookupValue LookupValueOf(Type type, string name, int id)
+        {
+            IEnhancedLookup list;
+            if (type == typeof(WorkTypeLookupValue))
+                list = Lookups.WorkTypeLookup;
+            else if (type == typeof(WorkReasonLookupValue))
+                list = Lookups.WorkReasonLookup;
+            else if (type == typeof(RetroTypeLookupValue))
+                list = Lookups.RetroTypeLookup;
+            else
+            {
+                switch (name)
+                {
+                    case "SubstrateMaterial": list = Lookups.SubstrateMaterialLookup; break;
+                    case "BackgroundMaterial": list = Lookups.BackgroundMaterialLookup; break;
+                    case "LegendMaterial": list = Lookups.LegendMaterialLookup; break;
+                    case "Type": list = Lookups.SupportTypeLookup; break;
+                    case "Material": list = Lookups.SupportMaterialLookup; break;
+                    case "BaseType": list = Lookups.BaseTypeLookup; break;
+                    case "LocaleType": list = Lookups.LocaleTypeLookup; break;
+                    default: list = null; break;
+                }
+            }
+            LookupValue value = list?.GetByID(id);
+            if (value != null && type.IsInstanceOfType(value))
+                return value;
+            value = (LookupValue)Activator.CreateInstance(type);
+            value.ID = id;
+            return value;
         }
 
         public static void Copy(object from, object to)

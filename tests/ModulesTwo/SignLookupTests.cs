@@ -25,10 +25,17 @@ namespace Tests.ModulesTwo
 			return table;
 		}
 
+		// The module's lists are read once and kept with the connection they were read through: the tests share one
+		// scripted database, and each refreshes the lists already read after setting its answers.
+		private static readonly ScriptedProvider Db = new ScriptedProvider();
+
 		private static ScriptedProvider Connect()
 		{
 			CoreProvisions.VELVATECRoadsoftMapAssembly = typeof(VELVATEC.Roadsoft.Map.PluginManager).Assembly;
-			var db = new ScriptedProvider();
+			var db = Db;
+			db.Commands.Clear();
+			db.AnswerFor = null;
+			db.ScalarFor = null;
 			SharedDAL.OM = new DALRINOR.Roadsoft.Shared.TSQL.PCL.DAL(db, null);
 			CoreUtils.GlobalUserInfo = new RSUserInfo(1, "tester", "", false, "", "", new ScriptedLogin(db));
 			VELVATEC.Roadsoft.Sign.PCL.OM.DAL.OMDAL = (SignSQLServerDataAccessLayer)Activator.CreateInstance(typeof(SignSQLServerDataAccessLayer), true);
@@ -48,6 +55,7 @@ namespace Tests.ModulesTwo
 			defaults.Rows.Add(2, "Stop post");
 			db.AnswerFor = sql => sql.Contains("zlkSIGN_SupportMaterial") ? LookupRows(1, "WD", "Wood", 2, "STL", "Steel")
 				: sql == "SIGN_GetSupportDefaults" ? defaults : null;
+			Lookups.RefreshLookups();
 			var type = typeof(SignSQLServerDataAccessLayer).Assembly.GetType("VELVATEC.Roadsoft.Sign.SupportDefaultsForm", true);
 			using (var form = (Form)Activator.CreateInstance(type, true))
 			{
@@ -71,14 +79,35 @@ namespace Tests.ModulesTwo
 			var db = Connect();
 			db.AnswerFor = sql => sql.Contains("zlkSIGN_SubstrateMaterial") ? LookupRows(1, "ALU", "Aluminum") : null;
 			db.ScalarFor = c => 2;
+			Lookups.RefreshLookups();
 
 			Assert.Equal(new[] { "Aluminum" }, Lookups.SubstrateMaterialLookup.Select(v => v.Description));
-			Assert.StartsWith("SELECT Code, Abbreviation, Description FROM zlkSIGN_SubstrateMaterial ", db.Commands.Last().CommandText);
+			Assert.Contains(db.Commands, c => c.CommandText.StartsWith("SELECT Code, Abbreviation, Description FROM zlkSIGN_SubstrateMaterial "));
 
 			var added = new SubstrateMaterialLookupValue { Description = "Plywood", Abbreviation = "PLY" };
 			Lookups.SubstrateMaterialLookup.Create(ref added);
 			Assert.Contains(db.Commands, c => c.CommandText.Contains("INSERT INTO zlkSIGN_SubstrateMaterial"));
 			Assert.Equal(2, added.ID);
+		}
+
+		// A support read from its row holds the values of the lists its type, material, base and locale codes
+		// name; a code that its list lacks is kept as a value of its own with that code.
+		[Fact]
+		public void SupportDetailsHoldTheValuesOfTheirLists()
+		{
+			var db = Connect();
+			var details = new DataTable();
+			details.Columns.Add("Material", typeof(byte));
+			details.Columns.Add("BaseType", typeof(byte));
+			details.Rows.Add(2, 9);
+			db.AnswerFor = sql => sql.Contains("zlkSIGN_SupportMaterial") ? LookupRows(1, "WD", "Wood", 2, "STL", "Steel")
+				: sql == "SIGN_GetSupportDetails" ? details : null;
+			Lookups.RefreshLookups();
+
+			var support = new SupportDetails(5);
+			Assert.Same(Lookups.SupportMaterialLookup.GetByID(2), support.Material);
+			Assert.Equal("Steel", support.Material.Description);
+			Assert.Equal(9, support.BaseType.ID);
 		}
 
 		// The support multi-edit form is made with its selection grid in the house look: its columns fill the
