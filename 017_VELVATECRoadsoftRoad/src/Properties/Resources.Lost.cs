@@ -1,8 +1,8 @@
 namespace VELVATEC.Roadsoft.Road.Properties
 {
     /// <summary>
-    /// Strings the planner reads from the module's resources that no resource file holds (their texts are lost):
-    /// each is looked up by its name as the generated members are, and comes back empty as a missing resource does.
+    /// Strings the planner reads from the module's resources by name, as the generated members are: the resource
+    /// file holds each key as its own text (their wording is in no file).
     /// </summary>
     internal partial class Resources
     {
