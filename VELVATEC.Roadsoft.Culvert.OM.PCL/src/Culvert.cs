@@ -1,5 +1,6 @@
 using System;
 using System.Data;
+using System.Linq;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.DB.PCL;
 
@@ -95,6 +96,45 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public short InspectionFrequency { get { return _InspectionFrequency; } set { SetField(ref _InspectionFrequency, value, nameof(InspectionFrequency)); } }
         public short NextInspectionYear { get { return _NextInspectionYear; } set { SetField(ref _NextInspectionYear, value, nameof(NextInspectionYear)); } }
 
+        // The numbers as the culvert form edits them (with their units beside them); an empty text stores 0.
+        public string NumberOfCulvertsString { get { return NumberToString(NumberOfCulverts); } set { NumberOfCulverts = (short)NumberFromString(value); } }
+        public string SkewAngleString { get { return NumberToString(SkewAngle); } set { SkewAngle = (short)NumberFromString(value); } }
+        public string LengthString { get { return NumberToString(Length); } set { Length = NumberFromString(value); } }
+        public string RiseString { get { return NumberToString(Rise); } set { Rise = NumberFromString(value); } }
+        public string HeightString { get { return NumberToString(Height); } set { Height = NumberFromString(value); } }
+        public string WidthString { get { return NumberToString(Width); } set { Width = NumberFromString(value); } }
+        public string SpanString { get { return NumberToString(Span); } set { Span = NumberFromString(value); } }
+        public string DepthOfCoverString { get { return NumberToString(DepthOfCover); } set { DepthOfCover = NumberFromString(value); } }
+        public string WallThicknessString { get { return NumberToString(WallThickness); } set { WallThickness = NumberFromString(value); } }
+        /// <summary>The invert elevations (the form checks these on save once it shows them).</summary>
+        public string UpstreamElevationString { get { return NumberToString(UpstreamInvertElevation); } set { UpstreamInvertElevation = NumberFromString(value); } }
+        public string DownstreamElevationString { get { return NumberToString(DownstreamInvertElevation); } set { DownstreamInvertElevation = NumberFromString(value); } }
+        public string InspectionFrequencyString { get { return NumberToString(InspectionFrequency); } set { InspectionFrequency = (short)NumberFromString(value); } }
+        public string NextInspectionYearString { get { return NumberToString(NextInspectionYear); } set { NextInspectionYear = (short)NumberFromString(value); } }
+
+        private Inspection _LatestInspection;
+        private bool _LatestInspectionRead;
+
+        /// <summary>The culvert's newest inspection (null without one), read once each time the culvert is read.</summary>
+        private Inspection LatestInspection
+        {
+            get
+            {
+                if (!_LatestInspectionRead)
+                {
+                    _LatestInspection = InspectionList.FirstOrDefault();
+                    _LatestInspectionRead = true;
+                }
+                return _LatestInspection;
+            }
+        }
+
+        /// <summary>The date of the newest inspection (empty without one).</summary>
+        public DateTime? InspectionDateLatest { get { return LatestInspection?.InspectionDate; } }
+
+        /// <summary>The culvert barrel rating of the newest inspection (empty without one).</summary>
+        public InspectionRating? InspectionRatingLatest { get { return LatestInspection?.CulvertBarrel; } }
+
         /// <summary>The culvert's scheduled maintenance (activity, month, year and material of the next work).</summary>
         public ScheduledMaintenance scheduledMaintenance { get; } = new ScheduledMaintenance();
 
@@ -129,7 +169,7 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         /// </summary>
         public string LatLonEntranceString
         {
-            get { return LatLonString(EntranceLatitude, EntranceLongitude); }
+            get { return FormatLatLon(EntranceLatitude, EntranceLongitude); }
         }
 
         /// <summary>
@@ -138,10 +178,16 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         /// </summary>
         public string LatLonExitString
         {
-            get { return LatLonString(ExitLatitude, ExitLongitude); }
+            get { return FormatLatLon(ExitLatitude, ExitLongitude); }
         }
 
-        private static string LatLonString(decimal latitude, decimal longitude)
+        /// <summary>The coordinates of the culvert's GPS location as "latitude, longitude", or "none" when unset.</summary>
+        public string LatLonString
+        {
+            get { return FormatLatLon(Latitude, Longitude); }
+        }
+
+        private static string FormatLatLon(decimal latitude, decimal longitude)
         {
             return latitude == 0 && longitude == 0 ? "none" : string.Format("{0}, {1}", latitude, longitude);
         }
@@ -172,6 +218,7 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
                     throw new CulvertOMException(dt.Rows.Count + " rows returned for culvert " + ID + " when 1 was expected.");
                 }
                 DataRow row = dt.Rows[0];
+                _LatestInspectionRead = false;
                 UserCulvertNo = row["UserCvrtNo"].ToValueOrDefault<string>();
                 Waterway = new WaterwayLookupValue(row["Waterway"].ToValueOrDefault<int>(), string.Empty);
                 SkewAngle = row["SkewAngle"].ToValueOrDefault<short>();

@@ -58,6 +58,15 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public short DepthOfCoverUnit { get { return _DepthOfCoverUnit; } set { SetField(ref _DepthOfCoverUnit, value, nameof(DepthOfCoverUnit)); } }
         public bool UseDefaults { get { return _UseDefaults; } set { SetField(ref _UseDefaults, value, nameof(UseDefaults)); } }
 
+        // The numbers as the defaults form edits them (as the culvert's own); an empty text stores 0.
+        public string NumberOfCulvertsString { get { return NumberToString(NumberOfCulverts); } set { NumberOfCulverts = (short)NumberFromString(value); } }
+        public string SkewAngleString { get { return NumberToString(SkewAngle); } set { SkewAngle = (short)NumberFromString(value); } }
+        public string LengthString { get { return NumberToString(Length); } set { Length = NumberFromString(value); } }
+        public string RiseString { get { return NumberToString(Rise); } set { Rise = NumberFromString(value); } }
+        public string WidthString { get { return NumberToString(Width); } set { Width = NumberFromString(value); } }
+        public string SpanString { get { return NumberToString(Span); } set { Span = NumberFromString(value); } }
+        public string DepthOfCoverString { get { return NumberToString(DepthOfCover); } set { DepthOfCover = NumberFromString(value); } }
+
         // Values the multi-edit form sets on many culverts at once (dbo.CULVERT's DateBuilt, OwnerCode,
         // CustodianCode, InspectionFrequency and NextInspectionYear); CulvertDefault_Upsert does not store them.
         private DateTime _DateBuilt;

@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Data;
 using DALRINOR.Common.Extensions.PCL;
@@ -24,6 +25,10 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         private bool _IsGPS;
         private decimal _Latitude;
         private decimal _Longitude;
+        private string _CityTwp;
+        private string _IntersectionName;
+        private string _BetweenRoads;
+        private string _RoadSurfaceType;
 
         public CulvertLocation()
         {
@@ -54,6 +59,14 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
                     IsGPS = row["bGPS"].ToValueOrDefault<bool>();
                     Latitude = row["Latitude"].ToValueOrDefault<decimal>();
                     Longitude = row["Longitude"].ToValueOrDefault<decimal>();
+                    // column names chosen (no file shows the columns of Culvert_SelectLocation): CityTwp and IntName as
+                    // the driveway location query names them, BetweenRoads as the culvert conversion query, RoadSurfaceType
+                    // as the culvert data for RALLANEX; a location row without them leaves them empty
+                    Func<string, string> text = column => row.Table.Columns.Contains(column) ? row[column].ToValueOrDefault<string>() : string.Empty;
+                    _CityTwp = text("CityTwp");
+                    _IntersectionName = text("IntName");
+                    _BetweenRoads = text("BetweenRoads");
+                    _RoadSurfaceType = text("RoadSurfaceType");
                 }
             }
             DataChanged = false;
@@ -99,5 +112,23 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         public bool IsGPS { get { return _IsGPS; } set { SetField(ref _IsGPS, value, nameof(IsGPS)); } }
         public decimal Latitude { get { return _Latitude; } set { SetField(ref _Latitude, value, nameof(Latitude)); } }
         public decimal Longitude { get { return _Longitude; } set { SetField(ref _Longitude, value, nameof(Longitude)); } }
+
+        /// <summary>The city or township of the road at the culvert.</summary>
+        public string CityTwp { get { return _CityTwp; } }
+        /// <summary>The name of the culvert's reference intersection (PtID).</summary>
+        public string IntersectionName { get { return _IntersectionName; } }
+        /// <summary>The roads the culvert's segment runs between.</summary>
+        public string BetweenRoads { get { return _BetweenRoads; } }
+        /// <summary>The surface type of the road over the culvert.</summary>
+        public string RoadSurfaceType { get { return _RoadSurfaceType; } }
+
+        /// <summary>The distance from the reference intersection, as the shared point reference shows it ("0.1 mi. (528 ft.)").</summary>
+        public string ReferenceDistance
+        {
+            get { return ReferenceMiles + " mi. (" + Math.Round(ReferenceMiles * 5280m) + " ft.)"; }
+        }
+
+        /// <summary>The milepoint to three decimals.</summary>
+        public string MilepointString { get { return Milepoint.ToString("0.000"); } }
     }
 }

@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Reflection;
 using System.ComponentModel;
+using System.Globalization;
 
 namespace VELVATEC.Roadsoft.Culvert.OM.PCL
 {
@@ -46,6 +47,18 @@ namespace VELVATEC.Roadsoft.Culvert.OM.PCL
         protected void OnPropertyChanged(string propertyName)
         {
             PropertyChanged?.Invoke(this, new PropertyChangedEventArgs(propertyName));
+        }
+
+        /// <summary>A number as the culvert grids edit it: its text in the current culture.</summary>
+        protected static string NumberToString(decimal value)
+        {
+            return value.ToString(CultureInfo.CurrentCulture);
+        }
+
+        /// <summary>The number a grid's text stands for; an empty text is 0 (as an unset culvert column holds it).</summary>
+        protected static decimal NumberFromString(string value)
+        {
+            return string.IsNullOrWhiteSpace(value) ? 0m : decimal.Parse(value, CultureInfo.CurrentCulture);
         }
 
         protected bool SetField<T>(ref T field, T value, string propertyName)
