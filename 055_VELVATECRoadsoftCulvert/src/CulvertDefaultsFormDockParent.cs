@@ -21,6 +21,7 @@ namespace VELVATEC.Roadsoft.Culvert
             : base()
         {
             InitializeComponent();
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
             _CDM = dataManager;
 
             // Panels are created and shown on Load rather than in the constructor, because showing

@@ -368,6 +368,7 @@ namespace VELVATEC.Roadsoft.Culvert {
 
         internal CulvertModuleDockParent(CulvertModuleManager moduleManager, ViewManager viewManager, CulvertModuleSettings settings, ModuleInfo moduleInfo) {
             InitializeComponent();
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
             this._ModuleManager = moduleManager;
 
             _SelectedCulvertDataGridView.AutoGenerateColumns = false;

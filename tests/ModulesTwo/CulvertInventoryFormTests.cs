@@ -109,14 +109,38 @@ namespace Tests.ModulesTwo
 			}
 		}
 
+		// The culvert form's Defaults dialog opens with its field settings and defaults pages; a count typed
+		// into the defaults grid goes to the defaults' number of culverts.
+		[Fact]
+		public void CulvertDefaultsDialogEditsTheNumbersAsText()
+		{
+			var db = Login();
+			CoreUtils.GlobalUserInfo[RoadsoftModuleType.Culvert] = ModulePermissions.ReadWrite;
+			DAL.OMDAL = (ICulvertOMDataAccessLayer)Activator.CreateInstance(typeof(CulvertSQLServerDataAccessLayer),
+				BindingFlags.Instance | BindingFlags.NonPublic, null, new object[] { CoreUtils.GlobalUserInfo.ConnectionInfo }, null);
+			db.Answer = Table(("Code", 0), ("Description", "None"));
+			var dialogType = typeof(CulvertDataManager).Assembly.GetType("VELVATEC.Roadsoft.Culvert.CulvertDefaultsFormDockParent", true);
+			using (var dialog = (Form)Activator.CreateInstance(dialogType, new CulvertModuleSettings(), new CulvertDataManager(null, null)))
+			{
+				dialog.Show();
+				var form = (CulvertDefaultsForm)dialogType.GetField("_CulvertDefaultsForm", BindingFlags.Instance | BindingFlags.NonPublic).GetValue(dialog);
+				var grid = (PropertyGrid)form.Controls.Find("_SmartPropertyGrid", true)[0];
+				var count = grid.FirstProperty;
+				while (count.Property.DisplayName != "NumberOfCulvertsString") count.MoveNext();
+				Assert.Equal("0", count.Property.Value.DisplayString);
+				Assert.True(grid.CommitValue(count, "3"));
+				Assert.Equal((short)3, ((CulvertDefault)count.Property.Value.TargetInstance).NumberOfCulverts);
+				dialog.Close();
+			}
+		}
+
 		// The driveway defaults form lists its defaults with the module's lookups loaded.
 		[Fact]
 		public void DrivewayDefaultsPopulateTheGrid()
 		{
 			var db = Login();
-			db.Answer = Table(("Code", 0), ("Abbreviation", ""), ("Description", "None"));
-			db.Answer.Rows.Add(1, "G", "Gravel");
-			db.Answer.Rows.Add(2, "P", "Paved");
+			// Each code table answers one value named after the table (the module's lookups stay loaded for the tests after).
+			db.AnswerFor = sql => Table(("Code", 1), ("Abbreviation", "X"), ("Description", sql.Substring(sql.IndexOf(" zlk") + 1).Split(' ')[0]));
 			var driveway = new VELVATEC.Roadsoft.Driveway.OM.Driveway(12, 1.25m, 0.1m, "P7", 3, 0, false, 0m, 0m);
 			var module = new DrivewayModuleManager();
 			// The module's settings as its InitializeSettings makes them when none are stored.
