@@ -49,6 +49,7 @@ namespace VELVATEC.Roadsoft.Sign
             _SignDefaultSmartPropertyGrid.SetTabStopOnUnits();
 
             _SignDefault = new VELVATEC.Roadsoft.Sign.PCL.OM.SignDefault();
+            _SignDefault.Load();
             PopulateSignGrid();
 
             // This handler is attached after the grid is filled.

@@ -163,8 +163,14 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
         /// <summary>The level the values are kept at.</summary>
         protected virtual SignDefaultHierarchy Level => SignDefaultHierarchy.Global;
 
-        /// <summary>The sign type the values are kept for (the global and code levels keep none).</summary>
-        protected virtual SignType LevelSignType => SignType.Undefined;
+        /// <summary>
+        /// The sign type the values are kept for: the global and code levels keep none, TYPE_99, which the
+        /// defaults DAL sends as a null type (Undefined, 0, is an entry of the type level's own list, so it
+        /// would read that type's row).
+        /// </summary>
+#pragma warning disable CS0618 // Type or member is obsolete
+        protected virtual SignType LevelSignType => SignType.TYPE_99;
+#pragma warning restore CS0618 // Type or member is obsolete
 
         /// <summary>The code the values are kept for (the global and type levels keep none).</summary>
         protected virtual MUTCD LevelMutcd => null;
@@ -185,6 +191,12 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
                 if (table.Rows.Count > 0)
                     DetailsState.Fill(this, table.Rows[0]);
             }
+        }
+
+        /// <summary>Reads the values of the level (the global one: name chosen after the levels' Load).</summary>
+        public void Load()
+        {
+            Read();
         }
 
         /// <summary>Writes the values of the level.</summary>
