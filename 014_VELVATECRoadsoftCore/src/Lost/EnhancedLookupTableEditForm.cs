@@ -56,16 +56,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
             Text = "Lookups (" + moduleType.Name + ")";
             ILookupManager manager;
             if (!LookupManagerDictionary.TryGetValue(moduleType, out manager)) return;
-            var lookups = new List<IEnhancedLookup<EnhancedLookupValue>>();
-            foreach (var property in manager.GetType().GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance))
-            {
-                if (property.GetIndexParameters().Length > 0) continue;
-                object value = property.GetValue(property.GetGetMethod().IsStatic ? null : manager);
-                if (value is IEnhancedLookup<EnhancedLookupValue> single)
-                    lookups.Add(single);
-                else if (value is IEnumerable<IEnhancedLookup> list)
-                    lookups.AddRange(list.OfType<IEnhancedLookup<EnhancedLookupValue>>());
-            }
+            var lookups = LookupsOf(manager);
             _LookupList.DisplayMember = "Key";
             _LookupList.ValueMember = "Value";
             _LookupList.DataSource = lookups.Distinct().Select(l => new KeyValuePair<string, IEnhancedLookup<EnhancedLookupValue>>(LookupName(l), l))
@@ -77,6 +68,43 @@ namespace VELVATEC.Roadsoft.Shared.Forms
             };
             if (_LookupList.Items.Count > 0)
                 ShowLookup((IEnhancedLookup<EnhancedLookupValue>)_LookupList.SelectedValue);
+        }
+
+        /// <summary>
+        /// The lookups a module's lookup manager holds as properties, singly or as a list.
+        /// </summary>
+        private static List<IEnhancedLookup<EnhancedLookupValue>> LookupsOf(ILookupManager manager)
+        {
+            var lookups = new List<IEnhancedLookup<EnhancedLookupValue>>();
+            foreach (var property in manager.GetType().GetProperties(System.Reflection.BindingFlags.Public | System.Reflection.BindingFlags.Static | System.Reflection.BindingFlags.Instance))
+            {
+                if (property.GetIndexParameters().Length > 0) continue;
+                object value = property.GetValue(property.GetGetMethod().IsStatic ? null : manager);
+                if (value is IEnhancedLookup<EnhancedLookupValue> single)
+                    lookups.Add(single);
+                else if (value is IEnumerable<IEnhancedLookup> list)
+                    lookups.AddRange(list.OfType<IEnhancedLookup<EnhancedLookupValue>>());
+            }
+            return lookups;
+        }
+
+        /// <summary>
+        /// The lookup of the loaded modules (those in <see cref="LookupManagerDictionary"/>) that is read from the
+        /// table named (SQL Server's names are not case-sensitive), with its module; null where none is.
+        /// </summary>
+        public static IEnhancedLookup<EnhancedLookupValue> FindLookup(string table, out RoadsoftModuleType moduleType)
+        {
+            foreach (var entry in LookupManagerDictionary)
+            {
+                var lookup = LookupsOf(entry.Value).FirstOrDefault(l => string.Equals(l.Table, table, StringComparison.OrdinalIgnoreCase));
+                if (lookup != null)
+                {
+                    moduleType = entry.Key;
+                    return lookup;
+                }
+            }
+            moduleType = null;
+            return null;
         }
 
         private static string LookupName(IEnhancedLookup lookup) => string.IsNullOrEmpty(lookup.LookupName) ? lookup.Table : lookup.LookupName;
