@@ -47,12 +47,17 @@ namespace VELVATEC.Roadsoft.Core
         [AssociatedSQL( "ROAD_GetSegsByLanes" )]
         Lanes,
 
-        // The map's select menu names these two (it puts a separator after each). No file gives their place, their
-        // text or their select procedure: they stand at the end, with no procedure (selecting by them is lost).
+        // The map's select menu names these two (it puts a separator after each). No file gives their place or
+        // their text: they stand at the end.
+        // Road ID selects, as the entries above, the segments that share the attribute (their road) with those in
+        // the box; its procedure's name is chosen after theirs (name chosen: ROAD_GetSegsByRoadID).
         [Description( "Road ID" )]
         [Sort( ListSortDirection.Ascending, 7 )]
+        [AssociatedSQL( "ROAD_GetSegsByRoadID" )]
         RoadID,
 
+        // No file tells what selecting by the selection selects (the plain selection is RoadSegment's), so it has
+        // no procedure: selecting by it is lost.
         [Description( "Selection" )]
         [Sort( ListSortDirection.Ascending, 8 )]
         Selection
