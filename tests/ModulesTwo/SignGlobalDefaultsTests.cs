@@ -2,9 +2,6 @@ using System;
 using System.Data;
 using System.Linq;
 using System.Windows.Forms;
-using DALRINOR.Roadsoft.Shared.PCL;
-using Tests.SharedModels;
-using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Sign;
 using Xunit;
 using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
@@ -18,11 +15,8 @@ namespace Tests.ModulesTwo
 		[Fact]
 		public void GlobalSignDefaultsOpenOnTheStoredValues()
 		{
-			var db = new ScriptedProvider();
-			CoreProvisions.VELVATECRoadsoftMapAssembly = typeof(VELVATEC.Roadsoft.Map.PluginManager).Assembly;
-			SharedDAL.OM = new DALRINOR.Roadsoft.Shared.TSQL.PCL.DAL(db, null);
-			CoreUtils.GlobalUserInfo = new RSUserInfo(1, "tester", "", false, "", "", new ScriptedLogin(db));
-			VELVATEC.Roadsoft.Sign.PCL.OM.DAL.OMDAL = (SignSQLServerDataAccessLayer)Activator.CreateInstance(typeof(SignSQLServerDataAccessLayer), true);
+			// The module's lists keep the connection they were first read through: the sign tests share one database.
+			var db = SignLookupTests.Connect();
 			var defaults = new DataTable();
 			defaults.Columns.Add("InventoryNumber");
 			defaults.Columns.Add("Description");

@@ -29,7 +29,7 @@ namespace Tests.ModulesTwo
 		// scripted database, and each refreshes the lists already read after setting its answers.
 		private static readonly ScriptedProvider Db = new ScriptedProvider();
 
-		private static ScriptedProvider Connect()
+		internal static ScriptedProvider Connect()
 		{
 			CoreProvisions.VELVATECRoadsoftMapAssembly = typeof(VELVATEC.Roadsoft.Map.PluginManager).Assembly;
 			var db = Db;
