@@ -68,6 +68,7 @@ namespace VELVATEC.Roadsoft.Driveway
         internal DrivewayModuleDockParent(DrivewayModuleManager moduleManager, ViewManager viewManager, DrivewayModuleSettings settings, ModuleInfo moduleInfo)
         {
             InitializeComponent();
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
 
             Utilities.SetDataGridViewDefaults(_SelectedPRDataGridView);
             Utilities.SetDataGridViewDefaults(_SelectedDrivewayDataGridView);

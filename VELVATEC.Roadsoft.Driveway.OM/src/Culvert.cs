@@ -29,6 +29,12 @@ namespace VELVATEC.Roadsoft.Driveway.OM
         public CulvertTypeLookupValue Type { get; set; }
         public short Size { get; set; }
         public GlobalLengthUnit SizeUnit { get; set; }
+        /// <summary>The size as text; text that is no whole number leaves the size unchanged.</summary>
+        public string SizeString
+        {
+            get { return Size.ToString(); }
+            set { Size = Driveway.ShortOrCurrent(value, Size); }
+        }
         public short Length { get; set; }
         public GlobalLengthUnit LengthUnit { get; set; }
         /// <summary>The length as text; text that is no whole number leaves the length unchanged.</summary>

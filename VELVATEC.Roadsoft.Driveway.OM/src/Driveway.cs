@@ -41,7 +41,14 @@ namespace VELVATEC.Roadsoft.Driveway.OM
 
         /// <summary>The culvert under the driveway; null for a new driveway without one.</summary>
         public Culvert culvert;
-        public DrivewayCustomFieldsAddOn CustomFields { get; set; }
+        private DrivewayCustomFieldsAddOn _CustomFields;
+
+        /// <summary>The driveway's custom field values, read on first use (as the culvert's).</summary>
+        public DrivewayCustomFieldsAddOn CustomFields
+        {
+            get { return _CustomFields ?? (_CustomFields = DrivewayCustomFieldsApp.DBContext.DrivewayCustomFields.Retrieve(ID)); }
+            set { _CustomFields = value; }
+        }
 
         /// <summary>Reads the driveway with this ID, its location and its culvert.</summary>
         public Driveway(int id)
@@ -150,5 +157,23 @@ namespace VELVATEC.Roadsoft.Driveway.OM
         public string PermitNumber { get { return _PermitNumber; } set { SetField(ref _PermitNumber, value, nameof(PermitNumber)); } }
         public string ParcelNumber { get { return _ParcelNumber; } set { SetField(ref _ParcelNumber, value, nameof(ParcelNumber)); } }
         public string Memo { get { return _Memo; } set { SetField(ref _Memo, value, nameof(Memo)); } }
+
+        // The numbers as the driveway form edits them (with their units beside them), as the culvert's LengthString.
+        public string SurfaceWidthString { get { return SurfaceWidth.ToString(); } set { SurfaceWidth = ShortOrCurrent(value, SurfaceWidth); } }
+        public string SurfaceLengthString { get { return SurfaceLength.ToString(); } set { SurfaceLength = ShortOrCurrent(value, SurfaceLength); } }
+        public string SlopeString { get { return Slope.ToString(); } set { Slope = ShortOrCurrent(value, Slope); } }
+        public string LeftSightString { get { return LeftSight.ToString(); } set { LeftSight = ShortOrCurrent(value, LeftSight); } }
+        public string RightSightString { get { return RightSight.ToString(); } set { RightSight = ShortOrCurrent(value, RightSight); } }
+        public string LeftRadiusString { get { return LeftRadius.ToString(); } set { LeftRadius = ShortOrCurrent(value, LeftRadius); } }
+        public string RightRadiusString { get { return RightRadius.ToString(); } set { RightRadius = ShortOrCurrent(value, RightRadius); } }
+        public string LeftFlareString { get { return LeftFlare.ToString(); } set { LeftFlare = ShortOrCurrent(value, LeftFlare); } }
+        public string RightFlareString { get { return RightFlare.ToString(); } set { RightFlare = ShortOrCurrent(value, RightFlare); } }
+
+        /// <summary>The whole number the text stands for; text that is no whole number leaves the current value.</summary>
+        internal static short ShortOrCurrent(string value, short current)
+        {
+            short temp;
+            return short.TryParse(value, out temp) ? temp : current;
+        }
     }
 }

@@ -32,6 +32,7 @@ namespace VELVATEC.Roadsoft.Driveway.OM
         private string _Description;
         private string _ControlSection;
         private decimal _CSMP;
+        private string _CityTwp;
 
         public event PropertyChangedEventHandler PropertyChanged;
 
@@ -64,6 +65,7 @@ namespace VELVATEC.Roadsoft.Driveway.OM
                     _Description = row["sDesc"].ToValueOrDefault<string>();
                     _ControlSection = row["ControlSection"].ToValueOrDefault<string>();
                     _CSMP = row["CSMP"].ToValueOrDefault<decimal>();
+                    _CityTwp = row["CityTwp"].ToValueOrDefault<string>();
                 }
             }
             DataChanged = false;
@@ -118,6 +120,12 @@ namespace VELVATEC.Roadsoft.Driveway.OM
         public string Description { get { return _Description; } set { SetField(ref _Description, value, nameof(Description)); } }
         public string ControlSection { get { return _ControlSection; } set { SetField(ref _ControlSection, value, nameof(ControlSection)); } }
         public decimal CSMP { get { return _CSMP; } set { SetField(ref _CSMP, value, nameof(CSMP)); } }
+        /// <summary>The city or township of the road segment at the driveway (read with the location).</summary>
+        public string CityTwp { get { return _CityTwp; } }
+        /// <summary>The distance from the reference intersection as the form and its print show it ("0.1 mi. (528 ft.)").</summary>
+        public string ReferenceDistance { get { return ReferenceMiles + " mi. (" + ReferenceFeet + " ft.)"; } }
+        /// <summary>The address number as the form edits it.</summary>
+        public string AddressString { get { return Address; } set { Address = value; } }
 
         protected void OnPropertyChanged(string propertyName)
         {
