@@ -51,6 +51,7 @@ namespace VELVATEC.Roadsoft.Intersection
 		internal IntersectionModuleDockParent(IntersectionModuleManager moduleManager, ViewManager viewManager, IntersectionModuleSettings settings, ModuleInfo moduleInfo)
 		{
 			InitializeComponent();
+			DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
 			// Only the designer columns, bound by DataPropertyName, are shown. Other properties of
 			// the intersection stay hidden.
 			_SelectedIntersectionDataGridView.AutoGenerateColumns = false;

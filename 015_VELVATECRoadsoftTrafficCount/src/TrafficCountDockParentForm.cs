@@ -305,6 +305,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
         {
 
             InitializeComponent();
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
             _Settings = settings;
             _ModuleInfo = moduleInfo;
         

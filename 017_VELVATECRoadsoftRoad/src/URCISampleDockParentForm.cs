@@ -51,6 +51,7 @@ namespace VELVATEC.Roadsoft.Road
 			: base()
 		{
 			InitializeComponent();
+			DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
 			Utilities.SetDataGridViewDefaults(_SamplesGrid);
 			Utilities.SetDataGridViewDefaults(_PRGrid);
 			_SamplesGrid.AutoGenerateColumns = false;

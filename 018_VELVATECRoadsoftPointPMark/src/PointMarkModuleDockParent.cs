@@ -296,6 +296,7 @@ namespace VELVATEC.Roadsoft.PointPMark
         internal PointMarkModuleDockParent(PointPavementMarkingModuleManager moduleManager, ViewManager viewManager, PointPavementMarkingModuleSettings settings, ModuleInfo moduleInfo, PointMarkDataManager dataManager)
         {
             this.InitializeComponent();
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
 
             _ModuleManager = moduleManager;
 

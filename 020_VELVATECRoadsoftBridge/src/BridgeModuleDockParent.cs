@@ -207,6 +207,7 @@ namespace VELVATEC.Roadsoft.Bridge
 		internal BridgeModuleDockParent(BridgeModuleManager moduleManager, ViewManager viewManager, BridgeModuleSettings settings, ModuleInfo moduleInfo)
 		{
 			InitializeComponent();
+			DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
 
 			_ModuleManager = moduleManager;
 

@@ -47,6 +47,7 @@ namespace VELVATEC.Roadsoft.Interchange
         internal InterchangeModuleDockParent(InterchangeModuleManager moduleManager, ViewManager viewManager, InterchangeModuleSettings settings, ModuleInfo moduleInfo)
         {
             this.InitializeComponent();
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
 
             this._Settings = settings;
             this._ModuleInfo = moduleInfo;

@@ -76,6 +76,7 @@ namespace VELVATEC.Roadsoft.Crash
 		internal CrashModuleDockParent(CrashModuleManager moduleManager, ViewManager viewManager, CrashModuleSettings settings, ModuleInfo moduleInfo)
 		{
 			InitializeComponent();
+			DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
 			this._colDeselect.Image = Resources.check;
 			this._PrintButton.Image = Shared.Properties.Resources.printer;
 			this._EditLocationButton.Image = Shared.Properties.Resources.edit;

@@ -352,6 +352,7 @@ namespace VELVATEC.Roadsoft.TrafficSignal
         internal TrafficSignalModuleDockParent(TrafficSignalModuleManager moduleManager, ViewManager viewManager, TrafficSignalModuleSettings settings, ModuleInfo moduleInfo)
         {
             this.InitializeComponent();
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
 
             // These weren't working if set via properties window
             _SelectedSignalDataGridView.AutoGenerateColumns = false;

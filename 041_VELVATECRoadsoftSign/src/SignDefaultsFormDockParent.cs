@@ -18,6 +18,7 @@ namespace VELVATEC.Roadsoft.Sign
         public SignDefaultsFormDockParent(SignModuleSettings settings)
         {
             InitializeComponent();
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
             this.Load += (s, e) =>
             {
                 // Panels are created on Load rather than in the constructor, so _DockPanel already

@@ -74,6 +74,7 @@ namespace VELVATEC.Roadsoft.Sign
 		internal SignModuleDockParent(ViewManager viewManager, SignModuleSettings settings, ModuleInfo moduleInfo, SignModuleManager signModuleManager)
 		{
 			InitializeComponent();
+			DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
 
 			this._SelectedSupportDataGridView.AutoGenerateColumns = false;
 			this._SelectedPRDataGridView.AutoGenerateColumns = false;

@@ -73,6 +73,7 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
         {
             _ViewManager = viewManager;
             InitializeComponent(); //	Designer Method
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
 
             //Add images to buttons.
             _SettingsButton.Image = Resources.gear;
