@@ -56,10 +56,18 @@ namespace Tests.ModulesTwo
 				"LeftSightUnit", "RightSightUnit", "LeftRadiusUnit", "RightRadiusUnit", "LeftFlareUnit", "RightFlareUnit", "CulvCond", "CulvEntr",
 				"CulvExit", "Hazard", "CulvType", "LengthUnit", "SizeUnit" })
 				drivewayRow.Columns.Add(name);
-			// Every lookup of the module answers one "nothing" row.
+			// Every lookup of the module answers one "nothing" row; a code table also its code 1, named after the table
+			// (the module's lookups keep the database they first read through, which CodeTableTests reads the same way).
 			var lookup = Table(("Code", 0), ("Description", "None"), ("Abbreviation", ""));
+			DataTable CodeTable(string sql)
+			{
+				var table = lookup.Copy();
+				table.Rows.Add(1, sql.Substring(sql.IndexOf(" zlk") + 1).Split(' ')[0], "X");
+				return table;
+			}
 			db.AnswerFor = sql => sql.Contains("IntName") ? location : sql.Contains("dbo.Driveway WHERE") ? drivewayRow
-				: sql.Contains("fea.UID") || sql.Contains("CustomColumn") || sql.Contains("FWSeg") ? new DataTable() : lookup;
+				: sql.Contains("fea.UID") || sql.Contains("CustomColumn") || sql.Contains("FWSeg") ? new DataTable()
+				: sql.Contains(" zlk") ? CodeTable(sql) : lookup;
 
 			// The module's panel takes the driveway selected on the map (SetSelectedDriveway), makes its form
 			// and shows it in its dock panel, as its default layout does.
