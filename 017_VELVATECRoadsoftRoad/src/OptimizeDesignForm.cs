@@ -37,6 +37,7 @@ namespace VELVATEC.Roadsoft.Road
         public OptimizeDesignForm(StrategyDataManager sdm)
         {
             this.InitializeComponent();
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
             this._SDM = sdm;
         }
 

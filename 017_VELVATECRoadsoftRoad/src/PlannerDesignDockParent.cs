@@ -75,6 +75,7 @@ namespace VELVATEC.Roadsoft.Road {
         /// </summary>
         public PlannerDesignDockParent(ViewManager viewManager, PlannerDataManager dataManager) {
             InitializeComponent();
+            ThemeUtils.SetDockPanelGlobalTheme(this);
 
             this._LaneMilesBudgetButton.Image = Resources.cog;
 

@@ -128,6 +128,7 @@ namespace VELVATEC.Roadsoft.Road
         {
             // Initializes all components on the form
             InitializeComponent();
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
 
             // Set Images on Buttons
             _CancelButton.Image = Shared.Properties.Resources.cancel;

@@ -322,6 +322,7 @@ namespace VELVATEC.Roadsoft.Road
         private ProjectSearchForm(ViewManager viewManager, RoadReportEngine reportEngine, RoadModuleSettings rms, ProjectSearchMode mode)
         {
             InitializeComponent();
+            ThemeUtils.SetDockPanelGlobalTheme(this);
 
             _ApplyButton.Image = VELVATEC.Roadsoft.Shared.Properties.Resources.arrow_refresh;
             _ReportPreviewButton.Image = VELVATEC.Roadsoft.Shared.Properties.Resources.printer;

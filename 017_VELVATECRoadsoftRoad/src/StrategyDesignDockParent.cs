@@ -55,6 +55,7 @@ namespace VELVATEC.Roadsoft.Road
     {
       // This call is required by the designer.
       InitializeComponent();
+      ThemeUtils.SetDockPanelGlobalTheme(this);
 
       // Change to shared resources images
       _SaveButton.Image = Shared.Properties.Resources.disk;

@@ -118,6 +118,7 @@ namespace VELVATEC.Roadsoft.Map
         public MainForm()
         {
             InitializeComponent();
+            ThemeUtils.SetDockPanelGlobalTheme(this);
 
 
             if (Settings.Default.ModuleDocumentStates == null)

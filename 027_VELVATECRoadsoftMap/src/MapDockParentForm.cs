@@ -353,6 +353,7 @@ namespace VELVATEC.Roadsoft.Map
 		public MapDockParentForm()
 		{
 			InitializeComponent();
+			ThemeUtils.SetDockPanelGlobalTheme(this);
 		}
 
 		#endregion	Constructors

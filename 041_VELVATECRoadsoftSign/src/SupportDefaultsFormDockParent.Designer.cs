@@ -25,6 +25,7 @@ namespace VELVATEC.Roadsoft.Sign
         public SupportDefaultsFormDockParent(SignModuleSettings settings)
         {
             InitializeComponent();
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this);
 
             Load += (s, e) =>
             {

@@ -103,6 +103,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     this._CurrentItemDockPanel.Name = "_DockPanel";
                     this._CurrentItemDockPanel.Size = new System.Drawing.Size(840, 285);
                     this._CurrentItemDockPanel.DocumentTabStripLocation = DocumentTabStripLocation.Top;
+                    DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(this._CurrentItemDockPanel);
                 }
                 return this._CurrentItemDockPanel;
             }

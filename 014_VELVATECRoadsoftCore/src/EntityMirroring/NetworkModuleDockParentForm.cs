@@ -106,6 +106,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
 						DocumentTabStripLocation = DocumentTabStripLocation.Top
 					};
 					_ItemSelectionDockPanel.ContentAdded += _ItemSelectionDockPanel_ContentAdded;
+					ThemeUtils.SetDockPanelGlobalTheme(_ItemSelectionDockPanel);
 				}
 
 				return _ItemSelectionDockPanel;

@@ -39,6 +39,7 @@ namespace VELVATEC.Roadsoft.Road
 
             _DockPanel = new DockPanel { Dock = DockStyle.Fill, DocumentStyle = DocumentStyle.DockingWindow };
             Controls.Add(_DockPanel);
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(_DockPanel);
             Text = "Road Module";
             if (CoreUtils.GlobalUserInfo[RoadsoftModuleType.Road] == ModulePermissions.ReadOnly)
                 Text += " (Read Only)";

@@ -37,6 +37,7 @@ namespace VELVATEC.Roadsoft.Road
                 DockBackColor = SystemColors.Control
             };
             Controls.Add(_DockPanel);
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(_DockPanel);
 
             Load += (o, e) =>
             {

@@ -26,6 +26,7 @@ namespace VELVATEC.Roadsoft.TrafficSignal
 
             _DockPanel = new DockPanel { Dock = DockStyle.Fill, DocumentStyle = DocumentStyle.DockingWindow };
             Controls.Add(_DockPanel);
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(_DockPanel);
 
             _SignalDefaultsForm = new SignalDefaultsForm(deviceID);
             _SignalDefaultsForm.Show(_DockPanel, DockState.Document);

@@ -41,6 +41,7 @@ namespace VELVATEC.Roadsoft.Guardrail
             Text = "Guardrail Module";
             _DockPanel = new DockPanel { Dock = DockStyle.Fill, DocumentStyle = DocumentStyle.DockingWindow };
             Controls.Add(_DockPanel);
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(_DockPanel);
 
             if (ReadOnly)
                 Text = Text + " (Read Only)";

@@ -29,6 +29,7 @@ namespace VELVATEC.PavementMark.Shared.Linear.Forms
             _Grid.Dock = DockStyle.Top;
             _Grid.Height = 200;
             _DockPanel = new DockPanel { Dock = DockStyle.Fill, DocumentStyle = DocumentStyle.DockingWindow };
+            DALRINOR.DockPanelSuite.ThemeUtils.SetDockPanelGlobalTheme(_DockPanel);
             _PrintButton = new Button { Text = "Print", Dock = DockStyle.Bottom };
             Controls.Add(_DockPanel);
             Controls.Add(_PrintButton);
