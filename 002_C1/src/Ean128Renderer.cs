@@ -9,10 +9,9 @@ using Color = System.Drawing.Color;
 /// it. The symbol is 11 modules a character plus the 13-module stop and 10 modules of quiet zone on
 /// either side.
 /// </summary>
-internal class Ean128Renderer : BarCodeRenderer
+internal class Ean128Renderer : LinearRenderer
 {
 	private const int StartA = 103, StartB = 104, StartC = 105, CodeA = 101, CodeB = 100, CodeC = 99, Fnc1 = 102, Stop = 106;
-	private const int QuietModules = 10;
 
 	// Bar and space widths of the 107 Code 128 values, bar first; the stop has seven elements.
 	private static readonly string[] Patterns =
@@ -161,25 +160,9 @@ internal class Ean128Renderer : BarCodeRenderer
 		return result;
 	}
 
-	private int ModuleCount()
+	protected override double ModuleCount()
 	{
 		return (values.Count - 1) * 11 + 13 + 2 * QuietModules;
-	}
-
-	protected override void FitModuleWidth()
-	{
-		if (ModuleSize == -1)
-		{
-			ModuleSize = 250.0;
-		}
-		if (Dpi != -1)
-		{
-			ApplyResolution();
-		}
-		if (RequestedSize.Width > 0)
-		{
-			ModuleSize = Math.Max(ModuleSize, RequestedSize.Width / ModuleCount());
-		}
 	}
 
 	protected override C1.Win.Interop.Size CalculateSize()
