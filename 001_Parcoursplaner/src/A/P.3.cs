@@ -219,9 +219,17 @@ namespace A
 			}
 
 			// Process.Start returns null when the shell hands the PDF to an already running viewer
-			// and no new process is started. Only in that case does the code fall back to the
-			// built-in viewer.
-			Process prozess_hilfe = Process.Start(pfad_hilfe);
+			// and no new process is started. In that case, or when no application can open the
+			// file, the code falls back to the built-in viewer.
+			Process prozess_hilfe = null;
+			try
+			{
+				prozess_hilfe = Process.Start(pfad_hilfe);
+			}
+			catch (System.ComponentModel.Win32Exception)
+			{
+				prozess_hilfe = null;
+			}
 			Application.DoEvents();
 			if (prozess_hilfe == null)
 			{
