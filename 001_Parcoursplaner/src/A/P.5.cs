@@ -688,9 +688,8 @@ namespace A
             if (global::A.OI.Y(global::A.QI.Y(global::A.C.pfad_db, global::A.C.teilpfad_db_sicherung)))
             {
 
-                // The copy is retried until it succeeds. Any exception, such as a locked file,
-                // leads to another try after the call in the catch block, and the loop does not
-                // end while copying keeps failing.
+                // A failed copy, such as a locked file, is reported; the user may retry it or
+                // cancel the restore.
                 var kopiert = (byte)global::A.XP.Y(2924) != 0;
 
                 // so lange wiederholen, bis das Kopieren gelingt
@@ -708,14 +707,19 @@ namespace A
                         kopiert = (byte)global::A.XP.Y(2932) != 0;
                     }
 
-                    catch
+                    catch (System.Exception ex)
                     {
+                        if (MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.RetryCancel, MessageBoxIcon.Error) == DialogResult.Cancel)
+                        {
+                            break;
+                        }
                         global::A.MI.Y(global::A.C.cgw, global::A.XP.Y(2936));
                     }
 
                 }
 
                 // Statusmeldung
+                if (kopiert)
                 global::A.GI.Y(global::A.EP.Y(13583), global::A.EP.Y(13735), (MessageBoxButtons)global::A.XP.Y(2940), (MessageBoxIcon)global::A.XP.Y(2944));
 
                 // Relogin der Database
@@ -753,8 +757,12 @@ namespace A
                         kopiert = (byte)global::A.XP.Y(2968) != 0;
                     }
 
-                    catch
+                    catch (System.Exception ex)
                     {
+                        if (MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.RetryCancel, MessageBoxIcon.Error) == DialogResult.Cancel)
+                        {
+                            break;
+                        }
                         global::A.MI.Y(global::A.C.cgw, global::A.XP.Y(2972));
                     }
                 }
@@ -783,8 +791,8 @@ namespace A
             if (global::A.OI.Y(global::A.QI.Y(global::A.C.pfad_db, global::A.C.teilpfad_db)))
             {
 
-                // This uses the same retry loop as the restore. Any failure is retried until the
-                // copy succeeds.
+                // This uses the same retry loop as the restore: a failure is reported and the user
+                // may retry or cancel.
                 var kopiert = (byte)global::A.XP.Y(2984) != 0;
 
                 // so lange wiederholen, bis das Kopieren gelingt
@@ -800,8 +808,12 @@ namespace A
                         kopiert = (byte)global::A.XP.Y(2992) != 0;
                     }
 
-                    catch
+                    catch (System.Exception ex)
                     {
+                        if (MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.RetryCancel, MessageBoxIcon.Error) == DialogResult.Cancel)
+                        {
+                            break;
+                        }
                         global::A.MI.Y(global::A.C.cgw, global::A.XP.Y(2996));
                     }
                 }
@@ -885,13 +897,18 @@ namespace A
                             kopiert = (byte)global::A.XP.Y(3044) != 0;
                         }
 
-                        catch
+                        catch (System.Exception ex)
                         {
+                            if (MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.RetryCancel, MessageBoxIcon.Error) == DialogResult.Cancel)
+                            {
+                                break;
+                            }
                             global::A.MI.Y(global::A.C.cgw, global::A.XP.Y(3048));
                         }
 
                     }
 
+                    if (kopiert)
                     global::A.GI.Y(global::A.EP.Y(14392), global::A.EP.Y(14501), (MessageBoxButtons)global::A.XP.Y(3052), (MessageBoxIcon)global::A.XP.Y(3056));
 
                 }
@@ -980,8 +997,12 @@ namespace A
                                 kopiert = (byte)global::A.XP.Y(3120) != 0;
                             }
 
-                            catch
+                            catch (System.Exception ex)
                             {
+                                if (MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.RetryCancel, MessageBoxIcon.Error) == DialogResult.Cancel)
+                                {
+                                    break;
+                                }
                                 global::A.MI.Y(global::A.C.cgw, global::A.XP.Y(3124));
                             }
 
@@ -994,6 +1015,7 @@ namespace A
                         // appears after the new data is visible.
                         I(global::A.XP.Y(3128) != 0);
 
+                        if (kopiert)
                         global::A.GI.Y(global::A.EP.Y(15071), global::A.EP.Y(15239), (MessageBoxButtons)global::A.XP.Y(3132), (MessageBoxIcon)global::A.XP.Y(3136));
 
                     }
