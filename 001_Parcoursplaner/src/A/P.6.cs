@@ -43,7 +43,7 @@ namespace A {
 							}
 							// Redraws the map while dragging so the moved obstacles show at once.
 							maus_links_gedrueckt_in_bewegung = true;
-							I(true);
+							I(false);
 						}
 					}
 				}
