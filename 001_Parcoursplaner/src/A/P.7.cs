@@ -404,7 +404,7 @@ namespace A {
                     // The save runs only when the layer being edited is "Platz"; otherwise the box
                     // is just released and the buttons are re-enabled.
                     if (edit_layer != null) {
-                        if (edit_layer.Name == GIS.Get("Platz").Name) {
+                        if (edit_layer.Name == GIS.Get("Platz").Name && GIS.Editor.CurrentShape != null) {
 
                             DRAROVEL_ShapePolygon sh = (DRAROVEL_ShapePolygon)GIS.Editor.CurrentShape;
 
@@ -486,8 +486,8 @@ namespace A {
                         tempo = Convert.ToSingle(OQ.Y(global::A.C.cgw, biso_tab_parcours, "parcs_tempo_schritt"));
                         global::A.C.inputboxinhalt = bisher + tempo.ToString("0.00") + ";";
                     } else {
-                        // A missing speed is written as text. WI would then fail to convert it
-                        // back into a number.
+                        // A missing speed is written as text. WI then clears the speed instead of
+                        // converting it back into a number.
                         global::A.C.inputboxinhalt = global::A.C.inputboxinhalt + "nichts eingetragen; ";
                     }
                     if (OQ.Y(global::A.C.cgw, biso_tab_parcours, "parcs_tempo_trab") != null) {
@@ -516,10 +516,19 @@ namespace A {
                         // Skips the 9-character marker, so what remains starts with the step
                         // speed.
                         string strContent = global::A.C.inputboxinhalt.Substring(9);
-                        DM.Y(global::A.C.cgw, biso_tab_parcours, "parcs_tempo_schritt", Convert.ToDouble(strContent.Substring(0, strContent.IndexOf(";"))));
+                        double tempo_wert;
+                        if (double.TryParse(strContent.Substring(0, strContent.IndexOf(";")), out tempo_wert)) {
+                            DM.Y(global::A.C.cgw, biso_tab_parcours, "parcs_tempo_schritt", tempo_wert);
+                        } else {
+                            SZ.Y(global::A.C.cgw, biso_tab_parcours, "parcs_tempo_schritt");
+                        }
 
                         strContent = strContent.Substring(strContent.IndexOf(";") + 1);
-                        DM.Y(global::A.C.cgw, biso_tab_parcours, "parcs_tempo_trab", Convert.ToDouble(strContent.Substring(0, strContent.IndexOf(";"))));
+                        if (double.TryParse(strContent.Substring(0, strContent.IndexOf(";")), out tempo_wert)) {
+                            DM.Y(global::A.C.cgw, biso_tab_parcours, "parcs_tempo_trab", tempo_wert);
+                        } else {
+                            SZ.Y(global::A.C.cgw, biso_tab_parcours, "parcs_tempo_trab");
+                        }
 
                         strContent = strContent.Substring(strContent.IndexOf(";") + 1);
                         // Everything after the second ";" is stored as the outline, including an
