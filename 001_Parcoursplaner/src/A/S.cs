@@ -64,7 +64,7 @@ namespace A {
 
         private double kurve(double x, double neigung) {
             double breite = 1 / (neigung * 90);
-            return 1 / Math.Sqrt(4 * breite) * Math.Exp(Math.Pow(x - 0.25, 2) / (2 * breite) * 2);
+            return 1 / Math.Sqrt(4 * breite) * Math.Exp(-Math.Pow(x - 0.25, 2) / (2 * breite) * 2);
         }
 
         private void eigenschaftSetzen(object ziel, string name, bool setzen, params object[] werte) {
