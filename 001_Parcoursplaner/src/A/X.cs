@@ -9,6 +9,7 @@ namespace A
     /// </summary>
     public sealed class X
     {
+        private static System.Threading.SynchronizationContext timerContext;
         /// <summary>
         /// Runs P between two paired calls on the same split, each followed or preceded by MB.Y.
         /// Any exception is swallowed, so a failed sizing never reaches the caller.
@@ -171,6 +172,7 @@ namespace A
         {
             X.K();
             JZP.Y(XP.Y(50976) != 0);
+            timerContext = System.Threading.SynchronizationContext.Current;
             System.Timers.Timer timer = EZP.Y();
             CZP.Y(timer, XP.Y(50980) != 0);
             SZP.Y(timer, new System.Timers.ElapsedEventHandler(X.OnTimerElapsed));
@@ -184,6 +186,12 @@ namespace A
         private static void OnTimerElapsed(object sender, System.Timers.ElapsedEventArgs e)
         {
             AZP.Y(YWP.Y(), (System.Threading.ThreadPriority)XP.Y(50992));
+            System.Threading.SynchronizationContext context = timerContext;
+            if (context != null && System.Threading.SynchronizationContext.Current != context)
+            {
+                context.Post(state => X.OnTimerElapsed(sender, e), null);
+                return;
+            }
             if (DZP.Y())
             {
                 if (NB.Y(UB.Y(), EP.Y(64039)) == null)
