@@ -580,7 +580,10 @@ namespace A
                             // The result no longer holds the temp file, so the folder delete below
                             // can work.
                             WFP.Y(fileImage, stream, SFP.Y());
-                            result = ZFP.Y(stream);
+                            using (System.Drawing.Image streamImage = ZFP.Y(stream))
+                            {
+                                result = new System.Drawing.Bitmap(streamImage);
+                            }
                         }
                         finally
                         {
