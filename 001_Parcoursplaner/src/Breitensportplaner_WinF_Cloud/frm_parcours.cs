@@ -204,9 +204,9 @@ namespace Breitensportplaner_WinF_Cloud
                                 // Each jump counts for 15 units of length. The warning appears
                                 // only in mode "2" with rule set "3", and only when jumps * 15
                                 // falls short of width plus depth; with 4 jumps, 60 is under 120 +
-                                // 60 = 180. A non-numeric jump text makes Convert.ToInt32 throw
-                                // here.
-                                if (main.modus == "2" && this.c1Combo_regelwerk.Text == "3" && !string.IsNullOrEmpty(this.txt_parcours_spruenge.Text) && Convert.ToInt32(this.txt_parcours_spruenge.Text) * 15 < breite + tiefe)
+                                // 60 = 180. A non-numeric jump text shows no warning.
+                                int spruenge_anzahl;
+                                if (main.modus == "2" && this.c1Combo_regelwerk.Text == "3" && int.TryParse(this.txt_parcours_spruenge.Text, out spruenge_anzahl) && spruenge_anzahl * 15 < breite + tiefe)
                                 {
                                     string meldungstext = "es sind {0} erforderlich." + Environment.NewLine + "Gesichert wurden {1} Sprünge = {2}";
                                     float gesamtlaenge = breite + tiefe;
