@@ -384,7 +384,7 @@ namespace NORNERIO.parcours
         #region
 
         /// <summary>
-        /// Places a USCHI_TURNIER element. The stored element code is the integer value of LIEWEN.
+        /// Places a USCHI_TURNIER element. The stored element code is the integer value of L_HINDERNIS.
         /// </summary>
         private void USCHI_Click(object sender, EventArgs e)
         {
@@ -404,7 +404,7 @@ namespace NORNERIO.parcours
                     current_element[C.pfl_TAB_ELEMENTE_PLATZNUMMER] = platz_zehner + C.pfl_PLATZNUMMER_SPRINGFORM_STANDARD;
                     current_element[C.pfl_TAB_ELEMENTE_HILFSLINIE_ANZEIGEN] = C.option_hindernisbreite_standard_clean;
                     current_element[C.pfl_TAB_ELEMENTE_TIEFE] = TYP.PFL.ELEMENTE_USCHI_TURNIER.INITIALWERT;
-                    current_element[C.pfl_TAB_ELEMENTE_ELEMENT] = Convert.ToInt32(Elementtyp.LIEWEN);
+                    current_element[C.pfl_TAB_ELEMENTE_ELEMENT] = Convert.ToInt32(Elementtyp.L_HINDERNIS);
                     current_element[C.pfl_TAB_ELEMENTE_BEZ_PLATZKLASSE] = Elementtyp.USCHI_TURNIER.ToString();
                     current_element[C.pfl_TAB_ELEMENTE_BEZ_KATEGORIE] = element_guid;
                     current_element.EndEdit();
