@@ -362,16 +362,16 @@ namespace ParcoursPlanerWinF
         /// <summary>
         /// Each pass turns every marked element's orientation by i_winkel degrees, keeps it within
         /// 0..359, and then snaps it to the nearest right angle when it lies within i_min degrees
-        /// of one. i_min is |i_winkel| - 1 but never less than 3, so for a step of ±1 the snap band
-        /// is ±3 degrees. For example, 88 + 1 = 89 lies in 87..93 and becomes 90.
+        /// of one. i_min is |i_winkel| - 1 but never less than 0, so the snap band stays narrower
+        /// than the step and a step of ±1 can always turn away from a right angle.
         /// </summary>
         private void v_element_rotieren(int i_winkel)
         {
             short sh_new;
             int i_min = Math.Abs(i_winkel) - 1;
-            if (i_min < 3)
+            if (i_min < 0)
             {
-                i_min = 3;
+                i_min = 0;
             }
 
             do
@@ -564,9 +564,13 @@ namespace ParcoursPlanerWinF
                 if (v_element_vonbis_die_werte_gleich_null(IntegerAllg.ToInt(DatatablesAllg.CellsRow(Globale.c1DbConnectionWss, biso, row + 1, "main_element_typ"))))
                 {
                     string mySqlIns = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)0, row);
-                    string mySqlIns1 = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)index, row);
-                    string mySqlIns2 = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)(index + 1), biso.Count - 1);
+                    string mySqlIns1 = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)index, row + 1);
+                    string mySqlIns2 = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)(index + 1), row);
                     biso.Position = row + 1;
+                    if (biso.Position == biso.Count - 1)
+                    {
+                        return false;
+                    }
                 }
                 else
                 {
@@ -576,8 +580,8 @@ namespace ParcoursPlanerWinF
             else
             {
                 string mySqlIns = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)0, row);
-                string mySqlIns1 = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)index, row);
-                string mySqlIns2 = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)(index + 1), biso.Count - 1);
+                string mySqlIns1 = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)index, row + 1);
+                string mySqlIns2 = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)(index + 1), row);
                 biso.Position = row + 1;
                 if (biso.Position == biso.Count - 1)
                 {
@@ -638,7 +642,7 @@ namespace ParcoursPlanerWinF
             {
                 string mySqlIns = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)0, row);
                 string mySqlIns1 = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)index, row - 1);
-                string mySqlIns2 = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)(index - 1), biso.Count - 1);
+                string mySqlIns2 = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)(index - 1), row);
                 biso.Position = row - 1;
                 if (biso.Position == 0)
                 {
@@ -649,8 +653,12 @@ namespace ParcoursPlanerWinF
             {
                 string mySqlIns = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)0, row);
                 string mySqlIns1 = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)index, row - 1);
-                string mySqlIns2 = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)(index - 1), biso.Count - 1);
+                string mySqlIns2 = DatatablesAllg.Cells(Globale.c1DbConnectionWss, biso, "guid", (object)(index - 1), row);
                 biso.Position = row - 1;
+                if (biso.Position == 0)
+                {
+                    return false;
+                }
             }
             else
             {
