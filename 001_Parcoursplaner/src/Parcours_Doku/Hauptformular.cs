@@ -769,6 +769,8 @@ namespace Parcours_Doku
         private void galdaTia_turniere_BeforeDelete(object sender, EventArgs e)
         {
             bool bCancel = Datensatz.LoeschenPruefen(Globals.cgw, biso_tab_turnier, Texte.Get(7349));
+            CancelEventArgs ce = e as CancelEventArgs;
+            if (ce != null) ce.Cancel = bCancel;
         }
 
 
@@ -792,6 +794,7 @@ namespace Parcours_Doku
                 if (false == Datensatz.IstLeer(Globals.cgw, drv[Texte.Get(7312)]))
                 {
                     biso_tab_pruefung.Filter = string.Format(Texte.Get(15973), drv[Texte.Get(7312)]);
+                    biso_tab_pruefung_auswahl.Filter = string.Format(Texte.Get(15973), drv[Texte.Get(7312)]);
                 }
                 else
                 {
