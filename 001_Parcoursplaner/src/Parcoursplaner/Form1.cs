@@ -439,10 +439,12 @@ namespace Parcoursplaner
                 // The map stays locked while the files are replaced and reloaded, so it does not
                 // redraw from a half-replaced database.
                 GIS.Lock();
+                try
+                {
                 var fertig = false;
-                // Only this first copy is retried. It repeats every 100 ms until it succeeds, for
-                // example once the database file is no longer held open. There is no retry limit,
-                // so a file that stays locked keeps this loop running.
+                // Only this first copy is retried. A failure is reported, and the user may retry
+                // it after 100 ms, for example once the database file is no longer held open, or
+                // cancel the undo.
                 while (fertig == false)
                 {
                     try
@@ -450,8 +452,12 @@ namespace Parcoursplaner
                         File.Copy(Path.Combine(globals.pfad_db, globals.teilpfad_db), Path.Combine(globals.pfad_db, globals.teilpfad_db_temp), true);
                         fertig = true;
                     }
-                    catch
+                    catch (System.Exception ex)
                     {
+                        if (MessageBox.Show(ex.Message, this.Text, MessageBoxButtons.RetryCancel, MessageBoxIcon.Warning) == System.Windows.Forms.DialogResult.Cancel)
+                        {
+                            return;
+                        }
                         globals.cgw.WaitOne(100);
                     }
                 }
@@ -473,8 +479,12 @@ namespace Parcoursplaner
                 // Zooms to the planning area only after the layers show the restored data.
                 AU_einstellungen_Click(null, null);
 
+                }
+                finally
+                {
                 // Unlocking comes last, so the map redraws once with the finished state.
                 GIS.Unlock();
+                }
 
             }
             else
