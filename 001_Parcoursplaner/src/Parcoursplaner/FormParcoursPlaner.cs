@@ -110,15 +110,15 @@ namespace ParcoursPlaner
 
 										grafik_markiert_layer = pub_suchkreis_layer;
 										IntPtr uid = shape.Uid;
-										// A positive Uid is kept; otherwise a value built from the
-										// seconds and milliseconds of the current time is
-										// assigned, so the shape can be found again by id below.
+										// A positive Uid is kept; otherwise one above the largest
+										// Uid in the layer is assigned, so the shape can be found
+										// again by id below.
 										if (uid.ToInt32() > 0)
 										{
 											tag_grafik_markiert_shape = shape.Uid;
 										}
 										else
-										{ tag_grafik_markiert_shape = shape.Uid = (IntPtr)(DateTime.Now.TimeOfDay.Seconds + DateTime.Now.TimeOfDay.Milliseconds);
+										{ tag_grafik_markiert_shape = shape.Uid = naechste_freie_uid(suchkreis_layer);
 										}
 
 										suchkreis_shape.Delete();
@@ -308,6 +308,17 @@ namespace ParcoursPlaner
 				}
 			}
 		}
+
+        // Returns a Uid one above the largest Uid found in the layer.
+        private static IntPtr naechste_freie_uid(DRAROVEL_LayerVector layer)
+        {
+            long max_uid = 0;
+            for (int i = 0; i < layer.Items.Count; i++)
+            {
+                if (layer.Items[i] != null && layer.Items[i].Uid.ToInt64() > max_uid) { max_uid = layer.Items[i].Uid.ToInt64(); }
+            }
+            return (IntPtr)(max_uid + 1);
+        }
 
         // Methode: wird von gis_MouseDown() im Falle der Auswahl einer ueber das Overlay abgebildeten GIS-Information verwendet
         // kein Alert / keine Messagebox
