@@ -235,7 +235,7 @@ namespace zalleren
                         C1.Win.C1FlexGrid.Node node_pruefung = row_vor.Node;
                         node_pruefung.Level = 1;
                         node_pruefung.Image = this.imageList_explorer.Images[2];
-                        node_pruefung.Key = string.Format(C.str_key_pruefung, dtrvprue[C.strid], dtrvprue[C.strpruefungnr]);
+                        node_pruefung.Key = string.Format(C.str_key_pruefung, dtrvtur[C.strid], dtrvprue[C.strpruefungnr]);
 
                         // Courses are filtered by the test's pruefungnr, not by its id.
                         this.biso_tab_parcours.Filter = C.str_filter_pruefung + dtrvprue[C.strpruefungnr];
