@@ -969,8 +969,8 @@ namespace zalleren
         /// <summary>
         /// Copies the database file over the undo copy before a change is applied. If the main file
         /// does not exist, no backup is made and the method returns at once. A failed copy (for
-        /// example a file locked by another handle) is retried every 100 ms with the message loop
-        /// kept running, and there is no upper limit: the loop only ends once one copy succeeds.
+        /// example a file locked by another handle) is reported, and the user may retry it after
+        /// 100 ms with the message loop kept running, or cancel and continue without a backup.
         /// </summary>
         private void datenbank_sichern()
         {
@@ -988,8 +988,13 @@ namespace zalleren
                         File.Copy(Path.Combine(Globale_Daten.pfad_db, Globale_Daten.teilpfad_db), Path.Combine(Globale_Daten.pfad_db, Globale_Daten.teilpfad_db_undo), true);
                         blnErgebnis = true;
                     }
-                    catch
+                    catch (System.Exception ex)
                     {
+                        if (MessageBox.Show(ex.Message, "Backup error", MessageBoxButtons.RetryCancel, MessageBoxIcon.Warning) == DialogResult.Cancel)
+                        {
+                            return;
+                        }
+
                         Application.DoEvents();
                         Globale_Daten.funktionen.warten(100);
                     }
