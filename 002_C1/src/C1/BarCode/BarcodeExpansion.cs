@@ -806,8 +806,23 @@ internal class MicroPDF417OptionsConverter : ExpandableOptionsConverter
 			SegmentCount = (int)propertyValues["SegmentCount"],
 			SegmentIndex = (int)propertyValues["SegmentIndex"],
 			Version = (MicroPDF417SymbolVersion)propertyValues["Version"],
-			Encoding = (Encoding)propertyValues["Encoding"]
+			Encoding = GetEncoding(context, propertyValues)
 		};
+	}
+
+	private static Encoding GetEncoding(ITypeDescriptorContext context, IDictionary propertyValues)
+	{
+		Encoding encoding = propertyValues["Encoding"] as Encoding;
+		if (encoding == null && context != null && context.Instance != null && context.PropertyDescriptor != null
+			&& context.PropertyDescriptor.ComponentType.IsInstanceOfType(context.Instance))
+		{
+			MicroPDF417Options current = context.PropertyDescriptor.GetValue(context.Instance) as MicroPDF417Options;
+			if (current != null)
+			{
+				encoding = current.Encoding;
+			}
+		}
+		return encoding ?? new MicroPDF417Options().Encoding;
 	}
 }
 
