@@ -526,7 +526,7 @@ namespace C1.Win.BarCode
 			{
 				if (_microQrCodeOptions == null)
 				{
-					_microQrCodeOptions = new MicroQRCodeOptions();
+					MicroQRCodeOptions = new MicroQRCodeOptions();
 				}
 				return _microQrCodeOptions;
 			}
@@ -936,6 +936,9 @@ namespace C1.Win.BarCode
 							primaryEngine.CaptionPos = BarCodeCaptionPosition.None;
 							barCodeEngine.CaptionPos = BarCodeCaptionPosition.Below;
 							break;
+						default:
+							primaryEngine.CaptionPos = BarCodeCaptionPosition.None;
+							break;
 					}
 					var barCodeRc = rectsAll[1];
 					var gs1Rc = rectsAll[0];
@@ -1159,7 +1162,7 @@ namespace C1.Win.BarCode
 				else
 				{
 					rect.X = additionalRect.Right + gap;
-					additionalRect.X = rect.Right;
+					additionalRect.X = rectPaint.X;
 				}
 			}
 		}
