@@ -1,3 +1,4 @@
+using System.ComponentModel;
 using System.ComponentModel.Design;
 using System.Windows.Forms.Design;
 using C1.Win.BarCode.Localization;
@@ -25,7 +26,8 @@ namespace C1.Win.BarCode.Design
 		#region "*** actions ***"
 
 		/// <summary>
-		/// Surfaced through the smart tag by name "CodeType" and forwarded straight to the control.
+		/// Surfaced through the smart tag by name "CodeType" and set through the control's property
+		/// descriptor, so the designer is told of the change.
 		/// </summary>
 		public C1.BarCode.CodeType CodeType
 		{
@@ -35,7 +37,7 @@ namespace C1.Win.BarCode.Design
 			}
 			set
 			{
-				_barcode.CodeType = value;
+				TypeDescriptor.GetProperties(_barcode)["CodeType"].SetValue(_barcode, value);
 			}
 		}
 
@@ -47,7 +49,7 @@ namespace C1.Win.BarCode.Design
 			}
 			set
 			{
-				_barcode.Text = value;
+				TypeDescriptor.GetProperties(_barcode)["Text"].SetValue(_barcode, value);
 			}
 		}
 		#endregion
