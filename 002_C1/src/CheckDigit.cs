@@ -12,16 +12,16 @@ internal struct CheckDigit
     public const char ThreePerEmSpace = '\u2004';
     public const char FourPerEmSpace = '\u2005';
 
-    /// <summary>Computes a modulo 10 check digit; after leading zeros are removed,
-    /// the digits are weighted 3 and 1 alternately from the left.</summary>
+    /// <summary>Computes a modulo 10 check digit; the digits are weighted 3 and 1
+    /// alternately from the right, the last digit by 3.</summary>
     /// <param name="digits">the digits to check</param>
     /// <returns>the check digit character</returns>
     public static char ComputeCheckDigit(string digits)
     {
-        // Leading zeros are removed first, so the weight 3 always falls on the first nonzero
-        // digit; "0012" is computed as "12".
+        // Leading zeros add nothing to the sum, and the weighting is anchored at the last digit,
+        // so "0012" is computed as "12": the 2 is weighted by 3 and the 1 by 1.
         digits = digits.TrimStart(new char[] { '0' });
-        bool x = true;
+        bool x = digits.Length % 2 == 1;
         int n = 0;
         foreach (var c in digits)
         {
@@ -29,7 +29,7 @@ internal struct CheckDigit
             x = !x;
         }
 
-        // For example "12": 1×3 + 2×1 = 5, and 10 − 5 gives check digit 5; a sum ending in 0 gives
+        // For example "12": 1×1 + 2×3 = 7, and 10 − 7 gives check digit 3; a sum ending in 0 gives
         // 0.
         int i1 = n % 10;
         if (i1 != 0)

@@ -275,6 +275,20 @@ namespace Tests.ControlBase
             Assert.Equal("01010001010011110111101001110100101011010011010010010110001101110011001101", row.ToString());
         }
 
+        // The DataBar text shows the GTIN with its check digit, the GS1 modulo 10 weighted 3 and 1
+        // from the right, also for a GTIN that begins with a zero.
+        [Fact]
+        public void DataBarTextCarriesTheGtinCheckDigit()
+        {
+            foreach (string gtin in new[] { "15012345678907", "09501101530003" })
+            {
+                object code = Activator.CreateInstance(Part.GetType("Rss14Omnidirectional"), true);
+                code.GetType().GetProperty("Text").SetValue(code, "01" + gtin);
+                Call(code, "EnsurePrepared");
+                Assert.Equal("(01)" + gtin, code.GetType().GetProperty("DisplayText").GetValue(code));
+            }
+        }
+
         [Fact]
         public void BarCodeControlDrawsRss14Bars()
         {
