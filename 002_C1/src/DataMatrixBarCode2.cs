@@ -1468,8 +1468,8 @@ internal class DataMatrixBarCode2 : DataMatrixBarCode
     if (i < from + length)
     {
       // Data that does not fit before the last two codewords is sent as ASCII from this point up
-      // to the end of the whole input, not just to the end of the segment.
-      EncodeAscii(i, encodedBytes.Length - i, ref symbols); // encoding the tail that does not fit
+      // to the end of the segment.
+      EncodeAscii(i, from + length - i, ref symbols); // encoding the tail that does not fit
     }
     else
     {

@@ -1,4 +1,6 @@
+using System;
 using System.Drawing;
+using System.Reflection;
 using System.Windows.Forms;
 using C1.BarCode;
 using C1.Win.BarCode;
@@ -48,6 +50,25 @@ namespace Tests.ControlBase
                     Assert.Equal(142, codeword);
                 }
             }
+        }
+
+        // Structured append in EDIFACT: the first symbol (144 x 144, 1558 data codewords) holds the
+        // 4-codeword header, the latch and 2068 characters in 517 blocks of three codewords; its
+        // 2069th character goes out in ASCII in one of the 2 codewords left, and the other is
+        // padding, not the next symbol's data.
+        [Fact]
+        public void EdifactSegmentTailStaysWithinTheSegment()
+        {
+            Assembly part = typeof(DataMatrixOptions).Assembly;
+            object code = Activator.CreateInstance(part.GetType("DataMatrixBarCode2"), true);
+            Type type = code.GetType();
+            type.GetField("EncodingMode").SetValue(code, DataMatrixEcc200EncodingMode.EDIFACT);
+            type.GetField("IsEnabled").SetValue(code, true);
+            type.GetField("ModuleCount").SetValue(code, 0);
+            type.GetProperty("Text").SetValue(code, new string('A', 2069) + new string('B', 100));
+            type.GetMethod("EnsurePrepared").Invoke(code, null);
+            var codewords = (byte[])part.GetType("BarCodeRenderer").GetField("secondaryBytes", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(code);
+            Assert.Equal(new byte[] { 'A' + 1, 129 }, new[] { codewords[1556], codewords[1557] });
         }
     }
 }
