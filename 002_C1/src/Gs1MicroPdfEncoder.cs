@@ -170,6 +170,10 @@ internal class Gs1MicroPdfEncoder : BarcodeEncoder
   {
     string s = _stValue;
 
+    System.Array.Clear( _nCodeWords, 0, _nCodeWords.Length );
+    _numOfBits = 0;
+    _eMxMode = EncodingMode.Digit;
+
     int sIndex = 0;
 
     Match myMatch = null;
@@ -537,7 +541,7 @@ internal class Gs1MicroPdfEncoder : BarcodeEncoder
         case EncodingMode.Digit:
           if ( byteLen == 1 )
           {
-            if ( IsNumber( chr ) && chr != PadCodeword )
+            if ( IsNumber( chr ) && chr != PadCodeword && lastPart )
             {
               EncodeFinalDigit( chr, ref capacity );
               ++byteStart;

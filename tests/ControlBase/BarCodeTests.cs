@@ -233,6 +233,32 @@ namespace Tests.ControlBase
             }
         }
 
+        // A CC-A component built again for a new text holds the new text alone: its rows are those
+        // of a component built once for that text.
+        [Fact]
+        public void CcaComponentBuiltAgainMatchesOneBuiltOnce()
+        {
+            var rows = new string[2];
+            for (int k = 0; k < 2; k++)
+            {
+                object code = Activator.CreateInstance(Part.GetType("TextBarCode"), 3);
+                if (k == 1)
+                {
+                    code.GetType().GetProperty("Text").SetValue(code, "10ABC123");
+                    Call(code, "EnsurePrepared");
+                }
+                code.GetType().GetProperty("Text").SetValue(code, "21A12345678\n240abc%def");
+                Call(code, "EnsurePrepared");
+                object layout = code.GetType().GetField("layout", BindingFlags.NonPublic | BindingFlags.Instance).GetValue(code);
+                var m = (bool[,])Call(layout, "f");
+                var text = new System.Text.StringBuilder();
+                for (int r = 0; r < m.GetLength(0); r++, text.Append('/'))
+                    for (int x = 0; x < m.GetLength(1); x++) text.Append(m[r, x] ? '1' : '0');
+                rows[k] = text.ToString();
+            }
+            Assert.Equal(rows[0], rows[1]);
+        }
+
         [Fact]
         public void DataBarExpandedStackedRowsMatchTheStandardsLayout()
         {
