@@ -45,8 +45,8 @@ internal class MicroQrBarCode : BarCodeRenderer
         baseHeight = this.ModuleSize;
         if (Dpi != -1)
         {
-            // Module height is rescaled to screen resolution, but width is not, so a 600 dpi
-            // setting at 96 screen dpi shrinks height to 0.16 of the width.
+            // Module size is rescaled to screen resolution and used for both height and width,
+            // so modules stay square.
             baseHeight = baseHeight * ScreenDpi / Dpi;
         }
 
@@ -56,7 +56,7 @@ internal class MicroQrBarCode : BarCodeRenderer
             baseHeight = 1;
         }
 
-        baseWidth = lenM * this.ModuleSize;
+        baseWidth = lenM * baseHeight;
         return new C1.Win.Interop.Size((int)baseWidth, (int)(lenM * baseHeight));
     }
     protected override void Validate()
@@ -92,14 +92,14 @@ internal class MicroQrBarCode : BarCodeRenderer
         for (int l = 0; l < lenM; l++)
         {
             double left = 0;
-            // Columns advance by ModuleSize and rows by baseHeight, matching GetContentSize.
+            // Columns and rows both advance by baseHeight, matching GetContentSize.
             for (int j = 0; j < lenM; j++)
             {
                 if (matrix.Cells[l][j] == 1)
                 {
-                    DrawBar(dd, ed, left, width, left + this.ModuleSize, width + baseHeight);
+                    DrawBar(dd, ed, left, width, left + baseHeight, width + baseHeight);
                 }
-                left += this.ModuleSize;
+                left += baseHeight;
             }
             width += baseHeight;
         }
