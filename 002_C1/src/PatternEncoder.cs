@@ -21,7 +21,7 @@ internal sealed class PatternEncoder : CodeBufferBase
             return false;
         // Digits 0-3 and 4-8 map to the same width indices, e.g. '1' and '5' both measure
         // widths[1]; digits 4 and up become bars, lower ones spaces.
-        int[] widths = new int[] { 0, 1, 2, 3, 0, 0, 1, 2, 3 };
+        int[] widths = new int[] { 0, 1, 2, 3, 0, 1, 2, 3, 4 };
         this.Add(from c in input
                  select new BarElement(widths[c - '0'], c >= '4', _inverted));
         return true;
