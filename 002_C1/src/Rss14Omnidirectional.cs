@@ -105,6 +105,10 @@ internal class Rss14Omnidirectional : BarCodeRenderer
             // The composite flag is carried as an extra leading 1 in the 14th digit position. It
             // shifts the value without changing its digits.
             value += 10000000000000L;
+            if (value >= 4537077L * 4537077L)
+            {
+                throw new BarCodeException(BarCodeException.EnumErrorCode.TooBigValue);
+            }
         }
         // 4537077 equals 1597 × 2841, so each pair splits into an outer value (0..2840, wide
         // tables) and an inner value (0..1596, narrow tables).

@@ -315,6 +315,17 @@ namespace Tests.ControlBase
             }
         }
 
+        // With the composite flag a DataBar value beyond the symbol's range is refused as too big.
+        [Fact]
+        public void DataBarCompositeValueBeyondTheRangeIsRefused()
+        {
+            object code = Activator.CreateInstance(Part.GetType("Rss14Omnidirectional"), true);
+            code.GetType().GetField("CompositeType").SetValue(code, C1.BarCode.GS1CompositeType.CCA);
+            code.GetType().GetProperty("Text").SetValue(code, "1112345678901231");
+            var e = Assert.Throws<TargetInvocationException>(() => Call(code, "EnsurePrepared"));
+            Assert.Equal(C1.BarCode.BarCodeException.EnumErrorCode.TooBigValue, Assert.IsType<C1.BarCode.BarCodeException>(e.InnerException).ErrorCode);
+        }
+
         [Fact]
         public void BarCodeControlDrawsRss14Bars()
         {
