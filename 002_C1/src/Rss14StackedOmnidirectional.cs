@@ -151,7 +151,7 @@ internal class Rss14StackedOmnidirectional : Rss14Omnidirectional
                     DrawBar(device, color, originX + startX + offsetX, top + rowHeight + offsetY, originX + endX + offsetX, top + rowHeight + separatorHeight + offsetY);
                     if ((int)CompositeType != 0)
                     {
-                        DrawModule(device, color, originX + startX + offsetX, top + offsetY - PercentOf(ModuleSize), originX + endX + offsetX, top + offsetY, totalModules, startModule, endModule - startModule + 1, leadingModules, trailingModules);
+                        DrawModule(device, color, originX + startX + offsetX, top + offsetY - PercentOf(ModuleSize), originX + endX + offsetX, top + offsetY, totalModules, startModule, endModule - startModule, leadingModules, trailingModules);
                     }
                 }
             }
