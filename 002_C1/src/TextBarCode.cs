@@ -126,8 +126,8 @@ internal class TextBarCode : BarCodeRenderer
                 }
                 x += this.PercentOf(this.ModuleSize);
             }
-            // top moves by PercentOf(rowHeight), so PercentOf is applied twice to the row step.
-            top += this.PercentOf(rowHeight);
+            // top moves by rowHeight, which already has PercentOf applied.
+            top += rowHeight;
         }
     }
 }
