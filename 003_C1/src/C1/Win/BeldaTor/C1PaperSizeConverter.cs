@@ -191,8 +191,8 @@ namespace C1.Win.BeldaTor
             PaperSizes.Add(new Paper(C1PaperSize.JapaneseEnvelopeChouNumber4Rotated, new Unit(205, UnitTypeEnum.Mm), new Unit(90, UnitTypeEnum.Mm), "Japanese Rotated Chou #4 Envelope"));
             PaperSizes.Add(new Paper(C1PaperSize.JapaneseEnvelopeKakuNumber2, new Unit(240, UnitTypeEnum.Mm), new Unit(332, UnitTypeEnum.Mm), "Japanese Kaku #2 Envelope"));
             PaperSizes.Add(new Paper(C1PaperSize.JapaneseEnvelopeKakuNumber2Rotated, new Unit(332, UnitTypeEnum.Mm), new Unit(240, UnitTypeEnum.Mm), "Japanese Rotated Kaku #2 envelope"));
-            PaperSizes.Add(new Paper(C1PaperSize.JapaneseEnvelopeKakuNumber3, new Unit(216, UnitTypeEnum.Mm), new Unit(270, UnitTypeEnum.Mm), "Japanese Kaku #3 Envelope"));
-            PaperSizes.Add(new Paper(C1PaperSize.JapaneseEnvelopeKakuNumber3Rotated, new Unit(270, UnitTypeEnum.Mm), new Unit(216, UnitTypeEnum.Mm), "Japanese Rotated Kaku #3 Envelope"));
+            PaperSizes.Add(new Paper(C1PaperSize.JapaneseEnvelopeKakuNumber3, new Unit(216, UnitTypeEnum.Mm), new Unit(277, UnitTypeEnum.Mm), "Japanese Kaku #3 Envelope"));
+            PaperSizes.Add(new Paper(C1PaperSize.JapaneseEnvelopeKakuNumber3Rotated, new Unit(277, UnitTypeEnum.Mm), new Unit(216, UnitTypeEnum.Mm), "Japanese Rotated Kaku #3 Envelope"));
             PaperSizes.Add(new Paper(C1PaperSize.JapaneseEnvelopeYouNumber4, new Unit(105, UnitTypeEnum.Mm), new Unit(235, UnitTypeEnum.Mm), "Japanese You #4 Envelope"));
             PaperSizes.Add(new Paper(C1PaperSize.JapaneseEnvelopeYouNumber4Rotated, new Unit(235, UnitTypeEnum.Mm), new Unit(105, UnitTypeEnum.Mm), "Japanese You #4 Rotated Envelope"));
             // JapanesePostcard and JapanDoubleHagakiPostcardRotated are both 100 x 148 mm.
@@ -328,7 +328,7 @@ namespace C1.Win.BeldaTor
             PaperSizes.Add(new Paper(C1PaperSize.Roll54Inch, new Unit(54, UnitTypeEnum.Inch), new Unit(457.2, UnitTypeEnum.Inch), "Roll 54 inch"));
             PaperSizes.Add(new Paper(C1PaperSize.JapanDoubleHagakiPostcardRotated, new Unit(100, UnitTypeEnum.Mm), new Unit(148, UnitTypeEnum.Mm), "Japan Double Hagaki Postcard Rotated"));
             PaperSizes.Add(new Paper(C1PaperSize.JapanLPhoto, new Unit(89, UnitTypeEnum.Mm), new Unit(130, UnitTypeEnum.Mm), "Japan L Photo"));
-            PaperSizes.Add(new Paper(C1PaperSize.Japan2LPhoto, new Unit(127, UnitTypeEnum.Mm), new Unit(130, UnitTypeEnum.Mm), "Japan L Photo"));
+            PaperSizes.Add(new Paper(C1PaperSize.Japan2LPhoto, new Unit(127, UnitTypeEnum.Mm), new Unit(178, UnitTypeEnum.Mm), "Japan 2L Photo"));
             PaperSizes.Add(new Paper(C1PaperSize.JapanYou1Envelope, new Unit(118, UnitTypeEnum.Mm), new Unit(173, UnitTypeEnum.Mm), "You 1"));
             PaperSizes.Add(new Paper(C1PaperSize.JapanYou2Envelope, new Unit(114, UnitTypeEnum.Mm), new Unit(162, UnitTypeEnum.Mm), "You 2"));
             PaperSizes.Add(new Paper(C1PaperSize.JapanYou3Envelope, new Unit(98, UnitTypeEnum.Mm), new Unit(148, UnitTypeEnum.Mm), "You 3"));
