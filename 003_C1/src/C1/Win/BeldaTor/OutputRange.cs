@@ -47,14 +47,14 @@ namespace C1.Win.BeldaTor
                 return pageNumber >= StartPage && pageNumber <= EndPage;
             }
             /// <summary>
-            /// Only open ends are replaced by the bounds, explicit ends are not clamped. With
-            /// bounds 1..10, "-4" gives 4 and "8-" gives 3, while "8-15" gives 8.
+            /// The span is clamped to the bounds, as the enumerator does. With bounds 1..10, "-4"
+            /// gives 4, "8-" gives 3 and "8-15" gives 3, while "15" gives 0.
             /// </summary>
             public int GetPageCount(int minPageNumber, int maxPageNumber)
             {
-                int start = (StartPage == int.MinValue ? minPageNumber : StartPage);
-                int end = (EndPage == int.MaxValue ? maxPageNumber : EndPage);
-                return end - start + 1;
+                int start = GetMinPage(minPageNumber);
+                int end = GetMaxPage(maxPageNumber);
+                return Math.Max(0, end - start + 1);
             }
             /// <summary>
             /// These clamp the span to the caller's bounds, so with bounds 1..10 the span "8-15"
@@ -145,19 +145,21 @@ namespace C1.Win.BeldaTor
 					if (_pageNumber >= _startPage && _pageNumber <= _endPage)
 						return true;
 
-					_rangeIndex += _direction;
-					// An empty or null span list takes this branch at the first overflow, because
-					// the whole min..max interval was its only span. Index 0 then counts as that
-					// virtual span.
-					if (_range._ranges == null || _range._ranges.Length == 0 || _rangeIndex < 0 || _rangeIndex >= _range._ranges.Length)
+					do
 					{
-						_rangeIndex = -2;
-						return false;
-					}
-					_startPage = _range._ranges[_rangeIndex].GetMinPage(_minPageNumber);
-					_endPage = _range._ranges[_rangeIndex].GetMaxPage(_maxPageNumber);
-					// A span clamped to empty, such as "15" with a maximum of 10, still yields its
-					// first page here. Nothing checks that _startPage <= _endPage.
+						_rangeIndex += _direction;
+						// An empty or null span list takes this branch at the first overflow, because
+						// the whole min..max interval was its only span. Index 0 then counts as that
+						// virtual span.
+						if (_range._ranges == null || _range._ranges.Length == 0 || _rangeIndex < 0 || _rangeIndex >= _range._ranges.Length)
+						{
+							_rangeIndex = -2;
+							return false;
+						}
+						_startPage = _range._ranges[_rangeIndex].GetMinPage(_minPageNumber);
+						_endPage = _range._ranges[_rangeIndex].GetMaxPage(_maxPageNumber);
+					} while (_startPage > _endPage);
+					// A span clamped to empty, such as "15" with a maximum of 10, is skipped.
 					_pageNumber = (_direction < 0 ? _endPage : _startPage);
 					return true;
 				}
@@ -175,6 +177,13 @@ namespace C1.Win.BeldaTor
 						_rangeIndex = (_direction < 0 ? _range._ranges.Length - 1 : 0);
 						_startPage = _range._ranges[_rangeIndex].GetMinPage(_minPageNumber);
 						_endPage = _range._ranges[_rangeIndex].GetMaxPage(_maxPageNumber);
+						// A first span clamped to empty is skipped too, as in the walk above.
+						while (_startPage > _endPage && _rangeIndex + _direction >= 0 && _rangeIndex + _direction < _range._ranges.Length)
+						{
+							_rangeIndex += _direction;
+							_startPage = _range._ranges[_rangeIndex].GetMinPage(_minPageNumber);
+							_endPage = _range._ranges[_rangeIndex].GetMaxPage(_maxPageNumber);
+						}
 					}
 					// An inverted walk starts at the top of the span and counts down. The check
 					// that follows ends the walk at once when the bounds are empty, for example
