@@ -153,7 +153,7 @@ namespace C1.Win.BeldaTor
 				Array.Copy(oldPropKeys, _keys, propIndex);
 				Array.Copy(oldPropValues, _values, propIndex);
 			}
-			if (propIndex < _keys.Length - 1)
+			if (propIndex < oldPropKeys.Length - 1)
 			{
 				Array.Copy(oldPropKeys, propIndex + 1, _keys, propIndex, oldPropKeys.Length - propIndex - 1);
 				Array.Copy(oldPropValues, propIndex + 1, _values, propIndex, oldPropValues.Length - propIndex - 1);
