@@ -191,7 +191,7 @@ namespace C1.Win.BeldaTor
                     }
 
                     // Do hyperlink hit test
-                    hti.Hyperlink = _getPdfHyperlinks().TestPoint(pageP);
+                    hti.Hyperlink = _getPdfHyperlinks().TestPoint(new Point(pageP.X - r2.X, pageP.Y - r2.Y));
                     hti.Fragment = this;
                 }
                 else
@@ -387,8 +387,8 @@ namespace C1.Win.BeldaTor
 
                             // remove transform
                             var identity = GrapeCity.Documents.DX.Matrix3x2.Identity;
-                            identity.M31 = m.M31;
-                            identity.M32 = m.M32;
+                            identity.M31 = drawRectInt.X;
+                            identity.M32 = drawRectInt.Y;
                             context.SetTransform(identity);
 
                             // The bitmap is cleared to transparent (Color.FromArgb(0)) before
@@ -975,6 +975,8 @@ namespace C1.Win.BeldaTor
                     // unit conversion
                     var cc1 = ConstructCoords(q1.B.ToInteropPoint(), q1.A.ToInteropPoint(), un);
                     var cc2 = ConstructCoords(q2.C.ToInteropPoint(), q2.D.ToInteropPoint(), un);
+                    cc1.Offset(_offset.X, _offset.Y);
+                    cc2.Offset(_offset.X, _offset.Y);
 
                     RenderPdfFragmentPosition pdfPos1 = new RenderPdfFragmentPosition(this);
                     pdfPos1._mapPos = new MapPos() { LineIndex = l1.LineIndex, CharIndex = l1.StartIndex, IsTrailing = false };
