@@ -116,8 +116,11 @@ internal class DirectWriteFontSubSet : FontSubSet
         }
 
         Init();
-        // Cleared after Init, so the face is no longer referenced by this subset.
-        fontFace = null;
+        // Cleared after Init when glyphs are not kept, so the face is no longer referenced by this subset.
+        if (!includeGlyphs)
+        {
+            fontFace = null;
+        }
     }
 
     private byte[] ReadTable(string tableName)
