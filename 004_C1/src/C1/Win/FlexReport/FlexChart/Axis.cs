@@ -339,7 +339,7 @@ namespace C1.Win.FlexReport.FlexChart
 
         public override object CreateSame()
         {
-            return new Axis(null);
+            return new Axis((FlexChartField)Owner);
         }
 
         /// <summary>
