@@ -196,6 +196,9 @@ namespace C1.Win.FlexReport
 			if (string.IsNullOrEmpty(s))
 				return;
 
+			_blocks.Add(UnicodeBlock.Basic_Latin);
+			_blocks.Add(UnicodeBlock.Latin_1_Supplement);
+
 			// The table is built once, on the first non-empty string, and shared by every
 			// instance. No lock guards it, so two threads may each build and assign their own
 			// copy.
@@ -527,8 +530,8 @@ namespace C1.Win.FlexReport
 				// two surrogate codes. Each surrogate falls in one of the surrogate intervals at
 				// indices 150 to 152, and the intervals above 0xFFFF never match a char.
 				char c = str[i];
-				// Codes up to 0x00FF belong to Basic Latin or Latin-1 Supplement, which the
-				// constructor already adds, so they are skipped without a lookup.
+				// Codes up to 0x00FF belong to Basic Latin or Latin-1 Supplement, which are
+				// added above, so they are skipped without a lookup.
 				if (c > 0x00FF)
 				{
 					// Text in one script tends to stay within one block, so a code inside the last
