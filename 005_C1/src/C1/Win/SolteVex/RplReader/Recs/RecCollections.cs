@@ -110,7 +110,7 @@ namespace C1.Win.SolteVex.RplReader.Recs
             m_RecTable.Add(c_BackgroundRepeat, () => new EnumRec<BackgroundRepeatType>(), BackgroundRepeatType.Repeat);
             m_RecTable.Add(c_NumeralLanguage, () => new StringRec(), string.Empty);
             m_RecTable.Add(c_NumeralVariant, () => new EnumRec<NumeralVariantType>(), NumeralVariantType.Default);
-            m_RecTable.Add(c_Calendar, () => new EnumRec<CalendarType>(), CalendarType.Julian);
+            m_RecTable.Add(c_Calendar, () => new EnumRec<CalendarType>(), CalendarType.Gregorian);
             m_RecTable.Add(c_ImageDataProperties, () => new ImageDataProperties(), null);
         } 
         #endregion
