@@ -11,14 +11,15 @@ namespace Tests.Reports
     {
         static void End(BinaryWriter w) { w.Write((byte)0xFE); w.Write(0L); w.Write((byte)0xFF); }
 
-        static MemoryStream Stream(string prefix)
+        static MemoryStream Stream(string prefix, bool pageLayout = true)
         {
             var ms = new MemoryStream();
             var w = new BinaryWriter(ms, Encoding.Unicode);
             w.Write(prefix); w.Write((byte)10); w.Write((byte)6); w.Write(0);
             w.Write((byte)0); w.Write((byte)2);
             w.Write((byte)15); w.Write("Sales"); w.Write((byte)0xFF);   // report properties
-            w.Write((byte)0x13); w.Write((byte)0x03); w.Write((byte)0x11); w.Write(210f); w.Write((byte)0xFF);   // page, its layout
+            w.Write((byte)0x13);   // page
+            if (pageLayout) { w.Write((byte)0x03); w.Write((byte)0x11); w.Write(210f); w.Write((byte)0xFF); }   // its layout
             w.Write((byte)0x15); w.Write((byte)0x14); w.Write((byte)0x06);   // section, body area, body
             w.Write((byte)0x07); w.Write((byte)0x0F); w.Write((byte)0x00);   // text box, its shared properties
             w.Write((byte)0x00); w.Write("tb1"); w.Write((byte)0x1B); w.Write("Hello"); w.Write((byte)0xFF); w.Write((byte)0xFF);
@@ -42,6 +43,19 @@ namespace Tests.Reports
                 Assert.Equal("Hello", ((RichTextBox)info.Child).Value);
                 Assert.Equal(50f, info.Measurement.Width);
                 Assert.True(reader.ReportItems.TryGetValue("tb1", out var item) && item == info.Child);
+                Assert.Null(reader.ReadPage());
+            }
+        }
+
+        [Fact]
+        public void ReadsPageThatStartsWithItsSection()
+        {
+            using (var reader = new C1.Win.SolteVex.RplReader.RplReader(Stream("RPLIF", false), null))
+            {
+                var page = Assert.IsType<PageContent_10_6>(reader.ReadPage());
+                Assert.Null(page.PageLayoutStart);
+                Assert.Single(page.Sections);
+                Assert.True(reader.ReportItems.TryGetValue("tb1", out _));
                 Assert.Null(reader.ReadPage());
             }
         }

@@ -775,17 +775,14 @@ namespace C1.Win.SolteVex.RplReader.Recs
                 };
                 PageLayoutStart.ReadRec(rr);
                 Children.Add(PageLayoutStart);
+
+                recType = rr.ReadByteValue();
             }
 
             // Stops at the first byte that is not a section. That byte is then checked against the
             // remaining optional parts.
-            while (!rr.Eof)
+            while (recType == c_Section)     // Section
             {
-                recType = rr.ReadByteValue();
-                if (recType != c_Section)     // Section
-                {
-                    break;
-                }
                 var section = new Section
                 {
                     RecType = recType
@@ -793,6 +790,11 @@ namespace C1.Win.SolteVex.RplReader.Recs
                 section.ReadRec(rr);
                 Sections.Add(section);
                 Children.Add(section);
+                if (rr.Eof)
+                {
+                    break;
+                }
+                recType = rr.ReadByteValue();
             }
 
             // Reaching end of stream inside the loop leaves recType at 0x15, which fails every
