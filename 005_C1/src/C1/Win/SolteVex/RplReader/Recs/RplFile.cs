@@ -281,7 +281,7 @@ namespace C1.Win.SolteVex.RplReader.Recs
         /// <summary>
         /// Reuse a row added for deferred layout rendering.
         /// </summary>
-        UseSharedLayoutRow = 0x03
+        UseSharedLayoutRow = 0x04
     }
 
     /// <summary>
