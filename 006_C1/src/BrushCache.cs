@@ -81,6 +81,7 @@ internal class BrushCache : IDisposable
 		if (this.validBrush)
 			if (this.painter == null || !this.painter.IsGradient() || this.rect == rectangle)
 				return this.brush; // brush is valid
+		this.Cleanup();
 		if (this.painter == null)
 			this.brush = null;
 		else
