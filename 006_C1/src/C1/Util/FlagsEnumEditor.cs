@@ -104,8 +104,20 @@ namespace C1.Util
 					throw new System.ArgumentException();
 				}
 				this._enumType = value.GetType();
-				this._value = Convert.ToUInt64(value);
+				this._value = ToBitMask(value);
 				Init();
+			}
+		}
+
+		private static ulong ToBitMask(object enumValue)
+		{
+			switch (Convert.GetTypeCode(enumValue))
+			{
+				case TypeCode.SByte: return unchecked((byte)Convert.ToSByte(enumValue));
+				case TypeCode.Int16: return unchecked((ushort)Convert.ToInt16(enumValue));
+				case TypeCode.Int32: return unchecked((uint)Convert.ToInt32(enumValue));
+				case TypeCode.Int64: return unchecked((ulong)Convert.ToInt64(enumValue));
+				default: return Convert.ToUInt64(enumValue);
 			}
 		}
 
@@ -254,7 +266,7 @@ namespace C1.Util
 			{
 				this._owner = owner;
 				this._enumValue = enumValue;
-				this._value = Convert.ToUInt64(this._enumValue);
+				this._value = ToBitMask(this._enumValue);
 				this._bitCount = 0;
 				for (ulong val = this._value; val != 0; val >>= 1)
 					if ((val & 0x1) != 0) this._bitCount++;
