@@ -95,10 +95,15 @@ namespace C1.Win.Ribbon.Design
             // HoldQatItems stays set while the new list is applied, so removals done by the base
             // SetItems do not trigger a second QAT cleanup; it is reset afterwards.
             items.HoldQatItems = true;
-            // If SetItemsInner throws, HoldQatItems is left true.
-            object ret = this.SetItemsInner(editValue, value);
-            items.HoldQatItems = false;
-            return ret;
+            // HoldQatItems is reset even if SetItemsInner throws.
+            try
+            {
+                return this.SetItemsInner(editValue, value);
+            }
+            finally
+            {
+                items.HoldQatItems = false;
+            }
         }
 
         /// <summary>
@@ -173,6 +178,7 @@ namespace C1.Win.Ribbon.Design
                             catch 
                             {
                                 error = true;
+                                throw;
                             }
 
                             if (!error)
@@ -192,8 +198,8 @@ namespace C1.Win.Ribbon.Design
                 }
             }
 
-            // A null ret here means the notified path did not run or did not apply the list, so
-            // the list is applied without notifications.
+            // A null ret here means the notified path did not run, so the list is applied without
+            // notifications.
             if (ret == null)
             {
                 ret = base.SetItems(editValue, value);
