@@ -87,7 +87,7 @@ namespace C1.Win.Ribbon.Design
 			
 			try
 			{
-				dt = host.CreateTransaction(string.Format(Localization.DesignStrings.MiscStrings.ModifyToolTip, comp.Site.Name));
+				dt = host.CreateTransaction(string.Format(Localization.DesignStrings.MiscStrings.ModifyToolTip, comp.Site != null ? comp.Site.Name : comp.GetType().Name));
 			}
 			catch (CheckoutException cex)
 			{
