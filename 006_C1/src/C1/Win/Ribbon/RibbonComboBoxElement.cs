@@ -804,7 +804,7 @@ namespace C1.Win.Ribbon
                 int start = 0;
                 if( b && this.selectedButton != null )
                 {
-                    start = this.VisibleButtons.IndexOf( this.selectedButton );
+                    start = Math.Max( 0, this.VisibleButtons.IndexOf( this.selectedButton ) );
                 }
 
                 for( int i = start; i < this.VisibleButtons.Count; i++ )
