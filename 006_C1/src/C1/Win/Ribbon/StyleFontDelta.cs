@@ -457,10 +457,8 @@ namespace C1.Win.Ribbon
     /// </summary>
     internal void ScaleForDpi(int oldDpi, int newDpi)
     {
-      // Cached composite fonts were built at the old DPI. The dictionary entries are not cleared
-      // here.
-      compositeBaseFont = null;
-      compositeBaseFontRef = null;
+      // Cached composite fonts were built at the old DPI. The dictionary entries are cleared too.
+      ClearFontCache();
       float scaleFactorFont = (float)newDpi / oldDpi;
       if (HasDelta(FontDeltaFlags.SpecificFont2))
       {
