@@ -914,7 +914,7 @@ internal class DatePickerElement : XRibbonDropDownBase, IFocusableRibbonItem
         UnselectCurrentSection(true);
         if (_dtInfo.hasPendingEdit)
         {
-            UpdateInternal();
+            ApplyEditedValue();
             result = true;
         }
         return result;
