@@ -155,7 +155,7 @@ internal class DpiMetrics
 
         // In the composited frame, the sides other than the left take the frame border width, so
         // those sizes change with the system metrics and not only with the DPI scale.
-        TopMargin = _owner.LogicalToDeviceUnits(captionHeight) + FrameBorderWidth;
+        TopMargin = captionHeight + FrameBorderWidth;
         LeftMargin = 0;
         RightMargin = FrameBorderWidth;
         BottomMargin = FrameBorderWidth;
