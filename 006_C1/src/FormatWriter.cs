@@ -676,6 +676,10 @@ internal class SettingsTextBuffer
 	/// Starts at -1 so that the first ReadLine begins at index 0.
 	/// </summary>
 	private int pos = -1;
+	/// <summary>
+	/// True once a field has been added, so that every later field gets a separator.
+	/// </summary>
+	private bool added;
 
 	#endregion
 
@@ -715,12 +719,13 @@ internal class SettingsTextBuffer
 	/// <param name="s"></param>
 	public void Add(string s)
 	{
-		// The separator is added only after existing text. This means a first value of null or
-		// empty leaves no mark, and the next value shifts into its place.
-		if (sb.Length > 0)
+		// The separator is added after existing text or after an earlier field, so a first value
+		// of null or empty still keeps its place.
+		if (sb.Length > 0 || added)
 			sb.Append(Delimiter);
 		if (s != null)
 			sb.Append(s);
+		added = true;
 	}
 
 	/// <summary>
