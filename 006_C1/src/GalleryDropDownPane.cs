@@ -725,7 +725,7 @@ using C1.Win.Ribbon;
 					// an items panel.
 					owner.ScrollBarHost.ContentElement.Width = this.viewWidth + xDelta;
                     if (owner.Gallery.HasItemsPanel == true)
-						owner.ScrollBarHost.ContentElement.Height = this.viewHeight + yDelta;
+						owner.ScrollBarHost.ContentElement.Height = this.viewHeight + (owner.IsGripAtTop ? -yDelta : yDelta);
 					// Width -1 makes the pane recompute its width from its children.
 					owner.Width = -1;
 				}
