@@ -431,6 +431,8 @@ internal class GalleryPopupController : ContainerStateData
 						_current_item.RaiseClick();
 						e.Handled = true;
 					}
+					else if (rtl)
+						goto case Keys.Left;	// opens the submenu, as Right does left-to-right
 					else
 						goto case Keys.Right;
 					break;
@@ -675,7 +677,7 @@ internal class GalleryPopupController : ContainerStateData
 	{
 		int pos = _items.Count - 1;
 
-		bool forceTolast = false;
+		bool forceTolast = pos < 0;
 		if (_current_item != null)
 		{
 			int start = _items.IndexOf(_current_item) - 1;
