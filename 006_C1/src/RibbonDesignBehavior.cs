@@ -701,6 +701,7 @@ internal class RibbonDesignBehavior : Behavior
 	/// </summary>
 	private void EndDrag(bool updateModel)
 	{
+		this._ctl.IsActive = false;
 		IMenuCommandService svc = this._ctl.MenuCommandService;
 		svc.RemoveCommand(this._tempCancel);
 
