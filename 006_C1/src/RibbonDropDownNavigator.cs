@@ -61,6 +61,9 @@ internal class RibbonDropDownNavigator : ContainerStateData
             // again.
             if (value != _activeElement)
             {
+                _insideActiveElement = true;
+                ResetCurrent();
+                _insideActiveElement = false;
                 _activeElement = value;
 
                 if (_activeElement != null)
@@ -486,9 +489,13 @@ internal class RibbonDropDownNavigator : ContainerStateData
                         || _activeElement is RibbonComboBoxElement))
                     {
                         // Items that only drop down, such as menus and galleries, open their
-                        // submenu on Enter just as the Right key does. With no current element
-                        // this branch is taken, and the Right case only acts when the element is a
-                        // drop-down.
+                        // submenu on Enter just as the Right key (Left in right-to-left order)
+                        // does. With no current element this branch is taken, and that case only
+                        // acts when the element is a drop-down.
+                        if (reverseDirection)
+                        {
+                            goto case Keys.Left;
+                        }
                         goto case Keys.Right;
                     }
 
