@@ -83,12 +83,11 @@ internal class RibbonGroupDragHandler : RibbonGroupDesignerBase
 		}
 
 		// In the simplified layout, when the next item extends past the panel width and past the
-		// click, the slot moves back one; track can reach -2 here only if it was -1, which would
-		// give index -1.
+		// click, the slot moves back one, unless it is already at the front (track -1).
 		if(group.XRibbonGroup.IsSimplifiedTabLayout && groups.Count > track + 1)
 		{
 			Rectangle r = groups[track + 1].XRibbonElement.Bounds;
-			if(r.Right > d.Width && r.Right > clickX)
+			if(r.Right > d.Width && r.Right > clickX && track >= 0)
 			{
 				track--;
 			}
