@@ -368,7 +368,7 @@ internal class RibbonTimeEditElement : XRibbonElement, IMnemonicElement, IKeyTip
 
 		if (timeState.hasPendingEdit)
 		{
-			RefreshText();
+			CommitIfChanged();
 
 			result = true;
 		}
