@@ -341,8 +341,8 @@ internal class DropDownPanel : ContainerStateData
         IRawElementProviderSimple[] ISelectionProvider.GetSelection()
         {
             // Single selection; reports the owner's selected item whenever the view has an
-            // element.
-            return (this.Element != null) ? new UiaItem[] { this.dropDown.SelectedItem.AccessibleItem } : null;
+            // element and an item is selected.
+            return (this.Element != null && this.dropDown.SelectedItem != null) ? new UiaItem[] { this.dropDown.SelectedItem.AccessibleItem } : null;
         }
     }
 }
