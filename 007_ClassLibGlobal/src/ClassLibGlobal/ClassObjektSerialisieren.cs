@@ -3,6 +3,7 @@ using System.IO;
 using System.Xml;
 using System.Xml.Serialization;
 using System.Text;
+using System.Runtime.Serialization;
 using System.Runtime.Serialization.Formatters.Binary;
 using System.Windows.Forms;
 using System.Drawing;
@@ -523,7 +524,7 @@ namespace ClassLibGlobal
                             // berechenbar ist
                             pImage = (Image)
                               (new
-                              System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(memoryStream_dritt));
+                              System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new BildBinder() }.Deserialize(memoryStream_dritt));
                             memoryStream_dritt.Close();
                         }
 
@@ -537,6 +538,19 @@ namespace ClassLibGlobal
             }
             return pImage;
 
+        }
+
+        /// <summary>
+        /// lässt beim Deserialisieren eines Bildes nur den Bitmap-Typ zu
+        /// </summary>
+        private sealed class BildBinder : SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName == typeof(Bitmap).FullName)
+                    return typeof(Bitmap);
+                throw new SerializationException(typeName);
+            }
         }
 
     }
