@@ -25,6 +25,18 @@ namespace Tests.Parcoursplaner
         }
 
         [Fact]
+        public void NationalDinNumberIsSplitIntoItsParts()
+        {
+            var nummer = new ClassTelefonnummer("030/123456-12", 49, "00", "0");
+
+            Assert.Equal(ClassTelefonnummer.TelefonnummerFormat.DIN5008National, nummer.Format);
+            Assert.Equal("030", nummer.Ortskennzahl);
+            Assert.Equal("123456", nummer.Teilnehmernummer);
+            Assert.Equal("12", nummer.Durchwahl);
+            Assert.Equal("03012345612", nummer.WaehlbareNummer);
+        }
+
+        [Fact]
         public void ZipHelperPacksAndUnpacksAFile()
         {
             string quelle = Path.GetTempFileName(), ziel = Path.GetTempFileName();

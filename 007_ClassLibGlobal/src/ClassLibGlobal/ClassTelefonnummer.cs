@@ -157,16 +157,11 @@ namespace ClassLibGlobal
         public ClassTelefonnummer(string Nummer, short EigenerLaenderCode, string InternationaleVorwahl, string NationaleVorwahl)
         {
             _NummernAnzeige = Nummer;
-            // Leading zeros of the dial prefixes are stripped, so "00" becomes empty and "0"
-            // becomes empty; inputs not matching 0 or 00 followed by up to four digits become
-            // empty too.
-            if (new Regex("^00?[0-9][0-9]?[0-9]?[0-9]?$").IsMatch(InternationaleVorwahl))
-                InternationaleVorwahl = new Regex(@"^(0){1,2}").Replace(InternationaleVorwahl, string.Empty);
-            else
+            // The dial prefixes are kept as given; inputs not matching 0 or 00 followed by up to
+            // four digits become empty.
+            if (!new Regex("^00?[0-9][0-9]?[0-9]?[0-9]?$").IsMatch(InternationaleVorwahl))
                 InternationaleVorwahl = string.Empty;
-            if (new Regex("^00?[0-9][0-9]?[0-9]?[0-9]?$").IsMatch(NationaleVorwahl))
-                NationaleVorwahl = new Regex(@"^(0){1,2}").Replace(NationaleVorwahl, string.Empty);
-            else
+            if (!new Regex("^00?[0-9]?[0-9]?[0-9]?[0-9]?$").IsMatch(NationaleVorwahl))
                 NationaleVorwahl = string.Empty;
             // Digits only without a leading zero are taken as they are; the prefix arguments are
             // not applied.
@@ -181,19 +176,17 @@ namespace ClassLibGlobal
                 return;
             }
             // Microsoft form, e.g. "+49 (30) 123-x45" does not match, but "+491-30 123-x45" style
-            // input does; the first token after splitting keeps one trailing digit of the country
-            // part.
+            // input does.
             if (new Regex(@"^\+[1-9][0-9]*[1-9]-((1?[1-9][0-9]*)|(1(([1-9][1-9]?)|(0[1-9])))) [1-9][0-9]*(-x[1-9][0-9]+)?$").IsMatch(Nummer))
             {
                 string[] TeileProgramm = Nummer.Split(new char[] { ' ', '+', '-' }, StringSplitOptions.RemoveEmptyEntries);
-                // Substring(1) drops the first digit of the first token; with "491" the country
-                // code becomes 91.
-                _Laendercode = Convert.ToInt32(TeileProgramm[0].Substring(1));
-                _Ortskennzahl = TeileProgramm[1].Substring(0, TeileProgramm[1].Length - 1);
-                if (TeileProgramm[2].IndexOf('x') > -1)
+                // The first token is taken as the country code.
+                _Laendercode = Convert.ToInt32(TeileProgramm[0]);
+                _Ortskennzahl = TeileProgramm[1];
+                if (TeileProgramm.Length > 3)
                 {
-                    _Teilnehmernummer = TeileProgramm[2].Substring(0, TeileProgramm[2].IndexOf('x'));
-                    _Durchwahl = TeileProgramm[2].Substring(TeileProgramm[2].IndexOf('x') + 1, TeileProgramm[2].Length - 1 - TeileProgramm[2].IndexOf('x'));
+                    _Teilnehmernummer = TeileProgramm[2];
+                    _Durchwahl = TeileProgramm[3].Substring(1);
                 }
                 else
                 {
@@ -207,16 +200,16 @@ namespace ClassLibGlobal
                 _Format = TelefonnummerFormat.Microsoft;
                 return;
             }
-            // DIN form such as "+49 (30) 123-45"; the Split keeps the parentheses in the area code
+            // DIN form such as "+49 (30) 123-45"; the parentheses are trimmed from the area code
             // token.
             if (new Regex(@"^\+[1-9][0-9]*[1-9] \(((0?[1-9])|([1-9][0-9]*))\) [1-9][0-9]*(-[1-9][0-9]+)?$").IsMatch(Nummer))
             {
                 string[] TeileDIN = Nummer.Split(new char[] { ' ', '+' }, StringSplitOptions.RemoveEmptyEntries);
-                _Laendercode = Convert.ToInt32(TeileDIN[0].Substring(1));
-                _Ortskennzahl = TeileDIN[1];
-                // IndexOf('-') is -1 when no extension is present, and Substring then throws.
-                _Teilnehmernummer = TeileDIN[2].Substring(0, TeileDIN[2].IndexOf('-'));
-                _Durchwahl = TeileDIN[2].Substring(TeileDIN[2].IndexOf('-') + 1, TeileDIN[2].Length - 1 - TeileDIN[2].IndexOf('-'));
+                _Laendercode = Convert.ToInt32(TeileDIN[0]);
+                _Ortskennzahl = TeileDIN[1].Trim('(', ')');
+                // IndexOf('-') is -1 when no extension is present.
+                _Teilnehmernummer = TeileDIN[2].IndexOf('-') > -1 ? TeileDIN[2].Substring(0, TeileDIN[2].IndexOf('-')) : TeileDIN[2];
+                _Durchwahl = TeileDIN[2].IndexOf('-') > -1 ? TeileDIN[2].Substring(TeileDIN[2].IndexOf('-') + 1, TeileDIN[2].Length - 1 - TeileDIN[2].IndexOf('-')) : string.Empty;
                 if (_Laendercode == EigenerLaenderCode)
                     _WaehlbareNummer = NationaleVorwahl + _Ortskennzahl + _Teilnehmernummer + _Durchwahl;
                 else
@@ -224,15 +217,15 @@ namespace ClassLibGlobal
                 _Format = TelefonnummerFormat.DIN5008;
                 return;
             }
-            // DIN national form "030/123-45"; no '/' is a split character, so the whole number
-            // ends in the first token.
+            // DIN national form "030/123-45"; the split separates area code, subscriber number
+            // and extension.
             if (new Regex(@"^0[1-9][0-9]+/[1-9][0-9]+(-[1-9][0-9]+)?$").IsMatch(Nummer))
             {
-                string[] TeileDINNat= Nummer.Split(new char[] { ' ', '+' }, StringSplitOptions.RemoveEmptyEntries);
+                string[] TeileDINNat= Nummer.Split(new char[] { ' ', '+', '/', '-' }, StringSplitOptions.RemoveEmptyEntries);
                 _Laendercode = 0;
                 _Ortskennzahl = TeileDINNat[0];
-                _Teilnehmernummer = TeileDINNat[1].Substring(0, TeileDINNat[1].IndexOf('-'));
-                _Durchwahl = TeileDINNat[1].Substring(TeileDINNat[1].IndexOf('-') + 1, TeileDINNat[1].Length - 1 - TeileDINNat[1].IndexOf('-'));
+                _Teilnehmernummer = TeileDINNat[1];
+                _Durchwahl = TeileDINNat.Length > 2 ? TeileDINNat[2] : string.Empty;
                 _WaehlbareNummer = _Ortskennzahl + _Teilnehmernummer + _Durchwahl;
                 _Format = TelefonnummerFormat.DIN5008National;
                 return;
@@ -243,8 +236,8 @@ namespace ClassLibGlobal
             {
                 string[] TeileE123 = Nummer.Split(new char[] { ' ', '-' }, StringSplitOptions.RemoveEmptyEntries);
                 _Laendercode = Convert.ToInt32(TeileE123[0].Substring(1));
-                _Ortskennzahl = TeileE123[1];
-                _Teilnehmernummer = TeileE123[2];
+                _Ortskennzahl = TeileE123.Length > 2 ? TeileE123[1] : string.Empty;
+                _Teilnehmernummer = TeileE123[TeileE123.Length - 1];
                 _Durchwahl = string.Empty;
                 if (_Laendercode == EigenerLaenderCode)
                     _WaehlbareNummer = NationaleVorwahl + _Ortskennzahl + _Teilnehmernummer;
@@ -270,12 +263,11 @@ namespace ClassLibGlobal
             // dialled.
             if (new Regex(@"^tel:\+[1-9][0-9]*-[1-9][0-9]+(;ext=[1-9][0-9]+)?$").IsMatch(Nummer))
             {
-                string[] TeileURIRFC3966 = Nummer.Split(new char[] { ':', '=','+','-' }, StringSplitOptions.RemoveEmptyEntries);
-                // After splitting on ':' and '+', the second token is the country code, and
-                // Substring(1) drops its first digit.
-                _Laendercode = Convert.ToInt32(TeileURIRFC3966[1].Substring(1));
-                _Ortskennzahl = TeileURIRFC3966[2];
-                _Teilnehmernummer = TeileURIRFC3966[3];
+                string[] TeileURIRFC3966 = Nummer.Split(new char[] { ':', '=','+','-',';' }, StringSplitOptions.RemoveEmptyEntries);
+                // After splitting on ':' and '+', the second token is the country code.
+                _Laendercode = Convert.ToInt32(TeileURIRFC3966[1]);
+                _Ortskennzahl = string.Empty;
+                _Teilnehmernummer = TeileURIRFC3966[2];
                 _Durchwahl = string.Empty;
                 if (_Laendercode == EigenerLaenderCode)
                     _WaehlbareNummer = NationaleVorwahl + _Ortskennzahl + _Teilnehmernummer;
@@ -286,20 +278,20 @@ namespace ClassLibGlobal
             }
             // Fallback: separators and URI prefixes are stripped, then an own country prefix
             // "00"+code is turned into the national prefix.
-            Nummer = Nummer.Replace("+", string.Empty).Replace("?tel=", string.Empty).Replace("tel:", string.Empty).Replace("(", string.Empty).Replace(")", string.Empty);
+            Nummer = Nummer.Replace("+", string.Empty).Replace("?tel=", string.Empty).Replace("tel:", string.Empty).Replace("(", string.Empty).Replace(")", string.Empty).Replace(" ", string.Empty).Replace("-", string.Empty);
             if (Nummer.StartsWith("00"))
                 if (Nummer.Substring(2).StartsWith(EigenerLaenderCode.ToString()))
                 {
-                    // Replace removes every occurrence, not only the leading one.
-                    Nummer = Nummer.Replace("00" + EigenerLaenderCode.ToString(), string.Empty);
+                    // Only the leading prefix is removed.
+                    Nummer = Nummer.Substring(2 + EigenerLaenderCode.ToString().Length);
                     if (!Nummer.StartsWith(NationaleVorwahl))
                         Nummer = Nummer.Insert(0, NationaleVorwahl);
                 }
                 else
-                    Nummer = Nummer.Replace("00", InternationaleVorwahl);
-            // Only numbers that reduce to plain digits without a leading zero succeed; anything
+                    Nummer = InternationaleVorwahl + Nummer.Substring(2);
+            // Only numbers that reduce to plain digits succeed; anything
             // else becomes Unbekannt with empty fields.
-            if (new Regex(@"^[1-9][0-9]*$").IsMatch(Nummer))
+            if (new Regex(@"^[0-9]+$").IsMatch(Nummer))
             {
                 _WaehlbareNummer = Nummer;
                 _Laendercode = 0; //Ländercode unbekannt/unerheblich
