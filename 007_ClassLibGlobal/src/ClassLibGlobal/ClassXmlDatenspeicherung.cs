@@ -704,7 +704,7 @@ namespace ClassLibGlobal
                                 image =
                                     (Image)
                                     (new
-                                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(memoryStream_dritt));
+                                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new BildSerializationBinder() }.Deserialize(memoryStream_dritt));
                             }
                         }
                     }
@@ -760,7 +760,7 @@ namespace ClassLibGlobal
                                 image =
                                     (Icon)
                                     (new
-                                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter().Deserialize(memoryStream_dritt));
+                                    System.Runtime.Serialization.Formatters.Binary.BinaryFormatter { Binder = new BildSerializationBinder() }.Deserialize(memoryStream_dritt));
                             }
                         }
                     }
@@ -772,6 +772,21 @@ namespace ClassLibGlobal
             return image;
         }
 
+
+
+        /// <summary>
+        /// Lässt beim Deserialisieren nur Bild- und Ikonentypen zu.
+        /// </summary>
+        private sealed class BildSerializationBinder : System.Runtime.Serialization.SerializationBinder
+        {
+            public override Type BindToType(string assemblyName, string typeName)
+            {
+                if (typeName == "System.Drawing.Bitmap") return typeof(Bitmap);
+                if (typeName == "System.Drawing.Icon") return typeof(Icon);
+                if (typeName == "System.Drawing.Size") return typeof(Size);
+                throw new System.Runtime.Serialization.SerializationException(typeName);
+            }
+        }
 
 
         // ---------- Die Umwandlung von Feldwerten im String-Format --------------------------------------
@@ -866,8 +881,14 @@ namespace ClassLibGlobal
         {
             if (!string.IsNullOrEmpty(datumstring))
             {
+                DateTime dDat;
+                if (!DateTime.TryParseExact(datumstring, "d.M.yyyy", CultureInfo.InvariantCulture,
+                                            DateTimeStyles.None, out dDat))
+                {
+                    dDat = DateTime.Parse(datumstring, CultureInfo.InvariantCulture);
+                }
                 return
-                  DateTime.Parse(datumstring, CultureInfo.InvariantCulture).ToString();
+                  dDat.ToString("dd.MM.yyyy", CultureInfo.InvariantCulture);
             }
             else
             {
