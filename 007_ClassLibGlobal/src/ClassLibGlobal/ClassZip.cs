@@ -557,7 +557,7 @@ namespace ClassLibGlobal {
 							ZipArchiveEntry eintrag = zipdatei.GetEntry(name_datei);
 							if (eintrag != null) {
 								string erzeugter_pfad = Path.GetFullPath(pfad_tempordner + StringTable.ReadString(5504) + Path.GetExtension(name_datei));
-								eintrag.ExtractToFile(erzeugter_pfad, false);
+								eintrag.ExtractToFile(erzeugter_pfad, true);
 
 								using (Image bild = Image.FromFile(erzeugter_pfad)) {
 									// Copying into a new Bitmap lets the using block release the
