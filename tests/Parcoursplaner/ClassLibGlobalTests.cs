@@ -37,6 +37,21 @@ namespace Tests.Parcoursplaner
         }
 
         [Fact]
+        public void SharedMemoryReturnsTheWrittenValues()
+        {
+            var speicher = new class_mmf("parcours_test_" + System.Guid.NewGuid().ToString("N"));
+            speicher.mmf_aktivieren();
+
+            Assert.False(speicher.mmf_schreiben("hindernis", "Oxer"));
+            Assert.False(speicher.mmf_schreiben("hoehe", "120"));
+            var gelesen = speicher.mmf_lesen();
+
+            Assert.Equal(2, gelesen.Count);
+            Assert.Equal("Oxer", gelesen["hindernis"]);
+            Assert.Equal("120", gelesen["hoehe"]);
+        }
+
+        [Fact]
         public void ZipHelperPacksAndUnpacksAFile()
         {
             string quelle = Path.GetTempFileName(), ziel = Path.GetTempFileName();

@@ -19,8 +19,7 @@ namespace ClassLibGlobal
         private string mmf_name = string.Empty;
         private StringBuilder bufferStringBuilder;
         /// <summary>
-        /// This is the mapping capacity in bytes, and it is also the number of '0' characters
-        /// written to blank the region. It must fit in an int because of Convert.ToInt32.
+        /// This is the mapping capacity in bytes.
         /// </summary>
         public long mmf_groesse= 524288;
         /// <summary>
@@ -129,14 +128,14 @@ namespace ClassLibGlobal
                                     // The blanking starts at byte 3, so the first three bytes of
                                     // the region are never overwritten by it.
                                     mmfmc_view_asstream.Position = 3;       //überschreibe erst ab zeichen 3 !
-                                    writer.WriteLine(bufferStringBuilder.Append('0', System.Convert.ToInt32(mmf_groesse)).ToString());
+                                    writer.Write(bufferStringBuilder.Append('0', System.Convert.ToInt32(mmfmc_view_asstream.Capacity - 3)).ToString());
                                     bufferStringBuilder.Clear();
                                     writer.Flush();
                                 }
                                 
                                 // Records are concatenated in write order, so the newest record
                                 // for a key is always last in the text.
-                                schreibinhalt = schreibinhalt + @"{'schluessel'='" + schluessel + @"'='" + wert + @"'},";
+                                schreibinhalt = (schreibinhalt.Contains("},") ? schreibinhalt.Substring(0, schreibinhalt.LastIndexOf("},") + 2) : string.Empty) + @"{'schluessel'='" + schluessel + @"'='" + wert + @"'},";
                                 // The combined text is written from the start of the region, over
                                 // the blanked area.
                                 mmfmc_view_asstream.Position = 0;
@@ -214,13 +213,14 @@ namespace ClassLibGlobal
                                     if (!string.IsNullOrEmpty(inhalt))
                                     {
                                         mmfmc_view_asstream.Position = 3;       //überschreibe erst ab zeichen 3 !
-                                        writer.WriteLine(bufferStringBuilder.Append('0', System.Convert.ToInt32(mmf_groesse)).ToString());
+                                        writer.Write(bufferStringBuilder.Append('0', System.Convert.ToInt32(mmfmc_view_asstream.Capacity - 3)).ToString());
                                         bufferStringBuilder.Clear();
                                         writer.Flush();
                                     }
 
                                     // An empty dictionary adds nothing, but any existing text is
                                     // still written back.
+                                    schreibinhalt = schreibinhalt.Contains("},") ? schreibinhalt.Substring(0, schreibinhalt.LastIndexOf("},") + 2) : string.Empty;
                                     foreach (KeyValuePair<string, string> item in dict_werte)
                                     {
 
@@ -311,7 +311,7 @@ namespace ClassLibGlobal
                                 using (StreamWriter writer = new StreamWriter(mmfmc_view_asstream))
                                 {
                                     mmfmc_view_asstream.Position = 3;       //überschreibe erst ab zeichen 3 !
-                                    writer.WriteLine(bufferStringBuilder.Append('0', System.Convert.ToInt32(mmf_groesse)).ToString());
+                                    writer.Write(bufferStringBuilder.Append('0', System.Convert.ToInt32(mmfmc_view_asstream.Capacity - 3)).ToString());
                                     bufferStringBuilder.Clear();
                                     writer.Flush();
                                     writer.Close(); //erst Speicherdatei löschen
@@ -322,7 +322,7 @@ namespace ClassLibGlobal
                         string rueckgabe;
                         if (!modus_multidirektional)
                         {
-                            string[] saetze = dateiinhalt.Split(splitter, StringSplitOptions.RemoveEmptyEntries);
+                            string[] saetze = dateiinhalt.Split(splitter, StringSplitOptions.None);
 
                             // The loop runs backwards and the first occurrence of a key wins, so
                             // the newest record for each key is returned. Index 0 is the text
@@ -332,18 +332,18 @@ namespace ClassLibGlobal
                                 rueckgabe = saetze.GetValue(i).ToString(); if (rueckgabe.Contains("},")) rueckgabe = rueckgabe.Substring(0, rueckgabe.IndexOf("},"));
                                 if (!String.IsNullOrEmpty(rueckgabe))
                                 {
-                                    if (rueckgabe.StartsWith("={")) // es gibt genau 1 Startbedingung "={". Sollte es weitere gar({) zugelasse in den Props geben, dann ist das jetzt ein merklicher Zeitfaktor mehrfach zu prüfen
+                                    if (rueckgabe.StartsWith("='")) // es gibt genau 1 Startbedingung "='". Sollte es weitere gar({) zugelasse in den Props geben, dann ist das jetzt ein merklicher Zeitfaktor mehrfach zu prüfen
                                     {
                                         if (rueckgabe.Contains(@"'='"))
                                         {
                                             // A record's key is the text between the marker and
                                             // the first '=' separator. Its value runs up to the
-                                            // closing "'}".
-                                            string key_ = rueckgabe.Substring(1, rueckgabe.IndexOf(@"'='") - 1);
+                                            // closing quote.
+                                            string key_ = rueckgabe.Substring(2, rueckgabe.IndexOf(@"'='") - 2);
                                             if (!inhalt.ContainsKey(key_))
                                             {
                                                 int pos = rueckgabe.IndexOf(@"'='") + 3;
-                                                inhalt.Add(key_, rueckgabe.Substring(pos, rueckgabe.IndexOf(@"'}") - pos));
+                                                inhalt.Add(key_, rueckgabe.Substring(pos, rueckgabe.Length - 1 - pos));
                                             }
                                         }
                                     }
@@ -355,7 +355,7 @@ namespace ClassLibGlobal
                             // Without a caller id nothing is returned in multi-directional mode.
                             if (string.IsNullOrEmpty(id_abrufer)) return inhalt;
 
-                            // Empty pieces are kept here (unlike the plain mode) so the index
+                            // Empty pieces are kept here, as in the plain mode, so the index
                             // positions match the raw split.
                             string[] saetze = dateiinhalt.Split(splitter, StringSplitOptions.None);
                             // Kept records are collected here. The array is the size of the split,
@@ -364,29 +364,29 @@ namespace ClassLibGlobal
                             int pos_uebrige_saetze = 0;
                             for (int i = saetze.Length - 1; i > 0; i--)
                             {
-                                string orgrueckgabe = rueckgabe = saetze.GetValue(i).ToString(); if (rueckgabe.Contains("},")) rueckgabe = rueckgabe.Substring(0, rueckgabe.IndexOf("},"));
+                                string orgrueckgabe = rueckgabe = saetze.GetValue(i).ToString(); if (rueckgabe.Contains("},")) orgrueckgabe = (rueckgabe = rueckgabe.Substring(0, rueckgabe.IndexOf("},"))) + "},";
                                 if (!String.IsNullOrEmpty(rueckgabe))
                                 {
-                                    if (rueckgabe.StartsWith("={"))
+                                    if (rueckgabe.StartsWith("='"))
                                     {
                                         if (rueckgabe.Contains(@"'='"))
                                         {
-                                            string key_ = rueckgabe.Substring(1, rueckgabe.IndexOf(@"'='") - 1);
+                                            string key_ = rueckgabe.Substring(2, rueckgabe.IndexOf(@"'='") - 2);
                                             string id_ = string.Empty;
                                             // A key that begins with a quote carries a sender id,
                                             // which is cut off here. Example: "'s'=a" gives the id
                                             // "s" and the key "a".
-                                            if (key_.StartsWith("'")) { id_ = key_.Substring(1, key_.IndexOf(@"'=") - 2); key_ = key_.Substring(key_.IndexOf(@"'=") + 2); }
+                                            if (key_.StartsWith("'")) { id_ = key_.Substring(1, key_.IndexOf(@"'=") - 1); key_ = key_.Substring(key_.IndexOf(@"'=") + 2); }
                                             // The caller's own records are never returned to the
                                             // caller. They are kept for the others.
                                             if (id_.Trim() != id_abrufer.Trim())
                                             {
                                                 int pos = rueckgabe.IndexOf(@"'='") + 3;
-                                                string value_ = rueckgabe.Substring(pos, rueckgabe.IndexOf(@"'}") - pos);
+                                                string value_ = rueckgabe.Substring(pos, rueckgabe.Length - 1 - pos);
                                                 string id2_ = string.Empty;
                                                 if (value_.StartsWith("'"))
                                                 {
-                                                    id2_ = value_.Substring(1, value_.IndexOf(@"'=") - 2); value_ = value_.Substring(value_.IndexOf(@"'=") + 2);
+                                                    id2_ = value_.Substring(1, value_.IndexOf(@"'=") - 1); value_ = value_.Substring(value_.IndexOf(@"'=") + 2);
                                                     // A record with a recipient is handed out only to
                                                     // that recipient and is then consumed. A record
                                                     // addressed to anyone else is kept.
@@ -413,11 +413,10 @@ namespace ClassLibGlobal
                                                     {
                                                         inhalt.Add(key_, value_);
                                                     }
-                                                    // The match is by substring over whole kept records,
-                                                    // so a short key also matches any kept record that
-                                                    // merely contains it. When a match is found, the
-                                                    // record is not kept again.
-                                                    if (!Contains(key_, uebrige_saetze))    //falls es den schlüssel bereits in den übrigen zu erhaltenen Werten gibt, dann verwirf den Wert
+                                                    // The match is on the whole key field of a kept record,
+                                                    // with or without a sender id. When a match is found,
+                                                    // the record is not kept again.
+                                                    if (!Contains(@"{'schluessel'='" + key_ + @"'='", uebrige_saetze) && !Contains(@"'=" + key_ + @"'='", uebrige_saetze))    //falls es den schlüssel bereits in den übrigen zu erhaltenen Werten gibt, dann verwirf den Wert
                                                     {
                                                         uebrige_saetze.SetValue(@"{'schluessel'" + orgrueckgabe, pos_uebrige_saetze);
                                                         pos_uebrige_saetze += 1;
@@ -435,9 +434,9 @@ namespace ClassLibGlobal
                             }
                             //werte zurückspeichern
                             dateiinhalt = string.Empty;
-                            // The kept records are rejoined in the order they were collected,
-                            // which is newest first.
-                            for (int i = 0; i < uebrige_saetze.Length; i++)
+                            // The kept records are rejoined in reverse collection order,
+                            // which is oldest first.
+                            for (int i = uebrige_saetze.Length - 1; i >= 0; i--)
                             {
                                 rueckgabe = uebrige_saetze[i];
                                 if (!string.IsNullOrEmpty(rueckgabe))
@@ -548,7 +547,7 @@ namespace ClassLibGlobal
                                 using (StreamWriter writer = new StreamWriter(mmfmc_view_asstream))
                                 {
                                     mmfmc_view_asstream.Position = 3;       //überschreibe erst ab zeichen 3 !
-                                    writer.WriteLine(bufferStringBuilder.Append('0', System.Convert.ToInt32(mmf_groesse)).ToString());
+                                    writer.Write(bufferStringBuilder.Append('0', System.Convert.ToInt32(mmfmc_view_asstream.Capacity - 3)).ToString());
                                     bufferStringBuilder.Clear();
                                     writer.Flush();
                                     writer.Close();
@@ -567,16 +566,16 @@ namespace ClassLibGlobal
                         for (int i = 1; i < saetze.Length; i++)
                         {
                             string rueckgabe = saetze.GetValue(i).ToString();
-                            string originalrueckgabe = rueckgabe;
+                            string originalrueckgabe = rueckgabe.Contains("},") ? rueckgabe.Substring(0, rueckgabe.IndexOf("},") + 2) : rueckgabe;
                             if (!String.IsNullOrEmpty(rueckgabe))
                             {
-                                if (rueckgabe.StartsWith("={"))
+                                if (rueckgabe.StartsWith("='"))
                                 {
                                     if (rueckgabe.Contains(@"'='"))
                                     {
-                                        string key_ = rueckgabe.Substring(1, rueckgabe.IndexOf(@"'='") - 1);
+                                        string key_ = rueckgabe.Substring(2, rueckgabe.IndexOf(@"'='") - 2);
                                         string id_ = string.Empty;
-                                        if (key_.StartsWith("'")) { id_ = key_.Substring(1, key_.IndexOf(@"'=") - 2); }
+                                        if (key_.StartsWith("'")) { id_ = key_.Substring(1, key_.IndexOf(@"'=") - 1); }
                                         // Records with no sender id have an empty id here, so they
                                         // are always kept.
                                         if (id_.Trim() != id_aufrufer.Trim())
@@ -608,7 +607,7 @@ namespace ClassLibGlobal
                         if (!string.IsNullOrEmpty(schreibe))
                         {
                             // The kept records are written back into a separate view.
-                            using (MemoryMappedViewStream mmfmc_view_asstream = mb.CreateViewStream(3, 7, MemoryMappedFileAccess.Write))
+                            using (MemoryMappedViewStream mmfmc_view_asstream = mb.CreateViewStream())
                             {
                                 using (StreamWriter writer = new StreamWriter(mmfmc_view_asstream))
                                 {
@@ -673,7 +672,7 @@ namespace ClassLibGlobal
                                 using (StreamWriter writer = new StreamWriter(mmfmc_view_asstream))
                                 {
                                     mmfmc_view_asstream.Position = 3;       //überschreibe erst ab zeichen 3 !
-                                    writer.WriteLine(bufferStringBuilder.Append('0', System.Convert.ToInt32(mmf_groesse)).ToString());
+                                    writer.Write(bufferStringBuilder.Append('0', System.Convert.ToInt32(mmfmc_view_asstream.Capacity - 3)).ToString());
                                     bufferStringBuilder.Clear();
                                     writer.Flush();
                                 }
@@ -689,16 +688,16 @@ namespace ClassLibGlobal
                         for (int i = 1; i < saetze.Length; i++)
                         {
                             string rueckgabe = saetze.GetValue(i).ToString();
-                            string originalrueckgabe = rueckgabe;
+                            string originalrueckgabe = rueckgabe.Contains("},") ? rueckgabe.Substring(0, rueckgabe.IndexOf("},") + 2) : rueckgabe;
                             if (!String.IsNullOrEmpty(rueckgabe))
                             {
-                                if (rueckgabe.StartsWith("={"))
+                                if (rueckgabe.StartsWith("='"))
                                 {
                                     if (rueckgabe.Contains(@"'='"))
                                     {
-                                        string key_ = rueckgabe.Substring(1, rueckgabe.IndexOf(@"'='") - 1);
+                                        string key_ = rueckgabe.Substring(2, rueckgabe.IndexOf(@"'='") - 2);
                                         string id_ = string.Empty;
-                                        if (key_.StartsWith("'")) { id_ = key_.Substring(1, key_.IndexOf(@"'=") - 2); key_ = key_.Substring(key_.IndexOf(@"'=") + 2); }
+                                        if (key_.StartsWith("'")) { id_ = key_.Substring(1, key_.IndexOf(@"'=") - 1); key_ = key_.Substring(key_.IndexOf(@"'=") + 2); }
                                         // A record is kept unless both the sender and the key
                                         // match.
                                         if (id_.Trim() != id_aufrufer.Trim() || key_ != schluessel_loeschen)
@@ -730,7 +729,7 @@ namespace ClassLibGlobal
                     {
                         // This write-back runs outside the branch that read and blanked the
                         // region, but schreibe is only non-empty when that branch ran.
-                        using (MemoryMappedViewStream mmfmc_view_asstream = mb.CreateViewStream(3, 7, MemoryMappedFileAccess.Write))
+                        using (MemoryMappedViewStream mmfmc_view_asstream = mb.CreateViewStream())
                         {
                             using (StreamWriter writer = new StreamWriter(mmfmc_view_asstream))
                             {
@@ -767,7 +766,7 @@ namespace ClassLibGlobal
                 #region Mutex_ein
                 using (MemoryMappedFile mb = MemoryMappedFile.OpenExisting(mmf_name, MemoryMappedFileRights.ReadWrite))
                 {
-                    using (MemoryMappedViewStream mmfmc_view_asstream = mb.CreateViewStream(0, 10, MemoryMappedFileAccess.Write))
+                    using (MemoryMappedViewStream mmfmc_view_asstream = mb.CreateViewStream(0, 0, MemoryMappedFileAccess.Write))
                     {
                         using (StreamWriter writer = new StreamWriter(mmfmc_view_asstream))
                         {
@@ -779,14 +778,14 @@ namespace ClassLibGlobal
                             #endregion
                             {
                                 #region code
-                                writer.WriteLine(bufferStringBuilder.Append('0', System.Convert.ToInt32(mmf_groesse)).ToString());
+                                writer.Write(bufferStringBuilder.Append('0', System.Convert.ToInt32(mmfmc_view_asstream.Capacity - 3)).ToString());
                                 bufferStringBuilder.Clear();
                                 writer.Flush();
                                 #endregion
                             }
                             #region catch_finally_ein
 
-                            catch { } finally
+                            catch { fehler = true; } finally
                             {
                                 mut.ReleaseMutex();
                             }
