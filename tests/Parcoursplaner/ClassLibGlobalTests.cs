@@ -52,6 +52,17 @@ namespace Tests.Parcoursplaner
         }
 
         [Fact]
+        public void SmoothScalingStopsAtTheEndValue()
+        {
+            using (var panel = new System.Windows.Forms.Panel { Width = 100 })
+            {
+                new class_sanftes_skalieren().skaliere_gebremst(panel, "Width", 110, 10, 1, false);
+
+                Assert.Equal(110, panel.Width);
+            }
+        }
+
+        [Fact]
         public void ZipHelperPacksAndUnpacksAFile()
         {
             string quelle = Path.GetTempFileName(), ziel = Path.GetTempFileName();

@@ -104,9 +104,8 @@ namespace ClassLibGlobal
                 }
                 return;
             }
-            // The loop counter advances by 0.1 per iteration while the property moves by 1, so
-            // roughly ten times the difference in steps are made; once the property reaches
-            // endwert it keeps moving on the later iterations.
+            // The loop counter advances by 1 per iteration just as the property does, so
+            // differenz steps are made and the property stops at endwert.
             double schritt = 0.1;
             while (schritt < differenz)
             {
@@ -148,7 +147,7 @@ namespace ClassLibGlobal
                         break;
                 }
                 System.Threading.Thread.Sleep(pause); //wartezeit
-                schritt = schritt + 0.1;
+                schritt = schritt + 1;
             }
             if (untergeordnete_controls_ausblenden)
             {
