@@ -80,7 +80,7 @@ namespace ClassLibGlobal
                     renderer = System.Drawing.Graphics.FromImage(herstellung);
                     backbuffer_dc =  renderer.GetHdc();
                     //das eigentliche zeichnen
-                    int returnvalue = BitBlt(backbuffer_dc, 0, 0, herstellung.Width, herstellung.Height, backbuffer_hwnd, 0, 0, SRCCOPY);
+                    int returnvalue = BitBlt(backbuffer_dc, 0, 0, herstellung.Width, herstellung.Height, backbuffer_hwnd, virtual_screen ? SystemInformation.VirtualScreen.X : 0, virtual_screen ? SystemInformation.VirtualScreen.Y : 0, SRCCOPY);
                 }
             }
             catch (Exception e)
@@ -92,7 +92,7 @@ namespace ClassLibGlobal
                 // the method return the image.
                 try
                 {
-                    int release = ReleaseDC(0, backbuffer_hwnd);
+                    int release = ReleaseDC(virtual_screen ? (int)GetDesktopWindow() : (int)fensterhandle, backbuffer_hwnd);
                     renderer.ReleaseHdc(backbuffer_dc);
                 }
                 catch
