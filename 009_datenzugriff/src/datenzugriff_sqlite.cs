@@ -72,7 +72,7 @@ namespace datenzugriff
             }
             if (ausdruecke.Length > 3)
             {
-                if (laenge_groupby)
+                if (laenge_where && laenge_groupby)
                     sql_groupby = string.Format(@"group by {0}", ausdruecke.GetValue(3));
                 else
                     sql_orderby = string.Format(@"order by {0}", ausdruecke.GetValue(3));
@@ -100,7 +100,7 @@ namespace datenzugriff
                 int position_where = sql.IndexOf(" where ");
                 if (position_where > 0)
                 {
-                    sql1 = sql.Substring(0, (position_where - 1)).Trim();
+                    sql1 = sql.Substring(0, position_where).Trim();
                     sql2 = sql.Substring(position_where);
                 }
                 else
@@ -176,7 +176,6 @@ namespace datenzugriff
 
                     if (!string.IsNullOrEmpty(werteliste))
                     {
-                        werteliste = werteliste.Replace("\\", "\\\\");
                         insert_sql = string.Format(@"{0} VALUES ( {1} );", insert_sql, werteliste);
                         insertbefehl.CommandText = insert_sql;
                         ergebnis = insertbefehl.ExecuteNonQuery();
@@ -217,16 +216,20 @@ namespace datenzugriff
                             insert_sql = insert_sql.Substring(0, (insert_sql.Length - 2));
                             insert_sql = insert_sql + " ) ";
                             insert_sql = insert_sql + " values (";
+                            for (int i = 0; i < felder; i = i + 1)
+                                insert_sql = insert_sql + string.Format(@"@feld{0}, ", i);
+                            insert_sql = insert_sql.Substring(0, (insert_sql.Length - 2));
+                            insert_sql = insert_sql + " ) ";
 
                             SQLiteParameter parameter;
                             for (int i = 0; i < felder; i = i + 1)
                             {
                                 if (die_data_row.ItemArray[i].GetType().FullName == 
                                     "System.String")
-                                    parameter = new SQLiteParameter(string.Format(@"?feld{0}?", i), 
+                                    parameter = new SQLiteParameter(string.Format(@"@feld{0}", i), 
                                                                     die_data_row.ItemArray[i].ToString());
                                 else
-                                    parameter = new SQLiteParameter(string.Format(@"?feld{0}?", i), 
+                                    parameter = new SQLiteParameter(string.Format(@"@feld{0}", i), 
                                                                     die_data_row.ItemArray[i]);
                                 int rueckgabewert = insertbefehl.Parameters.Add(parameter);
                             }
@@ -266,16 +269,20 @@ namespace datenzugriff
                         insert_sql = insert_sql.Substring(0, (insert_sql.Length - 2));
                         insert_sql = insert_sql + " ) ";
                         insert_sql = insert_sql + " values (";
+                        for (int i = 0; i < felder; i = i + 1)
+                            insert_sql = insert_sql + string.Format(@"@feld{0}, ", i);
+                        insert_sql = insert_sql.Substring(0, (insert_sql.Length - 2));
+                        insert_sql = insert_sql + " ) ";
 
                         SQLiteParameter parameter;
                         for (int i = 0; i < felder; i = i + 1)
                         {
                             if (die_data_row.ItemArray[i].GetType().FullName == 
                                 "System.String")
-                                parameter = new SQLiteParameter(string.Format(@"?feld{0}?", i), 
+                                parameter = new SQLiteParameter(string.Format(@"@feld{0}", i), 
                                                                 die_data_row.ItemArray[i].ToString());
                             else
-                                parameter = new SQLiteParameter(string.Format(@"?feld{0}?", i), 
+                                parameter = new SQLiteParameter(string.Format(@"@feld{0}", i), 
                                                                 die_data_row.ItemArray[i]);
                             insertbefehl.Parameters.Add(parameter);
                         }
@@ -310,7 +317,6 @@ namespace datenzugriff
                     string aenderung_sql = string.Format(@"UPDATE {0}", tabellenname);
                     if (!string.IsNullOrEmpty(updateliste))
                     {
-                        updateliste = updateliste.Replace("\\", "\\\\");
                         aenderung_sql = string.Format(@"{0} SET {1}", aenderung_sql, updateliste);
                         if (!string.IsNullOrEmpty(whereklausel))
                         {
@@ -343,7 +349,6 @@ namespace datenzugriff
                 string aenderung_sql = string.Format(@"UPDATE {0}", tabellenname);
                 if (!string.IsNullOrEmpty(updateliste))
                 {
-                    updateliste = updateliste.Replace("\\", "\\\\");
                     aenderung_sql = string.Format(@"{0} SET {1}", aenderung_sql, updateliste);
                     if (!string.IsNullOrEmpty(whereklausel))
                     {
@@ -1227,7 +1232,7 @@ namespace datenzugriff
                     try
                     {
                         string dset_tabellenname;
-                        for (int i = 0; i < anzahl_index; i = i + 2)
+                        for (int i = 0; i < anzahl_index; i = i + 1)
                         {
                             dset_tabellenname = array_tabellen_sql.GetValue(i, 0).ToString();
 
@@ -1292,7 +1297,7 @@ namespace datenzugriff
                         try
                         {
                             string dset_tabellenname;
-                            for (int i = 0; i < anzahl_index; i = i + 2)
+                            for (int i = 0; i < anzahl_index; i = i + 1)
                             {
                                 dset_tabellenname = array_tabellen_sql.GetValue(i, 0).ToString();
 
@@ -1646,7 +1651,7 @@ namespace datenzugriff
                             connection.Open();
 
                             string dset_tabelle_name;
-                            for (int i = 0; i < anzahl_index; i = i + 3)
+                            for (int i = 0; i < anzahl_index; i = i + 1)
                             {
                                 dset_tabelle_name = array_tabellen_sql.GetValue(i, 0).ToString();
 
@@ -1694,7 +1699,7 @@ namespace datenzugriff
 
                             if (!fehler_aufgetreten)
                             {
-                                for (int i = 1; i < array_tabellen_sql.GetLength(0); i = i + 3)
+                                for (int i = 0; i < array_tabellen_sql.GetLength(0); i = i + 1)
                                 {
                                     dset_tabelle_name = array_tabellen_sql.GetValue(i, 0).ToString();
                                     if (!string.IsNullOrEmpty(dset_tabelle_name))
@@ -1755,7 +1760,7 @@ namespace datenzugriff
                                 connection.Open();
 
                                 string dset_tabelle_name;
-                                for (int i = 0; i < anzahl_index; i = i + 3)
+                                for (int i = 0; i < anzahl_index; i = i + 1)
                                 {
                                     dset_tabelle_name = array_tabellen_sql.GetValue(i, 0).ToString();
 
@@ -1798,7 +1803,7 @@ namespace datenzugriff
 
                                 if (!fehler_aufgetreten)
                                 {
-                                    for (int i = 1; i < array_tabellen_sql.GetLength(0); i = i + 3)
+                                    for (int i = 0; i < array_tabellen_sql.GetLength(0); i = i + 1)
                                     {
                                         dset_tabelle_name = array_tabellen_sql.GetValue(i, 0).ToString();
                                         if (!string.IsNullOrEmpty(dset_tabelle_name))
@@ -2037,7 +2042,9 @@ namespace datenzugriff
                                     text        = text.Replace('\'', '\"');
                                     zeile_neu   = true;
                                 }
-                                text = text.ToLower();
+                                if (text.ToLower().Contains(@"<script") || text.ToLower().Contains(@"<object") ||
+                                    text.ToLower().Contains(@"<iframe"))
+                                    text = text.ToLower();
                                 if (text.Contains(@"javascript:"))
                                 {
                                     if (text.ToLower().Contains(@"<script"))
@@ -2056,7 +2063,7 @@ namespace datenzugriff
                                 }
                                 if (text.Contains(@"<object"))
                                 {
-                                    if (text.ToLower().Contains(@"<script"))
+                                    if (text.ToLower().Contains(@"<object"))
                                     {
                                         text = text.Replace(@"<object", @"******");
                                         zeile_neu = true;
