@@ -202,8 +202,8 @@ namespace VELVATEC.Roadsoft.Intersection
 			string sql = "SELECT DISTINCT shp.UID, i.ID AS PointID, a.FullName AS SegmentName, i.Name as IntName" + "\r\n" +
 							"FROM dbo.Intersection i" + "\r\n" +
 							"	INNER JOIN RSUser.TTK_Intersection_FEA shp ON i.ID=shp.ID" + "\r\n" +
-							"	INNER JOIN dbo.FW_Intersection fwI on i.ID=fwI.PtID" + "\r\n" +
-							"	INNER JOIN dbo.FW_FWSegMst fSeg on i.ID=fSeg.BPT" + "\r\n" +
+							"	INNER JOIN dbo.FW_Intersection fwI on i.PtID=fwI.PtID" + "\r\n" +
+							"	INNER JOIN dbo.FW_FWSegMst fSeg on i.PtID=fSeg.BPT" + "\r\n" +
 							"	INNER JOIN dbo.ROAD_Segment s on fSeg.ID=s.FWSegID" + "\r\n" +
 							"	INNER JOIN dbo.ROAD_Alias a ON s.ID=a.SegmentID" + "\r\n" +
 							"WHERE a.IsDefault=1 AND fSeg.ControlSection=@ctrlsec";
@@ -270,7 +270,7 @@ namespace VELVATEC.Roadsoft.Intersection
 			sql += "	INNER JOIN dbo.FW_FWSegMst fSeg on i.PtID=fSeg.BPT" + "\r\n";
 			sql += "	INNER JOIN dbo.ROAD_Segment s on fSeg.ID=s.FWSegID" + "\r\n";
 			sql += "	INNER JOIN dbo.ROAD_Alias a ON s.ID=a.SegmentID" + "\r\n" ;
-			sql += "WHERE a.IsDefault=1 AND i.Name LIKE '%' + @RoadName + '%' ";
+			sql += "WHERE a.IsDefault=1 AND REPLACE(REPLACE(i.Name, '-', ''), ' ', '') LIKE '%' + @RoadName + '%' ";
 			//Below applies intersection name search. Intersection name field must contain what the user has typed.
 			if (!intNameSearchStr.IsNullOrEmpty())
 			{
