@@ -268,14 +268,15 @@ namespace VELVATEC.Roadsoft.Intersection
         {
             try
             {
-                // Both calls happen before the print dialog opens, so the print sizes are
-                // overwritten by the display sizes before printing.
+                // The print sizes are applied before the print dialog opens, and the display
+                // sizes are restored after it closes.
                 SetFontSizeForPrinting();
-                ResetFontSizeForDisplay();
 
                 _Viewer.Update();
                 using (PrintIntersectionForm frm = new PrintIntersectionForm(_Viewer, _ScaleBarUnits))
                     frm.ShowDialog(this);
+                ResetFontSizeForDisplay();
+                _Viewer.Update();
             }
 
             catch (Exception ex)
