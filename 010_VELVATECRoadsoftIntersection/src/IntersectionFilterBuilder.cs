@@ -76,10 +76,10 @@ WHERE jalletecInts.Geometry!=i.Geometry;";
             // these names without regard to case by default.
             if (!CommonDBUtils.TempTableExists(connection, "#mdotmireints"))
             {
-                string sql = @"CREATE TABLE #MDOTMIREInts (ID int NOT NULL PRIMARY KEY, MDOTMIRETrafficControl tinyint NOT NULL, MDOTMIREGeometry tinyint NOT NULL)";
+                string sql = @"CREATE TABLE #MDOTMIREInts (ID int NOT NULL, MDOTMIRETrafficControl tinyint NOT NULL, MDOTMIREGeometry tinyint NOT NULL, PRIMARY KEY (ID, MDOTMIRETrafficControl, MDOTMIREGeometry))";
                 DAL.Inline.ExecuteNonQuery(connection, sql);
                 // DISTINCT removes only fully identical rows; two FW rows with one ID but
-                // different values break the primary key and fail the insert.
+                // different values are both kept, which the composite key allows.
                 sql = @"INSERT INTO #MDOTMIREInts SELECT DISTINCT ID, TrafficControl, Geometry FROM dbo.FW_Intersection";
                 DAL.Inline.ExecuteNonQuery(connection, sql);
             }
