@@ -211,6 +211,7 @@ namespace VELVATEC.Roadsoft.Intersection
 						_CurrentView.Disposed -= this._CurrentView_Disposed;
 						// The map layer always belongs to the current view and is null whenever
 						// there is none.
+						if (_MapLayer != null) { _MapLayer.SelectionChanged -= _IntersectionLayer_SelectionChanged; }
 						_MapLayer = null;
 					}
 
@@ -222,6 +223,7 @@ namespace VELVATEC.Roadsoft.Intersection
 						// The "as" cast yields null if the intersection layer is missing or of
 						// another type.
 						_MapLayer = _CurrentView.MapLayers[RoadsoftLayerType.Intersection] as BuiltinMapLayer;
+						if (_MapLayer != null) { _MapLayer.SelectionChanged += _IntersectionLayer_SelectionChanged; }
 					}
 				}
 			}
@@ -339,10 +341,11 @@ namespace VELVATEC.Roadsoft.Intersection
 				}
 				// This handler is removed in Dispose, so the layer does not keep calling into a
 				// disposed form.
+				_MapLayer.SelectionChanged -= _IntersectionLayer_SelectionChanged;
 				_MapLayer.SelectionChanged += _IntersectionLayer_SelectionChanged;
 
 				PopulateIntersectionList();
-				if (_ModuleInfo is null && _DataManager is null) { _DataManager = new IntersectionDataManager(null, _ModuleManager); }
+				if (_DataManager is null) { _DataManager = new IntersectionDataManager(null, _ModuleManager); }
             }
 			catch (Exception ex)
 			{
@@ -385,6 +388,7 @@ namespace VELVATEC.Roadsoft.Intersection
 				string tempFileName = Core.CoreUtils.LocalAppDataPath + System.IO.Path.GetFileName(System.IO.Path.GetTempFileName());
                 try
                 {
+                    _DockPanel.SaveAsXml(tempFileName);
                     string state = File.ReadAllText(tempFileName);
                     _Settings.DockPanelStateXML = state;
                 }
