@@ -269,8 +269,8 @@ namespace VELVATEC.Roadsoft.Intersection
 
         /// <summary>
         /// Rebuilds the whole grid from CurrentIntersectionData. With no selection it shows one
-        /// placeholder category and disables Save and Undo. Otherwise Save is enabled even when
-        /// nothing has changed, while Undo keeps its previous state.
+        /// placeholder category and disables Save and Undo. Otherwise Save is enabled for editors
+        /// even when nothing has changed, while Undo keeps its previous state.
         /// </summary>
         private void PopulateIntersectionGrid()
         {
@@ -285,10 +285,9 @@ namespace VELVATEC.Roadsoft.Intersection
                 _SaveButton.Enabled = false;
                 return;
             }
-            // Stays disabled for read-only users, because the constructor has already disabled the
-            // grid and Save before this first call. Later calls re-enable it regardless of
-            // _ReadOnly.
-            _SaveButton.Enabled = true;
+            // Stays disabled for read-only users on every call, matching the constructor, which
+            // has already disabled the grid and Save.
+            _SaveButton.Enabled = !_ReadOnly;
 
             group = _SmartPropertyGrid.AppendRootCategory(0, "Current Intersection");
 
