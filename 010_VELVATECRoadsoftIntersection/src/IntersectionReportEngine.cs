@@ -655,10 +655,9 @@ ORDER BY il.PointID, il.FWSegID";
 
          if (newDirLegIdx >= 0)
          {
-            // PointID is put into the filter text without quotes, so the expression only matches
-            // when the value reads as a number to DataTable.Select. When no row matches, the row
-            // is left as it is.
-            var rowToAlter = table.Select(String.Format("PointID={0} AND FWSegID={1}", legs[newDirLegIdx].PointID, legs[newDirLegIdx].FWSegID)).FirstOrDefault();
+            // PointID is put into the filter text as a quoted string literal, with embedded quotes
+            // doubled. When no row matches, the row is left as it is.
+            var rowToAlter = table.Select(String.Format("PointID='{0}' AND FWSegID={1}", legs[newDirLegIdx].PointID.Replace("'", "''"), legs[newDirLegIdx].FWSegID)).FirstOrDefault();
             if (rowToAlter != null)
                rowToAlter["Direction"] = (Int32)legs[newDirLegIdx].CardinalDir;
          }
