@@ -436,6 +436,10 @@ namespace VELVATEC.Roadsoft.Intersection
 				{
 					components.Dispose();
 				}
+				if (_Viewer != null)
+				{
+					_Viewer.PrintPage -= new DRAROVEL_PrintPageEvent(GIS_Viewer_PrintPage);
+				}
 				// Failures while disposing the document are traced and not rethrown, so
 				// base.Dispose still runs.
 				try
