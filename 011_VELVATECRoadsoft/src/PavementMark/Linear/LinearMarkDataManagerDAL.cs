@@ -23,7 +23,7 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
       // This SQL returns the ID that was used to insert the UID row into the TTK_PMarkL_FEA table
       // The ID is generated as an incremented max of existing IDs and returned from the insert statement for that purpose
       private const string _CREATE_SHAPE_FROM_FRAMEWORK_SHAPE = @"CREATE TEMP TABLE _Variables(Name TEXT PRIMARY KEY, intVal INTEGER);
-            INSERT INTO _Variables (Name, intVal) VALUES('uid', (SELECT MAX(UID) FROM RSUser.TTK_PMarkL_FEA)+1);
+            INSERT INTO _Variables (Name, intVal) VALUES('uid', COALESCE((SELECT MAX(UID) FROM RSUser.TTK_PMarkL_FEA), 0)+1);
             INSERT INTO RSUser.TTK_PMarkL_FEA (UID, ORIG_ID, ID) VALUES((SELECT intVal FROM _Variables WHERE Name='uid' Limit 1), @SegmentID, @SegmentID);
             INSERT INTO RSUser.TTK_PMarkL_GEO (UID, XMIN, XMAX, YMIN, YMAX, SHAPETYPE, GEOMETRY) 
                VALUES(  
