@@ -247,9 +247,9 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
         protected override string RetrieveRecords_BuildGroupByStatement() { return "GROUP BY shp.ID, shp.UID"; }
         protected override string RetrieveRecords_BuildSelectStatement()
         {
-            // Mileage is EMP minus BMP summed per shape row, so a segment from 1.250 to 2.000 adds
-            // 0.750; extra rows from one-to-many joins add its length again.
-            return "SELECT shp.ID, shp.UID, SUM(dbo.LMARK_LinearSegment.Emp-dbo.LMARK_LinearSegment.Bmp) AS Mileage";
+            // Mileage is EMP minus BMP taken once per shape row, so a segment from 1.250 to 2.000 adds
+            // 0.750; extra rows from one-to-many joins do not add its length again.
+            return "SELECT shp.ID, shp.UID, MAX(dbo.LMARK_LinearSegment.Emp-dbo.LMARK_LinearSegment.Bmp) AS Mileage";
         }
         protected override void UpdateRetrievedRecordsCaption()
         {
