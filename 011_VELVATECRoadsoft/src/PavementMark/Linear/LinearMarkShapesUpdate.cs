@@ -44,24 +44,28 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
         /// </summary>
         public static void ApplyAvailableUpdates(ViewManager viewManager)
         {
-            CommonDBUtils.TableHasRows("RSUser.TTK_PMarkL_GEO", CoreUtils.GlobalUserInfo.ConnectionInfo);
+            bool hasShapes = CommonDBUtils.TableHasRows("RSUser.TTK_PMarkL_GEO", CoreUtils.GlobalUserInfo.ConnectionInfo);
+            bool hasSegments = CommonDBUtils.TableHasRows("dbo.LMARK_LinearSegment", CoreUtils.GlobalUserInfo.ConnectionInfo);
 
-            // The whole build runs only when the segment table is empty. Once it has rows, later
-            // calls do nothing, including the shape regeneration.
-            if (!CommonDBUtils.TableHasRows("dbo.LMARK_LinearSegment", CoreUtils.GlobalUserInfo.ConnectionInfo))
+            // The segment build runs only when the segment table is empty. The shapes are
+            // regenerated when either the segment table or the shape table is empty.
+            if (!hasSegments || !hasShapes)
             {
                 using (ProgressHelper helper = new ProgressHelper("Creating Linear PMark Shapes...", viewManager.HostingForm))
                 {
                     // The segment table must be filled before shapes are created, since
                     // CreateLinearPMarkShapes runs after it. The 600 passed here allows a
                     // long-running procedure.
-                    Procs.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, "dbo.LMARK_UpdateSegmentsToNewTable", 600, null);
+                    if (!hasSegments)
+                    {
+                        Procs.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, "dbo.LMARK_UpdateSegmentsToNewTable", 600, null);
 
-                    // Partials are renamed before mark types are updated. UpdateLinearMarkTypes
-                    // then renames the left and right partials of each mark type again after
-                    // changing their colour and style.
-                    UpdatePartials();
-                    UpdateLinearMarkTypes();
+                        // Partials are renamed before mark types are updated. UpdateLinearMarkTypes
+                        // then renames the left and right partials of each mark type again after
+                        // changing their colour and style.
+                        UpdatePartials();
+                        UpdateLinearMarkTypes();
+                    }
                     ShapeCreator PMarkShapesUpdate = new ShapeCreator();
                     PMarkShapesUpdate.ShapeCreatorStatusUpdated +=
                         (sender, e) =>
