@@ -229,7 +229,7 @@ namespace VELVATEC.Roadsoft.PavementMarking.Linear
         {
             if (reportInfo != null)
             {
-                var groupBy = reportInfo.GetParameterValue("PMarkLGroupBy");
+                var groupBy = reportInfo.GetParameterValue("TypeSumGroupBy");
 
                 // A saved value is used only when it is still one of the offered labels. Anything
                 // else is ignored.
