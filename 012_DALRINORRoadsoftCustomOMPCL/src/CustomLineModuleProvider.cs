@@ -20,21 +20,28 @@ namespace DALRINOR.Roadsoft.Custom.OM.PCL
 		{
 			Disposed += EntityMirrorCustomLineProvider_Disposed;
 		}
+		static private object createdApplication;
 		static private CustomLineDBContext InitCustomLine()
 		{
 			// Creates a default application only when the host has not supplied one, so an
 			// existing host application is kept.
 			if (App.Application == null)
 			{
-				App.Application = new UtilityAppStandard(EntityMirrorArchitecture.DefaultLanguageService);				
+				var application = new UtilityAppStandard(EntityMirrorArchitecture.DefaultLanguageService);
+				createdApplication = application;
+				App.Application = application;
 			}
             return App.CustomLine.DBContext;
 		}
 		private void EntityMirrorCustomLineProvider_Disposed(object sender, EventArgs e)
 		{
-			// Disposing the provider nulls the application. The setter then disposes both the
+			// Disposing the provider nulls the application only when this provider created it. The setter then disposes both the
 			// point and the line contexts, not only the line context.
-			App.Application = null;
+			if (createdApplication != null && ReferenceEquals(App.Application, createdApplication))
+			{
+				createdApplication = null;
+				App.Application = null;
+			}
 		}
 	}
 }
