@@ -42,9 +42,9 @@ namespace DALRINOR.Roadsoft.Crash.JALLETEC
 		{
 			try
 			{
-				// Compares full DateTime values, not dates: the From picker can hold a time from
+				// Compares dates only: the From picker can hold a time from
 				// lastUpdateDate while To holds midnight today.
-				if(_FromDTP.Value > _ToDTP.Value)
+				if(SelectedFromDate > SelectedToDate)
 				{
 					MessageBox.Show(this, "Invalid date range specified.", "Extract Crash Data", MessageBoxButtons.OK, MessageBoxIcon.Error);
 					return;
