@@ -66,9 +66,9 @@ namespace DALRINOR.Roadsoft.Crash.JALLETEC
         {
             try
             {
-                // Compares full values including time of day, while callers read only the Date
-                // part through SelectedFromDate and SelectedToDate.
-                if (_FromDTP.Value > _ToDTP.Value)
+                // Compares only the Date part, as callers read it through SelectedFromDate and
+                // SelectedToDate.
+                if (SelectedFromDate > SelectedToDate)
                 {
                     MessageBox.Show(this, "Invalid date range specified.", "Extract Crash Data", MessageBoxButtons.OK, MessageBoxIcon.Hand);
                 }
