@@ -358,7 +358,7 @@ namespace VELVATEC.Roadsoft.Core
                         }
 
                         // Update for just this Uid if this layer has a filter
-                        if (FilterBuilder.ID > 0)
+                        if (FilterBuilder != null && FilterBuilder.ID > 0)
                         {
                             Inline.ExecuteNonQuery(GlobalUserInfo.ConnectionInfo,
                                 string.Format("UPDATE {0} SET Filtered=1 WHERE UID=@UID", UserFeatureTableName),
@@ -1363,15 +1363,13 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
                 {
                     // Basemap and jurisdictional layers share one feature table across users, so
                     // its Selected column is never cleared here.
-                    if (this.IsBasemapLayer || this.IsJurisdictionalLayer)
+                    if (!(this.IsBasemapLayer || this.IsJurisdictionalLayer))
                     {
-                        return;
+                        string sql = "UPDATE " + this.UserFeatureTableName + " SET Selected=NULL";
+                        // The timeout is 5 minutes because clearing Selected touches every row in the
+                        // user table.
+                        Inline.ExecuteNonQuery(GlobalUserInfo.ConnectionInfo, sql, 5 * 60);
                     }
-
-                    string sql = "UPDATE " + this.UserFeatureTableName + " SET Selected=NULL";
-                    // The timeout is 5 minutes because clearing Selected touches every row in the
-                    // user table.
-                    Inline.ExecuteNonQuery(GlobalUserInfo.ConnectionInfo, sql, 5 * 60);
 
                     this.UpdateMapSelectionTable();
                 }
@@ -2870,9 +2868,9 @@ WHERE UID=@NewUID1 OR UID=@NewUID2";
 
                      UPDATE shp SET shp.CondVis=ISNULL(#ints.Act51,0)
                      FROM {0} shp INNER JOIN dbo.FW_Intersection fw ON shp.ID=fw.ID 
-						      INNER JOIN #ints ON fw.PtID=#ints.PtID WHERE shp.CondVis IS NULL;
+						      LEFT JOIN #ints ON fw.PtID=#ints.PtID WHERE shp.CondVis IS NULL OR (@UID>0 AND shp.UID=@UID);
                      UPDATE {0} SET CondVis=0 
-                     WHERE CondVis IS NULL OR (@UID>0 AND UID=@UID);";
+                     WHERE CondVis IS NULL;";
             }
             else if (this.RSLayerType == RoadsoftLayerType.LinearPavementMarking)
             {
