@@ -47,6 +47,7 @@ namespace VELVATEC.Roadsoft.Core.Controls {
             this._AddToolStripButton.Image = global::VELVATEC.Roadsoft.Shared.Properties.Resources.add;
             this._DeleteToolStripButton.Image = global::VELVATEC.Roadsoft.Shared.Properties.Resources.delete;
             this._RenameToolStripButton.Image = global::VELVATEC.Roadsoft.Shared.Properties.Resources.edit;
+            this._SlaveModulesListBox.ItemCheck += this._SlaveModulesListBox_ItemCheck;
         }
 
         #endregion
@@ -88,6 +89,7 @@ namespace VELVATEC.Roadsoft.Core.Controls {
             try {
                 if (this.CurrentSlaveModule == null) return;
                 ISlaveModuleInfo oldSlaveModule = this.CurrentSlaveModule;
+                bool wasChecked = this._SlaveModulesListBox.CheckedItems.Contains(oldSlaveModule);
                 // A null return means nothing changed, and the control leaves the list as it is.
                 ISlaveModuleInfo moduleInfo = this._MasterModule.RenameSlaveModule(oldSlaveModule);
                 if (moduleInfo != null) {
@@ -103,7 +105,7 @@ namespace VELVATEC.Roadsoft.Core.Controls {
                             this._CheckedModules.Add(moduleInfo);
                             // The new item is added and selected before the old one is removed.
                             // This way the selection never drops to none between the two steps.
-                            this._SlaveModulesListBox.Items.Add(moduleInfo);
+                            this._SlaveModulesListBox.Items.Add(moduleInfo, wasChecked);
                             this._SlaveModulesListBox.SelectedItem = moduleInfo;
                             this._SlaveModulesListBox.Items.Remove(oldSlaveModule);
                         }
@@ -133,7 +135,7 @@ namespace VELVATEC.Roadsoft.Core.Controls {
         /// <summary>
         /// The grid is cleared before the hush check, so a hushed change leaves it empty until the
         /// next unhushed call. The checked snapshot is taken from the list box's current check
-        /// state when the selection changes, not when a box is ticked.
+        /// state when the selection changes; ticking a box is handled by the ItemCheck handler.
         /// </summary>
         private void _SlaveModulesListBox_SelectedIndexChanged(object sender, EventArgs e) {
             try {
@@ -143,6 +145,21 @@ namespace VELVATEC.Roadsoft.Core.Controls {
                 List<ISlaveModuleInfo> checkedList = new List<ISlaveModuleInfo>();
                 foreach (ISlaveModuleInfo moduleInfo in this._SlaveModulesListBox.CheckedItems) {
                     checkedList.Add(moduleInfo);
+                }
+                this.CheckedModules = checkedList;
+            }
+            catch (Exception ex) {
+                ex.DisplayException(this.ParentForm);
+            }
+        }
+
+        private void _SlaveModulesListBox_ItemCheck(object sender, ItemCheckEventArgs e) {
+            try {
+                if (HushHelper.IsKeyHushed(this._SlaveModulesListBox)) return;
+                List<ISlaveModuleInfo> checkedList = new List<ISlaveModuleInfo>();
+                for (int i = 0; i < this._SlaveModulesListBox.Items.Count; i++) {
+                    bool isChecked = (i == e.Index) ? e.NewValue != CheckState.Unchecked : this._SlaveModulesListBox.GetItemChecked(i);
+                    if (isChecked) checkedList.Add((ISlaveModuleInfo)this._SlaveModulesListBox.Items[i]);
                 }
                 this.CheckedModules = checkedList;
             }
@@ -235,9 +252,10 @@ namespace VELVATEC.Roadsoft.Core.Controls {
         /// </param>
         public void Initialize(IMasterModuleManager masterModule) {
             // The DataSource is detached before validation, so a null argument still leaves the
-            // box unbound. Items added earlier are not removed here, so calling this again appends
-            // to the existing entries.
+            // box unbound. Items added earlier are cleared here, so calling this again reloads
+            // the entries.
             this._SlaveModulesListBox.DataSource = null;
+            this._SlaveModulesListBox.Items.Clear();
             if (masterModule == null) throw new ArgumentNullException("masterModule", "Parameter 'masterModule' can not be null.");
             this._SlaveModulesList = new BindingList<ISlaveModuleInfo>();
             IEnumerable<ISlaveModuleInfo> slaveModuleInfos = masterModule.GetSlaveModuleInfos();
