@@ -411,10 +411,11 @@ namespace VELVATEC.Roadsoft.Core {
             }
             catch (Exception exc) {
                 CommonUtils.DisplayException(exc, parent);
+                return;
             }
 
-            // If an exception was caught above, pathToSave is still empty, and these calls give an
-            // empty folder and name.
+            // pathToSave holds the file the user picked, and these calls split it into folder and
+            // name.
             string path = Path.GetDirectoryName(pathToSave);
             string fileName = Path.GetFileNameWithoutExtension(pathToSave);
 
