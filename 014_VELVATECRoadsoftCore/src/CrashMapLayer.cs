@@ -62,13 +62,14 @@ namespace VELVATEC.Roadsoft.Core
         {
             get
             {
-                // The ISNULL defaults differ on each side, so a NULL on both sides still counts as
-                // a mismatch and the row is rewritten. For example, ISNULL(Target.Animal,1)=1
-                // against ISNULL(Source.Animal,0)=0. Rows are only inserted or updated, never
+                // A NULL Animal or CrashType on either side counts as a mismatch. The GretInjSev
+                // ISNULL defaults differ on each side, so a NULL on both sides still counts as
+                // a mismatch and the row is rewritten. For example, ISNULL(Target.GretInjSev,99)=99
+                // against ISNULL(Source.GretInjSev,0)=0. Rows are only inserted or updated, never
                 // deleted.
                 return @"MERGE {0} AS Target USING {1} AS Source ON Target.UID=Source.UID
-WHEN MATCHED AND (Target.ID<>Source.ID OR ISNULL(Target.Animal,1)<>ISNULL(Source.Animal,0)
-                  OR ISNULL(Target.CrashType,1)<>ISNULL(Source.CrashType,0) OR ISNULL(Target.GretInjSev,99)<>ISNULL(Source.GretInjSev,0))
+WHEN MATCHED AND (Target.ID<>Source.ID OR Target.Animal IS NULL OR Source.Animal IS NULL OR Target.Animal<>Source.Animal
+                  OR Target.CrashType IS NULL OR Source.CrashType IS NULL OR Target.CrashType<>Source.CrashType OR ISNULL(Target.GretInjSev,99)<>ISNULL(Source.GretInjSev,0))
    THEN UPDATE SET Target.ID=Source.ID, Target.Label=Source.Label, Target.Animal=Source.Animal, Target.CrashType=Source.CrashType, Target.GretInjSev=Source.GretInjSev
 WHEN NOT MATCHED BY TARGET
    THEN INSERT (UID, ID, Label, Animal, CrashType, GretInjSev) VALUES (Source.UID, Source.ID, Source.Label, Source.Animal, Source.CrashType, Source.GretInjSev);";
