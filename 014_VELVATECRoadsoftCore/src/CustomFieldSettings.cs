@@ -10,9 +10,12 @@ namespace VELVATEC.Roadsoft.Core
 	/// Per-module settings; the dictionaries are not serialized directly but through a string and a
 	/// list filled around serialization.
 	/// </summary>
+	[DataContract]
 	public class CustomFieldSettings : IRoadsoftModuleSettings, INotifyPropertyChanged
     {
+		[DataMember]
 		protected string _CustomSettingsString;
+		[DataMember]
 		protected List<DictionaryHelper> _SerializableFormSettings;
 
 		/// <summary>

@@ -1,0 +1,32 @@
+using System.Collections.Generic;
+using System.IO;
+using System.Runtime.Serialization;
+using System.Runtime.Serialization.Formatters.Binary;
+using DALRINOR.Roadsoft.Shared.PCL;
+using VELVATEC.Roadsoft.Core;
+using VELVATEC.Roadsoft.Core.EntityMirroring;
+using Xunit;
+
+namespace Tests.RoadsoftCore
+{
+	public class MendsFTests
+	{
+		[Fact]
+		public void CustomFieldSettingsKeepTheirCustomValuesAcrossSaveAndLoad()
+		{
+			var settings = new CustomFieldSettings();
+			settings.SetCustomSetting("GridWidth", 240);
+			var serializer = new DataContractSerializer(typeof(CustomFieldSettings));
+
+			CustomFieldSettings loaded;
+			using (var stream = new MemoryStream())
+			{
+				serializer.WriteObject(stream, settings);
+				stream.Position = 0;
+				loaded = (CustomFieldSettings)serializer.ReadObject(stream);
+			}
+
+			Assert.Equal(240, loaded.GetCustomSetting("GridWidth", 0));
+		}
+	}
+}
