@@ -601,10 +601,10 @@ namespace VELVATEC.Roadsoft.Core
 				string alias = (newCust.DisplayName ?? string.Empty).Replace("'", "''");
 				if (newCust.CustomType.Type == CustomFieldTypes.CustomLookup)
 				{
-					// A lookup field shows its Description through an INNER JOIN on the lookup
+					// A lookup field shows its Description through a LEFT JOIN on the lookup
 					// table, keyed by the custom column name against the lookup ID.
 					fields += ", " + newCust.LookupTableName + ".Description as '" + alias + "' ";
-					customJoins += " INNER JOIN " + newCust.LookupTableName + " ON cf." + newCust.Name + "=" + newCust.LookupTableName + ".ID";
+					customJoins += " LEFT JOIN " + newCust.LookupTableName + " ON cf." + newCust.Name + "=" + newCust.LookupTableName + ".ID";
 				}
 				else
 				{
