@@ -14,8 +14,8 @@ namespace VELVATEC.Roadsoft.Core
 		ModuleDashboardInfoBase _DashboardInfo;
 		System.Windows.Forms.Timer _ResponsiveUITimer;
 
-		System.Collections.Generic.Dictionary<string, object> _FilterValues;
-		System.Collections.Generic.Dictionary<string, bool> _FilterEnabled;
+		System.Collections.Generic.Dictionary<string, object> _FilterValues = new System.Collections.Generic.Dictionary<string, object>();
+		System.Collections.Generic.Dictionary<string, bool> _FilterEnabled = new System.Collections.Generic.Dictionary<string, bool>();
 
 		public DashboardForm(ModuleDashboardInfoBase dashboardInfo)
 		{
