@@ -50,8 +50,7 @@ namespace VELVATEC.Roadsoft.Core
         }
 
         /// <summary>
-        /// When the layer is neither included nor filtered, no branch runs and the previous text
-        /// stays, so excluding a layer does not clear its status.
+        /// When the layer is not included, the status text is cleared.
         /// </summary>
         void SetIsIncludedString()
         {
@@ -64,7 +63,7 @@ namespace VELVATEC.Roadsoft.Core
                 // A layer named "Sign" gives "All Signs".
                 IsIncludedString = "All " + LayerType.Name + "s";
             }
-            else if (IsFiltered)
+            else
             {
                 IsIncludedString = "";
             }
