@@ -1407,6 +1407,7 @@ namespace VELVATEC.Roadsoft.Core
         private string CreateFieldnames()
         {
             string fieldNames = "";
+            _RoadPivot = false;
             if (_GenerateWorkOrders)
             {
                 // In work order mode the grid gets an OpenWO column of 'Yes' or 'No', filled from
