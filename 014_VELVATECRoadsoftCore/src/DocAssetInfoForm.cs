@@ -404,7 +404,7 @@ namespace VELVATEC.Roadsoft.Core
                         _InfoGrid.PropertyChanged -= _InfoGrid_PropertyChanged;
                         _ValuesGrid.SelectionChanged -= _ValuesGrid_SelectionChanged;
 
-                        _pictureBox.Dispose();
+                        _pictureBox.Visible = false;
                         ProgressBar progressBar = new ProgressBar();
                         this.Controls.Add(progressBar);
                         progressBar.Width = _pictureBox.Width;
