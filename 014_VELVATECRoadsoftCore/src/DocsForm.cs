@@ -93,10 +93,9 @@ namespace VELVATEC.Roadsoft.Core {
 				var writer = CoreUtils.GlobalUserInfo[_ModuleManager.ModuleType] == ModulePermissions.ReadWrite;
 
 				dataGrid.Refresh();
-				// This takes the Rename item from its designer position, index 2. The selection
-				// handler removes it for multi-row selections and restores it, so this position
-				// must stay fixed.
-				_RenameFileTool = contextMenuStrip.Items[2];
+				// This takes the Rename item by its field, whatever its current position. The
+				// selection handler removes it for multi-row selections and restores it.
+				_RenameFileTool = toolStripMenuItemRename;
 
 				// Adding files needs both a selected feature and ReadWrite permission on this
 				// module. Delete depends on permission only.
@@ -384,13 +383,16 @@ namespace VELVATEC.Roadsoft.Core {
 		private void _SearchTextBox_Search(object sender, EventArgs e) {
 			try {
 				var s = _SearchTextBox.Text.ToSafeString().ToLower();
+				// A row matches in either direction: the name contains the search text, or the
+				// search text contains the name. Rows that do not match are hidden.
+				var matches = dataGrid.Rows.Cast<DataGridViewRow>().Where(row => row.Cells[1].Value.ToSafeString().ToLower().Contains(s) | s.Contains(row.Cells[1].Value.ToSafeString().ToLower())).ToList();
+				// The bound grid cannot hide its current row, so the current cell moves to a
+				// matching row first.
+				if (matches.Count > 0 && dataGrid.CurrentRow != null && !matches.Contains(dataGrid.CurrentRow)) {
+					dataGrid.CurrentCell = matches[0].Cells[1];
+				}
 				foreach (DataGridViewRow row in dataGrid.Rows) {
-					// A row matches in either direction: the name contains the search text, or the
-					// search text contains the name. Rows are only made visible here and never
-					// hidden.
-					if (row.Cells[1].Value.ToSafeString().ToLower().Contains(s) | s.Contains(row.Cells[1].Value.ToSafeString().ToLower())) {
-						row.Visible = true;
-					}
+					row.Visible = matches.Contains(row) || row == dataGrid.CurrentRow;
 				}
 			} catch (Exception ex) {
 				CommonUtils.DisplayException(ex, this);
@@ -606,6 +608,7 @@ namespace VELVATEC.Roadsoft.Core {
 			this.tableLayoutPanel1.Controls.Add(this.SelectedIcon, 0, 3);
 			this.tableLayoutPanel1.Controls.Add(this._AddNew, 0, 0);
 			this.tableLayoutPanel1.Controls.Add(this.dataGrid, 0, 1);
+			this.tableLayoutPanel1.Controls.Add(this._SearchTextBox, 0, 2);
 			this.tableLayoutPanel1.Dock = System.Windows.Forms.DockStyle.Fill;
 			this.tableLayoutPanel1.Location = new System.Drawing.Point(0, 0);
 			this.tableLayoutPanel1.Name = "tableLayoutPanel1";
