@@ -36,19 +36,18 @@ namespace VELVATEC.Roadsoft.Core
 
             List<DropDownLookupValue> results = new List<DropDownLookupValue>();
 
-            string sql = "SELECT * FROM " + tableName + " ORDER BY " + descriptionField;
+            string sql = "SELECT Code, " + descriptionField + " FROM " + tableName + " ORDER BY " + descriptionField;
             // The match is exact and case-sensitive, so only this spelling of the table name drops
             // completed statuses.
             if (tableName == "zlkWO_Status")
             {
-                sql = "SELECT Code, Description FROM zlkWO_Status WHERE Description <> 'Completed' ORDER BY " + descriptionField;
+                sql = "SELECT Code, " + descriptionField + " FROM zlkWO_Status WHERE Description <> 'Completed' ORDER BY " + descriptionField;
             }
 
             using (DataTable dt = Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, sql))
             {
                 // Each row is read by position: the first column is taken as the code and the
-                // second as the description, so the lookup table must list Code then Description
-                // first.
+                // second as the requested description field.
                 foreach (DataRow row in dt.Rows)
                 {
                     int id;
