@@ -389,7 +389,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
             _SavedFiltersComboBox.Items.Clear();
             _SavedFiltersComboBox.Items.Add("No Filter");
-            foreach (DataRowView item in _SavedFilters)
+            foreach (DataRowView item in _SavedFilters?.Cast<DataRowView>() ?? Enumerable.Empty<DataRowView>())
             {
                 // Items are added in the order of the DataView, and the index lookup in
                 // _SavedFilterCombobox_SelectedIndexChanged reads the table in that same order.
