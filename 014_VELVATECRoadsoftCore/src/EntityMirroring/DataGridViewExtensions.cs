@@ -65,9 +65,9 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             if (item == null)
                 throw new NullReferenceException("Item was null: $item");
 
-            // Unlike the entity overload, this compares each row's ID with the item's
+            // Unlike the entity overload, this compares each row's DisplayNumber with the item's
             // DisplayNumber, not its ID. Every bound item must cast to T or the search throws.
-            var row = grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(dgvr => ((T)dgvr.DataBoundItem).ID == item.DisplayNumber);
+            var row = grid.Rows.Cast<DataGridViewRow>().FirstOrDefault(dgvr => ((T)dgvr.DataBoundItem).DisplayNumber == item.DisplayNumber);
             if (row == null)
                 throw new NullReferenceException($"Item not found: ${item}");
 
