@@ -468,6 +468,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     ScratchMap = null;
                     FWSegEndsScratchMap = null;
                     Cache = null;
+                    _EditShapes = new Shapes();
                 }
 
             }
@@ -650,11 +651,11 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 // state so later Uid comparisons match what is on the layer.
                 s = drarovelFWEndsLayer.AddShape(s);
 
-                if (_EditShapes.FWSegBPT.Uid == id)
+                if (_EditShapes.FWSegBPT != null && _EditShapes.FWSegBPT.Uid == id)
                 {
                     _EditShapes.FWSegBPT = s;
                 }
-                else if (_EditShapes.FWSegEPT.Uid == id)
+                else if (_EditShapes.FWSegEPT != null && _EditShapes.FWSegEPT.Uid == id)
                 {
                     _EditShapes.FWSegEPT = s;
                 }
@@ -698,12 +699,12 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                 // The marker being dragged decides which end changes: the begin marker sets BMP
                 // and the end marker sets EMP.
-                if (_EditShapes.CurrentIntersectionShape.Uid == _EditShapes.FWSegBPT.Uid)
+                if (_EditShapes.FWSegBPT != null && _EditShapes.CurrentIntersectionShape.Uid == _EditShapes.FWSegBPT.Uid)
                 {
                     UpdateLineReference.BMP = (double)newMile;
            
                 }
-                else if (_EditShapes.CurrentIntersectionShape.Uid == _EditShapes.FWSegEPT.Uid)
+                else if (_EditShapes.FWSegEPT != null && _EditShapes.CurrentIntersectionShape.Uid == _EditShapes.FWSegEPT.Uid)
                 {
                     UpdateLineReference.EMP = (double)newMile;
                 }
