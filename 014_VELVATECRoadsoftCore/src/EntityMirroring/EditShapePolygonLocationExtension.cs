@@ -392,6 +392,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     ScratchMap.RemoveLayerFromMap();
                     ScratchMap.Dispose();
                     ScratchMap = null;
+                    _EditShapes = new Shapes();
                 }
             }
 
@@ -507,7 +508,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     scratchLayer.Delete(_EditShapes.NewLocationLinePoint.Uid);
                     _EditShapes.NewLocationLinePoint = null;
                 }
-                var poly = new LorlaRel.RENNORIX.DRAROVEL_ShapeArc();
+                var poly = new LorlaRel.RENNORIX.DRAROVEL_ShapePolygon();
                 poly.AddPart();
                 foreach (var pt in _EditShapes.LinePoints)
                 {
