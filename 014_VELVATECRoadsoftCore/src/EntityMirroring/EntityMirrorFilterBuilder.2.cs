@@ -301,13 +301,13 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                             {
                                 // Single-hop matches through the host entity must be direct column
                                 // relationships. A junction table here throws, and the
-                                // LookupSource must name the relationship's first column in
+                                // LookupSource, when given, must name the relationship's first column in
                                 // brackets.
                                 if (relationship.RelData.HasJunctionTable)
                                 {
                                     throw new ArgumentOutOfRangeException();
                                 }
-                                if (criteria.LookupSource.Contains("[" + relationship.RelData.RelationshipColumns.First().Name + "]"))
+                                if (criteria.LookupSource == null || criteria.LookupSource.Contains("[" + relationship.RelData.RelationshipColumns.First().Name + "]"))
                                 {
                                     matchingLists.Add(endPointList);
                                 }
