@@ -93,13 +93,13 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     initializer.TryGetColumn(typeof(LineSingleLinkReference).GetProperty("CorridorID"), out colAttrBMP);
                     string corridorID = colAttrBMP.Name;
 
-                    // BETWEEN is inclusive, so a begin milepoint equal to either bound matches;
-                    // only the begin milepoint column is compared.
-                    return string.Format("{0}.{1}={2} AND {3}.{4} BETWEEN {5} AND {6}", schemaBoundTableWhereName,
+                    // The comparisons are inclusive, so a segment touching either bound matches;
+                    // any segment overlapping the range is selected.
+                    return string.Format("{0}.{1}={2} AND {3}.{4} <= {6} AND {3}.{7} >= {5}", schemaBoundTableWhereName,
                         corridorID, prNo,
                         schemaBoundTableWhereName,
                         beginMP,
-                        bmp, emp);
+                        bmp, emp, endMP);
 
                 case LinearReferenceType.Location:
                     return string.Format("{0}.CorridorID={1} AND {0}.MeasurePoint BETWEEN {2} AND {3}", "PointReference", prNo, bmp, emp);
