@@ -522,6 +522,11 @@ WHERE sel.UserSessionID=@SessionID AND sel.LayerID=@RSLayerType AND shp.UID IS N
             
             foreach (DataRow row in displayTable.Rows)
             {
+                if (limit != ALL_SELECTION_INFO_RECORDS && table.Rows.Count >= limit)
+                {
+                    break;
+                }
+
                 DataRow newRow = table.NewRow();
                 newRow.ItemArray = row.ItemArray;
                 table.Rows.Add(newRow);
