@@ -61,7 +61,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         /// </summary>
         protected override bool ProcessCmdKey(ref Message msg, Keys keyData)
         {
-            if ((keyData & Keys.Control) == Keys.Control && (keyData & Keys.Tab) == Keys.Tab)
+            if ((keyData & Keys.Control) == Keys.Control && (keyData & Keys.KeyCode) == Keys.Tab)
             {
                 if ((keyData & Keys.Shift) == Keys.Shift)
                 {
@@ -147,7 +147,6 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             Disposed += EntityMirrorModuleDockParentForm_Disposed;
             Shown += EntityMirrorModuleDockParentForm_Shown;
             DockStateChanged += EntityMirrorModuleDockParentForm_DockStateChanged;
-            Closing += EntityMirrorModuleDockParentForm_Closing;
             // A user close is refused while CloseButton is false, which the designer sets. Closes
             // for other reasons, such as application shutdown, still go through.
             FormClosing += (o, e) =>
@@ -158,6 +157,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                                    e.Cancel = true;
                                }
                            };
+            FormClosing += EntityMirrorModuleDockParentForm_Closing;
 
             _PRDataGridView.AutoGenerateColumns = false;
             Utilities.SetDataGridViewDefaults(_PRDataGridView);
@@ -882,6 +882,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
         private void EntityMirrorModuleDockParentForm_Closing(object sender, CancelEventArgs e)
         {
+            if (e.Cancel)
+                return;
             try
             {
                 _MapLayer.LayerDataUpdated -= _MapLayer_LayerDataUpdated;
