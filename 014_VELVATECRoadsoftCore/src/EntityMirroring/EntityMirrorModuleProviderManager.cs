@@ -266,13 +266,12 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                                             if (update.Initer != shapeDB
                                                     .EntityInitializer)
                                             {
-                                                // First throws when a search list has no entry whose
-                                                // HostInitializer matches, which aborts and rolls
-                                                // back the whole upgrade; the null check below never
-                                                // fires, because Select does not return null.
+                                                // Search lists without an entry whose HostInitializer
+                                                // matches contribute nothing; the null check below
+                                                // never fires, because SelectMany does not return null.
                                                 var relResolvers =
-                                                    shapeDB.SearchLists.Select(
-                                                            sl => sl.First(fr =>
+                                                    shapeDB.SearchLists.SelectMany(
+                                                            sl => sl.Where(fr =>
                                                                 fr.InputData
                                                                   .HostInitializer
                                                                 == update
@@ -341,12 +340,14 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                                                             out var
                                                                 tmpLabel
                                                         );
-                                                    // tmpFilter is added even when it is null, unlike
-                                                    // the legend and label below, which are null-checked
-                                                    // first.
-                                                    filterfields.Add(
-                                                        tmpFilter
-                                                    );
+                                                    // tmpFilter, like the legend and label below, is
+                                                    // null-checked first.
+                                                    if (tmpFilter != null)
+                                                    {
+                                                        filterfields.Add(
+                                                            tmpFilter
+                                                        );
+                                                    }
                                                     if (tmpLegend != null)
                                                     {
                                                         legendFields.Add(
