@@ -28,5 +28,23 @@ namespace Tests.RoadsoftCore
 
 			Assert.Equal(240, loaded.GetCustomSetting("GridWidth", 0));
 		}
+
+		[Fact]
+		public void ReportFormSettingsReadABooleanBackAfterReload()
+		{
+			var settings = new EntityMirrorReportFormSettings();
+			settings.SetCustomSetting("ShowTotals", true);
+
+			EntityMirrorReportFormSettings loaded;
+			using (var stream = new MemoryStream())
+			{
+				var formatter = new BinaryFormatter();
+				formatter.Serialize(stream, settings);
+				stream.Position = 0;
+				loaded = (EntityMirrorReportFormSettings)formatter.Deserialize(stream);
+			}
+
+			Assert.True(loaded.GetCustomSetting("ShowTotals", false));
+		}
 	}
 }

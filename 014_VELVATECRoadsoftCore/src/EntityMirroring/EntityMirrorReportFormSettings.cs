@@ -81,8 +81,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         [OnDeserialized]
         private void OnDeserialized(StreamingContext context)
         {
-            // Values come back as strings, so a non-string value stored before saving will not
-            // cast back to its type. Empty pieces are dropped, and a key with no value gets an
+            // Values come back as strings; GetCustomSetting converts them back to the requested
+            // type. Empty pieces are dropped, and a key with no value gets an
             // empty string.
             var arrays = _CustomSettingsString.Split(new[] { "%%%" }, System.StringSplitOptions.RemoveEmptyEntries).Select(str => str.Split(new[] { "$$$" }, System.StringSplitOptions.RemoveEmptyEntries));
             _CustomSettings = new Dictionary<string, object>();
@@ -97,8 +97,13 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             object val = default(T);
             if (_CustomSettings.TryGetValue(key, out val))
             {
-                // The cast throws if the stored value is not a T.
-                return (T)val;
+                // A value that is not a T (such as a string read back after reloading) is
+                // converted; this throws if the conversion is not possible.
+                if (val is T typed)
+                {
+                    return typed;
+                }
+                return (T)System.Convert.ChangeType(val, typeof(T));
             }
 
             return def;
