@@ -46,5 +46,13 @@ namespace Tests.RoadsoftCore
 
 			Assert.True(loaded.GetCustomSetting("ShowTotals", false));
 		}
+
+		[Fact]
+		public void ExportNameIsBuiltForAGroupWithAHyphen()
+		{
+			var field = new FilterField("PostHeight", "dbo.GRAIL", "Height", FilterFieldType.ClassType, FilterFieldFormat.Int, 1, false, true, "=,<>", "Guardrail - Post", "", false);
+
+			Assert.Equal("GP_Height", ModifyFields.GetAbbreviatedName(field, new List<string>()));
+		}
 	}
 }

@@ -114,8 +114,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             string myStr2 = field.Description.RemoveSpecialCharacters()
                 .ReplaceKnownAbbreviations()
                 .RemoveArticles();
-            var myStr_Arr = myStr.Split(' ');
-            var myStr2_Arr = myStr2.Split(' ');
+            var myStr_Arr = myStr.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
+            var myStr2_Arr = myStr2.Split(new[] { ' ' }, StringSplitOptions.RemoveEmptyEntries);
             int total = myStr_Arr.Length + myStr2_Arr.Length;
             List<string> name = new List<string>();
             string abbr = "";
@@ -125,8 +125,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             {
                 foreach (var str in myStr_Arr)
                 {
-                    // str[0] throws on an empty word, which Split gives for leading, trailing or
-                    // doubled spaces left after the cleanup steps.
+                    // Empty words from leading, trailing or doubled spaces left after the cleanup
+                    // steps are dropped by Split, so str[0] always exists.
                     abbr += str[0];
                 }
                 abbr += "_";
