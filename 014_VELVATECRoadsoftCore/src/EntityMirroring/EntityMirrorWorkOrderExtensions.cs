@@ -40,7 +40,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         {
             // The target is found by name through reflection because it is private and generic, so
             // renaming ShowWorkOrderControl breaks this lookup at run time.
-            var genericMethod = manager.GetType().GetRuntimeMethods().First(m => m.Name == "ShowWorkOrderControl");
+            var genericMethod = typeof(EntityMirrorWorkOrderExtensions).GetRuntimeMethods().First(m => m.Name == "ShowWorkOrderControl");
             // The first relationship whose foreign type is a Roadsoft work order type decides the
             // work order type; if the layer has none, First throws and the menu handler displays
             // the exception.
