@@ -154,6 +154,12 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 viewer.MouseUp -= mouseUp;
                 viewer.MouseLeave -= mouseLeave;
                 viewer.MouseMove -= mouseMove;
+                RightClickPanManager disposedRcmp = null;
+                if (_RightClickScroll.TryGetValue(viewer, out disposedRcmp))
+                {
+                    disposedRcmp.Timer.Stop();
+                    disposedRcmp.Timer.Dispose();
+                }
                 // Removing the entry lets RightClickScroll be called again for the same viewer.
                 _RightClickScroll.Remove(viewer);
                 if (selectShapeScratchLayer.IsOnViewer)
