@@ -533,7 +533,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 					   -- Ensure all the fields have been added to the existing User table
 					   INSERT INTO " + userTable + @" (UserID, FieldName, UserFieldName, ColumnName, FieldTable, [Description], SortOrder, IsSelected, LayerTypeID) 
 					   SELECT @userID, z.FieldName, z.FieldName, z.ColumnName, z.FieldTable, z.[Description], z.SortOrder, 0, z.LayerTypeID
-					   FROM " + temp + @" z LEFT JOIN " + userTable + @" u ON z.FieldName=u.FieldName AND z.FieldTable=u.FieldTable AND u.UserID=@userID 
+					   FROM " + temp + @" z LEFT JOIN " + userTable + @" u ON z.FieldName=u.FieldName AND z.FieldTable=u.FieldTable AND u.UserID=@userID AND u.LayerTypeID=@LayerTypeID 
                   WHERE u.FieldName IS NULL AND z.LayerTypeID=@LayerTypeID
 
 				   END";
