@@ -421,6 +421,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         private void _ImportButton_Click(object sender, EventArgs e)
         {
             BuiltinMapLayer layer;
+            bool layerAdded = false;
             try
             {
                 // The framework segment layer is added to the view if missing, for use during
@@ -429,6 +430,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 {
                     layer = BuiltinMapLayer.Load(RoadsoftLayerType.FrameworkSegment);
                     _Configuration.ViewManager.CurrentView.AddMapLayer(layer);
+                    layerAdded = true;
                 }
                 else
                 {
@@ -445,7 +447,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     {
                         // Close then raises Closed, which starts the post-import steps in Import.
                         DialogResult = DialogResult.OK;
-                        _Configuration.ViewManager.CurrentView.RemoveMapLayer(layer);
+                        if (layerAdded)
+                            _Configuration.ViewManager.CurrentView.RemoveMapLayer(layer);
                         Close();
                     }));
                 }), "Importing shapes and creating database objects."))
