@@ -442,7 +442,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
                                 Array enumData = Enum.GetValues(definion.PropertyType);
                                 for (int count = 0; count < enumData.Length; count++) {
                                     if (enumData.GetValue(count).ToString().Equals(mapped)) {
-                                        mapped = count.ToString(); //set the count as the enum data.
+                                        mapped = ((Enum)enumData.GetValue(count)).ToString("D"); //set the underlying value as the enum data.
                                         break;
                                     }
                                 }
