@@ -382,7 +382,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                             MappedPropertyToField match;
                             // A property may hold only one map; an existing one is dropped first.
                             // Data.Remove raises MapRemoved, and Data_OnMapRemoved removes the
-                            // currently selected grid row.
+                            // earlier grid row paired with this property.
                             if (Data.MapResults.TryGetValue(keyValuePair.Key, out match))
                             {
                                 Data.Remove(keyValuePair.Key);
@@ -409,10 +409,10 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                             // Colour the row once now, and then select it so SelectionChanged
                             // opens the value editor for the new pair.
-                            UpdateRowValidStyle(map, _MappedPropertiesGridview.Rows[args.RowIndex]);
+                            UpdateRowValidStyle(map, row);
 
                             _MappedPropertiesGridview.ClearSelection();
-                            _MappedPropertiesGridview.Rows[args.RowIndex].Selected = true;
+                            row.Selected = true;
                         }
                         catch (Exception ex)
                         {
@@ -798,10 +798,9 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
         void Data_OnMapRemoved(object sender, MapRemovedEventArgs eventArgs)
         {
-            // The removed row is taken to be the selected one, not the row matching
-            // eventArgs.Property, so removal depends on the selected row being the pair being
-            // removed.
-            var row = ((DataRowView) (MappedPropertiesGridview.SelectedRows[0].DataBoundItem)).Row;
+            // The removed row is the first row whose pair holds eventArgs.Property; a row just
+            // added for the same property comes after it.
+            var row = PairedData.Rows.Cast<DataRow>().First(r => ((KeyValuePair<PropertyDefinitionWrapper, DRAROVEL_FieldInfo>) r[TABLE_FIELD_PAIRS]).Key.Equals(eventArgs.Property));
 
             PairedData.Rows.Remove(row);
 
