@@ -90,9 +90,9 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
     //Change event handler to watch nested property
     void EnumPropertyChanged(object sender, PropertyChangedEventArgs e)
     {
-      if (e.PropertyName == _EnumProp)
+      if (e.PropertyName == _EnumProp && _GridContainer != null)
       {
-        // Throws if the model changes before CreateView has bound a grid container.
+        // Nothing is copied until CreateView has bound a grid container.
         _GridContainer.PropertyChanged -= GridPropertyChanged;
         _GridContainer.GetType().GetProperty(_GridProp).SetValue(_GridContainer, sender.GetType().GetProperty(e.PropertyName).GetValue(sender));
         _GridContainer.PropertyChanged += GridPropertyChanged;
