@@ -160,6 +160,10 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 i++;
             }
 
+            // With an odd number of associations, the edge control goes after the node controls.
+            if (!evenCount)
+                tableLayoutPanel.Controls.Add(_LinkedEdgeControl, i, 0);
+
             // add dialog buttons
             var cancelButton = new Button() { Text = "Cancel", Anchor = AnchorStyles.Right, Image = Resources.cancel, TextImageRelation = TextImageRelation.ImageBeforeText, MinimumSize = new Size(75, 45), AutoSize = true, AutoSizeMode = AutoSizeMode.GrowAndShrink };
             cancelButton.Click += CancelButton_Click;
@@ -419,7 +423,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                         // This assumes all givers share the same property shape.
                         resolver.GiverPropertyDefinition = gProperty;
                         var currValue = gProperty.GetValue(giverEntity);
-                        if (typeof(LookupValue).IsAssignableFrom(currValue.GetType()))
+                        if (currValue != null && typeof(LookupValue).IsAssignableFrom(currValue.GetType()))
                         {
                             var lookupVal = (LookupValue)currValue;
                             // Values are rewrapped with the giver entity's ID, so a selection
@@ -433,7 +437,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                         {
                             // Non-lookup values are compared as their ToString text, so two values
                             // conflict only when their text differs.
-                            var currLookupValue = new LookupValue(giverEntity.ID, currValue.ToString());
+                            var currLookupValue = new LookupValue(giverEntity.ID, currValue?.ToString());
                             resolver.GiverValues.Add(new KeyValuePair<string, LookupValue>(giverEntity.DisplayValue, currLookupValue));
                         }
                     }
