@@ -80,6 +80,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
         private DockableControlForm _DataGridViewForm;
         private System.Windows.Forms.DataGridView _PRDataGridView;
         private DockableControlForm _PRDataGridViewForm;
+        private INotifyCollectionChanged _SubscribedEntitiesOnPR;
 
         public EntityMirrorRoadsoftModuleManager Manager => this._Manager;
 
@@ -408,6 +409,11 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 this.DataGridView.SelectionChanged -= this.OnShapeGridViewOnSelectionChanged;
                 this.DataGridView.DataSourceChanged -= this.OnDataGridViewOnDataSourceChanged;
                 this._Manager.ModuleSelectionManager.SelectionChanged -= this.ModuleSelectionManager_SelectionChanged;
+                if (this._SubscribedEntitiesOnPR != null)
+                {
+                    this._SubscribedEntitiesOnPR.CollectionChanged -= this.EntitiesOnPR_CollectionChanged;
+                    this._SubscribedEntitiesOnPR = null;
+                }
                 // Pane forms may already be disposed elsewhere, so each one is checked before it
                 // is disposed.
                 if (ModuleForms != null)
@@ -608,8 +614,10 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                 // Later adds and removes in EntitiesOnPR are handled by
                 // EntitiesOnPR_CollectionChanged, which rebinds the grid.
-                this.Manager.ModuleSelectionManager.Selection.EntitiesOnPR.CollectionChanged
-                    += this.EntitiesOnPR_CollectionChanged;
+                if (this._SubscribedEntitiesOnPR != null)
+                    this._SubscribedEntitiesOnPR.CollectionChanged -= this.EntitiesOnPR_CollectionChanged;
+                this._SubscribedEntitiesOnPR = this.Manager.ModuleSelectionManager.Selection.EntitiesOnPR;
+                this._SubscribedEntitiesOnPR.CollectionChanged += this.EntitiesOnPR_CollectionChanged;
 
                 // This results in the entity being selected automatically by the datagridview.
                 this.DataGridView.DataSource
