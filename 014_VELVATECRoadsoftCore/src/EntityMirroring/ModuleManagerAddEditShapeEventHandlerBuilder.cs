@@ -329,15 +329,18 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             // The linear reference data from the point editor is turned into a stored point
             // reference. It carries the layer type, the new asset ID, the GPS flag and
             // coordinates, and the resolved network.
-            var pointreference = data.LinearReferenceData.ToPointReference(shapeSet.RoadsoftLayerType, newID, data.IsGPSLocated, data.GPSLatitude, data.GPSLongitude, rsNetwork);
-            
-            DALRINOR.Roadsoft.Shared.PCL.SharedDAL.OM.Network.PointReference.Create(pointreference);
-
-            if (newObj is IPoint)
+            if (data.LinearReferenceData != null)
             {
-                var newPointObj = newObj as IPoint;
-                newPointObj.PointReference = pointreference;
-                shapeSet.Update(newPointObj);
+                var pointreference = data.LinearReferenceData.ToPointReference(shapeSet.RoadsoftLayerType, newID, data.IsGPSLocated, data.GPSLatitude, data.GPSLongitude, rsNetwork);
+            
+                DALRINOR.Roadsoft.Shared.PCL.SharedDAL.OM.Network.PointReference.Create(pointreference);
+
+                if (newObj is IPoint)
+                {
+                    var newPointObj = newObj as IPoint;
+                    newPointObj.PointReference = pointreference;
+                    shapeSet.Update(newPointObj);
+                }
             }
 
 
