@@ -379,8 +379,9 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
             //*  If block is false, we set the selection object to new Selection object corresponding to the highlighted container in the new group map selection
 
             if (blockSelectionChanged) {
-                // Keeps the module's current selection when a module loads, instead of taking the
-                // map's selection.
+                // Does not take the map's selection when a module loads; the previous selection,
+                // whose shapes were disposed above, is dropped without raising SelectionChanged.
+                _Selection = null;
                 return;
             }
 
