@@ -100,6 +100,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
             // This is a static event shared by all grids. The handler filters on its own grid.
             SmartPropertyGridExtensions.HyperLinkClicked += SmartPropertyGridExtensions_HyperLinkClicked;
+            FormClosed += (sender, e) => SmartPropertyGridExtensions.HyperLinkClicked -= SmartPropertyGridExtensions_HyperLinkClicked;
         }
 
         private FlowLayoutPanel ButtonPanel
@@ -795,9 +796,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                         EntityGridView.Refresh();
                         Cursor = Cursors.Default;
                     }
+                    _DataUpdated = true;
                 }
-
-                _DataUpdated = true;
             }
             catch (Exception ex)
             {
