@@ -573,6 +573,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 				}
 			};
 
+			_MapToolStrip.Items.Add(deleteModuleButton);
+
 			foreach (var module in _Modules)
 			{
 				module.AssetDeleted += this.Manager_AssetDeleted;
