@@ -432,6 +432,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
 				if (e.PropertyName == "UserIcon" && MiniMap != null && MiniMap.IsDisposed == false) {
 					MiniMap.Dispose();
 					MiniMap = null;
+					MiniMap.ShapeSelected += _MiniMap_ShapeSelected;
+					MiniMap.DeleteModuleSelection += MiniMap_DeleteModuleSelection;
 					MiniMap.Show((ItemSelectionDockPanel), DockState.DockLeft);
 					MiniMap.EnsureShapeVisible(_ModuleItemSelections[type].Manager.CurrentSelection.UID, (RoadsoftLayerType)type.LayerID);
 					_DocumentationForm.Dispose();
@@ -553,11 +555,13 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring {
 				// not run the active-document handler.
 				ItemSelectionDockPanel.ActiveDocumentChanged += ModuleDockPanel_ActiveDocumentChanged;
 
-				// An empty group collection makes First throw. The exception is then only
-				// displayed, and the selection handlers below are never hooked.
-				var holdShapeGroup = CurrentShapeGroupCollection.First();
+				// With an empty group collection no starting selection is set, but the selection
+				// handlers below are still hooked.
+				var holdShapeGroup = CurrentShapeGroupCollection.FirstOrDefault();
 				foreach (var manager in _Modules) {
-					manager.ModuleSelectionManager.SetSelection(holdShapeGroup);
+					if (holdShapeGroup != null) {
+						manager.ModuleSelectionManager.SetSelection(holdShapeGroup);
+					}
 					manager.ModuleSelectionManager.SelectionChanged += ModuleSelectionManager_SelectionChanged;
 				}
 
