@@ -92,7 +92,7 @@ internal sealed class PrimitiveValueMapper : ValueMappingBase
                 value = DateTime.Parse(value.ToString()).ToShortDateString();
             }
             // Add throws on a repeated external value, so values must be distinct.
-            possibleValueDictionary.Add(s, value.ToString());
+            possibleValueDictionary.Add(s, value?.ToString());
         }
         foreach (string s in ExternalValues)
         {
