@@ -329,7 +329,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 footerLine.Border = new Border(20, Color.Black, DashStyle.Solid);
                 reportFooter.Fields.Add(footerLine);
                 // 55 twips cover the 35-twip rule offset plus its 20-twip border. The measured
-                // label and value height is then added to this in measurement units, not in twips.
+                // label and value height is then added to this after conversion to twips.
                 footerHeight += 55;
 
                 TextField footerLabel = new TextField();
@@ -356,7 +356,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 footerValue.Font.Size = reportSettings.PageHeaderField.Size;
                 reportFooter.Fields.Add(footerValue);
 
-                footerHeight += Math.Max(labelSize.Height, valueSize.Height);
+                footerHeight += ToTwips(Math.Max(labelSize.Height, valueSize.Height));
                 reportFooter.Height = footerHeight;
             }
         }
@@ -880,10 +880,10 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                 subReportField.Subreport = newSubreport;
 
-                // Each subreport slot moves the next one down by a fixed 400 twips plus the
+                // Each subreport slot moves the next one down by its starting height plus the
                 // margin. The actual height comes from CanGrow at render time, so the starting
                 // height of 1000 is only a minimum.
-                currentYPosition += 400 + rubberBandMargins;
+                currentYPosition += subReportField.Height + rubberBandMargins;
             }
             #endregion
 
