@@ -130,8 +130,10 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                                 break;
                             }
 
-                            detailField.ValueWidth += extraWidth / DivideByTwo;
-                            unitField.ValueWidth += extraWidth / DivideByTwo;
+                            var share = extraWidth / DivideByTwo;
+                            detailField.ValueWidth += share;
+                            unitField.ValueWidth += share;
+                            extraWidth -= share * DivideByTwo;
                         }
                     }
                     else
