@@ -20,8 +20,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
     public static class ViewerScratchShapeManagerExtension
     {
         /// <summary>
-        /// One manager per viewer. Entries are never removed, so a disposed viewer stays referenced
-        /// here, and a second TemporaryShapeHelper call for the same viewer throws from
+        /// One manager per viewer. Entries are removed when the viewer or its manager is disposed;
+        /// a second TemporaryShapeHelper call for a viewer that is still registered throws from
         /// Dictionary.Add.
         /// </summary>
         private static readonly Dictionary<DRAROVEL_ViewerWnd, TemporaryShapeManager> _Viewers = new Dictionary<DRAROVEL_ViewerWnd, TemporaryShapeManager>();
@@ -81,7 +81,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             var manager = new TemporaryShapeManager(mapLayer, tempShapeImage);
             manager.ClearScratchLayerRequested += ((sender, args) =>
             {
-                manager.ClearScratchLayer();
+                ClearScratchLayer(manager);
             });
 
             // Registration must come before the mouse handlers are attached, because they look the
@@ -89,12 +89,14 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             _Viewers.Add(viewer, manager);
 
             // The handler is declared first and assigned afterwards so it can unsubscribe itself.
-            // It runs both when the viewer is disposed and when the manager is disposed, so the
+            // It runs on whichever of the viewer or the manager is disposed first, and the
             // IsDisposed check keeps the layer from being disposed twice.
             EventHandler disposed = null;
             disposed = (sender, args) =>
             {
                 viewer.Disposed -= disposed;
+                manager.Disposed -= disposed;
+                _Viewers.Remove(viewer);
                 viewer.MouseDoubleClick -= ViewerOnMouseDoubleClick;
                 viewer.MouseClick -= ViewerOnMouseClick;
                 if (!mapLayer.IsDisposed)
