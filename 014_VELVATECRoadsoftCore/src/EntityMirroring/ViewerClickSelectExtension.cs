@@ -209,6 +209,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 viewer.MouseClick -= onMouseClick;
                 viewer.MouseDown -= onMouseDown;
                 viewer.Disposed -= disposed;
+                curState.Disposed -= disposed;
+                _ViewerStates.Remove(viewer);
             };
 
             viewer.Disposed += disposed;
