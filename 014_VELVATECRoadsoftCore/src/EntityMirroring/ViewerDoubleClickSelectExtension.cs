@@ -50,7 +50,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
         /// <summary>
         /// One state per viewer, checked on entry so the feature cannot be attached twice. Entries
-        /// are never removed, even after disposal.
+        /// are removed when the viewer or the feature is disposed.
         /// </summary>
         private static readonly Dictionary<DRAROVEL_ViewerWnd, ViewerState> _ViewerStates = new Dictionary<DRAROVEL_ViewerWnd, ViewerState>();
 
@@ -98,13 +98,15 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             viewer.MouseDown += ViewerOnMouseDown;
 
             EventHandler disposed = null;
-            // The disposed handler detaches the mouse handlers but leaves the _ViewerStates entry,
-            // so the viewer still cannot be registered again.
+            // The disposed handler detaches the mouse handlers and removes the _ViewerStates entry,
+            // so the viewer can be registered again.
             disposed = (sender, args) =>
             {
                 viewer.MouseDoubleClick -= ViewerOnMouseDoubleClick;
                 viewer.MouseDown -= ViewerOnMouseDown;
                 viewer.Disposed -= disposed;
+                state.Disposed -= disposed;
+                _ViewerStates.Remove(viewer);
             };
 
             viewer.Disposed += disposed;
