@@ -157,12 +157,12 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 var fullList = new List<DRAROVEL_Shape>();
                 fullShapes.Add(curLayer, fullList);
 
-                // The window is converted from the viewer coordinate system to the scratch layer's
+                // The window is converted from the viewer coordinate system to the searched layer's
                 // before looping the layer.
-                var convertedExtent = (Extent)viewer.CS.ExtentFromCS(curState.ScratchLayer.DRAROVELLayer.CS, windowExtent);
+                var convertedExtent = (Extent)curLayer.CS.ExtentFromCS(viewer.CS, windowExtent);
                 foreach (DRAROVEL_Shape shape in curLayer.Loop(convertedExtent))
                 {
-                    if (!shape.IsInsideExtent(windowExtent, DRAROVEL_InsideType.Centroid))
+                    if (!shape.IsInsideExtent(convertedExtent, DRAROVEL_InsideType.Centroid))
                         continue;
 
                     // Each factor is the negated overlap length on one axis, so their product is
@@ -170,7 +170,8 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                     // covered, and more than 25% is kept. Example: shape 0..4 by 0..4 against
                     // window 2..10 by 0..10 gives 8/16 = 0.5, so it is kept. Polygons need only
                     // the centroid test.
-                    if ((Math.Max(shape.Extent.XMin, windowExtent.XMin) - Math.Min(shape.Extent.XMax, windowExtent.XMax)) * (Math.Max(shape.Extent.YMin, windowExtent.YMin) - Math.Min(shape.Extent.YMax, windowExtent.YMax)) / (Math.Abs(shape.Extent.XMax - shape.Extent.XMin) * Math.Abs(shape.Extent.YMax - shape.Extent.YMin)) > .25f
+                    if ((Math.Max(shape.Extent.XMin, convertedExtent.XMin) - Math.Min(shape.Extent.XMax, convertedExtent.XMax)) * (Math.Max(shape.Extent.YMin, convertedExtent.YMin) - Math.Min(shape.Extent.YMax, convertedExtent.YMax)) / (Math.Abs(shape.Extent.XMax - shape.Extent.XMin) * Math.Abs(shape.Extent.YMax - shape.Extent.YMin)) > .25f
+                        || shape.Extent.XMax == shape.Extent.XMin || shape.Extent.YMax == shape.Extent.YMin
                         || shape.ShapeType == DRAROVEL_ShapeType.Polygon)
                     {
                         // Copies are returned, so the caller's handling does not hold on to the
