@@ -62,11 +62,11 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring.WorkOrderControl
                 if( prop.HasColumn )
                     list.Add( new DeepPropertyDescriptor( pd, parent ) );
 
-                // The parent passed down is this level's descriptor. At three levels, a
-                // grandchild's parent is the middle property, so its name gets one prefix, not
-                // two.
+                // The parent passed down is this level's descriptor chained to its own parent, so
+                // at three levels a grandchild reads through the whole path and its name carries
+                // every prefix.
                 if( prop.ChildProperties.Any() )
-                    AddProperties( prop.ChildProperties, list, pd );
+                    AddProperties( prop.ChildProperties, list, new DeepPropertyDescriptor( pd, parent ) );
             }
         }
 
