@@ -2193,7 +2193,7 @@ WHERE sel.UserSessionID=@SessionID AND sel.LayerID=dbo.MapLayerID('Road');";
                 {
                     string exportName = "LYR_Export_" + layerName + "_User";
                     string existingFieldName = existingRow["Field Name"].ToString();
-                    DALUtils.Inline.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, "DELETE FROM " + exportName + " WHERE FieldName=@FieldName ", new object[] { "@FieldName", existingFieldName });
+                    DALUtils.Inline.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, "DELETE FROM " + exportName + " WHERE FieldName=@FieldName AND UserID=@UserID ", new object[] { "@FieldName", existingFieldName, "@UserID", CoreUtils.GlobalUserInfo.ID });
                 }
             }
         }
@@ -2215,8 +2215,8 @@ WHERE sel.UserSessionID=@SessionID AND sel.LayerID=dbo.MapLayerID('Road');";
             string sql = "SELECT t.UserID, t.IsSelected, t.FieldName as [Field Name], t.Description as [Field Description], t.SortOrder, t.UserSortOrder, 0 as FoundMatch " +
                 " FROM " + exportUserName + " t" +
                 " LEFT JOIN " + exportName + " z ON z.FieldName = t.FieldName" +
-                " WHERE z.FieldName Is Null ORDER BY SortOrder, t.Description ";
-            DataTable result = DALUtils.Inline.GetDataTable(SharedDAL.OM.ConnectionProvider, sql, null);
+                " WHERE z.FieldName Is Null AND t.UserID = @UserID ORDER BY SortOrder, t.Description ";
+            DataTable result = DALUtils.Inline.GetDataTable(SharedDAL.OM.ConnectionProvider, sql, "@UserID", CoreUtils.GlobalUserInfo.ID);
             // FoundMatch comes from a constant in the query, so it is made writable here so the
             // loop above can set it.
             result.Columns["FoundMatch"].ReadOnly = false;
@@ -2387,7 +2387,7 @@ WHERE sel.UserSessionID=@SessionID AND sel.LayerID=dbo.MapLayerID('Road');";
         {
             // RALLANEX and culvert exports do not save field choices. Their field lists are fixed and
             // their grids are disabled.
-            if (_ExportType == ExternalExportType.RALLANEX || _ExportType == ExternalExportType.RALLANEXCulvert || _NonModuleMapLayer)
+            if (_ExportType == ExternalExportType.RALLANEX || _ExportType == ExternalExportType.RALLANEXCulvert || _ExportType == ExternalExportType.RALLANEXCollectArea || _NonModuleMapLayer)
             {
                 return;
             }
