@@ -134,10 +134,11 @@ namespace VELVATEC.Roadsoft.Core
 
         public void Update(FWChange fwChange)
         {
-            // Latitude, Longitude, PRNo and RoadName are left out of this statement, so changes to
-            // those fields are not stored by Update.
+            // Every column except ID is written by this statement; a null PRNo or an empty road name
+            // is stored as NULL, as on insert.
             const string _UPDATE = @"UPDATE dbo.FWChange SET ContactInfoID=@ContactInfoID, CreatedDate=@CreatedDate, FrameworkVersion=@FrameworkVersion, ImageName=@ImageName, Image=@Image, 
-                                          IsSubmitted=@IsSubmitted, PersonalNotes=@PersonalNotes, SubmissionDate=@SubmissionDate, SubmissionDescription=@SubmissionDescription, Title=@Title 
+                                          IsSubmitted=@IsSubmitted, PersonalNotes=@PersonalNotes, SubmissionDate=@SubmissionDate, SubmissionDescription=@SubmissionDescription, Title=@Title, 
+                                          Latitude=@Latitude, Longitude=@Longitude, PRNo=@PRNo, RoadName=@RoadName 
                                        WHERE ID=@ID;";
 
             DALUtils.Inline.ExecuteNonQuery(ConnectionProvider, _UPDATE,
@@ -151,7 +152,11 @@ namespace VELVATEC.Roadsoft.Core
                                     "@ContactInfoID", fwChange.ContactInfo.ID,
                                     "@PersonalNotes", fwChange.PersonalNotes,
                                     "@IsSubmitted", fwChange.IsSubmitted,
-                                    "@Image", fwChange.Image);
+                                    "@Image", fwChange.Image,
+                                    "@Latitude", fwChange.Latitude,
+                                    "@Longitude", fwChange.Longitude,
+                                    "@PRNo", fwChange.PRNo.HasValue ? (object)fwChange.PRNo : DBNull.Value,
+                                    "@RoadName", fwChange.RoadName.IsNullOrEmpty() ? (object)DBNull.Value : fwChange.RoadName);
         }
 
         public void Delete(FWChange fwChange)
