@@ -1051,10 +1051,9 @@ namespace VELVATEC.Roadsoft.Core
       /// <returns>The hash code.</returns>
       public override int GetHashCode()
       {
-         // This is the reference-based hash, so two segments that are equal by ID usually have
-         // different hash codes. Hashed collections such as Dictionary or HashSet will not match
-         // them as equal.
-         return base.GetHashCode();
+         // The hash is based on the ID, matching Equals, so two segments that are equal by ID
+         // have the same hash code. Changing the ID while in a hashed collection breaks lookups.
+         return ID.GetHashCode();
       }
       #endregion
 
