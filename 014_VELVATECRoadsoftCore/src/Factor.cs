@@ -17,10 +17,9 @@ namespace VELVATEC.Roadsoft.Core
         private string _Name;
         private bool _Editable=false;
         /// <summary>
-        /// Passing 0 loads the factor set with ID 0, not the active set; only -1 selects the active
-        /// one.
+        /// Passes -1 to load the active factor set; passing 0 would load the factor set with ID 0.
         /// </summary>
-        public Factor():this(0)
+        public Factor():this(-1)
         {
 
         }
