@@ -562,6 +562,8 @@ namespace VELVATEC.Roadsoft.Core.Filter
                  lastCriteriaForGroup = _CriteriaList.Where((c) => { return c.CriteriaGroup == criteriaGroup - 1; }).LastOrDefault();
                 if (lastCriteriaForGroup != null)
                     _CriteriaList.Insert(_CriteriaList.IndexOf(lastCriteriaForGroup) + 1, fc);
+                else
+                    _CriteriaList.Add(fc);
             }
             else
             {
@@ -1199,7 +1201,7 @@ namespace VELVATEC.Roadsoft.Core.Filter
 
 
                 string groupCriteriaString = string.Join(" AND ", criteriaStrings);
-                if (!whereClause.IsNullOrEmpty())
+                if (!whereClause.IsNullOrEmpty() && !groupCriteriaString.IsNullOrEmpty())
                 {
                     whereClause += " OR ";
                 }
