@@ -313,10 +313,11 @@ namespace VELVATEC.Roadsoft.Core.Filter
         short filterID = FilterListForm.DeleteFilter(_FilterBuilder, this);
         if (filterID == 0) return;
 
+        bool deletedLoadedFilter = _FilterBuilder.ID == filterID;
         _FilterBuilder.DeleteFilter(filterID);
-        // If deleting the filter left the builder with no saved filter ID, the editor is reset so
+        // If the deleted filter is the one loaded in the builder, the editor is reset so
         // it doesn't show criteria for a filter that no longer exists.
-        if (_FilterBuilder.ID == 0)
+        if (deletedLoadedFilter)
           ClearFilter();
       }
       catch (Exception ex)
@@ -559,6 +560,7 @@ namespace VELVATEC.Roadsoft.Core.Filter
       {
         case ValueEntryType.TextBox:
           value = _ValueTextBox.Text.Trim();
+          if (!op.ToUpper().Contains("EMPTY"))
           switch (_CurrentFilterField.Format)
           {
             case FilterFieldFormat.Date:
