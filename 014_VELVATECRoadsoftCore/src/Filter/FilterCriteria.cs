@@ -363,7 +363,7 @@ namespace VELVATEC.Roadsoft.Core.Filter
         /// <returns>A copy of this Filter</returns>
         public FilterCriteria Clone()
         {
-            return new FilterCriteria(this.Field, this.Operator, new List<string>(this.Values), new List<string>(this.DisplayValues), this.CriteriaGroup);
+            return new FilterCriteria(this.Field, this.Operator, new List<string>(this.Values), this.DisplayValues == null ? null : new List<string>(this.DisplayValues), this.CriteriaGroup);
         }
 
         /// <summary>
