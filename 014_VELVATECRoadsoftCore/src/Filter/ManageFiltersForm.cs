@@ -346,8 +346,8 @@ namespace VELVATEC.Roadsoft.Core.Filter
                         state = editForm.EditedSharedState;
 
                         // Now in case they saved a new group, we want to position the form on that group
-                        _GroupName = _GroupComboBox.SelectedItem.ToString();
-                        _OwnerName = _OwnerComboBox.SelectedItem.ToString();
+                        _GroupName = _GroupComboBox.SelectedItem.ToSafeString();
+                        _OwnerName = _OwnerComboBox.SelectedItem.ToSafeString();
 
                         DALUtils.Procs.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, "dbo.Filter_MultiEdit",
                                                     "@IDs", GetXMLString(),
@@ -381,8 +381,8 @@ namespace VELVATEC.Roadsoft.Core.Filter
                 {
                     return;
                 }
-                _GroupName = _GroupComboBox.SelectedItem.ToString();
-                _OwnerName = _OwnerComboBox.SelectedItem.ToString();
+                _GroupName = _GroupComboBox.SelectedItem.ToSafeString();
+                _OwnerName = _OwnerComboBox.SelectedItem.ToSafeString();
 
                 DataTable dt = new DataTable("IDs");
                 dt.Columns.Add("ID", typeof(short));
