@@ -360,9 +360,9 @@ namespace VELVATEC.Roadsoft.Core
         public static SearchConfig SearchByEntityProperty<T>(this RoadsoftShapeDBSet<T> dbSet, bool includeArchived, FindFormShapeDBSetExtensions.SearchOption searchOption, string searchString, string userFeatureTableName, FindFeatureControl.SearchOption stringSearchType)
             where T : class, IMirrorableShapeEntity, new()
         {
-            // The trailing space makes the label read "contains abc ". The space stripping below
-            // then removes it and every other space from the SQL value. For example, "Main St" is
-            // searched as "MainSt".
+            // The trailing space makes the label read "contains abc ". The SQL value below is the
+            // search string as entered, without that trailing space. For example, "Main St" is
+            // searched as "Main St".
             string parameter = searchString + " ";
             string query =
                 "CREATE TABLE #segs (FWSegID int NOT NULL, Bmp decimal(6,3) NOT NULL, Emp decimal(6,3) NOT NULL, PRIMARY KEY (FWSegID, Bmp));";
@@ -437,11 +437,11 @@ namespace VELVATEC.Roadsoft.Core
             query +=
                 $"DROP TABLE #segs";
 
-            string parameterString = parameter.Replace(" - ", String.Empty).Replace(" ", String.Empty);
+            string parameterString = searchString;
 
 
-            // The value holds no spaces at all, so columns whose stored text contains spaces will
-            // not match in exact mode.
+            // The value keeps its spaces, so stored text containing spaces can match in every
+            // mode.
             return new SearchConfig(query, searchLabel, new List<object>() { "@SearchString", parameterString, "@Archive", includeArchived });
         }
     }
