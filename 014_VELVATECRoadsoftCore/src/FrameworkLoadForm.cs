@@ -165,6 +165,7 @@ namespace VELVATEC.Roadsoft.Core
 			this._DownloadButton.Enabled = enabled;
 			this._AdvancedOptionsButton.Enabled = enabled;
 			this._LoadFromFolderButton.Enabled = enabled;
+			this._UseCurrentDataButton.Enabled = enabled;
 		}
 
 		#region Event Handlers
