@@ -61,9 +61,10 @@ namespace VELVATEC.Roadsoft.Core
             using (SqlMapLayer sqlMapLayer = SqlMapLayer.Load((IDBConnectionProvider)CoreUtils.GlobalUserInfo.ConnectionInfo, rsLayerType.TatukLayerName))
             {
                 DRAROVEL_LayerVector drarovelLayer = (DRAROVEL_LayerVector)sqlMapLayer;
-                SqlMapLayer sqlMapLayer2 = SqlMapLayer.Load((IDBConnectionProvider)CoreUtils.GlobalUserInfo.ConnectionInfo, SharedUtils.GetTatukLayerNameForLayer(RoadsoftLayerType.FrameworkSegment));
+                using (SqlMapLayer sqlMapLayer2 = SqlMapLayer.Load((IDBConnectionProvider)CoreUtils.GlobalUserInfo.ConnectionInfo, SharedUtils.GetTatukLayerNameForLayer(RoadsoftLayerType.FrameworkSegment)))
+                {
                 // The source layer is given the framework segment layer's coordinate system so
-                // shape comparisons happen in one CS. That second layer is not inside a using
+                // shape comparisons happen in one CS. That second layer is inside its own using
                 // block.
                 drarovelLayer.CS = sqlMapLayer2.DRAROVELLayer.CS;
                 List<double> doubleList = new List<double>();
@@ -93,6 +94,7 @@ namespace VELVATEC.Roadsoft.Core
                     // Integer percentage, for example row 3 of 7 reports 42. An empty table raises
                     // no progress because the loop never runs.
                     this.OnProgressChanged(num1 * 100 / count);
+                }
                 }
             }
         }
