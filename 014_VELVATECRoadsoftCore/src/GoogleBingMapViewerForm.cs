@@ -172,12 +172,11 @@ namespace VELVATEC.Roadsoft.Core
 
                 //Gets the location coordinates from the URL
                 url = url.Substring(url.IndexOf('@') + 1);
-                // These parses use the current culture while the zoom parse uses en-US, so on a
-                // machine whose decimal separator is a comma the latitude and longitude read
-                // differently.
-                var latitude = double.Parse(url.Substring(0, url.IndexOf(',')));
+                // These parses use en-US like the zoom parse, so the latitude and longitude read
+                // the same on every machine.
+                var latitude = double.Parse(url.Substring(0, url.IndexOf(',')), _Culture.NumberFormat);
                 url = url.Substring(url.IndexOf(',') + 1);
-                var longitude = double.Parse(url.Substring(0, url.IndexOf(',')));
+                var longitude = double.Parse(url.Substring(0, url.IndexOf(',')), _Culture.NumberFormat);
                 url = url.Substring(url.IndexOf(',') + 1);
 
                 //Checks if the URL is at zoom level 1 and therefore doesn't have data on zoom level
@@ -329,9 +328,9 @@ namespace VELVATEC.Roadsoft.Core
                     {
                         //Retrieves the coordinates from the URL and sets the variables to the locations
                         url1 = url1.Substring(url1.IndexOf("center=") + 7);
-                        tmpLat = double.Parse(url1.Substring(0, url1.IndexOf(',')));
+                        tmpLat = double.Parse(url1.Substring(0, url1.IndexOf(',')), _Culture.NumberFormat);
                         url1 = url1.Substring(url1.IndexOf(',') + 1);
-                        tmpLong = double.Parse(url1.Substring(0, url1.IndexOf("&zoom=")));
+                        tmpLong = double.Parse(url1.Substring(0, url1.IndexOf("&zoom=")), _Culture.NumberFormat);
                     }
                     catch (Exception ex)
                     {
