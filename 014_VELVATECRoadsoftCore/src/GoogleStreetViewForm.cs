@@ -230,6 +230,14 @@ namespace VELVATEC.Roadsoft.Core
 
                     g.DrawPolygon(Pens.Green, triangle2Pts);
                     g.FillPolygon(Brushes.Green, triangle2Pts);
+                }
+
+                Bitmap rotated = new(bmp.Width, bmp.Height);
+
+                using(Graphics g = Graphics.FromImage(rotated))
+                {
+                    g.SmoothingMode = SmoothingMode.AntiAlias;
+                    g.InterpolationMode = InterpolationMode.High;
 
                     g.TranslateTransform((float)bmp.Width / 2, (float)bmp.Height / 2);
                     g.RotateTransform((float)OrientationDegree);
@@ -237,6 +245,9 @@ namespace VELVATEC.Roadsoft.Core
 
                     g.DrawImage(bmp, new Point(0, 0));
                 }
+
+                bmp.Dispose();
+                bmp = rotated;
 
                 e.Graphics.SmoothingMode = SmoothingMode.AntiAlias;
                 e.Graphics.TextRenderingHint = TextRenderingHint.AntiAliasGridFit;
