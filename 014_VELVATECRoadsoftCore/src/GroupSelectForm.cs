@@ -488,10 +488,9 @@ namespace VELVATEC.Roadsoft.Core
             }
 
             // Creates a session-local temp table that is read after this dialog closes, so it must
-            // run on the same open connection the caller keeps. A second Assign in the same
-            // session would try to create the table again; the dialog closes after one successful
-            // save.
-            var sql = "CREATE TABLE #WorkOrderControlSelectedIDs (AssetID [int], SubAssetID [int])";
+            // run on the same open connection the caller keeps. Any table left by an earlier
+            // Assign in the same session is dropped first so the staged rows start empty.
+            var sql = "IF OBJECT_ID('tempdb..#WorkOrderControlSelectedIDs') IS NOT NULL DROP TABLE #WorkOrderControlSelectedIDs; CREATE TABLE #WorkOrderControlSelectedIDs (AssetID [int], SubAssetID [int])";
             _ = Inline.ExecuteNonQuery(connection, sql);
 
             foreach(DataRow row in _SelectionDataTable.Rows)
