@@ -6,6 +6,7 @@ using ICSharpCode.SharpZipLib.Zip;
 using System.Data.SqlClient;
 using System;
 using System.ComponentModel;
+using System.Collections.Generic;
 using System.Data;
 using System.Data.OleDb;
 using VELVATEC.Roadsoft.Shared;
@@ -49,6 +50,7 @@ namespace VELVATEC.Roadsoft.Core
             // Staged IDs are only keys within the package. Each filter gets a new identity below,
             // and its children are copied under that new ID.
             DataTable dataTable = CommonDBUtils.DAL.GetDataTable((DbTransaction)trans, "SELECT ID, UserID FROM #IMP_Filter ");
+            Dictionary<short, short> filterIdMap = new Dictionary<short, short>();
             foreach (DataRow row in dataTable.Rows)
             {
                 short num = (short)row["ID"];
@@ -63,6 +65,7 @@ namespace VELVATEC.Roadsoft.Core
                 short.TryParse(CommonDBUtils.DAL.GetScalar((DbTransaction)trans, cmdText, "@ID", num, "@UserID", num3).ToString(), out num2);
                 if (num2 > 0)
                 {
+                    filterIdMap[num] = num2;
                     cmdText = "INSERT INTO FilterCriteria([FilterID], [ID], [FieldID], [Operator], [Values], [DisplayValues], [CriteriaGroup])     \r\n                  SELECT @NewID, [ID], [FieldID], [Operator], [Values], [DisplayValues], [CriteriaGroup] FROM #IMP_FilterCriteria \r\n                  WHERE FilterID = @ID";
                     CommonDBUtils.DAL.ExecuteNonQuery((DbTransaction)trans, cmdText, "@NewID", num2, "@ID", num);
                     cmdText = "INSERT INTO FILTER_ManualRoadSegments([FilterID], [PRNo], [Bmp], [Emp]) \r\n                  SELECT @NewID, [PRNo], [Bmp], [Emp] FROM #IMP_FILTER_ManualRoadSegments \r\n                  WHERE FilterID = @ID";
@@ -92,6 +95,15 @@ namespace VELVATEC.Roadsoft.Core
                 // filter and are kept.
                 cmdText = "DELETE #IMP_RPT_UserDefined FROM #IMP_RPT_UserDefined r\r\n              LEFT OUTER JOIN #IMP_Filter f ON r.FilterID = f.ID \r\n             WHERE f.ID IS NULL AND r.FilterID>0 ";
                 CommonDBUtils.DAL.ExecuteNonQuery((DbTransaction)trans, cmdText);
+                // Remaining reports are pointed at the identities given to their filters above.
+                // The ID pairs are passed as parameters into a map table that one UPDATE applies.
+                if (filterIdMap.Count > 0)
+                {
+                    CommonDBUtils.DAL.ExecuteNonQuery((DbTransaction)trans, "CREATE TABLE #IMP_FilterIDMap (OldID smallint NOT NULL, NewID smallint NOT NULL)");
+                    foreach (KeyValuePair<short, short> pair in filterIdMap)
+                        CommonDBUtils.DAL.ExecuteNonQuery((DbTransaction)trans, "INSERT INTO #IMP_FilterIDMap (OldID, NewID) VALUES (@OldID, @NewID)", "@OldID", pair.Key, "@NewID", pair.Value);
+                    CommonDBUtils.DAL.ExecuteNonQuery((DbTransaction)trans, "UPDATE r SET FilterID = m.NewID FROM #IMP_RPT_UserDefined r INNER JOIN #IMP_FilterIDMap m ON r.FilterID = m.OldID; DROP TABLE #IMP_FilterIDMap");
+                }
                 cmdText = "DELETE #IMP_RPT_ExportFieldLayout FROM #IMP_RPT_ExportFieldLayout iefl\r\n              INNER JOIN RPT_ExportFieldLayout efl ON (iefl.LayerID = efl.LayerID AND iefl.ReportID = efl.ReportID AND iefl.LayoutName = efl.LayoutName)";
                 CommonDBUtils.DAL.ExecuteNonQuery((DbTransaction)trans, cmdText);
                 cmdText = "DELETE #IMP_RPT_Headings FROM #IMP_RPT_Headings ih \r\n              INNER JOIN RPT_Headings h ON (ih.LayerID = h.LayerID AND ih.ReportID = h.ReportID) ";
