@@ -96,11 +96,11 @@ public static partial class ImportExportUtils
         List<CustomColumn> list = ((IEnumerable)importCustomColumns.Rows).Cast<DataRow>().Select<DataRow, CustomColumn>((Func<DataRow, CustomColumn>)((DataRow col) => ParseCustomFieldDef(col))).ToList<CustomColumn>();
         foreach (CustomColumn incCol in ((IEnumerable)importCustomColumns.Rows).Cast<DataRow>().Select<DataRow, CustomColumn>((Func<DataRow, CustomColumn>)((DataRow col) => ParseCustomFieldDef(col))))
         {
-            // An incoming column is added only when no existing column shares its Table and
-            // Schema; the column name is not compared here.
+            // An incoming column is added only when no existing column shares its Table,
+            // Schema and Name.
             if (!Enumerable.Any<CustomColumn>(Enumerable.Where<CustomColumn>((IEnumerable<CustomColumn>)existingCustomColumns, (Func<CustomColumn, bool>)((CustomColumn oldCol) =>
             {
-                return incCol.Table == oldCol.Table && incCol.Schema == oldCol.Schema;
+                return incCol.Table == oldCol.Table && incCol.Schema == oldCol.Schema && incCol.Name == oldCol.Name;
             }))))
             {
                 dbset.CustomFieldHelper.AddCustomField((ICustomColumn)incCol, true);
