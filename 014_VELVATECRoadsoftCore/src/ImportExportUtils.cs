@@ -397,10 +397,11 @@ namespace VELVATEC.Roadsoft.Core
 
                                         bool hasDocFolder = Directory.Exists(stagingPath + "\\" + dataType + "Docs");
 
-                                        // cfh is replaced on every pass, so after the loop it
-                                        // holds only the helpers from the last data type. Only the
+                                        // cfh gathers the helpers from every data type. Only the
                                         // Culvert, Sidewalk and entity mirror branches fill it.
-                                        ImportData(viewManager, trans, jurisdictionMatch, contents, dataType, hasDocFolder, out cfh);
+                                        List<ICustomFieldHelper> dataTypeCfh;
+                                        ImportData(viewManager, trans, jurisdictionMatch, contents, dataType, hasDocFolder, out dataTypeCfh);
+                                        cfh.AddRange(dataTypeCfh);
 
                                         if (hasDocFolder)
                                         {
