@@ -135,9 +135,10 @@ namespace VELVATEC.Roadsoft.Core {
 		}
 		[DebuggerStepThrough]
 		public override int GetHashCode() {
-			// Reference hash, so equal instances can hash differently and a hash set will not
-			// match them by value.
-			return base.GetHashCode();
+			// Hash from the fields Equals compares, with matching case rules; the settable extent is left out.
+			int hash = StringComparer.OrdinalIgnoreCase.GetHashCode(_JurisdictionType);
+			hash = hash * 31 + StringComparer.OrdinalIgnoreCase.GetHashCode(_Name);
+			return hash * 31 + (_County == null ? 0 : _County.GetHashCode());
 		}
 		#endregion
 
