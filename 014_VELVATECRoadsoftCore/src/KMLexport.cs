@@ -193,6 +193,7 @@ namespace VELVATEC.Roadsoft.Core
                 if (outputLayerFormat == FileLayerFormats.DRAROVEL_FileKMLType)
                 {
                     ExportKMLFile_AddColorToKMLFile(path);
+                    exportColumnsTable.ExtendedProperties["LabelField"] = labelField;
                     ExportKMLFile_AddExtendedDataToKMLFile(path, sidt, exportColumnsTable);
                 }
 
@@ -210,8 +211,9 @@ namespace VELVATEC.Roadsoft.Core
 
         /// <summary>
         /// Appends an ExtendedData block with the exported columns under each Placemark. The block
-        /// is found by matching the Placemark name against the second column of the selection
-        /// table. Any failure is only traced.
+        /// is found by matching the Placemark name against the label field recorded on the export
+        /// columns table, or the second column of the selection table when none is recorded. Any
+        /// failure is only traced.
         /// </summary>
         private static void ExportKMLFile_AddExtendedDataToKMLFile(string path, System.Data.DataTable sidt, System.Data.DataTable exportColumnsTable)
         {
@@ -228,30 +230,30 @@ namespace VELVATEC.Roadsoft.Core
 
                 // Get Placemark nodes and each name/UID and add the Data child under it
                 var list = doc.DocumentElement.SelectNodes("/ns:kml/ns:Document/ns:Placemark/ns:name", nsmgr);
-                // The match always uses column index 1, whatever label field the user picked.
-                // Names that are not valid filter literals make Select throw and stop processing.
-                string labelField = sidt.Columns[1].ColumnName;
+                // The match uses the recorded label field, falling back to column index 1.
+                // Names are matched as quoted string literals.
+                string labelField = exportColumnsTable != null && exportColumnsTable.ExtendedProperties.ContainsKey("LabelField")
+                    ? (string)exportColumnsTable.ExtendedProperties["LabelField"] : sidt.Columns[1].ColumnName;
                 foreach (System.Xml.XmlNode node in list)
                 {
                     string uidValue = node.InnerText;
-                    // Processing stops at the first empty name. Placemarks already handled in
-                    // memory are then discarded, because Save is never reached.
+                    // Placemarks with an empty name are skipped.
                     if (uidValue == string.Empty)
-                        return; //After the first Null stop
+                        continue; //Skip empty names
                     System.Data.DataRow[] dataRows;
                     try
                     {
                         // When several rows share the name, only the first row supplies the
                         // values.
-                        dataRows = sidt.Select(labelField + "=" + uidValue);
+                        dataRows = sidt.Select(labelField + "='" + uidValue.Replace("'", "''") + "'");
                     }
                     catch
                     {
                         return;
                     }
-                    if (dataRows == null) return;
+                    if (dataRows == null || dataRows.Length == 0) continue;
 
-                    System.Xml.XmlElement extendedData = doc.CreateElement("ExtendedData");
+                    System.Xml.XmlElement extendedData = doc.CreateElement("ExtendedData", uriString);
                     foreach (System.Data.DataColumn column in sidt.Columns)
                     {
                         if (!column.ColumnName.Equals("uid", StringComparison.OrdinalIgnoreCase))
@@ -259,10 +261,10 @@ namespace VELVATEC.Roadsoft.Core
                             // A null exportColumnsTable means every non-uid column is exported.
                             if (exportColumnsTable == null || (bool)(exportColumnsTable.Select("FieldName='" + column.ColumnName + "'")[0]["Export?"]))
                             {
-                                System.Xml.XmlElement data = doc.CreateElement("Data"); //Create DataCollumn "Data" Name=Cellname
+                                System.Xml.XmlElement data = doc.CreateElement("Data", uriString); //Create DataCollumn "Data" Name=Cellname
                                 data.SetAttribute("name", column.ColumnName);
 
-                                System.Xml.XmlElement value = doc.CreateElement("Value"); //Create Element Value with DataCollumn's  Value
+                                System.Xml.XmlElement value = doc.CreateElement("Value", uriString); //Create Element Value with DataCollumn's  Value
                                 System.Xml.XmlText cellData = doc.CreateTextNode(dataRows[0][column].ToString());
                                 value.AppendChild(cellData);
 
@@ -323,14 +325,14 @@ namespace VELVATEC.Roadsoft.Core
                 //find the iconstlyle node 1
                 System.Xml.XmlNode iconstyleNode = root.SelectSingleNode("/ns:kml/ns:Document/ns:Style/ns:IconStyle", nsmgr);
                 //create the color node
-                var colorNode = doc.CreateElement("color");
+                var colorNode = doc.CreateElement("color", uriString);
                 colorNode.InnerText = fillColor;
                 //add the colorNode as a child to iconstyleNode
                 iconstyleNode.AppendChild(colorNode);
 
                 //Create Icon
                 System.Xml.XmlNode iconPath = root.SelectSingleNode("/ns:kml/ns:Document/ns:Style/ns:IconStyle/ns:Icon", nsmgr);
-                var hrefNode = doc.CreateElement("href");
+                var hrefNode = doc.CreateElement("href", uriString);
                 hrefNode.InnerText = iconName;
                 //Remove Current ICON
                 iconPath.ReplaceChild(hrefNode, iconPath.FirstChild);
@@ -339,13 +341,13 @@ namespace VELVATEC.Roadsoft.Core
                 System.Xml.XmlNode balloonstyleNodecolor = root.SelectSingleNode("/ns:kml/ns:Document/ns:Style/ns:BalloonStyle", nsmgr);
 
                 //create the color node of bgcolor
-                var bgcolorNode = doc.CreateElement("bgColor");
+                var bgcolorNode = doc.CreateElement("bgColor", uriString);
                 bgcolorNode.InnerText = background;
                 //add the colorNode as a child to balloonstyleNode
                 balloonstyleNodecolor.AppendChild(bgcolorNode);
 
                 //create the color node of text color
-                var textcolorNode = doc.CreateElement("textColor");
+                var textcolorNode = doc.CreateElement("textColor", uriString);
                 textcolorNode.InnerText = textColor;
                 //add the colorNode as a child to balloonstyleNode
                 balloonstyleNodecolor.AppendChild(textcolorNode);
@@ -353,25 +355,25 @@ namespace VELVATEC.Roadsoft.Core
                 //Line style
                 System.Xml.XmlNode lineStyleNode = root.SelectSingleNode("/ns:kml/ns:Document/ns:Style/ns:LineStyle", nsmgr);
 
-                var lineColorNode = doc.CreateElement("color");
+                var lineColorNode = doc.CreateElement("color", uriString);
                 lineColorNode.InnerText = lineColor;
                 lineStyleNode.ReplaceChild(lineColorNode, lineStyleNode.FirstChild);
 
-                var lineWidthNode = doc.CreateElement("width");
+                var lineWidthNode = doc.CreateElement("width", uriString);
                 lineWidthNode.InnerText = lineWidth;
                 lineStyleNode.AppendChild(lineWidthNode);
 
                 //PolyStyle
                 System.Xml.XmlNode polyStyleNode = root.SelectSingleNode("/ns:kml/ns:Document/ns:Style/ns:PolyStyle", nsmgr);
-                var polyColorNode = doc.CreateElement("color");
+                var polyColorNode = doc.CreateElement("color", uriString);
                 polyColorNode.InnerText = polyFillColor;
                 polyStyleNode.ReplaceChild(polyColorNode, polyStyleNode.FirstChild);
 
-                var polyFillNode = doc.CreateElement("fill");
+                var polyFillNode = doc.CreateElement("fill", uriString);
                 polyFillNode.InnerText = "1";
                 polyStyleNode.AppendChild(polyFillNode);
 
-                var polyOutlineNode = doc.CreateElement("outline");
+                var polyOutlineNode = doc.CreateElement("outline", uriString);
                 polyOutlineNode.InnerText = "1";
                 polyStyleNode.AppendChild(polyOutlineNode);
 
