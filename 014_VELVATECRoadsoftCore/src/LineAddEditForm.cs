@@ -1001,6 +1001,7 @@ namespace VELVATEC.Roadsoft.Core
                 {
                     CancelButton,
                     OkayButton,
+                    AddAndContinueButton,
                 },
                 FlowDirection = FlowDirection.RightToLeft,
                 Anchor = AnchorStyles.Right,
@@ -1488,6 +1489,7 @@ namespace VELVATEC.Roadsoft.Core
             if (!_LineDisplaySet)
             {
                 UpdateLineDisplay(SegmentSelectControl.SelectionDisplay.BothSides);
+                ValidateLineData();
             }
 
             // _Units is remembered here, so the next reference data object starts in the same
