@@ -255,18 +255,18 @@ namespace VELVATEC.Roadsoft.Core
                         // Filling a DataTable
                         using (DataTable refTable = VELVATEC.Common.DB.DALUtils.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, bySql, "@PRNo", fwsegment.PRNo))
                         {
-                            if (refTable.Rows.Count == 0)
+                            // An empty first pass still goes on to the deployed ends below.
+                            if (refTable.Rows.Count > 0)
                             {
-                                return;
+                                MigrateGPSPoints(refTable);
+                                adapter.UpdateCommand = (SqlCommand)trans.CreateCommand();
+                                adapter.UpdateCommand.CommandText = "UPDATE dbo.GRAIL SET RefEndMP=@MP, RefPtID=@ptID, FWSegID=@FWSegID WHERE ID=@ID";
+                                adapter.UpdateCommand.Parameters.Add("@MP", SqlDbType.Decimal).SourceColumn = "MP";
+                                adapter.UpdateCommand.Parameters.Add("@ptID", DbType.Int32).SourceColumn = "PtID";
+                                adapter.UpdateCommand.Parameters.Add("@ID", DbType.Int32).SourceColumn = "ID";
+                                adapter.UpdateCommand.Parameters.Add("@FWSegID", DbType.Int32).SourceColumn = "FWSegID";
+                                adapter.Update(refTable);
                             }
-                            MigrateGPSPoints(refTable);
-                            adapter.UpdateCommand = (SqlCommand)trans.CreateCommand();
-                            adapter.UpdateCommand.CommandText = "UPDATE dbo.GRAIL SET RefEndMP=@MP, RefPtID=@ptID, FWSegID=@FWSegID WHERE ID=@ID";
-                            adapter.UpdateCommand.Parameters.Add("@MP", SqlDbType.Decimal).SourceColumn = "MP";
-                            adapter.UpdateCommand.Parameters.Add("@ptID", DbType.Int32).SourceColumn = "PtID";
-                            adapter.UpdateCommand.Parameters.Add("@ID", DbType.Int32).SourceColumn = "ID";
-                            adapter.UpdateCommand.Parameters.Add("@FWSegID", DbType.Int32).SourceColumn = "FWSegID";
-                            adapter.Update(refTable);
                         }
                     }
                     trans.Commit();
@@ -276,8 +276,8 @@ namespace VELVATEC.Roadsoft.Core
                 bySql = @"SELECT s.ID, s.DepPRNo as PRNo, s.DepLat as Lat, s.DepLong as Lon, s.DepEndMP as MP, s.RefEndMP as RefMiles, s.DepPtID as PtID, s.FWSegID 
                      FROM dbo.GRAIL s
                         LEFT JOIN RSUser.TTK_Grail_FEA shp ON s.ID=shp.ID 
-                     WHERE s.bGPS=1 AND shp.ID Is Null AND s.RefPRNO=@PRNo
-                     ORDER BY s.RefPRNo, s.DepEndMP";
+                     WHERE s.bGPS=1 AND shp.ID Is Null AND s.DepPRNo=@PRNo
+                     ORDER BY s.DepPRNo, s.DepEndMP";
 
                 using (SqlConnection cn = new SqlConnection(((DALRINOR.Entity.Storage.TSQL.SqlServerConnectionInfo)CoreUtils.GlobalUserInfo.ConnectionInfo).ADONETDTCSafeConnectionString))
                 {
