@@ -827,14 +827,17 @@ namespace VELVATEC.Roadsoft.Core
         /// _SnapLayers and wraps to index 0 after the last. The next press returns to the segment
         /// layer. With two shapefiles the order is: segments, shapefile 0, segments, shapefile 1,
         /// segments, shapefile 0. If no shapefile was visible at construction, _SnapLayers is empty
-        /// and indexing it throws.
+        /// and the snap target stays on the segment layer.
         /// </summary>
         private void ToggleSnapLayer()
         {
             if (this._Viewer.Editor.SnapLayer == (DRAROVEL_LayerVector)this._FWSegLayer.DRAROVELLayer)
             {
-                // Count - 1 is -1 when the list is empty, so this test fails and the else branch
-                // below indexes past the end.
+                // With no shapefile to switch to, the segment layer stays the snap target.
+                if (this._SnapLayers.Count == 0)
+                {
+                    return;
+                }
                 if (this._CurrentSnapLayerIndex == this._SnapLayers.Count - 1)
                 {
                     this._Viewer.Editor.SnapLayer = this._SnapLayers[0]; 
