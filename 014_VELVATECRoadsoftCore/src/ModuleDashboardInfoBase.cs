@@ -782,7 +782,7 @@ namespace VELVATEC.Roadsoft.Core
                     // the current culture's percent format.
                     string percent = string.Format("{0:P}", (double)((double)yValue / (double)sumAll));
                     chartDataSeries.Y[0] = yValue;
-                    chartDataSeries.Label = dataRow[1].ToString() + " (" + percent + ")";
+                    chartDataSeries.Label = dataRow[0].ToString() + " (" + percent + ")";
                     String newcolor = colorValues[index].ToString();
                     // The green override uses the category in column 0, the same rule as the bar
                     // chart.
