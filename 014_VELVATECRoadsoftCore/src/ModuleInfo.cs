@@ -181,7 +181,7 @@ namespace VELVATEC.Roadsoft.Core
 		[DebuggerStepThrough]
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return _FeatureID.GetHashCode() ^ _PRNo.GetHashCode() ^ _guID.GetHashCode();
 		}
 
 		[DebuggerStepThrough]
