@@ -19,23 +19,31 @@ namespace DALRINOR.Roadsoft.Custom.OM.PCL
             Disposed += EntityMirrorCustomPointProvider_Disposed;
         }
 
+        private static object createdApplication;
         private static CustomPointDBContext InitCustomPoint()
         {
             // Creates the application only if none exists; an existing one is kept.
             if (null == App.Application)
             {
-                App.Application = new UtilityAppStandard(EntityMirrorArchitecture.DefaultLanguageService);
+                var application = new UtilityAppStandard(EntityMirrorArchitecture.DefaultLanguageService);
+                createdApplication = application;
+                App.Application = application;
             }
 
             return App.CustomPoint.DBContext;
         }
 
         /// <summary>
-        /// Clearing the global application on dispose means the next provider creates a new one.
+        /// Clearing the global application this provider created on dispose means the next provider
+        /// creates a new one; an application supplied by the host is kept.
         /// </summary>
         private void EntityMirrorCustomPointProvider_Disposed(object sender, EventArgs e)
         {
-            App.Application = null;
+            if (createdApplication != null && ReferenceEquals(App.Application, createdApplication))
+            {
+                createdApplication = null;
+                App.Application = null;
+            }
         }
     }
 }
