@@ -71,7 +71,7 @@ namespace VELVATEC.Roadsoft.Core {
 			get {
 				return
 @"MERGE {0} AS Target USING {1} AS Source ON Target.UID=Source.UID
-WHEN MATCHED AND (Target.ID<>Source.ID OR ISNULL(Target.PtID,1)<>ISNULL(Source.PtID,0))
+WHEN MATCHED AND (Target.ID<>Source.ID OR Target.PtID IS NULL OR Source.PtID IS NULL OR Target.PtID<>Source.PtID)
    THEN UPDATE SET Target.ID=Source.ID, Target.Label=Source.Label, Target.PtID=Source.PtID
 WHEN NOT MATCHED BY TARGET
    THEN INSERT (UID, ID, Label, PtID) VALUES (Source.UID, Source.ID, Source.Label, Source.PtID);";
