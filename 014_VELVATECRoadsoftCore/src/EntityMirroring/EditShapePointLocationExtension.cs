@@ -431,6 +431,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 ScratchMap.RemoveLayerFromMap();
                 ScratchMap.Dispose();
                 ScratchMap = null;
+                _EditShapes = new Shapes();
             }
 
             public override void EnterEdit()
