@@ -66,7 +66,7 @@ namespace VELVATEC.Roadsoft.Core.LDC
                 // For a layer whose Description is "Sign" this gives "All Signs".
                 IsIncludedString = "All " + LayerType.Description + "s";
             }
-            else if (IsFiltered)
+            else
             {
                 IsIncludedString = string.Empty;
             }
