@@ -63,6 +63,7 @@ internal class GradientBrushCache : IDisposable
             if (m_settings == null || !m_settings.IsGradient() || m_bounds == bounds)
                 return m_brush;
         }
+        this.ReleaseBrush();
         if (m_settings == null)
             m_brush = null;
         else
