@@ -39,5 +39,22 @@ namespace Tests.RoadsoftCore
 			rows.Single(row => row.Label == "1").ValueAsObject = "9";
 			Assert.False((bool)get("IsValid"));
 		}
+
+		public class Culvert
+		{
+			public int? Spans { get; set; }
+		}
+
+		[Fact]
+		public void ANullableValueWithoutAValueStillBuildsTheMapper()
+		{
+			Type type = typeof(SlaveModuleInfo).Assembly.GetType("VELVATEC.Roadsoft.Core.EntityMirroring.PrimitiveValueMapper", true);
+			var spans = new PropertyDefinitionWrapper(typeof(Culvert).GetProperty(nameof(Culvert.Spans)));
+			// Text never converts to int?, so every value falls back to the instance's null.
+			object mapper = Activator.CreateInstance(type, new object[] { "SPANS", new[] { "1", "2" }, spans, new ValidationAttribute[0], new Culvert() });
+
+			type.GetMethod("BuildCurrentSelectionMap").Invoke(mapper, null);
+			Assert.Equal(new Dictionary<string, string> { { "1", "" }, { "2", "" } }, (Dictionary<string, string>)type.GetProperty("Map").GetValue(mapper));
+		}
 	}
 }

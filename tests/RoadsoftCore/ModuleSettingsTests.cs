@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.RoadsoftCore
 {
-	public class MendsFTests
+	public class ModuleSettingsTests
 	{
 		[Fact]
 		public void CustomFieldSettingsKeepTheirCustomValuesAcrossSaveAndLoad()

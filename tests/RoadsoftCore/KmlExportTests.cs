@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.RoadsoftCore
 {
-	public class MendsGKmlTests
+	public class KmlExportTests
 	{
 		[Fact]
 		public void EachPlacemarkGetsTheDataOfItsRowInTheKmlNamespace()

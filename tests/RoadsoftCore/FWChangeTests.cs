@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.RoadsoftCore
 {
-	public class MendsGFWChangeTests
+	public class FWChangeTests
 	{
 		[Fact]
 		public void UpdateStoresTheEditedLocationAndRoad()
