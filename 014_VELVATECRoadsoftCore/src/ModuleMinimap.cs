@@ -526,9 +526,8 @@ namespace VELVATEC.Roadsoft.Core
 					_CurrentPRNo = newPRNo;
 				}
 
-				// The background layers are copied in only once, and only on a pass where the PR
-				// number read is 0.
-				if (!_MiniMapSetup && newPRNo == 0)
+				// The background layers are copied in only once, on the first pass.
+				if (!_MiniMapSetup)
 				{
 					_MiniMapSetup = true;
 					SetupMiniMapViewer();
