@@ -817,8 +817,12 @@ namespace VELVATEC.Roadsoft.Core
                 // there. Each path is quoted and followed by a space, so paths containing spaces
                 // stay one argument each.
                 StringBuilder sb = new StringBuilder();
+                String offsetText = null;
+                String logsLocation = null;
                 parentForm.DoOnUIThread(() =>
                 {
+                    offsetText = parentForm.SetOffsetLabel();
+                    logsLocation = parentForm.GpsLogsLocation;
                     foreach (var lvi in parentForm._GeoTaggingPhotosListView.Items.AsEnumerable().Where(l => l.Checked))
                     {
                         String tmp = (String)lvi.Tag;
@@ -834,8 +838,8 @@ namespace VELVATEC.Roadsoft.Core
                 String files = sb.ToString();
 
                 var args = String.Format("-overwrite_original_in_place -fast2 -geosync={0} -geotag \"{1}\\*.log\" {2}",
-                     parentForm.SetOffsetLabel(),
-                     parentForm.GpsLogsLocation,
+                     offsetText,
+                     logsLocation,
                      files
                       );
 
@@ -856,13 +860,14 @@ namespace VELVATEC.Roadsoft.Core
                         proc.StartInfo.RedirectStandardError = true;
 
                         proc.Start();
-                        proc.WaitForExit();
+                        var stderrRead = proc.StandardError.ReadToEndAsync();
 
                         String stdout = proc.StandardOutput.ReadToEnd();
                         System.Diagnostics.Trace.WriteLine("stdout: " + Environment.NewLine + stdout, typeof(ThreadHelpers).Name);
 
-                        String stderr = proc.StandardError.ReadToEnd();
+                        String stderr = stderrRead.Result;
                         System.Diagnostics.Trace.WriteLine("stderr: " + Environment.NewLine + stderr, typeof(ThreadHelpers).Name);
+                        proc.WaitForExit();
 
 
                         // A non-zero exit code counts as failure. So does any text on stderr, even
@@ -1073,7 +1078,15 @@ namespace VELVATEC.Roadsoft.Core
 
             AsyncCallback cb = delegate (IAsyncResult ar)
             {
-                importPhotos.EndInvoke(ar);
+                Exception importError = null;
+                try
+                {
+                    importPhotos.EndInvoke(ar);
+                }
+                catch (Exception ex)
+                {
+                    importError = ex;
+                }
 
                 DoOnUIThread(() =>
                 {
@@ -1083,7 +1096,10 @@ namespace VELVATEC.Roadsoft.Core
                     ToggleProgressSpinner(false);
                     ToggleControls(true);
                     _CancelButton.Visible = false;
-                    MessageBox.Show(this, "Import Complete.", "Finished", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    if (importError != null)
+                        importError.DisplayException(this);
+                    else
+                        MessageBox.Show(this, "Import Complete.", "Finished", MessageBoxButtons.OK, MessageBoxIcon.Information);
                 });
             };
 
@@ -1156,7 +1172,14 @@ namespace VELVATEC.Roadsoft.Core
 
             AsyncCallback cb = delegate (IAsyncResult ar)
             {
-                crawlFileSystem.EndInvoke(ar);
+                try
+                {
+                    crawlFileSystem.EndInvoke(ar);
+                }
+                catch (Exception ex)
+                {
+                    DoOnUIThread(() => ex.DisplayException(this));
+                }
                 DoOnUIThread(() =>
                 {
                     ToggleProgressSpinner(false);
