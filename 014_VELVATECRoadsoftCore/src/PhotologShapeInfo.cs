@@ -39,12 +39,12 @@ namespace VELVATEC.Roadsoft.Core
     }
 
     /// <summary>
-    /// Returns the reference-based hash, not one derived from Uid, so equal instances can hash
-    /// differently in dictionaries and sets.
+    /// Returns a hash derived from Uid, so equal instances hash the same in dictionaries
+    /// and sets.
     /// </summary>
     public override int GetHashCode()
     {
-      return base.GetHashCode();
+      return Uid.GetHashCode();
     }
 
     public override string ToString()
