@@ -44,6 +44,7 @@ public class RSDBBackupRestorePlugin : DBBackupRestorePlugin
       if (dbConn.ADONETConnectionString != _connStr || _dbVer.IsNullOrEmpty())
       {
         var dbVerInfo = DBVersionInfo.Load(dbConn);
+        _dbVerInfo = dbVerInfo.ToString();
         _dbVer = $"v{dbVerInfo.CurrentDBVersion.Major}.{dbVerInfo.CurrentDBVersion.Minor:00}";
         if (dbVerInfo.CurrentDBVersion.Revision > 0)
           _dbVer += $".{dbVerInfo.CurrentDBVersion.Revision}";
@@ -80,6 +81,7 @@ public class RSDBBackupRestorePlugin : DBBackupRestorePlugin
       if (dbConn.ADONETConnectionString != _connStr || _dbVer.IsNullOrEmpty())
       {
         var dbVerInfo = DBVersionInfo.Load(dbConn);
+        _dbVerInfo = dbVerInfo.ToString();
         _dbVer = $"v{dbVerInfo.CurrentDBVersion.Major}.{dbVerInfo.CurrentDBVersion.Minor:00}";
         if (dbVerInfo.CurrentDBVersion.Revision > 0)
           _dbVer += $".{dbVerInfo.CurrentDBVersion.Revision}";
