@@ -58,7 +58,8 @@ namespace VELVATEC.Roadsoft.Core
         {
             // Skipping hashes already present stops a second row when this view model added the
             // file itself.
-            if (args.Action == FileStoreActionType.Add && !_fsf_to_row.ContainsKey(args.File.Hash))
+            if (args.Action == FileStoreActionType.Add && !_fsf_to_row.ContainsKey(args.File.Hash)
+                    && _dataManager.HasSelection() && args.File.FeatureID == _dataManager.CurrentFeatureID)
             {
                 Add(new[] { args.File });
             }
@@ -295,7 +296,7 @@ namespace VELVATEC.Roadsoft.Core
             if (!_fsf_to_row.ContainsKey(File.Hash))
             {
                 IPhotoStoreFile f = File as IPhotoStoreFile;
-                if (!_fsf_to_row.ContainsKey(f.Hash))
+                if (f == null || !_fsf_to_row.ContainsKey(f.Hash))
                 {
                     return FileStoreViewModelResult.Error;
                 }
@@ -415,9 +416,12 @@ namespace VELVATEC.Roadsoft.Core
             {
                 file = _filestore.AddFile(DataManager.ModuleType, featID, fInfo.FullName, "");
             }
-            // Relies on the store's FileAdded event having already put a row for this hash into
-            // the table during AddPhoto or AddFile.
-            _fsf_to_row[file.Hash].AcceptChanges();
+            // The store's FileAdded event puts a row for this hash into the table during AddPhoto
+            // or AddFile only when the file belongs to the current feature.
+            if (_fsf_to_row.ContainsKey(file.Hash))
+            {
+                _fsf_to_row[file.Hash].AcceptChanges();
+            }
         }
 
         protected virtual void OnFilesChanged()
