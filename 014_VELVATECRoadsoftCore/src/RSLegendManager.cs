@@ -581,8 +581,7 @@ namespace VELVATEC.Roadsoft.Core
                             dataSourcesChecked.Add(legendField.DataSource);
                             legendFieldsChecked.Add(legendField);
                             // This is overwritten each time a new data source is seen, so its
-                            // value comes from the last distinct data source, and it is then used
-                            // for all of them in the second loop.
+                            // value comes from the last distinct data source.
                             customDataSource = CheckForCustomDataSource(legendField);
                         }
                         //build custom data source to produce actual values
@@ -599,7 +598,7 @@ namespace VELVATEC.Roadsoft.Core
 
                 foreach (RSLegendField legendField in legendFieldsChecked)
                 {
-			         if (customDataSource)
+			         if (CheckForCustomDataSource(legendField))
                     {
                         // The data source of the Mark Type field is replaced by the generated
                         // script. This changes the field object that the legend item holds.
@@ -677,7 +676,8 @@ namespace VELVATEC.Roadsoft.Core
 
         /// <summary>
         /// With a null layer the clone is unbound and no events are hooked. Otherwise the layer
-        /// must be an RSMapLayer. Labels are always taken from this instance's layer.
+        /// must be an RSMapLayer. Labels are taken from this instance's layer, or from its own
+        /// labels when it is unbound.
         /// </summary>
         public override LegendManager Clone(MapLayer mapLayer)
         {
@@ -695,7 +695,7 @@ namespace VELVATEC.Roadsoft.Core
             clone.ID = this._ID;
             clone.LayerType = this._LayerType;
             clone.SetItems(this);
-            clone.SetLabels(this.MapLayer.VectorParameters.Labels);
+            clone.SetLabels(this.MapLayer != null ? this.MapLayer.VectorParameters.Labels : this.Labels);
 
             clone.InspectForVisibility();
 
