@@ -93,7 +93,7 @@ namespace VELVATEC.Roadsoft.Core
 		/// </summary>
 		private int? _AssetID;
 		/// <summary>
-		/// Set only by the layer-type constructor. Otherwise it keeps its default, which decides
+		/// Set only by the layer-type constructor. Otherwise the active layer's type decides
 		/// whether the Road update in SaveReminderAssets runs.
 		/// </summary>
 		private RoadsoftLayerType _LayerType;
@@ -348,7 +348,7 @@ namespace VELVATEC.Roadsoft.Core
 			//if the layer type is Road we want to access road_segment for looking up pr_no & bmp
 			//each asset added to reminder assets will now have an updated
 			//pr_no and bmp through road_segment_id
-			if (_LayerType == RoadsoftLayerType.Road)
+			if ((_ViewManager != null ? this._ViewManager.CurrentView.ActiveLayer.RSLayerType : _LayerType) == RoadsoftLayerType.Road)
 			{
 				// Runs after either insert path and covers every row for this reminder, so rows
 				// added from the selection or from a single asset all get the segment's route and
