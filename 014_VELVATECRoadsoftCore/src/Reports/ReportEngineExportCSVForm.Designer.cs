@@ -547,6 +547,10 @@ namespace VELVATEC.Roadsoft.Core.Reports
                         _LayoutsComboBox.SelectedIndex = _LayoutsComboBox.Items.Count - 1;
                     }
                 }
+                else
+                {
+                    _LayoutList[layout.Trim()] = VisibleFieldList;
+                }
 
                 _LabelSavedLayouts.Visible = true;
                 _LayoutsComboBox.Visible = true;
@@ -644,7 +648,10 @@ namespace VELVATEC.Roadsoft.Core.Reports
             }
 
             //ALL layout is not saved to the DB in case a new field is added.
-            _LayoutList.Add(_SavedLayouts[0], VisibleFieldList);
+            if(!_LayoutList.ContainsKey(_SavedLayouts[0]))
+            {
+                _LayoutList.Add(_SavedLayouts[0], VisibleFieldList);
+            }
         }//LoadSavedLayouts
 
         /// <summary>
