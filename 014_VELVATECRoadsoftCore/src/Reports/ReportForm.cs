@@ -768,19 +768,8 @@ namespace VELVATEC.Roadsoft.Core.Reports
 
 				// When criteria are added, the cover sheet is forced on and locked. When all
 				// criteria are removed, it is unlocked but its value is kept.
-				this._FilterBuilder.CriteriaList.ListChanged += delegate( object target, ListChangedEventArgs args )
-				{
-					// Update the property grid when criteria are added/removed/changed
-					if( this._FilterBuilder.HasCriteria )
-					{
-						this._OptionsPropertyGrid.FindProperty( 1 ).Property.Value.SetValue( true );
-						this._OptionsPropertyGrid.FindProperty( 1 ).Property.Value.ReadOnly = true;
-					}
-					else
-					{
-						this._OptionsPropertyGrid.FindProperty( 1 ).Property.Value.ReadOnly = false;
-					}
-				};
+				this._FilterBuilder.CriteriaList.ListChanged -= this.CriteriaList_ListChanged;
+				this._FilterBuilder.CriteriaList.ListChanged += this.CriteriaList_ListChanged;
 
 				// Specific options for each report
 				this._ReportEngine.SetupReportOptions( info, this._OptionsPropertyGrid, category );
@@ -823,6 +812,20 @@ namespace VELVATEC.Roadsoft.Core.Reports
 			}
 		}
 
+		private void CriteriaList_ListChanged( object target, ListChangedEventArgs args )
+		{
+			// Update the property grid when criteria are added/removed/changed
+			if( this._FilterBuilder.HasCriteria )
+			{
+				this._OptionsPropertyGrid.FindProperty( 1 ).Property.Value.SetValue( true );
+				this._OptionsPropertyGrid.FindProperty( 1 ).Property.Value.ReadOnly = true;
+			}
+			else
+			{
+				this._OptionsPropertyGrid.FindProperty( 1 ).Property.Value.ReadOnly = false;
+			}
+		}
+
 		private void ToggleControls(bool enabled)
 		{
 			// toggle control enabled
@@ -850,6 +853,9 @@ namespace VELVATEC.Roadsoft.Core.Reports
 		{
 			if (disposing)
 			{
+				if (this._FilterBuilder != null)
+					this._FilterBuilder.CriteriaList.ListChanged -= this.CriteriaList_ListChanged;
+
 				if (components != null)
 				{
 					components.Dispose();
