@@ -450,7 +450,7 @@ FROM {tablename} r WITH (NOLOCK) LEFT JOIN cte h WITH (NOLOCK) ON r.ID=h.ReportI
 
 		public override int GetHashCode()
 		{
-			return base.GetHashCode();
+			return StringComparer.OrdinalIgnoreCase.GetHashCode(ID ?? string.Empty);
 		}
 
 		public override string ToString()
