@@ -155,9 +155,9 @@ namespace VELVATEC.Roadsoft.Core {
             var roadLayer = (DRAROVEL_LayerVector)tknMapLayer;
             modifiedShape1 = (DRAROVEL_ShapeArc)roadLayer.AddShape(modifiedShape1.CreateCopy(), false);
             modifiedShape1.SetField("ID", seg1ID);
-            // Both adjusted pieces take FWSegID and Label from the second segment.
-            modifiedShape1.SetField("FWSegID", segmentsToAdjust[1].GetField("FWSegID"));
-            modifiedShape1.SetField("Label", segmentsToAdjust[1].GetField("Label"));
+            // Each adjusted piece keeps the FWSegID and Label of the segment it came from.
+            modifiedShape1.SetField("FWSegID", oldFWSegID);
+            modifiedShape1.SetField("Label", oldShapeLabel1);
 
             modifiedShape2 = (DRAROVEL_ShapeArc)roadLayer.AddShape(modifiedShape2.CreateCopy());
             modifiedShape2.SetField("ID", seg2ID);
