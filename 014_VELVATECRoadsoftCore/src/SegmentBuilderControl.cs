@@ -118,7 +118,7 @@ namespace VELVATEC.Roadsoft.Core
                             for (var i = 0; i < arc.GetNumPoints(); i++)
                                 pts.Add(arc.GetPoint(0,i)); 
                             arcLayer.Transparency = 50;
-                            arcLayer.AddLayerToViewer(_Viewer);
+                            arcLayer.AddLayerToViewer(Viewer);
                             _VisibleMapLayers.Add(arcLayer);
                             var outlineLayer = new ScratchMapLayer();
                             var arc2 = ((DRAROVEL_LayerVector)outlineLayer.DRAROVELLayer).AddShape(shp);
