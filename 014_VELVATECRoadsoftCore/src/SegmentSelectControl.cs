@@ -223,8 +223,9 @@ namespace VELVATEC.Roadsoft.Core
       set
       {
         _LineDisplay = value;
-                // Setting this before a segment is picked would pass null selection data and fail.
-                UpdateDisplayLine(this.SelectionData, _LineDisplay);
+                // The drawn lines are updated only once a segment has been picked.
+                if (this.SelectionData != null)
+                  UpdateDisplayLine(this.SelectionData, _LineDisplay);
         Viewer.Update();
       }
     }
