@@ -348,17 +348,17 @@ namespace VELVATEC.Roadsoft.Core
             // section crossing a boundary yields one row per jurisdiction; UNION drops rows where
             // both sides name the same one. It then builds a comma list of county names per
             // ownership code, copies that into #tmp.County, and finally folds every jurisdiction
-            // of a ControlSection/PRNo pair into one comma-separated Jurisdiction string. Example:
+            // of a ControlSection/PRNo/Name row into one comma-separated Jurisdiction string. Example:
             // jurisdictions "A Twp" and "B City" become ", A Twp, B City", and SUBSTRING from
             // position 2 leaves " A Twp, B City".
-            string postSQL = ";CREATE TABLE #tmp (ControlSection int NOT NULL, PRNo int NOT NULL, Name varchar(255), Jurisdiction varchar(500) NOT NULL, fipscode int, County varchar(255), PRIMARY KEY (ControlSection, PRNo, Jurisdiction));\r\n" +
+            string postSQL = ";CREATE TABLE #tmp (ControlSection int NOT NULL, PRNo int NOT NULL, Name varchar(255) NOT NULL, Jurisdiction varchar(500) NOT NULL, fipscode int, County varchar(255), PRIMARY KEY (ControlSection, PRNo, Name, Jurisdiction));\r\n" +
                         "\r\n" +
                         "INSERT INTO #tmp\r\n" +
-                        "SELECT DISTINCT f.ControlSection, f.PRNo, alias.FullName AS Name, own.Description + CASE WHEN ISNULL(own.County,'')='' THEN '' ELSE ' (' + own.County + ')' END AS Jurisdiction, own.Code, own.County \r\n" +
+                        "SELECT DISTINCT f.ControlSection, f.PRNo, ISNULL(alias.FullName,'') AS Name, own.Description + CASE WHEN ISNULL(own.County,'')='' THEN '' ELSE ' (' + own.County + ')' END AS Jurisdiction, own.Code, own.County \r\n" +
                         "FROM dbo.FW_FWSegMst f INNER JOIN dbo.ROAD_AliasPR alias ON f.PRNo=alias.PRNo \r\n" +
                         "   INNER JOIN dbo.zlkROAD_Ownership own ON f.CityTwpL=own.Code \r\n" +
                     "   INNER JOIN @c p ON f.ControlSection=p.ControlSection \r\n" +
-                        "UNION SELECT DISTINCT f.ControlSection, f.PRNo, alias.FullName AS Name, own.Description + CASE WHEN ISNULL(own.County,'')='' THEN '' ELSE ' (' + own.County + ')' END AS Jurisdiction, own.Code, own.County\r\n" +
+                        "UNION SELECT DISTINCT f.ControlSection, f.PRNo, ISNULL(alias.FullName,'') AS Name, own.Description + CASE WHEN ISNULL(own.County,'')='' THEN '' ELSE ' (' + own.County + ')' END AS Jurisdiction, own.Code, own.County\r\n" +
                         "FROM dbo.FW_FWSegMst f INNER JOIN dbo.ROAD_AliasPR alias ON f.PRNo=alias.PRNo \r\n" +
                         "   INNER JOIN dbo.zlkROAD_Ownership own ON f.CityTwpR=own.Code \r\n" +
                     "   INNER JOIN @c p ON f.ControlSection=p.ControlSection " +
@@ -386,7 +386,7 @@ namespace VELVATEC.Roadsoft.Core
                         "\t(\r\n" +
                         "\t\tSELECT ', ' + t1.Jurisdiction AS [text()]\r\n" +
                         "\t\tFROM #tmp t1\r\n" +
-                        "\t\tWHERE t1.PRNo=t2.PRNo AND t1.ControlSection=t2.ControlSection\r\n" +
+                        "\t\tWHERE t1.PRNo=t2.PRNo AND t1.ControlSection=t2.ControlSection AND t1.Name=t2.Name\r\n" +
                         "\t\tORDER BY t1.PRNo, t1.Jurisdiction\r\n" +
                         "\t\tFOR XML PATH('')\r\n" +
                         "\t), 2, 2000) AS Jurisdiction, t2.County\r\n" +
