@@ -1623,7 +1623,7 @@ DROP TABLE #segs;";
                        ORDER BY ce.CurveID, ce.ID, ce.BMP, f.Bmp";
 
                 using var dt = DALUtils.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, selCmd);
-                dt.PrimaryKey = [dt.Columns["id"]];
+                dt.PrimaryKey = [dt.Columns["ElementID"]];
 
                 DALUtils.Procs.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, "FW_DeleteShapeTables", "@ShapeTableName", SharedUtils.GetTatukLayerNameForLayer(RoadsoftLayerType.JALLETECCurve));
 
@@ -3023,7 +3023,7 @@ WHERE c.CrashYear=@Year AND (Abs(c.MP - i.Mp)*5280 <= 500) AND ISNULL(c.ImportCo
                 fz.ExtractZip(zipFile, tempFolder, null);
 
                 //remove the crs.wkt file; it causes the geometry to be unreadable
-                var prjs = Directory.GetFiles(tempFolder, " *.prj");
+                var prjs = Directory.GetFiles(tempFolder, "*.prj");
 
                 foreach (var p in prjs)
                     File.Delete(p);
