@@ -196,7 +196,11 @@ namespace VELVATEC.Roadsoft.Core
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            // Names are left out because Equals compares them without regard to case.
+            unchecked
+            {
+                return (_Action.GetHashCode() * 397) ^ _Date.GetHashCode();
+            }
         }
 
         #endregion
