@@ -155,7 +155,7 @@ namespace VELVATEC.Roadsoft.Core {
 		#region ToString
 
 		public override string ToString() {
-			return String.Format(this._Name);
+			return String.Format("{0}", this._Name);
 		}
 
 		#endregion
