@@ -142,10 +142,10 @@ WHERE u.ID <> @excludeID";
 DELETE FROM dbo.UserSessions WHERE SessionID=@SessionID;";
             VELVATEC.Common.DB.DALUtils.DAL.Inline.ExecuteNonQuery(connectionProvider, sql, new object[] { "@SessionID", userInfo.SessionID });
 
-            // Both the workstation and the Windows account must differ from this process's values.
-            // A row on another machine under the same Windows account is therefore not reported as
+            // Either the workstation or the Windows account must differ from this process's values.
+            // A row on another machine under the same Windows account is therefore reported as
             // a duplicate.
-            sql = "SELECT Workstation AS Computer, WindowsUserID AS WindowsUser FROM dbo.UserSessions WHERE UserID=@UserID AND Workstation<>@Workstation AND WindowsUserID<>@WindowsUserID";
+            sql = "SELECT Workstation AS Computer, WindowsUserID AS WindowsUser FROM dbo.UserSessions WHERE UserID=@UserID AND (Workstation<>@Workstation OR WindowsUserID<>@WindowsUserID)";
             return VELVATEC.Common.DB.DALUtils.DAL.Inline.GetDataTable(connectionProvider, sql, new object[] { "@UserID", userInfo.ID, "@Workstation", workstation, "@WindowsUserID", windowsUserID });
         }
 
