@@ -404,7 +404,7 @@ namespace VELVATEC.Roadsoft.Core
                         // first point hit is taken regardless of distance, and after that only a
                         // strictly smaller distance replaces it, so on a tie the earlier layer
                         // wins.
-                        if (dist < minDistance || (minDistance == -1 && lyr.DefaultShapeType == DRAROVEL_ShapeType.Point))
+                        if (lyr.DefaultShapeType == DRAROVEL_ShapeType.Point && (dist < minDistance || minDistance == -1))
                         {
                             minDistance = dist;
                             closestUid = (int)extractedShape.Uid;
@@ -482,7 +482,12 @@ namespace VELVATEC.Roadsoft.Core
             }
             // The cast assumes the shape is a point. For arcs it always is, because a new point
             // was created above. A non-arc, non-point match would make this cast fail.
-            return (DRAROVEL_ShapePoint) shape?.CreateCopy();
+            var snapCopy = (DRAROVEL_ShapePoint) shape?.CreateCopy();
+            if (shape != null && shape != snappedToShape)
+            {
+                shape.Delete();
+            }
+            return snapCopy;
         }
     }
     /// <summary>
