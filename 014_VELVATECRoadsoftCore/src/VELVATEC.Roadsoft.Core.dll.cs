@@ -254,6 +254,10 @@ namespace VELVATEC.Roadsoft.Core
                     return;
                 }
 
+                // The saved strategies are not loaded yet, so a match cannot be checked.
+                if (_StrategyList == null)
+                    return;
+
                 // A typed name that matches a saved strategy reuses its ID, which triggers the
                 // overwrite prompt below; a new name gets DEFAULT_STRATEGY_ID.
                 if (_StrategyList.ContainsKey(_StrategyNameComboBox.Text))
@@ -308,11 +312,12 @@ namespace VELVATEC.Roadsoft.Core
 
         private void LoadSavedStrategies()
         {
+            Dictionary<string, int> strategies = null;
             try
             {
                 var strategiesTable = Strategy.GetStrategyList();
 
-                _StrategyList = new Dictionary<string, int>();
+                strategies = new Dictionary<string, int>();
 
                 foreach (System.Data.DataRow dr in strategiesTable.Rows)
                 {
@@ -321,12 +326,16 @@ namespace VELVATEC.Roadsoft.Core
 
                     // Add throws on a repeated name, which sends control to the catch and leaves
                     // the list only partly filled.
-                    _StrategyList.Add(name, id);
+                    strategies.Add(name, id);
                 }
             }
             catch (Exception ex)
             {
                 this.DoOnUIThread(delegate { CommonUtils.DisplayException(ex, this); }, false);
+            }
+            finally
+            {
+                _StrategyList = strategies;
             }
         }
 
