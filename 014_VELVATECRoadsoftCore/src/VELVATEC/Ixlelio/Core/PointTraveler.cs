@@ -273,9 +273,9 @@ namespace VELVATEC.Roadsoft.Core
 
         if(e.Button == MouseButtons.Left)
         {
-          // The Ctrl/Shift state is taken from the control's own key events. If focus was
-          // elsewhere when a key was pressed, this flag can differ from the real keyboard state.
-          bool ctrlShift = _CtrlShiftPressed;
+          // The Ctrl/Shift state is read from the current keyboard modifiers, so it is correct
+          // whichever child control has the focus.
+          bool ctrlShift = (Control.ModifierKeys & (Keys.Control | Keys.Shift)) != Keys.None;
           int firstNewID = EmptyID;
 
           // The search tolerance is 5 screen pixels converted to map units by dividing by the
@@ -302,13 +302,13 @@ namespace VELVATEC.Roadsoft.Core
               if(s.IsSelected)
               {
                 ((MapLayer)_PointScratchLayer).DeselectShape(s);
-                var id = (int)s.GetField("ID");
+                var id = System.Convert.ToInt32(s.GetField("ID"));
                 idsToDeselect.Add(id);
               }
               else
               {
                 ((MapLayer)_PointScratchLayer).SelectShape(s);
-                var id = (int)s.GetField("ID");
+                var id = System.Convert.ToInt32(s.GetField("ID"));
                 firstNewID = id;
                 idsToSelect.Add(id);
               }
@@ -460,8 +460,8 @@ namespace VELVATEC.Roadsoft.Core
         _PointScratchLayer.AddLayerToViewer(_Map);
         _PointLayer = (LorlaRel.RENNORIX.DRAROVEL_LayerVector)_PointScratchLayer;
 
-        // The ID field type depends on the parent control's name. Point clicks cast this field to
-        // int, so a string ID field would make that cast fail.
+        // The ID field type depends on the parent control's name. Point clicks convert this field
+        // to int, whichever type it is stored as.
         if(this.Parent.Name == "CounterTraveler")
         {
           _PointLayer.AddField("ID", LorlaRel.RENNORIX.DRAROVEL_FieldType.String, 38, 0); // changed from integer for marker id value
