@@ -196,9 +196,10 @@ ELSE
                         decimal intMp;
 
                         // If the PR has no qualifying intersection, this reports the error itself
-                        // and returns an empty ptID and 0 refMiles. Those values are then written
-                        // back.
+                        // and returns an empty ptID and 0 refMiles. Such rows are left unmodified,
+                        // so nothing is written back for them.
                         GetNearestIntersection(prNo, mp, out refMiles, out ptID, out intMp);
+                        if (string.IsNullOrEmpty(ptID)) continue;
 
                         // Assigning these marks the row Modified, which is what makes Update send
                         // the UpdateCommand for it. MP and FWSegID are written back unchanged.
@@ -271,6 +272,7 @@ ELSE
                         // Only ptID is used here. The computed refMiles and intMp are discarded,
                         // since guardrail stores no offset.
                         GetNearestIntersection(prNo, mp, out refMiles, out ptID, out intMp);
+                        if (string.IsNullOrEmpty(ptID)) continue;
 
                         row["PtID"] = ptID;
                     }
