@@ -643,8 +643,8 @@ namespace VELVATEC.Roadsoft.Core
         {
             // The migration task runs first. While MigrationInProgress stays set, the startup
             // tasks are skipped. The flag is cleared on every call, so a later call runs them. The
-            // loop needs at least one task to have been added through AddStartupTask or
-            // StartupTaskList, because the list is created lazily.
+            // loop reads StartupTaskList, which creates the list lazily, so it also works when no
+            // task was added.
             if (_MigrationTask != null)
             {
                 _MigrationTask();
@@ -652,7 +652,7 @@ namespace VELVATEC.Roadsoft.Core
 
             if (!MigrationInProgress)
             {
-                foreach (Action task in _StartupTasks)
+                foreach (Action task in StartupTaskList)
                 {
                     task();
                 }
@@ -1415,7 +1415,7 @@ namespace VELVATEC.Roadsoft.Core
 
                     _Invoker = null;
                     _MapMode = MapMode.SelectPointRectangle;
-                    _Viewer = null;
+                    Viewer = null;
 
                     // The view is detached through the setter first, which releases handlers and
                     // rubberbands, and is then disposed. Each step traces its failure so that the
