@@ -56,9 +56,9 @@ namespace VELVATEC.Roadsoft.Core
               maintAuthorization = frm1.MaintenanceAuthorization;
               maintReason = frm1.MaintenanceReason;
             }
-            // Arguments are name/value pairs; the sign and culvert blocks both add
+            // Arguments are name/value pairs; the sign and culvert blocks both use
             // "MaintenanceAuthorization" and "MaintenanceReason", so with both types selected the
-            // same names are passed twice.
+            // culvert block does not add those names a second time.
             arguments.Add("SignCompletionDate");
             arguments.Add(completionDate);
             arguments.Add("MaintenanceAuthorization");
@@ -79,10 +79,13 @@ namespace VELVATEC.Roadsoft.Core
 
               arguments.Add("CulvertCompletionDate");
               arguments.Add(completionDate);
-              arguments.Add("MaintenanceAuthorization");
-              arguments.Add(maintAuthorization);
-              arguments.Add("MaintenanceReason");
-              arguments.Add(maintReason);
+              if (!arguments.Contains(RoadsoftLayerType.Sign.ToString()))
+              {
+                arguments.Add("MaintenanceAuthorization");
+                arguments.Add(maintAuthorization);
+                arguments.Add("MaintenanceReason");
+                arguments.Add(maintReason);
+              }
             }
           }
           if (arguments.Contains(RoadsoftLayerType.Guardrail.ToString()))
