@@ -730,7 +730,7 @@ namespace VELVATEC.Roadsoft.Core
             };
 
             DataSet reportData = null;
-            reportData = DAL.Procs.GetDataSet(connection, "WorkOrderControl_PrintFull", 1, reportParameters);
+            reportData = DAL.Procs.GetDataSet(connection, "WorkOrderControl_PrintFull", 3, reportParameters);
 
             var path = Path.Combine(CoreUtils.ReportsPath, "TrafficSignal.flxr");
 
