@@ -998,8 +998,7 @@ namespace VELVATEC.Roadsoft.Core
 
         /// <summary>
         /// Sign and Culvert layers use a close dialog that also collects maintenance details, which
-        /// are passed as extra procedure parameters. Other layers pass only the completion date,
-        /// and that date is sent as text.
+        /// are passed as extra procedure parameters. Other layers pass only the completion date.
         /// </summary>
         private void _CloseWorkOrdersButton_Click(object sender, EventArgs e)
         {
@@ -1091,7 +1090,7 @@ namespace VELVATEC.Roadsoft.Core
                             completionDate = closeOrderDiag.CompletionDate;
 
                             args.Add("@CompletionDate");
-                            args.Add(closeOrderDiag.CompletionDate.ToString());
+                            args.Add(completionDate);
                         }
                     }
 
