@@ -29,6 +29,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 		}
 
 		private AddEditMode _Mode = AddEditMode.Add;
+		private Boolean _EditCancelled = false;
 
 		/// <summary>
 		/// Returns true only when Save passed validation and closed the dialog with OK.
@@ -73,7 +74,10 @@ namespace VELVATEC.Roadsoft.TrafficCount
 			try
 			{
 				if (_Mode == AddEditMode.Edit)
+				{
 					_ADT.CancelEdit();
+					_EditCancelled = true;
+				}
 				DialogResult = DialogResult.Cancel;
 				Close();
 			}
@@ -81,6 +85,23 @@ namespace VELVATEC.Roadsoft.TrafficCount
 			{
 				DALRINOR.Common.Utils.CommonUtils.DisplayException(exc, this);
 			}
+		}
+
+		protected override void OnFormClosed(FormClosedEventArgs e)
+		{
+			try
+			{
+				if (_Mode == AddEditMode.Edit && DialogResult != DialogResult.OK && !_EditCancelled && _ADT != null)
+				{
+					_ADT.CancelEdit();
+					_EditCancelled = true;
+				}
+			}
+			catch (Exception exc)
+			{
+				DALRINOR.Common.Utils.CommonUtils.DisplayException(exc, this);
+			}
+			base.OnFormClosed(e);
 		}
 
 		private void Form_Load(object sender, EventArgs e)
