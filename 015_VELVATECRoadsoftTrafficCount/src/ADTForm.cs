@@ -509,6 +509,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
             this.Name = "ADTForm";
             this.StartPosition = System.Windows.Forms.FormStartPosition.CenterParent;
             this.Text = "ADT";
+            this.Load += new System.EventHandler(this.AveragesForm_Load);
             this.ToolTipText = "An ADT added here is tied to the station, not a specific set of counts, and is es" +
     "timated.";
             this._AveragesLayoutPanel.ResumeLayout(false);
