@@ -49,6 +49,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
         private StationDataManager StationDataManager { get; set; }
         private StationAWDT _AWDT = null;
         private AddEditMode _Mode = AddEditMode.Add;
+        private int _OriginalYear;
 
         private AWDTAddEditForm(StationDataManager stationDataManager, StationAWDT awdt, AddEditMode mode)
         {
@@ -177,6 +178,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 _AWDT = new StationAWDT(StationDataManager.CurrentStation.ID, DateTime.Now.Year);
             }
             _AWDT.BeginEdit();
+            _OriginalYear = _AWDT.AWDTYear;
 
             // order is incremented after each append, so the category and its rows appear in the
             // order they are added: category 1, AWDT 2, year 3.
@@ -223,13 +225,18 @@ namespace VELVATEC.Roadsoft.TrafficCount
         }
 
         /// <summary>
-        /// Edit mode skips the duplicate-year check and commits as long as the value is not
-        /// negative.
+        /// Edit mode runs the duplicate-year check only when the year was changed, and commits as
+        /// long as the value is not negative.
         /// </summary>
         private bool ValidateForEdit()
         {
             if (_AWDT.AWDT > -1)
             {
+                if (_AWDT.AWDTYear != _OriginalYear && AverageYearExists(_AWDT.AWDTYear, _AWDT.StationID))
+                {
+                    MessageBox.Show(this, "Only one AWDT per year is allowed.  Please select another year or edit the AWDT for this year.", "AWDT", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return false;
+                }
                 _AWDT.EndEdit();
             }
             else
