@@ -67,6 +67,12 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 ListBoxControl.SelectedIndex = Lookups.CountHourLookup.IndexOf((CountHourLookupValue)value);
                 IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
 
             Service.DropDownControl(ListBoxControl);
             if (ListBoxControl.SelectedItem != null)
