@@ -78,8 +78,26 @@ internal class DetailCountAddForm : RSLDCBaseForm
         {
             _Count.Delete();
             this.StationDataManager.CurrentCount = _OldCount;
+            _Count = null;
             DialogResult = DialogResult.Cancel;
             Close();
+        }
+        catch (Exception ex)
+        {
+            CommonUtils.DisplayException(ex, this);
+        }
+    }
+
+    private void DetailCountAddForm_FormClosing(object sender, FormClosingEventArgs e)
+    {
+        // Closing without saving, other than through Cancel, also removes the count created on load.
+        if (DialogResult == DialogResult.OK || _Count == null)
+            return;
+        try
+        {
+            _Count.Delete();
+            this.StationDataManager.CurrentCount = _OldCount;
+            _Count = null;
         }
         catch (Exception ex)
         {
@@ -478,6 +496,7 @@ internal class DetailCountAddForm : RSLDCBaseForm
         StartPosition = FormStartPosition.CenterParent;
         Text = "ActivityForm";
         Load += new EventHandler(ActivityForm_Load);
+        FormClosing += new FormClosingEventHandler(DetailCountAddForm_FormClosing);
         ((ISupportInitialize)_SmartPropertyGrid).EndInit();
         tableLayoutPanel1.ResumeLayout(false);
         flowLayoutPanel1.ResumeLayout(false);
