@@ -182,8 +182,8 @@ namespace VELVATEC.Roadsoft.TrafficCount
                     //if their cs is undefined, do not call it on them because each call will throw
                     //a "projection equal zero" exception which causes more overhead.
                     Extent queryExtent = mapExtent;
-                    // The reprojected extent is only used to fetch candidates from the layer; the
-                    // centroid test still runs against the untransformed map extent.
+                    // The reprojected extent is used both to fetch candidates from the layer and
+                    // for the centroid test, so both work in the layer's coordinate system.
                     if ( roadSegLayer.CS.EPSG != DRAROVEL_Utils.CSUnknownCoordinateSystem.EPSG
                         && roadSegLayer.CS.EPSG != roadSegLayer.Viewer.CS.EPSG )
                     {
@@ -198,8 +198,8 @@ namespace VELVATEC.Roadsoft.TrafficCount
 					{
 						// Only shapes whose centroid falls inside the box count, so a segment
 						// merely crossing the box edge is left alone even though the layer loop
-						// returned it for the wider query extent.
-						if ( shape.IsInsideExtent(mapExtent, DRAROVEL_InsideType.Centroid) == true )
+						// returned it for the query extent.
+						if ( shape.IsInsideExtent(queryExtent, DRAROVEL_InsideType.Centroid) == true )
 						{
 							int roadSegID = (int)shape.Uid;
 							bool deselect = false;
