@@ -713,12 +713,12 @@ namespace VELVATEC.Roadsoft.TrafficCount
                     {
                         StorageData B = new StorageData (row);
 
-                        // A row starts a new block when the route number changes, or when the date
-                        // changes on a row that is not a "0000" row. A "0000" row closes the
-                        // previous day, so it stays in the open block. For example, a 2024-05-02
-                        // "0000" row stays with the 2024-05-01 block, but 2024-05-02 "0100" starts
-                        // a new block.
-                        if ((B.CountDate != L.CountDate && B.CountHour != "0000") || B.PRNo != L.PRNo)
+                        // A row starts a new block when the route number or milepoint changes, or
+                        // when the date changes on a row that is not a "0000" row. A "0000" row
+                        // closes the previous day, so it stays in the open block. For example, a
+                        // 2024-05-02 "0000" row stays with the 2024-05-01 block, but 2024-05-02
+                        // "0100" starts a new block.
+                        if ((B.CountDate != L.CountDate && B.CountHour != "0000") || B.PRNo != L.PRNo || B.PR_MP != L.PR_MP)
                         {
                             // The finished block must be inserted before UpdateTotHrs runs.
                             // UpdateTotHrs stamps every row whose TotHrsInBlk is still 0, and that
@@ -733,13 +733,13 @@ namespace VELVATEC.Roadsoft.TrafficCount
                                     // from its own start hour to the end of the day. For example,
                                     // start "1300" gives 24 - 13 + 1 = 12 hours.
                                     total_hrs = 24 - ((savehrs / 100)) + 1;
+                                    IsFirstRow = false;
                                 }
                                 else
                                 {
                                     total_hrs = 24 - ((int.Parse(L.CountHour)) / 100) + 1;
-                                    // IsFirstRow is cleared only on this branch. A first block
-                                    // that starts at "0000" therefore keeps being treated as a
-                                    // first block.
+                                    // IsFirstRow is cleared on both branches, so later blocks
+                                    // add to the total.
                                     IsFirstRow = false;
                                 }
                             }
