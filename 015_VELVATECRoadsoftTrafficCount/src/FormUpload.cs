@@ -64,6 +64,8 @@ namespace VELVATEC.Roadsoft.TrafficCount
             }
             catch (WebException ex)
             {
+                if (ex.Response == null)
+                    throw;
                 string errorData = new StreamReader(ex.Response.GetResponseStream()).ReadToEnd().ToString();
                 Console.WriteLine(errorData);
                 return errorData;
