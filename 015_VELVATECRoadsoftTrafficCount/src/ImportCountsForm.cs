@@ -313,9 +313,11 @@ namespace VELVATEC.Roadsoft.TrafficCount
 					case MISHORTCNT:
 						// Triggers on TCOUNT_StationCountDetail are switched off only for the
 						// length of this import and switched back on after the results are shown.
-						// If the import or the results dialog throws, the ENABLE statement below
-						// is never reached and the table stays without triggers.
+						// The ENABLE statement runs in a finally block, so the triggers come back
+						// on even if the import or the results dialog throws.
 						VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(Core.CoreUtils.GlobalUserInfo.ConnectionInfo, "ALTER TABLE [TCOUNT_StationCountDetail] DISABLE TRIGGER ALL ", null);
+						try
+						{
 						//Attempt to import the incoming file.
 						//Handler for Renteno Short Format
 						this._MIformat = new TrafficCount.ImportMIFmt();
@@ -324,23 +326,34 @@ namespace VELVATEC.Roadsoft.TrafficCount
 						this._MIformat.ProcessIncomingFile(this._IncomingFile, this._FWver, this._CheckBoxHeader.Checked, out _ShowBadFmtMsg, out _TotalBadRows, out _TotalCountsAdded);
 
 						ShortCountResults(_ShowBadFmtMsg, _TotalBadRows, _TotalCountsAdded);
+						}
+						finally
+						{
 						VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(Core.CoreUtils.GlobalUserInfo.ConnectionInfo, "ALTER TABLE [TCOUNT_StationCountDetail] ENABLE TRIGGER ALL ", null);
+						}
 						break;
 					case DETAILFMT:
 						// Same trigger bracket as the Renteno short case. The form closes only
 						// when the import reports success, so a failed detail import leaves the
 						// dialog open for another attempt.
 						VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(Core.CoreUtils.GlobalUserInfo.ConnectionInfo, "ALTER TABLE [TCOUNT_StationCountDetail] DISABLE TRIGGER ALL ", null);
+						bool _ImportSuccess;
+						try
+						{
 						//Attempt to import the incoming file.
 						//Handler for detail short count.
 						this._ShortCountFormat = new TrafficCount.ImportShortCountHourlyFmt();
-						bool _ImportSuccess = this._ShortCountFormat.ProcessIncomingFile(this._IncomingFile, 
+						_ImportSuccess = this._ShortCountFormat.ProcessIncomingFile(this._IncomingFile, 
 							this.ViewManager, this._FWver, this._CheckBoxHeader.Checked, 
 							this._CheckBoxADT.Checked, 
 							out _ShowBadFmtMsg, out _TotalBadRows, out _TotalCountsAdded);
 
 						ShortCountResults(_ShowBadFmtMsg, _TotalBadRows, _TotalCountsAdded);
+						}
+						finally
+						{
 						VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(Core.CoreUtils.GlobalUserInfo.ConnectionInfo, "ALTER TABLE [TCOUNT_StationCountDetail] ENABLE TRIGGER ALL ", null);
+						}
 						if (_ImportSuccess)
 						{
 							this.Close();
@@ -353,6 +366,8 @@ namespace VELVATEC.Roadsoft.TrafficCount
 						// including no format or framework warning, but the triggers are still
 						// re-enabled.
 						VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(Core.CoreUtils.GlobalUserInfo.ConnectionInfo, "ALTER TABLE [TCOUNT_StationCountDetail] DISABLE TRIGGER ALL ", null);
+						try
+						{
 						//Attempt to import the non-formatted detail counts file.
 						//Handler for non-formatted detail count.
 						this._NonFormatTDCount = new TrafficCount.ImportDetailCountNonFmt();
@@ -364,10 +379,16 @@ namespace VELVATEC.Roadsoft.TrafficCount
 						{
 							ShortCountResults(_ShowBadFmtMsg, _TotalBadRows, _TotalCountsAdded);
 						}
+						}
+						finally
+						{
 						VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(Core.CoreUtils.GlobalUserInfo.ConnectionInfo, "ALTER TABLE [TCOUNT_StationCountDetail] ENABLE TRIGGER ALL ", null);
+						}
 						break;
 					case NONFMTS:
 						VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(Core.CoreUtils.GlobalUserInfo.ConnectionInfo, "ALTER TABLE [TCOUNT_StationCountDetail] DISABLE TRIGGER ALL ", null);
+						try
+						{
 						//Attempt to import the non-formatted short counts file.
 						//Handler for non-formatted short count.
 						this._NonFormatTSCount = new TrafficCount.ImportShortCountNonFmt();
@@ -379,7 +400,11 @@ namespace VELVATEC.Roadsoft.TrafficCount
 						{
 							ShortCountResults(_ShowBadFmtMsg, _TotalBadRows, _TotalCountsAdded);
 						}
+						}
+						finally
+						{
 						VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(Core.CoreUtils.GlobalUserInfo.ConnectionInfo, "ALTER TABLE [TCOUNT_StationCountDetail] ENABLE TRIGGER ALL ", null);
+						}
 						break;
 					//No Import Data Sending stations as formatted data for other traffic counts.
 					case STATIONS:
