@@ -529,6 +529,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 		private int _TotalStnCntHrs;
 		private int _TotalBadRows;
 		private int _TotalCountsAdded;
+		private bool _AdtChecked;
 		private StationSummaryCount _Count;
 		private string _FWver;
 		private System.Windows.Forms.IWin32Window hostingWindow;
@@ -577,7 +578,8 @@ namespace VELVATEC.Roadsoft.TrafficCount
 					return false;
 				}
 
-				_Count = CreateFromImportedTextFile(allData, mappings.ToList(), _ViewManager);
+				_AdtChecked = adtChecked;
+				_Count = CreateFromImportedTextFile(allData, mappings.ToList(), viewManager);
 			}
 			catch (Exception e)
 			{
@@ -744,7 +746,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 							BadData(pdata, PR_MP_MISSING);
 							if (totalCountsNeedsUpd)
 							{
-								FinalizeCountSet(data, ref totalCountsNeedsUpd, ref UpdHours, false);
+								FinalizeCountSet(data, ref totalCountsNeedsUpd, ref UpdHours, _AdtChecked);
 							}
 						}
 						else
@@ -754,7 +756,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 							// the last finalize.
 							if (totalCountsNeedsUpd)
 							{
-								FinalizeCountSet(data, ref totalCountsNeedsUpd, ref UpdHours, false);
+								FinalizeCountSet(data, ref totalCountsNeedsUpd, ref UpdHours, _AdtChecked);
 							}
 
 							//get stationid for each row if PRMP changed between rows
@@ -858,9 +860,20 @@ namespace VELVATEC.Roadsoft.TrafficCount
 					catch (Exception)
 					{
 						// The row is parsed again only to report it. If parsing was the original
-						// failure, this parse throws again and the exception leaves the import.
+						// failure, the raw row values are written to the rejects file instead.
 						// Detail counts already inserted for this row stay in the database.
-						ParsedData pdata = new ParsedData( importedRow );
+						ParsedData pdata;
+						try
+						{
+							pdata = new ParsedData( importedRow );
+						}
+						catch (Exception)
+						{
+							_CsvString.Append("Trouble inserting for Station ID:" + StationID.ToString() + "," +
+								string.Join(",", importedRow.ItemArray.Select(v => v.ToString()).ToArray())).AppendLine();
+							++_TotalBadRows;
+							continue;
+						}
 						BadData(pdata, "Trouble inserting for Station ID:" + StationID.ToString());
 					}
 				}
@@ -869,7 +882,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 				// here.
 				if (totalCountsNeedsUpd)
 				{
-					FinalizeCountSet( data, ref totalCountsNeedsUpd, ref UpdHours, false );
+					FinalizeCountSet( data, ref totalCountsNeedsUpd, ref UpdHours, _AdtChecked );
 				}
 
 				//Refresh the traffic count station shapefile.
@@ -1160,6 +1173,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
             try
             {
 				string StartHourstring = "0000";
+				DateTime dayStart = StartDate;
 				switch (ParsedDataRow.hr15)
 				{
 					case 1: //hr15 1 == Full Hour / 60 Min
@@ -1185,10 +1199,15 @@ namespace VELVATEC.Roadsoft.TrafficCount
 				}
 
 				// StartDate was passed by ref and moved to the next day by the interval method.
-				// EndTime therefore falls on the following day and is measured from the last
-				// non-zero slot written.
+				// EndTime is measured from the last non-zero slot written, on the start day when
+				// that slot falls after the start time and on the following day otherwise.
 				if (_Count != null)
-				{ _Count.EndTime = FormatDate(StartDate, StartHourstring); }
+				{
+					DateTime endTime = FormatDate(dayStart, StartHourstring);
+					if (endTime <= _Count.StartTime)
+					{ endTime = FormatDate(StartDate, StartHourstring); }
+					_Count.EndTime = endTime;
+				}
             }
             catch (Exception e)
             {
@@ -1567,7 +1586,11 @@ namespace VELVATEC.Roadsoft.TrafficCount
 					break;				
 			}
 
-			int Lane = int.Parse(row.LaneOfTravel);
+			int Lane;
+			if (!int.TryParse(row.LaneOfTravel, out Lane))
+			{
+				Lane = -1;
+			}
 			string  t = "";
 				// Code 0 to 8 becomes id 1 to 9, which matches the FinalizeCountSet switch. Other
 				// values become 0.
