@@ -1084,10 +1084,9 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 ParsedData testcolumns;
                 try
                 {
-                    // The second data row, not the first, is used as a format probe, so a file
-                    // with fewer than two rows fails here and is reported as bad format rather
-                    // than imported.
-                    testcolumns = new ParsedData(dtIncoming.Rows[1], dtIncoming.Columns.Count);
+                    // The first data row is used as a format probe, so an empty file fails here
+                    // and is reported as bad format rather than imported.
+                    testcolumns = new ParsedData(dtIncoming.Rows[0], dtIncoming.Columns.Count);
                 }
                 catch (Exception)
                 {
@@ -1337,7 +1336,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
             {
                 TimeHour = Convert.ToDateTime("00:" + Time.ToString().Substring(0, 2)).TimeOfDay;
             }
-            else
+            else if (Time.ToString().Length > 0)
             {
                 TimeHour = Convert.ToDateTime("00:0" + Time.ToString().Substring(0, 1)).TimeOfDay;
             }
