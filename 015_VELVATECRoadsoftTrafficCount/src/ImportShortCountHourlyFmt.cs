@@ -551,7 +551,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                         // The format is probed on a single sample row before any database work.
                         // That row must parse and pass the day-of-week and start-hour checks, or
                         // nothing is imported.
-                        firstData = new ImportShortCountHourlyFmt.ParsedData(tmpTable.Rows[1]);
+                        firstData = new ImportShortCountHourlyFmt.ParsedData(tmpTable.Rows[0]);
                     }
                     catch (Exception)
                     {
@@ -600,7 +600,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                         // These names must be columns of the parsed table, which depends on the
                         // header row. Sorting groups rows by station so each PR/milepoint is
                         // looked up only once in a run.
-                        dataView.Sort = "PRNum, PRMpt, YR, MO, DA";
+                        dataView.Sort = headerChecked ? "PRNum, PRMpt, YR, MO, DA" : string.Format("[{0}], [{1}], [{2}], [{3}], [{4}]", tmpTable.Columns[4].ColumnName, tmpTable.Columns[5].ColumnName, tmpTable.Columns[6].ColumnName, tmpTable.Columns[7].ColumnName, tmpTable.Columns[8].ColumnName);
                         // Errors inside one row are caught below and reported, so a single bad row
                         // does not stop the import.
                         foreach (DataRow row in dataView.ToTable().Rows)
@@ -720,10 +720,17 @@ namespace VELVATEC.Roadsoft.TrafficCount
                             catch (Exception)
                             {
                                 // The row is parsed again to report it. If parsing itself was what
-                                // failed, this throws out of the loop and the whole import is
-                                // rethrown.
-                                ImportShortCountHourlyFmt.ParsedData badRow = new ImportShortCountHourlyFmt.ParsedData(row);
-                                this.BadData(badRow, "Trouble inserting for Station ID:" + (object)stationID);
+                                // failed, only the reason is written for this row.
+                                try
+                                {
+                                    ImportShortCountHourlyFmt.ParsedData badRow = new ImportShortCountHourlyFmt.ParsedData(row);
+                                    this.BadData(badRow, "Trouble inserting for Station ID:" + (object)stationID);
+                                }
+                                catch (Exception)
+                                {
+                                    this._CsvString.Append("Trouble inserting for Station ID:" + (object)stationID).AppendLine();
+                                    ++this._TotalBadRows;
+                                }
                             }
                         }
                         // The last pending count is closed here, because no following row will
@@ -1171,12 +1178,14 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 // The second pass covers the hours before the start hour, dated the next day, with
                 // labels from "0100". For StartHour 7 this is indexes 3–27, labelled 0100–0700.
                 int nextDayHour = 100;
+                DateTime lastDate = previousHour == "0000" ? StartDate.AddDays(1.0) : StartDate;
                 StartDate = StartDate.AddDays(1.0);
                 for (int index = 3; index < startIndex; index += 4)
                 {
                     int count = row.cnt[index];
                     if (count != 0)
                     {
+                        lastDate = StartDate;
                         previousHour = nextDayHour.ToString();
                         if (nextDayHour == 0)
                             previousHour = "0000";
@@ -1210,6 +1219,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                     if (nextDayHour == 2400)
                         nextDayHour = 0;
                 }
+                StartDate = lastDate;
                 return previousHour;
             }
             catch (Exception ex)
