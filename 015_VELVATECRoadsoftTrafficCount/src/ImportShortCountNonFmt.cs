@@ -44,6 +44,8 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
         private int _DuplDtlCount = 0;
 
+        private bool _AdtChecked = false;
+
         private int _TotalStnCntHrs = 0;
 
         /// <summary>
@@ -285,7 +287,9 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
                 // The returned summary is the last count created, or null if no row produced a
                 // count.
-                _Count = CreateFromImportedTextFile(dt, tfMappingList.ToList(), _ViewManager);
+                _AdtChecked = adtChecked;
+
+                _Count = CreateFromImportedTextFile(dt, tfMappingList.ToList(), viewManager);
 
 
 
@@ -801,7 +805,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
                             {
 
-                                FinalizeCountSet(lastData, ref NeedSummaryInsert, ref UpdHrsOnly, false);
+                                FinalizeCountSet(lastData, ref NeedSummaryInsert, ref UpdHrsOnly, _AdtChecked);
 
                             }
 
@@ -820,7 +824,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                                 // Every accepted row first finalizes the count left open by the
                                 // previous row. Each row therefore ends up as its own summary
                                 // count.
-                                FinalizeCountSet(lastData, ref NeedSummaryInsert, ref UpdHrsOnly, false);
+                                FinalizeCountSet(lastData, ref NeedSummaryInsert, ref UpdHrsOnly, _AdtChecked);
 
                             }
 
@@ -1015,11 +1019,18 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
                     {
 
-                        // The row is parsed again for the report. If ParsedData itself threw, this
-                        // throws too and ends the import.
-                        ParsedData badLine = new ParsedData(row);
+                        // The row is parsed again for the report. If that parse fails too, the row
+                        // is counted as bad without a report line.
+                        try
+                        {
+                            ParsedData badLine = new ParsedData(row);
 
-                        BadData(badLine, "Trouble inserting for Station ID:" + intStationID.ToString());
+                            BadData(badLine, "Trouble inserting for Station ID:" + intStationID.ToString());
+                        }
+                        catch (Exception)
+                        {
+                            _TotalBadRows++;
+                        }
 
                     }
 
@@ -1037,7 +1048,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
                     // The loop only finalizes when a later row arrives, so the last open count is
                     // closed here.
-                    FinalizeCountSet(lastData, ref NeedSummaryInsert, ref UpdHrsOnly, false);
+                    FinalizeCountSet(lastData, ref NeedSummaryInsert, ref UpdHrsOnly, _AdtChecked);
 
                 }
 
@@ -1169,8 +1180,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
         /// <summary>
         /// Writes the summary fields of _Count from the last row and the running total, then resets
-        /// the per-count state. The caller always passes false for adtChecked, so AddADT does not
-        /// run from here.
+        /// the per-count state. AddADT runs when adtChecked is set.
         /// </summary>
         private void FinalizeCountSet(ParsedData data, ref bool SumNeedsUpd, ref bool UpdHrsOnly, bool adtChecked)
 
@@ -1692,7 +1702,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
                             // The 15-minute layout computes the hour code locally. Other layouts
                             // look it up by interval code and "hhmm" label.
-                            hourCode = GetOneHourCode(fullHour);
+                            hourCode = (short)(Value / 4 + 1);
 
                         }
 
@@ -1770,6 +1780,12 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 // labelled 0100.
                 src_hr = 100; //reset temp
 
+                // A last hour on the first day keeps the first date, except the 23:00 hour whose
+                // "0000" label ends on the next date.
+                bool endsOnFirstDay = fullHour != "" && fullHour != "0000";
+
+                var firstDate = StartDate;
+
                 StartDate = StartDate.AddDays(1);
 
                 for (int Value = 3; Value < Segments; Value += 4)
@@ -1781,6 +1797,8 @@ namespace VELVATEC.Roadsoft.TrafficCount
                     if (ctCol != 0)
 
                     {
+
+                        endsOnFirstDay = false;
 
                         fullHour = src_hr.ToString();
 
@@ -1798,7 +1816,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
                         {
 
-                            hourCode = GetOneHourCode(fullHour);
+                            hourCode = (short)(Value / 4 + 1);
 
                         }
 
@@ -1859,6 +1877,10 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 }
 
 
+
+                if (endsOnFirstDay)
+
+                    StartDate = firstDate;
 
                 return fullHour;
 
@@ -2272,9 +2294,12 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
 
 
-            // int.Parse throws on a blank or non-numeric lane of travel. Inside the row loop's
-            // catch, that ends the whole import.
-            var travel = int.Parse(row.LaneOfTravel);
+            // A blank or non-numeric lane of travel is treated as out of range and gives code 0.
+            int travel;
+
+            if (!int.TryParse(row.LaneOfTravel, out travel))
+
+                travel = -1;
 
 
 
@@ -2871,7 +2896,9 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
 
 
-                this.CntSource = "";
+                // The mapped Source column is read by its field name; without one the source
+                // stays empty.
+                this.CntSource = row.Table.Columns.Contains(CSV_SRC) ? row[CSV_SRC].ToString() : "";
 
 
 
