@@ -27,6 +27,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
     internal const string WARNING_MP_FOR_PR_STNID_MATCH = "Warning:  Existing station was used but MP differs by >0.5 for match on PR and User Station ID.";
     internal const string EXISTING_STN_USED = "Existing station was used.";
     private const string STN_ALREADY_CREATED = "Station already created/updated.";
+    private const string STN_NOT_CREATED = "Error:  Station could not be created.  Record skipped.";
     internal const string TOTAL_STATIONS_ADDED = "Total Stations Added:  ";
     #endregion
     #region Members
@@ -361,10 +362,10 @@ namespace VELVATEC.Roadsoft.TrafficCount
         ParsedData file;
         try
         {
-          // The framework version is read from the second data row, so a file with fewer than two
-          // data rows, or one whose columns don't parse, is rejected here as not in the expected
+          // The framework version is read from the first data row, so a file with no data rows,
+          // or one whose columns don't parse, is rejected here as not in the expected
           // format.
-          file = new ParsedData(dataTable.Rows[1]);
+          file = new ParsedData(dataTable.Rows[0]);
         }
         catch (Exception)
         {
@@ -389,8 +390,9 @@ namespace VELVATEC.Roadsoft.TrafficCount
             // station. A repeated ID that isn't adjacent is looked up again as a new station.
             if (prevStatID == parsedRowData.StatID)
             {
-              DALUtils.Procs.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, "TCOUNT_StationROADSegs_AddFromFile",
-                "@StationID", _SaveStationID, "@PRNO", parsedRowData.PRofSeg, "@bmp", parsedRowData.bmp, "@emp", parsedRowData.emp, "@New", _NewStn);
+              if (_SaveStationID != 0)
+                DALUtils.Procs.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, "TCOUNT_StationROADSegs_AddFromFile",
+                  "@StationID", _SaveStationID, "@PRNO", parsedRowData.PRofSeg, "@bmp", parsedRowData.bmp, "@emp", parsedRowData.emp, "@New", _NewStn);
             }
             else
             {
@@ -492,9 +494,12 @@ namespace VELVATEC.Roadsoft.TrafficCount
             int IntUID;
             int.TryParse(dt.Rows[0]["UID"].ToString(), out IntUID);
             CreateStation_Part2(_ParsedRowData, refMiles, PtID, FWSegID, out StationID);
-            // This is set after the insert, so later rows with the same station ID pass @New =
-            // true when adding their road segments.
-            _NewStn = true;  //used in procedure to add roadSegsID
+            // This is set after a successful insert, so later rows with the same station ID pass
+            // @New = true when adding their road segments.
+            if (StationID != 0)
+              _NewStn = true;  //used in procedure to add roadSegsID
+            else
+              BadData(_ParsedRowData, STN_NOT_CREATED);
           }
           else
             BadData(_ParsedRowData, NO_INT);
