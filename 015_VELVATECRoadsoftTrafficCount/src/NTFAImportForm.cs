@@ -779,6 +779,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 // Merges spans that overlap or touch end to start. For example, 0.0–1.0 followed
                 // by 1.0–2.5 becomes one row 0.0–2.5. A gap starts a new row.
                 if (Math.Max(rowBmp, knittedBmp) <= Math.Min(rowEmp, knittedEmp) || knittedEmp == rowBmp) {
+                    knittedRow.SetField("Bmp", Math.Min(rowBmp, knittedBmp));
                     knittedRow.SetField("Emp", rowEmp);
                 } else {
                     knitted.Rows.Add(knittedRow);
