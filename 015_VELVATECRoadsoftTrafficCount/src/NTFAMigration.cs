@@ -106,13 +106,12 @@ CREATE INDEX tmpRoadNetworks_IX_ID ON #OldFW_RoadNetworks (oID)";
 
                 DAL.Inline.ExecuteNonQuery(transaction, sql, 300);
 
-                // Only migration rows lying wholly inside an import span are kept. A span gets one
-                // row for each old migration piece it covers, taking the piece's old milepoints
-                // rather than the span's own ends.
+                // Each import span that overlaps at least one migration row on its route gets one
+                // row, keeping the span's own ends; the split step cuts it at migration points.
                 sql = @"INSERT INTO #OldFW_RoadNetworks (oid, oPRNo, obmp, oemp, bNew, AADT, AADT_Year, FWVersion) 
-SELECT DISTINCT f.FilterID, f.PRNo, seg.OBMP, seg.OEMP, 0, AADT, AADT_Year, FWVersion 
+SELECT DISTINCT f.FilterID, f.PRNo, f.Bmp, f.Emp, 0, AADT, AADT_Year, FWVersion 
 FROM #NTFAImport f INNER JOIN #NewFW_Migr seg ON f.PRNo=seg.OPR 
-WHERE seg.OBMP>=f.Bmp AND seg.OEMP<=f.Emp";
+WHERE seg.OBMP<f.Emp AND seg.OEMP>f.Bmp";
 
                 DAL.Inline.ExecuteNonQuery(transaction, sql, 300);
             }
