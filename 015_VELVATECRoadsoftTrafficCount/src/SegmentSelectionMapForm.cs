@@ -257,6 +257,9 @@ namespace VELVATEC.Roadsoft.TrafficCount
             {
                 InitializeViewer();
 
+                if (this.CurrentStation != null)
+                    this.UpdateCurrentStation();
+
                 //Set to the default mode.
                 this.MapMode = MapMode.Normal;
             }
@@ -320,7 +323,8 @@ namespace VELVATEC.Roadsoft.TrafficCount
                         gridRowIndex = selectedRow.Index;
                     }
                     _SegmentDataGridView.ClearSelection();
-                    _SegmentDataGridView.Rows[gridRowIndex].Selected = true;
+                    if (_SegmentDataGridView.Rows.Count > 0)
+                        _SegmentDataGridView.Rows[gridRowIndex].Selected = true;
                     _Viewer.Update();
                 }
             }
@@ -343,6 +347,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 DRAROVEL_Shape copyShape = ((DRAROVEL_LayerVector)this.RoadSegSelScratchLayer).AddShape(editShape, false);
                 int sshpID = editShape.Field<int>("ID");
                 copyShape.SetField("ID", sshpID);
+                RoadSegSelUIDs[(int)editShape.Uid] = (int)copyShape.Uid;
                 // End points are built from a copy of the shape, so the markers do not hold the
                 // editable shape itself.
                 CreateEndPoints(editShape.CreateCopy());
@@ -365,7 +370,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 if (e.RowIndex < 0)
                     return;
 
-                DataRow row = GridDataTable.Rows[e.RowIndex];
+                DataRow row = ((DataRowView)_SegmentDataGridView.Rows[e.RowIndex].DataBoundItem).Row;
 
 				// UID locates the shape in the road layer, and RSegID is the segment ID reported
 				// to listeners.
@@ -883,17 +888,19 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 ((DRAROVEL_LayerVector)this.RoadSegSelScratchLayer).Items.Clear();
 
                 // The end-point markers are deleted for every tracked selection before the UID map
-                // is emptied. Once the map is empty, the marker UIDs could no longer be found.
+                // is emptied. Once the map is empty, the marker UIDs could no longer be found. A
+                // selected station network segment keeps the markers its network drew.
                 foreach (var UID in RoadSegSelUIDs.Keys)
                 {
-                    DeleteEndPoints(UID);
+                    if (!TCSegNetworkUIDs.ContainsKey(UID))
+                        DeleteEndPoints(UID);
                 }
 
                 RoadSegSelUIDs.Clear();
             }
 
             //Remove roadsegselection entries from DataGrid.
-            if (clearJustSelections)
+            if (GridDataTable != null && clearJustSelections)
             {
                 // Only rows whose SegType equals 1 are removed. Rows with any other SegType stay
                 // in the grid.
@@ -905,7 +912,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                     GridDataTable.Rows.Remove(row);
                 }
             }
-            else
+            else if (GridDataTable != null)
             {
                 // A full clear keeps the table's columns and removes every row.
                 GridDataTable.Clear();
@@ -1144,6 +1151,11 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
         public void UpdateCurrentStation()
         {
+            // Nothing is shown until the viewer layers exist; the Load handler refreshes the
+            // station once they do.
+            if (RoadMapLayer == null)
+                return;
+
             #region Remove all of the end point shapes from the scratch layer.
 
             // The keys are copied with ToList because DeleteEndPoints removes entries from
