@@ -71,8 +71,8 @@ namespace VELVATEC.Roadsoft.TrafficCount
                               INNER JOIN dbo.ROAD_Segment AS rd ON rd.PRNo = ts.PRNo
                                                                AND rd.Bmp >= ts.Bmp
                                                                AND rd.Emp <= ts.Emp 
-	                           LEFT JOIN dbo.ROAD_Alias AS a ON rd.ID = a.SegmentID
-                           WHERE  a.IsDefault=1 AND rd.ID=@SegmentID
+	                           LEFT JOIN dbo.ROAD_Alias AS a ON rd.ID = a.SegmentID AND a.IsDefault=1
+                           WHERE  rd.ID=@SegmentID
                            ORDER BY tsc.CountDate DESC ";
                 using (System.Data.DataTable dataTable = DALUtils.Inline.GetDataTable( CoreUtils.GlobalUserInfo.ConnectionInfo, strSQL,
                     "@SegmentID", segmentID))
