@@ -241,8 +241,11 @@ namespace VELVATEC.Roadsoft.TrafficCount
             // row.
             this._StationID = stationID;
             this._ADTData.ADTDate = date;
-            this._ADTData.ADT = int.Parse(row["ADT"].ToString());
-            this._ADTData.Actual = bool.Parse(row["Actual"].ToString());
+            if (row != null)
+            {
+                this._ADTData.ADT = int.Parse(row["ADT"].ToString());
+                this._ADTData.Actual = bool.Parse(row["Actual"].ToString());
+            }
         }
 
         /// <summary>
