@@ -105,6 +105,12 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 //deactivate the column so that it does not fire it's validation event.  otherwise your new count will be lost.
                 _CountDetailDataGridView.Columns[2].ReadOnly = true;
 
+                // every count must parse before anything stored is deleted
+                foreach (DataGridViewRow checkRow in _CountDetailDataGridView.Rows)
+                {
+                    int.Parse(checkRow.Cells[2].Value.ToSafeString());
+                }
+
                 //delete all stored detail counts; only the non-zero counts are written back below
                 Procs.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, "TCOUNT_StationCountDetailDeleteByCountID", "@StationID", _StationID, "@StationCountID", _StationCountID);
 
@@ -125,6 +131,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
             }
             catch (Exception ex)
             {
+                _CountDetailDataGridView.Columns[2].ReadOnly = false;
                 CommonUtils.DisplayException(ex, this);
             }
         }
@@ -406,18 +413,18 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 {
                     this._CountDetailDataGridView.Rows.Add(indexDate, ConvertValueTo4Digits(indexHour), trafficCount, hrsCode);
                 }
-                indexHour = indexHour + _intervalIndex;
-                // indexHour is kept as HHMM in one integer, so a minute step can land on 60;
-                // adding 40 rolls it to the next hour, e.g. 1045 + 15 = 1060, then 1100. The 100
-                // and 200 steps of the hourly intervals never reach 60.
-                if ((indexHour.ToString().Length == 4 && indexHour.ToString().Substring(2, 2) == "60") || (indexHour.ToString().Length == 3 && indexHour.ToString().Substring(1, 2) == "60") || (indexHour.ToString().Length == 2 && indexHour.ToString().Substring(0, 2) == "60"))
-                {
-                    indexHour = indexHour + 40;
-                }
             }
             catch (Exception ex)
             {
                 CommonUtils.DisplayException(ex, this);
+            }
+            indexHour = indexHour + _intervalIndex;
+            // indexHour is kept as HHMM in one integer, so a minute step can land on 60;
+            // adding 40 rolls it to the next hour, e.g. 1045 + 15 = 1060, then 1100. The 100
+            // and 200 steps of the hourly intervals never reach 60.
+            if ((indexHour.ToString().Length == 4 && indexHour.ToString().Substring(2, 2) == "60") || (indexHour.ToString().Length == 3 && indexHour.ToString().Substring(1, 2) == "60") || (indexHour.ToString().Length == 2 && indexHour.ToString().Substring(0, 2) == "60"))
+            {
+                indexHour = indexHour + 40;
             }
         }
 
