@@ -250,8 +250,15 @@ namespace VELVATEC.Roadsoft.TrafficCount
 	                    INNER JOIN TCOUNT_Station tc ON fea.ID = tc.ID
                         WHERE fea.UID IN ({0})";
             // The UIDs are joined with commas into the IN list, e.g. {4, 9, 12} gives "IN
-            // (4,9,12)". An empty sequence gives "IN ()".
-            string exec = string.Format(query, string.Join(",", UIDs));
+            // (4,9,12)". An empty sequence returns an empty table without querying.
+            string ids = string.Join(",", UIDs);
+            if (ids.Length == 0)
+            {
+                DataTable empty = new DataTable();
+                empty.Columns.Add("ID", typeof(int));
+                return empty;
+            }
+            string exec = string.Format(query, ids);
             return DALUtils.Inline.GetDataTable(VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo.ConnectionInfo, exec);
         }
 
