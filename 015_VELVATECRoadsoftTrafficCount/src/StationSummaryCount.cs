@@ -874,7 +874,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 				_UndoData = _TrafficCountData;
 				_UndoData.CountDetails = new SortableBindingList<StationDetailCount>();
 				// Details are cloned one by one, since the struct copy would share the live list.
-				foreach (StationDetailCount data in _TrafficCountData.CountDetails)
+				foreach (StationDetailCount data in CountDetails)
 				{
 					_UndoData.CountDetails.Add(data.Clone());
 				}
