@@ -100,6 +100,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                   // In Add mode the row was already inserted when the grid was populated, so
                   // cancelling has to delete it or an empty count would be left at the station.
                   _Count.Delete();
+                  _Count = null;
                   break;
                case FormMode.Edit:
                   _Count.CancelEdit();
@@ -117,6 +118,24 @@ namespace VELVATEC.Roadsoft.TrafficCount
             CommonUtils.DisplayException(ex, this);
          }
 
+      }
+
+      protected override void OnFormClosing(FormClosingEventArgs e)
+      {
+         // Closing an Add form without saving, by any route, removes the row inserted on load.
+         if (_Mode == FormMode.Add && DialogResult != DialogResult.OK && _Count != null)
+         {
+            try
+            {
+               _Count.Delete();
+               _Count = null;
+            }
+            catch (Exception ex)
+            {
+               CommonUtils.DisplayException(ex, this);
+            }
+         }
+         base.OnFormClosing(e);
       }
 
       private void ActivityForm_Load(object sender, EventArgs e)
