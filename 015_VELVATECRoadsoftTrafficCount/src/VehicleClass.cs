@@ -46,17 +46,18 @@ namespace VELVATEC.Roadsoft.TrafficCount
 			// database afterwards are never found.
 			if (_VehicleDic == null)
 			{
-				_VehicleDic = new Dictionary<Int32, VehicleClass>();
+				Dictionary<Int32, VehicleClass> dic = new Dictionary<Int32, VehicleClass>();
 				if (_VehicleClass == null)
 				{
 					VehicleClass.GetVehicleClass();
 				}
 				foreach (VehicleClass vc in _VehicleClass)
 				{
-					// Add throws if two rows share an ID, and the dictionary is then left partly
-					// filled and is never rebuilt.
-					_VehicleDic.Add(vc.ID, vc);
+					// Add throws if two rows share an ID; the partly filled dictionary is then not
+					// kept, and it is built again on the next call.
+					dic.Add(vc.ID, vc);
 				}
+				_VehicleDic = dic;
 			}
 			// An unknown ID gives null rather than throwing.
 			return _VehicleDic.ContainsKey(id) ? _VehicleDic[id] : null;
@@ -72,9 +73,9 @@ namespace VELVATEC.Roadsoft.TrafficCount
 			{
 				return _VehicleClass;
 			}
-			// The empty list is cached before the query runs, so if the query fails, later calls
-			// return that empty or partial list.
-			_VehicleClass = new List<VehicleClass>();
+			// The list is cached only after the query completes, so if the query fails, the next
+			// call runs it again.
+			List<VehicleClass> list = new List<VehicleClass>();
 			using (SqlConnection conn = new SqlConnection(CoreUtils.GlobalUserInfo.ConnectionInfo.ADONETConnectionString))
 			{
 				conn.Open();
@@ -88,13 +89,14 @@ namespace VELVATEC.Roadsoft.TrafficCount
 						{
 							// Column 0 must be a smallint and column 1 a non-null string. A null
 							// or empty description throws from the constructor.
-							_VehicleClass.Add(new VehicleClass(reader.GetInt16(0), reader.GetString(1)));
+							list.Add(new VehicleClass(reader.GetInt16(0), reader.GetString(1)));
 						}
 						reader.Close();
 					}
 				}
 				conn.Close();
 			}
+			_VehicleClass = list;
 			return _VehicleClass;
 		}
 
