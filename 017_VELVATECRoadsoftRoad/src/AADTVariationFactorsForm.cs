@@ -154,6 +154,10 @@ namespace VELVATEC.Roadsoft.Road
         /// </summary>
         private void _SaveButton_Click(Object sender, EventArgs e)
         {
+            _MonthGrid.EndEdit();
+            _MonthGrid.BindingContext[_MonthlyFactorTable].EndCurrentEdit();
+            _DayGrid.EndEdit();
+            _DayGrid.BindingContext[_DailyFactorTable].EndCurrentEdit();
             var changedMonthTable = _MonthlyFactorTable.GetChanges();
             var changedDayTable = _DailyFactorTable.GetChanges();
             if (changedMonthTable == null && changedDayTable == null)
