@@ -374,6 +374,7 @@ namespace VELVATEC.Roadsoft.Road
 
             if (_RoadDataManager.CurrentSegment == null)
             {
+                _AADTPropertyGrid.Clear();
                 return;
             }
 
