@@ -604,6 +604,8 @@ namespace VELVATEC.Roadsoft.Road
                 // carries its key in the XML sent to the procedure, then it is hidden again for
                 // the grid.
                 _SegmentHistory.Columns["HistID"].ColumnMapping = MappingType.Element;
+                if (_SegmentHistory.DataSet != null)
+                    _SegmentHistory.DataSet.Tables.Remove(_SegmentHistory);
                 dataset.Tables.Add(_SegmentHistory);
                 XmlDocument xmlDocument = new XmlDocument();
                 xmlDocument.LoadXml(_SegmentHistory.DataSet.GetXml());
@@ -797,7 +799,7 @@ namespace VELVATEC.Roadsoft.Road
                     {
                         const string message = "Changes to history have not been saved. Would you like to save the changes?";
                         if (MessageBox.Show(this, message, "Save Changes?",
-                             MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
+                             MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes && GetWritePermissions(true))
                         {
                             SaveHistoryChange();
                         }
