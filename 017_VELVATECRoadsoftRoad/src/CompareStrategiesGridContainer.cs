@@ -265,6 +265,11 @@ namespace VELVATEC.Roadsoft.Road
             //make sure the strategy type is the same. there is a function in the model object 
             //for this
             CompareStrategiesStrategyButton StratButton = e.Data.GetData(e.Data.GetFormats()[0]) as CompareStrategiesStrategyButton;
+            if (StratButton == null)
+            {
+                e.Effect = DragDropEffects.None;
+                return;
+            }
             //get the control already here
             CompareStrategiesStrategyButton CompareStrategiesStrategyButton = _CompareStrategiesFlowLayoutPanel.Controls[0] as CompareStrategiesStrategyButton;
             //make sure we are still allowed to drop
