@@ -168,7 +168,8 @@ namespace VELVATEC.Roadsoft.Road
         protected override void OnParentFontChanged(EventArgs e)
         {
             base.OnParentFontChanged(e);
-            Utilities.SetFontForAllControls(this, Parent.Font);
+            if (Parent != null)
+                Utilities.SetFontForAllControls(this, Parent.Font);
         }
 
         /// <summary>
