@@ -49,6 +49,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
         private bool _InitialFit;
         private int _PaserThreshold;
         private bool _SinglePointMethod;
+        private readonly object _priorHistoryLock = new object();
 
         #region Static Convenience Functions
 
@@ -617,6 +618,11 @@ namespace VELVATEC.Roadsoft.Road.Curve
                     o.Columns.Remove("CurveID");
                     o.Columns.Remove("IsTreatment");
                     o.AcceptChanges();
+                    _HistoryMinDates = new DataTable();
+                    _HistoryMinDates.Columns.Add("SegmentID", typeof(Int32));
+                    _HistoryMinDates.Columns.Add("minDate", typeof(DateTime));
+                    foreach (var g in _SegmentHistory.AsEnumerable().GroupBy(x => x.Field<Int32>("SegmentID")))
+                        _HistoryMinDates.Rows.Add(g.Key, g.Min(x => Convert.ToDateTime(x["Date"])));
                     // Saving happens only when no end date was given, so historical what-if runs
                     // never write BRATETOR.
                     _Output = LoopBuildBRATETOR(_SegmentHistory, date, !maxDate.HasValue);
@@ -875,29 +881,36 @@ namespace VELVATEC.Roadsoft.Road.Curve
 
                 //return the youngest segmentid from history table
                 var myid = segGroup.Last().Field<Int32>("SegmentID");
+                bool? priorHistory = null;
 
                 if (_RoadMod)
                 {
                     // In a single-segment edit, any section after the first counts as having prior
                     // history.
                     if (myid != 1)
-                        _PriorHistory = true;
+                        priorHistory = true;
                 }
                 else if (Rating.Length == 1)
                 {
                     // A single remaining point is treated as having prior history if it was a
                     // treatment. Otherwise it counts as prior history when the segment has any
                     // rating older than this one.
-                    _PriorHistory = segGroup.Where(x => x.Field<DateTime>("Date") == cutOff).Select(item => item.Field<bool>("IsTreatment")).Single();
-                    if (!_PriorHistory)
+                    priorHistory = segGroup.Where(x => x.Field<DateTime>("Date") == cutOff).Select(item => item.Field<bool>("IsTreatment")).Single();
+                    if (!priorHistory.Value)
                     {
                         var hmd = _HistoryMinDates.AsEnumerable().Where(x => x.Field<Int32>("SegmentID") == myid).Select(item => item.Field<DateTime>("minDate")).Single();
-                        _PriorHistory = hmd < cutOff;
+                        priorHistory = hmd < cutOff;
                     }
                 }
 
                 //getting it pinned it to 1 in the scale
-                PinTailOn1(minrating, ref Rating, ref Year, ref bestfit, FitCurveValues);
+                lock (_priorHistoryLock)
+                {
+                    bool sectionPrior = _PriorHistory;
+                    _PriorHistory = priorHistory ?? sectionPrior;
+                    PinTailOn1(minrating, ref Rating, ref Year, ref bestfit, FitCurveValues);
+                    _PriorHistory = sectionPrior;
+                }
 
                 //count the number of elements that match a condition, in this case the year values
                 newcurve.m = Year.Count();
@@ -1016,7 +1029,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
                     }
                     else
                     {
-                        curveValues[i] = Convert.ToInt32(Math.Truncate(newcurve.FUNC(defCurveYear[i], POPT[0], POPT[1], POPT[2])));
+                        curveValues[i] = Convert.ToInt32(Math.Truncate(usePoint ? newcurve.FUNC(defCurveYear[i], modelCurve.Alpha, modelCurve.DSL, modelCurve.CriticalDistressPointPrime) : newcurve.FUNC(defCurveYear[i], POPT[0], POPT[1], POPT[2])));
                     }
                 }
 
