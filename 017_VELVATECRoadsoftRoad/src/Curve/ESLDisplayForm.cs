@@ -400,8 +400,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
 
             _DetCurveChart.ChartGroups.Group0.ChartData.SeriesList.Add(chartCDPSeries);
             // _CDPdate is reset to DateTime.MinValue for every segment. Segments without a
-            // treatment joint still produce a Delay from this default, measured against the
-            // treatment date.
+            // treatment joint keep this default, and RunESLSegment stores no Delay for them.
             _CDPdate = new DateTime();
 
             for (var j = firstSection; j < lastSection; j++)
@@ -1204,9 +1203,9 @@ namespace VELVATEC.Roadsoft.Road.Curve
                 // _TreatmentDate. Delay is their difference in years.
                 var cdp = Convert.ToDouble(_CDPdate.Year) + Convert.ToDouble(_CDPdate.DayOfYear) / Convert.ToDouble(new DateTime(_CDPdate.Year, 12, 31).DayOfYear);
                 var beginJoint = Convert.ToDouble(_TreatDate.Year) + Convert.ToDouble(_TreatDate.DayOfYear) / Convert.ToDouble(new DateTime(_TreatDate.Year, 12, 31).DayOfYear);
-                _Delay = cdp - beginJoint;
+                _Delay = _CDPdate == default(DateTime) ? (double?)null : cdp - beginJoint;
 
-                _SegmentInfo.Rows[index]["Delay"] = Math.Round((double)_Delay, 1);
+                _SegmentInfo.Rows[index]["Delay"] = _Delay.HasValue ? (object)Math.Round((double)_Delay, 1) : DBNull.Value;
                 _SegmentInfo.Rows[index]["ESL"] = _ESL;
                 _SegmentInfo.Rows[index]["CHART"] = _Chart.ConvertToByteArray();
                 _SegmentInfo.Rows[index]["Treatment"] = _ESLSettingsForm.TreatmentDescription;
