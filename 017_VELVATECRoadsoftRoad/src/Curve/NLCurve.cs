@@ -364,7 +364,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
                             SKIP = 0;
                         }
 
-                        SEMM *= SEMM;
+                        SEMM += SEMM;
                         TEMP = DEMT - EMM;
 
                         // A pair is rotated when its columns are not yet orthogonal within SIGTOL,
@@ -396,8 +396,8 @@ namespace VELVATEC.Roadsoft.Road.Curve
                             if (SEMM < 0)
                                 SINT = -SINT;
 
-                            // This loop starts at row 1, so row 0 of BMATRIX is not rotated.
-                            for (int kk = 1; kk < N; kk++)
+                            // This loop starts at row 0, so every row of BMATRIX is rotated.
+                            for (int kk = 0; kk < N; kk++)
                             {
                                 TEMP = BMATRIX[kk, i];
                                 BMATRIX[kk, i] = BMATRIX[kk, J] * SINT + TEMP * COST;
