@@ -141,6 +141,8 @@ namespace VELVATEC.Roadsoft.Road.Curve
                 }
 
                 _LoadSavedESLDelegate = new MethodInvoker(LoadSavedESL);
+                // OK waits for the list, so a typed name is matched against every saved analysis.
+                _OKButton.Enabled = false;
                 // The query runs on a thread-pool thread through delegate BeginInvoke, which .NET
                 // Framework supports, so Load returns at once and the name lists fill in later.
                 // The completion callback also runs on the pool thread, not the UI thread.
@@ -263,6 +265,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             {
                 try
                 {
+                    _OKButton.Enabled = true;
                     // _List stays null when the query fails before the dictionary is created, and
                     // both lists then stay empty.
                     if (_List == null)
