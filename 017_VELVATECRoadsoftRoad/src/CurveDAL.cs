@@ -73,14 +73,14 @@ namespace VELVATEC.Roadsoft.Road
     {
       try
       {
-        // A new curve gets the highest existing ID plus one, e.g. IDs 1, 2 and 5 give 6. Max
-        // throws on an empty list, and that error is caught below.
+        // A new curve gets the highest existing ID plus one, e.g. IDs 1, 2 and 5 give 6. With no
+        // curves the new ID is 1.
         if (curve.ID == DEFAULT_CURVE_ID)
         {
-          using (DataTable allCurves = GetCurveList())
+          using (DataTable allCurves = Procs.GetDataTable(ConnectionProvider, "dbo.ROAD_GetCurves"))
           {
             curve.ID = (short)(from row in allCurves.AsEnumerable()
-                               select (short)row["ID"] + 1).Max();
+                               select (short)row["ID"] + 1).DefaultIfEmpty(1).Max();
           }
         }
         // A CurveModel of 0 means none was chosen, so SuggestedModel is used. The model is
