@@ -456,6 +456,7 @@ namespace VELVATEC.Roadsoft.Road
         /// </summary>
         private void _SmartPropertyGrid_PropertyChanged(object sender, VisualHint.SmartPropertyGrid.PropertyChangedEventArgs e)
         {
+            if (_RoadDataManager.CurrentSegment == null) { return; }
             _RoadDataManager.CurrentSegment.IsDirty = true;
         }
 
