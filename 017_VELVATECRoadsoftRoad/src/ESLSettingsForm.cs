@@ -674,7 +674,9 @@ namespace VELVATEC.Roadsoft.Road
         {
             try
             {
-                if (e.PropertyEnum.Property.Id == (int)ESLOptions.ESLMethod)
+                if (e.PropertyEnum.Property.Id == (int)ESLOptions.ESLMethod
+                    || e.PropertyEnum.Property.Id == (int)ESLOptions.PreTreatmentPoints
+                    || e.PropertyEnum.Property.Id == (int)ESLOptions.PostTreatmentPoints)
                     PopulateTreatmentsGrid();
 
             }
