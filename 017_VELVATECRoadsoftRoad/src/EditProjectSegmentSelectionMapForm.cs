@@ -231,13 +231,13 @@ internal class EditProjectSegmentSelectionMapForm : Shared.RSLDCBaseForm
 
                 Extent newSelectionExtent = Extent.Empty;
 
-                // The spatial query uses the extent converted to the layer's coordinate system,
-                // but the centre test below still uses e2 in viewer coordinates.
+                // The spatial query and the centre test below both use the extent converted to
+                // the layer's coordinate system.
                 foreach (DRAROVEL_Shape shp in roadDRAROVELLayer.Loop((DRAROVEL_Extent)selectionExtentInLayerCoordinateSystem))
                 {
                     // A segment counts only when its centre lies inside the rectangle; a segment
                     // that merely crosses the rectangle is ignored.
-                    if (shp.IsInsideExtent((DRAROVEL_Extent)e2, DRAROVEL_InsideType.Center))
+                    if (shp.IsInsideExtent((DRAROVEL_Extent)selectionExtentInLayerCoordinateSystem, DRAROVEL_InsideType.Center))
                     {
                         int segUID = (int)shp.Uid;
 
