@@ -394,7 +394,7 @@ namespace VELVATEC.Roadsoft.Road
       }
       // A reversed range is swapped and written back, so the boxes show what was actually
       // searched. Example: BMP 5, EMP 2 becomes 2 to 5.
-      if(BMP>EMP)
+      if(EMP != 0 && BMP>EMP)
       {
         double temp = EMP;
         EMP = BMP;
