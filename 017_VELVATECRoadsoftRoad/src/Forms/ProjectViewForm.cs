@@ -189,6 +189,8 @@ namespace VELVATEC.Roadsoft.Road.Forms
             {
                 components.Dispose();
             }
+            if (disposing && _DataManager != null)
+                _DataManager.CurrentSegmentChanged -= DataManager_CurrentSegmentChanged;
             base.Dispose(disposing);
         }
 
