@@ -56,6 +56,8 @@ namespace VELVATEC.Roadsoft.Road.Forms
                 {
                     return true;
                 }
+                KindToEdit.Name = actualForm.KindName;
+                KindToEdit.Description = actualForm.KindDesc;
                 return false;
             }
         }
