@@ -226,7 +226,7 @@ namespace VELVATEC.Roadsoft.Road
 				// The picker holds only a date, so the current time of day is added before saving;
 				// e.g. 3/4/2022 saved at 14:05 becomes 3/4/2022 14:05.
 				var tod = DateTime.Now.TimeOfDay;
-				DateTime latest = _History.Date + tod;
+				DateTime latest = _History.Date.Date + tod;
 				_History.Date = latest;
 				_History.Save();
 				// Cleared before Close so FormClosing does not ask to save again.
@@ -399,6 +399,7 @@ namespace VELVATEC.Roadsoft.Road
 				// A new treatment clears the "does not affect rating" choice, so the reset rating
 				// set above stays in effect.
 				_TreatmentCheckBox.Checked = false;
+				_RatingComboBox.Enabled = true;
 
 				if (selectedTreatment.ID != previousTreatmentId)		// if treatment changed from previous value
 					HighLight(true);
