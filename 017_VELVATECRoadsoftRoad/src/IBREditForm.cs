@@ -136,9 +136,9 @@ namespace VELVATEC.Roadsoft.Road
 			foreach (IBR ibr in _RDM.CurrentSegment.IBRList)
 			{
 				// Matching on ID skips the item being edited, so re-saving an existing rating with
-				// its own date passes. CompareTo compares the full DateTime, so two values on the
-				// same day with different times are not treated as duplicates.
-				if (ibr.Date.CompareTo(_IBR.Date) == 0 && ibr.ID != _IBR.ID)
+				// its own date passes. Only the calendar day is compared, so two values on the
+				// same day with different times are treated as duplicates.
+				if (ibr.Date.Date.CompareTo(_IBR.Date.Date) == 0 && ibr.ID != _IBR.ID)
 				{
 					MessageBox.Show(this, "You must select a unique date for a new rating.", "Save Rating", MessageBoxButtons.OK, MessageBoxIcon.Warning);		
 					return false;
