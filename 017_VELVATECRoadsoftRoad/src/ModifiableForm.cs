@@ -197,6 +197,7 @@ namespace VELVATEC.Roadsoft.Road
 					e.Cancel = true;
 				}
 			}
+			base.OnFormClosing(e);
 		}
 		#endregion Closing
 
