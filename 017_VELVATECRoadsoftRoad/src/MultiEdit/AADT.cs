@@ -111,13 +111,14 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
             var view = (DataView)_BindingSource.DataSource;
             // A field is prefilled only when all segments agree on it, and it stays 0 or empty
             // otherwise. For example, AADT values 500, 500 give 500, while 500, 700 give 0. Null
-            // or non-numeric cells make the parse throw.
-            var ints = view.ToTable().AsEnumerable().Select(r => int.Parse(r["AADT"].ToString())).Distinct().ToList();
-            if (ints.Count == 1) count = ints[0];
+            // cells count as a value of their own and leave the field at its placeholder.
+            // Non-numeric cells make the parse throw.
+            var ints = view.ToTable().AsEnumerable().Select(r => r["AADT"] == DBNull.Value ? (int?)null : int.Parse(r["AADT"].ToString())).Distinct().ToList();
+            if (ints.Count == 1 && ints[0].HasValue) count = ints[0].Value;
 
 
-            var shorts = view.ToTable().AsEnumerable().Select(r => short.Parse(r["AADT_Year"].ToString())).Distinct().ToList();
-            if (shorts.Count == 1) value = shorts[0];
+            var shorts = view.ToTable().AsEnumerable().Select(r => r["AADT_Year"] == DBNull.Value ? (short?)null : short.Parse(r["AADT_Year"].ToString())).Distinct().ToList();
+            if (shorts.Count == 1 && shorts[0].HasValue) value = shorts[0].Value;
 
             var strings = view.ToTable().AsEnumerable().Select(r => r["AADT_Source"].ToString()).Distinct().ToList();
             if (strings.Count == 1) source = strings[0];
