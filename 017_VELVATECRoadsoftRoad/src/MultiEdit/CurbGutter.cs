@@ -58,8 +58,8 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
     }
 
     /// <summary>
-    /// True when a rating year was edited on either side without its rating. Save sends rating and
-    /// rating year only as a pair, so this case loses the year, and IsValid warns about it.
+    /// True when a rating year was edited on either side without its rating. Save sends a rating
+    /// year only with its rating, so this case loses the year, and IsValid warns about it.
     /// </summary>
     public bool RatingYearButNotRatingChanged
     {
@@ -321,22 +321,28 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
       pars.Add("@IDs");
       pars.Add(s);
 
-      // Rating and rating year are sent only when both were edited on that side. Editing only one
-      // of them on that side sends neither.
-      if (_RatingLChanged && _RatingYearLChanged)
+      // A rating is sent when it was edited on that side, with its rating year only if that was
+      // edited too. A rating year edited without its rating is not sent.
+      if (_RatingLChanged)
       {
         pars.Add("@RatingL");
         pars.Add((byte)_Left.Rating);
-        pars.Add("@RatingYearL");
-        pars.Add(_Left.RatingYear);
+        if (_RatingYearLChanged)
+        {
+          pars.Add("@RatingYearL");
+          pars.Add(_Left.RatingYear);
+        }
       }
 
-      if (_RatingRChanged && _RatingYearRChanged)
+      if (_RatingRChanged)
       {
         pars.Add("@RatingR");
         pars.Add((byte)_Right.Rating);
-        pars.Add("@RatingYearR");
-        pars.Add(_Right.RatingYear);
+        if (_RatingYearRChanged)
+        {
+          pars.Add("@RatingYearR");
+          pars.Add(_Right.RatingYear);
+        }
       }
 
       if (_TypeLChanged)
