@@ -35,6 +35,10 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
         /// distinct SurfaceSubType. CanEdit uses it to disable the grid.
         /// </summary>
         private bool _HasMultipleSurfaces;
+        /// <summary>
+        /// True while PreloadMultiEditValues assigns loaded values, so they are not recorded as edits.
+        /// </summary>
+        private bool _Preloading;
 
         public bool HasMultipleSurfaces
         {
@@ -58,7 +62,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
         private void _Design_PropertyChanged(object sender, System.ComponentModel.PropertyChangedEventArgs e)
         {
             OnPropertyChanged(e.PropertyName);
-            if (!_ChangedProperties.Contains(e.PropertyName))
+            if (!_Preloading && !_ChangedProperties.Contains(e.PropertyName))
             {
                 _ChangedProperties.Add(e.PropertyName);
             }
@@ -379,7 +383,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
         /// column is parsed from its string form, so a DBNull or empty numeric cell makes Parse
         /// throw.
         /// </summary>
-        public override void PreloadMultiEditValues()
+        private void PreloadSharedValues()
         {
             DataView dv = (DataView)_BindingSource.DataSource;
 
@@ -399,8 +403,8 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
                 // field alone.
                 if (stringValues.Count == 1)
                 {
-                    // Assigning through the setter raises PropertyChanged, which may put this name
-                    // into _ChangedProperties as though the user had edited it.
+                    // Assigning through the setter raises PropertyChanged, but while preloading the
+                    // name is not put into _ChangedProperties.
                     _SurfDesign.SurfaceSpecificationNotes = stringValues[0];
                 }
             }
@@ -656,6 +660,23 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
             // Only the first distinct subtype is kept. When the selection is mixed, the flag above
             // blocks editing anyway.
             _SurfaceSubType = Lookups.SurfaceSubTypeLookup.GetByID(intValues[0]);
+        }
+
+        /// <summary>
+        /// The loaded values are assigned while _Preloading is set, so they are not recorded as
+        /// edits. The flag is cleared even when the load throws.
+        /// </summary>
+        public override void PreloadMultiEditValues()
+        {
+            _Preloading = true;
+            try
+            {
+                PreloadSharedValues();
+            }
+            finally
+            {
+                _Preloading = false;
+            }
 
             // When DataChanged is false, the values just preloaded are thrown away and a blank
             // design is bound instead. The handler is moved to the new instance so that later
