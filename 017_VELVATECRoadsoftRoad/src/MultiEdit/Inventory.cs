@@ -23,6 +23,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
 		private byte _Lanes;
 		private byte _ThruLanes;
 		private bool _MaintainedBy;
+		private bool _MaintainedByMixed;
 		private MedianType _MedianType;
 		private string _Memo;
 		private decimal _RightOfWay;
@@ -125,9 +126,10 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
 			get => _MaintainedBy;
 			set
 			{
-				if (_MaintainedBy == value) return;
+				if (_MaintainedBy == value && !_MaintainedByMixed) return;
 
 				_MaintainedBy = value;
+				_MaintainedByMixed = false;
 
 				OnPropertyChanged(nameof(MaintainedBy));
 
@@ -406,6 +408,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
 				// True only when every segment is maintained; mixed rows or all false both show
 				// false.
 				_MaintainedBy = maintainedBy.Count == 1 && maintainedBy[0];
+				_MaintainedByMixed = maintainedBy.Count > 1;
 			}
 
 			if (!_ChangedProperties.Contains(nameof(AccessControl)))
