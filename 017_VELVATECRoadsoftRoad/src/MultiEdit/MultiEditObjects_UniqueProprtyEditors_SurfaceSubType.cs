@@ -36,7 +36,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
         private bool _SurfaceSubTypeChanged;
         /// <summary>
         /// Despite the name, set only when the user accepted the archive warning; while it is
-        /// false, Save also runs the history update procedure.
+        /// false, a subtype change also runs the history update procedure on Save.
         /// </summary>
         private bool _SurfaceTypeChanged;
         private bool _MireSurfTypeChanged;
@@ -262,7 +262,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
 
             // When no archive was accepted, the history is either moved to the new subtype or
             // archived, depending on _OverwriteHistory from the Yes/No prompt.
-            if (!_SurfaceTypeChanged)
+            if (_SurfaceSubTypeChanged && !_SurfaceTypeChanged)
             {
                 param.Clear();
                 param.Add("@IDs");
