@@ -165,10 +165,13 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
 			objectList.Add("@IDs");
 			objectList.Add(idString);
 
-			objectList.Add("@RestrictType");
-			// Throws if no restriction type was ever set, for example when the selected segments
-			// had mixed types and none was picked.
-			objectList.Add(_RestrictionType.ID);
+			// Sent only when a restriction type is set; the selected segments may have had mixed
+			// types and none was picked.
+			if (_RestrictionType != null)
+			{
+				objectList.Add("@RestrictType");
+				objectList.Add(_RestrictionType.ID);
+			}
 
 			// Without this parameter the segments' existing memos are not sent.
 			if (_MemoChanged)
