@@ -221,7 +221,7 @@ namespace VELVATEC.Roadsoft.Road
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _FullName == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(_FullName);
         }
 
         public override string ToString()
