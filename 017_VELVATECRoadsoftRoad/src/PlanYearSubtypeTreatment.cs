@@ -70,8 +70,8 @@ namespace VELVATEC.Roadsoft.Road {
 					char[] delimiters = { '|' };
 					string[] args = _Plan.Treatment.TreatmentGridName.Split(delimiters);
 					// Assumes TreatmentGridName is '|'-separated and holds a part containing
-					// "Range". Without one, FirstOrDefault returns null and Replace throws.
-					PlanToolTip.SetToolTip(_TreatmentLabel, "Trigger " + args.Where(item => item.Contains("Range")).FirstOrDefault().Replace("=>", "Reset:"));
+					// "Range". Without one, the trigger text is left empty.
+					PlanToolTip.SetToolTip(_TreatmentLabel, "Trigger " + (args.Where(item => item.Contains("Range")).FirstOrDefault() ?? string.Empty).Replace("=>", "Reset:"));
 					// The total is rebuilt from the projects every time the plan changes, so it
 					// never carries over from the previous plan.
 					_SelectedLaneMiles = default(decimal); //reset the current to 0
@@ -157,15 +157,14 @@ namespace VELVATEC.Roadsoft.Road {
 				else {
 					_SelectedSplitContainer.Panel1Collapsed = true;
 				}
-				// definedMiles of zero divides as double, so the result is Infinity or NaN, not an
-				// exception. The casts to int below then give undefined values, and the catch
+				// definedMiles of zero gives a percent of 0, and the catch
 				// block absorbs any failure that follows.
-				double percent = selectedMilesh / definedMilesg;
+				double percent = definedMilesg > 0 ? selectedMilesh / definedMilesg : 0;
 				// Bar width is proportional to the selection. For example, with a width of 167 and
 				// 7.5 selected of 10 defined, the percent is 0.75 and the splitter lands at 125.
-				// Over 100% the distance passes the width and SplitterDistance can throw, leaving
-				// earlier label text unchanged.
+				// Over 100% the distance is held within the limits the bar allows.
 				int newSplitDistance = (int)(w * (percent));
+				newSplitDistance = Math.Max(_SelectedSplitContainer.Panel1MinSize, Math.Min(newSplitDistance, w - _SelectedSplitContainer.Panel2MinSize - _SelectedSplitContainer.SplitterWidth));
 				_SelectedSplitContainer.SplitterDistance = newSplitDistance;
 				int intPercent = (int)(percent * 100);
 				int notSelectedPercent = 100 - intPercent;
