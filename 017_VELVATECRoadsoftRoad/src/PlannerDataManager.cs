@@ -431,12 +431,6 @@ namespace VELVATEC.Roadsoft.Road
                 if (_Planner.Modified || _Planner.NewAndUnsaved)
                     return results;
 
-                // The project's segments are selected on the map before the road layer check,
-                // because the road project form builds the new project from the current map
-                // selection.
-                var ids = _CurrentProject.Segments.Select(segment => segment.RoadOM.UID);
-                (_ViewManager.CurrentView.ActiveLayer as MapLayer).SelectShapes(ids, true);
-
                 // Is the road layer loaded?
                 if (!_ViewManager.CurrentView.IsLayerLoaded(RoadsoftLayerType.Road))
                 {
@@ -447,6 +441,11 @@ namespace VELVATEC.Roadsoft.Road
                 // Set the active layer to roads layer
                 if (_ViewManager.CurrentView.ActiveLayer.RSLayerType != RoadsoftLayerType.Road)
                     _ViewManager.CurrentView.ActiveLayer = _ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Road];
+
+                // The project's segments are selected on the road layer, because the road project
+                // form builds the new project from the current map selection.
+                var ids = _CurrentProject.Segments.Select(segment => segment.RoadOM.UID);
+                (_ViewManager.CurrentView.ActiveLayer as MapLayer).SelectShapes(ids, true);
 
                 // Are there any shapes selected?
                 if (_ViewManager.CurrentView.ActiveLayer.IsSelectionEmpty)
@@ -563,9 +562,9 @@ namespace VELVATEC.Roadsoft.Road
                 var existing = strategy.Plans.FirstOrDefault(plan => plan.Year == proj.Year - strategy.BaseYear + 1 && plan.SubTypeID == proj.SubTypeID && plan.Treatment.TreatmentID == proj.TreatmentID);
                 if (existing != null)
                 {
-                    // When several projects share one plan, each one overwrites the applied miles,
-                    // so the plan keeps the last project's total rather than the sum.
-                    existing.LaneMiles = existing.Applied = proj.Segments.Sum(x => x.LaneMiles);
+                    // When several projects share one plan, each one adds its miles to the applied
+                    // miles, so the plan keeps the sum.
+                    existing.Applied += proj.Segments.Sum(x => x.LaneMiles);
                 }
                 else
                 {
