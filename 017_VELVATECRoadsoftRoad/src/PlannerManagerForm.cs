@@ -302,6 +302,7 @@ namespace VELVATEC.Roadsoft.Road
 			}
 			catch (Exception ex)
 			{
+				this._PlanDataManager.Planner = null;
 				ex.DisplayException(this.ParentForm);
 			}
 			finally
@@ -454,6 +455,7 @@ namespace VELVATEC.Roadsoft.Road
 			}
 			catch (Exception ex)
 			{
+				this._PlanDataManager.Planner = null;
 				ex.DisplayException(this);
 			}
 			finally
