@@ -381,6 +381,10 @@ namespace VELVATEC.Roadsoft.Road
 
         protected override void Dispose(bool disposing)
         {
+            if (disposing)
+            {
+                DataManager = null;
+            }
             if (disposing && components != null)
             {
                 components.Dispose();
