@@ -254,6 +254,9 @@ namespace VELVATEC.Roadsoft.Road
 
         private void LabelEditComplete(object sender, LabelEditEventArgs e)
         {
+            // Label editing is switched off again, so renaming is only possible through the Rename
+            // menu item.
+            _ListView.LabelEdit = false;
             // An empty or cancelled label leaves the old name in place.
             if(e.Label.IsNullOrEmpty())
             {
@@ -316,10 +319,6 @@ namespace VELVATEC.Roadsoft.Road
                 }
             }
 
-            // Label editing is switched off again, so renaming is only possible through the Rename
-            // menu item.
-            _ListView.LabelEdit = false;
-
             //Cancel the edit if editing the filename caused changes after the edit was complete
             if (invalidExtension)
             {
@@ -368,6 +367,8 @@ namespace VELVATEC.Roadsoft.Road
         {
             // The old name is kept so the edit handler can find the file and restore its
             // extension.
+            if (_ListView.SelectedItems.Count == 0)
+                return;
             _PreviousLabel = _ListView.SelectedItems[0].Text;
             _ListView.LabelEdit = true;
             _ListView.SelectedItems[0].BeginEdit();
