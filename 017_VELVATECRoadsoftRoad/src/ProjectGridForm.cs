@@ -165,7 +165,7 @@ namespace VELVATEC.Roadsoft.Road
 		private void Form_Load(object sender, EventArgs e)
 		{
 			// Without Edit permission on the Road module, the button is disabled in every mode,
-			// including re-segment. Double-click still calls the handler directly.
+			// including re-segment. Double-click honours the same enabled state.
 			bool bHasPermissions = (CoreUtils.GlobalUserInfo[RoadsoftModuleType.Road] == ModulePermissions.Edit);
 			_SelectButton.Enabled = bHasPermissions;
 		}
@@ -204,7 +204,7 @@ namespace VELVATEC.Roadsoft.Road
         private void _ProjectsDataGridView_CellMouseDoubleClick(object sender, DataGridViewCellMouseEventArgs e)
         {
             // A negative RowIndex means the header was double-clicked, so it is ignored.
-            if (e.RowIndex >= 0)
+            if (e.RowIndex >= 0 && _SelectButton.Enabled)
             {
                 _SelectButton_Click(null, EventArgs.Empty);
             }
