@@ -657,7 +657,7 @@ namespace VELVATEC.Roadsoft.Road
                         key.Year = (int)row["ProjYear"];
                         // Rows are ordered by year, and only the first row of each year receives
                         // that year's image; the other rows of the year leave ProjectMap empty.
-                        if (closedBrick != key.Year)
+                        if (closedBrick != key.Year && _ProjectImages.ContainsKey(key))
                         {
                             closedBrick = key.Year;
                             row["ProjectMap"] = _ProjectImages[key].ConvertToByteArray();
@@ -783,9 +783,9 @@ namespace VELVATEC.Roadsoft.Road
                    
                     var projectID = (int)row["ProjectID"];
                     var segID = (int)row["SegmentID"];
-                    // FinishDate and StartDate are cast directly to DateTime, so a DBNull in
-                    // either column throws and is reported by the catch below.
-                    var completeDate = "Completed Date: " + ((DateTime)row["FinishDate"]).ToString("d");
+                    // A missing FinishDate leaves the completed date blank. StartDate is cast
+                    // directly to DateTime, so a DBNull there throws and is reported by the catch below.
+                    var completeDate = "Completed Date: " + (row["FinishDate"] == DBNull.Value ? string.Empty : ((DateTime)row["FinishDate"]).ToString("d"));
                     var startDate = "Start Date: " + ((DateTime)row["StartDate"]).ToString("d");
                     var actType = row["Activity"].ToSafeString();
                     var status = row["Status"].ToSafeString();
