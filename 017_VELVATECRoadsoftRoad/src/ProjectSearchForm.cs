@@ -1297,7 +1297,7 @@ namespace VELVATEC.Roadsoft.Road
                          newDt2.Rows[last].Field<decimal>(iEndColunm) == newDt.Rows[i].Field<decimal>(iStartColunm))
                     {
                         newDt2.Rows[last].SetField<decimal>(iEndColunm, newDt.Rows[i].Field<decimal>(iEndColunm));
-                        newDt2.Rows[last].SetField<string>(iToColunm, newDt.Rows[i].Field<string>(iFromColunm));
+                        newDt2.Rows[last].SetField<string>(iToColunm, newDt.Rows[i].Field<string>(iToColunm));
 
                     }
                     else
