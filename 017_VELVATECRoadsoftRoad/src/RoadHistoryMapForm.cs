@@ -318,6 +318,7 @@ namespace VELVATEC.Roadsoft.Road
                     Array.Copy(DefaultGFPColors, this._PaserColors, DefaultGFPColors.Length);
                     this.PopulateFilterSegmentsOnMap();
                     this.PopulateSmartPropGrid();
+                    this.SaveLegendSettings();
                 }
                 else if (e.PropertyEnum.Property.Tag.ToSafeString() == SPG_HYPERLINK_BLUESHADES)
                 {
@@ -332,6 +333,7 @@ namespace VELVATEC.Roadsoft.Road
                     Array.Copy(PaserBlueGreenColors, this._PaserColors, PaserBlueGreenColors.Length);
                     this.PopulateFilterSegmentsOnMap();
                     this.PopulateSmartPropGrid();
+                    this.SaveLegendSettings();
                 }
             }
             catch (Exception ex)
