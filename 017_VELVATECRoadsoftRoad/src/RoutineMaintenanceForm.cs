@@ -474,6 +474,7 @@ namespace VELVATEC.Roadsoft.Road
             this.EditToolStripMenuItem.Name = "EditToolStripMenuItem";
             this.EditToolStripMenuItem.Size = new System.Drawing.Size(107, 22);
             this.EditToolStripMenuItem.Text = "Edit";
+            this.EditToolStripMenuItem.Click += new System.EventHandler(this._EditButton_Click);
             // 
             // DeleteToolStripMenuItem
             // 
