@@ -3,6 +3,7 @@ using System.ComponentModel;
 using System.Data;
 using System.Diagnostics;
 using System.Drawing;
+using System.Globalization;
 using System.Linq;
 using System.Threading;
 using System.Windows.Forms;
@@ -221,7 +222,7 @@ namespace VELVATEC.Roadsoft.Road
         {
             // Both ends are inclusive and compared by date only. For example, 2020/01/01 to
             // 2020/12/31 gives "RSMDate>=#2020/01/01# AND RSMDate<=#2020/12/31#".
-            _Ratings.RowFilter = String.Format("RSMDate>=#{0}# AND RSMDate<=#{1}#", dateFrom.ToString("yyyy/MM/dd"), dateTo.ToString("yyyy/MM/dd"));
+            _Ratings.RowFilter = String.Format("RSMDate>=#{0}# AND RSMDate<=#{1}#", dateFrom.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture), dateTo.ToString("yyyy/MM/dd", CultureInfo.InvariantCulture));
 
             Trace.WriteLine("Rowfilter: " + String.Format("RSMDate BETWEEN #{0}# AND #{1}#", dateFrom.ToString("yyyy/MM/dd"), dateTo.ToString("yyyy/MM/dd")), typeof(RtgHistoryComparisonDateRangesForm).Name);
 
