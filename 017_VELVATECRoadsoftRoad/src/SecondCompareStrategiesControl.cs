@@ -24,8 +24,8 @@ namespace VELVATEC.Roadsoft.Road
             InitializeComponent();
             this.Strategy = strat;
             _NameButton.Text = strat.StrategyName;
-            _CancelImage = acceptImage;
-            _AcceptImage = cancelImage;
+            _CancelImage = cancelImage;
+            _AcceptImage = acceptImage;
             _NameButton.MouseClick += Button_MouseClick;
             _IconButton.MouseClick += Button_MouseClick;
         }
