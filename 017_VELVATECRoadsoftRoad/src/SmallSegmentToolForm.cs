@@ -419,6 +419,29 @@ namespace VELVATEC.Roadsoft.Road
 
             _ShortSegmentsDataView.RowFilter = filter;
             _RecordCountLabel.Text = $"{_ShortSegmentsDataView.Count} segments{filtered}";
+
+            // Reselects the first row left by the filter, so the details and neighbour IDs match
+            // what is on screen.
+            _ShortSegmentsDGV.ClearSelection();
+
+            if (_ShortSegmentsDGV.Rows.Count > 0)
+            {
+                _ShortSegmentsDGV.CurrentCell = _ShortSegmentsDGV.Rows[0].Cells[0];
+                _ShortSegmentsDGV.Rows[0].Selected = true;
+                LoadSegmentDetailsList(0);
+            }
+            else
+            {
+                SetIDFieldsToZero();
+                _MergeLeftButton.Enabled = false;
+                _MergeRightButton.Enabled = false;
+
+                if (_SegmentDetailsDataTable != null)
+                {
+                    _SegmentDetailsDGV.DataSource = null;
+                    _SegmentDetailsDataTable.Dispose();
+                }
+            }
         }
 
         List<int> GetSelectedSegmentShapeUIDs(ToolStripMenuItem sender)
