@@ -189,9 +189,9 @@ namespace VELVATEC.Roadsoft.Road.Forms
             MoveDownButton_clicked = null;
             MoveUpButton_clicked = null;
             ContextMenuStrip = null;
-            // _Data is set only by the Data setter, so disposing an instance that never received
-            // data throws here.
-            _Data.Dispose(disposing);
+            // _Data is set only by the Data setter, so an instance that never received
+            // data has nothing to release here.
+            _Data?.Dispose(disposing);
             base.Dispose(disposing);
         }
         #endregion
