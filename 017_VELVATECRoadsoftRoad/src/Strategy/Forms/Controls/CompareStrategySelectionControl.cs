@@ -41,8 +41,8 @@ namespace VELVATEC.Roadsoft.Road.Forms
             // DPI Requirements
             _CollapseImage = Utilities.RescaleImageForHighDPI(SharedUtils.ResizeImage(Resources.CollapseArrow, 17, 17), this);
             _ExpandImage = Utilities.RescaleImageForHighDPI(SharedUtils.ResizeImage(Resources.ExpandArrow, 17, 17), this);
-            _AcceptImage = Utilities.RescaleImageForHighDPI(Resources.x_mark_16.ToBitmap(), this);
-            _CancelImage = Utilities.RescaleImageForHighDPI(Resources.checkmark_16.ToBitmap(), this);
+            _AcceptImage = Utilities.RescaleImageForHighDPI(Resources.checkmark_16.ToBitmap(), this);
+            _CancelImage = Utilities.RescaleImageForHighDPI(Resources.x_mark_16.ToBitmap(), this);
         }
 
         #region Events
