@@ -414,8 +414,9 @@ namespace VELVATEC.Roadsoft.Road.Strategies
                 }
                 else
                 {
-                    // Segments are removed before the project row so that no segment is left
-                    // pointing at a deleted project.
+                    // The link and segments are removed before the project row so that nothing is
+                    // left pointing at a deleted project.
+                    Delete_PlannerProjectLink(proj);
                     Inline.ExecuteNonQuery(base.ConnectionProvider, "DELETE dbo.Planner_Segment WHERE ProjectID = @ProjectID", "@ProjectID", proj.ProjectID);
                     Inline.ExecuteNonQuery(base.ConnectionProvider, "DELETE dbo.Planner_Project WHERE ProjectID = @ProjectID", "@ProjectID", proj.ProjectID);
                     proj.ProjectID = -1;
