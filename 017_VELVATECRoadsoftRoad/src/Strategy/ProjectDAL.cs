@@ -50,14 +50,15 @@ namespace VELVATEC.Roadsoft.Road.Strategies
         {
             using (var table = Procs.GetDataTable(base.ConnectionProvider, "PM_Strategy_Project_Load", "@StrategyID", strategyID, "@ProjectID", projectID))
             {
-                // Only the first row is used. No row returns null, and StrategyID is not set on
-                // the result.
+                // Only the first row is used. No row returns null, and the result carries the
+                // requested strategy ID.
                 if (table.Rows.Count > 0)
                 {
                     DataRow row = table.Rows[0];
 
                     return new Project()
                     {
+                        StrategyID = strategyID,
                         RoadOM = new global::VELVATEC.Roadsoft.Road.OM.Project((int)row["ProjectID"]),
                         Year = int.Parse(row["Year"].ToString()),
                         PRNo = int.Parse(row["PRNo"].ToString()),
