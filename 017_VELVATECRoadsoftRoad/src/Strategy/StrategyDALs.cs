@@ -316,7 +316,7 @@ namespace VELVATEC.Roadsoft.Road.Strategies
                                 DateRun = row.Field<DateTime>("DateRun"),
                                 Optimized = row.Field<bool>("Optimized"),
                                 Projects = row.Field<bool>("Projects"),
-                                NewAndUnsaved = row.Field<bool>("Optimized")
+                                NewAndUnsaved = false
                             };
                         }
                     }
@@ -364,7 +364,7 @@ namespace VELVATEC.Roadsoft.Road.Strategies
                             DateRun = row.Field<DateTime>("DateRun"),
                             Optimized = row.Field<bool>("Optimized"),
                             Projects = row.Field<bool>("Projects"),
-                            NewAndUnsaved = row.Field<bool>("Optimized"),
+                            NewAndUnsaved = false,
                             Modified = false
                         };
                     }
