@@ -202,7 +202,7 @@ namespace VELVATEC.Roadsoft.Road
         /// <summary>
         /// Runs on Load and on every subtype change, so it is written to run again on the same
         /// controls. The doughnut panel clears and reuses itself on each run. Chart_Click and
-        /// Flp_SizeChanged are subscribed again on each call.
+        /// Flp_SizeChanged are taken off the reused controls before they are subscribed again.
         /// </summary>
         private void CalibrateCharts()
         {
@@ -217,6 +217,7 @@ namespace VELVATEC.Roadsoft.Road
                 _MainTableLayoutPanel.Controls.Add(_FlowLayoutPanel, 0, 0);
                 _MainTableLayoutPanel.SetColumnSpan(_FlowLayoutPanel, 2);
                 _FlowLayoutPanel.Dock = DockStyle.Fill;
+                _FlowLayoutPanel.SizeChanged -= Flp_SizeChanged;
                 _FlowLayoutPanel.SizeChanged += Flp_SizeChanged;
                 _FlowLayoutPanel.AutoScroll = true;
                 _FlowLayoutPanel.FlowDirection = FlowDirection.TopDown;
@@ -255,7 +256,9 @@ namespace VELVATEC.Roadsoft.Road
                 }
                 _TotalsC1Chart.Visible = (_ComparableData[0] as StrategyCompareChartData).HasTotals;
 
+                _ByYearC1Chart.Click -= Chart_Click;
                 _ByYearC1Chart.Click += Chart_Click;
+                _TotalsC1Chart.Click -= Chart_Click;
                 _TotalsC1Chart.Click += Chart_Click;
             }
         }
@@ -362,7 +365,9 @@ namespace VELVATEC.Roadsoft.Road
         {
             // Only accepts a button whose grid data has the same chart type as this window, so
             // strategies from a window that charts another measure are refused.
-            if ((e.Data.GetData(e.Data.GetFormats()[0]) as CompareStrategiesStrategyButton).GridData.GetType() != _ChartType)
+            object data = e.Data.GetData(e.Data.GetFormats()[0]);
+            CompareStrategiesStrategyButton dragged = data as CompareStrategiesStrategyButton;
+            if (dragged != null ? dragged.GridData.GetType() != _ChartType : !(data is Draggable))
             {
                 e.Effect = DragDropEffects.None;
                 return;
@@ -372,7 +377,9 @@ namespace VELVATEC.Roadsoft.Road
 
         private void _ExpandedStrategiesFlowLayoutPanel_DragOver(object sender, DragEventArgs e)
         {
-            if ((e.Data.GetData(e.Data.GetFormats()[0]) as CompareStrategiesStrategyButton).GridData.GetType() != _ChartType)
+            object data = e.Data.GetData(e.Data.GetFormats()[0]);
+            CompareStrategiesStrategyButton dragged = data as CompareStrategiesStrategyButton;
+            if (dragged != null ? dragged.GridData.GetType() != _ChartType : !(data is CompareStrategiesGridContainer))
             {
                 e.Effect = DragDropEffects.None;
                 return;
@@ -522,6 +529,10 @@ namespace VELVATEC.Roadsoft.Road
             // Clearing the strip fires ControlRemoved for each container, which takes its handlers
             // off this form's events.
             _ExpandedStrategiesFlowLayoutPanel.Controls.Clear();
+            if (disposing)
+            {
+                StrategyDataManager = null;
+            }
             base.Dispose(disposing);
         }
         #endregion
