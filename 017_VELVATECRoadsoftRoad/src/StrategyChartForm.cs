@@ -294,6 +294,13 @@ namespace VELVATEC.Roadsoft.Road
             _ExpandAllToolStripMenuItem.Click += chartButton.Expand;
         }
 
+        private void SwapChartRows(Control first, Control second)
+        {
+            var firstRow = _ChartTableLayoutPanel.GetRow(first);
+            _ChartTableLayoutPanel.SetRow(first, _ChartTableLayoutPanel.GetRow(second));
+            _ChartTableLayoutPanel.SetRow(second, firstRow);
+        }
+
         private void Button_MoveUpButton_clicked(object sender, EventArgs e)
         {
             ChartDisplay button = sender as ChartDisplay;
@@ -304,6 +311,7 @@ namespace VELVATEC.Roadsoft.Road
                 // Index 0 is already the top, so moving up does nothing there.
                 if (originalIndex != 0)
                 {
+                    SwapChartRows(button, panel.Controls[originalIndex - 1]);
                     panel.Controls.SetChildIndex(button, originalIndex - 1);
                     panel.Invalidate();
                 }
@@ -321,6 +329,7 @@ namespace VELVATEC.Roadsoft.Road
                 // The last child cannot move further down.
                 if (originalIndex + 1 != panel.Controls.Count)
                 {
+                    SwapChartRows(button, panel.Controls[originalIndex + 1]);
                     panel.Controls.SetChildIndex(button, originalIndex + 1);
                     panel.Invalidate();
                 }
