@@ -710,12 +710,12 @@ namespace VELVATEC.Roadsoft.Road
       foreach ( var schedMaint in _StrategyDataManager.ScheduledMaintenanceByYearList )
       {
         // Fit inside of window and subtype is used
-        if ( _StrategyDataManager.Strategy.SubTypes.Where( str => str.ID == schedMaint.SubTypeID && str.Use == true ).FirstOrDefault() != null && schedMaint.ActualYear >= _StrategyDataManager.Strategy.BaseYear && schedMaint.ActualYear <= _StrategyDataManager.Strategy.BaseYear + _StrategyDataManager.Strategy.Years )
+        if ( _StrategyDataManager.Strategy.SubTypes.Where( str => str.ID == schedMaint.SubTypeID && str.Use == true ).FirstOrDefault() != null && schedMaint.ActualYear >= _StrategyDataManager.Strategy.BaseYear && schedMaint.ActualYear < _StrategyDataManager.Strategy.BaseYear + _StrategyDataManager.Strategy.Years )
         {
 					// Plan years are 1-based offsets from the base year. For example, with
 					// BaseYear 2020 an ActualYear of 2020 becomes year 1 and 2023 becomes year 4.
-					// The window check above allows ActualYear up to BaseYear + Years, so the top
-					// value maps to Years + 1.
+					// The window check above allows ActualYear up to BaseYear + Years - 1, so the top
+					// value maps to Years.
 					int year = schedMaint.ActualYear - _StrategyDataManager.Strategy.BaseYear + 1;
           // Plans match on the year, treatment and subtype together. When such a plan already
           // exists, its lane miles are only ever raised to the scheduled amount, never lowered or
