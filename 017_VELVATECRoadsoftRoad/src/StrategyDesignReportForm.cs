@@ -61,8 +61,8 @@ namespace VELVATEC.Roadsoft.Road
             _IncludeCoverSheet = false;
             _StrategyDataManager = strategyDataManager;
             _StrategyList = strategy;
-            // The engine is given the strategy list at construction. SetListToSelection later adds
-            // the user's selection to it.
+            // The engine is given the strategy list at construction. SetListToSelection later
+            // replaces it with a new list of the user's selection.
             _StrategyReportEngine = new StrategyReportEngine(_StrategyDataManager.UserSettings.ReportFormSettings, _StrategyList, loaded);
         }
         /// <summary>
@@ -687,17 +687,19 @@ namespace VELVATEC.Roadsoft.Road
         {
             try
             {
-                // Strategies already in the engine list are kept. The selection is merged by
-                // StrategyID.
+                // The engine list is replaced by the current selection, so deselected strategies
+                // are dropped.
                 if (_StrategyReportEngine._StrategyList == null)
                     _StrategyReportEngine._StrategyList = _CompareStrategySelectionControl.GetResults();
                 else
                 {
-                    // The list may already have been prepared elsewhere, so only add the missing strategies.
+                    // The existing list may be shared with the caller, so a new list is assigned
+                    // instead of changing it. A strategy already prepared in it (e.g. the designer's
+                    // loaded one) is kept in place of the selection's copy.
                     var resutls = _CompareStrategySelectionControl.GetResults();
                     // Example: if the engine holds IDs 1 and 2 and the selection returns 2 and 3,
-                    // only 3 is added. Repeated IDs within the selection itself are not filtered.
-                    _StrategyReportEngine._StrategyList.AddRange(resutls.Where(cl => !_StrategyReportEngine._StrategyList.Any(sl => sl.StrategyID == cl.StrategyID)));
+                    // the engine then holds 2 (its own instance) and 3.
+                    _StrategyReportEngine._StrategyList = resutls.Select(cl => _StrategyReportEngine._StrategyList.FirstOrDefault(sl => sl.StrategyID == cl.StrategyID) ?? cl).ToList();
                 }
             }
             catch (Exception ex)
