@@ -120,7 +120,7 @@ namespace VELVATEC.Roadsoft.Road
             if (!table.Columns.Contains("DateRun"))
             { table.Columns.Add("DateRun", typeof(DateTime)); }
 
-            for (int i = 0; i < table.Rows.Count; i++)
+            for (int i = Math.Max(0, table.Rows.Count - 1); i < table.Rows.Count; i++)
             {
                 table.Rows[i]["BaseYear"] = s.BaseYear;
                 table.Rows[i]["Inflation"] = s.Inflation;
