@@ -153,6 +153,7 @@ namespace VELVATEC.Roadsoft.Road
                         // Advance to the next surface
                         currentSurface = row["SurfaceType"].ToString();
                         surfaceProp = _SmartPropertyGrid.AppendRootCategory(0, currentSurface);
+                        currentTreatment = null;
                     }
                     
                     if (currentTreatment != row["TreatmentType"].ToString())
