@@ -94,9 +94,10 @@ namespace VELVATEC.Roadsoft.Road
         private void PopulateChart()
         {
             // Both groups are rebuilt on every call, and every pointer drag calls this, so old
-            // series must go first.
+            // series and labels must go first.
             _URCIChart.ChartGroups.Group0.ChartData.SeriesList.Clear();
             _URCIChart.ChartGroups.Group1.ChartData.SeriesList.Clear();
+            _URCIChart.ChartLabels.LabelsCollection.Clear();
 
             //Create an array list of x/y values to plot on URCI line chart
             double[] urciYears = new double[_URCISampleList.Count];
@@ -128,7 +129,7 @@ namespace VELVATEC.Roadsoft.Road
 
             // Must be set before the band series read AxisX.Min and Max, so the bands span exactly
             // the chosen years.
-            _URCIChart.ChartArea.AxisX.SetMinMax(_MinYear, _MaxYear);
+            _URCIChart.ChartArea.AxisX.SetMinMax(_MinYear, _MaxYear + 1);
 
             C1.Win.C1Chart.ChartDataSeries urciSeries = new C1.Win.C1Chart.ChartDataSeries();
             urciSeries.X.CopyDataIn(urciYears);
