@@ -439,8 +439,8 @@ namespace VELVATEC.Roadsoft.Road
 
                         string milepointFileVersion = dataRow["Ver"].ToString();
                         // Only the first two characters of the version are compared. A value
-                        // shorter than two characters throws, and the exception is swallowed by
-                        // the empty catch below.
+                        // shorter than two characters throws, and the exception is reported by
+                        // the catch below.
                         milepointFileVersion = milepointFileVersion.Substring(0, 2);
                         string milepointMapVersion = viewManager.CurrentFrameworkMapVersion;
                         milepointMapVersion = milepointMapVersion.Substring(0, 2);
@@ -474,8 +474,9 @@ namespace VELVATEC.Roadsoft.Road
                     }
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                CommonUtils.DisplayException(ex, ownerForm);
                
             }
         }
@@ -768,7 +769,11 @@ namespace VELVATEC.Roadsoft.Road
                                     "@DeductValue", deductValue
                                 );
                             }
-                            catch (Exception) { }
+                            catch (Exception ex)
+                            {
+                                throw new RoadOMException("Failed inserting URCI Sample data into the database.",
+                                    ex);
+                            }
                         }
                     }
                     referenceLayer.RemoveLayerFromMap();
