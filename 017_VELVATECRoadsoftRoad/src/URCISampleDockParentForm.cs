@@ -211,11 +211,24 @@ namespace VELVATEC.Roadsoft.Road
 				}
 				else
 				{
-					// With no module info, the first road row is selected. If no samples are
-					// selected this index is out of range, and the error is shown to the user.
-					_PRGrid.Rows[0].Selected = true;
+					// With no module info, the first road row is selected, if there is one.
+					if (_PRGrid.Rows.Count > 0)
+					{
+						_PRGrid.Rows[0].Selected = true;
+					}
 				}
-				GetSelectedPR();
+				if (_PRGrid.SelectedRows.Count > 0)
+				{
+					GetSelectedPR();
+				}
+				if (_URCISampleDataManager == null)
+				{
+					// No selected sample gives no data manager for the panes, so the user is told,
+					// as the module manager does, and the form closes.
+					MessageBox.Show(this, "Please select a URCI Sample to view in the module.", "No Selection Found", MessageBoxButtons.OK, MessageBoxIcon.Information);
+					Close();
+					return;
+				}
 				// Both panes take the data manager built by GetSelectedPR's sample selection. That
 				// data manager can only exist if the road had a selected sample.
 				_URCISegmentForm = new URCISegmentSelectionMapForm(_ViewManager, _URCISampleDataManager);
