@@ -128,9 +128,9 @@ namespace VELVATEC.Roadsoft.Road
 			{
 				case "Severity":
 					URCI_Severity severity = (URCI_Severity)e.PropertyEnum.Property.Value.GetValue();
-					// Uses the new severity with the stored density, computing the deduct before
-					// the severity field itself is overwritten.
-					sampleData.DeductValue = URCIUtils.GetDeductValue(sampleData.DistressType, severity, (Double)sampleData.Density);
+					// Uses the new severity with the sample area and stored quantity, computing the
+					// deduct before the severity field itself is overwritten.
+					sampleData.DeductValue = URCIUtils.GetDeductValue(sampleData.DistressType, severity, _URCISampleDataManager.CurrentSample.Area, (Double)sampleData.Quantity);
 					sampleData.Severity = severity;
 					break;
 				case "Quantity":
