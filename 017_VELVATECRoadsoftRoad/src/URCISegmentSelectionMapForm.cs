@@ -173,6 +173,7 @@ namespace VELVATEC.Roadsoft.Road
                 {
                     if (this.URCISampleDataManager != null)
                     {
+                        this._URCISampleDataManager.SampleSelectionChanged -= this._URCISampleDataManager_SampleSelectionChanged;
                     }
 
                     this._URCISampleDataManager = value;
@@ -528,7 +529,7 @@ namespace VELVATEC.Roadsoft.Road
                             // Loop returns every shape whose extent touches the search box, so
                             // this keeps only segments that lie fully inside the rectangle. A
                             // segment that merely crosses the rectangle edge is skipped.
-                            if (!shape.IsInsideExtent(selectionBounds, DRAROVEL_InsideType.Full))
+                            if (!shape.IsInsideExtent(selectionBoundsInLayerCS, DRAROVEL_InsideType.Full))
                             {
                                 continue;
                             }
