@@ -104,7 +104,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
             DataView dataView = (DataView)_BindingSource.DataSource;
 
             // The same preload rules apply as in IBR: no rows or a DBNull sub-type throws, and
-            // only the first sub-type is kept for the undefined check.
+            // only the first sub-type is kept in SurfaceSubType.
             List<int> surfaceSubTypes = dataView.ToTable().AsEnumerable().Select(r => int.Parse(r["SurfaceSubType"].ToString())).Distinct().ToList<int>();
             _SurfaceSubType = (SurfaceSubtype)OM.Lookups.SurfaceSubTypeLookup.GetByID(surfaceSubTypes[0]);
             // True if OM.IBR.IsPaved reports any sub-type in the selection as paved.
@@ -166,7 +166,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
                 message += "The current selection of segments has paved surface types which prevents updating IBR Presets.";
             }
             
-            if ((SurfaceSubType as EnhancedLookupValue) == (OM.SurfaceSubtype.UndefinedValue as EnhancedLookupValue))
+            if (((DataView)_BindingSource.DataSource).ToTable().AsEnumerable().Select(r => int.Parse(r["SurfaceSubType"].ToString())).Distinct().Any(s => (OM.Lookups.SurfaceSubTypeLookup.GetByID(s) as EnhancedLookupValue) == (OM.SurfaceSubtype.UndefinedValue as EnhancedLookupValue)))
             {
                 if (message.Length > 0)
                     message += "\n";
