@@ -224,6 +224,8 @@ namespace VELVATEC.Roadsoft.Road
                             xCoord += e.Graphics.MeasureString(c, fonts[1]).Width - 4;
                         }
                     }
+                    foreach (SolidBrush brush in colors) brush.Dispose();
+                    foreach (Font font in fonts) font.Dispose();
                 }
                 // The text is drawn by hand above, so Handled stops the grid from drawing the cell
                 // text a second time. Header and node rows fall through to the default drawing.
@@ -511,6 +513,7 @@ namespace VELVATEC.Roadsoft.Road
                         Treatment tTmt = _SDM.Strategy.TreatmentsOptimized.Where<Treatment>(trt => trt.SubTypeID == SubTypeID && trt.TreatmentID == TreatmentID).FirstOrDefault();
                         if (update)
                         {
+                            NoneSelected = false;
                             _DesignGrid.SetCellStyle(_DesignGrid.Row, _DesignGrid.Cols[_TREATMENT].Index, _YesCellStyle);
                             if (tTmt == null)
                             {
@@ -523,7 +526,7 @@ namespace VELVATEC.Roadsoft.Road
                         }
                         else
                         {
-                            // NoneSelected is worked out only when a row is cleared, after this
+                            // When a row is cleared, NoneSelected is worked out after this
                             // row's flag has already been set to false.
                             NoneSelected = NoTreatmentsSelected();
                             _DesignGrid.SetCellStyle(_DesignGrid.Row, _DesignGrid.Cols[_TREATMENT].Index, _NoCellStyle);
