@@ -235,9 +235,19 @@ namespace VELVATEC.Roadsoft.PointPMark
         {
             try
             {
-                // This handler runs for every property change in the grid but reacts only to a
-                // property named "WorkDate". Work order dates have other names and are not checked
-                // here.
+                // On a work order, the Completed Date row is shown only while Status is
+                // Completed.
+                if ((_FormType == ActivityFormLoad.WorkOrderAdd || _FormType == ActivityFormLoad.WorkOrderEdit) && e.PropertyEnum.Property.Id == (int)WorkOrderFields.Status)
+                {
+                    PropertyEnumerator completed = _SmartPropertyGrid.FindProperty((int)WorkOrderFields.CompletedDate);
+                    bool isCompleted = (StatusWorkOrder)e.PropertyEnum.Property.Value.GetValue() == StatusWorkOrder.Completed;
+                    if (isCompleted && ((DateTime)completed.Property.Value.GetValue()).Year <= 1900)
+                        completed.Property.Value.SetValue(DateTime.Today);
+                    _SmartPropertyGrid.ShowProperty(completed, isCompleted);
+                }
+
+                // The date check below reacts only to a property named "WorkDate". Work order
+                // dates have other names and are not checked here.
                 if (e.PropertyEnum.Property.Name.CompareTo("WorkDate") == 0)
                 {
                     DateTime workDate = ((DateTime)e.PropertyEnum.Property.Value.GetValue());
@@ -408,8 +418,8 @@ namespace VELVATEC.Roadsoft.PointPMark
                 p = _SmartPropertyGrid.AppendProperty(Root, (int)WorkOrderFields.Status, "Status", _WorkOrder, "Status", "");
 
                 p = _SmartPropertyGrid.AppendProperty(Root, (int)WorkOrderFields.CompletedDate, "Completed Date", _WorkOrder, "DateCompleted", "");
-                // Completed Date is shown only for work orders that are already completed. Nothing
-                // in the shown code shows it again when Status changes.
+                // Completed Date is shown only for completed work orders; the PropertyChanged
+                // handler shows or hides it when Status changes.
                 if (_WorkOrder.Status != StatusWorkOrder.Completed)
                     _SmartPropertyGrid.ShowProperty(p, false);
 
