@@ -469,6 +469,7 @@ namespace VELVATEC.Roadsoft.PointPMark
         {
             //'We don't support saving or undoable edits, but this needs to be here,
             //'to update the dirty flag for the parent point pavement mark.
+            if (this._PointMarkDataManager.CurrentPointMark == null) return;
             this._PointMarkDataManager.CurrentPointMark.IsDirty = true;
         }
 
