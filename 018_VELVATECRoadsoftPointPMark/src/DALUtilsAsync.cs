@@ -82,8 +82,10 @@ namespace VELVATEC.Roadsoft.PointPMark
                 {
                     Console.WriteLine("Swallowed database connection exception and trying again.", typeof(DALUtilsAsync));
                     Thread.Sleep(100);
-                    if (_CurrentConnection == null)
+                    if (_CurrentConnection == null || _CurrentConnection.State != System.Data.ConnectionState.Open)
                     {
+                        if (_CurrentConnection != null)
+                            _CurrentConnection.Dispose();
                         _CurrentConnection = connectionProvider.CreateConnection(false);
                         _CurrentConnection.Open();
                     }
@@ -95,6 +97,7 @@ namespace VELVATEC.Roadsoft.PointPMark
                 }
                 catch (Exception exInner)
                 {
+                    _CurrentConnection = null;
                     Semaphore.Release();
                 	throw new Exception("Couldn't create connnection.", exInner);
                 }
