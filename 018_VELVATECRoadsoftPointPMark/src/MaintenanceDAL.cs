@@ -40,12 +40,13 @@ namespace VELVATEC.Roadsoft.PointPMark
         }
 
         /// <summary>
-        /// Saving deletes the row with this ID and then inserts a new one, so the saved row gets a
-        /// new ID when the table generates it and not maint.ID.
+        /// Saving updates the row with this ID, or inserts a new one when no such row exists; an
+        /// inserted row gets a new ID when the table generates it and not maint.ID.
         /// </summary>
         public void Save(VELVATEC.Roadsoft.PointPMark.OM.Maintenance maint)
         {
-            string sql = @"DELETE FROM dbo.PMARK_Maintenance WHERE ID = @ID;
+            string sql = @"UPDATE dbo.PMARK_Maintenance SET PMarkID = @PMarkID, WorkDate = @WorkDate, WorkType = @WorkType, Crew = @Crew, Memo = @Memo WHERE ID = @ID;
+                        IF @@ROWCOUNT = 0
                         INSERT INTO dbo.PMARK_Maintenance (PMarkID, WorkDate, WorkType, Crew, Memo)
                         VALUES (@PMarkID, @WorkDate, @WorkType, @Crew, @Memo)";
 
