@@ -28,7 +28,7 @@ namespace VELVATEC.Roadsoft.PointPMark
 
         public System.Data.DataTable GetPointMarkLocation(int pointMarkID)
         {
-            // All joins but the road segment one are inner, so a marking with no matching
+            // All joins but the road segment and ownership ones are inner, so a marking with no matching
             // intersection, FEA row or route alias returns no row. The segment match takes Bmp <=
             // MP < Emp, and MP equal to Emp only on the route's last segment; for example MP 2.0
             // on a route ending at 2.0 still finds its final segment.
@@ -40,7 +40,7 @@ namespace VELVATEC.Roadsoft.PointPMark
                            INNER JOIN dbo.ROAD_AliasPR pr on p.PRNo=pr.PRNo
                            LEFT JOIN road_segment seg on seg.prno=p.prno and
 		                        (seg.Bmp <= p.MP and p.MP < seg.Emp or p.MP = seg.Emp and seg.Emp = (Select max(r.Emp) from Road_Segment r where r.PRNo=seg.prno))
-	                        INNER JOIN zlkROAD_Ownership zo on zo.Code=seg.CityTwp
+	                        LEFT JOIN zlkROAD_Ownership zo on zo.Code=seg.CityTwp
 	                     WHERE p.ID=@ID ";
 
             return DALUtils.Inline.GetDataTable(ConnectionProvider, true, sql, "@ID", pointMarkID);
