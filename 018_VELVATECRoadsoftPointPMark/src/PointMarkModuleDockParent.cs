@@ -75,6 +75,8 @@ namespace VELVATEC.Roadsoft.PointPMark
                     {
                         // unbind from old
                         _CurrentView.Disposed -= _CurrentView_Disposed;
+                        if (_PointMarkLayer != null)
+                            _PointMarkLayer.SelectionChanged -= new System.EventHandler(this.PointMarkLayer_SelectionChanged);
                         PointMarkLayer = null;
                     }
 
@@ -85,6 +87,11 @@ namespace VELVATEC.Roadsoft.PointPMark
                         // bind to new
                         _CurrentView.Disposed += _CurrentView_Disposed;
                         PointMarkLayer = _CurrentView.MapLayers[RoadsoftLayerType.PointPavementMarking] as BuiltinMapLayer;
+                        if (_PointMarkLayer != null)
+                        {
+                            _PointMarkLayer.SelectionChanged -= new System.EventHandler(this.PointMarkLayer_SelectionChanged);
+                            _PointMarkLayer.SelectionChanged += new System.EventHandler(this.PointMarkLayer_SelectionChanged);
+                        }
                     }
                 }
             }
@@ -546,6 +553,7 @@ namespace VELVATEC.Roadsoft.PointPMark
                 if (this.PointMarkLayer == null)
                     throw new PointMarkOMException("Point Mark layer not loaded in current view!");
 
+                this.PointMarkLayer.SelectionChanged -= new System.EventHandler(this.PointMarkLayer_SelectionChanged);
                 this.PointMarkLayer.SelectionChanged += new System.EventHandler(this.PointMarkLayer_SelectionChanged);
 
                 _DataManager.PointMarkSelectionChanged += new System.EventHandler(this._PointMarkDataManager_PointMarkSelectionChanged);
@@ -1119,6 +1127,10 @@ namespace VELVATEC.Roadsoft.PointPMark
             // SetCurrentModuleInfo, has to compare equal to the PR held in PRs for this lookup to
             // find it.
             int index = _DataManager.PRs.IndexOf(PR);
+            if (index < 0)
+            {
+                return;
+            }
             _SelectedPRDataGridView.Rows[index].Selected = true;
 
             // make sure this is on the screen...
