@@ -200,6 +200,7 @@ namespace VELVATEC.Roadsoft.PointPMark
                                                  Lookups.MaterialLookup,
                                                  CoreUtils.GlobalUserInfo[RoadsoftModuleType.PointPavementMarking]);
                     Lookups.MaterialLookup.Refresh();
+                    _PMarkSmartPropGrid.FindProperty((int)PropertyIDs.Material).Property.Value.ResetDisplayedValues(Lookups.MaterialLookup.ToArray());
                 }
             }
             catch (Exception ex)
