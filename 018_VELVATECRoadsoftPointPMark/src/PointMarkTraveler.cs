@@ -88,12 +88,12 @@ namespace VELVATEC.Roadsoft.PointPMark
 			// Removal relies on PointMarkLocation equality with the current PointMark; this runs
 			// before the ID lookup below, which still reads CurrentPointMark.
 			_PointMarksOnPR.Remove(_DataManager.CurrentPointMark);
-			//if the collection is now empty remove the point from the map
-			if (_PointMarksOnPR.Count == 0)
+			//remove the point from the map
+			var shape = _PointTraveler.PointLayer.FindFirst(_PointTraveler.PointLayer.Extent, "ID = " + _DataManager.CurrentPointMark.ID.ToString());
+			if (shape != null)
 			{
-				// The marker is removed from the traveler layer only once no markings remain on
-				// the route, so deleting one of several leaves the drawn point in place.
-				var shape = _PointTraveler.PointLayer.FindFirst(_PointTraveler.PointLayer.Extent, "ID = " + _DataManager.CurrentPointMark.ID.ToString());
+				// The deleted marking's own shape is removed from the traveler layer; other
+				// markings on the route keep theirs.
 				_PointTraveler.PointLayer.Delete(shape.Uid);
 			}
 		}
