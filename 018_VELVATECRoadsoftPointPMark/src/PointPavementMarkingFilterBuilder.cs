@@ -98,7 +98,7 @@ namespace VELVATEC.Roadsoft.PointPMark
                     // This is a LEFT JOIN, so markings with no saved filter row stay in the
                     // result. The filter condition has to test #SavedFilter itself.
                     case "#savedfilter":
-                        join += " LEFT JOIN #SavedFilter ON dbo.PMARK_Point.ID=#SavedFilter.ID";
+                        join += " LEFT JOIN #SavedFilter ON dbo.PMARK_Point.ID=#SavedFilter.ID ";
                         break;
 
                     case "pmark_pointmaintlatest_view":
