@@ -737,7 +737,7 @@ namespace VELVATEC.Roadsoft.PointPMark
 				this._PointMarkModuleDockParent.FormClosed += _PointMarkModuleDockParent_FormClosed;
 				this._PointMarkModuleDockParent.AddNewPointEvent += _PointMarkModuleDockParent_AddNewPointEvent;
 				this._PointMarkModuleDockParent.EditPointEvent += _PointMarkModuleDockParent_EditPointEvent;
-				this._PointMarkModuleDockParent.PrintWorkOrderRequested += _PointMarkModuleDockParent_PrintPointMarkRequested;
+				this._PointMarkModuleDockParent.PrintPointMarkRequested += _PointMarkModuleDockParent_PrintPointMarkRequested;
 
 				if (this._PointMarkModuleDockParent.IsDisposed)
 					this._PointMarkModuleDockParent.Dispose();
