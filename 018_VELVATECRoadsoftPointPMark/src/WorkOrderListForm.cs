@@ -62,9 +62,15 @@ namespace VELVATEC.Roadsoft.PointPMark
 			this._SmartPropertyGrid.PropertyButtonClicked += _SmartPropertyGrid_PropertyButtonClicked;
 			this._SmartPropertyGrid.SetStyle(SmartPropertyGridExtensions.DALRINORPropertyGridStyle.EditableWithoutComments);
 
-			// Assumes the manager already has a current marking; a null CurrentPointMark here
-			// throws before the permission flags below are applied.
-			this.PopulateData(this._PointMarkDataManager.CurrentPointMark.ID);
+			// With no current marking the placeholder category is shown instead of work orders.
+			if (this._PointMarkDataManager.CurrentPointMark != null)
+			{
+				this.PopulateData(this._PointMarkDataManager.CurrentPointMark.ID);
+			}
+			else
+			{
+				this.ClearSmartPropertyGrid();
+			}
 
 			// Permission is read once at construction; a later permission change is not seen until
 			// the panel is rebuilt.
