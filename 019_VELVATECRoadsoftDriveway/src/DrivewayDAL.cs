@@ -141,23 +141,22 @@ namespace VELVATEC.Roadsoft.Driveway
         /// Executing stored procedure
         public void Update(VELVATEC.Roadsoft.Driveway.OM.Driveway driveway)
         {
-            // Update runs without the transaction used by Insert and does no null checks:
-            // DriveType, SurfaceType, culvert and the culvert's entrance and exit structures must
-            // all be set, or this throws.
+            // Update runs without the transaction used by Insert. A missing DriveType or culvert
+            // is sent the same way as in Insert; SurfaceType must be set, or this throws.
             VELVATEC.Common.DB.DALUtils.Procs.ExecuteNonQuery(ConnectionProvider, false, "dbo.DW_Update_Driveway_inventory",
                 "@ID", driveway.ID,
-            "@DriveType", driveway.DriveType.ID,
+            "@DriveType", driveway.DriveType == null ? 0 : driveway.DriveType.ID,
             "@SideOfSt", driveway.SideOfStreet,
             "@SurfType", driveway.SurfaceType.ID,
             "@SurfWidth", driveway.SurfaceWidth,
             "@SurfLength", driveway.SurfaceLength,
-            "@CulvType", driveway.culvert.Type.ID,
-            "@CulvSize", driveway.culvert.Size,
-            "@CulvLength", driveway.culvert.Length,
-            "@CulvCond", driveway.culvert.Condition,
-            "@CulvEntr", driveway.culvert.EntranceStructure.ID,
-            "@CulvExit", driveway.culvert.ExitStructure.ID,
-            "@Hazard", driveway.culvert.Hazard,
+            "@CulvType", driveway.culvert != null ? driveway.culvert.Type.ID : 0,
+            "@CulvSize", driveway.culvert == null ? 0 : driveway.culvert.Size,
+            "@CulvLength", driveway.culvert == null ? 0 : driveway.culvert.Length,
+            "@CulvCond", driveway.culvert != null ? driveway.culvert.Condition : 0,
+            "@CulvEntr", driveway.culvert != null ? driveway.culvert.EntranceStructure.ID : 0,
+            "@CulvExit", driveway.culvert != null ? driveway.culvert.ExitStructure.ID : 0,
+            "@Hazard", driveway.culvert != null ? driveway.culvert.Hazard : false,
             "@TrafficSep", driveway.TrafficSeparator,
             "@MultiUnit", driveway.MultiUnit,
             "@Slope", driveway.Slope,
@@ -181,8 +180,8 @@ namespace VELVATEC.Roadsoft.Driveway
             "@IsGPS", driveway.IsGPS,
             "@Latitude",driveway.Latitude,
             "@Longitude",driveway.Longitude,
-            "@LengthUnit", driveway.culvert.LengthUnit,
-            "@SizeUnit", driveway.culvert.SizeUnit,
+            "@LengthUnit", driveway.culvert != null ? driveway.culvert.LengthUnit : 0,
+            "@SizeUnit", driveway.culvert != null ? driveway.culvert.SizeUnit : 0,
             "@RightFlareUnit", driveway.RightFlareUnit,
             "@RightRadiusUnit", driveway.RightRadiusUnit,
             "@RightSightUnit", driveway.RightSightUnit,

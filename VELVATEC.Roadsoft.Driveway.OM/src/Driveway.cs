@@ -86,8 +86,7 @@ namespace VELVATEC.Roadsoft.Driveway.OM
                 _PermitNumber = row["PermitNum"].ToValueOrDefault<string>();
                 _ParcelNumber = row["ParcelNum"].ToValueOrDefault<string>();
                 _Memo = row["Memo"].ToValueOrDefault<string>();
-                // Every stored driveway gets a culvert object, so the update (which sends its fields
-                // unguarded) and the property grid always find one.
+                // Every stored driveway gets a culvert object, so the property grid always finds one.
                 culvert = new Culvert(
                     (CulvertChannelWaterwayRatings)row["CulvCond"].ToValueOrDefault<short>(),
                     new EndStructureLookupValue(row["CulvEntr"].ToValueOrDefault<int>(), string.Empty),
