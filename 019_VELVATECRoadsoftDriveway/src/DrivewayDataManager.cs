@@ -146,10 +146,12 @@ namespace VELVATEC.Roadsoft.Driveway
             OnDrivewayDeleted();
 
             //search current table for selected row
+            if (this.MiniMapFeatures == null)
+                return;
             foreach (System.Data.DataRow row in this.MiniMapFeatures.Rows)
             {
                 // Returning right after Remove avoids changing the Rows collection again while it
-                // is being enumerated. Throws if MiniMapFeatures was never loaded.
+                // is being enumerated.
                 if ((int)row["ID"] == _CurrentDriveway.ID)
                 {
                     MiniMapFeatures.Rows.Remove(row);
