@@ -664,9 +664,8 @@ namespace VELVATEC.Roadsoft.Driveway
             // deserialization, when the lookup field is null.
             if (DriveTypeID > 0) driveway.DriveType = Lookups.DriveTypeLookup.GetByID( DriveTypeID );
             // The surface type is read from the lookup field, not from its ID. After
-            // deserialization that field is null, which differs from UndefinedValue, so null would
-            // be assigned.
-            if (SurfaceType != DrivewaySurfaceTypeLookupValue.UndefinedValue) driveway.SurfaceType = SurfaceType;
+            // deserialization that field is null, so a null field is skipped like UndefinedValue.
+            if (SurfaceType != null && SurfaceType != DrivewaySurfaceTypeLookupValue.UndefinedValue) driveway.SurfaceType = SurfaceType;
 
             if (SurfaceWidth > 0)
             {
