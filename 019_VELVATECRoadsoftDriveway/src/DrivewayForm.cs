@@ -123,16 +123,17 @@ namespace VELVATEC.Roadsoft.Driveway
         /// </summary>
         public void CheckForChanges()
         {
-            if (_DrivewayDataManager.CurrentDriveway != null)
+            OM.Driveway shownDriveway = _Driveway ?? _DrivewayDataManager.CurrentDriveway;
+            if (shownDriveway != null)
             {
-                // CurrentDriveway is cast to DrivewayLocation to read DataChanged. If the cast
+                // The record is cast to DrivewayLocation to read DataChanged. If the cast
                 // fails, the `as` yields null.
-                Boolean dataChanged = (_DrivewayDataManager.CurrentDriveway as DrivewayLocation).DataChanged;
+                Boolean dataChanged = (shownDriveway as DrivewayLocation).DataChanged;
                 if (dataChanged || _CustomFieldsChanged)
                 {
                     if (MessageBox.Show(this, "Save changes?  (If you say no, changes will be discarded.)", "Unsaved Culvert Changes", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.Yes)
                     {
-                        _DrivewayDataManager.CurrentDriveway.Save();
+                        shownDriveway.Save();
                     }
                 }
             }
@@ -270,6 +271,7 @@ namespace VELVATEC.Roadsoft.Driveway
             if (_DrivewayDataManager.CurrentDriveway == null)
             {
                 _SmartPropertyGrid.AppendRootCategory(0, "No Driveway Selected");
+                _Driveway = null;
             }
             else
             {
@@ -616,8 +618,8 @@ namespace VELVATEC.Roadsoft.Driveway
                 _SmartPropertyGrid.AdjustLabelColumn();
                 _SmartPropertyGrid.Refresh();
             }
-            // This also runs for the "No Driveway Selected" case. That case still uses the
-            // previous _Driveway, which is not cleared there.
+            // This also runs for the "No Driveway Selected" case, where _Driveway has been
+            // cleared.
             UpdateUnsavedChangesIndication();
         }
         #endregion
@@ -817,6 +819,7 @@ namespace VELVATEC.Roadsoft.Driveway
             // The UID is captured before deletion, because DeleteCurrentDriveway changes
             // CurrentDriveway.
             int pid = _DrivewayDataManager.CurrentDriveway.UID;
+            _Driveway = null;
             _DrivewayDataManager.DeleteCurrentDriveway();
 
             // delete from the map
@@ -907,6 +910,7 @@ namespace VELVATEC.Roadsoft.Driveway
             // Undo reloads the record by ID instead of reverting fields, so unsaved edits to this
             // record and its custom fields are discarded.
             OM.Driveway check = new OM.Driveway(_DrivewayDataManager.CurrentDriveway.ID);
+            _Driveway = check;
             _DrivewayDataManager.CurrentDriveway = check;
             // The new instance is unchanged, so CheckForChanges inside does not prompt.
             PopulateDrivewayGrid();
@@ -925,60 +929,75 @@ namespace VELVATEC.Roadsoft.Driveway
 
                 // recreate the property grid culvert and driveway lookups
                 OM.Driveway temp = _DrivewayDataManager.CurrentDriveway;
-                // Each block below requires its _zlkPropEnums slot to hold a link from the last
-                // grid build.
+                // Each block below runs only when its _zlkPropEnums slot holds a link from the
+                // last grid build.
                 if (temp != null)
                 {
                     PropertyEnumerator parentProp = null;
                     PropertyEnumerator tempProp, newProp;
 
                     // change culverts
-                    parentProp = _zlkPropEnums[0].MoveParent();
-                    // The new lookup row is inserted at the old row's position before the old row
-                    // is deleted, so the row keeps its place in the grid. The link is then
-                    // attached to the new row and stored back in the slot.
-                    tempProp = _SmartPropertyGrid.InsertProperty(parentProp, (int)PropertyIDs.CulvertType, "Culvert Type", temp.culvert, "Type", "",
-                            new PropertyValueDisplayedAsAttribute(false, OM.Lookups.CulvertTypeLookup.ToArray()));
-                    newProp = _SmartPropertyGrid.AppendHyperLinkProperty(tempProp, (int)PropertyIDs.CulvertType, "Add/Edit Culvert Types...", "Edit existing or create new Culvert Types.");
-                    newProp.Property.Tag = "Culvert";
-                    _SmartPropertyGrid.DeleteProperty(parentProp);
-                    _zlkPropEnums[0] = newProp;
+                    if (_zlkPropEnums[0] != null)
+                    {
+                        parentProp = _zlkPropEnums[0].MoveParent();
+                        // The new lookup row is inserted at the old row's position before the old row
+                        // is deleted, so the row keeps its place in the grid. The link is then
+                        // attached to the new row and stored back in the slot.
+                        tempProp = _SmartPropertyGrid.InsertProperty(parentProp, (int)PropertyIDs.CulvertType, "Culvert Type", temp.culvert, "Type", "",
+                                new PropertyValueDisplayedAsAttribute(false, OM.Lookups.CulvertTypeLookup.ToArray()));
+                        newProp = _SmartPropertyGrid.AppendHyperLinkProperty(tempProp, (int)PropertyIDs.CulvertType, "Add/Edit Culvert Types...", "Edit existing or create new Culvert Types.");
+                        newProp.Property.Tag = "Culvert";
+                        _SmartPropertyGrid.DeleteProperty(parentProp);
+                        _zlkPropEnums[0] = newProp;
+                    }
 
                     // change entrance 
-                    parentProp = _zlkPropEnums[3].MoveParent();
-                    tempProp = _SmartPropertyGrid.InsertProperty(parentProp, (int)PropertyIDs.EntranceStructure, "Entrance Structure", temp.culvert, "EntranceStructure", "",
-                            new PropertyValueDisplayedAsAttribute(false, OM.Lookups.EndStructureLookup.ToArray()));
-                    newProp = _SmartPropertyGrid.AppendHyperLinkProperty(tempProp, (int)PropertyIDs.EntranceStructure, "Add/Edit Entrance Structure...", "Edit existing or create new Entrance/Exit Structure.");
-                    newProp.Property.Tag = "Entrance";
-                    _SmartPropertyGrid.DeleteProperty(parentProp);
-                    _zlkPropEnums[3] = newProp;
+                    if (_zlkPropEnums[3] != null)
+                    {
+                        parentProp = _zlkPropEnums[3].MoveParent();
+                        tempProp = _SmartPropertyGrid.InsertProperty(parentProp, (int)PropertyIDs.EntranceStructure, "Entrance Structure", temp.culvert, "EntranceStructure", "",
+                                new PropertyValueDisplayedAsAttribute(false, OM.Lookups.EndStructureLookup.ToArray()));
+                        newProp = _SmartPropertyGrid.AppendHyperLinkProperty(tempProp, (int)PropertyIDs.EntranceStructure, "Add/Edit Entrance Structure...", "Edit existing or create new Entrance/Exit Structure.");
+                        newProp.Property.Tag = "Entrance";
+                        _SmartPropertyGrid.DeleteProperty(parentProp);
+                        _zlkPropEnums[3] = newProp;
+                    }
 
                     // change exit
-                    parentProp = _zlkPropEnums[2].MoveParent();
-                    tempProp = _SmartPropertyGrid.InsertProperty(parentProp, (int)PropertyIDs.ExitStructure, "Exit Structure", temp.culvert, "ExitStructure", "",
-                            new PropertyValueDisplayedAsAttribute(false, OM.Lookups.EndStructureLookup.ToArray()));
-                    newProp = _SmartPropertyGrid.AppendHyperLinkProperty(tempProp, (int)PropertyIDs.ExitStructure, "Add/Edit Exit Structure...", "Edit existing or create new Entrance/Exit Structure.");
-                    newProp.Property.Tag = "Exit";
-                    _SmartPropertyGrid.DeleteProperty(parentProp);
-                    _zlkPropEnums[2] = newProp;
+                    if (_zlkPropEnums[2] != null)
+                    {
+                        parentProp = _zlkPropEnums[2].MoveParent();
+                        tempProp = _SmartPropertyGrid.InsertProperty(parentProp, (int)PropertyIDs.ExitStructure, "Exit Structure", temp.culvert, "ExitStructure", "",
+                                new PropertyValueDisplayedAsAttribute(false, OM.Lookups.EndStructureLookup.ToArray()));
+                        newProp = _SmartPropertyGrid.AppendHyperLinkProperty(tempProp, (int)PropertyIDs.ExitStructure, "Add/Edit Exit Structure...", "Edit existing or create new Entrance/Exit Structure.");
+                        newProp.Property.Tag = "Exit";
+                        _SmartPropertyGrid.DeleteProperty(parentProp);
+                        _zlkPropEnums[2] = newProp;
+                    }
 
                     // change drive type
-                    parentProp = _zlkPropEnums[1].MoveParent();
-                    tempProp = _SmartPropertyGrid.InsertProperty(parentProp, (int)PropertyIDs.DrivewayType, "Drive Type", temp, "DriveType", "",
-                            new PropertyValueDisplayedAsAttribute(false, OM.Lookups.DriveTypeLookup.ToArray()));
-                    newProp = _SmartPropertyGrid.AppendHyperLinkProperty(tempProp, (int)PropertyIDs.DrivewayType, "Add/Edit Driveway Type...", "Edit existing or create new Driveway Type.");
-                    newProp.Property.Tag = "Drive";
-                    _SmartPropertyGrid.DeleteProperty(parentProp);
-                    _zlkPropEnums[1] = newProp;
+                    if (_zlkPropEnums[1] != null)
+                    {
+                        parentProp = _zlkPropEnums[1].MoveParent();
+                        tempProp = _SmartPropertyGrid.InsertProperty(parentProp, (int)PropertyIDs.DrivewayType, "Drive Type", temp, "DriveType", "",
+                                new PropertyValueDisplayedAsAttribute(false, OM.Lookups.DriveTypeLookup.ToArray()));
+                        newProp = _SmartPropertyGrid.AppendHyperLinkProperty(tempProp, (int)PropertyIDs.DrivewayType, "Add/Edit Driveway Type...", "Edit existing or create new Driveway Type.");
+                        newProp.Property.Tag = "Drive";
+                        _SmartPropertyGrid.DeleteProperty(parentProp);
+                        _zlkPropEnums[1] = newProp;
+                    }
 
                     // change surface type
-                    parentProp = _zlkPropEnums[4].MoveParent();
-                    tempProp = _SmartPropertyGrid.InsertProperty(parentProp, (int)PropertyIDs.SurfaceType, "Surface Type", temp, "SurfaceType", "",
-                            new PropertyValueDisplayedAsAttribute(false, OM.Lookups.DrivewaySurfaceTypeLookup.ToArray()));
-                    newProp = _SmartPropertyGrid.AppendHyperLinkProperty(tempProp, (int)PropertyIDs.SurfaceType, "Add/Edit Driveway Surface Type...", "Edit existing or create new Driveway Surface Type.");
-                    newProp.Property.Tag = "Surface";
-                    _SmartPropertyGrid.DeleteProperty(parentProp);
-                    _zlkPropEnums[4] = newProp;
+                    if (_zlkPropEnums[4] != null)
+                    {
+                        parentProp = _zlkPropEnums[4].MoveParent();
+                        tempProp = _SmartPropertyGrid.InsertProperty(parentProp, (int)PropertyIDs.SurfaceType, "Surface Type", temp, "SurfaceType", "",
+                                new PropertyValueDisplayedAsAttribute(false, OM.Lookups.DrivewaySurfaceTypeLookup.ToArray()));
+                        newProp = _SmartPropertyGrid.AppendHyperLinkProperty(tempProp, (int)PropertyIDs.SurfaceType, "Add/Edit Driveway Surface Type...", "Edit existing or create new Driveway Surface Type.");
+                        newProp.Property.Tag = "Surface";
+                        _SmartPropertyGrid.DeleteProperty(parentProp);
+                        _zlkPropEnums[4] = newProp;
+                    }
 
                 }
             }
