@@ -165,6 +165,11 @@ namespace VELVATEC.Roadsoft.Driveway
                     {
                         _CurrentView.Disposed -= _CurrentView_Disposed;
 
+                        if(_DrivewayLayer != null)
+                        {
+                            _DrivewayLayer.SelectionChanged -= _DrivewayLayer_SelectionChanged;
+                        }
+
                         DrivewayLayer = null;
                     }
 
@@ -176,6 +181,12 @@ namespace VELVATEC.Roadsoft.Driveway
                         _CurrentView.Disposed += _CurrentView_Disposed;
 
                         DrivewayLayer = _CurrentView.MapLayers[RoadsoftLayerType.Driveway] as BuiltinMapLayer;
+
+                        if(_DrivewayLayer != null)
+                        {
+                            _DrivewayLayer.SelectionChanged -= _DrivewayLayer_SelectionChanged;
+                            _DrivewayLayer.SelectionChanged += _DrivewayLayer_SelectionChanged;
+                        }
                     }
                 }
             }
@@ -542,6 +553,7 @@ namespace VELVATEC.Roadsoft.Driveway
 
                 // Selection events are hooked only after the layer check above passes. A missing
                 // layer closes the window through the catch below.
+                DrivewayLayer.SelectionChanged -= _DrivewayLayer_SelectionChanged;
                 DrivewayLayer.SelectionChanged += _DrivewayLayer_SelectionChanged;
 
                 PopulatePRandDrivewayLists();
@@ -1627,9 +1639,12 @@ namespace VELVATEC.Roadsoft.Driveway
 
                 // Hushed so clearing the current driveway does not fire back into the grid sync
                 // handler while the grid has no data source.
-                using(new HushHelper(IGNORE_SELECTION_CHANGED))
+                if(_DrivewayDataManager != null)
                 {
-                    _DrivewayDataManager.CurrentDriveway = null;
+                    using(new HushHelper(IGNORE_SELECTION_CHANGED))
+                    {
+                        _DrivewayDataManager.CurrentDriveway = null;
+                    }
                 }
 
                 return;
