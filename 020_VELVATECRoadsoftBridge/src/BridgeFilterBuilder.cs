@@ -113,7 +113,7 @@ FROM dbo.Bridge_Maintenance m INNER JOIN dbo.zlkBRIDGE_RALLANEXTreatType zTreat 
                         joinClause += " INNER JOIN dbo.Bridge_ROAD_Join_VIEW WITH (NOLOCK) ON dbo.Bridge.ID=dbo.Bridge_ROAD_Join_VIEW.BridgeID ";
                         continue;
                     case "zlkfw_fips":
-                        if (joinClause.Contains(" INNER JOIN dbo.zlkFW_FIPS "))
+                        if (joinClause.Contains(" INNER JOIN zlkFW_FIPS "))
                             continue;
                         // A ROAD_Segment join added here also satisfies the default branch, and
                         // the other way round; both spell the join with the same leading text. The
