@@ -615,11 +615,18 @@ namespace VELVATEC.Roadsoft.Bridge
 
 				if (_ModuleInfo != null)
 				{
-					// With _Loading still true, this sets the current bridge and _CurrentPR but
-					// leaves grid selection to the next two lines.
+					// With _Loading still true, this sets the current bridge and _CurrentPR (when a
+					// feature is given) but leaves grid selection to the lines below.
 					this.SetCurrentModuleInfo(_ModuleInfo);
 					this._SelectedPRDataGridView.ClearSelection();
-					this.SelectPRinGrid(this._CurrentPR);
+					if (this._CurrentPR != null)
+					{
+						this.SelectPRinGrid(this._CurrentPR);
+					}
+					else if (this._PRs.Count > 0)
+					{
+						this._SelectedPRDataGridView.Rows[0].Selected = true;
+					}
 				}
 				else if (this._SelectedBridgeDataGridView.RowCount > 0)
 				{
