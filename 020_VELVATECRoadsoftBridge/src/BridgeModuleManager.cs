@@ -733,6 +733,11 @@ namespace VELVATEC.Roadsoft.Bridge
             if (ModuleLayer == null)
             {
                 SneakyLoadLayer();
+
+                if (ModuleLayer == null)
+                {
+                    return;
+                }
             }
 
             ModuleInfo info = null;
