@@ -331,6 +331,7 @@ internal class ArrayStatistics
         {
             exp = ArrayStatistics.AverageExcluding(arr, hole);
         }
+        int cnt = 0;
         double ret = 0;
 		int l = arr.Length;
         double e = 0;
@@ -345,11 +346,12 @@ internal class ArrayStatistics
                 }
                 e = exp - arr[i];
                 ret += e * e;
+                cnt++;
             }
 		}
-		// The divisor uses the full length, holes included, so holes shrink the result. Example:
-		// {2, hole, 6} has mean 4 and gives (4+4)/2 = 4, not 8/1.
-		ret /= l - 1;
+		// The divisor counts only the elements that are not holes. Example:
+		// {2, hole, 6} has mean 4 and gives (4+4)/1 = 8.
+		ret /= cnt - 1;
 		return ret;
 	}
 
