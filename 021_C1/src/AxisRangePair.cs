@@ -189,10 +189,8 @@ struct AxisRangePair
 	/// <param name="o"></param>
 	/// <returns></returns>
 	public bool IntersectsWith(AxisRangePair o){
-		// Only the corners of o are tested, so true means at least one corner of o lies inside
-		// this rectangle.
-		return ContainsCoords(o.Left, o.Top) || ContainsCoords(o.Right, o.Top) ||
-			ContainsCoords(o.Left, o.Bottom) || ContainsCoords(o.Right, o.Bottom);
+		// Edges are inclusive; true means the two rectangles overlap or touch on both axes.
+		return (o.Left <= Right && o.Right >= Left) && (o.Top <= Bottom && o.Bottom >= Top);
 	}
 
 	/// <summary>
