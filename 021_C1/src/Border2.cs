@@ -184,8 +184,8 @@ internal class Border2: IDisposable
 		set 
 		{ 
 			int width = value; 
-			// Zero and negative widths are clamped to 1 so ScaleFactor never becomes a divisor of
-			// zero.
+			// Zero and negative widths are clamped to 1. A border built with width 0 keeps its
+			// margins of 0, scaled from 1 rather than divided by zero.
 			if (width <= 0) 
 			{
 				width = 1;
@@ -193,6 +193,7 @@ internal class Border2: IDisposable
 			if (width != ScaleFactor) 
 			{
 				// Update margins.
+				if (ScaleFactor <= 0) ScaleFactor = 1;
 				Insets.Left = Divide(Insets.Left*width, ScaleFactor);
 				Insets.Right = Divide(Insets.Right*width, ScaleFactor);
 				Insets.Top = Divide(Insets.Top*width, ScaleFactor);
