@@ -868,6 +868,9 @@ namespace C1.Win.C1Chart
 
 						// Drop down...
 						m_editorService.DropDownControl(m_listBox);
+						// Keep the existing value when no item is selected.
+						if(m_listBox.SelectedItem == null)
+							return value;
 						// Process the selected value: set the new value..                                
 						return m_listBox.SelectedItem;                  
 					}
