@@ -224,7 +224,10 @@ namespace C1.Util.VisualEffects
             set
             {
                 if (HasElementValues)
+                {
                     this.SetValue(this.pq, "Enabled", value ? 1 : 0);
+                    Engine.GetPreset(this.pq).Enabled = value;
+                }
                 else
                     Engine.Active = value;
                 // Changed is raised on every assignment, even when the value is the same.
@@ -932,7 +935,7 @@ namespace C1.Util.VisualEffects
                 // Shapes the property grid list: options that do not apply to the current light
                 // shape, gradient or scaling mode are removed, and then subscribers to
                 // PropertyFilter may remove more by name.
-                if (context != null && context.Instance is SmartPainter)
+                if (context != null && value is SmartPainter)
                 {
 					SmartPainter painter = value as SmartPainter;
 					if (painter != null && painter.Engine != null)
