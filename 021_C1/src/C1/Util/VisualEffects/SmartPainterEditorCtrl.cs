@@ -138,6 +138,7 @@ namespace C1.Util.VisualEffects
 						string[] keys = bodyPainter.GetPresetNames();
 						if (keys != null)
 						{
+							Array.Sort(keys);
 							for (int i = 0; i < keys.Length; i++)
 							{
 								int df = clbPresets.Items.Add(keys[i]);
@@ -524,7 +525,7 @@ namespace C1.Util.VisualEffects
 			this.clbPresets.Location = new System.Drawing.Point(8, 24);
 			this.clbPresets.Name = "clbPresets";
 			this.clbPresets.Size = new System.Drawing.Size(172, 64);
-			this.clbPresets.Sorted = true;
+			this.clbPresets.Sorted = false;
 			this.clbPresets.TabIndex = 5;
 			this.clbPresets.SelectedIndexChanged += new System.EventHandler(this.clbPresets_SelectedIndexChanged);
 			this.clbPresets.ItemCheck += new System.Windows.Forms.ItemCheckEventHandler(this.clbPresets_ItemCheck);
@@ -1236,6 +1237,7 @@ namespace C1.Util.VisualEffects
 			string[] keys = bodyPainter.GetPresetNames();
 			if (keys != null)
 			{
+				Array.Sort(keys);
 				for (int i = 0; i < keys.Length; i++)
 				{
 					int df = clbPresets.Items.Add(keys[i]);
