@@ -604,20 +604,20 @@ namespace C1.Win.C1Chart
 		}
 
 		/// <summary>
-		/// Gets or sets whether axis annotations are permitted to overlap.
+		/// Gets or sets whether axis annotations are kept from overlapping.
 		/// </summary>
-        [LocalizedDescription("Gets or sets whether axis annotations are permitted to overlap."), RefreshProperties(RefreshProperties.Repaint), DefaultValue(false), XmlAttribute()]
+        [LocalizedDescription("Gets or sets whether axis annotations are permitted to overlap."), RefreshProperties(RefreshProperties.Repaint), DefaultValue(true), XmlAttribute()]
 		public bool NoAnnoOverlap
 		{
 			get
 			{
-				// This returns AllowOverlapping unchanged, with no inversion, so the name alone
-				// does not say how true and false behave.
-				return Data.AllowOverlapping;
+				// This returns the inverse of AllowOverlapping, so true means annotations may not
+				// overlap.
+				return !Data.AllowOverlapping;
 			}
 			set
 			{
-                Data.AllowOverlapping = value;
+                Data.AllowOverlapping = !value;
 			}
 		}
 
