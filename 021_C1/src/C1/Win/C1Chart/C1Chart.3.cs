@@ -280,6 +280,7 @@ namespace C1.Win.C1Chart
 		{
 			SetSeriesValues(Series);
 			InnerList.Insert(index, Series);
+			NotifyChanges();
 		}
 
 		/// <summary>
@@ -952,9 +953,11 @@ namespace C1.Win.C1Chart
 					double[] y1d = null;
 					double[] y2d = null;
 					double[] y3d = null;
-					// HiLo adds Y1 to the Y range. Candle and HiLoOpenClose add Y2 and Y3 but not
-					// Y1. Each extra array must hold at least as many values as the point list.
-					if (this.Group.ChartType == Chart2DTypeEnum.HiLo)
+					// HiLo adds Y1 to the Y range. Candle and HiLoOpenClose add Y1, Y2 and Y3.
+					// Each extra array must hold at least as many values as the point list.
+					if (this.Group.ChartType == Chart2DTypeEnum.HiLo ||
+						this.Group.ChartType == Chart2DTypeEnum.Candle ||
+						this.Group.ChartType == Chart2DTypeEnum.HiLoOpenClose)
 						y1d = (double[])cds.Y1.CopyDataOut(typeof(double[]));
 					if (this.Group.ChartType == Chart2DTypeEnum.Candle ||
 						this.Group.ChartType == Chart2DTypeEnum.HiLoOpenClose)
