@@ -1232,7 +1232,7 @@ namespace C1.Win.C1Chart
 					this.pointBuffer.Add(curpoint);
 					for (int i = index+1; i <= lastIndex; i++)
 					{
-						if (!IsHole(ccx[index]) && !IsHole(cbw[index]))
+						if (!IsHole(ccx[i]) && !IsHole(cbw[i]))
 						{
 							rescurx = (int)Math.Round( cbx * cbw[i] + cby );
 							rescury = (int)Math.Round( chx * ccx[i] + chy );
@@ -1261,7 +1261,7 @@ namespace C1.Win.C1Chart
 					this.pointBuffer.Add(curpoint);
 					for (int i = index+1; i <= lastIndex; i++)
 					{
-						if (!IsHole(ccx[index]) && !IsHole(cbw[index]))
+						if (!IsHole(ccx[i]) && !IsHole(cbw[i]))
 						{
 							rescurx = (int)Math.Round( cbx * ccx[i] + cby );
 							rescury = (int)Math.Round( chx * cbw[i] + chy );
