@@ -16,7 +16,7 @@ namespace C1.Win.C1Chart
         /// </summary>
         private ChartDataSeriesCollection _currentCollection;
         /// <summary>
-        /// XML snapshot of each series taken before editing, replayed on cancel; null when the
+        /// XML snapshot of each series taken before editing, replayed on cancel; empty when the
         /// collection started empty.
         /// </summary>
         private string[] _origValue = null;
@@ -73,6 +73,8 @@ namespace C1.Win.C1Chart
                         _oldStyleNames.Add(_currentCollection[i].DataLabelStore.StyleName);
                     }
                 }
+                else
+                    _origValue = new string[0];
                 baseChart c = _currentCollection.ParentData.ParentChart;
                 // Painting stays suppressed while the dialog is open; each increment here is
                 // paired with the decrement after the base call.
@@ -111,8 +113,8 @@ namespace C1.Win.C1Chart
             if (m_value is ChartDataSeriesCollection)
             {
                 ChartDataSeriesCollection pgc = (ChartDataSeriesCollection)m_value;
-                // With no snapshot (empty at start) nothing is restored, so series added in the
-                // dialog stay.
+                // An empty snapshot (empty at start) restores an empty collection; with no
+                // snapshot nothing is restored.
                 if (_origValue != null)
                 {
                     pgc.Clear();
