@@ -327,9 +327,10 @@ namespace C1.Win.C1Chart
 				return;
 
 			this.eventsEnabled = false;
-			// This call fills in the sample data; events are off around it so only one change is
-			// reported.
+			// The first call clears the data and the second fills in the sample data; events are
+			// off around them so only one change is reported.
 			chart.DecrementUpdateAndInvalidate();
+			chart.ChartGroups.Group0.ChartData.LoadSampleData();
 			this.TryRaiseComponentChanged();
 			this.eventsEnabled = true;
 		}
