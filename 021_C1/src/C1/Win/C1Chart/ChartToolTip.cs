@@ -50,15 +50,19 @@ namespace C1.Win.C1Chart
 				{
 					if (theChart != null)
 					{
-						((C1.Win.C1ChartBase.baseChart)theChart).ResetRequested -= new EventHandler(Chart_Disposed);
+						Chart_Disposed(theChart, EventArgs.Empty);
 					}
-					// Mouse handlers are not attached here; they are attached only when Enabled
-					// changes while a chart is set. Assigning the chart after enabling leaves the
-					// tooltip inactive until Enabled is toggled.
+					// Mouse handlers move with the chart: they are removed from the old chart above
+					// and attached to the new one below when the tooltip is enabled.
 					theChart = value;
 					if (theChart != null)
 					{
 						((C1.Win.C1ChartBase.baseChart)theChart).ResetRequested += new EventHandler(Chart_Disposed);
+						if (_enabled)
+						{
+							_enabled = false;
+							Enabled = true;
+						}
 					}
 				}
 			}
