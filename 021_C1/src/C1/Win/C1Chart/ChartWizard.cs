@@ -618,6 +618,7 @@ namespace C1.Win.C1Chart
             if (_designTime)
             {
                 btnApply.Enabled = true;
+                return;
             }
             UpdateSelectedGallery();
 
