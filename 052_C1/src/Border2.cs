@@ -136,11 +136,12 @@ internal class Border2 : IDisposable
 		}
 		set {
 			// Zero or negative widths become 1. Per-side widths are later divided by the stored
-			// width, so it must not reach zero through this setter.
+			// width; a border built with width 0 has sides of 0, which are scaled from 1 instead.
 			if(value <= 0){
 				value = 1;
 			}
 			if(value != this.BorderWidth){
+				if(this.BorderWidth <= 0) this.BorderWidth = 1;
 				// Each side is rescaled in proportion to the new width, with integer truncation.
 				// For example, sides of 3 at width 2 become 9/2 = 4 when the width is set to 3.
 				BorderWidths.Left = Divide(BorderWidths.Left * value, this.BorderWidth);
