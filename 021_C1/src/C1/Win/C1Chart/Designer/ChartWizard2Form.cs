@@ -4442,6 +4442,7 @@ namespace C1.Win.C1Chart.Designer
 				ChartData data = CurrentGroup.ChartData;
 				data.SampleDataLoaded = false;
 				data.SeriesList.Clear();
+				data.LoadSampleData();
 				data.NotifyChanges();
 				UpdatePreview();
 			}
