@@ -168,5 +168,23 @@ namespace Tests.RoadsoftCore
 				File.Delete(path);
 			}
 		}
+
+		// A legend that no layer holds (a built-in or a newly made one) clones with its items and its own labels.
+		[Fact]
+		public void UnboundRoadsoftLegendClonesWithItsItemsAndLabels()
+		{
+			var legend = new RSLegendManager(VectorType.Line) { Name = "Surfaces" };
+			legend.AddQuery(new LegendQuery(new LegendField(LegendFieldType.Normal, "SURFACE", "Surface"), new LegendValue("P", "Paved")));
+			legend.Labels.Field = "NAME";
+			legend.Labels.Visible = true;
+
+			var clone = (RSLegendManager)legend.Clone();
+
+			Assert.Null(clone.MapLayer);
+			Assert.Equal("Surfaces", clone.Name);
+			Assert.Equal("Paved", Assert.Single(clone).Query.ToString());
+			Assert.Equal("NAME", clone.Labels.Field);
+			Assert.True(clone.Labels.Visible);
+		}
 	}
 }
