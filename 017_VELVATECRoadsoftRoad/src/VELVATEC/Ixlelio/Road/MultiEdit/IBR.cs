@@ -115,8 +115,8 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
             DataView dataView = (DataView)_BindingSource.DataSource;
 
             // Parsing through ToString throws FormatException on a DBNull sub-type, and indexing
-            // [0] throws when no rows are loaded. Only the first distinct sub-type is kept, so
-            // CanEdit's undefined check sees just that one.
+            // [0] throws when no rows are loaded. Only the first distinct sub-type is kept in
+            // SurfaceSubType.
             List<int> surfaceSubTypes = dataView.ToTable().AsEnumerable().Select(r => int.Parse(r["SurfaceSubType"].ToString())).Distinct().ToList<int>();
             _SurfaceSubType = (SurfaceSubtype)OM.Lookups.SurfaceSubTypeLookup.GetByID(surfaceSubTypes[0]);
             _HasMultipleSurfaces = (surfaceSubTypes.Count > 1);
@@ -180,7 +180,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
                     return false;
                 }
             }
-            if ((SurfaceSubType as EnhancedLookupValue) == (OM.SurfaceSubtype.UndefinedValue as EnhancedLookupValue))
+            if (((DataView)_BindingSource.DataSource).ToTable().AsEnumerable().Select(r => int.Parse(r["SurfaceSubType"].ToString())).Distinct().Any(s => (OM.Lookups.SurfaceSubTypeLookup.GetByID(s) as EnhancedLookupValue) == (OM.SurfaceSubtype.UndefinedValue as EnhancedLookupValue)))
             {
                 if (message.Length > 0)
                     message += "\n";
