@@ -23,6 +23,10 @@ namespace VELVATEC.Roadsoft.Road
 			{
 				components.Dispose();
 			}
+			if (disposing && _URCISampleDataManager != null)
+			{
+				_URCISampleDataManager.SampleSelectionChanged -= _URCISampleDataManager_SampleSelectionChanged;
+			}
 			base.Dispose(disposing);
 		}
 
