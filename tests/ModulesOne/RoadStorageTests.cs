@@ -1,9 +1,12 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
 using System.Data.Common;
 using System.Linq;
 using Tests.SharedModels;
 using VELVATEC.Roadsoft.Road;
 using VELVATEC.Roadsoft.Road.OM;
+using VELVATEC.Roadsoft.Road.Strategies;
 using Xunit;
 
 namespace Tests.ModulesOne
@@ -38,6 +41,47 @@ namespace Tests.ModulesOne
 			DbCommand delete = db.Commands.Last();
 			Assert.Contains("ROAD_ScheduledMaintenanceDelete", delete.CommandText);
 			Assert.Equal(1, Parameter(delete, "@ID"));
+		}
+
+		// A stored strategy read by ID or by name is saved already, whether it was optimized or not.
+		[Fact]
+		public void StoredOptimizedStrategyLoadsAsSaved()
+		{
+			var row = new DataTable();
+			foreach (var column in new (string, Type)[] { ("StrategyID", typeof(int)), ("StrategyName", typeof(string)), ("FilterID", typeof(short)),
+				("FilterName", typeof(string)), ("Memo", typeof(string)), ("Years", typeof(int)), ("BaseYear", typeof(int)), ("Inflation", typeof(decimal)),
+				("DateRun", typeof(DateTime)), ("Optimized", typeof(bool)), ("Projects", typeof(bool)) })
+				row.Columns.Add(column.Item1, column.Item2);
+			row.Rows.Add(8, "Five year", (short)2, "County roads", "", 5, 2026, 2.5m, new DateTime(2026, 3, 1), true, false);
+			var dal = new StrategyDAL(new ScriptedProvider { Answer = row });
+
+			var byID = dal.Load(8);
+			var byName = dal.Load("Five year");
+
+			Assert.Equal(8, byID.StrategyID);
+			Assert.True(byID.Optimized);
+			Assert.False(byID.NewAndUnsaved);
+			Assert.Equal(8, byName.StrategyID);
+			Assert.False(byName.NewAndUnsaved);
+		}
+
+		// A planner project left with no segments is deleted with its road-project link, the link first.
+		[Fact]
+		public void EmptiedPlannerProjectIsDeletedWithItsLink()
+		{
+			var db = new ScriptedProvider();
+			var dal = (VELVATEC.Roadsoft.Road.OM.Strategy.IPlannerDAL)Activator.CreateInstance(
+				typeof(StrategyDAL).Assembly.GetType("VELVATEC.Roadsoft.Road.Strategies.PlannerDAL", true), db);
+			var project = new VELVATEC.Roadsoft.Road.OM.Strategy.Planner.Project(1, 12, 2027, 3, 7, 40, 0);
+
+			dal.Save_PlannerProject(new List<VELVATEC.Roadsoft.Road.OM.Strategy.Planner.Project> { project }, 1, false);
+
+			var deletes = db.Commands.Select(c => c.CommandText).ToList();
+			int link = deletes.FindIndex(sql => sql.Contains("Planner_Project_Link"));
+			int row = deletes.FindIndex(sql => sql.Contains("DELETE dbo.Planner_Project "));
+			Assert.True(link >= 0 && link < row);
+			Assert.Equal(12, Parameter(db.Commands[link], "@ProjectID"));
+			Assert.Equal(-1, project.ProjectID);
 		}
 	}
 }
