@@ -105,12 +105,10 @@ namespace VELVATEC.Roadsoft.Driveway
 			// Removal goes by the list's own equality on DrivewayLocation, using the
 			// CurrentDriveway instance. If nothing matches, the list is left unchanged.
 			_DrivewaysOnPR.Remove(_DrivewayDataManager.CurrentDriveway);
-			if (_DrivewaysOnPR.Count == 0)
+			// The deleted driveway's own point is removed; other driveways on the route keep theirs.
+			var sign = _PointTraveler.PointLayer.FindFirst(_PointTraveler.PointLayer.Extent, "ID = " + _DrivewayDataManager.CurrentDriveway.ID);
+			if (sign != null)
 			{
-				// Reached only once the list is empty, and then deletes the point for the current
-				// driveway's ID. FindFirst can return null, so sign.Uid assumes a matching point
-				// exists.
-				var sign = _PointTraveler.PointLayer.FindFirst(_PointTraveler.PointLayer.Extent, "ID = " + _DrivewayDataManager.CurrentDriveway.ID);
 				_PointTraveler.PointLayer.Delete(sign.Uid);
 			}
 		}
