@@ -1856,6 +1856,10 @@ namespace VELVATEC.Roadsoft.Driveway
         private void SelectPRinGrid(PR pr)
         {
             var selectionIndex = _PRs.IndexOf(pr);
+            if(selectionIndex < 0)
+            {
+                return;
+            }
             _SelectedPRDataGridView.Rows[selectionIndex].Selected = true;
             // Scrolls only when the selected row is off screen, so the visible position is kept
             // when the row can already be seen.
