@@ -1030,8 +1030,12 @@ namespace VELVATEC.Roadsoft.Bridge
         /// <param name="pr"></param>
         private void SelectPRinGrid(PR pr)
 		{
-			// IndexOf returns -1 for a PR not in the list, which makes the row indexer throw.
+			// IndexOf returns -1 for a PR not in the list; then no row is selected.
 			int row = this._PRs.IndexOf(pr);
+			if (row < 0)
+			{
+				return;
+			}
 			this._SelectedPRDataGridView.Rows[row].Selected = true;
 
 			if (!_SelectedPRDataGridView.Rows[row].Displayed)
