@@ -710,6 +710,11 @@ namespace VELVATEC.Roadsoft.PointPMark
 			if (this.ModuleLayer == null)
 			{
 				SneakyLoadLayer();
+
+				if (this.ModuleLayer == null)
+				{
+					return;
+				}
 			}
 
 			ModuleInfo pminfo = null;
