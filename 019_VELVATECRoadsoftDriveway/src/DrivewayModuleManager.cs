@@ -641,6 +641,11 @@ namespace VELVATEC.Roadsoft.Driveway
             if (this.ModuleLayer == null)
             {
                 this.SneakyLoadLayer();
+
+                if (this.ModuleLayer == null)
+                {
+                    return;
+                }
             }
 
             ModuleInfo info = null;
