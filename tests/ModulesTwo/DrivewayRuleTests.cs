@@ -37,5 +37,17 @@ namespace Tests.ModulesTwo
 			Assert.Equal(GlobalLengthUnit.Feet, driveway.RightSightUnit);
 			Assert.Equal("Gravel" + Environment.NewLine + "Shared drive", driveway.Memo);
 		}
+
+		// Defaults whose surface type was never chosen leave the driveway's own surface type.
+		[Fact]
+		public void DefaultsWithoutASurfaceTypeKeepTheDrivewaysOwn()
+		{
+			var gravel = new DrivewaySurfaceTypeLookupValue(2, "Gravel");
+			var driveway = new Driveway(12, 1.5m, 0.1m, "A", 7, 1, false, 0m, 0m) { SurfaceType = gravel };
+
+			new DrivewayDefaultSettings { LeftSight = 150 }.Apply(driveway);
+
+			Assert.Same(gravel, driveway.SurfaceType);
+		}
 	}
 }
