@@ -49,6 +49,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
         private StationDataManager StationDataManager { get; set; }
         private StationAADT _AADT = null;
         private AddEditMode _Mode = AddEditMode.Add;
+        private int _OriginalYear;
 
         private AADTAddEditForm(StationDataManager stationDataManager, StationAADT aadt, AddEditMode mode)
         {
@@ -180,6 +181,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
             // BeginEdit has to run before the grid binds, so that cancel can roll back or delete
             // the entry.
             _AADT.BeginEdit();
+            _OriginalYear = _AADT.AADTYear;
 
             // order is incremented after each append: category 1, AADT 2, year 3, source 4.
             int order = 1;
@@ -227,13 +229,18 @@ namespace VELVATEC.Roadsoft.TrafficCount
         }
 
         /// <summary>
-        /// Edit mode skips the duplicate-year check and commits as long as the value is not
-        /// negative.
+        /// Edit mode runs the duplicate-year check only when the year was changed, and commits as
+        /// long as the value is not negative.
         /// </summary>
         private bool ValidateForEdit()
         {
             if (_AADT.AADT > -1)
             {
+                if (_AADT.AADTYear != _OriginalYear && AverageYearExists(_AADT.AADTYear, _AADT.StationID))
+                {
+                    MessageBox.Show(this, "Only one AADT per year is allowed.  Please select another year or edit the AADT for this year.", "AADT", MessageBoxButtons.OK, MessageBoxIcon.Information);
+                    return false;
+                }
                 _AADT.EndEdit();
             }
             else
