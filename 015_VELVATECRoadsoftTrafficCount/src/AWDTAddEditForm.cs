@@ -91,6 +91,19 @@ namespace VELVATEC.Roadsoft.TrafficCount
             }
         }
 
+        /// <summary>
+        /// Closing an edit by any route other than Save, such as the window's close button, rolls
+        /// the pending changes back as Cancel does.
+        /// </summary>
+        protected override void OnFormClosed(FormClosedEventArgs e)
+        {
+            if (_Mode == AddEditMode.Edit && DialogResult != DialogResult.OK && _AWDT != null)
+            {
+                _AWDT.CancelEdit();
+            }
+            base.OnFormClosed(e);
+        }
+
         private void Form_Load(object sender, EventArgs e)
         {
             try
