@@ -64,6 +64,12 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 ListBoxControl.SelectedIndex = Lookups.CountIntervalLookup.IndexOf((CountIntervalLookupValue)value);
                 IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
 
             Service.DropDownControl(ListBoxControl);
             if (ListBoxControl.SelectedItem != null)
