@@ -1390,9 +1390,10 @@ namespace VELVATEC.Roadsoft.TrafficCount
                     intervalCode = 6;
                     break;
             }
-            // A non-numeric lane of travel throws here. No report line is written and the
-            // exception reaches the caller.
-            int travelCode = int.Parse(row.LaneOfTravel);
+            // A blank or non-numeric lane of travel is treated as out of range and gives code 0.
+            int travelCode;
+            if (!int.TryParse(row.LaneOfTravel, out travelCode))
+                travelCode = -1;
             string travel = "";
             if (travelCode >= 0 && travelCode <= 8)
                 ++travelCode;
