@@ -1791,9 +1791,9 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
             int LaneTrav_IN;
 
-            // Lane of travel must be numeric text here; a blank or letter throws and aborts the
-            // import.
-            LaneTrav_IN = int.Parse(row.LaneOfTravel);
+            // A blank or non-numeric lane of travel is treated as out of range and gives code 0.
+            if (!int.TryParse(row.LaneOfTravel, out LaneTrav_IN))
+                LaneTrav_IN = -1;
             if (LaneTrav_IN >= 0 && LaneTrav_IN <= 8)
             {
                 LaneTrav_IN++;
