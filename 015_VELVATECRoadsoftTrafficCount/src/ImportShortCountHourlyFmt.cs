@@ -1321,12 +1321,14 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 }
                 // The slots before the start are dated the next day, with labels from "0015".
                 int nextDayHour = 15;
+                DateTime lastDate = previousHour == "0000" ? StartDate.AddDays(1.0) : StartDate;
                 StartDate = StartDate.AddDays(1.0);
                 for (int index = 0; index < startIndex; ++index)
                 {
                     int count = row.cnt[index];
                     if (count != 0)
                     {
+                        lastDate = StartDate;
                         previousHour = nextDayHour.ToString();
                         if (nextDayHour.ToString() == "2400")
                             previousHour = "0000";
@@ -1359,6 +1361,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                     if (nextDayHour == 2415)
                         nextDayHour = 15;
                 }
+                StartDate = lastDate;
                 return previousHour;
             }
             catch (Exception ex)
