@@ -2113,7 +2113,11 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
 
 
-                StartDate = StartDate.AddDays(1);
+                // The wrapped part writes no slots, so the end stays on the first date except for a
+                // last "0000" label, which ends at midnight of the next date.
+                if (startHour == "0000")
+
+                    StartDate = StartDate.AddDays(1);
 
 
 
