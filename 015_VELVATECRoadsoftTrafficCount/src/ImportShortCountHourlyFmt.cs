@@ -1145,11 +1145,11 @@ namespace VELVATEC.Roadsoft.TrafficCount
                             previousHour = "0000";
                         else if (hour.ToString().Length == 3)
                             previousHour = "0" + (object)hour;
-                        // Interval ID 5 uses the fixed mapping in GetOneHourCode. Other intervals
-                        // look the code up in the database.
+                        // Interval ID 5 takes the code from the slot: the hour the slot lies in,
+                        // plus one. Other intervals look the code up in the database.
                         if (RS_IntervalCode == 5)
                         {
-                            code = this.GetOneHourCode(previousHour);
+                            code = (short)(index / 4 + 1);
                         }
                         else
                         {
@@ -1193,7 +1193,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
                             previousHour = "0" + (object)nextDayHour;
                         if (RS_IntervalCode == 5)
                         {
-                            code = this.GetOneHourCode(previousHour);
+                            code = (short)(index / 4 + 1);
                         }
                         else
                         {
