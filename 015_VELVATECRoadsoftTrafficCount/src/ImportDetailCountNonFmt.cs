@@ -1256,12 +1256,13 @@ namespace VELVATEC.Roadsoft.TrafficCount
 							StartHourstring = "0" + StartHour.ToString();
 						}
 
-						// Interval 5 is coded locally. Other intervals ask the database for the
-						// code, and a missing code logs the row as bad but still inserts the count
-						// with the previous code.
+						// Interval 5 is coded locally from the slot: the hour the slot lies in,
+						// plus one. Other intervals ask the database for the code, and a missing
+						// code logs the row as bad but still inserts the count with the previous
+						// code.
 						if (RS_IntervalCode == 5)
 						{
-							HourlyCodeShort = GetOneHourCode(StartHourstring);
+							HourlyCodeShort = (short)(x / 4 + 1);
 						}else{
 							using (System.Data.DataTable HourlyCode = DALUtils.Procs.GetDataTable(VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo.ConnectionInfo, 
 																								 "TCOUNT_GetzlkHoursCode",
@@ -1287,7 +1288,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 					}
 
 					// The last hour of the day (slot 95) is labelled 2400, which rolls to 0000.
-					// GetOneHourCode maps that to 1.
+					// Its code, taken from the slot, is 24.
 					StartHour = StartHour + 100;
 					if (StartHour == 2400) //going from 23 to 24 just put 0 which is Midnight of next day.
 					{
@@ -1320,7 +1321,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
 						if (RS_IntervalCode == 5)
 						{
-							HourlyCodeShort = GetOneHourCode(StartHourstring);
+							HourlyCodeShort = (short)(x / 4 + 1);
 						}else{
 							using (System.Data.DataTable HourlyCode = DALUtils.Procs.GetDataTable(VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo.ConnectionInfo, 
 																								 "TCOUNT_GetzlkHoursCode",
