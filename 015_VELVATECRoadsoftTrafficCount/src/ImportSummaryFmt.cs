@@ -84,10 +84,9 @@ namespace VELVATEC.Roadsoft.TrafficCount
 
                 try
                 {
-                    // Rows[1] is the second data row, so this probe also requires at least two
-                    // rows. A shorter file throws here and is reported as a bad format rather than
-                    // an import failure.
-                    d = new ParsedData(dt.Rows[1]);
+                    // Rows[0] is the first data row, so an empty file throws here and is
+                    // reported as a bad format rather than an import failure.
+                    d = new ParsedData(dt.Rows[0]);
                 }
                 catch (Exception)
                 {
