@@ -17,7 +17,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
     public class ImportStationData
     {
         /// <summary>
-        /// Imports the stations of the file: a file whose second row does not read, or whose framework
+        /// Imports the stations of the file: a file whose first row does not read, or whose framework
         /// version is not the map's, is not in the expected format (nothing is imported). The rows not
         /// imported and the notes go to a report beside the incoming file.
         /// </summary>
@@ -39,8 +39,8 @@ namespace VELVATEC.Roadsoft.TrafficCount
             ImportStationsForm.ParsedData file;
             try
             {
-                // As the station window: the framework version is read from the second data row.
-                file = new ImportStationsForm.ParsedData(dataTable.Rows[1]);
+                // As the station window: the framework version is read from the first data row.
+                file = new ImportStationsForm.ParsedData(dataTable.Rows[0]);
             }
             catch (Exception)
             {
