@@ -67,8 +67,9 @@ namespace VELVATEC.Roadsoft.TrafficCount
                     // Consecutive rows of one user station ID are further road segments of that station.
                     if (prevStatID == data.StatID)
                     {
-                        DALUtils.Procs.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, "TCOUNT_StationROADSegs_AddFromFile",
-                            "@StationID", saveStationID, "@PRNO", data.PRofSeg, "@bmp", data.bmp, "@emp", data.emp, "@New", steps._NewStn);
+                        if (saveStationID != 0)
+                            DALUtils.Procs.ExecuteNonQuery(CoreUtils.GlobalUserInfo.ConnectionInfo, "TCOUNT_StationROADSegs_AddFromFile",
+                                "@StationID", saveStationID, "@PRNO", data.PRofSeg, "@bmp", data.bmp, "@emp", data.emp, "@New", steps._NewStn);
                         continue;
                     }
 
