@@ -195,10 +195,11 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 // field of a deleted DataRow throws.
                 if (e.CellStyle.ForeColor != Color.Red)
                 {
-                    if (GridDataTable.Rows[e.RowIndex].RowState == DataRowState.Deleted)
+                    DataRow row = ((DataRowView)_SegmentDataGridView.Rows[e.RowIndex].DataBoundItem).Row;
+                    if (row.RowState == DataRowState.Deleted)
                         return;
 
-                    if (GridDataTable.Rows[e.RowIndex].Field<SegType>("SegType") == SegType.StationNetwork)
+                    if (row.Field<SegType>("SegType") == SegType.StationNetwork)
                     {
                         e.CellStyle.ForeColor = Color.Orange;
                     }
