@@ -1233,7 +1233,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             // UpdateSegmentDisplayControls recomputes _Delay, so it must run before Delay is
             // written to the row.
             UpdateSegmentDisplayControls();
-            dr[@"Delay"] = _Delay;
+            dr[@"Delay"] = (object)_Delay ?? DBNull.Value;
 
             _SegmentInfo.AcceptChanges();
 
@@ -1245,7 +1245,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             var cdp = Convert.ToDouble(_CDPdate.Year) + Convert.ToDouble(_CDPdate.DayOfYear) / Convert.ToDouble(new DateTime(_CDPdate.Year, 12, 31).DayOfYear);
             var beginJoint = Convert.ToDouble(_TreatDate.Year) + Convert.ToDouble(_TreatDate.DayOfYear) / Convert.ToDouble(new DateTime(_TreatDate.Year, 12, 31).DayOfYear);
 
-            _Delay = Math.Round((double)(cdp - beginJoint), 1);
+            _Delay = _CDPdate == default(DateTime) ? (double?)null : Math.Round((double)(cdp - beginJoint), 1);
 
             _ESLTextbox.Text = _ESL.ToString();
             _CDPDateDifferenceTextbox.Text = _Delay.ToString();
