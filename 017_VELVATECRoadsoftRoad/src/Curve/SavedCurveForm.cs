@@ -146,6 +146,8 @@ namespace VELVATEC.Roadsoft.Road.Curve
                     _CurveNameListBox.Visible = false;
                 }
                 _LoadSavedCurvesDelegate = LoadSavedCurves;
+                // OK waits for the list, so a typed name is matched against every saved Curve.
+                _OKButton.Enabled = false;
                 // Runs LoadSavedCurves on a thread-pool thread so the form can open without
                 // waiting on the database. LoadSavedCurves_Finished is then called on that worker
                 // thread, not the UI thread.
@@ -275,6 +277,7 @@ namespace VELVATEC.Roadsoft.Road.Curve
             {
                 try
                 {
+                    _OKButton.Enabled = true;
                     // _CurveList stays null if GetCurveList failed before the dictionary was
                     // created, and the lists are left empty. If a failure happens partway through
                     // the rows, the entries added so far are still shown.
