@@ -150,9 +150,10 @@ namespace VELVATEC.Roadsoft.Road
             // test below excludes that one so re-saving an unchanged date passes.
             foreach (OtherRating e in _RDM.CurrentSegment.OtherRatingList)
 		    {
-                // Dates must match exactly, time of day included, to count as a duplicate. A new
-                // rating is only compared by ID, so it must not share an ID with a stored rating.
-                if (e.Date.CompareTo(_OtherRating.Date) == 0 && e.ID != _OtherRating.ID)
+                // Only the calendar day is compared, so two ratings on the same day with different
+                // times count as duplicates. A new rating is only compared by ID, so it must not
+                // share an ID with a stored rating.
+                if (e.Date.Date.CompareTo(_OtherRating.Date.Date) == 0 && e.ID != _OtherRating.ID)
                 {
                     duplicateDate = true;
                 }
