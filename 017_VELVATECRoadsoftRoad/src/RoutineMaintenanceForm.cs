@@ -344,6 +344,8 @@ namespace VELVATEC.Roadsoft.Road
                 {
                     components.Dispose();
                 }
+                if (this._RoadDataManager != null)
+                    this._RoadDataManager.CurrentSegmentChanged -= _RoadDataManager_SegmentSelectionChanged;
             }
             base.Dispose(disposing);
         }
