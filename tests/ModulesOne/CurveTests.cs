@@ -68,5 +68,26 @@ namespace Tests.ModulesOne
 			double[] best = curve.ModelCurves[curve.SuggestedModel - 1];
 			Assert.True(best.First() > best.Last() + 5);
 		}
+
+		// Ratings drawn from a model curve are fitted back onto that curve from another start: the sum of
+		// squares falls to nothing and alpha is found again (DSL and cDP' trade off against each other).
+		[Fact]
+		public void FittingRecoversTheModelCurveOfTheRatings()
+		{
+			double[] years = Enumerable.Range(0, 21).Select(t => (double)t).ToArray();
+			using (NLCurve fit = new NLCurve { N = 3, m = years.Length, b = 10, mModel = 1 })
+			{
+				fit.X = years;
+				fit.Y = years.Select(t => CurveFunctions.FitFunction(t, 1.2, 12, 4, 10, 1)).ToArray();
+				fit.PI = new double[] { 1.0, 10, 5 };
+				fit.PU = new double[] { 1.9, 100, 9.9 };
+				fit.PL = new double[] { 0.1, 0, 0 };
+
+				fit.FitCurve();
+
+				Assert.True(fit.leastSquaresFit < 1e-6, "sum of squares " + fit.leastSquaresFit);
+				Assert.Equal(1.2, fit.POPT[0], 3);
+			}
+		}
 	}
 }
