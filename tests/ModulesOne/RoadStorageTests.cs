@@ -15,6 +15,54 @@ namespace Tests.ModulesOne
 	{
 		private static object Parameter(DbCommand command, string name) => command.Parameters.Cast<DbParameter>().Single(p => p.ParameterName == name).Value;
 
+		/// <summary>The road OM's data layer with only the curve detail storage, on the scripted database.</summary>
+		private class CurveDetailStorage : IRoadOMDataAccessLayer
+		{
+			private readonly ScriptedProvider _Db;
+			public CurveDetailStorage(ScriptedProvider db) => _Db = db;
+			public IOtherRatingDAL OtherRating => null;
+			public DALRINOR.Common.DB.PCL.IDBConnectionProvider ConnectionProvider => _Db;
+			public IProjectDAL Project => null;
+			public ISegmentDAL Segment => null;
+			public ICurveDAL Curve => null;
+			public ICurveDetailDAL CurveDetail => new CurveDetailDAL(_Db);
+			public IAliasDAL Alias => null;
+			public IURCISampleDAL URCISample => null;
+			public IURCISampleDataDAL URCISampleData => null;
+			public IRoutineMaintenanceDAL RoutineMaintenance => null;
+			public IIBRDAL IBR => null;
+			public IIBRPresetDAL IBRPreset => null;
+			public IADTDAL ADT => null;
+			public ILDCRatingDAL LDCRating => null;
+			public ISurfaceSubtypeDAL SurfaceSubtype => null;
+			public ITreatmentDAL Treatment => null;
+			public IScheduledMaintenanceDAL ScheduledMaintenance => null;
+			public IHistoryDAL History => null;
+			public VELVATEC.Roadsoft.Road.OM.Strategy.IStrategyDALs Strategy => null;
+		}
+
+		// A new curve takes the ID after the highest stored one, curve 30 included, so no stored curve is
+		// written over.
+		[Fact]
+		public void NewCurveTakesTheIDAfterEveryStoredCurve()
+		{
+			var stored = new DataTable();
+			stored.Columns.Add("ID", typeof(short));
+			stored.Columns.Add("Description", typeof(string));
+			stored.Rows.Add((short)29, "Asphalt");
+			stored.Rows.Add((short)30, "Concrete");
+			var db = new ScriptedProvider { Answer = stored };
+			DAL.OMDAL = new CurveDetailStorage(db);
+			var curve = new Curve { ID = CurveDAL.DEFAULT_CURVE_ID, Description = "Gravel", CurveModel = 1, CurveDetail = new CurveDetail() };
+			curve.ModelCurvePopt.Add(new double[] { 1, 12, 4 });
+
+			new CurveDAL(db).Save(curve);
+
+			DbCommand update = db.Commands.Single(c => c.CommandText.Contains("ROAD_Curve_Update"));
+			Assert.Equal((short)31, Parameter(update, "@id"));
+			Assert.Equal((short)31, curve.ID);
+		}
+
 		// A scheduled maintenance item is stored with the columns of the segment's rows and takes the ID the
 		// procedure returns; it is deleted by that ID.
 		[Fact]
