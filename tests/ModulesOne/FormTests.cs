@@ -48,6 +48,17 @@ namespace Tests.ModulesOne
 			}
 		}
 
+		/// <summary>The curve list, read only once the test lets it.</summary>
+		private class SlowCurveList : CurveList, ICurveDAL
+		{
+			public System.Threading.ManualResetEvent Read { get; } = new System.Threading.ManualResetEvent(false);
+			public new DataTable GetCurveList()
+			{
+				Read.WaitOne();
+				return base.GetCurveList();
+			}
+		}
+
 		private static T Field<T>(object form, string name) =>
 			(T)form.GetType().GetField(name, BindingFlags.Instance | BindingFlags.NonPublic).GetValue(form);
 
@@ -74,6 +85,36 @@ namespace Tests.ModulesOne
 				Assert.Equal(DialogResult.OK, form.DialogResult);
 				Assert.Equal(7, form.CurveID);
 				Assert.Equal("Concrete", form.CurveName);
+			}
+		}
+
+		// Saving waits for the saved curves to be read, so a name typed before then is not taken as a new
+		// curve; once they are read, a new name is saved as a new curve.
+		[Fact]
+		public void SavedCurveFormSavesOnceTheCurvesAreRead()
+		{
+			SlowCurveList curves = new SlowCurveList();
+			DAL.OMDAL = curves;
+			using (SavedCurveForm form = new SavedCurveForm(SavedCurveForm.SavedCurveFormMode.Save))
+			{
+				form.Show();
+				ComboBox name = Field<ComboBox>(form, "_CurveNameComboBox");
+				Button ok = Field<Button>(form, "_OKButton");
+				name.Text = "Concrete";
+				ok.PerformClick();
+				Assert.NotEqual(DialogResult.OK, form.DialogResult);
+
+				curves.Read.Set();
+				DateTime end = DateTime.Now.AddSeconds(10);
+				while (name.Items.Count < 2 && DateTime.Now < end)
+				{
+					Application.DoEvents();
+				}
+				name.Text = "Gravel";
+				ok.PerformClick();
+
+				Assert.Equal(DialogResult.OK, form.DialogResult);
+				Assert.Equal(-1, form.CurveID);
 			}
 		}
 
