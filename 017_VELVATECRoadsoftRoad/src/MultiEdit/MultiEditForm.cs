@@ -455,13 +455,14 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
             }
             if (_CurrentMultiEdit.GetType() == typeof(Generic))
             {
-                // i counts only the properties with a value, not their position. The first filled
-                // property is checked against Generic1, the second against Generic2, and so on up
-                // to Generic4.
+                // i counts the field rows by position: the rows right under the category. The
+                // "Add/Edit" and "Change Label..." links under each field are not counted. The
+                // first field is checked against Generic1, the second against Generic2, and so on
+                // up to Generic4.
                 Byte i = 0;
                 for (var member = _PropertyGrid.FirstProperty; member != _PropertyGrid.RightBound; member = member.MoveNext())
                 {
-                    if (member.Property.Value != null)
+                    if (member.Property.Value != null && member.Depth == 1)
                     {
                         i++;
                         if ( i == 1 && _Grid.Columns["Generic1"].DefaultCellStyle.BackColor == SystemColors.Info
