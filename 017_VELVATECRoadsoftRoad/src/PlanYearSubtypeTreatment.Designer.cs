@@ -3,6 +3,9 @@ namespace VELVATEC.Roadsoft.Road {
 		private System.ComponentModel.IContainer components = null;
 
 		protected override void Dispose(bool disposing) {
+			if (disposing) {
+				DataManager = null;
+			}
 			if (disposing && (components != null)) {
 				components.Dispose();
 			}
