@@ -273,8 +273,10 @@ namespace C1.Win.C1Command
     public delegate void C1TopicBarClickEventHandler(object sender, C1TopicBarClickEventArgs e);
 
     /// <summary>Pages of links, top to bottom; clicking a link raises LinkClick.</summary>
-    public class C1TopicBar : FlowLayoutPanel
+    public class C1TopicBar : FlowLayoutPanel, ISupportInitialize
     {
+        void ISupportInitialize.BeginInit() { }
+        void ISupportInitialize.EndInit() { }
         readonly ObservableCollection<C1TopicPage> _pages = new ObservableCollection<C1TopicPage>();
         public C1TopicBar()
         {
