@@ -168,5 +168,16 @@ namespace Tests.ModulesOne
 				Assert.Equal(DialogResult.OK, form.DialogResult);
 			}
 		}
+
+		[Fact]
+		public void TreatmentVisibilityWindowIsBuiltFromItsResources()
+		{
+			// The road module's Treatment Visibility menu makes the window this way; its designer part reads the form's resources.
+			Type formType = typeof(Lookups).Assembly.GetType("VELVATEC.Roadsoft.Road.StrategyTreatmentVisibilityForm", true);
+			using (var form = (Form)Activator.CreateInstance(formType, new StrategyModuleSettings()))
+			{
+				Assert.NotNull(form.Icon);
+			}
+		}
 	}
 }
