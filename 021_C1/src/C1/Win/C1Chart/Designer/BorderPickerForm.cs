@@ -51,7 +51,8 @@ namespace C1.Win.C1Chart.Designer
 				if (bt != BorderStyleEnum.Empty)
 					btnType.Items.Add(bt);
 
-			UpdateControls();
+			if (btnType.EnumValue is BorderStyleEnum)
+				UpdateControls();
 			
 			//Do localization
 			Localizer.ApplyControls(this, components);
