@@ -887,11 +887,11 @@ namespace C1.Win.C1Chart.Designer
 				if (m_chartMenu == null)
 				{
 					m_chartMenu = new ContextMenuStrip();
-					m_chartMenu.Items.Add("Header", null, 
+					m_chartMenu.Items.Add(Localizer.GetString("Header"), null, 
 						new System.EventHandler(this.menu_item_Click));
-					m_chartMenu.Items.Add("Footer", null,
+					m_chartMenu.Items.Add(Localizer.GetString("Footer"), null,
 						new System.EventHandler(this.menu_item_Click));
-					m_chartMenu.Items.Add("Legend", null, 
+					m_chartMenu.Items.Add(Localizer.GetString("Legend"), null, 
 						new System.EventHandler(this.menu_item_Click));
 					m_chartMenu.Opened += new System.EventHandler(this.ChartMenu_Opened);
 					InitializeContextMenu(m_chartMenu);
@@ -1602,6 +1602,7 @@ namespace C1.Win.C1Chart.Designer
 					p.Width = 2;
 					g.DrawRectangle(p, dr);
 					p.Dispose();
+					g.Dispose();
 					m_dragFrame = dr;
 					return true;
 				}
