@@ -41,6 +41,9 @@ internal class DragTracker : IDisposable
 	[DllImport("gdi32.dll", EntryPoint = "DeleteObject")]
 	private static extern bool DeleteObject(IntPtr gdiObject);
 
+	[DllImport("gdi32.dll", EntryPoint = "DeleteDC")]
+	private static extern bool DeleteDC(IntPtr hdc);
+
 	[DllImport("gdi32.dll", EntryPoint = "SetGraphicsMode")]
 	public static extern int SetGraphicsMode(IntPtr hdc, int mode);
 
@@ -206,10 +209,11 @@ internal class DragTracker : IDisposable
 
 	public static void DrawPolylines(Graphics graphics, Bitmap bitmap, List<Point[]> lines, Point offset)
 	{
-		IntPtr hdc = CreateCompatibleDC(graphics.GetHdc());
-		graphics.ReleaseHdc(hdc);
+		IntPtr graphicsHdc = graphics.GetHdc();
+		IntPtr hdc = CreateCompatibleDC(graphicsHdc);
+		graphics.ReleaseHdc(graphicsHdc);
 		IntPtr hbitmap = bitmap.GetHbitmap();
-		SelectObject(hdc, hbitmap);
+		IntPtr oldBitmap = SelectObject(hdc, hbitmap);
 		// The previous raster mode is kept so it can be restored after the lines are drawn.
 		int oldMode = SetROP2(hdc, 10);
 		SetGraphicsMode(hdc, 2);
@@ -227,11 +231,12 @@ internal class DragTracker : IDisposable
 			}
 		}
 		SetROP2(hdc, oldMode);
+		SelectObject(hdc, oldBitmap);
 		Bitmap result = Image.FromHbitmap(hbitmap);
 		graphics.Clear(Color.Transparent);
 		graphics.DrawImage(result, 0, 0);
 		DeleteObject(hbitmap);
-		DeleteObject(hdc);
+		DeleteDC(hdc);
 	}
 }
 
