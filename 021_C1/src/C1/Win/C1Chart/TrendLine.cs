@@ -444,10 +444,16 @@ namespace C1.Win.C1Chart
                     return _TL_MovingAverage(chartGroup, dbValueX, dbValueY);
                 case TrendLineTypeEnum.Minimum:
                 case TrendLineTypeEnum.Maximum:
-                    // Reads MinY/MaxY of the series itself, so DataArray does not affect the
-                    // Minimum and Maximum lines drawn here.
+                    // The main Y array uses the series' extremes; another DataArray uses the
+                    // extremes of its own values, as GetY does.
                     double yy = _trendLineType == TrendLineTypeEnum.Minimum ?
                         _TrendLineRef.MinY : _TrendLineRef.MaxY;
+                    if (_dataArray != DataArrayEnum.Y)
+                    {
+                        yy = _trendLineType == TrendLineTypeEnum.Minimum ? double.MaxValue : double.MinValue;
+                        foreach (double val in dbValueY)
+                            yy = _trendLineType == TrendLineTypeEnum.Minimum ? Math.Min(yy, val) : Math.Max(yy, val);
+                    }
 
                     PointF[] pt1 = new PointF[2];  
                     _TL_DataToCoord
