@@ -540,19 +540,28 @@ namespace C1.Win.C1Chart
             //	   Valid data are value labels within data limit and had string label-value
             //	   count valid value labels and store remained
             int rem = 0;
+            Double lastKept = Double.NaN;
             if (nums.Length > 0)
             {
                 if (nums[0] < FirstVal || nums[0] > LastVal || strs[0].Length == 0)
                 {
                     rem++;
                 }
+                else
+                {
+                    lastKept = nums[0];
+                }
             }
             for (i = 1; i < num; i++)
             {
-                if ((strs[i - 1].Length > 0 && (nums[i]) == (nums[i - 1]))
+                if ((nums[i] == lastKept)
                     || (nums[i] < FirstVal || nums[i] > LastVal || strs[i].Length == 0))
                 {
                     rem++;
+                }
+                else
+                {
+                    lastKept = nums[i];
                 }
             }
             if (rem > 0)
