@@ -63,7 +63,7 @@ namespace C1.Win.C1Chart
 						// is returned and OnComponentChanged notifies the designer.
 						VisualEffectsDialog form = new VisualEffectsDialog(sp.Engine, context, GetChart(context.Instance));
 						this.edSvc.ShowDialog(form);
-						form.Dispose();
+						((IDisposable)form).Dispose();
 						context.OnComponentChanged();
 					}
 				}	
@@ -226,7 +226,7 @@ internal class VisualEffectsDialog : Form, IDisposable
         this.AcceptButton = okBtn;
         this.ShowInTaskbar = false;
         // back up the settings.
-        m_xmlSettings = sp.SaveToString();
+        m_xmlSettings = m_sp != null ? m_sp.SerializeState() : null;
 	}
 
 	protected override void OnClosed(EventArgs e)
