@@ -89,9 +89,8 @@ namespace C1.Win.C1ChartBase
 			stream.Flush();
 			stream.Seek(0, SeekOrigin.Begin);
 			Image image = Image.FromStream(stream);
-			// The stream is closed right after Image.FromStream, while GDI+ can still read from it
+			// The stream is left open, since GDI+ can still read from it for the image's lifetime
 			// for some image formats.
-			stream.Close();
 			return image;
 		}
 
@@ -285,9 +284,13 @@ namespace C1.Win.C1ChartBase
 				XmlQualifiedName[] qns = namespaces.ToArray();
 				for (int i = 0; i < qns.Length; i++)
 				{
-					// Remove(0, 6) assumes each qualified name starts with the six characters
-					// "xmlns:", so "xmlns:c1" becomes the prefix "c1"; a shorter name throws.
-					writer.WriteAttributeString("xmlns", qns[i].Name.Remove(0, 6), null, qns[i].Namespace);
+					// A leading "xmlns:" is removed, so "xmlns:c1" and "c1" both give the prefix "c1".
+					string prefix = qns[i].Name;
+					if (prefix.StartsWith("xmlns:"))
+					{
+						prefix = prefix.Substring(6);
+					}
+					writer.WriteAttributeString("xmlns", prefix, null, qns[i].Namespace);
 				}
 			}
 		}
@@ -929,13 +932,16 @@ namespace C1.Win.C1ChartBase
 							{
 								// Unknown elements are skipped by depth counting, so nested
 								// children do not end the parent early.
-								int i = 1;
-								while (reader.Read())
+								int i = reader.IsEmptyElement ? 0 : 1;
+								while (i > 0 && reader.Read())
 								{
 									switch (reader.NodeType)
 									{
 										case XmlNodeType.Element:
-											i++;
+											if (!reader.IsEmptyElement)
+											{
+												i++;
+											}
 											break;
 										case XmlNodeType.EndElement:
 											i--;
@@ -1111,7 +1117,7 @@ namespace C1.Win.C1ChartBase
 						{
 							// Items that read as null are replaced by a default instance, so the
 							// list keeps its item count.
-							temp = Activator.CreateInstance(itemType, true);
+							temp = itemType.Equals(typeof(string)) ? (object)string.Empty : Activator.CreateInstance(itemType, true);
 						}
 						
 						list.Add(temp);
