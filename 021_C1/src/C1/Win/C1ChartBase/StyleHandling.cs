@@ -227,8 +227,8 @@ namespace C1.Win.C1ChartBase
                 // The height is measured with no limit, which also sets m_headerHeight and m_rowh
                 // for the column math below.
                 int outHeight = GetContentHeightVert(g, 100000);
-                // A legend at West or South gets only half the height.
-                if( m_compass == CompassEnum.West || m_compass == CompassEnum.South )
+                // A legend at North or South gets only half the height.
+                if( m_compass == CompassEnum.North || m_compass == CompassEnum.South )
                 {
                     height = ChartMath.Halve( height );
                 }
