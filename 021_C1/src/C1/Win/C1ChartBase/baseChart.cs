@@ -1060,10 +1060,12 @@ namespace C1.Win.C1ChartBase
 						// this window the owner before SetClipboardData.
 						if(ClipboardMetafileHelper.GetClipboardOwner() != this.Handle)
 							ClipboardMetafileHelper.EmptyClipboard();
-						IntPtr mfe = ClipboardMetafileHelper.SetClipboardData(CF_ENHMETAFILE, mf.GetHenhmetafile());
+						IntPtr hemf = mf.GetHenhmetafile();
+						IntPtr mfe = ClipboardMetafileHelper.SetClipboardData(CF_ENHMETAFILE, hemf);
 						ClipboardMetafileHelper.CloseClipboard();
-						// This deletes the handle returned by SetClipboardData.
-						DeleteEnhMetaFile(mfe);
+						// The clipboard owns the handle once SetClipboardData succeeds, so it is deleted here only when that call failed.
+						if(mfe == IntPtr.Zero)
+							DeleteEnhMetaFile(hemf);
 					}
 				}
 				else
