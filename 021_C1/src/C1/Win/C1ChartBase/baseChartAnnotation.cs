@@ -374,7 +374,7 @@ namespace C1.Win.C1ChartBase
 				else
 				{
 					rf.X -= x1-y2/2.0f;
-					rf.Y += y1/2.0f;
+					rf.Y -= y1/2.0f;
 				}
 			}
 			return rf;
