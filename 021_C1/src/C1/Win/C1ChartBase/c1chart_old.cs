@@ -141,7 +141,10 @@ internal class Marker
         set
         {
             if (!mLineColor.Equals(value) && (mPen != null))
-                mPen.Color = value;
+            {
+                mPen.Dispose();
+                mPen = null;
+            }
             mLineColor = value;
         }
     }
@@ -535,9 +538,9 @@ internal class Marker
                 mArr = new Point[]{new Point(0, -(li13Power + li13Power)),
 						new Point(li16Root3Pover, li13Power),
 						new Point(-li16Root3Pover, li13Power)};
-                // Uses the signed one-third value, so for inverted triangles this is smaller than
-                // for upright ones.
-                mSizeMax = 3 * li13Power + SingleToPixels(mPen1.Width / 2f);
+                // Uses the magnitude of the one-third value, so inverted and upright triangles
+                // report the same extent.
+                mSizeMax = 3 * Math.Abs(li13Power) + SingleToPixels(mPen1.Width / 2f);
             }
             larr = PreparePoints(aPt);
             if (mPen == null)
