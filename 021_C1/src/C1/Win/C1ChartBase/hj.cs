@@ -620,7 +620,7 @@ namespace C1.Win.C1ChartBase
         #region Size, Location
         /// <summary>
         /// Walks up the owner chain to the root chart. An owner that is neither baseChart nor
-        /// baseChartRect never changes, so the loop never ends.
+        /// baseChartRect ends the walk without a chart, so no layout is done.
         /// </summary>
         private void MakeVsAHonourItemsAutoPositioning()
         {
@@ -630,6 +630,8 @@ namespace C1.Win.C1ChartBase
                 baseChartRect ownerRect = owner as baseChartRect;
                 if (ownerRect != null)
                     owner = ownerRect.m_owner;
+                else
+                    owner = null;
             }
             if (owner != null && m_ChartStyle != null)
             {
