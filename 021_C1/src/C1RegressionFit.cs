@@ -705,8 +705,7 @@ internal class RegressionModel
 
 		try
 		{
-			// Arrays are kept by reference; subtracting the fixed intercept changes the caller's y
-			// array.
+			// Arrays are kept by reference; y is copied before the fixed intercept is subtracted.
 			this.x = x;
 			this.y = y;
 
@@ -719,6 +718,7 @@ internal class RegressionModel
 			{
 				if (_FixedIntercept != 0)
 				{
+					this.y = (double[])y.Clone();
 					for (int i = 0; i < this.y.Length; i++)
 					{
 						this.y[i] -= _FixedIntercept;
