@@ -135,7 +135,6 @@ internal class CaptionedForm : System.Windows.Forms.Form
 		if (captionEnabled || iconEnabled)
 		{
 			Graphics g = e.Graphics;
-			if (!closeButtonHot)
 			{
 				g.DrawRectangle(Pens.Black, new Rectangle(new Point(0), new Size(Width - 1, Height - 1)));
 				g.FillRectangle(SystemBrushes.ActiveCaption, new Rectangle(new Point(0), new Size(Width, captionHeight)));
@@ -151,9 +150,12 @@ internal class CaptionedForm : System.Windows.Forms.Form
 					PointF p = new PointF(iconEnabled ? 24 : 2, (captionHeight - s.Height) / 2);
 					g.DrawString(Text, font, SystemBrushes.ActiveCaptionText, p);
 				}
+			}
+			if (!closeButtonHot)
+			{
 				DrawCloseButton(g);
 			}
-			if (closeButtonHot)
+			else
 			{
 				DrawHotCloseButton(g);
 			}
