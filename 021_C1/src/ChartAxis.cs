@@ -3830,7 +3830,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
                     DrawPolygonGrid(g, pen, center, startAngle, radius);
                 }
             }
-            else if (IsPolar)
+            else if (IsCircular)
             {
                 double startRadians = CircularSettings.GetStartRadians();
                 double halfWidth = axisBounds.Width / 2;
@@ -4197,7 +4197,7 @@ internal class ChartAxis : baseChartRect, iNotifyChanges
         {
             rect.X += denominator;
             rect.Y -= rect.Height / 4f;
-            g.DrawString("p", StyleReference.Font, brush, rect.Location, annotationSettings.CalculatedStringFormat);
+            g.DrawString("p", symbolFont != null ? symbolFont : StyleReference.Font, brush, rect.Location, annotationSettings.CalculatedStringFormat);
         }
 
         if (colorOverridden)
