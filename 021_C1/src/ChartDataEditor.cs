@@ -332,6 +332,7 @@ internal class ChartDataEditor : UserControl
 			// With no series the grid stays unbound and the paint handler shows a message instead.
 			this._dataGrid.DataSource = this._data_table;
 			// set grid data style
+			this._dataGrid.TableStyles.Clear();
 			this._dataGrid.TableStyles.Add( tableStyle );
 		}
 
