@@ -74,9 +74,7 @@ internal class ChartGeometry
 				// If a segment starts where the previous one ended, the polyline is unbroken. When
 				// it does not, the current run is closed and a new one begins. For example, the
 				// pairs (a,b),(b,c),(d,e) give the runs [a,b,b,c] and [d,e].
-				if(pts[i-1].Equals(pts[i]))
-					list.Add(pts[i+1]);	//subsequent points should be the same as its previous, avoid problems during moving
-				else{
+				if(!pts[i-1].Equals(pts[i])){	//subsequent points should be the same as its previous, avoid problems during moving
 					PointF[] array = (PointF[])list.ToArray(typeof(PointF));
 					plines.Add(array);
 					list.Clear();
