@@ -34,6 +34,7 @@ internal class ChartImageBlitter : IDisposable
 	private Bitmap _bitmap;
 	private IntPtr _dcHandle = IntPtr.Zero;
 	private IntPtr _dcObjBitmap = IntPtr.Zero;
+	private IntPtr _dcOldBitmap = IntPtr.Zero;
 
 	private Graphics _graphics;
 	private Matrix _matrix;
@@ -51,7 +52,7 @@ internal class ChartImageBlitter : IDisposable
 			IntPtr hdc = g.GetHdc();
 			_dcHandle = CreateCompatibleDC(hdc);
 			_dcObjBitmap = _bitmap.GetHbitmap();
-			SelectObject(_dcHandle, _dcObjBitmap);
+			_dcOldBitmap = SelectObject(_dcHandle, _dcObjBitmap);
 			_graphics = Graphics.FromHdc(_dcHandle);
 			// The screen DC is needed only to create the compatible DC; it is released before the
 			// Graphics is disposed.
@@ -99,6 +100,11 @@ internal class ChartImageBlitter : IDisposable
 		{
 			if (_dcObjBitmap != IntPtr.Zero)
 			{
+				if (_dcOldBitmap != IntPtr.Zero)
+				{
+					SelectObject(_dcHandle, _dcOldBitmap);
+					_dcOldBitmap = IntPtr.Zero;
+				}
 				DeleteObject(_dcObjBitmap);
 				_dcObjBitmap = IntPtr.Zero;
 			}
