@@ -90,9 +90,9 @@ internal class ChartLabel2 : baseChartRect, IDisposable, iNotifyChanges
 		this.showConnector = other.showConnector;
 		this.connectorOffset = other.connectorOffset;
 
-		// The array reference is shared with the other label, so later AutoPosition calls on
-		// either label write into the same points.
-		this.anchorPoints = other.anchorPoints;
+		// The points are copied into a new array, so later AutoPosition calls on either label
+		// leave the other label's points alone.
+		this.anchorPoints = (Point[])other.anchorPoints.Clone();
 		this.isPlaceable = other.isPlaceable;
 
 		this.compass = other.compass;
