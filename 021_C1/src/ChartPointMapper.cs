@@ -177,6 +177,9 @@ internal class ChartPointMapper : ChartSeriesRenderer
 			double temp = x;
 			x = y;
 			y = temp;
+			bool tempFlag = scaleXValue;
+			scaleXValue = scaleYValue;
+			scaleYValue = tempFlag;
 		}
 		if (scaleXValue)
 		{
@@ -208,13 +211,13 @@ internal class ChartPointMapper : ChartSeriesRenderer
 	{
 		double valueX = ((double)x - OffsetX) / ScaleX;
 		double valueY = ((double)y - OffsetY) / ScaleY;
-		if (LogScaleX)
+		if (SwapAxes ? LogScaleY : LogScaleX)
 		{
-			valueX = FromAxisX(valueX);
+			valueX = SwapAxes ? FromAxisY(valueX) : FromAxisX(valueX);
 		}
-		if (LogScaleY)
+		if (SwapAxes ? LogScaleX : LogScaleY)
 		{
-			valueY = FromAxisY(valueY);
+			valueY = SwapAxes ? FromAxisX(valueY) : FromAxisY(valueY);
 		}
 		// Swapping back last restores data order, because the scales undone above were in device
 		// order.
