@@ -384,6 +384,7 @@ internal class ControlPrinter {
 	/// </summary>
 	internal virtual void ShowPageSetup() {
 		PageSetupDialog dlg = new PageSetupDialog();
+		Margins originalMargins = (Margins)this.Page.Margins.Clone();
 		bool isMetric = false;
 		try {
 			// An iMeasure of "0" means metric; a missing key or value falls back to the current
@@ -405,7 +406,8 @@ internal class ControlPrinter {
 			this.Page.Margins.Top = (int)Math.Round(this.Page.Margins.Top * 2.54);
 		}
 		dlg.PageSettings = this.Page;
-		dlg.ShowDialog();
+		if(dlg.ShowDialog() != DialogResult.OK)
+			this.Page.Margins = originalMargins;
 		dlg.Dispose();
 	}
 	/// <summary>
