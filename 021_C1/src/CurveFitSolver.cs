@@ -173,8 +173,8 @@ internal class CurveFitSolver
 		{
 			if (IsValidPoint(all, pF))
 			{
-				// Powers are built up step by step: vX becomes x^2, then x^4; vY becomes xy, then
-				// x^2 y.
+				// Powers are built up step by step: vX becomes x^2, then x^3, then x^4; vY becomes
+				// xy, then x^2 y.
 				double vX = pF.X, vY = pF.Y;
 				dArray[0, 0] += 1;
 				dArray[0, 3] += vY;
@@ -183,11 +183,11 @@ internal class CurveFitSolver
 				vX *= vX;
 				dArray[0, 2] += vX;
 				dArray[1, 3] += vY;
-				vY *= vX;
-				vX *= vX; 
+				vY *= pF.X;
+				vX *= pF.X; 
 				dArray[1, 2] += vX;
-				// This last squaring is never read.
-				vX *= vX;
+				// The last step gives x^4 for the [2,2] sum.
+				vX *= pF.X;
 				dArray[2, 3] += vY; 
 				dArray[2, 2] += vX;
 			}
