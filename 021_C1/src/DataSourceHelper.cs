@@ -27,7 +27,7 @@ internal class DataSourceHelper
 					// We want to allow display and assignment of data members
 					// on any data type, not only DataSets!
 
-					CurrencyManager cm = (CurrencyManager)control.BindingContext[refDataSource, ""];
+					BindingManagerBase cm = control.BindingContext[refDataSource, ""];
 
 					if (cm != null)
 					{
