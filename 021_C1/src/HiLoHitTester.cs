@@ -57,22 +57,30 @@ class HiLoHitTester : ChartPointMapper
 						closeSize = cds.SymbolStyle.Size;
 				}
 				double x, y, width, height;	
+				double v0 = dataValue[0], v1 = dataValue[1], v2 = dataValue[2];
+				if (LogScaleX)
+					v0 = v0 > 0 ? ToAxisX(v0) : 0;
+				if (LogScaleY)
+				{
+					v1 = v1 > 0 ? ToAxisY(v1) : 0;
+					v2 = v2 > 0 ? ToAxisY(v2) : 0;
+				}
 				// With swapped axes the line runs horizontally, so the line length becomes the
 				// width and X moves to the vertical axis.
 				if (SwapAxes)
 				{
 					height = closeSize;
-					width = Math.Round(Math.Abs((dataValue[1] - dataValue[2]) * ScaleX));
-					y = dataValue[0] * ScaleY + OffsetY;
-					x = 0.5 * (dataValue[1] + dataValue[2]) * ScaleX + OffsetX;
+					width = Math.Round(Math.Abs((v1 - v2) * ScaleX));
+					y = v0 * ScaleY + OffsetY;
+					x = 0.5 * (v1 + v2) * ScaleX + OffsetX;
 				}
 				else
 				{
 					// Line length in pixels, e.g. ends 10 and 20 at ScaleY 3 give a height of 30.
-					height = Math.Round(Math.Abs((dataValue[1] - dataValue[2]) * ScaleY));
+					height = Math.Round(Math.Abs((v1 - v2) * ScaleY));
 					width = closeSize;
-					x = dataValue[0] * ScaleX + OffsetX;
-					y = 0.5 * (dataValue[1] + dataValue[2]) * ScaleY + OffsetY;
+					x = v0 * ScaleX + OffsetX;
+					y = 0.5 * (v1 + v2) * ScaleY + OffsetY;
 				}
 				// The box is centred on the point's anchor.
 				r = new RectangleF
