@@ -337,6 +337,9 @@ internal class Histogram2
 		// width when vertical).
 		double amplitude = 2.5 / Math.Sqrt(2.0 * Math.PI);
 
+		if ((vertical ? rect.Height : rect.Width) <= 0)
+			return;
+
 		if (vertical)
 		{
 			amplitude *= rect.Width;
