@@ -139,6 +139,7 @@ internal class ListDropDown : EditorBase
 	{
 		if (e.KeyCode == Keys.Escape)
 		{
+			ItemList.SelectedItem = SelectedValue;
 			DropDown.Hide();
 		}
 	}
