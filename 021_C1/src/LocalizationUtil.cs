@@ -43,6 +43,8 @@ internal class StringEntry : IComparable
 
 	public static StringEntry[] FromHashtable(Hashtable ht)
 	{
+		if (ht == null)
+			return new StringEntry[0];
 		StringEntry[] structs = new StringEntry[ht.Count];
 		int i = 0;
 		foreach (string logicalName in ht.Keys)
@@ -410,11 +412,12 @@ internal class Localizer
 			{
 				// The cache is replaced only after deserialization succeeds, so a failed load
 				// keeps the previous translation.
-				_localizations = new Dictionary<string, Hashtable>();
-				_localizations.Add("Descriptions", StringEntry.ToHashtable(localization.Descriptions));
-				_localizations.Add("Strings", StringEntry.ToHashtable(localization.Strings));
-				_localizations.Add("Categories", StringEntry.ToHashtable(localization.Categories));
-				_localizations.Add("Forms", FormEntry.ToHashtable(localization.Forms));
+				Dictionary<string, Hashtable> loaded = new Dictionary<string, Hashtable>();
+				loaded.Add("Descriptions", StringEntry.ToHashtable(localization.Descriptions));
+				loaded.Add("Strings", StringEntry.ToHashtable(localization.Strings));
+				loaded.Add("Categories", StringEntry.ToHashtable(localization.Categories));
+				loaded.Add("Forms", FormEntry.ToHashtable(localization.Forms));
+				_localizations = loaded;
 				success = true;
 			}
 		}
@@ -622,7 +625,8 @@ internal class Localizer
 				//Either we will have the def name for programmatically initialized
 				//or we will have logical name for designtime-persisted localizations.
 				string key = def != null ? def : logicalName;
-				return ht[key] as string;
+				string value = ht[key] as string;
+				return String.IsNullOrEmpty(value) ? null : value;
 			}
 		}
 		return null;
