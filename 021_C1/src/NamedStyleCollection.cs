@@ -84,7 +84,7 @@ internal class NamedStyleCollection : CollectionBase
 			}
 		}
 
-		return ownStyles;
+		return this.Styles;
 	}
 
 	#endregion
