@@ -72,7 +72,7 @@ internal class PolygonClipper
 		// bottom edge
 		edge[0] = new PointF(rect.Left, rect.Bottom);
 		edge[1] = new PointF(rect.Right, rect.Bottom);
-		count = clipped;
+		count = (count == 2 && clipped == 3) ? 2 : clipped;
 		if (count == 0)
 			return null;
 		clipped = ClipEdge(count, edge);
@@ -81,7 +81,7 @@ internal class PolygonClipper
 		// right edge
 		edge[0] = new PointF(rect.Right, rect.Bottom);
 		edge[1] = new PointF(rect.Right, rect.Top);
-		count = clipped;
+		count = (count == 2 && clipped == 3) ? 2 : clipped;
 		if (count == 0)
 			return null;
 		clipped = ClipEdge(count, edge);
@@ -90,7 +90,7 @@ internal class PolygonClipper
 		// top edge
 		edge[0] = new PointF(rect.Right, rect.Top);
 		edge[1] = new PointF(rect.Left, rect.Top);
-		count = clipped;
+		count = (count == 2 && clipped == 3) ? 2 : clipped;
 		if (count == 0)
 			return null;
 		clipped = ClipEdge(count, edge);
@@ -143,7 +143,7 @@ internal class PolygonClipper
 		if (count == 2 && clipped == 3)
 		{
 			_input[0] = _output[0];
-			if (_output[0].X == _output[1].X)
+			if (_output[0] == _output[1])
 			{
 				_input[1] = _output[2];
 				return;
