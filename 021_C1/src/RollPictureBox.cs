@@ -200,7 +200,7 @@ internal class RollPictureBox : System.Windows.Forms.PictureBox
 	/// </summary>
 	private void ScaleBounds(ref Rectangle current, ref Rectangle other)
 	{
-		if (!current.IsEmpty && current.Location != this.Location && current.Height > 0)
+		if (!current.IsEmpty && current != this.Bounds && current.Height > 0)
 		{
 			RectangleF rectf = new RectangleF(Left, Top, Width, Height);
 			float size = (float)Height / current.Height * other.Height;
