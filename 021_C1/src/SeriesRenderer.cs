@@ -59,7 +59,7 @@ internal class SeriesRenderer : IDisposable
 			color = ((LinearGradientBrush)brush).LinearColors[0];
 		else if(brush is PathGradientBrush)
 			color = ((PathGradientBrush)brush).CenterColor;
-		else
+		else if(Debugger.IsAttached)
 			Debugger.Break();
 		return color;
 	}
@@ -1373,7 +1373,15 @@ internal class SeriesRenderer : IDisposable
 				}
 			}
 			if(pointFArray3 != null & flag5)
+			{
 				DrawBaseFace(graphics, brush, solidBrush, pen, color, pointFArray3, depthX, depthY, baseSide);
+				if(solidBrush != null)
+				{
+					solidBrush.Color = color;
+					if(!HasOwnOutline)
+						pen.Color = solidBrush.Color;
+				}
+			}
 			if(NeedsLeaderLine)
 				DrawLeaderLine(graphics, pen, pointFArray1, offsetX, offsetY, reverse);
 			// The offset is added only after clipping, so the clip rectangle is tested in
