@@ -190,7 +190,7 @@ internal class SplineCurve
 			if( x == this.Points[currentIndex].X)
 				return this.Points[currentIndex].Y;
 			int j = currentIndex;
-			if(j >= (count -1))
+			if(x > this.Points[count -1].X)
 			{
 				if(!this.ExtendEnds)
 					return 0.0;
