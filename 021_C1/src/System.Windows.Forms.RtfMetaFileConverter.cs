@@ -57,7 +57,8 @@ internal class ImageXmlSerializer
 				// Write image into "file" (MemoryStream)
 				MemoryStream fileout = new MemoryStream();
 				// RawFormat keeps the image's own encoding, so it decodes back to the same format.
-				img.Save(fileout, img.RawFormat);
+				// An image created in memory has no such encoding and is saved as PNG.
+				img.Save(fileout, img.RawFormat.Guid == ImageFormat.MemoryBmp.Guid ? ImageFormat.Png : img.RawFormat);
 
 				// Get bytes
 				data = new byte[fileout.Length];
@@ -380,9 +381,9 @@ internal class ImageXmlSerializer
 						if (Char.IsWhiteSpace(cNext) || cNext == '>')
 							strResult = rtfText.Substring(idxStart, idxNext - idxStart);
 					}
-					idxStart = idxNext;
 				}
 			}
+			idxStart = idxNext;
 
 		} while (strResult == null && idxStart < rtfText.Length);
 
