@@ -335,7 +335,9 @@ internal class PieSlice {
 			// colours array built in the constructor.
 			if (c.Length == brush.SurroundColors.Length + 1) {
 				brush.CenterColor = c[0];
-				Array.Copy(c, 1, brush.SurroundColors, 0, c.Length - 1);
+				Color[] surround = new Color[c.Length - 1];
+				Array.Copy(c, 1, surround, 0, c.Length - 1);
+				brush.SurroundColors = surround;
 			}
 		}
 	}
@@ -374,7 +376,9 @@ internal class PieSlice {
 				PathGradientBrush path = FillBrush as PathGradientBrush;
 				if (path.SurroundColors.Length + 1 == colors.Length) {
 					path.CenterColor = colors[0];
-					Array.Copy(colors, 1, path.SurroundColors, 0, colors.Length - 1);
+					Color[] surround = new Color[colors.Length - 1];
+					Array.Copy(colors, 1, surround, 0, colors.Length - 1);
+					path.SurroundColors = surround;
 				}
 			}
 		}
