@@ -510,6 +510,7 @@ class PieGeometry : ChartSeriesRenderer
         if (sliceLabels != null &&
             shortestDistance != 0 &&
              at < sliceLabels.Length &&
+            sliceLabels[at] != null &&
             sliceLabels[at].HitTest(x, y, shortestDistance, out sx, out sy, out sd)
         )
         {
@@ -627,6 +628,11 @@ class PieGeometry : ChartSeriesRenderer
             }
             double angleBegin = VisualPosition(-rect.Width);
             double angleEnd = VisualPosition(-(rect.Width + rect.Height));
+            if (angleBegin < 0.0)
+            {
+                angleBegin += 360.0;
+                angleEnd += 360.0;
+            }
             if (
                 (angle >= angleBegin && angle <= angleEnd) ||
                 (angleEnd >= 360 && angle + 360 <= angleEnd)
@@ -1284,8 +1290,16 @@ class CircularCategorySeries : CircularSeriesBase
         double cx = x - center.X;
         double cy = y - center.Y;
         double length = Math.Sqrt(cx * cx + cy * cy);
-        cx /= (-length * orientation);
-        cy /= -length;
+        if (length != 0)
+        {
+            cx /= (-length * orientation);
+            cy /= -length;
+        }
+        else
+        {
+            cx = 0;
+            cy = 0;
+        }
         double angle = Math.Atan2(cy, cx);
         double fullCircle = 2 * Math.PI;
         angle -= circularScale.GetStartRadians();
