@@ -440,6 +440,7 @@ namespace VELVATEC.Roadsoft.Core.LDC
 				{
 					this.DoOnUIThread(delegate()
 						{
+							helper.Dispose();
 							ToggleFormControlsEnabled(true);
 							CommonUtils.DisplayException(ex, this);
 						}, false);
