@@ -441,6 +441,7 @@ namespace VELVATEC.Roadsoft.Core.LDC
                 this.AbortThreadOperation = true;
                 while (HushHelper.IsKeyHushed(ThreadHelpers.ThreadInProgressSync))
                 {
+                    Application.DoEvents();
                     System.Threading.Thread.Sleep(250);
                 }
             }
@@ -448,7 +449,7 @@ namespace VELVATEC.Roadsoft.Core.LDC
             // EndInvoke completes the asynchronous delegate call started by BeginInvoke. Any
             // exception thrown by CrawlFS resurfaces here, on the worker thread, not on the UI
             // thread.
-            var callback = new AsyncCallback((IAsyncResult ar) => { t.EndInvoke(ar); });
+            var callback = new AsyncCallback((IAsyncResult ar) => { try { t.EndInvoke(ar); } catch (Exception x) { Trace.WriteLine(x); } });
 
             // The flag is cleared only after the old crawl has finished. Clearing it earlier would
             // let the old crawl keep going instead of returning.
