@@ -517,16 +517,22 @@ namespace VELVATEC.Roadsoft.Core.LDC
             {
                 // Cleanup runs whether or not the import succeeded, so a rerun starts from empty
                 // temp folders.
-                UpdateProgressSpinnerText("Cleaning up...");
-                this.DeleteTempFiles();
+                try
+                {
+                    UpdateProgressSpinnerText("Cleaning up...");
+                    this.DeleteTempFiles();
+                }
+                finally
+                {
+                    this.DoOnUIThread(() =>
+                    {
+                        Cursor.Current = Cursors.Default;
+                        _ProgressSpinner.Visible = false;
+                        this.ToggleControls(true);
+                        _PhotoCountLabel.Text = string.Empty;
+                    });
+                }
             }
-            this.DoOnUIThread(() =>
-            {
-                Cursor.Current = Cursors.Default;
-                _ProgressSpinner.Visible = false;
-                this.ToggleControls(true);
-                _PhotoCountLabel.Text = string.Empty;
-            });
         }
 
         /// <summary>
@@ -542,8 +548,8 @@ namespace VELVATEC.Roadsoft.Core.LDC
                 // subfolder keep their own coordinates and are not retagged. The offset comes from
                 // SetOffsetLabel, so the sign button and spinners must be current when this runs.
                 var arguments =
-                    string.Format(@"-fast2 -geotag ""{0}"" *.log -geosync={1} ""{2}""",
-                        GpsLogsLocation,
+                    string.Format(@"-fast2 -geotag ""{0}"" -geosync={1} ""{2}""",
+                        Path.Combine(GpsLogsLocation, @"*.log"),
                         SetOffsetLabel(),
                         TempPhotosPath);
                 pr.StartInfo.FileName = ExifToolLocation;
@@ -623,7 +629,14 @@ namespace VELVATEC.Roadsoft.Core.LDC
                     (ar) =>
                     {
                         // EndInvoke surfaces any exception thrown by the crawl in this callback.
-                        crawlFileSystem.EndInvoke(ar);
+                        try
+                        {
+                            crawlFileSystem.EndInvoke(ar);
+                        }
+                        catch (Exception ex)
+                        {
+                            this.DoOnUIThread(() => ex.DisplayException(this));
+                        }
                         this.DoOnUIThread(() =>
                         {
                             // The preview panel remains visible only if the crawl found at least
@@ -653,8 +666,8 @@ namespace VELVATEC.Roadsoft.Core.LDC
         private string SetOffsetLabel()
         {
             var labelText = string.Format(@"{0}{1}",
-                this._OffsetPositiveRadioButton.Checked ? @"+" : @"-",
-                _TimeOffset.ToString());
+                (this._OffsetPositiveRadioButton.Checked == (_TimeOffset >= TimeSpan.Zero)) ? @"+" : @"-",
+                _TimeOffset.Duration().ToString());
             _TimeOffsetLabel.Text = labelText;
             return labelText;
         }
