@@ -356,10 +356,10 @@ namespace VELVATEC.Roadsoft.Interchange {
                         object curr = @field.GetValue(Details);
                         debugOut.AppendLine("\t " + @field.Name + "\t" + Convert.ToString(curr) + "\t" + Convert.ToString(orig));
 
-                        // A field that was null in the snapshot never counts as changed, even if
-                        // it now holds a value; comparison uses the original value's Equals
+                        // A field counts as changed when it differs from the snapshot, including
+                        // a change from or to null; comparison uses the static object.Equals
                         // method.
-                        if ((orig != null) && (!orig.Equals(curr))) {
+                        if (!object.Equals(orig, curr)) {
                             res = true;
                             // The loop stops at the first difference, so the debug table lists
                             // fields only up to the changed one.
