@@ -16,6 +16,7 @@ namespace VELVATEC.Roadsoft.Interchange
         #region Variables
         private InterchangeDataManager _InterchangeDataManager = default(InterchangeDataManager);
         private Core.ViewManager _ViewManager = null;
+        private Core.View _SubscribedView = null;
         
 		/// <summary>
 		/// This is the element shown in the property grid. It is set from the grid's selected row
@@ -383,13 +384,14 @@ namespace VELVATEC.Roadsoft.Interchange
 				{
 					if (this._ViewManager != null)
 					{
-						// A handler is only attached or detached when the current view has a Road
+						// A handler is only attached or detached when the view has a Road
 						// layer. With no Road layer, the form never gets map selection events.
-						if (_ViewManager.CurrentView.MapLayers.Contains(DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerType.Road))
+						if (this._SubscribedView != null && this._SubscribedView.MapLayers.Contains(DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerType.Road))
 						{
-							this._ViewManager.CurrentView.MapLayers[DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerType.Road]
+							this._SubscribedView.MapLayers[DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerType.Road]
 								.SelectionChanged -= new EventHandler(ElementsDetailsForm_SelectionChanged);
 						}
+						this._SubscribedView = null;
 					}
 					this._ViewManager = value;
 					if (this._ViewManager != null)
@@ -398,6 +400,7 @@ namespace VELVATEC.Roadsoft.Interchange
 						{
 							this._ViewManager.CurrentView.MapLayers[DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerType.Road]
 								.SelectionChanged += new EventHandler(ElementsDetailsForm_SelectionChanged);
+							this._SubscribedView = this._ViewManager.CurrentView;
 						}
 					}
 					
