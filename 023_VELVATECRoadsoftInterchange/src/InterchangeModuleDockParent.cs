@@ -39,6 +39,7 @@ namespace VELVATEC.Roadsoft.Interchange
         private ElementsDetailsForm _ElementDetailsForm;
         private InterchangeDetailsForm _InterchangeDetailsForm;
         private DocsForm _DocsForm;
+        private Action _DetachLayerSelectionChanged;
         private const int MINWIDTH = 650;
         private const int MINHEIGHT = 650;
 
@@ -65,8 +66,10 @@ namespace VELVATEC.Roadsoft.Interchange
 
             LookupTriggers.RefreshLookups += this.LookupTriggers_RefreshLookups;
             // This subscribes to the layer that is active at construction time. FormClosing
-            // unsubscribes from whatever layer is active at close.
-            this._ViewManager.CurrentView.ActiveLayer.SelectionChanged += UpdateSelectedGrid_OnMapLayerSelectionChanged;
+            // unsubscribes from that same layer.
+            var subscribedLayer = this._ViewManager.CurrentView.ActiveLayer;
+            subscribedLayer.SelectionChanged += UpdateSelectedGrid_OnMapLayerSelectionChanged;
+            this._DetachLayerSelectionChanged = () => subscribedLayer.SelectionChanged -= UpdateSelectedGrid_OnMapLayerSelectionChanged;
 
         }
 
@@ -285,7 +288,7 @@ namespace VELVATEC.Roadsoft.Interchange
                     // window is closing, lookup refreshes and map selection changes must no longer
                     // reach it.
                     LookupTriggers.RefreshLookups -= this.LookupTriggers_RefreshLookups;
-                    this._ViewManager.CurrentView.ActiveLayer.SelectionChanged -= UpdateSelectedGrid_OnMapLayerSelectionChanged;
+                    this._DetachLayerSelectionChanged?.Invoke();
 
                     try
                     {
