@@ -149,7 +149,7 @@ namespace VELVATEC.Roadsoft.Interchange
             {
                 return value;
             }
-            // A null value skips both the preselection and any pending refresh on this call.
+            // A null value skips any pending refresh on this call and clears the selection.
             if (value != null)
             {
                 if (ItemsUpdated)
@@ -163,6 +163,12 @@ namespace VELVATEC.Roadsoft.Interchange
                 // non-TravelDirectionLookupValue value throws. List and lookup share the same
                 // order because the list was filled from the lookup.
                 this.ListBoxControl.SelectedIndex = Lookups.TravelDirectionLookup.IndexOf((TravelDirectionLookupValue)value);
+                IgnoredSelectedIndexChanged = false;
+            }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                this.ListBoxControl.SelectedIndex = -1;
                 IgnoredSelectedIndexChanged = false;
             }
             // Waits here until the drop-down closes.
