@@ -1917,14 +1917,17 @@ namespace VELVATEC.Roadsoft.Core.Plugins
             }
 
             List<RoadsoftLayerType> _AffectedLayers = new List<RoadsoftLayerType>();
-            // Each file is deleted from the cloud right after its import attempt, whatever the
-            // outcome, since the result is not checked. The affected list keeps growing across
+            // Each file is deleted from the cloud right after its import, only when the import
+            // succeeded. The affected list keeps growing across
             // files, so later files rebuild earlier layers again.
             foreach (var ldcFile in availableLDCFiles)
             {
-                LDCUtils.ImportFromLDC(ldcFile.FullName, CoreUtils.GlobalUserInfo.ConnectionInfo,
+                bool fileImported = LDCUtils.ImportFromLDC(ldcFile.FullName, CoreUtils.GlobalUserInfo.ConnectionInfo,
                     ViewManager.HostingForm, _AffectedLayers, CoreUtils.GlobalUserInfo.UserName);
-                CloudServices.DeleteFile(ldcFile.Name);
+                if (fileImported)
+                {
+                    CloudServices.DeleteFile(ldcFile.Name);
+                }
 
                 if (_AffectedLayers.Contains(RoadsoftLayerType.Culvert))
                 {
