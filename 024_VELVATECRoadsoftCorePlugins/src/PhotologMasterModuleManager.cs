@@ -244,7 +244,7 @@ namespace VELVATEC.Roadsoft.Core.Plugins
             }
 
             // re-open the photolog
-            PhotologSlaveModuleInfo slModuleInfo = (PhotologSlaveModuleInfo)this.GetSlaveModuleInfos().First();
+            PhotologSlaveModuleInfo slModuleInfo = newSlaveModule;
             this.ShowPhotologForm(slModuleInfo);
 
 
@@ -334,6 +334,7 @@ namespace VELVATEC.Roadsoft.Core.Plugins
                 };
                 _PhotologManagementForm = new SlaveModuleManagementForm(this.ViewManager, settings);
                 _PhotologManagementForm.FormClosed += _PhotologManagementForm_FormClosed;
+                _PhotologManagementForm.CheckedModulesChanged += _PhotologManagementForm_CheckedModulesChanged;
                 DockPanel dockPanel = this.ViewManager.HostFormDockPanel;
                 WeifenLuo.WinFormsUI.Docking.DockPane dockPane = dockPanel.Panes.FirstOrDefault(pane => pane.DockState == WeifenLuo.WinFormsUI.Docking.DockState.DockRight || pane.DockState == WeifenLuo.WinFormsUI.Docking.DockState.DockRightAutoHide);
                 if (dockPane != null)
@@ -360,7 +361,6 @@ namespace VELVATEC.Roadsoft.Core.Plugins
                 // If we have no idea which slave module to show we simply show the first one and call it a day
                 PhotologSlaveModuleInfo slaveModuleInfo = (PhotologSlaveModuleInfo)GetSlaveModuleInfos().First();
                 this.ShowPhotologForm(slaveModuleInfo);
-                _PhotologManagementForm.CheckedModulesChanged += _PhotologManagementForm_CheckedModulesChanged;
             }
         }
         #endregion Methods
