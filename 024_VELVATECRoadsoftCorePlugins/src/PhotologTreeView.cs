@@ -145,17 +145,19 @@ namespace VELVATEC.Roadsoft.Core.Plugins
             }
 
             TreeNode parent = node.Parent;
-            // At the last sibling, move on to the first child of the next top-level node. From the
-            // last top-level node, wrap back to the very first.
+            // At the last sibling, move on to the first child of the next node at the parent's level. From the
+            // last such node, wrap back to the very first.
             if (node.Index == parent.Nodes.Count - 1)
             {
+                TreeNode nextParent = parent.NextNode;
+                if (nextParent == null && parent.Parent != null && parent.Parent.NextNode != null)
+                    nextParent = parent.Parent.NextNode.Nodes[0];
                 //wrap around
-                if (parent.Index == _Tree.Nodes.Count - 1)
+                if (nextParent == null)
                 {
-                    _Tree.SelectedNode = _Tree.Nodes[0].Nodes[0];
-                    return;
+                    nextParent = parent.Parent == null ? _Tree.Nodes[0] : _Tree.Nodes[0].Nodes[0];
                 }
-                _Tree.SelectedNode = _Tree.Nodes[parent.Index + 1].Nodes[0];
+                _Tree.SelectedNode = nextParent.Nodes[0];
                 return;
             }
 
