@@ -130,7 +130,7 @@ namespace VELVATEC.Roadsoft.Core.Plugins
             }
             // The column name is inserted as it is, so a name with spaces or special characters
             // would break the filter expression.
-            _BindingSource.Filter = string.Format("{0} LIKE '%{1}%'", _FieldComboBox.Text, escapedValue);
+            _BindingSource.Filter = string.Format("Convert({0}, 'System.String') LIKE '%{1}%'", _FieldComboBox.Text, escapedValue);
 
         }
 
