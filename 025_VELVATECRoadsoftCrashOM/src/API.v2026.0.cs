@@ -929,7 +929,7 @@ namespace VELVATEC.Roadsoft.Crash.OM {
 
                     // When TryParse succeeds, tt holds the parsed code, and that code is handed to
                     // GetByID.
-                    byte tt = 99; byte.TryParse(dr["AreaCode"].ToSafeString(), out tt);
+                    byte tt; if (!byte.TryParse(dr["AreaCode"].ToSafeString(), out tt)) { tt = 99; }
                     _AreaCode = Lookups.AreaCode.GetByID(tt);
                     _AreaType = (AreaType)(byte)dr["AreaType"];
                     _RouteClass = (RouteClass)(byte)dr["RouteClass"];
@@ -951,12 +951,12 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     _RuralUrbanDesignation = VELVATEC.Roadsoft.Shared.SharedLookups.RuralUrbanDesignationLookup.GetByID(tt);
                     _UD10 = (int)dr["UD10"];
                     // The starting value of 19 matches the CrashType getter default.
-                    tt = 19; byte.TryParse(dr["CrashType"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["CrashType"].ToSafeString(), out tt)) { tt = 19; }
                     _CrashType = Lookups.CrashType.GetByID(tt);
                     _CrashSever = (Severity)(byte)dr["CrashSever"];
 
                     // The starting value of 9 matches the GretInjSev getter default.
-                    tt = 9; byte.TryParse(dr["GretInjSev"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["GretInjSev"].ToSafeString(), out tt)) { tt = 9; }
                     _GretInjSev = Lookups.GreatInjurySeverity.GetByID(tt);
                     if (String.IsNullOrEmpty(dr["NoOfVeh"].ToString())) { _NoOfVeh = 0; }
                     else { _NoOfVeh = (byte)dr["NoOfVeh"]; }
@@ -1042,7 +1042,7 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     _Weather = (Weather)(byte)dr["Weather"];
                     _Lighting = (Lighting)(byte)dr["Lighting"];
 
-                    tt = 99; byte.TryParse(dr["TrfCtrlDev"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["TrfCtrlDev"].ToSafeString(), out tt)) { tt = 99; }
                     _TrfCtrlDev = Lookups.TrafficControl.GetByID(tt);
                     _WhereOnRoad = (WhereOnRd)(byte)dr["WhereOnRd"];
                     _SpdLmtPosted = (YesNoUnc)(byte)dr["SpdLmtPosted"];
@@ -1060,7 +1060,7 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     if (Enum.IsDefined(typeof(WorkZoneLoc), wn)) { wl = (WorkZoneLoc)wn; }
                     _WorkZoneLoc = wl;
 
-                    tt = 99; byte.TryParse(dr["WorkZoneTyp"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["WorkZoneTyp"].ToSafeString(), out tt)) { tt = 99; }
                     _WorkZoneType = Lookups.WorkZoneType.GetByID(tt);
                     _WorkZoneWrkrsPrsnt = (DALRINOR.Roadsoft.Shared.PCL.YesNo99)(byte)dr["WorkZoneWrkrsPrsnt"];
                     // Driver ages unbox as Int16, and a null age is stored as 0, so 0 means
@@ -1168,7 +1168,7 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     if (String.IsNullOrEmpty(dr["D1Violator"].ToString())) { _D1Violator = false; }
                     else { _D1Violator = (bool)dr["D1Violator"]; }
 
-                    tt = 9; byte.TryParse(dr["V1TrGVWR"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V1TrGVWR"].ToSafeString(), out tt)) { tt = 9; }
                     _V1TrGVWR = Lookups.TruckGVWRGCWR.GetByID(tt);
 
                     tt = 99; byte.TryParse(dr["V1TrConfig"].ToSafeString(), out tt);
@@ -1187,7 +1187,7 @@ namespace VELVATEC.Roadsoft.Crash.OM {
 
                     // The parsed byte is cast straight to YesNo9 with no Enum.IsDefined check, so
                     // an undefined code is stored as an unnamed enum value.
-                    tt = 9; byte.TryParse(dr["V1AutoSys"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V1AutoSys"].ToSafeString(), out tt)) { tt = 9; }
                     _V1AutoSys = (YesNo9)tt;
 
                     tt = 99; byte.TryParse(dr["V1AutoSysLevel"].ToSafeString(), out tt);
