@@ -64,6 +64,7 @@ namespace VELVATEC.Roadsoft.Crash.OM
                     String Lat = dr["Lat"].ToSafeString();
                     String Lon = dr["Lon"].ToSafeString();
                     CrashLocation crashLocation = new CrashLocation(ID, uid, RoadPR, fwSegID, mp, intName, Lat, Lon);
+                    crashLocation._PRNo = prno;
                     Locations.Add(crashLocation);
                 }
 
