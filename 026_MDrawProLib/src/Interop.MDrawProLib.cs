@@ -266,7 +266,7 @@ namespace MDrawProLib {
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int nLen = m_aEventSinkHelpers.Count;
+				int nLen = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int i = 0; i < nLen; i++)
 				{
 					_DMDrawProEvents_SinkHelper sinkHelper = (_DMDrawProEvents_SinkHelper) m_aEventSinkHelpers[i];
@@ -331,7 +331,7 @@ namespace MDrawProLib {
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int nLen = m_aEventSinkHelpers.Count;
+				int nLen = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int i = 0; i < nLen; i++)
 				{
 					_DMDrawProEvents_SinkHelper sinkHelper = (_DMDrawProEvents_SinkHelper) m_aEventSinkHelpers[i];
@@ -382,7 +382,7 @@ namespace MDrawProLib {
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int nLen = m_aEventSinkHelpers.Count;
+				int nLen = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int i = 0; i < nLen; i++)
 				{
 					_DMDrawProEvents_SinkHelper sinkHelper = (_DMDrawProEvents_SinkHelper) m_aEventSinkHelpers[i];
@@ -433,7 +433,7 @@ namespace MDrawProLib {
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int nLen = m_aEventSinkHelpers.Count;
+				int nLen = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int i = 0; i < nLen; i++)
 				{
 					_DMDrawProEvents_SinkHelper sinkHelper = (_DMDrawProEvents_SinkHelper) m_aEventSinkHelpers[i];
@@ -484,7 +484,7 @@ namespace MDrawProLib {
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int nLen = m_aEventSinkHelpers.Count;
+				int nLen = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int i = 0; i < nLen; i++)
 				{
 					_DMDrawProEvents_SinkHelper sinkHelper = (_DMDrawProEvents_SinkHelper) m_aEventSinkHelpers[i];
@@ -535,7 +535,7 @@ namespace MDrawProLib {
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int nLen = m_aEventSinkHelpers.Count;
+				int nLen = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int i = 0; i < nLen; i++)
 				{
 					_DMDrawProEvents_SinkHelper sinkHelper = (_DMDrawProEvents_SinkHelper) m_aEventSinkHelpers[i];
@@ -586,7 +586,7 @@ namespace MDrawProLib {
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int nLen = m_aEventSinkHelpers.Count;
+				int nLen = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int i = 0; i < nLen; i++)
 				{
 					_DMDrawProEvents_SinkHelper sinkHelper = (_DMDrawProEvents_SinkHelper) m_aEventSinkHelpers[i];
@@ -637,7 +637,7 @@ namespace MDrawProLib {
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int nLen = m_aEventSinkHelpers.Count;
+				int nLen = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int i = 0; i < nLen; i++)
 				{
 					_DMDrawProEvents_SinkHelper sinkHelper = (_DMDrawProEvents_SinkHelper) m_aEventSinkHelpers[i];
@@ -688,7 +688,7 @@ namespace MDrawProLib {
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int nLen = m_aEventSinkHelpers.Count;
+				int nLen = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int i = 0; i < nLen; i++)
 				{
 					_DMDrawProEvents_SinkHelper sinkHelper = (_DMDrawProEvents_SinkHelper) m_aEventSinkHelpers[i];
@@ -739,7 +739,7 @@ namespace MDrawProLib {
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int nLen = m_aEventSinkHelpers.Count;
+				int nLen = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int i = 0; i < nLen; i++)
 				{
 					_DMDrawProEvents_SinkHelper sinkHelper = (_DMDrawProEvents_SinkHelper) m_aEventSinkHelpers[i];
@@ -790,7 +790,7 @@ namespace MDrawProLib {
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int nLen = m_aEventSinkHelpers.Count;
+				int nLen = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int i = 0; i < nLen; i++)
 				{
 					_DMDrawProEvents_SinkHelper sinkHelper = (_DMDrawProEvents_SinkHelper) m_aEventSinkHelpers[i];
@@ -841,7 +841,7 @@ namespace MDrawProLib {
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int nLen = m_aEventSinkHelpers.Count;
+				int nLen = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int i = 0; i < nLen; i++)
 				{
 					_DMDrawProEvents_SinkHelper sinkHelper = (_DMDrawProEvents_SinkHelper) m_aEventSinkHelpers[i];
@@ -892,7 +892,7 @@ namespace MDrawProLib {
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int nLen = m_aEventSinkHelpers.Count;
+				int nLen = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int i = 0; i < nLen; i++)
 				{
 					_DMDrawProEvents_SinkHelper sinkHelper = (_DMDrawProEvents_SinkHelper) m_aEventSinkHelpers[i];
@@ -943,7 +943,7 @@ namespace MDrawProLib {
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int nLen = m_aEventSinkHelpers.Count;
+				int nLen = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int i = 0; i < nLen; i++)
 				{
 					_DMDrawProEvents_SinkHelper sinkHelper = (_DMDrawProEvents_SinkHelper) m_aEventSinkHelpers[i];
@@ -994,7 +994,7 @@ namespace MDrawProLib {
 			System.Threading.Monitor.Enter(this);
 			try
 			{
-				int nLen = m_aEventSinkHelpers.Count;
+				int nLen = m_aEventSinkHelpers == null ? 0 : m_aEventSinkHelpers.Count;
 				for (int i = 0; i < nLen; i++)
 				{
 					_DMDrawProEvents_SinkHelper sinkHelper = (_DMDrawProEvents_SinkHelper) m_aEventSinkHelpers[i];
