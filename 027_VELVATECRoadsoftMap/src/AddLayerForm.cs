@@ -502,8 +502,8 @@ namespace VELVATEC.Roadsoft.Map
                 }
                 else if (_TabControl.SelectedTab == _ExternalTabPage)
                 {
-                    // The external tab returns without closing, so the dialog stays open after a
-                    // name conflict or load failure and the user can correct the input.
+                    // The external tab closes only when a layer is added, so the dialog stays open
+                    // after a name conflict or load failure and the user can correct the input.
                     this.AddExternalLayer();
 
                     return;
@@ -621,7 +621,12 @@ namespace VELVATEC.Roadsoft.Map
 
             try
             {
-                AddExternalLayer(path, displayName, _ViewManager);
+                if (AddExternalLayer(path, displayName, _ViewManager) != null)
+                {
+                    ToggleFormControls(true);
+                    DialogResult = DialogResult.OK;
+                    Close();
+                }
             }
             catch (MapException ex)
             {
