@@ -152,7 +152,7 @@ namespace VELVATEC.Roadsoft.Map
                 string value = base.ProcessArgument(ref args, argPattern, CommandLineArg.Server);
                 // Square brackets are removed anywhere in the value, so "/server:[A\B]" yields
                 // "A\B".
-                string strValue = value.Replace(argPattern, string.Empty).Replace("[", string.Empty).Replace("]", string.Empty);
+                string strValue = (value.StartsWith(argPattern, StringComparison.OrdinalIgnoreCase) ? value.Substring(argPattern.Length) : value).Replace("[", string.Empty).Replace("]", string.Empty);
                 // An empty value leaves the server name as it was.
                 if (!strValue.IsNullOrEmpty())
                 {
@@ -164,7 +164,7 @@ namespace VELVATEC.Roadsoft.Map
             if (args.Any(arg => arg.ToLower().StartsWith(argPattern)))
             {
                 string value = base.ProcessArgument(ref args, argPattern, CommandLineArg.Database);
-                string strValue = value.Replace(argPattern, string.Empty);
+                string strValue = value.StartsWith(argPattern, StringComparison.OrdinalIgnoreCase) ? value.Substring(argPattern.Length) : value;
                 // An empty value leaves the database name as it was.
                 if (!strValue.IsNullOrEmpty())
                 {
