@@ -61,8 +61,9 @@ namespace VELVATEC.Roadsoft.Map.Forms
             if (iconBytes != null && iconBytes.Length > 0)
             {
                 using (MemoryStream image = new MemoryStream(iconBytes))
+                using (Image loaded = Image.FromStream(image))
                 {
-                    _IconBox.Image = Image.FromStream(image);
+                    _IconBox.Image = new Bitmap(loaded);
                 }
             }
             _IconPanel.Controls.Add(_IconBox);
@@ -226,6 +227,8 @@ namespace VELVATEC.Roadsoft.Map.Forms
                     // A new layer is only registered for the view here; its styling is written
                     // later by SaveRendering.
                     DALUtils.Procs.ExecuteNonQuery((IDBConnectionProvider)CoreUtils.GlobalUserInfo.ConnectionInfo, "CreateCustomLayer", "@ViewID", view.ID, "@LayerType", (short)layer.RSLayerType.ID, "@DisplayName", layerName);
+                    FeatureParameters.CopyValues(_CustomLayerBuilderUnselected.VectorParameters.Point, layer.VectorParameters.Point);
+                    FeatureParameters.CopyValues(_CustomLayerBuilderUnselected.VectorParameters.Line, layer.VectorParameters.Line);
                 }
                 else
                 {
@@ -273,6 +276,7 @@ namespace VELVATEC.Roadsoft.Map.Forms
                 else
                     layer.LabelManager.UserLabelFieldName = labelField;
                 VELVATEC.Tatuk.FeatureParameters.CopyValues(_CustomLayerBuilderUnselected.VectorParameters.Labels, layer.VectorParameters.Labels);
+                layer.VectorParameters.Labels.Allocator = _CustomLayerUseAllocator;
                 // A null label field leaves the layer's label data as it is.
                 if (labelField != null)
                 {
@@ -361,6 +365,7 @@ namespace VELVATEC.Roadsoft.Map.Forms
                 _CustomLayerNameTextBox.Text = "";
             }
 
+            _CustomLayerUseAllocator = _CustomLayerBuilderUnselected.VectorParameters.Labels.Allocator;
             _CustomLayerBuilderUnselected.AddLayerToViewer(_RenderViewerUnselected);
             // Both previews use the same square extent so the single point sits at the centre and
             // the line runs corner to corner, from (-180,-180) to (180,180).
@@ -436,12 +441,14 @@ namespace VELVATEC.Roadsoft.Map.Forms
             // stay complete whichever type the layer uses.
             FeatureParameters.CopyValues(_LayerRendering.PreviewLayer.VectorParameters.Point, _CustomLayerBuilderUnselected.VectorParameters.Point);
             FeatureParameters.CopyValues(_LayerRendering.PreviewLayer.VectorParameters.Line, _CustomLayerBuilderUnselected.VectorParameters.Line);
+            FeatureParameters.CopyValues(_LayerRendering.PreviewLayer.VectorParameters.Labels, _CustomLayerBuilderUnselected.VectorParameters.Labels);
             _CustomLayerBuilderUnselected.SelectionColor = _LayerRendering.PreviewLayer.SelectionColor;
             _CustomLayerBuilderUnselected.SelectionOpacity = _LayerRendering.PreviewLayer.SelectionOpacity;
             _CustomLayerBuilderUnselected.SelectionWidth = _LayerRendering.PreviewLayer.SelectionWidth;
 
             FeatureParameters.CopyValues(_LayerRendering.PreviewLayer.VectorParameters.Point, _CustomLayerBuilderSelected.VectorParameters.Point);
             FeatureParameters.CopyValues(_LayerRendering.PreviewLayer.VectorParameters.Line, _CustomLayerBuilderSelected.VectorParameters.Line);
+            FeatureParameters.CopyValues(_LayerRendering.PreviewLayer.VectorParameters.Labels, _CustomLayerBuilderSelected.VectorParameters.Labels);
             // The selected preview takes its selection look from the values just copied to the
             // unselected builder, so both viewers show the same highlight.
             _RenderViewerSelected.SelectionColor = _CustomLayerBuilderUnselected.SelectionColor;
