@@ -439,7 +439,7 @@ namespace VELVATEC.Roadsoft.Map
             {
                 if (!_ResettingDockState && !ViewManager.MigrationFailed)
                 {
-                    if (Utils.UserSessionInfo != null)
+                    if (!_DidTheFrigginThingActuallyShow && Utils.UserSessionInfo != null)
                     {
                         Utils.UserSessionInfo.Dispose();
                     }
@@ -464,6 +464,10 @@ namespace VELVATEC.Roadsoft.Map
                                 e.Cancel = true;
                                 return;
                             }
+                        }
+                        if (Utils.UserSessionInfo != null)
+                        {
+                            Utils.UserSessionInfo.Dispose();
                         }
                         var tempFilePath = CoreUtils.LocalAppDataPath +
                                            Path.GetFileName(Path.GetTempFileName());
