@@ -613,7 +613,8 @@ namespace VELVATEC.Roadsoft.Map
 
 			// Layer types with an ID above 1000 get an extra borderless tab that hosts
 			// AddCustomLayerForm.
-			if (layer.RSLayerType.ID > 1000)
+			if (layer.RSLayerType.ID > 1000 &&
+			    !layerPropertiesForm.LayerPropertiesControl.LayerPropertiesTabControl.Controls.OfType<TabPage>().Any(tp => tp.Text == "Custom Layer"))
 			{
 		
 				AddCustomLayerForm child = new AddCustomLayerForm(ViewManager, layer.RSLayerType, false);
