@@ -473,11 +473,16 @@ namespace VELVATEC.Roadsoft.Map
 				// the location of the click in map co-ords
 				var mapPoint = _Viewer.ScreenToMap(new System.Drawing.Point(e.X, e.Y));
 				var view = (DRAROVEL_Viewer)_Viewer;
-				var layer = (DRAROVEL_LayerVector) CurrentView.ActiveLayer;
+				DRAROVEL_LayerVector layer = CurrentView?.ActiveLayer;
+
+				if (layer == null)
+				{
+					return;
+				}
 
 				// The search tolerance is 5 screen pixels turned into map units by dividing by the
-				// zoom. For example, at Zoom 0.5 the tolerance is 10 map units. The cast assumes
-				// the active layer is a vector layer.
+				// zoom. For example, at Zoom 0.5 the tolerance is 10 map units. Nothing is located
+				// when the active layer is not a vector layer.
 				var shape = layer.Locate(mapPoint, 5 / view.Zoom);
 
 				if (shape != null)
