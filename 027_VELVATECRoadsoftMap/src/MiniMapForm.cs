@@ -187,6 +187,10 @@ namespace VELVATEC.Roadsoft.Map
 		    // only traced because disposal must continue.
 		    try
 		    {
+                if (_ViewManager != null)
+                {
+                    _ViewManager.CurrentViewChanged -= ViewManager_CurrentViewChanged;
+                }
                 if (_CurrentView != null && _CurrentView.Viewer != null)
                 {
                     _CurrentView.Viewer.AfterVisibleExtentChanged -= Viewer_AfterVisibleExtentChanged;
