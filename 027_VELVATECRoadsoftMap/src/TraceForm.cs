@@ -34,14 +34,14 @@ namespace VELVATEC.Roadsoft.Map
             }
 
 			/// <summary>
-			/// A null object throws here, before the UI marshalling is reached.
+			/// A null object is ignored here, before the UI marshalling is reached.
 			/// </summary>
-			public override void Write(object o)                            { this.WriteLine( o.ToString() ); }
-			public override void Write(object o, string category)           { this.WriteLine( o.ToString(), category ); }
+			public override void Write(object o)                            { if (o != null) this.WriteLine( o.ToString() ); }
+			public override void Write(object o, string category)           { if (o != null) this.WriteLine( o.ToString(), category ); }
 			public override void Write(string message)                      { this.WriteLine( message ); }
 			public override void Write(string message, string category)     { this.WriteLine( message, category ); }
-			public override void WriteLine(object o)                        { this.WriteLine( o.ToString() ); }
-			public override void WriteLine(object o, string category)       { this.WriteLine( o.ToString(), category ); }
+			public override void WriteLine(object o)                        { if (o != null) this.WriteLine( o.ToString() ); }
+			public override void WriteLine(object o, string category)       { if (o != null) this.WriteLine( o.ToString(), category ); }
 			/// <summary>
 			/// An empty category means the text is shown without a prefix.
 			/// </summary>
