@@ -393,22 +393,13 @@ namespace VELVATEC.Roadsoft.Crash.RalvoTix
 
 					// Each MostHarm holds a harmful-event code here and is rewritten as the slot
 					// number (1 to 4) that holds that code. This step must run after the 99
-					// replacement above so it compares cleaned codes. Slots are tried from 4 down
-					// to 1, so when several slots share the code, the lowest slot wins. For
-					// example, if HarmEvt1 and HarmEvt3 are both 12 and MostHarm is 12, it becomes
-					// 3 and then 1. A value still above 4 falls back to slot 1.
-					sql = "UPDATE #crash SET V1MostHarm=4 WHERE V1MostHarm=V1HarmEvt4;\r\n" +
-						"UPDATE #crash SET V1MostHarm=3 WHERE V1MostHarm=V1HarmEvt3;\r\n" +
-						"UPDATE #crash SET V1MostHarm=2 WHERE V1MostHarm=V1HarmEvt2;\r\n" +
-						"UPDATE #crash SET V1MostHarm=1 WHERE V1MostHarm=V1HarmEvt1;\r\n" +
-						"UPDATE #crash SET V2MostHarm=4 WHERE V2MostHarm=V2HarmEvt4;\r\n" +
-						"UPDATE #crash SET V2MostHarm=3 WHERE V2MostHarm=V2HarmEvt3;\r\n" +
-						"UPDATE #crash SET V2MostHarm=2 WHERE V2MostHarm=V2HarmEvt2;\r\n" +
-						"UPDATE #crash SET V2MostHarm=1 WHERE V2MostHarm=V2HarmEvt1;\r\n" +
-						"UPDATE #crash SET V3MostHarm=4 WHERE V3MostHarm=V3HarmEvt4;\r\n" +
-						"UPDATE #crash SET V3MostHarm=3 WHERE V3MostHarm=V3HarmEvt3;\r\n" +
-						"UPDATE #crash SET V3MostHarm=2 WHERE V3MostHarm=V3HarmEvt2;\r\n" +
-						"UPDATE #crash SET V3MostHarm=1 WHERE V3MostHarm=V3HarmEvt1;\r\n" +
+					// replacement above so it compares cleaned codes. Slots are checked from 1 up
+					// to 4 in one statement per vehicle, so when several slots share the code, the
+					// lowest slot wins. For example, if HarmEvt1 and HarmEvt3 are both 12 and
+					// MostHarm is 12, it becomes 1. A value still above 4 falls back to slot 1.
+					sql = "UPDATE #crash SET V1MostHarm=CASE WHEN V1MostHarm=V1HarmEvt1 THEN 1 WHEN V1MostHarm=V1HarmEvt2 THEN 2 WHEN V1MostHarm=V1HarmEvt3 THEN 3 WHEN V1MostHarm=V1HarmEvt4 THEN 4 ELSE V1MostHarm END;\r\n" +
+						"UPDATE #crash SET V2MostHarm=CASE WHEN V2MostHarm=V2HarmEvt1 THEN 1 WHEN V2MostHarm=V2HarmEvt2 THEN 2 WHEN V2MostHarm=V2HarmEvt3 THEN 3 WHEN V2MostHarm=V2HarmEvt4 THEN 4 ELSE V2MostHarm END;\r\n" +
+						"UPDATE #crash SET V3MostHarm=CASE WHEN V3MostHarm=V3HarmEvt1 THEN 1 WHEN V3MostHarm=V3HarmEvt2 THEN 2 WHEN V3MostHarm=V3HarmEvt3 THEN 3 WHEN V3MostHarm=V3HarmEvt4 THEN 4 ELSE V3MostHarm END;\r\n" +
 						"UPDATE #crash SET V1MostHarm=1 WHERE V1MostHarm>4;\r\n" +
 						"UPDATE #crash SET V2MostHarm=1 WHERE V2MostHarm>4;\r\n" +
 						"UPDATE #crash SET V3MostHarm=1 WHERE V3MostHarm>4;";
