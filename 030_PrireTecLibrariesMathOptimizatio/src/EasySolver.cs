@@ -716,10 +716,10 @@ namespace PrireTec.Libraries.Math.Optimization
 					}
 					else
 					{
-						if (isDifferentiable())
+						if (!isDifferentiable())
 						{
 							methodUsed = "MultiDimensional.GlobalAnnealing";
-							// Gradient case: fixed-radius annealing with 100 steps, initial
+							// Non-gradient case: fixed-radius annealing with 100 steps, initial
 							// temperature 10, alpha 3, radius 1000, and 25 iterations per step.
 							// tolerance is used as the fractional tolerance.
 							solution = getMultiDimensionalInstance().globalAnnealing(extremumType,
@@ -733,7 +733,7 @@ namespace PrireTec.Libraries.Math.Optimization
 						}
 						else
 						{
-							// The non-gradient branch reports the same method name. It calls the
+							// The gradient branch reports the same method name. It calls the
 							// annealing overload that takes the derivative bracketing and locate
 							// algorithms with FLETCHER_REEVES.
 							methodUsed = "MultiDimensional.GlobalAnnealing";
