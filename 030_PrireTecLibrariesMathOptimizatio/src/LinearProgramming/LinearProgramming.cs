@@ -269,7 +269,7 @@ namespace PrireTec.Libraries.Math.Optimization.LinearProgramming
                 {
                     int i;
                     for (i = 0; i < inequalityConstraints.Length; i++)
-                        inequalityConstraints[i][shifts.Length + 1] = inequalityConstraints[i][shifts.Length + 1] + shiftSum[i];
+                        inequalityConstraints[i][shifts.Length] = inequalityConstraints[i][shifts.Length] + shiftSum[i];
                 }
                 {
                     double[] shiftSum_ = new double[equalityConstraints.Length];
@@ -289,7 +289,7 @@ namespace PrireTec.Libraries.Math.Optimization.LinearProgramming
                     {
                         int i;
                         for (i = 0; i < equalityConstraints.Length; i++)
-                            equalityConstraints[i][shifts.Length + 1] = equalityConstraints[i][shifts.Length + 1] + shiftSum_[i];
+                            equalityConstraints[i][shifts.Length] = equalityConstraints[i][shifts.Length] + shiftSum_[i];
                     }
                 }
 
