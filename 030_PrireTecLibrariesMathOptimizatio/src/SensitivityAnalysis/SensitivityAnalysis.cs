@@ -25,8 +25,9 @@ public class SensitivityAnalysis
 			double[][] function = new double[height][];
 			for (int i = 0; i < height; i++)
 				function[i] = new double[width];
-			// Variables other than the two selected stay zero rather than taking values from x0.
+			// Variables other than the two selected take their base values from x0.
 			double[] x = new double[f.NVariables];
+			Array.Copy(x0, x, System.Math.Min(x0.Length, x.Length));
 			
 			// Step is a percentage of |x0|; with 5 percent and x0 = 20 each row moves 1. A zero
 			// base value yields a zero step.
@@ -45,7 +46,7 @@ public class SensitivityAnalysis
 					}
 				}
 			}
-			catch (Exception) { }
+			catch (Exception) { throw; }
 
 			return function;
 		}
@@ -62,7 +63,7 @@ public class SensitivityAnalysis
 					x[i] = (100 + percentageShifts[i]) * x0[i]/100.0;
 				result = f.GetValueAtVector(x);
 			}
-			catch (System.Exception) { }
+			catch (System.Exception) { throw; }
 
 			return result;
 		}
