@@ -69,7 +69,7 @@ public class AccelDerivBracketing : BracketingAlgorithm
         {
             step = 1;
             x2 = x + step * dist;
-            if (x2 == Double.PositiveInfinity)
+            if (Double.IsInfinity(x2))
                 return null;
             g2 = sf.f(x2);
             dg1 = sf.fd(x2);
