@@ -162,9 +162,9 @@ public class BrentDerivLocate : LocateAlgorithm
                 u1 = x + d1;
                 u2 = x + d2;
                 // A secant step is accepted only if it stays strictly inside (a, b) and moves
-                // against the derivative, that is, downhill.
-                ok1 = (a - u1) * (u1 - b) > 0 && dx * d1 <= 0;
-                ok2 = (a - u2) * (u2 - b) > 0 && dx * d2 <= 0;
+                // toward the extremum, that is, downhill for a minimum and uphill for a maximum.
+                ok1 = (a - u1) * (u1 - b) > 0 && extreme_type * dx * d1 <= 0;
+                ok2 = (a - u2) * (u2 - b) > 0 && extreme_type * dx * d2 <= 0;
                 olde = e;
                 e = deltax;
 
@@ -202,9 +202,9 @@ public class BrentDerivLocate : LocateAlgorithm
                     }
                     else
                     { /* Bisection step ... */
-                        // The sign of the derivative picks the half: a non-negative slope at x
-                        // means the extremum lies toward a.
-                        if (dx >= 0)
+                        // The sign of the derivative picks the half: a non-negative slope at x,
+                        // scaled by extreme_type, means the extremum lies toward a.
+                        if (extreme_type * dx >= 0)
                         {
                             e = a - x;
                         }
@@ -217,7 +217,7 @@ public class BrentDerivLocate : LocateAlgorithm
                 }
                 else
                 {
-                    if (dx >= 0)
+                    if (extreme_type * dx >= 0)
                     {
                         e = a - x;
                     }
@@ -230,7 +230,7 @@ public class BrentDerivLocate : LocateAlgorithm
             }
             else
             {
-                if (dx >= 0)
+                if (extreme_type * dx >= 0)
                 {
                     e = a - x;
                 }
@@ -251,6 +251,7 @@ public class BrentDerivLocate : LocateAlgorithm
                 }
                 catch (Exception)
                 {
+                    fu = double.NaN;
                 }
             }
             else
@@ -265,6 +266,7 @@ public class BrentDerivLocate : LocateAlgorithm
                 }
                 catch (Exception)
                 {
+                    fu = double.NaN;
                 }
                 // If even the minimum step makes things worse, x is the best point within
                 // tolerance.
@@ -281,6 +283,7 @@ public class BrentDerivLocate : LocateAlgorithm
             }
             catch (Exception)
             {
+                du = double.NaN;
             }
 
             /* Update */
