@@ -99,9 +99,8 @@ namespace PrireTec.Libraries.Math.Optimization.UniDimensional
 			if (iter > maxiter)
 				throw new TooManyUniDimensionalIterationsException(e);
 			
-			// The result is the last probe e, not the best point b; it is 0 when the loop body
-			// never runs.
-			return e;
+			// The result is the best point b found, which is the middle of the final bracket.
+			return b;
 		}
 	}
 }
