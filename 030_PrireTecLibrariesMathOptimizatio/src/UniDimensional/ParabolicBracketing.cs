@@ -36,7 +36,7 @@ namespace PrireTec.Libraries.Math.Optimization.UniDimensional
 				br.voldg = fu.f(x);
 				// Stops with null once the step has overflowed, since no finite second point is
 				// left.
-				if (x1 == double.PositiveInfinity)
+				if (double.IsInfinity(x1))
 					return null;
 				br.oldg = fu.f(x1);     // evaluate function f at bracket points
 				mindist *= 2;       //enlarges step size
@@ -84,11 +84,11 @@ namespace PrireTec.Libraries.Math.Optimization.UniDimensional
 					
 					dum = (b - a) * (extreme_type*(fb - fc));
 					denom = (b - c) * (extreme_type*(fb - fa));
-					numer = b - (b - c) * denom - (b - a) * dum;
+					numer = (b - c) * denom - (b - a) * dum;
 					// Keeps the divisor's magnitude at least 1E-20 while keeping its sign, so
 					// nearly collinear points do not divide by zero.
 					denom = 2 * s_sign(System.Math.Max(System.Math.Abs(denom - dum), gopt), denom - dum);
-					uu = numer / denom;
+					uu = b - numer / denom;
 					
 					if (double.IsNaN(uu))
 						return null;
