@@ -244,7 +244,7 @@ namespace VELVATEC.Roadsoft.Crash
             _TableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 25F));
             _TableLayoutPanel.ColumnStyles.Add(new System.Windows.Forms.ColumnStyle(System.Windows.Forms.SizeType.Percent, 25F));
             _TableLayoutPanel.Controls.Add(_Viewer, 1, 1);
-            _TableLayoutPanel.Controls.Add(_FlowLayoutPanel, 4, 3);
+            _TableLayoutPanel.Controls.Add(_FlowLayoutPanel, 0, 3);
             _TableLayoutPanel.Controls.Add(_FilterTableLayoutPanel, 0, 0);
             _TableLayoutPanel.Controls.Add(_MapToolStrip, 1, 0);
             _TableLayoutPanel.Dock = System.Windows.Forms.DockStyle.Fill;
