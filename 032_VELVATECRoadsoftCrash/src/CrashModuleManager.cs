@@ -444,7 +444,9 @@ namespace VELVATEC.Roadsoft.Crash {
 				// Reset settings are saved immediately. Forms already open keep the settings
 				// instance they were given when created.
 				csm.Initialize(this, RoadsoftModuleType.Crash);
+				_Settings.PropertyChanged -= _Settings_PropertyChanged;
 				_Settings = csm;
+				_Settings.PropertyChanged += _Settings_PropertyChanged;
 				_Settings.Save();
 			}
 			catch (Exception ex) {
