@@ -560,7 +560,7 @@ namespace VELVATEC.Roadsoft.Crash
                 case CrashReportID.SumStCtlSec:
                     reportParameterList = "MinUserCrashDate" + "\t" + _MinUserCrashDate.ToString()
                         + "\t" + "MaxUserCrashDate" + "\t" + _MaxUserCrashDate.ToString()
-                        + "\t" + "UserCtlSec" + "\t" + _UserPR.ToString()
+                        + "\t" + "UserCtlSec" + "\t" + _UserCtlSec.ToString()
                         ;
                     break;
                 case CrashReportID.SegRank:
