@@ -477,7 +477,7 @@ namespace VELVATEC.Roadsoft.Crash
 
             // Reversed bounds are swapped and written back to the boxes so the user sees the range
             // actually searched. For example, 5.0 and 1.2 become BMP 1.2 and EMP 5.0.
-            if (BMP > EMP)
+            if (BMP > EMP && EMP != 0.0)
             {
                 double tmp = EMP;
                 EMP = BMP;
@@ -762,6 +762,19 @@ WHERE alias.fDefault=1 and c.PRNo=@PRNo
 
         private void SearchByRoadInt(string searchStr, string interPtID)
         {
+            // The match follows the option chosen in _SearchOptionComboBox, as in SearchByRoadName.
+            string nameMatch = "SearchName LIKE '%' + @RoadName + '%'";
+            string nameDesc = "contains";
+            if (_SearchOptionComboBox.SelectedIndex == 1)
+            {
+                nameMatch = "SearchName = @RoadName";
+                nameDesc = "=";
+            }
+            else if (_SearchOptionComboBox.SelectedIndex == 2)
+            {
+                nameMatch = "SearchName LIKE @RoadName + '%'";
+                nameDesc = "starts with";
+            }
             string intersectionName = (_IntersectionComboBox.SelectedItem as DataRowView)["IntName"].ToSafeString();
 
             string queryTemp = @"SELECT shp.UID, c.ID, c.UD10, c.PRNo, c.MP, alias.FullName AS 'Road Name', fw.FromDesc + ' and '+ fw.ToDesc AS 'Between', 
@@ -773,7 +786,7 @@ FROM dbo.CRASH c
 	INNER JOIN RSUser.TTK_Crash_FEA shp ON c.ID=shp.ID
 	INNER JOIN dbo.FW_FWSegMst fw ON c.FWSegID=fw.ID
 	INNER JOIN dbo.FW_AliasFWSeg alias ON fw.ID=alias.FWSegID
-WHERE alias.fDefault=1 and c.FWSegID IN (SELECT DISTINCT FWSegID FROM dbo.FW_AliasFWSeg WHERE SearchName LIKE '%' + @RoadName + '%')
+WHERE alias.fDefault=1 and c.FWSegID IN (SELECT DISTINCT FWSegID FROM dbo.FW_AliasFWSeg WHERE " + nameMatch + @")
 	AND cint.Distance<=@Radius and cint.PtID=@InterPtID";
 
             if (_LayerIsFiltered)
@@ -784,7 +797,7 @@ WHERE alias.fDefault=1 and c.FWSegID IN (SELECT DISTINCT FWSegID FROM dbo.FW_Ali
 
             queryTemp += " ORDER BY alias.Name, c.PRNo, c.MP, zsev.Code";
 
-            var display = String.Format("Road Name contains {0}, Intersection = {1}", searchStr, intersectionName);
+            var display = String.Format("Road Name {2} {0}, Intersection = {1}", searchStr, intersectionName, nameDesc);
             // Hyphens and spaces are removed from the parameter only, as in SearchByRoadName. For
             // example, "M-21" is sent as "M21".
             var roadName = searchStr.Replace("-", String.Empty).Replace(" ", String.Empty);
