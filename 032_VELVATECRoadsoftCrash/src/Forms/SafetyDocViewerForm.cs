@@ -44,8 +44,8 @@ namespace VELVATEC.Roadsoft.Crash.Forms
         private const string urlsite = "http://docs.example";
 
         /// <summary>
-        /// Both arrays are indexed by document ID and sized rows + 1 in loadDocInfo, so IDs must
-        /// run from 1 up to the row count; a larger ID throws there.
+        /// Both arrays are indexed by document ID and sized to the larger of the row count and the
+        /// largest ID, plus 1, in loadDocInfo.
         /// </summary>
         private string[] IDtoGUIDArray;
         private string[] IDToLocationArray;
@@ -319,10 +319,16 @@ namespace VELVATEC.Roadsoft.Crash.Forms
                 }
 
 
-                // One extra slot lets index equal the largest ID when IDs start at 1; slot 0 stays
-                // null. For 5 rows, IDs 1 to 5 fit in an array of 6.
-                IDtoGUIDArray = new string[datatable.Rows.Count + 1];
-                IDToLocationArray = new string[datatable.Rows.Count + 1];
+                // One extra slot lets index equal the largest ID, which may exceed the row count
+                // when IDs have gaps; slot 0 stays null when IDs start at 1. For 5 rows, IDs 1 to 5
+                // fit in an array of 6.
+                int iMaxID = datatable.Rows.Count;
+                foreach (DataRow row in datatable.Select())
+                {
+                    iMaxID = Math.Max(iMaxID, int.Parse(row.ItemArray[ID_INDEX].ToString()));
+                }
+                IDtoGUIDArray = new string[iMaxID + 1];
+                IDToLocationArray = new string[iMaxID + 1];
 
                 foreach (DataRow row in datatable.Select())
                 {
