@@ -1635,7 +1635,7 @@ namespace VELVATEC.Roadsoft.Crash
 				parameters.Add("@OrderBy1");
 				parameters.Add(orderByValues[0]);
 				parameters.Add("@OrderBy1Asc");
-				parameters.Add(_UserSettings.SortBy1AscSeg);
+				parameters.Add(_FormType == FormType.JALLETECCurve ? _UserSettings.SortBy1AscJALLETECCurve : _UserSettings.SortBy1AscSeg);
 
 				// Sorts 2 and 3 are sent only when enabled, so the procedure must treat those
 				// parameters as optional.
@@ -1644,7 +1644,7 @@ namespace VELVATEC.Roadsoft.Crash
 					parameters.Add("@OrderBy2");
 					parameters.Add(orderByValues[1]);
 					parameters.Add("@OrderBy2Asc");
-					parameters.Add(_UserSettings.SortBy2AscSeg);
+					parameters.Add(_FormType == FormType.JALLETECCurve ? _UserSettings.SortBy2AscJALLETECCurve : _UserSettings.SortBy2AscSeg);
 				}
 
 				if (_UserSettings.SortBy3EnabledSeg)
@@ -1652,7 +1652,7 @@ namespace VELVATEC.Roadsoft.Crash
 					parameters.Add("@OrderBy3");
 					parameters.Add(orderByValues[2]);
 					parameters.Add("@OrderBy3Asc");
-					parameters.Add(_UserSettings.SortBy3AscSeg);
+					parameters.Add(_FormType == FormType.JALLETECCurve ? _UserSettings.SortBy3AscJALLETECCurve : _UserSettings.SortBy3AscSeg);
 				}
 
 				// TopN is read as a percent when TopPct is true and as a row count otherwise. This
