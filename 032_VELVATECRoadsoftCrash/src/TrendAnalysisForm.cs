@@ -291,10 +291,10 @@ namespace VELVATEC.Roadsoft.Crash
                         }
 
                         // The aggregates always return one row. When no crashes match, the values
-                        // are DBNull and the casts below throw.
+                        // are DBNull and the dates from the user settings stay.
                         var row = DALUtils.Inline.GetDataRow(trans, selStmt);
 
-                        if (row != null)
+                        if (row != null && row["s_dt"] != DBNull.Value && row["e_dt"] != DBNull.Value)
                         {
                             // these override the values stored in _UserSettings
                             _FromDate = (DateTime)row["s_dt"];
@@ -398,8 +398,8 @@ namespace VELVATEC.Roadsoft.Crash
 
                     if (series > -1 && indexY > -1)
                     {
-                        // The chart holds only the selected series, so the clicked series index
-                        // counts among the selected ones only, in _SeriesCode order.
+                        // The chart holds only the selected series, so the clicked series is
+                        // looked up among the selected ones only.
                         List<int> activeSeriesCodes = new List<int>();
                         List<string> activeSeriesNames = new List<string>();
                         for (int i = 0; i < _SeriesCount; i++)
@@ -413,7 +413,12 @@ namespace VELVATEC.Roadsoft.Crash
 
                         if (activeSeriesCodes.Count == 0) return;
 
-                        int seriesCode = activeSeriesCodes[series];
+                        // Filled Plot and Radar charts add series in order of their totals, so the
+                        // clicked series is matched by its label.
+                        int active = activeSeriesNames.IndexOf(_CrashTrendChart.ChartGroups.Group0.ChartData.SeriesList[series].Label);
+                        if (active < 0) return;
+
+                        int seriesCode = activeSeriesCodes[active];
 
                         short xAxisCode = 0;
                         // indexY is the point's position along X. The switch below turns it into
@@ -441,7 +446,7 @@ namespace VELVATEC.Roadsoft.Crash
 
                         DataTable detailTable = new DataTable();
 
-                        FillIDDetailTable(ref detailTable, seriesCode, xAxisCode, activeSeriesNames[series]);
+                        FillIDDetailTable(ref detailTable, seriesCode, xAxisCode, activeSeriesNames[active]);
                     }
                 }
             }
@@ -743,7 +748,7 @@ namespace VELVATEC.Roadsoft.Crash
                             var crashML = _CrashModuleManager.ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Crash] as CrashMapLayer;
                             // The map layer shows animal crashes only while Animals is the series
                             // or the X axis.
-                            crashML.AnimalCrashesVisible = seriesSel == ChartS.Animals || _UserXaxis == ChartX.Animals;
+                            crashML.AnimalCrashesVisible = seriesSel == ChartS.Animals || _CurrSelectedxAxis == ChartX.Animals;
                             string incl = _CrashModuleManager.AnimalCrashesIncluded ? "Included" : "Excluded";
                             _AnimalIncl = "Filter:\r\n\r\nAnimal Crashes:  " + incl + "\r\n";
 
@@ -752,7 +757,12 @@ namespace VELVATEC.Roadsoft.Crash
                             _Filter = "";
                             // The grid is rebuilt before the check boxes are replaced here, so the
                             // series values loaded above are shown for the new series.
-                            PopulateSmartPropGrid(seriesSel, _CurrSelectedxAxis, _UserChartType, _UserShowPts, _UserShowLegend, _UserFill);
+                            ChartType chartType;
+                            Enum.TryParse<ChartType>(_SmartPropertyGrid.FindProperty((int)PropertyIDs.ChartType).Property.Value.DisplayString.ToString(), out chartType);
+                            bool showPts = _SmartPropertyGrid.FindProperty((int)PropertyIDs.DspPointLabels).Property.Value.DisplayString.ToString() == "Yes";
+                            bool showLegend = _SmartPropertyGrid.FindProperty((int)PropertyIDs.DspLegend).Property.Value.DisplayString.ToString() == "Yes";
+                            bool fill = _SmartPropertyGrid.FindProperty((int)PropertyIDs.FillChart).Property.Value.DisplayString.ToString() == "Yes";
+                            PopulateSmartPropGrid(seriesSel, _CurrSelectedxAxis, chartType, showPts, showLegend, fill);
 
                             // after populate property grid, delete series value chosen by from Include/Exclude Values of Series
                             pe = _SmartPropertyGrid.FindProperty(-30);
@@ -796,13 +806,23 @@ namespace VELVATEC.Roadsoft.Crash
                             ChartX xAxisSel;
                             Enum.TryParse<ChartX>(name, out xAxisSel);
 
+                            string seriesName = _SmartPropertyGrid.FindProperty((int)PropertyIDs.Series).Property.Value.DisplayString.ToString();
+                            _DescToName.TryGetValue(seriesName, out seriesName);
+                            ChartS seriesSel;
+                            Enum.TryParse<ChartS>(seriesName, out seriesSel);
+
                             var crashML = _CrashModuleManager.ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Crash] as CrashMapLayer;
-                            crashML.AnimalCrashesVisible = _UserSeries == ChartS.Animals || xAxisSel == ChartX.Animals;
+                            crashML.AnimalCrashesVisible = seriesSel == ChartS.Animals || xAxisSel == ChartX.Animals;
                             string incl = _CrashModuleManager.AnimalCrashesIncluded ? "Included" : "Excluded";
                             _AnimalIncl = "Filter:\r\n\r\nAnimal Crashes:  " + incl + "\r\n";
 
                             _Filter = "";
-                            PopulateSmartPropGrid(_UserSeries, xAxisSel, _UserChartType, _UserShowPts, _UserShowLegend, _UserFill);
+                            ChartType chartType;
+                            Enum.TryParse<ChartType>(_SmartPropertyGrid.FindProperty((int)PropertyIDs.ChartType).Property.Value.DisplayString.ToString(), out chartType);
+                            bool showPts = _SmartPropertyGrid.FindProperty((int)PropertyIDs.DspPointLabels).Property.Value.DisplayString.ToString() == "Yes";
+                            bool showLegend = _SmartPropertyGrid.FindProperty((int)PropertyIDs.DspLegend).Property.Value.DisplayString.ToString() == "Yes";
+                            bool fill = _SmartPropertyGrid.FindProperty((int)PropertyIDs.FillChart).Property.Value.DisplayString.ToString() == "Yes";
+                            PopulateSmartPropGrid(seriesSel, xAxisSel, chartType, showPts, showLegend, fill);
                             break;
                         }
                     default:
