@@ -455,6 +455,7 @@ namespace VELVATEC.Roadsoft.Crash
                                     if (e.DownloadException != null)
                                     {
                                         CommonUtils.DisplayException(e.DownloadException, this);
+                                        SetImportButton(DownloadStatus.AllMultiDownloadFailed);
                                     }
                                     else
                                     {
