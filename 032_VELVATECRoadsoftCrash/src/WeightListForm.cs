@@ -16,6 +16,7 @@ namespace VELVATEC.Roadsoft.Crash
 	public class WeightListForm : RSLDCBaseForm
 	{
 		private int _SelectedWeightID;
+		private String _ExcludeFilter;
 
 		private System.ComponentModel.IContainer components = null;
 		private System.Windows.Forms.Button _OKButton;
@@ -36,7 +37,8 @@ namespace VELVATEC.Roadsoft.Crash
 
 			_SelectedWeightID = -1;
 
-			PopulateData( "AND NOT W.ID = " + excludedWeightID.ToString() );
+			_ExcludeFilter = "AND NOT W.ID = " + excludedWeightID.ToString();
+			PopulateData( _ExcludeFilter );
 		}
 		
 		public int SelectedWeightID { get { return _SelectedWeightID; } }
@@ -94,7 +96,7 @@ namespace VELVATEC.Roadsoft.Crash
 			if ( !SearchText.IsNullOrEmpty() )
 				subFilter = string.Format( "AND W.Name LIKE '%{0}%'", SearchText.Replace( "'", "''" ) );
 
-			PopulateData( subFilter );
+			PopulateData( _ExcludeFilter + " " + subFilter );
 		}
 
 		private void PopulateData( String rowFilter )
