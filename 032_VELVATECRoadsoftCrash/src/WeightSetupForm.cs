@@ -379,9 +379,9 @@ internal class WeightSetupForm : RSLDCBaseForm
   public void PopulateSmartPropGrid()
   {
     int mParentID = 0;
-    // Delete is re-enabled on every rebuild and only turned off again near the end of this method.
-    // The read-only state set in the Shown handler is not re-applied here.
-    this._ToolStripDeleteBtn.Enabled = true;
+    // Delete is re-enabled on every rebuild unless the form is read-only, and may be turned off
+    // again near the end of this method.
+    this._ToolStripDeleteBtn.Enabled = !this._ReadOnly;
     this._SmartPropertyGrid.Clear();
     // Starts an edit session on the bound object before the grid can write to it. SaveWeightSet
     // ends it with EndEdit.
@@ -406,9 +406,9 @@ internal class WeightSetupForm : RSLDCBaseForm
     // only on user edits. A set opened with an At Least weight starts with Each disabled.
     if (this._Weight.NoVeh_AtLeastWt != (short) 0)
       this._SmartPropertyGrid.EnableProperty(vehicleEachProperty, false);
-    // Every weight row gets a range validator of 0 to 100 in the short type used by the Weight
+    // Every weight row gets a range validator of -100 to 100 in the short type used by the Weight
     // fields.
-    vehicleEachProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    vehicleEachProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     string vehicleSuffix;
     // Same singular/plural rule as the PropertyChanged handler, applied here for the initial
     // label.
@@ -421,7 +421,7 @@ internal class WeightSetupForm : RSLDCBaseForm
     PropertyEnumerator vehicleAtLeastProperty = this._SmartPropertyGrid.AppendProperty(vehicleCategory, mParentID + 2, "At Least " + this._Weight.NoVeh_AtLeastCount.ToString() + vehicleSuffix, (object) this._Weight, "NoVeh_AtLeastWt", "At Least will add the weight once if the total for the intersection is greater than or equal to what is entered." + Environment.NewLine + Environment.NewLine + "Example:  Intersection has 20 crashes, 1 with 3 vehicles, 5 with 1, the rest with 2.  Weight is 20." + Environment.NewLine + "At Least 2 adds 20 to the total" + Environment.NewLine + "At Least 3 adds 20 to the total" + Environment.NewLine + "At Least 4 adds 0 to the total" + Environment.NewLine + "Each adds 720 to the total");
     if (this._Weight.NoVeh_EaWt != (short) 0)
       this._SmartPropertyGrid.EnableProperty(vehicleAtLeastProperty, false);
-    vehicleAtLeastProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    vehicleAtLeastProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     // The count row is appended under the At Least row rather than the category, so it appears as
     // its child.
     PropertyEnumerator vehicleCountProperty = this._SmartPropertyGrid.AppendProperty(vehicleAtLeastProperty, mParentID + 3, "'At Least' Count", (object) this._Weight, "NoVeh_AtLeastCount", "Click on checkbox to enable, and change count.");
@@ -437,7 +437,7 @@ internal class WeightSetupForm : RSLDCBaseForm
     PropertyEnumerator fatalityEachProperty = this._SmartPropertyGrid.AppendProperty(fatalityCategory, mParentID + 4, "Each Fatality", (object) this._Weight, "K_EaWt", "Each and At Least are pairs.  Entering a weight in one will disable the other.  Zeroing a weight in one will allow entry in the other.  Each will add the weight for each instance.");
     if (this._Weight.K_AtLeastWt != (short) 0)
       this._SmartPropertyGrid.EnableProperty(fatalityEachProperty, false);
-    fatalityEachProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    fatalityEachProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     string fatalitySuffix;
     if (this._Weight.K_AtLeastCount == (short) 1)
       fatalitySuffix = " Fatality";
@@ -447,7 +447,7 @@ internal class WeightSetupForm : RSLDCBaseForm
     PropertyEnumerator fatalityAtLeastProperty = this._SmartPropertyGrid.AppendProperty(fatalityCategory, mParentID + 5, "At Least " + this._Weight.K_AtLeastCount.ToString() + fatalitySuffix, (object) this._Weight, "K_AtLeastWt", "At Least will add the weight once if the total for the intersection is greater than or equal to what is entered." + Environment.NewLine + Environment.NewLine + "Example:  There are 3 crashes, each with 1 fatality.  Weight is 20." + Environment.NewLine + "At Least 2 adds 20 to the total" + Environment.NewLine + "At Least 3 adds 20 to the total" + Environment.NewLine + "At Least 4 adds 0 to the total" + Environment.NewLine + "Each adds 60 to the total");
     if (this._Weight.K_EaWt != (short) 0)
       this._SmartPropertyGrid.EnableProperty(fatalityAtLeastProperty, false);
-    fatalityAtLeastProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    fatalityAtLeastProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator fatalityCountProperty = this._SmartPropertyGrid.AppendProperty(fatalityAtLeastProperty, mParentID + 6, "'At Least' Count", (object) this._Weight, "K_AtLeastCount", "Click on checkbox to enable, and change count.");
     fatalityCountProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
     this._SmartPropertyGrid.SetManuallyDisabled(fatalityCountProperty, true);
@@ -459,7 +459,7 @@ internal class WeightSetupForm : RSLDCBaseForm
     PropertyEnumerator aInjuryEachProperty = this._SmartPropertyGrid.AppendProperty(injuryCategory, mParentID + 7, "Each A Injury", (object) this._Weight, "A_EaWt", "Each and At Least are pairs.  Entering a weight in one will disable the other.  Zeroing a weight in one will allow entry in the other.  Each will add the weight for each instance.");
     if (this._Weight.A_AtLeastWt != (short) 0)
       this._SmartPropertyGrid.EnableProperty(aInjuryEachProperty, false);
-    aInjuryEachProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    aInjuryEachProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     string aInjurySuffix;
     if (this._Weight.A_AtLeastCount == (short) 1)
       aInjurySuffix = " A Injury";
@@ -468,7 +468,7 @@ internal class WeightSetupForm : RSLDCBaseForm
     PropertyEnumerator aInjuryAtLeastProperty = this._SmartPropertyGrid.AppendProperty(injuryCategory, mParentID + 8, "At Least " + this._Weight.A_AtLeastCount.ToString() + aInjurySuffix, (object) this._Weight, "A_AtLeastWt", "At Least will add the weight once if the total for the intersection is greater than or equal to what is entered." + Environment.NewLine + Environment.NewLine + "Example:  There are 3 A injuries.  Weight is 20." + Environment.NewLine + "At Least 2 adds 20 to the total" + Environment.NewLine + "At Least 3 adds 20 to the total" + Environment.NewLine + "At Least 4 adds 0 to the total" + Environment.NewLine + "Each adds 60 to the total");
     if (this._Weight.A_EaWt != (short) 0)
       this._SmartPropertyGrid.EnableProperty(aInjuryAtLeastProperty, false);
-    aInjuryAtLeastProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    aInjuryAtLeastProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator aInjuryCountProperty = this._SmartPropertyGrid.AppendProperty(aInjuryAtLeastProperty, mParentID + 9, "'At Least' Count", (object) this._Weight, "A_AtLeastCount", "Click on checkbox to enable, and change count.");
     aInjuryCountProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
     this._SmartPropertyGrid.SetManuallyDisabled(aInjuryCountProperty, true);
@@ -477,7 +477,7 @@ internal class WeightSetupForm : RSLDCBaseForm
     PropertyEnumerator bInjuryEachProperty = this._SmartPropertyGrid.AppendProperty(injuryCategory, mParentID + 10, "Each B Injury", (object) this._Weight, "B_EaWt", "Each and At Least are pairs.  Entering a weight in one will disable the other.  Zeroing a weight in one will allow entry in the other.  Each will add the weight for each instance.");
     if (this._Weight.B_AtLeastWt != (short) 0)
       this._SmartPropertyGrid.EnableProperty(bInjuryEachProperty, false);
-    bInjuryEachProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    bInjuryEachProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     string bInjurySuffix;
     if (this._Weight.B_AtLeastCount == (short) 1)
       bInjurySuffix = " B Injury";
@@ -487,7 +487,7 @@ internal class WeightSetupForm : RSLDCBaseForm
     PropertyEnumerator bInjuryAtLeastProperty = this._SmartPropertyGrid.AppendProperty(injuryCategory, mParentID + 11, "At Least " + this._Weight.B_AtLeastCount.ToString() + bInjurySuffix, (object) this._Weight, "B_AtLeastWt", "At Least will add the weight once if the total for the intersection is greater than or equal to what is entered." + Environment.NewLine + Environment.NewLine + "Example:  There are 2 B injuries.  Weight is 10." + Environment.NewLine + "At Least 2 adds 10 to the total" + Environment.NewLine + "At Least 3 adds 0 to the total" + Environment.NewLine + "Each adds 20 to the total");
     if (this._Weight.B_EaWt != (short) 0)
       this._SmartPropertyGrid.EnableProperty(bInjuryAtLeastProperty, false);
-    bInjuryAtLeastProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    bInjuryAtLeastProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator bInjuryCountProperty = this._SmartPropertyGrid.AppendProperty(bInjuryAtLeastProperty, mParentID + 12, "'At Least' Count", (object) this._Weight, "B_AtLeastCount", "Click on checkbox to enable, and change count.");
     bInjuryCountProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
     this._SmartPropertyGrid.SetManuallyDisabled(bInjuryCountProperty, true);
@@ -496,7 +496,7 @@ internal class WeightSetupForm : RSLDCBaseForm
     PropertyEnumerator cInjuryEachProperty = this._SmartPropertyGrid.AppendProperty(injuryCategory, mParentID + 13, "Each C Injury", (object) this._Weight, "C_EaWt", "Each and At Least are pairs.  Entering a weight in one will disable the other.  Zeroing a weight in one will allow entry in the other.  Each will add the weight for each instance.");
     if (this._Weight.C_AtLeastWt != (short) 0)
       this._SmartPropertyGrid.EnableProperty(cInjuryEachProperty, false);
-    cInjuryEachProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    cInjuryEachProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     string cInjurySuffix;
     if (this._Weight.C_AtLeastCount == (short) 1)
       cInjurySuffix = " C Injury";
@@ -506,7 +506,7 @@ internal class WeightSetupForm : RSLDCBaseForm
     PropertyEnumerator cInjuryAtLeastProperty = this._SmartPropertyGrid.AppendProperty(injuryCategory, mParentID + 14, "At Least " + this._Weight.C_AtLeastCount.ToString() + cInjurySuffix, (object) this._Weight, "C_AtLeastWt", "At Least will add the weight once if the total for the intersection is greater than or equal to what is entered." + Environment.NewLine + Environment.NewLine + "Example:  There are 3 C injuries.  Weight is -20." + Environment.NewLine + "At Least 2 subtracts 20 from the total" + Environment.NewLine + "At Least 3 subtracts 20 from the total" + Environment.NewLine + "At Least 4 subtracts 0 from the total" + Environment.NewLine + "Each subtracts 60 from the total");
     if (this._Weight.C_EaWt != (short) 0)
       this._SmartPropertyGrid.EnableProperty(cInjuryAtLeastProperty, false);
-    cInjuryAtLeastProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    cInjuryAtLeastProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator cInjuryCountProperty = this._SmartPropertyGrid.AppendProperty(cInjuryAtLeastProperty, mParentID + 15, "'At Least' Count", (object) this._Weight, "C_AtLeastCount", "Click on checkbox to enable, and change count.");
     cInjuryCountProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
     this._SmartPropertyGrid.SetManuallyDisabled(cInjuryCountProperty, true);
@@ -516,91 +516,91 @@ internal class WeightSetupForm : RSLDCBaseForm
     // Attribute rows from here on all use mParentID (0) as their ID, because no handler looks them
     // up.
     PropertyEnumerator daylightProperty = this._SmartPropertyGrid.AppendProperty(lightingCategory, mParentID, "Daylight", (object) this._Weight, "Lt_Day", "");
-    daylightProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    daylightProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator dawnProperty = this._SmartPropertyGrid.AppendProperty(lightingCategory, mParentID, "Dawn", (object) this._Weight, "Lt_Dawn", "");
-    dawnProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    dawnProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator duskProperty = this._SmartPropertyGrid.AppendProperty(lightingCategory, mParentID, "Dusk", (object) this._Weight, "Lt_Dusk", "");
-    duskProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    duskProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator darkLightedProperty = this._SmartPropertyGrid.AppendProperty(lightingCategory, mParentID, "Dark, Lighted", (object) this._Weight, "Lt_DarkLt", "");
-    darkLightedProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    darkLightedProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator darkUnlightedProperty = this._SmartPropertyGrid.AppendProperty(lightingCategory, mParentID, "Dark, Unlighted", (object) this._Weight, "Lt_DarkNotLt", "");
-    darkUnlightedProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    darkUnlightedProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator lightingOtherProperty = this._SmartPropertyGrid.AppendProperty(lightingCategory, mParentID, "Other", (object) this._Weight, "Lt_Other", "");
-    lightingOtherProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    lightingOtherProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator lightingUnknownProperty = this._SmartPropertyGrid.AppendProperty(lightingCategory, mParentID, "Unknown", (object) this._Weight, "Lt_Unknown", "");
-    lightingUnknownProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    lightingUnknownProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator lightingUncodedProperty = this._SmartPropertyGrid.AppendProperty(lightingCategory, mParentID, "Uncoded & Errors", (object) this._Weight, "Lt_Uncoded", "");
-    lightingUncodedProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    lightingUncodedProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator weatherCategory = this._SmartPropertyGrid.AppendRootCategory(0, this._Weight.Wthr_GroupName);
     PropertyEnumerator clearProperty = this._SmartPropertyGrid.AppendProperty(weatherCategory, mParentID, "Clear", (object) this._Weight, "Wthr_Clear", "");
-    clearProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    clearProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator cloudyProperty = this._SmartPropertyGrid.AppendProperty(weatherCategory, mParentID, "Cloudy", (object) this._Weight, "Wthr_Cloud", "");
-    cloudyProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    cloudyProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator fogProperty = this._SmartPropertyGrid.AppendProperty(weatherCategory, mParentID, "Fog", (object) this._Weight, "Wthr_Fog", "");
-    fogProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    fogProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator rainProperty = this._SmartPropertyGrid.AppendProperty(weatherCategory, mParentID, "Rain", (object) this._Weight, "Wthr_Rain", "");
-    rainProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    rainProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator snowProperty = this._SmartPropertyGrid.AppendProperty(weatherCategory, mParentID, "Snow", (object) this._Weight, "Wthr_Snow", "");
-    snowProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    snowProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator crosswindProperty = this._SmartPropertyGrid.AppendProperty(weatherCategory, mParentID, "Severe Crosswind", (object) this._Weight, "Wthr_Wind", "");
-    crosswindProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    crosswindProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator hailProperty = this._SmartPropertyGrid.AppendProperty(weatherCategory, mParentID, "Sleet or Hail", (object) this._Weight, "Wthr_Hail", "");
-    hailProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    hailProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator blowingSnowProperty = this._SmartPropertyGrid.AppendProperty(weatherCategory, mParentID, "Blowing Snow", (object) this._Weight, "Wthr_BlwSnow", "");
-    blowingSnowProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    blowingSnowProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator blowingDirtProperty = this._SmartPropertyGrid.AppendProperty(weatherCategory, mParentID, "Blowing Sand, Soil, Dirt", (object) this._Weight, "Wthr_Dirt", "");
-    blowingDirtProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    blowingDirtProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator smokeProperty = this._SmartPropertyGrid.AppendProperty(weatherCategory, mParentID, "Smoke", (object) this._Weight, "Wthr_Smoke", "");
-    smokeProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    smokeProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator weatherUnknownProperty = this._SmartPropertyGrid.AppendProperty(weatherCategory, mParentID, "Unknown", (object) this._Weight, "Wthr_Unknown", "");
-    weatherUnknownProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    weatherUnknownProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator weatherUncodedProperty = this._SmartPropertyGrid.AppendProperty(weatherCategory, mParentID, "Uncoded & Errors", (object) this._Weight, "Wthr_Uncoded", "");
-    weatherUncodedProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    weatherUncodedProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator surfaceCategory = this._SmartPropertyGrid.AppendRootCategory(0, this._Weight.Srf_GroupName);
     PropertyEnumerator dryProperty = this._SmartPropertyGrid.AppendProperty(surfaceCategory, mParentID, "Dry", (object) this._Weight, "Srf_Dry", "");
-    dryProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    dryProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator wetProperty = this._SmartPropertyGrid.AppendProperty(surfaceCategory, mParentID, "Wet", (object) this._Weight, "Srf_Wet", "");
-    wetProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    wetProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator icyProperty = this._SmartPropertyGrid.AppendProperty(surfaceCategory, mParentID, "Icy", (object) this._Weight, "Srf_Icy", "");
-    icyProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    icyProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator snowySurfaceProperty = this._SmartPropertyGrid.AppendProperty(surfaceCategory, mParentID, "Snowy", (object) this._Weight, "Srf_Snow", "");
-    snowySurfaceProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    snowySurfaceProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator mudProperty = this._SmartPropertyGrid.AppendProperty(surfaceCategory, mParentID, "Mud, Dirt, Gravel", (object) this._Weight, "Srf_Mud", "");
-    mudProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    mudProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator slushProperty = this._SmartPropertyGrid.AppendProperty(surfaceCategory, mParentID, "Slush", (object) this._Weight, "Srf_Slush", "");
-    slushProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    slushProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator debrisProperty = this._SmartPropertyGrid.AppendProperty(surfaceCategory, mParentID, "Debris", (object) this._Weight, "Srf_Debris", "");
-    debrisProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    debrisProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator waterProperty = this._SmartPropertyGrid.AppendProperty(surfaceCategory, mParentID, "Water", (object) this._Weight, "Srf_Water", "");
-    waterProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    waterProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator sandProperty = this._SmartPropertyGrid.AppendProperty(surfaceCategory, mParentID, "Sand", (object) this._Weight, "Srf_Sand", "");
-    sandProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    sandProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator oilyProperty = this._SmartPropertyGrid.AppendProperty(surfaceCategory, mParentID, "Oily", (object) this._Weight, "Srf_Oil", "");
-    oilyProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    oilyProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator surfaceOtherProperty = this._SmartPropertyGrid.AppendProperty(surfaceCategory, mParentID, "Other", (object) this._Weight, "Srf_Other", "");
-    surfaceOtherProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    surfaceOtherProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator surfaceUnknownProperty = this._SmartPropertyGrid.AppendProperty(surfaceCategory, mParentID, "Unknown", (object) this._Weight, "Srf_Unknown", "");
-    surfaceUnknownProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    surfaceUnknownProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator surfaceUncodedProperty = this._SmartPropertyGrid.AppendProperty(surfaceCategory, mParentID, "Uncoded & Errors", (object) this._Weight, "Srf_Uncoded", "");
-    surfaceUncodedProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    surfaceUncodedProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator trafficCategory = this._SmartPropertyGrid.AppendRootCategory(0, this._Weight.Trf_GroupName);
     PropertyEnumerator signalProperty = this._SmartPropertyGrid.AppendProperty(trafficCategory, mParentID, "Signal", (object) this._Weight, "Trf_Signal", "");
-    signalProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    signalProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator stopSignProperty = this._SmartPropertyGrid.AppendProperty(trafficCategory, mParentID, "Stop Sign", (object) this._Weight, "Trf_Stop", "");
-    stopSignProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    stopSignProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator beaconProperty = this._SmartPropertyGrid.AppendProperty(trafficCategory, mParentID, "Stop Sign with Flashing Beacon", (object) this._Weight, "Trf_Beacon", "");
-    beaconProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    beaconProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator yieldSignProperty = this._SmartPropertyGrid.AppendProperty(trafficCategory, mParentID, "Yield Sign", (object) this._Weight, "Trf_Yield", "");
-    yieldSignProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    yieldSignProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator noControlProperty = this._SmartPropertyGrid.AppendProperty(trafficCategory, mParentID, "None", (object) this._Weight, "Trf_None", "");
-    noControlProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    noControlProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator trafficUncodedProperty = this._SmartPropertyGrid.AppendProperty(trafficCategory, mParentID, "Uncoded & Errors", (object) this._Weight, "Trf_Uncoded", "");
-    trafficUncodedProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    trafficUncodedProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     PropertyEnumerator circumstanceCategory = this._SmartPropertyGrid.AppendRootCategory(0, this._Weight.CC_GroupName);
     // Help text defines the condition as clear or cloudy weather, daylight or dawn lighting, and a
     // dry surface.
     PropertyEnumerator noContribCirProperty = this._SmartPropertyGrid.AppendProperty(circumstanceCategory, mParentID, "No Contributing Circumstances", (object) this._Weight, "NoContribCir", "No Contributing Circumstances is when:" + Environment.NewLine + "   Weather is clear or cloudy" + Environment.NewLine + "   Lighting is daylight or dawn" + Environment.NewLine + "   Surface Condition is dry");
-    noContribCirProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) 0, (IComparable) (short) 100);
+    noContribCirProperty.Property.Value.Validator = (PropertyValidatorBase) new PropertyValidatorMinMax((IComparable) (short) -100, (IComparable) (short) 100);
     // Delete stays enabled for the user named "admin" (case-insensitive), for unowned sets and for
     // the owner. It is disabled for other users' sets.
     if (VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo.UserName.ToLower() != "admin" && this._Weight.Owner != 0 && this._Weight.Owner != VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo.ID)
