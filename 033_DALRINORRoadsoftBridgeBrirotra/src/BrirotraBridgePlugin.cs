@@ -331,9 +331,9 @@ namespace DALRINOR.Roadsoft.Bridge.Brirotra
                 // never quite reaches 100: with 201 rows the last update is 200*100/201 = 99.
                 var rows = sheet.Rows.Count;
                 // Cells are mapped to DataTable columns by position, so the spreadsheet column
-                // order must match Bridge_Data's column order. If the sheet has more columns than
-                // the table, table.Columns[c] fails and the error is wrapped below.
-                var cols = sheet.Columns.Count;
+                // order must match Bridge_Data's column order. Sheet columns beyond the table's
+                // column count are ignored.
+                var cols = Math.Min(sheet.Columns.Count, table.Columns.Count);
 
                 statusForm.SetStatusComplete(msg);
                 statusForm.SetStatus("Parsing spreadsheet rows...");
@@ -495,6 +495,9 @@ namespace DALRINOR.Roadsoft.Bridge.Brirotra
                     // because the bulk copy maps columns by position.
                     bulk.WriteToServer(locationTable);
 
+                    //Remove records where locator logic could not find a PRNO
+                    DAL.Inline.ExecuteNonQuery(transaction, "DELETE FROM #Bridge_Location WHERE ISNULL(PRNo,0)=0");
+
                     // Delete out of date dependent records
                     string sql =
 @"DELETE shp FROM RSUser.TTK_Bridge_FEA shp INNER JOIN dbo.Bridge b ON shp.ID=b.ID
@@ -511,9 +514,6 @@ DELETE geo FROM RSUser.TTK_Bridge_GEO geo LEFT JOIN RSUser.TTK_Bridge_FEA fea ON
 
                     sql = "DELETE b FROM dbo.Bridge_Data b INNER JOIN #Bridge_Location bl ON b.StructureNumber=bl.StructureNumber";
                     DAL.Inline.ExecuteNonQuery(transaction, sql);
-
-                    //Remove records where locator logic could not find a PRNO
-                    DAL.Inline.ExecuteNonQuery(transaction, "DELETE FROM #Bridge_Location WHERE ISNULL(PRNo,0)=0");
 
                     //Insert new records into the bridge table
                     sql =
