@@ -1170,6 +1170,8 @@ namespace VELVATEC.Roadsoft.TrafficSignal
                 for (int i = _MaxInspActivities; i > 0; i--)
                 {
                     PropertyEnumerator prop = _SmartPropertyGrid.FindProperty(i);
+                    if (prop.Property == null)
+                        continue;
                     String testResults = prop.Property.Value.GetValue().ToString();
                     // The grid offers "Pass" and "Fail" while stored rows may use other casing, so
                     // the comparison upper-cases before matching the PASS and FAIL constants.
@@ -1234,9 +1236,9 @@ namespace VELVATEC.Roadsoft.TrafficSignal
                     PropertyEnumerator propEnumCategory2 = _SmartPropertyGrid.AppendSubCategory(propEnumCategory, 0, "Activities");
                     using (DataTable objDataTable = DALUtils.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "SELECT Code, [Description] FROM dbo.zlkSIGNAL_Activity WHERE Code <> 0"))
                     {
-                        // The activity count sets how many properties, by ID, the check and save
-                        // loops scan. Activity codes are assumed to run 1..count.
-                        _MaxInspActivities = (Int16)objDataTable.Rows.Count;
+                        // The highest activity code sets how many properties, by ID, the check and
+                        // save loops scan. Activity codes may have gaps.
+                        _MaxInspActivities = (Int16)objDataTable.Rows.Cast<DataRow>().Select(r => (Int32)(Byte)r["Code"]).DefaultIfEmpty(0).Max();
                         foreach (DataRow objRow in objDataTable.Rows)
                         {
                             String desc = objRow["Description"].ToString();
@@ -1277,7 +1279,7 @@ namespace VELVATEC.Roadsoft.TrafficSignal
                     using (DataTable objDataTable = DALUtils.Procs.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "SIGNAL_Inspection_ActivityList",
                                                                                                     "@InspectionID", _Inspection.ID))
                     {
-                        _MaxInspActivities = (Int16)objDataTable.Rows.Count;
+                        _MaxInspActivities = (Int16)objDataTable.Rows.Cast<DataRow>().Select(r => (Int32)(Byte)r["TestType"]).DefaultIfEmpty(0).Max();
                         foreach (DataRow objRow in objDataTable.Rows)
                         {
                             String desc = objRow["Description"].ToString();
@@ -1394,6 +1396,8 @@ namespace VELVATEC.Roadsoft.TrafficSignal
                 for (Byte i = 1; i <= _MaxInspActivities; i++)
                 {
                     PropertyEnumerator prop = _SmartPropertyGrid.FindProperty(i);
+                    if (prop.Property == null)
+                        continue;
                     String testResults = prop.Property.Value.GetValue().ToString();
                     if ((testResults.ToUpper() == Insp_PASS) || (testResults.ToUpper() == Insp_FAIL))
                     {
