@@ -418,8 +418,9 @@ namespace VELVATEC.Roadsoft.TrafficSignal {
         #endregion
 
         private void _SmartPropertyGrid_PropertyChanged(object sender, VisualHint.SmartPropertyGrid.PropertyChangedEventArgs e) {
-            // Any grid edit marks the current signal's data as changed; this assumes a signal is
-            // loaded while the grid is editable.
+            // Any grid edit marks the current signal's data as changed, when a signal is loaded.
+            if(DataManager.CurrentTrafficSignalData == null)
+                return;
             DataManager.CurrentTrafficSignalData.DataChanged = true;
         }
 
