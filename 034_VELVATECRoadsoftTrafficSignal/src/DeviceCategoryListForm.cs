@@ -558,9 +558,9 @@ namespace VELVATEC.Roadsoft.TrafficSignal
 
                 // A row index passed in by the caller is selected only if that row is still
                 // visible after filtering.
-                if ((_DeviceGrid.RowCount > 0) && (_DeviceGrid.Rows[setToRow].Cells[0].Visible))
+                if ((_DeviceGrid.RowCount > 0) && (_DeviceGrid.Rows[setToRow].Cells[1].Visible))
                 {
-                    _DeviceGrid.CurrentCell = _DeviceGrid.Rows[setToRow].Cells[0];
+                    _DeviceGrid.CurrentCell = _DeviceGrid.Rows[setToRow].Cells[1];
                 }
             }
             catch (Exception ex)
@@ -587,8 +587,8 @@ namespace VELVATEC.Roadsoft.TrafficSignal
             {
                 if ((short)_DeviceGrid.Rows[i].Cells[8].Value == code)
                 {
-                    if (_DeviceGrid.Rows[i].Cells[0].Visible)
-                        _DeviceGrid.CurrentCell = _DeviceGrid.Rows[i].Cells[0];
+                    if (_DeviceGrid.Rows[i].Cells[1].Visible)
+                        _DeviceGrid.CurrentCell = _DeviceGrid.Rows[i].Cells[1];
                     i = _DeviceGrid.Rows.Count - 1;
                 }
             }
