@@ -39,7 +39,7 @@ namespace VELVATEC.Roadsoft.TrafficSignal
 
             // Fills the grid straight away for the signal already selected when the panel is
             // created.
-            PopulateData(_TrafficSignalDataManager.CurrentLocation.LocationID);
+            PopulateData(_TrafficSignalDataManager.CurrentLocation == null ? 0 : _TrafficSignalDataManager.CurrentLocation.LocationID);
         }
 
         #region Fields
@@ -214,6 +214,8 @@ namespace VELVATEC.Roadsoft.TrafficSignal
                     _LookupsContextMenuStrip.Enabled = false;
                     return;
                 }
+                _AddInspectionButton.Enabled = GetWritePermissions(false);
+                _LookupsContextMenuStrip.Enabled = true;
 
                 PopulateData(_TrafficSignalDataManager.CurrentLocation.LocationID);
             }
