@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data;
+using System.Data.Common;
 using System.Drawing;
 using System.Linq;
 using System.Windows.Forms;
@@ -124,22 +125,32 @@ namespace VELVATEC.Roadsoft.TrafficSignal
         {
             try
             {
-                // delete all the _NetworkGrid entries before updating/inserting
-                DAL.Procs.ExecuteNonQuery(VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo.ConnectionInfo, "SIGNAL_NetworkDeleteAll",
-                    "@CommCabPR", this._LocPR, "@CommCabMP", this._LocMP);
-
-                // foreach row
-                foreach (System.Windows.Forms.DataGridViewRow row in _NetworkGrid.Rows)
+                // The delete and the updates run in one transaction, so a failure partway keeps
+                // the cabinet's old network.
+                using (DbConnection conn = VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo.ConnectionInfo.CreateConnection())
                 {
-                    if (row.Cells["Include"].Value != null && (bool)(row.Cells["Include"].Value))
+                    conn.Open();
+                    using (DbTransaction transaction = conn.BeginTransaction())
                     {
-                        int LocationID = (int)_NetworkGrid.Rows[row.Index].Cells[7].Value;
-                        int CommCabPR = this._LocPR;
-                        decimal CommCabMP = this._LocMP;
-                        byte CommCabDir = (byte)((DirFacesLookupValue)(_DirectionCombo).SelectedValue).ID;
+                        // delete all the _NetworkGrid entries before updating/inserting
+                        DAL.Procs.ExecuteNonQuery(transaction, "SIGNAL_NetworkDeleteAll",
+                            "@CommCabPR", this._LocPR, "@CommCabMP", this._LocMP);
 
-                        DAL.Procs.ExecuteNonQuery(VELVATEC.Roadsoft.Core.CoreUtils.GlobalUserInfo.ConnectionInfo, "SIGNAL_NetworkUpdate",
-                            "@LocationID", LocationID, "@PRNo", CommCabPR, "@MP", CommCabMP, "@Dir", CommCabDir);
+                        // foreach row
+                        foreach (System.Windows.Forms.DataGridViewRow row in _NetworkGrid.Rows)
+                        {
+                            if (row.Cells["Include"].Value != null && (bool)(row.Cells["Include"].Value))
+                            {
+                                int LocationID = (int)_NetworkGrid.Rows[row.Index].Cells[7].Value;
+                                int CommCabPR = this._LocPR;
+                                decimal CommCabMP = this._LocMP;
+                                byte CommCabDir = (byte)((DirFacesLookupValue)(_DirectionCombo).SelectedValue).ID;
+
+                                DAL.Procs.ExecuteNonQuery(transaction, "SIGNAL_NetworkUpdate",
+                                    "@LocationID", LocationID, "@PRNo", CommCabPR, "@MP", CommCabMP, "@Dir", CommCabDir);
+                            }
+                        }
+                        transaction.Commit();
                     }
                 }
 
