@@ -574,7 +574,7 @@ namespace VELVATEC.Roadsoft.TrafficSignal
                     // Process memo after all the props, due to special properties
                     objEnum = _SignalFieldsSmartPropertyGrid.FindProperty((int)PropertyIDs.SignalMemo);
                     blnDisabled = objEnum.Property.GetManuallyDisabledVariable();
-                    spM = new SqlParameter("@SignalMemo", SqlDbType.VarChar, 50);
+                    spM = new SqlParameter("@SignalMemo", SqlDbType.VarChar);
                     if (blnDisabled)
                     {
                         strUpdates += Environment.NewLine + "Signal Memo = " + _Signal.SignalMemo.ToString();
