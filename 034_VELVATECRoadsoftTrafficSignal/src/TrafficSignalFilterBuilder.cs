@@ -58,7 +58,7 @@ namespace VELVATEC.Roadsoft.TrafficSignal
                 // alias name.
                 command = @"INSERT INTO #CommCab (LocationID, HasCommCab,CommCabPRNo, CommCabMP, CommCabLoc)  
                     SELECT distinct sl.ID, Case isNull(sl.CommCabPRNo,0) When 0 then 0 else 1 end as HasCommCab, sl.CommCabPRNo, sl.CommCabMP, 
-		               Case When isnull(fw.Name,'''') = '''' Then isnull(a.FullName,'''') else isnull(fw.Name,'''') end as CommCabLoc
+		               Case When isnull(fw.Name,'') = '' Then isnull(a.FullName,'') else isnull(fw.Name,'') end as CommCabLoc
 	                FROM SIGNAL_Location sl WITH (NOLOCK) 
 		               left JOIN dbo.ROAD_AliasPR a on sl.CommCabPRNo=a.PRNo
 		               left outer JOIN FW_Intersection fw on sl.CommCabPRNo=fw.PRNo and sl.CommCabMP=fw.MP  ";
