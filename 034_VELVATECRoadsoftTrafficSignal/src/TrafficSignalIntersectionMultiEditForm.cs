@@ -519,8 +519,8 @@ namespace VELVATEC.Roadsoft.TrafficSignal
                     // Memo
                     // ============
                     manuallyDisabled = this._SignalFieldsSmartPropertyGrid.FindProperty((int)PropertyIDs.IntMemo).Property.GetManuallyDisabledVariable();
-                    // The memo parameter is declared as VarChar with size 50.
-                    param = new SqlParameter("@IntMemo", SqlDbType.VarChar, 50);
+                    // The memo parameter is declared as VarChar; its size follows the value.
+                    param = new SqlParameter("@IntMemo", SqlDbType.VarChar);
 
                     if (manuallyDisabled)
                     {
