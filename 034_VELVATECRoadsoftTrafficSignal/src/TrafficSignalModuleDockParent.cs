@@ -106,6 +106,8 @@ namespace VELVATEC.Roadsoft.TrafficSignal
                     if (_CurrentView != null)
                     {
                         _CurrentView.Disposed -= _CurrentView_Disposed;
+                        if (_TrafficSignalLayer != null)
+                            _TrafficSignalLayer.SelectionChanged -= _TrafficSignalLayer_SelectionChanged;
                         TrafficSignalLayer = null;
                     }
                     _CurrentView = value;
@@ -115,6 +117,9 @@ namespace VELVATEC.Roadsoft.TrafficSignal
                     {
                         _CurrentView.Disposed += _CurrentView_Disposed;
                         TrafficSignalLayer = _CurrentView.MapLayers[RoadsoftLayerType.TrafficSignal] as BuiltinMapLayer;
+                        // Until Form_Load fills the lists, Form_Load hooks the layer itself.
+                        if (_TrafficSignalLayer != null && _PRs != null)
+                            _TrafficSignalLayer.SelectionChanged += _TrafficSignalLayer_SelectionChanged;
                     }
                 }
             }
