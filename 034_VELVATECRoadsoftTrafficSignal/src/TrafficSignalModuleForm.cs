@@ -494,6 +494,10 @@ namespace VELVATEC.Roadsoft.TrafficSignal
         /// </summary>
         private void _DeleteButton_Click(object sender, EventArgs e)
         {
+            if (_ReadOnly)
+            {
+                return;
+            }
             DialogResult result;
             // The counts are -1 when there is no current signal. That falls through to the plain
             // delete prompt.
