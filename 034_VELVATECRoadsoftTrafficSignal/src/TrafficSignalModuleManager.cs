@@ -692,6 +692,8 @@ namespace VELVATEC.Roadsoft.TrafficSignal
 				if ( ( ( Control ) _TrafficSignalModuleDockParent ).IsDisposed )
 				{
 					_TrafficSignalModuleDockParent.Dispose();
+					_TrafficSignalModuleDockParent = null;
+					return;
 				}
 
 				ShowForm( _TrafficSignalModuleDockParent );
@@ -744,19 +746,21 @@ namespace VELVATEC.Roadsoft.TrafficSignal
 				// Setup Traffic Signal Default
 				Int16 signalDefaultId = 0;
 				// The dialog receives this placeholder category and is expected to fill in
-				// DeviceID. If the user closes it without choosing, signalDefaultId stays 0 and
-				// the devices are saved with DeviceID 0.
+				// DeviceID. If the user closes it without choosing, DeviceID stays 0 and nothing
+				// is saved.
 				DeviceCategory defaultDeviceCategory = new DeviceCategory((short)0, "", "", "", "", false, false, false);
 				Byte copies = 1;
 
 				using ( var frm = new DeviceCategoryListForm(defaultDeviceCategory, copies) )
 				{
-					// The dialog result is not checked, so closing the dialog still goes on to
-					// save the location. Copies keeps its initial 1 unless the dialog changes it.
+					// Copies keeps its initial 1 unless the dialog changes it.
 					frm.ShowDialog();
 					copies = frm._Copies;
 					signalDefaultId = defaultDeviceCategory.DeviceID;
 				}
+
+				// The picker left DeviceID at 0, so the user closed it without choosing.
+				if ( signalDefaultId == 0 ) return;
 
 				Boolean replaceShape = false;
 				var locationId = 0;
@@ -927,6 +931,7 @@ namespace VELVATEC.Roadsoft.TrafficSignal
 						}
 						catch ( Exception ex )
 						{
+							replaceShape = false;
 							transaction.Rollback();
 
 							throw new TrafficSignalOMException( "Error adjusting Traffic Signal.  Traffic Signal adjustment not saved.", ex );
