@@ -192,6 +192,8 @@ namespace VELVATEC.Roadsoft.TrafficSignal
 
         public void SaveWorkOrderAssets()
         {
+            SqlConnection saveConn = null;
+            SqlTransaction saveTran = null;
             try
             {
                 String depIDList = "";
@@ -216,22 +218,21 @@ namespace VELVATEC.Roadsoft.TrafficSignal
                 // with nothing selected leaves the work order's existing entries untouched.
                 if (depIDList.Length > 0)
                 {
-                    using (SqlConnection conn = new SqlConnection(((SqlServerConnectionInfo)CoreUtils.GlobalUserInfo.ConnectionInfo).ADONETConnectionString))
+                    saveConn = new SqlConnection(((SqlServerConnectionInfo)CoreUtils.GlobalUserInfo.ConnectionInfo).ADONETConnectionString);
+                    saveConn.Open();
+                    saveTran = saveConn.BeginTransaction();
+                    using (SqlCommand cmd = saveConn.CreateCommand())
                     {
-                        conn.Open();
-                        using (SqlCommand cmd = conn.CreateCommand())
-                        {
-                            cmd.CommandType = CommandType.StoredProcedure;
-                            cmd.CommandText = "SIGNAL_WorkOrderAssetsDelete";
-                            cmd.Parameters.Add("@WOItemID", DbType.Int32).Value = this._WorkOrderID;
-                            cmd.Parameters.Add("@LocationID", DbType.Int32).Value = this._LocationID;
-                            // The selected IDs go to the procedure as one comma-separated string,
-                            // e.g. "12,15,40"; the insert loop below then re-adds a row for each
-                            // of them.
-                            cmd.Parameters.Add("@SignalsToDelete", SqlDbType.Char).Value = depIDList;
-                            cmd.ExecuteNonQuery();
-                        }
-                        conn.Close();
+                        cmd.Transaction = saveTran;
+                        cmd.CommandType = CommandType.StoredProcedure;
+                        cmd.CommandText = "SIGNAL_WorkOrderAssetsDelete";
+                        cmd.Parameters.Add("@WOItemID", DbType.Int32).Value = this._WorkOrderID;
+                        cmd.Parameters.Add("@LocationID", DbType.Int32).Value = this._LocationID;
+                        // The selected IDs go to the procedure as one comma-separated string,
+                        // e.g. "12,15,40"; the insert loop below then re-adds a row for each
+                        // of them.
+                        cmd.Parameters.Add("@SignalsToDelete", SqlDbType.Char).Value = depIDList;
+                        cmd.ExecuteNonQuery();
                     }
                 }
 
@@ -247,27 +248,22 @@ namespace VELVATEC.Roadsoft.TrafficSignal
                         // re-inserted, and their activity cell is blanked.
                         if (thisActivity != 0)
                         {
-                            // Each insert opens its own connection and there is no transaction, so
-                            // a failure partway leaves earlier inserts saved, and the delete
-                            // already done stays in effect.
-                            using (SqlConnection conn = new SqlConnection(((SqlServerConnectionInfo)CoreUtils.GlobalUserInfo.ConnectionInfo).ADONETConnectionString))
+                            // Each insert shares the delete's connection and transaction, so a
+                            // failure partway rolls back the delete and the earlier inserts.
+                            using (SqlCommand cmd = saveConn.CreateCommand())
                             {
-                                conn.Open();
-                                using (SqlCommand cmd = conn.CreateCommand())
-                                {
-                                    cmd.CommandType = CommandType.StoredProcedure;
-                                    cmd.CommandText = "SIGNAL_WorkOrderAssetInsert";
-                                    cmd.Parameters.Add("@WOItemID", DbType.Int32).Value = this._WorkOrderID;
-                                    cmd.Parameters.Add("@LocationID", DbType.Int32).Value = this._LocationID;
-                                    cmd.Parameters.Add("@SignalID", DbType.Int32).Value = (int)row.Cells["SignalID"].Value;
-                                    cmd.Parameters.Add("@Activity", DbType.Int16).Value = thisActivity;
-                                    cmd.ExecuteNonQuery();
-                                }
-                                conn.Close();
+                                cmd.Transaction = saveTran;
+                                cmd.CommandType = CommandType.StoredProcedure;
+                                cmd.CommandText = "SIGNAL_WorkOrderAssetInsert";
+                                cmd.Parameters.Add("@WOItemID", DbType.Int32).Value = this._WorkOrderID;
+                                cmd.Parameters.Add("@LocationID", DbType.Int32).Value = this._LocationID;
+                                cmd.Parameters.Add("@SignalID", DbType.Int32).Value = (int)row.Cells["SignalID"].Value;
+                                cmd.Parameters.Add("@Activity", DbType.Int16).Value = thisActivity;
+                                cmd.ExecuteNonQuery();
                             }
 
                             // The grid is updated in place after each successful insert rather
-                            // than reloaded, so what is shown matches what was written row by row.
+                            // than reloaded.
                             _CategoryGrid.Rows[row.Index].Cells[1].Value = this._ActivityCombo.SelectedItem.ToSafeString();
                         } else
                         {
@@ -275,10 +271,26 @@ namespace VELVATEC.Roadsoft.TrafficSignal
                         }
                     }
                 }
+                if (saveTran != null)
+                {
+                    saveTran.Commit();
+                }
             }
             catch (Exception ex)
             {
                 CommonUtils.DisplayException(ex, this);
+            }
+            finally
+            {
+                // An uncommitted transaction is rolled back when disposed.
+                if (saveTran != null)
+                {
+                    saveTran.Dispose();
+                }
+                if (saveConn != null)
+                {
+                    saveConn.Dispose();
+                }
             }
         }
 
