@@ -91,6 +91,11 @@ namespace VELVATEC.Roadsoft.TrafficSignal
             _AddWorkOrderButton.Enabled = false;
          }
 
+         if (_ReadOnly == true)
+         {
+            _AddWorkOrderButton.Enabled = false;
+         }
+
          // The initial fill reads CurrentLocation directly, so the data manager must already have
          // a current location when this form is constructed.
          PopulateData(_TrafficSignalDataManager.CurrentLocation.LocationID);
@@ -269,9 +274,9 @@ namespace VELVATEC.Roadsoft.TrafficSignal
          // signal data, the previous signal's work orders are not left showing.
          _SmartPropertyGrid.Clear();
          _SmartPropertyGrid.AppendRootCategory(0, "No Work Orders Found");
-         // The add button is re-enabled on each change, then turned off again below for missing
-         // data or read-only mode.
-         _AddWorkOrderButton.Enabled = true;
+         // The add button is re-enabled on each change for users with full access, then turned off
+         // again below for missing data or read-only mode.
+         _AddWorkOrderButton.Enabled = CoreUtils.GlobalUserInfo[DALRINOR.Roadsoft.Shared.PCL.RoadsoftModuleType.TrafficSignal] == ModulePermissions.FullAccess;
 
          if (_TrafficSignalDataManager.CurrentLocation == null ||
             _TrafficSignalDataManager.CurrentTrafficSignalData == null)
