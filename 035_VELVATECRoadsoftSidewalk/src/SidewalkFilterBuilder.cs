@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 
 using DALRINOR.Common.DB.PCL;
@@ -26,8 +27,8 @@ namespace VELVATEC.Roadsoft.Sidewalk
         /// <summary>
         /// Each value is "PRNo~BMP~EMP". For example "12~0.5~1.2" becomes Table.PRNo=12 AND
         /// Table.BMP &gt;= 0.5 AND Table.BMP &lt; 1.2, and several values are ORed. A value with
-        /// fewer than three parts or non-numeric parts throws. Decimals are formatted with the
-        /// current culture.
+        /// fewer than three parts or non-numeric parts throws. Decimals are read in the current
+        /// culture, as the range picker writes them, and written to SQL in the invariant culture.
         /// </summary>
         protected override string SqlWhereString_PrMpRange {
             get
@@ -44,7 +45,7 @@ namespace VELVATEC.Roadsoft.Sidewalk
                     decimal bmp = decimal.Parse(parts[1]);
                     decimal emp = decimal.Parse(parts[2]);
 
-                    var sql = string.Format("{0}.PRNo={1} AND {0}.BMP >= {2} AND {0}.BMP < {3}", Field.Table, prno, bmp, emp);
+                    var sql = string.Format(CultureInfo.InvariantCulture, "{0}.PRNo={1} AND {0}.BMP >= {2} AND {0}.BMP < {3}", Field.Table, prno, bmp, emp);
 
                     // Only the second and later terms are wrapped in parentheses; AND binds
                     // tighter than OR, so the result is the same.
@@ -218,7 +219,7 @@ namespace VELVATEC.Roadsoft.Sidewalk
                         sql += " INNER JOIN zlkFW_FIPS WITH (NOLOCK) ON ROAD_Segment.CityTwp=zlkFW_FIPS.FIPSCODE ";
                         break;
                     case "#savedfilter":
-                        sql += " LEFT JOIN #SavedFilter ON dbo.Sidewalk.ID=#SavedFilter.ID";
+                        sql += " LEFT JOIN #SavedFilter ON dbo.Sidewalk.ID=#SavedFilter.ID ";
                         break;
                     case "sidewalk_workorder":
                         if (!sql.Contains(" INNER JOIN dbo.sidewalk_WOsidewalk "))
