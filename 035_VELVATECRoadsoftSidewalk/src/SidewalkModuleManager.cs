@@ -1679,24 +1679,25 @@ namespace VELVATEC.Roadsoft.Sidewalk
 					}
 					if (numSplits > 0)
 					{
-						// The second piece is added as a new shape. The first piece replaces the
-						// original shape under the same ID and UID.
+						SaveSplitToDB(splitResult, item, out int new0ID, out int new2ID);
+
+						// The second piece replaces the original shape under the same ID and UID.
+						// The first piece is added as a new shape under the copied row's ID.
 						if (splitResult.ElementAt(1) != null)
 						{
-							layer.AddOrEditShape(splitResult[1], numSplits, -1, label);
+							layer.AddOrEditShape(splitResult[1], item.ID, originalSidewalkEntityUID, label);
 						}
 				
 						if (splitResult.ElementAt(0) != null)
 						{
-							layer.AddOrEditShape(splitResult[0], item.ID, originalSidewalkEntityUID, label);
+							layer.AddOrEditShape(splitResult[0], new0ID, -1, label);
 						}
 
 						// carry the attachments over to the new sidewalk
 						foreach (var fileStoreFile in FileManager.GetFiles(RoadsoftModuleType.Sidewalk, CurrentSidewalk.ID))
 						{
-							// Attachments are copied to the feature ID stored on the second
-							// piece's shape.
-							FileManager.CopyFile(fileStoreFile, RoadsoftModuleType.Sidewalk, splitResult[1].Field<int>("ID"));
+							// Attachments are copied to the ID of the newly copied sidewalk row.
+							FileManager.CopyFile(fileStoreFile, RoadsoftModuleType.Sidewalk, new0ID);
 						}
 					}
 				}
