@@ -151,7 +151,7 @@ namespace VELVATEC.Roadsoft.Sidewalk
         
         private void GenerateReportDataSet_SingleSide(SqlConnection connection, bool isFiltered)
         {
-            ReportDataSet = Procs.GetDataSet(connection, "dbo.SIDEWALKRPT_SingleSide", 2);
+            ReportDataSet = Procs.GetDataSet(connection, "dbo.SIDEWALKRPT_SingleSide", (byte)4);
         }
 
         private void GenerateReportDataSet_WorkOrder(SqlConnection connection, WorkOrder workOrder, BuiltinMapLayer maplayer)
