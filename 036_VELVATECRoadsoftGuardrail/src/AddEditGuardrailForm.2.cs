@@ -207,7 +207,7 @@ namespace VELVATEC.Roadsoft.Guardrail
                             (_TopBmp >= _BottomBmp + refDist + _LockedLength);
                     }
                     //Check for bottom being too close to the top
-                    if ((_BottomEmp - _BottomBmp - 0.0009M) < (_BottomBmp + refDist))
+                    if ((_BottomEmp - _BottomBmp - 0.0009M) < refDist)
                     {
                         tooLong = true;
                     }
