@@ -470,9 +470,9 @@ namespace VELVATEC.Roadsoft.Guardrail
             // to build the operators above.
             if (newCol.CustomType.Type == CustomFieldTypes.Lookup)
             {
-                // The lookup table is resolved through the currently selected record's data set,
-                // so this requires CurrentGuardrailData to be non-null.
-                table = ((CustomFieldsDBSet)DataManager.CurrentGuardrailData.CustomFields.DBSet.CustomFieldHelper.CustomFieldsDBSet)
+                // The lookup table is resolved through the data set of the add-on instance that
+                // raised the definition change.
+                table = ((CustomFieldsDBSet)InstanceData.DBSet.CustomFieldHelper.CustomFieldsDBSet)
                     .LookupInitializer(newCol).Table.Name;
                 fieldName = "Description";
                 format = FilterFieldFormat.Lookup;
@@ -495,9 +495,9 @@ namespace VELVATEC.Roadsoft.Guardrail
 
         private void _SmartPropertyGrid_PropertyChanged(object sender, VisualHint.SmartPropertyGrid.PropertyChangedEventArgs e)
         {
-            // Any edit in the grid marks the selected record dirty. This assumes a record is
-            // selected whenever the grid is editable.
-            _GuardrailDataManager.CurrentGuardrailData.IsDirty = true;
+            // Any edit in the grid marks the selected record dirty, when a record is selected.
+            if (_GuardrailDataManager.CurrentGuardrailData != null)
+                _GuardrailDataManager.CurrentGuardrailData.IsDirty = true;
         }
 
         #endregion
