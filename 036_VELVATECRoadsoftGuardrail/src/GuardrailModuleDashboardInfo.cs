@@ -795,7 +795,7 @@ namespace VELVATEC.Roadsoft.Guardrail
                 // for every row.
                 if (ChartLength.ID == UserFeet.ID)
                 {
-                    val = Convert.ToDecimal(row["User (Feet)"]);
+                    val = row["User (Feet)"] == DBNull.Value ? 0 : Convert.ToDecimal(row["User (Feet)"]);
                 }
                 else if (ChartLength.ID == CalcFeet.ID)
                 {
@@ -803,7 +803,7 @@ namespace VELVATEC.Roadsoft.Guardrail
                 }
                 else if (ChartLength.ID == UserMiles.ID)
                 {
-                    val = Convert.ToDecimal(row["User (Miles)"]);
+                    val = row["User (Miles)"] == DBNull.Value ? 0 : Convert.ToDecimal(row["User (Miles)"]);
                 }
                 else if (ChartLength.ID == CalcMiles.ID)
                 {
