@@ -349,8 +349,8 @@ namespace VELVATEC.Roadsoft.Guardrail {
 					break;
 				case HAS_REFLECTORS:
 					short zero = 0;
-					bool hasReflectors;
-					if (!Boolean.TryParse(e.PropertyEnum.Property.Value.DisplayString, out hasReflectors)) {
+					bool hasReflectors = e.PropertyEnum.Property.Value.DisplayString == "Yes";
+					if (hasReflectors || e.PropertyEnum.Property.Value.DisplayString == "No" || Boolean.TryParse(e.PropertyEnum.Property.Value.DisplayString, out hasReflectors)) {
 						var reflectorCountEnum = _SmartPropertyGrid.FindProperty((Int32)MatchingFields.ReflectorCount);
 						if (!hasReflectors) {
 							reflectorCountEnum.Property.Value.SetValue(zero);
@@ -456,11 +456,13 @@ namespace VELVATEC.Roadsoft.Guardrail {
                 // explicit Update call that follows redraws the map.
                 using (new DALRINOR.Common.PCL.HushHelper(VELVATEC.Tatuk.MapLayer.UpdateHushSync))
                 {
-                    this.GuardrailLayer.DeleteShape(grailId);
+                    if (this.GuardrailLayer != null)
+                        this.GuardrailLayer.DeleteShape(grailId);
                 }
                 if (GuardrailLayer == null)
                 {
-                    _ViewManager.CurrentView.ActiveLayer.Update();
+                    if (_ViewManager != null && _ViewManager.CurrentView != null)
+                        _ViewManager.CurrentView.ActiveLayer.Update();
                 }
                 else
                 {
