@@ -44,18 +44,18 @@ namespace VELVATEC.Roadsoft.Guardrail
         public GuardrailReportEngine(ReportEngineSettings reportFormSettings)
             : base(RoadsoftLayerType.Guardrail, reportFormSettings)
         {
-            // Only the first row of GRAIL_GenericRef is read; its four label columns are cast
-            // straight to string.
+            // Only the first row of GRAIL_GenericRef is read; its four label columns are read as
+            // strings, empty when NULL or when there is no row.
             DataRow row = DALUtils.Inline.GetDataRow(
                 (DALRINOR.Common.DB.PCL.IDBConnectionProvider)CoreUtils.GlobalUserInfo.ConnectionInfo, "select * from GRAIL_GenericRef WITH (NOLOCK)");
 
             //only this report will use _UserDefined, so it's active all the time...fine to just do this up front
             List<String> userDefinedItems = new List<string>
             {
-                (string) row["LblGen1"],
-                (string) row["LblGen2"],
-                (string) row["LblGen3"],
-                (string) row["LblGen4"]
+                row == null ? string.Empty : Convert.ToString(row["LblGen1"]),
+                row == null ? string.Empty : Convert.ToString(row["LblGen2"]),
+                row == null ? string.Empty : Convert.ToString(row["LblGen3"]),
+                row == null ? string.Empty : Convert.ToString(row["LblGen4"])
             };
 
             // Labels become dictionary keys, so duplicates have to be made unique here or the
