@@ -31,7 +31,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         private bool _ListeningToActivities;
         private ObservableCollection<InspectionProposedActivity<TWorkOrder>> _PossibleProposedActivities;
         private DBSet<InspectionProposedActivity<TWorkOrder>> _ProposedActivityDBSet;
-        private static bool _ChangesFound;
+        private bool _ChangesFound;
 
         protected InspectionBase(DBSet<T> dbSet, IModuleSettingsPortable moduleSettings) :
           base(dbSet, moduleSettings)
@@ -428,9 +428,9 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         private void OnActivitiesOnRefreshed(object sender, System.EventArgs e)
         {
             OnPropertyChanged("ActivityValues");
-            // _ChangesFound is static, so it is shared by every inspection of this closed generic
-            // type. After one instance finds changes, the others skip their own sync until
-            // RefreshCompleted clears the flag, and only raise the change notification.
+            // _ChangesFound is held per inspection. After this instance finds changes, it skips
+            // further syncs until RefreshCompleted clears the flag, and only raises the change
+            // notification.
             if (!_ChangesFound)
             {
                 _ChangesFound = SyncActivityListToPossibleProposedActivities();
