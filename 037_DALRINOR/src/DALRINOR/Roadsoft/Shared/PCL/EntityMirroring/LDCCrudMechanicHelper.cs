@@ -21,13 +21,14 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
             {
                 if (_DeleteReplace == null)
                 {
+                    var provider = ConnectionProvider;
                     _DeleteReplace = new CrudMechanic(CrudOp.DELETE, QueryTerm.BASE)
                     {
                         QueryCustomization = (initializer, service, originalQuery, whereString) =>
                         {
                             // Without an IsDeleted column the table gets its plain delete, so rows
                             // are physically removed rather than flagged.
-                            if (CrudHelper.ColumnExists((EntityDBInitializer)initializer, ConnectionProvider, service, LDCExportTables.IsDeleted.Name))
+                            if (CrudHelper.ColumnExists((EntityDBInitializer)initializer, provider, service, LDCExportTables.IsDeleted.Name))
                             {
                                 if (!whereString.IsNullOrEmpty())
                                 {
@@ -103,13 +104,14 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
             {
                 if (_RetrieveWhere == null)
                 {
+                    var provider = ConnectionProvider;
                     _RetrieveWhere = new CrudMechanic(CrudOp.RETRIEVE, QueryTerm.WHERE)
                     {
                         QueryCustomization = (initializer, service, originalQuery, whereString) =>
                         {
                             // The filter is appended to the end of the where clause, so it only
                             // works while the original query ends with its conditions.
-                            if (CrudHelper.ColumnExists((EntityDBInitializer)initializer, ConnectionProvider, service, LDCExportTables.IsDeleted.Name))
+                            if (CrudHelper.ColumnExists((EntityDBInitializer)initializer, provider, service, LDCExportTables.IsDeleted.Name))
                                 originalQuery += " AND " + service.TableKey(initializer.Table) + ".[" + LDCExportTables.IsDeleted.Name + "]=0 ";
 
                             return originalQuery;
@@ -126,8 +128,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         /// <param name="dbSet"></param>
         public static void InitializeLDCCrudMechanics(IDBSet dbSet)
         {
-            // The crud lambdas read this static provider when they run, so every set shares
-            // whichever provider was assigned last.
+            // The crud lambdas capture this provider when they are built below, so each set
+            // keeps the provider assigned for it.
             ConnectionProvider = dbSet.ConnectionProvider;
 
             //safety
