@@ -33,19 +33,20 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
             string cdl = "";
 
             TableAttribute here = init.Table;
-            // Every column is qualified with the main table name, whichever table in the
-            // inheritance chain declares it.
+            // Every column is qualified with the name of the table in the inheritance chain
+            // that declares it.
             foreach (var x in columnOrder.OrderBy(kvp => kvp.Key).Select(kv => kv.Value))
             {
+                string colTable = DeclaringTableName(init, x);
                 if (x.Type != SqlDbType.SmallDateTime && x.Type != SqlDbType.DateTime)
                 {
-                    cdl += $"[{here.Name}].[{x.Name}], ";
+                    cdl += $"[{colTable}].[{x.Name}], ";
                 }
                 else
                 {
                     // Style 120 gives "yyyy-mm-dd hh:mi:ss", which is 19 characters, so
                     // varchar(20) holds it. The alias keeps the plain column name.
-                    cdl += $"CONVERT(varchar(20), [{here.Name}].[{x.Name}], 120) as {x.Name}, ";
+                    cdl += $"CONVERT(varchar(20), [{colTable}].[{x.Name}], 120) as {x.Name}, ";
                 }
             }
             // The first initializer visited is treated as the main table and becomes the FROM
@@ -102,6 +103,34 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
             // Removes the trailing ", " that the last appended column leaves behind.
             cdl = cdl.Trim(',', ' ');
             return cdl + System.Environment.NewLine + FromJoins?.ToString();
+        }
+
+        private static string DeclaringTableName(EntityDBInitializer init, ColumnAttribute col)
+        {
+            if (init.KeyPair.Value == col)
+                return init.Table.Name;
+            string name = null;
+            init.ForInheritanceChain(i =>
+            {
+                if (name != null)
+                    return;
+                if (i.ColumnAttributes.Any(kv => kv.Value == col))
+                {
+                    name = i.Table.Name;
+                    return;
+                }
+                foreach (var rr in i.RelationshipResolvers)
+                {
+                    if (rr.RelData.HasForeignColumnsInHostTable && rr.RelData.RelationshipColumns.Any() && rr.RelData.RelationshipColumns.First() == col)
+                    {
+                        name = ((EntityDBInitializer)rr.InputData.HostInitializer).Table.Name;
+                        return;
+                    }
+                }
+                if (i.ForeignColumns.Values.Contains(col))
+                    name = i.Table.Name;
+            });
+            return name ?? init.Table.Name;
         }
 
         /// <summary>
@@ -490,7 +519,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
             {
                 sql += "; " + Environment.NewLine + $"INSERT INTO zlkExportTables VALUES (0,'{TA.Schema}.{TA.Name}','{dataType}',' WHERE ID IN (SELECT DISTINCT SegmentID FROM ROAD_Segment WHERE FWSegID IN (SELECT DISTINCT FWSegID FROM ROAD_Segment WHERE Status=3 OR IsUpdated=1)) ')";
             }
-            else if (TA.IsDataCollectEditable && hostTable != null)
+            else if (TA.IsDataCollectEditable && !isAssetTable && hostTable != null)
             {
                 sql += "; " + Environment.NewLine + $"INSERT INTO zlkExportTables VALUES (0,'{TA.Schema}.{TA.Name}','{dataType}',' WHERE ID IN (SELECT ID FROM {language.TableKey(hostTable.Table)} WHERE IsNew=1 OR IsUpdated=1 OR IsDeleted=1) ')";
             }
