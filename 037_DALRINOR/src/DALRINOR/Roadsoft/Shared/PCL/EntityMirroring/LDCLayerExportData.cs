@@ -431,9 +431,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
          query += "--Apply LDC inserts.";
          query += Environment.NewLine;
          // DISTINCT together with the Guid IS NULL check keeps reruns and duplicated temp rows
-         // from inserting the same child twice. The EXISTS clauses compare the parent key against
-         // the central table row, which is NULL in this LEFT JOIN. So the condition depends on how
-         // NULL comparisons evaluate in SQL Server.
+         // from inserting the same child twice. The EXISTS clauses compare the parent key held in
+         // the temp child row against the central and temp parent tables.
          query2 = $@"INSERT INTO {ourTableKey} ({sqlInsertJoinCols})
                         SELECT DISTINCT {sqlInsertCols} 
                         FROM {ourTempTableKey}
@@ -441,8 +440,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                         WHERE {ourTempTableKey}.{IsNew.Name}=1 
                            AND {ourTempTableKey}.{IsDeleted.Name}=0
                            AND {ourTableKey}.Guid IS NULL
-                           AND (EXISTS(SELECT 1 FROM {theirTableKey} WHERE {theirTableKey}.{theirRelationshipMatcher} = {ourTableKey}.{relationshipColumn}) 
-                                 OR EXISTS(SELECT 1 FROM {theirTempTableKey} WHERE {theirTempTableKey}.{theirRelationshipMatcher} = {ourTableKey}.{relationshipColumn}))";
+                           AND (EXISTS(SELECT 1 FROM {theirTableKey} WHERE {theirTableKey}.{theirRelationshipMatcher} = {ourTempTableKey}.{relationshipColumn}) 
+                                 OR EXISTS(SELECT 1 FROM {theirTempTableKey} WHERE {theirTempTableKey}.{theirRelationshipMatcher} = {ourTempTableKey}.{relationshipColumn}))";
          query += query2;
          query += Environment.NewLine;
          query += Environment.NewLine;
@@ -1213,7 +1212,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                            FROM [PS_PhotoStore] as ps
                               INNER JOIN [FS_Features] as feat on ps.FSID = feat.FSID
                               INNER JOIN [FS_FileStore] as fs on feat.FSID = fs.ID
-                              INNER JOIN @FilterTable AS flt ON flt.ID=feat.FSID
+                              INNER JOIN @FilterTable AS flt ON flt.ID=feat.FeatureID
                            WHERE ModuleID = {_DBSet.RoadsoftModuleType.ID}";
          getSchemaTableData.AppendLine(getModuleData);
 
