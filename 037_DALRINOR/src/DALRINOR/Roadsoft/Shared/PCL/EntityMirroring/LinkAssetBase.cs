@@ -68,10 +68,20 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
         protected LinkAssetBase(RoadsoftShapeDBSet<T> dbSet) : base(dbSet)
         {
             // The event is static and shared by every instance of this closed generic type. Each
-            // constructed asset subscribes and is never unsubscribed, so every live instance of
-            // the type converts and saves on one unit change.
-            CalculatedUnitChanged += (sender, args) =>
+            // constructed asset subscribes through a weak reference and its handler removes itself
+            // once the asset has been collected, so every live instance of the type converts and
+            // saves on one unit change.
+            WeakReference<T> weakSelf = new WeakReference<T>((T)this);
+            EventHandler<ScalarUnitChangedEventArgs> handler = null;
+            handler = (sender, args) =>
             {
+                T self;
+                if (!weakSelf.TryGetTarget(out self))
+                {
+                    CalculatedUnitChanged -= handler;
+                    return;
+                }
+
                 try
                 {
                     // An old unit ID of 0 means no prior unit, so there is nothing to convert from
@@ -80,24 +90,25 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                     {
                         Length scalarLength =
                             Length
-                            .FromDouble(CalculatedLength, (GlobalLengthUnit)args.OldLookupValueID);
+                            .FromDouble(self.CalculatedLength, (GlobalLengthUnit)args.OldLookupValueID);
 
                         // Converts this instance's in-memory length from the old unit to the new
                         // one. The stored column was already rescaled in bulk by the unit setter,
                         // so this only brings loaded objects into line.
-                        CalculatedLength = (double)(scalarLength.ToNewUnits((GlobalLengthUnit)args.NewLookupValueID)).Magnitude;
+                        self.CalculatedLength = (double)(scalarLength.ToNewUnits((GlobalLengthUnit)args.NewLookupValueID)).Magnitude;
                     }
 
                     // Save runs even when no conversion happened. Any exception is shown to the
                     // user rather than thrown, so one failing instance does not stop the other
                     // handlers.
-                    Save();
+                    self.Save();
                 }
                 catch(Exception e)
                 {
                     PortableUtils.DisplayException(e);
                 }
             };
+            CalculatedUnitChanged += handler;
 
             // This goes through the property setter so the PropertyChanged handler gets attached,
             // which keeps IsLinearReferenced notifications in step with the reference.
