@@ -87,16 +87,16 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                 // Collect fields with shape values
                 var shapeFields = CollectShapeFields(layerType);
 
-                // This throws only when no field is named other than "Label", so an empty field
+                // This throws when no field is named "Label", so an empty field
                 // list throws here.
-                if (!shapeFields.Any(sf => sf.Name != "Label"))
+                if (!shapeFields.Any(sf => sf.Name == "Label"))
                 {
                     throw new MapLayerInitializationException("Label field not found");
                 }
 
-                // As above, this checks for a field named other than "ID", so a layer whose only
-                // field is "ID" reaches the earlier check first.
-                if (!shapeFields.Any(sf => sf.Name != "ID"))
+                // As above, this checks for a field named "ID"; a layer lacking "Label"
+                // fails the earlier check first.
+                if (!shapeFields.Any(sf => sf.Name == "ID"))
                 {
                     throw new MapLayerInitializationException("ID field not found");
                 }
