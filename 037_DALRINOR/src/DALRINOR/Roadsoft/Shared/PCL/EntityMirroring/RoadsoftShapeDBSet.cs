@@ -598,9 +598,9 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                     iShapeGroupPropertyInfo.SetValue(entity, refo);
             }
 
-            // Entities without a polygon reference keep a null property, and the sort then throws
-            // on MeasurePoint.
-            return entities.OrderBy(ob => ((IPolygonAsset)ob).PolygonReference.MeasurePoint).ToList();
+            // Entities without a polygon reference keep a null property and sort ahead of the
+            // others.
+            return entities.OrderBy(ob => ((IPolygonAsset)ob).PolygonReference?.MeasurePoint).ToList();
         }
 
         /// <summary>
@@ -670,8 +670,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                     iShapeGroupPropertyInfo.SetValue(entity, refo);
             }
 
-            // Any entity left without a point reference makes this sort throw on a null reference.
-            return entities.OrderBy(ob => ((IPoint)ob).PointReference.MeasurePoint).ToList();
+            // Any entity left without a point reference sorts ahead of the others.
+            return entities.OrderBy(ob => ((IPoint)ob).PointReference?.MeasurePoint).ToList();
         }
 
         #endregion
@@ -1073,9 +1073,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
 
             if (pointReferenceProperty != null)
             {
-                // Uses the backing field, which is null until RoadsoftLayerType has been read
-                // once.
-                var pointReference = DBSetRoadsoftSharedExtensions.Retrieve(SharedDAL.OM.Network.PointReference, network, _RoadsoftLayerType, (IShape)entity);
+                // Reads the property, which resolves the layer type on first use.
+                var pointReference = DBSetRoadsoftSharedExtensions.Retrieve(SharedDAL.OM.Network.PointReference, network, RoadsoftLayerType, (IShape)entity);
                 if (pointReference != null)
                     pointReferenceProperty.SetValue(entity, pointReference);
             }
@@ -1083,7 +1082,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
             var polygonReferenceProperty = EntityInitializer.Type.GetRuntimeProperties().FirstOrDefault(pr => pr.PropertyType == typeof(PolygonReference));
             if (polygonReferenceProperty != null)
             {
-                var polygonReference = DBSetRoadsoftSharedExtensions.Retrieve(SharedDAL.OM.Network.PolygonReference, network, _RoadsoftLayerType, (IShape)entity);
+                var polygonReference = DBSetRoadsoftSharedExtensions.Retrieve(SharedDAL.OM.Network.PolygonReference, network, RoadsoftLayerType, (IShape)entity);
                 if (polygonReference != null)
                     polygonReferenceProperty.SetValue(entity, polygonReference);
             }
@@ -1091,7 +1090,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
             var lineReferenceProperty = EntityInitializer.Type.GetRuntimeProperties().FirstOrDefault(pr => pr.PropertyType == typeof(LineSingleLinkReference));
             if (lineReferenceProperty != null)
             {
-                var lineReference = DBSetRoadsoftSharedExtensions.Retrieve(SharedDAL.OM.Network.LineSingleLinkReference, network, _RoadsoftLayerType, (IShape)entity);
+                var lineReference = DBSetRoadsoftSharedExtensions.Retrieve(SharedDAL.OM.Network.LineSingleLinkReference, network, RoadsoftLayerType, (IShape)entity);
                 if (lineReference != null)
                     lineReferenceProperty.SetValue(entity, lineReference);
             }
@@ -1161,8 +1160,9 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                             foreach (var column in lookupColumns)
                             {
                                 var lookupTable = "[" + column.LookupTableSchema + "].[" + column.LookupTableName + "]";
-                                // Add throws when two columns use the same lookup table.
-                                selects.Add(lookupTable, "SELECT * FROM " + lookupTable);
+                                // A lookup table shared by several columns is added once.
+                                if (!selects.ContainsKey(lookupTable))
+                                    selects.Add(lookupTable, "SELECT * FROM " + lookupTable);
                             }
                         }
                     }
