@@ -257,9 +257,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
             throw new InvalidReportConfigurationException("The aggregate property and group by property must not be the same value.");
          }
 
-         // The foreign path is chosen by whether the resolver's foreign type is set, not by
-         // whether a resolver was passed.
-         bool usingForeignGroup = foreign.ForeignInitializer.Type != null;
+         // The foreign path is chosen when a resolver was passed and its foreign type is set.
+         bool usingForeignGroup = foreign != null && foreign.ForeignInitializer.Type != null;
 
          if (usingForeignGroup == false)
          {
