@@ -114,8 +114,9 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                 var cc = kvp.Key;
                 var idColumn = kvp.Value;
                 idToDataValueColumns.TryGetValue(idColumn, out var replaceColumn);
-                // A direct cast, so a DBNull or non-int ID in the row throws here instead of being
-                // treated as empty.
+                // A DBNull ID leaves the cell empty; any other non-int ID in the row throws at the
+                // direct cast.
+                if (dr[idColumn] is DBNull) continue;
                 var foreignID = (int) dr[idColumn];
                 object dataVal = null;
                 if (previouslyFoundLookups.TryGetValue(cc.Name, out var foundEntities))
@@ -141,7 +142,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                     try
                     {
                         dataVal = rel.DBSet.Retrieve(foreignID);
-                        foundEntities.Add((IEntityModel) dataVal);
+                        if (dataVal != null) foundEntities.Add((IEntityModel) dataVal);
                     }
                     catch (Exception)
                     {
@@ -169,6 +170,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                 var fr = kvp.Key;
                 var idColumn = kvp.Value;
                 replaceColumns.TryGetValue(idColumn, out var replaceColumn);
+                if (dr[idColumn] is DBNull) continue;
                 var foreignID = (int) dr[idColumn];
                 object dataVal = null;
 
@@ -191,10 +193,10 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
                         // whole conversion.
                         throw new NotImplementedException($"DBSet not found in DBContext for Type: {fr.ForeignInitializer.Type} on table: {fr.ForeignInitializer.TableKey}");
                     }
-                    // A null result is added to the cache as well, so an ID that finds nothing is
+                    // A null result is not added to the cache, so an ID that finds nothing is
                     // looked up again on each row.
                     dataVal = dbSet.Retrieve(foreignID);
-                    foundEntities.Add((IEntityModel) dataVal);
+                    if (dataVal != null) foundEntities.Add((IEntityModel) dataVal);
                 }
 
                 dr[replaceColumn.ColumnName] = dataVal;
