@@ -35,11 +35,11 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
 	                INNER JOIN vROAD_Layer rl ON LOWER(rl.LegacyName) = LOWER(pr.Feat_Class)
                     LEFT JOIN zlkMAP_Values plv ON pr.PRNO_Value = plv.ID
                     LEFT JOIN zlkMAP_Values llv ON pr.FWLinkID_Value = llv.ID
-	                WHERE UID=" + tableName + @"_FEA.ID
+	                WHERE UID=" + tableName + @".ID
                 )" + Environment.NewLine + @"
-                UPDATE " + tableName + @"_FEA
-                SET " + tableName + @"_FEA.IsSelectedOnMap = CAST(1 AS BIT)
-                WHERE " + tableName + @"_FEA.UID IN (SELECT UID FROM #feat)" + Environment.NewLine + @"  
+                UPDATE " + tableName + @"
+                SET " + tableName + @".IsSelectedOnMap = CAST(1 AS BIT)
+                WHERE " + tableName + @".UID IN (SELECT UID FROM #feat)" + Environment.NewLine + @"  
                 SELECT UID, ID, CorridorID AS [PRNo], LinkID AS [FWLinkID],MeasurePoint AS [MP], BeginningMP AS [BMP], EndingMP AS [EMP] FROM " + myself.EntityInitializer.Table.Name + @"
                 WHERE LayerTypeID= " + myself.RoadsoftLayerType.ID;
 
@@ -165,11 +165,11 @@ namespace DALRINOR.Roadsoft.Shared.PCL.EntityMirroring
 	                INNER JOIN vROAD_Layer rl ON LOWER(rl.LegacyName) = LOWER(pr.Feat_Class)
                     LEFT JOIN zlkMAP_Values plv ON pr.PRNO_Value = plv.ID
                     LEFT JOIN zlkMAP_Values llv ON pr.FWLinkID_Value = llv.ID
-	                WHERE UID=" + tableName + @"_FEA.ID
+	                WHERE UID=" + tableName + @".ID
                 )" + Environment.NewLine + @"
-                UPDATE " + tableName + @"_FEA
-                SET " + tableName + @"_FEA.IsSelectedOnMap = CAST(1 AS BIT)
-                WHERE " + tableName + @"_FEA.UID IN (SELECT UID FROM #feat)" + Environment.NewLine + @"  
+                UPDATE " + tableName + @"
+                SET " + tableName + @".IsSelectedOnMap = CAST(1 AS BIT)
+                WHERE " + tableName + @".UID IN (SELECT UID FROM #feat)" + Environment.NewLine + @"  
                 SELECT UID, ID, CorridorID AS [PRNo], MeasurePoint AS [MP], BeginningMP AS [BMP], EndingMP AS [EMP] FROM " + myself.EntityInitializer.Table.Name + @"
                 WHERE UID= " + selUID;
             
