@@ -189,7 +189,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                                 newRow["Val"] = start;
                                 _LookupData.Rows.Add(newRow);
                                 start += increment;
-                            } while (start <= end);
+                            } while (increment > 0 && start <= end);
                         }
                         else if (RequiresDialog)
                         {
@@ -528,7 +528,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return ID.GetHashCode();
         }
 
         #endregion IEquatable<FilterField> Members
