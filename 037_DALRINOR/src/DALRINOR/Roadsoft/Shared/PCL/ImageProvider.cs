@@ -91,8 +91,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                 checkingTags.Pop();
             }
             // Sorting descending by tag count and taking Last picks the image with the fewest tags
-            // among the matches. If nothing matched, Last throws; DefaultImage is not used here.
-            return matchedImages.OrderByDescending(ii => ii.Tags.Count()).Last();
+            // among the matches. If nothing matched, DefaultImage is returned.
+            return matchedImages.OrderByDescending(ii => ii.Tags.Count()).LastOrDefault() ?? DefaultImage;
         }
     }
 }
