@@ -411,9 +411,9 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             get => _Road;
             set
             {
-                // The old road is disposed before it is replaced. Assigning the same instance
-                // again would dispose the value being kept.
-                _Road?.Dispose();
+                // The old road is disposed before it is replaced, unless the same instance is
+                // assigned again.
+                if (!ReferenceEquals(_Road, value)) _Road?.Dispose();
                 _Road = value;
                 OnPropertyChanged("Road");
             }
