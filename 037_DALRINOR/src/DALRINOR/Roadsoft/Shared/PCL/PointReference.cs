@@ -594,12 +594,12 @@ namespace DALRINOR.Roadsoft.Shared.PCL
 		}
 
 		/// <summary>
-		/// Network is disposed together with this entity, even though Clone and CopyTo share that
-		/// instance with other objects.
+		/// Network is shared with other objects through Clone, CopyTo and the default network, so
+		/// this entity only releases its own reference to it.
 		/// </summary>
 		public void Dispose()
 		{
-			Network?.Dispose();
+			Network = null;
 		}
 
 		/// <summary>
@@ -667,7 +667,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
 			// disposed road.
 			set
 			{
-				if (_Road != null)
+				if (_Road != null && !ReferenceEquals(_Road, value))
 				{
 					_Road.Dispose();
 				}
