@@ -207,7 +207,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
             // reference by CopyTo gets disposed under that other owner too.
             set
             {
-                if (_Road != null)
+                if (_Road != null && !ReferenceEquals(_Road, value))
                 {
                     _Road.Dispose();
                 }
