@@ -324,8 +324,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                         return FilterFieldType.EnteredVal;
                     if (propertyType == typeof(Double))
                         return FilterFieldType.EnteredVal;
-                    if (propertyType == typeof(Double))
-                        return FilterFieldType.EnteredVal;
+                    if (propertyType == typeof(Int64))
+                        return FilterFieldType.Range;
                     else
                         throw new ArgumentOutOfRangeException("propertyType", propertyType, null);
                 case FilterFieldFormat.String:
@@ -822,6 +822,8 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                 var viewCalcColumn = columnInfo.Value.GetColumnCalculation(currInitializer, services);
 
                 TryParseFilterLegendLabel(rsShapeDBSet, viewCalcColumn, columnInfo.Key, entityDisplayName, out legendField, out filterField, out labelField);
+                if (filterField == null)
+                    continue;
                 filterField.SetAttributeSpecification(attrFilter);
 
                 if (rsShapeEntity != null && rsShapeEntity.ModuleSettings != null)
@@ -913,7 +915,7 @@ namespace DALRINOR.Roadsoft.Shared.PCL
 
             var attrFilter = kvpKey.GetCustomAttribute<FilterFieldAttribute>();
             // When an attribute marks the property as not filterable, all three outputs are null.
-            // Callers still call SetAttributeSpecification on the filter result.
+            // Callers skip the column in that case.
             if (attrFilter == null || attrFilter.IsFilterable)
             {
                 filterField = ParseFilterField(viewCalcColumn.TableAccess, kvpKey.PropertyType, kvpKey.DisplayName(), viewCalcColumn.ColumnAttribute, entityDisplayName, attrFilter);
@@ -1012,6 +1014,13 @@ namespace DALRINOR.Roadsoft.Shared.PCL
                 valueEntityCol = "YEAR(" + parentTable.Name + "." + col.Name + ")";
                 valueSelect = "YEAR(" + parentTable.Name + "." + col.Name + ") AS Value";
                 valueDescCol = "YEAR(" + parentTable.Name + "." + col.Name + ")";
+                labelDataSource = parentTable.Name + "." + col.Name;
+            }
+            else if (fieldType == DRAROVELFieldType.gisFieldTypeString)
+            {
+                valueEntityCol = parentTable.Name + "." + col.Name;
+                valueSelect = parentTable.Name + "." + col.Name + " AS Value";
+                valueDescCol = parentTable.Name + "." + col.Name;
                 labelDataSource = parentTable.Name + "." + col.Name;
             }
             else
