@@ -61,13 +61,22 @@ namespace DALRINOR.Roadsoft.Shared.PCL
       /// <returns>true, if successful, false otherwise.</returns>
       public bool Delete(ShapeFieldLookupValue value)
       {
-         // A value with ID -1 is deleted only if a matching row exists, yet the DELETE uses ID -1
-         // and removes nothing while still returning true.
+         // A value with an ID of 0 or less is deleted by a match on every column, as Exists finds it.
          if (Exists(value))
          {
-            DatabaseAbstractionLayer.ExecuteNonQuery(ConnectionProvider,
-               DELETE,
-               "@ID", value.ID);
+            if (value.ID > 0)
+               DatabaseAbstractionLayer.ExecuteNonQuery(ConnectionProvider,
+                  DELETE,
+                  "@ID", value.ID);
+            else
+               DatabaseAbstractionLayer.ExecuteNonQuery(ConnectionProvider,
+                  DELETEVALUES,
+                  "@LayerType", value.LayerType.ID,
+                  "@Name", value.Name,
+                  "@FieldType", value.FieldType,
+                  "@Width", value.Width,
+                  "@Decimal", value.Dec,
+                  "@Indexed", value.Indexed);
             return true;
          }
 
@@ -139,6 +148,9 @@ namespace DALRINOR.Roadsoft.Shared.PCL
 
       private const string DELETE =
          "DELETE FROM [dbo].[zlkMAP_ShapeFields] WHERE ID=@ID";
+
+      private const string DELETEVALUES =
+         @"DELETE FROM [dbo].[zlkMAP_ShapeFields] WHERE [LayerType]=@LayerType AND [Name]=@Name AND [FieldType]=@FieldType AND [Width]=@Width AND [Decimal]=@Decimal AND [Indexed]=@Indexed";
 
       #endregion
    }
