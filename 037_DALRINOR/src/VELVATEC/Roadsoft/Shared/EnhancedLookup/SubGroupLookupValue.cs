@@ -32,13 +32,13 @@ namespace VELVATEC.Roadsoft.Shared.EnhancedLookup
         public override string Name { get; set; } = "";
 
         /// <summary>
-        /// The inactive argument is ignored; every entry built here starts active.
+        /// The inactive argument sets the entry's initial inactive state.
         /// </summary>
         protected SubGroupLookupValue(int id, string desc, int subGroup, bool inactive)
 			: base(id, desc, desc, desc, true)
 		{
 			SubGroupID = subGroup;
-			Inactive = false;
+			Inactive = inactive;
 		}
 
 		protected SubGroupLookupValue(int id, string desc)
