@@ -165,7 +165,7 @@ namespace VELVATEC.Roadsoft.Shared.Length
         public static bool Equals(Length left, Length right)
         {
             // Unlike the instance Equals(Length), this converts right into left's unit first. A
-            // null left gives false.
+            // null left gives false unless right is also null.
             return (EqualLengths(left, right));
         }
 
@@ -286,9 +286,9 @@ namespace VELVATEC.Roadsoft.Shared.Length
                 case GlobalLengthUnit.Millimeters:
                     return new Centimeter(SharedUtilsPCL.Convert.Millimeter.ToCentimeters(length._Length));
                 case GlobalLengthUnit.Centimeters:
-                    // For the same unit, the cast returns this very instance, not a copy. Clear or
-                    // a Unit change on the result also changes the source.
-                    return (Centimeter)length;
+                    // For the same unit and runtime type, this returns this very instance, not a
+                    // copy. Clear or a Unit change on the result also changes the source.
+                    return length as Centimeter ?? new Centimeter(length._Length);
                 case GlobalLengthUnit.Meters:
                     return new Centimeter(SharedUtilsPCL.Convert.Meters.ToCentimeters(length._Length));
                 case GlobalLengthUnit.Kilometers:
@@ -330,7 +330,7 @@ namespace VELVATEC.Roadsoft.Shared.Length
                 case GlobalLengthUnit.Inches:
                     return new Foot(SharedUtilsPCL.Convert.Inches.ToFeet(length._Length));
                 case GlobalLengthUnit.Feet:
-                    return (Foot)length;
+                    return length as Foot ?? new Foot(length._Length);
                 case GlobalLengthUnit.Yards:
                     return new Foot(SharedUtilsPCL.Convert.Yards.ToFeet(length._Length));
                 case GlobalLengthUnit.Miles:
@@ -372,7 +372,7 @@ namespace VELVATEC.Roadsoft.Shared.Length
                 case GlobalLengthUnit.Undefined:
                     throw new ArgumentOutOfRangeException();
                 case GlobalLengthUnit.Inches:
-                    return (Inch)length;
+                    return length as Inch ?? new Inch(length._Length);
                 case GlobalLengthUnit.Feet:
                     return new Inch(SharedUtilsPCL.Convert.Feet.ToInches(length._Length));
                 case GlobalLengthUnit.Yards:
@@ -427,7 +427,7 @@ namespace VELVATEC.Roadsoft.Shared.Length
                 case GlobalLengthUnit.Meters:
                     return new Kilometer(SharedUtilsPCL.Convert.Meters.ToKilometers(length._Length));
                 case GlobalLengthUnit.Kilometers:
-                    return (Kilometer)length;
+                    return length as Kilometer ?? new Kilometer(length._Length);
                 default:
                     throw new ArgumentOutOfRangeException();
             }
@@ -466,7 +466,7 @@ namespace VELVATEC.Roadsoft.Shared.Length
                 case GlobalLengthUnit.Centimeters:
                     return new Meter(SharedUtilsPCL.Convert.Centimeters.ToMeters(length._Length));
                 case GlobalLengthUnit.Meters:
-                    return (Meter)length;
+                    return length as Meter ?? new Meter(length._Length);
                 case GlobalLengthUnit.Kilometers:
                     return new Meter(SharedUtilsPCL.Convert.Kilometers.ToMeters(length._Length));
                 default:
@@ -501,7 +501,7 @@ namespace VELVATEC.Roadsoft.Shared.Length
                 case GlobalLengthUnit.Yards:
                     return new Mile(SharedUtilsPCL.Convert.Yards.ToMiles(length._Length));
                 case GlobalLengthUnit.Miles:
-                    return (Mile)length;
+                    return length as Mile ?? new Mile(length._Length);
                 case GlobalLengthUnit.Millimeters:
                     return new Mile(SharedUtilsPCL.Convert.Millimeter.ToMiles(length._Length));
                 case GlobalLengthUnit.Centimeters:
@@ -544,7 +544,7 @@ namespace VELVATEC.Roadsoft.Shared.Length
                 case GlobalLengthUnit.Miles:
                     return new Millimeter(SharedUtilsPCL.Convert.Miles.ToMillimeters(length._Length));
                 case GlobalLengthUnit.Millimeters:
-                    return (Millimeter)length;
+                    return length as Millimeter ?? new Millimeter(length._Length);
                 case GlobalLengthUnit.Centimeters:
                     return new Millimeter(SharedUtilsPCL.Convert.Centimeters.ToMillimeters(length._Length));
                 case GlobalLengthUnit.Meters:
@@ -659,7 +659,7 @@ namespace VELVATEC.Roadsoft.Shared.Length
                 case GlobalLengthUnit.Feet:
                     return new Yard(SharedUtilsPCL.Convert.Feet.ToYards(length._Length));
                 case GlobalLengthUnit.Yards:
-                    return (Yard)length;
+                    return length as Yard ?? new Yard(length._Length);
                 case GlobalLengthUnit.Miles:
                     return new Yard(SharedUtilsPCL.Convert.Miles.ToYards(length._Length));
                 case GlobalLengthUnit.Millimeters:
@@ -678,9 +678,9 @@ namespace VELVATEC.Roadsoft.Shared.Length
         private static bool EqualLengths(ILength<Length> left, Length right)
         {
             // left is typed as ILength<Length>, so != null is a plain reference check and does not
-            // recurse into Length's overloaded operators. A null right reaches a converter and
-            // throws NullReferenceException.
-            return (left != null && left.Equals(left.ToMyUnits(right)));
+            // recurse into Length's overloaded operators. Two nulls are equal, and one null is
+            // unequal to a non-null value.
+            return ReferenceEquals(left, right) || (left != null && !ReferenceEquals(right, null) && left.Equals(left.ToMyUnits(right)));
         }
 
         /// <summary>
