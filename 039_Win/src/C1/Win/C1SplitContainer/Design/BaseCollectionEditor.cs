@@ -65,6 +65,11 @@ namespace C1.Win.C1SplitContainer.Design
                 _menuStrip.Dispose();
                 _menuStrip = null;
             }
+            else if (form.Visible && _menuStrip == null && _pg != null)
+            {
+                _menuStrip = CreateMenuStrip();
+                _pg.ContextMenuStrip = _menuStrip;
+            }
         }
 
         private void UpdateControls()
