@@ -177,7 +177,10 @@ namespace C1.Win.C1SplitContainer.Design
 				set
 				{
 				    _designer.HideUI();
-					_sc.VisualStyle = value;
+					PropertyDescriptor pdVisualStyle = 
+						TypeDescriptor.GetProperties( _sc ).Find( "VisualStyle", false);
+					if (pdVisualStyle != null)
+						pdVisualStyle.SetValue(_sc, value );
 				}
 			}
 
@@ -349,12 +352,12 @@ namespace C1.Win.C1SplitContainer.Design
 		bool _initialized;
 
 		/// <summary>
-		/// Static, so these are shared by every instance of this designer. Only one pair of removed
-		/// commands is held at a time, and any instance can restore it.
+		/// Held per instance, so each designer restores only the pair of commands it removed from
+		/// its own menu command service.
 		/// </summary>
-		static MenuCommand _copyCommand;
-		static MenuCommand _cutCommand;
-		static bool _stdCommandsRevoked;
+		MenuCommand _copyCommand;
+		MenuCommand _cutCommand;
+		bool _stdCommandsRevoked;
 		//---------------------------------
 
 		public override void Initialize(IComponent component)
