@@ -86,9 +86,11 @@ namespace C1.Win.C1SplitContainer {
         case Win32.WM_HSCROLL:
         case Win32.WM_VSCROLL:
           // A non-zero LParam means the message comes from a separate scroll bar control, not the
-          // window's own bars, so it is ignored here.
-          if (m.LParam != IntPtr.Zero) // a real SB control
+          // window's own bars, so it is left to the base handling.
+          if (m.LParam != IntPtr.Zero) { // a real SB control
+            base.WndProc(ref m);
             break;
+          }
           hJorVScroll_Scroll(m);
           break;
 
@@ -263,8 +265,11 @@ namespace C1.Win.C1SplitContainer {
       IntPtr hdc = Win32.GetDCEx(m.HWnd, hrgn, DCX_WINDOW | DCX_PARENTCLIP | DCX_INTERSECTRGN);
       // A WParam of 1 means the whole window must be repainted, so the full window DC is used
       // instead.
-      if (m.WParam == new IntPtr(1))
+      if (m.WParam == new IntPtr(1)) {
+        if (hdc != IntPtr.Zero)
+          Win32.ReleaseDC(m.HWnd, hdc);
         hdc = Win32.GetWindowDC(m.HWnd);
+      }
       return hdc;
     }
 
