@@ -78,8 +78,8 @@ internal class PathGradientBlendBrush : ThemePathGradientBrush
     }
     public override int GetHashCode()
     {
-        // Colour hash codes are used here while Equals compares ARGB.
-        return base.Center.X ^ base.Center.Y ^ this.m_color1.GetHashCode() ^ this.m_color2.GetHashCode() ^ (this.m_blend == null ? 0 : this.m_blend.GetHashCode());
+        // Colours are hashed by ARGB to match Equals; the blend is left out because Equals compares its content.
+        return base.Center.X ^ base.Center.Y ^ this.m_color1.ToArgb() ^ this.m_color2.ToArgb();
     }
     /// <summary>
     /// Hides the base Center point; cast to ThemePathGradientBrush to reach the point.
