@@ -36,7 +36,7 @@ internal class PathGradientInterpolationBrush : ThemePathGradientBrush
     public override System.Drawing.Brush CreateBrush(System.Drawing.Rectangle rectangle)
     {
         // A zero-sized rectangle returns null, as in the two-colour radial brush.
-        if (rectangle.Width == 0 || rectangle.Height == 0)
+        if (rectangle.Width == 0 || rectangle.Height == 0 || m_colors == null)
             return null;
         PathGradientBrush brush = this.CreateGradientBrush(rectangle);
         brush.InterpolationColors = m_colors;
