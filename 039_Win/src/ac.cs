@@ -380,7 +380,6 @@ internal class ThemeTwoColorLinearBrush : ThemeLinearGradientBrush
       ^ (base.GammaCorrection ? 1 : 0)
       ^ _c1.GetHashCode()
       ^ _c2.GetHashCode()
-      ^ (_bl == null ? 0 : _bl.GetHashCode())
       ;
   }
 
@@ -463,7 +462,7 @@ internal class ThemeMultiColorLinearBrush : ThemeLinearGradientBrush
 
   public override Brush CreateBrush(Rectangle rect)
   {
-    if (rect.Width == 0 || rect.Height == 0)
+    if (rect.Width == 0 || rect.Height == 0 || _cb == null)
       return null;
 
     // The two colours only satisfy the constructor; InterpolationColors then defines the actual
@@ -475,8 +474,7 @@ internal class ThemeMultiColorLinearBrush : ThemeLinearGradientBrush
   public override int GetHashCode()
   {
     return (base.GammaCorrection ? 1 : 0)
-      ^ (int)this.Angle
-      ^ (this._cb == null ? 0 : this._cb.GetHashCode());
+      ^ (int)this.Angle;
   }
 
   public override bool Equals(object obj)
