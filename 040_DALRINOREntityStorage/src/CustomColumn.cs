@@ -165,7 +165,8 @@ namespace DALRINOR.Entity.Storage
                     // different identifiers. Ticks for current dates run to 18 digits, which
                     // leaves 32 of the 50 Name characters for the safe name. Once IsNew is false,
                     // Name no longer follows the label.
-                    Name = _DisplayName.ToDatabaseSafeName() + DateTime.Now.Ticks;
+                    string safeName = _DisplayName.ToDatabaseSafeName();
+                    Name = (safeName.Length > 32 ? safeName.Substring(0, 32) : safeName) + DateTime.Now.Ticks;
                 }
                 OnPropertyChanged(nameof(DisplayName));
             }
