@@ -24,7 +24,7 @@ namespace DALRINOR.Entity.Storage
         [Column("SerializedAttributeArguments", SqlDbType.VarChar)]
         public string SerializedAttributeArguments { get; set; } = "";
 
-        public CustomColumnValidation(CustomFieldDBContext storageContext, DBSet<CustomEntityRelationship> dbSet)
+        public CustomColumnValidation(CustomFieldDBContext storageContext, DBSet<CustomColumnValidation> dbSet)
             : base(storageContext, dbSet)
         {
         }
