@@ -27,6 +27,7 @@ namespace DALRINOR.Entity.Storage
 		private static readonly List<CustomFieldHelper<T>> _CreatedHelpers = new List<CustomFieldHelper<T>>();
 		private static event EventHandler InstanceColumnsChanged;
 		private ICustomFieldsDBSet _CustomFieldsDBSet;
+		private bool _LastChangesApplied;
 
 		private CustomFieldHelper(DBSetInternal<T> ownerDBSet, ISQLLanguageService languageService)
 		{
@@ -297,7 +298,7 @@ namespace DALRINOR.Entity.Storage
 					if (result == DialogResult.OK || result == DialogResult.Yes)
 					{
 						this.ApplyCustomFieldChanges(cols, customFieldsTA);
-						return newColumn;
+						return _LastChangesApplied ? newColumn : null;
 					}
 				}
 				else
@@ -306,7 +307,7 @@ namespace DALRINOR.Entity.Storage
 					// duplicate labels are not checked.
 					cols.Add((CustomColumn)newColumn);
 					ApplyCustomFieldChanges(cols, customFieldsTA);
-					return newColumn;
+					return _LastChangesApplied ? newColumn : null;
 				}
 				
 			}
@@ -322,6 +323,7 @@ namespace DALRINOR.Entity.Storage
 		{
 			try
 			{
+				_LastChangesApplied = false;
 				IEnumerable<ICustomColumn> newCols = new List<ICustomColumn>();
 				using (var conn = ((IDAL)this.CustomFieldsDBSet).ConnectionProvider.CreateConnection())
 				{
@@ -332,21 +334,21 @@ namespace DALRINOR.Entity.Storage
 						{
 							newCols = ApplyCustomFieldChanges(cols, customFieldsTA, trans);
 							trans.Commit();
+							_LastChangesApplied = true;
 						}
 						catch (Exception ex)
 						{
 							trans.Rollback();
 							PortableUtils.DisplayException(ex);
 							UIHelper.MessageBox.Show("Please close the module and reopen it to avoid further errors.");
+							return;
 						}
-						// Runs on success and on rollback alike, so after a failure the in-memory
-						// column list can differ from what the database holds.
+						// Runs only after a successful commit.
 						this.CustomFieldsDBSet.CustomColumns = cols.ToList();
 					}	
 				}
 
-				// Listeners are notified even when the transaction rolled back; newCols is then
-				// still the empty list it started as.
+				// Listeners are notified only when the transaction was committed.
 				if (CustomFieldsDBSet.DisableInitialize == false)
 				{
 					// Raises the static event first, so every helper of this entity type
