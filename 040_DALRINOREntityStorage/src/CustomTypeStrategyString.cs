@@ -184,9 +184,9 @@ namespace DALRINOR.Entity.Storage
             }
             else
             {
-                // Non-string values are stored as their ToString text; null throws
-                // NullReferenceException.
-                return dataValue.ToString();
+                // Non-string values are stored as their ToString text; null stays null, which the
+                // callers store as NULL.
+                return dataValue?.ToString();
             }
         }
 
