@@ -1,4 +1,5 @@
 using System.ComponentModel;
+using System.Threading;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Common.DB.PCL.CustomFields;
 
@@ -33,22 +34,22 @@ namespace DALRINOR.Entity.Storage
             /// Created on first access and then reused, so the registrations and later lookups
             /// share one instance per process.
             /// </summary>
-            internal static CustomValidationType Range => _Range ?? (_Range = new CustomValidationType
+            internal static CustomValidationType Range => _Range ?? Interlocked.CompareExchange(ref _Range, new CustomValidationType
             {
                 Guid = RANGE,
                 ID = (int) BuiltInTypes.Range,
                 DisplayName = "Range Validation",
                 DetailedDescription = ""
-            });
+            }, null) ?? _Range;
 
-            internal static CustomValidationType StringLength => _StringLength ?? (_StringLength = new
+            internal static CustomValidationType StringLength => _StringLength ?? Interlocked.CompareExchange(ref _StringLength, new
                 CustomValidationType
                 {
                     Guid = STRING_LENGTH,
                     ID = (int) BuiltInTypes.StringLength,
                     DisplayName = "String Length Validation",
                     DetailedDescription = ""
-                });
+                }, null) ?? _StringLength;
         }
 
         public static CustomValidationType Default { get; }
