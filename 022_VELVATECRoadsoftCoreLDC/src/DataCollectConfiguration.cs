@@ -36,8 +36,8 @@ namespace VELVATEC.Roadsoft.Core.LDC
             LayerType = layerType;
 
             // This runs before the handler is attached and before any object initializer values
-            // such as MustSelectFilter are set. With both flags false no branch matches, so the
-            // text starts as "".
+            // such as MustSelectFilter are set. With both flags false the last branch applies, so
+            // the text starts as "".
             SetIsIncludedString();
             // Recomputes the status text whenever inclusion or filtering changes. Setting
             // IsIncludedString raises its own name, which this handler ignores, so it cannot
