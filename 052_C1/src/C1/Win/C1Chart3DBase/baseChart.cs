@@ -1138,11 +1138,13 @@ namespace C1.Win.C1Chart3DBase
 						// The clipboard is only emptied when this window does not already own it.
 						if (NativeClipboard.GetClipboardOwner() != this.Handle)
 							NativeClipboard.EmptyClipboard();
-						// Format 14 is an enhanced metafile. The handle returned by
-						// SetClipboardData is then passed to DeleteEnhMetaFile.
-						IntPtr pmf = NativeClipboard.SetClipboardData(14, emf.GetHenhmetafile());
+						// Format 14 is an enhanced metafile. The clipboard owns the handle once
+						// SetClipboardData succeeds, so it is deleted here only when that call failed.
+						IntPtr hemf = emf.GetHenhmetafile();
+						IntPtr pmf = NativeClipboard.SetClipboardData(14, hemf);
 						NativeClipboard.CloseClipboard();
-						DeleteEnhMetaFile(pmf);
+						if (pmf == IntPtr.Zero)
+							DeleteEnhMetaFile(hemf);
 					}
 				}
 				else
