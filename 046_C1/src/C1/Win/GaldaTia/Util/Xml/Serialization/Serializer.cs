@@ -108,8 +108,8 @@ namespace C1.Win.GaldaTia.Util.Xml.Serialization
 			ms.Write(binaryData, 0, binaryData.Length);
 			ms.Flush();
 			ms.Seek(0, SeekOrigin.Begin);
+			// The stream is left open, since GDI+ can still read from it for the image's lifetime.
 			Image img = Image.FromStream(ms);
-			ms.Close();
 			return img;
 		}
 
