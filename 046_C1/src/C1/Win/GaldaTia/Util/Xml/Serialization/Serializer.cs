@@ -281,10 +281,13 @@ namespace C1.Win.GaldaTia.Util.Xml.Serialization
 				XmlQualifiedName[] attrQualifers = namespaces.ToArray();
 				for (int i = 0; i < attrQualifers.Length; i++)
 				{
-					// Each namespace name is expected to be at least six characters long, and its
-					// first six characters are dropped to form the prefix. A shorter name makes
-					// Remove throw ArgumentOutOfRangeException.
-					writer.WriteAttributeString("xmlns", attrQualifers[i].Name.Remove(0, 6), null, attrQualifers[i].Namespace);
+					// A leading "xmlns:" is removed, so "xmlns:c1" and "c1" both give the prefix "c1".
+					string prefix = attrQualifers[i].Name;
+					if (prefix.StartsWith("xmlns:"))
+					{
+						prefix = prefix.Substring(6);
+					}
+					writer.WriteAttributeString("xmlns", prefix, null, attrQualifers[i].Namespace);
 				}
 			}
 		}
