@@ -674,7 +674,7 @@ internal class Localizer
 			{
 				string newLocalizedValue = localizedValue == null ? toLocalize : localizedValue;
 				newLocalizedValue = localFormsTable[newLocalizedValue] as string;
-				if (newLocalizedValue != null)
+				if (!String.IsNullOrEmpty(newLocalizedValue))
 					localizedValue = newLocalizedValue;
 			}
 		}
