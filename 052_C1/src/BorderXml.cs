@@ -138,6 +138,8 @@ internal class BorderEntry : IComparable
         
 	public static BorderEntry[]	FromHashtable(Hashtable hashtable)
 	{
+		if (hashtable == null)
+			return new BorderEntry[0];
 		BorderEntry[]	xmlListItem = new BorderEntry[hashtable.Count];
 		int count =	0;
 		// For each key create a BorderEntry object.
