@@ -317,11 +317,12 @@ internal class Localizer
 			{
 				// The previous dictionary is replaced only after a successful deserialize; on
 				// failure or a null result the old tables stay in use and false is returned.
-				_localizations = new Dictionary<string, Hashtable>();
-				_localizations.Add(_descriptionsHT, BorderEntry.ToHashtable(locTypeTmp.Primary));
-				_localizations.Add(_stringsHT, BorderEntry.ToHashtable(locTypeTmp.Tertiary));
-				_localizations.Add(_categoriesHT, BorderEntry.ToHashtable(locTypeTmp.Secondary));
-				_localizations.Add(_localizationsForms, BorderGroup.ToHashtable(locTypeTmp.Groups));
+				var loaded = new Dictionary<string, Hashtable>();
+				loaded.Add(_descriptionsHT, BorderEntry.ToHashtable(locTypeTmp.Primary));
+				loaded.Add(_stringsHT, BorderEntry.ToHashtable(locTypeTmp.Tertiary));
+				loaded.Add(_categoriesHT, BorderEntry.ToHashtable(locTypeTmp.Secondary));
+				loaded.Add(_localizationsForms, BorderGroup.ToHashtable(locTypeTmp.Groups));
+				_localizations = loaded;
 				success = true;
 			}
 		}
@@ -826,7 +827,8 @@ internal class Localizer
 				// The default text takes precedence over the key, so loaded tables are keyed by
 				// default-language text rather than by resource key wherever a default exists.
 				string lookupKey = value ?? key;
-				return ht[lookupKey] as string;
+				var locstring = ht[lookupKey] as string;
+				return string.IsNullOrEmpty(locstring) ? null : locstring;
 			}
 		}
 
@@ -853,7 +855,7 @@ internal class Localizer
 			{
 				var locString2 = locstring ?? htKey;
 				locString2 = v[locString2] as string;
-				if (null != locString2)
+				if (!string.IsNullOrEmpty(locString2))
 				{
 					locstring = locString2;
 				}
