@@ -114,6 +114,7 @@ internal class ChartPrinter
 	internal virtual void ShowPageSetupDialog()
 	{
 		PageSetupDialog dlg = new PageSetupDialog();
+		Margins originalMargins = (Margins)Page.Margins.Clone();
 		bool bInchOrMM = false;
 		try
 		{
@@ -131,14 +132,14 @@ internal class ChartPrinter
 		{
 			// Margins are scaled by 2.54 because PageSetupDialog reads them in tenths of a
 			// millimetre on metric systems. For example, 100 hundredths of an inch becomes 254.
-			// The scaling changes the stored Page margins on every call.
 			Page.Margins.Left   = (int)Math.Round(Page.Margins.Left * 2.54);
 			Page.Margins.Right  = (int)Math.Round(Page.Margins.Right * 2.54);
 			Page.Margins.Bottom = (int)Math.Round(Page.Margins.Bottom * 2.54);
 			Page.Margins.Top    = (int)Math.Round(Page.Margins.Top * 2.54);
 		}
 		dlg.PageSettings = Page;
-		dlg.ShowDialog();
+		if (dlg.ShowDialog() != DialogResult.OK)
+			Page.Margins = originalMargins;
 		dlg.Dispose();
 	}
 
