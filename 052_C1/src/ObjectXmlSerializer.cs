@@ -42,7 +42,8 @@ internal class ObjectXmlSerializer
 			try
 			{
 				MemoryStream newVal = new MemoryStream();
-				val.Save(newVal, val.RawFormat);
+				// An image created in memory has no encoding of its own and is saved as PNG.
+				val.Save(newVal, val.RawFormat.Guid == System.Drawing.Imaging.ImageFormat.MemoryBmp.Guid ? System.Drawing.Imaging.ImageFormat.Png : val.RawFormat);
 				int count = (int)newVal.Length;
 				if (count > 0)
 				{
