@@ -1051,7 +1051,7 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     if (string.IsNullOrEmpty(dr["SpeedLimit"].ToSafeString())) { _SpeedLimit = 0; }
                     else { _SpeedLimit = (byte)dr["SpeedLimit"]; }
 
-                    tt = 99; byte.TryParse(dr["WorkZoneAct"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["WorkZoneAct"].ToSafeString(), out tt)) { tt = 99; }
                     _WorkZoneAct = Lookups.WorkZoneAct.GetByID(tt);
                     WorkZoneLoc wl = WorkZoneLoc.Uncoded;
                     // byte.Parse throws on non-numeric text. IsDefined needs WorkZoneLoc to have
@@ -1073,11 +1073,11 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     _D1Conditn = (DriverCondition)(byte)dr["D1Conditn"];
                     _D1Conditn2 = (DriverCondition)(byte)dr["D1Conditn2"];
 
-                    tt = 99; byte.TryParse(dr["D1DistractedBy"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["D1DistractedBy"].ToSafeString(), out tt)) { tt = 99; }
                     _D1Distracted = Lookups.DriverDistractedBy.GetByID(tt);
                     _D1Injuries = (DriverInjury)(byte)dr["D1Injuries"];
 
-                    tt = 99; byte.TryParse(dr["D1Intent"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["D1Intent"].ToSafeString(), out tt)) { tt = 99; }
                     _D1Intent = Lookups.DriverIntent.GetByID(tt);
                     _D1HazActn = (HazAct)(byte)dr["D1HazActn"];
                     if (String.IsNullOrEmpty(dr["D2Age"].ToString())) { _D2Age = 0; }
@@ -1088,11 +1088,11 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     _D2Conditn = (DriverCondition)(byte)dr["D2Conditn"];
                     _D2Conditn2 = (DriverCondition)(byte)dr["D2Conditn2"];
 
-                    tt = 99; byte.TryParse(dr["D2DistractedBy"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["D2DistractedBy"].ToSafeString(), out tt)) { tt = 99; }
                     _D2Distracted = Lookups.DriverDistractedBy.GetByID(tt);
                     _D2Injuries = (DriverInjury)(byte)dr["D2Injuries"];
 
-                    tt = 99; byte.TryParse(dr["D2Intent"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["D2Intent"].ToSafeString(), out tt)) { tt = 99; }
                     _D2Intent = Lookups.DriverIntent.GetByID(tt);
                     _D2HazActn = (HazAct)(byte)dr["D2HazActn"];
                     if (String.IsNullOrEmpty(dr["D3Age"].ToString())) { _D3Age = 0; }
@@ -1103,11 +1103,11 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     _D3Conditn = (DriverCondition)(byte)dr["D3Conditn"];
                     _D3Conditn2 = (DriverCondition)(byte)dr["D3Conditn2"];
 
-                    tt = 99; byte.TryParse(dr["D3DistractedBy"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["D3DistractedBy"].ToSafeString(), out tt)) { tt = 99; }
                     _D3Distracted = Lookups.DriverDistractedBy.GetByID(tt);
                     _D3Injuries = (DriverInjury)(byte)dr["D3Injuries"];
 
-                    tt = 99; byte.TryParse(dr["D3Intent"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["D3Intent"].ToSafeString(), out tt)) { tt = 99; }
                     _D3Intent = Lookups.DriverIntent.GetByID(tt);
                     _D3HazActn = (HazAct)(byte)dr["D3HazActn"];
                     _V1WstImpPt = (VehImpact)(byte)dr["V1WstImpPt"];
@@ -1122,22 +1122,22 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     _V1Trailer = (Trailer)(byte)dr["V1Trailer"];
                     _V1Use = (VehUse)(byte)dr["V1Use"];
 
-                    tt = 99; byte.TryParse(dr["V1Defect"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V1Defect"].ToSafeString(), out tt)) { tt = 99; }
                     _V1Defect = Lookups.VehicleDefect.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V1Damage"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V1Damage"].ToSafeString(), out tt)) { tt = 99; }
                     _V1Damage = Lookups.VehicleDamage.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V1HarmEvt1"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V1HarmEvt1"].ToSafeString(), out tt)) { tt = 99; }
                     _V1HarmEvt1 = Lookups.VehicleHarmfulEvents.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V1HarmEvt2"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V1HarmEvt2"].ToSafeString(), out tt)) { tt = 99; }
                     _V1HarmEvt2 = Lookups.VehicleHarmfulEvents.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V1HarmEvt3"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V1HarmEvt3"].ToSafeString(), out tt)) { tt = 99; }
                     _V1HarmEvt3 = Lookups.VehicleHarmfulEvents.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V1HarmEvt4"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V1HarmEvt4"].ToSafeString(), out tt)) { tt = 99; }
                     _V1HarmEvt4 = Lookups.VehicleHarmfulEvents.GetByID(tt);
 
                     // The stored value is a position from 1 to 4, not a harmful-event code. It
@@ -1171,10 +1171,10 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     if (!byte.TryParse(dr["V1TrGVWR"].ToSafeString(), out tt)) { tt = 9; }
                     _V1TrGVWR = Lookups.TruckGVWRGCWR.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V1TrConfig"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V1TrConfig"].ToSafeString(), out tt)) { tt = 99; }
                     _V1TrConfig = Lookups.TruckConfig.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V1TrBody"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V1TrBody"].ToSafeString(), out tt)) { tt = 99; }
                     _V1TrBody = Lookups.TruckBody.GetByID(tt);
                     // bool.TryParse matches "True" or "False" text, ignoring case, which is what a
                     // bit column's ToString yields. Anything else, including empty, ends as false.
@@ -1190,10 +1190,10 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     if (!byte.TryParse(dr["V1AutoSys"].ToSafeString(), out tt)) { tt = 9; }
                     _V1AutoSys = (YesNo9)tt;
 
-                    tt = 99; byte.TryParse(dr["V1AutoSysLevel"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V1AutoSysLevel"].ToSafeString(), out tt)) { tt = 99; }
                     _V1AutoSysLevel = Lookups.AutoSystem.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V1AutoSysEngaged"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V1AutoSysEngaged"].ToSafeString(), out tt)) { tt = 99; }
                     _V1AutoSysEngaged = Lookups.AutoSystem.GetByID(tt);
                     _V2WstImpPt = (VehImpact)(byte)dr["V2WstImpPt"];
                     Enum.TryParse(dr["V2Directn"].ToString(), out vd);
@@ -1203,22 +1203,22 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     _V2Trailer = (Trailer)(byte)dr["V2Trailer"];
                     _V2Use = (VehUse)(byte)dr["V2Use"];
 
-                    tt = 99; byte.TryParse(dr["V2Defect"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V2Defect"].ToSafeString(), out tt)) { tt = 99; }
                     _V2Defect = Lookups.VehicleDefect.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V2Damage"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V2Damage"].ToSafeString(), out tt)) { tt = 99; }
                     _V2Damage = Lookups.VehicleDamage.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V2HarmEvt1"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V2HarmEvt1"].ToSafeString(), out tt)) { tt = 99; }
                     _V2HarmEvt1 = Lookups.VehicleHarmfulEvents.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V2HarmEvt2"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V2HarmEvt2"].ToSafeString(), out tt)) { tt = 99; }
                     _V2HarmEvt2 = Lookups.VehicleHarmfulEvents.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V2HarmEvt3"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V2HarmEvt3"].ToSafeString(), out tt)) { tt = 99; }
                     _V2HarmEvt3 = Lookups.VehicleHarmfulEvents.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V2HarmEvt4"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V2HarmEvt4"].ToSafeString(), out tt)) { tt = 99; }
                     _V2HarmEvt4 = Lookups.VehicleHarmfulEvents.GetByID(tt);
 
                     // Same position rule as vehicle 1: 1 to 4 selects a V2HarmEvt loaded above,
@@ -1244,13 +1244,13 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     if (String.IsNullOrEmpty(dr["D2Violator"].ToString())) { _D2Violator = false; }
                     else { _D2Violator = (bool)dr["D2Violator"]; }
 
-                    tt = 9; byte.TryParse(dr["V2TrGVWR"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V2TrGVWR"].ToSafeString(), out tt)) { tt = 9; }
                     _V2TrGVWR = Lookups.TruckGVWRGCWR.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V2TrConfig"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V2TrConfig"].ToSafeString(), out tt)) { tt = 99; }
                     _V2TrConfig = Lookups.TruckConfig.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V2TrBody"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V2TrBody"].ToSafeString(), out tt)) { tt = 99; }
                     _V2TrBody = Lookups.TruckBody.GetByID(tt);
                     tb = false;
                     bool.TryParse(dr["V2TrHazMat"].ToSafeString(), out tb);
@@ -1260,13 +1260,13 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     _V2TrSpill = tb;
 
                     // The byte is cast to YesNo9 unchecked, as for vehicle 1.
-                    tt = 9; byte.TryParse(dr["V2AutoSys"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V2AutoSys"].ToSafeString(), out tt)) { tt = 9; }
                     _V2AutoSys = (YesNo9)tt;
 
-                    tt = 99; byte.TryParse(dr["V2AutoSysLevel"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V2AutoSysLevel"].ToSafeString(), out tt)) { tt = 99; }
                     _V2AutoSysLevel = Lookups.AutoSystem.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V2AutoSysEngaged"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V2AutoSysEngaged"].ToSafeString(), out tt)) { tt = 99; }
                     _V2AutoSysEngaged = Lookups.AutoSystem.GetByID(tt);
                     _V3WstImpPt = (VehImpact)(byte)dr["V3WstImpPt"];
                     Enum.TryParse(dr["V3Directn"].ToString(), out vd);
@@ -1276,22 +1276,22 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     _V3Trailer = (Trailer)(byte)dr["V3Trailer"];
                     _V3Use = (VehUse)(byte)dr["V3Use"];
 
-                    tt = 99; byte.TryParse(dr["V3Defect"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V3Defect"].ToSafeString(), out tt)) { tt = 99; }
                     _V3Defect = Lookups.VehicleDefect.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V3Damage"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V3Damage"].ToSafeString(), out tt)) { tt = 99; }
                     _V3Damage = Lookups.VehicleDamage.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V3HarmEvt1"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V3HarmEvt1"].ToSafeString(), out tt)) { tt = 99; }
                     _V3HarmEvt1 = Lookups.VehicleHarmfulEvents.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V3HarmEvt2"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V3HarmEvt2"].ToSafeString(), out tt)) { tt = 99; }
                     _V3HarmEvt2 = Lookups.VehicleHarmfulEvents.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V3HarmEvt3"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V3HarmEvt3"].ToSafeString(), out tt)) { tt = 99; }
                     _V3HarmEvt3 = Lookups.VehicleHarmfulEvents.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V3HarmEvt4"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V3HarmEvt4"].ToSafeString(), out tt)) { tt = 99; }
                     _V3HarmEvt4 = Lookups.VehicleHarmfulEvents.GetByID(tt);
 
                     // Same position rule as vehicle 1: 1 to 4 selects a V3HarmEvt loaded above,
@@ -1317,13 +1317,13 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     if (String.IsNullOrEmpty(dr["D3Violator"].ToString())) { _D3Violator = false; }
                     else { _D3Violator = (bool)dr["D3Violator"]; }
 
-                    tt = 9; byte.TryParse(dr["V3TrGVWR"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V3TrGVWR"].ToSafeString(), out tt)) { tt = 9; }
                     _V3TrGVWR = Lookups.TruckGVWRGCWR.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V3TrConfig"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V3TrConfig"].ToSafeString(), out tt)) { tt = 99; }
                     _V3TrConfig = Lookups.TruckConfig.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V3TrBody"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V3TrBody"].ToSafeString(), out tt)) { tt = 99; }
                     _V3TrBody = Lookups.TruckBody.GetByID(tt);
                     tb = false;
                     bool.TryParse(dr["V3TrHazMat"].ToSafeString(), out tb);
@@ -1333,13 +1333,13 @@ namespace VELVATEC.Roadsoft.Crash.OM {
                     _V3TrSpill = tb;
 
                     // The byte is cast to YesNo9 unchecked, as for vehicle 1.
-                    tt = 9; byte.TryParse(dr["V3AutoSys"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V3AutoSys"].ToSafeString(), out tt)) { tt = 9; }
                     _V3AutoSys = (YesNo9)tt;
 
-                    tt = 99; byte.TryParse(dr["V3AutoSysLevel"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V3AutoSysLevel"].ToSafeString(), out tt)) { tt = 99; }
                     _V3AutoSysLevel = Lookups.AutoSystem.GetByID(tt);
 
-                    tt = 99; byte.TryParse(dr["V3AutoSysEngaged"].ToSafeString(), out tt);
+                    if (!byte.TryParse(dr["V3AutoSysEngaged"].ToSafeString(), out tt)) { tt = 99; }
                     _V3AutoSysEngaged = Lookups.AutoSystem.GetByID(tt);
                 }
             }
