@@ -135,6 +135,12 @@ namespace VELVATEC.Roadsoft.Interchange
         this.ListBoxControl.SelectedIndex = Lookups.AccessControlLookup.IndexOf((AccessControlLookupValue)value);
         this.IgnoredSelectedIndexChanged = false;
       }
+      else
+      {
+        this.IgnoredSelectedIndexChanged = true;
+        this.ListBoxControl.SelectedIndex = -1;
+        this.IgnoredSelectedIndexChanged = false;
+      }
 
       this.Service.DropDownControl(this.ListBoxControl);
 

@@ -83,6 +83,12 @@ namespace VELVATEC.Roadsoft.Interchange
                 ListBoxControl.SelectedIndex = Lookups.ConnectionTypeLookup.IndexOf((ConnectionTypeLookupValue)value);
                 IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
 
             Service.DropDownControl(ListBoxControl);
             if (ListBoxControl.SelectedItem != null)

@@ -78,6 +78,12 @@ namespace VELVATEC.Roadsoft.Interchange
                 ListBoxControl.SelectedIndex = Lookups.CountyLookup.IndexOf((CountyLookupValue)value);
                 IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
 
             Service.DropDownControl(ListBoxControl);
             if (ListBoxControl.SelectedItem != null)

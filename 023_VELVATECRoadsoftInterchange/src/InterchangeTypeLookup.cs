@@ -150,7 +150,7 @@ namespace VELVATEC.Roadsoft.Interchange
             {
                 return value;
             }
-            // For a null value there is no preselection and no pending refresh on this call.
+            // For a null value there is no pending refresh on this call, and the selection is cleared.
             if (value != null)
             {
                 if (ItemsUpdated)
@@ -163,6 +163,12 @@ namespace VELVATEC.Roadsoft.Interchange
                 // type throws. The index is valid for the list because the list was filled from
                 // this lookup in the same order.
                 this.ListBoxControl.SelectedIndex = Lookups.InterchangeTypeLookup.IndexOf((InterchangeTypeLookupValue)value);
+                IgnoredSelectedIndexChanged = false;
+            }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                this.ListBoxControl.SelectedIndex = -1;
                 IgnoredSelectedIndexChanged = false;
             }
             // Blocks until the user closes the drop-down.

@@ -165,6 +165,12 @@ namespace VELVATEC.Roadsoft.Interchange
                 this.ListBoxControl.SelectedIndex = Lookups.InterchangeTypeSALookup.IndexOf((InterchangeTypeSALookupValue)value);
                 IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                this.ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
             // Returns only once the drop-down is closed.
             this.Service.DropDownControl(this.ListBoxControl);
             if (this.ListBoxControl.SelectedItem != null)

@@ -100,6 +100,12 @@ namespace VELVATEC.Roadsoft.Interchange
                 this.ListBoxControl.SelectedIndex = Lookups.TerrainLookup.IndexOf((TerrainLookupValue)value);
                 this.IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                this.IgnoredSelectedIndexChanged = true;
+                this.ListBoxControl.SelectedIndex = -1;
+                this.IgnoredSelectedIndexChanged = false;
+            }
 
             Service.DropDownControl(this.ListBoxControl);
 

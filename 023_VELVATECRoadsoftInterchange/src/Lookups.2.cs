@@ -78,8 +78,7 @@ namespace VELVATEC.Roadsoft.Interchange
                 return value;
             }
 
-            // A null value skips both the pending rebuild and the pre-selection, so the list keeps
-            // its last selection.
+            // A null value skips the pending rebuild and clears the selection.
             if (value != null)
             {
                 if (ItemsUpdated)
@@ -92,6 +91,12 @@ namespace VELVATEC.Roadsoft.Interchange
                 // selected.
                 ListBoxControl.SelectedIndex = Lookups.LaneageTypeLookup.IndexOf((LaneageTypeLookupValue)value);
                 IgnoredSelectedIndexChanged = false; // Must unset after above.
+            }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
             }
 
             // Returns when the List has been closed
@@ -204,6 +209,12 @@ namespace VELVATEC.Roadsoft.Interchange
                 ListBoxControl.SelectedIndex = Lookups.JunctionTypeLookup.IndexOf((JunctionTypeLookupValue)value);
                 IgnoredSelectedIndexChanged = false; // Must unset after above.
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
 
             // Returns when the List has been closed
             Service.DropDownControl(ListBoxControl);
@@ -312,6 +323,12 @@ namespace VELVATEC.Roadsoft.Interchange
                 // A value missing from the lookup maps to -1, leaving no selection.
                 ListBoxControl.SelectedIndex = Lookups.ElementTypeLookup.IndexOf((ElementTypeLookupValue)value);
                 IgnoredSelectedIndexChanged = false; // Must unset after above.
+            }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
             }
 
             // Returns when the List has been closed

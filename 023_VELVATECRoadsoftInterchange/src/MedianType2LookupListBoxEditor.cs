@@ -77,6 +77,12 @@ namespace VELVATEC.Roadsoft.Interchange
                 ListBoxControl.SelectedIndex = Lookups.MedianType2Lookup.IndexOf((MedianType2LookupValue)value);
                 IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
 
             Service.DropDownControl(ListBoxControl);
             if (ListBoxControl.SelectedItem != null)

@@ -131,6 +131,12 @@ namespace VELVATEC.Roadsoft.Interchange
                 // Allow response to change of selected index
                 IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
 
             // Drop down the list box
             Service.DropDownControl(ListBoxControl);

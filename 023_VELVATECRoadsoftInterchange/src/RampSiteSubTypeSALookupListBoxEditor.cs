@@ -78,6 +78,12 @@ namespace VELVATEC.Roadsoft.Interchange
                 ListBoxControl.SelectedIndex = Lookups.RampSiteSubTypeSALookup.IndexOf((RampSiteSubTypeSALookupValue)value);
                 IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
 
             Service.DropDownControl(ListBoxControl);
             if (ListBoxControl.SelectedItem != null)

@@ -151,6 +151,12 @@ namespace VELVATEC.Roadsoft.Interchange
                 this.ListBoxControl.SelectedIndex = Lookups.RegionLookup.IndexOf((RegionLookupValue)value);
                 IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                this.ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
             // Blocks until the drop-down closes.
             this.Service.DropDownControl(this.ListBoxControl);
             if (this.ListBoxControl.SelectedItem != null)

@@ -152,8 +152,8 @@ namespace VELVATEC.Roadsoft.Interchange
             {
                 return value;
             }
-            // When the value is null there is no preselection and no pending refresh. The list
-            // opens with whatever selection it last had.
+            // When the value is null there is no pending refresh, and the list opens with nothing
+            // selected.
             if (value != null)
             {
                 if (ItemsUpdated)
@@ -167,6 +167,12 @@ namespace VELVATEC.Roadsoft.Interchange
                 // another type throws InvalidCastException. The lookup index matches the list
                 // index only because the items were added from the same lookup in the same order.
                 this.ListBoxControl.SelectedIndex = Lookups.RouteTypeLookup.IndexOf((RouteTypeLookupValue)value);
+                IgnoredSelectedIndexChanged = false;
+            }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                this.ListBoxControl.SelectedIndex = -1;
                 IgnoredSelectedIndexChanged = false;
             }
             // Does not return until the user closes the drop-down.

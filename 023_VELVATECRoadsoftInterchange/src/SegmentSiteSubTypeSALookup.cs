@@ -168,6 +168,12 @@ namespace VELVATEC.Roadsoft.Interchange
                 this.ListBoxControl.SelectedIndex = Lookups.SegmentSiteSubTypeSALookup.IndexOf((SegmentSiteSubTypeSALookupValue)value);
                 IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                this.ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
             // Modal within the grid; execution resumes once the drop-down is dismissed.
             this.Service.DropDownControl(this.ListBoxControl);
             if (this.ListBoxControl.SelectedItem != null)

@@ -103,6 +103,12 @@ namespace VELVATEC.Roadsoft.Interchange
 				ListBoxControl.SelectedIndex = Lookups.TrafficControlLookup.IndexOf( ( TrafficControlLookupValue )value );
 				IgnoredSelectedIndexChanged = false;
 			}
+			else
+			{
+				IgnoredSelectedIndexChanged = true;
+				ListBoxControl.SelectedIndex = -1;
+				IgnoredSelectedIndexChanged = false;
+			}
 
 			Service.DropDownControl( ListBoxControl );
 

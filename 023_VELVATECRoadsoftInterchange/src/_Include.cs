@@ -135,8 +135,7 @@ namespace VELVATEC.Roadsoft.Interchange
 			if (Service == null)
 				return value;
 	
-			// A null value skips both the refresh and the preselection, so the list opens with
-			// whatever selection it last held.
+			// A null value skips the refresh, and the list opens with nothing selected.
 			if (value != null)
 			{
 				// The refresh must come before IndexOf, or the index would come from the reloaded
@@ -150,6 +149,12 @@ namespace VELVATEC.Roadsoft.Interchange
 				// The cast throws if value is not a RoadwayClassificationLookupValue. When the
 				// value is not found, IndexOf gives -1, which leaves nothing selected.
 				ListBoxControl.SelectedIndex = Lookups.RoadwayClassificationLookup.IndexOf((RoadwayClassificationLookupValue)value);
+				IgnoredSelectedIndexChanged = false;
+			}
+			else
+			{
+				IgnoredSelectedIndexChanged = true;
+				ListBoxControl.SelectedIndex = -1;
 				IgnoredSelectedIndexChanged = false;
 			}
 	
@@ -300,6 +305,12 @@ namespace VELVATEC.Roadsoft.Interchange
 				ListBoxControl.SelectedIndex = Lookups.ShoulderTypeLookup.IndexOf((ShoulderTypeLookupValue)value);
 				IgnoredSelectedIndexChanged = false;
 			}
+			else
+			{
+				IgnoredSelectedIndexChanged = true;
+				ListBoxControl.SelectedIndex = -1;
+				IgnoredSelectedIndexChanged = false;
+			}
 	
 			Service.DropDownControl(ListBoxControl);
 	
@@ -441,6 +452,12 @@ namespace VELVATEC.Roadsoft.Interchange
 				// A code that is not found gives -1, which leaves nothing selected; any other
 				// value type makes the cast throw.
 				ListBoxControl.SelectedIndex = Lookups.TerminalTrafficTypeLookup.IndexOf((TerminalTrafficTypeLookupValue)value);
+				IgnoredSelectedIndexChanged = false;
+			}
+			else
+			{
+				IgnoredSelectedIndexChanged = true;
+				ListBoxControl.SelectedIndex = -1;
 				IgnoredSelectedIndexChanged = false;
 			}
 	
@@ -586,6 +603,12 @@ namespace VELVATEC.Roadsoft.Interchange
 				ListBoxControl.SelectedIndex = Lookups.RoadsideDevelopmentLookup.IndexOf((RoadsideDevelopmentLookupValue)value);
 				IgnoredSelectedIndexChanged = false;
 			}
+			else
+			{
+				IgnoredSelectedIndexChanged = true;
+				ListBoxControl.SelectedIndex = -1;
+				IgnoredSelectedIndexChanged = false;
+			}
 	
 			Service.DropDownControl(ListBoxControl);
 	
@@ -727,6 +750,12 @@ namespace VELVATEC.Roadsoft.Interchange
 				// A code that is not found gives -1, which leaves nothing selected; the cast
 				// throws for another type.
 				ListBoxControl.SelectedIndex = Lookups.RampTerminalLaneageTypeLookup.IndexOf((RampTerminalLaneageTypeLookupValue)value);
+				IgnoredSelectedIndexChanged = false;
+			}
+			else
+			{
+				IgnoredSelectedIndexChanged = true;
+				ListBoxControl.SelectedIndex = -1;
 				IgnoredSelectedIndexChanged = false;
 			}
 	
@@ -872,6 +901,12 @@ namespace VELVATEC.Roadsoft.Interchange
 				ListBoxControl.SelectedIndex = Lookups.RampTypeSALookup.IndexOf((RampTypeSALookupValue)value);
 				IgnoredSelectedIndexChanged = false;
 			}
+			else
+			{
+				IgnoredSelectedIndexChanged = true;
+				ListBoxControl.SelectedIndex = -1;
+				IgnoredSelectedIndexChanged = false;
+			}
 	
 			Service.DropDownControl(ListBoxControl);
 	
@@ -1015,6 +1050,12 @@ namespace VELVATEC.Roadsoft.Interchange
 				ListBoxControl.SelectedIndex = Lookups.RampTypeLookup.IndexOf((RampTypeLookupValue)value);
 				IgnoredSelectedIndexChanged = false;
 			}
+			else
+			{
+				IgnoredSelectedIndexChanged = true;
+				ListBoxControl.SelectedIndex = -1;
+				IgnoredSelectedIndexChanged = false;
+			}
 	
 			Service.DropDownControl(ListBoxControl);
 	
@@ -1154,6 +1195,12 @@ namespace VELVATEC.Roadsoft.Interchange
 				// A code that is not found gives -1, which leaves nothing selected; the cast
 				// throws for another type.
 				ListBoxControl.SelectedIndex = Lookups.RampPassageTypeLookup.IndexOf((RampPassageTypeLookupValue)value);
+				IgnoredSelectedIndexChanged = false;
+			}
+			else
+			{
+				IgnoredSelectedIndexChanged = true;
+				ListBoxControl.SelectedIndex = -1;
 				IgnoredSelectedIndexChanged = false;
 			}
 	
@@ -1297,6 +1344,12 @@ namespace VELVATEC.Roadsoft.Interchange
 				// A code that is not found gives -1, which leaves nothing selected; the cast
 				// throws for another type.
 				ListBoxControl.SelectedIndex = Lookups.LightingLookup.IndexOf((LightingLookupValue)value);
+				IgnoredSelectedIndexChanged = false;
+			}
+			else
+			{
+				IgnoredSelectedIndexChanged = true;
+				ListBoxControl.SelectedIndex = -1;
 				IgnoredSelectedIndexChanged = false;
 			}
 	
