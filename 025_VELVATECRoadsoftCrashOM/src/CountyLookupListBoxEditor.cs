@@ -76,6 +76,12 @@ namespace VELVATEC.Roadsoft.Crash.OM {
         ListBoxControl.SelectedIndex = Lookups.County.IndexOf((CountyLookupValue)value);
         IgnoredSelectedIndexChanged = false;
       }
+      else
+      {
+        IgnoredSelectedIndexChanged = true;
+        ListBoxControl.SelectedIndex = -1;
+        IgnoredSelectedIndexChanged = false;
+      }
 
       // Display the drop-down control to user.
       Service.DropDownControl(ListBoxControl);

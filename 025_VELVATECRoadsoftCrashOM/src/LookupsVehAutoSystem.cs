@@ -181,6 +181,12 @@ namespace VELVATEC.Roadsoft.Crash.OM
 				this.ListBoxControl.SelectedIndex = Lookups.AutoSystem.IndexOf((AutoSystemLookupValue)value);
 				this.IgnoredSelectedIndexChanged = false;
 			}
+			else
+			{
+				this.IgnoredSelectedIndexChanged = true;
+				this.ListBoxControl.SelectedIndex = -1;
+				this.IgnoredSelectedIndexChanged = false;
+			}
 
 			// go ahead and drop the control, showing the contents of the ListBoxControl
 			this.Service.DropDownControl(this.ListBoxControl);

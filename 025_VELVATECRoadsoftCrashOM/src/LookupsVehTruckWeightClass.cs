@@ -165,6 +165,12 @@ namespace VELVATEC.Roadsoft.Crash.OM
 				this.ListBoxControl.SelectedIndex = Lookups.TruckGVWRGCWR.IndexOf((TruckGVWRGCWRLookupValue)value);
 				this.IgnoredSelectedIndexChanged = false;
 			}
+			else
+			{
+				this.IgnoredSelectedIndexChanged = true;
+				this.ListBoxControl.SelectedIndex = -1;
+				this.IgnoredSelectedIndexChanged = false;
+			}
 
 			// go ahead and drop the control, showing the contents of the ListBoxControl
 			this.Service.DropDownControl(this.ListBoxControl);
