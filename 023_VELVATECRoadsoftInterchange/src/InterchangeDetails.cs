@@ -528,14 +528,11 @@ namespace VELVATEC.Roadsoft.Interchange
                     {
                         object clonedValue = fi.GetValue(_DetailsClone);
                         object newValue = fi.GetValue(this);
-                        // A field that was null in the snapshot is skipped, so changes from null
-                        // are not detected.
-                        if (clonedValue != null)
+                        // The snapshot reference itself is skipped; any other field counts as
+                        // changed when it differs from the snapshot, from or to null included.
+                        if (fi.Name != "_DetailsClone" && !object.Equals(clonedValue, newValue))
                         {
-                            if (!clonedValue.Equals(newValue))
-                            {
-                                return true;
-                            }
+                            return true;
                         }
                     }
                 }
