@@ -85,7 +85,7 @@ namespace VELVATEC.Roadsoft.Map
 			{
 				// Changes the trace setting only in memory; nothing here saves settings.
 				string value = base.ProcessArgument(ref args, argPattern, CommandLineArg.Trace);
-				string strValue = value.Replace(argPattern, string.Empty);
+				string strValue = value.StartsWith(argPattern, StringComparison.OrdinalIgnoreCase) ? value.Substring(argPattern.Length) : value;
 				if (strValue.Equals("on"))
 				{
 					Settings.Default.TraceEnabled = true;
@@ -104,7 +104,7 @@ namespace VELVATEC.Roadsoft.Map
 			if (args.Any(arg => arg.ToLower().StartsWith(argPattern)))
 			{
 				string value = base.ProcessArgument(ref args, argPattern, CommandLineArg.LTSTrace);
-				string strValue = value.Replace("/ltstrace:", string.Empty);
+				string strValue = value.StartsWith(argPattern, StringComparison.OrdinalIgnoreCase) ? value.Substring(argPattern.Length) : value;
 				if (strValue.Equals("on"))
 				{
 					Settings.Default.LTSTraceEnabled = true;
@@ -176,7 +176,7 @@ namespace VELVATEC.Roadsoft.Map
 			if (args.Any(arg => arg.ToLower().StartsWith(argPattern)))
 			{
 				string value = base.ProcessArgument(ref args, argPattern, CommandLineArg.Migr);
-				string strValue = value.Replace(argPattern, string.Empty);
+				string strValue = value.StartsWith(argPattern, StringComparison.OrdinalIgnoreCase) ? value.Substring(argPattern.Length) : value;
 				int migVersion = 0;
 				// "/migr:14" forces a migration to version 14; a value that is not an integer
 				// throws.
