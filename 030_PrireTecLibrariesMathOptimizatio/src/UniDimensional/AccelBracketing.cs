@@ -66,7 +66,7 @@ public class AccelBracketing : BracketingAlgorithm
             br.voldg = sf.f(x);
             // A step that has doubled up to infinity ends the search with null instead of
             // evaluating f there.
-            if (x2 == Double.PositiveInfinity)
+            if (Double.IsInfinity(x2))
             {
                 return null;
             }
@@ -149,7 +149,7 @@ public class AccelBracketing : BracketingAlgorithm
                 x3 = x1 + alpha * dist;
                 br.voldg = br.oldg;
                 br.oldg = br.g;
-                if (x3 == Double.PositiveInfinity)
+                if (Double.IsInfinity(x3))
                 {
                     return null;
                 }
