@@ -429,6 +429,7 @@ namespace VELVATEC.Roadsoft.Crash
                                     if (e.DownloadException != null)
                                     {
                                         CommonUtils.DisplayException(e.DownloadException, this);
+                                        SetImportButton(DownloadStatus.OnlyDownloadFailed);
                                     }
                                     else
                                     {
