@@ -50,7 +50,8 @@ internal class PathGradientInterpolationBrush : ThemePathGradientBrush
     }
     public override int GetHashCode()
     {
-        return base.Center.X ^ base.Center.Y ^ (this.m_colors == null ? 0 : this.m_colors.GetHashCode());
+        // The ColorBlend is left out because Equals compares its content.
+        return base.Center.X ^ base.Center.Y;
     }
     /// <summary>
     /// Hides the base Center point and exposes the ColorBlend instead; cast to the base type to set
