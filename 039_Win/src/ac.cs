@@ -227,15 +227,14 @@ internal class ThemeSolidBrush : ThemeBrush
 
   public override int GetHashCode()
   {
-    return this._c.GetHashCode();
+    return this._c.ToArgb();
   }
 
   public override bool Equals(object obj)
   {
     ThemeSolidBrush o = obj as ThemeSolidBrush;
     // Colours are compared by ARGB value, so a named and an unnamed colour with the same value are
-    // equal. GetHashCode uses Color's own hash, which also looks at names, so such equal brushes
-    // can hash differently.
+    // equal.
     return ((o != null) && (this._c.ToArgb() == o._c.ToArgb()));
   }
 
@@ -378,8 +377,8 @@ internal class ThemeTwoColorLinearBrush : ThemeLinearGradientBrush
     // truncate the same way.
     return (int)base.Angle
       ^ (base.GammaCorrection ? 1 : 0)
-      ^ _c1.GetHashCode()
-      ^ _c2.GetHashCode()
+      ^ _c1.ToArgb()
+      ^ _c2.ToArgb()
       ;
   }
 
