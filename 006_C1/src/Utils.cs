@@ -260,7 +260,7 @@ internal class ThemeSolidBrush : ThemeBrush
 
 	public override int GetHashCode()
 	{
-		return _solidColor.GetHashCode();
+		return _solidColor.ToArgb();
 	}
 
 	public override bool Equals(object obj)
