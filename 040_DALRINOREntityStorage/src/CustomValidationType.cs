@@ -9,7 +9,7 @@ namespace DALRINOR.Entity.Storage
     [Table("ValidationType", "CustomFields", IncludeCustomFieldsTable = false, IncludeSettingsTable = false)]
     public sealed class CustomValidationType : StrategyModel<CustomValidationType, ValidationTypeStrategy>, ICustomValidationType
     {
-        public CustomValidationType(CustomFieldDBContext storageContext, DBSet<CustomEntityRelationship> dbSet)
+        public CustomValidationType(CustomFieldDBContext storageContext, DBSet<CustomValidationType> dbSet)
             : base(storageContext, dbSet)
         {
         }
