@@ -76,7 +76,7 @@ namespace VELVATEC.Roadsoft.Bridge.OM
                 return value;
             }
 
-            // A null value skips both the reload and the preselection.
+            // A null value skips the reload and clears the selection.
             if (value != null)
             {
                 if (ItemsUpdated == true)
@@ -89,6 +89,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
                 // value of another type throws InvalidCastException.
                 this.IgnoredSelectedIndexChanged = true;
                 this.ListBoxControl.SelectedIndex = Lookups.ChannelRatingLookup.IndexOf((ChannelRatingLookupValue)value);
+                this.IgnoredSelectedIndexChanged = false;
+            }
+            else
+            {
+                this.IgnoredSelectedIndexChanged = true;
+                this.ListBoxControl.SelectedIndex = -1;
                 this.IgnoredSelectedIndexChanged = false;
             }
             //Display the user interface

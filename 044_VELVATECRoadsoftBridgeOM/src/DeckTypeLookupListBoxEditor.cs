@@ -114,6 +114,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
                 this.ListBoxControl.SelectedIndex = Lookups.DeckTypeLookup.IndexOf((DeckTypeLookupValue)value);
                 IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                this.ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
             // Blocks until the drop-down closes.
             Service.DropDownControl(this.ListBoxControl);
 

@@ -136,6 +136,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
                 this.ListBoxControl.SelectedIndex = Lookups.HistoricalSignificanceLookup.IndexOf((HistoricalSignificanceLookupValue)value);
                 IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                this.ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
             Service.DropDownControl(this.ListBoxControl);
 
             if (this.ListBoxControl.SelectedItem != null)

@@ -99,6 +99,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
                 ListBoxControl.SelectedIndex = Lookups.MedianLookup.IndexOf((MedianLookupValue)value);
                 IgnoredSelectedIndexChanged = false;                
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
             // This call blocks until the drop-down closes.
             Service.DropDownControl(ListBoxControl);
             if(ListBoxControl.SelectedItem!=null)
@@ -203,6 +209,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
                 ListBoxControl.SelectedIndex = Lookups.MembraneTypeLookup.IndexOf((MembraneTypeLookupValue)value);
                 IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
             Service.DropDownControl(ListBoxControl);
             if (ListBoxControl.SelectedItem != null)
             {
@@ -294,6 +306,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
                 // The ignore flag keeps this programmatic selection from being handled as a user
                 // pick. A value not found gives an index of -1.
                 ListBoxControl.SelectedIndex = Lookups.NavigationControlLookup.IndexOf((NavigationControlLookupValue)value);
+                IgnoredSelectedIndexChanged = false;
+            }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
                 IgnoredSelectedIndexChanged = false;
             }
             Service.DropDownControl(ListBoxControl);
@@ -390,6 +408,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
                 ListBoxControl.SelectedIndex = Lookups.PaintRatingLookup.IndexOf((PaintRatingLookupValue)value);
                 IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
             Service.DropDownControl(ListBoxControl);
             if (ListBoxControl.SelectedItem != null)
             {
@@ -480,6 +504,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
                 // The cast throws for a value of another type. An unknown value gives -1 and no
                 // selection.
                 ListBoxControl.SelectedIndex = Lookups.PostingLookup.IndexOf((PostingLookupValue)value);
+                IgnoredSelectedIndexChanged = false;
+            }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
                 IgnoredSelectedIndexChanged = false;
             }
             Service.DropDownControl(ListBoxControl);
@@ -573,6 +603,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
                 // The selection is set with change handling ignored, so opening the drop-down does
                 // not count as a pick.
                 ListBoxControl.SelectedIndex = Lookups.ProtectionLookup.IndexOf((ProtectionLookupValue)value);
+                IgnoredSelectedIndexChanged = false;
+            }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
                 IgnoredSelectedIndexChanged = false;
             }
             Service.DropDownControl(ListBoxControl);
@@ -676,6 +712,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
                 ListBoxControl.SelectedIndex = Lookups.RailPostTypeLookup.IndexOf((RailPostTypeLookupValue)value);
                 IgnoredSelectedIndexChanged = false;
             }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+            }
             Service.DropDownControl(ListBoxControl);
             if (ListBoxControl.SelectedItem != null)
             {
@@ -766,6 +808,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
                 IgnoredSelectedIndexChanged = true;
                 // An unknown value gives -1 and no selection.
                 ListBoxControl.SelectedIndex = Lookups.RailRatingLookup.IndexOf((RailRatingLookupValue)value);
+                IgnoredSelectedIndexChanged = false;
+            }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
                 IgnoredSelectedIndexChanged = false;
             }
             Service.DropDownControl(ListBoxControl);
@@ -859,6 +907,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
                 // The cast throws for a value of another type. An unknown value clears the
                 // selection.
                 ListBoxControl.SelectedIndex = Lookups.RailTypeLookup.IndexOf((RailTypeLookupValue)value);
+                IgnoredSelectedIndexChanged = false;
+            }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
                 IgnoredSelectedIndexChanged = false;
             }
             Service.DropDownControl(ListBoxControl);
@@ -957,6 +1011,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
                 // An unknown value gives -1 and no selection, so closing without a pick returns
                 // the original value.
                 ListBoxControl.SelectedIndex = Lookups.ServTypeOnLookup.IndexOf((ServTypeOnLookupValue)value);
+                IgnoredSelectedIndexChanged = false;
+            }
+            else
+            {
+                IgnoredSelectedIndexChanged = true;
+                ListBoxControl.SelectedIndex = -1;
                 IgnoredSelectedIndexChanged = false;
             }
             Service.DropDownControl(ListBoxControl);

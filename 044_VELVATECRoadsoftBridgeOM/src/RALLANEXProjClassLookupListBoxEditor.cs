@@ -63,7 +63,7 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 				return value;
 			}
 
-			// A null value skips selection and keeps the previous one.
+			// A null value clears the selection.
 			if (value != null)
 			{
 				if (ItemsUpdated)
@@ -75,6 +75,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 				this.IgnoredSelectedIndexChanged = true;
 				// A missing value gives index -1, which clears the selection.
 				this.ListBoxControl.SelectedIndex = Lookups.RALLANEXProjClassLookup.IndexOf((RALLANEXProjClassLookupValue)value);
+				this.IgnoredSelectedIndexChanged = false;
+			}
+			else
+			{
+				this.IgnoredSelectedIndexChanged = true;
+				this.ListBoxControl.SelectedIndex = -1;
 				this.IgnoredSelectedIndexChanged = false;
 			}
 

@@ -67,7 +67,7 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 				return value;
 			}
 
-			// A null value leaves the current selection as it is.
+			// A null value clears the selection.
 			if (value != null)
 			{
 				if (ItemsUpdated)
@@ -79,6 +79,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 				this.IgnoredSelectedIndexChanged = true;
 				// A value not in the list gives index -1, which clears the selection.
 				this.ListBoxControl.SelectedIndex = Lookups.ServTypeUnderLookup.IndexOf((ServTypeUnderLookupValue)value);
+				this.IgnoredSelectedIndexChanged = false;
+			}
+			else
+			{
+				this.IgnoredSelectedIndexChanged = true;
+				this.ListBoxControl.SelectedIndex = -1;
 				this.IgnoredSelectedIndexChanged = false;
 			}
 

@@ -62,7 +62,7 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 				return value;
 			}
 
-			// A null value skips selection and keeps the previous one.
+			// A null value clears the selection.
 			if (value != null)
 			{
 				if (ItemsUpdated)
@@ -74,6 +74,12 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 				this.IgnoredSelectedIndexChanged = true;
 				// A missing value gives index -1, which clears the selection.
 				this.ListBoxControl.SelectedIndex = Lookups.SteelTypeLookup.IndexOf((SteelTypeLookupValue)value);
+				this.IgnoredSelectedIndexChanged = false;
+			}
+			else
+			{
+				this.IgnoredSelectedIndexChanged = true;
+				this.ListBoxControl.SelectedIndex = -1;
 				this.IgnoredSelectedIndexChanged = false;
 			}
 
