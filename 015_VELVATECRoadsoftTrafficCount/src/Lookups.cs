@@ -122,7 +122,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 				return value;
 			}
 
-			// A null value gets no preselection and no refresh on this path.
+			// A null value gets no refresh on this path, and the selection is cleared.
 			if (value != null)
 			{
 				if (ItemsUpdated)
@@ -151,6 +151,12 @@ namespace VELVATEC.Roadsoft.TrafficCount
 				{
 					return lookupValue;
 				}
+			}
+			else
+			{
+                this.IgnoredSelectedIndexChanged = true;
+				this.ListBoxControl.SelectedIndex = -1;
+                this.IgnoredSelectedIndexChanged = false;
 			}
             
             return value;

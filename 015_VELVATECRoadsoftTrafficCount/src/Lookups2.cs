@@ -149,7 +149,7 @@ namespace VELVATEC.Roadsoft.TrafficCount
 				return value;
 			}
 
-			// A null value gets no preselection.
+			// A null value clears the selection.
 			if (value != null)
 			{
 				if (ItemsUpdated)
@@ -179,6 +179,12 @@ namespace VELVATEC.Roadsoft.TrafficCount
 				{
 					return lookupValue;
 				}
+			}
+			else
+			{
+                this.IgnoredSelectedIndexChanged = true;
+				this.ListBoxControl.SelectedIndex = -1;
+                this.IgnoredSelectedIndexChanged = false;
 			}
             
             return value;

@@ -57,6 +57,12 @@ namespace VELVATEC.Roadsoft.TrafficCount
                 this.ListBoxControl.SelectedIndex = _class.IndexOf((VehicleClass)value);
                 IgnoredSelectedIndexChanged = false;
                 }
+            else
+                {
+                IgnoredSelectedIndexChanged = true;
+                this.ListBoxControl.SelectedIndex = -1;
+                IgnoredSelectedIndexChanged = false;
+                }
 
             this.Service.DropDownControl(ListBoxControl);
 
