@@ -200,9 +200,8 @@ namespace VELVATEC.Roadsoft.Sign
         #region choices for user fields, retrieved from Signs.SIGN_GenericRef
         #region construct filter lists
         /// <summary>
-        /// Reads SIGN_GenericRef once per engine. GetDataRow must return a row, and each
-        /// SignGen/SuppGen column must hold a non-null string, or the casts throw and the engine
-        /// cannot be built.
+        /// Reads SIGN_GenericRef once per engine. GetDataRow must return a row; a NULL
+        /// SignGen/SuppGen column is read as an empty string.
         /// </summary>
         public SignReportEngine(ReportEngineSettings reportFormSettings)
             : base(RoadsoftLayerType.Sign, reportFormSettings)
@@ -229,9 +228,9 @@ namespace VELVATEC.Roadsoft.Sign
             DataRow dr = DALUtils.Inline.GetDataRow(CoreUtils.GlobalUserInfo.ConnectionInfo, "select * from SIGN_GenericRef WITH (NOLOCK)", null);
             // The position in this list gives the generic number 1 to 4. The SIGNRPT_UserDefined
             // procs are called with the parsed dictionary value, clamped to 1..4.
-            List<string> signGenerics = new List<string>() { (string)dr["SignGen1"], (string)dr["SignGen2"], (string)dr["SignGen3"], (string)dr["SignGen4"] };
+            List<string> signGenerics = new List<string>() { Convert.ToString(dr["SignGen1"]), Convert.ToString(dr["SignGen2"]), Convert.ToString(dr["SignGen3"]), Convert.ToString(dr["SignGen4"]) };
             _UserDefinedSign = CreateDictionaryWithUniqueLabels(signGenerics);
-            List<string> suppGenerics = new List<string>() { (string)dr["SuppGen1"], (string)dr["SuppGen2"], (string)dr["SuppGen3"], (string)dr["SuppGen4"] };
+            List<string> suppGenerics = new List<string>() { Convert.ToString(dr["SuppGen1"]), Convert.ToString(dr["SuppGen2"]), Convert.ToString(dr["SuppGen3"]), Convert.ToString(dr["SuppGen4"]) };
             _UserDefinedSupp = CreateDictionaryWithUniqueLabels(suppGenerics);
 
             #endregion
