@@ -442,12 +442,11 @@ namespace VELVATEC.Roadsoft.PointPMark
             string recordSource;
             string columns = newCol.Name;
             // For lookup columns, the filter points at the lookup table's Description column and
-            // uses a lookup record source instead of the custom fields table. This depends on
-            // DataManager.CurrentPointMark being set, because the lookup initializer is reached
-            // through it.
+            // uses a lookup record source instead of the custom fields table. The lookup initializer
+            // is reached through the add-on that raised the definition change.
             if (newCol.CustomType.Type == CustomFieldTypes.Lookup)
             {
-                tableName = ((CustomFieldsDBSet)DataManager.CurrentPointMark.CustomFields.DBSet.CustomFieldHelper.CustomFieldsDBSet).LookupInitializer(newCol).Table.Name;
+                tableName = ((CustomFieldsDBSet)InstanceData.DBSet.CustomFieldHelper.CustomFieldsDBSet).LookupInitializer(newCol).Table.Name;
                 columns = "Description";
 
                 format = FilterFieldFormat.VarChar;
