@@ -4,6 +4,7 @@ using DALRINOR.Roadsoft.Shared.PCL;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Core.Filter;
 using System;
+using System.Globalization;
 
 namespace VELVATEC.Roadsoft.Guardrail
 {
@@ -33,7 +34,7 @@ namespace VELVATEC.Roadsoft.Guardrail
                     var prNo = Int32.Parse(arr[0]);
                     var startMp = Decimal.Parse(arr[1]);
                     var endMp = Decimal.Parse(arr[2]);
-                    var filter0 = String.Format("{0}.RefPRNo={1} AND {0}.RefEndMP >= {2} AND {0}.RefEndMP < {3}", Field.Table, prNo, startMp, endMp);
+                    var filter0 = String.Format(CultureInfo.InvariantCulture, "{0}.RefPRNo={1} AND {0}.RefEndMP >= {2} AND {0}.RefEndMP < {3}", Field.Table, prNo, startMp, endMp);
                     
                     // Add OR if values is more than the first value
                     if (returnValue.Length > 0)

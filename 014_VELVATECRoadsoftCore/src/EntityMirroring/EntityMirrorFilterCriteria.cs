@@ -4,6 +4,7 @@ using DALRINOR.Entity.Storage.TSQL;
 using DALRINOR.Roadsoft.Shared.PCL;
 using DALRINOR.Roadsoft.Shared.PCL.EntityMirroring;
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
@@ -71,7 +72,7 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
             {
                 case LinearReferenceType.Alphanumeric:
                 case LinearReferenceType.Numeric:
-                    return string.Format("{0}.CorridorID={1} AND {0}.MeasurePoint BETWEEN {2} AND {3}", "PointReference", prNo, bmp, emp);
+                    return string.Format(CultureInfo.InvariantCulture, "{0}.CorridorID={1} AND {0}.MeasurePoint BETWEEN {2} AND {3}", "PointReference", prNo, bmp, emp);
 
                 case LinearReferenceType.LDC:
 
@@ -95,14 +96,14 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
 
                     // The comparisons are inclusive, so a segment touching either bound matches;
                     // any segment overlapping the range is selected.
-                    return string.Format("{0}.{1}={2} AND {3}.{4} <= {6} AND {3}.{7} >= {5}", schemaBoundTableWhereName,
+                    return string.Format(CultureInfo.InvariantCulture, "{0}.{1}={2} AND {3}.{4} <= {6} AND {3}.{7} >= {5}", schemaBoundTableWhereName,
                         corridorID, prNo,
                         schemaBoundTableWhereName,
                         beginMP,
                         bmp, emp, endMP);
 
                 case LinearReferenceType.Location:
-                    return string.Format("{0}.CorridorID={1} AND {0}.MeasurePoint BETWEEN {2} AND {3}", "PointReference", prNo, bmp, emp);
+                    return string.Format(CultureInfo.InvariantCulture, "{0}.CorridorID={1} AND {0}.MeasurePoint BETWEEN {2} AND {3}", "PointReference", prNo, bmp, emp);
 
                 default:
                     throw new ArgumentOutOfRangeException();

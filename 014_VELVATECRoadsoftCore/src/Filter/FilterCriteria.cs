@@ -252,7 +252,7 @@ namespace VELVATEC.Roadsoft.Core.Filter
                     decimal minMp = decimal.Parse(flds[1]);
                     decimal maxMp = decimal.Parse(flds[2]);
 
-                    string wheresegment = string.Format("{0}.PRNo={1} AND {0}.MP BETWEEN {2} AND {3}", this.Field.Table, prNum, minMp, maxMp);
+                    string wheresegment = string.Format(CultureInfo.InvariantCulture, "{0}.PRNo={1} AND {0}.MP BETWEEN {2} AND {3}", this.Field.Table, prNum, minMp, maxMp);
                     if (sb.Length > 0)
                     {
                         sb.Append(" OR ");
@@ -277,7 +277,7 @@ namespace VELVATEC.Roadsoft.Core.Filter
                     decimal minMp = decimal.Parse(flds[1]);
                     decimal maxMp = decimal.Parse(flds[2]);
 
-                    string wheresegment = string.Format("{0}.CtrlSec={1} AND {0}.MP BETWEEN {2} AND {3}", this.Field.Table, prNum, minMp, maxMp);
+                    string wheresegment = string.Format(CultureInfo.InvariantCulture, "{0}.CtrlSec={1} AND {0}.MP BETWEEN {2} AND {3}", this.Field.Table, prNum, minMp, maxMp);
                     if (sb.Length > 0)
                     {
                         sb.Append(" OR ");

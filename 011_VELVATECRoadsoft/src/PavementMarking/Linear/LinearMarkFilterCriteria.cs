@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Collections.Generic;
 using System.Linq;
 using System.Text;
@@ -31,7 +32,7 @@ namespace VELVATEC.Roadsoft.PavementMarking.Linear
                     var startMP = Decimal.Parse(splitRange[1]);
                     var endMP = Decimal.Parse(splitRange[2]);
 
-                    var sqlString = string.Format("{0}.PRNo={1} AND {0}.BMP >= {2} AND {0}.BMP < {3}", Field.Table, road, startMP, endMP);
+                    var sqlString = string.Format(CultureInfo.InvariantCulture, "{0}.PRNo={1} AND {0}.BMP >= {2} AND {0}.BMP < {3}", Field.Table, road, startMP, endMP);
                     
                     // The first range is left bare and each later one is wrapped and joined with
                     // OR. The outer parentheses keep the OR chain grouped inside the caller's
