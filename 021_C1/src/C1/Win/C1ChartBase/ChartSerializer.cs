@@ -54,9 +54,9 @@ namespace C1.Win.C1ChartBase
 			try
 			{
 				MemoryStream stream = new MemoryStream();
-				// Saves in the image's own format so it reloads unchanged; a format that cannot be
-				// saved throws and yields null.
-				image.Save(stream, image.RawFormat);
+				// Saves in the image's own format so it reloads unchanged; an image created in memory
+				// has no encoding of its own and is saved as PNG.
+				image.Save(stream, image.RawFormat.Guid == System.Drawing.Imaging.ImageFormat.MemoryBmp.Guid ? System.Drawing.Imaging.ImageFormat.Png : image.RawFormat);
 				int length = (int)stream.Length;
 
 				if (length == 0)
