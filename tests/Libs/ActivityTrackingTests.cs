@@ -60,8 +60,10 @@ namespace Tests.Libs
 							string body = new StreamReader(ctx.Request.InputStream).ReadToEnd();
 							if (ctx.Request.Url.AbsolutePath.EndsWith("/batch"))
 							{
+								// The answer is read before the batch is counted: the test changes it as soon as it sees the count.
+								int answer = status;
 								lock (batches) batches.Add(Regex.Matches(body, "\"eventId\"").Count);
-								ctx.Response.StatusCode = status;
+								ctx.Response.StatusCode = answer;
 							}
 							ctx.Response.Close();
 						}
