@@ -191,8 +191,8 @@ namespace VELVATEC.Roadsoft.PointPMark
         {
             try
             {
-                // Material property
-                if (e.PropertyEnum.Property.Id == (int)PropertyIDs.Material)
+                // The link under the Material property
+                if (e.PropertyEnum.Parent.Property.Id == (int)PropertyIDs.Material)
                 {
                     // The lookup editor is modal. The lookup is refreshed afterwards so that
                     // materials added or edited there show up in the Material dropdown.
