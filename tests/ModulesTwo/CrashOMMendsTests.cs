@@ -40,15 +40,6 @@ namespace Tests.ModulesTwo
 			Assert.Equal(1204, location.PR.PRNo);
 		}
 
-		private class DropDown : IServiceProvider, IWindowsFormsEditorService
-		{
-			public object GetService(Type serviceType) => serviceType == typeof(IWindowsFormsEditorService) ? this : null;
-			// The user closes the list without picking.
-			public void DropDownControl(Control control) { }
-			public void CloseDropDown() { }
-			public DialogResult ShowDialog(Form dialog) => DialogResult.Cancel;
-		}
-
 		// An area code is edited, then a crash with none: closing the list without picking keeps none, not the
 		// code chosen before.
 		[Fact]
@@ -62,7 +53,7 @@ namespace Tests.ModulesTwo
 			codes.Rows.Add(99, "Unknown");
 			db.AnswerFor = sql => sql.Contains("zlkCRASH_AreaCode") ? codes : null;
 			Lookups.AreaCode.Refresh();
-			var service = new DropDown();
+			var service = new Tests.SharedModels.ClosedDropDown();
 			UITypeEditor editor = new AreaCodeLookupListBoxEditor();
 			var city = Lookups.AreaCode.GetByID(1);
 			Assert.Same(city, editor.EditValue(null, service, city));

@@ -110,22 +110,13 @@ namespace Tests.ModulesTwo
 			details.CancelEdit();
 		}
 
-		private class DropDown : IServiceProvider, IWindowsFormsEditorService
-		{
-			public object GetService(Type serviceType) => serviceType == typeof(IWindowsFormsEditorService) ? this : null;
-			// The user closes the list without picking.
-			public void DropDownControl(Control control) { }
-			public void CloseDropDown() { }
-			public DialogResult ShowDialog(Form dialog) => DialogResult.Cancel;
-		}
-
 		// A value is edited, then a property with no value: closing the list without picking keeps no value,
 		// not the one chosen before.
 		[Fact]
 		public void LookupEditorsKeepNoValueWhenNothingIsPicked()
 		{
 			Connect();
-			var service = new DropDown();
+			var service = new Tests.SharedModels.ClosedDropDown();
 			UITypeEditor editor = new TravelDirectionLookupListBoxEditor();
 			var north = Lookups.TravelDirectionLookup.GetByID(1);
 			Assert.Same(north, editor.EditValue(null, service, north));

@@ -10,23 +10,6 @@ namespace Tests.SharedModels
 {
 	public class BridgeOMMendsTests
 	{
-		private sealed class BridgeOM : IBridgeOMDataAccessLayer
-		{
-			public IDBConnectionProvider ConnectionProvider { get; set; }
-			public IBridgeDAL Bridge => null;
-			public IBridgeInspectionDAL BridgeInspection => null;
-			public IBridgeMaintenanceDAL BridgeMaintenance => null;
-		}
-
-		private class DropDown : IServiceProvider, IWindowsFormsEditorService
-		{
-			public object GetService(Type serviceType) => serviceType == typeof(IWindowsFormsEditorService) ? this : null;
-			// The user closes the list without picking.
-			public void DropDownControl(Control control) { }
-			public void CloseDropDown() { }
-			public DialogResult ShowDialog(Form dialog) => DialogResult.Cancel;
-		}
-
 		// A bridge with a rating is edited, then one with none: closing the list without picking keeps no
 		// value, not the rating of the bridge before.
 		[Fact]
@@ -37,8 +20,8 @@ namespace Tests.SharedModels
 			db.Answer.Columns.Add("description", typeof(string));
 			db.Answer.Rows.Add(7, "Good");
 			db.Answer.Rows.Add(3, "Serious");
-			VELVATEC.Roadsoft.Bridge.OM.DAL.OMDAL = new BridgeOM { ConnectionProvider = db };
-			var service = new DropDown();
+			VELVATEC.Roadsoft.Bridge.OM.DAL.OMDAL = new OMTests.BridgeOM { ConnectionProvider = db };
+			var service = new ClosedDropDown();
 
 			UITypeEditor editor = new RatingLookupListBoxEditor();
 			var good = Lookups.RatingLookup.GetByID(7);

@@ -24,7 +24,7 @@ namespace Tests.SharedModels
 			Db.Answer = new System.Data.DataTable();
 			SharedDAL.OM = new SharedTsqlDAL(Db, null);
 		}
-		private sealed class BridgeOM : IBridgeOMDataAccessLayer
+		internal sealed class BridgeOM : IBridgeOMDataAccessLayer
 		{
 			public IDBConnectionProvider ConnectionProvider { get; set; }
 			public IBridgeDAL Bridge => null;
