@@ -162,11 +162,11 @@ namespace DALRINOR.Entity.Storage
 		}
 
 		/// <summary>
-		/// Requires the dictionaries to be built already; calling this before any lookup
-		/// initializes them hits a null dictionary.
+		/// Builds the dictionaries first if no lookup has initialized them yet.
 		/// </summary>
 		public void AddCustomDBSet<T>( DBSet<T> dbSet ) where T : IDatabaseEntity, new()
 		{
+			if( _DBSetss == null ) InitializeSetDictionary();
 			Dictionary<TableAttribute, IDBSetInternal> dict;
 			if( !_DBSetss.TryGetValue( typeof( T ), out dict ) )
 			{
@@ -287,7 +287,7 @@ namespace DALRINOR.Entity.Storage
 				{
 					// The declared property type must have a public constructor taking the
 					// connection provider and language service.
-					var dbset = (IDBSet)Activator.CreateInstance(genType, ConnectionProvider, ConnectionProvider.LanguageService);
+					var dbset = (IDBSet)Activator.CreateInstance(genType, ConnectionProvider, _LanguageService);
 					property.SetValue(this, dbset);
 					dbset.DBContext = this;
 				}

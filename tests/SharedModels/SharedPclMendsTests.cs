@@ -87,7 +87,7 @@ namespace Tests.SharedModels
 		{
 			var db = new ScriptedProvider();
 			EntityStorageManager.Initialize(new CustomFieldDBContext(db, TsqlLanguageService.Current));
-			SharedDAL.OM = new SharedTsqlDAL(db, null);
+			SharedDAL.OM = new SharedTsqlDAL(db, TsqlLanguageService.Current);
 			var point = new PointReference((RoadsoftNetwork)null);
 			var pointCopy = new PointReference((RoadsoftNetwork)null);
 			var polygon = new PolygonReference();
