@@ -86,7 +86,7 @@ namespace DALRINOR.Entity.Storage
             // Version comparison is per component, e.g. 1.2 < 1.10 is true here.
             if (entityMirrorDBVersion < appDBVersion)
             {
-                foreach (var next in _DBContext.DBSets.Select(dbSet=>dbSet.EntityInitializer))
+                foreach (var next in _DBContext != null ? _DBContext.DBSets.Select(dbSet => (EntityDBInitializer)dbSet.EntityInitializer) : (IEnumerable<EntityDBInitializer>)_Tables.Values)
                 {
                     var updateAttribute = next.Type.GetTypeInfo().GetCustomAttribute<DBContextUpdateAttribute>();
                     // A table-level change is taken only when its attribute version is newer than
@@ -99,12 +99,12 @@ namespace DALRINOR.Entity.Storage
                         var update = new DBContextUpdate(updateAttribute, next);
                         updates.Add(update);
                     }
-                    // Column-level changes are added whenever the column carries the attribute.
-                    // Their version is not compared here.
+                    // Column-level changes are added only when their attribute version is newer
+                    // than the mirror version.
                     foreach (var columnAttrib in next.ColumnAttributes.Keys)
                     {
                         updateAttribute = columnAttrib.GetCustomAttribute<DBContextUpdateAttribute>();
-                        if (updateAttribute != null)
+                        if (updateAttribute != null && entityMirrorDBVersion < new Version(updateAttribute.Version))
                         {
                             var update = new DBContextUpdate(updateAttribute, next, columnAttrib);
                             updates.Add(update);
@@ -117,7 +117,7 @@ namespace DALRINOR.Entity.Storage
             // Table and column changes run in one sequence sorted by attribute version. A table
             // change that uses its create script can therefore run before a later column change on
             // the same table.
-            foreach (var dbContextUpdate in updates.OrderBy(dbc => dbc.UpdateAttribute.Version))
+            foreach (var dbContextUpdate in updates.OrderBy(dbc => new Version(dbc.UpdateAttribute.Version)))
             {
                 // A change with no property is a whole-table change. One with a property is a
                 // column change.
