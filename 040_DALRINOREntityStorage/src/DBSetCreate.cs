@@ -9,6 +9,7 @@ using System.Data.Common;
 using System.Diagnostics;
 using System.Linq;
 using System.Reflection;
+using System.Text.RegularExpressions;
 
 namespace DALRINOR.Entity.Storage
 {
@@ -159,7 +160,7 @@ namespace DALRINOR.Entity.Storage
                 // a table whose MAX(ID) is 7 yields 8. Every "@ID" token in the query text is
                 // replaced, so this relies on the key parameter being named exactly "@ID".
                 string @case = "CASE WHEN (SELECT COUNT(*) FROM " + this._LanguageService.TableKey(this.EntityInitializer.Table) + ") = 0 THEN 1 ELSE (SELECT MAX(ID)+1 FROM " + this._LanguageService.TableKey(this.EntityInitializer.Table) + ") END";
-                query = query.Replace("@ID", "(" + @case + ")");
+                query = Regex.Replace(query, @"@ID\b", "(" + @case + ")");
             }
 
             int newId;
@@ -526,10 +527,9 @@ namespace DALRINOR.Entity.Storage
         {
             string table = languageService.TableKeyMinusBrackets(initializer.Table) ?? "";
             string sql = "SELECT sql FROM sqlite_master WHERE [type]='table' and name like @table and sql like @columnPattern";
-            // The pattern has a trailing space, so the column name must be followed by a space in
-            // the stored CREATE statement. For example, "Name" becomes "%Name% ". The table name
-            // itself is matched with LIKE.
-            var sqlItem = DAL.Inline.GetScalar(conn, sql, "@table", table, "@columnPattern", "%" + columnName + "% ");
+            // The column name may appear anywhere in the stored CREATE statement. For example,
+            // "Name" becomes "%Name%". The table name itself is matched with LIKE.
+            var sqlItem = DAL.Inline.GetScalar(conn, sql, "@table", table, "@columnPattern", "%" + columnName + "%");
             string result = sqlItem.ToSafeString();
             // Any non-empty table definition that matches counts as the column existing.
             return !result.IsNullOrEmpty();
