@@ -37,7 +37,7 @@ namespace DALRINOR.Entity.Storage
 		public virtual void Delete(TEntity item, DbTransaction transaction = null)
 		{
 			//Remove Junction table references
-			RemoveForeignJunctions(item);
+			RemoveForeignJunctions(item, transaction);
 
 			//Main entity table query
 			string query = "";
@@ -96,7 +96,7 @@ namespace DALRINOR.Entity.Storage
 			// rows can still be found afterwards.
 			foreach (TEntity item in iq)
 			{
-				RemoveForeignJunctions(item);
+				RemoveForeignJunctions(item, transaction);
 			}
 
 
