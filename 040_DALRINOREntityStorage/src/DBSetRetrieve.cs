@@ -77,9 +77,9 @@ namespace DALRINOR.Entity.Storage {
                return col != null && col.Equals(juncTable.ForeignColumn);
             });
 
-            // The filter reads the junction entity's foreign column as an int. A null or non-int
+            // The filter reads the junction entity's primary column as an int. A null or non-int
             // value there throws an InvalidCastException.
-            IEnumerable junctionEntities = dbSet2.Where(ob => ((IEntityModel)foundItem).ID == (int)foreignProp.GetValue(ob), transaction);
+            IEnumerable junctionEntities = dbSet2.Where(ob => ((IEntityModel)foundItem).ID == (int)pProp.GetValue(ob), transaction);
             object      collection       = jtp.GetValue(foundItem);
 
             foreach ( object junctionEntity in junctionEntities ) {
@@ -427,9 +427,9 @@ namespace DALRINOR.Entity.Storage {
             // At least one row is expected. An unknown id makes Rows[0] throw
             // IndexOutOfRangeException.
             DataRow  dr   = dt.Rows[0];
-            // The transaction is not passed on here, so nested lookups in InitializeEntityFromRow
-            // run on new connections.
-            TEntity entity = InitializeEntityFromRow(dr, false, foreignData, populateCollections);
+            // The transaction is passed on here, so nested lookups in InitializeEntityFromRow
+            // run within it.
+            TEntity entity = InitializeEntityFromRow(dr, false, foreignData, populateCollections, transaction);
 
             return entity;
          }
@@ -484,8 +484,12 @@ namespace DALRINOR.Entity.Storage {
             sqlStr = cb.QueryCustomization(EntityInitializer, _LanguageService, sqlStr, "");
          }
 
-         // This always runs on a new connection. The transaction parameter is not used here.
-         dt = DAL.Inline.GetDataTable(ConnectionProvider, true, sqlStr, queryBuilder.Where.Arguments);
+         // Without a transaction this runs on a new connection.
+         if ( transaction == null ) {
+            dt = DAL.Inline.GetDataTable(ConnectionProvider, true, sqlStr, queryBuilder.Where.Arguments);
+         } else {
+            dt = DAL.Inline.GetDataTable(transaction, sqlStr, queryBuilder.Where.Arguments);
+         }
 
          return dt;
       }
