@@ -899,7 +899,7 @@ namespace DALRINOR.Entity.Storage
                         }
                         // Negation is only translated for a bool member of the entity, as in
                         // !x.Flag. The operand must be a MemberExpression, so !(x.A && x.B) fails
-                        // on the cast. The condition becomes column <> the parameter.
+                        // on the cast. The condition becomes column <> true.
                         if (un.Method == null)
                         {
                             if (un.Type == typeof(Boolean))
@@ -913,7 +913,7 @@ namespace DALRINOR.Entity.Storage
                                 var parmName = "@param" + args.Count.ToString();
                                 args.Add(parmName);
                                 args.Add(true);
-                                queryBuilder.Where = new WhereExpression(new WhereExpression(initializer, columnAttribute), new WhereExpression(parmName), ComparisonOperator.NOT_EQUAL_TO);
+                                queryBuilder.Where = new WhereExpression(new WhereExpression(initializer, columnAttribute), new WhereExpression(true), ComparisonOperator.NOT_EQUAL_TO);
                             }
                             else
                             {
@@ -1216,9 +1216,10 @@ namespace DALRINOR.Entity.Storage
                     // collection is expr.Object and the column is the first argument.
                     isEnumerable = isList && expr.Object.Type.GetGenericTypeDefinition().GetInterfaces().Contains(typeof(IEnumerable)); //Expression to IList<T>.Contains(T) or IList.Cotains(object)
                     // Static form: Enumerable.Contains(source, x.Col), where the first argument is
-                    // typed IEnumerable<>. Source and column swap positions relative to the
-                    // instance form.
-                    Boolean invertedIListOrIEnumerable = expr.Arguments[0].Type.IsGenericType && (expr.Arguments[0].Type.GetGenericTypeDefinition() == typeof(IEnumerable<>));
+                    // typed IEnumerable<> or is a concrete collection such as an array. Source and
+                    // column swap positions relative to the instance form.
+                    Boolean invertedIListOrIEnumerable = (expr.Arguments[0].Type.IsGenericType && (expr.Arguments[0].Type.GetGenericTypeDefinition() == typeof(IEnumerable<>)))
+                        || (expr.Object == null && expr.Arguments.Count == 2 && expr.Method.DeclaringType == typeof(Enumerable));
                     if (isEnumerable || invertedIListOrIEnumerable)
                     {
                         //Get value into args array. if x.Contains(y.FirstColumn), by passing y into lamda variable Expression of a crated LambdaExpression
@@ -1253,9 +1254,8 @@ namespace DALRINOR.Entity.Storage
                     }
                     else
                     {
-                        // String form: x.Name.Contains("abc"). The argument must be a literal
-                        // constant. A captured variable is not a ConstantExpression, so the cast
-                        // throws InvalidCastException.
+                        // String form: x.Name.Contains("abc"). The argument, a literal or a
+                        // captured variable, is evaluated in memory when the query is built.
                         if ((expr.Arguments[0].Type == typeof(String)) && (((expr.Object == null) ? null : expr.Object.Type) == typeof(String)))
                         {
                             var mExpr = (MemberExpression)expr.Object;
@@ -1266,7 +1266,7 @@ namespace DALRINOR.Entity.Storage
                             {
                                 throw new NotImplementedException();
                             }
-                            queryBuilder.Where = new WhereExpression(new WhereExpression(initializer, column), new WhereExpression(((ConstantExpression)expr.Arguments[0]).Value), LogicalOperator.CONTAINS);
+                            queryBuilder.Where = new WhereExpression(new WhereExpression(initializer, column), new WhereExpression(System.Linq.Expressions.Expression.Lambda(expr.Arguments[0]).Compile().DynamicInvoke()), LogicalOperator.CONTAINS);
                         }
                         else
                         {
