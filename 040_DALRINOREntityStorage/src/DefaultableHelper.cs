@@ -27,7 +27,7 @@ namespace DALRINOR.Entity.Storage
 				IEntityModel relationshipValue = (IEntityModel)foreignEntity.GetRelationshipValue(defaultValues);
 				// Only the first relationship column is saved, holding the related entity's ID.
 				var columnAttribute = foreignEntity.RelData.RelationshipColumns.First();
-				settings.SetValue("Default" + columnAttribute.Name, relationshipValue.ID);
+				settings.SetValue("Default" + columnAttribute.Name, relationshipValue?.ID ?? 0);
 			}
 
 			if (defaultValues is IInstanceDataEntity dv)
@@ -61,7 +61,7 @@ namespace DALRINOR.Entity.Storage
 
 					// Settings may come back as a different type than the property, so enums and
 					// bools are converted through int first.
-					if (defaultValue.GetType() != keyValuePair.Key.PropertyType)
+					if (defaultValue != null && defaultValue.GetType() != keyValuePair.Key.PropertyType)
 					{
 						if (keyValuePair.Key.PropertyType.GetTypeInfo().IsEnum)
 						{
@@ -92,7 +92,7 @@ namespace DALRINOR.Entity.Storage
 			{
 				IEntityModel relationshipValue = (IEntityModel)foreignEntity.GetRelationshipValue(defaultValues);
 				var columnAttribute = foreignEntity.RelData.RelationshipColumns.First();
-				int id = (int)Convert.ChangeType(settings.GetValue("Default" + columnAttribute.Name, relationshipValue.ID), typeof(int));
+				int id = (int)Convert.ChangeType(settings.GetValue("Default" + columnAttribute.Name, relationshipValue?.ID ?? 0), typeof(int));
 				// An ID of zero or less means no foreign default was stored, so the relationship
 				// is left as is.
 				if (id > 0)
