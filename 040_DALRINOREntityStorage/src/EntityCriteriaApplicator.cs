@@ -34,12 +34,15 @@ namespace DALRINOR.Entity.Storage
             // An empty search string matches everything. Otherwise one search field containing the
             // text, ignoring case, is enough.
             if (!SearchString.IsNullOrEmpty())
-               foreach (var item in _Builder.CriteriaItems.Where(cbi =>
-                  cbi.DisplayType == EntityCriteriaDisplayType.SearchField))
-               {
-                  var value = (string) item.PropertyDefinition.GetValue(ent);
-                  if (value != null && value.ToLower().Contains(SearchString.ToLower())) shouldDisplay = true;
-               }
+            {
+               if (_Builder?.CriteriaItems != null)
+                  foreach (var item in _Builder.CriteriaItems.Where(cbi =>
+                     cbi.DisplayType == EntityCriteriaDisplayType.SearchField))
+                  {
+                     var value = (string) item.PropertyDefinition.GetValue(ent);
+                     if (value != null && value.ToLower().Contains(SearchString.ToLower())) shouldDisplay = true;
+                  }
+            }
             else
                shouldDisplay = true;
 
@@ -55,6 +58,11 @@ namespace DALRINOR.Entity.Storage
                         var maxValue = (IComparable) item.MaxValue;
                         var minValue = (IComparable) item.MinValue;
                         var currentValue = (IComparable) item.PropertyDefinition.GetValue(ent);
+                        if (currentValue == null)
+                        {
+                           returnValue = false;
+                           break;
+                        }
                         // When the value differs in type from the bounds, it is converted to the
                         // bounds' type first, since CompareTo across types such as int and decimal
                         // throws.
@@ -70,7 +78,7 @@ namespace DALRINOR.Entity.Storage
                      case EntityCriteriaDisplayType.Value:
                         var currentComboValue = item.PropertyDefinition.GetValue(ent);
                         var itemValue = item.Value;
-                        if (!currentComboValue.Equals(itemValue)) returnValue = false;
+                        if (!Equals(currentComboValue, itemValue)) returnValue = false;
 
                         break;
                      default:
