@@ -430,17 +430,25 @@ namespace DALRINOR.Entity.Storage {
         /// relationships, passing along the resolver that led to each.
         /// </summary>
         public void ForInheritanceChainAndForeignRelationships<T>(Func<IEntityDBInitializer, IRelationshipResolver, T, T> action, T def, IRelationshipResolver relationship = null) {
+            ForInheritanceChainAndForeignRelationships(action, def, relationship, new List<IEntityDBInitializer>());
+        }
+
+        private void ForInheritanceChainAndForeignRelationships<T>(Func<IEntityDBInitializer, IRelationshipResolver, T, T> action, T def, IRelationshipResolver relationship, List<IEntityDBInitializer> history) {
             IEntityDBInitializer cur = this;
-            List<IEntityDBInitializer> history = new List<IEntityDBInitializer>();
             var ret = def;
             while (cur != null) {
-                if (history.Contains(cur)) continue;
+                if (history.Contains(cur)) break;
 
                 history.Add(cur);
                 ret = action.Invoke(cur, relationship, ret);
                 foreach (var rr in cur.RelationshipResolvers) {
                     if (!history.Contains(rr.ForeignInitializer)) {
-                        rr.ForeignInitializer.ForInheritanceChainAndForeignRelationships(action, def, rr);
+                        var foreignEntity = rr.ForeignInitializer as EntityDBInitializer;
+                        if (foreignEntity != null) {
+                            foreignEntity.ForInheritanceChainAndForeignRelationships(action, def, rr, new List<IEntityDBInitializer>(history));
+                        } else {
+                            rr.ForeignInitializer.ForInheritanceChainAndForeignRelationships(action, def, rr);
+                        }
                     }
                 }
                 cur = cur.BaseInitializer;
@@ -472,7 +480,9 @@ namespace DALRINOR.Entity.Storage {
 
             if (SettingsInitializer != null) {
                 _DecodedTypes.Add(() => SettingsInitializer);
-                _DecodedTypes.Add(() => CustomFieldsInitializer);
+                if (CustomFieldsInitializer != null) {
+                    _DecodedTypes.Add(() => CustomFieldsInitializer);
+                }
             }
 
             // Walks up from the direct base type. A type deriving straight from object never
@@ -701,9 +711,9 @@ namespace DALRINOR.Entity.Storage {
                     return true;
                 }
 
-                // Without a direct column, the first column of the first relationship whose
-                // foreign columns sit in the host table is returned.
-                foreach (var rr in RelationshipResolvers.Where(rr => rr.RelData.HasForeignColumnsInHostTable)) {
+                // Without a direct column, the first column of the property's relationship is
+                // returned when its foreign columns sit in the host table.
+                foreach (var rr in RelationshipResolvers.Where(rr => rr.RelData.HasForeignColumnsInHostTable && (rr.InputData.RelationshipName == propInfo.Name || rr.InputData.RelationshipName == propInfo.GetCustomAttribute<ForeignAttribute>()?.RelationshipName))) {
                     if (rr.ForeignInitializer.IsCompositeKey) {
                         throw new NotImplementedException("Composite keys are not operational yet.");
                     }
