@@ -245,11 +245,11 @@ namespace DALRINOR.Entity.Storage
 			var relationshipColumn = resolver.RelData.RelationshipColumns.First();
 			
 			// The related object is cast to IDatabaseEntity for its ID. A null relationship value
-			// makes that cast and the ID read throw.
+			// writes a null link column.
 			var related = resolver.GetRelationshipValue(model);
 
 			// foreign key value in properties of model
-			object fKey = ((IDatabaseEntity)related).ID;
+			object fKey = related == null ? (object)DBNull.Value : ((IDatabaseEntity)related).ID;
 
 			// construct some names for query
 			var insertParamName = string.Format("{0}{1}", relationshipColumn.Name, paramCount);
