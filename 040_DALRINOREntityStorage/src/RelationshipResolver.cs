@@ -307,7 +307,7 @@ namespace DALRINOR.Entity.Storage
 
          if (propInfo.IsGenericType)
          {
-            var implementedInterfaces = propInfo.ImplementedInterfaces;
+            var implementedInterfaces = propInfo.ImplementedInterfaces.Concat(new[] { genericInterface });
 
             if (implementedInterfaces.Any(ii => ii.GetTypeInfo().IsGenericType && typeof(ICollection<>) == ii.GetTypeInfo().GetGenericTypeDefinition()))
             {
