@@ -129,10 +129,9 @@ namespace DALRINOR.Entity.Storage
 				return false;
 			if (ReferenceEquals(this, other))
 				return true;
-			// base.Equals(other) compares this attribute with a ColumnAttribute instance, which is
-			// a different type.
-			return base.Equals(other)
-				   && string.Equals(Name, other.Name)
+			// The fields are compared one by one, since a ColumnAttribute instance is a different
+			// type from this attribute.
+			return string.Equals(Name, other.Name)
 				   && Type == other.Type
 				   && VarcharCount == other.VarcharCount
 				   && Update == other.Update
@@ -146,6 +145,11 @@ namespace DALRINOR.Entity.Storage
 				return false;
 			if (ReferenceEquals(this, obj))
 				return true;
+			var calculated = obj as ViewCalculatedColumnAttribute;
+			if (!ReferenceEquals(null, calculated))
+				return string.Equals(_Action, calculated._Action)
+					   && string.Equals(ActionName, calculated.ActionName)
+					   && Equals(calculated.AsColumnAttribute());
 			return obj is ColumnAttribute && Equals((ColumnAttribute)obj);
 		}
 
