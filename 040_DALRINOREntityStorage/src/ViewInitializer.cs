@@ -184,8 +184,8 @@ public class ViewInitializer<T> : ViewInitializer
 			// those tables are pulled in recursively.
 			foreach (var relationship in _Initializer.RelationshipResolvers)
 			{
-				// The duplicate check runs only inside InitializeEntityLayer. Two relationships
-				// here to the same foreign initializer both get added as join tables.
+				// A foreign initializer that is already joined, here or on a deeper path, is skipped.
+				if (_InnerJoinedEntities.Any(jt => jt.Initializer == relationship.ForeignInitializer)) continue;
 				InitializeEntityLayer(_InnerJoinedEntities, _LeftJoinedEntities, relationship.ForeignInitializer, _Initializer);
 			}
 			var layer = _Initializer.BaseInitializer;
@@ -228,7 +228,7 @@ public class ViewInitializer<T> : ViewInitializer
 			foreach (var foreignRelationship in initializer.RelationshipResolvers)
 			{
 				// We have already joined this table because of an earlier path
-				if (innerJoinedEntities.Any(jt => jt.Initializer == foreignRelationship.ForeignInitializer)) continue;
+				if (foreignRelationship.ForeignInitializer == _Initializer || innerJoinedEntities.Any(jt => jt.Initializer == foreignRelationship.ForeignInitializer)) continue;
 				InitializeEntityLayer(innerJoinedEntities, leftJoinedEntities, foreignRelationship.ForeignInitializer, initializer);
 			}
 		}
