@@ -249,9 +249,13 @@ namespace VELVATEC.Roadsoft.Sign
                         }
                         else
                         {
-                            // This assumes every asset sign has a row. Archived signs get no row,
-                            // so FindProperty may not find one.
-                            _SmartPropertyGrid.FindProperty(asset.SignID).Property.Value.SetValue(asset.WorkType);
+                            // Archived signs get no row, so FindProperty may not find one and the
+                            // asset is then skipped.
+                            PropertyEnumerator signPE = _SmartPropertyGrid.FindProperty(asset.SignID);
+                            if (signPE != null && signPE.Property != null)
+                            {
+                                signPE.Property.Value.SetValue(asset.WorkType);
+                            }
                         }
                     }                    
                     break;
@@ -892,13 +896,20 @@ namespace VELVATEC.Roadsoft.Sign
 
                 foreach (WorkOrderAsset wOrderAsset in workOrder.WorkOrderAssets)
                 {
-                    // The Support row was added with ID 0, so FindProperty with SignID 0 fills it
-                    // as well as the sign rows.
-                    wOrderIdPE = _SmartPropertyGrid.FindProperty(wOrderAsset.SignID);
+                    // The Support row was added with ID 0, so SignID 0 fills it as well as the
+                    // sign rows. Only the rows under AppliesTo are searched.
+                    wOrderIdPE = _SmartPropertyGrid.FindProperty((int)WorkOrderFields.AppliesTo);
+                    wOrderIdPE.RestrictedToThisLevelAndUnder = true;
+                    wOrderIdPE.MoveNext();
                     // Assets whose sign has no row, such as archived signs, are skipped.
-                    if (wOrderIdPE != null)
+                    while (wOrderIdPE != wOrderIdPE.RightBound)
                     {
-                        wOrderIdPE.Property.Value.SetValue(wOrderAsset.WorkType);
+                        if (wOrderIdPE.Property.Id == wOrderAsset.SignID)
+                        {
+                            wOrderIdPE.Property.Value.SetValue(wOrderAsset.WorkType);
+                            break;
+                        }
+                        wOrderIdPE.MoveNext();
                     }
                 }
             }
