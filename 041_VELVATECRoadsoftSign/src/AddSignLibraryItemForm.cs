@@ -157,7 +157,10 @@ namespace VELVATEC.Roadsoft.Sign
                     //resize to a 'png' to make it a smaller db size
                     resized.Save(ms, ImageFormat.Png);
                     ms.Seek(0, SeekOrigin.Begin);
-                    img = Image.FromStream(ms);
+                    using (Image loaded = Image.FromStream(ms))
+                    {
+                        img = new Bitmap(loaded);
+                    }
                     image.Dispose();	//dispose the current image in memory
                 }
             }
