@@ -189,9 +189,9 @@ namespace VELVATEC.Roadsoft.Sign
 		{
 			if (_SignsInGroupDataTable != null && _SignsInGroupDataTable.Rows.Count > 0 && e.RowIndex >= 0)
 			{
-				// The row is located by e.RowIndex in the table, which matches the grid only while
-				// the grid is unsorted.
-				Support support = new Support(int.Parse(_SignsInGroupDataTable.Rows[e.RowIndex]["SupportID"].ToString()));
+				// The row is taken from the grid row's bound item, so it matches the clicked row
+				// whether or not the grid is sorted.
+				Support support = new Support(int.Parse(((DataRowView)_SignsInGroupDataGridView.Rows[e.RowIndex].DataBoundItem).Row["SupportID"].ToString()));
 				var ModuleInfo = new ModuleInfo(support.ID, support.PRNo);
 
 				// The map selection and module request happen only when the active layer is the
@@ -230,8 +230,9 @@ namespace VELVATEC.Roadsoft.Sign
 			}
 			if (selectedItems.Count > 0)
 			{
-				((MapLayer)_ViewManager.CurrentView.ActiveLayer).SelectShapes(selectedItems, true);
-				((MapLayer)_ViewManager.CurrentView.ActiveLayer).ZoomToSelection(50);
+				var signLayer = (MapLayer)_ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Sign];
+				signLayer.SelectShapes(selectedItems, true);
+				signLayer.ZoomToSelection(50);
 			}
 			else
 			{
@@ -276,6 +277,9 @@ namespace VELVATEC.Roadsoft.Sign
 				MessageBox.Show(this, "Please select a Group.", "Select Group", MessageBoxButtons.OK, MessageBoxIcon.Information);
 				return;
 			}
+
+			if (_SignsInGroupDataTable == null)
+			{ return; }
 
 			if (MessageBox.Show("Remove the checked signs from Group?", "Remove Signs?", MessageBoxButtons.YesNo, MessageBoxIcon.Question) == DialogResult.No)
 			{
@@ -352,9 +356,9 @@ namespace VELVATEC.Roadsoft.Sign
 					{
 						_RetroBlanketGroup = form.BlanketGroup;
 						PopulateBlanketList();
-						// SelectedItem is given an ID here, while the list holds RetroBlanketGroup
-						// objects.
-						_BlanketGroupSelectionComboBox.SelectedItem = _RetroBlanketGroup.ID;
+						// SelectedItem is given the list's RetroBlanketGroup object with the new
+						// group's ID.
+						_BlanketGroupSelectionComboBox.SelectedItem = _BlanketGroupSelectionComboBox.Items.Cast<RetroBlanketGroup>().FirstOrDefault(g => g.ID == _RetroBlanketGroup.ID);
 					}
 				}
 			}
