@@ -209,8 +209,8 @@ namespace VELVATEC.Roadsoft.Sign
             // replaces the current map selection.
             if( sUIDs.Count > 0 )
             {
-               ((VELVATEC.Tatuk.MapLayer)_ViewManager.CurrentView.ActiveLayer).SelectShapes( sUIDs, true );
-               ((VELVATEC.Tatuk.MapLayer)_ViewManager.CurrentView.ActiveLayer).ZoomToSelection( 50 );
+               ((VELVATEC.Tatuk.MapLayer)_ViewManager.CurrentView.MapLayers[DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerType.Sign]).SelectShapes( sUIDs, true );
+               ((VELVATEC.Tatuk.MapLayer)_ViewManager.CurrentView.MapLayers[DALRINOR.Roadsoft.Shared.PCL.RoadsoftLayerType.Sign]).ZoomToSelection( 50 );
             }
             else
             {
