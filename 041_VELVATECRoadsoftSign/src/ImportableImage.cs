@@ -45,7 +45,7 @@ namespace VELVATEC.Roadsoft.Sign
                             if (imageEntry.MUTCD == null) continue;
 
                             // First step is to validate the image on disk
-                            if (string.IsNullOrEmpty(imageEntry.LocationOnDisk) || !File.Exists(imageEntry.LocationOnDisk)) return; // there is no file to import!
+                            if (string.IsNullOrEmpty(imageEntry.LocationOnDisk) || !File.Exists(imageEntry.LocationOnDisk)) continue; // there is no file to import!
                             // Every column but the image is passed as null, and only the code and
                             // image bytes are set for this row.
                             DAL.Procs.ExecuteNonQuery(
@@ -72,8 +72,6 @@ namespace VELVATEC.Roadsoft.Sign
                     }
                     finally
                     {
-                        // An early return from the loop still passes through here, so images
-                        // already written before that point are committed.
                         if (!isRolledBack) transaction.Commit();
                     }
                 }
@@ -163,8 +161,7 @@ namespace VELVATEC.Roadsoft.Sign
 				}
 
 				/// <summary>
-				/// The change notice is raised under the name "Status", not "State", so bindings
-				/// listening for "State" do not see it.
+				/// The change notice is raised under the name "State".
 				/// </summary>
 				public ImporatableImageState State
 				{
@@ -175,7 +172,7 @@ namespace VELVATEC.Roadsoft.Sign
 						if (_State != value)
 						{
 							_State = value;
-							OnPropertyChanged("Status");
+							OnPropertyChanged("State");
 						}
 					}
 				}
@@ -307,9 +304,9 @@ namespace VELVATEC.Roadsoft.Sign
 		[DebuggerStepThrough]
 		public override int GetHashCode()
 		{
-			// The hash is per instance, so equal images can still give different hashes in hashed
-			// collections.
-			return base.GetHashCode();
+			// Combines the MUTCD and the path, ignoring case, to match Equals.
+			return unchecked(((_MUTCD?.GetHashCode() ?? 0) * 397) ^
+				(_LocationOnDisk == null ? 0 : StringComparer.OrdinalIgnoreCase.GetHashCode(_LocationOnDisk)));
 		}
 		#endregion
 
