@@ -130,7 +130,8 @@ namespace VELVATEC.Roadsoft.Sign
 
                         // Check if we're already found one for this MUTCD
                         if ((entry.State & ImporatableImageState.Importable) == ImporatableImageState.Importable
-                            || (entry.State & ImporatableImageState.MUTCDNotFound) == ImporatableImageState.MUTCDNotFound)
+                            || (entry.State & ImporatableImageState.MUTCDNotFound) == ImporatableImageState.MUTCDNotFound
+                            || (entry.State & ImporatableImageState.MultipleImagesFound) == ImporatableImageState.MultipleImagesFound)
                         {
                             RemoveFlag(entry, ImporatableImageState.Importable);
                             SetFlag(entry, ImporatableImageState.MultipleImagesFound);
