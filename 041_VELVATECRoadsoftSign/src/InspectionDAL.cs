@@ -287,9 +287,9 @@ namespace VELVATEC.Roadsoft.Sign
             // argument.
             if (inspection == null) 
                 throw new ArgumentNullException("inspection", "Parameter 'inspection' can not be null.");
-            // The transaction argument is not used here: the update opens its own connection, so
-            // it commits even if the caller's transaction later rolls back.
-            Procs.ExecuteNonQuery(ConnectionProvider, true, "SIGN_UpdateInspection",
+            // Runs on the caller's transaction, so the update commits or rolls back with the rest
+            // of that unit of work.
+            Procs.ExecuteNonQuery(transaction, "SIGN_UpdateInspection",
                                   "@ID", inspection.ID,
                                   "@InspecDate", inspection.Date,
                                   "@SuppCond", inspection.SupportCondition,
