@@ -186,6 +186,14 @@ namespace VELVATEC.Roadsoft.Sign
 
         private void _CancelButton_Click(object sender, System.EventArgs e)
         {
+            if (this._FormType == RetroAssessmentFormLoad.VisualEdit)
+            {
+                this._RetroVisual.CancelEdit();
+            }
+            else if (this._FormType == RetroAssessmentFormLoad.MeasurementEdit)
+            {
+                this._RetroMeasurement.CancelEdit();
+            }
             // Sets the result explicitly, even though the button's designer DialogResult is
             // already Cancel.
             this.DialogResult = DialogResult.Cancel;
@@ -552,7 +560,8 @@ namespace VELVATEC.Roadsoft.Sign
 
         /// <summary>
         /// Labels and row visibility here follow the colours stored on the measurement, while
-        /// SaveMeasurement's checks follow the colours on _Retro.
+        /// SaveMeasurement's checks follow the colours on _Retro, except the auxiliary checks,
+        /// which follow the measurement's colours.
         /// </summary>
         private void PopulateMeasurementDataExisting()
         {
@@ -690,8 +699,8 @@ namespace VELVATEC.Roadsoft.Sign
                 }
             }
 
-            if (this._Retro.AuxColor1 != LegendColor.None &&
-                this._Retro.AuxColor1 != LegendColor.Unknown)
+            if ((_RetroMeasurement != null ? _RetroMeasurement.AuxColor1 : this._Retro.AuxColor1) != LegendColor.None &&
+                (_RetroMeasurement != null ? _RetroMeasurement.AuxColor1 : this._Retro.AuxColor1) != LegendColor.Unknown)
             {
                 aux1Reading = (short)_SmartPropertyGrid.FindProperty(
                     (short)MeasurementFields.Aux1Reading).Property.Value.GetValue();
@@ -712,8 +721,8 @@ namespace VELVATEC.Roadsoft.Sign
                     return;
                 }
             }
-            if (this._Retro.AuxColor2 != LegendColor.None &&
-                this._Retro.AuxColor2 != LegendColor.Unknown)
+            if ((_RetroMeasurement != null ? _RetroMeasurement.AuxColor2 : this._Retro.AuxColor2) != LegendColor.None &&
+                (_RetroMeasurement != null ? _RetroMeasurement.AuxColor2 : this._Retro.AuxColor2) != LegendColor.Unknown)
             {
                 aux2Reading = (short)_SmartPropertyGrid.FindProperty(
                     (short)MeasurementFields.Aux2Reading).Property.Value.GetValue();

@@ -158,6 +158,7 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
     /// <summary>A measured retroreflectivity reading of a sign (SIGN_RetroMeasurement).</summary>
     public class RetroMeasurement
     {
+        private RetroMeasurement _Stored;
         public RetroMeasurement() { }
 
         /// <summary>The readings of a sign's retro record (SIGN_GetRetroMeasurement, each column to the value of the same name).</summary>
@@ -173,13 +174,26 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
             return measurements;
         }
 
-        /// <summary>Starts an edit; the reading is written by EndEdit.</summary>
-        public void BeginEdit() { }
+        /// <summary>Keeps the current values, so that CancelEdit can restore them.</summary>
+        public void BeginEdit()
+        {
+            if (_Stored == null)
+                _Stored = (RetroMeasurement)MemberwiseClone();
+        }
+
+        /// <summary>Puts back the values kept by BeginEdit.</summary>
+        public void CancelEdit()
+        {
+            if (_Stored == null) return;
+            DetailsState.Copy(_Stored, this);
+            _Stored = null;
+        }
 
         /// <summary>Saves the reading.</summary>
         public void EndEdit()
         {
             DAL.OMDAL.RetroMeasurement.Save(this);
+            _Stored = null;
         }
 
         public RetroMeasurement(int id, int retroID, DateTime date, short backgroundReading, short legendReading,
@@ -221,15 +235,29 @@ namespace VELVATEC.Roadsoft.Sign.PCL.OM
     /// <summary>A visual retroreflectivity assessment of a sign (SIGN_RetroVisual).</summary>
     public class RetroVisual
     {
+        private RetroVisual _Stored;
         public RetroVisual() { }
 
-        /// <summary>Starts an edit; the assessment is written by EndEdit.</summary>
-        public void BeginEdit() { }
+        /// <summary>Keeps the current values, so that CancelEdit can restore them.</summary>
+        public void BeginEdit()
+        {
+            if (_Stored == null)
+                _Stored = (RetroVisual)MemberwiseClone();
+        }
+
+        /// <summary>Puts back the values kept by BeginEdit.</summary>
+        public void CancelEdit()
+        {
+            if (_Stored == null) return;
+            DetailsState.Copy(_Stored, this);
+            _Stored = null;
+        }
 
         /// <summary>Saves the assessment.</summary>
         public void EndEdit()
         {
             DAL.OMDAL.RetroVisual.Save(this);
+            _Stored = null;
         }
 
         public RetroVisual(int id, int retroID, RetroVisualProcedureType procedureType, DateTime date, RetroCondition condition,
