@@ -246,12 +246,14 @@ namespace VELVATEC.Roadsoft.Sign {
             if(_RetroBlanketGroup != null) {
                 _GroupDataGridView.ClearSelection();
                 // IndexOf relies on RetroBlanketGroup equality, since the list is freshly loaded
-                // and holds new instances; a group missing from the reload gives -1 and Rows[-1]
-                // throws.
+                // and holds new instances; a group missing from the reload gives -1 and nothing
+                // is selected.
                 int index = _RetroBlanketGroups.IndexOf(_RetroBlanketGroup);
-                _GroupDataGridView.Rows[index].Selected = true;
-                if(!_GroupDataGridView.Rows[index].Displayed) {
-                    _GroupDataGridView.FirstDisplayedScrollingRowIndex = _GroupDataGridView.Rows[index].Index;
+                if(index >= 0) {
+                    _GroupDataGridView.Rows[index].Selected = true;
+                    if(!_GroupDataGridView.Rows[index].Displayed) {
+                        _GroupDataGridView.FirstDisplayedScrollingRowIndex = _GroupDataGridView.Rows[index].Index;
+                    }
                 }
             }
         }
