@@ -268,9 +268,10 @@ namespace VELVATEC.Roadsoft.Sign
                         {
                             //set the sign to use measurement
                             _SignRetro.UseMeasurement = true;
-                            // The grid is not reloaded after an edit, so the edited measurement
-                            // keeps showing its old values until the next reload.
+                            // Commits the edit and reloads so the grid shows the new values.
                             _SignRetro.EndEdit();
+
+                            PopulateData(_SignRetro.ID);
                         }
                     }
                     break;
@@ -312,9 +313,8 @@ namespace VELVATEC.Roadsoft.Sign
                                     "VALUES (@SignID, @SupportID, @DateInstalled) ";
                     cmd.Parameters.AddWithValue("@SignID", _SignDetails.ID);
                     cmd.Parameters.AddWithValue("@SupportID", _SupportID);
-                    // The install date is sent as the text from DateTime.ToString, so SQL Server
-                    // has to convert it using the current culture's format.
-                    cmd.Parameters.AddWithValue("@DateInstalled", _SignDetails.DateInstalled.ToString());
+                    // The install date is sent as a typed date value, so no text conversion is needed.
+                    cmd.Parameters.AddWithValue("@DateInstalled", (object)_SignDetails.DateInstalled ?? DBNull.Value);
                     cmd.ExecuteNonQuery();
                 }
                 con.Close();
