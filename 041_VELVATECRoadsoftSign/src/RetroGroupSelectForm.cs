@@ -297,7 +297,7 @@ namespace VELVATEC.Roadsoft.Sign
                     }
 
                     //Insert INTO SIGN_Retro Items that do Not already Exist for the Selected Signs
-                    string currentDateString = DateTime.Now.ToShortDateString();
+                    DateTime currentDate = DateTime.Today;
                     // Creates a retro record only for selected pairs that have none yet (left join
                     // finds no SIGN_Retro row) and that still match a SIGN row on both SignID and
                     // SupportID, so the group updates below have a row to change. New records get
@@ -305,7 +305,7 @@ namespace VELVATEC.Roadsoft.Sign
                     comm.CommandText = "INSERT INTO SIGN_Retro (SupportID, SignID, DateInstalled) SELECT #SelectedSigns.SupportID, #SelectedSigns.SignID, @dateInstalled FROM #SelectedSigns LEFT OUTER JOIN SIGN_Retro ON #SelectedSigns.SignID=SIGN_Retro.SignID AND #SelectedSigns.SupportID=SIGN_Retro.SupportID INNER JOIN SIGN ON #SelectedSigns.SignID=SIGN.ID AND #SelectedSigns.SupportID=SIGN.SupportID WHERE SIGN_Retro.ID IS NULL";
                     comm.CommandType = CommandType.Text;
                     comm.Parameters.Clear();
-                    comm.Parameters.AddWithValue("@dateInstalled", currentDateString);
+                    comm.Parameters.AddWithValue("@dateInstalled", currentDate);
                     comm.ExecuteNonQuery();
 
                     //Add Selected Sign(s) to Group
