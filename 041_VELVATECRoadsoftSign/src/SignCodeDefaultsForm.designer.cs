@@ -96,6 +96,7 @@ namespace VELVATEC.Roadsoft.Sign
         private void _SaveButton_Click(object sender, EventArgs e)
         {
             _SignCodeDefault.Save();
+            _SaveButton.Enabled = false;
 
             _CurrentNewSignDefault = GetNewSignDefaultMUTCDcode();
             _NewSignDefaultLabel.Text = _StartDefaultText + _CurrentNewSignDefault;
@@ -103,6 +104,12 @@ namespace VELVATEC.Roadsoft.Sign
 
         private void _SignCodeDefaultsForm_Click(object sender, EventArgs e)
         {
+            // keep unsaved edits when the form is activated again
+            if (_SaveButton.Enabled)
+            {
+                return;
+            }
+
             Reload();
         }
 
