@@ -426,8 +426,14 @@ namespace VELVATEC.Roadsoft.Sign
             {
                 this.Cursor = Cursors.WaitCursor;
 
-                // Rebind
-                this.BindGrids(this.__FDChooser.Path);
+                // Rebind; after a download with no folder chosen, use the extracted images
+                var rebindPath = this.__FDChooser.Path;
+                if (string.IsNullOrEmpty(rebindPath) && this._Downloaded)
+                {
+                    rebindPath = this._SignImageryTempFolder;
+                }
+
+                this.BindGrids(rebindPath);
             }
             catch (Exception ex)
             {   
