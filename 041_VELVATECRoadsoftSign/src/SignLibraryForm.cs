@@ -183,6 +183,11 @@ namespace VELVATEC.Roadsoft.Sign
                     _SaveEditButton.Enabled = editEnabled;
                 }
 
+                if (_SelectedSignItem != null && _SelectedSignItem != value && _SelectedSignItem.ChangesPending() &&
+                    MessageBox.Show("Save Changes?", "Save", MessageBoxButtons.YesNo, MessageBoxIcon.Question,
+                    MessageBoxDefaultButton.Button2) == DialogResult.Yes)
+                    _SelectedSignItem.EndEdit();
+
                 _SelectedSignItem = value;
 
                 if (_SelectedSignItem != null)
@@ -501,15 +506,15 @@ namespace VELVATEC.Roadsoft.Sign
 
             // Counts inventory signs that use this MUTCD code. Deletion goes ahead only when the
             // count is zero.
-            int signsUsingCodeCount = SignLibraryItem.CountOfSignsUsingCode((string)_SignDataGridView.Rows[_SignDataGridView.CurrentRow.Index].Cells[1].Value);
+            int signsUsingCodeCount = SignLibraryItem.CountOfSignsUsingCode(selectedItem.MUTCDCode);
 
             if (signsUsingCodeCount == 0)
             {
                 if (MessageBox.Show("The selected sign will be deleted.  Continue?", "Delete Pending",
                     MessageBoxButtons.YesNo, MessageBoxIcon.Question, MessageBoxDefaultButton.Button2) == DialogResult.Yes)
                 {
-                    // The code is read from the current row's MUTCD cell, not from selectedItem.
-                    SignLibraryItem.DeleteMUTCD((string)_SignDataGridView.Rows[_SignDataGridView.CurrentRow.Index].Cells[1].Value);
+                    // The code is read from selectedItem, the row checked above.
+                    SignLibraryItem.DeleteMUTCD(selectedItem.MUTCDCode);
 
                     try
                     {
@@ -830,6 +835,8 @@ namespace VELVATEC.Roadsoft.Sign
                     {
                         _SelectedSignItem.EndEdit();
                     }
+            // Asked once here: the dropped item (its image cleared below) is not asked about again.
+            _SelectedSignItem = null;
 
             // Runs the reload inside a modal progress form. Every read or write of a control in
             // this lambda goes through DoOnUIThread, so keep any new control access inside one of
