@@ -681,9 +681,9 @@ namespace VELVATEC.Roadsoft.Sign
             string MUTCD_Value = null;
             if (MUTCDValue != null)
             {
-                // The "All" entry is compared here as "ALL", so the filter is cleared only when
+                // The "All" entry is compared here as "All", so the filter is cleared only when
                 // the code matches that exact case.
-                if (MUTCDValue.Code != "ALL")
+                if (MUTCDValue.Code != "All")
                 {
                    
                     MUTCD_Value = MUTCDValue.Code.ToString();
@@ -853,7 +853,7 @@ namespace VELVATEC.Roadsoft.Sign
                              COUNT(DISTINCT s.ID) AS 'Number of Signs'
                          FROM
 	                        dbo.SIGN s
-	                        INNER JOIN dbo.SIGN_Support signsupp on s.ID = signsupp.ID AND s.ArchiveInd = 0
+	                        INNER JOIN dbo.SIGN_Support signsupp on s.SupportID = signsupp.ID AND s.ArchiveInd = 0
 	                        INNER JOIN [dbo].[SIGN_SignCond] signCon ON s.ID=signCon.SignID AND s.SupportID=signCon.SupportID AND s.ArchiveInd = 0
 	                        INNER JOIN dbo.SIGN_CondWt signCondition ON signCon.SignCond = signCondition.Code
 	                        INNER JOIN dbo.SIGN_Support sup ON s.SupportID=sup.ID    
