@@ -94,7 +94,6 @@ namespace VELVATEC.Roadsoft.Sign
 			}
 
 			Shared.Lookups.LookupTriggers.RefreshLookups += LookupTriggers_RefreshLookups;
-			SignLayer.LayerDataUpdated += SignLayer_LayerDataUpdated;
 		}
 
 		#endregion Public Methods
@@ -133,7 +132,25 @@ namespace VELVATEC.Roadsoft.Sign
 		private BuiltinMapLayer SignLayer
 		{
 			get { return _SignLayer; }
-			set { _SignLayer = value; }
+			set
+			{
+				if (_SignLayer != value)
+				{
+					if (_SignLayer != null)
+					{
+						_SignLayer.SelectionChanged -= _SignLayer_SelectionChanged;
+						_SignLayer.LayerDataUpdated -= SignLayer_LayerDataUpdated;
+					}
+
+					_SignLayer = value;
+
+					if (_SignLayer != null)
+					{
+						_SignLayer.SelectionChanged += _SignLayer_SelectionChanged;
+						_SignLayer.LayerDataUpdated += SignLayer_LayerDataUpdated;
+					}
+				}
+			}
 		}
 
 		/// <summary>
@@ -601,8 +618,6 @@ namespace VELVATEC.Roadsoft.Sign
 				if (SignLayer == null)
 					throw new SignModuleException("Sign layer not loaded in current view!");
 
-				SignLayer.SelectionChanged += _SignLayer_SelectionChanged;
-
 				//populate grids
 				PopulatePRandSupportLists();
 				_SelectedPRDataGridView.DataSource = _PRs;
@@ -611,6 +626,8 @@ namespace VELVATEC.Roadsoft.Sign
 				if (_ModuleInfo != null)
 				{
 					SetCurrentModuleInfo(_ModuleInfo);
+					if (_CurrentPR == null && _ModuleInfo.PRNo > 0)
+						_CurrentPR = _ModuleInfo.PRNo;
 
 					_SelectedPRDataGridView.ClearSelection();
 					SelectPRinGrid(_CurrentPR);
