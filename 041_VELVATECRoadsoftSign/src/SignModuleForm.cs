@@ -332,8 +332,9 @@ namespace VELVATEC.Roadsoft.Sign
 				{
 					// The shape is removed inside a HushHelper scope on the map layer's update
 					// sync.
-					using (new HushHelper(VELVATEC.Tatuk.MapLayer.UpdateHushSync))
-						SignLayer.DeleteShape(_SupportDetails.UID);
+					if (SignLayer != null)
+						using (new HushHelper(VELVATEC.Tatuk.MapLayer.UpdateHushSync))
+							SignLayer.DeleteShape(_SupportDetails.UID);
 
 					// When the view has no sign layer, the module's own map layer is refreshed
 					// instead, and the form is still reloaded below.
@@ -487,8 +488,8 @@ ELSE
 				}
 				else
 				{
-					// The last row cannot move down any further.
-					if (newList.IndexOf(currentsign) + 1 >= newList.Count)
+					// The last row, or the lowest active sign, cannot move down any further.
+					if (currentsign == lastsign || newList.IndexOf(currentsign) + 1 >= newList.Count)
 						return;
 
 					// The sign is placed one below its lower neighbour. With orderings 5,3,1 and
@@ -814,7 +815,8 @@ ELSE
 									case ExceptionMessageBoxDialogResult.Button3:
 										// The replacement is added before the old sign is deleted,
 										// so the support never has zero active signs in between.
-										AddNewSign();
+										if (AddNewSign() == -1)
+											return;
 										_SignDetails.Delete();
 										UpdateForm();
                                         UpdateShapeLabelData();
