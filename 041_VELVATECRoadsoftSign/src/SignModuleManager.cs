@@ -756,16 +756,27 @@ FROM dbo.SIGN_Support s LEFT JOIN dbo.ROAD_AliasPR pr ON s.PRNo=pr.PRNo WHERE bG
                 // reloading the layer are posted back to it.
                 AsyncCallback ac = delegate(IAsyncResult ar)
                 {
+                    Exception workerExc = null;
+                    try
+                    {
+                        mi.EndInvoke(ar);
+                    }
+                    catch(Exception exc)
+                    {
+                        success = false;
+                        workerExc = exc;
+                    }
                     //- enable form again
                     HostingForm.DoOnUIThread_BeginInvoke(delegate
                     {
                         //- clean up
                         HostingForm.Enabled = true;
                         helper.Dispose();
+                        if(workerExc != null)
+                            workerExc.DisplayException(HostingForm);
 
-                        // Success is never cleared by the worker, so this message also shows when
-                        // the worker itself threw; only a failure while starting it takes the
-                        // catch path.
+                        // Success is cleared when the worker threw, so this message shows only
+                        // after the worker completed.
                         if(success)
                         {
                             if(refresh)
@@ -1302,6 +1313,7 @@ FROM dbo.SIGN_Support s LEFT JOIN dbo.ROAD_AliasPR pr ON s.PRNo=pr.PRNo WHERE bG
                                 int total = table.Rows.Count;
                                 statusMessage = "Locating GPS Points...";
                                 statusForm.SetStatus(statusMessage);
+                                List<DataRow> unlocatedRows = new List<DataRow>();
                                 foreach(DataRow row in table.Rows)
                                 {
                                     //- while pre-populating a scratch layer with shapes based on lat/lon would be appealing
@@ -1345,19 +1357,23 @@ FROM dbo.SIGN_Support s LEFT JOIN dbo.ROAD_AliasPR pr ON s.PRNo=pr.PRNo WHERE bG
                                     if(rd == null && hasSelectedRoadName)
                                         rd = refPointGen.GetReferencedPoint(workingPointShape, ref refData);
 
-                                    // Rows that cannot be located keep the zero PRNo, FWSegID and
-                                    // MP set by the query, and are still written back below.
+                                    // Rows that cannot be located are removed from the table
+                                    // after the loop, so they are not written back below.
                                     if(rd != null)
                                     {
                                         row["PRNo"] = rd.PR.PRNo;
                                         row["FWSegID"] = rd.FWSegID;
                                         row["MP"] = rd.Milepoint;
                                     }
+                                    else
+                                        unlocatedRows.Add(row);
                                     c++;
                                     // The count is multiplied before the division to keep the
                                     // integer percentage, e.g. 37 of 120 rows gives 3700/120 = 30.
                                     statusForm.UpdateProgress((c * 100) / total);
                                 }
+                                foreach(DataRow unlocated in unlocatedRows)
+                                    table.Rows.Remove(unlocated);
                             }
                         }
                     }
