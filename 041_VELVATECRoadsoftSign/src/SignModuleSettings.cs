@@ -94,9 +94,9 @@ namespace VELVATEC.Roadsoft.Sign
 				{
 					_ShowReferenceIntersection = value;
 					OnPropertyChanged("ShowReferenceIntersection");
-					// Reference intersection flags sign columns, while reference distance just
-					// below flags support columns.
-					_SignFieldVisibilitySettingsChanged = true;
+					// Reference intersection, like reference distance just below, flags support
+					// columns.
+					_SupportFieldVisibilitySettingsChanged = true;
 				}
 			}
 		}
