@@ -101,8 +101,8 @@ namespace VELVATEC.Roadsoft.Sign
             get { return _MaintList.Keys.ToList(); }
         }
         /// <summary>
-        /// _LogJobList is never assigned in this class. Reading this property, or the First() call
-        /// in SetupReportOptions_LogJob, throws while the field is null.
+        /// _LogJobList is filled in SetupReportOptions_LogJob. Reading this property before that
+        /// setup runs throws while the field is null.
         /// </summary>
         private List<string> LogListItems
         {
@@ -940,6 +940,16 @@ namespace VELVATEC.Roadsoft.Sign
                     int logValue = 0;
                     int.TryParse(dr[0].ToSafeString(), out logValue);
                     _LogList = logValue.ToString();
+                }
+            }
+            _LogJobList = new Dictionary<string, string>();
+            using (DataTable dt = DALUtils.Inline.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "Select distinct LogJobNum from SIGN_Support"))
+            {
+                foreach (DataRow dr in dt.Rows)
+                {
+                    int logValue = 0;
+                    int.TryParse(dr[0].ToSafeString(), out logValue);
+                    _LogJobList[logValue.ToString()] = logValue.ToString();
                 }
             }
             if (reportInfo != null)
