@@ -193,14 +193,14 @@ namespace VELVATEC.Roadsoft.Sign
 			// is called.
 			foreach (DataRow row in _SupportsOnPR.Rows)
 			{
-				if ((int)row["ID"] == supportDataManager.CurrentSupport.ID)
+				if (row.RowState != DataRowState.Deleted && (int)row["ID"] == supportDataManager.CurrentSupport.ID)
 				{
 					row.Delete();
 				}
 			}
 
-			// The traveler point is removed only once no rows remain for the PR.
-			if (_SupportsOnPR.Rows.Count == 0)
+			// The support's traveler point is removed once no current rows remain for it.
+			if (_SupportsOnPR.Select("ID = " + supportDataManager.CurrentSupport.ID).Length == 0)
 			{
 				// Points are matched by an "ID = n" filter over the whole layer extent. The first
 				// match wins.
