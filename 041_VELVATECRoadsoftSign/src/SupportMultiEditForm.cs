@@ -751,7 +751,7 @@ namespace VELVATEC.Roadsoft.Sign
         {
             DataTable tmpTable = DALUtils.Procs.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "dbo.SelectionMultiEdit_Support", "@sessionID", CoreUtils.GlobalUserInfo.SessionID);
 
-            tmpTable.PrimaryKey = new DataColumn[1] { tmpTable.Columns["ID"] };
+            tmpTable.PrimaryKey = new DataColumn[1] { tmpTable.Columns["SupportID"] };
 
             _SelectionSupportDataTable.Merge(tmpTable);
         }
