@@ -327,7 +327,7 @@ namespace VELVATEC.Roadsoft.Sign
             }
             else
             {
-                _AddWorkOrderButton.Enabled = true;
+                _AddWorkOrderButton.Enabled = !this._ReadOnly;
                 _SmartPropertyGrid.Enabled = true;
             }
             // Write permission is checked after the archive check so it can override an enable
@@ -417,7 +417,9 @@ namespace VELVATEC.Roadsoft.Sign
                             // Delete the WorkOrder if all the WorkOrderAssets have
                             // been purged.  The multi-asset workorder delete
                             // should have already been caught at this point.
-                            if (!this.HasMultipleAssetsAssignedToIt(workOrderID))
+                            object remaining = DAL.Inline.GetScalar(CoreUtils.GlobalUserInfo.ConnectionInfo, "SELECT COUNT(DISTINCT SupportID) FROM SIGN_WOSuppSign WHERE WOItemID=@ID",
+                                                                              "@ID", workOrderID);
+                            if (remaining == null || remaining == DBNull.Value || Convert.ToInt32(remaining) == 0)
                             {
                                 using (SqlCommand cmd = cn.CreateCommand())
                                 {
