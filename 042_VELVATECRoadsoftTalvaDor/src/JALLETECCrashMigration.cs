@@ -219,12 +219,12 @@ WHERE FWSegID>0";
                     // calculate reference milepoint (from CS BMP/EMP) for those that reference end measure
                     cmd = @"UPDATE c SET c.PtID=f.EPT, c.RefMiles=c.MP-f.Emp
 FROM #crash c INNER JOIN FW_FWSegMst f ON c.FWSegID=f.ID
-WHERE (f.Emp-f.Bmp)/2 < c.MP AND c.PtID IS NULL";
+WHERE (f.Emp+f.Bmp)/2 < c.MP AND c.PtID IS NULL";
                     DAL.Inline.ExecuteNonQuery(trans, cmd, 120);
                     // calculate reference milepoint (from CS BMP/EMP) for those that reference beginning measure
                     cmd = @"UPDATE c SET c.PtID=f.BPT, c.RefMiles=c.MP-f.Bmp
 FROM #crash c INNER JOIN FW_FWSegMst f ON c.FWSegID=f.ID
-WHERE (f.Emp-f.Bmp)/2 >= c.MP AND c.PtID IS NULL";
+WHERE (f.Emp+f.Bmp)/2 >= c.MP AND c.PtID IS NULL";
                     DAL.Inline.ExecuteNonQuery(trans, cmd, 120);
 
                     // ---------------
