@@ -805,7 +805,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
             dataGridViewCellStyle1.WrapMode = System.Windows.Forms.DataGridViewTriState.False;
             this._LegalSystemGrid.DefaultCellStyle = dataGridViewCellStyle1;
             this._LegalSystemGrid.EditMode = System.Windows.Forms.DataGridViewEditMode.EditProgrammatically;
-            this._LegalSystemGrid.Enabled = false;
+            this._LegalSystemGrid.Enabled = true;
             this._LegalSystemGrid.Location = new System.Drawing.Point(183, 20);
             this._LegalSystemGrid.Name = "_LegalSystemGrid";
             this._LegalSystemGrid.ReadOnly = true;
