@@ -568,6 +568,11 @@ PRIMARY KEY (PRNo, Bmp))";
 				dr["MIREField"] = MIREFields.AccessControl;
 				dt.Rows.Add(dr);
 
+				dr = dt.NewRow();
+				dr["FieldName"] = "Paved";
+				dr["MIREField"] = MIREFields.IsPaved;
+				dt.Rows.Add(dr);
+
 				_MIREFieldsGrid.DataSource = dt;
 				_MIREFieldsGrid.Columns["MIREField"].Visible = false;
 			}
