@@ -285,14 +285,14 @@ namespace VELVATEC.Roadsoft.TalvaDor
                 // Elements still present have their two ends on different new segments. Each one
                 // produces two rows, one per segment, and both inner joins require that the stored
                 // measure really lies inside that segment.
-                strSql = "SELECT newE.OldFWSegID, newE.NewFWSegIDBpt as NewFWSegID, newE.ICN "
+                strSql = "SELECT newE.ID, newE.OldFWSegID, newE.NewFWSegIDBpt as NewFWSegID, newE.ICN "
                        + "INTO #NewFW_SplitElements FROM #NewFW_MappedElements newE "
                        + "INNER JOIN #NewFW_FW_FWSegMst fw ON newE.NewFWSegIDBpt = fw.ID "
                        + "AND newE.NewFWSegBmp >= fw.bmp AND newE.NewFWSegBmp < fw.emp "
                        + "WHERE (newE.NewFWSegIDEpt > 0)";
                 DAL.Inline.ExecuteNonQuery(_Transaction, strSql);
-                strSql = "INSERT INTO #NewFW_SplitElements (OldFWSegID, NewFWSegID, ICN) "
-                       + "SELECT newE.OldFWSegID, newE.NewFWSegIDEpt, newE.ICN FROM #NewFW_MappedElements newE "
+                strSql = "INSERT INTO #NewFW_SplitElements (ID, OldFWSegID, NewFWSegID, ICN) "
+                       + "SELECT newE.ID, newE.OldFWSegID, newE.NewFWSegIDEpt, newE.ICN FROM #NewFW_MappedElements newE "
                        + "INNER JOIN #NewFW_FW_FWSegMst fw ON newE.NewFWSegIDEpt = fw.ID "
                        + "AND newE.NewFWSegEmp <= fw.emp AND newE.NewFWSegEmp > fw.bmp "
                        + "WHERE (newE.NewFWSegIDBpt > 0) ";
@@ -303,10 +303,10 @@ namespace VELVATEC.Roadsoft.TalvaDor
                 // Every split element is removed, including one that produced only one of its two
                 // rows.
                 strSql = "DELETE oldE FROM #OldFW_Elements oldE INNER JOIN #NewFW_SplitElements newE "
-                       + "ON oldE.ID = newE.OldFWSegID ";
+                       + "ON oldE.ID = newE.ID ";
                 DAL.Inline.ExecuteNonQuery(_Transaction, strSql);
                 strSql = "DELETE #NewFW_MappedElements FROM #NewFW_MappedElements INNER JOIN #NewFW_SplitElements "
-                       + "ON #NewFW_MappedElements.ID = #NewFW_SplitElements.OldFWSegID ";
+                       + "ON #NewFW_MappedElements.ID = #NewFW_SplitElements.ID ";
                 DAL.Inline.ExecuteNonQuery(_Transaction, strSql);
                 // Anything still in the mapped table after the split is dropped from the old
                 // elements. Only the untouched #OldFW_Elements rows go on to the reversed pass.
