@@ -107,12 +107,12 @@ namespace VELVATEC.Roadsoft.TalvaDor
                             if (countID > 1)
                             {
                                 //previous row was split
-                                dt.Select("ID=" + ID.ToString()).First()["nemp"] = thisRow["nEmp"];
+                                dt.Select("ID=" + ID_BeforeSplit.ToString()).First()["nemp"] = thisRow["nEmp"];
                                 foreach (DataRow removeRow in dt.Select(
                                                                             string.Format(
                                                                                 "NBFWSeg={0} AND oID={1} AND ID={2}",
                                                                                 BFWSegForEntryBeforeSplit,
-                                                                                ID_BeforeSplit, ID)))
+                                                                                oIDBeforeSplit, ID)))
                                 {
                                     // Delete marks the row as RowState.Deleted, so da.Update
                                     // issues the DELETE command for it.
