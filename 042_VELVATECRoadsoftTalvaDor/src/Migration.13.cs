@@ -166,10 +166,10 @@ namespace VELVATEC.Roadsoft.TalvaDor
 				//For segments that were added as realignment, not as extension, use different PR numbers.
 				sSql = @"UPDATE #OldFW_Project SET nbprno = m.npr, nbmp = CAST(m.nbmp + ((t.obmp - m.nbmp) / (m.nemp - m.nbmp)) * (m.nemp - m.nbmp) as numeric (6,3)) 
 	   FROM #OldFW_Project t INNER JOIN  #NewFW_Migr m ON t.oPRNo = m.npr AND t.obmp >= m.nbmp AND t.obmp < m.nemp
-	   WHERE  m.revers <> 1 AND nbprno=0 AND m.opr=0; 
+	   WHERE  m.revers <> 1 AND nbprno<1 AND m.opr=0; 
 		 UPDATE #OldFW_Project SET neprno = m2.npr, nemp = CAST(m2.nbmp + ((t.oemp - m2.nbmp) / (m2.nemp - m2.nbmp)) * (m2.nemp - m2.nbmp) as numeric (6,3))
 	   FROM  #OldFW_Project t INNER JOIN  #NewFW_Migr m2 ON t.oPRNo = m2.npr AND t.oemp > m2.nbmp AND t.oemp <= m2.nemp
-	   WHERE  m2.revers <> 1 AND neprno=0 AND m2.opr=0; ";
+	   WHERE  m2.revers <> 1 AND neprno<1 AND m2.opr=0; ";
 				Inline.ExecuteNonQuery(_Transaction, sSql);
 
 				//here is where the 101-102 fork gets screwed up:
@@ -177,14 +177,14 @@ namespace VELVATEC.Roadsoft.TalvaDor
 					"FROM #OldFW_Project l inner join (\r\n" +
 					"  SELECT t.oID, m.npr, min(m.nbmp) as minbmp FROM #NewFW_Migr m\r\n" +
 					"	 INNER JOIN #OldFW_Project t ON t.oPRNo = m.npr AND t.obmp <= m.nbmp AND t.oemp >= m.nemp\r\n" +
-					"  WHERE m.revers <> 1 AND t.nbprno=0 AND m.opr=0 \r\n" +
+					"  WHERE m.revers <> 1 AND t.nbprno<1 AND m.opr=0 \r\n" +
 					"  GROUP BY t.oID, m.npr\r\n" +
 					"  ) g ON l.oID=g.oID; \r\n\r\n" +
 				   "   UPDATE #OldFW_Project set nEPRNO=g.npr, nEMP=g.maxemp\r\n" +
 					"FROM #OldFW_Project l inner join (\r\n" +
 					"  SELECT t.oID, m.npr, max(m.nemp) as maxemp FROM #NewFW_Migr m\r\n" +
 					"	 INNER JOIN #OldFW_Project t ON t.oPRNo = m.npr AND t.obmp <= m.nbmp AND t.oemp >= m.nemp\r\n" +
-					"  WHERE m.revers <> 1 AND t.neprno=0 AND m.opr=0 \r\n" +
+					"  WHERE m.revers <> 1 AND t.neprno<1 AND m.opr=0 \r\n" +
 					"  GROUP BY t.oID, m.npr\r\n" +
 					"  ) g ON l.oID=g.oID; ";
 				Inline.ExecuteNonQuery(_Transaction, sSql);
@@ -284,7 +284,7 @@ IF (SELECT OBJECT_ID('tempdb..#HistSegs')) IS NOT NULL DROP TABLE #HistSegs;
 CREATE TABLE #HistSegs (ProjectID int, PRNo int, Bmp decimal(7,3), Emp decimal(7,3), PRIMARY KEY (ProjectID, PRNo, Bmp))
 
 INSERT INTO #HistSegs
-SELECT h.ProjectID, seg.PRNo, seg.Bmp, seg.Emp
+SELECT DISTINCT h.ProjectID, seg.PRNo, seg.Bmp, seg.Emp
 FROM dbo.ROAD_History h INNER JOIN dbo.ROAD_Segment seg ON h.SegmentID=seg.ID
 WHERE ISNULL(h.ProjectID,0)>0
 
@@ -334,9 +334,9 @@ DROP TABLE #MergedSegs";
 			{
 				_StatusForm.SetSubStatus(sMessage);
 
-				// Counts pieces whose begin segment stayed 0 or that collapsed to zero or negative
+				// Counts pieces whose begin segment stayed unmatched or that collapsed to zero or negative
 				// length.
-				string sSql = "SELECT count(oID) FROM #OldFW_Project WHERE nBFWSeg=0 OR nBMP>=nEMP";
+				string sSql = "SELECT count(oID) FROM #OldFW_Project WHERE nBFWSeg<1 OR nBMP>=nEMP";
 				object countval = Inline.GetScalar(_Transaction, sSql);
 				if(Convert.ToInt32(countval ?? 0) > 0)
 				{
@@ -351,7 +351,7 @@ DROP TABLE #MergedSegs";
 
 					// Old PR and mileposts are stored so the project can be placed by hand; road
 					// names are filled from the alias table afterwards.
-					sSql = "INSERT INTO dbo.MIGR_ProjectNotMigrated \r\nSELECT Project.*, #OldFW_Project.oBMP as BMP, #OldFW_Project.oPRNo AS PRNo, #OldFW_Project.oEmp AS EMP, '' AS RoadName, '' AS SortName, '' AS FromDesc, '' as ToDesc \r\nFROM #OldFW_Project INNER JOIN Project ON #OldFW_Project.oID = Project.ID \r\nWHERE nBFWSeg=0 OR nBMP>=nEMP";
+					sSql = "INSERT INTO dbo.MIGR_ProjectNotMigrated \r\nSELECT Project.*, #OldFW_Project.oBMP as BMP, #OldFW_Project.oPRNo AS PRNo, #OldFW_Project.oEmp AS EMP, '' AS RoadName, '' AS SortName, '' AS FromDesc, '' as ToDesc \r\nFROM #OldFW_Project INNER JOIN Project ON #OldFW_Project.oID = Project.ID \r\nWHERE nBFWSeg<1 OR nBMP>=nEMP";
 					Inline.ExecuteNonQuery(_Transaction, sSql);
 
 					sSql = "UPDATE dbo.MIGR_ProjectNotMigrated set dbo.MIGR_ProjectNotMigrated.RoadName = ROAD_AliasPR.FullName, dbo.MIGR_ProjectNotMigrated.SortName = ROAD_AliasPR.Name \r\nFROM dbo.MIGR_ProjectNotMigrated \r\nINNER JOIN ROAD_AliasPR ON dbo.MIGR_ProjectNotMigrated.PRNo = ROAD_AliasPR.PRNo ";
