@@ -153,10 +153,10 @@ namespace VELVATEC.Roadsoft.TalvaDor
 				// We need to take care of these cases by restricting our queries to including only PR's with no new nbpr data
 				szSQL = @"UPDATE #OldFW_RMaint SET nbprno = m.npr, nbmp = CAST(m.nbmp + ((t.obmp - m.nbmp) / (m.nemp - m.nbmp)) * (m.nemp - m.nbmp) as numeric (6,3)) 
 	   FROM #OldFW_RMaint t INNER JOIN  #NewFW_Migr m ON t.oPRNo = m.npr AND t.obmp >= m.nbmp AND t.obmp < m.nemp
-	   WHERE  m.revers <> 1 AND nbprno=0 AND m.opr=0; 
+	   WHERE  m.revers <> 1 AND nbprno<1 AND m.opr=0; 
 		 UPDATE #OldFW_RMaint SET neprno = m2.npr, nemp = CAST(m2.nbmp + ((t.oemp - m2.nbmp) / (m2.nemp - m2.nbmp)) * (m2.nemp - m2.nbmp) as numeric (6,3))
 	   FROM  #OldFW_RMaint t INNER JOIN  #NewFW_Migr m2 ON t.oPRNo = m2.npr AND t.oemp > m2.nbmp AND t.oemp <= m2.nemp
-	   WHERE  m2.revers <> 1 AND neprno=0 AND m2.opr=0; ";
+	   WHERE  m2.revers <> 1 AND neprno<1 AND m2.opr=0; ";
 				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
 
 				// If the nbprno and/or neprno is still less than one it means that the routine maintenance segments touches a new section of roadway
@@ -165,7 +165,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
 		FROM #OldFW_RMaint l inner join (
 		  SELECT t.RMaintID, m.npr, min(m.nbmp) as minbmp FROM #NewFW_Migr m
 			 INNER JOIN #OldFW_RMaint t ON t.oPRNo = m.npr AND t.obmp <= m.nbmp AND t.oemp >= m.nemp
-		  WHERE m.revers <> 1 AND t.nbprno=0 AND m.opr=0 
+		  WHERE m.revers <> 1 AND t.nbprno<1 AND m.opr=0 
 		  GROUP BY t.RMaintID, m.npr
 		  ) g ON l.RMaintID=g.RMaintID; 
 
@@ -173,7 +173,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
 		FROM #OldFW_RMaint l inner join (
 		  SELECT t.RMaintID, m.npr, max(m.nemp) as maxemp FROM #NewFW_Migr m
 			 INNER JOIN #OldFW_RMaint t ON t.oPRNo = m.npr AND t.obmp <= m.nbmp AND t.oemp >= m.nemp
-		  WHERE m.revers <> 1 AND t.neprno=0 AND m.opr=0 
+		  WHERE m.revers <> 1 AND t.neprno<1 AND m.opr=0 
 		  GROUP BY t.RMaintID, m.npr
 		  ) g ON l.RMaintID=g.RMaintID; ";
 				DALUtils.Inline.ExecuteNonQuery(_Transaction, szSQL);
