@@ -117,11 +117,11 @@ namespace VELVATEC.Roadsoft.TalvaDor {
                     System.Data.DataRow dataRow = VELVATEC.Common.DB.DALUtils.Inline.GetDataTable(_Transaction, "SELECT PtID, MP, PRNo FROM #NewFW_FW_Intersection WHERE ptType IN (1,9) AND PRNo=@PRNo", "@PRNo", pr).Select().OrderBy((System.Data.DataRow r) => System.Math.Abs(prmp - decimal.Parse(r["MP"].ToString()))).First();
                     string newIntPtID = (string)dataRow["PtID"];
                     decimal newPtMP = (decimal)dataRow["MP"];
-                    // The support is moved onto the chosen point, so MP becomes that point's
-                    // milepost, while RefMiles keeps the distance back to the old milepost, e.g.
+                    // The support is referenced from the chosen point, so MP keeps the support's
+                    // milepost, while RefMiles holds the distance from the point to it, e.g.
                     // 3.200 - 3.000 = 0.200.
                     decimal newrefmiles = prmp - newPtMP;
-                    VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(_Transaction, "UPDATE #OldFW_SUPPORT SET PtID=@PtID, MP=@MP, RefMiles=@RefMiles WHERE ID = @ID", "@PtID", newIntPtID, "@MP", newPtMP, "@RefMiles", newrefmiles, "@ID", supportID);
+                    VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(_Transaction, "UPDATE #OldFW_SUPPORT SET PtID=@PtID, MP=@MP, RefMiles=@RefMiles WHERE ID = @ID", "@PtID", newIntPtID, "@MP", prmp, "@RefMiles", newrefmiles, "@ID", supportID);
                 }
                 sSql = "UPDATE newS SET newS.PRno = oldS.PRNo, newS.PtID = oldS.PtID, newS.MP = oldS.MP, newS.RefMiles = oldS.RefMiles, newS.RSside=oldS.RSside \r\nFROM dbo.SIGN_Support newS INNER JOIN #OldFW_SUPPORT oldS ON newS.ID = oldS.ID";
                 VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(_Transaction, sSql);
