@@ -117,13 +117,13 @@ namespace VELVATEC.Roadsoft.TalvaDor
 							+ "FROM dbo.TCOUNT_Station WHERE GPSLocation=1";
 				DAL.Inline.ExecuteNonQuery(_Transaction, sSql);
 
-				// GPS stations inside an old route segment are pinned just past the new segment's
-				// beginning milepost. Reversed segments get the same treatment.
-				sSql = "UPDATE c SET c.nPR=migr.nPR, c.MP=migr.NBMP + 0.001 \r\n"
+				// GPS stations inside an old route segment keep their distance from the old segment's
+				// beginning milepost on the new segment. Reversed segments measure it back from the new end milepost.
+				sSql = "UPDATE c SET c.nPR=migr.nPR, c.MP=migr.NBMP + (c.MP - migr.oBMP) \r\n"
 					 + "FROM #OldFW_TCOUNT_Station c INNER JOIN #NewFW_Migr migr ON c.PRNo=migr.oPR \r\n"
 					 + "WHERE c.MP>=migr.oBMP AND c.MP<=migr.oEMP AND migr.oPR>0 and migr.revers=0";
 				DAL.Inline.ExecuteNonQuery(_Transaction, sSql);
-				sSql = "UPDATE c SET c.nPR=migr.nPR, c.MP=migr.NBMP + 0.001 \r\n"
+				sSql = "UPDATE c SET c.nPR=migr.nPR, c.MP=migr.NEMP - (c.MP - migr.oBMP) \r\n"
 					 + "FROM #OldFW_TCOUNT_Station c INNER JOIN #NewFW_Migr migr ON c.PRNo=migr.oPR \r\n"
 					 + "WHERE c.MP>=migr.oBMP AND c.MP<=migr.oEMP AND migr.oPR>0 and migr.revers=1";
 				DAL.Inline.ExecuteNonQuery(_Transaction, sSql);
