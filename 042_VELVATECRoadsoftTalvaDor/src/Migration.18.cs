@@ -192,7 +192,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
                 DALUtils.Inline.ExecuteNonQuery(_Transaction, sql);
 
                 //Log anything that wasn't migrated
-                sql = "SELECT count(seg.StationID) FROM #OldFW_TCOUNTSegments oldSeg INNER JOIN dbo.TCOUNT_StationROADSegs seg ON oldSeg.StationID=seg.StationID";
+                sql = "SELECT count(oldSeg.StationID) FROM #OldFW_TCOUNTSegments oldSeg";
 
                 object temp = DALUtils.Inline.GetScalar(_Transaction, sql);
                 int count = Convert.ToInt32(temp == null ? 0 : temp);
@@ -212,7 +212,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
                         DALUtils.Inline.ExecuteNonQuery(_Transaction, sql);
                     }
 
-                    sql = "INSERT INTO dbo.MIGR_TCOUNTSegmentsNotMigrated SELECT oldSeg.StationID, oldSeg.oPRNo, oldSeg.oBmp, oldSeg.oEmp, '', '', '', '' FROM #OldFW_TCOUNTSegments oldSeg INNER JOIN dbo.TCOUNT_StationROADSegs seg ON oldSeg.StationID=seg.StationID";
+                    sql = "INSERT INTO dbo.MIGR_TCOUNTSegmentsNotMigrated SELECT oldSeg.StationID, oldSeg.oPRNo, oldSeg.oBmp, oldSeg.oEmp, '', '', '', '' FROM #OldFW_TCOUNTSegments oldSeg";
                     DALUtils.Inline.ExecuteNonQuery(_Transaction, sql);
 
                     sql = "UPDATE nMigr SET nMigr.RoadName=a.FullName, nMigr.SortName=a.Name FROM dbo.MIGR_TCOUNTSegmentsNotMigrated nMigr INNER JOIN dbo.ROAD_AliasPR a ON nMigr.PRNo=a.PRNo";
@@ -274,10 +274,10 @@ namespace VELVATEC.Roadsoft.TalvaDor
                 DALUtils.Inline.ExecuteNonQuery(_Transaction, sql);
 
                 //reversed, on the MP and beginning point
-                sql = "UPDATE ts SET ts.nPR=migr.nPR, ts.PtID=migr.nBPT FROM #OldFW_SIGNAL_Location ts INNER JOIN #NewFW_Migr migr ON ts.PRNo=migr.oPR AND ts.PtID=migr.oBPT WHERE ts.RefMiles>=0 AND migr.oPR<>migr.nPR AND migr.revers=1 AND migr.nPR<>0";
+                sql = "UPDATE ts SET ts.nPR=migr.nPR, ts.PtID=migr.nEPT FROM #OldFW_SIGNAL_Location ts INNER JOIN #NewFW_Migr migr ON ts.PRNo=migr.oPR AND ts.PtID=migr.oBPT WHERE ts.RefMiles>=0 AND migr.oPR<>migr.nPR AND migr.revers=1 AND migr.nPR<>0";
                 DALUtils.Inline.ExecuteNonQuery(_Transaction, sql);
 
-                sql = "UPDATE ts SET ts.nPR=migr.nPR, ts.PtID=migr.nEPT FROM #OldFW_SIGNAL_Location ts INNER JOIN #NewFW_Migr migr ON ts.PRNo=migr.oPR AND ts.PtID=migr.oEPT WHERE ts.RefMiles<0 AND migr.oPR<>migr.nPR AND migr.revers=1 AND migr.nPR<>0";
+                sql = "UPDATE ts SET ts.nPR=migr.nPR, ts.PtID=migr.nBPT FROM #OldFW_SIGNAL_Location ts INNER JOIN #NewFW_Migr migr ON ts.PRNo=migr.oPR AND ts.PtID=migr.oEPT WHERE ts.RefMiles<0 AND migr.oPR<>migr.nPR AND migr.revers=1 AND migr.nPR<>0";
                 DALUtils.Inline.ExecuteNonQuery(_Transaction, sql);
 
                 // The PR is switched only after the point joins above are done, because those
