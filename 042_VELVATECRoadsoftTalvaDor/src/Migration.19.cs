@@ -164,7 +164,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
 				sqladd = "UPDATE ias SET ias.PR = #OldFW_IntInflArea.nBPRNo, ias.BMP = #OldFW_IntInflArea.nBmp, ias.EMP = #OldFW_IntInflArea.nEmp FROM dbo.Interchange_Influence_Area_Segments ias " +
 					"INNER JOIN #OldFW_IntInflArea ON ias.ID = #OldFW_IntInflArea.oID WHERE #OldFW_IntInflArea.oBMP = ias.BMP " +
 					" AND #OldFW_IntInflArea.oPRNo = ias.PR " +
-					"and #OldFW_IntInflArea.nEPRNO > 0 AND #OldFW_IntInflArea.bNew = 0";//added this to make sure segments actually split and weren't old segs
+					"and #OldFW_IntInflArea.nBPRNO > 0 and #OldFW_IntInflArea.nEPRNO > 0 AND #OldFW_IntInflArea.bNew = 0";//added this to make sure segments actually split and weren't old segs
 				DALUtils.Inline.ExecuteNonQuery(_Transaction, sqladd, null);
 				// Temp rows that were handled are dropped, so the delete that follows removes only
 				// permanent rows whose counterpart stayed unmapped.
