@@ -403,13 +403,13 @@ DELETE f FROM #NewFW_MappedFWSegs f LEFT JOIN #NewFW_Migr migr ON f.OldEmp=migr.
 CREATE INDEX tmpRoadNetworks_IX_ID ON #OldFW_RoadNetworks (oID)";
                 Inline.ExecuteNonQuery(_Transaction, s, 300);
 
-                // Every old road segment lying wholly inside a saved filter range is copied, one
+                // Every old road segment overlapping a saved filter range is copied, one
                 // row per filter and segment. All new-side columns keep their -1 defaults until
                 // milepoints are migrated.
                 s = @"INSERT INTO #OldFW_RoadNetworks (oid, oPRNo, obmp, oemp, bNew) 
 SELECT DISTINCT f.FilterID, f.PRNo, seg.bmp, seg.Emp, 0 
 FROM dbo.FILTER_ManualRoadSegments f INNER JOIN dbo.ROAD_Segment seg ON f.PRNo=seg.PRNo 
-WHERE seg.bmp>=f.Bmp AND seg.emp<=f.Emp";
+WHERE seg.bmp<f.Emp AND seg.emp>f.Bmp";
                 Inline.ExecuteNonQuery(_Transaction, s, 300);
             }
             catch (Exception ex)
