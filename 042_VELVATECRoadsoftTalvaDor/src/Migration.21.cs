@@ -7,6 +7,7 @@ using DALRINOR.WinForms.Controls;
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using VELVATEC.Common.DB;
 using VELVATEC.Common.DB.DALUtils;
 using VELVATEC.Roadsoft.Core;
@@ -26,8 +27,8 @@ namespace VELVATEC.Roadsoft.TalvaDor
         /// </summary>
         private void MigrateNetworkPointReference()
         {
-            // Each point is moved to its new segment's begin milepost plus 0.001, not interpolated
-            // along it, so its position within the old segment is not kept.
+            // Each point is interpolated along its new segment, so its position within the old
+            // segment is kept.
             var status = "Migrating Points";
             try
             {
@@ -49,10 +50,10 @@ namespace VELVATEC.Roadsoft.TalvaDor
                 DALUtils.Inline.ExecuteNonQuery(_Transaction, cmdStr);
                 //step 1 migr Points on the road
                 cmdStr =
-                    @"UPDATE c SET c.nPR=migr.nPR, c.MP=migr.NBMP + 0.001 FROM #OldNet_PR c INNER JOIN #NewFW_Migr migr ON c.PRNo=migr.oPR WHERE c.MP>=migr.oBMP AND c.MP<=migr.oEMP AND migr.oPR>0 and migr.revers=0 ";
+                    @"UPDATE c SET c.nPR=migr.nPR, c.MP=cast(migr.nBMP + ((c.MP - migr.oBMP) / (migr.oEMP - migr.oBMP)) * (migr.nEMP - migr.nBMP) as numeric (6,3)) FROM #OldNet_PR c INNER JOIN #NewFW_Migr migr ON c.PRNo=migr.oPR WHERE c.MP>=migr.oBMP AND c.MP<=migr.oEMP AND migr.oPR>0 and migr.revers=0 ";
                 DALUtils.Inline.ExecuteNonQuery(_Transaction, cmdStr);
                 cmdStr =
-                    @"UPDATE c SET c.nPR=migr.nPR, c.MP=migr.NBMP + 0.001 FROM #OldNet_PR c INNER JOIN #NewFW_Migr migr ON c.PRNo=migr.oPR WHERE c.MP>=migr.oBMP AND c.MP<=migr.oEMP AND migr.oPR>0 and migr.revers=1 ";
+                    @"UPDATE c SET c.nPR=migr.nPR, c.MP=cast(migr.nEMP - ((c.MP - migr.oBMP) / (migr.oEMP - migr.oBMP)) * (migr.nEMP - migr.nBMP) as numeric (6,3)) FROM #OldNet_PR c INNER JOIN #NewFW_Migr migr ON c.PRNo=migr.oPR WHERE c.MP>=migr.oBMP AND c.MP<=migr.oEMP AND migr.oPR>0 and migr.revers=1 AND (c.nPR Is Null OR c.nPR=0) ";
                 DALUtils.Inline.ExecuteNonQuery(_Transaction, cmdStr);
                 //reverse site(old)=reverse road make nPRWSeg,nPRSingleID+BMP
                 //step 2 migr Points on road slice
@@ -135,10 +136,10 @@ namespace VELVATEC.Roadsoft.TalvaDor
                     @"update #OldNet_LR set neprno=m.npr, nemp=cast(m.nemp - ((t.obmp - m.obmp) / (m.oemp - m.obmp)) * (m.nemp - m.nbmp)as numeric (6,3)), Side=Side * (-1) FROM  #OldNet_LR t INNER JOIN  #NewFW_Migr m ON t.oPRNo=m.opr AND t.obmp >= m.obmp AND t.obmp < m.oemp WHERE  m.revers=1 AND t.oPRNo>0 ";
                 DALUtils.Inline.ExecuteNonQuery(_Transaction, cmdStr, 600);
 
-                // Side is negated in both reversed statements. A line whose begin and end both
-                // fall in reversed rows gets Side × (−1) × (−1), so it keeps its original sign.
+                // Side is negated here only when the begin did not already fall in a reversed
+                // row, so a line whose begin and end both fall in reversed rows flips once.
                 cmdStr =
-                    @"update #OldNet_LR set nbprno=m2.npr, nbmp=cast(m2.nemp - ((t.oemp - m2.obmp) / (m2.oemp - m2.obmp)) * (m2.nemp - m2.nbmp) as numeric (6,3)), Side=Side * (-1) FROM  #OldNet_LR t INNER JOIN  #NewFW_Migr m2 ON t.oPRNo=m2.opr AND t.oemp > m2.obmp AND t.oemp <= m2.oemp WHERE  m2.revers=1 AND t.oPRNo>0 ";
+                    @"update #OldNet_LR set nbprno=m2.npr, nbmp=cast(m2.nemp - ((t.oemp - m2.obmp) / (m2.oemp - m2.obmp)) * (m2.nemp - m2.nbmp) as numeric (6,3)), Side=CASE WHEN EXISTS (SELECT 1 FROM #NewFW_Migr m3 WHERE t.oPRNo=m3.opr AND t.obmp >= m3.obmp AND t.obmp < m3.oemp AND m3.revers=1) THEN Side ELSE Side * (-1) END FROM  #OldNet_LR t INNER JOIN  #NewFW_Migr m2 ON t.oPRNo=m2.opr AND t.oemp > m2.obmp AND t.oemp <= m2.oemp WHERE  m2.revers=1 AND t.oPRNo>0 ";
                 DALUtils.Inline.ExecuteNonQuery(_Transaction, cmdStr, 600);
 
                 // Now that the location for the new segments are decided, we may finish populating the rest of columns.
@@ -313,9 +314,9 @@ namespace VELVATEC.Roadsoft.TalvaDor
                             int PRNo = (int)rowCalib["oPR"];
                             decimal p = (decimal)rowCalib["MP"];
                             // The strict < and > mean a line that only starts or ends exactly at p
-                            // is left uncut. Decimal formatting follows the current culture, so
-                            // the filter assumes '.' as the decimal separator.
-                            string cmdStr = string.Format("oPRNo={0} AND oBMP<{1} and oEMP>{1}", PRNo, p);
+                            // is left uncut. Decimal formatting uses the invariant culture, so
+                            // the filter gets '.' as the decimal separator.
+                            string cmdStr = string.Format(CultureInfo.InvariantCulture, "oPRNo={0} AND oBMP<{1} and oEMP>{1}", PRNo, p);
                             DataRow[] foundRows = dtLRs.Select(cmdStr);
                             foreach (DataRow rowNew in foundRows)
                             {
