@@ -67,13 +67,11 @@ namespace VELVATEC.Roadsoft.TalvaDor
 
                             int thisPercent = 0;
 
-                            // When nothing spans two networks, this returns straight away. The
-                            // framework-reference UPDATE below is then skipped as well, and the
-                            // progress bar is left as it was.
-                            if (totalRows == 0)
+                            // When nothing spans two networks, the new ID setup is skipped. The
+                            // framework-reference UPDATE below still runs, and the progress bar
+                            // is still reset.
+                            if (totalRows > 0)
                             {
-                                return;
-                            }
 
                             // We're going to be creating new rows as we figure out what double split points are.
                             // This will track the new ID column for those rows
@@ -94,6 +92,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
                             // post-increment at the row assignment below keeps that true after
                             // each insert.
                             newID++;
+                            }
 
                             // now iterate through the lines to split
                             foreach (DataRow dataRow in dataToSplit.Rows)
