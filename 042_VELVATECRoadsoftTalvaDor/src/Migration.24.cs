@@ -398,17 +398,17 @@ namespace VELVATEC.Roadsoft.TalvaDor
                     DALUtils.Inline.ExecuteNonQuery(_Transaction, sql);
 
                     // update GRAIL segments by matching end points with framework break points.
-                    sql = "UPDATE g SET g.FWSegID=fw.ID \r\nFROM dbo.GRAIL g INNER JOIN dbo.FW_FWSegMst fw ON g.RefPRNo=fw.PRNo \r\nWHERE g.RefEndMP=fw.Emp AND FWSegID=0";
+                    sql = "UPDATE g SET g.FWSegID=fw.ID \r\nFROM dbo.GRAIL g INNER JOIN dbo.FW_FWSegMst fw ON g.RefPRNo=fw.PRNo \r\nWHERE g.RefEndMP=fw.Emp AND g.RefEndMP>g.DepEndMP AND g.RefPRNo=g.DepPRNo AND FWSegID=0";
 
                     // For ends that land exactly on a break point, which the strict test above
-                    // missed. The FWSegID=0 filter means no earlier match is overwritten.
+                    // missed, with the departure end before it on the same PRNo. The FWSegID=0
+                    // filter means no earlier match is overwritten.
                     DALUtils.Inline.ExecuteNonQuery(_Transaction, sql);
 
-                    sql = "UPDATE g SET g.FWSegID=fw.ID \r\nFROM dbo.GRAIL g INNER JOIN dbo.FW_FWSegMst fw ON g.RefPRNo=fw.PRNo \r\nWHERE g.RefEndMP=fw.Bmp AND FWSegID=0";
+                    sql = "UPDATE g SET g.FWSegID=fw.ID \r\nFROM dbo.GRAIL g INNER JOIN dbo.FW_FWSegMst fw ON g.RefPRNo=fw.PRNo \r\nWHERE g.RefEndMP=fw.Bmp AND g.RefEndMP<g.DepEndMP AND g.RefPRNo=g.DepPRNo AND FWSegID=0";
 
-                    // Runs after the EMP match. A row that matched a segment's EMP above is no
-                    // longer 0, so for an end on a break point the segment ending there is chosen
-                    // over the one starting there.
+                    // Runs after the EMP match. For an end on a break point whose departure end
+                    // lies further along the same PRNo, the segment starting there is chosen.
                     DALUtils.Inline.ExecuteNonQuery(_Transaction, sql);
 
                     sql = "UPDATE g SET g.FWSegID=fw.ID \r\nFROM dbo.GRAIL g INNER JOIN dbo.FW_FWSegMst fw ON g.RefPRNo=fw.PRNo \r\nWHERE g.RefEndMP=fw.Emp AND g.RefEndMP>g.DepEndMP AND g.RefPRNo=g.DepPRNo AND FWSegID=0";
