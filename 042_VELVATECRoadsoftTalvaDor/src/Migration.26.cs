@@ -154,7 +154,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
                                 var outIdx = 0;
 
                                 // Find the closest point on the closest shape to the GPS point
-                                tempTatukLayer.LocateEx(point, 200, closestShapeUid, ref closestShapeDistance, ref outIdx, ref projected);
+                                tempTatukLayer.LocateEx(point, 200, closeshapeuid, ref closestShapeDistance, ref outIdx, ref projected);
 
                                 // Delete the shape from the temp layer
                                 tempTatukLayer.Delete(closeshapeuid);
