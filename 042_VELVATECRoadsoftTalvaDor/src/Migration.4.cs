@@ -237,9 +237,9 @@ namespace VELVATEC.Roadsoft.TalvaDor
                             //update the end point of the previous segment being held if the count is larger than 1
                             if (count > 1)
                             {
-                                dt.Select("ID=" + curID.ToString()).First()["nemp"] = dr["nEmp"];
+                                dt.Select("ID=" + prevID.ToString()).First()["nemp"] = dr["nEmp"];
 
-                                foreach(DataRow d in dt.Select(String.Format("NBFWSeg={0} AND oID={1} AND ID={2}", prevBFW, prevID, curID)))
+                                foreach(DataRow d in dt.Select(String.Format("NBFWSeg={0} AND oID={1} AND ID={2}", prevBFW, prevOID, curID)))
                                 {
                                     // Delete only marks the row, so Update later sends it through
                                     // DeleteCommand.
