@@ -317,6 +317,8 @@ namespace VELVATEC.Roadsoft.TalvaDor
 			COALESCE(rightID, 0) AS 'saveID', COALESCE(thisID, 0) AS 'delID', delBmp
 		FROM cte 
 
+			WHERE COALESCE(rightID, 0)>0
+
 	DECLARE @dupecheck table (ID int)
 
 	;WITH cte (leftID,thisID,rightID,LeftBmp, LeftEmp, thisBmp, thisEmp, rightBmp, rightEmp, PRNo)
