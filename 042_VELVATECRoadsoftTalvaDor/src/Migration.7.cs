@@ -337,12 +337,12 @@ namespace VELVATEC.Roadsoft.TalvaDor
                 "\r\nWHERE c.RefMiles<0 AND migr.oPR<>migr.nPR AND migr.revers=0 AND migr.nPR<>0";
             DALUtils.Inline.ExecuteNonQuery(_Transaction, sql);
 
-            sql = "UPDATE c SET c.nPR=migr.nPR, c.PTID=migr.nBPT  " +
+            sql = "UPDATE c SET c.nPR=migr.nPR, c.PTID=migr.nEPT  " +
                 "\r\nFROM #OldFW_CULVERT c INNER JOIN #NewFW_Migr migr ON c.PRNo=migr.oPR AND c.PtID=migr.oBPT " +
                 "\r\nWHERE c.RefMiles>=0 AND migr.oPR<>migr.nPR AND migr.revers=1 AND migr.nPR<>0";
             DALUtils.Inline.ExecuteNonQuery(_Transaction, sql);
 
-            sql = "UPDATE c SET c.nPR=migr.nPR, c.PTID=migr.nEPT  " +
+            sql = "UPDATE c SET c.nPR=migr.nPR, c.PTID=migr.nBPT  " +
                 "\r\nFROM #OldFW_CULVERT c INNER JOIN #NewFW_Migr migr ON c.PRNo=migr.oPR AND c.PtID=migr.oEPT " +
                 "\r\nWHERE c.RefMiles<0 AND migr.oPR<>migr.nPR AND migr.revers=1 AND migr.nPR<>0";
             DALUtils.Inline.ExecuteNonQuery(_Transaction, sql);
@@ -410,7 +410,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
                // becomes 0.150.
                decimal refmile = dMP - dNewMP;
                DALUtils.Inline.ExecuteNonQuery(_Transaction,"UPDATE #OldFW_CULVERT SET PtID=@PtID, MP=@MP, RefMiles=@RefMiles WHERE ID = @ID",
-                   "@PtID", sNewPtID, "@MP", dNewMP, "@RefMiles", refmile, "@ID", iID);
+                   "@PtID", sNewPtID, "@MP", dMP, "@RefMiles", refmile, "@ID", iID);
             }
 
             sql = "UPDATE c SET c.PRNo=mc.PRNo, c.PtID=mc.PtID, c.MP=mc.MP, c.RefMiles=mc.RefMiles " +
