@@ -81,7 +81,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
 					{
 						sda.UpdateCommand = (SqlCommand)_Transaction.CreateCommand();
 						sda.UpdateCommand.CommandText = @"UPDATE #OldFW_CRASH_Edited SET PtID=@PtID WHERE ID=@ID";
-						sda.UpdateCommand.Parameters.Add("@PtID", SqlDbType.Int).SourceColumn = "PtID";
+						sda.UpdateCommand.Parameters.Add("@PtID", SqlDbType.VarChar, 40).SourceColumn = "PtID";
 						sda.UpdateCommand.Parameters.Add("@ID", SqlDbType.Int).SourceColumn = "ID";
 						sda.Update(dt);
 					}
