@@ -181,10 +181,10 @@ namespace VELVATEC.Roadsoft.TalvaDor
                 // Adding obstruction joins
                 strSQL = @"INSERT INTO dbo.Sidewalk_Obstruction (SidewalkID, ObstructionID) 
                    SELECT olds.ID, o.ObstructionID FROM #OldFW_Sidewalk olds INNER JOIN Sidewalk_Obstruction o ON oldS.oID=o.SidewalkID
-                   WHERE bNew=1";
+                   WHERE bNew=1 AND olds.nBFWSeg = olds.nEFWSeg AND olds.nBFWSeg > 0";
                 DAL.Inline.ExecuteNonQuery(_Transaction, strSQL, 600);
 
-                strSQL = @"DECLARE @SQL nvarchar(2000);
+                strSQL = @"DECLARE @SQL nvarchar(max);
                   DECLARE @fieldList varchar(max);
                   SET @fieldList = ''
                   select @fieldList = Stuff(( SELECT ',' + COLUMN_NAME from INFORMATION_SCHEMA.COLUMNS where TABLE_NAME = 'SidewalkCustomFields' 
