@@ -35,19 +35,25 @@ namespace VELVATEC.Roadsoft.TalvaDor
 
                     List<Tuple<int, decimal, decimal>> tempRoadList = new List<Tuple<int, decimal, decimal>>();
 
-                    foreach (var row in tempRowQu)
+                    bool merged;
+                    do
                     {
-                        tempRoadList.Add(new Tuple<int, decimal, decimal>((int)row["PRNo"], (decimal)row["Bmp"], (decimal)row["Emp"]));
-
-                        // Only an exact match of Bmp to the current Emp counts as adjoining; a gap
-                        // or an overlap is not merged.
-                        if (Math.Abs((decimal)row["Bmp"] - (decimal)aggregatingRow["Emp"]) <= 0)
+                        merged = false;
+                        foreach (var row in tempRowQu)
                         {
-                            aggregatingRow["Emp"] = row["Emp"];
-                            aggregatingRow["ToDesc"] = row["ToDesc"];
-                            rowsToDelete.Add(row);
+                            tempRoadList.Add(new Tuple<int, decimal, decimal>((int)row["PRNo"], (decimal)row["Bmp"], (decimal)row["Emp"]));
+
+                            // Only an exact match of Bmp to the current Emp counts as adjoining; a gap
+                            // or an overlap is not merged.
+                            if (row != aggregatingRow && !rowsToDelete.Contains(row) && Math.Abs((decimal)row["Bmp"] - (decimal)aggregatingRow["Emp"]) <= 0)
+                            {
+                                aggregatingRow["Emp"] = row["Emp"];
+                                aggregatingRow["ToDesc"] = row["ToDesc"];
+                                rowsToDelete.Add(row);
+                                merged = true;
+                            }
                         }
-                    }
+                    } while (merged);
                 }
             }
 
