@@ -359,9 +359,9 @@ namespace VELVATEC.Roadsoft.TalvaDor
             datasources = new string[] { dsJuris, "Strategy", "Detail" };
 
             // @beginStrat is the strategy year as a 1-based offset from the report begin year,
-            // e.g. StratYear 2026 with ReportBeginYear 2024 gives 3. Strategy must be non-null
+            // e.g. StrategyBeginYear 2026 with ReportBeginYear 2024 gives 3. Strategy must be non-null
             // here; Preview stays disabled for this report until a strategy and filter are set.
-            var parameters = new object[] { "@sessionID", CoreUtils.GlobalUserInfo.SessionID, "@legacyLayerName", RoadsoftLayerType.Road.LegacyName, "@beginyear", _settings.ReportFormSettings.ReportBeginYear, "@endyear", _settings.ReportFormSettings.ReportEndYear , "@stratid", _settings.ReportFormSettings.Strategy.ID , "@beginStrat", _settings.ReportFormSettings.Strategy.StratYear - _settings.ReportFormSettings.ReportBeginYear + 1 };
+            var parameters = new object[] { "@sessionID", CoreUtils.GlobalUserInfo.SessionID, "@legacyLayerName", RoadsoftLayerType.Road.LegacyName, "@beginyear", _settings.ReportFormSettings.ReportBeginYear, "@endyear", _settings.ReportFormSettings.ReportEndYear , "@stratid", _settings.ReportFormSettings.Strategy.ID , "@beginStrat", _settings.ReportFormSettings.StrategyBeginYear - _settings.ReportFormSettings.ReportBeginYear + 1 };
 
             DataSet reportDataSet = new DataSet();
             reportDataSet.Tables.Add(DALUtils.Procs.GetDataTable(CoreUtils.GlobalUserInfo.ConnectionInfo, "dbo.REPORT_JurisdictionInfo"));
