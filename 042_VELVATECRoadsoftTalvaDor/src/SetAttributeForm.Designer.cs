@@ -196,6 +196,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
                     default:
                         break;
                 }
+                this.DialogResult = DialogResult.OK;
                 this.Close();
             }
             catch (Exception ex)
