@@ -1874,6 +1874,11 @@ FROM dbo.ROAD_SegmentCustomFields cf INNER JOIN dbo.ROAD_Segment s ON cf.ID=s.ID
                         if (resultsXML == CSSWCFTransferException.InvalidFIPSCode)
                         {
                             parms.userLocation = ViewManager.CurrentFrameworkJurisdictionCode.ToString();
+                            if (this._IRTExportType == IRTExportType.Bridge)
+                                resultsXML = (CSSWCFTransferException)client.sendBridgeTreatments(parms.userId,
+                                  parms.userLocation,
+                                  Path.GetFileName(fileName), "txt", "no comment", CGIWCFTOKEN, parms.transferFile);
+                            else
                             resultsXML = (CSSWCFTransferException)client.sendRoadTreatments(parms.userId,
                               parms.userLocation,
                               Path.GetFileName(fileName), "txt", string.Empty, CGIWCFTOKEN, parms.transferFile);
