@@ -9,6 +9,9 @@ namespace DALRINOR.Entity.View.WinForms
 {
     public abstract class CALBase : ICAL
     {
+        // Context of the thread that created this instance (the main UI thread).
+        private readonly SynchronizationContext _mainContext = SynchronizationContext.Current;
+
         public SynchronizationContext SynchronizationContext
         {
             get
@@ -19,25 +22,24 @@ namespace DALRINOR.Entity.View.WinForms
 
         public void BeginInvokeOnMainThread(Action action)
         {
-            // Send runs the action synchronously on the caller's current context and blocks until
-            // it returns. Current is null on threads that have no context.
-            SynchronizationContext.Current.Send(nul => action(), null);
+            // Post queues the action on the main thread's context and returns without waiting.
+            _mainContext.Post(nul => action(), null);
         }
 
         public void BeginInvokeOnMainThread<TParam>(Action<TParam> action, TParam iv)
         {
             // The argument travels as the object state and is cast back.
-            SynchronizationContext.Current.Send(inv => action((TParam)inv), iv);
+            _mainContext.Post(inv => action((TParam)inv), iv);
         }
 
         public void DoOnUIThread(Action action)
         {
-            SynchronizationContext.Current.Send(nul => action(), null);
+            _mainContext.Send(nul => action(), null);
         }
 
         public void DoOnUIThread<TParam>(Action<TParam> action, TParam iv)
         {
-            SynchronizationContext.Current.Send(inv => action((TParam)inv), iv);
+            _mainContext.Send(inv => action((TParam)inv), iv);
         }
 
         /// <summary>
