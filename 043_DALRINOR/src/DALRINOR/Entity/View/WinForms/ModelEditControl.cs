@@ -293,6 +293,11 @@ namespace DALRINOR.Entity.View.WinForms
             tableLayout.Controls.Add(_RequiredText, 0, 1);
             tableLayout.Controls.Add(actionList, 0, 2);
 
+            foreach (var oldControl in Controls.Cast<Control>().ToList())
+            {
+                oldControl.Dispose();
+            }
+
             Controls.Add(tableLayout);
 
             pg.AdjustLabelColumn();
