@@ -771,6 +771,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
                 instanceEntity.CustomFieldDataChanged -= this.InstanceData_CustomFieldDataChanged;
             }
             this.BindingContextChanged -= this.AssetContent_BindingContextChanged;
+            DALRINOR.SmartPropertyGrid.SmartPropertyGridExtensions.HyperLinkClicked -= this.SmartPropertyGridExtensions_HyperLinkClicked;
         }
 
         public void HideButtons()
@@ -1039,7 +1040,7 @@ namespace VELVATEC.Roadsoft.Shared.Forms
                         this.OnDeleteLocationRequested();
                         break;
                     case DALRINOR.SmartPropertyGrid.SmartPropertyGridExtensions.PropertyTypeIDs.EditManualLocation:
-                        this.OnDeleteLocationRequested();
+                        this.OnEditLocationRequested();
                         break;
                     default:
                         // An unrecognised link kind is not caught inside this handler.
