@@ -1295,12 +1295,10 @@ namespace VELVATEC.Roadsoft.Bridge.OM
             _Skew = row["Skew"].ToValueOrDefault<byte>();
             _Spans = row["Spans"].ToValueOrDefault<byte>();
             _SteelType = Lookups.SteelTypeLookup.GetByID((int)row["SteelType"].ToValueOrDefault<byte>());
-            // bool.Parse throws FormatException unless the text is "True" or "False"
-            // (case-insensitive, surrounding whitespace allowed). So a null or empty
-            // StructureFlared column makes this line throw. When loading goes through Load(int),
-            // that exception is wrapped in BridgeOMException. When it goes through
-            // GetSelectedBridges, it reaches the caller unwrapped.
-            _StructureFlared = bool.Parse(row["StructureFlared"].ToSafeString());
+            // bool.TryParse accepts only "True" or "False" (case-insensitive, surrounding
+            // whitespace allowed). A null, empty or unparseable StructureFlared column is stored
+            // as false, because TryParse writes false to its out argument on failure.
+            bool.TryParse(row["StructureFlared"].ToSafeString(), out _StructureFlared);
             _StructureLength = row["StructureLength"].ToValueOrDefault<decimal>();
             _WidthCurbSWLeft = row["WidthCurbSWLeft"].ToValueOrDefault<decimal>();
             _WidthCurbSWRight = row["WidthCurbSWRight"].ToValueOrDefault<decimal>();
