@@ -1047,7 +1047,7 @@ namespace VELVATEC.Roadsoft.Bridge.OM
 
         public override Int32 GetHashCode()
 	    {
-            return base.GetHashCode();
+            return this._StructureNumber.GetHashCode() ^ this._InspectionDate.GetHashCode();
 	    }
 
 	    /// <summary>
