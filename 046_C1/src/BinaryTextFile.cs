@@ -640,7 +640,9 @@ internal class BinaryTextFile
 			throw new Exception(Strings.StreamReaderNotInitialized);
 		}
 
-		return _sr.BaseStream.Seek(position, SeekOrigin.Begin);
+		long newPosition = _sr.BaseStream.Seek(position, SeekOrigin.Begin);
+		_sr.DiscardBufferedData();
+		return newPosition;
 	}
 	#endregion
 	#region ** methods for StreamReader and StreamWriter
@@ -664,6 +666,7 @@ internal class BinaryTextFile
 
 		// A reader shares the stream with the writers, which leave the position at the end.
 		_sr.BaseStream.Seek(0, SeekOrigin.Begin);	// Must do, because we might have written some lines.
+		_sr.DiscardBufferedData();
 		return _sr.ReadLine();
 	}
 
@@ -837,10 +840,10 @@ internal class BinaryTextFile
 	/// </summary>
 	internal void CloseAll()
 	{
-		this.CloseTextReader();
-		this.CloseBinaryReader();
 		this.CloseTextWriter();
 		CloseBinaryWriter();
+		this.CloseTextReader();
+		this.CloseBinaryReader();
 
 		if (_fs != null)
 		{
