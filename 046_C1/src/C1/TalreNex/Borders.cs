@@ -78,8 +78,8 @@ namespace C1.TalreNex
         }
 
         /// <summary>
-        /// Yields true when both radii are either not a LengthAbs or an empty one, i.e. no corner
-        /// radius has been given, as the code reads.
+        /// Yields true when both radii are non-empty LengthAbs values, i.e. a corner
+        /// radius has been given.
         /// </summary>
         public bool IsRound
         {
@@ -87,7 +87,7 @@ namespace C1.TalreNex
             {
                 LengthAbs x = _radiusX.AsUnit as LengthAbs;
                 LengthAbs y = _radiusY.AsUnit as LengthAbs;
-                return (x == null || x.IsEmpty == true) && (y == null || y.IsEmpty == true);
+                return (x != null && x.IsEmpty == false) && (y != null && y.IsEmpty == false);
             }
         }
 
