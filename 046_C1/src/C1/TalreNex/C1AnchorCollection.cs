@@ -38,7 +38,7 @@ namespace C1.TalreNex
         {
             foreach (C1Anchor a in this)
             {
-                if (a.Name == name)
+                if (a != null && a.Name == name)
                     return a;
             }
 
