@@ -998,7 +998,7 @@ namespace C1.TalreNex
 		#region static measure device helpers
 		internal static GraphicsHolder GetSharedGraphics()
 		{
-			InitMeasurementDevice();
+			EnsureSharedGraphics();
 			// A fresh holder is built on every call rather than returning aDefaultHolder. If the
 			// default printer cannot be opened, the screen is used instead of throwing.
 			lock (typeof(C1PrintDocument))
@@ -1028,6 +1028,7 @@ namespace C1.TalreNex
 				if (aDefaultHolder != null)
 				{
 					aDefaultHolder.Dispose();
+					aDefaultHolder = null;
 				}
 
 				switch (aDefaultCreationDevice)
@@ -1128,6 +1129,8 @@ namespace C1.TalreNex
 								throw new Exception(String.Format("The printer [{0}] cannot be used.", this.aCreationPrinterName));
 							}
 							newHolder = GraphicsHolder.FromDC(dc);
+							aCreationDeviceActual = MeasurementDeviceEnum.Printer;
+							aCreationPrinterNameActual = this.aCreationPrinterName;
 						}
 						break;
 					default:
@@ -1191,6 +1194,8 @@ namespace C1.TalreNex
 							throw new Exception(String.Format("The printer [{0}] cannot be used.", value));
 						}
 						newHolder = GraphicsHolder.FromDC(dc);
+						this.aCreationDeviceActual = MeasurementDeviceEnum.Printer;
+						this.aCreationPrinterNameActual = value;
 					}
 
 					//change
