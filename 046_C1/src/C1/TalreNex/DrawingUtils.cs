@@ -64,7 +64,7 @@ internal class ImageTools
 
 	internal static bool HasInterpolationColors(LinearGradientBrush br)
 	{
-		return (bool)_fiInterpolationColorsWasSet.GetValue(br);
+		return _fiInterpolationColorsWasSet != null && (bool)_fiInterpolationColorsWasSet.GetValue(br);
 	}
 
 	public static Metafile MetafileFromBytes(byte[] data)
@@ -225,7 +225,7 @@ internal class ImageTools
 			if (!saved)
 			{
 				// If cannot find codec info, then can't do Image.Save
-				if (_miFindEncoder.Invoke(format, null) as ImageCodecInfo == null)
+				if (FindImageEncoder(format) == null)
 					// save as png
 					image.Save(bufferStream, System.Drawing.Imaging.ImageFormat.Png);
 				else
