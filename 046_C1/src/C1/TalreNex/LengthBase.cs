@@ -276,9 +276,12 @@ namespace C1.TalreNex
                 return false;
             }
             // The invariant culture is used so '.' is always the decimal separator. Strings such
-            // as "." or "-" pass the scan but make double.Parse throw even when throwException is
-            // false.
-            value = double.Parse(s.Substring(0, index), NumberFormatInfo.InvariantInfo);
+            // as "." or "-" pass the scan but are not numbers; they throw only when throwException
+            // is true, otherwise the parse returns false.
+            if (throwException)
+                value = double.Parse(s.Substring(0, index), NumberFormatInfo.InvariantInfo);
+            else if (!double.TryParse(s.Substring(0, index), NumberStyles.Float | NumberStyles.AllowThousands, NumberFormatInfo.InvariantInfo, out value))
+                return false;
             // Whatever follows the number must be a unit name exactly, with no spaces; "10 mm"
             // fails because " mm" is not in the table.
             string unitString = s.Substring(index, s.Length - index);
