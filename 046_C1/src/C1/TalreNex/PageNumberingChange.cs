@@ -38,9 +38,6 @@ namespace C1.TalreNex
 			// reading must use the same order.
 			_mode = (PageNumberingChangeModeEnum)(int)deserializer.ReadVarInt64();
 			_value = deserializer.ReadInt32();
-
-			// A zero rectangle is skipped after the two fields, so the stream layout includes it.
-			deserializer.SkipZeroRectangleF();
 		}
 
 		public int Apply(int num)
