@@ -695,12 +695,20 @@ namespace C1.TalreNex
         }
         /// <summary>
         /// The setter writes straight to InnerList, which skips the owned-collection hooks, so the
-        /// owner of the new item is not set.
+        /// owner of the new item is set here.
         /// </summary>
         public new ParagraphObject this[int index]
         {
             get { return (ParagraphObject)InnerList[index]; }
-            set { InnerList[index] = value; }
+            set
+            {
+                ParagraphObject old = (ParagraphObject)InnerList[index];
+                InnerList[index] = value;
+                if (old != null)
+                    old.ParentCollection = null;
+                if (value != null)
+                    value.ParentCollection = this;
+            }
         }
     }
 }
