@@ -506,8 +506,8 @@ namespace C1.TalreNex
                 }
                 // custom paper size given by its dimensions
                 paperKind = PaperKind.Custom;
-                paperWidth = devmode.dmPaperLength;
-                paperHeight = devmode.dmPaperWidth;
+                paperWidth = devmode.dmPaperWidth;
+                paperHeight = devmode.dmPaperLength;
                 return true;
             }
             finally
