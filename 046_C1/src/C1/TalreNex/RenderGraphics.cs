@@ -285,6 +285,7 @@ namespace C1.TalreNex
 					if (_metafile != null)
 						_metafile.Dispose();
 					// The metafile is cloned so the two objects never share one metafile instance.
+					source.UpdateContent();
 					this._metafile = (Metafile)source._metafile.Clone();
 				}
 			}
