@@ -782,7 +782,7 @@ namespace C1.TalreNex
       if (src.HasChildren)
       {
         foreach (RenderObject child in src.Children)
-          this.Children.IndexOfItem(child.CloneWith(deep, assignChildren, assignAnchors, assignHyperlink, assignName, assignStyles));
+          this.Children.Add(child.CloneWith(deep, assignChildren, assignAnchors, assignHyperlink, assignName, assignStyles));
       }
       else
         this._children = (RenderObjectCollection) null;
@@ -1495,15 +1495,19 @@ namespace C1.TalreNex
     }
 
     /// <summary>
-    /// Replacing a child calls OnChildAdd for the new item and then OnParentRemove on it.
+    /// Replacing a child sends remove notices for the old item and add notices for the new item.
     /// </summary>
     void ICollectionOwner.OnSetComplete(object coll, int index, object oldItem, object item)
     {
       if (coll != this._children)
         return;
+      RenderObject oldObject = (RenderObject) oldItem;
+      this.OnChildRemove(oldObject);
+      oldObject.OnParentRemove(this);
       RenderObject renderObject = (RenderObject) item;
+      renderObject.SetDocument(this._document);
       this.OnChildAdd(renderObject);
-      renderObject.OnParentRemove(this);
+      renderObject.OnParentAdd(this);
     }
 
     object IOwnedCollectionItem.Owner
