@@ -38,13 +38,22 @@ namespace C1.TalreNex
 
 		/// <summary>
 		/// By this point the new value was registered in OnSet, so removing the old name only
-		/// matters when the two names differ; if they match, this removes the new registration too.
+		/// matters when the two names differ; if they match, the entry is pointed at the new value.
 		/// </summary>
 		protected override void OnSetComplete(int index, object oldValue, object newValue)
 		{
 			base.OnSetComplete(index, oldValue, newValue);
 			if (_htNames != null)
-				_htNames.Remove(((RenderObject)oldValue).Name);
+			{
+				string oldName = ((RenderObject)oldValue).Name;
+				if (oldName == ((RenderObject)newValue).Name)
+				{
+					if (oldName != null && oldName.Length > 0)
+						_htNames[oldName] = newValue;
+				}
+				else
+					_htNames.Remove(oldName);
+			}
 		}
 
 		/// <summary>
@@ -55,7 +64,8 @@ namespace C1.TalreNex
 		{
 			base.OnSet(index, oldValue, newValue);
 
-			RegisterName((RenderObject)newValue, ((RenderObject)newValue).Name);
+			if (((RenderObject)newValue).Name != ((RenderObject)oldValue).Name)
+				RegisterName((RenderObject)newValue, ((RenderObject)newValue).Name);
 		}
 
 		protected override void OnInsert(int index, object value)
@@ -100,11 +110,11 @@ namespace C1.TalreNex
 		}
 
 		/// <summary>
-		/// Despite its name this adds the object and returns the position from AddItem.
+		/// Returns the position of the object in the collection.
 		/// </summary>
 		public int IndexOfItem(RenderObject ro)
 		{
-			return AddItem(ro);
+			return base.IndexOf(ro);
 		}
 
 		public void Remove(RenderObject ro)
