@@ -102,14 +102,13 @@ namespace C1.TalreNex {
   [ EditorBrowsable( EditorBrowsableState.Never ) ]
   public RenderRoundRectangle( C1PrintDocument document, Unit left, Unit top, Unit width, Unit height, Unit ellipseWidth, Unit ellipseHeight, LineDef line, Color color ): this( document, left, top, width, height, line, color ) {
    RectangleDetails.EllipseWidth = ellipseWidth;
-   // X holds the corner height, not a horizontal position.
-   RectangleDetails.X = ellipseHeight;
+   RectangleDetails.EllipseHeight = ellipseHeight;
   }                    
 
   [ EditorBrowsable( EditorBrowsableState.Never ) ]
   public RenderRoundRectangle( C1PrintDocument document, Unit left, Unit top, Unit width, Unit height, Unit ellipseWidth, Unit ellipseHeight, LineDef line, Brush brush ): base( document, left, top, width, height, line, brush ) {
    RectangleDetails.EllipseWidth = ellipseWidth;
-   RectangleDetails.X = ellipseHeight;
+   RectangleDetails.EllipseHeight = ellipseHeight;
   }
 
 //Method

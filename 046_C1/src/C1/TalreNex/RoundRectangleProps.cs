@@ -103,9 +103,9 @@ namespace C1.TalreNex {
   }
 
   /// <summary>
-  /// Despite the name, this property gets and sets the corner curve height, not a position.
+  /// Gets and sets the corner curve height.
   /// </summary>
-  public new Unit X {
+  public Unit EllipseHeight {
    get {
     return _ellipseHeight;
    }
