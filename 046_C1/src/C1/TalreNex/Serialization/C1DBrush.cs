@@ -272,7 +272,7 @@ namespace C1.TalreNex.Serialization
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		protected bool ShouldSerializeWrapMode()
 		{
-			return this._brushType == typeof(LinearGradientBrush) || this._brushType == typeof(PathGradientBrush);
+			return this._brushType == typeof(LinearGradientBrush) || this._brushType == typeof(PathGradientBrush) || this._brushType == typeof(TextureBrush);
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
