@@ -111,7 +111,7 @@ namespace C1.TalreNex
 		{
 			get
 			{
-				return _unit.DependsOnAuto;
+				return AsUnit.DependsOnAuto;
 			}
 		}
 		#endregion
