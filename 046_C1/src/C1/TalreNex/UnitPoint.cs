@@ -121,9 +121,6 @@ namespace C1.TalreNex
 		{
 			reader.ReadSerializable<Unit>(ref _x);
 			reader.ReadSerializable<Unit>(ref _y);
-			// Discards the zero rectangle after both coordinates, matching the layout that
-			// Serialize produces.
-			reader.SkipZeroRectangleF();
 		}
 		#endregion
 
