@@ -287,6 +287,15 @@ namespace C1.Win.GaldaTia.BaseGrid
 					src.DataSourceChanged -= new EventHandler(OnBindingSourceDataSourceChanged);
 					src.DataMemberChanged -= new EventHandler(OnBindingSourceDataMemberChanged);
 				}
+				if (dataSource is IComponent)
+					((IComponent)dataSource).Disposed -= new EventHandler(OnDataSourceDisposed);
+				if (bindingList != null && bindingList.SupportsChangeNotification)
+					bindingList.ListChanged -= new ListChangedEventHandler(OnListChanged);
+				if (boundRowSource != null)
+				{
+					boundRowSource.RemovePositionChangedHandler(new EventHandler(OnCurrentChanged));
+					boundRowSource.RemoveItemChangedHandler(new ItemChangedEventHandler(OnItemChanged));
+				}
 				focusTimer.Stop();
 				if (cellTips != CellTipEnum.NoCellTips)
 					tipLabel.Visible = false;
@@ -1020,11 +1029,11 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// A selector style that has its own stored values has conditional styling turned off,
 			// so those values are not overridden.
 			if (styleMap.ContainsStyle("RowSelector") && styleMap.GetStyle("RowSelector").Values.Count > 0)
-				rowSelectorStyle.ConditionsEnabled = false;
+				styleCollection["RowSelector"].ConditionsEnabled = false;
 			if (styleMap.ContainsStyle("ColumnSelector") && styleMap.GetStyle("ColumnSelector").Values.Count > 0)
-				columnSelectorStyle.ConditionsEnabled = false;
+				styleCollection["ColumnSelector"].ConditionsEnabled = false;
 			if (styleMap.ContainsStyle("HeadingHot") && styleMap.GetStyle("HeadingHot").Values.Count > 0)
-				headingHotStyle.ConditionsEnabled = false;
+				styleCollection["HeadingHot"].ConditionsEnabled = false;
 
 			foreach (View view in splitCollection)
 				view.AttachFrame(this);
@@ -3379,9 +3388,9 @@ namespace C1.Win.GaldaTia.BaseGrid
 			// A firstVisibleRow given against a different row count is scaled to this view's rows
 			// and limited to the row count. The list position then follows the first visible row.
 			View master = viewManager.ActiveView;
-			if (rowCount != master.Rows2.Count)
+			if (rowCount != master.Rows2.Count && rowCount > 0)
 			{
-				firstVisibleRow *= master.Rows2.Count / rowCount;
+				firstVisibleRow = (int)((long)firstVisibleRow * master.Rows2.Count / rowCount);
 			}
 
 			if (firstVisibleRow >= master.Rows2.Count)
@@ -3882,9 +3891,9 @@ namespace C1.Win.GaldaTia.BaseGrid
 		internal bool CommitDataSource()
 		{
 			bool success = true;
+			bool oldSuppress = suppressRowUpdate;
 			try
 			{
-				bool oldSuppress = suppressRowUpdate;
 				if (isAddingNew)
 				{
 					suppressRowUpdate = true;
@@ -3894,6 +3903,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 			}
 			catch (Exception e)
 			{
+				suppressRowUpdate = oldSuppress;
 				success = false;
 				ErrorEventArgs args = new ErrorEventArgs(e);
 				this.RaiseError(args);
@@ -4038,7 +4048,10 @@ namespace C1.Win.GaldaTia.BaseGrid
 						if (this.HasPendingChanges())
 						{
 							if (!CommitDataSource())
+							{
+								suppressRowUpdate = false;
 								return false;
+							}
 							pendingCellValues.Clear();
 						}
 						suppressRowUpdate = false;
@@ -5202,12 +5215,11 @@ namespace C1.Win.GaldaTia.BaseGrid
 									}
 								}
 							}
-							// CalcTable rows mirror list rows, so the matching rows are removed
-							// from it too.
-							if (CalcTable != null)
+							// CalcTable rows mirror top-level list rows, so the matching row is
+							// removed from it too.
+							if (CalcTable != null && level == 0)
 							{
-								foreach (int index in path)
-									CalcTable.Rows.RemoveAt(index);
+								CalcTable.Rows.RemoveAt(path[0]);
 							}
 							OnAfterDelete(EventArgs.Empty);
 						}
