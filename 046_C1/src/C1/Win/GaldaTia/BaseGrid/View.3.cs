@@ -862,7 +862,7 @@ namespace C1.Win.GaldaTia.BaseGrid
 				rec.Height = this.RowHeight;
 			}
 
-			if (viewIndex > -1 && Rows2[viewIndex].Visible == true)
+			if (viewIndex == -1 || Rows2[viewIndex].Visible == true)
 				rec.Y = rec.Bottom;
 			rec.Y += levelHeight;
 			rec.Height = this.RowHeight;
