@@ -851,13 +851,15 @@ namespace C1.Win.GaldaTia.BaseGrid
 				this.ScrollColumnLeft(e);
 			else
 			{
-				// This loop does not stop at the first match. ScrollToColumn is called for every
-				// column past the right edge, and the last call, for the lowest index, decides the
-				// result.
+				// The loop stops at the first match, so the view scrolls to the column with the
+				// highest index past the right edge.
 				for (int i = DisplayColumns2.Count - 1; i > this.FrozenColumnCount; i--)
 				{
 					if (this.GetColumnLeft2(i) + this.GetColumnWidth(i) > DataRect.Right)
+					{
 						this.ScrollToColumn(i);
+						return;
+					}
 				}
 			}
 		}
@@ -1755,9 +1757,9 @@ namespace C1.Win.GaldaTia.BaseGrid
 		/// <param name="col"></param>
 		internal void ScrollColumnToRight(int col)
 		{
-			// The offset is the data area width plus the column's right edge. When that sum is not
+			// The offset is the column's right edge minus the data area width. When that is not
 			// positive, the offset falls back to 0.
-			int offset = DataRect.Width + DisplayColumns2[col].CellX + DisplayColumns2[col].Width;
+			int offset = DisplayColumns2[col].CellX + DisplayColumns2[col].Width - DataRect.Width;
 			if (offset > 0)
 			{
 				this.SetLeftOffset(offset);
