@@ -1633,6 +1633,8 @@ public partial class View : IDisposable, IStateful, IGridContext
 			return true;
 		case PointAtEnum.AtDataArea:
 		case PointAtEnum.AtRowSelect:
+			TryGetRowAtPoint(point, out row);
+			HitTestColumn(point, out column);
 			return true;
 		default:
 			return false;
