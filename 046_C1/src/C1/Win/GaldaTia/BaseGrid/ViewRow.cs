@@ -233,8 +233,10 @@ namespace C1.Win.GaldaTia.BaseGrid
 					// Writes only when the grid's DataSource is a DataTable, and only when the
 					// text differs; other sources ignore the value.
 					System.Data.DataTable tab = RowList.Owner.Grid.DataSource as System.Data.DataTable;
-					if ((tab != null) && (value != tab.Rows[DataRowIndex].RowError))
-						tab.Rows[DataRowIndex].RowError = value;
+					System.Data.DataRowView rowView = (tab != null) ?
+						RowList.Owner.Grid.boundRowSource.List[DataRowIndex] as System.Data.DataRowView : null;
+					if ((rowView != null) && (value != rowView.Row.RowError))
+						rowView.Row.RowError = value;
 				}
 			}
 		}
