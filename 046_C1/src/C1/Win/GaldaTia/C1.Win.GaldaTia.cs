@@ -736,7 +736,7 @@ namespace C1.Win.GaldaTia
             }
             set
             {
-                if (boundRowSource != null)
+                if (boundRowSource != null && !value)
                 {
                     // Pending values are cleared before FinishCellEdit, so finishing the edit has
                     // nothing left to apply. A pending insert is cancelled; otherwise an edit is
