@@ -124,16 +124,16 @@ namespace C1.Win.GaldaTia
         }
 
         /// <summary>
-        /// Finds the widest line among all but the last (ties keep the earlier line) and moves its
-        /// last column down to the next line.
+        /// Finds the widest line with two or more columns among all but the last (ties keep the
+        /// earlier line) and moves its last column down to the next line.
         /// </summary>
         private void SplitLowestRow(int[] assignments)
         {
-            int targetWidth = GetRowWidth(assignments, 0);
+            int targetWidth = -1;
             int lowest = 0;
-            for (int i = 1; i < assignments.Length - 1; i++)
+            for (int i = 0; i < assignments.Length - 1; i++)
             {
-                if (targetWidth < GetRowWidth(assignments, i))
+                if (GetRowColNum(assignments, i) > 1 && targetWidth < GetRowWidth(assignments, i))
                 {
                     targetWidth = GetRowWidth(assignments, i);
                     lowest = i;
@@ -624,7 +624,7 @@ namespace C1.Win.GaldaTia
                 return;
             }
             // Falls back to the full height when the division leaves no positive height per line.
-            int h = height/rowNum - (rowNum - 1)*GridLineStyle.LineWidth;
+            int h = (height - (rowNum - 1)*GridLineStyle.LineWidth)/rowNum;
             Grid.rowHeightPx = h <= 0 ? height : h;
         }
 
