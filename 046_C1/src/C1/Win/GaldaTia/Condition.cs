@@ -266,25 +266,25 @@ namespace C1.Win.GaldaTia
 					}
 					// Text operators use the text the user typed rather than the parsed parameter,
 					// so the pattern matches what the user sees.
-					return fieldRef + " LIKE '*" + EscapeLiteral(this._parameterText) + "*'"; 
+					return fieldRef + " LIKE '*" + EscapeLikeLiteral(this._parameterText) + "*'"; 
 				case ConditionOperator.DoesNotContain:
 					if (Type.GetTypeCode(fieldType) != TypeCode.String)
 					{
 						fieldRef = "Convert(" + fieldRef + ", System.String)";
 					}
-					return "Not " + fieldRef + " LIKE '*" + EscapeLiteral(this._parameterText) + "*'";
+					return "Not " + fieldRef + " LIKE '*" + EscapeLikeLiteral(this._parameterText) + "*'";
 				case ConditionOperator.BeginsWith:
 					if (Type.GetTypeCode(fieldType) != TypeCode.String)
 					{
 						fieldRef = "Convert(" + fieldRef + ", System.String)";
 					}
-					return fieldRef + " LIKE '" + EscapeLiteral(this._parameterText) + "*'";
+					return fieldRef + " LIKE '" + EscapeLikeLiteral(this._parameterText) + "*'";
 				case ConditionOperator.EndsWith:
 					if (Type.GetTypeCode(fieldType) != TypeCode.String)
 					{
 						fieldRef = "Convert(" + fieldRef + ", System.String)";
 					}
-					return fieldRef + " LIKE '*" + EscapeLiteral(this._parameterText) + "'";
+					return fieldRef + " LIKE '*" + EscapeLikeLiteral(this._parameterText) + "'";
 			}
 			if (Type.GetTypeCode(fieldType) == TypeCode.String)
 			{
@@ -308,6 +308,23 @@ namespace C1.Win.GaldaTia
 			// Doubling single quotes keeps a quote in the value from ending the quoted literal
 			// early; null passes through unchanged.
 			return text == null ? text : text.Replace("'", "''");
+		}
+
+		private static string EscapeLikeLiteral(string text)
+		{
+			// Wildcard and bracket characters are wrapped in brackets so Like matches them
+			// literally; quotes are then doubled as for any literal.
+			if (text == null)
+				return text;
+			var sb = new System.Text.StringBuilder(text.Length);
+			foreach (char c in text)
+			{
+				if (c == '*' || c == '%' || c == '[' || c == ']')
+					sb.Append('[').Append(c).Append(']');
+				else
+					sb.Append(c);
+			}
+			return EscapeLiteral(sb.ToString());
 		}
 
 		private static int Compare(object value1, object value2)
