@@ -60,10 +60,10 @@ namespace C1.Win.GaldaTia
 			grid.OnCustomizeFilterEditor(e);
 			// Each value editor raises its own customize event, so the two conditions never share
 			// one control instance.
-			_filter1 = InitFilterValue(e.Control, c.Caption, _type, 1);
+			_filter1 = InitFilterValue(e.Control, null, _type, 1);
 			e = new CustomizeFilterEditorEventArgs(c.Name, columnIndex, _type);
 			grid.OnCustomizeFilterEditor(e);
-			_filter2 = InitFilterValue(e.Control, c.Caption, _type, 2);
+			_filter2 = InitFilterValue(e.Control, null, _type, 2);
 			tableLayoutPanel1.Controls.Add(_filter1.EditorControl, 2, 1);
 			tableLayoutPanel1.Controls.Add(_filter2.EditorControl, 2, 3);
 			// The second combo copies the first one's localized items, so both keep the same
