@@ -360,7 +360,7 @@ namespace C1.Win.GaldaTia
 			{
 				// Several OR-ed conditions are bracketed so that the outer " AND " joins bind to
 				// the group as a whole.
-				if (values.Count > 1)
+				if (values.Count > 1 || filterString.ToString().Contains(" OR "))
 				{
 					filterString.Insert(0, "(");
 					filterString.Append(")");
