@@ -88,6 +88,13 @@ namespace C1.Win.GaldaTia
 				// Cells are refreshed only after every style is reset.
 				RefreshCellDisplays();
 				ResetVisualStyle();
+				PictureAddnewRow = null;
+				PictureCurrentRow = null;
+				PictureFilterBar = null;
+				PictureFooterRow = null;
+				PictureHeaderRow = null;
+				PictureModifiedRow = null;
+				PictureStandardRow = null;
 				ResetViewGridStyles();
 
 				// colors
