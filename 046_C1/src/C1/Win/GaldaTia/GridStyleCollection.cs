@@ -128,7 +128,15 @@ namespace C1.Win.GaldaTia
 		/// <param name="style">Style for insert</param>
 		public void Insert (int index, Style style)
 		{
-			// No registration with the frame's style map here, unlike Add.
+			// Registers with the frame's style map like Add; a duplicate name throws.
+			if(style.ownerFrame == null && this.frame != null)
+			{
+				StyleContext manager = this.frame.styleMap;
+				if (manager.ContainsStyle(style.Name))
+					throw new ArgumentException(Strings.StyleAlreadyExists);
+
+				manager.RegisterStyle(style.store);
+			}
 			style.ownerFrame = frame;
 			_stylesMap.Add(style.Name, style);
 			base.InnerList.Insert(index, style);
@@ -157,7 +165,8 @@ namespace C1.Win.GaldaTia
 				throw new System.ArgumentException(Strings.CanNotRemoveBuiltInStyle);
 			}
 			_stylesMap.Remove(style.Name);
-			frame.styleMap.RemoveStyle(style.Name);
+			if (frame != null)
+				frame.styleMap.RemoveStyle(style.Name);
 
 			base.RemoveAt(index);
 		}
