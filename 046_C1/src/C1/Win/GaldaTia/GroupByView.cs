@@ -1024,6 +1024,8 @@ namespace C1.Win.GaldaTia
 				return;
 			}
 
+			if (lastRow < startRow)
+				return;
             groupedCol = GroupedColumns[level];
             gc = DisplayColumns2[groupedCol];
             grpText = ProcessGroupedData(startRow, gc);
@@ -1040,8 +1042,8 @@ namespace C1.Win.GaldaTia
 					startRow = i;
 				}
 			}
-			// Closes the last run. With an empty range (lastRow < startRow) this still adds one
-			// group spanning startRow..lastRow.
+			// Closes the last run. An empty range (lastRow < startRow) has already returned above
+			// without adding a group.
 			AddChildRow(rows, startRow, lastRow, level, grpText, gc);
 		}
 
@@ -1778,6 +1780,8 @@ namespace C1.Win.GaldaTia
 					if (!gRow.Tag && row >= gRow.startRow && row<=gRow.endRow)
 					{
 						ToggleGroupRow(i);
+						if (!gRow.Tag)
+							return;
 						ScrollToRow(row, change);
 						return;
 					}
