@@ -61,6 +61,7 @@ namespace C1.Win.GaldaTia
       this.endRow = row.endRow;
       this.groupText = row.groupText;
       this.level = row.level;
+      this.rowType = row.rowType;
       // The copy gets its own row list built from the source list, and the expanded flag is copied
       // too.
       this.m_rows = new ViewRowList(null, row.m_rows);
