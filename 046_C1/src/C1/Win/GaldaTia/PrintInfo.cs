@@ -846,10 +846,10 @@ namespace C1.Win.GaldaTia
 				return;
 			}
 
-			List<object> Providers = ExportService.GetProvider(type);
-			// The type must map to exactly one provider. None or several is an error, not a choice
-			// offered to the user.
-			if ((Providers == null) || (Providers.Count != 1))
+			List<object> Providers = GetExportProviders(type);
+			// The type must map to at least one provider. With no type, all providers are offered
+			// to the user to choose from.
+			if ((Providers == null) || (Providers.Count == 0))
 			{
 				throw new Exception(Localization.Strings.CouldNotCreateExportProvider);
 			}
