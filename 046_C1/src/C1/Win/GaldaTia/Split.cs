@@ -1497,7 +1497,8 @@ namespace C1.Win.GaldaTia
 				InvalidateFilterCell(CurrentColumn);
 				// The button click runs after the column is selected, so a click on the button
 				// opens the dropdown of the new column.
-				ClickButtonAt(pt);
+				if (Marquee2 != MarqueeEnum.FloatingEditor)
+					ClickButtonAt(pt);
 				savedPos = filterRowFocus = false;
 				if (Marquee2 == MarqueeEnum.FloatingEditor)
 				{
@@ -1659,7 +1660,7 @@ namespace C1.Win.GaldaTia
 				}
 				if (e.KeyChar == '\b')
 					DeleteHandled = true;
-				if (ActiveEditor.SelectedText.Length > 0)
+				if (ActiveEditor != null && ActiveEditor.SelectedText.Length > 0)
 					DeleteHandled = true;
 				if (CurrentFilterKeys != Keys.None)
 				{
