@@ -529,15 +529,15 @@ namespace C1.Win.GaldaTia
 		}
 
 		/// <summary>
-		/// This walks up xr's parent chain. The first rule that yields a style wins. The list read
-		/// is always this.store's own, not xr's; only the null check and the recursion follow xr.
+		/// This walks up xr's parent chain, reading each level's own rule list. The first rule
+		/// that yields a style wins.
 		/// </summary>
 		private bool FindConditionStyle(out Style style, GridStyle xr, CellStyleFlag ct, string text)
 		{
 			style = null;
 			if(xr.GetAttribute(Styles.AttributeFlags.CellCondition) != null)
 			{
-				ArrayList ye = (ArrayList)this.store.GetAttribute(Styles.AttributeFlags.CellCondition);
+				ArrayList ye = (ArrayList)xr.GetAttribute(Styles.AttributeFlags.CellCondition);
 				int yf = ye.Count;
 				for(int i=0;i<yf;i++)
 				{
@@ -1523,8 +1523,8 @@ namespace C1.Win.GaldaTia
         public void Reset()
         {
             store.ClearAll();
-            ConditionsEnabled = true;
             this.RaiseChanged(Styles.AttributeFlags.Font);
+            ConditionsEnabled = true;
         }
 		#endregion style properties
 
