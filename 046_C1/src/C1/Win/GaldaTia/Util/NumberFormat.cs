@@ -64,7 +64,7 @@ namespace C1.Win.GaldaTia.Util
 					break;
 
 				case "Medium Time":
-					mappedFormat = "hh/mm tt";
+					mappedFormat = "hh:mm tt";
 					break;
 
 				case "Short Time":
@@ -194,7 +194,7 @@ namespace C1.Win.GaldaTia.Util
                      
 						case NumberFormatData.NumberFormatKind.MediumTime:
 							dt = System.Convert.ToDateTime(tmpValue);
-							return dt.ToString("hh/mm tt");
+							return dt.ToString("hh:mm tt");
                      
 						case NumberFormatData.NumberFormatKind.ShortTime:
 							dt = System.Convert.ToDateTime(tmpValue);
