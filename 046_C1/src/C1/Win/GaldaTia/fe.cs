@@ -238,8 +238,8 @@ namespace C1.Win.GaldaTia
         }
 
         /// <summary>
-        /// A null or empty name yields a plain PrintForm. Grid is assigned and Init runs only on
-        /// the named-class path.
+        /// A null or empty name yields a plain PrintForm. Grid is assigned and Init runs on
+        /// both paths.
         /// </summary>
         internal static PrintForm CreateForm(string formClassName, GaldaTia grid)
         {
@@ -247,6 +247,8 @@ namespace C1.Win.GaldaTia
             if ((formClassName == null) || (formClassName.Length == 0))
             {
                 obj = System.Activator.CreateInstance(PrintForm.GetFormType()) as PrintForm;
+                obj.Grid = grid;
+                obj.Init();
             }
             else
             {
