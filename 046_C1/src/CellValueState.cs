@@ -23,6 +23,6 @@ internal class CellValueState
 
   public void AcceptChanges()
   {
-    this.CurrentValue = this.OriginalValue;
+    this.OriginalValue = this.CurrentValue;
   }
 }
