@@ -145,12 +145,11 @@ internal class CheckBoxListBox : ListBox
    string[] keys = items.Keys.ToArray();
    Items.AddRange(keys);
 
-   // Relies on the new keys being the first entries of Items, so Items[i] matches keys[i] only if
-   // the list was empty.
+   // Check states are keyed by the newly added keys themselves, wherever they land in Items.
    for (int i = 0; i < items.Count; i++)
    {
    if (items[keys[i]])
-   _checkedList[Items[i]] = CheckState.Checked;
+   _checkedList[keys[i]] = CheckState.Checked;
    }
 
    this.Invalidate();
