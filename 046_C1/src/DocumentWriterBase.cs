@@ -200,6 +200,7 @@ internal abstract class DocumentWriterBase
     internal static string GetTypeName(Type t, bool asAQN)
     {
         string sAssembly = null;
+        bool argsAsAQN = asAQN;
         if (asAQN)
         {
             sAssembly = t.Assembly.GetName().Name;
@@ -227,9 +228,9 @@ internal abstract class DocumentWriterBase
             foreach (Type actualTypeArgument in actualTypeArguments)
             {
                 sb.Append('[');
-                // Arguments reuse asAQN as it was after the outer check. So a generic type from a
-                // known assembly writes all of its arguments without assembly names.
-                sb.Append(DocumentWriterBase.GetTypeName(actualTypeArgument, asAQN));
+                // Arguments use asAQN as it was passed in, so each argument decides for itself
+                // whether its assembly name is written.
+                sb.Append(DocumentWriterBase.GetTypeName(actualTypeArgument, argsAsAQN));
                 sb.Append(']');
             }
 
