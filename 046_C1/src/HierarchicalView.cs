@@ -367,11 +367,15 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
             this.RefreshLayout3();
         }
 
+        bool nested = false;
+        foreach (HierarchicalView other in Grid.splitCollection)
+            nested |= other.isPropagating;
         isPropagating = true;
 
-        foreach (HierarchicalView child in Grid.splitCollection)
-            if (child != this && child.HeaderRowCount == HeaderRowCount)
-                child.ToggleExpansion(row, column, refresh);
+        if (!nested)
+            foreach (HierarchicalView child in Grid.splitCollection)
+                if (child != this && child.HeaderRowCount == HeaderRowCount)
+                    child.ToggleExpansion(row, column, refresh);
 
         isPropagating = false;
         // This swallows the click that follows a glyph toggle, so it does not also open an editor.
@@ -927,7 +931,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
             // rebuilt.
             if (res && column.m_dataCol.RelationState == RelationState.Parent)
             {
-                RefreshChildRow(new ChildViewBinding(rw, column.m_dataCol.Level));
+                RefreshChildRow(new ChildViewBinding(rw, column.m_dataCol.Level + 1));
             }
             return res;
         }
@@ -1394,6 +1398,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
                 for (int lvl = 1; lvl <= LevelCount; lvl++)
                 {
                     int c = FindColumnIndexForLevel(lvl - 1);
+                    if (c < 0)
+                        continue;
                     if (CanExpandCellState(r, c, out p))
                     {
                         // Only the row that owns the band at this level is toggled. Rows merely
@@ -1498,7 +1504,7 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
         suppressRefresh = false;
         // Collapsing can shrink the row list below the current row, in which case the current row
         // goes back to 0.
-        if (CurrentRow > Rows.Count)
+        if (CurrentRow >= Rows.Count)
         {
             CurrentRow = 0;
         }
