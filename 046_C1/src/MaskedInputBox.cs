@@ -51,9 +51,9 @@ internal class MaskedInputBox : System.Windows.Forms.TextBox
 				MaskProvider.PromptChar = _promptChar;
 				MaskProvider.ResetOnSpace = false;
 				
-				if (Text.Length > 0)
+				if (base.Text.Length > 0)
 				{
-					MaskProvider.Set(Text);
+					MaskProvider.Set(base.Text);
 					base.Text = MaskProvider.ToString(true, true);
 				}
 			}					
@@ -412,7 +412,7 @@ internal class MaskedInputBox : System.Windows.Forms.TextBox
 
 		_caret = start;
 		SelectionStart = start;
-		SelectionLength = MaskProvider.Length;
+		SelectionLength = 0;
 	}
 
 	public override string Text
