@@ -188,8 +188,8 @@ internal class MultiRowSplit : C1.Win.GaldaTia.Split
    for (int i = 0; i < this.SubRows; i++)
    {
    int w = this.GetSubLineWidth(i);
-   // Each sub-line is scaled to fill the data width; a sub-line with width 0 would divide by zero.
-   if (w != DataRect.Width)
+   // Each sub-line is scaled to fill the data width; a sub-line with width 0 is skipped.
+   if (w != 0 && w != DataRect.Width)
    this.ResizeSubLine(i, (float)(DataRect.Width) / w, -1);
    }
    }
@@ -645,7 +645,7 @@ internal class MultiRowSplit : C1.Win.GaldaTia.Split
    return;
    }
    // Converts a full row height back to one line; a result of 0 or less keeps the given height.
-   int newHeight = height / this.SubRows - (SubRows - 1) * GridLineStyle.LineWidth;
+   int newHeight = (height - (SubRows - 1) * GridLineStyle.LineWidth) / this.SubRows;
    Grid.rowHeightPx = newHeight <= 0 ? height : newHeight;
    }
    #endregion
