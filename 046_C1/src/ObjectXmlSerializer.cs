@@ -590,7 +590,11 @@ internal class ObjectXmlSerializer : DocumentWriterBase, IDesignTimeContext, Sys
                     else
                     {
                         string itemName = null;
-                        if (member.ItemTypes != null)
+                        if (item == null)
+                        {
+                            itemName = ConversionHelpers.EscapeTypeName(DocumentWriterBase.GetTypeName(typeof(object), true));
+                        }
+                        else if (member.ItemTypes != null)
                         {
                             itemName = member.ItemTypes.FindInfoByType(item.GetType()).Alias;
                         }
