@@ -230,7 +230,7 @@ internal class PaintHelper
 			{
 				return;
 			}
-			using LinearGradientBrush brush = new LinearGradientBrush(b, c, d, e);
+			using LinearGradientBrush brush = CreateGradientBrush(b, c, d, e);
 			a.FillPath(brush, graphicsPath);
 		}
 	}
