@@ -98,9 +98,6 @@ internal class PrintDocumentBuilder : IDisposable
 	// Merge spans, indexed by [row, column].
 	private Array mergeSpans;
 
-	private const int FallbackPaperWidth = 8;
-	private const int FallbackPaperHeight = 11;
-
 	// 2-pass printing support
 	private bool suppressGroupText = false;
 	private int passCount = 0;				// Counts how much passes we will have to do, 1 or 2
@@ -157,9 +154,9 @@ internal class PrintDocumentBuilder : IDisposable
 			}
 			else
 			{
-				GetDefaultPaperSize();
-				paperwidth = InHsToDocument(FallbackPaperWidth);
-				paperheight = InHsToDocument(FallbackPaperHeight);
+				System.Drawing.Printing.PaperSize sz = GetDefaultPaperSize();
+				paperwidth = InHsToDocument(sz.Width);
+				paperheight = InHsToDocument(sz.Height);
 			}
 
 			// Landscape swaps the sides before the margins come off, so the left and right margins
@@ -182,8 +179,18 @@ internal class PrintDocumentBuilder : IDisposable
 			// Reading the paper size or margins can throw when no printer is usable. The simulated
 			// A4 size is used then, with the margins subtracted before conversion.
 			System.Drawing.Printing.PaperSize sz = GetDefaultPaperSize();
-			pageWidth = (int)InHsToDocument(sz.Width - PrintOptions.PageSettings.Margins.Left - PrintOptions.PageSettings.Margins.Right);
-			pageHeight = (int)InHsToDocument(sz.Height - PrintOptions.PageSettings.Margins.Top - PrintOptions.PageSettings.Margins.Bottom);
+			// Default margins stand in when the margins cannot be read either.
+			System.Drawing.Printing.Margins m;
+			try
+			{
+				m = PrintOptions.PageSettings.Margins;
+			}
+			catch
+			{
+				m = new Margins();
+			}
+			pageWidth = (int)InHsToDocument(sz.Width - m.Left - m.Right);
+			pageHeight = (int)InHsToDocument(sz.Height - m.Top - m.Bottom);
 		}
 	}
 
@@ -224,7 +231,7 @@ internal class PrintDocumentBuilder : IDisposable
 		pageHeaderHeight = InHsToDocument(PrintOptions.PageHeaderHeight);
 		pageFooterHeight = InHsToDocument(PrintOptions.PageFooterHeight);
 
-		isMultipleLines = false;
+		isMultipleLines = Grid.DataView == DataViewEnum.MultipleLines || Grid.DataView == DataViewEnum.MultipleLinesFixed;
 
         // In two-pass mode the first pass only walks the rows to compute merge spans and
         // totalRows. Cells are filled only once isRendering turns true at the end of that pass.
@@ -2443,8 +2450,8 @@ internal class PrintDocumentBuilder : IDisposable
                         }
                         currentCell.RenderObject = CreateCellObject(dic, ida, 100, currentCell, EmptyText);
                     }
+                    renderRow = renderRow + 1;
                 }
-                renderRow = renderRow + 1;
             }
 
             gridIndex = gridIndex + 1;
@@ -3141,15 +3148,13 @@ internal class PrintDocumentBuilder : IDisposable
 
 			Grid.RaiseOwnerDrawCellPrint(args);
 
-			gfx.Dispose();
 			metafileGraphics.Dispose();
+			gfx.Dispose();
 
 			stream.Flush();
 			// Rewound so the finished recording can be read back as a metafile of its own.
 			stream.Seek(0, SeekOrigin.Begin);
 			Metafile result = new Metafile(stream);
-
-			stream.Close();
 
 			if (args.Handled)
 			{
@@ -3157,6 +3162,8 @@ internal class PrintDocumentBuilder : IDisposable
 			}
 			else
 			{
+				result.Dispose();
+				stream.Close();
 				return null;
 			}
 		}
@@ -3264,6 +3271,7 @@ internal class PrintDocumentBuilder : IDisposable
 
 		for (int j = 0; j < splits; j++)
 		{
+			common = j;
 			for (int i = 0; i < Grid.Splits[j].DisplayColumns.Count; i++)
 			{
 				if (Grid.Splits[j].DisplayColumns[i].Visible)
@@ -3442,7 +3450,7 @@ internal class PrintDocumentBuilder : IDisposable
 			// previous row's. This relies on rows being measured in order, because previousText is
 			// whatever this ColumnCell held from the row before. ApplyMergeSpans turns these zeros
 			// into spans before the rendering pass.
-			if (e.IsMerged && previousText == e.Text && (isRendering == false && showIcon == false))
+			if (e.IsMerged && previousText == e.Text && (isRendering == false && showIcon == false) && FollowsGroupRow(row) == false)
 			{
 				CellSpan sr = (CellSpan)mergeSpans.GetValue(row, j);
 				sr.RowSpan = 0;
@@ -3536,6 +3544,15 @@ internal class PrintDocumentBuilder : IDisposable
 				}
 			}
 		}
+	}
+
+	/// <summary>
+	/// True when the row directly above is a group row of a group-by view.
+	/// </summary>
+	private bool FollowsGroupRow(int row)
+	{
+		GroupByView view = Grid.viewManager.ActiveView as GroupByView;
+		return Grid.DataView == DataViewEnum.GroupBy && view != null && row > 0 && view.Rows[row - 1] is GroupRow;
 	}
 
 	/// <summary>
