@@ -597,6 +597,7 @@ internal class SplitCoordinator
             // Each split row starts again at the left edge and moves down by its height plus the
             // divider height.
             rect.X = bounds.X;
+            rect.Width = bounds.Width;
             rect.Offset(0, rect.Height + height);
         }
     }
