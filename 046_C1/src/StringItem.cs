@@ -6,11 +6,11 @@ using System;
 internal class StringItem : IComparable
 {
 	/// <summary>
-	/// Hash code stays reference-based although Equals compares values.
+	/// Hash code is value-based, consistent with Equals.
 	/// </summary>
 	public override int GetHashCode()
 	{
-		return base.GetHashCode();
+		return value == null ? 0 : value.GetHashCode();
 	}
 
 	private string value = string.Empty;
