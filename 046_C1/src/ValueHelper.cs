@@ -33,11 +33,15 @@ internal class ValueHelper
 		}
             
 		// A string with no "." is read as a DateTime and only its time of day is kept, so "10:30"
-		// gives 10:30:00; a string containing "." goes to Convert.ChangeType.
+		// gives 10:30:00; a string containing "." is parsed as a TimeSpan.
 		if ((conversionType == typeof(TimeSpan)) && (value is string) && (!((string)value).Contains(".")))
 		{
 			// convert value to DateTime to obtain the correct TimeSpan
 			return ((DateTime)Convert.ChangeType(value, typeof(DateTime), culture)).TimeOfDay;
+		}
+		if ((conversionType == typeof(TimeSpan)) && (value is string))
+		{
+			return TimeSpan.Parse((string)value);
 		}
 			
 		return Convert.ChangeType(value, conversionType, culture);
