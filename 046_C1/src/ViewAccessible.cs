@@ -283,6 +283,8 @@ internal class ViewAccessible : AccessibleObject
         }
         if (index == 1 && HeaderRowVisible && FilterBarRowVisible)
             return new FilterBarRowAccessible(this, -2);
+        if (index == 1 && (HeaderRowVisible || FilterBarRowVisible) && FooterRowVisible)
+            return new ColumnFooterRowAccessible(this, -3);
 
         if (index == 2 && HeaderRowVisible && FilterBarRowVisible && FooterRowVisible)
             return new ColumnFooterRowAccessible(this, -3);
