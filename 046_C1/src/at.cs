@@ -573,7 +573,7 @@ internal class FontSerializer : ObjectSerializer {
 	}
 
 	public override void ReadValue(NativeReader deserializer, Type type, int refId, ref object value) {
-		value = deserializer.ReadString();
+		value = TypeDescriptor.GetConverter(typeof(Font)).ConvertFromString(null, CultureInfo.InvariantCulture, deserializer.ReadString());
 		((NativeReaderContext)deserializer).Context.ResolveReference(refId, value);
 	}
 }
