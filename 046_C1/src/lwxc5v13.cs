@@ -505,7 +505,7 @@ internal class RowAccessible : AccessibleObject
                 row = View.FindFirstVisibleRow(row);
                     
 				if (row == -1)
-					return ownerAccessible.GetRowAccessible(-2);
+					return ownerAccessible.GetRowAccessible(-3);
 
 				return ownerAccessible.GetRowAccessible(row);
 
