@@ -356,6 +356,11 @@ namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
         {
             _Condition?.Dispose();
             this.ProposedActivities.DirtyStateChanged -= this.ProposedActivities_DirtyStateChanged;
+            if (_ConditionLookupListenerSetup)
+            {
+                Lookups.ConditionLookup.Refreshed -= ConditionLookup_Refreshed;
+                _ConditionLookupListenerSetup = false;
+            }
             OnDisposed();
         }
 
@@ -413,7 +418,7 @@ namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
 
             // The activity rows are rewritten after the inspection row exists, so they carry the
             // new inspection ID.
-            this.ProposedActivities.Save(null);
+            this.ProposedActivities.Save(transaction);
             this.IsDirty = false;
         }
         public bool IsValid(out string reason)
@@ -573,7 +578,7 @@ namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
             // is inserted for each included entry. Entries that are not included are never stored.
             App.OM.ProposedActivity.Delete(pa => pa.InspectionID == this.InspectionID, transaction);
 
-            App.OM.ProposedActivity.Create(this._Proposals.Where(pa => pa.IsIncluded), transaction: null);
+            App.OM.ProposedActivity.Create(this._Proposals.Where(pa => pa.IsIncluded), transaction: transaction);
             this.IsDirty = false;
         }
 
