@@ -194,10 +194,10 @@ namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
             set
             {
                 // The lookup runs only when the number actually differs. If no PR matches,
-                // FirstOrDefault yields the default of PR.
+                // the null PR (PR.NULL_PRNo) is stored.
                 if (value != PRNo.PRNo)
                 {
-                    PRNo = SharedDAL.OM.PR.RetrivePRs(new int[] { value }).FirstOrDefault();
+                    PRNo = SharedDAL.OM.PR.RetrivePRs(new int[] { value }).FirstOrDefault() ?? PR.NULL_PRNo;
                 }
             }
         }
@@ -1507,6 +1507,7 @@ namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
             _SideOfStreet?.Dispose();
             _StartCurbRampID?.Dispose();
             _OwnerMaintainer?.Dispose();
+            Lookups.ObstructionLookup.Refreshed -= ObstructionLookup_Refreshed;
             Inspections.CollectionChanged -= Inspections_CollectionChanged;
             WorkOrders.CollectionChanged -= WorkOrders_CollectionChanged;
             Obstructions.DirtyStateChanged -= Obstructions_DirtyStateChanged;
