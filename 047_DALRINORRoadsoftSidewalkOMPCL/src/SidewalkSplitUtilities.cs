@@ -68,7 +68,7 @@ namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
                             colNames = GetCSVofColumnNames("[dbo.Sidewalk_Inspection]", true);
                             // SidewalkID is supplied separately as the new segment's ID, so it
                             // must not stay in colNames.
-                            colNames = colNames.Replace("ID,SidewalkID,", "");
+                            colNames = colNames.Replace("SidewalkID,", "");
                             foreach (DataRow r in inspectionIDs.Rows)
                             {
                                 // SQLite returns integer IDs as Int64.
