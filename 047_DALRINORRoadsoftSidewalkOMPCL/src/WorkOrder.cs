@@ -677,6 +677,7 @@ namespace DALRINOR.Roadsoft.Sidewalk.OM.PCL
                 Lookups.ActivityLookup.Refreshed -= ActivityLookup_Refreshed;
             }
             Lookups.WorkAuthorizationLookup.Refreshed -= WorkAuthorizationLookup_Refreshed;
+            Lookups.WorkReasonLookup.Refreshed -= WorkReasonLookup_Refreshed;
             OnDisposed();
         }
 
