@@ -60,12 +60,12 @@ namespace C1.TalreNex
 
 		/// <summary>
 		/// The new item's name was registered in OnSet, before the replacement took effect; only
-		/// the old name is released here.
+		/// the old name is released here, unless the new item now holds it.
 		/// </summary>
 		protected override void OnSetComplete(int index, object oldVal, object newVal)
 		{
 			base.OnSetComplete(index, oldVal, newVal);
-			if (_impl != null)
+			if (_impl != null && ((RenderObject)oldVal).Name != ((RenderObject)newVal).Name)
 			{
 				_impl.Remove(((RenderObject)oldVal).Name);
 			}
@@ -78,7 +78,18 @@ namespace C1.TalreNex
 		protected override void OnSet(int index, object oldValue, object newValue)
 		{
 			base.OnSet(index, oldValue, newValue);
-			RegisterName((RenderObject)newValue, ((RenderObject)newValue).Name);
+			string oldName = ((RenderObject)oldValue).Name;
+			if (_impl != null && oldName != null)
+				_impl.Remove(oldName);
+			try
+			{
+				RegisterName((RenderObject)newValue, ((RenderObject)newValue).Name);
+			}
+			catch
+			{
+				RegisterName((RenderObject)oldValue, oldName);
+				throw;
+			}
 		}
 
 		/// <summary>
