@@ -618,7 +618,7 @@ namespace C1.Win.CybeLor
 			match = null;
 			if (aData.GetAttribute(AttributeFlags.CellCondition) != null)
 			{
-				ArrayList conds = (ArrayList)Attributes.GetAttribute(AttributeFlags.CellCondition);
+				ArrayList conds = (ArrayList)aData.GetAttribute(AttributeFlags.CellCondition);
 				int n = conds.Count;
 				if (direct == 0)
 				{       // none based condition
