@@ -66,7 +66,16 @@ namespace C1.Win.CybeLor
 					return null;
 				return (C1DataColumn)base.InnerList[index]; 
 			}
-			set { base.InnerList[index] = value; }
+			set
+			{
+				C1DataColumn old = this[index];
+				// The view is notified of the replaced column while it is still in the list.
+				if (notifyChanges && frame != null && old != null)
+					frame.Layout.ForwardColumnRemoved(old);
+				base.InnerList[index] = value;
+				if (notifyChanges && frame != null && value != null)
+					OnColumnAdded(value);
+			}
 		}
 
 		/// <summary>
