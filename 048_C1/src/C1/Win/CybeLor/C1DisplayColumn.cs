@@ -191,6 +191,8 @@ namespace C1.Win.CybeLor
 		{
 			C1DisplayColumn _this = new C1DisplayColumn();
 			this.CopyProperties(this, _this);
+			_this.dataColumnSource = this.dataColumnSource;
+			_this.dataColumnIndex = this.m_serializing ? this.dataColumnIndex : this.DCIdx;
 			return _this;
 		}
 
@@ -231,7 +233,7 @@ namespace C1.Win.CybeLor
 			this.style.AttachToFrame(view.Host);
 			this.footerStyle.AttachToFrame(view.Host);
 
-			// dataColumnIndex must have been set by the DCIdx setter; its default of -1 is not a
+			// dataColumnIndex must have been set by the DCIdx setter or by Clone; its default of -1 is not a
 			// valid index here.
 			this.dataColumnSource = (C1DataColumn)this.OwnerView.Host.Columns[this.dataColumnIndex];
 			this.m_serializing = false;
