@@ -2471,7 +2471,7 @@ namespace C1.Win.CybeLor
             // When doParentCheck is false, only the editor's CausesValidation decides the early
             // true. When it is true, this control's own flag counts as well.
             if ((doParentCheck == true? CausesValidation : false)
-                || _contentControl.CausesValidation)
+                || (_contentControl != null && _contentControl.CausesValidation))
                 return true;
             IContainerControl c = GetContainerControl();
             if (c != null && c.ActiveControl != null)
