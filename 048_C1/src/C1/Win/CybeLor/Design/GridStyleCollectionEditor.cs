@@ -28,7 +28,7 @@ namespace C1.Win.CybeLor.Design
             {
                 IButtonControl bt = control as IButtonControl;
 
-                if (bt != null)
+                if (bt != null || control is PropertyGrid)
                 {
                     switch (control.Name)
                     {
@@ -46,8 +46,8 @@ namespace C1.Win.CybeLor.Design
                             break;
 
 
-                        // The property browser is matched here only because it implements
-                        // IButtonControl; otherwise the recursion would skip it.
+                        // The property browser is matched here because the condition above
+                        // also admits property grids; otherwise the recursion would skip it.
                         case "propertyBrowser":
                             m_propGrid = (PropertyGrid)control;
                             m_propGrid.SelectedObjectsChanged += new EventHandler(PropertyGridSelectedIndexChanged);
