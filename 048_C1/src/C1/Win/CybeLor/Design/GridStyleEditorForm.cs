@@ -31,6 +31,8 @@ namespace C1.Win.CybeLor.Design
 		// all the styles available to this form (same object as is passed in contructor)
         private GridStyleCollection m_styles;
         private string m_stylesUndo = string.Empty;
+        // set once the OK or Cancel handler has run
+        private bool m_bClosedByButton;
         private ImageList itb;
         private ToolBarButton tbCategorized;
         private ToolBarButton tbHelp;
@@ -379,7 +381,7 @@ namespace C1.Win.CybeLor.Design
 		{
 			bool bEnable;
             // Built-in styles cannot be deleted; Clear is enabled while any custom style exists.
-            bEnable = !m_styleCurrent.isBuiltIn;
+            bEnable = m_styleCurrent != null && !m_styleCurrent.isBuiltIn;
             tbDelete.Enabled = bEnable;
 			// the others had better be enabled...
 			bEnable = (m_nCustomCount > 0) ? true : false;
@@ -460,7 +462,8 @@ namespace C1.Win.CybeLor.Design
 			// delete the selected style and update the UI
             if (btn == tbDelete)
 			{
-				ClearStyle(m_styleCurrent);
+				if (m_styleCurrent != null)
+					ClearStyle(m_styleCurrent);
                 return;
 			}
 
@@ -528,6 +531,7 @@ namespace C1.Win.CybeLor.Design
 		// the only way out
         private void btnClose_Click(object sender, System.EventArgs e)
 		{
+			m_bClosedByButton = true;
 
 			// Cancel undoes in order: drop session-added styles, re-add deleted ones, then rewrite
 			// every snapshot's attributes and images. The frame is taken from index 0, which must
@@ -586,6 +590,16 @@ namespace C1.Win.CybeLor.Design
 				DialogResult = DialogResult.OK;
 			}
 			Close();
+		}
+
+		// closing from the title bar is treated as Cancel
+		protected override void OnClosing(CancelEventArgs e)
+		{
+			base.OnClosing(e);
+			if (!e.Cancel && !m_bClosedByButton)
+			{
+				btnClose_Click(btnCancel, EventArgs.Empty);
+			}
 		}
 
 		// paint the sample
