@@ -448,8 +448,7 @@ namespace DALRINOR.Entity.Storage {
          }
 
          using ( dt ) {
-            // The transaction is not passed on here, so foreign lookups run on new connections.
-            return ConvertRetreivedDataRowsToObjects(dt);
+            return ConvertRetreivedDataRowsToObjects(dt, transaction);
          }
       }
 
@@ -497,7 +496,7 @@ namespace DALRINOR.Entity.Storage {
       /// <exception cref="DALInitializationException"></exception>
       internal virtual List<TEntity> Retrieve(QueryBuilder queryBuilder, DbTransaction transaction = null) {
          using ( DataTable dt = RetrieveDataTable(queryBuilder, transaction) ) {
-            return ConvertRetreivedDataRowsToObjects(dt);
+            return ConvertRetreivedDataRowsToObjects(dt, transaction);
          }
       }
 
@@ -506,7 +505,7 @@ namespace DALRINOR.Entity.Storage {
          using ( DataTable dt = RetrieveDataTable(queryBuilder, transaction) ) {
             // An empty result returns an empty list without building the junction caches.
             if ( dt.Rows.Count > 0 )
-               return ConvertRetreivedDataRowsToObjects(dt);
+               return ConvertRetreivedDataRowsToObjects(dt, transaction);
          }
          return new List<TEntity>();
       }
