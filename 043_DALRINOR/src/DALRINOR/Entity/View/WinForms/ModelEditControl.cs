@@ -532,6 +532,12 @@ namespace DALRINOR.Entity.View.WinForms
             Saved?.Invoke(this, EventArgs.Empty);
         }
 
+        protected override void Dispose(bool disposing)
+        {
+            base.Dispose(disposing);
+            SmartPropertyGridExtensions.HyperLinkClicked -= SmartPropertyGridExtensions_HyperLinkClicked;
+        }
+
         protected override void OnFontChanged(EventArgs e)
         {
             base.OnFontChanged(e);
