@@ -168,7 +168,7 @@ namespace VELVATEC.Roadsoft.Sign
          if( _SignsInGroupDataTable != null && e.RowIndex >= 0 && e.RowIndex < _SignsInGroupDataTable.Rows.Count )
          {
             // SupportID is read as text and parsed, so a null or non-numeric value throws here.
-            VELVATEC.Roadsoft.Sign.PCL.OM.Support support = new PCL.OM.Support( int.Parse( _SignsInGroupDataTable.Rows[e.RowIndex]["SupportID"].ToString() ) );
+            VELVATEC.Roadsoft.Sign.PCL.OM.Support support = new PCL.OM.Support( int.Parse( ((DataRowView)_SignsInGroupDataGridView.Rows[e.RowIndex].DataBoundItem).Row["SupportID"].ToString() ) );
             VELVATEC.Roadsoft.Core.ModuleInfo motInfo = new VELVATEC.Roadsoft.Core.ModuleInfo( support.ID, support.PRNo );
 
             // The map shape is selected and the module opened only when the sign layer is the
