@@ -205,8 +205,10 @@ namespace VELVATEC.Roadsoft.Sign
 
                 int index = _RetroControlGroups.IndexOf(_RetroControlGroup);
 
-                // The kept group must be found in the freshly loaded list through the type's own
-                // equality; IndexOf gives -1 otherwise, and Rows[-1] throws.
+                // The kept group is found in the freshly loaded list through the type's own
+                // equality; a group missing from it gives -1 and nothing is selected.
+                if (index < 0)
+                    return;
                 _GroupDataGridView.Rows[index].Selected = true;
 
                 if (!_GroupDataGridView.Rows[index].Displayed)
