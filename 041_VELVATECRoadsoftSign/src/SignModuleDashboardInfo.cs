@@ -875,7 +875,7 @@ namespace VELVATEC.Roadsoft.Sign
             string MUTCD_Value = null;
             if (MUTCDValue != null)
             {
-                if (MUTCDValue.Code != "ALL")
+                if (MUTCDValue.Code != "All")
                 {
 
                     MUTCD_Value = MUTCDValue.Code.ToString();
