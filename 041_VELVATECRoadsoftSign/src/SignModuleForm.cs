@@ -824,7 +824,8 @@ ELSE
 									case ExceptionMessageBoxDialogResult.Button4:
 										// The replacement is added before the current sign is
 										// archived.
-										AddNewSign();
+										if (AddNewSign() == -1)
+											return;
 										ArchiveSign();
 										break;
 									case ExceptionMessageBoxDialogResult.Button5:
