@@ -278,10 +278,10 @@ namespace VELVATEC.Roadsoft.TalvaDor
 				// the begin point, with RefMiles of zero or more. The sign of RefMiles decides
 				// which #NewFW_Migr point it joins on below. The PtID IS NULL checks keep the
 				// second pass from overwriting the first.
-				lastSQL = "UPDATE c SET c.PtID=f.EPT, c.RefMiles=c.MP-f.Emp\r\nFROM #crash c INNER JOIN FW_FWSegMst f ON c.FWSegID=f.ID\r\nWHERE (f.Emp-f.Bmp)/2 < c.MP AND c.PtID IS NULL";
+				lastSQL = "UPDATE c SET c.PtID=f.EPT, c.RefMiles=c.MP-f.Emp\r\nFROM #crash c INNER JOIN FW_FWSegMst f ON c.FWSegID=f.ID\r\nWHERE (f.Emp+f.Bmp)/2 < c.MP AND c.PtID IS NULL";
 				DAL.Inline.ExecuteNonQuery(_Transaction, lastSQL, 120, null);
 
-				lastSQL = "UPDATE c SET c.PtID=f.BPT, c.RefMiles=c.MP-f.Bmp\r\nFROM #crash c INNER JOIN FW_FWSegMst f ON c.FWSegID=f.ID\r\nWHERE (f.Emp-f.Bmp)/2 >= c.MP AND c.PtID IS NULL";
+				lastSQL = "UPDATE c SET c.PtID=f.BPT, c.RefMiles=c.MP-f.Bmp\r\nFROM #crash c INNER JOIN FW_FWSegMst f ON c.FWSegID=f.ID\r\nWHERE (f.Emp+f.Bmp)/2 >= c.MP AND c.PtID IS NULL";
 				DAL.Inline.ExecuteNonQuery(_Transaction, lastSQL, 120, null);
 
 				lastSQL = "UPDATE c SET c.nPR=migr.nPR \r\nFROM #crash c INNER JOIN #NewFW_Migr migr ON c.PRNo=migr.oPR AND c.PtID=migr.oBPT \r\nWHERE c.RefMiles>=0 AND migr.oPR<>migr.nPR AND migr.revers=0 AND migr.nPR<>0";
