@@ -147,15 +147,15 @@ namespace VELVATEC.Roadsoft.TalvaDor
 
 				DAL.Inline.ExecuteNonQuery(_Transaction, sqlCommand);
 
-				// This is a fallback for ranges still unresolved (0) against mappings with opr=0.
+				// This is a fallback for ranges still unresolved (below 1) against mappings with opr=0.
 				// It matches on the new route, and the expression reduces to the old milepoint
 				// itself.
 				sqlCommand = "UPDATE #OldFW_PlanProj SET nbprno = m.npr, nbmp = CAST(m.nbmp + ((t.obmp - m.nbmp) / (m.nemp - m.nbmp)) * (m.nemp - m.nbmp) as numeric (6,3)) \r\n" +
 					"\t   FROM #OldFW_PlanProj t INNER JOIN  #NewFW_Migr m ON t.oPRNo = m.npr AND t.obmp >= m.nbmp AND t.obmp < m.nemp\r\n" +
-					"\t   WHERE  m.revers <> 1 AND nbprno=0 AND m.opr=0; \r\n" +
+					"\t   WHERE  m.revers <> 1 AND nbprno<1 AND m.opr=0; \r\n" +
 					"\t\t UPDATE #OldFW_PlanProj SET neprno = m2.npr, nemp = CAST(m2.nbmp + ((t.oemp - m2.nbmp) / (m2.nemp - m2.nbmp)) * (m2.nemp - m2.nbmp) as numeric (6,3))\r\n" +
 					"\t   FROM  #OldFW_PlanProj t INNER JOIN  #NewFW_Migr m2 ON t.oPRNo = m2.npr AND t.oemp > m2.nbmp AND t.oemp <= m2.nemp\r\n" +
-					"\t   WHERE  m2.revers <> 1 AND neprno=0 AND m2.opr=0; ";
+					"\t   WHERE  m2.revers <> 1 AND neprno<1 AND m2.opr=0; ";
 
 				DAL.Inline.ExecuteNonQuery(_Transaction, sqlCommand);
 
@@ -165,7 +165,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
 		FROM #OldFW_PlanProj l inner join (
 		  SELECT t.oID, m.npr, min(m.nbmp) as minbmp FROM #NewFW_Migr m
 			 INNER JOIN #OldFW_PlanProj t ON t.oPRNo = m.npr AND t.obmp <= m.nbmp AND t.oemp >= m.nemp
-		  WHERE m.revers <> 1 AND t.nbprno=0 AND m.opr=0 
+		  WHERE m.revers <> 1 AND t.nbprno<1 AND m.opr=0 
 		  GROUP BY t.oID, m.npr
 		  ) g ON l.oID=g.oID; 
 
@@ -173,7 +173,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
 		FROM #OldFW_PlanProj l inner join (
 		  SELECT t.oID, m.npr, max(m.nemp) as maxemp FROM #NewFW_Migr m
 			 INNER JOIN #OldFW_PlanProj t ON t.oPRNo = m.npr AND t.obmp <= m.nbmp AND t.oemp >= m.nemp
-		  WHERE m.revers <> 1 AND t.neprno=0 AND m.opr=0 
+		  WHERE m.revers <> 1 AND t.neprno<1 AND m.opr=0 
 		  GROUP BY t.oID, m.npr
 		  ) g ON l.oID=g.oID; ";
 
