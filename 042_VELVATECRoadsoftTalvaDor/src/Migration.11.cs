@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Windows.Forms;
 using System.Data.SqlClient;
+using System.Globalization;
 using DALRINOR.Common.WinForms;
 using System.Linq;
 using VELVATEC.Roadsoft.Core;
@@ -253,7 +254,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
                             decimal dMP = (decimal)oRow["MP"];
 
                             // Now search for segments which need to be split within this FW_SegMst record
-                            DataRow[] oExistingSegments = oTempMappedFWSegs.Select(string.Format("oPRNo={0} AND oBMP<{1} AND oEMP>{1}", iPR, dMP));
+                            DataRow[] oExistingSegments = oTempMappedFWSegs.Select(string.Format(CultureInfo.InvariantCulture, "oPRNo={0} AND oBMP<{1} AND oEMP>{1}", iPR, dMP));
                             foreach (DataRow oSeg in oExistingSegments)
                             {
                                 // The "dMP" variable is the milepoint where the previous segments needed to be split in the

@@ -2,6 +2,7 @@ using System;
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 using DALRINOR.Common.WinForms;
 using VELVATEC.Common.DB;
@@ -89,11 +90,11 @@ namespace VELVATEC.Roadsoft.TalvaDor
 							int iPRNo = (int)drPR["oPR"];
 							decimal iMP = (decimal)drPR["MP"];
 							// The filter is built by string formatting, so MP is rendered with the
-							// current culture's decimal separator; oBMP < MP < oEMP picks only
+							// invariant culture's decimal separator; oBMP < MP < oEMP picks only
 							// pieces that strictly straddle the point, so a point equal to an
 							// existing end never splits and rerunning after a split finds nothing
 							// new.
-							foreach (DataRow dr in dt.Select(string.Format("oPRNo={0} AND oBMP<{1} AND oEMP>{1}", iPRNo, iMP)))
+							foreach (DataRow dr in dt.Select(string.Format(CultureInfo.InvariantCulture, "oPRNo={0} AND oBMP<{1} AND oEMP>{1}", iPRNo, iMP)))
 							{
 								DataRow newdr = dt.NewRow();
 								newdr["oid"] = dr["oid"];

@@ -4,6 +4,7 @@ using Microsoft.SqlServer.MessageBox;
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 using System.Windows.Forms;
 using VELVATEC.Common.DB;
@@ -71,7 +72,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
 							// original keeps the part before mp, and a new row starting at mp is
 							// added. For example, 1.000–3.000 split at 2.000 becomes 1.000–2.000
 							// and 2.000–3.000.
-							foreach (DataRow projectList in projList.Select(string.Format("oPRNo={0} AND oBMP<{1} AND oEMP>{1}", pr, mp)))
+							foreach (DataRow projectList in projList.Select(string.Format(CultureInfo.InvariantCulture, "oPRNo={0} AND oBMP<{1} AND oEMP>{1}", pr, mp)))
 							{
 								DataRow newRow = projList.NewRow();
 								newRow["oid"] = projectList["oid"];

@@ -62,7 +62,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
                             decimal mp = (decimal)row["MP"];
 
                             //Get all old segs that need to be split
-                            foreach (DataRow segRow in dtSegs.Select($"oPRNo={pr} AND oBMP<{mp} AND oEMP>{mp}"))
+                            foreach (DataRow segRow in dtSegs.Select(FormattableString.Invariant($"oPRNo={pr} AND oBMP<{mp} AND oEMP>{mp}")))
                             {
                                 var newRow = dtSegs.NewRow();
                                 newRow["StationID"] = segRow["StationID"];

@@ -6,6 +6,7 @@ using System.Data.SqlTypes;
 using System.Diagnostics.CodeAnalysis;
 using System.Data.Sql;
 using System.Data.Common;
+using System.Globalization;
 using System.Windows.Forms;
 using System.Drawing.Printing;
 //using DALRINOR.Common.InputOutput.StreamMapper;
@@ -64,7 +65,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
 							decimal mp = (decimal)sblrow["MP"];
 							// Strict comparisons keep a segment that merely touches the boundary
 							// from being split into a zero-length piece.
-							DataRow[] igsrows = segtbl.Select("oPRNo=" + prno + " AND oBMP<" + mp + " AND oEMP>" + mp);
+							DataRow[] igsrows = segtbl.Select("oPRNo=" + prno + " AND oBMP<" + mp.ToString(CultureInfo.InvariantCulture) + " AND oEMP>" + mp.ToString(CultureInfo.InvariantCulture));
 							foreach (DataRow igsrow in igsrows)
 							{
 								// The new piece keeps the original oid, so in the temp table oid

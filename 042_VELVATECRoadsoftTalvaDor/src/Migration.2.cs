@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.Data;
 using System.Data.Common;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.IO;
 
 using DALRINOR.Common;
@@ -453,7 +454,7 @@ WHERE seg.bmp<f.Emp AND seg.emp>f.Bmp";
                             // untouched. A range that holds several breaks is only cut at the
                             // first one that matches, because Select reads the rows before this
                             // loop changes them.
-                            foreach (DataRow r2 in tbl.Select(string.Format("oPRNo={0} AND oBMP<{1} and oEMP>{1}", oPR, md)))
+                            foreach (DataRow r2 in tbl.Select(string.Format(CultureInfo.InvariantCulture, "oPRNo={0} AND oBMP<{1} and oEMP>{1}", oPR, md)))
                             {
                                 DataRow newr2 = tbl.NewRow();
                                 newr2["oid"] = r2["oid"];

@@ -1,6 +1,7 @@
 using System;
 using System.Data;
 using System.Data.SqlClient;
+using System.Globalization;
 using System.Linq;
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.WinForms;
@@ -81,7 +82,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
 							// are ordered by MP, and each cut shortens the original to end at mp,
 							// so a later split on the same route matches the new tail row, not the
 							// shortened head.
-							foreach(DataRow curve in tempJALLETECCurve.Select(string.Format("oPRNo={0} AND oBMP<{1} AND oEMP>{1}", pr, mp)))
+							foreach(DataRow curve in tempJALLETECCurve.Select(string.Format(CultureInfo.InvariantCulture, "oPRNo={0} AND oBMP<{1} AND oEMP>{1}", pr, mp)))
 							{
 								DataRow newCurve = tempJALLETECCurve.NewRow();
 

@@ -8,6 +8,7 @@ using System.Windows.Forms;
 
 using System.Data.SqlClient;
 using System.Data.OleDb;
+using System.Globalization;
 
 using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Common.WinForms;
@@ -248,7 +249,7 @@ CREATE INDEX ix_tmpMappedSegs_nPRMp ON #NewFW_MappedSegments (nBPRNo, nBMP, nEMP
                      // Only strictly interior points split a segment; a point equal to oBMP or
                      // oEMP matches nothing. Rows added in earlier iterations are seen by Select,
                      // so a segment cut at 1.0 and then 2.0 ends up as three pieces.
-                     foreach (DataRow row2 in dtSegments.Select(string.Format("oPRNo={0} AND oBMP<{1} AND oEMP>{1}", iPR, decMP)))
+                     foreach (DataRow row2 in dtSegments.Select(string.Format(CultureInfo.InvariantCulture, "oPRNo={0} AND oBMP<{1} AND oEMP>{1}", iPR, decMP)))
                      {
                         // The new piece runs from the split point to the old end and keeps the old
                         // ID and framework segment; the original row is shortened to end at the

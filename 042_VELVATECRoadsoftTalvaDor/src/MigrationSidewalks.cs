@@ -294,7 +294,7 @@ FROM #OldFW_Sidewalk oldS INNER JOIN dbo.Sidewalk s ON oldS.ID=s.ID";
                                 // dtSidewalks, so a later point on the same PR finds that piece.
                                 // For example, 1.000–3.000 split at 1.500 and 2.200 becomes
                                 // 1.000–1.500, 1.500–2.200 and 2.200–3.000.
-                                foreach (DataRow drSW in dtSidewalks.Select($"oPRNo={curPR} AND oBMP<{curMP} and oEMP>{curMP}"))
+                                foreach (DataRow drSW in dtSidewalks.Select(FormattableString.Invariant($"oPRNo={curPR} AND oBMP<{curMP} and oEMP>{curMP}")))
                                 {
                                     var newSW = dtSidewalks.NewRow();
 
