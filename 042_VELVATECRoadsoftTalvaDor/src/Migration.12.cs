@@ -440,7 +440,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
 
                 //reversed beginning being careful because of road reversals
                 query =
-                    "UPDATE old set old.nPR=migr.nPR, old.PtID=migr.nBPT " +
+                    "UPDATE old set old.nPR=migr.nPR, old.PtID=migr.nEPT " +
                     "FROM #OldFW_PMARK old " +
                     "INNER JOIN #NewFW_Migr migr ON old.PRNo=migr.oPR AND old.PtID=migr.oBPT " +
                     "WHERE old.RefMiles>=0 AND migr.oPR<>migr.nPR " +
@@ -448,7 +448,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
                 DALUtils.Inline.ExecuteNonQuery(this._Transaction, query, null);
 
                 //reversed end being careful because of road reversals
-                query = "UPDATE old set old.nPR=migr.nPR, old.PtID=migr.nEPT " +
+                query = "UPDATE old set old.nPR=migr.nPR, old.PtID=migr.nBPT " +
                         "FROM #OldFW_PMARK old " +
                         "INNER JOIN #NewFW_Migr migr ON old.PRNo=migr.oPR AND old.PtID=migr.oEPT " +
                         "WHERE old.RefMiles<0 AND migr.oPR<>migr.nPR " +

@@ -270,12 +270,12 @@ namespace VELVATEC.Roadsoft.TalvaDor
 					" WHERE oldD.RefMiles<0 AND migr.oPR<>migr.nPR AND migr.revers=0 AND migr.nPR<>0";
 				DAL.Inline.ExecuteNonQuery(_Transaction, sql);
 
-				sql = "UPDATE oldD SET oldD.nPR=migr.nPR, oldD.PtID=migr.nBPT FROM #OldFW_Driveway oldD" +
+				sql = "UPDATE oldD SET oldD.nPR=migr.nPR, oldD.PtID=migr.nEPT FROM #OldFW_Driveway oldD" +
 					" INNER JOIN #NewFW_Migr migr ON oldD.PRNo=migr.oPR AND oldD.PtID=migr.oBPT" +
 					" WHERE oldD.RefMiles>=0 AND migr.oPR<>migr.nPR AND migr.revers=1 AND migr.nPR<>0";
 				DAL.Inline.ExecuteNonQuery(_Transaction, sql);
 
-				sql = "UPDATE oldD SET oldD.nPR=migr.nPR, oldD.PtID=migr.nEPT FROM #OldFW_Driveway oldD" +
+				sql = "UPDATE oldD SET oldD.nPR=migr.nPR, oldD.PtID=migr.nBPT FROM #OldFW_Driveway oldD" +
 					" INNER JOIN #NewFW_Migr migr ON oldD.PRNo=migr.oPR AND oldD.PtID=migr.oEPT" +
 					" WHERE oldD.RefMiles<0 AND migr.oPR<>migr.nPR AND migr.revers=1 AND migr.nPR<>0";
 				DAL.Inline.ExecuteNonQuery(_Transaction, sql);
