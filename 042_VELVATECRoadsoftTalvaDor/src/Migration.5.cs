@@ -347,10 +347,9 @@ namespace VELVATEC.Roadsoft.TalvaDor
             DALUtils.Inline.ExecuteNonQuery(_Transaction, sql, 120);
 
             // Whatever is left is merged one segment at a time into its left neighbour, until a
-            // pass finds none. TOP 1 has no ORDER BY, so which segment goes first is arbitrary. If
-            // the segment has no left neighbour, SaveID is 0 and the update matches nothing, but
-            // the segment is still deleted. Each loop that finds a row deletes one segment, so the
-            // loop ends.
+            // pass finds none. TOP 1 has no ORDER BY, so which segment goes first is arbitrary. A
+            // segment with no left neighbour is left as it is. Each loop that finds a row deletes
+            // one segment, so the loop ends.
             sql = @"
             --------------------------------------------------------------------------------------
 	DECLARE @GoOn bit=1
@@ -377,7 +376,7 @@ BEGIN
 		SELECT top 1 
 			COALESCE(leftID, 0) AS 'saveID', COALESCE(thisID, 0) AS 'delID', delEmp
 		FROM cte 
-		
+			WHERE COALESCE(leftID, 0)>0
 
 		UPDATE s SET s.Emp=t.newMp
 		FROM #NewFW_ROAD_Segment s INNER JOIN #Segs t ON s.ID=t.SaveID
