@@ -536,17 +536,17 @@ namespace VELVATEC.Roadsoft.TalvaDor
                     "SELECT ID, PRNo, PtID, RefMiles, MP, GPS " +
                     "FROM dbo.PMARK_Point WHERE GPS=1";
                 DALUtils.Inline.ExecuteNonQuery(this._Transaction, query, null);
-                // GPS points are moved to the new PR at NBMP + 0.001. The revers = 0 and revers =
-                // 1 statements are currently identical.
+                // GPS points are moved to the new PR and keep their distance from the old range's
+                // begin, measured back from the new end on a reversed range.
                 query =
-                    "UPDATE c SET c.nPR=migr.nPR, c.MP=migr.NBMP + 0.001 " +
+                    "UPDATE c SET c.nPR=migr.nPR, c.MP=migr.NBMP + (c.MP - migr.oBMP) " +
                     "FROM #OldFW_PMARK c " +
                     "INNER JOIN #NewFW_Migr migr ON c.PRNo=migr.oPR " +
                     "WHERE c.MP>=migr.oBMP AND c.MP<=migr.oEMP AND migr.oPR>0 and migr.revers=0 and bGPS=1";
                 DALUtils.Inline.ExecuteNonQuery(this._Transaction, query, null);
 
                 query =
-                    "UPDATE c SET c.nPR=migr.nPR, c.MP=migr.NBMP + 0.001 " +
+                    "UPDATE c SET c.nPR=migr.nPR, c.MP=migr.NEMP - (c.MP - migr.oBMP) " +
                     "FROM #OldFW_PMARK c " +
                     "INNER JOIN #NewFW_Migr migr ON c.PRNo=migr.oPR " +
                     "WHERE c.MP>=migr.oBMP AND c.MP<=migr.oEMP AND migr.oPR>0 and migr.revers=1 and bGPS=1";

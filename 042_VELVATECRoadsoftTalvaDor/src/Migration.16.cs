@@ -156,11 +156,11 @@ namespace VELVATEC.Roadsoft.TalvaDor {
             try {
                 string sSql = "INSERT INTO #OldFW_SUPPORT ( ID, PRNo, PtID, RefMiles, MP, bGPS, RSside) SELECT ID, PRNo, PtID, RefMiles, MP, bGPS, RSside FROM dbo.SIGN_Support WHERE bGPS = 1";
                 VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(_Transaction, sSql);
-                // GPS supports inside an old PR range are set to just past the new begin milepost,
-                // e.g. NBMP 5.000 gives 5.001. Reversed ranges also flip the roadside.
-                sSql = "UPDATE s SET s.nPR=migr.nPR, s.MP=migr.NBMP + 0.001 FROM #OldFW_SUPPORT s INNER JOIN #NewFW_Migr migr ON s.PRNo=migr.oPR WHERE s.MP>=migr.oBMP AND s.MP<=migr.oEMP AND migr.oPR>0 AND migr.revers=0 AND s.bGPS=1";
+                // GPS supports inside an old PR range keep their distance from its begin on the new
+                // range, measured back from the new end on reversed ranges, which also flip the roadside.
+                sSql = "UPDATE s SET s.nPR=migr.nPR, s.MP=migr.NBMP + (s.MP - migr.oBMP) FROM #OldFW_SUPPORT s INNER JOIN #NewFW_Migr migr ON s.PRNo=migr.oPR WHERE s.MP>=migr.oBMP AND s.MP<=migr.oEMP AND migr.oPR>0 AND migr.revers=0 AND s.bGPS=1";
                 VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(_Transaction, sSql);
-                sSql = "UPDATE s SET s.nPR=migr.nPR, s.RSside=RSside*(-1), s.MP=migr.NBMP + 0.001 FROM #OldFW_SUPPORT s INNER JOIN #NewFW_Migr migr ON s.PRNo=migr.oPR WHERE s.MP>=migr.oBMP AND s.MP<=migr.oEMP AND migr.oPR>0 AND migr.revers=1 AND s.bGPS=1";
+                sSql = "UPDATE s SET s.nPR=migr.nPR, s.RSside=RSside*(-1), s.MP=migr.NEMP - (s.MP - migr.oBMP) FROM #OldFW_SUPPORT s INNER JOIN #NewFW_Migr migr ON s.PRNo=migr.oPR WHERE s.MP>=migr.oBMP AND s.MP<=migr.oEMP AND migr.oPR>0 AND migr.revers=1 AND s.bGPS=1";
                 VELVATEC.Common.DB.DALUtils.Inline.ExecuteNonQuery(_Transaction, sSql);
                 // Supports not matched by old ranges are tried against new ranges on the same PR
                 // number; the nPR null-or-zero test stops a second match.

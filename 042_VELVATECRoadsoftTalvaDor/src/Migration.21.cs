@@ -58,7 +58,7 @@ namespace VELVATEC.Roadsoft.TalvaDor
                 //reverse site(old)=reverse road make nPRWSeg,nPRSingleID+BMP
                 //step 2 migr Points on road slice
                 cmdStr =
-                    @"UPDATE s SET s.nPR=migr.nPR, s.MP=migr.NBMP + 0.001 FROM #OldNet_PR s INNER JOIN #NewFW_Migr migr ON s.PRNo=migr.nPR WHERE s.MP>=migr.nBMP AND s.MP<=migr.nEMP AND (s.nPR Is Null OR s.nPR=0)";
+                    @"UPDATE s SET s.nPR=migr.nPR FROM #OldNet_PR s INNER JOIN #NewFW_Migr migr ON s.PRNo=migr.nPR WHERE s.MP>=migr.nBMP AND s.MP<=migr.nEMP AND (s.nPR Is Null OR s.nPR=0)";
                 DALUtils.Inline.ExecuteNonQuery(_Transaction, cmdStr);
                 // if the nPR does have a value, then update the #OldNet_PR nPR value to be the PRNo
                 cmdStr = @"UPDATE #OldNet_PR SET PRNo = nPR WHERE nPR>0 ";

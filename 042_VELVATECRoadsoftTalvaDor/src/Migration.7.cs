@@ -447,8 +447,8 @@ namespace VELVATEC.Roadsoft.TalvaDor
       }
 
       /// <summary>
-      /// Moves GPS culverts using the route mapping. Their milepoint is set just inside the start
-      /// of the new range rather than projected.
+      /// Moves GPS culverts using the route mapping. Their milepoint keeps its distance from the
+      /// start of the old range, measured back from the new end on a reversed range.
       /// </summary>
       private void MigrateCulverts_GPSLocated()
       {
@@ -461,12 +461,12 @@ namespace VELVATEC.Roadsoft.TalvaDor
             DALUtils.Inline.ExecuteNonQuery(_Transaction, sql);
 
             //NOTE: this will migrate to the closest road, which may not actually be the right road.  I left out the distance qualifier for speed.
-            sql = "UPDATE c SET c.nPR=migr.nPR, c.MP=migr.NBMP + 0.001 " +
+            sql = "UPDATE c SET c.nPR=migr.nPR, c.MP=migr.NBMP + (c.MP - migr.oBMP) " +
                 "\r\nFROM #OldFW_CULVERT c INNER JOIN #NewFW_Migr migr ON c.PRNo=migr.oPR " +
                 "\r\nWHERE c.MP>=migr.oBMP AND c.MP<=migr.oEMP AND migr.oPR>0 and migr.revers=0 and bGPS=1";
             DALUtils.Inline.ExecuteNonQuery(_Transaction, sql);
 
-            sql = "UPDATE c SET c.nPR=migr.nPR, c.MP=migr.NBMP + 0.001 " +
+            sql = "UPDATE c SET c.nPR=migr.nPR, c.MP=migr.NEMP - (c.MP - migr.oBMP) " +
                 "\r\nFROM #OldFW_CULVERT c INNER JOIN #NewFW_Migr migr ON c.PRNo=migr.oPR " +
                 "\r\nWHERE c.MP>=migr.oBMP AND c.MP<=migr.oEMP AND migr.oPR>0 and migr.revers=1 and bGPS=1";
             DALUtils.Inline.ExecuteNonQuery(_Transaction, sql);

@@ -392,15 +392,16 @@ namespace VELVATEC.Roadsoft.TalvaDor
 					"SELECT ID, PRNo, PtID, RefMiles, MP, bGPS, RSside FROM dbo.Driveway WHERE bGPS=1";
 				DAL.Inline.ExecuteNonQuery(_Transaction, sql);
 
-				// A GPS driveway found within an old route range is placed just past the begin of
-				// its new route piece. For example, NBMP 1.000 gives MP 1.001.
-				sql = "UPDATE oldD SET oldD.nPR=migr.nPR, oldD.MP=migr.NBMP + 0.001 FROM #OldFW_Driveway oldD" +
+				// A GPS driveway found within an old route range keeps its distance from the begin
+				// of that range on its new route piece. For example, NBMP 1.000 and 0.200 give MP 1.200.
+				sql = "UPDATE oldD SET oldD.nPR=migr.nPR, oldD.MP=migr.NBMP + (oldD.MP - migr.oBMP) FROM #OldFW_Driveway oldD" +
 					" INNER JOIN #NewFW_Migr migr ON oldD.PRNo=migr.oPR" +
 					" WHERE oldD.MP>=migr.oBMP AND oldD.MP<=migr.oEMP AND migr.revers=0";
 				DAL.Inline.ExecuteNonQuery(_Transaction, sql);
 
-				// On reversed pieces the side of the road flips as well.
-				sql = "UPDATE oldD SET oldD.nPR=migr.nPR, oldD.RSside=RSside*(-1), oldD.MP=migr.NBMP + 0.001 FROM #OldFW_Driveway oldD" +
+				// On reversed pieces the distance is measured back from the new end, and the side
+				// of the road flips as well.
+				sql = "UPDATE oldD SET oldD.nPR=migr.nPR, oldD.RSside=RSside*(-1), oldD.MP=migr.NEMP - (oldD.MP - migr.oBMP) FROM #OldFW_Driveway oldD" +
 					" INNER JOIN #NewFW_Migr migr ON oldD.PRNo=migr.oPR" +
 					" WHERE oldD.MP>=migr.oBMP AND oldD.MP<=migr.oEMP AND migr.revers=1";
 				DAL.Inline.ExecuteNonQuery(_Transaction, sql);
