@@ -21,7 +21,7 @@ internal class DisplayColumnCollectionEditor : CollectionEditor
 		{
 			IButtonControl bt = control as IButtonControl;
 
-			if (bt != null)
+			if (bt != null || control is PropertyGrid)
 			{
 				switch (control.Name)
 				{
