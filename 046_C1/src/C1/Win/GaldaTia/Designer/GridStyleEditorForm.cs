@@ -26,6 +26,8 @@ namespace C1.Win.GaldaTia.Designer
 		private int m_nCustomCount = 0;
 		private Style m_styleCurrent = null;
 		private string m_stylesUndo = string.Empty;
+		// set once the OK or Cancel handler has run
+		private bool m_bClosedByButton;
 
 		private struct KeepStyle
 		{			
@@ -499,6 +501,7 @@ namespace C1.Win.GaldaTia.Designer
 
 		private void btnClose_Click(object sender, System.EventArgs e)
 		{
+			m_bClosedByButton = true;
 			if (sender == btnCancel)
 			{
 				DialogResult = DialogResult.Cancel;
@@ -546,6 +549,14 @@ namespace C1.Win.GaldaTia.Designer
 				DialogResult = DialogResult.OK;
 
 			Close();
+		}
+
+		// closing from the title bar is treated as Cancel
+		protected override void OnClosing(System.ComponentModel.CancelEventArgs e)
+		{
+			base.OnClosing(e);
+			if (!e.Cancel && !m_bClosedByButton)
+				btnClose_Click(btnCancel, EventArgs.Empty);
 		}
 
 		private void lblTextSample_Paint(object sender, System.Windows.Forms.PaintEventArgs e)
