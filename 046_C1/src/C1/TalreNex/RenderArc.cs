@@ -55,9 +55,9 @@ namespace C1.TalreNex
 		}
 
 		/// <summary>
-		/// This member hides the float StartAngle and reads or writes the Closed flag as a bool.
+		/// Gets or sets the Closed flag.
 		/// </summary>
-		public new bool StartAngle
+		public bool Closed
 		{
 			get
 			{
@@ -137,17 +137,14 @@ namespace C1.TalreNex
 		public RenderArc(C1PrintDocument doc, Unit width, Unit height, float startAngle, float sweepAngle) : base(doc, width, height)
 		{
 			((EllipsePartProps)this.RectangleDetails).StartAngle = startAngle;
-			// The cast above is needed to reach the float StartAngle, because through ArcProps
-			// that name resolves to the bool member. X here is still the sweep angle from
-			// EllipsePartProps.
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public RenderArc(C1PrintDocument doc, Unit width, Unit height, float startAngle, float sweepAngle, LineDef stroke) : base(doc, width, height, stroke)
 		{
 			((EllipsePartProps)this.RectangleDetails).StartAngle = startAngle;
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -155,7 +152,7 @@ namespace C1.TalreNex
 			: base(doc, width, height, stroke, brush)
 		{
 			((EllipsePartProps)this.RectangleDetails).StartAngle = startAngle;
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -163,7 +160,7 @@ namespace C1.TalreNex
 			: base(doc, width, height, stroke, brush)
 		{
 			((EllipsePartProps)this.RectangleDetails).StartAngle = startAngle;
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -171,7 +168,7 @@ namespace C1.TalreNex
 			: base(doc, x, y, width, height)
 		{
 			((EllipsePartProps)this.RectangleDetails).StartAngle = startAngle;
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -179,7 +176,7 @@ namespace C1.TalreNex
 			: base(doc, x, y, width, height, stroke)
 		{
 			((EllipsePartProps)this.RectangleDetails).StartAngle = startAngle;
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -187,7 +184,7 @@ namespace C1.TalreNex
 			: base(doc, x, y, width, height, stroke, brush)
 		{
 			((EllipsePartProps)this.RectangleDetails).StartAngle = startAngle;
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -195,7 +192,7 @@ namespace C1.TalreNex
 			: base(doc, x, y, width, height, stroke, brush)
 		{
 			((EllipsePartProps)this.RectangleDetails).StartAngle = startAngle;
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 		#endregion
 

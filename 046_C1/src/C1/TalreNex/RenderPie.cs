@@ -86,10 +86,9 @@ namespace C1.TalreNex
 		}
 
 		/// <summary>
-		/// This member hides the base X, which is a Unit, and gets or sets the sweep angle. Code
-		/// that reaches the object through a RectangleProps reference sees the rectangle X instead.
+		/// Gets or sets the sweep angle.
 		/// </summary>
-		public new float X
+		public float SweepAngle
 		{
 			get
 			{
@@ -170,15 +169,14 @@ namespace C1.TalreNex
 		public RenderPie(C1PrintDocument doc, Unit width, Unit height, float startAngle, float sweepAngle) : base(doc, width, height)
 		{
 			this.RectangleDetails.StartAngle = startAngle;
-			// Through an EllipsePartProps reference, X is the sweep angle, not a position.
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
 		public RenderPie(C1PrintDocument doc, Unit width, Unit height, float startAngle, float sweepAngle, LineDef stroke) : base(doc, width, height, stroke)
 		{
 			this.RectangleDetails.StartAngle = startAngle;
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -186,7 +184,7 @@ namespace C1.TalreNex
 			: base(doc, width, height, stroke, brush)
 		{
 			this.RectangleDetails.StartAngle = startAngle;
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -194,7 +192,7 @@ namespace C1.TalreNex
 			: base(doc, width, height, stroke, brush)
 		{
 			this.RectangleDetails.StartAngle = startAngle;
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -202,7 +200,7 @@ namespace C1.TalreNex
 			: base(doc, x, y, width, height)
 		{
 			this.RectangleDetails.StartAngle = startAngle;
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -210,7 +208,7 @@ namespace C1.TalreNex
 			: base(doc, x, y, width, height, stroke)
 		{
 			this.RectangleDetails.StartAngle = startAngle;
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -218,7 +216,7 @@ namespace C1.TalreNex
 			: base(doc, x, y, width, height, stroke, brush)
 		{
 			this.RectangleDetails.StartAngle = startAngle;
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 
 		[EditorBrowsable(EditorBrowsableState.Never)]
@@ -226,7 +224,7 @@ namespace C1.TalreNex
 			: base(doc, x, y, width, height, stroke, brush)
 		{
 			this.RectangleDetails.StartAngle = startAngle;
-			this.RectangleDetails.X = sweepAngle;
+			this.RectangleDetails.SweepAngle = sweepAngle;
 		}
 
 		#endregion
