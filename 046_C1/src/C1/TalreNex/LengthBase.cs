@@ -607,9 +607,6 @@ namespace C1.TalreNex
                 Source = (ReferenceEnum)(int)reader.ReadVarInt64();
                 SourceName = reader.ReadString();
                 SourceNo = reader.ReadInt32();
-                // The reader skips a trailing empty rectangle after each element, which Serialize
-                // does not write; the two sides must stay in step with the reader format.
-                reader.SkipZeroRectangleF();
             }
         }
 

@@ -157,10 +157,6 @@ namespace C1.TalreNex
  			_assemblyVersion			= reader.ReadString();
  			_culture					= reader.ReadString();
  			_osVersion					= reader.ReadString();
-				
-			// After the fields above, the stream carries a rectangle that is read and discarded,
-			// so the field order here must match Serialize exactly and this skip must stay last.
-			reader.SkipZeroRectangleF();
 		}
 		#endregion
 	}

@@ -452,9 +452,6 @@ namespace C1.TalreNex
 		void IC1NativeSerializable.Deserialize(NativeReader reader)
 		{
 			_unit = (LengthBase)reader.ReadObject(null, null, null);
-			// Reads and discards a zero rectangle that follows the length in the binary layout;
-			// removing this would misalign the following reads.
-			reader.SkipZeroRectangleF();
 		}
 		#endregion
 
