@@ -611,7 +611,9 @@ internal class BinaryTextFile
 			throw new Exception(Strings.StreamReaderNotInitialized);
 		}
 
-		return _sr.BaseStream.Seek(0, SeekOrigin.Begin);
+		long newPosition = _sr.BaseStream.Seek(0, SeekOrigin.Begin);
+		_sr.DiscardBufferedData();
+		return newPosition;
 	}
 	/// <summary>
 	/// Sets the position within the current stream of StreamReader to the end of the stream.
@@ -623,7 +625,9 @@ internal class BinaryTextFile
 			throw new Exception(Strings.StreamReaderNotInitialized);
 		}
 
-		return _sr.BaseStream.Seek(0, SeekOrigin.End);
+		long newPosition = _sr.BaseStream.Seek(0, SeekOrigin.End);
+		_sr.DiscardBufferedData();
+		return newPosition;
 	}
 	/// <summary>
 	/// Sets the position within the current stream of StreamReader.
@@ -687,7 +691,9 @@ internal class BinaryTextFile
 			throw new Exception(Strings.StreamReaderNotInitialized);
 		}
 
-		return _sr.BaseStream.Seek(0, SeekOrigin.End);
+		long newPosition = _sr.BaseStream.Seek(0, SeekOrigin.End);
+		_sr.DiscardBufferedData();
+		return newPosition;
 	}
 
 	internal void WriteNewLine()
