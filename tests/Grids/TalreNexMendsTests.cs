@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Drawing;
+using System.Drawing.Drawing2D;
 using System.IO;
 using C1.TalreNex;
 using Xunit;
@@ -88,6 +89,14 @@ namespace Tests.Grids
             var corner = new Unit(2, UnitTypeEnum.Mm);
             var rectangle = new RenderRoundRectangle(left, left, size, size, corner, corner, LineDef.Empty, Color.Black);
             Assert.Equal(left, rectangle.RectangleDetails.X);
+        }
+
+        // A runtime without the brush's private flag (Mono) answers that no colours were set.
+        [Fact]
+        public void GradientBrushWithoutPrivateFlagHasNoInterpolationColors()
+        {
+            var brush = new LinearGradientBrush(new Point(0, 0), new Point(9, 9), Color.Red, Color.Blue);
+            Assert.False(ImageTools.HasInterpolationColors(brush));
         }
 
         // A null anchor in the list is passed over when one is looked up by name.
