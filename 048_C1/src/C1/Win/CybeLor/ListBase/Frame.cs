@@ -234,6 +234,15 @@ namespace C1.Win.CybeLor.ListBase
 			// Dispose is called more than once.
 			if (!this.DisposeRequested && disposing)
 			{
+				if (this.DataSourceObject is IComponent)
+					((IComponent)this.DataSourceObject).Disposed -= new EventHandler(this.OnDataSourceDisposed);
+				if (this.BindingList != null && this.BindingList.SupportsChangeNotification)
+					this.BindingList.ListChanged -= new ListChangedEventHandler(this.OnListChanged);
+				if (this.ListBinding != null)
+				{
+					this.ListBinding.RemovePositionChangedHandler(new EventHandler(this.OnPositionChanged));
+					this.ListBinding.RemoveItemChangedHandler(new ItemChangedEventHandler(this.OnItemChanged));
+				}
 				this.ScrollTimer.Stop();
 				if (this.CellTipMode != CellTipEnum.NoCellTips)
 					this.CellTip.Visible = false;
