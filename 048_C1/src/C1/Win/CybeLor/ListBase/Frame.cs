@@ -2565,10 +2565,10 @@ namespace C1.Win.CybeLor.ListBase
 		public void ScrollToRow(int firstVisibleRow, int rowCount)
 		{
 			View view = this.Layout.FocusedView;
-			// When the caller counts rows differently, the position is scaled by the whole-number
-			// ratio: 100 view rows and a count of 50 double it.
-			if (rowCount != view.Rows.Count)
-				firstVisibleRow *= view.Rows.Count / rowCount;
+			// When the caller counts rows differently, the position is scaled by the ratio of the
+			// counts: 100 view rows and a count of 50 double it. A count of 0 leaves it unscaled.
+			if (rowCount != view.Rows.Count && rowCount > 0)
+				firstVisibleRow = (int)((long)firstVisibleRow * view.Rows.Count / rowCount);
 			if (firstVisibleRow >= view.Rows.Count)
 				firstVisibleRow = view.Rows.Count;
 			view.ScrollToRowIndex(firstVisibleRow);
