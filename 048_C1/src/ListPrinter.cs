@@ -248,8 +248,18 @@ internal class ListPrinter
         catch
         {
             System.Drawing.Printing.PaperSize defaultSize = GetDefaultPaperSize();
-            pageWidth = HundredthsToDoc(defaultSize.Width - PrintSettings.PageSettings.Margins.Left - PrintSettings.PageSettings.Margins.Right);
-            pageHeight = HundredthsToDoc(defaultSize.Height - PrintSettings.PageSettings.Margins.Top - PrintSettings.PageSettings.Margins.Bottom);
+            // Default margins stand in when the margins cannot be read either.
+            System.Drawing.Printing.Margins margins;
+            try
+            {
+                margins = PrintSettings.PageSettings.Margins;
+            }
+            catch
+            {
+                margins = new System.Drawing.Printing.Margins();
+            }
+            pageWidth = HundredthsToDoc(defaultSize.Width - margins.Left - margins.Right);
+            pageHeight = HundredthsToDoc(defaultSize.Height - margins.Top - margins.Bottom);
         }
     }
 
