@@ -284,7 +284,7 @@ internal class ListPrinter
         Initialize();
         pageHeaderHeight = HundredthsToDoc(PrintSettings.PageHeaderHeight);
         pageFooterHeight = HundredthsToDoc(PrintSettings.PageFooterHeight);
-        multiLineMode = false;
+        multiLineMode = Grid.DataView == C1.Win.CybeLor.DataViewEnum.MultipleLines;
         // Two passes are needed when a header or footer uses the total vertical page count token,
         // or when some columns can merge repeated values. The first pass only measures rows and
         // records the merge markers.
