@@ -1957,14 +1957,15 @@ internal class ListPrinter
             Grid.RaiseOwnerDrawCellPrint(args);
             // The metafile and its graphics must be disposed before the stream is read back,
             // because the recording is complete only after that.
-            metafile.Dispose();
             graphics.Dispose();
+            metafile.Dispose();
             memoryStream.Flush();
             memoryStream.Seek(0L, SeekOrigin.Begin);
             Metafile result = new Metafile(memoryStream);
-            memoryStream.Close();
             if (!args.Handled)
             {
+                result.Dispose();
+                memoryStream.Close();
                 return null;
             }
             return result;
