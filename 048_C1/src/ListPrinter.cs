@@ -2011,8 +2011,8 @@ internal class ListPrinter
 
     /// <summary>
     /// Builds the column list for the Normal view and sets the table's column widths. Only the
-    /// first split is used unless horizontal splits are printed. Every column is placed in row
-    /// group 0, so the horizontal page count is always 1 here.
+    /// first split is used unless horizontal splits are printed. Each split's columns form one row
+    /// group, so the horizontal page count is the number of splits printed.
     /// </summary>
     private void LayoutColumns(RenderTable table)
     {
@@ -2039,6 +2039,7 @@ internal class ListPrinter
         }
         for (int i = 0; i < splitCount; i++)
         {
+            group = i;
             for (int j = 0; j < Grid.Splits[i].DisplayColumns.Count; j++)
             {
                 if (Grid.Splits[i].DisplayColumns[j].Visible)
