@@ -271,7 +271,7 @@ internal class PaintHelper
 
 		if (!d.IsEmpty)
 		{
-			using LinearGradientBrush brush = new LinearGradientBrush(b, d, e, f);
+			using LinearGradientBrush brush = CreateGradientBrush(b, d, e, f);
 			a.FillPath(brush, graphicsPath);
 		}
 	}
