@@ -187,6 +187,8 @@ internal class HierarchicalView : C1.Win.GaldaTia.Split
         if (j >= 0)
         {
             int n = FindColumnIndexForLevel(binding.Level - 1);
+            if (n < 0)
+                return;
             ExpandCollapseRows(j, n, true);
             RefreshLayout3();
         }
