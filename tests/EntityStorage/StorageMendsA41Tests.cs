@@ -9,6 +9,7 @@ using DALRINOR.Common.Extensions.PCL;
 using DALRINOR.Entity.Storage;
 using DALRINOR.Entity.Storage.SQLite;
 using DALRINOR.Entity.Storage.TSQL;
+using Tests.SharedModels;
 using Xunit;
 
 namespace Tests.EntityStorage
@@ -44,17 +45,6 @@ namespace Tests.EntityStorage
 
 		[Foreign(CustomEntityRelationshipType.BuiltIn.ONE_TO_MANY_ID_IN_HOST, nameof(Route))]
 		public TestRoute Route { get; set; }
-	}
-
-	/// <summary>A transaction on a recording connection: its commands are recorded like the others.</summary>
-	public class RecordingTransaction : DbTransaction
-	{
-		private readonly DbConnection _Connection;
-		public RecordingTransaction(DbConnection connection) => _Connection = connection;
-		protected override DbConnection DbConnection => _Connection;
-		public override IsolationLevel IsolationLevel => IsolationLevel.ReadCommitted;
-		public override void Commit() { }
-		public override void Rollback() { }
 	}
 
 	[Collection("EntityStorage")]
@@ -119,7 +109,7 @@ namespace Tests.EntityStorage
 			provider.Commands.Clear();
 
 			manager.EnsureDBContextUpdated(new System.Version(1, 8), new System.Version(1, 10),
-				new RecordingTransaction(provider.CreateConnection()), out List<DBContextUpdate> updates);
+				new OpenTransaction(provider.CreateConnection()), out List<DBContextUpdate> updates);
 
 			Assert.Equal(new[] { "1.9", "1.10" }, updates.Select(u => u.UpdateAttribute.Version).OrderBy(v => new System.Version(v)));
 			Assert.Contains("CREATE TABLE [dbo].[TestRamp]", provider.Commands[0].CommandText);

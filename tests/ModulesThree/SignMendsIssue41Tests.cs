@@ -8,6 +8,7 @@ using System.Runtime.Serialization;
 using System.Windows.Forms;
 using DALRINOR.Common.DB.PCL;
 using DALRINOR.Entity.Storage.TSQL;
+using Tests.ModulesTwo;
 using Tests.SharedModels;
 using VELVATEC.Roadsoft.Core;
 using VELVATEC.Roadsoft.Sign;
@@ -101,19 +102,11 @@ namespace Tests.ModulesThree
 		{
 			var db = new ScriptedProvider();
 			CoreProvisions.VELVATECRoadsoftMapAssembly = typeof(CoreUtils).Assembly;
-			CoreUtils.GlobalUserInfo = new RSUserInfo(1, "tester", "", false, "", "", new Login(db));
+			CoreUtils.GlobalUserInfo = new RSUserInfo(1, "tester", "", false, "", "", new ScriptedLogin(db));
 			return db;
 		}
 
 		private static void Invoke(object target, string method) =>
 			target.GetType().GetMethod(method, BindingFlags.Instance | BindingFlags.NonPublic).Invoke(target, null);
-
-		/// <summary>The user's login, whose connections are the scripted database's.</summary>
-		private class Login : SqlDBConnectionInfo, IDBConnectionProvider
-		{
-			private readonly ScriptedProvider _Db;
-			public Login(ScriptedProvider db) => _Db = db;
-			DbConnection IDBConnectionProvider.CreateConnection() => _Db.CreateConnection();
-		}
 	}
 }

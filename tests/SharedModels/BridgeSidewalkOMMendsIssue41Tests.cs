@@ -29,23 +29,6 @@ namespace Tests.SharedModels
 			public void SaveMemo(VELVATEC.Roadsoft.Bridge.OM.Bridge bridge, string memo) { }
 		}
 
-		private sealed class SidewalkTestApp : ISidewalkApp
-		{
-			public SidewalkDBContext OM { get; set; }
-			public ISidewalkAppSettings Settings => null;
-			public void Dispose() { }
-		}
-
-		private sealed class OpenTransaction : DbTransaction
-		{
-			private readonly DbConnection _Connection;
-			public OpenTransaction(DbConnection connection) => _Connection = connection;
-			public override IsolationLevel IsolationLevel => IsolationLevel.ReadCommitted;
-			protected override DbConnection DbConnection => _Connection;
-			public override void Commit() { }
-			public override void Rollback() { }
-		}
-
 		// A bridge whose structure-flared column was never filled in loads with the others, not flared.
 		[Fact]
 		public void SelectedBridgesLoadWhenStructureFlaredIsEmpty()
@@ -86,7 +69,7 @@ namespace Tests.SharedModels
 			var db = new ScriptedProvider();
 			EntityStorageManager.Initialize(new CustomFieldDBContext(db, TsqlLanguageService.Current));
 			SharedDAL.OM = new SharedTsqlDAL(db, null);
-			App.Application = new SidewalkTestApp { OM = new SidewalkTSQLDAL(db) };
+			App.Application = new SidewalkTests.SidewalkTestApp { OM = new SidewalkTSQLDAL(db) };
 			db.Answer.Columns.Add("Code", typeof(int));
 			db.Answer.Columns.Add("Description", typeof(string));
 			db.Answer.Columns.Add("Abbreviation", typeof(string));

@@ -13,7 +13,7 @@ namespace Tests.SharedModels
 {
 	public class SidewalkTests
 	{
-		private sealed class SidewalkTestApp : ISidewalkApp
+		internal sealed class SidewalkTestApp : ISidewalkApp
 		{
 			public SidewalkDBContext OM { get; set; }
 			public ISidewalkAppSettings Settings => null;
