@@ -962,16 +962,16 @@ namespace C1.Win.CybeLor.ListBase
 					this.RecordSelectorStyle.parentName = "Heading";
 					this.GroupStyle.parentName = "Caption";
 
-					this.HeadingStyle.styleName = "Normal";
-					this.FooterStyle.styleName = "Heading";
-					this.CaptionStyle.styleName = "Heading";
-					this.InactiveStyle.styleName = "Heading";
-					this.SelectedStyle.styleName = "Normal";
-					this.HighlightRowStyle.styleName = "Normal";
-					this.EvenRowStyle.styleName = "Normal";
-					this.OddRowStyle.styleName = "Normal";
-					this.RecordSelectorStyle.styleName = "Heading";
-					this.GroupStyle.styleName = "Caption";
+					this.HeadingStyle.styleName = "Heading";
+					this.FooterStyle.styleName = "Footer";
+					this.CaptionStyle.styleName = "Caption";
+					this.InactiveStyle.styleName = "Inactive";
+					this.SelectedStyle.styleName = "Selected";
+					this.HighlightRowStyle.styleName = "HighlightRow";
+					this.EvenRowStyle.styleName = "EvenRow";
+					this.OddRowStyle.styleName = "OddRow";
+					this.RecordSelectorStyle.styleName = "RecordSelector";
+					this.GroupStyle.styleName = "Group";
 				}
 			}
 			catch
