@@ -632,12 +632,12 @@ namespace C1.Win.CybeLor.ListBase
 									Frame.FontHeightCache[su].Add(lp, heightfound);
 								}
 								// The measured height goes into Order. GetRowHeight later adds the
-								// grid line thickness to it. The total here does not include the
-								// grid line.
+								// grid line thickness to it, and the total here uses that height.
 								Rows[i].Order = hml = heightfound;
 								break;
 							}
 						}
+						hml = this.GetRowHeight(i);
 						calc += hml;
 						TotalRowHeight += hml;
 					}
@@ -4765,7 +4765,7 @@ namespace C1.Win.CybeLor.ListBase
 					{
 						Host.Layout.ChangeFocusedView(other);
 						invalidateCurrentCell();
-						other.SetCurrentColumn(this.GetPrevVisibleColumn(other.ColumnCount - 1));
+						other.SetCurrentColumn(other.GetPrevVisibleColumn(other.ColumnCount - 1));
 						other.invalidateCurrentCell();
 					}
 					return true;
@@ -5794,10 +5794,6 @@ namespace C1.Win.CybeLor.ListBase
 
 								if ( v1 != null && v1.DisplayValue != null )
 									v = v1.DisplayValue.ToString();
-							}
-							else
-							{
-								return false;
 							}
 
 							try
