@@ -115,6 +115,8 @@ namespace C1.Win.CybeLor
                         else if (_shiftStart <= bottom)
                             newRow = bottom;
                     }
+                    if (newRow <= 0)
+                        break;
                     HandleMultiExtended(newRow - 1);
                     // CurrentRow is put back to the range end after HandleMultiExtended moved it,
                     // so the next key press measures from that same end.
@@ -185,6 +187,8 @@ namespace C1.Win.CybeLor
                         else if (_shiftStart <= bottom)
                             newRow = bottom;
                     }
+                    if (newRow >= itemCount - 1)
+                        break;
                     HandleMultiExtended(newRow + 1);
                     CurrentRow = newRow;
                 }
