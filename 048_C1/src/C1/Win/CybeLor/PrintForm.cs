@@ -87,6 +87,8 @@ namespace C1.Win.CybeLor
 			if((previewFormName == null)||(previewFormName.Length == 0))
 			{
                 form = Activator.CreateInstance(PrintForm.GetFormType()) as PrintForm;
+                form.Grid = grid;
+                form.Init();
 			}
 			else
 			{
