@@ -1,4 +1,5 @@
 using System;
+using System.Collections.Generic;
 using System.Windows.Forms;
 using System.ComponentModel.Design;
 using C1.Win.CybeLor;
@@ -36,8 +37,8 @@ internal class DataColumnCollectionEditor : CollectionEditor
     {
         CollectionForm ret = base.CreateCollectionForm();
 
-        // Only top-level controls are scanned; a control nested inside a panel is not found.
-        foreach (Control control in ret.Controls)
+        // All controls are scanned, including those nested inside panels.
+        foreach (Control control in AllControls(ret))
         {
             switch (control.Name)
             {
@@ -51,6 +52,16 @@ internal class DataColumnCollectionEditor : CollectionEditor
         }
         return ret;
     }
+    private static List<Control> AllControls(Control parent)
+    {
+        List<Control> list = new List<Control>();
+        foreach (Control child in parent.Controls)
+        {
+            list.Add(child);
+            list.AddRange(AllControls(child));
+        }
+        return list;
+    }
     /// <summary>
     /// The frame is set only after a removal check, so OK marks the layout modified only once some
     /// column has been considered for removal.
@@ -63,7 +74,7 @@ internal class DataColumnCollectionEditor : CollectionEditor
             frame.LayoutState = LayoutEnum.Modified;
         }
 
-        // Throws if the property browser was not found among the top-level controls.
+        // Throws if the property browser was not found among the form's controls.
         object instance = propertyBrowser.SelectedObject;
         if (instance is C1DataColumn)
         {
