@@ -2193,7 +2193,7 @@ internal class ListPrinter
             value.Text = Grid.Splits[value.SplitIndex].DisplayColumns[value.ColumnIndex].DataColumn.Caption;
             columns[i] = value;
             int width = (int)((double)pageWidth * value.WidthPercent / 100.0);
-            int height = MeasureHeight(value.Text, value.Style.Font, width);
+            int height = PixelsToDoc(MeasureHeight(value.Text, value.Style.Font, width));
             if (height > maxHeight)
             {
                 maxHeight = height;
