@@ -20,6 +20,7 @@ internal class MessageHookWindow : NativeWindow, IDisposable
 	{
 		_WindowMessageFilter = null;
 		_Handle = IntPtr.Zero;
+		ReleaseHandle();
 	}
 
 	/// <summary>
@@ -36,6 +37,7 @@ internal class MessageHookWindow : NativeWindow, IDisposable
 
 		_WindowMessageFilter = windowMessageFilter;
 		_Handle = hWnd;
+		ReleaseHandle();
 		AssignHandle(hWnd);
 	}
 
