@@ -233,7 +233,7 @@ internal class MultiLineColumnSplit : Split
 		for(int n=0;n<SubLineCount;n++)
 		{
 			int wc = GetSubLineWidth( n );
-			if(wc != DataArea.Width )
+			if(wc != DataArea.Width && wc != 0)
 			{
 				// The scale is the data area width over the line width. A 400-pixel data area and
 				// a 500-pixel line give 0.8.
