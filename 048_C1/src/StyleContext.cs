@@ -291,10 +291,9 @@ internal class StyleContext
 			g.FillRectangle(backbrush, bounds);
 		}
 
-		// Margins here are read from BaseStyle, not from cs, so per-style margins do not shift the
-		// border drawn here, while GetClientRectangle and the measure methods use cs's own
-		// margins.
-		Margins margin = (Margins)BaseStyle.GetAttribute(AttributeFlags.Margins);
+		// Margins here are read from cs, as GetClientRectangle and the measure methods do, so the
+		// border drawn here agrees with the measured size and the client rectangle.
+		Margins margin = (Margins)cs.GetAttribute(AttributeFlags.Margins);
 		bounds = Adjust(bounds, margin);
 
 		BorderBase border = (BorderBase)cs.GetAttribute(AttributeFlags.Border);
