@@ -122,8 +122,8 @@ internal class VisualStyleHelper : IDisposable
 	internal void DrawTreeViewGlyph(Graphics g, Rectangle rect, bool expanded)
 	{
 		Rectangle clipRect = Rectangle.Round(g.ClipBounds);
-		// Part 2 is the glyph; state 1 when expanded and 2 when collapsed.
-		Renderer.SetParameters("TREEVIEW", 2, expanded ? 1 : 2);
+		// Part 2 is the glyph; state 2 when expanded and 1 when collapsed.
+		Renderer.SetParameters("TREEVIEW", 2, expanded ? 2 : 1);
 		Renderer.DrawBackground(g, rect, clipRect);
 	}
 
