@@ -984,7 +984,7 @@ namespace C1.Win.FlexViewer
 			if (diff == 0 && !ThumbViewActive)
 			{
 				bool zoomChanged = false;
-				if (ZoomMode == FlexViewerZoomMode.Custom)
+				if (ZoomMode == FlexViewerZoomMode.ActualSize)
 				{
 					// isSearching is raised only around SetZoomFactor; presumably other handlers
 					// use it to tell this zoom update apart from a user-driven one.
@@ -1050,13 +1050,13 @@ namespace C1.Win.FlexViewer
 				{
 					// A destination with a rectangle goes through ScrollToLocation, which clips it
 					// into view; otherwise it scrolls to a point. pendingLocation is cleared
-					// afterwards, even when the scroll parks it again, so a page without bounds is
-					// not retried.
-					if (pendingLocation.hasSpace)
-						this.ScrollToLocation(pendingLocation);
-					else
-						this.ScrollToPosition(pendingLocation, false, null);
+					// first, so a location parked again by the scroll is retried on a later pass.
+					var location = pendingLocation;
 					pendingLocation = null;
+					if (location.hasSpace)
+						this.ScrollToLocation(location);
+					else
+						this.ScrollToPosition(location, false, null);
 				}
 				if (activeZoomDialog != null)
 				{
