@@ -159,7 +159,7 @@ namespace C1.Win.FlexViewer
         /// With a null editor, every editor is committed and all errors are reported, and focus
         /// moves to the first editor with an error. With a specific editor, only errors for that
         /// editor are shown. Returns true when there are no errors. Any exception is swallowed and
-        /// the method returns the current state.
+        /// the method returns false.
         /// </summary>
         internal bool ValidateParameters(ParameterEditor editor)
         {
@@ -193,8 +193,15 @@ namespace C1.Win.FlexViewer
                     // The panel is disabled during document-level validation, and focus is put
                     // back afterwards, because disabling the panel drops keyboard focus.
                     panel.Enabled = false;
-                    List<ParameterValidationError> errors = documentSource.ValidateParameters();
-                    panel.Enabled = true;
+                    List<ParameterValidationError> errors;
+                    try
+                    {
+                        errors = documentSource.ValidateParameters();
+                    }
+                    finally
+                    {
+                        panel.Enabled = true;
+                    }
                     if (focused != null)
                     {
                         focused.Focus();
@@ -253,6 +260,7 @@ namespace C1.Win.FlexViewer
             }
             catch
             {
+                hasErrors = true;
             }
             return !hasErrors;
         }
