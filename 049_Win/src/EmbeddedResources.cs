@@ -118,6 +118,11 @@ internal class EmbeddedResources
 				_lstObjs[index - 1] = null;
 			}
 
+			string strFound = null;
+			foreach (var kv in _dicKeys)
+				if (kv.Value == index) { strFound = kv.Key; break; }
+			if (strFound != null) _dicKeys.Remove(strFound);
+
 			_lstFreeItems.Add(index);
 			index = 0;
 		}
