@@ -262,12 +262,17 @@ internal class MultiLineTextEditor : ParameterEditor
 	private bool TryParseDouble(string text, out double value)
 	{
 		// The UI culture is tried first, then the invariant culture, so "1.5" is still accepted
-		// where the comma is the decimal separator.
-		if (double.TryParse(text, System.Globalization.NumberStyles.Any, (IFormatProvider)(CultureInfo.CurrentUICulture), out value))
+		// where the comma is the decimal separator; a number grouped in the UI culture is tried
+		// last.
+		if (double.TryParse(text, System.Globalization.NumberStyles.Any & ~System.Globalization.NumberStyles.AllowThousands, (IFormatProvider)(CultureInfo.CurrentUICulture), out value))
 		{
 			return true;
 		}
-		return double.TryParse(text, System.Globalization.NumberStyles.Any, (IFormatProvider)(CultureInfo.InvariantCulture), out value);
+		if (double.TryParse(text, System.Globalization.NumberStyles.Any, (IFormatProvider)(CultureInfo.InvariantCulture), out value))
+		{
+			return true;
+		}
+		return double.TryParse(text, System.Globalization.NumberStyles.Any, (IFormatProvider)(CultureInfo.CurrentUICulture), out value);
 	}
 }
 /// <summary>
