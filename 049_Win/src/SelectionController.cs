@@ -642,6 +642,8 @@ internal class SelectionController : CommandElement
             // AdjustGrips may clear the selection, so the Layout checks below depend on it running
             // first.
             AdjustGrips();
+            if (!_hasSelection)
+                return;
             if (_selectionStart.Layout != null)
             {
                 _startGrip.DrawContent(offsetX, offsetY, clipRect);
