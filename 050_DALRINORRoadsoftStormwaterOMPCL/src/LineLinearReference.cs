@@ -21,12 +21,12 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL
         /// <summary>
         ///     The startpoint of the line should always be the smallest milepoint value
         /// </summary>
-        public int StartPRNo => ReferenceSegments.FirstOrDefault(lsr => lsr.PRNo == lsr.StartMilepointPRNo).PRNo;
+        public int StartPRNo => ReferenceSegments.Where(lsr => lsr.PRNo == lsr.StartMilepointPRNo).Select(lsr => lsr.PRNo).FirstOrDefault();
 
         /// <summary>
         ///     The endpoint of the line should always be the largest milepoint value
         /// </summary>
-        public int EndPRNo => ReferenceSegments.FirstOrDefault(lsr => lsr.PRNo == lsr.EndMilepointPRNo).PRNo;
+        public int EndPRNo => ReferenceSegments.Where(lsr => lsr.PRNo == lsr.EndMilepointPRNo).Select(lsr => lsr.PRNo).FirstOrDefault();
         #endregion
 
         #region Methods
