@@ -57,15 +57,22 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL
             : base(dbSet, moduleSettings)
         {
             // Async lambda cast to Action<object>, so it runs fire-and-forget and an exception
-            // after the await is not caught here.
+            // is caught and displayed inside the lambda.
             this.LinkRelatedAsset = new WinCommand((Action<object>)(async (o) =>
             {
-                // A null result means no asset was picked; the current link is then left
-                // unchanged.
-                var results = await RoadsoftUIHelper.EditRelatedAsset(moduleSettings.Module);
+                try
+                {
+                    // A null result means no asset was picked; the current link is then left
+                    // unchanged.
+                    var results = await RoadsoftUIHelper.EditRelatedAsset(moduleSettings.Module);
 
-                if (results != null)
-                    this.RelateAsset(results);
+                    if (results != null)
+                        this.RelateAsset(results);
+                }
+                catch (Exception e)
+                {
+                    PortableUtils.DisplayException(e);
+                }
             }), (o) => true);
 
             this.UnlinkRelatedAsset = new WinCommand(o =>
