@@ -477,7 +477,7 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL
             // Consequence of Failure ID. For example, probability 4 and consequence 5 gives 20,
             // and 5 × 5 gives 25, the top of the 1–25 scale. With no most recent inspection the
             // result is 0.
-            Criticality = MostRecent != null ? MostRecent.ProbabilityOfFailure.ID * ConsequenceOfFailure.ID : 0;
+            Criticality = MostRecent?.ProbabilityOfFailure != null && ConsequenceOfFailure != null ? MostRecent.ProbabilityOfFailure.ID * ConsequenceOfFailure.ID : 0;
         }
 
         /// <summary>
