@@ -555,6 +555,11 @@ internal class PenBorder : Border2
 		this.SetPen(pen);
 	}
 
+	public override void Dispose()
+	{
+		this.ReleasePen();
+	}
+
 	public void ReleasePen()
 	{
 		// do the base class
