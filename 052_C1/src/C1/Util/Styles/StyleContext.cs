@@ -1039,8 +1039,8 @@ namespace C1.Util.Styles
 				case AlignImageEnum.Tile: 
 				{
 					// The tiles start from the surface origin, not from the cell corner.
-					TextureBrush brush = new TextureBrush(img);
-					g.FillRectangle(brush, rc);
+					using (TextureBrush brush = new TextureBrush(img))
+						g.FillRectangle(brush, rc);
 					break;
 				}
 				case AlignImageEnum.Hide: break;
