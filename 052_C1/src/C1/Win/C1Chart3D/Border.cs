@@ -16,6 +16,7 @@ namespace C1.Win.C1Chart3D
 		/// </summary>
 		internal baseChartStyle ChartStyle;
 		Rounding _rounding;
+		baseChartStyle _roundingOwner;
 
 		/// <summary>
 		/// Holds no state of its own; every public property reads and writes through to the owner's
@@ -27,6 +28,7 @@ namespace C1.Win.C1Chart3D
 			// The Rounding wrapper shares the same owner, so rounding values follow the same
 			// underlying border.
 			_rounding = new Rounding(ChartStyle);
+			_roundingOwner = ChartStyle;
 		}
 
 		/// <summary>
@@ -82,7 +84,15 @@ namespace C1.Win.C1Chart3D
 		[LocalizedDescription("Gets the border rounding.")]
 		public Rounding Rounding
 		{
-			get{return _rounding;}
+			get
+			{
+				if (_roundingOwner != ChartStyle)
+				{
+					_rounding = new Rounding(ChartStyle);
+					_roundingOwner = ChartStyle;
+				}
+				return _rounding;
+			}
 		}
 		/// <summary>
 		/// Maps onto the underlying left shift field; only callers inside the assembly can change
