@@ -89,10 +89,10 @@ namespace C1.Win.C1Chart3D
             {
                 return Elevation;
             }
-            // This setter writes Tilt, not Elevation.
+            // This setter writes Elevation.
             set
             {
-                Tilt = value;
+                Elevation = value;
             }
         }
         internal int Tilt2
