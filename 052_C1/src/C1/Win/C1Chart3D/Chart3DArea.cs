@@ -468,9 +468,8 @@ namespace C1.Win.C1Chart3D
             if (pNext != null)
               DrawLineSegment(g, s, myPoints[i].ScreenX, myPoints[i].ScreenY, pNext.ScreenX, pNext.ScreenY);
 
-            // rotpt.Z is the value left over from the last transform pass, which is passed in as
-            // minz for zone colouring.
-            DrawScatter(g, cg, myPoints[i], drawShape, ds.GetSStyleByHash(myPoints[i].Rank), s, ds.SymbolStyle.Size, rotpt.Z, contoured);
+            // The point's own Z value is passed in as minz for zone colouring.
+            DrawScatter(g, cg, myPoints[i], drawShape, ds.GetSStyleByHash(myPoints[i].Rank), s, ds.SymbolStyle.Size, myPoints[i].Z, contoured);
             break;
           case Chart3DTypeEnum.Bar:
             DrawBar(g, cg, myPoints[i], curve, (Chart3DDataSetGrid)ds, contoured);
@@ -568,8 +567,19 @@ namespace C1.Win.C1Chart3D
             // The data set numbers grid points row by row, CountY per row, so Rank / CountY gives
             // the row and Rank % CountY gives the column. For example, with CountY 5, Rank 12 is
             // [2, 2].
-            double theVal = c.ChartData.ContourData[NumericHelpers.Divide(myPoint.Rank, chartDS.CountY), myPoint.Rank % chartDS.CountY];
-            actual.FillColor = c.Contour.GetZoneColor(theVal, actual.FillColor);
+            double[,] data = c.ChartData.ContourData;
+            int rowIndex = NumericHelpers.Divide(myPoint.Rank, chartDS.CountY), colIndex = myPoint.Rank % chartDS.CountY;
+            // The contour data may be smaller than the grid, so points outside its bounds are zoned
+            // by their own Z value.
+            if (rowIndex < data.GetLength(0) && colIndex < data.GetLength(1))
+            {
+              double theVal = data[rowIndex, colIndex];
+              actual.FillColor = c.Contour.GetZoneColor(theVal, actual.FillColor);
+            }
+            else
+            {
+              actual.FillColor = c.Contour.GetZoneColor(myPoint.Z, actual.FillColor);
+            }
           }
           else
           {
