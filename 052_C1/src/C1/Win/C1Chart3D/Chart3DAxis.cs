@@ -334,7 +334,7 @@ namespace C1.Win.C1Chart3D
             if (gridX)
             {
                 if (axisType == AxisTypeEnum.AxisY)
-                    cen.Set(view3D.cubeVertices[number[gridLine[0]]].Y, xcoord, view3D.cubeVertices[number[ind]].Z);
+                    cen.Set(view3D.cubeVertices[number[gridLine[0]]].X, xcoord, view3D.cubeVertices[number[ind]].Z);
                 if (axisType == AxisTypeEnum.AxisZ)
                     cen.Set(view3D.cubeVertices[number[gridLine[0]]].X, view3D.cubeVertices[number[ind]].Y, xcoord);
                 cen.Transform(view3D.viewTransform);
