@@ -235,7 +235,7 @@ namespace C1.Win.C1Chart3D
 			{
 				// Assigning the current value does nothing, so the palette is not reloaded and no
 				// edits are lost.
-				if (value == this.colorSet) return;
+				if (value == this.ColorSet) return;
 				this.colorSet = value;
 				switch (value)
 				{
