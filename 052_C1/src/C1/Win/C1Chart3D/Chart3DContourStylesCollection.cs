@@ -275,13 +275,13 @@ namespace C1.Win.C1Chart3D
 		/// <summary>
 		/// Repeats the banding in Compute step by step. The result is true only when every style
 		/// has exactly the computed fill and a black solid line, which is the state Compute leaves
-		/// behind. An empty palette counts as out of date.
+		/// behind. A palette of fewer than two colours counts as out of date.
 		/// </summary>
 		internal bool IsUpToDate
 		{
 			get
 			{
-				if (this.Count != this._count || Colors.Count == 0)
+				if (this.Count != this._count || Colors.Count < 2)
 					return false;
 
 				int lastHue = -1;
