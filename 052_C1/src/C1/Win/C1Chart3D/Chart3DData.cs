@@ -122,6 +122,7 @@ namespace C1.Win.C1Chart3D
                     dataSet.AddSeries( points);
                     record += numValue*3;
                 }
+                dataSet.Hole = hole;
                 return dataSet;
             }
 
@@ -242,7 +243,7 @@ namespace C1.Win.C1Chart3D
                 System.IO.StreamWriter sw = new System.IO.StreamWriter( ms);
 
                 SaveData( dataSet, sw);
-                sw.Close();
+                sw.Flush();
 
                 ms.Seek(0, System.IO.SeekOrigin.Begin);
                 System.IO.StreamReader sr = new System.IO.StreamReader(ms);
