@@ -247,7 +247,7 @@ namespace C1.Win.C1Chart3D
 				{
 					if (value > 0)
 					{
-						// Growing keeps existing gaps and fills new slots with element 0;
+						// Growing keeps existing gaps and fills new slots with the last positive gap;
 						// shrinking drops the tail. Zero or negative counts keep the old array.
 						double[] vtemp = new double[value];
 
@@ -259,9 +259,9 @@ namespace C1.Win.C1Chart3D
 							}
 							else
 							{
-								// vtemp[0] was set on the first pass, so this copies the first
-								// gap, which SetData leaves as zero.
-								vtemp[i] = vtemp[0];
+								// Element 0 stays a zero offset; later slots repeat the previous
+								// gap, or use a unit gap when the previous one is zero.
+								vtemp[i] = i == 0 ? 0 : (vtemp[i - 1] > 0 ? vtemp[i - 1] : 1);
 							}
 						}
 
