@@ -95,41 +95,41 @@ namespace C1.Win.C1Chart3D
         public class TypeConverter : C1.Win.C1Chart3DBase.c1ChartToStringTypeConverter
         {
             /// <summary>
-            /// Reads "name=value" pieces split by commas, in X, Y, Z order; the text before '=' is
-            /// ignored. Missing pieces keep the value from the context object.
+            /// Reads "name=value" or plain value pieces split by commas or semicolons, in X, Y, Z order;
+            /// any text before '=' is ignored. Missing pieces keep the value from the context object.
             /// </summary>
             protected override object ObjFromString(object obj, String str)
             {
                 Chart3DPoint value = (Chart3DPoint)CreateContextObject(obj, typeof(Chart3DPoint));
                 if ((str != null) && !str.Equals(string.Empty))
                 {
-                    string[] str3 = str.Split(new Char[] { ',' });
+                    string[] str3 = str.Split(new Char[] { ',', ';' });
                     try
                     {
                         if (str3.Length > 0)
                         {
                             string[] str2 = str3[0].Split(new Char[] { '=' });
-                            if (str2.Length == 2)
+                            if (str2.Length <= 2)
                             {
                                 // Invariant culture matches ToString, so the text round-trips
                                 // between locales.
-                                value.X = double.Parse(str2[1], CultureInfo.InvariantCulture);
+                                value.X = double.Parse(str2[str2.Length - 1], CultureInfo.InvariantCulture);
                             }
                         }
                         if (str3.Length > 1)
                         {
                             string[] str2 = str3[1].Split(new Char[] { '=' });
-                            if (str2.Length == 2)
+                            if (str2.Length <= 2)
                             {
-                                value.Y = double.Parse(str2[1], CultureInfo.InvariantCulture);
+                                value.Y = double.Parse(str2[str2.Length - 1], CultureInfo.InvariantCulture);
                             }
                         }
                         if (str3.Length > 2)
                         {
                             string[] str2 = str3[2].Split(new Char[] { '=' });
-                            if (str2.Length == 2)
+                            if (str2.Length <= 2)
                             {
-                                value.Z = double.Parse(str2[1], CultureInfo.InvariantCulture);
+                                value.Z = double.Parse(str2[str2.Length - 1], CultureInfo.InvariantCulture);
                             }
                         }
                     }
