@@ -955,7 +955,7 @@ namespace C1.Win.C1Chart3D
 			// X or Y offset). It then stretches the axes to the element's aspect ratio, less the
 			// label heights. For example, a 2:1 element with zero-height labels gives an X scale
 			// of 2 and a Y scale of 1.
-			if (aligned && _autofit && eyePosition.X <= 1e-6 && eyePosition.Y <= 1e-6)
+			if (aligned && _autofit && Math.Abs(eyePosition.X) <= 1e-6 && Math.Abs(eyePosition.Y) <= 1e-6)
 			{
 				float ratio = (float)area.ElementWidth / (float)area.ElementHeight;
 				if (ratio >= 1)
@@ -997,16 +997,16 @@ namespace C1.Win.C1Chart3D
 			// their size is dropped. The Z label height is divided by the scale that stretches it.
 			if (aligned)
 			{
-				if (eyePosition.X <= 1e-6 && eyePosition.Y <= 1e-6)
+				if (Math.Abs(eyePosition.X) <= 1e-6 && Math.Abs(eyePosition.Y) <= 1e-6)
 				{
 					sizeZ = SizeF.Empty;
 				}
-				else if (eyePosition.X <= 1e-6 && eyePosition.Z <= 1e-6)
+				else if (Math.Abs(eyePosition.X) <= 1e-6 && Math.Abs(eyePosition.Z) <= 1e-6)
 				{
 					sizeY = SizeF.Empty;
 					sizeZ.Height /= (float)_xscale;
 				}
-				else if (eyePosition.Y <= 1e-6 && eyePosition.Z <= 1e-6)
+				else if (Math.Abs(eyePosition.Y) <= 1e-6 && Math.Abs(eyePosition.Z) <= 1e-6)
 				{
 					sizeX = SizeF.Empty;
 					sizeZ.Height /= (float)_yscale;
