@@ -341,6 +341,7 @@ namespace C1.Win.C1Chart3DBase
 				{
 					string[] ds = info.GetLabels();
 					m_rowh  = GetMaxLabelHeight(g, width, ds);
+					m_rowh = AdjustRowHeight(m_rowh);
 					// With several columns the height covers one column of m_colser entries;
 					// otherwise it covers every label.
 					if (m_col > 1)
