@@ -277,7 +277,7 @@ namespace C1.Win.C1Chart3DBase {
                 extents.Y -= widthY + heightX / 2f;
             } else {
                 extents.X -= widthX - heightY / 2f;
-                extents.Y += heightX / 2f;
+                extents.Y -= heightX / 2f;
             }
             return extents;
         }
