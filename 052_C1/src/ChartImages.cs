@@ -17,7 +17,10 @@ internal class ChartImages
 				System.IO.Stream input = assembly.GetManifestResourceStream(prefix + i.ToString() + ".png");
 				// A missing resource gives a null stream, so the Bitmap constructor throws and the
 				// catch returns null.
-				images[i] = new System.Drawing.Bitmap(input);
+				using (System.Drawing.Bitmap source = new System.Drawing.Bitmap(input))
+				{
+					images[i] = new System.Drawing.Bitmap(source);
+				}
 				input.Close();
 			}
 			return images;
