@@ -486,7 +486,7 @@ Vertex3D cdHigh = ContourBuilder.InterpolateVertex(p2, p3, v2, v3, high);
 Vertex3D adHigh = ContourBuilder.InterpolateVertex(p0, p3, v0, v3, high);
 if (centerCode == '1')
 {
-result.Polygons.Add(new ContourPolygon(new Vertex3D[] { p0, abHigh, bcHigh, p2, cdHigh, adHigh }, new int[] { 1, 2, 3, 4 }));
+result.Polygons.Add(new ContourPolygon(new Vertex3D[] { p0, abHigh, bcHigh, p2, cdHigh, adHigh }, new int[] { 1, 2, 4, 5 }));
 }
 else
 {
@@ -576,8 +576,8 @@ case "2120":
 {
 Vertex3D abHigh = ContourBuilder.InterpolateVertex(p0, p1, v0, v1, high);
 Vertex3D bcHigh = ContourBuilder.InterpolateVertex(p1, p2, v1, v2, high);
-Vertex3D cbHigh = ContourBuilder.InterpolateVertex(p2, p1, v2, v1, high);
-Vertex3D cbLow = ContourBuilder.InterpolateVertex(p2, p1, v2, v1, low);
+Vertex3D cbHigh = ContourBuilder.InterpolateVertex(p2, p3, v2, v3, high);
+Vertex3D cbLow = ContourBuilder.InterpolateVertex(p2, p3, v2, v3, low);
 Vertex3D adLow = ContourBuilder.InterpolateVertex(p0, p3, v0, v3, low);
 Vertex3D adHigh = ContourBuilder.InterpolateVertex(p0, p3, v0, v3, high);
 if (centerCode == '1' || centerCode == '0')
@@ -597,8 +597,8 @@ case "0102":
 {
 Vertex3D abLow = ContourBuilder.InterpolateVertex(p0, p1, v0, v1, low);
 Vertex3D bcLow = ContourBuilder.InterpolateVertex(p1, p2, v1, v2, low);
-Vertex3D cbLow = ContourBuilder.InterpolateVertex(p2, p1, v2, v1, low);
-Vertex3D cbHigh = ContourBuilder.InterpolateVertex(p2, p1, v2, v1, high);
+Vertex3D cbLow = ContourBuilder.InterpolateVertex(p2, p3, v2, v3, low);
+Vertex3D cbHigh = ContourBuilder.InterpolateVertex(p2, p3, v2, v3, high);
 Vertex3D adHigh = ContourBuilder.InterpolateVertex(p0, p3, v0, v3, high);
 Vertex3D adLow = ContourBuilder.InterpolateVertex(p0, p3, v0, v3, low);
 if (centerCode == '1' || centerCode == '2')
@@ -644,7 +644,7 @@ Vertex3D cdLow = ContourBuilder.InterpolateVertex(p2, p3, v2, v3, low);
 Vertex3D adLow = ContourBuilder.InterpolateVertex(p0, p3, v0, v3, low);
 if (centerCode == '1' || centerCode == '2')
 {
-result.Polygons.Add(new ContourPolygon(new Vertex3D[] { abLow, abHigh, bcHigh, bcLow, cdLow, p3, adLow }, new int[] { 0, 6, 1, 2, 3 }));
+result.Polygons.Add(new ContourPolygon(new Vertex3D[] { abLow, abHigh, bcHigh, bcLow, cdLow, p3, adLow }, new int[] { 0, 6, 1, 2, 3, 4 }));
 }
 else
 {
@@ -1113,7 +1113,7 @@ Vertex3D abHigh = ContourBuilder.InterpolateVertex(p0, p1, v0, v1, high);
 Vertex3D bcHigh = ContourBuilder.InterpolateVertex(p1, p2, v1, v2, high);
 Vertex3D bcLow = ContourBuilder.InterpolateVertex(p1, p2, v1, v2, low);
 Vertex3D adLow = ContourBuilder.InterpolateVertex(p0, p3, v0, v3, low);
-result.Polygons.Add(new ContourPolygon(new Vertex3D[] { p0, abHigh, bcHigh, bcLow, adLow }, new int[0]));
+result.Polygons.Add(new ContourPolygon(new Vertex3D[] { p0, abHigh, bcHigh, bcLow, adLow }, new int[] { 1, 2, 3, 4 }));
 break;
 }
 case "0120":
