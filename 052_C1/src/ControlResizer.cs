@@ -12,6 +12,7 @@ internal class ControlResizer {
     private bool keepLeft;
     private bool keepTop;
     private bool fixedButtons;
+    private System.Windows.Forms.FormWindowState lastWindowState;
     public ControlResizer() {
     }
     public ControlResizer(System.Windows.Forms.Control control) {
@@ -62,18 +63,21 @@ internal class ControlResizer {
         }
         set {
             if (value != recursive) {
-                // Turning recursion off releases the existing child resizers but does not remove
-                // them from the list.
+                // Turning recursion off releases the existing child resizers and removes them from
+                // the list.
                 if (recursive && children != null && children.Count > 0) {
                     foreach (ControlResizer child in children) {
                         child.Release();
                     }
+                    children.Clear();
                     recursive = value;
                     return;
                 }
                 recursive = value;
-                foreach (System.Windows.Forms.Control control in target.Controls) {
-                    this.AddChildResizers(control);
+                if (target != null) {
+                    foreach (System.Windows.Forms.Control control in target.Controls) {
+                        this.AddChildResizers(control);
+                    }
                 }
             }
         }
@@ -141,6 +145,15 @@ internal class ControlResizer {
             this.Relayout();
         }
     }
+    private void OnFormStateResize(object sender, System.EventArgs e) {
+        System.Windows.Forms.Form form = sender as System.Windows.Forms.Form;
+        if (form != null && form == target && form.WindowState != lastWindowState) {
+            lastWindowState = form.WindowState;
+            if (form.WindowState != System.Windows.Forms.FormWindowState.Minimized) {
+                this.Relayout();
+            }
+        }
+    }
     private void AddChildResizers(System.Windows.Forms.Control control) {
         // PropertyGrid is skipped, and so are its inner controls.
         if (control is System.Windows.Forms.PropertyGrid) {
@@ -156,13 +169,25 @@ internal class ControlResizer {
         // Only containers that have children get a resizer of their own. Leaf controls are scaled
         // by their parent's resizer.
         if (control.Controls != null && control.Controls.Count > 0) {
-            this.AddChild(ControlResizer.Create(control, recursive, excludedControls));
+            ControlResizer childResizer = ControlResizer.Create(control, recursive, excludedControls);
+            childResizer.KeepLeft = keepLeft;
+            childResizer.KeepTop = keepTop;
+            childResizer.FixedButtons = fixedButtons;
+            this.AddChild(childResizer);
             foreach (System.Windows.Forms.Control child in control.Controls) {
                 this.AddChildResizers(child);
             }
         }
     }
     public void Capture() {
+        if (recursive && children != null) {
+            System.Collections.Generic.List<ControlResizer> oldChildren = children;
+            children = null;
+            foreach (ControlResizer child in oldChildren) {
+                child.Release();
+            }
+            oldChildren.Clear();
+        }
         if (originalBounds != null) {
             originalBounds.Clear();
             originalBounds = null;
@@ -171,8 +196,13 @@ internal class ControlResizer {
             // A non-recursive Form relayouts once at ResizeEnd instead of on every Resize during a
             // drag. Release must use the same test to unhook the same event.
             if (target is System.Windows.Forms.Form && !recursive) {
+                ((System.Windows.Forms.Form)target).ResizeEnd -= new System.EventHandler(this.OnTargetResize);
                 ((System.Windows.Forms.Form)target).ResizeEnd += new System.EventHandler(this.OnTargetResize);
+                target.Resize -= new System.EventHandler(this.OnFormStateResize);
+                target.Resize += new System.EventHandler(this.OnFormStateResize);
+                lastWindowState = ((System.Windows.Forms.Form)target).WindowState;
             } else {
+                target.Resize -= new System.EventHandler(this.OnTargetResize);
                 target.Resize += new System.EventHandler(this.OnTargetResize);
             }
             originalBounds = new System.Collections.Generic.Dictionary<System.Windows.Forms.Control, System.Drawing.Rectangle>();
@@ -205,6 +235,7 @@ internal class ControlResizer {
             target = null;
             if (oldTarget is System.Windows.Forms.Form && !recursive) {
                 ((System.Windows.Forms.Form)oldTarget).ResizeEnd -= new System.EventHandler(this.OnTargetResize);
+                oldTarget.Resize -= new System.EventHandler(this.OnFormStateResize);
             } else {
                 oldTarget.Resize -= new System.EventHandler(this.OnTargetResize);
             }
