@@ -121,7 +121,8 @@ internal class Marker
 		{
 			if (!_lineColor.Equals(value) && _outlinePen != null)
 			{
-					_outlinePen.Color = value;
+					_outlinePen.Dispose();
+					_outlinePen = null;
 			}
 			_lineColor = value;
 		}
@@ -493,7 +494,7 @@ internal class Marker
 								   new Point(w2, htm),
 								   new Point(-w2, htm)	};
 
-			_bbox = 3 * htm + this.ToPixels(_edgePen.Width / 2.0f);
+			_bbox = 3 * global::System.Math.Abs(htm) + this.ToPixels(_edgePen.Width / 2.0f);
 		}
 		Point[] path = this.Point3DToPoint(ptf);
 		if (_outlinePen == null)
