@@ -65,8 +65,8 @@ internal class ObjectXmlSerializer
 		st.Write(binVal, 0, binVal.Length);
 		st.Flush();
 		st.Seek(0, System.IO.SeekOrigin.Begin);
+		// the image reads from st for its whole lifetime, so st is left open
 		Image ret = System.Drawing.Image.FromStream(st);
-		st.Close();
 		return ret;
 	}
 	#endregion
@@ -671,6 +671,9 @@ internal class ObjectXmlSerializer
 				return ReadValue(xmlReader, type);
 			return parent;
 		}
+		// move from the object's own element to its first child node
+		if (!xmlReader.Read())
+			return parent;
 
 		while (true)
 		{
@@ -877,6 +880,8 @@ internal class ObjectXmlSerializer
 
 		// import the list items
 		xmlReader.MoveToElement();
+		if (!xmlReader.Read())
+			return;
 		ITypeSerializer typeSerializer = null;
 		if (list is ITypeSerializer)
 			typeSerializer = (ITypeSerializer)list;
