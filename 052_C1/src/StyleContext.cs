@@ -846,9 +846,11 @@ internal class StyleContext
 
             case AlignImageEnum.Tile:
             {
-                // The TextureBrush is created here and not disposed in this method.
-                TextureBrush brush = new TextureBrush(image);
-                graphics.FillRectangle(brush, bounds);
+                // The TextureBrush is created here and disposed once the fill is done.
+                using (TextureBrush brush = new TextureBrush(image))
+                {
+                    graphics.FillRectangle(brush, bounds);
+                }
                 break;
             }
             case AlignImageEnum.Hide:
