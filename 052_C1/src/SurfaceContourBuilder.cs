@@ -582,7 +582,9 @@ internal class SurfaceContourBuilder
 		DepthPoint p2 = ((Chart3DDataSet)ds).GetPoint(x + iw, y + ih);
 		DepthPoint p3 = ((Chart3DDataSet)ds).GetPoint(x, y + ih);
 
-		if (group.Contour.ContourMethod == ContourMethodEnum.MarchingSquares)
+		if (group.Contour.ContourMethod == ContourMethodEnum.MarchingSquares &&
+			x + iw <= grid_maxwidth && y + ih <= grid_maxheight && !ds.IsHole(p1.Z) && !ds.IsHole(p3.Z) && !ds.IsHole(p2.Z) &&
+			p1.Depth != float.MaxValue && p3.Depth != float.MaxValue && p2.Depth != float.MaxValue)
 		{
 			// A saddle: opposite corners both above or both below the other two. Only then is the
 			// cell split into sub-quads.
@@ -593,6 +595,7 @@ internal class SurfaceContourBuilder
 				return;
 			}
 		}
+		bool rotated = false;
 		if (group.Contour.ContourMethod == ContourMethodEnum.SingleLayerQuadMesh)
 		{
 			if (!ds.IsHole(p0.Z) && !ds.IsHole(p2.Z) && !ds.IsHole(p1.Z) && !ds.IsHole(p3.Z))
@@ -602,6 +605,7 @@ internal class SurfaceContourBuilder
 				// p1-p3 corners.
 				if (Math.Abs(p0.Z - p2.Z) < Math.Abs(p1.Z - p3.Z))
 				{
+					rotated = true;
 					DepthPoint ra = p3;
 					p3 = p0;
 					p0 = p1;
@@ -658,18 +662,15 @@ internal class SurfaceContourBuilder
 
 				if (group.Contour.ContourMethod == ContourMethodEnum.SingleLayerQuadMesh)
 				{
-					if (!ds.IsHole(contourValues[0]) && !ds.IsHole(contourValues[2]) && !ds.IsHole(contourValues[1]) && !ds.IsHole(contourValues[3]))
+					if (rotated)
 					{
 						// Contour values are turned the same way as the corners above, so each
 						// value stays with its vertex.
-						if (Math.Abs(contourValues[0] - contourValues[2]) < Math.Abs(contourValues[1] - contourValues[3]))
-						{
-							double rs = contourValues[3];
-							contourValues[3] = contourValues[0];
-							contourValues[0] = contourValues[1];
-							contourValues[1] = contourValues[2];
-							contourValues[2] = rs;
-						}
+						double rs = contourValues[3];
+						contourValues[3] = contourValues[0];
+						contourValues[0] = contourValues[1];
+						contourValues[1] = contourValues[2];
+						contourValues[2] = rs;
 					}
 				}
 			}
@@ -853,9 +854,16 @@ internal class SurfaceContourBuilder
 				pc = CellSplit.Horizontal;
 				ret = GetCross3D(p2, p3, view.eyeTarget, tmppnt_scale);
 			}
-			// GetCross3D returns null for parallel lines, which would throw here.
-			ret.ScreenX = p.X;
-			ret.ScreenY = p.Y;
+			// GetCross3D returns null for parallel lines; the caller then uses the cell centre.
+			if (ret != null)
+			{
+				ret.ScreenX = p.X;
+				ret.ScreenY = p.Y;
+			}
+			else
+			{
+				pc = CellSplit.None;
+			}
 		}
 		return ret;
 	}
