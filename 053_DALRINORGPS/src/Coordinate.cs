@@ -81,7 +81,7 @@ namespace DALRINOR.GPS {
 
 		[DebuggerStepThrough]
 		public override int GetHashCode() {
-			return base.GetHashCode();
+			unchecked { return (this._Longitude.GetHashCode() * 397) ^ this._Latitude.GetHashCode(); }
 		}
 
 		#endregion // Equality
