@@ -107,8 +107,8 @@ namespace DALRINOR.GPS {
 						// The hemisphere letter carries the sign, so degrees print unsigned. "0#"
 						// pads latitude to two digits and "0##" pads longitude to three, e.g. 5.5
 						// prints as 05°30.000'N.
-						sb.AppendFormat(formatProvider, "{0:0#}°{1:0#.000}'{2} ", Math.Abs(dmLat.Degrees), dmLat.Minutes, this.Latitude >= 0 ? "N" : "S");
-						sb.AppendFormat(formatProvider, "{0:0##}°{1:0#.000}'{2}", Math.Abs(dmLong.Degrees), dmLong.Minutes, this.Longitude >= 0 ? "E" : "W");
+						sb.AppendFormat(formatProvider, "{0:0#}°{1:0#.000}'{2} ", Math.Abs(dmLat.Degrees), Math.Abs(dmLat.Minutes), this.Latitude >= 0 ? "N" : "S");
+						sb.AppendFormat(formatProvider, "{0:0##}°{1:0#.000}'{2}", Math.Abs(dmLong.Degrees), Math.Abs(dmLong.Minutes), this.Longitude >= 0 ? "E" : "W");
 						break;
 
 					case OutputFormat.DegreeMinuteSeconds:

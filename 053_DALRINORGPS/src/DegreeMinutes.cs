@@ -4,7 +4,7 @@ using System.Text;
 
 namespace DALRINOR.GPS {
 	/// <summary>
-	/// The sign lives only on Degrees, and Minutes stays in [0, 60).
+	/// The sign lives on Degrees, or on Minutes when Degrees is zero; otherwise Minutes stays in [0, 60).
 	/// </summary>
 	public struct DegreeMinutes {
 		private int _Degrees;
@@ -22,7 +22,8 @@ namespace DALRINOR.GPS {
 			// 30.
 			this._Minutes = (dd - this._Degrees) * 60;
 
-			if (decimalDegrees < 0) this._Degrees = -this._Degrees;
+			if (decimalDegrees < 0 && this._Degrees == 0) this._Minutes = -this._Minutes;
+			else if (decimalDegrees < 0) this._Degrees = -this._Degrees;
 		}
 
 		public static implicit operator double(DegreeMinutes dm) {
