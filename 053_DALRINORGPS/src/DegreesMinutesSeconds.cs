@@ -11,9 +11,11 @@ namespace DALRINOR.GPS {
 		private readonly int _Degrees;
 		private readonly int _Minutes;
 		private readonly double _Seconds;
+		private readonly bool _Negative;
 
 		public DegreesMinutesSeconds(int degrees, int minutes, double seconds) {
 			this._Degrees = degrees;
+			this._Negative = degrees < 0;
 			this._Minutes = minutes;
 			this._Seconds = seconds;
 		}
@@ -30,13 +32,14 @@ namespace DALRINOR.GPS {
 			this._Seconds = (dd - this._Minutes) * 60;
 
 			if (decimalDegrees < 0) this._Degrees = -this._Degrees;
+			this._Negative = decimalDegrees < 0;
 		}
 
 		public static implicit operator double(DegreesMinutesSeconds dms) {
 			// 60d forces floating division. _Minutes is an int, so /60 would drop it. Example: 12
 			// + 30/60 + 45/3600 = 12.5125.
 			double retVal = (Math.Abs(dms._Degrees) + dms._Minutes / 60d + dms._Seconds / 3600);
-			if (dms._Degrees < 0) retVal = -retVal;
+			if (dms._Negative) retVal = -retVal;
 
 			return retVal;
 		}
@@ -74,7 +77,7 @@ namespace DALRINOR.GPS {
 		}
 
 		public bool Equals(DegreesMinutesSeconds other) {
-			return this._Degrees.Equals(other._Degrees) && this._Minutes.Equals(other._Minutes) && this._Seconds.Equals(other._Seconds);
+			return this._Degrees.Equals(other._Degrees) && this._Minutes.Equals(other._Minutes) && this._Seconds.Equals(other._Seconds) && this._Negative == other._Negative;
 		}
 
 		[DebuggerStepThrough]
@@ -111,6 +114,7 @@ namespace DALRINOR.GPS {
 				case OutputFormat.DegreeMinuteSeconds:
 					// Whole minutes pad to two digits and seconds to one decimal, e.g.
 					// 012°30'45.0".
+					if (this._Negative && this._Degrees == 0) sb.Append('-');
 					sb.AppendFormat(formatProvider, "{0:0##}°{1:0#}'{2:0#.0}\"", this._Degrees, this._Minutes, this._Seconds);
 					break;
 
