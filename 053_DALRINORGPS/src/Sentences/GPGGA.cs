@@ -1,5 +1,6 @@
 using System;
 using System.Diagnostics;
+using System.Globalization;
 
 namespace DALRINOR.GPS.Sentences
 {
@@ -60,7 +61,7 @@ namespace DALRINOR.GPS.Sentences
                 _NumSats = Convert.ToByte(fields[7]);
                 // An unparsable HDOP is traced and left at 0; the fields parsed before it are
                 // kept.
-                if (!Double.TryParse(fields[8], out _HDOP))
+                if (!Double.TryParse(fields[8], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out _HDOP))
                 {
                     Trace.WriteLine("Failed parsing DOP: '" + fields[8] + "'", typeof(GPGGA).Name);
                 }
