@@ -1,6 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Globalization;
 
 namespace DALRINOR.GPS.Sentences
 {
@@ -63,7 +64,7 @@ namespace DALRINOR.GPS.Sentences
                     // An empty field leaves FixNotAvailable.
                     if (fields[2].Equals("2"))
                         _FixMode = GSAFixMode.TwoD;
-                    else
+                    else if (fields[2].Equals("3"))
                         _FixMode = GSAFixMode.ThreeD;
                 }
                 _PRNsInFix.Clear();
@@ -81,15 +82,15 @@ namespace DALRINOR.GPS.Sentences
                 // With the checksum cut off, field 17 holds only the VDOP. A sentence with fewer
                 // than 18 fields throws into the catch, and values parsed before that point are
                 // kept.
-                if (!double.TryParse(fields[15], out _PDOP))
+                if (!double.TryParse(fields[15], NumberStyles.Float, CultureInfo.InvariantCulture, out _PDOP))
                 {
                     Trace.WriteLine("Failed parsing PDOP: '" + fields[15] + "'", typeof(GPGSA).Name);
                 }
-                if (!double.TryParse(fields[16], out _HDOP))
+                if (!double.TryParse(fields[16], NumberStyles.Float, CultureInfo.InvariantCulture, out _HDOP))
                 {
                     Trace.WriteLine("Failed parsing HDOP: '" + fields[16] + "'", typeof(GPGSA).Name);
                 }
-                if (!double.TryParse(fields[17], out _VDOP))
+                if (!double.TryParse(fields[17], NumberStyles.Float, CultureInfo.InvariantCulture, out _VDOP))
                 {
                     Trace.WriteLine("Failed parsing VDOP: '" + fields[17] + "'", typeof(GPGSA).Name);
                 }
