@@ -88,12 +88,12 @@ namespace DALRINOR.GPS.Sentences
                     byte el = 0;
                     short az = 0;
                     byte snr = 0;
-                    // All four values must parse. An empty SNR, as in "18,50,329,," in the example
-                    // above, drops that satellite, and so does an elevation or SNR above 255.
+                    // All four values must parse, except an empty SNR, as in "18,50,329,," in the example
+                    // above, which is kept as 0. An elevation or SNR above 255 drops that satellite.
                     if (!int.TryParse(fields[(i * 4) + 4], out prn)
                         || !byte.TryParse(fields[(i * 4) + 5], out el)
                         || !short.TryParse(fields[(i * 4) + 6], out az)
-                        || !byte.TryParse(fields[(i * 4) + 7], out snr))
+                        || (!String.IsNullOrEmpty(fields[(i * 4) + 7]) && !byte.TryParse(fields[(i * 4) + 7], out snr)))
                     {
                         Trace.WriteLine(String.Format("Failed to parse sat-info(prn,elev,az,snr): {0},{1},{2},{3}",
                             prn, el, az, snr), typeof(GPGSV).Name);
