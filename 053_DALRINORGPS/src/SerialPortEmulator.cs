@@ -114,7 +114,12 @@ namespace DALRINOR.GPS
                         // This is important: if we're emulating we need to
                         //  reset the connection on the filestream.
                         lock (_LogFileStreamLock)
+                        {
+                            FileStream oldStream = _LogFileStream;
                             this.Open();
+                            if (!Object.ReferenceEquals(oldStream, _LogFileStream))
+                                oldStream.Dispose();
+                        }
                     }
                     OnPropertyChanged("EmulationFile");
                     OnPropertyChanged("EmulationFileLength");
