@@ -343,7 +343,7 @@ using AcceleratorTable = C1.Win.BrataRel.InputUtil.AcceleratorTable;
                 if (pd != null)
                 {
                     // Every listed row is written back, whether or not it changed.
-                    pd.SetValue(component, row[ColNameText]);
+                    pd.SetValue(component, row[ColNameText] as string ?? string.Empty);
                 }
             }
             // Setting DialogResult closes the modal dialog.
