@@ -1634,10 +1634,10 @@ namespace C1.Win.BrataRel
 
 				Element panel = _panel;
 				Size size = _panel.ContentElement.Bounds.Size;
-				// The height line adds Width values of margins, padding and Padding. This matches
-				// the width line exactly.
+				// The height line adds Height values of margins, padding and Padding. This mirrors
+				// the width line.
 				size.Width += panel.Style.Margins.Width + panel.Style.Padding.Width + Padding.Size.Width;
-				size.Height += panel.Style.Margins.Width + panel.Style.Padding.Width + Padding.Size.Width;
+				size.Height += panel.Style.Margins.Height + panel.Style.Padding.Height + Padding.Size.Height;
 				width = size.Width;
 				height = size.Height;
 			}
