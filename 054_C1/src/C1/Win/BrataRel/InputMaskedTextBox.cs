@@ -54,7 +54,6 @@ namespace C1.Win.BrataRel
                 PromptChar          = s[0];
             else
                 PromptChar          = '_';
-            // ResetOnSpace is not read here, so it keeps whatever value the control already has.
             ResetOnPrompt       = C1.Framework.XmlUtil.Read(node, "resetOnPrompt", true);
             AllowPromptAsInput  = C1.Framework.XmlUtil.Read(node, "allowPromptAsInput", true);
             HidePromptOnLeave   = C1.Framework.XmlUtil.Read(node, "hidePromptOnLeave", false);
@@ -68,6 +67,10 @@ namespace C1.Win.BrataRel
                 InsertKeyMode   = (InsertKeyMode) Enum.Parse(typeof(InsertKeyMode), s);
             else
                 InsertKeyMode   = InsertKeyMode.Default;
+            // ResetOnSpace falls back to true, its default, when the attribute is missing. It is
+            // read after AllowPromptAsInput and AsciiOnly, because on Mono setting either one
+            // replaces the mask provider and resets it.
+            ResetOnSpace        = C1.Framework.XmlUtil.Read(node, "resetOnSpace", true);
             SkipLiterals        = C1.Framework.XmlUtil.Read(node, "skipLiterals", true);
             // CutCopyMaskFormat and TextMaskFormat share the same default, IncludeLiterals. A
             // missing attribute means IncludeLiterals.
@@ -111,6 +114,7 @@ namespace C1.Win.BrataRel
             if (this.PromptChar != '_')
                 writer.WriteAttributeString("promptChar", this.PromptChar.ToString());
             C1.Framework.XmlUtil.Write(writer, "resetOnPrompt", this.ResetOnPrompt, true);
+            C1.Framework.XmlUtil.Write(writer, "resetOnSpace", this.ResetOnSpace, true);
             C1.Framework.XmlUtil.Write(writer, "allowPromptAsInput", this.AllowPromptAsInput, true);
             C1.Framework.XmlUtil.Write(writer, "hidePromptOnLeave", this.HidePromptOnLeave, false);
             C1.Framework.XmlUtil.Write(writer, "asciiOnly", this.AsciiOnly, false);
