@@ -742,9 +742,13 @@ namespace C1.Win.BrataRel
                 c = text[i];
                 if (html && c == '<')
                 {
-                    // In HTML mode, tag contents are skipped; if no closing > exists, IndexOf
-                    // returns -1 and the loop starts again from index 0.
+                    // In HTML mode, tag contents are skipped; if no closing > exists, the rest of
+                    // the text is treated as part of the tag.
                     i = text.IndexOf('>', i);
+                    if (i < 0)
+                    {
+                        break;
+                    }
                 }
                 else if (char.IsLetterOrDigit(c) && char.IsUpper(c) && !used.ContainsKey(c))
                 {
@@ -757,6 +761,10 @@ namespace C1.Win.BrataRel
                 if (html && c == '<')
                 {
                     i = text.IndexOf('>', i);
+                    if (i < 0)
+                    {
+                        break;
+                    }
                 }
                 else if (char.IsLetterOrDigit(c))
                 {
@@ -775,6 +783,10 @@ namespace C1.Win.BrataRel
                 if (html && c == '<')
                 {
                     i = text.IndexOf('>', i);
+                    if (i < 0)
+                    {
+                        break;
+                    }
                 }
                 else if (char.IsLetter(c))
                 {
@@ -896,7 +908,10 @@ namespace C1.Win.BrataRel
                 if (name.EndsWith(resourceName, StringComparison.OrdinalIgnoreCase))
                 {
                     // store prefix for other calls to GetStream
-                    _resourcePrefix = name.Substring(0, name.Length - resourceName.Length + 1);
+                    if (asm == Assembly.GetExecutingAssembly())
+                    {
+                        _resourcePrefix = name.Substring(0, name.Length - resourceName.Length + 1);
+                    }
                     stream = asm.GetManifestResourceStream(name);
                     break;
                 }
@@ -913,7 +928,7 @@ namespace C1.Win.BrataRel
         
         static Stream GetStream(string resourceName, Assembly asm)
         {
-            if (_resourcePrefix == null)
+            if (_resourcePrefix == null || asm != Assembly.GetExecutingAssembly())
             {
                 return GetStreamFirstTime(asm, resourceName);
             }
