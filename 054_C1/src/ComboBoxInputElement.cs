@@ -1518,7 +1518,7 @@ internal class ComboBoxInputElement : DropDownElement2
 			int start = 0;
 			if (fromSelected && _selectedItem != null)
 			{
-				start = _items.IndexOf(_selectedItem);
+				start = Math.Max(0, _items.IndexOf(_selectedItem));
 			}
 
 			for (int i = start; i < _items.Count; i++)
