@@ -106,10 +106,10 @@ internal partial class InputCollectionEditorForm : Form
         // Enable*Button methods do.
         if (AutoScaleFactor.Width != 1)
         {
-            itemTypesComboBox.ItemHeight = S(itemTypesComboBox.ItemHeight);
-            itemsListBox.ItemHeight = S(itemsListBox.ItemHeight);
+            itemTypesComboBox.ItemHeight = S(18);
+            itemsListBox.ItemHeight = S(20);
             if (itemTypesComboBox.Items.Count > ComboBoxItemsVisible)
-                itemTypesComboBox.DropDownHeight = ComboBoxItemsVisible * S(itemTypesComboBox.ItemHeight) + S(2);
+                itemTypesComboBox.DropDownHeight = ComboBoxItemsVisible * itemTypesComboBox.ItemHeight + S(2);
 
             C1.Win.BrataRel.InputUtil.ScaleBitmapLogicalToDevice(ref _imgInsertBefore, AutoScaleFactor.Width);
             C1.Win.BrataRel.InputUtil.ScaleBitmapLogicalToDevice(ref _imgInsertAfter, AutoScaleFactor.Width);
