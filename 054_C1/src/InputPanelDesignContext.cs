@@ -340,12 +340,17 @@ internal class InputPanelDesignContext
 	{
 		try
 		{
-			// The change service throws InvalidOperationException when the change is refused, for
-			// example a read-only or checked-in file. The message is shown and false returned so
+			// The change service throws InvalidOperationException or CheckoutException when the change
+			// is refused, for example a read-only or checked-in file. The message is shown and false returned so
 			// callers can drop the edit.
 			_comSvc.OnComponentChanging(component, pd);
 		}
 		catch (InvalidOperationException e)
+		{
+			_designer.DisplayExceptionMessage(e);
+			return false;
+		}
+		catch (CheckoutException e)
 		{
 			_designer.DisplayExceptionMessage(e);
 			return false;
