@@ -157,7 +157,7 @@ internal class PaletteGlyph : Glyph, IDisposable
     /// </summary>
     private bool is_selected()
     {
-        if (_visible)
+        if (!_visible)
         {
             return false;
         }
