@@ -920,7 +920,6 @@ internal abstract class PopupForm : Form, IMessageFilter
 
 			// Only the pop-up that started gets the element; each parent is closed using its own
 			// IntendsVisible.
-			focus = popup.IntendsVisible;
 			element = null;
 
 			// next popup
@@ -928,6 +927,7 @@ internal abstract class PopupForm : Form, IMessageFilter
 
 			if (popup != null)
 			{
+				focus = popup.IntendsVisible;
 				popup.m_childPopup = null;
 				if (popup.StopsChain)
 					break;
@@ -987,14 +987,14 @@ internal abstract class PopupForm : Form, IMessageFilter
 		{
 			int width = this.Width;
 			int height = this.Height;
-			// The region from CreatePopupRegion is rebuilt only when the size changes, and it
-			// replaces the rounded-corner region set above.
+			// The region from CreatePopupRegion is rebuilt on every layout, since the region was
+			// cleared above, and it replaces the rounded-corner region set above.
 			if (width != m_roundWidth || height != m_roundHeight)
 			{
 				m_roundWidth = width;
 				m_roundHeight = height;
-				this.Region = InputUtil.CreatePopupRegion(width, height);
 			}
+			this.Region = InputUtil.CreatePopupRegion(width, height);
 		}
 	}
 
