@@ -224,6 +224,7 @@ internal class ProgressBarInputElement : XInputElement
 			// Re-theme when "Enabled" flag changed
 			ReapplyTheme();
 		}
+		base.OnStateChanged(flags);
 	}
 
 	#endregion
