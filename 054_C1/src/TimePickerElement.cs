@@ -1832,6 +1832,8 @@ internal class TimePickerElement : XInputElement
 			// stores 15.
 			if ( finish && !this.Uses24HourClock && this.IsPm && _tmpHour < 12 )
 				_tmpHour += 12;
+			else if ( finish && !this.Uses24HourClock && !this.IsPm && _tmpHour == 12 )
+				_tmpHour = 0;
 			if ( evaluateTempHour )
 				this.AdjustTempHour();
 			return rslt;
