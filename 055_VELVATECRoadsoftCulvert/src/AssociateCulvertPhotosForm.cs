@@ -220,12 +220,18 @@ namespace VELVATEC.Roadsoft.Culvert
                         return;
                     }
                     // Controls stay disabled while the album's photos load. They are enabled again
-                    // only when loading succeeds; on an exception they stay disabled.
+                    // when loading ends, whether or not it succeeds.
                     this.ToggleControls(false);
                     Cursor.Current = Cursors.WaitCursor;
-                    this.SelectedAlbum = newAlbum;
-                    Cursor.Current = Cursors.Default;
-                    this.ToggleControls(true);
+                    try
+                    {
+                        this.SelectedAlbum = newAlbum;
+                    }
+                    finally
+                    {
+                        Cursor.Current = Cursors.Default;
+                        this.ToggleControls(true);
+                    }
                 }
             }
             catch (Exception ex)
@@ -740,9 +746,9 @@ namespace VELVATEC.Roadsoft.Culvert
                 "@Thumbnail", thumb,
                 "@Comment", string.Empty
             };
-            // The manager receives the bare file name, together with the culvert, location and
+            // The manager receives the full file name, together with the culvert, location and
             // survey to record.
-            return _CulvertModuleManager.PhotoStoreManager.AddCulvertPhoto(culvertID, location, surveyID, filename);
+            return _CulvertModuleManager.PhotoStoreManager.AddCulvertPhoto(culvertID, location, surveyID, fileName);
         }
 
         /// <summary>
@@ -1083,32 +1089,32 @@ namespace VELVATEC.Roadsoft.Culvert
         }
 
         /// <summary>
-        /// Returns the culvert photo for psFile, promoting psFile when it is not one yet. An
-        /// existing photo at a slot has that slot cleared, then takes locationValue and this survey
-        /// and is saved. The ID check then throws CulvertPhotoStoreException when the photo still
-        /// belongs to another culvert or survey.
+        /// Returns the culvert photo for psFile, promoting psFile when it is not one yet. The ID
+        /// check first throws CulvertPhotoStoreException when an existing photo belongs to another
+        /// culvert or survey. An existing photo at a slot then has that slot cleared, and the
+        /// photo takes locationValue and is saved.
         /// </summary>
         private CulvertPhotoStoreFile PromoteAndAssociate(IPhotoStoreFile psFile, PhotoLocationLookupValue locationValue)
         {
             CulvertPhotoStoreFile cpsf = null;
             if (_CulvertModuleManager.PhotoStoreManager.IsCulvertPhotoStoreFile(psFile, out cpsf))
             {
-                // An existing miscellaneous photo, whose location is Unknown, keeps its location
-                // and survey here and only goes through the ownership check below.
+                if (cpsf.CulvertID != _Culvert.ID || cpsf.SurveyID != _Survey.ID)
+                {
+                    throw new CulvertPhotoStoreException(string.Format("{0} is already associated with a different Culvert/Survey (Culvert ID:{1} Survey ID:{2})", cpsf.OriginalFilename, cpsf.CulvertID, cpsf.SurveyID));
+                }
+
+                // An existing miscellaneous photo, whose location is Unknown, has no slot to
+                // clear and only takes the new location.
                 if (cpsf.PhotoLocation != PhotoLocationLookupValue.Unknown)
                 {
                     PictureBox prevPB = this.GetPictureBox(cpsf.PhotoLocation);
                     this.ClearPictureBoxImage(prevPB);
                     _LinkLabelToPictureBoxes.First(kvp => kvp.Value == prevPB).Key.Tag = null;
-                    cpsf.PhotoLocation = locationValue;
-                    cpsf.SurveyID = _Survey.ID;
-                    cpsf.Save();
                 }
-
-                if (cpsf.CulvertID != _Culvert.ID || cpsf.SurveyID != _Survey.ID)
-                {
-                    throw new CulvertPhotoStoreException(string.Format("{0} is already associated with a different Culvert/Survey (Culvert ID:{1} Survey ID:{2})", cpsf.OriginalFilename, cpsf.CulvertID, cpsf.SurveyID));
-                }
+                cpsf.PhotoLocation = locationValue;
+                cpsf.SurveyID = _Survey.ID;
+                cpsf.Save();
             }
             else
             {
@@ -1164,8 +1170,11 @@ namespace VELVATEC.Roadsoft.Culvert
             PhotoStoreListViewItem mvlvi = _MapViewListView.GetListViewItem(cpsf);
             // Checking the item is hushed by nothing, but ListView_ItemCheck leaves existing
             // culvert photos unchanged, so this only updates the checkbox.
-            mvlvi.Checked = true;
-            mvlvi.Text = ListViewLabelMaker(mvlvi);
+            if (mvlvi != null)
+            {
+                mvlvi.Checked = true;
+                mvlvi.Text = ListViewLabelMaker(mvlvi);
+            }
             this.SetStatusToolTip(
                 string.Format("Saved FeatureID = {0}, at {1} location.", cpsf.FeatureID, 
                 cpsf.PhotoLocation.ToSafeString()), 
