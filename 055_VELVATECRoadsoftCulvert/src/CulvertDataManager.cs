@@ -225,6 +225,7 @@ namespace VELVATEC.Roadsoft.Culvert
             CurrentCulvertData.Delete();
             OnCulvertDeleted();
             // Delete from minimap features too
+            if (MiniMapFeatures != null)
             foreach (DataRow r in MiniMapFeatures.Rows)
             {
                 // Only the first matching row is removed. The loop stops at once because removing
