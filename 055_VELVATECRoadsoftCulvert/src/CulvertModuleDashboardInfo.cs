@@ -834,7 +834,11 @@ ORDER BY CASE insp.CulvertBarrelDesc WHEN 'Good' THEN 'aaa' ELSE insp.CulvertBar
 			string fromYear = null;
 			// A From year of 0 means unset and becomes 1900, which keeps the 1900 rows for
 			// uninspected culverts inside the range.
-			if (this.Search_StartYearFrom == 0)
+			if (!_FromYearPE.Property.GetManuallyDisabledVariable())
+			{
+				fromYear = null;
+			}
+			else if (this.Search_StartYearFrom == 0)
 			{
 				fromYear = "1900";
 			}
@@ -844,8 +848,12 @@ ORDER BY CASE insp.CulvertBarrelDesc WHEN 'Good' THEN 'aaa' ELSE insp.CulvertBar
 			}
 			string toYear = null;
 			// A To year of 0 means unset and becomes the current year, so the upper bound is
-			// always supplied as a value here.
-			if (this.Search_StartYearTo == 0)
+			// supplied as a value whenever the To option is on.
+			if (!_ToYearPE.Property.GetManuallyDisabledVariable())
+			{
+				toYear = null;
+			}
+			else if (this.Search_StartYearTo == 0)
 			{
 				toYear = DateTime.Now.ToString("yyyy");
 			}
