@@ -1479,7 +1479,7 @@ namespace VELVATEC.Roadsoft.Culvert
 
 			// A bug in this Service causes this field to be null.
 			// But this is driven by customer requirements.
-			survey.IsUpstreamPondPresent = sss.IsScourPoolPresent;
+			survey.IsUpstreamPondPresent = sss.IsUpstreamPondPresent;
 
 			if ( sss.UpstreamPondLength != -1 )
 				survey.UpstreamPondLength = sss.UpstreamPondLength;
