@@ -251,6 +251,7 @@ namespace VELVATEC.Roadsoft.Culvert
                 {
                     _ShowInstallDate = value;
                     OnPropertyChanged("ShowInstallDate");
+                    _CulvFieldVisibilitySettingsChanged = true;
                 }
             }
         }
