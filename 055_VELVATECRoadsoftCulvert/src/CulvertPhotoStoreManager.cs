@@ -211,9 +211,9 @@ namespace VELVATEC.Roadsoft.Culvert
                     // @Longitude, whatever GetImageLocation leaves in them when the image has no
                     // position.
                     GetImageLocation(fileName, out latitude, out longitude);
-                    // This becomes the stored original file name: the location description with
-                    // the file's extension appended. For example, a description "Outlet" and
-                    // ".jpg" give "Outlet.jpg". The path's own file name is not stored. Because
+                    // This is the location description with the file's extension appended. For
+                    // example, a description "Outlet" and ".jpg" give "Outlet.jpg". The path's
+                    // own file name is stored as the original file name. Because
                     // the description is dereferenced here, a null location throws
                     // NullReferenceException.
                     string comment = location.Description + ext;
@@ -222,7 +222,7 @@ namespace VELVATEC.Roadsoft.Culvert
                     // survey) or the two doubles (latitude, longitude) still compiles but stores
                     // wrong data.
                     CulvertPhotoStoreFile cpsFile = AddCulvertPhoto(culvertID, dateTaken, albumID, latitude, longitude, 
-                                                                    comment, location.ID, surveyID, thumbBytes, bytes);
+                                                                    origFileName, location.ID, surveyID, thumbBytes, bytes);
                     return cpsFile;
                 }
 
