@@ -349,7 +349,8 @@ namespace VELVATEC.Roadsoft.Culvert
 		}
 		/// <summary>
 		/// The selected file is written to the temp folder and opened with its associated program.
-		/// The handler blocks until that program exits, then deletes the temp copy. Any failure to
+		/// The handler blocks until that program exits, then deletes the temp copy. If an already
+		/// running program is reused, the temp copy is left in place. Any failure to
 		/// delete is swallowed, so the temp file may remain.
 		/// </summary>
 		private void _ResultsListBox_DoubleClick(object sender, EventArgs e)
@@ -363,7 +364,10 @@ namespace VELVATEC.Roadsoft.Culvert
 				tempFile = file.WriteFile(Path.GetTempPath());
 				using (var prc = Process.Start(tempFile))
 				{
-					prc.WaitForExit();
+					if (prc != null)
+						prc.WaitForExit();
+					else
+						tempFile = string.Empty;
 				}
 			}
 			catch (Exception ex)
@@ -516,7 +520,7 @@ namespace VELVATEC.Roadsoft.Culvert
 				}
 				else
 				{
-					_ModuleManager.PhotoStoreManager.AddPhoto(module, nonzeroID, 0, _FileChooser.Path, string.Empty);
+					_ModuleManager.PhotoStoreManager.AddPhoto(module, nonzeroID, albumID, _FileChooser.Path, string.Empty);
 				}
 			}
 			else
