@@ -133,16 +133,15 @@ namespace VELVATEC.Roadsoft.Culvert
         {
 			// With no current record there is nothing to remove, so the list and the map are left
 			// as they are.
-			if (_CulvertDataManager.CurrentCulvertData == null)
+			if (_CulvertDataManager.CurrentCulvertData == null || _CulvertsOnPR == null)
                 return;
 
 			_CulvertsOnPR.Remove((CulvertLocation) _CulvertDataManager.CurrentCulvertData);
-			if (_CulvertsOnPR.Count == 0)
+			// Finds the map shape by the current record's ID, which assumes the
+			// record is still current when the delete event is raised.
+			DRAROVEL_Shape p = _PointTraveler.PointLayer.FindFirst(_PointTraveler.PointLayer.Extent,"ID = " + ((CulvertLocation) _CulvertDataManager.CurrentCulvertData).ID);
+			if (p != null)
 			{
-				// Runs only after the last culvert on this road segment has been removed from the
-				// list. It finds the map shape by the current record's ID, which assumes the
-				// record is still current when the delete event is raised.
-				DRAROVEL_Shape p = _PointTraveler.PointLayer.FindFirst(_PointTraveler.PointLayer.Extent,"ID = " + ((CulvertLocation) _CulvertDataManager.CurrentCulvertData).ID);
 				_PointTraveler.PointLayer.Delete(p.Uid);
 			}
 		}
