@@ -431,7 +431,7 @@ namespace VELVATEC.Roadsoft.Culvert
 					var checkedRows = _DataView
 						.ToTable()
 						.AsEnumerable()
-						.Where( r => ( bool )r[ "Checked" ] )
+						.Where( r => ( bool )r[ "Checked" ] && !r.IsNull( "ConvertedRatingCode" ) )
 						.ToList();
 
 					int i = 0;
