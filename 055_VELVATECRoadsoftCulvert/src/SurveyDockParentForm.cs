@@ -92,8 +92,9 @@ namespace VELVATEC.Roadsoft.Culvert
 
         private void SurveyDockParentForm_FormClosing(object sender, FormClosingEventArgs e)
         {
-            // Closing saves whichever way the form is closed.
-            SaveSurvey();
+            // Closing saves unless the user chose to discard the new survey.
+            if (DialogResult != DialogResult.Abort)
+                SaveSurvey();
         }
 
         private void _SaveButton_Click(object sender, EventArgs e)
