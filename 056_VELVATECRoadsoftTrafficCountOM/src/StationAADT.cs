@@ -340,7 +340,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
 
         public bool IsDirty()
         {
-            return _AADTData.Equals(_UndoData);
+            return _InEdit && !_AADTData.Equals(_UndoData);
         }
 
         #region private Load methods
@@ -394,7 +394,8 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
         /// </summary>
         public void Save()
         {
-            // The update sends only AADT and Source, keyed by station and current year. Edits to
+            // The update sends only AADT and Source, keyed by station and the year held when the
+            // edit began (the current year outside an edit). Edits to
             // Factor or ADTDate are written only by Add.
             using (DbConnection conn = ConnectionProvider.CreateConnection(true))
             {
@@ -405,7 +406,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
                     comm.CommandType = CommandType.StoredProcedure;
                     comm.CommandText = "TCOUNT_AADTUpdate";
                     comm.AddParameterWithValue("@ID", _StationID);
-                    comm.AddParameterWithValue("@Year", _AADTData.AADTYear);
+                    comm.AddParameterWithValue("@Year", _InEdit ? _UndoData.AADTYear : _AADTData.AADTYear);
                     comm.AddParameterWithValue("@AADT", _AADTData.AADT);
                     comm.AddParameterWithValue("@Source", _AADTData.Source);
                     comm.ExecuteNonQuery();
