@@ -257,7 +257,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
 
         public bool IsDirty()
         {
-            return _ADTData.Equals(_UndoData);
+            return _InEdit && !_ADTData.Equals(_UndoData);
         }
 
         #region private Load methods
