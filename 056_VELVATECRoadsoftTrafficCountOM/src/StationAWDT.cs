@@ -270,7 +270,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
 
         public bool IsDirty()
         {
-            return _AWDTData.Equals(_UndoData);
+            return _InEdit && !_AWDTData.Equals(_UndoData);
         }
 
         #region private Load methods
