@@ -331,7 +331,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
                         cmd.AddParameterWithValue("@StationID", this._StationID);
                         cmd.AddParameterWithValue("@StationCountID", this._SummaryCountID);
                         cmd.AddParameterWithValue("@CountDate", this._StationCountDetail.CountDate);
-                        cmd.AddParameterWithValue("@CountHour", this._StationCountDetail.CountHour);
+                        cmd.AddParameterWithValue("@CountHour", this._StationCountDetail.CountHour.ID);
                         cmd.AddParameterWithValue("@TrafficCount", this._StationCountDetail.TrafficCount);
                         cmd.AddParameterWithValue("@ID", 0).Direction = ParameterDirection.Output;
                         cmd.ExecuteNonQuery();
@@ -461,7 +461,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
         [DebuggerStepThrough]
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return this._ID.GetHashCode();
         }
         [DebuggerStepThrough]
         public override string ToString()
