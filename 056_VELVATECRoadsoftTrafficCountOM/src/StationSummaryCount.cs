@@ -1106,8 +1106,11 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
                 // Save runs before the edit state is cleared. If it throws, _InEdit stays true and
                 // the snapshot is kept, so CancelEdit can still roll back.
                 this.Save();
-                this._TrafficCountData.CountDetails.RaiseListChangedEvents = true;
-                this._TrafficCountData.CountDetails.ResetBindings();
+                if (this._TrafficCountData.CountDetails != null)
+                {
+                    this._TrafficCountData.CountDetails.RaiseListChangedEvents = true;
+                    this._TrafficCountData.CountDetails.ResetBindings();
+                }
                 // This drops the snapshot; the next BeginEdit takes a new one.
                 this._UndoData = new TrafficCountData();
                 this._InEdit = false;
