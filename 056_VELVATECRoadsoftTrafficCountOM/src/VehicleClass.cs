@@ -25,13 +25,14 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM {
       // The dictionary is built lazily from the cached list; a duplicate ID in the database would
       // make Add throw here.
       if (_VehicleDic == null) {
-        _VehicleDic = new Dictionary<int,VehicleClass>();
+        Dictionary<int,VehicleClass> dic = new Dictionary<int,VehicleClass>();
         if (_VehicleClass == null)
           GetVehicleClass();
         foreach  (VehicleClass  v in _VehicleClass) 
         {
-          _VehicleDic.Add(v.ID, v);
+          dic.Add(v.ID, v);
         }
+        _VehicleDic = dic;
       }
       if (!_VehicleDic.ContainsKey(id))
         return null;
@@ -47,9 +48,8 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM {
       if (_VehicleClass != null)
         return _VehicleClass;
 
-      // The field is set before loading, so if the query fails a later call returns this empty or
-      // partial list.
-      _VehicleClass = new List<VehicleClass>();
+      // The field is set only after loading completes, so a failed query is retried on the next call.
+      List<VehicleClass> list = new List<VehicleClass>();
 
       using (SqlConnection cn = new SqlConnection(ConnectionProvider.ADONETConnectionString)) {
         cn.Open();
@@ -60,7 +60,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM {
           using (SqlDataReader r = cmd.ExecuteReader()) {
             while (r.Read()) {
               // Column 0 is read as a 16-bit value, so the procedure must return a smallint ID.
-              _VehicleClass.Add(new VehicleClass(r.GetInt16(0), r.GetString(1)));
+              list.Add(new VehicleClass(r.GetInt16(0), r.GetString(1)));
             }
             r.Close();
           }
@@ -68,6 +68,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM {
 
         cn.Close();
       }
+      _VehicleClass = list;
       return _VehicleClass;
     }
 
