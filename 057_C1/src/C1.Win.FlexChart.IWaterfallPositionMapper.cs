@@ -41,8 +41,8 @@ internal class WaterfallData
         {
             _mapArray.Clear();               
             
-            // Each relative point is the sum of the current and the previous raw value only, not a
-            // running total: [3, 5, 2] becomes [3, 8, 7].
+            // Each relative point is the running total of the raw values: [3, 5, 2] becomes
+            // [3, 8, 10].
             if (_waterfall.RelativeData)
             {
                 double previousVal = 0.0d;
@@ -52,7 +52,7 @@ internal class WaterfallData
                 {
                     val = data[i];
                     newRelativeData[i] = previousVal + val;
-                    previousVal = val;
+                    previousVal = newRelativeData[i];
                 }
                 _data = newRelativeData;
             }
