@@ -2494,7 +2494,7 @@ namespace C1.Chart
                                 if (bDrawAnno)
                                 {
                                     engine.SetFill(anno.Stroke);
-                                    _Point lpt0 = new _Point(xc - tickSide1 - 4, yc);
+                                    _Point lpt0 = new _Point(xc - tickSide1 - 4, yc1);
                                     if (angle > 0)
                                     {
                                         if (angle == 90)
@@ -3384,8 +3384,8 @@ namespace C1.Chart
             while (date <= endDate)
             {
                 dates.Add(date);
-                // MajorUnit is rounded to a whole number of units.
-                date = this.GetTimeUnit(mtu, date, (int)Math.Round(majorUnit), ref unit);
+                // MajorUnit is rounded to a whole number of units, at least one.
+                date = this.GetTimeUnit(mtu, date, Math.Max(1, (int)Math.Round(majorUnit)), ref unit);
             }
         }
 
