@@ -951,9 +951,9 @@ namespace C1.Chart
                         // ends, since inner edges border other areas.
                         if (ic == 0) A.left = Math.Max(A.left, ax.AnnoSize.Width * 0.5);
                         if (ic == c1 - 1) A.right = Math.Min(A.right, size1 - ax.AnnoSize.Width * 0.5);
-                        // Only explicit Top or Bottom reserve space here; an Auto axis gets no
-                        // space in this pass but is placed at the bottom later.
-                        if (ax.Position == Position.Bottom) A.bottom -= szAx.Height;
+                        // Only Top, Bottom or Auto reserve space here; an Auto axis takes bottom
+                        // space, since it is placed at the bottom later.
+                        if (ax.Position == Position.Bottom || ax.Position == Position.Auto) A.bottom -= szAx.Height;
                         else if (ax.Position == Position.Top) A.top += szAx.Height;
                     }
                 }
@@ -974,7 +974,7 @@ namespace C1.Chart
                         ax.DesiredSize = szAx;
                         if (ir == 0) A.top = Math.Max(A.top, ax.AnnoSize.Width * 0.5);
                         if (ir == c2 - 1) A.bottom = Math.Min(A.bottom, size2 - ax.AnnoSize.Width * 0.5);
-                        if (ax.Position == Position.Left) A.left += szAx.Height;
+                        if (ax.Position == Position.Left || ax.Position == Position.Auto) A.left += szAx.Height;
                         else if (ax.Position == Position.Right) A.right -= szAx.Height;
                     }
                 }
