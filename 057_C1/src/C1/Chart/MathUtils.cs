@@ -432,12 +432,11 @@ namespace C1.Chart
 		public static double[] Smma(double[] vals, int period, int shift = 0)
 		{
 			var ments = new List<double>();
-			// vals[0] is read before the null and period check below, so a null or empty array
-			// throws here.
-			ments.Add(vals[0]);
+			// The first value seeds the series.
 			var res = new double[] { };
-			if (period > 0 && vals != null)
+			if (period > 0 && vals != null && vals.Length > 0)
 			{
+				ments.Add(vals[0]);
 				for (int i = 1, l = vals.Length; i < l; ++i)
 				{
 					ments.Add((ments[i - 1] * (period - 1) + vals[i]) / period);
@@ -449,7 +448,7 @@ namespace C1.Chart
 			Array.Copy(res, 0, res, shift, res.Length - shift);
 			// Indices 0 through shift are set to NaN, so at least the first entry is always NaN,
 			// even when shift is 0.
-			for (int i = 0; i <= shift; ++i)
+			for (int i = 0; i <= shift && i < res.Length; ++i)
 			{
 				res[i] = double.NaN;
 			}
