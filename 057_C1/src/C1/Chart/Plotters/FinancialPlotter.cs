@@ -429,9 +429,9 @@ namespace C1.Chart.Plotters
             {
                 X = x,
                 High = _highs[i],
-                Low = _lows != null ? _lows[i] : double.NaN,
-                Open = _opens != null ? _opens[i] : double.NaN,
-                Close = _closes != null ? _closes[i] : double.NaN
+                Low = _lows != null && i < _lows.Length ? _lows[i] : double.NaN,
+                Open = _opens != null && i < _opens.Length ? _opens[i] : double.NaN,
+                Close = _closes != null && i < _closes.Length ? _closes[i] : double.NaN
             };
         }
 
