@@ -195,10 +195,9 @@ namespace C1.Chart
                     type == FitType.MaxX ||
                     type == FitType.MaxY)
                 {
-                    // The extreme and average types fill the two-point line here, but execution
-                    // continues into the fit and sampling below, which overwrite _xvals and _yvals
-                    // afterwards.
-                    CalcuateExtremes(xvals, yvals);
+                    // The extreme and average types fill the two-point line here and skip the
+                    // fit and sampling below.
+                    return CalcuateExtremes(xvals, yvals);
                 }
 
                 // Only the first n pairs are used when the arrays differ in length; extra values
