@@ -95,7 +95,7 @@ namespace C1.Win.Chart.Annotation
 
 						// A null x array means the point index itself is used as the x value; the
 						// y array is still indexed.
-						if ((xvals == null || i <= xvals.Length - 1) && (yvals == null || i <= yvals.Length - 1))
+						if ((xvals == null || i <= xvals.Length - 1) && (yvals != null && i <= yvals.Length - 1))
 						{
 							var pi = new _Point(
 								xvals == null ? axisx.Convert(i) : axisx.Convert(xvals[i]),
