@@ -87,7 +87,7 @@ namespace C1.Win.Chart.Design
                     string s = value as string;
                     if (s != null)
                     {
-                        value = Double.Parse(s);
+                        value = Enum.Parse(typeof(FinChartType), s);
                         return value;
                     }
                     return base.ConvertFrom(context, culture, value);
