@@ -60,6 +60,7 @@ namespace C1.Win.Chart
 		private Series _selSeries = null;
 		private bool _hasRangeSelector = false;
 		private ObservableCollection<IBehavior> _behaviors = null;
+		private List<IBehavior> _attachedBehaviors = new List<IBehavior>();
 
 		private ICustomRenderEngine _customEngine;
 		private System.Windows.Forms.Timer _timer;
@@ -1160,6 +1161,7 @@ namespace C1.Win.Chart
 						{
 							behavior.Chart = this;
 							behavior.OnAttach();
+							_attachedBehaviors.Add(behavior);
 						}
 					}
 				}
@@ -1175,7 +1177,17 @@ namespace C1.Win.Chart
 						{
 							behavior.OnDetach();
 							behavior.Chart = null;
+							_attachedBehaviors.Remove(behavior);
 						}
+					}
+				}
+				if (e.Action == NotifyCollectionChangedAction.Reset)
+				{
+					foreach (var behavior in _attachedBehaviors.Where(b => !_behaviors.Contains(b)).ToList())
+					{
+						behavior.OnDetach();
+						behavior.Chart = null;
+						_attachedBehaviors.Remove(behavior);
 					}
 				}
 			}
@@ -1219,9 +1231,9 @@ namespace C1.Win.Chart
 			bool changed = false;
 			foreach (var s in Series)
 			{
-				if (s.AxisX != null)
+				if (s.AxisX != null && !axes.Contains(s.AxisX))
 					axes.Add(s.AxisX);
-				if (s.AxisY != null)
+				if (s.AxisY != null && !axes.Contains(s.AxisY))
 					axes.Add(s.AxisY);
 
 			}
