@@ -395,6 +395,7 @@ namespace C1.Win.Chart
     SaveImage(s, ImageFormat.Png, w, h);
     // The caller's BackColor is restored right after rendering, though not if SaveImage throws.
     BackColor = c;
+    s.Position = 0;
 
     // The stream must stay open while the image is in use, hence the nested using blocks.
     using (Image img = System.Drawing.Image.FromStream(s))
