@@ -596,9 +596,8 @@ namespace C1.Win.Chart
 
     private void HandleListChanged(object sender, ListChangedEventArgs e)
     {
-      // Only the values are dropped. _dirty stays false, so GetValues returns null until something
-      // calls DataChanged.
-      _valsCur = null;
+      // The cached data is dropped and marked dirty, so the next read rebinds.
+      DataChanged();
       Invalidate();
     }
 
