@@ -318,8 +318,8 @@ namespace C1.Win.Chart.Interaction
 
 					// Maximum is assigned before Minimum, and each Value with its bound, so the
 					// new pair is set in one pass.
-					this.UpperValue = this.Maximum = actualMax;
-					this.LowerValue = this.Minimum = actualMin;
+					this.UpperValue = this.rangeSlider.Maximum = actualMax;
+					this.LowerValue = this.rangeSlider.Minimum = actualMin;
 					this.rangeSlider.Enabled = canEnable;
 					this.btnScrollLeft.Enabled = canEnable;
 					this.btnScrollRight.Enabled = canEnable;
@@ -525,9 +525,8 @@ namespace C1.Win.Chart.Interaction
 		/// </summary>
 		public virtual void Remove()
 		{
-			// Only the X axis limits are reset to NaN here, whichever axis this scrollbar is
-			// attached to.
-			this._chartView.AxisX.Min = this._chartView.AxisX.Max = double.NaN;
+			// The limits of the axis this scrollbar is attached to are reset to NaN here.
+			this._axis.Min = this._axis.Max = double.NaN;
 
 			this._chartView.Rendered -= new EventHandler<RenderEventArgs>(this._chartView_Rendered);
 
