@@ -218,6 +218,10 @@ namespace C1.Win.Chart.Interaction
             {
                 components.Dispose();
             }
+            if (disposing && _chart != null)
+            {
+                DettachEvents();
+            }
             base.Dispose(disposing);
         }
 
