@@ -64,6 +64,7 @@ namespace C1.Win.Chart
 
             if (disposing)
             {
+                SubscribeDataSource(false);
                 if (_notifyCollectionChanged != null)
                 {
                     _notifyCollectionChanged.CollectionChanged -= new NotifyCollectionChangedEventHandler(_notifyCollectionChanged_CollectionChanged);
@@ -103,6 +104,7 @@ namespace C1.Win.Chart
         internal void ResetBoundData()
         {
             FinalizeRebindListSource();
+            GroupState = null;
 
             if (_helper != null)
                 _helper = null;
