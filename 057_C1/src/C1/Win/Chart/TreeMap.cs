@@ -456,10 +456,14 @@ namespace C1.Win.Chart
                     if (MaxDepth < 2)
                     {
                         // With MaxDepth below 2 the level shown holds siblings, so going up shows
-                        // the grandparent's children; without a grandparent the list stays empty.
+                        // the grandparent's children; without a grandparent the full tree comes back.
                         if (ti.ParentItem.ParentItem != null && ti.ParentItem.ParentItem.Items.Any())
                         {
                             l.AddRange(ti.ParentItem.ParentItem.Items);
+                        }
+                        else
+                        {
+                            l = null;
                         }
                     }
                     else
@@ -545,6 +549,14 @@ namespace C1.Win.Chart
             // The scheduler stops watching the collections before disposal so no refresh reaches a
             // disposed control.
             this._oh?.Unregister();
+
+            if (disposing)
+            {
+                if (_dataSource is INotifyCollectionChanged co)
+                    co.CollectionChanged -= OnCollectionChanged;
+                if (_dataSource is IBindingList gd)
+                    gd.ListChanged -= OnListChanged;
+            }
 
             base.Dispose(disposing);
         }
