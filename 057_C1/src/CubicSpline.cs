@@ -104,16 +104,12 @@ internal class CubicSpline
 			coefB[i].Y = p0.Y * Basis[1, 0] + p1.Y * Basis[1, 1] + p2.Y * Basis[1, 2] + p3.Y * Basis[1, 3];
 			coefC[i].Y = p0.Y * Basis[2, 0] + p1.Y * Basis[2, 1] + p2.Y * Basis[2, 2] + p3.Y * Basis[2, 3];
 			coefD[i].Y = p0.Y * Basis[3, 0] + p1.Y * Basis[3, 1] + p2.Y * Basis[3, 2] + p3.Y * Basis[3, 3];
-			if (i <= 0)
-			{
-				continue;
-			}
 			// The direction is the sign shared by all steps. A null value means only flat steps
 			// have been seen so far, and 0 means the direction changes or is not monotonic.
 			// Clipping relies on this value.
 			if (xDirection != 0)
 			{
-				int signX = Math.Sign(x[i] - x[i - 1]);
+				int signX = Math.Sign(x[i + 1] - x[i]);
 				if (!xDirection.HasValue && signX != 0)
 				{
 					xDirection = signX;
@@ -125,7 +121,7 @@ internal class CubicSpline
 			}
 			if (yDirection != 0)
 			{
-				int signY = Math.Sign(y[i] - y[i - 1]);
+				int signY = Math.Sign(y[i + 1] - y[i]);
 				if (!yDirection.HasValue && signY != 0)
 				{
 					yDirection = signY;
