@@ -224,6 +224,20 @@ class LabelRenderer
 		//for auto position,do decluttering
 		if (_owner.DataLabel.Position == LabelPosition.Auto)
 			DoDeclutter(engine, data, _owner.DataLabel.MaxAutoLabels);
+		else
+		{
+			// Only the labels of series whose own label is Auto are decluttered; the others keep
+			// their fixed positions.
+			var autoData = new List<PlacedLabel>();
+			foreach (var item in data)
+			{
+				var series = _owner.Series[item.Point.SeriesIndex];
+				if (series.DataLabel != null && series.DataLabel.Position == LabelPosition.Auto)
+					autoData.Add(item);
+			}
+			if (autoData.Count > 0)
+				DoDeclutter(engine, autoData, _owner.DataLabel.MaxAutoLabels);
+		}
 
 
 		// Hiding is turned on when the chart-level label or any series-level label asks for it;
