@@ -22,10 +22,14 @@ internal class LineClipper
 		int len = xs.Length;
 		for (int i = 1; i < len; i++)
 		{
-			// clipPoints may come back swapped, because ClipSegment can exchange the ends.
+			// ClipSegment can exchange the ends, so clipPoints is put back in segment order here.
 			_Point[] clipPoints = ClipSegment(clipRect, new _Point[] { new _Point(xs[i - 1], ys[i - 1]), new _Point(xs[i], ys[i]) });
 			if (clipPoints != null)
 			{
+				if ((clipPoints[1].X - clipPoints[0].X) * (xs[i] - xs[i - 1]) + (clipPoints[1].Y - clipPoints[0].Y) * (ys[i] - ys[i - 1]) < 0)
+				{
+					clipPoints = new _Point[] { clipPoints[1], clipPoints[0] };
+				}
 				if (ps == null)
 				{
 					ps = new List<PointF>();
