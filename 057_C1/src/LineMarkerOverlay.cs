@@ -554,7 +554,7 @@ internal class LineMarkerOverlay : Form
                     rect.Y = p.Y + offset + 10;
                     break;
                 case LineMarkerAlignment.Top:
-                    if (_drag || this.Width - p.X > rect.Width + offset + 10)
+                    if (_drag || _parent.gDraw.Width - p.X > rect.Width + offset + 10)
                         rect.X = p.X + offset + 10;
                     else
                         rect.X = p.X - rect.Width - offset - 10;
