@@ -11,7 +11,7 @@ this.centerX = x;this.centerY = y;this.radiusFunction = radius;this.strength = s
 /// </summary>
 /// <param name="alpha">The alpha.</param>
 public override void Apply(double alpha=0)
-{for (var i = 0; i < this.nodes.Count; i++){var node = this.nodes[i];if (!double.IsNaN(node.FixedX) || !double.IsNaN(node.FixedY)){continue;}
+{for (var i = 0; i < this.nodes.Count; i++){var node = this.nodes[i];if (!double.IsNaN(node.FixedX) || !double.IsNaN(node.FixedY) || double.IsNaN(this.radii[i])){continue;}
 // A zero offset is replaced by 1E-06 so that r is never 0 in the division. Outward pushes are cut
 // to a tenth: with target 100, r = 80, strength 5 and alpha 1, k = 1.25 becomes 0.125.
 var center = this.GetCenter(node);var dx = center.X - this.centerX == 0 ? 1E-06 : center.X - this.centerX;var dy = center.Y - this.centerY == 0 ? 1E-06 : center.Y - this.centerY;var r = Math.Sqrt(((dx * dx) + (dy * dy)));var k = (this.radii[i] - r) * this.strengths[i] * alpha / r;if (k > 0){k *= 0.1;}
