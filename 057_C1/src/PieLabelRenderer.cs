@@ -220,11 +220,12 @@ internal class PieLabelRenderer {
                 labels.AddRange(groupLabels);
             }
         } else {
-            // This assigns a new sorted list to the local only. The caller's list keeps its order,
-            // but it holds the same label objects, so their positions still change.
-            labels = System.Linq.Enumerable.ToList<PlacedLabel>(System.Linq.Enumerable.OrderByDescending<PlacedLabel, double>(labels, new System.Func<PlacedLabel, double>((PlacedLabel k) => {
+            // The sorted order is copied back into the caller's list, so it keeps that order too.
+            System.Collections.Generic.List<PlacedLabel> sorted = System.Linq.Enumerable.ToList<PlacedLabel>(System.Linq.Enumerable.OrderByDescending<PlacedLabel, double>(labels, new System.Func<PlacedLabel, double>((PlacedLabel k) => {
                 return Math.Abs(((PieDataPoint) k.Tag).j);
             } )));
+            labels.Clear();
+            labels.AddRange(sorted);
             LabelRingArranger arranger = new LabelRingArranger(renderer.o_);
             arranger.Arrange(re, labels, renderer.r_, limit);
         }
