@@ -109,10 +109,18 @@ internal class DataSeriesReader
                 else
                 {
                     // For other value types, Expression.Convert emits a numeric conversion to
-                    // double. A property type that has no such conversion makes this line throw.
-                    Expression<Func<object, double>> lambda = Expression.Lambda<Func<object, double>>(Expression.Convert(getExpr, typeof(double)), p);
-                    res.ObjectGetter = null;
-                    res.ValueGetter = lambda.Compile();
+                    // double. A property type that has no such conversion leaves both getters null.
+                    try
+                    {
+                        Expression<Func<object, double>> lambda = Expression.Lambda<Func<object, double>>(Expression.Convert(getExpr, typeof(double)), p);
+                        res.ObjectGetter = null;
+                        res.ValueGetter = lambda.Compile();
+                    }
+                    catch (InvalidOperationException)
+                    {
+                        res.ObjectGetter = null;
+                        res.ValueGetter = null;
+                    }
                 }
             }
         }
@@ -230,6 +238,10 @@ internal class DataSeriesReader
                 else if (propInfo.ObjectGetter != null)
                 {
                     value = propInfo.ObjectGetter(item);
+                }
+                else
+                {
+                    value = propInfo.Property.GetValue(item, null);
                 }
             }
         }
