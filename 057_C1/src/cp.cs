@@ -15,6 +15,8 @@ internal class StyleSerializerBase
     protected const string SelectionStylePath = "C1Chart\\FlexChart\\Styles\\Selection\\";
     protected const string SelectionStyleFallbackPath = "C1Chart\\FlexChart\\Styles\\Selection\\";
     protected const string SelectionBorderStylePath = "C1Chart\\FlexChart\\Styles\\Selection\\Border\\";
+    protected const string HeaderStylePath = "C1Chart\\FlexChart\\Styles\\Header\\";
+    protected const string HeaderBorderStylePath = "C1Chart\\FlexChart\\Styles\\Header\\Border\\";
     protected const string FooterStylePath = "C1Chart\\FlexChart\\Styles\\Footer\\";
     protected const string FooterBorderStylePath = "C1Chart\\FlexChart\\Styles\\Footer\\Border\\";
     protected const string LegendStylePath = "C1Chart\\FlexChart\\Styles\\Legend\\";
@@ -46,10 +48,9 @@ internal class StyleSerializerBase
 
         LoadChartStyle(coll, owner.PlotStyle, PlotStylePath);
         LoadChartStyle(coll, owner.SelectionStyle, SelectionStylePath);
-        // The header loads from SelectionStylePath, so with the keys shown it takes the
-        // selection's theme values.
-        LoadChartStyle(coll, owner.Header.Style, SelectionStylePath);
-        LoadChartStyle(coll, owner.Header.BorderStyle, SelectionBorderStylePath);
+        // The header loads from its own theme keys.
+        LoadChartStyle(coll, owner.Header.Style, HeaderStylePath);
+        LoadChartStyle(coll, owner.Header.BorderStyle, HeaderBorderStylePath);
         LoadChartStyle(coll, owner.Footer.Style, FooterStylePath);
         LoadChartStyle(coll, owner.Footer.BorderStyle, FooterBorderStylePath);
         LoadChartStyle(coll, owner.Legend.Style, LegendStylePath);
