@@ -41,8 +41,8 @@ namespace DALRINOR.Roadsoft.Shared.TSQL.PCL
 
 
         /// <summary>
-        /// Throws when no default alias exists, because Rows[0] is read unconditionally. Only
-        /// FullName is copied to the returned alias.
+        /// Returns an alias without a name when no default alias exists; nothing is cached in that
+        /// case. Only FullName is copied to the returned alias.
         /// </summary>
         public FWSegmentAlias Retrive(int fwSegID)
         {
@@ -55,6 +55,8 @@ namespace DALRINOR.Roadsoft.Shared.TSQL.PCL
                 {
                     // If several default aliases exist, whichever row comes first is used, since
                     // the query has no ordering.
+                    if (table.Rows.Count == 0)
+                        return new FWSegmentAlias();
                     DataRow row = table.Rows[0];
                     fsa = new FWSegmentAlias() { Name = row["FullName"].ToString() };
 
