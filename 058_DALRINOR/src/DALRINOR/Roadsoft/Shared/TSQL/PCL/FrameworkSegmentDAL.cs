@@ -97,8 +97,12 @@ namespace DALRINOR.Roadsoft.Shared.TSQL.PCL
                 using (DataTable table = DALUtils.Inline.GetDataTable(ConnectionProvider, RETRIEVE_BY_ID,
                     "@ID", id))
                 {
-                    // An unknown id gives an empty table, so this throws instead of returning
-                    // null, and nothing is cached.
+                    // An unknown id gives an empty table, so null is returned and nothing is
+                    // cached.
+                    if (table.Rows.Count == 0)
+                    {
+                        return null;
+                    }
                     DataRow row = table.Rows[0];
 
                     fs = new FrameworkSegmentData();
