@@ -54,7 +54,7 @@ namespace DALRINOR.Roadsoft.Shared.TSQL.PCL
         }
 
         /// <summary>
-        /// The new code is Max(code)+1, so an empty table gives a NULL code. Two concurrent inserts
+        /// The new code is Max(code)+1, or 1 in an empty table. Two concurrent inserts
         /// can compute the same code.
         /// </summary>
         public int Create(InactiveLookupValue val)
@@ -62,7 +62,7 @@ namespace DALRINOR.Roadsoft.Shared.TSQL.PCL
             string table = QuoteTable(val.Table);
             string sql = $@"INSERT INTO { table } 
                              (Code, Inactive, Description) 
-                        VALUES((SELECT Max(code) + 1 FROM { table }), @Inactive, @Description); 
+                        VALUES((SELECT ISNULL(Max(code), 0) + 1 FROM { table }), @Inactive, @Description); 
                         SELECT Max(code) AS [Code] FROM { table };";
 
             // Returns the table's maximum code after the insert. This may not be the row just
