@@ -360,7 +360,7 @@ namespace VELVATEC.Roadsoft.Core.DAL
             string commandText = @"INSERT INTO " + SqlName(val.Table) + @" 
                              (Abbreviation, Description) 
                         VALUES(@Abbreviation, @Description);
-                        SELECT @@IDENTITY AS [ID]";
+                        SELECT SCOPE_IDENTITY() AS [ID]";
 
             // With no row inserted the identity can be NULL, and int.Parse then throws.
             return int.Parse(DALUtils.Inline.GetScalar(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description).ToString());
