@@ -1228,6 +1228,9 @@ namespace PreciseConverter
 
                 circlePoint = new DRAROVEL_Point3D(animation_circleX, animation_circleY, 0);
 
+                // A new part keeps the circle from joining the previous cross.
+                conv_tmp_circ.AddPart();
+
                 // Sweeps 0 to 2π in 30 steps into the current part of conv_tmp_circ.
                 conv_tmp_circ.StrokeArc(circlePoint, 0.15, 0.15, 0, 2 * Math.PI, 0, 30);
 
@@ -1291,6 +1294,21 @@ namespace PreciseConverter
                     for (long i = 1; i <= lastUidSim; i++)
                     {
                         DRAROVEL_Shape tmp_simb = layerDXF.GetShape(i);
+
+                        // Inicio da Rotação de simbolos
+
+                        if (aproamento != 0)
+                        {
+                            // Degrees to radians. For example 90 gives π/2, so cos is 0 and sin is 1.
+                            double aproamento_radiano = aproamento * Math.PI / 180;
+
+                            // The rotation matrix is centred on the symbol origin, which is then
+                            // placed at the current vertex. It is applied only to this symbol shape.
+                            tmp_simb.Transform(new DRAROVEL_Point3D(0, 0, 0), Math.Cos(aproamento_radiano), Math.Sin(aproamento_radiano), 0, -Math.Sin(aproamento_radiano), Math.Cos(aproamento_radiano), 0, 0, 0, 1, 0, 0, 0, false);
+                        }
+
+                        // Fim da rotação de simbolos
+
                         long numParts_simb = tmp_simb.GetNumParts();
 
                         conv_tmp_simb.AddPart();
@@ -1317,20 +1335,6 @@ namespace PreciseConverter
 
 
                     }
-
-                    // Inicio da Rotação de simbolos
-
-                    if (aproamento != 0)
-                    {
-                        // Degrees to radians. For example 90 gives π/2, so cos is 0 and sin is 1.
-                        double aproamento_radiano = aproamento * Math.PI / 180;
-
-                        // The rotation matrix is centred on the current vertex. It is applied to
-                        // the whole of conv_tmp_simb, which holds every symbol added so far.
-                        conv_tmp_simb.Transform(point, Math.Cos(aproamento_radiano), Math.Sin(aproamento_radiano), 0, -Math.Sin(aproamento_radiano), Math.Cos(aproamento_radiano), 0, 0, 0, 1, 0, 0, 0, false);
-                    }
-
-                    // Fim da rotação de simbolos
 
                     this.GIS.Delete("layerDXF");
                 }
