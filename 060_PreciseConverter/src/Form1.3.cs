@@ -393,7 +393,7 @@ namespace PreciseConverter
 
             // If either value fails to parse, both axes become 0. The conversion still runs and
             // returns output, and the error message tells the caller that the output may be wrong.
-            if (!(double.TryParse(latitude, out aux) && double.TryParse(longitude, out aux)))
+            if (!(double.TryParse(latitude, NumberStyles.Float, CultureInfo.InvariantCulture, out aux) && double.TryParse(longitude, NumberStyles.Float, CultureInfo.InvariantCulture, out aux)))
             {
                 longitude_in_double = 0.0;
                 latitude_in_double = 0.0;
