@@ -312,8 +312,12 @@ namespace PreciseConverter
             string[] parts = textBox_coordEN.Text.Split(delimiters, StringSplitOptions.RemoveEmptyEntries);
 
             // Convert the substrings to double values using the Parse method
-            double x1 = double.Parse(parts[0], CultureInfo.InvariantCulture);
-            double y1 = double.Parse(parts[1], CultureInfo.InvariantCulture);
+            if (parts.Length < 2
+                || !double.TryParse(parts[0], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double x1)
+                || !double.TryParse(parts[1], NumberStyles.Float | NumberStyles.AllowThousands, CultureInfo.InvariantCulture, out double y1))
+            {
+                return;
+            }
 
             DRAROVEL_Point pt1 = new DRAROVEL_Point(x1, y1);
             // The typed pair is read in outPoint_system and converted into inPoint_system before
@@ -360,7 +364,7 @@ namespace PreciseConverter
                 label15.Text = firstshape.GetPartSize(0).ToString();
                 // Each shape gets its own numbered track file, named after its UID. For example,
                 // UID 3 is written to converted_track_3.trk.
-                for (long i = 1; i < layer.GetLastUid(); i++)
+                for (long i = 1; i <= layer.GetLastUid(); i++)
                 {
                     cont_GERAL = (int)i;
                     shape = layer.GetShape(i);
@@ -374,7 +378,7 @@ namespace PreciseConverter
 
                     // Only part 0 of each shape is exported. Any further parts of a multipart
                     // shape are not written.
-                    for (int j = 1; j < shape.GetPartSize(0); j++)
+                    for (int j = 0; j < shape.GetPartSize(0); j++)
                     {
                         // AppendText adds to an existing file of the same name, so running the
                         // export again adds lines after the earlier ones instead of replacing
@@ -390,7 +394,7 @@ namespace PreciseConverter
 
                             // Only the first point written for each track carries the " /7,-1"
                             // suffix. Later lines have just the four columns.
-                            if (j == 1)
+                            if (j == 0)
                             {
                                 registro += " /7,-1";
                             }
