@@ -559,7 +559,7 @@ namespace PreciseConverter
                                         case "Triplate":
                                             {
                                                 (color, width, depth) = define_color_width_type(j);
-                                                Conector_Poliéster.MergeShapesInOne(shp3, targetFilePath2, color, width, depth, tuple_aux.Item2);
+                                                Triplate.MergeShapesInOne(shp3, targetFilePath2, color, width, depth, tuple_aux.Item2);
                                             }
                                             break;
                                     }
@@ -1138,7 +1138,7 @@ namespace PreciseConverter
                                         case "Projeto de dutos rigidos":
                                             {
                                                 (color, width, depth) = define_color_width_type(j);
-                                                Projetosdedutoflexivel.MergeShapesInOne(shp3, targetFilePath2, color, width, depth, tuple_aux.Item2);
+                                                Projetosdedutosrigidos.MergeShapesInOne(shp3, targetFilePath2, color, width, depth, tuple_aux.Item2);
                                             }
                                             break;
                                         case "Projeto de manifold e PLEM":
