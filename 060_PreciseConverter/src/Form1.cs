@@ -253,13 +253,15 @@ namespace PreciseConverter
                         this.dicionario_anc_fixacao.Add(newlayer.GetLastUid(), new Tuple<string, string>(tmp.GetField("OBJECTID").ToString(), tipo_ponto));
                         break;
                     }
-                // Unlike the other branches, this one never adds the shape to either layer and
-                // never records it in a dictionary. apropriate is still 0 here because no field is
+                // Unlike the other branches, this one never records the shape in a dictionary.
+                // apropriate is still 0 here because no field is
                 // read.
                 case "BOIA_ABASTECIMENTO":
                     {
                         path = AppDomain.CurrentDomain.BaseDirectory + "boias de abastecimento.dxf";
                         viza = desenharDXF(centroid, viza, path, apropriate);
+                        newlayer.AddShape(viza);
+                        SHP_newFileLayer.AddShape(viza);
                         break;
                     }
 
