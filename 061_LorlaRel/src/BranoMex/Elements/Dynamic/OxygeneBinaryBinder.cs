@@ -342,13 +342,13 @@ namespace BranoMex.Elements.Dynamic
                     case ExpressionType.Equal:
                         // A comparison always yields Boolean, but its operands are converted to
                         // their promoted type rather than to Boolean.
-                        type = typeof(Boolean);
                         promAs = PromoteTypes(type1, type2);
+                        type = promAs == null ? null : typeof(Boolean);
                         break;
 
                     // Modulo and shifts accept integral types only; Boolean is rejected here,
                     // unlike in the bitwise group. The right operand is converted to the left
-                    // type, so a shift count is given the type of the value being shifted.
+                    // type, except a shift count, which is converted to Int32.
                     case ExpressionType.Modulo:
                     case ExpressionType.LeftShift:
                     case ExpressionType.RightShift:
@@ -434,8 +434,9 @@ namespace BranoMex.Elements.Dynamic
                 if (expr.Type != promAs)
                     expr = OxygeneBinder.IntConvert(expr, type1, promAs, true);
 
-                if (n1.Type != promAs)
-                    n1 = OxygeneBinder.IntConvert(n1, type2, promAs, true);
+                var argAs = (Operation == ExpressionType.LeftShift || Operation == ExpressionType.RightShift) ? typeof(Int32) : promAs;
+                if (n1.Type != argAs)
+                    n1 = OxygeneBinder.IntConvert(n1, type2, argAs, true);
 
                 switch (Operation)
                 {
