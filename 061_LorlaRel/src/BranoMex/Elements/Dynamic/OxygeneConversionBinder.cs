@@ -33,7 +33,7 @@ namespace BranoMex.Elements.Dynamic
                 result = new DynamicMetaObject(
                     (errorSuggestion ?? 
                       new DynamicMetaObject(
-                        Expression.Block(Expression.Throw(Expression.Constant(ex)), Expression.Constant(null, typeof(Object))),
+                        Expression.Block(Expression.Throw(Expression.Constant(ex)), Expression.Default(Type)),
                         BindingRestrictions.Empty)
                     ).Expression,
                     OxygeneBinder.Restrict(null, target));
