@@ -41,8 +41,9 @@ namespace BranoMex.Elements.Dynamic
             if (isStatic && target.HasValue && target.Value is Type)
                 type = (Type)target.Value;
 
-            // Once resolved, the default member name is stored in the binder and reused by later
-            // bindings.
+            // The default member name is resolved per binding from the target type and is not
+            // stored in the binder.
+            string propertyName = this.propertyName;
             if (String.IsNullOrEmpty(propertyName))
             {
                 var defAttrib = ((DefaultMemberAttribute[])type.GetCustomAttributes(typeof(DefaultMemberAttribute), true)).FirstOrDefault();
@@ -89,7 +90,7 @@ namespace BranoMex.Elements.Dynamic
             {
                 var methods = type.GetMethods(BindingFlags.Static | BindingFlags.Public | BindingFlags.Instance);
 				if (methods != null)
-					methods = methods.Where(a => a.Name.ToUpper() == this.propertyName.ToUpper()).ToArray();
+					methods = methods.Where(a => a.Name.ToUpper() == propertyName.ToUpper()).ToArray();
 
 				var resolvedMethods = methods as MethodInfo[] ?? methods?.ToArray();
 				if ((resolvedMethods?.Length ?? 0) == 0)
