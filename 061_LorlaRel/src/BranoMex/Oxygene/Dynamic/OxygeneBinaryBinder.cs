@@ -301,7 +301,7 @@ namespace BranoMex.Oxygene.Dynamic
                         expr = Expression.GreaterThanOrEqual(e1, e2);
                         break;
                     case ExpressionType.LeftShift:
-                        expr = Expression.LeftShift(e1, e2);
+                        expr = Expression.LeftShift(e1, arg.Expression.Type == typeof(int) ? arg.Expression : OxygeneBinder.IntConvert(arg.Expression, a, typeof(int), true));
                         break;
                     case ExpressionType.LessThan:
                         expr = Expression.LessThan(e1, e2);
