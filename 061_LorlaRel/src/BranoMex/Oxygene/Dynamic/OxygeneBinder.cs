@@ -33,6 +33,11 @@ namespace BranoMex.Oxygene.Dynamic
     {
         private MethodBase[] mMethode;
 
+        public OxygeneAmbigiousOverloadException(MethodBase[] aMethode)
+        {
+            mMethode = aMethode;
+        }
+
         public override string ToString()
         {
             return string.Format(Resources.strAmbigiousOverload, string.Join(",", mMethode.Select(a => a.ToString()).ToArray()));
@@ -69,7 +74,7 @@ namespace BranoMex.Oxygene.Dynamic
             // Object sources are unboxed through a plain Convert; this throws at run time if the
             // boxed value does not match aType.
             if (aCurrType == typeof (object))
-                return Expression.Convert(Expression.Convert(aExpr, aCurrType), aType);
+                return Expression.Convert(Expression.Convert(aExpr, aCurrType), aType.IsByRef ? aType.GetElementType() : aType);
             // A string going to any numeric type is parsed with that type's static Parse(string),
             // so bad text fails when the site runs, not while it is bound.
             if ((aCurrType == typeof (string)) &&
@@ -122,6 +127,9 @@ namespace BranoMex.Oxygene.Dynamic
                  Type.GetTypeCode(aCurrType) == TypeCode.Single ||
                  Type.GetTypeCode(aCurrType) == TypeCode.Decimal
                 ))
+                return Expression.Convert(Expression.Convert(aExpr, aCurrType), aType.IsByRef ? aType.GetElementType() : aType);
+            else if ((aType.IsByRef ? aType.GetElementType() : aType).IsValueType &&
+                     Nullable.GetUnderlyingType(aType.IsByRef ? aType.GetElementType() : aType) == null)
                 return Expression.Convert(Expression.Convert(aExpr, aCurrType), aType.IsByRef ? aType.GetElementType() : aType);
             else
                 return Expression.TypeAs(Expression.Convert(aExpr, aCurrType), aType.IsByRef ? aType.GetElementType() : aType);
