@@ -13,9 +13,9 @@ namespace BranoMex.Oxygene.Dynamic
 
             try
             { 
-                // Passing false for aCheckCast lets non-numeric reference targets use TypeAs,
-                // which yields null on mismatch, even for explicit casts.
-                return new DynamicMetaObject(OxygeneBinder.IntConvert(target.Expression, target.LimitType, Type, false),
+                // Passing Explicit for aCheckCast makes explicit casts check the type, while
+                // implicit ones let non-numeric reference targets use TypeAs (null on mismatch).
+                return new DynamicMetaObject(OxygeneBinder.IntConvert(target.Expression, target.LimitType, Type, Explicit),
                                              OxygeneBinder.Restrict(null, target));
             }
             catch (Exception ex)
