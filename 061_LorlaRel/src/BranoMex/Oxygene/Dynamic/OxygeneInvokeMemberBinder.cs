@@ -198,8 +198,7 @@ namespace BranoMex.Oxygene.Dynamic
                         if (((UInt32)lExpected.Attributes & (UInt32)ParameterAttributes.HasDefault) != 0)
                         {
                             x++;
-                            lParamLoopBroken = true;
-                            break;
+                            continue;
                         }
 
                         break;
@@ -289,9 +288,8 @@ namespace BranoMex.Oxygene.Dynamic
             for (int k = 0; k < (lActualParams.Length); k++)
             {
                 // An optional parameter whose type has an element type (byref, array or pointer)
-                // is overwritten with a constant of that element type, even when an argument was
-                // mapped to it.
-                if (lMParams[k].IsOptional && (lMParams[k].ParameterType.GetElementType() != null))
+                // and that no argument filled gets a constant of that element type.
+                if ((lActualParams[k] == null) && lMParams[k].IsOptional && (lMParams[k].ParameterType.GetElementType() != null))
                     lActualParams[k] = Expression.Constant(lMParams[k].RawDefaultValue, lMParams[k].ParameterType.GetElementType());
 
                 if (lActualParams[k] == null)
@@ -921,9 +919,9 @@ namespace BranoMex.Oxygene.Dynamic
                         // The target is cast to its runtime type so the field is read or written
                         // on that instance.
                         if ((OxygeneBinderFlags.Getter & fFlags) != 0)
-                            lFieldAccess = Expression.Field(Expression.Convert(target.Expression, target.LimitType), lField);
+                            lFieldAccess = Expression.Field(lField.IsStatic ? null : Expression.Convert(target.Expression, target.LimitType), lField);
                         else
-                            lFieldAccess = Expression.Assign(Expression.Field(Expression.Convert(target.Expression, target.LimitType), lField), OxygeneBinder.IntConvert(args[0].Expression, args[0].LimitType, lField.FieldType, true));
+                            lFieldAccess = Expression.Assign(Expression.Field(lField.IsStatic ? null : Expression.Convert(target.Expression, target.LimitType), lField), OxygeneBinder.IntConvert(args[0].Expression, args[0].LimitType, lField.FieldType, true));
                         if (lFieldAccess.Type.IsValueType) lFieldAccess = Expression.Convert(lFieldAccess, typeof(Object));
 
                         return new DynamicMetaObject(lFieldAccess, r);
