@@ -89,10 +89,10 @@ namespace Internal
 				{
 					lastIdx = scaleText.Length - 1;
 					newMap = new DRAROVEL_FileCADRG_Map();
-					// Text such as ":1:250K" takes the characters from index 2 up to the one
+					// Text such as "1:250K" takes the characters from index 2 up to the one
 					// before the final letter. An M suffix adds six zeros and a K suffix adds
 					// three, so "250" with K becomes 250000.
-					if (scaleText[0] == ':')
+					if (scaleText.Length > 1 && scaleText[1] == ':')
 					{
 						for (idx = 2; idx <= lastIdx - 1; idx++)
 						{
@@ -255,10 +255,10 @@ namespace Internal
 			filled = 0;
 			found = false;
 			frameIdx = 0;
-			// The frame index is unsigned. With an empty or null index list, Length minus 1
-			// becomes uint.MaxValue, so the loop guard relies on the length check inside it.
-			if (frameIdx <= (uint)((decoder.FrameFileIndexRecords != null ? decoder.FrameFileIndexRecords.Length :
-				0) - 1))
+			// The frame index is unsigned, so the loop guard compares it against the length
+			// directly; an empty or null index list skips the loop.
+			if (frameIdx < (uint)((decoder.FrameFileIndexRecords != null ? decoder.FrameFileIndexRecords.Length :
+				0)))
 			{
 				do
 				{
@@ -282,8 +282,8 @@ namespace Internal
 					}
 					frameIdx++;
 				}
-				while (frameIdx <= (uint)((decoder.FrameFileIndexRecords != null ?
-					decoder.FrameFileIndexRecords.Length : 0) - 1));
+				while (frameIdx < (uint)((decoder.FrameFileIndexRecords != null ?
+					decoder.FrameFileIndexRecords.Length : 0)));
 			}
 			if (!found)
 			{
@@ -298,8 +298,8 @@ namespace Internal
 				frameCol++;
 				found = false;
 				frameIdx = 0;
-				if (frameIdx <= (uint)((decoder.FrameFileIndexRecords != null ? decoder.FrameFileIndexRecords.Length
-					: 0) - 1))
+				if (frameIdx < (uint)((decoder.FrameFileIndexRecords != null ? decoder.FrameFileIndexRecords.Length
+					: 0)))
 				{
 					do
 					{
@@ -314,8 +314,8 @@ namespace Internal
 						}
 						frameIdx++;
 					}
-					while (frameIdx <= (uint)((decoder.FrameFileIndexRecords != null ? decoder.FrameFileIndexRecords.Length
-						: 0) - 1));
+					while (frameIdx < (uint)((decoder.FrameFileIndexRecords != null ? decoder.FrameFileIndexRecords.Length
+						: 0)));
 				}
 				if (!found)
 				{
