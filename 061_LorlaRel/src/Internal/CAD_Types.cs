@@ -536,15 +536,15 @@ namespace Internal
             double[,] _local_m = new double[4,4] ;
 
             // The pushed matrix is appended after everything already in the evaluation matrix.
-            m_evalMatrix = matrix_mul( m_evalMatrix, _matrix ) ;
+            double[,] _prev_m = m_evalMatrix ;
             ++m_pushCount ;
 
             _local_m = Identity() ;
-            // The origin shift is prepended, so a point is first moved by minus _origin and only
-            // then goes through the pushed transforms. For example, origin (5,0,0) maps (5,0,0) to
+            // The origin shift is prepended to the pushed matrix, so a point is first moved by minus
+            // _origin and only then goes through _matrix. For example, origin (5,0,0) maps (5,0,0) to
             // (0,0,0) before _matrix applies.
             _local_m = Origin2N( _origin ) ;
-            m_evalMatrix = matrix_mul( _local_m, m_evalMatrix ) ;
+            m_evalMatrix = matrix_mul( _prev_m, matrix_mul( _local_m, _matrix ) ) ;
 
             return ;
         }
@@ -741,7 +741,7 @@ namespace Internal
 
         /// <summary>
         /// _uk is a fraction from 0 to 1 across the valid span. For example, with span 2..4, 0.5
-        /// gives t = 3. If t lies outside every interval, s ends at the upper range index.
+        /// gives t = 3. t is kept within the span, so s always lands on an interval.
         /// </summary>
         public DRAROVEL_Point3D GetNurbsPoint( double _uk )
         {
@@ -753,6 +753,10 @@ namespace Internal
             kmin = m_knots[ m_range[ 0 ] ] ;
             kmax = m_knots[ m_range[ 1 ] ] ;
             t = _uk * ( kmax - kmin ) + kmin ;
+            if( t < kmin )
+                t = kmin ;
+            if( t > kmax )
+                t = kmax ;
 
             // Finds the knot interval containing t. On a shared boundary, the lower interval wins
             // because the search breaks at the first match.
