@@ -164,8 +164,8 @@ namespace Internal{
                 return ret ;
 
             } else if ( operand == "!" ) {
-                ret = "NOT " + 
-                    getValueJSOgeoprops( _jsa[ 1 ] ) ;
+                ret = "NOT (" + 
+                    getValueJSO( _jsa[ 1 ] ) + ")" ;
 
                 return ret ;
 
