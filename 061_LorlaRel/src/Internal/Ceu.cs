@@ -54,6 +54,7 @@ namespace Internal
             // The label's Enabled state is only synced when the panel's Enabled changes, so a
             // panel created disabled keeps an enabled label until it is toggled.
             EnabledChanged    += HandleEnabledChanged;
+            ResumeLayout();
         }
 
         /// <summary>
