@@ -106,12 +106,13 @@ namespace Internal {
             double delta1 ;
             double delta2 ;
             // Segment area, ½r²(θ - sinθ), summed over two halves split at the mid point. The
-            // angles are measured from the centre toward each point.
+            // angles are measured from the centre toward each point; each half is taken within
+            // [-π, π), so an arc through 0 is not measured the long way round.
             angStart = GeometryUtils.Angle( Center , StartPoint( true ),  true ) ;
             angMid = GeometryUtils.Angle( Center , MidPoint( true ),  true ) ;
             angEnd = GeometryUtils.Angle( Center , EndPoint( true ),  true ) ;
-            delta1 = angMid - angStart ;
-            delta2 = angEnd - angMid ;
+            delta1 = GeometryUtils.NormalizeAngle( angMid - angStart + 3.141592653589793, 6.283185307179586 ) - 3.141592653589793 ;
+            delta2 = GeometryUtils.NormalizeAngle( angEnd - angMid + 3.141592653589793, 6.283185307179586 ) - 3.141592653589793 ;
             double res = 0.5 * Radius * Radius * LorlaRel.RTL.__Global.Abs( delta1 - LorlaRel.RTL.__Global.Sin( delta1 ) + delta2 - LorlaRel.RTL.__Global.Sin( delta2 ) ) ;
             return res ;
         }
@@ -235,9 +236,9 @@ namespace Internal {
         ///   point
         /// </returns>
         public LorlaRel.RENNORIX.DRAROVEL_Point MidPoint(  bool _oriented = true ) {
-            // Plain average of the two angles, regardless of _oriented. When the arc wraps through
-            // 0 (Start > End), this point lies on the opposite side of the circle from the arc.
-            LorlaRel.RENNORIX.DRAROVEL_Point res = GeometryUtils.PolarPoint( Center , ( StartAngle + EndAngle ) / 2,  Radius ) ;
+            // Half the counter-clockwise sweep past StartAngle, regardless of _oriented, so the
+            // point stays on the arc even when it wraps through 0 (Start > End).
+            LorlaRel.RENNORIX.DRAROVEL_Point res = GeometryUtils.PolarPoint( Center , StartAngle + Angle / 2,  Radius ) ;
             return res ;
         }
 
