@@ -981,9 +981,9 @@ namespace Internal
         )
         {
             IStream.ReadBuf( ref pData, (ulong)(bytesize));
-            // The result depends on what Eof of the stream returns, so false is returned whenever
-            // that check fails; the bit shift after it runs only when it passes.
-            if (!IStream.Eof()) return false;
+            // The result depends on what Eof of the stream returns, so false is returned when the
+            // stream is at its end; the bit shift after it runs only when it is not.
+            if (IStream.Eof()) return false;
             if (BitOffset!=0) {
                 int x2 = bytesize  - 1 ;
                 for (int i = 0; i <= x2; i ++ ) {
