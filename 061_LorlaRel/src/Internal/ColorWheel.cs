@@ -227,8 +227,8 @@ namespace Internal
 			{
 				fWheel.UnlockBits(bd);
 			}
-			// The wheel is built once at the current size; later resizes keep the old bitmaps
-			// because fPrepared stays true.
+			// The wheel is built at the current size; OnPaint rebuilds it when the control size
+			// no longer matches.
 			fCanvas = new Bitmap(self.Width, self.Height, System.Drawing.Imaging.PixelFormat.Format24bppRgb);
 
 			fPrepared = true;
@@ -344,7 +344,7 @@ namespace Internal
 		protected override void OnPaint(System.Windows.Forms.PaintEventArgs pe)
 		{
 			var self = this;
-			if (!fPrepared)
+			if (!fPrepared || fWheel.Width != self.Width || fWheel.Height != self.Height)
 				self.PrepareWheel();
 
 			self.DrawMarker();
