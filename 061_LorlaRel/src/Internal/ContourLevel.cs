@@ -193,12 +193,12 @@ namespace Internal
          {
              i = ( m2 + m1 ) / 2;
              double temp = FContours[i].LastX;
-             // The insertion point is searched by comparing LastX with the new contour's Height,
-             // not its LastX. On an equal key it inserts before the match. An empty list inserts
+             // The insertion point is searched by comparing LastX with the new contour's LastX.
+             // On an equal key it inserts before the match. An empty list inserts
              // at index 0.
-             if( temp < _contour.Height )
+             if( temp < _contour.LastX )
                  m1 = i + 1 ;
-             else if (temp > _contour.Height)
+             else if (temp > _contour.LastX)
                  m2 = i - 1 ;
              else
              {
