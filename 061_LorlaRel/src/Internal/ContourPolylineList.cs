@@ -122,7 +122,7 @@ namespace Internal {
                 else
                 {
                     while ( ( mid > 0 ) &&
-                            ( System.Math.Abs( this.contours[mid].LastX - x ) <
+                            ( System.Math.Abs( this.contours[mid-1].LastX - x ) <
                               ( 0.0001 ) ) )
                       mid-- ;
                     while ( ( mid < count ) &&
@@ -161,11 +161,11 @@ namespace Internal {
             while ( high >= low ) {
                 mid = (high + low) / 2;
                 midX = this.contours[mid].LastX;
-                if (midX < contour.Value)
+                if (midX < contour.LastX)
                 {
                     low = mid + 1;
                 }
-                else if (midX > contour.Value)
+                else if (midX > contour.LastX)
                 {
                     high = mid - 1;
                 }
