@@ -104,7 +104,7 @@ namespace Internal
 			{
 				case 2332:
 						if (Area > 0)
-							result = Internal.Btz.sqva;
+							result = Internal.Btz.sqcy;
 						else
 							result = Internal.Btz.sqva;
 					break;
