@@ -143,6 +143,9 @@ namespace Internal
 				if ( mem.Handle() == _handle )
 				{
 					modules.RemoveAt( i );
+					object om = mem;
+					LorlaRel.RTL.__Global.FreeObject( ref om );
+					mem = (CudaGpuMemory) om;
 					break;
 				}
 			}
