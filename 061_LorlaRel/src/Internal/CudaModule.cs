@@ -34,6 +34,12 @@ namespace Internal {
         protected internal override void doDestroy(
             )
         {
+            if( loaded )
+            {
+                LorlaRel.RENNORIX.CUDA.__Global.cuModuleUnload( moduleHandle ) ;
+                loaded = false ;
+                moduleHandle = IntPtr.Zero ;
+            }
             base.doDestroy();
 
         }
