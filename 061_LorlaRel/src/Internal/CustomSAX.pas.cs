@@ -127,10 +127,10 @@ namespace Internal {
                  this.CodePage = 1200 ;
           else if( LorlaRel.RTL.__Global.CompareText( encoding, "ISO-10646-UCS-4" ) == 0 )
                  this.CodePage = 12000 ;
-          else if( ( LorlaRel.RTL.__Global.CompareText( encoding, "ISO-8859-1" ) == 0 ) ||
-                   ( LorlaRel.RTL.__Global.CompareText( encoding, "Windows-1252" ) == 0 )
-                 )
+          else if( LorlaRel.RTL.__Global.CompareText( encoding, "ISO-8859-1" ) == 0 )
                  this.CodePage = 28591 ;
+          else if( LorlaRel.RTL.__Global.CompareText( encoding, "Windows-1252" ) == 0 )
+                 this.CodePage = 1252 ;
           else if( LorlaRel.RTL.__Global.CompareText( encoding, "ISO-8859-2" ) == 0 )
                  this.CodePage = 28592 ;
           else if( LorlaRel.RTL.__Global.CompareText( encoding, "ISO-8859-3" ) == 0 )
