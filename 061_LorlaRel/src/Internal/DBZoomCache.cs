@@ -290,11 +290,12 @@ namespace Internal
       internal static void StoreItem(ref DBZoomCache.StoreArgs AArgs, DBZoomCacheItem A_item
       )
       {
-         // The stream is written from its current position without clearing it first, so a reused
+         // The stream is rewound and written from its start without clearing it first, so a reused
          // item may keep old bytes past the new image.
          A_item.Level = AArgs._scopeFactor ;
          A_item.Position.X = AArgs._scopePos.X ;
          A_item.Position.Y = AArgs._scopePos.Y ;
+         A_item.Stream.Position = 0 ;
 
          // Grid layers are saved from the grid object, others from the current bitmap of the
          // parent.
