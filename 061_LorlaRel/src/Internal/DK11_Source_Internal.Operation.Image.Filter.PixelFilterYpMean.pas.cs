@@ -15,7 +15,7 @@ namespace Internal {
             @this.defineParam("Band", DRAROVEL_PipelineParameterType.Int, 1, double.NaN, false, LorlaRel.RENNORIX.__Global.StrRepeat("1", 1), "");
             @this.defineParam("ColorSpace", DRAROVEL_PipelineParameterType.String, double.NaN, double.NaN, false, "HSL", "!RGB|HSL");
             @this.defineParam("BlockSize", DRAROVEL_PipelineParameterType.Int, 3, double.NaN, false, LorlaRel.RENNORIX.__Global.StrRepeat("3", 1), "");
-            @this.defineParam("Order", DRAROVEL_PipelineParameterType.Int, 1, double.NaN, false, "-2", "");
+            @this.defineParam("Order", DRAROVEL_PipelineParameterType.Int, double.NaN, double.NaN, false, "-2", "");
         }
         
         public override void Execute() {
