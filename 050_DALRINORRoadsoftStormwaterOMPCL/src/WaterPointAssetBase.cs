@@ -481,7 +481,7 @@ Probability of Failure:
         /// </summary>
         public void SetCriticality()
         {
-            if (MostRecent != null)
+            if (MostRecent?.ProbabilityOfFailure != null && ConsequenceOfFailure != null)
                 Criticality = MostRecent.ProbabilityOfFailure.ID * ConsequenceOfFailure.ID;
             else
                 Criticality = 0;
