@@ -431,7 +431,7 @@ namespace DALRINOR.Roadsoft.Stormwater.OM.PCL
 
         public void SetCriticality()
         {
-            if (MostRecent != null)
+            if (MostRecent?.ProbabilityOfFailure != null && ConsequenceOfFailure != null)
             {
                 // Criticality is probability of failure times consequence of failure, using each
                 // lookup's ID. With probability 4 and consequence 3 it is 12, and with both at 5
