@@ -328,8 +328,8 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
         public void Save()
         {
 
-            // The update is keyed by station and the current year. An edited year makes this
-            // update target the row for the new year.
+            // The update is keyed by station and the year held when the edit began (the current
+            // year outside an edit).
             using (DbConnection conn = ConnectionProvider.CreateConnection(true))
             {
                 conn.Open();
@@ -339,7 +339,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
                     comm.CommandType = CommandType.StoredProcedure;
                     comm.CommandText = "TCOUNT_AWDTUpdate";
                     comm.AddParameterWithValue("@ID", _StationID);
-                    comm.AddParameterWithValue("@Year", _AWDTData.AWDTYear);
+                    comm.AddParameterWithValue("@Year", _InEdit ? _UndoData.AWDTYear : _AWDTData.AWDTYear);
                     comm.AddParameterWithValue("@AWDT", _AWDTData.AWDT);
                     comm.ExecuteNonQuery();
                 }
