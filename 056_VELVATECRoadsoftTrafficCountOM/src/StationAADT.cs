@@ -458,7 +458,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
         [DebuggerStepThrough]
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _StationID.GetHashCode() ^ _AADTData.AADTYear.GetHashCode();
         }
        
         #endregion
