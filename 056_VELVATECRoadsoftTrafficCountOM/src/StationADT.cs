@@ -346,7 +346,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
         [DebuggerStepThrough]
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _StationID.GetHashCode() ^ _ADTData.ADTDate.GetHashCode();
         }
 
         
