@@ -388,7 +388,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
         [DebuggerStepThrough]
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _StationID.GetHashCode() ^ _AWDTData.AWDTYear.GetHashCode();
         }
        
         #endregion
