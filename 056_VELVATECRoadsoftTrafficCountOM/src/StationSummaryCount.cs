@@ -983,7 +983,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM
 
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return ID.GetHashCode() ^ StationID.GetHashCode();
         }
 
         public override string ToString()
