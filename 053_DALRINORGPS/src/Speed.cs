@@ -104,7 +104,7 @@ namespace DALRINOR.GPS
         [DebuggerStepThrough]
         public override int GetHashCode()
         {
-            return base.GetHashCode();
+            return _MPH.GetHashCode();
         }
 
         [DebuggerStepThrough]
