@@ -79,9 +79,9 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM {
       if (_VehicleClassPlusAll != null)
         return _VehicleClassPlusAll;
 
-      _VehicleClassPlusAll =  new List<VehicleClass>();
+      List<VehicleClass> list =  new List<VehicleClass>();
       // Add the  'All' special Lookup Value
-      _VehicleClassPlusAll.Add(new VehicleClass(99, "All"));
+      list.Add(new VehicleClass(99, "All"));
 
       using (SqlConnection cn = new SqlConnection(ConnectionProvider.ADONETConnectionString)) {
         cn.Open();
@@ -91,7 +91,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM {
 
           using (SqlDataReader r = cmd.ExecuteReader()) {
             while (r.Read()) {
-              _VehicleClassPlusAll.Add(new VehicleClass(r.GetInt16(0), r.GetString(1)));
+              list.Add(new VehicleClass(r.GetInt16(0), r.GetString(1)));
             }
             r.Close();
           }
@@ -99,7 +99,7 @@ namespace VELVATEC.Roadsoft.TrafficCount.OM {
 
         cn.Close();
       }
-      
+      _VehicleClassPlusAll = list;
       return _VehicleClassPlusAll;
     }
 		
