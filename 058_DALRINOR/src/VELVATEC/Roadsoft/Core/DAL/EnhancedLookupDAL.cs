@@ -40,11 +40,11 @@ namespace VELVATEC.Roadsoft.Core.DAL
             string table = SqlName(val.Table);
             string commandText = @"INSERT INTO " + table + @" 
                              (Code, Abbreviation, Description, Category) 
-                        VALUES((Select Max(Code) + 1 from " + table + @"), @Abbreviation, @Description, @Category); 
+                        VALUES((Select ISNULL(Max(Code), 0) + 1 from " + table + @"), @Abbreviation, @Description, @Category); 
                         Select Max(Code) from " + table + @" AS [Code];";
 
-            // GetScalar's result goes through ToString and int.Parse, so a NULL maximum or a
-            // non-integer code fails here.
+            // GetScalar's result goes through ToString and int.Parse, so a non-integer code fails
+            // here.
             return int.Parse(DALUtils.Inline.GetScalar(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation,"@Description",val.Description, "@Category",val.Category).ToString());
         }
 
@@ -92,7 +92,7 @@ namespace VELVATEC.Roadsoft.Core.DAL
             string table = SqlName(val.Table);
             string commandText = @"INSERT INTO " + table + @" 
                              (ID, Abbreviation, Description, Color) 
-                        VALUES((Select Max(ID) + 1 from " + table + @"), @Abbreviation, @Description, @Color); 
+                        VALUES((Select ISNULL(Max(ID), 0) + 1 from " + table + @"), @Abbreviation, @Description, @Color); 
                         Select Max(ID) from " + table + @" AS [ID];";
 
             return int.Parse(DALUtils.Inline.GetScalar(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description, "@Color", val.Multiplier).ToString());
@@ -136,7 +136,7 @@ namespace VELVATEC.Roadsoft.Core.DAL
             string table = SqlName(val.Table);
             string commandText = @"INSERT INTO " + table + @" 
                              (ID, Abbreviation, Description) 
-                        VALUES((Select Max(ID) + 1 from " + table + @"), @Abbreviation, @Description); 
+                        VALUES((Select ISNULL(Max(ID), 0) + 1 from " + table + @"), @Abbreviation, @Description); 
                         Select Max(ID) from " + table + @" AS [ID];";
 
             return int.Parse(DALUtils.Inline.GetScalar(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description).ToString());
@@ -180,7 +180,7 @@ namespace VELVATEC.Roadsoft.Core.DAL
             string table = SqlName(val.Table);
             string commandText = @"INSERT INTO " + table + @" 
                              (Code, Abbreviation, Description) 
-                        VALUES((Select Max(code) + 1 from " + table + @"), @Abbreviation, @Description); 
+                        VALUES((Select ISNULL(Max(code), 0) + 1 from " + table + @"), @Abbreviation, @Description); 
                         Select Max(code) from " + table + @" AS [Code];";
 
             return int.Parse(DALUtils.Inline.GetScalar(ConnectionProvider, commandText, "@Abbreviation", val.Abbreviation, "@Description", val.Description).ToString());
@@ -316,7 +316,7 @@ namespace VELVATEC.Roadsoft.Core.DAL
             string table = SqlName(val.Table);
             string commandText = @"INSERT INTO " + table + @" 
                              (Code, Inactive, Description, " + SqlName(val.SubGroupColumn) + @") 
-                        VALUES((SELECT Max(Code) + 1 FROM " + table + @"), @Inactive, @Description, @SubGroupID); 
+                        VALUES((SELECT ISNULL(Max(Code), 0) + 1 FROM " + table + @"), @Inactive, @Description, @SubGroupID); 
                         SELECT Max(Code) FROM " + table + @" AS [Code];";
 
             return int.Parse(DALUtils.Inline.GetScalar(ConnectionProvider, commandText, "@Inactive", val.Inactive, "@Description", val.Description, "@SubGroupID", val.SubGroupID).ToString());
