@@ -298,7 +298,7 @@ namespace C1.Win.C1Chart3D
 							}
 							else
 							{
-								vtemp[i] = vtemp[0];
+								vtemp[i] = i == 0 ? 0 : (vtemp[i - 1] > 0 ? vtemp[i - 1] : 1);
 							}
 						}
 
