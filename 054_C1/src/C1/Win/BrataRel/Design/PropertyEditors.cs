@@ -551,6 +551,10 @@ namespace C1.Win.BrataRel.Design
 					{
 						ok = false;
 					}
+					catch (CheckoutException)
+					{
+						ok = false;
+					}
 				}
 			}
 			return ok;
