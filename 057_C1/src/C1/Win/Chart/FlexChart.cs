@@ -1627,6 +1627,17 @@ namespace C1.Win.Chart
 			if (disposing)
 				_bitmapRenderer?.Dispose();
 
+			// The handlers come off the data source and its items, so a source that lives on no
+			// longer reaches a disposed chart.
+			if (disposing)
+			{
+				Bind(false);
+				var inc = _dataSource as INotifyCollectionChanged;
+				if (inc != null) inc.CollectionChanged -= DataSource_CollectionChanged;
+				var ibl = _dataSource as IBindingList;
+				if (ibl != null) ibl.ListChanged -= DataSource_ListChanged;
+			}
+
 			base.Dispose(disposing);
 		}
 
