@@ -851,6 +851,23 @@ namespace C1.Win.Chart
       Redraw();
     }
 
+    protected override void Dispose(bool disposing)
+    {
+      // The handlers come off the data source, so a source that lives on no longer reaches a
+      // disposed control.
+      if (disposing)
+      {
+        HandleDataSourceListen(false);
+        var prev = _ds as System.Collections.Specialized.INotifyCollectionChanged;
+        if (prev != null)
+          prev.CollectionChanged -= _ds_CollectionChanged;
+        if (_blist != null)
+          _blist.ListChanged -= _bl_ListChanged;
+        RemovePropertyChanged();
+      }
+      base.Dispose(disposing);
+    }
+
     double IPieChart.GetSum()
     {
       return renderer.GetSum(null);
