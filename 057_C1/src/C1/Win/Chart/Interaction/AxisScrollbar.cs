@@ -353,8 +353,8 @@ namespace C1.Win.Chart.Interaction
 				// controls that are already active keep the user's current window.
 				if (!this.rangeSlider.Enabled && !this.btnScrollLeft.Enabled && !this.btnScrollRight.Enabled)
 				{
-					this.UpperValue = this.Maximum = this._axis.ActualMax;
-					this.LowerValue = this.Minimum = this._axis.ActualMin;
+					this.UpperValue = this.rangeSlider.Maximum = this._axis.ActualMax;
+					this.LowerValue = this.rangeSlider.Minimum = this._axis.ActualMin;
 					this.rangeSlider.Enabled = true;
 					this.btnScrollLeft.Enabled = true;
 					this.btnScrollRight.Enabled = true;
