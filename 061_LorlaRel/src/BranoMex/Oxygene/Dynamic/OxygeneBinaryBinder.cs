@@ -217,7 +217,7 @@ namespace BranoMex.Oxygene.Dynamic
                     case ExpressionType.NotEqual: // <>
                         // Comparisons convert both sides to the common type but always yield bool.
                         operandType = GetCompatibleType2(t, a);
-                        result = typeof(bool);
+                        result = operandType == null ? null : typeof(bool);
                         break;
 
                     case ExpressionType.LeftShift: // asl
@@ -326,7 +326,7 @@ namespace BranoMex.Oxygene.Dynamic
                         expr = Expression.OrElse(e1, e2);
                         break;
                     case ExpressionType.RightShift:
-                        expr = Expression.RightShift(e1, e2);
+                        expr = Expression.RightShift(e1, arg.Expression.Type == typeof(int) ? arg.Expression : OxygeneBinder.IntConvert(arg.Expression, a, typeof(int), true));
                         break;
                     case ExpressionType.Subtract:
                     case ExpressionType.SubtractChecked:
