@@ -23,7 +23,7 @@ namespace BranoMex.Oxygene.Dynamic
                 // Binding errors are turned into a rule that throws the captured exception each
                 // time the site runs.
                 return new DynamicMetaObject((errorSuggestion != null ? errorSuggestion.Expression : null) ?? Expression.Block(Expression.Throw(Expression.Constant(ex)),
-                                                                                               Expression.Constant(null, typeof(object))),
+                                                                                               Expression.Default(Type)),
                                                  OxygeneBinder.Restrict(null, target));
             }
         }
