@@ -43,8 +43,9 @@ namespace BranoMex.Elements.Dynamic
             // matching sees it as the setter's final parameter.
             var args = indexes.Concat(new[] { value }).ToArray();
 
-            // With no member name the type's default member is used, and the name found is kept on
-            // the binder for later calls.
+            // With no member name the type's default member is used; the name found is not kept on
+            // the binder, so a target of another type resolves its own.
+            var MemberName = this.MemberName;
             if (string.IsNullOrEmpty(MemberName))
             {
                 var attributes = (DefaultMemberAttribute[])targetType.GetCustomAttributes(typeof(DefaultMemberAttribute), true);
