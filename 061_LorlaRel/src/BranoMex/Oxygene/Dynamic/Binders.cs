@@ -269,7 +269,9 @@ namespace BranoMex.Oxygene.Dynamic
         type = (Type)target.Value; 
 
       var methods = default(List<MethodBase>);
-      // Without a member name (a bare index on the value) the default member of the type is used.
+      // Without a member name (a bare index on the value) the default member of the type is used;
+      // it is found per call and not kept in the binder.
+      var tmemberName = this.tmemberName;
       if (String.IsNullOrEmpty(tmemberName)) {
         var dm = type.GetCustomAttributes(typeof(DefaultMemberAttribute), true) as DefaultMemberAttribute[];
         var d = dm.FirstOrDefault();
