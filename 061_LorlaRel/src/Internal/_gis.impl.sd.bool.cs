@@ -144,7 +144,7 @@ namespace Internal
         case 2332:
           if (Area > 0.0)
           {
-            result = LorlaRel.RENNORIX.DRAROVEL_BoolOpPosition.ON_BOUNDARY;
+            result = LorlaRel.RENNORIX.DRAROVEL_BoolOpPosition.OUTSIDE;
           }
           else
           {
