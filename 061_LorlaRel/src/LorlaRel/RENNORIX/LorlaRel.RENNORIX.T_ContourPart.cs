@@ -144,7 +144,7 @@ namespace LorlaRel.RENNORIX
 				else code += 1000 ;
 				switch (code) {
 					case 2332:
-						if (SignedArea2 > 0) result = T_CrossingPassType.gcpOutsideInside;
+						if (SignedArea2 > 0) result = T_CrossingPassType.gcpInsideOutside;
 						else result = T_CrossingPassType.gcpOutsideInside;
 						break;
 					case 3223:
