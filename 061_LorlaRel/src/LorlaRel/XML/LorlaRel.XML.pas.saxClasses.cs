@@ -292,10 +292,13 @@ namespace LorlaRel.XML
 			{
 				this.Encoding = 12000;
 			}
-			else if (isEncoding(_enc, "ISO-8859-1") || isEncoding(_enc, "Windows-1252"))
+			else if (isEncoding(_enc, "ISO-8859-1"))
 			{
-				// Windows-1252 is mapped to the same code page as ISO-8859-1.
 				this.Encoding = 28591;
+			}
+			else if (isEncoding(_enc, "Windows-1252"))
+			{
+				this.Encoding = 1252;
 			}
 			else if (isEncoding(_enc, "ISO-8859-2"))
 			{
