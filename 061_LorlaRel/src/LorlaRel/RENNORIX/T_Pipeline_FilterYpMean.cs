@@ -90,7 +90,7 @@ namespace LorlaRel.RENNORIX
             defineParam( "Band"      , DRAROVEL_PipelineParameterType.Int   , 1, Double.NaN,false, "1"                                   , "") ;
             defineParam( "ColorSpace", DRAROVEL_PipelineParameterType.String, Double.NaN, Double.NaN, false, "HSL"   , "!RGB|HSL") ;
             defineParam( "BlockSize" , DRAROVEL_PipelineParameterType.Int  , 3, Double.NaN,false, "3"                                   , "") ;
-            defineParam( "Order"     , DRAROVEL_PipelineParameterType.Int  , 1, Double.NaN, false, "-2", "");
+            defineParam( "Order"     , DRAROVEL_PipelineParameterType.Int  , Double.NaN, Double.NaN, false, "-2", "");
         }
 
         public override void Execute()
