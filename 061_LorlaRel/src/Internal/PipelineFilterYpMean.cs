@@ -24,7 +24,7 @@ using LorlaRel.RTL;
             // The step accepts RGB or HSL, with HSL as the default.
             defineParam( "ColorSpace", LorlaRel.RENNORIX.DRAROVEL_PipelineParameterType.String, Double.NaN, Double.NaN, false, "HSL", "!RGB|HSL" ) ;
             defineParam( "BlockSize", LorlaRel.RENNORIX.DRAROVEL_PipelineParameterType.Int, 3, Double.NaN, false, Convert.ToString( 3 ), "" ) ;
-            defineParam( "Order", LorlaRel.RENNORIX.DRAROVEL_PipelineParameterType.Int, 1, Double.NaN, false, Convert.ToString( -2 ), "" ) ;
+            defineParam( "Order", LorlaRel.RENNORIX.DRAROVEL_PipelineParameterType.Int, Double.NaN, Double.NaN, false, Convert.ToString( -2 ), "" ) ;
         }
 
 
