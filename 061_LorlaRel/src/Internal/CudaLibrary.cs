@@ -38,6 +38,10 @@ namespace Internal
 		/// <inheritdoc/>
 		override protected internal void doDestroy()
 		{
+			if ( validLib ) {
+				LorlaRel.RENNORIX.CUDA.__Global.cuModuleUnload( modulePtr );
+				validLib = false;
+			}
 			base.doDestroy();
 		}
 		#endregion Destructor
