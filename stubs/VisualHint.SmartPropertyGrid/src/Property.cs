@@ -64,10 +64,10 @@ namespace VisualHint.SmartPropertyGrid
         /// <summary>Whether the row carries a checkbox by which the user switches it on and off.</summary>
         public bool CanBeDisabledManually { get; internal set; }
 
-        /// <summary>The state of the row's checkbox: true while the row is switched off.</summary>
+        /// <summary>The state of the row's checkbox: true while it is ticked and the row is switched on, as every caller reads it.</summary>
         public bool GetManuallyDisabledVariable() => _ManuallyDisabled;
 
-        internal void SetManuallyDisabledVariable(bool disabled) => _ManuallyDisabled = disabled;
+        internal void SetManuallyDisabledVariable(bool ticked) => _ManuallyDisabled = ticked;
 
         internal void SetValue(PropertyValue value)
         {
