@@ -243,8 +243,8 @@ namespace Internal
 		{
 			T_ImgStatWriteParam param = new T_ImgStatWriteParam();
 
-			// Writes go to a .ttkstats path, not to the .aux.xml sidecar that imgStatRead reads.
-			if (!checkExt(_path, ".ttkstats", false)) return;
+			// Writes go to the .aux.xml sidecar that imgStatRead reads.
+			if (!checkExt(_path, ".aux.xml", false)) return;
 
 			param.stats = _layer.Statistics;
 			LorlaRel.XML.DRAROVEL_XMLDocument doc = new LorlaRel.XML.DRAROVEL_XMLDocument();
