@@ -99,6 +99,7 @@ namespace Internal {
             _item.Position.X = _pos.X ;
             _item.Position.Y = _pos.Y ;
             _item.Band       = _band ;
+            _item.Data.Position = 0 ;
 
             // Grid data is written cell by cell as doubles, and Restore reads it back as singles
             // of the same width, so both sides must keep the same cell size.
