@@ -117,9 +117,9 @@ namespace Internal
 
         protected internal double getLongitude()
         {
-            // The field is a 9-character integer in millionths of a degree. For example,
-            // "-73123456" gives -73.123456.
-            var s = RTL.__Global.Copy(str, i, 9); i += 9;
+            // The field is a 10-character integer in millionths of a degree. For example,
+            // "-073123456" gives -73.123456.
+            var s = RTL.__Global.Copy(str, i, 10); i += 10;
             double lng = RTL.__Global.DotStrToFloat(s) * 0.000001;
             return lng;
         }
