@@ -309,8 +309,8 @@ namespace Internal
                 CacheItem lit;
                 if (fList.TryGetValue(url, out lit))
                 {
-                    if (stream != null)
-                        fItemsCount -= stream.Size();
+                    if (lit.DataStream != null)
+                        fItemsCount -= lit.DataStream.Size();
 
                     fList.Remove(url);
 
@@ -319,7 +319,6 @@ namespace Internal
                     RTL.__Global.FreeObject(ref obj);
                     lit = (CacheItem)obj;
                 }
-                else
                 {
                     lit = new CacheItem();
                     lit.URL = url;
