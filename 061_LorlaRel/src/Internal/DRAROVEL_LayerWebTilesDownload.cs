@@ -308,16 +308,22 @@ namespace Internal
                 catch (System.Exception)
                 {
                     DRAROVEL_WebTilesHelper.FreeObject(ref Tile.TileLayer);
-                    // A tile that fails to open is marked for retry rather than failure; this
-                    // retry path has no retry limit.
+                    // A tile that fails to open is marked for retry; after four retries it is
+                    // marked as failed.
+                    if (Tile.RetryCount >= 4)
+                    {
+                        Tile.State = 4;
+                        return;
+                    }
                     Tile.State = 2;
+                    Tile.RetryCount = Tile.RetryCount + 1;
                     return;
                 }
 
                 if (!fromCache)
                 {
                     cacheAssigned = true;
-                    (Tile.Layer.AV3q as DRAROVEL_WebTileCache).AddTile(Tile.Uid, Tile.Layer.QV35 + Tile.Request, oData, resp.ContentType, resp.ContentExpires);
+                    (Tile.Layer.AV3q as DRAROVEL_WebTileCache).AddTile(Tile.Uid, Tile.Layer.QV35 + Tile.Request, oData, lContentType, resp.ContentExpires);
                 }
 
             }
