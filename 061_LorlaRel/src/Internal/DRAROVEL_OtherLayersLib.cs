@@ -412,7 +412,7 @@ namespace Internal
             String s = RemoveWhitesFast( _chars ) ;
             if ( LorlaRel.RTL.__Global.IsStringEmpty( LorlaRel.RTL.__Global.Trim( s ) ) == false )
             {
-                if ( ( layerKML.SNtP == false ) || layerKML.tNW3 )
+                if ( ( layerKML.SNtP == true ) || layerKML.tNW3 )
                     layerKML.mNtM( LorlaRel.RTL.__Global.Trim( s ) );
                 else if ( layerKML.YNtL )
                     layerKML.TNts( LorlaRel.RTL.__Global.Trim( s ) );
