@@ -258,6 +258,7 @@ namespace Internal
 		public void Fill( bool _text, bool _vector, bool _field, bool _renderer )
 		{
 			( ( ComboBox )oControl ).Items.Clear(  ) ;
+			FItemIndex = 0 ;
 			( ( ComboBox )oControl ).BeginUpdate(  ) ;
 			if ( _text )
 			{
@@ -379,6 +380,7 @@ namespace Internal
 		public void FillAggregation(  )
 		{
 			( ( ComboBox )oControl ).Items.Clear(  ) ;
+			FItemIndex = 0 ;
 			( ( ComboBox )oControl ).BeginUpdate(  ) ;
 
 			( ( ComboBox )oControl ).Items.Add( __Global.PrepareComboBoxItem(
@@ -416,6 +418,7 @@ namespace Internal
 		public void FillRealWorldUnits( bool _field)
 		{
 			( ( ComboBox )oControl ).Items.Clear(  ) ;
+			FItemIndex = 0 ;
 			( ( ComboBox )oControl ).BeginUpdate(  ) ;
 			( ( ComboBox )oControl ).Items.Add( __Global.PrepareComboBoxItem(
 					false, 's', DRAROVEL_PvlComboBoxHelperPosition.Top,
