@@ -489,6 +489,7 @@ namespace Internal {
                  LorlaRel.RTL.__Global.FreeObject( ref __disposableObject ) ;
                  CefXList = (TObjectList<object>)__disposableObject; }
             	( oControl as System.Windows.Forms.ComboBox).SelectedIndex=-1;
+            	( oControl as System.Windows.Forms.ComboBox ).Items.Clear() ;
                 // build ramps
             	count = LorlaRel.RENNORIX.__Global.GisColorRampList().Count ;
             	if ( count == 0 ) {
