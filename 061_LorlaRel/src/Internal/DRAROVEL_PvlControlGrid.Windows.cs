@@ -293,8 +293,9 @@ internal class DRAROVEL_PvlControlGrid : DRAROVEL_PvlControlWinForms, IGIS_PvlGr
         odataTable = _value as DataTable;
         oPvlGrid.SetSize(0, 0) ;
         // A null or non-DataTable value leaves the grid empty. This return happens after
-        // BeginUpdate, so the matching EndUpdate is not reached on this path.
+        // BeginUpdate, so the matching EndUpdate is called before it.
         if ((odataTable) == null) {
+            oPvlGrid.EndUpdate() ;
             return ;
         }
         oPvlGrid.RowsHeader = LorlaRel.RENNORIX.PVL.DRAROVEL_PVlGridHeader.First ;
@@ -622,7 +623,7 @@ internal class DRAROVEL_PvlControlGrid : DRAROVEL_PvlControlWinForms, IGIS_PvlGr
                         // column, since grid column 0 holds the row header. Any failure to store
                         // the value in the table is swallowed, so the grid cell can keep the new
                         // value while the table keeps the old one.
-                        odataTable.Rows[oPvlGrid.ActiveCell.Y].SetField(oPvlGrid.ActiveCell.X - 1, val);
+                        odataTable.Rows[oPvlGrid.ActiveCell.Y - 1].SetField(oPvlGrid.ActiveCell.X - 1, val);
                     }
                     catch (System.Exception) {
                     }
