@@ -257,6 +257,7 @@ namespace Internal
 	{
 		// Each Fill resets the unit mode used by the field dialog to size units.
 		isRealWorldUnits = false;
+		injected = 0;
 		(oControl as System.Windows.Forms.ComboBox).BeginUpdate();
 		(oControl as System.Windows.Forms.ComboBox).Items.Clear();
 		if ( _sizeAsSize )
@@ -332,8 +333,8 @@ namespace Internal
 		(oControl as System.Windows.Forms.ComboBox).Items.Add(
 		  LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem( false, 'r', DRAROVEL_PvlComboBoxHelperPosition.Bottom, LorlaRel.RENNORIX.__Global.GIS_RS_GENERAL_BYRENDERER,  "RENDERER"   )
 		);
-			// injected is only ever incremented by the fill methods and never reset, so it is
-			// still counting helpers from any earlier fill.
+			// injected counts the helper entries added by the current fill; each fill method
+			// resets it first.
 			injected++;
 		};
 
@@ -360,6 +361,7 @@ namespace Internal
 	public void FillAggregation()
 	{
 		isRealWorldUnits = false;
+		injected = 0;
 		(oControl as System.Windows.Forms.ComboBox).BeginUpdate();
 		(oControl as System.Windows.Forms.ComboBox).Items.Clear();
 		(oControl as System.Windows.Forms.ComboBox).Items.Add(
@@ -392,6 +394,7 @@ namespace Internal
   public void FillRealWorldUnits(bool _field)
 	{
 	  isRealWorldUnits = true;
+	  injected = 0;
 		(oControl as System.Windows.Forms.ComboBox).BeginUpdate();
 		(oControl as System.Windows.Forms.ComboBox).Items.Clear();
 		(oControl as System.Windows.Forms.ComboBox).Items.Add(
