@@ -28,8 +28,8 @@ namespace Internal {
             }
             singleMask = uint.MaxValue ;
             wildcardMask = uint.MaxValue ;
-            // Character code 95 is '_'. Its mask gets bit 0 cleared up front.
-            charMasks [ 95 ] = charMasks [ 95 ] & bitMask( 0 ) ;
+            // Character code 95 is '_'. Its mask keeps bit 0 set up front.
+            charMasks [ 95 ] = charMasks [ 95 ] | ~bitMask( 0 ) ;
             position = 1 ;
             index = -1 ;
             while ( index < LorlaRel.RTL.__Global.StringLast( pattern ) ) {
