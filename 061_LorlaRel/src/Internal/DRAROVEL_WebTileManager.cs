@@ -106,10 +106,15 @@ namespace Internal
                     {
                         while (tiles.Count > aCount * 3)
                         {
-                            // The tile is freed even if its download thread is still running.
-                            String uid = (String)oldest.Uid;
-                            DRAROVEL_WebTile obj = (DRAROVEL_WebTile)oldest;
-                            this.unlink(oldest);
+                            // Tiles whose download thread is still running are skipped.
+                            DRAROVEL_WebTile victim = oldest;
+                            while ((victim != null) && (victim.State == 1))
+                                victim = victim.Prev;
+                            if (victim == null)
+                                break;
+                            String uid = (String)victim.Uid;
+                            DRAROVEL_WebTile obj = (DRAROVEL_WebTile)victim;
+                            this.unlink(victim);
 
                             LorlaRel.RTL.__Global.FreeObjectNotNil(obj);
                             tiles.Remove(uid);
@@ -433,8 +438,8 @@ namespace Internal
                             continue;
 
                         // tile not available at all, we cannot wait for it
-                        while ((obj.State != 3) && (obj.State != 4))
-                            this.StartDownloads(aUprLayer);
+                        if ((obj.State != 3) && (obj.State != 4))
+                            continue;
 
                         if (obj.TileLayer == null)
                             continue;
