@@ -1593,7 +1593,10 @@ namespace Internal
 			// "wmts:Capabilities" matches neither branch and the document is silently ignored with
 			// LastError left empty.
 			if ( _doc.NodeName == "Capabilities" )
+			{
+				FCapabilities = new DRAROVEL_WmtsClientCapabilities();
 				FCapabilities.ReadXML( _doc ) ;
+			}
 			else if ( ( _doc.NodeName == "ExceptionReport" )
 			          || ( _doc.NodeName == "ServiceExceptionReport" )
 			        )
