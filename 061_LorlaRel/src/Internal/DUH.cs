@@ -32,7 +32,7 @@ namespace Internal {
 		/// The name "Default (unbounded)" must stay identical to the one sDEFAULT_SRID searches
 		/// for, or the default reference system is never found after it is created.
 		/// </summary>
-		public const string sCREATE_DEF_SRID             = "CREATE SPATIAL REFERENCE SYSTEM \"Default (unbounded)\" IDENTIFIED BY %d ORGANIZATION 'Sybase' IDENTIFIED BY %dTYPE PLANAR COORDINATE X UNBOUNDED COORDINATE Y UNBOUNDED SNAP TO GRID 0.000001 TOLERANCE 0.000001";
+		public const string sCREATE_DEF_SRID             = "CREATE SPATIAL REFERENCE SYSTEM \"Default (unbounded)\" IDENTIFIED BY %d ORGANIZATION 'Sybase' IDENTIFIED BY %d TYPE PLANAR COORDINATE X UNBOUNDED COORDINATE Y UNBOUNDED SNAP TO GRID 0.000001 TOLERANCE 0.000001";
 		public const int    msCREATE_CS_SRID             =  1;
 		/// <summary>
 		/// Both %d values take the same SRID, once as the identifier and once as the organisation's
