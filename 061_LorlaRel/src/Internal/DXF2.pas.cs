@@ -291,8 +291,8 @@ namespace Internal {
                   while( el_QXRO.MoveNext() )
                   {
                     m2d materialobj = el_QXRO.Current ;
-                    // Add throws if two properties share the same key.
-                    this.Properties.Add( materialobj.mXYB, materialobj ) ;
+                    // If two properties share the same key, the later one replaces the earlier one.
+                    this.Properties.AddOrSetValue( materialobj.mXYB, materialobj ) ;
                   }
                 }
                 finally
@@ -345,9 +345,9 @@ namespace Internal {
             this.Width = cobj.Width ;
             this.Height = cobj.Height ;
             
-            // Reads Width*Height*4 TnY elements. This uint product can wrap around for very large
+            // Reads Width*Height TnY elements. This uint product can wrap around for very large
             // textures.
-            int len_YXVf = (int)( this.Width * this.Height * 4 ) ;
+            int len_YXVf = (int)( this.Width * this.Height ) ;
             if( ( len_YXVf > 0 ) && IsAssigned( cobj.Data ) )
             {
               System.Array.Resize<TnY>( ref this.Texels, len_YXVf ) ;
@@ -482,11 +482,17 @@ namespace Internal {
             arich = lnh.RXdy( srcEncoded, flags ) ;
             if( IsAssigned( arich ) )
             {
-              result = new Scene( arich ) ;
-              result.Path = path ;
-              // The native scene is released only after Scene has copied it; managed objects must
-              // not keep native pointers past this call.
-              lnh.LXd9( arich ) ;
+              try
+              {
+                result = new Scene( arich ) ;
+                result.Path = path ;
+              }
+              finally
+              {
+                // The native scene is released only after Scene has copied it; managed objects must
+                // not keep native pointers past this call.
+                lnh.LXd9( arich ) ;
+              }
             }
             else
             {
