@@ -438,11 +438,13 @@ namespace LorlaRel.RENNORIX {
          cacheLock.Enter();
          try {
             // Stops at the first tile that cannot be released, so locked tiles may stay in the
-            // dictionary while both list ends are cleared below.
+            // dictionary; the list ends are cleared below only when no tile is left.
             while (tiles.Count > (0))
                if (!_self.releaseOldestTile()) break;
-            newestTile = (null);
-            oldestTile = (null);
+            if (tiles.Count == (0)) {
+               newestTile = (null);
+               oldestTile = (null);
+            }
          } finally {
             clearAllPending = (false);
             cacheLock.Leave();
