@@ -817,7 +817,10 @@ __kernel void slopemap(
       }
       val = input[i + y * w + x];
       if (val == noval_i)
+      {
+        cnt++;
         continue;
+      }
       window[cnt] = val;
       cnt++;
     }
@@ -829,7 +832,7 @@ __kernel void slopemap(
   float slope = atan(sqrt(dzdx*dzdx + dzdy*dzdy));
   slope = slope * 180.0 / M_PI;
   if(bdeg == 0)
-    slope = slope * 100.0 / 45.0 ;
+    slope = tan(slope * M_PI / 180.0) * 100.0 ;
 
   output[i] = slope;
 }",
