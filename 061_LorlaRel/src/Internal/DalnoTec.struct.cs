@@ -145,8 +145,8 @@ class LasPoint0 :  LasPointBase
               }
             override public byte GetNumberOfReturns(  )
               {
-                // Same unshifted mask as in GetInfo, so results are multiples of 8, from 0 to 56.
-                byte result = (byte)(ReturnFlags & 56) ;
+                // Same mask as in GetInfo, shifted down so results are counts from 0 to 7.
+                byte result = (byte)((ReturnFlags & 56) >> 3) ;
                 return result ;
               }
             override public byte GetScanDirectionFlag(  )
@@ -354,20 +354,19 @@ class LasPoint6 :  LasPointBase
               }
             override public byte GetNumberOfReturns(  )
               {
-                // The mask 240 fits in a byte, so the cast keeps the unshifted bits 4 to 7.
-                byte result = (byte)(ReturnFlags & 240) ;
+                // The mask 240 fits in a byte, and the shift moves bits 4 to 7 down to a count.
+                byte result = (byte)((ReturnFlags & 240) >> 4) ;
                 return result ;
               }
             override public byte GetScanDirectionFlag(  )
               {
-                // The masked bit lies above bit 7, and the cast to byte keeps only the low eight
-                // bits of the result.
-                byte result = (byte)(ReturnFlags & 16384) ;
+                // The masked bit lies above bit 7, so it is shifted down before the cast to byte.
+                byte result = (byte)((ReturnFlags & 16384) >> 14) ;
                 return result ;
               }
             override public byte GetEdgeOfFlightLine(  )
               {
-                byte result = (byte)(ReturnFlags & 32768) ;
+                byte result = (byte)((ReturnFlags & 32768) >> 15) ;
                 return result ;
               }
             override public short GetScanAngle(  )
@@ -377,12 +376,12 @@ class LasPoint6 :  LasPointBase
               }
             override public byte GetClassificationFlags(  )
               {
-                byte result = (byte)(ReturnFlags & 3840) ;
+                byte result = (byte)((ReturnFlags & 3840) >> 8) ;
                 return result ;
               }
             override public byte GetScannerChannel(  )
               {
-                byte result = (byte)(ReturnFlags & 12288) ;
+                byte result = (byte)((ReturnFlags & 12288) >> 12) ;
                 return result ;
               }
             override public double GetGpsTime(  )
@@ -715,7 +714,7 @@ class LaszipPointReader :  LasPointBase
               }
             override public byte GetNumberOfReturns(  )
               {
-                byte result = (byte)(Record.ReturnFlags & 56) ;
+                byte result = (byte)((Record.ReturnFlags & 56) >> 3) ;
                 return result ;
               }
             override public byte GetScanDirectionFlag(  )
