@@ -324,7 +324,7 @@ namespace Internal {
       }
       // The WIC bitmap takes the pixel size of a and uses premultiplied BGRA, to match the
       // software render target created below.
-      var wicBitmap = new SharpDX.WIC.Bitmap( LorlaRel.RENNORIX.SharpDX.DRAROVEL_BitmapSharpDX.MetaClass.Instance.get__ImagingFactory(),
+      using var wicBitmap = new SharpDX.WIC.Bitmap( LorlaRel.RENNORIX.SharpDX.DRAROVEL_BitmapSharpDX.MetaClass.Instance.get__ImagingFactory(),
                                               a.PixelSize.Width, a.PixelSize.Height,
                                               SharpDX.WIC.PixelFormat.Format32bppPBGRA,
                                               SharpDX.WIC.BitmapCreateCacheOption.CacheOnLoad
@@ -544,6 +544,7 @@ namespace Internal {
           case (int)HatchBrushCache.PatternIndex.Vertical: BuildVertical( ref data ) ; break;
         }
 
+        brushes[i].CA1V?.Dispose(  ) ;
         brushes[i].CA1V = DirectXBitmaps.HAYz( a, LorlaRel.RTL.__Global.Point( data.dim, data.dim ), data.arr, 0, false ) ;
       }
 
