@@ -132,8 +132,8 @@ parent)
         	LorlaRel.RENNORIX.PVL.__Global.GetWindowInfo(
 					DropDown.Handle, ref R);
 
-         (oControl as System.Windows.Forms.TextBox).Left = R.rcWindow.left + DropDown.Left;
-         (oControl as System.Windows.Forms.TextBox).Top = R.rcWindow.top + DropDown.Top;
+         (oControl as System.Windows.Forms.TextBox).Left = DropDown.Left;
+         (oControl as System.Windows.Forms.TextBox).Top = DropDown.Top;
          (oControl as System.Windows.Forms.TextBox).Width = (R.rcWindow.right - R.rcWindow.left);
          (oControl as System.Windows.Forms.TextBox).Height = (R.rcWindow.bottom - R.rcWindow.top);
       }
@@ -190,9 +190,9 @@ parent)
                   dontShowDropDown = false;
                   DropDown.DroppedDown = true;
                }
-               // Index 0 must exist in the list, so the list has to hold at least one item before
-               // Down is pressed.
-               DropDown.SelectedIndex = 0;
+               // Index 0 is selected only when the list holds at least one item.
+               if (DropDown.Items.Count > 0)
+                  DropDown.SelectedIndex = 0;
                DropDown.Focus();
                _param1.Handled = true;
 					_param1.SuppressKeyPress = true;
@@ -412,9 +412,9 @@ parent)
          }
 
          // At this point i is the index of the first non-word character before the word, or -1,
-         // and the length passed is SelectionStart - i.
+         // and the length passed is SelectionStart - i - 1.
          result = LorlaRel.RTL.__Global.Copy((oControl as System.Windows.Forms.TextBox).Text, i + 1,
-                    (oControl as System.Windows.Forms.TextBox).SelectionStart - i);
+                    (oControl as System.Windows.Forms.TextBox).SelectionStart - i - 1);
          return result;
       }
 		#endregion PrivateInterface
@@ -456,6 +456,11 @@ parent)
 	/// <inheritdoc/>
 	protected internal override void doDestroy(
 	) {
+          DropDown.DropDown -= fDropDownOpen;
+          DropDown.DropDownClosed -= fDropDownClose;
+          DropDown.KeyDown -= fDropDownKeyDown;
+          DropDown.Resize -= fResize;
+          DropDown.Dispose();
           // Items2 and FilterNames are released before base.doDestroy, and no list handler may run
           // after this.
           object __temp_disposable29=Items2 ; LorlaRel.RTL.__Global.FreeObject(ref __temp_disposable29) ; Items2=(LorlaRel.RTL.TStringList)(__temp_disposable29); 
