@@ -435,8 +435,8 @@ namespace Internal
     }
     public void Close()
     {
-      // Closing disposes the form outright. It cannot be shown again.
-      oForm.Dispose () ;
+      // Closing raises the form's closing event, then closes the form.
+      oForm.Close () ;
     }
     public void ProcessMessages()
     {
@@ -684,12 +684,12 @@ namespace Internal
         if(oForm.ActiveControl is System.Windows.Forms.ListBox){
           return ;
         }
-        // Both checks run one after the other. If OK and Next are both visible, one Enter clicks
-        // both.
+        // OK takes priority. Next is clicked only when OK is not visible, so one Enter clicks one
+        // button.
         if(wizard.BtnOK.Visible){
           wizard.BtnOK.OnClick( this );
         }
-        if(wizard.BtnNext.Visible){
+        else if(wizard.BtnNext.Visible){
           wizard.BtnNext.OnClick( this );
         }
       }
