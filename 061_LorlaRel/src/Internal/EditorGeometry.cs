@@ -309,6 +309,9 @@ namespace Internal
 						else if( dy < 0 ) {
 							res = -res;
 						}
+						else {
+							res = 2 * Math.PI - res;
+						}
 					}
 				}
 
