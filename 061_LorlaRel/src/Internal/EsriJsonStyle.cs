@@ -528,9 +528,9 @@ namespace Internal
 						info = values[i];
 						string value = info.GetValue<string> ("value");
 						
-						// The first class reuses the currently selected section, so it overwrites
-						// the default-symbol section. Each later class adds a new one.
-						if (i > 0) {
+						// The first class reuses the currently selected section unless a default
+						// symbol was applied to it. Each later class adds a new one.
+						if ((i > 0) || (renderer.FindObject ("defaultSymbol") != null)) {
 							paramsList.Add ();
 						}
 						
@@ -640,9 +640,6 @@ namespace Internal
 							}
 						}
 
-						// This break leaves the do loop, so processing stops after the first entry
-						// that has a symbol. Entries after it are never read.
-						break;
 					}
 
 					i++;
