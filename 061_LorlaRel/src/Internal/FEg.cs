@@ -165,13 +165,14 @@ namespace Internal
         protected internal double getTime()
         {
             double tmp_result;
-            var sum = 0;
+            var sum = 0.0;
 
-            foreach (DRAROVEL_Shape shp in routeLayer.Loop(routeLayer.Extent))
+            if (routeLayer != null)
+            foreach (DRAROVEL_Shape shp in routeLayer.Loop(routeLayer.Extent, "( type = 'route' )"))
             {
-                // Time is summed as whole numbers over every shape in the layer, not only those of
-                // type route.
-                sum += VarToInt32(shp.GetField("time"));
+                // Time is read with a dot decimal separator and summed over the shapes of type
+                // route only.
+                sum += DotStrToFloat(VarToString(shp.GetField("time")));
             }
 
             tmp_result = 1.0 * sum ;
