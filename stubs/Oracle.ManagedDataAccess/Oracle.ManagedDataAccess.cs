@@ -101,6 +101,18 @@ namespace Oracle.ManagedDataAccess.Types
     }
 
     /// <summary>
+    /// Null state of an element of an Oracle collection.
+    /// </summary>
+    public enum OracleUdtStatus
+    {
+        /// <summary>The element holds a value.</summary>
+        NotNull,
+
+        /// <summary>The element is null.</summary>
+        Null
+    }
+
+    /// <summary>
     /// Names the Oracle type that a factory class maps.
     /// </summary>
     [AttributeUsage(AttributeTargets.Class)]

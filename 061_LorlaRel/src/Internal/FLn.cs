@@ -132,7 +132,7 @@ namespace Internal {
 				return array;
 			}
 			public Array CreateStatusArray(int numElems) {
-				long[] array = new long[numElems];
+				OracleUdtStatus[] array = new OracleUdtStatus[numElems];
 				return array;
 			}
 		}
@@ -143,7 +143,7 @@ namespace Internal {
 				return array;
 			}
 			public Array CreateStatusArray(int numElems) {
-				double[] array = new double[numElems];
+				OracleUdtStatus[] array = new OracleUdtStatus[numElems];
 				return array;
 			}
 		}
