@@ -50,10 +50,10 @@ namespace Internal {
                 Feature.DR0C = LorlaRel.RENNORIX.DRAROVEL_WFSState.GOTIMAGE ;
               }
               else {
-                // The response stream is kept even for a non-200 status, and the URL is recorded
-                // as fetched.
+                // The response stream is kept for a non-200 status, so its error text can be read,
+                // but the URL is not recorded as fetched, so a later run with the same URL tries
+                // the request again.
                 Feature.Data = httpresponse.Stream ;
-                Feature.LastUrl = Url ;
                 Feature.DR0C = LorlaRel.RENNORIX.DRAROVEL_WFSState.ERROR ;
               }
             }
