@@ -174,7 +174,7 @@ namespace Internal
             }
             else
             {
-                if (section == 2)
+                if (section == 2 && element != 0)
                 {
                     // Every point under Cameras is parsed the same way; only the element code
                     // picks which camera field receives it.
@@ -199,8 +199,7 @@ namespace Internal
                         LorlaRel.RTL.__Global.FreeObject(ref tokenizerObject);
                         tokenizer = (LorlaRel.RENNORIX.DRAROVEL_Tokenizer)tokenizerObject;
                     }
-                    // The point is built before the switch, so text under element code 0 is still
-                    // parsed and then dropped.
+                    // Text under element code 0 is skipped before the point is built.
                     switch (element)
                     {
                         case 1:
@@ -227,6 +226,7 @@ namespace Internal
         /// </summary>
         public override void EndElement(string uri, string localName, string qName)
         {
+            element = 0;
             if (LorlaRel.RTL.__Global.CompareText(localName, "Camera") == 0)
             {
                 FlyOver.AddCamera(currentCamera);
