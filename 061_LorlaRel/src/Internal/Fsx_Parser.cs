@@ -932,9 +932,9 @@ namespace Internal
            return;
          }
 
-         // When the types differ, only a string operand is converted, and always to vB's type. An
-         // empty string is converted only when bt is 16; otherwise, and on any conversion failure,
-         // the comparison yields false.
+         // When the types differ, only a string operand is converted, and always to the other
+         // operand's type. An empty string is converted only when that type is 16; otherwise, and
+         // on any conversion failure, the comparison yields false.
          if( bt!=at )
          {
            if( Rtl.IsVariantString( vA ) )
@@ -967,11 +967,11 @@ namespace Internal
              {
                if( !Rtl.IsStringEmpty( vB as string ) )
                {
-                 vB = Rtl.VarAsType( vB, bt );
+                 vB = Rtl.VarAsType( vB, at );
                }
-               else if( bt==16 )
+               else if( at==16 )
                {
-                 vB = Rtl.VarAsType( vB, bt );
+                 vB = Rtl.VarAsType( vB, at );
                }
                else
                {
