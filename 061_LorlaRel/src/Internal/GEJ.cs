@@ -543,10 +543,12 @@ namespace Internal {
 			records = (LorlaRel.RTL.TObjectList<object>)obj ;
 			// The shared NKd counter is raised in the constructor only when the library loaded.
 			// The last instance to go down releases the library; an instance that never loaded it
-			// still decrements.
-			--LorlaRel.RENNORIX.__Global.NKd ;
-			if ( LorlaRel.RENNORIX.__Global.NKd <= 0 ) {
-				iE9.VWlm() ;
+			// leaves the counter alone.
+			if ( lasZipLoaded ) {
+				--LorlaRel.RENNORIX.__Global.NKd ;
+				if ( LorlaRel.RENNORIX.__Global.NKd <= 0 ) {
+					iE9.VWlm() ;
+				}
 			}
 			// NWTK also shrinks cursors while this loop runs. The bound is recomputed on every
 			// pass so the index never goes past the shrinking array.
@@ -748,7 +750,7 @@ namespace Internal {
 						d = LorlaRel.RENNORIX.__Global.CSProjectedCoordinateSystemList().DefaultParams( method ) ;
 						d.CentralMeridian = VWT4( ref a, 0, a.keyProjNatOriginLong ) ;
 						d.LatitudeOfOrigin = VWT4( ref a, 0, a.keyProjNatOriginLat ) ;
-						d.ScaleFactor = vWTS( ref a, 0, a.keyProjScaleAtNatOrigin ) ;
+						d.ScaleFactor = vWTS( ref a, 1, a.keyProjScaleAtNatOrigin ) ;
 						d.FalseEasting = vWTS( ref a, 0, a.keyProjFalseEasting ) ;
 						d.FalseNorthing = vWTS( ref a, 0, a.keyProjFalseNorthing ) ;
 					}
@@ -898,7 +900,7 @@ namespace Internal {
 						d.CentralMeridian = VWT4( ref a, 0, a.keyProjStraightVertPoleLong, a.keyProjNatOriginLong ) ;
 						d.LatitudeOfOrigin = VWT4( ref a, 0, a.keyProjNatOriginLat ) ;
 						d.StandardParallel_1 = VWT4( ref a, 0, a.keyProjCenterLat, a.keyProjNatOriginLat ) ;
-						d.StandardParallel_1 = VWT4( ref a, 0, d.StandardParallel_1 ) ;
+						d.StandardParallel_1 = vWTS( ref a, 0, d.StandardParallel_1 ) ;
 						d.ScaleFactor = vWTS( ref a, 1, a.keyProjScaleAtNatOrigin ) ;
 						d.FalseEasting = vWTS( ref a, 0, a.keyProjFalseEasting ) ;
 						d.FalseNorthing = vWTS( ref a, 0, a.keyProjFalseNorthing ) ;
@@ -929,9 +931,10 @@ namespace Internal {
 				case 18: {
 						method = 9806 ;
 						name = "CT_CassiniSoldner" ;
+						d = LorlaRel.RENNORIX.__Global.CSProjectedCoordinateSystemList().DefaultParams( method ) ;
 						d.CentralMeridian = VWT4( ref a, 0, a.keyProjNatOriginLong ) ;
 						d.LatitudeOfOrigin = VWT4( ref a, 0, a.keyProjNatOriginLat ) ;
-						d.ScaleFactor = vWTS( ref a, 0, a.keyProjScaleAtNatOrigin ) ;
+						d.ScaleFactor = vWTS( ref a, 1, a.keyProjScaleAtNatOrigin ) ;
 						d.FalseEasting = vWTS( ref a, 0, a.keyProjFalseEasting ) ;
 						d.FalseNorthing = vWTS( ref a, 0, a.keyProjFalseNorthing ) ;
 					}
@@ -1001,7 +1004,7 @@ namespace Internal {
 						name = "CT_VanDerGrinten" ;
 						d = LorlaRel.RENNORIX.__Global.CSProjectedCoordinateSystemList().DefaultParams( method ) ;
 						d.CentralMeridian = VWT4( ref a, 0, a.keyProjCenterLong, a.keyProjNatOriginLong ) ;
-						d.CentralMeridian = VWT4( ref a, 0, d.CentralMeridian ) ;
+						d.CentralMeridian = vWTS( ref a, 0, d.CentralMeridian ) ;
 						d.FalseEasting = vWTS( ref a, 0, a.keyProjFalseEasting ) ;
 						d.FalseNorthing = vWTS( ref a, 0, a.keyProjFalseNorthing ) ;
 					}
@@ -1017,12 +1020,12 @@ namespace Internal {
 					}
 					break ;
 				case 27: {
-						method = 9809 ;
+						method = 9808 ;
 						name = "CT_TransvMercator_SouthOrientated" ;
 						d = LorlaRel.RENNORIX.__Global.CSProjectedCoordinateSystemList().DefaultParams( method ) ;
-						d.CentralMeridian = vWTS( ref a, 0, a.keyProjNatOriginLong ) ;
-						d.LatitudeOfOrigin = vWTS( ref a, 0, a.keyProjNatOriginLat ) ;
-						d.LatitudeOfOrigin = vWTS( ref a, 0, a.keyProjNatOriginLat ) ;
+						d.CentralMeridian = VWT4( ref a, 0, a.keyProjNatOriginLong ) ;
+						d.LatitudeOfOrigin = VWT4( ref a, 0, a.keyProjNatOriginLat ) ;
+						d.LatitudeOfOrigin = VWT4( ref a, 0, a.keyProjNatOriginLat ) ;
 						d.ScaleFactor = vWTS( ref a, 1, a.keyProjScaleAtNatOrigin ) ;
 						d.FalseEasting = vWTS( ref a, 0, a.keyProjFalseEasting ) ;
 						d.FalseNorthing = vWTS( ref a, 0, a.keyProjFalseNorthing ) ;
@@ -1322,6 +1325,7 @@ namespace Internal {
 				} else {
 					stream.Position = header.RWKc + (pointNo - 1) * (long)header.JWK1;
 					cursors[cursor].iWTU.Read(stream);
+					cursors[cursor].jWT5 = stream.Position;
 					cursors[cursor].MWTv = pointNo;
 				}
 				retValue = true;
