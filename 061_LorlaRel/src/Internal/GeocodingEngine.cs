@@ -201,6 +201,11 @@ try {
 
   // Structure and coordinate system are only set when a fresh layer was made; in append mode the
   // existing layer is reused.
+  if(append && self.layerGeocoded==null){
+   self.layerGeocoded = new LorlaRel.RENNORIX.DRAROVEL_LayerVector();
+   self.layerGeocoded.Name = "osmgeocoding";
+   append = false;
+  }
   if(!append){
    self.layerGeocoded.CS = lv.CS;
    self.layerGeocoded.Open();
@@ -448,6 +453,9 @@ try {
    self.layerResult.ImportStructure(self.layerGeocoded);
   // Only the first shape of the reverse result is used.
   shape = self.layerGeocoded.GetShape(1);
+  if(shape==null) {
+   return -1;
+  }
   address =
     self.formatAddress(shape);
 } finally { object objOsm = osm; LorlaRel.RTL.__Global.FreeObject(ref objOsm); osm = (LorlaRel.RENNORIX.DRAROVEL_OSMGeocoding) objOsm;
