@@ -318,6 +318,9 @@ namespace Internal {
             // first is not horizontal, because the formulas below divide by these.
             if ( ( p1 ).X == ( p2 ).X || ( p1 ).Y == ( p2 ).Y ) {
                 SwapPoints( ref  p1, ref p3 ) ;
+                if ( ( p1 ).X == ( p2 ).X || ( p1 ).Y == ( p2 ).Y ) {
+                    SwapPoints( ref  p2, ref p3 ) ;
+                }
             }
 
             if ( ( p2 ).X == ( p3 ).X ) {
