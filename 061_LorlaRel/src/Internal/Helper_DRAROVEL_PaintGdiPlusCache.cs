@@ -418,6 +418,7 @@ namespace Internal
             bitmap = null;
             origin = LorlaRel.RTL.__Global.Point(0, 0);
             pen = null;
+            ppi = 96;
             FNeedsUpdate = false;
         }
 
