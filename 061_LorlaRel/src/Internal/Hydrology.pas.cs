@@ -438,10 +438,9 @@ namespace Internal {
       DRAROVEL_LayerPixel destination ;
       DRAROVEL_Extent extent ;
 
-      // Both dem and flowdir are read from the same "Source" key, so they resolve to the same
-      // layer.
-      dem           = ParamAsLayerPixel( "Source"      );
-      flowdir       = ParamAsLayerPixel( "Source"      );
+      // dem is read from the elevation parameter and flowdir from the flow direction parameter.
+      dem           = ParamAsLayerPixel( SOURCE_DEM );
+      flowdir       = ParamAsLayerPixel( SOURCE_FLOW_DIRECTION );
       destination   = ParamAsLayerPixel( "Destination" );
       // The extent defaults to the elevation layer's extent.
       extent        = ParamAsExtent( "Extent", dem.Extent );
