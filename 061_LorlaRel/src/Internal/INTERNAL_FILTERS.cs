@@ -781,8 +781,8 @@ namespace Internal
         }
 
         /// <summary>
-        /// Busy state is opened with BusyPrepare at the start and released only at the end, so the
-        /// release pairs with the prepare on the normal path.
+        /// Busy state is opened with BusyPrepare at the start and released in a finally block, so the
+        /// release pairs with the prepare on every path.
         /// </summary>
         public override void Execute()
         {
@@ -794,6 +794,7 @@ namespace Internal
             object source;
             layer = null;
             op.Parent.GIS.BusyPrepare(this, Name);
+            try {
             layerName = op.ParamAsString("Layer");
             // The Layer text is tried first as a pipeline variable and then as a layer name in the
             // GIS.
@@ -805,12 +806,13 @@ namespace Internal
                 layer = source as DRAROVEL_LayerPixel;
             }
             else {
-                // Logging the error does not stop execution here. The code below goes on to read
-                // MinHeight from layer, which is still null at this point.
+                // Logging the error ends execution here, since the code below reads MinHeight
+                // from layer, which is still null at this point.
                 op.LogError(
                     LorlaRel.RTL.__Global.Format(
                     "Layer \"%s\" does not exists or is wrong type",
                     new object[] { layerName }));
+                return;
             }
 
             DRAROVEL_Color startColor;
@@ -881,8 +883,11 @@ namespace Internal
             null,
             true,
             mode);
+            }
+            finally {
             Parent.GIS.BusyRelease(
             this);
+            }
         }
 
         public override DRAROVEL_PipelineOperationAbstract.MetaClass GetMetaClass()
