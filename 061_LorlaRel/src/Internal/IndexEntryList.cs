@@ -31,8 +31,12 @@ internal class IndexEntryList : LorlaRel.RTL.TObjectList<object>
      break;
     }
     else
+    if(entry.Point.X==point.X && entry.Point.Y==point.Y){
+     if(pos<0) pos = idx;
+    }
+    else
     {
-     pos = idx;
+     if(pos<0) pos = idx;
      break;
     }
 	    } while (!(++idx == last));
