@@ -77,7 +77,7 @@ namespace Internal
 					fDPv(ref holder);
 			}
 			else
-			if (RtlGlobal.CharInSet(s[1], new Set<char>(new byte[]{0, 0, 0, 0, 16, 0, 255, 3})))
+			if (RtlGlobal.CharInSet(s[0], new Set<char>(new byte[]{0, 0, 0, 0, 16, 0, 255, 3})))
 			{
 				if (isRgb)
 					fDPv(ref holder);
