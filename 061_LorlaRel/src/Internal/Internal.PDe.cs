@@ -122,7 +122,8 @@ namespace Internal
           if((Value_ >= 0)||(Value_ == -1))
           {
               FPort.ReadTimeout = Value_;
-              FPort.WriteTimeout = Value_;
+              if (Value_ != 0)
+                  FPort.WriteTimeout = Value_;
           }
 
           Active = wasActive;
