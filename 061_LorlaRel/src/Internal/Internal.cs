@@ -449,12 +449,12 @@ internal class QTS
 
 
 	/// <summary>
-	/// This is declared Cdecl, unlike most of the imports above, and the convention must match the
+	/// This is declared StdCall, like most of the imports above, and the convention must match the
 	/// export or the stack is left unbalanced.
 	/// </summary>
 	[DllImport("gdal300.dll",
 	           EntryPoint =  "GDALCreateColorTable",
-	           CallingConvention = CallingConvention.Cdecl)]
+	           CallingConvention = CallingConvention.StdCall)]
 	[SuppressUnmanagedCodeSecurity]
 	public extern static IntPtr CreateColorTable(
 		 Int32 arg0
