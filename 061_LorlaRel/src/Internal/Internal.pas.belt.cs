@@ -131,7 +131,7 @@ namespace Internal
             System.Drawing.Imaging.BitmapData data;
             int radiusX =(int) LorlaRel.RTL.__Global.RoundS((double)(self.Width * self.Context.PPIFix * __Global.GUIScale - 14f) / 2f);
             int radiusY =(int) LorlaRel.RTL.__Global.RoundS((double)(self.Height * self.Context.PPIFix * __Global.GUIScale - 14f) / 2f);
-            { data = wheelBitmap.LockBits(new System.Drawing.Rectangle(0, 0, self.Width, self.Height), System.Drawing.Imaging.ImageLockMode.ReadWrite, wheelBitmap.PixelFormat); }
+            { data = wheelBitmap.LockBits(new System.Drawing.Rectangle(0, 0, wheelBitmap.Width, wheelBitmap.Height), System.Drawing.Imaging.ImageLockMode.ReadWrite, wheelBitmap.PixelFormat); }
             try
             {
                 int dx, dy;
