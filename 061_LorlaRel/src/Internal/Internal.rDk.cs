@@ -271,8 +271,8 @@ namespace Internal
         {
           var self = this ;
 
-          // Rebuilds only when width or item height changed, since the preview bitmap is sized to
-          // one item; changing the set type alone does not trigger a refill.
+          // Rebuilds only when width, item height or set type changed, since the preview bitmap is
+          // sized to one item.
           if (
             (FLastWidth == self.Width) &&
             (FLastItemHeight == self.ItemHeight)
@@ -334,7 +334,7 @@ namespace Internal
           }
           self.EndUpdate();
           // Assigning an index equal to or beyond the new count throws.
-          SelectedIndex = selected;
+          SelectedIndex = selected < count ? selected : count - 1;
         }
 
         /// <summary>
@@ -380,6 +380,10 @@ namespace Internal
         /// </summary>
         public void SetSymbolSetType( WDx arg )
         {
+          if (FSymbolSetType != arg)
+          {
+            FLastWidth = -1;
+          }
           FSymbolSetType = arg;
         }
     }
