@@ -384,9 +384,9 @@ namespace Internal {
         public const string TypeNameColumn = "typename";
         public const int CreateUidIndexId = 120;
         /// <summary>
-        /// This template uses &lt;#GEO_GID#&gt;, not &lt;#GDO_ID#&gt;.
+        /// This template indexes the &lt;#GDO_ID#&gt; column of the feature table.
         /// </summary>
-        public const string CreateUidIndex = "CREATE UNIQUE INDEX [<#IDX_#><#UID_#>%s] ON %s ([<#GEO_GID#>])";
+        public const string CreateUidIndex = "CREATE UNIQUE INDEX [<#IDX_#><#UID_#>%s] ON %s ([<#GDO_ID#>])";
         public const int CreateSpatialIndexWithBoundsId = 121;
         /// <summary>
         /// The index is named from the table and the column, for example Roads_Geom_sindx. The four
