@@ -62,10 +62,11 @@ namespace Internal {
 				dx = 0 ;
 			}
 			else
-			if ( col < ColumnCount ) {
+			if ( col < ColumnCount - 1 ) {
 				nextCol = col + 1 ;
 			}
 			else {
+				col = ColumnCount - 1 ;
 				nextCol = col ;
 				dx = 0 ;
 			}
@@ -80,10 +81,11 @@ namespace Internal {
 				dy = 0 ;
 			}
 			else
-			if ( row < RowCount ) {
+			if ( row < RowCount - 1 ) {
 				nextRow = row + 1 ;
 			}
 			else {
+				row = RowCount - 1 ;
 				nextRow = row ;
 				dy = 0 ;
 			}
@@ -126,10 +128,11 @@ namespace Internal {
 				dx = 0 ;
 			}
 			else
-			if ( col < ColumnCount ) {
+			if ( col < ColumnCount - 1 ) {
 				nextCol = col + 1 ;
 			}
 			else {
+				col = ColumnCount - 1 ;
 				nextCol = col ;
 				dx = 0 ;
 			}
@@ -144,10 +147,11 @@ namespace Internal {
 				dy = 0 ;
 			}
 			else
-			if ( row < RowCount ) {
+			if ( row < RowCount - 1 ) {
 				nextRow = row + 1 ;
 			}
 			else {
+				row = RowCount - 1 ;
 				nextRow = row ;
 				dy = 0 ;
 			}
