@@ -595,7 +595,7 @@ namespace Internal
         _parent.controlHost.AddControl(this);
         this.oControl = new System.Windows.Forms.TreeView();
         (this.NativeControl as System.Windows.Forms.Control).Parent = _parent.oParent as System.Windows.Forms.Control;
-        (this.NativeControl as System.Windows.Forms.TreeView).Click += new System.EventHandler(this.doClickHandler);
+        (this.NativeControl as System.Windows.Forms.TreeView).DoubleClick += new System.EventHandler(this.doClickHandler);
         (this.NativeControl as System.Windows.Forms.TreeView).AfterSelect += new System.Windows.Forms.TreeViewEventHandler(this.doAfterSelect);
         (this.NativeControl as System.Windows.Forms.TreeView).HideSelection = false;
         // The root must be created after oControl, because child nodes find the TreeView through
@@ -620,7 +620,7 @@ namespace Internal
       {
         PVL.DRAROVEL_PvlTreeNode result ;
         // The native selection is turned back into its wrapper through the Tag set in CreateNode.
-        result = (PVL.DRAROVEL_PvlTreeNode)((PVL.DRAROVEL_PvlTreeNode)(this.NativeControl as System.Windows.Forms.TreeView).SelectedNode.Tag);
+        result = (this.NativeControl as System.Windows.Forms.TreeView).SelectedNode != null ? (PVL.DRAROVEL_PvlTreeNode)((PVL.DRAROVEL_PvlTreeNode)(this.NativeControl as System.Windows.Forms.TreeView).SelectedNode.Tag) : null;
         return result;
       }
 
@@ -646,7 +646,7 @@ namespace Internal
 
       #pragma warning disable 169
       /// <summary>
-      /// Every native Click on the tree raises FOnNodeDblClick through this handler.
+      /// Every native DoubleClick on the tree raises FOnNodeDblClick through this handler.
       /// </summary>
       public void doClickHandler ( object Sender, System.EventArgs e )
       {
