@@ -557,22 +557,21 @@ namespace Internal
                 // change it.
                 if ((oLayer.CS.EPSG == 0) && !oLayer.LWOE)
                 {
-                    // Pos > 0 requires the name to appear after the first character, as in a
-                    // prefixed URN. A value that starts with the name falls through to the WKT
-                    // branch.
-                    if (LorlaRel.RTL.__Global.Pos("ETRS89_UTM32", oLayer.EWOw) > 0)  
+                    // Pos > -1 accepts the name at any position, including the start of the value,
+                    // as well as inside a prefixed URN.
+                    if (LorlaRel.RTL.__Global.Pos("ETRS89_UTM32", oLayer.EWOw) > -1)  
                     {
                         oLayer.SetCSByEPSG(25832);
                     }
-                    else if (LorlaRel.RTL.__Global.Pos("ETRS89_UTM33", oLayer.EWOw) > 0)  
+                    else if (LorlaRel.RTL.__Global.Pos("ETRS89_UTM33", oLayer.EWOw) > -1)  
                     {
                         oLayer.SetCSByEPSG(25833);
                     }
-                    else if (LorlaRel.RTL.__Global.Pos("DE_DHDN_3GK3_", oLayer.EWOw) > 0)  
+                    else if (LorlaRel.RTL.__Global.Pos("DE_DHDN_3GK3_", oLayer.EWOw) > -1)  
                     {
                         oLayer.SetCSByEPSG(31467);
                     }
-                    else if (LorlaRel.RTL.__Global.Pos("DE_DHDN_3GK2_", oLayer.EWOw) > 0)  
+                    else if (LorlaRel.RTL.__Global.Pos("DE_DHDN_3GK2_", oLayer.EWOw) > -1)  
                     {
                         oLayer.SetCSByEPSG(31466);
                     }
