@@ -2812,20 +2812,25 @@ namespace Internal
                         abort = self.WriteLayer(_layer, _src, newExtent, LorlaRel.RENNORIX.DRAROVEL_ShapeType.Point, _query, _shape,
                                             _lr_shape, _prepare_export);
                         counter = 1; // reset for default counter
-                        abort = self.WriteLayer(_layer, _src, newExtent, LorlaRel.RENNORIX.DRAROVEL_ShapeType.MultiPoint, _query, _shape,
+                        abort = abort || self.WriteLayer(_layer, _src, newExtent, LorlaRel.RENNORIX.DRAROVEL_ShapeType.MultiPoint, _query, _shape,
                                             _lr_shape, _prepare_export);
                         counter = 1; // reset for default counter
-                        abort = self.WriteLayer(_layer, _src, newExtent, LorlaRel.RENNORIX.DRAROVEL_ShapeType.Arc, _query, _shape,
+                        abort = abort || self.WriteLayer(_layer, _src, newExtent, LorlaRel.RENNORIX.DRAROVEL_ShapeType.Arc, _query, _shape,
                                             _lr_shape, _prepare_export);
                         counter = 1; // reset for default counter
-                        abort = self.WriteLayer(_layer, _src, newExtent, LorlaRel.RENNORIX.DRAROVEL_ShapeType.Polygon, _query, _shape,
+                        abort = abort || self.WriteLayer(_layer, _src, newExtent, LorlaRel.RENNORIX.DRAROVEL_ShapeType.Polygon, _query, _shape,
                                             _lr_shape, _prepare_export);
                         counter = 1; // reset for default counter
-                        abort = self.WriteLayer(_layer, _src, newExtent, LorlaRel.RENNORIX.DRAROVEL_ShapeType.MultiPatch, _query, _shape,
+                        abort = abort || self.WriteLayer(_layer, _src, newExtent, LorlaRel.RENNORIX.DRAROVEL_ShapeType.MultiPatch, _query, _shape,
                                             _lr_shape, _prepare_export);
                     }
                     else
                         abort = self.WriteLayer(_layer, _src, newExtent, _type, _query, _shape, _lr_shape, _prepare_export);
+                }
+                catch (Exception)
+                {
+                    abort = true;
+                    throw;
                 }
                 finally
                 {
