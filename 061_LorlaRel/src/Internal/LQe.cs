@@ -1508,6 +1508,7 @@ namespace Internal
 
             if ( _val != null )
             {
+                (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerWnd).BusyEvent -= new DRAROVEL_BusyEvent( doBusy ) ;
                 (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerWnd).BusyEvent += new DRAROVEL_BusyEvent( doBusy ) ;
             } else {
                 (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerWnd).BusyEvent -= new DRAROVEL_BusyEvent( doBusy ) ;
@@ -1898,6 +1899,7 @@ namespace Internal
 
             if ( _val != null )
             {
+                (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerWnd).TapSimpleEvent -= new DRAROVEL_TapEvent( doTapSimple ) ;
                 (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerWnd).TapSimpleEvent += new DRAROVEL_TapEvent( doTapSimple ) ;
             } else {
                 (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerWnd).TapSimpleEvent -= new DRAROVEL_TapEvent( doTapSimple ) ;
@@ -1970,9 +1972,8 @@ namespace Internal
         public long ChangeHash(
                                )
         {
-            (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerWnd).
+            long result = (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerWnd).
                     ChangeHash();
-            long result = default( long );
 
             return result;
         }
@@ -2254,9 +2255,8 @@ namespace Internal
                                        DRAROVEL_LayerAbstract _layer
                                        )
         {
-            (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerWnd).
+        IGIS_Viewer result = (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerWnd).
                     AttachLayer( _layer );
-        IGIS_Viewer result = default( IGIS_Viewer );
 
             return result;
         }
@@ -2571,10 +2571,9 @@ namespace Internal
         public double FullExtentZoom(
                                      )
         {
-            (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerWnd).
+            double result = (oControl as LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerWnd).
                     FullExtentZoom(
                                    );
-            double result = default( double );
 
             return result;
         }
