@@ -1503,7 +1503,7 @@ namespace Internal
 			if ( _mtxCount == 2 )
 				sDsv( _mtx[ 0 ], _mtx[ 1 ] );
 			else
-				sDsv( _mtx[ 0 ], _mtx[ 0 ] );
+				sDsv( _mtx[ 0 ], 0.0d );
 		}
 
 		public void sDsv(
