@@ -270,10 +270,13 @@ namespace Internal
                     // to DRAROVEL_OffsetPosition and line 265 casts back. Index 0 is UPLEFT, 1
                     // UPRIGHT, 2 DOWNLEFT, 3 DOWNRIGHT. Reordering or inserting items would
                     // silently save the wrong position.
-                    cmbOffsetPosition.ItemsAdd( __Global ._rsrc(__Global.GIS_RS_LEGEND_PRM_OFFSETPOS_UPLEFT) ) ;
-                    cmbOffsetPosition.ItemsAdd( __Global ._rsrc(__Global.GIS_RS_LEGEND_PRM_OFFSETPOS_UPRIGHT) ) ;
-                    cmbOffsetPosition.ItemsAdd( __Global ._rsrc(__Global.GIS_RS_LEGEND_PRM_OFFSETPOS_DOWNLEFT) ) ;
-                    cmbOffsetPosition.ItemsAdd( __Global ._rsrc(__Global.GIS_RS_LEGEND_PRM_OFFSETPOS_DOWNRIGHT) ) ;
+                    if ( !offsetPositionFilled ) {
+                        cmbOffsetPosition.ItemsAdd( __Global ._rsrc(__Global.GIS_RS_LEGEND_PRM_OFFSETPOS_UPLEFT) ) ;
+                        cmbOffsetPosition.ItemsAdd( __Global ._rsrc(__Global.GIS_RS_LEGEND_PRM_OFFSETPOS_UPRIGHT) ) ;
+                        cmbOffsetPosition.ItemsAdd( __Global ._rsrc(__Global.GIS_RS_LEGEND_PRM_OFFSETPOS_DOWNLEFT) ) ;
+                        cmbOffsetPosition.ItemsAdd( __Global ._rsrc(__Global.GIS_RS_LEGEND_PRM_OFFSETPOS_DOWNRIGHT) ) ;
+                        offsetPositionFilled = true;
+                    }
                     cmbOffsetPosition.OnChange = self.doControlChange;
                     cmbSymbolGap.Fields.Assign( self.oMVC.FieldNames ) ;
                     cmbSymbolGap.Fill( false, false, false, false );
@@ -542,8 +545,8 @@ namespace Internal
                 && symbol is DRAROVEL_SymbolSVG;
             isPicture = symbol != null
                 && symbol is DRAROVEL_SymbolPicture;
-            // For the fill, hatch symbols count as line-type symbols. The outline check at line
-            // 544 does not include them.
+            // For the fill, hatch symbols count as line-type symbols. The outline check in
+            // doOutlinePatternUpdate does not include them.
             isLine = symbol != null
                 && (symbol is DRAROVEL_SymbolLine || symbol is DRAROVEL_SymbolLineEx == true || symbol is DRAROVEL_SymbolHatch
                                                         == true);
@@ -666,5 +669,7 @@ namespace Internal
                 cmbOSymbolRotate.Enabled = false;
             }
         }
+
+        private bool offsetPositionFilled;
     }
 }
