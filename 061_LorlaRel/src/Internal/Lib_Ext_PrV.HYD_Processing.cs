@@ -450,7 +450,7 @@ namespace Internal
             {
               maxValue = value;
               count = 0;
-              best = current;
+              best = sVK.sUj(dir);
             }
             else
             {
@@ -461,6 +461,10 @@ namespace Internal
           if (count == 0)
           {
             cells.Enqueue(cell);
+            if (hf6.PushEvent())
+            {
+              return;
+            }
           }
           else
           {
