@@ -519,8 +519,7 @@ namespace Internal
                                   "violates constraint: timestamp must be a valid time in ISO 8601\r\n"+
                                   "\"yyyy-mm-ddThh:mm:ss.cccZ\" form')\r\n"+
                                   "WHERE NOT (NEW.timestamp GLOB\r\n"+
-                                  "'[1-2][0-9][0-9][0-9]-[0-1][0-9]-[0-3][0-9]T[0-2][0-9]:[0-5][0-\r\n"+
-                                  "9]:[0-5][0-9].[0-9][0-9][0-9]Z'\r\n"+
+                                  "'[1-2][0-9][0-9][0-9]-[0-1][0-9]-[0-3][0-9]T[0-2][0-9]:[0-5][0-9]:[0-5][0-9].[0-9][0-9][0-9]Z'\r\n"+
                                   "AND strftime('%s',NEW.timestamp) NOT NULL);\r\n"+
                                   "END" ;
      public const Int32  ID_TRIGGER_TIMESTAMP_UPDATE  =  21;
@@ -531,8 +530,7 @@ namespace Internal
                                   "violates constraint: timestamp must be a valid time in ISO 8601\r\n"+
                                   "\"yyyy-mm-ddThh:mm:ss.cccZ\" form')\r\n"+
                                   "WHERE NOT (NEW.timestamp GLOB\r\n"+
-                                  "'[1-2][0-9][0-9][0-9]-[0-1][0-9]-[0-3][0-9]T[0-2][0-9]:[0-5][0-\r\n"+
-                                  "9]:[0-5][0-9].[0-9][0-9][0-9]Z'\r\n"+
+                                  "'[1-2][0-9][0-9][0-9]-[0-1][0-9]-[0-3][0-9]T[0-2][0-9]:[0-5][0-9]:[0-5][0-9].[0-9][0-9][0-9]Z'\r\n"+
                                   "AND strftime('%s',NEW.timestamp) NOT NULL);\r\n"+
                                   "END" ;
      public const Int32  ID_CREATE_RTREE  =  22;
