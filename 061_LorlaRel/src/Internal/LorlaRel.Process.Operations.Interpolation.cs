@@ -533,9 +533,10 @@ namespace Internal
                         DRAROVEL_Point ptg = LorlaRel.RENNORIX.__Global.GisPoint(
                                           p.X, p.Y
                                           );
-                        // The duplicate test uses the raw layer coordinates, before the transform
-                        // to the grid's coordinate system below, so two points are judged equal
-                        // only when their source X and Y match.
+                        // The duplicate test uses the point transformed to the grid's coordinate
+                        // system, the system the stored points are kept in, so two points are
+                        // judged equal only when their grid X and Y match.
+                        DRAROVEL_Point ptgGrid = _bitmap.CS.FromCS(csSource,ptg);
                         bool covered = false;
                         int kj;
                         // Deduplication compares each new point against every point kept so far,
@@ -544,7 +545,7 @@ namespace Internal
                         // with other values, are dropped.
                         for(kj=0;kj<=(lstPoints.Count -1);kj++)
                             {
-                            covered=LorlaRel.RENNORIX.__Global.GisIsSamePoint(lstPoints[kj].Point,ptg);
+                            covered=LorlaRel.RENNORIX.__Global.GisIsSamePoint(lstPoints[kj].Point,ptgGrid);
                             if(covered) break;
                             }
 
