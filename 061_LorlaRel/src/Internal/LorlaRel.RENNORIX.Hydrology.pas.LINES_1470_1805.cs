@@ -470,7 +470,7 @@ namespace Internal {
                // create a separate basin for each outlet
                if(ids != null)
                   foreach(int id in ids)
-                     basinSizes.Add(id, 1);	
+                     basinSizes.AddOrSetValue(id, 1);	
 
                self.StreamBasinRasterExec(outlets, flowDirEx, basinsEx, basinSizes);
             
