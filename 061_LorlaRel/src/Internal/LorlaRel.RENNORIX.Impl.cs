@@ -847,14 +847,16 @@ namespace Internal
                  )
         {
             int i ;
-            // Pops every entry whose URI differs from aURI. Each Pop removes the current top, not
-            // entry i, so the index and the stack contents drift apart as the loop runs.
+            // Pops entries from the top whose URI differs from aURI, and stops at the first entry
+            // that matches, so i always indexes the current top.
             for ( i = UriStack.Count - 1; i >= 0; i-- )
             {
                 if ( LorlaRel.RTL.__Global.CompareText(aURI, UriStack[i]) != 0 ) 
                 {
                     this.Pop()  ;
                 }
+                else
+                  break  ;
             }
         }
 
