@@ -214,9 +214,9 @@ namespace Internal
             Cols = W / blockStep;
             Rows = H / blockStep;
             // A partial remainder adds one more, clipped block.
-            if ( W % blockStep != 0 )
+            if ( _width > 0 && W % blockStep != 0 )
                 Cols++;
-            if ( H % blockStep != 0 )
+            if ( _height > 0 && H % blockStep != 0 )
                 Rows++;
 
             Point Result = LorlaRel.RTL.__Global.Point( Cols, Rows );
@@ -234,10 +234,11 @@ namespace Internal
           int _value
           )
         {
-            // Reset rebuilds the block counts for the new size. blockStep is not recomputed here;
-            // it keeps the value set in the constructor.
+            // Reset rebuilds the block counts for the new size. blockStep is recomputed here from
+            // the new size.
             HydrologyBlockIterator b = this;
             blockSize = _value;
+            blockStep = blockSize - overlapSize;
             b.Reset();
         }
 
