@@ -93,7 +93,7 @@ namespace Internal
         public override void EndElement(string namespaceURI, string localName, string qName)
         {
             base.EndElement(namespaceURI, localName, qName);
-            if (localName == "g")
+            if (localName == "g" && this.owner.DefsDepth == 0)
             {
                 this.owner.CloseContext();
             }
