@@ -1076,6 +1076,8 @@ namespace Internal
                 {
                     esq.curpoint3.X = esq.curpoint3.X + esq._topology.Tolerance;
                     esq.curpoint3.Y = esq.curpoint3.Y + esq._topology.Tolerance;
+                    esq.curpoint2.X = esq.curpoint3.X;
+                    esq.curpoint2.Y = esq.curpoint3.Y;
 
                     Fptg( ref esq );
 
@@ -1083,6 +1085,7 @@ namespace Internal
                     {
                         esq.curpoint3.Y = esq.curpoint3.Y -
                                         esq._topology.Tolerance;
+                        esq.curpoint2.Y = esq.curpoint3.Y;
 
                         Fptg( ref esq );
                     }
