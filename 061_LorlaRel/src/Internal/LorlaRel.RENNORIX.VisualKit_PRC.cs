@@ -351,7 +351,8 @@ internal class __VertexBuffer
               // already on the device.
               if( !_iridescenceDirty )
               {
-                LockVertexBuffer( ref dsVertices ) ;
+                if( LockVertexBuffer( ref dsVertices ) != 0 )
+                  return res ;
                 dsVertices.WriteRange<DRAROVEL_Renderer3DVertex>( Rr3DObjectVertices ) ;
                 UnLockVertexBuffer( ref dsVertices, ref noVertices ) ;
               }
@@ -371,7 +372,8 @@ internal class __VertexBuffer
               ) ;
               if( !_iridescenceDirty )
               {
-                LockVertexBufferD( ref dsTVertices ) ;
+                if( LockVertexBufferD( ref dsTVertices ) != 0 )
+                  return res ;
                 dsTVertices.WriteRange<DRAROVEL_Renderer3DVertex>( Rr3DObjectTVertices ) ;
                 UnLockVertexBufferD( ref dsTVertices, ref noVertices ) ;
               }
@@ -485,6 +487,10 @@ internal class __VertexBuffer
 
     for( int i = 0; i <= numOfIndicesCnt; i++ )
     {
+      while( at < _attr && Rr3DObjectAttributes[at] == 0 )
+        at += 1 ;
+      if( at == _attr )
+        break ;
       if( Rr3DObjectIndices[i] == at )
       {
         sCnt += 1 ;
