@@ -1096,6 +1096,7 @@ protected internal override void  doDestroy (  )
 		internal void SortFeatures ( int left, int right)
 		{
 			int i, j;
+			if (left >= right) return;
 			do
 			{
 				i = left;
