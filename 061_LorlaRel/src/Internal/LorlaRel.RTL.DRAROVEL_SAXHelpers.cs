@@ -176,6 +176,10 @@ namespace Internal
 				{
 					self.Pop();
 				}
+				else
+				{
+					break;
+				}
 			}
 			while(--i != stop); }
 			;
