@@ -212,9 +212,9 @@ namespace Internal
 
       for ( int band = start; band <= stop; band++ ) {
 
-        // On the grid path and the RGB path, the locks are taken without a band argument. Only the
-        // HSL path passes the band.
-        if ( t.bgrd || ( FColorSpace != DRAROVEL_PixelFilterColorSpace.HSL ) ) {
+        // On the grid path and the HSL path, the locks are taken without a band argument. Only the
+        // RGB path passes the band.
+        if ( t.bgrd || ( FColorSpace == DRAROVEL_PixelFilterColorSpace.HSL ) ) {
           t.dst_lck  = t.dst.LockPixels( ext, t.dst.CS, true );
           // Sources are resampled to the destination's pixel size so that cells of all three locks
           // line up by index.
@@ -419,13 +419,12 @@ namespace Internal
       float result;
 
       if ( t.bgrd ) {
-        // The destination cell is addressed with source 2's top and left offsets, not the
-        // destination's own.
-        result = t.dst_lck.Grid[t.top2 + t.h][t.left2 + t.w];
+        // The destination cell is addressed with the destination's own top and left offsets.
+        result = t.dst_lck.Grid[t.topd + t.h][t.leftd + t.w];
       } else if ( t.fi.FColorSpace == DRAROVEL_PixelFilterColorSpace.RGB ) {
-        result = t.dst_lck.Band[t.top2 + t.h][t.left2 + t.w];
+        result = t.dst_lck.Band[t.topd + t.h][t.leftd + t.w];
       } else {
-        t.clr = DRAROVEL_Color.FromARGB( (uint)t.dst_lck.Bitmap[t.dst_lck.BitmapPos( t.left2 + t.w, t.top2 + t.h )] );
+        t.clr = DRAROVEL_Color.FromARGB( (uint)t.dst_lck.Bitmap[t.dst_lck.BitmapPos( t.leftd + t.w, t.topd + t.h )] );
         t.clr.ToAHSL( ref t.hsl2[0], ref t.hsl2[1], ref t.hsl2[2], ref t.hsl2[3] );
         result = (float)t.hsl2[3];
       }
