@@ -69,8 +69,6 @@ namespace Internal
 
         {
             ushort key = ( ushort )e.KeyValue ;
-            if( OnKeyDown_ != null )
-                OnKeyDown_( Parent, ref key )  ;
 
         }
         internal void OnKeyPressEvent( Object sender, System.Windows.Forms.KeyPressEventArgs e )
@@ -417,8 +415,6 @@ namespace Internal
 
         {
             ushort key = (ushort)e.KeyValue;
-            if (OnKeyDown_ != null)
-                OnKeyDown_(Parent, ref key);
 
         }
         internal void OnKeyPressEvent(Object sender, System.Windows.Forms.KeyPressEventArgs e)
@@ -879,7 +875,8 @@ namespace Internal
           // NativeControlClick then always passes.
           OnClick_  = delegate (Object _sender)
             { 
-              _value( _sender ) ;
+              if( _value != null )
+                _value( _sender ) ;
             } ;
       }
 
