@@ -327,7 +327,7 @@ namespace Internal
 					layer.AddField( "TLID",     DRAROVEL_FieldType.String  , 10, 0 );
 					layer.AddField( "SIDE1",    DRAROVEL_FieldType.Number  , 1 , 0 );
 					layer.AddField( "SOURCE",   DRAROVEL_FieldType.String  , 1 , 0 );
-					layer.AddField( "FEDIRP",   DRAROVEL_FieldType.String  , 1 , 0 );
+					layer.AddField( "FEDIRP",   DRAROVEL_FieldType.String  , 2 , 0 );
 					layer.AddField( "FENAME",   DRAROVEL_FieldType.String  , 30, 0 );
 					layer.AddField( "FETYPE",   DRAROVEL_FieldType.String  , 4 , 0 );
 					layer.AddField( "FEDIRS",   DRAROVEL_FieldType.String  , 2 , 0 );
@@ -376,7 +376,7 @@ namespace Internal
 					layer.AddField( "TLID",     DRAROVEL_FieldType.String  , 10, 0 );
 					layer.AddField( "SIDE1",    DRAROVEL_FieldType.Number  , 1 , 0 );
 					layer.AddField( "SOURCE",   DRAROVEL_FieldType.String  , 1 , 0 );
-					layer.AddField( "FEDIRP",   DRAROVEL_FieldType.String  , 1 , 0 );
+					layer.AddField( "FEDIRP",   DRAROVEL_FieldType.String  , 2 , 0 );
 					layer.AddField( "FENAME",   DRAROVEL_FieldType.String  , 30, 0 );
 					layer.AddField( "FETYPE",   DRAROVEL_FieldType.String  , 4 , 0 );
 					layer.AddField( "FEDIRS",   DRAROVEL_FieldType.String  , 2 , 0 );
@@ -405,8 +405,8 @@ namespace Internal
 					layer.AddField( "COUSUBR",  DRAROVEL_FieldType.String  , 5 , 0 );
 					layer.AddField( "SUBMCDL",  DRAROVEL_FieldType.Number  , 5 , 0 );
 					layer.AddField( "SUBMCDR",  DRAROVEL_FieldType.Number  , 5 , 0 );
-					layer.AddField( "PLACEL",   DRAROVEL_FieldType.Number  , 5 , 0 );
-					layer.AddField( "PLACER",   DRAROVEL_FieldType.Number  , 5 , 0 );
+					layer.AddField( "PLACEL",   DRAROVEL_FieldType.String  , 5 , 0 );
+					layer.AddField( "PLACER",   DRAROVEL_FieldType.String  , 5 , 0 );
 					layer.AddField( "TRACTL",   DRAROVEL_FieldType.Number  , 6 , 0 );
 					layer.AddField( "TRACTR",   DRAROVEL_FieldType.Number  , 6 , 0 );
 					layer.AddField( "BLOCKL",   DRAROVEL_FieldType.String  , 4 , 0 );
