@@ -82,7 +82,7 @@ if (index <= last) {
 last++;
 do {
 list.Add(((System.Windows.Forms.ListView)
-oControl).Items[index].ToString());
+oControl).Items[index].Name);
 index = index + 1;
 } while (!(index == last));
 }
@@ -111,7 +111,7 @@ if (index >= 0)
 {
 item =
 ((System.Windows.Forms.ListView)
-oControl).Items[index].ToString();
+oControl).Items[index].Name;
 }
 return item;
 }
@@ -186,6 +186,8 @@ int index) {
 oControl).FocusedItem =
 ((System.Windows.Forms.ListView)
 oControl).Items[index];
+((System.Windows.Forms.ListView)
+oControl).Items[index].Selected = true;
 }
 void LorlaRel.RENNORIX.PVL.IGIS_PvlListBox.fset_ItemIndex(int index) {
 this.fset_ItemIndex( index);
