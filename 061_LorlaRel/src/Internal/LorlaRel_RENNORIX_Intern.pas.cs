@@ -120,7 +120,7 @@ namespace Internal
 									// The first table that has a column of this name wins, so the
 									// order of the tables decides which one is used when a name
 									// appears in more than one.
-									if ( table != null && table . FindColumn( column . Name ) != null )
+									if ( table != null && column != null && table . FindColumn( column . Name ) != null )
 									{
 											result = table;
 											break;
