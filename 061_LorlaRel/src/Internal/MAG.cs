@@ -186,6 +186,7 @@ namespace Internal
 			this.writer.dNbj = id;
 			this.writer.YNb2 = 1L;
 			this.writer.YNb5 = 2;
+			this.writer.NNbv = "";
 			this.writer.DBase.sqlTableAppend(2, "INSERT INTO relation ( id, type ) VALUES (:id, :type)");
 			this.writer.DBase.sqlTableSetField(2, "id", id, -1);
 			if (this.inWays)
@@ -255,8 +256,8 @@ namespace Internal
 				this.writer.DBase.sqlTableSetField(3, "key", key, -1);
 				this.writer.DBase.sqlTableSetField(3, "val", value, -1);
 				this.writer.DBase.sqlTablePost(3);
-				// If a relation has no type tag, NNbv keeps the value from the previous relation,
-				// because it is never cleared.
+				// NNbv is cleared at the start of each relation, so a relation with no type tag
+				// stores an empty type.
 				if (this.writer.YNb5 == 2 && key == "type")
 				{
 					this.writer.NNbv = value;
