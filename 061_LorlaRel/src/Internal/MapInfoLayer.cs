@@ -116,7 +116,7 @@ namespace Internal
                                                   // This test must stay the same as the class choice
                                                   // above. The cast to bEv gives null for a qEw, and
                                                   // the call would then throw.
-                                                  if ( !exportLabelsAsPoint && !String.IsNullOrEmpty( _shape.GetLabel() ) )
+                                                  if ( _shape.ShapeType == DRAROVEL_ShapeType.Point && !exportLabelsAsPoint && !String.IsNullOrEmpty( _shape.GetLabel() ) )
                                                   {
                                                       // symbol color for other than default font color
                                                       s.KW71       ( _shape.Params.Marker.Color           ) ;
