@@ -153,7 +153,7 @@ namespace Internal
             double u = ((t * (last - first)) + first);
             int span = this.KnotRange[0];
             // Values of u past the domain fall into the last span.
-            while (span < this.KnotRange[1])
+            while (span < this.KnotRange[1] - 1)
             {
                 if ((u >= this.Knots[span]) && (u <= this.Knots[span + 1]))
                 {
