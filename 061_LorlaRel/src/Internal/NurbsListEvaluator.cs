@@ -124,7 +124,7 @@ namespace Internal
             int span = this.KnotRange[0];
             // Finds the first span whose interval holds u; values outside the domain end on the
             // last span.
-            while (span < this.KnotRange[1])
+            while (span < this.KnotRange[1] - 1)
             {
                 if ((u >= this.Knots[span]) && (u <= this.Knots[span + 1]))
                 {
