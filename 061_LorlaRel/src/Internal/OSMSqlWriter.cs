@@ -86,11 +86,10 @@ namespace Internal
 				this.writer.Db.sqlTableSetField(3, "key", key, -1);
 				this.writer.Db.sqlTableSetField(3, "val", value, -1);
 				this.writer.Db.sqlTablePost(3);
-				// Only the last tag decides poi: a node whose last tag is note gets 0 even if
-				// earlier tags were meaningful. Object type 0 marks nodes.
+				// Any meaningful tag sets poi; ignored keys such as note leave it as it is.
+				// Object type 0 marks nodes.
 				if (key == "created_by" || key == "converted_by" || key == "ele" || key == "source" || key == "time" || key == "attribution" || key == "note" || key == "fixme")
 				{
-					poi = 0;
 				}
 				else
 				{
@@ -197,6 +196,7 @@ namespace Internal
 				this.writer.logBegin(" relations");
 			}
 			this.inRelations = true;
+			this.writer.RelType = "";
 			for (int i = 0; i <= relation.members.Count - 1; i++)
 			{
 				long memberId = relation.members[i].id;
@@ -237,8 +237,8 @@ namespace Internal
 				this.writer.Db.sqlTableSetField(3, "key", key, -1);
 				this.writer.Db.sqlTableSetField(3, "val", value, -1);
 				this.writer.Db.sqlTablePost(3);
-				// The relation row takes the value of the last type tag; without one, EVaD keeps
-				// its value from an earlier relation.
+				// The relation row takes the value of the last type tag; without one, RelType stays
+				// empty.
 				if (this.writer.ObjectType == 2 && key == "type")
 				{
 					this.writer.RelType = value;
