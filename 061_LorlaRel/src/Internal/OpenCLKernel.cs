@@ -144,9 +144,9 @@ namespace Internal
             OpenCLImage image
         )
         {
-                // The image handle is passed directly as the value pointer, unlike buffers, which
-                // pass a pointer to the handle.
-                SetArgument(argIndex, (UIntPtr)(uint)sizeof(IntPtr), image.ImageHandle);
+                // Like buffers, a pointer to the image handle is passed, not the handle itself.
+                IntPtr handle = image.ImageHandle;
+                SetArgument(argIndex, (UIntPtr)(uint)sizeof(IntPtr), (IntPtr)(&handle));
         }
 
         public String Name
