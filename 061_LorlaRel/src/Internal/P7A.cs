@@ -136,7 +136,7 @@ namespace Internal
 				siE9( ) ;
 			eiEJ = !( ( siud.DihR & (ushort)( 1 ) ) == 0 );
 			WiEB = !( ( siud.DihR & (ushort)( 32 ) ) == 0 );
-			siEm = !( ( siud.Lihs & (ushort)( 512 ) ) == 0 );
+			siEm = !( ( siud.DihR & (ushort)( 512 ) ) == 0 );
 			result = true;
 			return result;
 		}
@@ -690,10 +690,10 @@ namespace Internal
 			while ( ( flags & 32 ) != 0 )
 			{
 				ushort glyphIndex = 0;
-				double scaleX = 0;
+				double scaleX = 1;
 				double scale01 = 0;
 				double scale10 = 0;
-				double scaleY = 0;
+				double scaleY = 1;
 				double offsetX = 0;
 				double offsetY = 0;
 				if ( QiE1.ReadWordBE( ref flags ) != 2 )
@@ -778,6 +778,16 @@ namespace Internal
           header.xiCa = Convert.ToInt16( Math.Min( header.xiCa , c2.xiCa ) ) ;
           header.UiCF = Convert.ToInt16( Math.Max( header.UiCF , c2.UiCF ) ) ;
 				}
+				if ( child != null )
+					for ( var ci = 0; ci < child.Length; ci++ )
+						if ( child[ci] != null )
+							for ( var pj = 0; pj < child[ci].Length; pj++ )
+							{
+								double px = child[ci][pj].MiGi.X;
+								double py = child[ci][pj].MiGi.Y;
+								child[ci][pj].MiGi.X = (int)Math.Round( px * scaleX + py * scale10 + offsetX );
+								child[ci][pj].MiGi.Y = (int)Math.Round( px * scale01 + py * scaleY + offsetY );
+							}
 				LorlaRel.RENNORIX.__Global.FNG( ref result, child );
 			}
 			return result;
@@ -995,6 +1005,9 @@ namespace Internal
 			{
 				oiEC() ;
 
+				object tmp = QiE1;
+				LorlaRel.RTL.__Global.FreeObject( ref tmp );
+				QiE1 = new LorlaRel.RENNORIX.DRAROVEL_MemoryStream() ;
 				TStreamExtender.CopyFrom(QiE1, stream, 0);
 				QiE1.Position = 0;
 				result = GiEV() ;
