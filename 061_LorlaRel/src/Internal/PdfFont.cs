@@ -113,9 +113,9 @@ namespace Internal
             bool italic = (DRAROVEL_FontStyle.Italic & this.Style) != 0;
             string matchedName;
             // The reader depends on name and style only, so it is rebuilt just when one of those
-            // changed. It is never created before the first call here; the constructor flags make
-            // that first call rebuild it.
-            if (this.nameChanged || this.styleChanged)
+            // changed. It is never created before the first call here, so it is also built
+            // whenever it is still missing.
+            if (this.nameChanged || this.styleChanged || this.fontReader == null)
             {
                 object reader = this.fontReader;
                 LorlaRel.RTL.__Global.FreeObject(ref reader);
