@@ -916,9 +916,9 @@ namespace Internal
                     MarkerKind = 5 ;
                 else if ( ( flags & 2 ) != 0 )
                     MarkerKind = 6 ;
-                // A mask of 3 matches either bit, so any set bit ends with MarkerKind 8; the 5 or
-                // 6 chosen just above never survives.
-                if ( ( flags & 3 ) != 0 ) {
+                // Only when both bits are set does MarkerKind become 8; a single bit keeps the 5
+                // or 6 chosen just above.
+                if ( ( flags & 3 ) == 3 ) {
                     MarkerKind = 8 ;
                     SymbolFlags |= 4 ;
                 }
@@ -1171,8 +1171,8 @@ namespace Internal
             IpDM = new string('0', 1) ;
             ReferenceIndex = 0;
 
-            // Reference keeps the default "*0" when KeepReference is set, because the read below
-            // is then skipped.
+            // Reference keeps the default "*0" when KeepReference is set, because the string read
+            // below is then dropped.
             Reference = "*0";
             KeepReference = false ;
         } // ReferenceShape
@@ -1211,12 +1211,14 @@ namespace Internal
                    return false;
                 }
 
-                // With KeepReference set, the string is not read at all. From Version6 on it would
-                // come from the clone, so the main stream stays aligned either way.
+                // With KeepReference set, the string is still read but dropped, so the stream
+                // stays aligned either way.
                 if (!KeepReference)
                 {
                    Reference = sourceStream.JpME( _rr, false ) ;
                 }
+                else
+                   sourceStream.JpME( _rr, false ) ;
 
                 // Version6 appends one field after the reference string.
                 if (LorlaRel.RENNORIX.__Global.cTz(_rr, Vl0.Version6))
