@@ -117,7 +117,7 @@ using LorlaRel.RTL;
             /// <summary>
             /// Factory that creates a new step bound to the pipeline, name and script line.
             /// </summary>
-            public    object    @new( LorlaRel.RENNORIX.DRAROVEL_Pipeline _pipeline, string _name, int _line) {
+            public  override  object    @new( LorlaRel.RENNORIX.DRAROVEL_Pipeline _pipeline, string _name, int _line) {
 				return new PipelineFilterAlphaTrimmedMean(  _pipeline,   _name,   _line ) ;
 			}
 		}
