@@ -50,7 +50,7 @@ namespace Internal
 			/// <param name="_name">Name.</param>
 			/// <param name="_line">Line.</param>
 			/// <returns><see cref="DRAROVEL_PipelineOperationAbstract"/></returns>
-			public   Object @new ( LorlaRel.RENNORIX.DRAROVEL_Pipeline _pipeline,
+			public override Object @new ( LorlaRel.RENNORIX.DRAROVEL_Pipeline _pipeline,
 								  String _name,
 								  int _line
 								) 
