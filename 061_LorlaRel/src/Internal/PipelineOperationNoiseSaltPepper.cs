@@ -48,7 +48,7 @@ namespace Internal
             /// <param name="_pipeline">runner to be used</param>
             /// <param name="_name">name of the operation</param>
             /// <param name="_line">line of definition</param>
-            public object @new(DRAROVEL_Pipeline _pipeline, string _name, int _line)
+            public override object @new(DRAROVEL_Pipeline _pipeline, string _name, int _line)
             {
                 return new PipelineOperationNoiseSaltPepper(_pipeline, _name, _line);
             }
