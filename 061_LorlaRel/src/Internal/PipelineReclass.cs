@@ -267,7 +267,7 @@ namespace Internal
             // These definitions register each parameter's type, limits and default, which the
             // ParamAs readers below depend on.
             defineParam( "Extent",                DRAROVEL_PipelineParameterType.String,  double.NaN, double.NaN, false, "",   "" ) ;
-            defineParam( ParamReclassNoDataValue,         DRAROVEL_PipelineParameterType.Boolean, double.NaN, double.NaN, false, "",   "" ) ;
+            defineParam( ParamReclassNoDataValue,         DRAROVEL_PipelineParameterType.Float,   double.NaN, double.NaN, false, "",   "" ) ;
             defineParam( ParamUseNoDataForMissingValues,  DRAROVEL_PipelineParameterType.Float,   double.NaN, double.NaN, false, "",   "" ) ;
             defineParam( ParamUseAltitudeMapZones,        DRAROVEL_PipelineParameterType.Boolean, double.NaN, double.NaN, false, BoolToStr( false ),   "" ) ;
             defineParam( ParamReclassRange,               DRAROVEL_PipelineParameterType.String,  double.NaN, double.NaN, false, "",   "" ) ;
