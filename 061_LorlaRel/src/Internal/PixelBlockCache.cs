@@ -238,6 +238,7 @@ namespace Internal
                 {
                     // Overwriting reuses the existing stream, so the entry stays unique per key
                     // and its position is refreshed.
+                    ( ( LorlaRel . RTL . DRAROVEL_BaseStream )( item . MV59 ) ) . Position = 0 ;
                     WriteEntry ( ref scope , item ) ;
                     found = true ;
                     cache . MoveToFront ( index ) ;
