@@ -212,6 +212,8 @@ namespace Internal
                 {
                     // On a hit, the owner's current image is saved over the tile before the tile
                     // is promoted. This keeps the cached copy in step with what the owner holds.
+                    item.Image.Position = 0;
+                    item.Image.SetLength( 0 );
                     doWriteScopeToItem(ref prm, item);
                     moveToTop( i );
                     result = true ;
