@@ -171,6 +171,7 @@ namespace Internal {
 					 ( obj.ScopePos.Y == lclSelf._scopePos.Y ) ) {
 
 					// An existing tile with the same key has its buffer written again in place.
+					obj.Buffer.Position = 0 ;
 					createCache( ref lclSelf, obj ) ;
 					rslt = true ;
 					moveToFront( i ) ;
