@@ -1302,6 +1302,7 @@ namespace Internal {
                 }
             } catch (Exception) {
                 oResult = null;
+                throw;
             }
             return oResult;
         }
