@@ -151,8 +151,8 @@ internal class PvlColorComboBox:DRAROVEL_PvlCustomComboBoxWinForms,IGIS_PvlColor
 		}
 		cr.Width   = cr.Height;
 
-		// The whole item string is passed; the color code is taken from its parsed value part.
-		PvlColorComboBox. colorCodeToARGB( ( oControl as ComboBox ).Items[ e.Index ].ToString(),
+		// The stored value part is passed; the color code is taken from it.
+		PvlColorComboBox. colorCodeToARGB( text,
 				 out a, out r, out g, out b );
 
 		// Disabled rows show a plain gray box instead of the real color.
