@@ -80,6 +80,7 @@ namespace Internal {
         public override void Fill(bool a, bool b, LorlaRel.RTL.TStringList c) {
             PvlColorComboBoxWin f = this;
             ((System.Windows.Forms.ComboBox)oControl).Items.Clear();
+            oCustomFieldsCount = 0;
             ((System.Windows.Forms.ComboBox)oControl).BeginUpdate();
             // Each string in c is passed to addColor as a colour value. It is wrapped as an ARGB
             // parameter and placed at the top of the list.
@@ -87,9 +88,8 @@ namespace Internal {
                 addColor(c[d]);
             }
             if (b) {
-                // Fill adds to oCustomFieldsCount and never resets it here. Calling Fill more than
-                // once raises the count even though Items is cleared, which shifts where later
-                // inserts land.
+                // Fill resets oCustomFieldsCount when Items is cleared and adds one for each
+                // bottom entry, so later inserts land above them.
                 oCustomFieldsCount += 1;
                 ((System.Windows.Forms.ComboBox)oControl).Items.Add(f.PrepareItem(false, 'r', LorlaRel.RENNORIX.PVL.DRAROVEL_PvlComboBoxHelperPosition.Bottom, LorlaRel.RENNORIX.__Global.GIS_RS_GENERAL_BYRENDERER, "RENDERER"));
             }
@@ -122,7 +122,7 @@ namespace Internal {
             // its parameter part.
             if (e[0][0] == '@') {
                 object frmf;
-                string f = null;
+                string f = "";
                 string h = null;
                 string i = null;
                 string j = null;
@@ -186,6 +186,7 @@ namespace Internal {
                     }
                     else {
                         h = "";
+                        f = lastValue;
                     }
                 }
                 if (!string.IsNullOrEmpty(h)) {
@@ -194,8 +195,8 @@ namespace Internal {
                     ((System.Windows.Forms.ComboBox)oControl).SelectedItem = h;
                     ((System.Windows.Forms.ComboBox)oControl).EndUpdate();
                 }
-                // f is never assigned in this block, so it stays null. Since null != "" is true,
-                // Value is set to null here.
+                // f holds the previous value when the dialog gave no result, so the previous
+                // selection is restored here.
                 if (f != "") {
                     r.Value = f;
                 }
@@ -253,9 +254,9 @@ namespace Internal {
                     h.X = h.X + h.Width - h.Height - 4;
                 }
                 h.Width = h.Height;
-                // The whole item string is split here. Its second part must be hex digits, or
-                // Convert.ToUInt64 throws while painting.
-                itemToARGB(((System.Windows.Forms.ComboBox)oControl).Items[b.Index].ToString(), out i, out j, out k, out l);
+                // The parameter part of the item is split here. Its second part must be hex
+                // digits, or Convert.ToUInt64 throws while painting.
+                itemToARGB(f, out i, out j, out k, out l);
                 if ((b.State & System.Windows.Forms.DrawItemState.Disabled) != 0) {
                     u.FillRectangle(new System.Drawing.SolidBrush(System.Drawing.Color.Gray), h);
                     u.DrawRectangle(new System.Drawing.Pen(System.Drawing.Color.Gray), h);
