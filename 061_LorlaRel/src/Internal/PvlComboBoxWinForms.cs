@@ -169,15 +169,17 @@ namespace Internal
 		protected internal virtual void fset_Text(string a) 
 		{		
 			// A text already in the list only moves the selection. Otherwise it overwrites the
-			// selected item's text in place, so with no selection (index -1) the indexer throws.
+			// selected item's text in place. With no selection (index -1) nothing changes.
 			// Replacing an item resets the selection, which is why the old index is saved and
 			// restored.
 			if ((oControl as ComboBox).Items.IndexOf(a) >= 0 )
 				(oControl as ComboBox).SelectedIndex = (oControl as ComboBox).Items.IndexOf(a);
 			else {
 				int ind = (oControl as ComboBox).SelectedIndex;
-				(oControl as ComboBox).Items[(oControl as ComboBox).SelectedIndex] = a;
-				(oControl as ComboBox).SelectedIndex = ind;
+				if ( ind >= 0 ) {
+					(oControl as ComboBox).Items[(oControl as ComboBox).SelectedIndex] = a;
+					(oControl as ComboBox).SelectedIndex = ind;
+				}
 			}
 		}
 			
