@@ -87,6 +87,9 @@ namespace Internal
 			{
 				char key = _e.KeyChar;
 				FOnKeyPress(_sender, ref key);
+				_e.KeyChar = key;
+				if (key == '\0')
+					_e.Handled = true;
 			}
 		}
 		
