@@ -339,9 +339,9 @@ namespace Internal
 
             node.Text = _node.Caption;
             // An index at or past the last slot appends instead of inserting; for example with
-            // Count 3, index 2 or 5 appends and index 1 inserts before the second native child.
-            // Count is read from the framework node, so it already counts the node being added.
-            if (_index >= _node.Count - 1)
+            // two native children, index 2 or 5 appends and index 1 inserts before the second one.
+            // Count is read from the native collection, which does not yet hold the node being added.
+            if (_index >= (oControl != null ? (oControl as System.Windows.Forms.TreeNode).Nodes.Count : tree.Nodes.Count))
             {
                 // A null oControl marks the root wrapper, whose children go straight into the
                 // TreeView's top-level collection rather than under a TreeNode.
@@ -546,7 +546,7 @@ namespace Internal
             TList<string> result = new TList<string>();
             for (int i = 0, __stop = (oControl as System.Windows.Forms.ListView).Items.Count - 1; i <= __stop; i++)
             {
-                result.Add((oControl as System.Windows.Forms.ListView).Items[i].ToString());
+                result.Add((oControl as System.Windows.Forms.ListView).Items[i].Name);
             }
             return result;
         }
@@ -573,7 +573,7 @@ namespace Internal
             // A negative index returns null, while an index past the end still throws from the
             // Items indexer.
             if (_index >= 0)
-                result = (oControl as System.Windows.Forms.ListView).Items[_index].ToString();
+                result = (oControl as System.Windows.Forms.ListView).Items[_index].Name;
             return result;
         }
 
@@ -640,8 +640,10 @@ namespace Internal
 
         protected internal int fget_ItemIndex()
         {
-            // This throws when nothing is selected, because SelectedItems[0] has no guard.
-            var result = (oControl as System.Windows.Forms.ListView).SelectedItems[0].Index;
+            // -1 means nothing is selected.
+            var result = -1;
+            if ((oControl as System.Windows.Forms.ListView).SelectedItems.Count > 0)
+                result = (oControl as System.Windows.Forms.ListView).SelectedItems[0].Index;
             return result;
         }
         int IGIS_PvlListBox.fget_ItemIndex()
