@@ -1222,7 +1222,7 @@ namespace Internal
 				if( _ps.stack.IsEmpty(  ) )
 					return false ; 
 				while( topOperator( ref _ps ) != D8c.OPRB )
-					if( !popOperator( ref _ps ) )
+					if( !popOperator( ref _ps ) || _ps.stack.IsEmpty(  ) )
 						return false ; 
 				// This pops the opening bracket, which popOperator drops instead of adding to
 				// postfix. If a function is now on top, it is emitted after its arguments.
@@ -1240,7 +1240,7 @@ namespace Internal
 				// A comma flushes only the current argument, down to the enclosing bracket. The
 				// bracket stays so that the next argument and the closing bracket still find it.
 				while( topOperator( ref _ps ) != D8c.OPRB )
-					if( !popOperator( ref _ps ) )
+					if( !popOperator( ref _ps ) || _ps.stack.IsEmpty(  ) )
 						return false ; 
 				break ; 
 			  default :
@@ -1256,7 +1256,7 @@ namespace Internal
 					// priority 0 and is never popped here.
 					if ( left && prior <= top)
 						popOperator( ref _ps ) ;
-					else if ( right && prior < top ) 
+					else if ( !left && ( _opr != D8c.NOT ) && prior < top ) 
 						popOperator( ref _ps ) ;
 				    else break;
 				}
@@ -1529,8 +1529,8 @@ namespace Internal
 					_ps.fs.hea.Add( var ) ; 
 				}
 				// The first pixel variable is the assignment target. It is recorded in hea but not
-				// emitted into postfix. Later ones are emitted as operands.
-				if( _ps.fs.hea.Count > 1 )
+				// emitted into postfix. Variables read after '=' are emitted as operands.
+				if( _ps.state > 3 )
 				{
 					itm.Xi3 = y8s.VARIABLE ; 					
 					itm.lim = idx ; 					
