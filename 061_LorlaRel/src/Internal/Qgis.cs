@@ -185,7 +185,7 @@ namespace Internal {
                         } else if (key == "style") {
                             brushStyle = ParseBrushStyle(value);
                         } else if (key == "line_style") {
-                            brushStyle = ParseBrushStyle(value);
+                            penStyle = ParsePenStyle(value);
                         } else if (key == "style_border") {
                             outlineStyle = ParsePenStyle(value);
                         } else if (key == "width") {
