@@ -271,6 +271,8 @@ namespace Internal {
 			  //the sorting itself
 
 			  materialRunner = 0;
+			  while( materialRunner < materialCount && drawingLists[materialRunner] == 0 )
+				 materialRunner ++;
 
 			  int currMatCnt = 0;
 
@@ -292,6 +294,8 @@ namespace Internal {
 							{
 							   currMatCnt = 0;
 							   materialRunner ++;
+							   while( materialRunner < materialCount && drawingLists[materialRunner] == 0 )
+								  materialRunner ++;
 							   // Once the last material is complete, the triangles left over are
 							   // already in place, so the scan stops.
 							   if( materialRunner == materialCount )
@@ -317,12 +321,14 @@ namespace Internal {
 								   b.swapIndeces( groupRunner, jj );
 
 								  currMatCnt ++;
-								  // If the current material's count is zero, currMatCnt is never
-								  // equal to it, and the sort stops moving on to later materials.
+								  // Materials whose count is zero are skipped, so the next run
+								  // starts at a material that has triangles.
 								  if( currMatCnt == (int)drawingLists[materialRunner] )
 								  {
 									 currMatCnt = 0;
 									 materialRunner ++;
+									 while( materialRunner < materialCount && drawingLists[materialRunner] == 0 )
+										materialRunner ++;
 									 if( materialRunner == materialCount )
 										break;
 								  }
