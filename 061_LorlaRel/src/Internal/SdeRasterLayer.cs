@@ -1556,8 +1556,8 @@ namespace Internal
             }
 
             common = LorlaRel.RENNORIX.__Global.GisCommonExtent(viewExtent, Extent);
-            // Zoom here is screen pixels per raster pixel, not per map unit.
-            zoom = width / (common.XMax - common.XMin) / PixelSizeX();
+            // Zoom here is screen pixels per map unit; startBlocks converts it to raster pixels.
+            zoom = width / (common.XMax - common.XMin);
             startBlocks(common, zoom);
             firstBlock();
             while (!blocksDone())
