@@ -866,13 +866,13 @@ namespace Internal
       lbl.Name = "lbl" + _op + _fldnum.ToString() ;
 
       if ( _op == "avg" ) 
-        lbl.Text = Format( __Global.GIS_RS_ATTRIBUTES_DLG_AVG, _field.NewName ) ;
+        lbl.Text = Format( __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_AVG ), _field.NewName ) ;
       else if ( _op == "min" ) 
-        lbl.Text = Format( __Global.GIS_RS_ATTRIBUTES_DLG_MIN, _field.NewName ) ;
+        lbl.Text = Format( __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_MIN ), _field.NewName ) ;
       else if ( _op == "max" ) 
-        lbl.Text = Format( __Global.GIS_RS_ATTRIBUTES_DLG_MAX, _field.NewName ) ;
+        lbl.Text = Format( __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_MAX ), _field.NewName ) ;
       else if ( _op == "sum" ) 
-        lbl.Text = Format( __Global.GIS_RS_ATTRIBUTES_DLG_SUM, _field.NewName ) ;
+        lbl.Text = Format( __Global._rsrc( __Global.GIS_RS_ATTRIBUTES_DLG_SUM ), _field.NewName ) ;
 
       lbl.Left = 6;
       lbl.AutoSize = true;
@@ -1845,6 +1845,7 @@ namespace Internal
 
       Array.Resize<Double>( ref vals, j );
       Array.Resize<String>(  ref fmts, j );
+      bool[] seeded = new bool[j];
 
 
       first = true ;
@@ -1895,9 +1896,9 @@ namespace Internal
           switch ( _field.FieldType ) {
             case DRAROVEL_FieldType.Number :
             case DRAROVEL_FieldType.Float :
-              // first is cleared only after a whole shape is processed. Any slot whose field is
-              // null on the first shape is never seeded and starts from 0, so min and max can
-              // include that 0.
+              // first is cleared only after a whole shape is processed. Avg and sum slots whose
+              // field is null on the first shape start from 0; min and max are seeded from the
+              // first non-null value.
               if ( first ) {
                 vals[j] = VarToDouble(o);
               }
@@ -1907,8 +1908,9 @@ namespace Internal
               fmts[j] = fn;
               j++ ;
 
-              if ( first ) {
+              if ( !seeded[j] ) {
                 vals[j] = VarToDouble(o);
+                seeded[j] = true ;
               }
               else {
                 vals[j] = Math.Min( vals[j], VarToDouble(o) );
@@ -1916,8 +1918,9 @@ namespace Internal
               fmts[j] = fn;
               j++ ;
 
-              if ( first ) {
+              if ( !seeded[j] ) {
                 vals[j] = VarToDouble(o);
+                seeded[j] = true ;
               }
               else {
                 vals[j] = Math.Max( vals[j], VarToDouble(o));
@@ -1946,16 +1949,18 @@ namespace Internal
               fmts[j] = fn;
               j++ ;
 
-              if ( first ) {
+              if ( !seeded[j] ) {
                 vals[j] = VarToDouble( o );
+                seeded[j] = true ;
               }
               else {
                 vals[j] = Math.Min( vals[j], VarToDouble(o) );
               }
               fmts[j] = fn;
               j++ ;
-              if ( first ) {
+              if ( !seeded[j] ) {
                 vals[j] = VarToDouble(o);
+                seeded[j] = true ;
               }
               else {
                 vals[j] = Math.Max( vals[j], VarToDouble(o) );
@@ -2202,6 +2207,7 @@ namespace Internal
     internal void SetControlDate( Control _ctrl, Object _value )
     {
       if ( _ctrl is DateTimePicker ) {
+        ( _ctrl as DateTimePicker ).CustomFormat = format1 ;
         ( _ctrl as DateTimePicker ).Value = VarToDateTime( _value ) ;
       }
       else {
