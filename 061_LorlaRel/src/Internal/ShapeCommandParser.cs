@@ -390,6 +390,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		#region Body method Compact
 
 		ShapeCommandParser.CompactContext ctx = default(ShapeCommandParser.CompactContext);
+		pAN prev = pAN.N_EOL;
 		string result;
 
 		ctx.owner = this;
@@ -544,12 +545,12 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 							break;
 						}
 
-						// Whitespace between records is dropped. Comment text is still appended by
-						// the default branch.
+						// Whitespace between records is dropped, except the newline that ends a
+						// comment. Comment text is still appended by the default branch.
 						case pAN.N_EOL:
 						{
 							if ( ctx.c != '\r' && ctx.c != '\n' && ctx.c != '\t' &&
-															 ctx.c != ' ' )
+															 ctx.c != ' ' || prev==pAN.N_COMMENT )
 															  ctx.sbres.Append ( ctx.c );
 							break;
 						}
@@ -563,6 +564,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 					#endregion
 
 					if (state==pAN.N_RECORD_END)state =pAN.N_EOL;
+					prev=state;
 
 					i ++ ;
 				}
@@ -587,6 +589,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		#region Body method Format
 
 		ShapeCommandParser.FormatContext ctx = default(ShapeCommandParser.FormatContext);
+		pAN prev = pAN.N_EOL;
 		string result;
 
 		ctx.owner = this;
@@ -736,9 +739,11 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 						}
 					}
 
-					// Characters between records are not copied. Name characters reach the output
-					// through FormatCommand, so only the '(' onward is appended here.
-					if ((state!=pAN.N_INITIAL)&&(state!=pAN.N_EOL)) ctx.sbres.Append ( ctx.c );
+					// Characters between records are not copied, except the newline that ends a
+					// comment. Name characters reach the output through FormatCommand, so only the
+					// '(' onward is appended here.
+					if (((state!=pAN.N_INITIAL)&&(state!=pAN.N_EOL))||(prev==pAN.N_COMMENT)) ctx.sbres.Append ( ctx.c );
+					prev=state;
 					if (state==pAN.N_RECORD_END)
 					{
 						ctx.sbres.Append ( "\r\n" );
