@@ -202,13 +202,14 @@ internal class ShapePointListStub : DRAROVEL_ShapeListStub
 
               DRAROVEL_Point3D pt3d = shp.GetPoint3D( i, j ) ;
               DRAROVEL_Point p  = GisPoint( pt3d.X, pt3d.Y )             ;
+              DRAROVEL_Point pp = _pixel.CS.FromCS( cs, p )     ;
               bool duplicate = false ;
 
               // Linear scan over everything gathered so far, so the cost grows quadratically. For
               // example, 1000 unique vertices take about 500,000 comparisons.
               for ( int k = 0 ; k <= allPoints.Count - 1; k++ )
               {
-                duplicate = GisIsSamePoint( allPoints[ k ].M1o, p )  ;
+                duplicate = GisIsSamePoint( allPoints[ k ].M1o, pp )  ;
                 if ( duplicate )
                   break ;
               }
