@@ -181,9 +181,9 @@ namespace Internal
             result = ArcTan(Sqrt(a * a + b * b));
 
             result = RadToDeg(result);
-            // Percent is scaled linearly from degrees, so 45° gives 100 and 90° gives 200.
+            // Percent is rise over run times 100, so 45° gives 100.
             if (!state._useDegree)
-                result = 100 * (result / 45.0);
+                result = 100 * Sqrt(a * a + b * b);
 
             state._dstLock.Grid[_y][_x] = (float)result;
 
