@@ -57,7 +57,7 @@ namespace Internal
         /// This form sends one value fewer than the layer table has columns, so the SRTEXT column
         /// is left empty.
         /// </summary>
-        public const string SQL_INSERT_LAYER = "INSERT INTO <#ttkGISLayerSQL#> VALUES('%s',%s,%s,%s,%s,%d)";
+        public const string SQL_INSERT_LAYER = "INSERT INTO <#ttkGISLayerSQL#> (<#NAME#>,<#XMIN#>,<#XMAX#>,<#YMIN#>,<#YMAX#>,<#SHAPETYPE#>) VALUES('%s',%s,%s,%s,%s,%d)";
         public const int ID_SQL_INSERT_LAYER = 11;
         public const string SQL_UPDATE_LAYER_WITH_SRTEXT = "UPDATE <#ttkGISLayerSQL#> SET <#XMIN#>=%s,<#XMAX#>=%s,<#YMIN#>=%s,      <#YMAX#>=%s,<#SHAPETYPE#>=%d, <#SRTEXT#>='%s' WHERE <#NAME#>='%s'";
         public const int ID_SQL_UPDATE_LAYER_WITH_SRTEXT = 12;
@@ -284,10 +284,10 @@ namespace Internal
         public const string SQL_TRIGGER_LOG_INSERT = "CREATE TRIGGER IF NOT EXISTS \"tai_log_%s\" AFTER INSERT ON \"%s\" FOR EACH ROW WHEN (SELECT ENABLED FROM <#ttkGISLayerLOG#> WHERE NAME='%s') BEGIN  INSERT OR IGNORE INTO %s( ACTION_TYPE, ACTION_DATE, SHAPE_UID )  VALUES( 'I', datetime('now'), NEW.uid ); end ;";
         public const int ID_SQL_TRIGGER_LOG_INSERT = 93;
         /// <summary>
-        /// This trigger runs BEFORE DELETE and uses a plain INSERT, so a second D for the same UID
-        /// breaks the unique index and the delete fails.
+        /// This trigger runs BEFORE DELETE and uses INSERT OR IGNORE, so a second D for the same UID
+        /// keeps the existing row and the delete goes ahead.
         /// </summary>
-        public const string SQL_TRIGGER_LOG_DELETE = "CREATE TRIGGER IF NOT EXISTS \"tbd_log_%s\" BEFORE DELETE ON \"%s\" FOR EACH ROW WHEN (SELECT ENABLED FROM <#ttkGISLayerLOG#> WHERE NAME='%s') BEGIN  INSERT INTO %s( ACTION_TYPE, ACTION_DATE, SHAPE_UID )  VALUES( 'D', datetime('now'), OLD.UID ); end ; ";
+        public const string SQL_TRIGGER_LOG_DELETE = "CREATE TRIGGER IF NOT EXISTS \"tbd_log_%s\" BEFORE DELETE ON \"%s\" FOR EACH ROW WHEN (SELECT ENABLED FROM <#ttkGISLayerLOG#> WHERE NAME='%s') BEGIN  INSERT OR IGNORE INTO %s( ACTION_TYPE, ACTION_DATE, SHAPE_UID )  VALUES( 'D', datetime('now'), OLD.UID ); end ; ";
         public const int ID_SQL_TRIGGER_LOG_DELETE = 94;
         /// <summary>
         /// Folds the log into one row per shape: each flag is 'T' when any row of that action
