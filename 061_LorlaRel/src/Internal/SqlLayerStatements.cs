@@ -401,10 +401,10 @@ namespace Internal {
 		public const int IdCreateRtreeInsertTrigger2 = 82;
 
 		/// <summary>
-		/// Copies the new bounds as they are, with no check on their order, into the R-tree row
-		/// that has the same UID.
+		/// Copies the new bounds into the R-tree row that has the same UID. A max below its min
+		/// is raised to the min, as tai1 does for reversed rows.
 		/// </summary>
-		public const string CreateRtreeUpdateTrigger = "CREATE TRIGGER IF NOT EXISTS \"tau_%s\" AFTER UPDATE ON \"%s\" FOR EACH ROW BEGIN   UPDATE \"%s\" SET \"<#XMIN#>\" = NEW.\"<#XMIN#>\", \"<#XMAX#>\" = NEW.\"<#XMAX#>\", \"<#YMIN#>\" = NEW.\"<#YMIN#>\", \"<#YMAX#>\" = NEW.\"<#YMAX#>\" WHERE \"<#UID#>\" = NEW.\"<#UID#>\"; END ";
+		public const string CreateRtreeUpdateTrigger = "CREATE TRIGGER IF NOT EXISTS \"tau_%s\" AFTER UPDATE ON \"%s\" FOR EACH ROW BEGIN   UPDATE \"%s\" SET \"<#XMIN#>\" = NEW.\"<#XMIN#>\", \"<#XMAX#>\" = CASE WHEN NEW.\"<#XMIN#>\" > NEW.\"<#XMAX#>\" THEN NEW.\"<#XMIN#>\" ELSE NEW.\"<#XMAX#>\" END, \"<#YMIN#>\" = NEW.\"<#YMIN#>\", \"<#YMAX#>\" = CASE WHEN NEW.\"<#YMIN#>\" > NEW.\"<#YMAX#>\" THEN NEW.\"<#YMIN#>\" ELSE NEW.\"<#YMAX#>\" END WHERE \"<#UID#>\" = NEW.\"<#UID#>\"; END ";
 
 		public const int IdCreateRtreeUpdateTrigger = 83;
 
@@ -474,7 +474,7 @@ namespace Internal {
 		/// <summary>
 		/// This runs BEFORE DELETE so that OLD.UID is logged while the row still exists.
 		/// </summary>
-		public const string CreateLogDeleteTrigger = "CREATE TRIGGER IF NOT EXISTS \"tbd_log_%s\" BEFORE DELETE ON \"%s\" FOR EACH ROW WHEN (SELECT ENABLED FROM <#ttkGISLayerLOG#> WHERE NAME='%s') BEGIN  INSERT INTO %s( ACTION_TYPE, ACTION_DATE, SHAPE_UID )  VALUES( 'D', datetime('now'), OLD.UID ); end ; ";
+		public const string CreateLogDeleteTrigger = "CREATE TRIGGER IF NOT EXISTS \"tbd_log_%s\" BEFORE DELETE ON \"%s\" FOR EACH ROW WHEN (SELECT ENABLED FROM <#ttkGISLayerLOG#> WHERE NAME='%s') BEGIN  INSERT OR IGNORE INTO %s( ACTION_TYPE, ACTION_DATE, SHAPE_UID )  VALUES( 'D', datetime('now'), OLD.UID ); end ; ";
 
 		public const int IdCreateLogDeleteTrigger = 94;
 
