@@ -51,7 +51,7 @@ namespace Internal
 				}
 				else  flags = 6 ;
 
-				byte[] serverName = Encoding.UTF8.GetBytes( Server ) ;
+				byte[] serverName = Encoding.UTF8.GetBytes( Server + "\0" ) ;
 				
 				checkResult( __Global.um( serverName, ref this.handle, flags, 0 ), 
 					LorlaRel.RTL.__Global.Format( "failed to open database %s", new object[] {  Server } ) ) ;
