@@ -41,8 +41,8 @@ namespace Internal
 						}
 						case 4 : { int blobSize = __Global.a5l( argPtr ) ;
 							IntPtr blobPtr = __Global.f5x( argPtr ) ;
-							if ( ( blobSize > 0 ) && ( blobPtr != IntPtr.Zero ) ) { value = LorlaRel.RTL.__Global.VarArrayCreate( new int[] {0, blobSize+1}, 5) ;
-								LorlaRel.RTL.__Global.VarFromPtr( value , blobPtr , blobSize+1 ) ;
+							if ( ( blobSize > 0 ) && ( blobPtr != IntPtr.Zero ) ) { value = LorlaRel.RTL.__Global.VarArrayCreate( new int[] {0, blobSize-1}, 5) ;
+								LorlaRel.RTL.__Global.VarFromPtr( value , blobPtr , blobSize ) ;
 							}
 							else  value = LorlaRel.RTL.__Global.Unassigned() ;
 			
@@ -89,7 +89,7 @@ namespace Internal
 						break ;
 					}
 					case 9 : { LorlaRel.RENNORIX.__Global.C5I( context,
-							 Encoding.UTF8.GetBytes( LorlaRel.RTL.__Global.VarToString( result ) ) , -1, 
+							 Encoding.UTF8.GetBytes( LorlaRel.RTL.__Global.VarToString( result ) + "\0" ) , -1, 
 							LorlaRel.RENNORIX.__Global.Tte ) ;
 						break ;
 					}
@@ -107,7 +107,7 @@ namespace Internal
 					}
 					case 11 :
 					case 12 : { LorlaRel.RENNORIX.__Global.C5I( context,
-							 Encoding.UTF8.GetBytes( LorlaRel.RTL.__Global.VarToString( result ) ) , -1, 
+							 Encoding.UTF8.GetBytes( LorlaRel.RTL.__Global.VarToString( result ) + "\0" ) , -1, 
 							LorlaRel.RENNORIX.__Global.Tte ) ;
 						break ;
 					}
