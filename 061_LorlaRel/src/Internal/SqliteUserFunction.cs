@@ -65,10 +65,10 @@ namespace Internal
                   var buf = __Global.rih( arg ) ;
                   if( (j > 0 ) && ( buf != IntPtr.Zero ) )
                   {
-                     // The byte array has bounds 0 to j + 1, so it holds j + 2 elements and j + 1
-                     // bytes are copied; a blob of 4 bytes gives an array of 6.
-                     val = VarArrayCreate( new Int32[]{ 0 ,(Int32)j + 1}, VarType.Byte ) ;
-                     VarFromPtr( val, buf, (Int32)j + 1 ) ;
+                     // The byte array has bounds 0 to j - 1, so it holds j elements and j
+                     // bytes are copied; a blob of 4 bytes gives an array of 4.
+                     val = VarArrayCreate( new Int32[]{ 0 ,(Int32)j - 1}, VarType.Byte ) ;
+                     VarFromPtr( val, buf, (Int32)j ) ;
                   }
                   else
                   {
@@ -125,9 +125,8 @@ namespace Internal
             case 9 :
             {
                tmp = Encoding.UTF8.GetBytes( VarToString( res ) ) ;
-               // Length -1 passes the text as terminated, so the text is sent without a given byte
-               // count.
-               __Global.ViE( ctx, tmp, -1, __Global.g6h ) ;
+               // The byte count of the encoded text is passed, as the array has no terminator.
+               __Global.ViE( ctx, tmp, tmp.Length, __Global.g6h ) ;
             }
             break ;
             case 10 : {
@@ -145,7 +144,7 @@ namespace Internal
             case 11 : case 12 :
             {
                tmp = Encoding.UTF8.GetBytes( VarToString( res ) ) ;
-               __Global.ViE( ctx, tmp, -1, __Global.g6h ) ;
+               __Global.ViE( ctx, tmp, tmp.Length, __Global.g6h ) ;
             }
             break ;
          }
