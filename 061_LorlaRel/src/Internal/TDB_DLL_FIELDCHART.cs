@@ -83,7 +83,7 @@ namespace Internal
 					FItemLen = 4;
 					break;
 				case DLLFieldType.DLL_FIELD_BIGINT:
-					FItemLen = 8;
+					FItemLen = 22;
 					break;
 				case DLLFieldType.DLL_FIELD_LOGICAL:
 					FItemLen = 4;
