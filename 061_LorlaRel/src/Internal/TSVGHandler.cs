@@ -111,10 +111,12 @@ namespace Internal
         {
             base.EndElement( _uri, _localName, _qName ) ;
 
-            // EndElement reacts to g, svg and text regardless of the defs counter. Only the start
-            // handling is filtered by it.
-            if      ( _localName == "g" )
+            // EndElement reacts to svg and text regardless of the defs counter. Only the start
+            // handling and the closing of g are filtered by it.
+            if      ( _localName == "g" ) {
+                if ( Owner.GDsi == 0 )
                     Owner.ADHz      (          ) ;
+            }
             else
             if      ( _localName == "svg" )
                     Owner.GDsh      (          ) ;
