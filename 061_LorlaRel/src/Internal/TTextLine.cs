@@ -185,9 +185,8 @@ namespace Internal
             MaxAscent =  LorlaRel.RTL.__Global.Max( MaxAscent, _item.Leading );
             MaxHeight =  LorlaRel.RTL.__Global.Max( MaxHeight, _item.Height );
 
-            // The list can only be empty here when this item was not stored, so Leading is set
-            // only in that case.
-            if( Items.Count == 0 )
+            // Leading is set while the line has no stored item, and by the first stored item.
+            if( Items.Count == 0 || ( Items.Count == 1 && Items[0] == _item ) )
                 Leading = _item.EmSize;
 
             NextLeading = _item.EmSize;
