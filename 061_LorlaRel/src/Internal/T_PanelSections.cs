@@ -349,7 +349,7 @@ namespace Internal
         {
             DRAROVEL_PvlTreeNode b = oForm.navigationPanel.Root[3];
             int c;
-            int d = gridSections.ActiveCell.Y - 1;
+            int d = gridSections.ActiveCell.Y - 2;
             c = 0;
             if (c <= d)
             {
