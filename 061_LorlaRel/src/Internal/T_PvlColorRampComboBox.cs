@@ -413,11 +413,11 @@ namespace Internal
 
         ((System.Windows.Forms.ComboBox)oControl).SelectedIndex = -1;
 
-        // The count is read before Init, so if the list was empty this pass still loops zero times
-        // and leaves the box empty.
+        // The count is read again after Init, so a list initialised here is listed in this pass.
         cnt  = (LorlaRel.RENNORIX.__Global.GisColorRampList().Count);
         if ( cnt == 0 ) {
             LorlaRel.RENNORIX.__Global.GisColorRampList().Init();
+            cnt  = (LorlaRel.RENNORIX.__Global.GisColorRampList().Count);
         }
 
         // The list is created as owning, so its bitmaps are released with it.
@@ -485,7 +485,8 @@ namespace Internal
         }
         finally {
             ((System.Windows.Forms.ComboBox)oControl).EndUpdate();
-            ((System.Windows.Forms.ComboBox)oControl).SelectedIndex = 0;
+            if ( ((System.Windows.Forms.ComboBox)oControl).Items.Count > 0 )
+                ((System.Windows.Forms.ComboBox)oControl).SelectedIndex = 0;
         }
         }
 
