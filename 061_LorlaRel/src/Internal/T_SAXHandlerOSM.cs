@@ -111,6 +111,7 @@ namespace Internal
 			    _r._dObjectId     = id;
 			    _r._dMemberRelation = 1;
 			    _r._objType = 2;
+			    _r._sRelType = "";
 			    // Like ways, the relation row stays open until EndElement so the type tag, which
 			    // arrives among its children, can be written into it.
 			    _r._oAsyncQuery0.sqlTableAppend( 2, "INSERT INTO relation ( id, type ) VALUES (:id, :type)");
@@ -199,8 +200,8 @@ namespace Internal
             }
             else if (_name =="relation")
             {
-			    // _sRelType is never reset per relation, so a relation without a type tag gets the
-			    // value left by the previous one.
+			    // _sRelType is reset when each relation starts, so a relation without a type tag
+			    // gets an empty type.
 			    _r._oAsyncQuery0.sqlTableSetField( 2, "type", _r._sRelType , -1 );
 			    _r._oAsyncQuery0.sqlTablePost( 2 );
 			    _relCntr++;
