@@ -180,6 +180,7 @@ namespace Internal
 					obj = cape_gp[i] as TileCacheEntry ;
 					if (obj.Factor == scope._scopeFactor && obj.Position.X == scope._scopePos.X && obj.Position.Y == scope._scopePos.Y && obj.Band == scope._scopeBand)
 					{
+						obj.Data.Position = 0;
 						 TileCache.writeEntry(ref scope,obj  );
 						result = true;
 						cape_gp.MoveToFront(i);
