@@ -95,9 +95,9 @@ internal class TileIterator
  cols = innerWidth / step;
 
  rows = innerHeight / step;
- if(innerWidth % step != 0)
+ if(width > 0 && innerWidth % step != 0)
   cols = cols + 1;
- if(innerHeight % step != 0)
+ if(height > 0 && innerHeight % step != 0)
   rows = rows + 1;
  System.Drawing.Point gridSize = LorlaRel.RTL.__Global.Point(
     cols, rows);
