@@ -296,6 +296,7 @@ namespace Internal
 						Tiler.requestLock.Enter();
 						try
 						{
+							context = null;
 							if (!Viewer.IsEmpty)
 							{
 								try
@@ -332,9 +333,9 @@ namespace Internal
 								LorlaRel.RTL.__Global.FreeObjectNotNil(Tiler.contexts[idx]);
 								Tiler.contexts.RemoveAt(idx);
 							}
-							// If the render produced nothing, context may be null or may still
-							// hold the object from an earlier pass.
-							Tiler.contexts.Add(context);
+							// If the render produced nothing, context is null and nothing is added.
+							if (context != null)
+								Tiler.contexts.Add(context);
 							Tiler.labelsBusy = false;
 						}
 						finally
