@@ -205,7 +205,7 @@ namespace Internal {
         cmbSmartSize.Top = top;
         LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rightToLeft, null, cmbSmartSize, this.kg7U(16), this.kg7U(107));
         cmbSmartSize.Fill(false, false, true, false);
-        cmbSmartSize.SelectedIndexChanged += doControlChange;
+        cmbSmartSize.SelectedIndexChanged += doSmartSizeFieldChange;
         cmbSmartSize.CustomEvent += Sg7O;
         grpArea.ResumeLayout(false);
         top = top + cmbSmartSize.Height + this.kg7U(16);
