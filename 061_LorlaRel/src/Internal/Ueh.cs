@@ -81,8 +81,8 @@ namespace Internal {
       grpBox = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlGroupBox(this.Context);
       radioGroup = "3D";
       rbAs2D = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlRadioButton(grpBox.Context);
-      // rbAsDem joins the radio group only through the shared group-box context; its Group is not
-      // set in initData, unlike the other two buttons.
+      // rbAsDem joins the radio group through its Group, set in initData like the other two
+      // buttons.
       if (canBeDem) rbAsDem = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlRadioButton(grpBox.Context);
       rbAs3D = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlRadioButton(grpBox.Context);
       lblNormalizedZ = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlLabel(grpBox.Context);
@@ -405,6 +405,7 @@ namespace Internal {
 
         if (canBeDem) {
           rbAsDem.Caption = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_TREAT_AS_DEM);
+          rbAsDem.Group   = radioGroup;
           rbAsDem.OnClick = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent(doAsDemClick);
         }
 
