@@ -1017,6 +1017,8 @@ namespace Internal
       // Hit testing reads the painted pixel, so any pixel that is not exactly ButtonFace counts as
       // a cell, including black cell borders. A swatch whose color equals ButtonFace cannot be
       // picked.
+      if ( ( aX < 0 ) || ( aY < 0 ) || ( aX >= h.paletteBitmap.Width ) || ( aY >= h.paletteBitmap.Height ) )
+        return false ;
       color = h.paletteBitmap.GetPixel( aX, aY ) ;
       if ( !( ( ( ( color.A == System.Drawing.SystemColors.ButtonFace.A )
           && ( color.R == System.Drawing.SystemColors.ButtonFace.R ) )
