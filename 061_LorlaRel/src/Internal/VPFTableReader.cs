@@ -235,6 +235,8 @@ namespace Internal {
 						sb.Append( c );
 						c = self1.readChar() ;
 					}
+					if( c == ':' )
+						self1.stepBack( 1 );
 					// A lone '-' is treated as an empty value.
 					if( sb.ToString() == new string( '-', 1 ) )
 						result = "";
@@ -626,7 +628,10 @@ namespace Internal {
 			// it's recommended to reset record
 			// before you start traverse all rows
 			self1.GoToRecord( 1 );
-			res = self1.ReadRecord() ;
+			if( self1.HasNext() )
+				res = self1.ReadRecord() ;
+			else
+				res = null;
 			while( res != null )
 			{
 				result.Add( res ) ;
