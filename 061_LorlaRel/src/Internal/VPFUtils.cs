@@ -213,13 +213,13 @@ namespace Internal {
 										   (ushort)Global.StrToIntDef( Global.Copy( s, 4, 2 ), 0 ), // mm
 										   (ushort)Global.StrToIntDef( Global.Copy( s, 6, 2 ), 0 )  // dd
 									  );
-					// Dates before the base are shifted by a negative time. This keeps the sign of
-					// the time in step with the date's offset from the base.
+					// The time of day is added to the date on both sides of the base, since the
+					// timeline here is linear.
 					if (dd < new System.DateTime(1899, 12, 30, 0, 0, 0))
 					{
-						dd = dd.AddHours(-dt.Hour);
-						dd = dd.AddMinutes(-dt.Minute);
-						result = dd.AddSeconds(-dt.Second);
+						dd = dd.AddHours(dt.Hour);
+						dd = dd.AddMinutes(dt.Minute);
+						result = dd.AddSeconds(dt.Second);
 					}
 					else
 					{
