@@ -205,10 +205,11 @@ namespace Internal {
                 // Bytes left before the data end, e.g. data length 100 and position 90 give 100 +
                 // 8 - 90 = 18.
                 int head = fW77+8-vWpz;
-                base.QmsA(head, 0, ref buffer);
-                QmsA(count-head, head, ref buffer);
+                base.QmsA(head, offset, ref buffer);
+                QmsA(count-head, offset+head, ref buffer);
+                return;
             }
-            base.QmsA(count, 0, ref buffer);
+            base.QmsA(count, offset, ref buffer);
         }
         public override int Kms2() {
             return 3;
@@ -540,16 +541,16 @@ namespace Internal {
             oWxK = width;
             IWxl = color;
             HWxT = backColor;
-            // Only bits 512 and 1024 survive this mask, and then alignment 1 or 2 sets one of
-            // them. The two masks that follow clear every bit, so gWx9 always ends as 0.
-            gWx9 = ((short)(gWx9 & 1536));
+            // Bits 512 and 1024 are cleared by this mask, and then alignment 1 or 2 sets one of
+            // them. The two masks that follow clear bits 2048 to 16384.
+            gWx9 = ((short)(gWx9 & ~1536));
             if (alignment == 1) {
                 gWx9 = ((short)(gWx9 | 512));
             } else if (alignment == 2) {
                 gWx9 = ((short)(gWx9 | 1024));
             }
-            gWx9 = ((short)(gWx9 & 6144));
-            gWx9 = ((short)(gWx9 & 24576));
+            gWx9 = ((short)(gWx9 & ~6144));
+            gWx9 = ((short)(gWx9 & ~24576));
             EWxe = LorlaRel.RTL.__Global.ConvertAnsiString(shape.GetLabel());
             jmsC(((AEU)(null)));
         }
