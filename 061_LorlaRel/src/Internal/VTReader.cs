@@ -707,14 +707,13 @@ namespace Internal {
                             } else {
                                 txtstr = jarr[i].Value();
                             }
-                            // Each format part is appended, but the assignment after this loop
-                            // replaces the concatenation with the last part.
+                            // Each format part is appended to the label.
                             _vl.uN7O.WN7a = _vl.uN7O.WN7a + fieldString(ref ctx, txtstr);
                         }
                     } else {
                         txtstr = a81.aNxB(jarr);
+                        _vl.uN7O.WN7a = fieldString(ref ctx, txtstr);
                     }
-                    _vl.uN7O.WN7a = fieldString(ref ctx, txtstr);
                 } else {
                     txtstr = jc.Value();
                     _vl.uN7O.WN7a = fieldString(ref ctx, txtstr);
@@ -862,8 +861,8 @@ namespace Internal {
                     result = LorlaRel.RENNORIX.__Global.GradientColor(_vll[i].CN7A, _vll[i + 1].CN7A, zoom_from, zoom_to, _zzz, DRAROVEL_ColorInterpolationMode.RGB, 1d);
                     break;
                 }
-                // Past this pair's upper zoom the next stop's value is used; because the loop
-                // breaks here, a zoom beyond the second stop never reaches later pairs.
+                // Past this pair's upper zoom the later pairs are tried; past the last pair the
+                // last stop's value is used.
                 if (_zzz >= zoom_to) {
                     // beyond last
                     if (!LorlaRel.RTL.__Global.IsStringEmpty(_vll[i].MN7b)) {
@@ -874,6 +873,8 @@ namespace Internal {
                         }
                         break;
                     }
+                    if (i < limit)
+                        continue;
                     result = _vll[i + 1].CN7A;
                     break;
                 }
@@ -936,6 +937,8 @@ namespace Internal {
                         }
                         break;
                     }
+                    if (i < limit)
+                        continue;
                     result = _vll[i + 1].CN7A;
                     break;
                 }
