@@ -137,7 +137,7 @@ namespace Internal {
 											// Consecutive duplicate points are skipped, except
 											// while lastPoint is still the all-zero start value,
 											// so the first point is always added.
-											if (!__Global.GisIsSamePoint3D(lastPoint, __Global.GisPoint3D(0, 0, 0, 0)) || !__Global.GisIsSamePoint3D(point, lastPoint)) {
+											if (__Global.GisIsSamePoint3D(lastPoint, __Global.GisPoint3D(0, 0, 0, 0)) || !__Global.GisIsSamePoint3D(point, lastPoint)) {
 												points.Add(point);
 												lastPoint = point;
 											}
@@ -152,7 +152,7 @@ namespace Internal {
 										limit++;
 										do {
 											point = coords[idx];
-											if (!__Global.GisIsSamePoint3D(lastPoint, __Global.GisPoint3D(0, 0, 0, 0)) || !__Global.GisIsSamePoint3D(point, lastPoint)) {
+											if (__Global.GisIsSamePoint3D(lastPoint, __Global.GisPoint3D(0, 0, 0, 0)) || !__Global.GisIsSamePoint3D(point, lastPoint)) {
 												points.Add(point);
 												lastPoint = point;
 											}
