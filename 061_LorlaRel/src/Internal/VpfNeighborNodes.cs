@@ -74,8 +74,8 @@ namespace Internal
 		  {
 		    tr = (qrw)parent.hWCO().Relations()[ I ] ;
 
-		    l1 = FindLayer( tr.RWG0 ) ;
-		    l2 = FindLayer( tr.mWG6 ) ;
+		    l1 = ( tr.RWG0 != null ) ? FindLayer( tr.RWG0 ) : null ;
+		    l2 = ( tr.mWG6 != null ) ? FindLayer( tr.mWG6 ) : null ;
 
             if ( ( l1 != null ) && ( l2 != null ) && ( tr.RWG0 != null ) && ( tr.mWG6 != null ) )
             {
