@@ -374,8 +374,8 @@ namespace Internal
 		}
 
 		/// <summary>
-		/// Entries are a fixed 8 bytes counted from the start of the file, with no header skip and
-		/// 0-based indexing, unlike the base hKCL.
+		/// Records have variable length, so seeking goes through the companion index as in the
+		/// base hKCL.
 		/// </summary>
 		public override void hKCL(
 			long _index
@@ -383,7 +383,7 @@ namespace Internal
 		{
 			Drm self;
 			self = this;
-			self.gVOZ.Position = 8 * _index;
+			base.hKCL(_index);
 		}
 		public override vrY.MetaClass GetMetaClass()
 		{
