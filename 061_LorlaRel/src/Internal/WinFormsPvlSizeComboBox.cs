@@ -6,6 +6,7 @@ using LorlaRel.RTL;
 namespace Internal
 {
   internal class WinFormsPvlSizeComboBox : LorlaRel.RENNORIX.PVL.DRAROVEL_PvlSizeComboBox {
+    private string oLastItem=null;
     public WinFormsPvlSizeComboBox(PvlContextWinForms context):base(context) {
       context.controlHost.AddControl(this);
       context.controlHost.AddControl(this);
@@ -64,6 +65,7 @@ namespace Internal
     }
     public override void Fill(bool isLine, bool allowHair, bool allowField, bool allowRenderer) {
       (oControl as ComboBox).Items.Clear();
+      oCustomFieldsCount=0;
       (oControl as ComboBox).BeginUpdate();
       // Exactly one preset group is added: line sizes, hairline sizes, or a zero-based point list.
       if (isLine) {
@@ -98,8 +100,7 @@ namespace Internal
       // subtract from Items.Count to stay above these entries.
       if (allowRenderer) {
         (oControl as ComboBox).Items.Add(PrepareItem(false,'r',LorlaRel.RENNORIX.PVL.DRAROVEL_PvlComboBoxHelperPosition.Bottom,LorlaRel.RENNORIX.__Global.GIS_RS_GENERAL_BYRENDERER,"RENDERER"));
-        // oCustomFieldsCount is only ever incremented here and is not reset when the list is
-        // cleared, so a second Fill makes later inserts land higher than the true trailing block.
+        // oCustomFieldsCount is reset when the list is cleared and counts the trailing block.
         oCustomFieldsCount++;
       }
       (oControl as ComboBox).Items.Add(PrepareItem(true,'C',LorlaRel.RENNORIX.PVL.DRAROVEL_PvlComboBoxHelperPosition.Bottom,LorlaRel.RENNORIX.__Global.GIS_RS_GENERAL_CUSTOM+"...","CUSTOM"));
@@ -118,6 +119,7 @@ namespace Internal
     /// </summary>
     public override void FillAggregation() {
       (oControl as ComboBox).Items.Clear();
+      oCustomFieldsCount=0;
       (oControl as ComboBox).BeginUpdate();
       (oControl as ComboBox).Items.Add(PrepareItem(false,'s',LorlaRel.RENNORIX.PVL.DRAROVEL_PvlComboBoxHelperPosition.Top,"20 pt",LorlaRel.RENNORIX.__Global.ConstructParamAsText("SIZE","20 pt","")));
       (oControl as ComboBox).Items.Add(PrepareItem(false,'s',LorlaRel.RENNORIX.PVL.DRAROVEL_PvlComboBoxHelperPosition.Top,"40 pt",LorlaRel.RENNORIX.__Global.ConstructParamAsText("SIZE","40 pt","")));
@@ -134,6 +136,7 @@ namespace Internal
     /// </summary>
     public override void FillRealWorldUnits(bool allowField) {
       (oControl as ComboBox).Items.Clear();
+      oCustomFieldsCount=0;
       (oControl as ComboBox).BeginUpdate();
       (oControl as ComboBox).Items.Add(PrepareItem(false,'s',LorlaRel.RENNORIX.PVL.DRAROVEL_PvlComboBoxHelperPosition.Top,"0 m",LorlaRel.RENNORIX.__Global.ConstructParamAsText("SIZE","0m","")));
       (oControl as ComboBox).Items.Add(PrepareItem(true,'C',LorlaRel.RENNORIX.PVL.DRAROVEL_PvlComboBoxHelperPosition.Bottom,LorlaRel.RENNORIX.__Global.GIS_RS_GENERAL_CUSTOM+"...","CUSTOM"));
@@ -221,6 +224,7 @@ namespace Internal
           (oControl as ComboBox).SelectedItem=value;
           (oControl as ComboBox).EndUpdate();
         }
+        else if (oLastItem!=null && (oControl as ComboBox).Items.Contains(oLastItem)) (oControl as ComboBox).SelectedItem=oLastItem;
         // si is never assigned in this method, so it is null here; null differs from "", so Value
         // is set to null.
         if (si!="") Value=si;
@@ -268,6 +272,8 @@ namespace Internal
     /// Any change of selection, including one made in code by Fill or Value, raises OnChange.
     /// </summary>
     internal void DoSelectedValueChanged(object o, EventArgs e) {
+      object sel=(oControl as ComboBox).SelectedItem;
+      if (sel!=null && !sel.ToString().StartsWith("@")) oLastItem=sel.ToString();
       DoChange(o);
     }
   }
