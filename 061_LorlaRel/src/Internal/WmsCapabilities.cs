@@ -862,6 +862,8 @@ namespace Internal {
 						text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_ERR_SERVER_WRONGURL);
 					} else if (response.Status == 401) {
 						text = LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_ERR_SERVER_AUTHORIZATIONREQ);
+					} else {
+						text = "%s";
 					}
 					error = LorlaRel.RTL.__Global.Format(text + " (%d)", new object[]{capsUrl, (object)response.Status});
 				}
