@@ -63,6 +63,7 @@ namespace Internal
 			xmlDocument = new DRAROVEL_XMLDocument();
 			xmlDocument.ParseOptions = TXMLParseOption.xps_default_non_excluding;
 			capabilities = new WmtsCapabilities();
+			timeOut = 40000;
 		}
 
 		/// <summary>
@@ -80,7 +81,7 @@ namespace Internal
 				{
 					// The proxy URL is prefixed directly to the target URL, so it must end in
 					// whatever separator the proxy expects.
-					response = DRAROVEL_WebUtils.HttpFetch(proxyUrl + url, null, null, true, 40000, userAgent, referer, username, password, true);
+					response = DRAROVEL_WebUtils.HttpFetch(proxyUrl + url, null, null, true, timeOut, userAgent, referer, username, password, true);
 					if (response.Status == 200)
 					{
 						xmlDocument.LoadFromStream(response.Stream, TXMLEncodingType.xetUnknown);
