@@ -41,6 +41,6 @@ namespace Internal
     /// <summary>
     ///   Rotation y.
     /// </summary>
-    internal int RotationY;
+    internal double RotationY;
   }
 }
