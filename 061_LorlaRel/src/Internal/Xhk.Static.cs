@@ -39,7 +39,7 @@ namespace Internal {
 			/// <summary>
 			/// Creates the spatial reference table.
 			/// </summary>
-			 public const int IdCreateSpatialRefSys = 0 ;
+			 public const int IdCreateSpatialRefSys = 100 ;
 
 			/// <summary>
 			/// Creates the spatial reference table.
@@ -1044,7 +1044,7 @@ namespace Internal {
 			/// <summary>
 			/// Number of identifiers.
 			/// </summary>
-			 public  const int ItemIdCount = 100 ;
+			 public  const int ItemIdCount = 101 ;
 
 		/// <summary>
 		/// Number of identifiers.
