@@ -620,11 +620,11 @@ namespace Internal {
                     // Each byte carries 7 data bits, low group first, and a clear high bit ends
                     // the value; 0x96 0x01 gives 0x16 + (1 << 7) = 150. At most 8 bytes are read.
                     if ( ( current & 128 ) == 0 ) {
-                        result += ( uint ) ( bytes[index] << shift ) ;
+                        result += ( ulong ) bytes[index] << shift ;
                         break ;
                     }
                     bytes[index] = ( byte ) ( bytes[index] & 127 ) ;
-                    result += ( uint ) ( bytes[index] << shift ) ;
+                    result += ( ulong ) bytes[index] << shift ;
                     shift += 7 ;
 
                     index--;
@@ -670,13 +670,13 @@ namespace Internal {
                             negative = true ;
                             bytes[index] = ( byte ) ( bytes[index] & 191 ) ;
                         }
-                        result += ( uint ) ( bytes[index] << shift ) ;
+                        result += ( long ) bytes[index] << shift ;
                         if ( negative )
                             result = -result;
                         break ;
                     }
                     bytes[index] = ( byte ) ( bytes[index] & 127 ) ;
-                    result += ( uint ) ( bytes[index] << shift ) ;
+                    result += ( long ) bytes[index] << shift ;
                     shift += 7 ;
 
                     index--;
