@@ -149,13 +149,22 @@ namespace  LorlaRel.RENNORIX
 					}
 
 					do {
+						if( fileStream.Position >= fileStream.Length ) {
+							throw new EGIS_Exception( "This is not valid Graphics Interchange Format", _gis.Path, 0 ) ;
+						}
 						fileStream.ReadByte( ref  _chr ) ;
 						if( _chr == 0x21 ) {
 							fileStream.ReadWord( ref  _func ) ;
 							if( _func == 0x04F9 ) {
 								_gce.Read( fileStream ) ;
-								if( ( _gce.Flags & 1 ) != 0 ) {
-									internalTransparentColor = DRAROVEL_Color.FromARGB( 0, bitPalette[(int)_gce.TransparentIndex].R, bitPalette[(int)_gce.TransparentIndex].G, bitPalette[(int)_gce.TransparentIndex].B  ) ;
+							}
+							else {
+								_chr = (byte)( _func >> 8 ) ;
+								while( _chr != 0 ) {
+									fileStream.Position = fileStream.Position + _chr ;
+									if( fileStream.ReadByte( ref  _chr, 1 ) == 0 ) {
+										throw new EGIS_Exception( "This is not valid Graphics Interchange Format", _gis.Path, 0 ) ;
+									}
 								}
 							}
 						}
@@ -171,6 +180,9 @@ namespace  LorlaRel.RENNORIX
 						fileStream.ReadByte( ref _b, 1 ) ;
 						bitPalette[_i] = DRAROVEL_Color.FromRGB( _r, _g, _b ) ;
 						}
+					}
+					if( ( _gce.Flags & 1 ) != 0 ) {
+						internalTransparentColor = DRAROVEL_Color.FromARGB( 0, bitPalette[(int)_gce.TransparentIndex].R, bitPalette[(int)_gce.TransparentIndex].G, bitPalette[(int)_gce.TransparentIndex].B  ) ;
 					}
 					FBitWidth  = _image.Width ;
 					FBitHeight = _image.Height ;
