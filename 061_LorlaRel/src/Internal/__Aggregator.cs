@@ -159,10 +159,10 @@ namespace Internal
 							) 
 		{ 
 		    var self=this;
-			// Only the first object is recorded. Later calls are ignored, so Count stays at 1 and
-			// Position stays at the first point.
-			if (self.Count == 0) {
-				base.Add(oPos,oIndex);
+			// Every object is recorded. Position is taken from the first object and stays at
+			// that point.
+			base.Add(oPos,oIndex);
+			if (self.Count == 1) {
 				self.Position = oPos;
 			}
 		}
