@@ -969,7 +969,7 @@ namespace Internal
 					/// <param name="s">text</param>
 					public void AppendLine ( string s )
 					{
-							(oControl as System.Windows.Forms.TextBox ).Text = (oControl as System.Windows.Forms.TextBox ).Text + "\r" + s;
+							(oControl as System.Windows.Forms.TextBox ).Text = (oControl as System.Windows.Forms.TextBox ).Text + "\r\n" + s;
 								}
 		
 		
