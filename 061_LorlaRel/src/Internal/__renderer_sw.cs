@@ -341,9 +341,9 @@ using LorlaRel.RENNORIX.SkiaSharp ;
                     // Created as unpremultiplied BGRA, matching the byte order of GDI+ 32-bit
                     // ARGB.
                     result = new global::SkiaSharp.SKBitmap( _bitmap.Width, _bitmap.Height, global::SkiaSharp.SKColorType.Bgra8888, global::SkiaSharp.SKAlphaType.Unpremul );
-                    // Locked in the bitmap's own pixel format; the byte copy assumes it holds 4
-                    // bytes per pixel with no row padding, or the image comes out scrambled.
-                    data = _bitmap.LockBits( new System.Drawing.Rectangle( 0, 0, _bitmap.Width, _bitmap.Height ), System.Drawing.Imaging.ImageLockMode.ReadOnly, _bitmap.PixelFormat );
+                    // Locked as 32-bit ARGB, so GDI+ delivers 4 bytes per pixel with no row
+                    // padding whatever the bitmap's own format, as the byte copy expects.
+                    data = _bitmap.LockBits( new System.Drawing.Rectangle( 0, 0, _bitmap.Width, _bitmap.Height ), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppArgb );
                     try {
                               pixels = result.GetPixels( out picturePtr );
                               int bytesNeeded = result.ByteCount;
@@ -728,6 +728,8 @@ using LorlaRel.RENNORIX.SkiaSharp ;
                SkPaint.Color = T_SkiaUtils.ToSKColor( FColor );
                SkPaint.TextSize = Size;
                SkPaint.TextEncoding = global::SkiaSharp.SKTextEncoding.Utf16;
+          if ( GdiFont != null )
+            GdiFont.Dispose() ;
           GdiFont = new System.Drawing.Font( get_Name() , Size - 1  ) ;
 
           FChanged = false ;
