@@ -839,7 +839,7 @@ namespace Internal
 			// A projected system without its own geographic part falls back to catalogue entry
 			// 4326, and every geographic field is filled from it so the scaling below has a unit
 			// factor.
-			if (( Geogcs.eiK4 == 0 ))
+			if (( Geogcs.eiK4 <= 0 ))
 			{
 				gcs = Internal.LorlaRel.RENNORIX.__Global.CSGeographicCoordinateSystemList().ByEPSG( 4326 );
 				Geogcs.eiK4 = gcs.EPSG;
@@ -1157,7 +1157,7 @@ namespace Internal
 			Projcs.EiKj.XYPlaneRotation = value;
 			else
 			if (( SameName( ref paramName, "Central_Parallel") ))
-			Projcs.EiKj.XYPlaneRotation = value;
+			Projcs.EiKj.LatitudeOfOrigin = value;
 			else
 			if (( SameName( ref paramName, "Longitude_Of_1st_Point") ))
 			Projcs.EiKj.LongitudeOfPoint_1 = value;
