@@ -1140,6 +1140,8 @@ namespace Internal {
         }
         y0 = y0 + 8;
         y1 = y1 + 8;
+        cb = cb + 8;
+        cr = cr + 8;
         dst = rowStart + 4 * Nl8a.hlVT ;
       }
     }
