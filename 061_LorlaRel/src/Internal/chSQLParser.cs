@@ -42,6 +42,8 @@ internal class LineSymbolParser
       flag_loop = false;
       if (_state == FhW._COMMENT)
         _state = _back_state;
+      if (_state == FhW._INVALID)
+        _state = FhW._RET;
 
       st.sb = new System.Text.StringBuilder();
 
