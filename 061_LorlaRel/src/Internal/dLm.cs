@@ -241,7 +241,7 @@ namespace Internal {
 
 		public const int qN5g = 0x37;
 
-		public const String MN5b = "SELECT <#GEO#>.<#OBJECTID#>,%s%s FROM %s <#GEO#> WHERESDO_FILTER(GEO.%S, MDSYS.SDO_GEOMETRY(%d003,%s,NULL,MDSYS.SDO_ELEM_INFO_ARRAY(1,1003,3),MDSYS.SDO_ORDINATE_ARRAY(%s)),'QUERYTYPE=WINDOW')='TRUE' AND %s %s";
+		public const String MN5b = "SELECT <#GEO#>.<#OBJECTID#>,%s%s FROM %s <#GEO#> WHERE SDO_FILTER(GEO.%S, MDSYS.SDO_GEOMETRY(%d003,%s,NULL,MDSYS.SDO_ELEM_INFO_ARRAY(1,1003,3),MDSYS.SDO_ORDINATE_ARRAY(%s)),'QUERYTYPE=WINDOW')='TRUE' AND %s %s";
 
 		public const int gN5V = 0x38;
 
