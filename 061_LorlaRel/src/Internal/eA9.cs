@@ -477,7 +477,7 @@ namespace Internal
             DBase.sqlExec(
                                                  "update way set closed=0 where closed=1 and id in ( " +
                                                  "select object_id from tag where object_type=1 and " +
-                                                 "(key='area' and val='no') or (key='junction' and val='roundabout') or (key='barrier') or (key='highway' and val<>'services'))"
+                                                 "((key='area' and val='no') or (key='junction' and val='roundabout') or (key='barrier') or (key='highway' and val<>'services')))"
             );
 
             self.statusPostFast( 0 );
