@@ -295,8 +295,8 @@ public void RemoveIdle(
 }
 
 /// <summary>
-/// Frees every tile regardless of its state and empties the dictionary. Unlike RemoveIdle, this
-/// method leaves the pending list as it is.
+/// Frees every tile regardless of its state and empties the dictionary. Like RemoveIdle, this
+/// method also empties the pending list.
 /// </summary>
 public void Clear(
     )
@@ -346,6 +346,7 @@ public void Clear(
             remove = (LorlaRel.RTL.TList<string>)obj ;
         }
 
+        pending.Clear() ;
     }
     finally {
         criticalSection.Leave() ;
@@ -552,7 +553,7 @@ public virtual bool getBitmapData(
 
 /// <summary>
 /// Finds the value at a point from the first tile at this level whose extent holds the point and
-/// whose Locate succeeds. It blocks until each matching tile reaches state 3.
+/// whose Locate succeeds. It blocks until each matching tile reaches state 3 or fails.
 /// </summary>
 public bool LocatePixel(
       LorlaRel.RENNORIX.DRAROVEL_Point point   ,
@@ -580,10 +581,19 @@ public bool LocatePixel(
                     if ( !LorlaRel.RENNORIX.__Global.GisIsPointInsideExtent( point, tile.LNTv ) ) {
                         continue ;
                     }
-                    // The loop spins while holding the critical section, and exits only when the
-                    // tile reaches state 3.
+                    // The loop waits with the critical section released, and exits when the
+                    // tile reaches state 3 or fails.
                     while ( tile.bN9W != 3 ) {
+                        if ( ( tile.bN9W == 2 ) || ( tile.bN9W == 4 ) ) {
+                            break ;
+                        }
+                        criticalSection.Leave() ;
+                        LorlaRel.RTL.__Global.Sleep( 100 ) ;
+                        criticalSection.Enter() ;
                         StartDownloads( level ) ;
+                    }
+                    if ( tile.bN9W != 3 ) {
+                        continue ;
                     }
                     if ( tile.pNT5 == null ) {
                         continue ;
