@@ -16,7 +16,7 @@ using LorlaRel.RTL;
 
 		/// <summary>
 		/// The children take fixed fractions of this panel's height: with Height 900, the first
-		/// panel gets 185 and the second 271. Nothing happens until both panels are set.
+		/// panel gets 185 and the second 271. The children are not sized until both panels are set.
 		/// </summary>
 		protected override void OnResize( EventArgs _e )
 		{
@@ -25,6 +25,7 @@ using LorlaRel.RTL;
 				firstPanel.Size  = new System.Drawing.Size(this.Width, (int)LorlaRel.RTL.__Global.RoundS(((0.20555555555555555) * this.Height)));
 				secondPanel.Size = new System.Drawing.Size(this.Width, (int)LorlaRel.RTL.__Global.RoundS(((0.3011111111111111) * this.Height)));
 			}
+			base.OnResize(_e);
 		}
 
 		[SpecialName]
