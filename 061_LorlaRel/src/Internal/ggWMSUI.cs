@@ -488,9 +488,10 @@ internal class DRAROVEL_PvlColorBarWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_Pvl
     /// </summary>
     protected internal LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent  fget_OnChange()
     {
-        // The getter wraps the stored handler, so the delegate it returns is never null. Calling
-        // it while no handler is set fails.
-        LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent lc_result_ = (_Sender_) => FOnChange(_Sender_);
+        // The getter wraps the stored handler, and returns null while no handler is set.
+        LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent lc_result_ = null;
+        if (FOnChange != null)
+          lc_result_ = (_Sender_) => FOnChange(_Sender_);
         return lc_result_;
     }
 
@@ -531,6 +532,7 @@ internal class DRAROVEL_PvlColorBarWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_Pvl
       double factor = oContext.PPI / (double)FPPI;
       // FPosition is kept in physical pixels, so it has to be rescaled when the PPI changes.
       FPosition = (int)(LorlaRel.RTL.__Global.RoundS((double)FPosition * factor));
+      FPPI = (float)oContext.PPI;
     }
 
     public override void SetFocus(
