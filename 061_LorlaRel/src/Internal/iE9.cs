@@ -186,6 +186,7 @@ namespace Internal
 				{
 					LWlF(laszipHandle);
 					DWl8(laszipHandle);
+					laszipHandle = IntPtr.Zero;
 				}
 
 				LorlaRel.RTL.__Global.FreeLibrary(libraryHandle);
