@@ -1010,8 +1010,8 @@ namespace Internal
 			if (!midpointKnown && (XW7z.GetNumPoints() > 0)) {
 				// Uses point indexes within part 0 only. With 4 points it averages points 1 and 2;
 				// with 5 it takes point 2.
-				ph = XW7z.GetNumPoints() / 2;
-				if (XW7z.GetNumPoints() % 2 == 0) {
+				ph = XW7z.GetPartSize(0) / 2;
+				if (XW7z.GetPartSize(0) % 2 == 0) {
 					pv2 = XW7z.GetPoint(0, ph - 1);
 					pv3 = XW7z.GetPoint(0, ph);
 					midpointX = (pv2.X + pv3.X) / 2;
