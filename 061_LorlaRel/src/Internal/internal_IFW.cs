@@ -16,7 +16,7 @@ namespace Internal
         {
             // -1 means no srid was found. It stays -1 if the node or child is absent.
             mySrid = -1 ;
-            var child = _node.ChildNodes.FindNode( "spatialrefsys" );
+            var child = _node?.ChildNodes.FindNode( "spatialrefsys" );
             if( child == null )
             {
                 return;
