@@ -54,9 +54,9 @@ DRAROVEL_PipelineOperationExtendedAbstract
 			sourceLayer=null;destinationLayer=null;
 			sourceName=self.ParamAsString(@"Source"); 
 			var layerVar=self.Parent.GetVar(sourceName); 
-			// A variable that exists but is not a pixel layer makes the cast yield null without
-			// logging, so the filter may receive a null layer.
-			if(layerVar!=null)
+			// A variable that exists but is not a pixel layer is logged as the wrong type, and
+			// the source layer stays null.
+			if(layerVar is LorlaRel.RENNORIX.DRAROVEL_LayerPixel)
 				sourceLayer=layerVar as LorlaRel.RENNORIX.DRAROVEL_LayerPixel;
 			else
 				self.LogError(LorlaRel.RTL.__Global.Format("Layer \"%s\" does not exists or is wrong type",new object[]{sourceName})); 
