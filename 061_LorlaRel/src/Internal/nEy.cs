@@ -408,12 +408,12 @@ namespace Internal
             // unpack signature byte
             bTag = aSrc[iSrcCurr]; iSrcCurr++;
             // A high nibble of 2 marks a header. The two bytes after the signature are skipped,
-            // and the low 3 bits of the next byte give the first literal run length (0 to 7).
+            // and the low 5 bits of the next byte give the first literal run length (0 to 31).
             if ((bTag >> 4) == 2u)		// if TypeCode == 2
             {
                 // 5-bit length field
                 iSrcCurr += 2;
-                dwCurrLen = (uint)(aSrc[iSrcCurr] & 0x7);
+                dwCurrLen = (uint)(aSrc[iSrcCurr] & 0x1F);
                 iSrcCurr++;
             }
 
