@@ -431,6 +431,7 @@ namespace Internal
         public void FillPattern( bool showmore )
         {
             ( oControl as ComboBox ).Items.Clear() ;
+            FItemIndex = 0 ;
             oType = DRAROVEL_PvlCustomBitmapType.Fill ;
             (oControl as ComboBox).Items.Add(
                 LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem(
@@ -553,6 +554,7 @@ namespace Internal
         public void FillStyle( bool showmore )
         {
             ( oControl as ComboBox ).Items.Clear() ;
+            FItemIndex = 0 ;
             oType = DRAROVEL_PvlCustomBitmapType.Outline ;
             (oControl as ComboBox).Items.Add(
                 LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem(
@@ -662,6 +664,7 @@ namespace Internal
         public void FillMarker( bool showmore )
         {
             ( oControl as ComboBox ).Items.Clear() ;
+            FItemIndex = 0 ;
             oType = DRAROVEL_PvlCustomBitmapType.Marker ;
             (oControl as ComboBox).Items.Add(
                 LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem(
@@ -772,6 +775,7 @@ namespace Internal
         public void FillShield()
         {
             ( oControl as ComboBox ).Items.Clear() ;
+            FItemIndex = 0 ;
             oType = DRAROVEL_PvlCustomBitmapType.Shield ;
             (oControl as ComboBox).Items.Add(
                 LorlaRel.RENNORIX.PVL.__Global.PrepareComboBoxItem(
