@@ -293,9 +293,9 @@ namespace Internal {
 			oGrid.BeginUpdate();
 			oDataTable = _value as DataTable;
 			oGrid.SetSize(0, 0);
-			// A null table or a non-table value leaves the grid empty. BeginUpdate is not paired
-			// with EndUpdate on this path.
-			if (oDataTable == null) return;
+			// A null table or a non-table value leaves the grid empty. BeginUpdate is paired
+			// with EndUpdate on this path too.
+			if (oDataTable == null) { oGrid.EndUpdate(); return; }
 			oGrid.RowsHeader = DRAROVEL_PVlGridHeader.First;
 			oGrid.ColumnsHeader = DRAROVEL_PVlGridHeader.Auto;
 			for (int col=0, colTo=oDataTable.Columns.Count-1; col<=colTo; col++) {
@@ -710,11 +710,11 @@ namespace Internal {
 					oGrid.get_Row(oGrid.ActiveCell.Y)[oGrid.ActiveCell.X] = value;
 					if (oDataTable != null) {
 						try {
-							// The grid row index is used directly as the table row index and the
+							// Grid rows are 1-based, so the table row is the grid row less one, and the
 							// column is shifted back by one. If the table cannot take the value,
 							// the exception is swallowed, so the grid cell can keep a value the
 							// table refused.
-							oDataTable.Rows[oGrid.ActiveCell.Y].SetField(oGrid.ActiveCell.X - 1, value);
+							oDataTable.Rows[oGrid.ActiveCell.Y - 1].SetField(oGrid.ActiveCell.X - 1, value);
 						} catch (Exception) {
 						}
 					}
