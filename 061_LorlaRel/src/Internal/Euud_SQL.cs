@@ -59,7 +59,7 @@ namespace Internal
             fWildcardMask = uint.MaxValue;
             // Position 0 is the virtual start before the first pattern character. Bit 31 of every
             // state begins cleared.
-            fCharMasks[95] = fCharMasks[95] & Bit_set(0);
+            fCharMasks[95] = fCharMasks[95] | ~Bit_set(0);
             // k is the next pattern position. '%' does not take a position of its own, so k is not
             // advanced for it.
             k = 1;
