@@ -43,9 +43,9 @@ namespace LorlaRel.RENNORIX
             {
               Width = ptr.Width ;
               Height = ptr.Height ;
-              // Counts texels as width*height*4, so 2x2 gives 16 entries; the factor must match
-              // how fromPtrArray lays out T_aiTexel.
-              size = (Int32)(Width*Height*4) ;
+              // Counts texels as width*height, so 2x2 gives 4 entries; each T_aiTexel holds the
+              // four bytes of one pixel.
+              size = (Int32)(Width*Height) ;
               if( (size > 0) && isValidPtr( ptr.Data ) )
               {
                 Array.Resize<T_aiTexel>( ref NonCompressedData, size ) ;
