@@ -24,11 +24,15 @@ namespace LorlaRel.RENNORIX
               {
                 // The whole scene is copied before the native import is released, so nothing may
                 // keep pointers into native memory afterwards.
-                result = new T_Scene(ptr);
-                result.Path = _file;
-                // An exception inside the constructor skips this release, so the native import
-                // stays allocated.
-                T_AssimpLib.aiReleaseImport(ptr);
+                try
+                {
+                  result = new T_Scene(ptr);
+                  result.Path = _file;
+                }
+                finally
+                {
+                  T_AssimpLib.aiReleaseImport(ptr);
+                }
               }
                else
               {
