@@ -199,7 +199,7 @@ namespace LorlaRel.RENNORIX
                   _Properties.AddRange( fromPtrArray<T_MaterialProperty, T_aiMaterialProperty>(ptr.Properties, (Int32)ptr.NumProperties, true ));
                   if( _Properties != null )
                     foreach( var item in _Properties )
-                      Properties.Add( item.Name, item ) ;
+                      Properties.AddOrSetValue( item.Name, item ) ;
               }
               finally
               {
