@@ -252,8 +252,8 @@ namespace LorlaRel.RENNORIX
 			try {
 				T_tilesCacheItem Result;
 
-				// When the Uid is already cached, the old item is only dropped. The new content is
-				// neither stored nor written to disk, and _stream stays with the caller.
+				// When the Uid is already cached, the old item is dropped and the new content
+				// takes its place.
 				if (oCacheItems.TryGetValue(_uid, out Result))
 				{
 					// delete (old) in-memory item
@@ -263,7 +263,6 @@ namespace LorlaRel.RENNORIX
 					LorlaRel.RTL.__Global.FreeObject(ref Result);
 					Result = null ;
 				}
-				else
 				{
 					Result = new T_tilesCacheItem() ;
 					Result.Uid = _uid;
