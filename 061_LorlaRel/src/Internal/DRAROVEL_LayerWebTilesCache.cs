@@ -259,8 +259,8 @@ namespace Internal
 
         /// <summary>
         /// Adds a freshly downloaded tile to memory and, when disk caching is on, writes it to disk
-        /// with the expiry as the file time. If the uid is already cached, the old item is only
-        /// removed and the new data is not stored.
+        /// with the expiry as the file time. If the uid is already cached, the old item is
+        /// replaced.
         /// </summary>
         public void AddTile(string aUid, string aCacheId, Stream aData, string aContentType, DateTime aContentExpires)
         {
@@ -271,13 +271,12 @@ namespace Internal
                 if (items.TryGetValue(aUid, out item))
                 {
                     // this function should normally not be called for a cached tile, but just in case
-                    if (aData != null)
-                        totalSize -= aData.Size();
+                    if (item.Data != null)
+                        totalSize -= item.Data.Size();
                     items.Remove(aUid);
                     unlink(item);
                     DRAROVEL_WebTilesHelper.FreeObject(ref item);
                 }
-                else
                 {
                     item = new DRAROVEL_WebTileCacheItem();
                     item.Uid = aUid;
