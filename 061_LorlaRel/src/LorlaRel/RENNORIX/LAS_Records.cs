@@ -135,7 +135,7 @@ namespace LorlaRel.RENNORIX
 	}
 
 	public override byte GetNumberOfReturns() {
-	  var val = (byte)(Flags & 0x38);
+	  var val = (byte)((Flags >> 3) & 0x7);
 	  return val;
 	}
 
@@ -359,7 +359,7 @@ namespace LorlaRel.RENNORIX
 	}
 
 	public override byte GetNumberOfReturns() {
-	  var val = (byte)(Flags & 0x00F0);
+	  var val = (byte)((Flags >> 4) & 0x000F);
 	  return val;
 	}
 
