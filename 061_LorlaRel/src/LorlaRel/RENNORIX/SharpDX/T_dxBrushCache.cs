@@ -71,7 +71,7 @@ namespace LorlaRel.RENNORIX.SharpDX
       }
 
       oColor = _clr ;
-      // A colour change replaces the slot's bitmap; the previous one is not disposed here.
+      // A colour change replaces the slot's bitmap; the previous one is disposed first.
       if ( aBitmap[iPos].DXBitmap == null || aBitmap[iPos].GISColor.ARGB != oColor.GISColor.ARGB ) {
         aBitmap[iPos].GISColor = oColor.GISColor ;
 
@@ -206,6 +206,7 @@ namespace LorlaRel.RENNORIX.SharpDX
         }
 
         // The tile side is iDim for both width and height, 8 or 6 depending on the pattern.
+        aBitmap[iPos].DXBitmap?.Dispose() ;
         aBitmap[iPos].DXBitmap = T_dxUtilities.CreateBitmap(
           _tgt, LorlaRel.RTL.__Global.Point( iDim, iDim ), aByte, 0, false
         );
