@@ -276,7 +276,7 @@ namespace Internal
 
 		public Array CreateStatusArray(int numElems)
 		{
-			long[] _array = new long[numElems];
+			OracleUdtStatus[] _array = new OracleUdtStatus[numElems];
 			return _array;
 		}
 	}
@@ -295,7 +295,7 @@ namespace Internal
 
 		public Array CreateStatusArray(int numElems)
 		{
-			double[] _array = new double[numElems];
+			OracleUdtStatus[] _array = new OracleUdtStatus[numElems];
 			return _array;
 		}
 	}
