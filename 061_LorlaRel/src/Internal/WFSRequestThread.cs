@@ -40,10 +40,9 @@ namespace Internal
                     }
                     else
                     {
-                        // A non-200 body is still kept and LastUrl set, so the same URL is not
-                        // fetched again and the error body stays readable.
+                        // A non-200 body is still kept, so the error body stays readable, but
+                        // LastUrl is not set, so the same URL is fetched again.
                         Feature.Data = param.Stream;
-                        Feature.LastUrl = Url;
                         Feature.state = 3;
                     }
                 }
