@@ -488,6 +488,9 @@ namespace Internal
 			// or horizontal pair where that can be avoided.
 			if ( ( pt.X == b.X ) || ( pt.Y == b.Y ) ) {
 				Swap ( ref pt, ref c ) ;
+				if ( ( pt.X == b.X ) || ( pt.Y == b.Y ) ) {
+					Swap ( ref b, ref c ) ;
+				}
 			}
 
 			if ( b.X == c.X ) {
