@@ -582,11 +582,14 @@ namespace LorlaRel.RENNORIX
             FreeObject( ref FVLR );
 
             // The LASzip library is shared by all readers. It is unloaded once the shared count
-            // drops to zero or below.
-            __Global.FLASInstanceCount--;
-            if (__Global.FLASInstanceCount <= 0)
+            // drops to zero or below; a reader that never loaded it leaves the count alone.
+            if (FIsLazInit)
             {
-                T_LASZipLib.UnLoadDLL();
+                __Global.FLASInstanceCount--;
+                if (__Global.FLASInstanceCount <= 0)
+                {
+                    T_LASZipLib.UnLoadDLL();
+                }
             }
 
             for (idx = 0; idx < (cursorState == null ? 0 : cursorState.Length); idx++)
@@ -870,11 +873,12 @@ namespace LorlaRel.RENNORIX
                 else
                 {
                   // The uid is 1-based. For example, uid 3 with offset 375 and record length 28
-                  // reads at 375 + 2 × 28 = 431. curPosition is left unchanged, so a later
-                  // MoveNext resumes from where this cursor stood before the jump.
+                  // reads at 375 + 2 × 28 = 431. curPosition follows, so a later MoveNext
+                  // resumes after the located point.
                   FStream.Position = FHeader.OffsetToPointData +
                       ((uid-1) * FHeader.PointDataRecordLength);
                   cursorState[_cursor].curPoint.Read(FStream);
+                  cursorState[_cursor].curPosition = FStream.Position;
                   cursorState[_cursor].curPointIndex = uid;
                 }
                 res = true;
@@ -1311,7 +1315,7 @@ namespace LorlaRel.RENNORIX
                     v.LatitudeOfOrigin =
                     cps( ref a, 0, a.keyProjNatOriginLat );
                     v.ScaleFactor =
-                    cpr( ref a, 0, a.keyProjScaleAtNatOrigin );
+                    cpr( ref a, 1, a.keyProjScaleAtNatOrigin );
                     v.FalseEasting =
                     cpr( ref a, 0, a.keyProjFalseEasting );
                     v.FalseNorthing =
@@ -1528,7 +1532,7 @@ namespace LorlaRel.RENNORIX
                     v.StandardParallel_1 =
                     cps( ref a, 0, a.keyProjCenterLat, a.keyProjNatOriginLat );
                     v.StandardParallel_1 =
-                    cps( ref a, 0, v.StandardParallel_1);
+                    cpr( ref a, 0, v.StandardParallel_1);
                     v.ScaleFactor =
                     cpr( ref a, 1, a.keyProjScaleAtNatOrigin );
                     v.FalseEasting =
@@ -1569,12 +1573,13 @@ namespace LorlaRel.RENNORIX
                 case GeoKeysCoordTrans.CT_CassiniSoldner:
                     id = 9806 ;
                     nam = "CT_CassiniSoldner";
+                    v = __Global.CSProjectedCoordinateSystemList().DefaultParams(id);
                     v.CentralMeridian =
                     cps( ref a, 0, a.keyProjNatOriginLong );
                     v.LatitudeOfOrigin =
                     cps( ref a, 0, a.keyProjNatOriginLat );
                     v.ScaleFactor =
-                    cpr( ref a, 0, a.keyProjScaleAtNatOrigin );
+                    cpr( ref a, 1, a.keyProjScaleAtNatOrigin );
                     v.FalseEasting =
                     cpr( ref a, 0, a.keyProjFalseEasting );
                     v.FalseNorthing =
@@ -1665,7 +1670,7 @@ namespace LorlaRel.RENNORIX
                     v.CentralMeridian =
                     cps( ref a, 0, a.keyProjCenterLong, a.keyProjNatOriginLong );
                     v.CentralMeridian =
-                    cps( ref a, 0, v.CentralMeridian);
+                    cpr( ref a, 0, v.CentralMeridian);
                     v.FalseEasting =
                     cpr( ref a, 0, a.keyProjFalseEasting );
                     v.FalseNorthing =
@@ -1686,15 +1691,15 @@ namespace LorlaRel.RENNORIX
                     cpr( ref a, 6023150, a.keyProjFalseNorthing );
                     break;
                 case GeoKeysCoordTrans.CT_TransvMercator_SouthOrientated :
-                    id = 9809  ;
+                    id = 9808  ;
                     nam = "CT_TransvMercator_SouthOrientated";
                     v = __Global.CSProjectedCoordinateSystemList().DefaultParams(id);
                     v.CentralMeridian =
-                    cpr( ref a, 0, a.keyProjNatOriginLong  );
+                    cps( ref a, 0, a.keyProjNatOriginLong  );
                     v.LatitudeOfOrigin =
-                    cpr( ref a, 0, a.keyProjNatOriginLat  );
+                    cps( ref a, 0, a.keyProjNatOriginLat  );
                     v.LatitudeOfOrigin =
-                    cpr( ref a, 0, a.keyProjNatOriginLat  );
+                    cps( ref a, 0, a.keyProjNatOriginLat  );
                     v.ScaleFactor =
                     cpr( ref a, 1, a.keyProjScaleAtNatOrigin  );
                     v.FalseEasting =
