@@ -110,8 +110,9 @@ namespace LorlaRel.RENNORIX
       DRAROVEL_ColorInterpolationMode cmode ;
       DRAROVEL_LayerPixel layer1  = null ;
 
-      // Paired with BusyRelease at the end of Execute.
+      // Paired with BusyRelease in the finally block at the end of Execute.
       Parent.GIS.BusyPrepare( this, Name );
+      try {
 
       // prepare layer
 
@@ -127,8 +128,10 @@ namespace LorlaRel.RENNORIX
         {
            layer1 = t as DRAROVEL_LayerPixel ;
         }
-      else
+      else {
         LogError( LorlaRel.RTL.__Global.Format( "Layer \"%s\" does not exists or is wrong type", lname ) ) ;
+        return ;
+      }
 
       // Used when a colour parameter is not given: blue, lime and red.
       sc = this.ParamAsColor( PARAM_START_COLOR, DRAROVEL_Color.Blue );
@@ -163,8 +166,10 @@ namespace LorlaRel.RENNORIX
 
       layer1.GenerateRamp( sc, mc, ec, (double)minv, (double)midv, (double)maxv, middle,
                            (double)i, (double)li, null, true, cmode ) ;
-
+      }
+      finally {
       Parent.GIS.BusyRelease( this );
+      }
     }
 
     /// <inheritdoc />
