@@ -134,10 +134,10 @@ namespace LorlaRel.RENNORIX
         [DllImport("gdal300.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, EntryPoint = "GDALGetRasterBandYSize"), SuppressUnmanagedCodeSecurity]
         public static extern int GDALGetRasterBandYSize(IntPtr _hBand);
         /// <summary>
-        /// This import and a few others below declare Cdecl while most use StdCall. The convention
+        /// A few imports below declare Cdecl while most use StdCall. The convention
         /// must match the export, or the stack is unbalanced after the call on 32-bit builds.
         /// </summary>
-        [DllImport("gdal300.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.Cdecl, EntryPoint = "GDALCreateColorTable"), SuppressUnmanagedCodeSecurity]
+        [DllImport("gdal300.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, EntryPoint = "GDALCreateColorTable"), SuppressUnmanagedCodeSecurity]
         public static extern IntPtr GDALCreateColorTable(int _eColorInterp);
         [DllImport("gdal300.dll", CharSet = CharSet.Ansi, CallingConvention = CallingConvention.StdCall, EntryPoint = "GDALGetRasterColorInterpretation"), SuppressUnmanagedCodeSecurity]
         public static extern int GDALGetRasterColorInterpretation(IntPtr _hBand);
