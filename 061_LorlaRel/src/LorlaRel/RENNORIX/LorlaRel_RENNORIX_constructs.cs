@@ -348,13 +348,13 @@ namespace LorlaRel.RENNORIX
                             // attempted. It also runs only while no EPSG code is set.
                             if ( ( oGML.CS.EPSG == 0 ) && !oGML.foundSRS )
                             {
-                                if ( Pos( "ETRS89_UTM32", oGML.srsName ) > 0 )
+                                if ( Pos( "ETRS89_UTM32", oGML.srsName ) > -1 )
                                     oGML.SetCSByEPSG( 25832 );
-                                else if ( Pos( "ETRS89_UTM33", oGML.srsName ) > 0 )
+                                else if ( Pos( "ETRS89_UTM33", oGML.srsName ) > -1 )
                                     oGML.SetCSByEPSG( 25833 );
-                                else if ( Pos( "DE_DHDN_3GK3_", oGML.srsName ) > 0 )
+                                else if ( Pos( "DE_DHDN_3GK3_", oGML.srsName ) > -1 )
                                     oGML.SetCSByEPSG( 31467 );
-                                else if ( Pos( "DE_DHDN_3GK2_", oGML.srsName ) > 0 )
+                                else if ( Pos( "DE_DHDN_3GK2_", oGML.srsName ) > -1 )
                                     oGML.SetCSByEPSG( 31466 );
                                 else
                                     // we can try to parse the string
