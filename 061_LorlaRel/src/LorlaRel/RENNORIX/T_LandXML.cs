@@ -2317,18 +2317,22 @@ internal bool writeFeatures(
                     {
                         res = writeFeatures(_self, _layer, extt, DRAROVEL_ShapeType.Point  , _scope, _shape, _de9im, _truncated);
                         iPtn=1;
-                        res = writeFeatures(_self, _layer, extt, DRAROVEL_ShapeType.MultiPoint, _scope, _shape, _de9im, _truncated);
+                        res = res || writeFeatures(_self, _layer, extt, DRAROVEL_ShapeType.MultiPoint, _scope, _shape, _de9im, _truncated);
                         iPtn=1;
-                        res = writeFeatures(_self, _layer, extt, DRAROVEL_ShapeType.Arc       , _scope, _shape, _de9im, _truncated);
+                        res = res || writeFeatures(_self, _layer, extt, DRAROVEL_ShapeType.Arc       , _scope, _shape, _de9im, _truncated);
                         iPtn=1;
-                        res = writeFeatures(_self, _layer, extt, DRAROVEL_ShapeType.Polygon   , _scope, _shape, _de9im, _truncated);
+                        res = res || writeFeatures(_self, _layer, extt, DRAROVEL_ShapeType.Polygon   , _scope, _shape, _de9im, _truncated);
                         iPtn=1;
-                        res = writeFeatures(_self, _layer, extt, DRAROVEL_ShapeType.MultiPatch, _scope, _shape, _de9im, _truncated);
+                        res = res || writeFeatures(_self, _layer, extt, DRAROVEL_ShapeType.MultiPatch, _scope, _shape, _de9im, _truncated);
                     }
                     else
                         res = writeFeatures(_self, _layer, extt, _type, _scope, _shape, _de9im, _truncated);
 
                 }
+            catch (Exception) {
+                res = true;
+                throw;
+            }
             finally {
                 _layer.Scope = fscope;
 
