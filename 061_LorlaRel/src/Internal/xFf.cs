@@ -90,7 +90,7 @@ namespace Internal {
                   if (neighborValue > bestValue) {
                     bestValue = neighborValue;
                     candidateCount = 0;
-                    direction = cellDirection;
+                    direction = HydrologyUtils.NeighbourCode(index);
                   }
                   else {
                     continue;
@@ -101,6 +101,9 @@ namespace Internal {
           }
           if (candidateCount == 0) {
             cells.Enqueue(cell);
+            if (jDv.PushEvent()) {
+              return;
+            }
           }
           else {
             outGrid.SetInt(row, col, direction);
