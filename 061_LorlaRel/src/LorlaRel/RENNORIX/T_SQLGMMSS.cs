@@ -1582,7 +1582,7 @@ namespace LorlaRel.RENNORIX
 		/// SQL statement string.
 		/// </summary>
 		public const System.String CREATE_INDEX_UID               = "CREATE UNIQUE INDEX [<#IDX_#><#UID_#>%s] ON %s"+
-																 	   " ([<#GEO_GID#>])";
+																 	   " ([<#GDO_ID#>])";
 		/// <summary>
 		/// SQL statement index.
 		/// </summary>
