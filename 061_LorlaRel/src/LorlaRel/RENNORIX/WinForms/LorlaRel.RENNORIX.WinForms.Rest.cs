@@ -110,7 +110,8 @@ internal class T_comPort: DRAROVEL_BaseObjectDisposable
       // cycles the port.
       if( ( _value >= ( 0 ) ) || ( _value == ( -1 ) ) ) {
         comPort.ReadTimeout = _value ;
-        comPort.WriteTimeout = _value ;
+        if( _value != 0 )
+          comPort.WriteTimeout = _value ;
       }
       this.Active = oldActive ;
 
