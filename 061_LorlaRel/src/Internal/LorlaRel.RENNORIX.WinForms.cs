@@ -101,14 +101,15 @@ namespace Internal {
     /// <summary>
     /// Only non-negative values and -1 are applied; -1 is SerialPort.InfiniteTimeout. Other
     /// negative values are ignored, but the port is still closed and reopened. The same value is
-    /// used for both reading and writing.
+    /// used for both reading and writing, but 0 leaves the write timeout, which rejects it.
     /// </summary>
     internal void    fset_TimeOut   ( int value_ ) {
       bool enabled = Active ;
       Active = false ;
       if ( ( value_ >= 0 ) || ( value_ == -1 ) ) {
         serialPort.ReadTimeout = value_ ;
-        serialPort.WriteTimeout = value_ ;
+        if ( value_ != 0 )
+          serialPort.WriteTimeout = value_ ;
       }
 
       Active = enabled ;
