@@ -154,7 +154,8 @@ namespace Internal
 			if((_value >=  0) || (_value == -1))
 			{
 				Sp.ReadTimeout = _value ;
-				Sp.WriteTimeout = _value;
+				if (_value != 0)
+					Sp.WriteTimeout = _value;
 			}
 
 			setActive(trueActive) ;
