@@ -103,6 +103,7 @@ namespace LorlaRel.RENNORIX
 				provider.ObjectId = id;
 				provider.PosId = 1 ;
 				provider.ObjectType = 2; //RELATION
+				provider.RelType = "" ;
 
 				// The relation row stays unposted until EndElement. Its type comes from a child
 				// tag that arrives after this start element.
