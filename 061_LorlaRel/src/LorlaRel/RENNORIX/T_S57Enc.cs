@@ -1121,14 +1121,14 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Sorts oFE_Index[L..R] in place by layer priority using Hoare partitioning: recurses on
         /// the left part and loops on the right, so stack depth grows only with left partitions.
-        /// The sort is not stable, so features of equal priority may change relative order. Calling
-        /// with R = L - 1 (an empty list gives cpz(0, -1)) still reads oFE_Index[(L + R) &gt;&gt;
-        /// 1]; with L = 0 that is index -1.
+        /// The sort is not stable, so features of equal priority may change relative order. An
+        /// empty range (an empty list gives cpz(0, -1)) returns at once.
         /// </summary>
         public void cpz(int L, int R)
         {
             int I, J;
             T_S57Reader poSelf = this;
+            if (L >= R) return;
 
             do
             {
