@@ -101,7 +101,7 @@ using System;
                 i++
             ) {
                 orM item = layer.GetFeatureClass().BVtc()[i] as orM;
-                if (item != null) {
+                if ((item != null) && (field != null)) {
                     if (item.FindColumn(field.Name) != null) {
                         Result = item;
                         break;
