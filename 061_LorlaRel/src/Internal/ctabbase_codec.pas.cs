@@ -425,7 +425,7 @@ namespace Internal
 
 						// This test must match the one that chose the record class above, because
 						// the cast to sb0 is valid only when that class was created.
-						if ((!labelAsPoint) && (!LorlaRel.RTL.__Global.IsStringEmpty(shape.GetLabel())))
+						if ((shape.ShapeType == DRAROVEL_ShapeType.Point) && (!labelAsPoint) && (!LorlaRel.RTL.__Global.IsStringEmpty(shape.GetLabel())))
 						{
 							record.LVqe(shape.Params.Marker.Color);
 							(record as sb0).XVNL( // TObjGenericText.SetTextDef
