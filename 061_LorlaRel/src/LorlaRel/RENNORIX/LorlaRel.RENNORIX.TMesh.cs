@@ -215,6 +215,10 @@ namespace LorlaRel.RENNORIX
 
             for (i = 0; i < NumFaces; i++) // count
             {
+                while ((LastId < _num) && (subsets[LastId] == 0))
+                    LastId++;
+                if (LastId == _num)
+                    break;
                 if (faces[i] == LastId) // no sorting required
                 {
                     ss++;
@@ -284,7 +288,8 @@ namespace LorlaRel.RENNORIX
                 device.SetStreamSource(0, pdataVB, 0, Marshal.SizeOf(typeof(DRAROVEL_Renderer3DTextureVertex)));
                 device.SetFVF(VertexFormat.Position | VertexFormat.Normal | VertexFormat.Diffuse | VertexFormat.Texture1);
 
-                mesh.pdataVB_Lock(ref pdataVB_strm);
+                if (mesh.pdataVB_Lock(ref pdataVB_strm) != 0)
+                    return result;
 
                 pdataVB_strm.WriteRange(tvertices);
 
@@ -296,7 +301,8 @@ namespace LorlaRel.RENNORIX
                 device.SetStreamSource(0, cdataVB, 0, Marshal.SizeOf(typeof(DRAROVEL_Renderer3DColorVertex)));
                 device.SetFVF(VertexFormat.Position | VertexFormat.Normal | VertexFormat.Diffuse);
 
-                mesh.cdataVB_Lock(ref cdataVB_strm);
+                if (mesh.cdataVB_Lock(ref cdataVB_strm) != 0)
+                    return result;
 
                 cdataVB_strm.WriteRange(cvertices);
 
