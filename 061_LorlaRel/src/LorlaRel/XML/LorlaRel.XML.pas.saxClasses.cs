@@ -151,6 +151,11 @@ namespace LorlaRel.XML
 				{
 					this.Pop();
 				}
+				else
+				{
+					this.Pop();
+					break;
+				}
 			}
 		}
 		
