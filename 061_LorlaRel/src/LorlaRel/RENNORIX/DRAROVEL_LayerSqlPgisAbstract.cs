@@ -510,7 +510,7 @@ namespace LorlaRel.RENNORIX
 			  "SELECT CURRENT_DATABASE() <#F_TABLE_CATALOG#>,CURRENT_SCHEMA <#F_TABLE_SCHEMA#>";
 
 			FSQLCommands[(int)PgisCommands.PGIS_COMMAND_QUERY_PRIMARY_COLUMN] =
-			  "select u.column_name, c.data_type from information_schema.key_column_usage u,information_schema.columns c where u.table_catalog='%s' and u.table_schema='%s' and u.table_name='%s' and u.table_catalog=c.table_catalog and u.table_schema=c.table_schema and u.column_name=c.column_name and u.table_name=c.table_name";
+			  "select u.column_name, c.data_type from information_schema.key_column_usage u,information_schema.columns c,information_schema.table_constraints t where u.table_catalog='%s' and u.table_schema='%s' and u.table_name='%s' and u.table_catalog=c.table_catalog and u.table_schema=c.table_schema and u.column_name=c.column_name and u.table_name=c.table_name and t.constraint_catalog=u.constraint_catalog and t.constraint_schema=u.constraint_schema and t.constraint_name=u.constraint_name and t.constraint_type='PRIMARY KEY'";
 
 			FSQLCommands[(int)PgisCommands.PGIS_COMMAND_VIEW_INFO] =
 			  "select table_name, table_schema from information_schema.view_table_usage WHERE table_catalog='%s' AND view_schema='%s' AND view_name='%s'";
