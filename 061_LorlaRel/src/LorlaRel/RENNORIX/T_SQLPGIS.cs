@@ -323,9 +323,10 @@ namespace LorlaRel.RENNORIX
         //		3 - table name
         //
         public const string SELECT_GEOMETRY_GID_NAME
-            = "select u.column_name, c.data_type from information_schema.key_column_usage u,information_schema.columns c "
+            = "select u.column_name, c.data_type from information_schema.key_column_usage u,information_schema.columns c,information_schema.table_constraints t "
                 + "where u.table_catalog='%s' and u.table_schema='%s' and u.table_name='%s' "
                 + "and u.table_catalog=c.table_catalog and u.table_schema=c.table_schema and u.column_name=c.column_name and u.table_name=c.table_name"
+                + " and t.constraint_catalog=u.constraint_catalog and t.constraint_schema=u.constraint_schema and t.constraint_name=u.constraint_name and t.constraint_type='PRIMARY KEY'"
                 ;
         // Find table(s) behind the view
         // 1 - Database name
