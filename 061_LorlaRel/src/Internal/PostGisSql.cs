@@ -68,10 +68,12 @@ namespace Internal
         public const string SqlSelectCatalogSchema = "SELECT CURRENT_DATABASE() <#F_TABLE_CATALOG#>,CURRENT_SCHEMA <#F_TABLE_SCHEMA#>" ;
         public const int IdSelectPrimaryKey = 14 ;
         public const string SqlSelectPrimaryKey = "select u.column_name, c.data_type "+
-                                    "from information_schema.key_column_usage u,information_schema.columns c "+
+                                    "from information_schema.key_column_usage u,information_schema.columns c,information_schema.table_constraints t "+
                                     "where u.table_catalog='%s' and u.table_schema='%s' and u.table_name='%s' "+
                                         "and u.table_catalog=c.table_catalog and u.table_schema=c.table_schema "+
-                                        "and u.column_name=c.column_name and u.table_name=c.table_name" ;
+                                        "and u.column_name=c.column_name and u.table_name=c.table_name"+
+                                        " and t.constraint_catalog=u.constraint_catalog and t.constraint_schema=u.constraint_schema"+
+                                        " and t.constraint_name=u.constraint_name and t.constraint_type='PRIMARY KEY'" ;
         public const int IdSelectViewTables = 15 ;
         public const string SqlSelectViewTables = "select table_name, table_schema "+
                                     "from information_schema.view_table_usage "+
