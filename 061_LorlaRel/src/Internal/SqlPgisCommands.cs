@@ -76,7 +76,7 @@ namespace Internal
         public const int ID_SELECT_POSTGIS_VERSION = 12;
         public const string SELECT_CURRENT_SCHEMA = "SELECT CURRENT_DATABASE() <#F_TABLE_CATALOG#>,CURRENT_SCHEMA <#F_TABLE_SCHEMA#>";
         public const int ID_SELECT_CURRENT_SCHEMA = 13;
-        public const string SELECT_PRIMARY_KEY = "select u.column_name, c.data_type from information_schema.key_column_usage u,information_schema.columns c where u.table_catalog='%s' and u.table_schema='%s' and u.table_name='%s' and u.table_catalog=c.table_catalog and u.table_schema=c.table_schema and u.column_name=c.column_name and u.table_name=c.table_name";
+        public const string SELECT_PRIMARY_KEY = "select u.column_name, c.data_type from information_schema.key_column_usage u,information_schema.columns c,information_schema.table_constraints t where u.table_catalog='%s' and u.table_schema='%s' and u.table_name='%s' and u.table_catalog=c.table_catalog and u.table_schema=c.table_schema and u.column_name=c.column_name and u.table_name=c.table_name and t.constraint_catalog=u.constraint_catalog and t.constraint_schema=u.constraint_schema and t.constraint_name=u.constraint_name and t.constraint_type='PRIMARY KEY'";
         public const int ID_SELECT_PRIMARY_KEY = 14;
         public const string SELECT_VIEW_TABLES = "select table_name, table_schema from information_schema.view_table_usage WHERE table_catalog='%s' AND view_schema='%s' AND view_name='%s'";
         public const int ID_SELECT_VIEW_TABLES = 15;
