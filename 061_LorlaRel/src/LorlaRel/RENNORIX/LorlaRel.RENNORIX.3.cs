@@ -1406,7 +1406,7 @@ public class T_raParser : DRAROVEL_Object {
                         // before that means an unmatched ')'.
                         while ( readOperator( ref a ) != T_raOperatorType.raLBracket ) 
                         {
-                           if (!popOperator(ref a)) return result;
+                           if (!popOperator(ref a) || a.stack.IsEmpty()) return result;
                         }
 
                         popOperator( ref a );
@@ -1429,7 +1429,7 @@ public class T_raParser : DRAROVEL_Object {
                         if (a.stack.IsEmpty()) return result;
                         while (readOperator(ref a) != T_raOperatorType.raLBracket)
                         {
-                           if (!popOperator(ref a)) return result;
+                           if (!popOperator(ref a) || a.stack.IsEmpty()) return result;
                         }
                     } break;
                 default:
@@ -1444,7 +1444,7 @@ public class T_raParser : DRAROVEL_Object {
                            tmp2 = getOperatorPrecedence(ref a, readOperator(ref a));
                            if (isAssociativeLeft && (tmp1 <= tmp2))
                               popOperator(ref a);
-                           else if ((isAssociativeRight && (tmp1 < tmp2)))
+                           else if ((!isAssociativeLeft && (_t != T_raOperatorType.raNOT) && (tmp1 < tmp2)))
                               popOperator(ref a);
                            else
                               break ;
@@ -1741,9 +1741,9 @@ public class T_raParser : DRAROVEL_Object {
                     a.parser.Variables.Add(var);
                 }
 
-                // The first raster variable is the target and is not added to the RPN list; later
-                // ones are added.
-                if (a.parser.Variables.Count > 1)
+                // The first raster variable is the target and is not added to the RPN list; those
+                // read after '=' are added.
+                if (a.state > 3)
                 {
                     itm.Type = T_raItemType.raPixel;
                     itm.Value = i;
