@@ -90,6 +90,8 @@ internal class PvlColorComboBox:DRAROVEL_PvlCustomComboBoxWinForms,IGIS_PvlColor
 			( oControl as ComboBox ).SelectedIndex = ( oControl as
 			ComboBox).Items.Count -1 - FItemIndex;
 		}
+		else if( ( this.fget_Value()=="FIELD" ) || ( this.fget_Value()=="CUSTOM" ) )
+			this.fset_Value( lastValue );
 		// Remembered so the next custom pick starts from this selection rather than from the
 		// CUSTOM helper.
 		lastValue = this.fget_Value();
