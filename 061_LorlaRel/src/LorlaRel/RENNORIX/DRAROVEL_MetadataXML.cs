@@ -437,11 +437,10 @@ namespace LorlaRel.RENNORIX
               fpointsizeunit = lvalue;
             }
             else if (lkey == "style") {
-              // style and line_style both feed the fill pattern, so one symbol never keeps both.
               ffillpattern     = convertPattern(lvalue);
             }
             else if (lkey == "line_style") {
-              ffillpattern     = convertPattern(lvalue);
+              fstyle = convertStyle(lvalue);
             }
             else if (lkey == "style_border") {
               foutlinestyle = convertStyle(lvalue);
