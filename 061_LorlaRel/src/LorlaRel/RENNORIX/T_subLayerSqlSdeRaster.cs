@@ -1843,9 +1843,9 @@ namespace LorlaRel.RENNORIX
 
             prjExtent = __Global.GisCommonExtent( _extent, this.Extent );
 
-	        // Output pixels per source pixel decide the pyramid level. For example, 500 pixels
-	        // over 1000 units at a pixel size of 1 gives 0.5.
-	        factor = _width / (prjExtent.XMax - prjExtent.XMin)/ PixelSizeX ;
+	        // Output pixels per map unit; setScope turns them into pixels per source pixel. For
+	        // example, 500 pixels over 1000 units gives 0.5.
+	        factor = _width / (prjExtent.XMax - prjExtent.XMin) ;
 
             setScope( prjExtent , factor );
 
