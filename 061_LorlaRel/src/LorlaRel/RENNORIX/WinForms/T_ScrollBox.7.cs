@@ -142,6 +142,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			Array.Resize( ref boxes, cnt );
 			Array.Resize( ref values, cnt );
 			Array.Resize( ref formats, cnt );
+			bool[] seeded = new bool[cnt];
 
 			first = true;
 
@@ -197,15 +198,17 @@ namespace LorlaRel.RENNORIX.WinForms
 								dval = LorlaRel.RTL.__Global.VarToDouble( val );
 
 								// first is cleared after the first shape, not the first non-null
-								// value. A null in the first shape leaves its slots at zero, which
-								// then take part in min and max.
+								// value. A null in the first shape leaves its average and sum slots
+								// at zero; min and max start from the first non-null value.
 								values[cnt]  = first ? dval : values[cnt] + dval;
 								formats[cnt] = fmt;
 								cnt++;
-								values[cnt]  = first ? dval : Math.Min( values[cnt], dval );
+								values[cnt]  = !seeded[cnt] ? dval : Math.Min( values[cnt], dval );
+								seeded[cnt] = true;
 								formats[cnt] = fmt;
 								cnt++;
-								values[cnt]  = first ? dval : Math.Max( values[cnt], dval );
+								values[cnt]  = !seeded[cnt] ? dval : Math.Max( values[cnt], dval );
+								seeded[cnt] = true;
 								formats[cnt] = fmt;
 								cnt++;
 								values[cnt]  = first ? dval : values[cnt] + dval;
@@ -219,10 +222,12 @@ namespace LorlaRel.RENNORIX.WinForms
 								values[cnt]  = first ? dval : values[cnt] + dval;
 								formats[cnt] = fmt;
 								cnt++;
-								values[cnt]  = first ? dval : Math.Min( values[cnt], dval );
+								values[cnt]  = !seeded[cnt] ? dval : Math.Min( values[cnt], dval );
+								seeded[cnt] = true;
 								formats[cnt] = fmt;
 								cnt++;
-								values[cnt]  = first ? dval : Math.Max( values[cnt], dval );
+								values[cnt]  = !seeded[cnt] ? dval : Math.Max( values[cnt], dval );
+								seeded[cnt] = true;
 								formats[cnt] = fmt;
 								cnt++;
 								break;
