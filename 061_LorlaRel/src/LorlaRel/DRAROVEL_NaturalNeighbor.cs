@@ -114,14 +114,13 @@ namespace LorlaRel
                             for (int j = 0; j < shp.GetPartSize(i); j++)
                             {
                                 pt3 = shp.GetPoint3D(i, j);
-                                DRAROVEL_Point p2 = LorlaRel.RENNORIX.__Global.GisPoint(pt3.X, pt3.Y);
+                                DRAROVEL_Point p2 = _dst.CS.FromCS(c, LorlaRel.RENNORIX.__Global.GisPoint(pt3.X, pt3.Y));
                                 Boolean bDouble = false;
                                 // Vertices that repeat an earlier one are skipped, so only the
                                 // first shape to reach a location supplies its value. The check
                                 // scans the whole list for each vertex, so the cost grows with the
-                                // square of the point count. The comparison uses the unprojected
-                                // coordinates against stored points that were already projected,
-                                // so it matches reliably only when both systems agree.
+                                // square of the point count. The vertex is projected into the
+                                // raster's system before it is compared with the stored points.
                                 for (int k = lBase.Count - 1; k >= 0; k--)
                                     if (LorlaRel.RENNORIX.__Global.GisIsSamePoint(lBase[k].Point, p2))
                                     {
@@ -131,7 +130,7 @@ namespace LorlaRel
                                 if (bDouble) continue;
                                 pv = new T_pointValue();
                                 pv.Uid = shp.Uid;
-                                pv.Point = _dst.CS.FromCS(c, p2);
+                                pv.Point = p2;
                                 // If eCoord is none of Z, M or ZM, Value stays at the default of a
                                 // new T_pointValue.
                                 if (bCoord)
