@@ -357,7 +357,7 @@ namespace LorlaRel.RENNORIX {
             FSQLCommands[  9 ] = "CREATE INDEX %s<#_IDX_#><#YMAX#> ON %s (<#YMAX#>)" ;
 
             FSQLCommands[ 10 ] = "INSERT INTO <#ttkGISLayerSQL#> VALUES('%s',%s,%s,%s,%s,%d,'%s')" ;
-            FSQLCommands[ 11 ] = "INSERT INTO <#ttkGISLayerSQL#> VALUES('%s',%s,%s,%s,%s,%d)"         ;
+            FSQLCommands[ 11 ] = "INSERT INTO <#ttkGISLayerSQL#> (<#NAME#>,<#XMIN#>,<#XMAX#>,<#YMIN#>,<#YMAX#>,<#SHAPETYPE#>) VALUES('%s',%s,%s,%s,%s,%d)"         ;
             FSQLCommands[ 12 ] = "UPDATE <#ttkGISLayerSQL#> SET <#XMIN#>=%s,<#XMAX#>=%s,<#YMIN#>=%s,"
                                  + "      <#YMAX#>=%s,<#SHAPETYPE#>=%d, <#SRTEXT#>='%s' WHERE <#NAME#>='%s'" ;
             FSQLCommands[ 13 ] = "UPDATE <#ttkGISLayerSQL#> SET <#XMIN#>=%s,<#XMAX#>=%s,<#YMIN#>=%s,"
@@ -535,8 +535,8 @@ namespace LorlaRel.RENNORIX {
                  + "VALUES (NEW.\"<#UID#>\", NEW.\"<#XMIN#>\", NEW.\"<#XMAX#>\", NEW.\"<#YMIN#>\", NEW.\"<#YMAX#>\");END " ;
             FSQLCommands[ 83 ] =
                  "CREATE TRIGGER IF NOT EXISTS \"tau_%s\" AFTER UPDATE ON \"%s\" FOR EACH ROW"
-                 + " BEGIN   UPDATE \"%s\" SET \"<#XMIN#>\" = NEW.\"<#XMIN#>\", \"<#XMAX#>\" = NEW.\"<#XMAX#>\", "
-                 + "\"<#YMIN#>\" = NEW.\"<#YMIN#>\", \"<#YMAX#>\" = NEW.\"<#YMAX#>\""
+                 + " BEGIN   UPDATE \"%s\" SET \"<#XMIN#>\" = NEW.\"<#XMIN#>\", \"<#XMAX#>\" = CASE WHEN NEW.\"<#XMIN#>\" > NEW.\"<#XMAX#>\" THEN NEW.\"<#XMIN#>\" ELSE NEW.\"<#XMAX#>\" END, "
+                 + "\"<#YMIN#>\" = NEW.\"<#YMIN#>\", \"<#YMAX#>\" = CASE WHEN NEW.\"<#YMIN#>\" > NEW.\"<#YMAX#>\" THEN NEW.\"<#YMIN#>\" ELSE NEW.\"<#YMAX#>\" END"
                  + " WHERE \"<#UID#>\" = NEW.\"<#UID#>\"; END " ;
             FSQLCommands[ 84 ] =
                  "CREATE TABLE %s ( ID INTEGER PRIMARY KEY ASC AUTOINCREMENT NOT NULL, " +
@@ -609,7 +609,7 @@ namespace LorlaRel.RENNORIX {
           FSQLCommands[ 94 ] =
                  "CREATE TRIGGER IF NOT EXISTS \"tbd_log_%s\" BEFORE DELETE ON \"%s\" FOR EACH ROW "
                  + "WHEN (SELECT ENABLED FROM <#ttkGISLayerLOG#> WHERE NAME='%s') "
-                 + "BEGIN  INSERT INTO %s( "
+                 + "BEGIN  INSERT OR IGNORE INTO %s( "
                  + "ACTION_TYPE, "
                  + "ACTION_DATE, "
                  + "SHAPE_UID "
