@@ -175,14 +175,14 @@ namespace LorlaRel.RENNORIX
         public const int ID_INSERTMASTER = 10;
         
         /// <summary>
-        /// Six values, without SRTEXT. This matches only a registry table that lacks that column.
+        /// Six values, without SRTEXT, into the six named columns, so SRTEXT is left empty.
         /// </summary>
         public const string INSERTMASTER_OLD = 
-            "INSERT INTO <#ttkGISLayerSQL#> VALUES('%s',%s,%s,%s,%s,%d)"
+            "INSERT INTO <#ttkGISLayerSQL#> (<#NAME#>,<#XMIN#>,<#XMAX#>,<#YMIN#>,<#YMAX#>,<#SHAPETYPE#>) VALUES('%s',%s,%s,%s,%s,%d)"
         ;
         
         /// 
-        /// "INSERT INTO <#ttkGISLayerSQL#> VALUES('%s',%s,%s,%s,%s,%d)"
+        /// "INSERT INTO <#ttkGISLayerSQL#> (<#NAME#>,<#XMIN#>,<#XMAX#>,<#YMIN#>,<#YMAX#>,<#SHAPETYPE#>) VALUES('%s',%s,%s,%s,%s,%d)"
         /// 
         public const int ID_INSERTMASTER_OLD = 11;
         
@@ -1005,9 +1005,8 @@ namespace LorlaRel.RENNORIX
         public const int ID_CREATE_TRIGGER_GEO_AFTER_INSERT2 = 82;
         
         /// <summary>
-        /// Keeps the R-tree box in step with the geometry table after an update. It copies the
-        /// bounds as given, without the inverted-extent handling done on insert, and it touches
-        /// only the row whose UID matches the new UID.
+        /// Keeps the R-tree box in step with the geometry table after an update. A max below its
+        /// min is raised to the min, and it touches only the row whose UID matches the new UID.
         /// </summary>
         public const string CREATE_TRIGGER_GEO_AFTER_UPDATE = 
             "CREATE TRIGGER IF NOT EXISTS \"tau_%s\" AFTER UPDATE ON "+
@@ -1015,14 +1014,14 @@ namespace LorlaRel.RENNORIX
             "BEGIN "+
             "  UPDATE \"%s\" SET \"<#XMIN#>\" = NEW.\"<#XMIN#>\", "+
             "\"<#XMAX#>\" = "+
-            "NEW.\"<#XMAX#>\", \"<#YMIN#>\" = NEW.\"<#YMIN#>\", "+
+            "CASE WHEN NEW.\"<#XMIN#>\" > NEW.\"<#XMAX#>\" THEN NEW.\"<#XMIN#>\" ELSE NEW.\"<#XMAX#>\" END, \"<#YMIN#>\" = NEW.\"<#YMIN#>\", "+
             "\"<#YMAX#>\" = "+
-            "NEW.\"<#YMAX#>\" WHERE \"<#UID#>\" = NEW.\"<#UID#>\"; "+
+            "CASE WHEN NEW.\"<#YMIN#>\" > NEW.\"<#YMAX#>\" THEN NEW.\"<#YMIN#>\" ELSE NEW.\"<#YMAX#>\" END WHERE \"<#UID#>\" = NEW.\"<#UID#>\"; "+
             "END "
         ;
         
         /// 
-        /// "CREATE TRIGGER IF NOT EXISTS \"tau_%s\" AFTER UPDATE ON \"%s\" FOR EACH ROW BEGIN   UPDATE \"%s\" SET \"<#XMIN#>\" = NEW.\"<#XMIN#>\", \"<#XMAX#>\" = NEW.\"<#XMAX#>\", \"<#YMIN#>\" = NEW.\"<#YMIN#>\", \"<#YMAX#>\" = NEW.\"<#YMAX#>\" WHERE \"<#UID#>\" = NEW.\"<#UID#>\"; END "
+        /// "CREATE TRIGGER IF NOT EXISTS \"tau_%s\" AFTER UPDATE ON \"%s\" FOR EACH ROW BEGIN   UPDATE \"%s\" SET \"<#XMIN#>\" = NEW.\"<#XMIN#>\", \"<#XMAX#>\" = CASE WHEN NEW.\"<#XMIN#>\" > NEW.\"<#XMAX#>\" THEN NEW.\"<#XMIN#>\" ELSE NEW.\"<#XMAX#>\" END, \"<#YMIN#>\" = NEW.\"<#YMIN#>\", \"<#YMAX#>\" = CASE WHEN NEW.\"<#YMIN#>\" > NEW.\"<#YMAX#>\" THEN NEW.\"<#YMIN#>\" ELSE NEW.\"<#YMAX#>\" END WHERE \"<#UID#>\" = NEW.\"<#UID#>\"; END "
         /// 
         public const int ID_CREATE_TRIGGER_GEO_AFTER_UPDATE = 83;
         
@@ -1185,21 +1184,20 @@ namespace LorlaRel.RENNORIX
         public const int ID_CREATE_TRIGGER_FEA_AFTER_INSERT_LOG = 93;
         
         /// <summary>
-        /// Runs BEFORE DELETE so OLD.UID is logged while the row still exists. It uses a plain
-        /// INSERT, so a second 'D' for the same UID violates the unique (ACTION_TYPE, SHAPE_UID)
-        /// index and fails the delete statement instead of being ignored.
+        /// Runs BEFORE DELETE so OLD.UID is logged while the row still exists. It uses INSERT OR
+        /// IGNORE, so a second 'D' for the same UID keeps the existing row and the delete goes ahead.
         /// </summary>
         public const string CREATE_TRIGGER_FEA_BEFORE_DELETE_LOG = 
             "CREATE TRIGGER IF NOT EXISTS \"tbd_log_%s\" BEFORE DELETE ON "+
             "\"%s\" FOR "+
             "EACH ROW WHEN (SELECT ENABLED FROM <#ttkGISLayerLOG#> WHERE "+
             "NAME='%s') "+
-            "BEGIN  INSERT INTO %s( ACTION_TYPE, ACTION_DATE, SHAPE_UID ) "+
+            "BEGIN  INSERT OR IGNORE INTO %s( ACTION_TYPE, ACTION_DATE, SHAPE_UID ) "+
             " VALUES( 'D', datetime('now'), OLD.UID ); end ; "
         ;
         
         /// 
-        /// "CREATE TRIGGER IF NOT EXISTS \"tbd_log_%s\" BEFORE DELETE ON \"%s\" FOR EACH ROW WHEN (SELECT ENABLED FROM <#ttkGISLayerLOG#> WHERE NAME='%s') BEGIN  INSERT INTO %s( ACTION_TYPE, ACTION_DATE, SHAPE_UID )  VALUES( 'D', datetime('now'), OLD.UID ); end ; "
+        /// "CREATE TRIGGER IF NOT EXISTS \"tbd_log_%s\" BEFORE DELETE ON \"%s\" FOR EACH ROW WHEN (SELECT ENABLED FROM <#ttkGISLayerLOG#> WHERE NAME='%s') BEGIN  INSERT OR IGNORE INTO %s( ACTION_TYPE, ACTION_DATE, SHAPE_UID )  VALUES( 'D', datetime('now'), OLD.UID ); end ; "
         /// 
         public const int ID_CREATE_TRIGGER_FEA_BEFORE_DELETE_LOG = 94;
         
