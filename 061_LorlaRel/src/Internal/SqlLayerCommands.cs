@@ -253,7 +253,7 @@ namespace Internal
         /// </summary>
         public const string SQL_TRIGGER_RTREE_INSERT = "CREATE TRIGGER IF NOT EXISTS \"tai2_%s\" AFTER INSERT ON \"%s\" FOR EACH ROW WHEN  (NEW.\"<#XMIN#>\" <= NEW.\"<#XMAX#>\") AND (NEW.\"<#YMIN#>\" <= NEW.\"<#YMAX#>\") BEGIN   INSERT INTO \"%s\" (<#UID#>, <#XMIN#>, <#XMAX#>, <#YMIN#>, <#YMAX#>)   VALUES (NEW.\"<#UID#>\", NEW.\"<#XMIN#>\", NEW.\"<#XMAX#>\", NEW.\"<#YMIN#>\", NEW.\"<#YMAX#>\");END ";
         public const int ID_SQL_TRIGGER_RTREE_INSERT = 82;
-        public const string SQL_TRIGGER_RTREE_UPDATE = "CREATE TRIGGER IF NOT EXISTS \"tau_%s\" AFTER UPDATE ON \"%s\" FOR EACH ROW BEGIN   UPDATE \"%s\" SET \"<#XMIN#>\" = NEW.\"<#XMIN#>\", \"<#XMAX#>\" = NEW.\"<#XMAX#>\", \"<#YMIN#>\" = NEW.\"<#YMIN#>\", \"<#YMAX#>\" = NEW.\"<#YMAX#>\" WHERE \"<#UID#>\" = NEW.\"<#UID#>\"; END ";
+        public const string SQL_TRIGGER_RTREE_UPDATE = "CREATE TRIGGER IF NOT EXISTS \"tau_%s\" AFTER UPDATE ON \"%s\" FOR EACH ROW BEGIN   UPDATE \"%s\" SET \"<#XMIN#>\" = NEW.\"<#XMIN#>\", \"<#XMAX#>\" = CASE WHEN NEW.\"<#XMIN#>\" > NEW.\"<#XMAX#>\" THEN NEW.\"<#XMIN#>\" ELSE NEW.\"<#XMAX#>\" END, \"<#YMIN#>\" = NEW.\"<#YMIN#>\", \"<#YMAX#>\" = CASE WHEN NEW.\"<#YMIN#>\" > NEW.\"<#YMAX#>\" THEN NEW.\"<#YMIN#>\" ELSE NEW.\"<#YMAX#>\" END WHERE \"<#UID#>\" = NEW.\"<#UID#>\"; END ";
         public const int ID_SQL_TRIGGER_RTREE_UPDATE = 83;
         public const string SQL_CREATE_LOG_TABLE = "CREATE TABLE %s ( ID INTEGER PRIMARY KEY ASC AUTOINCREMENT NOT NULL,  ACTION_TYPE CHAR(1),  ACTION_DATE DATETIME,  SHAPE_UID <#INTEGER#>,  STATUS <#INTEGER#> DEFAULT (0) )";
         public const int ID_SQL_CREATE_LOG_TABLE = 84;
