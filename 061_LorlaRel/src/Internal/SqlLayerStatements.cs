@@ -61,7 +61,7 @@ namespace Internal {
 
 		public const int IdInsertLayerSqlWithSrText = 10;
 
-		public const string InsertLayerSql = "INSERT INTO <#ttkGISLayerSQL#> VALUES('%s',%s,%s,%s,%s,%d)";
+		public const string InsertLayerSql = "INSERT INTO <#ttkGISLayerSQL#> (<#NAME#>,<#XMIN#>,<#XMAX#>,<#YMIN#>,<#YMAX#>,<#SHAPETYPE#>) VALUES('%s',%s,%s,%s,%s,%d)";
 
 		public const int IdInsertLayerSql = 11;
 
