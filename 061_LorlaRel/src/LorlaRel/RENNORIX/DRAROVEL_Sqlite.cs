@@ -62,11 +62,10 @@ namespace LorlaRel.RENNORIX
 						// A zero-length blob or a null data pointer gives an unassigned value
 						// instead of an empty array.
 						if ( ( len > 0 ) && ( dp != IntPtr.Zero ) ) {
-							// The variant byte array is made one element longer than the blob,
-							// with bounds 0 to len + 1, and the same len + 1 bytes are copied from
-							// dp.
-							vv = LorlaRel.RTL.__Global.VarArrayCreate( new int[] { 0 , len + 1 } , 5 ) ;
-							LorlaRel.RTL.__Global.VarFromPtr( vv, dp , len + 1 ) ;
+							// The variant byte array has bounds 0 to len - 1, and len bytes are
+							// copied from dp.
+							vv = LorlaRel.RTL.__Global.VarArrayCreate( new int[] { 0 , len - 1 } , 5 ) ;
+							LorlaRel.RTL.__Global.VarFromPtr( vv, dp , len ) ;
 						}
 						else
 							vv = LorlaRel.RTL.__Global.Unassigned() ;
