@@ -202,13 +202,13 @@ namespace Internal
 					LorlaRel.RTL.__Global.EncodeDate((ushort) LorlaRel.RTL.__Global.StrToIntDef(LorlaRel.RTL.__Global.Copy(text, 0, 4), 0),
 						(ushort) LorlaRel.RTL.__Global.StrToIntDef(LorlaRel.RTL.__Global.Copy(text, 4, 2), 0),
 						(ushort) LorlaRel.RTL.__Global.StrToIntDef(LorlaRel.RTL.__Global.Copy(text, 6, 2), 0));
-				// Dates before the base date have the time subtracted instead of added, which
-				// mirrors how the date-time helpers count negative days.
+				// The time of day is added to the date on both sides of the base date, since the
+				// timeline here is linear.
 				if (value < new DateTime(1899, 12, 30, 0, 0, 0))
 				{
-					DateTime t = value.AddHours(-time.Hour);
-					t = t.AddMinutes(-time.Minute);
-					value = t.AddSeconds(-time.Second);
+					DateTime t = value.AddHours(time.Hour);
+					t = t.AddMinutes(time.Minute);
+					value = t.AddSeconds(time.Second);
 				}
 				else
 				{
