@@ -122,13 +122,13 @@ namespace LorlaRel.RENNORIX
             (ushort)LorlaRel.RTL.__Global.StrToIntDef(LorlaRel.RTL.__Global.Copy(Value, 0, 4), 0),
             (ushort)LorlaRel.RTL.__Global.StrToIntDef(LorlaRel.RTL.__Global.Copy(Value, 4, 2), 0),
             (ushort)LorlaRel.RTL.__Global.StrToIntDef(LorlaRel.RTL.__Global.Copy(Value, 6, 2), 0));
-          // Before the zero date the time is subtracted, not added, matching the sign convention
-          // of dates held as day counts.
+          // The time of day is added on both sides of the zero date, since the timeline here is
+          // linear.
           if (Date < new System.DateTime(1899, 12, 30, 0, 0, 0))
           {
-            Result = Date.AddHours(-Time.Hour);
-            Result = Result.AddMinutes(-Time.Minute);
-            Result = Result.AddSeconds(-Time.Second);
+            Result = Date.AddHours(Time.Hour);
+            Result = Result.AddMinutes(Time.Minute);
+            Result = Result.AddSeconds(Time.Second);
           }
           else
           {
