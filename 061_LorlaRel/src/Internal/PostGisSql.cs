@@ -7,12 +7,12 @@ namespace Internal
         public const int DefaultBufferSize = 500 ;
         public const int IdCreateGeometryColumns = 0 ;
         /// <summary>
-        /// Two templates share id 0 here. Every placeholder in this class is printf style (%s, %d),
+        /// Every placeholder in this class is printf style (%s, %d),
         /// not .NET {0} style, so string.Format leaves them untouched. Every &lt;#NAME#&gt; token
         /// is not SQL and must be replaced before the text reaches PostgreSQL.
         /// </summary>
         public const string SqlCreateGeometryColumns = "CREATE TABLE public.geometry_columns (f_table_catalog <#VARCHAR#>(256) NOT NULL,f_table_schema <#VARCHAR#>(256) NOT NULL,f_table_name <#VARCHAR#>(256) NOT NULL,f_geometry_column <#VARCHAR#>(256) NOT NULL,coord_dimension <#INTEGER#> NOT NULL,srid <#INTEGER#> NOT NULL,type <#VARCHAR#>(30) NOT NULL,CONSTRAINT geometry_columns_pk PRIMARY KEY(f_table_catalog,f_table_schema,f_table_name,f_geometry_column))" ;
-        public const int IdCreateSpatialRefSys = 0 ;
+        public const int IdCreateSpatialRefSys = 103 ;
         public const string SqlCreateSpatialRefSys = "CREATE TABLE public.spatial_ref_sys(srid <#INTEGER#> NOT NULL,auth_name <#VARCHAR#>(256),auth_srid <#INTEGER#>,SRTEXT <#VARCHAR#>(2048),proj4text <#VARCHAR#>(2048),CONSTRAINT spatial_ref_sys_pk PRIMARY KEY(srid))" ;
         public const int IdCreateTable = 1 ;
         /// <summary>
@@ -376,10 +376,10 @@ namespace Internal
         /// </summary>
         public const string SqlFieldMapping = "<#gid#>=\r\n<#geometry#>=\r\n" ;
         /// <summary>
-        /// Ids run from 0 to 102 with none skipped, so 103 is one past the highest id. Both values
+        /// Ids run from 0 to 103 with none skipped, so 104 is one past the highest id. Both values
         /// must change together if a template is added.
         /// </summary>
-        public const int SqlTemplateCount = 103 ;
-        public const int SqlTemplateLimit = 103 ;
+        public const int SqlTemplateCount = 104 ;
+        public const int SqlTemplateLimit = 104 ;
     }
 }
