@@ -240,11 +240,14 @@ namespace LorlaRel.RENNORIX.WinForms
 			// The selection is dropped because item order and fIndexes change below.
 			SelectedIndex = -1;
 
-			// The count is read before Init, so when the list starts empty this pass adds no
-			// ramps.
+			// The count is read again after Init, so a list initialised here is listed in this
+			// pass.
 			var colSchemes = LorlaRel.RENNORIX.__Global.GisColorRampList().Count;
 			if (colSchemes == 0)
+			{
 				LorlaRel.RENNORIX.__Global.GisColorRampList().Init();
+				colSchemes = LorlaRel.RENNORIX.__Global.GisColorRampList().Count;
+			}
 			
 			//fill all
 			ffRamps = new TObjectList<object>(true);
