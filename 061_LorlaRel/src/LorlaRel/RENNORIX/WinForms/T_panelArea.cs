@@ -186,7 +186,7 @@ namespace LorlaRel.RENNORIX.WinForms
             this.cmbSSSize.Top = top;
             __Global.PlaceControl(rtlMode, null, this.cmbSSSize, self.ppiFix(16), self.ppiFix(107));
             this.cmbSSSize.Fill(false, false, true, false);
-            this.cmbSSSize.SelectedIndexChanged += new System.EventHandler(doControlChange);
+            this.cmbSSSize.SelectedIndexChanged += new System.EventHandler(doSmartSizeFieldChange);
             this.cmbSSSize.CustomEvent += new DRAROVEL_ComboBoxHelperCustomEvent(doCustomSize);
 
             this.gpbArea.ResumeLayout(false);
