@@ -605,6 +605,10 @@ namespace Internal
                 {
                     builder.Append(ch);
                 }
+                if (ch == ':')
+                {
+                    stepBack(1);
+                }
                 // A single '-' denotes an absent field and is returned as an empty string.
                 if (builder.ToString() == new string('-', 1))
                 {
