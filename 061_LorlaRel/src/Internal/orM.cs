@@ -248,7 +248,7 @@ namespace Internal
             VPFFeature feature;
             TObjectList<object> result = new TObjectList<object>(true);
             MoveTo(1);
-            feature = ReadRecord();
+            feature = CanReadNext() ? ReadRecord() : null;
             // ReadRecord never returns null, so the loop ends only when CanReadNext reports no
             // room for another record.
             while (feature != null)
