@@ -184,7 +184,7 @@ namespace Internal
                 YVNd = width;
                 iVNW = foreColor;
                 qVNE= backColor;
-                OVNY = (short)(((OVNY) & ((short)(0x600))));
+                OVNY = (short)(((OVNY) & ~((short)(0x600))));
                 if (justification ==1 )
                 {
                     OVNY = (short)(((OVNY) | ((short)(0x200))));
@@ -193,8 +193,8 @@ namespace Internal
                 {
                     OVNY = (short)(((OVNY) | ((short)(0x400))));
                 }
-                OVNY = (short)(((OVNY) & ((short)(0x1800))));
-                OVNY = (short)(((OVNY) & ((short)(0x6000))));
+                OVNY = (short)(((OVNY) & ~((short)(0x1800))));
+                OVNY = (short)(((OVNY) & ~((short)(0x6000))));
                 // Reads the label through the shape argument, which must not be null. The extent
                 // is refreshed afterwards because the width may depend on the text length.
                 FVN6 = LorlaRel.RTL.__Global.ConvertAnsiString(shape.GetLabel());
