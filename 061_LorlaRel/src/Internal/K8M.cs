@@ -602,6 +602,7 @@ namespace Internal {
             // server.
             this.FDocument.ParseOptions = 4;
             this.FCapabilities = new WMTSCapabilities(  );
+            this.FTimeOut = 40000;
         }
 
         /// <summary>
@@ -618,9 +619,8 @@ namespace Internal {
             if ( xml == null )   {
                 response.Stream = null;
                 try {
-                    // The timeout is fixed at 40000 here, so the TimeOut property has no effect on
-                    // this request.
-                    response = LorlaRel.RENNORIX.DRAROVEL_WebUtils.HttpFetch(this.FProxyUrl + path, null, null, true, 40000, this.FUserAgent, this.FReferer, this.FUserName, this.FUserPass, true, this.FHeaders);
+                    // The request waits for TimeOut, 40000 unless set.
+                    response = LorlaRel.RENNORIX.DRAROVEL_WebUtils.HttpFetch(this.FProxyUrl + path, null, null, true, this.FTimeOut, this.FUserAgent, this.FReferer, this.FUserName, this.FUserPass, true, this.FHeaders);
                     if ( response.Status == 200 )   {
                         this.FDocument.LoadFromStream( response.Stream, LorlaRel.XML.TXMLEncodingType.xetUnknown );
                     } else {
@@ -653,7 +653,7 @@ namespace Internal {
                     DRAROVEL_HttpResponseEx response = null;
                     try {
                         // Unlike Load, this request does not forward the custom Headers value.
-                        IGIS_AsyncResult fetched = await LorlaRel.RENNORIX.DRAROVEL_WebUtils.HttpFetchAsync(self.FProxyUrl + path, null, null, true, 40000, self.FUserAgent, self.FReferer, self.FUserName, self.FUserPass, true, null);
+                        IGIS_AsyncResult fetched = await LorlaRel.RENNORIX.DRAROVEL_WebUtils.HttpFetchAsync(self.FProxyUrl + path, null, null, true, self.FTimeOut, self.FUserAgent, self.FReferer, self.FUserName, self.FUserPass, true, null);
                         response = fetched.Data.Obj as DRAROVEL_HttpResponseEx;
                         // If the fetch result is not a DRAROVEL_HttpResponseEx, response is null and
                         // this dereference throws inside the task.
