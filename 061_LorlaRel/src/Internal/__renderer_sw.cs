@@ -688,6 +688,8 @@ using LorlaRel.RENNORIX.SkiaSharp ;
                SkPaint.TextEncoding = global::SkiaSharp.SKTextEncoding.Utf16;
           // The GDI+ font is one point smaller than Size; with Size 1 this requests 0, which GDI+
           // rejects.
+          if ( GdiFont != null )
+            GdiFont.Dispose() ;
           GdiFont = new System.Drawing.Font( get_Name() , Size - 1  ) ;
           FChanged = false ;
         }
