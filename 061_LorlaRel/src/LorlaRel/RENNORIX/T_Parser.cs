@@ -1373,13 +1373,13 @@ namespace LorlaRel.RENNORIX
 			}
 			else if (bdf(ref tmq, "Rectified_Grid_Angle"))
 			{
-				// Rectified_Grid_Angle and Central_Parallel are stored as XYPlaneRotation as well.
-				// The last such parameter in the text wins.
+				// Rectified_Grid_Angle is stored as XYPlaneRotation as well. The last such
+				// parameter in the text wins.
 				Projcs.Parameters.XYPlaneRotation = val;
 			}
 			else if (bdf(ref tmq, "Central_Parallel"))
 			{
-				Projcs.Parameters.XYPlaneRotation = val;
+				Projcs.Parameters.LatitudeOfOrigin = val;
 			}
 			else if (bdf(ref tmq, "Longitude_Of_1st_Point"))
 			{
