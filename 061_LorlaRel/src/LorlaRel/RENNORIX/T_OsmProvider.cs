@@ -303,7 +303,7 @@ namespace LorlaRel.RENNORIX
 			_this.logBegin(" way 2");
 
 			// https://taginfo.openstreetmap.org/search?q=closed#tags
-			Db.sqlExec("update way set closed=0 where closed=1 and id in ( select object_id from tag where object_type=1 and (key='area' and val='no') or (key='junction' and val='roundabout') or (key='barrier') or (key='highway' and val<>'services'))");
+			Db.sqlExec("update way set closed=0 where closed=1 and id in ( select object_id from tag where object_type=1 and ((key='area' and val='no') or (key='junction' and val='roundabout') or (key='barrier') or (key='highway' and val<>'services')))");
 			_this.logEnd(0);
 
 			_this.busyShakeEx();
