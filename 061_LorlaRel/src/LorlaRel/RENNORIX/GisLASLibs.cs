@@ -1127,10 +1127,9 @@ namespace LorlaRel.RENNORIX
                 {
                     laszip_close_reader( PReader );
                     laszip_destroy( PReader );
+                    PReader = IntPtr.Zero;
                 }
 
-                // After freeing, PReader still holds its old value; it must be recreated before
-                // any further native call.
                 RTL.__Global.FreeLibrary( DLLHandle );
                 DLLHandle = IntPtr.Zero;
 
