@@ -291,8 +291,8 @@ namespace Internal
                 }
                 if (!(midPointCached )&&(BVNS .GetNumPoints ()>0 ))
                 {
-                    half = BVNS.GetNumPoints() / 2;
-                    if (BVNS .GetNumPoints ()%2 ==0 )
+                    half = BVNS.GetPartSize(0) / 2;
+                    if (BVNS .GetPartSize (0 )%2 ==0 )
                     {
                       first = BVNS.GetPoint(0,half - 1);
                       second = BVNS.GetPoint(0,half);
