@@ -26,7 +26,7 @@ namespace LorlaRel.RENNORIX
         fsrid = -1;
         LorlaRel.XML.IXMLNode lnode;
         // process projection
-        LorlaRel.XML.IXMLNode lsrs = _node.ChildNodes.FindNode("spatialrefsys");
+        LorlaRel.XML.IXMLNode lsrs = _node?.ChildNodes.FindNode("spatialrefsys");
         if (lsrs == null) return;
         // All children are scanned, so if "srid" appears more than once, the last one wins.
         for (int i = 0; i < lsrs.ChildNodes.Count; i++) {
@@ -99,8 +99,7 @@ namespace LorlaRel.RENNORIX
       LorlaRel.XML.IXMLNode _node
     )
     {
-      // units, extent and destinationsrs are required. A missing units node leads to a null
-      // dereference here.
+      // units and extent are required. A missing units node leads to a null dereference here.
       funits   = _node.ChildNodes.FindNode("units").Text;
       this.parseExtent( _node.ChildNodes.FindNode("extent") );
       // The srs is looked up one level below destinationsrs, under its spatialrefsys child.
