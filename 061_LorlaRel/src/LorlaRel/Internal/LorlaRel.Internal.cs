@@ -19,7 +19,7 @@ namespace LorlaRel.Internal
             // -1 means no SRID was found. It is kept when the node has no spatialrefsys child or
             // no srid child.
             srid = -1;
-            var spatial = srsLayer.ChildNodes.FindNode("spatialrefsys");
+            var spatial = srsLayer?.ChildNodes.FindNode("spatialrefsys");
             if (spatial == null)
                 return;
 
