@@ -124,10 +124,10 @@ namespace LorlaRel.RTL
                 Write(_buf, 0, _count);
         }
 
-        private byte[] readValue(int _size, int _count)
+        private byte[] readValue(int _size, int _count, out int _read)
         {
             byte[] buf = new byte[Math.Max(_size, 8)];
-            readRaw(buf, Math.Min(_count, _size));
+            _read = readRaw(buf, Math.Min(_count, _size));
             return buf;
         }
 
@@ -139,18 +139,18 @@ namespace LorlaRel.RTL
         }
 
 #pragma warning disable 1591
-        public int ReadByte(ref byte _value, int _count = 1) { byte[] b = readValue(1, _count); _value = b[0]; return Math.Min(_count, 1); }
-        public int ReadShortInt(ref sbyte _value, int _count = 1) { byte[] b = readValue(1, _count); _value = (sbyte)b[0]; return Math.Min(_count, 1); }
-        public int ReadWord(ref ushort _value, int _count = 2) { _value = BitConverter.ToUInt16(readValue(2, _count), 0); return Math.Min(_count, 2); }
-        public int ReadSmallInt(ref short _value, int _count = 2) { _value = BitConverter.ToInt16(readValue(2, _count), 0); return Math.Min(_count, 2); }
-        public int ReadCardinal(ref uint _value, int _count = 4) { _value = BitConverter.ToUInt32(readValue(4, _count), 0); return Math.Min(_count, 4); }
-        public int ReadInteger(ref int _value, int _count = 4) { _value = BitConverter.ToInt32(readValue(4, _count), 0); return Math.Min(_count, 4); }
-        public int ReadInt64(ref long _value, int _count = 8) { _value = BitConverter.ToInt64(readValue(8, _count), 0); return Math.Min(_count, 8); }
-        public int ReadUInt64(ref ulong _value, int _count = 8) { _value = BitConverter.ToUInt64(readValue(8, _count), 0); return Math.Min(_count, 8); }
-        public int ReadSingle(ref float _value, int _count = 4) { _value = BitConverter.ToSingle(readValue(4, _count), 0); return Math.Min(_count, 4); }
-        public int ReadDouble(ref double _value, int _count = 8) { _value = BitConverter.ToDouble(readValue(8, _count), 0); return Math.Min(_count, 8); }
-        public int ReadChar(ref char _value, int _count = 1) { _value = (char)BitConverter.ToUInt16(readValue(2, _count), 0); return Math.Min(_count, 2); }
-        public int ReadBoolean(ref bool _value, int _count = 1) { byte[] b = readValue(1, _count); _value = b[0] != 0; return Math.Min(_count, 1); }
+        public int ReadByte(ref byte _value, int _count = 1) { byte[] b = readValue(1, _count, out int n); _value = b[0]; return n; }
+        public int ReadShortInt(ref sbyte _value, int _count = 1) { byte[] b = readValue(1, _count, out int n); _value = (sbyte)b[0]; return n; }
+        public int ReadWord(ref ushort _value, int _count = 2) { _value = BitConverter.ToUInt16(readValue(2, _count, out int n), 0); return n; }
+        public int ReadSmallInt(ref short _value, int _count = 2) { _value = BitConverter.ToInt16(readValue(2, _count, out int n), 0); return n; }
+        public int ReadCardinal(ref uint _value, int _count = 4) { _value = BitConverter.ToUInt32(readValue(4, _count, out int n), 0); return n; }
+        public int ReadInteger(ref int _value, int _count = 4) { _value = BitConverter.ToInt32(readValue(4, _count, out int n), 0); return n; }
+        public int ReadInt64(ref long _value, int _count = 8) { _value = BitConverter.ToInt64(readValue(8, _count, out int n), 0); return n; }
+        public int ReadUInt64(ref ulong _value, int _count = 8) { _value = BitConverter.ToUInt64(readValue(8, _count, out int n), 0); return n; }
+        public int ReadSingle(ref float _value, int _count = 4) { _value = BitConverter.ToSingle(readValue(4, _count, out int n), 0); return n; }
+        public int ReadDouble(ref double _value, int _count = 8) { _value = BitConverter.ToDouble(readValue(8, _count, out int n), 0); return n; }
+        public int ReadChar(ref char _value, int _count = 1) { _value = (char)BitConverter.ToUInt16(readValue(2, _count, out int n), 0); return n; }
+        public int ReadBoolean(ref bool _value, int _count = 1) { byte[] b = readValue(1, _count, out int n); _value = b[0] != 0; return n; }
 
         public int WriteByte(byte _value, int _count) => writeRaw(new[] { _value }, _count);
         public int WriteWord(ushort _value, int _count = 2) => writeRaw(BitConverter.GetBytes(_value), _count);
