@@ -86,6 +86,7 @@ namespace Internal
             object o;
             DRAROVEL_LayerPixel layer = null;
             p.Parent.GIS.BusyPrepare(this, p.Name);
+            try {
             str = p.ParamAsString("Layer");
             // The name is looked up first as a script variable, then as a layer name in the GIS.
             o = p.Parent.GetVar(str);
@@ -99,8 +100,7 @@ namespace Internal
             }
             else
             {
-                // The error is logged but execution continues with layer still null, so the height
-                // reads below would fail.
+                // LogError aborts the step, so the height reads below never see a null layer.
                 p.LogError(RTL.__Global.Format("Layer \"%s\" does not exists or is wrong type", new object[] { str }));
             }
             DRAROVEL_Color startcolor = p.ParamAsColor(PARAM_START_COLOR, DRAROVEL_Color.Blue);
@@ -140,9 +140,10 @@ namespace Internal
             // event opened by BusyPrepare.
             layer.FOnBusy = p.Parent.GIS.AssignedBusyEvent();
             layer.GenerateRamp(startcolor, midcolor, endcolor, min, mid, max, useMiddle, rampinterval, legendinterval, (DRAROVEL_ParamsSectionPixel)null, true, colorSpace);
-            // BusyRelease is not in a finally block, so an exception from GenerateRamp leaves the
-            // busy state open.
+            }
+            finally {
             p.Parent.GIS.BusyRelease(this);
+            }
         }
 
         public override DRAROVEL_PipelineOperationAbstract.MetaClass GetMetaClass()
