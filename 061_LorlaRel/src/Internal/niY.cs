@@ -89,9 +89,9 @@ namespace Internal {
 				try {
 					var last = upper.Length - 1;
 					map = new LorlaRel.RENNORIX.DRAROVEL_FileCADRG_Map();
-					// Text starting with ':' is read as a ratio like "1:250K": digits from index 2
+					// Text with ':' at index 1 is read as a ratio like "1:250K": digits from index 2
 					// up to the suffix, then 'M' appends six zeros and 'K' three, giving 250000.
-					if(upper[0] == ':') {
+					if((upper.Length > 1) && (upper[1] == ':')) {
 						for(int p = 2, pLast = last - 1; p <= pLast; p++)
 							digits.Append(upper[p]);
 						if(upper[last] == 'M')
