@@ -336,18 +336,17 @@ namespace Internal
 			   b.clrColor8.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )7 ];
 			   b.chkShowLegend.Caption = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_INCLUDEINLEGEND ) ;
 			   b.chkShowLegend.Checked = b.mvcChart.ParamsChart.ShowLegend;
-			   // The flags are cleared after all texts are loaded, because the loading itself
-			   // fires change callbacks. Those callbacks could otherwise mark a legend as edited
-			   // by hand when it differs from its value. Clearing them here means the first real
-			   // edit decides.
-			   b.legend1Modified = false;
-			   b.legend2Modified = false;
-			   b.legend3Modified = false;
-			   b.legend4Modified = false;
-			   b.legend5Modified = false;
-			   b.legend6Modified = false;
-			   b.legend7Modified = false;
-			   b.legend8Modified = false;
+			   // The flags are set after all texts are loaded, because the loading itself
+			   // fires change callbacks. Each flag records whether the loaded legend differs
+			   // from its value, so a stored custom legend is kept when its value is edited.
+			   b.legend1Modified = b.edtLegend1.Text != b.cmbValue1.Text;
+			   b.legend2Modified = b.edtLegend2.Text != b.cmbValue2.Text;
+			   b.legend3Modified = b.edtLegend3.Text != b.cmbValue3.Text;
+			   b.legend4Modified = b.edtLegend4.Text != b.cmbValue4.Text;
+			   b.legend5Modified = b.edtLegend5.Text != b.cmbValue5.Text;
+			   b.legend6Modified = b.edtLegend6.Text != b.cmbValue6.Text;
+			   b.legend7Modified = b.edtLegend7.Text != b.cmbValue7.Text;
+			   b.legend8Modified = b.edtLegend8.Text != b.cmbValue8.Text;
 			   // Runs the style and size reactions once with the loaded state, so dependent
 			   // controls match it before the lock is released.
 			   b.mvcChart.DoStyleChange();
