@@ -369,10 +369,11 @@ namespace Internal
 									if( vertices[rank].ypSB == 0){
 										return -1;
 									};
-									candidate = ipOC( rank );
+									candidate = rank;
 									if( vertices[candidate].EpOT == 0){
 										if( contours[vertices[candidate].ypSB].EpOE == false){
 											blocked = 1;
+											blockingRank = vertices[candidate].hpS8;
 											break;
 										}
 									}
