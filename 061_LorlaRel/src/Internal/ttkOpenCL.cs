@@ -581,9 +581,9 @@ namespace Internal
                 props |= 2ul;
             }
 
-            // The device is passed before the context here, which is the reverse of the
-            // constructor's parameter order.
-            Handle = LorlaRel.RENNORIX.OpenCL.__Global.clCreateCommandQueue(aDevice, aContext, props, out LorlaRel.RENNORIX.OpenCL.__Global.oclError);
+            // The context is passed before the device here, matching the constructor's parameter
+            // order.
+            Handle = LorlaRel.RENNORIX.OpenCL.__Global.clCreateCommandQueue(aContext, aDevice, props, out LorlaRel.RENNORIX.OpenCL.__Global.oclError);
         }
 
         protected internal override void doDestroy()
