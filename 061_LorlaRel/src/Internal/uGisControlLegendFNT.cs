@@ -192,6 +192,7 @@ namespace Internal
                 lblField.TextAlign = System.Drawing.ContentAlignment.MiddleCenter;
                 lblField.Text = "";
                 this.EnabledChanged += new System.EventHandler( doEnabledChanged );
+                ResumeLayout( false );
              }
         #endregion
 
