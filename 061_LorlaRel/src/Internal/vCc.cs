@@ -24,6 +24,7 @@ namespace Internal
 				internal Internal.tCF iWBZ;
 				internal Internal.tCF iWBj;
 				internal LorlaRel.RTL.TObjectList<object> fWB2;
+				private Internal.tCF oWBq;
 
 				  /// <inheritdoc/>
 				   protected internal override void doDestroy()
@@ -206,6 +207,7 @@ namespace Internal
 			i = fWB2.Add(extern_obj.AWBf("Dgn-Md",                 kWBm));
 			// The second storage is opened inside the first one, found by the index just returned.
 			i = fWB2.Add(extern_obj.AWBf("#000000",                 fWB2[i] as Internal.tCF));
+			oWBq = fWB2[i] as Internal.tCF;
                         iWBZ = extern_obj.AWBf("Dgn^G",                fWB2[i] as Internal.tCF);
 			// AWBf never returns null, so this test always passes; an unopened storage still
 			// reaches fWB4.
@@ -226,9 +228,9 @@ namespace Internal
 			        Internal.vCc extern_obj;
 			System.IO.Stream result;
 			extern_obj = this;
-			// Index 2 holds the third entry added to fWB2, so eWBY must run first on a fresh
-			// object; calling IWBB earlier shifts which storage sits at that index.
-			result = extern_obj.JWBc("Dgn~Mh",                 fWB2[2]              as Internal.tCF);
+			// The model storage is the one kept by eWBY, so eWBY must run first; otherwise
+			// no storage is set and the result is null.
+			result = extern_obj.JWBc("Dgn~Mh",                 oWBq);
 			return result;
 		}
 
