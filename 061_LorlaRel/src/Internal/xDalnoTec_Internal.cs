@@ -325,9 +325,9 @@ if( ( 8 & (int)_value ) != 0 ) style = ( style + 8 );
         }
         internal void doClick( object _sender ) {
             // The appearance is switched before the handler runs. StayPressed keeps the toggle
-            // look, and otherwise the control reverts to a plain checkbox look.
+            // look, and otherwise the button is released again.
             if ( StayPressed ) (oControl as System.Windows.Forms.CheckBox).Appearance = System.Windows.Forms.Appearance.Button;
-            else (oControl as System.Windows.Forms.CheckBox).Appearance = System.Windows.Forms.Appearance.Normal; 
+            else (oControl as System.Windows.Forms.CheckBox).Checked = false; 
             if( FOnClick != null ) FOnClick( this );
 
         }
