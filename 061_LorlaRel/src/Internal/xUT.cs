@@ -278,6 +278,7 @@ namespace Internal {
 				) {
 					// An existing entry with the same key is written again rather than duplicated,
 					// so each key appears at most once in the list.
+					( (LorlaRel.RTL.DRAROVEL_BaseStream)item.Stream ).Position = 0L ;
 					StoreElement( ref ctx, item ) ;
 					res = true ;
 					self.MoveToFirst( idx ) ;
