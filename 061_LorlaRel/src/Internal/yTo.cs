@@ -625,9 +625,9 @@ namespace Internal
                       if(mesh.utIV())
                       {
                         ctx.mshp.HasNormals=true;
-                        // The normals array is sized by the primitive count, but it is filled from
-                        // the mesh normal list by index.
-                        ctx.mshp.Normals.Resize((int)(mesh.OtIx.Count));
+                        // The normals array is sized by the mesh normal list and filled from it by
+                        // index.
+                        ctx.mshp.Normals.Resize((int)(mesh.itI9.Count));
                         {int lastNormal = mesh.itI9.Count-1;for(index=0 ;index<=lastNormal;index++){
                           normal = mesh.itI9[(index)];
  
@@ -644,6 +644,7 @@ namespace Internal
                     }
                     colorIndex=0;
                     texIndex=0;
+                    bool firstPrimitive=true;
                     if(mesh.OtIx!=null)
                     {
                       foreach(var pm in mesh.OtIx)
@@ -661,10 +662,14 @@ namespace Internal
                         else
                         {
                           partType=LorlaRel.RENNORIX.DRAROVEL_PartType.Ring;
-                          shape.AddPart();
-                          partCount++;
-                          shape.SetPartType(partCount-1,partType);
+                          if(!firstPrimitive)
+                          {
+                            shape.AddPart();
+                            partCount++;
+                            shape.SetPartType(partCount-1,partType);
+                          }
                         }
+                        firstPrimitive=false;
                         {int lastVertex = vertexCount-1;for(index=0 ;index<=lastVertex;index++){
                           vertex=pm.jtIi[(index)];
                           if(self.AtY3())
