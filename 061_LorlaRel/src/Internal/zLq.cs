@@ -272,11 +272,11 @@ internal class GeorasterBlockLayer : LorlaRel.RENNORIX.DRAROVEL_LayerGeoraster
 					if ( ( bt + xsiz3 ) > YNun.ColumnBlockSize )
 						xsiz3 = ( YNun.ColumnBlockSize - bt ) ;
 					// Bands are written in B, G, R order to match the pixel layout used for grids.
-					// Output starts at buffer index 0, and offset is not used in this branch.
+					// Output starts at buffer index offset.
 					while ( col < xsiz3 ) {
-						buffer[len]     = YNun.BandB.CellBuffer[col + end] ;
-						buffer[len + 1] = YNun.BandG.CellBuffer[col + end] ;
-						buffer[len + 2] = YNun.BandR.CellBuffer[col + end] ;
+						buffer[offset + len]     = YNun.BandB.CellBuffer[col + end] ;
+						buffer[offset + len + 1] = YNun.BandG.CellBuffer[col + end] ;
+						buffer[offset + len + 2] = YNun.BandR.CellBuffer[col + end] ;
 						col++ ;
 						len += 3 ;
 					}
@@ -285,7 +285,7 @@ internal class GeorasterBlockLayer : LorlaRel.RENNORIX.DRAROVEL_LayerGeoraster
 					byte[] cb = YNun.BandR.CellBuffer ;
 					end = xTile * YNun.ColumnBlockSize + xoff;
 					// Palette images copy raw single-band bytes straight from the block buffer.
-					Buffer.BlockCopy(cb, end, buffer, 0, xsiz);
+					Buffer.BlockCopy(cb, end, buffer, offset, xsiz);
 				}
 
 				resulti= xsiz ;
@@ -375,9 +375,9 @@ internal class GeorasterBlockLayer : LorlaRel.RENNORIX.DRAROVEL_LayerGeoraster
 		while( !YNun.Eof( ) ) {
 			setUpBlock( ) ;
 
-			yTileNo = YNun.ColumnBlockSize - 1 ;
+			yTileNo = YNun.RowBlockSize - 1 ;
 			for( int row = 0 ; row <= yTileNo ; row++ ) {
-				xTileNo = YNun.RowBlockSize - 1 ;
+				xTileNo = YNun.ColumnBlockSize - 1 ;
 				for( int col = 0 ; col <= xTileNo ; col++ ) {
 					if ( YNun.BandR.CellGrid[ row ][ col ] != p.NoDataValue ) {
 						if ( ( YNun.BandR.CellGrid[row][col] ) < ( FMinZ ) ) FMinZ = YNun.BandR.CellGrid[row][col] ;
