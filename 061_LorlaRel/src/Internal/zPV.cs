@@ -46,7 +46,7 @@ namespace Internal
 				__constant1++;
 				do
 				{
-					_list.Add(((System.Windows.Forms.ListView)(oControl)).Items[i].ToString());
+					_list.Add(((System.Windows.Forms.ListView)(oControl)).Items[i].Name);
 				}
 				while(++i < __constant1);
 			}
@@ -68,27 +68,28 @@ namespace Internal
 			var _self = this;
 			if(_index >= 0)
 			{
-				__result = ((System.Windows.Forms.ListView)(oControl)).Items[_index].ToString();
+				__result = ((System.Windows.Forms.ListView)(oControl)).Items[_index].Name;
 			}
 
 			return __result;
 		}
 
 		/// <summary>
-		/// Reads the first selected item, so this throws when nothing is selected.
+		/// Reads the first selected item, or -1 when nothing is selected.
 		/// </summary>
 		protected internal override int fget_ItemIndex()
 		{
 			int __result;
-			__result = ((System.Windows.Forms.ListView)(oControl)).SelectedItems[0].Index;
+			__result = ((System.Windows.Forms.ListView)(oControl)).SelectedItems.Count > 0 ? ((System.Windows.Forms.ListView)(oControl)).SelectedItems[0].Index : -1;
 			return __result;
 		}
 
 		/// <summary>
-		/// Sets the focused item rather than the selection, and an out of range value throws.
+		/// Selects and focuses the item, and an out of range value throws.
 		/// </summary>
 		protected internal override void fset_ItemIndex(int _value)
 		{
+			((System.Windows.Forms.ListView)(oControl)).Items[_value].Selected = true;
 			((System.Windows.Forms.ListView)(oControl)).FocusedItem = ((System.Windows.Forms.ListView)(oControl)).Items[_value];
 		}
 
