@@ -160,7 +160,7 @@ namespace LorlaRel.CUDA
 	[System.Runtime.InteropServices.DllImport(NVCUDA_LIB,EntryPoint="cuDeviceGetUuid",CharSet=System.Runtime.InteropServices.CharSet.Ansi,CallingConvention=System.Runtime.InteropServices.CallingConvention.StdCall)]
 	internal static extern int cuDeviceGetUuid( out System.UIntPtr _uuid, System.IntPtr _dev ) ;
 	[System.Security.SuppressUnmanagedCodeSecurity]
-	[System.Runtime.InteropServices.DllImport(NVCUDA_LIB,EntryPoint="cuDeviceTotalMem",CharSet=System.Runtime.InteropServices.CharSet.Ansi,CallingConvention=System.Runtime.InteropServices.CallingConvention.StdCall)]
+	[System.Runtime.InteropServices.DllImport(NVCUDA_LIB,EntryPoint="cuDeviceTotalMem_v2",CharSet=System.Runtime.InteropServices.CharSet.Ansi,CallingConvention=System.Runtime.InteropServices.CallingConvention.StdCall)]
 	internal static extern int cuDeviceTotalMem( out System.UIntPtr _bytes, System.IntPtr _dev ) ;
 
 	/// <summary>
