@@ -534,7 +534,7 @@ LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_ERR_NVCUDA_N
     finally {
       dptr.Free();
     }
-    Result = true;
+    Result = ( LorlaRel.RENNORIX.CUDA.__Global.cudaError == 0 );
     return Result;
   }
 
