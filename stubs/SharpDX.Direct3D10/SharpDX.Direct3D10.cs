@@ -60,6 +60,16 @@ namespace SharpDX.Direct3D10
         private Mesh() { }
         public int FaceCount => throw NoDevice.Error();
         public int VertexCount => throw NoDevice.Error();
+        public MeshBuffer GetIndexBuffer() { throw NoDevice.Error(); }
+        public MeshBuffer GetVertexBuffer(int _index) { throw NoDevice.Error(); }
+        public MeshBuffer GetAttributeBuffer() { throw NoDevice.Error(); }
+    }
+
+    /// <summary>Mesh buffer. Stand-in: without a device none can be made.</summary>
+    public class MeshBuffer : ComObject
+    {
+        private MeshBuffer() { }
+        public SharpDX.DataStream Map() { throw NoDevice.Error(); }
     }
 #pragma warning restore 1591
 }

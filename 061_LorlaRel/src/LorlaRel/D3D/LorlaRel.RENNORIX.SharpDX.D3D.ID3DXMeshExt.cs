@@ -31,7 +31,7 @@ namespace LorlaRel.D3D
             _strm = null ;
             try
             {
-                LockIndexBuffer(_obj, _opt, out _strm);
+                _strm = _obj.GetIndexBuffer().Map();
             }
             catch (Exception)
             {
@@ -48,7 +48,7 @@ namespace LorlaRel.D3D
             _strm = null ;
             try
             {
-                LockVertexBuffer(_obj, _opt, out _strm);
+                _strm = _obj.GetVertexBuffer(0).Map();
             }
             catch (Exception)
             {
@@ -65,7 +65,7 @@ namespace LorlaRel.D3D
             _strm = null ;
             try
             {
-                LockAttributeBuffer(_obj, _opt, out _strm);
+                _strm = _obj.GetAttributeBuffer().Map();
             }
             catch (Exception)
             {
