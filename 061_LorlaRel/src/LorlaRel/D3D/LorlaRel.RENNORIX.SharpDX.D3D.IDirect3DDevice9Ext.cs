@@ -51,9 +51,9 @@ namespace LorlaRel.D3D
             Int32 result = 0;
             try
             {
-                // The index buffer is created with _size, _use and _pool, and the fixed true
-                // argument. The _fmt value is not passed on.
-                _vbuf = new IndexBuffer(_obj, _size, _use, _pool, true);
+                // The index buffer is created with _size, _use and _pool. It uses 16-bit indices
+                // unless _fmt is Index32.
+                _vbuf = new IndexBuffer(_obj, _size, _use, _pool, _fmt != Format.Index32);
             }
             catch (Exception)
             {
