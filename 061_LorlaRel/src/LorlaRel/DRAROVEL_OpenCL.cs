@@ -387,7 +387,16 @@ namespace LorlaRel
             internal bool fget_Available()
             {
                 if (LorlaRel.CUDA.__Global.GisCUDAEngine().Initialized) return false;
-                if (__Global.oclAvailable) return true;
+                if (__Global.oclAvailable)
+                {
+                    if (FPlatforms == null && __Global.oclPlatforms != null)
+                    {
+                        FPlatforms = new TList<DRAROVEL_OpenCLPlatformInfo>();
+                        for (int k = 0; k < (int)__Global.oclPlatforms.PlatformCount; k++)
+                            FPlatforms.Add(__Global.oclPlatforms[k].oPlatformInfo as DRAROVEL_OpenCLPlatformInfo);
+                    }
+                    return true;
+                }
                 __Global.loadOpenCL();
                 if (!__Global.oclAvailable)
                 {
