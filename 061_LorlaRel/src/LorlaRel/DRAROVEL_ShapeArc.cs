@@ -1571,7 +1571,7 @@ namespace LorlaRel
                                     sw = LorlaRel.RTL.__Global.Sqr( p2.X - p1.X ) + LorlaRel.RTL.__Global.Sqr( p2.Y - p1.Y ) ;
                                     sc /= sw ;
                                     su /= sw ;
-                                    if ( ( sc >= 0d && sc <= 1d ) || su == 0d ) {
+                                    if ( ( sc >= 0d && sc <= 1d ) && su == 0d ) {
                                         res = true;
                                         return res;
                                     }
