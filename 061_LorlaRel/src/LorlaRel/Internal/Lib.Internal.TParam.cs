@@ -30,16 +30,15 @@ namespace LorlaRel.Internal
 		}
 
 		/// <summary>
-		/// The two names are stored crosswise: the param argument goes to sourceLayer and the layer
-		/// argument goes to source.
+		/// The param argument goes to source and the layer argument goes to sourceLayer.
 		/// </summary>
 		public TParamsT( String param, String layer, T _value)
 		{
             unchecked {
                this.index = -1;
                this.paramValue = _value;
-               this.source = layer ;
-               this.sourceLayer = param ;
+               this.source = param ;
+               this.sourceLayer = layer ;
             }
 		}
 
