@@ -86,7 +86,7 @@ namespace LorlaRel.OpenCL
             if (oKernelList.Count == 0)
                 return result;
 
-            l_kern = oKernelList[0] as T_clKernel;
+            l_kern = oKernelList[FKernelIndex] as T_clKernel;
             ptr = Marshal.AllocHGlobal(sizeof(UInt32));
             // The reply is written into a 4-byte unmanaged block, read back as an unsigned value,
             // and the block is freed before returning.
@@ -546,7 +546,7 @@ namespace LorlaRel.OpenCL
         )
         {
             T_clKernel l_kern;
-            T_clBuffer l_buff;
+            T_clBuffer l_buff, l_fnd;
             int i;
             bool result = false;
 
@@ -556,10 +556,15 @@ namespace LorlaRel.OpenCL
             // index, and binds it to argument _idx of the current kernel.
             for (i = 0; i < oBufferList.Count; i++)
             {
-                l_buff = oBufferList[i] as T_clBuffer;
-                if ((l_buff.KernelIndex == _keridx) && (l_buff.ArgumentIndex == _argidx))
+                l_fnd = oBufferList[i] as T_clBuffer;
+                if ((l_fnd.KernelIndex == _keridx) && (l_fnd.ArgumentIndex == _argidx))
+                {
+                    l_buff = l_fnd;
                     break;
+                }
             }
+            if (l_buff == null)
+                return result;
 
             l_kern = oKernelList[FKernelIndex] as T_clKernel;
             l_kern.SetArgument((uint)_idx, l_buff);
