@@ -1158,7 +1158,7 @@ namespace LorlaRel.OpenCL
 		  UInt32 _num_devices,
 		  [System.Runtime.InteropServices.In(), MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)]
 		  TCL_device_id[] _device_list,
-		  [System.Runtime.InteropServices.In(), MarshalAs(UnmanagedType.LPArray, SizeParamIndex = 1)]
+		  [System.Runtime.InteropServices.In(), MarshalAs(UnmanagedType.LPStr)]
 		  string _options,
 		  UInt32 _num_input_programs,
 		  [System.Runtime.InteropServices.In(), MarshalAs(UnmanagedType.LPArray, ArraySubType = System.Runtime.InteropServices.UnmanagedType.I8)]
