@@ -1118,6 +1118,7 @@ namespace LorlaRel.RENNORIX
 						
 					// ok that is too much to ask so let's loop throgh all shapes
 					base.cursorStateSave(_cursor) ;
+					T_cursorUdf udfState = cursorUdf[_cursor] ;
 					try
 					{
 						cursorFirst(_cursor, false, __Global.GisWholeWorld(), "", null, "", true);
@@ -1136,6 +1137,7 @@ namespace LorlaRel.RENNORIX
 					finally
 					{
 						base.cursorStateRestore(_cursor) ;
+						cursorUdf[_cursor] = udfState ;
 					}
 				}
 			}
