@@ -143,7 +143,7 @@ namespace LorlaRel.RENNORIX
 			// because row numbers grow southwards while map Y grows northwards.
 			Point ptr = LorlaRel.RTL.__Global.Point(
 				__Global.Eqz      ( pt.X - extent.XMin, cs_cell_size.X),
-				__Global.BNb      (extent.YMax - pt.Y , cs_cell_size.Y) - 1
+				__Global.Eqz      (extent.YMax - pt.Y , cs_cell_size.Y)
 			);
 
 			return ptr;
