@@ -104,17 +104,17 @@ namespace LorlaRel.RENNORIX
 				DRAROVEL_Bytes datWkbGeom = oGisDb.sqlQueryGetGeomPtr(
 											   getCmdGEOMETRY(), "", _cursor, ref geomSize
 										    ) ;
-				// A null pointer means the record has no geometry; there is nothing to unprepare
-				// because the try block has not been entered.
+				DRAROVEL_Bytes datWkbGeomMem ;
+				try
+				{
+				// A null pointer means the record has no geometry; the finally below still
+				// unprepares the query.
 				if ( datWkbGeom == null )
 				{
 					cursorSql[ _cursor ].currShape = null ;
 					return ;
 				}
 
-				DRAROVEL_Bytes datWkbGeomMem ;
-				try
-				{
 					// Compressed geometry is recognised by bytes 120 and 218 at offset 12, the
 					// two-byte zlib header that follows a 12-byte prefix; blobs shorter than 14
 					// bytes cannot hold both and are taken as they are.
@@ -699,7 +699,8 @@ namespace LorlaRel.RENNORIX
                 object geom = null ;
                 // The SQLite store keeps geometry in the shape's own exported form, unlike the
                 // Personal Geodatabase path, which goes through the geometry factory.
-                _shp.ExportToVAR( ref geom ) ;
+                if ( _shp != null )
+                    _shp.ExportToVAR( ref geom ) ;
 				
 				geomVar = geom;
 					
