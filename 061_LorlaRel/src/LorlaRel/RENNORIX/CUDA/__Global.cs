@@ -77,7 +77,7 @@ namespace LorlaRel.RENNORIX.CUDA
                                                    IntPtr _dev ) ;
 
     [DllImport( NVCUDA_LIB, CharSet = CharSet.Ansi,  CallingConvention = CallingConvention.StdCall, 
-                EntryPoint = "cuDeviceTotalMem"), SuppressUnmanagedCodeSecurity ]
+                EntryPoint = "cuDeviceTotalMem_v2"), SuppressUnmanagedCodeSecurity ]
     internal static extern  Int32 cuDeviceTotalMem( out UIntPtr _bytes, 
                                                     IntPtr _dev ) ;
     
