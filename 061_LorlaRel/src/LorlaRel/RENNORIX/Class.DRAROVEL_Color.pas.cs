@@ -829,7 +829,7 @@ namespace LorlaRel.RENNORIX
 			{
 				fraction = (float)(_h * 6.0);
 				// Hue in 0..1 is split into six 60-degree sectors. h=1.0 gives sector 6, which
-				// falls to the default case and leaves red, green and blue at 0.
+				// is handled the same as sector 0.
 				sector = LorlaRel.RTL.__Global.FloorS(fraction);
 				fraction = fraction - sector;
 
@@ -842,6 +842,7 @@ namespace LorlaRel.RENNORIX
 
 				switch (sector)
 				{
+					case 6:
 					case 0:
 						red = (byte)LorlaRel.RTL.__Global.RoundS(255f * _v);
 						green = (byte)LorlaRel.RTL.__Global.RoundS(255f * t);
