@@ -205,7 +205,7 @@ namespace LorlaRel.RENNORIX.Common
           doCreateBmp(_width, _height);
       }
 
-      // The default tile spans the whole bitmap. It is not updated by SetSize or Reinit.
+      // The default tile spans the whole bitmap. SetSize and Reinit reset it to the new size.
       tileRect = new Rectangle(0, 0, Width, Height);
 
       BeforePaint    = null  ;
@@ -2639,6 +2639,7 @@ namespace LorlaRel.RENNORIX.Common
       bitmap = (DRAROVEL_Bitmap)destroy;
 
       doCreateBmp( _width, _height );
+      tileRect = new Rectangle(0, 0, Width, Height);
     }
    #endregion
    
@@ -4399,13 +4400,17 @@ namespace LorlaRel.RENNORIX.Common
       int _height
     )
     {
-        // Unlike Reinit, this always frees the current bitmap, including one supplied by the
-        // caller, and marks the new one as owned.
-        Object destroy = bitmap;
-        LorlaRel.RTL.__Global.FreeObject(ref destroy);
-        bitmap = (DRAROVEL_Bitmap)destroy;
+        // Unlike Reinit, this always replaces the current bitmap, freeing it only when owned, and
+        // marks the new one as owned.
+        if (isExternal || (cbmp != null))
+        {
+            Object destroy = bitmap;
+            LorlaRel.RTL.__Global.FreeObject(ref destroy);
+            bitmap = (DRAROVEL_Bitmap)destroy;
+        }
 
         doCreateBmp(_width, _height);
+        tileRect = new Rectangle(0, 0, Width, Height);
     }
 
     /// <summary>
