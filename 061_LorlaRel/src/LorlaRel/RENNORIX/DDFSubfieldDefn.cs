@@ -228,7 +228,7 @@ namespace LorlaRel.RENNORIX
 					  break;
 				  case DRAROVEL_DDFBinaryFormat.SInt:
 					  if ( formatWidth == 1 ) 
-						  value = (int)bytes[ 0 ];
+						  value = (sbyte)bytes[ 0 ];
 					  else if ( formatWidth == 2 ) 
 						  value = BitConverter.ToInt16( bytes, 0 );
 					  else if ( formatWidth == 4 ) 
@@ -301,7 +301,7 @@ namespace LorlaRel.RENNORIX
 					  break;
 				  case DRAROVEL_DDFBinaryFormat.SInt:
 					  if ( formatWidth == 1 ) 
-						  value = (int)bytes[ 0 ];
+						  value = (int)(sbyte)bytes[ 0 ];
 					  else if ( formatWidth == 2 ) 
 						  value = (int)BitConverter.ToInt16( bytes, 0 ) ;
 					  else if ( formatWidth == 4 ) 
