@@ -200,10 +200,10 @@ namespace LorlaRel.RENNORIX
 							resp.ContentType = "image/jpeg";
 						else
 							if (LorlaRel.RTL.__Global.CompareText(uext, ".htm") == 0)
-							resp.ContentType = "image/html";
+							resp.ContentType = "text/html";
 						else
 							if (LorlaRel.RTL.__Global.CompareText(uext, ".html") == 0)
-							resp.ContentType = "image/html";
+							resp.ContentType = "text/html";
 						else
 							resp.ContentType = "text/plain";
 						resp.ContentLength = LorlaRel.RTL.TStreamExtender.Size(resp.Stream);
