@@ -137,7 +137,7 @@ namespace LorlaRel.RENNORIX
 
 			if (X <= -90.0)
 				X = -89.9;
-			if (X > 90.0)
+			if (X >= 90.0)
 				X = 89.9;
 			
 
