@@ -783,7 +783,7 @@ namespace LorlaRel.RENNORIX
             // Integer division sets how much alpha the glow loses per pixel step. For example,
             // alpha 200 with size 10 gives 20 per step, so the glow fades out after about 10
             // pixels. The zero-size return above keeps this from dividing by zero.
-            int lvlC = _color.A / _size;
+            int lvlC = Math.Max( 1, _color.A / _size );
 
             // The glow is built in a separate layer of the same size and only blended back into
             // this bitmap in the last pass. Without it, glow pixels would count as drawn content
