@@ -174,6 +174,9 @@ namespace LorlaRel.RENNORIX
             {
                 res = _obj;
 
+                if (FUniqueId && FEpsgIndex.ContainsKey(_obj.EPSG))
+                    throw new Exception("Duplicated ID");
+
                 // When uniqueness is off, a duplicate key is not re-indexed; the index keeps the
                 // first item while FItems still gets the new one.
                 if (FWktIndex.ContainsKey(_obj.WKT))
