@@ -279,8 +279,7 @@ namespace LorlaRel.RENNORIX
 					}
 				}
 
-				// Unmatched input yields the unknown system rather than null, as long as no
-				// exception escapes to the outer catch.
+				// Unmatched input yields the unknown system rather than null.
 				if ( _res == null ) 
 					_res = __Global.CSUnknownCoordinateSystem() ;
 			}
@@ -290,6 +289,7 @@ namespace LorlaRel.RENNORIX
 				FreeObject( ref obj ) ;
 			}
 			} catch (System.Exception) {
+				_res = __Global.CSUnknownCoordinateSystem() ;
 			}
 		}
 	}
