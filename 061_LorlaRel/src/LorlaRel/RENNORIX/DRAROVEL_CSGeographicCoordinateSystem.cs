@@ -350,10 +350,12 @@ namespace LorlaRel.RENNORIX
             var min = __Global.GisPoint3D(_extent.XMin, _extent.YMin, 0);
             var max = __Global.GisPoint3D(_extent.XMax, _extent.YMax, 0);
 
-            // Extent corners are shifted only by the datum. The prime meridian offset is not
-            // applied, unlike in the point conversion.
+            // Extent corners are shifted by the datum and the prime meridian offset, as in
+            // the point conversion.
             Datum.FromWGS3D_Ref(ref min);
             Datum.FromWGS3D_Ref(ref max);
+            min.X = min.X - PrimeMeridian.Longitude;
+            max.X = max.X - PrimeMeridian.Longitude;
             DRAROVEL_Extent result;
 
             // Each corner is converted on its own, so a datum shift cannot reorder min and max.
@@ -372,6 +374,8 @@ namespace LorlaRel.RENNORIX
             var min = __Global.GisPoint3D(_extent.XMin * FUnits.Factor, _extent.YMin * FUnits.Factor, 0);
             var max = __Global.GisPoint3D(_extent.XMax * FUnits.Factor, _extent.YMax * FUnits.Factor, 0);
 
+            min.X = min.X + PrimeMeridian.Longitude;
+            max.X = max.X + PrimeMeridian.Longitude;
             Datum.ToWGS3D_Ref(ref min);
             Datum.ToWGS3D_Ref(ref max);
             DRAROVEL_Extent result;
