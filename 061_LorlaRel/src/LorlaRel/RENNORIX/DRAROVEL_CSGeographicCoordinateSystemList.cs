@@ -1314,7 +1314,7 @@ namespace LorlaRel.RENNORIX
                _ctx._cs .AddAlias( -1 , "WGS84" , 4326 ) ;
                _ctx._cs .AddAlias( -1 , "CRS84" , 4326 ) ;
                _ctx._cs .AddAlias( -1 , "WGS72" , 4322 ) ;
-               _ctx._cs .AddAlias( -1 , "CRS27" , 4322 ) ;
+               _ctx._cs .AddAlias( -1 , "CRS27" , 4267 ) ;
                _ctx._cs .AddAlias( -1 , "CRS83" , 4269 ) ;
                _ctx._cs .AddAlias( -1 , "South_American_Datum_1969" , 4618 ) ;
                _ctx._cs .AddAlias( -1 , "GGRS_1987" , 4121 ) ;
