@@ -1734,11 +1734,11 @@ namespace LorlaRel.RENNORIX
 						delta   = _lp_lam;
 					}
 					if ( delta < extent.XMin || delta > extent.XMax ) {
-						if ( _lp_lam < extent.XMin ) {
+						if ( delta < extent.XMin ) {
 							_lp_lam = extent.XMin;
 						}
 						else
-							if ( _lp_lam > extent.XMax ) {
+							if ( delta > extent.XMax ) {
 							_lp_lam = extent.XMax;
 						}
 					}
