@@ -333,9 +333,7 @@ namespace LorlaRel.RENNORIX
 					  );
 				aux = LorlaRel.RTL.__Global.ArcCos( ( aux + tmp)/1.27246578267089 );
 				if ( cell < aux ) {
-					if ( flip == 0 )
-						theta1 = -theta1;
-					A = rho*LorlaRel.RTL.__Global.Cos(aux + theta1 );
+					A = rho*LorlaRel.RTL.__Global.Cos(aux + ( flip == 0 ? -theta1 : theta1 ) );
 				}
 
 				if ( LorlaRel.RTL.__Global.Abs(B-A) < 0.0000001 )
