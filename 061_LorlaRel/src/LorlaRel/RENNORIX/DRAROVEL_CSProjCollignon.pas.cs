@@ -109,7 +109,7 @@ namespace LorlaRel.RENNORIX
 			{
 				// An ArcSin argument beyond +/-1 is rejected with FError set to 100; the rejection
 				// goes through projectPost, not unprojectPost.
-				if ( LorlaRel.RTL.__Global.Abs( y ) > 0.000000000100000000 ) {
+				if ( LorlaRel.RTL.__Global.Abs( y ) - 1 > 0.000000000100000000 ) {
 					FError = 100;
 					projectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
 					return ;
