@@ -288,8 +288,8 @@ namespace LorlaRel.RENNORIX {
 			}
 
 			unprojectPre( _coords, ref xp, ref yp ) ;
-			xr = (xp * FCosRotation + yp * FSinRotation) * FScaleX;
-			yr = (yp * FCosRotation - xp * FSinRotation) * FScaleY;
+			xr = (xp * FCosRotation + yp * FSinRotation) / FScaleX;
+			yr = (yp * FCosRotation - xp * FSinRotation) / FScaleY;
 			xp = xr;
 			yp = yr;
 			// The rotated coordinates are exchanged so that ArcTan2 and the radius below work in
