@@ -283,6 +283,9 @@ namespace LorlaRel.RENNORIX
                     Int32 latBand                               =
                         (Int32)LorlaRel.RTL.__Global.TruncS( ( LorlaRel.RTL.__Global.RadToDeg(
                                                  _coords.Y ) + 80.0 ) / 8.0 );
+                    // Band 'X' spans 12 degrees, from 72 to 84, so latitudes above 80 stay in it.
+                    if ( latBand > 19 )
+                        latBand                                 = 19;
 
                     utm.FParameters.Zone                        = lonZone;
                     utm.datumChanged( );
