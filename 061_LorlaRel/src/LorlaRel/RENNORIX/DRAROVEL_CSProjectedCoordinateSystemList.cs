@@ -344,7 +344,7 @@ namespace LorlaRel.RENNORIX
 
 			// Datum, units and projection must all be present and match the normalized codes
 			// before any parameter is compared.
-			result = ( _cs.Geocs != null ) && ( _cs.Units != null ) && ( _cs.Projection != null ) && ( ( _cs.Geocs.EPSG == _state.geogcs ) && ( _cs.Units.EPSG == _state.units ) && ( _cs.Projection.EPSG == _state._projection ) );
+			result = ( _cs.Geocs != null ) && ( _cs.Units != null ) && ( _cs.Projection != null ) && ( ( _cs.Geocs.EPSG == _state.geogcs ) && ( _cs.Units.EPSG == _state.units ) && ( _cs.Projection.EPSG == _state.projection ) );
 			if( !result )
 				return result;
 			// get projection
