@@ -58,9 +58,12 @@ namespace LorlaRel.RENNORIX
             else
             {
                 // Rounds to ten significant digits: for 1234.5 the log gives 3, so exp is -6. A
-                // zero value gives Log10 of 0.
-                exp = (int)(LorlaRel.RTL.__Global.TruncS(LorlaRel.RTL.__Global.Log10(LorlaRel.RTL.__Global.Abs(_value))) + 1 -
-                   10);
+                // zero value uses exp 0.
+                if (_value == 0)
+                    exp = 0;
+                else
+                    exp = (int)(LorlaRel.RTL.__Global.TruncS(LorlaRel.RTL.__Global.Log10(LorlaRel.RTL.__Global.Abs(_value))) + 1 -
+                       10);
 
                 res = LorlaRel.RTL.__Global.Format(
                    "%g %s",
