@@ -229,7 +229,7 @@ namespace LorlaRel.RENNORIX
                     // wins. For example, a linear unit with factor 0.3048 resolves to 9002 "foot",
                     // and an angular unit with factor pi/180 resolves to 9102 before 9122.
                     // Reordering the init tables changes these results.
-                    for (int i = 1; i <= cs_cnt; i++)
+                    for (int i = 0; i <= cs_cnt; i++)
                     {
                         unit = unitAt(ref state, i);
                         if (unit == null) continue ;
