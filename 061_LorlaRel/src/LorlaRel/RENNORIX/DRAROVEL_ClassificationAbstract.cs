@@ -539,6 +539,62 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
+        ///   Calculated the classification by a K-means algorithm on the sampled attribute values.
+        /// </summary>
+        internal void calculateKMeans(
+
+        )
+        {
+          DRAROVEL_ClassificationAbstract _parent = this;
+
+          int i, c, N ;
+          double vMin ;
+          double[][] points ;
+
+          var res = Layer.Statistics.Get( fTarget );
+          // Without a calculated sample no classes are added, as for Fisher's quantiles.
+          if ( !res.Sample.Calculated )
+            return;
+
+          var data = new TList<object>();
+          data.AddRange( res.Sample.Values as IEnumerable<object> );
+
+          N = _parent.NumClasses;
+          points = new double[ data.Count ][];
+          for ( i = 0; i < data.Count; i++ )
+            points[ i ] = new double[] { RtlGlobal.VarToDouble( data[ i ] ) };
+
+          // The same iteration cap as the spatial run.
+          var km = new T_KMeans( points ) ;
+          if ( !km.Run( N, 100 ) )
+          {
+            _parent.addClass( fMinimum, fMaximum, 0, 0 );
+            return;
+          }
+
+          // Each cluster ends at its largest value; clusters are taken in ascending order, the
+          // first class starts at the minimum and the last one ends at the maximum.
+          var tops = new double[ N ];
+          for ( c = 0; c < N; c++ )
+            tops[ c ] = double.NaN;
+          for ( i = 0; i < points.Length; i++ )
+          {
+            c = km.Clusters[ i ];
+            if ( double.IsNaN( tops[ c ] ) || ( points[ i ][ 0 ] > tops[ c ] ) )
+              tops[ c ] = points[ i ][ 0 ];
+          }
+          var ends = tops.Where( t => !double.IsNaN( t ) ).OrderBy( t => t ).ToList();
+
+          vMin = fMinimum ;
+          for ( c = 0; c < ends.Count; c++ )
+          {
+            var vMax = ( c == ends.Count - 1 ) ? fMaximum : ends[ c ];
+            _parent.addClass( vMin, vMax, c, 0 );
+            vMin = vMax ;
+          }
+        }
+
+        /// <summary>
         ///   Calculated the classification by a Percentile algorithm.
         /// </summary>
         internal void calculatePercentile(
@@ -551,7 +607,7 @@ namespace LorlaRel.RENNORIX
           double vMin, vMax ;
 
           var res = Layer.Statistics.Get( fTarget );
-          if ( !res.Percentile.Calculated )
+          if ( _parent.NumClasses > 1 && !res.Percentile.Calculated )
             return;
 
           var i_vals = res.Percentile.Values;
@@ -1389,7 +1445,9 @@ namespace LorlaRel.RENNORIX
                 break ;
               case DRAROVEL_ClassificationMethod.NaturalBreaks      : _parent.calculateJenksNaturalBreaks();
                 break ;
-              case DRAROVEL_ClassificationMethod.KMeans             : calculateKMeansSpatial();
+              case DRAROVEL_ClassificationMethod.KMeansSpatial      : calculateKMeansSpatial();
+                break ;
+              case DRAROVEL_ClassificationMethod.KMeans             : _parent.calculateKMeans();
                 break ;
               case DRAROVEL_ClassificationMethod.FisherJenksQuantile: _parent.calculateFisherJenksQuantile();
                 break ;
