@@ -151,7 +151,7 @@ namespace LorlaRel.RENNORIX
 			for (_i=0;  _i<= 999999; _i++) {
 				_s = __Global.ParamString(FIni.ReadString( getSubSectionName( FLayerNo, _i, 0), "Name", ""), "");
 				if( LorlaRel.RTL.__Global.IsStringEmpty( _s)) {
-					_s = __Global.GetFileNameNoExt( __Global.ParamString(FIni.ReadString("LorlaRel Layer"+LorlaRel.RTL.__Global.IntToStr(FLayerNo)+"."+LorlaRel.RTL.__Global.IntToStr(_i), "Path", ""), ""));
+					_s = __Global.GetFileNameNoExt( __Global.ParamString(FIni.ReadString( getSubSectionName( FLayerNo, _i, 0), "Path", ""), ""));
 				}
 				if( LorlaRel.RTL.__Global.IsStringEmpty( _s)) {
 					break;
@@ -387,7 +387,7 @@ namespace LorlaRel.RENNORIX
 			try {
 				FIni.ReadSectionValues( __self.Section, _tmpList);
 				for( _i = 0; _i <= _tmpList.Count-1; _i++ ){
-					if( LorlaRel.RTL.__Global.Pos(_name+".",_tmpList.get_Names(_i) ) >= 0) {
+					if( LorlaRel.RTL.__Global.Pos(_name+".",_tmpList.get_Names(_i) ) == 0) {
 						_s = LorlaRel.RTL.__Global.Copy( _tmpList.get_Names(_i), 
 							(LorlaRel.RTL.__Global.IsStringEmpty(_name)?0:_name.Length) + 2, 
 							1024);
@@ -569,7 +569,7 @@ namespace LorlaRel.RENNORIX
 				}
 				writeParam(
 					LorlaRel.RTL.__Global.Format("%s%d",new Object[]{_name, _i}), 
-					__Global.ConstructParamString(_st), __Global.ConstructParamString(""));
+					_st, "");
 			}
 		}
 
