@@ -462,9 +462,9 @@ namespace LorlaRel.RENNORIX
 
             line    = null ;
 
-            // Success depends only on the generator's stop flag, so a cancel through the busy
-            // event still returns true.
-            return !stop ;
+            // Success depends on the generator's stop flag and on a cancel through the busy
+            // event.
+            return !stop && !abort ;
         }
 
         /// <summary>
@@ -1245,7 +1245,7 @@ namespace LorlaRel.RENNORIX
                     res = FContourBase + _index * FContourInterval ;
                 else
                     if ( _index < 0 )
-                        res = 2 * FFixedLevels[ 0 ] - FFixedLevels[ 1 ];
+                        res = FixedLevelCount > 1 ? 2 * FFixedLevels[ 0 ] - FFixedLevels[ 1 ] : FFixedLevels[ 0 ] - FContourInterval ;
                     else
                         if ( _index > levelCount - 1 )
                             res = FFixedLevels[ levelCount - 1 ];
