@@ -49,7 +49,7 @@ namespace LorlaRel.RENNORIX
       protected internal String                       FParameterPrefix  ;
       /// <summary>
       /// The constructor leaves this at 0 until sqlInitialize reads MAX_NAMELENGTH; safeParam
-      /// truncates every parameter name to this length.
+      /// truncates every parameter name to this length when it is positive.
       /// </summary>
       protected internal int                          FNameMaxLength    ;
       protected internal bool                         FUseTextParameters;
@@ -417,7 +417,8 @@ namespace LorlaRel.RENNORIX
         // Example: prefix ":", _param "GEOUID" and FNameMaxLength 4 give ":GEO".
         if ( FFullSafeParam ) {
           result = Format("%s%s", FParameterPrefix, _param );
-          result = Copy( result, 0, FNameMaxLength );
+          if ( FNameMaxLength > 0 )
+            result = Copy( result, 0, FNameMaxLength );
         }
         else {
           // _param is ignored here, so every call yields the same bare marker.
