@@ -434,7 +434,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_Point p, ptr, res_p; // temp point
 
             lp=new DRAROVEL_Point();
-            lp3d = new DRAROVEL_Point3D();
+            lp3d = FViewer.ScreenToMap3D( _pt );
             res_p=new DRAROVEL_Point();
 
             // The drawing tool sees the raw cursor position; snapping below only changes the
