@@ -123,6 +123,7 @@ namespace LorlaRel.RENNORIX {
 					dt = dx1;
 					dx1 = dy1;
 					dy1 = dt;
+					angle += Math.PI / 2 ;
 				}
 				dx2 = dx1;
 				dy2 = dy1;
