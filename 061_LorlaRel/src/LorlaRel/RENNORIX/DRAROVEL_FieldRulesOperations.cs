@@ -589,8 +589,12 @@ namespace LorlaRel.RENNORIX
                 default:
                 throw new EGIS_Exception(_rsrc(GIS_RS_ERR_UNTESTED), "ValueCheck", 0);
             }
-            // Mode is never written, so a reload reads every check as OnEdit, the default for a
-            // missing Mode.
+            // Mode is written only for AfterEdit; a missing Mode reads back as OnEdit.
+            if (value.Mode == DRAROVEL_FieldValueCheckMode.AfterEdit)
+            {
+                subtmp = tmp.AddChild("Mode", -1);
+                subtmp.NodeValue = "AfterEdit";
+            }
             if (!IsStringEmpty(formula))
             {
                 subtmp = tmp.AddChild("Formula", -1);
