@@ -1402,6 +1402,7 @@ namespace LorlaRel.RENNORIX
 						}
 						lenx += 4;
 					}
+					start = 0;
 				}
 				else
 				{
