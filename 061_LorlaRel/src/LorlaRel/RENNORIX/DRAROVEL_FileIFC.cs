@@ -38,8 +38,8 @@ namespace LorlaRel.RENNORIX {
             if ( _code == 0 )
                  return ;
 
-            // GetLastErrorMessage itself calls assert, so a failing error query would throw again
-            // from inside this call.
+            // GetLastErrorMessage ignores the return code of its own native query, so a failing
+            // error query cannot lead back into this call.
             throw new EGIS_Exception( __Global.GIS_RS_ERR_SERVER_ERROR, GetLastErrorMessage(), 0 ) ;
         }
 
@@ -113,7 +113,7 @@ namespace LorlaRel.RENNORIX {
             string result = null ;
 
             if ( initializeCheck(  ) )
-                 assert( LorlaRel.IFC.Reader.DRAROVEL_IfcWrapper.ifc_errmsg( FHandle, ref result ) ) ;
+                 LorlaRel.IFC.Reader.DRAROVEL_IfcWrapper.ifc_errmsg( FHandle, ref result ) ;
 
            return result  ;
         }
