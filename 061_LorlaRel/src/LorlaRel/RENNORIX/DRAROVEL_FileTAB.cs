@@ -1236,7 +1236,7 @@ namespace LorlaRel.RENNORIX
           return;
 
         Int64 last_id = _layer.GetLastUid();
-        Boolean bll = false;
+        Boolean bll = true;
 
         _layer.RaiseBusyPrepare(
           _layer,
@@ -1372,9 +1372,9 @@ namespace LorlaRel.RENNORIX
             // exception also leaves the layer in its original state.
             _layer.Scope = oscope;
 
-            // bll is set only from the ForEach result, so it stays false if an exception escapes
-            // earlier, and the success branch then runs; the abort branch runs only when ForEach
-            // reports that it stopped.
+            // bll is set only from the ForEach result, so it stays true if an exception escapes
+            // earlier, and the abort branch then runs; the success branch runs only when ForEach
+            // completes without reporting that it stopped.
             if (bll)
             { // export aborted
               object obb = ddd;
