@@ -861,20 +861,17 @@ namespace LorlaRel.RENNORIX {
                 lzwr.tileRows = ( mainThis.Height + _height - 1 ) / _height;
                 lzwr.tileColumns = ( mainThis.Width + _width - 1 ) / _width;
 
-                if( (lzwr.tileRows == 1) && (lzwr.tileColumns > 1) )
-                    return ;
-
                 lzwr.numberOfTiles = lzwr.tileRows * lzwr.tileColumns;
                 System.Array.Resize<uint>( ref lzwr.tileOffsets, lzwr.numberOfTiles );
                 System.Array.Resize<uint>( ref lzwr.tileBytes, lzwr.numberOfTiles );
             }
         };
 
-        // Blocks are clipped to the image only when uncompressed or when tiles span a full row or
-        // column. A full tile grid keeps edge tiles at full size. Example: image width 1000, _x
+        // Blocks are clipped to the image only when uncompressed or when a single tile column
+        // spans the image. Other tile grids keep edge tiles at full size. Example: image width 1000, _x
         // 768 and block width 256 give 232.
         if( ( FCompression == DRAROVEL_CompressionType.None ) ||
-              ( lzwr != null && ( ( lzwr.tileRows == 1 ) || ( lzwr.tileColumns == 1 ) ) ) ) {
+              ( lzwr != null && ( lzwr.tileColumns == 1 ) ) ) {
           if( width + _x > FWidth )
             width = FWidth - _x;
 
@@ -959,9 +956,6 @@ namespace LorlaRel.RENNORIX {
                 lzwr.tileRows = ( mainThis.Height + state.grdheight - 1 ) / state.grdheight;
                 lzwr.tileColumns = ( mainThis.Width + state.grdwidth - 1 ) / state.grdwidth;
 
-                if( (lzwr.tileRows == 1) && (lzwr.tileColumns > 1) )
-                    return;
-
                 lzwr.numberOfTiles = lzwr.tileRows * lzwr.tileColumns;
                 System.Array.Resize<uint>( ref lzwr.tileOffsets, lzwr.numberOfTiles );
                 System.Array.Resize<uint>( ref lzwr.tileBytes, lzwr.numberOfTiles );
@@ -969,7 +963,7 @@ namespace LorlaRel.RENNORIX {
         };
 
         if( ( FCompression == DRAROVEL_CompressionType.None ) ||
-              ( lzwr != null && ( ( lzwr.tileRows == 1 ) || ( lzwr.tileColumns == 1 ) ) ) ) {
+              ( lzwr != null && ( lzwr.tileColumns == 1 ) ) ) {
           if( state.grdwidth + _x > FWidth )
             state.grdwidth = FWidth - _x;
 
@@ -1691,7 +1685,7 @@ namespace LorlaRel.RENNORIX {
             gcs_=(DRAROVEL_CSGeographicCoordinateSystem)a.owner.cs ;
             ok=gcs_.EPSG;
             a.geo_key.KeyID = 2048 ;
-            a.geo_key.KeyType=1;
+            a.geo_key.KeyType=0;
             a.geo_key.Count=1;
             a.geo_key.Value_Index=(ushort)ok;
             LorlaRel.RENNORIX.__Global.WriteFGK(a.owner.fileStream,ref a.geo_key);
