@@ -324,7 +324,10 @@ namespace LorlaRel.RENNORIX
 		else
 		  ii = _format ;
 
-		vi = selectedCRS ;
+		if ( !LorlaRel.RTL.__Global.IsStringEmpty( this.ForcedCRS ) )
+		  vi = this.ForcedCRS ;
+		else
+		  vi = selectedCRS ;
 		// Without a selected CRS, requests fall back to EPSG:4326.
 		if ( LorlaRel.RTL.__Global.IsStringEmpty( vi ) ) {
 		  vi = "EPSG:4326";
