@@ -735,7 +735,7 @@ namespace LorlaRel.RENNORIX
 							}
 						}
 						else {
-							i = FPageSize;
+							i = FPageSize > 0 ? FPageSize : -1;
 						}
 
 						// When the budget is used up (remaining count 0), no request is sent and
@@ -1281,8 +1281,6 @@ public void Load(
 	// fields that the requests rely on.
 	FPath = _path;
 	FFeatures.Clear(
-	);
-	FMetadata.Clear(
 	);
 	FServiceInfo.Clear(
 	);
