@@ -69,9 +69,8 @@ namespace LorlaRel.RENNORIX
         /// </param>
         public static void RegisterFont(String _str)
         {
-            // The first call only builds the registry from the *.ttf files in the Windows fonts
-            // folder and ignores _str; _str is registered only once the registry exists, so a
-            // custom font needs a second call.
+            // The first call builds the registry from the *.ttf files in the Windows fonts
+            // folder; _str is then registered whenever it is not empty.
             if (__Global.FontAll == null)
             {
                 __Global.FontAll = new LorlaRel.RTL.TList<RENNORIX.Internal.FontEntity>(); 
@@ -80,11 +79,17 @@ namespace LorlaRel.RENNORIX
                     for (int i = 0; i < list.Length; i++)
                     {
                         String f = list[i];
-                        RegisterFontInternal(f);
+                        try
+                        {
+                            RegisterFontInternal(f);
+                        }
+                        catch (Exception)
+                        {
+                        }
                     }
                     
             }
-            else
+            if (!String.IsNullOrEmpty(_str))
                 RegisterFontInternal(_str);
         }
 
@@ -572,9 +577,16 @@ namespace LorlaRel.RENNORIX
             {
 
                 DRAROVEL_FontReader v = this;
-                // The raw OS/2 fsType bits are returned unchanged, so the result is never
-                // negative.
-                int _retval_ = (v.fontReader as RENNORIX.Internal.TTFFont).OS2raw.fsType;
+                // The OS/2 fsType bits are mapped to the documented values: installable or
+                // editable gives 1, preview and print gives 0, restricted gives -1.
+                int fsType = (v.fontReader as RENNORIX.Internal.TTFFont).OS2raw.fsType;
+                int _retval_;
+                if (((fsType & 8) != 0) || ((fsType & 14) == 0))
+                    _retval_ = 1;
+                else if ((fsType & 4) != 0)
+                    _retval_ = 0;
+                else
+                    _retval_ = -1;
                 return _retval_;
             }
         }
