@@ -141,9 +141,9 @@ namespace LorlaRel.RENNORIX
         )
         {
             float result ;
-            // NaN is returned when either part is zero, including purely real or purely imaginary
-            // samples. Callers must handle NaN as well as the -pi..pi range.
-            if ( ( _real != 0 ) && ( _imaginary != 0 ) )
+            // NaN is returned when both parts are zero. Callers must handle NaN as well as the
+            // -pi..pi range.
+            if ( ( _real != 0 ) || ( _imaginary != 0 ) )
                 result = (float)LorlaRel.RTL.__Global.ArcTan2( _imaginary, _real ) ;
             else
                 result = float.NaN ;
@@ -585,10 +585,13 @@ namespace LorlaRel.RENNORIX
                     }
                 }
 
-                // A cancel returns null with the spectrum still unshifted. The closing swap is
-                // skipped, and EndEvent still runs.
+                // A cancel restores the stored spectrum shift and returns null, and EndEvent still
+                // runs.
                 if( Slb.PushEvent(  ) )
+                {
+                    swapHalves2D(  ) ;
                     return null;
+                }
             }
 
             isComplete      = true;
@@ -627,7 +630,10 @@ namespace LorlaRel.RENNORIX
                 }
 
                 if( Slb.PushEvent(  ) )
+                {
+                    swapHalves2D(  ) ;
                     return null;
+                }
             }
             swapHalves2D(  ) ;
             }
@@ -698,7 +704,7 @@ namespace LorlaRel.RENNORIX
             // needed.
             n = signalSize ;
 
-            // Shifting is done by adding k to the sample index inside the angle. For n = 8 and
+            // Shifting is done by adding k to the frequency index inside the angle. For n = 8 and
             // Shifted, k = 4. No array swap follows, so Invert must use the same k, which means
             // Shifted must not change between the forward and inverse calls.
             if ( shifted )
@@ -718,7 +724,7 @@ namespace LorlaRel.RENNORIX
                 int t2_n = n - 1;
                 for ( int j = 0 ; j <= t2_n ; j++ )
                 {
-                    temp = w * i * ( j + k ) ;
+                    temp = w * ( i + k ) * j ;
                     LorlaRel.RTL.__Global.SinCos( temp, ref temp_x, ref temp_y ) ;
 
                     a_t = temp_x ;
