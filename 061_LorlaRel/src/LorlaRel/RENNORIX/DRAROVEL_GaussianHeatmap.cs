@@ -160,9 +160,8 @@ namespace LorlaRel.RENNORIX
                                 // downward.
                                 k = lck.Bounds.Height - i;
                                 // Contributions are summed, so overlapping points add up; only a
-                                // cell equal to -99999 is treated as empty. A cell filled with
-                                // another no-data or default value is added to as if it held data.
-                                if (lck.Grid[k][j] != (-99999))
+                                // cell still holding the fill value is treated as empty.
+                                if (lck.Grid[k][j] != getNoDataValue( ref ctx ))
                                     v += lck.Grid[k][j];
                                 lck.Grid[k][j] = v;
                                 // Raw values are counted only when the point paints at least one
@@ -193,10 +192,10 @@ namespace LorlaRel.RENNORIX
                         minval = 3.4e38f;
                         maxval = -3.4e38f;
                         // This loop runs from row and column 0 to Height and Width, not from the
-                        // lock bounds, and skips cells left at -99999.
+                        // lock bounds, and skips cells left at the fill value.
                         for (i = 0; i <= lck.Bounds.Height; i++) {
                             for (j = 0; j <= lck.Bounds.Width; j++) {
-                                if (lck.Grid[i][j] == (-99999)) continue;
+                                if (lck.Grid[i][j] == getNoDataValue( ref ctx )) continue;
                                 v = lck.Grid[i][j];
                                 v = (float)(al * v + bt);
                                 lck.Grid[i][j] = v;
