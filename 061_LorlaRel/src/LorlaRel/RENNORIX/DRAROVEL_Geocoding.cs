@@ -1137,9 +1137,9 @@ namespace LorlaRel.RENNORIX
 
 					for (int j = 0, stop__=als.Count - 1; j <= stop__; j++)
 					{
+						m.fld = null;
 						for (int k = 0, stop___=matchingFields.Count - 1; k <= stop___; k++)
 						{
-							m.fld = (GEOfield)(matchingFields[k]);
 							if (((GEOfield)(matchingFields[k])).Name == als.get_Names(j))
 							{
 								m.fld = (GEOfield)(matchingFields[k]);
@@ -2759,7 +2759,7 @@ namespace LorlaRel.RENNORIX
         {
             // A crossing of two arcs with the same road name is a joint inside one road, not an
             // intersection.
-            if (layer.GetField(firstUid, roadNameField) == layer.GetField(secondUid, roadNameField))
+            if (Object.Equals(layer.GetField(firstUid, roadNameField), layer.GetField(secondUid, roadNameField)))
                 return; // skip identical results
 
             {
@@ -3114,7 +3114,7 @@ namespace LorlaRel.RENNORIX
             // Skips the pair when every WORDCHARS field is equal on both roads, such as the same
             // street continuing through a node. With an empty wordChars list nothing is skipped.
             for (int i = 0, stop_=state.geocoding.wordChars.Count - 1; i <= stop_; i++)
-                if (state.geocoding.layer.GetField(firstUid, state.geocoding.wordChars[i]) != state.geocoding.layer.GetField(secondUid, state.geocoding.wordChars[i]))
+                if (!Object.Equals(state.geocoding.layer.GetField(firstUid, state.geocoding.wordChars[i]), state.geocoding.layer.GetField(secondUid, state.geocoding.wordChars[i])))
                     break;
                 else
                 if (i == state.geocoding.wordChars.Count - 1)
