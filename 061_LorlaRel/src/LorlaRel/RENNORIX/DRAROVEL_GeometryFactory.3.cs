@@ -371,6 +371,10 @@ namespace LorlaRel.RENNORIX
                      swapPoints(ref pts, ref pts.p1, ref pts.p2) ;
                 }
 
+                if ((pts.p1.X == pts.p2.X)) {
+                     swapPoints(ref pts, ref pts.p2, ref pts.p3) ;
+                }
+
                 // slope
                 if ( pts.p1.X != pts.p2.X )
                     d1 = (pts.p2.Y - pts.p1.Y) / (pts.p2.X - pts.p1.X) ;
@@ -500,6 +504,10 @@ namespace LorlaRel.RENNORIX
 
                 if ((pts.p2.X == pts.p3.X)) {
                      swapPoints3D(ref pts, ref pts.p1, ref pts.p2) ;
+                }
+
+                if ((pts.p1.X == pts.p2.X)) {
+                     swapPoints3D(ref pts, ref pts.p2, ref pts.p3) ;
                 }
 
                 // slope
