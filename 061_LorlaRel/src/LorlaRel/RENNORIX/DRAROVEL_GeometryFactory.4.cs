@@ -822,6 +822,8 @@ namespace LorlaRel.RENNORIX
             // An odd number of crossings to the right of the point means the point is inside.
             if ( ( crossings % 2 ) == 1 ) {
                inside = true;
+            } else {
+               inside = false;
             }
 
             if ( !inside ) break;
@@ -1035,6 +1037,8 @@ namespace LorlaRel.RENNORIX
             }
             if ( ( crossings % 2 ) == 1 ) {
                inside = true;
+            } else {
+               inside = false;
             }
 
             if ( !inside ) break;
