@@ -447,7 +447,7 @@ namespace LorlaRel.RENNORIX {
 		) {
 			// The layer's EPSG code is passed as _srid, so an SRID is embedded whenever that code
 			// is positive.
-			if( _shp!= null && _shp.Layer != null )
+			if( _shp!= null && _shp.Layer != null && _shp.Layer.CS != null )
 					GisExportPointToEWKB( _shp, _shp.Layer.CS.EPSG, ref _ewkb) ;
 				else
 					GisExportPointToEWKB( _shp, 0,                  ref _ewkb) ;
@@ -1120,7 +1120,7 @@ namespace LorlaRel.RENNORIX {
 		) {
 			// The layer's EPSG code is passed as _srid, so an SRID is embedded whenever that code
 			// is positive.
-			if( _shp!= null && _shp.Layer != null )
+			if( _shp!= null && _shp.Layer != null && _shp.Layer.CS != null )
 					GisExportMultiPointToEWKB( _shp, _shp.Layer.CS.EPSG, ref _ewkb) ;
 				else
 					GisExportMultiPointToEWKB( _shp, 0,                  ref _ewkb) ;
