@@ -1189,8 +1189,8 @@ namespace LorlaRel.RENNORIX {
           _wr.numfigures += _shp.GetNumParts() ;
           _wr.numpoints  += _shp.GetNumPoints() ;
           _wr.parts = null ;
-          // The ring analysis is stored in the writer and reused by writeShape. For a Complex
-          // holding several polygons, only the last one analysed stays in parts.
+          // The ring analysis is stored in the writer for counting; writeShape repeats it for the
+          // polygon it writes.
           detectPolygonParts( _shp, ref _wr.parts, ref _wr.ismultipoly ) ;
           if( _wr.ismultipoly ) {
             outer = 0 ;
@@ -1425,6 +1425,7 @@ namespace LorlaRel.RENNORIX {
             writeShapePoint( ref _wr, _shp, i ) ;
             _wr.ifigure++ ;
           }
+          _wr.ishape++ ;
           break ;
         case DRAROVEL_ShapeType.Arc :
           if( _shp.GetNumParts() == 1 ) {
@@ -1442,12 +1443,14 @@ namespace LorlaRel.RENNORIX {
               _wr.buffer.WriteByte( shapeTypePos( ref _wr, _wr.ishape ), 2 ) ;
               writeLineFigure( ref _wr, _shp, i ) ;
             }
+            _wr.ishape++ ;
           }
           break ;
         case DRAROVEL_ShapeType.Polygon :
         case DRAROVEL_ShapeType.MultiPatch :
-          // ismultipoly comes from the last countShape call for a polygon, so the counting and
-          // writing paths must see the same polygon.
+          // The ring analysis is repeated here for this polygon, so the counting and writing
+          // paths see the same rings.
+          detectPolygonParts( _shp, ref _wr.parts, ref _wr.ismultipoly ) ;
           if( _wr.ismultipoly ) {
             _wr.buffer.WriteByte( shapeTypePos( ref _wr, _wr.ishape ), 6 ) ;
             parent = _wr.ishape ;
@@ -1512,6 +1515,7 @@ namespace LorlaRel.RENNORIX {
             crossings++ ;
           }
         }
+        res = false ;
         if( crossings % 2 == 1 ) {
           res = true ;
         }
