@@ -288,7 +288,7 @@ namespace LorlaRel.RENNORIX
 					sourceY = (int)LorlaRel.RTL.__Global.RoundS( _source.Top + j  * yRatio );
 					if ( sourceY < 0 ) continue ;
 					if ( sourceY >= ( h - 1 ) ) continue ;
-					grid[y][x] = _grid[sourceY][sourceX];
+					grid[x][y] = _grid[sourceX][sourceY];
 					j ++;
 				}
 			}
