@@ -341,13 +341,14 @@ __kernel void hillshade(
   }
  
   float dzdx, dzdy, slope, aspct, hlshd ;
+#define NB(k) ((input[k]==noval_i)?val:input[k])
   
   if((ix>0)&&(ix<w-1)&&(iy>0)&&(iy<h-1))
   {
-    dzdx = ( ( input[i-w+1] + 2*input[i+1] + input[i+w+1] ) -
-             ( input[i-w-1] + 2*input[i-1] + input[i+w-1] ) ) / ( 8.0*dist_h ) ;
-    dzdy = ( ( input[i+w-1] + 2*input[i+w] + input[i+w+1] ) -
-             ( input[i-w-1] + 2*input[i-w] + input[i-w+1] ) ) / ( 8.0*dist_v ) ;
+    dzdx = ( ( NB(i-w+1) + 2*NB(i+1) + NB(i+w+1) ) -
+             ( NB(i-w-1) + 2*NB(i-1) + NB(i+w-1) ) ) / ( 8.0*dist_h ) ;
+    dzdy = ( ( NB(i+w-1) + 2*NB(i+w) + NB(i+w+1) ) -
+             ( NB(i-w-1) + 2*NB(i-w) + NB(i-w+1) ) ) / ( 8.0*dist_v ) ;
   }
   else
   {
@@ -355,20 +356,20 @@ __kernel void hillshade(
     {
       if(iy==0)
       {
-        dzdx = ( ( val + 2*input[i+1] + input[i+w+1] ) - ( 4*val ) ) / ( 8.0*dist_h ) ;
-        dzdy = ( ( val + 2*input[i+w] + input[i+w+1] ) - ( 4*val ) ) / ( 8.0*dist_v ) ;
+        dzdx = ( ( val + 2*NB(i+1) + NB(i+w+1) ) - ( 4*val ) ) / ( 8.0*dist_h ) ;
+        dzdy = ( ( val + 2*NB(i+w) + NB(i+w+1) ) - ( 4*val ) ) / ( 8.0*dist_v ) ;
       }
       else
       if(iy==h-1)
       {
-        dzdx = ( ( input[i-w+1] + 2*input[i+1] + val ) - ( 4*val ) ) / ( 8.0*dist_h ) ;
-        dzdy = ( ( 4*val ) - ( val + 2*input[i-w] + input[i-w+1] ) ) / ( 8.0*dist_v ) ;
+        dzdx = ( ( NB(i-w+1) + 2*NB(i+1) + val ) - ( 4*val ) ) / ( 8.0*dist_h ) ;
+        dzdy = ( ( 4*val ) - ( val + 2*NB(i-w) + NB(i-w+1) ) ) / ( 8.0*dist_v ) ;
       }
       else
       {
-        dzdx = ( ( input[i-w+1] + 2*input[i+1] + input[i+w+1] ) - ( 4*val ) ) / ( 8.0*dist_h ) ;
-        dzdy = ( ( val + 2*input[i+w] + input[i+w+1] ) -
-                 ( val + 2*input[i-w] + input[i-w+1] ) ) / ( 8.0*dist_v ) ;
+        dzdx = ( ( NB(i-w+1) + 2*NB(i+1) + NB(i+w+1) ) - ( 4*val ) ) / ( 8.0*dist_h ) ;
+        dzdy = ( ( val + 2*NB(i+w) + NB(i+w+1) ) -
+                 ( val + 2*NB(i-w) + NB(i-w+1) ) ) / ( 8.0*dist_v ) ;
       }
     }
     else 
@@ -376,35 +377,35 @@ __kernel void hillshade(
     {
       if(iy==0)
       {
-        dzdx = ( ( 4*val ) - ( val + 2*input[i-1] + input[i+w-1] ) ) / ( 8.0*dist_h ) ;
-        dzdy = ( ( input[i+w-1] + 2*input[i+w] + val ) - ( 4*val ) ) / ( 8.0*dist_v ) ;
+        dzdx = ( ( 4*val ) - ( val + 2*NB(i-1) + NB(i+w-1) ) ) / ( 8.0*dist_h ) ;
+        dzdy = ( ( NB(i+w-1) + 2*NB(i+w) + val ) - ( 4*val ) ) / ( 8.0*dist_v ) ;
       }
       else
       if(iy==h-1)
       {
-        dzdx = ( ( 4*val ) - ( input[i-w-1] + 2*input[i-1] + val ) ) / ( 8.0*dist_h ) ;
-        dzdy = ( ( 4*val ) - ( input[i-w-1] + 2*input[i-w] + val ) ) / ( 8.0*dist_v ) ;
+        dzdx = ( ( 4*val ) - ( NB(i-w-1) + 2*NB(i-1) + val ) ) / ( 8.0*dist_h ) ;
+        dzdy = ( ( 4*val ) - ( NB(i-w-1) + 2*NB(i-w) + val ) ) / ( 8.0*dist_v ) ;
       }
       else
       {
-        dzdx = ( ( 4*val ) - ( input[i-w-1] + 2*input[i-1] + input[i+w-1] ) ) / ( 8.0*dist_h ) ;
-        dzdy = ( ( input[i+w-1] + 2*input[i+w] + val ) -
-                 ( input[i-w-1] + 2*input[i-w] + val ) ) / ( 8.0*dist_v ) ;
+        dzdx = ( ( 4*val ) - ( NB(i-w-1) + 2*NB(i-1) + NB(i+w-1) ) ) / ( 8.0*dist_h ) ;
+        dzdy = ( ( NB(i+w-1) + 2*NB(i+w) + val ) -
+                 ( NB(i-w-1) + 2*NB(i-w) + val ) ) / ( 8.0*dist_v ) ;
       }
     }
     else
     {
       if(iy==0)
       {
-        dzdx = ( ( val + 2*input[i+1] + input[i+w+1] ) -
-                 ( val + 2*input[i-1] + input[i+w-1] ) ) / ( 8.0*dist_h ) ;
-        dzdy = ( ( input[i+w-1] + 2*input[i+w] + input[i+w+1] ) - ( 4*val ) ) / ( 8.0*dist_v ) ;
+        dzdx = ( ( val + 2*NB(i+1) + NB(i+w+1) ) -
+                 ( val + 2*NB(i-1) + NB(i+w-1) ) ) / ( 8.0*dist_h ) ;
+        dzdy = ( ( NB(i+w-1) + 2*NB(i+w) + NB(i+w+1) ) - ( 4*val ) ) / ( 8.0*dist_v ) ;
       }
       else if(iy==h-1)
       {
-        dzdx = ( ( input[i-w+1] + 2*input[i+1] + val ) -
-                 ( input[i-w-1] + 2*input[i-1] + val ) ) / ( 8.0*dist_h ) ;
-        dzdy = ( ( 4*val ) - ( input[i-w-1] + 2*input[i-w] + input[i-w+1] ) ) / ( 8.0*dist_v ) ;
+        dzdx = ( ( NB(i-w+1) + 2*NB(i+1) + val ) -
+                 ( NB(i-w-1) + 2*NB(i-1) + val ) ) / ( 8.0*dist_h ) ;
+        dzdy = ( ( 4*val ) - ( NB(i-w-1) + 2*NB(i-w) + NB(i-w+1) ) ) / ( 8.0*dist_v ) ;
       }    
     }
   }
