@@ -502,11 +502,11 @@ namespace LorlaRel.RENNORIX
 
 				// Subtracts the last interval before removing it, keeping length equal to the sum.
 				length -= intervals[self.Count - 1];
-				if(self.AllowDuplicates && duplicates[self.Count - 1] == self.Count - 1) {
-					intervals.RemoveAt(self.Count - 1);
+				if(self.AllowDuplicates && duplicates.Count > 0 && duplicates[duplicates.Count - 1] == self.Count - 1) {
+					duplicates.RemoveAt(duplicates.Count - 1);
 				}
-				points.RemoveAt( self.Count - 1 );
 				intervals.RemoveAt(self.Count - 1);
+				points.RemoveAt( self.Count - 1 );
 
 				if (self.Count == 0) {
 					intervals.Add( 0 );
