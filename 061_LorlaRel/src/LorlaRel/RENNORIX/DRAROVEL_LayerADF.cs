@@ -181,8 +181,8 @@ namespace LorlaRel.RENNORIX
                 if ((scaleX == 0) || (scaleY == 0)) {
                     LorlaRel.RTL.__Global.Abort();
                 }
-                FBitHeight = (int) LorlaRel.RTL.__Global.RoundS((FExtent.YMax - FExtent.YMin) / scaleX);
-                FBitWidth = (int) LorlaRel.RTL.__Global.RoundS((FExtent.XMax - FExtent.XMin) / -scaleY);
+                FBitHeight = (int) LorlaRel.RTL.__Global.RoundS((FExtent.YMax - FExtent.YMin) / -scaleY);
+                FBitWidth = (int) LorlaRel.RTL.__Global.RoundS((FExtent.XMax - FExtent.XMin) / scaleX);
 
                 j = (FBitHeight + tileHeight - 1) / tileHeight;
 
@@ -1013,7 +1013,7 @@ namespace LorlaRel.RENNORIX
                 }
                 temptile.HV6X[0].StripByteCounts = temptile.HV6X[0].StripByteCounts - 2 - bHeader_;
                 temptile.HV6X[0].StripOffsets = temptile.HV6X[0].StripOffsets + 4 + bHeader_;
-                temptile.PV6t = true;
+                temptile.PV6t = false;
 
                 if ((temptile.xV6P == 255) && (!temptile.PV6t)) {
                     initDecoder(_tileIdx);
@@ -1156,6 +1156,9 @@ namespace LorlaRel.RENNORIX
                 Captured.layer.indexStream = Captured.layer.openBufferedFileStream(
                     Captured.layer.indexPath);
                 Captured.layer.currentPart = Captured.partno;
+                for (i = 0; i <= Captured.layer.tilesPerRow - 1; i++) {
+                    (Captured.layer.tileInfos[i] as Internal.WKJ).PV6t = false;
+                }
 
                 result = true;
             }
