@@ -285,13 +285,13 @@ namespace LorlaRel.RENNORIX {
 				result = true ;
 
 				if ( dataSize == 2 ) {
-					pos = (( _pt.X + 1) * FBitHeight - _pt.Y) * 2 + 256;
+					pos = (( _pt.X + 1) * FBitHeight - _pt.Y - 1) * 2 + 256;
 					fileStream.Seek(pos, SeekOrigin.Begin);
 					fileStream.ReadSmallInt(ref ival, 2);
 					_ar[0] = ival;
 				}
 				else {
-					pos = (( _pt.X + 1) * FBitHeight - _pt.Y) * 4 + 256;
+					pos = (( _pt.X + 1) * FBitHeight - _pt.Y - 1) * 4 + 256;
 					fileStream.Seek(pos, SeekOrigin.Begin);
 					fileStream.ReadSingle(ref fval, 4);
 					_ar[0] = fval;
