@@ -575,7 +575,9 @@ namespace LorlaRel.RENNORIX
 				pl.SubLayers.Clear();
                 // Unlike setUp, this loop does not set a name or a coordinate system and does not
                 // recompute the scales or cell sizes.
-                for (int i = 0; i <= cadrgDecoder.BDSubLayersList.Count - 1; i++)
+                int len = (cadrgDecoder.BDSubLayersList != null) ? cadrgDecoder.BDSubLayersList.Count :
+                    ((cadrgDecoder.BoundaryRectangleRecords != null) ? cadrgDecoder.BoundaryRectangleRecords.Length : 0);
+                for (int i = 0; i <= len - 1; i++)
                 {
                     global::Internal.BKL layersub = new global::Internal.BKL();
                     layersub.Path = "";
