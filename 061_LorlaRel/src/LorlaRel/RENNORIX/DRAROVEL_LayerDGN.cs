@@ -1780,9 +1780,9 @@ namespace LorlaRel.RENNORIX
 		{
 			cursors[ 0 ].currShape.Unlock() ;
 
-			if( ( int )elmLevel < SubLayers.Count ) {
+			if( SubLayers != null ) {
 				int i = levelIndexOf( ( int )elmLevel ) ;
-				if( i != -1 )
+				if( ( i != -1 ) && ( i < SubLayers.Count ) )
 					cursors[ 0 ].currShape.Layer = ( DRAROVEL_LayerVector )SubLayers[ i ] ;
 			}
 		}
@@ -2304,7 +2304,7 @@ namespace LorlaRel.RENNORIX
 			int i ;
 
 			base.RevertShapes() ;
-			for( i = 0 ; i <= 1 ; i++ )
+			for( i = 0 ; i <= System.Math.Min( 1, ( cursors == null ? 0 : cursors.Length ) - 1 ) ; i++ )
 				cursors[ i ].currShape = null ;
 		}
 
