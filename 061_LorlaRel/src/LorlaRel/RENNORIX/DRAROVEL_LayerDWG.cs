@@ -549,7 +549,7 @@ namespace LorlaRel.RENNORIX
                     LorlaRel.RTL.__Global.SinCos( _alpha, ref _variableS, ref _variableC );
                     _p = __Global.GisPoint3D( _circle.Center.X + _circle.Radius * _variableC,
                                               _circle.Center.Y + _circle.Radius * _variableS,
-                                              _circle.Center.Z + _circle.Radius );
+                                              _circle.Center.Z );
                     _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _p ) );
                     _alpha = _alpha + _delta;
                 }
@@ -691,10 +691,12 @@ namespace LorlaRel.RENNORIX
                 }
 
                 _setExtrusion( ref _struct, _ellipse.Extrusion );
+                DRAROVEL_Point3D _center = _ellipse.Center;
+                DRAROVEL_Point3D _majorAxis = _ellipse.MajorAxis;
                 if ( !__Global.GisIsSamePoint3D( _ellipse.Extrusion, __Global.GisPoint3D( 0.0, 0.0, 1.0 ) ) )
                 {
-                    _ellipse.Center = _uprojFromDXF( ref _struct, _ellipse.Center );
-                    _ellipse.MajorAxis = _uprojFromDXF( ref _struct, _ellipse.MajorAxis );
+                    _center = _uprojFromDXF( ref _struct, _center );
+                    _majorAxis = _uprojFromDXF( ref _struct, _majorAxis );
                 }
 
                 _struct.shp.Lock( DRAROVEL_Lock.Projection );
@@ -713,54 +715,54 @@ namespace LorlaRel.RENNORIX
                 int _iter = (int)LorlaRel.RTL.__Global.RoundS( _alphaStart * 180.0 / Math.PI );
                 int _jter = (int)LorlaRel.RTL.__Global.RoundS( _alphaEnd * 180.0 / Math.PI );
 
-                _newA = LorlaRel.RTL.__Global.Sqrt( _ellipse.MajorAxis.X * _ellipse.MajorAxis.X +
-                                                    _ellipse.MajorAxis.Y * _ellipse.MajorAxis.Y +
-                                                    _ellipse.MajorAxis.Z * _ellipse.MajorAxis.Z );
+                _newA = LorlaRel.RTL.__Global.Sqrt( _majorAxis.X * _majorAxis.X +
+                                                    _majorAxis.Y * _majorAxis.Y +
+                                                    _majorAxis.Z * _majorAxis.Z );
                 _newB = _newA * _ellipse.AxisRatio;
-                _degA = LorlaRel.RTL.__Global.ArcTan2( _ellipse.MajorAxis.Y, _ellipse.MajorAxis.X );
+                _degA = LorlaRel.RTL.__Global.ArcTan2( _majorAxis.Y, _majorAxis.X );
 
                 if ( _alphaStart <= _alphaEnd )
                 {
                     _alphaUsed = _alphaStart;
                     _closeP = __Global.GisPoint3D( _newA * LorlaRel.RTL.__Global.Cos( _alphaUsed ), _newB * LorlaRel.RTL.__Global.Sin( _alphaUsed ), 0.0 );
-                    _rotatePoint( ref _struct, ref _closeP, _ellipse.Center, _degA );
+                    _rotatePoint( ref _struct, ref _closeP, _center, _degA );
                     _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _closeP ) );
                     for ( int i = 1; i <= _jter - _iter; i++ )
                     {
                         _alphaUsed = ( _iter + i ) * Math.PI / 180.0;
                         _closeP = __Global.GisPoint3D( _newA * LorlaRel.RTL.__Global.Cos( _alphaUsed ), _newB * LorlaRel.RTL.__Global.Sin( _alphaUsed ), 0.0 );
-                        _rotatePoint( ref _struct, ref _closeP, _ellipse.Center, _degA );
+                        _rotatePoint( ref _struct, ref _closeP, _center, _degA );
                         _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _closeP ) );
                     }
                     _alphaUsed = _alphaEnd;
                     _closeP = __Global.GisPoint3D( _newA * LorlaRel.RTL.__Global.Cos( _alphaUsed ), _newB * LorlaRel.RTL.__Global.Sin( _alphaUsed ), 0.0 );
-                    _rotatePoint( ref _struct, ref _closeP, _ellipse.Center, _degA );
+                    _rotatePoint( ref _struct, ref _closeP, _center, _degA );
                     _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _closeP ) );
                 }
                 else
                 {
                     _alphaUsed = _alphaStart;
                     _closeP = __Global.GisPoint3D( _newA * LorlaRel.RTL.__Global.Cos( _alphaUsed ), _newB * LorlaRel.RTL.__Global.Sin( _alphaUsed ), 0.0 );
-                    _rotatePoint( ref _struct, ref _closeP, _ellipse.Center, _degA );
+                    _rotatePoint( ref _struct, ref _closeP, _center, _degA );
                     _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _closeP ) );
 
                     for ( int i = 1; i <= 360 - _iter - 1; i++ )
                     {
                         _alphaUsed = ( _iter + i ) * Math.PI / 180.0;
                         _closeP = __Global.GisPoint3D( _newA * LorlaRel.RTL.__Global.Cos( _alphaUsed ), _newB * LorlaRel.RTL.__Global.Sin( _alphaUsed ), 0.0 );
-                        _rotatePoint( ref _struct, ref _closeP, _ellipse.Center, _degA );
+                        _rotatePoint( ref _struct, ref _closeP, _center, _degA );
                         _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _closeP ) );
                     }
                     for ( int i = 360 - _iter + 1; i <= 360 - _iter + _jter; i++ )
                     {
                         _alphaUsed = ( i - ( 360 - _iter ) ) * Math.PI / 180.0;
                         _closeP = __Global.GisPoint3D( _newA * LorlaRel.RTL.__Global.Cos( _alphaUsed ), _newB * LorlaRel.RTL.__Global.Sin( _alphaUsed ), 0.0 );
-                        _rotatePoint( ref _struct, ref _closeP, _ellipse.Center, _degA );
+                        _rotatePoint( ref _struct, ref _closeP, _center, _degA );
                         _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _closeP ) );
                     }
                     _alphaUsed = _alphaEnd;
                     _closeP = __Global.GisPoint3D( _newA * LorlaRel.RTL.__Global.Cos( _alphaUsed ), _newB * LorlaRel.RTL.__Global.Sin( _alphaUsed ), 0.0 );
-                    _rotatePoint( ref _struct, ref _closeP, _ellipse.Center, _degA );
+                    _rotatePoint( ref _struct, ref _closeP, _center, _degA );
                     _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _closeP ) );
                 }
                 _struct.shp.Unlock();
@@ -1204,6 +1206,7 @@ namespace LorlaRel.RENNORIX
                                     {
                                         _s.text.Append( _s.revert[i] );
                                     }
+                                    _s.revert.Clear();
                                     _s.tkn.Execute( _s.codevalue.ToString(), new char[] { '|' } );
                                     for ( i = 0; i <= _s.tkn.Result.Count - 1; i += 1 )
                                     {
@@ -1514,8 +1517,8 @@ namespace LorlaRel.RENNORIX
                 _struct.shp = _struct.mw.CreateShape( DRAROVEL_ShapeType.Polygon, DRAROVEL_DimensionType.XYZ );
                 _struct.shp.Lock( DRAROVEL_Lock.Projection );
                 _struct.shp.AddPart();
-                _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _face.Corner2 ) );
                 _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _face.Corner1 ) );
+                _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _face.Corner2 ) );
                 _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _face.Corner3 ) );
                 if ( !__Global.GisIsSamePoint3D( _face.Corner3, _face.Corner4 ) )
                 {
