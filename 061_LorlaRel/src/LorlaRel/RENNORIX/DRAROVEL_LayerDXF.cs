@@ -4109,7 +4109,7 @@ namespace LorlaRel.RENNORIX
 				_state.owner.stream.Read ( buf, 2 ) ;
 			}
 
-			object res = LorlaRel.RTL.__Global.IntToStr ( buf [ 1 ] + buf [ 0 ] ) ;
+			object res = LorlaRel.RTL.__Global.IntToStr ( ( buf [ 1 ] << 8 ) + buf [ 0 ] ) ;
 			_state.owner.lineNo = _state.owner.lineNo + 1 ;
 			_state.owner.isEof = _state.owner.stream.Position >= _state.owner.stream.Size ;
 			return res ;
@@ -4382,6 +4382,7 @@ namespace LorlaRel.RENNORIX
 
 				if ( CodePage == 65001 ) {
 					CodePage = __Global.GisSystemCodePage();
+					outStream.CodePage = CodePage ;
 				}
 
 				switch ( CodePage ) {
