@@ -326,6 +326,7 @@ namespace LorlaRel.RENNORIX
 				{
 					bh.Params.Pixel.GridBand = bh.Params.Pixel.RedBand;
 				}
+				FNoDataValue = tmpNoData;
 				bh.Params.Pixel.GridNoValue = FNoDataValue;
 				// workaround to make some palette colors not transparent if they are first
 				redTransp[0] = 1;
@@ -790,8 +791,8 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// Returns the grid value under a screen point. The offset is computed, but the value comes
-		/// from gridBuffer indexed by the raw X.
+		/// Returns the grid value under a screen point. The value comes from gridBuffer at the
+		/// computed view-relative offset.
 		/// </summary>
 		protected internal override bool getNativeValue( System.Drawing.Point _pt ,
 			double[] _ar )
@@ -829,7 +830,7 @@ namespace LorlaRel.RENNORIX
 
 			off = y * this.bufferWidth + x;
 
-			_ar[ 0 ] = gridBuffer[ _pt.X ];
+			_ar[ 0 ] = gridBuffer[ off ];
 			return retvalue;
 		}
 
@@ -913,7 +914,7 @@ namespace LorlaRel.RENNORIX
 						_count, 1 ) ;
 					for ( off = 0; off < _count; ++off )
 					{
-						_buffer[ i + off ] = gridBuffer[ off ];
+						_buffer[ off * FBandsCount + i ] = gridBuffer[ off ];
 					}
 				}
 				System.Array.Resize<float>( ref this.gridBuffer, count ) ;
@@ -980,7 +981,7 @@ namespace LorlaRel.RENNORIX
 			}
 			else
 			{
-				left = _offset - this.viewLeft;
+				left = _start - this.viewLeft;
 				if ( left < 0 )
 				{
 					left = 0;
@@ -1484,6 +1485,7 @@ namespace LorlaRel.RENNORIX
 						bmp = null;
 					}
 				}
+				retvalue = true;
 			}
 			finally
 			{
@@ -1629,14 +1631,13 @@ namespace LorlaRel.RENNORIX
 				{
 					if ( ss[ i ] != FNoDataValue )
 					{
-						// Else-if: a value that lowers the minimum is not also tested against the
-						// maximum. With the inverted start from setUp, the first value only sets
-						// FMinZ.
+						// Each value is tested against both the minimum and the maximum. With the
+						// inverted start from setUp, the first value sets both.
 						if ( ss[ i ] < FMinZ )
 						{
 							FMinZ = ss[ i ] ;
 						}
-						else if ( ss[ i ] > FMaxZ )
+						if ( ss[ i ] > FMaxZ )
 						{
 							FMaxZ = ss[ i ] ;
 						}
