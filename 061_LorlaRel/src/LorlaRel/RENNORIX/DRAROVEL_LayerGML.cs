@@ -2147,7 +2147,7 @@ namespace LorlaRel.RENNORIX
                       requestedShapeType = DRAROVEL_ShapeType.MultiPoint;
                   else if (sd == "LINESTRING")
                       requestedShapeType = DRAROVEL_ShapeType.Arc;
-                  else if (sd == "MULITLINESTRING")
+                  else if (sd == "MULTILINESTRING")
                       requestedShapeType = DRAROVEL_ShapeType.Arc;
                   else if (sd ==  "POLYGON")
                       requestedShapeType = DRAROVEL_ShapeType.Polygon;
@@ -2345,6 +2345,7 @@ namespace LorlaRel.RENNORIX
             int i1 = 0;
             Int64 l1;
             bool v1 = false;
+            bool completed = false;
             String oldScope = default;
             DRAROVEL_FileStream s;
             IMXAttributes attrs;
@@ -2495,6 +2496,7 @@ namespace LorlaRel.RENNORIX
                     // The schema is written after the shapes so that it describes the final field
                     // list. It also goes to a temporary name first.
                     me.writeSchema(LorlaRel.RENNORIX.__Global.GetTemporaryName(p));
+                    completed = true;
                 } finally {
                     _layer.Scope = oldScope;
                     me.writeEndElement(" ", " ", "g:LORLAREL");
@@ -2508,7 +2510,7 @@ namespace LorlaRel.RENNORIX
 
                     // On cancel both temporary files are deleted and the existing files are left
                     // as they were.
-                    if( v1 )
+                    if( v1 || !completed )
                     {
                         LorlaRel.RTL.__Global.DeleteFile(LorlaRel.RENNORIX.__Global.GetTemporaryName(me.Path));
                         LorlaRel.RTL.__Global.DeleteFile(LorlaRel.RENNORIX.__Global.GetTemporaryName(p));
