@@ -928,7 +928,7 @@ namespace LorlaRel.RENNORIX
 						else
 						{
 							if( ( ( fileToken[0] == '-' ) || (fileToken[0] == '+' ) )
-								&& !( fileToken[1] >= '0' && fileToken[1] <= '9' ) )
+								&& ( ( fileToken.Length < 2 ) || !( fileToken[1] >= '0' && fileToken[1] <= '9' ) ) )
 							{
 								tmpf = FNoDataValue ;
 							}
