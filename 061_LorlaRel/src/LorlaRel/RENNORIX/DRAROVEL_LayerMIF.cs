@@ -2199,7 +2199,7 @@ namespace LorlaRel.RENNORIX
 		}
 		internal static bool containsKeyword( ref SetUpArgs args, string compareString)
 		{
-			bool Result =  RTL.__Global.Pos( compareString,  RTL.__Global.UpperCase( args.line)) > 0;
+			bool Result =  RTL.__Global.Pos( compareString,  RTL.__Global.UpperCase( args.line)) >= 0;
 			return Result;
 		}
 		internal static void ensureDummyField( ref ImportArgs args)
