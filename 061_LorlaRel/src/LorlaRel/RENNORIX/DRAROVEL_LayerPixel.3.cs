@@ -66,14 +66,14 @@ namespace LorlaRel.RENNORIX
                     starty = 0;
                     j  = (int)(  LorlaRel.RTL.__Global.RoundS    ( (FExtent.YMax - _extent.YMax) / FPixelSize.Y )  );
                 }
-                ww = _width;
+                ww = _width - startx;
 
                 // Clip the copied width so it never runs past the right edge of the layer. ww may
                 // become zero or negative, and then nothing is written.
                 if ( ( i + ww ) > FBitWidth )
                     ww = FBitWidth - i;
 
-                hh = _height;
+                hh = _height - starty;
 
                 if ( ( j + hh ) > FBitHeight )
                     hh = FBitHeight - j;
@@ -830,7 +830,7 @@ namespace LorlaRel.RENNORIX
                 }
                 else if ( ( bitsPerPixel >= 1 ) && ( bitsPerPixel <= 8 ) )
                 {
-                    for ( i = 0 ; i < len ; i++ )
+                    for ( i = 0 ; ( i < len ) && ( i < psw ) ; i++ )
                     {
                         _buffer[ i ] = paletteIndex( _rgbValues[ i ] );
                     }
@@ -1133,6 +1133,7 @@ namespace LorlaRel.RENNORIX
 
             int wdth                    ;
             int hgt                     ;
+            int got                     ;
 
             System.Drawing.Rectangle vr ;
 
@@ -1205,10 +1206,10 @@ namespace LorlaRel.RENNORIX
             for ( k = 0 ; k < pixct ; k++ )
             {
                 i = (int)(  LorlaRel.RTL.__Global.TruncS    ( (double)k * vl )  );
-                // Only wdth pixels are requested, but all FBitWidth entries of ln are scanned.
-                getNativeLineGrayGrid( ln, i, 0, wdth ) ;
+                // Only wdth pixels are requested, and only the entries actually filled are scanned.
+                got = getNativeLineGrayGrid( ln, i, 0, wdth ) ;
 
-                for (j = 0; j < FBitWidth; j++)
+                for (j = 0; j < got; j++)
                 {
                     if ( ( ln[ j ] != FNoDataValue ) && ( ln[ j ] != -99999.0f ) )
                     {
