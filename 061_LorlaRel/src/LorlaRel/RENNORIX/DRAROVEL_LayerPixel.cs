@@ -1467,7 +1467,7 @@ namespace LorlaRel.RENNORIX
                 pix = pixList[i];
                 if (_band != pix.fromBand)
                     continue;
-                if (((object)_cs == (object)pix.CS) && (_cs.EPSG != pix.CS.EPSG))
+                if (((object)_cs != (object)pix.CS) && (_cs.EPSG != pix.CS.EPSG))
                     continue;
                 if (fromBand != pix.fromBand)
                     continue;
