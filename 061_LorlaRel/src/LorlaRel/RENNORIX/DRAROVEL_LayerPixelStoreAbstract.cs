@@ -1205,6 +1205,7 @@ namespace LorlaRel.RENNORIX
                 Array.Resize(ref scaledBmpList, 0);
                 Array.Resize(ref scaledBmpEXWidthArray, 0);
                 Array.Resize(ref scaledBmpEXHeightArray, 0);
+                scaledBmpCount = -1;
             }
         }
 
