@@ -127,7 +127,7 @@ namespace LorlaRel.RENNORIX
                   // Lines are handed out as 24-bit colour, 3 bytes per pixel, made from the
                   // elevation through the colour ramp.
                   realBitCount = 24;
-                  realLineWidth = FBitWidth;
+                  realLineWidth = FBitWidth * 3;
                   intLineWidth = realLineWidth;
 
                   redTransp[0] = 1 ;
@@ -228,18 +228,18 @@ namespace LorlaRel.RENNORIX
                           // transparency for the layer.
                           if (iTemp == FNoDataValue) 
                           {
-                              _buffer[_offset + pixBufferPos + 0] = layer.colorNoData.R;
+                              _buffer[_offset + pixBufferPos + 0] = layer.colorNoData.B;
                               _buffer[_offset + pixBufferPos + 1] = layer.colorNoData.G;        
-                              _buffer[_offset + pixBufferPos + 2] = layer.colorNoData.B;   
+                              _buffer[_offset + pixBufferPos + 2] = layer.colorNoData.R;   
                               makeTransparent = true;
                           }
                           else
                           {
                               cl = layer.GetColorRamp(iTemp);
 
-                              _buffer[_offset + pixBufferPos + 0] = cl.R;
+                              _buffer[_offset + pixBufferPos + 0] = cl.B;
                               _buffer[_offset + pixBufferPos + 1] = cl.G;        
-                              _buffer[_offset + pixBufferPos + 2] = cl.B;  
+                              _buffer[_offset + pixBufferPos + 2] = cl.R;  
                           }
 
                           index += dataSize;
@@ -263,18 +263,18 @@ namespace LorlaRel.RENNORIX
                           rTemp = System.BitConverter.ToSingle(buffer, index);
                       if (rTemp == FNoDataValue) 
                       {
-                              _buffer[_offset + pixBufferPos + 0] = layer.colorNoData.R;
+                              _buffer[_offset + pixBufferPos + 0] = layer.colorNoData.B;
                               _buffer[_offset + pixBufferPos + 1] = layer.colorNoData.G;        
-                              _buffer[_offset + pixBufferPos + 2] = layer.colorNoData.B;   
+                              _buffer[_offset + pixBufferPos + 2] = layer.colorNoData.R;   
                               makeTransparent = true;
                       }
                       else
                       {
                           cl = layer.GetColorRamp(rTemp);
 
-                              _buffer[_offset + pixBufferPos + 0] = cl.R;
+                              _buffer[_offset + pixBufferPos + 0] = cl.B;
                               _buffer[_offset + pixBufferPos + 1] = cl.G;        
-                              _buffer[_offset + pixBufferPos + 2] = cl.B;                  
+                              _buffer[_offset + pixBufferPos + 2] = cl.R;                  
                       }
 
                           index += dataSize;
@@ -291,7 +291,7 @@ namespace LorlaRel.RENNORIX
                       }
                   }
 
-                  // The last pixel is written in B, G, R order, while the loop writes R, G, B.
+                  // The last pixel is written in B, G, R order, as in the loop.
                   _buffer[_offset + pixBufferPos + 0] = cl.B;
                   _buffer[_offset + pixBufferPos + 1] = cl.G;        
                   _buffer[_offset + pixBufferPos + 2] = cl.R;  
