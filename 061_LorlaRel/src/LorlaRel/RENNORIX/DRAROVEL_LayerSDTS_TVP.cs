@@ -118,11 +118,12 @@ namespace LorlaRel.RENNORIX
                         for (i = 0; i <= olist.Count - 1 ; i++)
                         {
                              // FindLayer result is passed on unchecked, and a reader that is not
-                             // an attribute reader gives null here, which takes no fields but
-                             // fails at Rewind.
+                             // an attribute reader gives null here, which takes no fields and
+                             // is not rewound.
                              poAttrReader = oTransfer.GetLayerIndexedReader(oTransfer.FindLayer(olist[i])) as DRAROVEL_SDTSAttrReader;
                              layer.takeFieldDefn(poAttrReader);
-                             poAttrReader.Rewind();
+                             if (poAttrReader != null)
+                                 poAttrReader.Rewind();
                         }
                    else
                         poAttrReader = null;
