@@ -260,7 +260,7 @@ namespace LorlaRel.RENNORIX {
         if ((xWindowSize + _startX) > FBitWidth) {
              xWindowSize = FBitWidth - _startX ;
         }
-        position = FLOAT_SIZE * FBitWidth * _startY + FLOAT_SIZE * _startX ;
+        position = (long)FLOAT_SIZE * FBitWidth * _startY + (long)FLOAT_SIZE * _startX ;
 
         unchecked {
 
