@@ -160,6 +160,11 @@ namespace LorlaRel.RENNORIX
               }
 
             }
+            catch
+            {
+              request_terminate = true ;
+              throw ;
+            }
             finally
             {
               // Offset 80 is the face count slot right after the header; the count is overwritten
@@ -341,6 +346,7 @@ namespace LorlaRel.RENNORIX
                 readAscii(ref ctx);
                 if (ctx.err)
                 {
+                  Items.Clear();
                   FIsBinary = true;
                   readBinary(ref ctx);
                 }
