@@ -1135,11 +1135,11 @@ namespace LorlaRel.RENNORIX {
                     for (i = 0; i < Fields.Count; i++) {
                         if ( ( FieldInfo( i ).Flags & 1 ) == 0 )
                             continue ;
+                        if ( sbTemp.Length > 0 )
+                            sbTemp.Append(',');
                         sbTemp.Append( FieldInfo( i ).ExportName );
                         sbTemp.Append("=:");
                         sbTemp.Append( FieldInfo( i ).ExportName );
-                        if (i < Fields.Count - 1)
-                            sbTemp.Append(',');
                     }
                     result = "";
                 }
@@ -1209,11 +1209,11 @@ namespace LorlaRel.RENNORIX {
                     for (i = 0; i < Fields.Count; i++) {
                         if ( ( FieldInfo( i ).Flags & 1 ) == 0 )
                             continue ;
+                        if ( sbTemp.Length > 0 )
+                            sbTemp.Append(',');
                         sbTemp.Append( safeName( FieldInfo( i ).ExportName ) );
                         sbTemp.Append( '=' );
                         sbTemp.Append( safeParam(FieldInfo(i).ExportName ));
-                        if (i < Fields.Count - 1)
-                            sbTemp.Append(',');
                     }
                     result = "";
                 }
@@ -3491,9 +3491,12 @@ namespace LorlaRel.RENNORIX {
                         while( !oGisDb.sqlQueryEof( 0 ) ) {
                                 layer = VarToString( oGisDb.sqlQueryGetFieldById( 0, 0 ) );
                                 type  = VarToInt32( oGisDb.sqlQueryGetFieldById( 1, 0 ) );
+                                DRAROVEL_ShapeType shpType = DRAROVEL_ShapeType.Unknown ;
+                                DRAROVEL_DimensionType shpDim = DRAROVEL_DimensionType.XY ;
+                                checkShapeType( type, ref shpType, ref shpDim ) ;
                                 result.Add( new DRAROVEL_LayerInfo( layer,
                                                                 DRAROVEL_RegisteredLayerType.Vector,
-                                                                (DRAROVEL_ShapeType)type
+                                                                shpType
                                               )
                                           );
                                 oGisDb.sqlQueryMoveNext( 0 );
