@@ -2576,7 +2576,7 @@ namespace LorlaRel.RENNORIX
                 )
                 {
                     batchSpatialW = Rtl.__Global.Format(
-                                    "<#DB2GSE#>.ST_GeomFromWKT(%s,%d)",
+                                    "<#DB2GSE#>.ST_GeomFromWKT('%s',%d)",
                                     _shape.ExportToWKT(),
                                     srId
                     );
