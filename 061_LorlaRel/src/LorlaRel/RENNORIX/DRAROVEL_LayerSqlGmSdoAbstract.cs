@@ -4797,7 +4797,7 @@ namespace LorlaRel.RENNORIX
                                 break;
                         }
                     } // for
-                    all = true;
+                    all = !abort;
                 }
                 finally
                 {
