@@ -2617,7 +2617,7 @@ namespace LorlaRel.RENNORIX
 					  {
 						// The shape is sent as WKT in the layer SRID, so the server compares it in
 						// the table's coordinate system.
-						geomClause = Format("ST_GeomFromWKT(%s,%d)", _shape.ExportToWKT(), srId);
+						geomClause = Format("ST_GeomFromWKT('%s',%d)", _shape.ExportToWKT(), srId);
 						geomRelate = _de9im;
 						// A DE-9IM pattern must have 9 characters, so a shorter one is padded with
 						// '*'. For example "T*F" becomes "T*F******".
@@ -2634,7 +2634,7 @@ namespace LorlaRel.RENNORIX
 					  if  (( __Global.GisIsWholeWorld(cursorState[_cursor].curRawExtent) ) ||
 							(!exactMatch))
 					  {
-					      columnsNames = "";
+					      columnsNames = prepareColumnsNames() ?? "";
 					      if  (IsStringEmpty( wherec ) || cursorSql[_cursor].fullSearch)
 					      {
 					      if  (!IsStringEmpty( geomClause ))
