@@ -1048,7 +1048,7 @@ namespace LorlaRel.RENNORIX
                               oGisDb.sqlExec(
                                 LorlaRel.RTL.__Global.Format(
                                   getCmd( 42 ),
-                                  TableFeatures,
+                                  Table,
                                   safeName( newName )
                                 )
                               ) ;
@@ -3997,7 +3997,7 @@ namespace LorlaRel.RENNORIX
               }
             }
           }
-          done = true ;
+          done = !abort ;
         }
         finally {
           macroUpdateEnd() ;
