@@ -784,9 +784,9 @@ namespace LorlaRel.RENNORIX
                         vls.Append( safeParam( getCmd(69) ) ) ;
                         vls.Append( ',' ) ;
 
-                        vls.Append( getCmd(78) + "=" ) ;
-                        // In WKT mode the column name comes from command 78, while the marker
-                        // comes from the WKT name in command 80.
+                        vls.Append( getCmd(80) + "=" ) ;
+                        // In WKT mode both the column name and the marker come from the WKT
+                        // name in command 80.
                         vls.Append( safeParam( getCmd(80) ) ) ;
                         _vs = "";
                     }
@@ -806,10 +806,10 @@ namespace LorlaRel.RENNORIX
                         for( i=1; i<=16; i++)
                         {
                             vls.Append( ',' ) ;
-                            vls.Append( Format("X%d", i) ) ;
+                            vls.Append( Format("X%d", i) + "=" ) ;
                             vls.Append( safeParam( Format("X%d", i) ) ) ;
                             vls.Append( ',' ) ;
-                            vls.Append( Format("Y%d", i) ) ;
+                            vls.Append( Format("Y%d", i) + "=" ) ;
                             vls.Append( safeParam( Format("Y%d", i) ) ) ;
                         }
                     }
@@ -820,14 +820,13 @@ namespace LorlaRel.RENNORIX
                         if ( (FieldInfo(i).Flags & DRAROVEL_FieldInfoFlags.Saved) == 0 )
                           continue ;
                         else {
+                          // A comma is added before every field except the first one written,
+                          // so skipped fields leave no stray comma.
+                          if ( vls.Length > 0 )
+                              vls.Append( ',' ) ;
                           vls.Append( safeName(FieldInfo(i).ExportName) ) ;
                           vls.Append( '=') ;
                           vls.Append( safeParam( FieldInfo(i).ExportName ) ) ;
-                          // A comma is added only when the field is not the last one, so a
-                          // non-exportable last field leaves a trailing comma after the previous
-                          // field.
-                          if ( i<Fields.Count-1 )
-                              vls.Append( ',' ) ;
                         }
                     _vs = "";
                 }
@@ -1571,6 +1570,11 @@ namespace LorlaRel.RENNORIX
                                     oGisDb.sqlTableAppend(0, strName);
                                 seq++;
                             }
+                        }
+                        if ( ( _shp.GetPartSize(i) % 16 != 0 ) && ( j < _shp.GetNumPoints() ) )
+                        {
+                            sqlTablePost(0) ;
+                            oGisDb.sqlTableAppend(0, strName);
                         }
                     }
                 }
