@@ -2250,7 +2250,7 @@ namespace LorlaRel.RENNORIX
 
 			try
 			{
-				oGisDb.sqlExec(Format(l.getCmd(PgisCommands.PGIS_COMMAND_DELETE), l.Table, nameColumnGID, _uid));
+				oGisDb.sqlExec(Format(l.getCmd(PgisCommands.PGIS_COMMAND_DELETE), l.Table, safeName(nameColumnGID), _uid));
 			}
 			catch (Exception ex) { }
 		}
