@@ -30,6 +30,7 @@ namespace LorlaRel.RENNORIX
           UInt32            records_count   = 0 ;
           Int64             last_uid        = _layer.GetLastUid() ;
           Boolean           abort           = false;
+          Boolean           unsupported     = false;
 
           Extent = _layer.Extent ;
 
@@ -52,8 +53,8 @@ namespace LorlaRel.RENNORIX
               macroConnect();
 
               // Only the listed storage formats support import for each database and provider. Any
-              // other format raises the error, which the surrounding catch swallows. Import then
-              // goes on to Build, as if the table drop had merely failed.
+              // other format raises the error, which the surrounding catch passes on, so the
+              // import stops before Build.
               if( ( oGisDb.IsMsSql && storageName != UpperCase("SdeBinary")  &&
                     storageName != UpperCase("SdeOgcWkb") && storageName != UpperCase("SdeGeometry") &&
                     storageName != UpperCase("SdeGeography")) ||
@@ -63,7 +64,10 @@ namespace LorlaRel.RENNORIX
                   storageName != UpperCase("SdeOgcWkb") ) &&
                   storageName != UpperCase("SdeStGeometry") && storageName != UpperCase("SdeSdoGeometry"))
                 )
+              {
+                unsupported = true ;
                 throw new EGIS_Exception( _rsrc( GIS_RS_ERR_UNIMPLEMENTED ), "" , 0 ) ;
+              }
 
               macroTableDrop();
 
@@ -71,6 +75,7 @@ namespace LorlaRel.RENNORIX
             }
             catch( Exception)
             {
+              if ( unsupported ) throw ;
             }
             // The feature view is cleared before Build so the new table is created without the old
             // view filter. The saved view is restored when the layer is reopened in the outer
@@ -473,11 +478,14 @@ namespace LorlaRel.RENNORIX
                 cursorNext( 0 ) ;
               }
             }
-            // The new sizes are recorded only after the walk finishes or is aborted without an
+            // The new sizes are recorded only after the walk finishes without an abort or an
             // exception. They are then written to the metadata below.
-            idxGridSize1     = _gridSize1 ;
-            idxGridSize2     = _gridSize2 ;
-            idxGridSize3     = _gridSize3 ;
+            if ( !abort )
+            {
+              idxGridSize1     = _gridSize1 ;
+              idxGridSize2     = _gridSize2 ;
+              idxGridSize3     = _gridSize3 ;
+            }
           }
           finally
           {
@@ -904,9 +912,10 @@ namespace LorlaRel.RENNORIX
         #region misc functions
         internal String trimTrailingChar(String _text, char _char)
         {
-            // p ends at the index of the last kept character and is passed as a length, so one
-            // more character is dropped. For example, "1.500" with '0' gives p = 2 and returns
-            // "1.".
+            // p ends at the index of the last kept character and is passed as a length, so the
+            // result is one character shorter: "1.500" with '0' gives "1.". The callers subtract
+            // the 0-based Pos of '.' from this length, which gives the count of fractional
+            // digits, for example 3 for 12.345.
             int  p = ((_text == null)?0:(_text.Length)) - 1;
             while(p >= 0 && _text[p] == _char)
                 p--;
