@@ -342,7 +342,7 @@ namespace LorlaRel.RENNORIX
                     if (geomChanged)
                         return;
 
-                    macroTableUpdate(0, _shp, geomChanged,
+                    macroTableUpdate(1, _shp, geomChanged,
                         true, TableFeatures,
                         nameColumnFeaUid);
 
