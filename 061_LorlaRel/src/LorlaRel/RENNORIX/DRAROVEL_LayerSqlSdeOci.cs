@@ -31,31 +31,31 @@ namespace LorlaRel.RENNORIX
 					if ( sdo == null )
 						return;
 
-					// Only the point case passes null as the source shape. Every other case
-					// recreates its shape from the current one.
+					// Every case passes null as the source shape, so each shape is built only
+					// from the object read for this record.
 					switch ( getShapeTypeFromSDO( sdo.GType ) ) {
 						case DRAROVEL_ShapeType.Point:
 							cursorSql[_cursor].currPoint.Recreate( null, null, false, _uid, this, DefaultDimension ); // default shape
 							cursorSql[_cursor].currShape = cursorSql[_cursor].currPoint;
 							break;
 						case DRAROVEL_ShapeType.MultiPoint:
-							cursorSql[_cursor].currMultipoint.Recreate( cursorSql[_cursor].currShape, null, false, _uid, this, DefaultDimension ); // default shape
+							cursorSql[_cursor].currMultipoint.Recreate( null, null, false, _uid, this, DefaultDimension ); // default shape
 							cursorSql[_cursor].currShape = cursorSql[_cursor].currMultipoint;
 							break;
 						case DRAROVEL_ShapeType.Arc:
-							cursorSql[_cursor].currArc.Recreate( cursorSql[_cursor].currShape, null, false, _uid, this, DefaultDimension ); // default shape
+							cursorSql[_cursor].currArc.Recreate( null, null, false, _uid, this, DefaultDimension ); // default shape
 							cursorSql[_cursor].currShape = cursorSql[_cursor].currArc;
 							break;
 						case DRAROVEL_ShapeType.Polygon:
-							cursorSql[_cursor].currPolygon.Recreate( cursorSql[_cursor].currShape, null, false, _uid, this, DefaultDimension ); // default shape
+							cursorSql[_cursor].currPolygon.Recreate( null, null, false, _uid, this, DefaultDimension ); // default shape
 							cursorSql[_cursor].currShape = cursorSql[_cursor].currPolygon;
 							break;
 						case DRAROVEL_ShapeType.Complex:
-							cursorSql[_cursor].currComplex.Recreate( cursorSql[_cursor].currShape, null, false, _uid, this, DefaultDimension ); // default shape
+							cursorSql[_cursor].currComplex.Recreate( null, null, false, _uid, this, DefaultDimension ); // default shape
 							cursorSql[_cursor].currShape = cursorSql[_cursor].currComplex;
 							break;
 						case DRAROVEL_ShapeType.MultiPatch:
-							cursorSql[_cursor].currMultiPatch.Recreate( cursorSql[_cursor].currShape, null, false, _uid, this, DefaultDimension ); // default shape
+							cursorSql[_cursor].currMultiPatch.Recreate( null, null, false, _uid, this, DefaultDimension ); // default shape
 							cursorSql[_cursor].currShape = cursorSql[_cursor].currMultiPatch;
 							break;
 						// Unknown GTypes leave currShape null, and that null is still handed to
@@ -109,6 +109,11 @@ namespace LorlaRel.RENNORIX
 							cursorSql[_cursor].currPolygon.Recreate( cursorSql[_cursor].currShape, null, false, _uid, this );
 							freeCurrShape( _cursor );
 							cursorSql[_cursor].currShape = cursorSql[_cursor].currPolygon;
+							break;
+						case DRAROVEL_ShapeType.Complex:
+							cursorSql[_cursor].currComplex.Recreate( cursorSql[_cursor].currShape, null, false, _uid, this );
+							freeCurrShape( _cursor );
+							cursorSql[_cursor].currShape = cursorSql[_cursor].currComplex;
 							break;
 						case DRAROVEL_ShapeType.MultiPatch:
 							cursorSql[_cursor].currMultiPatch.Recreate( cursorSql[_cursor].currShape, null, false, _uid, this );
