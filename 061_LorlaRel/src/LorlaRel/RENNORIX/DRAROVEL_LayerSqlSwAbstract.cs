@@ -2271,10 +2271,13 @@ namespace LorlaRel.RENNORIX
 
 				cursorSql[_cursor].currShape = null ;
 
-                // An empty extent leaves currShape as null and the cursor state unchanged, with no
+                // An empty extent leaves currShape as null and marks the cursor as finished, with no
                 // query made.
                 if (GisIsNoWorld(_extent))
+                {
+                    cursorSql[_cursor].isEof = true ;
                     return;
+                }
 
 				try{
   				// When the relation is tested on the server, the base class gets no shape and no
@@ -2358,8 +2361,8 @@ namespace LorlaRel.RENNORIX
                             // The relation is sent to SQL Server only when it is enabled, a shape
                             // is given and the pattern is supported. Otherwise only the extent or
                             // filter goes into SQL.
-                            if ( isDe9iOnServerSide && ( _shape != null ) && isRelationSupported( LowerCase( _de9im ) ) )
-                                oGisDb.sqlQueryOpen( Format( t.getCmd( 28 ), columnsNames, t.Table, relationFunction( _de9im ), exportShapeToSpatial( _shape, _cursor ), sPrimary ), _cursor );
+                            if ( isDe9iOnServerSide && ( _shape != null ) && isRelationSupported( UpperCase( _de9im ) ) )
+                                oGisDb.sqlQueryOpen( Format( t.getCmd( 28 ), columnsNames, t.Table, relationFunction( UpperCase( _de9im ) ), exportShapeToSpatial( _shape, _cursor ), sPrimary ), _cursor );
                             else
                                 oGisDb.sqlQueryOpen( Format( t.getCmd( 27 ), columnsNames, t.Table, sPrimary ), _cursor );
                         }
@@ -2372,8 +2375,8 @@ namespace LorlaRel.RENNORIX
                     {
                         if( oGisDb.IsMsSql )
                         {
-                            if ( isDe9iOnServerSide && ( _shape != null ) && isRelationSupported( LowerCase( _de9im ) ) )
-                                oGisDb.sqlQueryOpen( Format( t.getCmd( 31 ), columnsNames, t.Table, quoteSqlString(filter), relationFunction( _de9im ), exportShapeToSpatial( _shape, _cursor ), sPrimary ), _cursor );
+                            if ( isDe9iOnServerSide && ( _shape != null ) && isRelationSupported( UpperCase( _de9im ) ) )
+                                oGisDb.sqlQueryOpen( Format( t.getCmd( 31 ), columnsNames, t.Table, quoteSqlString(filter), relationFunction( UpperCase( _de9im ) ), exportShapeToSpatial( _shape, _cursor ), sPrimary ), _cursor );
                             else
                                 oGisDb.sqlQueryOpen( Format( t.getCmd( 30 ), columnsNames, t.Table, quoteSqlString(filter), sPrimary ), _cursor );
                         }
@@ -2392,9 +2395,9 @@ namespace LorlaRel.RENNORIX
                     {
                         if( oGisDb.IsMsSql )
                         {
-                          if ( isDe9iOnServerSide && ( _shape != null ) && isRelationSupported( LowerCase( _de9im ) ) )
-                              oGisDb.sqlQueryOpen( Format( t.getCmd( 22 ), columnsNames, t.Table, relationFunction( _de9im ), exportShapeToSpatial( _shape, _cursor ),
-                                                           DotFloatToStr(viewerExtent.XMin) ,DotFloatToStr(viewerExtent.YMin),DotFloatToStr(viewerExtent.XMax),DotFloatToStr(viewerExtent.YMax), sPrimary ), _cursor );
+                          if ( isDe9iOnServerSide && ( _shape != null ) && isRelationSupported( UpperCase( _de9im ) ) )
+                              oGisDb.sqlQueryOpen( Format( t.getCmd( 22 ), columnsNames, t.Table,
+                                                           DotFloatToStr(viewerExtent.XMin) ,DotFloatToStr(viewerExtent.YMin),DotFloatToStr(viewerExtent.XMax),DotFloatToStr(viewerExtent.YMax), relationFunction( UpperCase( _de9im ) ), exportShapeToSpatial( _shape, _cursor ), sPrimary ), _cursor );
                           else
                               oGisDb.sqlQueryOpen( Format( t.getCmd( 21 ), columnsNames, t.Table,
                                                        DotFloatToStr(viewerExtent.XMin) ,DotFloatToStr(viewerExtent.YMin),DotFloatToStr(viewerExtent.XMax),DotFloatToStr(viewerExtent.YMax), sPrimary ), _cursor );
@@ -2411,9 +2414,9 @@ namespace LorlaRel.RENNORIX
                     {
                         if( oGisDb.IsMsSql )
                         {
-                            if ( isDe9iOnServerSide && ( _shape != null ) && isRelationSupported( LowerCase( _de9im ) ) )
-                                oGisDb.sqlQueryOpen( Format( t.getCmd( 25 ), columnsNames, t.Table, quoteSqlString(filter), relationFunction( _de9im ), exportShapeToSpatial( _shape, _cursor ),
-                                                             DotFloatToStr(viewerExtent.XMin), DotFloatToStr(viewerExtent.YMin), DotFloatToStr(viewerExtent.XMax), DotFloatToStr(viewerExtent.YMax), sPrimary ), _cursor );
+                            if ( isDe9iOnServerSide && ( _shape != null ) && isRelationSupported( UpperCase( _de9im ) ) )
+                                oGisDb.sqlQueryOpen( Format( t.getCmd( 25 ), columnsNames, t.Table, quoteSqlString(filter),
+                                                             DotFloatToStr(viewerExtent.XMin), DotFloatToStr(viewerExtent.YMin), DotFloatToStr(viewerExtent.XMax), DotFloatToStr(viewerExtent.YMax), relationFunction( UpperCase( _de9im ) ), exportShapeToSpatial( _shape, _cursor ), sPrimary ), _cursor );
                             else
                                 oGisDb.sqlQueryOpen( Format( t.getCmd( 24 ), columnsNames, t.Table, quoteSqlString(filter),
                                                          DotFloatToStr(viewerExtent.XMin), DotFloatToStr(viewerExtent.YMin), DotFloatToStr(viewerExtent.XMax), DotFloatToStr(viewerExtent.YMax), sPrimary ), _cursor );
@@ -2953,10 +2956,10 @@ namespace LorlaRel.RENNORIX
 							}
 						}
 						fld.Saved = true ;
-						// The name actually used is not written back. ExportName is reset to
-						// NewName after a suffix rename.
-						fld.ExportName = fld.NewName;
-						fld.Name = fld.ExportName ;
+						// The name actually used, including any suffix, is written back to
+						// ExportName. Name keeps NewName.
+						fld.ExportName = sname;
+						fld.Name = fld.NewName ;
 						fld.Width = fld.NewWidth ;
 						fld.Decimal = fld.NewDecimal ;
 					}
@@ -3155,7 +3158,9 @@ namespace LorlaRel.RENNORIX
 				oGisDb.sqlExec( Format( t.getCmd( 33 ), t.Table, nameGeometryIndex, _uid ) );
 			}
 			catch( Exception /*e*/ )
-			{}
+			{
+				throw ;
+			}
 		}
 
     protected internal void macroAddField( string _uidname, string _name, DRAROVEL_FieldType _type, int _width, int _decimal,
