@@ -242,8 +242,8 @@ namespace LorlaRel.RENNORIX
 		}
 
 		protected internal override String fget_ConfigName() { return this.ParentLayer != null 
-                    ? this.ParentLayer.Path 
-                    : base.fget_Path() ; }
+                    ? this.ParentLayer.ConfigName 
+                    : base.fget_ConfigName() ; }
 
 		protected internal override void fset_ConfigName( String _value) {
             if (this.ParentLayer != null)
