@@ -734,7 +734,7 @@ namespace LorlaRel.RENNORIX
 						// The last tile receives whatever remains of the requested bytes. The
 						// first tile starts at cntr, and middle tiles are read whole.
 						if (st == (i - 1)) {
-							_buffer_bytes = _pixCount * ((bitsPerPixel + 7) / 8);
+							_buffer_bytes = bitsPerPixel < 8 ? _last_bytes - _rest_bytes + 1 : _pixCount * ((bitsPerPixel + 7) / 8);
 							lbytes = _buffer_bytes - offs;
 						}
 						else {
@@ -921,7 +921,7 @@ namespace LorlaRel.RENNORIX
 					} /* for */
 				} /* for */
 			}
-			i = 0;
+			i = _offset;
 			jbuf = 0;
 			// The separate planes are interleaved into pixel order, one sample (or two bytes) per
 			// band per pixel.
@@ -1060,7 +1060,7 @@ namespace LorlaRel.RENNORIX
 					m = offset_table[bandsMap[i]];
 					// Samples wider than 8 bits take two bytes. isBitsString decides which of the
 					// two extracted bytes is written first.
-					if (bitsPerPixel > 8) {
+					if ((int)bitsPerBand[bandsMap[i]] > 8) {
 						if (isBitsString) {
 							_buffDst[dstOffset] = mask_table[m+1];
 							++dstOffset;
