@@ -406,6 +406,11 @@ namespace LorlaRel.RENNORIX
 								stripInfo[ idx ].StripByteCounts = strips32[ idx ].StripByteCounts ;
 								stripInfo[ idx ].StripOffsets    = strips32[ idx ].StripOffsets    ;
 							}
+							if ((tags[ tagIdx ].VarType == (int)DRAROVEL_FileTIFFVarTypes.SHORT) && (stripCount == 2))
+							{
+								stripInfo[ 0 ].StripByteCounts = tags[ tagIdx ].Value & 0xFFFF ;
+								stripInfo[ 1 ].StripByteCounts = (tags[ tagIdx ].Value >> 16) & 0xFFFF ;
+							}
 							System.Array.Resize<DRAROVEL_FileTIFF_StripInfo32>( ref strips32, 0 ) ;
 						}
 					}
@@ -636,6 +641,12 @@ namespace LorlaRel.RENNORIX
 			   if ((horizontal == 2) && (vertical == 2))
 			   {
 				  sampling[ 0 ] = 34 ;
+				  sampling[ 1 ] = 17 ;
+				  sampling[ 2 ] = 17 ;
+			   }
+			   else
+			   {
+				  sampling[ 0 ] = (byte)((horizontal << 4) | vertical) ;
 				  sampling[ 1 ] = 17 ;
 				  sampling[ 2 ] = 17 ;
 			   }
