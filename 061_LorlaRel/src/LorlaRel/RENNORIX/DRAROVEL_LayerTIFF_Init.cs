@@ -553,9 +553,10 @@ namespace LorlaRel.RENNORIX
                 }
 
               extent.XMin = modelTransformationTag[ 3 ] ;
-              extent.XMax = modelTransformationTag[ 3 ] ;
-              extent.YMin = modelTransformationTag[ 7 ] ;
+              extent.XMax = modelTransformationTag[ 3 ] + scaleX * FBitWidth ;
               extent.YMax = modelTransformationTag[ 7 ] ;
+              extent.YMin = modelTransformationTag[ 7 ] + scaleY * FBitHeight ;
+              Extent = extent;
 
               if ( ( xrot != 0 ) || ( ytr != 0 ) || baseRotation )
               {
