@@ -1331,7 +1331,7 @@ namespace LorlaRel.RENNORIX
                 {
                     cfg.GetStrings(lst);
                     // The text is saved under _name with the source layer's Name as description.
-                    cfg.WriteStyle(_name, _layer.Name, lst.Text);
+                    WriteStyle(_name, _layer.Name, lst.Text);
                 }
                 finally
                 {
