@@ -493,6 +493,8 @@ namespace LorlaRel.RENNORIX
 						if ((__Global.GisIsNoWorld(gml.Extent))
 						    || (gml.Items.Count == 0))
 						{
+							oldExtent = gml.Extent;
+							layerExtent = __Global.GisCommonExtent(queryExtent, gml.Extent);
 							feature = FWFS[gml.Name];
 							if (feature.IsDataReady())
 								gml.Stream = feature.Data;
