@@ -231,7 +231,7 @@ namespace LorlaRel.RENNORIX
 
 							if (pst > 0)
 							{
-								proxyUrl = LorlaRel.RTL.__Global.Copy(serverUrl, 0, pst);
+								proxyUrl = LorlaRel.RTL.__Global.Copy(serverUrl, 0, pst + 1);
 								serverUrl = LorlaRel.RTL.__Global.Copy(serverUrl, pst + 1, 4096);
 							}
 
@@ -587,7 +587,7 @@ namespace LorlaRel.RENNORIX
 					if (!__Global.GisIsNoWorld(tmp))
 					{
 						if (isAxisReversed())
-							this.Extent = __Global.GisExtent(tmp.XMax, tmp.YMax, tmp.XMin, tmp.YMin);
+							this.Extent = __Global.GisExtent(tmp.YMin, tmp.XMin, tmp.YMax, tmp.XMax);
 						else
 							this.Extent = tmp;
 					}
