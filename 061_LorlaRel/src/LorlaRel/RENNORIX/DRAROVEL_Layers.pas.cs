@@ -477,7 +477,12 @@ namespace LorlaRel.RENNORIX
 						}
 					}
 
-					if (!_skipGeom)
+					if (!_skipGeom &&
+						!((_table == TableGeometry) || 
+						(_table == TableFeatures && 
+						(storageName == UpperCase("SdeGeometry") ||
+						storageName == UpperCase("SdeGeography") ||
+						storageName == UpperCase("SdeSdoGeometry")))))
 					{
 					    if (sb_upd.Length > 0)
 							sb_upd.Append(',');
