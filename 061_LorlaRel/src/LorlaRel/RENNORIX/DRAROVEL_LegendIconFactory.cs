@@ -200,10 +200,10 @@ namespace LorlaRel.RENNORIX
             FChartLayer.Extent = __Global.GisExtent( -size, -1, size, 1 );
             shp = FChartLayer.CreateShape( DRAROVEL_ShapeType.Point, DRAROVEL_DimensionType.XY );
             shp.AddPart();
-            // In the rectangular style the chart anchor is raised to y = 5, the top edge of the
-            // visible window, which leaves the lower part of the icon free for the chart.
+            // In the rectangular style the chart anchor is lowered to y = -5, the bottom edge of the
+            // visible window, which leaves the upper part of the icon free for the chart.
             if (fRectangularLayer)
-                shp.AddPoint( __Global.GisPoint( 0, size / 2 ) );
+                shp.AddPoint( __Global.GisPoint( 0, -size / 2 ) );
             else
                 shp.AddPoint( __Global.GisPoint( 0, 0 ) );
             // show layer
