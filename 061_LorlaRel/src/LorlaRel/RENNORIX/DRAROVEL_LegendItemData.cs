@@ -706,7 +706,8 @@ namespace LorlaRel.RENNORIX {
           mmin    = p.MinScale ;
           mmax    = p.MaxScale ;
 
-          // A scale of 0 means no limit, and Int32.MaxValue stands in for it. Scales are compared
+          // A scale of 0 means no limit: Int32.MaxValue stands in for a missing minimum and 0 for a
+          // missing maximum. Scales are compared
           // as rounded denominators, so a larger d is a smaller scale. For example, MinScale
           // 1/10000 gives dmin 10000.
           if ( __Global.GisIsSameValue(mmin, 0) )
@@ -715,14 +716,14 @@ namespace LorlaRel.RENNORIX {
             dmin = (Int32)LorlaRel.RTL.__Global.RoundS( 1 / mmin ) ;
 
           if ( __Global.GisIsSameValue(mmax, 0) )
-            dmax = Int32.MaxValue ;
+            dmax = 0 ;
           else
             dmax = (Int32)LorlaRel.RTL.__Global.RoundS( 1 / mmax ) ;
 
           d       = (Int32)LorlaRel.RTL.__Global.RoundS( 1 / v ) ;
 
-          // The section is shown only while dmax < d <= dmin. A zero MaxScale makes dmax MaxValue
-          // and so always hides it.
+          // The section is shown only while dmax < d <= dmin. A zero MaxScale makes dmax 0 and so
+          // sets no upper limit.
           if ( d > dmin )
             return result ;
 
