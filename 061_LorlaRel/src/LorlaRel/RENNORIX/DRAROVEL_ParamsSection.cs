@@ -343,6 +343,7 @@ namespace LorlaRel.RENNORIX
             // the loop returns early.
             for ( int i = 0 ; i <= me.SubLayers.Count - 1 ; i++ ) {
                 lr = (DRAROVEL_Layer)me.SubLayers[i];
+                if (!lr.Active) continue;
                 (me.Renderer as DRAROVEL_RendererAbstract).LockTransparent(
                     lr.Transparency
                 );
