@@ -195,9 +195,9 @@ namespace LorlaRel.RENNORIX
 			AddRawPdf( "trailer" );
 			AddRawPdf( "<<" );
 			AddRawPdf( "/Root 1 0 R" );
-			// The trailer size counts every registered object, including the two reserved
-			// placeholders.
-			AddRawPdf( LorlaRel.RTL.__Global.Format( "/Size %d", ObjectsCount ) );
+			// The trailer size is one more than the highest object id, which counts every
+			// registered object, including the two reserved placeholders.
+			AddRawPdf( LorlaRel.RTL.__Global.Format( "/Size %d", ObjectsCount + 1 ) );
 			AddRawPdf( ">>" );
 			AddRawPdf( "%%EOF" );
 			fClosed = true;
