@@ -82,10 +82,20 @@ namespace LorlaRel.RENNORIX
             obj.Pdf.AddRawPdf("<< /Type /OCG");
             // The caption, not Name, becomes the /Name that a PDF viewer shows for this optional
             // content group.
-            obj.Pdf.AddRawPdf(LorlaRel.RTL.__Global.Format("/Name (%s)", new object[] { inCaption }));
+            obj.Pdf.AddRawPdf(LorlaRel.RTL.__Global.Format("/Name (%s)", new object[] { escapePdfString(inCaption) }));
             obj.Pdf.AddRawPdf(">>");
             // The layer is a plain dictionary object with no stream part.
             obj.Pdf.AddRawPdf("endobj");
+        }
+
+        /// <summary>
+        /// Escape text for use inside a PDF literal string.
+        /// </summary>
+        private static string escapePdfString(string _text)
+        {
+            if (_text == null)
+                return _text;
+            return _text.Replace("\\", "\\\\").Replace("(", "\\(").Replace(")", "\\)");
         }
         #endregion // Methods
     } // DRAROVEL_PdfLayer
