@@ -89,7 +89,10 @@ namespace LorlaRel.RENNORIX
         internal void fset_CustomStructuringElement(string _value)
         {
             var self = this;
+            var bs = this.iBlockSize;
             self.prepareMask(_value, ref this.customElement);
+            if (this.elementType != DRAROVEL_PixelFilterStructuringElementType.Custom)
+                this.iBlockSize = bs;
         }
 
         /// <summary>
