@@ -475,7 +475,7 @@ namespace LorlaRel.RENNORIX
 					for ( int d = 0; d <= iBlockSize - 2; d++ )
 						ahsl[d] = LorlaRel.RTL.__Global.Copy<float>( ahsl[d + 1], 0, 4 * src.BitWidth );
 
-					if ( h >= oBounds.Bottom - mrgn )
+					if ( h > oBounds.Bottom - mrgn )
 						return;
 
 					loadHslRow( iBlockSize - 1, h + mrgn );
@@ -948,7 +948,10 @@ namespace LorlaRel.RENNORIX
 		}
 
 		internal void setCustomMask(string value) {
+			int bs = this.iBlockSize;
 			prepareMask(value, ref mask_custom);
+			if ( this.masktype != DRAROVEL_PixelFilterMaskType.Custom )
+				this.iBlockSize = bs;
 		}
 
 		protected internal override void procCompound()
