@@ -410,11 +410,12 @@ namespace LorlaRel.RENNORIX
                         if (fIsReadOnly)
                             stream = new DRAROVEL_FileStream(fPath, 64u);
                         else
+                        {
                             stream = new DRAROVEL_FileStream(fPath, 34u);
+                            fIsReadOnly = false;
+                        }
                         ((DRAROVEL_FileStream)(object)stream).PatrolRead = true;
                         stream.Seek(0, SeekOrigin.Begin);
-
-                        fIsReadOnly = false;
                     }
                     catch (Exception pr)
                     {
@@ -526,11 +527,6 @@ namespace LorlaRel.RENNORIX
                             pg.pghdr.PageType = 2;
                             stream.Seek(0, SeekOrigin.End);
                             cWrite(pg.pghdr.Write(stream));
-                        }
-                        else
-                        {
-                            pg.Dispose();
-                            return RetVal;
                         }
             }
             pg.Dispose();
