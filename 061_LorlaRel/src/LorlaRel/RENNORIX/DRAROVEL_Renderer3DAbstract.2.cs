@@ -195,11 +195,11 @@ namespace LorlaRel.RENNORIX
 			}
 
 		  // The hourglass is polled only every 1000th shape, which keeps the check cheap; when it
-		  // asks to stop, the method returns early but leaves _abort as set by the draw call.
+		  // asks to stop, _abort is set and the method returns early.
 		  if (((shpNo) % (1000)) == 0)
 		  {
 			  if (renderer3D != 4)
-				if (oGIS.HourglassShake()) return;
+				if (oGIS.HourglassShake()) { _abort = true; return; }
 		  }
 
 		}
