@@ -508,8 +508,8 @@ namespace LorlaRel.RENNORIX
                 else
                 {
                     frame.tbuffer[0].N = frame.dp.triangleNormal(frame.v2, frame.v1, frame.v0);
-                    // The textured path negates Y of the shared normal, while the coloured path
-                    // below negates X. The two paths are not symmetric.
+                    // The textured path negates Y of the shared normal, as does the coloured path
+                    // below. The two paths are symmetric.
                     frame.tbuffer[0].N.Y = -frame.tbuffer[0].N.Y;
                     frame.tbuffer[1].N = frame.tbuffer[0].N;
                     frame.tbuffer[2].N = frame.tbuffer[0].N;
@@ -529,7 +529,7 @@ namespace LorlaRel.RENNORIX
                 else
                 {
                     frame.cbuffer[0].N = frame.dp.triangleNormal(frame.v2, frame.v1, frame.v0);
-                    frame.cbuffer[0].N.X = -frame.cbuffer[0].N.X;
+                    frame.cbuffer[0].N.Y = -frame.cbuffer[0].N.Y;
                     frame.cbuffer[1].N = frame.cbuffer[0].N;
                     frame.cbuffer[2].N = frame.cbuffer[0].N;
                 }
