@@ -428,6 +428,15 @@ namespace LorlaRel.RENNORIX
 
 			x2 = (-qb - LorlaRel.RTL.__Global.Sqrt(delta)) / (2 * qa);
 			y2 = slope * x2 + intercept;
+			// A vertical centre-to-mouse line has no finite slope; the roots lie radius above and below the mouse.
+			if (centerX == mousePos3D.X)
+			{
+				x1 = u;
+				y1 = mousePos3D.Y + radius;
+				x2 = u;
+				y2 = mousePos3D.Y - radius;
+				dist1 = LorlaRel.RTL.__Global.Sqrt(LorlaRel.RTL.__Global.Sqr(x1 - centerX) + LorlaRel.RTL.__Global.Sqr(y1 - centerY));
+			}
 			dist2 = LorlaRel.RTL.__Global.Sqrt(LorlaRel.RTL.__Global.Sqr(x2 - centerX) + LorlaRel.RTL.__Global.Sqr(y2 - centerY));
 			// The root nearer the old centre becomes the new centre. Example: centre (0,0), mouse
 			// (10,0) and ratio 0.5 give radius 20 and roots 30 and -10; -10 is nearer, so dTurn
