@@ -1171,7 +1171,7 @@ namespace LorlaRel.RENNORIX
             {
               if (arGrid_r[row][col] > dCutAbove)
               {
-                Result = (float)(zScaleFactor * (dCutAbove - zLevel) / zUnit);
+                Result = (float)(zScaleFactor * curDem[0].Nz * (dCutAbove - zLevel) / zUnit);
               }
               else
               {
