@@ -192,7 +192,7 @@ namespace LorlaRel.RENNORIX
 				@lastpart = _ctx.num_parts - 1;
 				for ( @i = 0 ; @i <= @lastpart ; ++@i )
 				{
-					@lastpoint = _ctx.num_points - 1;
+					@lastpoint = _ctx._shp.GetPartSize( @i ) - 1;
 					for ( @j = 0 ; @j <= @lastpoint ; ++@j )
 					{
 						_ctx.ptg = _ctx._shp.GetPoint3D( @i, @j );
