@@ -501,6 +501,7 @@ namespace LorlaRel.RENNORIX
                         v3,
                         v1
                     );
+                    v1.Color = state.pardata[0].Color;
                 }
             } // t loop
         }
