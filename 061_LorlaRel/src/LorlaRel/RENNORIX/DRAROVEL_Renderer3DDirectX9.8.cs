@@ -103,6 +103,7 @@ namespace LorlaRel.RENNORIX
 					{
 						return res;
 					}
+					bool atEnd = false ;
 					while (true)
 					{
 						shp = ctx.ec.arBufSelInfo[(int)(ctx.bufposi)].ShpInfo[(int)(i)] ; 
@@ -132,13 +133,14 @@ namespace LorlaRel.RENNORIX
 						}
 						else
 						{
+							atEnd = true ;
 							break; 
 						}
 					} //while
-					// The run ends where the next shape entry begins; for the last entry that
-					// start is its own, so the buffer's vertex count is used instead.
+					// The run ends where the next shape entry begins; when the run takes in the
+					// last entry, the buffer's vertex count is used instead.
 					endOffset = ctx.ec.arBufSelInfo[(int)(ctx.bufposi)].ShpInfo[(int)(i)].Offset ;
-					if ((buffers!=null)&&(ctx.ec.arBufSelInfo[(int)(ctx.bufposi)].ShpInfo.Count -1 == i))
+					if ((buffers!=null)&&atEnd)
 					{
 						endOffset = (int)((buffers[ctx.i0] as Internal.LNh).PuP()) ; 
 					}
@@ -1001,7 +1003,7 @@ namespace LorlaRel.RENNORIX
 								res = true ; 
 							}
 							k++ ; 
-							if (k >= ctx.numvert -3)
+							if (k > ctx.numvert -3)
 							{
 								break; 
 							}
