@@ -938,7 +938,7 @@ namespace LorlaRel.RENNORIX
                         jj++ ;
                         // The body runs before this check, so each object is read as at least one
                         // triangle.
-                        if ( jj >= pick.numvert - 3 ) break ;
+                        if ( jj >= pick.numvert - 2 ) break ;
                     }
                 }
                 return res;
