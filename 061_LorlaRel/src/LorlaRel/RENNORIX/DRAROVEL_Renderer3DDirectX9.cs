@@ -643,7 +643,7 @@ namespace LorlaRel.RENNORIX
             p3d2 = new DRAROVEL_Point3D();
 
             mdps.triMode = 0;
-            _hs = 0;
+            _hs = -1;
             numNormals = 0;
             mdps.isnormal = false;
             mdps.isedge = false;
@@ -763,7 +763,7 @@ namespace LorlaRel.RENNORIX
                 for (var point_no = 0; point_no < mdps.num_points; point_no++)
                 {
                     mdps.ptg = mdps._shp.GetPoint3D(part_no, point_no);
-                    // _hs counts vertices across all parts. It indexes per-vertex normals, while
+                    // _hs is the vertex index across all parts. It indexes per-vertex normals, while
                     // the isnormal branch below indexes normals per part.
                     _hs++;
                     // Values beyond ±1e30 are treated as no-data markers and set to 0, so they
