@@ -823,7 +823,7 @@ namespace LorlaRel.RENNORIX
                        if ( this.v[n].Sel == 0 && ! part[ this.v[n].Part ].Tp )
                        {
                           rl = 1;
-                          best = c;
+                          best = n;
                        }
                     }
                 }
@@ -855,10 +855,11 @@ namespace LorlaRel.RENNORIX
                           if ( this.v[c].Part == 0 )
                               return -1;
 
-                          n = tpnts[c].Id;
+                          n = c;
                           if ( this.v[n].Sel == 0 && ! part[ this.v[n].Part ].Tp )
                           {
                               rl = 1;
+                              best = n;
                               break;
                           }
                        }
@@ -870,7 +871,7 @@ namespace LorlaRel.RENNORIX
             // keeps the bridge short. dm starts at the distance of the first candidate found.
             if ( rl == 1 )
             {
-                distToEdge(tpnts[best].Id, ref dm);
+                distToEdge(best, ref dm);
 
                 getRange(ref lo, ref hi);
 
@@ -894,14 +895,14 @@ namespace LorlaRel.RENNORIX
                         if ( dn < dm )
                         {
                             dm   = dn;
-                            best = c;
+                            best = n;
                         }
                     }
                 }
 
                 // Splices the chosen node's ring into the current one through a bridge, and
                 // returns its node as the new third corner.
-                R = this.joinPart( a, b, tpnts[best].Id, 0 );
+                R = this.joinPart( a, b, best, 0 );
                 return R;
             }
 
