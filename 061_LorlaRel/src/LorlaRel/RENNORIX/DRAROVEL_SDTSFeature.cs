@@ -264,6 +264,7 @@ namespace LorlaRel.RENNORIX
 						object X = poFeature;
 						LorlaRel.RTL.__Global.FreeObject(ref X);
 						poFeature = (DRAROVEL_SDTSFeature)X;
+						poFeature = GetNextRawFeature();
 		
 						continue;
 					}
