@@ -419,6 +419,7 @@ namespace LorlaRel.RENNORIX
                 }
             }
             else
+            if (nStride == 4)
             {
                 nStep = 0;
                 for (; nStep + 3 < (oSelf.nXSize) * nStride; nStep += 4)
@@ -432,6 +433,7 @@ namespace LorlaRel.RENNORIX
                 }
             }
 
+            ___rtnValue = true;
             return ___rtnValue;
         }
 
