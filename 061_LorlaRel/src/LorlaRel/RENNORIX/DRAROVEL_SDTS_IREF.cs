@@ -248,32 +248,32 @@ namespace LorlaRel.RENNORIX
 									byte[] bytes = poSFDefn.GetStringData(pabyThisSADR, nBytesRemaining, ref iOffset);
 									if (coordFmt == "BI32")
 									{
-										int valueInt = BitConverter.ToInt32(bytes, 0);
+										int valueInt = BitConverter.ToInt32(toHostOrder(bytes, 4), 0);
 										padfXYZ[iSubField] = valueInt;
 									}
 									else if (coordFmt == "BI16")
 									  {
-										short valueShort = BitConverter.ToInt16(bytes, 0);
+										short valueShort = BitConverter.ToInt16(toHostOrder(bytes, 2), 0);
 										padfXYZ[iSubField] = valueShort;
 									  }
 									else if (coordFmt == "BU32")
 									  {
-										uint valueUInt = BitConverter.ToUInt32(bytes, 0);
+										uint valueUInt = BitConverter.ToUInt32(toHostOrder(bytes, 4), 0);
 										padfXYZ[iSubField] = valueUInt;
 									  }
 									else if (coordFmt == "BU16")
 									  {
-										ushort valueUShort = BitConverter.ToUInt16(bytes, 0);
+										ushort valueUShort = BitConverter.ToUInt16(toHostOrder(bytes, 2), 0);
 										padfXYZ[iSubField] = valueUShort;
 									  }
 									else if (coordFmt == "BFP32")
 									  {
-										float valueFloat = BitConverter.ToSingle(bytes, 0);
+										float valueFloat = BitConverter.ToSingle(toHostOrder(bytes, 4), 0);
 										padfXYZ[iSubField] = valueFloat;
 									  }
 									else if (coordFmt == "BFP64")
 									  {
-										double valueDouble = BitConverter.ToDouble(bytes, 0);
+										double valueDouble = BitConverter.ToDouble(toHostOrder(bytes, 8), 0);
 										padfXYZ[iSubField] = valueDouble;
 									  }
 									else
@@ -295,6 +295,18 @@ namespace LorlaRel.RENNORIX
 				}
 
 				return true;
+			}
+
+		/// <summary>
+		/// Copy a big-endian value of the given size into host byte order.
+		/// </summary>
+		private static byte[] toHostOrder(byte[] _bytes, int _size)
+			{
+				byte[] res = new byte[_size];
+				System.Array.Copy(_bytes, 0, res, 0, _size);
+				if (BitConverter.IsLittleEndian)
+					System.Array.Reverse(res);
+				return res;
 			}
 	}
 }
