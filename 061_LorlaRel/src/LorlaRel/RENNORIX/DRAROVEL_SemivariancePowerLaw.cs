@@ -37,8 +37,11 @@ public class DRAROVEL_SemivariancePowerLaw : DRAROVEL_SemivarianceAbstract
 	/// <inheritdoc/>
 	public override bool Prepare( DRAROVEL_ShapeListStub _list )
 	{
+		if ( _list == null )
+			return false;
 		PrepareContext context = new PrepareContext();
 		context._list = _list;
+		context._exponent = exponent;
 		bool result = false;
 		double b = 0;
 		double n = 0;
@@ -47,7 +50,7 @@ public class DRAROVEL_SemivariancePowerLaw : DRAROVEL_SemivarianceAbstract
 		{
 			for ( int j = i + 1; j <= context._list.Count - 1; j++ )
 			{
-				// Pair distance raised to 0.75, so the fit uses h^1.5 whatever Exponent is set to.
+				// Pair distance raised to Exponent, so the fit matches Calculate.
 				dist = powDistance( ref context, i, j );
 				aa = context._list.get_Value( i );
 					aa -= context._list.get_Value( j );
@@ -92,8 +95,8 @@ public class DRAROVEL_SemivariancePowerLaw : DRAROVEL_SemivarianceAbstract
 	}
 
 	/// <summary>
-	/// Returns squared distance to the 0.75, i.e. distance^1.5; for points 3 and 4 apart, 25^0.75
-	/// is about 11.18.
+	/// Returns squared distance to the Exponent/2, i.e. distance^Exponent; for points 3 and 4 apart
+	/// with Exponent 1.5, 25^0.75 is about 11.18.
 	/// </summary>
 	internal static double powDistance( ref DRAROVEL_SemivariancePowerLaw.PrepareContext _z ,
 										int                                          _i1 ,
@@ -105,7 +108,7 @@ public class DRAROVEL_SemivariancePowerLaw : DRAROVEL_SemivarianceAbstract
 		double result = LorlaRel.RTL.__Global.Power(
 							   ( p1.X - p2.X ) * ( p1.X - p2.X ) +
 							   ( p1.Y - p2.Y ) * ( p1.Y - p2.Y ) ,
-							   0.75
+							   _z._exponent / 2
 						      );
 		return result;
 	}
@@ -113,5 +116,6 @@ public class DRAROVEL_SemivariancePowerLaw : DRAROVEL_SemivarianceAbstract
 	internal struct PrepareContext
 	{
 		public DRAROVEL_ShapeListStub _list;
+		public double _exponent;
 	}
 }
