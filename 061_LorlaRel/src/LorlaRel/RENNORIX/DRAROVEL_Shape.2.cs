@@ -118,7 +118,7 @@ namespace LorlaRel.RENNORIX
 									// _line.B is a vertex, so _line runs from the closest spot on
 									// a segment to a vertex of the other side.
 									_line.A = __Global.GisPointOnLine(p2, p22, p1);
-									_line.B = p2;
+									_line.B = p1;
 								}
 							}
 							else if( lastpt2 )
