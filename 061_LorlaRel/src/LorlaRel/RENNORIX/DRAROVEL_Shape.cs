@@ -359,7 +359,8 @@ namespace LorlaRel.RENNORIX
 				    if ( found != null ) {
 					    // The snapped point comes back projected and is unprojected into layer
 					    // coordinates before use.
-					    ptg = self . Layer . Unproject ( ptSnap ) ;
+					    if ( self . Layer != null ) ptg = self . Layer . Unproject ( ptSnap ) ;
+					    else ptg = ptSnap ;
 				    }
 			    }
 			DRAROVEL_Lock oldLock = FLock ;
@@ -687,9 +688,11 @@ namespace LorlaRel.RENNORIX
 		public virtual void GetPoint3DEx ( int _part , int _pos , ref double _x , ref double _y , ref double _z , ref double _m )
 		{
 			if ( FShape3D ) {
-				GetPointEx ( _part , _pos , ref _x , ref _y ) ;
-				_z = 0 ;
-				_m = 0 ;
+				DRAROVEL_Point3D pt3D = GetPoint3D ( _part , _pos ) ;
+				_x = pt3D . X ;
+				_y = pt3D . Y ;
+				_z = pt3D . Z ;
+				_m = pt3D . M ;
 			}
 			else GetPointEx ( _part , _pos , ref _x , ref _y ) ;
 		}
