@@ -224,7 +224,7 @@ namespace LorlaRel.RENNORIX
             }
             while ( _i != _cnt );
           };
-          if ( ! ctx.dr.NextResult(  ) )
+          if ( ctx.dr.Read(  ) )
           {
             ctx.beof = false ;
             ctx.f_uid = __Global.ConvertNETFieldCP( ctx.dr , _lv.JoinCursor.ForeignRowNET , _lv.JoinCodePage ) ;
@@ -352,7 +352,7 @@ namespace LorlaRel.RENNORIX
               ctx.res.Append(LorlaRel.RTL.__Global.Format( ( "%"  )   + ( _fmt  )  , new object[]{ _llvalue}) ) ;
               break ;
             case LorlaRel.RTL.__Global.varSingle :
-              ctx.res.Append(LorlaRel.RTL.__Global.Format( ( "%"  )   + ( _fmt  )  , new object[]{(  (double) _value) }) ) ;
+              ctx.res.Append(LorlaRel.RTL.__Global.Format( ( "%"  )   + ( _fmt  )  , new object[]{(  LorlaRel.RTL.__Global.VarToDouble( _value) ) }) ) ;
               break ;
             default :
               break ;
