@@ -383,6 +383,11 @@ namespace LorlaRel.RENNORIX
         __pd = new DRAROVEL_PartDescriptors();
       if (__vc == null)
         __vc = new DRAROVEL_VertexColors();
+      __materials = false;
+      __textures = false;
+      __normals = false;
+      __partDescriptors = false;
+      __vertexColors = false;
       // Only lists the source flags as present are copied, and each flag is set with its list.
       if (_source is DRAROVEL_ShapeMultiPatch)
       {
