@@ -911,6 +911,7 @@ namespace LorlaRel.RENNORIX
           }
           else
           {
+            makeEditable() ;
             FIsFixed = false;
             // Only the stored slot is overwritten and the count is unchanged. _pos must address an
             // existing point.
@@ -938,6 +939,7 @@ namespace LorlaRel.RENNORIX
         {
           if(FShape3D)
           {
+              makeEditable()   ;
               FIsFixed = false   ;
               var ptgUpdate3D_ = _ptg ;
 
