@@ -234,10 +234,10 @@ namespace LorlaRel.RENNORIX
         /// <inheritdoc/>
         public override DRAROVEL_Shape CreateCopy()
         {
-            // The copy shares the same colour array, not a duplicate, so AddVertex on either shape
-            // can write into the other's colours.
+            // The copy receives its own duplicate of the colour array, so AddVertex on either shape
+            // leaves the other's colours untouched.
             DRAROVEL_Shape result = base.CreateCopy();
-            ( result as DRAROVEL_ShapePointCloud ).vtxColors = vtxColors;
+            ( result as DRAROVEL_ShapePointCloud ).vtxColors = ( vtxColors == null ) ? null : (int[])vtxColors.Clone();
             ( result as DRAROVEL_ShapePointCloud ).vtxCount  = vtxCount;
             return result;
         }
