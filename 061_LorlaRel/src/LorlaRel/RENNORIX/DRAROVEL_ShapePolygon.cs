@@ -64,9 +64,10 @@ namespace LorlaRel.RENNORIX {
 			_w.tot_s2area = 0;
 			for (part = 0; part <= GetNumParts() - 1; part++) {
 				if (GetPartSize(part) <= 0) continue;
-				// Each input edge can add at most two points (a corner and an entry or exit
-				// point), so twice the part size plus two always holds the clipped ring.
-				Array.Resize<DRAROVEL_Point>(ref _w.out_pts, 2 * GetPartSize(part) + 2);
+				// Each input edge can add at most three points (a corner, an entry point and an
+				// exit or end point), so three times the part size plus three always holds the
+				// clipped ring.
+				Array.Resize<DRAROVEL_Point>(ref _w.out_pts, 3 * GetPartSize(part) + 3);
 				_w.idx = 0;
 				_w.p1 = GetPoint(part, 0);
 				// A Y above 1e30 marks a point with no usable coordinate; such points are skipped,
@@ -142,7 +143,7 @@ namespace LorlaRel.RENNORIX {
 			_w.tot_s2area = 0;
 			for (part = 0; part <= GetNumParts() - 1; part++) {
 				if (GetPartSize(part) <= 0) continue;
-				Array.Resize<DRAROVEL_Point3D>(ref _w.out_pts, 2 * GetPartSize(part) + 2);
+				Array.Resize<DRAROVEL_Point3D>(ref _w.out_pts, 3 * GetPartSize(part) + 3);
 				_w.idx = 0;
 				_w.p1 = GetPoint3D(part, 0);
 				if (_w.p1.Y > 1e30) continue;
@@ -1240,9 +1241,10 @@ namespace LorlaRel.RENNORIX {
 		public void BuildFromEdges( LorlaRel.RTL.TObjectList<object> _edges , double _tolerance ) {
 			DRAROVEL_ShapePolygon shp = this;
 			DRAROVEL_Shape res = DRAROVEL_GeometryFactory.GisBuildShapeFromEdges(_edges, DRAROVEL_ShapeType.Polygon, _tolerance, null, null, false, -1, shp.Layer, true);
-			// Projection lock keeps res coordinates unprojected, and AddPoint below then adds them
-			// without projecting again.
+			// Projection lock keeps res coordinates unprojected, and the same lock on this shape
+			// makes AddPoint below add them without unprojecting again.
 			res.Lock(DRAROVEL_Lock.Projection);
+			this.Lock(DRAROVEL_Lock.Projection);
 			try {
 				Reset();
 				if (__Global.IsSameType(res, this)) {
@@ -1257,6 +1259,7 @@ namespace LorlaRel.RENNORIX {
 			}
 			finally
 			{
+				this.Unlock();
 				res.Unlock();
 				{
 					object _temp1 = res; LorlaRel.RTL.__Global.FreeObject( ref _temp1 ); res = (DRAROVEL_Shape)_temp1;
