@@ -194,7 +194,7 @@ namespace LorlaRel.RENNORIX
             try {
                 result = null;
                 // create combined key
-                key = RTL.__Global.UpperCase(_connect_string) + ";" + _params.get_Values("ConnectionPoolId");
+                key = RTL.__Global.UpperCase(_connect_string) + ";" + _user_name + ";" + _password + ";" + _params.get_Values("ConnectionPoolId");
 
                 // force new connection
                 forceNew = __Global.ParamBoolean( _params.get_Values("ForceNewConnection"), false );
@@ -366,9 +366,9 @@ namespace LorlaRel.RENNORIX
             try {
                 result = null;
                 // create combined key
-                key = RTL.__Global.UpperCase( RTL.__Global.Trim( _user_name ) + ";" +
+                key = RTL.__Global.UpperCase( RTL.__Global.Trim( _user_name ) ) + ";" +
                                               RTL.__Global.Trim( _password ) + ";" +
-                                              RTL.__Global.Trim( _database ) + ";" +
+                      RTL.__Global.UpperCase( RTL.__Global.Trim( _database ) + ";" +
                                               RTL.__Global.Trim( _schema  ) + ";" +
                                               _params.get_Values("ConnectionPoolId")
                                             );
