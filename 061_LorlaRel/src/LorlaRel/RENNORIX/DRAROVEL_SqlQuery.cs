@@ -113,6 +113,7 @@ namespace LorlaRel.RENNORIX
             if (fQueryText != _query)
             {
                 fQueryText = _query;
+                lastLayer = null;
             }
 
             try
