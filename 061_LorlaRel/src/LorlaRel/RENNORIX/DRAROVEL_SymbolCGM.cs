@@ -245,7 +245,7 @@ namespace LorlaRel.RENNORIX
             {
                 if (LorlaRel.RTL.__Global.Abs(sx - cx) > LorlaRel.RTL.__Global.Abs((double)radius1))
                 {
-                    startAngle = radius1;
+                    startAngle = (float)LorlaRel.RTL.__Global.ArcTan2(LorlaRel.RTL.__Global.Abs((double)(sy - cy)), (double)(sx - cx));
                 }
                 else
                 {
@@ -1569,7 +1569,7 @@ namespace LorlaRel.RENNORIX
                 pt.Y = -readCoordinate();
                 // The third value after each vertex is read and dropped, and all vertices form a
                 // single ring.
-                readCoordinate();
+                readEnum();
                 memory.WriteInteger(pt.X);
                 memory.WriteInteger(pt.Y);
                 count++;
@@ -2030,7 +2030,7 @@ namespace LorlaRel.RENNORIX
             int whole = getI16(ref _v);
             try
             {
-                return (float)(whole * (getU16(ref _v) / 4.294967295e9));
+                return (float)(whole + (getU16(ref _v) / 65536d));
             }
             catch (System.Exception)
             {
@@ -2050,7 +2050,7 @@ namespace LorlaRel.RENNORIX
             int whole = getI32(ref _v);
             try
             {
-                return whole * (getU32(ref _v) / 4.294967295e9);
+                return whole + (getU32(ref _v) / 4.294967295e9);
             }
             catch (System.Exception)
             {
