@@ -479,7 +479,9 @@ namespace LorlaRel.RENNORIX
 			else
 			{
 				// Patterns with fewer than two entries draw the line solid.
-				rndr.CanvasDrawPolyLine( state._drawbuf );
+				rndr.CanvasPen.Color = rc;
+				rndr.CanvasPen.Width = _sym.Size;
+				rndr.CanvasDrawPolyLine( state._drawbuf, _cnt );
 			}
 
 		}
