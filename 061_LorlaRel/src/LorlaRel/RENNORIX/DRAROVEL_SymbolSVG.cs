@@ -161,9 +161,8 @@ namespace LorlaRel.RENNORIX
 
 			if ( !iconSymbol )
 			{
-				// The height term adds -Bottom and -Top, so w is not the plain box height; w of
-				// zero skips the offset shift.
-				w = Math.Max( wr.Right - wr.Left, -wr.Bottom - wr.Top );
+				// w is the larger view box extent; w of zero skips the offset shift.
+				w = Math.Max( wr.Right - wr.Left, wr.Bottom - wr.Top );
 
 				switch ( _position )
 				{
