@@ -120,9 +120,10 @@ namespace LorlaRel.RENNORIX
             }
             else if (TemplateStream != null)
             {
-                // The same stream object is shared and read again from its current position. The
-                // setter loads it to rebuild the text.
-                _result.TemplateStream = TemplateStream;
+                // The same stream object is shared. The already loaded text is copied as is, and
+                // the stream is stored after it because the text setter clears it.
+                _result.TemplateText = TemplateText;
+                _result.FTemplateStream = TemplateStream;
             }
             else
             {
