@@ -545,12 +545,12 @@ namespace LorlaRel.RENNORIX {
                 }
 
                 iIndex = -1;
-                for (int x = pixLock.Bounds.Left; x <= pixLock.Bounds.Right; x++) {
-                    for (int y = pixLock.Bounds.Top; y <= pixLock.Bounds.Bottom; y++) {
+                for (int y = pixLock.Bounds.Top; y <= pixLock.Bounds.Bottom; y++) {
+                    for (int x = pixLock.Bounds.Left; x <= pixLock.Bounds.Right; x++) {
                         iIndex++;
 
                         dZ = output[iIndex];
-                        pixLock.Grid[x][y] = dZ;
+                        pixLock.Grid[y][x] = dZ;
                         // NoData cells are excluded so they do not distort the reported height
                         // range.
                         if (dZ != layerGrid.NoDataValue) {
