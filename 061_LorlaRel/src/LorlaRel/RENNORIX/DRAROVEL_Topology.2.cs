@@ -111,7 +111,7 @@ namespace LorlaRel.RENNORIX
                     nextIdx = ptIdx + 2;
                     segA.A = loopData.ptarray[ptIdx];
                     segA.B = loopData.ptarray[ptIdx + 1];
-                    for (; nextIdx <= (loopData.ptno - tailCnt); )
+                    for (; nextIdx <= (loopData.ptno - 2); )
                     {
                         segB.A = loopData.ptarray[nextIdx];
                         segB.B = loopData.ptarray[nextIdx + 1];
@@ -133,7 +133,7 @@ namespace LorlaRel.RENNORIX
                         nextIdx++;
                     }
                     ptIdx++;
-                }while (!(ptIdx > (loopData.ptno - tailCnt)));
+                }while (!(ptIdx > (loopData.ptno - 2)));
                 // A polygon part is kept only with at least 3 distinct points (ptno >= 4 including
                 // the closing point). An arc part is kept only with at least 2 points. Shorter
                 // parts are dropped.
