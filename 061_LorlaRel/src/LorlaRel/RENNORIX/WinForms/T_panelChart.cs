@@ -577,17 +577,17 @@ namespace LorlaRel.RENNORIX.WinForms
         T_panelChart.getValueAt( mvc.ParamsChart.Legend, 9);
       pnlVal8.Color = mvc.ParamsChart.ColorsInternal[7];
 
-      // The flags are cleared only after all captions are loaded. Loading a caption that differs
-      // from its field can set a flag through legend1Change and similar handlers, and a loaded
-      // caption must not count as a user edit.
-      wasLegend1Edited = false;
-      wasLegend2Edited = false;
-      wasLegend3Edited = false;
-      wasLegend4Edited = false;
-      wasLegend5Edited = false;
-      wasLegend6Edited = false;
-      wasLegend7Edited = false;
-      wasLegend8Edited = false;
+      // The flags are set only after all captions are loaded, because loading fires legend1Change
+      // and similar handlers. Each flag records whether the loaded caption differs from its field,
+      // so a stored custom caption is kept when its field is changed.
+      wasLegend1Edited = edtVal1.Text != cmbVal1.Text;
+      wasLegend2Edited = edtVal2.Text != cmbVal2.Text;
+      wasLegend3Edited = edtVal3.Text != cmbVal3.Text;
+      wasLegend4Edited = edtVal4.Text != cmbVal4.Text;
+      wasLegend5Edited = edtVal5.Text != cmbVal5.Text;
+      wasLegend6Edited = edtVal6.Text != cmbVal6.Text;
+      wasLegend7Edited = edtVal7.Text != cmbVal7.Text;
+      wasLegend8Edited = edtVal8.Text != cmbVal8.Text;
 
       // The MVC handlers are run once with the loaded values so that enabled states, such as
       // minimum and maximum for the bar style, match the data. These calls happen while updates
@@ -996,7 +996,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
     /// <summary>
     /// The edited flag is one-way. Once a caption differs from its field, later field changes no
-    /// longer overwrite it, until Read clears the flag. Typing text equal to the field name does
+    /// longer overwrite it, until Read resets the flag. Typing text equal to the field name does
     /// not set it.
     /// </summary>
     public void legend1Change(
