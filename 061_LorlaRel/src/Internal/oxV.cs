@@ -197,11 +197,13 @@ namespace Internal {
 					// uppercase text contains TRUE reads as true, and anything else, including
 					// null, becomes true.
 					oGrid.get_Row(oGrid.ActiveCell.Y)[oGrid.ActiveCell.X] = !(LorlaRel.RTL.__Global.UpperCase(LorlaRel.RTL.__Global.VarToString(oGrid.get_Row(oGrid.ActiveCell.Y)[oGrid.ActiveCell.X])).Contains("TRUE"));
+					if (oDataTable != null) oDataTable.Rows[oGrid.ActiveCell.Y - 1][oGrid.ActiveCell.X - 1] = oGrid.get_Row(oGrid.ActiveCell.Y)[oGrid.ActiveCell.X];
 					InvalidateControl();
 				}
 			} else
 			  if (_e.KeyCode == Keys.Space && oGrid[oGrid.ActiveCell.X].FieldType == DRAROVEL_PvlGridColumnType.Boolean) {
 				oGrid.get_Row(oGrid.ActiveCell.Y)[oGrid.ActiveCell.X] = !(LorlaRel.RTL.__Global.UpperCase(LorlaRel.RTL.__Global.VarToString(oGrid.get_Row(oGrid.ActiveCell.Y)[oGrid.ActiveCell.X])).Contains("TRUE"));
+				if (oDataTable != null) oDataTable.Rows[oGrid.ActiveCell.Y - 1][oGrid.ActiveCell.X - 1] = oGrid.get_Row(oGrid.ActiveCell.Y)[oGrid.ActiveCell.X];
 				InvalidateControl();
 			} else
 			  if (_e.KeyCode >= Keys.Space) {
@@ -249,6 +251,7 @@ namespace Internal {
 				oGrid.ScrollDown();
 				oGrid.BeginEdit("" + '\x0', '\0');
 			} else if (_e.KeyCode == Keys.Return) {
+				doValidateEditor(oEditor, EventArgs.Empty);
 				oGrid.EndEdit(true);
 			} else if (_e.KeyCode == Keys.Escape) {
 				oGrid.EndEdit(false);
@@ -648,8 +651,8 @@ namespace Internal {
 		public void BeginEdit(string _text, char _key) {
 			switch (oGrid[oGrid.ActiveCell.X].FieldType) {
 				case DRAROVEL_PvlGridColumnType.Enum: {
-					// Items are appended each time an edit starts, and nothing here clears the
-					// earlier ones.
+					// Items are refilled each time an edit starts.
+					oComboBox.Items.Clear();
 					for (int i=0, iTo=oGrid[oGrid.ActiveCell.X].Enums.Count-1; i<=iTo; i++) oComboBox.Items.Add(oGrid[oGrid.ActiveCell.X].Enums[i]);
 					oComboBox.SelectedItem = _text;
 					bEditing = true;
