@@ -134,6 +134,7 @@ namespace LorlaRel.RENNORIX
                 {
                     // Refreshes an existing entry in place. The result stays false only when a new
                     // entry is added.
+                    itm.ObjStream.Position = 0 ;
                     dld ( ref a, itm ) ;
                     _result = true;
                     moveTop(_i);	
