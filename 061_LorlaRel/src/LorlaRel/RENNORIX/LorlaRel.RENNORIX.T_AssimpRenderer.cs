@@ -125,7 +125,7 @@ namespace LorlaRel.RENNORIX
               if  ( mesh.HasNormals )
               {
                 ctx.mshp.HasNormals = true ;
-                ctx.mshp.Normals.Resize ( ( int  ) (   mesh.Faces .Count ) ) ;
+                ctx.mshp.Normals.Resize ( ( int  ) (   mesh.Normals .Count ) ) ;
                 for  ( typesystem2_I =   (int) (0) ; typesystem2_I <= ( int  ) ( mesh.Normals .Count -1) ; typesystem2_I++ )
                 {
                   i = typesystem2_I ;
@@ -146,6 +146,7 @@ namespace LorlaRel.RENNORIX
             c = 0 ;
             var vColorIndex = 0;
             var vTextCoordIndex = 0;
+            var firstFace = true;
             if ( mesh.Faces != null )
             foreach  (var  _Face in mesh .Faces  )
             {
@@ -171,13 +172,16 @@ namespace LorlaRel.RENNORIX
               {
 
                 curr_part_type = DRAROVEL_PartType.Ring ;
+                if ( !firstFace )
+                {
+                  shp.AddPart () ;
+                  i++ ;
 
-                shp.AddPart () ;
-                i++ ;
 
-
-                shp.SetPartType (i - 1, curr_part_type);
+                  shp.SetPartType (i - 1, curr_part_type);
+                }
               }
+              firstFace = false;
               for  (typesystem2_I =  (int) (0) ; typesystem2_I <= ( int  ) ( j -1) ; typesystem2_I++ )
               {
                 c = typesystem2_I ;
