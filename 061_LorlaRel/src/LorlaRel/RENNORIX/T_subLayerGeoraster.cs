@@ -262,11 +262,10 @@ namespace LorlaRel.RENNORIX {
                         while (cell < count)
                         {
                             // Bytes go out in B, G, R order, taken from three separate band
-                            // buffers. Output here always starts at buffer index 0, with _offset
-                            // not applied.
-                            _buffer[bufferPos] = this.FStore.BandB.CellBuffer[cell + index];
-                            _buffer[bufferPos + 1] = this.FStore.BandG.CellBuffer[cell + index];
-                            _buffer[bufferPos + 2] = this.FStore.BandR.CellBuffer[cell + index];
+                            // buffers. Output starts at buffer index _offset.
+                            _buffer[_offset + bufferPos] = this.FStore.BandB.CellBuffer[cell + index];
+                            _buffer[_offset + bufferPos + 1] = this.FStore.BandG.CellBuffer[cell + index];
+                            _buffer[_offset + bufferPos + 2] = this.FStore.BandR.CellBuffer[cell + index];
                             cell++;
                             bufferPos += 3;
                         }
@@ -276,7 +275,7 @@ namespace LorlaRel.RENNORIX {
                         byte[] cellBuffer = this.FStore.BandR.CellBuffer;
                         int sourcePos = (_linenr * this.FStore.ColumnBlockSize) + _start;
                         // 8-bit data is copied straight out, one byte per cell.
-                        Buffer.BlockCopy(cellBuffer, sourcePos, _buffer, 0, _bytes);
+                        Buffer.BlockCopy(cellBuffer, sourcePos, _buffer, _offset, _bytes);
                     }
                     result = _bytes;
                 }
@@ -365,17 +364,16 @@ namespace LorlaRel.RENNORIX {
                         int lastRow = this.FStore.RowBlockSize - 1;
                         for (int j = 0; j <= lastRow; j++)
                         {
-                            // The first index runs over columns and the second over rows, so this
-                            // scan assumes square blocks.
-                            if (this.FStore.BandR.CellGrid[i][j] != local.NoDataValue)
+                            // The first index runs over rows and the second over columns.
+                            if (this.FStore.BandR.CellGrid[j][i] != local.NoDataValue)
                             {
-                                if (this.FStore.BandR.CellGrid[i][j] < this.FMinZ)
+                                if (this.FStore.BandR.CellGrid[j][i] < this.FMinZ)
                                 {
-                                    this.FMinZ = this.FStore.BandR.CellGrid[i][j];
+                                    this.FMinZ = this.FStore.BandR.CellGrid[j][i];
                                 }
-                                if (this.FStore.BandR.CellGrid[i][j] > this.FMaxZ)
+                                if (this.FStore.BandR.CellGrid[j][i] > this.FMaxZ)
                                 {
-                                    this.FMaxZ = this.FStore.BandR.CellGrid[i][j];
+                                    this.FMaxZ = this.FStore.BandR.CellGrid[j][i];
                                 }
                             }
                         }
