@@ -654,6 +654,7 @@ namespace Internal
             int value
         )
         {
+            (oControl as System.Windows.Forms.ListView).Items[value].Selected = true;
             (oControl as System.Windows.Forms.ListView).FocusedItem = (oControl as System.Windows.Forms.ListView).Items[value];
         }
         void IGIS_PvlListBox.fset_ItemIndex(int value)
