@@ -139,9 +139,7 @@ namespace LorlaRel.RTL.SharpDX
 			_strm = default(global::SharpDX.DataStream);
 			try
 			{
-				// Overload resolution picks this same method, so the call recurses into itself
-				// rather than reaching a mesh lock.
-				LockIndexBuffer( _obj, _opt, out _strm );
+				_strm = _obj.GetIndexBuffer().Map();
 			}
 			catch ( Exception )
 			{
@@ -161,9 +159,7 @@ namespace LorlaRel.RTL.SharpDX
 			_strm = default(global::SharpDX.DataStream);
 			try
 			{
-				// Resolves to this same method, so it recurses into itself rather than reaching a
-				// mesh lock.
-				LockVertexBuffer( _obj, _opt, out _strm );
+				_strm = _obj.GetVertexBuffer(0).Map();
 			}
 			catch ( Exception )
 			{
@@ -183,9 +179,7 @@ namespace LorlaRel.RTL.SharpDX
 			_strm = default(global::SharpDX.DataStream);
 			try
 			{
-				// Resolves to this same method, so it recurses into itself rather than reaching a
-				// mesh lock.
-				LockAttributeBuffer( _obj, _opt, out _strm );
+				_strm = _obj.GetAttributeBuffer().Map();
 			}
 			catch ( Exception )
 			{
