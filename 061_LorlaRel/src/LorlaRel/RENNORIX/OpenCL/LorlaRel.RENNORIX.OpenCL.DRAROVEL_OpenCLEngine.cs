@@ -12,7 +12,8 @@ namespace LorlaRel.RENNORIX.OpenCL
 
         /// <summary>
         /// Enumerates platforms and devices once and stores them in global state; later calls
-        /// return true straight away while OpenCL stays marked available.
+        /// take this instance's platform list from that state and return true while OpenCL stays
+        /// marked available.
         /// </summary>
         internal bool fget_Available()
         {
@@ -27,7 +28,15 @@ namespace LorlaRel.RENNORIX.OpenCL
                 return false;
 
             if (__Global.oclAvailable)
+            {
+                if (platforms == null && __Global.oclPlatforms != null)
+                {
+                    platforms = new TList<DRAROVEL_OpenCLPlatformInfo>();
+                    for( int i = 0 ; i < __Global.oclPlatforms.PlatformCount() ; ++i )
+                        platforms.Add( __Global.oclPlatforms.getByIdx( i ).oclPlInf );
+                }
                 return true;
+            }
             // Loads the OpenCL library; a failed load leaves oclAvailable false and the library is
             // released again.
             __Global.loadOpenCL();
