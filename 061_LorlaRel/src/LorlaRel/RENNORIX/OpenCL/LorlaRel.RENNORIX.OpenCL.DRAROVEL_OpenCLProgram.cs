@@ -65,8 +65,7 @@ namespace LorlaRel.RENNORIX.OpenCL
         }
 
         /// <summary>
-        /// Counts arguments of kernel 0 only, whatever kernel is selected; -1 means no kernel is
-        /// loaded.
+        /// Counts arguments of the current kernel; -1 means no kernel is loaded.
         /// </summary>
         internal int fget_ArgumentCount()
         {
@@ -77,7 +76,7 @@ namespace LorlaRel.RENNORIX.OpenCL
                 return res;
             }
 
-            Internal.oclKernel kernel = kernels[0] as Internal.oclKernel;
+            Internal.oclKernel kernel = kernels[curKernel] as Internal.oclKernel;
             IntPtr param;
 
             // Four bytes hold the 32-bit argument count the query writes.
@@ -564,15 +563,19 @@ namespace LorlaRel.RENNORIX.OpenCL
             bool resBln = false;
 
             Internal.oclMemBuf oclmb = null;
-            // When no pair matches, the loop leaves the last listed buffer in oclmb, and with an
-            // empty list it stays null.
+            // When no pair matches, nothing is bound.
             for( int i = 0 ; i <  args.Count; ++i )
             {
-                oclmb = args[i] as Internal.oclMemBuf;
-                if( oclmb.getKernel() == _keridx && oclmb.getArgument() == _argidx )
+                Internal.oclMemBuf fnd = args[i] as Internal.oclMemBuf;
+                if( fnd.getKernel() == _keridx && fnd.getArgument() == _argidx )
+                {
+                    oclmb = fnd;
                     break; // found
+                }
 
             }
+            if( oclmb == null )
+                return resBln;
 
             Internal.oclKernel kernel = kernels[curKernel] as Internal.oclKernel;
             kernel.setMemArg( (uint)_idx, oclmb );
@@ -728,7 +731,7 @@ namespace LorlaRel.RENNORIX.OpenCL
         }
 
         /// <summary>
-        ///   Number of arguments of the first kernel function in the program.
+        ///   Number of arguments of the current kernel function in the program.
         /// </summary>
         public int ArgumentCount
         {
