@@ -1517,9 +1517,7 @@ namespace LorlaRel.RENNORIX.OpenCL
                                                        SizeParamIndex = 1)]
                                             [In ]
                                             Internal.DRAROVEL_OpenCLDeviceID[] _device_list,
-                                            [MarshalAs(UnmanagedType.LPArray,
-                                                       ArraySubType = UnmanagedType.LPStr,
-                                                       SizeParamIndex = 1)]
+                                            [MarshalAs(UnmanagedType.LPStr)]
                                             [In ]
                                             String _options, 
                                             UInt32 _num_input_programs,
