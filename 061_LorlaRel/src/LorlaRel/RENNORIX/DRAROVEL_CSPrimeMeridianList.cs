@@ -125,9 +125,9 @@ namespace LorlaRel.RENNORIX
 
         if ( pm_found )
         {
-          // The scan starts at index 1, so the first entry, Greenwich after Init, is never matched
-          // by longitude here.
-          for ( int i = 1 ; i < Count() ; i++ )
+          // The scan starts at index 0, so the first entry, Greenwich after Init, is matched by
+          // longitude too.
+          for ( int i = 0 ; i < Count() ; i++ )
           {
             pm = LGetPM( ref _pms, i ) ;
             if ( pm == null )
