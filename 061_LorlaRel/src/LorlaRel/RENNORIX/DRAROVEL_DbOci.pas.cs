@@ -1089,7 +1089,8 @@ namespace LorlaRel.RENNORIX
 		    // The prefix is added before truncation, so it counts toward FNameMaxLength; with
 		    // prefix ":p" and a limit of 30, at most 28 characters of the name survive.
 		    ret = LorlaRel.RTL.__Global.Format("%s%s", FParameterPrefix , str);
-			ret = LorlaRel.RTL.__Global.Copy( ret, 0, FNameMaxLength );
+			if ( FNameMaxLength > 0 )
+				ret = LorlaRel.RTL.__Global.Copy( ret, 0, FNameMaxLength );
 
 			return ret;
 		}
