@@ -1478,7 +1478,7 @@ namespace LorlaRel.RENNORIX
       shapeCounter = 0 ;
       lastUid      = _layer.GetLastUid() ;
       bkp          = null ;
-      abrt         = false ;
+      abrt         = true ;
       RaiseBusyPrepare( _layer, Format( _rsrc( GIS_RS_BUSY_SAVE ), new object[] { Name } ) );
       try {
         ImportStructure( _layer );
@@ -1545,7 +1545,8 @@ namespace LorlaRel.RENNORIX
             styleMode = 0 ;
           else
             styleMode = 1 ;
-          // ForEach returns false when aborted, and that return is stored in abrt.
+          // ForEach returns false when aborted, and that return is stored in abrt; it stays
+          // true if an exception escapes earlier, so the live file is then kept.
           abrt = !_layer.ForEach( _extent, _scope, _shape, _de9im,
                                   true, scl, new DRAROVEL_ForEachShapeEvent( exportShape )
                                 ) ;
