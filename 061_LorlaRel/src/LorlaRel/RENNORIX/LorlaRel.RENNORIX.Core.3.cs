@@ -220,6 +220,8 @@ namespace LorlaRel.RENNORIX {
                 // ring.
                 if( crossings % 2 == 1 ) {
                     inside = true ;
+                } else {
+                    inside = false ;
                 }
                 if( !inside ) {
                     break ;
@@ -275,6 +277,8 @@ namespace LorlaRel.RENNORIX {
                 // ring.
                 if( crossings % 2 == 1 ) {
                     inside = true ;
+                } else {
+                    inside = false ;
                 }
                 if( !inside ) {
                     break ;
@@ -603,6 +607,8 @@ namespace LorlaRel.RENNORIX {
                 }
                 if( crossings % 2 == 1 ) {
                     inside = true ;
+                } else {
+                    inside = false ;
                 }
                 if( !inside ) {
                     break ;
@@ -728,6 +734,8 @@ namespace LorlaRel.RENNORIX {
                 }
                 if( crossings % 2 == 1 ) {
                     inside = true ;
+                } else {
+                    inside = false ;
                 }
                 if( !inside ) {
                     break ;
@@ -1029,6 +1037,8 @@ namespace LorlaRel.RENNORIX {
                 }
                 if( crossings % 2 == 1 ) {
                     inside = true ;
+                } else {
+                    inside = false ;
                 }
                 if( !inside ) {
                     break ;
