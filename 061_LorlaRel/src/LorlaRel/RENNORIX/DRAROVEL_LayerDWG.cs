@@ -617,7 +617,7 @@ namespace LorlaRel.RENNORIX
                     _alphaUsed = _alphaStart;
                     _closeP = __Global.GisPoint3D( _arc.Center.X + _arc.Radius * LorlaRel.RTL.__Global.Cos( _alphaUsed ),
                                                    _arc.Center.Y + _arc.Radius * LorlaRel.RTL.__Global.Sin( _alphaUsed ),
-                                                   _arc.Center.Z + _arc.Radius
+                                                   _arc.Center.Z
                                                  );
                     _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _closeP ) );
 
@@ -627,14 +627,14 @@ namespace LorlaRel.RENNORIX
                         LorlaRel.RTL.__Global.SinCos( _alphaUsed, ref _variableS, ref _variableC );
                         _closeP = __Global.GisPoint3D( _arc.Center.X + _arc.Radius * _variableC,
                                                        _arc.Center.Y + _arc.Radius * _variableS,
-                                                       _arc.Center.Z + _arc.Radius
+                                                       _arc.Center.Z
                                                      );
                         _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _closeP ) );
                     }
                     _alphaUsed = _alphaEnd;
                     _closeP = __Global.GisPoint3D( _arc.Center.X + _arc.Radius * LorlaRel.RTL.__Global.Cos( _alphaUsed ),
                                                    _arc.Center.Y + _arc.Radius * LorlaRel.RTL.__Global.Sin( _alphaUsed ),
-                                                   _arc.Center.Z + _arc.Radius
+                                                   _arc.Center.Z
                                                  );
                     _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _closeP ) );
                 }
@@ -643,7 +643,7 @@ namespace LorlaRel.RENNORIX
                     _alphaUsed = _alphaStart;
                     _closeP = __Global.GisPoint3D( _arc.Center.X + _arc.Radius * LorlaRel.RTL.__Global.Cos( _alphaUsed ),
                                                    _arc.Center.Y + _arc.Radius * LorlaRel.RTL.__Global.Sin( _alphaUsed ),
-                                                   _arc.Center.Z + _arc.Radius
+                                                   _arc.Center.Z
                                                  );
                     _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _closeP ) );
                     for ( int i = 1; i <= 360 - _iter - 1; i++ )
@@ -652,7 +652,7 @@ namespace LorlaRel.RENNORIX
                         LorlaRel.RTL.__Global.SinCos( _alphaUsed, ref _variableS, ref _variableC );
                         _closeP = __Global.GisPoint3D( _arc.Center.X + _arc.Radius * _variableC,
                                                        _arc.Center.Y + _arc.Radius * _variableS,
-                                                       _arc.Center.Z + _arc.Radius
+                                                       _arc.Center.Z
                                                      );
                         _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _closeP ) );
                     }
@@ -661,14 +661,14 @@ namespace LorlaRel.RENNORIX
                         _alphaUsed = ( i - ( 360 - _iter ) ) * Math.PI / 180.0;
                         _closeP = __Global.GisPoint3D( _arc.Center.X + _arc.Radius * LorlaRel.RTL.__Global.Cos( _alphaUsed ),
                                                        _arc.Center.Y + _arc.Radius * LorlaRel.RTL.__Global.Sin( _alphaUsed ),
-                                                       _arc.Center.Z + _arc.Radius
+                                                       _arc.Center.Z
                                                      );
                         _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _closeP ) );
                     }
                     _alphaUsed = _alphaEnd;
                     _closeP = __Global.GisPoint3D( _arc.Center.X + _arc.Radius * LorlaRel.RTL.__Global.Cos( _alphaUsed ),
                                                    _arc.Center.Y + _arc.Radius * LorlaRel.RTL.__Global.Sin( _alphaUsed ),
-                                                   _arc.Center.Z + _arc.Radius
+                                                   _arc.Center.Z
                                                  );
                     _struct.shp.AddPoint3D( _uprojFromDXF( ref _struct, _closeP ) );
                 }
