@@ -366,18 +366,18 @@ namespace LorlaRel.RENNORIX
           if ( lineBuffer[i] == layer.NoDataValue )
           {
             color = colorNoData ;
-            _buffer[ _offset + pos]     = color.R               ;
+            _buffer[ _offset + pos]     = color.B               ;
             _buffer[ _offset + pos + 1] = color.G               ;
-            _buffer[ _offset + pos + 2] = color.B               ;
+            _buffer[ _offset + pos + 2] = color.R               ;
             // Any no-data cell in the row marks the layer as needing transparency.
             makeTransparent             = true                  ;
           }
           else
           {
             color = GetColorRamp( lineBuffer[i] ) ;
-            _buffer[ _offset + pos]     = color.R               ;
+            _buffer[ _offset + pos]     = color.B               ;
             _buffer[ _offset + pos + 1] = color.G               ;
-            _buffer[ _offset + pos + 2] = color.B               ;
+            _buffer[ _offset + pos + 2] = color.R               ;
           }
           pos = pos + 3;
         }
@@ -393,7 +393,7 @@ namespace LorlaRel.RENNORIX
         }
 
         // The last pixel takes its bytes from the low end of ARGB, one byte per shift of 8 bits,
-        // instead of from the R, G and B fields used above.
+        // in the same B, G, R order as above.
         _buffer[ _offset + pos]      = ( byte  )( color.ARGB  & 255 );
         color.ARGB                   = color.ARGB >> 8;
         _buffer[ _offset + pos + 1]  = ( byte  )( color.ARGB  & 255 );
