@@ -645,18 +645,15 @@ namespace LorlaRel.RENNORIX
                 {
                     sParams.Append( nameColumnGeometry +  "=" ) ;
                     sParams.Append( safeParam( nameColumnGeometry ) ) ;
-                    sParams.Append( ',' ) ;
 
                     for (i = 0; i < Fields.Count; i++)
                     {
                         if ((FieldInfo( i ).Flags & 1) == 0)
                             continue;
+                        sParams.Append(',');
                         sParams.Append(FieldInfo(i).ExportName);
                         sParams.Append('=');
                         sParams.Append(safeParam(FieldInfo(i).ExportName));
-                        // A trailing comma remains if the last field is skipped.
-                        if (i < Fields.Count - 1)
-                            sParams.Append(',');
                     }
 
                     return Format(getCmd( 35 ),
