@@ -3553,7 +3553,7 @@ namespace LorlaRel.RENNORIX
                             }
                         }
                     }
-                    okCommit = true;
+                    okCommit = !aborted;
                 }
                 finally
                 {
