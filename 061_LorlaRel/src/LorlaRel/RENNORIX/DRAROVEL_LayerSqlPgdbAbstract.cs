@@ -3847,7 +3847,7 @@ namespace LorlaRel.RENNORIX
                             }
                         }
                     }
-                    success = true ;
+                    success = !breakGlobal ;
                 }
                 finally {
                     // The pending item list is kept when the save throws, so edits are not lost.
