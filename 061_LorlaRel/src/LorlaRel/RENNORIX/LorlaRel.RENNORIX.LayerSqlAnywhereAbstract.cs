@@ -3098,7 +3098,7 @@ namespace LorlaRel.RENNORIX
                             }
                         }
                     }
-                    doCommit = true;
+                    doCommit = !abort;
                 }
                 finally
                 {
