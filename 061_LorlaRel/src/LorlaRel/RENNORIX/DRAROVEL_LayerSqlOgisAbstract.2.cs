@@ -273,10 +273,12 @@ namespace LorlaRel.RENNORIX
 
             cursorSql[_cursor].currShape = null ;
 
-            // A no-world extent selects nothing; currShape stays null, and the eof flag keeps its
-            // value.
-            if (GisIsNoWorld(_extent))
+            // A no-world extent selects nothing; currShape stays null, and the cursor is marked
+            // as finished.
+            if (GisIsNoWorld(_extent)) {
+                cursorSql[_cursor].isEof = true ;
                 return ;
+            }
 
             try {
 
