@@ -2965,8 +2965,10 @@ namespace LorlaRel.RENNORIX
 
                 cursorSql[_cursor].currShape = null;
 
-                if ( GisIsNoWorld( _extent ) )
+                if ( GisIsNoWorld( _extent ) ) {
+                    cursorSql[_cursor].isEof = true;
                     return;
+                }
 
                 try {
                     base.cursorFirstInternal( _cursor, _viewerCS, _extent,
