@@ -2212,9 +2212,12 @@ namespace LorlaRel.RENNORIX
 
                 cursorSql[_cursor].currShape = null;
 
-                // An empty extent matches nothing. The cursor keeps its previous EOF flag.
+                // An empty extent matches nothing, so the cursor is marked as finished.
                 if (__Global.GisIsNoWorld(_extent))
+                {
+                    cursorSql[_cursor].isEof = true;
                     return ;
+                }
 
                 try
                 {
