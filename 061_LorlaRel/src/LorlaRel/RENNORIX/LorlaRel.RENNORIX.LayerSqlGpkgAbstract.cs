@@ -2608,7 +2608,10 @@ namespace LorlaRel.RENNORIX
                 cursorSql[ _cursor ].currShape = null   ;
 
                 if ( GisIsNoWorld( _extent ) )
+                {
+                    cursorSql[ _cursor ].isEof = true ;
                     return ;
+                }
 
                 try
                 {
