@@ -259,7 +259,7 @@ namespace LorlaRel.RENNORIX
         if (i <= 0)
           i = LorlaRel.RTL.__Global.Pos("?https://", serviceUrl);
         if (i > 0) {
-          proxyUrl = LorlaRel.RTL.__Global.Copy(serviceUrl, 0, i);
+          proxyUrl = LorlaRel.RTL.__Global.Copy(serviceUrl, 0, i + 1);
           serviceUrl = LorlaRel.RTL.__Global.Copy(serviceUrl, (i + 1), 4096);
         }
         wmsFile.UserAgent = userAgent; 
