@@ -189,7 +189,7 @@ namespace LorlaRel.RENNORIX
 
 			if (i > 0)
 			{
-				sProxyUrl = Copy(URL, 0, i);
+				sProxyUrl = Copy(URL, 0, i + 1);
 				URL = Copy(URL, i + 1, 4096);
 			}
 
