@@ -1404,15 +1404,15 @@ namespace LorlaRel.RENNORIX
                 ldMin = _sec.MinScale;
                 ldMax = _sec.MaxScale;
 
-                // A limit of 0 becomes Int32.MaxValue, so liNScale > liMin never fails and only
-                // the other bound restricts.
+                // A limit of 0 means no limit: a missing minimum becomes Int32.MaxValue and a
+                // missing maximum 0, so only the other bound restricts.
                 if (__Global.GisIsSameValue(ldMin, 0))
                     liMin = Int32.MaxValue;
                 else
                     liMin = (int)LorlaRel.RTL.__Global.RoundS(1 / ldMin);
 
                 if (__Global.GisIsSameValue(ldMax, 0))
-                    liMax = Int32.MaxValue;
+                    liMax = 0;
                 else
                     liMax = (int)LorlaRel.RTL.__Global.RoundS(1 / ldMax);
 
