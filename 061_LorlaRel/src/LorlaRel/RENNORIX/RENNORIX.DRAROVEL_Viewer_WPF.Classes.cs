@@ -741,12 +741,11 @@ namespace LorlaRel.RENNORIX
       DRAROVEL_Point _ptg
     )
     {
-      // UpdatePoint does not call makeEditable, unlike AddPoint, so the buffer is expected to
-      // exist already.
       if ( FShape3D )
         UpdatePoint3D( _part, _pos, __Global.GisPoint3DFrom2D( _ptg ) );
       else
       {
+        makeEditable();
         DRAROVEL_Extent R;
         DRAROVEL_Point P = _ptg;
         if ( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
@@ -780,6 +779,7 @@ namespace LorlaRel.RENNORIX
     {
       if ( FShape3D )
       {
+        makeEditable();
         DRAROVEL_Extent3D R;
         DRAROVEL_Point3D P = _ptg;
         if ( __Global.GisLockLessThan( FLock, DRAROVEL_Lock.Projection ) && ( Layer != null ) )
