@@ -93,9 +93,9 @@ namespace LorlaRel.RENNORIX
           ptg = GetPartSize(_L.part_no);
           if (ptg > 0)
           {
-            // Each source vertex can yield at most two output points plus closure, so 2n + 2 slots
-            // are enough. For n = 4 that is 10 slots.
-            stop1 = 2 * ptg + 2;
+            // Each clipped edge can yield at most three output points (a corner, an entry point and
+            // an exit or end point), so 3n + 3 slots are enough. For n = 4 that is 15 slots.
+            stop1 = 3 * ptg + 3;
             System.Array.Resize(ref _L.out_pts, stop1);
             _L.idx = 0;
             _L.p1 = GetPoint(_L.part_no, 0);
@@ -231,7 +231,7 @@ namespace LorlaRel.RENNORIX
           ptg = GetPartSize(_L.part_no);
           if (ptg > 0)
           {
-            stop1 = 2 * ptg + 2;
+            stop1 = 3 * ptg + 3;
             System.Array.Resize(ref _L.out_pts, stop1);
             _L.idx = 0;
             _L.p1 = GetPoint3D(_L.part_no, 0);
