@@ -120,7 +120,7 @@ namespace LorlaRel.RENNORIX
 				case DRAROVEL_VariantType.AnsiString :
 				case DRAROVEL_VariantType.WideString :
 				{
-					byte[] dbStr = Encoding.UTF8.GetBytes( LorlaRel.RTL.__Global.VarToString( retVal ) )  ;
+					byte[] dbStr = Encoding.UTF8.GetBytes( LorlaRel.RTL.__Global.VarToString( retVal ) + "\0" )  ;
 					// Passing -1 as the length makes SQLite read up to the first zero byte.
 					// SQLITE_TRANSIENT makes SQLite copy the buffer, so the managed array may be
 					// freed after the call.
@@ -162,7 +162,7 @@ namespace LorlaRel.RENNORIX
 				case DRAROVEL_VariantType.DateTime :
 				{
 					// DateTime results are returned as the text from VarToString, in UTF-8.
-					byte[] dbStr = Encoding.UTF8.GetBytes( LorlaRel.RTL.__Global.VarToString( retVal ) )  ;
+					byte[] dbStr = Encoding.UTF8.GetBytes( LorlaRel.RTL.__Global.VarToString( retVal ) + "\0" )  ;
 					__Global.sqlite3_result_text( _ctx , dbStr , -1 , __Global.SQLITE_TRANSIENT ) ;
 					break ;
 				}
@@ -437,8 +437,10 @@ namespace LorlaRel.RENNORIX
 			for ( int i =  0 ; i <= Count - 1 ; i++ ){
 				itm = this[i] ;
 				if ( ( itm.ScopeFactor == rec._scopeFactor) && ( itm.ScopePos.X == rec._scopePos.X) && ( itm.ScopePos.Y == rec._scopePos.Y) ){
-					// Reused entries are written into their existing stream without rewinding it
-					// first.
+					// Reused entries get a fresh stream before the tile is written.
+					object oldStream = itm.objStream ;
+					LorlaRel.RTL.__Global.FreeObject( ref oldStream ) ;
+					itm.objStream = new DRAROVEL_MemoryStream() ;
 					storeItem(ref rec, itm);
 					Result = true ;
 					moveTop(i) ;
