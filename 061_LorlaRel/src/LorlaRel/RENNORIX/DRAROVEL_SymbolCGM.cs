@@ -270,7 +270,7 @@ namespace LorlaRel.RENNORIX
             {
                 if (LorlaRel.RTL.__Global.Abs(ey - cy) > LorlaRel.RTL.__Global.Abs((double)radius2))
                 {
-                    endAngle = radius2;
+                    endAngle = (float)LorlaRel.RTL.__Global.ArcTan2((double)(ey - cy), LorlaRel.RTL.__Global.Abs((double)(ex - cx)));
                 }
                 else
                 {
