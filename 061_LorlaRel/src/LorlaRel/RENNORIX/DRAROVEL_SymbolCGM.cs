@@ -1663,7 +1663,7 @@ namespace LorlaRel.RENNORIX
         {
             if (!FAutoCenter)
             {
-                int size = LorlaRel.RTL.__Global.Max(extent.Right - extent.Left, -extent.Bottom - extent.Top);
+                int size = LorlaRel.RTL.__Global.Max(extent.Right - extent.Left, extent.Bottom - extent.Top);
                 switch (_position)
                 {
                     case DRAROVEL_LabelPosition.UpLeft:
