@@ -2466,7 +2466,10 @@ namespace LorlaRel.RENNORIX
             cursorSql[_cursor].currShape = null ;
 
             if( __Global.GisIsNoWorld( _extent ) )
+            {
+                cursorSql[_cursor].isEof = true ;
                 return ;
+            }
 
             try
             {
