@@ -2810,7 +2810,10 @@ namespace LorlaRel.RENNORIX
                 cursorSql[_cursor].currShape = null;
 
                 if ( __Global.GisIsNoWorld( _extent ) )
+                {
+                    cursorSql[_cursor].isEof = true;
                     return;
+                }
 
                 try
                 {
