@@ -2565,8 +2565,10 @@ namespace LorlaRel.RENNORIX
 				  // from an earlier scan.
 				  cursorSql[_cursor].currShape = null;
 
-				  if  (__Global.GisIsNoWorld(_extent))
+				  if  (__Global.GisIsNoWorld(_extent)) {
+					  cursorSql[_cursor].isEof = true;
 					  return;
+				  }
 
 				  try {
 					  // With server-side relations, the base cursor gets no shape or DE-9IM and
