@@ -2729,8 +2729,10 @@ namespace LorlaRel.RENNORIX
           // currShape is cleared first so that an early return, or a failed open, leaves the
           // cursor with no current shape.
           cursorSql[ _cursor ].currShape = null ; // force eof mode when necessary
-          // A no-world extent means nothing can match, so no query is opened.
+          // A no-world extent means nothing can match, so no query is opened and the cursor
+          // is marked as finished.
           if ( __Global.GisIsNoWorld( _extent ) ) {
+              cursorSql[ _cursor ].isEof = true ;
               return ;
           }
 
