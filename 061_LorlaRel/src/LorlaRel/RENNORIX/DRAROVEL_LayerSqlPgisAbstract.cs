@@ -3408,6 +3408,7 @@ namespace LorlaRel.RENNORIX
 
 				if (GisIsNoWorld(_extent))
 				{
+					cursorSql[_cursor].isEof = true;
 					return;
 				}
 
