@@ -2745,10 +2745,12 @@ namespace LorlaRel.RENNORIX {
                 oGisDb.iCodePage = iCodePage;
 
                 cursorSql[ _cursor ].currShape = null ;
-                // An empty extent leaves currShape null and isEof unchanged, so the cursor yields
-                // nothing.
-                if ( GisIsNoWorld( _extent ) )
+                // An empty extent leaves currShape null and marks the cursor as finished, so it
+                // yields nothing.
+                if ( GisIsNoWorld( _extent ) ) {
+                    cursorSql[ _cursor ].isEof = true ;
                     return ;
+                }
 
                 try {
                     base.cursorFirstInternal(_cursor,
