@@ -3414,7 +3414,7 @@ namespace LorlaRel.RENNORIX
                             }
                         }
                     }
-                    done = true ;
+                    done = !abort ;
                 }
                 finally {
                     if( done ) {
