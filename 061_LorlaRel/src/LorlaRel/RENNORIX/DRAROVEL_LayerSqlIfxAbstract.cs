@@ -3362,9 +3362,8 @@ namespace LorlaRel.RENNORIX
 								  break ;
 						  }
 					  }
-					  // An abort also sets done, so shapes saved up to that point are committed to
-					  // the metadata. Only an exception keeps the edit list.
-					  done = true ;
+					  // An abort or an exception leaves done unset, so the edit list is kept.
+					  done = !abort ;
 				  }
 				  finally {
 					  if ( done )
