@@ -4536,7 +4536,7 @@ namespace LorlaRel.RENNORIX
 							}
 						}
 					}
-					started = true;
+					started = !abort;
 
 				}
 				finally
