@@ -1756,6 +1756,7 @@ namespace LorlaRel.RENNORIX
 			uint iShape = 0 ;
 			int  totalShape = t.Items.Count ;
 			Boolean aborted = false ;
+			Boolean done = false ;
 
 			t.RaiseBusyPrepare( this, Format( _rsrc( GIS_RS_BUSY_SAVE ), t.Name ) );
 			try
@@ -1807,13 +1808,16 @@ namespace LorlaRel.RENNORIX
 							}
 						}
 					}
+					done = !aborted ;
 				}
 				finally
 				{
-					// The catalog is updated only when at least one shape was written.
-					if( !firstShape ) 
+					// The catalog is updated only when at least one shape was written. After an
+					// abort or an error the unsaved items stay in memory.
+					if( done && !firstShape ) 
 						macroMasterUpdate( t.Extent, t.DefaultShapeType, t.Table, t.DefaultDimension ) ;
-					t.Items.Clear() ;
+					if( done )
+						t.Items.Clear() ;
 					macroUpdateEnd() ;
 					// The structure is read again, because macroTableAlter may have renamed
 					// columns while saving.
