@@ -3716,11 +3716,12 @@ namespace LorlaRel.RENNORIX {
                             }
                     }
 
-                    finished = true ;
+                    finished = !aborted ;
                 }
                 finally {
-                    // The master row and item list are updated only after the loop finishes. An
-                    // aborted save still commits and rebuilds the index below.
+                    // The master row and item list are updated only after the loop runs to its
+                    // end. An aborted save keeps the item list, and still commits the rows written
+                    // so far and rebuilds the index below.
                     if (finished) {
                         if (!isExtent)
                             macroMasterUpdate(
