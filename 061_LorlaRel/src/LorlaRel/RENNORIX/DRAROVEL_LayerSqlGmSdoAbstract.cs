@@ -3570,25 +3570,25 @@ namespace LorlaRel.RENNORIX
                         break;
                     case DRAROVEL_ShapeType.MultiPoint:
                         cursorSql[_cursor].currMultiPoint.Recreate(
-                            cursorSql[_cursor].currShape, null, false, _uid, this, DefaultDimension
+                            null, null, false, _uid, this, DefaultDimension
                         );
                         cursorSql[_cursor].currShape = cursorSql[_cursor].currMultiPoint;
                         break;
                     case DRAROVEL_ShapeType.Arc:
                         cursorSql[_cursor].currArc.Recreate(
-                            cursorSql[_cursor].currShape, null, false, _uid, this, DefaultDimension
+                            null, null, false, _uid, this, DefaultDimension
                         );
                         cursorSql[_cursor].currShape = cursorSql[_cursor].currArc;
                         break;
                     case DRAROVEL_ShapeType.Polygon:
                         cursorSql[_cursor].currPolygon.Recreate(
-                            cursorSql[_cursor].currShape, null, false, _uid, this, DefaultDimension
+                            null, null, false, _uid, this, DefaultDimension
                         );
                         cursorSql[_cursor].currShape = cursorSql[_cursor].currPolygon;
                         break;
                     case DRAROVEL_ShapeType.Complex:
                         cursorSql[_cursor].currComplex.Recreate(
-                            cursorSql[_cursor].currShape, null, false, _uid, this, DefaultDimension
+                            null, null, false, _uid, this, DefaultDimension
                         );
                         cursorSql[_cursor].currShape = cursorSql[_cursor].currComplex;
                         break;
