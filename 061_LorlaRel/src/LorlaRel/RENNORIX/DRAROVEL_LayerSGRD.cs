@@ -557,9 +557,9 @@ namespace LorlaRel.RENNORIX {
           else {
             color = GetColorRamp( lineElevations[i] ) ;
           }
-          _buffer[ _offset + pos     ] = color.R ;
+          _buffer[ _offset + pos     ] = color.B ;
           _buffer[ _offset + pos + 1 ] = color.G ;
-          _buffer[ _offset + pos + 2 ] = color.B ;
+          _buffer[ _offset + pos + 2 ] = color.R ;
           pos += 3 ;
         }
 
