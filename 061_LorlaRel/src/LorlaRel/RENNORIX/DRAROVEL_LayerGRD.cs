@@ -941,7 +941,7 @@ namespace LorlaRel.RENNORIX
 						{
 							if( tmpf < minZ )
 								minZ = tmpf ;
-							else if( tmpf > maxZ )
+							if( tmpf > maxZ )
 								maxZ = tmpf ;
 						}
 
