@@ -103,7 +103,7 @@ namespace LorlaRel.RENNORIX
 				pos = LorlaRel.RTL.__Global.Pos("?https://", url);
 			if (pos > 0)
 			{
-				FProxyUrl = LorlaRel.RTL.__Global.Copy(url, 0, pos);
+				FProxyUrl = LorlaRel.RTL.__Global.Copy(url, 0, pos + 1);
 				url = LorlaRel.RTL.__Global.Copy(url, pos + 1, 4096);
 			}
 			// These settings must reach the reader before Load, because Load issues the first
