@@ -3538,6 +3538,7 @@ namespace LorlaRel.RENNORIX
 								for ( i = 0 ; i < _state.revert.Count ; i++ ) {
 									_state.text.Append ( _state.revert [ i ] ) ;
 								}
+								_state.revert.Clear() ;
 								_state.tkn.Execute ( _state.codevalue.ToString(), new char[] { '|' } ) ;
 								for ( i = 0 ; i < _state.tkn.Result.Count ; i++ ) {
 									if ( i == 0 ) {
