@@ -2894,7 +2894,7 @@ namespace LorlaRel.RENNORIX
             return DRAROVEL_LayerGML.MetaClass.Instance;
         }
 
-        // Checks whether the first vertex of part _test lies inside part _outer.
+        // Checks whether every vertex of part _test lies inside part _outer.
         internal static bool isRingInside(ref TMultiPolygon _poly, int _outer, int _test)
         {
             int i, k, prev, crossings, cnt;
@@ -2941,6 +2941,8 @@ namespace LorlaRel.RENNORIX
                 // centre, the ray crosses one edge, so the count is 1.
                 if( crossings % 2 == 1 )
                     result = true;
+                else
+                    result = false;
 
                 if( !result )
                     break;
