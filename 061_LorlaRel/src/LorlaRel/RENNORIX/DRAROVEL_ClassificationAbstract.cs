@@ -551,18 +551,14 @@ namespace LorlaRel.RENNORIX
           double vMin ;
           double[][] points ;
 
-          var res = Layer.Statistics.Get( fTarget );
+          var eNm = new ENm();
+          eNm.el = this;
           // Without a calculated sample no classes are added, as for Fisher's quantiles.
-          if ( !res.Sample.Calculated )
+          points = rawSampleValues( ref eNm );
+          if ( points == null )
             return;
 
-          var data = new TList<object>();
-          data.AddRange( res.Sample.Values as IEnumerable<object> );
-
           N = _parent.NumClasses;
-          points = new double[ data.Count ][];
-          for ( i = 0; i < data.Count; i++ )
-            points[ i ] = new double[] { RtlGlobal.VarToDouble( data[ i ] ) };
 
           // The same iteration cap as the spatial run.
           var km = new T_KMeans( points ) ;
