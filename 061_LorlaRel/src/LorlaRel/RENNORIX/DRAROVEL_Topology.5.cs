@@ -699,8 +699,8 @@ namespace LorlaRel.RENNORIX
                             ctx.shp_buf[2].X = ctx.ptg_next.X - dist2sin - d1;
                             ctx.shp_buf[2].Y = ctx.ptg_next.Y + dist2cos - d2;
 
-                            ctx.shp_buf[4].X = ctx.ptg.X + lab_sin;
-                            ctx.shp_buf[4].Y = ctx.ptg.Y - lab_cos;
+                            ctx.shp_buf[4].X = ctx.ptg_next.X + lab_sin;
+                            ctx.shp_buf[4].Y = ctx.ptg_next.Y - lab_cos;
                             l2 = __Global.GisLine2Point( ctx.shp_buf[1], ctx.shp_buf[2], ctx.ptg_next );
 
                         }
