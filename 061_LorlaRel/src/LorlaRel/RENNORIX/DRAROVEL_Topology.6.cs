@@ -154,10 +154,10 @@ namespace LorlaRel.RENNORIX
             }
              else
             {
-              // Walking backward with startIdx <= endIdx has to wrap: from startIdx down to 0,
+              // Walking backward with startIdx < endIdx has to wrap: from startIdx down to 0,
               // then from the last vertex down to endIdx. With 10 points, start 2 and end 7, this
               // copies 2,1,0,9,8,7.
-              if (startIdx <= endIdx) {
+              if (startIdx < endIdx) {
                 limit = 0;
                 idx = startIdx;
                 if (idx>=limit)
