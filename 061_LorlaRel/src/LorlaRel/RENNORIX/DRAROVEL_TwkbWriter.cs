@@ -77,7 +77,7 @@ namespace LorlaRel.RENNORIX
 					else return 5 ;
 				case DRAROVEL_ShapeType.Polygon    :
 				case DRAROVEL_ShapeType.MultiPatch :
-					if( _shp.GetNumParts() == 1) return 3;
+					if( _shp.GetNumParts() == 1) { _state.ismultip = false; return 3; }
 					else
 					{
 						_state.ismultip = DRAROVEL_GeometryFactory.GisPolygonPartsStatus(_shp, ref _state.parts, ref part_types);
@@ -110,6 +110,7 @@ namespace LorlaRel.RENNORIX
 					writeFlatMultiLine( _shp, _state );
 					break;
 				case DRAROVEL_ShapeType.Polygon :
+				case DRAROVEL_ShapeType.MultiPatch :
 					writeFlatMultiPolygon( _shp, _state );
 					break;
 				case DRAROVEL_ShapeType.Complex :
