@@ -610,9 +610,9 @@ namespace LorlaRel.RENNORIX
         }
 
         a.z = a.pl_dem.Grid[a.p.Y][a.p.X];
-        // This literal is the no-data marker; such samples neither move the horizon nor get
-        // marked.
-        if (a.z==-99999D)
+        // The terrain's no-data value marks missing samples; such samples neither move the horizon
+        // nor get marked.
+        if (a.z==a.owner.dem.NoDataValue)
           continue;
 
         a.z = a.z+a.dem_off;
@@ -1251,6 +1251,8 @@ namespace LorlaRel.RENNORIX
         ocl_viewshed.SetArgument( 3, 4, (object)lp_dem.NoDataValue );
         ocl_viewshed.SetArgument( 5, 4, (object)xsiz );
         ocl_viewshed.SetArgument( 6, 4, (object)ysiz );
+        ocl_width = xsiz;
+        ocl_height = ysiz;
       }
       else
       {
@@ -1597,6 +1599,8 @@ namespace LorlaRel.RENNORIX
         ocl_viewshed.SetArgument( 3, 4, (object)lp_dem.NoDataValue );
         ocl_viewshed.SetArgument( 5, 4, (object)xsiz );
         ocl_viewshed.SetArgument( 6, 4, (object)ysiz );
+        ocl_width = xsiz;
+        ocl_height = ysiz;
       }
       else
       {
@@ -1934,12 +1938,12 @@ namespace LorlaRel.RENNORIX
         if ( a.p.X<a.pl_dem.Bounds.Left || a.p.X>a.pl_dem.Bounds.Right ||
              a.p.Y<a.pl_dem.Bounds.Top  || a.p.Y>a.pl_dem.Bounds.Bottom )
         {
+          a.vz[i] = -99999;
           continue;
         }
         a.z = a.pl_dem.Grid[a.p.Y][a.p.X];
         // Terrain no-data marks the sample as no-data, and it is skipped as a target and as an
-        // obstacle. Samples outside the windows are left untouched, so they keep values from an
-        // earlier ray.
+        // obstacle. Samples outside the windows are marked as no-data in the same way.
         if (a.z == a.dem.NoDataValue)
         {
           a.vz[i] = -99999;
@@ -1964,6 +1968,7 @@ namespace LorlaRel.RENNORIX
         if ( a.p.X<a.pl_clrc.Bounds.Left || a.p.X>a.pl_clrc.Bounds.Right ||
              a.p.Y<a.pl_clrc.Bounds.Top  || a.p.Y>a.pl_clrc.Bounds.Bottom )
         {
+          a.vz[i] = -99999;
           continue;
         }
 
@@ -2350,7 +2355,7 @@ namespace LorlaRel.RENNORIX
       float _offset_observer
     )
     {
-      dem = _dem                    ;
+      terrainLayerSet( _dem )       ;
       observers = _observers        ;
       viewshed = _viewshed          ;
       above_ground_level = _above_ground_level;
