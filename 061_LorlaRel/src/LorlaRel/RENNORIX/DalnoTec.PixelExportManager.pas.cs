@@ -173,7 +173,7 @@ namespace LorlaRel.RENNORIX
 					a.manager.m_drawer.VisibleExtent = a.ext;
 					// With max_level 1 and level 0 this factor is 0; higher levels get a larger
 					// scale, e.g. max_level 3 and level 0 gives scale * 4.
-					a.manager.m_drawer.TemporaryScaleInternal = a.scale * 2 * ( a.max_level - a.level - 1 );
+					a.manager.m_drawer.TemporaryScaleInternal = ( a.max_level - a.level - 1 ) == 0 ? 0 : a.scale * LorlaRel.RTL.__Global.Power( 2, a.max_level - a.level - 1 );
 					a.manager.m_drawer.Unlock( false );
 					a.manager.m_drawer.TileRect = _rect;
 					a.manager.m_drawer.Draw();
