@@ -364,10 +364,9 @@ namespace LorlaRel.RENNORIX
 				for (i = 0; i < _this.ShapesCount; i++)
 				{
 					oIns = _this.GetShape(i);
-					// The original sub-shapes are added, not copies, so AddShape moves their
-					// parent to the result shape.
+					// Copies of the sub-shapes are added, so the originals keep their parent.
 					if (oIns != null)
-						(oRes as DRAROVEL_ShapeComplex).AddShape(oIns);
+						(oRes as DRAROVEL_ShapeComplex).AddShape(oIns.CreateCopy());
 				}
 				oRes.Unlock();
 				return oRes;
@@ -414,7 +413,7 @@ namespace LorlaRel.RENNORIX
 				{
 					oIns = _this.GetShape(i);
 					if (oIns != null)
-						(oRes as DRAROVEL_ShapeComplex).AddShape(oIns);
+						(oRes as DRAROVEL_ShapeComplex).AddShape(oIns.CreateCopy());
 				}
 				oRes.Unlock();
 				return oRes;
