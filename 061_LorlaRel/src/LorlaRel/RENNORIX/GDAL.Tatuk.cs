@@ -174,6 +174,7 @@ namespace LorlaRel.RENNORIX
     internal int FAccessMode;
     internal string FFileName;
     internal T_GDALDriver FDriver;
+    internal bool FOwnsDriver;
 
     #endregion // Fields
 
@@ -194,8 +195,10 @@ namespace LorlaRel.RENNORIX
 
         // A driver that was already supplied by a constructor is kept. One is only looked up from
         // the open handle when none was given.
-        if ( FDriver == null )
+        if ( FDriver == null ) {
           FDriver = new T_GDALDriver( this, Lib ) ;
+          FOwnsDriver = true ;
+        }
 
         // The geotransform is six doubles (8 bytes each) that come back through unmanaged memory.
         // The buffer is freed right after copying, so FGeoTransform keeps no reference into native
@@ -240,9 +243,9 @@ namespace LorlaRel.RENNORIX
       object obj = FBands ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
       FBands = (LorlaRel.RTL.TObjectList<Object>)obj ;
-      // The driver is freed even when it came in through a constructor, so a driver passed to
-      // several datasets would be freed by each of them.
-      if ( FDriver != null ) {
+      // Only a driver looked up by this dataset is freed; a driver passed in through a
+      // constructor stays with its caller.
+      if ( ( FDriver != null ) && FOwnsDriver ) {
         obj = FDriver ;
         LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
         FDriver = (T_GDALDriver)obj ;
