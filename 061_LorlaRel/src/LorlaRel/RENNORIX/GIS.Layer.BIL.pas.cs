@@ -511,7 +511,7 @@ namespace LorlaRel.RENNORIX
                     a = (_linenr * lineStride) + (4 * _start);
                     fileStream.Seek(a, SeekOrigin.Begin);
                     // Raw four-byte samples; the returned count is in samples, not bytes.
-                    g = fileStream.Read(_buffer, 0, 4 * _bytes) / 4;
+                    g = fileStream.Read(_buffer, _offset, _bytes) / 4;
                 }
             }
             catch (Exception ex)
