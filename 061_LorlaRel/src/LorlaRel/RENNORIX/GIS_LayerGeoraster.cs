@@ -303,9 +303,10 @@ namespace LorlaRel.RENNORIX
                     if ((layer.Viewer != null)&&
                     (!__Global.GisIsCommonExtent(layer.Viewer.Ref.VisibleExtent, raster_layer.ProjectedExtent)))
                       continue ;
-                      // Each visible sub-layer overwrites the result, so the answer comes from the
-                      // last sub-layer tested, even if an earlier one hit.
+                      // The first visible sub-layer that hits gives the answer; later sub-layers
+                      // are not tested.
                       result= raster_layer.LocateEx( _ptg , ref _rgbMapped , ref _nativesVals , ref _transparency , _pixelsize );
+                      if (result) break;
                   }
 
           return result;
@@ -704,12 +705,12 @@ namespace Internal
                             l = oGeoraster.ColumnBlockSize - x;
 
                         // Output is B, G, R per pixel to match the 24-bit line layout; writing
-                        // starts at _buffer[0] and ignores _offset on this path.
+                        // starts at _buffer[_offset] on this path.
                         while (yy < l)
                         {
-                            _buffer[k] = (oGeoraster.BandB.CellBuffer[yy + w]);
-                            _buffer[k + 1] = (oGeoraster.BandG.CellBuffer[yy + w]);
-                            _buffer[k + 2] = (oGeoraster.BandR.CellBuffer[yy + w]);
+                            _buffer[_offset + k] = (oGeoraster.BandB.CellBuffer[yy + w]);
+                            _buffer[_offset + k + 1] = (oGeoraster.BandG.CellBuffer[yy + w]);
+                            _buffer[_offset + k + 2] = (oGeoraster.BandR.CellBuffer[yy + w]);
                             yy++;
                             k += 3;
                         }
@@ -720,7 +721,7 @@ namespace Internal
                         j = _ySrc * oGeoraster.ColumnBlockSize + _xDst;
                         // Palette data is one byte per cell, so the same row-major index works
                         // directly in bytes and the run is copied unchanged.
-                        Buffer.BlockCopy(src, j, _buffer, 0, _countDst);
+                        Buffer.BlockCopy(src, j, _buffer, _offset, _countDst);
                     }
                     result = _countDst;
 
@@ -831,10 +832,10 @@ namespace Internal
          oGeoraster.MoveFirst() ;
             while ( ! oGeoraster.Eof() ) {
                 CalculateInitVars();
-                // i runs over ColumnBlockSize but indexes the first dimension of CellGrid, while j
-                // runs over RowBlockSize on the second. The two agree only when blocks are square.
-                for ( int i=0; i<=oGeoraster.ColumnBlockSize-1; i++) {
-                    for ( int j=0; j<=oGeoraster.RowBlockSize-1; j++) {
+                // i runs over RowBlockSize on the first dimension of CellGrid (rows), while j
+                // runs over ColumnBlockSize on the second (columns).
+                for ( int i=0; i<=oGeoraster.RowBlockSize-1; i++) {
+                    for ( int j=0; j<=oGeoraster.ColumnBlockSize-1; j++) {
                         z = oGeoraster.BandR.CellGrid[ i][j];
                         // NoData cells are left out so the sentinel -32767 cannot become the
                         // minimum.
