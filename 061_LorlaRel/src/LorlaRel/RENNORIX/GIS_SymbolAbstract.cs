@@ -645,10 +645,8 @@ namespace LorlaRel.RENNORIX
             , Object      _renderer2
         )
         {
-            // This overload always uses centre position and line rotation and ignores its
-            // _position, _marker and _renderer2 arguments; the horizontal scale is set afterwards
-            // because the call above resets it to 1.
-            Prepare( _viewer, _size,  _color1, _color2, _angle, _gap, DRAROVEL_LabelPosition.MiddleCenter, false, null  );
+            // The horizontal scale is set afterwards because the call above resets it to 1.
+            Prepare( _viewer, _size,  _color1, _color2, _angle, _gap, _position, _marker, _renderer2  );
 
             FScaleX = _scaleX;
         }
