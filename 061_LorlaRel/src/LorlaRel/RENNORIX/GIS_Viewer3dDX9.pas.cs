@@ -816,9 +816,11 @@ namespace LorlaRel.RENNORIX
       // entry belongs to another shape.
       cCount = _me.ec.arBufSelInfo[ _me.bufposi ].ShpInfo[i].Offset;
 
-      // When the walk ended on the last entry, no later offset exists, so the end comes from PuP
-      // on the shape instead.
-      if( ( cShapes != null ) && ( _me.ec.arBufSelInfo[ _me.bufposi ].ShpInfo.Count - 1 ) == i ) {
+      // When the walk ended on a matching last entry, no later offset exists, so the end comes
+      // from PuP on the shape instead.
+      if( ( cShapes != null ) && ( _me.ec.arBufSelInfo[ _me.bufposi ].ShpInfo.Count - 1 ) == i
+          && ( _me.ec.arBufSelInfo[ _me.bufposi ].ShpInfo[i].Uid == _me._shpid )
+          && ( ( _me._part == -1 ) || ( _me.ec.arBufSelInfo[ _me.bufposi ].ShpInfo[i].Part == _me._part ) ) ) {
         cCount = (int)( cShapes[_me.i0] as Internal.LNh ).PuP();
       };
 
