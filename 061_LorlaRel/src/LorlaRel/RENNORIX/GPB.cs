@@ -76,8 +76,8 @@ public int varint_s32_decode(byte[] _buf,uint _start ,uint _end, ref uint _size 
  
  
 /// <summary>
-/// The shift wraps past 32 bits, so encodings longer than five bytes do not decode to the full
-/// value.
+/// Groups past 32 bits are dropped, so encodings longer than five bytes keep the low 32 bits of
+/// the value.
 /// </summary>
 public int varint_32_decode(byte[] _buf,uint _start,uint _end, ref uint _size ) 
 { 
@@ -88,11 +88,11 @@ public int varint_32_decode(byte[] _buf,uint _start,uint _end, ref uint _size )
  for (uint t3 = _start; t3 < _end ; ) {
   t2 = _buf[t3];
   if ((t2 & 0x80) != 0) {
-   val |=(t2 & 0x7f) << t1;
+   if (t1 < 32) val |=(t2 & 0x7f) << t1;
    t3++; 
    t1 = t1 + 7;
   }
-  else { t3 ++ ; _size = t3 - _start; result = val | ((t2)<< t1); return result; }
+  else { t3 ++ ; _size = t3 - _start; result = val | (t1 < 32 ? ((t2)<< t1) : 0); return result; }
  }
  return result;
 }
