@@ -3978,7 +3978,14 @@ namespace LorlaRel.RENNORIX.GdiPlus {
           // The background box is drawn only when the font and background colours differ. It
           // extends TwipsToPixels(15) beyond the text on each side.
           if (Viewer.Editor.EditingPointsStyle.PointsFont.Color != Viewer.Editor.EditingPointsStyle.PointsBackground) {
-            Point size = CanvasTextExtent(_text) ;
+            Point size ;
+            DRAROVEL_CanvasInternal save_canvas = canvas ;
+            try {
+              canvas = canvas_helpers ;
+              size = CanvasTextExtent(_text) ;
+            } finally {
+              canvas = save_canvas ;
+            }
             fillBrush(canvas_helpers, Viewer.Editor.EditingPointsStyle.PointsBackground, null, DRAROVEL_BrushStyle.Solid) ;
             int margin = TwipsToPixels(15) ;
             drawRect(_x - margin, _y, _x + size.X + margin, _y + size.Y, canvas_helpers) ;
@@ -4061,7 +4068,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             _ctx.lcs_units = LorlaRel.RENNORIX.__Global.CSUnitsList().ByEPSG(epsg) ;
 
           _ctx.lcs = _ctx._shp.Layer.CS ;
-          _ctx.valid_cs = _ctx.lcs.EPSG != 0 ;
+          _ctx.valid_cs = (_ctx.lcs is not null) && (_ctx.lcs.EPSG != 0) ;
         }
 
         /// <summary>
