@@ -76,7 +76,7 @@ namespace LorlaRel.RENNORIX
 					swapcolor(ref res);
 			}
 			else
-				if (an_element[1] == '$' || (an_element[1] >= '0' && an_element[1] <= '9'))
+				if (an_element[0] == '$' || (an_element[0] >= '0' && an_element[0] <= '9'))
 				{
 					if (FIsRGB)
 						swapcolor(ref res);
