@@ -1086,10 +1086,13 @@ namespace LorlaRel.RENNORIX
 
             try
             {
-                // DLLLoaded was just set to false, so this returns whenever a handle exists and
-                // never loads a second copy.
+                // Returns the earlier state whenever a handle exists, so a second copy is never
+                // loaded.
                 if ( DLLLoaded == false && ( DLLHandle != IntPtr.Zero ) == true )
+                {
+                    DLLLoaded = val;
                     return val;
+                }
 
                 DLLHandle = __Global.LoadLibraryWithinHinstance( _dllPath );
                 if ( !( DLLHandle != IntPtr.Zero ) )
