@@ -114,7 +114,7 @@ namespace LorlaRel.RENNORIX {
 						sqlTableOpenReadEx( 2, nameTableGeometry, _uid, i ) ;
 						v = oGisDb.sqlTableGetField( 2, nameColumnGeometry ) ;
 						if ( !LorlaRel.RTL.__Global.VarIsEmpty( v ) || !LorlaRel.RTL.__Global.VarIsNull( v ) )
-							( v as Array ).SetValue( buf, getBufferSize() * ( i - 1 ) + 1 ) ;
+							buf = buf.Remove( getBufferSize() * ( i - 1 ), Convert.ToString( v ).Length ).Insert( getBufferSize() * ( i - 1 ), Convert.ToString( v ) ) ;
 						oGisDb.sqlTableClose( 2 ) ;
 						v = LorlaRel.RTL.__Global.Unassigned() ;
 					}
