@@ -1377,7 +1377,9 @@ namespace LorlaRel.RENNORIX
         /// <param name="_value">length</param> 
         public override void SetLength(long _value)
         {
+            flushWriteBuffer();
             FStream.SetLength(_value);
+            FFileSize = _value;
         }
 
         /// <summary>
@@ -1613,12 +1615,12 @@ namespace LorlaRel.RENNORIX
 
             Result = 0;
             // Single-byte reads, which ReadLine and ReadToken use for every byte, are served
-            // straight from the buffer. Note that this path stores at index 0 and ignores _offset.
+            // straight from the buffer.
             if (_count == 1)
             {
                 if ((FBufPos == FBufLen) && !fillReadBuffer())
                     return Result;
-                _buffer[0] = FReadBuf[FBufPos];
+                _buffer[_offset] = FReadBuf[FBufPos];
                 FBufPos++;
                 Result = _count;
             }
@@ -1629,7 +1631,7 @@ namespace LorlaRel.RENNORIX
                 // dropped.
                 lPos = Position ;
                 FStream.Position = lPos ;
-                Result = FStream.Read(_buffer, 0, _count);
+                Result = FStream.Read(_buffer, _offset, _count);
                 Position = FStream.Position ;
                 FBufPos = 0;
                 FBufLen = 0;
@@ -1679,6 +1681,11 @@ namespace LorlaRel.RENNORIX
                 FWriteBuf = new byte[32768];
 
             // Any buffered read data is discarded on write, so a later read refills from the file.
+            if (FBufLen > 0)
+            {
+                FFilePos = fget_Position();
+                FLastWritePos = -1;
+            }
             FBufPos = 0;
             FBufLen = 0;
 
