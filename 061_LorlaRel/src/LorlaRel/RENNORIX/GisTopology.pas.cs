@@ -249,15 +249,15 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
           if( snaps[ k ].Count > 0 ) {
             snap = snaps[ k ][ FindBestPointIndex( snaps[ k ] ) ] ;
             ptend[ k ] = snap.Apr3 ;
-            // A distance of zero means the end already sits on the vertex, so that alone does not
-            // count as a change.
-            if( snap.Vpr0 > 0 ) {
+            if( crossed[ k ] && ( snap.uprU == 1 ) && ( dcrs[ k ] < snap.Vpr0 ) &&
+                ( __Global.GisPoint2Point( ptend[ k ], ptcrs[ k ] ) > WpPe )
+              ) {
+              ptend[ k ] = ptcrs[ k ] ;
               changed = true ;
             }
-            else if( crossed[ k ] && ( snap.uprU == 1 ) && ( dcrs[ k ] < snap.Vpr0 ) &&
-                     ( __Global.GisPoint2Point( ptend[ k ], ptcrs[ k ] ) > WpPe )
-                   ) {
-              ptend[ k ] = ptcrs[ k ] ;
+            // A distance of zero means the end already sits on the vertex, so that alone does not
+            // count as a change.
+            else if( snap.Vpr0 > 0 ) {
               changed = true ;
             }
           }
