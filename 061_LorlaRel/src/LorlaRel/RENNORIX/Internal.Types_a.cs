@@ -1145,8 +1145,8 @@ namespace LorlaRel.RENNORIX
             // native is what is not managed
             bIsNative = false ;
 
-            // Java is always true here
-            bIsJava = true ;
+            // Java is never true here
+            bIsJava = false ;
 
             // .NET is by default
             bIsNET = true ;
