@@ -911,7 +911,7 @@ namespace LorlaRel.RENNORIX
 	                         result = Now( ) ;
 	                     else
 	                          result = VarAsType( str,
-                                           17
+                                           7
                                           );
                      }
 	               break ;
