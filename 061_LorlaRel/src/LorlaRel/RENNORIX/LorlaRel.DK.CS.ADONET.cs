@@ -107,6 +107,8 @@ Result = true;
         if (( this.options.UpdateTransact && (this.FAdoDbTransaction != null)))
         {
           this.FAdoDbTransaction.Commit();
+          this.FAdoDbTransaction.Dispose();
+          this.FAdoDbTransaction = null;
       }
     }
 
@@ -241,6 +243,7 @@ Result = true;
                 FOnSQLExecute(" Post table " + LorlaRel.RTL.__Global.IntToStr(_id));
               // Reopens the shared connection if it was closed, so a posted command can run.
               if (this.FSqlCommand[_id].Connection.State != ConnectionState.Open) { this.FAdoConnection.Open(); }
+          this.FSqlCommand[_id].Transaction = this.FAdoDbTransaction;
           this.FSqlCommand[_id].ExecuteNonQuery();
       }
           // In batch mode the command stays prepared for the next row; otherwise it is freed after
@@ -258,6 +261,7 @@ Result = true;
           if (FOnSQLExecute != null)
                 FOnSQLExecute(" Post table " + LorlaRel.RTL.__Global.IntToStr(_id));
               if (this.FSqlCommand[_id].Connection.State != ConnectionState.Open) { this.FAdoConnection.Open(); }
+          this.FSqlCommand[_id].Transaction = this.FAdoDbTransaction;
           this.FSqlCommand[_id].ExecuteNonQuery();
       }
     }
@@ -275,8 +279,8 @@ Result = true;
           if (FOnSQLExecute != null)
             FOnSQLExecute(_query);
           // A command is created once per table id and enlisted in the current transaction; later
-          // calls only reset the text and parameters. A transaction started afterwards is
-          // therefore not picked up by an existing command.
+          // calls only reset the text and parameters. sqlTablePost and sqlTableExec enlist it again
+          // in the transaction current when it runs.
           if (this.FSqlCommand[_id] == null)
           {
           this.FSqlCommand[_id] = this.FAdoConnection.CreateCommand();
