@@ -36,10 +36,10 @@ namespace LorlaRel.RENNORIX
                 area = area + ( p2.Y * p1.X - p1.Y * p2.X ) ;
             }
 
-            // The sign test treats a negative sum as anticlockwise, so this convention must match
+            // The sign test treats a positive sum as anticlockwise, so this convention must match
             // the one callers expect. A zero area, as for a degenerate or collinear ring, counts
             // as clockwise.
-            if ( area < 0 ) // anticlockwise
+            if ( area > 0 ) // anticlockwise
             {
                 _CCW = true ;
             }
