@@ -1177,6 +1177,8 @@ namespace LorlaRel.RENNORIX
     /// </param>
     protected override void OnColumnChanged ( DataColumnChangeEventArgs _e )
     {
+      base.OnColumnChanged ( _e );
+
       // Rows filled by fetchData or Refresh also raise this event; the flag keeps them from being
       // written back to the layer.
       if ( isLoading ) return;
