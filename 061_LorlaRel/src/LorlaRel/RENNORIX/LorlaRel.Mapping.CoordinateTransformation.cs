@@ -678,7 +678,7 @@ namespace LorlaRel.RENNORIX {
             */
             protected internal override void doDestroy() {
                 // The projector is freed before base teardown. After Assign, source and target
-                // refer to the same projector object.
+                // each own a separate projector object.
                 object obj = __projectorNative;
                 LorlaRel.RTL.__Global.FreeObject(ref obj);
                 __projectorNative = (DRAROVEL_CSProjAbstract)obj;
@@ -797,14 +797,22 @@ namespace LorlaRel.RENNORIX {
 
             /// <summary>
             /// Beyond what base.Assign copies, only geocs, projector and units are taken, and the
-            /// projector is shared by reference. _source must be a
+            /// projector is taken as a separate copy. _source must be a
             /// DRAROVEL_CSProjectedCoordinateSystem, or the field reads throw after base.Assign has
             /// already run.
             /// </summary>
             public override void Assign(object _source) {
                 base.Assign(_source);
                 FGeographicCoordinateSystem = (_source as DRAROVEL_CSProjectedCoordinateSystem).FGeographicCoordinateSystem;
-                __projectorNative = (_source as DRAROVEL_CSProjectedCoordinateSystem).__projectorNative;
+                object obj = __projectorNative;
+                LorlaRel.RTL.__Global.FreeObject(ref obj);
+                __projectorNative = (DRAROVEL_CSProjAbstract)obj;
+                DRAROVEL_CSProjAbstract srcProj = (_source as DRAROVEL_CSProjectedCoordinateSystem).__projectorNative;
+                if (srcProj != null) {
+                    __projectorNative = srcProj.CreateCopy();
+                    __projectorNative.Parameters = (_source as DRAROVEL_CSProjectedCoordinateSystem).FProjectionParams.All;
+                    __projectorNative.Datum = FGeographicCoordinateSystem.Datum;
+                }
                 FUnits = (_source as DRAROVEL_CSProjectedCoordinateSystem).FUnits;
             }
 
