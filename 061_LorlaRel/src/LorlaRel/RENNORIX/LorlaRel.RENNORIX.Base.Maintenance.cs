@@ -123,7 +123,10 @@ namespace LorlaRel.RENNORIX
             "      }\r\n" +
             "      val = input[i + y * w + x];\r\n" +
             "      if (val == noval_i)\r\n" +
+            "      {\r\n" +
+            "        cnt++;\r\n" +
             "        continue;\r\n" +
+            "      }\r\n" +
             "      window[cnt] = val;\r\n" +
             "      cnt++;\r\n" +
             "    }\r\n" +
