@@ -81,9 +81,9 @@ namespace LorlaRel.RENNORIX
 				  if ( Math.Abs(di) < 1e-10 )
 				   break ;
 			}
-			// When i reaches 0 without an early break, the result is clamped to ±pi/3
+			// When the loop runs out without an early break, the result is clamped to ±pi/3
 			// (1.0471975511965976), following the sign of the current estimate.
-			if ( i ==0 ) {
+			if ( i < 0 ) {
 				if ( _y < 0 )
 					_y = - 1.0471975511965976;
 				else
