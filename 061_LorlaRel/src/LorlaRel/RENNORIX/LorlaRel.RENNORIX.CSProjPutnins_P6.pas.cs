@@ -88,7 +88,7 @@ namespace LorlaRel.RENNORIX
 					break;
 			}
 			// If the loop used every step, V is clamped to ±sqrt(3) with the sign of p.
-			if ( i ==0 ) {
+			if ( i < 0 ) {
 				if ( p < 0 )
 					V = - 1.732050807568877;
 				else
