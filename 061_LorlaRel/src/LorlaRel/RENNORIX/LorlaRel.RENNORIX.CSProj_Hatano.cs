@@ -127,7 +127,7 @@ namespace LorlaRel.RENNORIX
                 if( Abs( y ) > 1.00000100000000005458 )
                 {
                     FError = 100 ;
-                    unprojectPost( ref _coords, x , y ) ;
+                    unprojectPost( ref _coords, 1.7e+308, 1.7e+308 ) ;
                     return ;
                 }
                 else
