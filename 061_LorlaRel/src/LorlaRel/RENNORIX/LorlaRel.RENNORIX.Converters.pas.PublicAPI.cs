@@ -85,8 +85,8 @@ namespace LorlaRel.RENNORIX
 				flag_Empty   = (DefValue & 0x10 ) == 0x10;
 				flag_Extended = (DefValue & 0x20 ) == 0x20;
 				// Bits 1-3 of the flags byte give the envelope kind, e.g. 0x05 -> (0x04)>>1 = 2
-				// (x,y,z). Bit 0 is not read here, so all values are taken as little-endian
-				// through BitConverter on this platform.
+				// (x,y,z). Bit 0 gives the byte order of the srs id and envelope values
+				// (1 = little-endian, 0 = big-endian).
 				flag_Dims    = ( (DefValue & 0x0E ) >> 1 );
 
 				// Envelope size: kind 1 gives 32 bytes (four doubles), kinds 2 and 3 give 48, kind
@@ -104,6 +104,13 @@ namespace LorlaRel.RENNORIX
 				// than header plus envelope is rejected before any double is read.
 				if ( _buf.Length < 8 + envSize ) {
 					return Result;
+				}
+
+				if ( ( ( DefValue & 0x01 ) == 0x01 ) != BitConverter.IsLittleEndian ) {
+					_buf = (byte[])_buf.Clone();
+					Array.Reverse( _buf, 4, 4 );
+					for ( i = 8; i < 8 + envSize; i += 8 )
+						Array.Reverse( _buf, i, 8 );
 				}
 
 				srs_id = BitConverter.ToInt32( _buf, 4 );
