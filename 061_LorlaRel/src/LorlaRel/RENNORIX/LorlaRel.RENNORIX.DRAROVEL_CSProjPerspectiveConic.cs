@@ -10,13 +10,13 @@ namespace LorlaRel.RENNORIX
 		/// <inheritdoc/>
 		protected internal override void datumChanged() {
 			base.datumChanged();
-			// The second argument is smaller for a southern mean parallel than for a northern one.
+			// The second argument is the same for a southern and a northern mean parallel.
 			// The other ranges are the same in both branches.
 			var parallel = ( FParameters.StandardParallel_1 + FParameters.StandardParallel_2 ) / 2 ;
 			if ( parallel >= 0 )
 					set_Validity( FParameters.CentralMeridian, 3.141418120664594 , parallel, 1.2215559434708312 , -1.5706217938696970, 1.5706217938696970);
 				else
-					set_Validity( FParameters.CentralMeridian, 1.5706217938696970, parallel, 1.2215559434708312 , -1.5706217938696970, 1.5706217938696970);
+					set_Validity( FParameters.CentralMeridian, 3.141418120664594 , parallel, 1.2215559434708312 , -1.5706217938696970, 1.5706217938696970);
 		}
 #region Factory and constructors
 
