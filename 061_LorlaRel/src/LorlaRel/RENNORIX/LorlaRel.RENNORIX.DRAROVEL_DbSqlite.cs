@@ -818,7 +818,13 @@ namespace LorlaRel.RENNORIX
                 // propagating.
                 switch ( _cursors[_cursor].fStmtCT[_id].dType )
                 {
-                    case 1: { result = Utils.sqlite3_column_int( _cursors[_cursor].fStmt, _id ) ; break ;}
+                    case 1: { if ( _cursors[_cursor].fStmtCT[_id].dPrec > 0 )
+                                  result = Utils.sqlite3_column_double( _cursors[_cursor].fStmt, _id ) ;
+                              else if ( _cursors[_cursor].fStmtCT[_id].dSize > 10 )
+                                  result = Utils.sqlite3_column_int64( _cursors[_cursor].fStmt, _id ) ;
+                              else
+                                  result = Utils.sqlite3_column_int( _cursors[_cursor].fStmt, _id ) ;
+                              break ;}
                     case 2: { result = Utils.sqlite3_column_double( _cursors[_cursor].fStmt, _id ) ; break ;}
                     case 3: { result = Utils.utf8ArrayToStr( Utils.sqlite3_column_text( _cursors[_cursor].fStmt, _id ) ) ; break; }
                     case 4: { dsz = Utils.sqlite3_column_bytes( _cursors[_cursor].fStmt, _id ) ;
@@ -1096,9 +1102,9 @@ namespace LorlaRel.RENNORIX
             {
                 // The variant array is created even when the blob pointer is null. Only the copy
                 // is skipped in that case.
-                vol = VariantUtils.VarArrayCreate( new int[]{ 0,( i )+ 1 }, 5 );
+                vol = VariantUtils.VarArrayCreate( new int[]{ 0,( i )- 1 }, 5 );
                 if (dbval != IntPtr.Zero)
-                    VariantUtils.VarFromPtr( vol, dbval, ( i )+ 1 );
+                    VariantUtils.VarFromPtr( vol, dbval, i );
             }
             else
                 vol = VariantUtils.NullVar();
@@ -1478,7 +1484,8 @@ namespace LorlaRel.RENNORIX
             // Cursors are closed before disconnecting, so their statements are finalized while the
             // connection handle is still valid.
             for (int i = _cursors.Length - 1; i >= 0; i--)
-                cursorClose(i);
+                if ( i < _cursors.Length )
+                    cursorClose(i);
             // Clearing the flag lets sqlDisconnect release even an in-memory connection during
             // destruction.
             _memory = false ;
