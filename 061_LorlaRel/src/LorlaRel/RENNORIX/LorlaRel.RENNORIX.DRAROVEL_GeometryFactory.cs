@@ -924,7 +924,7 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public static void GisExportComplexToEWKB( DRAROVEL_Shape _shp, ref object _ewkb )
     {
-        if ( _shp != null && ( _shp.Layer != null ) )
+        if ( _shp != null && ( _shp.Layer != null ) && ( _shp.Layer.CS != null ) )
         {
             GisExportComplexToEWKB( _shp, _shp.Layer.CS.EPSG, ref _ewkb ) ;
         }
@@ -1078,7 +1078,7 @@ namespace LorlaRel.RENNORIX
                 break;
         }
 
-        _var = LorlaRel.RTL.__Global.VarArrayCreate( new int[]{0, size}, 5 ) ;
+        _var = LorlaRel.RTL.__Global.VarArrayCreate( new int[]{0, size-1}, 5 ) ;
         byte[] buf = ( byte[] )_var ;
         int pos = 0 ;
         double val ;
