@@ -120,10 +120,9 @@ namespace LorlaRel.RENNORIX {
       // For Arc output the destination takes the source structure, so CopyFields can carry every
       // attribute across.
       if ( _type == DRAROVEL_ShapeType.Arc ) _dst.ImportStructure( _src ) ;
-      // The literal "GIS_COST" is used here and below. OutputCostFieldName is not read anywhere in
-      // this method.
-      if ( _dst.FindField( "GIS_COST" ) < 0 )
-        _dst.AddField( "GIS_COST", DRAROVEL_FieldType.Float, 0, 0 ) ;
+      // The name set by OutputCostFieldName is used here and below.
+      if ( _dst.FindField( srCostFieldName ) < 0 )
+        _dst.AddField( srCostFieldName, DRAROVEL_FieldType.Float, 0, 0 ) ;
 
       // The search radius starts at 1% of the source extent's diagonal. For a 300 by 400 extent
       // that is 500 / 100 = 5.
@@ -135,11 +134,12 @@ namespace LorlaRel.RENNORIX {
         ctx.ntwrk = ctx.shrtp.Network ;
 
         DRAROVEL_NetworkNode start;
-        // The radius keeps doubling until a node is found. This loop has no limit, so a network
-        // without nodes never returns from it.
+        // The radius keeps doubling until a node is found. The loop stops once the radius is zero
+        // or infinite, so a network without nodes ends with no start node.
         for ( ;  ; ) {
           start = ctx.ntwrk.FindNode( _start, epsilon ) ;
           if ( start != null ) break;
+          if ( !( epsilon > 0 ) || double.IsInfinity( epsilon ) ) break;
 
           epsilon *= 2.0 ;
         }
@@ -171,7 +171,7 @@ namespace LorlaRel.RENNORIX {
                 );
                 dst.CopyGeometry( src ) ;
                 dst.CopyFields( src ) ;
-                dst.SetField( "GIS_COST", ctx.lnod[ pair.Value ].CurrentCost );
+                dst.SetField( srCostFieldName, ctx.lnod[ pair.Value ].CurrentCost );
               }
             }
           }
@@ -183,7 +183,7 @@ namespace LorlaRel.RENNORIX {
               );
               shape.AddPart() ;
               shape.AddPoint( ctx.lnod[ i ].Pos );
-              shape.SetField( "GIS_COST", ctx.lnod[ i ].CurrentCost );
+              shape.SetField( srCostFieldName, ctx.lnod[ i ].CurrentCost );
             }
           }
           else if ( _type == DRAROVEL_ShapeType.MultiPoint ) {
@@ -197,7 +197,7 @@ namespace LorlaRel.RENNORIX {
 
             // The single multipoint and the hull polygon carry the maximum cost rather than the
             // cost of each node.
-            shape.SetField( "GIS_COST", ctx._cost );
+            shape.SetField( srCostFieldName, ctx._cost );
           }
           else if ( _type == DRAROVEL_ShapeType.Polygon ) {
             DRAROVEL_Shape shape = null ;
@@ -235,7 +235,7 @@ namespace LorlaRel.RENNORIX {
               // AddShape returns the shape as it is held in the layer, so the hull built locally
               // is freed and the cost is set on that returned shape.
               freeObject( ref shape ) ;
-              dst.SetField( "GIS_COST", ctx._cost ) ;
+              dst.SetField( srCostFieldName, ctx._cost ) ;
             } // if shape
           }// else
         }
