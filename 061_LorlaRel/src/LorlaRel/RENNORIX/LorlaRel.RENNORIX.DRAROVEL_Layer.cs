@@ -3524,8 +3524,8 @@ namespace LorlaRel.RENNORIX
            String f, r;
            DRAROVEL_LayerAbstract result = null;
 
-           // SubLayers must not be null here.
-           if (ll.SubLayers.Count == 0)
+           // A layer without sublayers has nothing to search.
+           if ((ll.SubLayers == null) || (ll.SubLayers.Count == 0))
                return result;
 
            p = LorlaRel.RTL.__Global.Pos(".", _name);
