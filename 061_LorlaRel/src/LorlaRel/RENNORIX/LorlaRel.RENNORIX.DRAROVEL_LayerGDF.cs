@@ -1542,7 +1542,7 @@ namespace LorlaRel.RENNORIX
             int i;
             #endregion var
             {
-                int lastIdx = shapeAttributes.Count - 1;
+                int lastIdx = shapeAttributes != null ? shapeAttributes.Count - 1 : -1;
                 for (i = 0; i <= lastIdx; i++)
                 {
                     LorlaRel.RTL.__Global.FreeObjectNotNil(shapeAttributes.get_Objects(i));
@@ -1550,7 +1550,7 @@ namespace LorlaRel.RENNORIX
             }
 
             {
-                int lastIdx = recordDescriptions.Count - 1;
+                int lastIdx = recordDescriptions != null ? recordDescriptions.Count - 1 : -1;
                 for (i = 0; i <= lastIdx; i++)
                 {
                     LorlaRel.RTL.__Global.FreeObjectNotNil(recordDescriptions.get_Objects(i));
