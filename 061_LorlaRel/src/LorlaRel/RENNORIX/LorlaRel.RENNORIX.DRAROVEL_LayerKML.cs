@@ -514,10 +514,9 @@ namespace LorlaRel.RENNORIX
         relativeToGround = false ;
       }
 
-      // For a point the part count is passed as the part index, with index 0. A single-part point
-      // therefore reads part 1 at index 0.
+      // A point is written from part 0 at index 0.
       if ( _shp is DRAROVEL_ShapePoint )
-        writePoint( _shp, numparts, 0 ) ;
+        writePoint( _shp, 0, 0 ) ;
       else
       if ( _shp is DRAROVEL_ShapeMultiPoint ) {
         // A multipoint becomes one Placemark per vertex of part 0. Any other parts are not
