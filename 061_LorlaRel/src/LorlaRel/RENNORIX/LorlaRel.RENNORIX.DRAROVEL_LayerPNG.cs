@@ -290,8 +290,8 @@ namespace LorlaRel.RENNORIX
 				}
 			}
 
-			// Returns false on every path, including after a successful write.
-			return false;
+			// Reached only after the pixel data was written.
+			return true;
 		} // importPixelData
 		#endregion
 
@@ -834,13 +834,13 @@ namespace LorlaRel.RENNORIX
 
 			for (k = 1; k < p + 1; k++)
 			{
-				// Bytes are written from index 0, ignoring _offset; low byte first, which gives B,
+				// Bytes are written from _offset; low byte first, which gives B,
 				// G, R for ARGB pixels.
-				_buffer[i] = (byte)(buf[pos + j] & 0xFF);
+				_buffer[_offset + i] = (byte)(buf[pos + j] & 0xFF);
 				i++;
-				_buffer[i] = (byte)((buf[pos + j] >> 8) & 0xFF);
+				_buffer[_offset + i] = (byte)((buf[pos + j] >> 8) & 0xFF);
 				i++;
-				_buffer[i] = (byte)((buf[pos + j] >> 16) & 0xFF);
+				_buffer[_offset + i] = (byte)((buf[pos + j] >> 16) & 0xFF);
 				i++;
 
 				j += 1;
@@ -901,7 +901,7 @@ namespace LorlaRel.RENNORIX
 				// line reads.
 				if (bytes + start > scaledDataWidth)
 				{
-					if (start > 0)
+					if (start >= 0)
 					{
 						start = scaledDataWidth - bytes;
 					}
@@ -1020,7 +1020,7 @@ namespace LorlaRel.RENNORIX
 			base.Dormant();
 			// Pixels are dropped, not only shrunk; Alive reloads them from the file or stream.
 			Array.Resize<int>(ref imagePixels, 0);
-			Array.Resize<int>(ref scaledData, 0);
+			scaledData = null;
 
 			if ( FBitmap != null )
 			{
@@ -1061,6 +1061,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Extent ext = default(DRAROVEL_Extent);
 			int K;
 			string oldpath;
+			bool saved = false;
 
 			DRAROVEL_PixelFormat pixFormat;
 			bool alphaSupport;
@@ -1200,14 +1201,15 @@ namespace LorlaRel.RENNORIX
 					if (buffer.pix != oBitmap)
 						buffer.pix = null;
 				}
+				saved = true;
 			}
 			// ensure object will be freed
 			finally
 			{
 				object data_ = data; LorlaRel.RTL.__Global.FreeObject( ref data_ );data = (DRAROVEL_FilePNG)data_;
 
-				// Runs in finally, so working files are swapped even when writing failed part way.
-				if (oldpath != "")
+				// Working files are swapped only after the whole image was written.
+				if (oldpath != "" && saved)
 				{
 					replaceWorkingFiles(oldpath);
 				}
