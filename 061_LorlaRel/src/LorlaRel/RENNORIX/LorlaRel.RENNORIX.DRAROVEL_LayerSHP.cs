@@ -1503,6 +1503,7 @@ namespace LorlaRel.RENNORIX {
                     if(_uid <= ((DRAROVEL_FileSHX)oSHX).RecordsCount) {
                         recordSHX = ((DRAROVEL_FileSHX)oSHX).ReadRecord(_uid, _cursor) ;
                         ((DRAROVEL_FileSHP)oSHP).Position = recordSHX.Offset ;
+                        cursorShpTab[_cursor].curShape = null ;
                         intShpReadRecord( _uid, _cursor ) ;
                         result = cursorShpTab[_cursor].curShape ;
                     }
