@@ -301,7 +301,7 @@ namespace LorlaRel.RENNORIX
                         throw new EGIS_Exception( __Global._rsrc(__Global.GIS_RS_ERR_UNSUPPORTEDFEATURE), "", (int)_shape.ShapeType );
                 }
 
-                _max = _count - 8;
+                _max = _c - 8;
 
                 _count = 0 ;
                 storeSCBEndian( ref _parr, ref _parr, ref _start, ref _max ) ;
