@@ -271,9 +271,10 @@ namespace LorlaRel.RENNORIX
         if ( Viewer != null && !__Global.GisIsCommonExtent( Viewer.Ref.VisibleExtent, layer.ProjectedExtent) )
           continue ;
 
-        // Each visible sublayer overwrites the result and the output values, so where rasters
-        // overlap the last one in SubLayers decides.
-        ret = layer.LocateEx( _ptg, ref _rgbMapped, ref _nativesVals, ref _transparency, _pixelsize);
+        // Each visible sublayer may overwrite the output values, so where rasters overlap the
+        // last one in SubLayers decides; the result stays true once any sublayer succeeds.
+        bool r = layer.LocateEx( _ptg, ref _rgbMapped, ref _nativesVals, ref _transparency, _pixelsize);
+        ret = ret ? ret : r;
       }
       return ret ;
     }
