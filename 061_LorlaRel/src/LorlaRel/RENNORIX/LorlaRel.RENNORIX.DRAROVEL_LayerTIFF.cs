@@ -524,7 +524,7 @@ namespace LorlaRel.RENNORIX
 						w[i] = (ushort)(tagValue & 255);
 						tagValue >>= 16;
 					}
-					if (bigEndian)
+					if (bigEndian && ( count >= 3 ))
 						w[ i ] = (ushort)LorlaRel.RTL.__Global.Swap( w[ i ] );
 				}
 
