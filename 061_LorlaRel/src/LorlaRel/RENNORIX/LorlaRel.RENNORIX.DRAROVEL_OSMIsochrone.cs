@@ -103,7 +103,7 @@ namespace LorlaRel.RENNORIX
                 DRAROVEL_Shape shp = result.AddShape(json.GetShape(uid));
                 // Band value equals uid times TimeLimit over Buckets; for example 600 s in 3
                 // buckets gives 600, 400 and 200.
-                shp.SetField("time", (double)(uid * TimeLimit) / Buckets);
+                shp.SetField(_distance ? "distance" : "time", (double)(uid * TimeLimit) / Buckets);
               }
 
               result.Transparency = 50;
@@ -114,7 +114,7 @@ namespace LorlaRel.RENNORIX
               }
               else
               {
-                result.Params.Render.Expression = "time";
+                result.Params.Render.Expression = _distance ? "distance" : "time";
                 // The colour range spans the smallest band to the full limit, one zone per bucket,
                 // so lime marks the nearest area and red the farthest.
                 result.Params.Render.MinVal = 1.0 * TimeLimit / Buckets;
