@@ -658,7 +658,7 @@ namespace LorlaRel.RENNORIX
                 break;
                 
                 case DRAROVEL_PrintLayoutAnchor.aLeftBorder:
-                pixels = _pixels - _aux._print_area.Left ;
+                pixels = _pixels + _aux._print_area.Left ;
                 
                 break;
                 
@@ -681,7 +681,7 @@ namespace LorlaRel.RENNORIX
                 break;
                 
                 case DRAROVEL_PrintLayoutAnchor.aTopBorder :
-                pixels = _pixels - _aux._print_area.Top ;
+                pixels = _pixels + _aux._print_area.Top ;
                 
                 break;
                 
