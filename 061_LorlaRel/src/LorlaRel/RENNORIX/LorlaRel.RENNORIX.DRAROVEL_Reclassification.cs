@@ -155,10 +155,9 @@ namespace LorlaRel.RENNORIX
                         // The modification indexes - calc next Top/Bottom
                         if (_value > Prop)
                             INIT = I + 1;
-                        // Neither bound moves when the value is NaN, and the reused index is
-                        // consumed first, so a NaN probe falls back to the same midpoint each
-                        // time. The loop relies on comparisons moving INIT or TOP.
-                        if (_value < Prop)
+                        // A value that is not above Prop is below it or NaN; either way TOP
+                        // moves, so the loop always shrinks the window.
+                        else
                             TOP = I - 1;
                     }
                 }
@@ -186,7 +185,7 @@ namespace LorlaRel.RENNORIX
                         // The modification indexes - calc next Top/Bottom
                         if (_value >= MaxProp)
                             INIT = I + 1;
-                        if (_value < MinProp)
+                        else
                             TOP = I - 1;
                     }
                 }
