@@ -310,8 +310,10 @@ namespace LorlaRel.RENNORIX {
       bool res = false ;
 
       // The color slot is written at ipos without resizing, so the list keeps its existing length.
-      // In the constructor that length is 9.
-      if ( LorlaRel.RTL.__Global.IsStringEmpty( _state.item ) )
+      // In the constructor that length is 9; items past the last slot are skipped.
+      if ( _state.ipos >= _state.prm.ColorsInternal.Length )
+        res = false ;
+      else if ( LorlaRel.RTL.__Global.IsStringEmpty( _state.item ) )
         _state.prm.ColorsInternal[_state.ipos] = DRAROVEL_Color.Black ;
       else {
         try {
@@ -386,10 +388,10 @@ namespace LorlaRel.RENNORIX {
           FStyle         = chart.Style ;
           FSize          = chart.Size ;
           FSizeAsText    = chart.SizeAsText ;
-          // Arrays are copied by reference, so both objects hold the same array instances after
-          // Assign.
+          // Values are copied by reference. Colors are cloned, because addColor writes into its
+          // array in place and a copy must not change the colors of its source.
           ValuesInternal = chart.ValuesInternal ;
-          ColorsInternal = chart.ColorsInternal ;
+          ColorsInternal = chart.ColorsInternal == null ? null : (DRAROVEL_Color[])chart.ColorsInternal.Clone() ;
           FLegend        = chart.Legend ;
         }
         // The base part is assigned even when the source is not a chart, so common feature
@@ -912,12 +914,12 @@ namespace LorlaRel.RENNORIX {
       if ( __Global.isConfigAnyVersion( _cfg ) ) {
         Style    = cfg.ReadString ( "Style"   , Style    ) ;
         Visible  = cfg.ReadBoolean( "Visible" , Visible  ) ;
-        MinLevel = cfg.ReadFloat  ( "MinLevel", MinLevel ) ;
-        MaxLevel = cfg.ReadFloat  ( "MaxLevel", MaxLevel ) ;
         MinZoom  = cfg.ReadFloat  ( "MinZoom" , MinZoom  ) ;
         MaxZoom  = cfg.ReadFloat  ( "MaxZoom" , MaxZoom  ) ;
         MinScale = cfg.ReadFloat  ( "MinScale", MinScale ) ;
         MaxScale = cfg.ReadFloat  ( "MaxScale", MaxScale ) ;
+        MinLevel = cfg.ReadFloat  ( "MinLevel", MinLevel ) ;
+        MaxLevel = cfg.ReadFloat  ( "MaxLevel", MaxLevel ) ;
         Legend   = cfg.ReadString ( "Legend"  , Legend   ) ;
       }
       if ( __Global.kVx( _cfg ) ) {
@@ -935,9 +937,10 @@ namespace LorlaRel.RENNORIX {
       oCfgBkp = null ;
 
       // Very large stored maximum scales, above 1e+30, are normalised to the 1.7e+308 marker for
-      // "no limit".
+      // "no limit". The field is set, because the MaxScale setter would clear the levels read
+      // above.
       if ( MaxScale > 1e+30 )
-        MaxScale = 1.7e+308 ;
+        FMaxScale = 1.7e+308 ;
 
       // Zoom and scale limits are put in order by magnitude, while levels are compared directly.
       // For example, MinZoom -5 and MaxZoom 2 are swapped.
