@@ -846,7 +846,7 @@ namespace LorlaRel.RENNORIX
 						exth = bmprndr.CanvasTextEm( 1 ) ;
 						// The text rectangle uses the same margins that MeasureShieldTexture added
 						// to the size.
-						rct = RTL.__Global.Rect( 1+outw+extw, 1+outw+exth, _size.X+1+outw+extw, _size.Y+1+outw+exth ) ;
+						rct = RTL.__Global.Rect( 1+outw+extw, 1+outw+exth, _size.X-(1+outw+extw), _size.Y-(1+outw+exth) ) ;
 					}
 					else
 					{
