@@ -917,13 +917,14 @@ namespace LorlaRel.RENNORIX
             cx = tanY2 * sinX1 - tanY1 * sinX2;
             cy = tanY1 * cosX2 - tanY2 * cosX1;
             cz = cosX1 * sinX2 - sinX1 * cosX2;
-            px = cosY1 * sinX1 * sinY2 - cosY2 * sinX2 * sinX1;
-            py = cosY1 * cosX1 * sinY2 - cosY2 * cosX2 * sinX1;
+            px = cosY1 * sinX1 * sinY2 - cosY2 * sinX2 * sinY1;
+            py = cosY2 * cosX2 * sinY1 - cosY1 * cosX1 * sinY2;
             pz = cosY1 * cosX1 * cosY2 * sinX2 - cosY2 * cosX2 * cosY1 * sinX1;
-            // This is the pole of the segment's great circle. The great circle through the pole
+            // This is the pole of the segment's great circle: the cross product of the two end
+            // vectors, scaled to unit length for its latitude. The great circle through the pole
             // and the test point crosses the segment's circle at the foot point.
             pole.X = LorlaRel.RTL.__Global.ArcTan2(py, px);
-            pole.Y = LorlaRel.RTL.__Global.ArcSin(pz);
+            pole.Y = LorlaRel.RTL.__Global.ArcSin(pz / LorlaRel.RTL.__Global.Sqrt(px * px + py * py + pz * pz));
             LorlaRel.RTL.__Global.SinCos(ptg.X, ref sinPX, ref cosPX);
             LorlaRel.RTL.__Global.SinCos(ptg.Y, ref sinPY, ref cosPY);
             LorlaRel.RTL.__Global.SinCos(pole.X, ref sinPoleX, ref cosPoleX);
