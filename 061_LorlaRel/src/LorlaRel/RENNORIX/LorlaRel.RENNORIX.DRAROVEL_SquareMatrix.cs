@@ -47,12 +47,13 @@ namespace LorlaRel.RENNORIX
 		/// Records one swap only for columns whose diagonal is exactly zero. The chosen row is the
 		/// one with the largest absolute value in that column, searching every row, including rows
 		/// above the diagonal. If the whole column is zero, MaxI stays equal to cnt and the record
-		/// swaps a row with itself. All records are computed from the unswapped matrix.
+		/// swaps a row with itself. Each record is computed with the earlier records already applied.
 		/// </summary>
 		internal void prepareSwaps()
 		{
 			double MaxVal;
 			int MaxI;
+			double[] TmpRow;
 			DRAROVEL_SuwapRecord SuwapRecord = default(DRAROVEL_SuwapRecord);
 			LorlaRel.RTL.TList<DRAROVEL_SuwapRecord> Suwaps = new LorlaRel.RTL.TList<DRAROVEL_SuwapRecord> ();
 
@@ -76,7 +77,17 @@ namespace LorlaRel.RENNORIX
 					SuwapRecord.MaxJ = cnt;
 					SuwapRecord.MaxI = MaxI;
 					Suwaps.Add(SuwapRecord);
+					TmpRow = FElements[cnt];
+					FElements[cnt] = FElements[MaxI];
+					FElements[MaxI] = TmpRow;
 				}
+			}
+
+			for (cnt = Suwaps.Count - 1; cnt >= 0; cnt--)
+			{
+				TmpRow = FElements[Suwaps[cnt].MaxJ];
+				FElements[Suwaps[cnt].MaxJ] = FElements[Suwaps[cnt].MaxI];
+				FElements[Suwaps[cnt].MaxI] = TmpRow;
 			}
 
 			FSwaps = Suwaps;
@@ -91,6 +102,19 @@ namespace LorlaRel.RENNORIX
 			{
 				// The row is copied first because get_Row returns the live array. The next set_Row
 				// overwrites that array in place.
+				TmpVec = Rndkcms.Copy<double>(s.get_Row(Suwaps[i].MaxJ), 0, Dimension);
+				s.set_Row(Suwaps[i].MaxJ, s.get_Row(Suwaps[i].MaxI));
+				s.set_Row(Suwaps[i].MaxI, TmpVec);
+			}
+		}
+
+		private void unapplySwaps( DRAROVEL_SquareMatrix s )
+		{
+			LorlaRel.RTL.TList<DRAROVEL_SuwapRecord>  Suwaps = FSwaps as LorlaRel.RTL.TList<DRAROVEL_SuwapRecord>;
+			double[] TmpVec;
+			int i;
+			for (i = Suwaps.Count - 1; i >= 0; i--)
+			{
 				TmpVec = Rndkcms.Copy<double>(s.get_Row(Suwaps[i].MaxJ), 0, Dimension);
 				s.set_Row(Suwaps[i].MaxJ, s.get_Row(Suwaps[i].MaxI));
 				s.set_Row(Suwaps[i].MaxI, TmpVec);
@@ -602,6 +626,8 @@ namespace LorlaRel.RENNORIX
 						T[i, j] = FElements[i + k][j + l];
 					}
 				}
+				if (Dimension == 2)
+					T[1, 1] = 1;
 				DetT = T.Determinant();
 			}
 			finally
@@ -617,8 +643,8 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// Swaps the rows of this matrix in place during the computation, then calls applySwaps
-		/// again before returning. Returns 0 when the decomposition meets a zero pivot.
+		/// Swaps the rows of this matrix in place during the computation, then undoes the swaps
+		/// before returning. Returns 0 when the decomposition meets a zero pivot.
 		/// </summary>
 		public double Determinant()
 		{
@@ -635,7 +661,7 @@ namespace LorlaRel.RENNORIX
 			applySwaps(this);
 			if (!LUDecomposition(out Lower, out Upper))
 			{
-				applySwaps(this);
+				unapplySwaps(this);
 				{
 					object obj = FSwaps;
 					LorlaRel.RTL.__Global.FreeObject(ref obj);
@@ -667,7 +693,7 @@ namespace LorlaRel.RENNORIX
 				UVal *= Upper[i, i];
 			}
 
-			applySwaps(this);
+			unapplySwaps(this);
 			{
 				object obj = FSwaps;
 				LorlaRel.RTL.__Global.FreeObject(ref obj);
@@ -794,7 +820,7 @@ namespace LorlaRel.RENNORIX
 			applySwaps(this);
 			if (!LUDecomposition(out Lower, out Upper))
 			{
-				applySwaps(this);
+				unapplySwaps(this);
 				{
 					object obj = FSwaps;
 					LorlaRel.RTL.__Global.FreeObject(ref obj);
@@ -994,7 +1020,7 @@ namespace LorlaRel.RENNORIX
 			applySwaps(this);
 			if (!LUDecomposition(out Lower, out Upper))
 			{
-				applySwaps(this);
+				unapplySwaps(this);
 				{
 					object obj = FSwaps;
 					LorlaRel.RTL.__Global.FreeObject(ref obj);
@@ -1025,6 +1051,7 @@ namespace LorlaRel.RENNORIX
 			}
 			finally
 			{
+				unapplySwaps(this);
 				{
 					object obj = FSwaps;
 					LorlaRel.RTL.__Global.FreeObject(ref obj);
