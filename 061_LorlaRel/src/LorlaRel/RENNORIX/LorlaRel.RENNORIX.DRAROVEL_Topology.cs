@@ -245,6 +245,7 @@ namespace LorlaRel.RENNORIX
 					// perform breaking
 
 					if (LptL) {
+						if (uni_list != null)
 						for (k = uni_list.Count - 1; k >= 0; k--) {
 							LorlaRel.RTL.__Global.FreeObjectNotNil(uni_list[k]);
 						}
@@ -685,6 +686,7 @@ namespace LorlaRel.RENNORIX
 					}
 
 					if (LptL) {
+						if (uni_list != null)
 						for (k = uni_list.Count - 1; k >= 0; k--) {
 							LorlaRel.RTL.__Global.FreeObjectNotNil(uni_list[k]);
 						}
