@@ -164,13 +164,15 @@ namespace LorlaRel.RENNORIX {
         internal void setSelected(bool newValue) {
             // The flag is kept even when no selected list is attached; with a list, this node is
             // added or removed so the list follows the flag.
+            bool wasSelected = FSelected;
             FSelected = newValue;
 
             if (FSelectedList != null)
             {
                 if (newValue)
                 {
-                    FSelectedList.Add(this);
+                    if (!wasSelected)
+                        FSelectedList.Add(this);
                 }
                 else
                 {
