@@ -394,9 +394,10 @@ namespace LorlaRel.RENNORIX
               }
               catch ( Exception )
               {
-                // Any failure restores the previous config. The outer catch swallows the error, so
-                // callers get no exception from a failed save.
+                // Any failure restores the previous config, and the error is passed on to the
+                // caller.
                 FProjectFile = wL_oldconfig;
+                throw;
               }
             }
             finally
@@ -413,6 +414,7 @@ namespace LorlaRel.RENNORIX
           }
           catch ( Exception )
           {
+            throw;
           }
 
           // _save clears both the viewer's and the hierarchy's modified flags.
