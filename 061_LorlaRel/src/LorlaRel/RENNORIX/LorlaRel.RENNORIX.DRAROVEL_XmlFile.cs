@@ -752,6 +752,7 @@ namespace LorlaRel.RENNORIX
 			activeNode = null ;
 			layerNode = null ;
 			sublayerNode = null ;
+			groupNode = null ;
 		}
 
 	    /// <summary>
