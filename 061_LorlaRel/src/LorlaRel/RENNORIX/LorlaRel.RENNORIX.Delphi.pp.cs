@@ -311,6 +311,8 @@ namespace LorlaRel.RENNORIX
 				{
 					if (fBufPos < fBufEnd)
 					{
+						if (poz >= 32768)
+							break;
 						v = chaR[fBufPos];
 						vChar1 = chaR[fBufPos + 1];
 						fBufPos += 2;
@@ -362,6 +364,8 @@ namespace LorlaRel.RENNORIX
 				if (fCodePage == 1201) {
 					while (true) {
 						if (fBufPos < fBufEnd) {
+							if (poz >= 32768)
+								break;
 							v = chaR [fBufPos];
 							vChar1 = chaR [fBufPos + 1];
 							fBufPos += 2;
