@@ -904,6 +904,7 @@ namespace LorlaRel.RENNORIX
 			}
 			catch( Exception )
 			{
+				throw;
 			}
 		}
 
