@@ -1522,6 +1522,12 @@ namespace LorlaRel.RENNORIX
 		protected internal override void doDestroy()
 		{
 			Dormant() ;
+
+			if( ( __Global.NCSEcwHandle != 0 ) && __Global.AssignedPtr( FilePtr ) )
+			{
+				__Global.NCSCloseFileViewEx( FilePtr , true ) ;
+				FilePtr = 0 ;
+			}
 			
 			__Global.NCSEcwCount -- ;
 			
