@@ -803,7 +803,7 @@ namespace LorlaRel.RENNORIX
                 case "POINT"                : return DRAROVEL_ShapeType.Point       ;
                 case "MULTIPOINT"           : return DRAROVEL_ShapeType.MultiPoint  ;
                 case "LINESTRING"           : return DRAROVEL_ShapeType.Arc         ;
-                case "MULITLINESTRING"      : return DRAROVEL_ShapeType.Arc         ;
+                case "MULTILINESTRING"      : return DRAROVEL_ShapeType.Arc         ;
                 case "POLYGON"              : return DRAROVEL_ShapeType.Polygon     ;
                 case "MULTIPOLYGON"         : return DRAROVEL_ShapeType.Polygon     ;
                 case "GEOMETRYCOLLECTION"   : return DRAROVEL_ShapeType.Complex     ;
