@@ -355,10 +355,10 @@ namespace LorlaRel.RENNORIX
 					Boolean found = false;
 					if (IsStringEmpty(FileWCS.ForcedCRS))
 					{
-						int i = FileWCS.AllCoverages.Count - 1;
+						int i = FileWCS.AllCRS.Count - 1;
 						for (int ii = 0; ii <= i; ii++)
 						{
-							String strTemp = FileWCS.AllCoverages[ii] as String;
+							String strTemp = FileWCS.AllCRS[ii] as String;
 							if (strTemp == "CRS:84")
 							{
 								// CRS:84 is WGS 84 in longitude/latitude order, so axis-order
