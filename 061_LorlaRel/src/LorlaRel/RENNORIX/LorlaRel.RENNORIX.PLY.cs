@@ -97,6 +97,11 @@ namespace LorlaRel.RENNORIX {
 			{
 				readLine();
 
+				if ((strLine != "end_header") && (plyFile.Position >= plyFile.Size))
+					throw new EGIS_Exception(_rsrc(GisResource.GIS_RS_ERR_LAYERBADFORMAT) +
+					                         "; " + strLine, plyFile.Path,
+					                         101);
+
 				if (GIS_Utils.starts_with(strLine, "format"))
 				{
 					format = parseFormat(strLine);
@@ -156,7 +161,13 @@ namespace LorlaRel.RENNORIX {
 			{
 				readLine();
 				if (GisUtils.IsStringEmpty(strLine))
+				{
+					if (plyFile.Position >= plyFile.Size)
+						throw new EGIS_Exception(_rsrc(GisResource.GIS_RS_ERR_LAYERBADFORMAT) +
+						                         "; " + strLine, plyFile.Path,
+						                         101);
 					continue;
+				}
 
 				tkn.ExecuteEx(strLine, ' ');
 				
