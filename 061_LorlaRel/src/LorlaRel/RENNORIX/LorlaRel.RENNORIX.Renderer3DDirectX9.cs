@@ -232,7 +232,10 @@ namespace LorlaRel.RENNORIX
 
 				// From here surface refers to the resolved single-sample copy, and the release
 				// calls below act on it.
+				obj = surface;
+				__Global.ReleaseInterface(ref obj)                    ;
 				surface = surfaceaux ;
+				surfaceaux = null ;
 			}
 
 			// GetRenderTargetData needs a destination in the system-memory pool with the same size
@@ -459,7 +462,10 @@ namespace LorlaRel.RENNORIX
                     return result;
                 }
 
+                obj = surface;
+                __Global.ReleaseInterface(ref obj)                    ;
                 surface = surfaceaux;
+                surfaceaux = null;
             }
 
             o.hr = LorlaRel.RTL.SharpDX.IDirect3DDevice9Extender.CreateOffscreenPlainSurface(
