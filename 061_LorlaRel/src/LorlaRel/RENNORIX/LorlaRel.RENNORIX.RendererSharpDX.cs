@@ -572,10 +572,10 @@ namespace LorlaRel.RENNORIX
                                    bool _selectionOnly,
                                    DRAROVEL_RendererMultipassMode _outlineMode)
         {
-            // _source must hold at least as many subshapes as _shape, because both are indexed in
-            // step.
+            // When given, _source must hold at least as many subshapes as _shape, because both are
+            // indexed in step.
             for (int i = 0; i < _shape.ShapesCount; i++)
-                RenderShape(_shape.GetShape(i), _source.GetShape(i), _selectionOnly, _outlineMode);
+                RenderShape(_shape.GetShape(i), _source?.GetShape(i), _selectionOnly, _outlineMode);
         }
 
         private void renderLabelAtPoint(DRAROVEL_Shape _shape)
