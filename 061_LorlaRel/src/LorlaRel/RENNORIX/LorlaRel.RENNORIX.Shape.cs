@@ -462,11 +462,11 @@ namespace LorlaRel.RENNORIX
 		{
 			byte[] resValue = null ;
 
-			if ( this.PartsSize > 0 )
+			if ( this.PartTypesSize > 0 )
 			{
-				Array.Resize(ref resValue, this.PartsSize );
+				Array.Resize(ref resValue, this.PartTypesSize );
 				if ( FPartTypes != null )
-					FPartTypes.CopyTo(resValue, 0, 0, this.PartsSize);
+					FPartTypes.CopyTo(resValue, 0, 0, this.PartTypesSize);
 			}
 			else
 				resValue = null ;
@@ -1393,7 +1393,8 @@ namespace LorlaRel.RENNORIX
 						// beof stays true unless the loop stops on a row whose key is not below
 						// the primary key. A drained source, or a key that overshoots, is reported
 						// as no match.
-						while ( l_var.dr.NextResult() )
+						bool hasRow = true ;
+						while ( hasRow )
 						{
 							l_var.beof = false ;
 							l_var.f_uid = __Global.ConvertNETFieldCP( l_var.dr, layer.JoinCursor.ForeignRowNET, layer.JoinCodePage ) ;
@@ -1401,7 +1402,7 @@ namespace LorlaRel.RENNORIX
 							if ( compareJoinValues( ref l_var, l_var.f_uid, l_var.p_uid ) >= 0 )
 								break ;
 
-							l_var.dr.Read() ;
+							hasRow = l_var.dr.Read() ;
 							l_var.beof = true ;
 						}
 						layer.JoinCursor.Prev = l_var.p_uid ;
