@@ -275,9 +275,10 @@ namespace LorlaRel.RENNORIX
                 {
                     c = getChar();
                     sb.Append(c);
-                    // A macro name ends just before "(" or a space, or at the end of the text.
+                    // A macro name ends just before "(", ")", "," or a space, or at the end of the text.
                     // Example: "$date(2020,1,2)" reads the name "date".
-                    if (!eofChar() && ((peekChar() == '(') || (peekChar() == ' '))) break;
+                    if (!eofChar() && ((peekChar() == '(') || (peekChar() == ' ') ||
+                        (peekChar() == ')') || (peekChar() == ','))) break;
                 }
                 name = sb.ToString();
                 if (name == "date")
@@ -1157,6 +1158,7 @@ namespace LorlaRel.RENNORIX
                 // pushed after the reduction.
                 if ((_item != T_SqlOperator.opCLS) && (_item != T_SqlOperator.opOPN))
                     operatorStack.Push(_item);
+                if (_item == T_SqlOperator.opIN) itemStack.PushOperator(_item);
                 // If opEND is popped, opBEG was not found, which means the parentheses were
                 // unbalanced. Any operator still left on the stack aborts the evaluation.
                 if ((_item == T_SqlOperator.opEND) && !operatorStack.IsEmpty()) LorlaRel.RTL.__Global.Abort();
@@ -1273,8 +1275,8 @@ namespace LorlaRel.RENNORIX
                 {
                     c = peekChar();
                     // Characters above 0x7F go straight to the name scanner, so names with
-                    // non-ASCII characters work. Commas are skipped, because function and IN
-                    // arguments are separated by their position on the stack.
+                    // non-ASCII characters work. A comma closes the current argument and opens
+                    // the next one, so each argument is fully reduced before the next starts.
                     if (c == ' ') getChar();
                     else if (c > '\x7f') parseName();
                     else if (__Global.InCharSet(c, setAlpha)) parseName();
@@ -1287,7 +1289,13 @@ namespace LorlaRel.RENNORIX
                     }
                     else if (__Global.InCharSet(c, setOperator)) parseOperator();
                     else if (__Global.InCharSet(c, setParen)) parseParenthesis();
-                    else if (__Global.InCharSet(c, setComa)) getChar();
+                    else if (__Global.InCharSet(c, setComa))
+                    {
+                        getChar();
+                        compiledList.AddOperator(T_SqlOperator.opCLS);
+                        compiledList.AddOperator(T_SqlOperator.opOPN);
+                        wasOperator = true;
+                    }
                     else LorlaRel.RTL.__Global.Abort();
                 }
                 // A trailing function or statistic name with nothing after it is compiled as a
