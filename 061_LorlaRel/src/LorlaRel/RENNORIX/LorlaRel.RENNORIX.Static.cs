@@ -692,7 +692,7 @@ namespace LorlaRel.RENNORIX
     {
       var result = Guid.NewGuid()
         .ToString( "D" );
-      result = LorlaRel.RTL.__Global.Copy(result, 0, LorlaRel.RTL.__Global.Pos("-", result)-1);
+      result = LorlaRel.RTL.__Global.Copy(result, 0, LorlaRel.RTL.__Global.Pos("-", result));
       return result;
     }
 #endregion
