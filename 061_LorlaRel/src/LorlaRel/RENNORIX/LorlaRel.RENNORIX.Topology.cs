@@ -804,7 +804,14 @@ namespace LorlaRel.RENNORIX
 						}
 					}
 					if (_shp.ShapeType == DRAROVEL_ShapeType.Arc)
+					{
+						if (addCount == 0)
+						{
+							resShp.AddPart();
+							resShp.AddPoint(pt1);
+						}
 						resShp.AddPoint(pte);
+					}
 				}
 			}
 			origShp.Free();
