@@ -107,6 +107,22 @@ namespace LorlaRel.RENNORIX
                     ppblob = Unassigned();
                   }
                 }
+
+                try
+                {
+                  if ((_this.storTypeIsBinary() || _this.storTypeIsLob()) || _this.storTypeIsStGeometry())
+                  {
+                      cursorSql[_cursor].currShape = (DRAROVEL_Shape)(_this.createFromSCB(ppblob, _shapetype, _points, _uid));
+                  }
+                  else
+                  {
+                      cursorSql[_cursor].currShape = (DRAROVEL_Shape)(DRAROVEL_GeometryFactory.GisCreateShapeFromWKB(ppblob, null, null, false, -1, this)) ;
+                  }
+                }
+                catch (System.Exception ) // no exception
+                {
+                    tmpshp = cursorSql[_cursor].currShape;FreeObject(ref tmpshp);cursorSql[_cursor].currShape = (DRAROVEL_Shape)(tmpshp);
+                }
               }
               // normal select
               else if (_this.storTypeIsGeometry() || _this.storTypeIsGeography())
