@@ -692,7 +692,7 @@ namespace LorlaRel.RENNORIX
         {
             if ( CS.EPSG > 0 )
 
-                return "NULL";
+                return CS.EPSG.ToString();
             else
 
                 return "NULL";
