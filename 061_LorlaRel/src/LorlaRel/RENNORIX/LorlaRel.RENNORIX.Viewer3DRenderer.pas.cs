@@ -732,7 +732,7 @@ namespace LorlaRel.RENNORIX
       Repaint();
      }
 
-         i_result=0;
+         i_result=1;
 
       return i_result;
     }
