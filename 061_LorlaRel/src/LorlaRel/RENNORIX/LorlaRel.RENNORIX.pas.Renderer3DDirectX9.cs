@@ -451,8 +451,8 @@ namespace LorlaRel.RENNORIX
             ptg3 = _ptg3 ;
 
             // Because the test is strict, a triangle is taken in place only while NumPoints is
-            // below initVideoVBSize - 3. With a size of 3000, NumPoints must be at most 2996.
-            if( ( mpatchBufT.NumPoints + 3 ) < initVideoVBSize )
+            // below the current buffer length - 3. With a length of 3000, NumPoints must be at most 2996.
+            if( ( mpatchBufT.NumPoints + 3 ) < mpatchBufT.TriLst.Length )
             {
                 mpatchBufT.TriLst[mpatchBufT.NumPoints] = ptg1;
                 mpatchBufT.NumPoints -=-1;
@@ -849,14 +849,15 @@ namespace LorlaRel.RENNORIX
 
             if( generalLock > 0 ) return ;
 
+            // A call that arrives while painting is already underway returns at once.
+            if( inPaint1 ) return ;
+
             try
             {
                 setDefaultZ() ;
 
                 iFps = 0 ;
 
-                // A call that arrives while painting is already underway returns at once.
-                if( inPaint1 ) return ;
                 inPaint1 = true ;
 
                 reRenderCall = true ;
