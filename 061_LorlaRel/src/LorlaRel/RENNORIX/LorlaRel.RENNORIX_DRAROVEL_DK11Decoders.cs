@@ -194,7 +194,7 @@ namespace LorlaRel.RENNORIX
 			compilDate = new byte[4];
 			nUsed33 = new byte[22];
 			latOfOrig10 = new byte[9];
-			lonOfOrig100 = new byte[9];
+			lonOfOrig100 = new byte[10];
 			latOfSW10 = new byte[7];
 			lonOfSW100 = new byte[8];
 			latOfNW10 = new byte[7];
@@ -237,7 +237,7 @@ namespace LorlaRel.RENNORIX
 						  _stream.Read(compilDate, 0, 4) +
 						  _stream.Read(nUsed33, 0, 22) +
 						  _stream.Read(latOfOrig10, 0, 9) +
-						  _stream.Read(lonOfOrig100, 0, 9) +
+						  _stream.Read(lonOfOrig100, 0, 10) +
 						  _stream.Read(latOfSW10, 0, 7) +
 						  _stream.Read(lonOfSW100, 0, 8) +
 						  _stream.Read(latOfNW10, 0, 7) +
