@@ -549,11 +549,13 @@ namespace LorlaRel.RENNORIX {
 					}
 				}
 
-				// After the search, if the incoming scale is below the last item's scale, the map
-				// sorts after everything and is appended. This can run even when the loop above
-				// has already placed it.
+				// After the search, if the incoming scale is below the last item's scale, or equal
+				// to it with a lower series id, the map sorts after everything and is appended.
+				// This can run even when the loop above has already placed it.
 				k = _items.Count - 1;
-				if ( ( _items[ k ] as DRAROVEL_FileCADRG_Map ).Scale > mc.mci.Scale ) {
+				if ( ( ( _items[ k ] as DRAROVEL_FileCADRG_Map ).Scale > mc.mci.Scale ) ||
+					 ( ( ( _items[ k ] as DRAROVEL_FileCADRG_Map ).Scale == mc.mci.Scale ) &&
+					   ( ( _items[ k ] as DRAROVEL_FileCADRG_Map ).SeriesCodeId > mc.mci.SeriesCodeId ) ) ) {
 					copyMapPair( ref mc );
 					_items.Add( mc.mcc );
 					start = k + 1;
