@@ -35,7 +35,12 @@ namespace LorlaRel.RENNORIX {
 				fileStream.Seek((long)fileHeader.bfOffBits + infoHeader.biSizeImage + _start - ( _linenr + 1 ) * bitLineWidth, System.IO.SeekOrigin.Begin );
 				// The byte count returned is the count requested, not a count reported back by the
 				// stream.
-				fileStream.Write(_buffer, _bytes);
+				byte[] line = _buffer;
+				if ( _idx != 0 ) {
+					line = new byte[ _bytes ];
+					Array.Copy( _buffer, _idx, line, 0, _bytes );
+				}
+				fileStream.Write(line, _bytes);
 
 				return _bytes;
 			}
