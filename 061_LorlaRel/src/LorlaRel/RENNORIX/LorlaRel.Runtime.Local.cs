@@ -390,6 +390,8 @@ namespace LorlaRel.RENNORIX
 						if( self.Viewer.Ref.HourglassShake() ) {
 							result = true;
 							abort = true; getAsyncState( ref abort, ref success, ref pending );
+							extZoom = 1;
+							FAntialias = oldAntialias;
 							return result;
 						}
 					}
@@ -583,8 +585,8 @@ namespace LorlaRel.RENNORIX
 				) {
 					for( line = ctx.ot ; line <= ctx.oheight + ctx.ot - 1 ; line++ )
 						for( col = ctx.ol ; col <= ctx.owidth + ctx.ol - 1 ; col++ )
-							if( tmpGrid[line][col] != -99999 )
-								_grid[line][col] = tmpGrid[line][col];
+							if( tmpGrid[line - ctx.ot][col - ctx.ol] != -99999 )
+								_grid[line][col] = tmpGrid[line - ctx.ot][col - ctx.ol];
 				}
 				else
 					filterShiftX( ref ctx, tmpGrid, _grid, offsetX, offsetY );
