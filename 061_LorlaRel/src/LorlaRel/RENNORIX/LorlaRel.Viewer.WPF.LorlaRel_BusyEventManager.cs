@@ -495,7 +495,7 @@ namespace LorlaRel.RENNORIX.Internal
 
 			// Zero before any unit is counted, which also keeps the division by zero progress out
 			// of the estimate.
-			if (FCurrentValue == 0)
+			if (FCurrentValue == 0 || FStartTick == 0)
 			{
 				r = 0;
 			}
