@@ -913,9 +913,10 @@ namespace LorlaRel.RENNORIX
 					if ( m == u )
 					  cnt = cnt + 1 ;
 				}//for i
-				// An equal count marks the current minimum as a tie, and a tie makes the filter
-				// return srcValue. A later, strictly lower count clears the tie again.
-				if ( cnt == maxCnt )
+				// An equal count from a different value marks the current minimum as a tie, and a
+				// tie makes the filter return srcValue. A later, strictly lower count clears the
+				// tie again.
+				if ( ( cnt == maxCnt ) && ( u != Result ) )
 				  ok = false ;
 				else if ( cnt < maxCnt )
 				{
