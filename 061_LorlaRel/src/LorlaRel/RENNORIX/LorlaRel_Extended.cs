@@ -168,7 +168,7 @@ namespace LorlaRel.RENNORIX
 
             // Write tiles are at most 1024 pixels, or smaller when the image is smaller.
             FWriteTileWidth = LorlaRel.RTL.__Global.Min( 1024, FWidth  ) ;
-            FWriteTileHeight = LorlaRel.RTL.__Global.Min( 1024, FWidth ) ;            
+            FWriteTileHeight = LorlaRel.RTL.__Global.Min( 1024, FHeight ) ;            
         }
 
         /// <summary>
@@ -215,7 +215,7 @@ namespace LorlaRel.RENNORIX
             FHeight             = _height ;
 
             FWriteTileWidth = LorlaRel.RTL.__Global.Min(1024, FWidth) ;
-            FWriteTileHeight = LorlaRel.RTL.__Global.Min(1024, FWidth) ;
+            FWriteTileHeight = LorlaRel.RTL.__Global.Min(1024, FHeight) ;
 
             // Compression is clamped to 0..100 and PPI to at least 10, so out-of-range arguments
             // are accepted rather than rejected.
@@ -379,7 +379,7 @@ namespace LorlaRel.RENNORIX
                 {
                     for( y = 0; y < hgt; y++ ) {
                         for( int x = 0; x < len; x++ ) {
-                            cl.ARGB = (uint) _pixels[ y * len + x ];
+                            cl.ARGB = (uint) _pixels[ y * _width + x ];
                             buf[ x * 4 + 0 ] = cl.B;
                             buf[ x * 4 + 1 ] = cl.G;
                             buf[ x * 4 + 2 ] = cl.R;
@@ -396,7 +396,7 @@ namespace LorlaRel.RENNORIX
                 {
                     for( y = 0; y < hgt; y++ ) {
                         for( int x = 0; x < len; x++ ) {
-                            cl.ARGB = (uint) _pixels[ y * len + x ];
+                            cl.ARGB = (uint) _pixels[ y * _width + x ];
                             buf[ x * 3 + 0 ] = cl.B;
                             buf[ x * 3 + 1 ] = cl.G;
                             buf[ x * 3 + 2 ] = cl.R;
