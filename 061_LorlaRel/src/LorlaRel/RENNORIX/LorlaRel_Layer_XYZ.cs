@@ -436,6 +436,7 @@ namespace LorlaRel.RENNORIX
     {
       lockThread();
       try {
+     Int64 puid = 0 ;
      while ( true ) {
      if ( HourglassShake() )
      {
@@ -444,10 +445,9 @@ namespace LorlaRel.RENNORIX
        break;
      }
 
-     Int64 puid ;
      if (curState[_cursor].curShape != null)
        puid = curState[_cursor].curShape.Uid + 1;
-     else puid = 1;
+     else puid = puid + 1;
 
             curState[_cursor].curShape = null ;
             if (  (oStream != null ) && (!
@@ -469,7 +469,7 @@ namespace LorlaRel.RENNORIX
      }
      if ( curState[_cursor].curShape == null )
      {
-       if ( curState[_cursor].curPosition >= oStream.Size )
+       if ( oStream == null || curState[_cursor].curPosition >= oStream.Size )
              return ; // EOF
        else
        continue ;
