@@ -88,7 +88,7 @@ namespace LorlaRel.RENNORIX
             }
 
             fgeometry = LorlaRel.RTL.__Global.VarToString( _node["geometry"] ) ;
-            ftype = LorlaRel.RTL.__Global.VarToString( _node["geometry"] ) ;
+            ftype = LorlaRel.RTL.__Global.VarToString( _node["type"] ) ;
             fid = _node.ChildNodes.FindNode( "id" ).Text ;
             fdatasource = _node.ChildNodes.FindNode( "datasource" ).Text ;
 
