@@ -322,10 +322,10 @@ namespace LorlaRel.RENNORIX
                     return  ;
                 }
 
-                // The loop stops when either coordinate is within 1e-10 of its target, not only
-                // when both are. After 100 passes without that, FError is set to 100 and the
+                // The loop stops only when both coordinates are within 1e-10 of their targets.
+                // After 100 passes without that, FError is set to 100 and the
                 // out-of-range marker is returned.
-                converged = ( LorlaRel.RTL.__Global.Abs( x - targetX ) <= 1e-10 )||( LorlaRel.RTL.__Global.Abs( y - targetY ) <= 1e-10 );
+                converged = ( LorlaRel.RTL.__Global.Abs( x - targetX ) <= 1e-10 )&&( LorlaRel.RTL.__Global.Abs( y - targetY ) <= 1e-10 );
             } while (!( converged ) );
             self.unprojectPost( ref  _coords, lambda , phi ) ;
         }
