@@ -251,10 +251,10 @@ namespace LorlaRel.RENNORIX
             {
                 // With an odd count the middle vertex is used: 5 points give index 2. With an even
                 // count the two middle vertices are averaged: 4 points average indices 1 and 2.
-                n = (FShape.GetNumPoints() / 2);
-                if (FShape.GetNumPoints() % 2 == 0)
+                n = (FShape.GetPartSize(0) / 2);
+                if (FShape.GetPartSize(0) % 2 == 0)
                 {
-                    // Only part 0 is read, while the point count covers every part.
+                    // Only part 0 is read, and the point count is that of part 0.
                     ptg1 = FShape.GetPoint(0, n - 1);
                     ptg2 = FShape.GetPoint(0, n);
                     dCenterX = (ptg1.X + ptg2.X) / 2;
