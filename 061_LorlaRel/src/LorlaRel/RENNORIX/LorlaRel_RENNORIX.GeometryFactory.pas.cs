@@ -795,7 +795,7 @@ namespace LorlaRel.RENNORIX {
         ///   binary output
         /// </param>
         public static void GisExportPolygonToEWKB( DRAROVEL_Shape _shp, ref object _ewkb ) {
-            if( ( _shp != null ) && ( _shp.Layer != null ) ){
+            if( ( _shp != null ) && ( _shp.Layer != null ) && ( _shp.Layer.CS != null ) ){
                 // The layer's own EPSG is used as the SRID. If it matches, the main overload
                 // writes it; if it is zero or less, no SRID is written.
                 DRAROVEL_GeometryFactory.GisExportPolygonToEWKB( _shp, _shp.Layer.CS.EPSG, false, ref _ewkb );
