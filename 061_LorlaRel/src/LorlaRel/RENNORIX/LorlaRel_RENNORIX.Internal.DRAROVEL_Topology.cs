@@ -524,10 +524,10 @@ namespace LorlaRel.RENNORIX {
 				int last = LorlaRel.RTL.__Global.StringLast( state.de9im );
 				for(int idx = 0; idx <= last && result; idx++) {
 					char code = state.de9im[idx];
-					// A '2' anywhere in the pattern fails, because the zero-based index check
-					// below treats cell 0 as the arc interior.
+					// A '2' fails in every cell except the exterior-interior and exterior-exterior
+					// cells (zero-based indices 6 and 8), which are always two-dimensional.
 					if(code == '2') {
-						result = false;
+						if(idx != 6 && idx != 8) result = false;
 					}
 					else if(code == 'F' || code == 'f') {
 						// Here idx is zero-based (0 to 8), unlike the 1-based cells in NpRj.
