@@ -127,7 +127,7 @@ namespace LorlaRel.RENNORIX
 
 			if (( pjdPrev .tripelMode) != 0) {
 				// Winkel Tripel mode averages the Aitoff result with a plate carrée term scaled by
-				// standardParallel, which holds the value read from StandardParallel_1. For
+				// standardParallel, which holds the cosine of StandardParallel_1. For
 				// example, an Aitoff x of 1.0, lam 0.5 and standardParallel 0.6 give (1.0 + 0.3) *
 				// 0.5 = 0.65.
 				xpj = ( xpj + lam * pjdPrev .standardParallel) * 0.5;
@@ -208,10 +208,10 @@ namespace LorlaRel.RENNORIX
 		)
 		{
 			base .datumChanged ();
-			standardParallel = FParameters. StandardParallel_1 ;
-			// A zero parallel would make the plate carrée term vanish. Such a parameter is flagged
+			standardParallel = RTL.__Global.Cos(FParameters. StandardParallel_1);
+			// A polar parallel would make the plate carrée term vanish. Such a parameter is flagged
 			// with error 101 and stops projection; tripelMode stays 0 from the base call.
-			if ((standardParallel == 0)) {
+			if ((RTL.__Global.Abs(standardParallel) < 1e-10)) {
 				FError = 101;
 				FIsValid = false;
 				return;
@@ -244,7 +244,7 @@ namespace LorlaRel.RENNORIX
 				FDescription = "";
 
 				// The default parallel of 50.46666666666667 degrees is stored in radians, because
-				// datumChanged reads it directly as a scale factor.
+				// datumChanged takes its cosine as the scale factor.
 				FParameters. StandardParallel_1  = RTL.__Global.DegToRad(50.46666666666667);
 				datumChanged();
 			}
