@@ -182,7 +182,7 @@ namespace LorlaRel.RENNORIX {
                 for ( int i = 0, stop_ = list.Count - 1 ; i <= stop_ ; i++ )
                     currentFeature.CopyValues( list[i] as SimpleFeature ) ;
                     
-                featureType.FeatureClass.GeometryFactory.CreateGeometry( featureType, currentFeature );
+                ( featureType.FeatureClass.GeometryFactory ?? new VPFGeometryFactory() ).CreateGeometry( featureType, currentFeature );
             }
         }
 
@@ -312,6 +312,10 @@ namespace LorlaRel.RENNORIX {
                         fhasNext = true ;
                         result = false ;
                     }
+                } else {
+                    _this.retrieveObject( file, currentRow ) ;
+                    fhasNext = true ;
+                    result = false ;
                 }
             } finally {
                 RTL.__Global.FreeObject(ref currentRow );
