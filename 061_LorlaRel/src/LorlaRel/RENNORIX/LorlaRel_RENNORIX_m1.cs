@@ -204,12 +204,15 @@ namespace LorlaRel.RENNORIX
             else if (eAccess == T_TABAccess.Update)
             {
                 // In update mode the whole block span counts. Leaving it writes back the current
-                // block and starts an empty block at the new address, without reading the old
-                // contents.
+                // block and loads the block at the new address from the file, or starts an empty
+                // block there when it lies past the end of the file.
                 if ((Int32)(_nOffset) < (Int32)nFileOffset || (Int32)(_nOffset) >= (Int32)(nFileOffset + nBlockSize))
                 {
                     CommitToFile();
-                    InitNewBlock(fp, nBlockSize, nBlockStartAddress);
+                    if (fp != null && fp.Size > nBlockStartAddress)
+                        ReadFromFile(fp, nBlockStartAddress, nBlockSize);
+                    else
+                        InitNewBlock(fp, nBlockSize, nBlockStartAddress);
                 }
             }
             else if (_bOffsetIsEndOfData && (_nOffset) % nBlockSize == 0)
