@@ -466,11 +466,9 @@ namespace LorlaRel.RENNORIX
 						 ( key != "attribution") ) &&
 						( key != "note" ) && ( key != "fixme" )
 				  )
-					poi = 0 ;
-				else
-					poi = 1;
+					poi = 1 ;
 			}
-			// poi reflects only the last tag checked. A node with no tags gets 0.
+			// poi is 1 once any tag is off the ignore list. A node with no tags gets 0.
 			provider.Db.sqlTableSetField(0,"poi",poi,-1);
 			provider.Db.sqlTablePost(0);
 
