@@ -400,7 +400,7 @@ namespace LorlaRel.RENNORIX
 					poPenDef.rgbColor.ARGB == _poNewPenDef.rgbColor.ARGB)
 				{
 					nSet = i + 1;
-					poPenDef.nRefCount = (poPenDef.nRefCount + 1);
+					papsPen[i].nRefCount = (poPenDef.nRefCount + 1);
 					break;
 				}
 			}
@@ -455,7 +455,7 @@ namespace LorlaRel.RENNORIX
 					// There is no break here, unlike for pens, so if duplicates existed the last
 					// match would win.
 					nSet = i + 1;
-					poBrushDef.nRefCount = (poBrushDef.nRefCount + 1);
+					papsBrush[i].nRefCount = (poBrushDef.nRefCount + 1);
 				}
 			}
 
@@ -502,7 +502,7 @@ namespace LorlaRel.RENNORIX
 					poSymbolDef.rgbColor.ARGB == _poNewSymbolDef.rgbColor.ARGB)
 				{
 					nSet = i + 1;
-					poSymbolDef.nRefCount = (poSymbolDef.nRefCount + 1);
+					papsSymbol[i].nRefCount = (poSymbolDef.nRefCount + 1);
 				}
 			}
 
@@ -548,7 +548,7 @@ namespace LorlaRel.RENNORIX
 				if (LorlaRel.RTL.__Global.CompareText(poFontDef.szFontName, _poNewFontDef.szFontName) == 0)
 				{
 					nSet = i + 1;
-					poFontDef.nRefCount = (poFontDef.nRefCount + 1);
+					papsFont[i].nRefCount = (poFontDef.nRefCount + 1);
 				}
 			}
 
