@@ -175,6 +175,9 @@ namespace LorlaRel.RENNORIX
             FSourceField = _srcfld;
             FTarget = _dst;
             FTargetExtent = _dstext;
+            FEmptyCells = new TList<System.Drawing.Point>();
+            FMinValue = 3.4e+38f;
+            FMaxValue = -3.4e+38f;
 
             FCellSize = computeCellSize();
             interpolatePoints();
@@ -299,12 +302,15 @@ namespace LorlaRel.RENNORIX
                             if (busyEventManager.PushEvent())
                                 return;
                             Context.p3d = Context.shp.GetPoint3D(i, j);
+                            // A point outside the target extent has no cell in the raster.
+                            if (!__Global.GisIsPointInsideExtent(__Global.GisPoint2DFrom3D(Context.p3d), FTargetExtent))
+                                continue;
                             Context.x = 
-                                LorlaRel.RTL.__Global.FloorS((Context.p3d.X - FSourceExtent.XMin) / FCellSize);
+                                LorlaRel.RTL.__Global.FloorS((Context.p3d.X - FTargetExtent.XMin) / FCellSize);
                             // Raster rows grow downward while map Y grows upward, so the row is
                             // counted back from the bottom of the locked bounds.
                             Context.y = Context.lp_lock.Bounds.Bottom -
-                                LorlaRel.RTL.__Global.FloorS((Context.p3d.Y - FSourceExtent.YMin) / FCellSize);
+                                LorlaRel.RTL.__Global.FloorS((Context.p3d.Y - FTargetExtent.YMin) / FCellSize);
                             // A point on the maximum X or minimum Y edge floors to one step past
                             // the grid, so it is clamped back onto the last column or the first
                             // row.
@@ -696,6 +702,7 @@ namespace LorlaRel.RENNORIX
             int i;
             int step;
             int half;
+            bool filled;
             Context = new T_FillContext();
             Context.self = this;
             if (!collectEmptyCells())
@@ -713,6 +720,7 @@ namespace LorlaRel.RENNORIX
                     {
                         i = 0;
                         step = 1;
+                        filled = false;
                         // Half-width is rounded up from WindowSize / 2, so WindowSize 3 gives half
                         // 2 and a 5 x 5 window around the empty cell, and WindowSize 4 also gives
                         // half 2.
@@ -779,8 +787,19 @@ namespace LorlaRel.RENNORIX
                                 // removal. When walking forward, the next entry slides into index
                                 // i.
                                 FEmptyCells.RemoveAt(i);
+                                filled = true;
                                 if (step == -1)
                                     i += step;
+                            }
+                            // At the list start the walk turns forward again. A round trip that
+                            // filled no cell ends it, as no later one can fill a cell either.
+                            if (i < 0)
+                            {
+                                if (!filled)
+                                    break;
+                                i = 0;
+                                step = 1;
+                                filled = false;
                             }
                         }
                     }
@@ -942,8 +961,8 @@ namespace LorlaRel.RENNORIX
         {
             int x;
             int y;
-            // The whole target extent is locked here, not the generation extent.
-            DRAROVEL_LayerPixelLock rtl_using1 = FTarget.LockPixels(FTarget.Extent, FTarget.CS, true);
+            // The generation extent is locked here, the same extent the fill locks.
+            DRAROVEL_LayerPixelLock rtl_using1 = FTarget.LockPixels(FTargetExtent, FTarget.CS, true);
             try
 
             {
