@@ -521,7 +521,9 @@ namespace LorlaRel.RENNORIX.OpenCL
                 var opMemBuff = args[i] as Internal.oclMemBuf;
                 if (opMemBuff.getKernel() == curKernel && opMemBuff.getArgument() == _idx)
                 {
+                    object oldBuf = args[i];
                     args.RemoveAt(i);
+                    LorlaRel.RTL.__Global.FreeObject(ref oldBuf);
                     break;
                 }
             }
