@@ -657,8 +657,8 @@ namespace LorlaRel.RENNORIX.PVL
 		}
 
 		/// <summary>
-		/// Fills the HCL edits from RGB. It writes hue into the shared hue edit and runs last in
-		/// updateCoords, so it sets the hue text that is shown.
+		/// Fills the HCL edits from RGB. It writes hue into the shared hue edit; updateCoords
+		/// rewrites that edit afterwards when HSL or HSV is selected.
 		/// </summary>
 		private void updateHCL()
 		{
@@ -733,7 +733,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 		/// <summary>
 		/// Recomputes every alternative notation from the RGB edits. Hue and saturation are
-		/// overwritten in turn, with HCL's values last.
+		/// overwritten in turn, with the selected notation's values last.
 		/// </summary>
 		private void updateCoords()
 		{
@@ -741,6 +741,8 @@ namespace LorlaRel.RENNORIX.PVL
 			updateHSV();
 			updateCMYK();
 			updateHCL();
+			if ( cmbColorType.ItemIndex == 1 ) updateHSL();
+			else if ( cmbColorType.ItemIndex == 2 ) updateHSV();
 		}
 
 		/// <summary>
@@ -821,8 +823,8 @@ namespace LorlaRel.RENNORIX.PVL
 		}
 
 		/// <summary>
-		/// Converts to RGB by scaling the hue's channels by V. Example: V = 50 with hue channels
-		/// 255,0,0 gives 128 (127.5 rounded),0,0.
+		/// Converts to RGB by blending the hue's channels toward 255 by 1 - S and scaling by V.
+		/// Example: S = 100, V = 50 with hue channels 255,0,0 gives 128 (127.5 rounded),0,0.
 		/// </summary>
 		private void updateFromHSV()
 		{
@@ -836,9 +838,10 @@ namespace LorlaRel.RENNORIX.PVL
 			rgb   = colorWheel.HueToRGB(vi * 1.0);
 
 			double v = vi2 / 100.0;
-			r = v * rgb.R;
-			g = v * rgb.G;
-			b = v * rgb.B;
+			double S = vi1 / 100.0;
+			r = v * (S * rgb.R + (1 - S) * 255);
+			g = v * (S * rgb.G + (1 - S) * 255);
+			b = v * (S * rgb.B + (1 - S) * 255);
 			edtColorRGB_R.Text = RTL.__Global.IntToStr(RTL.__Global.RoundS(r))  ;
 			edtColorRGB_G.Text = RTL.__Global.IntToStr(RTL.__Global.RoundS(g))  ;
 			edtColorRGB_B.Text = RTL.__Global.IntToStr(RTL.__Global.RoundS(b))  ;
@@ -1905,8 +1908,21 @@ namespace LorlaRel.RENNORIX.PVL
 		}
 
  		/// <summary>
- 		/// The hue edit is shared by the HSL, HSV and HCL panels, but this handler always converts
- 		/// through HSL.
+ 		/// Converts the shared hue and saturation edits through the selected notation.
+ 		/// </summary>
+ 		private void updateFromSelectedHue()
+		{
+			switch (cmbColorType.ItemIndex)
+			{
+				case 2:  updateFromHSV(); break;
+				case 4:  updateFromHCL(); break;
+				default: updateFromHSL(); break;
+			}
+		}
+
+ 		/// <summary>
+ 		/// The hue edit is shared by the HSL, HSV and HCL panels, so this handler converts
+ 		/// through the selected notation.
  		/// </summary>
  		private void edtHSL_HClick(object sender)
 		{
@@ -1923,7 +1939,7 @@ namespace LorlaRel.RENNORIX.PVL
 			try
 			{
 				edtColorHSL_H.SetFontDefault();
-				updateFromHSL();
+				updateFromSelectedHue();
 				edtColorPriviewEdit.Text   = RTL.__Global.Format("%.8x", new object[]{(int)pnlColorPriview.Color.ARGB})          ;
 			} finally {
 				unlockChange();
@@ -1945,7 +1961,7 @@ namespace LorlaRel.RENNORIX.PVL
 			try
 			{
 				edtColorHSL_S.SetFontDefault();
-				updateFromHSL();
+				updateFromSelectedHue();
 				edtColorPriviewEdit.Text   = RTL.__Global.Format("%.8x", new object[]{(int)pnlColorPriview.Color.ARGB})          ;
 			} finally {
 				unlockChange();
@@ -2272,8 +2288,12 @@ namespace LorlaRel.RENNORIX.PVL
 			pnlColorPriview.Color= _color;
 			pnlColorPriviewEdit.Color     = _color;
 			edtColorPriviewEdit.Text   = RTL.__Global.Format("%.8x", new object[]{(int)_color.ARGB})          ;
-			// Alpha is written as a byte here, on the 0..255 scale used by RGB mode.
-			edtColorAlpha.Text = RTL.__Global.IntToStr( _color.A );
+			// Alpha is written on the selected notation's scale: a byte in RGB mode, a percent
+			// otherwise.
+			if ( cmbColorType.ItemIndex == 0 )
+				edtColorAlpha.Text = RTL.__Global.IntToStr( _color.A );
+			else
+				edtColorAlpha.Text = RTL.__Global.IntToStr(RTL.__Global.RoundS(_color.A /255.0 * 100 )) ;
 			edtColorRGB_R.Text = RTL.__Global.IntToStr( _color.R );
 			edtColorRGB_G.Text = RTL.__Global.IntToStr( _color.G );
 			edtColorRGB_B.Text = RTL.__Global.IntToStr( _color.B );
