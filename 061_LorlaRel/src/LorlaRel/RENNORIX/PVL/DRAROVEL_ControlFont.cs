@@ -437,9 +437,12 @@ namespace LorlaRel.RENNORIX.PVL
 			DRAROVEL_ControlFont draroVelControlFont = this;
 			draroVelControlFont.OnHelpEvent = _onhelp;
 			draroVelControlFont.BtnHelp.Visible = draroVelControlFont.OnHelpEvent != null;
-			// Symbol reads fSymbol, so this assignment replaces the default set in DoInitControls.
-			// With a null _symbol the "Arial" and 'A' defaults are used.
-			draroVelControlFont.fSymbol = _symbol;
+			// Symbol reads fSymbol, so a non-null _symbol replaces the current Symbol.
+			// With a null _symbol the current Symbol is kept; if it is also null, the "Arial" and 'A' defaults are used.
+			if (_symbol != null)
+			{
+				draroVelControlFont.fSymbol = _symbol;
+			}
 			if (draroVelControlFont.Symbol != null)
 			{
 				// Font names are matched case-insensitively against the list. If no name matches,
