@@ -124,7 +124,7 @@ namespace LorlaRel.RENNORIX.PVL
                 edCode.Text = LorlaRel.RTL.__Global.Format("%.2x", new object[] { bytes[1] }) + LorlaRel.RTL.__Global.Format("%.2x", new object[] { bytes[0] });
             }
             else
-                edCode.Text = "\0";
+                edCode.Text = "";
           edCode.OnChange = fCodeChange;
         }
 
