@@ -169,6 +169,9 @@ namespace LorlaRel.RENNORIX.PVL
             // The wizard button is disabled while the wizard runs, so a second click cannot start
             // another wizard on the same prepared layer.
             btnWizard.Enabled = false;
+            bool wizardShown = false;
+            bool wizardDone = false;
+            bool releaseLater = false;
             layerLegendMVC.PrepareLayerEx();
             try
             {
@@ -205,11 +208,21 @@ namespace LorlaRel.RENNORIX.PVL
                                     onHelp,
                                     (_res) =>
                                     {
-                                        if (_res == DRAROVEL_PvlModalResult.OK)
+                                        try
                                         {
-                                            updateNodes();
+                                            if (_res == DRAROVEL_PvlModalResult.OK)
+                                            {
+                                                updateNodes();
+                                            }
+                                        }
+                                        finally
+                                        {
+                                            wizardDone = true;
+                                            if (releaseLater)
+                                                releaseWizardLayer();
                                         }
                                     });
+                    wizardShown = true;
                 }
                 else if (layerLegendMVC.IsGrid)
                 {
@@ -221,39 +234,57 @@ namespace LorlaRel.RENNORIX.PVL
                         onHelp,
                         (_res) =>
                         {
-                            if (_res == DRAROVEL_PvlModalResult.OK)
+                            try
                             {
-                                // The select handler is detached while the tree is rebuilt, so
-                                // removing nodes does not build panels for stale sections. It is
-                                // reattached before the first section's first page is selected, so
-                                // that page gets built.
-                                navigationPanel.OnSelectChange = null;
-                                currentPanel.lockUpdates();
-                                try
+                                if (_res == DRAROVEL_PvlModalResult.OK)
                                 {
-                                    updateNodes();
+                                    // The select handler is detached while the tree is rebuilt, so
+                                    // removing nodes does not build panels for stale sections. It is
+                                    // reattached before the first section's first page is selected, so
+                                    // that page gets built.
+                                    navigationPanel.OnSelectChange = null;
+                                    currentPanel.lockUpdates();
+                                    try
+                                    {
+                                        updateNodes();
 
-                                    navigationPanel.OnSelectChange = LegendForm_OnSelectChange;
-                                    // Root[2] is the first section. Its first child is the page
-                                    // selected after the grid wizard finishes.
-                                    navigationPanel.Selected = navigationPanel.Root[2][0];
-                                }
-                                finally
-                                {
-                                    currentPanel.unlockUpdates();
+                                        navigationPanel.OnSelectChange = LegendForm_OnSelectChange;
+                                        // Root[2] is the first section. Its first child is the page
+                                        // selected after the grid wizard finishes.
+                                        navigationPanel.Selected = navigationPanel.Root[2][0];
+                                    }
+                                    finally
+                                    {
+                                        currentPanel.unlockUpdates();
+                                    }
                                 }
                             }
+                            finally
+                            {
+                                wizardDone = true;
+                                if (releaseLater)
+                                    releaseWizardLayer();
+                            }
                         });
+                    wizardShown = true;
                 }
             }
             finally
             {
                 // The layer copy is released and the button re-enabled even if the wizard throws.
-                // If the wizard continues through its callback after Execute returns, this runs
-                // before that callback.
-                layerLegendMVC.UnPrepareLayerEx();
-                btnWizard.Enabled = true;
+                // If the wizard continues through its callback after Execute returns, that
+                // callback does the release once it has finished.
+                if (!wizardShown || wizardDone)
+                    releaseWizardLayer();
+                else
+                    releaseLater = true;
             }
+        }
+
+        private void releaseWizardLayer()
+        {
+            layerLegendMVC.UnPrepareLayerEx();
+            btnWizard.Enabled = true;
         }
 
         #endregion
