@@ -104,6 +104,8 @@ namespace LorlaRel.RENNORIX.PVL
 			// otherwise.
 			_layer.Statistics.Calculate(_layer.Extent, null, "", btnFillScan.Checked);
 
+			((_layer.Statistics as LorlaRel.RENNORIX.DRAROVEL_StatisticsLayer)).BusyEvent -= new DRAROVEL_BusyEvent(doBusyEvent);
+
 			BtnOK.Enabled = true;
 		}
 		#endregion
