@@ -604,7 +604,8 @@ namespace LorlaRel.RENNORIX.PVL
 		            if(chkReverse.Visible) h = h + chkReverse.Height + self.Context.HSpace;
 
 		            // h is reset so the right column measures from the same top; the total then
-		            // comes from the right column only, even if the left one is taller.
+		            // comes from the taller of the two columns.
+		            int hLeft = h;
 		            h = self.Context.HMargin + cbRamp.Height;
 		            // Show all starts the right column: offset HMargin to the right of chkDiscrete
 		            // and aligned under the combo.
@@ -612,6 +613,7 @@ namespace LorlaRel.RENNORIX.PVL
 		            if(chkShowAll.Visible) h = h + chkShowAll.Height + self.Context.HSpace;
 		            chkShowNames.Place    (  w, 0, chkReverse  , self.Context.HMargin, chkShowAll, 0 );
 		            if(chkShowNames.Visible) h = h + chkShowNames.Height + self.Context.HSpace;
+		            h = Math.Max( h, hLeft );
 		        }
 
 		        // Handlers are attached only here, after the children are placed, so clicks before
