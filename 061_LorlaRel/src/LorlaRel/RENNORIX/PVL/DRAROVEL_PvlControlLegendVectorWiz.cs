@@ -1036,7 +1036,7 @@ namespace LorlaRel.RENNORIX.PVL {
             // A date value is cast to double so that min and max compare as date serial numbers.
             // The unique list keeps the original date value, because TryFindAsString ran before
             // the cast.
-            v = (double)v ;
+            v = LorlaRel.RTL.__Global.VarToDateTime( v ).ToOADate() ;
             if( LorlaRel.RTL.__Global.VarToDouble( v ) < LorlaRel.RTL.__Global.VarToDouble( minValue ) )
               minValue = v ;
             if(  LorlaRel.RTL.__Global.VarToDouble( v ) > LorlaRel.RTL.__Global.VarToDouble( maxValue ) )
@@ -1745,6 +1745,8 @@ namespace LorlaRel.RENNORIX.PVL {
       // TryFindAsString only ever set them to true.
       uniqueLimitExceeded = false ;
       searchLimitReached = false ;
+      isString = false ;
+      isDateTime = false ;
 
       var lst = new LorlaRel.RTL.TStringList() ;
       lst.Sorted = true ;
