@@ -292,9 +292,9 @@ namespace LorlaRel.RENNORIX.PVL {
 
             // Later rows move down one slot to close the gap; the last slot then becomes the
             // duplicate that the resize cuts off.
-            if ( _row < RowsCount ) {
+            if ( _row < arRows.Length ) {
                 for ( int j = _row - 1;
-                      j < RowsCount - 2 + 1;
+                      j < arRows.Length - 2 + 1;
                       j++ ) {
                     arRows[ j] = arRows[ j + 1 ];
                 }
@@ -303,6 +303,8 @@ namespace LorlaRel.RENNORIX.PVL {
             // active.
             if ( ActiveCell.Y == _row )
                 ActiveCell = LorlaRel.RTL.__Global.Point( -1, -1 );
+            else if ( ActiveCell.Y > _row )
+                ptActiveCell.Y = ptActiveCell.Y - 1;
 
             var l0 = arRows == null ? 0 : arRows.Length;
             var _size = l0 - 1;
@@ -449,7 +451,8 @@ namespace LorlaRel.RENNORIX.PVL {
                 // to speed up loop for continuous values
             }
             else if ( iCachedColumn > 0 && _col == iCachedColumn + 1 ) {
-                iCachedLeft += arColumns[ iCachedColumn ].Width;
+                if ( arColumns[ iCachedColumn ].Visible )
+                    iCachedLeft += arColumns[ iCachedColumn ].Width;
                 iCachedColumn += 1;
             }
             else {
@@ -458,6 +461,7 @@ namespace LorlaRel.RENNORIX.PVL {
                 iCachedLeft = ptVisibleOrigin.X;
                 var l1 = _col - 1;
                 for ( int j = rctVisibleCells.Left; j <= l1; j++ ) {
+                    if ( !arColumns[ j ].Visible ) continue;
                     iCachedLeft += arColumns[ j ].Width;
                 }
                 iCachedColumn = _col;
@@ -1059,7 +1063,7 @@ namespace LorlaRel.RENNORIX.PVL {
                         // captions.
                         val = arRows[ 0 ][ j ];
 
-                        DrawCell( j, 0, val.ToString(), _canvas );
+                        DrawCell( j, 0, val == null ? "" : val.ToString(), _canvas );
                     }
                     break;
             }
