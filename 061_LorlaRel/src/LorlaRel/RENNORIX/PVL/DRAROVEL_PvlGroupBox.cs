@@ -45,7 +45,7 @@ namespace LorlaRel.RENNORIX.PVL {
 		public override void Place( int _width, int _height, DRAROVEL_PvlControl _xsibling, int _xdistance, DRAROVEL_PvlControl _ysibling, int _ydistance ) {
 			// Refreshes the context before placing this control so values such as ClientWidth and
 			// RightToLeft read below are up to date.
-			Context.Refresh();
+			oContext.Refresh();
 
 			// Zero or negative sizes keep the current width or height; a negative width is read
 			// again below as a stretch or edge request.
