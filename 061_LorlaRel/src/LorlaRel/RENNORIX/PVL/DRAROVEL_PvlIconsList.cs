@@ -109,8 +109,8 @@ namespace LorlaRel.RENNORIX.PVL
                        (System.Drawing.Bitmap)Properties.Resources.ResourceManager.GetObject( _name ),
                       typeof(byte[])) );
             lstIcons.Add( oSymbolList.Prepare(_name, ms ));
-            // Always returns 0, not the index of the added icon.
-            return 0;
+            // Returns the index of the added icon.
+            return lstIcons.Count-1;
         }
 
         /// <summary>
