@@ -56,9 +56,9 @@ namespace LorlaRel.RENNORIX.PVL
         /// <inheritdoc/>
         protected internal override void doDestroy()
         {
-            (oParent as DRAROVEL_PvlObject).Platform = null ;
-            // The parent's Platform link is cleared before base cleanup runs. This requires
-            // oParent to be a DRAROVEL_PvlObject, otherwise the line above throws.
+            if ( oParent is DRAROVEL_PvlObject ) (oParent as DRAROVEL_PvlObject).Platform = null ;
+            // The parent's Platform link is cleared before base cleanup runs. This is
+            // skipped when oParent is null or not a DRAROVEL_PvlObject.
             base.doDestroy() ;
         }
 
