@@ -170,10 +170,10 @@ namespace LorlaRel.RENNORIX.PVL
 		public Boolean IsLast() {
 			int _nPos = FPages.IndexOf(FCurrent);
 			bool result;
-			if (FCurrent.Next != null)
+			if (FCurrent.Next == null)
 			    result = (_nPos == (FPages.Count -1));
 			else
-                result = true;
+                result = false;
 			return result;
 		}
 
@@ -187,10 +187,10 @@ namespace LorlaRel.RENNORIX.PVL
 		{
 			int _nPos = FPages.IndexOf(FCurrent);
 			bool result;
-			if (FCurrent.Previous != null)
+			if (FCurrent.Previous == null)
 			    result = (_nPos == 0);
 			else
-                result = true;
+                result = false;
 			
 			return result;
 		}
