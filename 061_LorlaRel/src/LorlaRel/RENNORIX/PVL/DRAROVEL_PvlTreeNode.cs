@@ -284,9 +284,12 @@ namespace LorlaRel.RENNORIX.PVL
             // node already attached.
             _node.oParent = this;
             _node.oTreeControl = oTreeControl;
-            // The node is always appended to the local list, whatever _index is; only the platform
-            // receives the index.
-            lstNodes.Add( _node );
+            // The node is inserted into the local list at _index, or appended when _index is out
+            // of range; the platform receives the same index.
+            if ( ( _index >= 0 ) && ( _index < lstNodes.Count ) )
+                lstNodes.Insert( _index, _node );
+            else
+                lstNodes.Add( _node );
             
             this.PlatformControl.doCreateNode( _node, _caption, _index );
         }
@@ -325,14 +328,16 @@ namespace LorlaRel.RENNORIX.PVL
             // This removes this node from its current parent, whatever _node is given.
             InternalRemove() ;
             // The new parent is stored on this node, and the local list of that parent then
-            // receives _node.
+            // receives _node at _index, or at the end when _index is out of range.
             oParent = _newParent;
             _node.oTreeControl = oTreeControl;
-            Parent.lstNodes.Add( _node );
+            if ( ( _index >= 0 ) && ( _index < Parent.lstNodes.Count ) )
+                Parent.lstNodes.Insert( _index, _node );
+            else
+                Parent.lstNodes.Add( _node );
             
-            // The platform receives the child count of the new parent as the position, not _index;
-            // the count already includes the node just added.
-            this.PlatformControl.doMoveNode( _node, _newParent, _newParent.Count );
+            // The platform receives _index as the position.
+            this.PlatformControl.doMoveNode( _node, _newParent, _index );
         }
         #endregion
 
