@@ -136,7 +136,7 @@ namespace LorlaRel.RENNORIX.PVL // PVL
                     // Previews exist only after PopulateColorsCallback has run for the current
                     // mode and reverse flag; until then the item is left with just the background
                     // fill.
-                    if ( !LoadColorMapFromDir((this.oControl as ComboBox).Items[e.Index].ToString(),
+                    if ( !LoadColorMapFromDir(g.Name,
                                                   ref bmp
                                                  )
                        )
@@ -696,7 +696,7 @@ namespace LorlaRel.RENNORIX.PVL // PVL
                     }
                     finally
                     {
-                        (this.oControl as ComboBox).SelectedIndex = f;
+                        (this.oControl as ComboBox).SelectedIndex = Math.Min( f, (this.oControl as ComboBox).Items.Count - 1 );
                         (this.oControl as ComboBox).EndUpdate();
                     }
                     // The timer is armed so previews are built after the list has been painted,
