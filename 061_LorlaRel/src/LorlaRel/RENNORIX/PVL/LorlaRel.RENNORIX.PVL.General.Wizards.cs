@@ -192,10 +192,10 @@ namespace LorlaRel.RENNORIX.PVL
 				this.FPages = new DRAROVEL_PvlPages(oObj.Context);
 				// Width leaves a margin on both sides and height ends one margin above the
 				// buttons. For example, a client width of 400 with HMargin 8 gives 384, and
-				// Next.Top 269 with VMargin 8 gives 261.
+				// Next.Top 269 with VMargin 8 gives 253.
 				this.FPages.Place(
 					oObj.ClientWidth - (2 * oObj.Context.HMargin),
-					this.FBtnNext.Top - oObj.Context.VMargin,
+					this.FBtnNext.Top - (2 * oObj.Context.VMargin),
 					null,
 					oObj.Context.HMargin,
 					null,
