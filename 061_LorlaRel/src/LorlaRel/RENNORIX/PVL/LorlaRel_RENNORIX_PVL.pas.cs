@@ -241,6 +241,12 @@ namespace LorlaRel.RENNORIX.PVL
 						   fsRegex = "([A-F]|[0-9]){8}" ;
 						   break ;
 					   }
+				case DRAROVEL_PvlGridColumnType.Text:
+					   {
+						   fFormat = "" ;
+						   fsRegex = "" ;
+						   break ;
+					   }
 			}
 
 		}
@@ -1128,6 +1134,7 @@ namespace Internal
 		public TTextValidator(IValidatorControl _owner) : base(_owner) {
 			fAllowEmpty = true;
 			fAllowWhiteSpace = true;
+			Validate();
 		}
 
 		public Boolean AllowEmpty {
