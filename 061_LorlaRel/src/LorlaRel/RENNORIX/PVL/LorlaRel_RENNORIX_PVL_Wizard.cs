@@ -251,8 +251,8 @@ namespace LorlaRel.RENNORIX.PVL
 			// The native parent is taken from the owner's own form, whether the owner is a modal
 			// form or another wizard. Any other owner is used directly as a Windows Forms control.
 			if( _owner is DRAROVEL_PvlModalForm )
-						oForm = new Internal.ModalWizardForm( this, _self, ((_owner as DRAROVEL_PvlGenericFormAbstract).GenericFormInstance as DRAROVEL_ModalWizard)
-																   .oForm as System.Windows.Forms.Control );
+						oForm = new Internal.ModalWizardForm( this, _self, ((_owner as DRAROVEL_PvlGenericFormAbstract).GenericFormInstance as DRAROVEL_PvlGenericFormAbstract)
+																   .Content as System.Windows.Forms.Control );
 			else		if( _owner is DRAROVEL_PvlModalWizard )
 						oForm = new Internal.ModalWizardForm( this, _self, ((_owner as DRAROVEL_PvlModalWizard).WizardInstance as DRAROVEL_ModalWizard).oForm as System.Windows.Forms.Control );
 			else		oForm = new Internal.ModalWizardForm( this, _self, _owner as System.Windows.Forms.Control );
