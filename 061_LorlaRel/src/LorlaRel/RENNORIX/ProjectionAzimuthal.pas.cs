@@ -557,10 +557,10 @@ namespace LorlaRel.RENNORIX
 
         h = LorlaRel.RTL.__Global.Hypot( lon, lat );
 
-        // h / akm1 is tan(c/2), so a ratio above 1 means the point lies more than 90° of arc from
-        // the centre, and it is refused. Example: h = akm1 gives c = 2·atan(1) = π/2, which in the
+        // h / akm1 is tan(c/2), so any finite ratio gives an arc c below π from the centre, and
+        // only an undefined ratio is refused. Example: h = akm1 gives c = 2·atan(1) = π/2, which in the
         // north polar case is latitude 0.
-        if ( Math.Abs(h / akm1) > 1.0 )
+        if ( double.IsNaN(h / akm1) )
         {
           FError = 100;
           unprojectPost( ref _coords, 1.7e308, 1.7e308 );
