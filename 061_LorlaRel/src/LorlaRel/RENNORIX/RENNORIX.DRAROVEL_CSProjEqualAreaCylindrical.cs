@@ -35,7 +35,7 @@ namespace LorlaRel.RENNORIX
                 FError = 101;
                 return;
             }
-            phi0 = 0.0;
+            phi0 = FParameters.StandardParallel_1;
             // These fields are filled only when FEccentricitySq is nonzero, so the inverse reads qp and
             // authalicCoeffs only on that same branch.
             if (FEccentricitySq != 0.0)
