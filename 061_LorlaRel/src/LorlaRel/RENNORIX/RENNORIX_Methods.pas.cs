@@ -115,6 +115,8 @@ namespace LorlaRel.RENNORIX
           {
             // The uid is read before the item is freed, because the dictionary key has to be
             // removed after the object has been released.
+            if ( oLastLRU.State == T_subLayer.T_state.Busy )
+              break;
             var uid = oLastLRU.Uid;
             var lItem = oLastLRU;
             removeLRU( oLastLRU );
@@ -395,9 +397,11 @@ namespace LorlaRel.RENNORIX
             if ( !__Global.GisIsPointInsideExtent( _ptg, l.Extent ) )
               continue;
 
-            // This waits without any limit until the tile reaches Ready, calling Run again on each
+            // This waits until the tile reaches Ready, Fault or Timeout, calling Run again on each
             // pass while the lock is held.
-            while ( l.State != T_subLayer.T_state.Ready )
+            while ( ( l.State != T_subLayer.T_state.Ready ) &&
+                    ( l.State != T_subLayer.T_state.Fault ) &&
+                    ( l.State != T_subLayer.T_state.Timeout ) )
               Run( _level );
 
             if ( l.Layer == null ) continue;
@@ -735,6 +739,7 @@ namespace LorlaRel.RENNORIX
           try
           {
             l.Read( oNode );
+            FLegendURLs.Add( l );
           }
           catch ( Exception )
           {
@@ -742,8 +747,7 @@ namespace LorlaRel.RENNORIX
             LorlaRel.RTL.__Global.FreeObject( ref obj );
             l = (TWMTS_LegendURL)obj;
           }
-          // If reading the legend fails, a freed reference is still added to the list.
-          FLegendURLs.Add( l );
+          // If reading the legend fails, it is freed and not added to the list.
         }
       }
     }
