@@ -556,14 +556,17 @@ namespace LorlaRel.RENNORIX.SharpDX
                                 10 * t_args.sTextScaling, 10 * t_args.sTextScaling 
                               ) ;
             _ascent = System.Convert.ToInt32( Layout.Metrics.Height ) ;
+            Layout.Dispose() ;
 
             // "Yy" adds a descender, so its height serves as the full line height.
             Layout = getLayout( "Yy", Format, 10 * t_args.sTextScaling, 10 * t_args.sTextScaling) ;
             _height = System.Convert.ToInt32( Layout.Metrics.Height ) ;
+            Layout.Dispose() ;
+            Format.Dispose() ;
 
             _true_type = true ;
 
-            // Format and Layout are not disposed here, unlike in CanvasTextExtent.
+            // Format and Layout are disposed above, as in CanvasTextExtent.
             object obj = t_args ;
             LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
         }
