@@ -130,10 +130,10 @@ namespace LorlaRel.RENNORIX.SharpDX
 
 			if ( Context.ChartsOnDemand )
 			{
-				// On-demand charts assign a bitmap through AssignLabels and clear Context.Labels,
-				// while the following test checks Context.Charts.
-				Context.AssignLabels( new DRAROVEL_Bitmap( Width, Height, BitmapFactory ), true ) ;
-				( Context.Labels as DRAROVEL_Bitmap ).Clear( DRAROVEL_Color.None );
+				// On-demand charts assign a bitmap through AssignCharts and clear Context.Charts,
+				// which the following test then checks.
+				Context.AssignCharts( new DRAROVEL_Bitmap( Width, Height, BitmapFactory ), true ) ;
+				( Context.Charts as DRAROVEL_Bitmap ).Clear( DRAROVEL_Color.None );
 			}
 
 			if (Context.Charts is DRAROVEL_Bitmap)
