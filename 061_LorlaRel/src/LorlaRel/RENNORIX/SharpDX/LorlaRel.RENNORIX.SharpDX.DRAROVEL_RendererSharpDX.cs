@@ -727,7 +727,7 @@ namespace LorlaRel.RENNORIX.SharpDX
                             a.qs.Parent.ControlCanvasWidth(),
                             a.qs.Parent.ControlCanvasHeight(),
                             a.qs.Parent.ControlPPI()  ,
-                            1
+                            100
                           );
 
         a.qs.EN6T.Width  = a.qs.Width;
