@@ -866,7 +866,7 @@ namespace LorlaRel.RENNORIX.SharpDX
             // Only one child viewer is kept: the previous one is freed before a new one is
             // created.
             FreeObject( ref prevChild ) ;
-            prevChild = new LorlaRel.RENNORIX.Common.DRAROVEL_ViewerBmp( me.Data as System.Drawing.Bitmap, null ) ;
+            prevChild = new LorlaRel.RENNORIX.Common.DRAROVEL_ViewerBmp( me.Master, null ) ;
             LorlaRel.RTL.IInterface result = (LorlaRel.RENNORIX.IGIS_Viewer)( prevChild ) as LorlaRel.RTL.IInterface ;
             return result ;
         }
