@@ -168,7 +168,7 @@ namespace LorlaRel.RENNORIX.SharpDX
 
             BitmapData data = luBitmap.LockBits (
                                  new System.Drawing.Rectangle( 0, 0, luBitmap.Width, luBitmap.Height ),
-                                 ImageLockMode.WriteOnly,
+                                 ImageLockMode.ReadOnly,
                                  PixelFormat.Format32bppPArgb
                               );
             SYR.Marshal.Copy( data.Scan0, BtParam, 0, luBitmap.Height * data.Stride );
