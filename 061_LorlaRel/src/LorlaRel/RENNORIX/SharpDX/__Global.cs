@@ -54,7 +54,7 @@ namespace LorlaRel.RENNORIX.SharpDX
 			// times stride for a 32bpp bitmap.
 			int length = (4 * (lbmp.Width * _bmp.Height));
 			Array.Resize(ref bytes, length);
-			bmpData = lbmp.LockBits(new DrawingRectangle(0, 0, lbmp.Width, lbmp.Height), System.Drawing.Imaging.ImageLockMode.WriteOnly, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
+			bmpData = lbmp.LockBits(new DrawingRectangle(0, 0, lbmp.Width, lbmp.Height), System.Drawing.Imaging.ImageLockMode.ReadOnly, System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
 			Marshal.Copy(bmpData.Scan0, bytes, 0, (lbmp.Height * bmpData.Stride));
 			lbmp.UnlockBits(bmpData);
 			global::SharpDX.Direct2D1.BitmapProperties bitmapProperties;
