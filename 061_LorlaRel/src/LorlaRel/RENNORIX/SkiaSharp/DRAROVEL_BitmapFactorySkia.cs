@@ -136,7 +136,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp {
           if ( _ref == IntPtr.Zero )
             assembly = GetType().Assembly ;
           else
-            assembly = (_ref).GetType().Assembly ;
+            assembly = System.Runtime.InteropServices.GCHandle.FromIntPtr( _ref ).Target.GetType().Assembly ;
 
           rm = new System.Resources.ResourceManager( namespc, assembly );
         try {
