@@ -148,13 +148,12 @@ public static class __Global
         global::SkiaSharp.SKColorType.Bgra8888,
         global::SkiaSharp.SKAlphaType.Unpremul
     ));
-    // The bitmap is locked in its own pixel format and then copied byte for byte into a 32-bit
-    // BGRA buffer, so the bitmap must already hold 32 bits per pixel with the same row stride.
-    // Otherwise the rows end up shifted.
+    // The bitmap is locked as 32-bit unpremultiplied ARGB, so GDI+ converts any other pixel
+    // format, and then copied byte for byte into the 32-bit BGRA buffer with the same row stride.
     data = _bmp.LockBits(
                             new System.Drawing.Rectangle( 0, 0, _bmp.Width, _bmp.Height ),
                             System.Drawing.Imaging.ImageLockMode.ReadOnly,
-                            _bmp.PixelFormat
+                            System.Drawing.Imaging.PixelFormat.Format32bppArgb
                           );
     // If PeekPixels yields no pixmap, the copy is skipped and the new image is returned blank.
     skBuf = Result.PeekPixels();
