@@ -399,9 +399,9 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 					new global::SkiaSharp.SKRect( (float)ox, (float)oy, w, h ), null );
 				return aligned;
 			} finally {
-				tmp = aligned;
+				tmp = canvas;
 				LorlaRel.RTL.__Global.FreeObject( ref tmp );
-				aligned = (global::SkiaSharp.SKBitmap)tmp;
+				canvas = (global::SkiaSharp.SKCanvas)tmp;
 				// The scaled copy is freed only when it was created here; when no scaling happened
 				// it is the caller's bitmap and stays alive.
 				if( (object)scaled != (object)_bitmap ) {
@@ -2175,7 +2175,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 
 			drawOn.DrawImage(
 			  ( _cache as DRAROVEL_RendererSkiaSharpCache ).bmp.GetData(BitmapFactory, null) as global::SkiaSharp.SKImage,
-			  new global::SkiaSharp.SKRect( 0, 0, _dst.Width, _dst.Height ),
+			  new global::SkiaSharp.SKRect( 0, 0, ( _cache as DRAROVEL_RendererSkiaSharpCache ).bmp.Width, ( _cache as DRAROVEL_RendererSkiaSharpCache ).bmp.Height ),
 			  new global::SkiaSharp.SKRect( _dst.Left, _dst.Top, _dst.Right, _dst.Bottom )
 			);
 		}
@@ -2450,7 +2450,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 		    DRAROVEL_Color _color
 		) { // NOSONAR - avoid statement parser warning
 			if (!(_paint is DRAROVEL_SkiaObject)) return;
-			if (!(_paint is DRAROVEL_SkiaObject)) return;
+			if (((DRAROVEL_SkiaObject)_paint).Canvas == null) return;
 			((DRAROVEL_SkiaObject)_paint).Canvas.Clear(global::SkiaSharp.SKColor.Empty);
 		}
 
@@ -5126,6 +5126,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 					a.imgsk = __Global.BitmapToSKImage( a.bmp );
 					( a._context as DRAROVEL_Bitmap ).SetData( a.renderer.BitmapFactory, a.imgsk );
 					a.imgsk.Dispose();
+					a.bmp.Dispose();
 				} else {
 					( a._context as DRAROVEL_Bitmap ).GetData( a.renderer.BitmapFactory, null );
 				}
@@ -5145,12 +5146,12 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 				global::SkiaSharp.SKColorType.Bgra8888,
 				global::SkiaSharp.SKAlphaType.Unpremul
 			);
-			// The copy takes ByteCount bytes of the 32-bit destination straight from Scan0. This
-			// matches only when the source is 32 bits per pixel with a stride of width*4.
+			// The copy takes ByteCount bytes of the 32-bit destination straight from Scan0. The
+			// source is locked as 32-bit ARGB, so its stride is width*4 and matches.
 			data = _bitmap.LockBits(
 				new Rectangle( 0, 0, _bitmap.Width, _bitmap.Height ),
 				System.Drawing.Imaging.ImageLockMode.ReadOnly,
-				_bitmap.PixelFormat
+				System.Drawing.Imaging.PixelFormat.Format32bppArgb
 			);
 			try {
 				pixels = result.GetPixels( out length );
