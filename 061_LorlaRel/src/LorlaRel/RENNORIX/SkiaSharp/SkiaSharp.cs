@@ -339,7 +339,10 @@ namespace LorlaRel.RENNORIX.SkiaSharp
       _surface.Flush();
       // A raster copy is taken so the GPU-backed surface contents become readable through
       // PeekPixels.
-      SKImage snapshot = _surface.Snapshot().ToRasterImage();
+      SKImage gpuSnapshot = _surface.Snapshot();
+      SKImage snapshot = gpuSnapshot.ToRasterImage();
+      if( !Object.ReferenceEquals( gpuSnapshot, snapshot ) )
+        gpuSnapshot.Dispose();
       try
       {
         // Sizes must match exactly; otherwise the frame is skipped silently and only the cleanup
