@@ -43,9 +43,9 @@ namespace LorlaRel.RENNORIX
         }
         public override void SetPosition(long _pos)
         {
-            // Seeks in eight-byte steps counted from the start of the file, zero-based, with no
-            // header offset added and no base record-size logic.
-            Finput.Position = 8 * _pos;
+            // Seeks in eight-byte steps counted from the end of the 24-byte header, zero-based,
+            // with no base record-size logic.
+            Finput.Position = 24 + 8 * _pos;
         }
 
         #region meta class
