@@ -488,9 +488,9 @@ namespace LorlaRel.RENNORIX
 			LDate = EncodeDate((UInt16)Abs( ((Raw[0] - 100) * 100) + Raw[1] - 100), Raw[2], Raw[3]);
 			// Hour, minute and second are each stored plus 1, so a byte of 1 means 0.
 			LTime = EncodeTime( (UInt16)(Raw[4] - 1), (UInt16)(Raw[5] - 1), (UInt16)(Raw[6] - 1), 0);
-			// Before the OLE epoch the time part is subtracted rather than added.
+			// The time part is added on both sides of the OLE epoch.
 			if (LDate < new DateTime(1899,12,30,0,0,0))
-			    dateTime = LDate.AddHours(-LTime.Hour).AddMinutes(-LTime.Minute).AddSeconds(- LTime.Second);
+			    dateTime = LDate.AddHours(LTime.Hour).AddMinutes(LTime.Minute).AddSeconds(LTime.Second);
 			else
 				dateTime = LDate.AddHours(LTime.Hour).AddMinutes(LTime.Minute).AddSeconds(LTime.Second);
 			return dateTime;
@@ -517,6 +517,8 @@ namespace LorlaRel.RENNORIX
 					try
 				    {
 					    lpResult = __Global.OCILobRead(_ctx.Owner.FConnection.hSvcCtx, _ctx.Owner.hError, ptr, ref pos, 1, pBuf, Len, 0, 0, 0, 0);
+						if (lpResult != (int)OciStatus.OCI_NEED_DATA)
+							__Global.CheckOciError(lpResult, _ctx.Owner.hError, _ctx.Owner.FConnection.FIsUnicode);
 						VarFromPtr(_buf, pBuf, (int)Len);
 					}
 					finally
@@ -687,7 +689,10 @@ namespace LorlaRel.RENNORIX
 			// Field descriptions and defines exist only after a successful select; any other
 			// result marks end of data.
 			if ((lpResult == 0) && (FStmtType == (UInt32)OciStmtType.OCI_STMT_SELECT))
-				getFieldsDesc();
+			{
+				if (FFields.Count == 0)
+					getFieldsDesc();
+			}
 			else
 				FEof = true;
 			return lpResult;
@@ -911,6 +916,11 @@ namespace LorlaRel.RENNORIX
 					FSDOGeometry.ElemInfo[i] = (int)v;
 				}
 			}
+			else
+			{
+				FSDOGeometry.ElemInfoLen = 0;
+				Array.Resize(ref FSDOGeometry.ElemInfo, 0);
+			}
 
 			if (sdoind.sdo_ordinates == (int)OciInd.OCI_IND_NOTNULL)
 			{
@@ -927,6 +937,11 @@ namespace LorlaRel.RENNORIX
                         OCINumberToReal(hError, p1, 8, ref dval);
 					FSDOGeometry.Coords[i] = dval;
 				}
+			}
+			else
+			{
+				FSDOGeometry.CoordsLen = 0;
+				Array.Resize(ref FSDOGeometry.Coords, 0);
 			}
 			// The same FSDOGeometry instance is returned on every call, so each call overwrites
 			// the previous result.
@@ -984,6 +999,8 @@ namespace LorlaRel.RENNORIX
 					try
 					{
 						lpResult = __Global.OCILobRead(((IntPtr)FConnection.hSvcCtx), ((IntPtr)hError), ptr, ref Pos, 1, pBuf, Len, 0, 0, 0, 0);
+						if (lpResult != (int)OciStatus.OCI_NEED_DATA)
+							__Global.CheckOciError(lpResult, hError, FConnection.FIsUnicode);
 				
 						Array.Resize(ref Raw, (int)Len);
 						Marshal.Copy(pBuf, Raw, 0, (int)Len);
