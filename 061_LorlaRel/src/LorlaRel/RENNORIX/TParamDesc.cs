@@ -363,9 +363,12 @@ namespace LorlaRel.RENNORIX
         {
             if (_value)
             {
-                // The indicator is addressed with a fixed 2-byte stride. This matches the scalar
-                // indicator layout, not the pointer-sized one used by Object and LOB rows.
-                IntPtr p = FIndicator + _index * 2;
+                // The indicator is addressed with the FIndicatorSize stride, which covers both the
+                // scalar layout and the pointer-sized one used by Object and LOB rows. An Object
+                // row holds a pointer to its indicator struct, whose first field is the null flag.
+                IntPtr p = FIndicator + _index * FIndicatorSize;
+                if (FOCIDataType == TDataType.Object)
+                    p = Marshal.ReadIntPtr(p);
                 Int64 i = -1;
                 Marshal.WriteInt16(p, (Int16)i);
 
@@ -401,7 +404,9 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-                IntPtr p = FIndicator + _index * 2;
+                IntPtr p = FIndicator + _index * FIndicatorSize;
+                if (FOCIDataType == TDataType.Object)
+                    p = Marshal.ReadIntPtr(p);
                 Int64 i = 0;
                 Marshal.WriteInt16(p, (Int16)i);
             }
@@ -628,10 +633,10 @@ namespace LorlaRel.RENNORIX
             DateTime dt = LorlaRel.RTL.__Global.EncodeDate((UInt16)LorlaRel.RTL.__Global.Abs((b[0] - 100) * 100 + b[1] - 100),
                 b[2], b[3]);
             DateTime dt2 = LorlaRel.RTL.__Global.EncodeTime((UInt16)(b[4] - 1), (UInt16)(b[5] - 1), (UInt16)(b[6] - 1), 0);
-            // Dates before the 1899-12-30 epoch subtract the time of day instead of adding it.
-            // This matches a time-of-day sign that follows the whole date.
+            // The time of day is added to the date on both sides of the 1899-12-30 epoch.
+            // This matches the positive time of day that SetDatTime stores.
             if (dt < new DateTime(1899, 12, 30, 0, 0, 0))
-                dt = dt.AddHours(-dt2.Hour).AddMinutes(-dt2.Minute).AddSeconds(-dt2.Second);
+                dt = dt.AddHours(dt2.Hour).AddMinutes(dt2.Minute).AddSeconds(dt2.Second);
             else
                 dt = dt.AddHours(dt2.Hour).AddMinutes(dt2.Minute).AddSeconds(dt2.Second);
             return dt;
