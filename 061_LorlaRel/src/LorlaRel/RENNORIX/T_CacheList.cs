@@ -147,6 +147,7 @@ namespace LorlaRel.RENNORIX
                 T_CacheItem itm = list[i] as T_CacheItem;
                 if ((((itm.ScopeFactor == state._scopeFactor) && (itm.ScopeBand == state._scopeBand)) && (itm.ScopePos.X == state._scopePos.X)) && (itm.ScopePos.Y == state._scopePos.Y))
                 {
+                    itm.ObjStream.Position = 0L;
                     writeItem(ref state, itm);
                     found = true;
                     list.moveTop(i);
