@@ -113,7 +113,7 @@ namespace LorlaRel.RENNORIX
 					poFeature.SetSymbolColor( _feature.Params.Marker.Color ) ;
 					// Matches the condition above, so the cast gives the T_FeatureText made in
 					// that branch.
-					if( !point_as_label && !LorlaRel.RTL.__Global.IsStringEmpty( _feature.GetLabel() ) ) {
+					if( _feature.ShapeType == DRAROVEL_ShapeType.Point && !point_as_label && !LorlaRel.RTL.__Global.IsStringEmpty( _feature.GetLabel() ) ) {
 						poFeature.SetPenColor( _feature.Params.Marker.Color ) ;
 						( ( poFeature as T_FeatureText ) as T_FeatureText ).SetText( 
 							LorlaRel.RTL.__Global.RadToDeg( _feature.Layer.Params.Labels.Rotate ),
