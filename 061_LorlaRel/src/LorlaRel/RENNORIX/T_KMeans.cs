@@ -206,9 +206,9 @@ internal class T_KMeans
 
     for (int it = 0; it < iter; it++) {
       this.optra();
-      // Index reaches m-1 only after a whole pass with no row moved, which means the result has
+      // Index reaches m only after a whole pass with no row moved, which means the result has
       // converged.
-      if (index == m - 1) {
+      if (index >= m) {
         ifault = 0;
         break;
       }
@@ -350,7 +350,7 @@ internal class T_KMeans
         }
 
 
-        if (index == m - 1) {
+        if (index >= m) {
           return;
         }
       }
