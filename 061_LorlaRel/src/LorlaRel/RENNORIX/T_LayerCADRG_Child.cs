@@ -96,10 +96,10 @@ namespace LorlaRel.RENNORIX
             int IzCurs = s.Length-1;
 
             map = new DRAROVEL_FileCADRG_Map();
-            // A leading colon marks a CADRG scale such as ":1:250K"; digits from index 2 up to the
+            // A colon at index 1 marks a CADRG scale such as "1:250K"; digits from index 2 up to the
             // last character are kept and the suffix letter expands to zeros, so "250K" becomes
             // 250000.
-            if (s[0] == ':')
+            if (s.Length > 1 && s[1] == ':')
             {
               // Excludes the last character, which is the unit letter.
               IzStr = IzCurs-1;
