@@ -1463,10 +1463,10 @@ namespace LorlaRel.RENNORIX
             {
                 prepareCell(  );
 
-                var m = ColumnBlockSize-1 ;
+                var m = RowBlockSize-1 ;
                 for ( i = 0 ; i <= m ; i++ )
                 {
-                    var n = RowBlockSize-1 ;
+                    var n = ColumnBlockSize-1 ;
                     for ( j = 0 ; j <= n ; j++ )
                     {
                         // Only cells that differ from no-data update the range. If every cell is
