@@ -1416,9 +1416,9 @@ namespace LorlaRel.RENNORIX
 						{
 			                // Output is BGR, taken from bands B, G and R at the same cell index.
 			                // This assumes at least 3 bands.
-			                _buffer[j]   = BandB.CellBuffer[i+l];
-			                _buffer[j+1] = BandG.CellBuffer[i+l];
-			                _buffer[j+2] = BandR.CellBuffer[i+l];
+			                _buffer[_offset+j]   = BandB.CellBuffer[i+l];
+			                _buffer[_offset+j+1] = BandG.CellBuffer[i+l];
+			                _buffer[_offset+j+2] = BandR.CellBuffer[i+l];
                             i++;
                             j=j+3;
 						}
@@ -1426,7 +1426,7 @@ namespace LorlaRel.RENNORIX
 					else
 					{
 			            m = _linenr * ColumnBlockSize + _start;
-						Buffer.BlockCopy(BandR.CellBuffer, m, _buffer, 0, _bytes);
+						Buffer.BlockCopy(BandR.CellBuffer, m, _buffer, _offset, _bytes);
 					}
 					Result = _bytes ;
 				}
