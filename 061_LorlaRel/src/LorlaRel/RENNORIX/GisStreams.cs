@@ -1412,13 +1412,16 @@ namespace LorlaRel.RENNORIX
         /// <param name="_buf">
         /// array
         /// </param>
+        /// <param name="_offset">
+        /// offset
+        /// </param>
         /// <param name="_count">
         /// count
         /// </param>
         /// <returns>
         /// number of written bytes
         /// </returns>
-        internal int appendToWriteBuffer(byte[] _buf, int _count)
+        internal int appendToWriteBuffer(byte[] _buf, int _offset, int _count)
         {
             int count, //first part
                 len, //second part
@@ -1436,14 +1439,14 @@ namespace LorlaRel.RENNORIX
             if (_count > 32768 / 1.5)
             {
                 flushWriteBuffer();
-                FStream.Write(_buf, 0, _count);
+                FStream.Write(_buf, _offset, _count);
                 return res;
             }
 
             // The first chunk fills at most the free space in the 32768-byte buffer. A full buffer
             // is flushed right away.
             count = RTL.__Global.Min(_count, 32768 - FWriteLen);
-            __Global.fqQ(aa, 0, this.FWriteBuf, FWriteLen, count);
+            __Global.fqQ(aa, _offset, this.FWriteBuf, FWriteLen, count);
             FWriteLen += count;
             if (FWriteLen == 32768) flushWriteBuffer();
 
@@ -1453,7 +1456,7 @@ namespace LorlaRel.RENNORIX
 
             // The remainder goes after the flush. Because large writes bypassed the buffer
             // earlier, the remainder fits within 32768.
-            __Global.fqQ( aa, count, this.FWriteBuf,  FWriteLen, len);
+            __Global.fqQ( aa, _offset + count, this.FWriteBuf,  FWriteLen, len);
             FWriteLen += len;
 
             if (FWriteLen == 32768) flushWriteBuffer();
@@ -1702,10 +1705,10 @@ namespace LorlaRel.RENNORIX
                 try
                 {
                     bptr = _buffer;
-                    __Global.fqQ(bptr, 0, buf, 0, _count);
+                    __Global.fqQ(bptr, _offset, buf, 0, _count);
                     FOnWrite(this, new DRAROVEL_ReadWriteEventArgs((int)FFilePos, buf, _count));
 
-                    count = appendToWriteBuffer(buf, _count);
+                    count = appendToWriteBuffer(buf, 0, _count);
                 }
                 finally
                 {
@@ -1714,7 +1717,7 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-                count = appendToWriteBuffer(_buffer, _count);
+                count = appendToWriteBuffer(_buffer, _offset, _count);
             }
 
             // FFileSize is tracked here, not read back from the stream. Size and Eof depend on
