@@ -2454,7 +2454,7 @@ namespace LorlaRel.RENNORIX
       float _offset_transmitter
     )
     {
-      dem = _dem                    ;
+      terrainLayerSet( _dem )       ;
       observers = _transmitters     ;
       viewshed = _clearance         ;
       fresnel_zone_number = _zone_number;
