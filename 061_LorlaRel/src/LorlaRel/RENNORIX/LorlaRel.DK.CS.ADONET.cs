@@ -137,6 +137,8 @@ Result = true;
         if (( this.options.RestructTransact && (this.FAdoDbTransaction != null)))
         {
           this.FAdoDbTransaction.Commit();
+          this.FAdoDbTransaction.Dispose();
+          this.FAdoDbTransaction = null;
       }
     }
 
@@ -165,6 +167,8 @@ Result = true;
         if (( this.options.GlobalUpdateTransact && (this.FAdoDbTransaction != null)))
         {
           this.FAdoDbTransaction.Commit();
+          this.FAdoDbTransaction.Dispose();
+          this.FAdoDbTransaction = null;
       }
     }
 
@@ -180,6 +184,8 @@ Result = true;
           if (this.FAdoDbTransaction != null)
           {
           this.FAdoDbTransaction.Rollback();
+          this.FAdoDbTransaction.Dispose();
+          this.FAdoDbTransaction = null;
       }
     }
 
