@@ -477,7 +477,7 @@ public class T_raParser : DRAROVEL_Object {
                      // This saves a position before the function name. If a ',' appears inside the
                      // brackets, the scan goes back there with a.skip set, and the name is then
                      // read as an ordinary function.
-                     tmp = i - 4;
+                     tmp = i - sleft.Length - 1;
                      continue;
                    }
 
