@@ -853,7 +853,7 @@ namespace LorlaRel.RENNORIX
                                   if ( DateTime.TryParse( hs, out datetimeValue ) )
                                       result = datetimeValue;
                                   else
-                                      result = VariantUtils.VarAsType( hs, 17 );
+                                      result = VariantUtils.VarAsType( hs, 7 );
                               }
                               break ;}
                     default: { result = VariantUtils.Unassigned() ; break ;}
