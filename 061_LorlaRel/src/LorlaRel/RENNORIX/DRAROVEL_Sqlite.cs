@@ -80,7 +80,7 @@ namespace LorlaRel.RENNORIX
 					case   SQLITE_DATETIME : {
 						// Dates arrive as text. An empty string gives an unassigned value. Text
 						// that DateTime.TryParse accepts becomes a DateTime, and anything else is
-						// passed through VarAsType with type code 17.
+						// passed through VarAsType with the date type code 7.
 						vs =  __Global.utf8ArrayToStr( __Global.sqlite3_value_text( p ) )  ;
 						if ( LorlaRel.RTL.__Global.IsStringEmpty( vs ) )
 							vv = LorlaRel.RTL.__Global.Unassigned() ;
@@ -89,7 +89,7 @@ namespace LorlaRel.RENNORIX
 						}
 						else {
 							vv = vs  ;
-							vv = LorlaRel.RTL.__Global.VarAsType( vv , 17 );
+							vv = LorlaRel.RTL.__Global.VarAsType( vv , 7 );
 						}
 						break ;
 					}
