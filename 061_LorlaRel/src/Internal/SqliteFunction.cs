@@ -55,7 +55,7 @@ namespace Internal
 							if ( LorlaRel.RTL.__Global.IsStringEmpty( text ) ) value = LorlaRel.RTL.__Global.Unassigned() ;
 							else if ( DateTime.TryParse( text , out date ) ) value = date ;
 							else { Object textObj = text  ;
-								value = LorlaRel.RTL.__Global.VarAsType( textObj , 17 ) ;
+								value = LorlaRel.RTL.__Global.VarAsType( textObj , 7 ) ;
 							}
 			
 							break ;
