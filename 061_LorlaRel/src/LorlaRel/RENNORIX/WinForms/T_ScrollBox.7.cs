@@ -278,10 +278,10 @@ namespace LorlaRel.RENNORIX.WinForms
 					// dividing for the average.
 					if ( ( funcs[i] & 1 ) != 0 )
 						boxes[i].Text = LorlaRel.RTL.__Global.VarToString(
-						                  LorlaRel.RTL.__Global.VarAsType( DateTime.FromOADate( values[i] / count ), 17 ) );
+						                  LorlaRel.RTL.__Global.VarAsType( DateTime.FromOADate( values[i] / count ), 7 ) );
 					else
 						boxes[i].Text = LorlaRel.RTL.__Global.VarToString(
-						                  LorlaRel.RTL.__Global.VarAsType( DateTime.FromOADate( values[i] ), 17 ) );
+						                  LorlaRel.RTL.__Global.VarAsType( DateTime.FromOADate( values[i] ), 7 ) );
 				}
 			}
 		}
