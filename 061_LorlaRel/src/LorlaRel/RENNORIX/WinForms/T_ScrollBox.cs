@@ -268,10 +268,10 @@ namespace LorlaRel.RENNORIX.WinForms
                         break;
 
                     case DRAROVEL_FieldType.Date:
-                        // Type code 17 is used for date conversion here and in InitiateStatistics.
+                        // Date type code 7 is used for the conversion here and in InitiateStatistics.
                         // A string that cannot be converted throws and yields the invalid-date
                         // message.
-                        o0 = LorlaRel.RTL.__Global.VarAsType(_value, 17);
+                        o0 = LorlaRel.RTL.__Global.VarAsType(_value, 7);
                         bool0 = true;
                         break;
                 }
