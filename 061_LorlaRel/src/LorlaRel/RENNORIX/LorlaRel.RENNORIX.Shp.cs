@@ -1105,10 +1105,10 @@ namespace LorlaRel.RENNORIX
 	                         case LorlaRel.RTL.__Global.varOleStr : {
 	                             if( ( res as String ).Length < 1 ) {
 	                                 // An empty date string is replaced with 1899-12-31 before
-	                                 // being converted with variant type 17.
+	                                 // being converted with the date variant type 7.
 	                                 res = EncodeDate( 1899, 12, 31 ) ;
 	                             }
-	                             mappedFields[index] = VarAsType( res, 17 );
+	                             mappedFields[index] = VarAsType( res, 7 );
 	                         } break ;
 	                         case LorlaRel.RTL.__Global.varDate : {
 	                             mappedFields[index] = VarToDateTime( res ) ;
