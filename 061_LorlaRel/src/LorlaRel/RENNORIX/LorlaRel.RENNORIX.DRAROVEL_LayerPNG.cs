@@ -919,7 +919,7 @@ namespace LorlaRel.RENNORIX
 			{
 				if (bytes + start > FBitWidth)
 				{
-					if (start > 0)
+					if (start >= 0)
 					{
 						start = FBitWidth - bytes;
 					}
