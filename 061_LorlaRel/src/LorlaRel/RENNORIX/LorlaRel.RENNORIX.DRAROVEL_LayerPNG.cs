@@ -940,7 +940,7 @@ namespace LorlaRel.RENNORIX
 				for (i = 0; i < bytes; i++)
 				{
 					color = DRAROVEL_Color.FromARGB((uint)scaledData[scaledDataWidth * linenr + start + i]);
-					_buffer[i] = color.A;
+					_buffer[_offset + i] = color.A;
 				} // for FD.ByteP
 			}
 			else
@@ -948,7 +948,7 @@ namespace LorlaRel.RENNORIX
 				for (i = 0; i < bytes; i++)
 				{
 					color = DRAROVEL_Color.FromARGB((uint)buf[FBitWidth * linenr + start + i]);
-					_buffer[i] = color.A;
+					_buffer[_offset + i] = color.A;
 				}
 			}
 
