@@ -304,13 +304,13 @@ namespace LorlaRel.RENNORIX {
 				k = ( this.FCp * LorlaRel.RTL.__Global.Sin(phi_p) );
 				i = 10;
 				while( i > 0 ){
-					i -= 1;
 					// Newton step on f(t) = t + sin t - k, whose derivative is 1 + cos t; t starts
 					// at phi and ends near twice the auxiliary angle, which is why it is halved
 					// afterwards.
 					v = ( (phi_p + LorlaRel.RTL.__Global.Sin(phi_p) - k) / (1 + LorlaRel.RTL.__Global.Cos(phi_p)) );
 					phi_p -= v;
 					if( LorlaRel.RTL.__Global.Abs(v) < 0.0000001 ) break;
+					i -= 1;
 				}
 				// i reaches zero only when all ten iterations ran without a step below 1e-7. That
 				// happens near the poles, where 1 + cos t goes to zero, so the angle is clamped to
