@@ -77,7 +77,6 @@ namespace LorlaRel.RENNORIX
                     i = 6;
                     while( i > 0)
                     {
-                        i--;
                         LorlaRel.RTL.__Global.SinCos( t, ref c, ref s ) ;
                         // The Newton step is the residual divided by the derivative of the
                         // left-hand side.
@@ -88,6 +87,7 @@ namespace LorlaRel.RENNORIX
                         {
                             break;
                         }
+                        i--;
                     }
 
                     double x,y ;
