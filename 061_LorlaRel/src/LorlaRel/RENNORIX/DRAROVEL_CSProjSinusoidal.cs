@@ -139,7 +139,6 @@ namespace LorlaRel.RENNORIX
                             i = 8 ;
                             while( i > 0 )
                             {
-                                i-- ;
                                 sVar2 = FNP * t + Math.Sin( t ) - sVar ;
                                 t -= sVar2 / ( FNP + Math.Cos( t ) ) ;
                                 // The check tests the residual from before this step, so the loop
@@ -148,10 +147,11 @@ namespace LorlaRel.RENNORIX
                                 {
                                     break ;
                                 }
+                                i-- ;
                             }
 
-                            // i reaches 0 both when all 8 steps run out and when the last step
-                            // converges. Either way the point is reported as unprojectable.
+                            // i reaches 0 only when all 8 steps run out; the point is then
+                            // reported as unprojectable.
                             if( i == 0 )
                             {
                                 FError = 100 ;
