@@ -123,14 +123,12 @@ namespace LorlaRel.RENNORIX {
             i  =  6 ;
             while ( i > 0 )  
             {
-                -- i ;
                 sz  =  FEccentricity * atl.__Global.Sin( x );
                 delta  =  ( Phi + atl.__Global.Ln(atl.__Global.Tan( 0.7853981633974483 + 0.5 * x ) ) - halfE * atl.__Global.Ln( ( 1.0 + sz ) / ( 1.0 - sz ) ) ) * ( 1.0 - sz * sz ) * atl.__Global.Cos( x ) * FRecipOneEs ;
                 x  -=  delta ;
                 if ( atl.__Global.Abs( delta ) < 1E-10 )   break ;
+                -- i ;
             }
-            // A convergence that happens exactly on the sixth step also leaves i at 0, so that
-            // case is reported as a failure too.
             if ( i == 0 )  
             {
                 FError = 100 ;
