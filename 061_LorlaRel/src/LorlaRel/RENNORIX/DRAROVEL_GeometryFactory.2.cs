@@ -936,9 +936,9 @@ namespace LorlaRel.RENNORIX
 
         public static void GisExportArcToEWKB(DRAROVEL_Shape _shp, ref object _ewkb)
         {
-            // Takes the SRID from the layer's coordinate system when there is a layer; otherwise
+            // Takes the SRID from the layer's coordinate system when the layer has one; otherwise
             // no SRID is written.
-            if (_shp != null && _shp.Layer != null)
+            if (_shp != null && _shp.Layer != null && _shp.Layer.CS != null)
                 GisExportArcToEWKB( _shp,
                                     _shp.Layer.CS.EPSG,
                                     false,
