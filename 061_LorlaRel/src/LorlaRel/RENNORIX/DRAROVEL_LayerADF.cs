@@ -374,6 +374,8 @@ namespace LorlaRel.RENNORIX
         /// <exclude/>
         protected internal override void doDestroy() {
             Dormant();
+            indexStream = drarovelObjectDisposeAndNil(indexStream) as DRAROVEL_BaseStream;
+            fileStream = drarovelObjectDisposeAndNil(fileStream) as DRAROVEL_BaseStream;
 
             base.doDestroy();
         }
