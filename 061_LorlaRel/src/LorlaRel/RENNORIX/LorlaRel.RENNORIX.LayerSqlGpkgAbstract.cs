@@ -1879,6 +1879,7 @@ namespace LorlaRel.RENNORIX
             }
             catch ( System.Exception )
             {
+                throw ;
             }
         }
 
