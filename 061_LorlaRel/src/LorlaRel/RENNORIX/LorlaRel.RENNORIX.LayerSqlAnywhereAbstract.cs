@@ -1543,7 +1543,7 @@ namespace LorlaRel.RENNORIX
             try
             {
                 // Unknown or file-format fields are written under the given name with width 1.
-                // Write errors are ignored.
+                // Write errors are passed on to the caller.
                 if (iField >= 0 && !FieldInfo( iField ).FileFormat)
                     oGisDb.sqlTableSetField(_id, FieldInfo( iField ).ExportName, _val, FieldInfo( iField ).NewWidth );
                 else
@@ -1551,6 +1551,7 @@ namespace LorlaRel.RENNORIX
             }
             catch (Exception )
             {
+                throw;
             }
         }
 
