@@ -1778,7 +1778,7 @@ namespace LorlaRel.RENNORIX
 			  else
 				  oGisDb.sqlTableSetField( _id, _name, _val, 1) ;
 			  }
-			  catch ( Exception ) { }
+			  catch ( Exception ) { throw; }
 		  }
 
 		  /*
