@@ -3072,7 +3072,7 @@ namespace LorlaRel.RENNORIX
 					oGisDb.sqlTableSetField( _id, _name, _val, 1 ) ;
 			}
 			catch( Exception /*e*/ )
-			{}
+			{ throw ; }
 		}
 
 		/// <summary>
