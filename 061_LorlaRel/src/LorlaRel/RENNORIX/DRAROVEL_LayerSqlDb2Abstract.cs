@@ -1711,6 +1711,7 @@ namespace LorlaRel.RENNORIX
                 }
             }
             catch( Exception ex ) {
+                throw;
             }
         }
 
