@@ -2238,7 +2238,7 @@ namespace LorlaRel.RENNORIX
                     oGisDb.sqlTableSetField(  _id, _name, _val, 1 );
                 }
             }
-            catch (System.Exception) {}
+            catch (System.Exception) { throw; }
         }
 
         /// <summary>
