@@ -2090,6 +2090,7 @@ namespace LorlaRel.RENNORIX {
 
             }
             catch( Exception ) {
+                throw;
             }
         }
 
