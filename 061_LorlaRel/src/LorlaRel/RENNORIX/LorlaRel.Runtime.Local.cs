@@ -361,8 +361,11 @@ namespace LorlaRel.RENNORIX
 			}
 
 			// Nothing is readable inside the layer, so _grid is left as it is.
-			if( ( ctx.iwidth <= 0 ) || ( inHeight <= 0 ) )
+			if( ( ctx.iwidth <= 0 ) || ( inHeight <= 0 ) ) {
+				extZoom = 1;
+				FAntialias = oldAntialias;
 				return result;
+			}
 
 			viewRect = LorlaRel.RTL.__Global.Rect( startCol, startRow, startCol + ctx.iwidth, startRow + inHeight );
 			setFileView( viewRect );
