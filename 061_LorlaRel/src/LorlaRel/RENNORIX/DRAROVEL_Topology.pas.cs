@@ -277,10 +277,9 @@ namespace LorlaRel.RENNORIX
 								} //case
 							break ;
 							case '2':
-								// '2' passes only where i is 9, and the loop ends when i equals
-								// last, so for a nine-character pattern i never reaches 9 and any
-								// '2' fails.
-								if ( i != 9 )
+								// '2' passes only in the exterior-exterior cell, zero-based index
+								// 8, which is always two-dimensional.
+								if ( i != 8 )
 									result = false ;
 							break ;
 						} //case
@@ -581,7 +580,7 @@ namespace LorlaRel.RENNORIX
 						}
 						case '2':
 						{
-							if ( ( i == 7 ) || ( i == 9 ) ) 
+							if ( ( i == 6 ) || ( i == 8 ) ) 
 								break;
 
 							result = false ;
@@ -903,7 +902,7 @@ namespace LorlaRel.RENNORIX
 						}
 						case '2':
 						{
-							if ( i == 9 )
+							if ( i == 8 )
 								break;
 							result = false ;
 							break;
@@ -1178,9 +1177,9 @@ namespace LorlaRel.RENNORIX
 						case '1':
 						case '2':
 						{
-							// '2' is accepted only at i == 9. A nine-character pattern ends at i
-							// == 8, so '1' and '2' fail everywhere.
-							if ( ( i == 9 )  && ( _de9im[i] == '2' ) )
+							// '2' is accepted only in the exterior-exterior cell, zero-based
+							// index 8; '1' fails everywhere.
+							if ( ( i == 8 )  && ( _de9im[i] == '2' ) )
 								break ;
 							fResult = false ;
 							break ;
