@@ -148,7 +148,7 @@ using System;
         /// <summary>
         /// Reads one row and returns true while scanning should go on. It returns false at the end
         /// of the table, and also on a match, with found set. When the layer has no filter value,
-        /// every row is read and skipped, so found ends up false.
+        /// every row matches.
         /// </summary>
         public bool oVPu() {
             orM featureClass = layer.GetFeatureClass().BVtc()[0] as orM;
@@ -184,6 +184,15 @@ using System;
                         found = true;
                         return false;
                     }
+                }
+                else
+                {
+                    aVPH(
+                        featureClass,
+                        currentFeature
+                    );
+                    found = true;
+                    return false;
                 }
             } finally {
                 // The current row is freed on every path, including a match, because aVPH has
