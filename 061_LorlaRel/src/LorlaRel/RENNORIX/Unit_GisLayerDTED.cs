@@ -128,7 +128,7 @@ namespace LorlaRel.RENNORIX
       CompilationDate = new byte[4];
       Reserved4 = new byte[22];
       LatOrigin = new byte[9];
-      LongOrigin = new byte[9];
+      LongOrigin = new byte[10];
       LatSW = new byte[7];
       LongSW = new byte[8];
       LatNW = new byte[7];
@@ -147,7 +147,7 @@ namespace LorlaRel.RENNORIX
       Reserved6 = new byte[100];
       Reserved7 = new byte[156];
       // The counts add up to the fixed label size in the order the fields appear in the file.
-      int size = _stream.Read(Identifier, 0, 3) + _stream.ReadByte(ref SecurityClass, 1) + _stream.Read(SecurityControl, 0, 2) + _stream.Read(SecurityHandling, 0, 27) + _stream.Read(Reserved1, 0, 26) + _stream.Read(SeriesDesignator, 0, 5) + _stream.Read(RefNumber, 0, 15) + _stream.Read(Reserved2, 0, 8) + _stream.Read(DataEdition, 0, 2) + _stream.ReadByte(ref MergeVersion, 1) + _stream.Read(MaintenanceDate, 0, 4) + _stream.Read(MergeDate, 0, 4) + _stream.Read(MaintenanceCode, 0, 4) + _stream.Read(ProducerCode, 0, 8) + _stream.Read(Reserved3, 0, 16) + _stream.Read(ProductSpec, 0, 9) + _stream.ReadByte(ref SpecAmendment, 1) + _stream.ReadByte(ref SpecChange, 1) + _stream.Read(SpecDate, 0, 4) + _stream.Read(VerticalDatum, 0, 3) + _stream.Read(HorizontalDatum, 0, 5) + _stream.Read(CollectionSystem, 0, 10) + _stream.Read(CompilationDate, 0, 4) + _stream.Read(Reserved4, 0, 22) + _stream.Read(LatOrigin, 0, 9) + _stream.Read(LongOrigin, 0, 9) + _stream.Read(LatSW, 0, 7) + _stream.Read(LongSW, 0, 8) + _stream.Read(LatNW, 0, 7) + _stream.Read(LongNW, 0, 8) + _stream.Read(LatNE, 0, 7) + _stream.Read(LongNE, 0, 8) + _stream.Read(LatSE, 0, 7) + _stream.Read(LongSE, 0, 8) + _stream.Read(Orientation, 0, 9) + _stream.Read(LatInterval, 0, 4) + _stream.Read(LongInterval, 0, 4) + _stream.Read(NoLatLines, 0, 4) + _stream.Read(NoLongLines, 0, 4) + _stream.Read(PartialCell, 0, 2) + _stream.Read(Reserved5, 0, 101) + _stream.Read(Reserved6, 0, 100) + _stream.Read(Reserved7, 0, 156);
+      int size = _stream.Read(Identifier, 0, 3) + _stream.ReadByte(ref SecurityClass, 1) + _stream.Read(SecurityControl, 0, 2) + _stream.Read(SecurityHandling, 0, 27) + _stream.Read(Reserved1, 0, 26) + _stream.Read(SeriesDesignator, 0, 5) + _stream.Read(RefNumber, 0, 15) + _stream.Read(Reserved2, 0, 8) + _stream.Read(DataEdition, 0, 2) + _stream.ReadByte(ref MergeVersion, 1) + _stream.Read(MaintenanceDate, 0, 4) + _stream.Read(MergeDate, 0, 4) + _stream.Read(MaintenanceCode, 0, 4) + _stream.Read(ProducerCode, 0, 8) + _stream.Read(Reserved3, 0, 16) + _stream.Read(ProductSpec, 0, 9) + _stream.ReadByte(ref SpecAmendment, 1) + _stream.ReadByte(ref SpecChange, 1) + _stream.Read(SpecDate, 0, 4) + _stream.Read(VerticalDatum, 0, 3) + _stream.Read(HorizontalDatum, 0, 5) + _stream.Read(CollectionSystem, 0, 10) + _stream.Read(CompilationDate, 0, 4) + _stream.Read(Reserved4, 0, 22) + _stream.Read(LatOrigin, 0, 9) + _stream.Read(LongOrigin, 0, 10) + _stream.Read(LatSW, 0, 7) + _stream.Read(LongSW, 0, 8) + _stream.Read(LatNW, 0, 7) + _stream.Read(LongNW, 0, 8) + _stream.Read(LatNE, 0, 7) + _stream.Read(LongNE, 0, 8) + _stream.Read(LatSE, 0, 7) + _stream.Read(LongSE, 0, 8) + _stream.Read(Orientation, 0, 9) + _stream.Read(LatInterval, 0, 4) + _stream.Read(LongInterval, 0, 4) + _stream.Read(NoLatLines, 0, 4) + _stream.Read(NoLongLines, 0, 4) + _stream.Read(PartialCell, 0, 2) + _stream.Read(Reserved5, 0, 101) + _stream.Read(Reserved6, 0, 100) + _stream.Read(Reserved7, 0, 156);
       return size;
     }
   }
