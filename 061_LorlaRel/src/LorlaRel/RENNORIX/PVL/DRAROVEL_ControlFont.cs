@@ -68,8 +68,8 @@ namespace LorlaRel.RENNORIX.PVL
 			draroVelControlFont.edtCode.OnChange = null;
 			if ((draroVelControlFont.edtLetter.Text != null ? draroVelControlFont.edtLetter.Text.Length : 0) <= 0)
 			{
-				// An empty letter gives a single NUL character in the code box, not "0000".
-				draroVelControlFont.edtCode.Text = new string('\0', 1);
+				// An empty letter empties the code box.
+				draroVelControlFont.edtCode.Text = "";
 			}
 			else
 			{
