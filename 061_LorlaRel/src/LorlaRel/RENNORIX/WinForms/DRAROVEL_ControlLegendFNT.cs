@@ -130,7 +130,7 @@ namespace LorlaRel.RENNORIX.WinForms
                     edtUnicode.Text = LorlaRel.RTL.__Global.Format( "%.2x", aByte[1] ) + LorlaRel.RTL.__Global.Format( "%.2x", aByte[0] ) ;
                 }
                 else
-                    edtUnicode.Text = "\0" ;
+                    edtUnicode.Text = "" ;
                 edtUnicode.TextChanged += new System.EventHandler(edtUnicode_TextChanged) ;
             }
 
