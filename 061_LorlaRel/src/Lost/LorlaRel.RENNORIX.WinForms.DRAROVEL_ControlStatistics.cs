@@ -117,6 +117,8 @@ namespace LorlaRel.RENNORIX.WinForms
       // The last argument selects fast scan when that button is checked, full scan otherwise.
       layer.Statistics.Calculate( layer.Extent, null, "", rbnFastScan.Checked ) ;
 
+      ( layer.Statistics as LorlaRel.RENNORIX.DRAROVEL_StatisticsLayer ).BusyEvent -= new DRAROVEL_BusyEvent( doBusyEvent ) ;
+
       btnOK.Enabled = true ;
     }
 
