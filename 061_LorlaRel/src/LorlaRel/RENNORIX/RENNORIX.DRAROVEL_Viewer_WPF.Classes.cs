@@ -39,13 +39,13 @@ namespace LorlaRel.RENNORIX
     }
     protected internal override double fget_PointsMMin()
     {
-      // M is read at fixed offset 24. For XYM, AddPoint3D writes M at 16 (there is no Z), so this
-      // getter and the writer use different offsets for that dimension.
-      return !IsEmpty ? ((FDimension == DRAROVEL_DimensionType.XYM || FDimension == DRAROVEL_DimensionType.XYZM)?FPoints.ReadDouble( 24):0.0) : 0;
+      // M is read at offset 24 for XYZM and at 16 for XYM (there is no Z), matching the layout
+      // written by AddPoint3D.
+      return !IsEmpty ? ((FDimension == DRAROVEL_DimensionType.XYM || FDimension == DRAROVEL_DimensionType.XYZM)?FPoints.ReadDouble( FDimension == DRAROVEL_DimensionType.XYZM ? 24 : 16):0.0) : 0;
     }
     protected internal override double fget_PointsMMax()
     {
-      return !IsEmpty ? ((FDimension == DRAROVEL_DimensionType.XYM || FDimension == DRAROVEL_DimensionType.XYZM)?FPoints.ReadDouble( 24):0.0) : 0;
+      return !IsEmpty ? ((FDimension == DRAROVEL_DimensionType.XYM || FDimension == DRAROVEL_DimensionType.XYZM)?FPoints.ReadDouble( FDimension == DRAROVEL_DimensionType.XYZM ? 24 : 16):0.0) : 0;
     }
 
     /// <summary>
