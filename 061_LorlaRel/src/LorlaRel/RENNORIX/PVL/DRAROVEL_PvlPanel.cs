@@ -66,7 +66,7 @@ namespace LorlaRel.RENNORIX.PVL
         {
             // The context is refreshed first, so ClientWidth and the spacing values reflect the
             // current layout.
-            Context.Refresh() ;
+            oContext.Refresh() ;
 
             if (_width > 0) {
                 Width = _width;
