@@ -471,8 +471,9 @@ namespace LorlaRel.RENNORIX.PVL
         protected internal override void doDestroy (
                                       )
         {
-            (oParent as DRAROVEL_PvlControl).Platform = null;
-            // The link from the parent to the platform is cleared before base teardown.
+            if ( oParent is DRAROVEL_PvlControl ) (oParent as DRAROVEL_PvlControl).Platform = null;
+            // The link from the parent to the platform is cleared before base teardown; this is
+            // skipped when oParent is null or not a DRAROVEL_PvlControl.
             base.doDestroy() ;
         }
         /// <inheritdoc/>
