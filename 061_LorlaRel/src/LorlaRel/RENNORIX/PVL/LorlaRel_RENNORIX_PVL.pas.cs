@@ -1360,6 +1360,7 @@ namespace Internal
 			// Key filtering is installed on the control. The original key handler, saved earlier
 			// in KeyPressEvent, is kept separately.
 			Owner.fset_OnKeyPress(new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlKeyPressEvent(doKeyPress));
+			Validate();
 		}
 
 		/// <summary>
