@@ -100,7 +100,7 @@ namespace LorlaRel.RENNORIX
 			var totalBytes = 4 * bmp32.Width * _bmp.Height;
 			System.Array.Resize<byte>(ref bits, totalBytes);
 
-			BitmapData bmpData = bmp32.LockBits(new Rectangle(0, 0, bmp32.Width, bmp32.Height), ImageLockMode.WriteOnly, PixelFormat.Format32bppPArgb);
+			BitmapData bmpData = bmp32.LockBits(new Rectangle(0, 0, bmp32.Width, bmp32.Height), ImageLockMode.ReadOnly, PixelFormat.Format32bppPArgb);
 			System.Runtime.InteropServices.Marshal.Copy(bmpData.Scan0, bits, 0, bmp32.Height * bmpData.Stride);
 			bmp32.UnlockBits(bmpData);
 
