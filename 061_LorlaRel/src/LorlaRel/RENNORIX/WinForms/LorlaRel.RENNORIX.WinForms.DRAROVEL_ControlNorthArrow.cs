@@ -285,7 +285,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
             Array.Resize( ref buf, 4 * bmp.Width * _bmp.Height ) ;
             data = bmp.LockBits( new Rectangle( 0, 0, bmp.Width, bmp.Height ),
-                                 ImageLockMode.WriteOnly,
+                                 ImageLockMode.ReadOnly,
                                  PixelFormat.Format32bppPArgb
                                ) ;
             // Copies Height*Stride bytes into a buffer sized for 4*Width*Height. This relies on
