@@ -688,7 +688,7 @@ namespace LorlaRel.RENNORIX.WinForms{
 
 			data = sourDraw.LockBits(
 				new System.Drawing.Rectangle(0, 0, sourDraw.Width, sourDraw.Height),
-				System.Drawing.Imaging.ImageLockMode.WriteOnly, 
+				System.Drawing.Imaging.ImageLockMode.ReadOnly, 
 				System.Drawing.Imaging.PixelFormat.Format32bppPArgb);
 			System.Runtime.InteropServices.Marshal.Copy(data.Scan0, pixels, 0, sourDraw.Height * data.Stride);
 			sourDraw.UnlockBits(data);
