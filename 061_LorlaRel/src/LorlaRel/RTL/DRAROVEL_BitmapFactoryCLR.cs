@@ -99,7 +99,7 @@ namespace LorlaRel.RTL {
             if (_ref == IntPtr.Zero)
                 instance = this.GetType().Assembly;
             else
-                instance = _ref.GetType().Assembly;
+                instance = System.Runtime.InteropServices.GCHandle.FromIntPtr(_ref).Target.GetType().Assembly;
 
             // The lookup happens when GetObject is called, so a missing base name surfaces there
             // as a resource exception, not as the toolkit exception below.
