@@ -467,14 +467,11 @@ namespace Internal {
 
             try {
               legend.Parse( CI );
+              this.FLegendURLs.Add( legend ) ;
             } catch ( System.Exception ) {
-               // The legend is freed and the variable reset through the ref call, and the result
-               // is then added to the list. A failed legend still leaves an entry rather than
-               // being skipped.
+               // A legend that fails to parse is freed and not added to the list.
                object obj = legend as object ; LorlaRel.RTL.__Global.FreeObject( ref obj ) ; legend = (Internal.T_WMTSLegendURL)obj ;
             }
-
-            this.FLegendURLs.Add( legend ) ;
           }
 
           i++;
