@@ -1434,9 +1434,9 @@ namespace LorlaRel.RENNORIX
                     nam = "CT_LambertConfConic_1SP";
                     v = __Global.CSProjectedCoordinateSystemList().DefaultParams(id);
                     v.CentralMeridian =
-                    cpr( ref a, 0, a.keyProjNatOriginLong );
+                    cps( ref a, 0, a.keyProjNatOriginLong );
                     v.LatitudeOfOrigin =
-                    cpr( ref a, 0, a.keyProjNatOriginLat );
+                    cps( ref a, 0, a.keyProjNatOriginLat );
                     v.ScaleFactor =
                     cpr( ref a, 1, a.keyProjScaleAtNatOrigin );
                     v.FalseEasting =
