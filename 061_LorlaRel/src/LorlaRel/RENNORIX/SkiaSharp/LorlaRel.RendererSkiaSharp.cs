@@ -4888,7 +4888,7 @@ namespace LorlaRel.RENNORIX.SkiaSharp
 			a.lcs = a._shp.Layer.CS;
 			// When the layer's EPSG is zero, distances are planar instead of coordinate-system
 			// distances.
-			a.valid_cs = (a.lcs.EPSG != 0);
+			a.valid_cs = (a.lcs != null) && (a.lcs.EPSG != 0);
 		}
 
 		internal static Double measureDistance(
