@@ -274,7 +274,7 @@ object oLclFr ;
 				}
 
 				/// <inheritdoc/>
-                public  Object @new(
+                public override Object @new(
                     DRAROVEL_Pipeline _pipeline ,
                     string _name ,
                     int _line
