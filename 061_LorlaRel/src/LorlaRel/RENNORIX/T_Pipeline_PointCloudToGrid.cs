@@ -181,7 +181,7 @@ namespace LorlaRel.RENNORIX
 				return typeof( T_Pipeline_PointCloudToGrid );
 			}
 
-			public Object @new(DRAROVEL_Pipeline _pipeline, String _name, int _line)
+			public override Object @new(DRAROVEL_Pipeline _pipeline, String _name, int _line)
 			{
 				return new T_Pipeline_PointCloudToGrid( _pipeline, _name, _line )                 ;
 			}
