@@ -488,7 +488,7 @@ namespace LorlaRel.RENNORIX
                     int nBytesConsumed;
 
                     // For a reversed edge, VRPT entry 1 is the start and entry 0 is the end.
-                    if (_poRecord.GetIntSubfield("FSPT", 0, "ORNT", i) == 2)
+                    if (_poRecord.GetIntSubfield("FSPT", iSRecord, "ORNT", i) == 2)
                     {
                         nStart = 1;
                         nEnd = 0;
