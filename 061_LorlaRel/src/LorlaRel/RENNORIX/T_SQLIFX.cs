@@ -22,7 +22,7 @@ namespace LorlaRel.RENNORIX
                                                           + "COORD_DIMENSION <#INTEGER#>,"
                                                           + "SRID <#INTEGER#> NOT NULL,"
                                                           + "PRIMARY KEY (f_table_catalog, f_table_schema,f_table_name, f_geometry_column) CONSTRAINT sde.geocol_pk,"
-                                                          + "FOREIGN KEY(srid) REFERENCES <#SDE#>.<#SPATIAL_REFERENCE#>(srid) CONSTRAINT sde.geocol_fk"
+                                                          + "FOREIGN KEY(srid) REFERENCES <#SDE#>.<#SPATIAL_REFERENCES#>(srid) CONSTRAINT sde.geocol_fk"
                                                           + ")"
             ;
         /// <summary>
