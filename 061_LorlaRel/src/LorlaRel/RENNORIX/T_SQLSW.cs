@@ -453,13 +453,13 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         ///   Defines a LorlaRel database XMAX:const.
         /// </summary>
-        public const String XMAX = "<#LLY#>";
+        public const String XMAX = "<#URX#>";
         public const int ID_XMAX = 69;
 
         /// <summary>
         ///   Defines a LorlaRel database YMIN:const.
         /// </summary>
-        public const String YMIN = "<#URX#>";
+        public const String YMIN = "<#LLY#>";
         public const int ID_YMIN = 70;
 
         /// <summary>
