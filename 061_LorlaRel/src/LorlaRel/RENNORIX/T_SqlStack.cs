@@ -157,8 +157,8 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
-        /// Popping an empty stack gives opUNKNOWN but still lowers the count below zero. IsEmpty
-        /// stays true afterwards, and the next Push then writes to index -1.
+        /// Popping an empty stack gives opUNKNOWN and leaves the count at zero. IsEmpty
+        /// stays true afterwards.
         /// </summary>
         public T_SqlOperator Pop()
         {
@@ -168,7 +168,10 @@ namespace LorlaRel.RENNORIX
             if (itemCount >= 0)
                 result = itemStore[itemCount];
             else
+            {
+                itemCount = 0;
                 result = T_SqlOperator.opUNKNOWN;
+            }
 
             return result;
         }
