@@ -155,9 +155,9 @@ namespace LorlaRel.RENNORIX
 
 			// Fields are written in the order Read expects them: Kind, brush color, brush style,
 			// pen color, pen width, pen style, Points.
-			_stream.WriteInteger(Kind);
+			ret += _stream.WriteInteger(Kind);
 
-			_stream.WriteCardinal(BrushColor);
+			ret += _stream.WriteCardinal(BrushColor);
 
 			// These codes mirror the switch in Read. Renumbering them would change how stored
 			// symbols load.
@@ -194,9 +194,9 @@ namespace LorlaRel.RENNORIX
 			}
 			ret += _stream.WriteInteger( n );
 
-			_stream.WriteCardinal( PenColor );
+			ret += _stream.WriteCardinal( PenColor );
 
-			_stream.WriteInteger( PenWidth );
+			ret += _stream.WriteInteger( PenWidth );
 
 			switch ( PenStyle )
 			{
@@ -224,7 +224,7 @@ namespace LorlaRel.RENNORIX
 			}
 			ret += _stream.WriteInteger( n );
 
-			_stream.WriteInteger( Points );
+			ret += _stream.WriteInteger( Points );
 
 			return ret;
 		}
