@@ -607,7 +607,7 @@ namespace LorlaRel.RENNORIX
                             }
                             // Only sets iF. iF2 still comes from the first scan, which the
                             // nearest-point search below relies on.
-                            id = arPnts[nr].Id;
+                            id = nr;
                             idx = id;
 
                             if( ( ar3DNodes[idx].Sel == 0 ) && ( arParts[ar3DNodes[idx].Part].Tp == false ) )
