@@ -31,6 +31,14 @@ namespace LorlaRel.RENNORIX
         /// Expand it marks that the output is inside a FOR block.
         /// </summary>
         internal Boolean Loop;
+        /// <summary>
+        /// Value-count rules, unit flag and value count of the current argument list, kept so a
+        /// list can continue in the next call.
+        /// </summary>
+        private Int32 nov;
+        private Boolean cnov;
+        private Boolean unt;
+        private Int32 anov;
         #endregion
 
         #region Types
@@ -99,13 +107,17 @@ namespace LorlaRel.RENNORIX
             object obj;
 
             ctx = new ParseContext();
+            ctx.nov = nov;
+            ctx.cnov = cnov;
+            ctx.unt = unt;
             ctx.err_s = _err_s;
             ctx.err_l = _err_l;
             // The outer finally copies the error position back even if scanning throws.
             try {
                 ctx.res = true;
-                ctx.anov = 0;
-                Loop = false;
+                ctx.anov = anov;
+                if (State == T_elsParserState.IgnoreOut)
+                    Loop = false;
                 // A comment ends with its string. A call that starts inside a comment therefore
                 // resumes the state the comment interrupted.
                 if (State == T_elsParserState.Comment)
@@ -370,6 +382,7 @@ namespace LorlaRel.RENNORIX
                         if (State == T_elsParserState.Close)
                         {
                             State = T_elsParserState.IgnoreOut;
+                            Loop = false;
                             if (ctx.nov==-3)
                             {
                                 if ((ctx.anov!=3) && (ctx.anov!=1))
@@ -432,6 +445,10 @@ namespace LorlaRel.RENNORIX
                 return ctx.res;
             }
             finally {
+                nov = ctx.nov;
+                cnov = ctx.cnov;
+                unt = ctx.unt;
+                anov = ctx.anov;
                 _err_s = ctx.err_s;
                 _err_l = ctx.err_l;
             }
@@ -587,8 +604,8 @@ namespace LorlaRel.RENNORIX
 
                     }
                     // Command-name characters are written out only through CompactCommand. Other
-                    // characters pass through, except whitespace between commands.
-                    if (State!=T_elsParserState.Command)
+                    // characters pass through, except whitespace and comments between commands.
+                    if (State!=T_elsParserState.Command && !(State==T_elsParserState.Comment && Previous==T_elsParserState.IgnoreOut))
                     {
                         if (State==T_elsParserState.IgnoreOut)
                         {
@@ -765,7 +782,7 @@ namespace LorlaRel.RENNORIX
                     }
                     // Argument lists, including '(' and ')', are copied verbatim. Command names
                     // are written only through ExpandCommand.
-                    if ((State!=T_elsParserState.Command) && (State!=T_elsParserState.IgnoreOut))
+                    if ((State!=T_elsParserState.Command) && (State!=T_elsParserState.IgnoreOut) && !(State==T_elsParserState.Comment && Previous==T_elsParserState.IgnoreOut))
                     {
                         sbres.Append(c);
                     }
