@@ -204,7 +204,7 @@ namespace LorlaRel.RENNORIX
 				if (!fromCache)
 				{
 					cached = true ;
-					(oParent.Parent.oExtendedCache as T_tilesCache ).PutUrl(oParent.Uid, oParent.Parent.FProxyUrl + oParent.Url, Strm, resp.ContentType, resp.ContentExpires) ;
+					(oParent.Parent.oExtendedCache as T_tilesCache ).PutUrl(oParent.Uid, oParent.Parent.FProxyUrl + oParent.Url, Strm, sTpe, resp.ContentExpires) ;
 				}
 
 				// This is reached only after the layer succeeded or batch mode skipped it.
