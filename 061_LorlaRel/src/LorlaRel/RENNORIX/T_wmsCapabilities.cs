@@ -1262,7 +1262,7 @@ namespace LorlaRel.RENNORIX
 
 		/// <summary>
 		/// Parameters named in query override those in strpath. Example: strpath "a?X=1&amp;Y=2"
-		/// with query "Y=3" leaves strpath "aX=1" and query "Y=3". The path is rebuilt from
+		/// with query "Y=3" leaves strpath "a?X=1" and query "Y=3". The path is rebuilt from
 		/// URLGetPath plus the remaining pairs, and nothing changes when either query is empty.
 		/// </summary>
 		public static void csw( ref sk prm) {if (LorlaRel.RTL.__Global.IsStringEmpty(prm.query)) return;
