@@ -73,9 +73,13 @@ namespace LorlaRel.RENNORIX
 		{
 			int num4;
 			int result = 0;
-			// Only the top two bits are used, here taken directly as the number of little-endian
-			// bytes that follow, from 0 to 3.
+			// Only the top two bits are used, giving the number of little-endian bytes that
+			// follow: codes 0 to 3 mean 0, 1, 2 and 4 bytes.
 			int num2 = (FRawData[0] >> 6) & 3;
+			if (num2 == 3)
+			{
+				num2 = 4;
+			}
 			if (num2 > 0)
 			{
 				int num3 = num2 - 1;
