@@ -184,6 +184,7 @@ namespace LorlaRel.RENNORIX {
 					if( bmp_data != oBitmap)
 						bmp_data = null;
 				}
+				result = true;
 			} // try
 			finally
 			{
@@ -311,6 +312,8 @@ namespace LorlaRel.RENNORIX {
 			float[] f_ar = null;
 			Array.Resize<float>( ref f_ar, _ar?.Length ?? 0 );
 			res = getNativeLine( f_ar, _pt.Y, _pt.X, 1 );
+			for ( int k = 0; k < f_ar.Length; k++ )
+				_ar[k] = f_ar[k];
 
 			return (res > 0);
 		}
@@ -335,7 +338,7 @@ namespace LorlaRel.RENNORIX {
 
 			// The zoom buffer is rebuilt whenever the requested scaled size differs from the one
 			// it was built for.
-			if( zoomBuffer == null ) 
+			if( zoomBuffer == null || zoomBuffer.Length == 0 ) 
                 buildZoomBuffer() ;
             else
                 if( zoomWidth != scaledWidth || zoomHeight != scaledHeight ) { //scaled
@@ -375,7 +378,7 @@ namespace LorlaRel.RENNORIX {
 
 			// scale image it's a pretty fast operation thanks to data
             // mapping only
-			val = 0;
+			val = _offset;
 
 			for( n = 0; n<=ln-1; ++n)
 			{
