@@ -1255,7 +1255,7 @@ namespace LorlaRel.RENNORIX
 
 				if( ( Flags & 512 ) != 0 )
 					Flags |= 1; 
-				else Flags |= 0; 
+				else Flags &= ~1; 
 
 				Flags &= 129;  
 
