@@ -231,9 +231,10 @@ namespace LorlaRel.RENNORIX.WPF
                 {
                     Int32 w = Width;
                     Int32 h = Height;
-                    // A new array starts out zero-filled, one int per pixel. For example, 4 x 3
+                    // A new array holds one int per pixel, filled from the image. For example, 4 x 3
                     // pixels gives 12 ints.
                     pixelsCopy = new Int32[w * h];
+                    image.CopyPixels(pixelsCopy, 4 * w, 0);
                 }
 
                 pixelsCopyWritable = _writable;
