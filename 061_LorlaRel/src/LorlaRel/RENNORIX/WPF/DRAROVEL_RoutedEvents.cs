@@ -796,10 +796,11 @@ namespace LorlaRel.RENNORIX.WPF
         {
             get
             {
-                // The click count comes only from the Windows Forms arguments. When the object was
-                // built with the WPF-only constructor, cargs is null and this reports 0 rather
-                // than throwing.
-                return cargs == null ? 0 : cargs.Clicks ;
+                // The click count comes from the Windows Forms arguments when present, otherwise
+                // from the hosted WPF button arguments. If neither supplies one, this reports 0
+                // rather than throwing.
+                System.Windows.Input.MouseButtonEventArgs bargs = hargs as System.Windows.Input.MouseButtonEventArgs ;
+                return cargs != null ? cargs.Clicks : ( bargs != null ? bargs.ClickCount : 0 ) ;
             }
         }
 
@@ -841,10 +842,10 @@ namespace LorlaRel.RENNORIX.WPF
         {
             get
             {
-                // The wheel delta is read only from the Windows Forms arguments, as the Forms
-                // value passed in. Events created without them (cargs null) report 0, so handlers
-                // cannot tell "no rotation" from "no Forms data".
-                return cargs == null ? 0 : cargs.Delta ;
+                // The wheel delta is read from the Windows Forms arguments when present, otherwise
+                // from the hosted WPF wheel arguments. If neither supplies one, this reports 0.
+                System.Windows.Input.MouseWheelEventArgs wargs = hargs as System.Windows.Input.MouseWheelEventArgs ;
+                return cargs != null ? cargs.Delta : ( wargs != null ? wargs.Delta : 0 ) ;
             }
         }
 
