@@ -562,6 +562,7 @@ namespace LorlaRel.RENNORIX.WPF
       }
       finally
       {
+        FInProgressivePaint = false;
         HourglassRelease();
         // Subscribers are notified on every exit path, including early failures after the guard
         // flag was set.
