@@ -160,6 +160,7 @@ namespace LorlaRel.RENNORIX.WPF
             firstPageIndex = 1;            
             
             this.ShowDialog();
+            _scale = customScale;
         }
 
         #region Public event
