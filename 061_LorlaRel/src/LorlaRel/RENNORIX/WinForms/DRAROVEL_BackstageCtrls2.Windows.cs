@@ -408,8 +408,8 @@ namespace LorlaRel.RENNORIX.WinForms
 	{
 		#region fields
 		/// <summary>
-		/// Expanded is kept in this field only and is never read from or written to the native
-		/// TreeNode.
+		/// Expanded is written to this field and to the native TreeNode, and is read from the
+		/// native TreeNode.
 		/// </summary>
 		internal bool bExpanded ;
 		#endregion fields
@@ -451,13 +451,15 @@ namespace LorlaRel.RENNORIX.WinForms
 		///<inheritdoc/>
 		override protected internal bool fget_Expanded()
 		{
-			bool bVal = bExpanded;
+			bool bVal = ( oControl as TreeNode ).IsExpanded;
 			return bVal;
 		}
 		///<inheritdoc/>
 		override protected internal void fset_Expanded( bool value )
 		{
 			bExpanded = value;
+			if ( value ) ( oControl as TreeNode ).Expand();
+			else ( oControl as TreeNode ).Collapse();
 		}
 		#endregion Expanded
 
@@ -917,7 +919,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			// A negative index gives null instead of an indexer exception; an index past the end
 			// still throws.
 			if ( value >= 0 ) {
-				sVal = (oControl as ListView).Items[value].ToString() ;
+				sVal = (oControl as ListView).Items[value].Name ;
 			}
 			return sVal;
 		}
@@ -938,6 +940,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		override protected internal void fset_ItemIndex( int value )
 		{
 			( oControl as ListView ).FocusedItem = ( oControl as ListView ).Items[value];
+			( oControl as ListView ).Items[value].Selected = true;
 		}
 		#endregion ItemIndex
 		#endregion properties
