@@ -167,9 +167,11 @@ namespace LorlaRel.RENNORIX.WinForms
 				LorlaRel.RTL.__Global.FreeObject(ref obj);
 			}
 
-			// Unlike the geographic handler, there is no null check here: a null setup result
-			// would throw. A code of zero or below switches the dialog to the unknown option
+			// As in the geographic handler, a null setup result falls back to the unknown
+			// system. A code of zero or below switches the dialog to the unknown option
 			// instead of searching the projected list.
+			if (actualCS == null)
+				actualCS = LorlaRel.RENNORIX.__Global.CSUnknownCoordinateSystem();
 			if (actualCS.EPSG > 0)
 			{
 				helperPCS.ByEPSG(actualCS.EPSG);
