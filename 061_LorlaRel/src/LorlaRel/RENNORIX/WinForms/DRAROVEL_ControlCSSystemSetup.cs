@@ -220,10 +220,15 @@ namespace LorlaRel.RENNORIX.WinForms
                     LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
                 }
 
-                // This replaces the current system with the parsed file content. It does not apply
-                // the same-kind test that memWktChange uses.
-                currentCS = DRAROVEL_CSFactory.ByWKT( memWkt.Text ) ;
-                loadCS();
+                // This replaces the current system with the parsed file content only when it is
+                // the same kind of system, as memWktChange requires.
+                DRAROVEL_CSCoordinateSystem cs = DRAROVEL_CSFactory.ByWKT( memWkt.Text ) ;
+                if ( ( ( CS is DRAROVEL_CSGeographicCoordinateSystem  ) && ( cs is DRAROVEL_CSGeographicCoordinateSystem  ) ) ||
+                     ( ( CS is DRAROVEL_CSProjectedCoordinateSystem ) && ( cs is DRAROVEL_CSProjectedCoordinateSystem ) ) )
+                {
+                    currentCS = cs ;
+                    loadCS();
+                }
             }
         }
 
