@@ -536,7 +536,8 @@ namespace LorlaRel.RENNORIX.WinForms {
 			protected internal void ControlFullUpdate( bool _updvwr )
 			{
 				legend.FixDataConsistency() ;
-				OnPaint( new System.Windows.Forms.PaintEventArgs( CreateGraphics(), ClientRectangle ) ) ;
+				using ( System.Drawing.Graphics cnv = CreateGraphics() )
+					OnPaint( new System.Windows.Forms.PaintEventArgs( cnv, ClientRectangle ) ) ;
 
 				if ( !_updvwr )
 					return ;
