@@ -934,7 +934,6 @@ namespace LorlaRel.RENNORIX.WinForms
 				}
 				finally { free_object(ref lst); }
 
-				dlg.FillFields(lst);
 				dlg.FillUnits(LorlaRel.RENNORIX.PVL.DRAROVEL_FieldFactorUnitsType.NoScale);
 
 				dlg.Execute(pOnHelp, (LorlaRel.RENNORIX.PVL.DRAROVEL_PvlModalResult _modal_result) =>
@@ -1713,9 +1712,9 @@ namespace LorlaRel.RENNORIX.WinForms
 				}
 				else
 				{
-					edtAnalyzeMin.Text = RtlGlobal.VarToDouble(minValVar) + "";
-					edtAnalyzeMax.Text = RtlGlobal.VarToDouble(maxValVar) + "";
-					edtAnalyzeAvg.Text = (RtlGlobal.VarToDouble(maxValVar) + RtlGlobal.VarToDouble(minValVar)) / 2 + "";
+					edtAnalyzeMin.Text = RtlGlobal.DotFloatToStr(RtlGlobal.VarToDouble(minValVar));
+					edtAnalyzeMax.Text = RtlGlobal.DotFloatToStr(RtlGlobal.VarToDouble(maxValVar));
+					edtAnalyzeAvg.Text = RtlGlobal.DotFloatToStr((RtlGlobal.VarToDouble(maxValVar) + RtlGlobal.VarToDouble(minValVar)) / 2);
 				}
 
 				memAnalyzeUnique.Clear();
