@@ -49,8 +49,8 @@ namespace LorlaRel.RENNORIX.WinForms
             LorlaRel.RTL.__Global.ActivateExtensions(); // initialize some parts of RTL
             LorlaRel.RENNORIX.__Global.ActivateExtensions(); // initialize some parts of NET runtime
 
-            // The state name ends in "_Size", the same suffix the size picker uses.
-            __helper = new DRAROVEL_ComboBoxHelper(this, this.Name + "_Size", 3, null);
+            // The state name ends in "_Name", so it stays apart from the size picker's "_Size".
+            __helper = new DRAROVEL_ComboBoxHelper(this, this.Name + "_Name", 3, null);
             __helper.ValueEvent += __valueEvent;
 
             this.DropDownHeight = 8 * this.ItemHeight + 13;

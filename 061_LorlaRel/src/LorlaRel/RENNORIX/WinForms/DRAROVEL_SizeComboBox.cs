@@ -129,8 +129,7 @@ namespace LorlaRel.RENNORIX.WinForms
             LorlaRel.RTL.__Global.ActivateExtensions(); // initialize some parts of RTL
             LorlaRel.RENNORIX.__Global.ActivateExtensions(); // initialize some parts of NET runtime
 
-            // The state name ends in "_Size", as in the font picker, so both share a name whenever
-            // the control names match.
+            // The state name ends in "_Size", apart from the font picker's "_Name".
             __helper = new DRAROVEL_ComboBoxHelper(this, this.Name + "_Size", 3, null);
             __helper.ValueEvent += __valueEvent ;
             __helper.CustomEvent += __customActivate ;
