@@ -428,16 +428,15 @@ namespace LorlaRel.RENNORIX.WinForms
             switch ( _kind )
             {
                 case 1 :
-                    // This assumes the handler is still attached, because the null check happened
-                    // before posting. A handler removed in the meantime makes this call throw on
-                    // the UI thread.
-                    nmeaMessageEvent( this, _args as DRAROVEL_GpsNmeaMessageEventArgs ) ;
+                    // The handler may have been removed since the check before posting, so it is
+                    // read again here and skipped when nothing is attached.
+                    nmeaMessageEvent?.Invoke( this, _args as DRAROVEL_GpsNmeaMessageEventArgs ) ;
                     break ;
                 case 2 :
-                    nmeaEvent( this, _args as DRAROVEL_GpsNmeaEventArgs ) ;
+                    nmeaEvent?.Invoke( this, _args as DRAROVEL_GpsNmeaEventArgs ) ;
                     break ;
                 case 3 :
-                    positionEvent( this, _args ) ;
+                    positionEvent?.Invoke( this, _args ) ;
                     break ;
             }
         }
@@ -561,9 +560,9 @@ namespace LorlaRel.RENNORIX.WinForms
                             hour   = (ushort)StrToInt( Copy( str, 0, 2 ) ) ;
                             minute = (ushort)StrToInt( Copy( str, 2, 2 ) ) ;
                             second = (ushort)StrToInt( Copy( str, 4, 2 ) ) ;
-                            // GGA carries no date, so today's local date is combined with the UTC
-                            // time of day. Near midnight the two can fall on different days.
-                            DecodeDate( Now(), out year, out month, out day ) ;
+                            // GGA carries no date, so today's UTC date is combined with the UTC
+                            // time of day.
+                            DecodeDate( Now().ToUniversalTime(), out year, out month, out day ) ;
                             positionTime = new DateTime( year, month, day, hour, minute, second ) ;
                             timeVal      = Convert.ToString( PositionTime ) ;
                         }
@@ -992,8 +991,10 @@ namespace LorlaRel.RENNORIX.WinForms
             lat  = loc.Latitude ;
             lon  = loc.Longitude ;
             // The worse of horizontal and vertical accuracy is reported as precision. An unknown
-            // accuracy is NaN in System.Device.Location, and it becomes 0 below.
-            prec = Math.Max( loc.VerticalAccuracy, loc.HorizontalAccuracy ) ;
+            // accuracy is NaN in System.Device.Location. An unknown vertical accuracy is skipped,
+            // and a remaining NaN becomes 0 below.
+            prec = IsNan( loc.VerticalAccuracy ) ? loc.HorizontalAccuracy
+                                                 : Math.Max( loc.VerticalAccuracy, loc.HorizontalAccuracy ) ;
             alt  = loc.Altitude ;
             spd  = loc.Speed ;
             crs  = loc.Course ;
