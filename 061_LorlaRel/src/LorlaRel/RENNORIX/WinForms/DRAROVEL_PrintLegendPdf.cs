@@ -192,7 +192,7 @@ namespace LorlaRel.RENNORIX.WinForms
 				}
 				if ( ctx.owner.RightToLeft ) {
 						p = ctx.owner.FRenderer.CanvasTextExtent( str );
-						r = LorlaRel.RTL.__Global.Rect( ctx.owner.FRect.Left + ctx.owner.FRect.Width - _xoffset - p.X,  ctx.owner.FRect.Top + _yoffset + _voffset,  ctx.owner.FRect.Left + ctx.owner.FRect.Width - _xoffset,  ctx.owner.FRect.Top + _yoffset + _voffset + _rowheight );
+						r = LorlaRel.RTL.__Global.Rect( ctx.owner.FRect.Left + ctx.owner.FRect.Width - _xoffset - _sqsize - p.X,  ctx.owner.FRect.Top + _yoffset + _voffset,  ctx.owner.FRect.Left + ctx.owner.FRect.Width - _xoffset - _sqsize,  ctx.owner.FRect.Top + _yoffset + _voffset + _rowheight );
 				}
 				else {
 						r = LorlaRel.RTL.__Global.Rect( ctx.owner.FRect.Left + _xoffset +  _sqsize,  ctx.owner.FRect.Top + _yoffset + _voffset,  ctx.owner.FRect.Left + ctx.owner.FRect.Width,  ctx.owner.FRect.Top + _yoffset + _voffset + _rowheight );
