@@ -1257,7 +1257,7 @@ namespace LorlaRel.RENNORIX.WinForms
       if ( !FInPrint )
         return ; // not print
 
-      draw_control( _rect, _control, 0 ) ;
+      draw_control( _rect, _control, _scale ) ;
     }
 
     /// <inheritdoc/>
