@@ -270,9 +270,13 @@ namespace LorlaRel.RENNORIX.WinForms
 				return;
 
 			this.graphics.SmoothingMode = System.Drawing.Drawing2D.SmoothingMode.AntiAlias;
-			// The brush and pen here are not disposed, unlike in the overload below.
-			this.graphics.FillRectangle(new System.Drawing.SolidBrush(this.brushColor), _rect);
-			this.graphics.DrawRectangle(new System.Drawing.Pen(backColorTemp, 1), _rect);
+			// The brush and pen here are disposed, as in the overload below.
+			using (System.Drawing.SolidBrush b = new System.Drawing.SolidBrush(this.brushColor))
+			using (System.Drawing.Pen p = new System.Drawing.Pen(backColorTemp, 1))
+			{
+				this.graphics.FillRectangle(b, _rect);
+				this.graphics.DrawRectangle(p, _rect);
+			}
 		}
 
 		public override void DrawRectangle(
