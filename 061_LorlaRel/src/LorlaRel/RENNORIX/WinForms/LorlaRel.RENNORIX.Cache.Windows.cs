@@ -105,6 +105,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			   }
 
 			  // szb comes from the generator: 8 for the diagonal styles, 6 for the others.
+			  if(table[id].Bitmap != null) table[id].Bitmap.Dispose();
 			  table[id].Bitmap = new System.Drawing.Bitmap(szb, szb, System.Drawing.Imaging.PixelFormat.Format32bppArgb ) ;
 
 			  bmpdata = table[id].Bitmap.LockBits ( new System.Drawing.Rectangle( 0, 0, szb, szb ),
