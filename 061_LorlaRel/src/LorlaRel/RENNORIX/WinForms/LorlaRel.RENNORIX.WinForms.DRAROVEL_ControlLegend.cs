@@ -832,7 +832,7 @@ namespace LorlaRel.RENNORIX.WinForms
 					try
 					{
 					    if (isTouchMessage())
-						    return;
+						    { handled = true; return; }
 
 						// Focus is taken on click so the keyboard handling above applies
 						// afterwards.
