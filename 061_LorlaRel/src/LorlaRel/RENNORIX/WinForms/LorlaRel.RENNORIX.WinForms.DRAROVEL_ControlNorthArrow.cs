@@ -217,7 +217,8 @@ namespace LorlaRel.RENNORIX.WinForms
             if( vwr.IsEmpty ) return ;
             if ( Transparent ) return ;
 
-            OnPaint( new PaintEventArgs( CreateGraphics(), ClientRectangle ) ) ;
+            using ( Graphics g = CreateGraphics() )
+                OnPaint( new PaintEventArgs( g, ClientRectangle ) ) ;
         }
 
         internal bool canUseBmp(
@@ -528,7 +529,8 @@ namespace LorlaRel.RENNORIX.WinForms
         /// </summary>
         public void Draw()
         {
-            OnPaint( new PaintEventArgs( CreateGraphics(), ClientRectangle ) ) ;
+            using ( Graphics g = CreateGraphics() )
+                OnPaint( new PaintEventArgs( g, ClientRectangle ) ) ;
         }
 #endregion
 #region IGIS_PrintableControl
@@ -779,7 +781,8 @@ namespace LorlaRel.RENNORIX.WinForms
             if ( northArrowImage == null )
                 base.Update() ;
 
-            OnPaint( new PaintEventArgs( CreateGraphics(), ClientRectangle ) ) ;
+            using ( Graphics g = CreateGraphics() )
+                OnPaint( new PaintEventArgs( g, ClientRectangle ) ) ;
         }
 #endregion
 #region IGIS_Subscribe
