@@ -1032,20 +1032,20 @@ namespace LorlaRel.RENNORIX.WinForms
                 case LorlaRel.RENNORIX.DRAROVEL_PrintLayoutAnchor.aRightMargin:
                 case LorlaRel.RENNORIX.DRAROVEL_PrintLayoutAnchor.aLeftBorder:
                 case LorlaRel.RENNORIX.DRAROVEL_PrintLayoutAnchor.aRightBorder:
-                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(1))+(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_LM));
-                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(3))+(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_RM));
-                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(5))+(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_LB));
-                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(7))+(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_RB));
+                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(1))+(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_LM)));
+                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(3))+(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_RM)));
+                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(5))+(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_LB)));
+                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(7))+(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_RB)));
                     break;
 
                 case LorlaRel.RENNORIX.DRAROVEL_PrintLayoutAnchor.aTopMargin:
                 case LorlaRel.RENNORIX.DRAROVEL_PrintLayoutAnchor.aBottomMargin:
                 case LorlaRel.RENNORIX.DRAROVEL_PrintLayoutAnchor.aTopBorder:
                 case LorlaRel.RENNORIX.DRAROVEL_PrintLayoutAnchor.aBottomBorder:
-                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(2))+(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_TM));
-                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(4))+(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_BM));
-                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(6))+(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_TB));
-                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(8))+(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_BB));
+                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(2))+(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_TM)));
+                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(4))+(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_BM)));
+                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(6))+(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_TB)));
+                    cmbAnchor.Items.Add((LorlaRel.RTL.__Global.IntToStr(8))+(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_TPL_DESIGNER_POSITION_ANCHOR_BB)));
                     break;
                 default: break;
             }
