@@ -678,7 +678,7 @@ namespace LorlaRel.RENNORIX.WinForms
       int idx = _e.Element.Index;
       // Drawing is skipped when the template has no viewer at this index or the preview viewers
       // are not built yet. A null bitmap tells the resize element there is no map to paint.
-      if (workTemplate[idx] == null || !viewersReady || viewers == null || viewers[idx] == null) {
+      if (workTemplate[idx] == null || !viewersReady || viewers == null || idx >= viewers.Length || viewers[idx] == null) {
         _e.Bitmap = null;
         return;
       }
@@ -1129,10 +1129,9 @@ namespace LorlaRel.RENNORIX.WinForms
     {
       bool result = false;
       if (LorlaRel.RTL.__Global.IsStringEmpty(workTemplate.TemplatePath)) {
-        // An unsaved template goes to Save As. This reports success even if the user cancels that
-        // dialog.
+        // An unsaved template goes to Save As. Success is reported only if a path was saved.
         doSaveAsClick(null, new EventArgs());
-        result = true;
+        result = !LorlaRel.RTL.__Global.IsStringEmpty(workTemplate.TemplatePath);
       }
       else {
         // Saving always forces the .ttktemplate extension, whatever extension the current path
