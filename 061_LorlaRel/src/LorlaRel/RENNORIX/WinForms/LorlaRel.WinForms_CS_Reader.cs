@@ -465,7 +465,8 @@ namespace LorlaRel.RENNORIX.WinForms{
 			// draws transparent controls through PaintControl.
 			if (GIS_Viewer?.IsEmpty??true) return ;
 			if (Transparent) return;
-			this.OnPaint(new  System.Windows.Forms.PaintEventArgs(this.CreateGraphics(), this.ClientRectangle) );
+			using (System.Drawing.Graphics g = this.CreateGraphics())
+				this.OnPaint(new  System.Windows.Forms.PaintEventArgs(g, this.ClientRectangle) );
 		}
 	
 		internal void PaintControl(
