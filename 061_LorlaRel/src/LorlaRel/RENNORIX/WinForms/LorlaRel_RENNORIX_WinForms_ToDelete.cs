@@ -620,6 +620,7 @@ namespace LorlaRel.RENNORIX.WinForms {
                 }
             }
             finally {
+                oBitmap.Dispose(); oBitmap = null;
                 // In finally so the buffer is still shown even if an element's Paint throws.
                 _e.Graphics.DrawImage( bufferBitmap, 0, 0 );
             }
