@@ -149,10 +149,11 @@ namespace LorlaRel.RENNORIX.WinForms
 
                 pageRes = new Point();
 
-                // Without a page size the scale would divide by zero, so the layout is left as it
-                // is.
+                // Without a page size or a PPI the scale would divide by zero, so the layout is
+                // left as it is.
                 if ( ( PageSize.X == 0 ) ||
-                     ( PageSize.Y == 0 )
+                     ( PageSize.Y == 0 ) ||
+                     ( PPI == 0 )
                    )
                    return;
 
