@@ -123,7 +123,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
         /// <summary>
         /// Returns the layer field name for a control name. When the index refers to a join column,
-        /// the result stays an empty string.
+        /// the result is the column name from the join table.
         /// </summary>
         internal String getFieldName(String _name)
         {
@@ -135,7 +135,7 @@ namespace LorlaRel.RENNORIX.WinForms
             if (!(bool0))
                 result = oLayer.FieldInfo(int0).NewName;
 
-            else if ((!(bool0)) && (oLayer.JoinNET != null))
+            else if ((bool0) && (oLayer.JoinNET != null))
                 result = ((System.Data.DataTable)oLayer.JoinNET).Columns[int0].ColumnName;
 
             return result;
