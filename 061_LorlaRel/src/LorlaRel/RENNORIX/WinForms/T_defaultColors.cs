@@ -136,7 +136,7 @@ namespace LorlaRel.RENNORIX.WinForms
 		  PaintEventArgs _e
 		  )
 	  {
-		// The bitmap is rebuilt lazily on paint only after AddColor resets bInit.
+		// The bitmap is rebuilt lazily on paint only after AddColor or Clear resets bInit.
 		if(!bInit) makeColorList();
 		_e.Graphics.DrawImage(colors, 0, 0);
 	  }
@@ -174,6 +174,7 @@ namespace LorlaRel.RENNORIX.WinForms
 	  public void Clear()
 	  {
 		  colorList.Clear();
+		  bInit = false;
 	  }
 
 	  /// <summary>
