@@ -35,7 +35,7 @@ namespace LorlaRel.RENNORIX.WinForms
 	  BorderStyle = System.Windows.Forms.BorderStyle.FixedSingle;
 	  lblField = new Label();
 
-	  // No matching ResumeLayout follows, so layout stays suspended after construction.
+	  // Layout is suspended while the label is set up, then resumed.
 	  SuspendLayout();
 	  Controls.Add(lblField);
 	  lblField.Dock = DockStyle.Fill;
@@ -43,6 +43,7 @@ namespace LorlaRel.RENNORIX.WinForms
 	  lblField.Text = "";
 	  // Keeps the label's enabled state in step with the panel.
 	  EnabledChanged += new EventHandler(setEnabled);
+	  ResumeLayout();
 	}
 
 	public string Field
