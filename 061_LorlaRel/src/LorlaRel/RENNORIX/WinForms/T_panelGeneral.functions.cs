@@ -49,7 +49,7 @@ namespace LorlaRel.RENNORIX.WinForms
         cmbAggRadius.Enabled    = true ;
         // When the method changes, radius and threshold are reset to that aggregator's defaults,
         // taken from a temporary instance freed in finally.
-        if( cmbAggMethod.Tag != (object)cmbAggMethod.SelectedIndex ) {
+        if( !object.Equals( cmbAggMethod.Tag, (object)cmbAggMethod.SelectedIndex ) ) {
           DRAROVEL_DynamicAggregatorAbstract ag = DRAROVEL_DynamicAggregatorFactory.CreateInstance(
                                                 DRAROVEL_DynamicAggregatorFactory.Names[cmbAggMethod.SelectedIndex-1],
                                                 oParentWindow.cLFMVC.Layer as DRAROVEL_LayerVector) ;
