@@ -124,7 +124,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, lblSSSize, pnl.ppiFix(16), lblSSSize.Width);
 			yTop = yTop + lblSSSize.Height + pnl.ppiFix(2);
 			cmbSSSize.Top = yTop; LorlaRel.RENNORIX.WinForms.__Global.PlaceControl(rtl, null, cmbSSSize, pnl.ppiFix(16), pnl.ppiFix(107));
-			cmbSSSize.Fill(false, false, true, false); cmbSSSize.SelectedIndexChanged += new System.EventHandler(doControlChange); cmbSSSize.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(doCustomSize);
+			cmbSSSize.Fill(false, false, true, false); cmbSSSize.SelectedIndexChanged += new System.EventHandler(doSmartSizeFieldChange); cmbSSSize.CustomEvent += new LorlaRel.RENNORIX.WinForms.DRAROVEL_ComboBoxHelperCustomEvent(doCustomSize);
 
 			gpbLine.ResumeLayout(false);
 			yTop = yTop + cmbSSSize.Height + pnl.ppiFix(16);
