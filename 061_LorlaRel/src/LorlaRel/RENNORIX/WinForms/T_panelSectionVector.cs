@@ -135,6 +135,7 @@ namespace LorlaRel.RENNORIX.WinForms {
             // and the stored legend then replaces that copy.
             cmbQuery.Text =mvc.Query ; 
             edtLegend.Text =mvc.Legend ; 
+            wasLegendEdited = edtLegend.Text != cmbQuery.Text; 
             // The visibility click is raised once after loading so the summary line reflects the
             // loaded values.
             mvc.DoVisibleClick(); 
