@@ -1227,15 +1227,7 @@ namespace LorlaRel.RENNORIX
 
             if(!GisIsCommonExtent3D(_extent1, _extent2))
             {
-                result.XMin = 0;
-                result.XMax = 0;
-                result.YMin = 0;
-                result.YMax = 0;
-                result.ZMin = 0;
-                result.ZMax = 0;
-                result.MMin = 0;
-                result.MMax = 0;
-                return result;
+                return GisNoWorld3D();
             }
 
             if( GisIsNoWorld3D(_extent1) || GisIsNoWorld3D(_extent2))
