@@ -236,11 +236,17 @@ namespace LorlaRel.RENNORIX
 						{
 							if (_encodedStr[i] == '%')
 							{
-								// A '%' must be followed by two hex digits. The index skips past
-								// them, and each byte becomes one char, so multibyte UTF-8
-								// sequences are not joined back into one character.
-								sb.Append((char)LorlaRel.RTL.__Global.StrToInt("$" + _encodedStr[i + 1] + _encodedStr[i + 2]));
-								i = i + 2;
+								// A '%' must be followed by two hex digits. A run of such bytes
+								// is collected and read as UTF-8, so multibyte sequences are
+								// joined back into one character.
+								System.IO.MemoryStream ms = new System.IO.MemoryStream();
+								while (i <= LorlaRel.RTL.__Global.StringLast(_encodedStr) && _encodedStr[i] == '%')
+								{
+									ms.WriteByte((byte)LorlaRel.RTL.__Global.StrToInt("$" + _encodedStr[i + 1] + _encodedStr[i + 2]));
+									i = i + 3;
+								}
+								i = i - 1;
+								sb.Append(System.Text.Encoding.UTF8.GetString(ms.ToArray()));
 							}
 							else
 								if (_encodedStr[i] == '+')
@@ -308,8 +314,8 @@ namespace LorlaRel.RENNORIX
 						}
 						else
 						{
-							// Lowercase hex with no zero padding, so a byte of 10 becomes "%a".
-							result += LorlaRel.RTL.__Global.Format("%%%x", new object[]{ b });
+							// Uppercase hex padded to two digits, so a byte of 10 becomes "%0A".
+							result += LorlaRel.RTL.__Global.Format("%%%.2x", new object[]{ b });
 						}
 					} // for
 				}
