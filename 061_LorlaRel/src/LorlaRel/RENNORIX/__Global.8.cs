@@ -488,11 +488,11 @@ using System.Reflection;
       C2.ToAHSL( ref a2, ref hue2, ref lum2, ref sat2 );
 
 
-      // In HSL mode, 1 is added to the smaller hue, so the blend always runs towards the larger
-      // one through the wrap point. For hue1 0.9 and hue2 0.1, hue2 becomes 1.1, the midpoint is
+      // In HSL mode, when the hues are more than half a turn apart, 1 is added to the smaller hue,
+      // so the blend runs the short way through the wrap point. For hue1 0.9 and hue2 0.1, hue2 becomes 1.1, the midpoint is
       // 1.0, and line 555 takes the fraction, which is 0.0.
       if ( !GisIsSameValue( hue1, hue2 )) {
-        if ( HSL )
+        if ( HSL && ( Math.Abs( hue2 - hue1 ) > 0.5 ) )
         {
           if ( hue1 < hue2 )
             hue1 = hue1 + 1;
