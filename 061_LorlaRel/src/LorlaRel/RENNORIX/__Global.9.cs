@@ -178,9 +178,9 @@ namespace LorlaRel.RENNORIX
 
         /// <summary>
         /// Alternative ray and triangle test that solves the barycentric system by multiplying with
-        /// a matrix built from the edges and the negated ray direction. It passes that matrix
-        /// itself and not its inverse, so its results differ from the test above except in special
-        /// cases. Distance is returned as an absolute value.
+        /// a matrix built from the edges and the negated ray direction. It passes the inverse of
+        /// that matrix, so its weights match the test above. Distance is returned as an absolute
+        /// value.
         /// </summary>
         internal static bool Rqw(global::SharpDX.Mathematics.Interop.RawVector3 inV0   ,
                                 global::SharpDX.Mathematics.Interop.RawVector3 inV1   ,
@@ -199,15 +199,15 @@ namespace LorlaRel.RENNORIX
             outDistance = 0;
 
             mat2.M11 = inV1.X - inV0.X;
-            mat2.M21 = inV2.X - inV0.X;
-            mat2.M31 = -inRayDir.X;
+            mat2.M12 = inV2.X - inV0.X;
+            mat2.M13 = -inRayDir.X;
             mat2.M41 = 0.0f;
-            mat2.M12 = inV1.Y - inV0.Y;
+            mat2.M21 = inV1.Y - inV0.Y;
             mat2.M22 = inV2.Y - inV0.Y;
-            mat2.M32 = -inRayDir.Y;
+            mat2.M23 = -inRayDir.Y;
             mat2.M42 = 0.0f;
-            mat2.M13 = inV1.Z - inV0.Z;
-            mat2.M23 = inV2.Z - inV0.Z;
+            mat2.M31 = inV1.Z - inV0.Z;
+            mat2.M32 = inV2.Z - inV0.Z;
             mat2.M33 = -inRayDir.Z;
             mat2.M43 = 0.0f;
             mat2.M14 = 0.0f;
@@ -220,6 +220,7 @@ namespace LorlaRel.RENNORIX
             vec.Z = inRayOrigin.Z - inV0.Z;
             vec.W = 0.0f;
 
+            aqG(out mat2, null, mat2);
             cqZ(out vec, vec, mat2);
 
             // A hit also needs the third component to be non-negative, which excludes
