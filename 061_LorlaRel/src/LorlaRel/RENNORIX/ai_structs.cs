@@ -14,10 +14,10 @@ namespace LorlaRel.RENNORIX
 		/** Length of text*/
 		public uint Length;
 		/** UTF-8 coded string */
-		[MarshalAs(UnmanagedType.ByValArray, SizeConst=1023)]
+		[MarshalAs(UnmanagedType.ByValArray, SizeConst=1024)]
 		public byte[] Data;
 		/// <summary>
-		/// Data is allocated with 1024 bytes, while the marshalled size is 1023.
+		/// Data is allocated with 1024 bytes, matching the marshalled size.
 		/// </summary>
 		public T_aiString()
 		{
@@ -195,9 +195,9 @@ namespace LorlaRel.RENNORIX
 		public const uint GenBoundingBoxes = 0x80000000;
 
 		/// <summary>
-		/// Has the same bit value as FlipWindingOrder.
+		/// Combines MakeLeftHanded, FlipUVs and FlipWindingOrder.
 		/// </summary>
-		public const int Preset_ConvertToLeftHanded = 0x1000000;
+		public const int Preset_ConvertToLeftHanded = MakeLeftHanded | FlipUVs | FlipWindingOrder;
 
 		public const int Preset_TargetRealtime_Fast = 
 								CalcTangentSpace |
