@@ -246,12 +246,15 @@ namespace LorlaRel.RENNORIX
                     p2 = nodes[ic].P;
                     p3 = nodes[_is].P;
 
+                    // When two points share an X, the higher one leaves the lower chain. This case
+                    // sets ir1 too, so another pass rechecks the remaining neighbours.
                     if (p2.X == p1.X)// vertical
                     {
                         if (p2.Y >= p1.Y)
                             nodes[ic].AD = false;
                         else
                             nodes[ip].AD = false;
+                        ir1++;
                     }
                     else
                     {
