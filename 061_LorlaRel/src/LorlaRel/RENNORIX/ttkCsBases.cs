@@ -45,9 +45,10 @@ namespace LorlaRel.RENNORIX {
 							   : base( _epsg, _wkt ) {
 
 			FSemiMajor = _semi_major;
-			// When _epsg is 0 only the semi-major axis is stored. Flattening and inverse
-			// flattening keep their default of 0, and all other derived values are 0.
-			if( _epsg == 0 ) {
+			// When _epsg is 0 and the semi-major axis is 0 only the semi-major axis is stored.
+			// Flattening and inverse flattening keep their default of 0, and all other derived
+			// values are 0.
+			if( ( _epsg == 0 ) && ( _semi_major == 0.0 ) ) {
 				FSemiMinor = 0.0 ;
 				FSemiMajorSq = 0.0 ;
 				FSemiMinorSq = 0.0 ;
