@@ -201,6 +201,8 @@ namespace LorlaRel.RENNORIX
 							DRAROVEL_NetworkLink  link;
 							DRAROVEL_NetworkNode  node;
 
+							object obj_oStorage = this.oStorage ; LorlaRel.RTL.__Global.FreeObject( ref obj_oStorage ); this.oStorage = (DRAROVEL_NetworkFile)obj_oStorage;
+
 							DRAROVEL_NetworkFile  storage = new DRAROVEL_NetworkFile(
 															FStoragePath,
 															true );
