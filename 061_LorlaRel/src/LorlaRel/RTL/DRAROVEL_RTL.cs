@@ -190,9 +190,10 @@ namespace LorlaRel.RTL
                     rLen = lenBuf;
                 else
                     rLen = (Int32)_count;
-                // The count of bytes actually read is ignored: all rLen bytes are written, even if
-                // the source returned fewer.
-                _source.ReadBuffer(ref buf, rLen);
+                // Only the bytes actually read are written; the copy stops at the end of the source.
+                rLen = _source.ReadBuffer(ref buf, rLen);
+                if (rLen == 0)
+                    break;
                 _part.WriteBuffer(buf, rLen);
                 _count -= rLen;
             }
