@@ -1648,9 +1648,9 @@ namespace LorlaRel.RTL.XML
                 tha = new System.Collections.Generic.List<Internal.Md1 >( );
                 ii = 3;
                 while ( ii < _a.elst.ypJm-1 ) {
-                    // An attribute whose prefix is "xmlns" is collected as a namespace declaration
-                    // for this element.
-                    if ( LorlaRel.RTL.__Global.CompareText( _a.elst.DpJ3[ii+1] , "xmlns" ) == 0 ) {
+                    // An attribute whose prefix or whole name is "xmlns" is collected as a
+                    // namespace declaration for this element.
+                    if ( ( LorlaRel.RTL.__Global.CompareText( _a.elst.DpJ3[ii+1] , "xmlns" ) == 0 ) || ( LorlaRel.RTL.__Global.CompareText( _a.elst.DpJ3[ii] , "xmlns" ) == 0 ) ) {
                         ym = new Internal.Md1();
                         if ( ( _a.elst.DpJ3[ii+1] != null ? _a.elst.DpJ3[ii+1].Length : 0 ) == 0 ) {
                             ym.SpJ8 = _a.elst.DpJ3[0];
