@@ -76,6 +76,7 @@ namespace LorlaRel.RTL.XML
 				// The stored lines are written into the stream and parsed from there, and the file
 				// name is then cleared so Refresh will not reload from disk.
 				fXML.SaveToStream(input);
+				input.Seek( 0, SeekOrigin.Begin);
 				LoadFromStream(input, TXMLEncodingType.xetUnknown);
 			}
 			finally
@@ -263,6 +264,7 @@ namespace LorlaRel.RTL.XML
 		protected internal override void fset_XML(TStrings _xml)
 		{
 			fXML = _xml;
+			filename = "" ;
 			// Assigned lines are kept but not parsed until Active is set to true, which parses
 			// them through LoadString.
 			fActive = false;
