@@ -46,7 +46,7 @@ namespace LorlaRel.RTL.XML
 		    if (i <= last) {
 			    last++;
 			    do {
-				    if (attributeList[i].LName == _qname) {
+				    if (attributeList[i].QName == _qname) {
 					    result = i;
 					    break;
 				    }
@@ -132,7 +132,7 @@ namespace LorlaRel.RTL.XML
 		    if (i <= last) {
 			    last++;
 			    do {
-				    if (attributeList[i].LName == _qname) {
+				    if (attributeList[i].QName == _qname) {
 					    result = attributeList[i].Value;
 					    break;
 				    }
