@@ -624,6 +624,7 @@ namespace LorlaRel.XML
                                         // Any other non-space character starts a new attribute
                                         // name. It is buffered from the first character on.
                                         state.es = T_saxElementState.APrefix ;
+                                        if ( ch == 'x' || ch == 'X' ) state.es = T_saxElementState.Axmlns1 ;
                                         state.esb.Append( ch ) ;
                                     }
                                 }
@@ -805,7 +806,7 @@ namespace LorlaRel.XML
                                 else if ( ch == 's' || ch == 'S' )
                                 {
                                     state.esb.Append( ch ) ;
-                                    state.es = T_saxElementState.Axmlns4 ;
+                                    state.es = T_saxElementState.Axmlns5 ;
                                 }
                                 else if ( ch == '=' )
                                 {
@@ -1606,6 +1607,8 @@ namespace LorlaRel.XML
                     _state.atts.AddAttribute( _state.suri, _state.slnm, _state.sqnm, "CDATA", _state.svlu) ;
                 }
                 _state.suri = _state.stack.ResolvePrefix(_state.elst.Strings[1]) ;
+                for (int k = 0; k < DefsNS.Count; k++ )
+                    if ( CompareText( DefsNS[k].Prefix, _state.elst.Strings[1] ) == 0 ) _state.suri = DefsNS[k].URI ;
                 _state.slnm = _state.elst.Strings[2] ;
                 _state.sqnm = _state.elst.Strings[0] ;
 
@@ -1652,12 +1655,12 @@ namespace LorlaRel.XML
         {
             _state.s = T_saxState.Outside;
             flushName(ref _state);
-            // The closing name must match the top of the stack. Pop happens before the prefix is
-            // resolved, so the element's own definitions are no longer in scope at that point.
+            // The closing name must match the top of the stack. The prefix is resolved before
+            // Pop, so the element's own definitions are still in scope at that point.
             if ( CompareText( _state.elst.Strings[0], _state.stack.LastIn ) == 0 ) 
             {
-                _state.stack.Pop();
                 _state.suri = _state.stack.ResolvePrefix( _state.elst.Strings[1] );
+                _state.stack.Pop();
                 _state.slnm = _state.elst.Strings[2];
                 _state.sqnm = _state.elst.Strings[0];
                 _state.clb.EndElement( _state.suri, _state.slnm, _state.sqnm );
@@ -1697,6 +1700,8 @@ namespace LorlaRel.XML
                 }
 
                 _state.suri = _state.stack.ResolvePrefix(_state.elst.Strings[1]) ;
+                for( int i = 3; i < _state.elst.Count - 1; i = i + 4 )
+                    if ( CompareText( _state.elst.Strings[i + 1], "xmlns" ) == 0 && CompareText( _state.elst.Strings[i + 2], _state.elst.Strings[1] ) == 0 ) _state.suri = _state.elst.Strings[i + 3] ;
                 _state.slnm = _state.elst.Strings[2] ;
                 _state.sqnm = _state.elst.Strings[0] ;
 
