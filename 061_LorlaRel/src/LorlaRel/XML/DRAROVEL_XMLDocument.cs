@@ -82,7 +82,7 @@ namespace LorlaRel.XML
 
         /// <summary>
         /// The string list is serialized into a memory stream and parsed from it. The stream is
-        /// passed to the parser without seeking back to the start.
+        /// rewound to the start before it is passed to the parser.
         /// </summary>
         internal void loadFromStrings(
         )
@@ -91,6 +91,7 @@ namespace LorlaRel.XML
             try
             {
                 FXML.SaveToStream(ms);
+                ms.Seek(0, System.IO.SeekOrigin.Begin);
                 LoadFromStream(ms, TXMLEncodingType.xetUnknown);
             }
             finally
