@@ -50,8 +50,10 @@ namespace LorlaRel.XML
 	internal class T_domContentHandler : DRAROVEL_SAXContentHandler {
 		internal DRAROVEL_XMLDocument oDoc;
 		internal DRAROVEL_XMLNode oNode;
+		internal T_xmlPrefixMap oPending;
 		public T_domContentHandler(DRAROVEL_XMLDocument _doc) {
 			oDoc = _doc;
+			oPending = new T_xmlPrefixMap();
 			// Bit 4 of ParseOptions turns on whitespace preservation.
 			if (0 != (oDoc.ParseOptions & 4))
 				bPreserveWhiteSpace = true;
@@ -65,12 +67,16 @@ namespace LorlaRel.XML
 		public override void StartDocument() {
 			oDoc.Reset();
 			oNode = oDoc.FNode;
+			oPending = new T_xmlPrefixMap();
 		}
 		public override void EndDocument() {}
 		public override void StartElement(string _uri, string _lname,
 			string _qname, IVBSAXAttributes _attribs) {
 			// The new element becomes the current node until its matching EndElement.
 			oNode = oNode.addChild(_uri, _lname, _qname, TNodeType.ntElement, "");
+			for (int k = 0; k < oPending.oList.Count; k++)
+				oNode.DeclareNamespace(oPending.oList[k].Prefix, oPending.oList[k].URI);
+			oPending = new T_xmlPrefixMap();
 			int i;
 			int lv_1 = _attribs.Length-1; i = 0; 
 			if (i <= lv_1) { lv_1++; do {
@@ -89,9 +95,9 @@ namespace LorlaRel.XML
 		public override void Characters(string _chars) {
 		}
 		public override void StartPrefixMapping(string _prefix, string _uri) {
-            // The namespace is declared on the current node, which is the parent of the element
-            // that is about to start.
-            oNode.DeclareNamespace(_prefix, _uri);
+            // The namespace is held until the element that is about to start is created, and
+            // is then declared on that element.
+            oPending.Add(_prefix, _uri);
 		}
 		public override void EndPrefixMapping(string _prefix) {}
 		public override void ProcessingInstruction(string _target, string _data) {
