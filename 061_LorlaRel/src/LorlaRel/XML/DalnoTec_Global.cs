@@ -687,8 +687,8 @@ namespace LorlaRel.D3D {
         /// value from 0 to 1
         /// </param>
        	public static SharpDX.Color4 GetDirectXColor(float _a, float _r, float _g, float _b) {
-           var result = new SharpDX.Color4(_a,
-                   _r, _g, _b);
+           var result = new SharpDX.Color4(_r,
+                   _g, _b, _a);
 
           return result;
         }
