@@ -152,7 +152,7 @@ namespace LorlaRel.XML
             if (!LorlaRel.RTL.__Global.IsVariantString(_iname))
             {
                 index = LorlaRel.RTL.__Global.VarToInt32(_iname);
-                result = oAttributes[index].NodeValue;
+                result = oNodes[index].NodeValue;
 
                 return result;
             }
@@ -160,11 +160,11 @@ namespace LorlaRel.XML
             name = LorlaRel.RTL.__Global.VarToString(_iname);
 
             node = null ;
-            for (int i = 0; i <= oAttributes.Count - 1; i++)
+            for (int i = 0; i <= oNodes.Count - 1; i++)
             {
-                if (oAttributes[i].NodeName == name || oAttributes[i].LocalName == name)
+                if (oNodes[i].NodeName == name || oNodes[i].LocalName == name)
                 {
-                    node = oAttributes[i];
+                    node = oNodes[i];
 
                     break;
                 }
@@ -200,7 +200,7 @@ namespace LorlaRel.XML
             if (!LorlaRel.RTL.__Global.IsVariantString(_iname))
             {
                 index = LorlaRel.RTL.__Global.VarToInt32(_iname);
-                oAttributes[index].NodeValue = _value;
+                oNodes[index].NodeValue = _value;
 
                 return;
             }
@@ -208,11 +208,11 @@ namespace LorlaRel.XML
             name = LorlaRel.RTL.__Global.VarToString(_iname);
 
             node = null ;
-            for (int i = 0; i <= oAttributes.Count - 1; i++)
+            for (int i = 0; i <= oNodes.Count - 1; i++)
             {
-                if (oAttributes[i].NodeName == name || oAttributes[i].LocalName == name)
+                if (oNodes[i].NodeName == name || oNodes[i].LocalName == name)
                 {
-                    node = oAttributes[i];
+                    node = oNodes[i];
 
                     break;
                 }
@@ -718,7 +718,7 @@ namespace LorlaRel.XML
                         strb.Append(' ');
                         strb.Append(n.NodeName);
                         strb.Append("=\"");
-                        strb.Append(n.NodeValue as string);
+                        strb.Append(indentChars(LorlaRel.RTL.__Global.VarToString(n.NodeValue), true , _lvl));
                         strb.Append('"');
                     }
 
