@@ -175,9 +175,9 @@ namespace LorlaRel.XML
 
             for (I = 0; I <= J ; I++ )
             {
-                // Matches the given name against the stored local name, not the qualified name,
+                // Matches the given name against the stored qualified name,
                 // and returns the first match in insertion order, or -1 when nothing matches.
-                if (oAttributes[I].LName == _qname)
+                if (oAttributes[I].QName == _qname)
                 {
                     oResult = I;
                     break;
@@ -274,9 +274,9 @@ namespace LorlaRel.XML
 
             for (I = 0; I <= J ; I++)
             {
-                // Compares against the stored local name, as GetIndexFromQName does, so both
+                // Compares against the stored qualified name, as GetIndexFromQName does, so both
                 // lookups by qualified name agree on which attribute they find.
-                if (oAttributes[I].LName == _qname)
+                if (oAttributes[I].QName == _qname)
                 {
                     oResult = oAttributes[I].Value;
                     break;
