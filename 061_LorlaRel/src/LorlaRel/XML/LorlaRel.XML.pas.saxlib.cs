@@ -209,7 +209,7 @@ namespace LorlaRel.XML
 		{
 			this.closeNotEmpty();
 			this.appendIndent();
-			this.oBuilder.Append("<![CDATA[ ");
+			this.oBuilder.Append("<![CDATA[");
 			this.oWriter.Write(this.oBuilder.ToString());
 			__Global.saxSBClear(this.oBuilder);
 			this.bInCDATA = true;
@@ -217,7 +217,7 @@ namespace LorlaRel.XML
 		
 		public void EndCDATA()
 		{
-			this.oBuilder.Append(" ]]>");
+			this.oBuilder.Append("]]>");
 			this.oBuilder.Append("\r\n");
 			this.oWriter.Write(this.oBuilder.ToString());
 			__Global.saxSBClear(this.oBuilder);
@@ -328,9 +328,9 @@ namespace LorlaRel.XML
 		{
 			this.closeNotEmpty();
 			this.appendIndent();
-			this.oBuilder.Append("<![CDATA[ ");
+			this.oBuilder.Append("<![CDATA[");
 			this.oBuilder.Append(_chars);
-			this.oBuilder.Append(" ]]>");
+			this.oBuilder.Append("]]>");
 			this.oBuilder.Append("\r\n");
 			this.oWriter.Write(this.oBuilder.ToString());
 			__Global.saxSBClear(this.oBuilder);
