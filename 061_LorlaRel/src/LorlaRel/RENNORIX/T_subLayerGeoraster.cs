@@ -591,9 +591,9 @@ namespace LorlaRel.RENNORIX {
                 extent2 = _extent;
             }
             DRAROVEL_Extent extent4 = __Global.GisCommonExtent(extent2, local.Extent);
-            // The scope is in output pixels per source pixel; for example, 1000 px over 2000 units
-            // at pixel size 2 gives 1.
-            double scope = ((double) _width) / (extent4.XMax - extent4.XMin) / this.FStore.PixelSizeX;
+            // The scope is in output pixels per map unit, as in the other SetScope calls; for
+            // example, 1000 px over 2000 units gives 0.5.
+            double scope = ((double) _width) / (extent4.XMax - extent4.XMin);
             this.FStore.SetScope(extent4, scope);
             this.FStore.MoveFirst();
             while (!this.FStore.Eof())
