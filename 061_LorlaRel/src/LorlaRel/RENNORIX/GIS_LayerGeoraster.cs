@@ -1153,9 +1153,10 @@ namespace Internal
              s = _extent;
                 
          extent = LorlaRel.RENNORIX.__Global.GisCommonExtent(s, grid_layer.Extent);
-         // zf is output pixels per raster cell; for example 1000 pixels over 2000 units with a
-         // 1-unit cell gives 0.5, so half-resolution blocks are requested.
-         zf = _width/( extent.XMax - extent.XMin )/oGeoraster.PixelSizeX;
+         // zf is output pixels per map unit, as in the other SetScope calls; for example 1000
+         // pixels over 2000 units with a 1-unit cell gives 0.5, so half-resolution blocks are
+         // requested.
+         zf = _width/( extent.XMax - extent.XMin );
 
          oGeoraster.SetScope(extent, zf);
          oGeoraster.MoveFirst();
