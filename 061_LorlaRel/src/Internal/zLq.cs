@@ -614,8 +614,8 @@ internal class GeorasterBlockLayer : LorlaRel.RENNORIX.DRAROVEL_LayerGeoraster
 
 		vExtent = LorlaRel.RENNORIX.__Global.GisCommonExtent( vProjectedExtent, p.Extent ) ;
 
-		// Pixels per raster cell across the visible part of the layer.
-		pixScale = ( width / ( vExtent.XMax - vExtent.XMin ) / YNun.PixelSizeX ) ;
+		// Pixels per map unit across the visible part of the layer.
+		pixScale = ( width / ( vExtent.XMax - vExtent.XMin ) ) ;
 		YNun.SetScope( vExtent, pixScale ) ;
 		YNun.MoveFirst (  ) ;
 		while( !YNun.Eof( ) ) {
