@@ -454,9 +454,8 @@ protected internal void  AddArea ( LorlaRel.RENNORIX.DRAROVEL_DDFRecord record,
 						else
 						{
 							(layer as LorlaRel.RENNORIX.DRAROVEL_FileS57).dWMD (  ) ;
-							// Orientation is read from the first FSPT field even when pointerField
-							// is a later FSPT field.
-							if( record.GetIntSubfield( "FSPT", 0, "ORNT", i ) == 2 )
+							// Orientation is read from the same FSPT field as the pointer.
+							if( record.GetIntSubfield( "FSPT", fieldIndex, "ORNT", i ) == 2 )
 							{
 								startPointer = 1 ;
 								endPointer = 0 ;
