@@ -1339,12 +1339,11 @@ namespace LorlaRel.RENNORIX
                     sformat = "GeoTIFF";
                 else
                     sformat = _format;
-                // The VERSION value sent is always _version, while the key names (cid, bid) and
-                // the URN suffix follow FVersion. These differ when a version was requested in the
-                // path. The bounding box is written as four dot-decimal numbers with surn
+                // The VERSION value sent, the key names (cid, bid) and the URN suffix all follow
+                // FVersion. The bounding box is written as four dot-decimal numbers with surn
                 // appended; for 1.1 with EPSG:4326 that gives
                 // "BOUNDINGBOX=xmin,ymin,xmax,ymax,urn:ogc:def:crs:EPSG::4326".
-                query = lf.buildUrl(LorlaRel.RTL.__Global.Format("VERSION=%s&SERVICE=WCS&REQUEST=GetCoverage&%s=%s,%s,%s,%s%s&FORMAT=%s&WIDTH=%d&HEIGHT=%d&%s=%s&STYLES=%s&%s%s=%s" , new object[]{ _version,
+                query = lf.buildUrl(LorlaRel.RTL.__Global.Format("VERSION=%s&SERVICE=WCS&REQUEST=GetCoverage&%s=%s,%s,%s,%s%s&FORMAT=%s&WIDTH=%d&HEIGHT=%d&%s=%s&STYLES=%s&%s%s=%s" , new object[]{ FVersion,
                   bid , LorlaRel.RTL.__Global.DotFloatToStr(ext.XMin) , LorlaRel.RTL.__Global.DotFloatToStr(ext.YMin) , LorlaRel.RTL.__Global.DotFloatToStr(ext.XMax) , LorlaRel.RTL.__Global.DotFloatToStr(ext.YMax), surn,sformat ,( _width ) ,( _height ) ,
                   FCRSParamName , _crs,FStyles ,FExtraQuery , cid, _coverage
                   }), spath) ;
@@ -1433,9 +1432,8 @@ namespace LorlaRel.RENNORIX
                     sformat = "GeoTIFF";
                 else
                     sformat = _format;
-                // The VERSION value sent is always _version, while the key names and the URN
-                // suffix follow FVersion. These differ when a version was requested in the path.
-                query = lf.buildUrl(LorlaRel.RTL.__Global.Format("VERSION=%s&SERVICE=WCS&REQUEST=GetCoverage&%s=%s,%s,%s,%s%s&FORMAT=%s&WIDTH=%d&HEIGHT=%d&%s=%s&STYLES=%s&%s%s=%s" , new object[]{ _version,
+                // The VERSION value sent, the key names and the URN suffix all follow FVersion.
+                query = lf.buildUrl(LorlaRel.RTL.__Global.Format("VERSION=%s&SERVICE=WCS&REQUEST=GetCoverage&%s=%s,%s,%s,%s%s&FORMAT=%s&WIDTH=%d&HEIGHT=%d&%s=%s&STYLES=%s&%s%s=%s" , new object[]{ FVersion,
                   bid , LorlaRel.RTL.__Global.DotFloatToStr(ext.XMin) , LorlaRel.RTL.__Global.DotFloatToStr(ext.YMin) , LorlaRel.RTL.__Global.DotFloatToStr(ext.XMax) , LorlaRel.RTL.__Global.DotFloatToStr(ext.YMax), surn,sformat ,( _width ) ,( _height ) ,
                   FCRSParamName , _crs,FStyles ,FExtraQuery , cid, _coverage
                   }), spath) ;
