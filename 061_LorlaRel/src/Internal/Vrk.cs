@@ -658,13 +658,14 @@ namespace Internal
 		}
 		/// <summary>
 		/// Decodes only the first id part. Its size code is in the top two bits of bytes[0]. The
-		/// value is read little-endian from bytes[1..count], with code 3 read as 3 bytes.
+		/// value is read little-endian from bytes[1..count], with code 3 read as 4 bytes.
 		/// </summary>
 		public int nVOe()
 		{
 			int count, i, result;
 			result = 0;
 			count = bytes[0] >> 6 &  3;
+			if (count == 3) count = 4;
 			if (count > 0)
 			{
                 int lastByte = count - 1;
