@@ -944,7 +944,7 @@ namespace Internal
 			if ((flags & 512) != 0 )
 				flags |= 0x1 ;
 			else
-				flags |= 0x0 ;
+				flags &= ~0x1 ;
 			flags &= 129;
 			if (pointCount > 0 )
 			{
