@@ -75,7 +75,7 @@ namespace LorlaRel.RENNORIX.WinForms
             {
                 // The OK button follows the current character and is re-evaluated through this
                 // handler.
-                btnOK.Enabled = !LorlaRel.RTL.__Global.IsStringEmpty( symbolChar.ToString() ) ;
+                btnOK.Enabled = symbolChar != '\0' ;
             }
 
             public void cmbFonts_SelectedIndexChanged( object sender, System.EventArgs e)
@@ -117,6 +117,7 @@ namespace LorlaRel.RENNORIX.WinForms
                     symbolChar = '\0';
 
                 updatePreview( symbolChar.ToString() ) ;
+                actListUpdate( this, new System.EventArgs() ) ;
                 // The handler is detached while the code box is rewritten so
                 // edtUnicode_TextChanged does not write back into edtChar and loop between the two
                 // boxes. It is reattached on every path below.
@@ -193,6 +194,7 @@ namespace LorlaRel.RENNORIX.WinForms
                     symbolChar = '\0';
 
                 updatePreview( symbolChar.ToString() ) ;
+                actListUpdate( this, new System.EventArgs() ) ;
             }
 		
             public void actStyleExecute( object sender, System.EventArgs e)
