@@ -65,6 +65,7 @@ namespace LorlaRel.RENNORIX.PVL
 				draroVelControlFont.symbolChar = draroVelControlFont.edtLetter.Text[0];
 			}
 			draroVelControlFont.prepareSymbol(draroVelControlFont.symbolChar);
+			draroVelControlFont.actControlChange(null);
 			draroVelControlFont.edtCode.OnChange = null;
 			if ((draroVelControlFont.edtLetter.Text != null ? draroVelControlFont.edtLetter.Text.Length : 0) <= 0)
 			{
@@ -114,6 +115,7 @@ namespace LorlaRel.RENNORIX.PVL
 				draroVelControlFont.symbolChar = draroVelControlFont.edtLetter.Text[0];
 			}
 			draroVelControlFont.prepareSymbol(draroVelControlFont.symbolChar);
+			draroVelControlFont.actControlChange(null);
 		}
 
 		// fires on a key in the symbol character box: a printable key first clears the box, so
@@ -187,7 +189,7 @@ namespace LorlaRel.RENNORIX.PVL
 		internal void actControlChange(object _sender)
 		{
 			DRAROVEL_ControlFont draroVelControlFont = this;
-			draroVelControlFont.BtnOK.Enabled = !LorlaRel.RTL.__Global.IsStringEmpty(new string(draroVelControlFont.symbolChar, 1));
+			draroVelControlFont.BtnOK.Enabled = draroVelControlFont.symbolChar != '\0';
 		}
 
 		// fills font combo box list
