@@ -480,9 +480,9 @@ namespace LorlaRel.RENNORIX.WinForms
 
 				if ( _self.tr.RightToLeft ) {
 					bounds = _self.tr.oRenderer.CanvasTextExtent( txt );
-					r = LorlaRel.RTL.__Global.Rect( _self.tr.oImage.Width - _left - bounds.X,
+					r = LorlaRel.RTL.__Global.Rect( _self.tr.oImage.Width - _left - _addLeft - bounds.X,
 					                   _top + _addTop,
-					                   _self.tr.oImage.Width - _left,
+					                   _self.tr.oImage.Width - _left - _addLeft,
 					                   _top + _addTop + _height );
 				} else {
 					// Left-to-right text may run to the bitmap edge; right-to-left text needs its
