@@ -92,6 +92,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
                     case 5: doy(ref a); break;
                 }
 
+                if (aBitmap[l].Bitmap != null) aBitmap[l].Bitmap.Dispose();
                 aBitmap[l].Bitmap = new System.Drawing.Bitmap(a.dim, a.dim, System.Drawing.Imaging.PixelFormat.Format32bppArgb);
                 lb = aBitmap[l].Bitmap.LockBits(new System.Drawing.Rectangle(0, 0, a.dim, a.dim), System.Drawing.Imaging.ImageLockMode.ReadWrite, aBitmap[l].Bitmap.PixelFormat);
                 try
