@@ -744,7 +744,7 @@ namespace Internal
                 // The combo index is shifted by one because of the leading "off" entry. This line
                 // is only reached when SelectedIndex > 0, so the subtraction never produces -1.
                 string name = DRAROVEL_DynamicAggregatorFactory.Names[cmbAggregationMethod.SelectedIndex - 1];
-                if (cmbAggregationMethod.Tag != (object)cmbAggregationMethod.SelectedIndex)
+                if (!object.Equals(cmbAggregationMethod.Tag, (object)cmbAggregationMethod.SelectedIndex))
                 {
                     aggregator = DRAROVEL_DynamicAggregatorFactory.CreateInstance(name, legendForm.cLFMVC.Layer as DRAROVEL_LayerVector);
                     try
