@@ -325,6 +325,7 @@ namespace LorlaRel.XML
         {
 			// The assigned list is parsed only when Active is next set to true.
 			FXML = _xml;
+			FFileName = "";
 			FActive = false;
 		}
 
