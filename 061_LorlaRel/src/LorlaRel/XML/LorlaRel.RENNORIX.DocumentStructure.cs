@@ -761,9 +761,9 @@ namespace LorlaRel.XML
                 case TNodeType.ntCData:
                 {
                     strb.Append(tab);
-                    strb.Append("<![CDATA[ ");
+                    strb.Append("<![CDATA[");
                     strb.Append(LorlaRel.RTL.__Global.VarToString(this.NodeValue));
-                    strb.Append(" ]]>");
+                    strb.Append("]]>");
                     strb.Append("\r\n");
 
                     break;
