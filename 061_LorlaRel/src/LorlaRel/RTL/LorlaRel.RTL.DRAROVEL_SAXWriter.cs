@@ -366,7 +366,7 @@ namespace LorlaRel.RTL
 				DRAROVEL_SAXWriter self=this;
 				self.closeOpenTag();
 				self.writeIndent();
-				buffer.Append( "<![CDATA[ ");
+				buffer.Append( "<![CDATA[");
 				writer.Write( buffer.ToString());
 				__Global.saxSBClear( buffer) ;
 				// Set after the opening marker is written so the marker itself is still indented.
@@ -379,11 +379,11 @@ namespace LorlaRel.RTL
 			/// </summary>
 			public void EndCDATA()
 			{
-				buffer.Append( " ]]>") ;
+				buffer.Append( "]]>") ;
 				buffer.Append( "\r\n") ;
 				writer.Write( buffer.ToString());
 				__Global.saxSBClear( buffer) ;
-				// Cleared after " ]]>" is written, so the line break is appended unconditionally.
+				// Cleared after "]]>" is written, so the line break is appended unconditionally.
 				inCData = false;
 			}
 			public bool Indent
@@ -483,7 +483,7 @@ namespace LorlaRel.RTL
 			}
 			/// <summary>
 			/// <para>
-			/// Writes CDATA section &lt;![CDATA[ _chars ]]&gt;.
+			/// Writes CDATA section &lt;![CDATA[_chars]]&gt;.
 			/// </para>
 			/// </summary>
 			/// <param name="_chars">
@@ -494,10 +494,10 @@ namespace LorlaRel.RTL
 				DRAROVEL_SAXWriter self=this;
 				self.closeOpenTag();
 				self.writeIndent();
-				buffer.Append( "<![CDATA[ ");
+				buffer.Append( "<![CDATA[");
 				// CDATA content is written as given, without escaping.
 				buffer.Append( _chars);
-				buffer.Append( " ]]>");
+				buffer.Append( "]]>");
 				buffer.Append( "\r\n");
 				writer.Write( buffer.ToString());
 				__Global.saxSBClear( buffer) ;
