@@ -174,7 +174,7 @@ namespace LorlaRel.RENNORIX
                         if ( (lrByte == '_') || (lrByte == '-') || (lrByte == '.') || (lrByte == '~') || (lrByte >= 'a') && (lrByte <= 'z') || (lrByte >= 'A') && (lrByte <= 'Z') || (lrByte >= '1') && (lrByte <= '9') || (lrByte >= '0') && (lrByte <= '9') )
                           result += new string( (char)lrByte,1) ;
                         else
-                          result += LorlaRel.RTL.__Global.Format( "%%%x" , new object[]{ lrByte } ) ;
+                          result += LorlaRel.RTL.__Global.Format( "%%%.2x" , new object[]{ lrByte } ) ;
                     }
                 }
                 return result ;
