@@ -163,7 +163,7 @@ namespace LorlaRel.RENNORIX
 							default:
 								// Escapes one byte in hex using Delphi-style Format; "%%" yields a
 								// literal '%'.
-								res += LorlaRel.RTL.__Global.Format( @"%%%x", c );
+								res += LorlaRel.RTL.__Global.Format( @"%%%.2x", c );
 								break;
 						}
 					}
