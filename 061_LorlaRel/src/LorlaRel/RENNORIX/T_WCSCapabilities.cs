@@ -238,7 +238,7 @@ namespace LorlaRel.RENNORIX
 								   (ch != 'Y') && (ch != 'Z') && (ch != '1') && (ch != '2') && (ch != '3') && (ch != '4') &&
 								   (ch != '5') && (ch != '6') && (ch != '7') && (ch != '8') && (ch != '9') && (ch != '0')
 								 ) {
-									result = result + RTL.__Global.Format( "%%%x", new System.Object[] {(System.Object)(ch)});
+									result = result + RTL.__Global.Format( "%%%.2x", new System.Object[] {(System.Object)(ch)});
 								}
 								else {
 									result = result + System.Convert.ToChar(ch);
@@ -248,7 +248,7 @@ namespace LorlaRel.RENNORIX
 						// Every byte outside the listed ASCII range, including all bytes of 0x80
 						// and above, is percent-encoded.
 						default:
-							result = result + RTL.__Global.Format( "%%%x", new System.Object[] {(System.Object)(ch)});
+							result = result + RTL.__Global.Format( "%%%.2x", new System.Object[] {(System.Object)(ch)});
 							break;
 					}
 				}
