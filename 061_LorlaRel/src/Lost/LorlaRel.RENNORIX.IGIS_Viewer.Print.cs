@@ -5,7 +5,7 @@ using LorlaRel.RENNORIX;
 // The print title and subtitle, their fonts and colours, and PrintRect of IGIS_Viewer, for each
 // class that implements it: the settings are kept in fields, the map is printed through the
 // print manager whose page event runs (DRAROVEL_GDI.PrintMap). The window based WinForms viewer
-// has its settings in its own partial file and its PrintRect in DRAROVEL_ViewerWnd.Print.m10.cs.
+// has its settings in its own partial file and its PrintRect in DRAROVEL_ViewerWnd.Print.cs.
 
 namespace LorlaRel.RENNORIX
 {
