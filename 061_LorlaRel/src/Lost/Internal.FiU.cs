@@ -4,7 +4,7 @@ namespace Internal
 
   /// <summary>
   /// Importer of an ArcGIS feature-service PBF reply into a vector layer, written from its caller
-  /// (DRAROVEL_LayerArcGISFS.importBuffer in Jij.cs). How the reply's fields, values, transform
+  /// (DRAROVEL_LayerArcGISFS.importBuffer in DRAROVEL_LayerArcGISFS.cs). How the reply's fields, values, transform
   /// and geometries become shapes is lost (no file shows it), so it raises.
   /// </summary>
   internal static class FiU

@@ -4,7 +4,7 @@ namespace Internal
 
   /// <summary>
   /// Repeated message field of the ArcGIS feature-service PBF messages (Ty8Bg8j.cs); written from
-  /// its callers. It is the message list ProtoMessageList (Jij.cs) under the name wWDf for reading
+  /// its callers. It is the message list ProtoMessageList (DRAROVEL_LayerArcGISFS.cs) under the name wWDf for reading
   /// one more item.
   /// </summary>
   internal class Wie<T> : ProtoMessageList<T> where T : ProtoMessage, new()

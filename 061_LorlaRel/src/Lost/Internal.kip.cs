@@ -4,7 +4,7 @@ namespace Internal
 
   /// <summary>
   /// Top message of an ArcGIS feature-service PBF reply, written from its caller
-  /// (DRAROVEL_LayerArcGISFS.importBuffer in Jij.cs, which reads it from the reply and asks
+  /// (DRAROVEL_LayerArcGISFS.importBuffer in DRAROVEL_LayerArcGISFS.cs, which reads it from the reply and asks
   /// FWcq for the query result ViI, and the feature result of that for the next page). Which of
   /// its fields holds the query result is lost (no file names its fields), so reading any field
   /// of it raises.

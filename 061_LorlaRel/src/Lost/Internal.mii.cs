@@ -4,7 +4,7 @@ namespace Internal
 
   /// <summary>
   /// Page fetch thread of the ArcGIS feature-service layer, written from its caller
-  /// (DRAROVEL_LayerArcGISFS.DrawEx in Jij.cs, which sets the layer description, the offset, the
+  /// (DRAROVEL_LayerArcGISFS.DrawEx in DRAROVEL_LayerArcGISFS.cs, which sets the layer description, the offset, the
   /// page size, the extent and the format, starts it, and waits for the description's data):
   /// it fetches one page into BWDD.Data the way WFSRequestThread fetches a WFS page, and leaves
   /// the description ready (2) or failed (3).

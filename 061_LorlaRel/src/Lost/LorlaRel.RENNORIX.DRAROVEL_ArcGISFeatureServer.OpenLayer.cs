@@ -2,7 +2,7 @@ namespace LorlaRel.RENNORIX
 {
   /// <summary>
   /// Opening one layer of a feature service, written from its caller
-  /// (DRAROVEL_LayerArcGISFS.setUp in Jij.cs, which opens the layer at its service address and
+  /// (DRAROVEL_LayerArcGISFS.setUp in DRAROVEL_LayerArcGISFS.cs, which opens the layer at its service address and
   /// frees what it gets): the layer is described from its layer info the way parseService
   /// describes each layer of a service, with its field list kept as well.
   /// </summary>
