@@ -1,7 +1,7 @@
 namespace BranoMex.Elements.EUnit
 {
   /// <summary>
-  /// The namespace BranoMex.Elements.EUnit that ColoredBitmap and MXD import; none of its members is
+  /// The namespace BranoMex.Elements.EUnit that ColoredBitmap.cs and AfterHandler.cs import; none of its members is
   /// called yet.
   /// </summary>
   public static class EUnitNamespace
