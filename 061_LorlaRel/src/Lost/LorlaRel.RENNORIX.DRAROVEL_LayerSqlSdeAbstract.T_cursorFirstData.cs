@@ -7,7 +7,7 @@ namespace LorlaRel.RENNORIX
 {
   /// <summary>
   ///   Parameter block of cursorFirst and its Oracle SDO_GEOMETRY helpers, written from their
-  ///   caller cursorFirst (DRAROVEL_LayerSqlSdeAbstract.2.cs): the window extent and the relation
+  ///   caller cursorFirst (DRAROVEL_LayerSqlSdeAbstract.Cursors.cs): the window extent and the relation
   ///   shape are given to the server as MDSYS.SDO_GEOMETRY parts, built as the GeoMedia SDO
   ///   layer builds them (macroPrepareRelate, macroPrepareQWindow); a layer with elevation or
   ///   measure gets one more ordinate per point for each, set to 0.
