@@ -296,7 +296,7 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		/// <returns>area of the shape</returns>
 		public virtual double Area() {
-			Double Result = (double)0;
+			Double Result = 0;
 			return Result;
 		}
 
@@ -310,7 +310,7 @@ namespace LorlaRel.RENNORIX
 
 			// Returns -1 when the shape has no layer, 0 for a projected or geographic CS, and
 			// stays -1 for any other CS type.
-			Double Result = (double)-1;
+			Double Result = -1;
 
 			if (me.Layer == null) {
 				return Result ;
@@ -332,7 +332,7 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		/// <returns>length of the shape</returns>
 		public virtual double Length() {
-			Double Result = (double)0;
+			Double Result = 0;
 			return Result;
 		}
 
@@ -346,7 +346,7 @@ namespace LorlaRel.RENNORIX
 
 			// Same result scheme as AreaCS: -1 with no layer or an unknown CS type, otherwise 0 in
 			// this base class.
-			Double Result = (double)-1;
+			Double Result = -1;
 
 			if (me.Layer == null) {
 				return Result ;
@@ -370,7 +370,7 @@ namespace LorlaRel.RENNORIX
 		public virtual double PartLength(
 			Int32 _part
 		) {
-			Double Result = (double)0;
+			Double Result = 0;
 			return Result;
 		}
 
@@ -385,7 +385,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_CSCoordinateSystem cs;
 
 			// Same result scheme as AreaCS. _part is not read here.
-			Double Result = (double)-1;
+			Double Result = -1;
 
 			if (me.Layer == null) {
 				return Result ;
