@@ -104,10 +104,10 @@ namespace LorlaRel.RENNORIX
                     case DRAROVEL_DimensionType.XYZ:
                     case DRAROVEL_DimensionType.XYZM:
                         d = _shp.PointsZMin;
-                        __MEMCPY(ref bts, ref off, System.BitConverter.GetBytes(d), (uint)8);
+                        __MEMCPY(ref bts, ref off, System.BitConverter.GetBytes(d), 8);
 
                         d = _shp.PointsZMax;
-                        __MEMCPY(ref bts, ref off, System.BitConverter.GetBytes(d), (uint)8);
+                        __MEMCPY(ref bts, ref off, System.BitConverter.GetBytes(d), 8);
 
                         __MEMCPY(ref bts, ref off, _shp.PointsZ, (uint)_shp.PointsZSize);
                         break;
@@ -118,10 +118,10 @@ namespace LorlaRel.RENNORIX
                     case DRAROVEL_DimensionType.XYM:
                     case DRAROVEL_DimensionType.XYZM:
                         d = _shp.PointsMMin;
-                        __MEMCPY(ref bts, ref off, System.BitConverter.GetBytes(d), (uint)8);
+                        __MEMCPY(ref bts, ref off, System.BitConverter.GetBytes(d), 8);
 
                         d = _shp.PointsMMax;
-                        __MEMCPY(ref bts, ref off, System.BitConverter.GetBytes(d), (uint)8);
+                        __MEMCPY(ref bts, ref off, System.BitConverter.GetBytes(d), 8);
 
                         __MEMCPY(ref bts, ref off, _shp.PointsM, (uint)_shp.PointsMSize);
                         break;
@@ -135,9 +135,9 @@ namespace LorlaRel.RENNORIX
                             case DRAROVEL_DimensionType.XYZM:
 
                                 d = 0;
-                                __MEMCPY(ref bts, ref off, System.BitConverter.GetBytes(d), (uint)8);
+                                __MEMCPY(ref bts, ref off, System.BitConverter.GetBytes(d), 8);
                                 d = 0;
-                                __MEMCPY(ref bts, ref off, System.BitConverter.GetBytes(d), (uint)8);
+                                __MEMCPY(ref bts, ref off, System.BitConverter.GetBytes(d), 8);
                                 __FILLCHAR(ref bts, ref off, (uint)_shp.PointsZSize);
                                 break;
                         }
