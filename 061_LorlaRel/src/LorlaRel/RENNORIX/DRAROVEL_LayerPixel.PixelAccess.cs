@@ -687,7 +687,7 @@ namespace LorlaRel.RENNORIX
                 _dval = -_dval;
 
             if ( _dval < 1 )
-                res = (float)( 1 - _dval );
+                res = 1 - _dval;
             else
                 res = 0;
 
