@@ -792,14 +792,11 @@ namespace LorlaRel.RENNORIX
         /// <returns>Byte of object pointer+(beginbyte)</returns>
         internal static byte GisWkbReadByte( ref WkbReaderState _info )
         {
-            byte b = new Byte() ;
             byte[] bufb = new byte[1] ;
 
             __Global.GisWkbReadBytes(_info._wkb, ref _info.vr_off, ref bufb, (uint)bufb.Length) ;
 
-            b = bufb[0] ;
-
-            return b;
+            return bufb[0];
         }
         /// <summary>
         /// Read value type uint 32bit from object pointer+(beginbyte)
