@@ -141,7 +141,7 @@ namespace VELVATEC.Common.DB.DALUtils.SQLStatementComponents
 namespace VELVATEC.Common.DB.DataModificationObjects
 {
     /// <summary>
-    /// The namespace of the data modification objects that the data migration (042, Migration.8) imports; none of its members is called yet.
+    /// The namespace of the data modification objects that the data migration (042, Migration.CrashEditsAndDriveways) imports; none of its members is called yet.
     /// </summary>
     public static class DataModificationObjectHelpers
     {
@@ -151,7 +151,7 @@ namespace VELVATEC.Common.DB.DataModificationObjects
 namespace VELVATEC.Common.DB.IdentityModificationObjects
 {
     /// <summary>
-    /// The namespace of the identity modification objects that the data migration (042, Migration.8) imports; none of its members is called yet.
+    /// The namespace of the identity modification objects that the data migration (042, Migration.CrashEditsAndDriveways) imports; none of its members is called yet.
     /// </summary>
     public static class IdentityModificationObjectHelpers
     {
@@ -161,7 +161,7 @@ namespace VELVATEC.Common.DB.IdentityModificationObjects
 namespace VELVATEC.Common.DB.MySQL
 {
     /// <summary>
-    /// The namespace of the MySQL helpers that the data migration (042, Migration.8) imports; none of its members is called yet.
+    /// The namespace of the MySQL helpers that the data migration (042, Migration.CrashEditsAndDriveways) imports; none of its members is called yet.
     /// </summary>
     public static class CommonDBMySQL
     {
@@ -171,7 +171,7 @@ namespace VELVATEC.Common.DB.MySQL
 namespace VELVATEC.Common.Interfaces
 {
     /// <summary>
-    /// The namespace of the common interfaces that the data migration (042, Migration.8) imports; none of its members is called yet.
+    /// The namespace of the common interfaces that the data migration (042, Migration.CrashEditsAndDriveways) imports; none of its members is called yet.
     /// </summary>
     public static class CommonInterfaces
     {
