@@ -121,7 +121,7 @@ namespace VELVATEC.Common.DB.DALExtensions
 namespace VELVATEC.Common.DB.CommonDBControls
 {
     /// <summary>
-    /// The namespace of the common database controls that the data migration (042, Migration.10) imports; none of its members is called yet.
+    /// The namespace of the common database controls that the data migration (042, Migration.Interchanges) imports; none of its members is called yet.
     /// </summary>
     public static class CommonDBControlsHelpers
     {
@@ -181,7 +181,7 @@ namespace VELVATEC.Common.Interfaces
 namespace VELVATEC.Common.WinForms.ToolBar
 {
     /// <summary>
-    /// The namespace of the toolbar helpers that the data migration (042, Migration.10) imports; none of its members is called yet.
+    /// The namespace of the toolbar helpers that the data migration (042, Migration.Interchanges) imports; none of its members is called yet.
     /// </summary>
     public static class CommonToolBar
     {
