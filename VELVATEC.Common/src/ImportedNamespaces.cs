@@ -131,7 +131,7 @@ namespace VELVATEC.Common.DB.CommonDBControls
 namespace VELVATEC.Common.DB.DALUtils.SQLStatementComponents
 {
     /// <summary>
-    /// The namespace of the SQL statement components that the data migration (042, Migration.21) imports; none of its members is called yet.
+    /// The namespace of the SQL statement components that the data migration (042, Migration.NetworkReference) imports; none of its members is called yet.
     /// </summary>
     public static class SQLStatementComponentHelpers
     {
