@@ -4,7 +4,7 @@ using LorlaRel.RENNORIX.WinForms;
 namespace PreciseConverter
 {
     // The designer half of Form1 was missing: the fields are declared in Form1.cs, the handlers in
-    // Form1.2.cs ... Form1.9.cs. Box positions and widths are set again at run time by FormatForm1
+    // the other Form1.*.cs pieces. Box positions and widths are set again at run time by FormatForm1
     // and the menu handlers; this places the controls inside the boxes and wires the handlers.
     public partial class Form1
     {
