@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.Charts
 {
-    public class Chart3DDataMendsTests
+    public class Chart3DDataAndStyleTests
     {
         [Fact]
         public void PointDataFileKeepsItsHoleValue()
