@@ -9,7 +9,7 @@ namespace Tests.Charts
 	/// Cases for the 3D chart's mends of issue 43; the classes are internal, so they are reached by
 	/// reflection.
 	/// </summary>
-	public class Chart3DMendsTests
+	public class Chart3DSerializerAndResizerTests
 	{
 		private static readonly Assembly ChartAssembly = typeof(C1Chart3D).Assembly;
 		private const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
