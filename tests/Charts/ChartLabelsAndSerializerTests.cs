@@ -11,7 +11,7 @@ namespace Tests.Charts
 	/// Cases for the chart library's mends of issue 39; the classes are internal, so they are
 	/// reached by reflection.
 	/// </summary>
-	public class ChartMendsATests
+	public class ChartLabelsAndSerializerTests
 	{
 		private static readonly Assembly ChartAssembly = typeof(C1Chart).Assembly;
 		private const BindingFlags AnyInstance = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
