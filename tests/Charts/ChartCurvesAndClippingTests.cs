@@ -10,7 +10,7 @@ using Xunit;
 namespace Tests.Charts
 {
 	// The classes tested here are internal to the chart assembly, so they are reached by reflection.
-	public class ChartMendsBTests
+	public class ChartCurvesAndClippingTests
 	{
 		private const BindingFlags Any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Static | BindingFlags.Instance;
 
