@@ -7,7 +7,7 @@ using Xunit;
 namespace Tests.ControlBase
 {
     [Collection("ControlBase WinForms")]
-    public class ThemeBrushMendsTests
+    public class ThemeBrushTests
     {
         private static readonly Assembly SplitContainer = typeof(VisualStyle).Assembly;
 
