@@ -9,7 +9,7 @@ using Xunit;
 namespace Tests.ControlBase
 {
     [Collection("ControlBase WinForms")]
-    public class BrataRelMendTests
+    public class BrataRelInputTests
     {
         // A masked text box that does not reset on space keeps that setting through a saved and
         // reloaded layout.
