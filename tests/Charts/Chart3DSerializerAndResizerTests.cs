@@ -6,8 +6,8 @@ using Xunit;
 namespace Tests.Charts
 {
 	/// <summary>
-	/// Cases for the 3D chart's mends of issue 43; the classes are internal, so they are reached by
-	/// reflection.
+	/// Cases for the 3D chart's object serializer and control resizer; the classes are internal, so they
+	/// are reached by reflection.
 	/// </summary>
 	public class Chart3DSerializerAndResizerTests
 	{
