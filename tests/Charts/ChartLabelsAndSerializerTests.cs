@@ -8,8 +8,8 @@ using Xunit;
 namespace Tests.Charts
 {
 	/// <summary>
-	/// Cases for the chart library's mends of issue 39; the classes are internal, so they are
-	/// reached by reflection.
+	/// Cases for the chart library's value labels, polyline clipping, regression, serializer,
+	/// annotations, markers and labels; the classes are internal, so they are reached by reflection.
 	/// </summary>
 	public class ChartLabelsAndSerializerTests
 	{
