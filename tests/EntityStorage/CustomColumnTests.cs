@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests.EntityStorage
 {
-	public class CustomColumnMendsTests
+	public class CustomColumnTests
 	{
 		// A new field's identifier is its label's safe name plus the tick count; with a label of up to 50
 		// characters it still fits the 50-character Name column.
