@@ -48,7 +48,7 @@ namespace Tests.EntityStorage
 	}
 
 	[Collection("EntityStorage")]
-	public class StorageMendsA41Tests
+	public class DBSetAndInitializerTests
 	{
 		// A record whose table has a column named like ID... is stored on SQLite, and a column of a stored
 		// table is found.
