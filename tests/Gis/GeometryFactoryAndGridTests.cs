@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class GeometryMendsIssue47G4Tests
+    public class GeometryFactoryAndGridTests
     {
         [Theory]
         [InlineData(false)]
