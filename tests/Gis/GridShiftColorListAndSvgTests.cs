@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class InternalMendsIssue45G3Tests
+    public class GridShiftColorListAndSvgTests
     {
         static readonly Assembly kernel = typeof(LorlaRel.RENNORIX.__Global).Assembly;
         const BindingFlags all = BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic;
