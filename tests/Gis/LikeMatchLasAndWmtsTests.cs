@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class KernelMendsIssue45G1Tests
+    public class LikeMatchLasAndWmtsTests
     {
         static readonly Assembly kernel = typeof(LorlaRel.RENNORIX.__Global).Assembly;
 
