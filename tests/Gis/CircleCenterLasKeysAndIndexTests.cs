@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class KernelMendsIssue45G2Tests
+    public class CircleCenterLasKeysAndIndexTests
     {
         static readonly Assembly kernel = typeof(LorlaRel.RENNORIX.__Global).Assembly;
 
