@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class KernelMendsIssue45G4Tests
+    public class SaxNurbsAndS57Tests
     {
         static readonly Assembly kernel = typeof(LorlaRel.RENNORIX.__Global).Assembly;
 
