@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class KernelMendsIssue45G6Tests
+    public class ShapeCommandQgisSlopeAndRendererTests
     {
         static readonly Assembly kernel = typeof(LorlaRel.RENNORIX.__Global).Assembly;
         const BindingFlags any = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
