@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class KernelMendsIssue45G8Tests
+    public class LineSymbolAndCentralParallelTests
     {
         [Fact]
         public void ALineSymbolStaysInvalidWhenValidatedAgain()
