@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class KernelMendsIssue47G2Tests
+    public class CrsAliasHueAndExtentTests
     {
         [Fact]
         public void Crs27AliasNamesNad27()
