@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class KernelMendsIssue49G1Tests
+    public class BufferedStreamAndTwkbTests
     {
         static T Ring<T>(T shp, params double[] xy) where T : DRAROVEL_Shape
         {
