@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class KernelMendsIssue49G2Tests
+    public class FieldRuleWindingAndProjectionTests
     {
         const string Wgs84 = "GEOGCS[\"WGS_84\",DATUM[\"WGS_1984\",SPHEROID[\"WGS_84\",6378137,298.257223563]]," +
                               "PRIMEM[\"Greenwich\",0],UNIT[\"degree\",0.0174532925199433]]";
