@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class KernelMendsIssue49G3Tests
+    public class MatrixPrintLayoutAndChartParamsTests
     {
         static double[][] Copy(double[][] rows) => rows.Select(r => (double[])r.Clone()).ToArray();
 
