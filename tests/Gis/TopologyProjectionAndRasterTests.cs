@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class KernelMendsIssue49G5Tests
+    public class TopologyProjectionAndRasterTests
     {
         static DRAROVEL_Shape Shape(string kind)
         {
