@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class KernelMendsIssue49G7Tests
+    public class PvlControlsAndProjectionTests
     {
         static readonly Assembly kernel = typeof(LorlaRel.RENNORIX.__Global).Assembly;
 
