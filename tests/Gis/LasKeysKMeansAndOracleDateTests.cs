@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class KernelMendsIssue49G8Tests
+    public class LasKeysKMeansAndOracleDateTests
     {
         static readonly Assembly kernel = typeof(LorlaRel.RENNORIX.__Global).Assembly;
         const BindingFlags all = BindingFlags.Public | BindingFlags.NonPublic | BindingFlags.Instance | BindingFlags.Static;
