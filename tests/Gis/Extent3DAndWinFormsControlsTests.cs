@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class KernelMendsIssue51G4Tests
+    public class Extent3DAndWinFormsControlsTests
     {
         static Control Internal(string name)
         {
