@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class KernelMendsIssue51G5Tests
+    public class ConvexHullUrlAndEllipsoidTests
     {
         [Theory]
         // A column at x 2 holds (2 2) below (2 3); (2 2) lies above the lower edge (0 2)-(3 1).
