@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class LayerMendsIssue47G5Tests
+    public class LayerMifStyleTests
     {
         static readonly Assembly kernel = typeof(LorlaRel.RENNORIX.__Global).Assembly;
 
