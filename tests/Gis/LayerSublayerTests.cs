@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class LayerMendsIssue47G6Tests
+    public class LayerSublayerTests
     {
         [Theory]
         [InlineData(false)]
