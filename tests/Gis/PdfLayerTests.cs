@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class PdfMendsIssue47G7Tests
+    public class PdfLayerTests
     {
         static string Write(string caption)
         {
