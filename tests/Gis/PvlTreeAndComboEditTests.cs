@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class PvlControlsMendsIssue45G5Tests
+    public class PvlTreeAndComboEditTests
     {
         static DRAROVEL_PvlContext NewContext()
         {
