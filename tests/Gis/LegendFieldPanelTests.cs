@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class PvlControlsMendsIssue47G1Tests
+    public class LegendFieldPanelTests
     {
         static readonly Assembly kernel = typeof(LorlaRel.RENNORIX.__Global).Assembly;
 
