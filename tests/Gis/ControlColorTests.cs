@@ -6,7 +6,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class PvlControlsMendsIssue49G6Tests
+    public class ControlColorTests
     {
         static DRAROVEL_PvlEdit Edit(object form, string name)
         {
