@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class ShapeMendsIssue47G8Tests
+    public class ShapeTests
     {
         static DRAROVEL_ShapeArc Arc(DRAROVEL_DimensionType dim, params double[] xy)
         {
