@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class UnitsMendsIssue47G3Tests
+    public class CSUnitsTests
     {
         [Theory]
         [InlineData(false)]
