@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class VpfMendsIssue45G7Tests
+    public class VpfDateAndTableTests
     {
         static readonly Assembly kernel = typeof(LorlaRel.RENNORIX.__Global).Assembly;
 
