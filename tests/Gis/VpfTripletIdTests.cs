@@ -3,7 +3,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class VpfMendsIssue51G2Tests
+    public class VpfTripletIdTests
     {
         static readonly Assembly kernel = typeof(LorlaRel.RENNORIX.__Global).Assembly;
 
