@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class XmlMendsIssue51G6Tests
+    public class XmlDocumentAndSaxTests
     {
         class UriCollector : DRAROVEL_SAXContentHandler
         {
