@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class KernelMendTests
+    public class XmlEncodingContourAndArcTests
     {
         static readonly Assembly kernel = typeof(LorlaRel.RENNORIX.__Global).Assembly;
 
