@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Gis
 {
-    public class DynamicBinderMendTests
+    public class DynamicBinderOperationAndCallTests
     {
         public class Target
         {
