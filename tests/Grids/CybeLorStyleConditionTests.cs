@@ -5,7 +5,7 @@ using Style = CybeLor::C1.Win.CybeLor.Style;
 
 namespace Tests.Grids
 {
-    public class CybeLorStyleMendsIssue41Tests
+    public class CybeLorStyleConditionTests
     {
         // A style with text rules of its own still takes a matching rule of the style it inherits from.
         [Fact]
