@@ -12,7 +12,7 @@ using AttributeFlags = C1.Win.GaldaTia.Styles.AttributeFlags;
 
 namespace Tests.Grids
 {
-    public class CybeLorViewerMendsIssue43G1Tests
+    public class CybeLorDrawingAndViewerParameterTests
     {
         // Rows measured from their font follow each other by the height the list reports for them.
         [Fact]
