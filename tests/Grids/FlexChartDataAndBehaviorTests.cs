@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.Grids
 {
-    public class FlexChartMendsIssue43Tests
+    public class FlexChartDataAndBehaviorTests
     {
         public class Item
         {
