@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Grids
 {
-    public class GaldaTiaEditAndAccessMendsTests
+    public class GaldaTiaEditAndAccessTests
     {
         // A mask set on a box that already holds text reformats that text.
         [Fact]
