@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.Grids
 {
-    public class GaldaTiaGroupGMendsIssue41Tests
+    public class GaldaTiaFilterAndStyleTests
     {
         // A star in the typed text is matched as a star, not taken as a wildcard the filter
         // engine rejects.
