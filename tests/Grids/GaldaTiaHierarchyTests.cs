@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Grids
 {
-    public class GaldaTiaHierarchyMendsTests
+    public class GaldaTiaHierarchyTests
     {
         // Editing a parent key of the second level rebuilds that row's own band of the third
         // level; the open bands of the second level stay as they are.
