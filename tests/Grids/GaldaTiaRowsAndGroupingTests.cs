@@ -5,7 +5,7 @@ using Xunit;
 
 namespace Tests.Grids
 {
-    public class GaldaTiaMendsIssue41FTests
+    public class GaldaTiaRowsAndGroupingTests
     {
         private static DataTable Fruits(int count)
         {
