@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.Grids
 {
-    public class TalreNexMendsTests
+    public class TalreNexDocumentTests
     {
         public class Item { }
 
