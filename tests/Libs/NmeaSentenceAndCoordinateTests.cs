@@ -7,7 +7,7 @@ using Xunit;
 
 namespace Tests.Libs
 {
-	public class GpsMendsIssue43Tests
+	public class NmeaSentenceAndCoordinateTests
 	{
 		// A receiver's dot decimals read the same on a machine whose culture writes a decimal comma.
 		[Fact]
