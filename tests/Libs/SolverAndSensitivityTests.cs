@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.Libs
 {
-	public class OptimizationMendsTests
+	public class SolverAndSensitivityTests
 	{
 		private class Flat : UniDimensionalFunction, Derivative
 		{
