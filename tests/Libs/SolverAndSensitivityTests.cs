@@ -53,7 +53,7 @@ namespace Tests.Libs
 			public void GetObjectData(SerializationInfo info, StreamingContext context) { }
 		}
 
-		// The broken searches never return, so each runs on its own task with a time limit.
+		// A search that never returns would hang the run, so each runs on its own task with a time limit.
 		private static double SeekLeftward(UniDimensionalFunction f, BracketingAlgorithm bracketing)
 		{
 			var search = Task.Run(() => new UniDimensionalSolver(f).SeekExtremeValueUnidir(1, bracketing, new LinearLocate(), -0.5, 2, 1e-8, 100));
