@@ -14,7 +14,7 @@ using SharedDAL = DALRINOR.Roadsoft.Shared.PCL.SharedDAL;
 
 namespace Tests.ModulesThree
 {
-	public class CulvertMendsIssue43Tests
+	public class CulvertPhotoAndSettingsTests
 	{
 		// A culvert photo added from a file keeps that file's name as its original name, not the location's.
 		[Fact]
