@@ -18,7 +18,7 @@ using PropertyGrid = VisualHint.SmartPropertyGrid.PropertyGrid;
 
 namespace Tests.ModulesThree
 {
-	public class SignMendsIssue41Tests
+	public class SignFormsAndImageImportTests
 	{
 		// Cancelling the edit of a measurement leaves it as it was, though the grid wrote a new reading into it.
 		[Fact]
@@ -48,7 +48,7 @@ namespace Tests.ModulesThree
 			db.Answer.Columns.Add("hasImage", typeof(bool));
 			db.Answer.Columns.Add("SignType", typeof(byte));
 			db.Answer.Rows.Add("R1-1", "Stop", false, 1);
-			string folder = Path.Combine(Path.GetTempPath(), "SignMendsIssue41Tests");
+			string folder = Path.Combine(Path.GetTempPath(), "SignFormsAndImageImportTests");
 			Directory.CreateDirectory(folder);
 			try
 			{
