@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.ModulesThree
 {
-	public class TalvaDorMendsIssue41Tests
+	public class TalvaDorAggregatorAndAttributeFormTests
 	{
 		// Adjoining pieces of one project stored out of milepost order still merge into one.
 		[Fact]
