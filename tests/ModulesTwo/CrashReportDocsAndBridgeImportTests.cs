@@ -17,7 +17,7 @@ using Xunit;
 
 namespace Tests.ModulesTwo
 {
-	public class CrashMendsTests
+	public class CrashReportDocsAndBridgeImportTests
 	{
 		private static void Connect(Func<string, DataTable> answerFor)
 		{
