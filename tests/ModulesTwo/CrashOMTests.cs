@@ -9,7 +9,7 @@ using Xunit;
 
 namespace Tests.ModulesTwo
 {
-	public class CrashOMMendsTests
+	public class CrashOMTests
 	{
 		private static Tests.SharedModels.ScriptedProvider Connect()
 		{
