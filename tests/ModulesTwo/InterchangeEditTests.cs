@@ -11,7 +11,7 @@ using InterchangeItem = VELVATEC.Roadsoft.Interchange.Interchange;
 
 namespace Tests.ModulesTwo
 {
-	public class InterchangeMendsTests
+	public class InterchangeEditTests
 	{
 		// Every interchange code table answers with the same two codes.
 		private static void Connect()
