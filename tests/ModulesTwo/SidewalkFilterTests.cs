@@ -10,7 +10,7 @@ using Xunit;
 
 namespace Tests.ModulesTwo
 {
-	public class SidewalkMendsTests
+	public class SidewalkFilterTests
 	{
 		// Under a comma-decimal culture the range picker writes "12~0,5~1,2"; the sidewalk's and the core filter read it so
 		// and still give SQL decimals with a point.
