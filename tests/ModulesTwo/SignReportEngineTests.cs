@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.ModulesTwo
 {
-	public class SignReportEngineMendsTests
+	public class SignReportEngineTests
 	{
 		// A generic field that was never given a label (NULL in SIGN_GenericRef) is offered with an empty label;
 		// the sign reports still open.
