@@ -4,7 +4,7 @@ using Xunit;
 
 namespace Tests.RoadsoftCore
 {
-	public class MapCommandLineMendsTests
+	public class MapCommandLineSwitchTests
 	{
 		// The Map's parser is internal to the program; it is made the way Utils.InitializeCommandLineArgs makes it.
 		private static object Parse(params string[] args)
