@@ -8,7 +8,7 @@ using Xunit;
 
 namespace Tests.SharedModels
 {
-	public class BridgeOMMendsTests
+	public class BridgeLookupEditorTests
 	{
 		// A bridge with a rating is edited, then one with none: closing the list without picking keeps no
 		// value, not the rating of the bridge before.
