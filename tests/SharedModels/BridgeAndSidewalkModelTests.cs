@@ -15,7 +15,7 @@ using SharedTsqlDAL = DALRINOR.Roadsoft.Shared.TSQL.PCL.DAL;
 
 namespace Tests.SharedModels
 {
-	public class BridgeSidewalkOMMendsIssue41Tests
+	public class BridgeAndSidewalkModelTests
 	{
 		private sealed class BridgeList : IBridgeOMDataAccessLayer, IBridgeDAL
 		{
