@@ -14,7 +14,7 @@ namespace Tests.SharedModels
 	/// <summary>
 	/// The shared models' lengths, filter fields, images and linear references on plain input.
 	/// </summary>
-	public class SharedPclMendsTests
+	public class SharedPclModelTests
 	{
 		[Fact]
 		public void FootSetToMetersConvertsToMeters()
