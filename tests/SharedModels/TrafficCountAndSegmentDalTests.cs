@@ -8,7 +8,7 @@ using TrafficCountDAL = VELVATEC.Roadsoft.TrafficCount.OM.DAL;
 
 namespace Tests.SharedModels
 {
-	public class TrafficCountSegmentMendsIssue43Tests
+	public class TrafficCountAndSegmentDalTests
 	{
 		private sealed class TrafficCountOM : ITrafficCountOMDataAccessLayer
 		{
