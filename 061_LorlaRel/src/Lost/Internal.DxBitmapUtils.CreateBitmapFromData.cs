@@ -3,7 +3,7 @@ using System.Drawing;
 namespace Internal
 {
   /// <summary>
-  /// The Direct2D bitmap helpers of Internal.2.3.cs; this part holds the helper that its
+  /// The Direct2D bitmap helpers of DirectWriteFontsAndDxBitmaps.cs; this part holds the helper that its
   /// CreateFromGdiBitmap and CreateFromTexture call, written from those callers.
   /// </summary>
   internal static partial class DxBitmapUtils
