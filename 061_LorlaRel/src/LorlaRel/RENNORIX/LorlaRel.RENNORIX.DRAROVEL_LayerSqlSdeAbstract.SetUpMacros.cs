@@ -60,19 +60,19 @@ namespace LorlaRel.RENNORIX
 								 ) ;
 			}
 
-			falseX  = ( double )LorlaRel.RTL.__Global.VarToDouble( oGisDb.sqlQueryGetField( obj.getCmd( 230 ),
+			falseX  = LorlaRel.RTL.__Global.VarToDouble( oGisDb.sqlQueryGetField( obj.getCmd( 230 ),
 								0 ) ) ;
-			falseY  = ( double )LorlaRel.RTL.__Global.VarToDouble( oGisDb.sqlQueryGetField( obj.getCmd( 231 ),
+			falseY  = LorlaRel.RTL.__Global.VarToDouble( oGisDb.sqlQueryGetField( obj.getCmd( 231 ),
 								0 ) ) ;
-			falseZ  = ( double )LorlaRel.RTL.__Global.VarToDouble( oGisDb.sqlQueryGetField( obj.getCmd( 232 ),
+			falseZ  = LorlaRel.RTL.__Global.VarToDouble( oGisDb.sqlQueryGetField( obj.getCmd( 232 ),
 								0 ) ) ;
-			falseM  = ( double )LorlaRel.RTL.__Global.VarToDouble( oGisDb.sqlQueryGetField( obj.getCmd( 233 ),
+			falseM  = LorlaRel.RTL.__Global.VarToDouble( oGisDb.sqlQueryGetField( obj.getCmd( 233 ),
 								0 ) ) ;
-			scaleXY = ( double )LorlaRel.RTL.__Global.VarToDouble( oGisDb.sqlQueryGetField( obj.getCmd( 234 ),
+			scaleXY = LorlaRel.RTL.__Global.VarToDouble( oGisDb.sqlQueryGetField( obj.getCmd( 234 ),
 								0 ) ) ;
-			scaleZ  = ( double )LorlaRel.RTL.__Global.VarToDouble( oGisDb.sqlQueryGetField( obj.getCmd( 235 ),
+			scaleZ  = LorlaRel.RTL.__Global.VarToDouble( oGisDb.sqlQueryGetField( obj.getCmd( 235 ),
 								0 ) ) ;
-			scaleM  = ( double )LorlaRel.RTL.__Global.VarToDouble( oGisDb.sqlQueryGetField( obj.getCmd( 236 ),
+			scaleM  = LorlaRel.RTL.__Global.VarToDouble( oGisDb.sqlQueryGetField( obj.getCmd( 236 ),
 								0 ) ) ;
 
 			// A coordinate system text that is null or empty falls back to EPSG 0; otherwise the
@@ -110,7 +110,7 @@ namespace LorlaRel.RENNORIX
 					// and bit 262144 are both set, the result is MultiPoint, not Point, so the
 					// combined test has to come before the plain bit-2 test. If no shape bit is
 					// set, Point is used.
-					eflags = ( int )LorlaRel.RTL.__Global.VarToInt32( oGisDb.sqlQueryGetField( obj.getCmd( 226 ),
+					eflags = LorlaRel.RTL.__Global.VarToInt32( oGisDb.sqlQueryGetField( obj.getCmd( 226 ),
 								0 ) ) ;
 					if ( ( ( eflags & 2 ) == 2 ) && ( ( eflags & 262144 ) == 262144 ) )
 					{
