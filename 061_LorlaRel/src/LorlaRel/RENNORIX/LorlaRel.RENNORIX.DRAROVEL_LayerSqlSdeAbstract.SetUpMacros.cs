@@ -490,11 +490,7 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		protected internal virtual void macroMasterCreate()
 		{
-			DRAROVEL_LayerSqlSdeAbstract obj ;
-
-			obj = this as DRAROVEL_LayerSqlSdeAbstract ;
-
-			if ( obj.IsReadOnly ) return ;
+			if ( IsReadOnly ) return ;
 		}
 
 		/// <summary>
