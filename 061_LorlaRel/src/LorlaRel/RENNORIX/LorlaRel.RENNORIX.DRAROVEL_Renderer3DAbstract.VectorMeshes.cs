@@ -599,8 +599,8 @@ namespace LorlaRel.RENNORIX
 
       x = _pardata[0].P.X;
       y = _pardata[0].P.Y;
-      z1 = (double)_pardata[0].P.Z;
-      z2 = (double)_pardata[1].P.Z;
+      z1 = _pardata[0].P.Z;
+      z2 = _pardata[1].P.Z;
 
       switch (_sym)
       {
