@@ -1310,7 +1310,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			var zoom = fGIS_IView.Zoom ;
 			var pt   = MapToScreen( CenterPtg );
 
-			fWndHelper.DoZoom((double)pt.X,(double)pt.Y,value/zoom,true,false);
+			fWndHelper.DoZoom(pt.X,pt.Y,value/zoom,true,false);
 			fGIS_IView.Zoom = value;
 		}
 
@@ -1346,7 +1346,7 @@ namespace LorlaRel.RENNORIX.WinForms
 			var zoom = fGIS_IView.ZoomEx ;
 			var pt   = MapToScreen( CenterPtg );
 
-			fWndHelper.DoZoom((double)pt.X,(double)pt.Y,value/zoom,true,false);
+			fWndHelper.DoZoom(pt.X,pt.Y,value/zoom,true,false);
 			fGIS_IView.ZoomEx = value;
 		}
 
