@@ -110,7 +110,7 @@ namespace Internal
         */
         internal void readFeatureClasses()
         {
-            ArW featureClass;
+            VpfFeatureClass featureClass;
             orM tblDirectory;
             string dirPath;
             TObjectList<object> tblFeatures;
@@ -142,7 +142,7 @@ namespace Internal
                                 // padded.
                                 featureName = LorlaRel.RTL.__Global.Trim(
                                     tblFeature.GetAttr("feature_class").BVXL());
-                                featureClass = new ArW(this, featureName,
+                                featureClass = new VpfFeatureClass(this, featureName,
                                     path);
                                 featureClasses.Add(featureClass);
                                 i++;
@@ -177,7 +177,7 @@ namespace Internal
             int i, j;
             VPFFeature tblFeature;
             string attribute, tableName, typeName;
-            ArW featureClass;
+            VpfFeatureClass featureClass;
             grg featureType;
             bool isPresent;
             int last;
@@ -236,7 +236,7 @@ namespace Internal
                                         classLast++;
                                         do
                                         {
-                                            featureClass = featureClasses[j] as ArW;
+                                            featureClass = featureClasses[j] as VpfFeatureClass;
                                             // Only the first matching feature class gets the type;
                                             // rows matching no class are dropped.
                                             if (typeName == featureClass.OVtX())
@@ -279,7 +279,7 @@ namespace Internal
                     classLast++;
                     do
                     {
-                        featureClass = featureClasses[j] as ArW;
+                        featureClass = featureClasses[j] as VpfFeatureClass;
                         featureType = new grg(featureClass);
                         featureTypes.Add(featureType);
                         j++;
@@ -331,12 +331,12 @@ namespace Internal
        * @param idx Area Feature index.
        * @return Area Feature object or null
        */
-        protected internal ArW internalFeatureClass(int idx)
+        protected internal VpfFeatureClass internalFeatureClass(int idx)
         {
-            ArW result;
+            VpfFeatureClass result;
             if (idx >= 0 && idx < featureClasses.Count)
             {
-                result = featureClasses[idx] as ArW;
+                result = featureClasses[idx] as VpfFeatureClass;
             }
             else
             {
@@ -346,9 +346,9 @@ namespace Internal
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public ArW GetFeatureClass(int idx)
+        public VpfFeatureClass GetFeatureClass(int idx)
         {
-            ArW result = internalFeatureClass(idx);
+            VpfFeatureClass result = internalFeatureClass(idx);
             return result;
         }
 

@@ -15,7 +15,7 @@ namespace Internal
          * @param featureClass owning feature class
          * @param row record of the 'char.vdt' table
          */
-        public grg(ArW featureClass, VPFFeature row) :
+        public grg(VpfFeatureClass featureClass, VPFFeature row) :
   base()
         {
             this.featureClass = featureClass;
@@ -72,7 +72,7 @@ namespace Internal
             featureId = name;
         }
 
-        public grg(ArW featureClass) :
+        public grg(VpfFeatureClass featureClass) :
      base()
         {
             this.featureClass = featureClass;
@@ -181,7 +181,7 @@ namespace Internal
         * @return Returns owning feature class object.
         */
         [System.Runtime.CompilerServices.SpecialName]
-        public ArW GetFeatureClass()
+        public VpfFeatureClass GetFeatureClass()
         {
             return featureClass;
         }
@@ -207,7 +207,7 @@ namespace Internal
 
         private string description;
 
-        private ArW featureClass;
+        private VpfFeatureClass featureClass;
 
         private DRAROVEL_ShapeType shapeType;
     }

@@ -6,7 +6,7 @@ using System;
     /// One feature class of a coverage: the tables reached from its "fcs" rows, the key relations
     /// between them, and the geometry reader chosen from the first primitive table found.
     /// </summary>
-    internal class ArW : LorlaRel.RTL.DRAROVEL_Object {
+    internal class VpfFeatureClass : LorlaRel.RTL.DRAROVEL_Object {
         private Wre coverage;
         private string path;
         private LorlaRel.RTL.TObjectList<object> featureClasses;
@@ -23,7 +23,7 @@ using System;
         internal void WVtb(
             VPFFeature row
         ) {
-            ArW self = this;
+            VpfFeatureClass self = this;
             string table1_name = row.GetAttr("table1").BVXL();
             string table1_key = row.GetAttr("table1_key").BVXL();
             string table2_name = row.GetAttr("table2").BVXL();
@@ -72,7 +72,7 @@ using System;
         internal void GVt5(
             orM featureClass
         ) {
-            ArW self = this;
+            VpfFeatureClass self = this;
             if (self.BVtc().IndexOf(featureClass) < 0) {
                 self.BVtc().Add(featureClass);
             }
@@ -84,7 +84,7 @@ using System;
         internal void rVtp(
             string tableName
         ) {
-            ArW self = this;
+            VpfFeatureClass self = this;
             if (self.vVtP() != null)
                 return;
             if ((tableName == "edg")) {
@@ -116,7 +116,7 @@ using System;
             base.doDestroy();
         }
 
-        public ArW(
+        public VpfFeatureClass(
             Wre coverage,
             string databasePath,
             string path
@@ -164,7 +164,7 @@ using System;
         }
 
         public string eVtV() {
-            ArW self = this;
+            VpfFeatureClass self = this;
             string Result = self.OVtX();
             return Result;
         }
