@@ -443,9 +443,9 @@ namespace Internal
 }
 namespace Internal
 {
-    internal class vZs : HydrologyOperation
+    internal class HydrologySink : HydrologyOperation
     {
-        public vZs()
+        public HydrologySink()
         {
           avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
           cc6.VTki();

@@ -332,7 +332,7 @@ namespace LorlaRel.RENNORIX
           )
         {
             // A worker used only for this call and freed in finally.
-            var sink = new vZs();
+            var sink = new HydrologySink();
             try
             {
                 sink.FBusyManager = busyEventManager;
