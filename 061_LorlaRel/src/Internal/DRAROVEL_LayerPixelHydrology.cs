@@ -486,7 +486,7 @@ namespace Internal {
     /// integer gradient over each flat. The result either sets flow directions or raises elevations
     /// slightly.
     /// </summary>
-    internal class MZc : HydrologyOperation
+    internal class HydrologyResolveFlat : HydrologyOperation
     {
 
         /// <summary>
@@ -1204,7 +1204,7 @@ namespace Internal {
           }
         }
 
-        public MZc()
+        public HydrologyResolveFlat()
         {
           avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
           cc6.VTki();

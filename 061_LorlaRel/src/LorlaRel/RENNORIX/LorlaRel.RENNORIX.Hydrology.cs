@@ -299,7 +299,7 @@ namespace LorlaRel.RENNORIX
         {
             // A worker used only for this call; the DEM and the flow direction grid are both
             // passed in.
-            var resolve = new MZc();
+            var resolve = new HydrologyResolveFlat();
             try
             {
                 resolve.FBusyManager = busyEventManager;
