@@ -1356,9 +1356,9 @@ namespace Internal {
       }
     }
 
-    internal class uZM : HydrologyOperation
+    internal class HydrologyFlowAccumulation : HydrologyOperation
     {
-        public uZM()
+        public HydrologyFlowAccumulation()
         {
           avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
           cc6.VTki();

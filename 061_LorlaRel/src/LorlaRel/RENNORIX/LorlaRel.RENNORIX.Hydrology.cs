@@ -219,7 +219,7 @@ namespace LorlaRel.RENNORIX
           )
         {
             // A worker used only for this call and freed in finally.
-            var accumulation = new uZM();
+            var accumulation = new HydrologyFlowAccumulation();
             try
             {
                 accumulation.FBusyManager = busyEventManager;
