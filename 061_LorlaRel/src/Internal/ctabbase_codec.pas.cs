@@ -400,7 +400,7 @@ namespace Internal
 						record = new mbS(); // TObjRegion.Create
 						break;
 					case DRAROVEL_ShapeType.MultiPoint:
-						record = new Db1(); // TObjMultipoint.Create
+						record = new MapMultiPointRecord(); // TObjMultipoint.Create
 						break;
 					case DRAROVEL_ShapeType.Null:
 						record = new Jbt(); // TObjGenericRecord.Create

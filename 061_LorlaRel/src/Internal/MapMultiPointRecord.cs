@@ -29,11 +29,11 @@ namespace Internal
     /// Writer for a multi-point shape. The label point is the first vertex, cached after the first
     /// lookup.
     /// </summary>
-    internal class Db1 : Jbt
+    internal class MapMultiPointRecord : Jbt
     {
         private bool labelPointCached = default (Boolean);
         private DRAROVEL_Point labelPoint = new LorlaRel.RENNORIX.DRAROVEL_Point();
-        public Db1()
+        public MapMultiPointRecord()
             : base()
         {
             unchecked
@@ -51,7 +51,7 @@ namespace Internal
         {
             unchecked
             {
-                Db1 self =this ;
+                MapMultiPointRecord self =this ;
                 Point pt ,
                       labelPt = new Point();
                 ard rec ;
@@ -107,7 +107,7 @@ namespace Internal
         {
             unchecked
             {
-                Db1 self =this ;
+                MapMultiPointRecord self =this ;
                 if (BVNS .ShapeType ==DRAROVEL_ShapeType .MultiPoint )
                 {
                     tVNq = 53;
@@ -172,18 +172,18 @@ namespace Internal
             {
                 unchecked
                 {
-                    Instance = new Db1.MetaClass();
+                    Instance = new MapMultiPointRecord.MetaClass();
                 }
             }
 
             public override Type ActualType()
             {
-                return typeof(Db1);
+                return typeof(MapMultiPointRecord);
             }
 
             public override object @new()
             {
-                return new Db1();
+                return new MapMultiPointRecord();
             }
         }
     }
