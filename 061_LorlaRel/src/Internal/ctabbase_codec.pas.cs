@@ -386,11 +386,11 @@ namespace Internal
 						// A point becomes a text record only when it has a non-empty label and the
 						// flag is off; every other point becomes a plain point record.
 						if (labelAsPoint)
-							record = new YbC();
+							record = new MapPointRecord();
 						else if (!LorlaRel.RTL.__Global.IsStringEmpty(shape.GetLabel()))
 							record = new sb0();
 						else
-							record = new YbC();
+							record = new MapPointRecord();
 						break;
 					case DRAROVEL_ShapeType.Arc:
 						record = new zbj(); // TObjPolyline.Create

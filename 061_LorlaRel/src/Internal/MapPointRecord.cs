@@ -28,10 +28,10 @@ namespace Internal
     /// <summary>
     /// Writer for a single point drawn with the symbol style.
     /// </summary>
-    internal class YbC : Jbt
+    internal class MapPointRecord : Jbt
     {
 
-        public YbC()
+        public MapPointRecord()
             : base()
         {
              NVNN = 1;
@@ -103,18 +103,18 @@ namespace Internal
             {
                 unchecked
                 {
-                    Instance = new YbC.MetaClass();
+                    Instance = new MapPointRecord.MetaClass();
                 }
             }
 
             public override Type ActualType()
             {
-                return typeof(YbC);
+                return typeof(MapPointRecord);
             }
 
             public override object @new()
             {
-                return new YbC();
+                return new MapPointRecord();
             }
         }
     }
