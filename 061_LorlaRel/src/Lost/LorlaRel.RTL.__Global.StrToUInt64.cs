@@ -3,7 +3,7 @@ namespace LorlaRel.RTL
   public static partial class __Global
   {
     /// <summary>
-    /// Written from its caller (the PVL legend pixel page De7, which reads a colour cell as an
+    /// Written from its caller (the PVL legend pixel page LegendPixelTab, which reads a colour cell as an
     /// unsigned ARGB value): unsigned 64-bit integer from a string, as TryStrToUInt64 reads it;
     /// raises on a bad string, as StrToInt64 does.
     /// </summary>

@@ -9,7 +9,7 @@ namespace Internal {
 
     #pragma warning disable 1591
 
-    internal class De7 : DRAROVEL_PvlPanelLegendFormCT
+    internal class LegendPixelTab : DRAROVEL_PvlPanelLegendFormCT
     {
         #region Private (private)
 
@@ -60,7 +60,7 @@ namespace Internal {
         #region Protected (protected)
 
             protected internal override void doCreate(DRAROVEL_PvlContext _context ) {
-                De7 self = this;
+                LegendPixelTab self = this;
                 base.doCreate( _context )   ;
                 gpbColors = new DRAROVEL_PvlGroupBox( self.Context ) ;
                 lblRed = new DRAROVEL_PvlLabel( gpbColors.Context ) ;
@@ -110,7 +110,7 @@ namespace Internal {
                 DRAROVEL_PvlControl above ,
                 int       vspace
             ) {
-                De7 self = this   ;
+                LegendPixelTab self = this   ;
                 base.Place( width , height , before , hspace , above , vspace )   ;
                 gpbColors.Place(
                     width -  self.Context.HMargin ,
@@ -323,7 +323,7 @@ namespace Internal {
             protected internal override
                 void initData(
                 )  {
-                De7 self = this   ;
+                LegendPixelTab self = this   ;
                 base.initData()   ;
                 // Updates are locked while controls are filled and events attached, so
                 // doLegendCallback does not save or refresh the preview partway through
@@ -728,7 +728,7 @@ namespace Internal {
             internal void doLegendCallback(
                 object _sender , DRAROVEL_ControlLegendCallbackEventArgs _args
             ) {
-                De7 self = this   ;
+                LegendPixelTab self = this   ;
                 // Code 1 asks for a full rebuild of the page from the section; any other code only
                 // saves and refreshes.
                 switch ( _args.Code ) {
@@ -795,7 +795,7 @@ namespace Internal {
             internal void doDeleteZoneClick(
                 object _sender
             ) {
-                De7 self = this     ;
+                LegendPixelTab self = this     ;
                 // A row index of -1 means no row is selected, so there is nothing to delete.
                 if (
                     grdZones.ActiveCell.Y == -1
@@ -850,7 +850,7 @@ namespace Internal {
             internal void doGridEndEdit(
                 object _sender
             ) {
-                De7 self = this ;
+                LegendPixelTab self = this ;
                 DRAROVEL_Color color = default( DRAROVEL_Color ) ;
                 String value                  ;
                 // The inEndEdit flag guards against re-entry: writing the paired cell below can
@@ -940,7 +940,7 @@ namespace Internal {
         #endregion //Internal
 
         #region .ctor
-            public De7(DRAROVEL_PvlContext _context, DRAROVEL_ControlLegendFormMVC _mvc, DRAROVEL_ControlLegendForm _form )
+            public LegendPixelTab(DRAROVEL_PvlContext _context, DRAROVEL_ControlLegendFormMVC _mvc, DRAROVEL_ControlLegendForm _form )
                 : base(_context, _mvc, _form )
             {
             }
@@ -949,23 +949,23 @@ namespace Internal {
         #region meta
             public override DRAROVEL_PvlControl.MetaClass GetMetaClass()
             {
-                return De7.MetaClass.Instance;
+                return LegendPixelTab.MetaClass.Instance;
             }
 
             public new class MetaClass : DRAROVEL_PvlPanelLegendFormCT.MetaClass
             {
-                public static readonly De7.MetaClass Instance = new De7.MetaClass();
+                public static readonly LegendPixelTab.MetaClass Instance = new LegendPixelTab.MetaClass();
 
                 protected internal MetaClass() { }
 
                 public override Type ActualType()
                 {
-                    return typeof(De7);
+                    return typeof(LegendPixelTab);
                 }
 
                 public object @new(DRAROVEL_PvlContext _context, DRAROVEL_ControlLegendFormMVC _mvc, DRAROVEL_ControlLegendForm _form)
                 {
-                    return new De7(_context, _mvc, _form );
+                    return new LegendPixelTab(_context, _mvc, _form );
                 }
             }
         #endregion
