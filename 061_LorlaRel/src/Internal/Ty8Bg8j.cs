@@ -7,14 +7,14 @@ using Ni2 = Internal.PbfValue;
 using aiD = Internal.PbfReferenceInfo;
 
 namespace Internal {
-    #region JiK
+    #region PbfGeometry
 
     /// <summary>
     /// Geometry record with a geometry type, a list of part lengths, a flat list of integer
     /// coordinates and a list of signed integer values. The constants are the field numbers handled
     /// in smso.
     /// </summary>
-    internal class JiK : MiN
+    internal class PbfGeometry : MiN
     {
         internal const int eWrF = 1;
         internal const int gWrr = 2;
@@ -119,7 +119,7 @@ namespace Internal {
         /// <summary>
         /// All three lists are created here, so the getters never return null before Destroy runs.
         /// </summary>
-        public JiK()
+        public PbfGeometry()
           : base()
         {
    mbd.rbKt();
@@ -165,9 +165,9 @@ namespace Internal {
         {
     return this.intValues ;
    }
-    } // JiK
+    } // PbfGeometry
 
-    #endregion JiK
+    #endregion PbfGeometry
 
     #region tiH
 
@@ -265,8 +265,8 @@ namespace Internal {
     #region Xib
 
     /// <summary>
-    /// Geometry record like JiK, but with a repeated list of tiH segment records between the
-    /// lengths and the coordinates. Here the coordinates are field 4, not field 3 as in JiK.
+    /// Geometry record like PbfGeometry, but with a repeated list of tiH segment records between the
+    /// lengths and the coordinates. Here the coordinates are field 4, not field 3 as in PbfGeometry.
     /// </summary>
     internal class Xib : MiN
     {
@@ -406,11 +406,11 @@ namespace Internal {
         internal const int mWSo = 6;
         internal const int YWSR = 7;
         private Wie<Ni2> attributes;
-        private JiK geometry;
+        private PbfGeometry geometry;
         private pis compressedGeometry;
         private Xib segmentedGeometry;
-        private JiK centroid;
-        private Wie<JiK> aggregateGeometries;
+        private PbfGeometry centroid;
+        private Wie<PbfGeometry> aggregateGeometries;
         private xik envelope;
         private int geometryField;
 
@@ -521,11 +521,11 @@ namespace Internal {
    mbd.rbKt();
 
    this.attributes = new Wie<Ni2>();
-   this.geometry = new JiK();
+   this.geometry = new PbfGeometry();
    this.compressedGeometry = new pis();
    this.segmentedGeometry = new Xib();
-   this.centroid = new JiK();
-   this.aggregateGeometries = new Wie<JiK>();
+   this.centroid = new PbfGeometry();
+   this.aggregateGeometries = new Wie<PbfGeometry>();
    this.envelope = new xik();
         }
         /// <summary>
@@ -539,7 +539,7 @@ namespace Internal {
 
       obj = geometry ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      geometry = (JiK)(obj) ;
+      geometry = (PbfGeometry)(obj) ;
 
       obj = compressedGeometry ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
@@ -551,11 +551,11 @@ namespace Internal {
 
       obj = centroid ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      centroid = (JiK)(obj) ;
+      centroid = (PbfGeometry)(obj) ;
 
       obj = aggregateGeometries ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      aggregateGeometries = (Wie<JiK>)(obj) ;
+      aggregateGeometries = (Wie<PbfGeometry>)(obj) ;
 
       obj = envelope ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
@@ -567,7 +567,7 @@ namespace Internal {
    return this.attributes ;
   }
 
-   public JiK OWS9()
+   public PbfGeometry OWS9()
    {
     return this.geometry ;
    }
@@ -577,7 +577,7 @@ namespace Internal {
    return this.compressedGeometry ;
   }
 
-   public JiK eWSp()
+   public PbfGeometry eWSp()
    {
     return this.centroid ;
    }
@@ -587,7 +587,7 @@ namespace Internal {
    return this.segmentedGeometry ;
   }
 
-   public Wie<JiK> xWSk()
+   public Wie<PbfGeometry> xWSk()
    {
     return this.aggregateGeometries ;
    }
