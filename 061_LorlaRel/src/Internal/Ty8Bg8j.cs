@@ -169,13 +169,13 @@ namespace Internal {
 
     #endregion PbfGeometry
 
-    #region tiH
+    #region PbfSegment
 
     /// <summary>
     /// Record with a kind, a separate count and a list of doubles. Count is read from its own field
     /// and is not checked against the number of values.
     /// </summary>
-    internal class tiH : MiN
+    internal class PbfSegment : MiN
     {
         internal const int mWrj = 1;
         internal const int vWr2 = 2;
@@ -231,7 +231,7 @@ namespace Internal {
     return result;
    }
 
-        public tiH()
+        public PbfSegment()
           : base()
         {
    mbd.rbKt();
@@ -258,14 +258,14 @@ namespace Internal {
         {
     return this.values ;
    }
-    } // tiH
+    } // PbfSegment
 
-    #endregion tiH
+    #endregion PbfSegment
 
     #region Xib
 
     /// <summary>
-    /// Geometry record like PbfGeometry, but with a repeated list of tiH segment records between the
+    /// Geometry record like PbfGeometry, but with a repeated list of PbfSegment segment records between the
     /// lengths and the coordinates. Here the coordinates are field 4, not field 3 as in PbfGeometry.
     /// </summary>
     internal class Xib : MiN
@@ -276,7 +276,7 @@ namespace Internal {
         internal const int AWSb = 4;
         private UiC geometryType;
         private LorlaRel.RTL.TList<uint> lengths;
-        private Wie<tiH> segments;
+        private Wie<PbfSegment> segments;
         private LorlaRel.RTL.TList<long> coords;
 
         protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
@@ -312,7 +312,7 @@ namespace Internal {
       break;
      }
      case 3: {
-      // Repeated message field. Each occurrence is handed to the list, which reads one more tiH
+      // Repeated message field. Each occurrence is handed to the list, which reads one more PbfSegment
       // record.
       segments.wWDf(reader, fieldNumber);
       break;
@@ -350,7 +350,7 @@ namespace Internal {
    mbd.rbKt();
 
    this.lengths = new LorlaRel.RTL.TList<uint>();
-   this.segments = new Wie<tiH>();
+   this.segments = new Wie<PbfSegment>();
    this.coords = new LorlaRel.RTL.TList<long>();
         }
         public virtual void Destroy() {
@@ -360,7 +360,7 @@ namespace Internal {
 
       obj = segments ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      segments = (Wie<tiH>)(obj) ;
+      segments = (Wie<PbfSegment>)(obj) ;
 
       obj = coords ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
@@ -377,7 +377,7 @@ namespace Internal {
     return this.lengths ;
    }
 
-   public Wie<tiH> hWSd()
+   public Wie<PbfSegment> hWSd()
    {
     return this.segments ;
    }
