@@ -390,13 +390,13 @@ namespace Internal {
 
     #endregion Xib
 
-    #region LiR
+    #region PbfFeature
 
     /// <summary>
     /// Feature record with attributes, up to three geometry forms (fields 2, 3 and 7), centroid,
     /// aggregate geometries and envelope.
     /// </summary>
-    internal class LiR : MiN
+    internal class PbfFeature : MiN
     {
         internal const int FWSE = 1;
         internal const int QWSu = 2;
@@ -515,7 +515,7 @@ namespace Internal {
         /// Every nested object is created up front. A missing field leaves an empty object, not
         /// null.
         /// </summary>
-        public LiR()
+        public PbfFeature()
           : base()
         {
    mbd.rbKt();
@@ -597,9 +597,9 @@ namespace Internal {
      return this.envelope ;
     }
         }
-    } // LiR
+    } // PbfFeature
 
-    #endregion LiR
+    #endregion PbfFeature
 
     #region Eim
 
@@ -997,7 +997,7 @@ namespace Internal {
         private mi6 transform;
         private Wie<Li5> fields;
         private Wie<Ni2> values;
-        private Wie<LiR> features;
+        private Wie<PbfFeature> features;
         private Wie<vix> extraItems;
 
         protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
@@ -1140,7 +1140,7 @@ namespace Internal {
    this.transform = new mi6();
    this.fields = new Wie<Li5>();
    this.values = new Wie<Ni2>();
-   this.features = new Wie<LiR>();
+   this.features = new Wie<PbfFeature>();
    this.extraItems = new Wie<vix>();
         }
         /// <summary>
@@ -1177,7 +1177,7 @@ namespace Internal {
 
       obj = features ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      features = (Wie<LiR>)(obj) ;
+      features = (Wie<PbfFeature>)(obj) ;
 
       obj = extraItems ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
@@ -1263,7 +1263,7 @@ namespace Internal {
     /// The feature list is returned by reference. It stays owned by this record and is freed by
     /// Destroy.
     /// </summary>
-    public Wie<LiR> SWf3() {
+    public Wie<PbfFeature> SWf3() {
     return this.features ;
        }
 

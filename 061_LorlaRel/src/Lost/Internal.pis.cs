@@ -4,7 +4,7 @@ namespace Internal
 
   /// <summary>
   /// Compressed geometry message of the ArcGIS feature-service PBF messages (the second geometry
-  /// form of the feature LiR in Ty8Bg8j.cs); written from those callers, which only make it and
+  /// form of the feature PbfFeature in Ty8Bg8j.cs); written from those callers, which only make it and
   /// read it from a length-delimited field. Its fields are lost (no file names them), so reading
   /// any field of it raises.
   /// </summary>
