@@ -663,12 +663,12 @@ namespace Internal {
 
     #endregion Eim
 
-    #region Ni9
+    #region PbfGeometryProperties
 
     /// <summary>
     /// Three text fields. Any field that is absent stays null.
     /// </summary>
-    internal class Ni9 : MiN
+    internal class PbfGeometryProperties : MiN
     {
         internal const int GWSL = 1;
         internal const int WWS5 = 2;
@@ -706,7 +706,7 @@ namespace Internal {
     return result;
    }
 
-        public Ni9()
+        public PbfGeometryProperties()
           : base()
         {
    mbd.rbKt();
@@ -729,9 +729,9 @@ namespace Internal {
      return this.units ;
     }
         }
-    } // Ni9
+    } // PbfGeometryProperties
 
-    #endregion Ni9
+    #endregion PbfGeometryProperties
 
     #region ViJ
 
@@ -984,7 +984,7 @@ namespace Internal {
         private Eim uniqueIdField;
         private string globalIdFieldName;
         private string geohashFieldName;
-        private Ni9 geometryProperties;
+        private PbfGeometryProperties geometryProperties;
         private Mif generations;
         private UiC geometryType;
         private aiD spatialReference;
@@ -1134,7 +1134,7 @@ namespace Internal {
    mbd.rbKt();
 
    this.uniqueIdField = new Eim();
-   this.geometryProperties = new Ni9();
+   this.geometryProperties = new PbfGeometryProperties();
    this.generations = new Mif();
    this.spatialReference = new aiD();
    this.transform = new mi6();
@@ -1153,7 +1153,7 @@ namespace Internal {
 
       obj = geometryProperties ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      geometryProperties = (Ni9)(obj) ;
+      geometryProperties = (PbfGeometryProperties)(obj) ;
 
       obj = generations ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
@@ -1204,7 +1204,7 @@ namespace Internal {
     return this.geohashFieldName ;
    }
 
-  public Ni9 LW4v()
+  public PbfGeometryProperties LW4v()
   {
    return this.geometryProperties ;
   }
