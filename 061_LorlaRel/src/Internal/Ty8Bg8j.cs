@@ -733,13 +733,13 @@ namespace Internal {
 
     #endregion PbfGeometryProperties
 
-    #region ViJ
+    #region PbfScale
 
     /// <summary>
     /// Per-axis scale factors for X, Y, M and Z. An absent field stays 0.0, so callers that divide
     /// by a scale must handle zero.
     /// </summary>
-    internal class ViJ : MiN
+    internal class PbfScale : MiN
     {
         internal const int sW4b = 1;
         internal const int nW4V = 2;
@@ -783,7 +783,7 @@ namespace Internal {
     return result;
    }
 
-        public ViJ()
+        public PbfScale()
           : base()
         {
    mbd.rbKt();
@@ -811,9 +811,9 @@ namespace Internal {
      return this.zScale ;
     }
         }
-    } // ViJ
+    } // PbfScale
 
-    #endregion ViJ
+    #endregion PbfScale
 
     #region WiO
 
