@@ -815,12 +815,12 @@ namespace Internal {
 
     #endregion PbfScale
 
-    #region WiO
+    #region PbfOffset
 
     /// <summary>
     /// Per-axis offsets for X, Y, M and Z. Absent fields default to 0.0.
     /// </summary>
-    internal class WiO : MiN
+    internal class PbfOffset : MiN
     {
         internal const int AW47 = 1;
         internal const int UW4x = 2;
@@ -864,7 +864,7 @@ namespace Internal {
     return result;
    }
 
-        public WiO()
+        public PbfOffset()
           : base()
         {
    mbd.rbKt();
@@ -891,9 +891,9 @@ namespace Internal {
    {
     return this.zOffset ;
    }
-    } // WiO
+    } // PbfOffset
 
-    #endregion WiO
+    #endregion PbfOffset
 
     #region Mif
 
