@@ -955,14 +955,14 @@ namespace Internal {
 
     #endregion Mif
 
-    #region aiW
+    #region PbfFeatureResult
 
     /// <summary>
     /// Top-level query result: field names, field metadata, generation counters, geometry type,
     /// spatial reference, flags, transform, field list, values, features and extra items. The
     /// constants are the field numbers 1 to 16.
     /// </summary>
-    internal class aiW : MiN
+    internal class PbfFeatureResult : MiN
     {
         internal const int EWfl = 1;
         internal const int sWfT = 2;
@@ -1128,7 +1128,7 @@ namespace Internal {
         /// <summary>
         /// Only nested objects are created. The name strings stay null until their field is read.
         /// </summary>
-        public aiW()
+        public PbfFeatureResult()
           : base()
         {
    mbd.rbKt();
@@ -1271,9 +1271,9 @@ namespace Internal {
   {
    return this.extraItems ;
   }
-    } // aiW
+    } // PbfFeatureResult
 
-    #endregion aiW
+    #endregion PbfFeatureResult
 
     #region WiG
 

@@ -14,7 +14,7 @@ namespace Internal {
 		internal const int qWcM = 3;
 		internal const int UWcs = 4;
 		private int fLastField;
-		private aiW fMessage1;
+		private PbfFeatureResult fMessage1;
 		private WiG fMessage2;
 		private Gio fMessage3;
 		private Ei4 fMessage4;
@@ -97,7 +97,7 @@ namespace Internal {
 		/// </summary>
 		public ViI() {
 			mbd.rbKt();
-			fMessage1 = new aiW();
+			fMessage1 = new PbfFeatureResult();
 			fMessage2 = new WiG();
 			fMessage3 = new Gio();
 			fMessage4 = new Ei4();
@@ -105,7 +105,7 @@ namespace Internal {
 
 		public virtual void Destroy() {
 			var obj = (object)(fMessage1);
-			LorlaRel.RTL.__Global.FreeObject(ref obj); fMessage1 = (aiW)(obj);
+			LorlaRel.RTL.__Global.FreeObject(ref obj); fMessage1 = (PbfFeatureResult)(obj);
 			obj = (object)(fMessage2);
 			LorlaRel.RTL.__Global.FreeObject(ref obj); fMessage2 = (WiG)(obj);
 			obj = (object)(fMessage3);
@@ -118,7 +118,7 @@ namespace Internal {
 			return fLastField;
 		}
 
-		public aiW eWcQ() {
+		public PbfFeatureResult eWcQ() {
 			return fMessage1;
 		}
 

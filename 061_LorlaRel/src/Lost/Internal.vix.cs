@@ -4,7 +4,7 @@ namespace Internal
 
   /// <summary>
   /// Extra item message of the ArcGIS feature-service PBF messages (the last repeated field of the
-  /// query result aiW in Ty8Bg8j.cs); written from those callers, which only make it and read it
+  /// query result PbfFeatureResult in Ty8Bg8j.cs); written from those callers, which only make it and read it
   /// from a length-delimited field. Its fields are lost (no file names them), so reading any field
   /// of it raises.
   /// </summary>
