@@ -1275,12 +1275,12 @@ namespace Internal {
 
     #endregion PbfFeatureResult
 
-    #region WiG
+    #region PbfCountResult
 
     /// <summary>
     /// Record holding a single unsigned 64-bit count, which stays 0 when field 1 is absent.
     /// </summary>
-    internal class WiG : MiN
+    internal class PbfCountResult : MiN
     {
         internal const int KWfB = 1;
         private ulong count;
@@ -1308,7 +1308,7 @@ namespace Internal {
     return result;
    }
 
-        public WiG()
+        public PbfCountResult()
           : base()
         {
    mbd.rbKt();
@@ -1321,7 +1321,7 @@ namespace Internal {
      return this.count ;
     }
         }
-    } // WiG
+    } // PbfCountResult
 
-    #endregion WiG
+    #endregion PbfCountResult
 } // namespace Internal

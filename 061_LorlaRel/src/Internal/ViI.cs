@@ -15,7 +15,7 @@ namespace Internal {
 		internal const int UWcs = 4;
 		private int fLastField;
 		private PbfFeatureResult fMessage1;
-		private WiG fMessage2;
+		private PbfCountResult fMessage2;
 		private Gio fMessage3;
 		private Ei4 fMessage4;
 	#endregion
@@ -98,7 +98,7 @@ namespace Internal {
 		public ViI() {
 			mbd.rbKt();
 			fMessage1 = new PbfFeatureResult();
-			fMessage2 = new WiG();
+			fMessage2 = new PbfCountResult();
 			fMessage3 = new Gio();
 			fMessage4 = new Ei4();
 		}
@@ -107,7 +107,7 @@ namespace Internal {
 			var obj = (object)(fMessage1);
 			LorlaRel.RTL.__Global.FreeObject(ref obj); fMessage1 = (PbfFeatureResult)(obj);
 			obj = (object)(fMessage2);
-			LorlaRel.RTL.__Global.FreeObject(ref obj); fMessage2 = (WiG)(obj);
+			LorlaRel.RTL.__Global.FreeObject(ref obj); fMessage2 = (PbfCountResult)(obj);
 			obj = (object)(fMessage3);
 			LorlaRel.RTL.__Global.FreeObject(ref obj); fMessage3 = (Gio)(obj);
 			obj = (object)(fMessage4);
@@ -122,7 +122,7 @@ namespace Internal {
 			return fMessage1;
 		}
 
-		public WiG YWcX() {
+		public PbfCountResult YWcX() {
 			return fMessage2;
 		}
 
