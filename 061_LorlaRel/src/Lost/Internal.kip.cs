@@ -5,18 +5,18 @@ namespace Internal
   /// <summary>
   /// Top message of an ArcGIS feature-service PBF reply, written from its caller
   /// (DRAROVEL_LayerArcGISFS.importBuffer in DRAROVEL_LayerArcGISFS.cs, which reads it from the reply and asks
-  /// FWcq for the query result ViI, and the feature result of that for the next page). Which of
+  /// FWcq for the query result PbfQueryResult, and the feature result of that for the next page). Which of
   /// its fields holds the query result is lost (no file names its fields), so reading any field
   /// of it raises.
   /// </summary>
   internal class kip : MiN
   {
-    private ViI fQueryResult ;
+    private PbfQueryResult fQueryResult ;
 
     public kip()
     {
       mbd.rbKt() ;
-      fQueryResult = new ViI() ;
+      fQueryResult = new PbfQueryResult() ;
     }
 
     /// <summary>
@@ -34,13 +34,13 @@ namespace Internal
     {
       object obj = fQueryResult ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      fQueryResult = (ViI)obj ;
+      fQueryResult = (PbfQueryResult)obj ;
     }
 
     /// <summary>
     /// The query result of the reply.
     /// </summary>
-    public ViI FWcq()
+    public PbfQueryResult FWcq()
     {
       return fQueryResult ;
     }

@@ -5,7 +5,7 @@ namespace Internal {
 	/// <summary>
 	/// Group message that holds one of four nested messages and records which field was read last.
 	/// </summary>
-	internal class ViI : MiN {
+	internal class PbfQueryResult : MiN {
 
 
 	#region private variables
@@ -95,7 +95,7 @@ namespace Internal {
 		/// All four nested messages are created up front so any field can be read into them without
 		/// a null check.
 		/// </summary>
-		public ViI() {
+		public PbfQueryResult() {
 			mbd.rbKt();
 			fMessage1 = new PbfFeatureResult();
 			fMessage2 = new PbfCountResult();
