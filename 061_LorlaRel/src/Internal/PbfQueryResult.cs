@@ -17,7 +17,7 @@ namespace Internal {
 		private PbfFeatureResult fMessage1;
 		private PbfCountResult fMessage2;
 		private Gio fMessage3;
-		private Ei4 fMessage4;
+		private PbfExtentCountResult fMessage4;
 	#endregion
 
 		/// <summary>
@@ -100,7 +100,7 @@ namespace Internal {
 			fMessage1 = new PbfFeatureResult();
 			fMessage2 = new PbfCountResult();
 			fMessage3 = new Gio();
-			fMessage4 = new Ei4();
+			fMessage4 = new PbfExtentCountResult();
 		}
 
 		public virtual void Destroy() {
@@ -111,7 +111,7 @@ namespace Internal {
 			obj = (object)(fMessage3);
 			LorlaRel.RTL.__Global.FreeObject(ref obj); fMessage3 = (Gio)(obj);
 			obj = (object)(fMessage4);
-			LorlaRel.RTL.__Global.FreeObject(ref obj); fMessage4 = (Ei4)(obj);
+			LorlaRel.RTL.__Global.FreeObject(ref obj); fMessage4 = (PbfExtentCountResult)(obj);
 		}
 
 		public int mWcb() {
@@ -130,7 +130,7 @@ namespace Internal {
 			return fMessage3;
 		}
 
-		public Ei4 tWc6() {
+		public PbfExtentCountResult tWc6() {
 			return fMessage4;
 		}
 

@@ -3,7 +3,7 @@ namespace Internal
   using LorlaRel.RENNORIX;
 
   /// <summary>
-  /// Extent message of the ArcGIS feature-service PBF messages (the extent of Ei4, the envelope of
+  /// Extent message of the ArcGIS feature-service PBF messages (the extent of PbfExtentCountResult, the envelope of
   /// PbfFeature in Ty8Bg8j.cs); written from those callers, which only make it and read it from a length-
   /// delimited field. Its fields are lost (no file names them), so reading any field of it raises.
   /// </summary>

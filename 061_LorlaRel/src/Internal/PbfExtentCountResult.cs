@@ -5,7 +5,7 @@ namespace Internal {
 	/// <summary>
 	/// Message with a nested extent and an unsigned 64-bit count.
 	/// </summary>
-	internal class Ei4 : MiN {
+	internal class PbfExtentCountResult : MiN {
 
 
 	#region private variables
@@ -45,7 +45,7 @@ namespace Internal {
 			return result;
 		}
 
-		public Ei4() {
+		public PbfExtentCountResult() {
 			mbd.rbKt();
 			fExtent = new xik();
 		}
