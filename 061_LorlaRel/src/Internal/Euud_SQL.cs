@@ -257,12 +257,12 @@ namespace Internal
     /// Holder for one operand or list entry: a WAj tag, a data value and an integer slot. Default
     /// instances start with tag 0, an Unassigned value and 0.
     /// </summary>
-    internal class IAv
+    internal class SqlOperand
     {
         public WAj B5z5;
         public object x5zp;
         public int g5zV;
-        public IAv()
+        public SqlOperand()
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
@@ -273,7 +273,7 @@ namespace Internal
         /// <summary>
         /// Shallow copy: the data object is shared with the source instance, not duplicated.
         /// </summary>
-        public IAv(IAv _val)
+        public SqlOperand(SqlOperand _val)
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
@@ -281,7 +281,7 @@ namespace Internal
             x5zp = _val.x5zp;
             g5zV = _val.g5zV;
         }
-        public IAv(WAj _typ, object _data)
+        public SqlOperand(WAj _typ, object _data)
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
@@ -293,7 +293,7 @@ namespace Internal
         /// Used by the member and function lists with -1, which gives a new entry an integer slot
         /// that has not been set yet.
         /// </summary>
-        public IAv(int _i)
+        public SqlOperand(int _i)
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
@@ -301,7 +301,7 @@ namespace Internal
             x5zp = global::LorlaRel.RTL.__Global.Unassigned();
             g5zV = _i;
         }
-        public IAv(nAS _c)
+        public SqlOperand(nAS _c)
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
@@ -314,14 +314,14 @@ namespace Internal
     #endregion //705619118
 
     /// <summary>
-    /// Stack of IAv entries. The top of the stack is the last list item.
+    /// Stack of SqlOperand entries. The top of the stack is the last list item.
     /// </summary>
     internal class aAq : DRAROVEL_Object
     {
-        private TList<IAv> fItems;
-        internal IAv f5zq(int _index)
+        private TList<SqlOperand> fItems;
+        internal SqlOperand f5zq(int _index)
         {
-            IAv result_5;
+            SqlOperand result_5;
             result_5 = fItems[_index];
             return result_5;
         }
@@ -334,12 +334,12 @@ namespace Internal
         protected internal override void doDestroy()
         {
             object obj_705631419;
-            // The entries are cleared before the list is freed. The IAv objects are not freed
+            // The entries are cleared before the list is freed. The SqlOperand objects are not freed
             // individually.
             i5zT();
             obj_705631419 = (object)fItems;
             RTL.__Global.FreeObject(ref obj_705631419);
-            fItems = (global::LorlaRel.RTL.TList<Internal.IAv>)obj_705631419;
+            fItems = (global::LorlaRel.RTL.TList<Internal.SqlOperand>)obj_705631419;
             base.doDestroy();
         }
         #region 705628713=4
@@ -347,7 +347,7 @@ namespace Internal
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
-            fItems = new global::LorlaRel.RTL.TList<IAv>();
+            fItems = new global::LorlaRel.RTL.TList<SqlOperand>();
         }
 
         public void i5zT()
@@ -368,14 +368,14 @@ namespace Internal
         }
         #endregion
 
-        public void I5z1(IAv _entry)
+        public void I5z1(SqlOperand _entry)
         {
             fItems.Add(_entry);
         }
         #region 705629698=6
         public void f5zS(nAS _c)
         {
-            fItems.Add(new IAv(_c));
+            fItems.Add(new SqlOperand(_c));
         }
         #endregion
 
@@ -384,9 +384,9 @@ namespace Internal
         /// Peek. It reads index Count - 1, so on an empty stack this goes out of range; the same
         /// applies to N5zX.
         /// </summary>
-        public IAv F5zO()
+        public SqlOperand F5zO()
         {
-            IAv value_10;
+            SqlOperand value_10;
             value_10 = this[this.Count - 1];
             return value_10;
         }
@@ -400,7 +400,7 @@ namespace Internal
         ///     Return entry by index.
         /// </summary>
         [stc::IndexerNameAttribute("Items")]
-        public IAv this[int _index]
+        public SqlOperand this[int _index]
         {
             get
             {
@@ -427,10 +427,10 @@ namespace Internal
     internal class dAR : DRAROVEL_Object
     {
         private TStringList fNames;
-        private TList<IAv> fValues;
-        internal IAv Q5zo(int _index)
+        private TList<SqlOperand> fValues;
+        internal SqlOperand Q5zo(int _index)
         {
-            IAv result_foo_1;
+            SqlOperand result_foo_1;
             result_foo_1 = fValues[_index];
             return result_foo_1;
         }
@@ -460,7 +460,7 @@ namespace Internal
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
             fNames = new TStringList();
-            fValues = new TList<IAv>();
+            fValues = new TList<SqlOperand>();
         }
 
         protected internal override void doDestroy()
@@ -471,7 +471,7 @@ namespace Internal
             fNames = (global::LorlaRel.RTL.TStringList)obj_705631413;
             obj_705631413 = (object)fValues;
             RTL.__Global.FreeObject(ref obj_705631413);
-            fValues = (global::LorlaRel.RTL.TList<Internal.IAv>)obj_705631413;
+            fValues = (global::LorlaRel.RTL.TList<Internal.SqlOperand>)obj_705631413;
             base.doDestroy();
         }
 
@@ -502,7 +502,7 @@ namespace Internal
             {
                 result_3 = fNames.Add(_name);
                 // fNames and fValues grow together, so one index addresses both lists.
-                fValues.Add(new IAv(-1));
+                fValues.Add(new SqlOperand(-1));
             }
 
             return result_3;
@@ -514,7 +514,7 @@ namespace Internal
         ///   Values read-get indexer declaration.
         /// </summary>
         [stc::IndexerNameAttribute("Items")]
-        public IAv this[int _index]
+        public SqlOperand this[int _index]
         {
             get
             {
@@ -555,10 +555,10 @@ namespace Internal
     {
         private TStringList fNames;
         private TStringList fSyntaxes;
-        private TList<IAv> fValues;
-        internal IAv z5zf(int _index)
+        private TList<SqlOperand> fValues;
+        internal SqlOperand z5zf(int _index)
         {
-            IAv result_foo_0;
+            SqlOperand result_foo_0;
             result_foo_0 = fValues[_index];
             return result_foo_0;
         }
@@ -591,7 +591,7 @@ namespace Internal
             cc6.VTki();
             fNames = new TStringList();
             fSyntaxes = new TStringList();
-            fValues = new TList<IAv>();
+            fValues = new TList<SqlOperand>();
         }
 
         protected internal override void doDestroy()
@@ -605,7 +605,7 @@ namespace Internal
             fSyntaxes = (global::LorlaRel.RTL.TStringList)obj_705633103;
             obj_705633103 = (object)fValues;
             RTL.__Global.FreeObject(ref obj_705633103);
-            fValues = (global::LorlaRel.RTL.TList<Internal.IAv>)obj_705633103;
+            fValues = (global::LorlaRel.RTL.TList<Internal.SqlOperand>)obj_705633103;
             base.doDestroy();
         }
         public void w5zh()
@@ -627,7 +627,7 @@ namespace Internal
                 // fNames and fSyntaxes grow in step, so the index from fSyntaxes.Add equals the
                 // one from fNames.Add.
                 result_8 = fSyntaxes.Add(_syntax);
-                fValues.Add(new IAv(-1));
+                fValues.Add(new SqlOperand(-1));
             }
 
             return result_8;
@@ -637,7 +637,7 @@ namespace Internal
         ///   Values read-get indexer declaration.
         /// </summary>
         [stc::IndexerNameAttribute("Items")]
-        public IAv this[int _index]
+        public SqlOperand this[int _index]
         {
             get
             {
