@@ -316,7 +316,7 @@ namespace Internal
     /// <summary>
     /// Stack of SqlOperand entries. The top of the stack is the last list item.
     /// </summary>
-    internal class aAq : DRAROVEL_Object
+    internal class SqlOperandStack : DRAROVEL_Object
     {
         private TList<SqlOperand> fItems;
         internal SqlOperand f5zq(int _index)
@@ -343,7 +343,7 @@ namespace Internal
             base.doDestroy();
         }
         #region 705628713=4
-        public aAq()
+        public SqlOperandStack()
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
