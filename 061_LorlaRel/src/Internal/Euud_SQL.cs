@@ -424,7 +424,7 @@ namespace Internal
     /// <summary>
     /// class holding members list
     /// </summary>
-    internal class dAR : DRAROVEL_Object
+    internal class SqlMemberList : DRAROVEL_Object
     {
         private TStringList fNames;
         private TList<SqlOperand> fValues;
@@ -455,7 +455,7 @@ namespace Internal
             fValues[_index].x5zp = _val;
         }
         #region 705630255=8
-        public dAR()
+        public SqlMemberList()
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
