@@ -551,7 +551,7 @@ namespace Internal
     /// <summary>
     /// class holding function list
     /// </summary>
-    internal class CAi : DRAROVEL_Object
+    internal class SqlFunctionList : DRAROVEL_Object
     {
         private TStringList fNames;
         private TStringList fSyntaxes;
@@ -585,7 +585,7 @@ namespace Internal
             fValues[_index].x5zp = _val;
         }
         #region 705631823=11
-        public CAi()
+        public SqlFunctionList()
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
