@@ -671,7 +671,7 @@ namespace Internal
         #endregion //705633102
     }
 
-    internal class TAy : global::LorlaRel.RTL.TObjectList<object>
+    internal class SqlLikePatternList : global::LorlaRel.RTL.TObjectList<object>
     {
         internal iA0 u5zF(int _index)
         {
@@ -707,13 +707,13 @@ namespace Internal
         #endregion
 
         #region 705634208=14
-        public TAy() : base()
+        public SqlLikePatternList() : base()
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
         }
 
-        public TAy(bool owner) : base(owner)
+        public SqlLikePatternList(bool owner) : base(owner)
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
