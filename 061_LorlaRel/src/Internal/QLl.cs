@@ -2,7 +2,7 @@ using Oracle.ManagedDataAccess.Types ;
 
 namespace Internal {
   /// <summary>
-  /// Oracle.ManagedDataAccess uses this attribute to build an FLn whenever it reads an
+  /// Oracle.ManagedDataAccess uses this attribute to build an OracleSdoGeometry whenever it reads an
   /// MDSYS.SDO_GEOMETRY value.
   /// </summary>
   [OracleCustomTypeMapping("MDSYS.SDO_GEOMETRY")]
@@ -14,7 +14,7 @@ namespace Internal {
     /// See <see cref="IOracleCustomTypeFactory.CreateObject"></see> for more info.
     /// </summary>
    public IOracleCustomType CreateObject() {
-      return new FLn() as IOracleCustomType ;
+      return new OracleSdoGeometry() as IOracleCustomType ;
      }
    }
 }

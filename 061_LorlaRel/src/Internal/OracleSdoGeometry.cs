@@ -9,7 +9,7 @@ namespace Internal {
 	/// Maps an MDSYS SDO_GEOMETRY-style object by attribute position 0 to 4; IsNull is true only
 	/// for instances made by EAXh, never for ones filled from the database.
 	/// </summary>
-	internal class FLn : INullable, IOracleCustomType {
+	internal class OracleSdoGeometry : INullable, IOracleCustomType {
 		private long? geometryType;
 		private long? srid;
 		private VLU point;
@@ -93,11 +93,11 @@ namespace Internal {
 				return isNull;
 			}
 		}
-		public static FLn eAXZ() {
+		public static OracleSdoGeometry eAXZ() {
 			return EAXh();
 		}
-		internal static FLn EAXh() {
-			FLn fLn = new FLn();
+		internal static OracleSdoGeometry EAXh() {
+			OracleSdoGeometry fLn = new OracleSdoGeometry();
 			fLn.isNull = true;
 			return fLn;
 		}
@@ -106,7 +106,7 @@ namespace Internal {
 		/// to 4 in the same order.
 		/// </summary>
 		public void FromCustomObject(OracleConnection connection, object udt) {
-			FLn fLn = this;
+			OracleSdoGeometry fLn = this;
 			OracleUdt.SetValue(connection, udt, 0, (object)fLn.lAX8);
 			OracleUdt.SetValue(connection, udt, 1, (object)fLn.Srid);
 			OracleUdt.SetValue(connection, udt, 2, (object)fLn.Point);
@@ -118,7 +118,7 @@ namespace Internal {
 		/// rather than throwing.
 		/// </summary>
 		public void ToCustomObject(OracleConnection connection, object udt) {
-			FLn fLn = this;
+			OracleSdoGeometry fLn = this;
 			fLn.lAX8 = OracleUdt.GetValue(connection, udt, 0) as long?;
 			fLn.Srid = OracleUdt.GetValue(connection, udt, 1) as long?;
 			fLn.Point = OracleUdt.GetValue(connection, udt, 2) as VLU;
