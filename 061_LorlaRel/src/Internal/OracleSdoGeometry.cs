@@ -126,7 +126,7 @@ namespace Internal {
 			fLn.GAXB = OracleUdt.GetValue(connection, udt, 4) as double[];
 		}
 		[OracleCustomTypeMapping("MDSYS.SDO_ELEM_INFO_ARRAY")]
-		public class bLS : IOracleArrayTypeFactory {
+		public class ElemInfoArrayFactory : IOracleArrayTypeFactory {
 			public Array CreateArray(int numElems) {
 				long[] array = new long[numElems];
 				return array;
