@@ -137,7 +137,7 @@ namespace Internal {
 			}
 		}
 		[OracleCustomTypeMapping("MDSYS.SDO_ORDINATE_ARRAY")]
-		public class RLu : IOracleArrayTypeFactory {
+		public class OrdinateArrayFactory : IOracleArrayTypeFactory {
 			public Array CreateArray(int numElems) {
 				double[] array = new double[numElems];
 				return array;
