@@ -9,7 +9,7 @@ namespace Internal {
    //! <summary>
    //! Create object factory
    //! </summary>
-   internal class QLl : IOracleCustomTypeFactory {
+   internal class OracleSdoGeometryFactory : IOracleCustomTypeFactory {
      /// <summary>
     /// See <see cref="IOracleCustomTypeFactory.CreateObject"></see> for more info.
     /// </summary>
