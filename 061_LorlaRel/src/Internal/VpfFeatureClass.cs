@@ -92,7 +92,7 @@ using System;
             } else if ((tableName == "fac")) {
                 self.geometryReader = new VpfFacePolygonBuilder();
             } else if ((tableName == "cnd")) {
-                self.geometryReader = new GrT();
+                self.geometryReader = new VpfConnectedNodePointBuilder();
             } else if ((tableName == "end")) {
                 self.geometryReader = new Urx();
             } else if ((tableName == "txt")) {

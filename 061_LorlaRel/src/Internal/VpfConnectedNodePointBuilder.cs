@@ -5,7 +5,7 @@ using System;
     /// <summary>
     /// Point geometry from the "cnd" table, found through cnd_id.
     /// </summary>
-    internal class GrT : Trf {
+    internal class VpfConnectedNodePointBuilder : Trf {
         public override void dKCC(
             grg Coverage,
             VPFFeature feature
@@ -32,7 +32,7 @@ using System;
             feature.SetFeatType(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Point);
         }
 
-        public GrT() {
+        public VpfConnectedNodePointBuilder() {
             cc6.VTki();
         }
     }
