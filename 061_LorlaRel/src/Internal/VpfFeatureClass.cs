@@ -88,7 +88,7 @@ using System;
             if (self.vVtP() != null)
                 return;
             if ((tableName == "edg")) {
-                self.geometryReader = new Pr3();
+                self.geometryReader = new VpfEdgeArcBuilder();
             } else if ((tableName == "fac")) {
                 self.geometryReader = new VpfFacePolygonBuilder();
             } else if ((tableName == "cnd")) {

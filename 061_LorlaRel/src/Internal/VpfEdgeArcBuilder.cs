@@ -5,7 +5,7 @@ using System;
     /// <summary>
     /// Arc geometry from the "edg" table's coordinates column, found through edg_id.
     /// </summary>
-    internal class Pr3 : Trf {
+    internal class VpfEdgeArcBuilder : Trf {
         public override void dKCC(
             grg Coverage,
             VPFFeature feature
@@ -32,7 +32,7 @@ using System;
             feature.SetFeatType(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Arc);
         }
 
-        public Pr3() {
+        public VpfEdgeArcBuilder() {
             cc6.VTki();
         }
     }
