@@ -96,7 +96,7 @@ using System;
             } else if ((tableName == "end")) {
                 self.geometryReader = new Urx();
             } else if ((tableName == "txt")) {
-                self.geometryReader = new YrG();
+                self.geometryReader = new VpfTextPointBuilder();
             }
         }
 

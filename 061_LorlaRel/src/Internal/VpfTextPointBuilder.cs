@@ -6,7 +6,7 @@ using System;
     /// Text placement is read from the "txt" table's shape_line column. It is still marked as a
     /// Point shape.
     /// </summary>
-    internal class YrG : Trf {
+    internal class VpfTextPointBuilder : Trf {
         public override void dKCC(
             grg Coverage,
             VPFFeature feature
@@ -33,7 +33,7 @@ using System;
             feature.SetFeatType(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Point);
         }
 
-        public YrG() {
+        public VpfTextPointBuilder() {
             cc6.VTki();
         }
     }
