@@ -13,7 +13,7 @@ using System;
         private LorlaRel.RTL.TObjectList<object> relations;
         private string featureClassName;
         private Trf geometryReader;
-        private KrB tableCache;
+        private VpfFileCache tableCache;
 
         /// <summary>
         /// Adds one fcs row. Table1 is registered only if its file exists, and table2 likewise. The
@@ -112,7 +112,7 @@ using System;
             geometryReader = (Trf)obj;
             obj = tableCache;
             LorlaRel.RTL.__Global.FreeObject(ref obj);
-            tableCache = (KrB)obj;
+            tableCache = (VpfFileCache)obj;
             base.doDestroy();
         }
 
@@ -129,7 +129,7 @@ using System;
             // also gets freed below.
             featureClasses = new LorlaRel.RTL.TObjectList<object>(false);
             relations = new LorlaRel.RTL.TObjectList<object>();
-            tableCache = new KrB();
+            tableCache = new VpfFileCache();
 
             string fcsPath = LorlaRel.RENNORIX.__Global.GetPathDirSep(kVtN()) + "fcs";
             if (LorlaRel.RTL.__Global.FileExists(fcsPath)) {
@@ -201,7 +201,7 @@ using System;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public KrB GVto() {
+        public VpfFileCache GVto() {
             return tableCache;
         }
     }

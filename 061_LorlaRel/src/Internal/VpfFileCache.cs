@@ -6,7 +6,7 @@ namespace Internal
     /// <summary>
     /// Internal cache of opened VPF files.
     /// </summary>
-    internal class KrB : DRAROVEL_ObjectDisposable
+    internal class VpfFileCache : DRAROVEL_ObjectDisposable
     {
         /**
           * Read a VPF file and return its instance for future operation.
@@ -63,7 +63,7 @@ namespace Internal
 
         private TStringList files;
 
-        public KrB() : base()
+        public VpfFileCache() : base()
         {
             files = new TStringList();
             // A sorted list is needed for Find to perform its lookup.
