@@ -5,7 +5,7 @@ namespace Internal
 	/// <summary>
 	/// Pairs a field number with a size value.
 	/// </summary>
-	internal class FieldSizeEntry:rrU
+	internal class FieldSizeEntry:VpfIndexRecord
 {
 	  private int field;
 	  private int size;

@@ -6,7 +6,7 @@ namespace Internal
 	/// <summary>
 	/// Pairs an integer id with an extent built from min/max coordinates.
 	/// </summary>
-	internal class IdExtentEntry:rrU
+	internal class IdExtentEntry:VpfIndexRecord
 {
 	  private int id;
 	  private DRAROVEL_Extent extent;

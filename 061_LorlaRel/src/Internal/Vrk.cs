@@ -7,7 +7,7 @@ namespace Internal
 	// <summary>
 	// This class is a generic index record
 	// </summary>
-	internal class rrU
+	internal class VpfIndexRecord
 	{
 
 	}
@@ -213,20 +213,20 @@ namespace Internal
 			// A null header (the base class) skips the companion index, so hKCL would fail on it.
 			if ((fVOh != null) && (fVOh.rKCQ()<0)) { GVOn = new KrQ(RVOf(), YVO4); }
 		}
-		public virtual rrU FKC2(
+		public virtual VpfIndexRecord FKC2(
 			int _index
 		)
 		{
-			rrU result = null   ; 
+			VpfIndexRecord result = null   ; 
 			// Seeks first, because the parameterless overload reads from the current stream
 			// position.
 			hKCL(_index);
 			result = FKC2();
 			return result;
 		}
-		public virtual rrU FKC2()
+		public virtual VpfIndexRecord FKC2()
 		{
-			rrU result = null   ; 
+			VpfIndexRecord result = null   ; 
 			return result;
 		}
 		/// <summary>
@@ -303,9 +303,9 @@ namespace Internal
 		/// <summary>
 		/// Reads one index entry at the current position: the data offset, then the length.
 		/// </summary>
-		public override rrU FKC2()
+		public override VpfIndexRecord FKC2()
 		{
-			rrU result = null   ; 
+			VpfIndexRecord result = null   ; 
 			int offset, length;
 			KrQ self;
 			self = this;
@@ -367,9 +367,9 @@ namespace Internal
 		) : base(_file, _byteOrder)
 		{
 		}
-		public override rrU FKC2 ( )
+		public override VpfIndexRecord FKC2 ( )
 		{
-			rrU result = null   ; 
+			VpfIndexRecord result = null   ; 
 			return result;
 		}
 
