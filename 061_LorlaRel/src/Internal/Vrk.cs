@@ -15,7 +15,7 @@ namespace Internal
 	// <summary>
 	// This class is a generic metadata class
 	// </summary>
-	internal class VrP
+	internal class VpfFileHeader
 	{
         /// <summary>
         /// Returns -1 in the base; subclasses override it with their header size in bytes.
@@ -38,7 +38,7 @@ namespace Internal
 	// <summary>
 	// This class is a index metadata class
 	// </summary>
-	internal class irH : VrP
+	internal class irH : VpfFileHeader
 	{
 		private int recordCount      ; 
 		private int dataLength      ; 
@@ -67,7 +67,7 @@ namespace Internal
     // <summary>
     // This class is a primitive metadata class
     // </summary>
-    internal class dr7 : VrP
+    internal class dr7 : VpfFileHeader
 	{
 		private int primitiveCount      ; 
 		private double xMin      ; 
@@ -127,7 +127,7 @@ namespace Internal
 			}
 		}
 		protected LorlaRel.RENNORIX.DRAROVEL_Stream gVOZ ;
-		protected VrP fVOh ;
+		protected VpfFileHeader fVOh ;
 		protected string BVOw ;
 		protected vrY GVOn ;
 		protected char YVO4 ;
@@ -136,9 +136,9 @@ namespace Internal
 		/// Reads and returns the header at the start of the stream; the base reads nothing and
 		/// returns null.
 		/// </summary>
-		protected internal virtual VrP AKCf()
+		protected internal virtual VpfFileHeader AKCf()
 		{
-			VrP result = null   ; 
+			VpfFileHeader result = null   ; 
 			return result;
 		}
 		/// <summary>
@@ -191,7 +191,7 @@ namespace Internal
 			gVOZ = (LorlaRel.RENNORIX.DRAROVEL_Stream)obj;
 			obj = fVOh;
 			LorlaRel.RTL.__Global.FreeObject( ref obj  );
-			fVOh = (VrP)obj;
+			fVOh = (VpfFileHeader)obj;
 			obj = GVOn;
 			LorlaRel.RTL.__Global.FreeObject( ref obj  );
 			GVOn = (vrY)obj;
@@ -280,9 +280,9 @@ namespace Internal
 		/// <summary>
 		/// The field order must match the file layout: record count, then data length.
 		/// </summary>
-		protected internal override VrP AKCf()
+		protected internal override VpfFileHeader AKCf()
 		{
-			VrP result = null   ; 
+			VpfFileHeader result = null   ; 
 			int recordCount, dataLength;
 			KrQ self;
 			self = this;
@@ -344,9 +344,9 @@ namespace Internal
 		/// The field order must match the file layout: count, bounding box as xmin, ymin, xmax,
 		/// ymax, then node count.
 		/// </summary>
-		protected internal override VrP AKCf()
+		protected internal override VpfFileHeader AKCf()
 		{
-			VrP result = null;
+			VpfFileHeader result = null;
 			int primitiveCount, nodeCount;
 			double xMin, yMin, xMax, yMax;
 			Drm self;
