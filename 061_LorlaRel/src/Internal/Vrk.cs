@@ -38,12 +38,12 @@ namespace Internal
 	// <summary>
 	// This class is a index metadata class
 	// </summary>
-	internal class irH : VpfFileHeader
+	internal class VpfIndexHeader : VpfFileHeader
 	{
 		private int recordCount      ; 
 		private int dataLength      ; 
 
-		public irH(int _recordCount, int _dataLength )
+		public VpfIndexHeader(int _recordCount, int _dataLength )
 		{
 			this.recordCount = _recordCount;
 			this.dataLength = _dataLength;
@@ -289,7 +289,7 @@ namespace Internal
 			recordCount = self.DVOx();
 			dataLength = self.DVOx();
 
-			result = new irH(recordCount, dataLength);
+			result = new VpfIndexHeader(recordCount, dataLength);
 			return result;
 		}
 
