@@ -105,7 +105,7 @@ namespace Internal
 	// <summary>
 	// This class holds data and methods to read a VPF index file
 	// </summary>
-	internal class vrY : LorlaRel.RTL.DRAROVEL_ObjectDisposable
+	internal class VpfFileReader : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		public class MetaClass
 		{
@@ -115,7 +115,7 @@ namespace Internal
 			}
 			public virtual Type ActualType()
 			{
-				return typeof(vrY);
+				return typeof(VpfFileReader);
 			}
 			public static implicit operator Type(MetaClass aInst)
 			{
@@ -123,13 +123,13 @@ namespace Internal
 			}
 			public virtual object @new( string _file, char _byteOrder)
 			{
-				return new vrY(_file, _byteOrder);
+				return new VpfFileReader(_file, _byteOrder);
 			}
 		}
 		protected LorlaRel.RENNORIX.DRAROVEL_Stream gVOZ ;
 		protected VpfFileHeader fVOh ;
 		protected string BVOw ;
-		protected vrY GVOn ;
+		protected VpfFileReader GVOn ;
 		protected char YVO4 ;
 
 		/// <summary>
@@ -157,7 +157,7 @@ namespace Internal
 		/// </summary>
 		protected internal int DVOx()
 		{
-			vrY self = this;
+			VpfFileReader self = this;
 			int result = VPFUtils.BytesToInt32(self.VVOk(4))   ; 
 			return result;
 		}
@@ -166,7 +166,7 @@ namespace Internal
 		/// </summary>
 		protected internal double jVOl()
 		{
-			vrY self = this;
+			VpfFileReader self = this;
 			double result = VPFUtils.BytesToFloat32(self.VVOk(4))   ; 
 			return result;
 		}
@@ -174,7 +174,7 @@ namespace Internal
 			int _count
 		)
 		{
-			vrY self = this;
+			VpfFileReader self = this;
 			byte[] result = null   ; 
 			// Resizing a null array allocates a new array of _count bytes.
 			System.Array.Resize<byte> (ref result, _count);
@@ -194,14 +194,14 @@ namespace Internal
 			fVOh = (VpfFileHeader)obj;
 			obj = GVOn;
 			LorlaRel.RTL.__Global.FreeObject( ref obj  );
-			GVOn = (vrY)obj;
+			GVOn = (VpfFileReader)obj;
 			base.doDestroy ( );
 		}
 		/// <summary>
 		/// Opens the stream and reads the header right away, so the stream must be positioned at 0
 		/// when AKCf runs. A variable-length header also opens the companion index here.
 		/// </summary>
-		public vrY(
+		public VpfFileReader(
 			string _file,
 			char _byteOrder
 		)
@@ -237,7 +237,7 @@ namespace Internal
 			long _index
 		)
 		{
-			vrY self = this;
+			VpfFileReader self = this;
 			FieldSizeEntry record;
 			// Variable-length records: the 8-byte index entry gives the absolute byte offset of
 			// the record.
@@ -259,9 +259,9 @@ namespace Internal
 		}
 	}
 
-	internal class KrQ : vrY
+	internal class KrQ : VpfFileReader
 	{
-		public new class MetaClass : vrY.MetaClass
+		public new class MetaClass : VpfFileReader.MetaClass
 		{
 			public new static readonly MetaClass Instance = new MetaClass();
 			protected internal MetaClass()
@@ -316,15 +316,15 @@ namespace Internal
 			return result;
 		}
 
-		public override vrY.MetaClass GetMetaClass()
+		public override VpfFileReader.MetaClass GetMetaClass()
 		{
 			return MetaClass.Instance;
 		}
 	}
 
-	internal class Drm : vrY
+	internal class Drm : VpfFileReader
 	{
-		public new class MetaClass : vrY.MetaClass
+		public new class MetaClass : VpfFileReader.MetaClass
 		{
 			public new static readonly MetaClass Instance = new MetaClass();
 			protected internal MetaClass()
@@ -385,7 +385,7 @@ namespace Internal
 			self = this;
 			base.hKCL(_index);
 		}
-		public override vrY.MetaClass GetMetaClass()
+		public override VpfFileReader.MetaClass GetMetaClass()
 		{
 			return MetaClass.Instance;
 		}

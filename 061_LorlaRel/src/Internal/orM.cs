@@ -26,7 +26,7 @@ namespace Internal
 
         private String filePath;
 
-        private vrY variableIndex;
+        private VpfFileReader variableIndex;
 
         private byte[] floatBuffer;
 
@@ -811,7 +811,7 @@ namespace Internal
             {
                 obj = variableIndex;
                 LorlaRel.RTL.__Global.FreeObject(ref obj);
-                variableIndex = (vrY)obj;
+                variableIndex = (VpfFileReader)obj;
             }
             base.doDestroy();
         }
