@@ -211,7 +211,7 @@ namespace Internal
 			gVOZ = new DRAROVEL_BufferedFileStream(BVOw, LorlaRel.RENNORIX.DRAROVEL_StreamMode.Read);
 			fVOh = AKCf();
 			// A null header (the base class) skips the companion index, so hKCL would fail on it.
-			if ((fVOh != null) && (fVOh.rKCQ()<0)) { GVOn = new KrQ(RVOf(), YVO4); }
+			if ((fVOh != null) && (fVOh.rKCQ()<0)) { GVOn = new VpfVariableIndexReader(RVOf(), YVO4); }
 		}
 		public virtual VpfIndexRecord FKC2(
 			int _index
@@ -259,7 +259,7 @@ namespace Internal
 		}
 	}
 
-	internal class KrQ : VpfFileReader
+	internal class VpfVariableIndexReader : VpfFileReader
 	{
 		public new class MetaClass : VpfFileReader.MetaClass
 		{
@@ -269,11 +269,11 @@ namespace Internal
 			}
 			public override Type ActualType()
 			{
-				return typeof(KrQ);
+				return typeof(VpfVariableIndexReader);
 			}
 			public override object @new(string _file, char _byteOrder)
 			{
-				return new KrQ(_file, _byteOrder);
+				return new VpfVariableIndexReader(_file, _byteOrder);
 			}
 		}
 
@@ -284,7 +284,7 @@ namespace Internal
 		{
 			VpfFileHeader result = null   ; 
 			int recordCount, dataLength;
-			KrQ self;
+			VpfVariableIndexReader self;
 			self = this;
 			recordCount = self.DVOx();
 			dataLength = self.DVOx();
@@ -293,7 +293,7 @@ namespace Internal
 			return result;
 		}
 
-		public KrQ(
+		public VpfVariableIndexReader(
 			string _file,
 			char _byteOrder
 		) : base(_file, _byteOrder)
@@ -307,7 +307,7 @@ namespace Internal
 		{
 			VpfIndexRecord result = null   ; 
 			int offset, length;
-			KrQ self;
+			VpfVariableIndexReader self;
 			self = this;
 			offset = self.DVOx();
 			length = self.DVOx();

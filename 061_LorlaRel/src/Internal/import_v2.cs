@@ -11,7 +11,7 @@ namespace Internal
     /// </summary>
     internal class nrF : kEn
     {        
-        internal  KrQ RWxz;  
+        internal  VpfVariableIndexReader RWxz;  
 		/// <summary>
 		/// Data block size. Use 500 to create own headers
 		/// </summary>

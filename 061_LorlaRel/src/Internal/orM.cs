@@ -449,7 +449,7 @@ namespace Internal
             // Only tables with variable length records need the offset index file.
             if (recordSize() < 0)
             {
-                variableIndex = new KrQ(indexFileName(),
+                variableIndex = new VpfVariableIndexReader(indexFileName(),
                          byteOrder);
             }
         }
