@@ -4,13 +4,13 @@ using LorlaRel.RENNORIX;
 namespace Internal
 {
 	/// <summary>
-	/// Holds two CrF values together as one item.
+	/// Holds two VpfColumnDefinition values together as one item.
 	/// </summary>
 	internal class CrfPair
 	{
-	  internal CrF First;
-	  internal CrF Second;
-	public CrfPair(CrF _first, CrF _second)
+	  internal VpfColumnDefinition First;
+	  internal VpfColumnDefinition Second;
+	public CrfPair(VpfColumnDefinition _first, VpfColumnDefinition _second)
 	{
 	  First=_first;
 	  Second=_second;

@@ -33,13 +33,13 @@ using System;
             if (LorlaRel.RENNORIX.__Global.SafeFileExists(table)) {
                 orM TABLE1 = self.GVto().Open(table);
                 self.GVt5(TABLE1);
-                CrF TABLE1KEY = TABLE1.FindColumn(table1_key);
+                VpfColumnDefinition TABLE1KEY = TABLE1.FindColumn(table1_key);
 
                 string table_2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(self.kVtN()) + table2_name;
                 if (LorlaRel.RENNORIX.__Global.SafeFileExists(table_2)) {
                     orM TABLE2 = self.GVto().Open(table_2);
                     self.GVt5(TABLE2);
-                    CrF TABLE2KEY = TABLE2.FindColumn(table2_key);
+                    VpfColumnDefinition TABLE2KEY = TABLE2.FindColumn(table2_key);
 
                     // check if relation already exists in relations catalog
                     bool lcontains = false;

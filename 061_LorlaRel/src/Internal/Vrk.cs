@@ -528,7 +528,7 @@ namespace Internal
 	// <summary>
 	// This class holds the definition of a VPF table column
 	// </summary>
-	internal class CrF
+	internal class VpfColumnDefinition
 	{
 		private string columnName ; 
 		private bool isSet ; 
@@ -546,13 +546,13 @@ namespace Internal
 		/// </summary>
 		internal int vVO9()
 		{
-			CrF self = this;
+			VpfColumnDefinition self = this;
 			int result = 0   ; 
 			if ((self.rVOD()) > -1) { result = (VPFUtils.TypeLength((self).CVOa()) * (self).rVOD()); }
 			else { result = -1; }
 			return result;
 		}
-		public CrF(
+		public VpfColumnDefinition(
 			string _name,
 			char _fieldType,
 			int _elementCount,
@@ -575,7 +575,7 @@ namespace Internal
 		}
 		public string AVOj ( )
 		{
-			CrF self = this;
+			VpfColumnDefinition self = this;
 			string result = ""   ; 
 			result = (((((self.Name)+("("))+(LorlaRel.RENNORIX.__Global.CharToStr((self).CVOa()))))+(")"));
 			return result;
@@ -597,7 +597,7 @@ namespace Internal
 		public int ColumnSize
 		{
 			get {
-				CrF self = this;
+				VpfColumnDefinition self = this;
 				return self.vVO9(); }
 		}
 	}

@@ -91,7 +91,7 @@ using System;
         /// none has one. When two tables share a column name, list order decides which one is used.
         /// </summary>
         internal orM vVPL(
-            CrF field
+            VpfColumnDefinition field
         ) {
             orM Result = default;
             int loopTo = layer.GetFeatureClass().BVtc().Count - 1;

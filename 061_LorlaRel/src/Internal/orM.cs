@@ -214,13 +214,13 @@ namespace Internal
         */
         public VPFFeature ReadRecord()
         {
-            CrF tableColumn;
+            VpfColumnDefinition tableColumn;
             VPFFeature result = new VPFFeature();
 
             int last = columns.Count - 1;
             for (int i = 0; i <= last; i++)
             {
-                tableColumn = columns[i] as CrF;
+                tableColumn = columns[i] as VpfColumnDefinition;
                 int size;
                 size = tableColumn.ColumnSize;
                 // Size -2 is read like a fixed column using the column's own count, while -1 reads
@@ -279,7 +279,7 @@ namespace Internal
             VPFFeature result = null;
             // The fast path assumes the first column is the primary key and that key values equal
             // 1-based record numbers.
-            pk = (columns[0] as CrF).Name;
+            pk = (columns[0] as VpfColumnDefinition).Name;
             if (pkColumn == pk)
             {
                 MoveTo(val);
@@ -340,14 +340,14 @@ namespace Internal
          * Return column descriptor of a VPF file.
          * @param columnName Column name.
          */
-        public CrF FindColumn(string columnName)
+        public VpfColumnDefinition FindColumn(string columnName)
         {
-            CrF col;
-            CrF result = null;
+            VpfColumnDefinition col;
+            VpfColumnDefinition result = null;
             int last = columns.Count - 1;
             for (int i = 0; i <= last; i++)
             {
-                col = columns[i] as CrF;
+                col = columns[i] as VpfColumnDefinition;
                 if (col.Name == columnName)
                 {
                     result = col;
@@ -361,12 +361,12 @@ namespace Internal
         * Get column descriptor of a VPF file.
         * @param columnIdx Column index in file.
         */
-        public CrF GetColumn(int columnIdx)
+        public VpfColumnDefinition GetColumn(int columnIdx)
         {
-            CrF result;
+            VpfColumnDefinition result;
             if (columnIdx >= 0 && columnIdx < columns.Count)
             {
-                result = columns[columnIdx] as CrF;
+                result = columns[columnIdx] as VpfColumnDefinition;
             }
             else
             {
@@ -385,7 +385,7 @@ namespace Internal
             int last = columns.Count - 1;
             for (i = 0; i <= last; i++)
             {
-                result += (columns[i] as CrF).AVOj();
+                result += (columns[i] as VpfColumnDefinition).AVOj();
                 if (i < columns.Count - 1)
                 {
                     result += ", ";
@@ -433,7 +433,7 @@ namespace Internal
             narrativeTable = readToken(new String(';', 1));
             // Column definitions end when readColumnDefinition meets ';'; each definition must be
             // followed by ':'.
-            for (CrF column = readColumnDefinition();
+            for (VpfColumnDefinition column = readColumnDefinition();
                     column != null;
                     column = readColumnDefinition())
             {
@@ -501,7 +501,7 @@ namespace Internal
             return tmp;
         }
 
-        internal CrF readColumnDefinition()
+        internal VpfColumnDefinition readColumnDefinition()
         {
             char ch;
             String text, name;
@@ -510,7 +510,7 @@ namespace Internal
             int size;
             char keyType;
             String description, valueTable, thematicIndex, columnNarrative;
-            CrF result = null;
+            VpfColumnDefinition result = null;
             ch = readChar();
             if (ch == ';')
             {
@@ -550,7 +550,7 @@ namespace Internal
             valueTable = readToken(",:");
             thematicIndex = readToken(",:");
             columnNarrative = readToken(",:");
-            result = new CrF(name, type, size, keyType, description, valueTable, thematicIndex, columnNarrative);
+            result = new VpfColumnDefinition(name, type, size, keyType, description, valueTable, thematicIndex, columnNarrative);
             return result;
         }
 
@@ -722,7 +722,7 @@ namespace Internal
 
         internal int recordSize()
         {
-            CrF tableColumn;
+            VpfColumnDefinition tableColumn;
             int size;
             int result = 0;
             int last = columns.Count - 1;
@@ -733,7 +733,7 @@ namespace Internal
                 last++;
                 do
                 {
-                    tableColumn = columns[i] as CrF;
+                    tableColumn = columns[i] as VpfColumnDefinition;
                     size = tableColumn.ColumnSize;
                     // Any variable length column (negative size) makes the whole record size -1.
                     if (size > -1)
