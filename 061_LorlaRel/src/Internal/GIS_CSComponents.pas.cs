@@ -7,7 +7,7 @@ namespace Internal
     /// <summary>
     ///   For private use only.
     /// </summary>
-    internal class fdF
+    internal class LabColorConversion
     {
         const    int   D65_DEGREE  = 18;
         const    double D65_X       = 0.96422 ;

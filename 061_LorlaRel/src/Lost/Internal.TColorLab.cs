@@ -1,7 +1,7 @@
 namespace Internal
 {
     /// <summary>
-    ///   Colour in CIE Lab with alpha, the middle step of fdF's RGB and HCL conversions.
+    ///   Colour in CIE Lab with alpha, the middle step of LabColorConversion's RGB and HCL conversions.
     /// </summary>
     internal struct TColorLab
     {

@@ -1,7 +1,7 @@
 namespace Internal
 {
     /// <summary>
-    ///   Colour in RGB, one double per channel (0..255), as fdF converts it to and from Lab.
+    ///   Colour in RGB, one double per channel (0..255), as LabColorConversion converts it to and from Lab.
     /// </summary>
     internal struct TColorRGB
     {

@@ -32,8 +32,8 @@ namespace LorlaRel.RENNORIX
 			rgbValue.G = (uint)this.G;
 			rgbValue.B = (uint)this.B;
 
-			midValue = global::Internal.fdF.rbgToLab(rgbValue);
-			hclValue = global::Internal.fdF.labToHcl(midValue);
+			midValue = global::Internal.LabColorConversion.rbgToLab(rgbValue);
+			hclValue = global::Internal.LabColorConversion.labToHcl(midValue);
 
 			_h = hclValue.H / 360.0;
 			_c = hclValue.C / 100.0;
@@ -64,9 +64,9 @@ namespace LorlaRel.RENNORIX
 			hclValue.C = _c * 100.0;
 			hclValue.L = _l * 100.0;
 
-			midValue = global::Internal.fdF.hclToLab(hclValue);
+			midValue = global::Internal.LabColorConversion.hclToLab(hclValue);
 		
-			rgbValue = global::Internal.fdF.labToRgb(midValue);
+			rgbValue = global::Internal.LabColorConversion.labToRgb(midValue);
 
 			// The converted channels can fall outside 0..255 for HCL values with no RGB match, so
 			// they are clamped. Alpha is not clamped: _a outside 0..1 is cast to byte without
