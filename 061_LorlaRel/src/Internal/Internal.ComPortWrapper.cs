@@ -15,7 +15,7 @@ namespace Internal
   /// <summary>
   /// Serial port wrapper.
   /// </summary>
-  internal class PDe : DRAROVEL_BaseObjectDisposable
+  internal class ComPortWrapper : DRAROVEL_BaseObjectDisposable
   {
       /// <summary>
       /// The wrapped port; opened and closed through Active, and released in doDestroy.
@@ -170,7 +170,7 @@ namespace Internal
       /// <summary>
       /// Class constructor.
       /// </summary>
-      public PDe()
+      public ComPortWrapper()
           : base()
       {
 
