@@ -1,7 +1,7 @@
 namespace Internal
 {
   /// <summary>
-  /// Which piece of a predefined line symbol the combo box rDk lists and previews (its
+  /// Which piece of a predefined line symbol the combo box LineSymbolComboBox lists and previews (its
   /// GetSymbolSetType, SetSymbolSetType), written from its caller: the start, the repeated line
   /// or the end piece.
   /// </summary>

@@ -13,7 +13,7 @@ namespace Internal
     /// Combo box for selecting predefined line symbol segments.
     /// </summary>
     [ToolboxItem(false)]
-    internal class rDk : ComboBox
+    internal class LineSymbolComboBox : ComboBox
     {
         // Created and deleted internally
         private DRAROVEL_ComboBoxHelper FHelper;
@@ -237,7 +237,7 @@ namespace Internal
         /// <summary>
         /// Create a new instance of this type.
         /// </summary>
-        public rDk() : base()
+        public LineSymbolComboBox() : base()
         {
           // The helper owns the item format and calls doValue and doRender for each entry.
           FHelper =
