@@ -209,7 +209,7 @@ namespace Internal
 
 namespace Internal
 {
-    partial class LQe
+    partial class PvlViewerWndWinForms
     {
         private string FPrintTitle;
         private string FPrintSubtitle;

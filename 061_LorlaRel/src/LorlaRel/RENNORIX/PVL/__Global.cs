@@ -200,7 +200,7 @@ namespace LorlaRel.RENNORIX.PVL
 			RegisterPVLPlatformControl("PrintPreview", global::Internal.PvlPrintPreviewWinForms.MetaClass.Instance);
 			RegisterPVLPlatformControl("Control3D", global::Internal.PvlControl3DWinForms.MetaClass.Instance);
 			RegisterPVLPlatformControl("NorthArrow", global::Internal.PvlNorthArrowWinForms.MetaClass.Instance);
-			RegisterPVLPlatformControl("ViewerWnd", global::Internal.LQe.MetaClass.Instance);
+			RegisterPVLPlatformControl("ViewerWnd", global::Internal.PvlViewerWndWinForms.MetaClass.Instance);
 			RegisterPVLPlatformControl("ViewerBmp", global::Internal.PvlViewerBmpWinForms.MetaClass.Instance);
 			RegisterPVLPlatformControl("Attributes", global::Internal.PvlControlAttributesWinForms.MetaClass.Instance);
 			RegisterPVLPlatformControl("Form", global::Internal.FormWinForms.MetaClass.Instance);

@@ -12,7 +12,7 @@ namespace Internal
     /// Every member casts oControl to DRAROVEL_ViewerWnd with "as", so if doCreate has not run or
     /// stored another type, the cast gives null and the call throws NullReferenceException.
     /// </summary>
-    partial class LQe : DRAROVEL_PvlControlWinForms, IGIS_PvlViewerWnd, IGIS_Viewer, IGIS_ViewerWnd
+    partial class PvlViewerWndWinForms : DRAROVEL_PvlControlWinForms, IGIS_PvlViewerWnd, IGIS_Viewer, IGIS_ViewerWnd
     {
         /// <summary>
         /// Creates the native viewer and attaches it to the context's parent. Every other member
@@ -3340,12 +3340,12 @@ namespace Internal
         /// </summary>
         public override DRAROVEL_PvlBase.MetaClass GetMetaClass()
         {
-            return LQe.MetaClass.Instance;
+            return PvlViewerWndWinForms.MetaClass.Instance;
         }
 
         /// <summary>
-        /// Meta-class for LQe. "new" hides the base Instance, so code going through this type gets
-        /// the LQe meta-class.
+        /// Meta-class for PvlViewerWndWinForms. "new" hides the base Instance, so code going through this type gets
+        /// the PvlViewerWndWinForms meta-class.
         /// </summary>
         public class MetaClass : DRAROVEL_PvlControlWinForms.MetaClass
         {
@@ -3362,7 +3362,7 @@ namespace Internal
 
             public override Type ActualType()
             {
-                return typeof(LQe);
+                return typeof(PvlViewerWndWinForms);
             }
 
             /// <summary>
@@ -3374,12 +3374,12 @@ namespace Internal
                                         IGIS_PvlBase _parent
                                         )
             {
-                return new LQe( _context, _parent )
+                return new PvlViewerWndWinForms( _context, _parent )
                         ;
             }
         }
 
-        public LQe( DRAROVEL_PvlContext _context, IGIS_PvlBase _parent ) : base( _context, _parent )
+        public PvlViewerWndWinForms( DRAROVEL_PvlContext _context, IGIS_PvlBase _parent ) : base( _context, _parent )
         {
         }
     }
