@@ -15,7 +15,7 @@ namespace Internal
 
 		#region TStackItem
 
-		internal struct NTo
+		internal struct SvgSymbolColors
 		{
 			public DRAROVEL_Color _symColor1                             ;
 			public DRAROVEL_Color _symColor2                             ;
@@ -647,7 +647,7 @@ namespace Internal
 			 DRAROVEL_Color _symColor2                                          
 		)                                                                 
 		{
-			NTo _localStackItem;
+			SvgSymbolColors _localStackItem;
 			DRAROVEL_Point _pt                                                ;
 			Point _size                                                   ;
 			Rectangle _rect                                                 ;
@@ -666,7 +666,7 @@ namespace Internal
 			int _w                                                        ;
 			int _h                                                        ;
 
-			_localStackItem = new NTo();
+			_localStackItem = new SvgSymbolColors();
 			_localStackItem._symColor1 = _symColor1;
 			_localStackItem._symColor2 = _symColor2;
 			_pt   = new DRAROVEL_Point()                                      ;
@@ -2497,7 +2497,7 @@ namespace Internal
 		/// falls back to Black or DimGray. Any other colour passes through unchanged.
 		/// </summary>
 		internal static DRAROVEL_Color TDsO(
-			 ref NTo _localStackItem                                       ,
+			 ref SvgSymbolColors _localStackItem                                       ,
 			 DRAROVEL_Color _color                                               
 		)
 		{
@@ -2533,7 +2533,7 @@ namespace Internal
 		/// and black fills can take different symbol colours.
 		/// </summary>
 		internal static DRAROVEL_Color NDsS(
-			 ref NTo _localStackItem                                       ,
+			 ref SvgSymbolColors _localStackItem                                       ,
 			 DRAROVEL_Color _color                                               
 		)
 		{
