@@ -21,7 +21,7 @@ namespace Internal
 			public DRAROVEL_Color _symColor2                             ;
 		}
 
-		internal struct cTA
+		internal struct SvgPathItems
 		{
 			public StringBuilder item                                ;
 			public int len                                           ;
@@ -2176,7 +2176,7 @@ namespace Internal
 			 IVBSAXAttributes _attr                                       
 		)
 		{
-			cTA _items ;
+			SvgPathItems _items ;
 			int _i ;
 			int _state ;
 			int _count ;
@@ -2189,7 +2189,7 @@ namespace Internal
 			double[] _args ;
 			object obj_ ;
 
-			_items = new cTA();
+			_items = new SvgPathItems();
 			_pathOp = null ;
 			_args = null ;
 
@@ -2570,7 +2570,7 @@ namespace Internal
 		/// A second '.' ends the number, so "1.5.5" reads as "1.5" and then ".5".
 		/// </summary>
 		internal static void oDsc(
-			 ref cTA _items                                               ,
+			 ref SvgPathItems _items                                               ,
 			 ref int _pos                                                   
 		)
 		{
