@@ -28,7 +28,7 @@ namespace Internal
 			public StringBuilder data                                ;
 		}
 
-		internal struct gT4
+		internal struct SvgUnit
 		{
 			public string un                                         ;
 		}
@@ -273,14 +273,14 @@ namespace Internal
 			 string _value                                                  
 		)
 		{
-			gT4 _unit ;
+			SvgUnit _unit ;
 			int _i ;
 			int _len ;
 			string _num ;
 			double _val ;
 			double result ;
 
-			_unit = new gT4();
+			_unit = new SvgUnit();
 
 			if ( RTL.__Global.IsStringEmpty( _value ) )
 				result = 0.0 ;
@@ -2407,7 +2407,7 @@ namespace Internal
 		#endregion Elements parser
 
 		internal static bool IDsq(
-			 ref gT4  _items                                              ,
+			 ref SvgUnit  _items                                              ,
 			 string _item                                                   
 		)
 		{
