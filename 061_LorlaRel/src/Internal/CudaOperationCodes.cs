@@ -1,6 +1,6 @@
 namespace Internal
 {
-	internal class ONv
+	internal class CudaOperationCodes
 	{
 		/// <summary>
 		/// Operation codes for CUDA expression evaluation; values are grouped by hundreds per kind
@@ -80,7 +80,7 @@ namespace Internal
 		/// <para>Constructor.
 		/// </para>
 		/// </summary>
-		public ONv(
+		public CudaOperationCodes(
 					  )
 		{
 			avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
