@@ -8,7 +8,7 @@ namespace Internal
 
     // Implementation version of TDrawBox, which can be zoomed
 
-    internal class TXt : Control
+    internal class ZoomableDrawBox : Control
     {
         public Bitmap              _absolute   ;
         public bool                _centered   ;
@@ -76,32 +76,32 @@ namespace Internal
         }
 
         /// <inheritdoc/>
-        public TXt( System.Windows.Forms.Control _parent, String _text, int _left, int _top, int _width, int _height)
+        public ZoomableDrawBox( System.Windows.Forms.Control _parent, String _text, int _left, int _top, int _width, int _height)
                  : base( _parent, _text, _left, _top, _width, _height)
         {
         }
 
         /// <inheritdoc/>
-        public TXt( System.Windows.Forms.Control _parent, String _text )
+        public ZoomableDrawBox( System.Windows.Forms.Control _parent, String _text )
                  : base( _parent, _text)
         {
         }
 
         /// <inheritdoc/>
-        public TXt( String _text, int _left, int _top, int _width, int _height)
+        public ZoomableDrawBox( String _text, int _left, int _top, int _width, int _height)
                  : base( _text, _left, _top, _width, _height)
         {
         }
 
         /// <inheritdoc/>
-        public TXt( String _text)
+        public ZoomableDrawBox( String _text)
                  : base( _text)
         {
         }
 
 
         /// <inheritdoc/>
-        public TXt ()
+        public ZoomableDrawBox ()
         {
             // Only the parameterless constructor turns on double buffering.
             DoubleBuffered  = true;
