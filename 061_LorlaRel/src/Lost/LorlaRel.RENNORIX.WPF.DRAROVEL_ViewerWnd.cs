@@ -75,7 +75,7 @@ namespace LorlaRel.RENNORIX.WPF
     internal bool NTEF ;
     /// <summary>Set while painting; cleared when the paint ends.</summary>
     internal bool pTER ;
-    /// <summary>The overlay child (global::Internal.WQj).</summary>
+    /// <summary>The overlay child (global::Internal.CachedVisualHost).</summary>
     internal object yTET ;
     /// <summary>Viewer kept while the 3D window holds its own.</summary>
     internal DRAROVEL_Viewer WTEA ;

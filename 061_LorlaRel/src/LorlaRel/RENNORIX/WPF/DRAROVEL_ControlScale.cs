@@ -322,15 +322,15 @@ namespace LorlaRel.RENNORIX.WPF
 
 
             // first time only
-            imageSurface = new global::Internal.WQj();
+            imageSurface = new global::Internal.CachedVisualHost();
 
             // imageSurface
-            Children.Add((imageSurface as global::Internal.WQj) as System.Windows.UIElement);
-            (imageSurface as global::Internal.WQj).Width = ActualWidth;
-            (imageSurface as global::Internal.WQj).Height = ActualHeight;
-            (imageSurface as global::Internal.WQj).Margin = new Thickness(0, 0, 0, 0);
-            (imageSurface as global::Internal.WQj).HorizontalAlignment = HorizontalAlignment.Left;
-            (imageSurface as global::Internal.WQj).VerticalAlignment = VerticalAlignment.Top;
+            Children.Add((imageSurface as global::Internal.CachedVisualHost) as System.Windows.UIElement);
+            (imageSurface as global::Internal.CachedVisualHost).Width = ActualWidth;
+            (imageSurface as global::Internal.CachedVisualHost).Height = ActualHeight;
+            (imageSurface as global::Internal.CachedVisualHost).Margin = new Thickness(0, 0, 0, 0);
+            (imageSurface as global::Internal.CachedVisualHost).HorizontalAlignment = HorizontalAlignment.Left;
+            (imageSurface as global::Internal.CachedVisualHost).VerticalAlignment = VerticalAlignment.Top;
 
         }
 
@@ -350,10 +350,10 @@ namespace LorlaRel.RENNORIX.WPF
             if (imageSurface == null)
                 return;
 
-            (imageSurface as global::Internal.WQj).GTIR();
+            (imageSurface as global::Internal.CachedVisualHost).GTIR();
 
             DrawingVisual v = new DrawingVisual();
-            (imageSurface as global::Internal.WQj).kTI1(v);
+            (imageSurface as global::Internal.CachedVisualHost).kTI1(v);
 
             DrawingContext dc = v.RenderOpen();
             // The current image is redrawn into a fresh visual owned by the surface.
@@ -656,7 +656,7 @@ namespace LorlaRel.RENNORIX.WPF
             {
                 if (imageSurface != null)
                 {
-                    (imageSurface as global::Internal.WQj).GTIR();
+                    (imageSurface as global::Internal.CachedVisualHost).GTIR();
                     InvalidateVisual();
                 }
                 return;

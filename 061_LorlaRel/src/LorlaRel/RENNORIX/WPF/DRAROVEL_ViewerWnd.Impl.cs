@@ -289,15 +289,15 @@ namespace LorlaRel.RENNORIX.WPF
          // Both kTEi and QTEe start from the control's current PPI.
          kTEi = wnd.PPI;
          QTEe = wnd.PPI;
-         yTET = new global::Internal.WQj();
-         // The WQj overlay is added as a child and pinned top-left with no margin, so its
+         yTET = new global::Internal.CachedVisualHost();
+         // The CachedVisualHost overlay is added as a child and pinned top-left with no margin, so its
          // coordinates match the control's.
-         wnd.Children.Add((UIElement)(yTET as global::Internal.WQj));
-         (yTET as global::Internal.WQj).Width = wnd.ActualWidth;
-         (yTET as global::Internal.WQj).Height = wnd.ActualHeight;
-         (yTET as global::Internal.WQj).Margin = new Thickness(0, 0, 0, 0);
-         (yTET as global::Internal.WQj).HorizontalAlignment = HorizontalAlignment.Left;
-         (yTET as global::Internal.WQj).VerticalAlignment = VerticalAlignment.Top;
+         wnd.Children.Add((UIElement)(yTET as global::Internal.CachedVisualHost));
+         (yTET as global::Internal.CachedVisualHost).Width = wnd.ActualWidth;
+         (yTET as global::Internal.CachedVisualHost).Height = wnd.ActualHeight;
+         (yTET as global::Internal.CachedVisualHost).Margin = new Thickness(0, 0, 0, 0);
+         (yTET as global::Internal.CachedVisualHost).HorizontalAlignment = HorizontalAlignment.Left;
+         (yTET as global::Internal.CachedVisualHost).VerticalAlignment = VerticalAlignment.Top;
          BTEJ = 75;
          // Subscribing here means every call adds another NTG5 handler, so this should run once
          // per control.

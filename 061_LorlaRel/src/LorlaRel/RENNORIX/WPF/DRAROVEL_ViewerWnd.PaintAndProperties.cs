@@ -75,7 +75,7 @@ namespace LorlaRel.RENNORIX.WPF
                 if( vo.IsEmpty )
                 {
                     if ( vo.yTET != null )
-                        ( vo.yTET as global::Internal.WQj ).GTIR() ;
+                        ( vo.yTET as global::Internal.CachedVisualHost ).GTIR() ;
 
                     a.bh = new SolidColorBrush( Colors.Black ) ;
                     a.pn = new Pen( a.bh, 1 ) ;
@@ -139,7 +139,7 @@ namespace LorlaRel.RENNORIX.WPF
                 )
                 {
                     // quick draw, no scale and translation offset
-                    ( vo.yTET as global::Internal.WQj ).GTIR() ;
+                    ( vo.yTET as global::Internal.CachedVisualHost ).GTIR() ;
                     a.dv = new DrawingVisual() ;
                     a.dc = a.dv.RenderOpen() ;
 
@@ -551,7 +551,7 @@ namespace LorlaRel.RENNORIX.WPF
                 else
                 {
                     // medium quick draw, with some scale and/or offset
-                    ( vo.yTET as global::Internal.WQj ).GTIR() ;
+                    ( vo.yTET as global::Internal.CachedVisualHost ).GTIR() ;
                     a.dv = new DrawingVisual() ;
                     a.dc = a.dv.RenderOpen() ;
                     // Clipping to ActualWidth/ActualHeight keeps scaled tiles from painting

@@ -15,7 +15,7 @@ namespace Internal
     /// and GetVisualChild, so the list and the visual and logical trees must always be changed
     /// together.
     /// </summary>
-    internal class WQj : System.Windows.FrameworkElement
+    internal class CachedVisualHost : System.Windows.FrameworkElement
     {
         private System.Collections.Generic.List<System.Windows.Media.Visual> visuals;
         internal int FTIc()
@@ -33,7 +33,7 @@ namespace Internal
             return visual;
         }
         /// <inheritdoc/>
-        public WQj()
+        public CachedVisualHost()
         {
             visuals = new System.Collections.Generic.List<System.Windows.Media.Visual>();
         }
