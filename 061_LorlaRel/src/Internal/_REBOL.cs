@@ -13,7 +13,7 @@ namespace Internal {
        internal string[] iVfo;
    }
 
-	internal class gK0 {
+	internal class GdfRecordDescription {
 		internal int fVfr;
 		internal int UVfH;
 		internal string QVfA;

@@ -62,7 +62,7 @@ namespace LorlaRel.RENNORIX
             {
                 if (recordDescriptions.Find("44", ref ri))
                 {
-                    global::Internal.gK0 a4Data = recordDescriptions.get_Objects(ri) as global::Internal.gK0;
+                    global::Internal.GdfRecordDescription a4Data = recordDescriptions.get_Objects(ri) as global::Internal.GdfRecordDescription;
                     while (l < (a4Data.RVfL != null ? a4Data.RVfL.Length : 0))
                     {
                         if (a4Data.RVfL[l] == "REC_DESCR")
@@ -836,13 +836,13 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_LayerGDF lLayerGDF = this;
 
             int pos, i, rc;
-            global::Internal.gK0 rec;
+            global::Internal.GdfRecordDescription rec;
             #endregion var
             pos = 2;
             rc = (int)lLayerGDF.readInt(ref pos, 2);
             if (rc == 44)
             {
-                rec = new global::Internal.gK0();
+                rec = new global::Internal.GdfRecordDescription();
                 try
                 {
                     rec.fVfr = rc;
@@ -864,7 +864,7 @@ namespace LorlaRel.RENNORIX
                 {
                     object tmp_0 = rec;
                     LorlaRel.RTL.__Global.FreeObject(ref tmp_0);
-                    rec = (global::Internal.gK0)tmp_0;
+                    rec = (global::Internal.GdfRecordDescription)tmp_0;
                 }
             }
             else if (rc == 18)
