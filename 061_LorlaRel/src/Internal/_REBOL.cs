@@ -20,7 +20,7 @@ namespace Internal {
 		internal string[] RVfL;
 	}
 
-	internal class XKj {
+	internal class GdfPointFeature {
 		internal string xVfx;
 		internal int KVfl;
 		internal string VVfk;

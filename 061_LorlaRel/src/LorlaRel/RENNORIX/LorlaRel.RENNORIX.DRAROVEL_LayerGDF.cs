@@ -30,7 +30,7 @@ namespace LorlaRel.RENNORIX
         internal LorlaRel.RTL.TStringList valueDescriptions;
         internal LorlaRel.RTL.TStringList attributeValueDescriptions;
         internal LorlaRel.RTL.TStringList recordDescriptions;
-        internal object pointFeatureData; // global::Internal.XKj
+        internal object pointFeatureData; // global::Internal.GdfPointFeature
         internal object lineFeatureData; // global::Internal.YKS
         internal object areaFeatureData; // Internal.x_Ka
         internal object complexFeatureData; // global::Internal.fKq
@@ -333,11 +333,11 @@ namespace LorlaRel.RENNORIX
             int pos;
             long lPos;
             long position;
-            global::Internal.XKj sdata;
+            global::Internal.GdfPointFeature sdata;
             global::Internal.SKC aContainer;
             #endregion var
             lPos = fileStream.Position;
-            sdata = (global::Internal.XKj)pointFeatureData;
+            sdata = (global::Internal.GdfPointFeature)pointFeatureData;
             try
             {
                 lLayerGDF.parsePointFeature();
@@ -391,10 +391,10 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_LayerGDF lLayerGDF = this;
 
             int pos, i;
-            global::Internal.XKj sdata;
+            global::Internal.GdfPointFeature sdata;
             #endregion var
             pos = 2;
-            sdata = (global::Internal.XKj)pointFeatureData;
+            sdata = (global::Internal.GdfPointFeature)pointFeatureData;
             sdata.xVfx = lLayerGDF.readStrDef(ref pos, 0, 10);
             sdata.KVfl = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
             sdata.VVfk = lLayerGDF.readStrDef(ref pos, 0, 4);
@@ -779,7 +779,7 @@ namespace LorlaRel.RENNORIX
             edgeRecords = new LorlaRel.RTL.TDictionary<string, long>(System.StringComparer.OrdinalIgnoreCase);
             pointFeatureRecords = new LorlaRel.RTL.TDictionary<string, long>(System.StringComparer.OrdinalIgnoreCase);
             lineFeatureRecords = new LorlaRel.RTL.TDictionary<string, long>(System.StringComparer.OrdinalIgnoreCase);
-            pointFeatureData = new global::Internal.XKj();
+            pointFeatureData = new global::Internal.GdfPointFeature();
             lineFeatureData = new global::Internal.YKS();
             complexFeatureData = new global::Internal.fKq();
             attributeRecordData = new global::Internal.LKi();
