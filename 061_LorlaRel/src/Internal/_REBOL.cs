@@ -41,7 +41,7 @@ namespace Internal {
 		internal string[] YVf2;
 	}
 
-	internal class fKq {
+	internal class GdfComplexFeature {
 		internal uint MVfs;
 		internal int fVfg;
 		internal string IVfU;

@@ -33,7 +33,7 @@ namespace LorlaRel.RENNORIX
         internal object pointFeatureData; // global::Internal.GdfPointFeature
         internal object lineFeatureData; // global::Internal.YKS
         internal object areaFeatureData; // Internal.x_Ka
-        internal object complexFeatureData; // global::Internal.fKq
+        internal object complexFeatureData; // global::Internal.GdfComplexFeature
         internal object attributeRecordData; // global::Internal.LKi
         internal DRAROVEL_Point3D currentPoint;
         internal DRAROVEL_Point3DList pointBuffer;
@@ -562,12 +562,12 @@ namespace LorlaRel.RENNORIX
 
             int pos;
             long lPos;
-            global::Internal.fKq sdata;
+            global::Internal.GdfComplexFeature sdata;
             #endregion var
             lPos = fileStream.Position;
             try
             {
-                sdata = (global::Internal.fKq)complexFeatureData;
+                sdata = (global::Internal.GdfComplexFeature)complexFeatureData;
                 lLayerGDF.parseComplexFeature();
                 {
                     int lastIdx = sdata.jVf3 - 1;
@@ -631,10 +631,10 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_LayerGDF lLayerGDF = this;
 
             int pos, i;
-            global::Internal.fKq sdata;
+            global::Internal.GdfComplexFeature sdata;
             #endregion var
             pos = 2;
-            sdata = (global::Internal.fKq)complexFeatureData;
+            sdata = (global::Internal.GdfComplexFeature)complexFeatureData;
             sdata.MVfs = (uint)lLayerGDF.readIntDef(ref pos, 0, 10);
             sdata.fVfg = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
             sdata.IVfU = lLayerGDF.readStrDef(ref pos, 0, 4);
@@ -781,7 +781,7 @@ namespace LorlaRel.RENNORIX
             lineFeatureRecords = new LorlaRel.RTL.TDictionary<string, long>(System.StringComparer.OrdinalIgnoreCase);
             pointFeatureData = new global::Internal.GdfPointFeature();
             lineFeatureData = new global::Internal.YKS();
-            complexFeatureData = new global::Internal.fKq();
+            complexFeatureData = new global::Internal.GdfComplexFeature();
             attributeRecordData = new global::Internal.LKi();
             string lineBuffer = currentLine;
             LorlaRel.RTL.__Global.SetLengthStr(ref lineBuffer, 80);
