@@ -52,7 +52,7 @@ namespace Internal {
 		internal string[] SVfB;
 	}
 
-	internal class LKi {
+	internal class GdfAttributeRecord {
 		internal int WVfK;
 		internal uint pVfz;
 		internal int pVxb;

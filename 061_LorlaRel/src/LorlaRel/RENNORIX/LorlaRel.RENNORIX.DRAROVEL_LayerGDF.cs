@@ -34,7 +34,7 @@ namespace LorlaRel.RENNORIX
         internal object lineFeatureData; // global::Internal.YKS
         internal object areaFeatureData; // Internal.x_Ka
         internal object complexFeatureData; // global::Internal.GdfComplexFeature
-        internal object attributeRecordData; // global::Internal.LKi
+        internal object attributeRecordData; // global::Internal.GdfAttributeRecord
         internal DRAROVEL_Point3D currentPoint;
         internal DRAROVEL_Point3DList pointBuffer;
         internal int xCoordWidth;
@@ -58,7 +58,7 @@ namespace LorlaRel.RENNORIX
             pos = 0;
             i = 0;
             l = 0;
-            global::Internal.LKi iEntityUnknown = (global::Internal.LKi)attributeRecordData;
+            global::Internal.GdfAttributeRecord iEntityUnknown = (global::Internal.GdfAttributeRecord)attributeRecordData;
             {
                 if (recordDescriptions.Find("44", ref ri))
                 {
@@ -782,7 +782,7 @@ namespace LorlaRel.RENNORIX
             pointFeatureData = new global::Internal.GdfPointFeature();
             lineFeatureData = new global::Internal.YKS();
             complexFeatureData = new global::Internal.GdfComplexFeature();
-            attributeRecordData = new global::Internal.LKi();
+            attributeRecordData = new global::Internal.GdfAttributeRecord();
             string lineBuffer = currentLine;
             LorlaRel.RTL.__Global.SetLengthStr(ref lineBuffer, 80);
             currentLine = lineBuffer;
@@ -1500,7 +1500,7 @@ namespace LorlaRel.RENNORIX
             int i, k;
             int vInt = 0;
             long lPosition;
-            global::Internal.LKi record;
+            global::Internal.GdfAttributeRecord record;
             global::Internal.SKC aContainer;
             object result = LorlaRel.RTL.__Global.NullVar();
             #endregion var
@@ -1514,7 +1514,7 @@ namespace LorlaRel.RENNORIX
                         if (attributeRecords.TryGetValue(aContainer.iVfo[i], out lPosition))
                         {
                             fileStream.Position = lPosition;
-                            record = (global::Internal.LKi)attributeRecordData;
+                            record = (global::Internal.GdfAttributeRecord)attributeRecordData;
                             lLayerGDF.readLine();
                             lLayerGDF.readAttributeRecord();
                             {
