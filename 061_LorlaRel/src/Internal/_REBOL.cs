@@ -87,7 +87,7 @@ namespace  LorlaRel.RENNORIX
 		internal bool isInterlaced;
 		internal long dataPosition;
 
-		internal struct lKy {
+		internal struct GifLzwDecoder {
 			public global::Internal.WKo dec_state;
 			public LorlaRel.RENNORIX.DRAROVEL_LayerGIF nh;
 			public Byte[] data;
@@ -240,7 +240,7 @@ namespace  LorlaRel.RENNORIX
 		}
 
 
-		internal static int QVxc(ref DRAROVEL_LayerGIF.lKy a, int b, ref int c, ref int d)
+		internal static int QVxc(ref DRAROVEL_LayerGIF.GifLzwDecoder a, int b, ref int c, ref int d)
 		{
 			int Result = b ;
 			Result += c ;
@@ -262,7 +262,7 @@ namespace  LorlaRel.RENNORIX
 		/// code 2^b, end code 2^b + 1, codes of b + 1 bits, output from the first pixel. A size
 		/// outside 2..11 is not valid LZW data and gives false.
 		/// </summary>
-		internal static bool EVxT(ref DRAROVEL_LayerGIF.lKy a, byte b)
+		internal static bool EVxT(ref DRAROVEL_LayerGIF.GifLzwDecoder a, byte b)
 		{
 			if( ( b < 2 ) || ( b > 11 ) )
 				return false ;
@@ -284,7 +284,7 @@ namespace  LorlaRel.RENNORIX
 		/// Reads the next code of the current code size from the data, least significant bits
 		/// first; QVxr moves to the next byte once all eight bits of a byte are used.
 		/// </summary>
-		internal static ushort SVx1(ref DRAROVEL_LayerGIF.lKy a)
+		internal static ushort SVx1(ref DRAROVEL_LayerGIF.GifLzwDecoder a)
 		{
 			int code = 0 ;
 			int n = 0 ;
@@ -306,7 +306,7 @@ namespace  LorlaRel.RENNORIX
 		/// size, codes grow by a bit; at 12 bits the table is full, no entry is added any more and
 		/// d tells that a clear code must follow.
 		/// </summary>
-		internal static void tVxX(ref DRAROVEL_LayerGIF.lKy a, ref ushort b, ref ushort c, ref bool d)
+		internal static void tVxX(ref DRAROVEL_LayerGIF.GifLzwDecoder a, ref ushort b, ref ushort c, ref bool d)
 		{
 			if( (uint)b < (uint)c )
 				return ;
@@ -325,7 +325,7 @@ namespace  LorlaRel.RENNORIX
 		/// pixel px on; at the end of a line the next line follows, in the four passes of QVxc for
 		/// an interlaced image. Pixels below the last line are dropped.
 		/// </summary>
-		internal static void hVxO(ref DRAROVEL_LayerGIF.lKy a)
+		internal static void hVxO(ref DRAROVEL_LayerGIF.GifLzwDecoder a)
 		{
 			int width = a.nh.FBitWidth ;
 			for( int i = a.sp - 1; i >= 0; i-- ) {
@@ -343,7 +343,7 @@ namespace  LorlaRel.RENNORIX
 			a.sp = 0 ;
 		}
 
-		internal static void outputString(ref DRAROVEL_LayerGIF.lKy a, ref ushort b)
+		internal static void outputString(ref DRAROVEL_LayerGIF.GifLzwDecoder a, ref ushort b)
 		{
 			while( (uint)b > (uint)a.dec_state.GVxW ) {
 				a.decode_dat[ a.sp ] = (byte) a.suffix[ (int)b ] ;
@@ -358,7 +358,7 @@ namespace  LorlaRel.RENNORIX
 		protected internal  void decompress ( bool _interlaced )
 		{
 			Boolean Result = true ;
-			DRAROVEL_LayerGIF.lKy  _rec = new DRAROVEL_LayerGIF.lKy() ;
+			DRAROVEL_LayerGIF.GifLzwDecoder  _rec = new DRAROVEL_LayerGIF.GifLzwDecoder() ;
 			_rec.nh   = this ;
 			_rec._interlaced = _interlaced ;
 			_rec.decode_dat = new byte[0x1000] ;

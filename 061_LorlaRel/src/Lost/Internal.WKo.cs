@@ -1,7 +1,7 @@
 namespace Internal
 {
   /// <summary>
-  /// State of the LZW decoder of DRAROVEL_LayerGIF (lKy.dec_state), written from its use:
+  /// State of the LZW decoder of DRAROVEL_LayerGIF (GifLzwDecoder.dec_state), written from its use:
   /// the minimum code size (yVxJ), the current code size (yVxd), the clear code (sVxy), the end
   /// code (wVxG), the highest literal code (GVxW), the count of data bytes read (bVxo), the
   /// read position in them (QVxr, with bitsUsed bits of that byte taken) and the line being
