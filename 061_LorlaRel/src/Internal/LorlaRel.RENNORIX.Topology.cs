@@ -12,7 +12,7 @@ namespace Internal
     /// <summary>
     /// Topology structure of a shape built as linked rings of vertices.
     /// </summary>
-    internal class HdZ : DRAROVEL_ObjectDisposable
+    internal class TopologyShape : DRAROVEL_ObjectDisposable
     {
         internal bool upoL;
         internal int tpo6;
@@ -225,14 +225,14 @@ namespace Internal
         {
             // Resolves overlaps between parts. Each overlapping pair is replaced by pieces from
             // intersection and difference, then every ring is oriented by its nesting depth. The
-            // temporary HdZ objects hold parts only while they are being combined.
+            // temporary TopologyShape objects hold parts only while they are being combined.
             FdE b, second2, curOuter, secondOuter;
             int current, second, i, lowest;
             DRAROVEL_Extent ext, ext2;
             int z;
             bool[] temp4 = null;
             DRAROVEL_Topology layer;
-            HdZ w, f, g, h, E3;
+            TopologyShape w, f, g, h, E3;
             bool processed;
             bool check2;
 
@@ -357,13 +357,13 @@ namespace Internal
                         secondOuter = second2.Hpo8;
                         second2.Hpo8 = null;
 
-                        w = new HdZ();
+                        w = new TopologyShape();
                         // Tolerance for the combination is LptX / (2·√2). Example: LptX = 1 gives
                         // jpoh ≈ 0.3536 and jpow ≈ 0.0177.
                         w.jpoh = _layer.LptX/2 * 0.7071067811865476;
                         w.jpow = w.jpoh * 0.05;
 
-                        f = new HdZ();
+                        f = new TopologyShape();
 
                         w.Upox = true;
                         f.Upox = true;
@@ -390,7 +390,7 @@ namespace Internal
                         b.vpo7( f );
                         f.dpoJ = b.apo3;
 
-                        g = layer.wpRf( w, f, DRAROVEL_TopologyCombineType.Intersection) as HdZ;
+                        g = layer.wpRf( w, f, DRAROVEL_TopologyCombineType.Intersection) as TopologyShape;
 
 
                         w.tpth();
@@ -474,7 +474,7 @@ namespace Internal
                         // Otherwise b minus the intersection and second2 minus the intersection
                         // replace the two source parts. The intersection pieces are added
                         // reversed, as children of second2.
-                        h = layer.wpRf( f, g, DRAROVEL_TopologyCombineType.Difference ) as HdZ;
+                        h = layer.wpRf( f, g, DRAROVEL_TopologyCombineType.Difference ) as TopologyShape;
                         if ( h == null )
                         {
                             f.tpth();
@@ -496,7 +496,7 @@ namespace Internal
                         g.tpth();
                         E3 = layer.wpRf( w, g,
                                     DRAROVEL_TopologyCombineType.Difference
-                                 ) as HdZ;
+                                 ) as TopologyShape;
                         g.tpth();
 
                         freeObject( ref b );
@@ -864,7 +864,7 @@ namespace Internal
 
         #region .ctor
         /// Create a new instance
-        public HdZ() : base()
+        public TopologyShape() : base()
         {
             wpon       = new TList<FdE>();
             ppod       = null;
@@ -878,7 +878,7 @@ namespace Internal
         /// <param name="_layer">true to build from a line shape</param>
         /// <param name="_shape">outer shape</param>
         /// <param name="_topology">parent topology</param>
-        public HdZ(
+        public TopologyShape(
             bool _layer,
             DRAROVEL_Shape _shape,
             DRAROVEL_Topology _topology
@@ -893,7 +893,7 @@ namespace Internal
         /// <param name="_shape">outer shape</param>
         /// <param name="_topology">parent topology</param>
         /// <param name="_inner">prepare contour raster</param>
-        public HdZ(
+        public TopologyShape(
             bool _layer,
             DRAROVEL_Shape _shape,
             DRAROVEL_Topology _topology,
@@ -910,7 +910,7 @@ namespace Internal
         /// <param name="_topology">parent topology</param>
         /// <param name="_inner">prepare contour raster</param>
         /// <param name="_calculateCnt">fix the shape</param>
-        public HdZ(
+        public TopologyShape(
             bool _layer,
             DRAROVEL_Shape _shape,
             DRAROVEL_Topology _topology,
@@ -943,10 +943,10 @@ namespace Internal
            Boolean     _calculateCnt
        )
        {
-            HdZ.xda temp0;
+            TopologyShape.xda temp0;
             DRAROVEL_Shape shape;
 
-            temp0 = new HdZ.xda();
+            temp0 = new TopologyShape.xda();
 
             var esq = temp0;
             esq.kr = this;
@@ -1198,11 +1198,11 @@ namespace Internal
             bool _calculateCnt
         )
         {
-            HdZ.od8 eskt;
+            TopologyShape.od8 eskt;
 
-            HdZ.od8 temp0;
+            TopologyShape.od8 temp0;
 
-            temp0 = new HdZ.od8();
+            temp0 = new TopologyShape.od8();
             eskt = temp0;
             eskt.kt = this;
             epo4 = null;
@@ -1682,11 +1682,11 @@ namespace Internal
         /// <summary>
         /// Create a new object holding the parts of this and another object.
         /// </summary>
-        public HdZ gpt9(
-            HdZ _topology2
+        public TopologyShape gpt9(
+            TopologyShape _topology2
         )
         {
-            var result = new HdZ();
+            var result = new TopologyShape();
 
             // The result holds the parts from both structures. The active part of _topology2 is
             // moved while its parts are read.
@@ -2102,7 +2102,7 @@ namespace Internal
                                     blackPoint.Y = ( dt.LprP.Y + et.LprP.Y ) / 2d ;
                                 }
 
-                                if ( ( _target as HdZ ).vptj ( blackPoint ) )
+                                if ( ( _target as TopologyShape ).vptj ( blackPoint ) )
                                 {
                                     r = (Fpw) 1 ;
                                 }
@@ -2338,7 +2338,7 @@ namespace Internal
         /// <summary>
         /// Cut off the loop marked by a self-intersection into a new part.
         /// </summary>
-        internal static FdE Aptv( ref HdZ.ddu _d, int _currentpart )
+        internal static FdE Aptv( ref TopologyShape.ddu _d, int _currentpart )
         {
             // Cuts the loop between a marked vertex and its tprR partner out of the part and into
             // a new part. The relinking and the area split below depend on Wpts having just marked
@@ -2492,7 +2492,7 @@ namespace Internal
         /// <summary>
         /// Find a self-intersection of a part and mark it with linked vertices.
         /// </summary>
-        internal static bool Wpts( ref HdZ.ddu _d, int _currentpart )
+        internal static bool Wpts( ref TopologyShape.ddu _d, int _currentpart )
         {
             // Scans segment pairs of one part for the first self-crossing. Both crossing positions
             // are marked with MprS and linked through tprR, and the method returns at once, so the
@@ -2768,7 +2768,7 @@ namespace Internal
             return result;
         }
 
-        internal static void Fptg( ref HdZ.xda _d )
+        internal static void Fptg( ref TopologyShape.xda _d )
         {
 
             // Appends a polygon vertex, links it after the previous one and grows the part's
@@ -2811,7 +2811,7 @@ namespace Internal
         /// <summary>
         /// Closes the ring built by Fptg and stores it as a part, unless its area is below LptX.
         /// </summary>
-        internal static void vptU( ref HdZ.xda _d )
+        internal static void vptU( ref TopologyShape.xda _d )
         {
             _d.vertex = _d.kr.ppod.mpoB[ _d.kr.ppod.mpoB.Count - 1 ];
             _d.firstvertex.Bprd = _d.vertex;
@@ -2861,7 +2861,7 @@ namespace Internal
         /// once two vertices exist, to the one before it. Skipping near-returns to the previous
         /// point prevents back-and-forth spikes.
         /// </summary>
-        internal static void upt0( ref HdZ.od8 _d )
+        internal static void upt0( ref TopologyShape.od8 _d )
         {
             _d.curpoint3 = _d.ncurpoint3;
 
@@ -2957,7 +2957,7 @@ namespace Internal
        /// </summary>
         internal struct ddu
         {
-            public HdZ kq;
+            public TopologyShape kq;
             public adp vertex;
         }
 
@@ -2969,7 +2969,7 @@ namespace Internal
 
             public DRAROVEL_Point curpoint2;
 
-            public HdZ kt;
+            public TopologyShape kt;
 
             public double dist;
             public DRAROVEL_Point blastpoint2;
@@ -2989,7 +2989,7 @@ namespace Internal
             public adp vertex;
             public DRAROVEL_Point curpoint2;
             public DRAROVEL_Point3D curpoint3;
-            public HdZ kr;
+            public TopologyShape kr;
             public DRAROVEL_Point lastpoint2;
             public adp prevvertex;
             public adp firstvertex;

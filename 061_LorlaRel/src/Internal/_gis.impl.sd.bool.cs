@@ -255,7 +255,7 @@ namespace Internal
       }
     }
   }
-    public void AssignOwner(Internal.HdZ owner)
+    public void AssignOwner(Internal.TopologyShape owner)
     {
       Int32 i;
     {
@@ -521,7 +521,7 @@ namespace Internal
     public LorlaRel.RENNORIX.DRAROVEL_Point SourcePoint;
     public LorlaRel.RENNORIX.DRAROVEL_Point3D Point3D;
     public LorlaRel.RENNORIX.DRAROVEL_Point3D SourcePoint3D;
-    public Internal.HdZ Owner;
+    public Internal.TopologyShape Owner;
     public LorlaRel.RTL.TList<Object> Items;
     public Internal.BoolIntersection InIntersection;
     public Internal.BoolIntersection OutIntersection;

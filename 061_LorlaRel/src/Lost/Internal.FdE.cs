@@ -4,9 +4,9 @@ using LorlaRel.RTL;
 namespace Internal
 {
   /// <summary>
-  /// Part (ring or line) of a topology structure HdZ, written from the callers in HdZ and
+  /// Part (ring or line) of a topology structure TopologyShape, written from the callers in TopologyShape and
   /// DRAROVEL_Topology: its vertices in order (mpoB), its extent (apo3), twice its signed area
-  /// (tpom, shoelace sum taken relative to the first vertex, as HdZ.vptU does), the extents of its
+  /// (tpom, shoelace sum taken relative to the first vertex, as TopologyShape.vptU does), the extents of its
   /// segments grown by the tolerance (Kpoi, one per vertex: the segment to the next vertex, the
   /// last one closing the ring), its outer part (Hpo8), its index among the parts (Rpoe) and the
   /// mark of a changed part (DpoQ).
@@ -29,7 +29,7 @@ namespace Internal
     /// <summary>
     /// Hands the part's vertices to the structure _owner.
     /// </summary>
-    internal void vpo7( HdZ _owner )
+    internal void vpo7( TopologyShape _owner )
     {
       for ( var i = 0; i < mpoB.Count; i++ )
         mpoB[ i ].dprH = _owner ;

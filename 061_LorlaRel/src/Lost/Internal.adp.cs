@@ -1,7 +1,7 @@
 namespace Internal
 {
   /// <summary>
-  /// Vertex of a topology ring built by HdZ and walked by DRAROVEL_Topology, written from its
+  /// Vertex of a topology ring built by TopologyShape and walked by DRAROVEL_Topology, written from its
   /// callers. Vertices are linked forward (ypry) and backward (Bprd) within their part; an open
   /// part's end vertices link to themselves. Vertices of several graphs lying at one point are
   /// linked in a circular list through tprR and are marked shared (MprS).
@@ -25,7 +25,7 @@ namespace Internal
     /// <summary>Class of the segment arriving at this vertex (from Bprd).</summary>
     internal Fpw sprO ;
     /// <summary>Topology structure the vertex belongs to.</summary>
-    internal HdZ dprH ;
+    internal TopologyShape dprH ;
     /// <summary>Edge leaving forward, walked with direction 0.</summary>
     internal FdA pprJ ;
     /// <summary>Edge leaving backward, walked with direction 1.</summary>

@@ -3,7 +3,7 @@ namespace LorlaRel.RENNORIX
   public static partial class __Global
   {
     /// <summary>
-    /// Processing order of the parts of the topology structure HdZ: the largest part (by the
+    /// Processing order of the parts of the topology structure TopologyShape: the largest part (by the
     /// size of its doubled area tpom) first, so that each part is checked only against the
     /// larger parts before it, the outer ring leading.
     /// </summary>
@@ -13,7 +13,7 @@ namespace LorlaRel.RENNORIX
     }
 
     /// <summary>
-    /// Source order of the parts of HdZ: by the index each part got when it was added (Rpoe),
+    /// Source order of the parts of TopologyShape: by the index each part got when it was added (Rpoe),
     /// so that the list matches the source parts one to one again.
     /// </summary>
     internal static int zy( global::Internal.FdE _a, global::Internal.FdE _b )

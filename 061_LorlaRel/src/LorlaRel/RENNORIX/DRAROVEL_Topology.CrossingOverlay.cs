@@ -11,7 +11,7 @@ namespace LorlaRel.RENNORIX
         {
 
 
-            global::Internal.FdE part = ( closure.kj.HpPK as global::Internal.HdZ).wpon[index] ;
+            global::Internal.FdE part = ( closure.kj.HpPK as global::Internal.TopologyShape).wpon[index] ;
             global::Internal.adp vl  = part.mpoB[0]                         ;
             global::Internal.adp vl2 = part.mpoB[part.mpoB.Count-1]   ;
 
@@ -33,13 +33,13 @@ namespace LorlaRel.RENNORIX
             global::Internal.FdE vl;
             // Counts crossings per part of the first shape: a part with crossings at both ends
             // adds nothing, a part with a crossing at just one end adds one.
-            int last = (closure.kj.HpPK as global::Internal.HdZ).Hpte()-1 ;
+            int last = (closure.kj.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
             i = 0; if (i<=last)
             {
                 last++;
                 do
                 {   
-                    vl = (closure.kj.HpPK as global::Internal.HdZ).wpon[i] ;
+                    vl = (closure.kj.HpPK as global::Internal.TopologyShape).wpon[i] ;
                     v = vl.mpoB[0] ;
                     if ( v.MprS )
                         closure.finded = true ;
@@ -76,10 +76,10 @@ namespace LorlaRel.RENNORIX
                 // they are reused after reset rather than rebuilt; an empty cache aborts.
                 if ( ( closure._shpA == closure.kj.zptp ) && ( closure.kj.SptN != null ) )
                 {
-                    ( closure.kj.SptN as global::Internal.HdZ).tpth() ;
+                    ( closure.kj.SptN as global::Internal.TopologyShape).tpth() ;
                     closure.kj.HpPK = closure.kj.SptN ;
 
-                    if ( ( closure.kj.SptN as global::Internal.HdZ).Count == 0 )
+                    if ( ( closure.kj.SptN as global::Internal.TopologyShape).Count == 0 )
                         LorlaRel.RTL.__Global.Abort();
                 }
                 else
@@ -92,18 +92,18 @@ namespace LorlaRel.RENNORIX
                     if ( closure._shpA == closure.kj.zptp )
                     {
                         // The new lists for A become the cache because A is the cached shape.
-                        closure.kj.HpPK = new global::Internal.HdZ( true, (DRAROVEL_Shape)closure._shpA, closure.kj, false ) ;
-                        ( closure.kj.HpPK as global::Internal.HdZ).zptB( true ) ;
+                        closure.kj.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kj, false ) ;
+                        ( closure.kj.HpPK as global::Internal.TopologyShape).zptB( true ) ;
                         closure.kj.SptN = closure.kj.HpPK ;
                     } else {
-                        closure.kj.HpPK = new global::Internal.HdZ( true, (DRAROVEL_Shape)closure._shpA, closure.kj, false ) ;
+                        closure.kj.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kj, false ) ;
                     }
                     // No vertices were found, so the shape is degenerate: the lists are freed,
                     // lpRA decides the relation from de9im, and the shape is rebuilt from the
                     // degenerate arc HpRH.
-                    if ( ( closure.kj.HpPK as global::Internal.HdZ).Count == 0 )
+                    if ( ( closure.kj.HpPK as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kj.HpPK as global::Internal.HdZ).rpt8();
+                        closure.persistent = ( closure.kj.HpPK as global::Internal.TopologyShape).rpt8();
                         ol = closure.kj.HpPK ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.kj.HpPK = (object)ol ;
@@ -122,7 +122,7 @@ namespace LorlaRel.RENNORIX
                         }
                         closure.deg_arc = closure.kj.HpRH(closure._shpA) ;
 
-                        closure.kj.HpPK = new global::Internal.HdZ( true, (DRAROVEL_Shape)closure.deg_arc, closure.kj, false );
+                        closure.kj.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.kj, false );
                         ol = closure.deg_arc ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.deg_arc = ( DRAROVEL_ShapeArc)ol ;
@@ -130,34 +130,34 @@ namespace LorlaRel.RENNORIX
                         if ( closure.persistent == true )
                         {
                             closure.kj.SptN = closure.kj.HpPK ;
-                            (closure.kj.HpPK as global::Internal.HdZ).zptB( closure.persistent ) ;
+                            (closure.kj.HpPK as global::Internal.TopologyShape).zptB( closure.persistent ) ;
                         }
                     }
                 }
                 if ( ( closure._shpB == closure.kj.zptp )
                     && ( closure.kj.SptN != null ) )
                 {
-                    ( closure.kj.SptN as global::Internal.HdZ).tpth() ;
+                    ( closure.kj.SptN as global::Internal.TopologyShape).tpth() ;
                     closure.kj.ypPz = closure.kj.SptN ;
 
-                    if ( ( closure.kj.SptN as global::Internal.HdZ).Count == 0 )
+                    if ( ( closure.kj.SptN as global::Internal.TopologyShape).Count == 0 )
                         LorlaRel.RTL.__Global.Abort() ;
                 } else {
                     if ( closure._shpB == closure.kj.zptp )
                     {
                         // The false first argument builds B as a polygon, so the degenerate path
                         // takes the OpRr polygon.
-                        closure.kj.ypPz = new global::Internal.HdZ( false, (DRAROVEL_Shape)closure._shpB, closure.kj, false ) ;
-                        ( closure.kj.ypPz as global::Internal.HdZ).zptB( true ) ;
+                        closure.kj.ypPz = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure._shpB, closure.kj, false ) ;
+                        ( closure.kj.ypPz as global::Internal.TopologyShape).zptB( true ) ;
                         closure.kj.SptN = closure.kj.ypPz ;
                     }
                     else
                     {
-                        closure.kj.ypPz = new global::Internal.HdZ( false, (DRAROVEL_Shape)closure._shpB, closure.kj, false ) ;
+                        closure.kj.ypPz = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure._shpB, closure.kj, false ) ;
                     }
-                    if ( ( closure.kj.ypPz as global::Internal.HdZ).Count == 0 )
+                    if ( ( closure.kj.ypPz as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kj.ypPz as global::Internal.HdZ).rpt8();
+                        closure.persistent = ( closure.kj.ypPz as global::Internal.TopologyShape).rpt8();
                         ol = closure.kj.ypPz ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol ) ;
                         closure.kj.ypPz = (object)ol ;
@@ -174,21 +174,21 @@ namespace LorlaRel.RENNORIX
                         }
                         closure.deg_pol = closure.kj.OpRr(closure._shpB) ;
 
-                        closure.kj.ypPz = new global::Internal.HdZ( false, (DRAROVEL_Shape)closure.deg_pol, closure.kj, false );
+                        closure.kj.ypPz = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure.deg_pol, closure.kj, false );
                         ol = closure.deg_pol ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.deg_pol = ( DRAROVEL_ShapePolygon)ol ;
                         if ( closure.persistent == true)
                         {
                             closure.kj.SptN = closure.kj.HpPK ;
-                            (closure.kj.ypPz as global::Internal.HdZ).zptB( closure.persistent ) ;
+                            (closure.kj.ypPz as global::Internal.TopologyShape).zptB( closure.persistent ) ;
                         }
                     }
                 }
                 // Crossings are computed between both shapes before they are linked and counted.
                 closure.kj.qpRJ() ;
 
-                (closure.kj.HpPK as global::Internal.HdZ).PptD( closure.kj.ypPz ) ;
+                (closure.kj.HpPK as global::Internal.TopologyShape).PptD( closure.kj.ypPz ) ;
                 calculate_startY_and_crossingsNo( /* arguments include in closure */ ref closure
                                                );
             }
@@ -196,13 +196,13 @@ namespace LorlaRel.RENNORIX
             {
                 // On failure the lists are freed unless rpt8 reports them as kept in the cache,
                 // and false is returned.
-                if (( closure.kj.HpPK != null ) && !(closure.kj.HpPK as global::Internal.HdZ).rpt8())
+                if (( closure.kj.HpPK != null ) && !(closure.kj.HpPK as global::Internal.TopologyShape).rpt8())
                 {
                     ol = closure.kj.HpPK ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                     closure.kj.HpPK = (object)ol ;
                 }
-                if ( ( closure.kj.ypPz != null )  && !(closure.kj.ypPz as global::Internal.HdZ).rpt8() )
+                if ( ( closure.kj.ypPz != null )  && !(closure.kj.ypPz as global::Internal.TopologyShape).rpt8() )
                 {
                     ol = closure.kj.ypPz ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
@@ -256,13 +256,13 @@ namespace LorlaRel.RENNORIX
             int j ;
             int steps ;
             bool result = false ;
-            int last = (closure.kk.HpPK as global::Internal.HdZ).Hpte()-1 ;
+            int last = (closure.kk.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
             i = 0; if (i<=last)
             {
                 last++;
                 do
                 {
-                    closure.vlist1 = (closure.kk.HpPK as global::Internal.HdZ).wpon[i] ;
+                    closure.vlist1 = (closure.kk.HpPK as global::Internal.TopologyShape).wpon[i] ;
 
                     int jLast = closure.vlist1.mpoB.Count - 1 ;
                     j = 0; if (j<=jLast)
@@ -314,10 +314,10 @@ namespace LorlaRel.RENNORIX
 
             bool result = false ;
 
-            int last = (vertices as global::Internal.HdZ).Hpte()-1 ;
+            int last = (vertices as global::Internal.TopologyShape).Hpte()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
-                closure.vlist1 = (vertices as global::Internal.HdZ).wpon[i] ;
+                closure.vlist1 = (vertices as global::Internal.TopologyShape).wpon[i] ;
 
                 closure.v1 = closure.vlist1.mpoB[0] ;
                 if ( closure.v1.MprS )
@@ -374,10 +374,10 @@ namespace LorlaRel.RENNORIX
             int i;
             int steps;
             bool result =false ;
-            int last = (closure.kk.HpPK as global::Internal.HdZ).Hpte()-1 ;
+            int last = (closure.kk.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
-                closure.vlist1 = (closure.kk.HpPK as global::Internal.HdZ).wpon[i] ;
+                closure.vlist1 = (closure.kk.HpPK as global::Internal.TopologyShape).wpon[i] ;
 
                 closure.v1 = closure.vlist1.mpoB[0] ;
                 if ( closure.v1.MprS )
@@ -435,11 +435,11 @@ namespace LorlaRel.RENNORIX
             int i ;
             global::Internal.adp v ;
             global::Internal.FdE vl ;
-            int last= (closure.kk.HpPK as global::Internal.HdZ).Hpte()-1 ;
+            int last= (closure.kk.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
 
-                vl = (closure.kk.HpPK as global::Internal.HdZ).wpon[i] ;
+                vl = (closure.kk.HpPK as global::Internal.TopologyShape).wpon[i] ;
                 v = vl.mpoB[0] ;
                 // Only parts whose start is an open end are counted; free ends are open ends that
                 // carry no crossing.
@@ -457,11 +457,11 @@ namespace LorlaRel.RENNORIX
             
 
             closure.b2NoCrossings = 0 ;
-            last= (closure.kk.ypPz as global::Internal.HdZ).Hpte()-1 ;
+            last= (closure.kk.ypPz as global::Internal.TopologyShape).Hpte()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
 
-                vl = (closure.kk.ypPz as global::Internal.HdZ).wpon[i] ;
+                vl = (closure.kk.ypPz as global::Internal.TopologyShape).wpon[i] ;
                 v = vl.mpoB[0] ;
                 if ( !IsOpenEnd( /* arguments include in closure */ ref closure,
                                      v))
@@ -487,10 +487,10 @@ namespace LorlaRel.RENNORIX
                         && ( closure.kk.SptN != null )
                     )
                 {
-                    ( closure.kk.SptN as global::Internal.HdZ).tpth() ;
+                    ( closure.kk.SptN as global::Internal.TopologyShape).tpth() ;
                     closure.kk.HpPK = closure.kk.SptN ;
 
-                    if ( ( closure.kk.SptN as global::Internal.HdZ).Count == 0 )
+                    if ( ( closure.kk.SptN as global::Internal.TopologyShape).Count == 0 )
                         LorlaRel.RTL.__Global.Abort() ;
                 }
                 else
@@ -500,15 +500,15 @@ namespace LorlaRel.RENNORIX
 
                     if ( closure._shpA == closure.kk.zptp )
                     {
-                        closure.kk.HpPK = new global::Internal.HdZ( true, (DRAROVEL_Shape)closure._shpA, closure.kk, false ) ;
-                        ( closure.kk.HpPK as global::Internal.HdZ).zptB( true ) ;
+                        closure.kk.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kk, false ) ;
+                        ( closure.kk.HpPK as global::Internal.TopologyShape).zptB( true ) ;
                         closure.kk.SptN= closure.kk.HpPK ;
                     } else {
-                        closure.kk.HpPK = new global::Internal.HdZ( true, (DRAROVEL_Shape)closure._shpA, closure.kk, false ) ;
+                        closure.kk.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kk, false ) ;
                     }
-                    if ( ( closure.kk.HpPK as global::Internal.HdZ).Count == 0 )
+                    if ( ( closure.kk.HpPK as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kk.HpPK as global::Internal.HdZ).rpt8();
+                        closure.persistent = ( closure.kk.HpPK as global::Internal.TopologyShape).rpt8();
                         ol = closure.kk.HpPK ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.kk.HpPK = (object)ol ;
@@ -525,7 +525,7 @@ namespace LorlaRel.RENNORIX
                         }
                         closure.deg_arc = closure.kk.HpRH( closure._shpA ) ;
 
-                        closure.kk.HpPK = new global::Internal.HdZ( true, (DRAROVEL_Shape)closure.deg_arc, closure.kk, false );
+                        closure.kk.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.kk, false );
                         ol = closure.deg_arc ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.deg_arc = ( DRAROVEL_ShapeArc)ol ;
@@ -533,32 +533,32 @@ namespace LorlaRel.RENNORIX
                         if ( closure.persistent == true)
                         {
                             closure.kk.SptN = closure.kk.HpPK ;
-                            (closure.kk.HpPK as global::Internal.HdZ).zptB( closure.persistent ) ;
+                            (closure.kk.HpPK as global::Internal.TopologyShape).zptB( closure.persistent ) ;
                         }
                     }
                 }
                 if ( ( closure._shpB == closure.kk.zptp )
                     && ( closure.kk.SptN != null ) )
                 {
-                    ( closure.kk.SptN as global::Internal.HdZ).tpth() ;
+                    ( closure.kk.SptN as global::Internal.TopologyShape).tpth() ;
                     closure.kk.ypPz = closure.kk.SptN ;
 
-                    if ( ( closure.kk.SptN as global::Internal.HdZ).Count == 0 )
+                    if ( ( closure.kk.SptN as global::Internal.TopologyShape).Count == 0 )
                         LorlaRel.RTL.__Global.Abort() ;
                 } else {
                     if ( closure._shpB == closure.kk.zptp )
                     {
                         // Here both shapes are built with true, so shape B is also handled as an
                         // arc.
-                        closure.kk.ypPz = new global::Internal.HdZ( true, (DRAROVEL_Shape)closure._shpB, closure.kk, false ) ;
-                        ( closure.kk.ypPz as global::Internal.HdZ).zptB( true ) ;
+                        closure.kk.ypPz = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpB, closure.kk, false ) ;
+                        ( closure.kk.ypPz as global::Internal.TopologyShape).zptB( true ) ;
                         closure.kk.SptN = closure.kk.ypPz ;
                     } else {
-                        closure.kk.ypPz = new global::Internal.HdZ( true, (DRAROVEL_Shape)closure._shpB, closure.kk, false ) ;
+                        closure.kk.ypPz = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpB, closure.kk, false ) ;
                     }
-                    if ( ( closure.kk.ypPz as global::Internal.HdZ).Count == 0 )
+                    if ( ( closure.kk.ypPz as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kk.ypPz as global::Internal.HdZ).rpt8();
+                        closure.persistent = ( closure.kk.ypPz as global::Internal.TopologyShape).rpt8();
                         ol = closure.kk.ypPz ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.kk.ypPz = (object)ol ;
@@ -575,33 +575,33 @@ namespace LorlaRel.RENNORIX
                         }
                         closure.deg_arc = closure.kk.HpRH( closure._shpB ) ;
 
-                        closure.kk.ypPz = new global::Internal.HdZ( true, (DRAROVEL_Shape)closure.deg_arc, closure.kk, false );
+                        closure.kk.ypPz = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.kk, false );
                         ol = closure.deg_arc ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.deg_arc = ( DRAROVEL_ShapeArc)ol ;
                         if ( closure.persistent == true)
                         {
                             closure.kk.SptN = closure.kk.HpPK ;
-                            (closure.kk.ypPz as global::Internal.HdZ).zptB( closure.persistent ) ;
+                            (closure.kk.ypPz as global::Internal.TopologyShape).zptB( closure.persistent ) ;
                         }
                     }
                 }
                 closure.kk.qpRJ() ;
 
-                (closure.kk.HpPK as global::Internal.HdZ).PptD( null ) ;
-                (closure.kk.ypPz as global::Internal.HdZ).PptD( null ) ;
+                (closure.kk.HpPK as global::Internal.TopologyShape).PptD( null ) ;
+                (closure.kk.ypPz as global::Internal.TopologyShape).PptD( null ) ;
                 CountFreeEnds( /* arguments include in closure */ ref closure
                                           ) ;
             }
             catch (System.Exception e)
             {
-                if ( ( closure.kk.HpPK != null ) && !(closure.kk.HpPK as global::Internal.HdZ).rpt8() )
+                if ( ( closure.kk.HpPK != null ) && !(closure.kk.HpPK as global::Internal.TopologyShape).rpt8() )
                 {
                     ol = closure.kk.HpPK ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                     closure.kk.HpPK = (object)ol ;
                 }
-                if ( ( closure.kk.ypPz != null ) && !(closure.kk.ypPz as global::Internal.HdZ).rpt8() )
+                if ( ( closure.kk.ypPz != null ) && !(closure.kk.ypPz as global::Internal.TopologyShape).rpt8() )
                 {
                     ol = closure.kk.ypPz ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
@@ -619,13 +619,13 @@ namespace LorlaRel.RENNORIX
             int i;
 
             global::Internal.adp v1, v2 ;
-            int last = (closure.kl.HpPK as global::Internal.HdZ).Hpte()-1 ;
+            int last = (closure.kl.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
             i = 0; if(i<=last)
             {
                 last++;
                 do
                 {
-                    closure.vlist = (closure.kl.HpPK as global::Internal.HdZ).wpon[i] ;
+                    closure.vlist = (closure.kl.HpPK as global::Internal.TopologyShape).wpon[i] ;
                     v1 = closure.vlist.mpoB[0] ;
                     v2 = closure.vlist.mpoB[closure.vlist.mpoB.Count-1] ;
 
@@ -644,14 +644,14 @@ namespace LorlaRel.RENNORIX
             bool result = false ;
             int i;
 
-            int last = (closure.kl.HpPK as global::Internal.HdZ).Hpte()-1 ;
+            int last = (closure.kl.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
             i = 0; if(i<=last)
             {
                 last++;
                 do
                 {
 
-                    closure.vlist = (closure.kl.HpPK as global::Internal.HdZ).wpon[i] ;
+                    closure.vlist = (closure.kl.HpPK as global::Internal.TopologyShape).wpon[i] ;
                     closure.v = closure.vlist.mpoB[0] ;
                     // The point is on the boundary when it matches exactly one end of some part;
                     // matching both ends of a closed part does not count.
@@ -679,14 +679,14 @@ namespace LorlaRel.RENNORIX
         {
             int i;
 
-            int last = (closure.kl.HpPK as global::Internal.HdZ).Hpte()-1 ;
+            int last = (closure.kl.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
             i=0; if(i<=last)
             {
                 last++;
                 do
                 {
 
-                    closure.vlist = (closure.kl.HpPK as global::Internal.HdZ).wpon[i] ;
+                    closure.vlist = (closure.kl.HpPK as global::Internal.TopologyShape).wpon[i] ;
                     closure.v = closure.vlist.mpoB[0] ;
                     // True only when the point lies within QptP of every end of every part; with
                     // no parts it is true.
@@ -812,7 +812,7 @@ namespace LorlaRel.RENNORIX
 
         internal static void SplitShapeAtCrossings( /* arguments include in closure */ ref DRAROVEL_Topology.kpj closure )
         {
-            closure.km.HpPK = new global::Internal.HdZ( true, closure._shape, closure.km );
+            closure.km.HpPK = new global::Internal.TopologyShape( true, closure._shape, closure.km );
             DRAROVEL_ShapeArc v ;
             int int_num, h, i;
             global::Internal.adp vp ;
@@ -821,7 +821,7 @@ namespace LorlaRel.RENNORIX
 
             // With at most one part on either shape there is nothing to split, and the lists are
             // freed.
-            if ( (closure.km.HpPK as global::Internal.HdZ).Count <= 1 )
+            if ( (closure.km.HpPK as global::Internal.TopologyShape).Count <= 1 )
             {
                 ol = closure.km.HpPK ;
                 LorlaRel.RTL.__Global.FreeObject( ref ol) ;
@@ -829,9 +829,9 @@ namespace LorlaRel.RENNORIX
                 return ;
             }
 
-            closure.km.ypPz = new global::Internal.HdZ( true, (DRAROVEL_Shape)closure._arc, closure.km );
+            closure.km.ypPz = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._arc, closure.km );
 
-            if ( (closure.km.ypPz as global::Internal.HdZ).Count <= 1 )
+            if ( (closure.km.ypPz as global::Internal.TopologyShape).Count <= 1 )
             {
                 ol = closure.km.ypPz ;
                 LorlaRel.RTL.__Global.FreeObject( ref ol) ;
@@ -854,16 +854,16 @@ namespace LorlaRel.RENNORIX
             v.Reset();
             v.AddPart();
 
-            int partLast = (closure.km.HpPK as global::Internal.HdZ).Hpte()-1 ;
+            int partLast = (closure.km.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
             partIdx = 0 ; if(partIdx<=partLast)
             {
                 partLast++;
                 do
                 {
-                    (closure.km.HpPK as global::Internal.HdZ).Ipop( partIdx ) ;
+                    (closure.km.HpPK as global::Internal.TopologyShape).Ipop( partIdx ) ;
 
-                    vp = (closure.km.HpPK as global::Internal.HdZ).Aptz().mpoB[0] ;
-                    h = (closure.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Count - 1;
+                    vp = (closure.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB[0] ;
+                    h = (closure.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count - 1;
 
                     int vertexLast = h;
                     int_num = 0 ; if(int_num<=vertexLast)
@@ -943,7 +943,7 @@ namespace LorlaRel.RENNORIX
             b = false ;
             // One flag per part, all true at first; false means the part was reduced to nothing
             // and must be taken out.
-            t = (closure.km.ypPz as global::Internal.HdZ).Hpte() ;
+            t = (closure.km.ypPz as global::Internal.TopologyShape).Hpte() ;
             System.Array.Resize<bool>( ref sprawdz, t ) ;
 
             int last = t - 1;
@@ -959,9 +959,9 @@ namespace LorlaRel.RENNORIX
 
             for ( int_num = 0 ; int_num <= t - 1 ; int_num++ )
             {
-                (closure.km.ypPz as global::Internal.HdZ).Ipop( int_num ) ;
+                (closure.km.ypPz as global::Internal.TopologyShape).Ipop( int_num ) ;
 
-                Vpr = (closure.km.ypPz as global::Internal.HdZ).wpon[int_num] ;
+                Vpr = (closure.km.ypPz as global::Internal.TopologyShape).wpon[int_num] ;
                 while ( true )
                 {
                     // A part with at most one vertex left is degenerate; its last vertex is freed
@@ -1073,14 +1073,14 @@ namespace LorlaRel.RENNORIX
                 {
                     if ( !sprawdz[l] )
                     {
-                        if ( (closure.km.ypPz as global::Internal.HdZ).tpo6 == 1 )
+                        if ( (closure.km.ypPz as global::Internal.TopologyShape).tpo6 == 1 )
                         {
                             break_flag =  false ;
                             return break_flag ;
                         }
-                        (closure.km.ypPz as global::Internal.HdZ).wpon.RemoveAt( l ) ;
+                        (closure.km.ypPz as global::Internal.TopologyShape).wpon.RemoveAt( l ) ;
 
-                        (closure.km.ypPz as global::Internal.HdZ).tpo6 -- ;
+                        (closure.km.ypPz as global::Internal.TopologyShape).tpo6 -- ;
                     }
                 }
             }

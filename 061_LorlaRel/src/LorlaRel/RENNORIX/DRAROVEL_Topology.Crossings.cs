@@ -255,7 +255,7 @@ namespace LorlaRel.RENNORIX
 		/// When A's previous neighbour is linked to B's next one, the segment runs the opposite
 		/// way, and it is tagged Arc.
 		/// </summary>
-		internal static void MpRB( ref apf _params, global::Internal.HdZ _ctx ) {
+		internal static void MpRB( ref apf _params, global::Internal.TopologyShape _ctx ) {
 			global::Internal.adp extv ;
 			int ptrPart ;
 
@@ -317,7 +317,7 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 
-		internal static void spRe( ref ypx _params, global::Internal.HdZ _ctx ) {
+		internal static void spRe( ref ypx _params, global::Internal.TopologyShape _ctx ) {
 			global::Internal.adp extv  ;
 			int ptrPart ;
 
@@ -360,7 +360,7 @@ namespace LorlaRel.RENNORIX
 		/// gprV, with the matching edge of the other geometry, so that marking one edge as
 		/// processed also marks its twin.
 		/// </summary>
-		internal static void ypRQ( ref ypx _params, global::Internal.HdZ _ctx ) {
+		internal static void ypRQ( ref ypx _params, global::Internal.TopologyShape _ctx ) {
 			global::Internal.adp vertA, vertB;
 			global::Internal.FdA edge, dual;
 			int ptrPart, ptrVert;
@@ -414,7 +414,7 @@ namespace LorlaRel.RENNORIX
 		/// intersection vertex that is linked to _ctx. It also stops at a self-linked chain end,
 		/// and returns the vertex where it stopped.
 		/// </summary>
-		internal static global::Internal.adp bpRK( ref ypx _params, global::Internal.adp _vert, global::Internal.HdZ _ctx ) {
+		internal static global::Internal.adp bpRK( ref ypx _params, global::Internal.adp _vert, global::Internal.TopologyShape _ctx ) {
 			global::Internal.adp vertA = _vert;
 
 			while ( vertA != vertA.ypry ) {
@@ -433,7 +433,7 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// This is the backward counterpart of bpRK, following Bprd and incoming edges.
 		/// </summary>
-		internal static global::Internal.adp PpRz( ref ypx _params, global::Internal.adp _vert, global::Internal.HdZ _ctx ) {
+		internal static global::Internal.adp PpRz( ref ypx _params, global::Internal.adp _vert, global::Internal.TopologyShape _ctx ) {
 			global::Internal.adp vertB = _vert ;
 
 			while ( vertB != vertB.Bprd ) {
@@ -458,7 +458,7 @@ namespace LorlaRel.RENNORIX
 		internal static void cpPb( ref ypx _params, global::Internal.adp _vert, global::Internal.zdJ _mode, global::Internal.FdE _part ) {
 			global::Internal.zdJ  mode = _mode;
 			global::Internal.adp vert = _vert ;
-			global::Internal.HdZ ctx = vert.dprH ;
+			global::Internal.TopologyShape ctx = vert.dprH ;
 
 			bool R = false ;
 
@@ -651,9 +651,9 @@ namespace LorlaRel.RENNORIX
 
 				if( _params._shpA == _params.ki.zptp &&
 				    _params.ki.SptN != null ) {
-					(_params.ki.SptN as global::Internal.HdZ ).tpth();
+					(_params.ki.SptN as global::Internal.TopologyShape ).tpth();
 					_params.ki.HpPK = _params.ki.SptN;
-					if( (_params.ki.SptN as global::Internal.HdZ ).Count == 0 ) {
+					if( (_params.ki.SptN as global::Internal.TopologyShape ).Count == 0 ) {
 						// A cached context that turns out empty cannot be used, so Abort hands
 						// control to the catch block.
 						LorlaRel.RTL.__Global.Abort();
@@ -665,15 +665,15 @@ namespace LorlaRel.RENNORIX
 						_params.ki.apR6() ;
 
 					if( _params._shpA == _params.ki.zptp ) {
-						_params.ki.HpPK = new global::Internal.HdZ( false, _params._shpA, _params.ki, false ) ;
-						( _params.ki.HpPK as global::Internal.HdZ ).zptB( true );
+						_params.ki.HpPK = new global::Internal.TopologyShape( false, _params._shpA, _params.ki, false ) ;
+						( _params.ki.HpPK as global::Internal.TopologyShape ).zptB( true );
 						_params.ki.SptN = _params.ki.HpPK;
 					} else {
-						_params.ki.HpPK = new global::Internal.HdZ( false, _params._shpA, _params.ki, false ) ;
+						_params.ki.HpPK = new global::Internal.TopologyShape( false, _params._shpA, _params.ki, false ) ;
 					}
 					 
-					if ( (_params.ki.HpPK as global::Internal.HdZ ).Count == 0 ) {
-						_params.persistent = ( _params.ki.HpPK as global::Internal.HdZ ).rpt8() ;
+					if ( (_params.ki.HpPK as global::Internal.TopologyShape ).Count == 0 ) {
+						_params.persistent = ( _params.ki.HpPK as global::Internal.TopologyShape ).rpt8() ;
 
 						LorlaRel.RTL.__Global.FreeObject( ref _params.ki.HpPK ) ;
 						result = _params.ki.lpRA( ref _params.de9im ) ;
@@ -688,35 +688,35 @@ namespace LorlaRel.RENNORIX
 						}
 
 						_params.deg_pol = _params.ki.OpRr( _params._shpA ) ;
-						_params.ki.HpPK = new global::Internal.HdZ( false, _params.deg_pol, _params.ki, false ) ;
+						_params.ki.HpPK = new global::Internal.TopologyShape( false, _params.deg_pol, _params.ki, false ) ;
 						obj = _params.deg_pol ;
 						LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 						_params.deg_pol = obj as DRAROVEL_ShapePolygon ;
 						if ( _params.persistent ) {
 							_params.ki.SptN = _params.ki.HpPK;
-							(_params.ki.HpPK as global::Internal.HdZ ).zptB( _params.persistent );
+							(_params.ki.HpPK as global::Internal.TopologyShape ).zptB( _params.persistent );
 						}
 					}
 				}
 
 				if( _params._shpB == _params.ki.zptp &&
 				    _params.ki.SptN != null ) {
-					(_params.ki.SptN as global::Internal.HdZ ).tpth();
+					(_params.ki.SptN as global::Internal.TopologyShape ).tpth();
 					_params.ki.ypPz = _params.ki.SptN;
-					if( (_params.ki.SptN as global::Internal.HdZ ).Count == 0 ) {
+					if( (_params.ki.SptN as global::Internal.TopologyShape ).Count == 0 ) {
 						LorlaRel.RTL.__Global.Abort();
 					}
 				} else {
 					if( _params._shpB == _params.ki.zptp ) {
-						_params.ki.ypPz = new global::Internal.HdZ( false, _params._shpB, _params.ki, false ) ;
-						(_params.ki.ypPz as global::Internal.HdZ ).zptB( true );
+						_params.ki.ypPz = new global::Internal.TopologyShape( false, _params._shpB, _params.ki, false ) ;
+						(_params.ki.ypPz as global::Internal.TopologyShape ).zptB( true );
 						_params.ki.SptN = _params.ki.ypPz;
 					} else {
-						_params.ki.ypPz = new global::Internal.HdZ( false, _params._shpB, _params.ki, false ) ;
+						_params.ki.ypPz = new global::Internal.TopologyShape( false, _params._shpB, _params.ki, false ) ;
 					}
 
-					if ( (_params.ki.ypPz as global::Internal.HdZ ).Count == 0 ) {
-						_params.persistent = (_params.ki.ypPz as global::Internal.HdZ ).rpt8() ;
+					if ( (_params.ki.ypPz as global::Internal.TopologyShape ).Count == 0 ) {
+						_params.persistent = (_params.ki.ypPz as global::Internal.TopologyShape ).rpt8() ;
 
 						LorlaRel.RTL.__Global.FreeObject( ref _params.ki.ypPz ) ;
 						result = _params.ki.npRL( ref _params.de9im ) ;
@@ -729,30 +729,30 @@ namespace LorlaRel.RENNORIX
 						}
 
 						_params.deg_pol = _params.ki.OpRr( _params._shpB ) ;
-						_params.ki.ypPz = new global::Internal.HdZ( false, _params.deg_pol, _params.ki, false ) ;
+						_params.ki.ypPz = new global::Internal.TopologyShape( false, _params.deg_pol, _params.ki, false ) ;
 						obj = _params.deg_pol ;
 						LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 						_params.deg_pol = obj as DRAROVEL_ShapePolygon ;
 						if ( _params.persistent ) {
 							_params.ki.SptN = _params.ki.HpPK;
-							( _params.ki.ypPz as global::Internal.HdZ ).zptB( _params.persistent );
+							( _params.ki.ypPz as global::Internal.TopologyShape ).zptB( _params.persistent );
 						}
 					}
 				}
 
 				_params.ki.qpRJ() ;
-				(_params.ki.HpPK as global::Internal.HdZ ).PptD( _params.ki.ypPz );
-				(_params.ki.ypPz as global::Internal.HdZ ).PptD( _params.ki.HpPK );
+				(_params.ki.HpPK as global::Internal.TopologyShape ).PptD( _params.ki.ypPz );
+				(_params.ki.ypPz as global::Internal.TopologyShape ).PptD( _params.ki.HpPK );
 
 			} catch {
 				// Persistent contexts belong to the cache and are left for it to free.
 				if( _params.ki.HpPK != null &&
-				    !(_params.ki.HpPK as global::Internal.HdZ ).rpt8() ) {
+				    !(_params.ki.HpPK as global::Internal.TopologyShape ).rpt8() ) {
 					LorlaRel.RTL.__Global.FreeObject( ref _params.ki.HpPK ) ;
 				}
 
 				if( _params.ki.ypPz != null &&
-				    !(_params.ki.ypPz as global::Internal.HdZ ).rpt8() ) {
+				    !(_params.ki.ypPz as global::Internal.TopologyShape ).rpt8() ) {
 					LorlaRel.RTL.__Global.FreeObject( ref _params.ki.ypPz ) ;
 				}
 
@@ -825,18 +825,18 @@ namespace LorlaRel.RENNORIX
 				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 			} else {
 				if ( shpA.ShapeType == DRAROVEL_ShapeType.Polygon ) {
-					HpPK = new global::Internal.HdZ( false, shpA, this ) ;
+					HpPK = new global::Internal.TopologyShape( false, shpA, this ) ;
 				} else {
 					// Non-polygon shapes are turned into a processed copy before the context is
 					// built. The copy is freed at the end.
 					copyA = shpA.CreateCopy() ;
 					kpP3( shpA, copyA ) ;
-					HpPK = new global::Internal.HdZ( true, copyA, this ) ;
+					HpPK = new global::Internal.TopologyShape( true, copyA, this ) ;
 				}
 
 				// An empty context cannot cross anything, so the method returns whatever
 				// FreeObject leaves in result, which is expected to be null.
-				if ( ( HpPK as global::Internal.HdZ ).Count == 0 ) {
+				if ( ( HpPK as global::Internal.TopologyShape ).Count == 0 ) {
 					LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
 					obj = copyB ;
 					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
@@ -848,14 +848,14 @@ namespace LorlaRel.RENNORIX
 				}
 
 				if ( shpB.ShapeType == DRAROVEL_ShapeType.Polygon ) {
-					ypPz = new global::Internal.HdZ( false, shpB, this ) ;
+					ypPz = new global::Internal.TopologyShape( false, shpB, this ) ;
 				} else {
 					copyB = shpB.CreateCopy() ;
 					kpP3( shpB, copyB ) ;
-					ypPz = new global::Internal.HdZ( true, copyB, this ) ;
+					ypPz = new global::Internal.TopologyShape( true, copyB, this ) ;
 				}
 
-				if ( ( ypPz as global::Internal.HdZ ).Count == 0 ) {
+				if ( ( ypPz as global::Internal.TopologyShape ).Count == 0 ) {
 					LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
 					LorlaRel.RTL.__Global.FreeObject( ref ypPz ) ;
 					obj = copyB ;
@@ -871,7 +871,7 @@ namespace LorlaRel.RENNORIX
 				// set is a crossing point.
 				qpRJ() ;
 
-				global::Internal.HdZ ctx = HpPK as global::Internal.HdZ ;
+				global::Internal.TopologyShape ctx = HpPK as global::Internal.TopologyShape ;
 				int numRings = ctx.Hpte() ;
 				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
 					ctx.Ipop( ptrPart ) ;
@@ -966,14 +966,14 @@ namespace LorlaRel.RENNORIX
 				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 			} else {
 				if ( shpA.ShapeType == DRAROVEL_ShapeType.Polygon ) {
-					HpPK = new global::Internal.HdZ( false, shpA, this ) ;
+					HpPK = new global::Internal.TopologyShape( false, shpA, this ) ;
 				} else {
 					copyA = shpA.CreateCopy() ;
 					QpP8( shpA, copyA ) ;
-					HpPK = new global::Internal.HdZ( true, copyA, this ) ;
+					HpPK = new global::Internal.TopologyShape( true, copyA, this ) ;
 				}
 
-				if ( ( HpPK as global::Internal.HdZ ).Count == 0 ) {
+				if ( ( HpPK as global::Internal.TopologyShape ).Count == 0 ) {
 					LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
 					obj = copyB ;
 					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
@@ -985,14 +985,14 @@ namespace LorlaRel.RENNORIX
 				}
 
 				if ( shpB.ShapeType == DRAROVEL_ShapeType.Polygon ) {
-					ypPz = new global::Internal.HdZ( false, shpB, this ) ;
+					ypPz = new global::Internal.TopologyShape( false, shpB, this ) ;
 				} else {
 					copyB = shpB.CreateCopy() ;
 					QpP8( shpB, copyB ) ;
-					ypPz = new global::Internal.HdZ( true, copyB, this ) ;
+					ypPz = new global::Internal.TopologyShape( true, copyB, this ) ;
 				}
 
-				if ( ( ypPz as global::Internal.HdZ ).Count == 0 ) {
+				if ( ( ypPz as global::Internal.TopologyShape ).Count == 0 ) {
 					LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
 					LorlaRel.RTL.__Global.FreeObject( ref ypPz ) ;
 					obj = copyB ;
@@ -1006,7 +1006,7 @@ namespace LorlaRel.RENNORIX
 
 				qpRJ() ;
 
-				global::Internal.HdZ ctx = HpPK as global::Internal.HdZ ;
+				global::Internal.TopologyShape ctx = HpPK as global::Internal.TopologyShape ;
 				int numRings = ctx.Hpte() ;
 				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
 					ctx.Ipop( ptrPart ) ;

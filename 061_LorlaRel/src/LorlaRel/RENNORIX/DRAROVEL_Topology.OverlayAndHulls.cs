@@ -465,7 +465,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Unions all shapes in the list pairwise, level by level, like a tournament tree,
         /// reporting progress through apPi. The first shape's type picks the branch: polygons go
-        /// through global::Internal.HdZ containers, all other types through Combine. Returns null for an
+        /// through global::Internal.TopologyShape containers, all other types through Combine. Returns null for an
         /// empty list, for all zero-area polygons, or on abort.
         /// </summary>
         public DRAROVEL_Shape UnionOnList(
@@ -477,10 +477,10 @@ namespace LorlaRel.RENNORIX
             int pairCnt;
             int pos;
             int idx;
-            global::Internal.HdZ cntrA;
-            global::Internal.HdZ cntrB;
-            global::Internal.HdZ cntrRes;
-            global::Internal.HdZ cntrOdd;
+            global::Internal.TopologyShape cntrA;
+            global::Internal.TopologyShape cntrB;
+            global::Internal.TopologyShape cntrRes;
+            global::Internal.TopologyShape cntrOdd;
             DRAROVEL_Shape shpA;
             DRAROVEL_Shape shpB;
             DRAROVEL_Shape shpOdd;
@@ -578,14 +578,14 @@ namespace LorlaRel.RENNORIX
                     for( idx = 0 ; idx <= LPR4 ; idx++ )
                     {
 
-                        cntrA = new global::Internal.HdZ(false, polys[2 * idx], this, false, _fixshape);
-                        cntrB = new global::Internal.HdZ(false, polys[2 * idx + 1], this, false, _fixshape);
+                        cntrA = new global::Internal.TopologyShape(false, polys[2 * idx], this, false, _fixshape);
+                        cntrB = new global::Internal.TopologyShape(false, polys[2 * idx + 1], this, false, _fixshape);
 
-                        cntrRes = wpRf(cntrA, cntrB, DRAROVEL_TopologyCombineType.Union) as global::Internal.HdZ;
+                        cntrRes = wpRf(cntrA, cntrB, DRAROVEL_TopologyCombineType.Union) as global::Internal.TopologyShape;
                         // Both inputs are freed right after each merge. Only the merged container
                         // stays alive.
-                        FreeObj = cntrB;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrB = (global::Internal.HdZ)FreeObj;
-                            FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (global::Internal.HdZ)FreeObj;
+                        FreeObj = cntrB;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrB = (global::Internal.TopologyShape)FreeObj;
+                            FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (global::Internal.TopologyShape)FreeObj;
                         if (kptA)
                         {
                             // LptL is the abort flag. EpPw frees the partial state and the run
@@ -603,11 +603,11 @@ namespace LorlaRel.RENNORIX
                             state.cntrList.Add(cntrRes);
                             if ((state.cntr2List != null) && (state.cntrList.Count == 2))
                             {
-                                cntrA = state.cntrList[0] as global::Internal.HdZ;
-                                cntrB = state.cntrList[1] as global::Internal.HdZ;
-                                cntrRes = wpRf(cntrA, cntrB, DRAROVEL_TopologyCombineType.Union) as global::Internal.HdZ;
-                                 FreeObj = cntrB;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrB = (global::Internal.HdZ)FreeObj;
-                                    FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (global::Internal.HdZ)FreeObj;
+                                cntrA = state.cntrList[0] as global::Internal.TopologyShape;
+                                cntrB = state.cntrList[1] as global::Internal.TopologyShape;
+                                cntrRes = wpRf(cntrA, cntrB, DRAROVEL_TopologyCombineType.Union) as global::Internal.TopologyShape;
+                                 FreeObj = cntrB;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrB = (global::Internal.TopologyShape)FreeObj;
+                                    FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (global::Internal.TopologyShape)FreeObj;
                                 state.cntrList.Clear();
                                 if (kptA)
                                 {
@@ -647,7 +647,7 @@ namespace LorlaRel.RENNORIX
                     // as its own container.
                     if ((polys.Count & 1) == 1)
                     {
-                        cntrA = new global::Internal.HdZ(false, polys[polys.Count - 1], this, false, _fixshape);
+                        cntrA = new global::Internal.TopologyShape(false, polys[polys.Count - 1], this, false, _fixshape);
                         if (cntrA != null)
                         {
                             state.cntrList.Add(cntrA);
@@ -660,7 +660,7 @@ namespace LorlaRel.RENNORIX
                         // unmerged.
                         if ((state.cntrList.Count & 1) == 1)
                         {
-                            cntrOdd = state.cntrList[state.cntrList.Count - 1] as global::Internal.HdZ;
+                            cntrOdd = state.cntrList[state.cntrList.Count - 1] as global::Internal.TopologyShape;
                         }
                         else
                         {
@@ -679,12 +679,12 @@ namespace LorlaRel.RENNORIX
                         {
                             // Each slot is set to null as it is taken, so an abort cleanup never
                             // frees a container that has already been merged.
-                            cntrA = state.cntrList[pos] as global::Internal.HdZ; state.cntrList[pos] = null; pos = pos + 1;
-                            cntrB = state.cntrList[pos] as global::Internal.HdZ; state.cntrList[pos] = null; pos = pos + 1;
+                            cntrA = state.cntrList[pos] as global::Internal.TopologyShape; state.cntrList[pos] = null; pos = pos + 1;
+                            cntrB = state.cntrList[pos] as global::Internal.TopologyShape; state.cntrList[pos] = null; pos = pos + 1;
 
-                            cntrRes = wpRf(cntrA, cntrB, DRAROVEL_TopologyCombineType.Union) as global::Internal.HdZ;
-                             FreeObj = cntrB;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrB = (global::Internal.HdZ)FreeObj;
-                                FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (global::Internal.HdZ)FreeObj;
+                            cntrRes = wpRf(cntrA, cntrB, DRAROVEL_TopologyCombineType.Union) as global::Internal.TopologyShape;
+                             FreeObj = cntrB;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrB = (global::Internal.TopologyShape)FreeObj;
+                                FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (global::Internal.TopologyShape)FreeObj;
                             if (cntrRes != null)
                             {
                                 state.rl.Add(cntrRes);
@@ -746,7 +746,7 @@ namespace LorlaRel.RENNORIX
                         // attributes. It is locked at the source's lock level, or at least at
                         // extent, while the container writes the merged geometry into it.
                         result = polys[0].CreateCopy() ;
-                        cntrA = state.rl[0] as global::Internal.HdZ;
+                        cntrA = state.rl[0] as global::Internal.TopologyShape;
                         if (__Global.GisLockGreaterThanEqual(polys[0].LockLevel , DRAROVEL_Lock.Projection))
                         {
                             result.Lock(polys[0].LockLevel);
@@ -760,7 +760,7 @@ namespace LorlaRel.RENNORIX
                         // Marked as fixed because the geometry comes straight from the union
                         // container.
                         result.IsFixed = true;
-                        FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (global::Internal.HdZ)FreeObj;
+                        FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (global::Internal.TopologyShape)FreeObj;
                     }
                     FreeObj = state.rl;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);state.rl = (LorlaRel.RTL.TList<object>)FreeObj;
                     FreeObj = polys;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);polys = (LorlaRel.RTL.TList<DRAROVEL_Shape>)FreeObj;

@@ -74,7 +74,7 @@ namespace LorlaRel.RENNORIX
 								// one-based cell number from 1 to 9.
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( !(this.HpPK as global::Internal.HdZ).npoN() && !HasInnerCrossing( ref l) )
+										if ( !(this.HpPK as global::Internal.TopologyShape).npoN() && !HasInnerCrossing( ref l) )
 										break ;
 										result = false ;
 										break ;
@@ -86,7 +86,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 3: {
-										if ( (this.HpPK as global::Internal.HdZ).gpoX() <= (this.HpPK as global::Internal.HdZ).FpoP() )
+										if ( (this.HpPK as global::Internal.TopologyShape).gpoX() <= (this.HpPK as global::Internal.TopologyShape).FpoP() )
 										break ;
 										result = false ;
 										break ;
@@ -110,7 +110,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 7: {
-										if ( (this.ypPz as global::Internal.HdZ).FpoP() >= (this.ypPz as global::Internal.HdZ).gpoX() )
+										if ( (this.ypPz as global::Internal.TopologyShape).FpoP() >= (this.ypPz as global::Internal.TopologyShape).gpoX() )
 										break ;
 										result = false ;
 										break ;
@@ -133,7 +133,7 @@ namespace LorlaRel.RENNORIX
 							case 't':
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( HasInnerCrossing( ref l)  || (this.HpPK as global::Internal.HdZ).npoN() )
+										if ( HasInnerCrossing( ref l)  || (this.HpPK as global::Internal.TopologyShape).npoN() )
 										break ;
 										result = false ;
 										break ;
@@ -145,7 +145,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 3: {
-										if ( (this.HpPK as global::Internal.HdZ).gpoX() > (this.HpPK as global::Internal.HdZ).FpoP() )
+										if ( (this.HpPK as global::Internal.TopologyShape).gpoX() > (this.HpPK as global::Internal.TopologyShape).FpoP() )
 										break ;
 										result = false ;
 										break ;
@@ -169,7 +169,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 7: {
-										if ( (this.ypPz as global::Internal.HdZ).FpoP() < (this.ypPz as global::Internal.HdZ).gpoX() )
+										if ( (this.ypPz as global::Internal.TopologyShape).FpoP() < (this.ypPz as global::Internal.TopologyShape).gpoX() )
 										break ;
 										result = false ;
 										break ;
@@ -193,7 +193,7 @@ namespace LorlaRel.RENNORIX
 							case '1':
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( (this.HpPK as global::Internal.HdZ).npoN() )
+										if ( (this.HpPK as global::Internal.TopologyShape).npoN() )
 										break ;
 										result = false ;
 										break ;
@@ -206,13 +206,13 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 3: {
-										if ( (this.HpPK as global::Internal.HdZ).gpoX() > (this.HpPK as global::Internal.HdZ).FpoP() )
+										if ( (this.HpPK as global::Internal.TopologyShape).gpoX() > (this.HpPK as global::Internal.TopologyShape).FpoP() )
 										break ;
 										result = false ;
 										break ;
 									}
 									case 7: {
-										if ( (this.ypPz as global::Internal.HdZ).gpoX() > (this.ypPz as global::Internal.HdZ).FpoP() )
+										if ( (this.ypPz as global::Internal.TopologyShape).gpoX() > (this.ypPz as global::Internal.TopologyShape).FpoP() )
 										break ;
 										result = false ;
 										break ;
@@ -227,7 +227,7 @@ namespace LorlaRel.RENNORIX
 							case '0':
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( HasInnerCrossing( ref l) && !(this.HpPK as global::Internal.HdZ).npoN() )
+										if ( HasInnerCrossing( ref l) && !(this.HpPK as global::Internal.TopologyShape).npoN() )
 										break ;
 										result = false ;
 										break ;
@@ -293,14 +293,14 @@ namespace LorlaRel.RENNORIX
 			}
 			// rpt8 marks a helper that is cached for later calls. Only uncached helpers are freed
 			// here.
-			if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.HdZ).rpt8()  ){
+			if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.TopologyShape).rpt8()  ){
 				object tmp_446;
 				tmp_446 = this.HpPK;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_446);
 ;
 				this.HpPK = (System.Object)(tmp_446);
 			}
-			if ( ( this.ypPz != null ) && !(this.ypPz as global::Internal.HdZ).rpt8()  ){
+			if ( ( this.ypPz != null ) && !(this.ypPz as global::Internal.TopologyShape).rpt8()  ){
 				object tmp_447;
 				tmp_447 = this.ypPz;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_447);
@@ -311,7 +311,7 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// Tests a shape (its first part) against a polygon. The HdZ built from the polygon is
+		/// Tests a shape (its first part) against a polygon. The TopologyShape built from the polygon is
 		/// cached in SptN while _shpb stays equal to zptp, so repeated calls against the same
 		/// polygon reuse it.
 		/// </summary>
@@ -332,7 +332,7 @@ namespace LorlaRel.RENNORIX
 
 					// An empty cached helper aborts into the catch below, so the call returns
 					// false.
-					if ( ((this.SptN as global::Internal.HdZ).Count == 0) )
+					if ( ((this.SptN as global::Internal.TopologyShape).Count == 0) )
 						LorlaRel.RTL.__Global.Abort( ) ;
 				}
 				else
@@ -341,18 +341,18 @@ namespace LorlaRel.RENNORIX
 					this.apR6( ) ;
 					if( _shpb == this.zptp )
 					{
-						this.HpPK = new global::Internal.HdZ( false, (DRAROVEL_Shape)( _shpb ), this, true ) ;
-						(this.HpPK as global::Internal.HdZ).zptB( true ) ;
+						this.HpPK = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)( _shpb ), this, true ) ;
+						(this.HpPK as global::Internal.TopologyShape).zptB( true ) ;
 						this.SptN = (System.Object)( this.HpPK ) ;
 					}
 					else
-						this.HpPK = new global::Internal.HdZ( false, (DRAROVEL_Shape)( _shpb ), this, false) ;
+						this.HpPK = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)( _shpb ), this, false) ;
 
 					// When the polygon yields an empty helper, lpRA may rewrite de9im. The test
 					// then goes on against a polygon built from _shpa by OpRr.
-					if ( (this.HpPK as global::Internal.HdZ).Count == 0 )
+					if ( (this.HpPK as global::Internal.TopologyShape).Count == 0 )
 					{
-						Boolean doBreak = (this.HpPK as global::Internal.HdZ).rpt8() ;
+						Boolean doBreak = (this.HpPK as global::Internal.TopologyShape).rpt8() ;
 						object tmp_448;
 						tmp_448 = this.HpPK;
 						LorlaRel.RTL.__Global.FreeObject(ref tmp_448);
@@ -370,10 +370,10 @@ namespace LorlaRel.RENNORIX
 							return result ;
 						}
 						DRAROVEL_ShapePolygon sh = this.OpRr( _shpa) ;
-						this.HpPK = new global::Internal.HdZ( false, (DRAROVEL_Shape)( sh ), this, false ) ;
+						this.HpPK = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)( sh ), this, false ) ;
 						object tmp_450;
 						tmp_450 = sh;
-						// sh is freed right after HdZ is built from it, so HdZ must not keep a
+						// sh is freed right after TopologyShape is built from it, so TopologyShape must not keep a
 						// reference to sh.
 						LorlaRel.RTL.__Global.FreeObject(ref tmp_450);
 ;
@@ -381,7 +381,7 @@ namespace LorlaRel.RENNORIX
 						if( doBreak )
 						{
 							this.SptN = (System.Object)( this.HpPK ) ;
-							(this.HpPK as global::Internal.HdZ).zptB( doBreak ) ;
+							(this.HpPK as global::Internal.TopologyShape).zptB( doBreak ) ;
 						}
 					}
 				}
@@ -390,7 +390,7 @@ namespace LorlaRel.RENNORIX
 			{
 				// On any exception the helper is freed unless it is cached, and the result becomes
 				// false.
-				if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.HdZ).rpt8() ){
+				if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.TopologyShape).rpt8() ){
 					object tmp_451;
 					tmp_451 = this.HpPK;
 					LorlaRel.RTL.__Global.FreeObject(ref tmp_451);
@@ -431,7 +431,7 @@ namespace LorlaRel.RENNORIX
 											// Judging by the branches, Fpta and vptj are two
 											// separate point tests on the polygon helper; a point
 											// passing vptj but not Fpta makes an 'F' cell 1 fail.
-											if ( !(this.HpPK as global::Internal.HdZ).Fpta( ptA) && (this.HpPK as global::Internal.HdZ).vptj( ptA) )
+											if ( !(this.HpPK as global::Internal.TopologyShape).Fpta( ptA) && (this.HpPK as global::Internal.TopologyShape).vptj( ptA) )
 											{
 												result = false ;
 												break;
@@ -449,7 +449,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( (this.HpPK as global::Internal.HdZ).Fpta( ptA) )
+											if ( (this.HpPK as global::Internal.TopologyShape).Fpta( ptA) )
 											{
 												result = false ;
 												break;
@@ -467,7 +467,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( !(this.HpPK as global::Internal.HdZ).vptj( ptA) && !(this.HpPK as global::Internal.HdZ).Fpta( ptA))	
+											if ( !(this.HpPK as global::Internal.TopologyShape).vptj( ptA) && !(this.HpPK as global::Internal.TopologyShape).Fpta( ptA))	
 											{
 												result = false ;
 												break;
@@ -502,7 +502,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( (this.HpPK as global::Internal.HdZ).vptj( ptA)  && !(this.HpPK as global::Internal.HdZ).Fpta( ptA) )	
+											if ( (this.HpPK as global::Internal.TopologyShape).vptj( ptA)  && !(this.HpPK as global::Internal.TopologyShape).Fpta( ptA) )	
 											{
 												result = true ;
 												break;
@@ -521,7 +521,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( (this.HpPK as global::Internal.HdZ).Fpta( ptA) )	
+											if ( (this.HpPK as global::Internal.TopologyShape).Fpta( ptA) )	
 											{
 												result = true ;
 												break;
@@ -540,7 +540,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( !(this.HpPK as global::Internal.HdZ).Fpta( ptA) && !(this.HpPK as global::Internal.HdZ).vptj( ptA))	
+											if ( !(this.HpPK as global::Internal.TopologyShape).Fpta( ptA) && !(this.HpPK as global::Internal.TopologyShape).vptj( ptA))	
 											{
 												result = true ;
 												break;
@@ -594,7 +594,7 @@ namespace LorlaRel.RENNORIX
 			}}
 			// No null check is made here, so HpPK must be non-null on every path that reaches this
 			// line.
-			if ( !(this.HpPK as global::Internal.HdZ).rpt8() ){
+			if ( !(this.HpPK as global::Internal.TopologyShape).rpt8() ){
 				object tmp_454;
 				tmp_454 = this.HpPK;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_454);
@@ -605,7 +605,7 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// This mirrors opR7 for a shape against an arc, with HdZ built in its first-argument-true
+		/// This mirrors opR7 for a shape against an arc, with TopologyShape built in its first-argument-true
 		/// mode and the fallback shape made by HpRH. Only the first point of each part of _shpa is
 		/// tested.
 		/// </summary>
@@ -627,7 +627,7 @@ namespace LorlaRel.RENNORIX
 				{
 					this.HpPK = (System.Object)( this.SptN );
 
-					if ( ((this.SptN as global::Internal.HdZ).Count == 0) )
+					if ( ((this.SptN as global::Internal.TopologyShape).Count == 0) )
 						LorlaRel.RTL.__Global.Abort( ) ;
 				}
 				else
@@ -635,16 +635,16 @@ namespace LorlaRel.RENNORIX
 					this.apR6( ) ;
 					if( _shpb == this.zptp )
 					{
-						this.HpPK = new global::Internal.HdZ( true, (DRAROVEL_Shape)( _shpb ), this, true ) ;
-						(this.HpPK as global::Internal.HdZ).zptB( true ) ;
+						this.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)( _shpb ), this, true ) ;
+						(this.HpPK as global::Internal.TopologyShape).zptB( true ) ;
 						this.SptN = (System.Object)( this.HpPK ) ;
 					}
 					else
-						this.HpPK = new global::Internal.HdZ( true, (DRAROVEL_Shape)( _shpb ), this, false) ;
+						this.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)( _shpb ), this, false) ;
 
-					if ( (this.HpPK as global::Internal.HdZ).Count == 0 )
+					if ( (this.HpPK as global::Internal.TopologyShape).Count == 0 )
 					{
-						Boolean doBreak = (this.HpPK as global::Internal.HdZ).rpt8() ;
+						Boolean doBreak = (this.HpPK as global::Internal.TopologyShape).rpt8() ;
 						object tmp_455;
 						tmp_455 = this.HpPK;
 						LorlaRel.RTL.__Global.FreeObject(ref tmp_455);
@@ -661,7 +661,7 @@ namespace LorlaRel.RENNORIX
 						}
 						DRAROVEL_ShapeArc sh = this.HpRH( _shpa) ;
 
-						this.HpPK = new global::Internal.HdZ( true, (DRAROVEL_Shape)( sh ), this, false ) ;
+						this.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)( sh ), this, false ) ;
 						object tmp_457;
 						tmp_457 = sh;
 						LorlaRel.RTL.__Global.FreeObject(ref tmp_457);
@@ -670,14 +670,14 @@ namespace LorlaRel.RENNORIX
 						if( doBreak )
 						{
 							this.SptN = (System.Object)( this.HpPK ) ;
-							(this.HpPK as global::Internal.HdZ).zptB( doBreak ) ;
+							(this.HpPK as global::Internal.TopologyShape).zptB( doBreak ) ;
 						}
 					}
 				}
 			}
 			catch ( Exception )
 			{
-				if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.HdZ).rpt8() ){
+				if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.TopologyShape).rpt8() ){
 					object tmp_458;
 					tmp_458 = this.HpPK;
 					LorlaRel.RTL.__Global.FreeObject(ref tmp_458);
@@ -717,7 +717,7 @@ namespace LorlaRel.RENNORIX
 											// a multipart point shape contributes one point per
 											// part.
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( (this.HpPK as global::Internal.HdZ).Fpta(arg.point)  && !IsPointOnBoundary( ref arg) )
+											if ( (this.HpPK as global::Internal.TopologyShape).Fpta(arg.point)  && !IsPointOnBoundary( ref arg) )
 											{
 												result = false ;
 												break;
@@ -753,7 +753,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( !(this.HpPK as global::Internal.HdZ).Fpta(arg.point) )
+											if ( !(this.HpPK as global::Internal.TopologyShape).Fpta(arg.point) )
 											{
 												result = false ;
 												break;
@@ -793,7 +793,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( (this.HpPK as global::Internal.HdZ).Fpta(arg.point)  && !IsPointOnBoundary( ref arg) )
+											if ( (this.HpPK as global::Internal.TopologyShape).Fpta(arg.point)  && !IsPointOnBoundary( ref arg) )
 											{
 												result = true ;
 												break;
@@ -831,7 +831,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( !(this.HpPK as global::Internal.HdZ).Fpta(arg.point) )
+											if ( !(this.HpPK as global::Internal.TopologyShape).Fpta(arg.point) )
 											{
 												result = true ;
 												break;
@@ -914,7 +914,7 @@ namespace LorlaRel.RENNORIX
 				}
 				while (!( i == stop ));
 			}}
-			if ( !(this.HpPK as global::Internal.HdZ).rpt8() ){
+			if ( !(this.HpPK as global::Internal.TopologyShape).rpt8() ){
 				object tmp_459;
 				tmp_459 = this.HpPK;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_459);

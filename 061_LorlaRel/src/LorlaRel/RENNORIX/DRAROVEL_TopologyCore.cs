@@ -35,12 +35,12 @@ namespace LorlaRel.RENNORIX
 
 			changedly = false;
 			if (
-				(((global::Internal.HdZ)HpPK).Extent.YMin > ((global::Internal.HdZ)ypPz).Extent.YMin) &&
-				(((global::Internal.HdZ)HpPK).Extent.YMax < ((global::Internal.HdZ)ypPz).Extent.YMax) &&
-				(((global::Internal.HdZ)HpPK).Extent.XMin > ((global::Internal.HdZ)ypPz).Extent.XMin) &&
-				(((global::Internal.HdZ)HpPK).Extent.XMax < ((global::Internal.HdZ)ypPz).Extent.XMax) ||
-				(((global::Internal.HdZ)HpPK).Hpte() > ((global::Internal.HdZ)ypPz).Hpte()) ||
-				(((global::Internal.HdZ)HpPK).Count < ((global::Internal.HdZ)ypPz).Count)
+				(((global::Internal.TopologyShape)HpPK).Extent.YMin > ((global::Internal.TopologyShape)ypPz).Extent.YMin) &&
+				(((global::Internal.TopologyShape)HpPK).Extent.YMax < ((global::Internal.TopologyShape)ypPz).Extent.YMax) &&
+				(((global::Internal.TopologyShape)HpPK).Extent.XMin > ((global::Internal.TopologyShape)ypPz).Extent.XMin) &&
+				(((global::Internal.TopologyShape)HpPK).Extent.XMax < ((global::Internal.TopologyShape)ypPz).Extent.XMax) ||
+				(((global::Internal.TopologyShape)HpPK).Hpte() > ((global::Internal.TopologyShape)ypPz).Hpte()) ||
+				(((global::Internal.TopologyShape)HpPK).Count < ((global::Internal.TopologyShape)ypPz).Count)
 			   )
 			{
 
@@ -60,23 +60,23 @@ namespace LorlaRel.RENNORIX
 
 			// Progress is scaled against the shape count of the walked layer, while cno
 			// accumulates vertex counts, so the reported fraction is only approximate.
-			noperations = ((global::Internal.HdZ)HpPK).Count;
+			noperations = ((global::Internal.TopologyShape)HpPK).Count;
 
-			nshp = ((global::Internal.HdZ)HpPK).Hpte() - 1;
+			nshp = ((global::Internal.TopologyShape)HpPK).Hpte() - 1;
 			for (i = 0; i <= nshp; i++) // for each shape of this layer
 			{
-				((global::Internal.HdZ)HpPK).Ipop(i);
-				itr = ((global::Internal.HdZ)HpPK).wpon[i];
+				((global::Internal.TopologyShape)HpPK).Ipop(i);
+				itr = ((global::Internal.TopologyShape)HpPK).wpon[i];
 
 				// Skip shapes whose extent, widened by FptR, lies wholly outside the other layer;
 				// the four tests are independent rejections on each side.
-				if (itr.apo3.YMin > ((global::Internal.HdZ)ypPz).Extent.YMax + FptR)
+				if (itr.apo3.YMin > ((global::Internal.TopologyShape)ypPz).Extent.YMax + FptR)
 					continue;
-				if (itr.apo3.YMax < ((global::Internal.HdZ)ypPz).Extent.YMin - FptR)
+				if (itr.apo3.YMax < ((global::Internal.TopologyShape)ypPz).Extent.YMin - FptR)
 					continue;
-				if (itr.apo3.XMin > ((global::Internal.HdZ)ypPz).Extent.XMax + FptR)
+				if (itr.apo3.XMin > ((global::Internal.TopologyShape)ypPz).Extent.XMax + FptR)
 					continue;
-				if (itr.apo3.XMax < ((global::Internal.HdZ)ypPz).Extent.XMin - FptR)
+				if (itr.apo3.XMax < ((global::Internal.TopologyShape)ypPz).Extent.XMin - FptR)
 					continue;
 
 				// The per-segment extents in Kpoi are built lazily and must exist before Kpoi is
@@ -116,28 +116,28 @@ namespace LorlaRel.RENNORIX
 							itrr = itri.ypry;
 						}
 
-						if (itr.Kpoi[i1].YMin > ((global::Internal.HdZ)ypPz).Extent.YMax)
+						if (itr.Kpoi[i1].YMin > ((global::Internal.TopologyShape)ypPz).Extent.YMax)
 							break;
-						if (itr.Kpoi[i1].YMax < ((global::Internal.HdZ)ypPz).Extent.YMin)
+						if (itr.Kpoi[i1].YMax < ((global::Internal.TopologyShape)ypPz).Extent.YMin)
 							break;
-						if (itr.Kpoi[i1].XMin > ((global::Internal.HdZ)ypPz).Extent.XMax)
+						if (itr.Kpoi[i1].XMin > ((global::Internal.TopologyShape)ypPz).Extent.XMax)
 							break;
-						if (itr.Kpoi[i1].XMax < ((global::Internal.HdZ)ypPz).Extent.XMin)
+						if (itr.Kpoi[i1].XMax < ((global::Internal.TopologyShape)ypPz).Extent.XMin)
 							break;
 
 						// rc is the segment's bounding box grown by FptR; each side is tested as
 						// soon as it is computed so that a reject costs as little as possible.
 						rc.YMin = LorlaRel.RTL.__Global.Min(itri.LprP.Y, itrr.LprP.Y) - FptR;
-						if (((global::Internal.HdZ)ypPz).Extent.YMax < rc.YMin)
+						if (((global::Internal.TopologyShape)ypPz).Extent.YMax < rc.YMin)
 							continue;
 						rc.YMax = LorlaRel.RTL.__Global.Max(itri.LprP.Y, itrr.LprP.Y) + FptR;
-						if (((global::Internal.HdZ)ypPz).Extent.YMin > rc.YMax)
+						if (((global::Internal.TopologyShape)ypPz).Extent.YMin > rc.YMax)
 							continue;
 						rc.XMin = LorlaRel.RTL.__Global.Min(itri.LprP.X, itrr.LprP.X) - FptR;
-						if (((global::Internal.HdZ)ypPz).Extent.XMax < rc.XMin)
+						if (((global::Internal.TopologyShape)ypPz).Extent.XMax < rc.XMin)
 							continue;
 						rc.XMax = LorlaRel.RTL.__Global.Max(itri.LprP.X, itrr.LprP.X) + FptR;
-						if (((global::Internal.HdZ)ypPz).Extent.XMin > rc.XMax)
+						if (((global::Internal.TopologyShape)ypPz).Extent.XMin > rc.XMax)
 							continue;
 
 						// update progress
@@ -166,15 +166,15 @@ namespace LorlaRel.RENNORIX
 						// searches nodes for each cross-section
 						itrn = itrin;
 
-						nrshp = ((global::Internal.HdZ)ypPz).Hpte() - 1;
+						nrshp = ((global::Internal.TopologyShape)ypPz).Hpte() - 1;
 						for (i2 = itrn; i2 <= nrshp; i2++) // for each shape in other layer
 						{
 							itrin = i2;
-							((global::Internal.HdZ)ypPz).Ipop(i2);
-							otr = ((global::Internal.HdZ)ypPz).wpon[i2];
+							((global::Internal.TopologyShape)ypPz).Ipop(i2);
+							otr = ((global::Internal.TopologyShape)ypPz).wpon[i2];
 
 							// fast checking if above not coincide
-							if (((global::Internal.HdZ)ypPz).Hpte() > 1)
+							if (((global::Internal.TopologyShape)ypPz).Hpte() > 1)
 							{
 								if (itr.apo3.YMin > otr.apo3.YMax + FptR)
 									continue;
@@ -730,7 +730,7 @@ namespace LorlaRel.RENNORIX
 
 													pnd.LprP = pnd.iprt;
 													pnd.Dpro = pnd.mprr;
-													pnd.dprH = (global::Internal.HdZ)HpPK;
+													pnd.dprH = (global::Internal.TopologyShape)HpPK;
 													pnd.Bprd = itri;
 													pnd.ypry = itrr;
 													itri.ypry = pnd;
@@ -739,10 +739,10 @@ namespace LorlaRel.RENNORIX
 													// so the node is appended at the end rather than
 													// inserted at the front.
 													if (nnext != 0)
-														((global::Internal.HdZ)HpPK).Aptz().mpoB.Insert(nnext, pnd);
+														((global::Internal.TopologyShape)HpPK).Aptz().mpoB.Insert(nnext, pnd);
 													else
-														((global::Internal.HdZ)HpPK).Aptz().mpoB.Add(pnd);
-													((global::Internal.HdZ)HpPK).Aptz().bpo2(FptR, nnext);
+														((global::Internal.TopologyShape)HpPK).Aptz().mpoB.Add(pnd);
+													((global::Internal.TopologyShape)HpPK).Aptz().bpo2(FptR, nnext);
 													brb = false;
 												}
 											}
@@ -916,15 +916,15 @@ namespace LorlaRel.RENNORIX
 													pndr.mprr.M = pnd.Dpro.M;
 													pndr.LprP = pnd.LprP;
 													pndr.Dpro = pnd.Dpro;
-													pndr.dprH = (global::Internal.HdZ)ypPz;
+													pndr.dprH = (global::Internal.TopologyShape)ypPz;
 													pndr.Bprd = prtr;
 													pndr.ypry = prtrr;
 													prtr.ypry = pndr;
 													prtrr.Bprd = pndr;
 													if (nrnext != 0)
-														((global::Internal.HdZ)ypPz).Aptz().mpoB.Insert(nrnext, pndr);
+														((global::Internal.TopologyShape)ypPz).Aptz().mpoB.Insert(nrnext, pndr);
 													else
-														((global::Internal.HdZ)ypPz).Aptz().mpoB.Add(pndr);
+														((global::Internal.TopologyShape)ypPz).Aptz().mpoB.Add(pndr);
 													otr.bpo2(FptR, nrnext);
 													brb = false;
 												}
@@ -981,8 +981,8 @@ namespace LorlaRel.RENNORIX
 				UptH = 0;
 			}
 
-			((global::Internal.HdZ)ypPz).yptk();
-			((global::Internal.HdZ)HpPK).yptk();
+			((global::Internal.TopologyShape)ypPz).yptk();
+			((global::Internal.TopologyShape)HpPK).yptk();
 
 			if (changedly)
 			{

@@ -20,13 +20,13 @@ namespace LorlaRel.RENNORIX
 			  int nonodes, li;
 			  int si;
 			  {
-					int stop = ((state.km.HpPK as global::Internal.HdZ)).Hpte() - 1;
+					int stop = ((state.km.HpPK as global::Internal.TopologyShape)).Hpte() - 1;
 					si = 0;
 					if ((si <= stop)) {
-						 do  {	 (( state.km.HpPK as global::Internal.HdZ )).Ipop( si );
-							  sym = (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB[0] as global::Internal.adp;
+						 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( si );
+							  sym = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.adp;
 							  lsym = sym.ypry as global::Internal.adp;
-							  nonodes = (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Count - 1;
+							  nonodes = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count - 1;
 							  {
 									int stop1 = nonodes;
 									li = 0;
@@ -75,7 +75,7 @@ namespace LorlaRel.RENNORIX
 			  int nonodes, li, lj, lpos, si;
 			  Internal.gp5 side;
 			  double llowdx,llowdy,lmargin,lhighdx;
-			  nonodes = (state.km.ypPz as global::Internal.HdZ).Hpte();
+			  nonodes = (state.km.ypPz as global::Internal.TopologyShape).Hpte();
 			  // The offsets are the base value FptR scaled by 10000 and 9876. Because the factors
 			  // differ, the copy is shifted by different amounts in X and Y.
 			  lmargin = state.km.FptR * 10000 ;
@@ -89,11 +89,11 @@ namespace LorlaRel.RENNORIX
 						 // For each contour, make a reversed copy shifted by the offset and link
 						 // it into a closed ring. Shared vertices are split against the contours
 						 // in HpPK.
-						 do  {	 (( state.km.ypPz as global::Internal.HdZ )).Ipop( si );
-							  li = (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB.Count;
-							  fsym = (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB[0] as global::Internal.adp;
+						 do  {	 (( state.km.ypPz as global::Internal.TopologyShape )).Ipop( si );
+							  li = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB.Count;
+							  fsym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.adp;
 							  fsym.sprO = global::Internal.Fpw.TTT;
-							  nsym = (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB[li - 1] as global::Internal.adp;
+							  nsym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[li - 1] as global::Internal.adp;
 							  nsym.OprX = global::Internal.Fpw.TTT;
 							  // The sign of each offset follows the direction from the last vertex
 							  // to its Bprd neighbour.
@@ -129,7 +129,7 @@ namespace LorlaRel.RENNORIX
 									int stop2 = 0;
 									lj = li - 1;
 									if ((lj >= stop2))
-										 do  {	 sym = (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB[lj] as global::Internal.adp;
+										 do  {	 sym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[lj] as global::Internal.adp;
 											  param.sym_v = new global::Internal.adp();
 											  param.sym_v.Tpru = state.edge ;
 											  param.sym_v.sprO = state.edge.gprq ;
@@ -147,7 +147,7 @@ namespace LorlaRel.RENNORIX
 											  state.edge.Spr5 = param.sym_v as global::Internal.adp;
 											  param.sym_v.pprJ = state.edge;
 											  param.sym_v.OprX = state.edge.gprq;
-											  (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB.Add( param.sym_v );
+											  (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB.Add( param.sym_v );
 											  param.sym_v.dprH = sym.dprH;
 											  param.sym_v.Bprd = psym;
 											  param.sym_v.MprS = sym.MprS;
@@ -166,11 +166,11 @@ namespace LorlaRel.RENNORIX
 													if ((sym == sym.tprR.tprR )) {
 														 lpos = 0;	param.comm_v = sym.tprR as global::Internal.adp;
 														 {
-															  int stop3 = (state.km.HpPK as global::Internal.HdZ).Hpte() - 1;
+															  int stop3 = (state.km.HpPK as global::Internal.TopologyShape).Hpte() - 1;
 															  li = 0;
 															  if ((li <= stop3))
-																	 do  {	 (( state.km.HpPK as global::Internal.HdZ )).Ipop( li );
-																		  lpos = (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.IndexOf( param.comm_v );
+																	 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( li );
+																		  lpos = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.IndexOf( param.comm_v );
 																		  if ((lpos >= 0 )) {
 																				break;
 																		  }
@@ -187,7 +187,7 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.Bprd = param.c1v as global::Internal.adp ;
 																	param.comm_v.sprO = global::Internal.Fpw.TW ;
 																	param.c1v.OprX = global::Internal.Fpw.TW ;
-																	(state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Insert( lpos,param.c1v );
+																	(state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( lpos,param.c1v );
 															  }
 															  else if ( ( sym.sprO == global::Internal.Fpw.TW ) && ( (sym.OprX == global::Internal.Fpw.TTT ) || ( sym.OprX == global::Internal.Fpw.TX ) || ( sym.OprX == global::Internal.Fpw.TY ) )
 	){
@@ -198,11 +198,11 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.ypry = param.c1v as global::Internal.adp ;
 																	param.comm_v.OprX = global::Internal.Fpw.TW ;
 																	param.c1v.sprO = global::Internal.Fpw.TW ;
-																	if (( lpos == (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Count-1 )) {
-																		 (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Add( param.c1v );
+																	if (( lpos == (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count-1 )) {
+																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Add( param.c1v );
 																	}
 																	else {
-																		 (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Insert( lpos+1,param.c1v );
+																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( lpos+1,param.c1v );
 																	}
 															  }
 															  else if ((sym.sprO == global::Internal.Fpw.TW ) && (sym.OprX == global::Internal.Fpw.TW )) {
@@ -225,11 +225,11 @@ namespace LorlaRel.RENNORIX
 														 do  {
 															  lpos = 0;	param.comm_v = sym.tprR as global::Internal.adp;
 															  {
-																	int stop4 = (state.km.HpPK as global::Internal.HdZ).Hpte() - 1;
+																	int stop4 = (state.km.HpPK as global::Internal.TopologyShape).Hpte() - 1;
 																	li = 0;
 																	if ((li <= stop4))
-																		 do  {	 (( state.km.HpPK as global::Internal.HdZ )).Ipop( li );
-																			  lpos = (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.IndexOf( param.comm_v );
+																		 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( li );
+																			  lpos = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.IndexOf( param.comm_v );
 																			  if ((lpos >= 0 )) {
 																					break;
 																			  }
@@ -242,7 +242,7 @@ namespace LorlaRel.RENNORIX
 																	sym.tprR = null   ;
 																	break;
 															  }
-															  side = (state.km.HpPK as global::Internal.HdZ).Aptz().opoM( param.comm_v, nsym  ) ;
+															  side = (state.km.HpPK as global::Internal.TopologyShape).Aptz().opoM( param.comm_v, nsym  ) ;
 															  if ((side == Internal.gp5.T3 )) {
 																	npPE(ref state,ref param);
 																	param.comm_v.Bprd.ypry = param.c1v;
@@ -251,7 +251,7 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.Bprd = param.c1v as global::Internal.adp ;
 																	param.comm_v.sprO = global::Internal.Fpw.TW ;
 																	param.c1v.OprX = global::Internal.Fpw.TW ;
-																	(state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Insert( lpos,param.c1v );
+																	(state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( lpos,param.c1v );
 															  }
 															  else if ((side == Internal.gp5.T2 )) {
 																	npPE(ref state,ref param);
@@ -261,11 +261,11 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.ypry = param.c1v as global::Internal.adp ;
 																	param.comm_v.OprX = global::Internal.Fpw.TW ;
 																	param.c1v.sprO = global::Internal.Fpw.TW ;
-																	if (( lpos == (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Count-1 )) {
-																		 (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Add( param.c1v );
+																	if (( lpos == (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count-1 )) {
+																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Add( param.c1v );
 																	}
 																	else {
-																		 (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Insert( lpos+1,param.c1v );
+																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( lpos+1,param.c1v );
 																	}
 															  }
 															  else {
@@ -337,11 +337,11 @@ namespace LorlaRel.RENNORIX
 			  int li;
 			  global::Internal.FdE space;
 			  global::Internal.FdA rleft_edge;
-			 (state.km.ypPz as global::Internal.HdZ).Ipop( 0 );
-			  nonodes = (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB.Count;
+			 (state.km.ypPz as global::Internal.TopologyShape).Ipop( 0 );
+			  nonodes = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB.Count;
 			  space = new global::Internal.FdE();
 			  space.mpoB.Capacity = nonodes;
-			  userSym = (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB[0] as global::Internal.adp;
+			  userSym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.adp;
 			  sym = userSym as global::Internal.adp;
 			  lsym_prev = null;
 			  lsym_first = null;
@@ -388,11 +388,11 @@ namespace LorlaRel.RENNORIX
 					if ((sym.MprS )) {
 						 li = 0;	param.comm_v = sym.tprR as global::Internal.adp;
 						 {
-							  int stop = (state.km.HpPK as global::Internal.HdZ).Hpte() - 1;
+							  int stop = (state.km.HpPK as global::Internal.TopologyShape).Hpte() - 1;
 							  lpos = 0;
 							  if ((lpos <= stop))
-									do  {	 (( state.km.HpPK as global::Internal.HdZ )).Ipop( lpos );
-										 li = (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.IndexOf( param.comm_v );
+									do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( lpos );
+										 li = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.IndexOf( param.comm_v );
 										 if ((li >= 0 )) {
 											  break;
 										 }
@@ -420,7 +420,7 @@ namespace LorlaRel.RENNORIX
 							  param.c1v.Tpru = param.comm_v.Tpru;
 							  param.c1v.Tpru.Fprp = param.c1v as global::Internal.adp ;
 							  param.comm_v.Tpru = null   ;
-							  (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Insert( li,param.c1v );
+							  (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( li,param.c1v );
 						 }
 						 else if ((( ( sym.sprO == global::Internal.Fpw.TW ) && !( sym.OprX == global::Internal.Fpw.TW ) ) || ( ( sym.sprO == global::Internal.Fpw.TX ) &&
 (sym.OprX == global::Internal.Fpw.TTT ) ) )) {
@@ -434,11 +434,11 @@ namespace LorlaRel.RENNORIX
 							  param.comm_v.pprJ = null   ;
 							  param.comm_v.OprX = global::Internal.Fpw.TW ;
 							  param.c1v.sprO = global::Internal.Fpw.TW ;
-							  if ((li == (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Count-1 )) {
-									(state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Add( param.c1v );
+							  if ((li == (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count-1 )) {
+									(state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Add( param.c1v );
 							  }
 							  else {
-									(state.km.HpPK as global::Internal.HdZ).Aptz().mpoB.Insert( li+1,param.c1v );
+									(state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( li+1,param.c1v );
 							  }
 						 }
 						 else if ((sym.sprO == global::Internal.Fpw.TW ) && (sym.OprX == global::Internal.Fpw.TW )) {
@@ -454,7 +454,7 @@ namespace LorlaRel.RENNORIX
 					if ((nonodes <= 1 )) {
 						 nonodes = 0;
 					}
-					if ((sym == (state.km.ypPz as global::Internal.HdZ).Aptz().mpoB[0] as global::Internal.adp )) {
+					if ((sym == (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.adp )) {
 						 break;
 					}
 			  } while (!( sym == userSym )) ;
@@ -465,9 +465,9 @@ namespace LorlaRel.RENNORIX
 			  lsym_first.Tpru = state.edge;
 			  lsym_first.sprO = state.edge.gprq;
 			  KpPC(ref state,ref param);
-			 (state.km.ypPz as global::Internal.HdZ).Eptw( space   );
-			  space.tpom = -( (state.km.ypPz as global::Internal.HdZ).Aptz().tpom );
-			  space.Hpo8 = (state.km.ypPz as global::Internal.HdZ).Aptz() as global::Internal.FdE;
+			 (state.km.ypPz as global::Internal.TopologyShape).Eptw( space   );
+			  space.tpom = -( (state.km.ypPz as global::Internal.TopologyShape).Aptz().tpom );
+			  space.Hpo8 = (state.km.ypPz as global::Internal.TopologyShape).Aptz() as global::Internal.FdE;
 		 }
 		 /// <summary>
 		 /// Reset to TTT every edge side of the HpPK contours that is not tagged TX or TY.
@@ -476,11 +476,11 @@ namespace LorlaRel.RENNORIX
 			  global::Internal.adp psym, sym;
 			  int li;
 			  {
-					int stop = (state.km.HpPK as global::Internal.HdZ).tpo6 - 1;
+					int stop = (state.km.HpPK as global::Internal.TopologyShape).tpo6 - 1;
 					li = 0;
 					if ((li <= stop)) {
-						 do  {	 (( state.km.HpPK as global::Internal.HdZ )).Ipop( li );
-							  sym = (state.km.HpPK as global::Internal.HdZ).Aptz().mpoB[0] as global::Internal.adp;
+						 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( li );
+							  sym = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.adp;
 							  psym = sym as global::Internal.adp;
 							  do  {	if (!( sym.sprO == global::Internal.Fpw.TX ) && ! ( sym.sprO == global::Internal.Fpw.TY ) ) {
 									  if ((sym.pprJ != null )) {

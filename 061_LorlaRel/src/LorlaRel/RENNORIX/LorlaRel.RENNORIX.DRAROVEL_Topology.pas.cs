@@ -14,7 +14,7 @@ namespace LorlaRel.RENNORIX
             int vertexIndex, partIndex;
             global::Internal.adp vertex;
 
-            int partLast = (builder as global::Internal.HdZ).Hpte(
+            int partLast = (builder as global::Internal.TopologyShape).Hpte(
             ) - 1;
             partIndex = default;
             if (partIndex <= partLast)
@@ -22,10 +22,10 @@ namespace LorlaRel.RENNORIX
                 partLast++;
                 do
                 {
-                    (builder as global::Internal.HdZ).Ipop(
+                    (builder as global::Internal.TopologyShape).Ipop(
                         partIndex
                     );
-                    int vertexLast = (builder as global::Internal.HdZ).Aptz(
+                    int vertexLast = (builder as global::Internal.TopologyShape).Aptz(
                     ).mpoB.Count - 1;
                     vertexIndex = default;
                     if (vertexIndex <= vertexLast)
@@ -33,7 +33,7 @@ namespace LorlaRel.RENNORIX
                         vertexLast++;
                         do
                         {
-                            vertex = (builder as global::Internal.HdZ).Aptz(
+                            vertex = (builder as global::Internal.TopologyShape).Aptz(
                             ).mpoB[vertexIndex];
                             if (vertex.MprS)
                             {
@@ -428,7 +428,7 @@ namespace LorlaRel.RENNORIX
             {
                 bptO = new LorlaRel.RTL.TList<object>(
                 );
-                bptO.Capacity = (HpPK as global::Internal.HdZ).Count + (ypPz as global::Internal.HdZ).Count;
+                bptO.Capacity = (HpPK as global::Internal.TopologyShape).Count + (ypPz as global::Internal.TopologyShape).Count;
             }
 
             int vertexIndex, partIndex;
@@ -438,7 +438,7 @@ namespace LorlaRel.RENNORIX
             global::Internal.FdA edge;
             bool matched;
             DRAROVEL_BusyEventArgs args;
-            int partLast = (subject as global::Internal.HdZ).Hpte(
+            int partLast = (subject as global::Internal.TopologyShape).Hpte(
             ) - 1;
             partIndex = default;
             if (partIndex <= partLast)
@@ -446,15 +446,15 @@ namespace LorlaRel.RENNORIX
                 partLast++;
                 do
                 {
-                    (subject as global::Internal.HdZ).Ipop(
+                    (subject as global::Internal.TopologyShape).Ipop(
                         partIndex
                     );
 
-                    current = (subject as global::Internal.HdZ).Aptz(
+                    current = (subject as global::Internal.TopologyShape).Aptz(
                     ).mpoB[0];
                     next = current.ypry;
                     state = (global::Internal.Fpw)0;
-                    int vertexLast = (subject as global::Internal.HdZ).Aptz(
+                    int vertexLast = (subject as global::Internal.TopologyShape).Aptz(
                     ).mpoB.Count - 1;
                     vertexIndex = default;
                     if (vertexIndex <= vertexLast)
@@ -620,17 +620,17 @@ namespace LorlaRel.RENNORIX
                                         // Besides setting the state, the test records on subject
                                         // whether any edge was found inside (IpoG) or outside
                                         // (VpoW).
-                                        if ((clip as global::Internal.HdZ).vptj(
+                                        if ((clip as global::Internal.TopologyShape).vptj(
                                                 probe
                                             ))
                                         {
                                             state = (global::Internal.Fpw)1;
-                                            (subject as global::Internal.HdZ).IpoG = true;
+                                            (subject as global::Internal.TopologyShape).IpoG = true;
                                         }
                                         else
                                         {
                                             state = (global::Internal.Fpw)2;
-                                            (subject as global::Internal.HdZ).VpoW = true;
+                                            (subject as global::Internal.TopologyShape).VpoW = true;
                                         }
                                     }
 
@@ -722,7 +722,7 @@ namespace LorlaRel.RENNORIX
         {
 
             DRAROVEL_Topology self = this;
-            global::Internal.HdZ output;
+            global::Internal.TopologyShape output;
             DRAROVEL_Shape result = null;
             if (first.GetPartSize(
                     0
@@ -769,7 +769,7 @@ namespace LorlaRel.RENNORIX
             upt5 = second;
             self.apR6(
             );
-            HpPK = new global::Internal.HdZ(
+            HpPK = new global::Internal.TopologyShape(
                 false,
                 (DRAROVEL_Shape)first,
                 this
@@ -777,7 +777,7 @@ namespace LorlaRel.RENNORIX
             object temp;
             // The builder may drop every part, for example degenerate ones, even when part 0
             // passed the size check. This is handled like an empty first shape.
-            if ((HpPK as global::Internal.HdZ).Count == 0)
+            if ((HpPK as global::Internal.TopologyShape).Count == 0)
             {
                 temp = HpPK;
                 LorlaRel.RTL.__Global.FreeObject(
@@ -796,14 +796,14 @@ namespace LorlaRel.RENNORIX
                     return result;
                 }
             }
-            ypPz = new global::Internal.HdZ(
+            ypPz = new global::Internal.TopologyShape(
                 false,
                 (DRAROVEL_Shape)second,
                 this
             );
             // Both builders are freed before returning the copy, so none of them outlive this
             // call.
-            if ((ypPz as global::Internal.HdZ).Count == 0)
+            if ((ypPz as global::Internal.TopologyShape).Count == 0)
             {
                 temp = HpPK;
                 LorlaRel.RTL.__Global.FreeObject(
@@ -827,7 +827,7 @@ namespace LorlaRel.RENNORIX
                 HpPK,
                 ypPz,
                 combineType
-            ) as global::Internal.HdZ;
+            ) as global::Internal.TopologyShape;
             temp = ypPz;
             // The builders are freed right after wpRf, because the output holds only its own new
             // vertex copies.
@@ -884,7 +884,7 @@ namespace LorlaRel.RENNORIX
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                output = (global::Internal.HdZ)temp;
+                output = (global::Internal.TopologyShape)temp;
             }
             return result;
         }
@@ -911,7 +911,7 @@ namespace LorlaRel.RENNORIX
             object savedClip = ypPz;
             HpPK = subject;
             ypPz = clip;
-            global::Internal.HdZ output;
+            global::Internal.TopologyShape output;
             object result = null;
 
             self.qpRJ(
@@ -953,7 +953,7 @@ namespace LorlaRel.RENNORIX
                 return result;
             }
 
-            result = new global::Internal.HdZ(
+            result = new global::Internal.TopologyShape(
             );
             Lptc = combineType;
             UptS = new LorlaRel.RTL.TList<object>(
@@ -996,8 +996,8 @@ namespace LorlaRel.RENNORIX
                     index++;
                 } while (index != last);
             }
-            UptT = (HpPK as global::Internal.HdZ).gpt9(
-                ypPz as global::Internal.HdZ
+            UptT = (HpPK as global::Internal.TopologyShape).gpt9(
+                ypPz as global::Internal.TopologyShape
             );
 
             contour = new global::Internal.FdE(
@@ -1052,14 +1052,14 @@ namespace LorlaRel.RENNORIX
                             {
                                 // The first kept ring sets the result's extent. Each later ring
                                 // only widens it.
-                                if ((result as global::Internal.HdZ).Hpte(
+                                if ((result as global::Internal.TopologyShape).Hpte(
                                     ) == 0)
                                 {
-                                    (result as global::Internal.HdZ).dpoJ = contour.apo3;
+                                    (result as global::Internal.TopologyShape).dpoJ = contour.apo3;
                                 }
                                 else
                                 {
-                                    output = result as global::Internal.HdZ;
+                                    output = result as global::Internal.TopologyShape;
                                     if (output.dpoJ.XMin > contour.apo3.XMin)
                                     {
                                         output.dpoJ.XMin = contour.apo3.XMin;
@@ -1079,9 +1079,9 @@ namespace LorlaRel.RENNORIX
                                 }
 
                                 contour.vpo7(
-                                    result as global::Internal.HdZ
+                                    result as global::Internal.TopologyShape
                                 );
-                                (result as global::Internal.HdZ).Eptw(
+                                (result as global::Internal.TopologyShape).Eptw(
                                     contour
                                 );
                                 // A new contour is made only after one has been handed to the
@@ -1125,7 +1125,7 @@ namespace LorlaRel.RENNORIX
             );
             UptS = (LorlaRel.RTL.TList<object>)temp;
 
-            (UptT as global::Internal.HdZ).Cptl(
+            (UptT as global::Internal.TopologyShape).Cptl(
             );
             temp = UptT;
             LorlaRel.RTL.__Global.FreeObject(
@@ -1145,7 +1145,7 @@ namespace LorlaRel.RENNORIX
             );
 
             // tpo6 equal to 0 means no ring was kept, so the result is freed and null is returned.
-            if ((result as global::Internal.HdZ).tpo6 == 0)
+            if ((result as global::Internal.TopologyShape).tpo6 == 0)
             {
                 temp = result;
                 LorlaRel.RTL.__Global.FreeObject(
@@ -1155,19 +1155,19 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-                (result as global::Internal.HdZ).Upox = true;
-                (result as global::Internal.HdZ).jpoh = (HpPK as global::Internal.HdZ
+                (result as global::Internal.TopologyShape).Upox = true;
+                (result as global::Internal.TopologyShape).jpoh = (HpPK as global::Internal.TopologyShape
                                             ).jpoh;
-                (result as global::Internal.HdZ).jpow = (HpPK as global::Internal.HdZ).
+                (result as global::Internal.TopologyShape).jpow = (HpPK as global::Internal.TopologyShape).
                     jpow;
-                (result as global::Internal.HdZ).wpon.Sort(
+                (result as global::Internal.TopologyShape).wpon.Sort(
                     new System.Comparison<global::Internal.FdE>(
                         __Global.Xd
                     )
                 );
                 if (OptJ)
                 {
-                    (result as global::Internal.HdZ).iptI(
+                    (result as global::Internal.TopologyShape).iptI(
                     );
                 }
             }
@@ -1239,13 +1239,13 @@ namespace LorlaRel.RENNORIX
             upt5 = polygon;
             self.apR6(
             );
-            HpPK = new global::Internal.HdZ(
+            HpPK = new global::Internal.TopologyShape(
                 true,
                 jptb,
                 this
             );
             object temp;
-            if ((HpPK as global::Internal.HdZ).Count == 0)
+            if ((HpPK as global::Internal.TopologyShape).Count == 0)
             {
                 temp = HpPK;
                 LorlaRel.RTL.__Global.FreeObject(
@@ -1255,12 +1255,12 @@ namespace LorlaRel.RENNORIX
                 result = null;
                 return result;
             }
-            ypPz = new global::Internal.HdZ(
+            ypPz = new global::Internal.TopologyShape(
                 false,
                 (DRAROVEL_Shape)polygon,
                 this
             );
-            if ((ypPz as global::Internal.HdZ).Count == 0)
+            if ((ypPz as global::Internal.TopologyShape).Count == 0)
             {
                 temp = HpPK;
                 LorlaRel.RTL.__Global.FreeObject(
@@ -1434,7 +1434,7 @@ namespace LorlaRel.RENNORIX
 
             DRAROVEL_Topology self = this;
             DRAROVEL_Topology.apf state;
-            global::Internal.HdZ output, firstBuilder, secondBuilder;
+            global::Internal.TopologyShape output, firstBuilder, secondBuilder;
 
             var initial = new DRAROVEL_Topology.apf();
             state = initial;
@@ -1474,7 +1474,7 @@ namespace LorlaRel.RENNORIX
             upt5 = second;
             self.apR6(
             );
-            firstBuilder = new global::Internal.HdZ(
+            firstBuilder = new global::Internal.TopologyShape(
                 true,
                 (DRAROVEL_Shape)first,
                 this
@@ -1486,7 +1486,7 @@ namespace LorlaRel.RENNORIX
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                firstBuilder = (global::Internal.HdZ)temp;
+                firstBuilder = (global::Internal.TopologyShape)temp;
                 if ((combineType ==
                      DRAROVEL_TopologyCombineType.SymmetricalDifference) ||
                     (combineType == DRAROVEL_TopologyCombineType.Union))
@@ -1513,7 +1513,7 @@ namespace LorlaRel.RENNORIX
                 result = state.res;
                 return result;
             }
-            secondBuilder = new global::Internal.HdZ(
+            secondBuilder = new global::Internal.TopologyShape(
                 true,
                 (DRAROVEL_Shape)second,
                 this
@@ -1524,12 +1524,12 @@ namespace LorlaRel.RENNORIX
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                firstBuilder = (global::Internal.HdZ)temp;
+                firstBuilder = (global::Internal.TopologyShape)temp;
                 temp = secondBuilder;
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                secondBuilder = (global::Internal.HdZ)temp;
+                secondBuilder = (global::Internal.TopologyShape)temp;
                 if (combineType != DRAROVEL_TopologyCombineType.Intersection)
                 {
                     state.res = new DRAROVEL_ShapeArc(
@@ -1561,7 +1561,7 @@ namespace LorlaRel.RENNORIX
                 firstBuilder,
                 secondBuilder,
                 combineType
-            ) as global::Internal.HdZ;
+            ) as global::Internal.TopologyShape;
             if (output != null)
             {
                 result = new DRAROVEL_ShapeArc(
@@ -1594,7 +1594,7 @@ namespace LorlaRel.RENNORIX
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                output = (global::Internal.HdZ)temp;
+                output = (global::Internal.TopologyShape)temp;
                 result.Unlock(
                 );
             }
@@ -1634,11 +1634,11 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_Topology.ypx state;
             int index, reverseIndex;
             global::Internal.adp start, link;
-            global::Internal.HdZ output;
+            global::Internal.TopologyShape output;
             global::Internal.FdE contour;
             global::Internal.zdJ direction;
             global::Internal.FdA edge;
-            global::Internal.HdZ owner;
+            global::Internal.TopologyShape owner;
             int steps;
 
             var initial = new DRAROVEL_Topology.ypx();
@@ -1653,18 +1653,18 @@ namespace LorlaRel.RENNORIX
             );
             state.edges_list = new LorlaRel.RTL.TList<global::Internal.FdA>(
             );
-            state.edges_list.Capacity = (HpPK as global::Internal.HdZ).Count + (ypPz as global::Internal.HdZ).Count;
+            state.edges_list.Capacity = (HpPK as global::Internal.TopologyShape).Count + (ypPz as global::Internal.TopologyShape).Count;
             spRe(
                 ref state,
-                HpPK as global::Internal.HdZ
+                HpPK as global::Internal.TopologyShape
             );
             ypRQ(
                 ref state,
-                HpPK as global::Internal.HdZ
+                HpPK as global::Internal.TopologyShape
             );
             ypRQ(
                 ref state,
-                ypPz as global::Internal.HdZ
+                ypPz as global::Internal.TopologyShape
             );
 
             int last;
@@ -1744,7 +1744,7 @@ namespace LorlaRel.RENNORIX
                     break;
             }
 
-            output = new global::Internal.HdZ(
+            output = new global::Internal.TopologyShape(
             );
             contour = null;
             last = state.edges_list.Count - 1;
@@ -1892,7 +1892,7 @@ namespace LorlaRel.RENNORIX
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                output = (global::Internal.HdZ)temp;
+                output = (global::Internal.TopologyShape)temp;
             }
 
             temp = HpPK;

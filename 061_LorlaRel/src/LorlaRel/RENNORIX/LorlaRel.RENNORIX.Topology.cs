@@ -95,11 +95,11 @@ namespace LorlaRel.RENNORIX
 						break;
 				}
 				jptb = polyShp;
-				HpPK = new global::Internal.HdZ(false, polyShp, this);
-				if ((HpPK as global::Internal.HdZ).Count == 0)
+				HpPK = new global::Internal.TopologyShape(false, polyShp, this);
+				if ((HpPK as global::Internal.TopologyShape).Count == 0)
 				{
 					// polygon is empty
-					(HpPK as global::Internal.HdZ).Dispose();
+					(HpPK as global::Internal.TopologyShape).Dispose();
 					HpPK = null;
 					goto SplitByArcExit;
 				}
@@ -145,16 +145,16 @@ namespace LorlaRel.RENNORIX
 				// and tried as a polygon; if Aptz returns null it is rebuilt as an open line.
 				if (aArcShp.GetNumParts() == 1 && dist <= WpPe)
 				{
-					ypPz = new global::Internal.HdZ(false, aArcShp, this);
-					if ((ypPz as global::Internal.HdZ).Aptz() == null)
+					ypPz = new global::Internal.TopologyShape(false, aArcShp, this);
+					if ((ypPz as global::Internal.TopologyShape).Aptz() == null)
 					{
-						(ypPz as global::Internal.HdZ).Dispose();
+						(ypPz as global::Internal.TopologyShape).Dispose();
 						ypPz = null;
-						ypPz = new global::Internal.HdZ(true, aArcShp, this);
+						ypPz = new global::Internal.TopologyShape(true, aArcShp, this);
 					}
 				}
 				else
-					ypPz = new global::Internal.HdZ(true, aArcShp, this);
+					ypPz = new global::Internal.TopologyShape(true, aArcShp, this);
 				// The unioned arc was only needed to build ypPz and is freed at once; the caller's
 				// arc is never freed here.
 				if (aArcShp != context._arc)
@@ -162,24 +162,24 @@ namespace LorlaRel.RENNORIX
 				Lptc = DRAROVEL_TopologyCombineType.Difference;
 				UptS = new LorlaRel.RTL.TList<object>();
 				qpRJ();
-				TpRY(ypPz as global::Internal.HdZ, HpPK as global::Internal.HdZ);
+				TpRY(ypPz as global::Internal.TopologyShape, HpPK as global::Internal.TopologyShape);
 				// TpRY runs in both directions only when ypPz is in polygon mode.
-				if ((ypPz as global::Internal.HdZ).Upox)
+				if ((ypPz as global::Internal.TopologyShape).Upox)
 				{
-					TpRY(HpPK as global::Internal.HdZ, ypPz as global::Internal.HdZ);
+					TpRY(HpPK as global::Internal.TopologyShape, ypPz as global::Internal.TopologyShape);
 				}
 				// Nothing to split, so the result is one copy of the input and every working
 				// structure is released.
-				if (!(ypPz as global::Internal.HdZ).Upox &&
-					(jptt == 0 || !(ypPz as global::Internal.HdZ).ypoc()))
+				if (!(ypPz as global::Internal.TopologyShape).Upox &&
+					(jptt == 0 || !(ypPz as global::Internal.TopologyShape).ypoc()))
 				{
 					context.resultList = new TObjectList<Object>(true);
 					context.resultList.Add(context._shape.CreateCopy());
 					YpPf(ref context);
 					BpPx(ref context);
-					(HpPK as global::Internal.HdZ).Dispose();
+					(HpPK as global::Internal.TopologyShape).Dispose();
 					HpPK = null;
-					(ypPz as global::Internal.HdZ).Dispose();
+					(ypPz as global::Internal.TopologyShape).Dispose();
 					ypPz = null;
 					goto SplitByArcExit;
 				}
@@ -187,7 +187,7 @@ namespace LorlaRel.RENNORIX
 				rezList = new TObjectList<Object>(true);
 				TObjectList<global::Internal.FdE> noneList;
 				noneList = new TObjectList<global::Internal.FdE>(false);
-				if ((ypPz as global::Internal.HdZ).Upox)
+				if ((ypPz as global::Internal.TopologyShape).Upox)
 				{
 					// check arc in polygon
 					NpPI(ref context);
@@ -198,15 +198,15 @@ namespace LorlaRel.RENNORIX
 					rpPW(ref context);
 					ppPG(ref context);
 				}
-				YpRy(HpPK as global::Internal.HdZ);
-				YpRy(ypPz as global::Internal.HdZ);
+				YpRy(HpPK as global::Internal.TopologyShape);
+				YpRy(ypPz as global::Internal.TopologyShape);
 				// prepare items on the lists for retopology
 				for (i = 0; i <= UptS.Count - 1; i++)
 					EpRE(UptS[i] as LorlaRel.RTL.TList<object>);
 				for (i = 0; i <= UptS.Count - 1; i++)
 					(UptS[i] as LorlaRel.RTL.TList<object>).Sort(__Global.Iu);
 				// find items to split
-				UptT = (HpPK as global::Internal.HdZ).gpt9(ypPz as global::Internal.HdZ);
+				UptT = (HpPK as global::Internal.TopologyShape).gpt9(ypPz as global::Internal.TopologyShape);
 				global::Internal.FdE parts;
 				parts = new global::Internal.FdE();
 				for (i = 0; i <= bptO.Count - 1; i++)
@@ -230,8 +230,8 @@ namespace LorlaRel.RENNORIX
 						if (OptJ)
 						{
 							// preclean edges to split
-							global::Internal.HdZ polyParts;
-							polyParts = new global::Internal.HdZ();
+							global::Internal.TopologyShape polyParts;
+							polyParts = new global::Internal.TopologyShape();
 							polyParts.Upox = true;
 							polyParts.dpoJ = parts.apo3;
 							polyParts.Eptw(parts);
@@ -251,8 +251,8 @@ namespace LorlaRel.RENNORIX
 									{
 										if (parts.tpom < 0)
 										{
-											global::Internal.HdZ polyTmp;
-											polyTmp = new global::Internal.HdZ();
+											global::Internal.TopologyShape polyTmp;
+											polyTmp = new global::Internal.TopologyShape();
 											polyTmp.dpoJ = parts.apo3;
 											polyTmp.Eptw(parts);
 											rezList.Add(polyTmp);
@@ -276,8 +276,8 @@ namespace LorlaRel.RENNORIX
 						{
 							if (parts.tpom < 0)
 							{
-								global::Internal.HdZ tmpHdZ;
-								tmpHdZ = new global::Internal.HdZ();
+								global::Internal.TopologyShape tmpHdZ;
+								tmpHdZ = new global::Internal.TopologyShape();
 								tmpHdZ.Upox = true;
 								tmpHdZ.dpoJ = parts.apo3;
 								tmpHdZ.Eptw(parts);
@@ -302,8 +302,8 @@ namespace LorlaRel.RENNORIX
 					parts = noneList[r2] as global::Internal.FdE;
 					for (int r3 = 0; r3 <= rezList.Count - 1; r3++)
 					{
-						global::Internal.HdZ polyParts;
-						polyParts = rezList[r3] as global::Internal.HdZ;
+						global::Internal.TopologyShape polyParts;
+						polyParts = rezList[r3] as global::Internal.TopologyShape;
 						bool fl;
 						fl = true;
 						for (int r1 = 0; r1 <= parts.mpoB.Count - 1; r1++)
@@ -321,8 +321,8 @@ namespace LorlaRel.RENNORIX
 				noneList.Free();
 				for (int r1 = 0; r1 <= rezList.Count - 1; r1++)
 				{
-					global::Internal.HdZ polyParts;
-					polyParts = rezList[r1] as global::Internal.HdZ;
+					global::Internal.TopologyShape polyParts;
+					polyParts = rezList[r1] as global::Internal.TopologyShape;
 					DRAROVEL_ShapePolygon polySplit;
 					// Each result starts as a copy of polyShp with its lock chosen by the same
 					// rule used for the multipoint extent, and hptZ then writes the piece's
@@ -345,12 +345,12 @@ namespace LorlaRel.RENNORIX
 					FpRI(ppt1);
 				}
 				UptS.Free();
-				((UptT) as global::Internal.HdZ).Cptl();
-				(UptT as global::Internal.HdZ).Free();
+				((UptT) as global::Internal.TopologyShape).Cptl();
+				(UptT as global::Internal.TopologyShape).Free();
 				UptT = null;
-				(HpPK as global::Internal.HdZ).Free();
+				(HpPK as global::Internal.TopologyShape).Free();
 				HpPK = null;
-				(ypPz as global::Internal.HdZ).Free();
+				(ypPz as global::Internal.TopologyShape).Free();
 				ypPz = null;
 				BpPx(ref context);
 				if (context._shape.ShapeType == DRAROVEL_ShapeType.MultiPoint)
@@ -520,10 +520,10 @@ namespace LorlaRel.RENNORIX
 					upt5 = null;
 					apR6();
 					epPQ = true;
-					HpPK = new global::Internal.HdZ(false, _shp, this);
+					HpPK = new global::Internal.TopologyShape(false, _shp, this);
 				}
-				global::Internal.HdZ polyTree;
-				polyTree = HpPK as global::Internal.HdZ;
+				global::Internal.TopologyShape polyTree;
+				polyTree = HpPK as global::Internal.TopologyShape;
 				if (polyTree.tpo6 <= _part)
 				{
 					// should never happen, but...
@@ -591,7 +591,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Shape origArc;
 			origArc = upt5;
 			DRAROVEL_Shape result;
-			global::Internal.HdZ shp;
+			global::Internal.TopologyShape shp;
 			int r3;
 			int ext;
 			DRAROVEL_Lock savLock;
@@ -605,12 +605,12 @@ namespace LorlaRel.RENNORIX
 				apR6();
 				if (_shp.ShapeType == DRAROVEL_ShapeType.Polygon)
 				{
-					shp = new global::Internal.HdZ(false, _shp, this, false, Wptu);
+					shp = new global::Internal.TopologyShape(false, _shp, this, false, Wptu);
 					ext = 1;
 				}
 				else if (_shp.ShapeType == DRAROVEL_ShapeType.Arc)
 				{
-					shp = new global::Internal.HdZ(true, _shp, this, false, Wptu);
+					shp = new global::Internal.TopologyShape(true, _shp, this, false, Wptu);
 					ext = 0;
 				}
 				else

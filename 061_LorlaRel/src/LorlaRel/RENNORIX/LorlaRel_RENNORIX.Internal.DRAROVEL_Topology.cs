@@ -14,7 +14,7 @@ namespace LorlaRel.RENNORIX {
 			if(_shpA.ShapeType == DRAROVEL_ShapeType.MultiPoint) state.res = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
 			else state.res = new DRAROVEL_ShapePoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
 			state.res.Lock( DRAROVEL_Lock.Extent );
-			HpPK = new global::Internal.HdZ( false , _shpB , this );
+			HpPK = new global::Internal.TopologyShape( false , _shpB , this );
 			state.vertex = new global::Internal.adp();
 			int lastPart = _shpA.GetNumParts() - 1;
 			for(int part = 0; part <= lastPart; part++) {
@@ -31,14 +31,14 @@ namespace LorlaRel.RENNORIX {
 					// vptj is tried first. A hit counts as inside for Intersection and drops the
 					// vertex for Difference without calling Spt4. A miss falls back to Spt4 within
 					// tolerance WpPe.
-					bool hit = ( HpPK as global::Internal.HdZ ).vptj( state.vertex.iprt );
+					bool hit = ( HpPK as global::Internal.TopologyShape ).vptj( state.vertex.iprt );
 					if(hit) {
 						if(_operator == DRAROVEL_TopologyCombineType.Intersection) apPp( ref state );
 					}
 					else if(_operator == DRAROVEL_TopologyCombineType.Intersection) {
-						if(( HpPK as global::Internal.HdZ ).Spt4( state.vertex , WpPe )) apPp( ref state );
+						if(( HpPK as global::Internal.TopologyShape ).Spt4( state.vertex , WpPe )) apPp( ref state );
 					}
-					else if(!( HpPK as global::Internal.HdZ ).Spt4( state.vertex , WpPe )) apPp( ref state );
+					else if(!( HpPK as global::Internal.TopologyShape ).Spt4( state.vertex , WpPe )) apPp( ref state );
 				}
 			}
 			// FreeObject takes the reference by ref and may replace it, so its result is written
@@ -70,7 +70,7 @@ namespace LorlaRel.RENNORIX {
 			if(_shpA.ShapeType == DRAROVEL_ShapeType.MultiPoint) state.res = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
 			else state.res = new DRAROVEL_ShapePoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
 			state.res.Lock( DRAROVEL_Lock.Extent );
-			HpPK = new global::Internal.HdZ( true , _shpB , this );
+			HpPK = new global::Internal.TopologyShape( true , _shpB , this );
 			state.vertex = new global::Internal.adp();
 			int lastPart = _shpA.GetNumParts() - 1;
 			for(int part = 0; part <= lastPart; part++) {
@@ -85,9 +85,9 @@ namespace LorlaRel.RENNORIX {
 					state.vertex.iprt = _shpA.GetPoint( part , point );
 					state.vertex.LprP = state.vertex.iprt;
 					if(_operator == DRAROVEL_TopologyCombineType.Intersection) {
-						if(( HpPK as global::Internal.HdZ ).Spt4( state.vertex , WpPe )) CpPV( ref state );
+						if(( HpPK as global::Internal.TopologyShape ).Spt4( state.vertex , WpPe )) CpPV( ref state );
 					}
-					else if(!( HpPK as global::Internal.HdZ ).Spt4( state.vertex , WpPe )) CpPV( ref state );
+					else if(!( HpPK as global::Internal.TopologyShape ).Spt4( state.vertex , WpPe )) CpPV( ref state );
 				}
 			}
 			object obj = state.vertex;
@@ -393,8 +393,8 @@ namespace LorlaRel.RENNORIX {
 			// outright.
 			bool result = TpPN( ref state );
 			if(result) {
-				global::Internal.HdZ chopA = HpPK as global::Internal.HdZ;
-				global::Internal.HdZ chopB = ypPz as global::Internal.HdZ;
+				global::Internal.TopologyShape chopA = HpPK as global::Internal.TopologyShape;
+				global::Internal.TopologyShape chopB = ypPz as global::Internal.TopologyShape;
 				int last = LorlaRel.RTL.__Global.StringLast( state.de9im );
 				// The loop stops at the first cell that fails, so later cells are not evaluated.
 				for(int idx = 0; idx <= last && result; idx++) {
@@ -499,12 +499,12 @@ namespace LorlaRel.RENNORIX {
 			object obj;
 			// Helpers for which rpt8 returns true are kept. All others are freed here, on success
 			// and failure alike.
-			if(HpPK != null && !( HpPK as global::Internal.HdZ ).rpt8()) {
+			if(HpPK != null && !( HpPK as global::Internal.TopologyShape ).rpt8()) {
 				obj = HpPK;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
 				HpPK = obj;
 			}
-			if(ypPz != null && !( ypPz as global::Internal.HdZ ).rpt8()) {
+			if(ypPz != null && !( ypPz as global::Internal.TopologyShape ).rpt8()) {
 				obj = ypPz;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
 				ypPz = obj;
@@ -519,8 +519,8 @@ namespace LorlaRel.RENNORIX {
 			state.de9im = _de9im;
 			bool result = CATGIS_RENNORIX11_CrossingOverlay_2_Execute( ref state );
 			if(result) {
-				global::Internal.HdZ chopA = HpPK as global::Internal.HdZ;
-				global::Internal.HdZ chopB = ypPz as global::Internal.HdZ;
+				global::Internal.TopologyShape chopA = HpPK as global::Internal.TopologyShape;
+				global::Internal.TopologyShape chopB = ypPz as global::Internal.TopologyShape;
 				int last = LorlaRel.RTL.__Global.StringLast( state.de9im );
 				for(int idx = 0; idx <= last && result; idx++) {
 					char code = state.de9im[idx];
@@ -683,12 +683,12 @@ namespace LorlaRel.RENNORIX {
 				}
 			}
 			object obj;
-			if(HpPK != null && !( HpPK as global::Internal.HdZ ).rpt8()) {
+			if(HpPK != null && !( HpPK as global::Internal.TopologyShape ).rpt8()) {
 				obj = HpPK;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
 				HpPK = obj;
 			}
-			if(ypPz != null && !( ypPz as global::Internal.HdZ ).rpt8()) {
+			if(ypPz != null && !( ypPz as global::Internal.TopologyShape ).rpt8()) {
 				obj = ypPz;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
 				ypPz = obj;
