@@ -8,7 +8,7 @@ namespace Internal
 	/// raising ID_END. %s and %d are filled by Format, and &lt;#...#&gt; tokens are replaced with
 	/// dialect-specific names before use.
 	/// </summary>
-	internal class LUs
+	internal class ArcSdeInformixSqlDialect
 	{
 		public const int DIALECT_ID = 9;
 
