@@ -33,7 +33,7 @@ namespace Internal {
         /// <summary>
         ///   Extra Arc parameters.
         /// </summary>
-        public CZu Params ;
+        public ArcLinearizationParams Params ;
 
         /// <summary>
         ///   Arc angle.
@@ -133,7 +133,7 @@ namespace Internal {
         /// <param name="_params">
         ///   linearization parameters
         /// </param>
-        public void SetParams( CZu _params ) {
+        public void SetParams( ArcLinearizationParams _params ) {
             Params.nf8 = _params.nf8 ;
             Params.ofB = _params.ofB ;
         }

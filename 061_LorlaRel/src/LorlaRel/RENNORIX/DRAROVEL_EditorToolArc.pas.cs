@@ -61,14 +61,14 @@ namespace LorlaRel.RENNORIX
 			double angleStart, angleStop;
 			bool ok ;
 			global::Internal.CircularArc vvArc ;
-			global::Internal.CZu arcParams ;
+			global::Internal.ArcLinearizationParams arcParams ;
 			System.Drawing.Point pt0, pt1, pt2;
 			DRAROVEL_Point []useArray;
 			focus = new DRAROVEL_Point();
 			angleStart = 0 ;
 			angleStop = 0 ;
 			vvArc = new global::Internal.CircularArc();
-			arcParams = new global::Internal.CZu();
+			arcParams = new global::Internal.ArcLinearizationParams();
 			arcParams.ofB = 45;
 			arcParams.nf8 = 0.1;
 			vvArc.SetParams( arcParams );
@@ -217,7 +217,7 @@ namespace LorlaRel.RENNORIX
 			double angleTurn;
 			DRAROVEL_Point focus ;
 			global::Internal.CircularArc vvArc;
-			global::Internal.CZu arcParams ;
+			global::Internal.ArcLinearizationParams arcParams ;
 		  {
 				pt = new DRAROVEL_Point3D();
 				sinRot = 0 ;
@@ -231,7 +231,7 @@ namespace LorlaRel.RENNORIX
 				// Every vertex insertion below sits between beginUpdatingEditor and
 				// endUpdatingEditor, which is reached on every path through the switch.
 				beginUpdatingEditor();
-				arcParams = new global::Internal.CZu();
+				arcParams = new global::Internal.ArcLinearizationParams();
 				arcParams.ofB = 45;
 				arcParams.nf8 = 0.1;
 				vvArc.SetParams( arcParams );

@@ -6,7 +6,7 @@ namespace Internal
   /// <summary>
   /// Linearization parameters of a circular arc.
   /// </summary>
-  internal struct CZu
+  internal struct ArcLinearizationParams
   {
     /// <summary>
     /// Allowed gap between a chord and the arc; 0 or less means 0.1.
