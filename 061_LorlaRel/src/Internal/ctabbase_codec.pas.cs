@@ -602,7 +602,7 @@ namespace Internal
 		internal Kbf block;
 		internal int blockSize;
 		internal int lastId;
-		internal Cb3 blockManager;
+		internal MapBlockManager blockManager;
 		public TabIdFile(string path, DRAROVEL_StreamMode mode) : base(path, mode) // constructor: the file holds none; opens the .ID file path
 		{
 			fileName = path;

@@ -9,7 +9,7 @@ namespace Internal
   /// <summary>
   /// Block manager of a .MAP/.ID file. Plain stand-in.
   /// </summary>
-  internal class Cb3
+  internal class MapBlockManager
   {
   }
 }
