@@ -27,9 +27,9 @@ namespace Internal
     /// <summary>Topology structure the vertex belongs to.</summary>
     internal TopologyShape dprH ;
     /// <summary>Edge leaving forward, walked with direction 0.</summary>
-    internal FdA pprJ ;
+    internal TopologyEdge pprJ ;
     /// <summary>Edge leaving backward, walked with direction 1.</summary>
-    internal FdA Tpru ;
+    internal TopologyEdge Tpru ;
     /// <summary>Sorted list of the nodes at this shared point (zdn).</summary>
     internal LorlaRel.RTL.TList<object> KprA ;
     /// <summary>Outgoing node of this vertex in KprA.</summary>

@@ -1005,7 +1005,7 @@ namespace LorlaRel.RENNORIX
                     l = closure.km.bptO.IndexOf( vp.pprJ) ;
                     ol = vp.pprJ ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                    vp.pprJ = (global::Internal.FdA)ol;
+                    vp.pprJ = (global::Internal.TopologyEdge)ol;
 
                     closure.km.bptO.RemoveAt( l ) ;
                     ol = vp ;
@@ -1054,7 +1054,7 @@ namespace LorlaRel.RENNORIX
                     l = closure.km.bptO.IndexOf( vp.Tpru ) ;
                     ol = vp.Tpru ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                    vp.Tpru = ( global::Internal.FdA)ol;
+                    vp.Tpru = ( global::Internal.TopologyEdge)ol;
 
                     closure.km.bptO.RemoveAt( l ) ;
                     ol = vp ;

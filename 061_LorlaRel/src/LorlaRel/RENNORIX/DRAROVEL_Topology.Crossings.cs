@@ -211,7 +211,7 @@ namespace LorlaRel.RENNORIX
 			return result ;
 		}
 		/// <summary>
-		/// Frees every FdA edge held in bptO, going from the end of the list, and then frees the
+		/// Frees every TopologyEdge edge held in bptO, going from the end of the list, and then frees the
 		/// list itself. bptO ends up holding whatever FreeObject leaves in the reference.
 		/// </summary>
 		internal void XpRm(  ) {
@@ -220,7 +220,7 @@ namespace LorlaRel.RENNORIX
 
 			while ( i >= 0 ) {
 				#pragma warning disable 219
-				LorlaRel.RTL.__Global.FreeObjectNotNil( lst[ i ] as global::Internal.FdA ) ;
+				LorlaRel.RTL.__Global.FreeObjectNotNil( lst[ i ] as global::Internal.TopologyEdge ) ;
 				#pragma warning restore 219
 				--i;
 			}
@@ -355,14 +355,14 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// Creates one FdA edge per segment from vertA to vertB and attaches it as vertA's outgoing
+		/// Creates one TopologyEdge edge per segment from vertA to vertB and attaches it as vertA's outgoing
 		/// (pprJ) and vertB's incoming (Tpru) edge. Shared segments get their edge paired, through
 		/// gprV, with the matching edge of the other geometry, so that marking one edge as
 		/// processed also marks its twin.
 		/// </summary>
 		internal static void ypRQ( ref ypx _params, global::Internal.TopologyShape _ctx ) {
 			global::Internal.adp vertA, vertB;
-			global::Internal.FdA edge, dual;
+			global::Internal.TopologyEdge edge, dual;
 			int ptrPart, ptrVert;
 
 			for ( ptrPart = 0 ; ptrPart < _ctx.Hpte() ; ptrPart++ ) { //for all rings
@@ -382,7 +382,7 @@ namespace LorlaRel.RENNORIX
 							break ;
 					}
 
-					edge = new global::Internal.FdA() ;
+					edge = new global::Internal.TopologyEdge() ;
 					edge.Spr5 = vertA;
 					edge.Fprp = vertB;
 					vertA.pprJ = edge;

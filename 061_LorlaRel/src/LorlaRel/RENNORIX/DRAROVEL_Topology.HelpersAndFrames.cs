@@ -540,7 +540,7 @@ namespace LorlaRel.RENNORIX
       public DRAROVEL_Shape _shape ;
       public DRAROVEL_ShapeArc _arc ;
       public LorlaRel.RTL.TObjectList<object> resultList ;
-      public global::Internal.FdA edge ;
+      public global::Internal.TopologyEdge edge ;
     }
     internal struct npy
     {
@@ -584,7 +584,7 @@ namespace LorlaRel.RENNORIX
     {
       public LorlaRel.RTL.TList<global::Internal.adp> k_list ;
       public global::Internal.adp vertex ;
-      public LorlaRel.RTL.TList<global::Internal.FdA> edges_list ;
+      public LorlaRel.RTL.TList<global::Internal.TopologyEdge> edges_list ;
       public DRAROVEL_Topology kh ;
     }
   }

@@ -15,7 +15,7 @@ namespace LorlaRel.RENNORIX
 	public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 	{
 		 internal static void ppPG( ref kpj state ) {
-			  global::Internal.FdA edge;
+			  global::Internal.TopologyEdge edge;
 			  global::Internal.adp sym, lsym;
 			  int nonodes, li;
 			  int si;
@@ -38,7 +38,7 @@ namespace LorlaRel.RENNORIX
 														break;
 												  }
 											  }
-											  edge = new global::Internal.FdA();
+											  edge = new global::Internal.TopologyEdge();
 											  edge.Spr5 = sym as global::Internal.adp;
 											  edge.Fprp = lsym as global::Internal.adp;
 											  sym.pprJ = edge;
@@ -115,7 +115,7 @@ namespace LorlaRel.RENNORIX
 									llowdx = lmargin ;
 									llowdy = -( lhighdx );
 							  }
-							  state.edge = new global::Internal.FdA();
+							  state.edge = new global::Internal.TopologyEdge();
 							  state.km.bptO.Add( state.edge );
 							  state.edge.gprq = global::Internal.Fpw.TTT;
 							  state.edge.gprV = null   ;
@@ -135,7 +135,7 @@ namespace LorlaRel.RENNORIX
 											  param.sym_v.sprO = state.edge.gprq ;
 											  state.edge.Fprp = param.sym_v as global::Internal.adp;
 											  psym.ypry = param.sym_v as global::Internal.adp;
-											  state.edge = new global::Internal.FdA();
+											  state.edge = new global::Internal.TopologyEdge();
 											  state.km.bptO.Add( state.edge );
 											  if ((lj == 0)) {
 													state.edge.gprq = global::Internal.Fpw.TTT;
@@ -336,7 +336,7 @@ namespace LorlaRel.RENNORIX
 			  int nonodes, lpos;
 			  int li;
 			  global::Internal.FdE space;
-			  global::Internal.FdA rleft_edge;
+			  global::Internal.TopologyEdge rleft_edge;
 			 (state.km.ypPz as global::Internal.TopologyShape).Ipop( 0 );
 			  nonodes = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB.Count;
 			  space = new global::Internal.FdE();
@@ -347,7 +347,7 @@ namespace LorlaRel.RENNORIX
 			  lsym_first = null;
 			  rleft_edge = null   ;
 			  do  {
-					state.edge = new global::Internal.FdA();
+					state.edge = new global::Internal.TopologyEdge();
 					state.km.bptO.Add( state.edge );
 					// A TX side becomes TY on the copied edge, and a TY side is reset to TTT on
 					// both the source and the edge.
@@ -525,7 +525,7 @@ namespace LorlaRel.RENNORIX
 					int stop = 0;
 					li = state.km.bptO.Count - 1;
 					if ((li >= stop))
-						 do  {	 LorlaRel.RTL.__Global.FreeObjectNotNil( state.km.bptO[li] as global::Internal.FdA   );
+						 do  {	 LorlaRel.RTL.__Global.FreeObjectNotNil( state.km.bptO[li] as global::Internal.TopologyEdge   );
 							  li--;
 						 } while (!( li < stop)) ;
 			  }

@@ -102,7 +102,7 @@ namespace LorlaRel.RENNORIX
             ring.apo3.YMin = (startVertex as global::Internal.adp).LprP.Y;
             ring.apo3.XMax = (startVertex as global::Internal.adp).LprP.X;
             ring.apo3.YMax = (startVertex as global::Internal.adp).LprP.Y;
-            global::Internal.FdA edge;
+            global::Internal.TopologyEdge edge;
             int lastIndex;
             // Area terms are measured from the start point and not from the origin. This keeps the
             // numbers small and gives the same signed sum.
@@ -288,7 +288,7 @@ namespace LorlaRel.RENNORIX
                 candidate = nodes[index] as global::Internal.zdn;
             }
             int steps;
-            global::Internal.FdA edge;
+            global::Internal.TopologyEdge edge;
             bool found = false;
             steps = 0;
             do
@@ -435,7 +435,7 @@ namespace LorlaRel.RENNORIX
             global::Internal.Fpw state;
             global::Internal.adp current, next, other, after;
             DRAROVEL_Point probe;
-            global::Internal.FdA edge;
+            global::Internal.TopologyEdge edge;
             bool matched;
             DRAROVEL_BusyEventArgs args;
             int partLast = (subject as global::Internal.TopologyShape).Hpte(
@@ -506,7 +506,7 @@ namespace LorlaRel.RENNORIX
                                     break;
                                 }
                             }
-                            edge = new global::Internal.FdA(
+                            edge = new global::Internal.TopologyEdge(
                             );
                             bptO.Add(
                                 (object)edge
@@ -905,7 +905,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_Topology self = this;
             global::Internal.FdE contour;
             int index, reverseIndex;
-            global::Internal.FdA edge;
+            global::Internal.TopologyEdge edge;
             int direction = 0;
             object savedSubject = HpPK;
             object savedClip = ypPz;
@@ -1009,7 +1009,7 @@ namespace LorlaRel.RENNORIX
                 last++;
                 do
                 {
-                    edge = bptO[index] as global::Internal.FdA;
+                    edge = bptO[index] as global::Internal.TopologyEdge;
                     if (edge.RprN)
                     {
                     }
@@ -1193,7 +1193,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_Topology self = this;
             DRAROVEL_Topology.WpW state;
             int index, reverseIndex;
-            global::Internal.FdA edge;
+            global::Internal.TopologyEdge edge;
             bool include;
             int inPart;
 
@@ -1323,7 +1323,7 @@ namespace LorlaRel.RENNORIX
                 last++;
                 do
                 {
-                    edge = bptO[index] as global::Internal.FdA;
+                    edge = bptO[index] as global::Internal.TopologyEdge;
                     DRAROVEL_TopologyCombineType mode = combineType;
                     switch (mode)
                     {
@@ -1389,9 +1389,9 @@ namespace LorlaRel.RENNORIX
                 last--;
                 do
                 {
-                    edge = bptO[reverseIndex] as global::Internal.FdA;
+                    edge = bptO[reverseIndex] as global::Internal.TopologyEdge;
                     LorlaRel.RTL.__Global.FreeObjectNotNil(
-                        bptO[reverseIndex] as global::Internal.FdA
+                        bptO[reverseIndex] as global::Internal.TopologyEdge
                     );
                     reverseIndex--;
                 } while (reverseIndex != last);
@@ -1637,7 +1637,7 @@ namespace LorlaRel.RENNORIX
             global::Internal.TopologyShape output;
             global::Internal.FdE contour;
             global::Internal.zdJ direction;
-            global::Internal.FdA edge;
+            global::Internal.TopologyEdge edge;
             global::Internal.TopologyShape owner;
             int steps;
 
@@ -1651,7 +1651,7 @@ namespace LorlaRel.RENNORIX
             Lptc = combineType;
             self.qpRJ(
             );
-            state.edges_list = new LorlaRel.RTL.TList<global::Internal.FdA>(
+            state.edges_list = new LorlaRel.RTL.TList<global::Internal.TopologyEdge>(
             );
             state.edges_list.Capacity = (HpPK as global::Internal.TopologyShape).Count + (ypPz as global::Internal.TopologyShape).Count;
             spRe(
@@ -1880,7 +1880,7 @@ namespace LorlaRel.RENNORIX
             LorlaRel.RTL.__Global.FreeObject(
                 ref temp
             );
-            state.edges_list = (LorlaRel.RTL.TList<global::Internal.FdA>)temp;
+            state.edges_list = (LorlaRel.RTL.TList<global::Internal.TopologyEdge>)temp;
 
             if (output.tpo6 > 0)
             {

@@ -212,7 +212,7 @@ namespace LorlaRel.RENNORIX
 				for (i = 0; i <= bptO.Count - 1; i++)
 				{
 					// check edges to split
-					context.edge = bptO[i] as global::Internal.FdA;
+					context.edge = bptO[i] as global::Internal.TopologyEdge;
 					if (context.edge.RprN)
 						continue;
 					if (ipRd(context.edge, ref edgeDir))

@@ -5,12 +5,12 @@ namespace Internal
   /// carries the class of its segment (gprq), the edge of the other graph that covers the same
   /// segment (gprV, for shared segments) and the mark that a walk has emitted it (RprN).
   /// </summary>
-  internal class FdA
+  internal class TopologyEdge
   {
     internal adp Spr5 ;
     internal adp Fprp ;
     internal Fpw gprq ;
-    internal FdA gprV ;
+    internal TopologyEdge gprV ;
     internal bool RprN ;
   }
 }
