@@ -18,7 +18,7 @@ namespace Internal
         internal int tpo6;
         internal int Opou;
         internal DRAROVEL_Extent dpoJ;
-        internal FdE ppod;
+        internal TopologyPart ppod;
         internal bool Npoy;
         internal bool IpoG;
         internal bool VpoW;
@@ -33,7 +33,7 @@ namespace Internal
         internal bool RpoZ;
         internal double jpoh;
         internal double jpow;
-        internal TList<FdE> wpon;
+        internal TList<TopologyPart> wpon;
         internal int[] epo4;
         internal double kpo9;
         internal System.Drawing.Point vpoj;
@@ -122,7 +122,7 @@ namespace Internal
 
             do
             {
-                wpon[l] = first[copyNum] as FdE;
+                wpon[l] = first[copyNum] as TopologyPart;
                 l++;
                 if (j < k)
                 {
@@ -133,10 +133,10 @@ namespace Internal
                         // the exact part object it points to.
                         if (
                           (temp0[i] != null) &&
-                          (no == (object)((FdE) temp0[i]).Hpo8)
+                          (no == (object)((TopologyPart) temp0[i]).Hpo8)
                         )
                         {
-                            wpon[l] = temp0[i] as FdE;
+                            wpon[l] = temp0[i] as TopologyPart;
                             l = l + 1;
                             j = j + 1;
                         }
@@ -154,7 +154,7 @@ namespace Internal
                 if (l == wpon.Count)
                     break;
                 if (temp0[ i ] != null) {
-                    wpon[ l ] = temp0[ i ] as FdE;
+                    wpon[ l ] = temp0[ i ] as TopologyPart;
                     l = l + 1;
                 }
             }
@@ -167,7 +167,7 @@ namespace Internal
         ///   Change shape orientation.
         /// </summary>
         /// <param name="_part">the polygon part</param>
-        internal void yptW( FdE _part )
+        internal void yptW( TopologyPart _part )
         {
             // Reverses a ring in place. It swaps list positions from both ends and swaps each
             // vertex's Bprd and ypry links, so walking forward follows the new order.
@@ -226,7 +226,7 @@ namespace Internal
             // Resolves overlaps between parts. Each overlapping pair is replaced by pieces from
             // intersection and difference, then every ring is oriented by its nesting depth. The
             // temporary TopologyShape objects hold parts only while they are being combined.
-            FdE b, second2, curOuter, secondOuter;
+            TopologyPart b, second2, curOuter, secondOuter;
             int current, second, i, lowest;
             DRAROVEL_Extent ext, ext2;
             int z;
@@ -243,7 +243,7 @@ namespace Internal
             }
             // Xd sets the processing order. The scan depends on it, since a later part is compared
             // only against earlier ones.
-            wpon.Sort( new Comparison<FdE>( GisRennorix.__Global.Xd ) );
+            wpon.Sort( new Comparison<TopologyPart>( GisRennorix.__Global.Xd ) );
 
             // temp4 keeps each part's orientation before processing. At the end, parts whose sign
             // changed get DpoQ set, but only if the part count is unchanged.
@@ -273,7 +273,7 @@ namespace Internal
                 // top.
                 if ( check2 )
                 {
-                    wpon.Sort( new Comparison<FdE>( GisRennorix.__Global.Xd ) );
+                    wpon.Sort( new Comparison<TopologyPart>( GisRennorix.__Global.Xd ) );
 
                     for ( current = 0; current <= wpon.Count - 1; current++ )
                     {
@@ -769,7 +769,7 @@ namespace Internal
 
             ddu kq;
             int currentpart;
-            FdE kupa;
+            TopologyPart kupa;
             ddu temp0;
 
             temp0 = new ddu();
@@ -866,7 +866,7 @@ namespace Internal
         /// Create a new instance
         public TopologyShape() : base()
         {
-            wpon       = new TList<FdE>();
+            wpon       = new TList<TopologyPart>();
             ppod       = null;
             tpo6       = 0;
             Opou       = 0;
@@ -988,7 +988,7 @@ namespace Internal
                 // distinct vertices, so it is skipped unless Wptu asks for small parts to be kept.
                 if ( ( size <= 3 ) && ( !esq._topology.Wptu ) )  continue;
 
-                ppod                 = new FdE();
+                ppod                 = new TopologyPart();
 
                 ppod.mpoB.Capacity   = size;
 
@@ -1173,7 +1173,7 @@ namespace Internal
 
                 if ( esq._topology.ForceShapeFixing || _calculateCnt || esq._topology.OptJ )
                 {
-                    wpon.Sort( new Comparison<FdE>( GisRennorix.__Global.zy ) );
+                    wpon.Sort( new Comparison<TopologyPart>( GisRennorix.__Global.zy ) );
                     // Parent grouping is done only when no part was dropped or added, since TptG
                     // depends on the part list matching the source parts one to one.
                     if ( parts == tpo6 )
@@ -1244,7 +1244,7 @@ namespace Internal
 
                 // A line part needs at least two points.
                 if (size <= 1) continue;
-                ppod = new FdE();
+                ppod = new TopologyPart();
                 ppod.mpoB.Capacity = size;
                 eskt.vertex = new adp();
                 eskt.vertex.mprr = _shape.GetPoint3D(i, 0);
@@ -1414,7 +1414,7 @@ namespace Internal
         {
             int part;
             int k;
-            FdE node;
+            TopologyPart node;
 
             // Reading Count also drops parts without a vertex list, as eptd does.
             if ( ( _shape == null ) || ( this.Count == 0 ) )  return ;
@@ -1488,7 +1488,7 @@ namespace Internal
 
         /// Add part to the structure
         public void Eptw(
-            FdE _part
+            TopologyPart _part
         )
         {
             // tpo6 must stay equal to wpon.Count. The first added part becomes the active part.
@@ -1533,7 +1533,7 @@ namespace Internal
 
             double pointC,  wert9,   alfa;
 
-            FdE part;
+            TopologyPart part;
 
 
             result2         = false;
@@ -2226,7 +2226,7 @@ namespace Internal
         /// Get active part
         /// </summary>
         /// <returns>active part</returns>
-        public FdE Aptz()
+        public TopologyPart Aptz()
         {
             return ppod;
         }
@@ -2318,9 +2318,9 @@ namespace Internal
         /// <returns>
         /// true if it is an outer part.
         /// </returns>
-        internal static bool DptF( FdE _part )
+        internal static bool DptF( TopologyPart _part )
         {
-            FdE node;
+            TopologyPart node;
             bool result;
 
             result = false;
@@ -2338,19 +2338,19 @@ namespace Internal
         /// <summary>
         /// Cut off the loop marked by a self-intersection into a new part.
         /// </summary>
-        internal static FdE Aptv( ref TopologyShape.ddu _d, int _currentpart )
+        internal static TopologyPart Aptv( ref TopologyShape.ddu _d, int _currentpart )
         {
             // Cuts the loop between a marked vertex and its tprR partner out of the part and into
             // a new part. The relinking and the area split below depend on Wpts having just marked
             // exactly one pair.
             adp  second, node, startNode, prev, temp;
-            FdE kupa, output;
+            TopologyPart kupa, output;
             int cur;
             double area, originX, originY;
 
             _d.kq.upol=true;
 
-            output   = new FdE();
+            output   = new TopologyPart();
             kupa = _d.kq.wpon[ _currentpart ];
 
             second   = kupa.mpoB[ 0 ];
@@ -2498,7 +2498,7 @@ namespace Internal
             // are marked with MprS and linked through tprR, and the method returns at once, so the
             // caller must call it repeatedly until it returns false.
             adp current, other, first, second, start, last;
-            FdE kupa;
+            TopologyPart kupa;
             int cur, n, target;
             double dist1, dist2;
             DRAROVEL_Point crossPt = new DRAROVEL_Point();

@@ -7,7 +7,7 @@ namespace LorlaRel.RENNORIX
     /// size of its doubled area tpom) first, so that each part is checked only against the
     /// larger parts before it, the outer ring leading.
     /// </summary>
-    internal static int Xd( global::Internal.FdE _a, global::Internal.FdE _b )
+    internal static int Xd( global::Internal.TopologyPart _a, global::Internal.TopologyPart _b )
     {
       return System.Math.Abs( _b.tpom ).CompareTo( System.Math.Abs( _a.tpom ) ) ;
     }
@@ -16,7 +16,7 @@ namespace LorlaRel.RENNORIX
     /// Source order of the parts of TopologyShape: by the index each part got when it was added (Rpoe),
     /// so that the list matches the source parts one to one again.
     /// </summary>
-    internal static int zy( global::Internal.FdE _a, global::Internal.FdE _b )
+    internal static int zy( global::Internal.TopologyPart _a, global::Internal.TopologyPart _b )
     {
       return _a.Rpoe.CompareTo( _b.Rpoe ) ;
     }

@@ -11,7 +11,7 @@ namespace LorlaRel.RENNORIX
         {
 
 
-            global::Internal.FdE part = ( closure.kj.HpPK as global::Internal.TopologyShape).wpon[index] ;
+            global::Internal.TopologyPart part = ( closure.kj.HpPK as global::Internal.TopologyShape).wpon[index] ;
             global::Internal.adp vl  = part.mpoB[0]                         ;
             global::Internal.adp vl2 = part.mpoB[part.mpoB.Count-1]   ;
 
@@ -30,7 +30,7 @@ namespace LorlaRel.RENNORIX
             closure.finded = false;
             int i;
             global::Internal.adp v;
-            global::Internal.FdE vl;
+            global::Internal.TopologyPart vl;
             // Counts crossings per part of the first shape: a part with crossings at both ends
             // adds nothing, a part with a crossing at just one end adds one.
             int last = (closure.kj.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
@@ -434,7 +434,7 @@ namespace LorlaRel.RENNORIX
             closure.b1NoCrossings =  0 ;
             int i ;
             global::Internal.adp v ;
-            global::Internal.FdE vl ;
+            global::Internal.TopologyPart vl ;
             int last= (closure.kk.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
@@ -934,7 +934,7 @@ namespace LorlaRel.RENNORIX
         )
         {
             global::Internal.adp vp ;
-            global::Internal.FdE Vpr ;
+            global::Internal.TopologyPart Vpr ;
             int int_num, l, t, tail ;
             bool[] sprawdz = null ;
             bool b, break_flag = false ;

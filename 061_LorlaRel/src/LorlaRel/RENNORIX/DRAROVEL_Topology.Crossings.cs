@@ -455,7 +455,7 @@ namespace LorlaRel.RENNORIX
 		/// to any unprocessed edge of the linked vertex. Every edge crossed is marked processed
 		/// together with its gprV twin, which stops a shared segment from being traced twice.
 		/// </summary>
-		internal static void cpPb( ref ypx _params, global::Internal.adp _vert, global::Internal.zdJ _mode, global::Internal.FdE _part ) {
+		internal static void cpPb( ref ypx _params, global::Internal.adp _vert, global::Internal.zdJ _mode, global::Internal.TopologyPart _part ) {
 			global::Internal.zdJ  mode = _mode;
 			global::Internal.adp vert = _vert ;
 			global::Internal.TopologyShape ctx = vert.dprH ;

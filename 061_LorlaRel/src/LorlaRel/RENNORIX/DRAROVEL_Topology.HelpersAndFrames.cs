@@ -426,7 +426,7 @@ namespace LorlaRel.RENNORIX
       public int bNumber ;
       public bool boundary_checked ;
       public DRAROVEL_Topology kl ;
-      public global::Internal.FdE vlist ;
+      public global::Internal.TopologyPart vlist ;
       public global::Internal.adp v ;
       public DRAROVEL_Point point ;
     }
@@ -523,7 +523,7 @@ namespace LorlaRel.RENNORIX
     internal struct dp0
     {
       public DRAROVEL_Topology kk ;
-      public global::Internal.FdE vlist1 ;
+      public global::Internal.TopologyPart vlist1 ;
       public global::Internal.adp v1 ;
       public global::Internal.adp v2 ;
       public int b1NoCrossings ;

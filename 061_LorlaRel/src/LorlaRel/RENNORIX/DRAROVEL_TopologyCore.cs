@@ -21,7 +21,7 @@ namespace LorlaRel.RENNORIX
 			double pd1, pd2, df2, df3, pdm, dss, des, dse, dee, dl1, dr1, dl2, dr2;
 			ushort ops;
 			global::Internal.adp itri, itrr, prtr, prtrr, pndt, pnd, pndr;
-			global::Internal.FdE itr, otr;
+			global::Internal.TopologyPart itr, otr;
 
 			bool changedly;
 			object tmp;

@@ -335,11 +335,11 @@ namespace LorlaRel.RENNORIX
 			  global::Internal.adp lsym_prev;
 			  int nonodes, lpos;
 			  int li;
-			  global::Internal.FdE space;
+			  global::Internal.TopologyPart space;
 			  global::Internal.TopologyEdge rleft_edge;
 			 (state.km.ypPz as global::Internal.TopologyShape).Ipop( 0 );
 			  nonodes = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB.Count;
-			  space = new global::Internal.FdE();
+			  space = new global::Internal.TopologyPart();
 			  space.mpoB.Capacity = nonodes;
 			  userSym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.adp;
 			  sym = userSym as global::Internal.adp;
@@ -467,7 +467,7 @@ namespace LorlaRel.RENNORIX
 			  KpPC(ref state,ref param);
 			 (state.km.ypPz as global::Internal.TopologyShape).Eptw( space   );
 			  space.tpom = -( (state.km.ypPz as global::Internal.TopologyShape).Aptz().tpom );
-			  space.Hpo8 = (state.km.ypPz as global::Internal.TopologyShape).Aptz() as global::Internal.FdE;
+			  space.Hpo8 = (state.km.ypPz as global::Internal.TopologyShape).Aptz() as global::Internal.TopologyPart;
 		 }
 		 /// <summary>
 		 /// Reset to TTT every edge side of the HpPK contours that is not tagged TX or TY.

@@ -92,12 +92,12 @@ namespace LorlaRel.RENNORIX
             global::Internal.adp first = null;
             object vertexRef;
             bool found;
-            global::Internal.FdE ring;
+            global::Internal.TopologyPart ring;
             int dir = direction;
 
             // The box starts as the start vertex's LprP point and then grows with each later
             // copy's iprt point.
-            ring = contour as global::Internal.FdE;
+            ring = contour as global::Internal.TopologyPart;
             ring.apo3.XMin = (startVertex as global::Internal.adp).LprP.X;
             ring.apo3.YMin = (startVertex as global::Internal.adp).LprP.Y;
             ring.apo3.XMax = (startVertex as global::Internal.adp).LprP.X;
@@ -120,7 +120,7 @@ namespace LorlaRel.RENNORIX
                 added.mprr = current.mprr;
                 added.mprr.Z = added.Dpro.Z;
                 added.mprr.M = added.Dpro.M;
-                (contour as global::Internal.FdE).mpoB.Add(
+                (contour as global::Internal.TopologyPart).mpoB.Add(
                     added
                 );
 
@@ -156,7 +156,7 @@ namespace LorlaRel.RENNORIX
                     }
                     previous.ypry = added;
                     added.Bprd = previous;
-                    (contour as global::Internal.FdE).tpom += (previous.iprt.X - originX) *
+                    (contour as global::Internal.TopologyPart).tpom += (previous.iprt.X - originX) *
                         (added.iprt.Y - originY) - (previous.iprt.Y - originY) * (added.iprt.X - originX);
                 }
                 previous = added;
@@ -219,8 +219,8 @@ namespace LorlaRel.RENNORIX
                 {
                     added.Bprd.ypry = first;
                     first.Bprd = added.Bprd;
-                    lastIndex = (contour as global::Internal.FdE).mpoB.Count - 1;
-                    (contour as global::Internal.FdE).mpoB.RemoveAt(
+                    lastIndex = (contour as global::Internal.TopologyPart).mpoB.Count - 1;
+                    (contour as global::Internal.TopologyPart).mpoB.RemoveAt(
                         lastIndex
                     );
                     object freed = added;
@@ -234,7 +234,7 @@ namespace LorlaRel.RENNORIX
             {
                 added.ypry = first;
                 first.Bprd = added;
-                (contour as global::Internal.FdE).tpom += (added.iprt.X - originX) *
+                (contour as global::Internal.TopologyPart).tpom += (added.iprt.X - originX) *
                     (first.iprt.Y - originY) - (added.iprt.Y - originY) * (first.iprt.X - originX);
             }
         }
@@ -903,7 +903,7 @@ namespace LorlaRel.RENNORIX
         {
 
             DRAROVEL_Topology self = this;
-            global::Internal.FdE contour;
+            global::Internal.TopologyPart contour;
             int index, reverseIndex;
             global::Internal.TopologyEdge edge;
             int direction = 0;
@@ -1000,7 +1000,7 @@ namespace LorlaRel.RENNORIX
                 ypPz as global::Internal.TopologyShape
             );
 
-            contour = new global::Internal.FdE(
+            contour = new global::Internal.TopologyPart(
             );
             last = bptO.Count - 1;
             index = default;
@@ -1086,7 +1086,7 @@ namespace LorlaRel.RENNORIX
                                 );
                                 // A new contour is made only after one has been handed to the
                                 // result, so a kept ring is never cleared afterwards.
-                                contour = new global::Internal.FdE(
+                                contour = new global::Internal.TopologyPart(
                                 );
                             }
                             else
@@ -1138,7 +1138,7 @@ namespace LorlaRel.RENNORIX
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                contour = (global::Internal.FdE)temp;
+                contour = (global::Internal.TopologyPart)temp;
             }
 
             XpRm(
@@ -1161,7 +1161,7 @@ namespace LorlaRel.RENNORIX
                 (result as global::Internal.TopologyShape).jpow = (HpPK as global::Internal.TopologyShape).
                     jpow;
                 (result as global::Internal.TopologyShape).wpon.Sort(
-                    new System.Comparison<global::Internal.FdE>(
+                    new System.Comparison<global::Internal.TopologyPart>(
                         __Global.Xd
                     )
                 );
@@ -1635,7 +1635,7 @@ namespace LorlaRel.RENNORIX
             int index, reverseIndex;
             global::Internal.adp start, link;
             global::Internal.TopologyShape output;
-            global::Internal.FdE contour;
+            global::Internal.TopologyPart contour;
             global::Internal.zdJ direction;
             global::Internal.TopologyEdge edge;
             global::Internal.TopologyShape owner;
@@ -1766,7 +1766,7 @@ namespace LorlaRel.RENNORIX
                         owner = state.vertex.dprH;
                         if (contour == null)
                         {
-                            contour = new global::Internal.FdE(
+                            contour = new global::Internal.TopologyPart(
                             );
                         }
 
@@ -1860,7 +1860,7 @@ namespace LorlaRel.RENNORIX
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                contour = (global::Internal.FdE)temp;
+                contour = (global::Internal.TopologyPart)temp;
             }
 
             last = 0;

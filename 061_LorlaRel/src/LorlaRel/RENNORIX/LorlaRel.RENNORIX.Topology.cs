@@ -185,8 +185,8 @@ namespace LorlaRel.RENNORIX
 				}
 				TObjectList<Object> rezList;
 				rezList = new TObjectList<Object>(true);
-				TObjectList<global::Internal.FdE> noneList;
-				noneList = new TObjectList<global::Internal.FdE>(false);
+				TObjectList<global::Internal.TopologyPart> noneList;
+				noneList = new TObjectList<global::Internal.TopologyPart>(false);
 				if ((ypPz as global::Internal.TopologyShape).Upox)
 				{
 					// check arc in polygon
@@ -207,8 +207,8 @@ namespace LorlaRel.RENNORIX
 					(UptS[i] as LorlaRel.RTL.TList<object>).Sort(__Global.Iu);
 				// find items to split
 				UptT = (HpPK as global::Internal.TopologyShape).gpt9(ypPz as global::Internal.TopologyShape);
-				global::Internal.FdE parts;
-				parts = new global::Internal.FdE();
+				global::Internal.TopologyPart parts;
+				parts = new global::Internal.TopologyPart();
 				for (i = 0; i <= bptO.Count - 1; i++)
 				{
 					// check edges to split
@@ -285,7 +285,7 @@ namespace LorlaRel.RENNORIX
 							}
 							else
 								noneList.Add(parts);
-							parts = new global::Internal.FdE();
+							parts = new global::Internal.TopologyPart();
 						}
 						else
 							parts.Spoa();
@@ -299,7 +299,7 @@ namespace LorlaRel.RENNORIX
 				// vertices, whether they fall inside (vptj) or on the boundary (Fpta).
 				for (int r2 = 0; r2 <= noneList.Count - 1; r2++)
 				{
-					parts = noneList[r2] as global::Internal.FdE;
+					parts = noneList[r2] as global::Internal.TopologyPart;
 					for (int r3 = 0; r3 <= rezList.Count - 1; r3++)
 					{
 						global::Internal.TopologyShape polyParts;
@@ -531,13 +531,13 @@ namespace LorlaRel.RENNORIX
 				}
 				for (int r1 = 0; r1 <= polyTree.tpo6 - 1; r1++)
 				{
-					global::Internal.FdE onePart;
+					global::Internal.TopologyPart onePart;
 					onePart = polyTree.wpon[r1];
 					if (onePart.Rpoe == _part)
 					{
 						if (onePart.Hpo8 != null)
 						{
-							global::Internal.FdE parentPart;
+							global::Internal.TopologyPart parentPart;
 							parentPart = onePart.Hpo8;
 							_parentPart = parentPart.Rpoe;
 							if (onePart.tpom < 0)

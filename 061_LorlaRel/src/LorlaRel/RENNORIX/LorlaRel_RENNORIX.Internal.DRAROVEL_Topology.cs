@@ -553,7 +553,7 @@ namespace LorlaRel.RENNORIX {
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
-									global::Internal.FdE track = chopA.wpon[edge];
+									global::Internal.TopologyPart track = chopA.wpon[edge];
 									global::Internal.adp vertex = track.mpoB[0];
 									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Inside) {
 										result = false;
@@ -576,7 +576,7 @@ namespace LorlaRel.RENNORIX {
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
-									global::Internal.FdE track = chopA.wpon[edge];
+									global::Internal.TopologyPart track = chopA.wpon[edge];
 									global::Internal.adp vertex = track.mpoB[0];
 									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Outside) {
 										result = false;
@@ -622,7 +622,7 @@ namespace LorlaRel.RENNORIX {
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
-									global::Internal.FdE track = chopA.wpon[edge];
+									global::Internal.TopologyPart track = chopA.wpon[edge];
 									global::Internal.adp vertex = track.mpoB[0];
 									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Inside) {
 										result = true;
@@ -644,7 +644,7 @@ namespace LorlaRel.RENNORIX {
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
-									global::Internal.FdE track = chopA.wpon[edge];
+									global::Internal.TopologyPart track = chopA.wpon[edge];
 									global::Internal.adp vertex = track.mpoB[0];
 									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Outside) {
 										result = true;

@@ -11,17 +11,17 @@ namespace Internal
   /// last one closing the ring), its outer part (Hpo8), its index among the parts (Rpoe) and the
   /// mark of a changed part (DpoQ).
   /// </summary>
-  internal class FdE : DRAROVEL_ObjectDisposable
+  internal class TopologyPart : DRAROVEL_ObjectDisposable
   {
     internal TList<adp> mpoB ;
     internal DRAROVEL_Extent apo3 ;
     internal double tpom ;
     internal DRAROVEL_Extent[] Kpoi ;
-    internal FdE Hpo8 ;
+    internal TopologyPart Hpo8 ;
     internal int Rpoe ;
     internal bool DpoQ ;
 
-    public FdE() : base()
+    public TopologyPart() : base()
     {
       mpoB = new TList<adp>() ;
     }
