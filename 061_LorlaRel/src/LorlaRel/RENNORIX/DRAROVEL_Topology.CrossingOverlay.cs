@@ -702,11 +702,11 @@ namespace LorlaRel.RENNORIX
             
             return true ;
         }
-        internal static bool FindAndCountPoint( LorlaRel.RTL.TList<global::Internal.FdK> list, DRAROVEL_Point point )
+        internal static bool FindAndCountPoint( LorlaRel.RTL.TList<global::Internal.TopologySnapPoint> list, DRAROVEL_Point point )
         {
             int i ;
             bool result = false ;
-            global::Internal.FdK podany_punkt;
+            global::Internal.TopologySnapPoint podany_punkt;
             int last = list.Count - 1 ;
             i = 0 ; if ( i<=last )
             {
@@ -730,10 +730,10 @@ namespace LorlaRel.RENNORIX
             return result ;
         }
 
-        internal static int FindBestPointIndex( LorlaRel.RTL.TList<global::Internal.FdK> list )
+        internal static int FindBestPointIndex( LorlaRel.RTL.TList<global::Internal.TopologySnapPoint> list )
         {
             int i ;
-            global::Internal.FdK podany_punkt;
+            global::Internal.TopologySnapPoint podany_punkt;
             double temp ;
             int noX, maxim ;
             int result = -1 ;

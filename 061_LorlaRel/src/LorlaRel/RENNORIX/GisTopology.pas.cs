@@ -49,9 +49,9 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
         shp, newarc ;
       double
         dist, len, dx, dy ;
-      LorlaRel.RTL.TList<global::Internal.FdK>[]
+      LorlaRel.RTL.TList<global::Internal.TopologySnapPoint>[]
         snaps ;
-      global::Internal.FdK
+      global::Internal.TopologySnapPoint
         snap ;
       object
         obj ;
@@ -66,8 +66,8 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
       lnend   = default( DRAROVEL_Line ) ;
       lnseg   = default( DRAROVEL_Line ) ;
       crossed = new bool[ 2 ] ;
-      snaps   = new LorlaRel.RTL.TList<global::Internal.FdK>[ 2 ] ;
-      snap    = default( global::Internal.FdK ) ;
+      snaps   = new LorlaRel.RTL.TList<global::Internal.TopologySnapPoint>[ 2 ] ;
+      snap    = default( global::Internal.TopologySnapPoint ) ;
 
       result = null ;
 
@@ -87,8 +87,8 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 
       lst = new LorlaRel.RTL.TList<DRAROVEL_ShapeArc>() ;
 
-      snaps[ 0 ] = new LorlaRel.RTL.TList<global::Internal.FdK>() ;
-      snaps[ 1 ] = new LorlaRel.RTL.TList<global::Internal.FdK>() ;
+      snaps[ 0 ] = new LorlaRel.RTL.TList<global::Internal.TopologySnapPoint>() ;
+      snaps[ 1 ] = new LorlaRel.RTL.TList<global::Internal.TopologySnapPoint>() ;
 
       // Collect only live arcs from other shapes whose extents overlap the arc's extent; the arc
       // itself is matched by Uid and Layer and skipped.
