@@ -5,8 +5,8 @@ namespace Internal {
 /// </summary>
 internal class LineSymbolParser
 {
-  private FhW _state     ;
-  private FhW _back_state;
+  private LineSymbolParserState _state     ;
+  private LineSymbolParserState _back_state;
 
   // flag which says that previous verb is FOR or END
   private bool flag_loop = false ;
@@ -40,10 +40,10 @@ internal class LineSymbolParser
       st.res = true;
       st.anov = 0;
       flag_loop = false;
-      if (_state == FhW._COMMENT)
+      if (_state == LineSymbolParserState._COMMENT)
         _state = _back_state;
-      if (_state == FhW._INVALID)
-        _state = FhW._RET;
+      if (_state == LineSymbolParserState._INVALID)
+        _state = LineSymbolParserState._RET;
 
       st.sb = new System.Text.StringBuilder();
 
@@ -58,7 +58,7 @@ internal class LineSymbolParser
           st.c = text[st.i];
           switch (_state)
           {
-            case FhW._NORMAL:
+            case LineSymbolParserState._NORMAL:
               switch (st.c)
               {
                 case ';':
@@ -74,7 +74,7 @@ internal class LineSymbolParser
                   break;
 
                 case '(':
-                  _state = FhW._VERB;
+                  _state = LineSymbolParserState._VERB;
                   checkVerb(ref st);
                   break;
 
@@ -83,7 +83,7 @@ internal class LineSymbolParser
                   break;
               }
               break;
-            case FhW._COMMENT:
+            case LineSymbolParserState._COMMENT:
               switch (st.c)
               {
                 case '\n':
@@ -91,7 +91,7 @@ internal class LineSymbolParser
                   break;
               }
               break;
-            case FhW._VERB:
+            case LineSymbolParserState._VERB:
               st.anov = 0;
               switch (st.c)
               {
@@ -102,7 +102,7 @@ internal class LineSymbolParser
                 case ')':
                   if (flag_loop)
                   {
-                    _state = FhW._RET;
+                    _state = LineSymbolParserState._RET;
                     flag_loop = false;
                   }
                   else
@@ -123,17 +123,17 @@ internal class LineSymbolParser
                 case '\n':
                 case '\t':
                 case ' ':
-                  _state = FhW._COORD;
+                  _state = LineSymbolParserState._COORD;
                   break;
 
                 default:
-                  _state = FhW._NUMBER;
+                  _state = LineSymbolParserState._NUMBER;
                   appendChar(ref st);
                   break;
               }
               break;
 
-            case FhW._NUMBER:
+            case LineSymbolParserState._NUMBER:
               switch (st.c)
               {
                 case '+':
@@ -146,7 +146,7 @@ internal class LineSymbolParser
                 case '\n':
                 case '\t':
                 case ' ':
-                  _state = FhW._COORD;
+                  _state = LineSymbolParserState._COORD;
                   checkNumber(ref st);
                   break;
                 case ';':
@@ -159,11 +159,11 @@ internal class LineSymbolParser
                 case '%':
                 case 'P':
                   appendChar(ref st);
-                  _state = FhW._COORD;
+                  _state = LineSymbolParserState._COORD;
                   checkNumber(ref st);
                   break;
                 case ')':
-                  _state = FhW._END;
+                  _state = LineSymbolParserState._END;
                   checkNumber(ref st);
                   break;
                 default:
@@ -172,7 +172,7 @@ internal class LineSymbolParser
               }
               break;
 
-            case FhW._RET:
+            case LineSymbolParserState._RET:
               switch (st.c)
               {
                 case ';':
@@ -186,13 +186,13 @@ internal class LineSymbolParser
                   break;
 
                 default:
-                  _state = FhW._NORMAL;
+                  _state = LineSymbolParserState._NORMAL;
                   appendChar(ref st);
                   break;
               }
               break;
 
-            case FhW._COORD:
+            case LineSymbolParserState._COORD:
               switch (st.c)
               {
                 case ';':
@@ -207,20 +207,20 @@ internal class LineSymbolParser
                   break;
 
                 case ')':
-                  _state = FhW._END;
+                  _state = LineSymbolParserState._END;
                   break;
 
                 default:
-                  _state = FhW._NUMBER;
+                  _state = LineSymbolParserState._NUMBER;
                   appendChar(ref st);
                   break;
               }
               break;
           }
 
-          if (_state == FhW._END)
+          if (_state == LineSymbolParserState._END)
           {
-            _state = FhW._RET;
+            _state = LineSymbolParserState._RET;
             if (st.nov == -3)
             {
               if (st.anov != 3 && st.anov != 1)
@@ -243,20 +243,20 @@ internal class LineSymbolParser
                     raiseError(ref st);
           }
           else
-            if (_state == FhW._INVALID)
+            if (_state == LineSymbolParserState._INVALID)
               break;
         }// for
 
-        if (_state != FhW._INVALID)
+        if (_state != LineSymbolParserState._INVALID)
         {
           switch (_state)
           {
-            case FhW._NORMAL:
+            case LineSymbolParserState._NORMAL:
               raiseError(ref st);
               break;
 
-            case FhW._NUMBER:
-              _state = FhW._COORD;
+            case LineSymbolParserState._NUMBER:
+              _state = LineSymbolParserState._COORD;
               checkNumber(ref st);
               break;
           }
@@ -292,7 +292,7 @@ internal class LineSymbolParser
     st = default(ShortFormState);
     st.parser = this;
 
-    if (_state == FhW._COMMENT)
+    if (_state == LineSymbolParserState._COMMENT)
       _state = _back_state;
 
     st.sb = new System.Text.StringBuilder();
@@ -307,7 +307,7 @@ internal class LineSymbolParser
 
         switch (_state)
         {
-          case FhW._NORMAL:
+          case LineSymbolParserState._NORMAL:
             switch (st.c)
             {
               case ';':
@@ -315,7 +315,7 @@ internal class LineSymbolParser
                 break;
 
               case '(':
-                _state = FhW._VERB;
+                _state = LineSymbolParserState._VERB;
                 shortVerb(ref st);
                 break;
 
@@ -324,7 +324,7 @@ internal class LineSymbolParser
                 break;
             }
             break;
-          case FhW._COMMENT:
+          case LineSymbolParserState._COMMENT:
             switch (st.c)
             {
               case '\n':
@@ -332,7 +332,7 @@ internal class LineSymbolParser
                 break;
             }
             break;
-          case FhW._VERB:
+          case LineSymbolParserState._VERB:
             switch (st.c)
             {
               case ';':
@@ -340,16 +340,16 @@ internal class LineSymbolParser
                 break;
 
               case ')':
-                _state = FhW._END;
+                _state = LineSymbolParserState._END;
                 break;
 
               default:
-                _state = FhW._COORD;
+                _state = LineSymbolParserState._COORD;
                 break;
             }
             break;
 
-          case FhW._RET:
+          case LineSymbolParserState._RET:
             switch (st.c)
             {
               case ';':
@@ -363,13 +363,13 @@ internal class LineSymbolParser
                 break;
 
               default:
-                _state = FhW._NORMAL;
+                _state = LineSymbolParserState._NORMAL;
                 shortAppendChar(ref st);
                 break;
             }
             break;
 
-          case FhW._COORD:
+          case LineSymbolParserState._COORD:
             switch (st.c)
             {
               case ';':
@@ -377,15 +377,15 @@ internal class LineSymbolParser
                 break;
 
               case ')':
-                _state = FhW._END;
+                _state = LineSymbolParserState._END;
                 break;
             }
             break;
         }// switch
 
-        if (_state != FhW._NORMAL)
+        if (_state != LineSymbolParserState._NORMAL)
         {
-          if (_state == FhW._RET)
+          if (_state == LineSymbolParserState._RET)
           {
             switch (st.c)
             {
@@ -403,8 +403,8 @@ internal class LineSymbolParser
             st.sbres.Append(st.c);
         }
 
-        if (_state == FhW._END)
-          _state = FhW._RET;
+        if (_state == LineSymbolParserState._END)
+          _state = LineSymbolParserState._RET;
       }// for
 
       result = st.sbres.ToString();
@@ -434,7 +434,7 @@ internal class LineSymbolParser
     st = default(PrettyFormState);
     st.parser = this;
 
-    if (_state == FhW._COMMENT)
+    if (_state == LineSymbolParserState._COMMENT)
       _state = _back_state;
 
     st.sb = new System.Text.StringBuilder();
@@ -449,7 +449,7 @@ internal class LineSymbolParser
 
         switch (_state)
         {
-          case FhW._NORMAL:
+          case LineSymbolParserState._NORMAL:
             switch (st.c)
             {
               case ';':
@@ -457,7 +457,7 @@ internal class LineSymbolParser
                 break;
 
               case '(':
-                _state = FhW._VERB;
+                _state = LineSymbolParserState._VERB;
                 prettyVerb(ref st);
                 break;
 
@@ -466,7 +466,7 @@ internal class LineSymbolParser
                 break;
             }
             break;
-          case FhW._COMMENT:
+          case LineSymbolParserState._COMMENT:
             switch (st.c)
             {
               case '\n':
@@ -474,7 +474,7 @@ internal class LineSymbolParser
                 break;
             }
             break;
-          case FhW._VERB:
+          case LineSymbolParserState._VERB:
             switch (st.c)
             {
               case ';':
@@ -482,16 +482,16 @@ internal class LineSymbolParser
                 break;
 
               case ')':
-                _state = FhW._END;
+                _state = LineSymbolParserState._END;
                 break;
 
               default:
-                _state = FhW._COORD;
+                _state = LineSymbolParserState._COORD;
                 break;
             }
             break;
 
-          case FhW._RET:
+          case LineSymbolParserState._RET:
             switch (st.c)
             {
               case ';':
@@ -506,13 +506,13 @@ internal class LineSymbolParser
                 break;
 
               default:
-                _state = FhW._NORMAL;
+                _state = LineSymbolParserState._NORMAL;
                 prettyAppendChar(ref st);
                 break;
             }
             break;
 
-          case FhW._COORD:
+          case LineSymbolParserState._COORD:
             switch (st.c)
             {
               case ';':
@@ -520,18 +520,18 @@ internal class LineSymbolParser
                 break;
 
               case ')':
-                _state = FhW._END;
+                _state = LineSymbolParserState._END;
                 break;
             }
             break;
         }// switch
 
-        if ((_state != FhW._NORMAL) && (_state != FhW._RET))
+        if ((_state != LineSymbolParserState._NORMAL) && (_state != LineSymbolParserState._RET))
           st.sbres.Append(st.c);
-        if (_state == FhW._END)
+        if (_state == LineSymbolParserState._END)
         {
           st.sbres.Append("\r\n");
-          _state = FhW._RET;
+          _state = LineSymbolParserState._RET;
         }
       }// for
 
@@ -552,7 +552,7 @@ internal class LineSymbolParser
   /// <returns>True if complete</returns>
   public bool IsComplete()
   {
-    bool result = ((_state == FhW._RET) || ((_state == FhW._COMMENT) && (_back_state == FhW._RET)));
+    bool result = ((_state == LineSymbolParserState._RET) || ((_state == LineSymbolParserState._COMMENT) && (_back_state == LineSymbolParserState._RET)));
     return result;
   }// IsComplete
 
@@ -561,8 +561,8 @@ internal class LineSymbolParser
   /// </summary>
   public void Reset()
   {
-    _state = FhW._RET;
-    _back_state = FhW._RET;
+    _state = LineSymbolParserState._RET;
+    _back_state = LineSymbolParserState._RET;
     flag_loop = false;
   }// Reset
 
@@ -582,13 +582,13 @@ internal class LineSymbolParser
   {
     a.res = false;
     a._err_l = a.i - a._err_s;
-    a.parser._state = FhW._INVALID;
+    a.parser._state = LineSymbolParserState._INVALID;
   }
 
   internal static void startComment( ref LineSymbolParser.ValidateState a)
   {
     a.parser._back_state = a.parser._state;
-    a.parser._state = FhW._COMMENT;
+    a.parser._state = LineSymbolParserState._COMMENT;
   }
 
   internal static void checkVerb( ref LineSymbolParser.ValidateState a)
@@ -783,7 +783,7 @@ internal class LineSymbolParser
   internal static void shortStartComment( ref LineSymbolParser.ShortFormState a)
   {
     a.parser._back_state = a.parser._state;
-    a.parser._state = FhW._COMMENT;
+    a.parser._state = LineSymbolParserState._COMMENT;
   }
 
   internal static void shortVerb( ref LineSymbolParser.ShortFormState a)
@@ -904,7 +904,7 @@ internal class LineSymbolParser
   internal static void prettyStartComment( ref LineSymbolParser.PrettyFormState a)
   {
     a.parser._back_state = a.parser._state;
-    a.parser._state = FhW._COMMENT;
+    a.parser._state = LineSymbolParserState._COMMENT;
   }
 
   internal static void prettyAppend( ref LineSymbolParser.PrettyFormState a, string b)

@@ -4,7 +4,7 @@ namespace Internal
   /// State of the line-symbol definition parser LineSymbolParser (written from its use): plain
   /// text, a verb, a number, a coordinate, a comment, a return, the end, or an invalid input.
   /// </summary>
-  internal enum FhW
+  internal enum LineSymbolParserState
   {
     _NORMAL,
     _VERB,
