@@ -180,7 +180,7 @@ namespace Internal {
         internal const int mWrj = 1;
         internal const int vWr2 = 2;
         internal const int nWrP = 3;
-        private HiB kind;
+        private FeatureServiceSegmentKind kind;
         private uint count;
         private LorlaRel.RTL.TList<double> values;
 
@@ -195,7 +195,7 @@ namespace Internal {
     int field = fieldNumber;
     switch (field) {
      case 1: {
-      kind = (HiB)(reader.ReadEnum());
+      kind = (FeatureServiceSegmentKind)(reader.ReadEnum());
       break;
      }
      case 2: {
@@ -244,7 +244,7 @@ namespace Internal {
       values = (LorlaRel.RTL.TList<double>)(obj) ;
     } //Destroy
 
-   public HiB tWr1()
+   public FeatureServiceSegmentKind tWr1()
    {
     return this.kind ;
    }
