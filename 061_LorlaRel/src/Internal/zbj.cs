@@ -136,7 +136,7 @@ namespace Internal
                 bool compressed;
                 TabPolyObject rec ;
                 int parts ;
-                IbX [] partInfo = null;
+                MapSectionHeader [] partInfo = null;
                 bool large;
                 int headerSize;
                 DRAROVEL_Extent extent;
@@ -199,7 +199,7 @@ namespace Internal
                     offset = buffer.XVqb ();
                     buffer.SVqH(TVN1);
                     parts = BVNS .GetNumParts ();
-                    Array.Resize<IbX>(ref partInfo,parts);
+                    Array.Resize<MapSectionHeader>(ref partInfo,parts);
                     // Each part header takes 28 bytes in the large form and 24 otherwise. For 3
                     // parts that is 84 or 72 bytes before the coordinates.
                     large = (tVNq ==50 )||(tVNq ==49 );

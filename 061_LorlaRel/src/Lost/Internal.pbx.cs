@@ -61,7 +61,7 @@ namespace Internal
     /// Writes the _count section headers _sections, in the large (28-byte) form when _large,
     /// compressed or not. Always raises EGIS_Exception.
     /// </summary>
-    internal void uVqL( Boolean _large, Int32 _count, IbX[] _sections, Boolean _compressed )
+    internal void uVqL( Boolean _large, Int32 _count, MapSectionHeader[] _sections, Boolean _compressed )
     {
       throw notAvailable( "pbx.uVqL" ) ;
     }

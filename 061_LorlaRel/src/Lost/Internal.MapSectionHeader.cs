@@ -10,7 +10,7 @@ namespace Internal
   /// <summary>
   /// Header of one section of a polyline or region in a .MAP file.
   /// </summary>
-  internal struct IbX
+  internal struct MapSectionHeader
   {
     /// <summary>Number of vertices of the section.</summary>
     internal Int32 fVNl ;
