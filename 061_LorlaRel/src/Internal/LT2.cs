@@ -1053,23 +1053,23 @@ namespace Internal
 			 )
 		{
 			if ( PDst.Count > 0 )
-				PDst.Push( new LTn( PDst.Peek() as LTn ) );
+				PDst.Push( new SvgStyleStackItem( PDst.Peek() as SvgStyleStackItem ) );
 			else
-				PDst.Push( new LTn( null ) );
+				PDst.Push( new SvgStyleStackItem( null ) );
 		}
 
 		public void ADHz(
 			 )
 		{
-			LTn _st;
+			SvgStyleStackItem _st;
 
 			if ( PDst.Count > 0 )
-				_st = PDst.Pop() as LTn ;
+				_st = PDst.Pop() as SvgStyleStackItem ;
 			else
 				_st = null ;
 
 			if ( _st != null )
-			{ object obj_ = _st; RTL.__Global.FreeObject( ref obj_ ); _st = (LTn)obj_; };
+			{ object obj_ = _st; RTL.__Global.FreeObject( ref obj_ ); _st = (SvgStyleStackItem)obj_; };
 		}
 
 		#endregion SVG parser
@@ -1114,7 +1114,7 @@ namespace Internal
 			double _prex ;
 			double _prey ;
 
-			LTn _top = PDst.Peek() as LTn;
+			SvgStyleStackItem _top = PDst.Peek() as SvgStyleStackItem;
 
 			// Applies the current matrix: x' = a*x + c*y + e and y' = b*x + d*y + f. The style
 			// stack must not be empty here.
@@ -1141,7 +1141,7 @@ namespace Internal
 			 int _pathOp                                                  
 		)
 		{
-			LTn _style ;
+			SvgStyleStackItem _style ;
 			int _dataLen;
 			float _h1 ;
 			float _h2 ;
@@ -1149,7 +1149,7 @@ namespace Internal
 			float _h4 ;
 			double _fw ;
 
-			_style = PDst.Peek() as LTn;
+			_style = PDst.Peek() as SvgStyleStackItem;
 
 			( FDs1 as pTI ).CDHd = _pathOp;
 
@@ -1288,10 +1288,10 @@ namespace Internal
 			 string _value                                                  
 		)
 		{
-			LTn _top                                                  ;
+			SvgStyleStackItem _top                                                  ;
 
 			// current stack item
-			_top = PDst.Peek() as LTn;
+			_top = PDst.Peek() as SvgStyleStackItem;
 
 			// not interested
 			if ( _top == null )
@@ -1449,10 +1449,10 @@ namespace Internal
 			 double[] _mtx                                                  
 		)
 		{
-			LTn _top                                                  ;
+			SvgStyleStackItem _top                                                  ;
 
 			// current stack item
-			_top = PDst.Peek() as LTn;
+			_top = PDst.Peek() as SvgStyleStackItem;
 
 			yDsx( _mtx, _top.CDHo );
 
@@ -2119,7 +2119,7 @@ namespace Internal
 		)
 		{
 			double _x, _y, _angle;
-			LTn _st ;
+			SvgStyleStackItem _st ;
 			int _align;
 
 			// retrieve attibutes
@@ -2151,7 +2151,7 @@ namespace Internal
 			dDsU.Clear();
 			dDsU.WriteDouble( _angle );	// text angle
 			// save font size
-			_st = PDst.Peek() as LTn ;
+			_st = PDst.Peek() as SvgStyleStackItem ;
 			if ( _st.GDHt == 0 )
 				_st.GDHt = 10 ;
 

@@ -9,7 +9,7 @@ namespace Internal
   /// current group. A new item starts as a copy of the one below it (GDHZ), or, at the bottom,
   /// with an identity transform, visible, and with fill, stroke and group opacity 1.
   /// </summary>
-  internal class LTn
+  internal class SvgStyleStackItem
   {
     /// <summary>Transform matrix a, b, c, d, e, f.</summary>
     internal double[] CDHo ;
@@ -47,7 +47,7 @@ namespace Internal
     /// <summary>
     /// New stack item: a copy of _parent, or the defaults when _parent is null.
     /// </summary>
-    internal LTn( LTn _parent )
+    internal SvgStyleStackItem( SvgStyleStackItem _parent )
     {
       if ( _parent == null )
       {
