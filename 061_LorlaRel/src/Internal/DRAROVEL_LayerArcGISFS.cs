@@ -757,7 +757,7 @@ namespace Internal{
 
 	}
 	internal class PbfField:ProtoMessage {
-	  internal const int NAME_FIELD=1;   internal const int FIELD_TYPE_FIELD=2;   internal const int ALIAS_FIELD=3;   internal const int SUB_TYPE_FIELD=4;   internal const int DOMAIN_FIELD=5;   internal const int DEFAULT_VALUE_FIELD=6;   private string name;   private PiA fieldType;   private string alias;   private xi8 subType;   private string domain;   private string defaultValue;
+	  internal const int NAME_FIELD=1;   internal const int FIELD_TYPE_FIELD=2;   internal const int ALIAS_FIELD=3;   internal const int SUB_TYPE_FIELD=4;   internal const int DOMAIN_FIELD=5;   internal const int DEFAULT_VALUE_FIELD=6;   private string name;   private FeatureServiceFieldType fieldType;   private string alias;   private xi8 subType;   private string domain;   private string defaultValue;
 		protected internal override bool readField( DRAROVEL_GPBReader reader, int fieldNumber, int wireType ) {
 			bool processed = base.readField(reader, fieldNumber, wireType) ;
 			if( processed )
@@ -771,7 +771,7 @@ namespace Internal{
 					name = reader.ReadText();
 					break;
 				case 2 :
-					fieldType = (PiA)reader.ReadEnum();
+					fieldType = (FeatureServiceFieldType)reader.ReadEnum();
 					break;
 				case 3 :
 					alias = reader.ReadText();
@@ -803,7 +803,7 @@ namespace Internal{
 		}
 
 	  [System.Runtime.CompilerServices.SpecialName]
-        public PiA FieldType(  ) {
+        public FeatureServiceFieldType FieldType(  ) {
 		  return fieldType;
         }
 
