@@ -20,7 +20,7 @@ namespace Internal {
         internal const int gWrr = 2;
         internal const int sWrS = 3;
         internal const int dWr4 = 4;
-        private UiC geometryType;
+        private FeatureServiceGeometryType geometryType;
         private LorlaRel.RTL.TList<uint> lengths;
         private LorlaRel.RTL.TList<long> coords;
         private LorlaRel.RTL.TList<int> intValues;
@@ -41,7 +41,7 @@ namespace Internal {
     int field = fieldNumber;
     switch (field) {
      case 1: {
-      geometryType = (UiC)(reader.ReadEnum());
+      geometryType = (FeatureServiceGeometryType)(reader.ReadEnum());
       break;
      }
      case 2: {
@@ -146,7 +146,7 @@ namespace Internal {
       intValues = (LorlaRel.RTL.TList<int>)(obj) ;
     } //Destroy
 
-        public UiC GeometryType {
+        public FeatureServiceGeometryType GeometryType {
             get {
      return this.geometryType ;
     }
@@ -274,7 +274,7 @@ namespace Internal {
         internal const int HWSA = 2;
         internal const int pWSg = 3;
         internal const int AWSb = 4;
-        private UiC geometryType;
+        private FeatureServiceGeometryType geometryType;
         private LorlaRel.RTL.TList<uint> lengths;
         private Wie<PbfSegment> segments;
         private LorlaRel.RTL.TList<long> coords;
@@ -290,7 +290,7 @@ namespace Internal {
     int field = fieldNumber;
     switch (field) {
      case 1: {
-      geometryType = (UiC)(reader.ReadEnum());
+      geometryType = (FeatureServiceGeometryType)(reader.ReadEnum());
       break;
      }
      case 2: {
@@ -367,7 +367,7 @@ namespace Internal {
       coords = (LorlaRel.RTL.TList<long>)(obj) ;
     } //Destroy
 
-   public UiC GeometryType {
+   public FeatureServiceGeometryType GeometryType {
     get {
      return this.geometryType ;
     }
@@ -986,7 +986,7 @@ namespace Internal {
         private string geohashFieldName;
         private PbfGeometryProperties geometryProperties;
         private Mif generations;
-        private UiC geometryType;
+        private FeatureServiceGeometryType geometryType;
         private aiD spatialReference;
         /// <summary>
         /// limitExceeded, hasZ and hasM default to false when their fields are absent.
@@ -1059,7 +1059,7 @@ namespace Internal {
       break;
      }
      case 7: {
-      geometryType = (UiC)(reader.ReadEnum());
+      geometryType = (FeatureServiceGeometryType)(reader.ReadEnum());
       break;
      }
      case 8: {
@@ -1214,7 +1214,7 @@ namespace Internal {
    return this.generations ;
   }
 
-        public UiC GeometryType {
+        public FeatureServiceGeometryType GeometryType {
             get {
      return this.geometryType ;
     }

@@ -5,7 +5,7 @@ namespace Internal
   /// written from those callers, which read it as a number and keep it. No file names its values
   /// (their one reader, the feature importer FiU, is lost), so none are named here.
   /// </summary>
-  internal enum UiC
+  internal enum FeatureServiceGeometryType
   {
   }
 }
