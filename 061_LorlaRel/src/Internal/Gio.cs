@@ -6,7 +6,7 @@ namespace Internal {
 	/// Protocol-buffer style message with a text field, a nested Mif message and a repeated list of
 	/// 64-bit ids.
 	/// </summary>
-	internal class Gio : MiN {
+	internal class Gio : FeatureServiceMessage {
 
 
 	#region private variables

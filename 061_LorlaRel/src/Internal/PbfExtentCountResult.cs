@@ -5,7 +5,7 @@ namespace Internal {
 	/// <summary>
 	/// Message with a nested extent and an unsigned 64-bit count.
 	/// </summary>
-	internal class PbfExtentCountResult : MiN {
+	internal class PbfExtentCountResult : FeatureServiceMessage {
 
 
 	#region private variables

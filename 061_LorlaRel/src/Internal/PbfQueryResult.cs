@@ -5,7 +5,7 @@ namespace Internal {
 	/// <summary>
 	/// Group message that holds one of four nested messages and records which field was read last.
 	/// </summary>
-	internal class PbfQueryResult : MiN {
+	internal class PbfQueryResult : FeatureServiceMessage {
 
 
 	#region private variables

@@ -14,7 +14,7 @@ namespace Internal {
     /// coordinates and a list of signed integer values. The constants are the field numbers handled
     /// in smso.
     /// </summary>
-    internal class PbfGeometry : MiN
+    internal class PbfGeometry : FeatureServiceMessage
     {
         internal const int eWrF = 1;
         internal const int gWrr = 2;
@@ -175,7 +175,7 @@ namespace Internal {
     /// Record with a kind, a separate count and a list of doubles. Count is read from its own field
     /// and is not checked against the number of values.
     /// </summary>
-    internal class PbfSegment : MiN
+    internal class PbfSegment : FeatureServiceMessage
     {
         internal const int mWrj = 1;
         internal const int vWr2 = 2;
@@ -268,7 +268,7 @@ namespace Internal {
     /// Geometry record like PbfGeometry, but with a repeated list of PbfSegment segment records between the
     /// lengths and the coordinates. Here the coordinates are field 4, not field 3 as in PbfGeometry.
     /// </summary>
-    internal class Xib : MiN
+    internal class Xib : FeatureServiceMessage
     {
         internal const int mWSN = 1;
         internal const int HWSA = 2;
@@ -396,7 +396,7 @@ namespace Internal {
     /// Feature record with attributes, up to three geometry forms (fields 2, 3 and 7), centroid,
     /// aggregate geometries and envelope.
     /// </summary>
-    internal class PbfFeature : MiN
+    internal class PbfFeature : FeatureServiceMessage
     {
         internal const int FWSE = 1;
         internal const int QWSu = 2;
@@ -606,7 +606,7 @@ namespace Internal {
     /// <summary>
     /// Field descriptor with a name and one boolean flag. A missing flag stays false.
     /// </summary>
-    internal class Eim : MiN
+    internal class Eim : FeatureServiceMessage
     {
         internal const int FWSY = 1;
         internal const int KWS1 = 2;
@@ -668,7 +668,7 @@ namespace Internal {
     /// <summary>
     /// Three text fields. Any field that is absent stays null.
     /// </summary>
-    internal class PbfGeometryProperties : MiN
+    internal class PbfGeometryProperties : FeatureServiceMessage
     {
         internal const int GWSL = 1;
         internal const int WWS5 = 2;
@@ -739,7 +739,7 @@ namespace Internal {
     /// Per-axis scale factors for X, Y, M and Z. An absent field stays 0.0, so callers that divide
     /// by a scale must handle zero.
     /// </summary>
-    internal class PbfScale : MiN
+    internal class PbfScale : FeatureServiceMessage
     {
         internal const int sW4b = 1;
         internal const int nW4V = 2;
@@ -820,7 +820,7 @@ namespace Internal {
     /// <summary>
     /// Per-axis offsets for X, Y, M and Z. Absent fields default to 0.0.
     /// </summary>
-    internal class PbfOffset : MiN
+    internal class PbfOffset : FeatureServiceMessage
     {
         internal const int AW47 = 1;
         internal const int UW4x = 2;
@@ -900,7 +900,7 @@ namespace Internal {
     /// <summary>
     /// Two 64-bit counters.
     /// </summary>
-    internal class Mif : MiN
+    internal class Mif : FeatureServiceMessage
     {
         internal const int wW4I = 1;
         internal const int cW4Y = 2;
@@ -962,7 +962,7 @@ namespace Internal {
     /// spatial reference, flags, transform, field list, values, features and extra items. The
     /// constants are the field numbers 1 to 16.
     /// </summary>
-    internal class PbfFeatureResult : MiN
+    internal class PbfFeatureResult : FeatureServiceMessage
     {
         internal const int EWfl = 1;
         internal const int sWfT = 2;
@@ -1280,7 +1280,7 @@ namespace Internal {
     /// <summary>
     /// Record holding a single unsigned 64-bit count, which stays 0 when field 1 is absent.
     /// </summary>
-    internal class PbfCountResult : MiN
+    internal class PbfCountResult : FeatureServiceMessage
     {
         internal const int KWfB = 1;
         private ulong count;

@@ -9,7 +9,7 @@ namespace Internal
   /// its fields holds the query result is lost (no file names its fields), so reading any field
   /// of it raises.
   /// </summary>
-  internal class kip : MiN
+  internal class kip : FeatureServiceMessage
   {
     private PbfQueryResult fQueryResult ;
 

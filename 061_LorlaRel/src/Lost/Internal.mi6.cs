@@ -8,7 +8,7 @@ namespace Internal
   /// from a length-delimited field. Its fields are lost (no file names them), so reading any field
   /// of it raises.
   /// </summary>
-  internal class mi6 : MiN
+  internal class mi6 : FeatureServiceMessage
   {
     public mi6()
     {

@@ -8,7 +8,7 @@ namespace Internal
   /// read it from a length-delimited field. Its fields are lost (no file names them), so reading
   /// any field of it raises.
   /// </summary>
-  internal class pis : MiN
+  internal class pis : FeatureServiceMessage
   {
     public pis()
     {

@@ -7,7 +7,7 @@ namespace Internal
   /// PbfFeature in Ty8Bg8j.cs); written from those callers, which only make it and read it from a length-
   /// delimited field. Its fields are lost (no file names them), so reading any field of it raises.
   /// </summary>
-  internal class xik : MiN
+  internal class xik : FeatureServiceMessage
   {
     public xik()
     {

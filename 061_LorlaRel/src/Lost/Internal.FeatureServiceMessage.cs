@@ -8,7 +8,7 @@ namespace Internal
   /// the field handler name smso: Read walks the fields and hands each one to smso, and a field
   /// that smso does not take is skipped.
   /// </summary>
-  internal class MiN : ProtoMessage
+  internal class FeatureServiceMessage : ProtoMessage
   {
     /// <summary>
     /// Reads one field of the message; returns false when the field is not one of its own.
