@@ -106,7 +106,7 @@ namespace Internal
             }
         }
 
-        public virtual void Write(mbI context,RbW item)
+        public virtual void Write(mbI context,MapObjectRecord item)
         {
         }
 

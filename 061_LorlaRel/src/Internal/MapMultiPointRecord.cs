@@ -47,7 +47,7 @@ namespace Internal
         /// Assumes BVNS is a DRAROVEL_ShapeMultiPoint and item is an ard record. The point data starts
         /// with the centre TVN1, so Validate (through VVq3) must run first to set it.
         /// </summary>
-        public override void Write(mbI context,RbW item)
+        public override void Write(mbI context,MapObjectRecord item)
         {
             unchecked
             {

@@ -41,7 +41,7 @@ namespace Internal
         /// An empty point shape, or one of another type, writes the default point (0,0). The
         /// record's bounds shrink to that single integer point.
         /// </summary>
-        public override void Write(mbI context,RbW item)
+        public override void Write(mbI context,MapObjectRecord item)
         {
             unchecked
             {

@@ -64,7 +64,7 @@ namespace Internal
             }
         }
 
-        public override RbW.MetaClass GetMetaClass()
+        public override MapObjectRecord.MetaClass GetMetaClass()
         {
             return ard.MetaClass.Instance;
         }

@@ -674,15 +674,15 @@ namespace Internal
 			} // unchecked
 		} // Close
 	} // end of class TabIdFile
-	internal class TabDataObject : RbW
+	internal class TabDataObject : MapObjectRecord
 	{
 		public int DataPointer;
 		public uint DataSize;
-		public override RbW.MetaClass GetMetaClass()
+		public override MapObjectRecord.MetaClass GetMetaClass()
 		{
 			return MetaClass.Instance;
 		}
-		public new class MetaClass : RbW.MetaClass
+		public new class MetaClass : MapObjectRecord.MetaClass
 		{
 			protected internal MetaClass() // ctor
 			{
@@ -710,7 +710,7 @@ namespace Internal
 			} // unchecked
 		} // constructor TabDataObject
 	} // end of class TabDataObject
-	internal class TabEmptyObjectA : RbW
+	internal class TabEmptyObjectA : MapObjectRecord
 	{
 		public override void bKCE(Tb5 writer) // Update
 		{
@@ -718,11 +718,11 @@ namespace Internal
 			{
 			} // unchecked
 		} // Update
-		public override RbW.MetaClass GetMetaClass()
+		public override MapObjectRecord.MetaClass GetMetaClass()
 		{
 			return MetaClass.Instance;
 		}
-		public new class MetaClass : RbW.MetaClass
+		public new class MetaClass : MapObjectRecord.MetaClass
 		{
 			protected internal MetaClass() // ctor
 			{
@@ -750,7 +750,7 @@ namespace Internal
 			} // unchecked
 		} // constructor TabEmptyObjectA
 	} // end of class TabEmptyObjectA
-	internal class TabPointObject : RbW
+	internal class TabPointObject : MapObjectRecord
 	{
 		/// <summary>
 		/// Location is written through kVcJ, so it follows the same compressed or full coordinate
@@ -767,11 +767,11 @@ namespace Internal
 				writer.oVVe(SymbolId);
 			} // unchecked
 		} // Update
-		public override RbW.MetaClass GetMetaClass()
+		public override MapObjectRecord.MetaClass GetMetaClass()
 		{
 			return MetaClass.Instance;
 		}
-		public new class MetaClass : RbW.MetaClass
+		public new class MetaClass : MapObjectRecord.MetaClass
 		{
 			protected internal MetaClass() // ctor
 			{
@@ -799,7 +799,7 @@ namespace Internal
 			} // unchecked
 		} // constructor TabPointObject
 	} // end of class TabPointObject
-	internal class TabEmptyObjectB : RbW
+	internal class TabEmptyObjectB : MapObjectRecord
 	{
 		public override void bKCE(Tb5 writer) // Update
 		{
@@ -807,11 +807,11 @@ namespace Internal
 			{
 			} // unchecked
 		} // Update
-		public override RbW.MetaClass GetMetaClass()
+		public override MapObjectRecord.MetaClass GetMetaClass()
 		{
 			return MetaClass.Instance;
 		}
-		public new class MetaClass : RbW.MetaClass
+		public new class MetaClass : MapObjectRecord.MetaClass
 		{
 			protected internal MetaClass() // ctor
 			{
@@ -839,7 +839,7 @@ namespace Internal
 			} // unchecked
 		} // constructor TabEmptyObjectB
 	} // end of class TabEmptyObjectB
-	internal class TabEmptyObjectC : RbW
+	internal class TabEmptyObjectC : MapObjectRecord
 	{
 		public override void bKCE(Tb5 writer) // Update
 		{
@@ -847,11 +847,11 @@ namespace Internal
 			{
 			} // unchecked
 		} // Update
-		public override RbW.MetaClass GetMetaClass()
+		public override MapObjectRecord.MetaClass GetMetaClass()
 		{
 			return MetaClass.Instance;
 		}
-		public new class MetaClass : RbW.MetaClass
+		public new class MetaClass : MapObjectRecord.MetaClass
 		{
 			protected internal MetaClass() // ctor
 			{
@@ -879,7 +879,7 @@ namespace Internal
 			} // unchecked
 		} // constructor TabEmptyObjectC
 	} // end of class TabEmptyObjectC
-	internal class TabLineObject : RbW
+	internal class TabLineObject : MapObjectRecord
 	{
 		public System.Drawing.Point StartPoint;
 		public System.Drawing.Point EndPoint;
@@ -894,11 +894,11 @@ namespace Internal
 				writer.oVVe(PenId);
 			} // unchecked
 		} // Update
-		public override RbW.MetaClass GetMetaClass()
+		public override MapObjectRecord.MetaClass GetMetaClass()
 		{
 			return MetaClass.Instance;
 		}
-		public new class MetaClass : RbW.MetaClass
+		public new class MetaClass : MapObjectRecord.MetaClass
 		{
 			protected internal MetaClass() // ctor
 			{
@@ -998,7 +998,7 @@ namespace Internal
 				} // endif
 			} // unchecked
 		} // Update
-		public override RbW.MetaClass GetMetaClass()
+		public override MapObjectRecord.MetaClass GetMetaClass()
 		{
 			return MetaClass.Instance;
 		}
@@ -1030,7 +1030,7 @@ namespace Internal
 			} // unchecked
 		} // constructor TabPolyObject
 	} // end of class TabPolyObject
-	internal class TabEmptyObjectD : RbW
+	internal class TabEmptyObjectD : MapObjectRecord
 	{
 		public override void bKCE(Tb5 writer) // Update
 		{
@@ -1038,11 +1038,11 @@ namespace Internal
 			{
 			} // unchecked
 		} // Update
-		public override RbW.MetaClass GetMetaClass()
+		public override MapObjectRecord.MetaClass GetMetaClass()
 		{
 			return MetaClass.Instance;
 		}
-		public new class MetaClass : RbW.MetaClass
+		public new class MetaClass : MapObjectRecord.MetaClass
 		{
 			protected internal MetaClass() // ctor
 			{
@@ -1070,7 +1070,7 @@ namespace Internal
 			} // unchecked
 		} // constructor TabEmptyObjectD
 	} // end of class TabEmptyObjectD
-	internal class TabEmptyObjectE : RbW
+	internal class TabEmptyObjectE : MapObjectRecord
 	{
 		public override void bKCE(Tb5 writer) // Update
 		{
@@ -1078,11 +1078,11 @@ namespace Internal
 			{
 			} // unchecked
 		} // Update
-		public override RbW.MetaClass GetMetaClass()
+		public override MapObjectRecord.MetaClass GetMetaClass()
 		{
 			return MetaClass.Instance;
 		}
-		public new class MetaClass : RbW.MetaClass
+		public new class MetaClass : MapObjectRecord.MetaClass
 		{
 			protected internal MetaClass() // ctor
 			{
@@ -1159,7 +1159,7 @@ namespace Internal
 				writer.oVVe(PenId);
 			} // unchecked
 		} // Update
-		public override RbW.MetaClass GetMetaClass()
+		public override MapObjectRecord.MetaClass GetMetaClass()
 		{
 			return MetaClass.Instance;
 		}

@@ -67,7 +67,7 @@ namespace Internal
         /// The label bytes go into the shared buffer. With no text, the offset is written as 0
         /// instead of the buffer position.
         /// </summary>
-        public override void Write(mbI context,RbW item)
+        public override void Write(mbI context,MapObjectRecord item)
         {
             unchecked
             {

@@ -5,7 +5,7 @@ namespace Internal
     /// <summary>
     /// Placeholder record that writes nothing, so it adds no bytes to the output.
     /// </summary>
-    internal class yrh : RbW
+    internal class yrh : MapObjectRecord
     {
         /// <summary>
         /// Left empty on purpose; a reader expects no fields for this type.
@@ -14,7 +14,7 @@ namespace Internal
         {
         }
 
-        public override RbW.MetaClass GetMetaClass()
+        public override MapObjectRecord.MetaClass GetMetaClass()
         {
             return yrh.MetaClass.Instance;
         }
@@ -25,7 +25,7 @@ namespace Internal
             cc6.VTki();
         }
 
-        public new class MetaClass : RbW.MetaClass
+        public new class MetaClass : MapObjectRecord.MetaClass
         {
             public static readonly yrh.MetaClass Instance;
 

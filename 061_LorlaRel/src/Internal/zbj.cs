@@ -120,7 +120,7 @@ namespace Internal
             }
         }
 
-        public override void Write(mbI context, RbW item)
+        public override void Write(mbI context, MapObjectRecord item)
         {
             unchecked
             {

@@ -23,7 +23,7 @@ namespace Internal
     /// <summary>
     /// Writes the region into item. Always raises EGIS_Exception.
     /// </summary>
-    public override void Write( mbI context, RbW item )
+    public override void Write( mbI context, MapObjectRecord item )
     {
       throw new LorlaRel.RENNORIX.EGIS_Exception( GbT.NOT_AVAILABLE, "mbS.Write", 0 ) ;
     }

@@ -17,7 +17,7 @@ namespace Internal
   /// <summary>
   /// Base of the .MAP object records.
   /// </summary>
-  internal class RbW
+  internal class MapObjectRecord
   {
     /// <summary>
     /// Type code of the object (for example 2 point, 5 line, 8 polyline, 17 text, 53 multipoint;
@@ -99,7 +99,7 @@ namespace Internal
       /// </summary>
       public virtual Type ActualType()
       {
-        return typeof( RbW ) ;
+        return typeof( MapObjectRecord ) ;
       }
 
       /// <summary>
@@ -107,7 +107,7 @@ namespace Internal
       /// </summary>
       public virtual object @new()
       {
-        return new RbW() ;
+        return new MapObjectRecord() ;
       }
     }
   }
