@@ -15,7 +15,7 @@ namespace Internal
     /// <internal>
     /// Table of colors
     /// </internal>
-    Ue6[] FColors;
+    ColorWheelColor[] FColors;
 
     /// <internal>
     /// Wheel already drawn
@@ -53,7 +53,7 @@ namespace Internal
     internal DRAROVEL_Color fget_Color()
     {
       DRAROVEL_ColorWheel self = this;
-      Ue6 ya_angl;
+      ColorWheelColor ya_angl;
 
       // retrive angle
       double rad = (((double)Width - 14) / 2);
@@ -156,13 +156,13 @@ namespace Internal
     /// <internal>
     /// retrieve color RGB from angle
     /// </internal>
-    internal Ue6 angleToColor(double angl)
+    internal ColorWheelColor angleToColor(double angl)
     {
       // Maps atan2's range [-pi, pi] onto table index 0..1529; angle -pi gives 0, 0 gives 765, and
       // exactly +pi gives 1530, which wraps to entry 0 so the wheel closes seamlessly.
       int n = LorlaRel.RTL.__Global.FloorS((((double)Math.PI + angl) / (2 * (double)Math.PI)) * (double)1530);
 
-      Ue6 ret;
+      ColorWheelColor ret;
       if (n < 1530)
         ret = FColors[n];
       else
@@ -207,7 +207,7 @@ namespace Internal
       int wid;
       int hei;
       double dist;
-      Ue6 angl;
+      ColorWheelColor angl;
       System.Drawing.Imaging.BitmapData bmd;
       IntPtr ptr;
 
@@ -405,7 +405,7 @@ namespace Internal
     /// </summary>
     /// <param name="angle">angle in degrees</param>
     /// <returns>color from the table</returns>
-    public Ue6 ColorFromAngle(double angle)
+    public ColorWheelColor ColorFromAngle(double angle)
     {
       DRAROVEL_ColorWheel self = this;
       double ang;
@@ -417,7 +417,7 @@ namespace Internal
         ang = angle;
       // Degrees are converted to radians and shifted by -pi to match angleToColor's atan2 input
       // range, so 0 degrees maps to table entry 0, which is red.
-      Ue6 oya_ret = self.angleToColor((2 * Math.PI * (double)(ang) / 360) - (double)Math.PI);
+      ColorWheelColor oya_ret = self.angleToColor((2 * Math.PI * (double)(ang) / 360) - (double)Math.PI);
       return oya_ret;
     }
 
