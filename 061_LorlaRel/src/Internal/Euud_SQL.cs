@@ -254,19 +254,19 @@ namespace Internal
 
     #region 705619118=3
     /// <summary>
-    /// Holder for one operand or list entry: a WAj tag, a data value and an integer slot. Default
+    /// Holder for one operand or list entry: a SqlOperandTag tag, a data value and an integer slot. Default
     /// instances start with tag 0, an Unassigned value and 0.
     /// </summary>
     internal class SqlOperand
     {
-        public WAj B5z5;
+        public SqlOperandTag B5z5;
         public object x5zp;
         public int g5zV;
         public SqlOperand()
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
-            B5z5 = (WAj)0;
+            B5z5 = (SqlOperandTag)0;
             x5zp = global::LorlaRel.RTL.__Global.Unassigned();
             g5zV = 0;
         }
@@ -281,7 +281,7 @@ namespace Internal
             x5zp = _val.x5zp;
             g5zV = _val.g5zV;
         }
-        public SqlOperand(WAj _typ, object _data)
+        public SqlOperand(SqlOperandTag _typ, object _data)
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
@@ -297,7 +297,7 @@ namespace Internal
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
-            B5z5 = (WAj)0;
+            B5z5 = (SqlOperandTag)0;
             x5zp = global::LorlaRel.RTL.__Global.Unassigned();
             g5zV = _i;
         }
@@ -307,7 +307,7 @@ namespace Internal
             cc6.VTki();
             // Entries built from nAS get tag 7 and a value converted by kNq. g5zV keeps its
             // default of 0.
-            B5z5 = (WAj)7;
+            B5z5 = (SqlOperandTag)7;
             x5zp = (object)global::LorlaRel.RENNORIX.__Global.kNq(_c);
         }
     }

@@ -5,7 +5,7 @@ namespace Internal
   ///   entry starts with tag 0, and an entry built from a parameter code gets tag 7. The names of
   ///   the tags are lost with the code that tested them.
   /// </summary>
-  internal enum WAj
+  internal enum SqlOperandTag
   {
   }
 }
