@@ -25,7 +25,7 @@ namespace Internal
         private int FLastWidth;
         private int FLastItemHeight;
         private DRAROVEL_LayerVector FLayer;
-        private WDx FSymbolSetType;
+        private DRAROVEL_SymbolSetType FSymbolSetType;
 
         /// <summary>
         /// Create layer and misc objects for viewer
@@ -119,7 +119,7 @@ namespace Internal
 
           switch (self.GetSymbolSetType())
           {
-            case WDx.DRAROVEL_SymbolSetType_Start :
+            case DRAROVEL_SymbolSetType.DRAROVEL_SymbolSetType_Start :
             {
               // Index 0 means no start piece, leaving the bare '&' prefix.
               if (index == 0)
@@ -149,7 +149,7 @@ namespace Internal
               );
               break;
             }
-            case WDx.DRAROVEL_SymbolSetType_Line :
+            case DRAROVEL_SymbolSetType.DRAROVEL_SymbolSetType_Line :
             {
               symbol = "\x26" +
                 FSymbolList.PrepareSymbol(
@@ -171,7 +171,7 @@ namespace Internal
               );
               break;
             }
-            case WDx.DRAROVEL_SymbolSetType_End :
+            case DRAROVEL_SymbolSetType.DRAROVEL_SymbolSetType_End :
             {
               if (index == 0)
               {
@@ -255,7 +255,7 @@ namespace Internal
           FViewer = new LorlaRel.RENNORIX.WinForms.DRAROVEL_ViewerBmp();
           FViewer.Color = DRAROVEL_Color.None ;
 
-          FSymbolSetType = WDx.DRAROVEL_SymbolSetType_Line ;
+          FSymbolSetType = DRAROVEL_SymbolSetType.DRAROVEL_SymbolSetType_Line ;
 
           FLastWidth = 0;
           FLastItemHeight = 0;
@@ -299,20 +299,20 @@ namespace Internal
           }
 
           int  count = 0;
-          WDx  setType = self.GetSymbolSetType();
+          DRAROVEL_SymbolSetType  setType = self.GetSymbolSetType();
           switch (setType)
           {
-            case WDx.DRAROVEL_SymbolSetType_Start :
+            case DRAROVEL_SymbolSetType.DRAROVEL_SymbolSetType_Start :
             {
               count = FSymbolList.StartCount;
               break;
             }
-            case WDx.DRAROVEL_SymbolSetType_Line :
+            case DRAROVEL_SymbolSetType.DRAROVEL_SymbolSetType_Line :
             {
               count = FSymbolList.LineCount;
               break;
             }
-            case WDx.DRAROVEL_SymbolSetType_End :
+            case DRAROVEL_SymbolSetType.DRAROVEL_SymbolSetType_End :
             {
               count = FSymbolList.EndCount;
               break;
@@ -370,7 +370,7 @@ namespace Internal
         /// <summary>
         /// Get symbol set type
         /// </summary>
-        public WDx GetSymbolSetType()
+        public DRAROVEL_SymbolSetType GetSymbolSetType()
         {
           return FSymbolSetType;
         }
@@ -378,7 +378,7 @@ namespace Internal
         /// <summary>
         /// Set symbol set type
         /// </summary>
-        public void SetSymbolSetType( WDx arg )
+        public void SetSymbolSetType( DRAROVEL_SymbolSetType arg )
         {
           if (FSymbolSetType != arg)
           {

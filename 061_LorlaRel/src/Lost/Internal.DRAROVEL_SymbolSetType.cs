@@ -5,7 +5,7 @@ namespace Internal
   /// GetSymbolSetType, SetSymbolSetType), written from its caller: the start, the repeated line
   /// or the end piece.
   /// </summary>
-  internal enum WDx
+  internal enum DRAROVEL_SymbolSetType
   {
     DRAROVEL_SymbolSetType_Start,
     DRAROVEL_SymbolSetType_Line,
