@@ -19,12 +19,12 @@ internal class ShapePointListStub : DRAROVEL_ShapeListStub
     /// Every unique vertex gathered by Populate, in enumeration order. Limit removes entries from
     /// this list in place.
     /// </summary>
-    internal TList<WHu> allPoints;
+    internal TList<ShapeListPoint> allPoints;
     /// <summary>
-    /// Filled only by Sort. It holds references to the same WHu entries as allPoints, ordered by
+    /// Filled only by Sort. It holds references to the same ShapeListPoint entries as allPoints, ordered by
     /// squared distance.
     /// </summary>
-    internal TList<WHu> sortedPoints;
+    internal TList<ShapeListPoint> sortedPoints;
 
     /// <summary>
     /// Selects which coordinate becomes the priority value. It is read only while useCoordinate is
@@ -81,7 +81,7 @@ internal class ShapePointListStub : DRAROVEL_ShapeListStub
       )
         return 1;
 
-      TList<WHu> list ;
+      TList<ShapeListPoint> list ;
       if ( IsSorted() )
         list = sortedPoints ;
       else
@@ -113,10 +113,10 @@ internal class ShapePointListStub : DRAROVEL_ShapeListStub
       // Afterwards the field holds whatever FreeObject left in the local.
       object obj = allPoints ;
       FreeObject( ref obj ) ;
-      allPoints = obj as TList<WHu> ;
+      allPoints = obj as TList<ShapeListPoint> ;
       obj = sortedPoints ;
       FreeObject( ref obj ) ;
-      sortedPoints = obj as TList<WHu> ;
+      sortedPoints = obj as TList<ShapeListPoint> ;
       // The base class is destroyed last, after both lists have been released.
       base.doDestroy ()  ;
     }
@@ -136,8 +136,8 @@ internal class ShapePointListStub : DRAROVEL_ShapeListStub
       String _value_field
     )
     {
-      allPoints = new TList<WHu>()  ;
-      sortedPoints = new TList<WHu>()  ;
+      allPoints = new TList<ShapeListPoint>()  ;
+      sortedPoints = new TList<ShapeListPoint>()  ;
 
       valueType = _value_type ;
       // A null or empty field name switches to coordinate mode. The null test comes first, so
@@ -181,7 +181,7 @@ internal class ShapePointListStub : DRAROVEL_ShapeListStub
       else
         cs = _vector.CS ;
 
-      WHu wv = default ( WHu ) ;
+      ShapeListPoint wv = default ( ShapeListPoint ) ;
 
       // The requested extent is given in pixel layer coordinates and is converted into the vector
       // layer's system before shapes are enumerated.
@@ -218,11 +218,11 @@ internal class ShapePointListStub : DRAROVEL_ShapeListStub
               if ( duplicate )
                 continue ;
 
-              wv = new WHu() ;
+              wv = new ShapeListPoint() ;
               wv.Y1I = shp.Uid ;
               // The stored position is in pixel layer coordinates, converted from the chosen cs.
               wv.M1o  = _pixel.CS.FromCS( cs, p )     ;
-              // A coordinate type other than Z, M or ZM leaves v1B as the new WHu instance sets
+              // A coordinate type other than Z, M or ZM leaves v1B as the new ShapeListPoint instance sets
               // it.
               if ( useCoordinate )
               {
@@ -297,7 +297,7 @@ internal class ShapePointListStub : DRAROVEL_ShapeListStub
       DRAROVEL_Point wpt = default ( DRAROVEL_Point ) ;
       int changed ;
       double tolerance, dist ;
-      WHu wv = default ( WHu ) ;
+      ShapeListPoint wv = default ( ShapeListPoint ) ;
       sortedPoints.Clear() ;
       tolerance = Sqr( _tolerance ) ;
 
@@ -307,7 +307,7 @@ internal class ShapePointListStub : DRAROVEL_ShapeListStub
         dist = sortDistance( ref hm, wpt ) ;
         if ( dist <= tolerance )
         {
-          // Writing b1C through the list indexer compiles only because WHu is a reference type.
+          // Writing b1C through the list indexer compiles only because ShapeListPoint is a reference type.
           // The squared distance is therefore stored on the shared entry, visible from allPoints
           // too.
           allPoints[ i ].b1C = dist                  ;

@@ -9,7 +9,7 @@ namespace Internal
   /// the shape it came from, and its distance while the list is sorted. A reference type, as the
   /// list writes the distance through its indexer.
   /// </summary>
-  internal class WHu
+  internal class ShapeListPoint
   {
     /// <summary>Position, in the pixel layer's coordinates.</summary>
     internal DRAROVEL_Point M1o ;
