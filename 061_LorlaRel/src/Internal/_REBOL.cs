@@ -88,7 +88,7 @@ namespace  LorlaRel.RENNORIX
 		internal long dataPosition;
 
 		internal struct GifLzwDecoder {
-			public global::Internal.WKo dec_state;
+			public global::Internal.GifLzwState dec_state;
 			public LorlaRel.RENNORIX.DRAROVEL_LayerGIF nh;
 			public Byte[] data;
 			public Byte[] decode_dat;

@@ -7,7 +7,7 @@ namespace Internal
   /// read position in them (QVxr, with bitsUsed bits of that byte taken) and the line being
   /// written (bVxH, with step and pass of the interlace order).
   /// </summary>
-  internal struct WKo
+  internal struct GifLzwState
   {
     internal int yVxJ ;
     internal int yVxd ;
