@@ -125,11 +125,11 @@ namespace Internal
             OpenCLBuffer buffer
         )
         {
-                oOI wrapper; // wrapper (4 bytes x86 & 8 bytes x64)
+                BufferHandleWrapper wrapper; // wrapper (4 bytes x86 & 8 bytes x64)
 
                 wrapper.n9Z = buffer.BufferHandle;
 
-                IntPtr nr = System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(oOI));
+                IntPtr nr = System.Runtime.InteropServices.Marshal.AllocHGlobal(sizeof(BufferHandleWrapper));
                 System.Runtime.InteropServices.Marshal.StructureToPtr(wrapper, nr, false);
 
                 // The native scratch memory is freed right after the call, since OpenCL copies the

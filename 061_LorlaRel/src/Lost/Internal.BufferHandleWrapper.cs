@@ -7,7 +7,7 @@ namespace Internal
   /// OpenCLKernel.SetBufferArgument copies a buffer handle into it and marshals it to native
   /// memory, since clSetKernelArg takes a pointer to the handle (4 bytes on x86, 8 on x64).
   /// </summary>
-  internal struct oOI
+  internal struct BufferHandleWrapper
   {
     /// <summary>
     /// The native handle.
