@@ -15,7 +15,7 @@ namespace Internal
         /// When _EPSG is -1, _wktname, _WGS84_a and _WGS84_e carry the ellipsoid. For example,
         /// NAD27 passes 6378206.4 and 294.978698213898, which gives a flattening of about 1/294.98.
         /// </summary>
-        public virtual oPQ Add(int _EPSG, string _wktid, string _wktname,
+        public virtual LegacyDatum Add(int _EPSG, string _wktid, string _wktname,
                         double _WGS84_a, double _WGS84_e)
         {
             // The lock spans building the entry and appending it, so concurrent Add calls cannot
@@ -23,10 +23,10 @@ namespace Internal
             LockThread();
             try
             {
-                oPQ res;
+                LegacyDatum res;
                 // uniqueWkt derives the stored name from both the code and _wktid, so the name
                 // kept may differ from the one passed in.
-                res = new oPQ(_EPSG, uniqueWkt(_EPSG, _wktid),
+                res = new LegacyDatum(_EPSG, uniqueWkt(_EPSG, _wktid),
                                      _wktname, _WGS84_a, _WGS84_e);
                 base.Add(res);
                 return res;
@@ -56,14 +56,14 @@ namespace Internal
         }
 
         /// <summary>
-        /// Returns null when the match found is not an oPQ, because of the as cast.
+        /// Returns null when the match found is not an LegacyDatum, because of the as cast.
         /// </summary>
-        public virtual oPQ ByWKT(string _wktid)
+        public virtual LegacyDatum ByWKT(string _wktid)
         {
             LockThread();
             try
             {
-                return base.ByWKT(_wktid) as oPQ;
+                return base.ByWKT(_wktid) as LegacyDatum;
             }
             finally
             {

@@ -6,7 +6,7 @@ namespace Internal
   /// semi-major axis and its inverse flattening (for example NAD27: Clarke_1866, 6378206.4,
   /// 294.978698213898).
   /// </summary>
-  internal class oPQ : LorlaRel.RENNORIX.DRAROVEL_CSAbstract
+  internal class LegacyDatum : LorlaRel.RENNORIX.DRAROVEL_CSAbstract
   {
     /// <summary>
     /// Ellipsoid name; empty when the datum is given by its EPSG code.
@@ -23,7 +23,7 @@ namespace Internal
     /// </summary>
     public double InverseFlattening ;
 
-    public oPQ( int _epsg, string _wkt, string _ellipsoid, double _a, double _rf )
+    public LegacyDatum( int _epsg, string _wkt, string _ellipsoid, double _a, double _rf )
       : base( _epsg, _wkt )
     {
       EllipsoidName = _ellipsoid ;
