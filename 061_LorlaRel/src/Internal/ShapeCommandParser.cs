@@ -8,7 +8,7 @@ namespace Internal
 #pragma warning disable 1591
 class ShapeCommandParser
 {
-	private pAN state ; private   pAN savedState ;
+	private ShapeCommandParserState state ; private   ShapeCommandParserState savedState ;
 	private   bool blockMode ;
 	public ShapeCommandParser()
 	{
@@ -63,7 +63,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 			blockMode = false;
 			// A comment left open by an earlier call counts as closed at the start of a new call.
 			// Otherwise the first line would be skipped.
-			if (state==pAN.N_COMMENT) state =savedState;
+			if (state==ShapeCommandParserState.N_COMMENT) state =savedState;
 			ctx.sb =new StringBuilder();
 			try
 			{
@@ -85,7 +85,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 						ctx.c=text[ctx.i];
 						switch (state)
 						{
-							case pAN.N_INITIAL:
+							case ShapeCommandParserState.N_INITIAL:
 							{
 								#region Body case N_INITIAL
 								switch (ctx.c)
@@ -111,7 +111,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 									}
 									case '(':
 									{
-										state = pAN.N_RECORD_NAME;
+										state = ShapeCommandParserState.N_RECORD_NAME;
 										// The state is switched before the name is checked, so a
 										// failed name check still wins and leaves the parser in
 										// the error state.
@@ -127,14 +127,14 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 								break;
 								#endregion
 							}
-							case pAN.N_COMMENT:
+							case ShapeCommandParserState.N_COMMENT:
 							{
 								#region Body case N_COMMENT
 								if (ctx.c=='\n'){state=savedState;}
 								break;
 								#endregion
 							}
-							case pAN.N_RECORD_NAME:
+							case ShapeCommandParserState.N_RECORD_NAME:
 							{
 								#region Body case N_RECORD_NAME
 								// Each record counts its values from zero. The count is checked
@@ -155,7 +155,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 										// the end-of-record state and skips the value count check.
 										if (blockMode)
 										{
-											state=pAN.N_EOL;
+											state=ShapeCommandParserState.N_EOL;
 											blockMode=false;
 										}
 										else
@@ -180,12 +180,12 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 									case '\t':
 									case ' ':
 									{
-										state = pAN.N_PARAM_SEP;
+										state = ShapeCommandParserState.N_PARAM_SEP;
 										break;
 									}
 									default:
 									{
-										state = pAN.N_NAME;
+										state = ShapeCommandParserState.N_NAME;
 										AppendChar(ref ctx);
 										break;
 									}
@@ -193,7 +193,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 								break;
 								#endregion
 							}
-							case pAN.N_NAME:
+							case ShapeCommandParserState.N_NAME:
 							{
 								#region Body case N_NAME
 								switch (ctx.c)
@@ -209,7 +209,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 									case ' ':
 									case ',':
 									{
-										state = pAN.N_PARAM_SEP;
+										state = ShapeCommandParserState.N_PARAM_SEP;
 										CheckValue(ref ctx);
 										break;
 									}
@@ -232,7 +232,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 									case 'P':
 									{
 										AppendChar(ref ctx);
-										state = pAN.N_PARAM_SEP;
+										state = ShapeCommandParserState.N_PARAM_SEP;
 										CheckValue(ref ctx);
 										break;
 									}
@@ -240,7 +240,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 									// so it is included in the count.
 									case ')':
 									{
-										state = pAN.N_RECORD_END;
+										state = ShapeCommandParserState.N_RECORD_END;
 										CheckValue(ref ctx);
 										break;
 									}
@@ -253,7 +253,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 								break;
 								#endregion
 							}
-							case pAN.N_EOL:
+							case ShapeCommandParserState.N_EOL:
 							{
 								#region Body case N_EOL
 								switch (ctx.c)
@@ -274,7 +274,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 									// command name.
 									default:
 									{
-										state = pAN.N_INITIAL;
+										state = ShapeCommandParserState.N_INITIAL;
 										AppendChar(ref ctx);
 										break;
 									}
@@ -282,7 +282,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 								break;
 								#endregion
 							}
-							case pAN.N_PARAM_SEP:
+							case ShapeCommandParserState.N_PARAM_SEP:
 							{
 								#region Body case N_PARAM_SEP
 								switch (ctx.c)
@@ -302,12 +302,12 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 									}
 									case ')':
 									{
-										state = pAN.N_RECORD_END;
+										state = ShapeCommandParserState.N_RECORD_END;
 										break;
 									}
 									default:
 									{
-										state = pAN.N_NAME;
+										state = ShapeCommandParserState.N_NAME;
 										AppendChar(ref ctx);
 										break;
 									}
@@ -321,10 +321,10 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 						// count must match exactly. Otherwise there must be at least nov values,
 						// and an even number of them. For example, with nov 2, counts 2, 4 and 6
 						// pass, while 3 fails. With nov 6, a count of 4 fails.
-						if (state==pAN.N_RECORD_END)
+						if (state==ShapeCommandParserState.N_RECORD_END)
 						{
 
-							state = pAN.N_EOL;
+							state = ShapeCommandParserState.N_EOL;
 							if (ctx.nov==-3)
 							{
 								if ((ctx.anov!=3)&&(ctx.anov!=1))  SetError(ref ctx);
@@ -342,7 +342,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 								if ((ctx.anov<ctx.nov)||(ctx.anov%2!=0))  SetError(ref ctx);
 							}
 						}
-						else if (state==pAN.N_ERROR) break;
+						else if (state==ShapeCommandParserState.N_ERROR) break;
 
 						ctx.i++ ;
 					}
@@ -353,19 +353,19 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 				// At the end of the text, a name that was never followed by '(' is an error. A
 				// trailing value is checked without a ')'. Other open states still return true,
 				// and IsComplete reports whether a record is still open.
-				if (state!=pAN.N_ERROR)
+				if (state!=ShapeCommandParserState.N_ERROR)
 				{
 					#region Body switch
 					switch (state)
 					{
-						case pAN.N_INITIAL:
+						case ShapeCommandParserState.N_INITIAL:
 						{
 							SetError(ref ctx);
 							break;
 						}
-						case pAN.N_NAME:
+						case ShapeCommandParserState.N_NAME:
 						{
-							state = pAN.N_PARAM_SEP;
+							state = ShapeCommandParserState.N_PARAM_SEP;
 							CheckValue(ref ctx);
 							break;
 						}
@@ -390,13 +390,13 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		#region Body method Compact
 
 		ShapeCommandParser.CompactContext ctx = default(ShapeCommandParser.CompactContext);
-		pAN prev = pAN.N_EOL;
+		ShapeCommandParserState prev = ShapeCommandParserState.N_EOL;
 		string result;
 
 		ctx.owner = this;
 		
 		result="";
-		if (state==pAN.N_COMMENT) state =savedState;
+		if (state==ShapeCommandParserState.N_COMMENT) state =savedState;
 		ctx.sb =new StringBuilder();
 		ctx.sbres =new StringBuilder();
 		try
@@ -415,7 +415,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 					ctx.c=text[i];
 					switch (state)
 					{
-						case pAN.N_INITIAL:
+						case ShapeCommandParserState.N_INITIAL:
 						{
 							#region Body case N_INITIAL
 							switch (ctx.c)
@@ -427,7 +427,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 								}
 								case '(':
 								{
-									state = pAN.N_RECORD_NAME;
+									state = ShapeCommandParserState.N_RECORD_NAME;
 									CompactCommand(ref ctx);
 									break;
 								}
@@ -443,7 +443,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 
 							#endregion
 						}
-						case pAN.N_COMMENT:
+						case ShapeCommandParserState.N_COMMENT:
 						{
 							#region Body case N_COMMENT
 							if (ctx.c=='\n'){state=savedState;}
@@ -451,7 +451,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 
 							#endregion
 						}
-						case pAN.N_RECORD_NAME:
+						case ShapeCommandParserState.N_RECORD_NAME:
 						{
 							#region Body case N_RECORD_NAME
 							switch (ctx.c)
@@ -463,12 +463,12 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 								}
 								case ')':
 								{
-									state = pAN.N_RECORD_END;
+									state = ShapeCommandParserState.N_RECORD_END;
 									break;
 								}
 								default:
 								{
-									state = pAN.N_PARAM_SEP;
+									state = ShapeCommandParserState.N_PARAM_SEP;
 									break;
 								}
 							}
@@ -476,14 +476,14 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 
 							#endregion
 						}
-						case pAN.N_NAME:
+						case ShapeCommandParserState.N_NAME:
 						{
 							#region Body case N_NAME
 							break;
 
 							#endregion
 						}
-						case pAN.N_EOL:
+						case ShapeCommandParserState.N_EOL:
 						{
 							#region Body case N_EOL
 							switch (ctx.c)
@@ -502,7 +502,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 								}
 								default:
 								{
-									state=pAN.N_INITIAL;
+									state=ShapeCommandParserState.N_INITIAL;
 									AppendChar(ref ctx);
 									break;
 								}
@@ -511,7 +511,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 
 							#endregion
 						}
-						case pAN.N_PARAM_SEP:
+						case ShapeCommandParserState.N_PARAM_SEP:
 						{
 							#region Body case N_PARAM_SEP
 							switch (ctx.c)
@@ -523,7 +523,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 								}
 								case ')':
 								{
-									state=pAN.N_RECORD_END;
+									state=ShapeCommandParserState.N_RECORD_END;
 									break;
 								}
 								default:
@@ -540,17 +540,17 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 					#region Body switch
 					switch (state)
 					{
-						case pAN.N_INITIAL:
+						case ShapeCommandParserState.N_INITIAL:
 						{
 							break;
 						}
 
 						// Whitespace between records is dropped, except the newline that ends a
 						// comment. Comment text is still appended by the default branch.
-						case pAN.N_EOL:
+						case ShapeCommandParserState.N_EOL:
 						{
 							if ( ctx.c != '\r' && ctx.c != '\n' && ctx.c != '\t' &&
-															 ctx.c != ' ' || prev==pAN.N_COMMENT )
+															 ctx.c != ' ' || prev==ShapeCommandParserState.N_COMMENT )
 															  ctx.sbres.Append ( ctx.c );
 							break;
 						}
@@ -563,7 +563,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 
 					#endregion
 
-					if (state==pAN.N_RECORD_END)state =pAN.N_EOL;
+					if (state==ShapeCommandParserState.N_RECORD_END)state =ShapeCommandParserState.N_EOL;
 					prev=state;
 
 					i ++ ;
@@ -589,13 +589,13 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		#region Body method Format
 
 		ShapeCommandParser.FormatContext ctx = default(ShapeCommandParser.FormatContext);
-		pAN prev = pAN.N_EOL;
+		ShapeCommandParserState prev = ShapeCommandParserState.N_EOL;
 		string result;
 
 		ctx.owner = this;
 		
 		result="";
-		if (state==pAN.N_COMMENT) state =savedState;
+		if (state==ShapeCommandParserState.N_COMMENT) state =savedState;
 		ctx.sb =new StringBuilder();
 		ctx.sbres =new StringBuilder();
 		try
@@ -614,7 +614,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 					ctx.c=text[i];
 					switch (state)
 					{
-						case pAN.N_INITIAL:
+						case ShapeCommandParserState.N_INITIAL:
 						{
 							#region Body case N_INITIAL
 							switch (ctx.c)
@@ -626,7 +626,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 								}
 								case '(':
 								{
-									state = pAN.N_RECORD_NAME;
+									state = ShapeCommandParserState.N_RECORD_NAME;
 									FormatCommand(ref ctx);
 									break;
 								}
@@ -640,7 +640,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 
 							#endregion
 						}
-						case pAN.N_COMMENT:
+						case ShapeCommandParserState.N_COMMENT:
 						{
 							#region Body case N_COMMENT
 							if (ctx.c=='\n'){state=savedState;}
@@ -648,7 +648,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 
 							#endregion
 						}
-						case pAN.N_RECORD_NAME:
+						case ShapeCommandParserState.N_RECORD_NAME:
 						{
 							#region Body case N_RECORD_NAME
 							switch (ctx.c)
@@ -660,12 +660,12 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 								}
 								case ')':
 								{
-									state = pAN.N_RECORD_END;
+									state = ShapeCommandParserState.N_RECORD_END;
 									break;
 								}
 								default:
 								{
-									state = pAN.N_PARAM_SEP;
+									state = ShapeCommandParserState.N_PARAM_SEP;
 									break;
 								}
 							}
@@ -673,14 +673,14 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 
 							#endregion
 						}
-						case pAN.N_NAME:
+						case ShapeCommandParserState.N_NAME:
 						{
 							#region Body case N_NAME
 							break;
 
 							#endregion
 						}
-						case pAN.N_EOL:
+						case ShapeCommandParserState.N_EOL:
 						{
 							#region Body case N_EOL
 							switch (ctx.c)
@@ -704,7 +704,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 								}
 								default:
 								{
-									state=pAN.N_INITIAL;
+									state=ShapeCommandParserState.N_INITIAL;
 									AppendChar(ref ctx);
 									break;
 								}
@@ -713,7 +713,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 
 							#endregion
 						}
-						case pAN.N_PARAM_SEP:
+						case ShapeCommandParserState.N_PARAM_SEP:
 						{
 							#region Body case N_PARAM_SEP
 							switch (ctx.c)
@@ -725,7 +725,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 								}
 								case ')':
 								{
-									state=pAN.N_RECORD_END;
+									state=ShapeCommandParserState.N_RECORD_END;
 									break;
 								}
 								default:
@@ -742,12 +742,12 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 					// Characters between records are not copied, except the newline that ends a
 					// comment. Name characters reach the output through FormatCommand, so only the
 					// '(' onward is appended here.
-					if (((state!=pAN.N_INITIAL)&&(state!=pAN.N_EOL))||(prev==pAN.N_COMMENT)) ctx.sbres.Append ( ctx.c );
+					if (((state!=ShapeCommandParserState.N_INITIAL)&&(state!=ShapeCommandParserState.N_EOL))||(prev==ShapeCommandParserState.N_COMMENT)) ctx.sbres.Append ( ctx.c );
 					prev=state;
-					if (state==pAN.N_RECORD_END)
+					if (state==ShapeCommandParserState.N_RECORD_END)
 					{
 						ctx.sbres.Append ( "\r\n" );
-						state=pAN.N_EOL;
+						state=ShapeCommandParserState.N_EOL;
 					}
 
 					i ++ ;
@@ -774,7 +774,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 
 		bool result;
 
-		return (result= (state==pAN.N_EOL)||(state==pAN.N_COMMENT)&&(savedState==pAN.N_EOL)) ;
+		return (result= (state==ShapeCommandParserState.N_EOL)||(state==ShapeCommandParserState.N_COMMENT)&&(savedState==ShapeCommandParserState.N_EOL)) ;
 		#endregion
 	}
 
@@ -783,8 +783,8 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		#region Body method Reset
 		// Starting in the end-of-record state makes the first non-blank character begin a command
 		// name.
-		state =pAN.N_EOL;
-		savedState =pAN.N_EOL;
+		state =ShapeCommandParserState.N_EOL;
+		savedState =ShapeCommandParserState.N_EOL;
 		blockMode = false;
 		#endregion
 	}
@@ -806,7 +806,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		ctx.res = false;
 		// The span runs from the token start up to, but not including, the current character.
 		ctx._err_l = ctx.i-ctx._err_s;
-		ctx.owner.state =pAN.N_ERROR;
+		ctx.owner.state =ShapeCommandParserState.N_ERROR;
 		#endregion
 	}
 
@@ -815,7 +815,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		#region Body method EnterComment
 
 		ctx.owner.savedState =ctx.owner.state;
-		ctx.owner.state =pAN.N_COMMENT;
+		ctx.owner.state =ShapeCommandParserState.N_COMMENT;
 		#endregion
 	}
 
@@ -999,7 +999,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		#region Body method EnterComment
 
 		ctx.owner.savedState =ctx.owner.state;
-		ctx.owner.state =pAN.N_COMMENT;
+		ctx.owner.state =ShapeCommandParserState.N_COMMENT;
 		#endregion
 	}
 
@@ -1097,7 +1097,7 @@ avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 		#region Body method EnterComment
 
 		ctx.owner.savedState =ctx.owner.state;
-		ctx.owner.state =pAN.N_COMMENT;
+		ctx.owner.state =ShapeCommandParserState.N_COMMENT;
 		#endregion
 	}
 

@@ -5,7 +5,7 @@ namespace Internal
   /// in its name, in a parameter name, after a parameter separator, at the end of a record or of
   /// a line, inside a comment, or failed.
   /// </summary>
-  internal enum pAN
+  internal enum ShapeCommandParserState
   {
     N_INITIAL,
     N_RECORD_NAME,
