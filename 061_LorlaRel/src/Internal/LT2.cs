@@ -107,7 +107,7 @@ namespace Internal
 
 			NDHA();
 
-			FDs1 = new pTI();
+			FDs1 = new SvgPathHeader();
 		}
 
 		#endregion Stack related methods
@@ -688,45 +688,45 @@ namespace Internal
 				while ( mDsV.Position < RTL.TStreamExtender.Size( mDsV ) )
 				{
 					// retrieve path data
-					( FDs1 as pTI ).yDHu( mDsV );
+					( FDs1 as SvgPathHeader ).yDHu( mDsV );
 
 					// path opcode
-					if ( ( FDs1 as pTI ).CDHd == 0 )
+					if ( ( FDs1 as SvgPathHeader ).CDHd == 0 )
 					{
 						break ;
 					}
 
 					// set the background color
-					_r.CanvasBrush.Color = TDsO( ref _localStackItem, DRAROVEL_Color.FromARGB( ( FDs1 as pTI ).VDHv ) );
+					_r.CanvasBrush.Color = TDsO( ref _localStackItem, DRAROVEL_Color.FromARGB( ( FDs1 as SvgPathHeader ).VDHv ) );
 
 					// set the background style
-					_r.CanvasBrush.Style = ( FDs1 as pTI ).TDHj ;
+					_r.CanvasBrush.Style = ( FDs1 as SvgPathHeader ).TDHj ;
 
 					// set the pen color
-					if ( ( FDs1 as pTI ).cDHY == 0 )
+					if ( ( FDs1 as SvgPathHeader ).cDHY == 0 )
 						_r.CanvasPen.Width = 0 ;
 					else
-						_r.CanvasPen.Width = (int)RTL.__Global.Max( 1, RTL.__Global.RoundS( ( ( FDs1 as pTI ).cDHY / 1000.0 ) * _scale ) );
+						_r.CanvasPen.Width = (int)RTL.__Global.Max( 1, RTL.__Global.RoundS( ( ( FDs1 as SvgPathHeader ).cDHY / 1000.0 ) * _scale ) );
 
-					_r.CanvasPen.Style = ( FDs1 as pTI ).PDHH ;
-					_r.CanvasPen.Color = DRAROVEL_Color.FromARGB( ( FDs1 as pTI ).FDHN ) ;
+					_r.CanvasPen.Style = ( FDs1 as SvgPathHeader ).PDHH ;
+					_r.CanvasPen.Color = DRAROVEL_Color.FromARGB( ( FDs1 as SvgPathHeader ).FDHN ) ;
 					if ( _r.CanvasPen.Style != DRAROVEL_PenStyle.Clear )
 					{
-						_r.CanvasPen.Color = NDsS( ref _localStackItem, DRAROVEL_Color.FromARGB( ( FDs1 as pTI ).FDHN ) );
+						_r.CanvasPen.Color = NDsS( ref _localStackItem, DRAROVEL_Color.FromARGB( ( FDs1 as SvgPathHeader ).FDHN ) );
 					}
 
 					// A filled shape outlines in the fill-mapped colour, so TDsO replaces the NDsS
 					// choice made just above.
 					if ( _r.CanvasBrush.Style != DRAROVEL_BrushStyle.Clear )
-						_r.CanvasPen.Color = TDsO( ref _localStackItem, DRAROVEL_Color.FromARGB( ( FDs1 as pTI ).FDHN ) );
+						_r.CanvasPen.Color = TDsO( ref _localStackItem, DRAROVEL_Color.FromARGB( ( FDs1 as SvgPathHeader ).FDHN ) );
 
 					// set the pen style
-					_r.CanvasPen.LineCap  = ( FDs1 as pTI ).CDHs ;
-					_r.CanvasPen.LineJoin = ( FDs1 as pTI ).MDHK ;
+					_r.CanvasPen.LineCap  = ( FDs1 as SvgPathHeader ).CDHs ;
+					_r.CanvasPen.LineJoin = ( FDs1 as SvgPathHeader ).MDHK ;
 
 					// A closed filled path with no stroke gets a 1-pixel pen in the brush colour,
 					// so its edge is drawn in the fill colour.
-					if ( ( ( FDs1 as pTI ).CDHd == 2 ) && ( _r.CanvasBrush.Style != DRAROVEL_BrushStyle.Clear ) )
+					if ( ( ( FDs1 as SvgPathHeader ).CDHd == 2 ) && ( _r.CanvasBrush.Style != DRAROVEL_BrushStyle.Clear ) )
 						if ( _r.CanvasPen.Style == DRAROVEL_PenStyle.Clear )
 					{
 						_r.CanvasPen.Style = DRAROVEL_PenStyle.Solid;
@@ -735,17 +735,17 @@ namespace Internal
 					}
 
 					// is it retreived path?
-					if ( ( FDs1 as pTI ).uDH2 > 0 )
+					if ( ( FDs1 as SvgPathHeader ).uDH2 > 0 )
 					{
-						if ( ( ( FDs1 as pTI ).CDHd == 1 ) || ( ( FDs1 as pTI ).CDHd == 2 ) || ( ( FDs1 as pTI ).CDHd == 4 ) )
+						if ( ( ( FDs1 as SvgPathHeader ).CDHd == 1 ) || ( ( FDs1 as SvgPathHeader ).CDHd == 2 ) || ( ( FDs1 as SvgPathHeader ).CDHd == 4 ) )
 						{
 							// retreive a polyline data
-							if ( ( FDs1 as pTI ).uDH2 > ( ( _pts != null ) ? _pts.Length : 0 ) - 1 )
+							if ( ( FDs1 as SvgPathHeader ).uDH2 > ( ( _pts != null ) ? _pts.Length : 0 ) - 1 )
 							{
-								System.Array.Resize<PointF>( ref _pts, ( FDs1 as pTI ).uDH2 );
+								System.Array.Resize<PointF>( ref _pts, ( FDs1 as SvgPathHeader ).uDH2 );
 							}
 
-							for ( int i = 0 ; i < ( FDs1 as pTI ).uDH2 ; i++ )
+							for ( int i = 0 ; i < ( FDs1 as SvgPathHeader ).uDH2 ; i++ )
 							{
 								mDsV.ReadDouble( ref _tx )                      ;
 								mDsV.ReadDouble( ref _ty )                      ;
@@ -763,7 +763,7 @@ namespace Internal
 							}
 
 							// retreive a subpolylines number
-							if ( ( FDs1 as pTI ).CDHd == 4 )
+							if ( ( FDs1 as SvgPathHeader ).CDHd == 4 )
 							{
 								mDsV.ReadInteger( ref _ptsCount )                         ;
 								System.Array.Resize<int>( ref _arcs, _ptsCount );
@@ -772,14 +772,14 @@ namespace Internal
 							}
 
 							// renderable path?
-							if ( ( FDs1 as pTI ).jDHI == 0 )
+							if ( ( FDs1 as SvgPathHeader ).jDHI == 0 )
 								continue ;
 
-							if ( ( FDs1 as pTI ).CDHd == 1 )
+							if ( ( FDs1 as SvgPathHeader ).CDHd == 1 )
 							{
-								if ( ( FDs1 as pTI ).TDHj == DRAROVEL_BrushStyle.Clear )
+								if ( ( FDs1 as SvgPathHeader ).TDHj == DRAROVEL_BrushStyle.Clear )
 								{
-									_r.CanvasDrawPolyLine( _pts, ( FDs1 as pTI ).uDH2 )                 ;
+									_r.CanvasDrawPolyLine( _pts, ( FDs1 as SvgPathHeader ).uDH2 )                 ;
 								}
 								else
 								{
@@ -787,21 +787,21 @@ namespace Internal
 									// The polygon is filled with a zero-width pen, and the outline
 									// is then drawn separately as a polyline with the real width.
 									_r.CanvasPen.Width = 0 ;
-									_r.CanvasDrawPolygon( _pts, ( FDs1 as pTI ).uDH2 )                     ;
+									_r.CanvasDrawPolygon( _pts, ( FDs1 as SvgPathHeader ).uDH2 )                     ;
 									_r.CanvasPen.Width = _penWidth ;
-									_r.CanvasDrawPolyLine( _pts, ( FDs1 as pTI ).uDH2 )                    ;
+									_r.CanvasDrawPolyLine( _pts, ( FDs1 as SvgPathHeader ).uDH2 )                    ;
 								}
 							}
 							else
-							if ( ( FDs1 as pTI ).CDHd == 2 )
+							if ( ( FDs1 as SvgPathHeader ).CDHd == 2 )
 							{
 								if ( _r.CanvasBrush.Style == DRAROVEL_BrushStyle.Clear )
 								{
-									_r.CanvasDrawPolyLine( _pts, ( FDs1 as pTI ).uDH2 );
+									_r.CanvasDrawPolyLine( _pts, ( FDs1 as SvgPathHeader ).uDH2 );
 								}
 								else
 								{
-									_r.CanvasDrawPolygon( _pts, ( FDs1 as pTI ).uDH2 );
+									_r.CanvasDrawPolygon( _pts, ( FDs1 as SvgPathHeader ).uDH2 );
 								}
 							}
 							else // multi-part path
@@ -816,7 +816,7 @@ namespace Internal
 						}
 						else
 						{
-							_r.CanvasFont.Color = TDsO( ref _localStackItem, DRAROVEL_Color.FromARGB( ( FDs1 as pTI ).VDHv ) );
+							_r.CanvasFont.Color = TDsO( ref _localStackItem, DRAROVEL_Color.FromARGB( ( FDs1 as SvgPathHeader ).VDHv ) );
 							_r.CanvasFont.Style = default( DRAROVEL_FontStyle );
 
 							// retrieve text data
@@ -859,7 +859,7 @@ namespace Internal
 								_textAngle += _rotation ;
 								// The text bytes are already consumed here, so skipping a hidden
 								// label keeps the stream aligned.
-								if ( ( FDs1 as pTI ).jDHI == 0 )
+								if ( ( FDs1 as SvgPathHeader ).jDHI == 0 )
 									continue ;
 
 								// Fonts that round to size 0 or 1 are not drawn.
@@ -1151,7 +1151,7 @@ namespace Internal
 
 			_style = PDst.Peek() as SvgStyleStackItem;
 
-			( FDs1 as pTI ).CDHd = _pathOp;
+			( FDs1 as SvgPathHeader ).CDHd = _pathOp;
 
 			_h1 = _style.iDHB.H;
 			_h2 = _style.iDHB.S;
@@ -1160,19 +1160,19 @@ namespace Internal
 			// stays 0.5.
 			_h4 = (float)( _style.RDHC * _style.bDH0 );
 
-			( FDs1 as pTI ).VDHv = DRAROVEL_Color.FromAHSL( _h4, _h1, _h2, _h3 ).ARGB ;
+			( FDs1 as SvgPathHeader ).VDHv = DRAROVEL_Color.FromAHSL( _h4, _h1, _h2, _h3 ).ARGB ;
 
 			if ( _style.VDHO == 1 )
-				( FDs1 as pTI ).TDHj = DRAROVEL_BrushStyle.Solid;
+				( FDs1 as SvgPathHeader ).TDHj = DRAROVEL_BrushStyle.Solid;
 			else
-				( FDs1 as pTI ).TDHj = DRAROVEL_BrushStyle.Clear;
+				( FDs1 as SvgPathHeader ).TDHj = DRAROVEL_BrushStyle.Clear;
 
 			_h1 = _style.LDHe.H;
 			_h2 = _style.LDHe.S;
 			_h3 = _style.LDHe.L;
 			_h4 = (float)( _style.PDHb * _style.bDH0 );
 
-			( FDs1 as pTI ).FDHN = DRAROVEL_Color.FromAHSL( _h4, _h1, _h2, _h3 ).ARGB;
+			( FDs1 as SvgPathHeader ).FDHN = DRAROVEL_Color.FromAHSL( _h4, _h1, _h2, _h3 ).ARGB;
 
 			// Stroke width is scaled by sqrt(|det|) of the current matrix, i.e. the mean axis
 			// scale. Example: scale(2) gives det 4, so width 2 becomes 4. It is stored times 1000
@@ -1181,39 +1181,39 @@ namespace Internal
 			{
 				// x and y scaling
 				_fw = _style.IDHP * RTL.__Global.Sqrt( RTL.__Global.Abs( _style.CDHo[ 0 ] * _style.CDHo[ 3 ] - _style.CDHo[ 2 ] * _style.CDHo[ 1 ] ) );
-				( FDs1 as pTI ).cDHY = (int)RTL.__Global.RoundS( ( _fw * 1000.0 ) + 1.0 );
+				( FDs1 as SvgPathHeader ).cDHY = (int)RTL.__Global.RoundS( ( _fw * 1000.0 ) + 1.0 );
 			}
 			else
 			{
-				( FDs1 as pTI ).cDHY = 0;  // pen will be hidden
+				( FDs1 as SvgPathHeader ).cDHY = 0;  // pen will be hidden
 				_style.GDHS = 0;
 			}
 
 			// LineCap
-			( FDs1 as pTI ).CDHs = ( _style.GDHq );
+			( FDs1 as SvgPathHeader ).CDHs = ( _style.GDHq );
 
 			// LineJoin
-			( FDs1 as pTI ).MDHK = ( _style.aDHQ );
+			( FDs1 as SvgPathHeader ).MDHK = ( _style.aDHQ );
 
 			// DashStyle
 			if ( _style.GDHS == 1 )
-				( FDs1 as pTI ).PDHH = _style.LDHk;
+				( FDs1 as SvgPathHeader ).PDHH = _style.LDHk;
 			else
-			if ( ( ( FDs1 as pTI ).CDHd == 2 ) ||
-				 ( ( FDs1 as pTI ).CDHd == 4 ) ) // closed path without stroke
+			if ( ( ( FDs1 as SvgPathHeader ).CDHd == 2 ) ||
+				 ( ( FDs1 as SvgPathHeader ).CDHd == 4 ) ) // closed path without stroke
 			{
 				if ( _style.VDHO == 1 )
-					( FDs1 as pTI ).PDHH = DRAROVEL_PenStyle.Clear;
+					( FDs1 as SvgPathHeader ).PDHH = DRAROVEL_PenStyle.Clear;
 			}
 
 			// points number
-			( FDs1 as pTI ).uDH2 = jDsn;
+			( FDs1 as SvgPathHeader ).uDH2 = jDsn;
 
 			// visibility
-			( FDs1 as pTI ).jDHI = _style.vDHc;
+			( FDs1 as SvgPathHeader ).jDHI = _style.vDHc;
 
 			// write path data
-			( FDs1 as pTI ).ADHx( mDsV );
+			( FDs1 as SvgPathHeader ).ADHx( mDsV );
 
 			// write points data
 			bDs8.SaveToStream( mDsV );
@@ -1241,8 +1241,8 @@ namespace Internal
 		public void GDsh(
 			 )
 		{
-			( FDs1 as pTI ).CDHd = 0; // break reading of path data
-			( FDs1 as pTI ).ADHx( mDsV );
+			( FDs1 as SvgPathHeader ).CDHd = 0; // break reading of path data
+			( FDs1 as SvgPathHeader ).ADHx( mDsV );
 		}
 
 		#region Elements parser

@@ -10,7 +10,7 @@ namespace Internal
   /// end the stream, and the drawing loop reads it back before each path. Its fields are written
   /// and read in the same order.
   /// </summary>
-  internal class pTI
+  internal class SvgPathHeader
   {
     /// <summary>Path opcode: 0 end of stream, 1 polyline, 2 closed path, 3 text, 4 path with sub-arcs.</summary>
     internal int CDHd ;
