@@ -44,9 +44,9 @@ namespace Internal {
         /// Returns the 4x4 identity: ones in NXv4, rXvg, XXv7 and JXvU, zeros in the other twelve
         /// fields.
         /// </summary>
-        public static tnN Identity()
+        public static SceneMatrix Identity()
         {
-          tnN result ;
+          SceneMatrix result ;
           
           result.NXv4 = 1.0f ;
           result.RXvf = 0.0f ;
@@ -75,9 +75,9 @@ namespace Internal {
         /// Full 4x4 product of m1 and m2. The order matters, because matrix multiplication does not
         /// commute.
         /// </summary>
-        public static tnN Multiply( tnN m1, tnN m2 )
+        public static SceneMatrix Multiply( SceneMatrix m1, SceneMatrix m2 )
         {
-          tnN result ;
+          SceneMatrix result ;
           
           result.NXv4 = m1.NXv4 * m2.NXv4 + m1.PXv9 * m2.RXvf + m1.xXvT * m2.gXvl + m1.pXv6 * m2.EXvy ;
           result.RXvf = m1.RXvf * m2.NXv4 + m1.rXvg * m2.RXvf + m1.vXv8 * m2.gXvl + m1.kXvi * m2.EXvy ;
@@ -106,7 +106,7 @@ namespace Internal {
         /// Treats v as a point with an implicit w of 1, so EXvy, CXvw and QXva add the translation.
         /// No perspective divide is done.
         /// </summary>
-        public static nn1 Transform( tnN m, nn1 v )
+        public static nn1 Transform( SceneMatrix m, nn1 v )
         {
           nn1 result ;
           
@@ -121,12 +121,12 @@ namespace Internal {
         /// ang.X fills the matrix named rotz, and ang.Z fills the one named rotx; the variable
         /// names do not match the axes they take.
         /// </summary>
-        public static tnN RotationFromAngles( LorlaRel.RENNORIX.DRAROVEL_SingleVector ang )
+        public static SceneMatrix RotationFromAngles( LorlaRel.RENNORIX.DRAROVEL_SingleVector ang )
         {
-          tnN rotx = Identity() ;
-          tnN roty = Identity() ;
-          tnN rotz = Identity() ;
-          tnN result = Identity() ;
+          SceneMatrix rotx = Identity() ;
+          SceneMatrix roty = Identity() ;
+          SceneMatrix rotz = Identity() ;
+          SceneMatrix result = Identity() ;
           
           rotz.rXvg = (float)LorlaRel.RTL.__Global.Cos( ang.X ) ;
           rotz.XXv7 = rotz.rXvg ;

@@ -224,7 +224,7 @@ namespace Internal {
         
         public string Name ;
         
-        public tnN Transformation ;
+        public SceneMatrix Transformation ;
         
         public SceneNode Parent ;
         

@@ -8,7 +8,7 @@ namespace Internal
   /// the native importer's matrix, which the scene reader copies as is.
   /// </summary>
   [System.Runtime.InteropServices.StructLayout( System.Runtime.InteropServices.LayoutKind.Sequential )]
-  internal struct tnN
+  internal struct SceneMatrix
   {
     public float NXv4 ;
     public float RXvf ;
