@@ -17,10 +17,10 @@ namespace Internal {
 				public eqg he;
 				public int ip;
 				public int i;
-				public TList<uqP> lap;
+				public TList<BoundaryNode> lap;
 				public TList<eqg> lhe;
 				public int cnt;
-				public TList<uqP> _nodes;
+				public TList<BoundaryNode> _nodes;
 				public TList<eqg> _edges;
 			} // FrameContext
 
@@ -28,7 +28,7 @@ namespace Internal {
 			/// Auxiliary structure used by PointExists.
 			/// </summary>
 			internal struct PointContext {
-				public TList<uqP> lap;
+				public TList<BoundaryNode> lap;
 				public DRAROVEL_Point pt;
 			} // PointContext
 
@@ -38,8 +38,8 @@ namespace Internal {
 				LorlaRel.RTL.__Global.FreeObject( ref _obj );
 			} // FreeObject
 
-			internal void SortOuterBounds(TList<uqP> _nodes) {
-				TList<uqP> nodes = _nodes;
+			internal void SortOuterBounds(TList<BoundaryNode> _nodes) {
+				TList<BoundaryNode> nodes = _nodes;
 				int minp, max1p, min1p;
 				int node1, node2, node6;
 				int changes;
@@ -242,7 +242,7 @@ namespace Internal {
 			/// _gap at a nearby interior point. The ring goes left to right along CtE9 nodes, right
 			/// to left along StEM nodes, and finally back to the start node.
 			/// </summary>
-			internal void AddOuterFrame( TList<uqP> _nodes, TList<eqg> _edges, double _gap) {
+			internal void AddOuterFrame( TList<BoundaryNode> _nodes, TList<eqg> _edges, double _gap) {
 				FrameContext st;
 				TList<int> nl;
 				eqg e, ne;
@@ -390,8 +390,8 @@ namespace Internal {
 			/// Emits CtE9 nodes in index order and then StEM nodes in reverse order. This traces
 			/// the upper chain forward and the lower chain back, giving one closed outline.
 			/// </summary>
-			internal DRAROVEL_ShapePolygon ExportPolygon( TList<uqP> _nodes ) {
-				TList<uqP> nodes = _nodes;
+			internal DRAROVEL_ShapePolygon ExportPolygon( TList<BoundaryNode> _nodes ) {
+				TList<BoundaryNode> nodes = _nodes;
 				DRAROVEL_ShapePolygon proc;
 				int i;
 
@@ -416,8 +416,8 @@ namespace Internal {
 			/// Each edge contributes its start node only. The ring is closed, so every end node is
 			/// the start of the next edge.
 			/// </summary>
-			internal DRAROVEL_ShapePolygon ExportPolygonWithHoles( TList<uqP> _nodes, TList<eqg> _edges) {
-				TList<uqP> nodes = _nodes;
+			internal DRAROVEL_ShapePolygon ExportPolygonWithHoles( TList<BoundaryNode> _nodes, TList<eqg> _edges) {
+				TList<BoundaryNode> nodes = _nodes;
 				TList<eqg> edges = _edges;
 				DRAROVEL_ShapePolygon proc;
 
@@ -517,14 +517,14 @@ namespace Internal {
 				DRAROVEL_TriangleUtils ta = this;
 				DRAROVEL_LayerVectorEnumerator en;
 				DRAROVEL_ShapePolygon proc = null;
-				TList<uqP> mpaLP;
-				uqP np;
+				TList<BoundaryNode> mpaLP;
+				BoundaryNode np;
 				DRAROVEL_Shape shp;
 				DRAROVEL_Point pt;
 				int k, j;
 				int klp, jlp;
 
-				mpaLP = new TList<uqP>();
+				mpaLP = new TList<BoundaryNode>();
 				try {
 					en = _layer.Loop().GetEnumerator();
 					try {
@@ -535,7 +535,7 @@ namespace Internal {
 								jlp = shp.GetPartSize( k ) - 1;
 								for ( j = 0; j <= jlp; j++ ) {
 									pt = shp.GetPoint( k, j );
-									np = new uqP();
+									np = new BoundaryNode();
 									np.utET = pt;
 									np.CtE9 = true;
 									np.StEM = true;
@@ -602,14 +602,14 @@ namespace Internal {
 			public DRAROVEL_ShapePolygon ConvexHull( DRAROVEL_Shape _shape, DRAROVEL_Shape _shape2, bool fix ) {
 				DRAROVEL_TriangleUtils ta = this;
 				DRAROVEL_ShapePolygon proc;
-				TList<uqP> mpaLP;
-				uqP np;
+				TList<BoundaryNode> mpaLP;
+				BoundaryNode np;
 				DRAROVEL_Point pt;
 				int k, j;
 				int klp, jlp;
 
 				proc = null;
-				mpaLP = new TList<uqP>();
+				mpaLP = new TList<BoundaryNode>();
 				try {
 					// FixShape runs only when fix is requested, the shape is a polygon and
 					// Topology is set; otherwise the points are read exactly as stored.
@@ -621,7 +621,7 @@ namespace Internal {
 						jlp = _shape.GetPartSize( k ) - 1;
 						for ( j = 0; j <= jlp; j++ ) {
 							pt = _shape.GetPoint( k, j );
-							np = new uqP();
+							np = new BoundaryNode();
 					
 							np.utET = pt;
 							np.CtE9 = true;
@@ -640,7 +640,7 @@ namespace Internal {
 							jlp = _shape2.GetPartSize( k ) - 1;
 							for ( j = 0; j <= jlp; j++ ) {
 								pt = _shape2.GetPoint( k, j );
-								np = new uqP();
+								np = new BoundaryNode();
 						
 								np.utET = pt;
 								np.CtE9 = true;
@@ -676,7 +676,7 @@ namespace Internal {
 				PointContext cstr;
 				DRAROVEL_LayerVectorEnumerator en;
 				DRAROVEL_ShapePolygon proc;
-				uqP np;
+				BoundaryNode np;
 				TList<eqg> mpaLE;
 				DRAROVEL_Shape shp;
 				int k, j;
@@ -687,7 +687,7 @@ namespace Internal {
 				proc = null;
 
 				cstr = new PointContext();
-				cstr.lap = new TList<uqP>();
+				cstr.lap = new TList<BoundaryNode>();
 				try {
 					en = _layer.Loop().GetEnumerator();
 					try {
@@ -701,7 +701,7 @@ namespace Internal {
 									if( PointExists( ref cstr ) )
 										continue;
 
-									np = new uqP();
+									np = new BoundaryNode();
 									np.utET = cstr.pt;
 									np.CtE9 = true;
 									np.StEM = true;
@@ -781,15 +781,15 @@ namespace Internal {
 			public DRAROVEL_ShapePolygon ConcaveHull( DRAROVEL_Shape _shape, DRAROVEL_Shape _shape2, double _gap, bool fix) {
 				DRAROVEL_TriangleUtils ta = this;
 				DRAROVEL_ShapePolygon proc;
-				TList<uqP> mpaLP;
-				uqP np;
+				TList<BoundaryNode> mpaLP;
+				BoundaryNode np;
 				DRAROVEL_Point pt;
 				TList<eqg> mpaLE;
 				int k, j;
 				int klp, jlp;
 
 				proc = null;
-				mpaLP = new TList<uqP>();
+				mpaLP = new TList<BoundaryNode>();
 				try {
 					if ( ( _shape.ShapeType == DRAROVEL_ShapeType.Polygon ) && fix )
 						if (Topology != null)
@@ -799,7 +799,7 @@ namespace Internal {
 						jlp = _shape.GetPartSize( k ) - 1;
 						for ( j = 0; j <= jlp; j++ ) {
 							pt = _shape.GetPoint( k, j );
-							np = new uqP();
+							np = new BoundaryNode();
 					
 							np.utET = pt;
 							np.CtE9 = true;
@@ -817,7 +817,7 @@ namespace Internal {
 							jlp = _shape2.GetPartSize( k ) - 1;
 							for ( j = 0; j <= jlp; j++ ) {
 								pt = _shape2.GetPoint( k, j );
-								np = new uqP();
+								np = new BoundaryNode();
 						
 								np.utET = pt;
 								np.CtE9 = true;

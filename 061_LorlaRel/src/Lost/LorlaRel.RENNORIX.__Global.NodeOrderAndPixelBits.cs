@@ -9,7 +9,7 @@ namespace LorlaRel.RENNORIX
         ///   Orders boundary nodes of DRAROVEL_TriangleUtils by X, then by Y, so that the left and
         ///   right ends come first and last and coincident points lie next to each other.
         /// </summary>
-        internal static int Rs(global::Internal.uqP a_v1, global::Internal.uqP a_v2)
+        internal static int Rs(global::Internal.BoundaryNode a_v1, global::Internal.BoundaryNode a_v2)
         {
             if (a_v1.utET.X < a_v2.utET.X)
                 return -1;

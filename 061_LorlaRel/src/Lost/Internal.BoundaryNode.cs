@@ -6,7 +6,7 @@ namespace Internal
     ///   Node of an outer boundary built by DRAROVEL_TriangleUtils: the point, and whether it
     ///   lies on the upper (CtE9) and on the lower (StEM) chain of the boundary.
     /// </summary>
-    internal class uqP
+    internal class BoundaryNode
     {
         public DRAROVEL_Point utET;
         public bool CtE9;
