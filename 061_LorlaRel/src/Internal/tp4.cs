@@ -48,7 +48,7 @@ namespace Internal
 		/// Vertices sorted by X, then by Y within equal X; PpOH maps a sorted slot back to a vertex
 		/// index.
 		/// </summary>
-		private  spO[] sortedVertices ;
+		private  TriangulatorSortedSlot[] sortedVertices ;
 		private  gpF[] triangles ;
 		private  LorlaRel.RENNORIX.DRAROVEL_SingleVector[] triangleValues ;
 		/// <summary>
@@ -734,7 +734,7 @@ namespace Internal
 		}
 		protected internal override void doDestroy() /* override */ {
 			System.Array.Resize<Epm>(ref vertices,0) ; 
-			System.Array.Resize<spO>(ref sortedVertices,0) ; 
+			System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices,0) ; 
 			System.Array.Resize<gpF>(ref triangles,0) ; 
 			System.Array.Resize<Opc>(ref contours,0) ; 
 			System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues,0) ; 
@@ -762,7 +762,7 @@ namespace Internal
 			KpXL = 0;
 			System.Array.Resize<Epm>(ref vertices,0) ; 
 			System.Array.Resize<Epm>(ref vertices,32) ; 
-			System.Array.Resize<spO>(ref sortedVertices,32) ; 
+			System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices,32) ; 
 			System.Array.Resize<gpF>(ref triangles,32) ; 
 			System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues,32) ; 
 			System.Array.Resize<Wps>(ref triangleIndices,32) ; 
@@ -796,7 +796,7 @@ namespace Internal
 			if(((((vertices == null) ? 0 : vertices.Length) - 1 + 1) == vertexCount) ){
 				System.Array.Resize<Epm>(ref vertices, 2 * (((vertices == null) ? 0 : vertices.Length)
 					- 1 + 1)) ; 
-				System.Array.Resize<spO>(ref sortedVertices, 2 * (((sortedVertices == null) ? 0 : sortedVertices.Length)
+				System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices, 2 * (((sortedVertices == null) ? 0 : sortedVertices.Length)
 					- 1 + 1)) ; 
 			};
 			vertices[vertexCount].cpSm = vertexCount;
@@ -848,7 +848,7 @@ namespace Internal
 			if(((((vertices == null) ? 0 : vertices.Length) - 1 + 1) == vertexCount) ){
 				System.Array.Resize<Epm>(ref vertices, 2 * (((vertices == null) ? 0 : vertices.Length)
 					- 1 + 1)) ; 
-				System.Array.Resize<spO>(ref sortedVertices, 2 * (((sortedVertices == null) ? 0 : sortedVertices.Length)
+				System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices, 2 * (((sortedVertices == null) ? 0 : sortedVertices.Length)
 					- 1 + 1)) ; 
 			};
 			vertices[vertexCount].cpSm = vertexCount;
@@ -906,7 +906,7 @@ namespace Internal
 			if(((((vertices == null) ? 0 : vertices.Length) - 1 + 1) == vertexCount) ){
 				System.Array.Resize<Epm>(ref vertices, 2 * (((vertices == null) ? 0 : vertices.Length)
 					- 1 + 1)) ; 
-				System.Array.Resize<spO>(ref sortedVertices, 2 * (((sortedVertices == null) ? 0 : sortedVertices.Length)
+				System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices, 2 * (((sortedVertices == null) ? 0 : sortedVertices.Length)
 					- 1 + 1)) ; 
 			};
 			vertices[vertexCount].cpSm = vertexCount;

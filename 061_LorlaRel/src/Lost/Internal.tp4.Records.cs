@@ -44,7 +44,7 @@ namespace Internal
   /// <summary>
   /// A slot of tp4's vertices sorted by X, then Y.
   /// </summary>
-  internal struct spO
+  internal struct TriangulatorSortedSlot
   {
     /// <summary>Index of the vertex in this slot.</summary>
     public int PpOH ;
