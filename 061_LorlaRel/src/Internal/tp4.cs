@@ -49,7 +49,7 @@ namespace Internal
 		/// index.
 		/// </summary>
 		private  TriangulatorSortedSlot[] sortedVertices ;
-		private  gpF[] triangles ;
+		private  TriangulatorTriangle[] triangles ;
 		private  LorlaRel.RENNORIX.DRAROVEL_SingleVector[] triangleValues ;
 		/// <summary>
 		/// Vertex indexes of each emitted triangle, parallel to triangles and triangleValues; all
@@ -442,7 +442,7 @@ namespace Internal
 			if (current == null) length = 0;
 			else length = current.Length;
 			if(((length - 1 + 1) == triangleCount) ){
-				System.Array.Resize<gpF>(ref triangles, 2 * (((current == null) ? 0 : current.Length) - 1 + 1));
+				System.Array.Resize<TriangulatorTriangle>(ref triangles, 2 * (((current == null) ? 0 : current.Length) - 1 + 1));
 				System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues, 2 * (((triangleValues == null) ? 0 : triangleValues.Length) - 1 + 1));
 				System.Array.Resize<Wps>(ref triangleIndices, 2 * (((triangleIndices == null) ? 0 : triangleIndices.Length) - 1 + 1));
 			};
@@ -735,7 +735,7 @@ namespace Internal
 		protected internal override void doDestroy() /* override */ {
 			System.Array.Resize<Epm>(ref vertices,0) ; 
 			System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices,0) ; 
-			System.Array.Resize<gpF>(ref triangles,0) ; 
+			System.Array.Resize<TriangulatorTriangle>(ref triangles,0) ; 
 			System.Array.Resize<Opc>(ref contours,0) ; 
 			System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues,0) ; 
 			System.Array.Resize<Wps>(ref triangleIndices,0) ; 
@@ -763,7 +763,7 @@ namespace Internal
 			System.Array.Resize<Epm>(ref vertices,0) ; 
 			System.Array.Resize<Epm>(ref vertices,32) ; 
 			System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices,32) ; 
-			System.Array.Resize<gpF>(ref triangles,32) ; 
+			System.Array.Resize<TriangulatorTriangle>(ref triangles,32) ; 
 			System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues,32) ; 
 			System.Array.Resize<Wps>(ref triangleIndices,32) ; 
 			System.Array.Resize<Opc>(ref contours,1) ; 

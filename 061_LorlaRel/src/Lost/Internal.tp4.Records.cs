@@ -57,7 +57,7 @@ namespace Internal
   /// <summary>
   /// A triangle emitted by tp4: the coordinates of its three corners.
   /// </summary>
-  internal struct gpF
+  internal struct TriangulatorTriangle
   {
     /// <summary>X of the first corner.</summary>
     public double EpO1 ;
