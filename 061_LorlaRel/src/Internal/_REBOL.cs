@@ -103,7 +103,7 @@ namespace  LorlaRel.RENNORIX
 		protected internal override  void setUp ( )
 		{
 			DRAROVEL_LayerGIF _gis = this ;
-			global::Internal.vK5 _header = new global::Internal.vK5();
+			global::Internal.GifHeader _header = new global::Internal.GifHeader();
 			global::Internal.GifScreenDescriptor _screen = new global::Internal.GifScreenDescriptor();
 			global::Internal.GifImageDescriptor _image = new global::Internal.GifImageDescriptor();
 			int _size ;

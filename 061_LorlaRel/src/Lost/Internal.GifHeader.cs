@@ -4,7 +4,7 @@ namespace Internal
   /// Header of a GIF file as DRAROVEL_LayerGIF reads it: the signature (rVxE, "GIF") and the
   /// version (vVxY), three bytes each.
   /// </summary>
-  internal struct vK5
+  internal struct GifHeader
   {
     internal byte[] rVxE ;
     internal byte[] vVxY ;
