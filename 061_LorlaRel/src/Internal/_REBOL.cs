@@ -47,7 +47,7 @@ namespace Internal {
 		internal string IVfU;
 		internal int pVf0;
 		internal int jVf3;
-		internal vKv[] MVfm;
+		internal GdfComplexMember[] MVfm;
 		internal int UVf8;
 		internal string[] SVfB;
 	}

@@ -642,7 +642,7 @@ namespace LorlaRel.RENNORIX
             sdata.jVf3 = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
             if (sdata.jVf3 > 0)
             {
-                System.Array.Resize<global::Internal.vKv>(ref sdata.MVfm, sdata.jVf3);
+                System.Array.Resize<global::Internal.GdfComplexMember>(ref sdata.MVfm, sdata.jVf3);
                 {
                     int lastIdx = sdata.jVf3 - 1;
                     for (i = 0; i <= lastIdx; i++)

@@ -4,7 +4,7 @@ namespace Internal
   /// One member of a GDF complex feature (GdfComplexFeature.MVfm), written from DRAROVEL_LayerGDF's use:
   /// the member's kind (GVfF: point, line or area) and its id (fVfv).
   /// </summary>
-  internal struct vKv
+  internal struct GdfComplexMember
   {
     internal int GVfF ;
     internal string fVfv ;
