@@ -676,7 +676,7 @@ namespace LorlaRel.RENNORIX
             #endregion var
             try
             {
-                global::Internal.yK1 hData;
+                global::Internal.GdfHeader hData;
                 hData.EVf6 = (int)lLayerGDF.readInt(ref pos, 2);
                 hData.SVfu = lLayerGDF.readStr(ref pos, 20);
                 hData.kVfJ = lLayerGDF.readStr(ref pos, 10);

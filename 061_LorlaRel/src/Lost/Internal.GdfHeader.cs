@@ -4,7 +4,7 @@ namespace Internal
   /// Header record of a GDF file, written from DRAROVEL_LayerGDF's use (readHeader reads it
   /// field by field and builds the layer's header text from kVfJ, JVfd, xVfy and SVfu).
   /// </summary>
-  internal struct yK1
+  internal struct GdfHeader
   {
     internal int    EVf6 ;
     internal string SVfu ;
