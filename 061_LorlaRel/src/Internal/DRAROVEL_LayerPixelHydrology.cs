@@ -461,7 +461,7 @@ namespace Internal
           xFf
             filler= new xFf(
               FBusyManager
-              , zF6.Fill
+              , FlowToolMode.Fill
             );
           try
           {
@@ -1325,7 +1325,7 @@ namespace Internal {
         xFf
           flow= new xFf(
             FBusyManager
-            , zF6.D8
+            , FlowToolMode.D8
           );
         try
         {

@@ -271,7 +271,7 @@ namespace Internal
 		)
 		{
 			checkLayers( _dem, _output ); 
-			var tool = new xFf( FBusyManager, zF6.Fill );
+			var tool = new xFf( FBusyManager, FlowToolMode.Fill );
 			try {
 				tool.VFA( _dem, _extent, _output, false );
 			}

@@ -521,11 +521,11 @@ namespace Internal {
       return result;
     }
 
-    public xFf(LorlaRel.RENNORIX.DRAROVEL_BusyEventManager busyEventManager, zF6 mode)
+    public xFf(LorlaRel.RENNORIX.DRAROVEL_BusyEventManager busyEventManager, FlowToolMode mode)
     : base (busyEventManager)
     {
       resolveFlats = false;
-      directionMode = mode == (zF6)0;
+      directionMode = mode == (FlowToolMode)0;
     }
 
     /// <summary>

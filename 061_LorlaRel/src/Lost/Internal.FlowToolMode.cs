@@ -4,7 +4,7 @@ namespace Internal
   /// Mode of the flow tool xFf (written from its callers): D8 (value 0, the constructor's
   /// direction mode) computes D8 flow directions; Fill labels sinks for the sink fill.
   /// </summary>
-  internal enum zF6
+  internal enum FlowToolMode
   {
     D8 = 0,
     Fill = 1
