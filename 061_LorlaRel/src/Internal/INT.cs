@@ -62,7 +62,7 @@ namespace Internal
 
 		/* Windows holding scanlines, sorted by level.
 		*/
-		private LorlaRel.RTL.TList<Internal.zNW> FWindows ;
+		private LorlaRel.RTL.TList<Internal.ContourWindow> FWindows ;
 
 
 		/* Number of all windows.
@@ -116,7 +116,7 @@ namespace Internal
 						   )
 		{
 			int idx ;
-			Internal.zNW w ;
+			Internal.ContourWindow w ;
 			Internal.HNI h ;
 
 			// The window for this level is created on first use, so windows stay sorted by level
@@ -516,12 +516,12 @@ namespace Internal
 		*
 		*  <result>                a 'ra' line window
 		*/
-		protected internal zNW addWindow( double _rb )
+		protected internal ContourWindow addWindow( double _rb )
 		{
 			int idx1;
 			int idx2, idx3;
 			double rb;
-			Internal.zNW rbb;
+			Internal.ContourWindow rbb;
 
 			// binary search for an existing window
 			idx1 = 0 ;
@@ -535,12 +535,12 @@ namespace Internal
 				else if ( rb > _rb )
 					idx2 = idx3 - 1 ;
 				else {
-					rbb = (zNW) FWindows[idx3] ;
+					rbb = (ContourWindow) FWindows[idx3] ;
 					return rbb ;
 				}
 			}
 
-			rbb = new Internal.zNW( _rb ) ;
+			rbb = new Internal.ContourWindow( _rb ) ;
 
 			// idx2 + 1 is the insertion point that keeps the list sorted.
 			FWindows.Insert( idx2 + 1, rbb ) ;
@@ -569,7 +569,7 @@ namespace Internal
 			// Each scanline not marked pending is removed, then joined with another scanline of
 			// the same window if zW2 allows; if none joins, it is reported.
 			int i, j, m ;
-			Internal.zNW h ;
+			Internal.ContourWindow h ;
 			Internal.HNI h1, h2;
 			object tmp ;
 			bool bResult ;
@@ -635,7 +635,7 @@ namespace Internal
 
 			object tmp = FWindows ;
 			LorlaRel.RTL.__Global.FreeObject( ref tmp ) ;
-			FWindows = (LorlaRel.RTL.TList<Internal.zNW>)tmp;
+			FWindows = (LorlaRel.RTL.TList<Internal.ContourWindow>)tmp;
 
 			FPrev = null ;
 			FCurr = null ;
@@ -698,7 +698,7 @@ namespace Internal
 			// Lowest start value, so any level raises it.
 			FGridHeightReal = -1.7e+308 ;
 			FCount = 0 ;
-			FWindows = new LorlaRel.RTL.TList<Internal.zNW>();
+			FWindows = new LorlaRel.RTL.TList<Internal.ContourWindow>();
 			FGridDeviation = false ;
 		}
 
@@ -797,7 +797,7 @@ namespace Internal
 			double gA_V ;
 			int i, j ;
 			bool bResult ;
-			Internal.zNW hh;
+			Internal.ContourWindow hh;
 
 			// shift values lying exactly on a level
 			int stepi = FGridWidth - 1;

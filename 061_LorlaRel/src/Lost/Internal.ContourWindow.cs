@@ -4,12 +4,12 @@ namespace Internal
   /// Window of the contour generator INT (written from its use): the open lines (HNI) of one
   /// level (mWz), kept in order of their first point's A coordinate.
   /// </summary>
-  internal class zNW : LorlaRel.RTL.DRAROVEL_ObjectDisposable
+  internal class ContourWindow : LorlaRel.RTL.DRAROVEL_ObjectDisposable
   {
     private double FLevel ;
     private LorlaRel.RTL.TList<HNI> FLines = new LorlaRel.RTL.TList<HNI>() ;
 
-    public zNW( double _level )
+    public ContourWindow( double _level )
     {
       FLevel = _level ;
     }
