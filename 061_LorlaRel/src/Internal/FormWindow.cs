@@ -11,7 +11,7 @@ namespace Internal
     /// <summary>
     ///   Generic form window.
     /// </summary>
-    internal class FormWindow : vXY
+    internal class FormWindow : PvlFormWindow
     {
         /// <summary>
         /// Called before a screen-density change; records the new PPI in CmNu at once so anything

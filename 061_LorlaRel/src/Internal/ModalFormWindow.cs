@@ -11,7 +11,7 @@ namespace Internal
     /// <summary>
     ///   Modal's form window.
     /// </summary>
-    internal class ModalFormWindow : vXY
+    internal class ModalFormWindow : PvlFormWindow
     {
         /// <summary>
         /// Stores the new PPI first, then suspends drawing and locks; doAfterPPIChange undoes these

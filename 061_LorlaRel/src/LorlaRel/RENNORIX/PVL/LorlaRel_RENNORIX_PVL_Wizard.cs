@@ -137,7 +137,7 @@ namespace LorlaRel.RENNORIX.PVL
 		override protected internal int fget_PPI()
 		{
 			int Result;
-			Result = (oForm as Internal.vXY).CmNu;
+			Result = (oForm as Internal.PvlFormWindow).CmNu;
 			return Result;
 		}
 
@@ -145,7 +145,7 @@ namespace LorlaRel.RENNORIX.PVL
 		override protected internal float fget_PPIFix()
 		{
 			float Result;
-			Result = (oForm as Internal.vXY).smN4;
+			Result = (oForm as Internal.PvlFormWindow).smN4;
 			return Result;
 		}
 
@@ -415,7 +415,7 @@ namespace LorlaRel.RENNORIX.PVL
 
 namespace Internal
 {
-    internal class ModalWizardForm : vXY
+    internal class ModalWizardForm : PvlFormWindow
     {
         internal void BeginDpiChange(object _sender, int _oldDpi, int _newDpi )
         {

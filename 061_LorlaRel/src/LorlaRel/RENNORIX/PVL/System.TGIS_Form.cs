@@ -72,13 +72,13 @@ namespace LorlaRel.RENNORIX.PVL
 		protected internal override Int32 fget_PPI()
 		{
 			checkForm();
-			return (oForm as vXY).CmNu;
+			return (oForm as PvlFormWindow).CmNu;
 		}
 
 		protected internal override float fget_PPIFix()
 		{
 			checkForm();
-			return (oForm as vXY).smN4;
+			return (oForm as PvlFormWindow).smN4;
 		}
 
 		protected internal override bool fget_RightToLeft()

@@ -8,7 +8,7 @@ namespace Internal
   /// the screen PPI (CmNu) and its scale against 96 PPI (smN4), the redraw lock depth (XmNP)
   /// and whether the window has been fully set up (smNv).
   /// </summary>
-  internal class vXY : Form
+  internal class PvlFormWindow : Form
   {
     internal Control HmNb ;
     internal object zmNR ;
