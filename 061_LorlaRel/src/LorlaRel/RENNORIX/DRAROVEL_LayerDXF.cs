@@ -45,7 +45,7 @@ namespace LorlaRel.RENNORIX
 			layerFound = false;
 			if ( layerInfos.TryGetValue( _name, out info ) ) {
 				layerFound = true;
-				res = (info as Internal.AKf).gVIS ;
+				res = (info as Internal.DxfLayerInfo).gVIS ;
 			}
 			return res;
 		}
@@ -54,7 +54,7 @@ namespace LorlaRel.RENNORIX
 		{
 			object info;
 			if ( layerInfos.TryGetValue( _name, out info ) )
-				(info as Internal.AKf).gVIS = _value;
+				(info as Internal.DxfLayerInfo).gVIS = _value;
 		}
 
 		internal bool checkLayer( String _name )
@@ -62,10 +62,10 @@ namespace LorlaRel.RENNORIX
 			object info;
 			bool res;
 			if ( layerInfos.TryGetValue( _name, out info ) )
-				res = (info as Internal.AKf).gVIS ;
+				res = (info as Internal.DxfLayerInfo).gVIS ;
 			else {
 				res = true;
-				info = Internal.AKf.DVIc( _name );
+				info = Internal.DxfLayerInfo.DVIc( _name );
 				layerInfos.AddOrSetValue( _name , info ) ;
 			}
 			return res;
@@ -2291,12 +2291,12 @@ namespace LorlaRel.RENNORIX
 					layerName = new string ('0',1) ;
 					color = 0 ;
 					weight = 1;
-					info = Internal.AKf.DVIc ( layerName ) ;
+					info = Internal.DxfLayerInfo.DVIc ( layerName ) ;
 					readPair(  ) ;
 					while ( ! isPair ( 0, "ENDTAB" ) && ! isPair ( 0, "LAYER" ) ) {
 						hidden = false;
 						if ( isPair ( 2, "" ) ) {
-							(info as Internal.AKf).cVI1 = groupValue;
+							(info as Internal.DxfLayerInfo).cVI1 = groupValue;
 							layerName = groupValue;
 						}
 
@@ -2305,9 +2305,9 @@ namespace LorlaRel.RENNORIX
 								color = LorlaRel.RTL.__Global.StrToInt ( groupValue ) ;
 							}
 
-							(info as Internal.AKf).nVIO = color ;
+							(info as Internal.DxfLayerInfo).nVIO = color ;
 							if ( color < 0 ) {
-								(info as Internal.AKf).gVIS = false;
+								(info as Internal.DxfLayerInfo).gVIS = false;
 								hidden = true;
 							}
 						}
@@ -2323,13 +2323,13 @@ namespace LorlaRel.RENNORIX
 									visible = true;
 							}
 
-							(info as Internal.AKf).gVIS = visible;
+							(info as Internal.DxfLayerInfo).gVIS = visible;
 						}
 
 						if ( isPair ( 6, "" ) && ! ( LorlaRel.RTL.__Global.IsStringEmpty ( LorlaRel.RTL.__Global.Trim ( groupValue ) ) ) ) {
 							lineType = groupValue;
-							(info as Internal.AKf).aVIP = lineType ;
-							(info as Internal.AKf).WVIR = penStyleFromLineType(layerName,lineType,ref symbol);
+							(info as Internal.DxfLayerInfo).aVIP = lineType ;
+							(info as Internal.DxfLayerInfo).WVIR = penStyleFromLineType(layerName,lineType,ref symbol);
 						}
 
 						if ( isPair ( 370, "" ) ) {
@@ -2338,7 +2338,7 @@ namespace LorlaRel.RENNORIX
 							}
 
 							if ( weight > 0 ) {
-								(info as Internal.AKf).sVIX = weight ;
+								(info as Internal.DxfLayerInfo).sVIX = weight ;
 							}
 						}
 
@@ -2410,8 +2410,8 @@ namespace LorlaRel.RENNORIX
 
 			foreach ( object layerInfo in layerInfos.Values ) {
 				String text = "";
-				if ( lineTypes.TryGetValue ( (layerInfo as Internal.AKf).aVIP, out text ) ) {
-					(layerInfo as Internal.AKf).hVIt = text ;
+				if ( lineTypes.TryGetValue ( (layerInfo as Internal.DxfLayerInfo).aVIP, out text ) ) {
+					(layerInfo as Internal.DxfLayerInfo).hVIt = text ;
 				}
 			}
 		}
@@ -2592,8 +2592,8 @@ namespace LorlaRel.RENNORIX
 			object info ;
 			if ( LorlaRel.RTL.__Global.IsStringEmpty ( name ) || ( name == "BYLAYER" ) ) {
 				if ( layerInfos.TryGetValue ( _layer, out info ) ) {
-					style = (info as Internal.AKf).WVIR ;
-					_symbol = (info as Internal.AKf).hVIt ;
+					style = (info as Internal.DxfLayerInfo).WVIR ;
+					_symbol = (info as Internal.DxfLayerInfo).hVIt ;
 				}
 			}
 			else if ( ( name == "CONTINUOUS" ) || ( name == "ACAD_ISO01W100" ) )
@@ -3082,13 +3082,13 @@ namespace LorlaRel.RENNORIX
 			object info;
 			DRAROVEL_LayerVector res = this;
 			if ( layerInfos.TryGetValue ( _name, out info ) ) {
-				res = (DRAROVEL_LayerVector)(info as Internal.AKf).NVIo ;
+				res = (DRAROVEL_LayerVector)(info as Internal.DxfLayerInfo).NVIo ;
 				if ( res == null ) {
 					res = createSubLayer(info) ;
 				}
 			}
 			else {
-				info = Internal.AKf.DVIc ( _name ) ;
+				info = Internal.DxfLayerInfo.DVIc ( _name ) ;
 				layerInfos.Add ( _name,info ) ;
 				res = createSubLayer(info) ;
 			}
@@ -3130,7 +3130,7 @@ namespace LorlaRel.RENNORIX
 		internal DRAROVEL_LayerVector createSubLayer( object _info )
 		{
 			DRAROVEL_LayerSublayerVector sub ;
-			Internal.AKf info = _info as Internal.AKf;
+			Internal.DxfLayerInfo info = _info as Internal.DxfLayerInfo;
 			sub = new DRAROVEL_LayerSublayerVector(  ) ;
 			sub.Name = info.cVI1;
 			sub.Caption = info.cVI1;
@@ -3270,7 +3270,7 @@ namespace LorlaRel.RENNORIX
 						}
 
 						if ( layerInfos.Count == 0 ) {
-							layerInfos.AddOrSetValue ( new string ('0',1), Internal.AKf.DVIc ( new string ('0',1) ) ) ;
+							layerInfos.AddOrSetValue ( new string ('0',1), Internal.DxfLayerInfo.DVIc ( new string ('0',1) ) ) ;
 						}
 
 						buildSubLayers(  ) ;
@@ -3359,7 +3359,7 @@ namespace LorlaRel.RENNORIX
 							int count = Items.Count ;
 							for ( i = 0 ; i < count ; i++ ) {
 								layerName = LorlaRel.RTL.__Global.VarToString ( Items [ i ].GetField ( "DXF_LAYER" ) ) ;
-								layerInfos.AddOrSetValue ( layerName,Internal.AKf.DVIc ( layerName ) ) ;
+								layerInfos.AddOrSetValue ( layerName,Internal.DxfLayerInfo.DVIc ( layerName ) ) ;
 							}
 						}
 					} catch ( System.Exception ) {

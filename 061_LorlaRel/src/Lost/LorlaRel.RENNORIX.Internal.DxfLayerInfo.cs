@@ -9,7 +9,7 @@ namespace LorlaRel.RENNORIX.Internal
   /// layer's use: name, visibility, colour number, line type and its pen style and symbol text,
   /// line weight, and the sublayer made for it.
   /// </summary>
-  internal class AKf
+  internal class DxfLayerInfo
   {
     /// <summary>Layer name.</summary>
     internal String cVI1 ;
@@ -29,9 +29,9 @@ namespace LorlaRel.RENNORIX.Internal
     internal object NVIo ;
 
     /// <summary>Information of layer _name.</summary>
-    internal static AKf DVIc( String _name )
+    internal static DxfLayerInfo DVIc( String _name )
     {
-      AKf info = new AKf() ;
+      DxfLayerInfo info = new DxfLayerInfo() ;
       info.cVI1 = _name ;
       info.gVIS = true ;
       return info ;
