@@ -415,7 +415,7 @@ namespace LorlaRel.RENNORIX
       internal double dd;
       internal DRAROVEL_Point pr;
       internal System.Drawing.Point p;
-      internal LorlaRel.RENNORIX.Internal.HEi bgl;
+      internal LorlaRel.RENNORIX.Internal.ViewshedObserverCells bgl;
       internal double smax;
       internal double di;
       internal double z;
@@ -836,7 +836,7 @@ namespace LorlaRel.RENNORIX
           a.pl_vshd = a.vws.LockPixels( ext, a.vws.CS, true );
           if (a.bagl)
             pl_agl = a.agl.LockPixels( ext, a.vws.CS, true );
-          a.bgl = new Internal.HEi( a.pl_vshd, a.bagl );
+          a.bgl = new Internal.ViewshedObserverCells( a.pl_vshd, a.bagl );
 
           // Progress steps: one per border cell, roughly the perimeter of the window.
           steps = 2*(a.pl_vshd.Bounds.Width + a.pl_vshd.Bounds.Height);
@@ -954,7 +954,7 @@ namespace LorlaRel.RENNORIX
               a.agl.UnlockPixels( ref pl_agl );
             obj = a.bgl;
             RtlGlobal.FreeObject( ref obj );
-            a.bgl = (Internal.HEi)obj;
+            a.bgl = (Internal.ViewshedObserverCells)obj;
             busy_event.EndEvent();
           }
         }

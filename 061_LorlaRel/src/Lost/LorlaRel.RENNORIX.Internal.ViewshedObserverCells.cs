@@ -8,7 +8,7 @@ namespace LorlaRel.RENNORIX.Internal
   /// hidden cell would need to rise to be seen. It covers the bounds of the locked viewshed
   /// window; after all rays are traced the viewshed merges it into the output.
   /// </summary>
-  internal class HEi
+  internal class ViewshedObserverCells
   {
     private readonly Rectangle bounds ;
     private readonly bool[] visible ;
@@ -17,7 +17,7 @@ namespace LorlaRel.RENNORIX.Internal
     /// <summary>
     /// An empty record over the bounds of _lock; the heights are kept only when _agl is true.
     /// </summary>
-    public HEi( DRAROVEL_LayerPixelLock _lock, bool _agl )
+    public ViewshedObserverCells( DRAROVEL_LayerPixelLock _lock, bool _agl )
     {
       bounds = _lock.Bounds ;
       int cnt = ( bounds.Width + 1 ) * ( bounds.Height + 1 ) ;
