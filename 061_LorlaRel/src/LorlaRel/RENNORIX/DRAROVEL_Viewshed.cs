@@ -1739,7 +1739,7 @@ namespace LorlaRel.RENNORIX
       internal double dd;
       internal DRAROVEL_Point pr;
       internal System.Drawing.Point p;
-      internal LorlaRel.RENNORIX.Internal.oEy sgl;
+      internal LorlaRel.RENNORIX.Internal.ViewshedClearance sgl;
       internal int[] ix;
       internal int[] iy;
       internal double[] vz;
@@ -2202,7 +2202,7 @@ namespace LorlaRel.RENNORIX
 
           a.pl_dem = a.dem.LockPixels( ext, a.clr.CS, false );
           a.pl_clrc = a.clr.LockPixels( ext, a.clr.CS, true );
-          a.sgl = new Internal.oEy( a.pl_clrc );
+          a.sgl = new Internal.ViewshedClearance( a.pl_clrc );
 
           steps = 2*(a.pl_clrc.Bounds.Width + a.pl_clrc.Bounds.Height);
           busy_event.StartEvent(
@@ -2280,7 +2280,7 @@ namespace LorlaRel.RENNORIX
             a.clr.UnlockPixels( ref a.pl_clrc );
             obj = a.sgl;
             RtlGlobal.FreeObject( ref obj );
-            a.sgl = (Internal.oEy)obj;
+            a.sgl = (Internal.ViewshedClearance)obj;
             busy_event.EndEvent();
           }
         }

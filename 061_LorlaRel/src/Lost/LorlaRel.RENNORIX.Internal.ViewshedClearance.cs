@@ -8,7 +8,7 @@ namespace LorlaRel.RENNORIX.Internal
   /// Cells that no ray reached stay no-data (-99999); the caller then keeps the higher of this
   /// value and the output's.
   /// </summary>
-  internal class oEy
+  internal class ViewshedClearance
   {
     private const float NO_DATA = -99999f ;
 
@@ -16,7 +16,7 @@ namespace LorlaRel.RENNORIX.Internal
     private readonly float[] clearance ;
 
     /// <summary>A record over the bounds of _lock, all cells no-data.</summary>
-    public oEy( DRAROVEL_LayerPixelLock _lock )
+    public ViewshedClearance( DRAROVEL_LayerPixelLock _lock )
     {
       bounds = _lock.Bounds ;
       int cnt = ( bounds.Width + 1 ) * ( bounds.Height + 1 ) ;
