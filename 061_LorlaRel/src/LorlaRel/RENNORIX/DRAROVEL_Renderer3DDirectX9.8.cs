@@ -142,7 +142,7 @@ namespace LorlaRel.RENNORIX
 					endOffset = ctx.ec.arBufSelInfo[(int)(ctx.bufposi)].ShpInfo[(int)(i)].Offset ;
 					if ((buffers!=null)&&atEnd)
 					{
-						endOffset = (int)((buffers[ctx.i0] as Internal.LNh).PuP()) ; 
+						endOffset = (int)((buffers[ctx.i0] as Internal.Direct3DMesh).PuP()) ; 
 					}
 					if (ctx.bt==9)
 					{
@@ -150,7 +150,7 @@ namespace LorlaRel.RENNORIX
 							int j_ = endOffset -1 ;
 							for (int k=startOffset; k<=j_ ; k++)
 							{
-								(buffers[ctx.i0] as Internal.LNh).uuG[0 +k].Color = (uint)ctx.mark_color ; 
+								(buffers[ctx.i0] as Internal.Direct3DMesh).uuG[0 +k].Color = (uint)ctx.mark_color ; 
 							}
 						}
 					}
@@ -162,7 +162,7 @@ namespace LorlaRel.RENNORIX
 								int j_ = endOffset -1 ;
 								for (int k=startOffset; k<=j_ ; k++)
 								{
-									(buffers[ctx.i0] as Internal.LNh).Suy[0 +k].Color = (uint)ctx.mark_color ; 
+									(buffers[ctx.i0] as Internal.Direct3DMesh).Suy[0 +k].Color = (uint)ctx.mark_color ; 
 								}
 							}
 						}
@@ -261,10 +261,10 @@ namespace LorlaRel.RENNORIX
 					int j_ = last -1 ;
 					for (i=first; i<=j_ ; i++)
 					{
-						((buffers[(int)(ctx.i0)]) as Internal.LNh).uuG[0 +i].Color = (uint)ctx.mark_color ; 
+						((buffers[(int)(ctx.i0)]) as Internal.Direct3DMesh).uuG[0 +i].Color = (uint)ctx.mark_color ; 
 					}
 				}
-				((buffers[(int)(ctx.i0)]) as Internal.LNh).Jur() ; 
+				((buffers[(int)(ctx.i0)]) as Internal.Direct3DMesh).Jur() ; 
 			}
 		} 
 		
@@ -288,7 +288,7 @@ namespace LorlaRel.RENNORIX
 							int j_ = last -1 ;
 							for (i=first; i<=j_ ; i++)
 							{
-								((buffers[(int)(ctx.i0)]) as Internal.LNh).uuG[0 +i].Color = (uint)ctx.mark_color ; 
+								((buffers[(int)(ctx.i0)]) as Internal.Direct3DMesh).uuG[0 +i].Color = (uint)ctx.mark_color ; 
 							}
 						}
 					}
@@ -300,7 +300,7 @@ namespace LorlaRel.RENNORIX
 								int j_ = last -1 ;
 								for (i=first; i<=j_ ; i++)
 								{
-									((buffers[(int)(ctx.i0)]) as Internal.LNh).Suy[0 +i].Color = (uint)ctx.mark_color ; 
+									((buffers[(int)(ctx.i0)]) as Internal.Direct3DMesh).Suy[0 +i].Color = (uint)ctx.mark_color ; 
 								}
 							}
 						}
@@ -313,7 +313,7 @@ namespace LorlaRel.RENNORIX
 						return; 
 					}
 				}
-				((buffers[(int)(ctx.i0)]) as Internal.LNh).Jur() ; 
+				((buffers[(int)(ctx.i0)]) as Internal.Direct3DMesh).Jur() ; 
 			}
 		}
 		
@@ -331,10 +331,10 @@ namespace LorlaRel.RENNORIX
 					int j_ = last -1 ;
 					for (i=first; i<=j_ ; i++)
 					{
-						((buffers[(int)(ctx.i0)]) as Internal.LNh).Suy[0 +i].Color = (uint)ctx.mark_color ; 
+						((buffers[(int)(ctx.i0)]) as Internal.Direct3DMesh).Suy[0 +i].Color = (uint)ctx.mark_color ; 
 					}
 				}
-				((buffers[(int)(ctx.i0)]) as Internal.LNh).Jur() ; 
+				((buffers[(int)(ctx.i0)]) as Internal.Direct3DMesh).Jur() ; 
 			}
 		} 
 		
@@ -352,10 +352,10 @@ namespace LorlaRel.RENNORIX
 					int j_ = last -1 ;
 					for (i=first; i<=j_ ; i++)
 					{
-						((buffers[(int)(ctx.i0)]) as Internal.LNh).Suy[0 +i].Color = (uint)ctx.mark_color ; 
+						((buffers[(int)(ctx.i0)]) as Internal.Direct3DMesh).Suy[0 +i].Color = (uint)ctx.mark_color ; 
 					}
 				}
-				((buffers[(int)(ctx.i0)]) as Internal.LNh).Jur() ; 
+				((buffers[(int)(ctx.i0)]) as Internal.Direct3DMesh).Jur() ; 
 			}
 		} 
 		
@@ -914,15 +914,15 @@ namespace LorlaRel.RENNORIX
 					int j_ = count -1 ;
 					for (i=0; i<=j_ ; i++)
 					{
-						ctx.numvert = (int)((buffers[(int)(i)] as Internal.LNh).PuP()) ; 
+						ctx.numvert = (int)((buffers[(int)(i)] as Internal.Direct3DMesh).PuP()) ; 
 						k = 0 ; 
 						while (true)
 						{
 							// Vertices are read as independent triangles, three per step; numvert
 							// is expected to be a multiple of 3, otherwise k+1 or k+2 indexes past
 							// the data.
-							if (lL2(ref ctx,(global::SharpDX.Mathematics.Interop.RawVector3)((buffers[(int)(i)] as Internal.LNh).uuG[0 +k].P),
-								(global::SharpDX.Mathematics.Interop.RawVector3)((buffers[(int)(i)] as Internal.LNh).uuG[0 +k +1].P),(global::SharpDX.Mathematics.Interop.RawVector3)((buffers[(int)(i)] as Internal.LNh).uuG[0 +k +2].P)
+							if (lL2(ref ctx,(global::SharpDX.Mathematics.Interop.RawVector3)((buffers[(int)(i)] as Internal.Direct3DMesh).uuG[0 +k].P),
+								(global::SharpDX.Mathematics.Interop.RawVector3)((buffers[(int)(i)] as Internal.Direct3DMesh).uuG[0 +k +1].P),(global::SharpDX.Mathematics.Interop.RawVector3)((buffers[(int)(i)] as Internal.Direct3DMesh).uuG[0 +k +2].P)
 								,i,k))
 							{
 								res = true ; 
@@ -950,12 +950,12 @@ namespace LorlaRel.RENNORIX
 					int j_ = count -1 ;
 					for (i=0; i<=j_ ; i++)
 					{
-						ctx.numvert = (int)((buffers[(int)(i)] as Internal.LNh).PuP()) ; 
+						ctx.numvert = (int)((buffers[(int)(i)] as Internal.Direct3DMesh).PuP()) ; 
 						k = 0 ; 
 						while (true)
 						{
-							if (lL2(ref ctx,(global::SharpDX.Mathematics.Interop.RawVector3)((buffers[(int)(i)] as Internal.LNh).Suy[0 +k].P),
-								(global::SharpDX.Mathematics.Interop.RawVector3)((buffers[(int)(i)] as Internal.LNh).Suy[0 +k +1].P),(global::SharpDX.Mathematics.Interop.RawVector3)((buffers[(int)(i)] as Internal.LNh).Suy[0 +k +2].P)
+							if (lL2(ref ctx,(global::SharpDX.Mathematics.Interop.RawVector3)((buffers[(int)(i)] as Internal.Direct3DMesh).Suy[0 +k].P),
+								(global::SharpDX.Mathematics.Interop.RawVector3)((buffers[(int)(i)] as Internal.Direct3DMesh).Suy[0 +k +1].P),(global::SharpDX.Mathematics.Interop.RawVector3)((buffers[(int)(i)] as Internal.Direct3DMesh).Suy[0 +k +2].P)
 								,i,k))
 							{
 								res = true ; 
@@ -979,7 +979,7 @@ namespace LorlaRel.RENNORIX
 			global::SharpDX.Mathematics.Interop.RawVector3 v0 = new global::SharpDX.Mathematics.Interop.RawVector3() ; 
 			global::SharpDX.Mathematics.Interop.RawVector3 v1 = new global::SharpDX.Mathematics.Interop.RawVector3() ; 
 			global::SharpDX.Mathematics.Interop.RawVector3 v2 = new global::SharpDX.Mathematics.Interop.RawVector3() ; 
-			Internal.LNh mesh=null ; 
+			Internal.Direct3DMesh mesh=null ; 
 			bool res=false ; 
 			if (count > 0)
 			{
@@ -987,8 +987,8 @@ namespace LorlaRel.RENNORIX
 					int j_ = count -1 ;
 					for (i=0; i<=j_ ; i++)
 					{
-						ctx.numvert = (int)((buffers[(int)(i)] as Internal.LNh).PuP()) ; 
-						mesh = (buffers[(int)(i)] as Internal.LNh);
+						ctx.numvert = (int)((buffers[(int)(i)] as Internal.Direct3DMesh).PuP()) ; 
+						mesh = (buffers[(int)(i)] as Internal.Direct3DMesh);
 						k = 0 ; 
 						while (true)
 						{

@@ -30,19 +30,19 @@ namespace LorlaRel.RENNORIX
                 )
             {
                 int j = 0 , jj = 0 ;    // for loop
-                Internal.LNh tri      ; // for type cast
+                Internal.Direct3DMesh tri      ; // for type cast
                 bool res = false      ;
 
                 if( count <= 0    ) return res ;
 
-                // Each entry of objects is cast to LNh, so every entry in the first count slots
+                // Each entry of objects is cast to Direct3DMesh, so every entry in the first count slots
                 // must be of that type or the cast throws.
                 for( j = 0 ; j <= count - 1 ; ++j )
                 {
                     // The vertex count is set on pick before the triangles are read, so lL2 and
                     // later steps see the count of the object being scanned.
-                    pick.numvert = ( int )( ( Internal.LNh )objects[ j ] ).PuP() ;
-                    tri = ( Internal.LNh )objects[ j ]                ;
+                    pick.numvert = ( int )( ( Internal.Direct3DMesh )objects[ j ] ).PuP() ;
+                    tri = ( Internal.Direct3DMesh )objects[ j ]                ;
                     jj = 0 ;
                     // The test runs before the bound check, so each object is read as at least one
                     // triangle. An object with fewer than three vertices would index past its
@@ -921,12 +921,12 @@ namespace LorlaRel.RENNORIX
             {
                 int j= 0 , jj = 0 ;
                 RawVector3 u, v, w;
-                Internal.LNh tri;
+                Internal.Direct3DMesh tri;
                 bool res = false;
                 for ( j = 0; j <= count - 1; ++j )
                 {
-                    pick.numvert = ( int )( ( Internal.LNh )objects[ j ] ).PuP() ;
-                    tri = ( Internal.LNh )objects[ j ] ;
+                    pick.numvert = ( int )( ( Internal.Direct3DMesh )objects[ j ] ).PuP() ;
+                    tri = ( Internal.Direct3DMesh )objects[ j ] ;
                     jj = 0 ;
                     for ( ; ; )
                     {

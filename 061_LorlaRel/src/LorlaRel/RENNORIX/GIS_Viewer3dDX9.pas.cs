@@ -788,7 +788,7 @@ namespace LorlaRel.RENNORIX
         {
           DRAROVEL_Renderer3DShapeSelectionInfo info = _me.ec.arBufSelInfo[ _me.bufposi ].ShpInfo[i];
           linecolor = info.Color;
-          ( cShapes[_me.i0] as Internal.LNh ).uuG[i].Color = (uint)LorlaRel.RTL.SharpDX.__Global.D3DCOLOR_ARGB( linecolor.A, linecolor.R, linecolor.G, linecolor.B ) ;
+          ( cShapes[_me.i0] as Internal.Direct3DMesh ).uuG[i].Color = (uint)LorlaRel.RTL.SharpDX.__Global.D3DCOLOR_ARGB( linecolor.A, linecolor.R, linecolor.G, linecolor.B ) ;
         };
 
         if( _me._part != -1 ) {
@@ -821,7 +821,7 @@ namespace LorlaRel.RENNORIX
       if( ( cShapes != null ) && ( _me.ec.arBufSelInfo[ _me.bufposi ].ShpInfo.Count - 1 ) == i
           && ( _me.ec.arBufSelInfo[ _me.bufposi ].ShpInfo[i].Uid == _me._shpid )
           && ( ( _me._part == -1 ) || ( _me.ec.arBufSelInfo[ _me.bufposi ].ShpInfo[i].Part == _me._part ) ) ) {
-        cCount = (int)( cShapes[_me.i0] as Internal.LNh ).PuP();
+        cCount = (int)( cShapes[_me.i0] as Internal.Direct3DMesh ).PuP();
       };
 
       // Selecting overrides the stored colour picked up above with the selection colour;

@@ -585,12 +585,12 @@ namespace LorlaRel.RENNORIX
             global::SharpDX.Direct3D9.MeshFlags options ,
             global::SharpDX.Direct3D9.VertexFormat fvf ,
             global::SharpDX.Direct3D9.Device device ,
-            out Internal.LNh mesh ,
+            out Internal.Direct3DMesh mesh ,
             global::SharpDX.Direct3D9.VertexBuffer vertexBuffer ,
             global::SharpDX.Direct3D9.VertexBuffer vertexBufferExtra ,
             global::SharpDX.Direct3D9.IndexBuffer indexBuffer
         ) {
-            mesh = new Internal.LNh( faceCount , vertexCount , fvf , device , vertexBuffer , vertexBufferExtra , indexBuffer ) ;
+            mesh = new Internal.Direct3DMesh( faceCount , vertexCount , fvf , device , vertexBuffer , vertexBufferExtra , indexBuffer ) ;
             // A new expression never gives null, so this always returns 0.
             return mesh != null ? 0 : 1 ;
         }

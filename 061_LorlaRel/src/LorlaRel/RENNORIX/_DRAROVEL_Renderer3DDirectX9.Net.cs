@@ -259,7 +259,7 @@ namespace LorlaRel.RENNORIX
 		{
 			int res, tmpID ;
 			uint address, offset ;
-			Internal.LNh mesh ;
+			Internal.Direct3DMesh mesh ;
 
 			global::SharpDX.Direct3D9.VertexBuffer bvt ;
 			global::SharpDX.Direct3D9.IndexBuffer bvi ;
@@ -288,7 +288,7 @@ namespace LorlaRel.RENNORIX
 				transpInfo.TCT[ tmpID ] = ( uint )( LorlaRel.RTL.__Global.TruncS( ( currentML.Transparency / 100.0 ) * 255.0 ) );
 			else
 				transpInfo.TCT[ tmpID ] = ( uint )( LorlaRel.RTL.__Global.TruncS( ( currentVL.Transparency / 100.0 ) * 255.0 ) );
-			address = ( T6g[ tmpID ] as Internal.LNh ).PuP() ;
+			address = ( T6g[ tmpID ] as Internal.Direct3DMesh ).PuP() ;
 			Array.Copy( tinBufC.TriLst, mesh.uuG, tinBufC.NumPoints ) ;
 			offset = 0 ;
 			for ( int iTri = 0; iTri < _tri; iTri++ )
@@ -300,14 +300,14 @@ namespace LorlaRel.RENNORIX
 				mesh.wuW[ ( int )( offset + 2 ) ] = ( int )offset + 1 ;
 				offset += 3 ;
 			}
-			iErr = ( T6g[ tmpID ] as Internal.LNh ).muo( 0 ) ;
+			iErr = ( T6g[ tmpID ] as Internal.Direct3DMesh ).muo( 0 ) ;
 			return  iErr ;
 		}
 		protected internal override int addTinMeshTileT( int _tri )
 		{
 			int res, tmpID ;
 			uint address, offset ;
-			Internal.LNh mesh ;
+			Internal.Direct3DMesh mesh ;
 
 			global::SharpDX.Direct3D9.VertexBuffer bvt ;
 			global::SharpDX.Direct3D9.IndexBuffer bvi ;
@@ -338,7 +338,7 @@ namespace LorlaRel.RENNORIX
 			// The current texture is stored with the tile so each textured tile is drawn with its
 			// own texture.
 			Jup[ tmpID ] = h6C ;
-			address = ( p6U[ tmpID ] as Internal.LNh ).PuP() ;
+			address = ( p6U[ tmpID ] as Internal.Direct3DMesh ).PuP() ;
 			Array.Copy( tinBufT.TriLst, mesh.Suy, tinBufT.NumPoints ) ;
 			offset = 0 ;
 			for ( int iTri = 0; iTri < _tri; iTri++ )
@@ -348,7 +348,7 @@ namespace LorlaRel.RENNORIX
 				mesh.wuW[ ( int )( offset + 2 ) ] = ( int )offset + 1 ;
 				offset += 3 ;
 			}
-			iErr = ( p6U[ tmpID ] as Internal.LNh ).muo( 0 ) ;
+			iErr = ( p6U[ tmpID ] as Internal.Direct3DMesh ).muo( 0 ) ;
 			return  iErr ;
 		}
 
@@ -370,7 +370,7 @@ namespace LorlaRel.RENNORIX
 					{
 						blendOff() ;
 					}
-					ii = ( T6g[ i ] as Internal.LNh ).muo( 0 ) ;
+					ii = ( T6g[ i ] as Internal.Direct3DMesh ).muo( 0 ) ;
 				}
 				e6J.SetTextureStageState( 0, global::SharpDX.Direct3D9.TextureStage.AlphaArg1, global::SharpDX.Direct3D9.TextureArgument.Texture );
 			}
@@ -390,7 +390,7 @@ namespace LorlaRel.RENNORIX
 						blendOff() ;
 					}
 					e6J.SetTexture( 0, Jup[ i ] ) ;
-					ii = ( p6U[ i ] as Internal.LNh ).muo( 0 ) ;
+					ii = ( p6U[ i ] as Internal.Direct3DMesh ).muo( 0 ) ;
 				}
 				e6J.SetTextureStageState( 0, global::SharpDX.Direct3D9.TextureStage.AlphaArg1, global::SharpDX.Direct3D9.TextureArgument.Texture );
 			}
@@ -406,7 +406,7 @@ namespace LorlaRel.RENNORIX
 			float df = 0;
 			float zf = 0 ;
 			float dz = 0 ;
-			Internal.LNh pmesh ;
+			Internal.Direct3DMesh pmesh ;
 			DRAROVEL_Renderer3DVertex _temp ;
 
 			if ( meshDemTilesCounter > 0 )
@@ -415,8 +415,8 @@ namespace LorlaRel.RENNORIX
 				{
 					// PuP gives the vertex count, so every vertex height in the tile is multiplied
 					// by the factor.
-					count = ( int )( ( F6v[i] as Internal.LNh ).PuP() ) ;
-					pmesh = ( F6v[i] as Internal.LNh ) ;
+					count = ( int )( ( F6v[i] as Internal.Direct3DMesh ).PuP() ) ;
+					pmesh = ( F6v[i] as Internal.Direct3DMesh ) ;
 					for ( int k = 0; k < count; k++ )
 					{
 						pmesh.Suy[ k ].P.Z = ( float )( pmesh.Suy[ k ].P.Z * _value ) ;
@@ -427,8 +427,8 @@ namespace LorlaRel.RENNORIX
 			{
 				for ( int i = 0; i < meshWallTilesCounter; i++ )
 				{
-					count = ( int )( ( V6s[i] as Internal.LNh ).PuP() ) ;
-					pmesh = ( V6s[i] as Internal.LNh ) ;
+					count = ( int )( ( V6s[i] as Internal.Direct3DMesh ).PuP() ) ;
+					pmesh = ( V6s[i] as Internal.Direct3DMesh ) ;
 					for ( int k = 0; k < count; k++ )
 					{
 						pmesh.Suy[ k ].P.Z = ( float )( pmesh.Suy[ k ].P.Z * _value ) ;
@@ -439,8 +439,8 @@ namespace LorlaRel.RENNORIX
 			{
 				for ( int i = 0; i < meshTinTilesCounterC; i++ )
 				{
-					count = ( int )( ( T6g[ i ] as Internal.LNh ).PuP() ) ;
-					pmesh = ( T6g[ i ] as Internal.LNh ) ;
+					count = ( int )( ( T6g[ i ] as Internal.Direct3DMesh ).PuP() ) ;
+					pmesh = ( T6g[ i ] as Internal.Direct3DMesh ) ;
 					for ( int k = 0; k < count; k++ )
 						pmesh.uuG[ k ].P.Z = ( float )( pmesh.uuG[ k ].P.Z * _value ) ;
 					// Jur runs after the vertex edits on tiles drawn through their own buffers.
@@ -452,8 +452,8 @@ namespace LorlaRel.RENNORIX
 			{
 				for ( int i = 0; i < meshTinTilesCounterT; i++ )
 				{
-					count = ( int )( ( p6U[ i ] as Internal.LNh ).PuP() ) ;
-					pmesh = ( p6U[ i ] as Internal.LNh ) ;
+					count = ( int )( ( p6U[ i ] as Internal.Direct3DMesh ).PuP() ) ;
+					pmesh = ( p6U[ i ] as Internal.Direct3DMesh ) ;
 					for ( int k = 0; k < count; k++ )
 						pmesh.Suy[ k ].P.Z = ( float )( pmesh.Suy[ k ].P.Z * _value ) ;
 					pmesh.Jur() ;
@@ -463,8 +463,8 @@ namespace LorlaRel.RENNORIX
 			{
 				for ( int i = 0; i < meshMPatchTilesCounterC; i++ )
 				{
-					count = ( int )( ( u60[ i ] as Internal.LNh ).PuP() ) ;
-					pmesh = ( u60[ i ] as Internal.LNh ) ;
+					count = ( int )( ( u60[ i ] as Internal.Direct3DMesh ).PuP() ) ;
+					pmesh = ( u60[ i ] as Internal.Direct3DMesh ) ;
 					for ( int k = 0; k < count; k++ )
 						pmesh.uuG[ k ].P.Z = ( float )( pmesh.uuG[ k ].P.Z * _value ) ;
 				}
@@ -473,8 +473,8 @@ namespace LorlaRel.RENNORIX
 			{
 				for ( int i = 0; i < meshMPatchTilesCounterT; i++ )
 				{
-					count = ( int )( ( S63[ i ] as Internal.LNh ).PuP() ) ;
-					pmesh = ( S63[ i ] as Internal.LNh ) ;
+					count = ( int )( ( S63[ i ] as Internal.Direct3DMesh ).PuP() ) ;
+					pmesh = ( S63[ i ] as Internal.Direct3DMesh ) ;
 					for ( int k = 0; k < count; k++ )
 						pmesh.Suy[ k ].P.Z = ( float )( pmesh.Suy[ k ].P.Z * _value ) ;
 				}
@@ -483,8 +483,8 @@ namespace LorlaRel.RENNORIX
 			{
 				for ( int i = 0; i < meshVectTilesCounterCW; i++ )
 				{
-					count = ( int )( ( B68[ i ] as Internal.LNh ).PuP() ) ;
-					pmesh = ( B68[ i ] as Internal.LNh ) ;
+					count = ( int )( ( B68[ i ] as Internal.Direct3DMesh ).PuP() ) ;
+					pmesh = ( B68[ i ] as Internal.Direct3DMesh ) ;
 					var k = 0 ;
 					while ( true )
 					{
@@ -526,8 +526,8 @@ namespace LorlaRel.RENNORIX
 			{
 				for ( int i = 0; i < meshVectTilesCounterCR; i++ )
 				{
-					count = ( int )( ( C6m[ i ] as Internal.LNh ).PuP() ) ;
-					pmesh = ( C6m[ i ] as Internal.LNh ) ;
+					count = ( int )( ( C6m[ i ] as Internal.Direct3DMesh ).PuP() ) ;
+					pmesh = ( C6m[ i ] as Internal.Direct3DMesh ) ;
 					for ( int k = 0; k < count; k++ )
 					{
 						// Roof heights are scaled about the stored per-vertex base in
@@ -543,8 +543,8 @@ namespace LorlaRel.RENNORIX
 			{
 				for ( int i = 0; i < meshVectTilesCounterTW; i++ )
 				{
-					count = ( int )( ( N6i[ i ] as Internal.LNh ).PuP() ) ;
-					pmesh = ( N6i[ i ] as Internal.LNh ) ;
+					count = ( int )( ( N6i[ i ] as Internal.Direct3DMesh ).PuP() ) ;
+					pmesh = ( N6i[ i ] as Internal.Direct3DMesh ) ;
 					var k = 0 ;
 					while ( true )
 					{
@@ -571,8 +571,8 @@ namespace LorlaRel.RENNORIX
 			{
 				for ( int i = 0; i < meshVectTilesCounterTR; i++ )
 				{
-					count = ( int )( ( O6B[ i ] as Internal.LNh ).PuP() ) ;
-					pmesh = ( O6B[ i ] as Internal.LNh ) ;
+					count = ( int )( ( O6B[ i ] as Internal.Direct3DMesh ).PuP() ) ;
+					pmesh = ( O6B[ i ] as Internal.Direct3DMesh ) ;
 					for ( int k = 0; k < count; k++ )
 					{
 						pmesh.Suy[ k ].P.Z = ( float )( ( pmesh.Suy[ k ].P.Z - arVectPolyRoofT[ i ][ k ] ) * _value + arVectPolyRoofT[ i ][ k ] ) ;

@@ -5,7 +5,7 @@ namespace LorlaRel.RENNORIX.Internal
   ///   counts, vertex format, device and buffers. Only what its maker hands it is written here; the
   ///   renderer's own accessors come with the renderer.
   /// </summary>
-  internal class LNh
+  internal class Direct3DMesh
   {
     internal uint FaceCount ;
     internal uint VertexCount ;
@@ -15,7 +15,7 @@ namespace LorlaRel.RENNORIX.Internal
     internal global::SharpDX.Direct3D9.VertexBuffer VertexBufferExtra ;
     internal global::SharpDX.Direct3D9.IndexBuffer IndexBuffer ;
 
-    internal LNh( uint _faceCount, uint _vertexCount, global::SharpDX.Direct3D9.VertexFormat _fvf,
+    internal Direct3DMesh( uint _faceCount, uint _vertexCount, global::SharpDX.Direct3D9.VertexFormat _fvf,
                   global::SharpDX.Direct3D9.Device _device,
                   global::SharpDX.Direct3D9.VertexBuffer _vertexBuffer,
                   global::SharpDX.Direct3D9.VertexBuffer _vertexBufferExtra,
