@@ -561,7 +561,7 @@ namespace LorlaRel.RENNORIX
           {
                     #region ctrl
         DRAROVEL_LayerOGR self = this ;
-     Internal.Yl8 ext ;
+     Internal.OgrEnvelope ext ;
         Int32 idx, count ;
         String fldName ;
         Int32 width, decimals, last ;
@@ -637,7 +637,7 @@ namespace LorlaRel.RENNORIX
         }
         // The buffer holds four doubles at offsets 0, 8, 16 and 24; the extent is built from
         // offsets 0 and 16 as the X pair and 8 and 24 as the Y pair.
-        last = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Internal.Yl8));
+        last = System.Runtime.InteropServices.Marshal.SizeOf(typeof(Internal.OgrEnvelope));
         System.Array.Resize<Byte>(ref buf, last) ;
         // Extent stays unchanged when the native call reports nonzero.
         if (__Global.I52(poLayer,System.Runtime.InteropServices.Marshal.UnsafeAddrOfPinnedArrayElement<byte>(buf,0),1) == 0 )

@@ -5,7 +5,7 @@ namespace LorlaRel.RENNORIX.Internal
   /// minimum y, maximum y.
   /// </summary>
   [System.Runtime.InteropServices.StructLayout( System.Runtime.InteropServices.LayoutKind.Sequential )]
-  internal struct Yl8
+  internal struct OgrEnvelope
   {
     /// <summary>Minimum x.</summary>
     public double bphB ;
