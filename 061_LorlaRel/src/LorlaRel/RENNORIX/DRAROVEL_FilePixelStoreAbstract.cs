@@ -531,7 +531,7 @@ namespace LorlaRel.RENNORIX {
             oGrid = new DRAROVEL_GridClass( CellSize, CellSize );
             FColor = DRAROVEL_Color.Black;
             oResampleCell = new DRAROVEL_PixelStoreCell();
-            oCellRegister = new Internal.kPh( this );
+            oCellRegister = new Internal.CellRegister( this );
 
             FSQLParameters = new TStringList();
             FSQLDialectList = new TStringList();
@@ -923,7 +923,7 @@ namespace LorlaRel.RENNORIX {
         {
             // A cell already recorded in the register is served from the bitmap or grid in memory
             // without a database read.
-            if ( ( oCellRegister as Internal.kPh ).Qqmo( iCellLevel, ptCell ) )
+            if ( ( oCellRegister as Internal.CellRegister ).Qqmo( iCellLevel, ptCell ) )
             {
                 CurrentCell().Stream.Clear();
                 
@@ -997,7 +997,7 @@ namespace LorlaRel.RENNORIX {
                         }
                         finally
                         {
-                            (oCellRegister as Internal.kPh).wqmr( iCellLevel, ptCell );
+                            (oCellRegister as Internal.CellRegister).wqmr( iCellLevel, ptCell );
                         }
 
                     }
@@ -2031,7 +2031,7 @@ namespace LorlaRel.RENNORIX {
                 }
                 finally
                 {
-                    (oCellRegister as Internal.kPh).wqmr( iCellLevel, ptCell );
+                    (oCellRegister as Internal.CellRegister).wqmr( iCellLevel, ptCell );
 
                     // An empty blob is not written, so the cell column keeps whatever the record
                     // already holds.

@@ -11,7 +11,7 @@ namespace LorlaRel.RENNORIX.Internal
   /// cell forgets the record: the store is about to load that other cell, and a read that finds
   /// no row does not record it.
   /// </remarks>
-  internal class kPh
+  internal class CellRegister
   {
     private readonly DRAROVEL_FilePixelStoreAbstract owner ;
     private bool held ;
@@ -21,7 +21,7 @@ namespace LorlaRel.RENNORIX.Internal
     /// <summary>
     /// Creates an empty register for the store _owner.
     /// </summary>
-    internal kPh( DRAROVEL_FilePixelStoreAbstract _owner )
+    internal CellRegister( DRAROVEL_FilePixelStoreAbstract _owner )
     {
       owner = _owner ;
       held  = false ;
