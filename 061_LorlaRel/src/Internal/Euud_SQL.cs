@@ -301,11 +301,11 @@ namespace Internal
             x5zp = global::LorlaRel.RTL.__Global.Unassigned();
             g5zV = _i;
         }
-        public SqlOperand(nAS _c)
+        public SqlOperand(SqlParameterCode _c)
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
-            // Entries built from nAS get tag 7 and a value converted by kNq. g5zV keeps its
+            // Entries built from SqlParameterCode get tag 7 and a value converted by kNq. g5zV keeps its
             // default of 0.
             B5z5 = (SqlOperandTag)7;
             x5zp = (object)global::LorlaRel.RENNORIX.__Global.kNq(_c);
@@ -373,7 +373,7 @@ namespace Internal
             fItems.Add(_entry);
         }
         #region 705629698=6
-        public void f5zS(nAS _c)
+        public void f5zS(SqlParameterCode _c)
         {
             fItems.Add(new SqlOperand(_c));
         }

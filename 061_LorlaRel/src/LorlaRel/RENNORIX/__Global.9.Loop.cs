@@ -314,7 +314,7 @@ namespace LorlaRel.RENNORIX
         /// Convert enumeration value to integer.
         /// </summary>
         /// <param name="value">input value</param>
-        internal static int kNq(Internal.nAS value)
+        internal static int kNq(Internal.SqlParameterCode value)
         {
             int i = (int)value;
             return i;
