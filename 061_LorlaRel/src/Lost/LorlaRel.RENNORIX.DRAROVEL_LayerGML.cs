@@ -1,7 +1,7 @@
 // Lost part of DRAROVEL_LayerGML: the parse state and routines that the SAX handler
 // T_saxHandlerGML (LorlaRel_RENNORIX_constructs.cs) uses. That handler belongs to another version
 // of the GML layer whose field part is lost; nothing creates it today (the layer reads through
-// Internal.oV8, which raises as lost). Fields are typed from the handler's uses; routines that
+// Internal.GmlSaxReader, which raises as lost). Fields are typed from the handler's uses; routines that
 // stand in the layer under another name are joined to them; unprepareGeometry, whose work is
 // lost, raises EGIS_Exception.
 using System;

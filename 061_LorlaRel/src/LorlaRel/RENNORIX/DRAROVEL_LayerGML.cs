@@ -2180,7 +2180,7 @@ namespace LorlaRel.RENNORIX
 
             me.RaiseBusyPrepare(this, rtl.__Global.Format(ttk.__Global._rsrc(ttk.__Global.GIS_RS_BUSY_READ), new object[] { me.Name }));
             Lock();
-            reader = new LorlaRel.RENNORIX.Internal.oV8( this );
+            reader = new LorlaRel.RENNORIX.Internal.GmlSaxReader( this );
 
             try
             {

@@ -1,4 +1,4 @@
-// Stands in for the lost SAX handler oV8 that reads a GML file into DRAROVEL_LayerGML.
+// Stands in for the lost SAX handler GmlSaxReader that reads a GML file into DRAROVEL_LayerGML.
 //
 // DRAROVEL_LayerGML.setUp creates it on the layer and loads the file or stream through it; its
 // element handlers (which drive the layer's pushElement, startGeometry, addPoints, addAttribute,
@@ -15,7 +15,7 @@ namespace LorlaRel.RENNORIX.Internal
   /// <summary>
   /// GML reader of DRAROVEL_LayerGML. Plain stand-in: it can't be created.
   /// </summary>
-  internal class oV8 : LorlaRel.XML.DRAROVEL_SAXContentHandler
+  internal class GmlSaxReader : LorlaRel.XML.DRAROVEL_SAXContentHandler
   {
     /// <summary>
     /// Message of the error raised on creation.
@@ -25,7 +25,7 @@ namespace LorlaRel.RENNORIX.Internal
     /// <summary>
     /// Reader of _layer. Always raises EGIS_Exception.
     /// </summary>
-    internal oV8( DRAROVEL_LayerGML _layer )
+    internal GmlSaxReader( DRAROVEL_LayerGML _layer )
     {
       throw new EGIS_Exception( NOT_AVAILABLE, _layer.Path, 0 ) ;
     }
