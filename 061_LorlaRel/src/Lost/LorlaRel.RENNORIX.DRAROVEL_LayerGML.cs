@@ -55,7 +55,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Attribute values of the current feature (those addAtrToArray adds).
         /// </summary>
-        internal LorlaRel.RTL.TList<Internal.rVN> lAttributes
+        internal LorlaRel.RTL.TList<Internal.GmlAttributeValue> lAttributes
         {
             get { return attributeValues; }
         }

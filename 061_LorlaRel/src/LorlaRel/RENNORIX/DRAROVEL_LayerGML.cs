@@ -71,7 +71,7 @@ namespace LorlaRel.RENNORIX
         internal int memberLevel;
         internal int featureLevel;
         internal int geometryLevel;
-        internal LorlaRel.RTL.TList<Internal.rVN> attributeValues;
+        internal LorlaRel.RTL.TList<Internal.GmlAttributeValue> attributeValues;
         internal bool isCityGML;
         internal String cityGMLVersion;
         internal bool splitCityGMLFeatures;
@@ -517,7 +517,7 @@ namespace LorlaRel.RENNORIX
 
         internal void addAttributeEx( String _tag, String _val, bool _force )
         {
-            Internal.rVN newval;
+            Internal.GmlAttributeValue newval;
             int i;
             String s;
 
@@ -2249,7 +2249,7 @@ namespace LorlaRel.RENNORIX
             currentShapes = (( tmp as LorlaRel.RTL.TList<DRAROVEL_Shape> ));
             tmp = attributeValues;
             LorlaRel.RTL.__Global.FreeObject(ref tmp);
-            attributeValues = (( tmp as LorlaRel.RTL.TList<LorlaRel.RENNORIX.Internal.rVN> ));
+            attributeValues = (( tmp as LorlaRel.RTL.TList<LorlaRel.RENNORIX.Internal.GmlAttributeValue> ));
             tmp = coordPoints;
             LorlaRel.RTL.__Global.FreeObject(ref tmp);
             coordPoints = (( tmp as DRAROVEL_Point3DList ));
@@ -2280,7 +2280,7 @@ namespace LorlaRel.RENNORIX
             FSubType |= 1 | 2 | 4;
 
             currentShape = null;
-            attributeValues = new LorlaRel.RTL.TList<LorlaRel.RENNORIX.Internal.rVN>();
+            attributeValues = new LorlaRel.RTL.TList<LorlaRel.RENNORIX.Internal.GmlAttributeValue>();
             // By default files are written with gml:coordinates, and fields are saved.
             FUseLongCoord = true;
             FUseOldStyleCoord = true;

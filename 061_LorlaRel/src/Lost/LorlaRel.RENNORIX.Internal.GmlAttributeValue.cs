@@ -5,7 +5,7 @@ namespace LorlaRel.RENNORIX.Internal
   /// DRAROVEL_LayerGML): field name (EVx2, the element path when XML is flattened) and its text
   /// (xVxF), set on the shape when the feature ends.
   /// </summary>
-  internal struct rVN
+  internal struct GmlAttributeValue
   {
     internal string EVx2 ;
     internal string xVxF ;
