@@ -1303,7 +1303,7 @@ namespace LorlaRel.RENNORIX
 
       Lock();
 
-      saxHandler = new Internal.vVQ( this ) ;
+      saxHandler = new Internal.KmlSaxReader( this ) ;
 
       try {
         try {

@@ -1,4 +1,4 @@
-// Stands in for the lost SAX handler vVQ that reads a KML file into DRAROVEL_LayerKML.
+// Stands in for the lost SAX handler KmlSaxReader that reads a KML file into DRAROVEL_LayerKML.
 //
 // DRAROVEL_LayerKML.setUp creates it on the layer and loads the file or stream through it; its
 // element handlers (which create the styles wVF, set the layer's in...Style/in...Value flags and
@@ -15,7 +15,7 @@ namespace LorlaRel.RENNORIX.Internal
   /// <summary>
   /// KML reader of DRAROVEL_LayerKML. Plain stand-in: it can't be created.
   /// </summary>
-  internal class vVQ : LorlaRel.XML.DRAROVEL_SAXContentHandler
+  internal class KmlSaxReader : LorlaRel.XML.DRAROVEL_SAXContentHandler
   {
     /// <summary>
     /// Message of the error raised on creation.
@@ -25,7 +25,7 @@ namespace LorlaRel.RENNORIX.Internal
     /// <summary>
     /// Reader of _layer. Always raises EGIS_Exception.
     /// </summary>
-    internal vVQ( DRAROVEL_LayerKML _layer )
+    internal KmlSaxReader( DRAROVEL_LayerKML _layer )
     {
       throw new EGIS_Exception( NOT_AVAILABLE, _layer.Path, 0 ) ;
     }
