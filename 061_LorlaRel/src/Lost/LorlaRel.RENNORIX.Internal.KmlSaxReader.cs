@@ -1,7 +1,7 @@
 // Stands in for the lost SAX handler KmlSaxReader that reads a KML file into DRAROVEL_LayerKML.
 //
 // DRAROVEL_LayerKML.setUp creates it on the layer and loads the file or stream through it; its
-// element handlers (which create the styles wVF, set the layer's in...Style/in...Value flags and
+// element handlers (which create the styles KmlStyle, set the layer's in...Style/in...Value flags and
 // hand text to parseColor) are not in the tree. T_SAXHandlerKML (DRAROVEL_OtherLayersLib.cs) is a
 // handler of another version of the KML layer, whose fields this layer does not have. So creating
 // the reader raises EGIS_Exception("KML reading is not available"): opening a KML file fails

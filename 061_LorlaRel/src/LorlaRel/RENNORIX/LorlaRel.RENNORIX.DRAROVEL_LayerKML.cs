@@ -358,12 +358,12 @@ namespace LorlaRel.RENNORIX
       // flags decide whether the text is a number or a colour.
       if ( inIntValue ) {
         if ( ( currentStyle != null ) && inLineStyle )
-          ( currentStyle as Internal.wVF ).vV4l = StrToInt( _val ) ;
+          ( currentStyle as Internal.KmlStyle ).vV4l = StrToInt( _val ) ;
       }
       else
       if ( inFloatValue ) {
         if ( currentStyle != null )
-          ( currentStyle as Internal.wVF ).fV4x = ( int )TruncS( DotStrToFloat( _val ) ) ;
+          ( currentStyle as Internal.KmlStyle ).fV4x = ( int )TruncS( DotStrToFloat( _val ) ) ;
       }
       else {
         try {
@@ -412,16 +412,16 @@ namespace LorlaRel.RENNORIX
 
           if ( currentStyle != null ) {
             if ( inIconStyle )
-              ( currentStyle as Internal.wVF ).UV4Y = currentColor ;
+              ( currentStyle as Internal.KmlStyle ).UV4Y = currentColor ;
             else
             if ( inLabelStyle )
-              ( currentStyle as Internal.wVF ).gV4I = currentColor ;
+              ( currentStyle as Internal.KmlStyle ).gV4I = currentColor ;
             else
             if ( inPolyStyle )
-              ( currentStyle as Internal.wVF ).bV4C = currentColor ;
+              ( currentStyle as Internal.KmlStyle ).bV4C = currentColor ;
             else
             if ( inLineStyle )
-              ( currentStyle as Internal.wVF ).XV4f = currentColor ;
+              ( currentStyle as Internal.KmlStyle ).XV4f = currentColor ;
           }
         }
         catch ( Exception ) {

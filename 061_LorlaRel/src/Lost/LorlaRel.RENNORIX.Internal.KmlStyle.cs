@@ -9,7 +9,7 @@ namespace LorlaRel.RENNORIX.Internal
   /// the colours of the IconStyle, LabelStyle, PolyStyle and LineStyle elements and the integer
   /// and float values met inside them.
   /// </summary>
-  internal class wVF
+  internal class KmlStyle
   {
     /// <summary>Icon colour.</summary>
     internal DRAROVEL_Color UV4Y ;
