@@ -171,7 +171,7 @@ namespace LorlaRel.RENNORIX
       if ( ( OpenCL.__Global.GisOpenCLEngine().Available ) &&
            ( OpenCL.__Global.GisOpenCLEngine().Enabled )
         )
-        gen = new Internal.xEf();
+        gen = new Internal.SlopeMapGeneratorOpenCL();
       else
         gen = new global::Internal.SlopeMapGeneratorCpu();
       // The generator is freed even when generation throws. In that case the ramp is not added.
