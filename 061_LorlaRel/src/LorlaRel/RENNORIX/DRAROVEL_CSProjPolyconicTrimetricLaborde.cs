@@ -594,7 +594,7 @@ namespace LorlaRel.RENNORIX
         {
             DRAROVEL_CSProjChamberlinTrimetric self = this ;
 
-            Internal.xL3[] vectors = new Internal.xL3[3] ;
+            Internal.PolarVector[] vectors = new Internal.PolarVector[3] ;
             double sinPhi = 0 ;
             double cosPhi = 0 ;
             double angle ;

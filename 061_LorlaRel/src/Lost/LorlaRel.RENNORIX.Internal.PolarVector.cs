@@ -6,7 +6,7 @@ namespace LorlaRel.RENNORIX.Internal
     /// projected point and the azimuth to it, the azimuth adjusted by the control point's own.
     /// A value type, so the array of three holds the vectors themselves.
     /// </summary>
-    internal struct xL3
+    internal struct PolarVector
     {
         /// <summary>Distance (radians of arc).</summary>
         internal double I5AH;
