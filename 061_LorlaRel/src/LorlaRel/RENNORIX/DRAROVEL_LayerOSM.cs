@@ -66,7 +66,7 @@ namespace LorlaRel.RENNORIX
 		internal String currentValue ;
 		internal UInt32 nodeCount;
 		internal UInt32 wayCount;
-		internal TList<yVx> tagList ;
+		internal TList<OsmTag> tagList ;
 		internal DRAROVEL_Shape currentShape ;
 		internal DRAROVEL_Point currentPoint ;
 		internal Int64 currentId ;
@@ -90,7 +90,7 @@ namespace LorlaRel.RENNORIX
             Int32 _STAT_FOR_2_TO = (tagList.Count - 1);
             for( i = 0 ; i <= _STAT_FOR_2_TO; i++)
             {
-                 yVx _d = tagList[ i ];
+                 OsmTag _d = tagList[ i ];
                 if (LorlaRel.RTL.__Global.UpperCase(_d.jVMx) == LorlaRel.RTL.__Global.UpperCase(_key))
                 {
                     found = true;
@@ -113,7 +113,7 @@ namespace LorlaRel.RENNORIX
             Int32 _STAT_FOR_3_TO = (tagList.Count - 1);
             for( i = 0 ; i <= _STAT_FOR_3_TO; i++)
             {
-                yVx _d = tagList[ i];
+                OsmTag _d = tagList[ i];
                 if  ((LorlaRel.RTL.__Global.UpperCase(_d.jVMx) == LorlaRel.RTL.__Global.UpperCase(_key)) &&
                     (LorlaRel.RTL.__Global.UpperCase( tagList[ i].jVMl) == LorlaRel.RTL.__Global.UpperCase(_value))
                     )
@@ -209,7 +209,7 @@ namespace LorlaRel.RENNORIX
             // Empty and ignored keys never enter tagList; duplicates are kept.
             if ((!String.IsNullOrEmpty(_key)) && (!(tagFilter as OsmTagFilter).IsIgnored(_key)))
                 {
-                    yVx _tmp = new yVx();
+                    OsmTag _tmp = new OsmTag();
                     _tmp.jVMx = _key ;
                     _tmp.jVMl = _value ;
                     tagList.Add( _tmp );
@@ -416,7 +416,7 @@ namespace LorlaRel.RENNORIX
             currentShape = null;
             partIndex = -1;
             lastId = -1;
-            tagList = new TList<yVx>();
+            tagList = new TList<OsmTag>();
             nodeCount = 0;
             wayCount = 0;
             additionalNodes = true;
