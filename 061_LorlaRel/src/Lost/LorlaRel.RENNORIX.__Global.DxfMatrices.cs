@@ -24,7 +24,7 @@ namespace LorlaRel.RENNORIX
         db += v * v ;
       }
 
-      // As its obfuscated twin CompareByAverageDistance (over xNs): the difference saturates
+      // As its obfuscated twin CompareByAverageDistance (over AverageDistanceRows): the difference saturates
       // beyond 1000 and is otherwise rounded, so rows less than 0.5 apart count as equal.
       if ( da - db > 1000 ) return 1 ;
       if ( da - db < -1000 ) return -1 ;

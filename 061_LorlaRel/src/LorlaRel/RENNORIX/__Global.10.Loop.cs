@@ -508,8 +508,8 @@ namespace LorlaRel.RENNORIX
         internal static int CompareByAverageDistance(int a_1, int a_2)
         {
             __Global.fW ctx = default(__Global.fW);
-            ctx.avg = LorlaRel.RENNORIX.Internal.xNs<int>.Average;
-            ctx.data = LorlaRel.RENNORIX.Internal.xNs<int>.Data;
+            ctx.avg = LorlaRel.RENNORIX.Internal.AverageDistanceRows<int>.Average;
+            ctx.data = LorlaRel.RENNORIX.Internal.AverageDistanceRows<int>.Data;
             double d1 = SquaredDistanceToMean(ref ctx, a_1);
             double d2 = SquaredDistanceToMean(ref ctx, a_2);
             double dd = (d1 - d2);

@@ -4,7 +4,7 @@ namespace LorlaRel.RENNORIX.Internal
   /// Rows and their average row that __Global.CompareByAverageDistance reads while a list of row
   /// indexes is sorted.
   /// </summary>
-  internal static class xNs<T>
+  internal static class AverageDistanceRows<T>
   {
     public static double[][] Data ;
     public static double[] Average ;
