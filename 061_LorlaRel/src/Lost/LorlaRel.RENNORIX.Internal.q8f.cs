@@ -1,4 +1,4 @@
-// The kernel's layer-provider registry: the list class (q8f) and the provider base (p9N) that
+// The kernel's layer-provider registry: the list class (q8f) and the provider base (LayerProvider) that
 // __Global.GetRegistry, GetPrimaryProvider and GetSecondaryProvider hand out. The providers that
 // filled it (about fifty classes) are lost with their data and are not rebuilt: those routines
 // raise EGIS_Exception.
@@ -9,7 +9,7 @@ namespace LorlaRel.RENNORIX.Internal
     /// <summary>
     ///   A layer provider of the registry; its own members are lost.
     /// </summary>
-    internal abstract class p9N
+    internal abstract class LayerProvider
     {
     }
 
@@ -18,12 +18,12 @@ namespace LorlaRel.RENNORIX.Internal
     /// </summary>
     internal class q8f
     {
-        internal TList<p9N> items = new TList<p9N>();
+        internal TList<LayerProvider> items = new TList<LayerProvider>();
 
         /// <summary>
         ///   Adds a provider to the registry.
         /// </summary>
-        internal void Me3(p9N _provider)
+        internal void Me3(LayerProvider _provider)
         {
             items.Add(_provider);
         }

@@ -19,8 +19,8 @@ namespace LorlaRel.RENNORIX
     public static partial class __Global
     {
         internal static LorlaRel.RENNORIX.Internal.q8f registry;
-        internal static LorlaRel.RENNORIX.Internal.p9N primaryProvider;
-        internal static LorlaRel.RENNORIX.Internal.p9N secondaryProvider;
+        internal static LorlaRel.RENNORIX.Internal.LayerProvider primaryProvider;
+        internal static LorlaRel.RENNORIX.Internal.LayerProvider secondaryProvider;
         /// <summary>
         /// List of all registred GIS layers.
         /// </summary>
@@ -141,7 +141,7 @@ namespace LorlaRel.RENNORIX
         /// Double-checked creation under a thread lock; the second null test stops two threads from
         /// both creating the provider.
         /// </summary>
-        internal static LorlaRel.RENNORIX.Internal.p9N GetPrimaryProvider()
+        internal static LorlaRel.RENNORIX.Internal.LayerProvider GetPrimaryProvider()
         {
             DRAROVEL_ThreadClass _obj;
             object obj;
@@ -170,7 +170,7 @@ namespace LorlaRel.RENNORIX
             return primaryProvider;
         }
 
-        internal static LorlaRel.RENNORIX.Internal.p9N GetSecondaryProvider()
+        internal static LorlaRel.RENNORIX.Internal.LayerProvider GetSecondaryProvider()
         {
             DRAROVEL_ThreadClass _obj;
             object obj;
