@@ -36,7 +36,7 @@ namespace Internal
         internal int tVNq;
         internal int NVNN;
         internal LorlaRel .RENNORIX .DRAROVEL_Extent oVNT ;
-        internal obG EVNc ;
+        internal MapIntBox EVNc ;
         internal Point TVN1 ;
         internal LorlaRel .RENNORIX .DRAROVEL_Shape BVNS ;
         internal int WVNO = 0;

@@ -73,7 +73,7 @@ namespace Internal
             {
                 sb0 self =this ;
                 int offset ;
-               obG bounds ;
+               MapIntBox bounds ;
                pbx buffer = context.KVVn ;
                 buffer.aVqr ();
                 offset = buffer.XVqb ();

@@ -33,12 +33,12 @@ namespace Internal
     /// <summary>
     /// Box of the object in the file's integer coordinates.
     /// </summary>
-    internal obG WVVg ;
+    internal MapIntBox WVVg ;
 
     /// <summary>
     /// Stores _mbr as the object's box, with each axis ordered, so corners may come swapped.
     /// </summary>
-    internal void KVV7( obG _mbr )
+    internal void KVV7( MapIntBox _mbr )
     {
       WVVg.SVqv = Math.Min( _mbr.SVqv, _mbr.eVqg ) ;
       WVVg.tVqs = Math.Min( _mbr.tVqs, _mbr.OVqU ) ;

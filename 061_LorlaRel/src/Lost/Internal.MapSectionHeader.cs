@@ -17,7 +17,7 @@ namespace Internal
     /// <summary>Number of holes of the section.</summary>
     internal UInt16 IVNk ;
     /// <summary>Bounds of the section in the file's integer coordinates.</summary>
-    internal obG kVNZ ;
+    internal MapIntBox kVNZ ;
     /// <summary>Offset of the section's vertices from the start of the shape's data.</summary>
     internal Int32 RVNh ;
     /// <summary>Index of the section's first vertex among all the shape's vertices.</summary>

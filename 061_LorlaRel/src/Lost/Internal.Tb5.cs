@@ -29,7 +29,7 @@ namespace Internal
     /// <summary>
     /// Writes the integer box _mbr, compressed or not as kVcJ. Always raises EGIS_Exception.
     /// </summary>
-    internal void QVcd( obG _mbr, Boolean _compressed )
+    internal void QVcd( MapIntBox _mbr, Boolean _compressed )
     {
       throw notAvailable( "Tb5.QVcd" ) ;
     }

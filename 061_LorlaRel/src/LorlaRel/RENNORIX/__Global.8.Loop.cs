@@ -36,10 +36,10 @@ namespace LorlaRel.RENNORIX
     /// <param name="Y">Y coordinate.</param>
     /// <param name="E">east coordinate.</param>
     /// <param name="N">north coordinate.</param>
-    /// <returns>Internal.obG.</returns>
-    internal static Internal.obG gVy( int X, int Y, int E, int N )
+    /// <returns>Internal.MapIntBox.</returns>
+    internal static Internal.MapIntBox gVy( int X, int Y, int E, int N )
     {
-      Internal.obG result;
+      Internal.MapIntBox result;
       result.SVqv = X;
       result.tVqs = Y;
       result.eVqg = E;
@@ -52,7 +52,7 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     /// <param name="extent">extent object </param>
     /// <returns>Double value.</returns>
-    internal static double EVW( Internal.obG extent )
+    internal static double EVW( Internal.MapIntBox extent )
     {
       long p1 = extent.SVqv;
       long p2 = extent.tVqs;

@@ -5,7 +5,7 @@ namespace LorlaRel.RENNORIX.Internal
     ///   (X, Y), eVqg and OVqU the upper corner (east, north). __Global.gVy builds one and
     ///   __Global.EVW gives its area.
     /// </summary>
-    internal struct obG
+    internal struct MapIntBox
     {
         public int SVqv ;
         public int tVqs ;
