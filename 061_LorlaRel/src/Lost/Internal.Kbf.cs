@@ -3,7 +3,7 @@
 //
 // A block buffers a 512-byte piece of the file and writes it back on commit. Its readable form
 // is T_BlockRaw (LorlaRel_RENNORIX_m1.cs), which stays out with the rest of the lost .MAP core,
-// and the writer that would create and position the blocks (GbT) is lost; so every member
+// and the writer that would create and position the blocks (TabMapWriter) is lost; so every member
 // raises EGIS_Exception("MapInfo .MAP writing is not available").
 namespace Internal
 {
@@ -21,7 +21,7 @@ namespace Internal
     /// </summary>
     protected static EGIS_Exception notAvailable( String _member )
     {
-      return new EGIS_Exception( GbT.NOT_AVAILABLE, _member, 0 ) ;
+      return new EGIS_Exception( TabMapWriter.NOT_AVAILABLE, _member, 0 ) ;
     }
 
     /// <summary>

@@ -7,7 +7,7 @@
 // common header. The members follow the other form of this class, TabMapObject
 // (LorlaRel.GDBReader4.pas.cs, out): the header is the type byte then the 32-bit id, the box is
 // stored with its corners ordered, and the types whose code leaves 1 when divided by 3 are the
-// compressed ones. The records themselves are made by the lost writer (GbT).
+// compressed ones. The records themselves are made by the lost writer (TabMapWriter).
 namespace Internal
 {
   using System;

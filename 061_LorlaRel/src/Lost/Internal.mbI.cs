@@ -29,7 +29,7 @@ namespace Internal
     /// </summary>
     internal Point JVV6( DRAROVEL_Point _dist )
     {
-      throw new EGIS_Exception( GbT.NOT_AVAILABLE, "mbI.JVV6", 0 ) ;
+      throw new EGIS_Exception( TabMapWriter.NOT_AVAILABLE, "mbI.JVV6", 0 ) ;
     }
 
     /// <summary>
@@ -38,7 +38,7 @@ namespace Internal
     /// </summary>
     internal pbx KVVn
     {
-      get { throw new EGIS_Exception( GbT.NOT_AVAILABLE, "mbI.KVVn", 0 ) ; }
+      get { throw new EGIS_Exception( TabMapWriter.NOT_AVAILABLE, "mbI.KVVn", 0 ) ; }
     }
 
     /// <summary>
@@ -47,7 +47,7 @@ namespace Internal
     /// </summary>
     internal int wVVP( DRAROVEL_TABPenDef _pen )
     {
-      throw new EGIS_Exception( GbT.NOT_AVAILABLE, "mbI.wVVP", 0 ) ;
+      throw new EGIS_Exception( TabMapWriter.NOT_AVAILABLE, "mbI.wVVP", 0 ) ;
     }
 
     /// <summary>
@@ -56,7 +56,7 @@ namespace Internal
     /// </summary>
     internal int YVVo( DRAROVEL_TABSymbolDef _symbol )
     {
-      throw new EGIS_Exception( GbT.NOT_AVAILABLE, "mbI.YVVo", 0 ) ;
+      throw new EGIS_Exception( TabMapWriter.NOT_AVAILABLE, "mbI.YVVo", 0 ) ;
     }
 
     /// <summary>
@@ -65,7 +65,7 @@ namespace Internal
     /// </summary>
     internal int QVVr( DRAROVEL_TABFontDef _font )
     {
-      throw new EGIS_Exception( GbT.NOT_AVAILABLE, "mbI.QVVr", 0 ) ;
+      throw new EGIS_Exception( TabMapWriter.NOT_AVAILABLE, "mbI.QVVr", 0 ) ;
     }
   }
 }

@@ -17,7 +17,7 @@ namespace Internal
     /// </summary>
     public override int Validate( mbI context )
     {
-      throw new LorlaRel.RENNORIX.EGIS_Exception( GbT.NOT_AVAILABLE, "mbS.Validate", 0 ) ;
+      throw new LorlaRel.RENNORIX.EGIS_Exception( TabMapWriter.NOT_AVAILABLE, "mbS.Validate", 0 ) ;
     }
 
     /// <summary>
@@ -25,7 +25,7 @@ namespace Internal
     /// </summary>
     public override void Write( mbI context, MapObjectRecord item )
     {
-      throw new LorlaRel.RENNORIX.EGIS_Exception( GbT.NOT_AVAILABLE, "mbS.Write", 0 ) ;
+      throw new LorlaRel.RENNORIX.EGIS_Exception( TabMapWriter.NOT_AVAILABLE, "mbS.Write", 0 ) ;
     }
   }
 }

@@ -601,7 +601,7 @@ namespace LorlaRel.RENNORIX
 
       internal struct WriteContext
       {
-        public GbT poFile      ;
+        public TabMapWriter poFile      ;
         public DRAROVEL_FileTAB mf ;
         public String map_path ;
         public String id_path  ;
@@ -640,10 +640,10 @@ namespace LorlaRel.RENNORIX
                   tmpShp.Lock(DRAROVEL_Lock.Projection);
                   try
                   {
-                    Jbt pts = (exportMapFile as GbT).CVci(tmpShp);
+                    Jbt pts = (exportMapFile as TabMapWriter).CVci(tmpShp);
                     try
                     {
-                      (exportMapFile as GbT).yKCG(pts);
+                      (exportMapFile as TabMapWriter).yKCG(pts);
                     }
                     finally
                     {
@@ -668,10 +668,10 @@ namespace LorlaRel.RENNORIX
                 shp.Lock(DRAROVEL_Lock.Projection);
                 try
                 {
-                  Jbt pts = (exportMapFile as GbT).CVci(shp);
+                  Jbt pts = (exportMapFile as TabMapWriter).CVci(shp);
                   try
                   {
-                    (exportMapFile as GbT).yKCG(pts);
+                    (exportMapFile as TabMapWriter).yKCG(pts);
                   }
                   finally
                   {
@@ -1276,7 +1276,7 @@ namespace LorlaRel.RENNORIX
           DRAROVEL_Extent ext = __Global.GisCommonExtent(_extent, _layer.Extent);
           a.isrtree = _layer.UseRTree;
           a.rtree_path = path + ".rtree";
-          a.poFile = new GbT();
+          a.poFile = new TabMapWriter();
           a.poFile.fVqM = _layer;
           DRAROVEL_RTree prt = null;
           String oscope = null;
@@ -1427,7 +1427,7 @@ namespace LorlaRel.RENNORIX
 
             object of = a.poFile;
             LorlaRel.RTL.__Global.FreeObject(ref of);
-            a.poFile = (GbT)of;
+            a.poFile = (TabMapWriter)of;
           }
         }
         finally

@@ -1,4 +1,4 @@
-// Stands in for the lost MapInfo .MAP writer GbT (the writer is lost as a whole engine).
+// Stands in for the lost MapInfo .MAP writer TabMapWriter (the writer is lost as a whole engine).
 //
 // The TAB export (DRAROVEL_FileTAB.Write) creates it, opens it on the destination path, sets its
 // projection header and bounds, and hands every shape to it. It is a TAB layer (TabLayerBase,
@@ -16,7 +16,7 @@ namespace Internal
   /// MapInfo .MAP/.ID writer used by the TAB export. Plain stand-in: it makes the record writers
   /// of the shapes, but no member writes anything.
   /// </summary>
-  internal class GbT : TabLayerBase
+  internal class TabMapWriter : TabLayerBase
   {
     /// <summary>
     /// Message of the error that every writing member raises.
