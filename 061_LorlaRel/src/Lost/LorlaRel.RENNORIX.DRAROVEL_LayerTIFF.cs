@@ -170,7 +170,7 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     ///   State shared by the JPEG-table writers while the JPEG header of a tile is built.
     /// </summary>
-    internal struct K2a
+    internal struct JpegHeaderState
     {
       internal byte[]   jpt       ;
       internal int      len       ;

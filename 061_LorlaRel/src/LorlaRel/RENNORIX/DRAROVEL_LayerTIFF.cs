@@ -616,7 +616,7 @@ namespace LorlaRel.RENNORIX
 		internal void buildJpegTables()
 		{
 			DRAROVEL_LayerTIFF   self = this         ;
-			K2a jpeg   = new K2a() ;
+			JpegHeaderState jpeg   = new JpegHeaderState() ;
 			int idx, pos, qTablesIdx, dcTablesIdx, acTablesIdx, subSamplingIdx, qTableSize, countsSize, symbolsNo;
 			byte[]   qTable  = null, symbols = null;
 			uint[]   tableOffsets = new uint[4] ;
@@ -814,7 +814,7 @@ namespace LorlaRel.RENNORIX
 		}
 
 		private static void growJpegBuffer(
-			ref K2a jpeg,
+			ref JpegHeaderState jpeg,
 			int required
 		)
 		{

@@ -370,7 +370,7 @@ namespace LorlaRel.RENNORIX
         /// Writes the 0xFF byte that begins a JPEG marker. The caller must make sure jpt has room
         /// at len.
         /// </summary>
-        internal static void writeMarkerPrefix(ref K2a a)
+        internal static void writeMarkerPrefix(ref JpegHeaderState a)
         {
             a.jpt[a.len] = 255;
             a.len = a.len + 1 ;
@@ -380,7 +380,7 @@ namespace LorlaRel.RENNORIX
         /// Writes a 16-bit value most significant byte first. For example, 0x01A2 becomes 0x01 then
         /// 0xA2, and len advances by 2.
         /// </summary>
-        internal static void writeWordBE(ref K2a a, ushort value)
+        internal static void writeWordBE(ref JpegHeaderState a, ushort value)
         {
             a.jpt[a.len] = (byte)(value >> 8);
             a.len = a.len + 1 ;
@@ -392,7 +392,7 @@ namespace LorlaRel.RENNORIX
         /// Adds up the 16 code-length counts of a Huffman table, entries 0 to 15, to get the total
         /// number of symbols that follow.
         /// </summary>
-        internal static int sumHuffmanCounts(ref K2a a)
+        internal static int sumHuffmanCounts(ref JpegHeaderState a)
         {
             int    idx;
             int    sum=0;
