@@ -142,7 +142,7 @@ namespace LorlaRel.RENNORIX {
 						global::Internal.kip ret=new global::Internal.kip();
 						try{
 							ret.Read(reader);
-							global::Internal.FiU.tWcG( ret, importLayer) ;
+							global::Internal.FeatureServiceImporter.tWcG( ret, importLayer) ;
 							if (ret.FWcq().eWcQ() != null)
 								return ret.FWcq().eWcQ().lWft();
 						}

@@ -3,7 +3,7 @@ namespace Internal
   /// <summary>
   /// Field type of a field descriptor (PbfField in DRAROVEL_LayerArcGISFS.cs) of the ArcGIS feature-service PBF
   /// messages; written from that caller, which reads it as a number and keeps it. No file names its
-  /// values (their one reader, the feature importer FiU, is lost), so none are named here.
+  /// values (their one reader, the feature importer FeatureServiceImporter, is lost), so none are named here.
   /// </summary>
   internal enum FeatureServiceFieldType
   {

@@ -3,7 +3,7 @@ namespace Internal
   /// <summary>
   /// Geometry type of the ArcGIS feature-service PBF messages (PbfGeometry, Xib, PbfFeatureResult in Ty8Bg8j.cs);
   /// written from those callers, which read it as a number and keep it. No file names its values
-  /// (their one reader, the feature importer FiU, is lost), so none are named here.
+  /// (their one reader, the feature importer FeatureServiceImporter, is lost), so none are named here.
   /// </summary>
   internal enum FeatureServiceGeometryType
   {

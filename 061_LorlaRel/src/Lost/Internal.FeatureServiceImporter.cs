@@ -7,7 +7,7 @@ namespace Internal
   /// (DRAROVEL_LayerArcGISFS.importBuffer in DRAROVEL_LayerArcGISFS.cs). How the reply's fields, values, transform
   /// and geometries become shapes is lost (no file shows it), so it raises.
   /// </summary>
-  internal static class FiU
+  internal static class FeatureServiceImporter
   {
     /// <summary>
     /// Adds the features of _reply to _layer. Lost: raises.
