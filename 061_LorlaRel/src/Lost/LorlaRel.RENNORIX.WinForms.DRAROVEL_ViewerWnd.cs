@@ -197,7 +197,7 @@ namespace LorlaRel.RENNORIX.WinForms
         /// State of the selection flash (pTPR): the viewer it flashes, the number of flashes and
         /// the pause between them in milliseconds.
         /// </summary>
-        internal sealed partial class fYW
+        internal sealed partial class SelectionFlash
         {
             internal DRAROVEL_ViewerWnd ur;
             internal int _times;

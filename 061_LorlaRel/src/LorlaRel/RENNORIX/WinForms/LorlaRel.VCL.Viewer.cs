@@ -24,7 +24,7 @@ namespace LorlaRel.RENNORIX.WinForms
             public DRAROVEL_ViewerWnd uj ;
         }
 
-        internal sealed partial class fYW
+        internal sealed partial class SelectionFlash
 
         {
             /// <summary>
