@@ -165,7 +165,7 @@ namespace LorlaRel.RENNORIX.WinForms
         /// </summary>
         internal void GestureZoom( ref LorlaRel.RTL.GESTUREINFO _gi )
         {
-            dY6 g = new dY6();
+            GestureContext g = new GestureContext();
             g.ul = this;
             g.gi = _gi;
             GesturesPan( ref g );

@@ -912,7 +912,7 @@ namespace LorlaRel.RENNORIX.WinForms
         // control.
         internal void GestureBegin(ref LorlaRel.RTL.GESTUREINFO _gi)
         {
-            dY6 g = new dY6();
+            GestureContext g = new GestureContext();
             g.ul = this;
             g.gi = _gi;
             GesturesBegin(ref g);
@@ -920,7 +920,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
         internal void GestureEnd(ref LorlaRel.RTL.GESTUREINFO _gi)
         {
-            dY6 g = new dY6();
+            GestureContext g = new GestureContext();
             g.ul = this;
             g.gi = _gi;
             GesturesEnd(ref g);
@@ -928,7 +928,7 @@ namespace LorlaRel.RENNORIX.WinForms
 
         internal void GesturePan(ref LorlaRel.RTL.GESTUREINFO _gi)
         {
-            dY6 g = new dY6();
+            GestureContext g = new GestureContext();
             g.ul = this;
             g.gi = _gi;
             GesturesPan(ref g);

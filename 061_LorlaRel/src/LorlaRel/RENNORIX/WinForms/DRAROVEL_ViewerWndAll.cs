@@ -590,7 +590,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 				}
 			}
 
-			internal static void GesturesPan(ref dY6 _gesture) {
+			internal static void GesturesPan(ref GestureContext _gesture) {
 				Point pt;
 				int dx = 0, dy = 0;
 				double d_v;
@@ -663,7 +663,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 				_gesture.ul.gestureLastPoint.Y = _gesture.ul.gestureLastPoint.Y - dy;
 			}
 
-			internal static void GesturesEnd(ref dY6 _gesture) {
+			internal static void GesturesEnd(ref GestureContext _gesture) {
 				Point pt;
 
 				pt = default(Point);
@@ -713,7 +713,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 				_gesture.ul.gestureLastPoint.Y = pt.Y;
 			}
 
-			internal static void GesturesBegin(ref dY6 _gesture) {
+			internal static void GesturesBegin(ref GestureContext _gesture) {
 				Point pt;
 
 				pt = default(Point);
@@ -731,7 +731,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 					_gesture.ul.FViewer3D.GestureBegin();
 			}
 
-			internal static void PointerUp(ref dY6 _gesture) {
+			internal static void PointerUp(ref GestureContext _gesture) {
 				if (_gesture.ul.fWndHelper.GestureActive()){
 					// The 3D gesture ends before the 2D one. Only 2D runs the fit animation and
 					// delayed update.

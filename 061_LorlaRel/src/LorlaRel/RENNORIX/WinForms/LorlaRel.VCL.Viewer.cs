@@ -159,7 +159,7 @@ namespace LorlaRel.RENNORIX.WinForms
             }
         }
 
-        internal struct dY6
+        internal struct GestureContext
         {
             public DRAROVEL_ViewerWnd ul ;
             public LorlaRel.RTL.GESTUREINFO gi ;
