@@ -142,7 +142,7 @@ namespace LorlaRel.RENNORIX.WinForms
             if ( !FOpenGL )
                 return;
 
-            lYk ctx = new lYk();
+            SkiaGlContext ctx = new SkiaGlContext();
             ctx.w = ControlCanvasWidth();
             ctx.h = ControlCanvasHeight();
             ctx.uo = this;

@@ -570,7 +570,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 
 		#region NETFX_FULL
 
-			internal static void initSkiaOpenGL(ref lYk _ctx) {
+			internal static void initSkiaOpenGL(ref SkiaGlContext _ctx) {
 				try {
 					// This only probes that SkiaSharp loads. Any failure becomes a library
 					// exception with a load-error message.

@@ -165,7 +165,7 @@ namespace LorlaRel.RENNORIX.WinForms
             public LorlaRel.RTL.GESTUREINFO gi ;
         }
 
-        internal struct lYk
+        internal struct SkiaGlContext
         {
             public Int32 w ;
             public Int32 h ;
