@@ -629,8 +629,8 @@ namespace LorlaRel.RENNORIX.WinForms {
                         return;
                     }
 
-                    uYI s;
-                    s = new uYI();
+                    WindowPaintState s;
+                    s = new WindowPaintState();
                     s.uq = this;
                     s._e = _e;
 

@@ -287,7 +287,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 				global::Internal.IYT.NTPJ(this, x, y, w, h, FRectangleColor);
 			}
 
-			internal static bool prepare_paint(ref uYI _e){
+			internal static bool prepare_paint(ref WindowPaintState _e){
 				bool result = true ;
 
 				// Paint options are reread from metadata on every paint, so changes take effect on
@@ -340,7 +340,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 				return result;
 			}
 
-			internal static object get_paintCanvas(ref uYI _e)
+			internal static object get_paintCanvas(ref WindowPaintState _e)
 			{
 				object canvas ;
 
@@ -354,7 +354,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 				return canvas;
 			}
 
-			internal static void finish_paint(ref uYI _e){
+			internal static void finish_paint(ref WindowPaintState _e){
 				if (_e.uq.FDoubleBuffered)
 					_e.uq.windowRenderTarget.EndDraw();
 				if (_e.uq.isSrendering){
@@ -362,14 +362,14 @@ namespace LorlaRel.RENNORIX.WinForms {
 					_e.uq.FreeBitmap(false);
 				}
 			}
-			internal static bool __sameExtent(ref uYI _e, DRAROVEL_TilerContext _tile) {
+			internal static bool __sameExtent(ref WindowPaintState _e, DRAROVEL_TilerContext _tile) {
 				bool result = (
 					 LorlaRel.RENNORIX.__Global.GisIsSameExtent(_e.uq.VisibleExtent, _tile.Extent)
 				);
 				return result;
 			}
 
-			internal static double __scaleFactor(ref uYI _e, DRAROVEL_TilerContext _tile) {
+			internal static double __scaleFactor(ref WindowPaintState _e, DRAROVEL_TilerContext _tile) {
 				double width, height;
 				DRAROVEL_Extent _ve = _e.uq.VisibleExtent;
 				width = _e.uq.ControlCanvasWidth();
@@ -384,7 +384,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 				return result;
 			}
 
-			internal static System.Drawing.Rectangle __scaledRect(ref uYI _e, DRAROVEL_TilerContext _tile) {
+			internal static System.Drawing.Rectangle __scaledRect(ref WindowPaintState _e, DRAROVEL_TilerContext _tile) {
 				double width, height;
 				PointF v_tl, v_br;
 				RectangleF r;
@@ -435,7 +435,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 			/// <param name="_e"></param>
 			/// <param name="_bmp">Bitmap</param>
 			/// <returns></returns>
-			internal static bool checkBitmapValid(ref uYI _e, Bitmap _bmp) {
+			internal static bool checkBitmapValid(ref WindowPaintState _e, Bitmap _bmp) {
 				bool result ;
 				result = ( _bmp != null ) && ( _bmp.Width > 0 ) && ( _bmp.Height > 0 ) ;
 				return result;
@@ -447,21 +447,21 @@ namespace LorlaRel.RENNORIX.WinForms {
 			/// <param name="_e"></param>
 			/// <param name="_bmp">DRAROVEL_Bitmap</param>
 			/// <returns></returns>
-			internal static bool __bmpValid(ref uYI _e, DRAROVEL_Bitmap _bmp) {
+			internal static bool __bmpValid(ref WindowPaintState _e, DRAROVEL_Bitmap _bmp) {
 				bool result;
 				result = ((_bmp != null) && !DRAROVEL_Bitmap.IsNilOrEmpty(_bmp) &&
 					 (_bmp.Width > 0) && (_bmp.Height > 0));
 				return result;
 			}
 
-			internal static bool pRT_valid(ref uYI _e, global::SharpDX.Direct2D1.Bitmap _pRt) {
+			internal static bool pRT_valid(ref WindowPaintState _e, global::SharpDX.Direct2D1.Bitmap _pRt) {
 				bool result;
 				result = (_pRt != null) && (!_pRt.IsDisposed)
 						 && (_pRt.Size.Width > 0) && (_pRt.Size.Height > 0);
 				return result;
 			}
 
-			internal static System.Drawing.Rectangle __RectangleFromRectF(ref uYI _e, RectangleF rectangleF) {
+			internal static System.Drawing.Rectangle __RectangleFromRectF(ref WindowPaintState _e, RectangleF rectangleF) {
 				System.Drawing.Rectangle result = LorlaRel.RTL.__Global.Rect(
 					(int)LorlaRel.RTL.__Global.RoundS(rectangleF.Left),
 					(int)LorlaRel.RTL.__Global.RoundS(rectangleF.Top),
@@ -477,7 +477,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 			/// <param name="_e">
 			///  event arguments
 			/// </param>
-			internal static bool stageWmPaint(ref uYI _e)
+			internal static bool stageWmPaint(ref WindowPaintState _e)
 			{
 				bool result = false;
 

@@ -63,7 +63,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 /// sets nsid to 6. Subscribers are told only when nsid is not 0.
                 /// </summary>
                 internal static void paintToCanvas(
-                    ref uYI dbl
+                    ref WindowPaintState dbl
                 ) {
                     // The background is drawn first, so an empty viewer still shows the viewer
                     // color.
@@ -512,7 +512,7 @@ namespace LorlaRel.RENNORIX.WinForms
                 /// fit the scaled view.
                 /// </summary>
                 internal static void paintTiledToCanvas(
-                    ref uYI dbl
+                    ref WindowPaintState dbl
                 ) {
                     int           forced_width    ;
                     int           forced_height   ;

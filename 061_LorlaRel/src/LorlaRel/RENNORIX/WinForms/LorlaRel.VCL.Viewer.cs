@@ -171,7 +171,7 @@ namespace LorlaRel.RENNORIX.WinForms
             public Int32 h ;
             public DRAROVEL_ViewerWnd uo ;
         }
-        internal struct uYI
+        internal struct WindowPaintState
         {
             public DRAROVEL_ViewerWnd uq ;
             public Object wndCanvas ;
