@@ -742,7 +742,7 @@ namespace LorlaRel.RENNORIX.WinForms
                     this.ScaleAsFloat = _scale;
                 }
                 // The off-screen render runs through the background painter stage.
-                KYe paint = new KYe();
+                BackgroundPaintState paint = new BackgroundPaintState();
                 paint.uk = lParent;
                 paint.bmp = lbmp;
                 paint.grph = wgraph;

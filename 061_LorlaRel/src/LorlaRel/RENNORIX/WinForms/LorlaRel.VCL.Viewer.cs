@@ -184,7 +184,7 @@ namespace LorlaRel.RENNORIX.WinForms
             public Int32 nsid;
             public DRAROVEL_Bitmap basemapBmp;
         }
-        internal struct KYe
+        internal struct BackgroundPaintState
         {
             public DRAROVEL_ViewerWnd uk ;
             public System.Drawing.Bitmap bmp ;
