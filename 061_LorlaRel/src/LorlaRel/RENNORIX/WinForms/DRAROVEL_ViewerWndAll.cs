@@ -15,9 +15,9 @@ namespace LorlaRel.RENNORIX.WinForms {
 			///   event arguments
 			/// </param>
 			internal static void OnBackgroundPainter(ref BackgroundPaintState _e) {
-				TYg bck ;
+				BasemapBackup bck ;
 
-				bck = default(TYg) ;
+				bck = default(BasemapBackup) ;
 
 				if (_e.uk.fGIS_IView.IsEmpty)
 					return ;
@@ -197,7 +197,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 			/// <param name="_bck">
 			///   temporary variable to keep the copy current state
 			/// </param>
-			internal static void prepareBackup(ref BackgroundPaintState _e, ref TYg _bck) {
+			internal static void prepareBackup(ref BackgroundPaintState _e, ref BasemapBackup _bck) {
 				int i ;
 
 				// The store is sized to the current layer count, with one flag per layer in the
@@ -223,7 +223,7 @@ namespace LorlaRel.RENNORIX.WinForms {
 			/// <param name="_bck">
 			///   origial variable from which copy will be taken
 			/// </param>
-			internal static void restoreBackup(ref BackgroundPaintState _e, ref TYg _bck) {
+			internal static void restoreBackup(ref BackgroundPaintState _e, ref BasemapBackup _bck) {
 				int i ;
 
 				// A null store means the backup was never taken, for example when an exception

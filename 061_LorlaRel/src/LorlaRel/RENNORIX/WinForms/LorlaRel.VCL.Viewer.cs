@@ -192,7 +192,7 @@ namespace LorlaRel.RENNORIX.WinForms
             public System.Drawing.Graphics grph ;
 
         }
-        internal struct TYg
+        internal struct BasemapBackup
         {
             public Boolean[] basemap_store ;
         }
