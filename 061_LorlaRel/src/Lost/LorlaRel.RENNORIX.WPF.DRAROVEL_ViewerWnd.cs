@@ -915,7 +915,7 @@ namespace LorlaRel.RENNORIX.WPF
     ///   Paint step: runs the renderer event on the drawing context through the WPF renderer,
     ///   when _active (a handler is set, the graticule is on).
     /// </summary>
-    internal static void GTWF( ref vQt a, System.Windows.Media.DrawingContext _dc, bool _active,
+    internal static void GTWF( ref WpfPaintState a, System.Windows.Media.DrawingContext _dc, bool _active,
                                DRAROVEL_RendererEvent _event )
     {
       if ( !_active ) return ;
@@ -926,7 +926,7 @@ namespace LorlaRel.RENNORIX.WPF
     ///   Paint step: raises the routed paint event (before or after paint) with the drawing
     ///   context as its context.
     /// </summary>
-    internal static void qTWv( ref vQt a, System.Windows.Media.DrawingContext _dc, RoutedEvent _event )
+    internal static void qTWv( ref WpfPaintState a, System.Windows.Media.DrawingContext _dc, RoutedEvent _event )
     {
       a.vo.RaiseEvent( new DRAROVEL_PaintRoutedEventArgs( _event, _dc ) ) ;
     }
@@ -934,7 +934,7 @@ namespace LorlaRel.RENNORIX.WPF
     /// <summary>
     ///   Whole-pixel rectangle of a float rectangle, each edge rounded.
     /// </summary>
-    internal static System.Drawing.Rectangle YTWj( ref vQt a, System.Drawing.RectangleF _rect )
+    internal static System.Drawing.Rectangle YTWj( ref WpfPaintState a, System.Drawing.RectangleF _rect )
     {
       return LorlaRel.RTL.__Global.Rect(
                (int)LorlaRel.RTL.__Global.RoundS( _rect.Left   ),
@@ -947,7 +947,7 @@ namespace LorlaRel.RENNORIX.WPF
     /// <summary>
     ///   True if the tile context was rendered at the visible extent.
     /// </summary>
-    internal static bool NTWn( ref vQt a, DRAROVEL_TilerContext _tile )
+    internal static bool NTWn( ref WpfPaintState a, DRAROVEL_TilerContext _tile )
     {
       return LorlaRel.RENNORIX.__Global.GisIsSameExtent( a.vo.VisibleExtent, _tile.Extent ) ;
     }
@@ -955,7 +955,7 @@ namespace LorlaRel.RENNORIX.WPF
     /// <summary>
     ///   Ratio of the tile context's map units per pixel to the visible extent's.
     /// </summary>
-    internal static double sTW4( ref vQt a, DRAROVEL_TilerContext _tile )
+    internal static double sTW4( ref WpfPaintState a, DRAROVEL_TilerContext _tile )
     {
       DRAROVEL_Extent ve = a.vo.VisibleExtent ;
       double width = a.vo.ControlCanvasWidth() ;
@@ -970,7 +970,7 @@ namespace LorlaRel.RENNORIX.WPF
     ///   Screen rectangle on which the tile context's bitmaps fit the visible extent; empty
     ///   when a tile pixel would cover more than 1000 screen pixels.
     /// </summary>
-    internal static System.Drawing.Rectangle iTW9( ref vQt a, DRAROVEL_TilerContext _tile )
+    internal static System.Drawing.Rectangle iTW9( ref WpfPaintState a, DRAROVEL_TilerContext _tile )
     {
       System.Drawing.PointF v_tl = default( System.Drawing.PointF ) ;
       System.Drawing.PointF v_br = default( System.Drawing.PointF ) ;
@@ -1389,7 +1389,7 @@ namespace LorlaRel.RENNORIX.WPF
     #region paint steps
 
     /// <summary>State of the paint in progress, handed from wTWh to the drawing steps.</summary>
-    internal vQt FPaintState ;
+    internal WpfPaintState FPaintState ;
 
     /// <summary>
     ///   Starts a paint (pTER) on the drawing context; nothing is drawn while a paint is
@@ -1401,7 +1401,7 @@ namespace LorlaRel.RENNORIX.WPF
       if ( ( ControlCanvasWidth() <= 0 ) || ( ControlCanvasHeight() <= 0 ) ) return false ;
 
       pTER = true ;
-      FPaintState = default( vQt ) ;
+      FPaintState = default( WpfPaintState ) ;
       FPaintState.vo = this ;
       FPaintState._dc = _dc ;
       return true ;
@@ -1438,11 +1438,11 @@ namespace LorlaRel.RENNORIX.WPF
     internal void vTWw( System.Windows.Media.DrawingContext _dc )
     {
       pTER = false ;
-      FPaintState = default( vQt ) ;
+      FPaintState = default( WpfPaintState ) ;
     }
 
     /// <summary>The topmost basemap context holds a drawn basemap.</summary>
-    internal static bool OTWD( ref vQt a )
+    internal static bool OTWD( ref WpfPaintState a )
     {
       return ( a.vo.XTEo != null ) && ( a.vo.XTEo.BaseMap != null ) ;
     }
@@ -1451,7 +1451,7 @@ namespace LorlaRel.RENNORIX.WPF
     ///   The finished group (empty or one drawing) is frozen before it is drawn on the
     ///   context.
     /// </summary>
-    internal static void dTW2( ref vQt a )
+    internal static void dTW2( ref WpfPaintState a )
     {
       if ( a.dg.CanFreeze )
         a.dg.Freeze() ;

@@ -31,7 +31,7 @@ namespace LorlaRel.RENNORIX.WPF
         #region Methods
 
         internal static void     QtPaint(
-                                      ref vQt a
+                                      ref WpfPaintState a
                                   )
         {
             var vo          = a.vo                                           ;
@@ -933,7 +933,7 @@ namespace LorlaRel.RENNORIX.WPF
             public double _scale;
         }
 
-        internal struct vQt
+        internal struct WpfPaintState
         {
             public DRAROVEL_ViewerWnd vo;
             public object wndCanvas;
