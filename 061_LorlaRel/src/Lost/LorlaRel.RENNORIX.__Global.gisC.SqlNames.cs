@@ -1,4 +1,4 @@
-// Names and texts of the SQL layer support that __Global.4.Loop.cs reads and that are lost from
+// Names and texts of the SQL layer support that __Global.SqlAndUrlParams.cs reads and that are lost from
 // the tree: the section names of a layer's SQL connection file (GIS_INI_LAYER_HEADER,
 // GIS_INI_LAYERSQL_CONNECTOR), the common-files folder of SQL dialects, the dialect names and
 // their SQL templates (GIS_SQL_DIALECT_*), the Jet provider connection strings and the prefix of
