@@ -7,7 +7,7 @@ namespace LorlaRel.RENNORIX
   /// </summary>
   public static partial class __Global
   {
-    // Local state records that the helper routines of __Global.11 and LorlaRel.RENNORIX.Core.2
+    // Local state records that the helper routines of __Global.RegistrationHelpers.cs and LorlaRel.RENNORIX.Core.2
     // receive by reference from the routine that owns them (GisCreateLayer, GisSupportedFiles,
     // RegisterLayer and the date and colour parsers).
 
