@@ -7,9 +7,9 @@ namespace LorlaRel.RENNORIX
   /// </summary>
   public static partial class __Global
   {
-    // Local state records that the helper routines of __Global.RegistrationHelpers.cs and LorlaRel.RENNORIX.Core.2
-    // receive by reference from the routine that owns them (GisCreateLayer, GisSupportedFiles,
-    // RegisterLayer and the date and colour parsers).
+    // Local state records that the helper routines of __Global.RegistrationHelpers.cs and
+    // __Global.SqlTokenHelpers.cs receive by reference from the routine that owns them
+    // (GisCreateLayer, GisSupportedFiles, RegisterLayer and the date and colour parsers).
 
     /// <summary>State of the ISO date parser.</summary>
     internal struct Mp
