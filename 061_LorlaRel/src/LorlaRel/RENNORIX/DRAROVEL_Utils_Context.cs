@@ -813,7 +813,7 @@ namespace LorlaRel.RENNORIX
         protected internal DRAROVEL_Point3D fget_Item(int _index)
         {
 
-            DRAROVEL_Point3D result = (base[_index] as Internal.bLN).o5NJ;
+            DRAROVEL_Point3D result = (base[_index] as Internal.Point3DListItem).o5NJ;
         
 
            return result ;
@@ -823,7 +823,7 @@ namespace LorlaRel.RENNORIX
         protected internal void fset_Item(int _index,  DRAROVEL_Point3D _val)
         {
 
-            (base[_index] as Internal.bLN).o5NJ =  _val ;
+            (base[_index] as Internal.Point3DListItem).o5NJ =  _val ;
         }   
 
         /// <summary>
@@ -859,7 +859,7 @@ namespace LorlaRel.RENNORIX
         )
         {
 
-            int result = Add( new Internal.bLN( _val ) );
+            int result = Add( new Internal.Point3DListItem( _val ) );
            return result;
         }
 
@@ -882,7 +882,7 @@ namespace LorlaRel.RENNORIX
         {
 
             Insert( _index,
-                    new Internal.bLN( _val )
+                    new Internal.Point3DListItem( _val )
                   );
         }   
 

@@ -19,12 +19,12 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     /// One entry of DRAROVEL_Point3DList: the 3D point it holds.
     /// </summary>
-    internal class bLN
+    internal class Point3DListItem
     {
       /// <summary>Point.</summary>
       public DRAROVEL_Point3D o5NJ;
 
-      public bLN( DRAROVEL_Point3D _val )
+      public Point3DListItem( DRAROVEL_Point3D _val )
       {
         o5NJ = _val;
       }
