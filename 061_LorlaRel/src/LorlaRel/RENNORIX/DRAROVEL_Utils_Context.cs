@@ -929,7 +929,7 @@ namespace LorlaRel.RENNORIX
         protected internal object fget_Item(int _index)
         {
 
-            object result = (base[_index] as Internal.mLZ).g5Nd;
+            object result = (base[_index] as Internal.VariantListItem).g5Nd;
         
 
            return result ;
@@ -939,7 +939,7 @@ namespace LorlaRel.RENNORIX
         protected internal void fset_Item(int _index,  object _val)
         {
 
-            (base[_index] as Internal.mLZ).g5Nd =  _val ;
+            (base[_index] as Internal.VariantListItem).g5Nd =  _val ;
         }   
 
         /// <summary>
@@ -975,7 +975,7 @@ namespace LorlaRel.RENNORIX
         )
         {
 
-            int result = base.Add( new Internal.mLZ( _val ) );
+            int result = base.Add( new Internal.VariantListItem( _val ) );
            return result;
         }
 
@@ -998,7 +998,7 @@ namespace LorlaRel.RENNORIX
         {
 
             base.Insert( _index,
-                    new Internal.mLZ( _val )
+                    new Internal.VariantListItem( _val )
                   );
         }   
 

@@ -33,12 +33,12 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     /// One entry of DRAROVEL_VariantList: the value it holds (sorted by __Global.CompareByValue).
     /// </summary>
-    internal class mLZ
+    internal class VariantListItem
     {
       /// <summary>Value.</summary>
       public object g5Nd;
 
-      public mLZ( object _val )
+      public VariantListItem( object _val )
       {
         g5Nd = _val;
       }

@@ -486,12 +486,12 @@ namespace LorlaRel.RENNORIX
     
         internal static int CompareByValue(Object a_vItem1, Object a_vItem2)
         {
-            LorlaRel.RENNORIX.Internal.mLZ p1;
-            LorlaRel.RENNORIX.Internal.mLZ p2;
+            LorlaRel.RENNORIX.Internal.VariantListItem p1;
+            LorlaRel.RENNORIX.Internal.VariantListItem p2;
             int RTLTypeCheckTempVar35;
 
-            p1 = a_vItem1 as LorlaRel.RENNORIX.Internal.mLZ;
-            p2 = a_vItem2 as LorlaRel.RENNORIX.Internal.mLZ;
+            p1 = a_vItem1 as LorlaRel.RENNORIX.Internal.VariantListItem;
+            p2 = a_vItem2 as LorlaRel.RENNORIX.Internal.VariantListItem;
             RTLTypeCheckTempVar35 = LorlaRel.RTL.__Global.VarCompareInt(p1.g5Nd, p2.g5Nd);
             return RTLTypeCheckTempVar35;
         }
