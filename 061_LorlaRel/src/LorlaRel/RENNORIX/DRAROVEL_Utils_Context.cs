@@ -1062,7 +1062,7 @@ namespace LorlaRel.RENNORIX
 
 
             if (_0.  find(_field, ref i))
-                result = (base[i] as Internal.DLu).M5NG;
+                result = (base[i] as Internal.FieldListItem).M5NG;
             else
                 result = LorlaRel.RTL.__Global.Unassigned()  ;
         
@@ -1080,14 +1080,14 @@ namespace LorlaRel.RENNORIX
             // A match updates the value in place. A missing field is inserted at the position find
             // returned, which keeps the list sorted by field id.
             if (_0.  find(_field, ref i))
-                (base[i] as Internal.DLu).M5NG = _val;
+                (base[i] as Internal.FieldListItem).M5NG = _val;
             else
             {
                 // Setting an empty value on a missing field does not add an entry.
                 if (LorlaRel.RTL.__Global.VarIsEmpty(_val))
                     return;
                 
-                Insert(i, new Internal.DLu ( _field, _val ));
+                Insert(i, new Internal.FieldListItem ( _field, _val ));
             }
         }   
 
@@ -1124,14 +1124,14 @@ namespace LorlaRel.RENNORIX
            {
                i = ( lo + hi) >> 1;
 
-               if ((base[i] as Internal.DLu).c5Ny < _field)
+               if ((base[i] as Internal.FieldListItem).c5Ny < _field)
                    lo = i + 1 ;
                else
                {
                    // On a match the search keeps going left, so it returns the first of any
                    // duplicate ids.
                    hi = i - 1 ;
-                   if ((base[i] as Internal.DLu).c5Ny == _field)
+                   if ((base[i] as Internal.FieldListItem).c5Ny == _field)
                    {
                        result = true ;
                        lo = i ;
@@ -1182,7 +1182,7 @@ namespace LorlaRel.RENNORIX
         )
         {
 
-            int result = Add( new Internal.DLu( _field, _val ) );
+            int result = Add( new Internal.FieldListItem( _field, _val ) );
            return result;
         }
 
@@ -1206,7 +1206,7 @@ namespace LorlaRel.RENNORIX
         {
 
             Insert( _index,
-                    new Internal.DLu( _field, _val )
+                    new Internal.FieldListItem( _field, _val )
                   );
         }   
 
@@ -1257,7 +1257,7 @@ namespace LorlaRel.RENNORIX
             _list.Clear();
             
             for (i = 0; i < _0.Count; i++)
-                _list.Add((base[i] as Internal.DLu).c5Ny, (base[i] as Internal.DLu).M5NG);
+                _list.Add((base[i] as Internal.FieldListItem).c5Ny, (base[i] as Internal.FieldListItem).M5NG);
         }
 
 

@@ -47,14 +47,14 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     /// One entry of DRAROVEL_FieldList: a field identifier and its value, kept in field order.
     /// </summary>
-    internal class DLu
+    internal class FieldListItem
     {
       /// <summary>Field identifier.</summary>
       public int c5Ny;
       /// <summary>Value.</summary>
       public object M5NG;
 
-      public DLu( int _field, object _val )
+      public FieldListItem( int _field, object _val )
       {
         c5Ny = _field;
         M5NG = _val;

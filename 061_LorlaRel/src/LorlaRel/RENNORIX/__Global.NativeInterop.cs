@@ -498,8 +498,8 @@ namespace LorlaRel.RENNORIX
 
         internal static int CompareItems(object a_v1, object a_v2)
         {
-            LorlaRel.RENNORIX.Internal.DLu i1 = a_v1 as LorlaRel.RENNORIX.Internal.DLu;
-            LorlaRel.RENNORIX.Internal.DLu i2 = a_v2 as LorlaRel.RENNORIX.Internal.DLu;
+            LorlaRel.RENNORIX.Internal.FieldListItem i1 = a_v1 as LorlaRel.RENNORIX.Internal.FieldListItem;
+            LorlaRel.RENNORIX.Internal.FieldListItem i2 = a_v2 as LorlaRel.RENNORIX.Internal.FieldListItem;
             int RTLTypeCheckTempVar36 = LorlaRel.RTL.__Global.VarCompareInt(i1.c5Ny, i2.c5Ny);
             return RTLTypeCheckTempVar36;
         }
