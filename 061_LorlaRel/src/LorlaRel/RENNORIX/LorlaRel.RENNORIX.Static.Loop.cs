@@ -1,7 +1,7 @@
 using System;
 using System.Text;
 using LorlaRel.RTL;
-using TextCodeEntry = global::Internal.s2J;
+using TextCodeEntry = global::Internal.TextCodeEntry;
 using CssColorFunction = global::Internal.wdO;
 
 namespace LorlaRel.RENNORIX

@@ -4,7 +4,7 @@ namespace Internal
   /// One entry of __Global.textCodes: a code name as it is written to a text file and the number
   /// it stands for (ReadCodeFromFile/WriteCodeToFile).
   /// </summary>
-  internal struct s2J
+  internal struct TextCodeEntry
   {
     /// <summary>Code name.</summary>
     public string aV2n;
