@@ -98,16 +98,16 @@ namespace LorlaRel.RENNORIX
 			// The longer prefixes are tested first, because "rgba" also starts with "rgb" and
 			// "hsla" with "hsl". If a prefixed parse fails, the text still falls through to the
 			// general parse.
-			if ( _value.StartsWith( "rgba" ) && __Global.CssFunctionToColor( _value, global::Internal.wdO.GIS_CSS_RGBA, ref color ) )
+			if ( _value.StartsWith( "rgba" ) && __Global.CssFunctionToColor( _value, global::Internal.CssColorFunction.GIS_CSS_RGBA, ref color ) )
 				return color ; 
 			
-			if ( _value.StartsWith( "rgb" ) && __Global.CssFunctionToColor( _value, global::Internal.wdO.GIS_CSS_RGB, ref color ) )
+			if ( _value.StartsWith( "rgb" ) && __Global.CssFunctionToColor( _value, global::Internal.CssColorFunction.GIS_CSS_RGB, ref color ) )
 				return color ; 
 			
-			if ( _value.StartsWith( "hsla" ) && __Global.CssFunctionToColor( _value, global::Internal.wdO.GIS_CSS_HSLA, ref color ) )
+			if ( _value.StartsWith( "hsla" ) && __Global.CssFunctionToColor( _value, global::Internal.CssColorFunction.GIS_CSS_HSLA, ref color ) )
 				return color ; 
 			
-			if ( _value.StartsWith( "hsl" ) && __Global.CssFunctionToColor( _value, global::Internal.wdO.GIS_CSS_HSL, ref color ) )
+			if ( _value.StartsWith( "hsl" ) && __Global.CssFunctionToColor( _value, global::Internal.CssColorFunction.GIS_CSS_HSL, ref color ) )
 				return color ; 
 
 			// Anything without a functional prefix, such as hex or named colors, is handled by

@@ -2,7 +2,7 @@ using System;
 using System.Text;
 using LorlaRel.RTL;
 using TextCodeEntry = global::Internal.TextCodeEntry;
-using CssColorFunction = global::Internal.wdO;
+using CssColorFunction = global::Internal.CssColorFunction;
 
 namespace LorlaRel.RENNORIX
 {

@@ -3,7 +3,7 @@ namespace Internal
   /// <summary>
   /// CSS colour function that __Global.CssFunctionToColor parses: rgb(), rgba(), hsl() or hsla().
   /// </summary>
-  internal enum wdO
+  internal enum CssColorFunction
   {
     GIS_CSS_RGB,
     GIS_CSS_RGBA,
