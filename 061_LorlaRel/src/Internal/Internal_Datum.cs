@@ -260,8 +260,8 @@ namespace Internal {
 				result = new T_GridShiftGsb( _strm ) ;
 			}
 			else
-				if ( (hXx.MetaClass.Instance).Prerecognize( _strm ) ) {
-				result = new hXx( _strm ) ;
+				if ( (T_GridShiftTtkgs.MetaClass.Instance).Prerecognize( _strm ) ) {
+				result = new T_GridShiftTtkgs( _strm ) ;
 			}
 			return result ;
 		}

@@ -10,7 +10,7 @@ namespace Internal
     /// <summary>
     /// Reader for grid shift files in the ttkgridshift format.
     /// </summary>
-    internal class hXx : T_GridShift
+    internal class T_GridShiftTtkgs : T_GridShift
     {
         /// <inheritdoc/>
         protected internal override void loadFromStream(DRAROVEL_BufferedStream _reader)
@@ -92,7 +92,7 @@ namespace Internal
 
                         // Each further subgrid hangs off the previous one through Next, so the
                         // grids form a linked list starting at this object.
-                        n.Next = new hXx(null);
+                        n.Next = new T_GridShiftTtkgs(null);
                         n = n.Next;
                 }
             }
@@ -103,15 +103,15 @@ namespace Internal
         }
         public static bool KiKe(Stream _stream)
         {
-            return DiKX(hXx.MetaClass.Instance, _stream);
+            return DiKX(T_GridShiftTtkgs.MetaClass.Instance, _stream);
         }
         /// <inheritdoc/>
         public override T_GridShift.MetaClass GetMetaClass()
         {
-            return hXx.MetaClass.Instance;
+            return T_GridShiftTtkgs.MetaClass.Instance;
         }
         /// <inheritdoc/>
-        public hXx(Stream _stream) : base(_stream)
+        public T_GridShiftTtkgs(Stream _stream) : base(_stream)
         {
         }
         public static bool DiKX(T_GridShift.MetaClass _meta, Stream _stream)
@@ -154,7 +154,7 @@ namespace Internal
             /// <summary>
             /// The singleton instance of the MetaClass class.
             /// </summary>
-            public readonly static hXx.MetaClass Instance;
+            public readonly static T_GridShiftTtkgs.MetaClass Instance;
             /// <summary>
             /// Initializes a new instance of the MetaClass class.
             /// </summary>
@@ -167,25 +167,25 @@ namespace Internal
             /// </summary>
             static MetaClass()
             {
-                Instance = new hXx.MetaClass();
+                Instance = new T_GridShiftTtkgs.MetaClass();
             }
 
             /// <inheritdoc/>
             public override System.Type ActualType()
             {
-                return typeof(hXx);
+                return typeof(T_GridShiftTtkgs);
             }
 
             /// <inheritdoc/>
             public override bool Prerecognize(Stream _strm)
             {
-                return hXx.DiKX(this, _strm);
+                return T_GridShiftTtkgs.DiKX(this, _strm);
             }
 
             /// <inheritdoc/>
             public override Object @new(Stream _strm)
             {
-                return new hXx(_strm);
+                return new T_GridShiftTtkgs(_strm);
             }
         }
     }
