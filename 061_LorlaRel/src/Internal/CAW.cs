@@ -15,7 +15,7 @@ namespace Internal
 	internal class CAW : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 	{
 		private LorlaRel.RENNORIX.DRAROVEL_LayerOSM layer;
-		private bAR ignoredTags;
+		private OsmIgnoredTags ignoredTags;
 		/// <summary>
 		/// Builds one polygon shape from a multipolygon relation. Member polygons are appended as
 		/// they are; member arcs are joined into rings first. Members whose feature lookup fails
@@ -198,7 +198,7 @@ namespace Internal
 		{
 			object tags = this.ignoredTags;
 			LorlaRel.RTL.__Global.FreeObject(ref tags);
-			this.ignoredTags = (bAR)tags;
+			this.ignoredTags = (OsmIgnoredTags)tags;
 			base.doDestroy();
 		}
 		public void ONVM(LorlaRel.RENNORIX.DRAROVEL_OSMNode node)
@@ -406,7 +406,7 @@ namespace Internal
 			avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.nM8McnhpMhHgW91JD3();
 			mbd.rbKt();
 			this.layer = layer;
-			this.ignoredTags = new bAR();
+			this.ignoredTags = new OsmIgnoredTags();
 		}
 	}
 }

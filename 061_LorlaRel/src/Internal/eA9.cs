@@ -90,7 +90,7 @@ namespace Internal
         /// <summary>
         /// Keys which value should  be removed from tags.
         /// </summary>
-        protected internal bAR osmBlacklist = null;
+        protected internal OsmIgnoredTags osmBlacklist = null;
 
         /// <summary>
         /// State of the element that the OSM reader (MAG) is writing: its id, its kind (0 node,
@@ -1162,7 +1162,7 @@ namespace Internal
             // FreeObject clears the reference, and assigning it back clears the field as well.
             object obj = osmBlacklist;
             FreeObject(ref obj);
-            osmBlacklist = obj as bAR;
+            osmBlacklist = obj as OsmIgnoredTags;
             obj = DBase;
             FreeObject(ref obj);
             DBase = obj as DRAROVEL_DbSqlite;
@@ -1192,7 +1192,7 @@ namespace Internal
             dbsPath        = LorlaRel.RENNORIX.__Global.GetFilePath(pathOSM) + LorlaRel.RENNORIX.__Global.GetFileName(pathOSM) + ".ttkdb";
             osmPath        = pathOSM;
             OnMessage      = status;
-            osmBlacklist   = new bAR();
+            osmBlacklist   = new OsmIgnoredTags();
             DBase          = new DRAROVEL_DbSqlite();
             DBase.InitializeProvider() ;
         }

@@ -9,13 +9,13 @@ using PointF = System.Drawing.PointF;
 using RectangleF = System.Drawing.RectangleF;
 
 namespace Internal {
-	internal class bAR : DRAROVEL_ObjectDisposable {
+	internal class OsmIgnoredTags : DRAROVEL_ObjectDisposable {
 		private TDictionary<string,int> Tags ;
         protected internal override void doDestroy() {
 			{ object __temp_obj0 = Tags ; LorlaRel.RTL.__Global.FreeObject( ref __temp_obj0 ) ; Tags = (TDictionary<string,int>)__temp_obj0; }
             base.doDestroy() ;
         }
-		public bAR() {
+		public OsmIgnoredTags() {
 			Tags = new TDictionary<string,int>() ;
 			Tags.Add( "created_by",   0 ) ;
 			Tags.Add( "converted_by", 0 ) ;
@@ -79,5 +79,5 @@ namespace Internal {
 				{ object __temp_obj0 = sb ; LorlaRel.RTL.__Global.FreeObject( ref __temp_obj0 ) ; sb = (StringBuilder)__temp_obj0; }
 			}
 		}
-	} // bAR
+	} // OsmIgnoredTags
 } // Internal
