@@ -13,7 +13,7 @@ namespace Internal
 	/// </summary>
 	internal class MAG
 	{
-		private eA9 writer;
+		private OsmSqliteImporter writer;
 		private long totalCount;
 		private long nodeCount;
 		private long wayCount;
@@ -48,7 +48,7 @@ namespace Internal
 				}
 			}
 		}
-		public MAG(eA9 writer)
+		public MAG(OsmSqliteImporter writer)
 		{
 			avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.nM8McnhpMhHgW91JD3();
 			mbd.rbKt();
@@ -120,7 +120,7 @@ namespace Internal
 			if (this.inNodes)
 			{
 				this.writer.statusPostFast(this.nodeCount);
-				eA9 target = this.writer;
+				OsmSqliteImporter target = this.writer;
 				int stage = target.ProcessedSteps + 1;
 				target.ProcessedSteps = stage;
 				this.writer.statusPostUpdate();
@@ -192,7 +192,7 @@ namespace Internal
 			if (this.inWays)
 			{
 				this.writer.statusPostFast(this.wayCount);
-				eA9 target = this.writer;
+				OsmSqliteImporter target = this.writer;
 				int stage = target.ProcessedSteps + 1;
 				target.ProcessedSteps = stage;
 				this.writer.statusPostUpdate();

@@ -8,7 +8,7 @@ using static LorlaRel.RTL.__Global;
 namespace Internal
 {
 	/// <summary>
-	/// Reader of an OSM XML file for the OSM database import (eA9): the SAX events build the
+	/// Reader of an OSM XML file for the OSM database import (OsmSqliteImporter): the SAX events build the
 	/// nodes, ways and relations and hand each one, with the file's bounds, to the same table
 	/// writer the PBF import uses (MAG).
 	/// </summary>
@@ -22,7 +22,7 @@ namespace Internal
 		/// <summary>
 		/// Reader writing into the database of _import.
 		/// </summary>
-		public RAJ( eA9 _import ) : base()
+		public RAJ( OsmSqliteImporter _import ) : base()
 		{
 			writer = new MAG( _import ) ;
 		}

@@ -9,7 +9,7 @@ using __Global = LorlaRel.RENNORIX.__Global;
 
 namespace Internal
 {
-    internal class eA9 : DRAROVEL_ObjectDisposable
+    internal class OsmSqliteImporter : DRAROVEL_ObjectDisposable
     {
         /// <summary>
         /// Sqlite database
@@ -107,7 +107,7 @@ namespace Internal
 
         internal void statusStepParse( )
         {
-            eA9 self = this;
+            OsmSqliteImporter self = this;
 
             ProcessedSteps = 3;
 
@@ -186,7 +186,7 @@ namespace Internal
 
         internal void statusStepCreateDatabase( )
         {
-            eA9 self = this;
+            OsmSqliteImporter self = this;
 
             ProcessedSteps = 1;
 
@@ -217,7 +217,7 @@ namespace Internal
 
         internal void statusStepCreateSchema()
         {
-            eA9 self = this;
+            OsmSqliteImporter self = this;
 
             ProcessedSteps = 2;
 
@@ -289,7 +289,7 @@ namespace Internal
 
         internal void statusStepCleanup( )
         {
-            eA9 self = this;
+            OsmSqliteImporter self = this;
 
             ProcessedSteps++;
 
@@ -309,7 +309,7 @@ namespace Internal
 
         internal void statusStepCreateIndices1( )
         {
-            eA9 self = this;
+            OsmSqliteImporter self = this;
 
             ProcessedSteps++;
 
@@ -347,7 +347,7 @@ namespace Internal
 
         internal void statusStepCreateIndices2( )
         {
-            eA9 self = this;
+            OsmSqliteImporter self = this;
 
             ProcessedSteps++;
 
@@ -374,7 +374,7 @@ namespace Internal
 
         internal void statusStepCreateIndices3( )
         {
-            eA9 self = this;
+            OsmSqliteImporter self = this;
 
             ProcessedSteps++;
 
@@ -409,7 +409,7 @@ namespace Internal
 
         internal void statusStepUsage( )
         {
-            eA9 self = this;
+            OsmSqliteImporter self = this;
 
             ProcessedSteps++;
 
@@ -442,7 +442,7 @@ namespace Internal
 
         internal void statusStepClosed( )
         {
-            eA9 self = this;
+            OsmSqliteImporter self = this;
 
             ProcessedSteps++;
 
@@ -487,7 +487,7 @@ namespace Internal
 
         internal void statusStepGeometry( )
         {
-            eA9 self = this;
+            OsmSqliteImporter self = this;
 
             ProcessedSteps++;
 
@@ -695,7 +695,7 @@ namespace Internal
 
         protected internal void dstPoints( DRAROVEL_LayerVector layer )
         {
-            eA9 self = this;
+            OsmSqliteImporter self = this;
 
             self.statusPost( "Build points layer" );
 
@@ -779,7 +779,7 @@ namespace Internal
 
         protected internal void dstLines( DRAROVEL_LayerVector layer )
         {
-            eA9 self = this;
+            OsmSqliteImporter self = this;
 
             self.statusPost( "Build lines layer" );
 
@@ -864,7 +864,7 @@ namespace Internal
 
         protected internal void dstPolygons( DRAROVEL_LayerVector layer )
         {
-            eA9 self = this;
+            OsmSqliteImporter self = this;
 
             self.statusPost( "Build polygons layer" );
 
@@ -950,7 +950,7 @@ namespace Internal
         /// </summary>
         protected internal void dstRelations( DRAROVEL_LayerVectorDirectWriteHelper dst, bool isPolygons )
         {
-            eA9 self = this;
+            OsmSqliteImporter self = this;
 
             if ( isPolygons )
                 self.statusPost( "Build relations of polygon layer" ) ;
@@ -1182,7 +1182,7 @@ namespace Internal
         /// <param name="status">
         ///   an event for passing status information
         /// </param>
-        public eA9  (   String           pathOSM,
+        public OsmSqliteImporter  (   String           pathOSM,
                         IGIS_Viewer      viewer,
                         TGetStrProc  status
                     )
@@ -1202,7 +1202,7 @@ namespace Internal
         /// </summary>
         public bool Check( )
         {
-            eA9 self     = this;
+            OsmSqliteImporter self     = this;
             bool result = false;
 
             // Only checks that the database file exists, then connects to it. Its contents are not
@@ -1243,7 +1243,7 @@ namespace Internal
         /// </summary>
         public bool Execute( )
         {
-            eA9 self = this;
+            OsmSqliteImporter self = this;
 
             if ( Viewer != null )
                 Viewer.BusyPrepare(null, Format(LorlaRel.RENNORIX.__Global._rsrc( __Global.GIS_RS_BUSY_DATA_LOAD ), new object[]{ osmPath }));
