@@ -76,7 +76,7 @@ namespace Internal {
 				)
 			) ;
 
-			nEy.tWg2(
+			DwgDecompressor.tWg2(
 				( decodedData ),
 				( output ),
 				( uint ) ( compressedSize ),
@@ -147,7 +147,7 @@ namespace Internal {
 				if( ( page.Ytz8 ) < ( page.Etza ) ) {
 					if( (ulong)( page.Ytz8 ) > (ulong)( decodedData.Length ) )
 						return false ;
-					nEy.tWg2(
+					DwgDecompressor.tWg2(
 						( decodedData ),
 						( pageData ),
 						( uint ) ( page.Ytz8 ),
@@ -323,7 +323,7 @@ namespace Internal {
 						fileHeaderSize
 					) ;
 
-					nEy.tWg2(
+					DwgDecompressor.tWg2(
 						( compressedHeader ),
 						( fileHeader ),
 						( uint ) ( compressedHeaderSize ),

@@ -46,7 +46,7 @@ namespace Internal
 
 			uint hash0 = RWga(hash, ly, xor);
 
-			nEy.tWgZ(ly, output, xor, size);
+			DwgDecompressor.tWgZ(ly, output, xor, size);
 
 			return true;
 		}
@@ -84,7 +84,7 @@ namespace Internal
 
 					Array.Resize(ref ly, 32);
 					NWgT.mtzx(ref ly, 32);
-					nEy.VWgj(ly, 32, (uint)ucs.JtzG);
+					DwgDecompressor.VWgj(ly, 32, (uint)ucs.JtzG);
 
 					ic = new vgy(ly, 32, IWgM);
 					try
@@ -135,7 +135,7 @@ namespace Internal
 					capacity = (int)ucs.Etza;
 					Array.Resize(ref srec, capacity);
 
-					nEy.tWgZ(reed, srec, (uint)ucs.Ytz8, (uint)ucs.Etza);
+					DwgDecompressor.tWgZ(reed, srec, (uint)ucs.Ytz8, (uint)ucs.Etza);
 					Buffer.BlockCopy(srec, 0, sectionData, (int)ucs.Ptzn, (int)ucs.Etza);
 				}
 			}

@@ -10,7 +10,7 @@ using System.Drawing.Imaging;
 
 namespace Internal
 {
-    internal partial class nEy
+    internal partial class DwgDecompressor
     {
 		/// <summary>
         /// Copies a run of literal bytes from the source to the destination, reordering them in blocks.
