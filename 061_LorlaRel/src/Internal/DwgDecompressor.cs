@@ -492,7 +492,7 @@ namespace Internal
         #region trivial implementation
 
         // small helper routine
-        internal static int uWgP(ref sEj state, int size, byte shift)
+        internal static int uWgP(ref DwgDecodeState state, int size, byte shift)
         {
             // The state is not used. The result is size shifted right, for example 20 >> 2 = 5.
             int ok = size >> shift;
@@ -505,7 +505,7 @@ namespace Internal
         /// Reads the next source byte into the state and aborts if it is not zero.
         /// </summary>
         /// <param name="state">The decoding state.</param>
-        internal static void sWgL(ref sEj state)
+        internal static void sWgL(ref DwgDecodeState state)
         {
             // The byte is consumed from the source before the check, and it is kept in vVal.
             state.vVal = state._aSrc[(int)state.iSrcCurr]; state.iSrcCurr++;
@@ -524,7 +524,7 @@ namespace Internal
         /// <param name="size">Number of bytes to copy.</param>
         /// <param name="offset">Distance back from the current destination position.</param>
 
-        internal static void kWg5(ref sEj state, int size, int offset)
+        internal static void kWg5(ref DwgDecodeState state, int size, int offset)
         {
             uint source = state.iDstCurr; // as pointer
             source = (uint)(source - offset); //dec
@@ -561,7 +561,7 @@ namespace Internal
         /// </summary>
         /// <param name="state">The decoding state.</param>
         /// <param name="length">The length to extend.</param>
-        internal static void kWgv(ref sEj state, ref int length)
+        internal static void kWgv(ref DwgDecodeState state, ref int length)
         {
             byte bVal;
 
@@ -587,7 +587,7 @@ namespace Internal
         /// <param name="length">The resulting length.</param>
         /// <param name="value">The value holding the length bits.</param>
         /// <param name="mask">The mask of the length bits.</param>
-        internal static void uWgU(ref sEj state, ref int length, int value,
+        internal static void uWgU(ref DwgDecodeState state, ref int length, int value,
             int mask)
         {
             // A zero field signals an extended length: it starts at mask and grows through kWgv.
@@ -608,7 +608,7 @@ namespace Internal
         /// </summary>
         /// <param name="state">The decoding state.</param>
         /// <param name="token">The token holding the literal length bits.</param>
-        internal static void oWgO(ref sEj state, int token)
+        internal static void oWgO(ref DwgDecodeState state, int token)
         {
             // The low 2 bits of the token give a short literal count of 0 to 3.
             int i = token & 3;
@@ -643,7 +643,7 @@ namespace Internal
         /// This holds the decoding state for the helpers above. Each of them takes it by ref and
         /// moves iSrcCurr and iDstCurr forward as it consumes and produces bytes.
         /// </summary>
-        internal struct sEj
+        internal struct DwgDecodeState
         {
             public int vVal;
 
