@@ -36,7 +36,7 @@ namespace Internal {
       HydrologyGrid directionGrid = new HydrologyGrid(directionLock);
       HydrologyGrid accumulationGrid = new HydrologyGrid(accumulationLock);
       HydrologyGrid outputGrid = new HydrologyGrid(outputLock);
-      pFO processor = HydrologyStreamProcessorFactory.Create(FBusyManager, orderMethod);
+      HydrologyProcessor processor = HydrologyStreamProcessorFactory.Create(FBusyManager, orderMethod);
       try {
         // Method values 0 and 3 go to an HFp processor and 1 and 2 to an oFo processor; any other
         // value runs nothing and leaves the output untouched.
@@ -63,7 +63,7 @@ namespace Internal {
         // wrappers before the pixel locks are released.
         object obj = processor;
         LorlaRel.RTL.__Global.FreeObject(ref obj);
-        processor = (pFO)obj;
+        processor = (HydrologyProcessor)obj;
         obj = directionGrid;
         LorlaRel.RTL.__Global.FreeObject(ref obj);
         directionGrid = (HydrologyGrid)obj;

@@ -10,11 +10,11 @@ namespace Internal {
     /// Methods 0 and 3 use this processor and 1 and 2 use oFo; any other value throws a
     /// bad-parameter error.
     /// </summary>
-    public static pFO Create(
+    public static HydrologyProcessor Create(
               DRAROVEL_BusyEventManager _busyEventManager,
               DRAROVEL_HydrologyStreamOrderMethod _method)
          { // function Create
-            pFO processor; 
+            HydrologyProcessor processor; 
             DRAROVEL_HydrologyStreamOrderMethod method = _method;
             switch((int)method)
             {

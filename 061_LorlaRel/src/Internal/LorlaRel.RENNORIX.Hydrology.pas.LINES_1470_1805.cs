@@ -12,7 +12,7 @@ namespace Internal {
 	/// Traces streams and basins over flow-direction grids held in HydrologyGrid wrappers, reporting progress
 	/// through jDv; every long loop returns early when PushEvent reports cancellation.
 	/// </summary>
-	internal class HydrologyStreamProcessor : pFO {
+	internal class HydrologyStreamProcessor : HydrologyProcessor {
 		/// <summary>
 		/// Queues every cell of the outlet grid for which IsNoData returns false, tagging each with its
 		/// cell value, and appends the same value to _values so the ids list matches the queued

@@ -9,7 +9,7 @@ namespace Internal {
   /// Counts the inflowing neighbours of each cell and then walks downstream from the sources to
   /// accumulate counts, magnitude or stream order.
   /// </summary>
-  internal class oFo : pFO {
+  internal class oFo : HydrologyProcessor {
     internal static readonly int qFs;
     /// <summary>
     /// Builds the inflow count per cell. Cells below the threshold get the -99999 marker and never

@@ -11,7 +11,7 @@ namespace Internal {
   /// Computes D8 flow directions tile by tile, or, when not in direction mode, sink identifiers,
   /// with optional flat resolution.
   /// </summary>
-  internal class xFf : pFO {
+  internal class xFf : HydrologyProcessor {
     public const bool vFb = false;
     /// <summary>
     /// Tile size passed to the tiler, and also the recursion depth cap in pDz.

@@ -7,9 +7,9 @@ namespace Internal {
   /// Base for hydrology processors; holds the busy event manager used for progress reporting and
   /// abort checks.
   /// </summary>
-  internal class pFO {
+  internal class HydrologyProcessor {
     protected LorlaRel.RENNORIX.DRAROVEL_BusyEventManager jDv;
-    public pFO(LorlaRel.RENNORIX.DRAROVEL_BusyEventManager busyEventManager)
+    public HydrologyProcessor(LorlaRel.RENNORIX.DRAROVEL_BusyEventManager busyEventManager)
     : base ()
     {
       jDv = busyEventManager;
