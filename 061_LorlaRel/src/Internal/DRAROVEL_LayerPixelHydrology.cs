@@ -1398,8 +1398,8 @@ namespace Internal {
             targetGrid=
               new HydrologyGrid( targetLock );
 
-          oFo
-            accumulation= new oFo(
+          HydrologyAccumulationProcessor
+            accumulation= new HydrologyAccumulationProcessor(
             FBusyManager
           );
           try

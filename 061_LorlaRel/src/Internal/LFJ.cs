@@ -38,7 +38,7 @@ namespace Internal {
       HydrologyGrid outputGrid = new HydrologyGrid(outputLock);
       HydrologyProcessor processor = HydrologyStreamProcessorFactory.Create(FBusyManager, orderMethod);
       try {
-        // Method values 0 and 3 go to an HFp processor and 1 and 2 to an oFo processor; any other
+        // Method values 0 and 3 go to an HFp processor and 1 and 2 to an HydrologyAccumulationProcessor processor; any other
         // value runs nothing and leaves the output untouched.
         switch ((int)orderMethod) {
           case 0:
@@ -46,11 +46,11 @@ namespace Internal {
             break;
 
           case 1:
-            (processor as oFo).aF6(directionGrid, accumulationGrid, outputGrid, self.Threshold);
+            (processor as HydrologyAccumulationProcessor).aF6(directionGrid, accumulationGrid, outputGrid, self.Threshold);
             break;
 
           case 2:
-            (processor as oFo).KFl(directionGrid, accumulationGrid, outputGrid, self.Threshold);
+            (processor as HydrologyAccumulationProcessor).KFl(directionGrid, accumulationGrid, outputGrid, self.Threshold);
             break;
 
           case 3:

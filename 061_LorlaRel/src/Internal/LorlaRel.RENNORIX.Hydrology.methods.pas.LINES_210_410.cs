@@ -7,7 +7,7 @@ namespace Internal {
 	internal class HydrologyStreamProcessorFactory  
 {
     /// <summary>
-    /// Methods 0 and 3 use this processor and 1 and 2 use oFo; any other value throws a
+    /// Methods 0 and 3 use this processor and 1 and 2 use HydrologyAccumulationProcessor; any other value throws a
     /// bad-parameter error.
     /// </summary>
     public static HydrologyProcessor Create(
@@ -23,7 +23,7 @@ namespace Internal {
                case 3: processor = new HydrologyStreamProcessor(_busyEventManager);
                             break;
                case 1: 
-               case 2: processor = new oFo(_busyEventManager);
+               case 2: processor = new HydrologyAccumulationProcessor(_busyEventManager);
                             break;
             }
             return processor;

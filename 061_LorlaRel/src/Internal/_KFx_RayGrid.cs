@@ -820,7 +820,7 @@ namespace Internal
 			DRAROVEL_LayerPixelLock outputLock = _output.LockPixels( _extent, _dem.CS, true );
 			HydrologyGrid demGrid     = new HydrologyGrid ( demLock );
 			HydrologyGrid outputGrid  = new HydrologyGrid ( outputLock );
-			var tool     = new oFo ( FBusyManager );
+			var tool     = new HydrologyAccumulationProcessor ( FBusyManager );
 			try {
 				tool.nF0( demGrid, outputGrid );
 			}
@@ -830,7 +830,7 @@ namespace Internal
 
 				_dem.UnlockPixels( ref demLock ); 
 				_output.UnlockPixels( ref outputLock );
-				__o = tool; LorlaRel.RTL.__Global.FreeObject( ref __o ); tool = (oFo)__o; 
+				__o = tool; LorlaRel.RTL.__Global.FreeObject( ref __o ); tool = (HydrologyAccumulationProcessor)__o; 
 			}
 		}
 	}

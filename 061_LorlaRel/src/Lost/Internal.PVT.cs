@@ -2,7 +2,7 @@ namespace Internal
 {
   /// <summary>
   /// What the flow accumulation adds up along the flow (written from its callers, the
-  /// accumulation routines of Lib_Ext_PrV.HYD_Processing.cs and oFo): the count of upstream
+  /// accumulation routines of Lib_Ext_PrV.HYD_Processing.cs and HydrologyAccumulationProcessor): the count of upstream
   /// cells, their weights, or the stream order.
   /// </summary>
   internal enum PVT

@@ -9,7 +9,7 @@ namespace Internal {
   /// Counts the inflowing neighbours of each cell and then walks downstream from the sources to
   /// accumulate counts, magnitude or stream order.
   /// </summary>
-  internal class oFo : HydrologyProcessor {
+  internal class HydrologyAccumulationProcessor : HydrologyProcessor {
     internal static readonly int qFs;
     /// <summary>
     /// Builds the inflow count per cell. Cells below the threshold get the -99999 marker and never
@@ -18,7 +18,7 @@ namespace Internal {
     internal int[][] PFX(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid = null, int threshold = 0, PVT mode = (PVT)0)
     {
       int[][] result = default (int[][]);
-      oFo self = this;
+      HydrologyAccumulationProcessor self = this;
       int direction, col, row, nextCol, nextRow;
       bool useThreshold, checkOpposite;
       int rows = directionGrid.Height;
@@ -155,7 +155,7 @@ namespace Internal {
     /// </summary>
     internal void WFK(HydrologyGrid directionGrid, HydrologyGrid outGrid, int[][] inflows, PVT mode, bool checkOpposite)
     {
-      oFo self = this;
+      HydrologyAccumulationProcessor self = this;
       AccumulationState state;
       int direction, col, row;
       AccumulationState empty = new AccumulationState();
@@ -232,14 +232,14 @@ namespace Internal {
       }
     }
 
-    public oFo(LorlaRel.RENNORIX.DRAROVEL_BusyEventManager busyEventManager)
+    public HydrologyAccumulationProcessor(LorlaRel.RENNORIX.DRAROVEL_BusyEventManager busyEventManager)
     : base (busyEventManager)
     {
     }
 
     public void nF0(HydrologyGrid directionGrid, HydrologyGrid outGrid)
     {
-      oFo self = this;
+      HydrologyAccumulationProcessor self = this;
       jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
       try {
         int[][] inflows = self.PFX(directionGrid);
@@ -258,7 +258,7 @@ namespace Internal {
 
     public void aF6(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid, HydrologyGrid outGrid, int threshold)
     {
-      oFo self = this;
+      HydrologyAccumulationProcessor self = this;
       jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
       try {
         int[][] inflows = self.PFX(directionGrid, accumulationGrid, threshold, (PVT)1);
@@ -275,7 +275,7 @@ namespace Internal {
 
     public void KFl(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid, HydrologyGrid outGrid, int threshold)
     {
-      oFo self = this;
+      HydrologyAccumulationProcessor self = this;
       jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
       try {
         int[][] inflows = self.PFX(directionGrid, accumulationGrid, threshold, (PVT)2);
@@ -290,7 +290,7 @@ namespace Internal {
       }
     }
 
-    static oFo()
+    static HydrologyAccumulationProcessor()
     {
       qFs = 6;
     }
