@@ -458,8 +458,8 @@ namespace Internal
               source, target
           );
 
-          xFf
-            filler= new xFf(
+          HydrologyFlowDirectionProcessor
+            filler= new HydrologyFlowDirectionProcessor(
               FBusyManager
               , FlowToolMode.Fill
             );
@@ -1322,8 +1322,8 @@ namespace Internal {
               source, target
           );
 
-        xFf
-          flow= new xFf(
+        HydrologyFlowDirectionProcessor
+          flow= new HydrologyFlowDirectionProcessor(
             FBusyManager
             , FlowToolMode.D8
           );

@@ -271,12 +271,12 @@ namespace Internal
 		)
 		{
 			checkLayers( _dem, _output ); 
-			var tool = new xFf( FBusyManager, FlowToolMode.Fill );
+			var tool = new HydrologyFlowDirectionProcessor( FBusyManager, FlowToolMode.Fill );
 			try {
 				tool.VFA( _dem, _extent, _output, false );
 			}
 			finally {
-				object __o = tool; LorlaRel.RTL.__Global.FreeObject( ref __o ); tool = (xFf)__o;
+				object __o = tool; LorlaRel.RTL.__Global.FreeObject( ref __o ); tool = (HydrologyFlowDirectionProcessor)__o;
 			}
 		}
 	}

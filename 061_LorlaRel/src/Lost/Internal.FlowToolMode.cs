@@ -1,7 +1,7 @@
 namespace Internal
 {
   /// <summary>
-  /// Mode of the flow tool xFf (written from its callers): D8 (value 0, the constructor's
+  /// Mode of the flow tool HydrologyFlowDirectionProcessor (written from its callers): D8 (value 0, the constructor's
   /// direction mode) computes D8 flow directions; Fill labels sinks for the sink fill.
   /// </summary>
   internal enum FlowToolMode

@@ -11,7 +11,7 @@ namespace Internal {
   /// Computes D8 flow directions tile by tile, or, when not in direction mode, sink identifiers,
   /// with optional flat resolution.
   /// </summary>
-  internal class xFf : HydrologyProcessor {
+  internal class HydrologyFlowDirectionProcessor : HydrologyProcessor {
     public const bool vFb = false;
     /// <summary>
     /// Tile size passed to the tiler, and also the recursion depth cap in pDz.
@@ -127,7 +127,7 @@ namespace Internal {
     /// </summary>
     public bool pDz(HydrologyGrid grid, TDictionary<ulong, int> pending, TList<Point> cells, TDictionary<ulong, int> visited, int row, int col, ref int depth)
     {
-      xFf self = this;
+      HydrologyFlowDirectionProcessor self = this;
       int neighborCol, neighborRow, index;
       int[] flags;
       int dirIndex;
@@ -212,7 +212,7 @@ namespace Internal {
     /// </summary>
     public void iFi(HydrologyGrid outGrid, TQueue<Point> cells, ref int sinkId)
     {
-      xFf self = this;
+      HydrologyFlowDirectionProcessor self = this;
       jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_PROCESSING_CELLS), cells.Count);
       bool found;
       int depth, col, row;
@@ -296,7 +296,7 @@ namespace Internal {
     /// </summary>
     public void wFt(HydrologyGrid demGrid, HydrologyGrid outGrid, TileIterator tiler, TQueue<Point> undefinedCells, ref int sinkId)
     {
-      xFf.BorderContext context = new xFf.BorderContext();
+      HydrologyFlowDirectionProcessor.BorderContext context = new HydrologyFlowDirectionProcessor.BorderContext();
       context.owner = this;
       context._demLockEx = demGrid;
       context._outLockEx = outGrid;
@@ -327,7 +327,7 @@ namespace Internal {
               do {
                 // 16, 1, 64 and 4 are the outward direction codes for the left, right, top and
                 // bottom edges; they are used when a border cell has no better direction.
-                xFf.ProcessBorderCell(ref context, row, col, 16);
+                HydrologyFlowDirectionProcessor.ProcessBorderCell(ref context, row, col, 16);
               }
               while (row++ != stop);
           }
@@ -338,7 +338,7 @@ namespace Internal {
             row = firstRow; var stop = (lastRow);
             if (row <= stop)
               do {
-                xFf.ProcessBorderCell(ref context, row, col, 1);
+                HydrologyFlowDirectionProcessor.ProcessBorderCell(ref context, row, col, 1);
               }
               while (row++ != stop);
           }
@@ -361,7 +361,7 @@ namespace Internal {
             col = firstCol; var stop = (lastCol);
             if (col <= stop)
               do {
-                xFf.ProcessBorderCell(ref context, row, col, 64);
+                HydrologyFlowDirectionProcessor.ProcessBorderCell(ref context, row, col, 64);
               }
               while (col++ != stop);
           }
@@ -372,7 +372,7 @@ namespace Internal {
             col = firstCol; var stop = (lastCol);
             if (col <= stop)
               do {
-                xFf.ProcessBorderCell(ref context, row, col, 4);
+                HydrologyFlowDirectionProcessor.ProcessBorderCell(ref context, row, col, 4);
               }
               while (col++ != stop);
           }
@@ -521,7 +521,7 @@ namespace Internal {
       return result;
     }
 
-    public xFf(LorlaRel.RENNORIX.DRAROVEL_BusyEventManager busyEventManager, FlowToolMode mode)
+    public HydrologyFlowDirectionProcessor(LorlaRel.RENNORIX.DRAROVEL_BusyEventManager busyEventManager, FlowToolMode mode)
     : base (busyEventManager)
     {
       resolveFlats = false;
@@ -535,7 +535,7 @@ namespace Internal {
     /// </summary>
     public void VFA(LorlaRel.RENNORIX.DRAROVEL_LayerPixel demLayer, LorlaRel.RENNORIX.DRAROVEL_Extent extent, LorlaRel.RENNORIX.DRAROVEL_LayerPixel outputLayer, bool resolve = false)
     {
-      xFf self = this;
+      HydrologyFlowDirectionProcessor self = this;
       resolveFlats = resolve;
       demLayer.Open();
       outputLayer.Open();
@@ -642,7 +642,7 @@ namespace Internal {
     /// When hFN returns false on a border cell in direction mode, the fixed outward direction
     /// overrides what was computed.
     /// </summary>
-    internal static void ProcessBorderCell(ref xFf.BorderContext context, int row, int col, int direction)
+    internal static void ProcessBorderCell(ref HydrologyFlowDirectionProcessor.BorderContext context, int row, int col, int direction)
     {
       if (context.owner.hFN(row, col, true, context._demLockEx, context._outLockEx, context._undefinedCells, ref context._sinkId)) {
         return;
@@ -652,7 +652,7 @@ namespace Internal {
       }
     }
     internal struct BorderContext {
-      public xFf owner;
+      public HydrologyFlowDirectionProcessor owner;
       public HydrologyGrid _demLockEx;
       public HydrologyGrid _outLockEx;
       public TQueue<Point> _undefinedCells;
