@@ -4,7 +4,7 @@ namespace LorlaRel.RTL
     using System.Runtime.InteropServices;
 
     /// <summary>
-    /// Structured-storage entry points of ole32 used by the DGN storage helper (Internal.vCc).
+    /// Structured-storage entry points of ole32 used by the DGN storage helper (Internal.DgnStorageReader).
     /// </summary>
     public static partial class __Global
     {

@@ -61,7 +61,7 @@ namespace LorlaRel.RENNORIX
 
 		internal struct T_setupContext
 		{
-			public global::Internal.vCc stg   ;
+			public global::Internal.DgnStorageReader stg   ;
 			public DRAROVEL_LayerDGN            layer ;
 		}
 
@@ -1881,7 +1881,7 @@ namespace LorlaRel.RENNORIX
 				FSubType |= 4 ;
 				Lock() ;
 				try {
-					ctx.stg = new global::Internal.vCc() ;
+					ctx.stg = new global::Internal.DgnStorageReader() ;
 					try {
 						ctx.stg.cWBS( Path ) ;
 						names = ctx.stg.IWBB() ;
@@ -1912,7 +1912,7 @@ namespace LorlaRel.RENNORIX
 					finally {
 						obj = ctx.stg ;
 						LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-						ctx.stg = ( global::Internal.vCc )obj ;
+						ctx.stg = ( global::Internal.DgnStorageReader )obj ;
 					}
 				}
 				finally {

@@ -9,7 +9,7 @@ namespace Internal
 	/// Lost part of the DGN storage helper: the listing of a storage's content used by eWBY and
 	/// IWBB.
 	/// </summary>
-	internal partial class vCc
+	internal partial class DgnStorageReader
 	{
 		/// <summary>
 		///   Append the names of the elements (streams and storages) of the storage to the list.

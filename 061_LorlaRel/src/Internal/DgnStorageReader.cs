@@ -11,7 +11,7 @@ namespace Internal
 			/// MicroStation DGN file reader helper class.
 			/// </summary>
 			internal partial class
-					vCc : LorlaRel.RTL.DRAROVEL_ObjectDisposable
+					DgnStorageReader : LorlaRel.RTL.DRAROVEL_ObjectDisposable
 			{
 				/// <summary>
 				/// HRESULT returned by StgOpenStorage that makes the open end quietly, leaving the
@@ -51,7 +51,7 @@ namespace Internal
 		///   Constructor
 		///   Public constructor.
 		/// </summary>
-			public                 vCc(                               )
+			public                 DgnStorageReader(                               )
 			{
 			        kWBm = new Internal.tCF                    (                                     );
 				fWB2            = new LorlaRel.RTL.TObjectList<object>();
@@ -197,7 +197,7 @@ namespace Internal
 		public                   LorlaRel.RTL.TStrings
 		   eWBY                          (
 	     )  {
-			        Internal.vCc extern_obj;
+			        Internal.DgnStorageReader extern_obj;
 			int i;
 			LorlaRel.RTL.TStrings result;
 			result = new LorlaRel.RTL.TStringList() ;
@@ -225,7 +225,7 @@ namespace Internal
 					public                   System.IO.Stream
                        DWB1                                   (
                        )  {
-			        Internal.vCc extern_obj;
+			        Internal.DgnStorageReader extern_obj;
 			System.IO.Stream result;
 			extern_obj = this;
 			// The model storage is the one kept by eWBY, so eWBY must run first; otherwise
@@ -243,7 +243,7 @@ namespace Internal
 					public                   LorlaRel.RTL.TStrings
 					    IWBB                                   (
 	)  {
-			        Internal.vCc extern_obj;
+			        Internal.DgnStorageReader extern_obj;
 			int i;
 			LorlaRel.RTL.TStrings result;
 			result = new LorlaRel.RTL.TStringList() ;
