@@ -20,11 +20,11 @@ namespace Internal
 				private const int STG_E_FILEALREADYEXISTS = unchecked( (int)0x80030050 ) ;
 
 				internal System.String sWBJ;
-				internal Internal.tCF kWBm;
-				internal Internal.tCF iWBZ;
-				internal Internal.tCF iWBj;
+				internal Internal.DgnStorageHandle kWBm;
+				internal Internal.DgnStorageHandle iWBZ;
+				internal Internal.DgnStorageHandle iWBj;
 				internal LorlaRel.RTL.TObjectList<object> fWB2;
-				private Internal.tCF oWBq;
+				private Internal.DgnStorageHandle oWBq;
 
 				  /// <inheritdoc/>
 				   protected internal override void doDestroy()
@@ -33,11 +33,11 @@ namespace Internal
 
                         tmpOb = kWBm;
                         LorlaRel.RTL.__Global.FreeObject( ref tmpOb ) ;
-                        kWBm = (Internal.tCF)tmpOb;
+                        kWBm = (Internal.DgnStorageHandle)tmpOb;
 
                         tmpOb = iWBZ;
                         LorlaRel.RTL.__Global.FreeObject( ref tmpOb ) ;
-                        iWBZ = (Internal.tCF)tmpOb;
+                        iWBZ = (Internal.DgnStorageHandle)tmpOb;
 
                         // The list owns the storages opened by eWBY and IWBB, so freeing it
                         // releases them.
@@ -53,7 +53,7 @@ namespace Internal
 		/// </summary>
 			public                 DgnStorageReader(                               )
 			{
-			        kWBm = new Internal.tCF                    (                                     );
+			        kWBm = new Internal.DgnStorageHandle                    (                                     );
 				fWB2            = new LorlaRel.RTL.TObjectList<object>();
 			}
 
@@ -110,17 +110,17 @@ namespace Internal
 		/// <param name="storage">
 		///   MS Structured Storage object
 		/// </param>
-		public                   Internal.tCF
+		public                   Internal.DgnStorageHandle
 		   AWBf                          ( System.String  path,
-                        Internal.tCF storage
+                        Internal.DgnStorageHandle storage
 		   )  {
 			        System.String stgFileName;
 			LorlaRel.RTL.STGM dwFlags;
 			int res;
-			Internal.tCF result;
+			Internal.DgnStorageHandle result;
 			// An empty wrapper is returned for null storage or empty path, so callers always get
 			// an object, possibly with no storage inside.
-			result = new Internal.tCF( ) ;
+			result = new Internal.DgnStorageHandle( ) ;
 			if ( (storage == null)  || LorlaRel.RTL.__Global.IsStringEmpty(path) ) {
 			  return result;
 			}
@@ -150,7 +150,7 @@ namespace Internal
 		/// </param>
 		public                   System.IO.Stream
 		   JWBc                          ( System.String  path,
-                        Internal.tCF storage
+                        Internal.DgnStorageHandle storage
 		   )  {
 			int res;
 			LorlaRel.RTL.STGM dwFlags;
@@ -206,9 +206,9 @@ namespace Internal
 			// list; each Add returns the index the next lookup uses.
 			i = fWB2.Add(extern_obj.AWBf("Dgn-Md",                 kWBm));
 			// The second storage is opened inside the first one, found by the index just returned.
-			i = fWB2.Add(extern_obj.AWBf("#000000",                 fWB2[i] as Internal.tCF));
-			oWBq = fWB2[i] as Internal.tCF;
-                        iWBZ = extern_obj.AWBf("Dgn^G",                fWB2[i] as Internal.tCF);
+			i = fWB2.Add(extern_obj.AWBf("#000000",                 fWB2[i] as Internal.DgnStorageHandle));
+			oWBq = fWB2[i] as Internal.DgnStorageHandle;
+                        iWBZ = extern_obj.AWBf("Dgn^G",                fWB2[i] as Internal.DgnStorageHandle);
 			// AWBf never returns null, so this test always passes; an unopened storage still
 			// reaches fWB4.
 			if ( iWBZ != null )
@@ -252,8 +252,8 @@ namespace Internal
 			// change the indexes later entries get.
 			i = fWB2.Add(extern_obj.AWBf("Dgn^Nm",                 kWBm));
 			 // iWBj is not released in doDestroy; the same object is freed through fWB2.
-			 iWBj = fWB2[i] as Internal.tCF;
-			extern_obj.fWB4(result,  fWB2[i] as Internal.tCF);
+			 iWBj = fWB2[i] as Internal.DgnStorageHandle;
+			extern_obj.fWB4(result,  fWB2[i] as Internal.DgnStorageHandle);
 			return result;
 		}
 			}

@@ -21,7 +21,7 @@ namespace Internal
 		/// <param name="_storage">
 		///   MS Structured Storage object
 		/// </param>
-		internal void fWB4( LorlaRel.RTL.TStrings _list, Internal.tCF _storage )
+		internal void fWB4( LorlaRel.RTL.TStrings _list, Internal.DgnStorageHandle _storage )
 		{
 			LorlaRel.RTL.IEnumSTATSTG enm ;
 			STATSTG[] elm = new STATSTG[1] ;

@@ -2833,7 +2833,7 @@ namespace LorlaRel.RENNORIX
 		internal static void readStreams(
 			ref T_setupContext           _ctx     ,
 			LorlaRel.RTL.TStrings        _names   ,
-			global::Internal.tCF             _storage
+			global::Internal.DgnStorageHandle             _storage
 		) {
 			int                    i    ;
 			int                    size ;

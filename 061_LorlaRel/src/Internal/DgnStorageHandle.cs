@@ -6,14 +6,14 @@ namespace Internal
 	/// <summary>
 	/// Holds a storage reference in nWBr.
 	/// </summary>
-	internal class tCF
+	internal class DgnStorageHandle
 	{
 		#region internal variables
 
 		internal LorlaRel.RTL.IStorage nWBr;
 		#endregion
 
-		public tCF()
+		public DgnStorageHandle()
 		{
 			mbd.rbKt();
 		}
