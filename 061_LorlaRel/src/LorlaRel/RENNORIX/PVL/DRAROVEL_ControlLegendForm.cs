@@ -833,7 +833,7 @@ namespace LorlaRel.RENNORIX.PVL
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_LABEL)))
                         currentPanel = new Internal.pej(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_CHART)))
-                        currentPanel = new global::Internal.oeX(scrollPanel.Context, this.layerLegendMVC, this);
+                        currentPanel = new global::Internal.LegendChartTab(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_PIXEL)))
                         currentPanel = new global::Internal.LegendPixelTab(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_GRID)))

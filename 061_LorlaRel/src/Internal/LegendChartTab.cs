@@ -5,7 +5,7 @@ using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.PVL;
 namespace Internal
 {
-   internal class oeX : DRAROVEL_PvlPanelLegendFormCT
+   internal class LegendChartTab : DRAROVEL_PvlPanelLegendFormCT
    {
 	   private DRAROVEL_ControlLegendFormMVC_Chart mvcChart;
 	   private DRAROVEL_PvlCheckBox chkShowLegend;
@@ -63,7 +63,7 @@ namespace Internal
 	   private bool legend8Modified;
 	   protected internal override void doCreate(DRAROVEL_PvlContext a)
 	   {
-		   oeX b = this;
+		   LegendChartTab b = this;
 		   base.doCreate(a);
 		   b.gbxChart = new DRAROVEL_PvlGroupBox( b.Context );
 		   b.gbxValues = new DRAROVEL_PvlGroupBox( b.Context );
@@ -113,7 +113,7 @@ namespace Internal
 	   }
 	   public override void Place(int a,int b,DRAROVEL_PvlControl c,int d,DRAROVEL_PvlControl e,int f)
 	   {
-		   oeX k = this;
+		   LegendChartTab k = this;
 		   base.Place( a, b, c, d, e, f ) ;
 		   k.gbxChart.Place( a - k.Context.HMargin, 200, null, 0, null, k.Context.VMargin ) ;
 		   DRAROVEL_PvlContext g = k.gbxChart.Context;
@@ -185,7 +185,7 @@ namespace Internal
 	   }
 	   protected internal override void saveData()
 	   {
-		   oeX b = this;
+		   LegendChartTab b = this;
 		   base.saveData();
 		   // With no sections there is no chart state to write, so nothing is saved, including the
 		   // legend flag.
@@ -212,19 +212,19 @@ namespace Internal
 		   // them back by position (0 and 1 for the limits, 2 to 9 for the values), so the order
 		   // must stay as written. Any colon inside a value or limit text shifts every later
 		   // token.
-		   b.mvcChart.RenderChart = ( Internal.oeX.addToken( b.edtMinimum.Text ) + Internal.oeX.addToken( b.edtMaximum.Text ) + Internal.oeX.addToken( b.cmbValue1.Text ) + Internal.oeX.addToken( b.cmbValue2.Text ) + Internal.oeX.addToken( b.cmbValue3.Text ) + Internal.oeX.addToken( b.cmbValue4.Text ) + Internal.oeX.addToken( b.cmbValue5.Text ) + Internal.oeX.addToken( b.cmbValue6.Text ) + Internal.oeX.addToken( b.cmbValue7.Text ) + Internal.oeX.addToken( b.cmbValue8.Text ) ) ;
+		   b.mvcChart.RenderChart = ( Internal.LegendChartTab.addToken( b.edtMinimum.Text ) + Internal.LegendChartTab.addToken( b.edtMaximum.Text ) + Internal.LegendChartTab.addToken( b.cmbValue1.Text ) + Internal.LegendChartTab.addToken( b.cmbValue2.Text ) + Internal.LegendChartTab.addToken( b.cmbValue3.Text ) + Internal.LegendChartTab.addToken( b.cmbValue4.Text ) + Internal.LegendChartTab.addToken( b.cmbValue5.Text ) + Internal.LegendChartTab.addToken( b.cmbValue6.Text ) + Internal.LegendChartTab.addToken( b.cmbValue7.Text ) + Internal.LegendChartTab.addToken( b.cmbValue8.Text ) ) ;
 		   b.mvcChart.ParamsChart.Values = b.mvcChart.RenderChart;
 		   // The two empty leading tokens keep legend positions aligned with the value positions
 		   // in RenderChart. Legend n sits at token n+1, just as value n does. Without them,
 		   // initData would read the legends two slots off.
-		   b.mvcChart.ParamsChart.Legend = ( Internal.oeX.addToken( "" ) + Internal.oeX.addToken( "" ) + Internal.oeX.addToken( b.edtLegend1.Text ) + Internal.oeX.addToken( b.edtLegend2.Text ) + Internal.oeX.addToken( b.edtLegend3.Text ) + Internal.oeX.addToken( b.edtLegend4.Text ) + Internal.oeX.addToken( b.edtLegend5.Text ) + Internal.oeX.addToken( b.edtLegend6.Text ) + Internal.oeX.addToken( b.edtLegend7.Text ) + Internal.oeX.addToken( b.edtLegend8.Text ) ) ;
+		   b.mvcChart.ParamsChart.Legend = ( Internal.LegendChartTab.addToken( "" ) + Internal.LegendChartTab.addToken( "" ) + Internal.LegendChartTab.addToken( b.edtLegend1.Text ) + Internal.LegendChartTab.addToken( b.edtLegend2.Text ) + Internal.LegendChartTab.addToken( b.edtLegend3.Text ) + Internal.LegendChartTab.addToken( b.edtLegend4.Text ) + Internal.LegendChartTab.addToken( b.edtLegend5.Text ) + Internal.LegendChartTab.addToken( b.edtLegend6.Text ) + Internal.LegendChartTab.addToken( b.edtLegend7.Text ) + Internal.LegendChartTab.addToken( b.edtLegend8.Text ) ) ;
 		   // Colours use a different layout: each entry is "R:G:B:A," ending in a comma, for
 		   // example "255:0:0:255,". The string is written in slot order 1 to 8.
-		   b.mvcChart.ParamsChart.Colors = ( Internal.oeX.colorToToken( b.clrColor1.Color ) + Internal.oeX.colorToToken( b.clrColor2.Color ) + Internal.oeX.colorToToken( b.clrColor3.Color ) + Internal.oeX.colorToToken( b.clrColor4.Color ) + Internal.oeX.colorToToken( b.clrColor5.Color ) + Internal.oeX.colorToToken( b.clrColor6.Color ) + Internal.oeX.colorToToken( b.clrColor7.Color ) + Internal.oeX.colorToToken( b.clrColor8.Color ) ) ;
+		   b.mvcChart.ParamsChart.Colors = ( Internal.LegendChartTab.colorToToken( b.clrColor1.Color ) + Internal.LegendChartTab.colorToToken( b.clrColor2.Color ) + Internal.LegendChartTab.colorToToken( b.clrColor3.Color ) + Internal.LegendChartTab.colorToToken( b.clrColor4.Color ) + Internal.LegendChartTab.colorToToken( b.clrColor5.Color ) + Internal.LegendChartTab.colorToToken( b.clrColor6.Color ) + Internal.LegendChartTab.colorToToken( b.clrColor7.Color ) + Internal.LegendChartTab.colorToToken( b.clrColor8.Color ) ) ;
 	   }
 	   protected internal override void initData()
 	   {
-		   oeX b = this;
+		   LegendChartTab b = this;
 		   base.initData();
 		   // The lock keeps each field assignment below from saving partial data and redrawing the
 		   // preview. The finally block releases it even when loading throws.
@@ -254,8 +254,8 @@ namespace Internal
 				   default :
 					   break;
 			   }
-			   b.edtMinimum.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 0 ) ;
-			   b.edtMaximum.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 1 ) ;
+			   b.edtMinimum.Text = Internal.LegendChartTab.getToken( b.mvcChart.RenderChart, 0 ) ;
+			   b.edtMaximum.Text = Internal.LegendChartTab.getToken( b.mvcChart.RenderChart, 1 ) ;
 			   // Handlers are attached after the style item is selected. Choosing the initial item
 			   // therefore does not fire doStyleChange.
 			   b.cmbStyle.OnChange  = b.doStyleChange;
@@ -273,8 +273,8 @@ namespace Internal
 			   b.edtLegend1.OnChange  = b.doLegend1Change;
 			   b.clrColor1.Color = DRAROVEL_Color.Red;
 			   // Value n comes from RenderChart token n+1, because tokens 0 and 1 hold the limits.
-			   b.cmbValue1.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 2 ) ;
-			   b.edtLegend1.Text = Internal.oeX.getToken( b.mvcChart.ParamsChart.Legend, 2 ) ;
+			   b.cmbValue1.Text = Internal.LegendChartTab.getToken( b.mvcChart.RenderChart, 2 ) ;
+			   b.edtLegend1.Text = Internal.LegendChartTab.getToken( b.mvcChart.ParamsChart.Legend, 2 ) ;
 			   // The loaded colour replaces the default assigned above, and ColorsInternal index 0
 			   // belongs to row 1. The same offset applies down to index 7 for row 8.
 			   b.clrColor1.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )0 ];
@@ -283,56 +283,56 @@ namespace Internal
 			   b.oForm.fillSearchBox( b.cmbValue2 ) ;
 			   b.edtLegend2.OnChange  = b.doLegend2Change;
 			   b.clrColor2.Color = DRAROVEL_Color.Lime;
-			   b.cmbValue2.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 3 ) ;
-			   b.edtLegend2.Text = Internal.oeX.getToken( b.mvcChart.ParamsChart.Legend, 3 ) ;
+			   b.cmbValue2.Text = Internal.LegendChartTab.getToken( b.mvcChart.RenderChart, 3 ) ;
+			   b.edtLegend2.Text = Internal.LegendChartTab.getToken( b.mvcChart.ParamsChart.Legend, 3 ) ;
 			   b.clrColor2.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )1 ];
 			   b.lblNo3.Caption = new string( '3', 1 ) ;
 			   b.cmbValue3.OnChange  = b.doValue3Change;
 			   b.oForm.fillSearchBox( b.cmbValue3 ) ;
 			   b.edtLegend3.OnChange  = b.doLegend3Change;
 			   b.clrColor3.Color = DRAROVEL_Color.Blue;
-			   b.cmbValue3.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 4 ) ;
-			   b.edtLegend3.Text = Internal.oeX.getToken( b.mvcChart.ParamsChart.Legend, 4 ) ;
+			   b.cmbValue3.Text = Internal.LegendChartTab.getToken( b.mvcChart.RenderChart, 4 ) ;
+			   b.edtLegend3.Text = Internal.LegendChartTab.getToken( b.mvcChart.ParamsChart.Legend, 4 ) ;
 			   b.clrColor3.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )2 ];
 			   b.lblNo4.Caption = new string( '4', 1 ) ;
 			   b.cmbValue4.OnChange  = b.doValue4Change;
 			   b.oForm.fillSearchBox( b.cmbValue4 ) ;
 			   b.edtLegend4.OnChange  = b.doLegend4Change;
 			   b.clrColor4.Color = DRAROVEL_Color.Fuchsia;
-			   b.cmbValue4.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 5 ) ;
-			   b.edtLegend4.Text = Internal.oeX.getToken( b.mvcChart.ParamsChart.Legend, 5 ) ;
+			   b.cmbValue4.Text = Internal.LegendChartTab.getToken( b.mvcChart.RenderChart, 5 ) ;
+			   b.edtLegend4.Text = Internal.LegendChartTab.getToken( b.mvcChart.ParamsChart.Legend, 5 ) ;
 			   b.clrColor4.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )3 ];
 			   b.lblNo5.Caption = new string( '5', 1 ) ;
 			   b.cmbValue5.OnChange  = b.doValue5Change;
 			   b.oForm.fillSearchBox( b.cmbValue5 ) ;
 			   b.edtLegend5.OnChange  = b.doLegend5Change;
 			   b.clrColor5.Color = DRAROVEL_Color.Aqua;
-			   b.cmbValue5.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 6 ) ;
-			   b.edtLegend5.Text = Internal.oeX.getToken( b.mvcChart.ParamsChart.Legend, 6 ) ;
+			   b.cmbValue5.Text = Internal.LegendChartTab.getToken( b.mvcChart.RenderChart, 6 ) ;
+			   b.edtLegend5.Text = Internal.LegendChartTab.getToken( b.mvcChart.ParamsChart.Legend, 6 ) ;
 			   b.clrColor5.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )4 ];
 			   b.lblNo6.Caption = new string( '6', 1 ) ;
 			   b.cmbValue6.OnChange  = b.doValue6Change;
 			   b.oForm.fillSearchBox( b.cmbValue6 ) ;
 			   b.edtLegend6.OnChange  = b.doLegend6Change;
 			   b.clrColor6.Color = DRAROVEL_Color.Green;
-			   b.cmbValue6.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 7 ) ;
-			   b.edtLegend6.Text = Internal.oeX.getToken( b.mvcChart.ParamsChart.Legend, 7 ) ;
+			   b.cmbValue6.Text = Internal.LegendChartTab.getToken( b.mvcChart.RenderChart, 7 ) ;
+			   b.edtLegend6.Text = Internal.LegendChartTab.getToken( b.mvcChart.ParamsChart.Legend, 7 ) ;
 			   b.clrColor6.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )5 ];
 			   b.lblNo7.Caption = new string( '7', 1 ) ;
 			   b.cmbValue7.OnChange  = b.doValue7Change;
 			   b.oForm.fillSearchBox( b.cmbValue7 ) ;
 			   b.edtLegend7.OnChange  = b.doLegend7Change;
 			   b.clrColor7.Color = DRAROVEL_Color.White;
-			   b.cmbValue7.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 8 ) ;
-			   b.edtLegend7.Text = Internal.oeX.getToken( b.mvcChart.ParamsChart.Legend, 8 ) ;
+			   b.cmbValue7.Text = Internal.LegendChartTab.getToken( b.mvcChart.RenderChart, 8 ) ;
+			   b.edtLegend7.Text = Internal.LegendChartTab.getToken( b.mvcChart.ParamsChart.Legend, 8 ) ;
 			   b.clrColor7.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )6 ];
 			   b.lblNo8.Caption = new string( '8', 1 ) ;
 			   b.cmbValue8.OnChange  = b.doValue8Change;
 			   b.oForm.fillSearchBox( b.cmbValue8 ) ;
 			   b.edtLegend8.OnChange  = b.doLegend8Change;
 			   b.clrColor8.Color = DRAROVEL_Color.Black;
-			   b.cmbValue8.Text = Internal.oeX.getToken( b.mvcChart.RenderChart, 9 ) ;
-			   b.edtLegend8.Text = Internal.oeX.getToken( b.mvcChart.ParamsChart.Legend, 9 ) ;
+			   b.cmbValue8.Text = Internal.LegendChartTab.getToken( b.mvcChart.RenderChart, 9 ) ;
+			   b.edtLegend8.Text = Internal.LegendChartTab.getToken( b.mvcChart.ParamsChart.Legend, 9 ) ;
 			   b.clrColor8.Color = b.mvcChart.ParamsChart.ColorsInternal[ ( int )7 ];
 			   b.chkShowLegend.Caption = LorlaRel.RENNORIX.__Global._rsrc( LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PRM_INCLUDEINLEGEND ) ;
 			   b.chkShowLegend.Checked = b.mvcChart.ParamsChart.ShowLegend;
@@ -373,7 +373,7 @@ namespace Internal
 	   /// </summary>
 	   protected internal override void UpdatePreview()
 	   {
-		   oeX b = this;
+		   LegendChartTab b = this;
 		   b.oForm.tmrLegendFormPreview.Enabled = false;
 		   if ( b.oForm.previewLayer.IsEmpty )
 		   {
@@ -434,7 +434,7 @@ namespace Internal
 	   }
 	   protected internal override void PreparePreview(IGIS_Viewer a)
 	   {
-		   oeX b = this;
+		   LegendChartTab b = this;
 		   b.mvcChart.PreparePreview( a ) ;
 	   }
 	   /// <summary>
@@ -444,7 +444,7 @@ namespace Internal
 	   /// </summary>
 	   internal void doCallback( object a, DRAROVEL_ControlLegendCallbackEventArgs b )
 	   {
-		   oeX d = this;
+		   LegendChartTab d = this;
 		   if ( !d.blockedUpdates() )
 		   {
 			   d.saveData();
@@ -590,7 +590,7 @@ namespace Internal
 		   mvcChart.DoControlChange() ;
 	   }
 	   #pragma warning disable 1591
-	   public oeX( DRAROVEL_PvlContext global,
+	   public LegendChartTab( DRAROVEL_PvlContext global,
 		               DRAROVEL_ControlLegendFormMVC mvc,
 		               DRAROVEL_ControlLegendForm form
 		             ) : base( global, mvc, form )
@@ -599,7 +599,7 @@ namespace Internal
 	   #pragma warning restore 1591
 	   public override DRAROVEL_PvlControl.MetaClass GetMetaClass()
 	   {
-	       return oeX.MetaClass.Instance;
+	       return LegendChartTab.MetaClass.Instance;
 	   }
 		internal static string addToken( string a )
 		{
@@ -825,17 +825,17 @@ namespace Internal
 		}
 		public class MetaClass : DRAROVEL_PvlPanelLegendFormCT.MetaClass
 		{
-			public static readonly oeX.MetaClass Instance;
+			public static readonly LegendChartTab.MetaClass Instance;
 			protected internal MetaClass()
 			{
 			}
 			static MetaClass()
 			{
-				Instance = new oeX.MetaClass() ;
+				Instance = new LegendChartTab.MetaClass() ;
 			}
 			public override System.Type ActualType()
 			{
-				return typeof(oeX);
+				return typeof(LegendChartTab);
 			}
 			/// <summary>
 			/// Factory used through the metaclass. It builds the page with the same three arguments
@@ -843,7 +843,7 @@ namespace Internal
 			/// </summary>
 			public object @new(DRAROVEL_PvlContext _context,DRAROVEL_ControlLegendFormMVC _mvc,DRAROVEL_ControlLegendForm _form)
 			{
-				return new oeX( _context, _mvc, _form ) ;
+				return new LegendChartTab( _context, _mvc, _form ) ;
 			}
 		}
    }
