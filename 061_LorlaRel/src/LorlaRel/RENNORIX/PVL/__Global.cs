@@ -206,7 +206,7 @@ namespace LorlaRel.RENNORIX.PVL
 			RegisterPVLPlatformControl("Form", global::Internal.FormWinForms.MetaClass.Instance);
 			RegisterPVLPlatformControl("ModalForm", global::Internal.ModalFormWinForms.MetaClass.Instance);
 			RegisterPVLPlatformControl("ModalWizard", global::Internal.ModalWizardWinForms.MetaClass.Instance);
-			RegisterPVLPlatformControl("Grid", global::Internal.oxV.MetaClass.Instance);
+			RegisterPVLPlatformControl("Grid", global::Internal.PvlGridWinForms.MetaClass.Instance);
 		}
 
 

@@ -16,9 +16,9 @@ namespace Internal {
 	/// editor and a drop-down. Layout, hit testing and scrolling go through oGrid in logical units,
 	/// and every pixel value here is that unit times oContext.PPIFix.
 	/// </summary>
-	internal class oxV : DRAROVEL_PvlControlWinForms, IGIS_PvlGrid {
+	internal class PvlGridWinForms : DRAROVEL_PvlControlWinForms, IGIS_PvlGrid {
 		public class MetaClass : DRAROVEL_PvlControlWinForms.MetaClass {
-			public readonly static oxV.MetaClass Instance;
+			public readonly static PvlGridWinForms.MetaClass Instance;
 			protected internal MetaClass()
 			  :base(){
 				avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.nM8McnhpMhHgW91JD3();
@@ -27,13 +27,13 @@ namespace Internal {
 			static MetaClass() {
 				avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.nM8McnhpMhHgW91JD3();
 				mbd.rbKt();
-				Instance = new oxV.MetaClass();
+				Instance = new PvlGridWinForms.MetaClass();
 			}
 			public override System.Type ActualType() {
-				return typeof(oxV);
+				return typeof(PvlGridWinForms);
 			}
 			public override object @new(DRAROVEL_PvlContext _context, IGIS_PvlBase _parent) {
-				return new oxV(_context, _parent);
+				return new PvlGridWinForms(_context, _parent);
 			}
 		}
 		DRAROVEL_PvlGrid oGrid;
@@ -739,10 +739,10 @@ namespace Internal {
 		}
 
 		public override DRAROVEL_PvlBase.MetaClass GetMetaClass() {
-			return oxV.MetaClass.Instance;
+			return PvlGridWinForms.MetaClass.Instance;
 		}
 
-		public oxV(DRAROVEL_PvlContext _context, IGIS_PvlBase _parent)
+		public PvlGridWinForms(DRAROVEL_PvlContext _context, IGIS_PvlBase _parent)
 			:base(_context, _parent){
 			avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.nM8McnhpMhHgW91JD3();
 			mbd.rbKt();
