@@ -10,7 +10,7 @@ namespace Internal
 	/// LpOs, then call QpOg; triangles are read back by index below QpOg's result.
 	/// </summary>
 	internal class tp4 : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
-		internal struct OpM
+		internal struct TriangleWithPoint
 		{
 			public double y2 ;
 			public double y3 ;
@@ -296,12 +296,12 @@ namespace Internal
 		/// vertex lies inside.
 		/// </summary>
 		internal int tpOZ( ref int pointA, ref int pointB ){
-			tp4.OpM triangle;
+			tp4.TriangleWithPoint triangle;
 			int first, last, rank, candidate, orientation ;
 			int blocked, blockingRank ;
 			double bestDistance, distance ;
 
-			triangle = new tp4.OpM();
+			triangle = new tp4.TriangleWithPoint();
 			first = 0;
 			last = 0;
 			distance = 0;
@@ -1015,7 +1015,7 @@ namespace Internal
 		/// Barycentric point-in-triangle test including edges. A degenerate triangle (zero
 		/// denominator) never contains the point.
 		/// </summary>
-		internal static bool mpOB( ref tp4.OpM triangle ){
+		internal static bool mpOB( ref tp4.TriangleWithPoint triangle ){
 			double denominator, alpha, beta, gamma ;
 			bool inside;
 			inside = false;
