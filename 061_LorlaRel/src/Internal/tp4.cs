@@ -21,7 +21,7 @@ namespace Internal
 			public double _x ;
 			public double _y ;
 		} ;
-		internal struct qpB
+		internal struct ClosingContour
 		{
 			public tp4 owner ;
 			public int index ;
@@ -682,7 +682,7 @@ namespace Internal
 		/// </summary>
 		internal bool kpO7(){
 			bool result;
-			tp4.qpB part;
+			tp4.ClosingContour part;
 			result = false;
 			part.owner = this;
 			int length;
@@ -1081,7 +1081,7 @@ namespace Internal
 		/// Drops the contour being closed by rolling vertexCount back to its first vertex. Contour
 		/// 0 resets everything.
 		/// </summary>
-		internal static void PpOe(ref tp4.qpB part)
+		internal static void PpOe(ref tp4.ClosingContour part)
 		{
 			int i;
 			int length;
@@ -1108,7 +1108,7 @@ namespace Internal
 		/// 3..8 and snaps the in-between vertices onto the crossing point. Spans beyond 3 are tried
 		/// only if span 3 found a crossing.
 		/// </summary>
-		internal static void epOQ(ref tp4.qpB part)
+		internal static void epOQ(ref tp4.ClosingContour part)
 		{
 			int b, c, m, crossings;
 			double crossX, crossY;
@@ -1173,7 +1173,7 @@ namespace Internal
 		/// -1 if the signed area is negative
 		/// 1 if the signed area is positive
 		/// </returns>
-		internal static int CpOK( ref tp4.qpB part ){
+		internal static int CpOK( ref tp4.ClosingContour part ){
 			int i;
 			int last ;
 			double originX = 0, originY = 0, area ;
