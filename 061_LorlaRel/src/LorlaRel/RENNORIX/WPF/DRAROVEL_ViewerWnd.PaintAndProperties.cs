@@ -822,7 +822,7 @@ namespace LorlaRel.RENNORIX.WPF
         /// array or no match.
         /// </summary>
         internal static RoutedEvent FindEvent(
-                                          ref hQ0 _this,
+                                          ref ViewerInitContext _this,
                                           string _name
                                       )
         {
@@ -842,7 +842,7 @@ namespace LorlaRel.RENNORIX.WPF
         /// Each call creates a new renderer; the argument is not used.
         /// </summary>
         internal static DRAROVEL_RendererAbstract    CreateRendererSkiaSharp(
-                                                  ref hQ0 _this
+                                                  ref ViewerInitContext _this
                                               )
         {
             DRAROVEL_RendererAbstract result = new LorlaRel.RENNORIX.SkiaSharp.DRAROVEL_RendererSkiaSharp();
@@ -851,7 +851,7 @@ namespace LorlaRel.RENNORIX.WPF
         }
 
         internal static DRAROVEL_RendererAbstract CreateRendererSharpDX(
-                                                  ref hQ0 _this
+                                                  ref ViewerInitContext _this
                                               )
         {
             DRAROVEL_RendererAbstract result = new LorlaRel.RENNORIX.SharpDX.DRAROVEL_RendererSharpDX();
@@ -906,7 +906,7 @@ namespace LorlaRel.RENNORIX.WPF
             public System.Windows.Rect rct;
         }
 
-        internal struct hQ0
+        internal struct ViewerInitContext
         {
             public System.Windows.RoutedEvent[] events;
         }

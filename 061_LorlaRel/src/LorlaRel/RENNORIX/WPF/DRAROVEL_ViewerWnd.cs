@@ -39,7 +39,7 @@ namespace LorlaRel.RENNORIX.WPF {
 
           // The init context is passed by reference to the renderer factories and to
           // obtainRoutedEvent, which share the routed event list stored in it.
-          DRAROVEL_ViewerWnd.hQ0 ctx = default( DRAROVEL_ViewerWnd.hQ0 ) ;
+          DRAROVEL_ViewerWnd.ViewerInitContext ctx = default( DRAROVEL_ViewerWnd.ViewerInitContext ) ;
 
           // DesignMode is a process-wide flag; it is set before anything else that reads it,
           // including the event setup below.
@@ -295,7 +295,7 @@ namespace LorlaRel.RENNORIX.WPF {
         /// controls therefore reuses one RoutedEvent per name.
         /// </summary>
         private RoutedEvent obtainRoutedEvent(
-          ref DRAROVEL_ViewerWnd.hQ0         _ctx,
+          ref DRAROVEL_ViewerWnd.ViewerInitContext         _ctx,
           string                          _name,
           Type                            _handlerType
         )
