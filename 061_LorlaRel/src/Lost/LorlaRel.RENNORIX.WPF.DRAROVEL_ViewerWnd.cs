@@ -756,7 +756,7 @@ namespace LorlaRel.RENNORIX.WPF
     ///   Press in Edit mode: the first contact starts an edit drag (STEY) and hands the editor
     ///   the pointer kind and the press point; nearest when Control is not held.
     /// </summary>
-    internal void UTWt( ref TQf ctx )
+    internal void UTWt( ref MouseDownContext ctx )
     {
       if ( ATWK.GestureState.DownCount != 1 ) return ;
 
@@ -1159,7 +1159,7 @@ namespace LorlaRel.RENNORIX.WPF
     }
 
     /// <summary>Press in Drag mode: a pan starts (LTEW) from the press point (TTEQ).</summary>
-    internal void tTWO( ref TQf ctx )
+    internal void tTWO( ref MouseDownContext ctx )
     {
       LTEW = true ;
       TTEQ = ctx.pt ;
@@ -1167,7 +1167,7 @@ namespace LorlaRel.RENNORIX.WPF
     }
 
     /// <summary>Press in Zoom mode: a zoom window starts (zTEE); no corner is drawn yet.</summary>
-    internal void fTWX( ref TQf ctx )
+    internal void fTWX( ref MouseDownContext ctx )
     {
       zTEE = true ;
       TTEQ = ctx.pt ;
@@ -1176,7 +1176,7 @@ namespace LorlaRel.RENNORIX.WPF
     }
 
     /// <summary>Press in ZoomEx mode: a vertical zoom drag starts (zTEE).</summary>
-    internal void nTWR( ref TQf ctx )
+    internal void nTWR( ref MouseDownContext ctx )
     {
       zTEE = true ;
       TTEQ = ctx.pt ;
@@ -1188,14 +1188,14 @@ namespace LorlaRel.RENNORIX.WPF
     ///   Press in Select mode starts no drag; a double click centres the map on the point, as
     ///   the WinForms control's Select case.
     /// </summary>
-    internal void GTWP( ref TQf ctx )
+    internal void GTWP( ref MouseDownContext ctx )
     {
       if ( ctx._e.ClickCount == 2 )
         CenterViewport( ScreenToMap( pixelOf( ctx.pt ) ) ) ;
     }
 
     /// <summary>Press in UserDefined mode: left to the application's own handlers.</summary>
-    internal void FTWo( ref TQf ctx )
+    internal void FTWo( ref MouseDownContext ctx )
     {
     }
 

@@ -882,7 +882,7 @@ namespace LorlaRel.RENNORIX.WPF
             public System.Windows.Point pt;
         }
 
-        internal struct TQf
+        internal struct MouseDownContext
         {
             public DRAROVEL_ViewerWnd vi;
             public System.Windows.Input.MouseButtonEventArgs _e;

@@ -776,7 +776,7 @@ namespace LorlaRel.RENNORIX.WPF {
 		internal void OTGp(object _sender, System.Windows.Input.MouseButtonEventArgs _e)
 		{
 			DRAROVEL_ViewerWnd self = this;
-	TQf ctx = default( TQf ) ;
+	MouseDownContext ctx = default( MouseDownContext ) ;
 	ctx.vi = this ;
 	ctx._e = _e;
 
