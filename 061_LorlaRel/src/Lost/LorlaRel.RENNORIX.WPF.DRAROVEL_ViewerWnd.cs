@@ -774,7 +774,7 @@ namespace LorlaRel.RENNORIX.WPF
     /// <summary>
     ///   Move in Edit mode: an active edit drag passes every move to the editor.
     /// </summary>
-    internal void YTW6( ref bQx ctx )
+    internal void YTW6( ref MouseMoveContext ctx )
     {
       if ( !STEY ) return ;
 
@@ -1203,7 +1203,7 @@ namespace LorlaRel.RENNORIX.WPF
     ///   Move in Drag mode: pans by start minus current; points outside the control are
     ///   ignored.
     /// </summary>
-    internal void PTWr( ref bQx ctx )
+    internal void PTWr( ref MouseMoveContext ctx )
     {
       if ( !LTEW ) return ;
       if ( ctx.pt.X < 0 || ctx.pt.Y < 0 || ctx.pt.X > ActualWidth || ctx.pt.Y > ActualHeight )
@@ -1217,7 +1217,7 @@ namespace LorlaRel.RENNORIX.WPF
     /// <summary>
     ///   Move in Zoom mode: the corner is clamped into the control and kept (HTEK).
     /// </summary>
-    internal void TTWH( ref bQx ctx )
+    internal void TTWH( ref MouseMoveContext ctx )
     {
       if ( !zTEE ) return ;
 
@@ -1235,7 +1235,7 @@ namespace LorlaRel.RENNORIX.WPF
     ///   Move in ZoomEx mode: zooms around the press point by the vertical travel since the
     ///   last move, as the WinForms control's ZoomEx case.
     /// </summary>
-    internal void rTWA( ref bQx ctx )
+    internal void rTWA( ref MouseMoveContext ctx )
     {
       if ( !zTEE ) return ;
 
@@ -1254,12 +1254,12 @@ namespace LorlaRel.RENNORIX.WPF
     }
 
     /// <summary>Move in Select mode: no action.</summary>
-    internal void WTWL( ref bQx ctx )
+    internal void WTWL( ref MouseMoveContext ctx )
     {
     }
 
     /// <summary>Move in UserDefined mode: left to the application's own handlers.</summary>
-    internal void gTWu( ref bQx ctx )
+    internal void gTWu( ref MouseMoveContext ctx )
     {
     }
 

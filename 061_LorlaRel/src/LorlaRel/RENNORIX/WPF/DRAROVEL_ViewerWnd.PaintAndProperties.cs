@@ -895,7 +895,7 @@ namespace LorlaRel.RENNORIX.WPF
             public System.Boolean[] basemap_store;
         }
 
-        internal struct bQx
+        internal struct MouseMoveContext
         {
             public DRAROVEL_ViewerWnd vj;
             public System.Windows.Point pt;

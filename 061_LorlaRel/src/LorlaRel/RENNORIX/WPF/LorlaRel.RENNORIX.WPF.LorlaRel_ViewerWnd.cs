@@ -850,7 +850,7 @@ namespace LorlaRel.RENNORIX.WPF {
 		internal void aTGV(object _sender, System.Windows.Input.MouseEventArgs _e)
 		{
 			DRAROVEL_ViewerWnd self = this;
-	bQx ctx = default( bQx );
+	MouseMoveContext ctx = default( MouseMoveContext );
 	ctx.vj = this ;
 
 	if ( VTWi.IsEmpty ) return ;
