@@ -1353,19 +1353,19 @@ namespace LorlaRel.RENNORIX.WPF
     }
 
     /// <summary>The first one-finger delta in Edit mode starts an edit drag.</summary>
-    internal void RTWf( ref kQG ctx )
+    internal void RTWf( ref ManipulationDeltaContext ctx )
     {
       hTWk( ctx.pt, ctx.pointer ) ;
     }
 
     /// <summary>The first delta of a pan or pinch starts the gesture from the extent shown.</summary>
-    internal void fTWY( ref kQG ctx )
+    internal void fTWY( ref ManipulationDeltaContext ctx )
     {
       ATWK.GestureBegin() ;
     }
 
     /// <summary>A one-finger delta of an edit drag moves the edited point.</summary>
-    internal void lTWC( ref kQG ctx )
+    internal void lTWC( ref ManipulationDeltaContext ctx )
     {
       Editor.MouseMove( pixelOf( ctx.pt ) ) ;
     }
@@ -1374,7 +1374,7 @@ namespace LorlaRel.RENNORIX.WPF
     ///   A pan or pinch delta: the view moves by the whole translation since the start and
     ///   zooms by the whole scale around the origin.
     /// </summary>
-    internal void MTWI( ref kQG ctx )
+    internal void MTWI( ref ManipulationDeltaContext ctx )
     {
       ATWK.GestureCancelLongTap() ;
       ATWK.DoDrag( -(int)LorlaRel.RTL.__Global.RoundS( ctx._e.CumulativeManipulation.Translation.X ),

@@ -911,7 +911,7 @@ namespace LorlaRel.RENNORIX.WPF
             public System.Windows.RoutedEvent[] events;
         }
 
-        internal struct kQG
+        internal struct ManipulationDeltaContext
         {
             public DRAROVEL_ViewerWnd vm;
             public System.Windows.Point pt;

@@ -1042,7 +1042,7 @@ namespace LorlaRel.RENNORIX.WPF {
 		internal void TTGS(object _sender, System.Windows.Input.ManipulationDeltaEventArgs _e)
 		{
 			DRAROVEL_ViewerWnd self = this;
-	kQG ctx = default( kQG ) ;
+	ManipulationDeltaContext ctx = default( ManipulationDeltaContext ) ;
 	ctx.vm = this ;
 	ctx._e = _e ;
 
