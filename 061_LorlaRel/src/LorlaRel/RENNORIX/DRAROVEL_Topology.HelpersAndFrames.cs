@@ -436,7 +436,7 @@ namespace LorlaRel.RENNORIX
       public DRAROVEL_Shape res ;
       public global::Internal.adp vertex ;
     }
-    internal struct RpR
+    internal struct CombineState
     {
       public DRAROVEL_Shape _shpA ;
       public DRAROVEL_Lock llevel_a ;

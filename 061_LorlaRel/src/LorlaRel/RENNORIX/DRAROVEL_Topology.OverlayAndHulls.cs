@@ -197,9 +197,9 @@ namespace LorlaRel.RENNORIX
                                    bool _fixshape
                                  )
         {
-            DRAROVEL_Topology.RpR state;
-            DRAROVEL_Topology.RpR emptyState;
-            emptyState = default(DRAROVEL_Topology.RpR);
+            DRAROVEL_Topology.CombineState state;
+            DRAROVEL_Topology.CombineState emptyState;
+            emptyState = default(DRAROVEL_Topology.CombineState);
             state = emptyState;
             state._shpA = _shpA;
             state._shpB = _shpB;

@@ -559,7 +559,7 @@ namespace LorlaRel.RENNORIX
 		 /// Drop any temporary lock, then restore the lock levels the two shapes had before. This
 		 /// only applies to shapes that belong to a layer.
 		 /// </summary>
-		 internal static void EpPk( ref RpR state ) {
+		 internal static void EpPk( ref CombineState state ) {
 			  if ((state._shpA.Layer != null )) {
 					state._shpA.Unlock();
 					if ((state.llevel_a != DRAROVEL_Lock.None )) {
