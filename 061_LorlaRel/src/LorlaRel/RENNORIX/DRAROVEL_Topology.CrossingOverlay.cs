@@ -772,7 +772,7 @@ namespace LorlaRel.RENNORIX
             }
             return result ;
         }
-        internal static DRAROVEL_ShapeArc BuildArcFromPoints( /* arguments include in closure */ ref DRAROVEL_Topology.upX closure
+        internal static DRAROVEL_ShapeArc BuildArcFromPoints( /* arguments include in closure */ ref DRAROVEL_Topology.ArcSplitState closure
         )
         {
 

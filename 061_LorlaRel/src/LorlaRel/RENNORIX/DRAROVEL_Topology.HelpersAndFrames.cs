@@ -575,7 +575,7 @@ namespace LorlaRel.RENNORIX
       public DRAROVEL_Point crosspt ;
       public int ptno ;
     }
-    internal struct upX
+    internal struct ArcSplitState
     {
       public DRAROVEL_ShapeArc _shp ;
       public LorlaRel.RTL.TList<global::Internal.wdd> ptlist ;

@@ -315,7 +315,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
                                            System.Collections.IList _shplist
                                          )
     {
-      upX
+      ArcSplitState
         work ;
       DRAROVEL_Point
         pthit, ptcross ;
@@ -340,7 +340,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
       DRAROVEL_ShapeArc
         result ;
 
-      work = default( upX ) ;
+      work = default( ArcSplitState ) ;
       work._shp = _shp ;
 
       pthit   = default( DRAROVEL_Point ) ;
