@@ -6,7 +6,7 @@ namespace LorlaRel.RENNORIX
 {
     public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
     {
-        internal static bool Get_Lookup_Table1_Value( /* arguments include in closure */ ref  DRAROVEL_Topology.apC closure    ,  int index
+        internal static bool Get_Lookup_Table1_Value( /* arguments include in closure */ ref  DRAROVEL_Topology.ArcPolygonRelationState closure    ,  int index
         )
         {
 
@@ -22,7 +22,7 @@ namespace LorlaRel.RENNORIX
             return res;
         }
 
-        internal static void calculate_startY_and_crossingsNo( /* arguments include in closure */ ref DRAROVEL_Topology.apC closure
+        internal static void calculate_startY_and_crossingsNo( /* arguments include in closure */ ref DRAROVEL_Topology.ArcPolygonRelationState closure
         )
         {
        
@@ -65,7 +65,7 @@ namespace LorlaRel.RENNORIX
             }
         }
 
-        internal static  bool CATGIS_RENNORIX11_CrossingOverlay_2_Execute( /* arguments include in closure */ ref DRAROVEL_Topology.apC closure
+        internal static  bool CATGIS_RENNORIX11_CrossingOverlay_2_Execute( /* arguments include in closure */ ref DRAROVEL_Topology.ArcPolygonRelationState closure
         )
         {
             bool result = true ;

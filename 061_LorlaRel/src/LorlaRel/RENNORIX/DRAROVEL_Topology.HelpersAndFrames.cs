@@ -469,7 +469,7 @@ namespace LorlaRel.RENNORIX
     {
       public DRAROVEL_Shape res ;
     }
-    internal struct apC
+    internal struct ArcPolygonRelationState
     {
       public DRAROVEL_Topology kj ;
       public int bcrossingsNo ;

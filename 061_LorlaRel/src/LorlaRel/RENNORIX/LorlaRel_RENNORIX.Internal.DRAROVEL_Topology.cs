@@ -512,7 +512,7 @@ namespace LorlaRel.RENNORIX {
 			return result;
 		}
 		internal bool bpRM ( DRAROVEL_ShapeArc _shpA , DRAROVEL_ShapePolygon _shpB , string _de9im ) {
-			DRAROVEL_Topology.apC state = default( DRAROVEL_Topology.apC );
+			DRAROVEL_Topology.ArcPolygonRelationState state = default( DRAROVEL_Topology.ArcPolygonRelationState );
 			state.kj = this;
 			state._shpA = _shpA;
 			state._shpB = _shpB;
