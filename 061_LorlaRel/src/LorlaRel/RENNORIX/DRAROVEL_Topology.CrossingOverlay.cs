@@ -612,7 +612,7 @@ namespace LorlaRel.RENNORIX
             return result ;
         }
 
-        internal static  void CountBoundaryPoints( /* arguments include in closure */ ref DRAROVEL_Topology.Mp1 closure   )
+        internal static  void CountBoundaryPoints( /* arguments include in closure */ ref DRAROVEL_Topology.ShapeArcRelationState closure   )
         {
             closure.bNumber = 0 ;
             closure.boundary_checked = true ;
@@ -638,7 +638,7 @@ namespace LorlaRel.RENNORIX
             }
         }
 
-        internal static  bool IsPointOnBoundary( /* arguments include in closure */ ref DRAROVEL_Topology.Mp1 closure
+        internal static  bool IsPointOnBoundary( /* arguments include in closure */ ref DRAROVEL_Topology.ShapeArcRelationState closure
         )
         {
             bool result = false ;
@@ -674,7 +674,7 @@ namespace LorlaRel.RENNORIX
             return false ;
         }
 
-        internal static  bool IsPointAtAllEnds( /* arguments include in closure */ ref DRAROVEL_Topology.Mp1 closure
+        internal static  bool IsPointAtAllEnds( /* arguments include in closure */ ref DRAROVEL_Topology.ShapeArcRelationState closure
         )
         {
             int i;

@@ -421,7 +421,7 @@ namespace LorlaRel.RENNORIX
       public LorlaRel.RTL.TList<object> cntr2List ;
       public LorlaRel.RTL.TList<object> rl ;
     }
-    internal struct Mp1
+    internal struct ShapeArcRelationState
     {
       public int bNumber ;
       public bool boundary_checked ;

@@ -615,7 +615,7 @@ namespace LorlaRel.RENNORIX
 			string _de9im
 		)
 		{
-			DRAROVEL_Topology.Mp1 arg = default( DRAROVEL_Topology.Mp1 );
+			DRAROVEL_Topology.ShapeArcRelationState arg = default( DRAROVEL_Topology.ShapeArcRelationState );
 			
 			arg.kl = this;
 
