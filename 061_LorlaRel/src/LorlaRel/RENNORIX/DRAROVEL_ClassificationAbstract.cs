@@ -368,7 +368,7 @@ namespace LorlaRel.RENNORIX
         {
           DRAROVEL_ClassificationAbstract _parent = this;
 
-          var eNm = new ENm();
+          var eNm = new ClassificationContext();
           eNm.el = this;
 
           int[] classList = null;
@@ -551,7 +551,7 @@ namespace LorlaRel.RENNORIX
           double vMin ;
           double[][] points ;
 
-          var eNm = new ENm();
+          var eNm = new ClassificationContext();
           eNm.el = this;
           // Without a calculated sample no classes are added, as for Fisher's quantiles.
           points = rawSampleValues( ref eNm );
@@ -1140,7 +1140,7 @@ namespace LorlaRel.RENNORIX
         ///   sample values or null if the sample is not calculated
         /// </returns>
         internal static double[][] rawSampleValues(
-            ref ENm eNm
+            ref ClassificationContext eNm
         )
         {
           DRAROVEL_ClassificationAbstract _parent = eNm.el;
@@ -1172,7 +1172,7 @@ namespace LorlaRel.RENNORIX
         ///   forward and backward the class breaks
         /// </param>
         internal static void compileJenksBreaks(
-            ref ENm eNm,
+            ref ClassificationContext eNm,
             int[] classList
         )
         {
@@ -1795,7 +1795,7 @@ namespace LorlaRel.RENNORIX
         }
         #endregion
 
-        internal struct ENm
+        internal struct ClassificationContext
         {
             public DRAROVEL_ClassificationAbstract el;
 
