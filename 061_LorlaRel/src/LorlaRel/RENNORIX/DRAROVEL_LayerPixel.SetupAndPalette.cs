@@ -242,7 +242,7 @@ namespace LorlaRel.RENNORIX
 		internal int d5ff = -1;
 
 		// Values of a map zone string.
-		internal struct I9w
+		internal struct MapZoneValues
 		{
 			public DRAROVEL_LayerPixel hk;
 			public int[] iarr;
@@ -250,7 +250,7 @@ namespace LorlaRel.RENNORIX
 
 		// Reads up to iarr.Length comma-separated integers of _zonestr into iarr; returns how
 		// many were read (reading stops at the first one that is not an integer).
-		internal static int J5fN(ref I9w _ctx, string _zonestr)
+		internal static int J5fN(ref MapZoneValues _ctx, string _zonestr)
 		{
 			int cnt = 0;
 			int v;
@@ -289,8 +289,8 @@ namespace LorlaRel.RENNORIX
 		protected internal bool getMapZoneVal(string _zonestr, ref DRAROVEL_MapZone _zone)
 		{
 			bool Result = false;
-			var d_var = default(I9w);
-			I9w mrzo = d_var;
+			var d_var = default(MapZoneValues);
+			MapZoneValues mrzo = d_var;
 			mrzo.hk = this;
 			Array.Resize<int>(ref mrzo.iarr, 4);
 			int j = J5fN(ref mrzo, _zonestr);
