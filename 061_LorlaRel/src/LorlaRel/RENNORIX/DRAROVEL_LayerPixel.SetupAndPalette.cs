@@ -275,13 +275,13 @@ namespace LorlaRel.RENNORIX
 		}
 
 		// An open world file.
-		internal struct F9z
+		internal struct WorldFileContext
 		{
 			public DRAROVEL_BufferedFileStream f;
 		}
 
 		// Reads the next line of the world file as a number.
-		internal static double z5fT(ref F9z _ctx)
+		internal static double z5fT(ref WorldFileContext _ctx)
 		{
 			return LorlaRel.RTL.__Global.DotStrToFloat(LorlaRel.RTL.__Global.Trim(_ctx.f.ReadLine()));
 		}
@@ -516,8 +516,8 @@ namespace LorlaRel.RENNORIX
 		protected internal void setWorldFile(string _ext)
 		{
 			DRAROVEL_LayerPixel odfd = this;
-            var d_var = new F9z();
-			F9z wrd = d_var;
+            var d_var = new WorldFileContext();
+			WorldFileContext wrd = d_var;
 			string worldName = null;
 			string tabName = null;
 			DRAROVEL_Extent gisExtnt;
