@@ -14,7 +14,7 @@ namespace LorlaRel.RENNORIX
         /// south is less than north. Entries are not added in code order here, and two entries may
         /// share one box.
         /// </summary>
-        internal static void f51G( ref rLl list )
+        internal static void f51G( ref AreaListTarget list )
         {
             list._cs.Add(
                 4573,
@@ -862,7 +862,7 @@ namespace LorlaRel.RENNORIX
         /// description, west, south, east, north. Codes are not sorted; Australian entries 4014 and
         /// 4436 to 4462 appear near the end of this method, after the Brazil entries.
         /// </summary>
-        internal static void F51W( ref rLl list )
+        internal static void F51W( ref AreaListTarget list )
         {
             list._cs.Add(
                 4445,

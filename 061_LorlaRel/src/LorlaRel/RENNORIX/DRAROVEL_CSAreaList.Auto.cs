@@ -11,7 +11,7 @@ namespace LorlaRel.RENNORIX
 	   /// latitude in decimal degrees. Codes are not added in ascending order, so nothing here
 	   /// relies on insertion order matching code order.
 	   /// </summary>
-	   internal static void u51E( ref DRAROVEL_CSAreaList.rLl o_obj )
+	   internal static void u51E( ref DRAROVEL_CSAreaList.AreaListTarget o_obj )
 	   {
 			// Bounds follow the west, south, east, north order: here 118.25 is the west edge and
 			// -20.1 the north edge, so southern-hemisphere latitudes keep south as the more
@@ -151,7 +151,7 @@ namespace LorlaRel.RENNORIX
 	   /// Second batch for the same list, continuing straight after u51E with the same argument
 	   /// layout and the same deprecation convention.
 	   /// </summary>
-	   internal static void P51Y( ref DRAROVEL_CSAreaList.rLl o_obj )
+	   internal static void P51Y( ref DRAROVEL_CSAreaList.AreaListTarget o_obj )
 	   {
 			o_obj._cs.Add( 4535, "Canada - British Columbia - mainland", -139.04, 48.99, -114.08, 60.01 );
 			o_obj._cs.Add( 4574, "Brazil - west of 54°W and between 18°S and 27°30'S", -58.16, -27.5, -54.0, -17.99 );

@@ -7,7 +7,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_this"> "this" reference </param>
         internal static void F51D(
-           ref DRAROVEL_CSAreaList.rLl  _this
+           ref DRAROVEL_CSAreaList.AreaListTarget  _this
         )
         {
             {
@@ -147,7 +147,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         /// <param name="_this"> "this" reference </param>
         internal static void V512(
-           ref DRAROVEL_CSAreaList.rLl  _this
+           ref DRAROVEL_CSAreaList.AreaListTarget  _this
         )
         {
             {

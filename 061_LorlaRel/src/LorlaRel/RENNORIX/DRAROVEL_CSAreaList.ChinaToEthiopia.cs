@@ -12,7 +12,7 @@ namespace LorlaRel.RENNORIX
 		/// 79.1°W to 75.58°W and 0.03°N to 10.21°N. The list is passed by ref, so the caller's own
 		/// value is the one that receives the entries.
 		/// </summary>
-		internal static void AddAreasColombiaToEgypt(ref DRAROVEL_CSAreaList.rLl list)
+		internal static void AddAreasColombiaToEgypt(ref DRAROVEL_CSAreaList.AreaListTarget list)
 		{
 			list._cs.Add(1598, "Colombia - west of 75°35'W", -79.1, 0.03, -75.58, 10.21);
 			list._cs.Add(1599, "Colombia - 75°35'W to 72°35'W", -75.59, -2.51, -72.58, 11.82);
@@ -142,7 +142,7 @@ namespace LorlaRel.RENNORIX
 		/// east, north. Codes here do not repeat those added by AddAreasColombiaToEgypt. Whether
 		/// Add rejects a duplicate code is not decided in this file.
 		/// </summary>
-		internal static void AddAreasCubaToEthiopia(ref DRAROVEL_CSAreaList.rLl list)
+		internal static void AddAreasCubaToEthiopia(ref DRAROVEL_CSAreaList.AreaListTarget list)
 		{
 			list._cs.Add(1487, "Cuba - onshore north of 21°30'N", -85.01, 21.38, -76.91, 23.25);
 			list._cs.Add(1488, "Cuba - onshore south of 21°30'N", -78.69, 19.77, -74.07, 21.5);

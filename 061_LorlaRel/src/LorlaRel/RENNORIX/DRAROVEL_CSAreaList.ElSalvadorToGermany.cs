@@ -15,7 +15,7 @@ namespace LorlaRel.RENNORIX
 /// follows 4609. When a call is followed by MarkDeprecated( true ), the area is still added but
 /// flagged obsolete.
 /// </summary>
-internal static void AddAreasEuropeFrance( ref rLl areas )
+internal static void AddAreasEuropeFrance( ref AreaListTarget areas )
 {
 areas._cs.Add( 1631, "Europe - 18°W to 12°W and ED50 by country", -16.1, 48.43, -12, 56.57 ) ;
 areas._cs.Add( 1632, "Europe - 12°W to 6°W and ED50 by country", -12, 36.13, -6, 62.41 ) ;
@@ -138,7 +138,7 @@ areas._cs.Add( 2421, "Europe - west central (by country)", -4.87, 42.33, 17.17, 
 areas._cs.Add( 2423, "Europe - FSU onshore", 19.57, 35.14, -168.97, 81.91 ) ;
 areas._cs.Add( 2881, "Europe - LCC & LAEA", -35.58, 24.6, 44.83, 84.73 ) ;
 }
-internal static void AddAreasFinlandGermany( ref rLl areas )
+internal static void AddAreasFinlandGermany( ref AreaListTarget areas )
 {
 // The Finland bands are 1° wide. For example, 3094 spans 20.5°E to 21.5°E, and each band's east
 // edge equals the next band's west edge.

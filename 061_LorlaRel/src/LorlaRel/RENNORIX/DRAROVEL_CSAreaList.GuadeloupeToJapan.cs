@@ -12,7 +12,7 @@ namespace LorlaRel.RENNORIX
         /// as with Guadeloupe at -61.39, 15.8. Codes are not in ascending order, so nothing here
         /// relies on entries arriving sorted.
         /// </summary>
-        internal static void AddShortList211(ref DRAROVEL_CSAreaList.rLl list)
+        internal static void AddShortList211(ref DRAROVEL_CSAreaList.AreaListTarget list)
         {
             list._cs.Add(2894, "Guadeloupe - Marie-Galante - onshore", -61.39, 15.8, -61.13, 16.05);
             list._cs.Add(2895, "Guadeloupe - Les Saintes - onshore", -61.68, 15.8, -61.52, 15.94);
@@ -136,7 +136,7 @@ namespace LorlaRel.RENNORIX
         /// Adds the second batch, from Jan Mayen through the Japan grid sheets. It uses the same
         /// argument order as the first batch: code, name, then west, south, east and north bounds.
         /// </summary>
-        internal static void AddShortList212(ref DRAROVEL_CSAreaList.rLl list)
+        internal static void AddShortList212(ref DRAROVEL_CSAreaList.AreaListTarget list)
         {
             list._cs.Add(2869, "Jan Mayen - onshore", -9.17, 70.75, -7.87, 71.24);
             list._cs.Add(2882, "Italy - Adriatic - North Ancona", 12.22, 43.62, 13.96, 45.73);

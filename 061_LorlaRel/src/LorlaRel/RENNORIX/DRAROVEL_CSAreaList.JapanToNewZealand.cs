@@ -12,7 +12,7 @@ namespace LorlaRel.RENNORIX
         /// reference; each call gives a numeric code, a name and a bounding box as west longitude,
         /// south latitude, east longitude, north latitude, in degrees.
         /// </summary>
-        internal static void G514( ref rLl list)
+        internal static void G514( ref AreaListTarget list)
         {
             list._cs.Add( 1857, "Japan - zone IV", 131.95, 32.69, 134.81, 34.45 );
             list._cs.Add( 1858, "Japan - zone V", 133.13, 34.13, 135.47, 35.71 );
@@ -148,7 +148,7 @@ namespace LorlaRel.RENNORIX
         /// Adds the second run of area entries, Mozambique offshore through New Zealand, using the
         /// same code, name, west, south, east, north layout as G514.
         /// </summary>
-        internal static void N519(ref rLl list)
+        internal static void N519(ref AreaListTarget list)
         {
 
             list._cs.Add( 1726, "Mozambique - offshore", 32.64, -27.71, 43.03, -10.09 );

@@ -13,7 +13,7 @@ namespace LorlaRel.RENNORIX {
         /// longitudes are negative. Entries are not in code order, and the code is the only key.
         /// Keep each code to one entry across both methods.
         /// </summary>
-        internal static void AddAreasNewZealandToNorway( ref rLl list )
+        internal static void AddAreasNewZealandToNorway( ref AreaListTarget list )
         {
             list._cs.Add( 3788,"New Zealand - South Island - Amuri mc",171.88,-42.95,173.55,-42.09 );
             list._cs.Add( 3789,"New Zealand - South Island - Hokitika mc",170.39,-43.23,171.89,-42.41 );
@@ -146,7 +146,7 @@ namespace LorlaRel.RENNORIX {
         /// Zealand, Nigeria, North America and Norway codes not registered in the first method, so
         /// both methods must run for those regions to be complete.
         /// </summary>
-        internal static void AddAreasNewZealandToQatar(ref rLl list)
+        internal static void AddAreasNewZealandToQatar(ref AreaListTarget list)
         {
             list._cs.Add(3793,"New Zealand - South Island - Timaru mc",169.82,-44.98,171.55,-43.35);
             list._cs.Add(3812,"Nigeria - offshore deep water - east of 6°E",6.0,2.61,7.82,3.68);

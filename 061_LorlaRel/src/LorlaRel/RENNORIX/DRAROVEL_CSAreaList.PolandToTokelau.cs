@@ -13,7 +13,7 @@ namespace LorlaRel.RENNORIX
         /// west longitude, south latitude, east longitude, north latitude in degrees. Entries are
         /// not in code order, so callers must not assume the list is sorted by code.
         /// </summary>
-        internal static void AddAreasPolandToSpain( ref rLl list )
+        internal static void AddAreasPolandToSpain( ref AreaListTarget list )
         {
             list._cs.Add( 1517, "Poland - zone III", 14.14, 52.16, 20, 54.89);
             list._cs.Add( 1518, "Poland - zone IV", 14.14, 49.39, 19.09, 53.34);
@@ -148,7 +148,7 @@ namespace LorlaRel.RENNORIX
         /// Second part of the same registration. It adds to the list passed in and does not clear
         /// it, so calling it twice adds every code again.
         /// </summary>
-        internal static void AddAreasSwedenToSlovenia( ref rLl list )
+        internal static void AddAreasSwedenToSlovenia( ref AreaListTarget list )
         {
             list._cs.Add( 3313, "Sweden - onshore", 10.93, 55.28, 24.17, 69.07);
             list._cs.Add( 3314, "Syria - onshore", 35.61, 32.31, 42.38, 37.3);

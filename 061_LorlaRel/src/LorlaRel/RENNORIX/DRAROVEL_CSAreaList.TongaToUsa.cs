@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         internal static void
           AddAreasSet14A(
-            ref rLl list
+            ref AreaListTarget list
            )
         {
             // Codes are not added in ascending order, and UK, Ukraine, UAE and USA entries are
@@ -141,7 +141,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         internal static void
           AddAreasSet14B(
-            ref rLl list
+            ref AreaListTarget list
            )
         {
             // The deprecated Alaska zones use whole or one-decimal edges, such as -168.0 and 73.0.

@@ -8,7 +8,7 @@ namespace LorlaRel.RENNORIX
         /// latitude, in decimal degrees. For example, Con Son Island spans 106.48 to 106.80 in
         /// longitude and 8.57 to 8.83 in latitude.
         /// </summary>
-        internal static void AddAreasVietnamWorldNorth( ref rLl list )
+        internal static void AddAreasVietnamWorldNorth( ref AreaListTarget list )
         {
             list._cs.Add( 2359, "Vietnam - 14°N to 18°N onshore", 105.61, 14.00, 109.36, 18.01 ) ;
             list._cs.Add( 2360, "Vietnam - Con Son Island", 106.48, 8.57, 106.80, 8.83 ) ;
@@ -147,7 +147,7 @@ namespace LorlaRel.RENNORIX
         /// Continues the registry with the remaining hemisphere strips, the "by country" variants
         /// and the 3-degree strips, using the same argument order as the method above.
         /// </summary>
-        internal static void AddAreasWorldHemispheres( ref rLl list )
+        internal static void AddAreasWorldHemispheres( ref AreaListTarget list )
         {
             // This strip ends at 180, the eastern limit of longitude, so it closes the northern
             // series that began at -180.

@@ -8,7 +8,7 @@ namespace LorlaRel.RENNORIX
     /// latitude, east longitude and north latitude in degrees, so a box's west value precedes its
     /// east value even when it is numerically larger.
     /// </summary>
-    internal static void B518( ref DRAROVEL_CSAreaList.rLl list) {
+    internal static void B518( ref DRAROVEL_CSAreaList.AreaListTarget list) {
 // Each 3-degree strip spans 1.5 degrees either side of its central meridian and runs from the
 // equator to 84°N. For example, CM 069°E gives 69 - 1.5 = 67.5 and 69 + 1.5 = 70.5.
 list._cs.Add(2611, "World - N hemisphere - 3-degree CM 069°E", 67.5, 0, 70.5, 84);
@@ -131,7 +131,7 @@ list._cs.Add(2118, "World - N hemisphere - 174°E to 180°E - by country", 174, 
     /// Second part of the catalogue fill. It uses the same argument order and conventions as the
     /// part above, and entries are not added in code order.
     /// </summary>
-    internal static void d51B( ref DRAROVEL_CSAreaList.rLl list) {
+    internal static void d51B( ref DRAROVEL_CSAreaList.AreaListTarget list) {
 // Same 3-degree rule as the eastern strips above. CM 003°E gives 3 ± 1.5, which is 1.5 to 4.5.
 list._cs.Add(2299, "World - N hemisphere - 3-degree CM 003°E", 1.5, 0, 4.5, 84);
 list._cs.Add(2300, "World - N hemisphere - 3-degree CM 006°E", 4.5, 0, 7.5, 84);

@@ -7,7 +7,7 @@ namespace LorlaRel.RENNORIX
 		/// code, a description, then the box as west longitude, south latitude, east longitude,
 		/// north latitude, in decimal degrees. The entries continue in F51y.
 		/// </summary>
-		internal static void b51d( ref DRAROVEL_CSAreaList.rLl list )
+		internal static void b51d( ref DRAROVEL_CSAreaList.AreaListTarget list )
 		{
 			list._cs.Add( 1032, "Antigua and Barbuda", -62.76, 16.61, -58.37, 20.88 );
 			list._cs.Add( 1273, "Antigua - onshore", -61.95, 16.94, -61.61, 17.22 );
@@ -137,7 +137,7 @@ namespace LorlaRel.RENNORIX
 		/// description, west, south, east, north. Codes are not in ascending order here; the
 		/// Argentina, Armenia, Aruba, Asia and Australasia entries are interleaved by code.
 		/// </summary>
-		internal static void F51y( ref DRAROVEL_CSAreaList.rLl list )
+		internal static void F51y( ref DRAROVEL_CSAreaList.AreaListTarget list )
 		{
 			list._cs.Add( 4082, "Arctic - 77°50'N to 72°50'N, 26°W to 2°W", -26, 72.83, -2, 77.84 );
 			list._cs.Add( 4083, "Arctic - 77°50'N to 72°50'N, 2°W to 22°E", -2, 72.83, 22.01, 77.84 );

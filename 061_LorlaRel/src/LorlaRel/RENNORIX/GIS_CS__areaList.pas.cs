@@ -180,7 +180,7 @@ namespace LorlaRel.RENNORIX
         {
               // A single context value is passed by reference through every table loader, so all
               // of them add into the same list given as _cs.
-              DRAROVEL_CSAreaList.rLl a = new DRAROVEL_CSAreaList.rLl() ;
+              DRAROVEL_CSAreaList.AreaListTarget a = new DRAROVEL_CSAreaList.AreaListTarget() ;
               a._cs = _cs ;
               // The loaders run strictly in this sequence, by the names of their first areas (the
               // short last one at the end). Splitting the tables into many small methods keeps each
@@ -246,7 +246,7 @@ namespace LorlaRel.RENNORIX
         /// north. Entries are grouped by name here, not sorted by code.
         /// </summary>
         internal static void Load_1_1(
-              ref DRAROVEL_CSAreaList.rLl _struct
+              ref DRAROVEL_CSAreaList.AreaListTarget _struct
         )
         {
               // Bounds in degrees pass through the six-argument Add, which stores them as radians.

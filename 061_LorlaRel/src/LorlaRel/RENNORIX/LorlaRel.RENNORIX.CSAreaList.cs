@@ -5,7 +5,7 @@ namespace LorlaRel.RENNORIX {
         /// name, then the box as west longitude, south latitude, east longitude, north latitude, in
         /// decimal degrees.
         /// </summary>
-        internal static void l51w(ref DRAROVEL_CSAreaList.rLl list) {
+        internal static void l51w(ref DRAROVEL_CSAreaList.AreaListTarget list) {
             // Name minutes turn into decimal degrees in the box: 40' is 40/60 ≈ 0.67, so 38°40'N
             // is stored as 38.67. The south edge of 37.99 sits just below the 38°N named in the
             // text.
@@ -136,7 +136,7 @@ namespace LorlaRel.RENNORIX {
         /// Continues the registrations from l51w into the same list. The two methods together hold
         /// this part of the catalogue.
         /// </summary>
-        internal static void T51n(ref DRAROVEL_CSAreaList.rLl list) {
+        internal static void T51n(ref DRAROVEL_CSAreaList.AreaListTarget list) {
             list._cs.Add(3383, "Malaysia - West Malaysia - Perak", 100.07, 3.66, 102d, 5.92);
             list._cs.Add(3384, "Malaysia - West Malaysia - Kelantan", 101.33, 4.54, 102.67, 6.29);
             // The Mexico bands tile by 6° of longitude. Adjacent bands share the edge value (-114

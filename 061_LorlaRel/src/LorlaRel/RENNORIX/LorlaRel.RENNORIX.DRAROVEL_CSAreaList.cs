@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX
 		/// when adding or moving one. The run of Iowa entries is split across this method and
 		/// AddUsaAreasIowaToNewMexico, so both methods must run to give the full Iowa set.
 		/// </summary>
-		internal static void AddUsaAreasColoradoToIowa( ref rLl list )
+		internal static void AddUsaAreasColoradoToIowa( ref AreaListTarget list )
 		{
 			// The three Colorado zones overlap in latitude. C spans 38.14 to 40.09, which meets
 			// both N (from 39.56) and S (up to 38.68), so a point can fall in more than one zone
@@ -153,7 +153,7 @@ namespace LorlaRel.RENNORIX
 		/// zones. Calls are made in the order written, using the same argument order of code, name,
 		/// then west, south, east and north.
 		/// </summary>
-		internal static void AddUsaAreasIowaToNewMexico( ref rLl list )
+		internal static void AddUsaAreasIowaToNewMexico( ref AreaListTarget list )
 		{
 			list._cs.Add( 4237, "USA - Iowa - Ames-Des Moines", -94.29, 41.15, -93.23, 42.22 );
 			list._cs.Add( 4239, "USA - Iowa - Newton", -93.35, 41.16, -92.29, 42.3 );

@@ -7,7 +7,7 @@ namespace LorlaRel.RENNORIX
 		/// from New Mexico to Wisconsin but are not in code order, so nothing here may rely on
 		/// sorted codes.
 		/// </summary>
-		internal static void AddAreasUsaNewMexicoToWisconsin( ref DRAROVEL_CSAreaList.rLl a)
+		internal static void AddAreasUsaNewMexicoToWisconsin( ref DRAROVEL_CSAreaList.AreaListTarget a)
 		{
 			// Each entry is code, name, then west longitude, south latitude, east longitude and
 			// north latitude in decimal degrees, with negative values west of Greenwich and south
@@ -134,7 +134,7 @@ namespace LorlaRel.RENNORIX
 		/// Continues the area table from the previous method and also holds the world-level,
 		/// Venezuela and Vietnam entries, so both methods must run to get the full USA set.
 		/// </summary>
-		internal static void AddAreasUsaWashingtonToWorld( ref DRAROVEL_CSAreaList.rLl a)
+		internal static void AddAreasUsaWashingtonToWorld( ref DRAROVEL_CSAreaList.AreaListTarget a)
 		{
 			a._cs.Add(2274, "USA - Washington - SPCS83 - S", -124.4, 45.54, -116.91, 47.61);
 			// The 100°W meridian is a shared edge: the east half starts at -100 and the west half

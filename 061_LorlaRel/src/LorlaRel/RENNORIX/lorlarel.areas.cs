@@ -13,7 +13,7 @@ namespace LorlaRel.RENNORIX
         /// north latitude in degrees. For example, Hiva Oa spans -139.23 to -138.75 east-west and
         /// -9.89 to -9.64 north-south. Codes are added in the order written, not in numeric order.
         /// </summary>
-        internal static void s51l( ref DRAROVEL_CSAreaList.rLl list )
+        internal static void s51l( ref DRAROVEL_CSAreaList.AreaListTarget list )
         {
             // West and south values must stay below east and north. Swapping them within a row
             // would give an inverted box.
@@ -143,7 +143,7 @@ namespace LorlaRel.RENNORIX
         /// from Greenland through India, then returns to leftover Greenland, Guadeloupe and Germany
         /// entries.
         /// </summary>
-        internal static void V51k( ref DRAROVEL_CSAreaList.rLl list )
+        internal static void V51k( ref DRAROVEL_CSAreaList.AreaListTarget list )
         {
             // The onshore box is narrower than the country box 1107, which runs from -75 to 7.99.
             // That is because the country box also includes offshore waters.
