@@ -13,13 +13,13 @@ using LorlaRel.RENNORIX;
 using LorlaRel.RTL;
 
 namespace Internal {
-	internal class lAD {
+	internal class Point3DAverager {
 		internal int YNAK ;
 		internal double bNA0 ;
 		internal double oNA6 ;
 		internal double gNAl ;
 		internal uint ANAT ;
-		public lAD() {
+		public Point3DAverager() {
 			YNAK = 0 ;
 			bNA0 = 0 ;
 			oNA6 = 0 ;
@@ -48,5 +48,5 @@ namespace Internal {
 			}
 			return result ;
 		}
-	} // lAD
+	} // Point3DAverager
 } // Internal
