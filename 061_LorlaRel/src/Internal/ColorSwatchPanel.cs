@@ -10,7 +10,7 @@ namespace Internal
     /// <summary>
     /// Dummy control overloading drawing of rectangular background.
     /// </summary>
-    internal class gXc : Panel
+    internal class ColorSwatchPanel : Panel
     {
         /// <summary>
         /// Render mode passed to the color drawing routine.
@@ -30,7 +30,7 @@ namespace Internal
         /// <summary>
         /// Constructor.
         /// </summary>
-        public gXc()
+        public ColorSwatchPanel()
         {
             DoubleBuffered  = true;
         }
@@ -80,7 +80,7 @@ namespace Internal
         /// <inheritdoc/>
         public virtual MetaClass GetMetaClass()
         {
-            return Internal.gXc.MetaClass.Instance;
+            return Internal.ColorSwatchPanel.MetaClass.Instance;
         }
 
         public class MetaClass
@@ -102,17 +102,17 @@ namespace Internal
 
             public virtual Type ActualType()
             {
-                return typeof( Internal.gXc );
+                return typeof( Internal.ColorSwatchPanel );
             }
 
             /// <summary>
             /// The implicit conversion lets a metaclass be used wherever a Type is expected; it
             /// yields the actual type.
             /// </summary>
-            public static implicit operator Type( Internal.gXc.MetaClass aInst ) { return aInst.ActualType(); }
+            public static implicit operator Type( Internal.ColorSwatchPanel.MetaClass aInst ) { return aInst.ActualType(); }
             public virtual Object @new(  )
             {
-                return new  Internal.gXc(  ) ;
+                return new  Internal.ColorSwatchPanel(  ) ;
             }
         }
     }
