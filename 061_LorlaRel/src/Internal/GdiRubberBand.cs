@@ -6,7 +6,7 @@ using System.Drawing;
 using LorlaRel.RENNORIX;
 using LorlaRel.RENNORIX.WinForms;
 
-	internal class qE3
+	internal class GdiRubberBand
 	{
 
 		/// <summary>
