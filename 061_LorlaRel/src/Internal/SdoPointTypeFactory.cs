@@ -9,7 +9,7 @@ namespace Internal {
    //! <summary>
    //! Create object factory
    //! </summary>
-   internal class zLp : IOracleCustomTypeFactory {
+   internal class SdoPointTypeFactory : IOracleCustomTypeFactory {
      /// <summary>
     /// See <see cref="IOracleCustomTypeFactory.CreateObject"></see> for more info.
     /// </summary>
