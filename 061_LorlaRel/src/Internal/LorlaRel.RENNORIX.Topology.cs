@@ -171,7 +171,7 @@ namespace Internal
         {
             // Reverses a ring in place. It swaps list positions from both ends and swaps each
             // vertex's Bprd and ypry links, so walking forward follows the new order.
-            adp  current, target, temp;
+            TopologyVertex  current, target, temp;
 
             if ( _part.Kpoi != null )
             {
@@ -615,7 +615,7 @@ namespace Internal
         /// <param name="_pt2">first vertex of the second segment</param>
         /// <param name="_pt">result point</param>
         /// <returns>True or False</returns>
-        internal bool vptY( adp _pt1, adp _pt2, ref DRAROVEL_Point _pt)
+        internal bool vptY( TopologyVertex _pt1, TopologyVertex _pt2, ref DRAROVEL_Point _pt)
         {
             bool result = false;
 
@@ -992,7 +992,7 @@ namespace Internal
 
                 ppod.mpoB.Capacity   = size;
 
-                esq.vertex               = new adp();
+                esq.vertex               = new TopologyVertex();
                 esq.vertex.mprr = _shape.GetPoint3D( i, 0 ) ;
                 esq.vertex.iprt.X = esq.vertex.mprr.X;
                 esq.vertex.iprt.Y = esq.vertex.mprr.Y;
@@ -1246,7 +1246,7 @@ namespace Internal
                 if (size <= 1) continue;
                 ppod = new TopologyPart();
                 ppod.mpoB.Capacity = size;
-                eskt.vertex = new adp();
+                eskt.vertex = new TopologyVertex();
                 eskt.vertex.mprr = _shape.GetPoint3D(i, 0);
 
                 eskt.vertex.iprt.X = eskt.vertex.mprr.X;
@@ -1517,7 +1517,7 @@ namespace Internal
         /// <param name="_jle">snapping distance</param>
         /// <returns>True if a segment was found within the distance</returns>
         public bool Spt4(
-            adp _dot,
+            TopologyVertex _dot,
             double _jle
         )
         {
@@ -1526,7 +1526,7 @@ namespace Internal
             DRAROVEL_Line  line1;
             DRAROVEL_Line3D line2;
 
-            adp  cur, next;
+            TopologyVertex  cur, next;
 
             DRAROVEL_Extent limits ;
             bool    result2;
@@ -1734,7 +1734,7 @@ namespace Internal
         )
         {
             int j1, j2, sz2;
-            adp current, nextPoint;
+            TopologyVertex current, nextPoint;
             int cont, temp;
             bool result;
 
@@ -1880,7 +1880,7 @@ namespace Internal
         )
         {
             int j, sz2, k;
-            adp    current, nextPoint;
+            TopologyVertex    current, nextPoint;
             double dist;
             bool result;
             int temp, temp2;
@@ -1985,9 +1985,9 @@ namespace Internal
             // inside _target and 2 when it does not. The counters and flags are reset first, so
             // results cover only this pass.
             Fpw r;
-            adp dt;
-            adp et;
-            adp node2;
+            TopologyVertex dt;
+            TopologyVertex et;
+            TopologyVertex node2;
             DRAROVEL_Point blackPoint;
             bool direction;
 
@@ -2343,7 +2343,7 @@ namespace Internal
             // Cuts the loop between a marked vertex and its tprR partner out of the part and into
             // a new part. The relinking and the area split below depend on Wpts having just marked
             // exactly one pair.
-            adp  second, node, startNode, prev, temp;
+            TopologyVertex  second, node, startNode, prev, temp;
             TopologyPart kupa, output;
             int cur;
             double area, originX, originY;
@@ -2440,7 +2440,7 @@ namespace Internal
                 // For lines the cut-off piece needs its own copy of the start vertex as a
                 // self-linked end point, because an open piece ends where its last vertex points
                 // to itself.
-                temp = new adp();
+                temp = new TopologyVertex();
 
                 temp.iprt = startNode.iprt;
                 temp.mprr = startNode.mprr;
@@ -2497,7 +2497,7 @@ namespace Internal
             // Scans segment pairs of one part for the first self-crossing. Both crossing positions
             // are marked with MprS and linked through tprR, and the method returns at once, so the
             // caller must call it repeatedly until it returns false.
-            adp current, other, first, second, start, last;
+            TopologyVertex current, other, first, second, start, last;
             TopologyPart kupa;
             int cur, n, target;
             double dist1, dist2;
@@ -2633,7 +2633,7 @@ namespace Internal
                                     // A new crossing vertex is linked after current and inserted
                                     // at index cur. Every later index shifts by one, so n is
                                     // advanced to keep pointing at other's successor.
-                                    _d.vertex = new adp();
+                                    _d.vertex = new TopologyVertex();
 
                                     _d.vertex.MprS = true ;
                                     first = _d.vertex;
@@ -2674,7 +2674,7 @@ namespace Internal
                                 else
                                 {
 
-                                    _d.vertex = new adp();
+                                    _d.vertex = new TopologyVertex();
 
                                     _d.vertex.MprS = true ;
                                     second = _d.vertex;
@@ -2719,7 +2719,7 @@ namespace Internal
                         {
                             result = true;
 
-                            _d.vertex = new adp();
+                            _d.vertex = new TopologyVertex();
                             _d.vertex.MprS = true ;
                             _d.vertex.iprt = current.LprP;
                             _d.vertex.LprP = current.LprP;
@@ -2773,7 +2773,7 @@ namespace Internal
 
             // Appends a polygon vertex, links it after the previous one and grows the part's
             // extent. The ring is closed later by vptU.
-            _d.vertex               = new adp();
+            _d.vertex               = new TopologyVertex();
             _d.vertex.iprt       = _d.curpoint2;
             _d.vertex.mprr    = _d.curpoint3;
             _d.vertex.LprP       = _d.curpoint2;
@@ -2817,8 +2817,8 @@ namespace Internal
             _d.firstvertex.Bprd = _d.vertex;
             _d.vertex.ypry = _d.firstvertex;
 
-            adp first = _d.firstvertex;
-            adp second ;
+            TopologyVertex first = _d.firstvertex;
+            TopologyVertex second ;
             var originX = first.iprt.X;
             var originY = first.iprt.Y;
 
@@ -2889,7 +2889,7 @@ namespace Internal
             );
             if ( _d.dist < _d.grid09 )  return;
 
-            _d.vertex = new adp();
+            _d.vertex = new TopologyVertex();
 
             _d.vertex.iprt = _d.ncurpoint2;
             _d.vertex.mprr = _d.ncurpoint3;
@@ -2958,7 +2958,7 @@ namespace Internal
         internal struct ddu
         {
             public TopologyShape kq;
-            public adp vertex;
+            public TopologyVertex vertex;
         }
 
         internal struct od8
@@ -2977,22 +2977,22 @@ namespace Internal
             public double grid09;
             public DRAROVEL_Point lastpoint2;
 
-            public adp vertex;
+            public TopologyVertex vertex;
             public DRAROVEL_Point3D blastpoint3;
             public DRAROVEL_Point3D lastpoint3;
 
-            public adp prevvertex;
+            public TopologyVertex prevvertex;
         }
 
         internal struct xda
         {
-            public adp vertex;
+            public TopologyVertex vertex;
             public DRAROVEL_Point curpoint2;
             public DRAROVEL_Point3D curpoint3;
             public TopologyShape kr;
             public DRAROVEL_Point lastpoint2;
-            public adp prevvertex;
-            public adp firstvertex;
+            public TopologyVertex prevvertex;
+            public TopologyVertex firstvertex;
             public double area2;
             public DRAROVEL_Topology _topology;
         }

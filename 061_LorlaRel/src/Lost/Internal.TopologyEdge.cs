@@ -7,8 +7,8 @@ namespace Internal
   /// </summary>
   internal class TopologyEdge
   {
-    internal adp Spr5 ;
-    internal adp Fprp ;
+    internal TopologyVertex Spr5 ;
+    internal TopologyVertex Fprp ;
     internal Fpw gprq ;
     internal TopologyEdge gprV ;
     internal bool RprN ;

@@ -13,7 +13,7 @@ namespace Internal
   /// </summary>
   internal class TopologyPart : DRAROVEL_ObjectDisposable
   {
-    internal TList<adp> mpoB ;
+    internal TList<TopologyVertex> mpoB ;
     internal DRAROVEL_Extent apo3 ;
     internal double tpom ;
     internal DRAROVEL_Extent[] Kpoi ;
@@ -23,7 +23,7 @@ namespace Internal
 
     public TopologyPart() : base()
     {
-      mpoB = new TList<adp>() ;
+      mpoB = new TList<TopologyVertex>() ;
     }
 
     /// <summary>
@@ -151,7 +151,7 @@ namespace Internal
     /// or along one of its edges, and leaves (to _line.ypry) outside it; T2 for the other way
     /// round; None otherwise. The inside of the angle follows the ring's turn (its signed area).
     /// </summary>
-    internal LorlaRel.RENNORIX.Internal.gp5 opoM( adp _vertex, adp _line )
+    internal LorlaRel.RENNORIX.Internal.gp5 opoM( TopologyVertex _vertex, TopologyVertex _line )
     {
       if ( ( _vertex == null ) || ( _line == null ) ) return LorlaRel.RENNORIX.Internal.gp5.None ;
       var prev = _vertex.Bprd ;

@@ -2,14 +2,14 @@ namespace Internal
 {
   /// <summary>
   /// Node of a shared topology vertex, written from DRAROVEL_Topology's use: each shared vertex
-  /// (adp.MprS) gets an outgoing and an incoming node, kept in the vertex's sorted node list.
+  /// (TopologyVertex.MprS) gets an outgoing and an incoming node, kept in the vertex's sorted node list.
   /// </summary>
   internal class zdn
   {
     /// <summary>Node kind.</summary>
     internal Ppz apoK ;
     /// <summary>Vertex of the node.</summary>
-    internal adp Spoz ;
+    internal TopologyVertex Spoz ;
     /// <summary>Direction of the node's edge away from the vertex, in radians, 0 to 2π.</summary>
     internal double vprb ;
   }

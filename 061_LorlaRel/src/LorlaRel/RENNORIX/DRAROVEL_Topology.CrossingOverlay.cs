@@ -12,8 +12,8 @@ namespace LorlaRel.RENNORIX
 
 
             global::Internal.TopologyPart part = ( closure.kj.HpPK as global::Internal.TopologyShape).wpon[index] ;
-            global::Internal.adp vl  = part.mpoB[0]                         ;
-            global::Internal.adp vl2 = part.mpoB[part.mpoB.Count-1]   ;
+            global::Internal.TopologyVertex vl  = part.mpoB[0]                         ;
+            global::Internal.TopologyVertex vl2 = part.mpoB[part.mpoB.Count-1]   ;
 
             // A part counts as closed when its ends are within the QptP tolerance of each other.
             bool res;if( __Global.GisPoint2Point(vl.LprP, vl2.LprP) <= closure.kj.QptP )
@@ -29,7 +29,7 @@ namespace LorlaRel.RENNORIX
             closure.bcrossingsNo = 0 ;
             closure.finded = false;
             int i;
-            global::Internal.adp v;
+            global::Internal.TopologyVertex v;
             global::Internal.TopologyPart vl;
             // Counts crossings per part of the first shape: a part with crossings at both ends
             // adds nothing, a part with a crossing at just one end adds one.
@@ -213,10 +213,10 @@ namespace LorlaRel.RENNORIX
             return result ;
         }
 
-        internal static bool IsOpenEnd( /* arguments include in closure */ ref DRAROVEL_Topology.dp0 closure    , global::Internal.adp vertex
+        internal static bool IsOpenEnd( /* arguments include in closure */ ref DRAROVEL_Topology.dp0 closure    , global::Internal.TopologyVertex vertex
         )
         {
-            global::Internal.adp ul ;
+            global::Internal.TopologyVertex ul ;
             bool res ;
             // A vertex that is its own predecessor starts a chain; it is an open end only if the
             // far end of the chain lies farther away than the QptP tolerance, so closed rings do
@@ -433,7 +433,7 @@ namespace LorlaRel.RENNORIX
         {
             closure.b1NoCrossings =  0 ;
             int i ;
-            global::Internal.adp v ;
+            global::Internal.TopologyVertex v ;
             global::Internal.TopologyPart vl ;
             int last= (closure.kk.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
             for ( i = 0 ; i <= last ; i++ )
@@ -618,7 +618,7 @@ namespace LorlaRel.RENNORIX
             closure.boundary_checked = true ;
             int i;
 
-            global::Internal.adp v1, v2 ;
+            global::Internal.TopologyVertex v1, v2 ;
             int last = (closure.kl.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
             i = 0; if(i<=last)
             {
@@ -815,7 +815,7 @@ namespace LorlaRel.RENNORIX
             closure.km.HpPK = new global::Internal.TopologyShape( true, closure._shape, closure.km );
             DRAROVEL_ShapeArc v ;
             int int_num, h, i;
-            global::Internal.adp vp ;
+            global::Internal.TopologyVertex vp ;
             int partIdx ;
             object ol ;
 
@@ -933,7 +933,7 @@ namespace LorlaRel.RENNORIX
         internal static  bool CATGIS_RENNORIX11_CrossingOverlay_Execute( /* arguments include in closure */ ref DRAROVEL_Topology.kpj closure
         )
         {
-            global::Internal.adp vp ;
+            global::Internal.TopologyVertex vp ;
             global::Internal.TopologyPart Vpr ;
             int int_num, l, t, tail ;
             bool[] sprawdz = null ;
@@ -1010,7 +1010,7 @@ namespace LorlaRel.RENNORIX
                     closure.km.bptO.RemoveAt( l ) ;
                     ol = vp ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                    vp = ( global::Internal.adp)ol ;
+                    vp = ( global::Internal.TopologyVertex)ol ;
                     Vpr.mpoB.RemoveAt(  0  ) ;
                 }
                 if ( Vpr.mpoB.Count == 0 )
@@ -1059,7 +1059,7 @@ namespace LorlaRel.RENNORIX
                     closure.km.bptO.RemoveAt( l ) ;
                     ol = vp ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                    vp = ( global::Internal.adp)ol ;
+                    vp = ( global::Internal.TopologyVertex)ol ;
                     Vpr.mpoB.RemoveAt( tail ) ;
                 }
             }
@@ -1089,11 +1089,11 @@ namespace LorlaRel.RENNORIX
             return break_flag ;
         }
 
-        internal static bool IsAlreadyLinked( /* arguments include in closure */ ref DRAROVEL_Topology.kpj closure   ,  global::Internal.adp vertex1,
-            global::Internal.adp vertex2
+        internal static bool IsAlreadyLinked( /* arguments include in closure */ ref DRAROVEL_Topology.kpj closure   ,  global::Internal.TopologyVertex vertex1,
+            global::Internal.TopologyVertex vertex2
         )
         {
-            global::Internal.adp v ;
+            global::Internal.TopologyVertex v ;
             bool result = false;
             // A vertex without a tprR link belongs to no ring, so it cannot be linked to anything.
             if ( ( vertex1.tprR == null ) || ( vertex2.tprR == null ) )
@@ -1116,8 +1116,8 @@ namespace LorlaRel.RENNORIX
             return result ;
         }
 
-        internal static void LinkCrossing( /* arguments include in closure */ ref DRAROVEL_Topology.kpj closure   ,  global::Internal.adp vertex1,
-            global::Internal.adp vertex2
+        internal static void LinkCrossing( /* arguments include in closure */ ref DRAROVEL_Topology.kpj closure   ,  global::Internal.TopologyVertex vertex1,
+            global::Internal.TopologyVertex vertex2
         )
         {
             // Two fresh vertices form a two-element ring and count as one new crossing in jptt;
@@ -1136,10 +1136,10 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-                global::Internal.adp vsi_head;
+                global::Internal.TopologyVertex vsi_head;
 
-                global::Internal.adp v1;
-                global::Internal.adp v2;
+                global::Internal.TopologyVertex v1;
+                global::Internal.TopologyVertex v2;
                 // Only one side is linked yet; the unlinked vertex is flagged as a crossing and
                 // spliced into the other's ring.
                 if ( vertex1.tprR == null )
@@ -1170,7 +1170,7 @@ namespace LorlaRel.RENNORIX
                     v2 = vertex2;
                 }
 
-                global::Internal.adp v_temp = v1;
+                global::Internal.TopologyVertex v_temp = v1;
                 // Walks the existing ring from v1 until it reaches the node whose successor is v2,
                 // so that node can be pointed at vsi_head and the two rings become one; stops
                 // after one full turn if v2 is never reached.

@@ -16,8 +16,8 @@ namespace LorlaRel.RENNORIX
 		/// on reaching _b or on coming back to _a, so it ends only if _a is on its own ring. It
 		/// returns false when either vertex is unlinked.
 		/// </summary>
-		internal bool GpRv( global::Internal.adp _a, global::Internal.adp _b ) {
-			global::Internal.adp ptrCurr ;
+		internal bool GpRv( global::Internal.TopologyVertex _a, global::Internal.TopologyVertex _b ) {
+			global::Internal.TopologyVertex ptrCurr ;
 			bool result = false ;
 
 			if ( _a.tprR == null || _b.tprR == null )
@@ -42,7 +42,7 @@ namespace LorlaRel.RENNORIX
 		/// ring holds only _a and one other vertex, both are unlinked and their MprS flags cleared.
 		/// In the longer case _a keeps its own tprR and MprS.
 		/// </summary>
-		internal void CpRs( global::Internal.adp _a ) {
+		internal void CpRs( global::Internal.TopologyVertex _a ) {
 			if ( _a.tprR == null )
 				return ;
 
@@ -54,7 +54,7 @@ namespace LorlaRel.RENNORIX
 				_a.tprR        = null  ;
 				_a.MprS      = false ;
 			} else {
-				global::Internal.adp ptrCurr = _a.tprR.tprR ;
+				global::Internal.TopologyVertex ptrCurr = _a.tprR.tprR ;
 				while ( true ) {
 					if ( ptrCurr.tprR == _a ) {
 						ptrCurr.tprR = _a.tprR ;
@@ -73,7 +73,7 @@ namespace LorlaRel.RENNORIX
 		/// this way gets MprS set, and jptt counts rings that were newly created from two free
 		/// vertices.
 		/// </summary>
-		internal void WpRg( global::Internal.adp _a, global::Internal.adp _b ) {
+		internal void WpRg( global::Internal.TopologyVertex _a, global::Internal.TopologyVertex _b ) {
 			if ( _a.tprR == null && _b.tprR == null ) {
 				_a.MprS = true;
 				_a.tprR = _b;
@@ -88,9 +88,9 @@ namespace LorlaRel.RENNORIX
 				return ;
 
 
-			global::Internal.adp ptrChain ;
-			global::Internal.adp ptrSplit ;
-			global::Internal.adp ptrSplit2;
+			global::Internal.TopologyVertex ptrChain ;
+			global::Internal.TopologyVertex ptrSplit ;
+			global::Internal.TopologyVertex ptrSplit2;
 
 			// Only _a is free. It is inserted after _b, and the member that used to point at _b is
 			// redirected to _a.
@@ -127,7 +127,7 @@ namespace LorlaRel.RENNORIX
 
 			// ptrLock stops the search if ptrSplit2 is never met, which happens when the ring is
 			// not closed through it.
-			global::Internal.adp ptrLock = ptrChain ;
+			global::Internal.TopologyVertex ptrLock = ptrChain ;
 			// search for the last vertex in a ptrChain ring
 			while ( ptrChain.tprR != ptrSplit2 ) {
 				ptrChain = ptrChain.tprR ;
@@ -143,8 +143,8 @@ namespace LorlaRel.RENNORIX
 		/// This does the same ring-membership test as GpRv, but as a static method so that static
 		/// helpers can call it.
 		/// </summary>
-		internal static bool mpRU( global::Internal.adp _a, global::Internal.adp _b ) {
-			global::Internal.adp ptrCurr;
+		internal static bool mpRU( global::Internal.TopologyVertex _a, global::Internal.TopologyVertex _b ) {
+			global::Internal.TopologyVertex ptrCurr;
 			bool result = false ;
 
 			if( _a.tprR == null || _b.tprR == null )
@@ -171,9 +171,9 @@ namespace LorlaRel.RENNORIX
 		/// intersection ring as _vertex.ypry, which means both outgoing edges end at the same
 		/// crossing. Returns null if there is none.
 		/// </summary>
-		internal global::Internal.adp FpR0( global::Internal.adp _vertex ) {
-			global::Internal.adp ptrCheck;
-			global::Internal.adp result = null ;
+		internal global::Internal.TopologyVertex FpR0( global::Internal.TopologyVertex _vertex ) {
+			global::Internal.TopologyVertex ptrCheck;
+			global::Internal.TopologyVertex result = null ;
 
 			for ( ptrCheck = _vertex.tprR ; ptrCheck != _vertex ; ptrCheck = ptrCheck.tprR ) {
 				if ( ptrCheck.dprH != _vertex.dprH
@@ -193,9 +193,9 @@ namespace LorlaRel.RENNORIX
 		/// This is the arc counterpart of FpR0. The other vertex's incoming edge must come from the
 		/// crossing that _vertex.ypry lies on.
 		/// </summary>
-		internal global::Internal.adp ipR3( global::Internal.adp _vertex ) {
-			global::Internal.adp ptrCheck;
-			global::Internal.adp result = null ;
+		internal global::Internal.TopologyVertex ipR3( global::Internal.TopologyVertex _vertex ) {
+			global::Internal.TopologyVertex ptrCheck;
+			global::Internal.TopologyVertex result = null ;
 
 			for ( ptrCheck = _vertex.tprR ; ptrCheck != _vertex ; ptrCheck = ptrCheck.tprR ) {
 				if ( ptrCheck.dprH != _vertex.dprH
@@ -256,14 +256,14 @@ namespace LorlaRel.RENNORIX
 		/// way, and it is tagged Arc.
 		/// </summary>
 		internal static void MpRB( ref apf _params, global::Internal.TopologyShape _ctx ) {
-			global::Internal.adp extv ;
+			global::Internal.TopologyVertex extv ;
 			int ptrPart ;
 
-			global::Internal.adp vert       ;
+			global::Internal.TopologyVertex vert       ;
 			for ( ptrPart = 0 ; ptrPart < _ctx.Hpte() ; ptrPart++ ) { //for all rings
 
 				_ctx.Ipop( ptrPart );
-				TList<global::Internal.adp> vlst = _ctx.Aptz().mpoB ;
+				TList<global::Internal.TopologyVertex> vlst = _ctx.Aptz().mpoB ;
 
 				// This assumes each ring has at least one vertex.
 				vert = vlst[ 0 ] ;
@@ -318,7 +318,7 @@ namespace LorlaRel.RENNORIX
 		}
 
 		internal static void spRe( ref ypx _params, global::Internal.TopologyShape _ctx ) {
-			global::Internal.adp extv  ;
+			global::Internal.TopologyVertex extv  ;
 			int ptrPart ;
 
 			for ( ptrPart = 0 ; ptrPart < _ctx.Hpte() ; ptrPart++ ) { //for all rings
@@ -327,7 +327,7 @@ namespace LorlaRel.RENNORIX
 
 				// The last list entry is skipped, since it has no following segment.
 				for ( int ptrVert = 0 ; ptrVert < _params.k_list.Count - 1 ; ptrVert++ ) { //for all vert
-					_params.vertex = (global::Internal.adp)_params.k_list[ ptrVert ] ;
+					_params.vertex = (global::Internal.TopologyVertex)_params.k_list[ ptrVert ] ;
 
 					if ( _params.vertex.tprR == null )
 						continue ;
@@ -361,7 +361,7 @@ namespace LorlaRel.RENNORIX
 		/// processed also marks its twin.
 		/// </summary>
 		internal static void ypRQ( ref ypx _params, global::Internal.TopologyShape _ctx ) {
-			global::Internal.adp vertA, vertB;
+			global::Internal.TopologyVertex vertA, vertB;
 			global::Internal.TopologyEdge edge, dual;
 			int ptrPart, ptrVert;
 
@@ -414,8 +414,8 @@ namespace LorlaRel.RENNORIX
 		/// intersection vertex that is linked to _ctx. It also stops at a self-linked chain end,
 		/// and returns the vertex where it stopped.
 		/// </summary>
-		internal static global::Internal.adp bpRK( ref ypx _params, global::Internal.adp _vert, global::Internal.TopologyShape _ctx ) {
-			global::Internal.adp vertA = _vert;
+		internal static global::Internal.TopologyVertex bpRK( ref ypx _params, global::Internal.TopologyVertex _vert, global::Internal.TopologyShape _ctx ) {
+			global::Internal.TopologyVertex vertA = _vert;
 
 			while ( vertA != vertA.ypry ) {
 				if ( vertA.pprJ.RprN )
@@ -426,15 +426,15 @@ namespace LorlaRel.RENNORIX
 					break ; // intersection found
 			}
 
-			global::Internal.adp result = vertA ;
+			global::Internal.TopologyVertex result = vertA ;
 			return result ;
 		}
 
 		/// <summary>
 		/// This is the backward counterpart of bpRK, following Bprd and incoming edges.
 		/// </summary>
-		internal static global::Internal.adp PpRz( ref ypx _params, global::Internal.adp _vert, global::Internal.TopologyShape _ctx ) {
-			global::Internal.adp vertB = _vert ;
+		internal static global::Internal.TopologyVertex PpRz( ref ypx _params, global::Internal.TopologyVertex _vert, global::Internal.TopologyShape _ctx ) {
+			global::Internal.TopologyVertex vertB = _vert ;
 
 			while ( vertB != vertB.Bprd ) {
 				if ( vertB.Tpru.RprN )
@@ -444,7 +444,7 @@ namespace LorlaRel.RENNORIX
 				if ( vertB.MprS && ( vertB.tprR.dprH == _ctx ) )
 					break ; // intersection found
 			}
-			global::Internal.adp result = vertB ;
+			global::Internal.TopologyVertex result = vertB ;
 
 			return result ;
 		}
@@ -455,20 +455,20 @@ namespace LorlaRel.RENNORIX
 		/// to any unprocessed edge of the linked vertex. Every edge crossed is marked processed
 		/// together with its gprV twin, which stops a shared segment from being traced twice.
 		/// </summary>
-		internal static void cpPb( ref ypx _params, global::Internal.adp _vert, global::Internal.zdJ _mode, global::Internal.TopologyPart _part ) {
+		internal static void cpPb( ref ypx _params, global::Internal.TopologyVertex _vert, global::Internal.zdJ _mode, global::Internal.TopologyPart _part ) {
 			global::Internal.zdJ  mode = _mode;
-			global::Internal.adp vert = _vert ;
+			global::Internal.TopologyVertex vert = _vert ;
 			global::Internal.TopologyShape ctx = vert.dprH ;
 
 			bool R = false ;
 
-			global::Internal.adp newPoint ;
+			global::Internal.TopologyVertex newPoint ;
 
 			while ( true ) {
 				if ( mode == global::Internal.zdJ.RE ) {
 					/* I can define which route to follow, but I should follow the first route */
 					while ( true ) {
-						newPoint = new global::Internal.adp();
+						newPoint = new global::Internal.TopologyVertex();
 						newPoint.iprt = vert.iprt;
 						newPoint.mprr = vert.mprr;
 						_part.mpoB.Add( newPoint );
@@ -497,7 +497,7 @@ namespace LorlaRel.RENNORIX
 				} else if ( mode == global::Internal.zdJ.Om ) {
 					/* I can define which route to follow, but I should follow the first route */
 					while ( true ) {
-						newPoint = new global::Internal.adp();
+						newPoint = new global::Internal.TopologyVertex();
 						newPoint.iprt = vert.iprt;
 						newPoint.mprr = vert.mprr;
 						_part.mpoB.Add( newPoint );
@@ -586,7 +586,7 @@ namespace LorlaRel.RENNORIX
 		/// Chooses an unprocessed edge at _vert, trying the outgoing edge before the incoming one,
 		/// and sets _mode to match. Returns false when both edges are missing or already processed.
 		/// </summary>
-		internal static bool VpP5( ref ypx _params, global::Internal.adp _vert, ref global::Internal.zdJ _mode ) {
+		internal static bool VpP5( ref ypx _params, global::Internal.TopologyVertex _vert, ref global::Internal.zdJ _mode ) {
 			bool R ;
 
 			if ( _vert.pprJ != null && !_vert.pprJ.RprN ) {
@@ -875,8 +875,8 @@ namespace LorlaRel.RENNORIX
 				int numRings = ctx.Hpte() ;
 				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
 					ctx.Ipop( ptrPart ) ;
-					global::Internal.adp vertA = ctx.Aptz().mpoB[ 0 ] ;
-					global::Internal.adp vertB = vertA.ypry ;
+					global::Internal.TopologyVertex vertA = ctx.Aptz().mpoB[ 0 ] ;
+					global::Internal.TopologyVertex vertB = vertA.ypry ;
 					int count = ctx.Aptz().mpoB.Count ;
 
 					for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ ) { //for all vert
@@ -1010,8 +1010,8 @@ namespace LorlaRel.RENNORIX
 				int numRings = ctx.Hpte() ;
 				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
 					ctx.Ipop( ptrPart ) ;
-					global::Internal.adp vertA = ctx.Aptz().mpoB[ 0 ] ;
-					global::Internal.adp vertB = vertA.ypry ;
+					global::Internal.TopologyVertex vertA = ctx.Aptz().mpoB[ 0 ] ;
+					global::Internal.TopologyVertex vertB = vertA.ypry ;
 					int count = ctx.Aptz().mpoB.Count ;
 
 					for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ ) { //for all vert

@@ -348,8 +348,8 @@ namespace LorlaRel.RENNORIX
     /// Clears MprS along the tprR chain starting at start. The walk stops at the first vertex whose
     /// flag is already false, so only an unbroken run of set flags is cleared.
     /// </summary>
-    internal static void zpPm(global::Internal.adp start) {
-      for (global::Internal.adp vertex = start; vertex.MprS; vertex = vertex.tprR) {
+    internal static void zpPm(global::Internal.TopologyVertex start) {
+      for (global::Internal.TopologyVertex vertex = start; vertex.MprS; vertex = vertex.tprR) {
         vertex.MprS = false;
       }
     }
@@ -407,8 +407,8 @@ namespace LorlaRel.RENNORIX
       target.Unlock();
     }
 
-    internal static void bpPB(global::Internal.adp start) {
-      for (global::Internal.adp vertex = start; vertex.MprS; vertex = vertex.tprR) {
+    internal static void bpPB(global::Internal.TopologyVertex start) {
+      for (global::Internal.TopologyVertex vertex = start; vertex.MprS; vertex = vertex.tprR) {
         vertex.MprS = false;
       }
     }
@@ -427,14 +427,14 @@ namespace LorlaRel.RENNORIX
       public bool boundary_checked ;
       public DRAROVEL_Topology kl ;
       public global::Internal.TopologyPart vlist ;
-      public global::Internal.adp v ;
+      public global::Internal.TopologyVertex v ;
       public DRAROVEL_Point point ;
     }
     internal struct OpT
     {
       public bool add_part ;
       public DRAROVEL_Shape res ;
-      public global::Internal.adp vertex ;
+      public global::Internal.TopologyVertex vertex ;
     }
     internal struct CombineState
     {
@@ -446,15 +446,15 @@ namespace LorlaRel.RENNORIX
     }
     internal struct Rpv
     {
-      public global::Internal.adp c1v ;
-      public global::Internal.adp comm_v ;
-      public global::Internal.adp sym_v ;
+      public global::Internal.TopologyVertex c1v ;
+      public global::Internal.TopologyVertex comm_v ;
+      public global::Internal.TopologyVertex sym_v ;
     }
     internal struct SpS
     {
-      public global::Internal.adp c1v ;
-      public global::Internal.adp comm_v ;
-      public global::Internal.adp sym_v ;
+      public global::Internal.TopologyVertex c1v ;
+      public global::Internal.TopologyVertex comm_v ;
+      public global::Internal.TopologyVertex sym_v ;
     }
     internal struct Upt
     {
@@ -524,8 +524,8 @@ namespace LorlaRel.RENNORIX
     {
       public DRAROVEL_Topology kk ;
       public global::Internal.TopologyPart vlist1 ;
-      public global::Internal.adp v1 ;
-      public global::Internal.adp v2 ;
+      public global::Internal.TopologyVertex v1 ;
+      public global::Internal.TopologyVertex v2 ;
       public int b1NoCrossings ;
       public int b2NoCrossings ;
       public DRAROVEL_ShapeArc _shpA ;
@@ -561,7 +561,7 @@ namespace LorlaRel.RENNORIX
     {
       public bool add_part ;
       public DRAROVEL_Shape res ;
-      public global::Internal.adp vertex ;
+      public global::Internal.TopologyVertex vertex ;
     }
     internal struct tp3
     {
@@ -582,8 +582,8 @@ namespace LorlaRel.RENNORIX
     }
     internal struct ypx
     {
-      public LorlaRel.RTL.TList<global::Internal.adp> k_list ;
-      public global::Internal.adp vertex ;
+      public LorlaRel.RTL.TList<global::Internal.TopologyVertex> k_list ;
+      public global::Internal.TopologyVertex vertex ;
       public LorlaRel.RTL.TList<global::Internal.TopologyEdge> edges_list ;
       public DRAROVEL_Topology kh ;
     }

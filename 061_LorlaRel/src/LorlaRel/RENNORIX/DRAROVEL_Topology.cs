@@ -303,7 +303,7 @@ namespace LorlaRel.RENNORIX {
         {
           int          i ;
           LorlaRel.RTL.TList<object> group ;
-          global::Internal.adp groupNode ;
+          global::Internal.TopologyVertex groupNode ;
           global::Internal.zdn entry ;
           LorlaRel.RTL.TList<object> result ;
 
@@ -320,7 +320,7 @@ namespace LorlaRel.RENNORIX {
                 // Only the first entry of each group is compared, so a node joins a group by its
                 // distance to that entry, not to the nearest member. The first group within the
                 // snap distance wins.
-                if (__Global.GisPoint2Point(groupNode.LprP, (node as global::Internal.adp).LprP) < QptP) {
+                if (__Global.GisPoint2Point(groupNode.LprP, (node as global::Internal.TopologyVertex).LprP) < QptP) {
                   result = group;
                   break;
                 }

@@ -20,7 +20,7 @@ namespace LorlaRel.RENNORIX
 			int i, i1, i2, i3;
 			double pd1, pd2, df2, df3, pdm, dss, des, dse, dee, dl1, dr1, dl2, dr2;
 			ushort ops;
-			global::Internal.adp itri, itrr, prtr, prtrr, pndt, pnd, pndr;
+			global::Internal.TopologyVertex itri, itrr, prtr, prtrr, pndt, pnd, pndr;
 			global::Internal.TopologyPart itr, otr;
 
 			bool changedly;
@@ -567,7 +567,7 @@ namespace LorlaRel.RENNORIX
 																this.CpRs(itri);
 															itri = itri.Bprd;
 															tmp = itrr.Bprd;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (global::Internal.adp)tmp;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (global::Internal.TopologyVertex)tmp;
 															itrr.Bprd = itri;
 															itri.ypry = itrr;
 
@@ -581,7 +581,7 @@ namespace LorlaRel.RENNORIX
 																	this.CpRs(itrr);
 																itrr = itrr.ypry;
 																tmp = itrr.Bprd;
-																LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (global::Internal.adp)tmp;
+																LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (global::Internal.TopologyVertex)tmp;
 																itrr.Bprd = itri;
 																itri.ypry = itrr;
 
@@ -616,7 +616,7 @@ namespace LorlaRel.RENNORIX
 														{
 															itrr = itrr.ypry;
 															tmp = itrr.Bprd;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (global::Internal.adp)tmp;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (global::Internal.TopologyVertex)tmp;
 															itrr.Bprd = itri;
 															itri.ypry = itrr;
 
@@ -628,7 +628,7 @@ namespace LorlaRel.RENNORIX
 														{
 															itri = itri.Bprd;
 															tmp = itri.ypry;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); itri.ypry = (global::Internal.adp)tmp;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); itri.ypry = (global::Internal.TopologyVertex)tmp;
 															itri.ypry = itrr;
 															itrr.Bprd = itri;
 
@@ -706,7 +706,7 @@ namespace LorlaRel.RENNORIX
 
 												if (pnd == null)
 												{
-													pnd = new global::Internal.adp();
+													pnd = new global::Internal.TopologyVertex();
 													pnd.iprt = p;
 													m3.Z = itri.mprr.Z;
 													m3.M = itri.mprr.M;
@@ -771,7 +771,7 @@ namespace LorlaRel.RENNORIX
 																this.CpRs(prtr);
 															prtr = prtr.Bprd;
 															tmp = prtrr.Bprd;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (global::Internal.adp)tmp;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (global::Internal.TopologyVertex)tmp;
 															prtrr.Bprd = prtr;
 															prtr.ypry = prtrr;
 
@@ -785,7 +785,7 @@ namespace LorlaRel.RENNORIX
 																	this.CpRs(prtrr);
 																prtrr = prtrr.ypry;
 																tmp = prtrr.Bprd;
-																LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (global::Internal.adp)tmp;
+																LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (global::Internal.TopologyVertex)tmp;
 																prtrr.Bprd = prtr;
 																prtr.ypry = prtrr;
 
@@ -819,7 +819,7 @@ namespace LorlaRel.RENNORIX
 														{
 															prtrr = prtrr.ypry;
 															tmp = prtrr.Bprd;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (global::Internal.adp)tmp;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (global::Internal.TopologyVertex)tmp;
 															prtrr.Bprd = prtr;
 															prtr.ypry = prtrr;
 
@@ -831,7 +831,7 @@ namespace LorlaRel.RENNORIX
 														{
 															prtr = prtr.Bprd;
 															tmp = prtr.ypry;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtr.ypry = (global::Internal.adp)tmp;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtr.ypry = (global::Internal.TopologyVertex)tmp;
 															prtr.ypry = prtrr;
 															prtrr.Bprd = prtr;
 
@@ -909,7 +909,7 @@ namespace LorlaRel.RENNORIX
 												// coordinates at the shared node.
 												if (pndr == null)
 												{
-													pndr = new global::Internal.adp();
+													pndr = new global::Internal.TopologyVertex();
 													pndr.iprt = pnd.iprt;
 													pndr.mprr = pnd.mprr;
 													pndr.mprr.Z = pnd.Dpro.Z;

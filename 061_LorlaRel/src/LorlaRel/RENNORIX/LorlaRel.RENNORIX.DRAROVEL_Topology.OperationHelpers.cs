@@ -16,7 +16,7 @@ namespace LorlaRel.RENNORIX
 	{
 		 internal static void ppPG( ref kpj state ) {
 			  global::Internal.TopologyEdge edge;
-			  global::Internal.adp sym, lsym;
+			  global::Internal.TopologyVertex sym, lsym;
 			  int nonodes, li;
 			  int si;
 			  {
@@ -24,8 +24,8 @@ namespace LorlaRel.RENNORIX
 					si = 0;
 					if ((si <= stop)) {
 						 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( si );
-							  sym = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.adp;
-							  lsym = sym.ypry as global::Internal.adp;
+							  sym = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.TopologyVertex;
+							  lsym = sym.ypry as global::Internal.TopologyVertex;
 							  nonodes = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count - 1;
 							  {
 									int stop1 = nonodes;
@@ -33,14 +33,14 @@ namespace LorlaRel.RENNORIX
 									if ((li <= stop1)) {
 										 do  {	if ((li > 0)) {
 												  sym = lsym;
-												  lsym = sym.ypry as global::Internal.adp;
+												  lsym = sym.ypry as global::Internal.TopologyVertex;
 												  if ((sym == lsym)) {
 														break;
 												  }
 											  }
 											  edge = new global::Internal.TopologyEdge();
-											  edge.Spr5 = sym as global::Internal.adp;
-											  edge.Fprp = lsym as global::Internal.adp;
+											  edge.Spr5 = sym as global::Internal.TopologyVertex;
+											  edge.Fprp = lsym as global::Internal.TopologyVertex;
 											  sym.pprJ = edge;
 											  lsym.Tpru = edge;
 											  if ((sym.OprX == global::Internal.Fpw.TW)) {
@@ -71,7 +71,7 @@ namespace LorlaRel.RENNORIX
 		 internal static void rpPW( ref kpj state ) {
 			  SpS empty = default(SpS);
 			  SpS param = empty;
-			  global::Internal.adp sym, fsym, nsym, psym;
+			  global::Internal.TopologyVertex sym, fsym, nsym, psym;
 			  int nonodes, li, lj, lpos, si;
 			  Internal.gp5 side;
 			  double llowdx,llowdy,lmargin,lhighdx;
@@ -91,9 +91,9 @@ namespace LorlaRel.RENNORIX
 						 // in HpPK.
 						 do  {	 (( state.km.ypPz as global::Internal.TopologyShape )).Ipop( si );
 							  li = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB.Count;
-							  fsym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.adp;
+							  fsym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.TopologyVertex;
 							  fsym.sprO = global::Internal.Fpw.TTT;
-							  nsym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[li - 1] as global::Internal.adp;
+							  nsym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[li - 1] as global::Internal.TopologyVertex;
 							  nsym.OprX = global::Internal.Fpw.TTT;
 							  // The sign of each offset follows the direction from the last vertex
 							  // to its Bprd neighbour.
@@ -119,7 +119,7 @@ namespace LorlaRel.RENNORIX
 							  state.km.bptO.Add( state.edge );
 							  state.edge.gprq = global::Internal.Fpw.TTT;
 							  state.edge.gprV = null   ;
-							  state.edge.Spr5 = nsym as global::Internal.adp;
+							  state.edge.Spr5 = nsym as global::Internal.TopologyVertex;
 							  nsym.pprJ = state.edge;
 							  psym = nsym;
 							  {
@@ -129,12 +129,12 @@ namespace LorlaRel.RENNORIX
 									int stop2 = 0;
 									lj = li - 1;
 									if ((lj >= stop2))
-										 do  {	 sym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[lj] as global::Internal.adp;
-											  param.sym_v = new global::Internal.adp();
+										 do  {	 sym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[lj] as global::Internal.TopologyVertex;
+											  param.sym_v = new global::Internal.TopologyVertex();
 											  param.sym_v.Tpru = state.edge ;
 											  param.sym_v.sprO = state.edge.gprq ;
-											  state.edge.Fprp = param.sym_v as global::Internal.adp;
-											  psym.ypry = param.sym_v as global::Internal.adp;
+											  state.edge.Fprp = param.sym_v as global::Internal.TopologyVertex;
+											  psym.ypry = param.sym_v as global::Internal.TopologyVertex;
 											  state.edge = new global::Internal.TopologyEdge();
 											  state.km.bptO.Add( state.edge );
 											  if ((lj == 0)) {
@@ -144,7 +144,7 @@ namespace LorlaRel.RENNORIX
 													state.edge.gprq = sym.sprO;
 											  }
 											  state.edge.gprV = null   ;
-											  state.edge.Spr5 = param.sym_v as global::Internal.adp;
+											  state.edge.Spr5 = param.sym_v as global::Internal.TopologyVertex;
 											  param.sym_v.pprJ = state.edge;
 											  param.sym_v.OprX = state.edge.gprq;
 											  (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB.Add( param.sym_v );
@@ -164,7 +164,7 @@ namespace LorlaRel.RENNORIX
 													// exactly one partner vertex. Otherwise the loop
 													// below walks the whole ring of partners.
 													if ((sym == sym.tprR.tprR )) {
-														 lpos = 0;	param.comm_v = sym.tprR as global::Internal.adp;
+														 lpos = 0;	param.comm_v = sym.tprR as global::Internal.TopologyVertex;
 														 {
 															  int stop3 = (state.km.HpPK as global::Internal.TopologyShape).Hpte() - 1;
 															  li = 0;
@@ -183,8 +183,8 @@ namespace LorlaRel.RENNORIX
 																	npPE(ref state,ref param);
 																	param.comm_v.Bprd.ypry = param.c1v;
 																	param.c1v.Bprd = param.comm_v.Bprd ;
-																	param.c1v.ypry = param.comm_v as global::Internal.adp ;
-																	param.comm_v.Bprd = param.c1v as global::Internal.adp ;
+																	param.c1v.ypry = param.comm_v as global::Internal.TopologyVertex ;
+																	param.comm_v.Bprd = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.sprO = global::Internal.Fpw.TW ;
 																	param.c1v.OprX = global::Internal.Fpw.TW ;
 																	(state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( lpos,param.c1v );
@@ -192,10 +192,10 @@ namespace LorlaRel.RENNORIX
 															  else if ( ( sym.sprO == global::Internal.Fpw.TW ) && ( (sym.OprX == global::Internal.Fpw.TTT ) || ( sym.OprX == global::Internal.Fpw.TX ) || ( sym.OprX == global::Internal.Fpw.TY ) )
 	){
 																	npPE(ref state,ref param);
-																	param.c1v.Bprd = param.comm_v as global::Internal.adp ;
+																	param.c1v.Bprd = param.comm_v as global::Internal.TopologyVertex ;
 																	param.c1v.ypry = param.comm_v.ypry;
-																	param.comm_v.ypry.Bprd = param.c1v as global::Internal.adp ;
-																	param.comm_v.ypry = param.c1v as global::Internal.adp ;
+																	param.comm_v.ypry.Bprd = param.c1v as global::Internal.TopologyVertex ;
+																	param.comm_v.ypry = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.OprX = global::Internal.Fpw.TW ;
 																	param.c1v.sprO = global::Internal.Fpw.TW ;
 																	if (( lpos == (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count-1 )) {
@@ -215,7 +215,7 @@ namespace LorlaRel.RENNORIX
 															  }
 														 }
 														 else {
-															  psym = param.sym_v as global::Internal.adp;
+															  psym = param.sym_v as global::Internal.TopologyVertex;
 															  sym.MprS = false   ;
 															  sym.tprR = null   ;
 														 }
@@ -223,7 +223,7 @@ namespace LorlaRel.RENNORIX
 													else {
 														 nsym = sym;
 														 do  {
-															  lpos = 0;	param.comm_v = sym.tprR as global::Internal.adp;
+															  lpos = 0;	param.comm_v = sym.tprR as global::Internal.TopologyVertex;
 															  {
 																	int stop4 = (state.km.HpPK as global::Internal.TopologyShape).Hpte() - 1;
 																	li = 0;
@@ -237,7 +237,7 @@ namespace LorlaRel.RENNORIX
 																		 } while (!( li > stop4)) ;
 															  }
 															  if ((lpos < 0 )) {
-																	psym = param.sym_v as global::Internal.adp;
+																	psym = param.sym_v as global::Internal.TopologyVertex;
 																	sym.MprS = false   ;
 																	sym.tprR = null   ;
 																	break;
@@ -247,18 +247,18 @@ namespace LorlaRel.RENNORIX
 																	npPE(ref state,ref param);
 																	param.comm_v.Bprd.ypry = param.c1v;
 																	param.c1v.Bprd = param.comm_v.Bprd ;
-																	param.c1v.ypry = param.comm_v as global::Internal.adp ;
-																	param.comm_v.Bprd = param.c1v as global::Internal.adp ;
+																	param.c1v.ypry = param.comm_v as global::Internal.TopologyVertex ;
+																	param.comm_v.Bprd = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.sprO = global::Internal.Fpw.TW ;
 																	param.c1v.OprX = global::Internal.Fpw.TW ;
 																	(state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( lpos,param.c1v );
 															  }
 															  else if ((side == Internal.gp5.T2 )) {
 																	npPE(ref state,ref param);
-																	param.c1v.Bprd = param.comm_v as global::Internal.adp ;
+																	param.c1v.Bprd = param.comm_v as global::Internal.TopologyVertex ;
 																	param.c1v.ypry = param.comm_v.ypry;
-																	param.comm_v.ypry.Bprd = param.c1v as global::Internal.adp ;
-																	param.comm_v.ypry = param.c1v as global::Internal.adp ;
+																	param.comm_v.ypry.Bprd = param.c1v as global::Internal.TopologyVertex ;
+																	param.comm_v.ypry = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.OprX = global::Internal.Fpw.TW ;
 																	param.c1v.sprO = global::Internal.Fpw.TW ;
 																	if (( lpos == (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count-1 )) {
@@ -280,7 +280,7 @@ namespace LorlaRel.RENNORIX
 																		 break;
 																	}
 															  }
-															  if ((param.comm_v.tprR == nsym as global::Internal.adp )) {
+															  if ((param.comm_v.tprR == nsym as global::Internal.TopologyVertex )) {
 																	{ break; }
 															  }
 															  else {
@@ -289,15 +289,15 @@ namespace LorlaRel.RENNORIX
 														 } while (true) ;
 													}
 											  }
-											  psym = param.sym_v as global::Internal.adp;
+											  psym = param.sym_v as global::Internal.TopologyVertex;
 											  lj--;
 										 } while (!( lj < stop2)) ;
 							  }
 							  // Close the ring of copies back to the first vertex, so that every
 							  // edge has both ends set.
-							  state.edge.Fprp = fsym as global::Internal.adp;
-							  psym.ypry = fsym as global::Internal.adp;
-							  fsym.Bprd = psym as global::Internal.adp;
+							  state.edge.Fprp = fsym as global::Internal.TopologyVertex;
+							  psym.ypry = fsym as global::Internal.TopologyVertex;
+							  fsym.Bprd = psym as global::Internal.TopologyVertex;
 							  fsym.Tpru = state.edge;
 								si++;
 						 } while (!( si > stop)) ;
@@ -308,7 +308,7 @@ namespace LorlaRel.RENNORIX
 		 /// Make the split vertex c1v at the copy's position, keeping dprH from the partner vertex.
 		 /// </summary>
 		 internal static void npPE( ref kpj state,ref SpS param ) {
-			  param.c1v = new global::Internal.adp();
+			  param.c1v = new global::Internal.TopologyVertex();
 			  param.c1v.dprH = param.comm_v.dprH;
 			  param.c1v.iprt = param.sym_v.iprt;
 			  param.c1v.mprr = param.sym_v.mprr;
@@ -318,7 +318,7 @@ namespace LorlaRel.RENNORIX
 			  LinkCrossing( ref state, param.sym_v, param.c1v ) ;
 		 }
 		 internal static void vpPY( ref kpj state,ref Rpv param ) {
-			  param.c1v = new global::Internal.adp();
+			  param.c1v = new global::Internal.TopologyVertex();
 			  param.c1v.dprH = param.comm_v.dprH;
 			  param.c1v.iprt = param.sym_v.iprt;
 			  param.c1v.mprr = param.sym_v.mprr;
@@ -330,9 +330,9 @@ namespace LorlaRel.RENNORIX
 		 internal static void NpPI( ref kpj state ) {
 			  Rpv empty = default(Rpv);
 			  Rpv param = empty;
-			  global::Internal.adp sym, userSym;
-			  global::Internal.adp lsym_first;
-			  global::Internal.adp lsym_prev;
+			  global::Internal.TopologyVertex sym, userSym;
+			  global::Internal.TopologyVertex lsym_first;
+			  global::Internal.TopologyVertex lsym_prev;
 			  int nonodes, lpos;
 			  int li;
 			  global::Internal.TopologyPart space;
@@ -341,8 +341,8 @@ namespace LorlaRel.RENNORIX
 			  nonodes = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB.Count;
 			  space = new global::Internal.TopologyPart();
 			  space.mpoB.Capacity = nonodes;
-			  userSym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.adp;
-			  sym = userSym as global::Internal.adp;
+			  userSym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.TopologyVertex;
+			  sym = userSym as global::Internal.TopologyVertex;
 			  lsym_prev = null;
 			  lsym_first = null;
 			  rleft_edge = null   ;
@@ -361,15 +361,15 @@ namespace LorlaRel.RENNORIX
 					else {
 						 state.edge.gprq = sym.sprO;
 					}
-					param.sym_v = new global::Internal.adp();
+					param.sym_v = new global::Internal.TopologyVertex();
 					param.sym_v.pprJ = state.edge ;
 					param.sym_v.OprX = state.edge.gprq;
-					state.edge.Spr5 = param.sym_v as global::Internal.adp;
+					state.edge.Spr5 = param.sym_v as global::Internal.TopologyVertex;
 					if ((lsym_prev != null )) {
-						 lsym_prev.ypry = param.sym_v as global::Internal.adp;
-						 rleft_edge.Fprp = param.sym_v as global::Internal.adp;
+						 lsym_prev.ypry = param.sym_v as global::Internal.TopologyVertex;
+						 rleft_edge.Fprp = param.sym_v as global::Internal.TopologyVertex;
 						 param.sym_v.sprO = rleft_edge.gprq;
-						 param.sym_v.Bprd = lsym_prev as global::Internal.adp;
+						 param.sym_v.Bprd = lsym_prev as global::Internal.TopologyVertex;
 						 param.sym_v.Tpru = rleft_edge;
 					}
 					else {
@@ -386,7 +386,7 @@ namespace LorlaRel.RENNORIX
 					param.sym_v.LprP.X = param.sym_v.LprP.X + (state.km.FptR * 10000);
 					param.sym_v.Dpro.X = param.sym_v.LprP.X;
 					if ((sym.MprS )) {
-						 li = 0;	param.comm_v = sym.tprR as global::Internal.adp;
+						 li = 0;	param.comm_v = sym.tprR as global::Internal.TopologyVertex;
 						 {
 							  int stop = (state.km.HpPK as global::Internal.TopologyShape).Hpte() - 1;
 							  lpos = 0;
@@ -403,7 +403,7 @@ namespace LorlaRel.RENNORIX
 						 // being shared. The continue jumps straight to the loop test and skips
 						 // the advance below, so sym is not moved on.
 						 if ((li < 0 )) {
-							  lsym_prev = param.sym_v as global::Internal.adp;
+							  lsym_prev = param.sym_v as global::Internal.TopologyVertex;
 							  sym.MprS = false   ;
 							  sym.tprR = null   ;
 							  continue;
@@ -413,24 +413,24 @@ namespace LorlaRel.RENNORIX
 							  vpPY(ref state,ref param);
 							  param.comm_v.Bprd.ypry = param.c1v;
 							  param.c1v.Bprd = param.comm_v.Bprd ;
-							  param.c1v.ypry = param.comm_v as global::Internal.adp ;
-							  param.comm_v.Bprd = param.c1v as global::Internal.adp ;
+							  param.c1v.ypry = param.comm_v as global::Internal.TopologyVertex ;
+							  param.comm_v.Bprd = param.c1v as global::Internal.TopologyVertex ;
 							  param.comm_v.sprO = global::Internal.Fpw.TW ;
 							  param.c1v.OprX = global::Internal.Fpw.TW ;
 							  param.c1v.Tpru = param.comm_v.Tpru;
-							  param.c1v.Tpru.Fprp = param.c1v as global::Internal.adp ;
+							  param.c1v.Tpru.Fprp = param.c1v as global::Internal.TopologyVertex ;
 							  param.comm_v.Tpru = null   ;
 							  (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( li,param.c1v );
 						 }
 						 else if ((( ( sym.sprO == global::Internal.Fpw.TW ) && !( sym.OprX == global::Internal.Fpw.TW ) ) || ( ( sym.sprO == global::Internal.Fpw.TX ) &&
 (sym.OprX == global::Internal.Fpw.TTT ) ) )) {
 							  vpPY(ref state,ref param);
-							  param.c1v.Bprd = param.comm_v as global::Internal.adp ;
+							  param.c1v.Bprd = param.comm_v as global::Internal.TopologyVertex ;
 							  param.c1v.ypry = param.comm_v.ypry;
-							  param.comm_v.ypry.Bprd = param.c1v as global::Internal.adp ;
-							  param.comm_v.ypry = param.c1v as global::Internal.adp ;
+							  param.comm_v.ypry.Bprd = param.c1v as global::Internal.TopologyVertex ;
+							  param.comm_v.ypry = param.c1v as global::Internal.TopologyVertex ;
 							  param.c1v.pprJ = param.comm_v.pprJ;
-							  param.c1v.pprJ.Spr5 = param.c1v as global::Internal.adp ;
+							  param.c1v.pprJ.Spr5 = param.c1v as global::Internal.TopologyVertex ;
 							  param.comm_v.pprJ = null   ;
 							  param.comm_v.OprX = global::Internal.Fpw.TW ;
 							  param.c1v.sprO = global::Internal.Fpw.TW ;
@@ -447,21 +447,21 @@ namespace LorlaRel.RENNORIX
 							  sym.tprR.MprS = false    ;
 						 }
 					}
-					lsym_prev = param.sym_v as global::Internal.adp;
+					lsym_prev = param.sym_v as global::Internal.TopologyVertex;
 					rleft_edge = state.edge;
 					sym = sym.Bprd;
 					nonodes--;
 					if ((nonodes <= 1 )) {
 						 nonodes = 0;
 					}
-					if ((sym == (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.adp )) {
+					if ((sym == (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.TopologyVertex )) {
 						 break;
 					}
 			  } while (!( sym == userSym )) ;
 			  // Close the copied ring, so that the last edge ends at the first copy.
 			  state.edge.Fprp = lsym_first;
 			  param.sym_v.ypry = lsym_first;
-			  lsym_first.Bprd = param.sym_v as global::Internal.adp;
+			  lsym_first.Bprd = param.sym_v as global::Internal.TopologyVertex;
 			  lsym_first.Tpru = state.edge;
 			  lsym_first.sprO = state.edge.gprq;
 			  KpPC(ref state,ref param);
@@ -473,15 +473,15 @@ namespace LorlaRel.RENNORIX
 		 /// Reset to TTT every edge side of the HpPK contours that is not tagged TX or TY.
 		 /// </summary>
 		 internal static void KpPC( ref kpj state,ref Rpv param ) {
-			  global::Internal.adp psym, sym;
+			  global::Internal.TopologyVertex psym, sym;
 			  int li;
 			  {
 					int stop = (state.km.HpPK as global::Internal.TopologyShape).tpo6 - 1;
 					li = 0;
 					if ((li <= stop)) {
 						 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( li );
-							  sym = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.adp;
-							  psym = sym as global::Internal.adp;
+							  sym = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.TopologyVertex;
+							  psym = sym as global::Internal.TopologyVertex;
 							  do  {	if (!( sym.sprO == global::Internal.Fpw.TX ) && ! ( sym.sprO == global::Internal.Fpw.TY ) ) {
 									  if ((sym.pprJ != null )) {
 											sym.OprX = global::Internal.Fpw.TTT;

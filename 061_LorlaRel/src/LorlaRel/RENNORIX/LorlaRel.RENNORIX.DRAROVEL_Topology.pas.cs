@@ -12,7 +12,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_Topology self = this;
             global::Internal.zdn outNode, inNode;
             int vertexIndex, partIndex;
-            global::Internal.adp vertex;
+            global::Internal.TopologyVertex vertex;
 
             int partLast = (builder as global::Internal.TopologyShape).Hpte(
             ) - 1;
@@ -86,10 +86,10 @@ namespace LorlaRel.RENNORIX
         {
 
             DRAROVEL_Topology self = this;
-            global::Internal.adp current = startVertex as global::Internal.adp;
-            global::Internal.adp added;
-            global::Internal.adp previous = null;
-            global::Internal.adp first = null;
+            global::Internal.TopologyVertex current = startVertex as global::Internal.TopologyVertex;
+            global::Internal.TopologyVertex added;
+            global::Internal.TopologyVertex previous = null;
+            global::Internal.TopologyVertex first = null;
             object vertexRef;
             bool found;
             global::Internal.TopologyPart ring;
@@ -98,21 +98,21 @@ namespace LorlaRel.RENNORIX
             // The box starts as the start vertex's LprP point and then grows with each later
             // copy's iprt point.
             ring = contour as global::Internal.TopologyPart;
-            ring.apo3.XMin = (startVertex as global::Internal.adp).LprP.X;
-            ring.apo3.YMin = (startVertex as global::Internal.adp).LprP.Y;
-            ring.apo3.XMax = (startVertex as global::Internal.adp).LprP.X;
-            ring.apo3.YMax = (startVertex as global::Internal.adp).LprP.Y;
+            ring.apo3.XMin = (startVertex as global::Internal.TopologyVertex).LprP.X;
+            ring.apo3.YMin = (startVertex as global::Internal.TopologyVertex).LprP.Y;
+            ring.apo3.XMax = (startVertex as global::Internal.TopologyVertex).LprP.X;
+            ring.apo3.YMax = (startVertex as global::Internal.TopologyVertex).LprP.Y;
             global::Internal.TopologyEdge edge;
             int lastIndex;
             // Area terms are measured from the start point and not from the origin. This keeps the
             // numbers small and gives the same signed sum.
-            double originX = (startVertex as global::Internal.adp).LprP.X;
-            double originY = (startVertex as global::Internal.adp).LprP.Y;
+            double originX = (startVertex as global::Internal.TopologyVertex).LprP.X;
+            double originY = (startVertex as global::Internal.TopologyVertex).LprP.Y;
             for(;;)
             {
                 // Each step adds a new vertex object, so the traced ring never shares vertices
                 // with the input graphs.
-                added = new global::Internal.adp(
+                added = new global::Internal.TopologyVertex(
                 );
                 added.LprP = current.LprP;
                 added.Dpro = current.Dpro;
@@ -200,9 +200,9 @@ namespace LorlaRel.RENNORIX
                         ref vertexRef,
                         ref dir
                     );
-                    if ((object)current != (object)(vertexRef as global::Internal.adp))
+                    if ((object)current != (object)(vertexRef as global::Internal.TopologyVertex))
                     {
-                        current = vertexRef as global::Internal.adp;
+                        current = vertexRef as global::Internal.TopologyVertex;
                     }
                     if (!found)
                     {
@@ -227,7 +227,7 @@ namespace LorlaRel.RENNORIX
                     LorlaRel.RTL.__Global.FreeObject(
                         ref freed
                     );
-                    added = (global::Internal.adp)freed;
+                    added = (global::Internal.TopologyVertex)freed;
                 }
             }
             else
@@ -254,8 +254,8 @@ namespace LorlaRel.RENNORIX
 
             DRAROVEL_Topology self = this;
             global::Internal.zdn node, candidate;
-            global::Internal.adp current = vertex as global::Internal.adp;
-            global::Internal.adp next;
+            global::Internal.TopologyVertex current = vertex as global::Internal.TopologyVertex;
+            global::Internal.TopologyVertex next;
             int dir, startDir, index;
             LorlaRel.RTL.TList<object> nodes = current.KprA;
             int count = nodes.Count;
@@ -354,7 +354,7 @@ namespace LorlaRel.RENNORIX
 
             int index;
             global::Internal.zdn node;
-            global::Internal.adp vertex, neighbour;
+            global::Internal.TopologyVertex vertex, neighbour;
             double dx, dy, angle;
             int last = nodes.Count - 1;
             index = default;
@@ -433,7 +433,7 @@ namespace LorlaRel.RENNORIX
 
             int vertexIndex, partIndex;
             global::Internal.Fpw state;
-            global::Internal.adp current, next, other, after;
+            global::Internal.TopologyVertex current, next, other, after;
             DRAROVEL_Point probe;
             global::Internal.TopologyEdge edge;
             bool matched;
@@ -1633,7 +1633,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_Topology self = this;
             DRAROVEL_Topology.ypx state;
             int index, reverseIndex;
-            global::Internal.adp start, link;
+            global::Internal.TopologyVertex start, link;
             global::Internal.TopologyShape output;
             global::Internal.TopologyPart contour;
             global::Internal.zdJ direction;

@@ -15,7 +15,7 @@ namespace LorlaRel.RENNORIX {
 			else state.res = new DRAROVEL_ShapePoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
 			state.res.Lock( DRAROVEL_Lock.Extent );
 			HpPK = new global::Internal.TopologyShape( false , _shpB , this );
-			state.vertex = new global::Internal.adp();
+			state.vertex = new global::Internal.TopologyVertex();
 			int lastPart = _shpA.GetNumParts() - 1;
 			for(int part = 0; part <= lastPart; part++) {
 				int partSize = _shpA.GetPartSize( part );
@@ -45,7 +45,7 @@ namespace LorlaRel.RENNORIX {
 			// back to the field.
 			object obj = state.vertex;
 			LorlaRel.RTL.__Global.FreeObject( ref obj );
-			state.vertex = (global::Internal.adp) obj;
+			state.vertex = (global::Internal.TopologyVertex) obj;
 			obj = HpPK;
 			LorlaRel.RTL.__Global.FreeObject( ref obj );
 			HpPK = obj;
@@ -71,7 +71,7 @@ namespace LorlaRel.RENNORIX {
 			else state.res = new DRAROVEL_ShapePoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
 			state.res.Lock( DRAROVEL_Lock.Extent );
 			HpPK = new global::Internal.TopologyShape( true , _shpB , this );
-			state.vertex = new global::Internal.adp();
+			state.vertex = new global::Internal.TopologyVertex();
 			int lastPart = _shpA.GetNumParts() - 1;
 			for(int part = 0; part <= lastPart; part++) {
 				int partSize = _shpA.GetPartSize( part );
@@ -92,7 +92,7 @@ namespace LorlaRel.RENNORIX {
 			}
 			object obj = state.vertex;
 			LorlaRel.RTL.__Global.FreeObject( ref obj );
-			state.vertex = (global::Internal.adp) obj;
+			state.vertex = (global::Internal.TopologyVertex) obj;
 			obj = HpPK;
 			LorlaRel.RTL.__Global.FreeObject( ref obj );
 			HpPK = obj;
@@ -554,7 +554,7 @@ namespace LorlaRel.RENNORIX {
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.wpon[edge];
-									global::Internal.adp vertex = track.mpoB[0];
+									global::Internal.TopologyVertex vertex = track.mpoB[0];
 									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Inside) {
 										result = false;
 										break;
@@ -577,7 +577,7 @@ namespace LorlaRel.RENNORIX {
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.wpon[edge];
-									global::Internal.adp vertex = track.mpoB[0];
+									global::Internal.TopologyVertex vertex = track.mpoB[0];
 									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Outside) {
 										result = false;
 										break;
@@ -623,7 +623,7 @@ namespace LorlaRel.RENNORIX {
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.wpon[edge];
-									global::Internal.adp vertex = track.mpoB[0];
+									global::Internal.TopologyVertex vertex = track.mpoB[0];
 									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Inside) {
 										result = true;
 										break;
@@ -645,7 +645,7 @@ namespace LorlaRel.RENNORIX {
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.wpon[edge];
-									global::Internal.adp vertex = track.mpoB[0];
+									global::Internal.TopologyVertex vertex = track.mpoB[0];
 									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Outside) {
 										result = true;
 										break;

@@ -6,7 +6,7 @@ namespace Internal
   /// part's end vertices link to themselves. Vertices of several graphs lying at one point are
   /// linked in a circular list through tprR and are marked shared (MprS).
   /// </summary>
-  internal class adp
+  internal class TopologyVertex
   {
     /// <summary>Position in the graph.</summary>
     internal LorlaRel.RENNORIX.DRAROVEL_Point LprP ;
@@ -16,9 +16,9 @@ namespace Internal
     internal LorlaRel.RENNORIX.DRAROVEL_Point3D Dpro ;
     /// <summary>3D point (Z, M) that goes with iprt.</summary>
     internal LorlaRel.RENNORIX.DRAROVEL_Point3D mprr ;
-    internal adp ypry ;
-    internal adp Bprd ;
-    internal adp tprR ;
+    internal TopologyVertex ypry ;
+    internal TopologyVertex Bprd ;
+    internal TopologyVertex tprR ;
     internal bool MprS ;
     /// <summary>Class of the segment leaving this vertex (to ypry).</summary>
     internal Fpw OprX ;
@@ -42,7 +42,7 @@ namespace Internal
     /// vertex lies: the segment to ypry is shared and followed in the same direction. Null when
     /// there is none.
     /// </summary>
-    internal adp sprc()
+    internal TopologyVertex sprc()
     {
       for ( var v = tprR; ( v != null ) && ( (object)v != (object)this ); v = v.tprR )
       {
@@ -57,7 +57,7 @@ namespace Internal
     /// vertex lies: the segment to ypry is shared and followed in the opposite direction. Null
     /// when there is none.
     /// </summary>
-    internal adp xpr1()
+    internal TopologyVertex xpr1()
     {
       for ( var v = tprR; ( v != null ) && ( (object)v != (object)this ); v = v.tprR )
       {
@@ -67,7 +67,7 @@ namespace Internal
       return null ;
     }
 
-    private static bool samePlace( adp _a, adp _b )
+    private static bool samePlace( TopologyVertex _a, TopologyVertex _b )
     {
       if ( ( _a == null ) || ( _b == null ) ) return false ;
       return ( _a.LprP.X == _b.LprP.X ) && ( _a.LprP.Y == _b.LprP.Y ) ;
