@@ -30,12 +30,12 @@ namespace Internal
     internal TopologyEdge pprJ ;
     /// <summary>Edge leaving backward, walked with direction 1.</summary>
     internal TopologyEdge Tpru ;
-    /// <summary>Sorted list of the nodes at this shared point (zdn).</summary>
+    /// <summary>Sorted list of the nodes at this shared point (TopologyNode).</summary>
     internal LorlaRel.RTL.TList<object> KprA ;
     /// <summary>Outgoing node of this vertex in KprA.</summary>
-    internal zdn FprL ;
+    internal TopologyNode FprL ;
     /// <summary>Incoming node of this vertex in KprA.</summary>
-    internal zdn apr6 ;
+    internal TopologyNode apr6 ;
 
     /// <summary>
     /// Vertex of another structure at this point whose next vertex lies where this one's next

@@ -74,15 +74,15 @@ namespace LorlaRel.RENNORIX
     }
 
     /// <summary>
-    /// Orders two topology nodes (Internal.zdn) by the angle of their edge, smallest first.
+    /// Orders two topology nodes (Internal.TopologyNode) by the angle of their edge, smallest first.
     /// </summary>
     /// <param name="_a">first node</param>
     /// <param name="_b">second node</param>
     /// <returns>-1, 0 or 1</returns>
     internal static int Iu( object _a, object _b )
     {
-      double a = ( _a as global::Internal.zdn ).vprb ;
-      double b = ( _b as global::Internal.zdn ).vprb ;
+      double a = ( _a as global::Internal.TopologyNode ).vprb ;
+      double b = ( _b as global::Internal.TopologyNode ).vprb ;
       if ( a < b ) return -1 ;
       if ( a > b ) return 1 ;
       return 0 ;

@@ -304,7 +304,7 @@ namespace LorlaRel.RENNORIX {
           int          i ;
           LorlaRel.RTL.TList<object> group ;
           global::Internal.TopologyVertex groupNode ;
-          global::Internal.zdn entry ;
+          global::Internal.TopologyNode entry ;
           LorlaRel.RTL.TList<object> result ;
 
           result = null;
@@ -315,7 +315,7 @@ namespace LorlaRel.RENNORIX {
               last++;
               do {
                 group = UptS[i] as LorlaRel.RTL.TList<object>;
-                entry = group[0] as global::Internal.zdn;
+                entry = group[0] as global::Internal.TopologyNode;
                 groupNode = entry.Spoz;
                 // Only the first entry of each group is compared, so a node joins a group by its
                 // distance to that entry, not to the nearest member. The first group within the

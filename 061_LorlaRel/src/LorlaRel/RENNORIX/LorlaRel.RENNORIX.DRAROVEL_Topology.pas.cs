@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX
         {
 
             DRAROVEL_Topology self = this;
-            global::Internal.zdn outNode, inNode;
+            global::Internal.TopologyNode outNode, inNode;
             int vertexIndex, partIndex;
             global::Internal.TopologyVertex vertex;
 
@@ -40,9 +40,9 @@ namespace LorlaRel.RENNORIX
                                 ppt1 = self.dpRu(
                                     vertex
                                 );
-                                outNode = new global::Internal.zdn(
+                                outNode = new global::Internal.TopologyNode(
                                 );
-                                inNode = new global::Internal.zdn(
+                                inNode = new global::Internal.TopologyNode(
                                 );
                                 // The node kind decides which neighbour EpRE measures: kind 0 uses
                                 // Bprd, kind 1 uses ypry. LpRW also reads it: kind 1 leaves
@@ -253,7 +253,7 @@ namespace LorlaRel.RENNORIX
         {
 
             DRAROVEL_Topology self = this;
-            global::Internal.zdn node, candidate;
+            global::Internal.TopologyNode node, candidate;
             global::Internal.TopologyVertex current = vertex as global::Internal.TopologyVertex;
             global::Internal.TopologyVertex next;
             int dir, startDir, index;
@@ -272,7 +272,7 @@ namespace LorlaRel.RENNORIX
                 {
                     index = count - 1;
                 }
-                candidate = nodes[index] as global::Internal.zdn;
+                candidate = nodes[index] as global::Internal.TopologyNode;
             }
             else
             {
@@ -285,7 +285,7 @@ namespace LorlaRel.RENNORIX
                 {
                     index = count - 1;
                 }
-                candidate = nodes[index] as global::Internal.zdn;
+                candidate = nodes[index] as global::Internal.TopologyNode;
             }
             int steps;
             global::Internal.TopologyEdge edge;
@@ -331,7 +331,7 @@ namespace LorlaRel.RENNORIX
                 {
                     index = 0;
                 }
-                candidate = nodes[index] as global::Internal.zdn;
+                candidate = nodes[index] as global::Internal.TopologyNode;
                 steps++;
                 // Stops after more than Count steps, so every node is tried at least once. The
                 // loop then ends with false, which also covers a list where nothing fits.
@@ -353,7 +353,7 @@ namespace LorlaRel.RENNORIX
         {
 
             int index;
-            global::Internal.zdn node;
+            global::Internal.TopologyNode node;
             global::Internal.TopologyVertex vertex, neighbour;
             double dx, dy, angle;
             int last = nodes.Count - 1;
@@ -363,7 +363,7 @@ namespace LorlaRel.RENNORIX
                 last++;
                 do
                 {
-                    node = nodes[index] as global::Internal.zdn;
+                    node = nodes[index] as global::Internal.TopologyNode;
                     vertex = node.Spoz;
                     if (node.apoK == (global::Internal.Ppz)0)
                     {
@@ -405,7 +405,7 @@ namespace LorlaRel.RENNORIX
                             angle += 6.283185307179586;
                         }
                     }
-                    (nodes[index] as global::Internal.zdn).vprb = angle;
+                    (nodes[index] as global::Internal.TopologyNode).vprb = angle;
                     index++;
                 } while (index != last);
             }
@@ -699,7 +699,7 @@ namespace LorlaRel.RENNORIX
                 do
                 {
                     LorlaRel.RTL.__Global.FreeObjectNotNil(
-                        nodes[index] as global::Internal.zdn
+                        nodes[index] as global::Internal.TopologyNode
                     );
                     index--;
                 } while (index != stop);

@@ -4,7 +4,7 @@ namespace Internal
   /// Node of a shared topology vertex, written from DRAROVEL_Topology's use: each shared vertex
   /// (TopologyVertex.MprS) gets an outgoing and an incoming node, kept in the vertex's sorted node list.
   /// </summary>
-  internal class zdn
+  internal class TopologyNode
   {
     /// <summary>Node kind.</summary>
     internal Ppz apoK ;
