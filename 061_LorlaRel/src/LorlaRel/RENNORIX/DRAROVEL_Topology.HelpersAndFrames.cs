@@ -578,7 +578,7 @@ namespace LorlaRel.RENNORIX
     internal struct ArcSplitState
     {
       public DRAROVEL_ShapeArc _shp ;
-      public LorlaRel.RTL.TList<global::Internal.wdd> ptlist ;
+      public LorlaRel.RTL.TList<global::Internal.ArcSplitPoint> ptlist ;
     }
     internal struct ypx
     {

@@ -319,7 +319,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
         work ;
       DRAROVEL_Point
         pthit, ptcross ;
-      global::Internal.wdd
+      global::Internal.ArcSplitPoint
         pt ;
       LorlaRel.RTL.TList<DRAROVEL_Shape>
         lst ;
@@ -390,7 +390,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 
       numparts = work._shp.GetNumParts() ;
 
-      work.ptlist = new LorlaRel.RTL.TList<global::Internal.wdd>() ;
+      work.ptlist = new LorlaRel.RTL.TList<global::Internal.ArcSplitPoint>() ;
 
       // Flatten every part into one list; the first point of each part carries IprE to mark a part
       // start, and both first and last points are marked as split points in bprW.
@@ -398,14 +398,14 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 
         partsize = work._shp.GetPartSize( j ) ;
 
-        pt = new global::Internal.wdd() ;
+        pt = new global::Internal.ArcSplitPoint() ;
         pt.dprG = work._shp.GetPoint( j, 0 ) ;
         pt.bprW = true ;
         pt.IprE = true ;
         work.ptlist.Add( pt ) ;
 
         for( var i = 1; i <= partsize - 1; i++ ) {
-          pt = new global::Internal.wdd() ;
+          pt = new global::Internal.ArcSplitPoint() ;
           pt.dprG = work._shp.GetPoint( j, i ) ;
 
           if( i == partsize - 1 ) {
@@ -495,7 +495,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
                     // A new split point is inserted after idx; idx is not advanced, so the
                     // shortened segment up to the new point is tested again against the same other
                     // segment.
-                    pt = new global::Internal.wdd() ;
+                    pt = new global::Internal.ArcSplitPoint() ;
                     pt.dprG = pthit ;
                     pt.bprW = true ;
                     changed  = true ;
@@ -528,7 +528,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 
       obj = work.ptlist ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      work.ptlist = (LorlaRel.RTL.TList<global::Internal.wdd>)obj ;
+      work.ptlist = (LorlaRel.RTL.TList<global::Internal.ArcSplitPoint>)obj ;
 
       return result ;
     }

@@ -5,7 +5,7 @@ namespace Internal
   /// callers: the point (dprG), the mark of a split point that ends a part (bprW) and the mark of
   /// the first point of a part (IprE).
   /// </summary>
-  internal class wdd
+  internal class ArcSplitPoint
   {
     internal LorlaRel.RENNORIX.DRAROVEL_Point dprG ;
     internal bool bprW ;
