@@ -25,8 +25,8 @@ namespace LorlaRel.RENNORIX
     internal static void TtHL( ref HatchState VarData,
                                ref HatchLineState Pointers,
                                int _xy,
-                               ete _from,
-                               ete _to
+                               HatchPoint _from,
+                               HatchPoint _to
                              )
     {
       int    ln   = 1 - _xy ;
@@ -92,8 +92,8 @@ namespace LorlaRel.RENNORIX
                                       int _xy,
                                       int _ln,
                                       double _c,
-                                      ete _from,
-                                      ete _to
+                                      HatchPoint _from,
+                                      HatchPoint _to
                                     )
     {
       VarData.gPt1.qtpV( _xy, _c ) ;

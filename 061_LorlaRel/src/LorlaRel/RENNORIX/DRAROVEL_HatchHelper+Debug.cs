@@ -179,7 +179,7 @@ namespace LorlaRel.RENNORIX
             return VarData.Self.Lines.Count < 10000 ;
         }
 
-        internal static double getDistance(ref HatchState VarData, ref HatchLineState Pointers, ete A, ete B)
+        internal static double getDistance(ref HatchState VarData, ref HatchLineState Pointers, HatchPoint A, HatchPoint B)
         {
             double distance = Math.Sqrt(Math.Pow(Math.Abs(A.Xtpe - B.Xtpe), 2) + Math.Pow(Math.Abs(A.PtpX - B.PtpX), 2));
             return distance;
@@ -229,10 +229,10 @@ namespace LorlaRel.RENNORIX
             b = tmp;
         }
 
-        internal static void swapPtTpXTpe(ref HatchState VarData, ref HatchLineState Pointers, ref ete p1, ref ete p2)
+        internal static void swapPtTpXTpe(ref HatchState VarData, ref HatchLineState Pointers, ref HatchPoint p1, ref HatchPoint p2)
         {
-            // swap ete as variant record
-            ete tmp = p1;
+            // swap HatchPoint as variant record
+            HatchPoint tmp = p1;
             p1 = p2;
             p2 = tmp;
         }
@@ -266,9 +266,9 @@ namespace LorlaRel.RENNORIX
                 swapPtTpXTpe(ref VarData, ref Pointers, ref Pointers.vLSPt, ref Pointers.vRSPt);
         }
 
-        internal static ete getPointTpX(ref HatchState VarData, ref HatchLineState Pointers, double x, double y)
+        internal static HatchPoint getPointTpX(ref HatchState VarData, ref HatchLineState Pointers, double x, double y)
         {
-            ete Result;
+            HatchPoint Result;
 
             Result.Xtpe = x;
             Result.PtpX = y;
@@ -333,30 +333,30 @@ namespace LorlaRel.RENNORIX
         }
 
         internal struct HatchState {
-            public ete gPt1;
-            public ete gPt2;
-            public ete newBPt;
+            public HatchPoint gPt1;
+            public HatchPoint gPt2;
+            public HatchPoint newBPt;
             public DRAROVEL_HatchHelper Self;
-            public ete bPt;
+            public HatchPoint bPt;
             public System.Drawing.RectangleF _box;
         }
 
         internal struct HatchLineState {
             public float[] _dashLengths;
-            public ete vD;
-            public ete vCross;
+            public HatchPoint vD;
+            public HatchPoint vCross;
             public double stepCnt;
             public double vPtrnLen;
-            public ete calcBP1;
+            public HatchPoint calcBP1;
             public double cs;
             public double sn;
-            public ete calcBP2;
+            public HatchPoint calcBP2;
             public double vLXB;
             public double vRXB;
             public bool condEx;
-            public ete vLSPt;
-            public ete vRSPt;
-            public ete vNewD;
+            public HatchPoint vLSPt;
+            public HatchPoint vRSPt;
+            public HatchPoint vNewD;
             public double tang;
         }
     }

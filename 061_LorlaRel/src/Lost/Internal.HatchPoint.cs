@@ -6,7 +6,7 @@ namespace Internal
   /// doubles. Xtpe is the x coordinate (index 0), PtpX the y coordinate (index 1); rtpb reads and
   /// qtpV writes the coordinate of an axis.
   /// </summary>
-  internal struct ete
+  internal struct HatchPoint
   {
     /// <summary>
     /// X coordinate (axis 0).
