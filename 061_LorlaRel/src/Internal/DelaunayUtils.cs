@@ -14,14 +14,14 @@ namespace Internal {
 			/// Auxiliary structure used by AddOuterFrame; similar to DRAROVEL_Edge.
 			/// </summary>
 			internal struct FrameContext {
-				public eqg he;
+				public BoundaryEdge he;
 				public int ip;
 				public int i;
 				public TList<BoundaryNode> lap;
-				public TList<eqg> lhe;
+				public TList<BoundaryEdge> lhe;
 				public int cnt;
 				public TList<BoundaryNode> _nodes;
-				public TList<eqg> _edges;
+				public TList<BoundaryEdge> _edges;
 			} // FrameContext
 
 			/// <summary>
@@ -242,10 +242,10 @@ namespace Internal {
 			/// _gap at a nearby interior point. The ring goes left to right along CtE9 nodes, right
 			/// to left along StEM nodes, and finally back to the start node.
 			/// </summary>
-			internal void AddOuterFrame( TList<BoundaryNode> _nodes, TList<eqg> _edges, double _gap) {
+			internal void AddOuterFrame( TList<BoundaryNode> _nodes, TList<BoundaryEdge> _edges, double _gap) {
 				FrameContext st;
 				TList<int> nl;
-				eqg e, ne;
+				BoundaryEdge e, ne;
 				DRAROVEL_Point pi, pj, pt;
 				DRAROVEL_Point node1ToNode2;
 				DRAROVEL_Point intersection;
@@ -349,12 +349,12 @@ namespace Internal {
 								continue;
 							}
 							
-							e = new eqg();
+							e = new BoundaryEdge();
 							e.HtEH = st.lhe[ st.i ].HtEH;
 							e.etEp = nl[ i2 ];
 							e.GtE7 = LorlaRel.RENNORIX.__Global.GisPoint2Point( st.lap[ st.lhe[ st.i ].HtEH ].utET, st.lap[ nl[ i2 ] ].utET );
 
-							ne = new eqg();
+							ne = new BoundaryEdge();
 							ne.HtEH = nl[ i2 ];
 							ne.etEp = st.lhe[ st.i ].etEp;
 							ne.GtE7 = LorlaRel.RENNORIX.__Global.GisPoint2Point( st.lap[ nl[ i2 ] ].utET, st.lap[ st.lhe[ st.i ].etEp ].utET );
@@ -416,9 +416,9 @@ namespace Internal {
 			/// Each edge contributes its start node only. The ring is closed, so every end node is
 			/// the start of the next edge.
 			/// </summary>
-			internal DRAROVEL_ShapePolygon ExportPolygonWithHoles( TList<BoundaryNode> _nodes, TList<eqg> _edges) {
+			internal DRAROVEL_ShapePolygon ExportPolygonWithHoles( TList<BoundaryNode> _nodes, TList<BoundaryEdge> _edges) {
 				TList<BoundaryNode> nodes = _nodes;
-				TList<eqg> edges = _edges;
+				TList<BoundaryEdge> edges = _edges;
 				DRAROVEL_ShapePolygon proc;
 
 				int i;
@@ -439,7 +439,7 @@ namespace Internal {
 			internal static void AddEdge( ref
 				DRAROVEL_TriangleUtils.FrameContext st
 			) {
-				st.he = new eqg();
+				st.he = new BoundaryEdge();
 				st.he.HtEH = st.ip;
 				st.he.etEp = st.i;
 
@@ -459,7 +459,7 @@ namespace Internal {
 			/// </summary>
 			internal static bool TestEdge( ref
 				DRAROVEL_TriangleUtils.FrameContext st,
-				eqg e
+				BoundaryEdge e
 			) {
 				DRAROVEL_Point ip, ip2, pi, pi2, pj;
 				double den, r1, r2;
@@ -677,7 +677,7 @@ namespace Internal {
 				DRAROVEL_LayerVectorEnumerator en;
 				DRAROVEL_ShapePolygon proc;
 				BoundaryNode np;
-				TList<eqg> mpaLE;
+				TList<BoundaryEdge> mpaLE;
 				DRAROVEL_Shape shp;
 				int k, j;
 				int klp, jlp;
@@ -720,7 +720,7 @@ namespace Internal {
 
 					ta.SortOuterBounds(cstr.lap );
 
-					mpaLE =  new TList<eqg>();
+					mpaLE =  new TList<BoundaryEdge>();
 					try {
 						// AddOuterFrame sets CtE9 on nodes it inserts into the ring.
 						ta.AddOuterFrame( cstr.lap, mpaLE, _gap );
@@ -784,7 +784,7 @@ namespace Internal {
 				TList<BoundaryNode> mpaLP;
 				BoundaryNode np;
 				DRAROVEL_Point pt;
-				TList<eqg> mpaLE;
+				TList<BoundaryEdge> mpaLE;
 				int k, j;
 				int klp, jlp;
 
@@ -834,7 +834,7 @@ namespace Internal {
 
 					ta.SortOuterBounds(mpaLP );
 
-					mpaLE = new TList<eqg>();
+					mpaLE = new TList<BoundaryEdge>();
 					try {
 						ta.AddOuterFrame( mpaLP, mpaLE, _gap );
 

@@ -17,7 +17,7 @@ namespace Internal
     ///   Edge of an outer boundary built by DRAROVEL_TriangleUtils: indices of its start (HtEH)
     ///   and end (etEp) nodes in the node list, and its length (GtE7).
     /// </summary>
-    internal class eqg
+    internal class BoundaryEdge
     {
         public int HtEH;
         public int etEp;
