@@ -33,7 +33,7 @@ internal class DRAROVEL_PvlColorBarWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_Pvl
     {
       // The PVL state starts here on the created native control. Paint and mouse events are routed
       // to the handlers below.
-      oControl = new a5a();
+      oControl = new ColorBarPanel();
       (oControl as System.Windows.Forms.Control).Parent   = _context.NativeParent   as System.Windows.Forms.Control;
 
       FReady         =  false;
@@ -41,11 +41,11 @@ internal class DRAROVEL_PvlColorBarWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_Pvl
       FColor         = LorlaRel.RENNORIX.DRAROVEL_Color.White;
       FAlpha         =  false;
 
-      (oControl as a5a).CgZL = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent( doPaint );
+      (oControl as ColorBarPanel).CgZL = new LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent( doPaint );
 
-      (oControl as a5a).MouseDown += new System.Windows.Forms.MouseEventHandler( doMouseDown );
-      (oControl as a5a).MouseUp += new System.Windows.Forms.MouseEventHandler( doMouseUp );
-      (oControl as a5a).MouseMove += new System.Windows.Forms.MouseEventHandler( doMouseMove );
+      (oControl as ColorBarPanel).MouseDown += new System.Windows.Forms.MouseEventHandler( doMouseDown );
+      (oControl as ColorBarPanel).MouseUp += new System.Windows.Forms.MouseEventHandler( doMouseUp );
+      (oControl as ColorBarPanel).MouseMove += new System.Windows.Forms.MouseEventHandler( doMouseMove );
     }
 
     /// <inheritdoc/>
@@ -348,7 +348,7 @@ internal class DRAROVEL_PvlColorBarWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_Pvl
 
       FPosition = _args.X;
       FValue = (double)(FPosition - 4) / (double)(fget_Width() * oContext.PPIFix * LorlaRel.RENNORIX.__Global.GUIScale - 8 - 1);
-      (oControl as a5a).Invalidate();
+      (oControl as ColorBarPanel).Invalidate();
             
       if (FOnChange != null)
         FOnChange( this );
@@ -374,7 +374,7 @@ internal class DRAROVEL_PvlColorBarWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_Pvl
 
       FPosition = _args.X;
       FValue = (double)(FPosition - 4) / (double)(fget_Width() * oContext.PPIFix * LorlaRel.RENNORIX.__Global.GUIScale - 8 - 1);
-      (oControl as a5a).Invalidate();
+      (oControl as ColorBarPanel).Invalidate();
 
       if (FOnChange != null)
         FOnChange( this );
@@ -409,7 +409,7 @@ internal class DRAROVEL_PvlColorBarWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_Pvl
         FColor = _value;
         // Clearing FReady makes the next paint rebuild the gradient in the new color.
         FReady = false;
-        (oControl as a5a).Invalidate();        
+        (oControl as ColorBarPanel).Invalidate();        
     }
 
     void LorlaRel.RENNORIX.PVL.IGIS_PvlColorBar.fset_Color( LorlaRel.RENNORIX.DRAROVEL_Color  value )
@@ -448,7 +448,7 @@ internal class DRAROVEL_PvlColorBarWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_Pvl
       // width - 9) + 4. With a pixel width of 108, a value of 0.5 maps to round(49.5 + 4) = 54
       // under RoundS rounding.
       FPosition = (int)(LorlaRel.RTL.__Global.RoundS(FValue * (fget_Width() * oContext.PPIFix * LorlaRel.RENNORIX.__Global.GUIScale - 8 - 1) + 4)) ;
-      (oControl as a5a).Invalidate();        
+      (oControl as ColorBarPanel).Invalidate();        
     }
 
     void LorlaRel.RENNORIX.PVL.IGIS_PvlColorBar.fset_Value( double  value )
@@ -538,7 +538,7 @@ internal class DRAROVEL_PvlColorBarWinForms : LorlaRel.RENNORIX.PVL.DRAROVEL_Pvl
     public override void SetFocus(
     )
     {
-      (oControl as a5a).Focus();
+      (oControl as ColorBarPanel).Focus();
     }
     public override LorlaRel.RENNORIX.PVL.DRAROVEL_PvlBase.MetaClass GetMetaClass()
     {

@@ -5,7 +5,7 @@ namespace Internal
   /// use: a panel that hands each paint to the PVL paint event CgZL, with the paint arguments as
   /// the event's sender (doPaint draws on their Graphics).
   /// </summary>
-  internal class a5a : System.Windows.Forms.Panel
+  internal class ColorBarPanel : System.Windows.Forms.Panel
   {
     internal LorlaRel.RENNORIX.PVL.DRAROVEL_PvlEvent CgZL ;
 
