@@ -13,7 +13,7 @@ namespace Internal
 	/// pairs describe the endpoints of the edge.
 	/// </para>
 
-	internal class TigerRecordA : s2p
+	internal class TigerRecordA : TigerRecord
 	{
 		public char             RecordType ;        //  record type
 		public int              Version;            //  version
@@ -426,7 +426,7 @@ namespace Internal
 	/// This class holds a single C record from the TIGER census data.
 	/// Each C record carries up to ten shape points of an edge.
 	/// </para>
-	internal class TigerRecordC : s2p
+	internal class TigerRecordC : TigerRecord
 	{
 		public char   RecordType;  // record type
 		public int    Version;     // version
@@ -548,7 +548,7 @@ namespace Internal
 	}
 	/////////////////////////////////////////////////////////////////////////////
 	/// Tiger record I file support
-	internal class TigerRecordI : s2p
+	internal class TigerRecordI : TigerRecord
 	{
 		public TigerRecordI()
 		{
@@ -556,7 +556,7 @@ namespace Internal
 	}
 	/////////////////////////////////////////////////////////////////////////////
 	/// Tiger record P file support
-	internal class TigerRecordP : s2p
+	internal class TigerRecordP : TigerRecord
 	{
 		public TigerRecordP()
 		{
@@ -564,7 +564,7 @@ namespace Internal
 	}
 	/////////////////////////////////////////////////////////////////////////////
 	/// Tiger record L file support
-	internal class TigerRecordL : s2p
+	internal class TigerRecordL : TigerRecord
 	{
 		public TigerRecordL()
 		{
@@ -572,7 +572,7 @@ namespace Internal
 	}
 	/////////////////////////////////////////////////////////////////
 	/// Tiger record N file support
-	internal class TigerRecordN : s2p
+	internal class TigerRecordN : TigerRecord
 	{
 		public TigerRecordN()
 		{
@@ -580,7 +580,7 @@ namespace Internal
 	}
 	/////////////////////////////////////////////////////////////////////////////
 	/// Tiger record R file support
-	internal class TigerRecordR : s2p
+	internal class TigerRecordR : TigerRecord
 	{
 		public TigerRecordR()
 		{
@@ -588,7 +588,7 @@ namespace Internal
 	}
 	/////////////////////////////////////////////////////////////
 	/// Tiger record S file support
-	internal class TigerRecordS : s2p
+	internal class TigerRecordS : TigerRecord
 	{
 		public TigerRecordS()
 		{
@@ -596,7 +596,7 @@ namespace Internal
 	}
 	/////////////////////////////////////////////////////////////////////////////
 	/// Tiger record T file support
-	internal class TigerRecordT : s2p
+	internal class TigerRecordT : TigerRecord
 	{
 		public TigerRecordT()
 		{
@@ -608,7 +608,7 @@ namespace Internal
 	/// This class holds a single V record from the TIGER census data.
 	/// The record is read but adds nothing to the shape.
 	/// </para>
-	internal class TigerRecordV : s2p
+	internal class TigerRecordV : TigerRecord
 	{
 		public char   RecordType;  // record type
 		public int    Version;     // version
@@ -658,7 +658,7 @@ namespace Internal
 	/// This class holds a single W record from the TIGER census data.
 	/// The record is read but adds nothing to the shape.
 	/// </para>
-	internal class TigerRecordW : s2p
+	internal class TigerRecordW : TigerRecord
 	{
 		public char   RecordType;
 		public int    Version;
@@ -789,7 +789,7 @@ namespace Internal
 	/// This class holds a single X record from the TIGER census data.
 	/// The record is read but adds nothing to the shape.
 	/// </para>
-	internal class TigerRecordX : s2p
+	internal class TigerRecordX : TigerRecord
 	{
 		public char   RecordType;	// record type
 		public int    Version;		// version

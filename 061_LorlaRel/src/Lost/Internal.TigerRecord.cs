@@ -8,7 +8,7 @@ namespace Internal
   /// the file and the field readers take their characters from it one after another; iKCX writes
   /// the record to a shape.
   /// </summary>
-  internal class s2p
+  internal class TigerRecord
   {
     /// <summary>Layout of the file the record comes from.</summary>
     internal DRAROVEL_TigerType JVsE;
