@@ -394,7 +394,7 @@ namespace LorlaRel.RENNORIX {
 				int step = 4000 ;
 				int oldcnt = l.Items.Count ;
 				bool abort = false ;
-				global::Internal.mii bx = null ;
+				global::Internal.FeatureServicePageThread bx = null ;
 				// Paging loop. Each round starts one background fetch of up to step (4000)
 				// features from offset limit, and the loop runs while importBuffer reports another
 				// page is wanted. An aborted round never sets fetchedExtent, so the next draw
@@ -402,7 +402,7 @@ namespace LorlaRel.RENNORIX {
 				while( doLoop ) {
 					if( !SL.IsFetchingData() && !SL.IsDataReady() ) {
 						SL.PrepareFetchingData() ;
-						bx = new global::Internal.mii(true) ;
+						bx = new global::Internal.FeatureServicePageThread(true) ;
 						bx.BWDD = SL;
 						bx.OWDF = limit ;
 						bx.BWDr = step ;
@@ -436,7 +436,7 @@ namespace LorlaRel.RENNORIX {
 
 						object bo = bx ;
 						LorlaRel.RTL.__Global.FreeObject( ref bo );
-						bx = (global::Internal.mii)bo ;
+						bx = (global::Internal.FeatureServicePageThread)bo ;
 					}
 
 					abort = l.HourglassShake() ;
@@ -446,7 +446,7 @@ namespace LorlaRel.RENNORIX {
 						if( bx!=null ) bx.WaitFor();
 						object bo = bx ;
 						LorlaRel.RTL.__Global.FreeObject( ref bo );
-						bx = (global::Internal.mii)bo ;
+						bx = (global::Internal.FeatureServicePageThread)bo ;
 						break;
 					}
 				}

@@ -2,7 +2,7 @@ namespace LorlaRel.RENNORIX
 {
   /// <summary>
   /// The fetching side of a feature-service layer description, written from its caller
-  /// (DRAROVEL_LayerArcGISFS.setUp and DrawEx in DRAROVEL_LayerArcGISFS.cs, which start the page fetch thread mii and
+  /// (DRAROVEL_LayerArcGISFS.setUp and DrawEx in DRAROVEL_LayerArcGISFS.cs, which start the page fetch thread FeatureServicePageThread and
   /// wait for its data): the field list, the data of the last page and its fetch state, kept the
   /// way DRAROVEL_WFSFeature keeps its own (0 idle, 1 fetching, 2 ready, 3 failed).
   /// </summary>

@@ -9,7 +9,7 @@ namespace Internal
   /// it fetches one page into BWDD.Data the way WFSRequestThread fetches a WFS page, and leaves
   /// the description ready (2) or failed (3).
   /// </summary>
-  internal class mii : LorlaRel.RTL.TThread
+  internal class FeatureServicePageThread : LorlaRel.RTL.TThread
   {
     /// <summary>
     /// Layer description that receives the page.
@@ -36,7 +36,7 @@ namespace Internal
     /// </summary>
     internal string vWD4 ;
 
-    public mii( bool _createSuspended ) : base( _createSuspended )
+    public FeatureServicePageThread( bool _createSuspended ) : base( _createSuspended )
     {
     }
 
