@@ -106,9 +106,9 @@ namespace Internal {
         /// Treats v as a point with an implicit w of 1, so EXvy, CXvw and QXva add the translation.
         /// No perspective divide is done.
         /// </summary>
-        public static nn1 Transform( SceneMatrix m, nn1 v )
+        public static SceneVector Transform( SceneMatrix m, SceneVector v )
         {
-          nn1 result ;
+          SceneVector result ;
           
           result.wXvA = m.NXv4 * v.wXvA + m.RXvf * v.dXvZ + m.gXvl * v.EXvz + m.EXvy ;
           result.dXvZ = m.PXv9 * v.wXvA + m.rXvg * v.dXvZ + m.HXvJ * v.EXvz + m.CXvw ;

@@ -5,7 +5,7 @@ namespace Internal
   /// x (wXvA), y (dXvZ) and z (EXvz), laid out as the native importer's vector.
   /// </summary>
   [System.Runtime.InteropServices.StructLayout( System.Runtime.InteropServices.LayoutKind.Sequential )]
-  internal struct nn1
+  internal struct SceneVector
   {
     public float wXvA ;
     public float dXvZ ;
