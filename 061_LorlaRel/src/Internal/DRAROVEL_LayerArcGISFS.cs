@@ -757,7 +757,7 @@ namespace Internal{
 
 	}
 	internal class PbfField:ProtoMessage {
-	  internal const int NAME_FIELD=1;   internal const int FIELD_TYPE_FIELD=2;   internal const int ALIAS_FIELD=3;   internal const int SUB_TYPE_FIELD=4;   internal const int DOMAIN_FIELD=5;   internal const int DEFAULT_VALUE_FIELD=6;   private string name;   private FeatureServiceFieldType fieldType;   private string alias;   private xi8 subType;   private string domain;   private string defaultValue;
+	  internal const int NAME_FIELD=1;   internal const int FIELD_TYPE_FIELD=2;   internal const int ALIAS_FIELD=3;   internal const int SUB_TYPE_FIELD=4;   internal const int DOMAIN_FIELD=5;   internal const int DEFAULT_VALUE_FIELD=6;   private string name;   private FeatureServiceFieldType fieldType;   private string alias;   private PbfFieldSubType subType;   private string domain;   private string defaultValue;
 		protected internal override bool readField( DRAROVEL_GPBReader reader, int fieldNumber, int wireType ) {
 			bool processed = base.readField(reader, fieldNumber, wireType) ;
 			if( processed )
@@ -777,7 +777,7 @@ namespace Internal{
 					alias = reader.ReadText();
 					break;
 				case 4 :
-					subType = (xi8)reader.ReadEnum();
+					subType = (PbfFieldSubType)reader.ReadEnum();
 					break;
 				case 5 :
 					domain = reader.ReadText();
@@ -814,7 +814,7 @@ namespace Internal{
 		}
 
 	  [System.Runtime.CompilerServices.SpecialName]
-        public xi8 SubType(  ) {
+        public PbfFieldSubType SubType(  ) {
 		  return subType;
         }
 

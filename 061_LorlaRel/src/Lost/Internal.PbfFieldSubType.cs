@@ -5,7 +5,7 @@ namespace Internal
   /// messages; written from that caller, which reads it as a number and keeps it. No file names its
   /// values (their one reader, the feature importer FeatureServiceImporter, is lost), so none are named here.
   /// </summary>
-  internal enum xi8
+  internal enum PbfFieldSubType
   {
   }
 }
