@@ -439,7 +439,7 @@ namespace LorlaRel.XML
                                     int _lvl
                                    )
         {
-            qi q = default(qi);
+            XmlEscapeState q = default(XmlEscapeState);
             q._chars = _chars;
             String result;
 
@@ -464,7 +464,7 @@ namespace LorlaRel.XML
             return result;
         }
 
-        public static bool ckf( ref qi q )
+        public static bool ckf( ref XmlEscapeState q )
         {
             bool result;
 
@@ -525,7 +525,7 @@ namespace LorlaRel.XML
             return result;
         }
 
-        public static void cke( ref qi q )
+        public static void cke( ref XmlEscapeState q )
         {
             q.sb.Append(LorlaRel.RTL.__Global.Copy(q._chars, q.k, q.l));
             q.k = q.i + 1;
@@ -1022,7 +1022,7 @@ namespace LorlaRel.XML
         /// <summary>
         /// Escaping state.
         /// </summary>
-        public struct qi
+        public struct XmlEscapeState
         {
             public StringBuilder sb;
             public String _chars;
