@@ -180,7 +180,7 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     ///   State shared by the compression-tag readers while a directory is read.
     /// </summary>
-    internal struct v28
+    internal struct CompressionTagState
     {
       internal DRAROVEL_LayerTIFF ob ;
       internal int      lidx      ;

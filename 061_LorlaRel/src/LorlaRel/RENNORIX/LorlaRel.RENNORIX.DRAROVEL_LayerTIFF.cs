@@ -266,7 +266,7 @@ namespace LorlaRel.RENNORIX
 		internal void SVFY(
 		  int index
 		  ) {
-			v28 frame = default(v28);
+			CompressionTagState frame = default(CompressionTagState);
 			frame.ob = this;
 
 			switch ( tags[index].Value ) {

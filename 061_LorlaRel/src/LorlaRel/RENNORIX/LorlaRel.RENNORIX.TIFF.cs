@@ -402,7 +402,7 @@ namespace LorlaRel.RENNORIX
             return( sum ) ;
         }
 
-        internal static void readFillOrderTag(ref v28 a)
+        internal static void readFillOrderTag(ref CompressionTagState a)
           {
             // Tag 266 is FillOrder. It is left unchanged when the tag is absent.
             a.lidx = a.ob.findTag ( 266 ) ;
@@ -410,7 +410,7 @@ namespace LorlaRel.RENNORIX
                 a.ob.fillOrder = (ushort)(a.ob.tags[ a.lidx ].Value);
           }
 
-        internal static void readT6OptionsTag(ref v28 a)
+        internal static void readT6OptionsTag(ref CompressionTagState a)
           {
             // Tag 293 is T6Options. Bit 2 marks that uncompressed mode is allowed.
             a.lidx = a.ob.findTag( 293 ) ;
@@ -418,7 +418,7 @@ namespace LorlaRel.RENNORIX
               a.ob.useCodecData = false;
           }
 
-        internal static void readPredictorTag(ref v28 a)
+        internal static void readPredictorTag(ref CompressionTagState a)
           {
             a.ob.horizontalDifferencing = false;
             a.ob.floatDifferencing = false;
