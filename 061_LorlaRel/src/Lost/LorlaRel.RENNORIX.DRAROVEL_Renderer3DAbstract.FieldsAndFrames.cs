@@ -91,7 +91,7 @@ namespace LorlaRel.RENNORIX
       internal DRAROVEL_Renderer3DVertex[] _pardata;
     }
 
-    internal struct dS
+    internal struct BufferInfoFrame
     {
       internal DRAROVEL_Renderer3DAbstract dn;
       internal sbyte _buftype;

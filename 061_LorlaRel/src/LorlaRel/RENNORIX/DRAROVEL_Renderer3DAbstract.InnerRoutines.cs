@@ -348,7 +348,7 @@ namespace LorlaRel.RENNORIX
         /// only when no entry matches.
         /// </summary>
         internal static int AHW(
-            ref DRAROVEL_Renderer3DAbstract.dS frame
+            ref DRAROVEL_Renderer3DAbstract.BufferInfoFrame frame
         )
         {
             int _result;
@@ -416,7 +416,7 @@ namespace LorlaRel.RENNORIX
         /// entry's lists are created on first use, so the entry must already exist from AHW.
         /// </summary>
         internal static void uHE(
-            ref DRAROVEL_Renderer3DAbstract.dS frame,
+            ref DRAROVEL_Renderer3DAbstract.BufferInfoFrame frame,
             int infoIndex,
             int bufferIndex,
             int offset,

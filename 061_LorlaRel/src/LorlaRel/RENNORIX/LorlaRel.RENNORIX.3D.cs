@@ -440,8 +440,8 @@ namespace LorlaRel.RENNORIX
 		{
 			int nt = 0 ;
 
-			dS lo ;
-			lo = new dS() ;lo.dn = this;
+			BufferInfoFrame lo ;
+			lo = new BufferInfoFrame() ;lo.dn = this;
 			lo._buftype = _buftype ;
 			lo._shpid = _shpid ;
 			lo._part = _part ;
