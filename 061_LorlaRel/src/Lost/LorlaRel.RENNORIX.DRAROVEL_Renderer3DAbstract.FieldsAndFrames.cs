@@ -99,7 +99,7 @@ namespace LorlaRel.RENNORIX
       internal int _part;
     }
 
-    internal struct gv
+    internal struct TinCallbackFrame
     {
       internal DRAROVEL_Renderer3DAbstract dp;
       internal DRAROVEL_Renderer3DVertex[] cbuffer;

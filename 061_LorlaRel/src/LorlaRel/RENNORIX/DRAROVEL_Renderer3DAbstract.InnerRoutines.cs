@@ -491,7 +491,7 @@ namespace LorlaRel.RENNORIX
         /// vertices.
         /// </summary>
         internal static void VHY(
-            ref DRAROVEL_Renderer3DAbstract.gv frame
+            ref DRAROVEL_Renderer3DAbstract.TinCallbackFrame frame
         )
         {
             if (frame.dp.tinBmp)

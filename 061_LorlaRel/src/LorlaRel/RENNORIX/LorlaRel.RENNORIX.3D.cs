@@ -614,7 +614,7 @@ namespace LorlaRel.RENNORIX
 
 			DRAROVEL_Point3D cp = default(DRAROVEL_Point3D) ;
 
-			gv bv ;
+			TinCallbackFrame bv ;
 			DRAROVEL_ShapeType lp0 = default(DRAROVEL_ShapeType);
 			uint lu1 ;
 			DRAROVEL_Renderer3DVertex lv2 = default(DRAROVEL_Renderer3DVertex);
@@ -638,7 +638,7 @@ namespace LorlaRel.RENNORIX
 			double ld6 ;
 			double ld7 ;
 			double ld8 ;
-			bv = new gv() ;bv.dp = this;
+			bv = new TinCallbackFrame() ;bv.dp = this;
 
 			currentSHP = _shp ;
 			System.Array.Resize<DRAROVEL_Renderer3DVertex>( ref bv.cbuffer, 3 ) ;	// alloc 
