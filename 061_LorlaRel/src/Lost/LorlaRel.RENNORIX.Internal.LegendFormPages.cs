@@ -6,9 +6,9 @@ namespace LorlaRel.RENNORIX.Internal
   ///   The "Label" page of the PVL legend form (DRAROVEL_ControlLegendForm). Its controls are
   ///   lost: showing or saving it raises.
   /// </summary>
-  internal class pej : global::Internal.DRAROVEL_PvlPanelLegendFormCT
+  internal class LegendLabelTab : global::Internal.DRAROVEL_PvlPanelLegendFormCT
   {
-    public pej( DRAROVEL_PvlContext _context, DRAROVEL_ControlLegendFormMVC _mvc, DRAROVEL_ControlLegendForm _form )
+    public LegendLabelTab( DRAROVEL_PvlContext _context, DRAROVEL_ControlLegendFormMVC _mvc, DRAROVEL_ControlLegendForm _form )
       : base( _context, _mvc, _form )
     {
     }

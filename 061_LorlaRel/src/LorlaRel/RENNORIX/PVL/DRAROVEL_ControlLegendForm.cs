@@ -831,7 +831,7 @@ namespace LorlaRel.RENNORIX.PVL
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_AREA)))
                         currentPanel = new global::Internal.Ley(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_LABEL)))
-                        currentPanel = new Internal.pej(scrollPanel.Context, this.layerLegendMVC, this);
+                        currentPanel = new Internal.LegendLabelTab(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_CHART)))
                         currentPanel = new global::Internal.LegendChartTab(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_PIXEL)))
