@@ -28,9 +28,9 @@ namespace LorlaRel.RENNORIX.Internal
   ///   The "Grid" page of the PVL legend form (DRAROVEL_ControlLegendForm). Its controls are
   ///   lost: showing or saving it raises.
   /// </summary>
-  internal class hea : global::Internal.DRAROVEL_PvlPanelLegendFormCT
+  internal class LegendGridTab : global::Internal.DRAROVEL_PvlPanelLegendFormCT
   {
-    public hea( DRAROVEL_PvlContext _context, DRAROVEL_ControlLegendFormMVC _mvc, DRAROVEL_ControlLegendForm _form )
+    public LegendGridTab( DRAROVEL_PvlContext _context, DRAROVEL_ControlLegendFormMVC _mvc, DRAROVEL_ControlLegendForm _form )
       : base( _context, _mvc, _form )
     {
     }
