@@ -88,7 +88,7 @@ namespace LorlaRel.RENNORIX
     /// <param name="setter">bitmap setter</param>
     /// <param name="name">parameter name</param>
     /// <param name="defaultBitmap">bitmap used if none was read</param>
-    internal static void cVC( DRAROVEL_ConfigAbstract cfg, Internal.VAd setter, string name,
+    internal static void cVC( DRAROVEL_ConfigAbstract cfg, Internal.ConfigBitmapSetter setter, string name,
         DRAROVEL_Bitmap defaultBitmap )
     {
       // The cast means cfg must be a DRAROVEL_Config. ReadBitmap returns null when the entry is
