@@ -151,16 +151,16 @@ namespace Internal
     /// or along one of its edges, and leaves (to _line.ypry) outside it; T2 for the other way
     /// round; None otherwise. The inside of the angle follows the ring's turn (its signed area).
     /// </summary>
-    internal LorlaRel.RENNORIX.Internal.gp5 opoM( TopologyVertex _vertex, TopologyVertex _line )
+    internal LorlaRel.RENNORIX.Internal.RingVertexCrossing opoM( TopologyVertex _vertex, TopologyVertex _line )
     {
-      if ( ( _vertex == null ) || ( _line == null ) ) return LorlaRel.RENNORIX.Internal.gp5.None ;
+      if ( ( _vertex == null ) || ( _line == null ) ) return LorlaRel.RENNORIX.Internal.RingVertexCrossing.None ;
       var prev = _vertex.Bprd ;
       var next = _vertex.ypry ;
       var lin  = _line.Bprd ;
       var lout = _line.ypry ;
       if ( ( prev == null ) || ( next == null ) || ( (object)prev == (object)_vertex ) || ( (object)next == (object)_vertex ) ||
            ( lin == null ) || ( lout == null ) || ( (object)lin == (object)_line ) || ( (object)lout == (object)_line ) )
-        return LorlaRel.RENNORIX.Internal.gp5.None ;
+        return LorlaRel.RENNORIX.Internal.RingVertexCrossing.None ;
 
       double area = 0 ;
       for ( var i = 0; i < mpoB.Count; i++ )
@@ -180,9 +180,9 @@ namespace Internal
       var inArrive = turn( from, direction( c, lin.LprP ) ) <= span ;
       var inLeave  = turn( from, direction( c, lout.LprP ) ) <= span ;
 
-      if ( inArrive && !inLeave ) return LorlaRel.RENNORIX.Internal.gp5.T3 ;
-      if ( !inArrive && inLeave ) return LorlaRel.RENNORIX.Internal.gp5.T2 ;
-      return LorlaRel.RENNORIX.Internal.gp5.None ;
+      if ( inArrive && !inLeave ) return LorlaRel.RENNORIX.Internal.RingVertexCrossing.T3 ;
+      if ( !inArrive && inLeave ) return LorlaRel.RENNORIX.Internal.RingVertexCrossing.T2 ;
+      return LorlaRel.RENNORIX.Internal.RingVertexCrossing.None ;
     }
 
     private static double direction( LorlaRel.RENNORIX.DRAROVEL_Point _from, LorlaRel.RENNORIX.DRAROVEL_Point _to )

@@ -73,7 +73,7 @@ namespace LorlaRel.RENNORIX
 			  SpS param = empty;
 			  global::Internal.TopologyVertex sym, fsym, nsym, psym;
 			  int nonodes, li, lj, lpos, si;
-			  Internal.gp5 side;
+			  Internal.RingVertexCrossing side;
 			  double llowdx,llowdy,lmargin,lhighdx;
 			  nonodes = (state.km.ypPz as global::Internal.TopologyShape).Hpte();
 			  // The offsets are the base value FptR scaled by 10000 and 9876. Because the factors
@@ -243,7 +243,7 @@ namespace LorlaRel.RENNORIX
 																	break;
 															  }
 															  side = (state.km.HpPK as global::Internal.TopologyShape).Aptz().opoM( param.comm_v, nsym  ) ;
-															  if ((side == Internal.gp5.T3 )) {
+															  if ((side == Internal.RingVertexCrossing.T3 )) {
 																	npPE(ref state,ref param);
 																	param.comm_v.Bprd.ypry = param.c1v;
 																	param.c1v.Bprd = param.comm_v.Bprd ;
@@ -253,7 +253,7 @@ namespace LorlaRel.RENNORIX
 																	param.c1v.OprX = global::Internal.Fpw.TW ;
 																	(state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( lpos,param.c1v );
 															  }
-															  else if ((side == Internal.gp5.T2 )) {
+															  else if ((side == Internal.RingVertexCrossing.T2 )) {
 																	npPE(ref state,ref param);
 																	param.c1v.Bprd = param.comm_v as global::Internal.TopologyVertex ;
 																	param.c1v.ypry = param.comm_v.ypry;

@@ -8,7 +8,7 @@ namespace LorlaRel.RENNORIX.Internal
   /// caller treats T3 and T2 as it treats a vertex whose classes are Outside leaving/other
   /// arriving and Outside arriving/other leaving.
   /// </summary>
-  internal enum gp5
+  internal enum RingVertexCrossing
   {
     None = 0,
     T2 = 2,
