@@ -18,7 +18,7 @@ namespace LorlaRel.RENNORIX
 {
     public static partial class __Global
     {
-        internal static LorlaRel.RENNORIX.Internal.q8f registry;
+        internal static LorlaRel.RENNORIX.Internal.LayerProviderRegistry registry;
         internal static LorlaRel.RENNORIX.Internal.LayerProvider primaryProvider;
         internal static LorlaRel.RENNORIX.Internal.LayerProvider secondaryProvider;
         /// <summary>
@@ -26,11 +26,11 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         public static TObjectList<DRAROVEL_RegistredLayer> lstRegisteredLayers;
 
-        internal static LorlaRel.RENNORIX.Internal.q8f GetRegistry()
+        internal static LorlaRel.RENNORIX.Internal.LayerProviderRegistry GetRegistry()
         {
             if (registry == null)
             {
-                LorlaRel.RENNORIX.Internal.q8f list = new LorlaRel.RENNORIX.Internal.q8f();
+                LorlaRel.RENNORIX.Internal.LayerProviderRegistry list = new LorlaRel.RENNORIX.Internal.LayerProviderRegistry();
                 // The providers that filled the registry are lost with their data.
                 throw new EGIS_Exception("the layer-provider registry is not available", "", 0);
                 registry = list;

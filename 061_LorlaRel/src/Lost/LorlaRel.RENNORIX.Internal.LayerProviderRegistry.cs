@@ -1,4 +1,4 @@
-// The kernel's layer-provider registry: the list class (q8f) and the provider base (LayerProvider) that
+// The kernel's layer-provider registry: the list class (LayerProviderRegistry) and the provider base (LayerProvider) that
 // __Global.GetRegistry, GetPrimaryProvider and GetSecondaryProvider hand out. The providers that
 // filled it (about fifty classes) are lost with their data and are not rebuilt: those routines
 // raise EGIS_Exception.
@@ -16,7 +16,7 @@ namespace LorlaRel.RENNORIX.Internal
     /// <summary>
     ///   Registry of layer providers, filled by __Global.GetRegistry.
     /// </summary>
-    internal class q8f
+    internal class LayerProviderRegistry
     {
         internal TList<LayerProvider> items = new TList<LayerProvider>();
 
