@@ -513,7 +513,7 @@ namespace Internal
 			Plz readBuf;
 			byte[] readDoc = null;
 
-			readBuf = LpsZ[(qlo)2];
+			readBuf = LpsZ[(DwgSectionKind)2];
 			if ( readBuf.npM8 < 0 )
 				return false;
 
@@ -531,7 +531,7 @@ namespace Internal
                 Cly reading = new Cly( readDoc, (int)readBuf.MpMQ, vpsC );
                 try
                 {
-                    rpsH( reader, (qlo)2, true );
+                    rpsH( reader, (DwgSectionKind)2, true );
                     return bpsX( target, reader, reading );
                 }
                 finally
@@ -558,7 +558,7 @@ namespace Internal
 			Plz readBuf;
 			byte[] readDoc = null;
 
-			readBuf = LpsZ[(qlo)14];
+			readBuf = LpsZ[(DwgSectionKind)14];
 			if ( readBuf.npM8 < 0 )
 				return false;
 
@@ -595,7 +595,7 @@ namespace Internal
 		{
 			Plz readBuf;
 
-			readBuf = LpsZ[(qlo)11];
+			readBuf = LpsZ[(DwgSectionKind)11];
 			if ( readBuf.npM8 < 0 )
 				return false;
 

@@ -53,64 +53,64 @@ namespace LorlaRel.RENNORIX
             return RTLTypeCheckTempVar28;
         }
 
-        internal static LorlaRel.RENNORIX.Internal.qlo SectionKindFromName(String a_s)
+        internal static LorlaRel.RENNORIX.Internal.DwgSectionKind SectionKindFromName(String a_s)
         {
-            LorlaRel.RENNORIX.Internal.qlo RTLTypeCheckTempVar41;
+            LorlaRel.RENNORIX.Internal.DwgSectionKind RTLTypeCheckTempVar41;
             switch ((a_s))
             {
                 case "AcDb:Header":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(2));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(2));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:Classes":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(3));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(3));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:SummaryInfo":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(4));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(4));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:Preview":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(5));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(5));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:VBAProject":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(6));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(6));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:AppInfo":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(7));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(7));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:FileDepList":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(8));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(8));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:RevHistory":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(9));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(9));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:Security":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(10));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(10));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:AcDbObjects":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(11));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(11));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:ObjFreeSpace":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(12));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(12));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:Template":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(13));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(13));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:Handles":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(14));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(14));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:AcDsPrototype_1b":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(15));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(15));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:AuxHeader":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(16));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(16));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:Signature":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(17));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(17));
                     return RTLTypeCheckTempVar41;
                 case "AcDb:AppInfoHistory":
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(18));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(18));
                     return RTLTypeCheckTempVar41;
                 default:
-                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.qlo)(0));
+                    RTLTypeCheckTempVar41 = ((LorlaRel.RENNORIX.Internal.DwgSectionKind)(0));
                     return RTLTypeCheckTempVar41;
             }
         }

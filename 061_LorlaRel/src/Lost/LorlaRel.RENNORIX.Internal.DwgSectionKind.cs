@@ -4,7 +4,7 @@ namespace LorlaRel.RENNORIX.Internal
     ///   Kind of a section of a DWG file (R2004 and later), as __Global.SectionKindFromName reads
     ///   it from the section name ("AcDb:Header" ...). Unknown names give 0.
     /// </summary>
-    internal enum qlo
+    internal enum DwgSectionKind
     {
         Unknown          = 0 ,
         Header           = 2 ,
