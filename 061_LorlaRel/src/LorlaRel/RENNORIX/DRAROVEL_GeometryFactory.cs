@@ -62,7 +62,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_Point lastp;
             int      numelem;
             byte     elemtype;
-            Internal.x9c[] curvetab;
+            Internal.ShapeCurveSegment[] curvetab;
             bool     curvepending;
             double   radx;
             double   ax;
@@ -243,7 +243,7 @@ namespace LorlaRel.RENNORIX
 
                 if ( r )
                 {
-                    System.Array.Resize<Internal.x9c>(ref curvetab, curvesidx);
+                    System.Array.Resize<Internal.ShapeCurveSegment>(ref curvetab, curvesidx);
 
                     for ( i = 0; i <= curvesidx - 1; i++ )
                     {

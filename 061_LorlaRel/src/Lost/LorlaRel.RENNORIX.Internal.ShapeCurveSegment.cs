@@ -5,7 +5,7 @@ namespace LorlaRel.RENNORIX.Internal
   /// as DRAROVEL_GeometryFactory reads them: the index of the segment's first point, the segment
   /// type (1 circular arc, 4 Bezier curve, 5 elliptic arc) and the type's values.
   /// </summary>
-  internal struct x9c
+  internal struct ShapeCurveSegment
   {
     /// <summary>Index of the segment's first point.</summary>
     public int    d5Wg ;
