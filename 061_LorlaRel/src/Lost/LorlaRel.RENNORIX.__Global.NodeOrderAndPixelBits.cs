@@ -25,7 +25,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         ///   State of ExpandPixelBits: the size of the packed block data and the buffer.
         /// </summary>
-        internal struct kf
+        internal struct ExpandPixelBitsState
         {
             public int FBlockBufferSize;
             public byte[] FBlockBuf;
@@ -35,7 +35,7 @@ namespace LorlaRel.RENNORIX
         ///   Step of ExpandPixelBits run on the packed block before it is widened; its work is
         ///   lost (the name and its one caller do not tell it), so it raises.
         /// </summary>
-        internal static void nS0(ref kf a_ls)
+        internal static void nS0(ref ExpandPixelBitsState a_ls)
         {
             throw new EGIS_Exception("the routine nS0 of ExpandPixelBits is lost", "", 0);
         }

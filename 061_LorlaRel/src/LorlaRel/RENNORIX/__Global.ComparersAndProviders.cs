@@ -621,7 +621,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         internal static void ExpandPixelBits(int a_blockSize, int a_pixelCount, ref byte[] a_buffer, int a_bitsPerPixel)
         {
-            __Global.kf ls = default(__Global.kf);
+            __Global.ExpandPixelBitsState ls = default(__Global.ExpandPixelBitsState);
             ls.FBlockBufferSize = a_blockSize;
             ls.FBlockBuf = a_buffer;
             try
