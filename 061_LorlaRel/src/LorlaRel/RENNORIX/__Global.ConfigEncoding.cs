@@ -431,14 +431,14 @@ namespace LorlaRel.RENNORIX
     internal static void sVv( DRAROVEL_ParamsAbstract prms, string src, ref DRAROVEL_Color color,
         ref DRAROVEL_ParamsField field )
     {
-      __Global.eF state;
+      __Global.ColorFieldDecodeState state;
 
       string svalue,funit;
 
 
       if ( src == GIS_PARAM_NIL ) return;
 
-      state = new __Global.eF();
+      state = new __Global.ColorFieldDecodeState();
       svalue = null;
       funit = null;
       // FVw is used instead of UVh so that a FIELD line keeps its unit as the third token.

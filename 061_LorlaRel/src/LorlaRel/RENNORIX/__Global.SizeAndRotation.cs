@@ -192,7 +192,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 		
-		internal static bool IsType(ref __Global.eF state, string typeName)
+		internal static bool IsType(ref __Global.ColorFieldDecodeState state, string typeName)
 		{
 			bool result = LorlaRel.RTL.__Global.CompareText(state.stype, typeName) == 0;
 			return result;
