@@ -652,12 +652,12 @@ namespace LorlaRel.RENNORIX
     /// <param name="color">result color</param>
     internal static void eVs( string src, ref DRAROVEL_Color color )
     {
-      __Global.gO state;
+      __Global.ColorDecodeState state;
       string svalue;
 
       if ( src == GIS_PARAM_NIL ) return;
 
-      state = new __Global.gO();
+      state = new __Global.ColorDecodeState();
       svalue = null;
       UVh( src, ref state.stype, ref svalue );
 

@@ -198,7 +198,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 		
-		internal static bool IsType(ref __Global.gO state, string typeName)
+		internal static bool IsType(ref __Global.ColorDecodeState state, string typeName)
 		{
 			bool result = LorlaRel.RTL.__Global.CompareText(state.stype, typeName) == 0;
 			return result;

@@ -3,7 +3,7 @@ namespace LorlaRel.RENNORIX
   public static partial class __Global
   {
     /// <summary>State of the second colour decoder: the type part of the line.</summary>
-    internal struct gO
+    internal struct ColorDecodeState
     {
       public string stype ;
     }
