@@ -309,13 +309,13 @@ namespace LorlaRel.RENNORIX
                            bool withField
                            )
     {
-      __Global.iQ state;
+      __Global.PatternDecodeState state;
       string tparams;
 
       // GIS_PARAM_NIL leaves symb, bitmap and stock unchanged.
       if ( src == GIS_PARAM_NIL ) return;
 
-      state = new __Global.iQ();
+      state = new __Global.PatternDecodeState();
       tparams = null;
       UVh( src, ref state.stype, ref tparams );
 

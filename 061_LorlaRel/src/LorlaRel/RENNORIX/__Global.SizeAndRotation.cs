@@ -180,7 +180,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 		
-		internal static bool IsType(ref __Global.iQ state, string typeName)
+		internal static bool IsType(ref __Global.PatternDecodeState state, string typeName)
 		{
 			bool result = LorlaRel.RTL.__Global.CompareText(state.stype, typeName) == 0;
 			return result;
