@@ -498,13 +498,13 @@ namespace LorlaRel.RENNORIX
     internal static void dVU( DRAROVEL_ParamsAbstract prms, string src, ref DRAROVEL_LabelPosition
                             position, ref DRAROVEL_ParamsField field )
     {
-      __Global.ks state;
+      __Global.PositionDecodeState state;
       string tparams;
 
 
       if ( src == GIS_PARAM_NIL ) return;
 
-      state = new __Global.ks();
+      state = new __Global.PositionDecodeState();
       tparams = null;
       UVh( src, ref state.stype, ref tparams );
 

@@ -204,7 +204,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 		
-		internal static bool IsType(ref __Global.ks state, string typeName)
+		internal static bool IsType(ref __Global.PositionDecodeState state, string typeName)
 		{
 			bool result = LorlaRel.RTL.__Global.CompareText(state.stype, typeName) == 0;
 			return result;

@@ -3,7 +3,7 @@ namespace LorlaRel.RENNORIX
   public static partial class __Global
   {
     /// <summary>State of the label-position decoder: the type part of the line.</summary>
-    internal struct ks
+    internal struct PositionDecodeState
     {
       public string stype ;
     }
