@@ -165,14 +165,14 @@ namespace LorlaRel.RENNORIX
                            bool withField
                            )
     {
-      __Global.v7 state;
+      __Global.PenDecodeState state;
       string tparams;
 
       // A GIS_PARAM_NIL line leaves every output unchanged.
       if ( src == GIS_PARAM_NIL )
         return;
 
-      state = new __Global.v7();
+      state = new __Global.PenDecodeState();
       tparams = null;
       UVh( src, ref state.stype, ref tparams );
 

@@ -168,7 +168,7 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 		
-		internal static bool IsType(ref __Global.v7 state, string typeName)
+		internal static bool IsType(ref __Global.PenDecodeState state, string typeName)
 		{
 			bool result = LorlaRel.RTL.__Global.CompareText(state.stype, typeName) == 0;
 			return result;

@@ -3,7 +3,7 @@ namespace LorlaRel.RENNORIX
   public static partial class __Global
   {
     /// <summary>State of the line-style decoder: the type part of the line.</summary>
-    internal struct v7
+    internal struct PenDecodeState
     {
       public string stype ;
     }
