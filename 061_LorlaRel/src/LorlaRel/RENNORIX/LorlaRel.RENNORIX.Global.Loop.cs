@@ -62,7 +62,7 @@ namespace LorlaRel.RENNORIX
             ref int size ,
             ref DRAROVEL_ParamsField field
         ) {
-            __Global.w4 frame = new __Global.w4() ;
+            __Global.ParamSizeParseState frame = new __Global.ParamSizeParseState() ;
             frame._field = field ;
             frame._parent = parent ;
             try {

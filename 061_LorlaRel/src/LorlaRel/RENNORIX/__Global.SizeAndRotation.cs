@@ -290,7 +290,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 		
-		internal static Int32 ParseSize(ref __Global.w4 state, string text)
+		internal static Int32 ParseSize(ref __Global.ParamSizeParseState state, string text)
 		{
 			__Global.yM parts;
 			string number;
@@ -377,7 +377,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 		
-		internal static bool UnitIs(ref __Global.w4 state, ref __Global.yM parts, string unit)
+		internal static bool UnitIs(ref __Global.ParamSizeParseState state, ref __Global.yM parts, string unit)
 		{
 			// Units are compared case-insensitively as whole strings, so "m" never matches "mm"
 			// and branch order does not matter.
@@ -385,7 +385,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 		
-		internal static void ApplySizeField(ref __Global.w4 state)
+		internal static void ApplySizeField(ref __Global.ParamSizeParseState state)
 		{
 			// A field is applied only when both the field name and the size text are present.
 			// Otherwise the existing field is left unchanged.
@@ -398,7 +398,7 @@ namespace LorlaRel.RENNORIX
 			state._field.Factor = state.dval;
 		}
 		
-		internal static bool IsType(ref __Global.w4 state, string typeName)
+		internal static bool IsType(ref __Global.ParamSizeParseState state, string typeName)
 		{
 			bool result = LorlaRel.RTL.__Global.CompareText(state.stype, typeName) == 0;
 			return result;
