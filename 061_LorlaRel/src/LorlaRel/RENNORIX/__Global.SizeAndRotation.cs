@@ -292,10 +292,10 @@ namespace LorlaRel.RENNORIX
 		
 		internal static Int32 ParseSize(ref __Global.ParamSizeParseState state, string text)
 		{
-			__Global.yM parts;
+			__Global.SizeUnitParts parts;
 			string number;
-			__Global.yM empty;
-			empty = default(__Global.yM);
+			__Global.SizeUnitParts empty;
+			empty = default(__Global.SizeUnitParts);
 			parts = empty;
 			number = null;
 			SplitUnit(text, ref number, ref parts.s2);
@@ -377,7 +377,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 		
-		internal static bool UnitIs(ref __Global.ParamSizeParseState state, ref __Global.yM parts, string unit)
+		internal static bool UnitIs(ref __Global.ParamSizeParseState state, ref __Global.SizeUnitParts parts, string unit)
 		{
 			// Units are compared case-insensitively as whole strings, so "m" never matches "mm"
 			// and branch order does not matter.
