@@ -198,7 +198,7 @@ namespace LorlaRel.RENNORIX
             ref double size ,
             ref DRAROVEL_ParamsField field
         ) {
-            __Global.ge frame = new __Global.ge() ;
+            __Global.ParamFloatSizeParseState frame = new __Global.ParamFloatSizeParseState() ;
             frame._field = field ;
             frame._parent = parent ;
             try {

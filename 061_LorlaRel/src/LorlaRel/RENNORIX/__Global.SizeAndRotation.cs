@@ -418,7 +418,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 		
-		internal static Double ParseDistance(ref __Global.ge state, string text)
+		internal static Double ParseDistance(ref __Global.ParamFloatSizeParseState state, string text)
 		{
 			__Global.og parts;
 			string number;
@@ -444,13 +444,13 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 		
-		internal static bool UnitIs(ref __Global.ge state, ref __Global.og parts, string unit)
+		internal static bool UnitIs(ref __Global.ParamFloatSizeParseState state, ref __Global.og parts, string unit)
 		{
 			bool result = LorlaRel.RTL.__Global.CompareText(parts.s2, unit) == 0;
 			return result;
 		}
 		
-		internal static void ApplyDistanceField(ref __Global.ge state)
+		internal static void ApplyDistanceField(ref __Global.ParamFloatSizeParseState state)
 		{
 			if (LorlaRel.RTL.__Global.IsStringEmpty(state.sval1) || LorlaRel.RTL.__Global.IsStringEmpty(state.sval2)) return;
 			ParseDistance(ref state, state.sval2);
@@ -462,7 +462,7 @@ namespace LorlaRel.RENNORIX
 			state._field.Factor = state.dval;
 		}
 		
-		internal static bool IsType(ref __Global.ge state, string typeName)
+		internal static bool IsType(ref __Global.ParamFloatSizeParseState state, string typeName)
 		{
 			bool result = LorlaRel.RTL.__Global.CompareText(state.stype, typeName) == 0;
 			return result;

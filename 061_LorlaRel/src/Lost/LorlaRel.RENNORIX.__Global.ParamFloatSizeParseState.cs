@@ -3,7 +3,7 @@ namespace LorlaRel.RENNORIX
   public static partial class __Global
   {
     /// <summary>State of ParseParamFloatSize: the field binding, its owner, the parts "TYPE:value1:value2" and the parsed distance.</summary>
-    internal struct ge
+    internal struct ParamFloatSizeParseState
     {
       public DRAROVEL_ParamsField _field ;
       public DRAROVEL_ParamsAbstract _parent ;
