@@ -420,10 +420,10 @@ namespace LorlaRel.RENNORIX
 		
 		internal static Double ParseDistance(ref __Global.ParamFloatSizeParseState state, string text)
 		{
-			__Global.og parts;
+			__Global.DistanceUnitParts parts;
 			string number;
-			__Global.og empty;
-			empty = default(__Global.og);
+			__Global.DistanceUnitParts empty;
+			empty = default(__Global.DistanceUnitParts);
 			parts = empty;
 			number = null;
 			SplitUnit(text, ref number, ref parts.s2);
@@ -444,7 +444,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 		
-		internal static bool UnitIs(ref __Global.ParamFloatSizeParseState state, ref __Global.og parts, string unit)
+		internal static bool UnitIs(ref __Global.ParamFloatSizeParseState state, ref __Global.DistanceUnitParts parts, string unit)
 		{
 			bool result = LorlaRel.RTL.__Global.CompareText(parts.s2, unit) == 0;
 			return result;
