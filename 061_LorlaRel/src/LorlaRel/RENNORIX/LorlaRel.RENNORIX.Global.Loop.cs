@@ -168,7 +168,7 @@ namespace LorlaRel.RENNORIX
             double size ,
             DRAROVEL_ParamsField field
         ) {
-            __Global.rB frame = new __Global.rB() ;
+            __Global.ParamFloatSizeConstructState frame = new __Global.ParamFloatSizeConstructState() ;
             frame._field = field ;
             frame._size = size ;
             String result = null;

@@ -404,14 +404,14 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 		
-		internal static string FieldToMeterText(ref __Global.rB state)
+		internal static string FieldToMeterText(ref __Global.ParamFloatSizeConstructState state)
 		{
 			string number = LorlaRel.RTL.__Global.DotFloatToStr(state._field.Factor);
 			string result = number + "m";
 			return result;
 		}
 		
-		internal static string SizeToMeterText(ref __Global.rB state)
+		internal static string SizeToMeterText(ref __Global.ParamFloatSizeConstructState state)
 		{
 			string number = LorlaRel.RTL.__Global.DotFloatToStr(LorlaRel.RTL.__Global.Abs(state._size));
 			string result = number + "m";
