@@ -15,7 +15,7 @@ namespace LorlaRel.RENNORIX
 		
 		
 		
-		internal static bool IsDelimiter(ref __Global.qU state, byte value, byte[] delimiters)
+		internal static bool IsDelimiter(ref __Global.WordScanState state, byte value, byte[] delimiters)
 		{
 			bool found = false;
 			byte[] list;
@@ -38,7 +38,7 @@ namespace LorlaRel.RENNORIX
 			return found;
 		}
 		
-		internal static bool SkipWord(ref __Global.qU state, ref Int32 position)
+		internal static bool SkipWord(ref __Global.WordScanState state, ref Int32 position)
 		{
 			// Moving forward (Direction 1), the first loop skips non-delimiters and the second
 			// skips delimiters. Moving backward, the roles swap. Each step uses up one unit of
