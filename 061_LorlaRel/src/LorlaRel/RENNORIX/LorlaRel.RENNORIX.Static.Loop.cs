@@ -22,7 +22,7 @@ namespace LorlaRel.RENNORIX
       DRAROVEL_ExpandLabelFun               _fun
     )
     {
-      var exp = new zI() ;
+      var exp = new CharReaderState() ;
       char c;
       int state;
       object value = null ;

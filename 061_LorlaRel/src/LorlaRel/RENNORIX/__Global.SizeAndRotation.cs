@@ -514,7 +514,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 		
-		internal static Char NextChar(ref __Global.zI state)
+		internal static Char NextChar(ref __Global.CharReaderState state)
 		{
 			// The index is advanced before it is read. Past the end, '\0' is returned as a
 			// sentinel, and the index keeps growing.
