@@ -507,7 +507,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         internal static int CompareByAverageDistance(int a_1, int a_2)
         {
-            __Global.fW ctx = default(__Global.fW);
+            __Global.AverageDistanceCompareState ctx = default(__Global.AverageDistanceCompareState);
             ctx.avg = LorlaRel.RENNORIX.Internal.AverageDistanceRows<int>.Average;
             ctx.data = LorlaRel.RENNORIX.Internal.AverageDistanceRows<int>.Data;
             double d1 = SquaredDistanceToMean(ref ctx, a_1);

@@ -525,7 +525,7 @@ namespace LorlaRel.RENNORIX
 			return result;
 		}
 		
-		internal static Double SquaredDistanceToMean(ref __Global.fW state, Int32 row)
+		internal static Double SquaredDistanceToMean(ref __Global.AverageDistanceCompareState state, Int32 row)
 		{
 			Int32 column;
 			Double delta;
