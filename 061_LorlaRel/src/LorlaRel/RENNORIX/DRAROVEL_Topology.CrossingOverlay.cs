@@ -213,7 +213,7 @@ namespace LorlaRel.RENNORIX
             return result ;
         }
 
-        internal static bool IsOpenEnd( /* arguments include in closure */ ref DRAROVEL_Topology.dp0 closure    , global::Internal.TopologyVertex vertex
+        internal static bool IsOpenEnd( /* arguments include in closure */ ref DRAROVEL_Topology.ArcArcRelationState closure    , global::Internal.TopologyVertex vertex
         )
         {
             global::Internal.TopologyVertex ul ;
@@ -249,7 +249,7 @@ namespace LorlaRel.RENNORIX
             return res ;
         }
 
-        internal static bool HasInnerCrossing( /* arguments include in closure */ ref DRAROVEL_Topology.dp0 closure
+        internal static bool HasInnerCrossing( /* arguments include in closure */ ref DRAROVEL_Topology.ArcArcRelationState closure
         )
         {
             int i ;
@@ -305,7 +305,7 @@ namespace LorlaRel.RENNORIX
             return result ;
         }
 
-        internal static bool HasOpenEndCrossing( ref DRAROVEL_Topology.dp0 closure, object vertices,
+        internal static bool HasOpenEndCrossing( ref DRAROVEL_Topology.ArcArcRelationState closure, object vertices,
             object otherVertices
         )
         {
@@ -368,7 +368,7 @@ namespace LorlaRel.RENNORIX
             return result ;
         }
 
-        internal static bool HasOpenEndToOpenEndCrossing( /* arguments include in closure */ ref  DRAROVEL_Topology.dp0 closure
+        internal static bool HasOpenEndToOpenEndCrossing( /* arguments include in closure */ ref  DRAROVEL_Topology.ArcArcRelationState closure
         )
         {
             int i;
@@ -429,7 +429,7 @@ namespace LorlaRel.RENNORIX
             return result ;
         }
 
-        internal static void CountFreeEnds( /* arguments include in closure */ ref DRAROVEL_Topology.dp0 closure   )
+        internal static void CountFreeEnds( /* arguments include in closure */ ref DRAROVEL_Topology.ArcArcRelationState closure   )
         {
             closure.b1NoCrossings =  0 ;
             int i ;
@@ -476,7 +476,7 @@ namespace LorlaRel.RENNORIX
             }
         }
 
-        internal static  bool CATGIS_RENNORIX11_CrossingOverlay_1_Execute( /* arguments include in closure */ ref DRAROVEL_Topology.dp0 closure
+        internal static  bool CATGIS_RENNORIX11_CrossingOverlay_1_Execute( /* arguments include in closure */ ref DRAROVEL_Topology.ArcArcRelationState closure
         )
         {
             bool result = true ;

@@ -520,7 +520,7 @@ namespace LorlaRel.RENNORIX
     /// <summary>
     /// State for arc-to-arc relation tests; de9im holds the spatial-relation pattern.
     /// </summary>
-    internal struct dp0
+    internal struct ArcArcRelationState
     {
       public DRAROVEL_Topology kk ;
       public global::Internal.TopologyPart vlist1 ;

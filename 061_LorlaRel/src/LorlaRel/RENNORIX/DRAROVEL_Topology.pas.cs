@@ -48,7 +48,7 @@ namespace LorlaRel.RENNORIX
 		)
 		{
 			int i ;
-			DRAROVEL_Topology.dp0 l = default( DRAROVEL_Topology.dp0 );
+			DRAROVEL_Topology.ArcArcRelationState l = default( DRAROVEL_Topology.ArcArcRelationState );
 			
 			l.kk = this;
 			l._shpA = _shpa;
