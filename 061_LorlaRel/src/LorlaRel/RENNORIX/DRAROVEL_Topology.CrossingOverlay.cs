@@ -810,7 +810,7 @@ namespace LorlaRel.RENNORIX
             return int_list ;
         }
 
-        internal static void SplitShapeAtCrossings( /* arguments include in closure */ ref DRAROVEL_Topology.kpj closure )
+        internal static void SplitShapeAtCrossings( /* arguments include in closure */ ref DRAROVEL_Topology.SplitByArcState closure )
         {
             closure.km.HpPK = new global::Internal.TopologyShape( true, closure._shape, closure.km );
             DRAROVEL_ShapeArc v ;
@@ -930,7 +930,7 @@ namespace LorlaRel.RENNORIX
             }
         }
 
-        internal static  bool CATGIS_RENNORIX11_CrossingOverlay_Execute( /* arguments include in closure */ ref DRAROVEL_Topology.kpj closure
+        internal static  bool CATGIS_RENNORIX11_CrossingOverlay_Execute( /* arguments include in closure */ ref DRAROVEL_Topology.SplitByArcState closure
         )
         {
             global::Internal.TopologyVertex vp ;
@@ -1089,7 +1089,7 @@ namespace LorlaRel.RENNORIX
             return break_flag ;
         }
 
-        internal static bool IsAlreadyLinked( /* arguments include in closure */ ref DRAROVEL_Topology.kpj closure   ,  global::Internal.TopologyVertex vertex1,
+        internal static bool IsAlreadyLinked( /* arguments include in closure */ ref DRAROVEL_Topology.SplitByArcState closure   ,  global::Internal.TopologyVertex vertex1,
             global::Internal.TopologyVertex vertex2
         )
         {
@@ -1116,7 +1116,7 @@ namespace LorlaRel.RENNORIX
             return result ;
         }
 
-        internal static void LinkCrossing( /* arguments include in closure */ ref DRAROVEL_Topology.kpj closure   ,  global::Internal.TopologyVertex vertex1,
+        internal static void LinkCrossing( /* arguments include in closure */ ref DRAROVEL_Topology.SplitByArcState closure   ,  global::Internal.TopologyVertex vertex1,
             global::Internal.TopologyVertex vertex2
         )
         {

@@ -534,7 +534,7 @@ namespace LorlaRel.RENNORIX
       public String de9im ;
       public DRAROVEL_ShapeArc deg_arc ;
     }
-    internal struct kpj
+    internal struct SplitByArcState
     {
       public DRAROVEL_Topology km ;
       public DRAROVEL_Shape _shape ;

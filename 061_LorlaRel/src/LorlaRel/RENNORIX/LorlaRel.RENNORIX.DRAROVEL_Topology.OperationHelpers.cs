@@ -14,7 +14,7 @@ namespace LorlaRel.RENNORIX
 {
 	public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 	{
-		 internal static void ppPG( ref kpj state ) {
+		 internal static void ppPG( ref SplitByArcState state ) {
 			  global::Internal.TopologyEdge edge;
 			  global::Internal.TopologyVertex sym, lsym;
 			  int nonodes, li;
@@ -68,7 +68,7 @@ namespace LorlaRel.RENNORIX
 					}
 			  }
 		 }
-		 internal static void rpPW( ref kpj state ) {
+		 internal static void rpPW( ref SplitByArcState state ) {
 			  SpS empty = default(SpS);
 			  SpS param = empty;
 			  global::Internal.TopologyVertex sym, fsym, nsym, psym;
@@ -307,7 +307,7 @@ namespace LorlaRel.RENNORIX
 		 /// <summary>
 		 /// Make the split vertex c1v at the copy's position, keeping dprH from the partner vertex.
 		 /// </summary>
-		 internal static void npPE( ref kpj state,ref SpS param ) {
+		 internal static void npPE( ref SplitByArcState state,ref SpS param ) {
 			  param.c1v = new global::Internal.TopologyVertex();
 			  param.c1v.dprH = param.comm_v.dprH;
 			  param.c1v.iprt = param.sym_v.iprt;
@@ -317,7 +317,7 @@ namespace LorlaRel.RENNORIX
 			  param.c1v.MprS = true;
 			  LinkCrossing( ref state, param.sym_v, param.c1v ) ;
 		 }
-		 internal static void vpPY( ref kpj state,ref Rpv param ) {
+		 internal static void vpPY( ref SplitByArcState state,ref Rpv param ) {
 			  param.c1v = new global::Internal.TopologyVertex();
 			  param.c1v.dprH = param.comm_v.dprH;
 			  param.c1v.iprt = param.sym_v.iprt;
@@ -327,7 +327,7 @@ namespace LorlaRel.RENNORIX
 			  param.c1v.MprS = true;
 			  LinkCrossing( ref state, param.sym_v, param.c1v ) ;
 		 }
-		 internal static void NpPI( ref kpj state ) {
+		 internal static void NpPI( ref SplitByArcState state ) {
 			  Rpv empty = default(Rpv);
 			  Rpv param = empty;
 			  global::Internal.TopologyVertex sym, userSym;
@@ -472,7 +472,7 @@ namespace LorlaRel.RENNORIX
 		 /// <summary>
 		 /// Reset to TTT every edge side of the HpPK contours that is not tagged TX or TY.
 		 /// </summary>
-		 internal static void KpPC( ref kpj state,ref Rpv param ) {
+		 internal static void KpPC( ref SplitByArcState state,ref Rpv param ) {
 			  global::Internal.TopologyVertex psym, sym;
 			  int li;
 			  {
@@ -502,7 +502,7 @@ namespace LorlaRel.RENNORIX
 		 /// Free the lists in the same order as they are stored, from last to first. The field is
 		 /// then set to whatever FreeObject leaves behind.
 		 /// </summary>
-		 internal static void YpPf( ref kpj state ) {
+		 internal static void YpPf( ref SplitByArcState state ) {
 			  int li;
 			  object obj;
 			  {
@@ -518,7 +518,7 @@ namespace LorlaRel.RENNORIX
 			  LorlaRel.RTL.__Global.FreeObject( ref obj );
 			  state.km.UptS = obj as TList<Object>;
 		 }
-		 internal static void BpPx( ref kpj state ) {
+		 internal static void BpPx( ref SplitByArcState state ) {
 			  int li;
 			  object obj;
 			  {

@@ -9,7 +9,7 @@ namespace LorlaRel.RENNORIX
 	{
 		public System.Collections.IList SplitByArc(DRAROVEL_Shape _shape, DRAROVEL_ShapeArc _arc, bool _fixshape)
 		{
-			kpj context = new kpj();
+			SplitByArcState context = new SplitByArcState();
 			context.km = this;
 			context._shape = _shape;
 			context._arc = _arc;
