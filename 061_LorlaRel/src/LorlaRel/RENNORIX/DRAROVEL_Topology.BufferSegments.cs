@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX
         /// It returns false, adding nothing, when both points coincide.
         /// </summary>
         internal static bool MakeSegmentBuffer(
-                                  ref DRAROVEL_Topology.npy ctx
+                                  ref DRAROVEL_Topology.MakeBufferState ctx
                                  )
         {
             int i;

@@ -542,7 +542,7 @@ namespace LorlaRel.RENNORIX
       public LorlaRel.RTL.TObjectList<object> resultList ;
       public global::Internal.TopologyEdge edge ;
     }
-    internal struct npy
+    internal struct MakeBufferState
     {
       public double dist ;
       public DRAROVEL_Point[] full_circle ;

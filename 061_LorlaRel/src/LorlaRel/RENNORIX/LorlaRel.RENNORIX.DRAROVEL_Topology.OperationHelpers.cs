@@ -668,7 +668,7 @@ namespace LorlaRel.RENNORIX
 			 state.ko.kptA = false   ;
 			 state.ko.apPi( state.ko, new DRAROVEL_BusyEventArgs( -1, -1, state.ko.LptL ) ) ;
 		 }
-		 internal static void RpPn( ref npy state ) {
+		 internal static void RpPn( ref MakeBufferState state ) {
 			  DRAROVEL_Point pgi = new DRAROVEL_Point() ;
 			  int index;
 			  pgi.X = 0;
@@ -717,7 +717,7 @@ namespace LorlaRel.RENNORIX
 		 /// Append the circle around state.ptg to the polygon from the last index down to 0, so the
 		 /// points run in the opposite order to how full_circle was built.
 		 /// </summary>
-		 internal static void PpP4( ref npy state,DRAROVEL_ShapePolygon polygon ) {
+		 internal static void PpP4( ref MakeBufferState state,DRAROVEL_ShapePolygon polygon ) {
 			  DRAROVEL_Point pgi = new DRAROVEL_Point() ;
 			  int index;
 			  {
@@ -732,7 +732,7 @@ namespace LorlaRel.RENNORIX
 			  }
 			 polygon.IsFixed = true    ;
 		 }
-		 internal static bool LpP9( ref npy state ) {
+		 internal static bool LpP9( ref MakeBufferState state ) {
 			  bool result = default(bool) ;
 			  int index, lt2, lt3;
 			  double dx, dy, param;

@@ -17,9 +17,9 @@ namespace LorlaRel.RENNORIX
 			bool _fixshape
 		)
 		{LorlaRel.RENNORIX.DRAROVEL_Topology src=this;
-			LorlaRel.RENNORIX.DRAROVEL_Topology.npy tmp_obj;
-			tmp_obj = new  LorlaRel.RENNORIX.DRAROVEL_Topology.npy();
-			LorlaRel.RENNORIX.DRAROVEL_Topology.npy data = tmp_obj;
+			LorlaRel.RENNORIX.DRAROVEL_Topology.MakeBufferState tmp_obj;
+			tmp_obj = new  LorlaRel.RENNORIX.DRAROVEL_Topology.MakeBufferState();
+			LorlaRel.RENNORIX.DRAROVEL_Topology.MakeBufferState data = tmp_obj;
 			DRAROVEL_ShapePolygon new_shape;
 			int i;
 			int j;
