@@ -625,7 +625,7 @@ namespace LorlaRel.RENNORIX
 			_params.add_part = false ;
 		}
 
-		internal static void vpPq( ref tp3 _params ) {
+		internal static void vpPq( ref MultiPointCombineState _params ) {
 			if ( _params.add_part )
 				_params.res.AddPart() ;
 

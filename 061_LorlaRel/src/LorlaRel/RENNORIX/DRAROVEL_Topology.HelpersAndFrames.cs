@@ -563,7 +563,7 @@ namespace LorlaRel.RENNORIX
       public DRAROVEL_Shape res ;
       public global::Internal.TopologyVertex vertex ;
     }
-    internal struct tp3
+    internal struct MultiPointCombineState
     {
       public bool add_part ;
       public DRAROVEL_Shape res ;

@@ -108,7 +108,7 @@ namespace LorlaRel.RENNORIX {
 			return result;
 		}
 		internal DRAROVEL_Shape npRw ( DRAROVEL_ShapeMultiPoint _shpA , DRAROVEL_ShapeMultiPoint _shpB , DRAROVEL_TopologyCombineType _operator ) {
-			DRAROVEL_Topology.tp3 state = default( DRAROVEL_Topology.tp3 );
+			DRAROVEL_Topology.MultiPointCombineState state = default( DRAROVEL_Topology.MultiPointCombineState );
 			DRAROVEL_Point nearest = default( DRAROVEL_Point );
 			state.res = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer );
 			state.res.Lock( DRAROVEL_Lock.Extent );
