@@ -569,7 +569,7 @@ namespace LorlaRel.RENNORIX
       public DRAROVEL_Shape res ;
       public DRAROVEL_Point ptg ;
     }
-    internal struct tpq
+    internal struct DeleteLoopsState
     {
       public DRAROVEL_Point[] ptarray ;
       public DRAROVEL_Point crosspt ;

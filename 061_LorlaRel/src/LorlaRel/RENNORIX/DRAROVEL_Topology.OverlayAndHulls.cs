@@ -14,7 +14,7 @@ namespace LorlaRel.RENNORIX
         /// </summary>
         public DRAROVEL_Shape FindAndDeleteLoops(DRAROVEL_Shape _shp, bool _returnnewobj)
         {
-            DRAROVEL_Topology.tpq loopData = default(DRAROVEL_Topology.tpq);
+            DRAROVEL_Topology.DeleteLoopsState loopData = default(DRAROVEL_Topology.DeleteLoopsState);
             int partIdx;
             int ptIdx;
             int addIdx;
@@ -25,7 +25,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_Line segB;
             DRAROVEL_Shape srcShp;
             DRAROVEL_Shape dstShp;
-            DRAROVEL_Topology.tpq emptyData; emptyData = default(DRAROVEL_Topology.tpq);
+            DRAROVEL_Topology.DeleteLoopsState emptyData; emptyData = default(DRAROVEL_Topology.DeleteLoopsState);
             loopData = emptyData;
             DRAROVEL_Shape result = null;
 

@@ -537,7 +537,7 @@ namespace LorlaRel.RENNORIX
 		 /// Compact ptarray: keep everything up to index, optionally add crosspt, then move the
 		 /// points from spts_start onward into place. ptno becomes the new count.
 		 /// </summary>
-		 internal static void DpPl( ref tpq state, int index, int spts_start, bool add_cross_pt = false ) {
+		 internal static void DpPl( ref DeleteLoopsState state, int index, int spts_start, bool add_cross_pt = false ) {
 			  int finish, scan;
 			  finish = index + 1;
 			  if ((add_cross_pt )) {
