@@ -317,7 +317,7 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 
-		internal static void spRe( ref ypx _params, global::Internal.TopologyShape _ctx ) {
+		internal static void spRe( ref PolylineCombineState _params, global::Internal.TopologyShape _ctx ) {
 			global::Internal.TopologyVertex extv  ;
 			int ptrPart ;
 
@@ -360,7 +360,7 @@ namespace LorlaRel.RENNORIX
 		/// gprV, with the matching edge of the other geometry, so that marking one edge as
 		/// processed also marks its twin.
 		/// </summary>
-		internal static void ypRQ( ref ypx _params, global::Internal.TopologyShape _ctx ) {
+		internal static void ypRQ( ref PolylineCombineState _params, global::Internal.TopologyShape _ctx ) {
 			global::Internal.TopologyVertex vertA, vertB;
 			global::Internal.TopologyEdge edge, dual;
 			int ptrPart, ptrVert;
@@ -414,7 +414,7 @@ namespace LorlaRel.RENNORIX
 		/// intersection vertex that is linked to _ctx. It also stops at a self-linked chain end,
 		/// and returns the vertex where it stopped.
 		/// </summary>
-		internal static global::Internal.TopologyVertex bpRK( ref ypx _params, global::Internal.TopologyVertex _vert, global::Internal.TopologyShape _ctx ) {
+		internal static global::Internal.TopologyVertex bpRK( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, global::Internal.TopologyShape _ctx ) {
 			global::Internal.TopologyVertex vertA = _vert;
 
 			while ( vertA != vertA.ypry ) {
@@ -433,7 +433,7 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// This is the backward counterpart of bpRK, following Bprd and incoming edges.
 		/// </summary>
-		internal static global::Internal.TopologyVertex PpRz( ref ypx _params, global::Internal.TopologyVertex _vert, global::Internal.TopologyShape _ctx ) {
+		internal static global::Internal.TopologyVertex PpRz( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, global::Internal.TopologyShape _ctx ) {
 			global::Internal.TopologyVertex vertB = _vert ;
 
 			while ( vertB != vertB.Bprd ) {
@@ -455,7 +455,7 @@ namespace LorlaRel.RENNORIX
 		/// to any unprocessed edge of the linked vertex. Every edge crossed is marked processed
 		/// together with its gprV twin, which stops a shared segment from being traced twice.
 		/// </summary>
-		internal static void cpPb( ref ypx _params, global::Internal.TopologyVertex _vert, global::Internal.zdJ _mode, global::Internal.TopologyPart _part ) {
+		internal static void cpPb( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, global::Internal.zdJ _mode, global::Internal.TopologyPart _part ) {
 			global::Internal.zdJ  mode = _mode;
 			global::Internal.TopologyVertex vert = _vert ;
 			global::Internal.TopologyShape ctx = vert.dprH ;
@@ -586,7 +586,7 @@ namespace LorlaRel.RENNORIX
 		/// Chooses an unprocessed edge at _vert, trying the outgoing edge before the incoming one,
 		/// and sets _mode to match. Returns false when both edges are missing or already processed.
 		/// </summary>
-		internal static bool VpP5( ref ypx _params, global::Internal.TopologyVertex _vert, ref global::Internal.zdJ _mode ) {
+		internal static bool VpP5( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, ref global::Internal.zdJ _mode ) {
 			bool R ;
 
 			if ( _vert.pprJ != null && !_vert.pprJ.RprN ) {

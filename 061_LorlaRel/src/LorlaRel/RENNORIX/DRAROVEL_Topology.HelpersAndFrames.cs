@@ -580,7 +580,7 @@ namespace LorlaRel.RENNORIX
       public DRAROVEL_ShapeArc _shp ;
       public LorlaRel.RTL.TList<global::Internal.ArcSplitPoint> ptlist ;
     }
-    internal struct ypx
+    internal struct PolylineCombineState
     {
       public LorlaRel.RTL.TList<global::Internal.TopologyVertex> k_list ;
       public global::Internal.TopologyVertex vertex ;

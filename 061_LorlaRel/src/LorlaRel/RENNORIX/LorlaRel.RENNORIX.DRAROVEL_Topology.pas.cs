@@ -1631,7 +1631,7 @@ namespace LorlaRel.RENNORIX
         {
 
             DRAROVEL_Topology self = this;
-            DRAROVEL_Topology.ypx state;
+            DRAROVEL_Topology.PolylineCombineState state;
             int index, reverseIndex;
             global::Internal.TopologyVertex start, link;
             global::Internal.TopologyShape output;
@@ -1641,7 +1641,7 @@ namespace LorlaRel.RENNORIX
             global::Internal.TopologyShape owner;
             int steps;
 
-            var initial = new DRAROVEL_Topology.ypx();
+            var initial = new DRAROVEL_Topology.PolylineCombineState();
             state = initial;
             state.kh = this;
 
