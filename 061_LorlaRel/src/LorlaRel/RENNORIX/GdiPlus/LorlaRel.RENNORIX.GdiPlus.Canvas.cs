@@ -35,7 +35,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
         /// Scratch state for building one tile: the side length, the BGRA pixel buffer, the loop
         /// counters and the colour to draw.
         /// </summary>
-        internal struct xz {
+        internal struct HatchTileState {
             public int                                  dim  ;
             public byte[]                               arr   ;
 
@@ -56,10 +56,10 @@ namespace LorlaRel.RENNORIX.GdiPlus {
 
         public System.Drawing.Bitmap GetBitmap( LorlaRel.RENNORIX.DRAROVEL_Color _clr, LorlaRel.RENNORIX.DRAROVEL_BrushStyle _bst )
         {
-            xz a;
+            HatchTileState a;
             int l;
             System.Drawing.Imaging.BitmapData lb;
-            xz empty = default( xz ) ;
+            HatchTileState empty = default( HatchTileState ) ;
             // arr starts as null, and the pattern builders' Array.Resize then allocates it at the
             // tile size.
             a = empty ;
@@ -119,7 +119,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
         /// 8x8 tile with the line on i + k == 7, running from top-right to bottom-left. It joins up
         /// across repeated tiles.
         /// </summary>
-        public static void dot(ref xz a)
+        public static void dot(ref HatchTileState a)
         {
             int cnt;
 
@@ -158,7 +158,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
         /// 6x6 tile with one full row and one full column at index 3, giving a grid with 6-pixel
         /// spacing.
         /// </summary>
-        public static void dou(ref xz a)
+        public static void dou(ref HatchTileState a)
         {
             int cnt;
 
@@ -187,7 +187,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             }
         }
 
-        public static void dov(ref xz a)
+        public static void dov(ref HatchTileState a)
         {
             int cnt;
 
@@ -219,7 +219,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             }
         }
 
-        public static void dow(ref xz a)
+        public static void dow(ref HatchTileState a)
         {
             int cnt;
 
@@ -249,7 +249,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             }
         }
 
-        public static void dox(ref xz a)
+        public static void dox(ref HatchTileState a)
         {
             int cnt;
 
@@ -278,7 +278,7 @@ namespace LorlaRel.RENNORIX.GdiPlus {
             }
         }
 
-        public static void doy(ref xz a)
+        public static void doy(ref HatchTileState a)
         {
             int cnt;
 
