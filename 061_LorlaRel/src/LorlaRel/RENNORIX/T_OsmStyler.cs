@@ -55,7 +55,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_LayerVector _layer
 		)
 		{
-			ve rec = new ve() ;
+			LineLayerStyling rec = new LineLayerStyling() ;
 			rec._layer = _layer ;
 
 			_layer.SetCSByEPSG( 4326 );
@@ -194,9 +194,9 @@ namespace LorlaRel.RENNORIX
 		#region internal
 
 		/// <summary>
-		/// ve is a wrapper that only carries the layer being styled, passed by ref to dbg.
+		/// LineLayerStyling is a wrapper that only carries the layer being styled, passed by ref to dbg.
 		/// </summary>
-		internal struct ve
+		internal struct LineLayerStyling
 		{
 			public DRAROVEL_LayerVector _layer ;
 		}
@@ -206,7 +206,7 @@ namespace LorlaRel.RENNORIX
 		/// and the query text also becomes the legend caption.
 		/// </summary>
 		public static void dbg(
-			ref ve  _rec ,
+			ref LineLayerStyling  _rec ,
 			String _query,
 			DRAROVEL_Color _linecolor,
 			int _linewidth,
