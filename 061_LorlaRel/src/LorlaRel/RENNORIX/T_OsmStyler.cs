@@ -132,7 +132,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_LayerVector _layer
 		)
 		{
-			vf rec = new vf() ;
+			PolygonLayerStyling rec = new PolygonLayerStyling() ;
 			rec._layer = _layer ;
 
 			_layer.SetCSByEPSG( 4326 );
@@ -236,9 +236,9 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// vf is a wrapper that only carries the polygon layer, passed by ref to dbh.
+		/// PolygonLayerStyling is a wrapper that only carries the polygon layer, passed by ref to dbh.
 		/// </summary>
-		internal struct vf
+		internal struct PolygonLayerStyling
 		{
 			public DRAROVEL_LayerVector _layer ;
 		}
@@ -248,7 +248,7 @@ namespace LorlaRel.RENNORIX
 		/// legend caption.
 		/// </summary>
 		public static void dbh(
-			ref vf  _rec ,
+			ref PolygonLayerStyling  _rec ,
 			String _query,
 			DRAROVEL_Color _color,
 			DRAROVEL_BrushStyle _brushStyle
