@@ -32,7 +32,7 @@ namespace LorlaRel.RENNORIX
 		public T_Projcs Projcs;
 
 		// qualifier
-		internal struct hw
+		internal struct WktParameterName
 		{
 			public string name;
 		}
@@ -1254,7 +1254,7 @@ namespace LorlaRel.RENNORIX
 
 			// Holds the parameter name until the section ends, so the name-to-field mapping runs
 			// once per PARAMETER section.
-			var tmq = default(hw);
+			var tmq = default(WktParameterName);
 
 			T_Parser __context = this;
 			// If the section carries no number, val stays 0 and the matched parameter is set to 0,
@@ -1621,7 +1621,7 @@ namespace LorlaRel.RENNORIX
 		/// Case-insensitive name comparison, so "central_meridian" and "CENTRAL_MERIDIAN" both
 		/// match "Central_Meridian".
 		/// </summary>
-		public static bool bdf(ref hw a, string _txt)
+		public static bool bdf(ref WktParameterName a, string _txt)
 		{
 			bool result = SysUtils.CompareText(a.name, _txt) == 0;
 			return result;
