@@ -109,7 +109,7 @@ namespace LorlaRel.RENNORIX
             return _result;
         }
 
-        internal struct wt {
+        internal struct SdeCacheScope {
             public int _scopeFactor;
             public Point _scopePos;
             public int _scopeBand;
@@ -118,7 +118,7 @@ namespace LorlaRel.RENNORIX
 
         public bool Update(int _scopeFactor, Point _scopePos, int _scopeBand)
         {
-                    wt a;
+                    SdeCacheScope a;
                     a._scopeFactor = _scopeFactor;
                     a._scopePos = _scopePos;
                     a._scopeBand = _scopeBand;
@@ -171,7 +171,7 @@ namespace LorlaRel.RENNORIX
     /// Copies the key and the current cell values of the band into the item. Grid layers are
     /// written as 4-byte singles, row by row.
     /// </summary>
-    public static void dld ( ref T_SDECacheList.wt a, T_SDECacheItem itm )
+    public static void dld ( ref T_SDECacheList.SdeCacheScope a, T_SDECacheItem itm )
     {
                 itm.ScopeFactor = a._scopeFactor;
                 itm.ScopePos.X = a._scopePos.X;
