@@ -45,7 +45,7 @@ namespace LorlaRel.RENNORIX
 		internal LorlaRel.RTL.TStringList oDescribeCovMethods;
 		internal LorlaRel.RENNORIX.DRAROVEL_TemplateProducerEvent FOnPassword;
 		#region
-		internal struct sh
+		internal struct WcsUrlParts
 		{
 			public System.String query;
 			public System.String strpath;
@@ -85,7 +85,7 @@ namespace LorlaRel.RENNORIX
 		}
 		internal System.String formUrl( System.String _query, System.String _path )
 		{
-			T_WCSCapabilities.sh r;
+			T_WCSCapabilities.WcsUrlParts r;
 			System.String result;
 			result = "";
 			if ( RTL.__Global.IsStringEmpty( _path ) ) {
@@ -1234,7 +1234,7 @@ namespace LorlaRel.RENNORIX
 		/// both strings from their parameter lists. Nothing changes when either the query or the
 		/// path's query part is empty.
 		/// </summary>
-		public static void css( ref T_WCSCapabilities.sh a )
+		public static void css( ref T_WCSCapabilities.WcsUrlParts a )
 		{
 			if ( RTL.__Global.IsStringEmpty( a.query ) ) {
 				return ;
