@@ -86,7 +86,7 @@ namespace LorlaRel.RENNORIX
 
 		internal String formUrl(String _query, String _path)
 		{
-			sk prm = new sk();
+			WmsUrlParts prm = new WmsUrlParts();
 			int pos  ;
 
 			String res = default( String );
@@ -1255,7 +1255,7 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 
-		internal struct sk {
+		internal struct WmsUrlParts {
 			public String query;
 			public String strpath ;
 		}
@@ -1265,7 +1265,7 @@ namespace LorlaRel.RENNORIX
 		/// with query "Y=3" leaves strpath "a?X=1" and query "Y=3". The path is rebuilt from
 		/// URLGetPath plus the remaining pairs, and nothing changes when either query is empty.
 		/// </summary>
-		public static void csw( ref sk prm) {if (LorlaRel.RTL.__Global.IsStringEmpty(prm.query)) return;
+		public static void csw( ref WmsUrlParts prm) {if (LorlaRel.RTL.__Global.IsStringEmpty(prm.query)) return;
 TStringList p1 = null ;
 TStringList q1 = null ;
 try {
