@@ -186,7 +186,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_FieldType tp;
 
             string value = _value;
-            __Global.zh frame = new __Global.zh() ;
+            __Global.DetectValueTypeState frame = new __Global.DetectValueTypeState() ;
             frame._value = value ;
 
             // empty are always strings

@@ -30,7 +30,7 @@ namespace LorlaRel.RENNORIX
     }
 
     /// <summary>Value matched against a pattern.</summary>
-    internal struct zh
+    internal struct DetectValueTypeState
     {
       public string _value ;
     }

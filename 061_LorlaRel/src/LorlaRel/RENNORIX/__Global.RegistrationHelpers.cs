@@ -65,7 +65,7 @@ namespace LorlaRel.RENNORIX
     ///    True if value matches a date pattern
     /// </returns>
     internal static bool ySp(
-      ref __Global.zh _self
+      ref __Global.DetectValueTypeState _self
     )
     {
       // The pattern accepts year-first (yyyy-mm-dd) or year-last (dd-mm-yyyy) forms, with '-', '/'
