@@ -45,7 +45,7 @@ namespace LorlaRel.RENNORIX
     }
 
     /// <summary>Text joined with ':'.</summary>
-    internal struct yD
+    internal struct LabelPositionParamText
     {
       public string res ;
     }

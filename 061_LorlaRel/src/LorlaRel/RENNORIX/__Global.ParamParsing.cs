@@ -246,7 +246,7 @@ namespace LorlaRel.RENNORIX
         {
             // Flags are written in fixed order, joined by mSq; a value with no recognised
             // flag produces an empty string, which ParamPosition reads as _default.
-            __Global.yD frame = new __Global.yD();
+            __Global.LabelPositionParamText frame = new __Global.LabelPositionParamText();
             frame.res = "";
 
             // ANY is never written back; a position set read from ANY is stored as its individual

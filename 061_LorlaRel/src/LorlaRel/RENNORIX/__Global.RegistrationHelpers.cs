@@ -183,7 +183,7 @@ namespace LorlaRel.RENNORIX
     /// <param name="_self">__Global data</param>
     /// <param name="s">string</param>
     internal static void mSq(
-      ref __Global.yD _self ,
+      ref __Global.LabelPositionParamText _self ,
       string s
     )
     {
