@@ -864,7 +864,7 @@ namespace LorlaRel.RENNORIX
         )
         {
             string s ;
-            __Global.tb frame = new __Global.tb() ;
+            __Global.FontStyleParamText frame = new __Global.FontStyleParamText() ;
 
             // A style of 0 is written as the normal keyword, never as an empty string.
             if (_value == 0)

@@ -51,7 +51,7 @@ namespace LorlaRel.RENNORIX
     }
 
     /// <summary>Text joined with ':'.</summary>
-    internal struct tb
+    internal struct FontStyleParamText
     {
       public string res ;
     }

@@ -198,7 +198,7 @@ namespace LorlaRel.RENNORIX
     /// <param name="_self">__Global data</param>
     /// <param name="text">text</param>
     internal static void fSN(
-      ref __Global.tb _self ,
+      ref __Global.FontStyleParamText _self ,
       string text
     )
     {
