@@ -57,7 +57,7 @@ namespace LorlaRel.RENNORIX
     }
 
     /// <summary>State of GisCreateLayer: extension and file name of the path.</summary>
-    internal struct jr
+    internal struct CreateLayerState
     {
       public string ext ;
       public string fname ;

@@ -42,7 +42,7 @@ namespace LorlaRel.RENNORIX
             // GisCreateLayer tries sources in a fixed order: the driver named in a project, the
             // cached driver for this extension, every registered driver in priority order, and
             // finally online services.
-            LorlaRel.RENNORIX.__Global.jr utils;
+            LorlaRel.RENNORIX.__Global.CreateLayerState utils;
             System.String drivername, newpath, layerpath, extension, lastpath;
             System.Int32 n, index_ext;
             LorlaRel.RENNORIX.DRAROVEL_RegistredLayer rl, newrl;
@@ -50,7 +50,7 @@ namespace LorlaRel.RENNORIX
             System.Type[] types;
             System.Object[] parameters;
             System.Object obj;
-            utils = new LorlaRel.RENNORIX.__Global.jr();
+            utils = new LorlaRel.RENNORIX.__Global.CreateLayerState();
             drivername = null;
             newpath = null;
             // Registration must be complete before the registry lists are read. It also guarantees

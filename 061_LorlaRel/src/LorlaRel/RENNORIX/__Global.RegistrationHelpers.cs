@@ -217,7 +217,7 @@ namespace LorlaRel.RENNORIX
     ///   True if matches
     /// </returns>
     internal static bool CST(
-      ref __Global.jr _self ,
+      ref __Global.CreateLayerState _self ,
       string ext
     )
     {
@@ -233,7 +233,7 @@ namespace LorlaRel.RENNORIX
     ///   True if path is a web address
     /// </returns>
     internal static bool xSc(
-      ref __Global.jr _self ,
+      ref __Global.CreateLayerState _self ,
       string path
     )
     {
@@ -256,7 +256,7 @@ namespace LorlaRel.RENNORIX
     ///   True if matches
     /// </returns>
     internal static bool XS1(
-      ref __Global.jr _self ,
+      ref __Global.CreateLayerState _self ,
       string extensions
     )
     {
@@ -307,7 +307,7 @@ res = ( LorlaRel.RTL.__Global.CompareText( _self.ext , tkn.Result[ _W_expr_W_idx
     ///   project layer holding the listed layers
     /// </returns>
     internal static DRAROVEL_Layer SSS(
-      ref __Global.jr _self ,
+      ref __Global.CreateLayerState _self ,
       string path
     )
     {
@@ -424,7 +424,7 @@ res = ( LorlaRel.RTL.__Global.CompareText( _self.ext , tkn.Result[ _W_expr_W_idx
     ///   path without the appended name
     /// </returns>
     internal static string MSO(
-      ref __Global.jr _self ,
+      ref __Global.CreateLayerState _self ,
       string path ,
       ref string lastName
     )
