@@ -64,7 +64,7 @@ namespace LorlaRel.RENNORIX
     }
 
     /// <summary>State of GisSupportedFiles: the mask lists being collected.</summary>
-    internal struct eK
+    internal struct SupportedFilesState
     {
       public string stmplt_lng ;
       public LorlaRel.RTL.TStringList lst_project ;

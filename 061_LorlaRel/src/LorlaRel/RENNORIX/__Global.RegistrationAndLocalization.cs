@@ -547,12 +547,12 @@ namespace LorlaRel.RENNORIX
         /// </returns>
         public static System.String GisSupportedFiles(LorlaRel.RENNORIX.DRAROVEL_FileType _mode, System.Boolean _save, System.Boolean _fileformats)
         {
-            LorlaRel.RENNORIX.__Global.eK utils;
+            LorlaRel.RENNORIX.__Global.SupportedFilesState utils;
             System.String result, stmplt;
             System.Int32 n;
-            LorlaRel.RENNORIX.__Global.eK fUtils;
+            LorlaRel.RENNORIX.__Global.SupportedFilesState fUtils;
 
-            fUtils = new LorlaRel.RENNORIX.__Global.eK();
+            fUtils = new LorlaRel.RENNORIX.__Global.SupportedFilesState();
             utils = fUtils;
             SelfRegisterLayers();
 

@@ -458,7 +458,7 @@ res = ( LorlaRel.RTL.__Global.CompareText( _self.ext , tkn.Result[ _W_expr_W_idx
     /// <param name="Extensions">layer extensions</param>
     /// <param name="def_ext">default extensions</param>
     internal static void DSX(
-      ref __Global.eK _self ,
+      ref __Global.SupportedFilesState _self ,
       DRAROVEL_FileType ftype,
       string name,
       string Extensions,
@@ -574,7 +574,7 @@ res = ( LorlaRel.RTL.__Global.CompareText( _self.ext , tkn.Result[ _W_expr_W_idx
     /// <param name="list">string list for extensions</param>
     /// <param name="str">extension to add</param>
     internal static void pSR(
-      ref __Global.eK _self ,
+      ref __Global.SupportedFilesState _self ,
       RTL.TStringList list ,
       string str
     )
@@ -605,7 +605,7 @@ res = ( LorlaRel.RTL.__Global.CompareText( _self.ext , tkn.Result[ _W_expr_W_idx
     ///   starting with '.' will be prefixed by '*'
     /// </param>
     internal static string xSP(
-      ref __Global.eK _self ,
+      ref __Global.SupportedFilesState _self ,
       string str ,
       bool _default
     )
@@ -676,7 +676,7 @@ res = ( LorlaRel.RTL.__Global.CompareText( _self.ext , tkn.Result[ _W_expr_W_idx
     /// <param name="Ops">what operations</param>
     /// <param name="ftype">file type list to fill</param>
     internal static void sSt(
-      ref __Global.eK _self ,
+      ref __Global.SupportedFilesState _self ,
       DRAROVEL_RegisteredLayerType _type ,
       DRAROVEL_RegisteredOperationType Ops,
       DRAROVEL_FileType ftype
