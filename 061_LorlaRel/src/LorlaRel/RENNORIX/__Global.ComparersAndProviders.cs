@@ -251,9 +251,9 @@ namespace LorlaRel.RENNORIX
         }
 
         /// <summary>
-        /// Same algorithm as the other overload, for state of type aZ.
+        /// Same algorithm as the other overload, for state of type IndexedChartDrawState.
         /// </summary>
-        internal static void DrawPieSlice(ref __Global.aZ dv, int i)
+        internal static void DrawPieSlice(ref __Global.IndexedChartDrawState dv, int i)
         {
             Point p;
             double a, sinA, cosA;

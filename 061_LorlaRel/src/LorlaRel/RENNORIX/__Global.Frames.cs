@@ -104,7 +104,7 @@ namespace LorlaRel.RENNORIX
     }
 
     /// <summary>State of the chart drawing (pie slices and bars), with the current value index.</summary>
-    internal struct aZ
+    internal struct IndexedChartDrawState
     {
       public DRAROVEL_RendererAbstract _canvas ;
       public double[] _values ;

@@ -21,7 +21,7 @@ namespace LorlaRel.RENNORIX
         /// Same geometry as the polygon variant, drawn as one rectangle from the top edge down to
         /// pt_start.Y.
         /// </summary>
-        internal static void DrawBarAsRectangle(ref __Global.aZ frame, int valueIndex, int barIndex) { int height = (int)LorlaRel.RTL.__Global.RoundS(frame._values[frame.i] / frame.minmax * frame._size); int left = frame.pt_start.X + barIndex * (frame.bar_width + frame.bar_gap); int right; int bottom = frame.pt_start.Y; right = left + frame.bar_width; int top = bottom - height; frame._canvas.CanvasDrawRectangle(LorlaRel.RTL.__Global.Rect(left, top, right, bottom)); }
+        internal static void DrawBarAsRectangle(ref __Global.IndexedChartDrawState frame, int valueIndex, int barIndex) { int height = (int)LorlaRel.RTL.__Global.RoundS(frame._values[frame.i] / frame.minmax * frame._size); int left = frame.pt_start.X + barIndex * (frame.bar_width + frame.bar_gap); int right; int bottom = frame.pt_start.Y; right = left + frame.bar_width; int top = bottom - height; frame._canvas.CanvasDrawRectangle(LorlaRel.RTL.__Global.Rect(left, top, right, bottom)); }
         /// <summary>
         /// A name is valid in one of three forms: it starts with a double quote and is the same
         /// text up to the next double quote, it starts with '[' and is the same text up to the next
