@@ -122,7 +122,7 @@ namespace LorlaRel.RENNORIX
     }
 
     /// <summary>State of the token replacer of an SQL command.</summary>
-    internal struct ua
+    internal struct SqlTokenReplaceState
     {
       public string _command ;
       public int query_pos ;

@@ -15,7 +15,7 @@ namespace LorlaRel.RENNORIX
 			public static string ReplaceSQLToken(string _command, string _token_src, string _token_dst)
 			{
 				string result = "";
-				var _SqlSupport = new __Global.ua();
+				var _SqlSupport = new __Global.SqlTokenReplaceState();
 				_SqlSupport._command = _command;
 				_SqlSupport._token_src = _token_src;
 				_SqlSupport._token_dst = _token_dst;

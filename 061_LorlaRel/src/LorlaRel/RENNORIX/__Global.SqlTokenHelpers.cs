@@ -29,17 +29,17 @@ namespace LorlaRel.RENNORIX
         /// first character must already be in frame.c.
         /// </summary>
         internal static bool IsValidFieldName(ref __Global.Su frame) { int i, last; bool result; if (frame.c == '"') { frame.tmp = new string(frame.c, 1); last = LorlaRel.RTL.__Global.StringLast(frame.tmpname); i = 1; if (i <= last) { last++; do { frame.c = frame.tmpname[i]; frame.tmp = frame.tmp + new string(frame.c, 1); if (frame.c == '"') { break; } i++; } while (i != last); } result = frame.tmp == frame.tmpname; return result; } else if (frame.c == '[') { frame.tmp = new string(frame.c, 1); last = LorlaRel.RTL.__Global.StringLast(frame.tmpname); i = 1; if (i <= last) { last++; do { frame.c = frame.tmpname[i]; frame.tmp = frame.tmp + new string(frame.c, 1); if (frame.c == ']') { break; } i++; } while (i != last); } result = frame.tmp == frame.tmpname; return result; } last = LorlaRel.RTL.__Global.StringLast(frame.tmpname); i = 0; if (i <= last) { last++; do { frame.c = frame.tmpname[i]; if (!(frame.c <= 127) || !InCharSet(frame.c, new string[] { new string('.', 1), "AZ", "az", GDF_RELDEFREC, new string('_', 1), new string('@', 1), new string('$', 1), new string('#', 1) })) { result = false; return result; } i++; } while (i != last); } result = true; return result; }
-        internal static void ReplaceAppend(ref __Global.ua frame, string text) { frame.res.Append(text); }
+        internal static void ReplaceAppend(ref __Global.SqlTokenReplaceState frame, string text) { frame.res.Append(text); }
         /// <summary>
         /// The scanner is at the end once query_pos has passed the last index of _command. Peek and
         /// Next must not be called at the end.
         /// </summary>
-        internal static bool ReplaceIsEnd(ref __Global.ua frame) { bool result = frame.query_pos > LorlaRel.RTL.__Global.StringLast(frame._command); return result; }
-        internal static char ReplacePeek(ref __Global.ua frame) { char result = frame._command[frame.query_pos]; return result; }
-        internal static char ReplaceNext(ref __Global.ua frame) { char result = ReplacePeek(ref frame); frame.query_pos = frame.query_pos + 1; return result; }
-        internal static void ReplaceCopyChar(ref __Global.ua frame) { ReplaceAppend(ref frame, new string(ReplaceNext(ref frame), 1)); }
+        internal static bool ReplaceIsEnd(ref __Global.SqlTokenReplaceState frame) { bool result = frame.query_pos > LorlaRel.RTL.__Global.StringLast(frame._command); return result; }
+        internal static char ReplacePeek(ref __Global.SqlTokenReplaceState frame) { char result = frame._command[frame.query_pos]; return result; }
+        internal static char ReplaceNext(ref __Global.SqlTokenReplaceState frame) { char result = ReplacePeek(ref frame); frame.query_pos = frame.query_pos + 1; return result; }
+        internal static void ReplaceCopyChar(ref __Global.SqlTokenReplaceState frame) { ReplaceAppend(ref frame, new string(ReplaceNext(ref frame), 1)); }
 
-        internal static void ReplaceIdentifier(ref __Global.ua frame)
+        internal static void ReplaceIdentifier(ref __Global.SqlTokenReplaceState frame)
         {
             char chr; System.Text.StringBuilder name = new System.Text.StringBuilder();
             try
@@ -112,7 +112,7 @@ namespace LorlaRel.RENNORIX
         /// at the first character that does not fit. For example "1.5e-3x" copies "1.5e-3" and
         /// leaves "x".
         /// </summary>
-        internal static void ReplaceNumber(ref __Global.ua frame)
+        internal static void ReplaceNumber(ref __Global.SqlTokenReplaceState frame)
         {
             char chr; int state = 0;
             while (!ReplaceIsEnd(ref frame))
@@ -176,7 +176,7 @@ namespace LorlaRel.RENNORIX
         /// Copies a single-quoted literal including both quotes; a doubled quote is kept as two
         /// characters and the literal continues.
         /// </summary>
-        internal static void ReplaceString(ref __Global.ua frame)
+        internal static void ReplaceString(ref __Global.SqlTokenReplaceState frame)
         {
             ReplaceAppend(ref frame, new string(ReplaceNext(ref frame), 1));
             while (!ReplaceIsEnd(ref frame))
@@ -198,7 +198,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Copies a run of operator characters such as "&lt;=" or "&lt;&gt;" as one piece.
         /// </summary>
-        internal static void ReplaceOperator(ref __Global.ua frame)
+        internal static void ReplaceOperator(ref __Global.SqlTokenReplaceState frame)
         {
             System.Text.StringBuilder op = new System.Text.StringBuilder();
             try
@@ -226,7 +226,7 @@ namespace LorlaRel.RENNORIX
             }
         }
 
-        internal static void ReplaceCopySymbol(ref __Global.ua frame) { ReplaceAppend(ref frame, new string(ReplaceNext(ref frame), 1)); }
+        internal static void ReplaceCopySymbol(ref __Global.SqlTokenReplaceState frame) { ReplaceAppend(ref frame, new string(ReplaceNext(ref frame), 1)); }
         internal static void MacroAppend(ref __Global.R8 frame, string text) { frame.res.Append(text); }
         internal static bool MacroIsEnd(ref __Global.R8 frame) { bool result = frame.query_pos > LorlaRel.RTL.__Global.StringLast(frame._command); return result; }
         internal static char MacroPeek(ref __Global.R8 frame) { char result = frame._command[frame.query_pos]; return result; }
