@@ -150,7 +150,7 @@ namespace LorlaRel.RENNORIX
     }
 
     /// <summary>State of the token search in an SQL command.</summary>
-    internal struct tE
+    internal struct SqlTokenSearchState
     {
       public string _command ;
       public int query_pos ;

@@ -162,7 +162,7 @@ namespace LorlaRel.RENNORIX
 			public static bool TestSQLTokens(string _command, string _tokens)
 			{
 				bool result = false;
-				var _SqlSupport = new __Global.tE();
+				var _SqlSupport = new __Global.SqlTokenSearchState();
 				_SqlSupport._command = _command;
 				{ // var block
 					_SqlSupport.res = false;

@@ -639,17 +639,17 @@ namespace LorlaRel.RENNORIX
         }
 
         internal static void MacroCopySymbol(ref __Global.R8 frame) { MacroAppend(ref frame, new string(MacroNext(ref frame), 1)); }
-        internal static void SearchAppend(ref __Global.tE frame, string text) { }
-        internal static bool SearchIsEnd(ref __Global.tE frame) { bool result = frame.query_pos > LorlaRel.RTL.__Global.StringLast(frame._command); return result; }
-        internal static char SearchPeek(ref __Global.tE frame) { char result = frame._command[frame.query_pos]; return result; }
-        internal static char SearchNext(ref __Global.tE frame) { char result = SearchPeek(ref frame); frame.query_pos = frame.query_pos + 1; return result; }
-        internal static void SearchCopyChar(ref __Global.tE frame) { SearchAppend(ref frame, new string(SearchNext(ref frame), 1)); }
+        internal static void SearchAppend(ref __Global.SqlTokenSearchState frame, string text) { }
+        internal static bool SearchIsEnd(ref __Global.SqlTokenSearchState frame) { bool result = frame.query_pos > LorlaRel.RTL.__Global.StringLast(frame._command); return result; }
+        internal static char SearchPeek(ref __Global.SqlTokenSearchState frame) { char result = frame._command[frame.query_pos]; return result; }
+        internal static char SearchNext(ref __Global.SqlTokenSearchState frame) { char result = SearchPeek(ref frame); frame.query_pos = frame.query_pos + 1; return result; }
+        internal static void SearchCopyChar(ref __Global.SqlTokenSearchState frame) { SearchAppend(ref frame, new string(SearchNext(ref frame), 1)); }
 
         /// <summary>
         /// Quoted and bracketed names are skipped without matching; only bare names are compared
         /// with the search list.
         /// </summary>
-        internal static void SearchIdentifier(ref __Global.tE frame)
+        internal static void SearchIdentifier(ref __Global.SqlTokenSearchState frame)
         {
             char chr; System.Text.StringBuilder name = new System.Text.StringBuilder();
             try
@@ -704,7 +704,7 @@ namespace LorlaRel.RENNORIX
             }
         }
 
-        internal static void SearchNumber(ref __Global.tE frame)
+        internal static void SearchNumber(ref __Global.SqlTokenSearchState frame)
         {
             char chr; int state = 0;
             while (!SearchIsEnd(ref frame))
@@ -762,7 +762,7 @@ namespace LorlaRel.RENNORIX
             }
         }
 
-        internal static void SearchString(ref __Global.tE frame)
+        internal static void SearchString(ref __Global.SqlTokenSearchState frame)
         {
             SearchAppend(ref frame, new string(SearchNext(ref frame), 1));
             while (!SearchIsEnd(ref frame))
@@ -785,7 +785,7 @@ namespace LorlaRel.RENNORIX
             }
         }
 
-        internal static void SearchOperator(ref __Global.tE frame)
+        internal static void SearchOperator(ref __Global.SqlTokenSearchState frame)
         {
             System.Text.StringBuilder op = new System.Text.StringBuilder();
             try
@@ -813,7 +813,7 @@ namespace LorlaRel.RENNORIX
             }
         }
 
-        internal static void SearchCopySymbol(ref __Global.tE frame) { SearchAppend(ref frame, new string(SearchNext(ref frame), 1)); }
+        internal static void SearchCopySymbol(ref __Global.SqlTokenSearchState frame) { SearchAppend(ref frame, new string(SearchNext(ref frame), 1)); }
         internal static bool IsExtension(ref __Global.gL frame, string ext) { bool result = LorlaRel.RTL.__Global.CompareText(frame.ext, ext) == 0; return result; }
         internal static bool IsDialect(ref __Global.T9 frame, string dialect) { bool result = LorlaRel.RTL.__Global.CompareText(frame._dialect, dialect) == 0; return result; }
         /// <summary>
