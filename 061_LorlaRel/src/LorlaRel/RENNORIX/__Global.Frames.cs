@@ -168,7 +168,7 @@ namespace LorlaRel.RENNORIX
     }
 
     /// <summary>Extension compared by name.</summary>
-    internal struct gL
+    internal struct SqlPathExtension
     {
       public string ext ;
     }

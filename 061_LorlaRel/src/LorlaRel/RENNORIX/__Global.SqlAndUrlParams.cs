@@ -249,7 +249,7 @@ namespace LorlaRel.RENNORIX
 			public static int ReadSQLParamsFromPath(string _path, TStrings _lst, bool _nofile)
 			{
 				int result = 0;
-				var _Utilities = new __Global.gL();
+				var _Utilities = new __Global.SqlPathExtension();
 
 				string sPath = GisAliasList().Resolve(_path);
 				result = 0;

@@ -814,7 +814,7 @@ namespace LorlaRel.RENNORIX
         }
 
         internal static void SearchCopySymbol(ref __Global.SqlTokenSearchState frame) { SearchAppend(ref frame, new string(SearchNext(ref frame), 1)); }
-        internal static bool IsExtension(ref __Global.gL frame, string ext) { bool result = LorlaRel.RTL.__Global.CompareText(frame.ext, ext) == 0; return result; }
+        internal static bool IsExtension(ref __Global.SqlPathExtension frame, string ext) { bool result = LorlaRel.RTL.__Global.CompareText(frame.ext, ext) == 0; return result; }
         internal static bool IsDialect(ref __Global.T9 frame, string dialect) { bool result = LorlaRel.RTL.__Global.CompareText(frame._dialect, dialect) == 0; return result; }
         /// <summary>
         /// True only when the text occurs at position zero of the content, compared without regard
