@@ -38,7 +38,7 @@ namespace LorlaRel.RENNORIX {
 	  internal void readBuffer(
 			  ) {
 				DRAROVEL_LayerArcGISFS l = this;
-				bir m = default(bir) ;
+				FeatureServiceLoadState m = default(FeatureServiceLoadState) ;
 				m.th = this ;
 				buffer = null ;
 				bufferSize = 0 ;
@@ -568,11 +568,11 @@ namespace LorlaRel.RENNORIX {
 		}
 		#endregion
 
-	  internal struct bir {
+	  internal struct FeatureServiceLoadState {
 		public DRAROVEL_LayerArcGISFS th ;
 		public System.IO.Stream oStream ;
 	  }
-	  internal static void loadStream( ref bir m, System.IO.Stream s ) {
+	  internal static void loadStream( ref FeatureServiceLoadState m, System.IO.Stream s ) {
 			// Every call replaces the layer buffer; readBuffer then derives bufferSize from its
 			// length, so the two stay in step only if loadStream is the sole writer.
 			m.th.buffer = new byte[2];
