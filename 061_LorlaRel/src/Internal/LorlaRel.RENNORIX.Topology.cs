@@ -767,12 +767,12 @@ namespace Internal
         internal bool iptI()
         {
 
-            ddu kq;
+            PartSplitState kq;
             int currentpart;
             TopologyPart kupa;
-            ddu temp0;
+            PartSplitState temp0;
 
-            temp0 = new ddu();
+            temp0 = new PartSplitState();
 
             kq = temp0;
             kq.kq = this;
@@ -2338,7 +2338,7 @@ namespace Internal
         /// <summary>
         /// Cut off the loop marked by a self-intersection into a new part.
         /// </summary>
-        internal static TopologyPart Aptv( ref TopologyShape.ddu _d, int _currentpart )
+        internal static TopologyPart Aptv( ref TopologyShape.PartSplitState _d, int _currentpart )
         {
             // Cuts the loop between a marked vertex and its tprR partner out of the part and into
             // a new part. The relinking and the area split below depend on Wpts having just marked
@@ -2492,7 +2492,7 @@ namespace Internal
         /// <summary>
         /// Find a self-intersection of a part and mark it with linked vertices.
         /// </summary>
-        internal static bool Wpts( ref TopologyShape.ddu _d, int _currentpart )
+        internal static bool Wpts( ref TopologyShape.PartSplitState _d, int _currentpart )
         {
             // Scans segment pairs of one part for the first self-crossing. Both crossing positions
             // are marked with MprS and linked through tprR, and the method returns at once, so the
@@ -2955,7 +2955,7 @@ namespace Internal
        /// <summary>
        /// Internal structures
        /// </summary>
-        internal struct ddu
+        internal struct PartSplitState
         {
             public TopologyShape kq;
             public TopologyVertex vertex;
