@@ -943,10 +943,10 @@ namespace Internal
            Boolean     _calculateCnt
        )
        {
-            TopologyShape.xda temp0;
+            TopologyShape.PolygonBuildState temp0;
             DRAROVEL_Shape shape;
 
-            temp0 = new TopologyShape.xda();
+            temp0 = new TopologyShape.PolygonBuildState();
 
             var esq = temp0;
             esq.kr = this;
@@ -2768,7 +2768,7 @@ namespace Internal
             return result;
         }
 
-        internal static void Fptg( ref TopologyShape.xda _d )
+        internal static void Fptg( ref TopologyShape.PolygonBuildState _d )
         {
 
             // Appends a polygon vertex, links it after the previous one and grows the part's
@@ -2811,7 +2811,7 @@ namespace Internal
         /// <summary>
         /// Closes the ring built by Fptg and stores it as a part, unless its area is below LptX.
         /// </summary>
-        internal static void vptU( ref TopologyShape.xda _d )
+        internal static void vptU( ref TopologyShape.PolygonBuildState _d )
         {
             _d.vertex = _d.kr.ppod.mpoB[ _d.kr.ppod.mpoB.Count - 1 ];
             _d.firstvertex.Bprd = _d.vertex;
@@ -2984,7 +2984,7 @@ namespace Internal
             public TopologyVertex prevvertex;
         }
 
-        internal struct xda
+        internal struct PolygonBuildState
         {
             public TopologyVertex vertex;
             public DRAROVEL_Point curpoint2;
