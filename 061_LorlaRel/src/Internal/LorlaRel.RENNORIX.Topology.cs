@@ -1198,11 +1198,11 @@ namespace Internal
             bool _calculateCnt
         )
         {
-            TopologyShape.od8 eskt;
+            TopologyShape.LineBuildState eskt;
 
-            TopologyShape.od8 temp0;
+            TopologyShape.LineBuildState temp0;
 
-            temp0 = new TopologyShape.od8();
+            temp0 = new TopologyShape.LineBuildState();
             eskt = temp0;
             eskt.kt = this;
             epo4 = null;
@@ -2861,7 +2861,7 @@ namespace Internal
         /// once two vertices exist, to the one before it. Skipping near-returns to the previous
         /// point prevents back-and-forth spikes.
         /// </summary>
-        internal static void upt0( ref TopologyShape.od8 _d )
+        internal static void upt0( ref TopologyShape.LineBuildState _d )
         {
             _d.curpoint3 = _d.ncurpoint3;
 
@@ -2961,7 +2961,7 @@ namespace Internal
             public TopologyVertex vertex;
         }
 
-        internal struct od8
+        internal struct LineBuildState
         {
             public DRAROVEL_Point3D curpoint3;
             public DRAROVEL_Point3D ncurpoint3;
