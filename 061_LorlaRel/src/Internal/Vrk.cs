@@ -67,7 +67,7 @@ namespace Internal
     // <summary>
     // This class is a primitive metadata class
     // </summary>
-    internal class dr7 : VpfFileHeader
+    internal class VpfPrimitiveHeader : VpfFileHeader
 	{
 		private int primitiveCount      ; 
 		private double xMin      ; 
@@ -76,7 +76,7 @@ namespace Internal
 		private double yMax      ; 
 		private int nodeCount      ; 
 
-		public dr7(int _primitiveCount, double _xMin, double _yMin, double _xMax, double _yMax, int _nodeCount)
+		public VpfPrimitiveHeader(int _primitiveCount, double _xMin, double _yMin, double _xMax, double _yMax, int _nodeCount)
 		{
 			this.primitiveCount = _primitiveCount;
 			this.xMin = _xMin;
@@ -358,7 +358,7 @@ namespace Internal
 			yMax = self.jVOl();
 			nodeCount = self.DVOx();
 
-			result = new dr7(primitiveCount, xMin, yMin, xMax, yMax, nodeCount);
+			result = new VpfPrimitiveHeader(primitiveCount, xMin, yMin, xMax, yMax, nodeCount);
 			return result;
 		}
 		public Drm(
