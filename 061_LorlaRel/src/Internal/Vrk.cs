@@ -392,7 +392,7 @@ namespace Internal
 	}
 
 	//! <exclude/>
-	internal class  ar2
+	internal class  TiffTagTemplate
 	{
        public DRAROVEL_FileTIFF_Tag[] LVOO;
 		internal void HVOS()
@@ -517,7 +517,7 @@ namespace Internal
 			LVOO[28].Count = (uint)7;
 			LVOO[28].Value = (uint)2;
 		}
-		public ar2()
+		public TiffTagTemplate()
 		{
 			// The array must hold 29 entries, because HVOS writes indexes 0 through 28.
 			LVOO = new DRAROVEL_FileTIFF_Tag[29];

@@ -317,7 +317,7 @@ namespace LorlaRel.RENNORIX {
         state.tiff_ta = null;
         if( FWriting )
         {
-          state.tiff_ta = new global::Internal.ar2() ;
+          state.tiff_ta = new global::Internal.TiffTagTemplate() ;
           state.tagsarrIdx = 0;
           // Table entries 0 to 11 are written for every format. Optional tags are appended after
           // them only when used.
@@ -580,7 +580,7 @@ namespace LorlaRel.RENNORIX {
       } finally {
         object obj = state.tiff_ta;
         LorlaRel.RTL.__Global.FreeObject( ref obj );
-        state.tiff_ta = (global::Internal.ar2)obj;
+        state.tiff_ta = (global::Internal.TiffTagTemplate)obj;
         obj = fileStream;
         LorlaRel.RTL.__Global.FreeObject( ref obj );
         fileStream = (DRAROVEL_FileStream)obj;
@@ -605,7 +605,7 @@ namespace LorlaRel.RENNORIX {
         }
         obj = state.tiff_ta;
         LorlaRel.RTL.__Global.FreeObject( ref obj );
-        state.tiff_ta = (global::Internal.ar2)obj;
+        state.tiff_ta = (global::Internal.TiffTagTemplate)obj;
 
         base.doDestroy();
       }
@@ -1071,7 +1071,7 @@ namespace LorlaRel.RENNORIX {
     /// </summary>
     internal struct TagState
     {
-      public global::Internal.ar2 tiff_ta;
+      public global::Internal.TiffTagTemplate tiff_ta;
       public ushort tagsarrIdx;
       public int[] tagsarr;
       public DRAROVEL_FileTIFF owner;
