@@ -44,7 +44,7 @@ namespace Internal
         }
 
         /// <summary>
-        /// Assumes BVNS is a DRAROVEL_ShapeMultiPoint and item is an ard record. The point data starts
+        /// Assumes BVNS is a DRAROVEL_ShapeMultiPoint and item is a TabMultiPointObject record. The point data starts
         /// with the centre TVN1, so Validate (through VVq3) must run first to set it.
         /// </summary>
         public override void Write(mbI context,MapObjectRecord item)
@@ -54,13 +54,13 @@ namespace Internal
                 MapMultiPointRecord self =this ;
                 Point pt ,
                       labelPt = new Point();
-                ard rec ;
+                TabMultiPointObject rec ;
                 DRAROVEL_ShapeMultiPoint shape ;
                 pbx buffer ;
                 bool compressed ;
                 DRAROVEL_Point point ,
                            firstPoint = new LorlaRel.RENNORIX.DRAROVEL_Point();
-                rec = (object)item as ard;
+                rec = (object)item as TabMultiPointObject;
                 shape = (object)BVNS as DRAROVEL_ShapeMultiPoint;
                 rec.qV1Z = shape.GetNumPoints();
                 compressed = item.KVV2 ();

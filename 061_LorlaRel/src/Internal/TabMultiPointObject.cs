@@ -6,7 +6,7 @@ namespace Internal
     /// Drawing record whose coordinates are written either as 16-bit offsets from UV1h or as full
     /// 32-bit values, chosen by KVV2().
     /// </summary>
-    internal class ard : TabDataObject
+    internal class TabMultiPointObject : TabDataObject
     {
         public int qV1Z;
 
@@ -20,7 +20,7 @@ namespace Internal
 
         public override void bKCE(Tb5 writer)
         {
-            ard record = this;
+            TabMultiPointObject record = this;
             // The base part is written first so readers see the shared header before this record's
             // fields.
             record.hVVD(writer);
@@ -66,10 +66,10 @@ namespace Internal
 
         public override MapObjectRecord.MetaClass GetMetaClass()
         {
-            return ard.MetaClass.Instance;
+            return TabMultiPointObject.MetaClass.Instance;
         }
 
-        public ard()
+        public TabMultiPointObject()
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
@@ -77,7 +77,7 @@ namespace Internal
 
         public new class MetaClass : TabDataObject.MetaClass
         {
-            public static readonly ard.MetaClass Instance;
+            public static readonly TabMultiPointObject.MetaClass Instance;
 
             protected internal MetaClass()
             {
@@ -89,17 +89,17 @@ namespace Internal
             {
                 avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
                 cc6.VTki();
-                Instance = new ard.MetaClass();
+                Instance = new TabMultiPointObject.MetaClass();
             }
 
             public override Type ActualType()
             {
-                return typeof(ard);
+                return typeof(TabMultiPointObject);
             }
 
             public override object @new()
             {
-                return new ard();
+                return new TabMultiPointObject();
             }
         }
     }
