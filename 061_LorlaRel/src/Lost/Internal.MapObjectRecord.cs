@@ -1,6 +1,6 @@
 // Stands in for the lost base of the MapInfo .MAP object records (part of the lost .MAP writer).
 // Written from its callers (the record writers Jbt, MapMultiPointRecord, MapPointRecord, sb0, zbj and the records of
-// ctabbase_codec.pas.cs, TabMultiPointObject and yrh).
+// ctabbase_codec.pas.cs, TabMultiPointObject and TabNoneObject).
 //
 // A record holds one object of the .MAP file: its type code, its id and its box in the file's
 // integer coordinates; each subclass writes its own fields into an object block (Tb5) after the

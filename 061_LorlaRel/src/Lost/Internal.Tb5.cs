@@ -1,5 +1,5 @@
 // Stands in for the lost object block of the MapInfo .MAP file (part of the lost .MAP writer).
-// Written from its callers (the object records of ctabbase_codec.pas.cs, TabMultiPointObject and yrh).
+// Written from its callers (the object records of ctabbase_codec.pas.cs, TabMultiPointObject and TabNoneObject).
 //
 // The records write their fields into it through the raw block members (Kbf) and the two
 // coordinate members below. No form of the object block stands in the tree (its readable name

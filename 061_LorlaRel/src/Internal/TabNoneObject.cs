@@ -5,7 +5,7 @@ namespace Internal
     /// <summary>
     /// Placeholder record that writes nothing, so it adds no bytes to the output.
     /// </summary>
-    internal class yrh : MapObjectRecord
+    internal class TabNoneObject : MapObjectRecord
     {
         /// <summary>
         /// Left empty on purpose; a reader expects no fields for this type.
@@ -16,10 +16,10 @@ namespace Internal
 
         public override MapObjectRecord.MetaClass GetMetaClass()
         {
-            return yrh.MetaClass.Instance;
+            return TabNoneObject.MetaClass.Instance;
         }
 
-        public yrh()
+        public TabNoneObject()
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
@@ -27,7 +27,7 @@ namespace Internal
 
         public new class MetaClass : MapObjectRecord.MetaClass
         {
-            public static readonly yrh.MetaClass Instance;
+            public static readonly TabNoneObject.MetaClass Instance;
 
             protected internal MetaClass()
             {
@@ -41,17 +41,17 @@ namespace Internal
                 cc6.VTki();
                 // A single shared instance is created once when the type is first used and
                 // returned by GetMetaClass.
-                Instance = new yrh.MetaClass();
+                Instance = new TabNoneObject.MetaClass();
             }
 
             public override Type ActualType()
             {
-                return typeof(yrh);
+                return typeof(TabNoneObject);
             }
 
             public override object @new()
             {
-                return new yrh();
+                return new TabNoneObject();
             }
         }
     }
