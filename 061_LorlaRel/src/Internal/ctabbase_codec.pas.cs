@@ -388,7 +388,7 @@ namespace Internal
 						if (labelAsPoint)
 							record = new MapPointRecord();
 						else if (!LorlaRel.RTL.__Global.IsStringEmpty(shape.GetLabel()))
-							record = new sb0();
+							record = new MapTextRecord();
 						else
 							record = new MapPointRecord();
 						break;
@@ -424,11 +424,11 @@ namespace Internal
 						record.dVN5(shape.Params.Marker.Color); // Symbol Color
 
 						// This test must match the one that chose the record class above, because
-						// the cast to sb0 is valid only when that class was created.
+						// the cast to MapTextRecord is valid only when that class was created.
 						if ((shape.ShapeType == DRAROVEL_ShapeType.Point) && (!labelAsPoint) && (!LorlaRel.RTL.__Global.IsStringEmpty(shape.GetLabel())))
 						{
 							record.LVqe(shape.Params.Marker.Color);
-							(record as sb0).XVNL( // TObjGenericText.SetTextDef
+							(record as MapTextRecord).XVNL( // TObjGenericText.SetTextDef
 								LorlaRel.RTL.__Global.RadToDeg(shape.Layer.Params.Labels.Rotate), 0d, 0d,
 								shape.Layer.Params.Labels.FontColor, shape.Layer.Params.Labels.Color, -1, -1, -1,
 								shape); // Font Params

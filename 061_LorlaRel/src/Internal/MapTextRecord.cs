@@ -32,7 +32,7 @@ namespace Internal
     /// height and YVNd the width, all in map units. UVNy is the cached anchor point, and dVNG is
     /// true once that anchor is set.
     /// </summary>
-    internal class sb0 : Jbt
+    internal class MapTextRecord : Jbt
     {
         protected byte[] FVN6 ;
         protected double HVNu ;
@@ -44,7 +44,7 @@ namespace Internal
         protected DRAROVEL_Color qVNE ;
         protected short OVNY ;
         protected short RVNI ;
-        public sb0 ()
+        public MapTextRecord ()
             : base()
         {
             unchecked
@@ -71,7 +71,7 @@ namespace Internal
         {
             unchecked
             {
-                sb0 self =this ;
+                MapTextRecord self =this ;
                 int offset ;
                MapIntBox bounds ;
                pbx buffer = context.KVVn ;
@@ -210,7 +210,7 @@ namespace Internal
         {
             unchecked
             {
-                sb0 self =this ;
+                MapTextRecord self =this ;
                 double sinAngle = 0.0,
                        cosAngle = 0.0;
                 double originX,
@@ -292,18 +292,18 @@ namespace Internal
             {
                 unchecked
                 {
-                    Instance = new sb0.MetaClass();
+                    Instance = new MapTextRecord.MetaClass();
                 }
             }
 
             public override Type ActualType()
             {
-                return typeof(sb0);
+                return typeof(MapTextRecord);
             }
 
             public override object @new()
             {
-                return new sb0();
+                return new MapTextRecord();
             }
         }
     }
