@@ -393,7 +393,7 @@ namespace Internal
 							record = new MapPointRecord();
 						break;
 					case DRAROVEL_ShapeType.Arc:
-						record = new zbj(); // TObjPolyline.Create
+						record = new MapPolylineRecord(); // TObjPolyline.Create
 						break;
 					case DRAROVEL_ShapeType.Polygon:
 					case DRAROVEL_ShapeType.MultiPatch:

@@ -1,5 +1,5 @@
-// Written from its caller (zbj.Write, the polyline record writer): the header of one section
-// (part) of a multi-section polyline, which zbj fills per part and hands to the coordinate block
+// Written from its caller (MapPolylineRecord.Write, the polyline record writer): the header of one section
+// (part) of a multi-section polyline, which MapPolylineRecord fills per part and hands to the coordinate block
 // (pbx.uVqL). Its readable form is T_Section (T_Feature.cs, out).
 namespace Internal
 {

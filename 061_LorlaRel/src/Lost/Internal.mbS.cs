@@ -1,6 +1,6 @@
 // Stands in for the lost region record writer of the MapInfo .MAP format (part of the lost .MAP
 // writer). Written from its caller (TabLayerBase.ShapeToRecord in ctabbase_codec.pas.cs, which
-// makes it for polygon and multipatch shapes, beside zbj for arcs and MapMultiPointRecord for multipoints).
+// makes it for polygon and multipatch shapes, beside MapPolylineRecord for arcs and MapMultiPointRecord for multipoints).
 //
 // Its code is lost with the writer (the readable form, T_FeatureRegion in
 // LorlaRel_RENNORIX.4.cs, stays out), so checking and writing a region raise

@@ -1,5 +1,5 @@
 // Stands in for the lost coordinate block of the MapInfo .MAP file (part of the lost .MAP
-// writer). Written from its callers (the record writers MapMultiPointRecord, MapTextRecord and zbj).
+// writer). Written from its callers (the record writers MapMultiPointRecord, MapTextRecord and MapPolylineRecord).
 //
 // The writers put the coordinates, section headers and text of a shape into it and read back
 // where the data starts and how long it is. Its readable form is T_BlockCoord

@@ -31,14 +31,14 @@ namespace Internal
     /// lines use type 8/7, and multi-part lines use 38/37, or 50/49 when the point count is over
     /// 0x7fff.
     /// </summary>
-    internal class zbj : Jbt
+    internal class MapPolylineRecord : Jbt
     {
         private bool midPointCached =default (Boolean);
         private double midPointX =default (Double);
         private double midPointY =default (Double);
         private bool smoothFlag = default (Boolean);
         private bool twoPointsAsPolyline = default (Boolean);
-        public zbj()
+        public MapPolylineRecord()
             : base()
         {
             unchecked
@@ -54,7 +54,7 @@ namespace Internal
         {
             unchecked
             {
-                zbj self =this ;
+                MapPolylineRecord self =this ;
                 tVNq = 0;
                 if (BVNS ==null )
                 {
@@ -124,7 +124,7 @@ namespace Internal
         {
             unchecked
             {
-                zbj self =this ;
+                MapPolylineRecord self =this ;
                 DRAROVEL_ShapeArc arc ;
                 pbx buffer ;
                 TabLineObject line ;
@@ -334,18 +334,18 @@ namespace Internal
             {
                 unchecked
                 {
-                    Instance = new zbj.MetaClass();
+                    Instance = new MapPolylineRecord.MetaClass();
                 }
             }
 
             public override Type ActualType()
             {
-                return typeof(zbj);
+                return typeof(MapPolylineRecord);
             }
 
             public override object @new()
             {
-                return new zbj();
+                return new MapPolylineRecord();
             }
         }
     }
