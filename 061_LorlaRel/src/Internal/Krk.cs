@@ -68,7 +68,7 @@ using System;
         internal void dVPC(
             Wre coverage
         ) {
-            grg firstLayer = coverage[0];
+            VpfFeatureType firstLayer = coverage[0];
             orM TileRefClass = firstLayer.GetFeatureClass().BVtc()[0] as orM;
 
             LorlaRel.RTL.TObjectList<object> rows = TileRefClass.ReadAll();
@@ -97,10 +97,10 @@ using System;
         /// Returns the first layer across all coverages whose name equals featureName, or null. The
         /// found flag makes the outer loop stop too.
         /// </summary>
-        internal grg bVPf(
+        internal VpfFeatureType bVPf(
             string featureName
         ) {
-            grg Result = default;
+            VpfFeatureType Result = default;
             bool found = false;
             int loopTo = coverages.Count - 1;
             for (
@@ -114,7 +114,7 @@ using System;
                     j <= loopTo1;
                     j++
                 ) {
-                    grg lyr = (coverages[i] as Wre)[j];
+                    VpfFeatureType lyr = (coverages[i] as Wre)[j];
                     if (lyr.GetId() == featureName) {
                         Result = lyr;
                         found = true;
@@ -278,7 +278,7 @@ using System;
             string featureName
         ) {
             Krk self = this;
-            grg lyr = self.bVPf(featureName);
+            VpfFeatureType lyr = self.bVPf(featureName);
             (lyr.GetFeatureClass().BVtc()[0] as orM).Rewind();
 
             mr6 Result = new mr6(lyr);

@@ -5,7 +5,7 @@ namespace Internal
     /// </summary>
     internal class Trf {
         public virtual void dKCC(
-            grg Coverage,
+            VpfFeatureType Coverage,
             VPFFeature feature
         ) {
             feature.SetFeatType(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Unknown);

@@ -7,7 +7,7 @@ using System;
     /// </summary>
     internal class Urx : Trf {
         public override void dKCC(
-            grg Coverage,
+            VpfFeatureType Coverage,
             VPFFeature feature
         ) {
             int node_id = feature.GetAttr("end_id").EVXu();

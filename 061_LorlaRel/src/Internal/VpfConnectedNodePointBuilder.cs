@@ -7,7 +7,7 @@ using System;
     /// </summary>
     internal class VpfConnectedNodePointBuilder : Trf {
         public override void dKCC(
-            grg Coverage,
+            VpfFeatureType Coverage,
             VPFFeature feature
         ) {
             int cnd_id = feature.GetAttr("cnd_id").EVXu();

@@ -7,7 +7,7 @@ using System;
     /// </summary>
     internal class VpfEdgeArcBuilder : Trf {
         public override void dKCC(
-            grg Coverage,
+            VpfFeatureType Coverage,
             VPFFeature feature
         ) {
             int edg_id = feature.GetAttr("edg_id").EVXu();

@@ -15,7 +15,7 @@ namespace Internal {
 			_record = obj as VPFFeature;
 		}
 
-		public override void dKCC(grg owner, VPFFeature feature) {
+		public override void dKCC(VpfFeatureType owner, VPFFeature feature) {
 			int faceId, nextEdge;
 			bool reversed = false;
 			string basePath, dirPath, tileId, edgePath;

@@ -8,7 +8,7 @@ using System;
     /// </summary>
     internal class VpfTextPointBuilder : Trf {
         public override void dKCC(
-            grg Coverage,
+            VpfFeatureType Coverage,
             VPFFeature feature
         ) {
             int txt_id = feature.GetAttr("txt_id").EVXu();

@@ -97,7 +97,7 @@ namespace Internal
                 last++;
                 do
                 {
-                    text = text + (featureTypes[i] as grg).Dump() + "\r\n";
+                    text = text + (featureTypes[i] as VpfFeatureType).Dump() + "\r\n";
                     i++;
                 } while (i != last);
             }
@@ -178,7 +178,7 @@ namespace Internal
             VPFFeature tblFeature;
             string attribute, tableName, typeName;
             VpfFeatureClass featureClass;
-            grg featureType;
+            VpfFeatureType featureType;
             bool isPresent;
             int last;
             object obj;
@@ -241,7 +241,7 @@ namespace Internal
                                             // rows matching no class are dropped.
                                             if (typeName == featureClass.OVtX())
                                             {
-                                                featureType = new grg(featureClass,
+                                                featureType = new VpfFeatureType(featureClass,
                                                     tblFeature);
                                                 featureTypes.Add(featureType);
                                                 break;
@@ -280,7 +280,7 @@ namespace Internal
                     do
                     {
                         featureClass = featureClasses[j] as VpfFeatureClass;
-                        featureType = new grg(featureClass);
+                        featureType = new VpfFeatureType(featureClass);
                         featureTypes.Add(featureType);
                         j++;
                     } while (j != classLast);
@@ -363,12 +363,12 @@ namespace Internal
         * @param idx Coverage FeatureType class index.
         * @return Coverage FeatureType class object or null
         */
-        protected internal grg internalFeatureType(int idx)
+        protected internal VpfFeatureType internalFeatureType(int idx)
         {
-            grg result;
+            VpfFeatureType result;
             if (idx >= 0 && idx < featureTypes.Count)
             {
-                result = featureTypes[idx] as grg;
+                result = featureTypes[idx] as VpfFeatureType;
             }
             else
             {
@@ -388,11 +388,11 @@ namespace Internal
         * Get FeatureType class in coverage.
         */
         [System.Runtime.CompilerServices.IndexerName("FeatureType")]
-        public grg this[int idx]
+        public VpfFeatureType this[int idx]
         {
             get
             {
-                grg result = internalFeatureType(idx);
+                VpfFeatureType result = internalFeatureType(idx);
                 return result;
             }
         }

@@ -11,7 +11,7 @@ using System;
         private bool firstCall;
         private VPFFeature resultFeature;
         private VPFFeature currentFeature;
-        private grg layer;
+        private VpfFeatureType layer;
 
         /// <summary>
         /// Refills resultFeature with the matched feature followed by every related record, then
@@ -123,7 +123,7 @@ using System;
         }
 
         public mr6(
-            grg vectorLayer
+            VpfFeatureType vectorLayer
         ) {
             cc6.VTki();
             layer = vectorLayer;

@@ -132,7 +132,7 @@ namespace LorlaRel.RENNORIX
 			rrI reader;
 			Krk group;
 			Wre category;
-			grg layer;
+			VpfFeatureType layer;
 			LorlaRel.RTL.TList<DRAROVEL_LayerInfo> result = new LorlaRel.RTL.TList<DRAROVEL_LayerInfo>()   ; 
 			reader = ((rrI)(self.TVOX));
 			int lastGroup = ((reader.XVPi())-1);

@@ -8,14 +8,14 @@ namespace Internal
     /// <summary>
     /// Internal Feature class.
     /// </summary>
-    internal class grg
+    internal class VpfFeatureType
     {
         /**
          * Constructor.
          * @param featureClass owning feature class
          * @param row record of the 'char.vdt' table
          */
-        public grg(VpfFeatureClass featureClass, VPFFeature row) :
+        public VpfFeatureType(VpfFeatureClass featureClass, VPFFeature row) :
   base()
         {
             this.featureClass = featureClass;
@@ -72,7 +72,7 @@ namespace Internal
             featureId = name;
         }
 
-        public grg(VpfFeatureClass featureClass) :
+        public VpfFeatureType(VpfFeatureClass featureClass) :
      base()
         {
             this.featureClass = featureClass;
