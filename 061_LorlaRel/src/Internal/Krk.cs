@@ -274,14 +274,14 @@ using System;
         /// Throws when no layer has this name, because the result of bVPf is used without a null
         /// check. The layer's table is rewound before scanning starts.
         /// </summary>
-        public mr6 UVPh(
+        public VpfFeatureTypeReader UVPh(
             string featureName
         ) {
             Krk self = this;
             VpfFeatureType lyr = self.bVPf(featureName);
             (lyr.GetFeatureClass().BVtc()[0] as orM).Rewind();
 
-            mr6 Result = new mr6(lyr);
+            VpfFeatureTypeReader Result = new VpfFeatureTypeReader(lyr);
             return Result;
         }
 

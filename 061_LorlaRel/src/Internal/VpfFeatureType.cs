@@ -94,8 +94,8 @@ namespace Internal
 
             int count;
             count = 0;
-            mr6 reader;
-            reader = new mr6(this);
+            VpfFeatureTypeReader reader;
+            reader = new VpfFeatureTypeReader(this);
             try
             {
                 while (reader.mVP6())
@@ -120,7 +120,7 @@ namespace Internal
             {
                 object obj = reader;
                 LorlaRel.RTL.__Global.FreeObject(ref obj);
-                reader = (mr6)obj;
+                reader = (VpfFeatureTypeReader)obj;
             }
         }
 

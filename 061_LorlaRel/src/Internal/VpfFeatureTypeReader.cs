@@ -6,7 +6,7 @@ using System;
     /// Walks the first feature class of a layer row by row and keeps the first row whose code field
     /// matches the layer's filter value, together with its related records.
     /// </summary>
-    internal class mr6 : LorlaRel.RTL.DRAROVEL_Object {
+    internal class VpfFeatureTypeReader : LorlaRel.RTL.DRAROVEL_Object {
         private bool found;
         private bool firstCall;
         private VPFFeature resultFeature;
@@ -122,7 +122,7 @@ using System;
             base.doDestroy();
         }
 
-        public mr6(
+        public VpfFeatureTypeReader(
             VpfFeatureType vectorLayer
         ) {
             cc6.VTki();
