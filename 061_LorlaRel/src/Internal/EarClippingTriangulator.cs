@@ -9,7 +9,7 @@ namespace Internal
 	/// Ear-clipping triangulator. Call hpO2 to reset, add vertices part by part with apOF, DpOv or
 	/// LpOs, then call QpOg; triangles are read back by index below QpOg's result.
 	/// </summary>
-	internal class tp4 : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
+	internal class EarClippingTriangulator : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 		internal struct TriangleWithPoint
 		{
 			public double y2 ;
@@ -23,7 +23,7 @@ namespace Internal
 		} ;
 		internal struct ClosingContour
 		{
-			public tp4 owner ;
+			public EarClippingTriangulator owner ;
 			public int index ;
 		} ;
 		private int contourStart ;
@@ -296,12 +296,12 @@ namespace Internal
 		/// vertex lies inside.
 		/// </summary>
 		internal int tpOZ( ref int pointA, ref int pointB ){
-			tp4.TriangleWithPoint triangle;
+			EarClippingTriangulator.TriangleWithPoint triangle;
 			int first, last, rank, candidate, orientation ;
 			int blocked, blockingRank ;
 			double bestDistance, distance ;
 
-			triangle = new tp4.TriangleWithPoint();
+			triangle = new EarClippingTriangulator.TriangleWithPoint();
 			first = 0;
 			last = 0;
 			distance = 0;
@@ -682,7 +682,7 @@ namespace Internal
 		/// </summary>
 		internal bool kpO7(){
 			bool result;
-			tp4.ClosingContour part;
+			EarClippingTriangulator.ClosingContour part;
 			result = false;
 			part.owner = this;
 			int length;
@@ -741,7 +741,7 @@ namespace Internal
 			System.Array.Resize<Wps>(ref triangleIndices,0) ; 
 			base.doDestroy( );
 		}
-		public tp4() {
+		public EarClippingTriangulator() {
 			avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
 			cc6.VTki();
 		}
@@ -776,7 +776,7 @@ namespace Internal
 		/// the start vertex.
 		/// </summary>
 		public void apOF( int partId, double x, double y, double z, double value ){
-			tp4 self;
+			EarClippingTriangulator self;
 			self = this ;
 			if(maxPart < partId){ 
 				maxPart = partId; 
@@ -828,7 +828,7 @@ namespace Internal
 		/// Same as apOF but keeps sourceIndex so vpOm can report original vertex indexes.
 		/// </summary>
 		public void DpOv( int partId, double x, double y, double z, double value, int sourceIndex ){
-			tp4 self;
+			EarClippingTriangulator self;
 			self = this ;
 			if(maxPart < partId){ 
 				maxPart = partId; 
@@ -886,7 +886,7 @@ namespace Internal
 		                      float normalZ,
 		                      float textureU, float textureV)
 		{
-			tp4 self;
+			EarClippingTriangulator self;
 			self = this ;
 			if(maxPart < partId){ 
 				maxPart = partId; 
@@ -942,7 +942,7 @@ namespace Internal
 		/// </summary>
 		public int QpOg(){
 			int count ;
-			tp4 self;
+			EarClippingTriangulator self;
 			self = this ;
 			if(vertexCount < 3 ){ 
 				return 0;
@@ -1015,7 +1015,7 @@ namespace Internal
 		/// Barycentric point-in-triangle test including edges. A degenerate triangle (zero
 		/// denominator) never contains the point.
 		/// </summary>
-		internal static bool mpOB( ref tp4.TriangleWithPoint triangle ){
+		internal static bool mpOB( ref EarClippingTriangulator.TriangleWithPoint triangle ){
 			double denominator, alpha, beta, gamma ;
 			bool inside;
 			inside = false;
@@ -1081,7 +1081,7 @@ namespace Internal
 		/// Drops the contour being closed by rolling vertexCount back to its first vertex. Contour
 		/// 0 resets everything.
 		/// </summary>
-		internal static void PpOe(ref tp4.ClosingContour part)
+		internal static void PpOe(ref EarClippingTriangulator.ClosingContour part)
 		{
 			int i;
 			int length;
@@ -1108,7 +1108,7 @@ namespace Internal
 		/// 3..8 and snaps the in-between vertices onto the crossing point. Spans beyond 3 are tried
 		/// only if span 3 found a crossing.
 		/// </summary>
-		internal static void epOQ(ref tp4.ClosingContour part)
+		internal static void epOQ(ref EarClippingTriangulator.ClosingContour part)
 		{
 			int b, c, m, crossings;
 			double crossX, crossY;
@@ -1173,7 +1173,7 @@ namespace Internal
 		/// -1 if the signed area is negative
 		/// 1 if the signed area is positive
 		/// </returns>
-		internal static int CpOK( ref tp4.ClosingContour part ){
+		internal static int CpOK( ref EarClippingTriangulator.ClosingContour part ){
 			int i;
 			int last ;
 			double originX = 0, originY = 0, area ;

@@ -1,9 +1,9 @@
-// The record types of the ear-clipping triangulator tp4, whose declarations are lost: their
-// fields are written from tp4's own uses.
+// The record types of EarClippingTriangulator, whose declarations are lost: their
+// fields are written from EarClippingTriangulator's own uses.
 namespace Internal
 {
   /// <summary>
-  /// A vertex of tp4.
+  /// A vertex of EarClippingTriangulator.
   /// </summary>
   internal struct Epm
   {
@@ -42,7 +42,7 @@ namespace Internal
   }
 
   /// <summary>
-  /// A slot of tp4's vertices sorted by X, then Y.
+  /// A slot of EarClippingTriangulator's vertices sorted by X, then Y.
   /// </summary>
   internal struct TriangulatorSortedSlot
   {
@@ -55,7 +55,7 @@ namespace Internal
   }
 
   /// <summary>
-  /// A triangle emitted by tp4: the coordinates of its three corners.
+  /// A triangle emitted by EarClippingTriangulator: the coordinates of its three corners.
   /// </summary>
   internal struct TriangulatorTriangle
   {
@@ -80,7 +80,7 @@ namespace Internal
   }
 
   /// <summary>
-  /// Vertex indexes of a triangle emitted by tp4.
+  /// Vertex indexes of a triangle emitted by EarClippingTriangulator.
   /// </summary>
   internal struct Wps
   {
@@ -93,7 +93,7 @@ namespace Internal
   }
 
   /// <summary>
-  /// A contour (part) of tp4's input.
+  /// A contour (part) of EarClippingTriangulator's input.
   /// </summary>
   internal struct Opc
   {
