@@ -4,9 +4,9 @@ namespace Internal
   using System.Runtime.InteropServices;
 
   /// <summary>
-  /// Text helpers of the libpq connection (u2w), written from its callers: asString reads the
+  /// Text helpers of the libpq connection (LibpqConnection), written from its callers: asString reads the
   /// null-terminated text that libpq returns, one character per byte; BytesOf gives those bytes
-  /// back, so u2w.asUTF8String can read them again as UTF-8.
+  /// back, so LibpqConnection.asUTF8String can read them again as UTF-8.
   /// </summary>
   internal static class rtl
   {

@@ -328,10 +328,10 @@ namespace LorlaRel.RENNORIX
             // The connection comes from the shared pool keyed by the LIBPQ parameter.
             // connectionHandle stays zero when OpenAny returns null.
             sharedConnection = __Global.SharedConnections().OpenAny("", "", _sqlParameters.get_Values("LIBPQ"),
-                "", _sqlParameters, global::Internal.u2w.MetaClass.Instance);
+                "", _sqlParameters, global::Internal.LibpqConnection.MetaClass.Instance);
 
             if (sharedConnection != null)
-                connectionHandle = (sharedConnection as global::Internal.u2w).get_conn();
+                connectionHandle = (sharedConnection as global::Internal.LibpqConnection).get_conn();
 
             if (noticeDelegate == null)
                 unsafe { noticeDelegate = new T_noticeDelegate(__Global.qNu); }
@@ -346,7 +346,7 @@ namespace LorlaRel.RENNORIX
             // connect, changes nothing.
             if (connectionHandle != System.IntPtr.Zero)
             {
-                __Global.SharedConnections().CloseAny(sharedConnection as global::Internal.u2w);
+                __Global.SharedConnections().CloseAny(sharedConnection as global::Internal.LibpqConnection);
                 sharedConnection = null;
                 connectionHandle = System.IntPtr.Zero;
             }
@@ -427,7 +427,7 @@ namespace LorlaRel.RENNORIX
                         try
                         {
                             // internal silent implementation - no user defined error will be raised
-                            try { checkCursorResult(__Global.PQexec((sharedConnection as global::Internal.u2w).get_conn(), tmp), "failed on PQexec in sqlQueryClose", _cursor); } catch (System.Exception) { }
+                            try { checkCursorResult(__Global.PQexec((sharedConnection as global::Internal.LibpqConnection).get_conn(), tmp), "failed on PQexec in sqlQueryClose", _cursor); } catch (System.Exception) { }
                         }
                         finally
                         {
@@ -515,7 +515,7 @@ namespace LorlaRel.RENNORIX
                     {
                         tableStatements[_id].stmtT = System.IntPtr.Zero;
                     }
-                    checkTableResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tableStatements[_id].command,
+                    checkTableResult(__Global.MNU((sharedConnection as global::Internal.LibpqConnection).get_conn(), tableStatements[_id].command,
                             tableStatements[_id].nParams, null, tableStatements[_id].pValues, tableStatements[_id].pLengths, tableStatements[_id].pFormats, 1),
                         "failed on PQexecParams in sqlTablePost", _id);
                 }
@@ -571,7 +571,7 @@ namespace LorlaRel.RENNORIX
                     {
                         tableStatements[_id].stmtT = System.IntPtr.Zero;
                     }
-                    checkTableResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tableStatements[_id].command,
+                    checkTableResult(__Global.MNU((sharedConnection as global::Internal.LibpqConnection).get_conn(), tableStatements[_id].command,
                             tableStatements[_id].nParams, null, tableStatements[_id].pValues, tableStatements[_id].pLengths, tableStatements[_id].pFormats, 1),
                         "failed on PQexecParams in sqlTablePost", _id);
                 }
@@ -656,7 +656,7 @@ namespace LorlaRel.RENNORIX
                 tmp = __Global.ptr_from_string(_query, ref tmpLength);
                 try
                 {
-                    tableStatements[_id].stmtFP = __Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tmp, 0, null, null, null, null, 1);
+                    tableStatements[_id].stmtFP = __Global.MNU((sharedConnection as global::Internal.LibpqConnection).get_conn(), tmp, 0, null, null, null, null, 1);
                     checkResult(tableStatements[_id].stmtFP, "failed on PQexecParams in sqlTablePrepare");
                 }
                 finally
@@ -760,7 +760,7 @@ namespace LorlaRel.RENNORIX
                     tmp = __Global.ptr_from_string(tmpq, ref tmpLength);
                     try
                     {
-                        checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tmp, 0, null, null, null, null, 1),
+                        checkCursorResult(__Global.MNU((sharedConnection as global::Internal.LibpqConnection).get_conn(), tmp, 0, null, null, null, null, 1),
                                 "failed on PQexecParams in sqlQueryOpen", _cursor);
                     }
                     finally
@@ -773,16 +773,16 @@ namespace LorlaRel.RENNORIX
                     // When RN9 reports 1 for the connection, tNf is called on it and the statement
                     // is sent once more. The BEGIN is reissued only if no cursor transaction is
                     // counted yet. Any other value rethrows the first error.
-                    if (__Global.PQstatus((sharedConnection as global::Internal.u2w).get_conn()) == 1)
+                    if (__Global.PQstatus((sharedConnection as global::Internal.LibpqConnection).get_conn()) == 1)
                     {
-                        __Global.tNf((sharedConnection as global::Internal.u2w).get_conn());
+                        __Global.tNf((sharedConnection as global::Internal.LibpqConnection).get_conn());
                         if (openCursorTransactions == 0)
                             sqlExec("BEGIN READ ONLY");
 
                         tmp = __Global.ptr_from_string(tmpq, ref tmpLength);
                         try
                         {
-                            checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tmp, 0, null, null, null, null, 1),
+                            checkCursorResult(__Global.MNU((sharedConnection as global::Internal.LibpqConnection).get_conn(), tmp, 0, null, null, null, null, 1),
                                     "failed on PQexecParams in sqlQueryOpen", _cursor);
                         }
                         finally
@@ -809,17 +809,17 @@ namespace LorlaRel.RENNORIX
                 {
                     try
                     {
-                        checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tmp, 0, null, null, null, null, 1),
+                        checkCursorResult(__Global.MNU((sharedConnection as global::Internal.LibpqConnection).get_conn(), tmp, 0, null, null, null, null, 1),
                             "failed on PQexecParams in sqlQueryOpen", _cursor);
                     }
                     catch (System.Exception)
                     {
                         // Same single retry as the cursor branch, reusing the unmanaged text in
                         // tmp. That text is released only in the outer finally.
-                        if (__Global.PQstatus((sharedConnection as global::Internal.u2w).get_conn()) == 1)
+                        if (__Global.PQstatus((sharedConnection as global::Internal.LibpqConnection).get_conn()) == 1)
                         {
-                            __Global.tNf((sharedConnection as global::Internal.u2w).get_conn());
-                            checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tmp, 0, null, null, null, null, 1),
+                            __Global.tNf((sharedConnection as global::Internal.LibpqConnection).get_conn());
+                            checkCursorResult(__Global.MNU((sharedConnection as global::Internal.LibpqConnection).get_conn(), tmp, 0, null, null, null, null, 1),
                                 "failed on PQexecParams in sqlQueryOpen", _cursor);
                         }
                         else
@@ -898,7 +898,7 @@ namespace LorlaRel.RENNORIX
                     if (FOnSQLExecute != null)
                         FOnSQLExecute.Invoke(LorlaRel.RTL.__Global.Format("[%d] %s", new object[] { _cursor, tmp_qry }));
 
-                    checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tmp, 0, null, null, null, null, 1),
+                    checkCursorResult(__Global.MNU((sharedConnection as global::Internal.LibpqConnection).get_conn(), tmp, 0, null, null, null, null, 1),
                         "failed on PQexecParams in sqlQueryMoveFirst", _cursor);
                 }
                 finally
@@ -948,7 +948,7 @@ namespace LorlaRel.RENNORIX
 
                     try
                     {
-                        checkCursorResult(__Global.MNU((sharedConnection as global::Internal.u2w).get_conn(), tmp, 0, null, null, null, null, 1),
+                        checkCursorResult(__Global.MNU((sharedConnection as global::Internal.LibpqConnection).get_conn(), tmp, 0, null, null, null, null, 1),
                             "failed on PQexecParams in sqlQueryMoveNext", _cursor);
                     }
                     catch (System.Exception)
@@ -2076,7 +2076,7 @@ namespace LorlaRel.RENNORIX
             // When vVzO() is true, the 8 bytes are an integer divided by 1,000,000; otherwise they
             // are a double taken as is. Both branches must give the same unit before the division
             // by 86400 turns it into days.
-            if ((record.owner.sharedConnection as global::Internal.u2w).is_INTEGER_DATETIMES())
+            if ((record.owner.sharedConnection as global::Internal.LibpqConnection).is_INTEGER_DATETIMES())
                 tmpvalue = System.BitConverter.ToInt64(tmpdata, 0) / 1000000d;
             else
                 tmpvalue = System.BitConverter.ToDouble(tmpdata, 0);
@@ -2105,7 +2105,7 @@ namespace LorlaRel.RENNORIX
                 tmpdata[i] = tmpdata[7 - i];
                 tmpdata[7 - i] = a;
             }
-            if ((record.owner.sharedConnection as global::Internal.u2w).is_INTEGER_DATETIMES())
+            if ((record.owner.sharedConnection as global::Internal.LibpqConnection).is_INTEGER_DATETIMES())
                 tmpvalue = System.BitConverter.ToInt64(tmpdata, 0) / 1000000.0d;
             else
                 tmpvalue = System.BitConverter.ToDouble(tmpdata, 0);
@@ -2307,7 +2307,7 @@ namespace LorlaRel.RENNORIX
 
             value = value * 86400d;
             tmpdata = System.BitConverter.GetBytes(value);
-            if ((sharedConnection as global::Internal.u2w).is_INTEGER_DATETIMES())
+            if ((sharedConnection as global::Internal.LibpqConnection).is_INTEGER_DATETIMES())
                 value = System.BitConverter.ToInt64(tmpdata, 0) * 1000000L;
             else
                 value = System.BitConverter.ToDouble(tmpdata, 0);
@@ -2334,7 +2334,7 @@ namespace LorlaRel.RENNORIX
             // readTimestamp adds back are taken off.
             value = value - 3155846400.0d;
             tmpdata = System.BitConverter.GetBytes(value);
-            if ((sharedConnection as global::Internal.u2w).is_INTEGER_DATETIMES())
+            if ((sharedConnection as global::Internal.LibpqConnection).is_INTEGER_DATETIMES())
                 value = System.BitConverter.ToInt64(tmpdata, 0) * 1000000L;
             else
                 value = System.BitConverter.ToDouble(tmpdata, 0);

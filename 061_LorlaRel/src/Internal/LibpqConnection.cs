@@ -12,7 +12,7 @@ namespace Internal
     /// <summary>
     /// Internal usage only.
     /// </summary>
-    internal unsafe class u2w : DRAROVEL_AnyConnection
+    internal unsafe class LibpqConnection : DRAROVEL_AnyConnection
     {
         /// <summary>
         /// Native libpq connection handle; IntPtr.Zero means no session is open, which Close relies
@@ -149,7 +149,7 @@ namespace Internal
         /// <summary>
         /// Internal usage only.
         /// </summary>
-        public u2w()
+        public LibpqConnection()
             : base()
         {
             m_conn = IntPtr.Zero;
@@ -227,7 +227,7 @@ namespace Internal
             /// <summary>
             /// Internal usage only.
             /// </summary>
-            public static readonly u2w.MetaClass Instance = new u2w.MetaClass();
+            public static readonly LibpqConnection.MetaClass Instance = new LibpqConnection.MetaClass();
 
             /// <summary>
             /// Internal usage only.
@@ -239,13 +239,13 @@ namespace Internal
             /// <inheritdoc/>
             public override Type ActualType()
             {
-                return typeof(u2w);
+                return typeof(LibpqConnection);
             }
 
             /// <inheritdoc/>
             public override Object @new()
             {
-                return new u2w();
+                return new LibpqConnection();
             }
 
         }
