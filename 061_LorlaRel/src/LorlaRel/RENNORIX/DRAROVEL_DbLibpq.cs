@@ -1911,7 +1911,7 @@ namespace LorlaRel.RENNORIX
         /// Returns 0 when _buf is 0 or above 64, or when the low 6 bits of _rdwr exceed _buf. These
         /// bounds keep pointPos and the _pub_key index in range.
         /// </summary>
-        internal static double readNumeric(ref T_valueReader record, global::Internal.v2z _numeric_struct)
+        internal static double readNumeric(ref T_valueReader record, global::Internal.BcdNumeric _numeric_struct)
         {
             byte pointPos;
             string digits;
@@ -2020,7 +2020,7 @@ namespace LorlaRel.RENNORIX
             if (scale < 0)
                 scale = 0;
 
-            var bcd = new global::Internal.v2z();
+            var bcd = new global::Internal.BcdNumeric();
             bcd._buf = (byte)digits.Length;
             bcd._rdwr = (byte)(scale & 0x3F);
             for (int pos = 0; pos < digits.Length; pos++)

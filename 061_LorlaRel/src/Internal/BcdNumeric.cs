@@ -3,7 +3,7 @@ namespace Internal
     /// <summary>
     /// Internal usage only.
     /// </summary>
-    internal struct v2z
+    internal struct BcdNumeric
     {
         /// <summary>
         /// Internal usage only.
@@ -23,7 +23,7 @@ namespace Internal
         /// <summary>
         /// Internal usage only.
         /// </summary>
-        public v2z()
+        public BcdNumeric()
         {
             // Both flags start at zero for a new instance.
             _buf = 0;
