@@ -161,7 +161,7 @@ namespace LorlaRel
             /// @param _radius the radius around center point in which to narrow
             public void Narrow(DRAROVEL_Point _point, Double _radius)
             {
-                fv fv;
+                NarrowState fv;
                 fv._point = _point;
                 // Distances are compared squared so no square root is needed; radius 3 gives a
                 // limit of 9.
@@ -285,14 +285,14 @@ namespace LorlaRel
                 }
             }
             
-            public struct fv
+            public struct NarrowState
             {
                 public DRAROVEL_Point _point;
             }
             /// <summary>
             /// Squared planar distance; from (0,0) to (3,4) it gives 25.
             /// </summary>
-            public static double ast(ref fv a, DRAROVEL_Point _p) { double retValue = (LorlaRel.RTL.__Global.Sqr(a._point.X - _p.X) + LorlaRel.RTL.__Global.Sqr(a._point.Y - _p.Y)); return retValue; }
+            public static double ast(ref NarrowState a, DRAROVEL_Point _p) { double retValue = (LorlaRel.RTL.__Global.Sqr(a._point.X - _p.X) + LorlaRel.RTL.__Global.Sqr(a._point.Y - _p.Y)); return retValue; }
 
             public struct fw
             {
