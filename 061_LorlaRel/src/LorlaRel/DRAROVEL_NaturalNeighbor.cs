@@ -191,7 +191,7 @@ namespace LorlaRel
              */
             public void Sort(DRAROVEL_Point _point, Double _radius)
             {
-                fw fw;
+                DistanceSortState fw;
                 fw._point = _point;
                 DRAROVEL_Point p;
                 int count;
@@ -294,11 +294,11 @@ namespace LorlaRel
             /// </summary>
             public static double ast(ref NarrowState a, DRAROVEL_Point _p) { double retValue = (LorlaRel.RTL.__Global.Sqr(a._point.X - _p.X) + LorlaRel.RTL.__Global.Sqr(a._point.Y - _p.Y)); return retValue; }
 
-            public struct fw
+            public struct DistanceSortState
             {
                 public DRAROVEL_Point _point;
             }
-            public static double asu(ref fw a, DRAROVEL_Point _p) { double retValue = (LorlaRel.RTL.__Global.Sqr(a._point.X - _p.X) + LorlaRel.RTL.__Global.Sqr(a._point.Y - _p.Y)); return retValue; }
+            public static double asu(ref DistanceSortState a, DRAROVEL_Point _p) { double retValue = (LorlaRel.RTL.__Global.Sqr(a._point.X - _p.X) + LorlaRel.RTL.__Global.Sqr(a._point.Y - _p.Y)); return retValue; }
             public Boolean Sorted
             {
                 get
