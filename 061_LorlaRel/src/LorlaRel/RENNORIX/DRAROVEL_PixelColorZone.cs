@@ -151,7 +151,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_Tokenizer t ;
             int i ;
 
-            var ch = new chn() ;
+            var ch = new TokenByteOrder() ;
 
             t = new DRAROVEL_Tokenizer() ;
             try
@@ -207,7 +207,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Byte-order flag for the tokens of one text.
         /// </summary>
-        internal struct chn
+        internal struct TokenByteOrder
         {
             public bool isrgb ;
         }
@@ -215,7 +215,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// An empty token gives a transparent zero color rather than the Black default.
         /// </summary>
-        internal static DRAROVEL_Color pixelColorZonesToColor( ref chn a, String s )
+        internal static DRAROVEL_Color pixelColorZonesToColor( ref TokenByteOrder a, String s )
         {
             DRAROVEL_Color result = DRAROVEL_Color.FromARGB( 0 );
 

@@ -125,7 +125,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_Tokenizer t ;
             int i ;
 
-            var ch = new chn() ;
+            var ch = new TokenByteOrder() ;
 
             t = new DRAROVEL_Tokenizer() ;
             try
@@ -175,7 +175,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Holds the byte-order flag for the tokens of one text.
         /// </summary>
-        internal struct chn
+        internal struct TokenByteOrder
         {
             public bool isrgb ;
         }
@@ -184,7 +184,7 @@ namespace LorlaRel.RENNORIX
         /// An empty token gives a transparent zero color. Hex and numeric tokens are swapped to
         /// ABGR unless the RGB marker is set.
         /// </summary>
-        internal static DRAROVEL_Color pixelColorZonesGrayToColor( ref chn a, String s )
+        internal static DRAROVEL_Color pixelColorZonesGrayToColor( ref TokenByteOrder a, String s )
         {
             DRAROVEL_Color result = DRAROVEL_Color.FromARGB( 0 );
 

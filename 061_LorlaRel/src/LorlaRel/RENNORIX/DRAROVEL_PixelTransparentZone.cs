@@ -132,7 +132,7 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_Tokenizer t ;
             int i ;
 
-            var ch = new chn() ;
+            var ch = new TokenByteOrder() ;
 
             t = new DRAROVEL_Tokenizer() ;
             try
@@ -181,7 +181,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Carries the byte-order choice for the tokens of one text.
         /// </summary>
-        internal struct chn
+        internal struct TokenByteOrder
         {
             public bool isrgb ;
         }
@@ -189,7 +189,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// An empty token gives a fully transparent zero color, not the Black default.
         /// </summary>
-        internal static DRAROVEL_Color pixelColorZonesTransToColor( ref chn a, String s )
+        internal static DRAROVEL_Color pixelColorZonesTransToColor( ref TokenByteOrder a, String s )
         {
             DRAROVEL_Color result = DRAROVEL_Color.FromARGB( 0 );
 
