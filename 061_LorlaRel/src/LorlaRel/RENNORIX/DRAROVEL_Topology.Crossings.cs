@@ -255,7 +255,7 @@ namespace LorlaRel.RENNORIX
 		/// When A's previous neighbour is linked to B's next one, the segment runs the opposite
 		/// way, and it is tagged Arc.
 		/// </summary>
-		internal static void MpRB( ref apf _params, global::Internal.TopologyShape _ctx ) {
+		internal static void MpRB( ref ArcCombineState _params, global::Internal.TopologyShape _ctx ) {
 			global::Internal.TopologyVertex extv ;
 			int ptrPart ;
 
@@ -305,7 +305,7 @@ namespace LorlaRel.RENNORIX
 			} //for all rings
 		}
 
-		internal static void KpRi( ref apf _params, DRAROVEL_Shape _shp ) {
+		internal static void KpRi( ref ArcCombineState _params, DRAROVEL_Shape _shp ) {
 			int ptrPart ;
 
 			for ( ptrPart = 0 ; ptrPart < _shp.GetNumParts() ; ptrPart++ ) {

@@ -481,7 +481,7 @@ namespace LorlaRel.RENNORIX
       public DRAROVEL_ShapeArc deg_arc ;
       public DRAROVEL_ShapePolygon deg_pol ;
     }
-    internal struct apf
+    internal struct ArcCombineState
     {
       public DRAROVEL_Shape res ;
     }

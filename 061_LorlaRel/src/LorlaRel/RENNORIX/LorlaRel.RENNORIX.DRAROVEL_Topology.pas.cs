@@ -1433,10 +1433,10 @@ namespace LorlaRel.RENNORIX
         {
 
             DRAROVEL_Topology self = this;
-            DRAROVEL_Topology.apf state;
+            DRAROVEL_Topology.ArcCombineState state;
             global::Internal.TopologyShape output, firstBuilder, secondBuilder;
 
-            var initial = new DRAROVEL_Topology.apf();
+            var initial = new DRAROVEL_Topology.ArcCombineState();
             state = initial;
             state.res = null;
 
