@@ -77,7 +77,7 @@ namespace LorlaRel.RENNORIX
         /// false only for a zero vector, and in that case ctx keeps its previous angle values.
         /// </summary>
         internal static bool ComputeBearing(
-                                  ref     DRAROVEL_Topology.cpo ctx,
+                                  ref     DRAROVEL_Topology.OffsetLineState ctx,
                                           double             fb_dx,
                                           double             fb_dy
                                  )
@@ -110,7 +110,7 @@ namespace LorlaRel.RENNORIX
         /// meaning collinear, counts as left.
         /// </summary>
         internal static bool IsOnLeftSide(
-                                  ref DRAROVEL_Topology.cpo ctx,
+                                  ref DRAROVEL_Topology.OffsetLineState ctx,
                                       LorlaRel.RENNORIX.DRAROVEL_Point      line_pt
                                  )
         {
@@ -130,7 +130,7 @@ namespace LorlaRel.RENNORIX
         /// holds at least 2 * pipoints entries.
         /// </summary>
         internal static void PrepareCircle(
-                                  ref DRAROVEL_Topology.cpo ctx
+                                  ref DRAROVEL_Topology.OffsetLineState ctx
                                  )
         {
             DRAROVEL_Point    p1;
@@ -179,7 +179,7 @@ namespace LorlaRel.RENNORIX
         /// index order. PrepareCircle must already have run.
         /// </summary>
         internal static void AddCircle(
-                                  ref DRAROVEL_Topology.cpo          ctx,
+                                  ref DRAROVEL_Topology.OffsetLineState          ctx,
                                       DRAROVEL_ShapePolygon to
                                  )
         {
@@ -201,7 +201,7 @@ namespace LorlaRel.RENNORIX
         /// offset point on the side given by line_on_left.
         /// </summary>
         internal static bool MakeFlatSegment(
-                                  ref DRAROVEL_Topology.cpo ctx
+                                  ref DRAROVEL_Topology.OffsetLineState ctx
                                  )
         {
             int       i;
@@ -271,7 +271,7 @@ namespace LorlaRel.RENNORIX
         /// slot 0.
         /// </summary>
         internal static bool MakeBevelSegment(
-                                  ref DRAROVEL_Topology.cpo ctx
+                                  ref DRAROVEL_Topology.OffsetLineState ctx
                                  )
         {
             int       i, bsize;
@@ -372,7 +372,7 @@ namespace LorlaRel.RENNORIX
         /// replaces the projected corner. shp_buf needs room for up to six points.
         /// </summary>
         internal static bool MakeProlongedSegment(
-                                  ref DRAROVEL_Topology.cpo ctx
+                                  ref DRAROVEL_Topology.OffsetLineState ctx
                                  )
         {
             int       i, bsize;
@@ -534,7 +534,7 @@ namespace LorlaRel.RENNORIX
         /// extended edges do not cross, the corner is cut shorter in proportion.
         /// </summary>
         internal static bool MakeTrimmedSegment(
-                                  ref DRAROVEL_Topology.cpo ctx
+                                  ref DRAROVEL_Topology.OffsetLineState ctx
                                  )
         {
             int       i, bsize;
@@ -749,7 +749,7 @@ namespace LorlaRel.RENNORIX
         // Take all points between first and second around
         // Compute distances etc.
         internal static bool MakeRoundSegment(
-                                  ref DRAROVEL_Topology.cpo ctx
+                                  ref DRAROVEL_Topology.OffsetLineState ctx
                                  )
         {
             // Builds the segment outline with a round end at ptg_next, taken from full_circle over

@@ -11,7 +11,7 @@ namespace LorlaRel.RENNORIX
         /// offset points of each part. Only parts for which kp.PartStatus returns a negative index
         /// are traced; the others add no part to offshp.
         /// </summary>
-        internal static void UpPU(ref DRAROVEL_Topology.cpo state) {
+        internal static void UpPU(ref DRAROVEL_Topology.OffsetLineState state) {
       int idx = 0;
       int startIdx, endIdx;
       int nearestStart = 0;
@@ -489,7 +489,7 @@ namespace LorlaRel.RENNORIX
     /// State shared by the offset and buffer steps. first_offpoint and last_offpoint are indexed by
     /// ushp part number.
     /// </summary>
-    internal struct cpo
+    internal struct OffsetLineState
     {
       public double step_angle ;
       public double sin_angle ;

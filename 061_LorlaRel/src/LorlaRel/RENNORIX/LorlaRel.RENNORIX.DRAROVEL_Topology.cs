@@ -481,9 +481,9 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_JoinType _jointype
 		)
 		{LorlaRel.RENNORIX.DRAROVEL_Topology src=this;
-			LorlaRel.RENNORIX.DRAROVEL_Topology.cpo tmp_obj;
-			tmp_obj = new  LorlaRel.RENNORIX.DRAROVEL_Topology.cpo();
-			LorlaRel.RENNORIX.DRAROVEL_Topology.cpo data = tmp_obj;
+			LorlaRel.RENNORIX.DRAROVEL_Topology.OffsetLineState tmp_obj;
+			tmp_obj = new  LorlaRel.RENNORIX.DRAROVEL_Topology.OffsetLineState();
+			LorlaRel.RENNORIX.DRAROVEL_Topology.OffsetLineState data = tmp_obj;
 			int j, k, pts_threshold, all, uni_start, uni_end, uni_step, num_of_output_parts;
 			bool first_point, single_point, do_union;
 			DRAROVEL_ShapeList shp_list, uni_list, tmp_list;
