@@ -29,7 +29,7 @@ namespace Internal
 		/// Returns the fixed record size in bytes, or -1 when records vary in length and must be
 		/// found through a companion index file.
 		/// </summary>
-		public virtual int rKCQ()
+		public virtual int GetRecordLength()
 		{
 			int result = -1   ; 
 			return result;
@@ -56,7 +56,7 @@ namespace Internal
 			return result;
 		}
 
-		public override int rKCQ()
+		public override int GetRecordLength()
 		{
 			// Each index record is two 4-byte integers (offset and length), so records are a fixed
 			// 8 bytes.
@@ -94,7 +94,7 @@ namespace Internal
 			return result;
 		}
 
-		public override int rKCQ()
+		public override int GetRecordLength()
 		{
 			// Records have variable length, so seeking goes through a companion index.
 			int result = -1   ;
@@ -211,7 +211,7 @@ namespace Internal
 			gVOZ = new DRAROVEL_BufferedFileStream(BVOw, LorlaRel.RENNORIX.DRAROVEL_StreamMode.Read);
 			fVOh = AKCf();
 			// A null header (the base class) skips the companion index, so hKCL would fail on it.
-			if ((fVOh != null) && (fVOh.rKCQ()<0)) { GVOn = new VpfVariableIndexReader(RVOf(), YVO4); }
+			if ((fVOh != null) && (fVOh.GetRecordLength()<0)) { GVOn = new VpfVariableIndexReader(RVOf(), YVO4); }
 		}
 		public virtual VpfIndexRecord FKC2(
 			int _index
@@ -241,7 +241,7 @@ namespace Internal
 			FieldSizeEntry record;
 			// Variable-length records: the 8-byte index entry gives the absolute byte offset of
 			// the record.
-			if (self.fVOh.rKCQ() < 0)
+			if (self.fVOh.GetRecordLength() < 0)
 			{
 				// Casts to FieldSizeEntry without checking; a null result fails at the next line.
 				record = self.GVOn.FKC2((int)(_index)) as FieldSizeEntry;
@@ -251,7 +251,7 @@ namespace Internal
 				LorlaRel.RTL.__Global.FreeObject(ref obj);
 				record = (FieldSizeEntry)(obj);
 			}
-			else { self.gVOZ.Position = (self.fVOh).GetLength()+(_index-1)*(self.fVOh).rKCQ(); }
+			else { self.gVOZ.Position = (self.fVOh).GetLength()+(_index-1)*(self.fVOh).GetRecordLength(); }
 		}
 		public virtual MetaClass GetMetaClass()
 		{
