@@ -88,7 +88,7 @@ namespace Internal
 
 		public override int GetLength ( )
 		{
-			// Returns 24 as the header size, although the fields read in Drm.AKCf take 4 + 4*8 + 4
+			// Returns 24 as the header size, although the fields read in Drm.ReadHeader take 4 + 4*8 + 4
 			// = 40 bytes.
 			int result = 24   ;
 			return result;
@@ -126,17 +126,17 @@ namespace Internal
 				return new VpfFileReader(_file, _byteOrder);
 			}
 		}
-		protected LorlaRel.RENNORIX.DRAROVEL_Stream gVOZ ;
-		protected VpfFileHeader fVOh ;
-		protected string BVOw ;
-		protected VpfFileReader GVOn ;
-		protected char YVO4 ;
+		protected LorlaRel.RENNORIX.DRAROVEL_Stream stream ;
+		protected VpfFileHeader header ;
+		protected string fileName ;
+		protected VpfFileReader indexReader ;
+		protected char byteOrder ;
 
 		/// <summary>
 		/// Reads and returns the header at the start of the stream; the base reads nothing and
 		/// returns null.
 		/// </summary>
-		protected internal virtual VpfFileHeader AKCf()
+		protected internal virtual VpfFileHeader ReadHeader()
 		{
 			VpfFileHeader result = null   ; 
 			return result;
@@ -145,32 +145,32 @@ namespace Internal
 		/// Derives the companion index file name by replacing the last character with "x", for
 		/// example "edg" becomes "edx". The name "fcs" is the one exception and maps to "fcz".
 		/// </summary>
-		protected internal string RVOf()
+		protected internal string GetIndexFileName()
 		{
 			string result = ""   ; 
-			if (LorlaRel.RENNORIX.__Global.StringEqual(BVOw, ("fcs"))) { result = ("fcz"); }
-			else { result = LorlaRel.RTL.__Global.Copy(BVOw, (0), (BVOw).Length-(1))+"x"; }
+			if (LorlaRel.RENNORIX.__Global.StringEqual(fileName, ("fcs"))) { result = ("fcz"); }
+			else { result = LorlaRel.RTL.__Global.Copy(fileName, (0), (fileName).Length-(1))+"x"; }
 			return result;
 		}
 		/// <summary>
 		/// Reads a 4-byte integer in the file's byte order.
 		/// </summary>
-		protected internal int DVOx()
+		protected internal int ReadInt32()
 		{
 			VpfFileReader self = this;
-			int result = VPFUtils.BytesToInt32(self.VVOk(4))   ; 
+			int result = VPFUtils.BytesToInt32(self.ReadBytes(4))   ; 
 			return result;
 		}
 		/// <summary>
 		/// Reads a 4-byte value as a double in the file's byte order.
 		/// </summary>
-		protected internal double jVOl()
+		protected internal double ReadFloat32()
 		{
 			VpfFileReader self = this;
-			double result = VPFUtils.BytesToFloat32(self.VVOk(4))   ; 
+			double result = VPFUtils.BytesToFloat32(self.ReadBytes(4))   ; 
 			return result;
 		}
-		protected internal byte[] VVOk(
+		protected internal byte[] ReadBytes(
 			int _count
 		)
 		{
@@ -178,53 +178,53 @@ namespace Internal
 			byte[] result = null   ; 
 			// Resizing a null array allocates a new array of _count bytes.
 			System.Array.Resize<byte> (ref result, _count);
-			self.gVOZ.ReadBytesCnt(result, _count);
+			self.stream.ReadBytesCnt(result, _count);
 			// Bytes are reordered through VPFUtils.ReverseBytes only when the byte order is 'L'; any other
 			// value leaves them as read.
-			if (self.YVO4 == ('L')) { result = VPFUtils.ReverseBytes(result); }
+			if (self.byteOrder == ('L')) { result = VPFUtils.ReverseBytes(result); }
 			return result;
 		}
 		protected internal override void doDestroy()
 		{
-			object obj = gVOZ;
+			object obj = stream;
 			LorlaRel.RTL.__Global.FreeObject( ref obj  );
-			gVOZ = (LorlaRel.RENNORIX.DRAROVEL_Stream)obj;
-			obj = fVOh;
+			stream = (LorlaRel.RENNORIX.DRAROVEL_Stream)obj;
+			obj = header;
 			LorlaRel.RTL.__Global.FreeObject( ref obj  );
-			fVOh = (VpfFileHeader)obj;
-			obj = GVOn;
+			header = (VpfFileHeader)obj;
+			obj = indexReader;
 			LorlaRel.RTL.__Global.FreeObject( ref obj  );
-			GVOn = (VpfFileReader)obj;
+			indexReader = (VpfFileReader)obj;
 			base.doDestroy ( );
 		}
 		/// <summary>
 		/// Opens the stream and reads the header right away, so the stream must be positioned at 0
-		/// when AKCf runs. A variable-length header also opens the companion index here.
+		/// when ReadHeader runs. A variable-length header also opens the companion index here.
 		/// </summary>
 		public VpfFileReader(
 			string _file,
 			char _byteOrder
 		)
 		{
-			BVOw = _file;
-			YVO4 = _byteOrder;
-			gVOZ = new DRAROVEL_BufferedFileStream(BVOw, LorlaRel.RENNORIX.DRAROVEL_StreamMode.Read);
-			fVOh = AKCf();
-			// A null header (the base class) skips the companion index, so hKCL would fail on it.
-			if ((fVOh != null) && (fVOh.GetRecordLength()<0)) { GVOn = new VpfVariableIndexReader(RVOf(), YVO4); }
+			fileName = _file;
+			byteOrder = _byteOrder;
+			stream = new DRAROVEL_BufferedFileStream(fileName, LorlaRel.RENNORIX.DRAROVEL_StreamMode.Read);
+			header = ReadHeader();
+			// A null header (the base class) skips the companion index, so SeekRecord would fail on it.
+			if ((header != null) && (header.GetRecordLength()<0)) { indexReader = new VpfVariableIndexReader(GetIndexFileName(), byteOrder); }
 		}
-		public virtual VpfIndexRecord FKC2(
+		public virtual VpfIndexRecord ReadIndexRecord(
 			int _index
 		)
 		{
 			VpfIndexRecord result = null   ; 
 			// Seeks first, because the parameterless overload reads from the current stream
 			// position.
-			hKCL(_index);
-			result = FKC2();
+			SeekRecord(_index);
+			result = ReadIndexRecord();
 			return result;
 		}
-		public virtual VpfIndexRecord FKC2()
+		public virtual VpfIndexRecord ReadIndexRecord()
 		{
 			VpfIndexRecord result = null   ; 
 			return result;
@@ -233,7 +233,7 @@ namespace Internal
 		/// Positions the stream at the start of record _index. Indexes are 1-based in both
 		/// branches.
 		/// </summary>
-		public virtual void hKCL(
+		public virtual void SeekRecord(
 			long _index
 		)
 		{
@@ -241,17 +241,17 @@ namespace Internal
 			FieldSizeEntry record;
 			// Variable-length records: the 8-byte index entry gives the absolute byte offset of
 			// the record.
-			if (self.fVOh.GetRecordLength() < 0)
+			if (self.header.GetRecordLength() < 0)
 			{
 				// Casts to FieldSizeEntry without checking; a null result fails at the next line.
-				record = self.GVOn.FKC2((int)(_index)) as FieldSizeEntry;
-				self.gVOZ.Position = (long)record.Field;
+				record = self.indexReader.ReadIndexRecord((int)(_index)) as FieldSizeEntry;
+				self.stream.Position = (long)record.Field;
 				// Frees the index record once its offset has been copied into Position.
 				object obj = record;
 				LorlaRel.RTL.__Global.FreeObject(ref obj);
 				record = (FieldSizeEntry)(obj);
 			}
-			else { self.gVOZ.Position = (self.fVOh).GetLength()+(_index-1)*(self.fVOh).GetRecordLength(); }
+			else { self.stream.Position = (self.header).GetLength()+(_index-1)*(self.header).GetRecordLength(); }
 		}
 		public virtual MetaClass GetMetaClass()
 		{
@@ -280,14 +280,14 @@ namespace Internal
 		/// <summary>
 		/// The field order must match the file layout: record count, then data length.
 		/// </summary>
-		protected internal override VpfFileHeader AKCf()
+		protected internal override VpfFileHeader ReadHeader()
 		{
 			VpfFileHeader result = null   ; 
 			int recordCount, dataLength;
 			VpfVariableIndexReader self;
 			self = this;
-			recordCount = self.DVOx();
-			dataLength = self.DVOx();
+			recordCount = self.ReadInt32();
+			dataLength = self.ReadInt32();
 
 			result = new VpfIndexHeader(recordCount, dataLength);
 			return result;
@@ -303,14 +303,14 @@ namespace Internal
 		/// <summary>
 		/// Reads one index entry at the current position: the data offset, then the length.
 		/// </summary>
-		public override VpfIndexRecord FKC2()
+		public override VpfIndexRecord ReadIndexRecord()
 		{
 			VpfIndexRecord result = null   ; 
 			int offset, length;
 			VpfVariableIndexReader self;
 			self = this;
-			offset = self.DVOx();
-			length = self.DVOx();
+			offset = self.ReadInt32();
+			length = self.ReadInt32();
 
 			result = new FieldSizeEntry(offset, length);
 			return result;
@@ -344,19 +344,19 @@ namespace Internal
 		/// The field order must match the file layout: count, bounding box as xmin, ymin, xmax,
 		/// ymax, then node count.
 		/// </summary>
-		protected internal override VpfFileHeader AKCf()
+		protected internal override VpfFileHeader ReadHeader()
 		{
 			VpfFileHeader result = null;
 			int primitiveCount, nodeCount;
 			double xMin, yMin, xMax, yMax;
 			Drm self;
 			self = this;
-			primitiveCount = self.DVOx();
-			xMin = self.jVOl();
-			yMin = self.jVOl();
-			xMax = self.jVOl();
-			yMax = self.jVOl();
-			nodeCount = self.DVOx();
+			primitiveCount = self.ReadInt32();
+			xMin = self.ReadFloat32();
+			yMin = self.ReadFloat32();
+			xMax = self.ReadFloat32();
+			yMax = self.ReadFloat32();
+			nodeCount = self.ReadInt32();
 
 			result = new VpfPrimitiveHeader(primitiveCount, xMin, yMin, xMax, yMax, nodeCount);
 			return result;
@@ -367,7 +367,7 @@ namespace Internal
 		) : base(_file, _byteOrder)
 		{
 		}
-		public override VpfIndexRecord FKC2 ( )
+		public override VpfIndexRecord ReadIndexRecord ( )
 		{
 			VpfIndexRecord result = null   ; 
 			return result;
@@ -375,15 +375,15 @@ namespace Internal
 
 		/// <summary>
 		/// Records have variable length, so seeking goes through the companion index as in the
-		/// base hKCL.
+		/// base SeekRecord.
 		/// </summary>
-		public override void hKCL(
+		public override void SeekRecord(
 			long _index
 		)
 		{
 			Drm self;
 			self = this;
-			base.hKCL(_index);
+			base.SeekRecord(_index);
 		}
 		public override VpfFileReader.MetaClass GetMetaClass()
 		{

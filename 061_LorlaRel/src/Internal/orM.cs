@@ -61,7 +61,7 @@ namespace Internal
                 long position;
                 // The index lookup takes an int, so record numbers above int range cannot be
                 // reached on variable length tables.
-                FieldSizeEntry entry = (FieldSizeEntry)(variableIndex.FKC2((int)recordNo) as FieldSizeEntry);
+                FieldSizeEntry entry = (FieldSizeEntry)(variableIndex.ReadIndexRecord((int)recordNo) as FieldSizeEntry);
                 position = (long)entry.Field;
                 // The index entry is only needed for its offset and is freed immediately after the
                 // stream is positioned.
