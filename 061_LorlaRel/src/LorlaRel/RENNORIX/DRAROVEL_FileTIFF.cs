@@ -325,20 +325,20 @@ namespace LorlaRel.RENNORIX {
             state.tagsarr[i] = i;
           state.tagsarrIdx = 12;
           tag = findTag( ref state, 256 );
-          state.tiff_ta.LVOO[tag].Value = (uint)mainThis.Width ;
+          state.tiff_ta.Tags[tag].Value = (uint)mainThis.Width ;
           tag = findTag( ref state, 257 );
-          state.tiff_ta.LVOO[tag].Value = (uint)mainThis.Height ;
+          state.tiff_ta.Tags[tag].Value = (uint)mainThis.Height ;
           switch( FPixelFormat ) {
             case DRAROVEL_PixelFormat.ARGB:
               tag = findTag( ref state, 258 );
               // ARGB bits-per-sample has four values, so the tag points to the table written in
               // the constructor.
-              state.tiff_ta.LVOO[tag].Count = 4;
-              state.tiff_ta.LVOO[tag].Value = FBitsPerSampleOffset;
+              state.tiff_ta.Tags[tag].Count = 4;
+              state.tiff_ta.Tags[tag].Value = FBitsPerSampleOffset;
               tag = findTag( ref state, 262 );
-              state.tiff_ta.LVOO[tag].Value = 2;
+              state.tiff_ta.Tags[tag].Value = 2;
               tag = findTag( ref state, 277 );
-              state.tiff_ta.LVOO[tag].Value = 4;
+              state.tiff_ta.Tags[tag].Value = 4;
               // Adds the ExtraSamples tag that describes the fourth channel.
               tag = findTag( ref state, 338 );
               state.tagsarr[state.tagsarrIdx] = tag;
@@ -346,31 +346,31 @@ namespace LorlaRel.RENNORIX {
               break;
             case DRAROVEL_PixelFormat.RGB:
               tag = findTag( ref state, 258 );
-              state.tiff_ta.LVOO[tag].Count = 3;
-              state.tiff_ta.LVOO[tag].Value = FBitsPerSampleOffset;
+              state.tiff_ta.Tags[tag].Count = 3;
+              state.tiff_ta.Tags[tag].Value = FBitsPerSampleOffset;
               tag = findTag( ref state, 262 );
-              state.tiff_ta.LVOO[tag].Value = 2;
+              state.tiff_ta.Tags[tag].Value = 2;
               tag = findTag( ref state, 277 );
-              state.tiff_ta.LVOO[tag].Value = 3;
+              state.tiff_ta.Tags[tag].Value = 3;
               break;
             case DRAROVEL_PixelFormat.Custom:
               tag = findTag( ref state, 258 );
-              state.tiff_ta.LVOO[tag].Count = 1;
-              state.tiff_ta.LVOO[tag].Value = 32;
+              state.tiff_ta.Tags[tag].Count = 1;
+              state.tiff_ta.Tags[tag].Value = 32;
               tag = findTag( ref state, 262 );
-              state.tiff_ta.LVOO[tag].Value = 1;
+              state.tiff_ta.Tags[tag].Value = 1;
               tag = findTag( ref state, 277 );
-              state.tiff_ta.LVOO[tag].Value = 1;
+              state.tiff_ta.Tags[tag].Value = 1;
               tag = findTag( ref state, 317 );
-              state.tiff_ta.LVOO[tag].Value = 1;
+              state.tiff_ta.Tags[tag].Value = 1;
               // Sample format 3 marks the 32-bit samples as IEEE floating point.
               tag = findTag( ref state, 339 );
-              state.tiff_ta.LVOO[tag].Value = 3;
+              state.tiff_ta.Tags[tag].Value = 3;
               state.tagsarr[state.tagsarrIdx] = tag;
               state.tagsarrIdx++;
               // The no-data tag points to the ASCII value written in the constructor.
               tag = findTag( ref state, 42113 );
-              state.tiff_ta.LVOO[tag].Value = FNoDataOffset;
+              state.tiff_ta.Tags[tag].Value = FNoDataOffset;
               state.tagsarr[state.tagsarrIdx] = tag;
               state.tagsarrIdx++;
               break;
@@ -379,17 +379,17 @@ namespace LorlaRel.RENNORIX {
               // matching writeLine, which differences only true colour.
               tst = false;
               tag = findTag( ref state, 258 );
-              state.tiff_ta.LVOO[tag].Count = 1;
-              state.tiff_ta.LVOO[tag].Value = 8;
+              state.tiff_ta.Tags[tag].Count = 1;
+              state.tiff_ta.Tags[tag].Value = 8;
               tag = findTag( ref state, 262 );
               // Photometric 1 is grey scale with black as zero, and 3 is palette colour.
               if( FGrayScale ) {
-                state.tiff_ta.LVOO[tag].Value = 1;
+                state.tiff_ta.Tags[tag].Value = 1;
               } else {
-                state.tiff_ta.LVOO[tag].Value = 3;
+                state.tiff_ta.Tags[tag].Value = 3;
               }
               tag = findTag( ref state, 277 );
-              state.tiff_ta.LVOO[tag].Value = 1;
+              state.tiff_ta.Tags[tag].Value = 1;
               if( !FGrayScale ) {
                 writeColorMap( ref state, 256 );
               }
@@ -397,23 +397,23 @@ namespace LorlaRel.RENNORIX {
             case DRAROVEL_PixelFormat.Bit4:
               tst = false;
               tag = findTag( ref state, 258 );
-              state.tiff_ta.LVOO[tag].Count = 1;
-              state.tiff_ta.LVOO[tag].Value = 4;
+              state.tiff_ta.Tags[tag].Count = 1;
+              state.tiff_ta.Tags[tag].Value = 4;
               tag = findTag( ref state, 262 );
-              state.tiff_ta.LVOO[tag].Value = 3;
+              state.tiff_ta.Tags[tag].Value = 3;
               tag = findTag( ref state, 277 );
-              state.tiff_ta.LVOO[tag].Value = 1;
+              state.tiff_ta.Tags[tag].Value = 1;
               writeColorMap( ref state, 16 );
               break;
             case DRAROVEL_PixelFormat.Bit1:
               tst = false;
               tag = findTag( ref state, 258 );
-              state.tiff_ta.LVOO[tag].Count = 1;
-              state.tiff_ta.LVOO[tag].Value = 1;
+              state.tiff_ta.Tags[tag].Count = 1;
+              state.tiff_ta.Tags[tag].Value = 1;
               tag = findTag( ref state, 262 );
-              state.tiff_ta.LVOO[tag].Value = 1;
+              state.tiff_ta.Tags[tag].Value = 1;
               tag = findTag( ref state, 277 );
-              state.tiff_ta.LVOO[tag].Value = 1;
+              state.tiff_ta.Tags[tag].Value = 1;
               writeColorMap( ref state, 2 );
               break;
           }
@@ -421,7 +421,7 @@ namespace LorlaRel.RENNORIX {
           {
             tag = findTag( ref state, 259 );
             // Compression value 5 is LZW in TIFF.
-            state.tiff_ta.LVOO[tag].Value = 5;
+            state.tiff_ta.Tags[tag].Value = 5;
             if( tst ) {
               state.tagsarr[state.tagsarrIdx] = findTag( ref state, 317 );
               state.tagsarrIdx++;
@@ -432,26 +432,26 @@ namespace LorlaRel.RENNORIX {
               tag = findTag( ref state, 322 );
               state.tagsarr[state.tagsarrIdx] = tag;
               state.tagsarrIdx++;
-              state.tiff_ta.LVOO[tag].Value = (uint)lzwr.tileWidth;
+              state.tiff_ta.Tags[tag].Value = (uint)lzwr.tileWidth;
               tag = findTag( ref state, 323 );
               state.tagsarr[state.tagsarrIdx] = tag;
               state.tagsarrIdx++;
-              state.tiff_ta.LVOO[tag].Value = (uint)lzwr.tileLength;
+              state.tiff_ta.Tags[tag].Value = (uint)lzwr.tileLength;
               tag = findTag( ref state, 324 );
               state.tagsarr[state.tagsarrIdx] = tag;
               state.tagsarrIdx++;
               // The tile offset and byte count arrays are longer than four bytes, so they go after
               // the pixel data and the tags hold their positions.
-              state.tiff_ta.LVOO[tag].Value = (uint)fileStream.Position;
-              state.tiff_ta.LVOO[tag].Count = (uint)lzwr.numberOfTiles;
+              state.tiff_ta.Tags[tag].Value = (uint)fileStream.Position;
+              state.tiff_ta.Tags[tag].Count = (uint)lzwr.numberOfTiles;
               out_of_scope = ( lzwr.tileOffsets != null ? lzwr.tileOffsets.Length : 0 ) - 1;
               for( i = 0 ; i <= out_of_scope ; i++ )
                 fileStream.WriteCardinal( ref lzwr.tileOffsets[i], 4 );
               tag = findTag( ref state, 325 );
               state.tagsarr[state.tagsarrIdx] = tag;
               state.tagsarrIdx++;
-              state.tiff_ta.LVOO[tag].Value = (uint)fileStream.Position;
-              state.tiff_ta.LVOO[tag].Count = (uint)lzwr.numberOfTiles;
+              state.tiff_ta.Tags[tag].Value = (uint)fileStream.Position;
+              state.tiff_ta.Tags[tag].Count = (uint)lzwr.numberOfTiles;
               out_of_scope = ( lzwr.tileBytes != null ? lzwr.tileBytes.Length : 0 ) - 1;
               for( i = 0 ; i <= out_of_scope ; i++ )
                 fileStream.WriteCardinal( ref lzwr.tileBytes[i], 4 );
@@ -459,41 +459,41 @@ namespace LorlaRel.RENNORIX {
                 tag = findTag( ref state, 278 );
               state.tagsarr[state.tagsarrIdx] = tag;
               state.tagsarrIdx++;
-              state.tiff_ta.LVOO[tag].Value = (uint)mainThis.Height ;
+              state.tiff_ta.Tags[tag].Value = (uint)mainThis.Height ;
               tag = findTag( ref state, 279 );
               state.tagsarr[state.tagsarrIdx] = tag;
               state.tagsarrIdx++;
               // With one tile the whole image is one LZW stream, so its byte count is the only
               // strip size.
-              state.tiff_ta.LVOO[tag].Value = lzwr.tileBytes[0];
+              state.tiff_ta.Tags[tag].Value = lzwr.tileBytes[0];
               tag = findTag( ref state, 273 );
               state.tagsarr[state.tagsarrIdx] = tag;
               state.tagsarrIdx++;
-              state.tiff_ta.LVOO[tag].Value = FDataOffset;
+              state.tiff_ta.Tags[tag].Value = FDataOffset;
             }
           } else
           {
               tag = findTag( ref state, 278 );
             state.tagsarr[state.tagsarrIdx] = tag;
             state.tagsarrIdx++;
-            state.tiff_ta.LVOO[tag].Value = (uint)mainThis.Height ;
+            state.tiff_ta.Tags[tag].Value = (uint)mainThis.Height ;
             tag = findTag( ref state, 279 );
             state.tagsarr[state.tagsarrIdx] = tag;
             state.tagsarrIdx++;
             // Uncompressed rows are packed end to end, so the strip size is row bytes times
             // height; 100 RGB pixels by 50 rows is 15000 bytes.
-            state.tiff_ta.LVOO[tag].Value = (uint)(byteLineWidth * mainThis.Height);
+            state.tiff_ta.Tags[tag].Value = (uint)(byteLineWidth * mainThis.Height);
             tag = findTag( ref state, 273 );
             state.tagsarr[state.tagsarrIdx] = tag;
             state.tagsarrIdx++;
-            state.tiff_ta.LVOO[tag].Value = FDataOffset;
+            state.tiff_ta.Tags[tag].Value = FDataOffset;
           }
           tag = findTag( ref state, 282 );
-          state.tiff_ta.LVOO[tag].Value = FXResOffset;
+          state.tiff_ta.Tags[tag].Value = FXResOffset;
           tag = findTag( ref state, 283 );
-          state.tiff_ta.LVOO[tag].Value = FYResOffset;
+          state.tiff_ta.Tags[tag].Value = FYResOffset;
           tag = findTag( ref state, 305 );
-          state.tiff_ta.LVOO[tag].Value = FSoftwareOffset;
+          state.tiff_ta.Tags[tag].Value = FSoftwareOffset;
           // The colour map tag is listed only when a palette was prepared and the image is not
           // grey scale.
           if( FPaletteReady && !FGrayScale ) {
@@ -506,8 +506,8 @@ namespace LorlaRel.RENNORIX {
           tag = findTag( ref state, 34735 );
           // The GeoKeyDirectory length is in shorts: a four-short header plus four shorts per key.
           // A projected system with WKT and three set parameters gives (1 + 11 + 3) * 4 = 60.
-          state.tiff_ta.LVOO[tag].Count = (uint)( ( 1 + state.s_count + ret ) * 4 );
-          state.tiff_ta.LVOO[tag].Value = (uint)fileStream.Position;
+          state.tiff_ta.Tags[tag].Count = (uint)( ( 1 + state.s_count + ret ) * 4 );
+          state.tiff_ta.Tags[tag].Value = (uint)fileStream.Position;
           state.tagsarr[state.tagsarrIdx] = tag;
           state.tagsarrIdx++;
           // This is the directory header rather than a key: version 1, revision 1, minor revision
@@ -524,16 +524,16 @@ namespace LorlaRel.RENNORIX {
             // stream end.
             if( state.d_count > 0 ) {
               tag = findTag( ref state, 34736 );
-              state.tiff_ta.LVOO[tag].Count = (uint)state.d_count;
-              state.tiff_ta.LVOO[tag].Value = (uint)fileStream.Position;
+              state.tiff_ta.Tags[tag].Count = (uint)state.d_count;
+              state.tiff_ta.Tags[tag].Value = (uint)fileStream.Position;
               state.tagsarr[state.tagsarrIdx] = tag;
               state.tagsarrIdx++;
               writeDoubleParams( ref state );
             }
             if( state.a_count > 0 ) {
               tag = findTag( ref state, 34737 );
-              state.tiff_ta.LVOO[tag].Count = (uint)state.a_count;
-              state.tiff_ta.LVOO[tag].Value = (uint)fileStream.Position;
+              state.tiff_ta.Tags[tag].Count = (uint)state.a_count;
+              state.tiff_ta.Tags[tag].Value = (uint)fileStream.Position;
               state.tagsarr[state.tagsarrIdx] = tag;
               state.tagsarrIdx++;
               writeAsciiParams( ref state );
@@ -542,7 +542,7 @@ namespace LorlaRel.RENNORIX {
           // Tie point: raster point (0,0,0) maps to model point (XMin, YMax, 0), the top-left
           // corner.
           tag = findTag( ref state, 33922 );
-          state.tiff_ta.LVOO[tag].Value = (uint)fileStream.Position;
+          state.tiff_ta.Tags[tag].Value = (uint)fileStream.Position;
           state.tagsarr[state.tagsarrIdx] = tag;
           state.tagsarrIdx++;
           // Pixel size in map units: an X extent from 0 to 1000 over 500 pixels gives 2.
@@ -560,7 +560,7 @@ namespace LorlaRel.RENNORIX {
           fileStream.WriteDouble( param, 8 ) ;
           // The pixel scale tag holds the two cell sizes computed above.
           tag = findTag( ref state, 33550 );
-          state.tiff_ta.LVOO[tag].Value = (uint)fileStream.Position;
+          state.tiff_ta.Tags[tag].Value = (uint)fileStream.Position;
           state.tagsarr[state.tagsarrIdx] = tag;
           state.tagsarrIdx++;
           fileStream.WriteDouble( ce_w, 8 ) ;
@@ -1278,7 +1278,7 @@ namespace LorlaRel.RENNORIX {
         tag=0;
         par=28;
         for (;tag<=par;tag++)
-            if (a.tiff_ta.LVOO[tag].Tag==b)
+            if (a.tiff_ta.Tags[tag].Tag==b)
             {  res=tag;
                 return res;
             }
@@ -1296,7 +1296,7 @@ namespace LorlaRel.RENNORIX {
         do {
             _continue=true;
             for (i=0;i<=a.tagsarrIdx-2;i++)
-                if (a.tiff_ta.LVOO[a.tagsarr[i]].Tag>a.tiff_ta.LVOO[a.tagsarr[i+1]].Tag)
+                if (a.tiff_ta.Tags[a.tagsarr[i]].Tag>a.tiff_ta.Tags[a.tagsarr[i+1]].Tag)
                 {  t=a.tagsarr[i];
                     a.tagsarr[i]=a.tagsarr[i+1];
                     a.tagsarr[i+1]=t;
@@ -1316,7 +1316,7 @@ namespace LorlaRel.RENNORIX {
         a.owner.FIfdOffset=(uint)a.owner.fileStream.Position;
         a.owner.fileStream.WriteWord( ref a.tagsarrIdx , 2 ) ;
         for (i=0;i<=a.tagsarrIdx-1;i++)
-        {  LorlaRel.RENNORIX.__Global.WriteFT(a.owner.fileStream,ref a.tiff_ta.LVOO[a.tagsarr[i]]);}
+        {  LorlaRel.RENNORIX.__Global.WriteFT(a.owner.fileStream,ref a.tiff_ta.Tags[a.tagsarr[i]]);}
     }
 
 
@@ -1338,8 +1338,8 @@ namespace LorlaRel.RENNORIX {
             b[i]=(ushort)(a.owner.FPalette[i].B * 256);
         }
         tag=findTag(ref a,320);
-        a.tiff_ta.LVOO[tag].Count=(uint)(3*pc);
-        a.tiff_ta.LVOO[tag].Value=(uint)a.owner.fileStream.Position;
+        a.tiff_ta.Tags[tag].Count=(uint)(3*pc);
+        a.tiff_ta.Tags[tag].Value=(uint)a.owner.fileStream.Position;
         par=pc-1;
         for (i=0;i<=par;i++)
         {  a.owner.fileStream.WriteWord( ref r[i] , 2 ) ;}
