@@ -544,11 +544,11 @@ namespace Internal
 		/// Returns the byte width as the element size times the element count, or -1 when the count
 		/// is negative, meaning variable length.
 		/// </summary>
-		internal int vVO9()
+		internal int GetByteWidth()
 		{
 			VpfColumnDefinition self = this;
 			int result = 0   ; 
-			if ((self.rVOD()) > -1) { result = (VPFUtils.TypeLength((self).CVOa()) * (self).rVOD()); }
+			if ((self.GetElementCount()) > -1) { result = (VPFUtils.TypeLength((self).GetFieldType()) * (self).GetElementCount()); }
 			else { result = -1; }
 			return result;
 		}
@@ -573,11 +573,11 @@ namespace Internal
 			valueDescriptionTable = _valueDescriptionTable;
 			columnName = _name;
 		}
-		public string AVOj ( )
+		public string GetNameAndType ( )
 		{
 			VpfColumnDefinition self = this;
 			string result = ""   ; 
-			result = (((((self.Name)+("("))+(LorlaRel.RENNORIX.__Global.CharToStr((self).CVOa()))))+(")"));
+			result = (((((self.Name)+("("))+(LorlaRel.RENNORIX.__Global.CharToStr((self).GetFieldType()))))+(")"));
 			return result;
 		}
 		public string Name
@@ -585,12 +585,12 @@ namespace Internal
 			get { return columnName; }
 		}
 		[System.Runtime.CompilerServices.SpecialName]
-		public char CVOa (  ) 
+		public char GetFieldType (  ) 
 		{
 			return fieldType; 
 		}
 		[System.Runtime.CompilerServices.SpecialName]
-		public int rVOD (  ) 
+		public int GetElementCount (  ) 
 		{
 			return elementCount; 
 		}
@@ -598,7 +598,7 @@ namespace Internal
 		{
 			get {
 				VpfColumnDefinition self = this;
-				return self.vVO9(); }
+				return self.GetByteWidth(); }
 		}
 	}
 

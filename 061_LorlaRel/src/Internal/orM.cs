@@ -228,13 +228,13 @@ namespace Internal
                 if (size > 0 || size == -2)
                 {
                     result.Add_attr(ReadColumn(tableColumn.Name,
-                                            tableColumn.CVOa(),
-                                            tableColumn.rVOD()));
+                                            tableColumn.GetFieldType(),
+                                            tableColumn.GetElementCount()));
                 }
                 else if (size == -1)
                 {
                     result.Add_attr(ReadVariableColumn(tableColumn.Name,
-                                            tableColumn.CVOa()));
+                                            tableColumn.GetFieldType()));
                 }
             }
             return result;
@@ -385,7 +385,7 @@ namespace Internal
             int last = columns.Count - 1;
             for (i = 0; i <= last; i++)
             {
-                result += (columns[i] as VpfColumnDefinition).AVOj();
+                result += (columns[i] as VpfColumnDefinition).GetNameAndType();
                 if (i < columns.Count - 1)
                 {
                     result += ", ";
