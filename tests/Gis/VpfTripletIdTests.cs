@@ -9,7 +9,7 @@ namespace Tests.Gis
 
         [Theory]
         [InlineData("LorlaRel.RENNORIX.TripletId", "GetId")]
-        [InlineData("Internal.NrO", "nVOe")]
+        [InlineData("Internal.NrO", "GetId")]
         public void ATripletIdWithAFourByteIdReadsAllFourBytes(string type, string method)
         {
             // Size code 3 in the top two bits means four little-endian bytes follow.

@@ -77,12 +77,12 @@ namespace Internal {
 					while (edgeId > 0) {
 						edgeRecord = edgeTable.FindRecord("id", edgeId);
 						try {
-							leftFace = edgeRecord.GetAttr("left_face").AVXd().nVOe();
-							rightFace = edgeRecord.GetAttr("right_face").AVXd().nVOe();
+							leftFace = edgeRecord.GetAttr("left_face").AVXd().GetId();
+							rightFace = edgeRecord.GetAttr("right_face").AVXd().GetId();
 							startNode = edgeRecord.GetAttr("start_node").EVXu();
 							endNode = edgeRecord.GetAttr("end_node").EVXu();
-							leftEdge = edgeRecord.GetAttr("left_edge").AVXd().nVOe();
-							rightEdge = edgeRecord.GetAttr("right_edge").AVXd().nVOe();
+							leftEdge = edgeRecord.GetAttr("left_edge").AVXd().GetId();
+							rightEdge = edgeRecord.GetAttr("right_edge").AVXd().GetId();
 							addPoints = true;
 							// An edge with this face on both sides contributes no points; only the
 							// travel direction and last node are updated so the walk can continue

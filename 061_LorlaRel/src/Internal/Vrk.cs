@@ -613,7 +613,7 @@ namespace Internal
 		/// 6-7 of _type each code a size of 0, 1, 2 or 4 bytes. For example, 0xE4 (pairs 1, 2, 3)
 		/// gives 1 + 2 + 4 = 7.
 		/// </summary>
-		public static int bVOi(
+		public static int CalculateDataSize(
 			byte _type
 		)
 		{
@@ -660,7 +660,7 @@ namespace Internal
 		/// Decodes only the first id part. Its size code is in the top two bits of bytes[0]. The
 		/// value is read little-endian from bytes[1..count], with code 3 read as 4 bytes.
 		/// </summary>
-		public int nVOe()
+		public int GetId()
 		{
 			int count, i, result;
 			result = 0;
@@ -688,13 +688,13 @@ namespace Internal
 			return result;
 		}
 		[System.Runtime.CompilerServices.SpecialName]
-		public int lVOQ (  ) 
+		public int GetIntValue (  ) 
 		{
 			NrO self = this;
-			return self. nVOe (  ); 
+			return self. GetId (  ); 
 		}
 		[System.Runtime.CompilerServices.SpecialName]
-		public byte[] AVOz (  ) 
+		public byte[] GetRawData (  ) 
 		{
 			return bytes; 
 		}
@@ -839,7 +839,7 @@ namespace Internal
 			result.wVXR((self).fieldValue);
 			if (((self).fieldData != null) && ((self).aVXI()))
 			{
-				result.PVXX(new NrO(((NrO)(self.fieldData)).AVOz()));
+				result.PVXX(new NrO(((NrO)(self.fieldData)).GetRawData()));
 			}
 			return result;
 		}

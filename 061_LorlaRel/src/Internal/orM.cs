@@ -653,7 +653,7 @@ namespace Internal
             stream.ReadByte(ref b, 1);
             // The first byte encodes the sizes of the id parts; the remaining bytes are read after
             // it into the same buffer.
-            size = NrO.bVOi(b);
+            size = NrO.CalculateDataSize(b);
             int length = size + 1;
             Array.Resize(ref buf, length);
             buf[0] = b;
