@@ -80,8 +80,8 @@ using System;
                     i++
                 ) {
                     VPFFeature row = rows[i] as VPFFeature;
-                    string tile_id = row.GetAttr("id").BVXL();
-                    string tile_name = row.GetAttr("tile_name").BVXL();
+                    string tile_id = row.GetAttr("id").GetAsString();
+                    string tile_name = row.GetAttr("tile_name").GetAsString();
                     tileNames.set_Values(
                         tile_id,
                         tile_name
@@ -175,11 +175,11 @@ using System;
             string path
         ) {
             cc6.VTki();
-            xMin = latRow.GetAttr("xmin").zVXH();
-            yMin = latRow.GetAttr("ymin").zVXH();
-            xMax = latRow.GetAttr("xmax").zVXH();
-            yMax = latRow.GetAttr("ymax").zVXH();
-            libraryName = latRow.GetAttr("library_name").BVXL();
+            xMin = latRow.GetAttr("xmin").GetAsDouble();
+            yMin = latRow.GetAttr("ymin").GetAsDouble();
+            xMax = latRow.GetAttr("xmax").GetAsDouble();
+            yMax = latRow.GetAttr("ymax").GetAsDouble();
+            libraryName = latRow.GetAttr("library_name").GetAsString();
             // path must already end with a separator, because the library name is appended
             // directly.
             libraryPath = path + libraryName;
@@ -206,30 +206,30 @@ using System;
                     VPFFeature RowLHT = LibHdrTable.ReadRecord();
                     try {
                         if (RowLHT.IsAttr("xmin")) {
-                            xMin = RowLHT.GetAttr("xmin").zVXH();
+                            xMin = RowLHT.GetAttr("xmin").GetAsDouble();
                         } else {
                             xMin = -180;
                         }
 
                         if (RowLHT.IsAttr("ymin")) {
-                            yMin = RowLHT.GetAttr("ymin").zVXH();
+                            yMin = RowLHT.GetAttr("ymin").GetAsDouble();
                         } else {
                             yMin = -90;
                         }
 
                         if (RowLHT.IsAttr("xmax")) {
-                            xMax = RowLHT.GetAttr("xmax").zVXH();
+                            xMax = RowLHT.GetAttr("xmax").GetAsDouble();
                         } else {
                             xMax = 180;
                         }
 
                         if (RowLHT.IsAttr("ymax")) {
-                            yMax = RowLHT.GetAttr("ymax").zVXH();
+                            yMax = RowLHT.GetAttr("ymax").GetAsDouble();
                         } else {
                             yMax = 90;
                         }
 
-                        libraryName = RowLHT.GetAttr("library_name").BVXL();
+                        libraryName = RowLHT.GetAttr("library_name").GetAsString();
                     } finally {
                         object obj = RowLHT;
                         LorlaRel.RTL.__Global.FreeObject(ref obj);

@@ -171,11 +171,11 @@ namespace Internal
             if (_feature == null)
                 return;
             // An attribute already present in this feature wins. The source only adds names that
-            // are missing here, and each added object comes from uVXS on the source object, not
+            // are missing here, and each added object comes from CreateCopy on the source object, not
             // the object itself.
             for (a = 0; a <= _feature.attrs.Count - 1; a++)
                 if (!attrs.Find(_feature.attrs[a], ref idx))
-                    attrs.AddObject(_feature.attrs[a], (_feature.attrs.get_Objects(a) as Mrs).uVXS());
+                    attrs.AddObject(_feature.attrs[a], (_feature.attrs.get_Objects(a) as Mrs).CreateCopy());
         }
 
         /// <summary>
@@ -227,7 +227,7 @@ namespace Internal
             // Each attribute ends with "| ". The header line is followed by the shape kind and
             // then one "X Y" line per vertex.
             for (i = 0; i <= attrs.Count - 1; i++)
-                str += ((Mrs)attrs.get_Objects(i)).lVXO() + "| ";
+                str += ((Mrs)attrs.get_Objects(i)).GetEquation() + "| ";
             str += "\r\n";
             if (featType == LorlaRel.RENNORIX.DRAROVEL_ShapeType.Point)
                 str += "Point feature";
@@ -290,12 +290,12 @@ namespace Internal
             }
 
             // Attributes are written after the geometry, once BVOP has been called. Each one
-            // passes its name, the result of BVXt and its value.
+            // passes its name, the result of GetFieldType and its value.
             _feature.BVOP();
             for (part = 0; part <= attrs.Count - 1; part++)
             {
                 attr = (Mrs)attrs.get_Objects( part);
-                _feature.rVOr(attr.Name, attr.BVXt(), attr.Value);
+                _feature.rVOr(attr.Name, attr.GetFieldType(), attr.Value);
             }
         }
 

@@ -10,20 +10,20 @@ using System;
             VpfFeatureType Coverage,
             VPFFeature feature
         ) {
-            int edg_id = feature.GetAttr("edg_id").EVXu();
+            int edg_id = feature.GetAttr("edg_id").GetAsInt();
             string path = Coverage.GetFeatureClass().kVtN();
             string Path2 = path;
             // When "edg" is not in the coverage folder, the tile folder named by tile_id is used
             // instead.
             if (!LorlaRel.RTL.__Global.FileExists(LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "edg")) {
-                string tile_id = feature.GetAttr("tile_id").BVXL();
+                string tile_id = feature.GetAttr("tile_id").GetAsString();
                 Path2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + LorlaRel.RTL.__Global.Trim(Coverage.GetFeatureClass().Coverage.GetBuilder().AVPj(tile_id));
             }
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "edg";
             orM edgeTbl = Coverage.GetFeatureClass().GVto().Open(table);
             VPFFeature row = edgeTbl.FindRecord("id", edg_id);
             try {
-                LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.GetAttr("coordinates").bVXG();
+                LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.GetAttr("coordinates").GetAsPointList();
                 feature.AssignPointCoords(xy);
             } finally {
                 object obj = row;

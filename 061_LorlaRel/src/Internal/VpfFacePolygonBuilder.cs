@@ -37,13 +37,13 @@ namespace Internal {
 			DRAROVEL_Point3D point = new DRAROVEL_Point3D();
 			DRAROVEL_Point3D lastPoint = __Global.GisPoint3D(0, 0, 0, 0);
 			parts = null;
-			faceId = feature.GetAttr("fac_id").EVXu();
+			faceId = feature.GetAttr("fac_id").GetAsInt();
 			basePath = owner.GetFeatureClass().kVtN();
 			dirPath = basePath;
 			// When the base directory has no "fac" table, the tables are assumed to be under a
 			// tile subdirectory resolved from the feature's "tile_id".
 			if (!LorlaRel.RTL.__Global.FileExists(LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + "fac")) {
-				tileId = feature.GetAttr("tile_id").BVXL();
+				tileId = feature.GetAttr("tile_id").GetAsString();
 				dirPath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + LorlaRel.RTL.__Global.Trim(owner.GetFeatureClass().Coverage.GetBuilder().AVPj(tileId));
 			}
 			edgePath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + "edg";
@@ -59,12 +59,12 @@ namespace Internal {
 			faceTable.MoveTo(faceId);
 			faceRecord = faceTable.ReadRecord();
 			if (faceRecord != null) {
-				if (faceRecord.GetAttr("id").EVXu() == faceId) {
+				if (faceRecord.GetAttr("id").GetAsInt() == faceId) {
 					points = new DRAROVEL_Point3DList();
-					ringId = faceRecord.GetAttr("ring_ptr").EVXu();
+					ringId = faceRecord.GetAttr("ring_ptr").GetAsInt();
 					ringRecord = ringTable.FindRecord("id", ringId);
 					try {
-						startEdge = ringRecord.GetAttr("start_edge").EVXu();
+						startEdge = ringRecord.GetAttr("start_edge").GetAsInt();
 					}
 					finally {
 						freeRecord(ref ringRecord);
@@ -77,12 +77,12 @@ namespace Internal {
 					while (edgeId > 0) {
 						edgeRecord = edgeTable.FindRecord("id", edgeId);
 						try {
-							leftFace = edgeRecord.GetAttr("left_face").AVXd().GetId();
-							rightFace = edgeRecord.GetAttr("right_face").AVXd().GetId();
-							startNode = edgeRecord.GetAttr("start_node").EVXu();
-							endNode = edgeRecord.GetAttr("end_node").EVXu();
-							leftEdge = edgeRecord.GetAttr("left_edge").AVXd().GetId();
-							rightEdge = edgeRecord.GetAttr("right_edge").AVXd().GetId();
+							leftFace = edgeRecord.GetAttr("left_face").GetAsTripletId().GetId();
+							rightFace = edgeRecord.GetAttr("right_face").GetAsTripletId().GetId();
+							startNode = edgeRecord.GetAttr("start_node").GetAsInt();
+							endNode = edgeRecord.GetAttr("end_node").GetAsInt();
+							leftEdge = edgeRecord.GetAttr("left_edge").GetAsTripletId().GetId();
+							rightEdge = edgeRecord.GetAttr("right_edge").GetAsTripletId().GetId();
 							addPoints = true;
 							// An edge with this face on both sides contributes no points; only the
 							// travel direction and last node are updated so the walk can continue
@@ -99,10 +99,10 @@ namespace Internal {
 								}
 								else if (lastNode == -1) {
 									neighbourRecord = edgeTable.FindRecord("id", leftEdge);
-									leftStartNode = neighbourRecord.GetAttr("start_node").EVXu();
+									leftStartNode = neighbourRecord.GetAttr("start_node").GetAsInt();
 									freeRecord(ref neighbourRecord);
 									neighbourRecord = edgeTable.FindRecord("id", rightEdge);
-									rightStartNode = neighbourRecord.GetAttr("start_node").EVXu();
+									rightStartNode = neighbourRecord.GetAttr("start_node").GetAsInt();
 									freeRecord(ref neighbourRecord);
 									if (leftStartNode == endNode) {
 										reversed = true;
@@ -122,7 +122,7 @@ namespace Internal {
 								reversed = true;
 								lastNode = startNode;
 							}
-							coords = edgeRecord.GetAttr("coordinates").bVXG();
+							coords = edgeRecord.GetAttr("coordinates").GetAsPointList();
 							if (addPoints) {
 								// The do-while loops use an exclusive limit: reversed runs from
 								// Count-1 down to 0, forward from 0 up to Count-1. An empty

@@ -24,10 +24,10 @@ using System;
             VPFFeature row
         ) {
             VpfFeatureClass self = this;
-            string table1_name = row.GetAttr("table1").BVXL();
-            string table1_key = row.GetAttr("table1_key").BVXL();
-            string table2_name = row.GetAttr("table2").BVXL();
-            string table2_key = row.GetAttr("table2_key").BVXL();
+            string table1_name = row.GetAttr("table1").GetAsString();
+            string table1_key = row.GetAttr("table1_key").GetAsString();
+            string table2_name = row.GetAttr("table2").GetAsString();
+            string table2_key = row.GetAttr("table2_key").GetAsString();
 
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(self.kVtN()) + table1_name;
             if (LorlaRel.RENNORIX.__Global.SafeFileExists(table)) {
@@ -145,7 +145,7 @@ using System;
                             i++
                         ) {
                             VPFFeature row = rows[i] as VPFFeature;
-                            string feature_class = LorlaRel.RTL.__Global.Trim(row.GetAttr("feature_class").BVXL());
+                            string feature_class = LorlaRel.RTL.__Global.Trim(row.GetAttr("feature_class").GetAsString());
                             // Only rows whose trimmed feature_class equals this class name are
                             // used.
                             if (OVtX() == feature_class) {

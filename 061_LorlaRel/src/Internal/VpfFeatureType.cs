@@ -19,9 +19,9 @@ namespace Internal
   base()
         {
             this.featureClass = featureClass;
-            categoryValue = LorlaRel.RTL.__Global.Trim(row.GetAttr("value").BVXL());
-            tableName = LorlaRel.RTL.__Global.Trim(row.GetAttr("table").BVXL());
-            description = LorlaRel.RTL.__Global.Trim(row.GetAttr("description").BVXL());
+            categoryValue = LorlaRel.RTL.__Global.Trim(row.GetAttr("value").GetAsString());
+            tableName = LorlaRel.RTL.__Global.Trim(row.GetAttr("table").GetAsString());
+            description = LorlaRel.RTL.__Global.Trim(row.GetAttr("description").GetAsString());
             string name;
             name = description;
             string ext;

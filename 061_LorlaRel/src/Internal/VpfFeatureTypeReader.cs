@@ -72,7 +72,7 @@ using System;
                 if ((fceFrom != null) && (fceTo != null) && (rel.First != null) && (rel.Second != null)) {
                     Mrs fldPrimary = feature.GetAttr(rel.First.Name);
                     if (fldPrimary != null) {
-                        int featurePrimaryKey = fldPrimary.EVXu();
+                        int featurePrimaryKey = fldPrimary.GetAsInt();
 
                         if (fceTo != fceClass) {
                             VPFFeature tmpFeature = fceTo.FindRecord(rel.Second.Name, featurePrimaryKey);
@@ -176,7 +176,7 @@ using System;
                         fieldNo++;
                     }
 
-                    if ((fieldInfo != null) && (layer.GetValue() == LorlaRel.RTL.__Global.Trim(fieldInfo.BVXL()))) {
+                    if ((fieldInfo != null) && (layer.GetValue() == LorlaRel.RTL.__Global.Trim(fieldInfo.GetAsString()))) {
                         aVPH(
                             featureClass,
                             currentFeature

@@ -11,20 +11,20 @@ using System;
             VpfFeatureType Coverage,
             VPFFeature feature
         ) {
-            int txt_id = feature.GetAttr("txt_id").EVXu();
+            int txt_id = feature.GetAttr("txt_id").GetAsInt();
             string path = Coverage.GetFeatureClass().kVtN();
             string Path2 = path;
             // When "txt" is not in the coverage folder, the tile folder named by tile_id is used
             // instead.
             if (!LorlaRel.RTL.__Global.FileExists(LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "txt")) {
-                string tile_id = feature.GetAttr("tile_id").BVXL();
+                string tile_id = feature.GetAttr("tile_id").GetAsString();
                 Path2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + LorlaRel.RTL.__Global.Trim(Coverage.GetFeatureClass().Coverage.GetBuilder().AVPj(tile_id));
             }
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "txt";
             orM txtTbl = Coverage.GetFeatureClass().GVto().Open(table);
             VPFFeature row = txtTbl.FindRecord("id", txt_id);
             try {
-                LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.GetAttr("shape_line").bVXG();
+                LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.GetAttr("shape_line").GetAsPointList();
                 feature.AssignPointCoords(xy);
             } finally {
                 object obj = row;

@@ -710,45 +710,45 @@ namespace Internal
 		private string fieldName      ; 
 		private LorlaRel.RENNORIX.DRAROVEL_FieldType fieldType      ; 
 
-		protected internal double pVXp()
+		protected internal double ValueToDouble()
 		{
 			double result = 0   ; 
 			result = LorlaRel.RTL.__Global.VarToDouble(fieldValue);
 			return result;
 		}
-		protected internal string QVXV()
+		protected internal string ValueToString()
 		{
 			string result = ""   ; 
 			result = LorlaRel.RTL.__Global.VarToString(fieldValue);
 			return result;
 		}
-		protected internal int iVXq()
+		protected internal int ValueToInt()
 		{
 			int result = 0   ; 
 			result = LorlaRel.RTL.__Global.VarToInt32(fieldValue);
 			return result;
 		}
-		protected internal bool LVXN()
+		protected internal bool DataIsPointList()
 		{
 			bool result = false   ; 
 			result = (null != fieldData)&&(fieldData is LorlaRel.RENNORIX.DRAROVEL_Point3DList);
 			return result;
 		}
-		protected internal NrO uVXT()
+		protected internal NrO DataToTripletId()
 		{
 			Mrs self = this;
 			NrO result = null   ; 
 			result = ((NrO)(self.fieldData));
 			return result;
 		}
-		protected internal LorlaRel.RENNORIX.DRAROVEL_Point3DList MVXc()
+		protected internal LorlaRel.RENNORIX.DRAROVEL_Point3DList DataToPointList()
 		{
 			Mrs self = this;
 			LorlaRel.RENNORIX.DRAROVEL_Point3DList result = null   ; 
 			result = ((LorlaRel.RENNORIX.DRAROVEL_Point3DList)(self.fieldData));
 			return result;
 		}
-		protected internal bool mVX1()
+		protected internal bool DataIsTripletId()
 		{
 			bool result = false   ; 
 			result = (null != fieldData)&&(fieldData is NrO);
@@ -831,15 +831,15 @@ namespace Internal
 		/// Copies the name, type and value. Id data is rewrapped in a new NrO over the same byte
 		/// array. Coordinate lists are not carried over.
 		/// </summary>
-		public Mrs uVXS ( )
+		public Mrs CreateCopy ( )
 		{
 			Mrs self = this;
 			Mrs result = null   ; 
 			result = new Mrs(self.fieldName, self.fieldType);
-			result.wVXR((self).fieldValue);
-			if (((self).fieldData != null) && ((self).aVXI()))
+			result.SetValue((self).fieldValue);
+			if (((self).fieldData != null) && ((self).GetIsTripletId()))
 			{
-				result.PVXX(new NrO(((NrO)(self.fieldData)).GetRawData()));
+				result.SetData(new NrO(((NrO)(self.fieldData)).GetRawData()));
 			}
 			return result;
 		}
@@ -847,22 +847,22 @@ namespace Internal
 		/// Coordinate and id columns yield an empty string, so only scalar values produce
 		/// "name=value".
 		/// </summary>
-		public string lVXO ( )
+		public string GetEquation ( )
 		{
 			Mrs self = this;
 			string result = ""   ; 
-			if ((self).DVXE()) { result = ""; }
-			else if ((self).aVXI()) { result = ""; }
-			else { result = LorlaRel.RTL.__Global.Format("%s=%s", new object[]{ (self.fieldName), ((self).BVXL()) }); }
+			if ((self).GetIsPointList()) { result = ""; }
+			else if ((self).GetIsTripletId()) { result = ""; }
+			else { result = LorlaRel.RTL.__Global.Format("%s=%s", new object[]{ (self.fieldName), ((self).GetAsString()) }); }
 			return result;
 		}
-		public void PVXX(
+		public void SetData(
 			object _data
 		)
 		{
 			fieldData = _data;
 		}
-		public void wVXR(
+		public void SetValue(
 			object _value
 		)
 		{
@@ -873,7 +873,7 @@ namespace Internal
 			get { return fieldName; }
 		}
 		[System.Runtime.CompilerServices.SpecialName]
-		public LorlaRel.RENNORIX.DRAROVEL_FieldType BVXt (  ) 
+		public LorlaRel.RENNORIX.DRAROVEL_FieldType GetFieldType (  ) 
 		{
 			return fieldType; 
 		}
@@ -882,46 +882,46 @@ namespace Internal
 			get { return fieldValue; }
 		}
 		[System.Runtime.CompilerServices.SpecialName]
-		public double zVXH (   ) 
+		public double GetAsDouble (   ) 
 		{
 			Mrs self = this;
-			return self.pVXp (  ); 
+			return self.ValueToDouble (  ); 
 		}
 		[System.Runtime.CompilerServices.SpecialName]
-		public string BVXL (   ) 
+		public string GetAsString (   ) 
 		{
 			Mrs self = this;
-			return self.QVXV (  ); 
+			return self.ValueToString (  ); 
 		}
 		[System.Runtime.CompilerServices.SpecialName]
-		public int EVXu (   ) 
+		public int GetAsInt (   ) 
 		{
 			Mrs self = this;
-			return self.iVXq (  ); 
+			return self.ValueToInt (  ); 
 		}
 		[System.Runtime.CompilerServices.SpecialName]
-		public NrO AVXd (   ) 
+		public NrO GetAsTripletId (   ) 
 		{
 			Mrs self = this;
-			return self.uVXT (  ); 
+			return self.DataToTripletId (  ); 
 		}
 		[System.Runtime.CompilerServices.SpecialName]
-		public LorlaRel.RENNORIX.DRAROVEL_Point3DList bVXG (   ) 
+		public LorlaRel.RENNORIX.DRAROVEL_Point3DList GetAsPointList (   ) 
 		{
 			Mrs self = this;
-			return self.MVXc (  ); 
+			return self.DataToPointList (  ); 
 		}
 		[System.Runtime.CompilerServices.SpecialName]
-		public bool DVXE (   ) 
+		public bool GetIsPointList (   ) 
 		{
 			Mrs self = this;
-			return self.LVXN (  ); 
+			return self.DataIsPointList (  ); 
 		}
 		[System.Runtime.CompilerServices.SpecialName]
-		public bool aVXI (   ) 
+		public bool GetIsTripletId (   ) 
 		{
 			Mrs self = this;
-			return self.mVX1 (  ); 
+			return self.DataIsTripletId (  ); 
 		}
 	}
 } // end namespace Internal

@@ -23,11 +23,11 @@ namespace Internal
             featureClasses = new TObjectList<object>();
             featureTypes = new TObjectList<object>();
             // The coverage record must provide level, description and coverage_name columns.
-            level = coverageRecord.GetAttr("level").EVXu();
+            level = coverageRecord.GetAttr("level").GetAsInt();
             this.builder = builder;
-            description = coverageRecord.GetAttr("description").BVXL();
+            description = coverageRecord.GetAttr("description").GetAsString();
             path = LorlaRel.RENNORIX.__Global.GetPathDirSep(coverageDir) +
-            coverageRecord.GetAttr("coverage_name").BVXL();
+            coverageRecord.GetAttr("coverage_name").GetAsString();
             // Feature classes must be read first because feature types are matched against them.
             readFeatureClasses();
             readFeatureTypes();
@@ -141,7 +141,7 @@ namespace Internal
                                 // Names are trimmed because text columns are fixed width and
                                 // padded.
                                 featureName = LorlaRel.RTL.__Global.Trim(
-                                    tblFeature.GetAttr("feature_class").BVXL());
+                                    tblFeature.GetAttr("feature_class").GetAsString());
                                 featureClass = new VpfFeatureClass(this, featureName,
                                     path);
                                 featureClasses.Add(featureClass);
@@ -201,7 +201,7 @@ namespace Internal
                                 tblFeature = tblFeatures[i] as VPFFeature;
                                 attribute =
                                     LorlaRel.RTL.__Global.LowerCase(LorlaRel.RTL.__Global.Trim(
-                                        tblFeature.GetAttr("attribute").BVXL()));
+                                        tblFeature.GetAttr("attribute").GetAsString()));
                                 isPresent = true;
                                 int keyLast = 1;
                                 j = 0;
@@ -222,7 +222,7 @@ namespace Internal
                                 if (!(isPresent))
                                 {
                                     tableName = LorlaRel.RTL.__Global.Trim(
-                                        tblFeature.GetAttr("table").BVXL());
+                                        tblFeature.GetAttr("table").GetAsString());
                                     // The type name is the table name up to its first '.'. For
                                     // "road.lft" it is "road".
                                     typeName = LorlaRel.RTL.__Global.Copy(tableName,

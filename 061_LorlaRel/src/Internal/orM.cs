@@ -287,7 +287,7 @@ namespace Internal
                 tmpVal = result.GetAttr(pkColumn);
                 // If the record at that position does not carry the requested key, the fast result
                 // is discarded and a full scan follows.
-                if (tmpVal == null || !(tmpVal.EVXu() == val))
+                if (tmpVal == null || !(tmpVal.GetAsInt() == val))
                 {
                     result = null;
                 }
@@ -298,7 +298,7 @@ namespace Internal
                 tabScan = ReadRecord();
                 while (tabScan != null)
                 {
-                    if (tabScan.GetAttr(pkColumn).EVXu() == val)
+                    if (tabScan.GetAttr(pkColumn).GetAsInt() == val)
                     {
                         result = tabScan;
                         break;
