@@ -69,7 +69,7 @@ using System;
             Wre coverage
         ) {
             VpfFeatureType firstLayer = coverage[0];
-            orM TileRefClass = firstLayer.GetFeatureClass().BVtc()[0] as orM;
+            orM TileRefClass = firstLayer.GetFeatureClass().GetTables()[0] as orM;
 
             LorlaRel.RTL.TObjectList<object> rows = TileRefClass.ReadAll();
             try {
@@ -279,7 +279,7 @@ using System;
         ) {
             Krk self = this;
             VpfFeatureType lyr = self.bVPf(featureName);
-            (lyr.GetFeatureClass().BVtc()[0] as orM).Rewind();
+            (lyr.GetFeatureClass().GetTables()[0] as orM).Rewind();
 
             VpfFeatureTypeReader Result = new VpfFeatureTypeReader(lyr);
             return Result;

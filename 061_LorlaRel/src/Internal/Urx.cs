@@ -11,7 +11,7 @@ using System;
             VPFFeature feature
         ) {
             int node_id = feature.GetAttr("end_id").GetAsInt();
-            string path = Coverage.GetFeatureClass().kVtN();
+            string path = Coverage.GetFeatureClass().GetPath();
 
             string Path2 = path;
             // When "end" is not in the coverage folder, the tiled layout is assumed, and the
@@ -21,7 +21,7 @@ using System;
                 Path2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + LorlaRel.RTL.__Global.Trim(Coverage.GetFeatureClass().Coverage.GetBuilder().AVPj(tile_id));
             }
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "end";
-            orM endCLASS = Coverage.GetFeatureClass().GVto().Open(table);
+            orM endCLASS = Coverage.GetFeatureClass().GetTableCache().Open(table);
             VPFFeature row = endCLASS.FindRecord("id", node_id);
             try {
                 LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.GetAttr("coordinate").GetAsPointList();

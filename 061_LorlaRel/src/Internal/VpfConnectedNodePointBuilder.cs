@@ -11,7 +11,7 @@ using System;
             VPFFeature feature
         ) {
             int cnd_id = feature.GetAttr("cnd_id").GetAsInt();
-            string path = Coverage.GetFeatureClass().kVtN();
+            string path = Coverage.GetFeatureClass().GetPath();
             string Path2 = path;
             // When "cnd" is not in the coverage folder, the tile folder named by tile_id is used
             // instead.
@@ -20,7 +20,7 @@ using System;
                 Path2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + LorlaRel.RTL.__Global.Trim(Coverage.GetFeatureClass().Coverage.GetBuilder().AVPj(tile_id));
             }
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "cnd";
-            orM cndTbl = Coverage.GetFeatureClass().GVto().Open(table);
+            orM cndTbl = Coverage.GetFeatureClass().GetTableCache().Open(table);
             VPFFeature row = cndTbl.FindRecord("id", cnd_id);
             try {
                 LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.GetAttr("coordinate").GetAsPointList();

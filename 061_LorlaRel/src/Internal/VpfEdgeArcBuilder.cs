@@ -11,7 +11,7 @@ using System;
             VPFFeature feature
         ) {
             int edg_id = feature.GetAttr("edg_id").GetAsInt();
-            string path = Coverage.GetFeatureClass().kVtN();
+            string path = Coverage.GetFeatureClass().GetPath();
             string Path2 = path;
             // When "edg" is not in the coverage folder, the tile folder named by tile_id is used
             // instead.
@@ -20,7 +20,7 @@ using System;
                 Path2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + LorlaRel.RTL.__Global.Trim(Coverage.GetFeatureClass().Coverage.GetBuilder().AVPj(tile_id));
             }
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "edg";
-            orM edgeTbl = Coverage.GetFeatureClass().GVto().Open(table);
+            orM edgeTbl = Coverage.GetFeatureClass().GetTableCache().Open(table);
             VPFFeature row = edgeTbl.FindRecord("id", edg_id);
             try {
                 LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.GetAttr("coordinates").GetAsPointList();

@@ -38,7 +38,7 @@ namespace Internal {
 			DRAROVEL_Point3D lastPoint = __Global.GisPoint3D(0, 0, 0, 0);
 			parts = null;
 			faceId = feature.GetAttr("fac_id").GetAsInt();
-			basePath = owner.GetFeatureClass().kVtN();
+			basePath = owner.GetFeatureClass().GetPath();
 			dirPath = basePath;
 			// When the base directory has no "fac" table, the tables are assumed to be under a
 			// tile subdirectory resolved from the feature's "tile_id".
@@ -47,12 +47,12 @@ namespace Internal {
 				dirPath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + LorlaRel.RTL.__Global.Trim(owner.GetFeatureClass().Coverage.GetBuilder().AVPj(tileId));
 			}
 			edgePath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + "edg";
-			edgeTable = owner.GetFeatureClass().GVto().Open(edgePath);
+			edgeTable = owner.GetFeatureClass().GetTableCache().Open(edgePath);
 			facePath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + "fac";
-			faceTable = owner.GetFeatureClass().GVto().Open(facePath);
+			faceTable = owner.GetFeatureClass().GetTableCache().Open(facePath);
 			faceTable.Rewind();
 			ringPath = LorlaRel.RENNORIX.__Global.GetPathDirSep(dirPath) + "rng";
-			ringTable = owner.GetFeatureClass().GVto().Open(ringPath);
+			ringTable = owner.GetFeatureClass().GetTableCache().Open(ringPath);
 			ringTable.Rewind();
 			// A face record is used only if its "id" matches the requested face id; otherwise
 			// parts stays null and the feature gets no geometry.

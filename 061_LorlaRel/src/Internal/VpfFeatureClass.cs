@@ -20,7 +20,7 @@ using System;
         /// relation is stored with table1's key as the primary side, and any geometry reader is
         /// chosen from table2's name.
         /// </summary>
-        internal void WVtb(
+        internal void AddFcsRow(
             VPFFeature row
         ) {
             VpfFeatureClass self = this;
@@ -29,21 +29,21 @@ using System;
             string table2_name = row.GetAttr("table2").GetAsString();
             string table2_key = row.GetAttr("table2_key").GetAsString();
 
-            string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(self.kVtN()) + table1_name;
+            string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(self.GetPath()) + table1_name;
             if (LorlaRel.RENNORIX.__Global.SafeFileExists(table)) {
-                orM TABLE1 = self.GVto().Open(table);
-                self.GVt5(TABLE1);
+                orM TABLE1 = self.GetTableCache().Open(table);
+                self.AddTable(TABLE1);
                 VpfColumnDefinition TABLE1KEY = TABLE1.FindColumn(table1_key);
 
-                string table_2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(self.kVtN()) + table2_name;
+                string table_2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(self.GetPath()) + table2_name;
                 if (LorlaRel.RENNORIX.__Global.SafeFileExists(table_2)) {
-                    orM TABLE2 = self.GVto().Open(table_2);
-                    self.GVt5(TABLE2);
+                    orM TABLE2 = self.GetTableCache().Open(table_2);
+                    self.AddTable(TABLE2);
                     VpfColumnDefinition TABLE2KEY = TABLE2.FindColumn(table2_key);
 
                     // check if relation already exists in relations catalog
                     bool lcontains = false;
-                    int loopTo = self.gVtS().Count - 1;
+                    int loopTo = self.GetRelations().Count - 1;
                     for (
                         int i = 0;
                         i <= loopTo;
@@ -51,17 +51,17 @@ using System;
                     ) {
                         // The duplicate check compares against the reversed key pair, so a
                         // relation already stored the other way round is not added again.
-                        if ((self.gVtS()[i] as CrfPair).First.Name == TABLE2KEY.Name && (self.gVtS()[i] as CrfPair).Second.Name == TABLE1KEY.Name) {
+                        if ((self.GetRelations()[i] as CrfPair).First.Name == TABLE2KEY.Name && (self.GetRelations()[i] as CrfPair).Second.Name == TABLE1KEY.Name) {
                             lcontains = true;
                             break;
                         }
                     }
                     if (!lcontains) // add relation to relations catalog
-                    self.gVtS().Add(new CrfPair(TABLE1KEY, TABLE2KEY));
+                    self.GetRelations().Add(new CrfPair(TABLE1KEY, TABLE2KEY));
                 }
                 // This runs even when table2's file is missing, so the reader can still be chosen
                 // from the name alone.
-                self.rVtp(LorlaRel.RTL.__Global.LowerCase(LorlaRel.RTL.__Global.Trim(table2_name)));
+                self.SetGeometryReader(LorlaRel.RTL.__Global.LowerCase(LorlaRel.RTL.__Global.Trim(table2_name)));
             }
         }
 
@@ -69,23 +69,23 @@ using System;
         /// Keeps each table only once, compared by reference. The cache returns the same object for
         /// the same path.
         /// </summary>
-        internal void GVt5(
+        internal void AddTable(
             orM featureClass
         ) {
             VpfFeatureClass self = this;
-            if (self.BVtc().IndexOf(featureClass) < 0) {
-                self.BVtc().Add(featureClass);
+            if (self.GetTables().IndexOf(featureClass) < 0) {
+                self.GetTables().Add(featureClass);
             }
         }
 
         /// <summary>
         /// Only the first recognised primitive table sets the reader. Other names leave it null.
         /// </summary>
-        internal void rVtp(
+        internal void SetGeometryReader(
             string tableName
         ) {
             VpfFeatureClass self = this;
-            if (self.vVtP() != null)
+            if (self.GetGeometryReader() != null)
                 return;
             if ((tableName == "edg")) {
                 self.geometryReader = new VpfEdgeArcBuilder();
@@ -131,7 +131,7 @@ using System;
             relations = new LorlaRel.RTL.TObjectList<object>();
             tableCache = new VpfFileCache();
 
-            string fcsPath = LorlaRel.RENNORIX.__Global.GetPathDirSep(kVtN()) + "fcs";
+            string fcsPath = LorlaRel.RENNORIX.__Global.GetPathDirSep(GetPath()) + "fcs";
             if (LorlaRel.RTL.__Global.FileExists(fcsPath)) {
                 orM RefTbl = new orM(fcsPath);
                 try // find all FEATURE names
@@ -148,8 +148,8 @@ using System;
                             string feature_class = LorlaRel.RTL.__Global.Trim(row.GetAttr("feature_class").GetAsString());
                             // Only rows whose trimmed feature_class equals this class name are
                             // used.
-                            if (OVtX() == feature_class) {
-                                WVtb(row);
+                            if (GetFeatureClassName() == feature_class) {
+                                AddFcsRow(row);
                             }
                         }
                     } finally {
@@ -163,9 +163,9 @@ using System;
             }
         }
 
-        public string eVtV() {
+        public string GetInfo() {
             VpfFeatureClass self = this;
-            string Result = self.OVtX();
+            string Result = self.GetFeatureClassName();
             return Result;
         }
 
@@ -176,32 +176,32 @@ using System;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public string kVtN() {
+        public string GetPath() {
             return path;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public LorlaRel.RTL.TObjectList<object> BVtc() {
+        public LorlaRel.RTL.TObjectList<object> GetTables() {
             return featureClasses;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public LorlaRel.RTL.TObjectList<object> gVtS() {
+        public LorlaRel.RTL.TObjectList<object> GetRelations() {
             return relations;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public string OVtX() {
+        public string GetFeatureClassName() {
             return featureClassName;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Trf vVtP() {
+        public Trf GetGeometryReader() {
             return geometryReader;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public VpfFileCache GVto() {
+        public VpfFileCache GetTableCache() {
             return tableCache;
         }
     }

@@ -77,7 +77,7 @@ namespace Internal
         {
             this.featureClass = featureClass;
             categoryValue = "";
-            featureId = LorlaRel.RTL.__Global.UpperCase(featureClass.OVtX());
+            featureId = LorlaRel.RTL.__Global.UpperCase(featureClass.GetFeatureClassName());
         }
 
         /**

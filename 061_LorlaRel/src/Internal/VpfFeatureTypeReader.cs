@@ -38,7 +38,7 @@ using System;
                     resultFeature.Merge(ref0[i] as VPFFeature);
                 }
 
-                layer.GetFeatureClass().vVtP().dKCC(layer, resultFeature);
+                layer.GetFeatureClass().GetGeometryReader().dKCC(layer, resultFeature);
             } finally {
                 // Only the list is freed here; its records have already been handed to
                 // resultFeature.
@@ -58,13 +58,13 @@ using System;
             VPFFeature feature
         ) {
             LorlaRel.RTL.TObjectList<object> Result = new LorlaRel.RTL.TObjectList<object>();
-            int loopTo = layer.GetFeatureClass().gVtS().Count - 1;
+            int loopTo = layer.GetFeatureClass().GetRelations().Count - 1;
             for (
                 int i = 0;
                 i <= loopTo;
                 i++
             ) {
-                CrfPair rel = layer.GetFeatureClass().gVtS()[i] as CrfPair;
+                CrfPair rel = layer.GetFeatureClass().GetRelations()[i] as CrfPair;
 
                 orM fceFrom = vVPL(rel.First);
                 orM fceTo = vVPL(rel.Second);
@@ -94,13 +94,13 @@ using System;
             VpfColumnDefinition field
         ) {
             orM Result = default;
-            int loopTo = layer.GetFeatureClass().BVtc().Count - 1;
+            int loopTo = layer.GetFeatureClass().GetTables().Count - 1;
             for (
                 int i = 0;
                 i <= loopTo;
                 i++
             ) {
-                orM item = layer.GetFeatureClass().BVtc()[i] as orM;
+                orM item = layer.GetFeatureClass().GetTables()[i] as orM;
                 if ((item != null) && (field != null)) {
                     if (item.FindColumn(field.Name) != null) {
                         Result = item;
@@ -151,7 +151,7 @@ using System;
         /// every row matches.
         /// </summary>
         public bool oVPu() {
-            orM featureClass = layer.GetFeatureClass().BVtc()[0] as orM;
+            orM featureClass = layer.GetFeatureClass().GetTables()[0] as orM;
             found = false;
             currentFeature = null;
             if (featureClass.CanReadNext())
@@ -208,7 +208,7 @@ using System;
         /// Rewinds the first feature class, so the next scan starts from its first row.
         /// </summary>
         public void uVPJ() {
-            orM featureClass = layer.GetFeatureClass().BVtc()[0] as orM;
+            orM featureClass = layer.GetFeatureClass().GetTables()[0] as orM;
             featureClass.Rewind();
         }
 

@@ -12,7 +12,7 @@ using System;
             VPFFeature feature
         ) {
             int txt_id = feature.GetAttr("txt_id").GetAsInt();
-            string path = Coverage.GetFeatureClass().kVtN();
+            string path = Coverage.GetFeatureClass().GetPath();
             string Path2 = path;
             // When "txt" is not in the coverage folder, the tile folder named by tile_id is used
             // instead.
@@ -21,7 +21,7 @@ using System;
                 Path2 = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + LorlaRel.RTL.__Global.Trim(Coverage.GetFeatureClass().Coverage.GetBuilder().AVPj(tile_id));
             }
             string table = LorlaRel.RENNORIX.__Global.GetPathDirSep(Path2) + "txt";
-            orM txtTbl = Coverage.GetFeatureClass().GVto().Open(table);
+            orM txtTbl = Coverage.GetFeatureClass().GetTableCache().Open(table);
             VPFFeature row = txtTbl.FindRecord("id", txt_id);
             try {
                 LorlaRel.RENNORIX.DRAROVEL_Point3DList xy = row.GetAttr("shape_line").GetAsPointList();

@@ -239,7 +239,7 @@ namespace Internal
                                             featureClass = featureClasses[j] as VpfFeatureClass;
                                             // Only the first matching feature class gets the type;
                                             // rows matching no class are dropped.
-                                            if (typeName == featureClass.OVtX())
+                                            if (typeName == featureClass.GetFeatureClassName())
                                             {
                                                 featureType = new VpfFeatureType(featureClass,
                                                     tblFeature);
