@@ -83,7 +83,7 @@ namespace  LorlaRel.RENNORIX
 			public override Object @new() { return new DRAROVEL_LayerGIF(); }
 		}
 
-		internal byte[] CVxR;
+		internal byte[] pixelBuffer;
 		internal bool isInterlaced;
 		internal long dataPosition;
 
@@ -211,7 +211,7 @@ namespace  LorlaRel.RENNORIX
 					}
 
 					_size = FBitHeight * FBitWidth ;
-					Array.Resize<byte>(ref CVxR, _size);
+					Array.Resize<byte>(ref pixelBuffer, _size);
 
 					_gis.decompress( isInterlaced ) ;
 
@@ -240,7 +240,7 @@ namespace  LorlaRel.RENNORIX
 		}
 
 
-		internal static int QVxc(ref DRAROVEL_LayerGIF.GifLzwDecoder a, int b, ref int c, ref int d)
+		internal static int NextInterlacedRow(ref DRAROVEL_LayerGIF.GifLzwDecoder a, int b, ref int c, ref int d)
 		{
 			int Result = b ;
 			Result += c ;
@@ -262,7 +262,7 @@ namespace  LorlaRel.RENNORIX
 		/// code 2^b, end code 2^b + 1, codes of b + 1 bits, output from the first pixel. A size
 		/// outside 2..11 is not valid LZW data and gives false.
 		/// </summary>
-		internal static bool EVxT(ref DRAROVEL_LayerGIF.GifLzwDecoder a, byte b)
+		internal static bool InitDecoder(ref DRAROVEL_LayerGIF.GifLzwDecoder a, byte b)
 		{
 			if( ( b < 2 ) || ( b > 11 ) )
 				return false ;
@@ -284,7 +284,7 @@ namespace  LorlaRel.RENNORIX
 		/// Reads the next code of the current code size from the data, least significant bits
 		/// first; QVxr moves to the next byte once all eight bits of a byte are used.
 		/// </summary>
-		internal static ushort SVx1(ref DRAROVEL_LayerGIF.GifLzwDecoder a)
+		internal static ushort ReadCode(ref DRAROVEL_LayerGIF.GifLzwDecoder a)
 		{
 			int code = 0 ;
 			int n = 0 ;
@@ -306,7 +306,7 @@ namespace  LorlaRel.RENNORIX
 		/// size, codes grow by a bit; at 12 bits the table is full, no entry is added any more and
 		/// d tells that a clear code must follow.
 		/// </summary>
-		internal static void tVxX(ref DRAROVEL_LayerGIF.GifLzwDecoder a, ref ushort b, ref ushort c, ref bool d)
+		internal static void GrowCodeSize(ref DRAROVEL_LayerGIF.GifLzwDecoder a, ref ushort b, ref ushort c, ref bool d)
 		{
 			if( (uint)b < (uint)c )
 				return ;
@@ -322,19 +322,19 @@ namespace  LorlaRel.RENNORIX
 
 		/// <summary>
 		/// Writes the decoded string (held backwards in decode_dat) to the pixel buffer from
-		/// pixel px on; at the end of a line the next line follows, in the four passes of QVxc for
+		/// pixel px on; at the end of a line the next line follows, in the four passes of NextInterlacedRow for
 		/// an interlaced image. Pixels below the last line are dropped.
 		/// </summary>
-		internal static void hVxO(ref DRAROVEL_LayerGIF.GifLzwDecoder a)
+		internal static void WritePixels(ref DRAROVEL_LayerGIF.GifLzwDecoder a)
 		{
 			int width = a.nh.FBitWidth ;
 			for( int i = a.sp - 1; i >= 0; i-- ) {
 				if( a.dec_state.bVxH < a.nh.FBitHeight )
-					a.nh.CVxR[ a.px ] = a.decode_dat[ i ] ;
+					a.nh.pixelBuffer[ a.px ] = a.decode_dat[ i ] ;
 				a.px += 1 ;
 				if( a.px >= ( a.dec_state.bVxH + 1 ) * width ) {
 					if( a._interlaced )
-						a.dec_state.bVxH = QVxc( ref a, a.dec_state.bVxH, ref a.dec_state.step, ref a.dec_state.pass ) ;
+						a.dec_state.bVxH = NextInterlacedRow( ref a, a.dec_state.bVxH, ref a.dec_state.step, ref a.dec_state.pass ) ;
 					else
 						a.dec_state.bVxH += 1 ;
 					a.px = a.dec_state.bVxH * width ;
@@ -377,7 +377,7 @@ namespace  LorlaRel.RENNORIX
 			dataPosition = _base;
 
 			fileStream.ReadByte( ref _start, 1 ) ;
-			if( ! EVxT( ref _rec, _start ) ) {
+			if( ! InitDecoder( ref _rec, _start ) ) {
 					fileStream.Position = _base ;
 					return ;
 				}
@@ -407,7 +407,7 @@ namespace  LorlaRel.RENNORIX
 				return ;
 			}
 
-			_code = SVx1( ref _rec ) ;
+			_code = ReadCode( ref _rec ) ;
 			while( _code != _rec.dec_state.wVxG ) {
 				if( _code == _rec.dec_state.sVxy ) {
 					_rec.dec_state.yVxd = _rec.dec_state.yVxJ + 1 ;
@@ -418,7 +418,7 @@ namespace  LorlaRel.RENNORIX
 							_rec.data = null ;
 							return ;
 						}
-						_code = SVx1( ref _rec ) ;
+						_code = ReadCode( ref _rec ) ;
 					}
 					if( _code == _rec.dec_state.wVxG ) {
 						_rec.data = null ;
@@ -441,7 +441,7 @@ namespace  LorlaRel.RENNORIX
 							_rec.suffix[(int)_nextAvailable] = _c ;
 							_rec.prefix[(int)_nextAvailable] = _first ;
 							_nextAvailable += 1 ;
-							tVxX( ref _rec, ref _nextAvailable, ref _old, ref _codeResetedBegin ) ;
+							GrowCodeSize( ref _rec, ref _nextAvailable, ref _old, ref _codeResetedBegin ) ;
 							_first = _code ;
 						}
 					}
@@ -461,21 +461,21 @@ namespace  LorlaRel.RENNORIX
 							_rec.suffix[(int)_nextAvailable] = _first ;
 							_rec.prefix[(int)_nextAvailable] = _temp ;
 							_nextAvailable += 1 ;
-							tVxX( ref _rec, ref _nextAvailable, ref _old, ref _codeResetedBegin ) ;
+							GrowCodeSize( ref _rec, ref _nextAvailable, ref _old, ref _codeResetedBegin ) ;
 						}
 						outputString( ref _rec, ref _c ) ;
 						_first = _code ;
 					}
 				}
 
-				hVxO( ref _rec ) ;
+				WritePixels( ref _rec ) ;
 
 				if( _rec.dec_state.QVxr >= _rec.dec_state.bVxo ) {
 					_rec.data = null ;
 					return ;
 				}
 
-				_code = SVx1( ref _rec ) ;
+				_code = ReadCode( ref _rec ) ;
 				if( ( _codeResetedBegin == ( Result ) ) && ( _code != _rec.dec_state.sVxy ) ) {
 					_rec.data = null ;
 					fileStream.Position = _base ;
@@ -492,11 +492,11 @@ namespace  LorlaRel.RENNORIX
 		{
 			DRAROVEL_LayerGIF _lgif = this ;
 
-			if (CVxR != null)
+			if (pixelBuffer != null)
 				return ;
 
 			int _size = FBitHeight * _lgif.BitWidth;
-			Array.Resize<byte>(ref CVxR, _size);
+			Array.Resize<byte>(ref pixelBuffer, _size);
 
 			if( _lgif.Stream != null ) {
 					_lgif.Stream.Position = 0 ;
@@ -537,14 +537,14 @@ namespace  LorlaRel.RENNORIX
 			if( _lgif.DormantMode == DRAROVEL_LayerDormantMode.Off )
 				return ;
 			base.Dormant();
-			CVxR = null ;
+			pixelBuffer = null ;
 		}
 
 
 
 		protected internal override  void doDestroy ( )
 		{
-			CVxR = null ;
+			pixelBuffer = null ;
 			base.doDestroy();
 		}
 
