@@ -10,7 +10,7 @@ using LorlaRel.RTL;
 namespace Internal {
    internal class SKC
    {
-       internal string[] iVfo;
+       internal string[] attributeIds;
    }
 
 	internal class GdfRecordDescription {

@@ -365,12 +365,12 @@ namespace LorlaRel.RENNORIX
                 if (sdata.EVfw > 0)
                 {
                     aContainer = new global::Internal.SKC();
-                    System.Array.Resize<string>(ref aContainer.iVfo, sdata.EVfw);
+                    System.Array.Resize<string>(ref aContainer.attributeIds, sdata.EVfw);
                     {
                         int lastIdx = sdata.EVfw - 1;
                         for (pos = 0; pos <= lastIdx; pos++)
                         {
-                            aContainer.iVfo[pos] = sdata.VVfn[pos];
+                            aContainer.attributeIds[pos] = sdata.VVfn[pos];
                         }
                     }
 
@@ -479,12 +479,12 @@ namespace LorlaRel.RENNORIX
                 if (sdata.kVfD > 0)
                 {
                     aContainer = new global::Internal.SKC();
-                    System.Array.Resize<string>(ref aContainer.iVfo, sdata.kVfD);
+                    System.Array.Resize<string>(ref aContainer.attributeIds, sdata.kVfD);
                     {
                         int lastIdx = sdata.kVfD - 1;
                         for (pos = 0; pos <= lastIdx; pos++)
                         {
-                            aContainer.iVfo[pos] = sdata.YVf2[pos];
+                            aContainer.attributeIds[pos] = sdata.YVf2[pos];
                         }
                     }
 
@@ -1508,10 +1508,10 @@ namespace LorlaRel.RENNORIX
             {
                 aContainer = shapeAttributes.get_Objects(vInt) as global::Internal.SKC;
                 {
-                    int lastIdx = aContainer.iVfo.Length - 1;
+                    int lastIdx = aContainer.attributeIds.Length - 1;
                     for (i = 0; i <= lastIdx; i++)
                     {
-                        if (attributeRecords.TryGetValue(aContainer.iVfo[i], out lPosition))
+                        if (attributeRecords.TryGetValue(aContainer.attributeIds[i], out lPosition))
                         {
                             fileStream.Position = lPosition;
                             record = (global::Internal.GdfAttributeRecord)attributeRecordData;
