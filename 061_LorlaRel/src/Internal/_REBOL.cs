@@ -14,10 +14,10 @@ namespace Internal {
    }
 
 	internal class GdfRecordDescription {
-		internal int fVfr;
+		internal int recordType;
 		internal int UVfH;
 		internal string QVfA;
-		internal string[] RVfL;
+		internal string[] fieldNames;
 	}
 
 	internal class GdfPointFeature {

@@ -63,33 +63,33 @@ namespace LorlaRel.RENNORIX
                 if (recordDescriptions.Find("44", ref ri))
                 {
                     global::Internal.GdfRecordDescription a4Data = recordDescriptions.get_Objects(ri) as global::Internal.GdfRecordDescription;
-                    while (l < (a4Data.RVfL != null ? a4Data.RVfL.Length : 0))
+                    while (l < (a4Data.fieldNames != null ? a4Data.fieldNames.Length : 0))
                     {
-                        if (a4Data.RVfL[l] == "REC_DESCR")
+                        if (a4Data.fieldNames[l] == "REC_DESCR")
                         {
                             iEntityUnknown.WVfK = (int)lLayerGDF.readIntDef(ref pos, 0, 2);
                         }
-                        else if (a4Data.RVfL[l] == "SATT_ID")
+                        else if (a4Data.fieldNames[l] == "SATT_ID")
                         {
                             iEntityUnknown.pVfz = (uint)lLayerGDF.readIntDef(ref pos, 0, 10);
                         }
-                        else if (a4Data.RVfL[l] == "FROM")
+                        else if (a4Data.fieldNames[l] == "FROM")
                         {
                             iEntityUnknown.pVxb = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
                         }
-                        else if (a4Data.RVfL[l] == "TO")
+                        else if (a4Data.fieldNames[l] == "TO")
                         {
                             iEntityUnknown.hVx5 = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
                         }
-                        else if (a4Data.RVfL[l] == "ABS_REL")
+                        else if (a4Data.fieldNames[l] == "ABS_REL")
                         {
                             iEntityUnknown.lVxp = lLayerGDF.readStrDef(ref pos, 0, 1);
                         }
-                        else if (a4Data.RVfL[l] == "ATT_DIR")
+                        else if (a4Data.fieldNames[l] == "ATT_DIR")
                         {
                             iEntityUnknown.aVxV = lLayerGDF.readStrDef(ref pos, 0, 1);
                         }
-                        else if (a4Data.RVfL[l] == "NUM_ATT")
+                        else if (a4Data.fieldNames[l] == "NUM_ATT")
                         {
                             iEntityUnknown.YVxq = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
                             l++;
@@ -102,19 +102,19 @@ namespace LorlaRel.RENNORIX
                                     for (i = 0; i <= lastIdx; i++)
                                     {
                                         l = attStart;
-                                        if (l < a4Data.RVfL.Length && a4Data.RVfL[l] == "(ATT_TYPE)")
+                                        if (l < a4Data.fieldNames.Length && a4Data.fieldNames[l] == "(ATT_TYPE)")
                                         {
                                             iEntityUnknown.RVxN[i].NVfi = lLayerGDF.readStrDef(ref pos, 0, 2);
                                             l++;
                                         }
 
-                                        if (l < a4Data.RVfL.Length && a4Data.RVfL[l] == "(DESC_ID)")
+                                        if (l < a4Data.fieldNames.Length && a4Data.fieldNames[l] == "(DESC_ID)")
                                         {
                                             iEntityUnknown.RVxN[i].nVfe = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
                                             l++;
                                         }
 
-                                        if (l < a4Data.RVfL.Length && a4Data.RVfL[l] == "(ATT_VAL)")
+                                        if (l < a4Data.fieldNames.Length && a4Data.fieldNames[l] == "(ATT_VAL)")
                                         {
                                             iEntityUnknown.RVxN[i].HVfQ = lLayerGDF.readStrDef(ref pos, 0, 10);
                                         }
@@ -845,20 +845,20 @@ namespace LorlaRel.RENNORIX
                 rec = new global::Internal.GdfRecordDescription();
                 try
                 {
-                    rec.fVfr = rc;
+                    rec.recordType = rc;
                     rec.UVfH = (int)lLayerGDF.readInt(ref pos, 2);
                     rec.QVfA = LorlaRel.RTL.__Global.Trim(lLayerGDF.readStr(ref pos, 10));
                     int fieldCount = (int)lLayerGDF.readInt(ref pos, 2);
-                    System.Array.Resize<string>(ref rec.RVfL, fieldCount);
+                    System.Array.Resize<string>(ref rec.fieldNames, fieldCount);
                     {
-                        int lastIdx = rec.RVfL.Length - 1;
+                        int lastIdx = rec.fieldNames.Length - 1;
                         for (i = 0; i <= lastIdx; i++)
                         {
-                            rec.RVfL[i] = LorlaRel.RTL.__Global.Trim(lLayerGDF.readStr(ref pos, 10));
+                            rec.fieldNames[i] = LorlaRel.RTL.__Global.Trim(lLayerGDF.readStr(ref pos, 10));
                         }
                     }
 
-                    recordDescriptions.AddObject(LorlaRel.RTL.__Global.IntToStr(rec.fVfr), rec);
+                    recordDescriptions.AddObject(LorlaRel.RTL.__Global.IntToStr(rec.recordType), rec);
                 }
                 catch (Exception)
                 {
