@@ -21,13 +21,13 @@ namespace Internal {
 	}
 
 	internal class GdfPointFeature {
-		internal string xVfx;
+		internal string pointId;
 		internal int KVfl;
-		internal string VVfk;
-		internal int WVfZ;
-		internal string[] LVfh;
-		internal int EVfw;
-		internal string[] VVfn;
+		internal string featureCode;
+		internal int nodeCount;
+		internal string[] nodeIds;
+		internal int attributeCount;
+		internal string[] attributeIds;
 	}
 
 	internal class YKS {

@@ -345,13 +345,13 @@ namespace LorlaRel.RENNORIX
                 try
                 {
                     {
-                        int lastIdx = sdata.WVfZ - 1;
+                        int lastIdx = sdata.nodeCount - 1;
                         for (pos = 0; pos <= lastIdx; pos++)
                         {
-                            if (nodeRecords.TryGetValue(sdata.LVfh[pos], out position))
+                            if (nodeRecords.TryGetValue(sdata.nodeIds[pos], out position))
                             {
                                 lLayerGDF.addPoints(position);
-                                pointFeatureRecords.Add(sdata.xVfx, position);
+                                pointFeatureRecords.Add(sdata.pointId, position);
                             }
                         }
                     }
@@ -361,16 +361,16 @@ namespace LorlaRel.RENNORIX
                     lLayerGDF.unlockShape();
                 }
 
-                lLayerGDF.setFeatureClass(sdata.VVfk);
-                if (sdata.EVfw > 0)
+                lLayerGDF.setFeatureClass(sdata.featureCode);
+                if (sdata.attributeCount > 0)
                 {
                     aContainer = new global::Internal.SKC();
-                    System.Array.Resize<string>(ref aContainer.attributeIds, sdata.EVfw);
+                    System.Array.Resize<string>(ref aContainer.attributeIds, sdata.attributeCount);
                     {
-                        int lastIdx = sdata.EVfw - 1;
+                        int lastIdx = sdata.attributeCount - 1;
                         for (pos = 0; pos <= lastIdx; pos++)
                         {
-                            aContainer.attributeIds[pos] = sdata.VVfn[pos];
+                            aContainer.attributeIds[pos] = sdata.attributeIds[pos];
                         }
                     }
 
@@ -395,31 +395,31 @@ namespace LorlaRel.RENNORIX
             #endregion var
             pos = 2;
             sdata = (global::Internal.GdfPointFeature)pointFeatureData;
-            sdata.xVfx = lLayerGDF.readStrDef(ref pos, 0, 10);
+            sdata.pointId = lLayerGDF.readStrDef(ref pos, 0, 10);
             sdata.KVfl = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
-            sdata.VVfk = lLayerGDF.readStrDef(ref pos, 0, 4);
-            sdata.WVfZ = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
-            if (sdata.WVfZ > 0)
+            sdata.featureCode = lLayerGDF.readStrDef(ref pos, 0, 4);
+            sdata.nodeCount = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+            if (sdata.nodeCount > 0)
             {
-                System.Array.Resize<string>(ref sdata.LVfh, sdata.WVfZ);
+                System.Array.Resize<string>(ref sdata.nodeIds, sdata.nodeCount);
                 {
-                    int lastIdx = sdata.WVfZ - 1;
+                    int lastIdx = sdata.nodeCount - 1;
                     for (i = 0; i <= lastIdx; i++)
                     {
-                        sdata.LVfh[i] = lLayerGDF.readStrDef(ref pos, 0, 10);
+                        sdata.nodeIds[i] = lLayerGDF.readStrDef(ref pos, 0, 10);
                     }
                 }
             }
 
-            sdata.EVfw = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
-            if (sdata.EVfw > 0)
+            sdata.attributeCount = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+            if (sdata.attributeCount > 0)
             {
-                System.Array.Resize<string>(ref sdata.VVfn, sdata.EVfw);
+                System.Array.Resize<string>(ref sdata.attributeIds, sdata.attributeCount);
                 {
-                    int lastIdx = sdata.EVfw - 1;
+                    int lastIdx = sdata.attributeCount - 1;
                     for (i = 0; i <= lastIdx; i++)
                     {
-                        sdata.VVfn[i] = lLayerGDF.readStrDef(ref pos, 0, 10);
+                        sdata.attributeIds[i] = lLayerGDF.readStrDef(ref pos, 0, 10);
                     }
                 }
             }
