@@ -31,14 +31,14 @@ namespace Internal {
 	}
 
 	internal class YKS {
-		internal string tVf4;
+		internal string lineId;
 		internal int RVf9;
-		internal string zVfj;
+		internal string featureCode;
 		internal int mVfM;
-		internal int DVfa;
-		internal OKX[] cVf7;
-		internal int kVfD;
-		internal string[] YVf2;
+		internal int edgeCount;
+		internal OKX[] edges;
+		internal int attributeCount;
+		internal string[] attributeIds;
 	}
 
 	internal class GdfComplexFeature {

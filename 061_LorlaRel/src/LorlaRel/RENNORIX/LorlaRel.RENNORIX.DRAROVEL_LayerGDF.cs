@@ -449,12 +449,12 @@ namespace LorlaRel.RENNORIX
                 try
                 {
                     {
-                        int lastIdx = sdata.DVfa - 1;
+                        int lastIdx = sdata.edgeCount - 1;
                         for (pos = 0; pos <= lastIdx; pos++)
                         {
-                            if (lLayerGDF.findEdge(sdata.cVf7[pos].YVfC, ref lX, ref lY, ref lZ))
+                            if (lLayerGDF.findEdge(sdata.edges[pos].YVfC, ref lX, ref lY, ref lZ))
                             {
-                                if (sdata.cVf7[pos].EVff == 0)
+                                if (sdata.edges[pos].EVff == 0)
                                 {
                                     lLayerGDF.addPoints(lY);
                                     lLayerGDF.addPoints(lX);
@@ -475,16 +475,16 @@ namespace LorlaRel.RENNORIX
                     lLayerGDF.unlockShape();
                 }
 
-                lLayerGDF.setFeatureClass(sdata.zVfj);
-                if (sdata.kVfD > 0)
+                lLayerGDF.setFeatureClass(sdata.featureCode);
+                if (sdata.attributeCount > 0)
                 {
                     aContainer = new global::Internal.SKC();
-                    System.Array.Resize<string>(ref aContainer.attributeIds, sdata.kVfD);
+                    System.Array.Resize<string>(ref aContainer.attributeIds, sdata.attributeCount);
                     {
-                        int lastIdx = sdata.kVfD - 1;
+                        int lastIdx = sdata.attributeCount - 1;
                         for (pos = 0; pos <= lastIdx; pos++)
                         {
-                            aContainer.attributeIds[pos] = sdata.YVf2[pos];
+                            aContainer.attributeIds[pos] = sdata.attributeIds[pos];
                         }
                     }
 
@@ -497,7 +497,7 @@ namespace LorlaRel.RENNORIX
             {
                 fileStream.Position = lPos;
                 Pos = fileStream.Position - 80 - lineBreakSize;
-                lineFeatureRecords.Add(sdata.tVf4, Pos);
+                lineFeatureRecords.Add(sdata.lineId, Pos);
             }
         }
 
@@ -511,9 +511,9 @@ namespace LorlaRel.RENNORIX
             #endregion var
             pos = 2;
             sdata = (global::Internal.YKS)lineFeatureData;
-            sdata.tVf4 = lLayerGDF.readStrDef(ref pos, 0, 10);
+            sdata.lineId = lLayerGDF.readStrDef(ref pos, 0, 10);
             sdata.RVf9 = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
-            sdata.zVfj = lLayerGDF.readStrDef(ref pos, 0, 4);
+            sdata.featureCode = lLayerGDF.readStrDef(ref pos, 0, 4);
             sdata.mVfM = (int)lLayerGDF.readIntDef(ref pos, 0, 1);
             string fC = LorlaRel.RTL.__Global.Trim(lLayerGDF.readStrDef(ref pos, numEdgeWidth, 5));
             if (!LorlaRel.RTL.__Global.IsStringEmpty(fC))
@@ -526,30 +526,30 @@ namespace LorlaRel.RENNORIX
                 lfC = (int)lLayerGDF.readIntDef(ref pos, 5, 5);
             }
 
-            if (lfC > sdata.DVfa)
+            if (lfC > sdata.edgeCount)
             {
-                System.Array.Resize<global::Internal.OKX>(ref sdata.cVf7, lfC);
+                System.Array.Resize<global::Internal.OKX>(ref sdata.edges, lfC);
             }
 
-            sdata.DVfa = lfC;
+            sdata.edgeCount = lfC;
             {
-                int lastIdx = sdata.DVfa - 1;
+                int lastIdx = sdata.edgeCount - 1;
                 for (i = 0; i <= lastIdx; i++)
                 {
-                    sdata.cVf7[i].YVfC = lLayerGDF.readStrDef(ref pos, 0, 10);
-                    sdata.cVf7[i].EVff = (int)lLayerGDF.readIntDef(ref pos, 0, 2);
+                    sdata.edges[i].YVfC = lLayerGDF.readStrDef(ref pos, 0, 10);
+                    sdata.edges[i].EVff = (int)lLayerGDF.readIntDef(ref pos, 0, 2);
                 }
             }
 
-            sdata.kVfD = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
-            if (sdata.kVfD > 0)
+            sdata.attributeCount = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+            if (sdata.attributeCount > 0)
             {
-                System.Array.Resize<string>(ref sdata.YVf2, sdata.kVfD);
+                System.Array.Resize<string>(ref sdata.attributeIds, sdata.attributeCount);
                 {
-                    int lastIdx = sdata.kVfD - 1;
+                    int lastIdx = sdata.attributeCount - 1;
                     for (i = 0; i <= lastIdx; i++)
                     {
-                        sdata.YVf2[i] = lLayerGDF.readStrDef(ref pos, 0, 10);
+                        sdata.attributeIds[i] = lLayerGDF.readStrDef(ref pos, 0, 10);
                     }
                 }
             }
@@ -924,10 +924,10 @@ namespace LorlaRel.RENNORIX
                 lLayerGDF.readLine();
                 lLayerGDF.parseLineFeature();
                 {
-                    int lastIdx = sdata.DVfa - 1;
+                    int lastIdx = sdata.edgeCount - 1;
                     for (i = 0; i <= lastIdx; i++)
                     {
-                        if (lLayerGDF.findEdge(sdata.cVf7[i].YVfC, ref X, ref Y, ref Z))
+                        if (lLayerGDF.findEdge(sdata.edges[i].YVfC, ref X, ref Y, ref Z))
                         {
                             lLayerGDF.addPoints(Y);
                             lLayerGDF.addPoints(X);
