@@ -44,12 +44,12 @@ namespace Internal {
 	internal class GdfComplexFeature {
 		internal uint MVfs;
 		internal int fVfg;
-		internal string IVfU;
+		internal string featureCode;
 		internal int pVf0;
-		internal int jVf3;
-		internal GdfComplexMember[] MVfm;
-		internal int UVf8;
-		internal string[] SVfB;
+		internal int memberCount;
+		internal GdfComplexMember[] members;
+		internal int attributeCount;
+		internal string[] attributeIds;
 	}
 
 	internal class GdfAttributeRecord {

@@ -570,16 +570,16 @@ namespace LorlaRel.RENNORIX
                 sdata = (global::Internal.GdfComplexFeature)complexFeatureData;
                 lLayerGDF.parseComplexFeature();
                 {
-                    int lastIdx = sdata.jVf3 - 1;
+                    int lastIdx = sdata.memberCount - 1;
                     for (pos = 0; pos <= lastIdx; pos++)
                     {
-                        switch (sdata.MVfm[pos].GVfF)
+                        switch (sdata.members[pos].GVfF)
                         {
                             case 1:
                                 lLayerGDF.newShape(DRAROVEL_ShapeType.MultiPoint);
                                 try
                                 {
-                                    lLayerGDF.addPointFeature(sdata.MVfm[pos].fVfv);
+                                    lLayerGDF.addPointFeature(sdata.members[pos].fVfv);
                                 }
                                 finally
                                 {
@@ -591,7 +591,7 @@ namespace LorlaRel.RENNORIX
                                 lLayerGDF.newShape(DRAROVEL_ShapeType.Arc);
                                 try
                                 {
-                                    lLayerGDF.addLineFeature(sdata.MVfm[pos].fVfv);
+                                    lLayerGDF.addLineFeature(sdata.members[pos].fVfv);
                                 }
                                 finally
                                 {
@@ -603,7 +603,7 @@ namespace LorlaRel.RENNORIX
                                 lLayerGDF.newShape(DRAROVEL_ShapeType.Arc);
                                 try
                                 {
-                                    lLayerGDF.addLineFeature(sdata.MVfm[pos].fVfv);
+                                    lLayerGDF.addLineFeature(sdata.members[pos].fVfv);
                                 }
                                 finally
                                 {
@@ -615,7 +615,7 @@ namespace LorlaRel.RENNORIX
                                 return;
                         }
 
-                        lLayerGDF.setFeatureClass(sdata.IVfU);
+                        lLayerGDF.setFeatureClass(sdata.featureCode);
                     }
                 }
             }
@@ -637,31 +637,31 @@ namespace LorlaRel.RENNORIX
             sdata = (global::Internal.GdfComplexFeature)complexFeatureData;
             sdata.MVfs = (uint)lLayerGDF.readIntDef(ref pos, 0, 10);
             sdata.fVfg = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
-            sdata.IVfU = lLayerGDF.readStrDef(ref pos, 0, 4);
+            sdata.featureCode = lLayerGDF.readStrDef(ref pos, 0, 4);
             sdata.pVf0 = (int)lLayerGDF.readIntDef(ref pos, 0, 1);
-            sdata.jVf3 = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
-            if (sdata.jVf3 > 0)
+            sdata.memberCount = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+            if (sdata.memberCount > 0)
             {
-                System.Array.Resize<global::Internal.GdfComplexMember>(ref sdata.MVfm, sdata.jVf3);
+                System.Array.Resize<global::Internal.GdfComplexMember>(ref sdata.members, sdata.memberCount);
                 {
-                    int lastIdx = sdata.jVf3 - 1;
+                    int lastIdx = sdata.memberCount - 1;
                     for (i = 0; i <= lastIdx; i++)
                     {
-                        sdata.MVfm[i].GVfF = (int)lLayerGDF.readInt(ref pos, 2);
-                        sdata.MVfm[i].fVfv = lLayerGDF.readStrDef(ref pos, 0, 10);
+                        sdata.members[i].GVfF = (int)lLayerGDF.readInt(ref pos, 2);
+                        sdata.members[i].fVfv = lLayerGDF.readStrDef(ref pos, 0, 10);
                     }
                 }
             }
 
-            sdata.UVf8 = (int)lLayerGDF.readInt(ref pos, 5);
-            if (sdata.UVf8 > 0)
+            sdata.attributeCount = (int)lLayerGDF.readInt(ref pos, 5);
+            if (sdata.attributeCount > 0)
             {
-                System.Array.Resize<string>(ref sdata.SVfB, sdata.UVf8);
+                System.Array.Resize<string>(ref sdata.attributeIds, sdata.attributeCount);
                 {
-                    int lastIdx = sdata.UVf8 - 1;
+                    int lastIdx = sdata.attributeCount - 1;
                     for (i = 0; i <= lastIdx; i++)
                     {
-                        sdata.SVfB[i] = lLayerGDF.readStrDef(ref pos, 0, 10);
+                        sdata.attributeIds[i] = lLayerGDF.readStrDef(ref pos, 0, 10);
                     }
                 }
             }
