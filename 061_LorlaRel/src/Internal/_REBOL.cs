@@ -53,14 +53,14 @@ namespace Internal {
 	}
 
 	internal class GdfAttributeRecord {
-		internal int WVfK;
-		internal uint pVfz;
-		internal int pVxb;
-		internal int hVx5;
-		internal string lVxp;
-		internal string aVxV;
-		internal int YVxq;
-		internal BKR[] RVxN;
+		internal int recordDescriptor;
+		internal uint attributeSetId;
+		internal int from;
+		internal int to;
+		internal string absRel;
+		internal string attributeDirection;
+		internal int attributeCount;
+		internal BKR[] attributes;
 	}
 }
 

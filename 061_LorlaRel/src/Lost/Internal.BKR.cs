@@ -1,7 +1,7 @@
 namespace Internal
 {
   /// <summary>
-  /// One attribute of a GDF record (GdfAttributeRecord.RVxN), written from DRAROVEL_LayerGDF's use: the
+  /// One attribute of a GDF record (GdfAttributeRecord.attributes), written from DRAROVEL_LayerGDF's use: the
   /// attribute type code (NVfi), its length (nVfe) and its value (HVfQ).
   /// </summary>
   internal struct BKR

@@ -67,56 +67,56 @@ namespace LorlaRel.RENNORIX
                     {
                         if (a4Data.fieldNames[l] == "REC_DESCR")
                         {
-                            iEntityUnknown.WVfK = (int)lLayerGDF.readIntDef(ref pos, 0, 2);
+                            iEntityUnknown.recordDescriptor = (int)lLayerGDF.readIntDef(ref pos, 0, 2);
                         }
                         else if (a4Data.fieldNames[l] == "SATT_ID")
                         {
-                            iEntityUnknown.pVfz = (uint)lLayerGDF.readIntDef(ref pos, 0, 10);
+                            iEntityUnknown.attributeSetId = (uint)lLayerGDF.readIntDef(ref pos, 0, 10);
                         }
                         else if (a4Data.fieldNames[l] == "FROM")
                         {
-                            iEntityUnknown.pVxb = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                            iEntityUnknown.from = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
                         }
                         else if (a4Data.fieldNames[l] == "TO")
                         {
-                            iEntityUnknown.hVx5 = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                            iEntityUnknown.to = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
                         }
                         else if (a4Data.fieldNames[l] == "ABS_REL")
                         {
-                            iEntityUnknown.lVxp = lLayerGDF.readStrDef(ref pos, 0, 1);
+                            iEntityUnknown.absRel = lLayerGDF.readStrDef(ref pos, 0, 1);
                         }
                         else if (a4Data.fieldNames[l] == "ATT_DIR")
                         {
-                            iEntityUnknown.aVxV = lLayerGDF.readStrDef(ref pos, 0, 1);
+                            iEntityUnknown.attributeDirection = lLayerGDF.readStrDef(ref pos, 0, 1);
                         }
                         else if (a4Data.fieldNames[l] == "NUM_ATT")
                         {
-                            iEntityUnknown.YVxq = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                            iEntityUnknown.attributeCount = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
                             l++;
                             int attStart = l;
-                            if (iEntityUnknown.YVxq > 0)
+                            if (iEntityUnknown.attributeCount > 0)
                             {
-                                System.Array.Resize<global::Internal.BKR>(ref iEntityUnknown.RVxN, iEntityUnknown.YVxq);
+                                System.Array.Resize<global::Internal.BKR>(ref iEntityUnknown.attributes, iEntityUnknown.attributeCount);
                                 {
-                                    int lastIdx = iEntityUnknown.YVxq - 1;
+                                    int lastIdx = iEntityUnknown.attributeCount - 1;
                                     for (i = 0; i <= lastIdx; i++)
                                     {
                                         l = attStart;
                                         if (l < a4Data.fieldNames.Length && a4Data.fieldNames[l] == "(ATT_TYPE)")
                                         {
-                                            iEntityUnknown.RVxN[i].NVfi = lLayerGDF.readStrDef(ref pos, 0, 2);
+                                            iEntityUnknown.attributes[i].NVfi = lLayerGDF.readStrDef(ref pos, 0, 2);
                                             l++;
                                         }
 
                                         if (l < a4Data.fieldNames.Length && a4Data.fieldNames[l] == "(DESC_ID)")
                                         {
-                                            iEntityUnknown.RVxN[i].nVfe = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                                            iEntityUnknown.attributes[i].nVfe = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
                                             l++;
                                         }
 
                                         if (l < a4Data.fieldNames.Length && a4Data.fieldNames[l] == "(ATT_VAL)")
                                         {
-                                            iEntityUnknown.RVxN[i].HVfQ = lLayerGDF.readStrDef(ref pos, 0, 10);
+                                            iEntityUnknown.attributes[i].HVfQ = lLayerGDF.readStrDef(ref pos, 0, 10);
                                         }
                                     }
                                 }
@@ -128,23 +128,23 @@ namespace LorlaRel.RENNORIX
                 }
                 else
                 {
-                    iEntityUnknown.WVfK = (int)lLayerGDF.readIntDef(ref pos, 0, 2);
-                    iEntityUnknown.pVfz = (uint)lLayerGDF.readIntDef(ref pos, 0, 10);
-                    iEntityUnknown.pVxb = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
-                    iEntityUnknown.hVx5 = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
-                    iEntityUnknown.lVxp = lLayerGDF.readStrDef(ref pos, 0, 1);
-                    iEntityUnknown.aVxV = lLayerGDF.readStrDef(ref pos, 0, 1);
-                    iEntityUnknown.YVxq = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
-                    if (iEntityUnknown.YVxq > 0)
+                    iEntityUnknown.recordDescriptor = (int)lLayerGDF.readIntDef(ref pos, 0, 2);
+                    iEntityUnknown.attributeSetId = (uint)lLayerGDF.readIntDef(ref pos, 0, 10);
+                    iEntityUnknown.from = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                    iEntityUnknown.to = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                    iEntityUnknown.absRel = lLayerGDF.readStrDef(ref pos, 0, 1);
+                    iEntityUnknown.attributeDirection = lLayerGDF.readStrDef(ref pos, 0, 1);
+                    iEntityUnknown.attributeCount = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                    if (iEntityUnknown.attributeCount > 0)
                     {
-                        System.Array.Resize<global::Internal.BKR>(ref iEntityUnknown.RVxN, iEntityUnknown.YVxq);
+                        System.Array.Resize<global::Internal.BKR>(ref iEntityUnknown.attributes, iEntityUnknown.attributeCount);
                         {
-                            int lastIdx = iEntityUnknown.YVxq - 1;
+                            int lastIdx = iEntityUnknown.attributeCount - 1;
                             for (i = 0; i <= lastIdx; i++)
                             {
-                                iEntityUnknown.RVxN[i].NVfi = lLayerGDF.readStrDef(ref pos, 0, 2);
-                                iEntityUnknown.RVxN[i].nVfe = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
-                                iEntityUnknown.RVxN[i].HVfQ = lLayerGDF.readStrDef(ref pos, 0, 10);
+                                iEntityUnknown.attributes[i].NVfi = lLayerGDF.readStrDef(ref pos, 0, 2);
+                                iEntityUnknown.attributes[i].nVfe = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
+                                iEntityUnknown.attributes[i].HVfQ = lLayerGDF.readStrDef(ref pos, 0, 10);
                             }
                         }
                     }
@@ -1518,12 +1518,12 @@ namespace LorlaRel.RENNORIX
                             lLayerGDF.readLine();
                             lLayerGDF.readAttributeRecord();
                             {
-                                int lastAttr = record.YVxq - 1;
+                                int lastAttr = record.attributeCount - 1;
                                 for (k = 0; k <= lastAttr; k++)
                                 {
-                                    if (_name == record.RVxN[k].NVfi)
+                                    if (_name == record.attributes[k].NVfi)
                                     {
-                                        result = lLayerGDF.getAttributeValue(record.RVxN[k].NVfi, record.RVxN[k].HVfQ);
+                                        result = lLayerGDF.getAttributeValue(record.attributes[k].NVfi, record.attributes[k].HVfQ);
                                         break;
                                     }
                                 }
