@@ -209,7 +209,7 @@ namespace Internal
         /// <param name="fun">
         ///   external function address
         /// </param>
-        public void p5KQ(string name, NA1 fun)
+        public void SetFunction(string name, NA1 fun)
         {
             fName = name;
             fFunction = fun;
@@ -230,7 +230,7 @@ namespace Internal
         /// <returns>
         ///   result of the function
         /// </returns>
-        public object W5KK(object[] args, int cursor)
+        public object Call(object[] args, int cursor)
         {
             // A null first argument bypasses the user function and yields NaN, and NaN compares
             // false in the query. args must therefore hold at least one element.
