@@ -259,16 +259,16 @@ namespace Internal
     /// </summary>
     internal class SqlOperand
     {
-        public SqlOperandTag B5z5;
-        public object x5zp;
-        public int g5zV;
+        public SqlOperandTag Tag;
+        public object Value;
+        public int IntValue;
         public SqlOperand()
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
-            B5z5 = (SqlOperandTag)0;
-            x5zp = global::LorlaRel.RTL.__Global.Unassigned();
-            g5zV = 0;
+            Tag = (SqlOperandTag)0;
+            Value = global::LorlaRel.RTL.__Global.Unassigned();
+            IntValue = 0;
         }
         /// <summary>
         /// Shallow copy: the data object is shared with the source instance, not duplicated.
@@ -277,17 +277,17 @@ namespace Internal
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
-            B5z5 = _val.B5z5;
-            x5zp = _val.x5zp;
-            g5zV = _val.g5zV;
+            Tag = _val.Tag;
+            Value = _val.Value;
+            IntValue = _val.IntValue;
         }
         public SqlOperand(SqlOperandTag _typ, object _data)
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
-            B5z5 = _typ;
-            x5zp = _data;
-            g5zV = 0;
+            Tag = _typ;
+            Value = _data;
+            IntValue = 0;
         }
         /// <summary>
         /// Used by the member and function lists with -1, which gives a new entry an integer slot
@@ -297,18 +297,18 @@ namespace Internal
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
-            B5z5 = (SqlOperandTag)0;
-            x5zp = global::LorlaRel.RTL.__Global.Unassigned();
-            g5zV = _i;
+            Tag = (SqlOperandTag)0;
+            Value = global::LorlaRel.RTL.__Global.Unassigned();
+            IntValue = _i;
         }
         public SqlOperand(SqlParameterCode _c)
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();
-            // Entries built from SqlParameterCode get tag 7 and a value converted by kNq. g5zV keeps its
+            // Entries built from SqlParameterCode get tag 7 and a value converted by kNq. IntValue keeps its
             // default of 0.
-            B5z5 = (SqlOperandTag)7;
-            x5zp = (object)global::LorlaRel.RENNORIX.__Global.kNq(_c);
+            Tag = (SqlOperandTag)7;
+            Value = (object)global::LorlaRel.RENNORIX.__Global.kNq(_c);
         }
     }
     #endregion //705619118
@@ -448,11 +448,11 @@ namespace Internal
         }
         internal void o5zA(int _index, int _val)
         {
-            fValues[_index].g5zV = _val;
+            fValues[_index].IntValue = _val;
         }
         internal void G5zL(int _index, object _val)
         {
-            fValues[_index].x5zp = _val;
+            fValues[_index].Value = _val;
         }
         #region 705630255=8
         public SqlMemberList()
@@ -582,7 +582,7 @@ namespace Internal
         }
         internal void t5zZ(int _index, object _val)
         {
-            fValues[_index].x5zp = _val;
+            fValues[_index].Value = _val;
         }
         #region 705631823=11
         public SqlFunctionList()
