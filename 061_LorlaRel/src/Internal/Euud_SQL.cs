@@ -319,13 +319,13 @@ namespace Internal
     internal class SqlOperandStack : DRAROVEL_Object
     {
         private TList<SqlOperand> fItems;
-        internal SqlOperand f5zq(int _index)
+        internal SqlOperand GetItem(int _index)
         {
             SqlOperand result_5;
             result_5 = fItems[_index];
             return result_5;
         }
-        internal int M5zN()
+        internal int GetCount()
         {
             int result_4;
             result_4 = fItems.Count;
@@ -336,7 +336,7 @@ namespace Internal
             object obj_705631419;
             // The entries are cleared before the list is freed. The SqlOperand objects are not freed
             // individually.
-            i5zT();
+            Clear();
             obj_705631419 = (object)fItems;
             RTL.__Global.FreeObject(ref obj_705631419);
             fItems = (global::LorlaRel.RTL.TList<Internal.SqlOperand>)obj_705631419;
@@ -350,7 +350,7 @@ namespace Internal
             fItems = new global::LorlaRel.RTL.TList<SqlOperand>();
         }
 
-        public void i5zT()
+        public void Clear()
         {
             fItems.Clear();
         }
@@ -360,7 +360,7 @@ namespace Internal
         /// <summary>
         /// True when the stack holds no entries.
         /// </summary>
-        public bool P5zc()
+        public bool IsEmpty()
         {
             bool value_8;
             value_8 = (this.Count <= 0);
@@ -368,12 +368,12 @@ namespace Internal
         }
         #endregion
 
-        public void I5z1(SqlOperand _entry)
+        public void Push(SqlOperand _entry)
         {
             fItems.Add(_entry);
         }
         #region 705629698=6
-        public void f5zS(SqlParameterCode _c)
+        public void PushParameter(SqlParameterCode _c)
         {
             fItems.Add(new SqlOperand(_c));
         }
@@ -382,16 +382,16 @@ namespace Internal
         #region 705629805=7
         /// <summary>
         /// Peek. It reads index Count - 1, so on an empty stack this goes out of range; the same
-        /// applies to N5zX.
+        /// applies to Pop.
         /// </summary>
-        public SqlOperand F5zO()
+        public SqlOperand Peek()
         {
             SqlOperand value_10;
             value_10 = this[this.Count - 1];
             return value_10;
         }
 
-        public void N5zX()
+        public void Pop()
         {
             fItems.RemoveAt(this.Count - 1);
         }
@@ -404,7 +404,7 @@ namespace Internal
         {
             get
             {
-                return f5zq(_index);
+                return GetItem(_index);
             }
         }
 
@@ -415,7 +415,7 @@ namespace Internal
         {
             get
             {
-                return M5zN();
+                return GetCount();
             }
         }
         #endregion //705629805
