@@ -428,29 +428,29 @@ namespace Internal
     {
         private TStringList fNames;
         private TList<SqlOperand> fValues;
-        internal SqlOperand Q5zo(int _index)
+        internal SqlOperand GetItem(int _index)
         {
             SqlOperand result_foo_1;
             result_foo_1 = fValues[_index];
             return result_foo_1;
         }
-        internal string L5zr(int _index)
+        internal string GetName(int _index)
         {
             string result_bar_1;
             result_bar_1 = fNames[_index];
             return result_bar_1;
         }
-        internal int U5zH()
+        internal int GetCount()
         {
             int result_foo_3;
             result_foo_3 = fValues.Count;
             return result_foo_3;
         }
-        internal void o5zA(int _index, int _val)
+        internal void SetIntValue(int _index, int _val)
         {
             fValues[_index].IntValue = _val;
         }
-        internal void G5zL(int _index, object _val)
+        internal void SetValue(int _index, object _val)
         {
             fValues[_index].Value = _val;
         }
@@ -478,7 +478,7 @@ namespace Internal
         /// <summary>
         /// reset all data in the list
         /// </summary>
-        public void b5z6()
+        public void Clear()
         {
             fNames.Clear();
             fValues.Clear();
@@ -492,7 +492,7 @@ namespace Internal
         /// <param name="_name">callback function name</param>
         /// <param name="code">bind function in user mode</param>
         /// <returns>index token in the list</returns>
-        public int Y5zu(string _name, RENNORIX.DRAROVEL_SqlQueryBindFun code)
+        public int Add(string _name, RENNORIX.DRAROVEL_SqlQueryBindFun code)
         {
             // Entries are unique by name. Adding an existing name returns its index and leaves its
             // value unchanged. The code argument is not stored.
@@ -518,30 +518,30 @@ namespace Internal
         {
             get
             {
-                return Q5zo(_index);
+                return GetItem(_index);
             }
         }
 
-        public string P5zd(int _index)
+        public string NameOf(int _index)
         {
-            return L5zr(_index);
+            return GetName(_index);
         }
 
-        public void G5zG(int _index, int _val)
+        public void AssignIntValue(int _index, int _val)
         {
-            o5zA(_index, _val);
+            SetIntValue(_index, _val);
         }
 
-        public void I5zE(int _index, object _val)
+        public void AssignValue(int _index, object _val)
         {
-            G5zL(_index, _val);
+            SetValue(_index, _val);
         }
 
         public int Count
         {
             get
             {
-                return U5zH();
+                return GetCount();
             }
         }
 
