@@ -556,31 +556,31 @@ namespace Internal
         private TStringList fNames;
         private TStringList fSyntaxes;
         private TList<SqlOperand> fValues;
-        internal SqlOperand z5zf(int _index)
+        internal SqlOperand GetItem(int _index)
         {
             SqlOperand result_foo_0;
             result_foo_0 = fValues[_index];
             return result_foo_0;
         }
-        internal string I5zx(int _index)
+        internal string GetName(int _index)
         {
             string result_bar_4;
             result_bar_4 = fNames[_index];
             return result_bar_4;
         }
-        internal string k5zl(int _index)
+        internal string GetSyntax(int _index)
         {
             string result_bar_5;
             result_bar_5 = fSyntaxes[_index];
             return result_bar_5;
         }
-        internal int U5zk()
+        internal int GetCount()
         {
             int result_bar_6;
             result_bar_6 = fValues.Count;
             return result_bar_6;
         }
-        internal void t5zZ(int _index, object _val)
+        internal void SetValue(int _index, object _val)
         {
             fValues[_index].Value = _val;
         }
@@ -608,7 +608,7 @@ namespace Internal
             fValues = (global::LorlaRel.RTL.TList<Internal.SqlOperand>)obj_705633103;
             base.doDestroy();
         }
-        public void w5zh()
+        public void Clear()
         {
             fNames.Clear();
             fSyntaxes.Clear();
@@ -616,7 +616,7 @@ namespace Internal
         }
         #endregion 705631823
 
-        public int h5zw(string _name, string _syntax)
+        public int Add(string _name, string _syntax)
         {
             int result_8;
             // Entries are unique by name. A duplicate keeps its original syntax and value.
@@ -641,30 +641,30 @@ namespace Internal
         {
             get
             {
-                return z5zf(_index);
+                return GetItem(_index);
             }
         }
 
-        public string U5z4(int _index)
+        public string NameOf(int _index)
         {
-            return I5zx(_index);
+            return GetName(_index);
         }
 
-        public string z5zj(int _index)
+        public string SyntaxOf(int _index)
         {
-            return k5zl(_index);
+            return GetSyntax(_index);
         }
 
-        public void K5zM(int _index, object _val)
+        public void AssignValue(int _index, object _val)
         {
-            t5zZ(_index, _val);
+            SetValue(_index, _val);
         }
 
         public int Count
         {
             get
             {
-                return U5zk();
+                return GetCount();
             }
         }
 
