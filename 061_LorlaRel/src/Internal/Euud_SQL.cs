@@ -673,7 +673,7 @@ namespace Internal
 
     internal class SqlLikePatternList : global::LorlaRel.RTL.TObjectList<object>
     {
-        internal iA0 u5zF(int _index)
+        internal iA0 GetItem(int _index)
         {
             iA0 result_foo_6;
             // An item that is not an iA0 comes back as null instead of throwing.
@@ -681,7 +681,7 @@ namespace Internal
             return result_foo_6;
         }
         #region 705634184=13
-        public int b5zv(string s)
+        public int AddPattern(string s)
         {
             iA0 r = new iA0();
             // The pattern is upper-cased here because iA0.z5K3 upper-cases the text it tests.
@@ -701,7 +701,7 @@ namespace Internal
         {
             get
             {
-                return u5zF(_index);
+                return GetItem(_index);
             }
         }
         #endregion
