@@ -48,9 +48,9 @@ namespace Tests.Gis
         {
             Type svgType = kernel.GetType("Internal.LT2", true);
             object svg = Activator.CreateInstance(svgType);
-            svgType.GetMethod("GDHZ").Invoke(svg, null);
-            svgType.GetMethod("cDsM").Invoke(svg, new object[] { "translate(5)" });
-            object stack = svgType.GetField("PDst", all).GetValue(svg);
+            svgType.GetMethod("OpenGroup").Invoke(svg, null);
+            svgType.GetMethod("ApplyTransform").Invoke(svg, new object[] { "translate(5)" });
+            object stack = svgType.GetField("StyleStack", all).GetValue(svg);
             object top = stack.GetType().GetMethod("Peek").Invoke(stack, null);
             var matrix = (double[])top.GetType().GetField("CDHo", all).GetValue(top);
             Assert.Equal(5.0, matrix[4]);

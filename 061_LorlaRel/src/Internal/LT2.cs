@@ -37,32 +37,32 @@ namespace Internal
 
 		#region TStackItems
 
-		internal RTL.TStack<Object> PDst                                ;
+		internal RTL.TStack<Object> StyleStack                                ;
 		#endregion TStackItems
 
 		#region Global variables
 
-		internal Object FDs1                                            ;
-		internal int jDsn                                               ;
-		internal int CDs3                                               ;
-		internal int BDsF                                               ;
-		internal double WDs4                                            ;
-		internal double sDsf                                            ;
-		internal bool IDsl                                              ;
-		internal double WDsy                                            ;
-		internal double SDs9                                            ;
-		internal RectangleF uDsg                                        ;
-		internal RectangleF gDsJ                                        ;
-		internal RectangleF KDsw                                        ;
-		internal PointF FDsT                                            ;
-		internal DRAROVEL_MemoryStream bDs8                                 ;
-		internal DRAROVEL_MemoryStream zDs7                                 ;
-		internal RTL.TDictionary<string,DRAROVEL_Color> mDsa                ;
-		internal double vDs6                                            ;
-		internal int GDsi                                               ;
-		internal bool VDsL                                              ;
-		internal DRAROVEL_MemoryStream dDsU                                 ;
-		internal DRAROVEL_MemoryStream mDsV                                 ;
+		internal Object PathHeader                                            ;
+		internal int PointCount                                               ;
+		internal int SubpathStartIndex                                               ;
+		internal int SubpathCount                                               ;
+		internal double ScaleX                                            ;
+		internal double ScaleY                                            ;
+		internal bool SubpathStartPending                                              ;
+		internal double SubpathStartX                                            ;
+		internal double SubpathStartY                                            ;
+		internal RectangleF ViewBox                                        ;
+		internal RectangleF LabelRect                                        ;
+		internal RectangleF BoundaryRect                                        ;
+		internal PointF ViewCenter                                            ;
+		internal DRAROVEL_MemoryStream PointBuffer                                 ;
+		internal DRAROVEL_MemoryStream SubpathLengths                                 ;
+		internal RTL.TDictionary<string,DRAROVEL_Color> NamedColors                ;
+		internal double FlatnessTolerance                                            ;
+		internal int DefsDepth                                               ;
+		internal bool IsText                                              ;
+		internal DRAROVEL_MemoryStream TextBuffer                                 ;
+		internal DRAROVEL_MemoryStream DrawingStream                                 ;
 
 		#endregion Global variables
 
@@ -75,17 +75,17 @@ namespace Internal
 		)                                                                 
 		{
 			object value_;
-			while ( PDst.Count > 0 ) {
-				value_ = PDst.Pop() ;
+			while ( StyleStack.Count > 0 ) {
+				value_ = StyleStack.Pop() ;
 				RTL.__Global.FreeObject( ref value_ );
 			}
-			value_ = PDst;         RTL.__Global.FreeObject( ref value_ );          PDst = (RTL.TStack<object>)value_;
-			value_ = mDsV;         RTL.__Global.FreeObject( ref value_ );          mDsV = (DRAROVEL_MemoryStream)value_;
-			value_ = bDs8;         RTL.__Global.FreeObject( ref value_ );          bDs8 = (DRAROVEL_MemoryStream)value_;
-			value_ = zDs7;         RTL.__Global.FreeObject( ref value_ );          zDs7 = (DRAROVEL_MemoryStream)value_;
-			value_ = mDsa;         RTL.__Global.FreeObject( ref value_ );          mDsa = (RTL.TDictionary<string,DRAROVEL_Color>)value_;
-			value_ = dDsU;         RTL.__Global.FreeObject( ref value_ );          dDsU = (DRAROVEL_MemoryStream)value_;
-			value_ = FDs1;         RTL.__Global.FreeObject( ref value_ );          FDs1 = (Object)value_;
+			value_ = StyleStack;         RTL.__Global.FreeObject( ref value_ );          StyleStack = (RTL.TStack<object>)value_;
+			value_ = DrawingStream;         RTL.__Global.FreeObject( ref value_ );          DrawingStream = (DRAROVEL_MemoryStream)value_;
+			value_ = PointBuffer;         RTL.__Global.FreeObject( ref value_ );          PointBuffer = (DRAROVEL_MemoryStream)value_;
+			value_ = SubpathLengths;         RTL.__Global.FreeObject( ref value_ );          SubpathLengths = (DRAROVEL_MemoryStream)value_;
+			value_ = NamedColors;         RTL.__Global.FreeObject( ref value_ );          NamedColors = (RTL.TDictionary<string,DRAROVEL_Color>)value_;
+			value_ = TextBuffer;         RTL.__Global.FreeObject( ref value_ );          TextBuffer = (DRAROVEL_MemoryStream)value_;
+			value_ = PathHeader;         RTL.__Global.FreeObject( ref value_ );          PathHeader = (Object)value_;
 
 			base.doDestroy();
 		}
@@ -93,21 +93,21 @@ namespace Internal
 		public LT2()
 		: base()
 		{
-			PDst = new RTL.TStack<object>();
-			bDs8 = new DRAROVEL_MemoryStream();
-			zDs7 = new DRAROVEL_MemoryStream();
-			mDsa = new RTL.TDictionary<string, DRAROVEL_Color>();
-			dDsU = new DRAROVEL_MemoryStream();
-			mDsV = new DRAROVEL_MemoryStream();
+			StyleStack = new RTL.TStack<object>();
+			PointBuffer = new DRAROVEL_MemoryStream();
+			SubpathLengths = new DRAROVEL_MemoryStream();
+			NamedColors = new RTL.TDictionary<string, DRAROVEL_Color>();
+			TextBuffer = new DRAROVEL_MemoryStream();
+			DrawingStream = new DRAROVEL_MemoryStream();
 
 			// Flattening tolerance for curves, compared squared against the midpoint deviation.
-			vDs6 = 0.1 ;
-			GDsi = 0 ;
-			VDsL = false ;
+			FlatnessTolerance = 0.1 ;
+			DefsDepth = 0 ;
+			IsText = false ;
 
-			NDHA();
+			AddColorNames();
 
-			FDs1 = new SvgPathHeader();
+			PathHeader = new SvgPathHeader();
 		}
 
 		#endregion Stack related methods
@@ -258,7 +258,7 @@ namespace Internal
 				}
 			}
 			else
-			if ( mDsa.TryGetValue( _value, out _clr ) )
+			if ( NamedColors.TryGetValue( _value, out _clr ) )
 				result = _clr ;
 
 			return result ;
@@ -306,16 +306,16 @@ namespace Internal
 					_val = 0.0 ;
 				}
 
-				if ( IDsq( ref _unit, "cm" ) )
+				if ( IsUnit( ref _unit, "cm" ) )
 					result = _val * 1440.0 / 2.54 ;
 				else
-				if ( IDsq( ref _unit, "mm" ) )
+				if ( IsUnit( ref _unit, "mm" ) )
 					result = _val * 1440.0 / 2.54 / 10.0 ;
 				else
-				if ( IDsq( ref _unit, "in" ) )
+				if ( IsUnit( ref _unit, "in" ) )
 					result = _val * 1440.0 ;
 				else
-				if ( IDsq( ref _unit, "pt" ) )
+				if ( IsUnit( ref _unit, "pt" ) )
 					result = _val * 1440.0 / 72.0 ;
 				else
 					result = _val ;
@@ -342,7 +342,7 @@ namespace Internal
 		/// Splits on commas and spaces. _values is resized to the token count, and a token that
 		/// fails to parse throws out of here.
 		/// </summary>
-		internal void aDH9(
+		internal void ParseNumberList(
 			 string _str                                                  ,
 			 ref double[] _values                                         ,
 			 ref int _count                                                 
@@ -401,7 +401,7 @@ namespace Internal
 			return ex * ex + ey * ey ;
 		}
 
-		internal void yDHJ(
+		internal void FlattenCubicBezier(
 			 double _x1                                                   ,
 			 double _y1                                                   ,
 			 double _x2                                                   ,
@@ -436,17 +436,17 @@ namespace Internal
 			// Level 0 always splits once. A curve whose midpoint lies on its chord can still be
 			// flat, and without this check it would reduce to nothing. Only the midpoint is
 			// emitted, and callers emit the endpoint themselves.
-			if ( ( _level > 0 ) && ( dist < vDs6 * vDs6 ) )
+			if ( ( _level > 0 ) && ( dist < FlatnessTolerance * FlatnessTolerance ) )
 			{
-				VDsp( x1234, y1234 );
+				AddPoint( x1234, y1234 );
 				return ;
 			}
 
-			yDHJ( _x1, _y1, x12, y12, x123, y123, x1234, y1234, _level + 1 );
-			yDHJ( x1234, y1234, x234, y234, x34, y34, _x4, _y4, _level + 1 );
+			FlattenCubicBezier( _x1, _y1, x12, y12, x123, y123, x1234, y1234, _level + 1 );
+			FlattenCubicBezier( x1234, y1234, x234, y234, x34, y34, _x4, _y4, _level + 1 );
 		}
 
-		internal void pDHw(
+		internal void FlattenQuadraticBezier(
 			 double _x1                                                   ,
 			 double _y1                                                   ,
 			 double _x2                                                   ,
@@ -468,17 +468,17 @@ namespace Internal
 			double y123 = ( y12 + y23 ) * 0.5 ;
 
 			double dist = sqrDistToSegment( x123, y123, _x1, _y1, _x3, _y3 );
-			if ( ( _level > 0 ) && ( dist < vDs6 * vDs6 ) )
+			if ( ( _level > 0 ) && ( dist < FlatnessTolerance * FlatnessTolerance ) )
 			{
-				VDsp( x123, y123 );
+				AddPoint( x123, y123 );
 				return ;
 			}
 
-			pDHw( _x1, _y1, x12, y12, x123, y123, _level + 1 );
-			pDHw( x123, y123, x23, y23, _x3, _y3, _level + 1 );
+			FlattenQuadraticBezier( _x1, _y1, x12, y12, x123, y123, _level + 1 );
+			FlattenQuadraticBezier( x123, y123, x23, y23, _x3, _y3, _level + 1 );
 		}
 
-		internal void cDHT(
+		internal void FlattenEllipseArc(
 			 double _cx                                                   ,
 			 double _cy                                                   ,
 			 double _rxX                                                  ,
@@ -604,7 +604,7 @@ namespace Internal
 				sweep = 6.283185307179586 ;
 			}
 			else
-				sweep = cDsQ( -endAngle + startAngle + 12.566370614359172, 6.283185307179586 );
+				sweep = FloatMod( -endAngle + startAngle + 12.566370614359172, 6.283185307179586 );
 
 			// About one step per 4 degrees of sweep, from 11 for small arcs up to 89 for a full
 			// turn. The loop runs steps + 1 times, so both ends are emitted.
@@ -627,14 +627,14 @@ namespace Internal
 				RTL.__Global.SinCos( startAngle, ref sinA, ref cosA );
 				dy = -radiusY * sinA * cosRot + radiusX * cosA * sinRot ;
 				dx =  radiusX * cosA * cosRot + radiusY * sinA * sinRot ;
-				VDsp( _cx + dx, _cy - dy );
+				AddPoint( _cx + dx, _cy - dy );
 				startAngle = startAngle + step ;
 			}
 		}
 
 		#endregion Curve approximation
 
-		public void NDH5(                                                 
+		public void DrawSymbol(                                                 
 			 DRAROVEL_RendererAbstract _r                                     ,
 			 Point _p1                                                    ,
 			 Point _p2                                                    ,
@@ -681,52 +681,52 @@ namespace Internal
 			_buf  = null                                                  ;
 
 			try	{
-				_w = (int)RTL.__Global.RoundS(uDsg.Right - uDsg.Left);
-				_h = (int)RTL.__Global.RoundS(uDsg.Bottom - uDsg.Top);
+				_w = (int)RTL.__Global.RoundS(ViewBox.Right - ViewBox.Left);
+				_h = (int)RTL.__Global.RoundS(ViewBox.Bottom - ViewBox.Top);
 
-				mDsV.Position = 0;
-				while ( mDsV.Position < RTL.TStreamExtender.Size( mDsV ) )
+				DrawingStream.Position = 0;
+				while ( DrawingStream.Position < RTL.TStreamExtender.Size( DrawingStream ) )
 				{
 					// retrieve path data
-					( FDs1 as SvgPathHeader ).yDHu( mDsV );
+					( PathHeader as SvgPathHeader ).yDHu( DrawingStream );
 
 					// path opcode
-					if ( ( FDs1 as SvgPathHeader ).CDHd == 0 )
+					if ( ( PathHeader as SvgPathHeader ).CDHd == 0 )
 					{
 						break ;
 					}
 
 					// set the background color
-					_r.CanvasBrush.Color = TDsO( ref _localStackItem, DRAROVEL_Color.FromARGB( ( FDs1 as SvgPathHeader ).VDHv ) );
+					_r.CanvasBrush.Color = MapFillColor( ref _localStackItem, DRAROVEL_Color.FromARGB( ( PathHeader as SvgPathHeader ).VDHv ) );
 
 					// set the background style
-					_r.CanvasBrush.Style = ( FDs1 as SvgPathHeader ).TDHj ;
+					_r.CanvasBrush.Style = ( PathHeader as SvgPathHeader ).TDHj ;
 
 					// set the pen color
-					if ( ( FDs1 as SvgPathHeader ).cDHY == 0 )
+					if ( ( PathHeader as SvgPathHeader ).cDHY == 0 )
 						_r.CanvasPen.Width = 0 ;
 					else
-						_r.CanvasPen.Width = (int)RTL.__Global.Max( 1, RTL.__Global.RoundS( ( ( FDs1 as SvgPathHeader ).cDHY / 1000.0 ) * _scale ) );
+						_r.CanvasPen.Width = (int)RTL.__Global.Max( 1, RTL.__Global.RoundS( ( ( PathHeader as SvgPathHeader ).cDHY / 1000.0 ) * _scale ) );
 
-					_r.CanvasPen.Style = ( FDs1 as SvgPathHeader ).PDHH ;
-					_r.CanvasPen.Color = DRAROVEL_Color.FromARGB( ( FDs1 as SvgPathHeader ).FDHN ) ;
+					_r.CanvasPen.Style = ( PathHeader as SvgPathHeader ).PDHH ;
+					_r.CanvasPen.Color = DRAROVEL_Color.FromARGB( ( PathHeader as SvgPathHeader ).FDHN ) ;
 					if ( _r.CanvasPen.Style != DRAROVEL_PenStyle.Clear )
 					{
-						_r.CanvasPen.Color = NDsS( ref _localStackItem, DRAROVEL_Color.FromARGB( ( FDs1 as SvgPathHeader ).FDHN ) );
+						_r.CanvasPen.Color = MapPenColor( ref _localStackItem, DRAROVEL_Color.FromARGB( ( PathHeader as SvgPathHeader ).FDHN ) );
 					}
 
-					// A filled shape outlines in the fill-mapped colour, so TDsO replaces the NDsS
+					// A filled shape outlines in the fill-mapped colour, so MapFillColor replaces the MapPenColor
 					// choice made just above.
 					if ( _r.CanvasBrush.Style != DRAROVEL_BrushStyle.Clear )
-						_r.CanvasPen.Color = TDsO( ref _localStackItem, DRAROVEL_Color.FromARGB( ( FDs1 as SvgPathHeader ).FDHN ) );
+						_r.CanvasPen.Color = MapFillColor( ref _localStackItem, DRAROVEL_Color.FromARGB( ( PathHeader as SvgPathHeader ).FDHN ) );
 
 					// set the pen style
-					_r.CanvasPen.LineCap  = ( FDs1 as SvgPathHeader ).CDHs ;
-					_r.CanvasPen.LineJoin = ( FDs1 as SvgPathHeader ).MDHK ;
+					_r.CanvasPen.LineCap  = ( PathHeader as SvgPathHeader ).CDHs ;
+					_r.CanvasPen.LineJoin = ( PathHeader as SvgPathHeader ).MDHK ;
 
 					// A closed filled path with no stroke gets a 1-pixel pen in the brush colour,
 					// so its edge is drawn in the fill colour.
-					if ( ( ( FDs1 as SvgPathHeader ).CDHd == 2 ) && ( _r.CanvasBrush.Style != DRAROVEL_BrushStyle.Clear ) )
+					if ( ( ( PathHeader as SvgPathHeader ).CDHd == 2 ) && ( _r.CanvasBrush.Style != DRAROVEL_BrushStyle.Clear ) )
 						if ( _r.CanvasPen.Style == DRAROVEL_PenStyle.Clear )
 					{
 						_r.CanvasPen.Style = DRAROVEL_PenStyle.Solid;
@@ -735,20 +735,20 @@ namespace Internal
 					}
 
 					// is it retreived path?
-					if ( ( FDs1 as SvgPathHeader ).uDH2 > 0 )
+					if ( ( PathHeader as SvgPathHeader ).uDH2 > 0 )
 					{
-						if ( ( ( FDs1 as SvgPathHeader ).CDHd == 1 ) || ( ( FDs1 as SvgPathHeader ).CDHd == 2 ) || ( ( FDs1 as SvgPathHeader ).CDHd == 4 ) )
+						if ( ( ( PathHeader as SvgPathHeader ).CDHd == 1 ) || ( ( PathHeader as SvgPathHeader ).CDHd == 2 ) || ( ( PathHeader as SvgPathHeader ).CDHd == 4 ) )
 						{
 							// retreive a polyline data
-							if ( ( FDs1 as SvgPathHeader ).uDH2 > ( ( _pts != null ) ? _pts.Length : 0 ) - 1 )
+							if ( ( PathHeader as SvgPathHeader ).uDH2 > ( ( _pts != null ) ? _pts.Length : 0 ) - 1 )
 							{
-								System.Array.Resize<PointF>( ref _pts, ( FDs1 as SvgPathHeader ).uDH2 );
+								System.Array.Resize<PointF>( ref _pts, ( PathHeader as SvgPathHeader ).uDH2 );
 							}
 
-							for ( int i = 0 ; i < ( FDs1 as SvgPathHeader ).uDH2 ; i++ )
+							for ( int i = 0 ; i < ( PathHeader as SvgPathHeader ).uDH2 ; i++ )
 							{
-								mDsV.ReadDouble( ref _tx )                      ;
-								mDsV.ReadDouble( ref _ty )                      ;
+								DrawingStream.ReadDouble( ref _tx )                      ;
+								DrawingStream.ReadDouble( ref _ty )                      ;
 
 								_tx -= _w / 2.0;
 								_ty -= _h / 2.0;
@@ -763,23 +763,23 @@ namespace Internal
 							}
 
 							// retreive a subpolylines number
-							if ( ( FDs1 as SvgPathHeader ).CDHd == 4 )
+							if ( ( PathHeader as SvgPathHeader ).CDHd == 4 )
 							{
-								mDsV.ReadInteger( ref _ptsCount )                         ;
+								DrawingStream.ReadInteger( ref _ptsCount )                         ;
 								System.Array.Resize<int>( ref _arcs, _ptsCount );
 								for ( int i = 0 ; i < _ptsCount ; i++ )
-								mDsV.ReadInteger( ref _arcs[ i ] )            ;
+								DrawingStream.ReadInteger( ref _arcs[ i ] )            ;
 							}
 
 							// renderable path?
-							if ( ( FDs1 as SvgPathHeader ).jDHI == 0 )
+							if ( ( PathHeader as SvgPathHeader ).jDHI == 0 )
 								continue ;
 
-							if ( ( FDs1 as SvgPathHeader ).CDHd == 1 )
+							if ( ( PathHeader as SvgPathHeader ).CDHd == 1 )
 							{
-								if ( ( FDs1 as SvgPathHeader ).TDHj == DRAROVEL_BrushStyle.Clear )
+								if ( ( PathHeader as SvgPathHeader ).TDHj == DRAROVEL_BrushStyle.Clear )
 								{
-									_r.CanvasDrawPolyLine( _pts, ( FDs1 as SvgPathHeader ).uDH2 )                 ;
+									_r.CanvasDrawPolyLine( _pts, ( PathHeader as SvgPathHeader ).uDH2 )                 ;
 								}
 								else
 								{
@@ -787,21 +787,21 @@ namespace Internal
 									// The polygon is filled with a zero-width pen, and the outline
 									// is then drawn separately as a polyline with the real width.
 									_r.CanvasPen.Width = 0 ;
-									_r.CanvasDrawPolygon( _pts, ( FDs1 as SvgPathHeader ).uDH2 )                     ;
+									_r.CanvasDrawPolygon( _pts, ( PathHeader as SvgPathHeader ).uDH2 )                     ;
 									_r.CanvasPen.Width = _penWidth ;
-									_r.CanvasDrawPolyLine( _pts, ( FDs1 as SvgPathHeader ).uDH2 )                    ;
+									_r.CanvasDrawPolyLine( _pts, ( PathHeader as SvgPathHeader ).uDH2 )                    ;
 								}
 							}
 							else
-							if ( ( FDs1 as SvgPathHeader ).CDHd == 2 )
+							if ( ( PathHeader as SvgPathHeader ).CDHd == 2 )
 							{
 								if ( _r.CanvasBrush.Style == DRAROVEL_BrushStyle.Clear )
 								{
-									_r.CanvasDrawPolyLine( _pts, ( FDs1 as SvgPathHeader ).uDH2 );
+									_r.CanvasDrawPolyLine( _pts, ( PathHeader as SvgPathHeader ).uDH2 );
 								}
 								else
 								{
-									_r.CanvasDrawPolygon( _pts, ( FDs1 as SvgPathHeader ).uDH2 );
+									_r.CanvasDrawPolygon( _pts, ( PathHeader as SvgPathHeader ).uDH2 );
 								}
 							}
 							else // multi-part path
@@ -816,23 +816,23 @@ namespace Internal
 						}
 						else
 						{
-							_r.CanvasFont.Color = TDsO( ref _localStackItem, DRAROVEL_Color.FromARGB( ( FDs1 as SvgPathHeader ).VDHv ) );
+							_r.CanvasFont.Color = MapFillColor( ref _localStackItem, DRAROVEL_Color.FromARGB( ( PathHeader as SvgPathHeader ).VDHv ) );
 							_r.CanvasFont.Style = default( DRAROVEL_FontStyle );
 
 							// retrieve text data
 							_r.CanvasBrush.Style = DRAROVEL_BrushStyle.Clear;
-							mDsV.ReadDouble( ref _tx );
-							mDsV.ReadDouble( ref _ty );
+							DrawingStream.ReadDouble( ref _tx );
+							DrawingStream.ReadDouble( ref _ty );
 
 							_tx -= _w / 2.0;
 							_ty -= _h / 2.0;
 
 							_pt.X = ( _tx * _m2 - _ty * _m1 ) * _scale * _factor + _p1.X + _p2.X ;
 							_pt.Y = ( _tx * _m1 + _ty * _m2 ) * _scale           + _p1.Y + _p2.Y ;
-							mDsV.ReadInteger( ref _ptsCount )              ;
-							mDsV.ReadDouble( ref _textAngle );
-							mDsV.ReadDouble( ref _fontSize );
-							mDsV.ReadInteger( ref _align )           ;
+							DrawingStream.ReadInteger( ref _ptsCount )              ;
+							DrawingStream.ReadDouble( ref _textAngle );
+							DrawingStream.ReadDouble( ref _fontSize );
+							DrawingStream.ReadInteger( ref _align )           ;
 
 							_r.CanvasFont.Name = "Verdana" ;
 							_r.CanvasFont.Size = 72        ;
@@ -851,7 +851,7 @@ namespace Internal
 							if ( _ptsCount > 0 )
 							{
 								System.Array.Resize<byte>( ref _buf, _ptsCount );
-								mDsV.Read( _buf, _ptsCount );
+								DrawingStream.Read( _buf, _ptsCount );
 
 								// The right and bottom edges are pushed 32000 away so the text is
 								// never clipped by its rectangle.
@@ -859,7 +859,7 @@ namespace Internal
 								_textAngle += _rotation ;
 								// The text bytes are already consumed here, so skipping a hidden
 								// label keeps the stream aligned.
-								if ( ( FDs1 as SvgPathHeader ).jDHI == 0 )
+								if ( ( PathHeader as SvgPathHeader ).jDHI == 0 )
 									continue ;
 
 								// Fonts that round to size 0 or 1 are not drawn.
@@ -890,181 +890,181 @@ namespace Internal
 			}
 		}
 
-		public void NDHA(
+		public void AddColorNames(
 			 )
 		{
-			mDsa.Add( "aliceblue", DRAROVEL_Color.FromRGB( 240, 248, 255 ) );
-			mDsa.Add( "antiquewhite", DRAROVEL_Color.FromRGB( 250, 235, 215 ) );
-			mDsa.Add( "aqua", DRAROVEL_Color.FromRGB( 0, 255, 255 ) );
-			mDsa.Add( "aquamarine", DRAROVEL_Color.FromRGB( 127, 255, 212 ) );
-			mDsa.Add( "azure", DRAROVEL_Color.FromRGB( 240, 255, 255 ) );
-			mDsa.Add( "beige", DRAROVEL_Color.FromRGB( 245, 245, 220 ) );
-			mDsa.Add( "bisque", DRAROVEL_Color.FromRGB( 255, 228, 196 ) );
-			mDsa.Add( "black", DRAROVEL_Color.FromRGB( 0, 0, 0 ) );
-			mDsa.Add( "blanchedalmond", DRAROVEL_Color.FromRGB( 255, 235, 205 ) );
-			mDsa.Add( "blue", DRAROVEL_Color.FromRGB( 0, 0, 255 ) );
-			mDsa.Add( "blueviolet", DRAROVEL_Color.FromRGB( 138, 43, 226 ) );
-			mDsa.Add( "brown", DRAROVEL_Color.FromRGB( 165, 42, 42 ) );
-			mDsa.Add( "burlywood", DRAROVEL_Color.FromRGB( 222, 184, 135 ) );
-			mDsa.Add( "cadetblue", DRAROVEL_Color.FromRGB( 95, 158, 160 ) );
-			mDsa.Add( "chartreuse", DRAROVEL_Color.FromRGB( 127, 255, 0 ) );
-			mDsa.Add( "chocolate", DRAROVEL_Color.FromRGB( 210, 105, 30 ) );
-			mDsa.Add( "coral", DRAROVEL_Color.FromRGB( 255, 127, 80 ) );
-			mDsa.Add( "cornflowerblue", DRAROVEL_Color.FromRGB( 100, 149, 237 ) );
-			mDsa.Add( "cornsilk", DRAROVEL_Color.FromRGB( 255, 248, 220 ) );
-			mDsa.Add( "crimson", DRAROVEL_Color.FromRGB( 220, 20, 60 ) );
-			mDsa.Add( "cyan", DRAROVEL_Color.FromRGB( 0, 255, 255 ) );
-			mDsa.Add( "darkblue", DRAROVEL_Color.FromRGB( 0, 0, 139 ) );
-			mDsa.Add( "darkcyan", DRAROVEL_Color.FromRGB( 0, 139, 139 ) );
-			mDsa.Add( "darkgoldenrod", DRAROVEL_Color.FromRGB( 184, 134, 11 ) );
-			mDsa.Add( "darkgray", DRAROVEL_Color.FromRGB( 169, 169, 169 ) );
-			mDsa.Add( "darkgreen", DRAROVEL_Color.FromRGB( 0, 100, 0 ) );
-			mDsa.Add( "darkgrey", DRAROVEL_Color.FromRGB( 169, 169, 169 ) );
-			mDsa.Add( "darkkhaki", DRAROVEL_Color.FromRGB( 189, 183, 107 ) );
-			mDsa.Add( "darkmagenta", DRAROVEL_Color.FromRGB( 139, 0, 139 ) );
-			mDsa.Add( "darkolivegreen", DRAROVEL_Color.FromRGB( 85, 107, 47 ) );
-			mDsa.Add( "darkorange", DRAROVEL_Color.FromRGB( 255, 140, 0 ) );
-			mDsa.Add( "darkorchid", DRAROVEL_Color.FromRGB( 153, 50, 204 ) );
-			mDsa.Add( "darkred", DRAROVEL_Color.FromRGB( 139, 0, 0 ) );
-			mDsa.Add( "darksalmon", DRAROVEL_Color.FromRGB( 233, 150, 122 ) );
-			mDsa.Add( "darkseagreen", DRAROVEL_Color.FromRGB( 143, 188, 143 ) );
-			mDsa.Add( "darkslateblue", DRAROVEL_Color.FromRGB( 72, 61, 139 ) );
-			mDsa.Add( "darkslategray", DRAROVEL_Color.FromRGB( 47, 79, 79 ) );
-			mDsa.Add( "darkslategrey", DRAROVEL_Color.FromRGB( 47, 79, 79 ) );
-			mDsa.Add( "darkturquoise", DRAROVEL_Color.FromRGB( 0, 206, 209 ) );
-			mDsa.Add( "darkviolet", DRAROVEL_Color.FromRGB( 148, 0, 211 ) );
-			mDsa.Add( "deeppink", DRAROVEL_Color.FromRGB( 255, 20, 147 ) );
-			mDsa.Add( "deepskyblue", DRAROVEL_Color.FromRGB( 0, 191, 255 ) );
-			mDsa.Add( "dimgray", DRAROVEL_Color.FromRGB( 105, 105, 105 ) );
-			mDsa.Add( "dimgrey", DRAROVEL_Color.FromRGB( 105, 105, 105 ) );
-			mDsa.Add( "dodgerblue", DRAROVEL_Color.FromRGB( 30, 144, 255 ) );
-			mDsa.Add( "firebrick", DRAROVEL_Color.FromRGB( 178, 34, 34 ) );
-			mDsa.Add( "floralwhite", DRAROVEL_Color.FromRGB( 255, 250, 240 ) );
-			mDsa.Add( "forestgreen", DRAROVEL_Color.FromRGB( 34, 139, 34 ) );
-			mDsa.Add( "fuchsia", DRAROVEL_Color.FromRGB( 255, 0, 255 ) );
-			mDsa.Add( "gainsboro", DRAROVEL_Color.FromRGB( 220, 220, 220 ) );
-			mDsa.Add( "ghostwhite", DRAROVEL_Color.FromRGB( 248, 248, 255 ) );
-			mDsa.Add( "gold", DRAROVEL_Color.FromRGB( 255, 215, 0 ) );
-			mDsa.Add( "goldenrod", DRAROVEL_Color.FromRGB( 218, 165, 32 ) );
-			mDsa.Add( "gray", DRAROVEL_Color.FromRGB( 128, 128, 128 ) );
-			mDsa.Add( "green", DRAROVEL_Color.FromRGB( 0, 128, 0 ) );
-			mDsa.Add( "greenyellow", DRAROVEL_Color.FromRGB( 173, 255, 47 ) );
-			mDsa.Add( "grey", DRAROVEL_Color.FromRGB( 128, 128, 128 ) );
-			mDsa.Add( "honeydew", DRAROVEL_Color.FromRGB( 240, 255, 240 ) );
-			mDsa.Add( "hotpink", DRAROVEL_Color.FromRGB( 255, 105, 180 ) );
-			mDsa.Add( "indianred", DRAROVEL_Color.FromRGB( 205, 92, 92 ) );
-			mDsa.Add( "indigo", DRAROVEL_Color.FromRGB( 75, 0, 130 ) );
-			mDsa.Add( "ivory", DRAROVEL_Color.FromRGB( 255, 255, 240 ) );
-			mDsa.Add( "khaki", DRAROVEL_Color.FromRGB( 240, 230, 140 ) );
-			mDsa.Add( "lavender", DRAROVEL_Color.FromRGB( 230, 230, 250 ) );
-			mDsa.Add( "lavenderblush", DRAROVEL_Color.FromRGB( 255, 240, 245 ) );
-			mDsa.Add( "lawngreen", DRAROVEL_Color.FromRGB( 124, 252, 0 ) );
-			mDsa.Add( "lemonchiffon", DRAROVEL_Color.FromRGB( 255, 250, 205 ) );
-			mDsa.Add( "lightblue", DRAROVEL_Color.FromRGB( 173, 216, 230 ) );
-			mDsa.Add( "lightcoral", DRAROVEL_Color.FromRGB( 240, 128, 128 ) );
-			mDsa.Add( "lightcyan", DRAROVEL_Color.FromRGB( 224, 255, 255 ) );
-			mDsa.Add( "lightgoldenrodyellow", DRAROVEL_Color.FromRGB( 250, 250, 210 ) );
-			mDsa.Add( "lightgray", DRAROVEL_Color.FromRGB( 211, 211, 211 ) );
-			mDsa.Add( "lightgreen", DRAROVEL_Color.FromRGB( 144, 238, 144 ) );
-			mDsa.Add( "lightgrey", DRAROVEL_Color.FromRGB( 211, 211, 211 ) );
-			mDsa.Add( "lightpink", DRAROVEL_Color.FromRGB( 255, 182, 193 ) );
-			mDsa.Add( "lightsalmon", DRAROVEL_Color.FromRGB( 255, 160, 122 ) );
-			mDsa.Add( "lightseagreen", DRAROVEL_Color.FromRGB( 32, 178, 170 ) );
-			mDsa.Add( "lightskyblue", DRAROVEL_Color.FromRGB( 135, 206, 250 ) );
-			mDsa.Add( "lightslategray", DRAROVEL_Color.FromRGB( 119, 136, 153 ) );
-			mDsa.Add( "lightslategrey", DRAROVEL_Color.FromRGB( 119, 136, 153 ) );
-			mDsa.Add( "lightsteelblue", DRAROVEL_Color.FromRGB( 176, 196, 222 ) );
-			mDsa.Add( "lightyellow", DRAROVEL_Color.FromRGB( 255, 255, 224 ) );
-			mDsa.Add( "lime", DRAROVEL_Color.FromRGB( 0, 255, 0 ) );
-			mDsa.Add( "limegreen", DRAROVEL_Color.FromRGB( 50, 205, 50 ) );
-			mDsa.Add( "linen", DRAROVEL_Color.FromRGB( 250, 240, 230 ) );
-			mDsa.Add( "magenta", DRAROVEL_Color.FromRGB( 255, 0, 255 ) );
-			mDsa.Add( "maroon", DRAROVEL_Color.FromRGB( 128, 0, 0 ) );
-			mDsa.Add( "mediumaquamarine", DRAROVEL_Color.FromRGB( 102, 205, 170 ) );
-			mDsa.Add( "mediumblue", DRAROVEL_Color.FromRGB( 0, 0, 205 ) );
-			mDsa.Add( "mediumorchid", DRAROVEL_Color.FromRGB( 186, 85, 211 ) );
-			mDsa.Add( "mediumpurple", DRAROVEL_Color.FromRGB( 147, 112, 219 ) );
-			mDsa.Add( "mediumseagreen", DRAROVEL_Color.FromRGB( 60, 179, 113 ) );
-			mDsa.Add( "mediumslateblue", DRAROVEL_Color.FromRGB( 123, 104, 238 ) );
-			mDsa.Add( "mediumspringgreen", DRAROVEL_Color.FromRGB( 0, 250, 154 ) );
-			mDsa.Add( "mediumturquoise", DRAROVEL_Color.FromRGB( 72, 209, 204 ) );
-			mDsa.Add( "mediumvioletred", DRAROVEL_Color.FromRGB( 199, 21, 133 ) );
-			mDsa.Add( "midnightblue", DRAROVEL_Color.FromRGB( 25, 25, 112 ) );
-			mDsa.Add( "mintcream", DRAROVEL_Color.FromRGB( 245, 255, 250 ) );
-			mDsa.Add( "mistyrose", DRAROVEL_Color.FromRGB( 255, 228, 225 ) );
-			mDsa.Add( "moccasin", DRAROVEL_Color.FromRGB( 255, 228, 181 ) );
-			mDsa.Add( "navajowhite", DRAROVEL_Color.FromRGB( 255, 222, 173 ) );
-			mDsa.Add( "navy", DRAROVEL_Color.FromRGB( 0, 0, 128 ) );
-			mDsa.Add( "oldlace", DRAROVEL_Color.FromRGB( 253, 245, 230 ) );
-			mDsa.Add( "olive", DRAROVEL_Color.FromRGB( 128, 128, 0 ) );
-			mDsa.Add( "olivedrab", DRAROVEL_Color.FromRGB( 107, 142, 35 ) );
-			mDsa.Add( "orange", DRAROVEL_Color.FromRGB( 255, 165, 0 ) );
-			mDsa.Add( "orangered", DRAROVEL_Color.FromRGB( 255, 69, 0 ) );
-			mDsa.Add( "orchid", DRAROVEL_Color.FromRGB( 218, 112, 214 ) );
-			mDsa.Add( "palegoldenrod", DRAROVEL_Color.FromRGB( 238, 232, 170 ) );
-			mDsa.Add( "palegreen", DRAROVEL_Color.FromRGB( 152, 251, 152 ) );
-			mDsa.Add( "paleturquoise", DRAROVEL_Color.FromRGB( 175, 238, 238 ) );
-			mDsa.Add( "palevioletred", DRAROVEL_Color.FromRGB( 219, 112, 147 ) );
-			mDsa.Add( "papayawhip", DRAROVEL_Color.FromRGB( 255, 239, 213 ) );
-			mDsa.Add( "peachpuff", DRAROVEL_Color.FromRGB( 255, 218, 185 ) );
-			mDsa.Add( "peru", DRAROVEL_Color.FromRGB( 205, 133, 63 ) );
-			mDsa.Add( "pink", DRAROVEL_Color.FromRGB( 255, 192, 203 ) );
-			mDsa.Add( "plum", DRAROVEL_Color.FromRGB( 221, 160, 221 ) );
-			mDsa.Add( "powderblue", DRAROVEL_Color.FromRGB( 176, 224, 230 ) );
-			mDsa.Add( "purple", DRAROVEL_Color.FromRGB( 128, 0, 128 ) );
-			mDsa.Add( "red", DRAROVEL_Color.FromRGB( 255, 0, 0 ) );
-			mDsa.Add( "rosybrown", DRAROVEL_Color.FromRGB( 188, 143, 143 ) );
-			mDsa.Add( "royalblue", DRAROVEL_Color.FromRGB( 65, 105, 225 ) );
-			mDsa.Add( "saddlebrown", DRAROVEL_Color.FromRGB( 139, 69, 19 ) );
-			mDsa.Add( "salmon", DRAROVEL_Color.FromRGB( 250, 128, 114 ) );
-			mDsa.Add( "sandybrown", DRAROVEL_Color.FromRGB( 244, 164, 96 ) );
-			mDsa.Add( "seagreen", DRAROVEL_Color.FromRGB( 46, 139, 87 ) );
-			mDsa.Add( "seashell", DRAROVEL_Color.FromRGB( 255, 245, 238 ) );
-			mDsa.Add( "sienna", DRAROVEL_Color.FromRGB( 160, 82, 45 ) );
-			mDsa.Add( "silver", DRAROVEL_Color.FromRGB( 192, 192, 192 ) );
-			mDsa.Add( "skyblue", DRAROVEL_Color.FromRGB( 135, 206, 235 ) );
-			mDsa.Add( "slateblue", DRAROVEL_Color.FromRGB( 106, 90, 205 ) );
-			mDsa.Add( "slategray", DRAROVEL_Color.FromRGB( 112, 128, 144 ) );
-			mDsa.Add( "slategrey", DRAROVEL_Color.FromRGB( 112, 128, 144 ) );
-			mDsa.Add( "snow", DRAROVEL_Color.FromRGB( 255, 250, 250 ) );
-			mDsa.Add( "springgreen", DRAROVEL_Color.FromRGB( 0, 255, 127 ) );
-			mDsa.Add( "steelblue", DRAROVEL_Color.FromRGB( 70, 130, 180 ) );
-			mDsa.Add( "tan", DRAROVEL_Color.FromRGB( 210, 180, 140 ) );
-			mDsa.Add( "teal", DRAROVEL_Color.FromRGB( 0, 128, 128 ) );
-			mDsa.Add( "thistle", DRAROVEL_Color.FromRGB( 216, 191, 216 ) );
-			mDsa.Add( "tomato", DRAROVEL_Color.FromRGB( 255, 99, 71 ) );
-			mDsa.Add( "turquoise", DRAROVEL_Color.FromRGB( 64, 224, 208 ) );
-			mDsa.Add( "violet", DRAROVEL_Color.FromRGB( 238, 130, 238 ) );
-			mDsa.Add( "wheat", DRAROVEL_Color.FromRGB( 245, 222, 179 ) );
-			mDsa.Add( "white", DRAROVEL_Color.FromRGB( 255, 255, 255 ) );
-			mDsa.Add( "whitesmoke", DRAROVEL_Color.FromRGB( 245, 245, 245 ) );
-			mDsa.Add( "yellow", DRAROVEL_Color.FromRGB( 255, 255, 0 ) );
-			mDsa.Add( "yellowgreen", DRAROVEL_Color.FromRGB( 154, 205, 50 ) );
+			NamedColors.Add( "aliceblue", DRAROVEL_Color.FromRGB( 240, 248, 255 ) );
+			NamedColors.Add( "antiquewhite", DRAROVEL_Color.FromRGB( 250, 235, 215 ) );
+			NamedColors.Add( "aqua", DRAROVEL_Color.FromRGB( 0, 255, 255 ) );
+			NamedColors.Add( "aquamarine", DRAROVEL_Color.FromRGB( 127, 255, 212 ) );
+			NamedColors.Add( "azure", DRAROVEL_Color.FromRGB( 240, 255, 255 ) );
+			NamedColors.Add( "beige", DRAROVEL_Color.FromRGB( 245, 245, 220 ) );
+			NamedColors.Add( "bisque", DRAROVEL_Color.FromRGB( 255, 228, 196 ) );
+			NamedColors.Add( "black", DRAROVEL_Color.FromRGB( 0, 0, 0 ) );
+			NamedColors.Add( "blanchedalmond", DRAROVEL_Color.FromRGB( 255, 235, 205 ) );
+			NamedColors.Add( "blue", DRAROVEL_Color.FromRGB( 0, 0, 255 ) );
+			NamedColors.Add( "blueviolet", DRAROVEL_Color.FromRGB( 138, 43, 226 ) );
+			NamedColors.Add( "brown", DRAROVEL_Color.FromRGB( 165, 42, 42 ) );
+			NamedColors.Add( "burlywood", DRAROVEL_Color.FromRGB( 222, 184, 135 ) );
+			NamedColors.Add( "cadetblue", DRAROVEL_Color.FromRGB( 95, 158, 160 ) );
+			NamedColors.Add( "chartreuse", DRAROVEL_Color.FromRGB( 127, 255, 0 ) );
+			NamedColors.Add( "chocolate", DRAROVEL_Color.FromRGB( 210, 105, 30 ) );
+			NamedColors.Add( "coral", DRAROVEL_Color.FromRGB( 255, 127, 80 ) );
+			NamedColors.Add( "cornflowerblue", DRAROVEL_Color.FromRGB( 100, 149, 237 ) );
+			NamedColors.Add( "cornsilk", DRAROVEL_Color.FromRGB( 255, 248, 220 ) );
+			NamedColors.Add( "crimson", DRAROVEL_Color.FromRGB( 220, 20, 60 ) );
+			NamedColors.Add( "cyan", DRAROVEL_Color.FromRGB( 0, 255, 255 ) );
+			NamedColors.Add( "darkblue", DRAROVEL_Color.FromRGB( 0, 0, 139 ) );
+			NamedColors.Add( "darkcyan", DRAROVEL_Color.FromRGB( 0, 139, 139 ) );
+			NamedColors.Add( "darkgoldenrod", DRAROVEL_Color.FromRGB( 184, 134, 11 ) );
+			NamedColors.Add( "darkgray", DRAROVEL_Color.FromRGB( 169, 169, 169 ) );
+			NamedColors.Add( "darkgreen", DRAROVEL_Color.FromRGB( 0, 100, 0 ) );
+			NamedColors.Add( "darkgrey", DRAROVEL_Color.FromRGB( 169, 169, 169 ) );
+			NamedColors.Add( "darkkhaki", DRAROVEL_Color.FromRGB( 189, 183, 107 ) );
+			NamedColors.Add( "darkmagenta", DRAROVEL_Color.FromRGB( 139, 0, 139 ) );
+			NamedColors.Add( "darkolivegreen", DRAROVEL_Color.FromRGB( 85, 107, 47 ) );
+			NamedColors.Add( "darkorange", DRAROVEL_Color.FromRGB( 255, 140, 0 ) );
+			NamedColors.Add( "darkorchid", DRAROVEL_Color.FromRGB( 153, 50, 204 ) );
+			NamedColors.Add( "darkred", DRAROVEL_Color.FromRGB( 139, 0, 0 ) );
+			NamedColors.Add( "darksalmon", DRAROVEL_Color.FromRGB( 233, 150, 122 ) );
+			NamedColors.Add( "darkseagreen", DRAROVEL_Color.FromRGB( 143, 188, 143 ) );
+			NamedColors.Add( "darkslateblue", DRAROVEL_Color.FromRGB( 72, 61, 139 ) );
+			NamedColors.Add( "darkslategray", DRAROVEL_Color.FromRGB( 47, 79, 79 ) );
+			NamedColors.Add( "darkslategrey", DRAROVEL_Color.FromRGB( 47, 79, 79 ) );
+			NamedColors.Add( "darkturquoise", DRAROVEL_Color.FromRGB( 0, 206, 209 ) );
+			NamedColors.Add( "darkviolet", DRAROVEL_Color.FromRGB( 148, 0, 211 ) );
+			NamedColors.Add( "deeppink", DRAROVEL_Color.FromRGB( 255, 20, 147 ) );
+			NamedColors.Add( "deepskyblue", DRAROVEL_Color.FromRGB( 0, 191, 255 ) );
+			NamedColors.Add( "dimgray", DRAROVEL_Color.FromRGB( 105, 105, 105 ) );
+			NamedColors.Add( "dimgrey", DRAROVEL_Color.FromRGB( 105, 105, 105 ) );
+			NamedColors.Add( "dodgerblue", DRAROVEL_Color.FromRGB( 30, 144, 255 ) );
+			NamedColors.Add( "firebrick", DRAROVEL_Color.FromRGB( 178, 34, 34 ) );
+			NamedColors.Add( "floralwhite", DRAROVEL_Color.FromRGB( 255, 250, 240 ) );
+			NamedColors.Add( "forestgreen", DRAROVEL_Color.FromRGB( 34, 139, 34 ) );
+			NamedColors.Add( "fuchsia", DRAROVEL_Color.FromRGB( 255, 0, 255 ) );
+			NamedColors.Add( "gainsboro", DRAROVEL_Color.FromRGB( 220, 220, 220 ) );
+			NamedColors.Add( "ghostwhite", DRAROVEL_Color.FromRGB( 248, 248, 255 ) );
+			NamedColors.Add( "gold", DRAROVEL_Color.FromRGB( 255, 215, 0 ) );
+			NamedColors.Add( "goldenrod", DRAROVEL_Color.FromRGB( 218, 165, 32 ) );
+			NamedColors.Add( "gray", DRAROVEL_Color.FromRGB( 128, 128, 128 ) );
+			NamedColors.Add( "green", DRAROVEL_Color.FromRGB( 0, 128, 0 ) );
+			NamedColors.Add( "greenyellow", DRAROVEL_Color.FromRGB( 173, 255, 47 ) );
+			NamedColors.Add( "grey", DRAROVEL_Color.FromRGB( 128, 128, 128 ) );
+			NamedColors.Add( "honeydew", DRAROVEL_Color.FromRGB( 240, 255, 240 ) );
+			NamedColors.Add( "hotpink", DRAROVEL_Color.FromRGB( 255, 105, 180 ) );
+			NamedColors.Add( "indianred", DRAROVEL_Color.FromRGB( 205, 92, 92 ) );
+			NamedColors.Add( "indigo", DRAROVEL_Color.FromRGB( 75, 0, 130 ) );
+			NamedColors.Add( "ivory", DRAROVEL_Color.FromRGB( 255, 255, 240 ) );
+			NamedColors.Add( "khaki", DRAROVEL_Color.FromRGB( 240, 230, 140 ) );
+			NamedColors.Add( "lavender", DRAROVEL_Color.FromRGB( 230, 230, 250 ) );
+			NamedColors.Add( "lavenderblush", DRAROVEL_Color.FromRGB( 255, 240, 245 ) );
+			NamedColors.Add( "lawngreen", DRAROVEL_Color.FromRGB( 124, 252, 0 ) );
+			NamedColors.Add( "lemonchiffon", DRAROVEL_Color.FromRGB( 255, 250, 205 ) );
+			NamedColors.Add( "lightblue", DRAROVEL_Color.FromRGB( 173, 216, 230 ) );
+			NamedColors.Add( "lightcoral", DRAROVEL_Color.FromRGB( 240, 128, 128 ) );
+			NamedColors.Add( "lightcyan", DRAROVEL_Color.FromRGB( 224, 255, 255 ) );
+			NamedColors.Add( "lightgoldenrodyellow", DRAROVEL_Color.FromRGB( 250, 250, 210 ) );
+			NamedColors.Add( "lightgray", DRAROVEL_Color.FromRGB( 211, 211, 211 ) );
+			NamedColors.Add( "lightgreen", DRAROVEL_Color.FromRGB( 144, 238, 144 ) );
+			NamedColors.Add( "lightgrey", DRAROVEL_Color.FromRGB( 211, 211, 211 ) );
+			NamedColors.Add( "lightpink", DRAROVEL_Color.FromRGB( 255, 182, 193 ) );
+			NamedColors.Add( "lightsalmon", DRAROVEL_Color.FromRGB( 255, 160, 122 ) );
+			NamedColors.Add( "lightseagreen", DRAROVEL_Color.FromRGB( 32, 178, 170 ) );
+			NamedColors.Add( "lightskyblue", DRAROVEL_Color.FromRGB( 135, 206, 250 ) );
+			NamedColors.Add( "lightslategray", DRAROVEL_Color.FromRGB( 119, 136, 153 ) );
+			NamedColors.Add( "lightslategrey", DRAROVEL_Color.FromRGB( 119, 136, 153 ) );
+			NamedColors.Add( "lightsteelblue", DRAROVEL_Color.FromRGB( 176, 196, 222 ) );
+			NamedColors.Add( "lightyellow", DRAROVEL_Color.FromRGB( 255, 255, 224 ) );
+			NamedColors.Add( "lime", DRAROVEL_Color.FromRGB( 0, 255, 0 ) );
+			NamedColors.Add( "limegreen", DRAROVEL_Color.FromRGB( 50, 205, 50 ) );
+			NamedColors.Add( "linen", DRAROVEL_Color.FromRGB( 250, 240, 230 ) );
+			NamedColors.Add( "magenta", DRAROVEL_Color.FromRGB( 255, 0, 255 ) );
+			NamedColors.Add( "maroon", DRAROVEL_Color.FromRGB( 128, 0, 0 ) );
+			NamedColors.Add( "mediumaquamarine", DRAROVEL_Color.FromRGB( 102, 205, 170 ) );
+			NamedColors.Add( "mediumblue", DRAROVEL_Color.FromRGB( 0, 0, 205 ) );
+			NamedColors.Add( "mediumorchid", DRAROVEL_Color.FromRGB( 186, 85, 211 ) );
+			NamedColors.Add( "mediumpurple", DRAROVEL_Color.FromRGB( 147, 112, 219 ) );
+			NamedColors.Add( "mediumseagreen", DRAROVEL_Color.FromRGB( 60, 179, 113 ) );
+			NamedColors.Add( "mediumslateblue", DRAROVEL_Color.FromRGB( 123, 104, 238 ) );
+			NamedColors.Add( "mediumspringgreen", DRAROVEL_Color.FromRGB( 0, 250, 154 ) );
+			NamedColors.Add( "mediumturquoise", DRAROVEL_Color.FromRGB( 72, 209, 204 ) );
+			NamedColors.Add( "mediumvioletred", DRAROVEL_Color.FromRGB( 199, 21, 133 ) );
+			NamedColors.Add( "midnightblue", DRAROVEL_Color.FromRGB( 25, 25, 112 ) );
+			NamedColors.Add( "mintcream", DRAROVEL_Color.FromRGB( 245, 255, 250 ) );
+			NamedColors.Add( "mistyrose", DRAROVEL_Color.FromRGB( 255, 228, 225 ) );
+			NamedColors.Add( "moccasin", DRAROVEL_Color.FromRGB( 255, 228, 181 ) );
+			NamedColors.Add( "navajowhite", DRAROVEL_Color.FromRGB( 255, 222, 173 ) );
+			NamedColors.Add( "navy", DRAROVEL_Color.FromRGB( 0, 0, 128 ) );
+			NamedColors.Add( "oldlace", DRAROVEL_Color.FromRGB( 253, 245, 230 ) );
+			NamedColors.Add( "olive", DRAROVEL_Color.FromRGB( 128, 128, 0 ) );
+			NamedColors.Add( "olivedrab", DRAROVEL_Color.FromRGB( 107, 142, 35 ) );
+			NamedColors.Add( "orange", DRAROVEL_Color.FromRGB( 255, 165, 0 ) );
+			NamedColors.Add( "orangered", DRAROVEL_Color.FromRGB( 255, 69, 0 ) );
+			NamedColors.Add( "orchid", DRAROVEL_Color.FromRGB( 218, 112, 214 ) );
+			NamedColors.Add( "palegoldenrod", DRAROVEL_Color.FromRGB( 238, 232, 170 ) );
+			NamedColors.Add( "palegreen", DRAROVEL_Color.FromRGB( 152, 251, 152 ) );
+			NamedColors.Add( "paleturquoise", DRAROVEL_Color.FromRGB( 175, 238, 238 ) );
+			NamedColors.Add( "palevioletred", DRAROVEL_Color.FromRGB( 219, 112, 147 ) );
+			NamedColors.Add( "papayawhip", DRAROVEL_Color.FromRGB( 255, 239, 213 ) );
+			NamedColors.Add( "peachpuff", DRAROVEL_Color.FromRGB( 255, 218, 185 ) );
+			NamedColors.Add( "peru", DRAROVEL_Color.FromRGB( 205, 133, 63 ) );
+			NamedColors.Add( "pink", DRAROVEL_Color.FromRGB( 255, 192, 203 ) );
+			NamedColors.Add( "plum", DRAROVEL_Color.FromRGB( 221, 160, 221 ) );
+			NamedColors.Add( "powderblue", DRAROVEL_Color.FromRGB( 176, 224, 230 ) );
+			NamedColors.Add( "purple", DRAROVEL_Color.FromRGB( 128, 0, 128 ) );
+			NamedColors.Add( "red", DRAROVEL_Color.FromRGB( 255, 0, 0 ) );
+			NamedColors.Add( "rosybrown", DRAROVEL_Color.FromRGB( 188, 143, 143 ) );
+			NamedColors.Add( "royalblue", DRAROVEL_Color.FromRGB( 65, 105, 225 ) );
+			NamedColors.Add( "saddlebrown", DRAROVEL_Color.FromRGB( 139, 69, 19 ) );
+			NamedColors.Add( "salmon", DRAROVEL_Color.FromRGB( 250, 128, 114 ) );
+			NamedColors.Add( "sandybrown", DRAROVEL_Color.FromRGB( 244, 164, 96 ) );
+			NamedColors.Add( "seagreen", DRAROVEL_Color.FromRGB( 46, 139, 87 ) );
+			NamedColors.Add( "seashell", DRAROVEL_Color.FromRGB( 255, 245, 238 ) );
+			NamedColors.Add( "sienna", DRAROVEL_Color.FromRGB( 160, 82, 45 ) );
+			NamedColors.Add( "silver", DRAROVEL_Color.FromRGB( 192, 192, 192 ) );
+			NamedColors.Add( "skyblue", DRAROVEL_Color.FromRGB( 135, 206, 235 ) );
+			NamedColors.Add( "slateblue", DRAROVEL_Color.FromRGB( 106, 90, 205 ) );
+			NamedColors.Add( "slategray", DRAROVEL_Color.FromRGB( 112, 128, 144 ) );
+			NamedColors.Add( "slategrey", DRAROVEL_Color.FromRGB( 112, 128, 144 ) );
+			NamedColors.Add( "snow", DRAROVEL_Color.FromRGB( 255, 250, 250 ) );
+			NamedColors.Add( "springgreen", DRAROVEL_Color.FromRGB( 0, 255, 127 ) );
+			NamedColors.Add( "steelblue", DRAROVEL_Color.FromRGB( 70, 130, 180 ) );
+			NamedColors.Add( "tan", DRAROVEL_Color.FromRGB( 210, 180, 140 ) );
+			NamedColors.Add( "teal", DRAROVEL_Color.FromRGB( 0, 128, 128 ) );
+			NamedColors.Add( "thistle", DRAROVEL_Color.FromRGB( 216, 191, 216 ) );
+			NamedColors.Add( "tomato", DRAROVEL_Color.FromRGB( 255, 99, 71 ) );
+			NamedColors.Add( "turquoise", DRAROVEL_Color.FromRGB( 64, 224, 208 ) );
+			NamedColors.Add( "violet", DRAROVEL_Color.FromRGB( 238, 130, 238 ) );
+			NamedColors.Add( "wheat", DRAROVEL_Color.FromRGB( 245, 222, 179 ) );
+			NamedColors.Add( "white", DRAROVEL_Color.FromRGB( 255, 255, 255 ) );
+			NamedColors.Add( "whitesmoke", DRAROVEL_Color.FromRGB( 245, 245, 245 ) );
+			NamedColors.Add( "yellow", DRAROVEL_Color.FromRGB( 255, 255, 0 ) );
+			NamedColors.Add( "yellowgreen", DRAROVEL_Color.FromRGB( 154, 205, 50 ) );
 			// "none" needs an entry because fill and stroke pass it to parseColor as well as to
 			// fillStyleType.
-			mDsa.Add( "none", DRAROVEL_Color.FromRGB( 255, 255, 255 ) );
+			NamedColors.Add( "none", DRAROVEL_Color.FromRGB( 255, 255, 255 ) );
 		}
 
 		/// <summary>
 		/// Each group pushes a copy of the current style, so children inherit it and their changes
-		/// are undone by ADHz.
+		/// are undone by CloseContext.
 		/// </summary>
-		public void GDHZ(
+		public void OpenGroup(
 			 )
 		{
-			if ( PDst.Count > 0 )
-				PDst.Push( new SvgStyleStackItem( PDst.Peek() as SvgStyleStackItem ) );
+			if ( StyleStack.Count > 0 )
+				StyleStack.Push( new SvgStyleStackItem( StyleStack.Peek() as SvgStyleStackItem ) );
 			else
-				PDst.Push( new SvgStyleStackItem( null ) );
+				StyleStack.Push( new SvgStyleStackItem( null ) );
 		}
 
-		public void ADHz(
+		public void CloseContext(
 			 )
 		{
 			SvgStyleStackItem _st;
 
-			if ( PDst.Count > 0 )
-				_st = PDst.Pop() as SvgStyleStackItem ;
+			if ( StyleStack.Count > 0 )
+				_st = StyleStack.Pop() as SvgStyleStackItem ;
 			else
 				_st = null ;
 
@@ -1076,37 +1076,37 @@ namespace Internal
 
 		#region Path parser
 
-		public void zDsE(
+		public void BeginPath(
 			 )
 		{
-			jDsn   = 0                 ;
-			bDs8.Clear();
-			CDs3 = 0                   ;
-			BDsF = 0                   ;
-			zDs7.Clear();
-			IDsl = false ;
+			PointCount   = 0                 ;
+			PointBuffer.Clear();
+			SubpathStartIndex = 0                   ;
+			SubpathCount = 0                   ;
+			SubpathLengths.Clear();
+			SubpathStartPending = false ;
 		}
 
-		public void sDsD(
+		public void EndSubpath(
 			 )
 		{
 			int _cnt ;
 
-			// Records how many points the finished subpath holds. Example: jDsn 12 and CDs3 5
+			// Records how many points the finished subpath holds. Example: PointCount 12 and SubpathStartIndex 5
 			// write 7.
-			_cnt = jDsn - CDs3      ;
-			zDs7.WriteInteger( _cnt );
-			CDs3 = jDsn             ;
-			++BDsF;
+			_cnt = PointCount - SubpathStartIndex      ;
+			SubpathLengths.WriteInteger( _cnt );
+			SubpathStartIndex = PointCount             ;
+			++SubpathCount;
 		}
 
-		public void YDsX(
+		public void CloseSubpath(
 			 )
 		{
-			VDsp( WDsy, SDs9 );
+			AddPoint( SubpathStartX, SubpathStartY );
 		}
 
-		public void VDsp(
+		public void AddPoint(
 			 double _x                                                    ,
 			 double _y                                                      
 		)
@@ -1114,7 +1114,7 @@ namespace Internal
 			double _prex ;
 			double _prey ;
 
-			SvgStyleStackItem _top = PDst.Peek() as SvgStyleStackItem;
+			SvgStyleStackItem _top = StyleStack.Peek() as SvgStyleStackItem;
 
 			// Applies the current matrix: x' = a*x + c*y + e and y' = b*x + d*y + f. The style
 			// stack must not be empty here.
@@ -1122,22 +1122,22 @@ namespace Internal
 			_prey = _x * _top.CDHo[ 1 ] + _y * _top.CDHo[ 3 ] + _top.CDHo[ 5 ];
 
 			// after transformations
-			bDs8.WriteDouble( _prex );
-			bDs8.WriteDouble( _prey );
+			PointBuffer.WriteDouble( _prex );
+			PointBuffer.WriteDouble( _prey );
 			
 			// The first point after a move command is remembered untransformed as the subpath
 			// start, so z/Z can return to it through the same matrix.
-			if ( IDsl )
+			if ( SubpathStartPending )
 			{
-				WDsy = _x   ;
-				SDs9 = _y   ;
-				IDsl = false ;
+				SubpathStartX = _x   ;
+				SubpathStartY = _y   ;
+				SubpathStartPending = false ;
 			}
 
-			++jDsn;
+			++PointCount;
 		}
 
-		public void GDsR(
+		public void WritePath(
 			 int _pathOp                                                  
 		)
 		{
@@ -1149,9 +1149,9 @@ namespace Internal
 			float _h4 ;
 			double _fw ;
 
-			_style = PDst.Peek() as SvgStyleStackItem;
+			_style = StyleStack.Peek() as SvgStyleStackItem;
 
-			( FDs1 as SvgPathHeader ).CDHd = _pathOp;
+			( PathHeader as SvgPathHeader ).CDHd = _pathOp;
 
 			_h1 = _style.iDHB.H;
 			_h2 = _style.iDHB.S;
@@ -1160,19 +1160,19 @@ namespace Internal
 			// stays 0.5.
 			_h4 = (float)( _style.RDHC * _style.bDH0 );
 
-			( FDs1 as SvgPathHeader ).VDHv = DRAROVEL_Color.FromAHSL( _h4, _h1, _h2, _h3 ).ARGB ;
+			( PathHeader as SvgPathHeader ).VDHv = DRAROVEL_Color.FromAHSL( _h4, _h1, _h2, _h3 ).ARGB ;
 
 			if ( _style.VDHO == 1 )
-				( FDs1 as SvgPathHeader ).TDHj = DRAROVEL_BrushStyle.Solid;
+				( PathHeader as SvgPathHeader ).TDHj = DRAROVEL_BrushStyle.Solid;
 			else
-				( FDs1 as SvgPathHeader ).TDHj = DRAROVEL_BrushStyle.Clear;
+				( PathHeader as SvgPathHeader ).TDHj = DRAROVEL_BrushStyle.Clear;
 
 			_h1 = _style.LDHe.H;
 			_h2 = _style.LDHe.S;
 			_h3 = _style.LDHe.L;
 			_h4 = (float)( _style.PDHb * _style.bDH0 );
 
-			( FDs1 as SvgPathHeader ).FDHN = DRAROVEL_Color.FromAHSL( _h4, _h1, _h2, _h3 ).ARGB;
+			( PathHeader as SvgPathHeader ).FDHN = DRAROVEL_Color.FromAHSL( _h4, _h1, _h2, _h3 ).ARGB;
 
 			// Stroke width is scaled by sqrt(|det|) of the current matrix, i.e. the mean axis
 			// scale. Example: scale(2) gives det 4, so width 2 becomes 4. It is stored times 1000
@@ -1181,82 +1181,82 @@ namespace Internal
 			{
 				// x and y scaling
 				_fw = _style.IDHP * RTL.__Global.Sqrt( RTL.__Global.Abs( _style.CDHo[ 0 ] * _style.CDHo[ 3 ] - _style.CDHo[ 2 ] * _style.CDHo[ 1 ] ) );
-				( FDs1 as SvgPathHeader ).cDHY = (int)RTL.__Global.RoundS( ( _fw * 1000.0 ) + 1.0 );
+				( PathHeader as SvgPathHeader ).cDHY = (int)RTL.__Global.RoundS( ( _fw * 1000.0 ) + 1.0 );
 			}
 			else
 			{
-				( FDs1 as SvgPathHeader ).cDHY = 0;  // pen will be hidden
+				( PathHeader as SvgPathHeader ).cDHY = 0;  // pen will be hidden
 				_style.GDHS = 0;
 			}
 
 			// LineCap
-			( FDs1 as SvgPathHeader ).CDHs = ( _style.GDHq );
+			( PathHeader as SvgPathHeader ).CDHs = ( _style.GDHq );
 
 			// LineJoin
-			( FDs1 as SvgPathHeader ).MDHK = ( _style.aDHQ );
+			( PathHeader as SvgPathHeader ).MDHK = ( _style.aDHQ );
 
 			// DashStyle
 			if ( _style.GDHS == 1 )
-				( FDs1 as SvgPathHeader ).PDHH = _style.LDHk;
+				( PathHeader as SvgPathHeader ).PDHH = _style.LDHk;
 			else
-			if ( ( ( FDs1 as SvgPathHeader ).CDHd == 2 ) ||
-				 ( ( FDs1 as SvgPathHeader ).CDHd == 4 ) ) // closed path without stroke
+			if ( ( ( PathHeader as SvgPathHeader ).CDHd == 2 ) ||
+				 ( ( PathHeader as SvgPathHeader ).CDHd == 4 ) ) // closed path without stroke
 			{
 				if ( _style.VDHO == 1 )
-					( FDs1 as SvgPathHeader ).PDHH = DRAROVEL_PenStyle.Clear;
+					( PathHeader as SvgPathHeader ).PDHH = DRAROVEL_PenStyle.Clear;
 			}
 
 			// points number
-			( FDs1 as SvgPathHeader ).uDH2 = jDsn;
+			( PathHeader as SvgPathHeader ).uDH2 = PointCount;
 
 			// visibility
-			( FDs1 as SvgPathHeader ).jDHI = _style.vDHc;
+			( PathHeader as SvgPathHeader ).jDHI = _style.vDHc;
 
 			// write path data
-			( FDs1 as SvgPathHeader ).ADHx( mDsV );
+			( PathHeader as SvgPathHeader ).ADHx( DrawingStream );
 
 			// write points data
-			bDs8.SaveToStream( mDsV );
+			PointBuffer.SaveToStream( DrawingStream );
 
 			// text data
 			if ( _pathOp == 3 )
 			{
 				// The length covers the whole text block: angle (8 bytes), font size (8),
-				// anchoring (4) and any bytes after them. NDH5 subtracts 16 + 4 to get the text
+				// anchoring (4) and any bytes after them. DrawSymbol subtracts 16 + 4 to get the text
 				// byte count.
-				_dataLen = (int)RTL.TStreamExtender.Size( dDsU );
-				mDsV.WriteInteger( _dataLen );
+				_dataLen = (int)RTL.TStreamExtender.Size( TextBuffer );
+				DrawingStream.WriteInteger( _dataLen );
 				// and another data
-				dDsU.SaveToStream( mDsV );
+				TextBuffer.SaveToStream( DrawingStream );
 			}
 
 			// subarcs lenghs
 			if ( _pathOp == 4 )
 			{
-				mDsV.WriteInteger( BDsF );
-				zDs7.SaveToStream( mDsV );
+				DrawingStream.WriteInteger( SubpathCount );
+				SubpathLengths.SaveToStream( DrawingStream );
 			}
 		}
 
-		public void GDsh(
+		public void Finish(
 			 )
 		{
-			( FDs1 as SvgPathHeader ).CDHd = 0; // break reading of path data
-			( FDs1 as SvgPathHeader ).ADHx( mDsV );
+			( PathHeader as SvgPathHeader ).CDHd = 0; // break reading of path data
+			( PathHeader as SvgPathHeader ).ADHx( DrawingStream );
 		}
 
 		#region Elements parser
 
-		public void bDsm(
+		public void DoGroup(
 			 IVBSAXAttributes _attr                                        
 		)
 		{
 			for ( int i = 0 ; i < _attr.Length ; i++ )
 			{
 				if ( _attr.GetLocalName( i ) == "style" )
-					dDsG( _attr.GetValue( i ) );
+					ApplyStyle( _attr.GetValue( i ) );
 				else
-					VDsW( _attr.GetLocalName( i ), _attr.GetValue( i ) );
+					ApplyAttribute( _attr.GetLocalName( i ), _attr.GetValue( i ) );
 			}
 		}
 
@@ -1264,7 +1264,7 @@ namespace Internal
 		/// Style text is split on ';' and ':' into name and value pairs. A trailing unpaired token
 		/// is ignored.
 		/// </summary>
-		public void dDsG(
+		public void ApplyStyle(
 			 string _style                                                  
 		)
 		{
@@ -1275,7 +1275,7 @@ namespace Internal
 
 				for ( int i = 0 ; i + 1 < _params.Result.Count; i += 2 )
 				{
-					VDsW( _params.Result[ i ], _params.Result[ i + 1 ] ) ;
+					ApplyAttribute( _params.Result[ i ], _params.Result[ i + 1 ] ) ;
 				}
 			}
 			finally	{
@@ -1283,7 +1283,7 @@ namespace Internal
 			}
 		}
 
-		public void VDsW(
+		public void ApplyAttribute(
 			 string _name                                                 ,
 			 string _value                                                  
 		)
@@ -1291,7 +1291,7 @@ namespace Internal
 			SvgStyleStackItem _top                                                  ;
 
 			// current stack item
-			_top = PDst.Peek() as SvgStyleStackItem;
+			_top = StyleStack.Peek() as SvgStyleStackItem;
 
 			// not interested
 			if ( _top == null )
@@ -1300,7 +1300,7 @@ namespace Internal
 			}
 
 			if ( _name == "style" )
-				dDsG( _value );
+				ApplyStyle( _value );
 			else
 			if ( _name == "display" )
 			{
@@ -1354,14 +1354,14 @@ namespace Internal
 				_top.RDHn = _value;
 			else
 			if ( _name == "transform" )
-				cDsM( _value );
+				ApplyTransform( _value );
 		}
 
 		/// <summary>
 		/// Splitting on parentheses makes the tokens alternate between name and argument list. Each
 		/// transform is applied in the order written, and unknown tokens are skipped.
 		/// </summary>
-		public void cDsM(
+		public void ApplyTransform(
 			 string _str                                                    
 		)
 		{
@@ -1377,42 +1377,42 @@ namespace Internal
 					if ( _params.Result[ i ] == "matrix" )
 					{
 						i++;
-						MDsr( _params.Result[ i ] );
+						ApplyMatrix( _params.Result[ i ] );
 						i++;
 					}
 					else
 					if ( _params.Result[ i ] == "translate" )
 					{
 						i++;
-						GDsd( _params.Result[ i ] );
+						ApplyTranslate( _params.Result[ i ] );
 						i++;
 					}
 					else
 					if ( _params.Result[ i ] == "scale" )
 					{
 						i++;
-						lDsj( _params.Result[ i ] );
+						ApplyScale( _params.Result[ i ] );
 						i++;
 					}
 					else
 					if ( _params.Result[ i ] == "rotate" )
 					{
 						i++;
-						ODsY( _params.Result[ i ] );
+						ApplyRotate( _params.Result[ i ] );
 						i++;
 					}
 					else
 					if ( _params.Result[ i ] == "skewX" )
 					{
 						i++;
-						ADss( RTL.__Global.DotStrToFloat( _params.Result[ i ] ) );
+						SkewX( RTL.__Global.DotStrToFloat( _params.Result[ i ] ) );
 						i++;
 					}
 					else
 					if ( _params.Result[ i ] == "skewY" )
 					{
 						i++;
-						aDsK( RTL.__Global.DotStrToFloat( _params.Result[ i ] ) );
+						SkewY( RTL.__Global.DotStrToFloat( _params.Result[ i ] ) );
 						i++;
 					}
 					else i++;
@@ -1423,7 +1423,7 @@ namespace Internal
 			}
 		}
 
-		public void MDsr(
+		public void ApplyMatrix(
 			 string _str                                                    
 		)
 		{
@@ -1433,11 +1433,11 @@ namespace Internal
 			_mtx = null ;
 			_mtxCount = 0 ;
 
-			aDH9( _str, ref _mtx, ref _mtxCount );
+			ParseNumberList( _str, ref _mtx, ref _mtxCount );
 
 			// Only a full six-value matrix is applied. Any other count is ignored.
 			if ( _mtxCount == 6 )
-				CDsu( _mtx );
+				ConcatTransform( _mtx );
 		}
 
 		/// <summary>
@@ -1445,16 +1445,16 @@ namespace Internal
 		/// later transform in the same attribute therefore acts on points before the earlier ones,
 		/// as nested transforms do.
 		/// </summary>
-		public void CDsu(
+		public void ConcatTransform(
 			 double[] _mtx                                                  
 		)
 		{
 			SvgStyleStackItem _top                                                  ;
 
 			// current stack item
-			_top = PDst.Peek() as SvgStyleStackItem;
+			_top = StyleStack.Peek() as SvgStyleStackItem;
 
-			yDsx( _mtx, _top.CDHo );
+			MultiplyMatrix( _mtx, _top.CDHo );
 
 			_top.CDHo = _mtx;
 		}
@@ -1464,7 +1464,7 @@ namespace Internal
 		/// The new entries 0, 2 and 4 are held in temporaries because entries 1, 3 and 5 still need
 		/// the old values.
 		/// </summary>
-		public void yDsx(
+		public void MultiplyMatrix(
 			 double[] _c1M                                                ,
 			 double[] _c2M                                                   
 		)
@@ -1486,7 +1486,7 @@ namespace Internal
 			_c1M[ 4 ] = _dx;
 		}
 
-		public void GDsd(
+		public void ApplyTranslate(
 			 string _str                                                    
 		)
 		{
@@ -1497,16 +1497,16 @@ namespace Internal
 			_mtx = null ;
 			_mtxCount = 0 ;
 
-			aDH9( _str, ref _mtx, ref _mtxCount );
+			ParseNumberList( _str, ref _mtx, ref _mtxCount );
 
 			// optimized transformation
 			if ( _mtxCount == 2 )
-				sDsv( _mtx[ 0 ], _mtx[ 1 ] );
+				Translate( _mtx[ 0 ], _mtx[ 1 ] );
 			else
-				sDsv( _mtx[ 0 ], 0.0d );
+				Translate( _mtx[ 0 ], 0.0d );
 		}
 
-		public void sDsv(
+		public void Translate(
 			 double _dx                                                   ,
 			 double _dy                                                     
 		)
@@ -1521,10 +1521,10 @@ namespace Internal
 			_mtx[ 3 ] = 1.0d;
 			_mtx[ 4 ] = _dx;
 			_mtx[ 5 ] = _dy;
-			CDsu( _mtx );
+			ConcatTransform( _mtx );
 		}
 
-		public void lDsj(
+		public void ApplyScale(
 			 string _str                                                    
 		)
 		{
@@ -1535,16 +1535,16 @@ namespace Internal
 			_mtx = null ;
 			_mtxCount = 0 ;
 
-			aDH9( _str, ref _mtx, ref _mtxCount );
+			ParseNumberList( _str, ref _mtx, ref _mtxCount );
 
 			// optimized transformation
 			if ( _mtxCount == 2 )
-				IDsN( _mtx[ 0 ], _mtx[ 1 ] );
+				Scale( _mtx[ 0 ], _mtx[ 1 ] );
 			else
-				IDsN( _mtx[ 0 ], _mtx[ 0 ] );
+				Scale( _mtx[ 0 ], _mtx[ 0 ] );
 		}
 
-		public void IDsN(
+		public void Scale(
 			 double _sx                                                   ,
 			 double _sy                                                     
 		)
@@ -1559,10 +1559,10 @@ namespace Internal
 			_mtx[ 3 ] = _sy;
 			_mtx[ 4 ] = 0.0d;
 			_mtx[ 5 ] = 0.0d;
-			CDsu( _mtx );
+			ConcatTransform( _mtx );
 		}
 
-		public void ODsY(
+		public void ApplyRotate(
 			 string _str                                                    
 		)
 		{
@@ -1573,23 +1573,23 @@ namespace Internal
 			_mtx = null ;
 			_mtxCount = 0 ;
 
-			aDH9( _str, ref _mtx, ref _mtxCount );
+			ParseNumberList( _str, ref _mtx, ref _mtxCount );
 
 			// optimized transformation
 			if ( _mtxCount == 3 )
 			{
-				sDsv( _mtx[ 1 ], _mtx[ 2 ] );
-				cDsH( _mtx[ 0 ] );
-				sDsv( -1 * _mtx[ 1 ], -1 * _mtx[ 2 ] );
+				Translate( _mtx[ 1 ], _mtx[ 2 ] );
+				Rotate( _mtx[ 0 ] );
+				Translate( -1 * _mtx[ 1 ], -1 * _mtx[ 2 ] );
 			}
 			else
-				cDsH( _mtx[ 0 ] );
+				Rotate( _mtx[ 0 ] );
 		}
 
 		/// <summary>
 		/// Angle in degrees. The matrix is [cos sin -sin cos 0 0].
 		/// </summary>
-		public void cDsH(
+		public void Rotate(
 			 double _a                                                      
 		)
 		{
@@ -1610,13 +1610,13 @@ namespace Internal
 			_mtx[ 4 ] =   0.0d;
 			_mtx[ 5 ] =   0.0d;
 
-			CDsu( _mtx ) ;
+			ConcatTransform( _mtx ) ;
 		}
 
 		/// <summary>
 		/// Horizontal skew: tan(angle) goes in the c entry, so x' = x + tan(a)*y.
 		/// </summary>
-		public void ADss(
+		public void SkewX(
 			 double _angle                                                  
 		)
 		{
@@ -1633,13 +1633,13 @@ namespace Internal
 			_mtx[ 4 ] =   0.0d;
 			_mtx[ 5 ] =   0.0d;
 
-			CDsu( _mtx );
+			ConcatTransform( _mtx );
 		}
 
 		/// <summary>
 		/// Vertical skew: tan(angle) goes in the b entry, so y' = tan(a)*x + y.
 		/// </summary>
-		public void aDsK(
+		public void SkewY(
 			 double _angle                                                  
 		)
 		{
@@ -1657,7 +1657,7 @@ namespace Internal
 			_mtx[ 4 ] =   0.0d;
 			_mtx[ 5 ] =   0.0d;
 
-			CDsu( _mtx );
+			ConcatTransform( _mtx );
 		}
 
 		/// <summary>
@@ -1665,7 +1665,7 @@ namespace Internal
 		/// percentages of 600) divide its size. Without one, 600 divides the element size. The
 		/// smaller of the two scales is applied to both axes.
 		/// </summary>
-		public void PDs2(
+		public void DoSVG(
 			 IVBSAXAttributes _attr                                       
 		)
 		{
@@ -1721,9 +1721,9 @@ namespace Internal
 					_y = RTL.__Global.DotStrToFloat( _params.Result[ 1 ] );
 					_w = RTL.__Global.DotStrToFloat( _params.Result[ 2 ] );
 					_h = RTL.__Global.DotStrToFloat( _params.Result[ 3 ] );
-					uDsg = RTL.__Global.RectF( (float)_x, (float)_y, (float)(_x + _w), (float)(_y + _h) );
-					gDsJ = RTL.__Global.RectF( (float)_x, (float)_y, (float)(_x + _w), (float)(_y + _h) );
-					KDsw = RTL.__Global.RectF( (float)_x, (float)_y, (float)(_x + _w), (float)(_y + _h) );
+					ViewBox = RTL.__Global.RectF( (float)_x, (float)_y, (float)(_x + _w), (float)(_y + _h) );
+					LabelRect = RTL.__Global.RectF( (float)_x, (float)_y, (float)(_x + _w), (float)(_y + _h) );
+					BoundaryRect = RTL.__Global.RectF( (float)_x, (float)_y, (float)(_x + _w), (float)(_y + _h) );
 
 					// calculate both scales
 					_fw = units( _width );
@@ -1742,13 +1742,13 @@ namespace Internal
 						_fh = 600 ;
 
 					if ( _fw != 0 )
-						WDs4 = _fw / _w;
+						ScaleX = _fw / _w;
 					else
-						WDs4 = 1.0 ;
+						ScaleX = 1.0 ;
 					if ( _fh != 0 )
-						sDsf = _fh / _h;
+						ScaleY = _fh / _h;
 					else
-						sDsf = 1.0 ;
+						ScaleY = 1.0 ;
 				}
 				else
 				{
@@ -1769,24 +1769,24 @@ namespace Internal
 						_h = 600 ;
 
 					// Without a view box the rectangle runs from the origin to the element size.
-					uDsg = RTL.__Global.RectF( (float)_x, (float)_y, (float)_w, (float)_h );
-					gDsJ = RTL.__Global.RectF( (float)_x, (float)_y, (float)_w, (float)_h );
-					KDsw = RTL.__Global.RectF( (float)_x, (float)_y, (float)_w, (float)_h );
+					ViewBox = RTL.__Global.RectF( (float)_x, (float)_y, (float)_w, (float)_h );
+					LabelRect = RTL.__Global.RectF( (float)_x, (float)_y, (float)_w, (float)_h );
+					BoundaryRect = RTL.__Global.RectF( (float)_x, (float)_y, (float)_w, (float)_h );
 
 					if ( _w != 0 )
-						WDs4 = 600 / _w;
+						ScaleX = 600 / _w;
 					else
-						WDs4 = 1.0 ;
+						ScaleX = 1.0 ;
 
 					if ( _h != 0 )
-						sDsf = 600 / _h;
+						ScaleY = 600 / _h;
 					else
-						sDsf = 1.0 ;
+						ScaleY = 1.0 ;
 				}
 
 				// set the center of the viewport
-				_fw = RTL.__Global.RoundS( ( uDsg.Right - uDsg.Left ) / 2.0f );
-				_fh = RTL.__Global.RoundS( ( uDsg.Bottom - uDsg.Top ) / 2.0f );
+				_fw = RTL.__Global.RoundS( ( ViewBox.Right - ViewBox.Left ) / 2.0f );
+				_fh = RTL.__Global.RoundS( ( ViewBox.Bottom - ViewBox.Top ) / 2.0f );
 
 				// override center x
 				if ( !RTL.__Global.IsStringEmpty( _cx ) )
@@ -1806,19 +1806,19 @@ namespace Internal
 				if ( RTL.__Global.Pos( "%", _cy ) >= 0 )
 					_fh = 600 * _fh / 100 ;
 
-				FDsT = RTL.__Global.PointF( (float)_fw, (float)_fh );
+				ViewCenter = RTL.__Global.PointF( (float)_fw, (float)_fh );
 			}
 			finally {
 				object obj_ = _params;  RTL.__Global.FreeObject( ref obj_ ); _params = (DRAROVEL_Tokenizer)obj_;   
 			}
 			// choose the smaller scale
-			if ( WDs4 > sDsf )
-				WDs4 = sDsf ;
+			if ( ScaleX > ScaleY )
+				ScaleX = ScaleY ;
 			else
-				sDsf = WDs4 ;
+				ScaleY = ScaleX ;
 		}
 
-		public void rDsI(
+		public void DoRect(
 			 IVBSAXAttributes _attr                                       
 		)
 		{
@@ -1862,7 +1862,7 @@ namespace Internal
 				if ( _attr.GetLocalName( i ) == "ry" )
 					_ry = units( _attr.GetValue( i ) );
 				else
-					VDsW( _attr.GetLocalName( i ), _attr.GetValue( i ) );
+					ApplyAttribute( _attr.GetLocalName( i ), _attr.GetValue( i ) );
 			}
 
 			// Rectangles with id LABEL or BOUNDRY only set the label and boundary areas. They are
@@ -1870,16 +1870,16 @@ namespace Internal
 			if ( _type == "LABEL" )
 			{
 				// label auto-size
-				gDsJ = RTL.__Global.RectF( (float)_x, (float)_y, (float)(_x + _w), (float)(_y + _h) );
+				LabelRect = RTL.__Global.RectF( (float)_x, (float)_y, (float)(_x + _w), (float)(_y + _h) );
 			}
 			else if ( _type == "BOUNDRY" )
 			{
 				// boundry
-				KDsw = RTL.__Global.RectF( (float)_x, (float)_y, (float)( _x + _w ), (float)( _y + _h ) );
+				BoundaryRect = RTL.__Global.RectF( (float)_x, (float)_y, (float)( _x + _w ), (float)( _y + _h ) );
 			}
 			else
 			{
-				zDsE();
+				BeginPath();
 				// A missing ry takes rx, as in the markup's rounded rectangles.
 				if ( _ry == 0.0 )
 				{
@@ -1889,12 +1889,12 @@ namespace Internal
 				if ( ( _rx == 0.0 ) &&
 					 ( _ry == 0.0 ) )
 				{
-					VDsp( _x      , _y );
-					VDsp( _x + _w , _y );
-					VDsp( _x + _w , _y + _h );
-					VDsp( _x      , _y + _h );
+					AddPoint( _x      , _y );
+					AddPoint( _x + _w , _y );
+					AddPoint( _x + _w , _y + _h );
+					AddPoint( _x      , _y + _h );
 					// The first point is repeated so the outline closes.
-					VDsp( _x      , _y ); // we need to return to firstpoint
+					AddPoint( _x      , _y ); // we need to return to firstpoint
 				}
 				else
 				{
@@ -1902,41 +1902,41 @@ namespace Internal
 					_angle = Math.PI ;
 					for ( ; _angle <= ( Math.PI * 3 ) / 2 ; _angle = _angle + 0.1 )
 					{
-						VDsp( ( _rx * RTL.__Global.Cos( _angle ) ) + _x + _rx,
+						AddPoint( ( _rx * RTL.__Global.Cos( _angle ) ) + _x + _rx,
 							  ( _ry * RTL.__Global.Sin( _angle ) ) + _y + _ry );
 					}
 
 					_angle = ( Math.PI * 3 ) / 2 ;
 					for ( ; _angle <= ( Math.PI * 2 ) ; _angle = _angle + 0.1 )
 					{
-						VDsp( ( _rx * RTL.__Global.Cos( _angle ) ) + _x + _w - _rx,
+						AddPoint( ( _rx * RTL.__Global.Cos( _angle ) ) + _x + _w - _rx,
 							  ( _ry * RTL.__Global.Sin( _angle ) ) + _y + _ry );
 					}
 
 					_angle = 0 ;
 					for ( ; _angle <= Math.PI / 2 ; _angle = _angle + 0.1 )
 					{
-						VDsp( ( _rx * RTL.__Global.Cos( _angle ) ) + _x + _w - _rx,
+						AddPoint( ( _rx * RTL.__Global.Cos( _angle ) ) + _x + _w - _rx,
 							  ( _ry * RTL.__Global.Sin( _angle ) ) + _y + _h - _ry );
 					}
 
 					_angle = Math.PI / 2 ;
 					for ( ; _angle <= Math.PI ; _angle = _angle + 0.1 )
 					{
-						VDsp( ( _rx * RTL.__Global.Cos( _angle ) ) + _x + _rx,
+						AddPoint( ( _rx * RTL.__Global.Cos( _angle ) ) + _x + _rx,
 							  ( _ry * RTL.__Global.Sin( _angle ) ) + _y + _h - _ry );
 					}
 
 					// path closed
-					VDsp( _x,
+					AddPoint( _x,
 						   _y + _ry - 0.1 );
 				}
 
-				GDsR( 2 );	
+				WritePath( 2 );	
 			}
 		}
 
-		public void KDso(
+		public void DoLine(
 			 IVBSAXAttributes _attr                                       
 		)
 		{
@@ -1964,17 +1964,17 @@ namespace Internal
 				if ( _attr.GetLocalName( i ) == "y2" )
 					_y2 = RTL.__Global.DotStrToFloat( _attr.GetValue( i ) );
 				else
-					VDsW( _attr.GetLocalName( i ), _attr.GetValue( i ) );
+					ApplyAttribute( _attr.GetLocalName( i ), _attr.GetValue( i ) );
 			}
 
-			zDsE();
-			VDsp( _x1, _y1 );
-			VDsp( _x2, _y2 );
+			BeginPath();
+			AddPoint( _x1, _y1 );
+			AddPoint( _x2, _y2 );
 
-			GDsR( 1 );
+			WritePath( 1 );
 		}
 
-		public void aDsB(
+		public void DoCircle(
 			 IVBSAXAttributes _attr                                       
 		)
 		{
@@ -1997,17 +1997,17 @@ namespace Internal
 				if ( _attr.GetLocalName( i ) == "r" )
 					_r = units( _attr.GetValue( i ) );
 				else
-					VDsW( _attr.GetLocalName( i ), _attr.GetValue( i ) );
+					ApplyAttribute( _attr.GetLocalName( i ), _attr.GetValue( i ) );
 			}
 
-			zDsE();
+			BeginPath();
 			// The circle is traced as a full ellipse from its leftmost point. Start and end
-			// coincide, which triggers the full-turn branch in cDHT.
-			cDHT( _x, _y, _x - _r, _y, _x, _y + _r, _x - _r, _y, _x - _r, _y );
-			GDsR( 2 );
+			// coincide, which triggers the full-turn branch in FlattenEllipseArc.
+			FlattenEllipseArc( _x, _y, _x - _r, _y, _x, _y + _r, _x - _r, _y, _x - _r, _y );
+			WritePath( 2 );
 		}
 
-		public void bDsC(
+		public void DoEllipse(
 			 IVBSAXAttributes _attr                                       
 		)
 		{
@@ -2035,15 +2035,15 @@ namespace Internal
 				if ( _attr.GetLocalName( i ) == "ry" )
 					_ry = RTL.__Global.DotStrToFloat( _attr.GetValue( i ) );
 				else
-					VDsW( _attr.GetLocalName( i ), _attr.GetValue( i ) );
+					ApplyAttribute( _attr.GetLocalName( i ), _attr.GetValue( i ) );
 			}
 
-			zDsE();
-			cDHT( _x, _y, _x - _rx, _y, _x, _y + _ry, _x - _rx, _y, _x - _rx, _y );
-			GDsR( 2 );
+			BeginPath();
+			FlattenEllipseArc( _x, _y, _x - _rx, _y, _x, _y + _ry, _x - _rx, _y, _x - _rx, _y );
+			WritePath( 2 );
 		}
 
-		public void TDse(
+		public void DoPolyline(
 			 IVBSAXAttributes _attr                                       
 		)
 		{
@@ -2062,25 +2062,25 @@ namespace Internal
 				if ( _attr.GetLocalName( i ) == "points" )
 					_points = _attr.GetValue( i );
 				else
-					VDsW( _attr.GetLocalName( i ), _attr.GetValue( i ) );
+					ApplyAttribute( _attr.GetLocalName( i ), _attr.GetValue( i ) );
 			}
 
 			// path definition
-			zDsE();
+			BeginPath();
 
-			aDH9( _points, ref d2, ref _count );
+			ParseNumberList( _points, ref d2, ref _count );
 
 			// Coordinates are consumed in pairs, and an odd trailing value is ignored.
 			for ( i = 0 ; i < _count - 1; i += 2 )
 			{
-				VDsp( d2[ i ], d2[ i + 1 ] );
+				AddPoint( d2[ i ], d2[ i + 1 ] );
 			}
 
-			GDsR( 1 );
+			WritePath( 1 );
 
 		}
 
-		public void vDsk(
+		public void DoPolygon(
 			 IVBSAXAttributes _attr                                       
 		)
 		{
@@ -2098,23 +2098,23 @@ namespace Internal
 				if ( _attr.GetLocalName( i ) == "points" )
 					_points = _attr.GetValue( i );
 				else
-					VDsW( _attr.GetLocalName( i ), _attr.GetValue( i ) );
+					ApplyAttribute( _attr.GetLocalName( i ), _attr.GetValue( i ) );
 			}
 
 			// path definition
-			zDsE();
+			BeginPath();
 
-			aDH9( _points, ref d2, ref _valuesCount );
+			ParseNumberList( _points, ref d2, ref _valuesCount );
 
 			for ( i = 0 ; i < _valuesCount - 1; i += 2 )
 			{
-				VDsp( d2[ i ], d2[ i + 1 ] );
+				AddPoint( d2[ i ], d2[ i + 1 ] );
 			}
 
-			GDsR( 2 );
+			WritePath( 2 );
 		}
 
-		public void lDsb(
+		public void DoText(
 			 IVBSAXAttributes _attr                                       
 		)
 		{
@@ -2138,24 +2138,24 @@ namespace Internal
 				if ( (_attr.GetLocalName( i ) == "rotate") )
 					_angle = units( _attr.GetValue( i ) ); // text rotation
 				else
-					VDsW( _attr.GetLocalName( i ), _attr.GetValue( i ) );
+					ApplyAttribute( _attr.GetLocalName( i ), _attr.GetValue( i ) );
 			}
 
-			zDsE();
-			VDsp( _x, _y );				// text place
+			BeginPath();
+			AddPoint( _x, _y );				// text place
 
 			// degrees to radians
 			_angle = _angle * 3.141592653589793 / 180.0;
 
 			// save angle in buffer
-			dDsU.Clear();
-			dDsU.WriteDouble( _angle );	// text angle
+			TextBuffer.Clear();
+			TextBuffer.WriteDouble( _angle );	// text angle
 			// save font size
-			_st = PDst.Peek() as SvgStyleStackItem ;
+			_st = StyleStack.Peek() as SvgStyleStackItem ;
 			if ( _st.GDHt == 0 )
 				_st.GDHt = 10 ;
 
-			dDsU.WriteDouble( _st.GDHt ); // font size
+			TextBuffer.WriteDouble( _st.GDHt ); // font size
 
 			// save text anchoring
 			if ( _st.RDHn == "start" )
@@ -2169,10 +2169,10 @@ namespace Internal
 			else
 				_align = 0 ;
 
-			dDsU.WriteInteger( _align );
+			TextBuffer.WriteInteger( _align );
 		}
 
-		public void GDsP(
+		public void DoPath(
 			 IVBSAXAttributes _attr                                       
 		)
 		{
@@ -2200,7 +2200,7 @@ namespace Internal
 					if ( _attr.GetLocalName( i ) == "d" )
 						_items.data.Append( _attr.GetValue( i ) );
 					else
-						VDsW( _attr.GetLocalName( i ), _attr.GetValue( i ) );
+						ApplyAttribute( _attr.GetLocalName( i ), _attr.GetValue( i ) );
 				}
 
 				_count = 0;
@@ -2211,10 +2211,10 @@ namespace Internal
 				_prev_closed = false ;
 
 				System.Array.Resize<double>( ref _args, 10 );
-				zDsE();
+				BeginPath();
 				// NaN marks "no current point" and "no control point" until the first command.
-				WDsy   = double.NaN;
-				SDs9 = double.NaN;
+				SubpathStartX   = double.NaN;
+				SubpathStartY = double.NaN;
 			   
 				_curX = double.NaN;
 				_curY = double.NaN;
@@ -2228,7 +2228,7 @@ namespace Internal
 					// then the command runs. Repeated number groups reuse the same command.
 					while ( _i < _items.len )
 					{
-						oDsc( ref _items, ref _i );
+						NextPathToken( ref _items, ref _i );
 						if ( _items.item.Length == 0 )
 							break; // end of data stream
 						
@@ -2251,39 +2251,39 @@ namespace Internal
 								{
 									case 'M' :
 									case 'm' :
-										sDH7( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
+										PathLineTo( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
 											_args, _pathOp == "m" ); break;
 									case 'L' :
 									case 'l' :
-										sDH7( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
+										PathLineTo( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
 											_args, _pathOp == "l" ); break;
 									case 'H' :
 									case 'h' :
-										bDHa( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
+										PathHorizontalLineTo( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
 											_args, _pathOp == "h" ); break;
 									case 'V' :
 									case 'v' :
-										UDH6( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
+										PathVerticalLineTo( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
 											_args, _pathOp == "v" ); break;
 									case 'A' :
 									case 'a' :
-										KDH8( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
+										PathArcTo( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
 											_args, _pathOp == "a" ); break;
 									case 'C' :
 									case 'c' :
-										ADHi( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
+										PathCubicTo( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
 											_args, _pathOp == "c" ); break;
 									case 'S' :
 									case 's' :
-										BDHL( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
+										PathSmoothCubicTo( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
 											_args, _pathOp == "s" ); break;
 									case 'Q' :
 									case 'q' :
-										lDHU( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
+										PathQuadraticTo( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
 											_args, _pathOp == "q" ); break;
 									case 'T' :
 									case 't' :
-										xDHV( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
+										PathSmoothQuadraticTo( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY,
 											_args, _pathOp == "t" ); break;
 									default : 
 									{
@@ -2339,16 +2339,16 @@ namespace Internal
 							// not a coordinate operator
 							if ( ( _pathOp == "m" ) || ( _pathOp == "M" ) )
 							{
-								IDsl = true;
-								if ( jDsn > 0 )
-									sDsD();
+								SubpathStartPending = true;
+								if ( PointCount > 0 )
+									EndSubpath();
 
 								_count = 0 ;
 								if ( _pathOp == "M" )
 								{
 									// make old state
-									_curX = WDsy ;
-									_curY = SDs9 ;
+									_curX = SubpathStartX ;
+									_curY = SubpathStartY ;
 								}
 							}
 							else
@@ -2358,9 +2358,9 @@ namespace Internal
 								_prev_closed= true ;
 								// z and Z add the subpath start again and make it the current
 								// point.
-								YDsX() ;
-								_curX = WDsy ;
-								_curY = SDs9 ;
+								CloseSubpath() ;
+								_curX = SubpathStartX ;
+								_curY = SubpathStartY ;
 								_count = 0 ;
 							}
 							else
@@ -2368,9 +2368,9 @@ namespace Internal
 							{
 								// close subpath and return back to start point in subpath
 								_prev_closed = true;
-								YDsX() ;
-								_curX = WDsy ;
-								_curY = SDs9 ;
+								CloseSubpath() ;
+								_curX = SubpathStartX ;
+								_curY = SubpathStartY ;
 								_count = 0 ;
 							}
 						}
@@ -2381,22 +2381,22 @@ namespace Internal
 				}
 
 				// closed path
-				if ( jDsn > 0 )
+				if ( PointCount > 0 )
 				{
-					sDsD();
+					EndSubpath();
 					
 					// One subpath is written as a closed (2) or open (1) polyline. Several
 					// subpaths use opcode 4 with per-subpath counts. A path with no points writes
 					// nothing.
-					if ( BDsF == 1 )
+					if ( SubpathCount == 1 )
 					{
 						if ( _prev_closed )
-							GDsR( 2 );
+							WritePath( 2 );
 						else
-							GDsR( 1 );
+							WritePath( 1 );
 					}
 					else
-						GDsR( 4 );
+						WritePath( 4 );
 				}
 			}
 			finally {
@@ -2406,7 +2406,7 @@ namespace Internal
 
 		#endregion Elements parser
 
-		internal static bool IDsq(
+		internal static bool IsUnit(
 			 ref SvgUnit  _items                                              ,
 			 string _item                                                   
 		)
@@ -2417,9 +2417,9 @@ namespace Internal
 		}
 
 		/// <summary>
-		/// Floating remainder truncated toward zero. Example: cDsQ(3.5*pi, 2*pi) = 1.5*pi.
+		/// Floating remainder truncated toward zero. Example: FloatMod(3.5*pi, 2*pi) = 1.5*pi.
 		/// </summary>
-		internal static double cDsQ(
+		internal static double FloatMod(
 			 double _counter                                              ,
 			 double _add                                                    
 		)
@@ -2436,7 +2436,7 @@ namespace Internal
 		/// absolute coordinates. _rotation is in degrees. _curX and _curY advance to the segment
 		/// end, so successive calls chain.
 		/// </summary>
-		internal void sDs0(
+		internal void AddArcSegment(
 			 ref double _curX                                             ,
 			 ref double _curY                                             ,
 			 ref double _ctrlX                                            ,
@@ -2489,14 +2489,14 @@ namespace Internal
 			_mtx[ 3 ] = _center_y + sinrotation * x2 + cosrotation * y2;
 			_mtx[ 4 ] = _center_x + cosrotation * x3 - sinrotation * y3;
 			_mtx[ 5 ] = _center_y + sinrotation * x3 + cosrotation * y3;
-			ADHi( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY, _mtx , false );
+			PathCubicTo( ref _curX, ref _curY, ref _ctrlX, ref _ctrlY, _mtx , false );
 		}
 		/// <summary>
 		/// Maps placeholder colours to the symbol's colours. RGB(0,0,1) and black become
 		/// _symColor1, and RGB(0,0,2) becomes _symColor2. A symbol colour equal to RenderColor
 		/// falls back to Black or DimGray. Any other colour passes through unchanged.
 		/// </summary>
-		internal static DRAROVEL_Color TDsO(
+		internal static DRAROVEL_Color MapFillColor(
 			 ref SvgSymbolColors _localStackItem                                       ,
 			 DRAROVEL_Color _color                                               
 		)
@@ -2529,10 +2529,10 @@ namespace Internal
 		}
 
 		/// <summary>
-		/// Same mapping as TDsO for pens, except that black maps to _symColor2, so black strokes
+		/// Same mapping as MapFillColor for pens, except that black maps to _symColor2, so black strokes
 		/// and black fills can take different symbol colours.
 		/// </summary>
-		internal static DRAROVEL_Color NDsS(
+		internal static DRAROVEL_Color MapPenColor(
 			 ref SvgSymbolColors _localStackItem                                       ,
 			 DRAROVEL_Color _color                                               
 		)
@@ -2569,7 +2569,7 @@ namespace Internal
 		/// tokens. Leading signs start a number, and a sign inside a number is kept only after e/E.
 		/// A second '.' ends the number, so "1.5.5" reads as "1.5" and then ".5".
 		/// </summary>
-		internal static void oDsc(
+		internal static void NextPathToken(
 			 ref SvgPathItems _items                                               ,
 			 ref int _pos                                                   
 		)
@@ -2626,7 +2626,7 @@ namespace Internal
 		/// The arguments are rx, ry, x-axis angle in degrees, large-arc flag, sweep flag, end x and
 		/// end y.
 		/// </summary>
-		internal void KDH8(
+		internal void PathArcTo(
 			 ref double _curX                                             ,
 			 ref double _curY                                             ,
 			 ref double _ctrlX                                            ,
@@ -2791,7 +2791,7 @@ namespace Internal
 			int arcs = RTL.__Global.CeilS( RTL.__Global.Abs( phi2 / 1.5717963267948964 ) );
 			for ( int i = 0 ; i < arcs ; i++ )
 			{
-				sDs0 ( ref x0, ref y0, ref _ctrlX, ref _ctrlY,
+				AddArcSegment ( ref x0, ref y0, ref _ctrlX, ref _ctrlY,
 					   cx, cy,
 					   phi1 + i * phi2 / arcs, ( phi1 + ( i + 1 ) * phi2 / arcs ),
 					   rx, ry, ang );
@@ -2815,7 +2815,7 @@ namespace Internal
 			_ctrlY = y2 ;
 		}
 
-		internal void sDH7(
+		internal void PathLineTo(
 			 ref double _curX                                             ,
 			 ref double _curY                                             ,
 			 ref double _ctrlX                                            ,
@@ -2838,13 +2838,13 @@ namespace Internal
 				_curY = _args[ 1 ] ;
 			}
 
-			VDsp( _curX, _curY );
+			AddPoint( _curX, _curY );
 
 			_ctrlX = double.NaN;
 			_ctrlY = double.NaN;
 		}
 
-		internal void bDHa(
+		internal void PathHorizontalLineTo(
 			 ref double _curX                                             ,
 			 ref double _curY                                             ,
 			 ref double _ctrlX                                            ,
@@ -2864,13 +2864,13 @@ namespace Internal
 				_curX = _args[ 0 ] ;
 			}
 
-			VDsp( _curX, _curY );
+			AddPoint( _curX, _curY );
 
 			_ctrlX = double.NaN;
 			_ctrlY = double.NaN;
 		}
 
-		internal void UDH6(
+		internal void PathVerticalLineTo(
 			 ref double _curX                                             ,
 			 ref double _curY                                             ,
 			 ref double _ctrlX                                            ,
@@ -2891,13 +2891,13 @@ namespace Internal
 				_curY = _args[ 0 ] ;
 			}
 
-			VDsp( _curX, _curY );
+			AddPoint( _curX, _curY );
 
 			_ctrlX = double.NaN;
 			_ctrlY = double.NaN;
 		}
 
-		internal void ADHi(
+		internal void PathCubicTo(
 			 ref double _curX                                             ,
 			 ref double _curY                                             ,
 			 ref double _ctrlX                                            ,
@@ -2938,9 +2938,9 @@ namespace Internal
 				y3 = _args[ 5 ] ;
 			}
 
-			yDHJ( x0, y0, x1, y1, x2, y2, x3, y3, 0 );
+			FlattenCubicBezier( x0, y0, x1, y1, x2, y2, x3, y3, 0 );
 			// The flattening emits only interior points, so the end point is added here.
-			VDsp( x3, y3 );
+			AddPoint( x3, y3 );
 			// The second control point is kept for a following S command to reflect.
 			_ctrlX = x2 ;
 			_ctrlY = y2 ;
@@ -2948,7 +2948,7 @@ namespace Internal
 			_curY  = y3 ;
 		}
 
-		internal void BDHL(
+		internal void PathSmoothCubicTo(
 			 ref double _curX                                             ,
 			 ref double _curY                                             ,
 			 ref double _ctrlX                                            ,
@@ -2996,15 +2996,15 @@ namespace Internal
 			else
 				y_con = 2.0 * y0 - _ctrlY ;
 
-			yDHJ( x0, y0, x_con, y_con, x1, y1, x2, y2, 0 );
-			VDsp( x2, y2 );
+			FlattenCubicBezier( x0, y0, x_con, y_con, x1, y1, x2, y2, 0 );
+			AddPoint( x2, y2 );
 			_ctrlX = x1 ;
 			_ctrlY = y1 ;
 			_curX  = x2 ;
 			_curY  = y2 ;
 		}
 
-		internal void lDHU(
+		internal void PathQuadraticTo(
 			 ref double _curX                                             ,
 			 ref double _curY                                             ,
 			 ref double _ctrlX                                            ,
@@ -3039,8 +3039,8 @@ namespace Internal
 				y2 = _args[ 3 ] ;
 			}
 
-			pDHw( x0, y0, x1, y1, x2, y2, 0 );
-			VDsp( x2, y2 );
+			FlattenQuadraticBezier( x0, y0, x1, y1, x2, y2, 0 );
+			AddPoint( x2, y2 );
 
 			_ctrlX = x1 ;
 			_ctrlY = y1 ;
@@ -3048,7 +3048,7 @@ namespace Internal
 			_curY  = y2 ;
 		}
 
-		internal void xDHV(
+		internal void PathSmoothQuadraticTo(
 			 ref double _curX                                             ,
 			 ref double _curY                                             ,
 			 ref double _ctrlX                                            ,
@@ -3090,8 +3090,8 @@ namespace Internal
 			else
 				y1 = 2.0 * y0 - _ctrlY ;
 
-			pDHw( x0, y0, x1, y1, x2, y2, 0 );
-			VDsp( x2, y2 );
+			FlattenQuadraticBezier( x0, y0, x1, y1, x2, y2, 0 );
+			AddPoint( x2, y2 );
 
 			_ctrlX = x1 ;
 			_ctrlY = y1 ;

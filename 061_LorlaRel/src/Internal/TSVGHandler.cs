@@ -33,72 +33,72 @@ namespace Internal
             // The counter is raised before the check, so the defs element itself and everything
             // nested in it are skipped. Nested defs are counted and balanced by EndElement.
             if ( _localName == "defs" )
-                Owner.GDsi = Owner.GDsi + 1 ;
+                Owner.DefsDepth = Owner.DefsDepth + 1 ;
 
             // skip written during pre-scan
-            if ( Owner.GDsi == 0 ) {
+            if ( Owner.DefsDepth == 0 ) {
                 if ( _localName == "svg" )
-                        Owner.PDs2         ( _attribs ) ;
+                        Owner.DoSVG         ( _attribs ) ;
                 else
                 if ( _localName == "g" ) {
-                    Owner.GDHZ        (          ) ;
-                        Owner.bDsm         ( _attribs ) ;
+                    Owner.OpenGroup        (          ) ;
+                        Owner.DoGroup         ( _attribs ) ;
                 }
                 else
                 if ( _localName == "rect" ) {
-                    Owner.GDHZ        (          ) ;
-                        Owner.rDsI         ( _attribs ) ;
-                        Owner.ADHz     (          ) ;
+                    Owner.OpenGroup        (          ) ;
+                        Owner.DoRect         ( _attribs ) ;
+                        Owner.CloseContext     (          ) ;
                 }
                 else
                 if ( _localName == "circle" ) {
-                    Owner.GDHZ        (          ) ;
-                        Owner.aDsB         ( _attribs ) ;
-                        Owner.ADHz     (          ) ;
+                    Owner.OpenGroup        (          ) ;
+                        Owner.DoCircle         ( _attribs ) ;
+                        Owner.CloseContext     (          ) ;
                 }
                 else
                 if ( _localName == "ellipse" ) {
-                    Owner.GDHZ        (          ) ;
-                        Owner.bDsC         ( _attribs ) ;
-                        Owner.ADHz     (          ) ;
+                    Owner.OpenGroup        (          ) ;
+                        Owner.DoEllipse         ( _attribs ) ;
+                        Owner.CloseContext     (          ) ;
                 }
                 else
                 if ( _localName == "line" ) {
-                    Owner.GDHZ        (          ) ;
-                        Owner.KDso         ( _attribs ) ;
-                        Owner.ADHz     (          ) ;
+                    Owner.OpenGroup        (          ) ;
+                        Owner.DoLine         ( _attribs ) ;
+                        Owner.CloseContext     (          ) ;
                 }
                 else
                 if ( _localName == "polyline" ) {
-                    Owner.GDHZ        (          ) ;
-                        Owner.TDse         ( _attribs ) ;
-                        Owner.ADHz     (          ) ;
+                    Owner.OpenGroup        (          ) ;
+                        Owner.DoPolyline         ( _attribs ) ;
+                        Owner.CloseContext     (          ) ;
                 }
                 else
                 if ( _localName == "polygon" ) {
-                    Owner.GDHZ        (          ) ;
-                        Owner.vDsk         ( _attribs ) ;
-                        Owner.ADHz     (          ) ;
+                    Owner.OpenGroup        (          ) ;
+                        Owner.DoPolygon         ( _attribs ) ;
+                        Owner.CloseContext     (          ) ;
                 }
                 else
                 if ( _localName == "path" ) {
-                    Owner.GDHZ        (          ) ;
-                        Owner.GDsP         ( _attribs ) ;
-                        Owner.ADHz     (          ) ;
+                    Owner.OpenGroup        (          ) ;
+                        Owner.DoPath         ( _attribs ) ;
+                        Owner.CloseContext     (          ) ;
                 }
                 else
                 if ( _localName == "text" ) {
                     // The flag is set when a text element opens, and Characters writes content
                     // only while it stays set.
-                    Owner.VDsL = true ;
-                    Owner.GDHZ        (          ) ;
-                        Owner.lDsb         ( _attribs ) ;
+                    Owner.IsText = true ;
+                    Owner.OpenGroup        (          ) ;
+                        Owner.DoText         ( _attribs ) ;
                 }
                 else
                 if ( _localName == "tspan" ) {
-                        // A tspan only calls lDsb; unlike text, it does not call GDHZ first, and
+                        // A tspan only calls DoText; unlike text, it does not call OpenGroup first, and
                         // EndElement does nothing when it closes.
-                        Owner.lDsb         ( _attribs ) ;
+                        Owner.DoText         ( _attribs ) ;
                 }
             }
         }
@@ -114,22 +114,22 @@ namespace Internal
             // EndElement reacts to svg and text regardless of the defs counter. Only the start
             // handling and the closing of g are filtered by it.
             if      ( _localName == "g" ) {
-                if ( Owner.GDsi == 0 )
-                    Owner.ADHz      (          ) ;
+                if ( Owner.DefsDepth == 0 )
+                    Owner.CloseContext      (          ) ;
             }
             else
             if      ( _localName == "svg" )
-                    Owner.GDsh      (          ) ;
+                    Owner.Finish      (          ) ;
             else
             if      ( _localName == "defs" )
-                    Owner.GDsi = Owner.GDsi - 1 ;
+                    Owner.DefsDepth = Owner.DefsDepth - 1 ;
             else
-            if      ( _localName == "text" && Owner.VDsL ) {
+            if      ( _localName == "text" && Owner.IsText ) {
                     // Only a text element whose opening set the flag is finished here; the flag is
                     // then cleared so the next text starts fresh.
-                    Owner.GDsR( 3 ) ;
-                    Owner.ADHz     (          ) ;
-                    Owner.VDsL = false ;
+                    Owner.WritePath( 3 ) ;
+                    Owner.CloseContext     (          ) ;
+                    Owner.IsText = false ;
             }
         }
 
@@ -139,7 +139,7 @@ namespace Internal
         {
             base.Characters      ( _chars ) ;
 
-            if ( Owner.VDsL ) {
+            if ( Owner.IsText ) {
                     // Whitespace-only chunks are dropped. For a chunk that has content, the
                     // untrimmed original is written, so its surrounding spaces are kept.
                     string        str = LorlaRel.RTL.__Global.Trim( RemoveWhitesFast( _chars ) ) ;
@@ -147,7 +147,7 @@ namespace Internal
                         // The text is written as UTF-8 bytes, with the length taken from the
                         // encoded bytes rather than the character count.
                         byte[]       bytes = System.Text.Encoding.UTF8.GetBytes( _chars ) ;
-                            Owner.dDsU.WriteBuffer
+                            Owner.TextBuffer.WriteBuffer
                                      ( bytes, bytes.Length );
                     }
             }

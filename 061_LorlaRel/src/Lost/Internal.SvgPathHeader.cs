@@ -5,8 +5,8 @@ namespace Internal
   using LorlaRel.RENNORIX;
 
   /// <summary>
-  /// Header of one path record in the SVG symbol's drawing stream (LT2): GDsR fills it from the
-  /// current style and writes it in front of the path points, GDsh writes one with opcode 0 to
+  /// Header of one path record in the SVG symbol's drawing stream (LT2): WritePath fills it from the
+  /// current style and writes it in front of the path points, Finish writes one with opcode 0 to
   /// end the stream, and the drawing loop reads it back before each path. Its fields are written
   /// and read in the same order.
   /// </summary>

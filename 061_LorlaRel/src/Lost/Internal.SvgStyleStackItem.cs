@@ -6,7 +6,7 @@ namespace Internal
 
   /// <summary>
   /// One item of the SVG symbol parser's style stack (LT2): the presentation attributes of the
-  /// current group. A new item starts as a copy of the one below it (GDHZ), or, at the bottom,
+  /// current group. A new item starts as a copy of the one below it (OpenGroup), or, at the bottom,
   /// with an identity transform, visible, and with fill, stroke and group opacity 1.
   /// </summary>
   internal class SvgStyleStackItem
