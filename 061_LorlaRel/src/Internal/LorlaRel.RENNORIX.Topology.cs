@@ -170,7 +170,7 @@ namespace Internal
         internal void yptW( TopologyPart _part )
         {
             // Reverses a ring in place. It swaps list positions from both ends and swaps each
-            // vertex's Bprd and ypry links, so walking forward follows the new order.
+            // vertex's prevVertex and nextVertex links, so walking forward follows the new order.
             TopologyVertex  current, target, temp;
 
             if ( _part.Kpoi != null )
@@ -187,14 +187,14 @@ namespace Internal
             do
             {
                 current = _part.mpoB[ cur2 ];
-                temp = current.Bprd;
-                current.Bprd = current.ypry;
-                current.ypry = temp;
+                temp = current.prevVertex;
+                current.prevVertex = current.nextVertex;
+                current.nextVertex = temp;
 
                 target = _part.mpoB[ target2 ];
-                temp = target.Bprd;
-                target.Bprd = target.ypry;
-                target.ypry = temp;
+                temp = target.prevVertex;
+                target.prevVertex = target.nextVertex;
+                target.nextVertex = temp;
 
                 _part.mpoB[ cur2 ] = target;
                 _part.mpoB[ target2 ] = current;
@@ -210,9 +210,9 @@ namespace Internal
             if ( cur2 == target2 )
             {
                 current = _part.mpoB[ cur2 ];
-                temp = current.Bprd;
-                current.Bprd = current.ypry;
-                current.ypry = temp;
+                temp = current.prevVertex;
+                current.prevVertex = current.nextVertex;
+                current.nextVertex = temp;
             }
         }
 
@@ -619,11 +619,11 @@ namespace Internal
         {
             bool result = false;
 
-            var ptNext = _pt1.ypry;
-            var secondNext = _pt2.ypry;
+            var ptNext = _pt1.nextVertex;
+            var secondNext = _pt2.nextVertex;
 
-            var pt1 = _pt1.iprt;
-            var pt2 = ptNext.iprt;
+            var pt1 = _pt1.sourcePoint;
+            var pt2 = ptNext.sourcePoint;
 
             // A segment shorter than jpoh on both axes is treated as a point and never reported as
             // intersecting. This keeps near-duplicate vertices from producing crossings.
@@ -635,8 +635,8 @@ namespace Internal
               return result;
             }
 
-            var p3 = _pt2.iprt;
-            var p4 = secondNext.iprt;
+            var p3 = _pt2.sourcePoint;
+            var p4 = secondNext.sourcePoint;
 
             if (
                  ( GisRtl.__Global.Abs(p3.X - p4.X) < jpoh ) &&
@@ -993,16 +993,16 @@ namespace Internal
                 ppod.mpoB.Capacity   = size;
 
                 esq.vertex               = new TopologyVertex();
-                esq.vertex.mprr = _shape.GetPoint3D( i, 0 ) ;
-                esq.vertex.iprt.X = esq.vertex.mprr.X;
-                esq.vertex.iprt.Y = esq.vertex.mprr.Y;
+                esq.vertex.sourcePoint3D = _shape.GetPoint3D( i, 0 ) ;
+                esq.vertex.sourcePoint.X = esq.vertex.sourcePoint3D.X;
+                esq.vertex.sourcePoint.Y = esq.vertex.sourcePoint3D.Y;
 
-                esq.vertex.LprP      = esq.vertex.iprt;
-                esq.vertex.Dpro   = esq.vertex.mprr;
-                esq.vertex.dprH     = this;
+                esq.vertex.position      = esq.vertex.sourcePoint;
+                esq.vertex.position3D   = esq.vertex.sourcePoint3D;
+                esq.vertex.owner     = this;
 
-                esq.lastpoint2 = esq.vertex.LprP;
-                var temp1 = esq.vertex.LprP;
+                esq.lastpoint2 = esq.vertex.position;
+                var temp1 = esq.vertex.position;
 
                 esq.firstvertex      = esq.vertex;
 
@@ -1045,7 +1045,7 @@ namespace Internal
                 }
 
                 esq.vertex       = ppod.mpoB[ ppod.mpoB.Count - 1 ];
-                esq.curpoint2 = esq.vertex.LprP;
+                esq.curpoint2 = esq.vertex.position;
 
                 var deltaP = GisRennorix.__Global.GisPoint2Point( temp1, esq.curpoint2 );
 
@@ -1054,12 +1054,12 @@ namespace Internal
                 while ( ( deltaP < conc ) && ( ppod.mpoB.Count > 1 ) )
                 {
                     ppod.mpoB.RemoveAt( ppod.mpoB.Count - 1 );
-                    esq.prevvertex = esq.vertex.Bprd;
+                    esq.prevvertex = esq.vertex.prevVertex;
 
                     freeObject( ref esq.vertex );
 
                     esq.vertex = esq.prevvertex;
-                    esq.curpoint2 = ppod.mpoB[ ppod.mpoB.Count - 1].LprP;
+                    esq.curpoint2 = ppod.mpoB[ ppod.mpoB.Count - 1].position;
 
                     deltaP = GisRennorix.__Global.GisPoint2Point( temp1, esq.curpoint2 );
                 }
@@ -1247,22 +1247,22 @@ namespace Internal
                 ppod = new TopologyPart();
                 ppod.mpoB.Capacity = size;
                 eskt.vertex = new TopologyVertex();
-                eskt.vertex.mprr = _shape.GetPoint3D(i, 0);
+                eskt.vertex.sourcePoint3D = _shape.GetPoint3D(i, 0);
 
-                eskt.vertex.iprt.X = eskt.vertex.mprr.X;
-                eskt.vertex.iprt.Y = eskt.vertex.mprr.Y;
+                eskt.vertex.sourcePoint.X = eskt.vertex.sourcePoint3D.X;
+                eskt.vertex.sourcePoint.Y = eskt.vertex.sourcePoint3D.Y;
 
-                eskt.vertex.LprP = eskt.vertex.iprt;
-                eskt.vertex.Dpro = eskt.vertex.mprr;
-                eskt.vertex.dprH = this;
-                // A line's first vertex points back to itself through Bprd, and after the loop its
-                // last vertex points to itself through ypry. Walkers detect the ends of an open
+                eskt.vertex.position = eskt.vertex.sourcePoint;
+                eskt.vertex.position3D = eskt.vertex.sourcePoint3D;
+                eskt.vertex.owner = this;
+                // A line's first vertex points back to itself through prevVertex, and after the loop its
+                // last vertex points to itself through nextVertex. Walkers detect the ends of an open
                 // part by these self-links.
-                eskt.vertex.Bprd = eskt.vertex;
+                eskt.vertex.prevVertex = eskt.vertex;
 
-                eskt.lastpoint2 = eskt.vertex.LprP;
-                var temp1 = eskt.vertex.LprP;
-                eskt.lastpoint3 = eskt.vertex.Dpro;
+                eskt.lastpoint2 = eskt.vertex.position;
+                var temp1 = eskt.vertex.position;
+                eskt.lastpoint3 = eskt.vertex.position3D;
 
                 ppod.mpoB.Add(eskt.vertex);
                 eskt.prevvertex = eskt.vertex;
@@ -1289,7 +1289,7 @@ namespace Internal
                     while ( k != o41 + 1 );
                 }
 
-                eskt.vertex.ypry = eskt.vertex;
+                eskt.vertex.nextVertex = eskt.vertex;
 
                 if ( ppod.mpoB.Count >= 2 ) {
                   wpon.Add( ppod );
@@ -1307,7 +1307,7 @@ namespace Internal
                         eskt.ncurpoint3.Y + _topology.Tolerance;
                     upt0(ref eskt);
 
-                    eskt.vertex.ypry = eskt.vertex;
+                    eskt.vertex.nextVertex = eskt.vertex;
 
                     wpon.Add(ppod);
                     this.tpo6 = this.tpo6 + 1;
@@ -1432,12 +1432,12 @@ namespace Internal
                     for ( part = 0; part <= k; part++ )
                     {
                         ( _shape as DRAROVEL_ShapePolygon ).AddPoint3D(
-                            node.mpoB[part].mprr
+                            node.mpoB[part].sourcePoint3D
                         );
                     }
 
                     ( _shape as DRAROVEL_ShapePolygon ).AddPoint3D(
-                        node.mpoB[ 0 ].mprr
+                        node.mpoB[ 0 ].sourcePoint3D
                     );
                 }
                 else
@@ -1445,7 +1445,7 @@ namespace Internal
                     k = node.mpoB.Count - 1;
                     for ( part = 0; part <= k; part++ )
                     {
-                        _shape.AddPoint3D( node.mpoB[ part ].mprr );
+                        _shape.AddPoint3D( node.mpoB[ part ].sourcePoint3D );
                     }
                 }
             }
@@ -1471,15 +1471,15 @@ namespace Internal
                     {
                         for ( var j = 0; j <= ppod.mpoB.Count - 1; j++ )
                         {
-                            ppod.mpoB[ j ].MprS = false;
-                            ppod.mpoB[ j ].sprO = (Fpw) 0 ;
-                            ppod.mpoB[ j ].OprX = (Fpw) 0 ;
-                            ppod.mpoB[ j ].tprR = null;
-                            ppod.mpoB[ j ].KprA = null;
-                            ppod.mpoB[ j ].FprL = null;
-                            ppod.mpoB[ j ].apr6 = null;
-                            ppod.mpoB[ j ].Tpru = null;
-                            ppod.mpoB[ j ].pprJ = null;
+                            ppod.mpoB[ j ].isShared = false;
+                            ppod.mpoB[ j ].prevSegmentClass = (Fpw) 0 ;
+                            ppod.mpoB[ j ].nextSegmentClass = (Fpw) 0 ;
+                            ppod.mpoB[ j ].nextShared = null;
+                            ppod.mpoB[ j ].nodeList = null;
+                            ppod.mpoB[ j ].outgoingNode = null;
+                            ppod.mpoB[ j ].incomingNode = null;
+                            ppod.mpoB[ j ].prevEdge = null;
+                            ppod.mpoB[ j ].nextEdge = null;
                         }
                     }
                 }
@@ -1521,8 +1521,8 @@ namespace Internal
             double _jle
         )
         {
-            // Snaps _dot onto the closest segment within _jle. LprP and Dpro get the snapped
-            // position, while the original iprt and mprr are left unchanged.
+            // Snaps _dot onto the closest segment within _jle. position and position3D get the snapped
+            // position, while the original sourcePoint and sourcePoint3D are left unchanged.
             DRAROVEL_Line  line1;
             DRAROVEL_Line3D line2;
 
@@ -1537,17 +1537,17 @@ namespace Internal
 
 
             result2         = false;
-            limits.XMin     = _dot.iprt.X - _jle;
-            limits.YMin    = _dot.iprt.Y - _jle;
-            limits.XMax     = _dot.iprt.X + _jle;
-            limits.YMax    = _dot.iprt.Y + _jle;
+            limits.XMin     = _dot.sourcePoint.X - _jle;
+            limits.YMin    = _dot.sourcePoint.Y - _jle;
+            limits.XMax     = _dot.sourcePoint.X + _jle;
+            limits.YMax    = _dot.sourcePoint.Y + _jle;
 
             var partCount = wpon.Count;
             for ( var j = 0; j <= partCount - 1; j++ )
             {
                 part = wpon[ j ];
                 cur = part.mpoB[ 0 ] ;
-                next = cur.ypry;
+                next = cur.nextVertex;
 
                 var pointCount = part.mpoB.Count;
                 for ( var i = 0; i <= pointCount - 1; i++ )
@@ -1555,7 +1555,7 @@ namespace Internal
                     if ( i > 0 )
                     {
                         cur = next;
-                        next = cur.ypry;
+                        next = cur.nextVertex;
 
                         if ( (object) cur == (object) next )
                         {
@@ -1563,10 +1563,10 @@ namespace Internal
                         }
                     }
 
-                    line1.A = cur.iprt;
-                    line1.B = next.iprt;
-                    line2.A = cur.mprr ;
-                    line2.B = next.mprr ;
+                    line1.A = cur.sourcePoint;
+                    line1.B = next.sourcePoint;
+                    line2.A = cur.sourcePoint3D ;
+                    line2.B = next.sourcePoint3D ;
 
                     if (
                         ( ( line1.A.X < limits.XMin ) && ( line1.B.X < limits.XMin ) )
@@ -1590,27 +1590,27 @@ namespace Internal
 
                     pointC = GisRennorix.__Global.GisPoint2Point(
                         line1.A,
-                        _dot.iprt
+                        _dot.sourcePoint
                     );
 
                     // A point lying exactly on a vertex keeps its own position and ends the
                     // search.
                     if ( pointC == 0 )
                     {
-                        _dot.LprP = _dot.iprt;
-                        _dot.Dpro = _dot.mprr;
+                        _dot.position = _dot.sourcePoint;
+                        _dot.position3D = _dot.sourcePoint3D;
                         result2 = true;
                         return result2;
                     }
 
                     wert9 = GisRennorix.__Global.GisPoint2Point(
                       line1.B,
-                      _dot.iprt
+                      _dot.sourcePoint
                     );
                     if ( wert9 == 0 )
                     {
-                        _dot.LprP = _dot.iprt;
-                        _dot.Dpro = _dot.mprr;
+                        _dot.position = _dot.sourcePoint;
+                        _dot.position3D = _dot.sourcePoint3D;
                         result2 = true;
                         return result2;
                     }
@@ -1618,15 +1618,15 @@ namespace Internal
                     var dist = GisRennorix.__Global.GisLine2Point(
                         line1.A,
                         line1.B,
-                        _dot.iprt
+                        _dot.sourcePoint
                     );
 
                     if ( dist <= _jle )
                     {
                         result2 = true;
-                        alfa = GisRennorix.__Global.GisPoint2Point(_dot.LprP, _dot.iprt);
+                        alfa = GisRennorix.__Global.GisPoint2Point(_dot.position, _dot.sourcePoint);
                         // A new candidate wins only if it is closer than the snap already stored
-                        // in LprP. When LprP still equals iprt, alfa is zero and any candidate is
+                        // in position. When position still equals sourcePoint, alfa is zero and any candidate is
                         // taken.
                         if ( ( alfa == 0 ) || ( dist < alfa ) )
                         {
@@ -1641,35 +1641,35 @@ namespace Internal
                                 );
 
                                 var temp11 = GisRennorix.__Global.GisPoint2Point(line1.A, line1.B);
-                                _dot.LprP.X = line1.A.X +
+                                _dot.position.X = line1.A.X +
                                         (line1.B.X - line1.A.X) * x/temp11;
 
-                                _dot.LprP.Y = line1.A.Y +
+                                _dot.position.Y = line1.A.Y +
                                         (line1.B.Y - line1.A.Y) * x/temp11;
 
-                                _dot.Dpro = GisRennorix.__Global.GisPoint3DFrom2D( _dot.LprP );
+                                _dot.position3D = GisRennorix.__Global.GisPoint3DFrom2D( _dot.position );
                                 // Snapping changes only X and Y. Z and M are carried over from the
                                 // original vertex.
-                                _dot.Dpro.Z = _dot.mprr.Z;
-                                _dot.Dpro.M = _dot.mprr.M;
+                                _dot.position3D.Z = _dot.sourcePoint3D.Z;
+                                _dot.position3D.M = _dot.sourcePoint3D.M;
 
                             } else
                             if ( GisRtl.__Global.Abs( dist - pointC ) < GisRtl.__Global.Abs( dist - wert9 ) )
                             {
-                                _dot.LprP = line1.A;
-                                _dot.Dpro = GisRennorix.__Global.GisPoint3DFrom2D( _dot.LprP );
+                                _dot.position = line1.A;
+                                _dot.position3D = GisRennorix.__Global.GisPoint3DFrom2D( _dot.position );
 
-                                _dot.Dpro.Z = _dot.mprr.Z;
-                                _dot.Dpro.M = _dot.mprr.M;
+                                _dot.position3D.Z = _dot.sourcePoint3D.Z;
+                                _dot.position3D.M = _dot.sourcePoint3D.M;
 
                             }
                             else
                             {
-                                _dot.LprP = line1.B;
-                                _dot.Dpro = GisRennorix.__Global.GisPoint3DFrom2D( _dot.LprP );
+                                _dot.position = line1.B;
+                                _dot.position3D = GisRennorix.__Global.GisPoint3DFrom2D( _dot.position );
 
-                                _dot.Dpro.Z = _dot.mprr.Z;
-                                _dot.Dpro.M = _dot.mprr.M;
+                                _dot.position3D.Z = _dot.sourcePoint3D.Z;
+                                _dot.position3D.M = _dot.sourcePoint3D.M;
                             }
                         }
                     }
@@ -1806,20 +1806,20 @@ namespace Internal
                 cont     = 0;
 
                 current    = wpon[ j1 ].mpoB[ 0 ] ;
-                nextPoint  = current.ypry;
+                nextPoint  = current.nextVertex;
 
                 for ( var j = 0; j <= sz2 - 1; j++ )
                 {
                     if ( j > 0 )
                     {
                         current    = nextPoint;
-                        nextPoint  = current.ypry;
+                        nextPoint  = current.nextVertex;
                     }
 
-                    x1 = current.LprP.X;
-                    y1 = current.LprP.Y;
-                    x2 = nextPoint.LprP.X;
-                    y2 = nextPoint.LprP.Y;
+                    x1 = current.position.X;
+                    y1 = current.position.Y;
+                    x2 = nextPoint.position.X;
+                    y2 = nextPoint.position.Y;
 
                     try
                     {
@@ -1937,14 +1937,14 @@ namespace Internal
               sz2 = wpon[ k ].mpoB.Count;
 
               current    = wpon[ k ].mpoB[ 0 ] ;
-              nextPoint  = current.ypry;
+              nextPoint  = current.nextVertex;
 
               for ( j = 0; j <= sz2 - 1; j++ )
               {
                   if ( j > 0 )
                   {
                       current    = nextPoint;
-                      nextPoint  = current.ypry;
+                      nextPoint  = current.nextVertex;
 
                       // A vertex that points to itself ends an open line, so there is no segment
                       // after it.
@@ -1955,8 +1955,8 @@ namespace Internal
                   }
 
                   dist = GisRennorix.__Global.GisLine2Point(
-                      current.LprP,
-                      nextPoint.LprP,
+                      current.position,
+                      nextPoint.position,
                       _point
                   );
 
@@ -1980,7 +1980,7 @@ namespace Internal
             Object _target
         )
         {
-            // Classifies every segment against _target. Codes 3 and 4 come from sprc and xpr1 when
+            // Classifies every segment against _target. Codes 3 and 4 come from SharedSameDirection and SharedOppositeDirection when
             // both ends are marked vertices. Otherwise the segment gets 1 when a sample point lies
             // inside _target and 2 when it does not. The counters and flags are reset first, so
             // results cover only this pass.
@@ -2008,7 +2008,7 @@ namespace Internal
                 Ipop( index );
 
                 dt = Aptz().mpoB[ 0 ];
-                et = dt.ypry;
+                et = dt.nextVertex;
 
                 var pointCount = Aptz().mpoB.Count;
                 for ( var next = 0; next <= pointCount - 1; next++ )
@@ -2016,7 +2016,7 @@ namespace Internal
                     if ( next > 0 )
                     {
                         dt = et;
-                        et = dt.ypry;
+                        et = dt.nextVertex;
 
                         if ( (object) et == (object) dt )
                         {
@@ -2026,35 +2026,35 @@ namespace Internal
 
                     // A segment that is already classified is not classified again, but it is
                     // still counted in the switch below.
-                    if ( dt.OprX == (Fpw) 0 )
+                    if ( dt.nextSegmentClass == (Fpw) 0 )
                     {
                         direction = false;
 
-                        if ( ( dt.MprS ) && ( et.MprS ) )
+                        if ( ( dt.isShared ) && ( et.isShared ) )
                         {
-                            node2 = dt.sprc();
+                            node2 = dt.SharedSameDirection();
                             if ( node2 != null )
                             {
                                 // The matching segment found through node2 gets the same code, so
                                 // it is not tested again when its own part is scanned.
-                                dt.OprX = (Fpw) 3;
-                                et.sprO = (Fpw) 3;
+                                dt.nextSegmentClass = (Fpw) 3;
+                                et.prevSegmentClass = (Fpw) 3;
 
-                                node2.OprX = (Fpw) 3 ;
-                                node2.ypry.sprO = (Fpw) 3 ;
+                                node2.nextSegmentClass = (Fpw) 3 ;
+                                node2.nextVertex.prevSegmentClass = (Fpw) 3 ;
 
                                 direction = true;
                             }
                             else
                             {
-                                node2 = dt.xpr1();
+                                node2 = dt.SharedOppositeDirection();
                                 if ( node2 != null )
                                 {
-                                    dt.OprX = (Fpw) 4 ;
-                                    et.sprO = (Fpw) 4 ;
+                                    dt.nextSegmentClass = (Fpw) 4 ;
+                                    et.prevSegmentClass = (Fpw) 4 ;
 
-                                    node2.sprO = (Fpw) 4 ;
-                                    node2.Bprd.OprX = (Fpw) 4 ;
+                                    node2.prevSegmentClass = (Fpw) 4 ;
+                                    node2.prevVertex.nextSegmentClass = (Fpw) 4 ;
 
                                     direction = true;
                                 }
@@ -2072,34 +2072,34 @@ namespace Internal
                         {
                             // An unmarked start vertex takes over the code from the incoming
                             // segment, which avoids another point-in-polygon test.
-                            if ( ( !dt.MprS ) && ( ( dt.sprO != (Fpw) 0 ) ) )
+                            if ( ( !dt.isShared ) && ( ( dt.prevSegmentClass != (Fpw) 0 ) ) )
                             {
-                                r = dt.sprO;
+                                r = dt.prevSegmentClass;
                             }
                             else
                             {
                                 // The sample point is the segment midpoint when its end vertex is
                                 // marked, because that end may lie on the other structure's
                                 // boundary. Otherwise an unmarked vertex is used.
-                                if ( et.tprR == null )
+                                if ( et.nextShared == null )
                                 {
-                                    node2 = et.ypry;
+                                    node2 = et.nextVertex;
 
-                                    if ( node2.tprR == null )
+                                    if ( node2.nextShared == null )
                                     {
-                                        blackPoint.X = node2.LprP.X ;
-                                        blackPoint.Y = node2.LprP.Y ;
+                                        blackPoint.X = node2.position.X ;
+                                        blackPoint.Y = node2.position.Y ;
                                     }
                                     else
                                     {
-                                        blackPoint.X = et.LprP.X ;
-                                        blackPoint.Y = et.LprP.Y ;
+                                        blackPoint.X = et.position.X ;
+                                        blackPoint.Y = et.position.Y ;
                                     }
                                 }
                                 else
                                 {
-                                    blackPoint.X = ( dt.LprP.X + et.LprP.X ) / 2d ;
-                                    blackPoint.Y = ( dt.LprP.Y + et.LprP.Y ) / 2d ;
+                                    blackPoint.X = ( dt.position.X + et.position.X ) / 2d ;
+                                    blackPoint.Y = ( dt.position.Y + et.position.Y ) / 2d ;
                                 }
 
                                 if ( ( _target as TopologyShape ).vptj ( blackPoint ) )
@@ -2112,13 +2112,13 @@ namespace Internal
                                 }
                             }
 
-                            dt.OprX = r ;
-                            et.sprO = r ;
+                            dt.nextSegmentClass = r ;
+                            et.prevSegmentClass = r ;
                         }
                     }
 
 
-                    switch ( (int)dt.OprX )
+                    switch ( (int)dt.nextSegmentClass )
                     {
                         case 1 :
                         {
@@ -2340,7 +2340,7 @@ namespace Internal
         /// </summary>
         internal static TopologyPart Aptv( ref TopologyShape.PartSplitState _d, int _currentpart )
         {
-            // Cuts the loop between a marked vertex and its tprR partner out of the part and into
+            // Cuts the loop between a marked vertex and its nextShared partner out of the part and into
             // a new part. The relinking and the area split below depend on Wpts having just marked
             // exactly one pair.
             TopologyVertex  second, node, startNode, prev, temp;
@@ -2358,21 +2358,21 @@ namespace Internal
             node = second;
             // Walks from the first vertex to the first marked vertex. cur ends at that vertex's
             // list index.
-            while ( node.tprR == null )
+            while ( node.nextShared == null )
             {
-              node = node.ypry;
+              node = node.nextVertex;
               cur = cur + 1;
             }
             startNode = node;
 
-            output.apo3.XMin = node.LprP.X;
-            output.apo3.YMin = node.LprP.Y;
-            output.apo3.XMax = node.LprP.X;
-            output.apo3.YMax = node.LprP.Y;
+            output.apo3.XMin = node.position.X;
+            output.apo3.YMin = node.position.Y;
+            output.apo3.XMax = node.position.X;
+            output.apo3.YMax = node.position.Y;
 
             area = 0.0;
-            originX = node.LprP.X;
-            originY = node.LprP.Y;
+            originX = node.position.X;
+            originY = node.position.Y;
 
             do
             {
@@ -2380,50 +2380,50 @@ namespace Internal
                 // vertex shifts into that slot, so cur stays fixed while the walk goes on.
                 output.mpoB.Add( node );
 
-                if ( output.apo3.XMin > node.LprP.X )
+                if ( output.apo3.XMin > node.position.X )
                 {
-                    output.apo3.XMin = node.LprP.X;
+                    output.apo3.XMin = node.position.X;
                 }
-                else if ( output.apo3.XMax < node.LprP.X )
+                else if ( output.apo3.XMax < node.position.X )
                 {
-                    output.apo3.XMax = node.LprP.X;
+                    output.apo3.XMax = node.position.X;
                 }
 
-                if ( output.apo3.YMin > node.LprP.Y )
+                if ( output.apo3.YMin > node.position.Y )
                 {
-                    output.apo3.YMin = node.LprP.Y;
+                    output.apo3.YMin = node.position.Y;
                 }
-                else if ( output.apo3.YMax < node.LprP.Y )
+                else if ( output.apo3.YMax < node.position.Y )
                 {
-                    output.apo3.YMax = node.LprP.Y;
+                    output.apo3.YMax = node.position.Y;
                 }
 
                 kupa.mpoB.RemoveAt( cur );
 
-                node = node.ypry;
+                node = node.nextVertex;
 
                 // Shoelace sum relative to the loop's first vertex, which keeps the products
                 // small. It is the doubled signed area of the cut-off loop, matching the
                 // convention used in vptU.
                 area = area +
-                   ( node.Bprd.LprP.X - originX ) * ( node.LprP.Y - originY ) -
-                   ( node.Bprd.LprP.Y - originY ) * ( node.LprP.X - originX ) ;
+                   ( node.prevVertex.position.X - originX ) * ( node.position.Y - originY ) -
+                   ( node.prevVertex.position.Y - originY ) * ( node.position.X - originX ) ;
             }
-            while ( (object) node != (object) startNode.tprR );
+            while ( (object) node != (object) startNode.nextShared );
 
-            startNode.tprR = null;
-            startNode.MprS = false;
+            startNode.nextShared = null;
+            startNode.isShared = false;
 
             // Both ends of the cut are unmarked, so the next Wpts pass does not find this crossing
             // again.
-            node.tprR = null;
-            node.MprS = false;
+            node.nextShared = null;
+            node.isShared = false;
 
             // The partner vertex is spliced back into the remaining ring in place of the start
             // vertex, closing the gap left by the cut.
-            prev = node.Bprd;
-            node.Bprd = startNode.Bprd;
-            startNode.Bprd.ypry = node;
+            prev = node.prevVertex;
+            node.prevVertex = startNode.prevVertex;
+            startNode.prevVertex.nextVertex = node;
 
             // For polygons, the start vertex now closes the cut-off loop, and its area is
             // subtracted from the parent so the parent's tpom stays equal to the sum of its parts.
@@ -2432,8 +2432,8 @@ namespace Internal
                 output.tpom = area;
 
                 kupa.tpom = kupa.tpom - area;
-                startNode.Bprd = prev;
-                prev.ypry = startNode;
+                startNode.prevVertex = prev;
+                prev.nextVertex = startNode;
             }
             else
             {
@@ -2442,15 +2442,15 @@ namespace Internal
                 // to itself.
                 temp = new TopologyVertex();
 
-                temp.iprt = startNode.iprt;
-                temp.mprr = startNode.mprr;
-                temp.LprP = startNode.LprP;
-                temp.Dpro = startNode.Dpro;
-                temp.dprH = startNode.dprH;
-                temp.ypry = temp;
-                temp.Bprd = prev;
+                temp.sourcePoint = startNode.sourcePoint;
+                temp.sourcePoint3D = startNode.sourcePoint3D;
+                temp.position = startNode.position;
+                temp.position3D = startNode.position3D;
+                temp.owner = startNode.owner;
+                temp.nextVertex = temp;
+                temp.prevVertex = prev;
 
-                prev.ypry = temp;
+                prev.nextVertex = temp;
 
                 output.mpoB.Add( temp );
             }
@@ -2458,31 +2458,31 @@ namespace Internal
             // The parent's extent is recomputed from its remaining vertices by following the
             // links, since removed vertices may have set its old bounds.
             second   = kupa.mpoB[ 0 ];
-            kupa.apo3.XMin = second.LprP.X;
-            kupa.apo3.YMin = second.LprP.Y;
-            kupa.apo3.XMax = second.LprP.X;
-            kupa.apo3.YMax = second.LprP.Y;
+            kupa.apo3.XMin = second.position.X;
+            kupa.apo3.YMin = second.position.Y;
+            kupa.apo3.XMax = second.position.X;
+            kupa.apo3.YMax = second.position.Y;
 
             for ( var i = 1; i <= kupa.mpoB.Count - 1; i++ )
             {
-                second = second.ypry;
+                second = second.nextVertex;
 
-                if ( kupa.apo3.XMin > second.LprP.X )
+                if ( kupa.apo3.XMin > second.position.X )
                 {
-                    kupa.apo3.XMin = second.LprP.X;
+                    kupa.apo3.XMin = second.position.X;
                 }
-                else if ( kupa.apo3.XMax < second.LprP.X )
+                else if ( kupa.apo3.XMax < second.position.X )
                 {
-                    kupa.apo3.XMax = second.LprP.X;
+                    kupa.apo3.XMax = second.position.X;
                 }
 
-                if ( kupa.apo3.YMin > second.LprP.Y )
+                if ( kupa.apo3.YMin > second.position.Y )
                 {
-                    kupa.apo3.YMin = second.LprP.Y;
+                    kupa.apo3.YMin = second.position.Y;
                 }
-                else if (kupa.apo3.YMax < second.LprP.Y)
+                else if (kupa.apo3.YMax < second.position.Y)
                 {
-                    kupa.apo3.YMax = second.LprP.Y;
+                    kupa.apo3.YMax = second.position.Y;
                 }
             }
 
@@ -2495,7 +2495,7 @@ namespace Internal
         internal static bool Wpts( ref TopologyShape.PartSplitState _d, int _currentpart )
         {
             // Scans segment pairs of one part for the first self-crossing. Both crossing positions
-            // are marked with MprS and linked through tprR, and the method returns at once, so the
+            // are marked with isShared and linked through nextShared, and the method returns at once, so the
             // caller must call it repeatedly until it returns false.
             TopologyVertex current, other, first, second, start, last;
             TopologyPart kupa;
@@ -2513,11 +2513,11 @@ namespace Internal
 
             start = kupa.mpoB[ 0 ];
             current = start;
-            other = start.ypry;
+            other = start.nextVertex;
 
-            // A start vertex whose Bprd points to itself is the first vertex of an open line. The
+            // A start vertex whose prevVertex points to itself is the first vertex of an open line. The
             // scan then stops before the last vertex instead of wrapping around.
-            if ((object) start.Bprd == (object) start)
+            if ((object) start.prevVertex == (object) start)
             {
                 last = kupa.mpoB[ kupa.mpoB.Count - 1 ];
             }
@@ -2531,7 +2531,7 @@ namespace Internal
             {
                 // other starts two segments ahead of current, so adjacent segments, which always
                 // share a vertex, are never compared.
-                other = other.ypry;
+                other = other.nextVertex;
                 n = cur +  2 ;
                 target = cur + 1 ;
                 do
@@ -2547,32 +2547,32 @@ namespace Internal
                     // segment's padded box, the two cannot cross. The inner loop then moves to the
                     // next current.
                     if (
-                         ( current.LprP.X < kupa.Kpoi[ target ].XMin ) &&
-                         ( current.ypry.LprP.X < kupa.Kpoi[ target ].XMin )
+                         ( current.position.X < kupa.Kpoi[ target ].XMin ) &&
+                         ( current.nextVertex.position.X < kupa.Kpoi[ target ].XMin )
                        )
                     {
                         break;
                     }
 
                     if (
-                         ( current.LprP.X > kupa.Kpoi[ target ].XMax ) &&
-                         ( current.ypry.LprP.X > kupa.Kpoi[ target ].XMax )
+                         ( current.position.X > kupa.Kpoi[ target ].XMax ) &&
+                         ( current.nextVertex.position.X > kupa.Kpoi[ target ].XMax )
                        )
                     {
                         break;
                     }
 
                     if (
-                         ( current.LprP.Y < kupa.Kpoi[ target ].YMin ) &&
-                         ( current.ypry.LprP.Y < kupa.Kpoi[ target ].YMin )
+                         ( current.position.Y < kupa.Kpoi[ target ].YMin ) &&
+                         ( current.nextVertex.position.Y < kupa.Kpoi[ target ].YMin )
                        )
                     {
                         break;
                     }
 
                     if (
-                         ( current.LprP.Y > kupa.Kpoi[ target ].YMax ) &&
-                         ( current.ypry.LprP.Y > kupa.Kpoi[ target ].YMax )
+                         ( current.position.Y > kupa.Kpoi[ target ].YMax ) &&
+                         ( current.nextVertex.position.Y > kupa.Kpoi[ target ].YMax )
                        )
                     {
                         break;
@@ -2582,8 +2582,8 @@ namespace Internal
                     // report a false crossing, so the pair is skipped.
                     if (
                          !(
-                            ( current.LprP.X == other.ypry.LprP.X ) &&
-                            ( current.LprP.Y == other.ypry.LprP.Y )
+                            ( current.position.X == other.nextVertex.position.X ) &&
+                            ( current.position.Y == other.nextVertex.position.Y )
                           )
                        )
                     {
@@ -2593,8 +2593,8 @@ namespace Internal
                         {
                             result = true;
 
-                            dist1 = GisRennorix.__Global.GisPoint2Point( crossPt, current.LprP );
-                            dist2 = GisRennorix.__Global.GisPoint2Point( crossPt, current.ypry.LprP );
+                            dist1 = GisRennorix.__Global.GisPoint2Point( crossPt, current.position );
+                            dist2 = GisRennorix.__Global.GisPoint2Point( crossPt, current.nextVertex.position );
                             // A crossing within jpoh of an end of current is snapped onto that
                             // vertex. This avoids inserting a new vertex that would create a
                             // segment shorter than the tolerance.
@@ -2602,30 +2602,30 @@ namespace Internal
                             {
                                 if ( dist1 < _d.kq.jpoh )
                                 {
-                                    crossPt = current.LprP;
+                                    crossPt = current.position;
                                 }
                             }
                             else
                             {
                                 if ( dist2 < _d.kq.jpoh )
                                 {
-                                    crossPt = current.ypry.LprP;
+                                    crossPt = current.nextVertex.position;
                                 }
                             }
 
-                            if ( ( current.LprP.X == crossPt.X ) && ( current.LprP.Y == crossPt.Y ) )
+                            if ( ( current.position.X == crossPt.X ) && ( current.position.Y == crossPt.Y ) )
                             {
-                                current.MprS = true;
+                                current.isShared = true;
                                 first = current;
                             }
                             else
                             {
-                                if ( ( current.ypry.LprP.X == crossPt.X ) &&
-                                     ( current.ypry.LprP.Y == crossPt.Y )
+                                if ( ( current.nextVertex.position.X == crossPt.X ) &&
+                                     ( current.nextVertex.position.Y == crossPt.Y )
                                    )
                                 {
-                                    current.ypry.MprS = true;
-                                    first = current.ypry;
+                                    current.nextVertex.isShared = true;
+                                    first = current.nextVertex;
 
                                 }
                                 else
@@ -2635,21 +2635,21 @@ namespace Internal
                                     // advanced to keep pointing at other's successor.
                                     _d.vertex = new TopologyVertex();
 
-                                    _d.vertex.MprS = true ;
+                                    _d.vertex.isShared = true ;
                                     first = _d.vertex;
 
-                                    _d.vertex.iprt = crossPt;
-                                    _d.vertex.LprP = crossPt;
+                                    _d.vertex.sourcePoint = crossPt;
+                                    _d.vertex.position = crossPt;
 
-                                    _d.vertex.mprr =
+                                    _d.vertex.sourcePoint3D =
                                         GisRennorix.__Global.GisPoint3DFrom2D( crossPt );
-                                    _d.vertex.Dpro = _d.vertex.mprr;
-                                    _d.vertex.dprH  = _d.kq;
+                                    _d.vertex.position3D = _d.vertex.sourcePoint3D;
+                                    _d.vertex.owner  = _d.kq;
 
-                                    _d.vertex.Bprd = current;
-                                    _d.vertex.ypry = current.ypry;
-                                    current.ypry.Bprd = _d.vertex;
-                                    current.ypry = _d.vertex;
+                                    _d.vertex.prevVertex = current;
+                                    _d.vertex.nextVertex = current.nextVertex;
+                                    current.nextVertex.prevVertex = _d.vertex;
+                                    current.nextVertex = _d.vertex;
 
                                     kupa.mpoB.Insert( cur, _d.vertex );
 
@@ -2657,43 +2657,43 @@ namespace Internal
                                 }
                             }
 
-                            if ( ( other.LprP.X == crossPt.X ) && ( other.LprP.Y == crossPt.Y ) )
+                            if ( ( other.position.X == crossPt.X ) && ( other.position.Y == crossPt.Y ) )
                             {
-                                other.MprS = true ;
+                                other.isShared = true ;
                                 second = other ;
                             }
                             else
                             {
-                                if ( ( other.ypry.LprP.X == crossPt.X ) &&
-                                     ( other.ypry.LprP.Y == crossPt.Y )
+                                if ( ( other.nextVertex.position.X == crossPt.X ) &&
+                                     ( other.nextVertex.position.Y == crossPt.Y )
                                    )
                                 {
-                                    other.ypry.MprS = true ;
-                                    second = other.ypry ;
+                                    other.nextVertex.isShared = true ;
+                                    second = other.nextVertex ;
                                 }
                                 else
                                 {
 
                                     _d.vertex = new TopologyVertex();
 
-                                    _d.vertex.MprS = true ;
+                                    _d.vertex.isShared = true ;
                                     second = _d.vertex;
 
-                                    _d.vertex.iprt = crossPt;
-                                    _d.vertex.LprP = crossPt;
-                                    _d.vertex.mprr = GisRennorix.__Global.GisPoint3DFrom2D( crossPt );
-                                    _d.vertex.Dpro = _d.vertex.mprr;
-                                    _d.vertex.dprH  = _d.kq;
+                                    _d.vertex.sourcePoint = crossPt;
+                                    _d.vertex.position = crossPt;
+                                    _d.vertex.sourcePoint3D = GisRennorix.__Global.GisPoint3DFrom2D( crossPt );
+                                    _d.vertex.position3D = _d.vertex.sourcePoint3D;
+                                    _d.vertex.owner  = _d.kq;
 
-                                    _d.vertex.Bprd = other;
-                                    _d.vertex.ypry = other.ypry;
-                                    other.ypry.Bprd = _d.vertex;
-                                    other.ypry = _d.vertex;
+                                    _d.vertex.prevVertex = other;
+                                    _d.vertex.nextVertex = other.nextVertex;
+                                    other.nextVertex.prevVertex = _d.vertex;
+                                    other.nextVertex = _d.vertex;
 
                                     // When the new vertex falls on the closing segment, its
                                     // successor is the start vertex, so it belongs at the end of
                                     // the list rather than at index n.
-                                    if ( (object) _d.vertex.ypry == (object) start )
+                                    if ( (object) _d.vertex.nextVertex == (object) start )
                                     {
                                         kupa.mpoB.Add( _d.vertex );
                                     }
@@ -2706,8 +2706,8 @@ namespace Internal
 
                             // The two marked vertices are linked to each other. Aptv later walks
                             // from one to the other to cut out the loop between them.
-                            first.tprR = second;
-                            second.tprR = first;
+                            first.nextShared = second;
+                            second.nextShared = first;
 
                             return result;
                         }
@@ -2715,26 +2715,26 @@ namespace Internal
                         // This second test catches current's start vertex touching the other
                         // segment within jpoh without a proper crossing. A partner vertex is
                         // inserted on the other segment at that position.
-                        if ( GisRennorix.__Global.GisLine2Point( other.LprP, other.ypry.LprP, current.LprP ) <= _d.kq.jpoh )
+                        if ( GisRennorix.__Global.GisLine2Point( other.position, other.nextVertex.position, current.position ) <= _d.kq.jpoh )
                         {
                             result = true;
 
                             _d.vertex = new TopologyVertex();
-                            _d.vertex.MprS = true ;
-                            _d.vertex.iprt = current.LprP;
-                            _d.vertex.LprP = current.LprP;
-                            _d.vertex.mprr =
-                                GisRennorix.__Global.GisPoint3DFrom2D( current.LprP );
-                            _d.vertex.Dpro = _d.vertex.mprr;
-                            _d.vertex.dprH  = _d.kq;
+                            _d.vertex.isShared = true ;
+                            _d.vertex.sourcePoint = current.position;
+                            _d.vertex.position = current.position;
+                            _d.vertex.sourcePoint3D =
+                                GisRennorix.__Global.GisPoint3DFrom2D( current.position );
+                            _d.vertex.position3D = _d.vertex.sourcePoint3D;
+                            _d.vertex.owner  = _d.kq;
 
-                            _d.vertex.Bprd = other;
-                            _d.vertex.ypry = other.ypry;
-                            other.ypry.Bprd = _d.vertex;
-                            other.ypry = _d.vertex;
+                            _d.vertex.prevVertex = other;
+                            _d.vertex.nextVertex = other.nextVertex;
+                            other.nextVertex.prevVertex = _d.vertex;
+                            other.nextVertex = _d.vertex;
 
-                            _d.vertex.tprR = current;
-                            current.tprR = _d.vertex;
+                            _d.vertex.nextShared = current;
+                            current.nextShared = _d.vertex;
 
                             kupa.mpoB.Insert( n, _d.vertex );
 
@@ -2742,19 +2742,19 @@ namespace Internal
                         }
                     }
 
-                    other = other.ypry;
+                    other = other.nextVertex;
                     n = n + 1;
                     target = target + 1;
                 }
                 while ( n <= kupa.mpoB.Count );
 
                 cur = cur + 1;
-                current = current.ypry;
-                other = current.ypry;
+                current = current.nextVertex;
+                other = current.nextVertex;
 
                 // The outer scan ends when the comparison segment would wrap back to the last
                 // vertex, or when cur runs past the list.
-                if ( (object) other.ypry == (object) last )
+                if ( (object) other.nextVertex == (object) last )
                 {
                     break;
                 }
@@ -2774,11 +2774,11 @@ namespace Internal
             // Appends a polygon vertex, links it after the previous one and grows the part's
             // extent. The ring is closed later by vptU.
             _d.vertex               = new TopologyVertex();
-            _d.vertex.iprt       = _d.curpoint2;
-            _d.vertex.mprr    = _d.curpoint3;
-            _d.vertex.LprP       = _d.curpoint2;
-            _d.vertex.Dpro    = _d.curpoint3;
-            _d.vertex.dprH      = _d.kr;
+            _d.vertex.sourcePoint       = _d.curpoint2;
+            _d.vertex.sourcePoint3D    = _d.curpoint3;
+            _d.vertex.position       = _d.curpoint2;
+            _d.vertex.position3D    = _d.curpoint3;
+            _d.vertex.owner      = _d.kr;
 
             if ( _d.kr.ppod.apo3.XMin > _d.curpoint2.X )
             {
@@ -2803,8 +2803,8 @@ namespace Internal
 
             _d.lastpoint2 = _d.curpoint2;
 
-            _d.prevvertex.ypry = _d.vertex;
-            _d.vertex.Bprd = _d.prevvertex;
+            _d.prevvertex.nextVertex = _d.vertex;
+            _d.vertex.prevVertex = _d.prevvertex;
             _d.prevvertex = _d.vertex;
         }
 
@@ -2814,16 +2814,16 @@ namespace Internal
         internal static void vptU( ref TopologyShape.PolygonBuildState _d )
         {
             _d.vertex = _d.kr.ppod.mpoB[ _d.kr.ppod.mpoB.Count - 1 ];
-            _d.firstvertex.Bprd = _d.vertex;
-            _d.vertex.ypry = _d.firstvertex;
+            _d.firstvertex.prevVertex = _d.vertex;
+            _d.vertex.nextVertex = _d.firstvertex;
 
             TopologyVertex first = _d.firstvertex;
             TopologyVertex second ;
-            var originX = first.iprt.X;
-            var originY = first.iprt.Y;
+            var originX = first.sourcePoint.X;
+            var originY = first.sourcePoint.Y;
 
-            first = first.ypry;
-            second = first.ypry;
+            first = first.nextVertex;
+            second = first.nextVertex;
 
             _d.area2 = 0 ;
             for (;;)
@@ -2832,13 +2832,13 @@ namespace Internal
                 // area, and its sign gives the ring's orientation. Example: (0,0),(1,0),(0,1)
                 // gives 1.
                 _d.area2 = _d.area2 +
-                  (first.iprt.X - originX) * (second.iprt.Y - originY) -
-                  (first.iprt.Y - originY) * (second.iprt.X - originX);
+                  (first.sourcePoint.X - originX) * (second.sourcePoint.Y - originY) -
+                  (first.sourcePoint.Y - originY) * (second.sourcePoint.X - originX);
 
                 if( (object) second == (object) _d.firstvertex) break;
 
                 first  = second;
-                second = first.ypry;
+                second = first.nextVertex;
             }
 
             // Rings whose doubled area is below LptX are freed and not added.
@@ -2891,11 +2891,11 @@ namespace Internal
 
             _d.vertex = new TopologyVertex();
 
-            _d.vertex.iprt = _d.ncurpoint2;
-            _d.vertex.mprr = _d.ncurpoint3;
-            _d.vertex.LprP = _d.curpoint2;
-            _d.vertex.Dpro = _d.curpoint3;
-            _d.vertex.dprH = _d.kt;
+            _d.vertex.sourcePoint = _d.ncurpoint2;
+            _d.vertex.sourcePoint3D = _d.ncurpoint3;
+            _d.vertex.position = _d.curpoint2;
+            _d.vertex.position3D = _d.curpoint3;
+            _d.vertex.owner = _d.kt;
 
             if ( _d.kt.ppod.apo3.XMin > _d.curpoint2.X )
             {
@@ -2922,8 +2922,8 @@ namespace Internal
             _d.blastpoint3 = _d.lastpoint3;
             _d.lastpoint3 = _d.curpoint3;
 
-            _d.prevvertex.ypry = _d.vertex;
-            _d.vertex.Bprd = _d.prevvertex;
+            _d.prevvertex.nextVertex = _d.vertex;
+            _d.vertex.prevVertex = _d.prevvertex;
             _d.prevvertex = _d.vertex;
         }
 

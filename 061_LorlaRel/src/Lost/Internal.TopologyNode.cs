@@ -2,7 +2,7 @@ namespace Internal
 {
   /// <summary>
   /// Node of a shared topology vertex, written from DRAROVEL_Topology's use: each shared vertex
-  /// (TopologyVertex.MprS) gets an outgoing and an incoming node, kept in the vertex's sorted node list.
+  /// (TopologyVertex.isShared) gets an outgoing and an incoming node, kept in the vertex's sorted node list.
   /// </summary>
   internal class TopologyNode
   {

@@ -32,7 +32,7 @@ namespace Internal
     internal void vpo7( TopologyShape _owner )
     {
       for ( var i = 0; i < mpoB.Count; i++ )
-        mpoB[ i ].dprH = _owner ;
+        mpoB[ i ].owner = _owner ;
     }
 
     /// <summary>
@@ -44,17 +44,17 @@ namespace Internal
       if ( mpoB.Count == 0 ) return ;
 
       var first = mpoB[ 0 ] ;
-      apo3.XMin = first.LprP.X ;
-      apo3.XMax = first.LprP.X ;
-      apo3.YMin = first.LprP.Y ;
-      apo3.YMax = first.LprP.Y ;
+      apo3.XMin = first.position.X ;
+      apo3.XMax = first.position.X ;
+      apo3.YMin = first.position.Y ;
+      apo3.YMax = first.position.Y ;
 
-      var originX = first.LprP.X ;
-      var originY = first.LprP.Y ;
+      var originX = first.position.X ;
+      var originY = first.position.Y ;
       for ( var i = 1; i < mpoB.Count; i++ )
       {
-        var p = mpoB[ i - 1 ].LprP ;
-        var q = mpoB[ i ].LprP ;
+        var p = mpoB[ i - 1 ].position ;
+        var q = mpoB[ i ].position ;
         if ( apo3.XMin > q.X ) apo3.XMin = q.X ;
         if ( apo3.XMax < q.X ) apo3.XMax = q.X ;
         if ( apo3.YMin > q.Y ) apo3.YMin = q.Y ;
@@ -118,12 +118,12 @@ namespace Internal
       while ( ( i < mpoB.Count ) && ( mpoB.Count > 3 ) )
       {
         var v = mpoB[ i ] ;
-        var p = v.Bprd ;
-        if ( ( !v.MprS ) && ( p != null ) && ( (object)p != (object)v ) &&
-             ( LorlaRel.RENNORIX.__Global.GisPoint2Point( p.LprP, v.LprP ) <= _tolerance ) )
+        var p = v.prevVertex ;
+        if ( ( !v.isShared ) && ( p != null ) && ( (object)p != (object)v ) &&
+             ( LorlaRel.RENNORIX.__Global.GisPoint2Point( p.position, v.position ) <= _tolerance ) )
         {
-          p.ypry = v.ypry ;
-          if ( v.ypry != null ) v.ypry.Bprd = p ;
+          p.nextVertex = v.nextVertex ;
+          if ( v.nextVertex != null ) v.nextVertex.prevVertex = p ;
           mpoB.RemoveAt( i ) ;
           continue ;
         }
@@ -147,17 +147,17 @@ namespace Internal
 
     /// <summary>
     /// Tells how the line through vertex _line passes vertex _vertex of this ring (both at the
-    /// same place): T3 when the line arrives (from _line.Bprd) inside the ring's angle at _vertex,
-    /// or along one of its edges, and leaves (to _line.ypry) outside it; T2 for the other way
+    /// same place): T3 when the line arrives (from _line.prevVertex) inside the ring's angle at _vertex,
+    /// or along one of its edges, and leaves (to _line.nextVertex) outside it; T2 for the other way
     /// round; None otherwise. The inside of the angle follows the ring's turn (its signed area).
     /// </summary>
     internal LorlaRel.RENNORIX.Internal.RingVertexCrossing opoM( TopologyVertex _vertex, TopologyVertex _line )
     {
       if ( ( _vertex == null ) || ( _line == null ) ) return LorlaRel.RENNORIX.Internal.RingVertexCrossing.None ;
-      var prev = _vertex.Bprd ;
-      var next = _vertex.ypry ;
-      var lin  = _line.Bprd ;
-      var lout = _line.ypry ;
+      var prev = _vertex.prevVertex ;
+      var next = _vertex.nextVertex ;
+      var lin  = _line.prevVertex ;
+      var lout = _line.nextVertex ;
       if ( ( prev == null ) || ( next == null ) || ( (object)prev == (object)_vertex ) || ( (object)next == (object)_vertex ) ||
            ( lin == null ) || ( lout == null ) || ( (object)lin == (object)_line ) || ( (object)lout == (object)_line ) )
         return LorlaRel.RENNORIX.Internal.RingVertexCrossing.None ;
@@ -165,20 +165,20 @@ namespace Internal
       double area = 0 ;
       for ( var i = 0; i < mpoB.Count; i++ )
       {
-        var p = mpoB[ i ].LprP ;
-        var q = mpoB[ ( i + 1 ) % mpoB.Count ].LprP ;
+        var p = mpoB[ i ].position ;
+        var q = mpoB[ ( i + 1 ) % mpoB.Count ].position ;
         area += p.X * q.Y - p.Y * q.X ;
       }
 
-      var c = _vertex.LprP ;
-      var aPrev = direction( c, prev.LprP ) ;
-      var aNext = direction( c, next.LprP ) ;
+      var c = _vertex.position ;
+      var aPrev = direction( c, prev.position ) ;
+      var aNext = direction( c, next.position ) ;
       // the inside of the angle runs counter-clockwise from the first to the second edge
       var from = area >= 0 ? aNext : aPrev ;
       var to   = area >= 0 ? aPrev : aNext ;
       var span = turn( from, to ) ;
-      var inArrive = turn( from, direction( c, lin.LprP ) ) <= span ;
-      var inLeave  = turn( from, direction( c, lout.LprP ) ) <= span ;
+      var inArrive = turn( from, direction( c, lin.position ) ) <= span ;
+      var inLeave  = turn( from, direction( c, lout.position ) ) <= span ;
 
       if ( inArrive && !inLeave ) return LorlaRel.RENNORIX.Internal.RingVertexCrossing.T3 ;
       if ( !inArrive && inLeave ) return LorlaRel.RENNORIX.Internal.RingVertexCrossing.T2 ;
@@ -200,8 +200,8 @@ namespace Internal
 
     private DRAROVEL_Extent segmentExtent( int _i, double _tolerance )
     {
-      var a = mpoB[ _i ].LprP ;
-      var b = mpoB[ ( _i + 1 ) % mpoB.Count ].LprP ;
+      var a = mpoB[ _i ].position ;
+      var b = mpoB[ ( _i + 1 ) % mpoB.Count ].position ;
       DRAROVEL_Extent r ;
       r.XMin = System.Math.Min( a.X, b.X ) - _tolerance ;
       r.XMax = System.Math.Max( a.X, b.X ) + _tolerance ;

@@ -2,51 +2,51 @@ namespace Internal
 {
   /// <summary>
   /// Vertex of a topology ring built by TopologyShape and walked by DRAROVEL_Topology, written from its
-  /// callers. Vertices are linked forward (ypry) and backward (Bprd) within their part; an open
+  /// callers. Vertices are linked forward (nextVertex) and backward (prevVertex) within their part; an open
   /// part's end vertices link to themselves. Vertices of several graphs lying at one point are
-  /// linked in a circular list through tprR and are marked shared (MprS).
+  /// linked in a circular list through nextShared and are marked shared (isShared).
   /// </summary>
   internal class TopologyVertex
   {
     /// <summary>Position in the graph.</summary>
-    internal LorlaRel.RENNORIX.DRAROVEL_Point LprP ;
+    internal LorlaRel.RENNORIX.DRAROVEL_Point position ;
     /// <summary>Point as read from the shape or cut from a segment.</summary>
-    internal LorlaRel.RENNORIX.DRAROVEL_Point iprt ;
-    /// <summary>3D point (Z, M) that goes with LprP.</summary>
-    internal LorlaRel.RENNORIX.DRAROVEL_Point3D Dpro ;
-    /// <summary>3D point (Z, M) that goes with iprt.</summary>
-    internal LorlaRel.RENNORIX.DRAROVEL_Point3D mprr ;
-    internal TopologyVertex ypry ;
-    internal TopologyVertex Bprd ;
-    internal TopologyVertex tprR ;
-    internal bool MprS ;
-    /// <summary>Class of the segment leaving this vertex (to ypry).</summary>
-    internal Fpw OprX ;
-    /// <summary>Class of the segment arriving at this vertex (from Bprd).</summary>
-    internal Fpw sprO ;
+    internal LorlaRel.RENNORIX.DRAROVEL_Point sourcePoint ;
+    /// <summary>3D point (Z, M) that goes with position.</summary>
+    internal LorlaRel.RENNORIX.DRAROVEL_Point3D position3D ;
+    /// <summary>3D point (Z, M) that goes with sourcePoint.</summary>
+    internal LorlaRel.RENNORIX.DRAROVEL_Point3D sourcePoint3D ;
+    internal TopologyVertex nextVertex ;
+    internal TopologyVertex prevVertex ;
+    internal TopologyVertex nextShared ;
+    internal bool isShared ;
+    /// <summary>Class of the segment leaving this vertex (to nextVertex).</summary>
+    internal Fpw nextSegmentClass ;
+    /// <summary>Class of the segment arriving at this vertex (from prevVertex).</summary>
+    internal Fpw prevSegmentClass ;
     /// <summary>Topology structure the vertex belongs to.</summary>
-    internal TopologyShape dprH ;
+    internal TopologyShape owner ;
     /// <summary>Edge leaving forward, walked with direction 0.</summary>
-    internal TopologyEdge pprJ ;
+    internal TopologyEdge nextEdge ;
     /// <summary>Edge leaving backward, walked with direction 1.</summary>
-    internal TopologyEdge Tpru ;
+    internal TopologyEdge prevEdge ;
     /// <summary>Sorted list of the nodes at this shared point (TopologyNode).</summary>
-    internal LorlaRel.RTL.TList<object> KprA ;
-    /// <summary>Outgoing node of this vertex in KprA.</summary>
-    internal TopologyNode FprL ;
-    /// <summary>Incoming node of this vertex in KprA.</summary>
-    internal TopologyNode apr6 ;
+    internal LorlaRel.RTL.TList<object> nodeList ;
+    /// <summary>Outgoing node of this vertex in nodeList.</summary>
+    internal TopologyNode outgoingNode ;
+    /// <summary>Incoming node of this vertex in nodeList.</summary>
+    internal TopologyNode incomingNode ;
 
     /// <summary>
     /// Vertex of another structure at this point whose next vertex lies where this one's next
-    /// vertex lies: the segment to ypry is shared and followed in the same direction. Null when
+    /// vertex lies: the segment to nextVertex is shared and followed in the same direction. Null when
     /// there is none.
     /// </summary>
-    internal TopologyVertex sprc()
+    internal TopologyVertex SharedSameDirection()
     {
-      for ( var v = tprR; ( v != null ) && ( (object)v != (object)this ); v = v.tprR )
+      for ( var v = nextShared; ( v != null ) && ( (object)v != (object)this ); v = v.nextShared )
       {
-        if ( ( (object)v.dprH != (object)dprH ) && ( v.ypry != null ) && samePlace( v.ypry, ypry ) )
+        if ( ( (object)v.owner != (object)owner ) && ( v.nextVertex != null ) && samePlace( v.nextVertex, nextVertex ) )
           return v ;
       }
       return null ;
@@ -54,14 +54,14 @@ namespace Internal
 
     /// <summary>
     /// Vertex of another structure at this point whose previous vertex lies where this one's next
-    /// vertex lies: the segment to ypry is shared and followed in the opposite direction. Null
+    /// vertex lies: the segment to nextVertex is shared and followed in the opposite direction. Null
     /// when there is none.
     /// </summary>
-    internal TopologyVertex xpr1()
+    internal TopologyVertex SharedOppositeDirection()
     {
-      for ( var v = tprR; ( v != null ) && ( (object)v != (object)this ); v = v.tprR )
+      for ( var v = nextShared; ( v != null ) && ( (object)v != (object)this ); v = v.nextShared )
       {
-        if ( ( (object)v.dprH != (object)dprH ) && ( v.Bprd != null ) && samePlace( v.Bprd, ypry ) )
+        if ( ( (object)v.owner != (object)owner ) && ( v.prevVertex != null ) && samePlace( v.prevVertex, nextVertex ) )
           return v ;
       }
       return null ;
@@ -70,7 +70,7 @@ namespace Internal
     private static bool samePlace( TopologyVertex _a, TopologyVertex _b )
     {
       if ( ( _a == null ) || ( _b == null ) ) return false ;
-      return ( _a.LprP.X == _b.LprP.X ) && ( _a.LprP.Y == _b.LprP.Y ) ;
+      return ( _a.position.X == _b.position.X ) && ( _a.position.Y == _b.position.Y ) ;
     }
   }
 }

@@ -16,7 +16,7 @@ namespace LorlaRel.RENNORIX
             global::Internal.TopologyVertex vl2 = part.mpoB[part.mpoB.Count-1]   ;
 
             // A part counts as closed when its ends are within the QptP tolerance of each other.
-            bool res;if( __Global.GisPoint2Point(vl.LprP, vl2.LprP) <= closure.kj.QptP )
+            bool res;if( __Global.GisPoint2Point(vl.position, vl2.position) <= closure.kj.QptP )
             res= true;else
             res= false;
             return res;
@@ -41,11 +41,11 @@ namespace LorlaRel.RENNORIX
                 {   
                     vl = (closure.kj.HpPK as global::Internal.TopologyShape).wpon[i] ;
                     v = vl.mpoB[0] ;
-                    if ( v.MprS )
+                    if ( v.isShared )
                         closure.finded = true ;
 
                     v = vl.mpoB[vl.mpoB.Count-1] ;
-                    if ( v.MprS )
+                    if ( v.isShared )
                     {
                         // A crossing at both ends cancels out, so the part contributes no
                         // crossing.
@@ -221,25 +221,25 @@ namespace LorlaRel.RENNORIX
             // A vertex that is its own predecessor starts a chain; it is an open end only if the
             // far end of the chain lies farther away than the QptP tolerance, so closed rings do
             // not count.
-            if ( vertex.Bprd == vertex )
+            if ( vertex.prevVertex == vertex )
             {
-                ul = vertex.ypry ;
+                ul = vertex.nextVertex ;
                 // Walks to the last vertex of the chain, which is its own successor.
-                for ( ; ul != ul.ypry ; ul = ul.ypry )
+                for ( ; ul != ul.nextVertex ; ul = ul.nextVertex )
                 {
                 }
-                if ( __Global.GisPoint2Point(vertex.LprP, ul.LprP) <= closure.kk.QptP )
+                if ( __Global.GisPoint2Point(vertex.position, ul.position) <= closure.kk.QptP )
                     res = false ;
                 else
                     res = true ;
             }
-            else if ( vertex.ypry == vertex )
+            else if ( vertex.nextVertex == vertex )
             {
-                ul = vertex.Bprd ;
-                for ( ; ul != ul.Bprd ; ul = ul.Bprd )
+                ul = vertex.prevVertex ;
+                for ( ; ul != ul.prevVertex ; ul = ul.prevVertex )
                 {
                 }
-                if ( __Global.GisPoint2Point(vertex.LprP, ul.LprP) <= closure.kk.QptP )
+                if ( __Global.GisPoint2Point(vertex.position, ul.position) <= closure.kk.QptP )
                     res = false ;
                 else
                     res = true ;
@@ -271,18 +271,18 @@ namespace LorlaRel.RENNORIX
                         do
                         {
                             closure.v1 = closure.vlist1.mpoB[j] ;
-                            if ( closure.v1.MprS )
+                            if ( closure.v1.isShared )
                                 if ( !IsOpenEnd( /* arguments include in closure */ ref closure, closure.v1
                                                      ) )
                                 {
                                     // Steps to the partner on the other shape; partners from the
-                                    // same owner dprH are skipped, at most three steps, so a ring
+                                    // same owner are skipped, at most three steps, so a ring
                                     // made only of one shape's vertices cannot loop forever.
-                                    closure.v2 = closure.v1.tprR;
+                                    closure.v2 = closure.v1.nextShared;
                                     steps=0;
-                                    while((object)closure.v2.dprH==(object)closure.v1.dprH)
+                                    while((object)closure.v2.owner==(object)closure.v1.owner)
                                     {
-                                        closure.v2=closure.v2.tprR;
+                                        closure.v2=closure.v2.nextShared;
                                         steps++;
                                         if(steps>2)break;
                                     }
@@ -320,18 +320,18 @@ namespace LorlaRel.RENNORIX
                 closure.vlist1 = (vertices as global::Internal.TopologyShape).wpon[i] ;
 
                 closure.v1 = closure.vlist1.mpoB[0] ;
-                if ( closure.v1.MprS )
+                if ( closure.v1.isShared )
                 {
                     // The start vertex counts only when it is an open end whose partner is not;
                     // the end vertex is tested without the open-end check on itself.
                     if ( !IsOpenEnd( /* arguments include in closure */ ref closure
                                          , closure.v1 ) )
                         continue ;
-                    closure.v2 = closure.v1.tprR;
+                    closure.v2 = closure.v1.nextShared;
                     steps=0;
-                    while((object)closure.v2.dprH==(object)closure.v1.dprH)
+                    while((object)closure.v2.owner==(object)closure.v1.owner)
                     {
-                        closure.v2=closure.v2.tprR;
+                        closure.v2=closure.v2.nextShared;
                         steps++;
                         if(steps>2)break;
                     }
@@ -345,13 +345,13 @@ namespace LorlaRel.RENNORIX
                 }
 
                 closure.v1 = closure.vlist1.mpoB[closure.vlist1.mpoB.Count-1] ;
-                if ( closure.v1.MprS )
+                if ( closure.v1.isShared )
                 {
-                    closure.v2 = closure.v1.tprR;
+                    closure.v2 = closure.v1.nextShared;
                     steps=0;
-                    while((object)closure.v2.dprH==(object)closure.v1.dprH)
+                    while((object)closure.v2.owner==(object)closure.v1.owner)
                     {
-                        closure.v2=closure.v2.tprR;
+                        closure.v2=closure.v2.nextShared;
                         steps++;
                         if(steps>2)break;
                     }
@@ -380,15 +380,15 @@ namespace LorlaRel.RENNORIX
                 closure.vlist1 = (closure.kk.HpPK as global::Internal.TopologyShape).wpon[i] ;
 
                 closure.v1 = closure.vlist1.mpoB[0] ;
-                if ( closure.v1.MprS )
+                if ( closure.v1.isShared )
                 {
                     if (!IsOpenEnd( ref closure, closure.v1) )
                         continue ;
-                    closure.v2 = closure.v1.tprR;
+                    closure.v2 = closure.v1.nextShared;
                     steps=0;
-                    while((object)closure.v2.dprH==(object)closure.v1.dprH)
+                    while((object)closure.v2.owner==(object)closure.v1.owner)
                     {
-                        closure.v2=closure.v2.tprR;
+                        closure.v2=closure.v2.nextShared;
                         steps++;
                         if(steps>2)break;
                     }
@@ -404,15 +404,15 @@ namespace LorlaRel.RENNORIX
                 }
 
                 closure.v1 = closure.vlist1.mpoB[closure.vlist1.mpoB.Count-1] ;
-                if ( closure.v1.MprS )
+                if ( closure.v1.isShared )
                 {
                     if ( !IsOpenEnd( ref closure , closure.v1)  )
                         continue ;
-                    closure.v2 = closure.v1.tprR;
+                    closure.v2 = closure.v1.nextShared;
                     steps=0;
-                    while((object)closure.v2.dprH==(object)closure.v1.dprH)
+                    while((object)closure.v2.owner==(object)closure.v1.owner)
                     {
-                        closure.v2=closure.v2.tprR;
+                        closure.v2=closure.v2.nextShared;
                         steps++;
                         if(steps>2)break;
                     }
@@ -447,11 +447,11 @@ namespace LorlaRel.RENNORIX
                                      v ) )
                     continue ;
 
-                if ( !v.MprS )
+                if ( !v.isShared )
                     closure.b1NoCrossings =  closure.b1NoCrossings+1 ;
 
                 v = vl.mpoB[vl.mpoB.Count-1] ;
-                if ( !v.MprS )
+                if ( !v.isShared )
                     closure.b1NoCrossings =  closure.b1NoCrossings+1 ;
             }
             
@@ -467,11 +467,11 @@ namespace LorlaRel.RENNORIX
                                      v))
                     continue ;
 
-                if ( !v.MprS )
+                if ( !v.isShared )
                     closure.b2NoCrossings =  closure.b2NoCrossings+1 ;
 
                 v = vl.mpoB[vl.mpoB.Count-1] ;
-                if ( !v.MprS )
+                if ( !v.isShared )
                     closure.b2NoCrossings =  closure.b2NoCrossings+1 ;
             }
         }
@@ -631,7 +631,7 @@ namespace LorlaRel.RENNORIX
 
                     // Each part whose ends are farther apart than QptP is open and adds two
                     // boundary points, e.g. three open parts give 6.
-                    if ( __Global.GisPoint2Point(v1.LprP, v2.LprP) > closure.kl.QptP )
+                    if ( __Global.GisPoint2Point(v1.position, v2.position) > closure.kl.QptP )
                         closure.bNumber =  closure.bNumber+2 ;
                     i++;
                 }while(i!=last);
@@ -655,11 +655,11 @@ namespace LorlaRel.RENNORIX
                     closure.v = closure.vlist.mpoB[0] ;
                     // The point is on the boundary when it matches exactly one end of some part;
                     // matching both ends of a closed part does not count.
-                    if ( __Global.GisPoint2Point(closure.point, closure.v.LprP) <= closure.kl.QptP )
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) <= closure.kl.QptP )
                         result = true ;
 
                     closure.v = closure.vlist.mpoB[closure.vlist.mpoB.Count-1] ;
-                    if ( __Global.GisPoint2Point(closure.point, closure.v.LprP) <= closure.kl.QptP )
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) <= closure.kl.QptP )
                     {
                         if ( result )
                             result = false ;
@@ -690,11 +690,11 @@ namespace LorlaRel.RENNORIX
                     closure.v = closure.vlist.mpoB[0] ;
                     // True only when the point lies within QptP of every end of every part; with
                     // no parts it is true.
-                    if ( __Global.GisPoint2Point(closure.point, closure.v.LprP) > closure.kl.QptP )
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) > closure.kl.QptP )
                         return false ;
 
                     closure.v = closure.vlist.mpoB[closure.vlist.mpoB.Count-1] ;
-                    if ( __Global.GisPoint2Point(closure.point, closure.v.LprP) > closure.kl.QptP )
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) > closure.kl.QptP )
                         return false ;
                     i++;
                 }while(i!=last);
@@ -873,21 +873,21 @@ namespace LorlaRel.RENNORIX
                         {
                             if ( int_num > 0 )
                             {
-                                vp = vp.ypry ;
+                                vp = vp.nextVertex ;
                             }
-                            v.AddPoint3D( vp.mprr) ;
+                            v.AddPoint3D( vp.sourcePoint3D) ;
                             i++ ;
                             // Each crossing vertex closes the current piece and also starts the
                             // next one, so neighbouring pieces share that point; i>1 stops a
                             // one-point piece.
-                            if ( vp.MprS && ( i > 1 ) )
+                            if ( vp.isShared && ( i > 1 ) )
                             {
                                 closure.resultList.Add( v ) ;
 
                                 v = (closure._shape.CreateCopy() as DRAROVEL_ShapeArc);
                                 v.Reset();
                                 v.AddPart();
-                                v.AddPoint3D( vp.mprr ) ;
+                                v.AddPoint3D( vp.sourcePoint3D ) ;
                                 i = 1 ;
                             }
                             int_num++;
@@ -986,26 +986,26 @@ namespace LorlaRel.RENNORIX
                     vp = Vpr.mpoB[0] ;
                     // Makes the new first vertex its own predecessor, which is how IsOpenEnd
                     // recognises the start of a chain.
-                    vp.Bprd = vp ;
+                    vp.prevVertex = vp ;
 
-                    if ( vp.MprS )
+                    if ( vp.isShared )
                     {
                         // A leading crossing vertex is dropped only when it is a start node paired
                         // with exactly one partner; any other crossing keeps this end of the part.
-                        if ( ( vp.OprX != global::Internal.Fpw.sNode ) || ( (object)vp.tprR.tprR != (object)vp ) )
+                        if ( ( vp.nextSegmentClass != global::Internal.Fpw.sNode ) || ( (object)vp.nextShared.nextShared != (object)vp ) )
                             break ;
                         // Unlinks the partner first so it is not left pointing at a vertex that is
                         // about to be freed.
-                        vp.tprR.MprS = false ;
-                        vp.tprR.tprR = null ;
+                        vp.nextShared.isShared = false ;
+                        vp.nextShared.nextShared = null ;
                     }
 
                     // The vertex's edge record is also in bptO and must leave that list before it
                     // is freed.
-                    l = closure.km.bptO.IndexOf( vp.pprJ) ;
-                    ol = vp.pprJ ;
+                    l = closure.km.bptO.IndexOf( vp.nextEdge) ;
+                    ol = vp.nextEdge ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                    vp.pprJ = (global::Internal.TopologyEdge)ol;
+                    vp.nextEdge = (global::Internal.TopologyEdge)ol;
 
                     closure.km.bptO.RemoveAt( l ) ;
                     ol = vp ;
@@ -1040,21 +1040,21 @@ namespace LorlaRel.RENNORIX
 
                     vp = Vpr.mpoB[tail] ;
                     // Makes the tail vertex its own successor, marking the end of the chain.
-                    vp.ypry = vp ;
+                    vp.nextVertex = vp ;
 
-                    if ( vp.MprS )
+                    if ( vp.isShared )
                     {
                         // Same rule as the head, for the end node.
-                        if ( ( vp.sprO != global::Internal.Fpw.fNode ) || ( (object)vp.tprR.tprR != (object)vp ) )
+                        if ( ( vp.prevSegmentClass != global::Internal.Fpw.fNode ) || ( (object)vp.nextShared.nextShared != (object)vp ) )
                             break ;
-                        vp.tprR.MprS = false ;
-                        vp.tprR.tprR = null ;
+                        vp.nextShared.isShared = false ;
+                        vp.nextShared.nextShared = null ;
                     }
 
-                    l = closure.km.bptO.IndexOf( vp.Tpru ) ;
-                    ol = vp.Tpru ;
+                    l = closure.km.bptO.IndexOf( vp.prevEdge ) ;
+                    ol = vp.prevEdge ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                    vp.Tpru = ( global::Internal.TopologyEdge)ol;
+                    vp.prevEdge = ( global::Internal.TopologyEdge)ol;
 
                     closure.km.bptO.RemoveAt( l ) ;
                     ol = vp ;
@@ -1095,12 +1095,12 @@ namespace LorlaRel.RENNORIX
         {
             global::Internal.TopologyVertex v ;
             bool result = false;
-            // A vertex without a tprR link belongs to no ring, so it cannot be linked to anything.
-            if ( ( vertex1.tprR == null ) || ( vertex2.tprR == null ) )
+            // A vertex without a nextShared link belongs to no ring, so it cannot be linked to anything.
+            if ( ( vertex1.nextShared == null ) || ( vertex2.nextShared == null ) )
                 return result ;
 
-            v = vertex1.tprR;
-            // Follows the tprR ring from vertex1 and stops either at vertex2 or after coming back
+            v = vertex1.nextShared;
+            // Follows the nextShared ring from vertex1 and stops either at vertex2 or after coming back
             // to vertex1, so a closed ring always ends the loop.
             for (;; )
             {
@@ -1111,7 +1111,7 @@ namespace LorlaRel.RENNORIX
                 }
                 if ( (object)v == (object)vertex1 )
                     break ;
-                v = v.tprR;
+                v = v.nextShared;
             }
             return result ;
         }
@@ -1122,14 +1122,14 @@ namespace LorlaRel.RENNORIX
         {
             // Two fresh vertices form a two-element ring and count as one new crossing in jptt;
             // joining existing rings does not change that count.
-            if ( ( vertex1.tprR == null ) && ( vertex2.tprR == null ) )
+            if ( ( vertex1.nextShared == null ) && ( vertex2.nextShared == null ) )
             {
-                vertex1.MprS = true ;
-                vertex1.tprR = vertex2 ;
-                vertex2.MprS = true ;
-                vertex2.tprR = vertex1 ;
+                vertex1.isShared = true ;
+                vertex1.nextShared = vertex2 ;
+                vertex2.isShared = true ;
+                vertex2.nextShared = vertex1 ;
                 closure.km.jptt = closure.km.jptt+1 ;
-            } else if ( ( vertex1.tprR != null ) && ( (object)vertex1.tprR == (object)vertex2 )
+            } else if ( ( vertex1.nextShared != null ) && ( (object)vertex1.nextShared == (object)vertex2 )
                     )
             {
                 return ;
@@ -1142,18 +1142,18 @@ namespace LorlaRel.RENNORIX
                 global::Internal.TopologyVertex v2;
                 // Only one side is linked yet; the unlinked vertex is flagged as a crossing and
                 // spliced into the other's ring.
-                if ( vertex1.tprR == null )
+                if ( vertex1.nextShared == null )
                 {
                     vsi_head = vertex1;
-                    vsi_head.MprS = true ;
-                    vertex1.tprR = vertex2;
+                    vsi_head.isShared = true ;
+                    vertex1.nextShared = vertex2;
                     v1 = vertex2;
                     v2 = vertex2;
-                } else if (vertex2.tprR == null )
+                } else if (vertex2.nextShared == null )
                 {
                     vsi_head = vertex2;
-                    vsi_head.MprS = true ;
-                    vertex2.tprR = vertex1;
+                    vsi_head.isShared = true ;
+                    vertex2.nextShared = vertex1;
                     v1 = vertex1;
                     v2 = vertex1;
                 } else {
@@ -1164,8 +1164,8 @@ namespace LorlaRel.RENNORIX
 
                     // Both vertices already sit in rings: vertex1's old successor becomes the head
                     // that the merged ring must lead back to.
-                    vsi_head = vertex1.tprR;
-                    vertex1.tprR = vertex2;
+                    vsi_head = vertex1.nextShared;
+                    vertex1.nextShared = vertex2;
                     v1 = vertex2;
                     v2 = vertex2;
                 }
@@ -1174,15 +1174,15 @@ namespace LorlaRel.RENNORIX
                 // Walks the existing ring from v1 until it reaches the node whose successor is v2,
                 // so that node can be pointed at vsi_head and the two rings become one; stops
                 // after one full turn if v2 is never reached.
-                while ( (object)v1.tprR != (object)v2 )
+                while ( (object)v1.nextShared != (object)v2 )
                 {
-                    v1 = v1.tprR;
+                    v1 = v1.nextShared;
                     if ( (object)v_temp == (object)v1 )
                         break ;
                 }
                 // Closing the ring here keeps every crossing vertex reachable from its partners
-                // through tprR; skipping it would leave a dangling chain.
-                v1.tprR = vsi_head;
+                // through nextShared; skipping it would leave a dangling chain.
+                v1.nextShared = vsi_head;
             }
         }
 

@@ -12,7 +12,7 @@ namespace LorlaRel.RENNORIX
 		#pragma warning disable 1591
 
 		/// <summary>
-		/// Returns true when _b lies on the circular tprR ring that starts after _a. The walk stops
+		/// Returns true when _b lies on the circular nextShared ring that starts after _a. The walk stops
 		/// on reaching _b or on coming back to _a, so it ends only if _a is on its own ring. It
 		/// returns false when either vertex is unlinked.
 		/// </summary>
@@ -20,10 +20,10 @@ namespace LorlaRel.RENNORIX
 			global::Internal.TopologyVertex ptrCurr ;
 			bool result = false ;
 
-			if ( _a.tprR == null || _b.tprR == null )
+			if ( _a.nextShared == null || _b.nextShared == null )
 				return result ;
 
-			ptrCurr = _a.tprR ;
+			ptrCurr = _a.nextShared ;
 			while ( true ) {
 				if ( ptrCurr == _b ) {
 					result = true ;
@@ -32,59 +32,59 @@ namespace LorlaRel.RENNORIX
 				if ( ptrCurr == _a ) {
 					break ;
 				}
-				ptrCurr = ptrCurr.tprR ;
+				ptrCurr = ptrCurr.nextShared ;
 			}
 			return result ;
 		}
 
 		/// <summary>
-		/// Removes _a from its tprR ring by pointing its predecessor at _a's successor. When the
-		/// ring holds only _a and one other vertex, both are unlinked and their MprS flags cleared.
-		/// In the longer case _a keeps its own tprR and MprS.
+		/// Removes _a from its nextShared ring by pointing its predecessor at _a's successor. When the
+		/// ring holds only _a and one other vertex, both are unlinked and their isShared flags cleared.
+		/// In the longer case _a keeps its own nextShared and isShared.
 		/// </summary>
 		internal void CpRs( global::Internal.TopologyVertex _a ) {
-			if ( _a.tprR == null )
+			if ( _a.nextShared == null )
 				return ;
 
 			// A two-member ring has no third vertex left to link, so both members become
 			// stand-alone.
-			if ( _a.tprR.tprR == _a ) {
-				_a.tprR.tprR   = null  ;
-				_a.tprR.MprS = false ;
-				_a.tprR        = null  ;
-				_a.MprS      = false ;
+			if ( _a.nextShared.nextShared == _a ) {
+				_a.nextShared.nextShared   = null  ;
+				_a.nextShared.isShared = false ;
+				_a.nextShared        = null  ;
+				_a.isShared      = false ;
 			} else {
-				global::Internal.TopologyVertex ptrCurr = _a.tprR.tprR ;
+				global::Internal.TopologyVertex ptrCurr = _a.nextShared.nextShared ;
 				while ( true ) {
-					if ( ptrCurr.tprR == _a ) {
-						ptrCurr.tprR = _a.tprR ;
+					if ( ptrCurr.nextShared == _a ) {
+						ptrCurr.nextShared = _a.nextShared ;
 						break ;
 					}
 
 					if ( ptrCurr == _a )
 						break ;
-					ptrCurr = ptrCurr.tprR ;
+					ptrCurr = ptrCurr.nextShared ;
 				}
 			}
 		}
 
 		/// <summary>
-		/// Joins the tprR rings of _a and _b so that both end up on one ring. Each vertex joined
-		/// this way gets MprS set, and jptt counts rings that were newly created from two free
+		/// Joins the nextShared rings of _a and _b so that both end up on one ring. Each vertex joined
+		/// this way gets isShared set, and jptt counts rings that were newly created from two free
 		/// vertices.
 		/// </summary>
 		internal void WpRg( global::Internal.TopologyVertex _a, global::Internal.TopologyVertex _b ) {
-			if ( _a.tprR == null && _b.tprR == null ) {
-				_a.MprS = true;
-				_a.tprR = _b;
-				_b.MprS = true;
-				_b.tprR = _a;
+			if ( _a.nextShared == null && _b.nextShared == null ) {
+				_a.isShared = true;
+				_a.nextShared = _b;
+				_b.isShared = true;
+				_b.nextShared = _a;
 				jptt++ ;
 				return ;
 			}
 
 			// The two vertices are already adjacent, so no change is needed.
-			if ( ( _a.tprR != null ) && ( _a.tprR == _b ) )
+			if ( ( _a.nextShared != null ) && ( _a.nextShared == _b ) )
 				return ;
 
 
@@ -94,18 +94,18 @@ namespace LorlaRel.RENNORIX
 
 			// Only _a is free. It is inserted after _b, and the member that used to point at _b is
 			// redirected to _a.
-			if ( _a.tprR == null ) {
+			if ( _a.nextShared == null ) {
 				ptrSplit = _a;
-				ptrSplit.MprS = true;
-				_a.tprR = _b;
+				ptrSplit.isShared = true;
+				_a.nextShared = _b;
 				// define a splitting sub-circuit 
 				ptrChain = _b;
 				ptrSplit2 = _b;
 			}
-			else if ( _b.tprR == null ) {
+			else if ( _b.nextShared == null ) {
 				ptrSplit = _b;
-				ptrSplit.MprS = true;
-				_b.tprR = _a;
+				ptrSplit.isShared = true;
+				_b.nextShared = _a;
 				// define a splitting sub-circuit
 				ptrChain = _a;
 				ptrSplit2 = _a;
@@ -117,8 +117,8 @@ namespace LorlaRel.RENNORIX
 					return ;
 				// This splices two separate rings by swapping successors. _a is pointed at _b, and
 				// _b's predecessor is later pointed at _a's old successor.
-				ptrSplit = _a.tprR;
-				_a.tprR   = _b;
+				ptrSplit = _a.nextShared;
+				_a.nextShared   = _b;
 
 				// define a splitting sub-circuit
 				ptrChain = _b ;
@@ -129,14 +129,14 @@ namespace LorlaRel.RENNORIX
 			// not closed through it.
 			global::Internal.TopologyVertex ptrLock = ptrChain ;
 			// search for the last vertex in a ptrChain ring
-			while ( ptrChain.tprR != ptrSplit2 ) {
-				ptrChain = ptrChain.tprR ;
+			while ( ptrChain.nextShared != ptrSplit2 ) {
+				ptrChain = ptrChain.nextShared ;
 				if ( ptrLock == ptrChain )
 					break ;	// troubles
 			}
 			OptJ = epPQ ;
 			// This closes the merged ring.
-			ptrChain.tprR = ptrSplit ;
+			ptrChain.nextShared = ptrSplit ;
 		}
 
 		/// <summary>
@@ -147,10 +147,10 @@ namespace LorlaRel.RENNORIX
 			global::Internal.TopologyVertex ptrCurr;
 			bool result = false ;
 
-			if( _a.tprR == null || _b.tprR == null )
+			if( _a.nextShared == null || _b.nextShared == null )
 				return result ;
 
-			ptrCurr = _a.tprR ;
+			ptrCurr = _a.nextShared ;
 
 			while ( true ) {
 			if ( ptrCurr == _b ) {
@@ -160,26 +160,26 @@ namespace LorlaRel.RENNORIX
 			if ( ptrCurr == _a ) {
 				break ;
 			}
-			ptrCurr = ptrCurr.tprR ;
+			ptrCurr = ptrCurr.nextShared ;
 			}
 			return result ;
 		}
 
 		/// <summary>
 		/// Looks for a vertex from the other context, linked at this intersection, whose outgoing
-		/// edge is marked as a shared polygon segment. That vertex's ypry must sit on the same
-		/// intersection ring as _vertex.ypry, which means both outgoing edges end at the same
+		/// edge is marked as a shared polygon segment. That vertex's nextVertex must sit on the same
+		/// intersection ring as _vertex.nextVertex, which means both outgoing edges end at the same
 		/// crossing. Returns null if there is none.
 		/// </summary>
 		internal global::Internal.TopologyVertex FpR0( global::Internal.TopologyVertex _vertex ) {
 			global::Internal.TopologyVertex ptrCheck;
 			global::Internal.TopologyVertex result = null ;
 
-			for ( ptrCheck = _vertex.tprR ; ptrCheck != _vertex ; ptrCheck = ptrCheck.tprR ) {
-				if ( ptrCheck.dprH != _vertex.dprH
-				     && ptrCheck.pprJ != null
-				     && ptrCheck.OprX == global::Internal.Fpw.Polygon
-				     && mpRU( ptrCheck.ypry, _vertex.ypry )
+			for ( ptrCheck = _vertex.nextShared ; ptrCheck != _vertex ; ptrCheck = ptrCheck.nextShared ) {
+				if ( ptrCheck.owner != _vertex.owner
+				     && ptrCheck.nextEdge != null
+				     && ptrCheck.nextSegmentClass == global::Internal.Fpw.Polygon
+				     && mpRU( ptrCheck.nextVertex, _vertex.nextVertex )
 				) {
 					result = ptrCheck ;
 					return result ;
@@ -191,17 +191,17 @@ namespace LorlaRel.RENNORIX
 
 		/// <summary>
 		/// This is the arc counterpart of FpR0. The other vertex's incoming edge must come from the
-		/// crossing that _vertex.ypry lies on.
+		/// crossing that _vertex.nextVertex lies on.
 		/// </summary>
 		internal global::Internal.TopologyVertex ipR3( global::Internal.TopologyVertex _vertex ) {
 			global::Internal.TopologyVertex ptrCheck;
 			global::Internal.TopologyVertex result = null ;
 
-			for ( ptrCheck = _vertex.tprR ; ptrCheck != _vertex ; ptrCheck = ptrCheck.tprR ) {
-				if ( ptrCheck.dprH != _vertex.dprH
-				     && ptrCheck.Tpru != null
-				     && ptrCheck.sprO == global::Internal.Fpw.Arc
-				     && mpRU( ptrCheck.Bprd, _vertex.ypry )
+			for ( ptrCheck = _vertex.nextShared ; ptrCheck != _vertex ; ptrCheck = ptrCheck.nextShared ) {
+				if ( ptrCheck.owner != _vertex.owner
+				     && ptrCheck.prevEdge != null
+				     && ptrCheck.prevSegmentClass == global::Internal.Fpw.Arc
+				     && mpRU( ptrCheck.prevVertex, _vertex.nextVertex )
 				) {
 					result = ptrCheck ;
 					return result ;
@@ -269,36 +269,36 @@ namespace LorlaRel.RENNORIX
 				vert = vlst[ 0 ] ;
 
 				for ( int ptrVert = 0 ; ptrVert < vlst.Count ; ptrVert++ ) { //for all vert
-					// The walk follows ypry links instead of list order. A vertex that links to
+					// The walk follows nextVertex links instead of list order. A vertex that links to
 					// itself is the end of an open chain.
 					if ( ptrVert > 0 ) {
-						if ( vert == vert.ypry )
+						if ( vert == vert.nextVertex )
 							break ;
-						vert = vert.ypry ;
+						vert = vert.nextVertex ;
 					}
 
 
-					extv = vert.tprR ;
+					extv = vert.nextShared ;
 					if ( extv == null )
 						continue ;
 
-					if ( vert.Bprd.tprR == extv.Bprd ) { // A.Bprd = B.Bprd
-						// A self-linked Bprd marks the start of a chain, where no previous segment
+					if ( vert.prevVertex.nextShared == extv.prevVertex ) { // A.prevVertex = B.prevVertex
+						// A self-linked prevVertex marks the start of a chain, where no previous segment
 						// exists.
-						if ( vert.Bprd != vert &&
-						     extv.Bprd != extv  ) {
-							vert.sprO = global::Internal.Fpw.Polygon ;
-							vert.Bprd.OprX = global::Internal.Fpw.Polygon ;
-							extv.sprO = global::Internal.Fpw.Polygon ;
-							extv.Bprd.OprX = global::Internal.Fpw.Polygon ;
+						if ( vert.prevVertex != vert &&
+						     extv.prevVertex != extv  ) {
+							vert.prevSegmentClass = global::Internal.Fpw.Polygon ;
+							vert.prevVertex.nextSegmentClass = global::Internal.Fpw.Polygon ;
+							extv.prevSegmentClass = global::Internal.Fpw.Polygon ;
+							extv.prevVertex.nextSegmentClass = global::Internal.Fpw.Polygon ;
 						}
-					} else  if ( vert.Bprd.tprR == extv.ypry ) { // A->Bp = B->Ac
-						if ( vert.Bprd != vert &&
-						     extv.ypry != extv  ) {
-							vert.sprO = global::Internal.Fpw.Arc ;
-							vert.Bprd.OprX = global::Internal.Fpw.Arc ;
-							extv.OprX = global::Internal.Fpw.Arc ;
-							extv.ypry.OprX = global::Internal.Fpw.Arc ;
+					} else  if ( vert.prevVertex.nextShared == extv.nextVertex ) { // A->Bp = B->Ac
+						if ( vert.prevVertex != vert &&
+						     extv.nextVertex != extv  ) {
+							vert.prevSegmentClass = global::Internal.Fpw.Arc ;
+							vert.prevVertex.nextSegmentClass = global::Internal.Fpw.Arc ;
+							extv.nextSegmentClass = global::Internal.Fpw.Arc ;
+							extv.nextVertex.nextSegmentClass = global::Internal.Fpw.Arc ;
 						}
 					}
 				} //for all vert
@@ -329,26 +329,26 @@ namespace LorlaRel.RENNORIX
 				for ( int ptrVert = 0 ; ptrVert < _params.k_list.Count - 1 ; ptrVert++ ) { //for all vert
 					_params.vertex = (global::Internal.TopologyVertex)_params.k_list[ ptrVert ] ;
 
-					if ( _params.vertex.tprR == null )
+					if ( _params.vertex.nextShared == null )
 						continue ;
 
 					// A segment shared in the same direction is checked first. If one is found,
 					// the opposite-direction check is not made.
-					extv = _params.vertex.sprc() ;
+					extv = _params.vertex.SharedSameDirection() ;
 					if ( extv != null ) {
-						_params.vertex.OprX = global::Internal.Fpw.Polygon;
-						extv.OprX = global::Internal.Fpw.Polygon ;
-						_params.vertex.ypry.sprO = global::Internal.Fpw.Polygon;
-						extv.ypry.sprO = global::Internal.Fpw.Polygon;
+						_params.vertex.nextSegmentClass = global::Internal.Fpw.Polygon;
+						extv.nextSegmentClass = global::Internal.Fpw.Polygon ;
+						_params.vertex.nextVertex.prevSegmentClass = global::Internal.Fpw.Polygon;
+						extv.nextVertex.prevSegmentClass = global::Internal.Fpw.Polygon;
 						continue ;
 					}
 
-					extv = _params.vertex.xpr1() ;
+					extv = _params.vertex.SharedOppositeDirection() ;
 					if ( extv != null ) {
-						_params.vertex.OprX = global::Internal.Fpw.Arc ;
-						extv.sprO = global::Internal.Fpw.Arc;
-						_params.vertex.ypry.sprO = global::Internal.Fpw.Arc;
-						extv.Bprd.OprX = global::Internal.Fpw.Arc;
+						_params.vertex.nextSegmentClass = global::Internal.Fpw.Arc ;
+						extv.prevSegmentClass = global::Internal.Fpw.Arc;
+						_params.vertex.nextVertex.prevSegmentClass = global::Internal.Fpw.Arc;
+						extv.prevVertex.nextSegmentClass = global::Internal.Fpw.Arc;
 					}
 				} //for all vert
 			} //for all rings
@@ -356,7 +356,7 @@ namespace LorlaRel.RENNORIX
 
 		/// <summary>
 		/// Creates one TopologyEdge edge per segment from vertA to vertB and attaches it as vertA's outgoing
-		/// (pprJ) and vertB's incoming (Tpru) edge. Shared segments get their edge paired, through
+		/// (nextEdge) and vertB's incoming (prevEdge) edge. Shared segments get their edge paired, through
 		/// gprV, with the matching edge of the other geometry, so that marking one edge as
 		/// processed also marks its twin.
 		/// </summary>
@@ -369,12 +369,12 @@ namespace LorlaRel.RENNORIX
 
 				_ctx.Ipop( ptrPart );
 				vertA = _ctx.Aptz().mpoB[ 0 ] ;
-				vertB = vertA.ypry ;
+				vertB = vertA.nextVertex ;
 
 				for ( ptrVert = 0 ; ptrVert < _ctx.Aptz().mpoB.Count ; ptrVert++ ) {
 					if ( ptrVert > 0 ) {
 						vertA = vertB ;
-						vertB = vertA.ypry ;
+						vertB = vertA.nextVertex ;
 
 						// The end of an open chain has been reached, so no further segment
 						// follows.
@@ -385,18 +385,18 @@ namespace LorlaRel.RENNORIX
 					edge = new global::Internal.TopologyEdge() ;
 					edge.Spr5 = vertA;
 					edge.Fprp = vertB;
-					vertA.pprJ = edge;
-					vertB.Tpru = edge;
-					if ( vertA.OprX != global::Internal.Fpw.None ) {
-						edge.gprq = vertA.OprX;
+					vertA.nextEdge = edge;
+					vertB.prevEdge = edge;
+					if ( vertA.nextSegmentClass != global::Internal.Fpw.None ) {
+						edge.gprq = vertA.nextSegmentClass;
 
-						if ( vertA.OprX == global::Internal.Fpw.Polygon ) {
+						if ( vertA.nextSegmentClass == global::Internal.Fpw.Polygon ) {
 							// The dual edge exists only if the other geometry's edges are already
 							// built. When this ring is processed first, the pairing is made later
 							// from the other side.
-							dual = vertA.sprc() == null ? null : vertA.sprc().pprJ ;
-						} else if ( vertA.OprX == global::Internal.Fpw.Arc ) {
-							dual = vertA.xpr1() == null ? null: vertA.xpr1().Tpru ;
+							dual = vertA.SharedSameDirection() == null ? null : vertA.SharedSameDirection().nextEdge ;
+						} else if ( vertA.nextSegmentClass == global::Internal.Fpw.Arc ) {
+							dual = vertA.SharedOppositeDirection() == null ? null: vertA.SharedOppositeDirection().prevEdge ;
 						} else dual = null ;
 
 						if ( dual != null ) {
@@ -417,12 +417,12 @@ namespace LorlaRel.RENNORIX
 		internal static global::Internal.TopologyVertex bpRK( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, global::Internal.TopologyShape _ctx ) {
 			global::Internal.TopologyVertex vertA = _vert;
 
-			while ( vertA != vertA.ypry ) {
-				if ( vertA.pprJ.RprN )
+			while ( vertA != vertA.nextVertex ) {
+				if ( vertA.nextEdge.RprN )
 					break ;
 
-				vertA = vertA.ypry ;
-				if ( vertA.MprS && ( vertA.tprR.dprH == _ctx  ) )
+				vertA = vertA.nextVertex ;
+				if ( vertA.isShared && ( vertA.nextShared.owner == _ctx  ) )
 					break ; // intersection found
 			}
 
@@ -431,17 +431,17 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// This is the backward counterpart of bpRK, following Bprd and incoming edges.
+		/// This is the backward counterpart of bpRK, following prevVertex and incoming edges.
 		/// </summary>
 		internal static global::Internal.TopologyVertex PpRz( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, global::Internal.TopologyShape _ctx ) {
 			global::Internal.TopologyVertex vertB = _vert ;
 
-			while ( vertB != vertB.Bprd ) {
-				if ( vertB.Tpru.RprN )
+			while ( vertB != vertB.prevVertex ) {
+				if ( vertB.prevEdge.RprN )
 					break ;
 
-				vertB = vertB.Bprd ;
-				if ( vertB.MprS && ( vertB.tprR.dprH == _ctx ) )
+				vertB = vertB.prevVertex ;
+				if ( vertB.isShared && ( vertB.nextShared.owner == _ctx ) )
 					break ; // intersection found
 			}
 			global::Internal.TopologyVertex result = vertB ;
@@ -450,15 +450,15 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// Traces one route into _part, starting at _vert. In RE mode it walks backward along Bprd,
-		/// and in Om mode forward along ypry. At intersection vertices it hands off, through VpP5,
+		/// Traces one route into _part, starting at _vert. In RE mode it walks backward along prevVertex,
+		/// and in Om mode forward along nextVertex. At intersection vertices it hands off, through VpP5,
 		/// to any unprocessed edge of the linked vertex. Every edge crossed is marked processed
 		/// together with its gprV twin, which stops a shared segment from being traced twice.
 		/// </summary>
 		internal static void cpPb( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, global::Internal.zdJ _mode, global::Internal.TopologyPart _part ) {
 			global::Internal.zdJ  mode = _mode;
 			global::Internal.TopologyVertex vert = _vert ;
-			global::Internal.TopologyShape ctx = vert.dprH ;
+			global::Internal.TopologyShape ctx = vert.owner ;
 
 			bool R = false ;
 
@@ -469,18 +469,18 @@ namespace LorlaRel.RENNORIX
 					/* I can define which route to follow, but I should follow the first route */
 					while ( true ) {
 						newPoint = new global::Internal.TopologyVertex();
-						newPoint.iprt = vert.iprt;
-						newPoint.mprr = vert.mprr;
+						newPoint.sourcePoint = vert.sourcePoint;
+						newPoint.sourcePoint3D = vert.sourcePoint3D;
 						_part.mpoB.Add( newPoint );
 
-						if ( vert.Bprd == vert )
+						if ( vert.prevVertex == vert )
 							break ;
 						// Switching to another route is allowed only at an intersection vertex.
 						// That vertex must belong to another context, belong to the ypPz context,
 						// or have an incoming edge already processed.
-						if( ( (vert.dprH != ctx) || ( (object)vert.dprH == _params.kh.ypPz ) ||
-						      vert.Tpru.RprN ) && vert.MprS ) {
-							R = VpP5( ref _params, vert.tprR, ref mode ) ;
+						if( ( (vert.owner != ctx) || ( (object)vert.owner == _params.kh.ypPz ) ||
+						      vert.prevEdge.RprN ) && vert.isShared ) {
+							R = VpP5( ref _params, vert.nextShared, ref mode ) ;
 							if ( R )
 								break ;
 							else return ; //terminated
@@ -488,25 +488,25 @@ namespace LorlaRel.RENNORIX
 						}
 
 						//mark edge as processed
-						vert.Tpru.RprN = true;
-						if ( vert.Tpru.gprV != null )
-							vert.Tpru.gprV.RprN = true;
+						vert.prevEdge.RprN = true;
+						if ( vert.prevEdge.gprV != null )
+							vert.prevEdge.gprV.RprN = true;
 
-						vert = vert.Bprd ;
+						vert = vert.prevVertex ;
 					}
 				} else if ( mode == global::Internal.zdJ.Om ) {
 					/* I can define which route to follow, but I should follow the first route */
 					while ( true ) {
 						newPoint = new global::Internal.TopologyVertex();
-						newPoint.iprt = vert.iprt;
-						newPoint.mprr = vert.mprr;
+						newPoint.sourcePoint = vert.sourcePoint;
+						newPoint.sourcePoint3D = vert.sourcePoint3D;
 						_part.mpoB.Add( newPoint );
-						if ( vert.ypry == vert )
+						if ( vert.nextVertex == vert )
 							break ;
 
-						if ( ( (vert.dprH != ctx) || ( (object)vert.dprH == _params.kh.ypPz ) ||
-						       vert.pprJ.RprN ) && vert.MprS ) {
-							R = VpP5( ref _params, vert.tprR, ref mode ) ;
+						if ( ( (vert.owner != ctx) || ( (object)vert.owner == _params.kh.ypPz ) ||
+						       vert.nextEdge.RprN ) && vert.isShared ) {
+							R = VpP5( ref _params, vert.nextShared, ref mode ) ;
 							if ( R )
 								break ;
 							else {
@@ -518,65 +518,65 @@ namespace LorlaRel.RENNORIX
 						}
 
 						//mark edge as processed
-						vert.pprJ.RprN = true;
-						if ( vert.pprJ.gprV != null )
-							vert.pprJ.gprV.RprN = true;
+						vert.nextEdge.RprN = true;
+						if ( vert.nextEdge.gprV != null )
+							vert.nextEdge.gprV.RprN = true;
 
-						vert = vert.ypry ;
+						vert = vert.nextVertex ;
 					}
 				}
 
 				// A chain end that is not an intersection finishes the route.
-				if ( !vert.MprS )
+				if ( !vert.isShared )
 					return ;
 
 				// for intersecting points ( start from the dwelled point )
 
-				vert = vert.tprR ;
+				vert = vert.nextShared ;
 				// VpP5 already picked the mode at the linked vertex, so the first edge in that
 				// direction is consumed here before the inner loop starts again.
 				if ( R ) {
 					if ( mode == global::Internal.zdJ.Om ) {
-						vert.pprJ.RprN = true;
-						if ( vert.pprJ.gprV != null )
-							vert.pprJ.gprV.RprN = true;
-						vert = vert.ypry ;
+						vert.nextEdge.RprN = true;
+						if ( vert.nextEdge.gprV != null )
+							vert.nextEdge.gprV.RprN = true;
+						vert = vert.nextVertex ;
 					} else {
-						vert.Tpru.RprN = true;
-						if ( vert.Tpru.gprV != null )
-							vert.Tpru.gprV.RprN = true;
-						vert = vert.Bprd ;
+						vert.prevEdge.RprN = true;
+						if ( vert.prevEdge.gprV != null )
+							vert.prevEdge.gprV.RprN = true;
+						vert = vert.prevVertex ;
 					}
 					R = false ;
-				} else if ( vert == vert.Bprd ) {
+				} else if ( vert == vert.prevVertex ) {
 					mode = global::Internal.zdJ.Om ;
-					if ( vert.pprJ.RprN )
+					if ( vert.nextEdge.RprN )
 						break ;
-					vert.pprJ.RprN = true;
-					if ( vert.pprJ.gprV != null )
-						vert.pprJ.gprV.RprN = true;
-					vert = vert.ypry;
-				} else if ( vert == vert.ypry ) {
+					vert.nextEdge.RprN = true;
+					if ( vert.nextEdge.gprV != null )
+						vert.nextEdge.gprV.RprN = true;
+					vert = vert.nextVertex;
+				} else if ( vert == vert.nextVertex ) {
 					mode = global::Internal.zdJ.RE ;
-					if ( vert.Tpru.RprN )
+					if ( vert.prevEdge.RprN )
 						break ;
-					vert.Tpru.RprN = true;
-					if ( vert.Tpru.gprV != null )
-						vert.Tpru.gprV.RprN = true;
-					vert = vert.Bprd ;
+					vert.prevEdge.RprN = true;
+					if ( vert.prevEdge.gprV != null )
+						vert.prevEdge.gprV.RprN = true;
+					vert = vert.prevVertex ;
 				} else if ( !VpP5( ref _params, vert, ref mode ) )
 					break ;
 				else {
 					if ( mode == global::Internal.zdJ.Om ) {
-						vert.pprJ.RprN = true;
-						if ( vert.pprJ.gprV != null )
-							vert.pprJ.gprV.RprN = true;
-						vert = vert.ypry;
+						vert.nextEdge.RprN = true;
+						if ( vert.nextEdge.gprV != null )
+							vert.nextEdge.gprV.RprN = true;
+						vert = vert.nextVertex;
 					} else {
-						vert.Tpru.RprN = true;
-						if ( vert.Tpru.gprV != null )
-							vert.Tpru.gprV.RprN = true;
-						vert = vert.Bprd;
+						vert.prevEdge.RprN = true;
+						if ( vert.prevEdge.gprV != null )
+							vert.prevEdge.gprV.RprN = true;
+						vert = vert.prevVertex;
 					}
 				} //find intersection with stop edge
 			} //for every vertex
@@ -589,13 +589,13 @@ namespace LorlaRel.RENNORIX
 		internal static bool VpP5( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, ref global::Internal.zdJ _mode ) {
 			bool R ;
 
-			if ( _vert.pprJ != null && !_vert.pprJ.RprN ) {
+			if ( _vert.nextEdge != null && !_vert.nextEdge.RprN ) {
 				_mode = global::Internal.zdJ.Om ;
 				R = true;
 				return R;
 			}
 
-			if ( _vert.Tpru != null && !_vert.Tpru.RprN ) {
+			if ( _vert.prevEdge != null && !_vert.prevEdge.RprN ) {
 				_mode = global::Internal.zdJ.RE ;
 				R = true;
 				return R;
@@ -614,14 +614,14 @@ namespace LorlaRel.RENNORIX
 			if ( _params.add_part )
 				_params.res.AddPart() ;
 
-			_params.res.AddPoint3D( _params.vertex.Dpro ) ;
+			_params.res.AddPoint3D( _params.vertex.position3D ) ;
 			_params.add_part = false ;
 		}
 
 		internal static void CpPV( ref rpG _params ) {
 			if ( _params.add_part )
 				_params.res.AddPart() ;
-			_params.res.AddPoint3D( _params.vertex.Dpro ) ;
+			_params.res.AddPoint3D( _params.vertex.position3D ) ;
 			_params.add_part = false ;
 		}
 
@@ -867,7 +867,7 @@ namespace LorlaRel.RENNORIX
 					return obj as DRAROVEL_PointList ;
 				}
 
-				// Links the two contexts at their intersections. Afterward every vertex with MprS
+				// Links the two contexts at their intersections. Afterward every vertex with isShared
 				// set is a crossing point.
 				qpRJ() ;
 
@@ -876,17 +876,17 @@ namespace LorlaRel.RENNORIX
 				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
 					ctx.Ipop( ptrPart ) ;
 					global::Internal.TopologyVertex vertA = ctx.Aptz().mpoB[ 0 ] ;
-					global::Internal.TopologyVertex vertB = vertA.ypry ;
+					global::Internal.TopologyVertex vertB = vertA.nextVertex ;
 					int count = ctx.Aptz().mpoB.Count ;
 
 					for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ ) { //for all vert
 						if ( ptrVert > 0 ) {
 							vertA = vertB ;
-							vertB = vertA.ypry ;
+							vertB = vertA.nextVertex ;
 						}
 
-						if ( vertA.MprS ) {
-							result.Add( vertA.LprP ) ;
+						if ( vertA.isShared ) {
+							result.Add( vertA.position ) ;
 							zpPm( vertA ) ;
 						}
 					}
@@ -1011,17 +1011,17 @@ namespace LorlaRel.RENNORIX
 				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
 					ctx.Ipop( ptrPart ) ;
 					global::Internal.TopologyVertex vertA = ctx.Aptz().mpoB[ 0 ] ;
-					global::Internal.TopologyVertex vertB = vertA.ypry ;
+					global::Internal.TopologyVertex vertB = vertA.nextVertex ;
 					int count = ctx.Aptz().mpoB.Count ;
 
 					for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ ) { //for all vert
 						if ( ptrVert > 0 ) {
 							vertA = vertB ;
-							vertB = vertA.ypry ;
+							vertB = vertA.nextVertex ;
 						}
 
-						if ( vertA.MprS ) {
-							result.Add( vertA.Dpro ) ;
+						if ( vertA.isShared ) {
+							result.Add( vertA.position3D ) ;
 							bpPB( vertA ) ;
 						}
 					}

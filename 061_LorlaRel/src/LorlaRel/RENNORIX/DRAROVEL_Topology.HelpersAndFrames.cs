@@ -345,12 +345,12 @@ namespace LorlaRel.RENNORIX
     }
 
     /// <summary>
-    /// Clears MprS along the tprR chain starting at start. The walk stops at the first vertex whose
+    /// Clears isShared along the nextShared chain starting at start. The walk stops at the first vertex whose
     /// flag is already false, so only an unbroken run of set flags is cleared.
     /// </summary>
     internal static void zpPm(global::Internal.TopologyVertex start) {
-      for (global::Internal.TopologyVertex vertex = start; vertex.MprS; vertex = vertex.tprR) {
-        vertex.MprS = false;
+      for (global::Internal.TopologyVertex vertex = start; vertex.isShared; vertex = vertex.nextShared) {
+        vertex.isShared = false;
       }
     }
 
@@ -408,8 +408,8 @@ namespace LorlaRel.RENNORIX
     }
 
     internal static void bpPB(global::Internal.TopologyVertex start) {
-      for (global::Internal.TopologyVertex vertex = start; vertex.MprS; vertex = vertex.tprR) {
-        vertex.MprS = false;
+      for (global::Internal.TopologyVertex vertex = start; vertex.isShared; vertex = vertex.nextShared) {
+        vertex.isShared = false;
       }
     }
 

@@ -320,7 +320,7 @@ namespace LorlaRel.RENNORIX {
                 // Only the first entry of each group is compared, so a node joins a group by its
                 // distance to that entry, not to the nearest member. The first group within the
                 // snap distance wins.
-                if (__Global.GisPoint2Point(groupNode.LprP, (node as global::Internal.TopologyVertex).LprP) < QptP) {
+                if (__Global.GisPoint2Point(groupNode.position, (node as global::Internal.TopologyVertex).position) < QptP) {
                   result = group;
                   break;
                 }

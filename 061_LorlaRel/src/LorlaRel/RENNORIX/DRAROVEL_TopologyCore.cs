@@ -97,7 +97,7 @@ namespace LorlaRel.RENNORIX
 						break;
 					ptr = pos;
 					itri = itr.mpoB[ptr];
-					itrr = itri.ypry;
+					itrr = itri.nextVertex;
 					// nnext wraps to 0 for the last vertex, so the closing segment from the last
 					// node back to the first is tested too.
 					nprev = itr.mpoB.Count - 1;
@@ -109,11 +109,11 @@ namespace LorlaRel.RENNORIX
 						else
 							nnext = 0;
 						// On the first pass itri/itrr were set before the loop; after that, step
-						// along the ypry links instead of indexing mpoB again.
+						// along the nextVertex links instead of indexing mpoB again.
 						if (i1 > ptr)
 						{
 							itri = itrr;
-							itrr = itri.ypry;
+							itrr = itri.nextVertex;
 						}
 
 						if (itr.Kpoi[i1].YMin > ((global::Internal.TopologyShape)ypPz).Extent.YMax)
@@ -127,16 +127,16 @@ namespace LorlaRel.RENNORIX
 
 						// rc is the segment's bounding box grown by FptR; each side is tested as
 						// soon as it is computed so that a reject costs as little as possible.
-						rc.YMin = LorlaRel.RTL.__Global.Min(itri.LprP.Y, itrr.LprP.Y) - FptR;
+						rc.YMin = LorlaRel.RTL.__Global.Min(itri.position.Y, itrr.position.Y) - FptR;
 						if (((global::Internal.TopologyShape)ypPz).Extent.YMax < rc.YMin)
 							continue;
-						rc.YMax = LorlaRel.RTL.__Global.Max(itri.LprP.Y, itrr.LprP.Y) + FptR;
+						rc.YMax = LorlaRel.RTL.__Global.Max(itri.position.Y, itrr.position.Y) + FptR;
 						if (((global::Internal.TopologyShape)ypPz).Extent.YMin > rc.YMax)
 							continue;
-						rc.XMin = LorlaRel.RTL.__Global.Min(itri.LprP.X, itrr.LprP.X) - FptR;
+						rc.XMin = LorlaRel.RTL.__Global.Min(itri.position.X, itrr.position.X) - FptR;
 						if (((global::Internal.TopologyShape)ypPz).Extent.XMax < rc.XMin)
 							continue;
-						rc.XMax = LorlaRel.RTL.__Global.Max(itri.LprP.X, itrr.LprP.X) + FptR;
+						rc.XMax = LorlaRel.RTL.__Global.Max(itri.position.X, itrr.position.X) + FptR;
 						if (((global::Internal.TopologyShape)ypPz).Extent.XMin > rc.XMax)
 							continue;
 
@@ -198,7 +198,7 @@ namespace LorlaRel.RENNORIX
 
 								prn = prt;
 								prtr = otr.mpoB[prn];
-								prtrr = prtr.ypry;
+								prtrr = prtr.nextVertex;
 								prprev = otr.mpoB.Count - 1;
 								for (i3 = prn; i3 <= prprev; i3++) // for each vertex of other shape
 								{
@@ -210,7 +210,7 @@ namespace LorlaRel.RENNORIX
 									if (i3 > prn)
 									{
 										prtr = prtrr;
-										prtrr = prtr.ypry;
+										prtrr = prtr.nextVertex;
 									}
 
 									if (otr.Kpoi[i3].YMin > rc.YMax)
@@ -225,21 +225,21 @@ namespace LorlaRel.RENNORIX
 									// A segment lying wholly to one side of rc, or with both ends
 									// already marked as topo nodes, is stepped over by moving the
 									// cache forward.
-									if ((prtr.LprP.X < rc.XMin) && (prtrr.LprP.X < rc.XMin))
+									if ((prtr.position.X < rc.XMin) && (prtrr.position.X < rc.XMin))
 										prt++;
-									else if ((prtr.LprP.X > rc.XMax) && (prtrr.LprP.X > rc.XMax))
+									else if ((prtr.position.X > rc.XMax) && (prtrr.position.X > rc.XMax))
 										prt++;
-									else if ((prtr.LprP.Y < rc.YMin) && (prtrr.LprP.Y < rc.YMin))
+									else if ((prtr.position.Y < rc.YMin) && (prtrr.position.Y < rc.YMin))
 										prt++;
-									else if ((prtr.LprP.Y > rc.YMax) && (prtrr.LprP.Y > rc.YMax))
+									else if ((prtr.position.Y > rc.YMax) && (prtrr.position.Y > rc.YMax))
 										prt++;
-									else if ((prtr.OprX != global::Internal.Fpw.UnknownTopoNode) && (itri.OprX != global::Internal.Fpw.UnknownTopoNode))
+									else if ((prtr.nextSegmentClass != global::Internal.Fpw.UnknownTopoNode) && (itri.nextSegmentClass != global::Internal.Fpw.UnknownTopoNode))
 										prt++;
 									else
 									{
 										// check for intersection collisions
-										dse = __Global.GisPoint2Point(itri.LprP, prtrr.LprP);
-										des = __Global.GisPoint2Point(itrr.LprP, prtr.LprP);
+										dse = __Global.GisPoint2Point(itri.position, prtrr.position);
+										des = __Global.GisPoint2Point(itrr.position, prtr.position);
 
 										// Reversed coincidence: each end of this segment lies
 										// within QptP of the opposite end of the other segment.
@@ -247,46 +247,46 @@ namespace LorlaRel.RENNORIX
 										// EE; the continue skips a pair already marked EE.
 										if ((dse < QptP) && (des < QptP))
 										{
-											if (itri.OprX == global::Internal.Fpw.CommonTopoNodeEE)
+											if (itri.nextSegmentClass == global::Internal.Fpw.CommonTopoNodeEE)
 												continue;
 											WpRg(itri, prtrr);
 											WpRg(itrr, prtr);
 
-											itri.LprP = prtrr.LprP;
-											itrr.LprP = prtr.LprP;
+											itri.position = prtrr.position;
+											itrr.position = prtr.position;
 
-											itri.Dpro = prtrr.Dpro;
-											itrr.Dpro = prtr.Dpro;
+											itri.position3D = prtrr.position3D;
+											itrr.position3D = prtr.position3D;
 
-											itri.OprX = global::Internal.Fpw.CommonTopoNodeEE;
-											itrr.sprO = global::Internal.Fpw.CommonTopoNodeEE;
-											prtr.OprX = global::Internal.Fpw.CommonTopoNodeEE;
-											prtrr.sprO = global::Internal.Fpw.CommonTopoNodeEE;
+											itri.nextSegmentClass = global::Internal.Fpw.CommonTopoNodeEE;
+											itrr.prevSegmentClass = global::Internal.Fpw.CommonTopoNodeEE;
+											prtr.nextSegmentClass = global::Internal.Fpw.CommonTopoNodeEE;
+											prtrr.prevSegmentClass = global::Internal.Fpw.CommonTopoNodeEE;
 
 											break;
 										}
 
-										dss = __Global.GisPoint2Point(itri.LprP, prtr.LprP);
-										dee = __Global.GisPoint2Point(itrr.LprP, prtrr.LprP);
+										dss = __Global.GisPoint2Point(itri.position, prtr.position);
+										dee = __Global.GisPoint2Point(itrr.position, prtrr.position);
 
 										// Same-direction coincidence: start meets start and end
 										// meets end; marked DD in the same way.
 										if ((dss < QptP) && (dee < QptP))
 										{
-											if (itri.OprX == global::Internal.Fpw.CommonTopoNodeDD)
+											if (itri.nextSegmentClass == global::Internal.Fpw.CommonTopoNodeDD)
 												continue;
 											WpRg(itri, prtr);
 											WpRg(itrr, prtrr);
 
-											itri.LprP = prtr.LprP;
-											itri.Dpro = prtr.Dpro;
-											itrr.LprP = prtrr.LprP;
-											itrr.Dpro = prtrr.Dpro;
+											itri.position = prtr.position;
+											itri.position3D = prtr.position3D;
+											itrr.position = prtrr.position;
+											itrr.position3D = prtrr.position3D;
 
-											itri.OprX = global::Internal.Fpw.CommonTopoNodeDD;
-											itrr.sprO = global::Internal.Fpw.CommonTopoNodeDD;
-											prtr.OprX = global::Internal.Fpw.CommonTopoNodeDD;
-											prtrr.sprO = global::Internal.Fpw.CommonTopoNodeDD;
+											itri.nextSegmentClass = global::Internal.Fpw.CommonTopoNodeDD;
+											itrr.prevSegmentClass = global::Internal.Fpw.CommonTopoNodeDD;
+											prtr.nextSegmentClass = global::Internal.Fpw.CommonTopoNodeDD;
+											prtrr.prevSegmentClass = global::Internal.Fpw.CommonTopoNodeDD;
 
 											break;
 										}
@@ -300,7 +300,7 @@ namespace LorlaRel.RENNORIX
 										df2 = this.WpPe;
 
 										// check intersection
-										if (prtr.tprR == null)
+										if (prtr.nextShared == null)
 											b1 = true;
 										else if (
 												 !(this.GpRv(prtr, itri)) &&
@@ -319,7 +319,7 @@ namespace LorlaRel.RENNORIX
 											// projection must be no farther than prtr's distance
 											// to either end, or an end point match takes
 											// precedence.
-											pd1 = __Global.GisLine2Point(itri.LprP, itrr.LprP, prtr.LprP);
+											pd1 = __Global.GisLine2Point(itri.position, itrr.position, prtr.position);
 											if (pd1 < QptP)
 											{
 												if ((pd1 == 0) || ((pd1 <= dss) && (pd1 <= des)))
@@ -331,7 +331,7 @@ namespace LorlaRel.RENNORIX
 										else
 											pd1 = this.WpPe;
 
-										if (itri.tprR == null)
+										if (itri.nextShared == null)
 											b1 = true;
 										else if (
 												 !(this.GpRv(itri, prtr)) &&
@@ -348,7 +348,7 @@ namespace LorlaRel.RENNORIX
 										{
 											// ops bit 4: itri lies on the other segment; bits 2
 											// and 8 are tried only when neither 1 nor 4 matched.
-											pd2 = __Global.GisLine2Point(prtr.LprP, prtrr.LprP, itri.LprP);
+											pd2 = __Global.GisLine2Point(prtr.position, prtrr.position, itri.position);
 											if (pd2 < QptP)
 											{
 												if ((pd2 == 0) || ((pd2 <= dss) && (pd2 <= dse)))
@@ -362,7 +362,7 @@ namespace LorlaRel.RENNORIX
 
 										if (ops == 0)
 										{
-											if (prtrr.tprR == null)
+											if (prtrr.nextShared == null)
 												b1 = true;
 											else if (
 													 !(this.GpRv(prtrr, itri)) &&
@@ -377,7 +377,7 @@ namespace LorlaRel.RENNORIX
 
 											if (b1)
 											{
-												df2 = __Global.GisLine2Point(itri.LprP, itrr.LprP, prtrr.LprP);
+												df2 = __Global.GisLine2Point(itri.position, itrr.position, prtrr.position);
 												if (df2 < QptP)
 												{
 													if ((df2 == 0) || ((df2 <= dse) && (df2 <= dee)))
@@ -389,9 +389,9 @@ namespace LorlaRel.RENNORIX
 
 											// An itrr that links to itself has no following
 											// segment, so its end is not tested.
-											if (!(itrr.ypry == itrr))
+											if (!(itrr.nextVertex == itrr))
 											{
-												if (itrr.tprR == null)
+												if (itrr.nextShared == null)
 													b1 = true;
 												else if (
 														 !(this.GpRv(itrr, prtr)) &&
@@ -406,7 +406,7 @@ namespace LorlaRel.RENNORIX
 
 												if (b1)
 												{
-													df3 = __Global.GisLine2Point(prtr.LprP, prtrr.LprP, itrr.LprP);
+													df3 = __Global.GisLine2Point(prtr.position, prtrr.position, itrr.position);
 													if (df3 < QptP)
 													{
 														if ((df3 == 0) || ((df3 <= des) && (df3 <= dee)))
@@ -428,11 +428,11 @@ namespace LorlaRel.RENNORIX
 
 											if ((ops & 1) != 0)
 											{
-												p = prtr.LprP;
-												p3 = prtr.Dpro;
+												p = prtr.position;
+												p3 = prtr.position3D;
 												m3 = p3;
-												m3.Z = itri.Dpro.Z;
-												m3.M = itri.Dpro.M;
+												m3.Z = itri.position3D.Z;
+												m3.M = itri.position3D.M;
 												pndt = prtr;
 												pdm = pd1;
 											}
@@ -443,11 +443,11 @@ namespace LorlaRel.RENNORIX
 											{
 												if (df2 < pdm)
 												{
-													p = prtrr.LprP;
-													p3 = prtrr.Dpro;
+													p = prtrr.position;
+													p3 = prtrr.position3D;
 													m3 = p3;
-													m3.Z = itri.Dpro.Z;
-													m3.M = itri.Dpro.M;
+													m3.Z = itri.position3D.Z;
+													m3.M = itri.position3D.M;
 													pndt = prtrr;
 													ops = (ushort)(ops & (0xFFFF - 1));
 													pdm = df2;
@@ -462,11 +462,11 @@ namespace LorlaRel.RENNORIX
 											{
 												if (pd2 <= pdm)
 												{
-													p = itri.LprP;
-													m3 = itri.Dpro;
+													p = itri.position;
+													m3 = itri.position3D;
 													p3 = m3;
-													p3.Z = prtr.Dpro.Z;
-													p3.M = prtr.Dpro.M;
+													p3.Z = prtr.position3D.Z;
+													p3.M = prtr.position3D.M;
 													pndt = itri;
 													ops = (ushort)(ops & (0xFFFF - 3));
 													pdm = pd2;
@@ -479,11 +479,11 @@ namespace LorlaRel.RENNORIX
 
 											if (((ops & 8) != 0) && (df3 < pdm))
 											{
-												p = itrr.LprP;
-												m3 = itrr.Dpro;
+												p = itrr.position;
+												m3 = itrr.position3D;
 												p3 = m3;
-												p3.Z = prtr.Dpro.Z;
-												p3.M = prtr.Dpro.M;
+												p3.Z = prtr.position3D.Z;
+												p3.M = prtr.position3D.M;
 												pndt = itrr;
 											}
 
@@ -496,44 +496,44 @@ namespace LorlaRel.RENNORIX
 										// new node being added.
 										if (!(b) && (b3))
 										{
-											s.A = itri.LprP;
-											s.B = itrr.LprP;
+											s.A = itri.position;
+											s.B = itrr.position;
 
-											r.A = prtr.LprP;
-											r.B = prtrr.LprP;
+											r.A = prtr.position;
+											r.B = prtrr.position;
 
 											if (__Global.GisGetLinesCrossing(s, r, ref p))
 											{
-												if (!(itrr.ypry == itrr))
+												if (!(itrr.nextVertex == itrr))
 												{
-													dr1 = __Global.GisPoint2Point(p, itrr.LprP);
+													dr1 = __Global.GisPoint2Point(p, itrr.position);
 													if (dr1 < QptP)
 													{
 														pndt = itrr;
-														itrr.LprP = p;
-														itrr.Dpro.X = p.X;
-														itrr.Dpro.Y = p.Y;
-														itrr.Dpro.Z = prtr.Dpro.Z;
-														itrr.Dpro.M = prtr.Dpro.M;
-														m3 = itrr.Dpro;
+														itrr.position = p;
+														itrr.position3D.X = p.X;
+														itrr.position3D.Y = p.Y;
+														itrr.position3D.Z = prtr.position3D.Z;
+														itrr.position3D.M = prtr.position3D.M;
+														m3 = itrr.position3D;
 													}
 													else
 													{
 														m3 = __Global.GisPoint3DFrom2D(p);
-														m3.Z = itri.Dpro.Z;
-														m3.M = itri.Dpro.M;
+														m3.Z = itri.position3D.Z;
+														m3.M = itri.position3D.M;
 													}
 												}
 												else
 												{
 													m3 = __Global.GisPoint3DFrom2D(p);
-													m3.Z = itri.Dpro.Z;
-													m3.M = itri.Dpro.M;
+													m3.Z = itri.position3D.Z;
+													m3.M = itri.position3D.M;
 												}
 
 												p3 = m3;
-												p3.Z = prtr.Dpro.Z;
-												p3.M = prtr.Dpro.M;
+												p3.Z = prtr.position3D.Z;
+												p3.M = prtr.position3D.M;
 
 												b = true;
 											}
@@ -549,7 +549,7 @@ namespace LorlaRel.RENNORIX
 
 												pnd = null;
 
-												if ((pndt != null) && (pndt.tprR != null))
+												if ((pndt != null) && (pndt.nextShared != null))
 												{
 													if (this.GpRv(pndt, itri) || this.GpRv(pndt, itrr))
 														continue;
@@ -559,31 +559,31 @@ namespace LorlaRel.RENNORIX
 													// it is unlinked and removed from mpoB, and the Kpoi
 													// extents are refreshed by spoF. pos is moved back
 													// one step so the loop revisits the shortened run.
-													if (!(itri.Bprd == itri) && !(itrr == itrr.ypry) && this.GpRv(pndt, itri.Bprd))
+													if (!(itri.prevVertex == itri) && !(itrr == itrr.nextVertex) && this.GpRv(pndt, itri.prevVertex))
 													{
-														if (itri.sprO == global::Internal.Fpw.UnknownTopoNode)
+														if (itri.prevSegmentClass == global::Internal.Fpw.UnknownTopoNode)
 														{
-															if (itri.tprR != null)
+															if (itri.nextShared != null)
 																this.CpRs(itri);
-															itri = itri.Bprd;
-															tmp = itrr.Bprd;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (global::Internal.TopologyVertex)tmp;
-															itrr.Bprd = itri;
-															itri.ypry = itrr;
+															itri = itri.prevVertex;
+															tmp = itrr.prevVertex;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.prevVertex = (global::Internal.TopologyVertex)tmp;
+															itrr.prevVertex = itri;
+															itri.nextVertex = itrr;
 
 															brb = false;
 															itr.mpoB.RemoveAt(i1);
 															itr.spoF(FptR, i1, false);
 
-															if (__Global.GisPoint2Point(itrr.LprP, itri.LprP) < QptP)
+															if (__Global.GisPoint2Point(itrr.position, itri.position) < QptP)
 															{
-																if (itrr.tprR != null)
+																if (itrr.nextShared != null)
 																	this.CpRs(itrr);
-																itrr = itrr.ypry;
-																tmp = itrr.Bprd;
-																LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (global::Internal.TopologyVertex)tmp;
-																itrr.Bprd = itri;
-																itri.ypry = itrr;
+																itrr = itrr.nextVertex;
+																tmp = itrr.prevVertex;
+																LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.prevVertex = (global::Internal.TopologyVertex)tmp;
+																itrr.prevVertex = itri;
+																itri.nextVertex = itrr;
 
 																// When nnext is 0 the segment is the closing one, so
 																// the follower to remove sits at index 0 and not at
@@ -609,28 +609,28 @@ namespace LorlaRel.RENNORIX
 														break;
 													}
 
-													if (!(itrr.ypry == itrr) && !(itri == itri.Bprd) && this.GpRv(pndt, itrr.ypry))
+													if (!(itrr.nextVertex == itrr) && !(itri == itri.prevVertex) && this.GpRv(pndt, itrr.nextVertex))
 													{
 
-														if (itrr.tprR == null)
+														if (itrr.nextShared == null)
 														{
-															itrr = itrr.ypry;
-															tmp = itrr.Bprd;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.Bprd = (global::Internal.TopologyVertex)tmp;
-															itrr.Bprd = itri;
-															itri.ypry = itrr;
+															itrr = itrr.nextVertex;
+															tmp = itrr.prevVertex;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.prevVertex = (global::Internal.TopologyVertex)tmp;
+															itrr.prevVertex = itri;
+															itri.nextVertex = itrr;
 
 															brb = false;
 															itr.mpoB.RemoveAt(nnext);
 															itr.spoF(FptR, nnext, false);
 														}
-														else if (itri.tprR == null)
+														else if (itri.nextShared == null)
 														{
-															itri = itri.Bprd;
-															tmp = itri.ypry;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); itri.ypry = (global::Internal.TopologyVertex)tmp;
-															itri.ypry = itrr;
-															itrr.Bprd = itri;
+															itri = itri.prevVertex;
+															tmp = itri.nextVertex;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); itri.nextVertex = (global::Internal.TopologyVertex)tmp;
+															itri.nextVertex = itrr;
+															itrr.prevVertex = itri;
 
 															brb = false;
 															itr.mpoB.RemoveAt(i1);
@@ -657,8 +657,8 @@ namespace LorlaRel.RENNORIX
 												}
 												else
 												{
-													dl1 = __Global.GisPoint2Point(p, itri.LprP);
-													dr1 = __Global.GisPoint2Point(p, itrr.LprP);
+													dl1 = __Global.GisPoint2Point(p, itri.position);
+													dr1 = __Global.GisPoint2Point(p, itrr.position);
 												}
 
 												// Snap onto the nearer end of this segment when that
@@ -670,16 +670,16 @@ namespace LorlaRel.RENNORIX
 													{
 														if (pndt != null)
 														{
-															pndt.LprP = itri.LprP;
-															pndt.Dpro = itri.Dpro;
+															pndt.position = itri.position;
+															pndt.position3D = itri.position3D;
 														}
 														else
 														{
-															p = itri.LprP;
-															m3 = itri.Dpro;
+															p = itri.position;
+															m3 = itri.position3D;
 															p3 = m3;
-															p3.Z = prtr.Dpro.Z;
-															p3.M = prtr.Dpro.M;
+															p3.Z = prtr.position3D.Z;
+															p3.M = prtr.position3D.M;
 															pndt = itri;
 														}
 														pnd = itri;
@@ -689,16 +689,16 @@ namespace LorlaRel.RENNORIX
 												{
 													if (pndt != null)
 													{
-														pndt.LprP = itrr.LprP;
-														pndt.Dpro = itrr.Dpro;
+														pndt.position = itrr.position;
+														pndt.position3D = itrr.position3D;
 													}
 													else
 													{
-														p = itrr.LprP;
-														m3 = itrr.Dpro;
+														p = itrr.position;
+														m3 = itrr.position3D;
 														p3 = m3;
-														p3.Z = prtr.Dpro.Z;
-														p3.M = prtr.Dpro.M;
+														p3.Z = prtr.position3D.Z;
+														p3.M = prtr.position3D.M;
 														pndt = itrr;
 													}
 													pnd = itrr;
@@ -707,34 +707,34 @@ namespace LorlaRel.RENNORIX
 												if (pnd == null)
 												{
 													pnd = new global::Internal.TopologyVertex();
-													pnd.iprt = p;
-													m3.Z = itri.mprr.Z;
-													m3.M = itri.mprr.M;
-													p3.Z = prtr.mprr.Z;
-													p3.M = prtr.mprr.M;
+													pnd.sourcePoint = p;
+													m3.Z = itri.sourcePoint3D.Z;
+													m3.M = itri.sourcePoint3D.M;
+													p3.Z = prtr.sourcePoint3D.Z;
+													p3.M = prtr.sourcePoint3D.M;
 													// The new node takes the Z/M of whichever layer's
 													// start vertex lies closer to p; a Z of 0 is treated
 													// as unset and filled from the other layer.
-													if (__Global.GisPoint2Point(p, itri.iprt) < __Global.GisPoint2Point(p, prtr.iprt))
+													if (__Global.GisPoint2Point(p, itri.sourcePoint) < __Global.GisPoint2Point(p, prtr.sourcePoint))
 													{
-														pnd.mprr = m3;
-														if (pnd.mprr.Z == 0)
-															pnd.mprr.Z = p3.Z;
+														pnd.sourcePoint3D = m3;
+														if (pnd.sourcePoint3D.Z == 0)
+															pnd.sourcePoint3D.Z = p3.Z;
 													}
 													else
 													{
-														pnd.mprr = p3;
-														if (pnd.mprr.Z == 0)
-															pnd.mprr.Z = m3.Z;
+														pnd.sourcePoint3D = p3;
+														if (pnd.sourcePoint3D.Z == 0)
+															pnd.sourcePoint3D.Z = m3.Z;
 													}
 
-													pnd.LprP = pnd.iprt;
-													pnd.Dpro = pnd.mprr;
-													pnd.dprH = (global::Internal.TopologyShape)HpPK;
-													pnd.Bprd = itri;
-													pnd.ypry = itrr;
-													itri.ypry = pnd;
-													itrr.Bprd = pnd;
+													pnd.position = pnd.sourcePoint;
+													pnd.position3D = pnd.sourcePoint3D;
+													pnd.owner = (global::Internal.TopologyShape)HpPK;
+													pnd.prevVertex = itri;
+													pnd.nextVertex = itrr;
+													itri.nextVertex = pnd;
+													itrr.prevVertex = pnd;
 													// An index of 0 means the segment closes the ring,
 													// so the node is appended at the end rather than
 													// inserted at the front.
@@ -758,36 +758,36 @@ namespace LorlaRel.RENNORIX
 
 												pndr = null;
 
-												if ((pndt != null) && (pndt.tprR != null))
+												if ((pndt != null) && (pndt.nextShared != null))
 												{
 													if (this.GpRv(pndt, prtr) || this.GpRv(pndt, prtrr))
 														continue;
 
-													if (!(prtr.Bprd == prtr) && !(prtrr == prtrr.ypry) && this.GpRv(pndt, prtr.Bprd))
+													if (!(prtr.prevVertex == prtr) && !(prtrr == prtrr.nextVertex) && this.GpRv(pndt, prtr.prevVertex))
 													{
-														if (prtr.sprO == global::Internal.Fpw.UnknownTopoNode)
+														if (prtr.prevSegmentClass == global::Internal.Fpw.UnknownTopoNode)
 														{
-															if (prtr.tprR != null)
+															if (prtr.nextShared != null)
 																this.CpRs(prtr);
-															prtr = prtr.Bprd;
-															tmp = prtrr.Bprd;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (global::Internal.TopologyVertex)tmp;
-															prtrr.Bprd = prtr;
-															prtr.ypry = prtrr;
+															prtr = prtr.prevVertex;
+															tmp = prtrr.prevVertex;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.prevVertex = (global::Internal.TopologyVertex)tmp;
+															prtrr.prevVertex = prtr;
+															prtr.nextVertex = prtrr;
 
 															brb = false;
 															otr.mpoB.RemoveAt(i3);
 															otr.spoF(FptR, i3, false);
 
-															if ((prtrr != prtrr.ypry) && __Global.GisPoint2Point(prtrr.LprP, prtr.LprP) < QptP)
+															if ((prtrr != prtrr.nextVertex) && __Global.GisPoint2Point(prtrr.position, prtr.position) < QptP)
 															{
-																if (prtrr.tprR != null)
+																if (prtrr.nextShared != null)
 																	this.CpRs(prtrr);
-																prtrr = prtrr.ypry;
-																tmp = prtrr.Bprd;
-																LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (global::Internal.TopologyVertex)tmp;
-																prtrr.Bprd = prtr;
-																prtr.ypry = prtrr;
+																prtrr = prtrr.nextVertex;
+																tmp = prtrr.prevVertex;
+																LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.prevVertex = (global::Internal.TopologyVertex)tmp;
+																prtrr.prevVertex = prtr;
+																prtr.nextVertex = prtrr;
 
 																if (nrnext != 0)
 																{
@@ -812,28 +812,28 @@ namespace LorlaRel.RENNORIX
 														break;
 													}
 
-													if (!(prtrr.ypry == prtrr) && !(prtr == prtr.Bprd) && this.GpRv(pndt, prtrr.ypry))
+													if (!(prtrr.nextVertex == prtrr) && !(prtr == prtr.prevVertex) && this.GpRv(pndt, prtrr.nextVertex))
 													{
 
-														if (prtrr.tprR == null)
+														if (prtrr.nextShared == null)
 														{
-															prtrr = prtrr.ypry;
-															tmp = prtrr.Bprd;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.Bprd = (global::Internal.TopologyVertex)tmp;
-															prtrr.Bprd = prtr;
-															prtr.ypry = prtrr;
+															prtrr = prtrr.nextVertex;
+															tmp = prtrr.prevVertex;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.prevVertex = (global::Internal.TopologyVertex)tmp;
+															prtrr.prevVertex = prtr;
+															prtr.nextVertex = prtrr;
 
 															brb = false;
 															otr.mpoB.RemoveAt(nrnext);
 															otr.spoF(FptR, nrnext, false);
 														}
-														else if (prtr.tprR == null)
+														else if (prtr.nextShared == null)
 														{
-															prtr = prtr.Bprd;
-															tmp = prtr.ypry;
-															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtr.ypry = (global::Internal.TopologyVertex)tmp;
-															prtr.ypry = prtrr;
-															prtrr.Bprd = prtr;
+															prtr = prtr.prevVertex;
+															tmp = prtr.nextVertex;
+															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtr.nextVertex = (global::Internal.TopologyVertex)tmp;
+															prtr.nextVertex = prtrr;
+															prtrr.prevVertex = prtr;
 
 															brb = false;
 															otr.mpoB.RemoveAt(i3);
@@ -860,8 +860,8 @@ namespace LorlaRel.RENNORIX
 												}
 												else
 												{
-													dl2 = __Global.GisPoint2Point(p, prtr.LprP);
-													dr2 = __Global.GisPoint2Point(p, prtrr.LprP);
+													dl2 = __Global.GisPoint2Point(p, prtr.position);
+													dr2 = __Global.GisPoint2Point(p, prtrr.position);
 												}
 
 												if (dl2 < dr2)
@@ -870,19 +870,19 @@ namespace LorlaRel.RENNORIX
 													{
 														if (pndt != null)
 														{
-															prtr.LprP = pndt.LprP;
-															prtr.Dpro.X = pndt.Dpro.X;
-															prtr.Dpro.Y = pndt.Dpro.Y;
+															prtr.position = pndt.position;
+															prtr.position3D.X = pndt.position3D.X;
+															prtr.position3D.Y = pndt.position3D.Y;
 														}
 														else
 														{
-															prtr.LprP = p;
-															p3.Z = prtr.mprr.Z;
-															p3.M = prtr.mprr.M;
-															m3.Z = itri.mprr.Z;
-															m3.M = itri.mprr.M;
-															prtr.Dpro.X = p3.X;
-															prtr.Dpro.Y = p3.Y;
+															prtr.position = p;
+															p3.Z = prtr.sourcePoint3D.Z;
+															p3.M = prtr.sourcePoint3D.M;
+															m3.Z = itri.sourcePoint3D.Z;
+															m3.M = itri.sourcePoint3D.M;
+															prtr.position3D.X = p3.X;
+															prtr.position3D.Y = p3.Y;
 														}
 														pndr = prtr;
 													}
@@ -891,15 +891,15 @@ namespace LorlaRel.RENNORIX
 												{
 													if (pndt != null)
 													{
-														prtrr.LprP = pndt.LprP;
-														prtrr.Dpro = pndt.Dpro;
+														prtrr.position = pndt.position;
+														prtrr.position3D = pndt.position3D;
 													}
 													else
 													{
-														prtrr.LprP = p;
-														p3.Z = prtrr.mprr.Z;
-														p3.M = prtrr.mprr.M;
-														prtrr.Dpro = p3;
+														prtrr.position = p;
+														p3.Z = prtrr.sourcePoint3D.Z;
+														p3.M = prtrr.sourcePoint3D.M;
+														prtrr.position3D = p3;
 													}
 													pndr = prtrr;
 												}
@@ -910,17 +910,17 @@ namespace LorlaRel.RENNORIX
 												if (pndr == null)
 												{
 													pndr = new global::Internal.TopologyVertex();
-													pndr.iprt = pnd.iprt;
-													pndr.mprr = pnd.mprr;
-													pndr.mprr.Z = pnd.Dpro.Z;
-													pndr.mprr.M = pnd.Dpro.M;
-													pndr.LprP = pnd.LprP;
-													pndr.Dpro = pnd.Dpro;
-													pndr.dprH = (global::Internal.TopologyShape)ypPz;
-													pndr.Bprd = prtr;
-													pndr.ypry = prtrr;
-													prtr.ypry = pndr;
-													prtrr.Bprd = pndr;
+													pndr.sourcePoint = pnd.sourcePoint;
+													pndr.sourcePoint3D = pnd.sourcePoint3D;
+													pndr.sourcePoint3D.Z = pnd.position3D.Z;
+													pndr.sourcePoint3D.M = pnd.position3D.M;
+													pndr.position = pnd.position;
+													pndr.position3D = pnd.position3D;
+													pndr.owner = (global::Internal.TopologyShape)ypPz;
+													pndr.prevVertex = prtr;
+													pndr.nextVertex = prtrr;
+													prtr.nextVertex = pndr;
+													prtrr.prevVertex = pndr;
 													if (nrnext != 0)
 														((global::Internal.TopologyShape)ypPz).Aptz().mpoB.Insert(nrnext, pndr);
 													else
@@ -1023,7 +1023,7 @@ namespace LorlaRel.RENNORIX
 				case DRAROVEL_TopologyCombineType.Union:
 					if (((((global::Internal.TopologyEdge)_base).gprq == global::Internal.Fpw.Dangle) ||
 						 (((global::Internal.TopologyEdge)_base).gprq == global::Internal.Fpw.CommonTopoNodeEE)) &&
-						(((global::Internal.TopologyEdge)_base).Spr5.dprH == HpPK)
+						(((global::Internal.TopologyEdge)_base).Spr5.owner == HpPK)
 					   )
 					{
 						n = 0;
@@ -1031,7 +1031,7 @@ namespace LorlaRel.RENNORIX
 					}
 					else if (((((global::Internal.TopologyEdge)_base).gprq == global::Internal.Fpw.CellUl) ||
 							  (((global::Internal.TopologyEdge)_base).gprq == global::Internal.Fpw.CommonTopoNodeEE)) &&
-						(((global::Internal.TopologyEdge)_base).Spr5.dprH == ypPz)
+						(((global::Internal.TopologyEdge)_base).Spr5.owner == ypPz)
 						)
 					{
 						n = 1;

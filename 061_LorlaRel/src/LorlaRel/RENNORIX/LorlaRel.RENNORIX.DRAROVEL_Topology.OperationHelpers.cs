@@ -25,7 +25,7 @@ namespace LorlaRel.RENNORIX
 					if ((si <= stop)) {
 						 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( si );
 							  sym = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.TopologyVertex;
-							  lsym = sym.ypry as global::Internal.TopologyVertex;
+							  lsym = sym.nextVertex as global::Internal.TopologyVertex;
 							  nonodes = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count - 1;
 							  {
 									int stop1 = nonodes;
@@ -33,7 +33,7 @@ namespace LorlaRel.RENNORIX
 									if ((li <= stop1)) {
 										 do  {	if ((li > 0)) {
 												  sym = lsym;
-												  lsym = sym.ypry as global::Internal.TopologyVertex;
+												  lsym = sym.nextVertex as global::Internal.TopologyVertex;
 												  if ((sym == lsym)) {
 														break;
 												  }
@@ -41,22 +41,22 @@ namespace LorlaRel.RENNORIX
 											  edge = new global::Internal.TopologyEdge();
 											  edge.Spr5 = sym as global::Internal.TopologyVertex;
 											  edge.Fprp = lsym as global::Internal.TopologyVertex;
-											  sym.pprJ = edge;
-											  lsym.Tpru = edge;
-											  if ((sym.OprX == global::Internal.Fpw.TW)) {
+											  sym.nextEdge = edge;
+											  lsym.prevEdge = edge;
+											  if ((sym.nextSegmentClass == global::Internal.Fpw.TW)) {
 													edge.gprq = global::Internal.Fpw.TW;
 											  }
-											  else if ((sym.OprX == global::Internal.Fpw.TY)) {	 edge.gprq = global::Internal.Fpw.TW;
-													sym.OprX = global::Internal.Fpw.TW;
-													lsym.sprO = global::Internal.Fpw.TW;
+											  else if ((sym.nextSegmentClass == global::Internal.Fpw.TY)) {	 edge.gprq = global::Internal.Fpw.TW;
+													sym.nextSegmentClass = global::Internal.Fpw.TW;
+													lsym.prevSegmentClass = global::Internal.Fpw.TW;
 											  }
-											  else if ((sym.OprX == global::Internal.Fpw.TX)) {	 edge.gprq = global::Internal.Fpw.TTT;
-													sym.OprX = global::Internal.Fpw.TTT;
-													lsym.sprO = global::Internal.Fpw.TTT;
+											  else if ((sym.nextSegmentClass == global::Internal.Fpw.TX)) {	 edge.gprq = global::Internal.Fpw.TTT;
+													sym.nextSegmentClass = global::Internal.Fpw.TTT;
+													lsym.prevSegmentClass = global::Internal.Fpw.TTT;
 											  }
 											  else {	 edge.gprq = global::Internal.Fpw.TTT;
-													sym.OprX = global::Internal.Fpw.TTT;
-													lsym.sprO = global::Internal.Fpw.TTT;
+													sym.nextSegmentClass = global::Internal.Fpw.TTT;
+													lsym.prevSegmentClass = global::Internal.Fpw.TTT;
 											  }
 											  state.km.bptO.Add(edge);
 											  li++;
@@ -92,13 +92,13 @@ namespace LorlaRel.RENNORIX
 						 do  {	 (( state.km.ypPz as global::Internal.TopologyShape )).Ipop( si );
 							  li = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB.Count;
 							  fsym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.TopologyVertex;
-							  fsym.sprO = global::Internal.Fpw.TTT;
+							  fsym.prevSegmentClass = global::Internal.Fpw.TTT;
 							  nsym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[li - 1] as global::Internal.TopologyVertex;
-							  nsym.OprX = global::Internal.Fpw.TTT;
+							  nsym.nextSegmentClass = global::Internal.Fpw.TTT;
 							  // The sign of each offset follows the direction from the last vertex
-							  // to its Bprd neighbour.
-							  if ((nsym.LprP.X < nsym.Bprd.LprP.X )) {
-									if ((nsym.LprP.Y < nsym.Bprd.LprP.Y )) {
+							  // to its prevVertex neighbour.
+							  if ((nsym.position.X < nsym.prevVertex.position.X )) {
+									if ((nsym.position.Y < nsym.prevVertex.position.Y )) {
 										 llowdx = -( lmargin );
 										 llowdy = lhighdx ;
 									}
@@ -107,7 +107,7 @@ namespace LorlaRel.RENNORIX
 										 llowdy = lhighdx ;
 									}
 							  }
-							  else if ((nsym.LprP.Y < nsym.Bprd.LprP.Y )) {
+							  else if ((nsym.position.Y < nsym.prevVertex.position.Y )) {
 									llowdx = -( lmargin );
 									llowdy = -( lhighdx );
 							  }
@@ -120,7 +120,7 @@ namespace LorlaRel.RENNORIX
 							  state.edge.gprq = global::Internal.Fpw.TTT;
 							  state.edge.gprV = null   ;
 							  state.edge.Spr5 = nsym as global::Internal.TopologyVertex;
-							  nsym.pprJ = state.edge;
+							  nsym.nextEdge = state.edge;
 							  psym = nsym;
 							  {
 									// Walk the source vertices from last to first. Each step
@@ -131,40 +131,40 @@ namespace LorlaRel.RENNORIX
 									if ((lj >= stop2))
 										 do  {	 sym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[lj] as global::Internal.TopologyVertex;
 											  param.sym_v = new global::Internal.TopologyVertex();
-											  param.sym_v.Tpru = state.edge ;
-											  param.sym_v.sprO = state.edge.gprq ;
+											  param.sym_v.prevEdge = state.edge ;
+											  param.sym_v.prevSegmentClass = state.edge.gprq ;
 											  state.edge.Fprp = param.sym_v as global::Internal.TopologyVertex;
-											  psym.ypry = param.sym_v as global::Internal.TopologyVertex;
+											  psym.nextVertex = param.sym_v as global::Internal.TopologyVertex;
 											  state.edge = new global::Internal.TopologyEdge();
 											  state.km.bptO.Add( state.edge );
 											  if ((lj == 0)) {
 													state.edge.gprq = global::Internal.Fpw.TTT;
 											  }
 											  else {
-													state.edge.gprq = sym.sprO;
+													state.edge.gprq = sym.prevSegmentClass;
 											  }
 											  state.edge.gprV = null   ;
 											  state.edge.Spr5 = param.sym_v as global::Internal.TopologyVertex;
-											  param.sym_v.pprJ = state.edge;
-											  param.sym_v.OprX = state.edge.gprq;
+											  param.sym_v.nextEdge = state.edge;
+											  param.sym_v.nextSegmentClass = state.edge.gprq;
 											  (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB.Add( param.sym_v );
-											  param.sym_v.dprH = sym.dprH;
-											  param.sym_v.Bprd = psym;
-											  param.sym_v.MprS = sym.MprS;
-											  param.sym_v.iprt = sym.iprt;
-											  param.sym_v.mprr = sym.mprr;
-											  param.sym_v.LprP = sym.LprP;
-											  param.sym_v.Dpro = sym.Dpro;
-											  param.sym_v.LprP.X = param.sym_v.LprP.X + llowdx;
-											  param.sym_v.LprP.Y = param.sym_v.LprP.Y + llowdy;
-											  param.sym_v.Dpro.X = param.sym_v.LprP.X;
-											  param.sym_v.Dpro.Y = param.sym_v.LprP.Y;
-											  if ((sym.MprS )) {
-													// A two-vertex ring of tprR links means there is
+											  param.sym_v.owner = sym.owner;
+											  param.sym_v.prevVertex = psym;
+											  param.sym_v.isShared = sym.isShared;
+											  param.sym_v.sourcePoint = sym.sourcePoint;
+											  param.sym_v.sourcePoint3D = sym.sourcePoint3D;
+											  param.sym_v.position = sym.position;
+											  param.sym_v.position3D = sym.position3D;
+											  param.sym_v.position.X = param.sym_v.position.X + llowdx;
+											  param.sym_v.position.Y = param.sym_v.position.Y + llowdy;
+											  param.sym_v.position3D.X = param.sym_v.position.X;
+											  param.sym_v.position3D.Y = param.sym_v.position.Y;
+											  if ((sym.isShared )) {
+													// A two-vertex ring of nextShared links means there is
 													// exactly one partner vertex. Otherwise the loop
 													// below walks the whole ring of partners.
-													if ((sym == sym.tprR.tprR )) {
-														 lpos = 0;	param.comm_v = sym.tprR as global::Internal.TopologyVertex;
+													if ((sym == sym.nextShared.nextShared )) {
+														 lpos = 0;	param.comm_v = sym.nextShared as global::Internal.TopologyVertex;
 														 {
 															  int stop3 = (state.km.HpPK as global::Internal.TopologyShape).Hpte() - 1;
 															  li = 0;
@@ -178,26 +178,26 @@ namespace LorlaRel.RENNORIX
 																	 } while (!( li > stop3)) ;
 														 }
 														 if ((lpos >= 0 )) {
-															  if (( sym.OprX == global::Internal.Fpw.TW ) && ( (sym.sprO == global::Internal.Fpw.TTT ) || ( sym.sprO == global::Internal.Fpw.TX ) || ( sym.sprO == global::Internal.Fpw.TY ) )
+															  if (( sym.nextSegmentClass == global::Internal.Fpw.TW ) && ( (sym.prevSegmentClass == global::Internal.Fpw.TTT ) || ( sym.prevSegmentClass == global::Internal.Fpw.TX ) || ( sym.prevSegmentClass == global::Internal.Fpw.TY ) )
 	){
 																	npPE(ref state,ref param);
-																	param.comm_v.Bprd.ypry = param.c1v;
-																	param.c1v.Bprd = param.comm_v.Bprd ;
-																	param.c1v.ypry = param.comm_v as global::Internal.TopologyVertex ;
-																	param.comm_v.Bprd = param.c1v as global::Internal.TopologyVertex ;
-																	param.comm_v.sprO = global::Internal.Fpw.TW ;
-																	param.c1v.OprX = global::Internal.Fpw.TW ;
+																	param.comm_v.prevVertex.nextVertex = param.c1v;
+																	param.c1v.prevVertex = param.comm_v.prevVertex ;
+																	param.c1v.nextVertex = param.comm_v as global::Internal.TopologyVertex ;
+																	param.comm_v.prevVertex = param.c1v as global::Internal.TopologyVertex ;
+																	param.comm_v.prevSegmentClass = global::Internal.Fpw.TW ;
+																	param.c1v.nextSegmentClass = global::Internal.Fpw.TW ;
 																	(state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( lpos,param.c1v );
 															  }
-															  else if ( ( sym.sprO == global::Internal.Fpw.TW ) && ( (sym.OprX == global::Internal.Fpw.TTT ) || ( sym.OprX == global::Internal.Fpw.TX ) || ( sym.OprX == global::Internal.Fpw.TY ) )
+															  else if ( ( sym.prevSegmentClass == global::Internal.Fpw.TW ) && ( (sym.nextSegmentClass == global::Internal.Fpw.TTT ) || ( sym.nextSegmentClass == global::Internal.Fpw.TX ) || ( sym.nextSegmentClass == global::Internal.Fpw.TY ) )
 	){
 																	npPE(ref state,ref param);
-																	param.c1v.Bprd = param.comm_v as global::Internal.TopologyVertex ;
-																	param.c1v.ypry = param.comm_v.ypry;
-																	param.comm_v.ypry.Bprd = param.c1v as global::Internal.TopologyVertex ;
-																	param.comm_v.ypry = param.c1v as global::Internal.TopologyVertex ;
-																	param.comm_v.OprX = global::Internal.Fpw.TW ;
-																	param.c1v.sprO = global::Internal.Fpw.TW ;
+																	param.c1v.prevVertex = param.comm_v as global::Internal.TopologyVertex ;
+																	param.c1v.nextVertex = param.comm_v.nextVertex;
+																	param.comm_v.nextVertex.prevVertex = param.c1v as global::Internal.TopologyVertex ;
+																	param.comm_v.nextVertex = param.c1v as global::Internal.TopologyVertex ;
+																	param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
+																	param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
 																	if (( lpos == (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count-1 )) {
 																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Add( param.c1v );
 																	}
@@ -205,25 +205,25 @@ namespace LorlaRel.RENNORIX
 																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( lpos+1,param.c1v );
 																	}
 															  }
-															  else if ((sym.sprO == global::Internal.Fpw.TW ) && (sym.OprX == global::Internal.Fpw.TW )) {
-																	param.sym_v.MprS = false;
-																	sym.MprS = false;
-																	sym.tprR.MprS = false    ;
+															  else if ((sym.prevSegmentClass == global::Internal.Fpw.TW ) && (sym.nextSegmentClass == global::Internal.Fpw.TW )) {
+																	param.sym_v.isShared = false;
+																	sym.isShared = false;
+																	sym.nextShared.isShared = false    ;
 															  }
 															  else {
-																	param.sym_v.MprS = false   ;
+																	param.sym_v.isShared = false   ;
 															  }
 														 }
 														 else {
 															  psym = param.sym_v as global::Internal.TopologyVertex;
-															  sym.MprS = false   ;
-															  sym.tprR = null   ;
+															  sym.isShared = false   ;
+															  sym.nextShared = null   ;
 														 }
 													}
 													else {
 														 nsym = sym;
 														 do  {
-															  lpos = 0;	param.comm_v = sym.tprR as global::Internal.TopologyVertex;
+															  lpos = 0;	param.comm_v = sym.nextShared as global::Internal.TopologyVertex;
 															  {
 																	int stop4 = (state.km.HpPK as global::Internal.TopologyShape).Hpte() - 1;
 																	li = 0;
@@ -238,29 +238,29 @@ namespace LorlaRel.RENNORIX
 															  }
 															  if ((lpos < 0 )) {
 																	psym = param.sym_v as global::Internal.TopologyVertex;
-																	sym.MprS = false   ;
-																	sym.tprR = null   ;
+																	sym.isShared = false   ;
+																	sym.nextShared = null   ;
 																	break;
 															  }
 															  side = (state.km.HpPK as global::Internal.TopologyShape).Aptz().opoM( param.comm_v, nsym  ) ;
 															  if ((side == Internal.RingVertexCrossing.T3 )) {
 																	npPE(ref state,ref param);
-																	param.comm_v.Bprd.ypry = param.c1v;
-																	param.c1v.Bprd = param.comm_v.Bprd ;
-																	param.c1v.ypry = param.comm_v as global::Internal.TopologyVertex ;
-																	param.comm_v.Bprd = param.c1v as global::Internal.TopologyVertex ;
-																	param.comm_v.sprO = global::Internal.Fpw.TW ;
-																	param.c1v.OprX = global::Internal.Fpw.TW ;
+																	param.comm_v.prevVertex.nextVertex = param.c1v;
+																	param.c1v.prevVertex = param.comm_v.prevVertex ;
+																	param.c1v.nextVertex = param.comm_v as global::Internal.TopologyVertex ;
+																	param.comm_v.prevVertex = param.c1v as global::Internal.TopologyVertex ;
+																	param.comm_v.prevSegmentClass = global::Internal.Fpw.TW ;
+																	param.c1v.nextSegmentClass = global::Internal.Fpw.TW ;
 																	(state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( lpos,param.c1v );
 															  }
 															  else if ((side == Internal.RingVertexCrossing.T2 )) {
 																	npPE(ref state,ref param);
-																	param.c1v.Bprd = param.comm_v as global::Internal.TopologyVertex ;
-																	param.c1v.ypry = param.comm_v.ypry;
-																	param.comm_v.ypry.Bprd = param.c1v as global::Internal.TopologyVertex ;
-																	param.comm_v.ypry = param.c1v as global::Internal.TopologyVertex ;
-																	param.comm_v.OprX = global::Internal.Fpw.TW ;
-																	param.c1v.sprO = global::Internal.Fpw.TW ;
+																	param.c1v.prevVertex = param.comm_v as global::Internal.TopologyVertex ;
+																	param.c1v.nextVertex = param.comm_v.nextVertex;
+																	param.comm_v.nextVertex.prevVertex = param.c1v as global::Internal.TopologyVertex ;
+																	param.comm_v.nextVertex = param.c1v as global::Internal.TopologyVertex ;
+																	param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
+																	param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
 																	if (( lpos == (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count-1 )) {
 																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Add( param.c1v );
 																	}
@@ -269,22 +269,22 @@ namespace LorlaRel.RENNORIX
 																	}
 															  }
 															  else {
-																	if ((nsym.sprO == global::Internal.Fpw.TW ) && (nsym.OprX == global::Internal.Fpw.TW )) {
-																		 param.sym_v.MprS = false;
-																		 sym.MprS = false;
-																		 sym.tprR.MprS = false    ;
+																	if ((nsym.prevSegmentClass == global::Internal.Fpw.TW ) && (nsym.nextSegmentClass == global::Internal.Fpw.TW )) {
+																		 param.sym_v.isShared = false;
+																		 sym.isShared = false;
+																		 sym.nextShared.isShared = false    ;
 																		 break;
 																	}
 																	else {
-																		 param.sym_v.MprS = false    ;
+																		 param.sym_v.isShared = false    ;
 																		 break;
 																	}
 															  }
-															  if ((param.comm_v.tprR == nsym as global::Internal.TopologyVertex )) {
+															  if ((param.comm_v.nextShared == nsym as global::Internal.TopologyVertex )) {
 																	{ break; }
 															  }
 															  else {
-																	sym = sym.tprR;
+																	sym = sym.nextShared;
 															  }
 														 } while (true) ;
 													}
@@ -296,35 +296,35 @@ namespace LorlaRel.RENNORIX
 							  // Close the ring of copies back to the first vertex, so that every
 							  // edge has both ends set.
 							  state.edge.Fprp = fsym as global::Internal.TopologyVertex;
-							  psym.ypry = fsym as global::Internal.TopologyVertex;
-							  fsym.Bprd = psym as global::Internal.TopologyVertex;
-							  fsym.Tpru = state.edge;
+							  psym.nextVertex = fsym as global::Internal.TopologyVertex;
+							  fsym.prevVertex = psym as global::Internal.TopologyVertex;
+							  fsym.prevEdge = state.edge;
 								si++;
 						 } while (!( si > stop)) ;
 					}
 			  }
 		 }
 		 /// <summary>
-		 /// Make the split vertex c1v at the copy's position, keeping dprH from the partner vertex.
+		 /// Make the split vertex c1v at the copy's position, keeping owner from the partner vertex.
 		 /// </summary>
 		 internal static void npPE( ref SplitByArcState state,ref SpS param ) {
 			  param.c1v = new global::Internal.TopologyVertex();
-			  param.c1v.dprH = param.comm_v.dprH;
-			  param.c1v.iprt = param.sym_v.iprt;
-			  param.c1v.mprr = param.sym_v.mprr;
-			  param.c1v.LprP = param.sym_v.LprP;
-			  param.c1v.Dpro = param.sym_v.Dpro;
-			  param.c1v.MprS = true;
+			  param.c1v.owner = param.comm_v.owner;
+			  param.c1v.sourcePoint = param.sym_v.sourcePoint;
+			  param.c1v.sourcePoint3D = param.sym_v.sourcePoint3D;
+			  param.c1v.position = param.sym_v.position;
+			  param.c1v.position3D = param.sym_v.position3D;
+			  param.c1v.isShared = true;
 			  LinkCrossing( ref state, param.sym_v, param.c1v ) ;
 		 }
 		 internal static void vpPY( ref SplitByArcState state,ref Rpv param ) {
 			  param.c1v = new global::Internal.TopologyVertex();
-			  param.c1v.dprH = param.comm_v.dprH;
-			  param.c1v.iprt = param.sym_v.iprt;
-			  param.c1v.mprr = param.sym_v.mprr;
-			  param.c1v.LprP = param.sym_v.LprP;
-			  param.c1v.Dpro = param.sym_v.Dpro;
-			  param.c1v.MprS = true;
+			  param.c1v.owner = param.comm_v.owner;
+			  param.c1v.sourcePoint = param.sym_v.sourcePoint;
+			  param.c1v.sourcePoint3D = param.sym_v.sourcePoint3D;
+			  param.c1v.position = param.sym_v.position;
+			  param.c1v.position3D = param.sym_v.position3D;
+			  param.c1v.isShared = true;
 			  LinkCrossing( ref state, param.sym_v, param.c1v ) ;
 		 }
 		 internal static void NpPI( ref SplitByArcState state ) {
@@ -351,42 +351,42 @@ namespace LorlaRel.RENNORIX
 					state.km.bptO.Add( state.edge );
 					// A TX side becomes TY on the copied edge, and a TY side is reset to TTT on
 					// both the source and the edge.
-					if ((sym.sprO == global::Internal.Fpw.TX )) {
+					if ((sym.prevSegmentClass == global::Internal.Fpw.TX )) {
 						 state.edge.gprq = global::Internal.Fpw.TY;
 					}
-					else if ((sym.sprO == global::Internal.Fpw.TY )) {
-						 sym.sprO = global::Internal.Fpw.TTT;
+					else if ((sym.prevSegmentClass == global::Internal.Fpw.TY )) {
+						 sym.prevSegmentClass = global::Internal.Fpw.TTT;
 						 state.edge.gprq = global::Internal.Fpw.TTT;
 					}
 					else {
-						 state.edge.gprq = sym.sprO;
+						 state.edge.gprq = sym.prevSegmentClass;
 					}
 					param.sym_v = new global::Internal.TopologyVertex();
-					param.sym_v.pprJ = state.edge ;
-					param.sym_v.OprX = state.edge.gprq;
+					param.sym_v.nextEdge = state.edge ;
+					param.sym_v.nextSegmentClass = state.edge.gprq;
 					state.edge.Spr5 = param.sym_v as global::Internal.TopologyVertex;
 					if ((lsym_prev != null )) {
-						 lsym_prev.ypry = param.sym_v as global::Internal.TopologyVertex;
+						 lsym_prev.nextVertex = param.sym_v as global::Internal.TopologyVertex;
 						 rleft_edge.Fprp = param.sym_v as global::Internal.TopologyVertex;
-						 param.sym_v.sprO = rleft_edge.gprq;
-						 param.sym_v.Bprd = lsym_prev as global::Internal.TopologyVertex;
-						 param.sym_v.Tpru = rleft_edge;
+						 param.sym_v.prevSegmentClass = rleft_edge.gprq;
+						 param.sym_v.prevVertex = lsym_prev as global::Internal.TopologyVertex;
+						 param.sym_v.prevEdge = rleft_edge;
 					}
 					else {
 						 lsym_first = param.sym_v;
 					}
 					state.edge.gprV = null   ;
 					space.mpoB.Add( param.sym_v );
-					param.sym_v.dprH = sym.dprH;
-					param.sym_v.MprS = sym.MprS;
-					param.sym_v.iprt = sym.iprt;
-					param.sym_v.mprr = sym.mprr;
-					param.sym_v.LprP = sym.LprP;
-					param.sym_v.Dpro = sym.Dpro;
-					param.sym_v.LprP.X = param.sym_v.LprP.X + (state.km.FptR * 10000);
-					param.sym_v.Dpro.X = param.sym_v.LprP.X;
-					if ((sym.MprS )) {
-						 li = 0;	param.comm_v = sym.tprR as global::Internal.TopologyVertex;
+					param.sym_v.owner = sym.owner;
+					param.sym_v.isShared = sym.isShared;
+					param.sym_v.sourcePoint = sym.sourcePoint;
+					param.sym_v.sourcePoint3D = sym.sourcePoint3D;
+					param.sym_v.position = sym.position;
+					param.sym_v.position3D = sym.position3D;
+					param.sym_v.position.X = param.sym_v.position.X + (state.km.FptR * 10000);
+					param.sym_v.position3D.X = param.sym_v.position.X;
+					if ((sym.isShared )) {
+						 li = 0;	param.comm_v = sym.nextShared as global::Internal.TopologyVertex;
 						 {
 							  int stop = (state.km.HpPK as global::Internal.TopologyShape).Hpte() - 1;
 							  lpos = 0;
@@ -404,36 +404,36 @@ namespace LorlaRel.RENNORIX
 						 // the advance below, so sym is not moved on.
 						 if ((li < 0 )) {
 							  lsym_prev = param.sym_v as global::Internal.TopologyVertex;
-							  sym.MprS = false   ;
-							  sym.tprR = null   ;
+							  sym.isShared = false   ;
+							  sym.nextShared = null   ;
 							  continue;
 						 }
-						 if ((( ( sym.OprX == global::Internal.Fpw.TW ) && !( sym.sprO == global::Internal.Fpw.TW ) ) || ( ( sym.OprX == global::Internal.Fpw.TX ) &&
-(sym.sprO == global::Internal.Fpw.TTT ) ) )) {
+						 if ((( ( sym.nextSegmentClass == global::Internal.Fpw.TW ) && !( sym.prevSegmentClass == global::Internal.Fpw.TW ) ) || ( ( sym.nextSegmentClass == global::Internal.Fpw.TX ) &&
+(sym.prevSegmentClass == global::Internal.Fpw.TTT ) ) )) {
 							  vpPY(ref state,ref param);
-							  param.comm_v.Bprd.ypry = param.c1v;
-							  param.c1v.Bprd = param.comm_v.Bprd ;
-							  param.c1v.ypry = param.comm_v as global::Internal.TopologyVertex ;
-							  param.comm_v.Bprd = param.c1v as global::Internal.TopologyVertex ;
-							  param.comm_v.sprO = global::Internal.Fpw.TW ;
-							  param.c1v.OprX = global::Internal.Fpw.TW ;
-							  param.c1v.Tpru = param.comm_v.Tpru;
-							  param.c1v.Tpru.Fprp = param.c1v as global::Internal.TopologyVertex ;
-							  param.comm_v.Tpru = null   ;
+							  param.comm_v.prevVertex.nextVertex = param.c1v;
+							  param.c1v.prevVertex = param.comm_v.prevVertex ;
+							  param.c1v.nextVertex = param.comm_v as global::Internal.TopologyVertex ;
+							  param.comm_v.prevVertex = param.c1v as global::Internal.TopologyVertex ;
+							  param.comm_v.prevSegmentClass = global::Internal.Fpw.TW ;
+							  param.c1v.nextSegmentClass = global::Internal.Fpw.TW ;
+							  param.c1v.prevEdge = param.comm_v.prevEdge;
+							  param.c1v.prevEdge.Fprp = param.c1v as global::Internal.TopologyVertex ;
+							  param.comm_v.prevEdge = null   ;
 							  (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( li,param.c1v );
 						 }
-						 else if ((( ( sym.sprO == global::Internal.Fpw.TW ) && !( sym.OprX == global::Internal.Fpw.TW ) ) || ( ( sym.sprO == global::Internal.Fpw.TX ) &&
-(sym.OprX == global::Internal.Fpw.TTT ) ) )) {
+						 else if ((( ( sym.prevSegmentClass == global::Internal.Fpw.TW ) && !( sym.nextSegmentClass == global::Internal.Fpw.TW ) ) || ( ( sym.prevSegmentClass == global::Internal.Fpw.TX ) &&
+(sym.nextSegmentClass == global::Internal.Fpw.TTT ) ) )) {
 							  vpPY(ref state,ref param);
-							  param.c1v.Bprd = param.comm_v as global::Internal.TopologyVertex ;
-							  param.c1v.ypry = param.comm_v.ypry;
-							  param.comm_v.ypry.Bprd = param.c1v as global::Internal.TopologyVertex ;
-							  param.comm_v.ypry = param.c1v as global::Internal.TopologyVertex ;
-							  param.c1v.pprJ = param.comm_v.pprJ;
-							  param.c1v.pprJ.Spr5 = param.c1v as global::Internal.TopologyVertex ;
-							  param.comm_v.pprJ = null   ;
-							  param.comm_v.OprX = global::Internal.Fpw.TW ;
-							  param.c1v.sprO = global::Internal.Fpw.TW ;
+							  param.c1v.prevVertex = param.comm_v as global::Internal.TopologyVertex ;
+							  param.c1v.nextVertex = param.comm_v.nextVertex;
+							  param.comm_v.nextVertex.prevVertex = param.c1v as global::Internal.TopologyVertex ;
+							  param.comm_v.nextVertex = param.c1v as global::Internal.TopologyVertex ;
+							  param.c1v.nextEdge = param.comm_v.nextEdge;
+							  param.c1v.nextEdge.Spr5 = param.c1v as global::Internal.TopologyVertex ;
+							  param.comm_v.nextEdge = null   ;
+							  param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
+							  param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
 							  if ((li == (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count-1 )) {
 									(state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Add( param.c1v );
 							  }
@@ -441,15 +441,15 @@ namespace LorlaRel.RENNORIX
 									(state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( li+1,param.c1v );
 							  }
 						 }
-						 else if ((sym.sprO == global::Internal.Fpw.TW ) && (sym.OprX == global::Internal.Fpw.TW )) {
-							  param.sym_v.MprS = false;
-							  sym.MprS = false;
-							  sym.tprR.MprS = false    ;
+						 else if ((sym.prevSegmentClass == global::Internal.Fpw.TW ) && (sym.nextSegmentClass == global::Internal.Fpw.TW )) {
+							  param.sym_v.isShared = false;
+							  sym.isShared = false;
+							  sym.nextShared.isShared = false    ;
 						 }
 					}
 					lsym_prev = param.sym_v as global::Internal.TopologyVertex;
 					rleft_edge = state.edge;
-					sym = sym.Bprd;
+					sym = sym.prevVertex;
 					nonodes--;
 					if ((nonodes <= 1 )) {
 						 nonodes = 0;
@@ -460,10 +460,10 @@ namespace LorlaRel.RENNORIX
 			  } while (!( sym == userSym )) ;
 			  // Close the copied ring, so that the last edge ends at the first copy.
 			  state.edge.Fprp = lsym_first;
-			  param.sym_v.ypry = lsym_first;
-			  lsym_first.Bprd = param.sym_v as global::Internal.TopologyVertex;
-			  lsym_first.Tpru = state.edge;
-			  lsym_first.sprO = state.edge.gprq;
+			  param.sym_v.nextVertex = lsym_first;
+			  lsym_first.prevVertex = param.sym_v as global::Internal.TopologyVertex;
+			  lsym_first.prevEdge = state.edge;
+			  lsym_first.prevSegmentClass = state.edge.gprq;
 			  KpPC(ref state,ref param);
 			 (state.km.ypPz as global::Internal.TopologyShape).Eptw( space   );
 			  space.tpom = -( (state.km.ypPz as global::Internal.TopologyShape).Aptz().tpom );
@@ -482,16 +482,16 @@ namespace LorlaRel.RENNORIX
 						 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( li );
 							  sym = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.TopologyVertex;
 							  psym = sym as global::Internal.TopologyVertex;
-							  do  {	if (!( sym.sprO == global::Internal.Fpw.TX ) && ! ( sym.sprO == global::Internal.Fpw.TY ) ) {
-									  if ((sym.pprJ != null )) {
-											sym.OprX = global::Internal.Fpw.TTT;
+							  do  {	if (!( sym.prevSegmentClass == global::Internal.Fpw.TX ) && ! ( sym.prevSegmentClass == global::Internal.Fpw.TY ) ) {
+									  if ((sym.nextEdge != null )) {
+											sym.nextSegmentClass = global::Internal.Fpw.TTT;
 									  }
-									  if ((sym.Tpru != null )) {
-											sym.sprO = global::Internal.Fpw.TTT;
-											sym.Tpru.gprq = global::Internal.Fpw.TTT;
+									  if ((sym.prevEdge != null )) {
+											sym.prevSegmentClass = global::Internal.Fpw.TTT;
+											sym.prevEdge.gprq = global::Internal.Fpw.TTT;
 									  }
 								 }
-								 sym = sym.Bprd;
+								 sym = sym.prevVertex;
 							  } while (!( sym == psym )) ;
 								li++;
 						 } while (!( li > stop)) ;

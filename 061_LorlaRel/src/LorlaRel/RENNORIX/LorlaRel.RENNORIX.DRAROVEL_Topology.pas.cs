@@ -35,7 +35,7 @@ namespace LorlaRel.RENNORIX
                         {
                             vertex = (builder as global::Internal.TopologyShape).Aptz(
                             ).mpoB[vertexIndex];
-                            if (vertex.MprS)
+                            if (vertex.isShared)
                             {
                                 ppt1 = self.dpRu(
                                     vertex
@@ -45,18 +45,18 @@ namespace LorlaRel.RENNORIX
                                 inNode = new global::Internal.TopologyNode(
                                 );
                                 // The node kind decides which neighbour EpRE measures: kind 0 uses
-                                // Bprd, kind 1 uses ypry. LpRW also reads it: kind 1 leaves
-                                // forward through pprJ and kind 0 leaves backward through Tpru.
+                                // prevVertex, kind 1 uses nextVertex. LpRW also reads it: kind 1 leaves
+                                // forward through nextEdge and kind 0 leaves backward through prevEdge.
                                 outNode.apoK = (global::Internal.Ppz)0;
                                 inNode.apoK = (global::Internal.Ppz)1;
                                 outNode.Spoz = vertex;
                                 inNode.Spoz = vertex;
-                                // KprA, FprL and apr6 are set before the nodes go into the list,
+                                // nodeList, outgoingNode and incomingNode are set before the nodes go into the list,
                                 // so every listed node already has a vertex that points back to
                                 // it.
-                                vertex.KprA = ppt1;
-                                vertex.FprL = outNode;
-                                vertex.apr6 = inNode;
+                                vertex.nodeList = ppt1;
+                                vertex.outgoingNode = outNode;
+                                vertex.incomingNode = inNode;
                                 ppt1.Add(
                                     (object)outNode
                                 );
@@ -74,7 +74,7 @@ namespace LorlaRel.RENNORIX
 
         /// <summary>
         /// Walks one outline from startVertex and appends a copy of each visited vertex to contour.
-        /// Direction 0 follows ypry/pprJ and any other value follows Bprd/Tpru. At each MprS vertex
+        /// Direction 0 follows nextVertex/nextEdge and any other value follows prevVertex/prevEdge. At each isShared vertex
         /// LpRW may switch to another edge and direction. The walk stops at a missing edge, at an
         /// edge already marked RprN, or when LpRW finds no way on.
         /// </summary>
@@ -95,31 +95,31 @@ namespace LorlaRel.RENNORIX
             global::Internal.TopologyPart ring;
             int dir = direction;
 
-            // The box starts as the start vertex's LprP point and then grows with each later
-            // copy's iprt point.
+            // The box starts as the start vertex's position point and then grows with each later
+            // copy's sourcePoint point.
             ring = contour as global::Internal.TopologyPart;
-            ring.apo3.XMin = (startVertex as global::Internal.TopologyVertex).LprP.X;
-            ring.apo3.YMin = (startVertex as global::Internal.TopologyVertex).LprP.Y;
-            ring.apo3.XMax = (startVertex as global::Internal.TopologyVertex).LprP.X;
-            ring.apo3.YMax = (startVertex as global::Internal.TopologyVertex).LprP.Y;
+            ring.apo3.XMin = (startVertex as global::Internal.TopologyVertex).position.X;
+            ring.apo3.YMin = (startVertex as global::Internal.TopologyVertex).position.Y;
+            ring.apo3.XMax = (startVertex as global::Internal.TopologyVertex).position.X;
+            ring.apo3.YMax = (startVertex as global::Internal.TopologyVertex).position.Y;
             global::Internal.TopologyEdge edge;
             int lastIndex;
             // Area terms are measured from the start point and not from the origin. This keeps the
             // numbers small and gives the same signed sum.
-            double originX = (startVertex as global::Internal.TopologyVertex).LprP.X;
-            double originY = (startVertex as global::Internal.TopologyVertex).LprP.Y;
+            double originX = (startVertex as global::Internal.TopologyVertex).position.X;
+            double originY = (startVertex as global::Internal.TopologyVertex).position.Y;
             for(;;)
             {
                 // Each step adds a new vertex object, so the traced ring never shares vertices
                 // with the input graphs.
                 added = new global::Internal.TopologyVertex(
                 );
-                added.LprP = current.LprP;
-                added.Dpro = current.Dpro;
-                added.iprt = current.iprt;
-                added.mprr = current.mprr;
-                added.mprr.Z = added.Dpro.Z;
-                added.mprr.M = added.Dpro.M;
+                added.position = current.position;
+                added.position3D = current.position3D;
+                added.sourcePoint = current.sourcePoint;
+                added.sourcePoint3D = current.sourcePoint3D;
+                added.sourcePoint3D.Z = added.position3D.Z;
+                added.sourcePoint3D.M = added.position3D.M;
                 (contour as global::Internal.TopologyPart).mpoB.Add(
                     added
                 );
@@ -137,38 +137,38 @@ namespace LorlaRel.RENNORIX
                 {
                     // An else-if is enough here. Once min <= max holds, a value cannot be below
                     // the minimum and above the maximum at the same time.
-                    if (ring.apo3.XMin > added.iprt.X)
+                    if (ring.apo3.XMin > added.sourcePoint.X)
                     {
-                        ring.apo3.XMin = added.iprt.X;
+                        ring.apo3.XMin = added.sourcePoint.X;
                     }
-                    else if (ring.apo3.XMax < added.iprt.X)
+                    else if (ring.apo3.XMax < added.sourcePoint.X)
                     {
-                        ring.apo3.XMax = added.iprt.X;
+                        ring.apo3.XMax = added.sourcePoint.X;
                     }
 
-                    if (ring.apo3.YMin > added.iprt.Y)
+                    if (ring.apo3.YMin > added.sourcePoint.Y)
                     {
-                        ring.apo3.YMin = added.iprt.Y;
+                        ring.apo3.YMin = added.sourcePoint.Y;
                     }
-                    else if (ring.apo3.YMax < added.iprt.Y)
+                    else if (ring.apo3.YMax < added.sourcePoint.Y)
                     {
-                        ring.apo3.YMax = added.iprt.Y;
+                        ring.apo3.YMax = added.sourcePoint.Y;
                     }
-                    previous.ypry = added;
-                    added.Bprd = previous;
-                    (contour as global::Internal.TopologyPart).tpom += (previous.iprt.X - originX) *
-                        (added.iprt.Y - originY) - (previous.iprt.Y - originY) * (added.iprt.X - originX);
+                    previous.nextVertex = added;
+                    added.prevVertex = previous;
+                    (contour as global::Internal.TopologyPart).tpom += (previous.sourcePoint.X - originX) *
+                        (added.sourcePoint.Y - originY) - (previous.sourcePoint.Y - originY) * (added.sourcePoint.X - originX);
                 }
                 previous = added;
                 if (dir == 0)
                 {
-                    edge = current.pprJ;
-                    current = current.ypry;
+                    edge = current.nextEdge;
+                    current = current.nextVertex;
                 }
                 else
                 {
-                    edge = current.Tpru;
-                    current = current.Bprd;
+                    edge = current.prevEdge;
+                    current = current.prevVertex;
                 }
                 if (edge == null)
                 {
@@ -193,7 +193,7 @@ namespace LorlaRel.RENNORIX
                 }
                 // LpRW may replace current and change dir through its ref arguments. When it
                 // returns false the walk ends.
-                if (current.MprS)
+                if (current.isShared)
                 {
                     vertexRef = current;
                     found = self.LpRW(
@@ -213,12 +213,12 @@ namespace LorlaRel.RENNORIX
             // The copy of the closing vertex repeats the first point. It is unlinked from the list
             // and freed, and its predecessor is joined to first. The area sum needs no extra term,
             // because the term to this point was already added.
-            if ((added.iprt.X == first.iprt.X) && (added.iprt.Y == first.iprt.Y))
+            if ((added.sourcePoint.X == first.sourcePoint.X) && (added.sourcePoint.Y == first.sourcePoint.Y))
             {
-                if (added.Bprd != null)
+                if (added.prevVertex != null)
                 {
-                    added.Bprd.ypry = first;
-                    first.Bprd = added.Bprd;
+                    added.prevVertex.nextVertex = first;
+                    first.prevVertex = added.prevVertex;
                     lastIndex = (contour as global::Internal.TopologyPart).mpoB.Count - 1;
                     (contour as global::Internal.TopologyPart).mpoB.RemoveAt(
                         lastIndex
@@ -232,10 +232,10 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-                added.ypry = first;
-                first.Bprd = added;
-                (contour as global::Internal.TopologyPart).tpom += (added.iprt.X - originX) *
-                    (first.iprt.Y - originY) - (added.iprt.Y - originY) * (first.iprt.X - originX);
+                added.nextVertex = first;
+                first.prevVertex = added;
+                (contour as global::Internal.TopologyPart).tpom += (added.sourcePoint.X - originX) *
+                    (first.sourcePoint.Y - originY) - (added.sourcePoint.Y - originY) * (first.sourcePoint.X - originX);
             }
         }
 
@@ -257,11 +257,11 @@ namespace LorlaRel.RENNORIX
             global::Internal.TopologyVertex current = vertex as global::Internal.TopologyVertex;
             global::Internal.TopologyVertex next;
             int dir, startDir, index;
-            LorlaRel.RTL.TList<object> nodes = current.KprA;
+            LorlaRel.RTL.TList<object> nodes = current.nodeList;
             int count = nodes.Count;
             if (direction == 0)
             {
-                node = current.FprL;
+                node = current.outgoingNode;
                 index = nodes.IndexOf(
                     (object)node
                 );
@@ -276,7 +276,7 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-                node = current.apr6;
+                node = current.incomingNode;
                 index = nodes.IndexOf(
                     (object)node
                 );
@@ -294,17 +294,17 @@ namespace LorlaRel.RENNORIX
             do
             {
                 next = candidate.Spoz;
-                // A kind 1 node leaves forward through pprJ with direction 0. A kind 0 node leaves
-                // backward through Tpru with direction 1.
+                // A kind 1 node leaves forward through nextEdge with direction 0. A kind 0 node leaves
+                // backward through prevEdge with direction 1.
                 if (candidate.apoK == (global::Internal.Ppz)1)
                 {
                     dir = 0;
-                    edge = next.pprJ;
+                    edge = next.nextEdge;
                 }
                 else
                 {
                     dir = 1;
-                    edge = next.Tpru;
+                    edge = next.prevEdge;
                 }
                 startDir = dir;
                 if (edge != null)
@@ -367,21 +367,21 @@ namespace LorlaRel.RENNORIX
                     vertex = node.Spoz;
                     if (node.apoK == (global::Internal.Ppz)0)
                     {
-                        neighbour = vertex.Bprd;
+                        neighbour = vertex.prevVertex;
                     }
                     else
                     {
-                        neighbour = vertex.ypry;
+                        neighbour = vertex.nextVertex;
                     }
                     // A vertical edge gets a fixed value instead of calling ArcTan2. If both
                     // points coincide the angle is 0.
-                    if (neighbour.LprP.X == vertex.LprP.X)
+                    if (neighbour.position.X == vertex.position.X)
                     {
-                        if (vertex.LprP.Y > neighbour.LprP.Y)
+                        if (vertex.position.Y > neighbour.position.Y)
                         {
                             angle = 1.5707963267948966;
                         }
-                        else if (vertex.LprP.Y < neighbour.LprP.Y)
+                        else if (vertex.position.Y < neighbour.position.Y)
                         {
                             angle = 4.71238898038469;
                         }
@@ -392,8 +392,8 @@ namespace LorlaRel.RENNORIX
                     }
                     else
                     {
-                        dx = neighbour.LprP.X - vertex.LprP.X;
-                        dy = neighbour.LprP.Y - vertex.LprP.Y;
+                        dx = neighbour.position.X - vertex.position.X;
+                        dy = neighbour.position.Y - vertex.position.Y;
                         angle = LorlaRel.RTL.__Global.ArcTan2(
                             dy,
                             dx
@@ -452,7 +452,7 @@ namespace LorlaRel.RENNORIX
 
                     current = (subject as global::Internal.TopologyShape).Aptz(
                     ).mpoB[0];
-                    next = current.ypry;
+                    next = current.nextVertex;
                     state = (global::Internal.Fpw)0;
                     int vertexLast = (subject as global::Internal.TopologyShape).Aptz(
                     ).mpoB.Count - 1;
@@ -495,12 +495,12 @@ namespace LorlaRel.RENNORIX
                                 }
                             }
                             // Vertex 0 is the part's first vertex, set before the loop. Later
-                            // steps move to ypry. A vertex whose ypry is itself ends the part, so
+                            // steps move to nextVertex. A vertex whose nextVertex is itself ends the part, so
                             // an open line stops at its end.
                             if (vertexIndex > 0)
                             {
                                 current = next;
-                                next = current.ypry;
+                                next = current.nextVertex;
                                 if ((object)next == (object)current)
                                 {
                                     break;
@@ -513,63 +513,63 @@ namespace LorlaRel.RENNORIX
                             );
                             edge.Spr5 = current;
                             edge.Fprp = next;
-                            current.pprJ = edge;
-                            next.Tpru = edge;
-                            // OprX may already have been set while an earlier part was handled,
+                            current.nextEdge = edge;
+                            next.prevEdge = edge;
+                            // nextSegmentClass may already have been set while an earlier part was handled,
                             // through the partner link below. Then it is kept as it is.
-                            if (current.OprX == (global::Internal.Fpw)0)
+                            if (current.nextSegmentClass == (global::Internal.Fpw)0)
                             {
                                 matched = false;
                                 // The overlap test needs both ends to be shared with the other
-                                // shape. The tprR ring is walked until it reaches a vertex whose
-                                // owner dprH differs, which gives the matching vertex on the other
+                                // shape. The nextShared ring is walked until it reaches a vertex whose
+                                // owner differs, which gives the matching vertex on the other
                                 // input. That vertex's edge is then flagged with the same state,
                                 // so both copies of the overlap agree.
-                                if (current.MprS && next.MprS)
+                                if (current.isShared && next.isShared)
                                 {
                                     if (mpRU(
-                                            next.tprR.Bprd,
+                                            next.nextShared.prevVertex,
                                             current
                                         ))
                                     {
-                                        current.OprX = (global::Internal.Fpw)3;
-                                        next.sprO = (global::Internal.Fpw)3;
-                                        other = current.tprR;
-                                        for (; (object)other.dprH == (object)current.dprH; other = other.tprR)
+                                        current.nextSegmentClass = (global::Internal.Fpw)3;
+                                        next.prevSegmentClass = (global::Internal.Fpw)3;
+                                        other = current.nextShared;
+                                        for (; (object)other.owner == (object)current.owner; other = other.nextShared)
                                         {
                                         }
-                                        other.OprX = (global::Internal.Fpw)3;
-                                        other.ypry.sprO = (global::Internal.Fpw)3;
+                                        other.nextSegmentClass = (global::Internal.Fpw)3;
+                                        other.nextVertex.prevSegmentClass = (global::Internal.Fpw)3;
                                         matched = true;
                                     }
                                     else if (mpRU(
-                                                 next.tprR.ypry,
+                                                 next.nextShared.nextVertex,
                                                  current
                                              ))
                                     {
-                                        current.OprX = (global::Internal.Fpw)4;
-                                        next.sprO = (global::Internal.Fpw)4;
-                                        other = current.tprR;
-                                        for (; (object)other.dprH == (object)current.dprH; other = other.tprR)
+                                        current.nextSegmentClass = (global::Internal.Fpw)4;
+                                        next.prevSegmentClass = (global::Internal.Fpw)4;
+                                        other = current.nextShared;
+                                        for (; (object)other.owner == (object)current.owner; other = other.nextShared)
                                         {
                                         }
-                                        other.sprO = (global::Internal.Fpw)4;
-                                        other.Bprd.OprX = (global::Internal.Fpw)4;
+                                        other.prevSegmentClass = (global::Internal.Fpw)4;
+                                        other.prevVertex.nextSegmentClass = (global::Internal.Fpw)4;
                                         matched = true;
                                     }
                                     else if (mpRU(
                                                  next,
-                                                 current.tprR.Bprd
+                                                 current.nextShared.prevVertex
                                              ))
                                     {
-                                        current.OprX = (global::Internal.Fpw)4;
-                                        next.sprO = (global::Internal.Fpw)4;
-                                        other = current.tprR;
-                                        for (; (object)other.dprH == (object)current.dprH; other = other.tprR)
+                                        current.nextSegmentClass = (global::Internal.Fpw)4;
+                                        next.prevSegmentClass = (global::Internal.Fpw)4;
+                                        other = current.nextShared;
+                                        for (; (object)other.owner == (object)current.owner; other = other.nextShared)
                                         {
                                         }
-                                        other.sprO = (global::Internal.Fpw)4;
-                                        other.Bprd.OprX = (global::Internal.Fpw)4;
+                                        other.prevSegmentClass = (global::Internal.Fpw)4;
+                                        other.prevVertex.nextSegmentClass = (global::Internal.Fpw)4;
                                         matched = true;
                                     }
                                 }
@@ -578,10 +578,10 @@ namespace LorlaRel.RENNORIX
                                     // A state left by the previous edge at a non-shared vertex
                                     // carries over unchanged. No new point test is needed until a
                                     // shared vertex is reached.
-                                    if ((!current.MprS) &&
-                                        (current.sprO != (global::Internal.Fpw)0))
+                                    if ((!current.isShared) &&
+                                        (current.prevSegmentClass != (global::Internal.Fpw)0))
                                     {
-                                        state = current.sprO;
+                                        state = current.prevSegmentClass;
                                     }
                                     else
                                     {
@@ -589,31 +589,31 @@ namespace LorlaRel.RENNORIX
                                         // on the clip boundary and the inside test would be
                                         // unclear there. When both ends are shared the midpoint is
                                         // used. For ends (0,0) and (4,2) that is (2,1).
-                                        if (next.tprR == null)
+                                        if (next.nextShared == null)
                                         {
-                                            after = next.ypry;
-                                            if (after.tprR == null)
+                                            after = next.nextVertex;
+                                            if (after.nextShared == null)
                                             {
-                                                probe = after.LprP;
+                                                probe = after.position;
                                             }
                                             else
                                             {
-                                                probe = next.LprP;
+                                                probe = next.position;
                                             }
                                         }
-                                        else if (!current.MprS)
+                                        else if (!current.isShared)
                                         {
-                                            probe = current.LprP;
+                                            probe = current.position;
                                         }
-                                        else if (!next.MprS)
+                                        else if (!next.isShared)
                                         {
-                                            probe = next.LprP;
+                                            probe = next.position;
                                         }
                                         else
                                         {
-                                            probe.X = (current.LprP.X + next.LprP.X
+                                            probe.X = (current.position.X + next.position.X
                                                    ) / 2;
-                                            probe.Y = (current.LprP.Y + next.LprP.Y
+                                            probe.Y = (current.position.Y + next.position.Y
                                                    ) / 2;
                                         }
 
@@ -634,16 +634,16 @@ namespace LorlaRel.RENNORIX
                                         }
                                     }
 
-                                    current.OprX = state;
-                                    next.sprO = state;
+                                    current.nextSegmentClass = state;
+                                    next.prevSegmentClass = state;
                                 }
                             }
 
-                            edge.gprq = current.OprX;
+                            edge.gprq = current.nextSegmentClass;
                             // Overlap edges are linked to their partner edge through gprV in both
                             // directions. RpRG uses that link to mark both edges as used together,
                             // and LpRk uses it to tell shared edges apart.
-                            if (current.tprR != null)
+                            if (current.nextShared != null)
                             {
                                 if (edge.gprq == (global::Internal.Fpw)3)
                                 {
@@ -652,8 +652,8 @@ namespace LorlaRel.RENNORIX
                                     );
                                     if (other != null)
                                     {
-                                        other.pprJ.gprV = edge;
-                                        edge.gprV = other.pprJ;
+                                        other.nextEdge.gprV = edge;
+                                        edge.gprV = other.nextEdge;
                                     }
                                 }
                                 else if (edge.gprq == (global::Internal.Fpw)4)
@@ -663,8 +663,8 @@ namespace LorlaRel.RENNORIX
                                     );
                                     if (other != null)
                                     {
-                                        other.Tpru.gprV = edge;
-                                        edge.gprV = other.Tpru;
+                                        other.prevEdge.gprV = edge;
+                                        edge.gprV = other.prevEdge;
                                     }
                                 }
                             }
@@ -958,7 +958,7 @@ namespace LorlaRel.RENNORIX
             Lptc = combineType;
             UptS = new LorlaRel.RTL.TList<object>(
             );
-            // Nodes are created only after both classification passes, because YpRy reads the MprS
+            // Nodes are created only after both classification passes, because YpRy reads the isShared
             // flags those passes depend on.
             self.YpRy(
                 HpPK
@@ -1341,7 +1341,7 @@ namespace LorlaRel.RENNORIX
                     }
 
                     // A new part starts after any skipped edge. It also starts after an edge whose
-                    // end vertex has ypry pointing to itself, which marks the end of a source
+                    // end vertex has nextVertex pointing to itself, which marks the end of a source
                     // part, so separate input parts never merge.
                     if (include)
                     {
@@ -1350,14 +1350,14 @@ namespace LorlaRel.RENNORIX
                             result.AddPart(
                             );
                             result.AddPoint3D(
-                                edge.Spr5.mprr
+                                edge.Spr5.sourcePoint3D
                             );
                             inPart = 1;
                         }
                         result.AddPoint3D(
-                            edge.Fprp.mprr
+                            edge.Fprp.sourcePoint3D
                         );
-                        if ((object)edge.Fprp.ypry == (object)edge.Fprp)
+                        if ((object)edge.Fprp.nextVertex == (object)edge.Fprp)
                         {
                             inPart = 0;
                         }
@@ -1682,7 +1682,7 @@ namespace LorlaRel.RENNORIX
                         do
                         {
                             edge = state.edges_list[index];
-                            if ((object)edge.Spr5.dprH == ypPz)
+                            if ((object)edge.Spr5.owner == ypPz)
                             {
                                 edge.RprN = true;
                             }
@@ -1708,7 +1708,7 @@ namespace LorlaRel.RENNORIX
                         do
                         {
                             edge = state.edges_list[index];
-                            if ((object)edge.Spr5.dprH == ypPz)
+                            if ((object)edge.Spr5.owner == ypPz)
                             {
                                 edge.RprN = true;
                             }
@@ -1763,7 +1763,7 @@ namespace LorlaRel.RENNORIX
                         direction = (global::Internal.zdJ)0;
 
                         state.vertex = edge.Spr5;
-                        owner = state.vertex.dprH;
+                        owner = state.vertex.owner;
                         if (contour == null)
                         {
                             contour = new global::Internal.TopologyPart(
@@ -1776,25 +1776,25 @@ namespace LorlaRel.RENNORIX
                         // end of a line piece instead of in its middle.
                         start = state.vertex;
                         steps = 0;
-                        while (state.vertex.MprS)
+                        while (state.vertex.isShared)
                         {
-                            link = state.vertex.tprR;
+                            link = state.vertex.nextShared;
                             steps++;
                             if (steps > 2)
                             {
                                 break;
                             }
-                            if ((link.pprJ != null) &&
-                                (link.Tpru == null) &&
-                                (link.pprJ.gprV == null) &&
-                                (!link.pprJ.RprN))
+                            if ((link.nextEdge != null) &&
+                                (link.prevEdge == null) &&
+                                (link.nextEdge.gprV == null) &&
+                                (!link.nextEdge.RprN))
                             {
                                 state.vertex = bpRK(
                                     ref state,
                                     link,
                                     owner
                                 );
-                                if ((object)state.vertex == (object)link.tprR)
+                                if ((object)state.vertex == (object)link.nextShared)
                                 {
                                     break;
                                 }
@@ -1804,11 +1804,11 @@ namespace LorlaRel.RENNORIX
                                 }
                                 direction = (global::Internal.zdJ)1;
                             }
-                            else if ((link.Tpru != null) &&
-                                     (link.pprJ == null) &&
-                                     (link.Tpru.gprV == null))
+                            else if ((link.prevEdge != null) &&
+                                     (link.nextEdge == null) &&
+                                     (link.prevEdge.gprV == null))
                             {
-                                if (link.Tpru.RprN)
+                                if (link.prevEdge.RprN)
                                 {
                                     break;
                                 }
@@ -1817,7 +1817,7 @@ namespace LorlaRel.RENNORIX
                                     link,
                                     owner
                                 );
-                                if ((object)state.vertex == (object)link.tprR)
+                                if ((object)state.vertex == (object)link.nextShared)
                                 {
                                     break;
                                 }

@@ -308,7 +308,7 @@ namespace LorlaRel.RENNORIX
 						fl = true;
 						for (int r1 = 0; r1 <= parts.mpoB.Count - 1; r1++)
 						{
-							if (!polyParts.vptj(parts.mpoB[r1].LprP) && !polyParts.Fpta(parts.mpoB[r1].LprP))
+							if (!polyParts.vptj(parts.mpoB[r1].position) && !polyParts.Fpta(parts.mpoB[r1].position))
 							{
 								fl = false;
 								break;

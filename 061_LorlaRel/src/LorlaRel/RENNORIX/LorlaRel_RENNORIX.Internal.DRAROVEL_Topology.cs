@@ -24,14 +24,14 @@ namespace LorlaRel.RENNORIX {
 				state.add_part = true;
 				int lastPoint = partSize - 1;
 				for(int point = 0; point <= lastPoint; point++) {
-					state.vertex.mprr = _shpA.GetPoint3D( part , point );
-					state.vertex.Dpro = state.vertex.mprr;
-					state.vertex.iprt = __Global.GisPoint2DFrom3D( state.vertex.mprr );
-					state.vertex.LprP = state.vertex.iprt;
+					state.vertex.sourcePoint3D = _shpA.GetPoint3D( part , point );
+					state.vertex.position3D = state.vertex.sourcePoint3D;
+					state.vertex.sourcePoint = __Global.GisPoint2DFrom3D( state.vertex.sourcePoint3D );
+					state.vertex.position = state.vertex.sourcePoint;
 					// vptj is tried first. A hit counts as inside for Intersection and drops the
 					// vertex for Difference without calling Spt4. A miss falls back to Spt4 within
 					// tolerance WpPe.
-					bool hit = ( HpPK as global::Internal.TopologyShape ).vptj( state.vertex.iprt );
+					bool hit = ( HpPK as global::Internal.TopologyShape ).vptj( state.vertex.sourcePoint );
 					if(hit) {
 						if(_operator == DRAROVEL_TopologyCombineType.Intersection) apPp( ref state );
 					}
@@ -78,12 +78,12 @@ namespace LorlaRel.RENNORIX {
 				state.add_part = true;
 				int lastPoint = partSize - 1;
 				for(int point = 0; point <= lastPoint; point++) {
-					state.vertex.mprr = _shpA.GetPoint3D( part , point );
-					state.vertex.Dpro = state.vertex.mprr;
+					state.vertex.sourcePoint3D = _shpA.GetPoint3D( part , point );
+					state.vertex.position3D = state.vertex.sourcePoint3D;
 					// The 2D point is read directly from the shape, not derived from the 3D one as
 					// in FpRZ.
-					state.vertex.iprt = _shpA.GetPoint( part , point );
-					state.vertex.LprP = state.vertex.iprt;
+					state.vertex.sourcePoint = _shpA.GetPoint( part , point );
+					state.vertex.position = state.vertex.sourcePoint;
 					if(_operator == DRAROVEL_TopologyCombineType.Intersection) {
 						if(( HpPK as global::Internal.TopologyShape ).Spt4( state.vertex , WpPe )) CpPV( ref state );
 					}
@@ -546,8 +546,8 @@ namespace LorlaRel.RENNORIX {
 								if(chopA.kpoS()) result = false;
 								break;
 							// Edges for which LpPT returns true are skipped. For every other edge,
-							// only the first and last track vertices are read, and only if MprS is
-							// false, comparing OprX at the start and sprO at the end against the
+							// only the first and last track vertices are read, and only if isShared is
+							// false, comparing nextSegmentClass at the start and prevSegmentClass at the end against the
 							// inside or outside state.
 							case 3: {
 								int lastEdge = chopA.Hpte() - 1;
@@ -555,12 +555,12 @@ namespace LorlaRel.RENNORIX {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.wpon[edge];
 									global::Internal.TopologyVertex vertex = track.mpoB[0];
-									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Inside) {
+									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Inside) {
 										result = false;
 										break;
 									}
 									vertex = track.mpoB[track.mpoB.Count - 1];
-									if(!vertex.MprS && vertex.sprO == global::Internal.Fpw.Inside) {
+									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.Fpw.Inside) {
 										result = false;
 										break;
 									}
@@ -578,12 +578,12 @@ namespace LorlaRel.RENNORIX {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.wpon[edge];
 									global::Internal.TopologyVertex vertex = track.mpoB[0];
-									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Outside) {
+									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Outside) {
 										result = false;
 										break;
 									}
 									vertex = track.mpoB[track.mpoB.Count - 1];
-									if(!vertex.MprS && vertex.sprO == global::Internal.Fpw.Outside) {
+									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.Fpw.Outside) {
 										result = false;
 										break;
 									}
@@ -624,12 +624,12 @@ namespace LorlaRel.RENNORIX {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.wpon[edge];
 									global::Internal.TopologyVertex vertex = track.mpoB[0];
-									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Inside) {
+									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Inside) {
 										result = true;
 										break;
 									}
 									vertex = track.mpoB[track.mpoB.Count - 1];
-									if(!vertex.MprS && vertex.sprO == global::Internal.Fpw.Inside) {
+									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.Fpw.Inside) {
 										result = true;
 										break;
 									}
@@ -646,12 +646,12 @@ namespace LorlaRel.RENNORIX {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.wpon[edge];
 									global::Internal.TopologyVertex vertex = track.mpoB[0];
-									if(!vertex.MprS && vertex.OprX == global::Internal.Fpw.Outside) {
+									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Outside) {
 										result = true;
 										break;
 									}
 									vertex = track.mpoB[track.mpoB.Count - 1];
-									if(!vertex.MprS && vertex.sprO == global::Internal.Fpw.Outside) {
+									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.Fpw.Outside) {
 										result = true;
 										break;
 									}
