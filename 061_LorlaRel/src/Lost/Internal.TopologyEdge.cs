@@ -1,16 +1,16 @@
 namespace Internal
 {
   /// <summary>
-  /// Edge of a topology graph, written from DRAROVEL_Topology's use: it runs from Spr5 to Fprp,
-  /// carries the class of its segment (gprq), the edge of the other graph that covers the same
-  /// segment (gprV, for shared segments) and the mark that a walk has emitted it (RprN).
+  /// Edge of a topology graph, written from DRAROVEL_Topology's use: it runs from startVertex to endVertex,
+  /// carries the class of its segment (segmentClass), the edge of the other graph that covers the same
+  /// segment (sharedEdge, for shared segments) and the mark that a walk has emitted it (visited).
   /// </summary>
   internal class TopologyEdge
   {
-    internal TopologyVertex Spr5 ;
-    internal TopologyVertex Fprp ;
-    internal Fpw gprq ;
-    internal TopologyEdge gprV ;
-    internal bool RprN ;
+    internal TopologyVertex startVertex ;
+    internal TopologyVertex endVertex ;
+    internal Fpw segmentClass ;
+    internal TopologyEdge sharedEdge ;
+    internal bool visited ;
   }
 }

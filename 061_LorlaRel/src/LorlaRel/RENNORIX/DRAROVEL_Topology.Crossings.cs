@@ -357,7 +357,7 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// Creates one TopologyEdge edge per segment from vertA to vertB and attaches it as vertA's outgoing
 		/// (nextEdge) and vertB's incoming (prevEdge) edge. Shared segments get their edge paired, through
-		/// gprV, with the matching edge of the other geometry, so that marking one edge as
+		/// sharedEdge, with the matching edge of the other geometry, so that marking one edge as
 		/// processed also marks its twin.
 		/// </summary>
 		internal static void ypRQ( ref PolylineCombineState _params, global::Internal.TopologyShape _ctx ) {
@@ -383,12 +383,12 @@ namespace LorlaRel.RENNORIX
 					}
 
 					edge = new global::Internal.TopologyEdge() ;
-					edge.Spr5 = vertA;
-					edge.Fprp = vertB;
+					edge.startVertex = vertA;
+					edge.endVertex = vertB;
 					vertA.nextEdge = edge;
 					vertB.prevEdge = edge;
 					if ( vertA.nextSegmentClass != global::Internal.Fpw.None ) {
-						edge.gprq = vertA.nextSegmentClass;
+						edge.segmentClass = vertA.nextSegmentClass;
 
 						if ( vertA.nextSegmentClass == global::Internal.Fpw.Polygon ) {
 							// The dual edge exists only if the other geometry's edges are already
@@ -400,8 +400,8 @@ namespace LorlaRel.RENNORIX
 						} else dual = null ;
 
 						if ( dual != null ) {
-							dual.gprV = edge;
-							edge.gprV = dual;
+							dual.sharedEdge = edge;
+							edge.sharedEdge = dual;
 						}
 					}
 					_params.edges_list.Add( edge );
@@ -418,7 +418,7 @@ namespace LorlaRel.RENNORIX
 			global::Internal.TopologyVertex vertA = _vert;
 
 			while ( vertA != vertA.nextVertex ) {
-				if ( vertA.nextEdge.RprN )
+				if ( vertA.nextEdge.visited )
 					break ;
 
 				vertA = vertA.nextVertex ;
@@ -437,7 +437,7 @@ namespace LorlaRel.RENNORIX
 			global::Internal.TopologyVertex vertB = _vert ;
 
 			while ( vertB != vertB.prevVertex ) {
-				if ( vertB.prevEdge.RprN )
+				if ( vertB.prevEdge.visited )
 					break ;
 
 				vertB = vertB.prevVertex ;
@@ -453,7 +453,7 @@ namespace LorlaRel.RENNORIX
 		/// Traces one route into _part, starting at _vert. In RE mode it walks backward along prevVertex,
 		/// and in Om mode forward along nextVertex. At intersection vertices it hands off, through VpP5,
 		/// to any unprocessed edge of the linked vertex. Every edge crossed is marked processed
-		/// together with its gprV twin, which stops a shared segment from being traced twice.
+		/// together with its sharedEdge twin, which stops a shared segment from being traced twice.
 		/// </summary>
 		internal static void cpPb( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, global::Internal.zdJ _mode, global::Internal.TopologyPart _part ) {
 			global::Internal.zdJ  mode = _mode;
@@ -479,7 +479,7 @@ namespace LorlaRel.RENNORIX
 						// That vertex must belong to another context, belong to the ypPz context,
 						// or have an incoming edge already processed.
 						if( ( (vert.owner != ctx) || ( (object)vert.owner == _params.kh.ypPz ) ||
-						      vert.prevEdge.RprN ) && vert.isShared ) {
+						      vert.prevEdge.visited ) && vert.isShared ) {
 							R = VpP5( ref _params, vert.nextShared, ref mode ) ;
 							if ( R )
 								break ;
@@ -488,9 +488,9 @@ namespace LorlaRel.RENNORIX
 						}
 
 						//mark edge as processed
-						vert.prevEdge.RprN = true;
-						if ( vert.prevEdge.gprV != null )
-							vert.prevEdge.gprV.RprN = true;
+						vert.prevEdge.visited = true;
+						if ( vert.prevEdge.sharedEdge != null )
+							vert.prevEdge.sharedEdge.visited = true;
 
 						vert = vert.prevVertex ;
 					}
@@ -505,7 +505,7 @@ namespace LorlaRel.RENNORIX
 							break ;
 
 						if ( ( (vert.owner != ctx) || ( (object)vert.owner == _params.kh.ypPz ) ||
-						       vert.nextEdge.RprN ) && vert.isShared ) {
+						       vert.nextEdge.visited ) && vert.isShared ) {
 							R = VpP5( ref _params, vert.nextShared, ref mode ) ;
 							if ( R )
 								break ;
@@ -518,9 +518,9 @@ namespace LorlaRel.RENNORIX
 						}
 
 						//mark edge as processed
-						vert.nextEdge.RprN = true;
-						if ( vert.nextEdge.gprV != null )
-							vert.nextEdge.gprV.RprN = true;
+						vert.nextEdge.visited = true;
+						if ( vert.nextEdge.sharedEdge != null )
+							vert.nextEdge.sharedEdge.visited = true;
 
 						vert = vert.nextVertex ;
 					}
@@ -537,45 +537,45 @@ namespace LorlaRel.RENNORIX
 				// direction is consumed here before the inner loop starts again.
 				if ( R ) {
 					if ( mode == global::Internal.zdJ.Om ) {
-						vert.nextEdge.RprN = true;
-						if ( vert.nextEdge.gprV != null )
-							vert.nextEdge.gprV.RprN = true;
+						vert.nextEdge.visited = true;
+						if ( vert.nextEdge.sharedEdge != null )
+							vert.nextEdge.sharedEdge.visited = true;
 						vert = vert.nextVertex ;
 					} else {
-						vert.prevEdge.RprN = true;
-						if ( vert.prevEdge.gprV != null )
-							vert.prevEdge.gprV.RprN = true;
+						vert.prevEdge.visited = true;
+						if ( vert.prevEdge.sharedEdge != null )
+							vert.prevEdge.sharedEdge.visited = true;
 						vert = vert.prevVertex ;
 					}
 					R = false ;
 				} else if ( vert == vert.prevVertex ) {
 					mode = global::Internal.zdJ.Om ;
-					if ( vert.nextEdge.RprN )
+					if ( vert.nextEdge.visited )
 						break ;
-					vert.nextEdge.RprN = true;
-					if ( vert.nextEdge.gprV != null )
-						vert.nextEdge.gprV.RprN = true;
+					vert.nextEdge.visited = true;
+					if ( vert.nextEdge.sharedEdge != null )
+						vert.nextEdge.sharedEdge.visited = true;
 					vert = vert.nextVertex;
 				} else if ( vert == vert.nextVertex ) {
 					mode = global::Internal.zdJ.RE ;
-					if ( vert.prevEdge.RprN )
+					if ( vert.prevEdge.visited )
 						break ;
-					vert.prevEdge.RprN = true;
-					if ( vert.prevEdge.gprV != null )
-						vert.prevEdge.gprV.RprN = true;
+					vert.prevEdge.visited = true;
+					if ( vert.prevEdge.sharedEdge != null )
+						vert.prevEdge.sharedEdge.visited = true;
 					vert = vert.prevVertex ;
 				} else if ( !VpP5( ref _params, vert, ref mode ) )
 					break ;
 				else {
 					if ( mode == global::Internal.zdJ.Om ) {
-						vert.nextEdge.RprN = true;
-						if ( vert.nextEdge.gprV != null )
-							vert.nextEdge.gprV.RprN = true;
+						vert.nextEdge.visited = true;
+						if ( vert.nextEdge.sharedEdge != null )
+							vert.nextEdge.sharedEdge.visited = true;
 						vert = vert.nextVertex;
 					} else {
-						vert.prevEdge.RprN = true;
-						if ( vert.prevEdge.gprV != null )
-							vert.prevEdge.gprV.RprN = true;
+						vert.prevEdge.visited = true;
+						if ( vert.prevEdge.sharedEdge != null )
+							vert.prevEdge.sharedEdge.visited = true;
 						vert = vert.prevVertex;
 					}
 				} //find intersection with stop edge
@@ -589,13 +589,13 @@ namespace LorlaRel.RENNORIX
 		internal static bool VpP5( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, ref global::Internal.zdJ _mode ) {
 			bool R ;
 
-			if ( _vert.nextEdge != null && !_vert.nextEdge.RprN ) {
+			if ( _vert.nextEdge != null && !_vert.nextEdge.visited ) {
 				_mode = global::Internal.zdJ.Om ;
 				R = true;
 				return R;
 			}
 
-			if ( _vert.prevEdge != null && !_vert.prevEdge.RprN ) {
+			if ( _vert.prevEdge != null && !_vert.prevEdge.visited ) {
 				_mode = global::Internal.zdJ.RE ;
 				R = true;
 				return R;

@@ -1001,8 +1001,8 @@ namespace LorlaRel.RENNORIX
 			switch (Lptc)
 			{
 				case DRAROVEL_TopologyCombineType.SymmetricalDifference:
-					if ((((global::Internal.TopologyEdge)_base).gprq == global::Internal.Fpw.Dangle) ||
-						(((global::Internal.TopologyEdge)_base).gprq == global::Internal.Fpw.CommonTopoNodeDD)
+					if ((((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.Dangle) ||
+						(((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CommonTopoNodeDD)
 					   )
 					{
 						n = 0;
@@ -1010,8 +1010,8 @@ namespace LorlaRel.RENNORIX
 					}
 					break;
 				case DRAROVEL_TopologyCombineType.Difference:
-					if ((((global::Internal.TopologyEdge)_base).gprq == global::Internal.Fpw.CellUl) ||
-						(((global::Internal.TopologyEdge)_base).gprq == global::Internal.Fpw.CommonTopoNodeDD)
+					if ((((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CellUl) ||
+						(((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CommonTopoNodeDD)
 					   )
 					{
 						n = 0;
@@ -1021,17 +1021,17 @@ namespace LorlaRel.RENNORIX
 				// For both layers, the node class is checked together with its owning layer, so
 				// that EE nodes are kept only on the layer whose branch matches.
 				case DRAROVEL_TopologyCombineType.Union:
-					if (((((global::Internal.TopologyEdge)_base).gprq == global::Internal.Fpw.Dangle) ||
-						 (((global::Internal.TopologyEdge)_base).gprq == global::Internal.Fpw.CommonTopoNodeEE)) &&
-						(((global::Internal.TopologyEdge)_base).Spr5.owner == HpPK)
+					if (((((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.Dangle) ||
+						 (((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CommonTopoNodeEE)) &&
+						(((global::Internal.TopologyEdge)_base).startVertex.owner == HpPK)
 					   )
 					{
 						n = 0;
 						Result = true;
 					}
-					else if (((((global::Internal.TopologyEdge)_base).gprq == global::Internal.Fpw.CellUl) ||
-							  (((global::Internal.TopologyEdge)_base).gprq == global::Internal.Fpw.CommonTopoNodeEE)) &&
-						(((global::Internal.TopologyEdge)_base).Spr5.owner == ypPz)
+					else if (((((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CellUl) ||
+							  (((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CommonTopoNodeEE)) &&
+						(((global::Internal.TopologyEdge)_base).startVertex.owner == ypPz)
 						)
 					{
 						n = 1;
@@ -1040,12 +1040,12 @@ namespace LorlaRel.RENNORIX
 					break;
 				// Any node class other than Dangle or CellUl is rejected for the common area.
 				case DRAROVEL_TopologyCombineType.Intersection:
-					if (((global::Internal.TopologyEdge)_base).gprq == global::Internal.Fpw.Dangle)
+					if (((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.Dangle)
 					{
 						n = 0;
 						Result = true;
 					}
-					else if (((global::Internal.TopologyEdge)_base).gprq == global::Internal.Fpw.CellUl)
+					else if (((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CellUl)
 					{
 						n = 1;
 						Result = true;

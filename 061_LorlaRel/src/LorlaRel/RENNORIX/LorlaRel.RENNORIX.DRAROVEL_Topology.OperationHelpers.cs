@@ -39,22 +39,22 @@ namespace LorlaRel.RENNORIX
 												  }
 											  }
 											  edge = new global::Internal.TopologyEdge();
-											  edge.Spr5 = sym as global::Internal.TopologyVertex;
-											  edge.Fprp = lsym as global::Internal.TopologyVertex;
+											  edge.startVertex = sym as global::Internal.TopologyVertex;
+											  edge.endVertex = lsym as global::Internal.TopologyVertex;
 											  sym.nextEdge = edge;
 											  lsym.prevEdge = edge;
 											  if ((sym.nextSegmentClass == global::Internal.Fpw.TW)) {
-													edge.gprq = global::Internal.Fpw.TW;
+													edge.segmentClass = global::Internal.Fpw.TW;
 											  }
-											  else if ((sym.nextSegmentClass == global::Internal.Fpw.TY)) {	 edge.gprq = global::Internal.Fpw.TW;
+											  else if ((sym.nextSegmentClass == global::Internal.Fpw.TY)) {	 edge.segmentClass = global::Internal.Fpw.TW;
 													sym.nextSegmentClass = global::Internal.Fpw.TW;
 													lsym.prevSegmentClass = global::Internal.Fpw.TW;
 											  }
-											  else if ((sym.nextSegmentClass == global::Internal.Fpw.TX)) {	 edge.gprq = global::Internal.Fpw.TTT;
+											  else if ((sym.nextSegmentClass == global::Internal.Fpw.TX)) {	 edge.segmentClass = global::Internal.Fpw.TTT;
 													sym.nextSegmentClass = global::Internal.Fpw.TTT;
 													lsym.prevSegmentClass = global::Internal.Fpw.TTT;
 											  }
-											  else {	 edge.gprq = global::Internal.Fpw.TTT;
+											  else {	 edge.segmentClass = global::Internal.Fpw.TTT;
 													sym.nextSegmentClass = global::Internal.Fpw.TTT;
 													lsym.prevSegmentClass = global::Internal.Fpw.TTT;
 											  }
@@ -117,9 +117,9 @@ namespace LorlaRel.RENNORIX
 							  }
 							  state.edge = new global::Internal.TopologyEdge();
 							  state.km.bptO.Add( state.edge );
-							  state.edge.gprq = global::Internal.Fpw.TTT;
-							  state.edge.gprV = null   ;
-							  state.edge.Spr5 = nsym as global::Internal.TopologyVertex;
+							  state.edge.segmentClass = global::Internal.Fpw.TTT;
+							  state.edge.sharedEdge = null   ;
+							  state.edge.startVertex = nsym as global::Internal.TopologyVertex;
 							  nsym.nextEdge = state.edge;
 							  psym = nsym;
 							  {
@@ -132,21 +132,21 @@ namespace LorlaRel.RENNORIX
 										 do  {	 sym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[lj] as global::Internal.TopologyVertex;
 											  param.sym_v = new global::Internal.TopologyVertex();
 											  param.sym_v.prevEdge = state.edge ;
-											  param.sym_v.prevSegmentClass = state.edge.gprq ;
-											  state.edge.Fprp = param.sym_v as global::Internal.TopologyVertex;
+											  param.sym_v.prevSegmentClass = state.edge.segmentClass ;
+											  state.edge.endVertex = param.sym_v as global::Internal.TopologyVertex;
 											  psym.nextVertex = param.sym_v as global::Internal.TopologyVertex;
 											  state.edge = new global::Internal.TopologyEdge();
 											  state.km.bptO.Add( state.edge );
 											  if ((lj == 0)) {
-													state.edge.gprq = global::Internal.Fpw.TTT;
+													state.edge.segmentClass = global::Internal.Fpw.TTT;
 											  }
 											  else {
-													state.edge.gprq = sym.prevSegmentClass;
+													state.edge.segmentClass = sym.prevSegmentClass;
 											  }
-											  state.edge.gprV = null   ;
-											  state.edge.Spr5 = param.sym_v as global::Internal.TopologyVertex;
+											  state.edge.sharedEdge = null   ;
+											  state.edge.startVertex = param.sym_v as global::Internal.TopologyVertex;
 											  param.sym_v.nextEdge = state.edge;
-											  param.sym_v.nextSegmentClass = state.edge.gprq;
+											  param.sym_v.nextSegmentClass = state.edge.segmentClass;
 											  (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB.Add( param.sym_v );
 											  param.sym_v.owner = sym.owner;
 											  param.sym_v.prevVertex = psym;
@@ -295,7 +295,7 @@ namespace LorlaRel.RENNORIX
 							  }
 							  // Close the ring of copies back to the first vertex, so that every
 							  // edge has both ends set.
-							  state.edge.Fprp = fsym as global::Internal.TopologyVertex;
+							  state.edge.endVertex = fsym as global::Internal.TopologyVertex;
 							  psym.nextVertex = fsym as global::Internal.TopologyVertex;
 							  fsym.prevVertex = psym as global::Internal.TopologyVertex;
 							  fsym.prevEdge = state.edge;
@@ -352,30 +352,30 @@ namespace LorlaRel.RENNORIX
 					// A TX side becomes TY on the copied edge, and a TY side is reset to TTT on
 					// both the source and the edge.
 					if ((sym.prevSegmentClass == global::Internal.Fpw.TX )) {
-						 state.edge.gprq = global::Internal.Fpw.TY;
+						 state.edge.segmentClass = global::Internal.Fpw.TY;
 					}
 					else if ((sym.prevSegmentClass == global::Internal.Fpw.TY )) {
 						 sym.prevSegmentClass = global::Internal.Fpw.TTT;
-						 state.edge.gprq = global::Internal.Fpw.TTT;
+						 state.edge.segmentClass = global::Internal.Fpw.TTT;
 					}
 					else {
-						 state.edge.gprq = sym.prevSegmentClass;
+						 state.edge.segmentClass = sym.prevSegmentClass;
 					}
 					param.sym_v = new global::Internal.TopologyVertex();
 					param.sym_v.nextEdge = state.edge ;
-					param.sym_v.nextSegmentClass = state.edge.gprq;
-					state.edge.Spr5 = param.sym_v as global::Internal.TopologyVertex;
+					param.sym_v.nextSegmentClass = state.edge.segmentClass;
+					state.edge.startVertex = param.sym_v as global::Internal.TopologyVertex;
 					if ((lsym_prev != null )) {
 						 lsym_prev.nextVertex = param.sym_v as global::Internal.TopologyVertex;
-						 rleft_edge.Fprp = param.sym_v as global::Internal.TopologyVertex;
-						 param.sym_v.prevSegmentClass = rleft_edge.gprq;
+						 rleft_edge.endVertex = param.sym_v as global::Internal.TopologyVertex;
+						 param.sym_v.prevSegmentClass = rleft_edge.segmentClass;
 						 param.sym_v.prevVertex = lsym_prev as global::Internal.TopologyVertex;
 						 param.sym_v.prevEdge = rleft_edge;
 					}
 					else {
 						 lsym_first = param.sym_v;
 					}
-					state.edge.gprV = null   ;
+					state.edge.sharedEdge = null   ;
 					space.mpoB.Add( param.sym_v );
 					param.sym_v.owner = sym.owner;
 					param.sym_v.isShared = sym.isShared;
@@ -418,7 +418,7 @@ namespace LorlaRel.RENNORIX
 							  param.comm_v.prevSegmentClass = global::Internal.Fpw.TW ;
 							  param.c1v.nextSegmentClass = global::Internal.Fpw.TW ;
 							  param.c1v.prevEdge = param.comm_v.prevEdge;
-							  param.c1v.prevEdge.Fprp = param.c1v as global::Internal.TopologyVertex ;
+							  param.c1v.prevEdge.endVertex = param.c1v as global::Internal.TopologyVertex ;
 							  param.comm_v.prevEdge = null   ;
 							  (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( li,param.c1v );
 						 }
@@ -430,7 +430,7 @@ namespace LorlaRel.RENNORIX
 							  param.comm_v.nextVertex.prevVertex = param.c1v as global::Internal.TopologyVertex ;
 							  param.comm_v.nextVertex = param.c1v as global::Internal.TopologyVertex ;
 							  param.c1v.nextEdge = param.comm_v.nextEdge;
-							  param.c1v.nextEdge.Spr5 = param.c1v as global::Internal.TopologyVertex ;
+							  param.c1v.nextEdge.startVertex = param.c1v as global::Internal.TopologyVertex ;
 							  param.comm_v.nextEdge = null   ;
 							  param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
 							  param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
@@ -459,11 +459,11 @@ namespace LorlaRel.RENNORIX
 					}
 			  } while (!( sym == userSym )) ;
 			  // Close the copied ring, so that the last edge ends at the first copy.
-			  state.edge.Fprp = lsym_first;
+			  state.edge.endVertex = lsym_first;
 			  param.sym_v.nextVertex = lsym_first;
 			  lsym_first.prevVertex = param.sym_v as global::Internal.TopologyVertex;
 			  lsym_first.prevEdge = state.edge;
-			  lsym_first.prevSegmentClass = state.edge.gprq;
+			  lsym_first.prevSegmentClass = state.edge.segmentClass;
 			  KpPC(ref state,ref param);
 			 (state.km.ypPz as global::Internal.TopologyShape).Eptw( space   );
 			  space.tpom = -( (state.km.ypPz as global::Internal.TopologyShape).Aptz().tpom );
@@ -488,7 +488,7 @@ namespace LorlaRel.RENNORIX
 									  }
 									  if ((sym.prevEdge != null )) {
 											sym.prevSegmentClass = global::Internal.Fpw.TTT;
-											sym.prevEdge.gprq = global::Internal.Fpw.TTT;
+											sym.prevEdge.segmentClass = global::Internal.Fpw.TTT;
 									  }
 								 }
 								 sym = sym.prevVertex;

@@ -76,7 +76,7 @@ namespace LorlaRel.RENNORIX
         /// Walks one outline from startVertex and appends a copy of each visited vertex to contour.
         /// Direction 0 follows nextVertex/nextEdge and any other value follows prevVertex/prevEdge. At each isShared vertex
         /// LpRW may switch to another edge and direction. The walk stops at a missing edge, at an
-        /// edge already marked RprN, or when LpRW finds no way on.
+        /// edge already marked visited, or when LpRW finds no way on.
         /// </summary>
         internal void RpRG(
             object startVertex,
@@ -175,21 +175,21 @@ namespace LorlaRel.RENNORIX
                     break;
                 }
 
-                // RprN marks an edge as used. Reaching a used edge means the walk is back at an
+                // visited marks an edge as used. Reaching a used edge means the walk is back at an
                 // edge already emitted, so tracing stops there.
-                if (edge.RprN)
+                if (edge.visited)
                 {
                     break;
                 }
                 // Edges of state 3 and 4 come in linked pairs, one on each input, that cover the
                 // same segment. Marking the partner as well keeps the shared segment from being
                 // traced a second time from the other input.
-                edge.RprN = true;
-                if (((edge.gprq == (global::Internal.Fpw)3) ||
-                   (edge.gprq == (global::Internal.Fpw)4)) &&
-                    (edge.gprV != null))
+                edge.visited = true;
+                if (((edge.segmentClass == (global::Internal.Fpw)3) ||
+                   (edge.segmentClass == (global::Internal.Fpw)4)) &&
+                    (edge.sharedEdge != null))
                 {
-                    edge.gprV.RprN = true;
+                    edge.sharedEdge.visited = true;
                 }
                 // LpRW may replace current and change dir through its ref arguments. When it
                 // returns false the walk ends.
@@ -309,7 +309,7 @@ namespace LorlaRel.RENNORIX
                 startDir = dir;
                 if (edge != null)
                 {
-                    if (!edge.RprN)
+                    if (!edge.visited)
                     {
                         // ipRd may rewrite dir. A candidate counts only if the call succeeds and
                         // dir stays as it was.
@@ -511,8 +511,8 @@ namespace LorlaRel.RENNORIX
                             bptO.Add(
                                 (object)edge
                             );
-                            edge.Spr5 = current;
-                            edge.Fprp = next;
+                            edge.startVertex = current;
+                            edge.endVertex = next;
                             current.nextEdge = edge;
                             next.prevEdge = edge;
                             // nextSegmentClass may already have been set while an earlier part was handled,
@@ -639,32 +639,32 @@ namespace LorlaRel.RENNORIX
                                 }
                             }
 
-                            edge.gprq = current.nextSegmentClass;
-                            // Overlap edges are linked to their partner edge through gprV in both
+                            edge.segmentClass = current.nextSegmentClass;
+                            // Overlap edges are linked to their partner edge through sharedEdge in both
                             // directions. RpRG uses that link to mark both edges as used together,
                             // and LpRk uses it to tell shared edges apart.
                             if (current.nextShared != null)
                             {
-                                if (edge.gprq == (global::Internal.Fpw)3)
+                                if (edge.segmentClass == (global::Internal.Fpw)3)
                                 {
                                     other = FpR0(
                                         current
                                     );
                                     if (other != null)
                                     {
-                                        other.nextEdge.gprV = edge;
-                                        edge.gprV = other.nextEdge;
+                                        other.nextEdge.sharedEdge = edge;
+                                        edge.sharedEdge = other.nextEdge;
                                     }
                                 }
-                                else if (edge.gprq == (global::Internal.Fpw)4)
+                                else if (edge.segmentClass == (global::Internal.Fpw)4)
                                 {
                                     other = ipR3(
                                         current
                                     );
                                     if (other != null)
                                     {
-                                        other.prevEdge.gprV = edge;
-                                        edge.gprV = other.prevEdge;
+                                        other.prevEdge.sharedEdge = edge;
+                                        edge.sharedEdge = other.prevEdge;
                                     }
                                 }
                             }
@@ -1010,7 +1010,7 @@ namespace LorlaRel.RENNORIX
                 do
                 {
                     edge = bptO[index] as global::Internal.TopologyEdge;
-                    if (edge.RprN)
+                    if (edge.visited)
                     {
                     }
                     else
@@ -1026,7 +1026,7 @@ namespace LorlaRel.RENNORIX
                             if (direction == 0)
                             {
                                 self.RpRG(
-                                    edge.Spr5,
+                                    edge.startVertex,
                                     direction,
                                     contour
                                 );
@@ -1034,7 +1034,7 @@ namespace LorlaRel.RENNORIX
                             else
                             {
                                 self.RpRG(
-                                    edge.Fprp,
+                                    edge.endVertex,
                                     direction,
                                     contour
                                 );
@@ -1330,10 +1330,10 @@ namespace LorlaRel.RENNORIX
                         // Intersection keeps every edge that is not outside (state 2). That
                         // includes edges lying on the polygon boundary.
                         case DRAROVEL_TopologyCombineType.Intersection:
-                            include = edge.gprq != (global::Internal.Fpw)2;
+                            include = edge.segmentClass != (global::Internal.Fpw)2;
                             break;
                         case DRAROVEL_TopologyCombineType.Difference:
-                            include = edge.gprq == (global::Internal.Fpw)2;
+                            include = edge.segmentClass == (global::Internal.Fpw)2;
                             break;
                         default:
                             include = false;
@@ -1350,14 +1350,14 @@ namespace LorlaRel.RENNORIX
                             result.AddPart(
                             );
                             result.AddPoint3D(
-                                edge.Spr5.sourcePoint3D
+                                edge.startVertex.sourcePoint3D
                             );
                             inPart = 1;
                         }
                         result.AddPoint3D(
-                            edge.Fprp.sourcePoint3D
+                            edge.endVertex.sourcePoint3D
                         );
-                        if ((object)edge.Fprp.nextVertex == (object)edge.Fprp)
+                        if ((object)edge.endVertex.nextVertex == (object)edge.endVertex)
                         {
                             inPart = 0;
                         }
@@ -1682,15 +1682,15 @@ namespace LorlaRel.RENNORIX
                         do
                         {
                             edge = state.edges_list[index];
-                            if ((object)edge.Spr5.owner == ypPz)
+                            if ((object)edge.startVertex.owner == ypPz)
                             {
-                                edge.RprN = true;
+                                edge.visited = true;
                             }
                             else
                             {
-                                if (edge.gprV == null)
+                                if (edge.sharedEdge == null)
                                 {
-                                    edge.RprN = true;
+                                    edge.visited = true;
                                 }
                             }
                             index++;
@@ -1708,15 +1708,15 @@ namespace LorlaRel.RENNORIX
                         do
                         {
                             edge = state.edges_list[index];
-                            if ((object)edge.Spr5.owner == ypPz)
+                            if ((object)edge.startVertex.owner == ypPz)
                             {
-                                edge.RprN = true;
+                                edge.visited = true;
                             }
                             else
                             {
-                                if (edge.gprV != null)
+                                if (edge.sharedEdge != null)
                                 {
-                                    edge.RprN = true;
+                                    edge.visited = true;
                                 }
                             }
                             index++;
@@ -1734,9 +1734,9 @@ namespace LorlaRel.RENNORIX
                         do
                         {
                             edge = state.edges_list[index];
-                            if (edge.gprV != null)
+                            if (edge.sharedEdge != null)
                             {
-                                edge.RprN = true;
+                                edge.visited = true;
                             }
                             index++;
                         } while (index != last);
@@ -1755,14 +1755,14 @@ namespace LorlaRel.RENNORIX
                 do
                 {
                     edge = state.edges_list[index];
-                    if (edge.RprN)
+                    if (edge.visited)
                     {
                     }
                     else
                     {
                         direction = (global::Internal.zdJ)0;
 
-                        state.vertex = edge.Spr5;
+                        state.vertex = edge.startVertex;
                         owner = state.vertex.owner;
                         if (contour == null)
                         {
@@ -1786,8 +1786,8 @@ namespace LorlaRel.RENNORIX
                             }
                             if ((link.nextEdge != null) &&
                                 (link.prevEdge == null) &&
-                                (link.nextEdge.gprV == null) &&
-                                (!link.nextEdge.RprN))
+                                (link.nextEdge.sharedEdge == null) &&
+                                (!link.nextEdge.visited))
                             {
                                 state.vertex = bpRK(
                                     ref state,
@@ -1806,9 +1806,9 @@ namespace LorlaRel.RENNORIX
                             }
                             else if ((link.prevEdge != null) &&
                                      (link.nextEdge == null) &&
-                                     (link.prevEdge.gprV == null))
+                                     (link.prevEdge.sharedEdge == null))
                             {
-                                if (link.prevEdge.RprN)
+                                if (link.prevEdge.visited)
                                 {
                                     break;
                                 }

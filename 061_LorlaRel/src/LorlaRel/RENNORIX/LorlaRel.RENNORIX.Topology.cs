@@ -213,14 +213,14 @@ namespace LorlaRel.RENNORIX
 				{
 					// check edges to split
 					context.edge = bptO[i] as global::Internal.TopologyEdge;
-					if (context.edge.RprN)
+					if (context.edge.visited)
 						continue;
 					if (ipRd(context.edge, ref edgeDir))
 					{
 						if (edgeDir == 0)
-							RpRG(context.edge.Spr5, edgeDir, parts);
+							RpRG(context.edge.startVertex, edgeDir, parts);
 						else
-							RpRG(context.edge.Fprp, edgeDir, parts);
+							RpRG(context.edge.endVertex, edgeDir, parts);
 					}
 					// Fewer than 3 vertices cannot enclose an area, so the collected edges are
 					// dropped.
