@@ -7,10 +7,10 @@ namespace Internal
   internal class TopologyNode
   {
     /// <summary>Node kind.</summary>
-    internal Ppz apoK ;
+    internal Ppz kind ;
     /// <summary>Vertex of the node.</summary>
-    internal TopologyVertex Spoz ;
+    internal TopologyVertex vertex ;
     /// <summary>Direction of the node's edge away from the vertex, in radians, 0 to 2π.</summary>
-    internal double vprb ;
+    internal double angle ;
   }
 }

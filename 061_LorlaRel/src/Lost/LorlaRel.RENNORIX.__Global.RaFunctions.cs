@@ -81,8 +81,8 @@ namespace LorlaRel.RENNORIX
     /// <returns>-1, 0 or 1</returns>
     internal static int Iu( object _a, object _b )
     {
-      double a = ( _a as global::Internal.TopologyNode ).vprb ;
-      double b = ( _b as global::Internal.TopologyNode ).vprb ;
+      double a = ( _a as global::Internal.TopologyNode ).angle ;
+      double b = ( _b as global::Internal.TopologyNode ).angle ;
       if ( a < b ) return -1 ;
       if ( a > b ) return 1 ;
       return 0 ;

@@ -316,7 +316,7 @@ namespace LorlaRel.RENNORIX {
               do {
                 group = UptS[i] as LorlaRel.RTL.TList<object>;
                 entry = group[0] as global::Internal.TopologyNode;
-                groupNode = entry.Spoz;
+                groupNode = entry.vertex;
                 // Only the first entry of each group is compared, so a node joins a group by its
                 // distance to that entry, not to the nearest member. The first group within the
                 // snap distance wins.

@@ -47,10 +47,10 @@ namespace LorlaRel.RENNORIX
                                 // The node kind decides which neighbour EpRE measures: kind 0 uses
                                 // prevVertex, kind 1 uses nextVertex. LpRW also reads it: kind 1 leaves
                                 // forward through nextEdge and kind 0 leaves backward through prevEdge.
-                                outNode.apoK = (global::Internal.Ppz)0;
-                                inNode.apoK = (global::Internal.Ppz)1;
-                                outNode.Spoz = vertex;
-                                inNode.Spoz = vertex;
+                                outNode.kind = (global::Internal.Ppz)0;
+                                inNode.kind = (global::Internal.Ppz)1;
+                                outNode.vertex = vertex;
+                                inNode.vertex = vertex;
                                 // nodeList, outgoingNode and incomingNode are set before the nodes go into the list,
                                 // so every listed node already has a vertex that points back to
                                 // it.
@@ -293,10 +293,10 @@ namespace LorlaRel.RENNORIX
             steps = 0;
             do
             {
-                next = candidate.Spoz;
+                next = candidate.vertex;
                 // A kind 1 node leaves forward through nextEdge with direction 0. A kind 0 node leaves
                 // backward through prevEdge with direction 1.
-                if (candidate.apoK == (global::Internal.Ppz)1)
+                if (candidate.kind == (global::Internal.Ppz)1)
                 {
                     dir = 0;
                     edge = next.nextEdge;
@@ -364,8 +364,8 @@ namespace LorlaRel.RENNORIX
                 do
                 {
                     node = nodes[index] as global::Internal.TopologyNode;
-                    vertex = node.Spoz;
-                    if (node.apoK == (global::Internal.Ppz)0)
+                    vertex = node.vertex;
+                    if (node.kind == (global::Internal.Ppz)0)
                     {
                         neighbour = vertex.prevVertex;
                     }
@@ -405,7 +405,7 @@ namespace LorlaRel.RENNORIX
                             angle += 6.283185307179586;
                         }
                     }
-                    (nodes[index] as global::Internal.TopologyNode).vprb = angle;
+                    (nodes[index] as global::Internal.TopologyNode).angle = angle;
                     index++;
                 } while (index != last);
             }
