@@ -2,12 +2,12 @@ namespace Internal
 {
   /// <summary>
   /// Candidate snap point of DRAROVEL_Topology (FindAndCountPoint/FindBestPointIndex), written from
-  /// its callers: the point (Apr3), how many times it was found (uprU) and its distance (Vpr0).
+  /// its callers: the point, how many times it was found (count) and its distance.
   /// </summary>
   internal struct TopologySnapPoint
   {
-    internal LorlaRel.RENNORIX.DRAROVEL_Point Apr3 ;
-    internal int uprU ;
-    internal double Vpr0 ;
+    internal LorlaRel.RENNORIX.DRAROVEL_Point point ;
+    internal int count ;
+    internal double distance ;
   }
 }

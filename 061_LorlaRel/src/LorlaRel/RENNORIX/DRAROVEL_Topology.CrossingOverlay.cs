@@ -715,12 +715,12 @@ namespace LorlaRel.RENNORIX
                 {
                     podany_punkt = list[i] ;
                     // Exact coordinate equality, with no tolerance; only the first match has its
-                    // counter uprU increased.
-                    if ( ( podany_punkt.Apr3.X == point.X )
-                        && ( podany_punkt.Apr3.Y == point.Y )
+                    // count increased.
+                    if ( ( podany_punkt.point.X == point.X )
+                        && ( podany_punkt.point.Y == point.Y )
                     )
                     {
-                        podany_punkt.uprU = podany_punkt.uprU+1 ;
+                        podany_punkt.count = podany_punkt.count+1 ;
                         result = true ;
                         break ;
                     }
@@ -737,7 +737,7 @@ namespace LorlaRel.RENNORIX
             double temp ;
             int noX, maxim ;
             int result = -1 ;
-            // Starts near the largest double so any real Vpr0 is smaller.
+            // Starts near the largest double so any real distance is smaller.
             temp = 1.7e308;
             maxim = 0 ;
             int last = list.Count - 1 ;
@@ -747,11 +747,11 @@ namespace LorlaRel.RENNORIX
                 do
                 {
                     podany_punkt = list[i] ;
-                    noX = podany_punkt.uprU ;
-                    // A point hit more than once with Vpr0 exactly zero wins at once; otherwise
-                    // the highest uprU is chosen, ties going to the smaller Vpr0. Returns -1 for
+                    noX = podany_punkt.count ;
+                    // A point hit more than once with distance exactly zero wins at once; otherwise
+                    // the highest count is chosen, ties going to the smaller distance. Returns -1 for
                     // an empty list or when every count is zero.
-                    if ( noX > 1 && podany_punkt.Vpr0 == 0d )
+                    if ( noX > 1 && podany_punkt.distance == 0d )
                     {
                         result = i ;
                         break ;
@@ -760,12 +760,12 @@ namespace LorlaRel.RENNORIX
                     {
                         result = i ;
                         maxim = noX ;
-                        temp = podany_punkt.Vpr0 ;
-                    } else if ( ( noX == maxim ) && ( podany_punkt.Vpr0 < temp ) )
+                        temp = podany_punkt.distance ;
+                    } else if ( ( noX == maxim ) && ( podany_punkt.distance < temp ) )
                     {
                         result = i ;
                         maxim = noX ;
-                        temp = podany_punkt.Vpr0 ;
+                        temp = podany_punkt.distance ;
                     }
                     i++ ;
                 } while ( i != last ) ;

@@ -155,9 +155,9 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
                   // Tolerance the end already touches it, so the crossing tests for this segment
                   // are skipped.
                   if( ( dist <= WpPe ) && ( !FindAndCountPoint( snaps[ k ], lnseg.A ) ) ) {
-                    snap.uprU = 1 ;
-                    snap.Apr3 = lnseg.A ;
-                    snap.Vpr0 = dist ;
+                    snap.count = 1 ;
+                    snap.point = lnseg.A ;
+                    snap.distance = dist ;
                     snaps[ k ].Add( snap ) ;
                     if( dist <= Tolerance ) continue ;
                   }
@@ -166,9 +166,9 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
                 lnseg.B = shp.GetPoint( j, l + 1 ) ;
                 dist = __Global.GisPoint2Point( lnseg.B, lnend.A ) ;
                 if( ( dist <= WpPe ) && ( !FindAndCountPoint( snaps[ k ], lnseg.B ) ) ) {
-                  snap.uprU = 1 ;
-                  snap.Apr3 = lnseg.B ;
-                  snap.Vpr0 = dist ;
+                  snap.count = 1 ;
+                  snap.point = lnseg.B ;
+                  snap.distance = dist ;
                   snaps[ k ].Add( snap ) ;
                   if( dist <= Tolerance ) continue ;
                 }
@@ -248,8 +248,8 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
         for( var k = 0 ; k <= 1 ; k++ ) {
           if( snaps[ k ].Count > 0 ) {
             snap = snaps[ k ][ FindBestPointIndex( snaps[ k ] ) ] ;
-            ptend[ k ] = snap.Apr3 ;
-            if( crossed[ k ] && ( snap.uprU == 1 ) && ( dcrs[ k ] < snap.Vpr0 ) &&
+            ptend[ k ] = snap.point ;
+            if( crossed[ k ] && ( snap.count == 1 ) && ( dcrs[ k ] < snap.distance ) &&
                 ( __Global.GisPoint2Point( ptend[ k ], ptcrs[ k ] ) > WpPe )
               ) {
               ptend[ k ] = ptcrs[ k ] ;
@@ -257,7 +257,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
             }
             // A distance of zero means the end already sits on the vertex, so that alone does not
             // count as a change.
-            else if( snap.Vpr0 > 0 ) {
+            else if( snap.distance > 0 ) {
               changed = true ;
             }
           }
