@@ -52,14 +52,14 @@ namespace Internal
             // vertex list.
             for ( var i = tpo6 - 1; i >= 0; i-- )
             {
-                if ( wpon[ i ].mpoB == null )
+                if ( wpon[ i ].vertices == null )
                 {
                     wpon.RemoveAt( i );
                     tpo6 = tpo6 - 1;
                 }
                 else
                 {
-                    result += wpon[ i ].mpoB.Count;
+                    result += wpon[ i ].vertices.Count;
                 }
             }
 
@@ -85,7 +85,7 @@ namespace Internal
         internal void TptG()
         {
             // Reorders wpon so each negative part is directly followed by the positive parts whose
-            // Hpo8 is that part. Positive parts without such a parent are appended after them,
+            // outerPart is that part. Positive parts without such a parent are appended after them,
             // until the list is full.
             int i, j, k, l, copyNum, outerCount;
             object no;
@@ -104,7 +104,7 @@ namespace Internal
             k = 0;
             for ( i = 0; i <= wpon.Count - 1; i++ )
             {
-                if (wpon[i].tpom < 0)
+                if (wpon[i].doubledArea < 0)
                 {
                     first[j] = wpon[i];
                     j = j + 1;
@@ -133,7 +133,7 @@ namespace Internal
                         // the exact part object it points to.
                         if (
                           (temp0[i] != null) &&
-                          (no == (object)((TopologyPart) temp0[i]).Hpo8)
+                          (no == (object)((TopologyPart) temp0[i]).outerPart)
                         )
                         {
                             wpon[l] = temp0[i] as TopologyPart;
@@ -173,31 +173,31 @@ namespace Internal
             // vertex's prevVertex and nextVertex links, so walking forward follows the new order.
             TopologyVertex  current, target, temp;
 
-            if ( _part.Kpoi != null )
+            if ( _part.segmentExtents != null )
             {
-                // Kpoi caches segment extents by position, so reversing the ring invalidates it.
-                _part.Kpoi = null;
+                // segmentExtents caches segment extents by position, so reversing the ring invalidates it.
+                _part.segmentExtents = null;
             }
-            // The sign of tpom records orientation. Negating it keeps the area consistent with the
+            // The sign of doubledArea records orientation. Negating it keeps the area consistent with the
             // reversed ring.
-            _part.tpom = - _part.tpom;
+            _part.doubledArea = - _part.doubledArea;
 
             var cur2 = 0;
-            var target2 = _part.mpoB.Count - 1;
+            var target2 = _part.vertices.Count - 1;
             do
             {
-                current = _part.mpoB[ cur2 ];
+                current = _part.vertices[ cur2 ];
                 temp = current.prevVertex;
                 current.prevVertex = current.nextVertex;
                 current.nextVertex = temp;
 
-                target = _part.mpoB[ target2 ];
+                target = _part.vertices[ target2 ];
                 temp = target.prevVertex;
                 target.prevVertex = target.nextVertex;
                 target.nextVertex = temp;
 
-                _part.mpoB[ cur2 ] = target;
-                _part.mpoB[ target2 ] = current;
+                _part.vertices[ cur2 ] = target;
+                _part.vertices[ target2 ] = current;
 
                 cur2++;
                 target2--;
@@ -209,7 +209,7 @@ namespace Internal
             // 2 is handled here.
             if ( cur2 == target2 )
             {
-                current = _part.mpoB[ cur2 ];
+                current = _part.vertices[ cur2 ];
                 temp = current.prevVertex;
                 current.prevVertex = current.nextVertex;
                 current.nextVertex = temp;
@@ -246,13 +246,13 @@ namespace Internal
             wpon.Sort( new Comparison<TopologyPart>( GisRennorix.__Global.Xd ) );
 
             // temp4 keeps each part's orientation before processing. At the end, parts whose sign
-            // changed get DpoQ set, but only if the part count is unchanged.
+            // changed get orientationChanged set, but only if the part count is unchanged.
             System.Array.Resize(ref temp4, wpon.Count);
 
             for ( current = 0; current <= wpon.Count - 1; current++ )
             {
-                wpon[ current ].Hpo8 = null;
-                if ( wpon[ current ].tpom > 0 )
+                wpon[ current ].outerPart = null;
+                if ( wpon[ current ].doubledArea > 0 )
                 {
                     temp4[current] = true;
                 }
@@ -277,7 +277,7 @@ namespace Internal
 
                     for ( current = 0; current <= wpon.Count - 1; current++ )
                     {
-                      wpon[ current ].Hpo8 = null;
+                      wpon[ current ].outerPart = null;
                     }
                     check2 = false;
 
@@ -287,7 +287,7 @@ namespace Internal
                 ppod = wpon[ 0 ];
                 // The first part is expected to be negative. If it is positive it is reversed, and
                 // upol records that the structure now differs from the source shape.
-                if ( ppod.tpom > 0 )
+                if ( ppod.doubledArea > 0 )
                 {
                     yptW(ppod);
                     processed = true;
@@ -333,7 +333,7 @@ namespace Internal
                     }
 
                     b = wpon[current];
-                    ext2 = b.apo3;
+                    ext2 = b.extent;
 
                     for ( second = 0; second <= current - 1; second++ )
                     {
@@ -342,7 +342,7 @@ namespace Internal
                         z = second;
 
                         second2 = wpon[second];
-                        ext = second2.apo3;
+                        ext = second2.extent;
 
                         // Pairs whose extents do not touch cannot overlap, so they are skipped
                         // before any combination work.
@@ -352,10 +352,10 @@ namespace Internal
 
                         // Parent links are cleared while the two parts sit inside temporary
                         // structures, and restored when the parts turn out not to overlap.
-                        curOuter = b.Hpo8;
-                        b.Hpo8 = null;
-                        secondOuter = second2.Hpo8;
-                        second2.Hpo8 = null;
+                        curOuter = b.outerPart;
+                        b.outerPart = null;
+                        secondOuter = second2.outerPart;
+                        second2.outerPart = null;
 
                         w = new TopologyShape();
                         // Tolerance for the combination is LptX / (2·√2). Example: LptX = 1 gives
@@ -372,23 +372,23 @@ namespace Internal
 
                         // Both inputs are made negative before combining, so the intersection and
                         // difference see rings with the same orientation.
-                        if ( second2.tpom > 0 )
+                        if ( second2.doubledArea > 0 )
                         {
                             yptW( second2 );
                         }
 
                         w.Eptw( second2 );
-                        second2.vpo7( w );
-                        w.dpoJ = second2.apo3;
+                        second2.SetOwner( w );
+                        w.dpoJ = second2.extent;
 
-                        if ( b.tpom > 0 )
+                        if ( b.doubledArea > 0 )
                         {
                             yptW( b );
                         }
 
                         f.Eptw( b );
-                        b.vpo7( f );
-                        f.dpoJ = b.apo3;
+                        b.SetOwner( f );
+                        f.dpoJ = b.extent;
 
                         g = layer.wpRf( w, f, DRAROVEL_TopologyCombineType.Intersection) as TopologyShape;
 
@@ -398,18 +398,18 @@ namespace Internal
 
                         if ( g == null )
                         {
-                            b.vpo7( this );
-                            b.Hpo8 = curOuter;
+                            b.SetOwner( this );
+                            b.outerPart = curOuter;
                             if ( curOuter != null )
                             {
-                                b.Hpo8.vpo7( this );
+                                b.outerPart.SetOwner( this );
                             }
 
-                            second2.vpo7( this );
-                            second2.Hpo8 = secondOuter;
+                            second2.SetOwner( this );
+                            second2.outerPart = secondOuter;
                             if ( secondOuter != null )
                             {
-                                second2.Hpo8.vpo7( this );
+                                second2.outerPart.SetOwner( this );
                             }
 
                             w.qptn( 0 );
@@ -427,11 +427,11 @@ namespace Internal
                         // unchanged.
                         if ( g.tpo6 == 1 )
                         {
-                            b.Npov();
+                            b.UpdateExtentAndArea();
 
-                            if ( GisRtl.__Global.Abs(b.tpom - g.ppod.tpom) < jpow )
+                            if ( GisRtl.__Global.Abs(b.doubledArea - g.ppod.doubledArea) < jpow )
                             {
-                                if ( GisRtl.__Global.Abs(second2.tpom - g.ppod.tpom) < jpow )
+                                if ( GisRtl.__Global.Abs(second2.doubledArea - g.ppod.doubledArea) < jpow )
                                 {
                                     wpon.RemoveAt( current );
 
@@ -456,9 +456,9 @@ namespace Internal
                                 freeObject( ref g );
                                 if ( b != null )
                                 {
-                                  b.vpo7( this );
-                                  b.Hpo8 = second2;
-                                  b.Hpo8.vpo7( this );
+                                  b.SetOwner( this );
+                                  b.outerPart = second2;
+                                  b.outerPart.SetOwner( this );
                                 }
 
                                 freeObject( ref w.wpon );
@@ -478,7 +478,7 @@ namespace Internal
                         if ( h == null )
                         {
                             f.tpth();
-                            b.vpo7( this );
+                            b.SetOwner( this );
 
                             freeObject( ref g );
 
@@ -512,7 +512,7 @@ namespace Internal
 
                         for ( i = 0; i <= h.wpon.Count - 1; i++ )
                         {
-                            h.wpon[ i ].vpo7( this );
+                            h.wpon[ i ].SetOwner( this );
                             wpon.Add( h.wpon[ i ] );
                         }
 
@@ -527,7 +527,7 @@ namespace Internal
 
                             for ( i = 0; i <= E3.wpon.Count - 1; i++ )
                             {
-                                E3.wpon[ i ].vpo7( this );
+                                E3.wpon[ i ].SetOwner( this );
                                 wpon.Add( E3.wpon[ i ] );
                             }
 
@@ -539,10 +539,10 @@ namespace Internal
 
                         for ( i = 0; i <= g.wpon.Count - 1; i++ )
                         {
-                            g.wpon[ i ].vpo7( this );
+                            g.wpon[ i ].SetOwner( this );
                             yptW( g.wpon[ i ] );
                             wpon.Add( g.wpon[ i ] );
-                            g.wpon[ i ].Hpo8 = second2;
+                            g.wpon[ i ].outerPart = second2;
                         }
 
                         this.tpo6 = this.tpo6 + g.wpon.Count;
@@ -573,7 +573,7 @@ namespace Internal
             // positive, and a part at even depth ends negative.
             for ( var k = 0; k <= wpon.Count - 1; k++ )
             {
-                if ( wpon[ k ].tpom < 0 )
+                if ( wpon[ k ].doubledArea < 0 )
                 {
                     if ( DptF( wpon[ k ] ) )
                     {
@@ -590,11 +590,11 @@ namespace Internal
             {
                 for ( var k = 0; k <= wpon.Count - 1; k++ )
                 {
-                    if( ((wpon[ k ].tpom > 0) != temp4[ k ]) )
+                    if( ((wpon[ k ].doubledArea > 0) != temp4[ k ]) )
                     {
 
                         upol=true;
-                        wpon[ k ].DpoQ =true;
+                        wpon[ k ].orientationChanged =true;
                     }
                 }
             }
@@ -782,7 +782,7 @@ namespace Internal
             currentpart = 0;
             do
             {
-                if ( wpon[ currentpart ].mpoB.Count > 3 )
+                if ( wpon[ currentpart ].vertices.Count > 3 )
                 {
                     while ( Wpts( ref kq, currentpart ) )
                     {
@@ -792,10 +792,10 @@ namespace Internal
                             // For polygons the shortened ring is cleaned with jpoh and its area
                             // recomputed. If what remains has about zero area it is removed, so
                             // currentpart now indexes the next part.
-                            wpon[ currentpart ].Epos( jpoh );
-                            wpon[ currentpart ].Npov();
+                            wpon[ currentpart ].DropNearVertices( jpoh );
+                            wpon[ currentpart ].UpdateExtentAndArea();
 
-                            if ( GisRtl.__Global.Abs( wpon[ currentpart ].tpom ) <= jpoh )
+                            if ( GisRtl.__Global.Abs( wpon[ currentpart ].doubledArea ) <= jpoh )
                             {
                                 GisRtl.__Global.FreeObjectNotNil( wpon[currentpart] );
 
@@ -804,19 +804,19 @@ namespace Internal
                             }
                             else
                             {
-                                wpon[ currentpart ].MpoD( jpoh );
+                                wpon[ currentpart ].BuildSegmentExtents( jpoh );
                             }
                         }
 
                         if ( Upox )
                         {
-                            kupa.Epos( jpoh );
-                            kupa.Npov();
+                            kupa.DropNearVertices( jpoh );
+                            kupa.UpdateExtentAndArea();
                         }
 
                         // A polygon loop with about zero area is discarded instead of added. Line
                         // pieces are always kept.
-                        if ( !Upox || (Upox && GisRtl.__Global.Abs( kupa.tpom ) > jpoh) )
+                        if ( !Upox || (Upox && GisRtl.__Global.Abs( kupa.doubledArea ) > jpoh) )
                         {
                             wpon.Add( kupa );
                             this.tpo6 = this.tpo6 + 1;
@@ -990,7 +990,7 @@ namespace Internal
 
                 ppod                 = new TopologyPart();
 
-                ppod.mpoB.Capacity   = size;
+                ppod.vertices.Capacity   = size;
 
                 esq.vertex               = new TopologyVertex();
                 esq.vertex.sourcePoint3D = _shape.GetPoint3D( i, 0 ) ;
@@ -1006,13 +1006,13 @@ namespace Internal
 
                 esq.firstvertex      = esq.vertex;
 
-                ppod.mpoB.Add( esq.vertex );
+                ppod.vertices.Add( esq.vertex );
                 esq.prevvertex            = esq.vertex;
 
-                ppod.apo3.XMin    = temp1.X;
-                ppod.apo3.XMax   = temp1.X;
-                ppod.apo3.YMin    = temp1.Y;
-                ppod.apo3.YMax   = temp1.Y;
+                ppod.extent.XMin    = temp1.X;
+                ppod.extent.XMax   = temp1.X;
+                ppod.extent.YMin    = temp1.Y;
+                ppod.extent.YMax   = temp1.Y;
 
                 var conc = esq._topology.Tolerance;
 
@@ -1044,27 +1044,27 @@ namespace Internal
                     while ( k != o41 + 1 );
                 }
 
-                esq.vertex       = ppod.mpoB[ ppod.mpoB.Count - 1 ];
+                esq.vertex       = ppod.vertices[ ppod.vertices.Count - 1 ];
                 esq.curpoint2 = esq.vertex.position;
 
                 var deltaP = GisRennorix.__Global.GisPoint2Point( temp1, esq.curpoint2 );
 
                 // Trailing vertices within Tolerance of the first vertex are removed, so the
                 // closing segment is not shorter than Tolerance either.
-                while ( ( deltaP < conc ) && ( ppod.mpoB.Count > 1 ) )
+                while ( ( deltaP < conc ) && ( ppod.vertices.Count > 1 ) )
                 {
-                    ppod.mpoB.RemoveAt( ppod.mpoB.Count - 1 );
+                    ppod.vertices.RemoveAt( ppod.vertices.Count - 1 );
                     esq.prevvertex = esq.vertex.prevVertex;
 
                     freeObject( ref esq.vertex );
 
                     esq.vertex = esq.prevvertex;
-                    esq.curpoint2 = ppod.mpoB[ ppod.mpoB.Count - 1].position;
+                    esq.curpoint2 = ppod.vertices[ ppod.vertices.Count - 1].position;
 
                     deltaP = GisRennorix.__Global.GisPoint2Point( temp1, esq.curpoint2 );
                 }
 
-                if ( ppod.mpoB.Count >= 3 )
+                if ( ppod.vertices.Count >= 3 )
                 {
                     vptU( ref esq );
                     continue;
@@ -1072,7 +1072,7 @@ namespace Internal
 
                 // Wptu keeps a degenerate part by adding points offset by Tolerance, which turns
                 // it into a tiny triangle. upol marks the structure as changed from the source.
-                if ( ( esq._topology.Wptu ) && ( ppod.mpoB.Count >= 1 ) )
+                if ( ( esq._topology.Wptu ) && ( ppod.vertices.Count >= 1 ) )
                 {
                     esq.curpoint3.X = esq.curpoint3.X + esq._topology.Tolerance;
                     esq.curpoint3.Y = esq.curpoint3.Y + esq._topology.Tolerance;
@@ -1081,7 +1081,7 @@ namespace Internal
 
                     Fptg( ref esq );
 
-                    if ( ppod.mpoB.Count == 2 )
+                    if ( ppod.vertices.Count == 2 )
                     {
                         esq.curpoint3.Y = esq.curpoint3.Y -
                                         esq._topology.Tolerance;
@@ -1103,19 +1103,19 @@ namespace Internal
             {
                 ppod       = wpon[ 0 ];
                 Opou       = 0;
-                dpoJ = wpon[ 0 ].apo3;
+                dpoJ = wpon[ 0 ].extent;
 
                 for( var i = 1; i <= wpon.Count - 1; i++ )
                 {
 
-                    if ( dpoJ.XMin > wpon[ i ].apo3.XMin )
-                        dpoJ.XMin = wpon[ i ].apo3.XMin;
-                    if ( dpoJ.XMax  < wpon[ i ].apo3.XMax )
-                        dpoJ.XMax = wpon[ i ].apo3.XMax;
-                    if ( dpoJ.YMin > wpon[ i ].apo3.YMin )
-                        dpoJ.YMin = wpon[ i ].apo3.YMin;
-                    if ( dpoJ.YMax < wpon[ i ].apo3.YMax )
-                        dpoJ.YMax = wpon[ i ].apo3.YMax;
+                    if ( dpoJ.XMin > wpon[ i ].extent.XMin )
+                        dpoJ.XMin = wpon[ i ].extent.XMin;
+                    if ( dpoJ.XMax  < wpon[ i ].extent.XMax )
+                        dpoJ.XMax = wpon[ i ].extent.XMax;
+                    if ( dpoJ.YMin > wpon[ i ].extent.YMin )
+                        dpoJ.YMin = wpon[ i ].extent.YMin;
+                    if ( dpoJ.YMax < wpon[ i ].extent.YMax )
+                        dpoJ.YMax = wpon[ i ].extent.YMax;
                 }
 
                 // Fixing runs only for modified shapes that are not yet fixed, or when a caller or
@@ -1136,7 +1136,7 @@ namespace Internal
                       _shape.IsFixed = true;
                     }
                 }
-                else if ( ( ppod.tpom > 0 ) && ( wpon.Count == 1 ) )
+                else if ( ( ppod.doubledArea > 0 ) && ( wpon.Count == 1 ) )
                 {
                     yptW( ppod );
                 }
@@ -1245,7 +1245,7 @@ namespace Internal
                 // A line part needs at least two points.
                 if (size <= 1) continue;
                 ppod = new TopologyPart();
-                ppod.mpoB.Capacity = size;
+                ppod.vertices.Capacity = size;
                 eskt.vertex = new TopologyVertex();
                 eskt.vertex.sourcePoint3D = _shape.GetPoint3D(i, 0);
 
@@ -1264,13 +1264,13 @@ namespace Internal
                 var temp1 = eskt.vertex.position;
                 eskt.lastpoint3 = eskt.vertex.position3D;
 
-                ppod.mpoB.Add(eskt.vertex);
+                ppod.vertices.Add(eskt.vertex);
                 eskt.prevvertex = eskt.vertex;
 
-                ppod.apo3.XMin = temp1.X;
-                ppod.apo3.XMax = temp1.X;
-                ppod.apo3.YMin = temp1.Y;
-                ppod.apo3.YMax = temp1.Y;
+                ppod.extent.XMin = temp1.X;
+                ppod.extent.XMax = temp1.X;
+                ppod.extent.YMin = temp1.Y;
+                ppod.extent.YMax = temp1.Y;
 
                 jpoh = _topology.FptR;
                 eskt.grid09 = _topology.QptP;
@@ -1291,7 +1291,7 @@ namespace Internal
 
                 eskt.vertex.nextVertex = eskt.vertex;
 
-                if ( ppod.mpoB.Count >= 2 ) {
+                if ( ppod.vertices.Count >= 2 ) {
                   wpon.Add( ppod );
                   tpo6++ ;
                   continue;
@@ -1299,7 +1299,7 @@ namespace Internal
 
                 // A line that collapsed to one vertex is kept as a tiny segment offset by
                 // Tolerance only when Wptu is set.
-                if ( ( _topology.Wptu ) && ( ppod.mpoB.Count == 1 ) )
+                if ( ( _topology.Wptu ) && ( ppod.vertices.Count == 1 ) )
                 {
                     eskt.ncurpoint3.X =
                         eskt.ncurpoint3.X + _topology.Tolerance;
@@ -1323,26 +1323,26 @@ namespace Internal
             {
                 ppod = wpon[ 0 ];
                 Opou = 0;
-                dpoJ = wpon[ 0 ].apo3;
+                dpoJ = wpon[ 0 ].extent;
 
                 for ( var i = 1; i <= wpon.Count - 1; i++ )
                 {
 
-                    if ( dpoJ.XMin > wpon[ i ].apo3.XMin )
+                    if ( dpoJ.XMin > wpon[ i ].extent.XMin )
                     {
-                        dpoJ.XMin = wpon[ i ].apo3.XMin;
+                        dpoJ.XMin = wpon[ i ].extent.XMin;
                     }
-                    if( dpoJ.XMax < wpon[ i ].apo3.XMax )
+                    if( dpoJ.XMax < wpon[ i ].extent.XMax )
                     {
-                        dpoJ.XMax = wpon[ i ].apo3.XMax;
+                        dpoJ.XMax = wpon[ i ].extent.XMax;
                     }
-                    if( dpoJ.YMin > wpon[ i ].apo3.YMin )
+                    if( dpoJ.YMin > wpon[ i ].extent.YMin )
                     {
-                        dpoJ.YMin = wpon[ i ].apo3.YMin;
+                        dpoJ.YMin = wpon[ i ].extent.YMin;
                     }
-                    if( dpoJ.YMax < wpon[ i ].apo3.YMax )
+                    if( dpoJ.YMax < wpon[ i ].extent.YMax )
                     {
-                        dpoJ.YMax = wpon[ i ].apo3.YMax;
+                        dpoJ.YMax = wpon[ i ].extent.YMax;
                     }
                 }
 
@@ -1397,7 +1397,7 @@ namespace Internal
                 do
                 {
                     // Dropping the cached segment extents forces Wpts to rebuild them on next use.
-                    wpon[ i ].Kpoi = null;
+                    wpon[ i ].segmentExtents = null;
                     i--;
                 }
                 while ( i != -1 );
@@ -1428,24 +1428,24 @@ namespace Internal
 
                 if ( _shape.ShapeType == DRAROVEL_ShapeType.Polygon )
                 {
-                    k = node.mpoB.Count - 1;
+                    k = node.vertices.Count - 1;
                     for ( part = 0; part <= k; part++ )
                     {
                         ( _shape as DRAROVEL_ShapePolygon ).AddPoint3D(
-                            node.mpoB[part].sourcePoint3D
+                            node.vertices[part].sourcePoint3D
                         );
                     }
 
                     ( _shape as DRAROVEL_ShapePolygon ).AddPoint3D(
-                        node.mpoB[ 0 ].sourcePoint3D
+                        node.vertices[ 0 ].sourcePoint3D
                     );
                 }
                 else
                 {
-                    k = node.mpoB.Count - 1;
+                    k = node.vertices.Count - 1;
                     for ( part = 0; part <= k; part++ )
                     {
-                        _shape.AddPoint3D( node.mpoB[ part ].sourcePoint3D );
+                        _shape.AddPoint3D( node.vertices[ part ].sourcePoint3D );
                     }
                 }
             }
@@ -1467,19 +1467,19 @@ namespace Internal
                 {
                     ppod = wpon[ i ];
                     if (( ppod != null ) &&
-                        ( ppod.mpoB != null ))
+                        ( ppod.vertices != null ))
                     {
-                        for ( var j = 0; j <= ppod.mpoB.Count - 1; j++ )
+                        for ( var j = 0; j <= ppod.vertices.Count - 1; j++ )
                         {
-                            ppod.mpoB[ j ].isShared = false;
-                            ppod.mpoB[ j ].prevSegmentClass = (Fpw) 0 ;
-                            ppod.mpoB[ j ].nextSegmentClass = (Fpw) 0 ;
-                            ppod.mpoB[ j ].nextShared = null;
-                            ppod.mpoB[ j ].nodeList = null;
-                            ppod.mpoB[ j ].outgoingNode = null;
-                            ppod.mpoB[ j ].incomingNode = null;
-                            ppod.mpoB[ j ].prevEdge = null;
-                            ppod.mpoB[ j ].nextEdge = null;
+                            ppod.vertices[ j ].isShared = false;
+                            ppod.vertices[ j ].prevSegmentClass = (Fpw) 0 ;
+                            ppod.vertices[ j ].nextSegmentClass = (Fpw) 0 ;
+                            ppod.vertices[ j ].nextShared = null;
+                            ppod.vertices[ j ].nodeList = null;
+                            ppod.vertices[ j ].outgoingNode = null;
+                            ppod.vertices[ j ].incomingNode = null;
+                            ppod.vertices[ j ].prevEdge = null;
+                            ppod.vertices[ j ].nextEdge = null;
                         }
                     }
                 }
@@ -1546,10 +1546,10 @@ namespace Internal
             for ( var j = 0; j <= partCount - 1; j++ )
             {
                 part = wpon[ j ];
-                cur = part.mpoB[ 0 ] ;
+                cur = part.vertices[ 0 ] ;
                 next = cur.nextVertex;
 
-                var pointCount = part.mpoB.Count;
+                var pointCount = part.vertices.Count;
                 for ( var i = 0; i <= pointCount - 1; i++ )
                 {
                     if ( i > 0 )
@@ -1796,16 +1796,16 @@ namespace Internal
             // its hole ends up false.
             for ( ; j1 <= j2; j1++ )
             {
-                if ( wpon[ j1 ].apo3.XMin > _point.X + jpow ) continue;
+                if ( wpon[ j1 ].extent.XMin > _point.X + jpow ) continue;
 
-                if ( wpon[ j1 ].apo3.XMax  < _point.X - jpow ) continue;
+                if ( wpon[ j1 ].extent.XMax  < _point.X - jpow ) continue;
 
-                if ( wpon[ j1 ].apo3.YMin > _point.Y + jpow ) continue;
+                if ( wpon[ j1 ].extent.YMin > _point.Y + jpow ) continue;
 
-                sz2 = wpon[ j1 ].mpoB.Count;
+                sz2 = wpon[ j1 ].vertices.Count;
                 cont     = 0;
 
-                current    = wpon[ j1 ].mpoB[ 0 ] ;
+                current    = wpon[ j1 ].vertices[ 0 ] ;
                 nextPoint  = current.nextVertex;
 
                 for ( var j = 0; j <= sz2 - 1; j++ )
@@ -1929,14 +1929,14 @@ namespace Internal
             for ( ; k <= temp2; k++ )
             {
               //point in extent
-              if ( wpon[ k ].apo3.XMin > _point.X + jpow ) continue;
-              if ( wpon[ k ].apo3.XMax < _point.X - jpow ) continue;
-              if ( wpon[ k ].apo3.YMin > _point.Y + jpow ) continue;
-              if ( wpon[ k ].apo3.YMax < _point.Y - jpow ) continue;
+              if ( wpon[ k ].extent.XMin > _point.X + jpow ) continue;
+              if ( wpon[ k ].extent.XMax < _point.X - jpow ) continue;
+              if ( wpon[ k ].extent.YMin > _point.Y + jpow ) continue;
+              if ( wpon[ k ].extent.YMax < _point.Y - jpow ) continue;
 
-              sz2 = wpon[ k ].mpoB.Count;
+              sz2 = wpon[ k ].vertices.Count;
 
-              current    = wpon[ k ].mpoB[ 0 ] ;
+              current    = wpon[ k ].vertices[ 0 ] ;
               nextPoint  = current.nextVertex;
 
               for ( j = 0; j <= sz2 - 1; j++ )
@@ -2007,10 +2007,10 @@ namespace Internal
             {
                 Ipop( index );
 
-                dt = Aptz().mpoB[ 0 ];
+                dt = Aptz().vertices[ 0 ];
                 et = dt.nextVertex;
 
-                var pointCount = Aptz().mpoB.Count;
+                var pointCount = Aptz().vertices.Count;
                 for ( var next = 0; next <= pointCount - 1; next++ )
                 {
                     if ( next > 0 )
@@ -2180,7 +2180,7 @@ namespace Internal
 
             for ( var next = 0; next <= tpo6 - 1; next++ )
             {
-                i = i + wpon[ next ].mpoB.Count - temp0;
+                i = i + wpon[ next ].vertices.Count - temp0;
             }
 
             hpoE = i;
@@ -2325,9 +2325,9 @@ namespace Internal
 
             result = false;
 
-            // Counts the Hpo8 parent chain. Odd depth returns true: a part with a parent that has
+            // Counts the outerPart parent chain. Odd depth returns true: a part with a parent that has
             // no parent of its own gives one step, so the result is true.
-            for ( node = _part; node.Hpo8 != null; node = node.Hpo8 )
+            for ( node = _part; node.outerPart != null; node = node.outerPart )
             {
                 result = !result;
             }
@@ -2353,7 +2353,7 @@ namespace Internal
             output   = new TopologyPart();
             kupa = _d.kq.wpon[ _currentpart ];
 
-            second   = kupa.mpoB[ 0 ];
+            second   = kupa.vertices[ 0 ];
             cur = 0;
             node = second;
             // Walks from the first vertex to the first marked vertex. cur ends at that vertex's
@@ -2365,10 +2365,10 @@ namespace Internal
             }
             startNode = node;
 
-            output.apo3.XMin = node.position.X;
-            output.apo3.YMin = node.position.Y;
-            output.apo3.XMax = node.position.X;
-            output.apo3.YMax = node.position.Y;
+            output.extent.XMin = node.position.X;
+            output.extent.YMin = node.position.Y;
+            output.extent.XMax = node.position.X;
+            output.extent.YMax = node.position.Y;
 
             area = 0.0;
             originX = node.position.X;
@@ -2378,27 +2378,27 @@ namespace Internal
             {
                 // Each vertex moved to the output is removed at the same index cur. The following
                 // vertex shifts into that slot, so cur stays fixed while the walk goes on.
-                output.mpoB.Add( node );
+                output.vertices.Add( node );
 
-                if ( output.apo3.XMin > node.position.X )
+                if ( output.extent.XMin > node.position.X )
                 {
-                    output.apo3.XMin = node.position.X;
+                    output.extent.XMin = node.position.X;
                 }
-                else if ( output.apo3.XMax < node.position.X )
+                else if ( output.extent.XMax < node.position.X )
                 {
-                    output.apo3.XMax = node.position.X;
-                }
-
-                if ( output.apo3.YMin > node.position.Y )
-                {
-                    output.apo3.YMin = node.position.Y;
-                }
-                else if ( output.apo3.YMax < node.position.Y )
-                {
-                    output.apo3.YMax = node.position.Y;
+                    output.extent.XMax = node.position.X;
                 }
 
-                kupa.mpoB.RemoveAt( cur );
+                if ( output.extent.YMin > node.position.Y )
+                {
+                    output.extent.YMin = node.position.Y;
+                }
+                else if ( output.extent.YMax < node.position.Y )
+                {
+                    output.extent.YMax = node.position.Y;
+                }
+
+                kupa.vertices.RemoveAt( cur );
 
                 node = node.nextVertex;
 
@@ -2426,12 +2426,12 @@ namespace Internal
             startNode.prevVertex.nextVertex = node;
 
             // For polygons, the start vertex now closes the cut-off loop, and its area is
-            // subtracted from the parent so the parent's tpom stays equal to the sum of its parts.
+            // subtracted from the parent so the parent's doubledArea stays equal to the sum of its parts.
             if ( _d.kq.Upox )
             {
-                output.tpom = area;
+                output.doubledArea = area;
 
-                kupa.tpom = kupa.tpom - area;
+                kupa.doubledArea = kupa.doubledArea - area;
                 startNode.prevVertex = prev;
                 prev.nextVertex = startNode;
             }
@@ -2452,37 +2452,37 @@ namespace Internal
 
                 prev.nextVertex = temp;
 
-                output.mpoB.Add( temp );
+                output.vertices.Add( temp );
             }
 
             // The parent's extent is recomputed from its remaining vertices by following the
             // links, since removed vertices may have set its old bounds.
-            second   = kupa.mpoB[ 0 ];
-            kupa.apo3.XMin = second.position.X;
-            kupa.apo3.YMin = second.position.Y;
-            kupa.apo3.XMax = second.position.X;
-            kupa.apo3.YMax = second.position.Y;
+            second   = kupa.vertices[ 0 ];
+            kupa.extent.XMin = second.position.X;
+            kupa.extent.YMin = second.position.Y;
+            kupa.extent.XMax = second.position.X;
+            kupa.extent.YMax = second.position.Y;
 
-            for ( var i = 1; i <= kupa.mpoB.Count - 1; i++ )
+            for ( var i = 1; i <= kupa.vertices.Count - 1; i++ )
             {
                 second = second.nextVertex;
 
-                if ( kupa.apo3.XMin > second.position.X )
+                if ( kupa.extent.XMin > second.position.X )
                 {
-                    kupa.apo3.XMin = second.position.X;
+                    kupa.extent.XMin = second.position.X;
                 }
-                else if ( kupa.apo3.XMax < second.position.X )
+                else if ( kupa.extent.XMax < second.position.X )
                 {
-                    kupa.apo3.XMax = second.position.X;
+                    kupa.extent.XMax = second.position.X;
                 }
 
-                if ( kupa.apo3.YMin > second.position.Y )
+                if ( kupa.extent.YMin > second.position.Y )
                 {
-                    kupa.apo3.YMin = second.position.Y;
+                    kupa.extent.YMin = second.position.Y;
                 }
-                else if (kupa.apo3.YMax < second.position.Y)
+                else if (kupa.extent.YMax < second.position.Y)
                 {
-                    kupa.apo3.YMax = second.position.Y;
+                    kupa.extent.YMax = second.position.Y;
                 }
             }
 
@@ -2506,12 +2506,12 @@ namespace Internal
 
             kupa = _d.kq.wpon[ _currentpart ];
             // Rings with 3 or fewer vertices cannot cross themselves, so they are skipped.
-            if ( kupa.mpoB.Count <= 3 )
+            if ( kupa.vertices.Count <= 3 )
             {
                 return result;
             }
 
-            start = kupa.mpoB[ 0 ];
+            start = kupa.vertices[ 0 ];
             current = start;
             other = start.nextVertex;
 
@@ -2519,7 +2519,7 @@ namespace Internal
             // scan then stops before the last vertex instead of wrapping around.
             if ((object) start.prevVertex == (object) start)
             {
-                last = kupa.mpoB[ kupa.mpoB.Count - 1 ];
+                last = kupa.vertices[ kupa.vertices.Count - 1 ];
             }
             else
             {
@@ -2536,43 +2536,43 @@ namespace Internal
                 target = cur + 1 ;
                 do
                 {
-                    // Kpoi holds per-segment extents, built lazily with jpoh padding. Anything
+                    // segmentExtents holds per-segment extents, built lazily with jpoh padding. Anything
                     // that reorders or rewrites vertices must set it to null so it is rebuilt.
-                    if ( kupa.Kpoi == null )
+                    if ( kupa.segmentExtents == null )
                     {
-                        kupa.MpoD( _d.kq.jpoh );
+                        kupa.BuildSegmentExtents( _d.kq.jpoh );
                     }
 
                     // Extent rejection: if both ends of current lie on one side of the target
                     // segment's padded box, the two cannot cross. The inner loop then moves to the
                     // next current.
                     if (
-                         ( current.position.X < kupa.Kpoi[ target ].XMin ) &&
-                         ( current.nextVertex.position.X < kupa.Kpoi[ target ].XMin )
+                         ( current.position.X < kupa.segmentExtents[ target ].XMin ) &&
+                         ( current.nextVertex.position.X < kupa.segmentExtents[ target ].XMin )
                        )
                     {
                         break;
                     }
 
                     if (
-                         ( current.position.X > kupa.Kpoi[ target ].XMax ) &&
-                         ( current.nextVertex.position.X > kupa.Kpoi[ target ].XMax )
+                         ( current.position.X > kupa.segmentExtents[ target ].XMax ) &&
+                         ( current.nextVertex.position.X > kupa.segmentExtents[ target ].XMax )
                        )
                     {
                         break;
                     }
 
                     if (
-                         ( current.position.Y < kupa.Kpoi[ target ].YMin ) &&
-                         ( current.nextVertex.position.Y < kupa.Kpoi[ target ].YMin )
+                         ( current.position.Y < kupa.segmentExtents[ target ].YMin ) &&
+                         ( current.nextVertex.position.Y < kupa.segmentExtents[ target ].YMin )
                        )
                     {
                         break;
                     }
 
                     if (
-                         ( current.position.Y > kupa.Kpoi[ target ].YMax ) &&
-                         ( current.nextVertex.position.Y > kupa.Kpoi[ target ].YMax )
+                         ( current.position.Y > kupa.segmentExtents[ target ].YMax ) &&
+                         ( current.nextVertex.position.Y > kupa.segmentExtents[ target ].YMax )
                        )
                     {
                         break;
@@ -2651,7 +2651,7 @@ namespace Internal
                                     current.nextVertex.prevVertex = _d.vertex;
                                     current.nextVertex = _d.vertex;
 
-                                    kupa.mpoB.Insert( cur, _d.vertex );
+                                    kupa.vertices.Insert( cur, _d.vertex );
 
                                     n = n + 1;
                                 }
@@ -2695,11 +2695,11 @@ namespace Internal
                                     // the list rather than at index n.
                                     if ( (object) _d.vertex.nextVertex == (object) start )
                                     {
-                                        kupa.mpoB.Add( _d.vertex );
+                                        kupa.vertices.Add( _d.vertex );
                                     }
                                     else
                                     {
-                                        kupa.mpoB.Insert( n, _d.vertex );
+                                        kupa.vertices.Insert( n, _d.vertex );
                                     }
                                 }
                             }
@@ -2736,7 +2736,7 @@ namespace Internal
                             _d.vertex.nextShared = current;
                             current.nextShared = _d.vertex;
 
-                            kupa.mpoB.Insert( n, _d.vertex );
+                            kupa.vertices.Insert( n, _d.vertex );
 
                             return result;
                         }
@@ -2746,7 +2746,7 @@ namespace Internal
                     n = n + 1;
                     target = target + 1;
                 }
-                while ( n <= kupa.mpoB.Count );
+                while ( n <= kupa.vertices.Count );
 
                 cur = cur + 1;
                 current = current.nextVertex;
@@ -2759,7 +2759,7 @@ namespace Internal
                     break;
                 }
 
-                if ( cur > kupa.mpoB.Count - 1 )
+                if ( cur > kupa.vertices.Count - 1 )
                 {
                     break;
                 }
@@ -2780,26 +2780,26 @@ namespace Internal
             _d.vertex.position3D    = _d.curpoint3;
             _d.vertex.owner      = _d.kr;
 
-            if ( _d.kr.ppod.apo3.XMin > _d.curpoint2.X )
+            if ( _d.kr.ppod.extent.XMin > _d.curpoint2.X )
             {
-                _d.kr.ppod.apo3.XMin = _d.curpoint2.X;
+                _d.kr.ppod.extent.XMin = _d.curpoint2.X;
             }
             else
-                if ( _d.kr.ppod.apo3.XMax < _d.curpoint2.X )
+                if ( _d.kr.ppod.extent.XMax < _d.curpoint2.X )
                 {
-                    _d.kr.ppod.apo3.XMax = _d.curpoint2.X;
+                    _d.kr.ppod.extent.XMax = _d.curpoint2.X;
                 }
-            if ( _d.kr.ppod.apo3.YMin > _d.curpoint2.Y )
+            if ( _d.kr.ppod.extent.YMin > _d.curpoint2.Y )
             {
-                _d.kr.ppod.apo3.YMin = _d.curpoint2.Y;
+                _d.kr.ppod.extent.YMin = _d.curpoint2.Y;
             }
             else
-                if ( _d.kr.ppod.apo3.YMax < _d.curpoint2.Y )
+                if ( _d.kr.ppod.extent.YMax < _d.curpoint2.Y )
                 {
-                    _d.kr.ppod.apo3.YMax = _d.curpoint2.Y;
+                    _d.kr.ppod.extent.YMax = _d.curpoint2.Y;
                 }
 
-            _d.kr.ppod.mpoB.Add( _d.vertex );
+            _d.kr.ppod.vertices.Add( _d.vertex );
 
             _d.lastpoint2 = _d.curpoint2;
 
@@ -2813,7 +2813,7 @@ namespace Internal
         /// </summary>
         internal static void vptU( ref TopologyShape.PolygonBuildState _d )
         {
-            _d.vertex = _d.kr.ppod.mpoB[ _d.kr.ppod.mpoB.Count - 1 ];
+            _d.vertex = _d.kr.ppod.vertices[ _d.kr.ppod.vertices.Count - 1 ];
             _d.firstvertex.prevVertex = _d.vertex;
             _d.vertex.nextVertex = _d.firstvertex;
 
@@ -2848,11 +2848,11 @@ namespace Internal
                 return;
             }
 
-            _d.kr.ppod.tpom = _d.area2;
-            _d.kr.ppod.Hpo8 = null;
+            _d.kr.ppod.doubledArea = _d.area2;
+            _d.kr.ppod.outerPart = null;
 
             _d.kr.wpon.Add( _d.kr.ppod );
-            _d.kr.ppod.Rpoe = _d.kr.tpo6;
+            _d.kr.ppod.sourceIndex = _d.kr.tpo6;
             _d.kr.tpo6 = _d.kr.tpo6 + 1;
         }
 
@@ -2870,7 +2870,7 @@ namespace Internal
 
             _d.curpoint2 = _d.ncurpoint2;
 
-            if ( _d.kt.ppod.mpoB.Count > 1 )
+            if ( _d.kt.ppod.vertices.Count > 1 )
             {
                 _d.dist = GisRennorix.__Global.GisPoint2Point(
                     _d.curpoint2,
@@ -2897,24 +2897,24 @@ namespace Internal
             _d.vertex.position3D = _d.curpoint3;
             _d.vertex.owner = _d.kt;
 
-            if ( _d.kt.ppod.apo3.XMin > _d.curpoint2.X )
+            if ( _d.kt.ppod.extent.XMin > _d.curpoint2.X )
             {
-                _d.kt.ppod.apo3.XMin = _d.curpoint2.X;
+                _d.kt.ppod.extent.XMin = _d.curpoint2.X;
             }
-            else if ( _d.kt.ppod.apo3.XMax < _d.curpoint2.X )
+            else if ( _d.kt.ppod.extent.XMax < _d.curpoint2.X )
             {
-                _d.kt.ppod.apo3.XMax = _d.curpoint2.X;
+                _d.kt.ppod.extent.XMax = _d.curpoint2.X;
             }
-            if ( _d.kt.ppod.apo3.YMin > _d.curpoint2.Y )
+            if ( _d.kt.ppod.extent.YMin > _d.curpoint2.Y )
             {
-                _d.kt.ppod.apo3.YMin = _d.curpoint2.Y;
+                _d.kt.ppod.extent.YMin = _d.curpoint2.Y;
             }
-            else if ( _d.kt.ppod.apo3.YMax < _d.curpoint2.Y )
+            else if ( _d.kt.ppod.extent.YMax < _d.curpoint2.Y )
             {
-                _d.kt.ppod.apo3.YMax = _d.curpoint2.Y;
+                _d.kt.ppod.extent.YMax = _d.curpoint2.Y;
             }
 
-            _d.kt.ppod.mpoB.Add( _d.vertex );
+            _d.kt.ppod.vertices.Add( _d.vertex );
 
             _d.blastpoint2 = _d.lastpoint2;
             _d.lastpoint2 = _d.curpoint2;

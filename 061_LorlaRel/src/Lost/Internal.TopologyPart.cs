@@ -5,144 +5,144 @@ namespace Internal
 {
   /// <summary>
   /// Part (ring or line) of a topology structure TopologyShape, written from the callers in TopologyShape and
-  /// DRAROVEL_Topology: its vertices in order (mpoB), its extent (apo3), twice its signed area
-  /// (tpom, shoelace sum taken relative to the first vertex, as TopologyShape.vptU does), the extents of its
-  /// segments grown by the tolerance (Kpoi, one per vertex: the segment to the next vertex, the
-  /// last one closing the ring), its outer part (Hpo8), its index among the parts (Rpoe) and the
-  /// mark of a changed part (DpoQ).
+  /// DRAROVEL_Topology: its vertices in order (vertices), its extent (extent), twice its signed area
+  /// (doubledArea, shoelace sum taken relative to the first vertex, as TopologyShape.vptU does), the extents of its
+  /// segments grown by the tolerance (segmentExtents, one per vertex: the segment to the next vertex, the
+  /// last one closing the ring), its outer part (outerPart), its index among the parts (sourceIndex) and the
+  /// mark of a changed part (orientationChanged).
   /// </summary>
   internal class TopologyPart : DRAROVEL_ObjectDisposable
   {
-    internal TList<TopologyVertex> mpoB ;
-    internal DRAROVEL_Extent apo3 ;
-    internal double tpom ;
-    internal DRAROVEL_Extent[] Kpoi ;
-    internal TopologyPart Hpo8 ;
-    internal int Rpoe ;
-    internal bool DpoQ ;
+    internal TList<TopologyVertex> vertices ;
+    internal DRAROVEL_Extent extent ;
+    internal double doubledArea ;
+    internal DRAROVEL_Extent[] segmentExtents ;
+    internal TopologyPart outerPart ;
+    internal int sourceIndex ;
+    internal bool orientationChanged ;
 
     public TopologyPart() : base()
     {
-      mpoB = new TList<TopologyVertex>() ;
+      vertices = new TList<TopologyVertex>() ;
     }
 
     /// <summary>
     /// Hands the part's vertices to the structure _owner.
     /// </summary>
-    internal void vpo7( TopologyShape _owner )
+    internal void SetOwner( TopologyShape _owner )
     {
-      for ( var i = 0; i < mpoB.Count; i++ )
-        mpoB[ i ].owner = _owner ;
+      for ( var i = 0; i < vertices.Count; i++ )
+        vertices[ i ].owner = _owner ;
     }
 
     /// <summary>
     /// Recomputes the extent and the doubled signed area from the vertices.
     /// </summary>
-    internal void Npov()
+    internal void UpdateExtentAndArea()
     {
-      tpom = 0 ;
-      if ( mpoB.Count == 0 ) return ;
+      doubledArea = 0 ;
+      if ( vertices.Count == 0 ) return ;
 
-      var first = mpoB[ 0 ] ;
-      apo3.XMin = first.position.X ;
-      apo3.XMax = first.position.X ;
-      apo3.YMin = first.position.Y ;
-      apo3.YMax = first.position.Y ;
+      var first = vertices[ 0 ] ;
+      extent.XMin = first.position.X ;
+      extent.XMax = first.position.X ;
+      extent.YMin = first.position.Y ;
+      extent.YMax = first.position.Y ;
 
       var originX = first.position.X ;
       var originY = first.position.Y ;
-      for ( var i = 1; i < mpoB.Count; i++ )
+      for ( var i = 1; i < vertices.Count; i++ )
       {
-        var p = mpoB[ i - 1 ].position ;
-        var q = mpoB[ i ].position ;
-        if ( apo3.XMin > q.X ) apo3.XMin = q.X ;
-        if ( apo3.XMax < q.X ) apo3.XMax = q.X ;
-        if ( apo3.YMin > q.Y ) apo3.YMin = q.Y ;
-        if ( apo3.YMax < q.Y ) apo3.YMax = q.Y ;
-        tpom += ( p.X - originX ) * ( q.Y - originY ) - ( p.Y - originY ) * ( q.X - originX ) ;
+        var p = vertices[ i - 1 ].position ;
+        var q = vertices[ i ].position ;
+        if ( extent.XMin > q.X ) extent.XMin = q.X ;
+        if ( extent.XMax < q.X ) extent.XMax = q.X ;
+        if ( extent.YMin > q.Y ) extent.YMin = q.Y ;
+        if ( extent.YMax < q.Y ) extent.YMax = q.Y ;
+        doubledArea += ( p.X - originX ) * ( q.Y - originY ) - ( p.Y - originY ) * ( q.X - originX ) ;
       }
     }
 
     /// <summary>
     /// Builds the segment extents, each grown by _tolerance.
     /// </summary>
-    internal void MpoD( double _tolerance )
+    internal void BuildSegmentExtents( double _tolerance )
     {
-      Kpoi = new DRAROVEL_Extent[ mpoB.Count ] ;
-      for ( var i = 0; i < mpoB.Count; i++ )
-        Kpoi[ i ] = segmentExtent( i, _tolerance ) ;
+      segmentExtents = new DRAROVEL_Extent[ vertices.Count ] ;
+      for ( var i = 0; i < vertices.Count; i++ )
+        segmentExtents[ i ] = segmentExtent( i, _tolerance ) ;
     }
 
     /// <summary>
-    /// Keeps the segment extents in step after the vertex at _index was removed from mpoB, or
+    /// Keeps the segment extents in step after the vertex at _index was removed from vertices, or
     /// inserted when _inserted is set: the entry of that vertex goes (or comes) and the segments
     /// around it are measured again.
     /// </summary>
-    internal void spoF( double _tolerance, int _index, bool _inserted )
+    internal void UpdateSegmentExtents( double _tolerance, int _index, bool _inserted )
     {
-      if ( Kpoi == null ) return ;
-      var list = new System.Collections.Generic.List<DRAROVEL_Extent>( Kpoi ) ;
+      if ( segmentExtents == null ) return ;
+      var list = new System.Collections.Generic.List<DRAROVEL_Extent>( segmentExtents ) ;
       if ( _inserted )
         list.Insert( System.Math.Min( _index, list.Count ), default( DRAROVEL_Extent ) ) ;
       else if ( _index < list.Count )
         list.RemoveAt( _index ) ;
-      Kpoi = list.ToArray() ;
-      if ( Kpoi.Length != mpoB.Count )
+      segmentExtents = list.ToArray() ;
+      if ( segmentExtents.Length != vertices.Count )
       {
-        MpoD( _tolerance ) ;
+        BuildSegmentExtents( _tolerance ) ;
         return ;
       }
-      if ( Kpoi.Length == 0 ) return ;
-      var before = ( _index - 1 + Kpoi.Length ) % Kpoi.Length ;
-      Kpoi[ before ] = segmentExtent( before, _tolerance ) ;
-      var at = _index % Kpoi.Length ;
-      Kpoi[ at ] = segmentExtent( at, _tolerance ) ;
+      if ( segmentExtents.Length == 0 ) return ;
+      var before = ( _index - 1 + segmentExtents.Length ) % segmentExtents.Length ;
+      segmentExtents[ before ] = segmentExtent( before, _tolerance ) ;
+      var at = _index % segmentExtents.Length ;
+      segmentExtents[ at ] = segmentExtent( at, _tolerance ) ;
     }
 
     /// <summary>
-    /// Keeps the segment extents in step after a vertex was inserted at _index of mpoB; index 0
+    /// Keeps the segment extents in step after a vertex was inserted at _index of vertices; index 0
     /// stands for a vertex added at the end, the one that closes the ring.
     /// </summary>
-    internal void bpo2( double _tolerance, int _index )
+    internal void UpdateSegmentExtentsAfterInsert( double _tolerance, int _index )
     {
-      spoF( _tolerance, _index == 0 ? mpoB.Count - 1 : _index, true ) ;
+      UpdateSegmentExtents( _tolerance, _index == 0 ? vertices.Count - 1 : _index, true ) ;
     }
 
     /// <summary>
     /// Cleans the ring with _tolerance: a vertex that lies within _tolerance of the one before it
     /// and is not shared is unlinked and dropped, as long as the ring keeps three vertices.
     /// </summary>
-    internal void Epos( double _tolerance )
+    internal void DropNearVertices( double _tolerance )
     {
       var i = 1 ;
-      while ( ( i < mpoB.Count ) && ( mpoB.Count > 3 ) )
+      while ( ( i < vertices.Count ) && ( vertices.Count > 3 ) )
       {
-        var v = mpoB[ i ] ;
+        var v = vertices[ i ] ;
         var p = v.prevVertex ;
         if ( ( !v.isShared ) && ( p != null ) && ( (object)p != (object)v ) &&
              ( LorlaRel.RENNORIX.__Global.GisPoint2Point( p.position, v.position ) <= _tolerance ) )
         {
           p.nextVertex = v.nextVertex ;
           if ( v.nextVertex != null ) v.nextVertex.prevVertex = p ;
-          mpoB.RemoveAt( i ) ;
+          vertices.RemoveAt( i ) ;
           continue ;
         }
         i++ ;
       }
-      Kpoi = null ;
+      segmentExtents = null ;
     }
 
     /// <summary>
     /// Empties the part so that it can take a new contour.
     /// </summary>
-    internal void Spoa()
+    internal void ClearContour()
     {
-      mpoB.Clear() ;
-      apo3 = default( DRAROVEL_Extent ) ;
-      tpom = 0 ;
-      Kpoi = null ;
-      Hpo8 = null ;
-      DpoQ = false ;
+      vertices.Clear() ;
+      extent = default( DRAROVEL_Extent ) ;
+      doubledArea = 0 ;
+      segmentExtents = null ;
+      outerPart = null ;
+      orientationChanged = false ;
     }
 
     /// <summary>
@@ -151,7 +151,7 @@ namespace Internal
     /// or along one of its edges, and leaves (to _line.nextVertex) outside it; T2 for the other way
     /// round; None otherwise. The inside of the angle follows the ring's turn (its signed area).
     /// </summary>
-    internal LorlaRel.RENNORIX.Internal.RingVertexCrossing opoM( TopologyVertex _vertex, TopologyVertex _line )
+    internal LorlaRel.RENNORIX.Internal.RingVertexCrossing ClassifyCrossing( TopologyVertex _vertex, TopologyVertex _line )
     {
       if ( ( _vertex == null ) || ( _line == null ) ) return LorlaRel.RENNORIX.Internal.RingVertexCrossing.None ;
       var prev = _vertex.prevVertex ;
@@ -163,10 +163,10 @@ namespace Internal
         return LorlaRel.RENNORIX.Internal.RingVertexCrossing.None ;
 
       double area = 0 ;
-      for ( var i = 0; i < mpoB.Count; i++ )
+      for ( var i = 0; i < vertices.Count; i++ )
       {
-        var p = mpoB[ i ].position ;
-        var q = mpoB[ ( i + 1 ) % mpoB.Count ].position ;
+        var p = vertices[ i ].position ;
+        var q = vertices[ ( i + 1 ) % vertices.Count ].position ;
         area += p.X * q.Y - p.Y * q.X ;
       }
 
@@ -200,8 +200,8 @@ namespace Internal
 
     private DRAROVEL_Extent segmentExtent( int _i, double _tolerance )
     {
-      var a = mpoB[ _i ].position ;
-      var b = mpoB[ ( _i + 1 ) % mpoB.Count ].position ;
+      var a = vertices[ _i ].position ;
+      var b = vertices[ ( _i + 1 ) % vertices.Count ].position ;
       DRAROVEL_Extent r ;
       r.XMin = System.Math.Min( a.X, b.X ) - _tolerance ;
       r.XMax = System.Math.Max( a.X, b.X ) + _tolerance ;
@@ -212,8 +212,8 @@ namespace Internal
 
     protected internal override void doDestroy()
     {
-      if ( mpoB != null ) mpoB.Clear() ;
-      Kpoi = null ;
+      if ( vertices != null ) vertices.Clear() ;
+      segmentExtents = null ;
       base.doDestroy() ;
     }
   }

@@ -12,8 +12,8 @@ namespace LorlaRel.RENNORIX
 
 
             global::Internal.TopologyPart part = ( closure.kj.HpPK as global::Internal.TopologyShape).wpon[index] ;
-            global::Internal.TopologyVertex vl  = part.mpoB[0]                         ;
-            global::Internal.TopologyVertex vl2 = part.mpoB[part.mpoB.Count-1]   ;
+            global::Internal.TopologyVertex vl  = part.vertices[0]                         ;
+            global::Internal.TopologyVertex vl2 = part.vertices[part.vertices.Count-1]   ;
 
             // A part counts as closed when its ends are within the QptP tolerance of each other.
             bool res;if( __Global.GisPoint2Point(vl.position, vl2.position) <= closure.kj.QptP )
@@ -40,11 +40,11 @@ namespace LorlaRel.RENNORIX
                 do
                 {   
                     vl = (closure.kj.HpPK as global::Internal.TopologyShape).wpon[i] ;
-                    v = vl.mpoB[0] ;
+                    v = vl.vertices[0] ;
                     if ( v.isShared )
                         closure.finded = true ;
 
-                    v = vl.mpoB[vl.mpoB.Count-1] ;
+                    v = vl.vertices[vl.vertices.Count-1] ;
                     if ( v.isShared )
                     {
                         // A crossing at both ends cancels out, so the part contributes no
@@ -264,13 +264,13 @@ namespace LorlaRel.RENNORIX
                 {
                     closure.vlist1 = (closure.kk.HpPK as global::Internal.TopologyShape).wpon[i] ;
 
-                    int jLast = closure.vlist1.mpoB.Count - 1 ;
+                    int jLast = closure.vlist1.vertices.Count - 1 ;
                     j = 0; if (j<=jLast)
                     {
                         jLast++;
                         do
                         {
-                            closure.v1 = closure.vlist1.mpoB[j] ;
+                            closure.v1 = closure.vlist1.vertices[j] ;
                             if ( closure.v1.isShared )
                                 if ( !IsOpenEnd( /* arguments include in closure */ ref closure, closure.v1
                                                      ) )
@@ -319,7 +319,7 @@ namespace LorlaRel.RENNORIX
             {
                 closure.vlist1 = (vertices as global::Internal.TopologyShape).wpon[i] ;
 
-                closure.v1 = closure.vlist1.mpoB[0] ;
+                closure.v1 = closure.vlist1.vertices[0] ;
                 if ( closure.v1.isShared )
                 {
                     // The start vertex counts only when it is an open end whose partner is not;
@@ -344,7 +344,7 @@ namespace LorlaRel.RENNORIX
                     }
                 }
 
-                closure.v1 = closure.vlist1.mpoB[closure.vlist1.mpoB.Count-1] ;
+                closure.v1 = closure.vlist1.vertices[closure.vlist1.vertices.Count-1] ;
                 if ( closure.v1.isShared )
                 {
                     closure.v2 = closure.v1.nextShared;
@@ -379,7 +379,7 @@ namespace LorlaRel.RENNORIX
             {
                 closure.vlist1 = (closure.kk.HpPK as global::Internal.TopologyShape).wpon[i] ;
 
-                closure.v1 = closure.vlist1.mpoB[0] ;
+                closure.v1 = closure.vlist1.vertices[0] ;
                 if ( closure.v1.isShared )
                 {
                     if (!IsOpenEnd( ref closure, closure.v1) )
@@ -403,7 +403,7 @@ namespace LorlaRel.RENNORIX
                     }
                 }
 
-                closure.v1 = closure.vlist1.mpoB[closure.vlist1.mpoB.Count-1] ;
+                closure.v1 = closure.vlist1.vertices[closure.vlist1.vertices.Count-1] ;
                 if ( closure.v1.isShared )
                 {
                     if ( !IsOpenEnd( ref closure , closure.v1)  )
@@ -440,7 +440,7 @@ namespace LorlaRel.RENNORIX
             {
 
                 vl = (closure.kk.HpPK as global::Internal.TopologyShape).wpon[i] ;
-                v = vl.mpoB[0] ;
+                v = vl.vertices[0] ;
                 // Only parts whose start is an open end are counted; free ends are open ends that
                 // carry no crossing.
                 if ( !IsOpenEnd( /* arguments include in closure */ ref closure,
@@ -450,7 +450,7 @@ namespace LorlaRel.RENNORIX
                 if ( !v.isShared )
                     closure.b1NoCrossings =  closure.b1NoCrossings+1 ;
 
-                v = vl.mpoB[vl.mpoB.Count-1] ;
+                v = vl.vertices[vl.vertices.Count-1] ;
                 if ( !v.isShared )
                     closure.b1NoCrossings =  closure.b1NoCrossings+1 ;
             }
@@ -462,7 +462,7 @@ namespace LorlaRel.RENNORIX
             {
 
                 vl = (closure.kk.ypPz as global::Internal.TopologyShape).wpon[i] ;
-                v = vl.mpoB[0] ;
+                v = vl.vertices[0] ;
                 if ( !IsOpenEnd( /* arguments include in closure */ ref closure,
                                      v))
                     continue ;
@@ -470,7 +470,7 @@ namespace LorlaRel.RENNORIX
                 if ( !v.isShared )
                     closure.b2NoCrossings =  closure.b2NoCrossings+1 ;
 
-                v = vl.mpoB[vl.mpoB.Count-1] ;
+                v = vl.vertices[vl.vertices.Count-1] ;
                 if ( !v.isShared )
                     closure.b2NoCrossings =  closure.b2NoCrossings+1 ;
             }
@@ -626,8 +626,8 @@ namespace LorlaRel.RENNORIX
                 do
                 {
                     closure.vlist = (closure.kl.HpPK as global::Internal.TopologyShape).wpon[i] ;
-                    v1 = closure.vlist.mpoB[0] ;
-                    v2 = closure.vlist.mpoB[closure.vlist.mpoB.Count-1] ;
+                    v1 = closure.vlist.vertices[0] ;
+                    v2 = closure.vlist.vertices[closure.vlist.vertices.Count-1] ;
 
                     // Each part whose ends are farther apart than QptP is open and adds two
                     // boundary points, e.g. three open parts give 6.
@@ -652,13 +652,13 @@ namespace LorlaRel.RENNORIX
                 {
 
                     closure.vlist = (closure.kl.HpPK as global::Internal.TopologyShape).wpon[i] ;
-                    closure.v = closure.vlist.mpoB[0] ;
+                    closure.v = closure.vlist.vertices[0] ;
                     // The point is on the boundary when it matches exactly one end of some part;
                     // matching both ends of a closed part does not count.
                     if ( __Global.GisPoint2Point(closure.point, closure.v.position) <= closure.kl.QptP )
                         result = true ;
 
-                    closure.v = closure.vlist.mpoB[closure.vlist.mpoB.Count-1] ;
+                    closure.v = closure.vlist.vertices[closure.vlist.vertices.Count-1] ;
                     if ( __Global.GisPoint2Point(closure.point, closure.v.position) <= closure.kl.QptP )
                     {
                         if ( result )
@@ -687,13 +687,13 @@ namespace LorlaRel.RENNORIX
                 {
 
                     closure.vlist = (closure.kl.HpPK as global::Internal.TopologyShape).wpon[i] ;
-                    closure.v = closure.vlist.mpoB[0] ;
+                    closure.v = closure.vlist.vertices[0] ;
                     // True only when the point lies within QptP of every end of every part; with
                     // no parts it is true.
                     if ( __Global.GisPoint2Point(closure.point, closure.v.position) > closure.kl.QptP )
                         return false ;
 
-                    closure.v = closure.vlist.mpoB[closure.vlist.mpoB.Count-1] ;
+                    closure.v = closure.vlist.vertices[closure.vlist.vertices.Count-1] ;
                     if ( __Global.GisPoint2Point(closure.point, closure.v.position) > closure.kl.QptP )
                         return false ;
                     i++;
@@ -862,8 +862,8 @@ namespace LorlaRel.RENNORIX
                 {
                     (closure.km.HpPK as global::Internal.TopologyShape).Ipop( partIdx ) ;
 
-                    vp = (closure.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB[0] ;
-                    h = (closure.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count - 1;
+                    vp = (closure.km.HpPK as global::Internal.TopologyShape).Aptz().vertices[0] ;
+                    h = (closure.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Count - 1;
 
                     int vertexLast = h;
                     int_num = 0 ; if(int_num<=vertexLast)
@@ -966,7 +966,7 @@ namespace LorlaRel.RENNORIX
                 {
                     // A part with at most one vertex left is degenerate; its last vertex is freed
                     // and the part is marked for removal.
-                    if ( Vpr.mpoB.Count <= 1 )
+                    if ( Vpr.vertices.Count <= 1 )
                     {
                         // If no earlier part kept at least two vertices and this is the last part,
                         // the whole shape is degenerate and false is returned.
@@ -976,14 +976,14 @@ namespace LorlaRel.RENNORIX
                             return break_flag ;
                         }
 
-                        LorlaRel.RTL.__Global.FreeObjectNotNil( Vpr.mpoB[0] ) ;
-                        Vpr.mpoB.RemoveAt( 0 ) ;
+                        LorlaRel.RTL.__Global.FreeObjectNotNil( Vpr.vertices[0] ) ;
+                        Vpr.vertices.RemoveAt( 0 ) ;
 
                         sprawdz[int_num] = false ;
                         b = true ;
                         break ;
                     }
-                    vp = Vpr.mpoB[0] ;
+                    vp = Vpr.vertices[0] ;
                     // Makes the new first vertex its own predecessor, which is how IsOpenEnd
                     // recognises the start of a chain.
                     vp.prevVertex = vp ;
@@ -1011,14 +1011,14 @@ namespace LorlaRel.RENNORIX
                     ol = vp ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                     vp = ( global::Internal.TopologyVertex)ol ;
-                    Vpr.mpoB.RemoveAt(  0  ) ;
+                    Vpr.vertices.RemoveAt(  0  ) ;
                 }
-                if ( Vpr.mpoB.Count == 0 )
+                if ( Vpr.vertices.Count == 0 )
                     continue ;
 
                 while ( true )
                 {
-                    if ( Vpr.mpoB.Count <= 1 )
+                    if ( Vpr.vertices.Count <= 1 )
                     {
                         if ( !break_flag && ( int_num == t-1 ) )
                         {
@@ -1026,8 +1026,8 @@ namespace LorlaRel.RENNORIX
                             return break_flag ;
                         }
 
-                        LorlaRel.RTL.__Global.FreeObjectNotNil( Vpr.mpoB[0] ) ;
-                        Vpr.mpoB.RemoveAt( 0 ) ;
+                        LorlaRel.RTL.__Global.FreeObjectNotNil( Vpr.vertices[0] ) ;
+                        Vpr.vertices.RemoveAt( 0 ) ;
 
                         sprawdz[int_num] = false ;
                         b = true ;
@@ -1036,9 +1036,9 @@ namespace LorlaRel.RENNORIX
                     // Once any part keeps two or more vertices the result is no longer degenerate;
                     // the early return for the last part depends on this flag.
                     break_flag = true ;
-                    tail = Vpr.mpoB.Count - 1 ;
+                    tail = Vpr.vertices.Count - 1 ;
 
-                    vp = Vpr.mpoB[tail] ;
+                    vp = Vpr.vertices[tail] ;
                     // Makes the tail vertex its own successor, marking the end of the chain.
                     vp.nextVertex = vp ;
 
@@ -1060,7 +1060,7 @@ namespace LorlaRel.RENNORIX
                     ol = vp ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                     vp = ( global::Internal.TopologyVertex)ol ;
-                    Vpr.mpoB.RemoveAt( tail ) ;
+                    Vpr.vertices.RemoveAt( tail ) ;
                 }
             }
 

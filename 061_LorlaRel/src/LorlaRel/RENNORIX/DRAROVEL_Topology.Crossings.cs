@@ -263,7 +263,7 @@ namespace LorlaRel.RENNORIX
 			for ( ptrPart = 0 ; ptrPart < _ctx.Hpte() ; ptrPart++ ) { //for all rings
 
 				_ctx.Ipop( ptrPart );
-				TList<global::Internal.TopologyVertex> vlst = _ctx.Aptz().mpoB ;
+				TList<global::Internal.TopologyVertex> vlst = _ctx.Aptz().vertices ;
 
 				// This assumes each ring has at least one vertex.
 				vert = vlst[ 0 ] ;
@@ -323,7 +323,7 @@ namespace LorlaRel.RENNORIX
 
 			for ( ptrPart = 0 ; ptrPart < _ctx.Hpte() ; ptrPart++ ) { //for all rings
 				_ctx.Ipop( ptrPart );
-				_params.k_list = _ctx.Aptz().mpoB;
+				_params.k_list = _ctx.Aptz().vertices;
 
 				// The last list entry is skipped, since it has no following segment.
 				for ( int ptrVert = 0 ; ptrVert < _params.k_list.Count - 1 ; ptrVert++ ) { //for all vert
@@ -368,10 +368,10 @@ namespace LorlaRel.RENNORIX
 			for ( ptrPart = 0 ; ptrPart < _ctx.Hpte() ; ptrPart++ ) { //for all rings
 
 				_ctx.Ipop( ptrPart );
-				vertA = _ctx.Aptz().mpoB[ 0 ] ;
+				vertA = _ctx.Aptz().vertices[ 0 ] ;
 				vertB = vertA.nextVertex ;
 
-				for ( ptrVert = 0 ; ptrVert < _ctx.Aptz().mpoB.Count ; ptrVert++ ) {
+				for ( ptrVert = 0 ; ptrVert < _ctx.Aptz().vertices.Count ; ptrVert++ ) {
 					if ( ptrVert > 0 ) {
 						vertA = vertB ;
 						vertB = vertA.nextVertex ;
@@ -471,7 +471,7 @@ namespace LorlaRel.RENNORIX
 						newPoint = new global::Internal.TopologyVertex();
 						newPoint.sourcePoint = vert.sourcePoint;
 						newPoint.sourcePoint3D = vert.sourcePoint3D;
-						_part.mpoB.Add( newPoint );
+						_part.vertices.Add( newPoint );
 
 						if ( vert.prevVertex == vert )
 							break ;
@@ -500,7 +500,7 @@ namespace LorlaRel.RENNORIX
 						newPoint = new global::Internal.TopologyVertex();
 						newPoint.sourcePoint = vert.sourcePoint;
 						newPoint.sourcePoint3D = vert.sourcePoint3D;
-						_part.mpoB.Add( newPoint );
+						_part.vertices.Add( newPoint );
 						if ( vert.nextVertex == vert )
 							break ;
 
@@ -512,7 +512,7 @@ namespace LorlaRel.RENNORIX
 							else {
 								// A route holding only its start point goes on along the current
 								// geometry and is not dropped.
-								if ( _part.mpoB.Count > 1 )
+								if ( _part.vertices.Count > 1 )
 									return ; //terminated
 							}
 						}
@@ -875,9 +875,9 @@ namespace LorlaRel.RENNORIX
 				int numRings = ctx.Hpte() ;
 				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
 					ctx.Ipop( ptrPart ) ;
-					global::Internal.TopologyVertex vertA = ctx.Aptz().mpoB[ 0 ] ;
+					global::Internal.TopologyVertex vertA = ctx.Aptz().vertices[ 0 ] ;
 					global::Internal.TopologyVertex vertB = vertA.nextVertex ;
-					int count = ctx.Aptz().mpoB.Count ;
+					int count = ctx.Aptz().vertices.Count ;
 
 					for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ ) { //for all vert
 						if ( ptrVert > 0 ) {
@@ -1010,9 +1010,9 @@ namespace LorlaRel.RENNORIX
 				int numRings = ctx.Hpte() ;
 				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
 					ctx.Ipop( ptrPart ) ;
-					global::Internal.TopologyVertex vertA = ctx.Aptz().mpoB[ 0 ] ;
+					global::Internal.TopologyVertex vertA = ctx.Aptz().vertices[ 0 ] ;
 					global::Internal.TopologyVertex vertB = vertA.nextVertex ;
-					int count = ctx.Aptz().mpoB.Count ;
+					int count = ctx.Aptz().vertices.Count ;
 
 					for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ ) { //for all vert
 						if ( ptrVert > 0 ) {

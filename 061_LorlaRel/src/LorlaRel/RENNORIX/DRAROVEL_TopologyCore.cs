@@ -70,59 +70,59 @@ namespace LorlaRel.RENNORIX
 
 				// Skip shapes whose extent, widened by FptR, lies wholly outside the other layer;
 				// the four tests are independent rejections on each side.
-				if (itr.apo3.YMin > ((global::Internal.TopologyShape)ypPz).Extent.YMax + FptR)
+				if (itr.extent.YMin > ((global::Internal.TopologyShape)ypPz).Extent.YMax + FptR)
 					continue;
-				if (itr.apo3.YMax < ((global::Internal.TopologyShape)ypPz).Extent.YMin - FptR)
+				if (itr.extent.YMax < ((global::Internal.TopologyShape)ypPz).Extent.YMin - FptR)
 					continue;
-				if (itr.apo3.XMin > ((global::Internal.TopologyShape)ypPz).Extent.XMax + FptR)
+				if (itr.extent.XMin > ((global::Internal.TopologyShape)ypPz).Extent.XMax + FptR)
 					continue;
-				if (itr.apo3.XMax < ((global::Internal.TopologyShape)ypPz).Extent.XMin - FptR)
+				if (itr.extent.XMax < ((global::Internal.TopologyShape)ypPz).Extent.XMin - FptR)
 					continue;
 
-				// The per-segment extents in Kpoi are built lazily and must exist before Kpoi is
+				// The per-segment extents in segmentExtents are built lazily and must exist before segmentExtents is
 				// indexed below.
-				if (itr.Kpoi == null)
-					itr.MpoD(FptR);
+				if (itr.segmentExtents == null)
+					itr.BuildSegmentExtents(FptR);
 
 				pos = 0;
 				prt = 0;
 				itrin = 0;
 
 				// The part loop restarts from pos whenever the lists were edited (brb false),
-				// because inserting or removing nodes shifts the indices of mpoB.
+				// because inserting or removing nodes shifts the indices of vertices.
 				do // for each part of shape
 				{
 					brb = true;
-					if (pos >= itr.mpoB.Count)
+					if (pos >= itr.vertices.Count)
 						break;
 					ptr = pos;
-					itri = itr.mpoB[ptr];
+					itri = itr.vertices[ptr];
 					itrr = itri.nextVertex;
 					// nnext wraps to 0 for the last vertex, so the closing segment from the last
 					// node back to the first is tested too.
-					nprev = itr.mpoB.Count - 1;
+					nprev = itr.vertices.Count - 1;
 					for (i1 = ptr; i1 <= nprev; i1++) // for each vertex of part
 					{
 						pos = i1;
-						if (i1 < itr.mpoB.Count - 1)
+						if (i1 < itr.vertices.Count - 1)
 							nnext = i1 + 1;
 						else
 							nnext = 0;
 						// On the first pass itri/itrr were set before the loop; after that, step
-						// along the nextVertex links instead of indexing mpoB again.
+						// along the nextVertex links instead of indexing vertices again.
 						if (i1 > ptr)
 						{
 							itri = itrr;
 							itrr = itri.nextVertex;
 						}
 
-						if (itr.Kpoi[i1].YMin > ((global::Internal.TopologyShape)ypPz).Extent.YMax)
+						if (itr.segmentExtents[i1].YMin > ((global::Internal.TopologyShape)ypPz).Extent.YMax)
 							break;
-						if (itr.Kpoi[i1].YMax < ((global::Internal.TopologyShape)ypPz).Extent.YMin)
+						if (itr.segmentExtents[i1].YMax < ((global::Internal.TopologyShape)ypPz).Extent.YMin)
 							break;
-						if (itr.Kpoi[i1].XMin > ((global::Internal.TopologyShape)ypPz).Extent.XMax)
+						if (itr.segmentExtents[i1].XMin > ((global::Internal.TopologyShape)ypPz).Extent.XMax)
 							break;
-						if (itr.Kpoi[i1].XMax < ((global::Internal.TopologyShape)ypPz).Extent.XMin)
+						if (itr.segmentExtents[i1].XMax < ((global::Internal.TopologyShape)ypPz).Extent.XMin)
 							break;
 
 						// rc is the segment's bounding box grown by FptR; each side is tested as
@@ -176,34 +176,34 @@ namespace LorlaRel.RENNORIX
 							// fast checking if above not coincide
 							if (((global::Internal.TopologyShape)ypPz).Hpte() > 1)
 							{
-								if (itr.apo3.YMin > otr.apo3.YMax + FptR)
+								if (itr.extent.YMin > otr.extent.YMax + FptR)
 									continue;
-								if (itr.apo3.YMax < otr.apo3.YMin - FptR)
+								if (itr.extent.YMax < otr.extent.YMin - FptR)
 									continue;
-								if (itr.apo3.XMin > otr.apo3.XMax + FptR)
+								if (itr.extent.XMin > otr.extent.XMax + FptR)
 									continue;
-								if (itr.apo3.XMax < otr.apo3.XMin - FptR)
+								if (itr.extent.XMax < otr.extent.XMin - FptR)
 									continue;
 							}
 
 							// prt is a cached start vertex in the other shape; when it is out of
 							// range for this shape it is reset, and this shape is not searched on
 							// that pass.
-							if (prt >= otr.mpoB.Count) // check if can be skipped by cache
+							if (prt >= otr.vertices.Count) // check if can be skipped by cache
 								prt = 0;
 							else
 							{
-								if (otr.Kpoi == null)
-									otr.MpoD(FptR);
+								if (otr.segmentExtents == null)
+									otr.BuildSegmentExtents(FptR);
 
 								prn = prt;
-								prtr = otr.mpoB[prn];
+								prtr = otr.vertices[prn];
 								prtrr = prtr.nextVertex;
-								prprev = otr.mpoB.Count - 1;
+								prprev = otr.vertices.Count - 1;
 								for (i3 = prn; i3 <= prprev; i3++) // for each vertex of other shape
 								{
 									prt = i3;
-									if (i3 < otr.mpoB.Count - 1)
+									if (i3 < otr.vertices.Count - 1)
 										nrnext = i3 + 1;
 									else
 										nrnext = 0;
@@ -213,13 +213,13 @@ namespace LorlaRel.RENNORIX
 										prtrr = prtr.nextVertex;
 									}
 
-									if (otr.Kpoi[i3].YMin > rc.YMax)
+									if (otr.segmentExtents[i3].YMin > rc.YMax)
 										break;
-									if (otr.Kpoi[i3].YMax < rc.YMin)
+									if (otr.segmentExtents[i3].YMax < rc.YMin)
 										break;
-									if (otr.Kpoi[i3].XMin > rc.XMax)
+									if (otr.segmentExtents[i3].XMin > rc.XMax)
 										break;
-									if (otr.Kpoi[i3].XMax < rc.XMin)
+									if (otr.segmentExtents[i3].XMax < rc.XMin)
 										break;
 
 									// A segment lying wholly to one side of rc, or with both ends
@@ -556,8 +556,8 @@ namespace LorlaRel.RENNORIX
 
 													// When the node is already linked to the vertex
 													// before itri, the vertex between them is redundant:
-													// it is unlinked and removed from mpoB, and the Kpoi
-													// extents are refreshed by spoF. pos is moved back
+													// it is unlinked and removed from vertices, and the segmentExtents
+													// extents are refreshed by UpdateSegmentExtents. pos is moved back
 													// one step so the loop revisits the shortened run.
 													if (!(itri.prevVertex == itri) && !(itrr == itrr.nextVertex) && this.GpRv(pndt, itri.prevVertex))
 													{
@@ -572,8 +572,8 @@ namespace LorlaRel.RENNORIX
 															itri.nextVertex = itrr;
 
 															brb = false;
-															itr.mpoB.RemoveAt(i1);
-															itr.spoF(FptR, i1, false);
+															itr.vertices.RemoveAt(i1);
+															itr.UpdateSegmentExtents(FptR, i1, false);
 
 															if (__Global.GisPoint2Point(itrr.position, itri.position) < QptP)
 															{
@@ -590,13 +590,13 @@ namespace LorlaRel.RENNORIX
 																// i1.
 																if (nnext != 0)
 																{
-																	itr.mpoB.RemoveAt(i1);
-																	itr.spoF(FptR, i1, false);
+																	itr.vertices.RemoveAt(i1);
+																	itr.UpdateSegmentExtents(FptR, i1, false);
 																}
 																else
 																{
-																	itr.mpoB.RemoveAt(nnext);
-																	itr.spoF(FptR, nnext, false);
+																	itr.vertices.RemoveAt(nnext);
+																	itr.UpdateSegmentExtents(FptR, nnext, false);
 																}
 
 															}
@@ -621,8 +621,8 @@ namespace LorlaRel.RENNORIX
 															itri.nextVertex = itrr;
 
 															brb = false;
-															itr.mpoB.RemoveAt(nnext);
-															itr.spoF(FptR, nnext, false);
+															itr.vertices.RemoveAt(nnext);
+															itr.UpdateSegmentExtents(FptR, nnext, false);
 														}
 														else if (itri.nextShared == null)
 														{
@@ -633,8 +633,8 @@ namespace LorlaRel.RENNORIX
 															itrr.prevVertex = itri;
 
 															brb = false;
-															itr.mpoB.RemoveAt(i1);
-															itr.spoF(FptR, i1, false);
+															itr.vertices.RemoveAt(i1);
+															itr.UpdateSegmentExtents(FptR, i1, false);
 														}
 														else
 															brb = true;
@@ -739,10 +739,10 @@ namespace LorlaRel.RENNORIX
 													// so the node is appended at the end rather than
 													// inserted at the front.
 													if (nnext != 0)
-														((global::Internal.TopologyShape)HpPK).Aptz().mpoB.Insert(nnext, pnd);
+														((global::Internal.TopologyShape)HpPK).Aptz().vertices.Insert(nnext, pnd);
 													else
-														((global::Internal.TopologyShape)HpPK).Aptz().mpoB.Add(pnd);
-													((global::Internal.TopologyShape)HpPK).Aptz().bpo2(FptR, nnext);
+														((global::Internal.TopologyShape)HpPK).Aptz().vertices.Add(pnd);
+													((global::Internal.TopologyShape)HpPK).Aptz().UpdateSegmentExtentsAfterInsert(FptR, nnext);
 													brb = false;
 												}
 											}
@@ -776,8 +776,8 @@ namespace LorlaRel.RENNORIX
 															prtr.nextVertex = prtrr;
 
 															brb = false;
-															otr.mpoB.RemoveAt(i3);
-															otr.spoF(FptR, i3, false);
+															otr.vertices.RemoveAt(i3);
+															otr.UpdateSegmentExtents(FptR, i3, false);
 
 															if ((prtrr != prtrr.nextVertex) && __Global.GisPoint2Point(prtrr.position, prtr.position) < QptP)
 															{
@@ -791,13 +791,13 @@ namespace LorlaRel.RENNORIX
 
 																if (nrnext != 0)
 																{
-																	otr.mpoB.RemoveAt(i3);
-																	otr.spoF(FptR, i3, false);
+																	otr.vertices.RemoveAt(i3);
+																	otr.UpdateSegmentExtents(FptR, i3, false);
 																}
 																else
 																{
-																	otr.mpoB.RemoveAt(nrnext);
-																	otr.spoF(FptR, nrnext, false);
+																	otr.vertices.RemoveAt(nrnext);
+																	otr.UpdateSegmentExtents(FptR, nrnext, false);
 																}
 
 															}
@@ -824,8 +824,8 @@ namespace LorlaRel.RENNORIX
 															prtr.nextVertex = prtrr;
 
 															brb = false;
-															otr.mpoB.RemoveAt(nrnext);
-															otr.spoF(FptR, nrnext, false);
+															otr.vertices.RemoveAt(nrnext);
+															otr.UpdateSegmentExtents(FptR, nrnext, false);
 														}
 														else if (prtr.nextShared == null)
 														{
@@ -836,8 +836,8 @@ namespace LorlaRel.RENNORIX
 															prtrr.prevVertex = prtr;
 
 															brb = false;
-															otr.mpoB.RemoveAt(i3);
-															otr.spoF(FptR, i3, false);
+															otr.vertices.RemoveAt(i3);
+															otr.UpdateSegmentExtents(FptR, i3, false);
 														}
 														else
 															brb = true;
@@ -922,10 +922,10 @@ namespace LorlaRel.RENNORIX
 													prtr.nextVertex = pndr;
 													prtrr.prevVertex = pndr;
 													if (nrnext != 0)
-														((global::Internal.TopologyShape)ypPz).Aptz().mpoB.Insert(nrnext, pndr);
+														((global::Internal.TopologyShape)ypPz).Aptz().vertices.Insert(nrnext, pndr);
 													else
-														((global::Internal.TopologyShape)ypPz).Aptz().mpoB.Add(pndr);
-													otr.bpo2(FptR, nrnext);
+														((global::Internal.TopologyShape)ypPz).Aptz().vertices.Add(pndr);
+													otr.UpdateSegmentExtentsAfterInsert(FptR, nrnext);
 													brb = false;
 												}
 											}
@@ -970,7 +970,7 @@ namespace LorlaRel.RENNORIX
 				if (LptL)
 					break; // User abort
 
-				cno += itr.mpoB.Count;
+				cno += itr.vertices.Count;
 			} // for  i
 
 			// The progress share of this step is consumed so that a later step starts at the new

@@ -24,9 +24,9 @@ namespace LorlaRel.RENNORIX
 					si = 0;
 					if ((si <= stop)) {
 						 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( si );
-							  sym = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.TopologyVertex;
+							  sym = (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices[0] as global::Internal.TopologyVertex;
 							  lsym = sym.nextVertex as global::Internal.TopologyVertex;
-							  nonodes = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count - 1;
+							  nonodes = (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Count - 1;
 							  {
 									int stop1 = nonodes;
 									li = 0;
@@ -90,10 +90,10 @@ namespace LorlaRel.RENNORIX
 						 // it into a closed ring. Shared vertices are split against the contours
 						 // in HpPK.
 						 do  {	 (( state.km.ypPz as global::Internal.TopologyShape )).Ipop( si );
-							  li = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB.Count;
-							  fsym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.TopologyVertex;
+							  li = (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices.Count;
+							  fsym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices[0] as global::Internal.TopologyVertex;
 							  fsym.prevSegmentClass = global::Internal.Fpw.TTT;
-							  nsym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[li - 1] as global::Internal.TopologyVertex;
+							  nsym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices[li - 1] as global::Internal.TopologyVertex;
 							  nsym.nextSegmentClass = global::Internal.Fpw.TTT;
 							  // The sign of each offset follows the direction from the last vertex
 							  // to its prevVertex neighbour.
@@ -129,7 +129,7 @@ namespace LorlaRel.RENNORIX
 									int stop2 = 0;
 									lj = li - 1;
 									if ((lj >= stop2))
-										 do  {	 sym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[lj] as global::Internal.TopologyVertex;
+										 do  {	 sym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices[lj] as global::Internal.TopologyVertex;
 											  param.sym_v = new global::Internal.TopologyVertex();
 											  param.sym_v.prevEdge = state.edge ;
 											  param.sym_v.prevSegmentClass = state.edge.segmentClass ;
@@ -147,7 +147,7 @@ namespace LorlaRel.RENNORIX
 											  state.edge.startVertex = param.sym_v as global::Internal.TopologyVertex;
 											  param.sym_v.nextEdge = state.edge;
 											  param.sym_v.nextSegmentClass = state.edge.segmentClass;
-											  (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB.Add( param.sym_v );
+											  (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices.Add( param.sym_v );
 											  param.sym_v.owner = sym.owner;
 											  param.sym_v.prevVertex = psym;
 											  param.sym_v.isShared = sym.isShared;
@@ -170,7 +170,7 @@ namespace LorlaRel.RENNORIX
 															  li = 0;
 															  if ((li <= stop3))
 																	 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( li );
-																		  lpos = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.IndexOf( param.comm_v );
+																		  lpos = (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.IndexOf( param.comm_v );
 																		  if ((lpos >= 0 )) {
 																				break;
 																		  }
@@ -187,7 +187,7 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.prevVertex = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.prevSegmentClass = global::Internal.Fpw.TW ;
 																	param.c1v.nextSegmentClass = global::Internal.Fpw.TW ;
-																	(state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( lpos,param.c1v );
+																	(state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Insert( lpos,param.c1v );
 															  }
 															  else if ( ( sym.prevSegmentClass == global::Internal.Fpw.TW ) && ( (sym.nextSegmentClass == global::Internal.Fpw.TTT ) || ( sym.nextSegmentClass == global::Internal.Fpw.TX ) || ( sym.nextSegmentClass == global::Internal.Fpw.TY ) )
 	){
@@ -198,11 +198,11 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.nextVertex = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
 																	param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
-																	if (( lpos == (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count-1 )) {
-																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Add( param.c1v );
+																	if (( lpos == (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Count-1 )) {
+																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Add( param.c1v );
 																	}
 																	else {
-																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( lpos+1,param.c1v );
+																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Insert( lpos+1,param.c1v );
 																	}
 															  }
 															  else if ((sym.prevSegmentClass == global::Internal.Fpw.TW ) && (sym.nextSegmentClass == global::Internal.Fpw.TW )) {
@@ -229,7 +229,7 @@ namespace LorlaRel.RENNORIX
 																	li = 0;
 																	if ((li <= stop4))
 																		 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( li );
-																			  lpos = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.IndexOf( param.comm_v );
+																			  lpos = (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.IndexOf( param.comm_v );
 																			  if ((lpos >= 0 )) {
 																					break;
 																			  }
@@ -242,7 +242,7 @@ namespace LorlaRel.RENNORIX
 																	sym.nextShared = null   ;
 																	break;
 															  }
-															  side = (state.km.HpPK as global::Internal.TopologyShape).Aptz().opoM( param.comm_v, nsym  ) ;
+															  side = (state.km.HpPK as global::Internal.TopologyShape).Aptz().ClassifyCrossing( param.comm_v, nsym  ) ;
 															  if ((side == Internal.RingVertexCrossing.T3 )) {
 																	npPE(ref state,ref param);
 																	param.comm_v.prevVertex.nextVertex = param.c1v;
@@ -251,7 +251,7 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.prevVertex = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.prevSegmentClass = global::Internal.Fpw.TW ;
 																	param.c1v.nextSegmentClass = global::Internal.Fpw.TW ;
-																	(state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( lpos,param.c1v );
+																	(state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Insert( lpos,param.c1v );
 															  }
 															  else if ((side == Internal.RingVertexCrossing.T2 )) {
 																	npPE(ref state,ref param);
@@ -261,11 +261,11 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.nextVertex = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
 																	param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
-																	if (( lpos == (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count-1 )) {
-																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Add( param.c1v );
+																	if (( lpos == (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Count-1 )) {
+																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Add( param.c1v );
 																	}
 																	else {
-																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( lpos+1,param.c1v );
+																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Insert( lpos+1,param.c1v );
 																	}
 															  }
 															  else {
@@ -338,10 +338,10 @@ namespace LorlaRel.RENNORIX
 			  global::Internal.TopologyPart space;
 			  global::Internal.TopologyEdge rleft_edge;
 			 (state.km.ypPz as global::Internal.TopologyShape).Ipop( 0 );
-			  nonodes = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB.Count;
+			  nonodes = (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices.Count;
 			  space = new global::Internal.TopologyPart();
-			  space.mpoB.Capacity = nonodes;
-			  userSym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.TopologyVertex;
+			  space.vertices.Capacity = nonodes;
+			  userSym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices[0] as global::Internal.TopologyVertex;
 			  sym = userSym as global::Internal.TopologyVertex;
 			  lsym_prev = null;
 			  lsym_first = null;
@@ -376,7 +376,7 @@ namespace LorlaRel.RENNORIX
 						 lsym_first = param.sym_v;
 					}
 					state.edge.sharedEdge = null   ;
-					space.mpoB.Add( param.sym_v );
+					space.vertices.Add( param.sym_v );
 					param.sym_v.owner = sym.owner;
 					param.sym_v.isShared = sym.isShared;
 					param.sym_v.sourcePoint = sym.sourcePoint;
@@ -392,7 +392,7 @@ namespace LorlaRel.RENNORIX
 							  lpos = 0;
 							  if ((lpos <= stop))
 									do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( lpos );
-										 li = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.IndexOf( param.comm_v );
+										 li = (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.IndexOf( param.comm_v );
 										 if ((li >= 0 )) {
 											  break;
 										 }
@@ -420,7 +420,7 @@ namespace LorlaRel.RENNORIX
 							  param.c1v.prevEdge = param.comm_v.prevEdge;
 							  param.c1v.prevEdge.endVertex = param.c1v as global::Internal.TopologyVertex ;
 							  param.comm_v.prevEdge = null   ;
-							  (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( li,param.c1v );
+							  (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Insert( li,param.c1v );
 						 }
 						 else if ((( ( sym.prevSegmentClass == global::Internal.Fpw.TW ) && !( sym.nextSegmentClass == global::Internal.Fpw.TW ) ) || ( ( sym.prevSegmentClass == global::Internal.Fpw.TX ) &&
 (sym.nextSegmentClass == global::Internal.Fpw.TTT ) ) )) {
@@ -434,11 +434,11 @@ namespace LorlaRel.RENNORIX
 							  param.comm_v.nextEdge = null   ;
 							  param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
 							  param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
-							  if ((li == (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Count-1 )) {
-									(state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Add( param.c1v );
+							  if ((li == (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Count-1 )) {
+									(state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Add( param.c1v );
 							  }
 							  else {
-									(state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB.Insert( li+1,param.c1v );
+									(state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Insert( li+1,param.c1v );
 							  }
 						 }
 						 else if ((sym.prevSegmentClass == global::Internal.Fpw.TW ) && (sym.nextSegmentClass == global::Internal.Fpw.TW )) {
@@ -454,7 +454,7 @@ namespace LorlaRel.RENNORIX
 					if ((nonodes <= 1 )) {
 						 nonodes = 0;
 					}
-					if ((sym == (state.km.ypPz as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.TopologyVertex )) {
+					if ((sym == (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices[0] as global::Internal.TopologyVertex )) {
 						 break;
 					}
 			  } while (!( sym == userSym )) ;
@@ -466,8 +466,8 @@ namespace LorlaRel.RENNORIX
 			  lsym_first.prevSegmentClass = state.edge.segmentClass;
 			  KpPC(ref state,ref param);
 			 (state.km.ypPz as global::Internal.TopologyShape).Eptw( space   );
-			  space.tpom = -( (state.km.ypPz as global::Internal.TopologyShape).Aptz().tpom );
-			  space.Hpo8 = (state.km.ypPz as global::Internal.TopologyShape).Aptz() as global::Internal.TopologyPart;
+			  space.doubledArea = -( (state.km.ypPz as global::Internal.TopologyShape).Aptz().doubledArea );
+			  space.outerPart = (state.km.ypPz as global::Internal.TopologyShape).Aptz() as global::Internal.TopologyPart;
 		 }
 		 /// <summary>
 		 /// Reset to TTT every edge side of the HpPK contours that is not tagged TX or TY.
@@ -480,7 +480,7 @@ namespace LorlaRel.RENNORIX
 					li = 0;
 					if ((li <= stop)) {
 						 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( li );
-							  sym = (state.km.HpPK as global::Internal.TopologyShape).Aptz().mpoB[0] as global::Internal.TopologyVertex;
+							  sym = (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices[0] as global::Internal.TopologyVertex;
 							  psym = sym as global::Internal.TopologyVertex;
 							  do  {	if (!( sym.prevSegmentClass == global::Internal.Fpw.TX ) && ! ( sym.prevSegmentClass == global::Internal.Fpw.TY ) ) {
 									  if ((sym.nextEdge != null )) {

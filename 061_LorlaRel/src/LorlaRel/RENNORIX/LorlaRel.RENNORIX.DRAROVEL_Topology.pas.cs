@@ -26,7 +26,7 @@ namespace LorlaRel.RENNORIX
                         partIndex
                     );
                     int vertexLast = (builder as global::Internal.TopologyShape).Aptz(
-                    ).mpoB.Count - 1;
+                    ).vertices.Count - 1;
                     vertexIndex = default;
                     if (vertexIndex <= vertexLast)
                     {
@@ -34,7 +34,7 @@ namespace LorlaRel.RENNORIX
                         do
                         {
                             vertex = (builder as global::Internal.TopologyShape).Aptz(
-                            ).mpoB[vertexIndex];
+                            ).vertices[vertexIndex];
                             if (vertex.isShared)
                             {
                                 ppt1 = self.dpRu(
@@ -98,10 +98,10 @@ namespace LorlaRel.RENNORIX
             // The box starts as the start vertex's position point and then grows with each later
             // copy's sourcePoint point.
             ring = contour as global::Internal.TopologyPart;
-            ring.apo3.XMin = (startVertex as global::Internal.TopologyVertex).position.X;
-            ring.apo3.YMin = (startVertex as global::Internal.TopologyVertex).position.Y;
-            ring.apo3.XMax = (startVertex as global::Internal.TopologyVertex).position.X;
-            ring.apo3.YMax = (startVertex as global::Internal.TopologyVertex).position.Y;
+            ring.extent.XMin = (startVertex as global::Internal.TopologyVertex).position.X;
+            ring.extent.YMin = (startVertex as global::Internal.TopologyVertex).position.Y;
+            ring.extent.XMax = (startVertex as global::Internal.TopologyVertex).position.X;
+            ring.extent.YMax = (startVertex as global::Internal.TopologyVertex).position.Y;
             global::Internal.TopologyEdge edge;
             int lastIndex;
             // Area terms are measured from the start point and not from the origin. This keeps the
@@ -120,7 +120,7 @@ namespace LorlaRel.RENNORIX
                 added.sourcePoint3D = current.sourcePoint3D;
                 added.sourcePoint3D.Z = added.position3D.Z;
                 added.sourcePoint3D.M = added.position3D.M;
-                (contour as global::Internal.TopologyPart).mpoB.Add(
+                (contour as global::Internal.TopologyPart).vertices.Add(
                     added
                 );
 
@@ -130,33 +130,33 @@ namespace LorlaRel.RENNORIX
                 }
 
                 // Adds the cross product of the previous and new point, both relative to the start
-                // point, so tpom builds twice the signed area. For the triangle (0,0),(1,0),(0,1)
-                // the terms are 0, then 1*1-0*0 = 1, then 0 when the ring closes, so tpom = 1,
+                // point, so doubledArea builds twice the signed area. For the triangle (0,0),(1,0),(0,1)
+                // the terms are 0, then 1*1-0*0 = 1, then 0 when the ring closes, so doubledArea = 1,
                 // twice the area 0.5.
                 if (previous != null)
                 {
                     // An else-if is enough here. Once min <= max holds, a value cannot be below
                     // the minimum and above the maximum at the same time.
-                    if (ring.apo3.XMin > added.sourcePoint.X)
+                    if (ring.extent.XMin > added.sourcePoint.X)
                     {
-                        ring.apo3.XMin = added.sourcePoint.X;
+                        ring.extent.XMin = added.sourcePoint.X;
                     }
-                    else if (ring.apo3.XMax < added.sourcePoint.X)
+                    else if (ring.extent.XMax < added.sourcePoint.X)
                     {
-                        ring.apo3.XMax = added.sourcePoint.X;
+                        ring.extent.XMax = added.sourcePoint.X;
                     }
 
-                    if (ring.apo3.YMin > added.sourcePoint.Y)
+                    if (ring.extent.YMin > added.sourcePoint.Y)
                     {
-                        ring.apo3.YMin = added.sourcePoint.Y;
+                        ring.extent.YMin = added.sourcePoint.Y;
                     }
-                    else if (ring.apo3.YMax < added.sourcePoint.Y)
+                    else if (ring.extent.YMax < added.sourcePoint.Y)
                     {
-                        ring.apo3.YMax = added.sourcePoint.Y;
+                        ring.extent.YMax = added.sourcePoint.Y;
                     }
                     previous.nextVertex = added;
                     added.prevVertex = previous;
-                    (contour as global::Internal.TopologyPart).tpom += (previous.sourcePoint.X - originX) *
+                    (contour as global::Internal.TopologyPart).doubledArea += (previous.sourcePoint.X - originX) *
                         (added.sourcePoint.Y - originY) - (previous.sourcePoint.Y - originY) * (added.sourcePoint.X - originX);
                 }
                 previous = added;
@@ -219,8 +219,8 @@ namespace LorlaRel.RENNORIX
                 {
                     added.prevVertex.nextVertex = first;
                     first.prevVertex = added.prevVertex;
-                    lastIndex = (contour as global::Internal.TopologyPart).mpoB.Count - 1;
-                    (contour as global::Internal.TopologyPart).mpoB.RemoveAt(
+                    lastIndex = (contour as global::Internal.TopologyPart).vertices.Count - 1;
+                    (contour as global::Internal.TopologyPart).vertices.RemoveAt(
                         lastIndex
                     );
                     object freed = added;
@@ -234,7 +234,7 @@ namespace LorlaRel.RENNORIX
             {
                 added.nextVertex = first;
                 first.prevVertex = added;
-                (contour as global::Internal.TopologyPart).tpom += (added.sourcePoint.X - originX) *
+                (contour as global::Internal.TopologyPart).doubledArea += (added.sourcePoint.X - originX) *
                     (first.sourcePoint.Y - originY) - (added.sourcePoint.Y - originY) * (first.sourcePoint.X - originX);
             }
         }
@@ -451,11 +451,11 @@ namespace LorlaRel.RENNORIX
                     );
 
                     current = (subject as global::Internal.TopologyShape).Aptz(
-                    ).mpoB[0];
+                    ).vertices[0];
                     next = current.nextVertex;
                     state = (global::Internal.Fpw)0;
                     int vertexLast = (subject as global::Internal.TopologyShape).Aptz(
-                    ).mpoB.Count - 1;
+                    ).vertices.Count - 1;
                     vertexIndex = default;
                     if (vertexIndex <= vertexLast)
                     {
@@ -1041,13 +1041,13 @@ namespace LorlaRel.RENNORIX
                             }
                         }
 
-                        // A ring is kept only if it has at least 3 vertices and |tpom|, which is
+                        // A ring is kept only if it has at least 3 vertices and |doubledArea|, which is
                         // twice its area, is greater than WpPe. Smaller rings are cleared with
-                        // Spoa and the contour object is reused for the next trace.
-                        if (contour.mpoB.Count >= 3)
+                        // ClearContour and the contour object is reused for the next trace.
+                        if (contour.vertices.Count >= 3)
                         {
                             if (LorlaRel.RTL.__Global.Abs(
-                                    contour.tpom
+                                    contour.doubledArea
                                 ) > WpPe)
                             {
                                 // The first kept ring sets the result's extent. Each later ring
@@ -1055,30 +1055,30 @@ namespace LorlaRel.RENNORIX
                                 if ((result as global::Internal.TopologyShape).Hpte(
                                     ) == 0)
                                 {
-                                    (result as global::Internal.TopologyShape).dpoJ = contour.apo3;
+                                    (result as global::Internal.TopologyShape).dpoJ = contour.extent;
                                 }
                                 else
                                 {
                                     output = result as global::Internal.TopologyShape;
-                                    if (output.dpoJ.XMin > contour.apo3.XMin)
+                                    if (output.dpoJ.XMin > contour.extent.XMin)
                                     {
-                                        output.dpoJ.XMin = contour.apo3.XMin;
+                                        output.dpoJ.XMin = contour.extent.XMin;
                                     }
-                                    if (output.dpoJ.XMax < contour.apo3.XMax)
+                                    if (output.dpoJ.XMax < contour.extent.XMax)
                                     {
-                                        output.dpoJ.XMax = contour.apo3.XMax;
+                                        output.dpoJ.XMax = contour.extent.XMax;
                                     }
-                                    if (output.dpoJ.YMin > contour.apo3.YMin)
+                                    if (output.dpoJ.YMin > contour.extent.YMin)
                                     {
-                                        output.dpoJ.YMin = contour.apo3.YMin;
+                                        output.dpoJ.YMin = contour.extent.YMin;
                                     }
-                                    if (output.dpoJ.YMax < contour.apo3.YMax)
+                                    if (output.dpoJ.YMax < contour.extent.YMax)
                                     {
-                                        output.dpoJ.YMax = contour.apo3.YMax;
+                                        output.dpoJ.YMax = contour.extent.YMax;
                                     }
                                 }
 
-                                contour.vpo7(
+                                contour.SetOwner(
                                     result as global::Internal.TopologyShape
                                 );
                                 (result as global::Internal.TopologyShape).Eptw(
@@ -1091,13 +1091,13 @@ namespace LorlaRel.RENNORIX
                             }
                             else
                             {
-                                contour.Spoa(
+                                contour.ClearContour(
                                 );
                             }
                         }
                         else
                         {
-                            contour.Spoa(
+                            contour.ClearContour(
                             );
                         }
                     }
@@ -1132,7 +1132,7 @@ namespace LorlaRel.RENNORIX
                 ref temp
             );
             UptT = (object)temp;
-            if (contour.mpoB.Count == 0)
+            if (contour.vertices.Count == 0)
             {
                 temp = contour;
                 LorlaRel.RTL.__Global.FreeObject(
@@ -1842,7 +1842,7 @@ namespace LorlaRel.RENNORIX
                         // A trace with one vertex or none is not added. The same contour object is
                         // reused for the next trace and freed after the loop if it is still
                         // unused.
-                        if (contour.mpoB.Count > 1)
+                        if (contour.vertices.Count > 1)
                         {
                             output.Eptw(
                                 contour

@@ -224,7 +224,7 @@ namespace LorlaRel.RENNORIX
 					}
 					// Fewer than 3 vertices cannot enclose an area, so the collected edges are
 					// dropped.
-					if (parts.mpoB.Count >= 3)
+					if (parts.vertices.Count >= 3)
 					{
 						// clear parts
 						if (OptJ)
@@ -233,7 +233,7 @@ namespace LorlaRel.RENNORIX
 							global::Internal.TopologyShape polyParts;
 							polyParts = new global::Internal.TopologyShape();
 							polyParts.Upox = true;
-							polyParts.dpoJ = parts.apo3;
+							polyParts.dpoJ = parts.extent;
 							polyParts.Eptw(parts);
 							polyParts.iptI();
 							// After cleaning, every part beyond the first becomes its own result
@@ -244,16 +244,16 @@ namespace LorlaRel.RENNORIX
 								for (int r1 = polyParts.tpo6 - 1; r1 >= 1; r1--)
 								{
 									parts = polyParts.wpon[r1];
-									// Pieces whose tpom magnitude is within WpPe are discarded as
-									// slivers. A negative tpom gives a result polygon; a positive
+									// Pieces whose doubledArea magnitude is within WpPe are discarded as
+									// slivers. A negative doubledArea gives a result polygon; a positive
 									// one goes to noneList so it can be attached later.
-									if (LorlaRel.RTL.__Global.Abs(parts.tpom) > WpPe)
+									if (LorlaRel.RTL.__Global.Abs(parts.doubledArea) > WpPe)
 									{
-										if (parts.tpom < 0)
+										if (parts.doubledArea < 0)
 										{
 											global::Internal.TopologyShape polyTmp;
 											polyTmp = new global::Internal.TopologyShape();
-											polyTmp.dpoJ = parts.apo3;
+											polyTmp.dpoJ = parts.extent;
 											polyTmp.Eptw(parts);
 											rezList.Add(polyTmp);
 										}
@@ -272,14 +272,14 @@ namespace LorlaRel.RENNORIX
 							polyParts.Free();
 						}
 						// clear output
-						if (LorlaRel.RTL.__Global.Abs(parts.tpom) > WpPe)
+						if (LorlaRel.RTL.__Global.Abs(parts.doubledArea) > WpPe)
 						{
-							if (parts.tpom < 0)
+							if (parts.doubledArea < 0)
 							{
 								global::Internal.TopologyShape tmpHdZ;
 								tmpHdZ = new global::Internal.TopologyShape();
 								tmpHdZ.Upox = true;
-								tmpHdZ.dpoJ = parts.apo3;
+								tmpHdZ.dpoJ = parts.extent;
 								tmpHdZ.Eptw(parts);
 								rezList.Add(tmpHdZ);
 							}
@@ -288,10 +288,10 @@ namespace LorlaRel.RENNORIX
 							parts = new global::Internal.TopologyPart();
 						}
 						else
-							parts.Spoa();
+							parts.ClearContour();
 					}
 					else
-						parts.Spoa();
+						parts.ClearContour();
 				}
 				parts.Free();
 				parts = null;
@@ -306,9 +306,9 @@ namespace LorlaRel.RENNORIX
 						polyParts = rezList[r3] as global::Internal.TopologyShape;
 						bool fl;
 						fl = true;
-						for (int r1 = 0; r1 <= parts.mpoB.Count - 1; r1++)
+						for (int r1 = 0; r1 <= parts.vertices.Count - 1; r1++)
 						{
-							if (!polyParts.vptj(parts.mpoB[r1].position) && !polyParts.Fpta(parts.mpoB[r1].position))
+							if (!polyParts.vptj(parts.vertices[r1].position) && !polyParts.Fpta(parts.vertices[r1].position))
 							{
 								fl = false;
 								break;
@@ -481,8 +481,8 @@ namespace LorlaRel.RENNORIX
 
 
 		/// <summary>
-		/// Returns 1 when the part sits inside a parent with negative tpom, -1 when it sits inside
-		/// one with positive tpom, and 0 when it has no parent or the input is rejected.
+		/// Returns 1 when the part sits inside a parent with negative doubledArea, -1 when it sits inside
+		/// one with positive doubledArea, and 0 when it has no parent or the input is rejected.
 		/// </summary>
 		public int PartStatus(DRAROVEL_ShapePolygon _shp, int _part, ref int _parentPart)
 		{
@@ -533,14 +533,14 @@ namespace LorlaRel.RENNORIX
 				{
 					global::Internal.TopologyPart onePart;
 					onePart = polyTree.wpon[r1];
-					if (onePart.Rpoe == _part)
+					if (onePart.sourceIndex == _part)
 					{
-						if (onePart.Hpo8 != null)
+						if (onePart.outerPart != null)
 						{
 							global::Internal.TopologyPart parentPart;
-							parentPart = onePart.Hpo8;
-							_parentPart = parentPart.Rpoe;
-							if (onePart.tpom < 0)
+							parentPart = onePart.outerPart;
+							_parentPart = parentPart.sourceIndex;
+							if (onePart.doubledArea < 0)
 								result = 1;
 							else
 								result = -1;
@@ -622,19 +622,19 @@ namespace LorlaRel.RENNORIX
 					goto FixShapeExit;
 				}
 				r3 = 0;
-				// A repair is needed when a part is flagged by DpoQ, or when the rebuilt point or
+				// A repair is needed when a part is flagged by orientationChanged, or when the rebuilt point or
 				// part count differs from the input. Polygons count one extra point per part for
 				// the closing vertex.
 				if (!shp.upol)
 				{
 					for (int r2 = 0; r2 <= shp.wpon.Count - 1; r2++)
 					{
-						if (shp.wpon[r2].DpoQ)
+						if (shp.wpon[r2].orientationChanged)
 						{
 							shp.upol = true;
 							break;
 						}
-						r3 = r3 + shp.wpon[r2].mpoB.Count + ext;
+						r3 = r3 + shp.wpon[r2].vertices.Count + ext;
 					}
 				}
 				if (!shp.upol && (r3 != _shp.GetNumPoints() || shp.tpo6 != _shp.GetNumParts()))

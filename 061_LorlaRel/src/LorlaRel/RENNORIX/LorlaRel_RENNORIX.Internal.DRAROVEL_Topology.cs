@@ -554,12 +554,12 @@ namespace LorlaRel.RENNORIX {
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.wpon[edge];
-									global::Internal.TopologyVertex vertex = track.mpoB[0];
+									global::Internal.TopologyVertex vertex = track.vertices[0];
 									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Inside) {
 										result = false;
 										break;
 									}
-									vertex = track.mpoB[track.mpoB.Count - 1];
+									vertex = track.vertices[track.vertices.Count - 1];
 									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.Fpw.Inside) {
 										result = false;
 										break;
@@ -577,12 +577,12 @@ namespace LorlaRel.RENNORIX {
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.wpon[edge];
-									global::Internal.TopologyVertex vertex = track.mpoB[0];
+									global::Internal.TopologyVertex vertex = track.vertices[0];
 									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Outside) {
 										result = false;
 										break;
 									}
-									vertex = track.mpoB[track.mpoB.Count - 1];
+									vertex = track.vertices[track.vertices.Count - 1];
 									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.Fpw.Outside) {
 										result = false;
 										break;
@@ -623,12 +623,12 @@ namespace LorlaRel.RENNORIX {
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.wpon[edge];
-									global::Internal.TopologyVertex vertex = track.mpoB[0];
+									global::Internal.TopologyVertex vertex = track.vertices[0];
 									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Inside) {
 										result = true;
 										break;
 									}
-									vertex = track.mpoB[track.mpoB.Count - 1];
+									vertex = track.vertices[track.vertices.Count - 1];
 									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.Fpw.Inside) {
 										result = true;
 										break;
@@ -645,12 +645,12 @@ namespace LorlaRel.RENNORIX {
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.wpon[edge];
-									global::Internal.TopologyVertex vertex = track.mpoB[0];
+									global::Internal.TopologyVertex vertex = track.vertices[0];
 									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Outside) {
 										result = true;
 										break;
 									}
-									vertex = track.mpoB[track.mpoB.Count - 1];
+									vertex = track.vertices[track.vertices.Count - 1];
 									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.Fpw.Outside) {
 										result = true;
 										break;
