@@ -40,12 +40,12 @@ namespace Internal
 		private int startVertex ;
 		private int inputVertexCount ;
 		/// <summary>
-		/// Vertex records; epON and NpOq link each vertex to its next and previous in its ring, and
-		/// cpSm holds the vertex's own index.
+		/// Vertex records; next and prev link each vertex to its next and previous in its ring, and
+		/// index holds the vertex's own index.
 		/// </summary>
 		private  Epm[] vertices ;
 		/// <summary>
-		/// Vertices sorted by X, then by Y within equal X; PpOH maps a sorted slot back to a vertex
+		/// Vertices sorted by X, then by Y within equal X; vertex maps a sorted slot back to a vertex
 		/// index.
 		/// </summary>
 		private  TriangulatorSortedSlot[] sortedVertices ;
@@ -60,7 +60,7 @@ namespace Internal
 		private  Opc[] contours ;
 		public int KpXL ;
 		/// <summary>
-		/// Stores each vertex's sorted rank in hpS8 and counts adjacent sorted entries with
+		/// Stores each vertex's sorted rank in sortedRank and counts adjacent sorted entries with
 		/// identical X and Y. The count is returned but not used by QpOg. Requires vertexCount
 		/// &gt;= 1.
 		/// </summary>
@@ -70,13 +70,13 @@ namespace Internal
 			double x, y ;
 
 			duplicates = 0;
-			x = sortedVertices[0].GpOA;
-			y = sortedVertices[0].wpOL;
-			vertices[sortedVertices[0].PpOH].hpS8 = 0;
+			x = sortedVertices[0].x;
+			y = sortedVertices[0].y;
+			vertices[sortedVertices[0].vertex].sortedRank = 0;
 			for( q = 1; q <= vertexCount - 1; q ++) {
-				vertices[sortedVertices[q].PpOH].hpS8 = q;
-				var nextX = sortedVertices[q].GpOA;
-				var nextY = sortedVertices[q].wpOL;
+				vertices[sortedVertices[q].vertex].sortedRank = q;
+				var nextX = sortedVertices[q].x;
+				var nextY = sortedVertices[q].y;
 				if( ( x == nextX ) && ( y == nextY ) ){
 					duplicates ++;
 				};
@@ -93,11 +93,11 @@ namespace Internal
 		internal void lpOI( ref int low, ref int high){
 			int rankA ;
 
-			rankA = vertices[vertexA].hpS8;
+			rankA = vertices[vertexA].sortedRank;
 			int rankB ;
-			rankB = vertices[vertexB].hpS8;
+			rankB = vertices[vertexB].sortedRank;
 			int rankC ;
-			rankC = vertices[vertexC].hpS8;
+			rankC = vertices[vertexC].sortedRank;
 			if( rankA < rankB ){
 				if( rankA < rankC ){
 					low = rankA;
@@ -124,7 +124,7 @@ namespace Internal
 		}
 		internal int ipOC( int rank ){
 			int index ;
-			index = sortedVertices[rank].PpOH;
+			index = sortedVertices[rank].vertex;
 			return index;
 		}
 		/// <summary>
@@ -136,20 +136,20 @@ namespace Internal
 			var last = vertexCount - 1;
 			i = 0;
 			for( ; i <= last; i ++) {
-				if( vertices[i].ypSB != 0 ) break;
+				if( vertices[i].ring != 0 ) break;
 			};
 			if( i == vertexCount){
 				return -1;
 			};
-			vertices[i].ypSB = 0;
-			i = vertices[i].epON;
+			vertices[i].ring = 0;
+			i = vertices[i].next;
 			ringVertexCount = 1;
-			first = vertices[i].cpSm ;
+			first = vertices[i].index ;
 			for( ; ; ){
-				if (vertices[i].epON == first) break;
-				vertices[i].ypSB = 0;
+				if (vertices[i].next == first) break;
+				vertices[i].ring = 0;
 				ringVertexCount ++;
-				i = vertices[i].epON;
+				i = vertices[i].next;
 			};
 			return i;
 		}
@@ -160,18 +160,18 @@ namespace Internal
 		internal bool CpOx( int i ){
 			double x, z ;
 
-			x = vertices[i].upSi ;
-			z = vertices[i].QpSe ;
-			if( x == vertices[vertexA].upSi &&
-			    z == vertices[vertexA].QpSe  ){
+			x = vertices[i].x ;
+			z = vertices[i].y ;
+			if( x == vertices[vertexA].x &&
+			    z == vertices[vertexA].y  ){
 				return true;
 			};
-			if( x == vertices[vertexB].upSi &&
-			    z == vertices[vertexB].QpSe  ){
+			if( x == vertices[vertexB].x &&
+			    z == vertices[vertexB].y  ){
 				return true;
 			};
-			if( x == vertices[vertexC].upSi &&
-			    z == vertices[vertexC].QpSe  ){
+			if( x == vertices[vertexC].x &&
+			    z == vertices[vertexC].y  ){
 				return true;
 			};
 			return false;
@@ -185,12 +185,12 @@ namespace Internal
 			double x, z, slope, intercept, perpSlope, temp, perpIntercept, footX ;
 			double px, pz, x1, z1, x2, z2 ;
 
-			x1 = vertices[vertexA].upSi ;
-			z1 = vertices[vertexA].QpSe ;
-			x2 = vertices[vertexB].upSi ;
-			z2 = vertices[vertexB].QpSe ;
-			px = vertices[i].upSi ;
-			pz = vertices[i].QpSe ;
+			x1 = vertices[vertexA].x ;
+			z1 = vertices[vertexA].y ;
+			x2 = vertices[vertexB].x ;
+			z2 = vertices[vertexB].y ;
+			px = vertices[i].x ;
+			pz = vertices[i].y ;
 			x = x1 ; z = z1 ;
 			x1 = 0 ; z1 = 0 ;
 			x2 -= x ; z2 -= z ;
@@ -248,42 +248,42 @@ namespace Internal
 		/// </summary>
 		internal int kpOk( int first, int second, int target, int ring ){
 			int current, stop, previous, newLength ;
-			var next = vertices[second].epON;
+			var next = vertices[second].next;
 
-			previous = vertices[target].NpOq;
+			previous = vertices[target].prev;
 			current = target;
-			stop = vertices[current].cpSm;
+			stop = vertices[current].index;
 			for( ; ; ){
-				vertices[current].ypSB = ring;
-				current = vertices[current].epON;
+				vertices[current].ring = ring;
+				current = vertices[current].next;
 				if( ring == 0) ringVertexCount ++;
 				if( stop == current) break;
 				if( ringVertexCount > vertexCount){
 					return -1;
 				};
 			};
-			// Splice order matters: next must be read before second.epON is overwritten.
-			vertices[target].NpOq = second;
-			vertices[second].epON = target;
-			vertices[previous].epON = vertexCount;
+			// Splice order matters: next must be read before second.next is overwritten.
+			vertices[target].prev = second;
+			vertices[second].next = target;
+			vertices[previous].next = vertexCount;
 			newLength = vertexCount + 1;
 			System.Array.Resize<Epm>(ref vertices, newLength) ;
 			vertices[vertexCount] = vertices[target];
-			vertices[vertexCount].cpSm = vertexCount;
-			vertices[vertexCount].ypSB = ring;
-			vertices[vertexCount].NpOq = previous;
-			vertices[vertexCount].epON = vertexCount + 1;
+			vertices[vertexCount].index = vertexCount;
+			vertices[vertexCount].ring = ring;
+			vertices[vertexCount].prev = previous;
+			vertices[vertexCount].next = vertexCount + 1;
 			vertexCount ++;
 			openVertexCount ++;
 			if( ring == 0) ringVertexCount ++;
 			newLength = vertexCount + 1;
 			System.Array.Resize<Epm>(ref vertices, newLength) ;
 			vertices[vertexCount] = vertices[second];
-			vertices[vertexCount].cpSm = vertexCount;
-			vertices[vertexCount].ypSB = ring;
-			vertices[vertexCount].NpOq = vertexCount - 1;
-			vertices[vertexCount].epON = next;
-			vertices[next].NpOq = vertexCount;
+			vertices[vertexCount].index = vertexCount;
+			vertices[vertexCount].ring = ring;
+			vertices[vertexCount].prev = vertexCount - 1;
+			vertices[vertexCount].next = next;
+			vertices[next].prev = vertexCount;
 			vertexCount ++;
 			openVertexCount ++;
 			if( ring == 0) ringVertexCount ++;
@@ -310,19 +310,19 @@ namespace Internal
 			// Sentinel larger than any real distance, so the first measured candidate replaces it.
 			bestDistance = 1e+37;
 			for( ; ;){
-				vertexC = vertices[pointB].epON;
-				if( vertices[vertexC].EpOT == 0 ) break;
+				vertexC = vertices[pointB].next;
+				if( vertices[vertexC].clipped == 0 ) break;
 				pointB = vertexC;
 			};
 			if( pointA == vertexC || ( pointA == pointB ) ){
 				return -1;
 			}else{
-				triangle.x1 = vertices[pointA].upSi ;
-				triangle.y1 = vertices[pointA].QpSe ;
-				triangle.x2 = vertices[pointB].upSi ;
-				triangle.y2 = vertices[pointB].QpSe ;
-				triangle.x3 = vertices[vertexC].upSi ;
-				triangle.y3 = vertices[vertexC].QpSe ;
+				triangle.x1 = vertices[pointA].x ;
+				triangle.y1 = vertices[pointA].y ;
+				triangle.x2 = vertices[pointB].x ;
+				triangle.y2 = vertices[pointB].y ;
+				triangle.x3 = vertices[vertexC].x ;
+				triangle.y3 = vertices[vertexC].y ;
 				lpOI( ref first, ref last ) ;
 				orientation = ApOh( pointA, pointB, vertexC );
 				if( orientation == -1 ){
@@ -332,17 +332,17 @@ namespace Internal
 				// construction.
 				for( rank = first; rank <= last - 1; rank ++){
 					candidate = ipOC( rank );
-					triangle._x = vertices[candidate].upSi ;
-					triangle._y = vertices[candidate].QpSe ;
-					if( vertices[candidate].EpOT == 0){
+					triangle._x = vertices[candidate].x ;
+					triangle._y = vertices[candidate].y ;
+					if( vertices[candidate].clipped == 0){
 						if( !CpOx( candidate ) ){
 							if( mpOB( ref triangle ) ){
-								if( vertices[candidate].ypSB == 0){
+								if( vertices[candidate].ring == 0){
 									return -1;
 								};
-								if( vertices[candidate].EpOT == 0 )
+								if( vertices[candidate].clipped == 0 )
 								{
-									var outer = contours[vertices[candidate].ypSB].EpOE == false;
+									var outer = contours[vertices[candidate].ring].isHole == false;
 									if ( !outer)
 									{
 									} else
@@ -361,19 +361,19 @@ namespace Internal
 					first = inputVertexCount;
 					last = vertexCount;
 					for( rank = first; rank <= last - 1; rank ++){
-						triangle._x = vertices[rank].upSi ;
-						triangle._y = vertices[rank].QpSe ;
-						if( vertices[rank].EpOT == 0){
+						triangle._x = vertices[rank].x ;
+						triangle._y = vertices[rank].y ;
+						if( vertices[rank].clipped == 0){
 							if( !CpOx( rank ) ){
 								if( mpOB( ref triangle ) ){
-									if( vertices[rank].ypSB == 0){
+									if( vertices[rank].ring == 0){
 										return -1;
 									};
 									candidate = rank;
-									if( vertices[candidate].EpOT == 0){
-										if( contours[vertices[candidate].ypSB].EpOE == false){
+									if( vertices[candidate].clipped == 0){
+										if( contours[vertices[candidate].ring].isHole == false){
 											blocked = 1;
-											blockingRank = vertices[candidate].hpS8;
+											blockingRank = vertices[candidate].sortedRank;
 											break;
 										}
 									}
@@ -389,11 +389,11 @@ namespace Internal
 					lpOI( ref first, ref last ) ;
 					for( rank = first; rank <= last - 1; rank ++){
 						candidate = ipOC( rank );
-						triangle._x = vertices[candidate].upSi ;
-						triangle._y = vertices[candidate].QpSe ;
-						if( ! CpOx( candidate ) && vertices[candidate].EpOT != 1){
+						triangle._x = vertices[candidate].x ;
+						triangle._y = vertices[candidate].y ;
+						if( ! CpOx( candidate ) && vertices[candidate].clipped != 1){
 							if( mpOB( ref triangle ) ){
-								if( vertices[candidate].ypSB != 0){
+								if( vertices[candidate].ring != 0){
 									LpOl( candidate, ref distance );
 									if( distance < bestDistance){
 										bestDistance = distance ;
@@ -417,10 +417,10 @@ namespace Internal
 		/// </summary>
 		internal int ApOh( int i, int j, int k ){
 			double cross;
-			cross = ( ( vertices[j].upSi - vertices[i].upSi ) *
-                    ( vertices[k].QpSe - vertices[i].QpSe ) -
-                    ( vertices[k].upSi - vertices[i].upSi ) *
-                    ( vertices[j].QpSe - vertices[i].QpSe ) );
+			cross = ( ( vertices[j].x - vertices[i].x ) *
+                    ( vertices[k].y - vertices[i].y ) -
+                    ( vertices[k].x - vertices[i].x ) *
+                    ( vertices[j].y - vertices[i].y ) );
 			if( cross > 0){
 				return -1;
 			}else if( cross == 0 ){
@@ -434,9 +434,9 @@ namespace Internal
 		/// starts them at 32 so doubling never yields zero.
 		/// </summary>
 		internal void opOw( int i, int j, int k ){
-			vertices[j].EpOT = 1;
-			vertices[i].epON = vertices[k].cpSm;
-			vertices[k].NpOq = vertices[i].cpSm;
+			vertices[j].clipped = 1;
+			vertices[i].next = vertices[k].index;
+			vertices[k].prev = vertices[i].index;
 			int length;
 			var current = triangles;
 			if (current == null) length = 0;
@@ -446,21 +446,21 @@ namespace Internal
 				System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues, 2 * (((triangleValues == null) ? 0 : triangleValues.Length) - 1 + 1));
 				System.Array.Resize<Wps>(ref triangleIndices, 2 * (((triangleIndices == null) ? 0 : triangleIndices.Length) - 1 + 1));
 			};
-			triangles[triangleCount].EpO1 = vertices[i].upSi ;
-			triangles[triangleCount].QpOS = vertices[i].QpSe ;
-			triangles[triangleCount].FpOO = vertices[i].zpSQ ;
-			triangles[triangleCount].SpOX = vertices[j].upSi ;
-			triangles[triangleCount].ypOR = vertices[j].QpSe ;
-			triangles[triangleCount].xpOP = vertices[j].zpSQ ;
-			triangles[triangleCount].DpOt = vertices[k].upSi ;
-			triangles[triangleCount].lpOo = vertices[k].QpSe ;
-			triangles[triangleCount].cpOr = vertices[k].zpSQ ;
-			triangleValues[triangleCount].X = (float)vertices[i].GpSK ;
-			triangleValues[triangleCount].Y = (float)vertices[j].GpSK ;
-			triangleValues[triangleCount].Z = (float)vertices[k].GpSK ;
-			triangleIndices[triangleCount].mpO6 = i;
-			triangleIndices[triangleCount].apOu = j;
-			triangleIndices[triangleCount].KpOJ = k;
+			triangles[triangleCount].x1 = vertices[i].x ;
+			triangles[triangleCount].y1 = vertices[i].y ;
+			triangles[triangleCount].z1 = vertices[i].z ;
+			triangles[triangleCount].x2 = vertices[j].x ;
+			triangles[triangleCount].y2 = vertices[j].y ;
+			triangles[triangleCount].z2 = vertices[j].z ;
+			triangles[triangleCount].x3 = vertices[k].x ;
+			triangles[triangleCount].y3 = vertices[k].y ;
+			triangles[triangleCount].z3 = vertices[k].z ;
+			triangleValues[triangleCount].X = (float)vertices[i].value ;
+			triangleValues[triangleCount].Y = (float)vertices[j].value ;
+			triangleValues[triangleCount].Z = (float)vertices[k].value ;
+			triangleIndices[triangleCount].first = i;
+			triangleIndices[triangleCount].second = j;
+			triangleIndices[triangleCount].third = k;
 			triangleCount ++;
 			openVertexCount --;
 			ringVertexCount --;
@@ -474,11 +474,11 @@ namespace Internal
 				vertexC = tpOZ( ref vertexA, ref vertexB ) ;
 				if( vertexC == -1){
 					vertexB = vertexA;
-					vertexA = vertices[vertexA].NpOq;
+					vertexA = vertices[vertexA].prev;
 					vertexC = tpOZ( ref vertexA, ref vertexB ) ;
 					if( vertexC == -1){
 						vertexB = vertexA;
-						vertexA = vertices[vertexA].NpOq;
+						vertexA = vertices[vertexA].prev;
 						vertexC = tpOZ( ref vertexA, ref vertexB ) ;
 						if( vertexC == -1){
 							return;
@@ -489,18 +489,18 @@ namespace Internal
 				if( ringVertexCount == 2) return;
 				vertexB = vertexA;
 				for( ; ; ){
-					vertexA = vertices[vertexB].NpOq;
-					if( vertices[vertexA].EpOT == 0) break;
+					vertexA = vertices[vertexB].prev;
+					if( vertices[vertexA].clipped == 0) break;
 					vertexB = vertexA;
 				};
 				vertexC = tpOZ( ref vertexA, ref vertexB ) ;
 				if( vertexC == -1){
 					vertexA = vertexB;
-					vertexB = vertices[vertexB].epON;
+					vertexB = vertices[vertexB].next;
 					vertexC = tpOZ( ref vertexA, ref vertexB ) ;
 					if( vertexC == -1){
 						vertexA = vertexB;
-						vertexB = vertices[vertexB].epON;
+						vertexB = vertices[vertexB].next;
 						vertexC = tpOZ( ref vertexA, ref vertexB ) ;
 						if( vertexC == -1){
 							return;
@@ -521,15 +521,15 @@ namespace Internal
 			double y1, y2, temp ;
 
 			for( w = first; w <= last - 1; w ++) {
-				y1 = sortedVertices[w].wpOL ;
-				y2 = sortedVertices[w + 1].wpOL ;
+				y1 = sortedVertices[w].y ;
+				y2 = sortedVertices[w + 1].y ;
 				if( y1 > y2){
 					temp = y2 ;
-					sortedVertices[w + 1].wpOL = y1 ;
-					sortedVertices[w].wpOL = temp ;
-					index = sortedVertices[w + 1].PpOH ;
-					sortedVertices[w + 1].PpOH = sortedVertices[w].PpOH ;
-					sortedVertices[w].PpOH = index ;
+					sortedVertices[w + 1].y = y1 ;
+					sortedVertices[w].y = temp ;
+					index = sortedVertices[w + 1].vertex ;
+					sortedVertices[w + 1].vertex = sortedVertices[w].vertex ;
+					sortedVertices[w].vertex = index ;
 					return -1;
 				}
 			};
@@ -544,11 +544,11 @@ namespace Internal
 			double x, nextX ;
 
 			i = 0;
-			x = sortedVertices[i].GpOA;
+			x = sortedVertices[i].x;
 			for( ; ; ){
 				i ++;
 				if( i == count) break;
-				nextX = sortedVertices[i].GpOA;
+				nextX = sortedVertices[i].x;
 				if( x == nextX){
 					var groupStart = i - 1;
 					groupEnd = groupStart;
@@ -558,7 +558,7 @@ namespace Internal
 						}else{
 							break;
 						};
-						if( x != sortedVertices[groupEnd].GpOA ){
+						if( x != sortedVertices[groupEnd].x ){
 							groupEnd --;
 							break;
 						};
@@ -586,30 +586,30 @@ namespace Internal
 			int lastIndex ;
 
 			vertexA = startVertex ;
-			ring = vertices[startVertex].ypSB ;
+			ring = vertices[startVertex].ring ;
 			currentPart = ring ;
 			if(ring != 0){
 				ringVertexCount = 0;
 				lastIndex = vertexCount - 1;
 				index = 0;
 				for( ; index <= lastIndex; index ++) {
-					if(vertices[index].ypSB == 0){
-						vertices[index].ypSB = ring ;
+					if(vertices[index].ring == 0){
+						vertices[index].ring = ring ;
 					}else{
-						if(vertices[index].ypSB == ring){
-							vertices[index].ypSB = 0;
+						if(vertices[index].ring == ring){
+							vertices[index].ring = 0;
 							ringVertexCount ++;
 						};
 					};
 				};
 			};
-			vertexB = vertices[startVertex].epON ;
+			vertexB = vertices[startVertex].next ;
 			LpOn();
 			for( ; ;){
-				vertexA = vertices[vertexA].epON ;
-				if( vertices[vertexA].EpOT == 0){
+				vertexA = vertices[vertexA].next ;
+				if( vertices[vertexA].clipped == 0){
 					if( ringVertexCount <= 2) break;
-					vertexB = vertices[vertexA].epON ;
+					vertexB = vertices[vertexA].next ;
 					LpOn();
 					// KpXL counts passes without a new triangle. Once it exceeds the ring size the
 					// ring is abandoned, so a stuck ring cannot loop forever.
@@ -626,7 +626,7 @@ namespace Internal
 						KpXL ++;
 					};
 				}else{
-					vertexA = vertices[vertexA].epON ;
+					vertexA = vertices[vertexA].next ;
 				};
 			};
 			if( ringVertexCount != openVertexCount ){
@@ -691,9 +691,9 @@ namespace Internal
 			else length = current.Length;
 
 			part.index = length - 1;
-			contours[part.index].mpOG = vertexCount - 1;
+			contours[part.index].lastVertex = vertexCount - 1;
 
-			if(vertexCount - contours[part.index].vpOy < 3 )
+			if(vertexCount - contours[part.index].firstVertex < 3 )
 			{
 				PpOe(ref part);
 				return result;
@@ -704,7 +704,7 @@ namespace Internal
                 switch (orientation)
                 {
                     case 1:
-                        contours[part.index].EpOE = false;
+                        contours[part.index].isHole = false;
                         break;
                     default:
                         PpOe(ref part);
@@ -712,7 +712,7 @@ namespace Internal
                 }
 			}
 			else{
-				contours[part.index].EpOE = true;
+				contours[part.index].isHole = true;
 			};
 			epOQ(ref part);
 			result = true;
@@ -728,9 +728,9 @@ namespace Internal
 			else length = current.Length;
 			System.Array.Resize<Opc>(ref contours, length - 1 + 2) ;
 
-			contours[contours.Length - 1].gpOd = contours.Length - 1;
-			contours[contours.Length - 1].vpOy = vertexCount ;
-			contours[contours.Length - 1].TpOW = startVertex ;
+			contours[contours.Length - 1].index = contours.Length - 1;
+			contours[contours.Length - 1].firstVertex = vertexCount ;
+			contours[contours.Length - 1].savedStartVertex = startVertex ;
 		}
 		protected internal override void doDestroy() /* override */ {
 			System.Array.Resize<Epm>(ref vertices,0) ; 
@@ -767,8 +767,8 @@ namespace Internal
 			System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues,32) ; 
 			System.Array.Resize<Wps>(ref triangleIndices,32) ; 
 			System.Array.Resize<Opc>(ref contours,1) ; 
-			contours[0].gpOd = 0;
-			contours[0].vpOy = 0;
+			contours[0].index = 0;
+			contours[0].firstVertex = 0;
 		}
 		/// <summary>
 		/// Adds a vertex to part partId. A change of partId closes the previous ring by linking its
@@ -784,8 +784,8 @@ namespace Internal
 			if( currentPart != partId ){
 				if(self.kpO7( )){
 					self.FpOD( );
-					vertices[contourStart].NpOq = vertexCount - 1;
-					vertices[vertexCount - 1].epON = contourStart ;
+					vertices[contourStart].prev = vertexCount - 1;
+					vertices[vertexCount - 1].next = contourStart ;
 					contourStart = vertexCount;
 					currentPart = partId;
 				}else{
@@ -799,18 +799,18 @@ namespace Internal
 				System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices, 2 * (((sortedVertices == null) ? 0 : sortedVertices.Length)
 					- 1 + 1)) ; 
 			};
-			vertices[vertexCount].cpSm = vertexCount;
-			vertices[vertexCount].ypSB = ((contours == null) ? 0 : contours.Length) - 1;
-			vertices[vertexCount].upSi = x ;
-			vertices[vertexCount].QpSe = y ;
-			vertices[vertexCount].zpSQ = z;
-			vertices[vertexCount].GpSK = value;
-			vertices[vertexCount].JpOp = 0 ;
-			vertices[vertexCount].xpOV = 0 ;
-			vertices[vertexCount].NpOq = vertexCount - 1;
-			vertices[vertexCount].epON = vertexCount + 1;
-			vertices[vertexCount].EpOT = 0;
-			vertices[vertexCount].ApOc = -1;
+			vertices[vertexCount].index = vertexCount;
+			vertices[vertexCount].ring = ((contours == null) ? 0 : contours.Length) - 1;
+			vertices[vertexCount].x = x ;
+			vertices[vertexCount].y = y ;
+			vertices[vertexCount].z = z;
+			vertices[vertexCount].value = value;
+			vertices[vertexCount].textureU = 0 ;
+			vertices[vertexCount].textureV = 0 ;
+			vertices[vertexCount].prev = vertexCount - 1;
+			vertices[vertexCount].next = vertexCount + 1;
+			vertices[vertexCount].clipped = 0;
+			vertices[vertexCount].sourceIndex = -1;
 			if(minX > x ){
 				minX = x ;
 				startVertex = vertexCount;
@@ -819,9 +819,9 @@ namespace Internal
 			{
 				ringVertexCount ++;
 			};
-			sortedVertices[vertexCount].PpOH = vertexCount;
-			sortedVertices[vertexCount].GpOA= x ;
-			sortedVertices[vertexCount].wpOL = y;
+			sortedVertices[vertexCount].vertex = vertexCount;
+			sortedVertices[vertexCount].x= x ;
+			sortedVertices[vertexCount].y = y;
 			vertexCount ++;
 		}
 		/// <summary>
@@ -836,8 +836,8 @@ namespace Internal
 			if( currentPart != partId ){
 				if(self.kpO7( )){
 					self.FpOD( );
-					vertices[contourStart].NpOq = vertexCount - 1;
-					vertices[vertexCount - 1].epON = contourStart ;
+					vertices[contourStart].prev = vertexCount - 1;
+					vertices[vertexCount - 1].next = contourStart ;
 					contourStart = vertexCount;
 					currentPart = partId;
 				}else{
@@ -851,18 +851,18 @@ namespace Internal
 				System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices, 2 * (((sortedVertices == null) ? 0 : sortedVertices.Length)
 					- 1 + 1)) ; 
 			};
-			vertices[vertexCount].cpSm = vertexCount;
-			vertices[vertexCount].ypSB = ((contours == null) ? 0 : contours.Length) - 1;
-			vertices[vertexCount].upSi = x ;
-			vertices[vertexCount].QpSe = y ;
-			vertices[vertexCount].zpSQ = z;
-			vertices[vertexCount].GpSK = value;
-			vertices[vertexCount].JpOp = 0 ;
-			vertices[vertexCount].xpOV = 0 ;
-			vertices[vertexCount].NpOq = vertexCount - 1;
-			vertices[vertexCount].epON = vertexCount + 1;
-			vertices[vertexCount].EpOT = 0;
-			vertices[vertexCount].ApOc = sourceIndex ;
+			vertices[vertexCount].index = vertexCount;
+			vertices[vertexCount].ring = ((contours == null) ? 0 : contours.Length) - 1;
+			vertices[vertexCount].x = x ;
+			vertices[vertexCount].y = y ;
+			vertices[vertexCount].z = z;
+			vertices[vertexCount].value = value;
+			vertices[vertexCount].textureU = 0 ;
+			vertices[vertexCount].textureV = 0 ;
+			vertices[vertexCount].prev = vertexCount - 1;
+			vertices[vertexCount].next = vertexCount + 1;
+			vertices[vertexCount].clipped = 0;
+			vertices[vertexCount].sourceIndex = sourceIndex ;
 			if(minX > x ){
 				minX = x ;
 				startVertex = vertexCount;
@@ -871,13 +871,13 @@ namespace Internal
 			{
 				ringVertexCount ++;
 			};
-			sortedVertices[vertexCount].PpOH = vertexCount;
-			sortedVertices[vertexCount].GpOA= x ;
-			sortedVertices[vertexCount].wpOL = y;
+			sortedVertices[vertexCount].vertex = vertexCount;
+			sortedVertices[vertexCount].x= x ;
+			sortedVertices[vertexCount].y = y;
 			vertexCount ++;
 		}
 		/// <summary>
-		/// Same as apOF but also stores a normal and texture coordinates for QpO8. ApOc is not set
+		/// Same as apOF but also stores a normal and texture coordinates for QpO8. sourceIndex is not set
 		/// here.
 		/// </summary>
 		public void LpOs( int partId, double x, double y, double z, double value,
@@ -894,8 +894,8 @@ namespace Internal
 			if( currentPart != partId ){
 				if(self.kpO7( )){
 					self.FpOD( );
-					vertices[contourStart].NpOq = vertexCount - 1;
-					vertices[vertexCount - 1].epON = contourStart ;
+					vertices[contourStart].prev = vertexCount - 1;
+					vertices[vertexCount - 1].next = contourStart ;
 					contourStart = vertexCount;
 					currentPart = partId;
 				}else{
@@ -909,20 +909,20 @@ namespace Internal
 				System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices, 2 * (((sortedVertices == null) ? 0 : sortedVertices.Length)
 					- 1 + 1)) ; 
 			};
-			vertices[vertexCount].cpSm = vertexCount;
-			vertices[vertexCount].ypSB = ((contours == null) ? 0 : contours.Length) - 1;
-			vertices[vertexCount].upSi = x ;
-			vertices[vertexCount].QpSe = y ;
-			vertices[vertexCount].zpSQ = z;
-			vertices[vertexCount].GpSK = value;
-			vertices[vertexCount].VpSz = normalX ;
-			vertices[vertexCount].TpOb = normalY;
-			vertices[vertexCount].ApO5 = normalZ ;
-			vertices[vertexCount].JpOp = textureU ;
-			vertices[vertexCount].xpOV = textureV ;
-			vertices[vertexCount].NpOq = vertexCount - 1;
-			vertices[vertexCount].epON = vertexCount + 1;
-			vertices[vertexCount].EpOT = 0;
+			vertices[vertexCount].index = vertexCount;
+			vertices[vertexCount].ring = ((contours == null) ? 0 : contours.Length) - 1;
+			vertices[vertexCount].x = x ;
+			vertices[vertexCount].y = y ;
+			vertices[vertexCount].z = z;
+			vertices[vertexCount].value = value;
+			vertices[vertexCount].normalX = normalX ;
+			vertices[vertexCount].normalY = normalY;
+			vertices[vertexCount].normalZ = normalZ ;
+			vertices[vertexCount].textureU = textureU ;
+			vertices[vertexCount].textureV = textureV ;
+			vertices[vertexCount].prev = vertexCount - 1;
+			vertices[vertexCount].next = vertexCount + 1;
+			vertices[vertexCount].clipped = 0;
 			if(minX > x ){
 				minX = x ;
 				startVertex = vertexCount;
@@ -931,9 +931,9 @@ namespace Internal
 			{
 				ringVertexCount ++;
 			};
-			sortedVertices[vertexCount].PpOH = vertexCount;
-			sortedVertices[vertexCount].GpOA= x ;
-			sortedVertices[vertexCount].wpOL = y;
+			sortedVertices[vertexCount].vertex = vertexCount;
+			sortedVertices[vertexCount].x= x ;
+			sortedVertices[vertexCount].y = y;
 			vertexCount ++;
 		}
 		/// <summary>
@@ -948,8 +948,8 @@ namespace Internal
 				return 0;
 			}
 			;
-			vertices[contourStart].NpOq = vertexCount - 1;
-			vertices[vertexCount - 1].epON = contourStart ;
+			vertices[contourStart].prev = vertexCount - 1;
+			vertices[vertexCount - 1].next = contourStart ;
 			openVertexCount = vertexCount;
 			inputVertexCount = vertexCount;
 			self.hpOj( 0, vertexCount - 1 );
@@ -963,15 +963,15 @@ namespace Internal
 		}
 		public void tpOU( int index, ref float x1, ref float y1, ref float z1, ref float x2,
 		                  ref float y2, ref float z2, ref float x3, ref float y3, ref float z3 ){
-			x1 = (float)triangles[index].EpO1;
-			y1 = (float)triangles[index].QpOS;
-			z1 = (float)triangles[index].FpOO;
-			x2 = (float)triangles[index].SpOX;
-			y2 = (float)triangles[index].ypOR;
-			z2 = (float)triangles[index].xpOP;
-			x3 = (float)triangles[index].DpOt;
-			y3 = (float)triangles[index].lpOo;
-			z3 = (float)triangles[index].cpOr;
+			x1 = (float)triangles[index].x1;
+			y1 = (float)triangles[index].y1;
+			z1 = (float)triangles[index].z1;
+			x2 = (float)triangles[index].x2;
+			y2 = (float)triangles[index].y2;
+			z2 = (float)triangles[index].z2;
+			x3 = (float)triangles[index].x3;
+			y3 = (float)triangles[index].y3;
+			z3 = (float)triangles[index].z3;
 		}
 		public void npO0( int index, ref float value1, ref float value2, ref float value3 ){
 			value1 = triangleValues[index].X;
@@ -980,36 +980,36 @@ namespace Internal
 		}
 		public void npO3( int i, ref int first, ref int second, ref int third )
 		{
-			first = triangleIndices[i].mpO6;
-			second = triangleIndices[i].apOu;
-			third = triangleIndices[i].KpOJ;
+			first = triangleIndices[i].first;
+			second = triangleIndices[i].second;
+			third = triangleIndices[i].third;
 		}
 		public void vpOm(int i, ref int first, ref int second, ref int third)
 		{
-			first = vertices[triangleIndices[i].mpO6].ApOc;
-			second = vertices[triangleIndices[i].apOu].ApOc;
-			third = vertices[triangleIndices[i].KpOJ].ApOc;
+			first = vertices[triangleIndices[i].first].sourceIndex;
+			second = vertices[triangleIndices[i].second].sourceIndex;
+			third = vertices[triangleIndices[i].third].sourceIndex;
 		}
 		public void QpO8(int i, ref LorlaRel.RENNORIX.DRAROVEL_SingleVector normal1, ref LorlaRel.RENNORIX.DRAROVEL_SingleVector normal2, ref LorlaRel.RENNORIX.DRAROVEL_SingleVector normal3, ref float u1, ref float v1, ref float u2, ref float v2, ref float u3, ref float v3)
 		{
-			normal1.X = vertices[triangleIndices[i].mpO6].VpSz;
-			normal1.Y = vertices[triangleIndices[i].mpO6].TpOb;
-			normal1.Z = vertices[triangleIndices[i].mpO6].ApO5;
+			normal1.X = vertices[triangleIndices[i].first].normalX;
+			normal1.Y = vertices[triangleIndices[i].first].normalY;
+			normal1.Z = vertices[triangleIndices[i].first].normalZ;
 
-			normal2.X = vertices[triangleIndices[i].apOu].VpSz;
-			normal2.Y = vertices[triangleIndices[i].apOu].TpOb;
-			normal2.Z = vertices[triangleIndices[i].apOu].ApO5;
+			normal2.X = vertices[triangleIndices[i].second].normalX;
+			normal2.Y = vertices[triangleIndices[i].second].normalY;
+			normal2.Z = vertices[triangleIndices[i].second].normalZ;
 
-			normal3.X = vertices[triangleIndices[i].KpOJ].VpSz;
-			normal3.Y = vertices[triangleIndices[i].KpOJ].TpOb;
-			normal3.Z = vertices[triangleIndices[i].KpOJ].ApO5;
+			normal3.X = vertices[triangleIndices[i].third].normalX;
+			normal3.Y = vertices[triangleIndices[i].third].normalY;
+			normal3.Z = vertices[triangleIndices[i].third].normalZ;
 
-			u1 = vertices[triangleIndices[i].mpO6].JpOp;
-			v1 = vertices[triangleIndices[i].mpO6].xpOV;
-			u2 = vertices[triangleIndices[i].apOu].JpOp;
-			v2 = vertices[triangleIndices[i].apOu].xpOV;
-			u3 = vertices[triangleIndices[i].KpOJ].JpOp;
-			v3 = vertices[triangleIndices[i].KpOJ].xpOV;
+			u1 = vertices[triangleIndices[i].first].textureU;
+			v1 = vertices[triangleIndices[i].first].textureV;
+			u2 = vertices[triangleIndices[i].second].textureU;
+			v2 = vertices[triangleIndices[i].second].textureV;
+			u3 = vertices[triangleIndices[i].third].textureU;
+			v3 = vertices[triangleIndices[i].third].textureV;
         }
 		/// <summary>
 		/// Barycentric point-in-triangle test including edges. A degenerate triangle (zero
@@ -1056,11 +1056,11 @@ namespace Internal
 
 			left = low;
 			right = high ;
-			pivot = sortedVertices[( left + right ) / 2].GpOA;
+			pivot = sortedVertices[( left + right ) / 2].x;
 			do{
-				for( ; sortedVertices[left].GpOA < pivot ; left++ ){
+				for( ; sortedVertices[left].x < pivot ; left++ ){
 				};
-				for( ; sortedVertices[right].GpOA > pivot ; right-- ){
+				for( ; sortedVertices[right].x > pivot ; right-- ){
 				};
 				if( left <= right ){
 					var swap = sortedVertices[left ];
@@ -1091,9 +1091,9 @@ namespace Internal
 			i = length - 1;
 			if( i > 0)
 			{
-				part.owner.contourStart = part.owner.contours[i - 1].vpOy ;
-				part.owner.vertexCount = part.owner.contours[i].vpOy ;
-				part.owner.startVertex = part.owner.contours[i].TpOW ;
+				part.owner.contourStart = part.owner.contours[i - 1].firstVertex ;
+				part.owner.vertexCount = part.owner.contours[i].firstVertex ;
+				part.owner.startVertex = part.owner.contours[i].savedStartVertex ;
 			}
 			else
 			{
@@ -1118,34 +1118,34 @@ namespace Internal
 			for (; ; )
 			{
 				crossings = 0;
-				if (part.owner.contours[part.index].mpOG - part.owner.contours[part.index].vpOy > m)
+				if (part.owner.contours[part.index].lastVertex - part.owner.contours[part.index].firstVertex > m)
 				{
-					b = part.owner.contours[part.index].vpOy;
+					b = part.owner.contours[part.index].firstVertex;
 					for (; ; )
 					{
 						var segmentEnd = b + 1;
 						var otherStart = b + m - 1;
 						var otherEnd = b + m;
-						var x1 = part.owner.vertices[b].upSi;
-						var y1 = part.owner.vertices[b].QpSe;
-						var x2 = part.owner.vertices[segmentEnd].upSi;
-						var y2 = part.owner.vertices[segmentEnd].QpSe;
-						var x3 = part.owner.vertices[otherStart].upSi;
-						var y3 = part.owner.vertices[otherStart].QpSe;
-						var x4 = part.owner.vertices[otherEnd].upSi;
-						var y4 = part.owner.vertices[otherEnd].QpSe;
+						var x1 = part.owner.vertices[b].x;
+						var y1 = part.owner.vertices[b].y;
+						var x2 = part.owner.vertices[segmentEnd].x;
+						var y2 = part.owner.vertices[segmentEnd].y;
+						var x3 = part.owner.vertices[otherStart].x;
+						var y3 = part.owner.vertices[otherStart].y;
+						var x4 = part.owner.vertices[otherEnd].x;
+						var y4 = part.owner.vertices[otherEnd].y;
 						if ((x1 != x2 || y1 != y2) &&
 							part.owner.UpOa(x1, y1, x2, y2, x3, y3, x4, y4, ref crossX, ref crossY) == 0)
 						{
 							for (c = 1; c <= m - 1; c++)
 							{
-								part.owner.vertices[b + c].upSi = crossX;
-								part.owner.vertices[b + c].QpSe = crossY;
+								part.owner.vertices[b + c].x = crossX;
+								part.owner.vertices[b + c].y = crossY;
 							}
 							crossings++;
 						};
 						b = b + 1;
-						if (b >= part.owner.contours[part.index].mpOG - m) break;
+						if (b >= part.owner.contours[part.index].lastVertex - m) break;
 					};
 				};
 				if (m == 3)
@@ -1182,14 +1182,14 @@ namespace Internal
 
 			area = 0.0 ;
 			first = true ;
-			last = part.owner.contours[part.index].mpOG - 1;
-			i = part.owner.contours[part.index].vpOy ;
+			last = part.owner.contours[part.index].lastVertex - 1;
+			i = part.owner.contours[part.index].firstVertex ;
 			if( i <= last){
 				last ++;
 				do {
 					var next = i + 1;
-					x1 = part.owner.vertices[i].upSi ;
-					y1 = part.owner.vertices[i].QpSe ;
+					x1 = part.owner.vertices[i].x ;
+					y1 = part.owner.vertices[i].y ;
 					// Coordinates above 1e30 are skipped as invalid. Values are taken relative to
 					// the first valid vertex to limit rounding in large map coordinates.
 					if(x1 > 1000000000000000000000000000000.0 || ( y1 > 1000000000000000000000000000000.0 ) ){
@@ -1201,8 +1201,8 @@ namespace Internal
 						};
 						x1 -= originX ;
 						y1 -= originY ;
-						x2 = part.owner.vertices[next].upSi ;
-						y2 = part.owner.vertices[next].QpSe ;
+						x2 = part.owner.vertices[next].x ;
+						y2 = part.owner.vertices[next].y ;
 						if( !( x2 > 1000000000000000000000000000000.0 || ( y2 > 1000000000000000000000000000000.0 ) ) )
 						{
 							x2 -= originX ;

@@ -8,37 +8,37 @@ namespace Internal
   internal struct Epm
   {
     /// <summary>Own index.</summary>
-    public int cpSm ;
+    public int index ;
     /// <summary>Next vertex in the ring.</summary>
-    public int epON ;
+    public int next ;
     /// <summary>Previous vertex in the ring.</summary>
-    public int NpOq ;
+    public int prev ;
     /// <summary>Ring (contour) number; 0 for the outer ring.</summary>
-    public int ypSB ;
+    public int ring ;
     /// <summary>1 once the vertex is clipped off, else 0.</summary>
-    public int EpOT ;
+    public int clipped ;
     /// <summary>Rank of the vertex in the sorted order.</summary>
-    public int hpS8 ;
+    public int sortedRank ;
     /// <summary>Original vertex index (DpOv), -1 when not given.</summary>
-    public int ApOc ;
+    public int sourceIndex ;
     /// <summary>X.</summary>
-    public double upSi ;
+    public double x ;
     /// <summary>Y.</summary>
-    public double QpSe ;
+    public double y ;
     /// <summary>Z.</summary>
-    public double zpSQ ;
+    public double z ;
     /// <summary>Value carried with the vertex.</summary>
-    public double GpSK ;
+    public double value ;
     /// <summary>Normal X (LpOs).</summary>
-    public float VpSz ;
+    public float normalX ;
     /// <summary>Normal Y (LpOs).</summary>
-    public float TpOb ;
+    public float normalY ;
     /// <summary>Normal Z (LpOs).</summary>
-    public float ApO5 ;
+    public float normalZ ;
     /// <summary>Texture U (LpOs).</summary>
-    public float JpOp ;
+    public float textureU ;
     /// <summary>Texture V (LpOs).</summary>
-    public float xpOV ;
+    public float textureV ;
   }
 
   /// <summary>
@@ -47,11 +47,11 @@ namespace Internal
   internal struct TriangulatorSortedSlot
   {
     /// <summary>Index of the vertex in this slot.</summary>
-    public int PpOH ;
+    public int vertex ;
     /// <summary>X of the vertex.</summary>
-    public double GpOA ;
+    public double x ;
     /// <summary>Y of the vertex.</summary>
-    public double wpOL ;
+    public double y ;
   }
 
   /// <summary>
@@ -60,23 +60,23 @@ namespace Internal
   internal struct TriangulatorTriangle
   {
     /// <summary>X of the first corner.</summary>
-    public double EpO1 ;
+    public double x1 ;
     /// <summary>Y of the first corner.</summary>
-    public double QpOS ;
+    public double y1 ;
     /// <summary>Z of the first corner.</summary>
-    public double FpOO ;
+    public double z1 ;
     /// <summary>X of the second corner.</summary>
-    public double SpOX ;
+    public double x2 ;
     /// <summary>Y of the second corner.</summary>
-    public double ypOR ;
+    public double y2 ;
     /// <summary>Z of the second corner.</summary>
-    public double xpOP ;
+    public double z2 ;
     /// <summary>X of the third corner.</summary>
-    public double DpOt ;
+    public double x3 ;
     /// <summary>Y of the third corner.</summary>
-    public double lpOo ;
+    public double y3 ;
     /// <summary>Z of the third corner.</summary>
-    public double cpOr ;
+    public double z3 ;
   }
 
   /// <summary>
@@ -85,11 +85,11 @@ namespace Internal
   internal struct Wps
   {
     /// <summary>First vertex.</summary>
-    public int mpO6 ;
+    public int first ;
     /// <summary>Second vertex.</summary>
-    public int apOu ;
+    public int second ;
     /// <summary>Third vertex.</summary>
-    public int KpOJ ;
+    public int third ;
   }
 
   /// <summary>
@@ -98,14 +98,14 @@ namespace Internal
   internal struct Opc
   {
     /// <summary>Own index.</summary>
-    public int gpOd ;
+    public int index ;
     /// <summary>First vertex of the contour.</summary>
-    public int vpOy ;
+    public int firstVertex ;
     /// <summary>Last vertex of the contour.</summary>
-    public int mpOG ;
+    public int lastVertex ;
     /// <summary>Start vertex when the contour was added.</summary>
-    public int TpOW ;
+    public int savedStartVertex ;
     /// <summary>Orientation flag set when the contour is closed.</summary>
-    public bool EpOE ;
+    public bool isHole ;
   }
 }
