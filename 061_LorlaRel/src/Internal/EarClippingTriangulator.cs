@@ -6,8 +6,8 @@ using LorlaRel.RTL;
 namespace Internal
 {
 	/// <summary>
-	/// Ear-clipping triangulator. Call hpO2 to reset, add vertices part by part with apOF, DpOv or
-	/// LpOs, then call QpOg; triangles are read back by index below QpOg's result.
+	/// Ear-clipping triangulator. Call Reset to reset, add vertices part by part with AddVertex, AddVertexWithIndex or
+	/// AddVertexTuv, then call Execute; triangles are read back by index below Execute's result.
 	/// </summary>
 	internal class EarClippingTriangulator : LorlaRel.RTL.DRAROVEL_ObjectDisposable {
 		internal struct TriangleWithPoint
@@ -58,13 +58,13 @@ namespace Internal
 		private  Wps[] triangleIndices ;
 		private int lastTriangleCount ;
 		private  Opc[] contours ;
-		public int KpXL ;
+		public int idlePassCount ;
 		/// <summary>
 		/// Stores each vertex's sorted rank in sortedRank and counts adjacent sorted entries with
-		/// identical X and Y. The count is returned but not used by QpOg. Requires vertexCount
+		/// identical X and Y. The count is returned but not used by Execute. Requires vertexCount
 		/// &gt;= 1.
 		/// </summary>
-		internal int opOY()
+		internal int RankSortedVertices()
 		{
 			int q, duplicates ;
 			double x, y ;
@@ -90,7 +90,7 @@ namespace Internal
 		/// vertices ranked between them can lie inside the candidate triangle, which keeps the
 		/// containment scan short.
 		/// </summary>
-		internal void lpOI( ref int low, ref int high){
+		internal void GetRankRange( ref int low, ref int high){
 			int rankA ;
 
 			rankA = vertices[vertexA].sortedRank;
@@ -122,7 +122,7 @@ namespace Internal
 				};
 			};
 		}
-		internal int ipOC( int rank ){
+		internal int VertexAtRank( int rank ){
 			int index ;
 			index = sortedVertices[rank].vertex;
 			return index;
@@ -131,7 +131,7 @@ namespace Internal
 		/// Finds the first vertex still tagged with a nonzero ring, clears the tags of that whole
 		/// ring to 0 and counts it in ringVertexCount. Returns -1 when no tagged vertex remains.
 		/// </summary>
-		internal int xpOf(){
+		internal int TakeNextRing(){
 			int i, first;
 			var last = vertexCount - 1;
 			i = 0;
@@ -157,7 +157,7 @@ namespace Internal
 		/// True when vertex i sits at the same coordinates as a corner of the current triangle.
 		/// Such points are not treated as blockers, so duplicated corners do not stop a clip.
 		/// </summary>
-		internal bool CpOx( int i ){
+		internal bool IsTriangleCorner( int i ){
 			double x, z ;
 
 			x = vertices[i].x ;
@@ -181,7 +181,7 @@ namespace Internal
 		/// to the origin. Returns 0 when the foot of the perpendicular falls strictly inside the
 		/// segment's X range (Z range if vertical), 1 otherwise, and -1 for a zero-length segment.
 		/// </summary>
-		internal int LpOl( int i,  ref double distance ){
+		internal int DistanceToLine( int i,  ref double distance ){
 			double x, z, slope, intercept, perpSlope, temp, perpIntercept, footX ;
 			double px, pz, x1, z1, x2, z2 ;
 
@@ -246,7 +246,7 @@ namespace Internal
 		/// of target and of second, are appended so the bridge can be walked in both directions.
 		/// Each copy grows the array by one element.
 		/// </summary>
-		internal int kpOk( int first, int second, int target, int ring ){
+		internal int BridgeRing( int first, int second, int target, int ring ){
 			int current, stop, previous, newLength ;
 			var next = vertices[second].next;
 
@@ -295,7 +295,7 @@ namespace Internal
 		/// ring vertex lies inside. Otherwise it returns vertexC, or a bridged vertex when a hole
 		/// vertex lies inside.
 		/// </summary>
-		internal int tpOZ( ref int pointA, ref int pointB ){
+		internal int TryClipEar( ref int pointA, ref int pointB ){
 			EarClippingTriangulator.TriangleWithPoint triangle;
 			int first, last, rank, candidate, orientation ;
 			int blocked, blockingRank ;
@@ -323,20 +323,20 @@ namespace Internal
 				triangle.y2 = vertices[pointB].y ;
 				triangle.x3 = vertices[vertexC].x ;
 				triangle.y3 = vertices[vertexC].y ;
-				lpOI( ref first, ref last ) ;
-				orientation = ApOh( pointA, pointB, vertexC );
+				GetRankRange( ref first, ref last ) ;
+				orientation = TurnSign( pointA, pointB, vertexC );
 				if( orientation == -1 ){
 					return -1;
 				};
 				// Upper bound excluded: the vertex of rank last is a triangle corner by
 				// construction.
 				for( rank = first; rank <= last - 1; rank ++){
-					candidate = ipOC( rank );
+					candidate = VertexAtRank( rank );
 					triangle._x = vertices[candidate].x ;
 					triangle._y = vertices[candidate].y ;
 					if( vertices[candidate].clipped == 0){
-						if( !CpOx( candidate ) ){
-							if( mpOB( ref triangle ) ){
+						if( !IsTriangleCorner( candidate ) ){
+							if( PointInTriangle( ref triangle ) ){
 								if( vertices[candidate].ring == 0){
 									return -1;
 								};
@@ -364,8 +364,8 @@ namespace Internal
 						triangle._x = vertices[rank].x ;
 						triangle._y = vertices[rank].y ;
 						if( vertices[rank].clipped == 0){
-							if( !CpOx( rank ) ){
-								if( mpOB( ref triangle ) ){
+							if( !IsTriangleCorner( rank ) ){
+								if( PointInTriangle( ref triangle ) ){
 									if( vertices[rank].ring == 0){
 										return -1;
 									};
@@ -385,16 +385,16 @@ namespace Internal
 				// A hole lies inside the ear. The nearest inside hole vertex to edge A–B is
 				// picked, and the hole is bridged into the active ring.
 				if( blocked == 1 ){
-					LpOl( ipOC( blockingRank ), ref bestDistance ) ;
-					lpOI( ref first, ref last ) ;
+					DistanceToLine( VertexAtRank( blockingRank ), ref bestDistance ) ;
+					GetRankRange( ref first, ref last ) ;
 					for( rank = first; rank <= last - 1; rank ++){
-						candidate = ipOC( rank );
+						candidate = VertexAtRank( rank );
 						triangle._x = vertices[candidate].x ;
 						triangle._y = vertices[candidate].y ;
-						if( ! CpOx( candidate ) && vertices[candidate].clipped != 1){
-							if( mpOB( ref triangle ) ){
+						if( ! IsTriangleCorner( candidate ) && vertices[candidate].clipped != 1){
+							if( PointInTriangle( ref triangle ) ){
 								if( vertices[candidate].ring != 0){
-									LpOl( candidate, ref distance );
+									DistanceToLine( candidate, ref distance );
 									if( distance < bestDistance){
 										bestDistance = distance ;
 										blockingRank = rank;
@@ -403,7 +403,7 @@ namespace Internal
 							}
 						}
 					};
-					vertexC = kpOk( pointA, pointB, ipOC( blockingRank ), 0);
+					vertexC = BridgeRing( pointA, pointB, VertexAtRank( blockingRank ), 0);
 					return vertexC;
 				}else{
 					return vertexC;
@@ -412,10 +412,10 @@ namespace Internal
 		}
 		/// <summary>
 		/// Sign of the 2D cross product of (j−i) and (k−i). Returns -1 for counter-clockwise
-		/// (positive) turns, 0 for collinear points, 1 for clockwise turns; tpOZ accepts only 0 and
+		/// (positive) turns, 0 for collinear points, 1 for clockwise turns; TryClipEar accepts only 0 and
 		/// 1.
 		/// </summary>
-		internal int ApOh( int i, int j, int k ){
+		internal int TurnSign( int i, int j, int k ){
 			double cross;
 			cross = ( ( vertices[j].x - vertices[i].x ) *
                     ( vertices[k].y - vertices[i].y ) -
@@ -430,10 +430,10 @@ namespace Internal
 			}
 		}
 		/// <summary>
-		/// Emits triangle i, j, k and unlinks j from its ring. Output arrays double when full; hpO2
+		/// Emits triangle i, j, k and unlinks j from its ring. Output arrays double when full; Reset
 		/// starts them at 32 so doubling never yields zero.
 		/// </summary>
-		internal void opOw( int i, int j, int k ){
+		internal void EmitTriangle( int i, int j, int k ){
 			vertices[j].clipped = 1;
 			vertices[i].next = vertices[k].index;
 			vertices[k].prev = vertices[i].index;
@@ -469,23 +469,23 @@ namespace Internal
 		/// Clips ears around vertexA, alternating direction, and retries up to twice by shifting
 		/// one vertex back or forward. Stops when no ear is found or two vertices remain.
 		/// </summary>
-		internal void LpOn(){
+		internal void ClipEars(){
 			for( ; ; ){
-				vertexC = tpOZ( ref vertexA, ref vertexB ) ;
+				vertexC = TryClipEar( ref vertexA, ref vertexB ) ;
 				if( vertexC == -1){
 					vertexB = vertexA;
 					vertexA = vertices[vertexA].prev;
-					vertexC = tpOZ( ref vertexA, ref vertexB ) ;
+					vertexC = TryClipEar( ref vertexA, ref vertexB ) ;
 					if( vertexC == -1){
 						vertexB = vertexA;
 						vertexA = vertices[vertexA].prev;
-						vertexC = tpOZ( ref vertexA, ref vertexB ) ;
+						vertexC = TryClipEar( ref vertexA, ref vertexB ) ;
 						if( vertexC == -1){
 							return;
 						};
 					};
 				};
-				opOw( vertexA, vertexB , vertexC );
+				EmitTriangle( vertexA, vertexB , vertexC );
 				if( ringVertexCount == 2) return;
 				vertexB = vertexA;
 				for( ; ; ){
@@ -493,21 +493,21 @@ namespace Internal
 					if( vertices[vertexA].clipped == 0) break;
 					vertexB = vertexA;
 				};
-				vertexC = tpOZ( ref vertexA, ref vertexB ) ;
+				vertexC = TryClipEar( ref vertexA, ref vertexB ) ;
 				if( vertexC == -1){
 					vertexA = vertexB;
 					vertexB = vertices[vertexB].next;
-					vertexC = tpOZ( ref vertexA, ref vertexB ) ;
+					vertexC = TryClipEar( ref vertexA, ref vertexB ) ;
 					if( vertexC == -1){
 						vertexA = vertexB;
 						vertexB = vertices[vertexB].next;
-						vertexC = tpOZ( ref vertexA, ref vertexB ) ;
+						vertexC = TryClipEar( ref vertexA, ref vertexB ) ;
 						if( vertexC == -1){
 							return;
 						};
 					};
 				};
-				opOw( vertexA, vertexB , vertexC );
+				EmitTriangle( vertexA, vertexB , vertexC );
 				vertexB = vertexC;
 				if( ringVertexCount == 2) return;
 			};
@@ -516,7 +516,7 @@ namespace Internal
 		/// One bubble pass by Y over sorted slots first..last. Returns -1 after the first swap so
 		/// the caller repeats until the range is ordered.
 		/// </summary>
-		internal int DpO4( int first, int last ){
+		internal int BubblePassByY( int first, int last ){
 			int w, index;
 			double y1, y2, temp ;
 
@@ -539,7 +539,7 @@ namespace Internal
 		/// Reorders runs of equal X by ascending Y, so the sort key is effectively (X, Y).
 		/// Quicksort alone leaves ties in arbitrary order.
 		/// </summary>
-		internal void qpO9( int count ){
+		internal void SortTiesByY( int count ){
 			int i, groupEnd ;
 			double x, nextX ;
 
@@ -564,7 +564,7 @@ namespace Internal
 						};
 					};
 					for( ; ; ){
-						if( DpO4( groupStart, groupEnd ) == 0){
+						if( BubblePassByY( groupStart, groupEnd ) == 0){
 							break;
 						};
 					};
@@ -573,15 +573,15 @@ namespace Internal
 				x = nextX;
 			};
 		}
-		internal void hpOj( int low, int high ){
-			MpOi( low, high );
+		internal void SortByX( int low, int high ){
+			QuickSortByX( low, high );
 		}
 		/// <summary>
 		/// Triangulates the ring containing startVertex. A hole start is swapped into the active
 		/// tag 0 and the former active vertices take its tag. The call then recurses on any
 		/// remaining ring with at least three open vertices.
 		/// </summary>
-		internal int ipOM(){
+		internal int TriangulateRing(){
 			int ring, index ;
 			int lastIndex ;
 
@@ -604,26 +604,26 @@ namespace Internal
 				};
 			};
 			vertexB = vertices[startVertex].next ;
-			LpOn();
+			ClipEars();
 			for( ; ;){
 				vertexA = vertices[vertexA].next ;
 				if( vertices[vertexA].clipped == 0){
 					if( ringVertexCount <= 2) break;
 					vertexB = vertices[vertexA].next ;
-					LpOn();
-					// KpXL counts passes without a new triangle. Once it exceeds the ring size the
+					ClipEars();
+					// idlePassCount counts passes without a new triangle. Once it exceeds the ring size the
 					// ring is abandoned, so a stuck ring cannot loop forever.
 					if( triangleCount != lastTriangleCount){
 						lastTriangleCount = triangleCount;
-						KpXL = 0;
+						idlePassCount = 0;
 					}else{
-						if( KpXL > ringVertexCount){
+						if( idlePassCount > ringVertexCount){
 							if( ringVertexCount <= 3){
-								KpXL = 0;
+								idlePassCount = 0;
 							};
 							break;
 						};
-						KpXL ++;
+						idlePassCount ++;
 					};
 				}else{
 					vertexA = vertices[vertexA].next ;
@@ -632,8 +632,8 @@ namespace Internal
 			if( ringVertexCount != openVertexCount ){
 				openVertexCount -= ringVertexCount ;
 				if( openVertexCount >= 3){
-					startVertex = xpOf( );
-					if( startVertex != -1) ipOM();
+					startVertex = TakeNextRing( );
+					if( startVertex != -1) TriangulateRing();
 				};
 			};
 			return triangleCount;
@@ -643,7 +643,7 @@ namespace Internal
 		/// parameters lie in [0,1]. Parallel segments (V == 0) return 1 with the point left at
 		/// (0,0).
 		/// </summary>
-		internal int UpOa( double x1, double y1, double x2, double y2, double x3,
+		internal int IntersectSegments( double x1, double y1, double x2, double y2, double x3,
 		                    double y3, double x4, double y4,
 		                    ref double crossX, ref double crossY )
 		{
@@ -677,10 +677,10 @@ namespace Internal
 		}
 		/// <summary>
 		/// Closes the current contour. Fewer than three vertices, or zero area, discards it through
-		/// PpOe. Negative area marks a hole, positive an outer ring; self-crossings are then
+		/// DropContour. Negative area marks a hole, positive an outer ring; self-crossings are then
 		/// straightened.
 		/// </summary>
-		internal bool kpO7(){
+		internal bool CloseContour(){
 			bool result;
 			EarClippingTriangulator.ClosingContour part;
 			result = false;
@@ -695,10 +695,10 @@ namespace Internal
 
 			if(vertexCount - contours[part.index].firstVertex < 3 )
 			{
-				PpOe(ref part);
+				DropContour(ref part);
 				return result;
 			};
-			var orientation = CpOK(ref part);
+			var orientation = ContourOrientation(ref part);
 			if(orientation != -1 )
 			{
                 switch (orientation)
@@ -707,21 +707,21 @@ namespace Internal
                         contours[part.index].isHole = false;
                         break;
                     default:
-                        PpOe(ref part);
+                        DropContour(ref part);
                         return result;
                 }
 			}
 			else{
 				contours[part.index].isHole = true;
 			};
-			epOQ(ref part);
+			StraightenCrossings(ref part);
 			result = true;
 			return result;
 		}
 		/// <summary>
 		/// Opens a new contour record starting at the current vertexCount.
 		/// </summary>
-		internal void FpOD(){
+		internal void OpenContour(){
 			int length;
 			var current = contours;
 			if (current == null) length = 0;
@@ -749,7 +749,7 @@ namespace Internal
 		/// Resets all state; must be called before adding vertices. Contour 0 is the first part,
 		/// and its vertices count toward ringVertexCount.
 		/// </summary>
-		public void hpO2(){
+		public void Reset(){
 			contourStart = 0;
 			openVertexCount = 0;
 			ringVertexCount = 0;
@@ -759,7 +759,7 @@ namespace Internal
 			maxPart = 0;
 			minX = 1e+37;
 			startVertex = 0;
-			KpXL = 0;
+			idlePassCount = 0;
 			System.Array.Resize<Epm>(ref vertices,0) ; 
 			System.Array.Resize<Epm>(ref vertices,32) ; 
 			System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices,32) ; 
@@ -775,15 +775,15 @@ namespace Internal
 		/// last vertex back to contourStart. Arrays double when full, and the leftmost X becomes
 		/// the start vertex.
 		/// </summary>
-		public void apOF( int partId, double x, double y, double z, double value ){
+		public void AddVertex( int partId, double x, double y, double z, double value ){
 			EarClippingTriangulator self;
 			self = this ;
 			if(maxPart < partId){ 
 				maxPart = partId; 
 			};
 			if( currentPart != partId ){
-				if(self.kpO7( )){
-					self.FpOD( );
+				if(self.CloseContour( )){
+					self.OpenContour( );
 					vertices[contourStart].prev = vertexCount - 1;
 					vertices[vertexCount - 1].next = contourStart ;
 					contourStart = vertexCount;
@@ -825,17 +825,17 @@ namespace Internal
 			vertexCount ++;
 		}
 		/// <summary>
-		/// Same as apOF but keeps sourceIndex so vpOm can report original vertex indexes.
+		/// Same as AddVertex but keeps sourceIndex so GetTriangleUIds can report original vertex indexes.
 		/// </summary>
-		public void DpOv( int partId, double x, double y, double z, double value, int sourceIndex ){
+		public void AddVertexWithIndex( int partId, double x, double y, double z, double value, int sourceIndex ){
 			EarClippingTriangulator self;
 			self = this ;
 			if(maxPart < partId){ 
 				maxPart = partId; 
 			};
 			if( currentPart != partId ){
-				if(self.kpO7( )){
-					self.FpOD( );
+				if(self.CloseContour( )){
+					self.OpenContour( );
 					vertices[contourStart].prev = vertexCount - 1;
 					vertices[vertexCount - 1].next = contourStart ;
 					contourStart = vertexCount;
@@ -877,10 +877,10 @@ namespace Internal
 			vertexCount ++;
 		}
 		/// <summary>
-		/// Same as apOF but also stores a normal and texture coordinates for QpO8. sourceIndex is not set
+		/// Same as AddVertex but also stores a normal and texture coordinates for GetTriangleTuv. sourceIndex is not set
 		/// here.
 		/// </summary>
-		public void LpOs( int partId, double x, double y, double z, double value,
+		public void AddVertexTuv( int partId, double x, double y, double z, double value,
 							  float normalX,
 		                      float normalY,
 		                      float normalZ,
@@ -892,8 +892,8 @@ namespace Internal
 				maxPart = partId; 
 			};
 			if( currentPart != partId ){
-				if(self.kpO7( )){
-					self.FpOD( );
+				if(self.CloseContour( )){
+					self.OpenContour( );
 					vertices[contourStart].prev = vertexCount - 1;
 					vertices[vertexCount - 1].next = contourStart ;
 					contourStart = vertexCount;
@@ -940,7 +940,7 @@ namespace Internal
 		/// Closes the last ring, sorts vertices by (X, Y), ranks them and triangulates. Returns the
 		/// triangle count, or 0 when fewer than three vertices were added.
 		/// </summary>
-		public int QpOg(){
+		public int Execute(){
 			int count ;
 			EarClippingTriangulator self;
 			self = this ;
@@ -952,16 +952,16 @@ namespace Internal
 			vertices[vertexCount - 1].next = contourStart ;
 			openVertexCount = vertexCount;
 			inputVertexCount = vertexCount;
-			self.hpOj( 0, vertexCount - 1 );
-			self.qpO9( vertexCount );
-			self.opOY();
+			self.SortByX( 0, vertexCount - 1 );
+			self.SortTiesByY( vertexCount );
+			self.RankSortedVertices();
 			lastTriangleCount = 0;
-			self.ipOM();
-			KpXL = 0;
+			self.TriangulateRing();
+			idlePassCount = 0;
 			count = triangleCount;
 			return count;
 		}
-		public void tpOU( int index, ref float x1, ref float y1, ref float z1, ref float x2,
+		public void GetTriangle( int index, ref float x1, ref float y1, ref float z1, ref float x2,
 		                  ref float y2, ref float z2, ref float x3, ref float y3, ref float z3 ){
 			x1 = (float)triangles[index].x1;
 			y1 = (float)triangles[index].y1;
@@ -973,24 +973,24 @@ namespace Internal
 			y3 = (float)triangles[index].y3;
 			z3 = (float)triangles[index].z3;
 		}
-		public void npO0( int index, ref float value1, ref float value2, ref float value3 ){
+		public void GetTriangleM( int index, ref float value1, ref float value2, ref float value3 ){
 			value1 = triangleValues[index].X;
 			value2 = triangleValues[index].Y;
 			value3 = triangleValues[index].Z;
 		}
-		public void npO3( int i, ref int first, ref int second, ref int third )
+		public void GetTriangleIndices( int i, ref int first, ref int second, ref int third )
 		{
 			first = triangleIndices[i].first;
 			second = triangleIndices[i].second;
 			third = triangleIndices[i].third;
 		}
-		public void vpOm(int i, ref int first, ref int second, ref int third)
+		public void GetTriangleUIds(int i, ref int first, ref int second, ref int third)
 		{
 			first = vertices[triangleIndices[i].first].sourceIndex;
 			second = vertices[triangleIndices[i].second].sourceIndex;
 			third = vertices[triangleIndices[i].third].sourceIndex;
 		}
-		public void QpO8(int i, ref LorlaRel.RENNORIX.DRAROVEL_SingleVector normal1, ref LorlaRel.RENNORIX.DRAROVEL_SingleVector normal2, ref LorlaRel.RENNORIX.DRAROVEL_SingleVector normal3, ref float u1, ref float v1, ref float u2, ref float v2, ref float u3, ref float v3)
+		public void GetTriangleTuv(int i, ref LorlaRel.RENNORIX.DRAROVEL_SingleVector normal1, ref LorlaRel.RENNORIX.DRAROVEL_SingleVector normal2, ref LorlaRel.RENNORIX.DRAROVEL_SingleVector normal3, ref float u1, ref float v1, ref float u2, ref float v2, ref float u3, ref float v3)
 		{
 			normal1.X = vertices[triangleIndices[i].first].normalX;
 			normal1.Y = vertices[triangleIndices[i].first].normalY;
@@ -1015,7 +1015,7 @@ namespace Internal
 		/// Barycentric point-in-triangle test including edges. A degenerate triangle (zero
 		/// denominator) never contains the point.
 		/// </summary>
-		internal static bool mpOB( ref EarClippingTriangulator.TriangleWithPoint triangle ){
+		internal static bool PointInTriangle( ref EarClippingTriangulator.TriangleWithPoint triangle ){
 			double denominator, alpha, beta, gamma ;
 			bool inside;
 			inside = false;
@@ -1049,7 +1049,7 @@ namespace Internal
 		/// <summary>
 		/// Hoare quicksort of sortedVertices[low..high] by X.
 		/// </summary>
-		internal void MpOi( int low, int high ){
+		internal void QuickSortByX( int low, int high ){
 			int left;
 			int right;
 			double pivot ;
@@ -1071,17 +1071,17 @@ namespace Internal
 				};
 			} while( ! ( left > right) ) ;
 			if( right > low ){
-				MpOi( low, right ) ;
+				QuickSortByX( low, right ) ;
 			};
 			if( left < high ){
-				MpOi( left, high ) ;
+				QuickSortByX( left, high ) ;
 			};
 		}
 		/// <summary>
 		/// Drops the contour being closed by rolling vertexCount back to its first vertex. Contour
 		/// 0 resets everything.
 		/// </summary>
-		internal static void PpOe(ref EarClippingTriangulator.ClosingContour part)
+		internal static void DropContour(ref EarClippingTriangulator.ClosingContour part)
 		{
 			int i;
 			int length;
@@ -1108,7 +1108,7 @@ namespace Internal
 		/// 3..8 and snaps the in-between vertices onto the crossing point. Spans beyond 3 are tried
 		/// only if span 3 found a crossing.
 		/// </summary>
-		internal static void epOQ(ref EarClippingTriangulator.ClosingContour part)
+		internal static void StraightenCrossings(ref EarClippingTriangulator.ClosingContour part)
 		{
 			int b, c, m, crossings;
 			double crossX, crossY;
@@ -1135,7 +1135,7 @@ namespace Internal
 						var x4 = part.owner.vertices[otherEnd].x;
 						var y4 = part.owner.vertices[otherEnd].y;
 						if ((x1 != x2 || y1 != y2) &&
-							part.owner.UpOa(x1, y1, x2, y2, x3, y3, x4, y4, ref crossX, ref crossY) == 0)
+							part.owner.IntersectSegments(x1, y1, x2, y2, x3, y3, x4, y4, ref crossX, ref crossY) == 0)
 						{
 							for (c = 1; c <= m - 1; c++)
 							{
@@ -1173,7 +1173,7 @@ namespace Internal
 		/// -1 if the signed area is negative
 		/// 1 if the signed area is positive
 		/// </returns>
-		internal static int CpOK( ref EarClippingTriangulator.ClosingContour part ){
+		internal static int ContourOrientation( ref EarClippingTriangulator.ClosingContour part ){
 			int i;
 			int last ;
 			double originX = 0, originY = 0, area ;

@@ -19,7 +19,7 @@ namespace Internal
     public int clipped ;
     /// <summary>Rank of the vertex in the sorted order.</summary>
     public int sortedRank ;
-    /// <summary>Original vertex index (DpOv), -1 when not given.</summary>
+    /// <summary>Original vertex index (AddVertexWithIndex), -1 when not given.</summary>
     public int sourceIndex ;
     /// <summary>X.</summary>
     public double x ;
@@ -29,15 +29,15 @@ namespace Internal
     public double z ;
     /// <summary>Value carried with the vertex.</summary>
     public double value ;
-    /// <summary>Normal X (LpOs).</summary>
+    /// <summary>Normal X (AddVertexTuv).</summary>
     public float normalX ;
-    /// <summary>Normal Y (LpOs).</summary>
+    /// <summary>Normal Y (AddVertexTuv).</summary>
     public float normalY ;
-    /// <summary>Normal Z (LpOs).</summary>
+    /// <summary>Normal Z (AddVertexTuv).</summary>
     public float normalZ ;
-    /// <summary>Texture U (LpOs).</summary>
+    /// <summary>Texture U (AddVertexTuv).</summary>
     public float textureU ;
-    /// <summary>Texture V (LpOs).</summary>
+    /// <summary>Texture V (AddVertexTuv).</summary>
     public float textureV ;
   }
 

@@ -42,7 +42,7 @@ namespace LorlaRel.RENNORIX
         DRAROVEL_Point3D _ptg
     )
     {
-        (fTessellator as global::Internal.EarClippingTriangulator).apOF(_part, _ptg.X, _ptg.Y, _ptg.Z, _ptg.M);
+        (fTessellator as global::Internal.EarClippingTriangulator).AddVertex(_part, _ptg.X, _ptg.Y, _ptg.Z, _ptg.M);
     }
 
     public void AddVertex(
@@ -53,7 +53,7 @@ namespace LorlaRel.RENNORIX
         double _m
     )
     {
-        (fTessellator as global::Internal.EarClippingTriangulator).apOF(_part, _x, _y, _z, _m);
+        (fTessellator as global::Internal.EarClippingTriangulator).AddVertex(_part, _x, _y, _z, _m);
     }
 
     /// <summary>
@@ -69,7 +69,7 @@ namespace LorlaRel.RENNORIX
         int _i
     )
     {
-        (fTessellator as global::Internal.EarClippingTriangulator).DpOv(_part, _x, _y, _z, _m, _i);
+        (fTessellator as global::Internal.EarClippingTriangulator).AddVertexWithIndex(_part, _x, _y, _z, _m, _i);
     }
 
     public void AddVertexTuv(
@@ -85,7 +85,7 @@ namespace LorlaRel.RENNORIX
         float _v
     )
     {
-        (fTessellator as global::Internal.EarClippingTriangulator).LpOs(_part, _x, _y, _z, _m,
+        (fTessellator as global::Internal.EarClippingTriangulator).AddVertexTuv(_part, _x, _y, _z, _m,
                                     _nx, _ny, _nz, _u, _v);
     }
 
@@ -97,7 +97,7 @@ namespace LorlaRel.RENNORIX
         float _v
     )
     {
-        (fTessellator as global::Internal.EarClippingTriangulator).LpOs(_part, _ptg.X, _ptg.Y, _ptg.Z, _ptg.M,
+        (fTessellator as global::Internal.EarClippingTriangulator).AddVertexTuv(_part, _ptg.X, _ptg.Y, _ptg.Z, _ptg.M,
                                     _normal.X, _normal.Y, _normal.Z, _u, _v);
     }
 
@@ -117,7 +117,7 @@ namespace LorlaRel.RENNORIX
         ref float _z3
     )
     {
-        (fTessellator as global::Internal.EarClippingTriangulator).tpOU(_idx,
+        (fTessellator as global::Internal.EarClippingTriangulator).GetTriangle(_idx,
                                  ref  _x1,
                                  ref  _y1,
                                  ref  _z1,
@@ -139,7 +139,7 @@ namespace LorlaRel.RENNORIX
         ref DRAROVEL_SingleVector _v3
     )
     {
-        (fTessellator as global::Internal.EarClippingTriangulator).tpOU(_idx,
+        (fTessellator as global::Internal.EarClippingTriangulator).GetTriangle(_idx,
                                  ref  _v1.X, ref _v1.Y, ref _v1.Z,
                                  ref  _v2.X, ref _v2.Y, ref _v2.Z,
                                  ref  _v3.X, ref _v3.Y, ref _v3.Z);
@@ -152,7 +152,7 @@ namespace LorlaRel.RENNORIX
         ref float _m3
     )
     {
-        (fTessellator as global::Internal.EarClippingTriangulator).npO0(_idx, ref _m1, ref _m2, ref _m3);
+        (fTessellator as global::Internal.EarClippingTriangulator).GetTriangleM(_idx, ref _m1, ref _m2, ref _m3);
     }
 
     public void GetTriangleTuv(
@@ -168,7 +168,7 @@ namespace LorlaRel.RENNORIX
         ref float _t3y
     )
     {
-        (fTessellator as global::Internal.EarClippingTriangulator).QpO8(_idx, ref _n1, ref _n2, ref _n3, ref _t1x,
+        (fTessellator as global::Internal.EarClippingTriangulator).GetTriangleTuv(_idx, ref _n1, ref _n2, ref _n3, ref _t1x,
                                          ref _t1y, ref _t2x, ref _t2y, ref _t3x,
                                          ref _t3y);
     }
@@ -180,7 +180,7 @@ namespace LorlaRel.RENNORIX
         ref int _p3
     )
     {
-        (fTessellator as global::Internal.EarClippingTriangulator).vpOm(_idx, ref _p1, ref _p2, ref _p3);
+        (fTessellator as global::Internal.EarClippingTriangulator).GetTriangleUIds(_idx, ref _p1, ref _p2, ref _p3);
     }
 
     /// <summary>
@@ -189,7 +189,7 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public void Reset()
     {
-        (fTessellator as global::Internal.EarClippingTriangulator).hpO2();
+        (fTessellator as global::Internal.EarClippingTriangulator).Reset();
         fTrianglesCount = 0;
         fExecuteCode= 0;
     }
@@ -200,8 +200,8 @@ namespace LorlaRel.RENNORIX
     /// </summary>
     public void Execute()
     {
-        fTrianglesCount = (fTessellator as global::Internal.EarClippingTriangulator).QpOg();
-        fExecuteCode = (fTessellator as global::Internal.EarClippingTriangulator).KpXL;
+        fTrianglesCount = (fTessellator as global::Internal.EarClippingTriangulator).Execute();
+        fExecuteCode = (fTessellator as global::Internal.EarClippingTriangulator).idlePassCount;
     }
 
     public int TrianglesCount
