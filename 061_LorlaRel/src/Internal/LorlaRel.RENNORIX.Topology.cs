@@ -14,29 +14,29 @@ namespace Internal
     /// </summary>
     internal class TopologyShape : DRAROVEL_ObjectDisposable
     {
-        internal bool upoL;
-        internal int tpo6;
-        internal int Opou;
-        internal DRAROVEL_Extent dpoJ;
-        internal TopologyPart ppod;
-        internal bool Npoy;
-        internal bool IpoG;
-        internal bool VpoW;
-        internal int hpoE;
-        internal int IpoY;
-        internal int upoI;
-        internal int BpoC;
-        internal DRAROVEL_Point fpof;
-        internal bool Upox;
-        internal bool upol;
-        internal bool Hpok;
-        internal bool RpoZ;
-        internal double jpoh;
-        internal double jpow;
-        internal TList<TopologyPart> wpon;
-        internal int[] epo4;
-        internal double kpo9;
-        internal System.Drawing.Point vpoj;
+        internal bool isCached;
+        internal int numParts;
+        internal int activePartIndex;
+        internal DRAROVEL_Extent extent;
+        internal TopologyPart activePart;
+        internal bool hasShared;
+        internal bool hasInside;
+        internal bool hasOutside;
+        internal int segmentCount;
+        internal int sharedCount;
+        internal int insideCount;
+        internal int outsideCount;
+        internal DRAROVEL_Point rasterOrigin;
+        internal bool isPolygon;
+        internal bool wasFixed;
+        internal bool hasSharedSame;
+        internal bool hasSharedOpposite;
+        internal double tolerance;
+        internal double boundaryTolerance;
+        internal TList<TopologyPart> partList;
+        internal int[] contourPixels;
+        internal double contourScale;
+        internal System.Drawing.Point contourOffset;
 
         /// <summary>
         /// Remove empty parts and count all vertices.
@@ -50,16 +50,16 @@ namespace Internal
 
             // The Count property calls this method, so reading Count also drops parts that have no
             // vertex list.
-            for ( var i = tpo6 - 1; i >= 0; i-- )
+            for ( var i = numParts - 1; i >= 0; i-- )
             {
-                if ( wpon[ i ].vertices == null )
+                if ( partList[ i ].vertices == null )
                 {
-                    wpon.RemoveAt( i );
-                    tpo6 = tpo6 - 1;
+                    partList.RemoveAt( i );
+                    numParts = numParts - 1;
                 }
                 else
                 {
-                    result += wpon[ i ].vertices.Count;
+                    result += partList[ i ].vertices.Count;
                 }
             }
 
@@ -74,17 +74,17 @@ namespace Internal
         {
             // Indexes at or above the part count are ignored, leaving the active part unchanged.
             // Negative indexes are not checked.
-            if ( _value < tpo6 )
+            if ( _value < numParts )
             {
-                ppod = wpon[ _value ];
-                Opou = _value;
+                activePart = partList[ _value ];
+                activePartIndex = _value;
             }
         }
 
         /// Make outer and inner separations
         internal void TptG()
         {
-            // Reorders wpon so each negative part is directly followed by the positive parts whose
+            // Reorders partList so each negative part is directly followed by the positive parts whose
             // outerPart is that part. Positive parts without such a parent are appended after them,
             // until the list is full.
             int i, j, k, l, copyNum, outerCount;
@@ -92,26 +92,26 @@ namespace Internal
             object[] first = null, temp0 = null;
 
             // With one part or none there is nothing to group.
-            if ( wpon.Count <= 1 )
+            if ( partList.Count <= 1 )
             {
                 return;
             }
 
-            System.Array.Resize(ref first, wpon.Count);
-            System.Array.Resize(ref temp0, wpon.Count);
+            System.Array.Resize(ref first, partList.Count);
+            System.Array.Resize(ref temp0, partList.Count);
 
             j = 0;
             k = 0;
-            for ( i = 0; i <= wpon.Count - 1; i++ )
+            for ( i = 0; i <= partList.Count - 1; i++ )
             {
-                if (wpon[i].doubledArea < 0)
+                if (partList[i].doubledArea < 0)
                 {
-                    first[j] = wpon[i];
+                    first[j] = partList[i];
                     j = j + 1;
                 }
                 else
                 {
-                    temp0[k] = wpon[i];
+                    temp0[k] = partList[i];
                     k = k + 1;
                 }
             }
@@ -122,7 +122,7 @@ namespace Internal
 
             do
             {
-                wpon[l] = first[copyNum] as TopologyPart;
+                partList[l] = first[copyNum] as TopologyPart;
                 l++;
                 if (j < k)
                 {
@@ -136,7 +136,7 @@ namespace Internal
                           (no == (object)((TopologyPart) temp0[i]).outerPart)
                         )
                         {
-                            wpon[l] = temp0[i] as TopologyPart;
+                            partList[l] = temp0[i] as TopologyPart;
                             l = l + 1;
                             j = j + 1;
                         }
@@ -151,10 +151,10 @@ namespace Internal
             {
                 // A child already placed above is appended again here if the list still has room.
                 // Writing stops once l reaches the list size.
-                if (l == wpon.Count)
+                if (l == partList.Count)
                     break;
                 if (temp0[ i ] != null) {
-                    wpon[ l ] = temp0[ i ] as TopologyPart;
+                    partList[ l ] = temp0[ i ] as TopologyPart;
                     l = l + 1;
                 }
             }
@@ -237,22 +237,22 @@ namespace Internal
             bool check2;
 
 
-            if ( wpon.Count == 0 )
+            if ( partList.Count == 0 )
             {
                 return;
             }
             // Xd sets the processing order. The scan depends on it, since a later part is compared
             // only against earlier ones.
-            wpon.Sort( new Comparison<TopologyPart>( GisRennorix.__Global.Xd ) );
+            partList.Sort( new Comparison<TopologyPart>( GisRennorix.__Global.Xd ) );
 
             // temp4 keeps each part's orientation before processing. At the end, parts whose sign
             // changed get orientationChanged set, but only if the part count is unchanged.
-            System.Array.Resize(ref temp4, wpon.Count);
+            System.Array.Resize(ref temp4, partList.Count);
 
-            for ( current = 0; current <= wpon.Count - 1; current++ )
+            for ( current = 0; current <= partList.Count - 1; current++ )
             {
-                wpon[ current ].outerPart = null;
-                if ( wpon[ current ].doubledArea > 0 )
+                partList[ current ].outerPart = null;
+                if ( partList[ current ].doubledArea > 0 )
                 {
                     temp4[current] = true;
                 }
@@ -273,32 +273,32 @@ namespace Internal
                 // top.
                 if ( check2 )
                 {
-                    wpon.Sort( new Comparison<TopologyPart>( GisRennorix.__Global.Xd ) );
+                    partList.Sort( new Comparison<TopologyPart>( GisRennorix.__Global.Xd ) );
 
-                    for ( current = 0; current <= wpon.Count - 1; current++ )
+                    for ( current = 0; current <= partList.Count - 1; current++ )
                     {
-                      wpon[ current ].outerPart = null;
+                      partList[ current ].outerPart = null;
                     }
                     check2 = false;
 
                     z = 0;
                 }
 
-                ppod = wpon[ 0 ];
+                activePart = partList[ 0 ];
                 // The first part is expected to be negative. If it is positive it is reversed, and
-                // upol records that the structure now differs from the source shape.
-                if ( ppod.doubledArea > 0 )
+                // wasFixed records that the structure now differs from the source shape.
+                if ( activePart.doubledArea > 0 )
                 {
-                    yptW(ppod);
+                    yptW(activePart);
                     processed = true;
-                    upol = true;
+                    wasFixed = true;
                 }
                 else
                 {
                     processed = false;
                 }
 
-                if ( wpon.Count <= 1 )
+                if ( partList.Count <= 1 )
                 {
                     freeObject( ref layer );
                     return;
@@ -311,9 +311,9 @@ namespace Internal
                 {
                     if ( processed )
                     {
-                        for ( current = 1; current <= wpon.Count - 1; current++ )
+                        for ( current = 1; current <= partList.Count - 1; current++ )
                         {
-                            yptW(wpon[current]);
+                            yptW(partList[current]);
                         }
                     }
 
@@ -325,23 +325,23 @@ namespace Internal
                 // z holds the last inner index reached. Starting above it skips outer parts whose
                 // pairs have already been checked since the last restart.
                 lowest = z + 1;
-                for ( current = wpon.Count - 1; current >= lowest; current-- )
+                for ( current = partList.Count - 1; current >= lowest; current-- )
                 {
-                    if ( current >= wpon.Count )
+                    if ( current >= partList.Count )
                     {
                         break;
                     }
 
-                    b = wpon[current];
+                    b = partList[current];
                     ext2 = b.extent;
 
                     for ( second = 0; second <= current - 1; second++ )
                     {
-                        if ( second >= wpon.Count )
+                        if ( second >= partList.Count )
                             break;
                         z = second;
 
-                        second2 = wpon[second];
+                        second2 = partList[second];
                         ext = second2.extent;
 
                         // Pairs whose extents do not touch cannot overlap, so they are skipped
@@ -359,16 +359,16 @@ namespace Internal
 
                         w = new TopologyShape();
                         // Tolerance for the combination is LptX / (2·√2). Example: LptX = 1 gives
-                        // jpoh ≈ 0.3536 and jpow ≈ 0.0177.
-                        w.jpoh = _layer.LptX/2 * 0.7071067811865476;
-                        w.jpow = w.jpoh * 0.05;
+                        // tolerance ≈ 0.3536 and boundaryTolerance ≈ 0.0177.
+                        w.tolerance = _layer.LptX/2 * 0.7071067811865476;
+                        w.boundaryTolerance = w.tolerance * 0.05;
 
                         f = new TopologyShape();
 
-                        w.Upox = true;
-                        f.Upox = true;
-                        f.jpoh = w.jpoh;
-                        f.jpow = w.jpow;
+                        w.isPolygon = true;
+                        f.isPolygon = true;
+                        f.tolerance = w.tolerance;
+                        f.boundaryTolerance = w.boundaryTolerance;
 
                         // Both inputs are made negative before combining, so the intersection and
                         // difference see rings with the same orientation.
@@ -379,7 +379,7 @@ namespace Internal
 
                         w.Eptw( second2 );
                         second2.SetOwner( w );
-                        w.dpoJ = second2.extent;
+                        w.extent = second2.extent;
 
                         if ( b.doubledArea > 0 )
                         {
@@ -388,7 +388,7 @@ namespace Internal
 
                         f.Eptw( b );
                         b.SetOwner( f );
-                        f.dpoJ = b.extent;
+                        f.extent = b.extent;
 
                         g = layer.wpRf( w, f, DRAROVEL_TopologyCombineType.Intersection) as TopologyShape;
 
@@ -425,27 +425,27 @@ namespace Internal
                         // second2. If it also has about second2's area, the two are duplicates and
                         // b is dropped. Otherwise b becomes a child of second2 and stays
                         // unchanged.
-                        if ( g.tpo6 == 1 )
+                        if ( g.numParts == 1 )
                         {
                             b.UpdateExtentAndArea();
 
-                            if ( GisRtl.__Global.Abs(b.doubledArea - g.ppod.doubledArea) < jpow )
+                            if ( GisRtl.__Global.Abs(b.doubledArea - g.activePart.doubledArea) < boundaryTolerance )
                             {
-                                if ( GisRtl.__Global.Abs(second2.doubledArea - g.ppod.doubledArea) < jpow )
+                                if ( GisRtl.__Global.Abs(second2.doubledArea - g.activePart.doubledArea) < boundaryTolerance )
                                 {
-                                    wpon.RemoveAt( current );
+                                    partList.RemoveAt( current );
 
-                                    w.wpon.RemoveAt( 0 );
+                                    w.partList.RemoveAt( 0 );
                                     freeObject( ref g );
                                     freeObject( ref b );
 
                                     z--;
-                                    this.tpo6--;
+                                    this.numParts--;
 
-                                    freeObject( ref w.wpon );
+                                    freeObject( ref w.partList );
                                     freeObject( ref w );
 
-                                    freeObject( ref f.wpon );
+                                    freeObject( ref f.partList );
                                     freeObject( ref f );
 
                                     check2 = true;
@@ -461,10 +461,10 @@ namespace Internal
                                   b.outerPart.SetOwner( this );
                                 }
 
-                                freeObject( ref w.wpon );
+                                freeObject( ref w.partList );
                                 freeObject( ref w );
 
-                                freeObject( ref f.wpon );
+                                freeObject( ref f.partList );
                                 freeObject( ref f );
 
                                 continue;
@@ -482,10 +482,10 @@ namespace Internal
 
                             freeObject( ref g );
 
-                            freeObject( ref w.wpon );
+                            freeObject( ref w.partList );
                             freeObject( ref w );
 
-                            freeObject( ref f.wpon );
+                            freeObject( ref f.partList );
                             freeObject( ref f );
 
                             continue;
@@ -503,57 +503,57 @@ namespace Internal
                         freeObject( ref second2 );
                         // current is always greater than second, so removing current first keeps
                         // the index of second valid.
-                        wpon.RemoveAt( current );
-                        wpon.RemoveAt( second );
+                        partList.RemoveAt( current );
+                        partList.RemoveAt( second );
 
-                        // tpo6 tracks wpon.Count by hand. The two removals and the additions from
+                        // numParts tracks partList.Count by hand. The two removals and the additions from
                         // h, E3 and g are each counted here.
-                        this.tpo6--;
+                        this.numParts--;
 
-                        for ( i = 0; i <= h.wpon.Count - 1; i++ )
+                        for ( i = 0; i <= h.partList.Count - 1; i++ )
                         {
-                            h.wpon[ i ].SetOwner( this );
-                            wpon.Add( h.wpon[ i ] );
+                            h.partList[ i ].SetOwner( this );
+                            partList.Add( h.partList[ i ] );
                         }
 
-                        this.tpo6 = this.tpo6 + h.wpon.Count;
+                        this.numParts = this.numParts + h.partList.Count;
 
-                        freeObject( ref h.wpon );
+                        freeObject( ref h.partList );
                         freeObject( ref h );
 
-                        this.tpo6 = this.tpo6 - 1;
+                        this.numParts = this.numParts - 1;
                         if ( E3 != null )
                         {
 
-                            for ( i = 0; i <= E3.wpon.Count - 1; i++ )
+                            for ( i = 0; i <= E3.partList.Count - 1; i++ )
                             {
-                                E3.wpon[ i ].SetOwner( this );
-                                wpon.Add( E3.wpon[ i ] );
+                                E3.partList[ i ].SetOwner( this );
+                                partList.Add( E3.partList[ i ] );
                             }
 
-                            this.tpo6 = this.tpo6 + E3.wpon.Count;
+                            this.numParts = this.numParts + E3.partList.Count;
 
-                            freeObject( ref E3.wpon );
+                            freeObject( ref E3.partList );
                             freeObject( ref E3 );
                         }
 
-                        for ( i = 0; i <= g.wpon.Count - 1; i++ )
+                        for ( i = 0; i <= g.partList.Count - 1; i++ )
                         {
-                            g.wpon[ i ].SetOwner( this );
-                            yptW( g.wpon[ i ] );
-                            wpon.Add( g.wpon[ i ] );
-                            g.wpon[ i ].outerPart = second2;
+                            g.partList[ i ].SetOwner( this );
+                            yptW( g.partList[ i ] );
+                            partList.Add( g.partList[ i ] );
+                            g.partList[ i ].outerPart = second2;
                         }
 
-                        this.tpo6 = this.tpo6 + g.wpon.Count;
+                        this.numParts = this.numParts + g.partList.Count;
 
-                        freeObject( ref g.wpon );
+                        freeObject( ref g.partList );
                         freeObject( ref g );
 
-                        freeObject( ref w.wpon );
+                        freeObject( ref w.partList );
                         freeObject( ref w );
 
-                        freeObject( ref f.wpon );
+                        freeObject( ref f.partList );
                         freeObject( ref f );
 
                         check2 = true;
@@ -571,36 +571,36 @@ namespace Internal
 
             // Final orientation from nesting depth: a part at odd depth, as counted by DptF, ends
             // positive, and a part at even depth ends negative.
-            for ( var k = 0; k <= wpon.Count - 1; k++ )
+            for ( var k = 0; k <= partList.Count - 1; k++ )
             {
-                if ( wpon[ k ].doubledArea < 0 )
+                if ( partList[ k ].doubledArea < 0 )
                 {
-                    if ( DptF( wpon[ k ] ) )
+                    if ( DptF( partList[ k ] ) )
                     {
-                        yptW( wpon[ k ] );
+                        yptW( partList[ k ] );
                     }
                 }
-                else if ( !DptF( wpon[ k ] ) )
+                else if ( !DptF( partList[ k ] ) )
                 {
-                    yptW( wpon[ k ] );
+                    yptW( partList[ k ] );
                 }
             }
 
-            if ( ( wpon.Count == temp4.Length ) )
+            if ( ( partList.Count == temp4.Length ) )
             {
-                for ( var k = 0; k <= wpon.Count - 1; k++ )
+                for ( var k = 0; k <= partList.Count - 1; k++ )
                 {
-                    if( ((wpon[ k ].doubledArea > 0) != temp4[ k ]) )
+                    if( ((partList[ k ].doubledArea > 0) != temp4[ k ]) )
                     {
 
-                        upol=true;
-                        wpon[ k ].orientationChanged =true;
+                        wasFixed=true;
+                        partList[ k ].orientationChanged =true;
                     }
                 }
             }
             else
             {
-                upol=true;
+                wasFixed=true;
             }
 
             return;
@@ -625,11 +625,11 @@ namespace Internal
             var pt1 = _pt1.sourcePoint;
             var pt2 = ptNext.sourcePoint;
 
-            // A segment shorter than jpoh on both axes is treated as a point and never reported as
+            // A segment shorter than tolerance on both axes is treated as a point and never reported as
             // intersecting. This keeps near-duplicate vertices from producing crossings.
             if (
-                 GisRtl.__Global.Abs(pt1.X - pt2.X) < jpoh &&
-                 GisRtl.__Global.Abs(pt1.Y - pt2.Y) < jpoh
+                 GisRtl.__Global.Abs(pt1.X - pt2.X) < tolerance &&
+                 GisRtl.__Global.Abs(pt1.Y - pt2.Y) < tolerance
                )
             {
               return result;
@@ -639,8 +639,8 @@ namespace Internal
             var p4 = secondNext.sourcePoint;
 
             if (
-                 ( GisRtl.__Global.Abs(p3.X - p4.X) < jpoh ) &&
-                 ( GisRtl.__Global.Abs( p3.Y - p4.Y ) < jpoh )
+                 ( GisRtl.__Global.Abs(p3.X - p4.X) < tolerance ) &&
+                 ( GisRtl.__Global.Abs( p3.Y - p4.Y ) < tolerance )
                )
             {
               return result;
@@ -680,44 +680,44 @@ namespace Internal
 
             // The collinear test runs only for polygon rings. Both ends of the second segment must
             // lie within a small distance of the first segment's line: twice the triangle area,
-            // times 4, must be below jpoh.
-            if ( Upox )
+            // times 4, must be below tolerance.
+            if ( isPolygon )
             {
                 double temp1 = GisRtl.__Global.Abs(((pt2.X - pt1.X) * (p3.Y - pt1.Y) -
                           (pt2.Y - pt1.Y) * (p3.X - pt1.X)) ) * 4 ;
 
-                if ( temp1 < jpoh)
+                if ( temp1 < tolerance)
                 {
                     temp1 = GisRtl.__Global.Abs(((pt2.X - pt1.X) * (p4.Y - pt1.Y) -
                               (pt2.Y - pt1.Y) * (p4.X - pt1.X)) ) * 4  ;
-                    if ( temp1 < jpoh)
+                    if ( temp1 < tolerance)
                     {
                         double xUpper, yLevel, yUpper ;
 
-                        // The second segment's X and Y ranges are shrunk by jpoh at both ends. An
+                        // The second segment's X and Y ranges are shrunk by tolerance at both ends. An
                         // endpoint of the first segment counts only when it lies strictly inside
                         // one shrunk range, so endpoints that merely touch are not treated as
                         // overlaps.
                         if ( p3.X <=  p4.X)
                         {
-                          xUpper = p3.X + jpoh;
-                          temp1 = p4.X - jpoh;
+                          xUpper = p3.X + tolerance;
+                          temp1 = p4.X - tolerance;
                         }
                         else
                         {
-                          xUpper = p4.X + jpoh;
-                          temp1 = p3.X - jpoh;
+                          xUpper = p4.X + tolerance;
+                          temp1 = p3.X - tolerance;
                         }
 
                         if ( p3.Y <= p4.Y )
                         {
-                          yLevel    = p3.Y + jpoh;
-                          yUpper    =   p4.Y - jpoh;
+                          yLevel    = p3.Y + tolerance;
+                          yUpper    =   p4.Y - tolerance;
                         }
                         else
                         {
-                          yLevel    = p4.Y + jpoh;
-                          yUpper    = p3.Y - jpoh;
+                          yLevel    = p4.Y + tolerance;
+                          yUpper    = p3.Y - tolerance;
                         }
 
                         if ( ( pt1.X > xUpper ) && ( pt1.X < temp1 )
@@ -782,44 +782,44 @@ namespace Internal
             currentpart = 0;
             do
             {
-                if ( wpon[ currentpart ].vertices.Count > 3 )
+                if ( partList[ currentpart ].vertices.Count > 3 )
                 {
                     while ( Wpts( ref kq, currentpart ) )
                     {
                         kupa = Aptv( ref kq, currentpart);
-                        if ( Upox )
+                        if ( isPolygon )
                         {
-                            // For polygons the shortened ring is cleaned with jpoh and its area
+                            // For polygons the shortened ring is cleaned with tolerance and its area
                             // recomputed. If what remains has about zero area it is removed, so
                             // currentpart now indexes the next part.
-                            wpon[ currentpart ].DropNearVertices( jpoh );
-                            wpon[ currentpart ].UpdateExtentAndArea();
+                            partList[ currentpart ].DropNearVertices( tolerance );
+                            partList[ currentpart ].UpdateExtentAndArea();
 
-                            if ( GisRtl.__Global.Abs( wpon[ currentpart ].doubledArea ) <= jpoh )
+                            if ( GisRtl.__Global.Abs( partList[ currentpart ].doubledArea ) <= tolerance )
                             {
-                                GisRtl.__Global.FreeObjectNotNil( wpon[currentpart] );
+                                GisRtl.__Global.FreeObjectNotNil( partList[currentpart] );
 
-                                wpon.RemoveAt( currentpart );
-                                this.tpo6--;
+                                partList.RemoveAt( currentpart );
+                                this.numParts--;
                             }
                             else
                             {
-                                wpon[ currentpart ].BuildSegmentExtents( jpoh );
+                                partList[ currentpart ].BuildSegmentExtents( tolerance );
                             }
                         }
 
-                        if ( Upox )
+                        if ( isPolygon )
                         {
-                            kupa.DropNearVertices( jpoh );
+                            kupa.DropNearVertices( tolerance );
                             kupa.UpdateExtentAndArea();
                         }
 
                         // A polygon loop with about zero area is discarded instead of added. Line
                         // pieces are always kept.
-                        if ( !Upox || (Upox && GisRtl.__Global.Abs( kupa.doubledArea ) > jpoh) )
+                        if ( !isPolygon || (isPolygon && GisRtl.__Global.Abs( kupa.doubledArea ) > tolerance) )
                         {
-                            wpon.Add( kupa );
-                            this.tpo6 = this.tpo6 + 1;
+                            partList.Add( kupa );
+                            this.numParts = this.numParts + 1;
                         }
                         else
                         {
@@ -829,13 +829,13 @@ namespace Internal
                         result = true;
                         // After a removal currentpart may equal the part count, so the inner loop
                         // must stop before Wpts indexes past the end.
-                        if ( currentpart >= tpo6 )
+                        if ( currentpart >= numParts )
                             break;
                     }
                 }
 
                 currentpart = currentpart + 1;
-                if ( currentpart >= tpo6 )
+                if ( currentpart >= numParts )
                     break;
             }
             while ( true );
@@ -846,17 +846,17 @@ namespace Internal
         /// Destroy an object or a class
         protected internal override void doDestroy()
         {
-            if ( wpon != null )
+            if ( partList != null )
             {
-                for ( var w = tpo6 - 1; w >= 0; w-- )
+                for ( var w = numParts - 1; w >= 0; w-- )
                 {
-                    if ( wpon[ w ] != null )
+                    if ( partList[ w ] != null )
                     {
-                        GisRtl.__Global.FreeObjectNotNil( wpon[ w ] );
+                        GisRtl.__Global.FreeObjectNotNil( partList[ w ] );
                     }
                 }
 
-                freeObject( ref wpon );
+                freeObject( ref partList );
             }
 
             base.doDestroy();
@@ -866,10 +866,10 @@ namespace Internal
         /// Create a new instance
         public TopologyShape() : base()
         {
-            wpon       = new TList<TopologyPart>();
-            ppod       = null;
-            tpo6       = 0;
-            Opou       = 0;
+            partList       = new TList<TopologyPart>();
+            activePart       = null;
+            numParts       = 0;
+            activePartIndex       = 0;
         }
 
         /// <summary>
@@ -953,33 +953,33 @@ namespace Internal
             esq._topology = _topology;
 
             // Extents are read from unprojected or projected coordinates depending on the lock
-            // level. fpof is the top-left corner that the contour raster mapping in kpt3 and Tptm
+            // level. rasterOrigin is the top-left corner that the contour raster mapping in kpt3 and Tptm
             // measures from.
             if ( GisRennorix.__Global.GisLockGreaterThanEqual( _shape.LockLevel, DRAROVEL_Lock.Projection ) )
             {
-                fpof.X = _shape.Extent.XMin;
-                fpof.Y = _shape.Extent.YMax;
+                rasterOrigin.X = _shape.Extent.XMin;
+                rasterOrigin.Y = _shape.Extent.YMax;
             }
             else
             {
-                fpof.X = _shape.ProjectedExtent.XMin;
-                fpof.Y = _shape.ProjectedExtent.YMax;
+                rasterOrigin.X = _shape.ProjectedExtent.XMin;
+                rasterOrigin.Y = _shape.ProjectedExtent.YMax;
             }
 
-            Upox = true;
-            RpoZ = false;
-            Hpok = false;
-            // jpow is 5% of FptR and serves as the point-on-boundary distance and extent padding.
-            // Example: FptR = 0.01 gives jpow = 0.0005.
-            jpow = esq._topology.FptR * (5.0/100) ;
-            jpoh = esq._topology.FptR;
-            IpoG = false;
-            VpoW = false;
-            Npoy = false;
-            tpo6 = 0;
+            isPolygon = true;
+            hasSharedOpposite = false;
+            hasSharedSame = false;
+            // boundaryTolerance is 5% of FptR and serves as the point-on-boundary distance and extent padding.
+            // Example: FptR = 0.01 gives boundaryTolerance = 0.0005.
+            boundaryTolerance = esq._topology.FptR * (5.0/100) ;
+            tolerance = esq._topology.FptR;
+            hasInside = false;
+            hasOutside = false;
+            hasShared = false;
+            numParts = 0;
 
             var parts   = _shape.GetNumParts();
-            wpon.Capacity = parts;
+            partList.Capacity = parts;
             for( var i = 0; i <= parts - 1; i++ )
             {
 
@@ -988,9 +988,9 @@ namespace Internal
                 // distinct vertices, so it is skipped unless Wptu asks for small parts to be kept.
                 if ( ( size <= 3 ) && ( !esq._topology.Wptu ) )  continue;
 
-                ppod                 = new TopologyPart();
+                activePart                 = new TopologyPart();
 
-                ppod.vertices.Capacity   = size;
+                activePart.vertices.Capacity   = size;
 
                 esq.vertex               = new TopologyVertex();
                 esq.vertex.sourcePoint3D = _shape.GetPoint3D( i, 0 ) ;
@@ -1006,13 +1006,13 @@ namespace Internal
 
                 esq.firstvertex      = esq.vertex;
 
-                ppod.vertices.Add( esq.vertex );
+                activePart.vertices.Add( esq.vertex );
                 esq.prevvertex            = esq.vertex;
 
-                ppod.extent.XMin    = temp1.X;
-                ppod.extent.XMax   = temp1.X;
-                ppod.extent.YMin    = temp1.Y;
-                ppod.extent.YMax   = temp1.Y;
+                activePart.extent.XMin    = temp1.X;
+                activePart.extent.XMax   = temp1.X;
+                activePart.extent.YMin    = temp1.Y;
+                activePart.extent.YMax   = temp1.Y;
 
                 var conc = esq._topology.Tolerance;
 
@@ -1044,35 +1044,35 @@ namespace Internal
                     while ( k != o41 + 1 );
                 }
 
-                esq.vertex       = ppod.vertices[ ppod.vertices.Count - 1 ];
+                esq.vertex       = activePart.vertices[ activePart.vertices.Count - 1 ];
                 esq.curpoint2 = esq.vertex.position;
 
                 var deltaP = GisRennorix.__Global.GisPoint2Point( temp1, esq.curpoint2 );
 
                 // Trailing vertices within Tolerance of the first vertex are removed, so the
                 // closing segment is not shorter than Tolerance either.
-                while ( ( deltaP < conc ) && ( ppod.vertices.Count > 1 ) )
+                while ( ( deltaP < conc ) && ( activePart.vertices.Count > 1 ) )
                 {
-                    ppod.vertices.RemoveAt( ppod.vertices.Count - 1 );
+                    activePart.vertices.RemoveAt( activePart.vertices.Count - 1 );
                     esq.prevvertex = esq.vertex.prevVertex;
 
                     freeObject( ref esq.vertex );
 
                     esq.vertex = esq.prevvertex;
-                    esq.curpoint2 = ppod.vertices[ ppod.vertices.Count - 1].position;
+                    esq.curpoint2 = activePart.vertices[ activePart.vertices.Count - 1].position;
 
                     deltaP = GisRennorix.__Global.GisPoint2Point( temp1, esq.curpoint2 );
                 }
 
-                if ( ppod.vertices.Count >= 3 )
+                if ( activePart.vertices.Count >= 3 )
                 {
                     vptU( ref esq );
                     continue;
                 }
 
                 // Wptu keeps a degenerate part by adding points offset by Tolerance, which turns
-                // it into a tiny triangle. upol marks the structure as changed from the source.
-                if ( ( esq._topology.Wptu ) && ( ppod.vertices.Count >= 1 ) )
+                // it into a tiny triangle. wasFixed marks the structure as changed from the source.
+                if ( ( esq._topology.Wptu ) && ( activePart.vertices.Count >= 1 ) )
                 {
                     esq.curpoint3.X = esq.curpoint3.X + esq._topology.Tolerance;
                     esq.curpoint3.Y = esq.curpoint3.Y + esq._topology.Tolerance;
@@ -1081,7 +1081,7 @@ namespace Internal
 
                     Fptg( ref esq );
 
-                    if ( ppod.vertices.Count == 2 )
+                    if ( activePart.vertices.Count == 2 )
                     {
                         esq.curpoint3.Y = esq.curpoint3.Y -
                                         esq._topology.Tolerance;
@@ -1092,30 +1092,30 @@ namespace Internal
 
                     vptU( ref esq );
 
-                    upol=true;
+                    wasFixed=true;
                     continue;
                 }
 
-                freeObject( ref ppod );
+                freeObject( ref activePart );
             }
 
-            if ( wpon.Count > 0 )
+            if ( partList.Count > 0 )
             {
-                ppod       = wpon[ 0 ];
-                Opou       = 0;
-                dpoJ = wpon[ 0 ].extent;
+                activePart       = partList[ 0 ];
+                activePartIndex       = 0;
+                extent = partList[ 0 ].extent;
 
-                for( var i = 1; i <= wpon.Count - 1; i++ )
+                for( var i = 1; i <= partList.Count - 1; i++ )
                 {
 
-                    if ( dpoJ.XMin > wpon[ i ].extent.XMin )
-                        dpoJ.XMin = wpon[ i ].extent.XMin;
-                    if ( dpoJ.XMax  < wpon[ i ].extent.XMax )
-                        dpoJ.XMax = wpon[ i ].extent.XMax;
-                    if ( dpoJ.YMin > wpon[ i ].extent.YMin )
-                        dpoJ.YMin = wpon[ i ].extent.YMin;
-                    if ( dpoJ.YMax < wpon[ i ].extent.YMax )
-                        dpoJ.YMax = wpon[ i ].extent.YMax;
+                    if ( extent.XMin > partList[ i ].extent.XMin )
+                        extent.XMin = partList[ i ].extent.XMin;
+                    if ( extent.XMax  < partList[ i ].extent.XMax )
+                        extent.XMax = partList[ i ].extent.XMax;
+                    if ( extent.YMin > partList[ i ].extent.YMin )
+                        extent.YMin = partList[ i ].extent.YMin;
+                    if ( extent.YMax < partList[ i ].extent.YMax )
+                        extent.YMax = partList[ i ].extent.YMax;
                 }
 
                 // Fixing runs only for modified shapes that are not yet fixed, or when a caller or
@@ -1136,16 +1136,16 @@ namespace Internal
                       _shape.IsFixed = true;
                     }
                 }
-                else if ( ( ppod.doubledArea > 0 ) && ( wpon.Count == 1 ) )
+                else if ( ( activePart.doubledArea > 0 ) && ( partList.Count == 1 ) )
                 {
-                    yptW( ppod );
+                    yptW( activePart );
                 }
 
                 // For a changed structure the contour raster is built from a rebuilt polygon, so
                 // it matches the repaired rings and not the source shape.
                 if ( _inner )
                 {
-                    if ( upol )
+                    if ( wasFixed )
                     {
                         shape     = new DRAROVEL_ShapePolygon( null,
                                                              null,
@@ -1157,26 +1157,26 @@ namespace Internal
 
                         hptZ( ref shape );
 
-                        shape.PrepareContourInternal(512, true, ref epo4, ref kpo9, ref vpoj);
+                        shape.PrepareContourInternal(512, true, ref contourPixels, ref contourScale, ref contourOffset);
 
                         freeObject( ref shape );
                     }
                     else
                     {
-                        _shape.PrepareContourInternal(512, true, ref epo4, ref kpo9, ref vpoj);
+                        _shape.PrepareContourInternal(512, true, ref contourPixels, ref contourScale, ref contourOffset);
                     }
                 }
                 else
                 {
-                    kpo9 = 0;
+                    contourScale = 0;
                 }
 
                 if ( esq._topology.ForceShapeFixing || _calculateCnt || esq._topology.OptJ )
                 {
-                    wpon.Sort( new Comparison<TopologyPart>( GisRennorix.__Global.zy ) );
+                    partList.Sort( new Comparison<TopologyPart>( GisRennorix.__Global.zy ) );
                     // Parent grouping is done only when no part was dropped or added, since TptG
                     // depends on the part list matching the source parts one to one.
-                    if ( parts == tpo6 )
+                    if ( parts == numParts )
                     {
                         TptG();
                     }
@@ -1205,38 +1205,38 @@ namespace Internal
             temp0 = new TopologyShape.LineBuildState();
             eskt = temp0;
             eskt.kt = this;
-            epo4 = null;
+            contourPixels = null;
             if ( _inner == true )
             {
-                _shape.PrepareContourInternal(512, true, ref epo4, ref kpo9, ref vpoj);
+                _shape.PrepareContourInternal(512, true, ref contourPixels, ref contourScale, ref contourOffset);
             }
             else
             {
-                kpo9 = 0;
+                contourScale = 0;
             }
 
             if ( GisRennorix.__Global.GisLockGreaterThanEqual( _shape.LockLevel, DRAROVEL_Lock.Projection ) )
             {
-                fpof.X = _shape.Extent.XMin;
-                fpof.Y = _shape.Extent.YMax;
+                rasterOrigin.X = _shape.Extent.XMin;
+                rasterOrigin.Y = _shape.Extent.YMax;
             }
             else
             {
-                fpof.X = _shape.ProjectedExtent.XMin;
-                fpof.Y = _shape.ProjectedExtent.YMax;
+                rasterOrigin.X = _shape.ProjectedExtent.XMin;
+                rasterOrigin.Y = _shape.ProjectedExtent.YMax;
             }
 
-            Upox = false;
-            RpoZ = false;
-            Hpok = false;
-            jpow = _topology.FptR * (5.0 / 100);
-            IpoG = false;
-            VpoW = false;
-            Npoy = false;
-            tpo6 = 0;
+            isPolygon = false;
+            hasSharedOpposite = false;
+            hasSharedSame = false;
+            boundaryTolerance = _topology.FptR * (5.0 / 100);
+            hasInside = false;
+            hasOutside = false;
+            hasShared = false;
+            numParts = 0;
 
             var parts = _shape.GetNumParts();
-            wpon.Capacity = parts;
+            partList.Capacity = parts;
             for( var i = 0; i <= parts - 1; i++ )
             {
 
@@ -1244,8 +1244,8 @@ namespace Internal
 
                 // A line part needs at least two points.
                 if (size <= 1) continue;
-                ppod = new TopologyPart();
-                ppod.vertices.Capacity = size;
+                activePart = new TopologyPart();
+                activePart.vertices.Capacity = size;
                 eskt.vertex = new TopologyVertex();
                 eskt.vertex.sourcePoint3D = _shape.GetPoint3D(i, 0);
 
@@ -1264,15 +1264,15 @@ namespace Internal
                 var temp1 = eskt.vertex.position;
                 eskt.lastpoint3 = eskt.vertex.position3D;
 
-                ppod.vertices.Add(eskt.vertex);
+                activePart.vertices.Add(eskt.vertex);
                 eskt.prevvertex = eskt.vertex;
 
-                ppod.extent.XMin = temp1.X;
-                ppod.extent.XMax = temp1.X;
-                ppod.extent.YMin = temp1.Y;
-                ppod.extent.YMax = temp1.Y;
+                activePart.extent.XMin = temp1.X;
+                activePart.extent.XMax = temp1.X;
+                activePart.extent.YMin = temp1.Y;
+                activePart.extent.YMax = temp1.Y;
 
-                jpoh = _topology.FptR;
+                tolerance = _topology.FptR;
                 eskt.grid09 = _topology.QptP;
 
                 var o41 = size - 1 ;
@@ -1291,15 +1291,15 @@ namespace Internal
 
                 eskt.vertex.nextVertex = eskt.vertex;
 
-                if ( ppod.vertices.Count >= 2 ) {
-                  wpon.Add( ppod );
-                  tpo6++ ;
+                if ( activePart.vertices.Count >= 2 ) {
+                  partList.Add( activePart );
+                  numParts++ ;
                   continue;
                 }
 
                 // A line that collapsed to one vertex is kept as a tiny segment offset by
                 // Tolerance only when Wptu is set.
-                if ( ( _topology.Wptu ) && ( ppod.vertices.Count == 1 ) )
+                if ( ( _topology.Wptu ) && ( activePart.vertices.Count == 1 ) )
                 {
                     eskt.ncurpoint3.X =
                         eskt.ncurpoint3.X + _topology.Tolerance;
@@ -1309,40 +1309,40 @@ namespace Internal
 
                     eskt.vertex.nextVertex = eskt.vertex;
 
-                    wpon.Add(ppod);
-                    this.tpo6 = this.tpo6 + 1;
+                    partList.Add(activePart);
+                    this.numParts = this.numParts + 1;
 
-                    upol = true;
+                    wasFixed = true;
                     continue;
                 }
 
-                freeObject( ref ppod );
+                freeObject( ref activePart );
             }
 
-            if ( wpon.Count > 0 )
+            if ( partList.Count > 0 )
             {
-                ppod = wpon[ 0 ];
-                Opou = 0;
-                dpoJ = wpon[ 0 ].extent;
+                activePart = partList[ 0 ];
+                activePartIndex = 0;
+                extent = partList[ 0 ].extent;
 
-                for ( var i = 1; i <= wpon.Count - 1; i++ )
+                for ( var i = 1; i <= partList.Count - 1; i++ )
                 {
 
-                    if ( dpoJ.XMin > wpon[ i ].extent.XMin )
+                    if ( extent.XMin > partList[ i ].extent.XMin )
                     {
-                        dpoJ.XMin = wpon[ i ].extent.XMin;
+                        extent.XMin = partList[ i ].extent.XMin;
                     }
-                    if( dpoJ.XMax < wpon[ i ].extent.XMax )
+                    if( extent.XMax < partList[ i ].extent.XMax )
                     {
-                        dpoJ.XMax = wpon[ i ].extent.XMax;
+                        extent.XMax = partList[ i ].extent.XMax;
                     }
-                    if( dpoJ.YMin > wpon[ i ].extent.YMin )
+                    if( extent.YMin > partList[ i ].extent.YMin )
                     {
-                        dpoJ.YMin = wpon[ i ].extent.YMin;
+                        extent.YMin = partList[ i ].extent.YMin;
                     }
-                    if( dpoJ.YMax < wpon[ i ].extent.YMax )
+                    if( extent.YMax < partList[ i ].extent.YMax )
                     {
-                        dpoJ.YMax = wpon[ i ].extent.YMax;
+                        extent.YMax = partList[ i ].extent.YMax;
                     }
                 }
 
@@ -1379,11 +1379,11 @@ namespace Internal
         public void Cptl()
         {
             // Parts are removed from the list without being freed.
-            if ( wpon != null )
+            if ( partList != null )
             {
-                wpon.Clear();
+                partList.Clear();
             }
-            tpo6 = 0;
+            numParts = 0;
         }
 
         /// <summary>
@@ -1391,13 +1391,13 @@ namespace Internal
         /// </summary>
         public void yptk()
         {
-            var i = tpo6 - 1;
+            var i = numParts - 1;
             if ( i >= 0 )
             {
                 do
                 {
                     // Dropping the cached segment extents forces Wpts to rebuild them on next use.
-                    wpon[ i ].segmentExtents = null;
+                    partList[ i ].segmentExtents = null;
                     i--;
                 }
                 while ( i != -1 );
@@ -1421,9 +1421,9 @@ namespace Internal
 
             _shape.Reset();
 
-            for ( var j = 0; j <= tpo6 - 1; j++ )
+            for ( var j = 0; j <= numParts - 1; j++ )
             {
-                node = wpon[ j ];
+                node = partList[ j ];
                 _shape.AddPart() ;
 
                 if ( _shape.ShapeType == DRAROVEL_ShapeType.Polygon )
@@ -1459,27 +1459,27 @@ namespace Internal
         public void tpth()
         {
             // Resets per-vertex marks, codes and links left by crossing searches and
-            // classification, so the next combination starts clean. The loop also leaves ppod on
+            // classification, so the next combination starts clean. The loop also leaves activePart on
             // the last part.
-            if ( wpon != null )
+            if ( partList != null )
             {
-                for ( var i = 0; i <= tpo6 - 1; i++ )
+                for ( var i = 0; i <= numParts - 1; i++ )
                 {
-                    ppod = wpon[ i ];
-                    if (( ppod != null ) &&
-                        ( ppod.vertices != null ))
+                    activePart = partList[ i ];
+                    if (( activePart != null ) &&
+                        ( activePart.vertices != null ))
                     {
-                        for ( var j = 0; j <= ppod.vertices.Count - 1; j++ )
+                        for ( var j = 0; j <= activePart.vertices.Count - 1; j++ )
                         {
-                            ppod.vertices[ j ].isShared = false;
-                            ppod.vertices[ j ].prevSegmentClass = (Fpw) 0 ;
-                            ppod.vertices[ j ].nextSegmentClass = (Fpw) 0 ;
-                            ppod.vertices[ j ].nextShared = null;
-                            ppod.vertices[ j ].nodeList = null;
-                            ppod.vertices[ j ].outgoingNode = null;
-                            ppod.vertices[ j ].incomingNode = null;
-                            ppod.vertices[ j ].prevEdge = null;
-                            ppod.vertices[ j ].nextEdge = null;
+                            activePart.vertices[ j ].isShared = false;
+                            activePart.vertices[ j ].prevSegmentClass = (Fpw) 0 ;
+                            activePart.vertices[ j ].nextSegmentClass = (Fpw) 0 ;
+                            activePart.vertices[ j ].nextShared = null;
+                            activePart.vertices[ j ].nodeList = null;
+                            activePart.vertices[ j ].outgoingNode = null;
+                            activePart.vertices[ j ].incomingNode = null;
+                            activePart.vertices[ j ].prevEdge = null;
+                            activePart.vertices[ j ].nextEdge = null;
                         }
                     }
                 }
@@ -1491,12 +1491,12 @@ namespace Internal
             TopologyPart _part
         )
         {
-            // tpo6 must stay equal to wpon.Count. The first added part becomes the active part.
-            wpon.Add( _part );
-            tpo6 = tpo6 + 1;
-            if ( wpon.Count == 1 )
+            // numParts must stay equal to partList.Count. The first added part becomes the active part.
+            partList.Add( _part );
+            numParts = numParts + 1;
+            if ( partList.Count == 1 )
             {
-                ppod = _part;
+                activePart = _part;
             }
         }
 
@@ -1506,8 +1506,8 @@ namespace Internal
         )
         {
             // Removes the part from the list only. The part object itself is not freed here.
-            wpon.RemoveAt( _part );
-            tpo6 = tpo6 - 1;
+            partList.RemoveAt( _part );
+            numParts = numParts - 1;
         }
 
         /// <summary>
@@ -1542,10 +1542,10 @@ namespace Internal
             limits.XMax     = _dot.sourcePoint.X + _jle;
             limits.YMax    = _dot.sourcePoint.Y + _jle;
 
-            var partCount = wpon.Count;
+            var partCount = partList.Count;
             for ( var j = 0; j <= partCount - 1; j++ )
             {
-                part = wpon[ j ];
+                part = partList[ j ];
                 cur = part.vertices[ 0 ] ;
                 next = cur.nextVertex;
 
@@ -1690,10 +1690,10 @@ namespace Internal
 
             // The result holds the parts from both structures. The active part of _topology2 is
             // moved while its parts are read.
-            var count = tpo6;
+            var count = numParts;
             for ( var i = 0; i <= count - 1; i++ )
             {
-                result.Eptw( wpon[ i ] );
+                result.Eptw( partList[ i ] );
             }
 
             count = _topology2.Hpte();
@@ -1744,16 +1744,16 @@ namespace Internal
 
             result = false;
 
-            if ( ( _point.Y > dpoJ.YMax ) || ( _point.X > dpoJ.XMax ) ||
-                   ( _point.Y < dpoJ.YMin ) || ( _point.X < dpoJ.XMin )
+            if ( ( _point.Y > extent.YMax ) || ( _point.X > extent.XMax ) ||
+                   ( _point.Y < extent.YMin ) || ( _point.X < extent.XMin )
                )
             {
                 return result;
             }
 
-            // The raster pre-check runs only after a contour raster was prepared (kpo9 is
+            // The raster pre-check runs only after a contour raster was prepared (contourScale is
             // non-zero). Cells outside the 512×512 grid return false.
-            if ( kpo9 != 0 )
+            if ( contourScale != 0 )
             {
                 //if point is outside grid
                 dev = kpt3 ( _point ) ;
@@ -1767,7 +1767,7 @@ namespace Internal
                 // Only the low 24 bits of a cell are compared. 0x00FFFFFF returns false at once,
                 // 0x00D3D3D3 returns true at once, and any other value falls through to the exact
                 // test.
-                temp = epo4[ dev.Y*512+dev.X ] & 0x00FFFFFF ;
+                temp = contourPixels[ dev.Y*512+dev.X ] & 0x00FFFFFF ;
                 if  ( ( temp ) ==  0x00FFFFFF )
                 {
                   return result ;
@@ -1783,7 +1783,7 @@ namespace Internal
             if ( _target == -1 )
             {
                 j1 = 0;
-                j2 = tpo6 - 1;
+                j2 = numParts - 1;
             }
             else
             {
@@ -1796,16 +1796,16 @@ namespace Internal
             // its hole ends up false.
             for ( ; j1 <= j2; j1++ )
             {
-                if ( wpon[ j1 ].extent.XMin > _point.X + jpow ) continue;
+                if ( partList[ j1 ].extent.XMin > _point.X + boundaryTolerance ) continue;
 
-                if ( wpon[ j1 ].extent.XMax  < _point.X - jpow ) continue;
+                if ( partList[ j1 ].extent.XMax  < _point.X - boundaryTolerance ) continue;
 
-                if ( wpon[ j1 ].extent.YMin > _point.Y + jpow ) continue;
+                if ( partList[ j1 ].extent.YMin > _point.Y + boundaryTolerance ) continue;
 
-                sz2 = wpon[ j1 ].vertices.Count;
+                sz2 = partList[ j1 ].vertices.Count;
                 cont     = 0;
 
-                current    = wpon[ j1 ].vertices[ 0 ] ;
+                current    = partList[ j1 ].vertices[ 0 ] ;
                 nextPoint  = current.nextVertex;
 
                 for ( var j = 0; j <= sz2 - 1; j++ )
@@ -1888,14 +1888,14 @@ namespace Internal
 
             result = false;
 
-            if ( ( _point.Y > dpoJ.YMax ) || ( _point.X > dpoJ.XMax ) ||
-                   ( _point.Y < dpoJ.YMin ) || ( _point.X < dpoJ.XMin )
+            if ( ( _point.Y > extent.YMax ) || ( _point.X > extent.XMax ) ||
+                   ( _point.Y < extent.YMin ) || ( _point.X < extent.XMin )
                )
             {
                 return result;
             }
 
-            if ( kpo9 != 0 )
+            if ( contourScale != 0 )
             {
                 //if point is outside grid
                 dev = Tptm ( _point ) ;
@@ -1906,7 +1906,7 @@ namespace Internal
                      return result;
                 }
 
-                temp = epo4[ dev.Y*512+dev.X ] & 0x00FFFFFF;
+                temp = contourPixels[ dev.Y*512+dev.X ] & 0x00FFFFFF;
                 // On a prepared raster only cells with value 0x00696969 can hold boundary points.
                 // Any other cell returns false without the exact test.
                 if ( temp != 0x00696969 )  return result ;
@@ -1916,7 +1916,7 @@ namespace Internal
             {
                 // search all parts
                 k  = 0;
-                temp = tpo6 - 1;
+                temp = numParts - 1;
             }
             else
             {
@@ -1929,14 +1929,14 @@ namespace Internal
             for ( ; k <= temp2; k++ )
             {
               //point in extent
-              if ( wpon[ k ].extent.XMin > _point.X + jpow ) continue;
-              if ( wpon[ k ].extent.XMax < _point.X - jpow ) continue;
-              if ( wpon[ k ].extent.YMin > _point.Y + jpow ) continue;
-              if ( wpon[ k ].extent.YMax < _point.Y - jpow ) continue;
+              if ( partList[ k ].extent.XMin > _point.X + boundaryTolerance ) continue;
+              if ( partList[ k ].extent.XMax < _point.X - boundaryTolerance ) continue;
+              if ( partList[ k ].extent.YMin > _point.Y + boundaryTolerance ) continue;
+              if ( partList[ k ].extent.YMax < _point.Y - boundaryTolerance ) continue;
 
-              sz2 = wpon[ k ].vertices.Count;
+              sz2 = partList[ k ].vertices.Count;
 
-              current    = wpon[ k ].vertices[ 0 ] ;
+              current    = partList[ k ].vertices[ 0 ] ;
               nextPoint  = current.nextVertex;
 
               for ( j = 0; j <= sz2 - 1; j++ )
@@ -1960,8 +1960,8 @@ namespace Internal
                       _point
                   );
 
-                  // A point within jpow of any segment counts as on the boundary.
-                  if ( dist <= jpow )
+                  // A point within boundaryTolerance of any segment counts as on the boundary.
+                  if ( dist <= boundaryTolerance )
                   {
                       result = true;
                       return result;
@@ -1991,16 +1991,16 @@ namespace Internal
             DRAROVEL_Point blackPoint;
             bool direction;
 
-            hpoE = 0;
-            IpoY = 0;
-            upoI = 0;
-            BpoC = 0;
+            segmentCount = 0;
+            sharedCount = 0;
+            insideCount = 0;
+            outsideCount = 0;
 
-            RpoZ = false;
-            Hpok = false;
-            IpoG = false;
-            VpoW = false;
-            Npoy = false;
+            hasSharedOpposite = false;
+            hasSharedSame = false;
+            hasInside = false;
+            hasOutside = false;
+            hasShared = false;
 
             var partCount = Hpte();
             for ( var index = 0; index <= partCount - 1; index++ )
@@ -2062,7 +2062,7 @@ namespace Internal
                         }
 
                         // With no target nothing is classified, and segments that are still
-                        // unclassified are only counted in hpoE.
+                        // unclassified are only counted in segmentCount.
                         if ( _target == null )
                         {
                             direction = true;
@@ -2122,33 +2122,33 @@ namespace Internal
                     {
                         case 1 :
                         {
-                            IpoG = true;
-                            upoI++;
+                            hasInside = true;
+                            insideCount++;
                             break;
                         }
                         case 2 :
                         {
-                            VpoW = true;
-                            BpoC++ ;
+                            hasOutside = true;
+                            outsideCount++ ;
                             break;
                         }
                         case 4 :
                         {
-                            RpoZ = true;
-                            Npoy = true;
-                            IpoY++ ;
+                            hasSharedOpposite = true;
+                            hasShared = true;
+                            sharedCount++ ;
                             break;
                         }
                         case 3 :
                         {
-                            Hpok = true;
-                            Npoy = true;
-                            IpoY++ ;
+                            hasSharedSame = true;
+                            hasShared = true;
+                            sharedCount++ ;
                             break;
                         }
                     }
 
-                    hpoE++ ;
+                    segmentCount++ ;
                 }
             }
 
@@ -2157,19 +2157,19 @@ namespace Internal
         /// Fast compute Count
         public int vpt2()
         {
-            // Counts segments and caches the total in hpoE. A ring has as many segments as
-            // vertices, and a line has one fewer per part. PptD also sets hpoE, and the cached
+            // Counts segments and caches the total in segmentCount. A ring has as many segments as
+            // vertices, and a line has one fewer per part. PptD also sets segmentCount, and the cached
             // value wins while it is above zero.
             int i, temp0;
 
-            if ( hpoE > 0 )
+            if ( segmentCount > 0 )
             {
-                i = hpoE;
+                i = segmentCount;
                 return i;
             }
 
             i = 0;
-            if ( Upox == true )
+            if ( isPolygon == true )
             {
                 temp0 = 0;
             }
@@ -2178,12 +2178,12 @@ namespace Internal
                 temp0 = 1;
             }
 
-            for ( var next = 0; next <= tpo6 - 1; next++ )
+            for ( var next = 0; next <= numParts - 1; next++ )
             {
-                i = i + wpon[ next ].vertices.Count - temp0;
+                i = i + partList[ next ].vertices.Count - temp0;
             }
 
-            hpoE = i;
+            segmentCount = i;
             return i;
 
         }
@@ -2191,12 +2191,12 @@ namespace Internal
         #region Properties
         public bool rpt8()
         {
-            return upoL;
+            return isCached;
         }
 
         public void zptB( bool a )
         {
-            upoL = a;
+            isCached = a;
         }
 
 
@@ -2206,7 +2206,7 @@ namespace Internal
         /// <returns>number of parts</returns>
         public int Hpte()
         {
-            return tpo6;
+            return numParts;
         }
 
         /// <summary>
@@ -2228,7 +2228,7 @@ namespace Internal
         /// <returns>active part</returns>
         public TopologyPart Aptz()
         {
-            return ppod;
+            return activePart;
         }
 
         /// <summary>
@@ -2237,7 +2237,7 @@ namespace Internal
         /// <returns>active part index</returns>
         public int tpo5()
         {
-            return Opou;
+            return activePartIndex;
         }
 
         /// <summary>
@@ -2258,42 +2258,42 @@ namespace Internal
         /// <returns>extent</returns>
         public DRAROVEL_Extent Extent
         {
-            get{ return dpoJ; }
+            get{ return extent; }
         }
 
         public bool npoN()
         {
-            return Npoy ;
+            return hasShared ;
         }
 
         public bool ypoc()
         {
-            return IpoG ;
+            return hasInside ;
         }
 
         public bool kpoS()
         {
-            return VpoW;
+            return hasOutside;
         }
 
         public int gpoX()
         {
-            return hpoE;
+            return segmentCount;
         }
 
         public int FpoP()
         {
-            return IpoY;
+            return sharedCount;
         }
 
         public int kpoo()
         {
-            return upoI;
+            return insideCount;
         }
 
         public int SpoH()
         {
-            return BpoC;
+            return outsideCount;
         }
         #endregion
 
@@ -2348,10 +2348,10 @@ namespace Internal
             int cur;
             double area, originX, originY;
 
-            _d.kq.upol=true;
+            _d.kq.wasFixed=true;
 
             output   = new TopologyPart();
-            kupa = _d.kq.wpon[ _currentpart ];
+            kupa = _d.kq.partList[ _currentpart ];
 
             second   = kupa.vertices[ 0 ];
             cur = 0;
@@ -2427,7 +2427,7 @@ namespace Internal
 
             // For polygons, the start vertex now closes the cut-off loop, and its area is
             // subtracted from the parent so the parent's doubledArea stays equal to the sum of its parts.
-            if ( _d.kq.Upox )
+            if ( _d.kq.isPolygon )
             {
                 output.doubledArea = area;
 
@@ -2504,7 +2504,7 @@ namespace Internal
             DRAROVEL_Point crossPt = new DRAROVEL_Point();
             bool result = false;
 
-            kupa = _d.kq.wpon[ _currentpart ];
+            kupa = _d.kq.partList[ _currentpart ];
             // Rings with 3 or fewer vertices cannot cross themselves, so they are skipped.
             if ( kupa.vertices.Count <= 3 )
             {
@@ -2536,11 +2536,11 @@ namespace Internal
                 target = cur + 1 ;
                 do
                 {
-                    // segmentExtents holds per-segment extents, built lazily with jpoh padding. Anything
+                    // segmentExtents holds per-segment extents, built lazily with tolerance padding. Anything
                     // that reorders or rewrites vertices must set it to null so it is rebuilt.
                     if ( kupa.segmentExtents == null )
                     {
-                        kupa.BuildSegmentExtents( _d.kq.jpoh );
+                        kupa.BuildSegmentExtents( _d.kq.tolerance );
                     }
 
                     // Extent rejection: if both ends of current lie on one side of the target
@@ -2595,19 +2595,19 @@ namespace Internal
 
                             dist1 = GisRennorix.__Global.GisPoint2Point( crossPt, current.position );
                             dist2 = GisRennorix.__Global.GisPoint2Point( crossPt, current.nextVertex.position );
-                            // A crossing within jpoh of an end of current is snapped onto that
+                            // A crossing within tolerance of an end of current is snapped onto that
                             // vertex. This avoids inserting a new vertex that would create a
                             // segment shorter than the tolerance.
                             if ( dist1 <= dist2 )
                             {
-                                if ( dist1 < _d.kq.jpoh )
+                                if ( dist1 < _d.kq.tolerance )
                                 {
                                     crossPt = current.position;
                                 }
                             }
                             else
                             {
-                                if ( dist2 < _d.kq.jpoh )
+                                if ( dist2 < _d.kq.tolerance )
                                 {
                                     crossPt = current.nextVertex.position;
                                 }
@@ -2713,9 +2713,9 @@ namespace Internal
                         }
 
                         // This second test catches current's start vertex touching the other
-                        // segment within jpoh without a proper crossing. A partner vertex is
+                        // segment within tolerance without a proper crossing. A partner vertex is
                         // inserted on the other segment at that position.
-                        if ( GisRennorix.__Global.GisLine2Point( other.position, other.nextVertex.position, current.position ) <= _d.kq.jpoh )
+                        if ( GisRennorix.__Global.GisLine2Point( other.position, other.nextVertex.position, current.position ) <= _d.kq.tolerance )
                         {
                             result = true;
 
@@ -2780,26 +2780,26 @@ namespace Internal
             _d.vertex.position3D    = _d.curpoint3;
             _d.vertex.owner      = _d.kr;
 
-            if ( _d.kr.ppod.extent.XMin > _d.curpoint2.X )
+            if ( _d.kr.activePart.extent.XMin > _d.curpoint2.X )
             {
-                _d.kr.ppod.extent.XMin = _d.curpoint2.X;
+                _d.kr.activePart.extent.XMin = _d.curpoint2.X;
             }
             else
-                if ( _d.kr.ppod.extent.XMax < _d.curpoint2.X )
+                if ( _d.kr.activePart.extent.XMax < _d.curpoint2.X )
                 {
-                    _d.kr.ppod.extent.XMax = _d.curpoint2.X;
+                    _d.kr.activePart.extent.XMax = _d.curpoint2.X;
                 }
-            if ( _d.kr.ppod.extent.YMin > _d.curpoint2.Y )
+            if ( _d.kr.activePart.extent.YMin > _d.curpoint2.Y )
             {
-                _d.kr.ppod.extent.YMin = _d.curpoint2.Y;
+                _d.kr.activePart.extent.YMin = _d.curpoint2.Y;
             }
             else
-                if ( _d.kr.ppod.extent.YMax < _d.curpoint2.Y )
+                if ( _d.kr.activePart.extent.YMax < _d.curpoint2.Y )
                 {
-                    _d.kr.ppod.extent.YMax = _d.curpoint2.Y;
+                    _d.kr.activePart.extent.YMax = _d.curpoint2.Y;
                 }
 
-            _d.kr.ppod.vertices.Add( _d.vertex );
+            _d.kr.activePart.vertices.Add( _d.vertex );
 
             _d.lastpoint2 = _d.curpoint2;
 
@@ -2813,7 +2813,7 @@ namespace Internal
         /// </summary>
         internal static void vptU( ref TopologyShape.PolygonBuildState _d )
         {
-            _d.vertex = _d.kr.ppod.vertices[ _d.kr.ppod.vertices.Count - 1 ];
+            _d.vertex = _d.kr.activePart.vertices[ _d.kr.activePart.vertices.Count - 1 ];
             _d.firstvertex.prevVertex = _d.vertex;
             _d.vertex.nextVertex = _d.firstvertex;
 
@@ -2844,16 +2844,16 @@ namespace Internal
             // Rings whose doubled area is below LptX are freed and not added.
             if ( GisRtl.__Global.Abs(_d.area2) < _d._topology.LptX )
             {
-                freeObject( ref _d.kr.ppod );
+                freeObject( ref _d.kr.activePart );
                 return;
             }
 
-            _d.kr.ppod.doubledArea = _d.area2;
-            _d.kr.ppod.outerPart = null;
+            _d.kr.activePart.doubledArea = _d.area2;
+            _d.kr.activePart.outerPart = null;
 
-            _d.kr.wpon.Add( _d.kr.ppod );
-            _d.kr.ppod.sourceIndex = _d.kr.tpo6;
-            _d.kr.tpo6 = _d.kr.tpo6 + 1;
+            _d.kr.partList.Add( _d.kr.activePart );
+            _d.kr.activePart.sourceIndex = _d.kr.numParts;
+            _d.kr.numParts = _d.kr.numParts + 1;
         }
 
         /// <summary>
@@ -2870,7 +2870,7 @@ namespace Internal
 
             _d.curpoint2 = _d.ncurpoint2;
 
-            if ( _d.kt.ppod.vertices.Count > 1 )
+            if ( _d.kt.activePart.vertices.Count > 1 )
             {
                 _d.dist = GisRennorix.__Global.GisPoint2Point(
                     _d.curpoint2,
@@ -2897,24 +2897,24 @@ namespace Internal
             _d.vertex.position3D = _d.curpoint3;
             _d.vertex.owner = _d.kt;
 
-            if ( _d.kt.ppod.extent.XMin > _d.curpoint2.X )
+            if ( _d.kt.activePart.extent.XMin > _d.curpoint2.X )
             {
-                _d.kt.ppod.extent.XMin = _d.curpoint2.X;
+                _d.kt.activePart.extent.XMin = _d.curpoint2.X;
             }
-            else if ( _d.kt.ppod.extent.XMax < _d.curpoint2.X )
+            else if ( _d.kt.activePart.extent.XMax < _d.curpoint2.X )
             {
-                _d.kt.ppod.extent.XMax = _d.curpoint2.X;
+                _d.kt.activePart.extent.XMax = _d.curpoint2.X;
             }
-            if ( _d.kt.ppod.extent.YMin > _d.curpoint2.Y )
+            if ( _d.kt.activePart.extent.YMin > _d.curpoint2.Y )
             {
-                _d.kt.ppod.extent.YMin = _d.curpoint2.Y;
+                _d.kt.activePart.extent.YMin = _d.curpoint2.Y;
             }
-            else if ( _d.kt.ppod.extent.YMax < _d.curpoint2.Y )
+            else if ( _d.kt.activePart.extent.YMax < _d.curpoint2.Y )
             {
-                _d.kt.ppod.extent.YMax = _d.curpoint2.Y;
+                _d.kt.activePart.extent.YMax = _d.curpoint2.Y;
             }
 
-            _d.kt.ppod.vertices.Add( _d.vertex );
+            _d.kt.activePart.vertices.Add( _d.vertex );
 
             _d.blastpoint2 = _d.lastpoint2;
             _d.lastpoint2 = _d.curpoint2;
@@ -2928,16 +2928,16 @@ namespace Internal
         }
 
         /// <summary>
-        /// Maps a map point to a raster cell. Y is inverted because fpof is the top edge. Example:
-        /// fpof = (100,200), kpo9 = 2, vpoj = (0,0), point (110,195) gives cell (20,10).
+        /// Maps a map point to a raster cell. Y is inverted because rasterOrigin is the top edge. Example:
+        /// rasterOrigin = (100,200), contourScale = 2, contourOffset = (0,0), point (110,195) gives cell (20,10).
         /// </summary>
         internal System.Drawing.Point kpt3(
             DRAROVEL_Point _point
         )
         {
             var result = new System.Drawing.Point();
-            result.X = (int)( GisRtl.__Global.RoundS( ( _point.X - fpof.X ) * kpo9 ) + vpoj.X );
-            result.Y = (int)( GisRtl.__Global.RoundS( ( fpof.Y - _point.Y ) * kpo9 ) + vpoj.Y );
+            result.X = (int)( GisRtl.__Global.RoundS( ( _point.X - rasterOrigin.X ) * contourScale ) + contourOffset.X );
+            result.Y = (int)( GisRtl.__Global.RoundS( ( rasterOrigin.Y - _point.Y ) * contourScale ) + contourOffset.Y );
             return result;
         }
 
@@ -2946,8 +2946,8 @@ namespace Internal
         )
         {
             var result = new System.Drawing.Point();
-            result.X = (int)( GisRtl.__Global.RoundS( ( _point.X - fpof.X ) * kpo9 ) + vpoj.X );
-            result.Y = (int)( GisRtl.__Global.RoundS( ( fpof.Y - _point.Y ) * kpo9 ) + vpoj.Y );
+            result.X = (int)( GisRtl.__Global.RoundS( ( _point.X - rasterOrigin.X ) * contourScale ) + contourOffset.X );
+            result.Y = (int)( GisRtl.__Global.RoundS( ( rasterOrigin.Y - _point.Y ) * contourScale ) + contourOffset.Y );
             return result;
         }
         #endregion

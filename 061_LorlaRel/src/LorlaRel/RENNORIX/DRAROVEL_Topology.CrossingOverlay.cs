@@ -11,7 +11,7 @@ namespace LorlaRel.RENNORIX
         {
 
 
-            global::Internal.TopologyPart part = ( closure.kj.HpPK as global::Internal.TopologyShape).wpon[index] ;
+            global::Internal.TopologyPart part = ( closure.kj.HpPK as global::Internal.TopologyShape).partList[index] ;
             global::Internal.TopologyVertex vl  = part.vertices[0]                         ;
             global::Internal.TopologyVertex vl2 = part.vertices[part.vertices.Count-1]   ;
 
@@ -39,7 +39,7 @@ namespace LorlaRel.RENNORIX
                 last++;
                 do
                 {   
-                    vl = (closure.kj.HpPK as global::Internal.TopologyShape).wpon[i] ;
+                    vl = (closure.kj.HpPK as global::Internal.TopologyShape).partList[i] ;
                     v = vl.vertices[0] ;
                     if ( v.isShared )
                         closure.finded = true ;
@@ -262,7 +262,7 @@ namespace LorlaRel.RENNORIX
                 last++;
                 do
                 {
-                    closure.vlist1 = (closure.kk.HpPK as global::Internal.TopologyShape).wpon[i] ;
+                    closure.vlist1 = (closure.kk.HpPK as global::Internal.TopologyShape).partList[i] ;
 
                     int jLast = closure.vlist1.vertices.Count - 1 ;
                     j = 0; if (j<=jLast)
@@ -317,7 +317,7 @@ namespace LorlaRel.RENNORIX
             int last = (vertices as global::Internal.TopologyShape).Hpte()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
-                closure.vlist1 = (vertices as global::Internal.TopologyShape).wpon[i] ;
+                closure.vlist1 = (vertices as global::Internal.TopologyShape).partList[i] ;
 
                 closure.v1 = closure.vlist1.vertices[0] ;
                 if ( closure.v1.isShared )
@@ -377,7 +377,7 @@ namespace LorlaRel.RENNORIX
             int last = (closure.kk.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
-                closure.vlist1 = (closure.kk.HpPK as global::Internal.TopologyShape).wpon[i] ;
+                closure.vlist1 = (closure.kk.HpPK as global::Internal.TopologyShape).partList[i] ;
 
                 closure.v1 = closure.vlist1.vertices[0] ;
                 if ( closure.v1.isShared )
@@ -439,7 +439,7 @@ namespace LorlaRel.RENNORIX
             for ( i = 0 ; i <= last ; i++ )
             {
 
-                vl = (closure.kk.HpPK as global::Internal.TopologyShape).wpon[i] ;
+                vl = (closure.kk.HpPK as global::Internal.TopologyShape).partList[i] ;
                 v = vl.vertices[0] ;
                 // Only parts whose start is an open end are counted; free ends are open ends that
                 // carry no crossing.
@@ -461,7 +461,7 @@ namespace LorlaRel.RENNORIX
             for ( i = 0 ; i <= last ; i++ )
             {
 
-                vl = (closure.kk.ypPz as global::Internal.TopologyShape).wpon[i] ;
+                vl = (closure.kk.ypPz as global::Internal.TopologyShape).partList[i] ;
                 v = vl.vertices[0] ;
                 if ( !IsOpenEnd( /* arguments include in closure */ ref closure,
                                      v))
@@ -625,7 +625,7 @@ namespace LorlaRel.RENNORIX
                 last++;
                 do
                 {
-                    closure.vlist = (closure.kl.HpPK as global::Internal.TopologyShape).wpon[i] ;
+                    closure.vlist = (closure.kl.HpPK as global::Internal.TopologyShape).partList[i] ;
                     v1 = closure.vlist.vertices[0] ;
                     v2 = closure.vlist.vertices[closure.vlist.vertices.Count-1] ;
 
@@ -651,7 +651,7 @@ namespace LorlaRel.RENNORIX
                 do
                 {
 
-                    closure.vlist = (closure.kl.HpPK as global::Internal.TopologyShape).wpon[i] ;
+                    closure.vlist = (closure.kl.HpPK as global::Internal.TopologyShape).partList[i] ;
                     closure.v = closure.vlist.vertices[0] ;
                     // The point is on the boundary when it matches exactly one end of some part;
                     // matching both ends of a closed part does not count.
@@ -686,7 +686,7 @@ namespace LorlaRel.RENNORIX
                 do
                 {
 
-                    closure.vlist = (closure.kl.HpPK as global::Internal.TopologyShape).wpon[i] ;
+                    closure.vlist = (closure.kl.HpPK as global::Internal.TopologyShape).partList[i] ;
                     closure.v = closure.vlist.vertices[0] ;
                     // True only when the point lies within QptP of every end of every part; with
                     // no parts it is true.
@@ -961,7 +961,7 @@ namespace LorlaRel.RENNORIX
             {
                 (closure.km.ypPz as global::Internal.TopologyShape).Ipop( int_num ) ;
 
-                Vpr = (closure.km.ypPz as global::Internal.TopologyShape).wpon[int_num] ;
+                Vpr = (closure.km.ypPz as global::Internal.TopologyShape).partList[int_num] ;
                 while ( true )
                 {
                     // A part with at most one vertex left is degenerate; its last vertex is freed
@@ -1073,14 +1073,14 @@ namespace LorlaRel.RENNORIX
                 {
                     if ( !sprawdz[l] )
                     {
-                        if ( (closure.km.ypPz as global::Internal.TopologyShape).tpo6 == 1 )
+                        if ( (closure.km.ypPz as global::Internal.TopologyShape).numParts == 1 )
                         {
                             break_flag =  false ;
                             return break_flag ;
                         }
-                        (closure.km.ypPz as global::Internal.TopologyShape).wpon.RemoveAt( l ) ;
+                        (closure.km.ypPz as global::Internal.TopologyShape).partList.RemoveAt( l ) ;
 
-                        (closure.km.ypPz as global::Internal.TopologyShape).tpo6 -- ;
+                        (closure.km.ypPz as global::Internal.TopologyShape).numParts -- ;
                     }
                 }
             }

@@ -66,7 +66,7 @@ namespace LorlaRel.RENNORIX
 			for (i = 0; i <= nshp; i++) // for each shape of this layer
 			{
 				((global::Internal.TopologyShape)HpPK).Ipop(i);
-				itr = ((global::Internal.TopologyShape)HpPK).wpon[i];
+				itr = ((global::Internal.TopologyShape)HpPK).partList[i];
 
 				// Skip shapes whose extent, widened by FptR, lies wholly outside the other layer;
 				// the four tests are independent rejections on each side.
@@ -171,7 +171,7 @@ namespace LorlaRel.RENNORIX
 						{
 							itrin = i2;
 							((global::Internal.TopologyShape)ypPz).Ipop(i2);
-							otr = ((global::Internal.TopologyShape)ypPz).wpon[i2];
+							otr = ((global::Internal.TopologyShape)ypPz).partList[i2];
 
 							// fast checking if above not coincide
 							if (((global::Internal.TopologyShape)ypPz).Hpte() > 1)

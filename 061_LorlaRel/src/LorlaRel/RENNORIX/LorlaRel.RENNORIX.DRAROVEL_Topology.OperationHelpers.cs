@@ -476,7 +476,7 @@ namespace LorlaRel.RENNORIX
 			  global::Internal.TopologyVertex psym, sym;
 			  int li;
 			  {
-					int stop = (state.km.HpPK as global::Internal.TopologyShape).tpo6 - 1;
+					int stop = (state.km.HpPK as global::Internal.TopologyShape).numParts - 1;
 					li = 0;
 					if ((li <= stop)) {
 						 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( li );

@@ -618,19 +618,19 @@ namespace LorlaRel.RENNORIX
                                         }
 
                                         // Besides setting the state, the test records on subject
-                                        // whether any edge was found inside (IpoG) or outside
-                                        // (VpoW).
+                                        // whether any edge was found inside (hasInside) or outside
+                                        // (hasOutside).
                                         if ((clip as global::Internal.TopologyShape).vptj(
                                                 probe
                                             ))
                                         {
                                             state = (global::Internal.Fpw)1;
-                                            (subject as global::Internal.TopologyShape).IpoG = true;
+                                            (subject as global::Internal.TopologyShape).hasInside = true;
                                         }
                                         else
                                         {
                                             state = (global::Internal.Fpw)2;
-                                            (subject as global::Internal.TopologyShape).VpoW = true;
+                                            (subject as global::Internal.TopologyShape).hasOutside = true;
                                         }
                                     }
 
@@ -1055,26 +1055,26 @@ namespace LorlaRel.RENNORIX
                                 if ((result as global::Internal.TopologyShape).Hpte(
                                     ) == 0)
                                 {
-                                    (result as global::Internal.TopologyShape).dpoJ = contour.extent;
+                                    (result as global::Internal.TopologyShape).extent = contour.extent;
                                 }
                                 else
                                 {
                                     output = result as global::Internal.TopologyShape;
-                                    if (output.dpoJ.XMin > contour.extent.XMin)
+                                    if (output.extent.XMin > contour.extent.XMin)
                                     {
-                                        output.dpoJ.XMin = contour.extent.XMin;
+                                        output.extent.XMin = contour.extent.XMin;
                                     }
-                                    if (output.dpoJ.XMax < contour.extent.XMax)
+                                    if (output.extent.XMax < contour.extent.XMax)
                                     {
-                                        output.dpoJ.XMax = contour.extent.XMax;
+                                        output.extent.XMax = contour.extent.XMax;
                                     }
-                                    if (output.dpoJ.YMin > contour.extent.YMin)
+                                    if (output.extent.YMin > contour.extent.YMin)
                                     {
-                                        output.dpoJ.YMin = contour.extent.YMin;
+                                        output.extent.YMin = contour.extent.YMin;
                                     }
-                                    if (output.dpoJ.YMax < contour.extent.YMax)
+                                    if (output.extent.YMax < contour.extent.YMax)
                                     {
-                                        output.dpoJ.YMax = contour.extent.YMax;
+                                        output.extent.YMax = contour.extent.YMax;
                                     }
                                 }
 
@@ -1144,8 +1144,8 @@ namespace LorlaRel.RENNORIX
             XpRm(
             );
 
-            // tpo6 equal to 0 means no ring was kept, so the result is freed and null is returned.
-            if ((result as global::Internal.TopologyShape).tpo6 == 0)
+            // numParts equal to 0 means no ring was kept, so the result is freed and null is returned.
+            if ((result as global::Internal.TopologyShape).numParts == 0)
             {
                 temp = result;
                 LorlaRel.RTL.__Global.FreeObject(
@@ -1155,12 +1155,12 @@ namespace LorlaRel.RENNORIX
             }
             else
             {
-                (result as global::Internal.TopologyShape).Upox = true;
-                (result as global::Internal.TopologyShape).jpoh = (HpPK as global::Internal.TopologyShape
-                                            ).jpoh;
-                (result as global::Internal.TopologyShape).jpow = (HpPK as global::Internal.TopologyShape).
-                    jpow;
-                (result as global::Internal.TopologyShape).wpon.Sort(
+                (result as global::Internal.TopologyShape).isPolygon = true;
+                (result as global::Internal.TopologyShape).tolerance = (HpPK as global::Internal.TopologyShape
+                                            ).tolerance;
+                (result as global::Internal.TopologyShape).boundaryTolerance = (HpPK as global::Internal.TopologyShape).
+                    boundaryTolerance;
+                (result as global::Internal.TopologyShape).partList.Sort(
                     new System.Comparison<global::Internal.TopologyPart>(
                         __Global.Xd
                     )
@@ -1882,7 +1882,7 @@ namespace LorlaRel.RENNORIX
             );
             state.edges_list = (LorlaRel.RTL.TList<global::Internal.TopologyEdge>)temp;
 
-            if (output.tpo6 > 0)
+            if (output.numParts > 0)
             {
                 result = output;
             }

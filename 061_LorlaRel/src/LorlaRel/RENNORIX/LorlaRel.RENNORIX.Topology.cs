@@ -164,13 +164,13 @@ namespace LorlaRel.RENNORIX
 				qpRJ();
 				TpRY(ypPz as global::Internal.TopologyShape, HpPK as global::Internal.TopologyShape);
 				// TpRY runs in both directions only when ypPz is in polygon mode.
-				if ((ypPz as global::Internal.TopologyShape).Upox)
+				if ((ypPz as global::Internal.TopologyShape).isPolygon)
 				{
 					TpRY(HpPK as global::Internal.TopologyShape, ypPz as global::Internal.TopologyShape);
 				}
 				// Nothing to split, so the result is one copy of the input and every working
 				// structure is released.
-				if (!(ypPz as global::Internal.TopologyShape).Upox &&
+				if (!(ypPz as global::Internal.TopologyShape).isPolygon &&
 					(jptt == 0 || !(ypPz as global::Internal.TopologyShape).ypoc()))
 				{
 					context.resultList = new TObjectList<Object>(true);
@@ -187,7 +187,7 @@ namespace LorlaRel.RENNORIX
 				rezList = new TObjectList<Object>(true);
 				TObjectList<global::Internal.TopologyPart> noneList;
 				noneList = new TObjectList<global::Internal.TopologyPart>(false);
-				if ((ypPz as global::Internal.TopologyShape).Upox)
+				if ((ypPz as global::Internal.TopologyShape).isPolygon)
 				{
 					// check arc in polygon
 					NpPI(ref context);
@@ -232,18 +232,18 @@ namespace LorlaRel.RENNORIX
 							// preclean edges to split
 							global::Internal.TopologyShape polyParts;
 							polyParts = new global::Internal.TopologyShape();
-							polyParts.Upox = true;
-							polyParts.dpoJ = parts.extent;
+							polyParts.isPolygon = true;
+							polyParts.extent = parts.extent;
 							polyParts.Eptw(parts);
 							polyParts.iptI();
 							// After cleaning, every part beyond the first becomes its own result
 							// or pending piece, and part 0 goes on through the output checks
 							// below.
-							if (polyParts.tpo6 > 1)
+							if (polyParts.numParts > 1)
 							{
-								for (int r1 = polyParts.tpo6 - 1; r1 >= 1; r1--)
+								for (int r1 = polyParts.numParts - 1; r1 >= 1; r1--)
 								{
-									parts = polyParts.wpon[r1];
+									parts = polyParts.partList[r1];
 									// Pieces whose doubledArea magnitude is within WpPe are discarded as
 									// slivers. A negative doubledArea gives a result polygon; a positive
 									// one goes to noneList so it can be attached later.
@@ -253,7 +253,7 @@ namespace LorlaRel.RENNORIX
 										{
 											global::Internal.TopologyShape polyTmp;
 											polyTmp = new global::Internal.TopologyShape();
-											polyTmp.dpoJ = parts.extent;
+											polyTmp.extent = parts.extent;
 											polyTmp.Eptw(parts);
 											rezList.Add(polyTmp);
 										}
@@ -267,7 +267,7 @@ namespace LorlaRel.RENNORIX
 									}
 								}
 							}
-							parts = polyParts.wpon[0];
+							parts = polyParts.partList[0];
 							polyParts.Cptl();
 							polyParts.Free();
 						}
@@ -278,8 +278,8 @@ namespace LorlaRel.RENNORIX
 							{
 								global::Internal.TopologyShape tmpHdZ;
 								tmpHdZ = new global::Internal.TopologyShape();
-								tmpHdZ.Upox = true;
-								tmpHdZ.dpoJ = parts.extent;
+								tmpHdZ.isPolygon = true;
+								tmpHdZ.extent = parts.extent;
 								tmpHdZ.Eptw(parts);
 								rezList.Add(tmpHdZ);
 							}
@@ -524,15 +524,15 @@ namespace LorlaRel.RENNORIX
 				}
 				global::Internal.TopologyShape polyTree;
 				polyTree = HpPK as global::Internal.TopologyShape;
-				if (polyTree.tpo6 <= _part)
+				if (polyTree.numParts <= _part)
 				{
 					// should never happen, but...
 					return result;
 				}
-				for (int r1 = 0; r1 <= polyTree.tpo6 - 1; r1++)
+				for (int r1 = 0; r1 <= polyTree.numParts - 1; r1++)
 				{
 					global::Internal.TopologyPart onePart;
-					onePart = polyTree.wpon[r1];
+					onePart = polyTree.partList[r1];
 					if (onePart.sourceIndex == _part)
 					{
 						if (onePart.outerPart != null)
@@ -625,21 +625,21 @@ namespace LorlaRel.RENNORIX
 				// A repair is needed when a part is flagged by orientationChanged, or when the rebuilt point or
 				// part count differs from the input. Polygons count one extra point per part for
 				// the closing vertex.
-				if (!shp.upol)
+				if (!shp.wasFixed)
 				{
-					for (int r2 = 0; r2 <= shp.wpon.Count - 1; r2++)
+					for (int r2 = 0; r2 <= shp.partList.Count - 1; r2++)
 					{
-						if (shp.wpon[r2].orientationChanged)
+						if (shp.partList[r2].orientationChanged)
 						{
-							shp.upol = true;
+							shp.wasFixed = true;
 							break;
 						}
-						r3 = r3 + shp.wpon[r2].vertices.Count + ext;
+						r3 = r3 + shp.partList[r2].vertices.Count + ext;
 					}
 				}
-				if (!shp.upol && (r3 != _shp.GetNumPoints() || shp.tpo6 != _shp.GetNumParts()))
-					shp.upol = true;
-				_wasfixed = shp.upol;
+				if (!shp.wasFixed && (r3 != _shp.GetNumPoints() || shp.numParts != _shp.GetNumParts()))
+					shp.wasFixed = true;
+				_wasfixed = shp.wasFixed;
 				if (_returnnewobj)
 				{
 					if (_shp.ShapeType == DRAROVEL_ShapeType.Polygon)

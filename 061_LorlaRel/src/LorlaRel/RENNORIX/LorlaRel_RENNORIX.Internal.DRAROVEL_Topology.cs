@@ -406,7 +406,7 @@ namespace LorlaRel.RENNORIX {
 					if(code == 'F' || code == 'f') {
 						switch(cell) {
 							case 1:
-								if(chopA.ypoc() || chopB.ypoc() || chopB.Hpok) result = false;
+								if(chopA.ypoc() || chopB.ypoc() || chopB.hasSharedSame) result = false;
 								break;
 							case 2:
 								if(chopB.ypoc()) result = false;
@@ -415,7 +415,7 @@ namespace LorlaRel.RENNORIX {
 								if(chopA.ypoc()) result = false;
 								break;
 							case 3:
-								if(chopA.kpoS() || chopB.ypoc() || chopA.RpoZ) result = false;
+								if(chopA.kpoS() || chopB.ypoc() || chopA.hasSharedOpposite) result = false;
 								break;
 							case 6:
 								if(chopA.kpoS()) result = false;
@@ -426,7 +426,7 @@ namespace LorlaRel.RENNORIX {
 								if(jptt > 0 || chopA.npoN()) result = false;
 								break;
 							case 7:
-								if(chopB.kpoS() || chopA.ypoc() || chopB.RpoZ) result = false;
+								if(chopB.kpoS() || chopA.ypoc() || chopB.hasSharedOpposite) result = false;
 								break;
 							case 8:
 								if(chopB.kpoS()) result = false;
@@ -440,7 +440,7 @@ namespace LorlaRel.RENNORIX {
 					else if(code == 'T' || code == 't' || code == '2') {
 						switch(cell) {
 							case 1:
-								result = chopA.ypoc() || chopB.ypoc() || chopB.Hpok;
+								result = chopA.ypoc() || chopB.ypoc() || chopB.hasSharedSame;
 								break;
 							case 2:
 								// '2' shares this branch with 'T', but cells 2, 4, 5, 6 and 8 then
@@ -451,7 +451,7 @@ namespace LorlaRel.RENNORIX {
 								result = chopA.ypoc() && _de9im[idx] != '2';
 								break;
 							case 3:
-								result = chopA.kpoS() || chopB.ypoc() || chopA.RpoZ;
+								result = chopA.kpoS() || chopB.ypoc() || chopA.hasSharedOpposite;
 								break;
 							case 6:
 								result = chopA.kpoS() && _de9im[idx] != '2';
@@ -462,7 +462,7 @@ namespace LorlaRel.RENNORIX {
 							// Cell 9 has no case here, so 'T' or '2' there leaves the result
 							// unchanged.
 							case 7:
-								result = chopB.kpoS() || chopA.ypoc() || chopB.RpoZ;
+								result = chopB.kpoS() || chopA.ypoc() || chopB.hasSharedOpposite;
 								break;
 							case 8:
 								result = _de9im[idx] != '2' && chopB.kpoS();
@@ -553,7 +553,7 @@ namespace LorlaRel.RENNORIX {
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
-									global::Internal.TopologyPart track = chopA.wpon[edge];
+									global::Internal.TopologyPart track = chopA.partList[edge];
 									global::Internal.TopologyVertex vertex = track.vertices[0];
 									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Inside) {
 										result = false;
@@ -576,7 +576,7 @@ namespace LorlaRel.RENNORIX {
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
-									global::Internal.TopologyPart track = chopA.wpon[edge];
+									global::Internal.TopologyPart track = chopA.partList[edge];
 									global::Internal.TopologyVertex vertex = track.vertices[0];
 									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Outside) {
 										result = false;
@@ -622,7 +622,7 @@ namespace LorlaRel.RENNORIX {
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
-									global::Internal.TopologyPart track = chopA.wpon[edge];
+									global::Internal.TopologyPart track = chopA.partList[edge];
 									global::Internal.TopologyVertex vertex = track.vertices[0];
 									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Inside) {
 										result = true;
@@ -644,7 +644,7 @@ namespace LorlaRel.RENNORIX {
 								int lastEdge = chopA.Hpte() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
-									global::Internal.TopologyPart track = chopA.wpon[edge];
+									global::Internal.TopologyPart track = chopA.partList[edge];
 									global::Internal.TopologyVertex vertex = track.vertices[0];
 									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Outside) {
 										result = true;
