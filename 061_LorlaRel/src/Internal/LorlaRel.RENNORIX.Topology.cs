@@ -42,7 +42,7 @@ namespace Internal
         /// Remove empty parts and count all vertices.
         /// </summary>
         /// <returns>Number of vertices in all parts</returns>
-        internal int eptd()
+        internal int CountVertices()
         {
             // Walks backwards so that RemoveAt does not shift parts that have not been visited
             // yet.
@@ -70,7 +70,7 @@ namespace Internal
         /// Set current part
         /// </summary>
         /// <param name="_value">part number</param>
-        internal void Jpty( int _value )
+        internal void SelectActivePart( int _value )
         {
             // Indexes at or above the part count are ignored, leaving the active part unchanged.
             // Negative indexes are not checked.
@@ -82,7 +82,7 @@ namespace Internal
         }
 
         /// Make outer and inner separations
-        internal void TptG()
+        internal void GroupOuterAndInner()
         {
             // Reorders partList so each negative part is directly followed by the positive parts whose
             // outerPart is that part. Positive parts without such a parent are appended after them,
@@ -167,7 +167,7 @@ namespace Internal
         ///   Change shape orientation.
         /// </summary>
         /// <param name="_part">the polygon part</param>
-        internal void yptW( TopologyPart _part )
+        internal void ReversePart( TopologyPart _part )
         {
             // Reverses a ring in place. It swaps list positions from both ends and swaps each
             // vertex's prevVertex and nextVertex links, so walking forward follows the new order.
@@ -221,7 +221,7 @@ namespace Internal
         /// </summary>
         /// <param name="_layer">topology</param>
         /// <param name="_inner">inner flag</param>
-        internal void EptE( DRAROVEL_Topology _layer, bool _inner )
+        internal void ResolveOverlaps( DRAROVEL_Topology _layer, bool _inner )
         {
             // Resolves overlaps between parts. Each overlapping pair is replaced by pieces from
             // intersection and difference, then every ring is oriented by its nesting depth. The
@@ -289,7 +289,7 @@ namespace Internal
                 // wasFixed records that the structure now differs from the source shape.
                 if ( activePart.doubledArea > 0 )
                 {
-                    yptW(activePart);
+                    ReversePart(activePart);
                     processed = true;
                     wasFixed = true;
                 }
@@ -313,7 +313,7 @@ namespace Internal
                     {
                         for ( current = 1; current <= partList.Count - 1; current++ )
                         {
-                            yptW(partList[current]);
+                            ReversePart(partList[current]);
                         }
                     }
 
@@ -374,27 +374,27 @@ namespace Internal
                         // difference see rings with the same orientation.
                         if ( second2.doubledArea > 0 )
                         {
-                            yptW( second2 );
+                            ReversePart( second2 );
                         }
 
-                        w.Eptw( second2 );
+                        w.AddPart( second2 );
                         second2.SetOwner( w );
                         w.extent = second2.extent;
 
                         if ( b.doubledArea > 0 )
                         {
-                            yptW( b );
+                            ReversePart( b );
                         }
 
-                        f.Eptw( b );
+                        f.AddPart( b );
                         b.SetOwner( f );
                         f.extent = b.extent;
 
                         g = layer.wpRf( w, f, DRAROVEL_TopologyCombineType.Intersection) as TopologyShape;
 
 
-                        w.tpth();
-                        f.tpth();
+                        w.ClearProcessingData();
+                        f.ClearProcessingData();
 
                         if ( g == null )
                         {
@@ -412,10 +412,10 @@ namespace Internal
                                 second2.outerPart.SetOwner( this );
                             }
 
-                            w.qptn( 0 );
+                            w.DeletePart( 0 );
                             freeObject( ref w );
 
-                            f.qptn( 0 );
+                            f.DeletePart( 0 );
                             freeObject( ref f );
 
                             continue;
@@ -477,7 +477,7 @@ namespace Internal
                         h = layer.wpRf( f, g, DRAROVEL_TopologyCombineType.Difference ) as TopologyShape;
                         if ( h == null )
                         {
-                            f.tpth();
+                            f.ClearProcessingData();
                             b.SetOwner( this );
 
                             freeObject( ref g );
@@ -493,11 +493,11 @@ namespace Internal
 
                         // Processing marks left on g by the first difference are cleared before g
                         // is used again, and cleared again afterwards.
-                        g.tpth();
+                        g.ClearProcessingData();
                         E3 = layer.wpRf( w, g,
                                     DRAROVEL_TopologyCombineType.Difference
                                  ) as TopologyShape;
-                        g.tpth();
+                        g.ClearProcessingData();
 
                         freeObject( ref b );
                         freeObject( ref second2 );
@@ -540,7 +540,7 @@ namespace Internal
                         for ( i = 0; i <= g.partList.Count - 1; i++ )
                         {
                             g.partList[ i ].SetOwner( this );
-                            yptW( g.partList[ i ] );
+                            ReversePart( g.partList[ i ] );
                             partList.Add( g.partList[ i ] );
                             g.partList[ i ].outerPart = second2;
                         }
@@ -569,20 +569,20 @@ namespace Internal
 
             freeObject( ref layer );
 
-            // Final orientation from nesting depth: a part at odd depth, as counted by DptF, ends
+            // Final orientation from nesting depth: a part at odd depth, as counted by IsOuterPart, ends
             // positive, and a part at even depth ends negative.
             for ( var k = 0; k <= partList.Count - 1; k++ )
             {
                 if ( partList[ k ].doubledArea < 0 )
                 {
-                    if ( DptF( partList[ k ] ) )
+                    if ( IsOuterPart( partList[ k ] ) )
                     {
-                        yptW( partList[ k ] );
+                        ReversePart( partList[ k ] );
                     }
                 }
-                else if ( !DptF( partList[ k ] ) )
+                else if ( !IsOuterPart( partList[ k ] ) )
                 {
-                    yptW( partList[ k ] );
+                    ReversePart( partList[ k ] );
                 }
             }
 
@@ -615,7 +615,7 @@ namespace Internal
         /// <param name="_pt2">first vertex of the second segment</param>
         /// <param name="_pt">result point</param>
         /// <returns>True or False</returns>
-        internal bool vptY( TopologyVertex _pt1, TopologyVertex _pt2, ref DRAROVEL_Point _pt)
+        internal bool IntersectSegments( TopologyVertex _pt1, TopologyVertex _pt2, ref DRAROVEL_Point _pt)
         {
             bool result = false;
 
@@ -764,7 +764,7 @@ namespace Internal
         /// Split self-intersecting parts into separate parts.
         /// </summary>
         /// <returns>True if any part was split</returns>
-        internal bool iptI()
+        internal bool SplitSelfIntersections()
         {
 
             PartSplitState kq;
@@ -784,9 +784,9 @@ namespace Internal
             {
                 if ( partList[ currentpart ].vertices.Count > 3 )
                 {
-                    while ( Wpts( ref kq, currentpart ) )
+                    while ( MarkSelfIntersection( ref kq, currentpart ) )
                     {
-                        kupa = Aptv( ref kq, currentpart);
+                        kupa = CutOffLoop( ref kq, currentpart);
                         if ( isPolygon )
                         {
                             // For polygons the shortened ring is cleaned with tolerance and its area
@@ -828,7 +828,7 @@ namespace Internal
 
                         result = true;
                         // After a removal currentpart may equal the part count, so the inner loop
-                        // must stop before Wpts indexes past the end.
+                        // must stop before MarkSelfIntersection indexes past the end.
                         if ( currentpart >= numParts )
                             break;
                     }
@@ -920,11 +920,11 @@ namespace Internal
         {
             if ( !_layer )
             {
-                nptC(_shape, _topology, _inner, _calculateCnt);
+                BuildFromPolygon(_shape, _topology, _inner, _calculateCnt);
             }
             else
             {
-                sptf(_shape, _topology, _inner, _calculateCnt);
+                BuildFromLine(_shape, _topology, _inner, _calculateCnt);
             }
         }
         #endregion
@@ -936,7 +936,7 @@ namespace Internal
         /// <param name="_topology">parent topology</param>
         /// <param name="_inner">prepare contour raster</param>
         /// <param name="_calculateCnt">fix the shape</param>
-        public void nptC(
+        public void BuildFromPolygon(
            DRAROVEL_Shape   _shape,
            DRAROVEL_Topology _topology,
            Boolean     _inner,
@@ -953,7 +953,7 @@ namespace Internal
             esq._topology = _topology;
 
             // Extents are read from unprojected or projected coordinates depending on the lock
-            // level. rasterOrigin is the top-left corner that the contour raster mapping in kpt3 and Tptm
+            // level. rasterOrigin is the top-left corner that the contour raster mapping in ToRasterCell and ToRasterCellOnBoundary
             // measures from.
             if ( GisRennorix.__Global.GisLockGreaterThanEqual( _shape.LockLevel, DRAROVEL_Lock.Projection ) )
             {
@@ -1038,7 +1038,7 @@ namespace Internal
                             continue;
                         }
 
-                        Fptg( ref esq );
+                        AddPolygonVertex( ref esq );
                         k = k + 1;
                     }
                     while ( k != o41 + 1 );
@@ -1066,7 +1066,7 @@ namespace Internal
 
                 if ( activePart.vertices.Count >= 3 )
                 {
-                    vptU( ref esq );
+                    ClosePolygonRing( ref esq );
                     continue;
                 }
 
@@ -1079,7 +1079,7 @@ namespace Internal
                     esq.curpoint2.X = esq.curpoint3.X;
                     esq.curpoint2.Y = esq.curpoint3.Y;
 
-                    Fptg( ref esq );
+                    AddPolygonVertex( ref esq );
 
                     if ( activePart.vertices.Count == 2 )
                     {
@@ -1087,10 +1087,10 @@ namespace Internal
                                         esq._topology.Tolerance;
                         esq.curpoint2.Y = esq.curpoint3.Y;
 
-                        Fptg( ref esq );
+                        AddPolygonVertex( ref esq );
                     }
 
-                    vptU( ref esq );
+                    ClosePolygonRing( ref esq );
 
                     wasFixed=true;
                     continue;
@@ -1128,9 +1128,9 @@ namespace Internal
                 {
                      if ( _calculateCnt || esq._topology.ForceShapeFixing )
                      {
-                         iptI();
+                         SplitSelfIntersections();
                      }
-                     EptE( esq._topology, _calculateCnt );
+                     ResolveOverlaps( esq._topology, _calculateCnt );
                     if ( _calculateCnt )
                     {
                       _shape.IsFixed = true;
@@ -1138,7 +1138,7 @@ namespace Internal
                 }
                 else if ( ( activePart.doubledArea > 0 ) && ( partList.Count == 1 ) )
                 {
-                    yptW( activePart );
+                    ReversePart( activePart );
                 }
 
                 // For a changed structure the contour raster is built from a rebuilt polygon, so
@@ -1155,7 +1155,7 @@ namespace Internal
                                                              _shape.Dimension
                                   );
 
-                        hptZ( ref shape );
+                        ToShape( ref shape );
 
                         shape.PrepareContourInternal(512, true, ref contourPixels, ref contourScale, ref contourOffset);
 
@@ -1174,11 +1174,11 @@ namespace Internal
                 if ( esq._topology.ForceShapeFixing || _calculateCnt || esq._topology.OptJ )
                 {
                     partList.Sort( new Comparison<TopologyPart>( GisRennorix.__Global.zy ) );
-                    // Parent grouping is done only when no part was dropped or added, since TptG
+                    // Parent grouping is done only when no part was dropped or added, since GroupOuterAndInner
                     // depends on the part list matching the source parts one to one.
                     if ( parts == numParts )
                     {
-                        TptG();
+                        GroupOuterAndInner();
                     }
                 }
             }
@@ -1191,7 +1191,7 @@ namespace Internal
         /// <param name="_topology">parent topology</param>
         /// <param name="_inner">prepare contour raster</param>
         /// <param name="_calculateCnt">fix the shape</param>
-        public void sptf(
+        public void BuildFromLine(
             DRAROVEL_Shape _shape,
             DRAROVEL_Topology _topology,
             bool _inner,
@@ -1283,7 +1283,7 @@ namespace Internal
                     {
                         eskt.ncurpoint3 = _shape.GetPoint3D(i, k);
 
-                        upt0( ref eskt );
+                        AddLineVertex( ref eskt );
                         k = k + 1;
                     }
                     while ( k != o41 + 1 );
@@ -1305,7 +1305,7 @@ namespace Internal
                         eskt.ncurpoint3.X + _topology.Tolerance;
                     eskt.ncurpoint3.Y =
                         eskt.ncurpoint3.Y + _topology.Tolerance;
-                    upt0(ref eskt);
+                    AddLineVertex(ref eskt);
 
                     eskt.vertex.nextVertex = eskt.vertex;
 
@@ -1348,7 +1348,7 @@ namespace Internal
 
                 if ( _calculateCnt )
                 {
-                    iptI();
+                    SplitSelfIntersections();
                     _shape.IsFixed = true;
                 }
             }
@@ -1358,17 +1358,17 @@ namespace Internal
         /// Make fix and make clockwise
         /// </summary>
         /// <param name="_topology">parent topology</param>
-        public void vptx(
+        public void FixAndOrient(
             DRAROVEL_Topology _topology
         )
         {
-            // ForceShapeFixing is forced on so EptE does the full overlap work, then restored to
+            // ForceShapeFixing is forced on so ResolveOverlaps does the full overlap work, then restored to
             // the caller's value.
             bool leaveTolerance = _topology.ForceShapeFixing;
             _topology.ForceShapeFixing = true;
 
-            EptE(_topology, false);
-            TptG();
+            ResolveOverlaps(_topology, false);
+            GroupOuterAndInner();
 
             _topology.ForceShapeFixing = leaveTolerance ;
         }
@@ -1376,7 +1376,7 @@ namespace Internal
         /// <summary>
         /// Clear all contours
         /// </summary>
-        public void Cptl()
+        public void ClearParts()
         {
             // Parts are removed from the list without being freed.
             if ( partList != null )
@@ -1389,14 +1389,14 @@ namespace Internal
         /// <summary>
         /// Clear internal raster
         /// </summary>
-        public void yptk()
+        public void ClearRaster()
         {
             var i = numParts - 1;
             if ( i >= 0 )
             {
                 do
                 {
-                    // Dropping the cached segment extents forces Wpts to rebuild them on next use.
+                    // Dropping the cached segment extents forces MarkSelfIntersection to rebuild them on next use.
                     partList[ i ].segmentExtents = null;
                     i--;
                 }
@@ -1408,7 +1408,7 @@ namespace Internal
         /// Convert topology node object to shape
         /// </summary>
         /// <param name="_shape">target shape</param>
-        public void hptZ(
+        public void ToShape(
             ref DRAROVEL_Shape _shape
         )
         {
@@ -1416,7 +1416,7 @@ namespace Internal
             int k;
             TopologyPart node;
 
-            // Reading Count also drops parts without a vertex list, as eptd does.
+            // Reading Count also drops parts without a vertex list, as CountVertices does.
             if ( ( _shape == null ) || ( this.Count == 0 ) )  return ;
 
             _shape.Reset();
@@ -1456,7 +1456,7 @@ namespace Internal
         /// <summary>
         /// Clear all contour processing data
         /// </summary>
-        public void tpth()
+        public void ClearProcessingData()
         {
             // Resets per-vertex marks, codes and links left by crossing searches and
             // classification, so the next combination starts clean. The loop also leaves activePart on
@@ -1487,7 +1487,7 @@ namespace Internal
         }
 
         /// Add part to the structure
-        public void Eptw(
+        public void AddPart(
             TopologyPart _part
         )
         {
@@ -1501,7 +1501,7 @@ namespace Internal
         }
 
         /// Delete a part
-        public void qptn(
+        public void DeletePart(
             int _part
         )
         {
@@ -1516,7 +1516,7 @@ namespace Internal
         /// <param name="_dot">vertex</param>
         /// <param name="_jle">snapping distance</param>
         /// <returns>True if a segment was found within the distance</returns>
-        public bool Spt4(
+        public bool SnapToSegment(
             TopologyVertex _dot,
             double _jle
         )
@@ -1682,7 +1682,7 @@ namespace Internal
         /// <summary>
         /// Create a new object holding the parts of this and another object.
         /// </summary>
-        public TopologyShape gpt9(
+        public TopologyShape CombineWith(
             TopologyShape _topology2
         )
         {
@@ -1693,14 +1693,14 @@ namespace Internal
             var count = numParts;
             for ( var i = 0; i <= count - 1; i++ )
             {
-                result.Eptw( partList[ i ] );
+                result.AddPart( partList[ i ] );
             }
 
-            count = _topology2.Hpte();
+            count = _topology2.GetPartCount();
             for ( var i = 0; i <= count - 1; i++ )
             {
-                _topology2.Ipop( i );
-                result.Eptw( ( _topology2.Aptz() ) );
+                _topology2.SetActivePart( i );
+                result.AddPart( ( _topology2.GetActivePart() ) );
             }
 
             return result;
@@ -1711,13 +1711,13 @@ namespace Internal
         /// </summary>
         /// <param name="_point">point</param>
         /// <returns>True if point is inside</returns>
-        public bool vptj(
+        public bool IsInside(
             DRAROVEL_Point _point
         )
         {
             bool result;
 
-            result = KptM( _point, -1 ) ;
+            result = IsInsidePart( _point, -1 ) ;
 
             return result;
         }
@@ -1728,7 +1728,7 @@ namespace Internal
         /// <param name="_point">point</param>
         /// <param name="_target">part number or -1 for all parts</param>
         /// <returns>true if inside</returns>
-        public bool KptM(
+        public bool IsInsidePart(
             DRAROVEL_Point _point,
             int _target
         )
@@ -1756,7 +1756,7 @@ namespace Internal
             if ( contourScale != 0 )
             {
                 //if point is outside grid
-                dev = kpt3 ( _point ) ;
+                dev = ToRasterCell ( _point ) ;
                 if ( ( dev.Y >= 512 ) || ( dev.X >= 512 ) ||
                      ( dev.Y < 0 ) || ( dev.X < 0 )
                    )
@@ -1857,13 +1857,13 @@ namespace Internal
         /// </summary>
         /// <param name="_point">point</param>
         /// <returns>True if point is on the boundary</returns>
-        public bool Fpta(
+        public bool IsOnBoundary(
             DRAROVEL_Point _point
         )
         {
             bool result;
 
-            result = Jpt7( _point, -1 ) ;
+            result = IsOnBoundaryOfPart( _point, -1 ) ;
 
             return result;
         }
@@ -1874,7 +1874,7 @@ namespace Internal
         /// <param name="_point">point</param>
         /// <param name="_target">part number or -1 for all parts</param>
         /// <returns>true if on the boundary</returns>
-        public bool Jpt7(
+        public bool IsOnBoundaryOfPart(
             DRAROVEL_Point _point,
             int _target
         )
@@ -1898,7 +1898,7 @@ namespace Internal
             if ( contourScale != 0 )
             {
                 //if point is outside grid
-                dev = Tptm ( _point ) ;
+                dev = ToRasterCellOnBoundary ( _point ) ;
                 if ( ( dev.Y >= 512 ) || ( dev.X >= 512 ) ||
                      ( dev.Y < 0 ) || ( dev.X < 0 )
                    )
@@ -1976,7 +1976,7 @@ namespace Internal
         /// Classify all segments against another structure and count them.
         /// </summary>
         /// <param name="_target">other structure or null</param>
-        public void PptD(
+        public void ClassifySegments(
             Object _target
         )
         {
@@ -2002,15 +2002,15 @@ namespace Internal
             hasOutside = false;
             hasShared = false;
 
-            var partCount = Hpte();
+            var partCount = GetPartCount();
             for ( var index = 0; index <= partCount - 1; index++ )
             {
-                Ipop( index );
+                SetActivePart( index );
 
-                dt = Aptz().vertices[ 0 ];
+                dt = GetActivePart().vertices[ 0 ];
                 et = dt.nextVertex;
 
-                var pointCount = Aptz().vertices.Count;
+                var pointCount = GetActivePart().vertices.Count;
                 for ( var next = 0; next <= pointCount - 1; next++ )
                 {
                     if ( next > 0 )
@@ -2102,7 +2102,7 @@ namespace Internal
                                     blackPoint.Y = ( dt.position.Y + et.position.Y ) / 2d ;
                                 }
 
-                                if ( ( _target as TopologyShape ).vptj ( blackPoint ) )
+                                if ( ( _target as TopologyShape ).IsInside ( blackPoint ) )
                                 {
                                     r = (Fpw) 1 ;
                                 }
@@ -2155,10 +2155,10 @@ namespace Internal
         }
 
         /// Fast compute Count
-        public int vpt2()
+        public int CountSegments()
         {
             // Counts segments and caches the total in segmentCount. A ring has as many segments as
-            // vertices, and a line has one fewer per part. PptD also sets segmentCount, and the cached
+            // vertices, and a line has one fewer per part. ClassifySegments also sets segmentCount, and the cached
             // value wins while it is above zero.
             int i, temp0;
 
@@ -2189,12 +2189,12 @@ namespace Internal
         }
 
         #region Properties
-        public bool rpt8()
+        public bool IsCached()
         {
             return isCached;
         }
 
-        public void zptB( bool a )
+        public void SetCached( bool a )
         {
             isCached = a;
         }
@@ -2204,7 +2204,7 @@ namespace Internal
         /// Get number of parts
         /// </summary>
         /// <returns>number of parts</returns>
-        public int Hpte()
+        public int GetPartCount()
         {
             return numParts;
         }
@@ -2218,7 +2218,7 @@ namespace Internal
             get
             {
                 var esq = this;
-                return esq.eptd();
+                return esq.CountVertices();
             }
         }
 
@@ -2226,7 +2226,7 @@ namespace Internal
         /// Get active part
         /// </summary>
         /// <returns>active part</returns>
-        public TopologyPart Aptz()
+        public TopologyPart GetActivePart()
         {
             return activePart;
         }
@@ -2235,7 +2235,7 @@ namespace Internal
         /// Get active part index
         /// </summary>
         /// <returns>active part index</returns>
-        public int tpo5()
+        public int GetActivePartIndex()
         {
             return activePartIndex;
         }
@@ -2244,12 +2244,12 @@ namespace Internal
         /// Set active part
         /// </summary>
         /// <param name="_value">part as index</param>
-        public void Ipop(
+        public void SetActivePart(
             int _value
         )
         {
             var esq = this ;
-            esq.Jpty( _value );
+            esq.SelectActivePart( _value );
         }
 
         /// <summary>
@@ -2261,37 +2261,37 @@ namespace Internal
             get{ return extent; }
         }
 
-        public bool npoN()
+        public bool HasShared()
         {
             return hasShared ;
         }
 
-        public bool ypoc()
+        public bool HasInside()
         {
             return hasInside ;
         }
 
-        public bool kpoS()
+        public bool HasOutside()
         {
             return hasOutside;
         }
 
-        public int gpoX()
+        public int GetSegmentCount()
         {
             return segmentCount;
         }
 
-        public int FpoP()
+        public int GetSharedCount()
         {
             return sharedCount;
         }
 
-        public int kpoo()
+        public int GetInsideCount()
         {
             return insideCount;
         }
 
-        public int SpoH()
+        public int GetOutsideCount()
         {
             return outsideCount;
         }
@@ -2318,7 +2318,7 @@ namespace Internal
         /// <returns>
         /// true if it is an outer part.
         /// </returns>
-        internal static bool DptF( TopologyPart _part )
+        internal static bool IsOuterPart( TopologyPart _part )
         {
             TopologyPart node;
             bool result;
@@ -2338,10 +2338,10 @@ namespace Internal
         /// <summary>
         /// Cut off the loop marked by a self-intersection into a new part.
         /// </summary>
-        internal static TopologyPart Aptv( ref TopologyShape.PartSplitState _d, int _currentpart )
+        internal static TopologyPart CutOffLoop( ref TopologyShape.PartSplitState _d, int _currentpart )
         {
             // Cuts the loop between a marked vertex and its nextShared partner out of the part and into
-            // a new part. The relinking and the area split below depend on Wpts having just marked
+            // a new part. The relinking and the area split below depend on MarkSelfIntersection having just marked
             // exactly one pair.
             TopologyVertex  second, node, startNode, prev, temp;
             TopologyPart kupa, output;
@@ -2404,7 +2404,7 @@ namespace Internal
 
                 // Shoelace sum relative to the loop's first vertex, which keeps the products
                 // small. It is the doubled signed area of the cut-off loop, matching the
-                // convention used in vptU.
+                // convention used in ClosePolygonRing.
                 area = area +
                    ( node.prevVertex.position.X - originX ) * ( node.position.Y - originY ) -
                    ( node.prevVertex.position.Y - originY ) * ( node.position.X - originX ) ;
@@ -2414,7 +2414,7 @@ namespace Internal
             startNode.nextShared = null;
             startNode.isShared = false;
 
-            // Both ends of the cut are unmarked, so the next Wpts pass does not find this crossing
+            // Both ends of the cut are unmarked, so the next MarkSelfIntersection pass does not find this crossing
             // again.
             node.nextShared = null;
             node.isShared = false;
@@ -2492,7 +2492,7 @@ namespace Internal
         /// <summary>
         /// Find a self-intersection of a part and mark it with linked vertices.
         /// </summary>
-        internal static bool Wpts( ref TopologyShape.PartSplitState _d, int _currentpart )
+        internal static bool MarkSelfIntersection( ref TopologyShape.PartSplitState _d, int _currentpart )
         {
             // Scans segment pairs of one part for the first self-crossing. Both crossing positions
             // are marked with isShared and linked through nextShared, and the method returns at once, so the
@@ -2588,7 +2588,7 @@ namespace Internal
                        )
                     {
                         if (
-                            _d.kq.vptY( current, other, ref crossPt )
+                            _d.kq.IntersectSegments( current, other, ref crossPt )
                         )
                         {
                             result = true;
@@ -2704,7 +2704,7 @@ namespace Internal
                                 }
                             }
 
-                            // The two marked vertices are linked to each other. Aptv later walks
+                            // The two marked vertices are linked to each other. CutOffLoop later walks
                             // from one to the other to cut out the loop between them.
                             first.nextShared = second;
                             second.nextShared = first;
@@ -2768,11 +2768,11 @@ namespace Internal
             return result;
         }
 
-        internal static void Fptg( ref TopologyShape.PolygonBuildState _d )
+        internal static void AddPolygonVertex( ref TopologyShape.PolygonBuildState _d )
         {
 
             // Appends a polygon vertex, links it after the previous one and grows the part's
-            // extent. The ring is closed later by vptU.
+            // extent. The ring is closed later by ClosePolygonRing.
             _d.vertex               = new TopologyVertex();
             _d.vertex.sourcePoint       = _d.curpoint2;
             _d.vertex.sourcePoint3D    = _d.curpoint3;
@@ -2809,9 +2809,9 @@ namespace Internal
         }
 
         /// <summary>
-        /// Closes the ring built by Fptg and stores it as a part, unless its area is below LptX.
+        /// Closes the ring built by AddPolygonVertex and stores it as a part, unless its area is below LptX.
         /// </summary>
-        internal static void vptU( ref TopologyShape.PolygonBuildState _d )
+        internal static void ClosePolygonRing( ref TopologyShape.PolygonBuildState _d )
         {
             _d.vertex = _d.kr.activePart.vertices[ _d.kr.activePart.vertices.Count - 1 ];
             _d.firstvertex.prevVertex = _d.vertex;
@@ -2861,7 +2861,7 @@ namespace Internal
         /// once two vertices exist, to the one before it. Skipping near-returns to the previous
         /// point prevents back-and-forth spikes.
         /// </summary>
-        internal static void upt0( ref TopologyShape.LineBuildState _d )
+        internal static void AddLineVertex( ref TopologyShape.LineBuildState _d )
         {
             _d.curpoint3 = _d.ncurpoint3;
 
@@ -2931,7 +2931,7 @@ namespace Internal
         /// Maps a map point to a raster cell. Y is inverted because rasterOrigin is the top edge. Example:
         /// rasterOrigin = (100,200), contourScale = 2, contourOffset = (0,0), point (110,195) gives cell (20,10).
         /// </summary>
-        internal System.Drawing.Point kpt3(
+        internal System.Drawing.Point ToRasterCell(
             DRAROVEL_Point _point
         )
         {
@@ -2941,7 +2941,7 @@ namespace Internal
             return result;
         }
 
-        internal System.Drawing.Point Tptm(
+        internal System.Drawing.Point ToRasterCellOnBoundary(
             DRAROVEL_Point _point
         )
         {

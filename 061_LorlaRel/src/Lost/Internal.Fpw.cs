@@ -2,7 +2,7 @@ namespace Internal
 {
   /// <summary>
   /// Classification of a topology segment (vertex nextSegmentClass/prevSegmentClass, edge segmentClass), written from its callers:
-  /// 0 while unclassified, 1 when the segment's probe point lies inside the other shape (TopologyShape.vptj),
+  /// 0 while unclassified, 1 when the segment's probe point lies inside the other shape (TopologyShape.IsInside),
   /// 2 when it lies outside, 3 for a segment shared with the other shape and followed in the same
   /// direction (found through TopologyVertex.SharedSameDirection or DRAROVEL_Topology.FpR0; start meets start, end meets
   /// end), 4 for one shared in the opposite direction (TopologyVertex.SharedOppositeDirection, DRAROVEL_Topology.ipR3). The

@@ -6,7 +6,7 @@ namespace Internal
   /// <summary>
   /// Part (ring or line) of a topology structure TopologyShape, written from the callers in TopologyShape and
   /// DRAROVEL_Topology: its vertices in order (vertices), its extent (extent), twice its signed area
-  /// (doubledArea, shoelace sum taken relative to the first vertex, as TopologyShape.vptU does), the extents of its
+  /// (doubledArea, shoelace sum taken relative to the first vertex, as TopologyShape.ClosePolygonRing does), the extents of its
   /// segments grown by the tolerance (segmentExtents, one per vertex: the segment to the next vertex, the
   /// last one closing the ring), its outer part (outerPart), its index among the parts (sourceIndex) and the
   /// mark of a changed part (orientationChanged).

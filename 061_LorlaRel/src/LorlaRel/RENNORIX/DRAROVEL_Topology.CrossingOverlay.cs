@@ -33,7 +33,7 @@ namespace LorlaRel.RENNORIX
             global::Internal.TopologyPart vl;
             // Counts crossings per part of the first shape: a part with crossings at both ends
             // adds nothing, a part with a crossing at just one end adds one.
-            int last = (closure.kj.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
+            int last = (closure.kj.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
             i = 0; if (i<=last)
             {
                 last++;
@@ -76,7 +76,7 @@ namespace LorlaRel.RENNORIX
                 // they are reused after reset rather than rebuilt; an empty cache aborts.
                 if ( ( closure._shpA == closure.kj.zptp ) && ( closure.kj.SptN != null ) )
                 {
-                    ( closure.kj.SptN as global::Internal.TopologyShape).tpth() ;
+                    ( closure.kj.SptN as global::Internal.TopologyShape).ClearProcessingData() ;
                     closure.kj.HpPK = closure.kj.SptN ;
 
                     if ( ( closure.kj.SptN as global::Internal.TopologyShape).Count == 0 )
@@ -93,7 +93,7 @@ namespace LorlaRel.RENNORIX
                     {
                         // The new lists for A become the cache because A is the cached shape.
                         closure.kj.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kj, false ) ;
-                        ( closure.kj.HpPK as global::Internal.TopologyShape).zptB( true ) ;
+                        ( closure.kj.HpPK as global::Internal.TopologyShape).SetCached( true ) ;
                         closure.kj.SptN = closure.kj.HpPK ;
                     } else {
                         closure.kj.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kj, false ) ;
@@ -103,7 +103,7 @@ namespace LorlaRel.RENNORIX
                     // degenerate arc HpRH.
                     if ( ( closure.kj.HpPK as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kj.HpPK as global::Internal.TopologyShape).rpt8();
+                        closure.persistent = ( closure.kj.HpPK as global::Internal.TopologyShape).IsCached();
                         ol = closure.kj.HpPK ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.kj.HpPK = (object)ol ;
@@ -130,14 +130,14 @@ namespace LorlaRel.RENNORIX
                         if ( closure.persistent == true )
                         {
                             closure.kj.SptN = closure.kj.HpPK ;
-                            (closure.kj.HpPK as global::Internal.TopologyShape).zptB( closure.persistent ) ;
+                            (closure.kj.HpPK as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
                         }
                     }
                 }
                 if ( ( closure._shpB == closure.kj.zptp )
                     && ( closure.kj.SptN != null ) )
                 {
-                    ( closure.kj.SptN as global::Internal.TopologyShape).tpth() ;
+                    ( closure.kj.SptN as global::Internal.TopologyShape).ClearProcessingData() ;
                     closure.kj.ypPz = closure.kj.SptN ;
 
                     if ( ( closure.kj.SptN as global::Internal.TopologyShape).Count == 0 )
@@ -148,7 +148,7 @@ namespace LorlaRel.RENNORIX
                         // The false first argument builds B as a polygon, so the degenerate path
                         // takes the OpRr polygon.
                         closure.kj.ypPz = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure._shpB, closure.kj, false ) ;
-                        ( closure.kj.ypPz as global::Internal.TopologyShape).zptB( true ) ;
+                        ( closure.kj.ypPz as global::Internal.TopologyShape).SetCached( true ) ;
                         closure.kj.SptN = closure.kj.ypPz ;
                     }
                     else
@@ -157,7 +157,7 @@ namespace LorlaRel.RENNORIX
                     }
                     if ( ( closure.kj.ypPz as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kj.ypPz as global::Internal.TopologyShape).rpt8();
+                        closure.persistent = ( closure.kj.ypPz as global::Internal.TopologyShape).IsCached();
                         ol = closure.kj.ypPz ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol ) ;
                         closure.kj.ypPz = (object)ol ;
@@ -181,28 +181,28 @@ namespace LorlaRel.RENNORIX
                         if ( closure.persistent == true)
                         {
                             closure.kj.SptN = closure.kj.HpPK ;
-                            (closure.kj.ypPz as global::Internal.TopologyShape).zptB( closure.persistent ) ;
+                            (closure.kj.ypPz as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
                         }
                     }
                 }
                 // Crossings are computed between both shapes before they are linked and counted.
                 closure.kj.qpRJ() ;
 
-                (closure.kj.HpPK as global::Internal.TopologyShape).PptD( closure.kj.ypPz ) ;
+                (closure.kj.HpPK as global::Internal.TopologyShape).ClassifySegments( closure.kj.ypPz ) ;
                 calculate_startY_and_crossingsNo( /* arguments include in closure */ ref closure
                                                );
             }
             catch (System.Exception e)
             {
-                // On failure the lists are freed unless rpt8 reports them as kept in the cache,
+                // On failure the lists are freed unless IsCached reports them as kept in the cache,
                 // and false is returned.
-                if (( closure.kj.HpPK != null ) && !(closure.kj.HpPK as global::Internal.TopologyShape).rpt8())
+                if (( closure.kj.HpPK != null ) && !(closure.kj.HpPK as global::Internal.TopologyShape).IsCached())
                 {
                     ol = closure.kj.HpPK ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                     closure.kj.HpPK = (object)ol ;
                 }
-                if ( ( closure.kj.ypPz != null )  && !(closure.kj.ypPz as global::Internal.TopologyShape).rpt8() )
+                if ( ( closure.kj.ypPz != null )  && !(closure.kj.ypPz as global::Internal.TopologyShape).IsCached() )
                 {
                     ol = closure.kj.ypPz ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
@@ -256,7 +256,7 @@ namespace LorlaRel.RENNORIX
             int j ;
             int steps ;
             bool result = false ;
-            int last = (closure.kk.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
+            int last = (closure.kk.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
             i = 0; if (i<=last)
             {
                 last++;
@@ -314,7 +314,7 @@ namespace LorlaRel.RENNORIX
 
             bool result = false ;
 
-            int last = (vertices as global::Internal.TopologyShape).Hpte()-1 ;
+            int last = (vertices as global::Internal.TopologyShape).GetPartCount()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
                 closure.vlist1 = (vertices as global::Internal.TopologyShape).partList[i] ;
@@ -374,7 +374,7 @@ namespace LorlaRel.RENNORIX
             int i;
             int steps;
             bool result =false ;
-            int last = (closure.kk.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
+            int last = (closure.kk.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
                 closure.vlist1 = (closure.kk.HpPK as global::Internal.TopologyShape).partList[i] ;
@@ -435,7 +435,7 @@ namespace LorlaRel.RENNORIX
             int i ;
             global::Internal.TopologyVertex v ;
             global::Internal.TopologyPart vl ;
-            int last= (closure.kk.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
+            int last= (closure.kk.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
 
@@ -457,7 +457,7 @@ namespace LorlaRel.RENNORIX
             
 
             closure.b2NoCrossings = 0 ;
-            last= (closure.kk.ypPz as global::Internal.TopologyShape).Hpte()-1 ;
+            last= (closure.kk.ypPz as global::Internal.TopologyShape).GetPartCount()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
 
@@ -487,7 +487,7 @@ namespace LorlaRel.RENNORIX
                         && ( closure.kk.SptN != null )
                     )
                 {
-                    ( closure.kk.SptN as global::Internal.TopologyShape).tpth() ;
+                    ( closure.kk.SptN as global::Internal.TopologyShape).ClearProcessingData() ;
                     closure.kk.HpPK = closure.kk.SptN ;
 
                     if ( ( closure.kk.SptN as global::Internal.TopologyShape).Count == 0 )
@@ -501,14 +501,14 @@ namespace LorlaRel.RENNORIX
                     if ( closure._shpA == closure.kk.zptp )
                     {
                         closure.kk.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kk, false ) ;
-                        ( closure.kk.HpPK as global::Internal.TopologyShape).zptB( true ) ;
+                        ( closure.kk.HpPK as global::Internal.TopologyShape).SetCached( true ) ;
                         closure.kk.SptN= closure.kk.HpPK ;
                     } else {
                         closure.kk.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kk, false ) ;
                     }
                     if ( ( closure.kk.HpPK as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kk.HpPK as global::Internal.TopologyShape).rpt8();
+                        closure.persistent = ( closure.kk.HpPK as global::Internal.TopologyShape).IsCached();
                         ol = closure.kk.HpPK ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.kk.HpPK = (object)ol ;
@@ -533,14 +533,14 @@ namespace LorlaRel.RENNORIX
                         if ( closure.persistent == true)
                         {
                             closure.kk.SptN = closure.kk.HpPK ;
-                            (closure.kk.HpPK as global::Internal.TopologyShape).zptB( closure.persistent ) ;
+                            (closure.kk.HpPK as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
                         }
                     }
                 }
                 if ( ( closure._shpB == closure.kk.zptp )
                     && ( closure.kk.SptN != null ) )
                 {
-                    ( closure.kk.SptN as global::Internal.TopologyShape).tpth() ;
+                    ( closure.kk.SptN as global::Internal.TopologyShape).ClearProcessingData() ;
                     closure.kk.ypPz = closure.kk.SptN ;
 
                     if ( ( closure.kk.SptN as global::Internal.TopologyShape).Count == 0 )
@@ -551,14 +551,14 @@ namespace LorlaRel.RENNORIX
                         // Here both shapes are built with true, so shape B is also handled as an
                         // arc.
                         closure.kk.ypPz = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpB, closure.kk, false ) ;
-                        ( closure.kk.ypPz as global::Internal.TopologyShape).zptB( true ) ;
+                        ( closure.kk.ypPz as global::Internal.TopologyShape).SetCached( true ) ;
                         closure.kk.SptN = closure.kk.ypPz ;
                     } else {
                         closure.kk.ypPz = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpB, closure.kk, false ) ;
                     }
                     if ( ( closure.kk.ypPz as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kk.ypPz as global::Internal.TopologyShape).rpt8();
+                        closure.persistent = ( closure.kk.ypPz as global::Internal.TopologyShape).IsCached();
                         ol = closure.kk.ypPz ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.kk.ypPz = (object)ol ;
@@ -582,26 +582,26 @@ namespace LorlaRel.RENNORIX
                         if ( closure.persistent == true)
                         {
                             closure.kk.SptN = closure.kk.HpPK ;
-                            (closure.kk.ypPz as global::Internal.TopologyShape).zptB( closure.persistent ) ;
+                            (closure.kk.ypPz as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
                         }
                     }
                 }
                 closure.kk.qpRJ() ;
 
-                (closure.kk.HpPK as global::Internal.TopologyShape).PptD( null ) ;
-                (closure.kk.ypPz as global::Internal.TopologyShape).PptD( null ) ;
+                (closure.kk.HpPK as global::Internal.TopologyShape).ClassifySegments( null ) ;
+                (closure.kk.ypPz as global::Internal.TopologyShape).ClassifySegments( null ) ;
                 CountFreeEnds( /* arguments include in closure */ ref closure
                                           ) ;
             }
             catch (System.Exception e)
             {
-                if ( ( closure.kk.HpPK != null ) && !(closure.kk.HpPK as global::Internal.TopologyShape).rpt8() )
+                if ( ( closure.kk.HpPK != null ) && !(closure.kk.HpPK as global::Internal.TopologyShape).IsCached() )
                 {
                     ol = closure.kk.HpPK ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                     closure.kk.HpPK = (object)ol ;
                 }
-                if ( ( closure.kk.ypPz != null ) && !(closure.kk.ypPz as global::Internal.TopologyShape).rpt8() )
+                if ( ( closure.kk.ypPz != null ) && !(closure.kk.ypPz as global::Internal.TopologyShape).IsCached() )
                 {
                     ol = closure.kk.ypPz ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
@@ -619,7 +619,7 @@ namespace LorlaRel.RENNORIX
             int i;
 
             global::Internal.TopologyVertex v1, v2 ;
-            int last = (closure.kl.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
+            int last = (closure.kl.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
             i = 0; if(i<=last)
             {
                 last++;
@@ -644,7 +644,7 @@ namespace LorlaRel.RENNORIX
             bool result = false ;
             int i;
 
-            int last = (closure.kl.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
+            int last = (closure.kl.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
             i = 0; if(i<=last)
             {
                 last++;
@@ -679,7 +679,7 @@ namespace LorlaRel.RENNORIX
         {
             int i;
 
-            int last = (closure.kl.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
+            int last = (closure.kl.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
             i=0; if(i<=last)
             {
                 last++;
@@ -854,16 +854,16 @@ namespace LorlaRel.RENNORIX
             v.Reset();
             v.AddPart();
 
-            int partLast = (closure.km.HpPK as global::Internal.TopologyShape).Hpte()-1 ;
+            int partLast = (closure.km.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
             partIdx = 0 ; if(partIdx<=partLast)
             {
                 partLast++;
                 do
                 {
-                    (closure.km.HpPK as global::Internal.TopologyShape).Ipop( partIdx ) ;
+                    (closure.km.HpPK as global::Internal.TopologyShape).SetActivePart( partIdx ) ;
 
-                    vp = (closure.km.HpPK as global::Internal.TopologyShape).Aptz().vertices[0] ;
-                    h = (closure.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Count - 1;
+                    vp = (closure.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices[0] ;
+                    h = (closure.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.Count - 1;
 
                     int vertexLast = h;
                     int_num = 0 ; if(int_num<=vertexLast)
@@ -943,7 +943,7 @@ namespace LorlaRel.RENNORIX
             b = false ;
             // One flag per part, all true at first; false means the part was reduced to nothing
             // and must be taken out.
-            t = (closure.km.ypPz as global::Internal.TopologyShape).Hpte() ;
+            t = (closure.km.ypPz as global::Internal.TopologyShape).GetPartCount() ;
             System.Array.Resize<bool>( ref sprawdz, t ) ;
 
             int last = t - 1;
@@ -959,7 +959,7 @@ namespace LorlaRel.RENNORIX
 
             for ( int_num = 0 ; int_num <= t - 1 ; int_num++ )
             {
-                (closure.km.ypPz as global::Internal.TopologyShape).Ipop( int_num ) ;
+                (closure.km.ypPz as global::Internal.TopologyShape).SetActivePart( int_num ) ;
 
                 Vpr = (closure.km.ypPz as global::Internal.TopologyShape).partList[int_num] ;
                 while ( true )

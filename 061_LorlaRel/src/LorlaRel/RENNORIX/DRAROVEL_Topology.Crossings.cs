@@ -260,10 +260,10 @@ namespace LorlaRel.RENNORIX
 			int ptrPart ;
 
 			global::Internal.TopologyVertex vert       ;
-			for ( ptrPart = 0 ; ptrPart < _ctx.Hpte() ; ptrPart++ ) { //for all rings
+			for ( ptrPart = 0 ; ptrPart < _ctx.GetPartCount() ; ptrPart++ ) { //for all rings
 
-				_ctx.Ipop( ptrPart );
-				TList<global::Internal.TopologyVertex> vlst = _ctx.Aptz().vertices ;
+				_ctx.SetActivePart( ptrPart );
+				TList<global::Internal.TopologyVertex> vlst = _ctx.GetActivePart().vertices ;
 
 				// This assumes each ring has at least one vertex.
 				vert = vlst[ 0 ] ;
@@ -321,9 +321,9 @@ namespace LorlaRel.RENNORIX
 			global::Internal.TopologyVertex extv  ;
 			int ptrPart ;
 
-			for ( ptrPart = 0 ; ptrPart < _ctx.Hpte() ; ptrPart++ ) { //for all rings
-				_ctx.Ipop( ptrPart );
-				_params.k_list = _ctx.Aptz().vertices;
+			for ( ptrPart = 0 ; ptrPart < _ctx.GetPartCount() ; ptrPart++ ) { //for all rings
+				_ctx.SetActivePart( ptrPart );
+				_params.k_list = _ctx.GetActivePart().vertices;
 
 				// The last list entry is skipped, since it has no following segment.
 				for ( int ptrVert = 0 ; ptrVert < _params.k_list.Count - 1 ; ptrVert++ ) { //for all vert
@@ -365,13 +365,13 @@ namespace LorlaRel.RENNORIX
 			global::Internal.TopologyEdge edge, dual;
 			int ptrPart, ptrVert;
 
-			for ( ptrPart = 0 ; ptrPart < _ctx.Hpte() ; ptrPart++ ) { //for all rings
+			for ( ptrPart = 0 ; ptrPart < _ctx.GetPartCount() ; ptrPart++ ) { //for all rings
 
-				_ctx.Ipop( ptrPart );
-				vertA = _ctx.Aptz().vertices[ 0 ] ;
+				_ctx.SetActivePart( ptrPart );
+				vertA = _ctx.GetActivePart().vertices[ 0 ] ;
 				vertB = vertA.nextVertex ;
 
-				for ( ptrVert = 0 ; ptrVert < _ctx.Aptz().vertices.Count ; ptrVert++ ) {
+				for ( ptrVert = 0 ; ptrVert < _ctx.GetActivePart().vertices.Count ; ptrVert++ ) {
 					if ( ptrVert > 0 ) {
 						vertA = vertB ;
 						vertB = vertA.nextVertex ;
@@ -638,7 +638,7 @@ namespace LorlaRel.RENNORIX
 
 		/// <summary>
 		/// Builds both contexts for Relate and links them. A context for the shape stored in zptp
-		/// is cached in SptN and reused, rebuilt through tpth, instead of being built again. An
+		/// is cached in SptN and reused, rebuilt through ClearProcessingData, instead of being built again. An
 		/// empty context means a degenerate shape: the relation is first tried through lpRA or
 		/// npRL, and only then is a degenerate polygon built from the shape. Returns false on any
 		/// failure, and frees contexts that are not persistent.
@@ -651,7 +651,7 @@ namespace LorlaRel.RENNORIX
 
 				if( _params._shpA == _params.ki.zptp &&
 				    _params.ki.SptN != null ) {
-					(_params.ki.SptN as global::Internal.TopologyShape ).tpth();
+					(_params.ki.SptN as global::Internal.TopologyShape ).ClearProcessingData();
 					_params.ki.HpPK = _params.ki.SptN;
 					if( (_params.ki.SptN as global::Internal.TopologyShape ).Count == 0 ) {
 						// A cached context that turns out empty cannot be used, so Abort hands
@@ -666,14 +666,14 @@ namespace LorlaRel.RENNORIX
 
 					if( _params._shpA == _params.ki.zptp ) {
 						_params.ki.HpPK = new global::Internal.TopologyShape( false, _params._shpA, _params.ki, false ) ;
-						( _params.ki.HpPK as global::Internal.TopologyShape ).zptB( true );
+						( _params.ki.HpPK as global::Internal.TopologyShape ).SetCached( true );
 						_params.ki.SptN = _params.ki.HpPK;
 					} else {
 						_params.ki.HpPK = new global::Internal.TopologyShape( false, _params._shpA, _params.ki, false ) ;
 					}
 					 
 					if ( (_params.ki.HpPK as global::Internal.TopologyShape ).Count == 0 ) {
-						_params.persistent = ( _params.ki.HpPK as global::Internal.TopologyShape ).rpt8() ;
+						_params.persistent = ( _params.ki.HpPK as global::Internal.TopologyShape ).IsCached() ;
 
 						LorlaRel.RTL.__Global.FreeObject( ref _params.ki.HpPK ) ;
 						result = _params.ki.lpRA( ref _params.de9im ) ;
@@ -694,14 +694,14 @@ namespace LorlaRel.RENNORIX
 						_params.deg_pol = obj as DRAROVEL_ShapePolygon ;
 						if ( _params.persistent ) {
 							_params.ki.SptN = _params.ki.HpPK;
-							(_params.ki.HpPK as global::Internal.TopologyShape ).zptB( _params.persistent );
+							(_params.ki.HpPK as global::Internal.TopologyShape ).SetCached( _params.persistent );
 						}
 					}
 				}
 
 				if( _params._shpB == _params.ki.zptp &&
 				    _params.ki.SptN != null ) {
-					(_params.ki.SptN as global::Internal.TopologyShape ).tpth();
+					(_params.ki.SptN as global::Internal.TopologyShape ).ClearProcessingData();
 					_params.ki.ypPz = _params.ki.SptN;
 					if( (_params.ki.SptN as global::Internal.TopologyShape ).Count == 0 ) {
 						LorlaRel.RTL.__Global.Abort();
@@ -709,14 +709,14 @@ namespace LorlaRel.RENNORIX
 				} else {
 					if( _params._shpB == _params.ki.zptp ) {
 						_params.ki.ypPz = new global::Internal.TopologyShape( false, _params._shpB, _params.ki, false ) ;
-						(_params.ki.ypPz as global::Internal.TopologyShape ).zptB( true );
+						(_params.ki.ypPz as global::Internal.TopologyShape ).SetCached( true );
 						_params.ki.SptN = _params.ki.ypPz;
 					} else {
 						_params.ki.ypPz = new global::Internal.TopologyShape( false, _params._shpB, _params.ki, false ) ;
 					}
 
 					if ( (_params.ki.ypPz as global::Internal.TopologyShape ).Count == 0 ) {
-						_params.persistent = (_params.ki.ypPz as global::Internal.TopologyShape ).rpt8() ;
+						_params.persistent = (_params.ki.ypPz as global::Internal.TopologyShape ).IsCached() ;
 
 						LorlaRel.RTL.__Global.FreeObject( ref _params.ki.ypPz ) ;
 						result = _params.ki.npRL( ref _params.de9im ) ;
@@ -735,24 +735,24 @@ namespace LorlaRel.RENNORIX
 						_params.deg_pol = obj as DRAROVEL_ShapePolygon ;
 						if ( _params.persistent ) {
 							_params.ki.SptN = _params.ki.HpPK;
-							( _params.ki.ypPz as global::Internal.TopologyShape ).zptB( _params.persistent );
+							( _params.ki.ypPz as global::Internal.TopologyShape ).SetCached( _params.persistent );
 						}
 					}
 				}
 
 				_params.ki.qpRJ() ;
-				(_params.ki.HpPK as global::Internal.TopologyShape ).PptD( _params.ki.ypPz );
-				(_params.ki.ypPz as global::Internal.TopologyShape ).PptD( _params.ki.HpPK );
+				(_params.ki.HpPK as global::Internal.TopologyShape ).ClassifySegments( _params.ki.ypPz );
+				(_params.ki.ypPz as global::Internal.TopologyShape ).ClassifySegments( _params.ki.HpPK );
 
 			} catch {
 				// Persistent contexts belong to the cache and are left for it to free.
 				if( _params.ki.HpPK != null &&
-				    !(_params.ki.HpPK as global::Internal.TopologyShape ).rpt8() ) {
+				    !(_params.ki.HpPK as global::Internal.TopologyShape ).IsCached() ) {
 					LorlaRel.RTL.__Global.FreeObject( ref _params.ki.HpPK ) ;
 				}
 
 				if( _params.ki.ypPz != null &&
-				    !(_params.ki.ypPz as global::Internal.TopologyShape ).rpt8() ) {
+				    !(_params.ki.ypPz as global::Internal.TopologyShape ).IsCached() ) {
 					LorlaRel.RTL.__Global.FreeObject( ref _params.ki.ypPz ) ;
 				}
 
@@ -872,12 +872,12 @@ namespace LorlaRel.RENNORIX
 				qpRJ() ;
 
 				global::Internal.TopologyShape ctx = HpPK as global::Internal.TopologyShape ;
-				int numRings = ctx.Hpte() ;
+				int numRings = ctx.GetPartCount() ;
 				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
-					ctx.Ipop( ptrPart ) ;
-					global::Internal.TopologyVertex vertA = ctx.Aptz().vertices[ 0 ] ;
+					ctx.SetActivePart( ptrPart ) ;
+					global::Internal.TopologyVertex vertA = ctx.GetActivePart().vertices[ 0 ] ;
 					global::Internal.TopologyVertex vertB = vertA.nextVertex ;
-					int count = ctx.Aptz().vertices.Count ;
+					int count = ctx.GetActivePart().vertices.Count ;
 
 					for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ ) { //for all vert
 						if ( ptrVert > 0 ) {
@@ -1007,12 +1007,12 @@ namespace LorlaRel.RENNORIX
 				qpRJ() ;
 
 				global::Internal.TopologyShape ctx = HpPK as global::Internal.TopologyShape ;
-				int numRings = ctx.Hpte() ;
+				int numRings = ctx.GetPartCount() ;
 				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
-					ctx.Ipop( ptrPart ) ;
-					global::Internal.TopologyVertex vertA = ctx.Aptz().vertices[ 0 ] ;
+					ctx.SetActivePart( ptrPart ) ;
+					global::Internal.TopologyVertex vertA = ctx.GetActivePart().vertices[ 0 ] ;
 					global::Internal.TopologyVertex vertB = vertA.nextVertex ;
-					int count = ctx.Aptz().vertices.Count ;
+					int count = ctx.GetActivePart().vertices.Count ;
 
 					for ( int ptrVert = 0 ; ptrVert < count ; ptrVert++ ) { //for all vert
 						if ( ptrVert > 0 ) {

@@ -754,8 +754,8 @@ namespace LorlaRel.RENNORIX
                         {
                             result.Lock(DRAROVEL_Lock.Extent);
                         }
-                        cntrA.vptx(this);
-                        cntrA.hptZ(ref result);
+                        cntrA.FixAndOrient(this);
+                        cntrA.ToShape(ref result);
                         result.Unlock();
                         // Marked as fixed because the geometry comes straight from the union
                         // container.

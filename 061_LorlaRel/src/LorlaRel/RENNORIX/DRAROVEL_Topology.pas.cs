@@ -39,7 +39,7 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// Tests two arcs against a nine-character pattern. Character i stands for matrix cell i+1,
 		/// read row by row. CATGIS_RENNORIX11_CrossingOverlay_1_Execute fills l and the helper objects first; a false result there skips
-		/// the pattern loop. HpPK and ypPz are freed afterwards unless rpt8 reports them as kept.
+		/// the pattern loop. HpPK and ypPz are freed afterwards unless IsCached reports them as kept.
 		/// </summary>
 		internal bool MpRa( 
 			LorlaRel.RENNORIX.DRAROVEL_ShapeArc _shpa,
@@ -74,7 +74,7 @@ namespace LorlaRel.RENNORIX
 								// one-based cell number from 1 to 9.
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( !(this.HpPK as global::Internal.TopologyShape).npoN() && !HasInnerCrossing( ref l) )
+										if ( !(this.HpPK as global::Internal.TopologyShape).HasShared() && !HasInnerCrossing( ref l) )
 										break ;
 										result = false ;
 										break ;
@@ -86,7 +86,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 3: {
-										if ( (this.HpPK as global::Internal.TopologyShape).gpoX() <= (this.HpPK as global::Internal.TopologyShape).FpoP() )
+										if ( (this.HpPK as global::Internal.TopologyShape).GetSegmentCount() <= (this.HpPK as global::Internal.TopologyShape).GetSharedCount() )
 										break ;
 										result = false ;
 										break ;
@@ -110,7 +110,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 7: {
-										if ( (this.ypPz as global::Internal.TopologyShape).FpoP() >= (this.ypPz as global::Internal.TopologyShape).gpoX() )
+										if ( (this.ypPz as global::Internal.TopologyShape).GetSharedCount() >= (this.ypPz as global::Internal.TopologyShape).GetSegmentCount() )
 										break ;
 										result = false ;
 										break ;
@@ -133,7 +133,7 @@ namespace LorlaRel.RENNORIX
 							case 't':
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( HasInnerCrossing( ref l)  || (this.HpPK as global::Internal.TopologyShape).npoN() )
+										if ( HasInnerCrossing( ref l)  || (this.HpPK as global::Internal.TopologyShape).HasShared() )
 										break ;
 										result = false ;
 										break ;
@@ -145,7 +145,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 3: {
-										if ( (this.HpPK as global::Internal.TopologyShape).gpoX() > (this.HpPK as global::Internal.TopologyShape).FpoP() )
+										if ( (this.HpPK as global::Internal.TopologyShape).GetSegmentCount() > (this.HpPK as global::Internal.TopologyShape).GetSharedCount() )
 										break ;
 										result = false ;
 										break ;
@@ -169,7 +169,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 7: {
-										if ( (this.ypPz as global::Internal.TopologyShape).FpoP() < (this.ypPz as global::Internal.TopologyShape).gpoX() )
+										if ( (this.ypPz as global::Internal.TopologyShape).GetSharedCount() < (this.ypPz as global::Internal.TopologyShape).GetSegmentCount() )
 										break ;
 										result = false ;
 										break ;
@@ -193,7 +193,7 @@ namespace LorlaRel.RENNORIX
 							case '1':
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( (this.HpPK as global::Internal.TopologyShape).npoN() )
+										if ( (this.HpPK as global::Internal.TopologyShape).HasShared() )
 										break ;
 										result = false ;
 										break ;
@@ -206,13 +206,13 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 3: {
-										if ( (this.HpPK as global::Internal.TopologyShape).gpoX() > (this.HpPK as global::Internal.TopologyShape).FpoP() )
+										if ( (this.HpPK as global::Internal.TopologyShape).GetSegmentCount() > (this.HpPK as global::Internal.TopologyShape).GetSharedCount() )
 										break ;
 										result = false ;
 										break ;
 									}
 									case 7: {
-										if ( (this.ypPz as global::Internal.TopologyShape).gpoX() > (this.ypPz as global::Internal.TopologyShape).FpoP() )
+										if ( (this.ypPz as global::Internal.TopologyShape).GetSegmentCount() > (this.ypPz as global::Internal.TopologyShape).GetSharedCount() )
 										break ;
 										result = false ;
 										break ;
@@ -227,7 +227,7 @@ namespace LorlaRel.RENNORIX
 							case '0':
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( HasInnerCrossing( ref l) && !(this.HpPK as global::Internal.TopologyShape).npoN() )
+										if ( HasInnerCrossing( ref l) && !(this.HpPK as global::Internal.TopologyShape).HasShared() )
 										break ;
 										result = false ;
 										break ;
@@ -291,16 +291,16 @@ namespace LorlaRel.RENNORIX
 					while (!( i == stop ));
 				}}
 			}
-			// rpt8 marks a helper that is cached for later calls. Only uncached helpers are freed
+			// IsCached marks a helper that is cached for later calls. Only uncached helpers are freed
 			// here.
-			if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.TopologyShape).rpt8()  ){
+			if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.TopologyShape).IsCached()  ){
 				object tmp_446;
 				tmp_446 = this.HpPK;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_446);
 ;
 				this.HpPK = (System.Object)(tmp_446);
 			}
-			if ( ( this.ypPz != null ) && !(this.ypPz as global::Internal.TopologyShape).rpt8()  ){
+			if ( ( this.ypPz != null ) && !(this.ypPz as global::Internal.TopologyShape).IsCached()  ){
 				object tmp_447;
 				tmp_447 = this.ypPz;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_447);
@@ -342,7 +342,7 @@ namespace LorlaRel.RENNORIX
 					if( _shpb == this.zptp )
 					{
 						this.HpPK = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)( _shpb ), this, true ) ;
-						(this.HpPK as global::Internal.TopologyShape).zptB( true ) ;
+						(this.HpPK as global::Internal.TopologyShape).SetCached( true ) ;
 						this.SptN = (System.Object)( this.HpPK ) ;
 					}
 					else
@@ -352,7 +352,7 @@ namespace LorlaRel.RENNORIX
 					// then goes on against a polygon built from _shpa by OpRr.
 					if ( (this.HpPK as global::Internal.TopologyShape).Count == 0 )
 					{
-						Boolean doBreak = (this.HpPK as global::Internal.TopologyShape).rpt8() ;
+						Boolean doBreak = (this.HpPK as global::Internal.TopologyShape).IsCached() ;
 						object tmp_448;
 						tmp_448 = this.HpPK;
 						LorlaRel.RTL.__Global.FreeObject(ref tmp_448);
@@ -381,7 +381,7 @@ namespace LorlaRel.RENNORIX
 						if( doBreak )
 						{
 							this.SptN = (System.Object)( this.HpPK ) ;
-							(this.HpPK as global::Internal.TopologyShape).zptB( doBreak ) ;
+							(this.HpPK as global::Internal.TopologyShape).SetCached( doBreak ) ;
 						}
 					}
 				}
@@ -390,7 +390,7 @@ namespace LorlaRel.RENNORIX
 			{
 				// On any exception the helper is freed unless it is cached, and the result becomes
 				// false.
-				if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.TopologyShape).rpt8() ){
+				if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.TopologyShape).IsCached() ){
 					object tmp_451;
 					tmp_451 = this.HpPK;
 					LorlaRel.RTL.__Global.FreeObject(ref tmp_451);
@@ -428,10 +428,10 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											// Judging by the branches, Fpta and vptj are two
+											// Judging by the branches, IsOnBoundary and IsInside are two
 											// separate point tests on the polygon helper; a point
-											// passing vptj but not Fpta makes an 'F' cell 1 fail.
-											if ( !(this.HpPK as global::Internal.TopologyShape).Fpta( ptA) && (this.HpPK as global::Internal.TopologyShape).vptj( ptA) )
+											// passing IsInside but not IsOnBoundary makes an 'F' cell 1 fail.
+											if ( !(this.HpPK as global::Internal.TopologyShape).IsOnBoundary( ptA) && (this.HpPK as global::Internal.TopologyShape).IsInside( ptA) )
 											{
 												result = false ;
 												break;
@@ -449,7 +449,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( (this.HpPK as global::Internal.TopologyShape).Fpta( ptA) )
+											if ( (this.HpPK as global::Internal.TopologyShape).IsOnBoundary( ptA) )
 											{
 												result = false ;
 												break;
@@ -467,7 +467,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( !(this.HpPK as global::Internal.TopologyShape).vptj( ptA) && !(this.HpPK as global::Internal.TopologyShape).Fpta( ptA))	
+											if ( !(this.HpPK as global::Internal.TopologyShape).IsInside( ptA) && !(this.HpPK as global::Internal.TopologyShape).IsOnBoundary( ptA))	
 											{
 												result = false ;
 												break;
@@ -502,7 +502,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( (this.HpPK as global::Internal.TopologyShape).vptj( ptA)  && !(this.HpPK as global::Internal.TopologyShape).Fpta( ptA) )	
+											if ( (this.HpPK as global::Internal.TopologyShape).IsInside( ptA)  && !(this.HpPK as global::Internal.TopologyShape).IsOnBoundary( ptA) )	
 											{
 												result = true ;
 												break;
@@ -521,7 +521,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( (this.HpPK as global::Internal.TopologyShape).Fpta( ptA) )	
+											if ( (this.HpPK as global::Internal.TopologyShape).IsOnBoundary( ptA) )	
 											{
 												result = true ;
 												break;
@@ -540,7 +540,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( !(this.HpPK as global::Internal.TopologyShape).Fpta( ptA) && !(this.HpPK as global::Internal.TopologyShape).vptj( ptA))	
+											if ( !(this.HpPK as global::Internal.TopologyShape).IsOnBoundary( ptA) && !(this.HpPK as global::Internal.TopologyShape).IsInside( ptA))	
 											{
 												result = true ;
 												break;
@@ -594,7 +594,7 @@ namespace LorlaRel.RENNORIX
 			}}
 			// No null check is made here, so HpPK must be non-null on every path that reaches this
 			// line.
-			if ( !(this.HpPK as global::Internal.TopologyShape).rpt8() ){
+			if ( !(this.HpPK as global::Internal.TopologyShape).IsCached() ){
 				object tmp_454;
 				tmp_454 = this.HpPK;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_454);
@@ -636,7 +636,7 @@ namespace LorlaRel.RENNORIX
 					if( _shpb == this.zptp )
 					{
 						this.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)( _shpb ), this, true ) ;
-						(this.HpPK as global::Internal.TopologyShape).zptB( true ) ;
+						(this.HpPK as global::Internal.TopologyShape).SetCached( true ) ;
 						this.SptN = (System.Object)( this.HpPK ) ;
 					}
 					else
@@ -644,7 +644,7 @@ namespace LorlaRel.RENNORIX
 
 					if ( (this.HpPK as global::Internal.TopologyShape).Count == 0 )
 					{
-						Boolean doBreak = (this.HpPK as global::Internal.TopologyShape).rpt8() ;
+						Boolean doBreak = (this.HpPK as global::Internal.TopologyShape).IsCached() ;
 						object tmp_455;
 						tmp_455 = this.HpPK;
 						LorlaRel.RTL.__Global.FreeObject(ref tmp_455);
@@ -670,14 +670,14 @@ namespace LorlaRel.RENNORIX
 						if( doBreak )
 						{
 							this.SptN = (System.Object)( this.HpPK ) ;
-							(this.HpPK as global::Internal.TopologyShape).zptB( doBreak ) ;
+							(this.HpPK as global::Internal.TopologyShape).SetCached( doBreak ) ;
 						}
 					}
 				}
 			}
 			catch ( Exception )
 			{
-				if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.TopologyShape).rpt8() ){
+				if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.TopologyShape).IsCached() ){
 					object tmp_458;
 					tmp_458 = this.HpPK;
 					LorlaRel.RTL.__Global.FreeObject(ref tmp_458);
@@ -717,7 +717,7 @@ namespace LorlaRel.RENNORIX
 											// a multipart point shape contributes one point per
 											// part.
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( (this.HpPK as global::Internal.TopologyShape).Fpta(arg.point)  && !IsPointOnBoundary( ref arg) )
+											if ( (this.HpPK as global::Internal.TopologyShape).IsOnBoundary(arg.point)  && !IsPointOnBoundary( ref arg) )
 											{
 												result = false ;
 												break;
@@ -753,7 +753,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( !(this.HpPK as global::Internal.TopologyShape).Fpta(arg.point) )
+											if ( !(this.HpPK as global::Internal.TopologyShape).IsOnBoundary(arg.point) )
 											{
 												result = false ;
 												break;
@@ -793,7 +793,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( (this.HpPK as global::Internal.TopologyShape).Fpta(arg.point)  && !IsPointOnBoundary( ref arg) )
+											if ( (this.HpPK as global::Internal.TopologyShape).IsOnBoundary(arg.point)  && !IsPointOnBoundary( ref arg) )
 											{
 												result = true ;
 												break;
@@ -831,7 +831,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( !(this.HpPK as global::Internal.TopologyShape).Fpta(arg.point) )
+											if ( !(this.HpPK as global::Internal.TopologyShape).IsOnBoundary(arg.point) )
 											{
 												result = true ;
 												break;
@@ -914,7 +914,7 @@ namespace LorlaRel.RENNORIX
 				}
 				while (!( i == stop ));
 			}}
-			if ( !(this.HpPK as global::Internal.TopologyShape).rpt8() ){
+			if ( !(this.HpPK as global::Internal.TopologyShape).IsCached() ){
 				object tmp_459;
 				tmp_459 = this.HpPK;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_459);

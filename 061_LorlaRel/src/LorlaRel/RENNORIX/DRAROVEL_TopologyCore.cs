@@ -39,7 +39,7 @@ namespace LorlaRel.RENNORIX
 				(((global::Internal.TopologyShape)HpPK).Extent.YMax < ((global::Internal.TopologyShape)ypPz).Extent.YMax) &&
 				(((global::Internal.TopologyShape)HpPK).Extent.XMin > ((global::Internal.TopologyShape)ypPz).Extent.XMin) &&
 				(((global::Internal.TopologyShape)HpPK).Extent.XMax < ((global::Internal.TopologyShape)ypPz).Extent.XMax) ||
-				(((global::Internal.TopologyShape)HpPK).Hpte() > ((global::Internal.TopologyShape)ypPz).Hpte()) ||
+				(((global::Internal.TopologyShape)HpPK).GetPartCount() > ((global::Internal.TopologyShape)ypPz).GetPartCount()) ||
 				(((global::Internal.TopologyShape)HpPK).Count < ((global::Internal.TopologyShape)ypPz).Count)
 			   )
 			{
@@ -62,10 +62,10 @@ namespace LorlaRel.RENNORIX
 			// accumulates vertex counts, so the reported fraction is only approximate.
 			noperations = ((global::Internal.TopologyShape)HpPK).Count;
 
-			nshp = ((global::Internal.TopologyShape)HpPK).Hpte() - 1;
+			nshp = ((global::Internal.TopologyShape)HpPK).GetPartCount() - 1;
 			for (i = 0; i <= nshp; i++) // for each shape of this layer
 			{
-				((global::Internal.TopologyShape)HpPK).Ipop(i);
+				((global::Internal.TopologyShape)HpPK).SetActivePart(i);
 				itr = ((global::Internal.TopologyShape)HpPK).partList[i];
 
 				// Skip shapes whose extent, widened by FptR, lies wholly outside the other layer;
@@ -166,15 +166,15 @@ namespace LorlaRel.RENNORIX
 						// searches nodes for each cross-section
 						itrn = itrin;
 
-						nrshp = ((global::Internal.TopologyShape)ypPz).Hpte() - 1;
+						nrshp = ((global::Internal.TopologyShape)ypPz).GetPartCount() - 1;
 						for (i2 = itrn; i2 <= nrshp; i2++) // for each shape in other layer
 						{
 							itrin = i2;
-							((global::Internal.TopologyShape)ypPz).Ipop(i2);
+							((global::Internal.TopologyShape)ypPz).SetActivePart(i2);
 							otr = ((global::Internal.TopologyShape)ypPz).partList[i2];
 
 							// fast checking if above not coincide
-							if (((global::Internal.TopologyShape)ypPz).Hpte() > 1)
+							if (((global::Internal.TopologyShape)ypPz).GetPartCount() > 1)
 							{
 								if (itr.extent.YMin > otr.extent.YMax + FptR)
 									continue;
@@ -739,10 +739,10 @@ namespace LorlaRel.RENNORIX
 													// so the node is appended at the end rather than
 													// inserted at the front.
 													if (nnext != 0)
-														((global::Internal.TopologyShape)HpPK).Aptz().vertices.Insert(nnext, pnd);
+														((global::Internal.TopologyShape)HpPK).GetActivePart().vertices.Insert(nnext, pnd);
 													else
-														((global::Internal.TopologyShape)HpPK).Aptz().vertices.Add(pnd);
-													((global::Internal.TopologyShape)HpPK).Aptz().UpdateSegmentExtentsAfterInsert(FptR, nnext);
+														((global::Internal.TopologyShape)HpPK).GetActivePart().vertices.Add(pnd);
+													((global::Internal.TopologyShape)HpPK).GetActivePart().UpdateSegmentExtentsAfterInsert(FptR, nnext);
 													brb = false;
 												}
 											}
@@ -922,9 +922,9 @@ namespace LorlaRel.RENNORIX
 													prtr.nextVertex = pndr;
 													prtrr.prevVertex = pndr;
 													if (nrnext != 0)
-														((global::Internal.TopologyShape)ypPz).Aptz().vertices.Insert(nrnext, pndr);
+														((global::Internal.TopologyShape)ypPz).GetActivePart().vertices.Insert(nrnext, pndr);
 													else
-														((global::Internal.TopologyShape)ypPz).Aptz().vertices.Add(pndr);
+														((global::Internal.TopologyShape)ypPz).GetActivePart().vertices.Add(pndr);
 													otr.UpdateSegmentExtentsAfterInsert(FptR, nrnext);
 													brb = false;
 												}
@@ -981,8 +981,8 @@ namespace LorlaRel.RENNORIX
 				UptH = 0;
 			}
 
-			((global::Internal.TopologyShape)ypPz).yptk();
-			((global::Internal.TopologyShape)HpPK).yptk();
+			((global::Internal.TopologyShape)ypPz).ClearRaster();
+			((global::Internal.TopologyShape)HpPK).ClearRaster();
 
 			if (changedly)
 			{

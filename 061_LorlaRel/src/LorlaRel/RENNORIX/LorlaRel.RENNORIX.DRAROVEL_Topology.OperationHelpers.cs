@@ -20,13 +20,13 @@ namespace LorlaRel.RENNORIX
 			  int nonodes, li;
 			  int si;
 			  {
-					int stop = ((state.km.HpPK as global::Internal.TopologyShape)).Hpte() - 1;
+					int stop = ((state.km.HpPK as global::Internal.TopologyShape)).GetPartCount() - 1;
 					si = 0;
 					if ((si <= stop)) {
-						 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( si );
-							  sym = (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices[0] as global::Internal.TopologyVertex;
+						 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).SetActivePart( si );
+							  sym = (state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex;
 							  lsym = sym.nextVertex as global::Internal.TopologyVertex;
-							  nonodes = (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Count - 1;
+							  nonodes = (state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.Count - 1;
 							  {
 									int stop1 = nonodes;
 									li = 0;
@@ -75,7 +75,7 @@ namespace LorlaRel.RENNORIX
 			  int nonodes, li, lj, lpos, si;
 			  Internal.RingVertexCrossing side;
 			  double llowdx,llowdy,lmargin,lhighdx;
-			  nonodes = (state.km.ypPz as global::Internal.TopologyShape).Hpte();
+			  nonodes = (state.km.ypPz as global::Internal.TopologyShape).GetPartCount();
 			  // The offsets are the base value FptR scaled by 10000 and 9876. Because the factors
 			  // differ, the copy is shifted by different amounts in X and Y.
 			  lmargin = state.km.FptR * 10000 ;
@@ -89,11 +89,11 @@ namespace LorlaRel.RENNORIX
 						 // For each contour, make a reversed copy shifted by the offset and link
 						 // it into a closed ring. Shared vertices are split against the contours
 						 // in HpPK.
-						 do  {	 (( state.km.ypPz as global::Internal.TopologyShape )).Ipop( si );
-							  li = (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices.Count;
-							  fsym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices[0] as global::Internal.TopologyVertex;
+						 do  {	 (( state.km.ypPz as global::Internal.TopologyShape )).SetActivePart( si );
+							  li = (state.km.ypPz as global::Internal.TopologyShape).GetActivePart().vertices.Count;
+							  fsym = (state.km.ypPz as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex;
 							  fsym.prevSegmentClass = global::Internal.Fpw.TTT;
-							  nsym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices[li - 1] as global::Internal.TopologyVertex;
+							  nsym = (state.km.ypPz as global::Internal.TopologyShape).GetActivePart().vertices[li - 1] as global::Internal.TopologyVertex;
 							  nsym.nextSegmentClass = global::Internal.Fpw.TTT;
 							  // The sign of each offset follows the direction from the last vertex
 							  // to its prevVertex neighbour.
@@ -129,7 +129,7 @@ namespace LorlaRel.RENNORIX
 									int stop2 = 0;
 									lj = li - 1;
 									if ((lj >= stop2))
-										 do  {	 sym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices[lj] as global::Internal.TopologyVertex;
+										 do  {	 sym = (state.km.ypPz as global::Internal.TopologyShape).GetActivePart().vertices[lj] as global::Internal.TopologyVertex;
 											  param.sym_v = new global::Internal.TopologyVertex();
 											  param.sym_v.prevEdge = state.edge ;
 											  param.sym_v.prevSegmentClass = state.edge.segmentClass ;
@@ -147,7 +147,7 @@ namespace LorlaRel.RENNORIX
 											  state.edge.startVertex = param.sym_v as global::Internal.TopologyVertex;
 											  param.sym_v.nextEdge = state.edge;
 											  param.sym_v.nextSegmentClass = state.edge.segmentClass;
-											  (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices.Add( param.sym_v );
+											  (state.km.ypPz as global::Internal.TopologyShape).GetActivePart().vertices.Add( param.sym_v );
 											  param.sym_v.owner = sym.owner;
 											  param.sym_v.prevVertex = psym;
 											  param.sym_v.isShared = sym.isShared;
@@ -166,11 +166,11 @@ namespace LorlaRel.RENNORIX
 													if ((sym == sym.nextShared.nextShared )) {
 														 lpos = 0;	param.comm_v = sym.nextShared as global::Internal.TopologyVertex;
 														 {
-															  int stop3 = (state.km.HpPK as global::Internal.TopologyShape).Hpte() - 1;
+															  int stop3 = (state.km.HpPK as global::Internal.TopologyShape).GetPartCount() - 1;
 															  li = 0;
 															  if ((li <= stop3))
-																	 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( li );
-																		  lpos = (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.IndexOf( param.comm_v );
+																	 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).SetActivePart( li );
+																		  lpos = (state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.IndexOf( param.comm_v );
 																		  if ((lpos >= 0 )) {
 																				break;
 																		  }
@@ -187,7 +187,7 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.prevVertex = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.prevSegmentClass = global::Internal.Fpw.TW ;
 																	param.c1v.nextSegmentClass = global::Internal.Fpw.TW ;
-																	(state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Insert( lpos,param.c1v );
+																	(state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.Insert( lpos,param.c1v );
 															  }
 															  else if ( ( sym.prevSegmentClass == global::Internal.Fpw.TW ) && ( (sym.nextSegmentClass == global::Internal.Fpw.TTT ) || ( sym.nextSegmentClass == global::Internal.Fpw.TX ) || ( sym.nextSegmentClass == global::Internal.Fpw.TY ) )
 	){
@@ -198,11 +198,11 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.nextVertex = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
 																	param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
-																	if (( lpos == (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Count-1 )) {
-																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Add( param.c1v );
+																	if (( lpos == (state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.Count-1 )) {
+																		 (state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.Add( param.c1v );
 																	}
 																	else {
-																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Insert( lpos+1,param.c1v );
+																		 (state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.Insert( lpos+1,param.c1v );
 																	}
 															  }
 															  else if ((sym.prevSegmentClass == global::Internal.Fpw.TW ) && (sym.nextSegmentClass == global::Internal.Fpw.TW )) {
@@ -225,11 +225,11 @@ namespace LorlaRel.RENNORIX
 														 do  {
 															  lpos = 0;	param.comm_v = sym.nextShared as global::Internal.TopologyVertex;
 															  {
-																	int stop4 = (state.km.HpPK as global::Internal.TopologyShape).Hpte() - 1;
+																	int stop4 = (state.km.HpPK as global::Internal.TopologyShape).GetPartCount() - 1;
 																	li = 0;
 																	if ((li <= stop4))
-																		 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( li );
-																			  lpos = (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.IndexOf( param.comm_v );
+																		 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).SetActivePart( li );
+																			  lpos = (state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.IndexOf( param.comm_v );
 																			  if ((lpos >= 0 )) {
 																					break;
 																			  }
@@ -242,7 +242,7 @@ namespace LorlaRel.RENNORIX
 																	sym.nextShared = null   ;
 																	break;
 															  }
-															  side = (state.km.HpPK as global::Internal.TopologyShape).Aptz().ClassifyCrossing( param.comm_v, nsym  ) ;
+															  side = (state.km.HpPK as global::Internal.TopologyShape).GetActivePart().ClassifyCrossing( param.comm_v, nsym  ) ;
 															  if ((side == Internal.RingVertexCrossing.T3 )) {
 																	npPE(ref state,ref param);
 																	param.comm_v.prevVertex.nextVertex = param.c1v;
@@ -251,7 +251,7 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.prevVertex = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.prevSegmentClass = global::Internal.Fpw.TW ;
 																	param.c1v.nextSegmentClass = global::Internal.Fpw.TW ;
-																	(state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Insert( lpos,param.c1v );
+																	(state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.Insert( lpos,param.c1v );
 															  }
 															  else if ((side == Internal.RingVertexCrossing.T2 )) {
 																	npPE(ref state,ref param);
@@ -261,11 +261,11 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.nextVertex = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
 																	param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
-																	if (( lpos == (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Count-1 )) {
-																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Add( param.c1v );
+																	if (( lpos == (state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.Count-1 )) {
+																		 (state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.Add( param.c1v );
 																	}
 																	else {
-																		 (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Insert( lpos+1,param.c1v );
+																		 (state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.Insert( lpos+1,param.c1v );
 																	}
 															  }
 															  else {
@@ -337,11 +337,11 @@ namespace LorlaRel.RENNORIX
 			  int li;
 			  global::Internal.TopologyPart space;
 			  global::Internal.TopologyEdge rleft_edge;
-			 (state.km.ypPz as global::Internal.TopologyShape).Ipop( 0 );
-			  nonodes = (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices.Count;
+			 (state.km.ypPz as global::Internal.TopologyShape).SetActivePart( 0 );
+			  nonodes = (state.km.ypPz as global::Internal.TopologyShape).GetActivePart().vertices.Count;
 			  space = new global::Internal.TopologyPart();
 			  space.vertices.Capacity = nonodes;
-			  userSym = (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices[0] as global::Internal.TopologyVertex;
+			  userSym = (state.km.ypPz as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex;
 			  sym = userSym as global::Internal.TopologyVertex;
 			  lsym_prev = null;
 			  lsym_first = null;
@@ -388,11 +388,11 @@ namespace LorlaRel.RENNORIX
 					if ((sym.isShared )) {
 						 li = 0;	param.comm_v = sym.nextShared as global::Internal.TopologyVertex;
 						 {
-							  int stop = (state.km.HpPK as global::Internal.TopologyShape).Hpte() - 1;
+							  int stop = (state.km.HpPK as global::Internal.TopologyShape).GetPartCount() - 1;
 							  lpos = 0;
 							  if ((lpos <= stop))
-									do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( lpos );
-										 li = (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.IndexOf( param.comm_v );
+									do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).SetActivePart( lpos );
+										 li = (state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.IndexOf( param.comm_v );
 										 if ((li >= 0 )) {
 											  break;
 										 }
@@ -420,7 +420,7 @@ namespace LorlaRel.RENNORIX
 							  param.c1v.prevEdge = param.comm_v.prevEdge;
 							  param.c1v.prevEdge.endVertex = param.c1v as global::Internal.TopologyVertex ;
 							  param.comm_v.prevEdge = null   ;
-							  (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Insert( li,param.c1v );
+							  (state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.Insert( li,param.c1v );
 						 }
 						 else if ((( ( sym.prevSegmentClass == global::Internal.Fpw.TW ) && !( sym.nextSegmentClass == global::Internal.Fpw.TW ) ) || ( ( sym.prevSegmentClass == global::Internal.Fpw.TX ) &&
 (sym.nextSegmentClass == global::Internal.Fpw.TTT ) ) )) {
@@ -434,11 +434,11 @@ namespace LorlaRel.RENNORIX
 							  param.comm_v.nextEdge = null   ;
 							  param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
 							  param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
-							  if ((li == (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Count-1 )) {
-									(state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Add( param.c1v );
+							  if ((li == (state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.Count-1 )) {
+									(state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.Add( param.c1v );
 							  }
 							  else {
-									(state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices.Insert( li+1,param.c1v );
+									(state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.Insert( li+1,param.c1v );
 							  }
 						 }
 						 else if ((sym.prevSegmentClass == global::Internal.Fpw.TW ) && (sym.nextSegmentClass == global::Internal.Fpw.TW )) {
@@ -454,7 +454,7 @@ namespace LorlaRel.RENNORIX
 					if ((nonodes <= 1 )) {
 						 nonodes = 0;
 					}
-					if ((sym == (state.km.ypPz as global::Internal.TopologyShape).Aptz().vertices[0] as global::Internal.TopologyVertex )) {
+					if ((sym == (state.km.ypPz as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex )) {
 						 break;
 					}
 			  } while (!( sym == userSym )) ;
@@ -465,9 +465,9 @@ namespace LorlaRel.RENNORIX
 			  lsym_first.prevEdge = state.edge;
 			  lsym_first.prevSegmentClass = state.edge.segmentClass;
 			  KpPC(ref state,ref param);
-			 (state.km.ypPz as global::Internal.TopologyShape).Eptw( space   );
-			  space.doubledArea = -( (state.km.ypPz as global::Internal.TopologyShape).Aptz().doubledArea );
-			  space.outerPart = (state.km.ypPz as global::Internal.TopologyShape).Aptz() as global::Internal.TopologyPart;
+			 (state.km.ypPz as global::Internal.TopologyShape).AddPart( space   );
+			  space.doubledArea = -( (state.km.ypPz as global::Internal.TopologyShape).GetActivePart().doubledArea );
+			  space.outerPart = (state.km.ypPz as global::Internal.TopologyShape).GetActivePart() as global::Internal.TopologyPart;
 		 }
 		 /// <summary>
 		 /// Reset to TTT every edge side of the HpPK contours that is not tagged TX or TY.
@@ -479,8 +479,8 @@ namespace LorlaRel.RENNORIX
 					int stop = (state.km.HpPK as global::Internal.TopologyShape).numParts - 1;
 					li = 0;
 					if ((li <= stop)) {
-						 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).Ipop( li );
-							  sym = (state.km.HpPK as global::Internal.TopologyShape).Aptz().vertices[0] as global::Internal.TopologyVertex;
+						 do  {	 (( state.km.HpPK as global::Internal.TopologyShape )).SetActivePart( li );
+							  sym = (state.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex;
 							  psym = sym as global::Internal.TopologyVertex;
 							  do  {	if (!( sym.prevSegmentClass == global::Internal.Fpw.TX ) && ! ( sym.prevSegmentClass == global::Internal.Fpw.TY ) ) {
 									  if ((sym.nextEdge != null )) {

@@ -14,7 +14,7 @@ namespace LorlaRel.RENNORIX
             int vertexIndex, partIndex;
             global::Internal.TopologyVertex vertex;
 
-            int partLast = (builder as global::Internal.TopologyShape).Hpte(
+            int partLast = (builder as global::Internal.TopologyShape).GetPartCount(
             ) - 1;
             partIndex = default;
             if (partIndex <= partLast)
@@ -22,10 +22,10 @@ namespace LorlaRel.RENNORIX
                 partLast++;
                 do
                 {
-                    (builder as global::Internal.TopologyShape).Ipop(
+                    (builder as global::Internal.TopologyShape).SetActivePart(
                         partIndex
                     );
-                    int vertexLast = (builder as global::Internal.TopologyShape).Aptz(
+                    int vertexLast = (builder as global::Internal.TopologyShape).GetActivePart(
                     ).vertices.Count - 1;
                     vertexIndex = default;
                     if (vertexIndex <= vertexLast)
@@ -33,7 +33,7 @@ namespace LorlaRel.RENNORIX
                         vertexLast++;
                         do
                         {
-                            vertex = (builder as global::Internal.TopologyShape).Aptz(
+                            vertex = (builder as global::Internal.TopologyShape).GetActivePart(
                             ).vertices[vertexIndex];
                             if (vertex.isShared)
                             {
@@ -438,7 +438,7 @@ namespace LorlaRel.RENNORIX
             global::Internal.TopologyEdge edge;
             bool matched;
             DRAROVEL_BusyEventArgs args;
-            int partLast = (subject as global::Internal.TopologyShape).Hpte(
+            int partLast = (subject as global::Internal.TopologyShape).GetPartCount(
             ) - 1;
             partIndex = default;
             if (partIndex <= partLast)
@@ -446,15 +446,15 @@ namespace LorlaRel.RENNORIX
                 partLast++;
                 do
                 {
-                    (subject as global::Internal.TopologyShape).Ipop(
+                    (subject as global::Internal.TopologyShape).SetActivePart(
                         partIndex
                     );
 
-                    current = (subject as global::Internal.TopologyShape).Aptz(
+                    current = (subject as global::Internal.TopologyShape).GetActivePart(
                     ).vertices[0];
                     next = current.nextVertex;
                     state = (global::Internal.Fpw)0;
-                    int vertexLast = (subject as global::Internal.TopologyShape).Aptz(
+                    int vertexLast = (subject as global::Internal.TopologyShape).GetActivePart(
                     ).vertices.Count - 1;
                     vertexIndex = default;
                     if (vertexIndex <= vertexLast)
@@ -620,7 +620,7 @@ namespace LorlaRel.RENNORIX
                                         // Besides setting the state, the test records on subject
                                         // whether any edge was found inside (hasInside) or outside
                                         // (hasOutside).
-                                        if ((clip as global::Internal.TopologyShape).vptj(
+                                        if ((clip as global::Internal.TopologyShape).IsInside(
                                                 probe
                                             ))
                                         {
@@ -844,7 +844,7 @@ namespace LorlaRel.RENNORIX
             {
                 if (output.Count > 0)
                 {
-                    output.vptx(
+                    output.FixAndOrient(
                         this
                     );
                     result = new DRAROVEL_ShapePolygon(
@@ -856,7 +856,7 @@ namespace LorlaRel.RENNORIX
                         first.Dimension
                     );
                     // The new shape keeps the first shape's lock level when that level is at least
-                    // Projection. Otherwise it uses Extent. Unlock is called only after hptZ has
+                    // Projection. Otherwise it uses Extent. Unlock is called only after ToShape has
                     // filled in the parts.
                     if (__Global.GisLockGreaterThanEqual(
                             first.LockLevel,
@@ -873,7 +873,7 @@ namespace LorlaRel.RENNORIX
                             DRAROVEL_Lock.Extent
                         );
                     }
-                    output.hptZ(
+                    output.ToShape(
                         ref result
                     );
                     result.IsFixed = true;
@@ -996,7 +996,7 @@ namespace LorlaRel.RENNORIX
                     index++;
                 } while (index != last);
             }
-            UptT = (HpPK as global::Internal.TopologyShape).gpt9(
+            UptT = (HpPK as global::Internal.TopologyShape).CombineWith(
                 ypPz as global::Internal.TopologyShape
             );
 
@@ -1052,7 +1052,7 @@ namespace LorlaRel.RENNORIX
                             {
                                 // The first kept ring sets the result's extent. Each later ring
                                 // only widens it.
-                                if ((result as global::Internal.TopologyShape).Hpte(
+                                if ((result as global::Internal.TopologyShape).GetPartCount(
                                     ) == 0)
                                 {
                                     (result as global::Internal.TopologyShape).extent = contour.extent;
@@ -1081,7 +1081,7 @@ namespace LorlaRel.RENNORIX
                                 contour.SetOwner(
                                     result as global::Internal.TopologyShape
                                 );
-                                (result as global::Internal.TopologyShape).Eptw(
+                                (result as global::Internal.TopologyShape).AddPart(
                                     contour
                                 );
                                 // A new contour is made only after one has been handed to the
@@ -1125,7 +1125,7 @@ namespace LorlaRel.RENNORIX
             );
             UptS = (LorlaRel.RTL.TList<object>)temp;
 
-            (UptT as global::Internal.TopologyShape).Cptl(
+            (UptT as global::Internal.TopologyShape).ClearParts(
             );
             temp = UptT;
             LorlaRel.RTL.__Global.FreeObject(
@@ -1167,7 +1167,7 @@ namespace LorlaRel.RENNORIX
                 );
                 if (OptJ)
                 {
-                    (result as global::Internal.TopologyShape).iptI(
+                    (result as global::Internal.TopologyShape).SplitSelfIntersections(
                     );
                 }
             }
@@ -1587,7 +1587,7 @@ namespace LorlaRel.RENNORIX
                         DRAROVEL_Lock.Extent
                     );
                 }
-                output.hptZ(
+                output.ToShape(
                     ref result
                 );
                 temp = output;
@@ -1844,7 +1844,7 @@ namespace LorlaRel.RENNORIX
                         // unused.
                         if (contour.vertices.Count > 1)
                         {
-                            output.Eptw(
+                            output.AddPart(
                                 contour
                             );
                             contour = null;

@@ -142,11 +142,11 @@ namespace LorlaRel.RENNORIX
 				aEnd = (aArcShp).GetLastPoint();
 				double dist = __Global.GisPoint2Point(aStart, aEnd);
 				// A single-part arc whose ends lie within WpPe of each other is treated as closed
-				// and tried as a polygon; if Aptz returns null it is rebuilt as an open line.
+				// and tried as a polygon; if GetActivePart returns null it is rebuilt as an open line.
 				if (aArcShp.GetNumParts() == 1 && dist <= WpPe)
 				{
 					ypPz = new global::Internal.TopologyShape(false, aArcShp, this);
-					if ((ypPz as global::Internal.TopologyShape).Aptz() == null)
+					if ((ypPz as global::Internal.TopologyShape).GetActivePart() == null)
 					{
 						(ypPz as global::Internal.TopologyShape).Dispose();
 						ypPz = null;
@@ -171,7 +171,7 @@ namespace LorlaRel.RENNORIX
 				// Nothing to split, so the result is one copy of the input and every working
 				// structure is released.
 				if (!(ypPz as global::Internal.TopologyShape).isPolygon &&
-					(jptt == 0 || !(ypPz as global::Internal.TopologyShape).ypoc()))
+					(jptt == 0 || !(ypPz as global::Internal.TopologyShape).HasInside()))
 				{
 					context.resultList = new TObjectList<Object>(true);
 					context.resultList.Add(context._shape.CreateCopy());
@@ -206,7 +206,7 @@ namespace LorlaRel.RENNORIX
 				for (i = 0; i <= UptS.Count - 1; i++)
 					(UptS[i] as LorlaRel.RTL.TList<object>).Sort(__Global.Iu);
 				// find items to split
-				UptT = (HpPK as global::Internal.TopologyShape).gpt9(ypPz as global::Internal.TopologyShape);
+				UptT = (HpPK as global::Internal.TopologyShape).CombineWith(ypPz as global::Internal.TopologyShape);
 				global::Internal.TopologyPart parts;
 				parts = new global::Internal.TopologyPart();
 				for (i = 0; i <= bptO.Count - 1; i++)
@@ -234,8 +234,8 @@ namespace LorlaRel.RENNORIX
 							polyParts = new global::Internal.TopologyShape();
 							polyParts.isPolygon = true;
 							polyParts.extent = parts.extent;
-							polyParts.Eptw(parts);
-							polyParts.iptI();
+							polyParts.AddPart(parts);
+							polyParts.SplitSelfIntersections();
 							// After cleaning, every part beyond the first becomes its own result
 							// or pending piece, and part 0 goes on through the output checks
 							// below.
@@ -254,7 +254,7 @@ namespace LorlaRel.RENNORIX
 											global::Internal.TopologyShape polyTmp;
 											polyTmp = new global::Internal.TopologyShape();
 											polyTmp.extent = parts.extent;
-											polyTmp.Eptw(parts);
+											polyTmp.AddPart(parts);
 											rezList.Add(polyTmp);
 										}
 										else
@@ -268,7 +268,7 @@ namespace LorlaRel.RENNORIX
 								}
 							}
 							parts = polyParts.partList[0];
-							polyParts.Cptl();
+							polyParts.ClearParts();
 							polyParts.Free();
 						}
 						// clear output
@@ -280,7 +280,7 @@ namespace LorlaRel.RENNORIX
 								tmpHdZ = new global::Internal.TopologyShape();
 								tmpHdZ.isPolygon = true;
 								tmpHdZ.extent = parts.extent;
-								tmpHdZ.Eptw(parts);
+								tmpHdZ.AddPart(parts);
 								rezList.Add(tmpHdZ);
 							}
 							else
@@ -296,7 +296,7 @@ namespace LorlaRel.RENNORIX
 				parts.Free();
 				parts = null;
 				// Each pending piece goes into every result polygon that holds all of its
-				// vertices, whether they fall inside (vptj) or on the boundary (Fpta).
+				// vertices, whether they fall inside (IsInside) or on the boundary (IsOnBoundary).
 				for (int r2 = 0; r2 <= noneList.Count - 1; r2++)
 				{
 					parts = noneList[r2] as global::Internal.TopologyPart;
@@ -308,14 +308,14 @@ namespace LorlaRel.RENNORIX
 						fl = true;
 						for (int r1 = 0; r1 <= parts.vertices.Count - 1; r1++)
 						{
-							if (!polyParts.vptj(parts.vertices[r1].position) && !polyParts.Fpta(parts.vertices[r1].position))
+							if (!polyParts.IsInside(parts.vertices[r1].position) && !polyParts.IsOnBoundary(parts.vertices[r1].position))
 							{
 								fl = false;
 								break;
 							}
 						}
 						if (fl)
-							polyParts.Eptw(parts);
+							polyParts.AddPart(parts);
 					}
 				}
 				noneList.Free();
@@ -325,7 +325,7 @@ namespace LorlaRel.RENNORIX
 					polyParts = rezList[r1] as global::Internal.TopologyShape;
 					DRAROVEL_ShapePolygon polySplit;
 					// Each result starts as a copy of polyShp with its lock chosen by the same
-					// rule used for the multipoint extent, and hptZ then writes the piece's
+					// rule used for the multipoint extent, and ToShape then writes the piece's
 					// geometry into it.
 					polySplit = polyShp.CreateCopy() as DRAROVEL_ShapePolygon;
 					if (__Global.GisLockGreaterThanEqual(polyShp.LockLevel, DRAROVEL_Lock.Projection))
@@ -334,7 +334,7 @@ namespace LorlaRel.RENNORIX
 						polySplit.Lock(DRAROVEL_Lock.Extent);
 					DRAROVEL_Shape splitShape;
 					splitShape = polySplit as DRAROVEL_Shape;
-					polyParts.hptZ(ref splitShape);
+					polyParts.ToShape(ref splitShape);
 					polySplit.Unlock();
 					rezList[r1] = polySplit;
 				}
@@ -345,7 +345,7 @@ namespace LorlaRel.RENNORIX
 					FpRI(ppt1);
 				}
 				UptS.Free();
-				((UptT) as global::Internal.TopologyShape).Cptl();
+				((UptT) as global::Internal.TopologyShape).ClearParts();
 				(UptT as global::Internal.TopologyShape).Free();
 				UptT = null;
 				(HpPK as global::Internal.TopologyShape).Free();
@@ -658,7 +658,7 @@ namespace LorlaRel.RENNORIX
 					{
 						result.Lock(DRAROVEL_Lock.Extent);
 					}
-					shp.hptZ(ref result);
+					shp.ToShape(ref result);
 					result.Unlock();
 				}
 				else
@@ -670,7 +670,7 @@ namespace LorlaRel.RENNORIX
 						throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_NOEDITABLE), "", 0);
 					if (__Global.GisLockLessThan(_shp.LockLevel, DRAROVEL_Lock.Projection))
 						jptb.Lock(DRAROVEL_Lock.Extent);
-					shp.hptZ(ref jptb);
+					shp.ToShape(ref jptb);
 					jptb.Unlock();
 				}
 				// The cached jptb and upt5 are restored only on success. When an exception is

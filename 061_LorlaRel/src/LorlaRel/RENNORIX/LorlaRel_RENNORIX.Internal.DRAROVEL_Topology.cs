@@ -28,17 +28,17 @@ namespace LorlaRel.RENNORIX {
 					state.vertex.position3D = state.vertex.sourcePoint3D;
 					state.vertex.sourcePoint = __Global.GisPoint2DFrom3D( state.vertex.sourcePoint3D );
 					state.vertex.position = state.vertex.sourcePoint;
-					// vptj is tried first. A hit counts as inside for Intersection and drops the
-					// vertex for Difference without calling Spt4. A miss falls back to Spt4 within
+					// IsInside is tried first. A hit counts as inside for Intersection and drops the
+					// vertex for Difference without calling SnapToSegment. A miss falls back to SnapToSegment within
 					// tolerance WpPe.
-					bool hit = ( HpPK as global::Internal.TopologyShape ).vptj( state.vertex.sourcePoint );
+					bool hit = ( HpPK as global::Internal.TopologyShape ).IsInside( state.vertex.sourcePoint );
 					if(hit) {
 						if(_operator == DRAROVEL_TopologyCombineType.Intersection) apPp( ref state );
 					}
 					else if(_operator == DRAROVEL_TopologyCombineType.Intersection) {
-						if(( HpPK as global::Internal.TopologyShape ).Spt4( state.vertex , WpPe )) apPp( ref state );
+						if(( HpPK as global::Internal.TopologyShape ).SnapToSegment( state.vertex , WpPe )) apPp( ref state );
 					}
-					else if(!( HpPK as global::Internal.TopologyShape ).Spt4( state.vertex , WpPe )) apPp( ref state );
+					else if(!( HpPK as global::Internal.TopologyShape ).SnapToSegment( state.vertex , WpPe )) apPp( ref state );
 				}
 			}
 			// FreeObject takes the reference by ref and may replace it, so its result is written
@@ -85,9 +85,9 @@ namespace LorlaRel.RENNORIX {
 					state.vertex.sourcePoint = _shpA.GetPoint( part , point );
 					state.vertex.position = state.vertex.sourcePoint;
 					if(_operator == DRAROVEL_TopologyCombineType.Intersection) {
-						if(( HpPK as global::Internal.TopologyShape ).Spt4( state.vertex , WpPe )) CpPV( ref state );
+						if(( HpPK as global::Internal.TopologyShape ).SnapToSegment( state.vertex , WpPe )) CpPV( ref state );
 					}
-					else if(!( HpPK as global::Internal.TopologyShape ).Spt4( state.vertex , WpPe )) CpPV( ref state );
+					else if(!( HpPK as global::Internal.TopologyShape ).SnapToSegment( state.vertex , WpPe )) CpPV( ref state );
 				}
 			}
 			object obj = state.vertex;
@@ -406,30 +406,30 @@ namespace LorlaRel.RENNORIX {
 					if(code == 'F' || code == 'f') {
 						switch(cell) {
 							case 1:
-								if(chopA.ypoc() || chopB.ypoc() || chopB.hasSharedSame) result = false;
+								if(chopA.HasInside() || chopB.HasInside() || chopB.hasSharedSame) result = false;
 								break;
 							case 2:
-								if(chopB.ypoc()) result = false;
+								if(chopB.HasInside()) result = false;
 								break;
 							case 4:
-								if(chopA.ypoc()) result = false;
+								if(chopA.HasInside()) result = false;
 								break;
 							case 3:
-								if(chopA.kpoS() || chopB.ypoc() || chopA.hasSharedOpposite) result = false;
+								if(chopA.HasOutside() || chopB.HasInside() || chopA.hasSharedOpposite) result = false;
 								break;
 							case 6:
-								if(chopA.kpoS()) result = false;
+								if(chopA.HasOutside()) result = false;
 								break;
 							case 5:
 								// For a false interior-interior cell, a positive jptt or a true
-								// npoN on the first polygon rejects the pattern.
-								if(jptt > 0 || chopA.npoN()) result = false;
+								// HasShared on the first polygon rejects the pattern.
+								if(jptt > 0 || chopA.HasShared()) result = false;
 								break;
 							case 7:
-								if(chopB.kpoS() || chopA.ypoc() || chopB.hasSharedOpposite) result = false;
+								if(chopB.HasOutside() || chopA.HasInside() || chopB.hasSharedOpposite) result = false;
 								break;
 							case 8:
-								if(chopB.kpoS()) result = false;
+								if(chopB.HasOutside()) result = false;
 								break;
 							// An 'F' in cell 9 always fails the pattern.
 							case 9:
@@ -440,32 +440,32 @@ namespace LorlaRel.RENNORIX {
 					else if(code == 'T' || code == 't' || code == '2') {
 						switch(cell) {
 							case 1:
-								result = chopA.ypoc() || chopB.ypoc() || chopB.hasSharedSame;
+								result = chopA.HasInside() || chopB.HasInside() || chopB.hasSharedSame;
 								break;
 							case 2:
 								// '2' shares this branch with 'T', but cells 2, 4, 5, 6 and 8 then
 								// fail on the '2' check, so '2' can pass only in cells 1, 3 and 7.
-								result = chopB.ypoc() && _de9im[idx] != '2';
+								result = chopB.HasInside() && _de9im[idx] != '2';
 								break;
 							case 4:
-								result = chopA.ypoc() && _de9im[idx] != '2';
+								result = chopA.HasInside() && _de9im[idx] != '2';
 								break;
 							case 3:
-								result = chopA.kpoS() || chopB.ypoc() || chopA.hasSharedOpposite;
+								result = chopA.HasOutside() || chopB.HasInside() || chopA.hasSharedOpposite;
 								break;
 							case 6:
-								result = chopA.kpoS() && _de9im[idx] != '2';
+								result = chopA.HasOutside() && _de9im[idx] != '2';
 								break;
 							case 5:
-								result = _de9im[idx] != '2' && ( jptt > 0 || chopA.npoN() );
+								result = _de9im[idx] != '2' && ( jptt > 0 || chopA.HasShared() );
 								break;
 							// Cell 9 has no case here, so 'T' or '2' there leaves the result
 							// unchanged.
 							case 7:
-								result = chopB.kpoS() || chopA.ypoc() || chopB.hasSharedOpposite;
+								result = chopB.HasOutside() || chopA.HasInside() || chopB.hasSharedOpposite;
 								break;
 							case 8:
-								result = _de9im[idx] != '2' && chopB.kpoS();
+								result = _de9im[idx] != '2' && chopB.HasOutside();
 								break;
 						}
 					}
@@ -484,11 +484,11 @@ namespace LorlaRel.RENNORIX {
 								break;
 							case 5:
 								// Cell 5 with '0' or '1' needs jptt above zero; then '0' rejects
-								// when npoN is true and '1' rejects when it is false. With jptt at
+								// when HasShared is true and '1' rejects when it is false. With jptt at
 								// zero, either digit fails.
 								if(jptt > 0) {
-									if(_de9im[idx] == '0' && chopA.npoN()) result = false;
-									else if(_de9im[idx] == '1' && !chopA.npoN()) result = false;
+									if(_de9im[idx] == '0' && chopA.HasShared()) result = false;
+									else if(_de9im[idx] == '1' && !chopA.HasShared()) result = false;
 								}
 								else result = false;
 								break;
@@ -497,14 +497,14 @@ namespace LorlaRel.RENNORIX {
 				}
 			}
 			object obj;
-			// Helpers for which rpt8 returns true are kept. All others are freed here, on success
+			// Helpers for which IsCached returns true are kept. All others are freed here, on success
 			// and failure alike.
-			if(HpPK != null && !( HpPK as global::Internal.TopologyShape ).rpt8()) {
+			if(HpPK != null && !( HpPK as global::Internal.TopologyShape ).IsCached()) {
 				obj = HpPK;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
 				HpPK = obj;
 			}
-			if(ypPz != null && !( ypPz as global::Internal.TopologyShape ).rpt8()) {
+			if(ypPz != null && !( ypPz as global::Internal.TopologyShape ).IsCached()) {
 				obj = ypPz;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
 				ypPz = obj;
@@ -533,24 +533,24 @@ namespace LorlaRel.RENNORIX {
 						// Here idx is zero-based (0 to 8), unlike the 1-based cells in NpRj.
 						switch(idx) {
 							case 0:
-								if(chopA.ypoc()) result = false;
+								if(chopA.HasInside()) result = false;
 								break;
 							case 1:
-								// The arc touches the polygon boundary when npoN is true or when
+								// The arc touches the polygon boundary when HasShared is true or when
 								// jptt exceeds bcrossingsNo. For example, with jptt 3 and
 								// bcrossingsNo 2, at least one contact is not counted among the
 								// crossings.
-								if(chopA.npoN() || jptt > state.bcrossingsNo) result = false;
+								if(chopA.HasShared() || jptt > state.bcrossingsNo) result = false;
 								break;
 							case 2:
-								if(chopA.kpoS()) result = false;
+								if(chopA.HasOutside()) result = false;
 								break;
 							// Edges for which LpPT returns true are skipped. For every other edge,
 							// only the first and last track vertices are read, and only if isShared is
 							// false, comparing nextSegmentClass at the start and prevSegmentClass at the end against the
 							// inside or outside state.
 							case 3: {
-								int lastEdge = chopA.Hpte() - 1;
+								int lastEdge = chopA.GetPartCount() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.partList[edge];
@@ -573,7 +573,7 @@ namespace LorlaRel.RENNORIX {
 								if(state.bcrossingsNo > 0) result = false;
 								break;
 							case 5: {
-								int lastEdge = chopA.Hpte() - 1;
+								int lastEdge = chopA.GetPartCount() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.partList[edge];
@@ -595,9 +595,9 @@ namespace LorlaRel.RENNORIX {
 								result = false;
 								break;
 							case 7:
-								// FpoP below gpoX on the second helper marks this cell as
+								// GetSharedCount below GetSegmentCount on the second helper marks this cell as
 								// non-empty.
-								if(chopB.FpoP() < chopB.gpoX()) result = false;
+								if(chopB.GetSharedCount() < chopB.GetSegmentCount()) result = false;
 								break;
 							case 8:
 								result = false;
@@ -609,17 +609,17 @@ namespace LorlaRel.RENNORIX {
 						// they keep the current result.
 						switch(idx) {
 							case 0:
-								result = chopA.ypoc();
+								result = chopA.HasInside();
 								break;
 							case 1:
-								result = chopA.npoN() || jptt > state.bcrossingsNo;
+								result = chopA.HasShared() || jptt > state.bcrossingsNo;
 								break;
 							case 2:
-								result = chopA.kpoS();
+								result = chopA.HasOutside();
 								break;
 							case 3: {
 								result = false;
-								int lastEdge = chopA.Hpte() - 1;
+								int lastEdge = chopA.GetPartCount() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.partList[edge];
@@ -641,7 +641,7 @@ namespace LorlaRel.RENNORIX {
 								break;
 							case 5: {
 								result = false;
-								int lastEdge = chopA.Hpte() - 1;
+								int lastEdge = chopA.GetPartCount() - 1;
 								for(int edge = 0; edge <= lastEdge; edge++) {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.partList[edge];
@@ -659,7 +659,7 @@ namespace LorlaRel.RENNORIX {
 								break;
 							}
 							case 7:
-								result = chopB.FpoP() < chopB.gpoX();
+								result = chopB.GetSharedCount() < chopB.GetSegmentCount();
 								break;
 						}
 					}
@@ -683,12 +683,12 @@ namespace LorlaRel.RENNORIX {
 				}
 			}
 			object obj;
-			if(HpPK != null && !( HpPK as global::Internal.TopologyShape ).rpt8()) {
+			if(HpPK != null && !( HpPK as global::Internal.TopologyShape ).IsCached()) {
 				obj = HpPK;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
 				HpPK = obj;
 			}
-			if(ypPz != null && !( ypPz as global::Internal.TopologyShape ).rpt8()) {
+			if(ypPz != null && !( ypPz as global::Internal.TopologyShape ).IsCached()) {
 				obj = ypPz;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
 				ypPz = obj;
