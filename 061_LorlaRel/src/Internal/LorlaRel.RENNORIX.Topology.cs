@@ -775,7 +775,7 @@ namespace Internal
             temp0 = new PartSplitState();
 
             kq = temp0;
-            kq.kq = this;
+            kq.shape = this;
 
             var result = false;
 
@@ -949,7 +949,7 @@ namespace Internal
             temp0 = new TopologyShape.PolygonBuildState();
 
             var esq = temp0;
-            esq.kr = this;
+            esq.shape = this;
             esq._topology = _topology;
 
             // Extents are read from unprojected or projected coordinates depending on the lock
@@ -1204,7 +1204,7 @@ namespace Internal
 
             temp0 = new TopologyShape.LineBuildState();
             eskt = temp0;
-            eskt.kt = this;
+            eskt.shape = this;
             contourPixels = null;
             if ( _inner == true )
             {
@@ -2348,10 +2348,10 @@ namespace Internal
             int cur;
             double area, originX, originY;
 
-            _d.kq.wasFixed=true;
+            _d.shape.wasFixed=true;
 
             output   = new TopologyPart();
-            kupa = _d.kq.partList[ _currentpart ];
+            kupa = _d.shape.partList[ _currentpart ];
 
             second   = kupa.vertices[ 0 ];
             cur = 0;
@@ -2427,7 +2427,7 @@ namespace Internal
 
             // For polygons, the start vertex now closes the cut-off loop, and its area is
             // subtracted from the parent so the parent's doubledArea stays equal to the sum of its parts.
-            if ( _d.kq.isPolygon )
+            if ( _d.shape.isPolygon )
             {
                 output.doubledArea = area;
 
@@ -2504,7 +2504,7 @@ namespace Internal
             DRAROVEL_Point crossPt = new DRAROVEL_Point();
             bool result = false;
 
-            kupa = _d.kq.partList[ _currentpart ];
+            kupa = _d.shape.partList[ _currentpart ];
             // Rings with 3 or fewer vertices cannot cross themselves, so they are skipped.
             if ( kupa.vertices.Count <= 3 )
             {
@@ -2540,7 +2540,7 @@ namespace Internal
                     // that reorders or rewrites vertices must set it to null so it is rebuilt.
                     if ( kupa.segmentExtents == null )
                     {
-                        kupa.BuildSegmentExtents( _d.kq.tolerance );
+                        kupa.BuildSegmentExtents( _d.shape.tolerance );
                     }
 
                     // Extent rejection: if both ends of current lie on one side of the target
@@ -2588,7 +2588,7 @@ namespace Internal
                        )
                     {
                         if (
-                            _d.kq.IntersectSegments( current, other, ref crossPt )
+                            _d.shape.IntersectSegments( current, other, ref crossPt )
                         )
                         {
                             result = true;
@@ -2600,14 +2600,14 @@ namespace Internal
                             // segment shorter than the tolerance.
                             if ( dist1 <= dist2 )
                             {
-                                if ( dist1 < _d.kq.tolerance )
+                                if ( dist1 < _d.shape.tolerance )
                                 {
                                     crossPt = current.position;
                                 }
                             }
                             else
                             {
-                                if ( dist2 < _d.kq.tolerance )
+                                if ( dist2 < _d.shape.tolerance )
                                 {
                                     crossPt = current.nextVertex.position;
                                 }
@@ -2644,7 +2644,7 @@ namespace Internal
                                     _d.vertex.sourcePoint3D =
                                         GisRennorix.__Global.GisPoint3DFrom2D( crossPt );
                                     _d.vertex.position3D = _d.vertex.sourcePoint3D;
-                                    _d.vertex.owner  = _d.kq;
+                                    _d.vertex.owner  = _d.shape;
 
                                     _d.vertex.prevVertex = current;
                                     _d.vertex.nextVertex = current.nextVertex;
@@ -2683,7 +2683,7 @@ namespace Internal
                                     _d.vertex.position = crossPt;
                                     _d.vertex.sourcePoint3D = GisRennorix.__Global.GisPoint3DFrom2D( crossPt );
                                     _d.vertex.position3D = _d.vertex.sourcePoint3D;
-                                    _d.vertex.owner  = _d.kq;
+                                    _d.vertex.owner  = _d.shape;
 
                                     _d.vertex.prevVertex = other;
                                     _d.vertex.nextVertex = other.nextVertex;
@@ -2715,7 +2715,7 @@ namespace Internal
                         // This second test catches current's start vertex touching the other
                         // segment within tolerance without a proper crossing. A partner vertex is
                         // inserted on the other segment at that position.
-                        if ( GisRennorix.__Global.GisLine2Point( other.position, other.nextVertex.position, current.position ) <= _d.kq.tolerance )
+                        if ( GisRennorix.__Global.GisLine2Point( other.position, other.nextVertex.position, current.position ) <= _d.shape.tolerance )
                         {
                             result = true;
 
@@ -2726,7 +2726,7 @@ namespace Internal
                             _d.vertex.sourcePoint3D =
                                 GisRennorix.__Global.GisPoint3DFrom2D( current.position );
                             _d.vertex.position3D = _d.vertex.sourcePoint3D;
-                            _d.vertex.owner  = _d.kq;
+                            _d.vertex.owner  = _d.shape;
 
                             _d.vertex.prevVertex = other;
                             _d.vertex.nextVertex = other.nextVertex;
@@ -2778,28 +2778,28 @@ namespace Internal
             _d.vertex.sourcePoint3D    = _d.curpoint3;
             _d.vertex.position       = _d.curpoint2;
             _d.vertex.position3D    = _d.curpoint3;
-            _d.vertex.owner      = _d.kr;
+            _d.vertex.owner      = _d.shape;
 
-            if ( _d.kr.activePart.extent.XMin > _d.curpoint2.X )
+            if ( _d.shape.activePart.extent.XMin > _d.curpoint2.X )
             {
-                _d.kr.activePart.extent.XMin = _d.curpoint2.X;
+                _d.shape.activePart.extent.XMin = _d.curpoint2.X;
             }
             else
-                if ( _d.kr.activePart.extent.XMax < _d.curpoint2.X )
+                if ( _d.shape.activePart.extent.XMax < _d.curpoint2.X )
                 {
-                    _d.kr.activePart.extent.XMax = _d.curpoint2.X;
+                    _d.shape.activePart.extent.XMax = _d.curpoint2.X;
                 }
-            if ( _d.kr.activePart.extent.YMin > _d.curpoint2.Y )
+            if ( _d.shape.activePart.extent.YMin > _d.curpoint2.Y )
             {
-                _d.kr.activePart.extent.YMin = _d.curpoint2.Y;
+                _d.shape.activePart.extent.YMin = _d.curpoint2.Y;
             }
             else
-                if ( _d.kr.activePart.extent.YMax < _d.curpoint2.Y )
+                if ( _d.shape.activePart.extent.YMax < _d.curpoint2.Y )
                 {
-                    _d.kr.activePart.extent.YMax = _d.curpoint2.Y;
+                    _d.shape.activePart.extent.YMax = _d.curpoint2.Y;
                 }
 
-            _d.kr.activePart.vertices.Add( _d.vertex );
+            _d.shape.activePart.vertices.Add( _d.vertex );
 
             _d.lastpoint2 = _d.curpoint2;
 
@@ -2813,7 +2813,7 @@ namespace Internal
         /// </summary>
         internal static void ClosePolygonRing( ref TopologyShape.PolygonBuildState _d )
         {
-            _d.vertex = _d.kr.activePart.vertices[ _d.kr.activePart.vertices.Count - 1 ];
+            _d.vertex = _d.shape.activePart.vertices[ _d.shape.activePart.vertices.Count - 1 ];
             _d.firstvertex.prevVertex = _d.vertex;
             _d.vertex.nextVertex = _d.firstvertex;
 
@@ -2844,16 +2844,16 @@ namespace Internal
             // Rings whose doubled area is below LptX are freed and not added.
             if ( GisRtl.__Global.Abs(_d.area2) < _d._topology.LptX )
             {
-                freeObject( ref _d.kr.activePart );
+                freeObject( ref _d.shape.activePart );
                 return;
             }
 
-            _d.kr.activePart.doubledArea = _d.area2;
-            _d.kr.activePart.outerPart = null;
+            _d.shape.activePart.doubledArea = _d.area2;
+            _d.shape.activePart.outerPart = null;
 
-            _d.kr.partList.Add( _d.kr.activePart );
-            _d.kr.activePart.sourceIndex = _d.kr.numParts;
-            _d.kr.numParts = _d.kr.numParts + 1;
+            _d.shape.partList.Add( _d.shape.activePart );
+            _d.shape.activePart.sourceIndex = _d.shape.numParts;
+            _d.shape.numParts = _d.shape.numParts + 1;
         }
 
         /// <summary>
@@ -2870,7 +2870,7 @@ namespace Internal
 
             _d.curpoint2 = _d.ncurpoint2;
 
-            if ( _d.kt.activePart.vertices.Count > 1 )
+            if ( _d.shape.activePart.vertices.Count > 1 )
             {
                 _d.dist = GisRennorix.__Global.GisPoint2Point(
                     _d.curpoint2,
@@ -2895,26 +2895,26 @@ namespace Internal
             _d.vertex.sourcePoint3D = _d.ncurpoint3;
             _d.vertex.position = _d.curpoint2;
             _d.vertex.position3D = _d.curpoint3;
-            _d.vertex.owner = _d.kt;
+            _d.vertex.owner = _d.shape;
 
-            if ( _d.kt.activePart.extent.XMin > _d.curpoint2.X )
+            if ( _d.shape.activePart.extent.XMin > _d.curpoint2.X )
             {
-                _d.kt.activePart.extent.XMin = _d.curpoint2.X;
+                _d.shape.activePart.extent.XMin = _d.curpoint2.X;
             }
-            else if ( _d.kt.activePart.extent.XMax < _d.curpoint2.X )
+            else if ( _d.shape.activePart.extent.XMax < _d.curpoint2.X )
             {
-                _d.kt.activePart.extent.XMax = _d.curpoint2.X;
+                _d.shape.activePart.extent.XMax = _d.curpoint2.X;
             }
-            if ( _d.kt.activePart.extent.YMin > _d.curpoint2.Y )
+            if ( _d.shape.activePart.extent.YMin > _d.curpoint2.Y )
             {
-                _d.kt.activePart.extent.YMin = _d.curpoint2.Y;
+                _d.shape.activePart.extent.YMin = _d.curpoint2.Y;
             }
-            else if ( _d.kt.activePart.extent.YMax < _d.curpoint2.Y )
+            else if ( _d.shape.activePart.extent.YMax < _d.curpoint2.Y )
             {
-                _d.kt.activePart.extent.YMax = _d.curpoint2.Y;
+                _d.shape.activePart.extent.YMax = _d.curpoint2.Y;
             }
 
-            _d.kt.activePart.vertices.Add( _d.vertex );
+            _d.shape.activePart.vertices.Add( _d.vertex );
 
             _d.blastpoint2 = _d.lastpoint2;
             _d.lastpoint2 = _d.curpoint2;
@@ -2957,7 +2957,7 @@ namespace Internal
        /// </summary>
         internal struct PartSplitState
         {
-            public TopologyShape kq;
+            public TopologyShape shape;
             public TopologyVertex vertex;
         }
 
@@ -2969,7 +2969,7 @@ namespace Internal
 
             public DRAROVEL_Point curpoint2;
 
-            public TopologyShape kt;
+            public TopologyShape shape;
 
             public double dist;
             public DRAROVEL_Point blastpoint2;
@@ -2989,7 +2989,7 @@ namespace Internal
             public TopologyVertex vertex;
             public DRAROVEL_Point curpoint2;
             public DRAROVEL_Point3D curpoint3;
-            public TopologyShape kr;
+            public TopologyShape shape;
             public DRAROVEL_Point lastpoint2;
             public TopologyVertex prevvertex;
             public TopologyVertex firstvertex;
