@@ -45,13 +45,13 @@ namespace Internal {
       useThreshold = accumulationGrid != null && threshold > 0;
       // Mode bits 1 and 2 (magnitude and order) turn on the check for opposing directions.
       checkOpposite = !((1 << (int)mode & 6) == 0);
-      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACC_NIDP), directionGrid.Height);
+      busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACC_NIDP), directionGrid.Height);
       try {
         rows = directionGrid.Height - 1;
         row = 0;
         if (row <= rows) {
           do {
-            if (jDv.PushEvent()) {
+            if (busyManager.PushEvent()) {
               return result;
             }
             cols = directionGrid.Width - 1;
@@ -81,7 +81,7 @@ namespace Internal {
         }
       }
       finally {
-        jDv.EndEvent();
+        busyManager.EndEvent();
       }
       return result;
     }
@@ -161,14 +161,14 @@ namespace Internal {
       AccumulationState empty = new AccumulationState();
       state = empty;
       state._outLockEx = outGrid;
-      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_DOWNSTREAM), directionGrid.Height);
+      busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_DOWNSTREAM), directionGrid.Height);
       try {
         {
           int lastRow = directionGrid.Height - 1;
           row = 0;
           if (row <= lastRow) {
             do {
-              if (jDv.PushEvent()) {
+              if (busyManager.PushEvent()) {
                 return;
               }
               {
@@ -228,7 +228,7 @@ namespace Internal {
         }
       }
       finally {
-        jDv.EndEvent();
+        busyManager.EndEvent();
       }
     }
 
@@ -240,10 +240,10 @@ namespace Internal {
     public void nF0(HydrologyGrid directionGrid, HydrologyGrid outGrid)
     {
       HydrologyAccumulationProcessor self = this;
-      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
+      busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
       try {
         int[][] inflows = self.PFX(directionGrid);
-        if (jDv.Aborted) {
+        if (busyManager.Aborted) {
           return;
         }
         // The output must start at zero, because the accumulate routines add to what is already
@@ -252,41 +252,41 @@ namespace Internal {
         self.WFK(directionGrid, outGrid, inflows, 0, false);
       }
       finally {
-        jDv.EndEvent();
+        busyManager.EndEvent();
       }
     }
 
     public void aF6(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid, HydrologyGrid outGrid, int threshold)
     {
       HydrologyAccumulationProcessor self = this;
-      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
+      busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
       try {
         int[][] inflows = self.PFX(directionGrid, accumulationGrid, threshold, (PVT)1);
-        if (jDv.Aborted) {
+        if (busyManager.Aborted) {
           return;
         }
         outGrid.Fill(0);
         self.WFK(directionGrid, outGrid, inflows, (PVT)1, true);
       }
       finally {
-        jDv.EndEvent();
+        busyManager.EndEvent();
       }
     }
 
     public void KFl(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid, HydrologyGrid outGrid, int threshold)
     {
       HydrologyAccumulationProcessor self = this;
-      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
+      busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
       try {
         int[][] inflows = self.PFX(directionGrid, accumulationGrid, threshold, (PVT)2);
-        if (jDv.Aborted) {
+        if (busyManager.Aborted) {
           return;
         }
         outGrid.Fill(0);
         self.WFK(directionGrid, outGrid, inflows, (PVT)2, true);
       }
       finally {
-        jDv.EndEvent();
+        busyManager.EndEvent();
       }
     }
 

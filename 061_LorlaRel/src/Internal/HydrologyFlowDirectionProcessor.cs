@@ -23,7 +23,7 @@ namespace Internal {
     {
       HydrologyFlats flatResolver = new HydrologyFlats();
       try {
-        flatResolver.FBusyManager = jDv;
+        flatResolver.FBusyManager = busyManager;
         flatResolver.processFlats(demGrid, outGrid, null);
       }
       finally {
@@ -45,7 +45,7 @@ namespace Internal {
       float elevation, neighborElevation, neighborValue;
       double bestValue;
       var noData = -99999.0f;
-      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_PROCESSING_CELLS), cells.Count);
+      busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_PROCESSING_CELLS), cells.Count);
       try {
         while (cells.Count > 0) {
           cell = cells.Dequeue();
@@ -101,21 +101,21 @@ namespace Internal {
           }
           if (candidateCount == 0) {
             cells.Enqueue(cell);
-            if (jDv.PushEvent()) {
+            if (busyManager.PushEvent()) {
               return;
             }
           }
           else {
             outGrid.SetInt(row, col, direction);
             values[row][col] = (float)bestValue;
-            if (jDv.PushEvent()) {
+            if (busyManager.PushEvent()) {
               return;
             }
           }
         }
       }
       finally {
-        jDv.EndEvent();
+        busyManager.EndEvent();
       }
     }
 
@@ -213,7 +213,7 @@ namespace Internal {
     public void iFi(HydrologyGrid outGrid, TQueue<Point> cells, ref int sinkId)
     {
       HydrologyFlowDirectionProcessor self = this;
-      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_PROCESSING_CELLS), cells.Count);
+      busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_PROCESSING_CELLS), cells.Count);
       bool found;
       int depth, col, row;
       Point cell;
@@ -226,7 +226,7 @@ namespace Internal {
       assigned = new TDictionary<ulong, int>();
       try {
         while (cells.Count > 0) {
-          if (jDv.PushEvent()) {
+          if (busyManager.PushEvent()) {
             return;
           }
           cell = cells.Dequeue();
@@ -286,7 +286,7 @@ namespace Internal {
         obj = assigned;
         LorlaRel.RTL.__Global.FreeObject(ref obj);
         assigned = (TDictionary<ulong, int>)obj;
-        jDv.EndEvent();
+        busyManager.EndEvent();
       }
     }
 
@@ -549,7 +549,7 @@ namespace Internal {
       Rectangle tile;
       TileIterator tiler = new TileIterator(demLayer, extent, vFV, 1);
       tileCount = tiler.Count;
-      jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_DIRECTIONS), tileCount);
+      busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_DIRECTIONS), tileCount);
       undefinedCells = new TQueue<Point>();
       int lastRow, lastCol;
       object obj;
@@ -570,9 +570,9 @@ namespace Internal {
           else {
             stepCount = 1;
           }
-          jDv.StartEvent(LorlaRel.RTL.__Global.Format(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_TILING_TILEIOFN), tileIndex, tileCount), stepCount);
+          busyManager.StartEvent(LorlaRel.RTL.__Global.Format(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_TILING_TILEIOFN), tileIndex, tileCount), stepCount);
           try {
-            jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_PROCESSING_CELLS), demGrid.Height - 2);
+            busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_PROCESSING_CELLS), demGrid.Height - 2);
             try {
               self.wFt(demGrid, outGrid, tiler, undefinedCells, ref sinkId);
               lastRow = demGrid.Height - 2;
@@ -580,7 +580,7 @@ namespace Internal {
                 row = 1;
                 if (row <= lastRow) {
                   do {
-                    if (jDv.PushEvent()) {
+                    if (busyManager.PushEvent()) {
                       return;
                     }
                     lastCol = demGrid.Width - 2;
@@ -599,7 +599,7 @@ namespace Internal {
               }
             }
             finally {
-              jDv.EndEvent();
+              busyManager.EndEvent();
             }
             // Skips the resolution step when there are no undefined cells.
             if (HydrologyUtils.IsQueueEmpty(undefinedCells)) {
@@ -623,7 +623,7 @@ namespace Internal {
             outGrid = (HydrologyGrid)obj;
             demLayer.UnlockPixels(ref demLock);
             outputLayer.UnlockPixels(ref outLock);
-            jDv.EndEvent();
+            busyManager.EndEvent();
           }
         }
       }
@@ -634,7 +634,7 @@ namespace Internal {
         obj = tiler;
         LorlaRel.RTL.__Global.FreeObject(ref obj);
         tiler = (TileIterator)obj;
-        jDv.EndEvent();
+        busyManager.EndEvent();
       }
     }
 

@@ -8,11 +8,11 @@ namespace Internal {
   /// abort checks.
   /// </summary>
   internal class HydrologyProcessor {
-    protected LorlaRel.RENNORIX.DRAROVEL_BusyEventManager jDv;
+    protected LorlaRel.RENNORIX.DRAROVEL_BusyEventManager busyManager;
     public HydrologyProcessor(LorlaRel.RENNORIX.DRAROVEL_BusyEventManager busyEventManager)
     : base ()
     {
-      jDv = busyEventManager;
+      busyManager = busyEventManager;
     }
   }
 }

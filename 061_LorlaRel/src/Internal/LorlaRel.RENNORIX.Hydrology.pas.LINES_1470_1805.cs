@@ -10,7 +10,7 @@ namespace Internal {
 
 	/// <summary>
 	/// Traces streams and basins over flow-direction grids held in HydrologyGrid wrappers, reporting progress
-	/// through jDv; every long loop returns early when PushEvent reports cancellation.
+	/// through busyManager; every long loop returns early when PushEvent reports cancellation.
 	/// </summary>
 	internal class HydrologyStreamProcessor : HydrologyProcessor {
 		/// <summary>
@@ -51,7 +51,7 @@ namespace Internal {
          { // procedure AccurateStreamsToVectorExec
             HydrologyStreamProcessor.StreamTraceContext ctx = default(HydrologyStreamProcessor.StreamTraceContext);
             
-            jDv.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_UPSTREAM), _outlets.Count, null );
+            busyManager.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_UPSTREAM), _outlets.Count, null );
 
             ctx._flowdirLockEx = _flowDir;
             ctx._streamsVec = _streamsVec;
@@ -76,7 +76,7 @@ namespace Internal {
                {
                   // Cancelling returns at once; the finally block still frees the buffers and
                   // closes the event.
-                  if( jDv.PushEvent() ) return ;
+                  if( busyManager.PushEvent() ) return ;
 
                   DRAROVEL_Point3DInt outlet = ctx._outlets.Dequeue();
                   int col = outlet.X;
@@ -96,7 +96,7 @@ namespace Internal {
                LorlaRel.RTL.__Global.FreeObject( ref p );
                visits = (TDictionary<ulong, int>)p;
 
-               jDv.EndEvent();
+               busyManager.EndEvent();
             }
          } // procedure AccurateStreamsToVectorExec
 
@@ -123,13 +123,13 @@ namespace Internal {
             ctx._streamLockEx.Clear();
             bool useMaxAccumulation = _method == MFI.AP;
             
-            jDv.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_UPSTREAM), ctx.outlets_q.Count, null );
+            busyManager.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_UPSTREAM), ctx.outlets_q.Count, null );
 
             try 
             {
                while (!HydrologyUtils.IsQueueEmpty(ctx.outlets_q))
                {
-                  if( jDv.PushEvent() ) return ;
+                  if( busyManager.PushEvent() ) return ;
 
                   DRAROVEL_Point3DInt outlet = ctx.outlets_q.Dequeue();
                   int col = outlet.X;
@@ -144,7 +144,7 @@ namespace Internal {
             }
             finally
             {
-               jDv.EndEvent();
+               busyManager.EndEvent();
             }
          } // procedure StreamOrderExec
 
@@ -160,7 +160,7 @@ namespace Internal {
          { // procedure StreamBasinRasterExec
             
             // Progress total is the cell count of the grid, not the outlet count.
-            jDv.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_BASIN_DELINEATE), _flowDir.Height * _flowDir.Width, null );
+            busyManager.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_BASIN_DELINEATE), _flowDir.Height * _flowDir.Width, null );
 
             try
             {
@@ -168,7 +168,7 @@ namespace Internal {
 
                while (!HydrologyUtils.IsQueueEmpty(_outlets))
                {
-                  if( jDv.PushEvent() ) return ;
+                  if( busyManager.PushEvent() ) return ;
 
                   DRAROVEL_Point3DInt cell = _outlets.Dequeue();
                   int col = cell.X;
@@ -227,7 +227,7 @@ namespace Internal {
             }
             finally
             {
-               jDv.EndEvent();
+               busyManager.EndEvent();
             }
          } // procedure StreamBasinRasterExec
 
@@ -245,7 +245,7 @@ namespace Internal {
             bool storeIds;
 
             storeIds = _ids != null;
-            jDv.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_BASIN_OUTLETS), _flowDir.Height, null );
+            busyManager.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_BASIN_OUTLETS), _flowDir.Height, null );
 
             try
             {
@@ -255,7 +255,7 @@ namespace Internal {
                if (row <= lastRow)
                   do
                   {
-                     if( jDv.PushEvent() ) return ;
+                     if( busyManager.PushEvent() ) return ;
 
                      int lastCol = _flowDir.Width - 1;
                      col = 0;
@@ -302,7 +302,7 @@ namespace Internal {
             }
             finally
             {
-               jDv.EndEvent();
+               busyManager.EndEvent();
             }
          } // procedure StreamOutlets
 
@@ -335,7 +335,7 @@ namespace Internal {
                      label++;
                   }
 
-               jDv.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_BASIN_LABEL), _basins.Height, null );
+               busyManager.StartEvent( LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_BASIN_LABEL), _basins.Height, null );
 
                try
                {
@@ -346,7 +346,7 @@ namespace Internal {
                      {
                         // On cancel the return value is still 0, because count is set only after
                         // the scan finishes.
-                        if( jDv.PushEvent() ) return count ;
+                        if( busyManager.PushEvent() ) return count ;
 
                         int lastCol = _basins.Width - 1;
                         col = 0;
@@ -369,7 +369,7 @@ namespace Internal {
                }
                finally
                {
-                  jDv.EndEvent();
+                  busyManager.EndEvent();
                }
 
                count = labels.Count;
@@ -454,7 +454,7 @@ namespace Internal {
             outlets = new TQueue<DRAROVEL_Point3DInt>();
             basinSizes = new TDictionary<int, int>();
             ids = new TList<int>();
-            jDv.StartEvent(caption, steps, null);		
+            busyManager.StartEvent(caption, steps, null);		
 
             try
             {
@@ -464,7 +464,7 @@ namespace Internal {
                else
                   self.GridOutlets(outlets, outletsEx, ids);
 
-               if(jDv.Aborted) 
+               if(busyManager.Aborted) 
                   return ;
 
                // create a separate basin for each outlet
@@ -474,7 +474,7 @@ namespace Internal {
 
                self.StreamBasinRasterExec(outlets, flowDirEx, basinsEx, basinSizes);
             
-               if(jDv.Aborted) 
+               if(busyManager.Aborted) 
                   return ;
             
                if(noOutlets)
@@ -509,7 +509,7 @@ namespace Internal {
                _flowDir.UnlockPixels( ref flowDirLock );
                _basins.UnlockPixels( ref basinsLock );
 
-               jDv.EndEvent();
+               busyManager.EndEvent();
             }
 
          } // procedure StreamBasin
@@ -526,7 +526,7 @@ namespace Internal {
             int _threshold)
          { // procedure StreamToVector
             HydrologyStreamProcessor self = this;
-            jDv.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_STREAMTOVEC), 2, null);
+            busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_STREAMTOVEC), 2, null);
             
             
             TQueue<DRAROVEL_Point3DInt> outlets;
@@ -562,7 +562,7 @@ namespace Internal {
 
                _flowDir.UnlockPixels(ref flowDirLock);
                _stream.UnlockPixels(ref streamLock);
-               jDv.EndEvent();
+               busyManager.EndEvent();
             }
          } // procedure StreamToVector
 
@@ -570,7 +570,7 @@ namespace Internal {
              HydrologyGrid _flowDir, HydrologyGrid _flowAcc, HydrologyGrid _stream, int _threshold, MFI _method)
          { // procedure StreamOrder
             HydrologyStreamProcessor self = this ;
-            jDv.StartEvent(
+            busyManager.StartEvent(
                LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_STREAM_ORDER), 2, null);
 
             TQueue<DRAROVEL_Point3DInt> outlets;
@@ -587,7 +587,7 @@ namespace Internal {
                object obj = outlets;
                LorlaRel.RTL.__Global.FreeObject(ref obj);
                outlets = (TQueue<DRAROVEL_Point3DInt>)obj;
-               jDv.EndEvent();
+               busyManager.EndEvent();
             }
          }  // procedure StreamOrder
 
