@@ -1404,7 +1404,7 @@ namespace Internal {
           );
           try
           {
-            accumulation.nF0(
+            accumulation.FlowAccumulation(
               sourceGrid, targetGrid
             );
           }

@@ -10,12 +10,12 @@ namespace Internal {
   /// accumulate counts, magnitude or stream order.
   /// </summary>
   internal class HydrologyAccumulationProcessor : HydrologyProcessor {
-    internal static readonly int qFs;
+    internal static readonly int AccumulationFlags;
     /// <summary>
     /// Builds the inflow count per cell. Cells below the threshold get the -99999 marker and never
     /// receive or pass on inflow.
     /// </summary>
-    internal int[][] PFX(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid = null, int threshold = 0, PVT mode = (PVT)0)
+    internal int[][] CountInflows(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid = null, int threshold = 0, PVT mode = (PVT)0)
     {
       int[][] result = default (int[][]);
       HydrologyAccumulationProcessor self = this;
@@ -70,7 +70,7 @@ namespace Internal {
                 direction = directionGrid.GetInt(row, col);
                 // A neighbour already marked -99999 gains no inflow; a cell marked later can still
                 // keep counts it got earlier in the scan.
-                if (self.EF3(ref nextRow, ref nextCol, direction, directionGrid, checkOpposite) ? !(result[nextRow][nextCol] == -99999) : false) {
+                if (self.MoveDownstream(ref nextRow, ref nextCol, direction, directionGrid, checkOpposite) ? !(result[nextRow][nextCol] == -99999) : false) {
                   ++result[nextRow][nextCol];
                 }
               }
@@ -91,7 +91,7 @@ namespace Internal {
     /// for a step off the grid or onto no-data, and, when checked, when the target points straight
     /// back.
     /// </summary>
-    internal bool EF3(ref int row, ref int col, int direction, HydrologyGrid grid, bool checkOpposite = false)
+    internal bool MoveDownstream(ref int row, ref int col, int direction, HydrologyGrid grid, bool checkOpposite = false)
     {
       var value = 0; var result = false; int code = direction;
       switch (code)
@@ -153,7 +153,7 @@ namespace Internal {
     /// and lowers the next cell's pending inflow; the walk stops at a cell that still waits on
     /// other branches, so a junction is passed only by the last branch to arrive.
     /// </summary>
-    internal void WFK(HydrologyGrid directionGrid, HydrologyGrid outGrid, int[][] inflows, PVT mode, bool checkOpposite)
+    internal void AccumulateDownstream(HydrologyGrid directionGrid, HydrologyGrid outGrid, int[][] inflows, PVT mode, bool checkOpposite)
     {
       HydrologyAccumulationProcessor self = this;
       AccumulationState state;
@@ -215,7 +215,7 @@ namespace Internal {
                           }
                           direction = directionGrid.GetInt(state.rn, state.cn);
                         }
-                        while (self.EF3(ref state.rn, ref state.cn, direction, directionGrid, checkOpposite));
+                        while (self.MoveDownstream(ref state.rn, ref state.cn, direction, directionGrid, checkOpposite));
                       }
                     }
                   }
@@ -237,53 +237,53 @@ namespace Internal {
     {
     }
 
-    public void nF0(HydrologyGrid directionGrid, HydrologyGrid outGrid)
+    public void FlowAccumulation(HydrologyGrid directionGrid, HydrologyGrid outGrid)
     {
       HydrologyAccumulationProcessor self = this;
       busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
       try {
-        int[][] inflows = self.PFX(directionGrid);
+        int[][] inflows = self.CountInflows(directionGrid);
         if (busyManager.Aborted) {
           return;
         }
         // The output must start at zero, because the accumulate routines add to what is already
         // stored.
         outGrid.Fill(0);
-        self.WFK(directionGrid, outGrid, inflows, 0, false);
+        self.AccumulateDownstream(directionGrid, outGrid, inflows, 0, false);
       }
       finally {
         busyManager.EndEvent();
       }
     }
 
-    public void aF6(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid, HydrologyGrid outGrid, int threshold)
+    public void StreamOrderShreve(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid, HydrologyGrid outGrid, int threshold)
     {
       HydrologyAccumulationProcessor self = this;
       busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
       try {
-        int[][] inflows = self.PFX(directionGrid, accumulationGrid, threshold, (PVT)1);
+        int[][] inflows = self.CountInflows(directionGrid, accumulationGrid, threshold, (PVT)1);
         if (busyManager.Aborted) {
           return;
         }
         outGrid.Fill(0);
-        self.WFK(directionGrid, outGrid, inflows, (PVT)1, true);
+        self.AccumulateDownstream(directionGrid, outGrid, inflows, (PVT)1, true);
       }
       finally {
         busyManager.EndEvent();
       }
     }
 
-    public void KFl(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid, HydrologyGrid outGrid, int threshold)
+    public void StreamOrderStrahler(HydrologyGrid directionGrid, HydrologyGrid accumulationGrid, HydrologyGrid outGrid, int threshold)
     {
       HydrologyAccumulationProcessor self = this;
       busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_ACCUMULATION), 2);
       try {
-        int[][] inflows = self.PFX(directionGrid, accumulationGrid, threshold, (PVT)2);
+        int[][] inflows = self.CountInflows(directionGrid, accumulationGrid, threshold, (PVT)2);
         if (busyManager.Aborted) {
           return;
         }
         outGrid.Fill(0);
-        self.WFK(directionGrid, outGrid, inflows, (PVT)2, true);
+        self.AccumulateDownstream(directionGrid, outGrid, inflows, (PVT)2, true);
       }
       finally {
         busyManager.EndEvent();
@@ -292,7 +292,7 @@ namespace Internal {
 
     static HydrologyAccumulationProcessor()
     {
-      qFs = 6;
+      AccumulationFlags = 6;
     }
 
     internal static void AccumulateCount(ref AccumulationState state)

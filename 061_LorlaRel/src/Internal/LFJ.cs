@@ -46,11 +46,11 @@ namespace Internal {
             break;
 
           case 1:
-            (processor as HydrologyAccumulationProcessor).aF6(directionGrid, accumulationGrid, outputGrid, self.Threshold);
+            (processor as HydrologyAccumulationProcessor).StreamOrderShreve(directionGrid, accumulationGrid, outputGrid, self.Threshold);
             break;
 
           case 2:
-            (processor as HydrologyAccumulationProcessor).KFl(directionGrid, accumulationGrid, outputGrid, self.Threshold);
+            (processor as HydrologyAccumulationProcessor).StreamOrderStrahler(directionGrid, accumulationGrid, outputGrid, self.Threshold);
             break;
 
           case 3:

@@ -822,7 +822,7 @@ namespace Internal
 			HydrologyGrid outputGrid  = new HydrologyGrid ( outputLock );
 			var tool     = new HydrologyAccumulationProcessor ( FBusyManager );
 			try {
-				tool.nF0( demGrid, outputGrid );
+				tool.FlowAccumulation( demGrid, outputGrid );
 			}
 			finally {
 				object __o = demGrid; LorlaRel.RTL.__Global.FreeObject( ref __o ); demGrid = (HydrologyGrid)__o; 
