@@ -465,7 +465,7 @@ namespace Internal
             );
           try
           {
-            filler.VFA(
+            filler.CalculateFlowDirection(
               source,
               extent,
               target,
@@ -1329,7 +1329,7 @@ namespace Internal {
           );
         try
         {
-          flow.VFA(
+          flow.CalculateFlowDirection(
             source,
             extent,
             target,

@@ -12,14 +12,14 @@ namespace Internal {
   /// with optional flat resolution.
   /// </summary>
   internal class HydrologyFlowDirectionProcessor : HydrologyProcessor {
-    public const bool vFb = false;
+    public const bool DetectSinks = false;
     /// <summary>
-    /// Tile size passed to the tiler, and also the recursion depth cap in pDz.
+    /// Tile size passed to the tiler, and also the recursion depth cap in CollectSinkCells.
     /// </summary>
-    public const int vFV = 4096;
+    public const int TileSize = 4096;
     private bool resolveFlats;
     private bool directionMode;
-    public void SDU(HydrologyGrid demGrid, HydrologyGrid outGrid)
+    public void ResolveFlats(HydrologyGrid demGrid, HydrologyGrid outGrid)
     {
       HydrologyFlats flatResolver = new HydrologyFlats();
       try {
@@ -38,7 +38,7 @@ namespace Internal {
     /// with no usable neighbour goes back to the queue, so the loop ends only once every cell
     /// resolves or the user aborts.
     /// </summary>
-    public void KDO(HydrologyGrid demGrid, HydrologyGrid outGrid, TQueue<Point> cells, float[][] values)
+    public void ProcessQueuedCells(HydrologyGrid demGrid, HydrologyGrid outGrid, TQueue<Point> cells, float[][] values)
     {
       Point cell;
       int col, row, neighborCol, neighborRow, index, cellDirection, candidateCount, direction;
@@ -121,11 +121,11 @@ namespace Internal {
 
     /// <summary>
     /// Depth-first walk over the cells whose direction bits point into this cell, collecting them
-    /// in post-order. Once depth reaches vFV the cell is put into pending instead of recursing,
+    /// in post-order. Once depth reaches TileSize the cell is put into pending instead of recursing,
     /// which keeps the stack bounded; the caller resumes from there. Returns false if a no-data
     /// cell is reached.
     /// </summary>
-    public bool pDz(HydrologyGrid grid, TDictionary<ulong, int> pending, TList<Point> cells, TDictionary<ulong, int> visited, int row, int col, ref int depth)
+    public bool CollectSinkCells(HydrologyGrid grid, TDictionary<ulong, int> pending, TList<Point> cells, TDictionary<ulong, int> visited, int row, int col, ref int depth)
     {
       HydrologyFlowDirectionProcessor self = this;
       int neighborCol, neighborRow, index;
@@ -139,7 +139,7 @@ namespace Internal {
       if (visited.ContainsKey(key)) {
         return result;
       }
-      if (depth >= vFV) {
+      if (depth >= TileSize) {
         pending.AddOrSetValue(key, 1);
         return result;
       }
@@ -150,7 +150,7 @@ namespace Internal {
         depth = depth - 1;
         return result;
       }
-      flags = self.xFd(value);
+      flags = self.SplitDirections(value);
       if (flags != null) {
         for (index = 0; index < flags.Length; index += 1) {
           dirIndex = HydrologyUtils.NeighbourIndex(flags[index]);
@@ -160,7 +160,7 @@ namespace Internal {
           }
           neighborCol = col + LorlaRel.RENNORIX.__Global.ySB[dirIndex];
           neighborRow = row + LorlaRel.RENNORIX.__Global.ISi[dirIndex];
-          result = self.pDz(grid, pending, cells, visited, neighborRow, neighborCol, ref depth);
+          result = self.CollectSinkCells(grid, pending, cells, visited, neighborRow, neighborCol, ref depth);
           if (!result) {
             depth = depth - 1;
             return result;
@@ -178,7 +178,7 @@ namespace Internal {
     /// Splits a direction bit mask into its set powers of two, highest first; for example 130 gives
     /// [128, 2]. Returns an empty array for 0.
     /// </summary>
-    public int[] xFd(int value)
+    public int[] SplitDirections(int value)
     {
       TList<int> list = new TList<int>();
       int bit, quotient, rest, count;
@@ -210,7 +210,7 @@ namespace Internal {
     /// Groups the queued flat cells into sink regions and gives each region a fresh sinkId. Regions
     /// that touch no-data have every visited cell cleared instead.
     /// </summary>
-    public void iFi(HydrologyGrid outGrid, TQueue<Point> cells, ref int sinkId)
+    public void ResolveUndefined(HydrologyGrid outGrid, TQueue<Point> cells, ref int sinkId)
     {
       HydrologyFlowDirectionProcessor self = this;
       busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_PROCESSING_CELLS), cells.Count);
@@ -251,7 +251,7 @@ namespace Internal {
             row = cell.Y;
             pending.Remove(key);
             depth = 0;
-            if (self.pDz(outGrid, pending, region, visited, row, col, ref depth)) {
+            if (self.CollectSinkCells(outGrid, pending, region, visited, row, col, ref depth)) {
               found = true;
             }
           }
@@ -266,12 +266,12 @@ namespace Internal {
             ++sinkId;
           }
           else {
-            self.fFW(outGrid, visited, true);
+            self.ApplyCells(outGrid, visited, true);
           }
         }
         // Sink ids are written only after every region is built, so the walks above read the
         // untouched direction values.
-        self.fFW(outGrid, assigned);
+        self.ApplyCells(outGrid, assigned);
       }
       finally {
         object obj = pending;
@@ -294,7 +294,7 @@ namespace Internal {
     /// Handles border cells on the edges of the whole area. Inner tile edges are skipped because
     /// the one-cell overlap is computed as interior cells in the neighbouring tile.
     /// </summary>
-    public void wFt(HydrologyGrid demGrid, HydrologyGrid outGrid, TileIterator tiler, TQueue<Point> undefinedCells, ref int sinkId)
+    public void ProcessBorders(HydrologyGrid demGrid, HydrologyGrid outGrid, TileIterator tiler, TQueue<Point> undefinedCells, ref int sinkId)
     {
       HydrologyFlowDirectionProcessor.BorderContext context = new HydrologyFlowDirectionProcessor.BorderContext();
       context.owner = this;
@@ -389,7 +389,7 @@ namespace Internal {
     /// Writes the dictionary values as cell values, or, when clear is set, marks those cells as
     /// no-data.
     /// </summary>
-    public void fFW(HydrologyGrid grid, TDictionary<ulong, int> cells, bool clear = false)
+    public void ApplyCells(HydrologyGrid grid, TDictionary<ulong, int> cells, bool clear = false)
     {
       if (cells != null) {
         int col, row;
@@ -413,7 +413,7 @@ namespace Internal {
     /// so a drop of 2 gives 2 straight and about 1.414 diagonally. Returns true for no-data cells
     /// and for a single non-negative steepest neighbour.
     /// </summary>
-    public bool hFN(int row, int col, bool border, HydrologyGrid demGrid, HydrologyGrid outGrid, TQueue<Point> undefinedCells, ref int sinkId)
+    public bool ComputeCellDirection(int row, int col, bool border, HydrologyGrid demGrid, HydrologyGrid outGrid, TQueue<Point> undefinedCells, ref int sinkId)
     {
       double[] distances = new double[]{1.0, 1.414, 1.0, 1.414, 1.0, 1.414, 1.0, 1.414};
       int neighborRow, neighborCol, index, maxCount, directionSum, edgeDirection, direction;
@@ -533,7 +533,7 @@ namespace Internal {
     /// interior cells, then flat or sink resolution per tile. The undefined-cell queue is cleared
     /// per tile only when two steps are counted.
     /// </summary>
-    public void VFA(LorlaRel.RENNORIX.DRAROVEL_LayerPixel demLayer, LorlaRel.RENNORIX.DRAROVEL_Extent extent, LorlaRel.RENNORIX.DRAROVEL_LayerPixel outputLayer, bool resolve = false)
+    public void CalculateFlowDirection(LorlaRel.RENNORIX.DRAROVEL_LayerPixel demLayer, LorlaRel.RENNORIX.DRAROVEL_Extent extent, LorlaRel.RENNORIX.DRAROVEL_LayerPixel outputLayer, bool resolve = false)
     {
       HydrologyFlowDirectionProcessor self = this;
       resolveFlats = resolve;
@@ -547,7 +547,7 @@ namespace Internal {
       TQueue<Point> undefinedCells;
       int tileIndex, tileCount;
       Rectangle tile;
-      TileIterator tiler = new TileIterator(demLayer, extent, vFV, 1);
+      TileIterator tiler = new TileIterator(demLayer, extent, TileSize, 1);
       tileCount = tiler.Count;
       busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_HYDROLOGY_DIRECTIONS), tileCount);
       undefinedCells = new TQueue<Point>();
@@ -574,7 +574,7 @@ namespace Internal {
           try {
             busyManager.StartEvent(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_BUSY_PROCESSING_CELLS), demGrid.Height - 2);
             try {
-              self.wFt(demGrid, outGrid, tiler, undefinedCells, ref sinkId);
+              self.ProcessBorders(demGrid, outGrid, tiler, undefinedCells, ref sinkId);
               lastRow = demGrid.Height - 2;
               {
                 row = 1;
@@ -588,7 +588,7 @@ namespace Internal {
                       col = 1;
                       if (col <= lastCol) {
                         do {
-                          self.hFN(row, col, false, demGrid, outGrid, undefinedCells, ref sinkId);
+                          self.ComputeCellDirection(row, col, false, demGrid, outGrid, undefinedCells, ref sinkId);
                         }
                         while (col++ != lastCol);
                       }
@@ -607,11 +607,11 @@ namespace Internal {
             }
             if (directionMode) {
               if (resolveFlats) {
-                self.SDU(demGrid, outGrid);
+                self.ResolveFlats(demGrid, outGrid);
               }
             }
             else {
-              self.iFi(outGrid, undefinedCells, ref sinkId);
+              self.ResolveUndefined(outGrid, undefinedCells, ref sinkId);
             }
           }
           finally {
@@ -639,12 +639,12 @@ namespace Internal {
     }
 
     /// <summary>
-    /// When hFN returns false on a border cell in direction mode, the fixed outward direction
+    /// When ComputeCellDirection returns false on a border cell in direction mode, the fixed outward direction
     /// overrides what was computed.
     /// </summary>
     internal static void ProcessBorderCell(ref HydrologyFlowDirectionProcessor.BorderContext context, int row, int col, int direction)
     {
-      if (context.owner.hFN(row, col, true, context._demLockEx, context._outLockEx, context._undefinedCells, ref context._sinkId)) {
+      if (context.owner.ComputeCellDirection(row, col, true, context._demLockEx, context._outLockEx, context._undefinedCells, ref context._sinkId)) {
         return;
       }
       if (context.owner.directionMode) {

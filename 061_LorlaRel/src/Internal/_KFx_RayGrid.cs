@@ -273,7 +273,7 @@ namespace Internal
 			checkLayers( _dem, _output ); 
 			var tool = new HydrologyFlowDirectionProcessor( FBusyManager, FlowToolMode.Fill );
 			try {
-				tool.VFA( _dem, _extent, _output, false );
+				tool.CalculateFlowDirection( _dem, _extent, _output, false );
 			}
 			finally {
 				object __o = tool; LorlaRel.RTL.__Global.FreeObject( ref __o ); tool = (HydrologyFlowDirectionProcessor)__o;
