@@ -451,7 +451,7 @@ namespace Internal
           cc6.VTki();
         }
 
-        public void bhF( DRAROVEL_LayerPixel source,
+        public void Sink( DRAROVEL_LayerPixel source,
           DRAROVEL_Extent extent, DRAROVEL_LayerPixel target )
         {
           checkLayers(

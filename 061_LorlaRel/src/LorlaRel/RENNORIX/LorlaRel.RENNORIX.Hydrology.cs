@@ -337,7 +337,7 @@ namespace LorlaRel.RENNORIX
             {
                 sink.FBusyManager = busyEventManager;
 
-                sink.bhF( _dem, _extent, _sinks );
+                sink.Sink( _dem, _extent, _sinks );
             }
             finally
             {
