@@ -1214,7 +1214,7 @@ namespace Internal {
         /// The output is locked to the DEM lock's actual extent and coordinate system, so all three
         /// grids line up cell for cell.
         /// </summary>
-        public void YhQ( DRAROVEL_LayerPixel
+        public void ResolveFlat( DRAROVEL_LayerPixel
               dem, DRAROVEL_LayerPixel dirs,
                 DRAROVEL_Extent extent, DRAROVEL_LayerPixel
               output

@@ -304,7 +304,7 @@ namespace LorlaRel.RENNORIX
             {
                 resolve.FBusyManager = busyEventManager;
 
-                resolve.YhQ( _dem, _flowDir, _extent, _alteredDem );
+                resolve.ResolveFlat( _dem, _flowDir, _extent, _alteredDem );
             }
             finally
             {
