@@ -1368,7 +1368,7 @@ namespace Internal {
         /// Flow accumulation from the `source` grid into `target`. Locks are released and helpers
         /// freed even when the operation fails.
         /// </summary>
-        public void Bwp( DRAROVEL_LayerPixel
+        public void FlowAccumulation( DRAROVEL_LayerPixel
           source, DRAROVEL_Extent extent, DRAROVEL_LayerPixel
           target )
         {

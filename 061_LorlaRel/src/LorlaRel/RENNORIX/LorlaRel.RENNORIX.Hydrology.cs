@@ -224,7 +224,7 @@ namespace LorlaRel.RENNORIX
             {
                 accumulation.FBusyManager = busyEventManager;
 
-                accumulation.Bwp( _flowDir, _extent, _flowAcc );
+                accumulation.FlowAccumulation( _flowDir, _extent, _flowAcc );
             }
             finally
             {
