@@ -143,8 +143,8 @@ namespace LorlaRel.RENNORIX {
 						try{
 							ret.Read(reader);
 							global::Internal.FeatureServiceImporter.tWcG( ret, importLayer) ;
-							if (ret.FWcq().eWcQ() != null)
-								return ret.FWcq().eWcQ().lWft();
+							if (ret.FWcq().FeatureResult() != null)
+								return ret.FWcq().FeatureResult().lWft();
 						}
 						finally
 						{

@@ -9,15 +9,15 @@ namespace Internal {
 
 
 	#region private variables
-		internal const int cWcT = 1;
-		internal const int eWc9 = 2;
-		internal const int qWcM = 3;
-		internal const int UWcs = 4;
+		internal const int FEATURE_RESULT_FIELD = 1;
+		internal const int COUNT_RESULT_FIELD = 2;
+		internal const int IDS_RESULT_FIELD = 3;
+		internal const int EXTENT_COUNT_RESULT_FIELD = 4;
 		private int fLastField;
-		private PbfFeatureResult fMessage1;
-		private PbfCountResult fMessage2;
-		private Gio fMessage3;
-		private PbfExtentCountResult fMessage4;
+		private PbfFeatureResult fFeatureResult;
+		private PbfCountResult fCountResult;
+		private Gio fIdsResult;
+		private PbfExtentCountResult fExtentCountResult;
 	#endregion
 
 		/// <summary>
@@ -29,11 +29,11 @@ namespace Internal {
 			if(result) return result;
 			result = true;
 			switch(field) {
-				case cWcT:
+				case FEATURE_RESULT_FIELD:
 					{
 						var subReader = reader.CreateSubReader();
 						try {
-							fMessage1.Read(subReader);
+							fFeatureResult.Read(subReader);
 						}
 						finally {
 							var obj = (object)(subReader);
@@ -42,11 +42,11 @@ namespace Internal {
 						break;
 					}
 
-				case eWc9:
+				case COUNT_RESULT_FIELD:
 					{
 						var subReader = reader.CreateSubReader();
 						try {
-							fMessage2.Read(subReader);
+							fCountResult.Read(subReader);
 						}
 						finally {
 							var obj = (object)(subReader);
@@ -55,11 +55,11 @@ namespace Internal {
 						break;
 					}
 
-				case qWcM:
+				case IDS_RESULT_FIELD:
 					{
 						var subReader = reader.CreateSubReader();
 						try {
-							fMessage3.Read(subReader);
+							fIdsResult.Read(subReader);
 						}
 						finally {
 							var obj = (object)(subReader);
@@ -68,11 +68,11 @@ namespace Internal {
 						break;
 					}
 
-				case UWcs:
+				case EXTENT_COUNT_RESULT_FIELD:
 					{
 						var subReader = reader.CreateSubReader();
 						try {
-							fMessage4.Read(subReader);
+							fExtentCountResult.Read(subReader);
 						}
 						finally {
 							var obj = (object)(subReader);
@@ -85,7 +85,7 @@ namespace Internal {
 					result = false;
 					break;
 			}
-			// Set even for unrecognised fields, so mWcb reports the last field number seen, known
+			// Set even for unrecognised fields, so LastField reports the last field number seen, known
 			// or not.
 			fLastField = field;
 			return result;
@@ -97,41 +97,41 @@ namespace Internal {
 		/// </summary>
 		public PbfQueryResult() {
 			mbd.rbKt();
-			fMessage1 = new PbfFeatureResult();
-			fMessage2 = new PbfCountResult();
-			fMessage3 = new Gio();
-			fMessage4 = new PbfExtentCountResult();
+			fFeatureResult = new PbfFeatureResult();
+			fCountResult = new PbfCountResult();
+			fIdsResult = new Gio();
+			fExtentCountResult = new PbfExtentCountResult();
 		}
 
 		public virtual void Destroy() {
-			var obj = (object)(fMessage1);
-			LorlaRel.RTL.__Global.FreeObject(ref obj); fMessage1 = (PbfFeatureResult)(obj);
-			obj = (object)(fMessage2);
-			LorlaRel.RTL.__Global.FreeObject(ref obj); fMessage2 = (PbfCountResult)(obj);
-			obj = (object)(fMessage3);
-			LorlaRel.RTL.__Global.FreeObject(ref obj); fMessage3 = (Gio)(obj);
-			obj = (object)(fMessage4);
-			LorlaRel.RTL.__Global.FreeObject(ref obj); fMessage4 = (PbfExtentCountResult)(obj);
+			var obj = (object)(fFeatureResult);
+			LorlaRel.RTL.__Global.FreeObject(ref obj); fFeatureResult = (PbfFeatureResult)(obj);
+			obj = (object)(fCountResult);
+			LorlaRel.RTL.__Global.FreeObject(ref obj); fCountResult = (PbfCountResult)(obj);
+			obj = (object)(fIdsResult);
+			LorlaRel.RTL.__Global.FreeObject(ref obj); fIdsResult = (Gio)(obj);
+			obj = (object)(fExtentCountResult);
+			LorlaRel.RTL.__Global.FreeObject(ref obj); fExtentCountResult = (PbfExtentCountResult)(obj);
 		}
 
-		public int mWcb() {
+		public int LastField() {
 			return fLastField;
 		}
 
-		public PbfFeatureResult eWcQ() {
-			return fMessage1;
+		public PbfFeatureResult FeatureResult() {
+			return fFeatureResult;
 		}
 
-		public PbfCountResult YWcX() {
-			return fMessage2;
+		public PbfCountResult CountResult() {
+			return fCountResult;
 		}
 
-		public Gio hWcK() {
-			return fMessage3;
+		public Gio IdsResult() {
+			return fIdsResult;
 		}
 
-		public PbfExtentCountResult tWc6() {
-			return fMessage4;
+		public PbfExtentCountResult ExtentCountResult() {
+			return fExtentCountResult;
 		}
 
 
