@@ -9,8 +9,8 @@ namespace Internal {
 
 
 	#region private variables
-		internal const int nWcW = 1;
-		internal const int BWcN = 2;
+		internal const int EXTENT_FIELD = 1;
+		internal const int COUNT_FIELD = 2;
 		private xik fExtent;
 		private ulong fCount;
 	#endregion
@@ -22,7 +22,7 @@ namespace Internal {
 			switch(field) {
 				// The extent arrives length-delimited, so it is read through its own sub-reader,
 				// which is always freed even if reading fails.
-				case nWcW:
+				case EXTENT_FIELD:
 					{
 						var subReader = reader.CreateSubReader();
 						try {
@@ -35,7 +35,7 @@ namespace Internal {
 						break;
 					}
 
-				case BWcN:
+				case COUNT_FIELD:
 					fCount = reader.readVarUInt64();
 					break;
 				default:
