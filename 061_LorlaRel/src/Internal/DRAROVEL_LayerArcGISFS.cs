@@ -403,11 +403,11 @@ namespace LorlaRel.RENNORIX {
 					if( !SL.IsFetchingData() && !SL.IsDataReady() ) {
 						SL.PrepareFetchingData() ;
 						bx = new global::Internal.FeatureServicePageThread(true) ;
-						bx.BWDD = SL;
-						bx.OWDF = limit ;
-						bx.BWDr = step ;
-						bx.vWDS = commonExtent ;
-						bx.vWD4 = l.Format ;
+						bx.Layer = SL;
+						bx.Offset = limit ;
+						bx.Count = step ;
+						bx.Extent = commonExtent ;
+						bx.Format = l.Format ;
 						bx.Start() ;
 					}
 					if( SL.IsDataReady() && SL.IsDataValid() ) {

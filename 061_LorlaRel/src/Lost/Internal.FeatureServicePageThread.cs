@@ -6,7 +6,7 @@ namespace Internal
   /// Page fetch thread of the ArcGIS feature-service layer, written from its caller
   /// (DRAROVEL_LayerArcGISFS.DrawEx in DRAROVEL_LayerArcGISFS.cs, which sets the layer description, the offset, the
   /// page size, the extent and the format, starts it, and waits for the description's data):
-  /// it fetches one page into BWDD.Data the way WFSRequestThread fetches a WFS page, and leaves
+  /// it fetches one page into Layer.Data the way WFSRequestThread fetches a WFS page, and leaves
   /// the description ready (2) or failed (3).
   /// </summary>
   internal class FeatureServicePageThread : LorlaRel.RTL.TThread
@@ -14,27 +14,27 @@ namespace Internal
     /// <summary>
     /// Layer description that receives the page.
     /// </summary>
-    internal DRAROVEL_ArcGISFeatureServerLayer BWDD ;
+    internal DRAROVEL_ArcGISFeatureServerLayer Layer ;
 
     /// <summary>
     /// Offset of the first feature of the page.
     /// </summary>
-    internal int OWDF ;
+    internal int Offset ;
 
     /// <summary>
     /// Number of features of the page.
     /// </summary>
-    internal int BWDr ;
+    internal int Count ;
 
     /// <summary>
     /// Extent to fetch.
     /// </summary>
-    internal DRAROVEL_Extent vWDS ;
+    internal DRAROVEL_Extent Extent ;
 
     /// <summary>
     /// Format to fetch: "PBF" or "JSON".
     /// </summary>
-    internal string vWD4 ;
+    internal string Format ;
 
     public FeatureServicePageThread( bool _createSuspended ) : base( _createSuspended )
     {
@@ -49,18 +49,18 @@ namespace Internal
       DRAROVEL_HttpResponse response = default( DRAROVEL_HttpResponse ) ;
       response.Stream = null ;
       try {
-        response = DRAROVEL_WebUtils.HttpFetch( BWDD.PageUrl( OWDF, BWDr, vWDS, vWD4 ), null, null, true, 40000, LorlaRel.RENNORIX.__Global.GetDefaultUserAgent( "ttkWP" ), "", "", "", true ) ;
+        response = DRAROVEL_WebUtils.HttpFetch( Layer.PageUrl( Offset, Count, Extent, Format ), null, null, true, 40000, LorlaRel.RENNORIX.__Global.GetDefaultUserAgent( "ttkWP" ), "", "", "", true ) ;
         if( response.Status == 200 ) {
-          BWDD.Data = response.Stream ;
-          BWDD.Data.Position = 0 ;
+          Layer.Data = response.Stream ;
+          Layer.Data.Position = 0 ;
           response.Stream = null ;
-          BWDD.state = 2 ;
+          Layer.state = 2 ;
         }
         else
-          BWDD.state = 3 ;
+          Layer.state = 3 ;
       }
       catch( System.Exception ) {
-        BWDD.state = 3 ;
+        Layer.state = 3 ;
       }
       finally {
         object o = response.Stream ;
