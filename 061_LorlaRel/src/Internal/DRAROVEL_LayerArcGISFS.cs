@@ -39,7 +39,7 @@ namespace LorlaRel.RENNORIX {
 			  ) {
 				DRAROVEL_LayerArcGISFS l = this;
 				FeatureServiceLoadState m = default(FeatureServiceLoadState) ;
-				m.th = this ;
+				m.layer = this ;
 				buffer = null ;
 				bufferSize = 0 ;
 
@@ -569,19 +569,19 @@ namespace LorlaRel.RENNORIX {
 		#endregion
 
 	  internal struct FeatureServiceLoadState {
-		public DRAROVEL_LayerArcGISFS th ;
+		public DRAROVEL_LayerArcGISFS layer ;
 		public System.IO.Stream oStream ;
 	  }
 	  internal static void loadStream( ref FeatureServiceLoadState m, System.IO.Stream s ) {
 			// Every call replaces the layer buffer; readBuffer then derives bufferSize from its
 			// length, so the two stay in step only if loadStream is the sole writer.
-			m.th.buffer = new byte[2];
-			LorlaRel.RTL.TStreamExtender.Read( s, m.th.buffer, 2 ) ;
+			m.layer.buffer = new byte[2];
+			LorlaRel.RTL.TStreamExtender.Read( s, m.layer.buffer, 2 ) ;
 			int len ;
 			// The first two bytes pick the decoder: 1F 8B is the GZip signature, 78 9C a zlib
 			// header with default compression. Anything else is taken as raw data and copied
 			// whole.
-			if( m.th.buffer[0] == 0x1F && m.th.buffer[1] == 0x8B  ) {//GZip
+			if( m.layer.buffer[0] == 0x1F && m.layer.buffer[1] == 0x8B  ) {//GZip
 				m.oStream = __Global.DecompressGZipStream( s ) ;
 				try {
 				  m.oStream.Position = 0 ;
@@ -589,9 +589,9 @@ namespace LorlaRel.RENNORIX {
 				  // matches the unpacked length. Example: a 300-byte GZip body that inflates to
 				  // 4000 bytes gives a 4000-byte buffer.
 				  len = Convert.ToInt32( RTL.TStreamExtender.Size(m.oStream) ) ;
-				  Array.Resize<byte>( ref m.th.buffer, len ) ;
+				  Array.Resize<byte>( ref m.layer.buffer, len ) ;
 				  RTL.TStreamExtender.Read( m.oStream,
-					  m.th.buffer, Convert.ToInt32( RTL.TStreamExtender.Size(m.oStream) )
+					  m.layer.buffer, Convert.ToInt32( RTL.TStreamExtender.Size(m.oStream) )
 				  ) ;
 				}
 				finally {
@@ -602,14 +602,14 @@ namespace LorlaRel.RENNORIX {
 				}
 			}
 			else
-			if( m.th.buffer[0] == 0x78 && m.th.buffer[1] == 0x9C  ) {//Deflate
+			if( m.layer.buffer[0] == 0x78 && m.layer.buffer[1] == 0x9C  ) {//Deflate
 				m.oStream = __Global.DecompressDeflateStream( s ) ;
 				try {
 				  m.oStream.Position = 0 ;
 				  len = Convert.ToInt32( RTL.TStreamExtender.Size(m.oStream) ) ;
-				  Array.Resize<byte>( ref m.th.buffer, len ) ;
+				  Array.Resize<byte>( ref m.layer.buffer, len ) ;
 				  RTL.TStreamExtender.Read( m.oStream,
-					  m.th.buffer, Convert.ToInt32( RTL.TStreamExtender.Size(m.oStream) )
+					  m.layer.buffer, Convert.ToInt32( RTL.TStreamExtender.Size(m.oStream) )
 				  ) ;
 				}
 				finally {
@@ -623,10 +623,10 @@ namespace LorlaRel.RENNORIX {
 				// two signature bytes already read are copied again rather than lost. A stream
 				// longer than int.MaxValue makes Convert.ToInt32 throw OverflowException.
 				len = Convert.ToInt32( RTL.TStreamExtender.Size(s) ) ;
-				Array.Resize<byte>( ref m.th.buffer, len ) ;
+				Array.Resize<byte>( ref m.layer.buffer, len ) ;
 				s.Position = 0 ;
 				RTL.TStreamExtender.Read( s,
-					m.th.buffer, Convert.ToInt32( RTL.TStreamExtender.Size(s) )
+					m.layer.buffer, Convert.ToInt32( RTL.TStreamExtender.Size(s) )
 				) ;
 			}
 		}
