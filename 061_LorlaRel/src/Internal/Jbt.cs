@@ -59,10 +59,10 @@ namespace Internal
                 tVNq = 0;
                 NVNN = 0;
                 TVN1 = LorlaRel .RTL .__Global .Point (0 ,0 );
-                EVNc.SVqv = 0;
-                EVNc.tVqs = 0;
-                EVNc.eVqg = 0;
-                EVNc.OVqU = 0;
+                EVNc.XMin = 0;
+                EVNc.YMin = 0;
+                EVNc.XMax = 0;
+                EVNc.YMax = 0;
                 BVNS = null;
                 WVNO = 0;
                 vVNX.nRefCount = 0;
@@ -138,11 +138,11 @@ namespace Internal
                     if (context !=null )
                     {
                         Point pt = context.mVVO(LorlaRel.RENNORIX .__Global .GisPoint (extent.XMin ,extent.YMin ),false );
-                        EVNc.SVqv = pt.X;
-                        EVNc.tVqs = pt.Y;
+                        EVNc.XMin = pt.X;
+                        EVNc.YMin = pt.Y;
                         pt = context.mVVO(LorlaRel.RENNORIX .__Global .GisPoint (extent.XMax ,extent.YMax ),false );
-                        EVNc.eVqg = pt.X;
-                        EVNc.OVqU = pt.Y;
+                        EVNc.XMax = pt.X;
+                        EVNc.YMax = pt.Y;
                     }
                 }
             }
@@ -160,14 +160,14 @@ namespace Internal
                 bool fits =false ;
                 mKCD(context );
                 // A width of 0x10000 or more fails, and so does a height of 0x10000 or more.
-                if (!(EVNc.eVqg -EVNc.SVqv >=0x10000 )&& EVNc.OVqU -EVNc.tVqs <0x10000 )
+                if (!(EVNc.XMax -EVNc.XMin >=0x10000 )&& EVNc.YMax -EVNc.YMin <0x10000 )
                 {
                     fits = true;
                 }
                 // Integer centre, for example (100 + 301) / 2 = 200.5, which the cast truncates to
                 // 200.
-                TVN1.X = (int)(1.0 * (EVNc.SVqv + EVNc.eVqg) / 2.0);
-                TVN1.Y = (int)(1.0 * (EVNc.tVqs + EVNc.OVqU) / 2.0);
+                TVN1.X = (int)(1.0 * (EVNc.XMin + EVNc.XMax) / 2.0);
+                TVN1.Y = (int)(1.0 * (EVNc.YMin + EVNc.YMax) / 2.0);
                 // Record types come in pairs, as 8/7, 38/37 and 50/49. A type with remainder 2 mod
                 // 3 drops by one when the box fits, and a type with remainder 1 rises by one when
                 // it does not.

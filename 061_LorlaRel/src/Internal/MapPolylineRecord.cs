@@ -222,11 +222,11 @@ namespace Internal
                                 partInfo[index].fVNl = arc.GetPartSize (index );
                                 partInfo[index ].IVNk = 0;
                                 pt = context.mVVO (LorlaRel .RENNORIX .__Global .GisPoint (extent.XMin ,extent.YMin ),false );
-                                partInfo[index].kVNZ.SVqv = pt.X;
-                                partInfo[index].kVNZ.tVqs = pt.Y;
+                                partInfo[index].kVNZ.XMin = pt.X;
+                                partInfo[index].kVNZ.YMin = pt.Y;
                                 pt = context.mVVO(LorlaRel .RENNORIX .__Global .GisPoint (extent.XMax ,extent.YMax ),false );
-                                partInfo[index].kVNZ.eVqg = pt.X;
-                                partInfo[index].kVNZ.OVqU = pt.Y;
+                                partInfo[index].kVNZ.XMax = pt.X;
+                                partInfo[index].kVNZ.YMax = pt.Y;
                                 // Each part's byte offset is the header size plus 8 bytes per
                                 // earlier point (two 4-byte values). With 3 parts and 10 earlier
                                 // points in the small form, that is 72 + 80 = 152.

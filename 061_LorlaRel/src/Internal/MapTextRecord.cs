@@ -104,11 +104,11 @@ namespace Internal
                 self.mKCD(null );
                 LorlaRel .RENNORIX .DRAROVEL_Extent extent =oVNT ;
                 Point pt =context .mVVO (LorlaRel .RENNORIX .__Global .GisPoint (extent.XMin ,extent.YMin ),false );
-                bounds.SVqv = pt.X;
-                bounds.tVqs = pt.Y;
+                bounds.XMin = pt.X;
+                bounds.YMin = pt.Y;
                 pt = context.mVVO(LorlaRel .RENNORIX .__Global .GisPoint (extent.XMax ,extent.YMax ),false );
-                bounds.eVqg = pt.X;
-                bounds.OVqU = pt.Y;
+                bounds.XMax = pt.X;
+                bounds.YMax = pt.Y;
                 // Sets the anchor to the centre of the box if no anchor is cached yet.
                 self.NVNA();
                 pt = context.mVVO(UVNy,false );
@@ -266,11 +266,11 @@ namespace Internal
                 if (context !=null )
                 {
                     pt=context .mVVO (LorlaRel .RENNORIX .__Global .GisPoint (oVNT .XMin ,oVNT .YMin ),false );
-                    EVNc.SVqv = pt.X;
-                    EVNc.tVqs = pt.Y;
+                    EVNc.XMin = pt.X;
+                    EVNc.YMin = pt.Y;
                     pt = context.mVVO(LorlaRel .RENNORIX .__Global .GisPoint (oVNT .XMax ,oVNT .YMax ),false );
-                    EVNc.eVqg = pt.X;
-                    EVNc.OVqU = pt.Y;
+                    EVNc.XMax = pt.X;
+                    EVNc.YMax = pt.Y;
                 }
             }
         }

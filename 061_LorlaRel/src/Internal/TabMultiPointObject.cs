@@ -47,20 +47,20 @@ namespace Internal
                 // UV1h is written in full so each offset can be added back to it.
                 writer.FVV0(record.UV1h.X);
                 writer.FVV0(record.UV1h.Y);
-                writer.QVVm((short)(((TabDataObject)record).WVVg.SVqv - record.UV1h.X));
-                writer.QVVm((short)(((TabDataObject)record).WVVg.tVqs - record.UV1h.Y));
-                writer.QVVm((short)(((TabDataObject)record).WVVg.eVqg - record.UV1h.X));
-                writer.QVVm((short)(((TabDataObject)record).WVVg.OVqU - record.UV1h.Y));
+                writer.QVVm((short)(((TabDataObject)record).WVVg.XMin - record.UV1h.X));
+                writer.QVVm((short)(((TabDataObject)record).WVVg.YMin - record.UV1h.Y));
+                writer.QVVm((short)(((TabDataObject)record).WVVg.XMax - record.UV1h.X));
+                writer.QVVm((short)(((TabDataObject)record).WVVg.YMax - record.UV1h.Y));
             }
             else
             {
                 // Full values are written in the same order as the offsets, without UV1h.
                 writer.FVV0(record.uV1n);
                 writer.FVV0(record.LV14);
-                writer.FVV0(((TabDataObject)record).WVVg.SVqv);
-                writer.FVV0(((TabDataObject)record).WVVg.tVqs);
-                writer.FVV0(((TabDataObject)record).WVVg.eVqg);
-                writer.FVV0(((TabDataObject)record).WVVg.OVqU);
+                writer.FVV0(((TabDataObject)record).WVVg.XMin);
+                writer.FVV0(((TabDataObject)record).WVVg.YMin);
+                writer.FVV0(((TabDataObject)record).WVVg.XMax);
+                writer.FVV0(((TabDataObject)record).WVVg.YMax);
             }
         }
 

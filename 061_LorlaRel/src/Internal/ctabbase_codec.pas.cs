@@ -973,17 +973,17 @@ namespace Internal
 				}
 				if (this.KVV2())
 				{
-					writer.QVVm((short)(WVVg.SVqv - CompressedOrigin.X));
-					writer.QVVm((short)(WVVg.tVqs - CompressedOrigin.Y));
-					writer.QVVm((short)(WVVg.eVqg - CompressedOrigin.X));
-					writer.QVVm((short)(WVVg.OVqU - CompressedOrigin.Y));
+					writer.QVVm((short)(WVVg.XMin - CompressedOrigin.X));
+					writer.QVVm((short)(WVVg.YMin - CompressedOrigin.Y));
+					writer.QVVm((short)(WVVg.XMax - CompressedOrigin.X));
+					writer.QVVm((short)(WVVg.YMax - CompressedOrigin.Y));
 				}
 				else
 				{
-					writer.FVV0(WVVg.SVqv);
-					writer.FVV0(WVVg.tVqs);
-					writer.FVV0(WVVg.eVqg);
-					writer.FVV0(WVVg.OVqU);
+					writer.FVV0(WVVg.XMin);
+					writer.FVV0(WVVg.YMin);
+					writer.FVV0(WVVg.XMax);
+					writer.FVV0(WVVg.YMax);
 				}
 				writer.oVVe(PenId);
 				// Only these object types carry a brush byte after the pen.

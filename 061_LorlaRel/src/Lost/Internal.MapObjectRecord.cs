@@ -40,10 +40,10 @@ namespace Internal
     /// </summary>
     internal void KVV7( MapIntBox _mbr )
     {
-      WVVg.SVqv = Math.Min( _mbr.SVqv, _mbr.eVqg ) ;
-      WVVg.tVqs = Math.Min( _mbr.tVqs, _mbr.OVqU ) ;
-      WVVg.eVqg = Math.Max( _mbr.SVqv, _mbr.eVqg ) ;
-      WVVg.OVqU = Math.Max( _mbr.tVqs, _mbr.OVqU ) ;
+      WVVg.XMin = Math.Min( _mbr.XMin, _mbr.XMax ) ;
+      WVVg.YMin = Math.Min( _mbr.YMin, _mbr.YMax ) ;
+      WVVg.XMax = Math.Max( _mbr.XMin, _mbr.XMax ) ;
+      WVVg.YMax = Math.Max( _mbr.YMin, _mbr.YMax ) ;
     }
 
     /// <summary>

@@ -40,10 +40,10 @@ namespace LorlaRel.RENNORIX
     internal static Internal.MapIntBox gVy( int X, int Y, int E, int N )
     {
       Internal.MapIntBox result;
-      result.SVqv = X;
-      result.tVqs = Y;
-      result.eVqg = E;
-      result.OVqU = N;
+      result.XMin = X;
+      result.YMin = Y;
+      result.XMax = E;
+      result.YMax = N;
       return result;
     }
 
@@ -54,10 +54,10 @@ namespace LorlaRel.RENNORIX
     /// <returns>Double value.</returns>
     internal static double EVW( Internal.MapIntBox extent )
     {
-      long p1 = extent.SVqv;
-      long p2 = extent.tVqs;
-      long p3 = extent.eVqg;
-      long p4 = extent.OVqU;
+      long p1 = extent.XMin;
+      long p2 = extent.YMin;
+      long p3 = extent.XMax;
+      long p4 = extent.YMax;
       // The coordinates are widened to long before subtracting and multiplying. 2000000 by 2000000
       // is 4e12, which would overflow int. An extent with E < X or N < Y gives a negative or zero
       // area.
