@@ -63,7 +63,7 @@ namespace Internal
                 rec = (object)item as TabMultiPointObject;
                 shape = (object)BVNS as DRAROVEL_ShapeMultiPoint;
                 rec.qV1Z = shape.GetNumPoints();
-                compressed = item.KVV2 ();
+                compressed = item.IsCompressed ();
                 buffer = context.KVVn;
                 buffer.aVqr ();
                 rec.DataPointer = buffer.XVqb ();
@@ -86,7 +86,7 @@ namespace Internal
                 // The recorded size is the whole buffer length, including the centre written
                 // before the points.
                 rec.DataSize = (uint)(buffer.sVqd);
-                rec.KVV7(EVNc);
+                rec.SetBounds(EVNc);
                 // With no points, the label point stays at (0,0).
                 if (self.KVNC(ref firstPoint) !=-1  )
                 {

@@ -58,7 +58,7 @@ namespace Internal
                 pt = context.mVVO(point,false );
                 rec = (object)item as TabPointObject;
                 rec.Location = pt;
-                rec.KVV7(LorlaRel .RENNORIX .__Global .gVy (pt.X ,pt.Y ,pt.X ,pt.Y ));
+                rec.SetBounds(LorlaRel .RENNORIX .__Global .gVy (pt.X ,pt.Y ,pt.X ,pt.Y ));
                 // Registers the symbol style with the context. The returned index has to fit in a
                 // byte.
                 HVNt = context.YVVo(zVNo);

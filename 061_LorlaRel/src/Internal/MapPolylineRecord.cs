@@ -153,13 +153,13 @@ namespace Internal
                     endPoint = arc.GetPoint(0,1);
                     line.StartPoint = context.mVVO(point,false );
                     line.EndPoint = context.mVVO(endPoint,false );
-                    line.KVV7(LorlaRel .RENNORIX .__Global .gVy (line.StartPoint.X ,line.StartPoint.Y ,line.EndPoint.X ,line.EndPoint.Y ));
+                    line.SetBounds(LorlaRel .RENNORIX .__Global .gVy (line.StartPoint.X ,line.StartPoint.Y ,line.EndPoint.X ,line.EndPoint.Y ));
                     WVNO = context.wVVP(vVNX);
                     line.PenId = (byte)(WVNO);
                 }
                 else if (((tVNq ==8 )||(tVNq ==7 ))&&(BVNS .ShapeType ==DRAROVEL_ShapeType .Arc  ))
                 {
-                    compressed = item.KVV2 ();
+                    compressed = item.IsCompressed ();
                     arc = (object)BVNS as DRAROVEL_ShapeArc;
                     count = arc.GetNumPoints();
                     buffer = context.KVVn;
@@ -178,7 +178,7 @@ namespace Internal
                     rec.DataSize = (uint)(bytes);
                     rec.SectionCount = 1;
                     rec.Smooth = smoothFlag;
-                    rec.KVV7(EVNc);
+                    rec.SetBounds(EVNc);
                     if (self.kVNn(ref midPoint)!=-1 )
                     {
                         rec.LabelPoint = context .mVVO (midPoint ,false );
@@ -193,7 +193,7 @@ namespace Internal
                 }
                 else if (((tVNq ==38 )||(tVNq ==37 )||(tVNq ==50 )||(tVNq ==49 ))&&(BVNS .ShapeType ==DRAROVEL_ShapeType .Arc  ))
                 {
-                    compressed = item.KVV2 ();
+                    compressed = item.IsCompressed ();
                     buffer = context.KVVn;
                     buffer.aVqr ();
                     offset = buffer.XVqb ();
@@ -257,7 +257,7 @@ namespace Internal
                     rec.DataSize = (uint)(bytes);
                     rec.SectionCount = (ushort)(parts);
                     rec.Smooth = smoothFlag;
-                    rec.KVV7(EVNc);
+                    rec.SetBounds(EVNc);
                     if (self.kVNn(ref midPoint) !=-1 )
                     {
                         rec.LabelPoint = context.mVVO(midPoint,false );

@@ -119,7 +119,7 @@ namespace Internal
                 rec.TextHeight = context.JVV6(LorlaRel .RENNORIX .__Global .GisPoint (0 ,JVNJ )).Y;
                 vVNr = context.QVVr(jVNH);
                 rec.FontId = (byte)(vVNr);
-                rec.KVV7(bounds);
+                rec.SetBounds(bounds);
                 WVNO = context.wVVP(vVNX);
                 rec.PenId = (byte)(WVNO);
             }

@@ -10,7 +10,7 @@ namespace Internal
         /// <summary>
         /// Left empty on purpose; a reader expects no fields for this type.
         /// </summary>
-        public override void bKCE(Tb5 writer)
+        public override void Write(Tb5 writer)
         {
         }
 

@@ -712,7 +712,7 @@ namespace Internal
 	} // end of class TabDataObject
 	internal class TabEmptyObjectA : MapObjectRecord
 	{
-		public override void bKCE(Tb5 writer) // Update
+		public override void Write(Tb5 writer) // Update
 		{
 			unchecked
 			{
@@ -758,12 +758,12 @@ namespace Internal
 		/// </summary>
 		public System.Drawing.Point Location;
 		public byte SymbolId;
-		public override void bKCE(Tb5 writer) // Update
+		public override void Write(Tb5 writer) // Update
 		{
 			unchecked
 			{
-				this.hVVD(writer);
-				writer.kVcJ(Location, this.KVV2());
+				this.WriteHeader(writer);
+				writer.kVcJ(Location, this.IsCompressed());
 				writer.oVVe(SymbolId);
 			} // unchecked
 		} // Update
@@ -801,7 +801,7 @@ namespace Internal
 	} // end of class TabPointObject
 	internal class TabEmptyObjectB : MapObjectRecord
 	{
-		public override void bKCE(Tb5 writer) // Update
+		public override void Write(Tb5 writer) // Update
 		{
 			unchecked
 			{
@@ -841,7 +841,7 @@ namespace Internal
 	} // end of class TabEmptyObjectB
 	internal class TabEmptyObjectC : MapObjectRecord
 	{
-		public override void bKCE(Tb5 writer) // Update
+		public override void Write(Tb5 writer) // Update
 		{
 			unchecked
 			{
@@ -884,13 +884,13 @@ namespace Internal
 		public System.Drawing.Point StartPoint;
 		public System.Drawing.Point EndPoint;
 		public byte PenId;
-		public override void bKCE(Tb5 writer) // Update
+		public override void Write(Tb5 writer) // Update
 		{
 			unchecked
 			{
-				this.hVVD(writer);
-				writer.kVcJ(StartPoint, this.KVV2());
-				writer.kVcJ(EndPoint, this.KVV2());
+				this.WriteHeader(writer);
+				writer.kVcJ(StartPoint, this.IsCompressed());
+				writer.kVcJ(EndPoint, this.IsCompressed());
 				writer.oVVe(PenId);
 			} // unchecked
 		} // Update
@@ -934,11 +934,11 @@ namespace Internal
 		public byte PenId;
 		public byte BrushId;
 		public bool Smooth;
-		public override void bKCE(Tb5 writer) // Update
+		public override void Write(Tb5 writer) // Update
 		{
 			unchecked
 			{
-				this.hVVD(writer);
+				this.WriteHeader(writer);
 				writer.FVV0(DataPointer);
 				if (Smooth)
 				{
@@ -952,14 +952,14 @@ namespace Internal
 				}
 				// The section count is left out for two object types; other code must read them
 				// without it.
-				if ((CVVv != 7) && (CVVv != 8))
+				if ((ObjectType != 7) && (ObjectType != 8))
 				{
 					writer.QVVm((short)SectionCount);
 				}
 				// In compressed form, the label point and bounds are written as 16-bit offsets
 				// from CompressedOrigin followed by the origin itself. Each offset must fit in a
 				// short, or the cast wraps.
-				if (this.KVV2())
+				if (this.IsCompressed())
 				{
 					writer.QVVm((short)(LabelPoint.X - CompressedOrigin.X));
 					writer.QVVm((short)(LabelPoint.Y - CompressedOrigin.Y));
@@ -971,23 +971,23 @@ namespace Internal
 					writer.FVV0(LabelPoint.X);
 					writer.FVV0(LabelPoint.Y);
 				}
-				if (this.KVV2())
+				if (this.IsCompressed())
 				{
-					writer.QVVm((short)(WVVg.XMin - CompressedOrigin.X));
-					writer.QVVm((short)(WVVg.YMin - CompressedOrigin.Y));
-					writer.QVVm((short)(WVVg.XMax - CompressedOrigin.X));
-					writer.QVVm((short)(WVVg.YMax - CompressedOrigin.Y));
+					writer.QVVm((short)(Bounds.XMin - CompressedOrigin.X));
+					writer.QVVm((short)(Bounds.YMin - CompressedOrigin.Y));
+					writer.QVVm((short)(Bounds.XMax - CompressedOrigin.X));
+					writer.QVVm((short)(Bounds.YMax - CompressedOrigin.Y));
 				}
 				else
 				{
-					writer.FVV0(WVVg.XMin);
-					writer.FVV0(WVVg.YMin);
-					writer.FVV0(WVVg.XMax);
-					writer.FVV0(WVVg.YMax);
+					writer.FVV0(Bounds.XMin);
+					writer.FVV0(Bounds.YMin);
+					writer.FVV0(Bounds.XMax);
+					writer.FVV0(Bounds.YMax);
 				}
 				writer.oVVe(PenId);
 				// Only these object types carry a brush byte after the pen.
-				switch (CVVv)
+				switch (ObjectType)
 				{
 					case 14:
 					case 13:
@@ -1032,7 +1032,7 @@ namespace Internal
 	} // end of class TabPolyObject
 	internal class TabEmptyObjectD : MapObjectRecord
 	{
-		public override void bKCE(Tb5 writer) // Update
+		public override void Write(Tb5 writer) // Update
 		{
 			unchecked
 			{
@@ -1072,7 +1072,7 @@ namespace Internal
 	} // end of class TabEmptyObjectD
 	internal class TabEmptyObjectE : MapObjectRecord
 	{
-		public override void bKCE(Tb5 writer) // Update
+		public override void Write(Tb5 writer) // Update
 		{
 			unchecked
 			{
@@ -1126,11 +1126,11 @@ namespace Internal
 		public int TextHeight;
 		public byte FontId;
 		public byte PenId;
-		public override void bKCE(Tb5 writer) // Update
+		public override void Write(Tb5 writer) // Update
 		{
 			unchecked
 			{
-				this.hVVD(writer);
+				this.WriteHeader(writer);
 				writer.FVV0(DataPointer);
 				// The text length is written as 16 bits, so DataSize above 32767 wraps.
 				writer.QVVm((short)DataSize);
@@ -1145,8 +1145,8 @@ namespace Internal
 				writer.oVVe(BackBlue);
 				// The line end point, and below it the height, use the short form when the object
 				// is compressed and 32-bit values otherwise.
-				writer.kVcJ(LorlaRel.RTL.__Global.Point(LineEndX, LineEndY), this.KVV2());
-				if (this.KVV2())
+				writer.kVcJ(LorlaRel.RTL.__Global.Point(LineEndX, LineEndY), this.IsCompressed());
+				if (this.IsCompressed())
 				{
 					writer.QVVm((short)TextHeight);
 				}
@@ -1155,7 +1155,7 @@ namespace Internal
 					writer.FVV0(TextHeight);
 				}
 				writer.oVVe(FontId);
-				writer.QVcd(WVVg, this.KVV2());
+				writer.QVcd(Bounds, this.IsCompressed());
 				writer.oVVe(PenId);
 			} // unchecked
 		} // Update

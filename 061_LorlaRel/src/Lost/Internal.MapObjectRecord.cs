@@ -23,7 +23,7 @@ namespace Internal
     /// Type code of the object (for example 2 point, 5 line, 8 polyline, 17 text, 53 multipoint;
     /// the compressed form of each is one less).
     /// </summary>
-    internal Byte CVVv ;
+    internal Byte ObjectType ;
 
     /// <summary>
     /// Id of the object (its row in the .ID file).
@@ -33,41 +33,41 @@ namespace Internal
     /// <summary>
     /// Box of the object in the file's integer coordinates.
     /// </summary>
-    internal MapIntBox WVVg ;
+    internal MapIntBox Bounds ;
 
     /// <summary>
     /// Stores _mbr as the object's box, with each axis ordered, so corners may come swapped.
     /// </summary>
-    internal void KVV7( MapIntBox _mbr )
+    internal void SetBounds( MapIntBox _mbr )
     {
-      WVVg.XMin = Math.Min( _mbr.XMin, _mbr.XMax ) ;
-      WVVg.YMin = Math.Min( _mbr.YMin, _mbr.YMax ) ;
-      WVVg.XMax = Math.Max( _mbr.XMin, _mbr.XMax ) ;
-      WVVg.YMax = Math.Max( _mbr.YMin, _mbr.YMax ) ;
+      Bounds.XMin = Math.Min( _mbr.XMin, _mbr.XMax ) ;
+      Bounds.YMin = Math.Min( _mbr.YMin, _mbr.YMax ) ;
+      Bounds.XMax = Math.Max( _mbr.XMin, _mbr.XMax ) ;
+      Bounds.YMax = Math.Max( _mbr.YMin, _mbr.YMax ) ;
     }
 
     /// <summary>
     /// True when the object's type is a compressed one (coordinates written as 16-bit offsets):
     /// type codes 1, 4, 7, ... (remainder 1 when divided by 3).
     /// </summary>
-    internal Boolean KVV2()
+    internal Boolean IsCompressed()
     {
-      return CVVv % 3 == 1 ;
+      return ObjectType % 3 == 1 ;
     }
 
     /// <summary>
     /// Writes the header common to all objects: the type byte, then the 32-bit id.
     /// </summary>
-    internal void hVVD( Tb5 _writer )
+    internal void WriteHeader( Tb5 _writer )
     {
-      _writer.oVVe( CVVv ) ;
+      _writer.oVVe( ObjectType ) ;
       _writer.FVV0( ObjectId ) ;
     }
 
     /// <summary>
     /// Writes the object into _writer. The base object has no fields of its own.
     /// </summary>
-    public virtual void bKCE( Tb5 _writer )
+    public virtual void Write( Tb5 _writer )
     {
     }
 
