@@ -219,19 +219,19 @@ namespace Internal
                                 // Each part header takes the bounds of the whole shape, not of
                                 // that part.
                                 extent = arc.Extent ;
-                                partInfo[index].fVNl = arc.GetPartSize (index );
-                                partInfo[index ].IVNk = 0;
+                                partInfo[index].VertexCount = arc.GetPartSize (index );
+                                partInfo[index ].HoleCount = 0;
                                 pt = context.mVVO (LorlaRel .RENNORIX .__Global .GisPoint (extent.XMin ,extent.YMin ),false );
-                                partInfo[index].kVNZ.XMin = pt.X;
-                                partInfo[index].kVNZ.YMin = pt.Y;
+                                partInfo[index].Bounds.XMin = pt.X;
+                                partInfo[index].Bounds.YMin = pt.Y;
                                 pt = context.mVVO(LorlaRel .RENNORIX .__Global .GisPoint (extent.XMax ,extent.YMax ),false );
-                                partInfo[index].kVNZ.XMax = pt.X;
-                                partInfo[index].kVNZ.YMax = pt.Y;
+                                partInfo[index].Bounds.XMax = pt.X;
+                                partInfo[index].Bounds.YMax = pt.Y;
                                 // Each part's byte offset is the header size plus 8 bytes per
                                 // earlier point (two 4-byte values). With 3 parts and 10 earlier
                                 // points in the small form, that is 72 + 80 = 152.
-                                partInfo[index ].RVNh = headerSize +pointIndex *4 *2;
-                                partInfo[index ].jVNw = pointIndex;
+                                partInfo[index ].VertexOffset = headerSize +pointIndex *4 *2;
+                                partInfo[index ].FirstVertex = pointIndex;
                                 pointIndex += arc.GetPartSize (index );
                             }
                     // The part headers must be written before any coordinates, because the offsets

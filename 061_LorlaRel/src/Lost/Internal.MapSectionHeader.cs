@@ -13,14 +13,14 @@ namespace Internal
   internal struct MapSectionHeader
   {
     /// <summary>Number of vertices of the section.</summary>
-    internal Int32 fVNl ;
+    internal Int32 VertexCount ;
     /// <summary>Number of holes of the section.</summary>
-    internal UInt16 IVNk ;
+    internal UInt16 HoleCount ;
     /// <summary>Bounds of the section in the file's integer coordinates.</summary>
-    internal MapIntBox kVNZ ;
+    internal MapIntBox Bounds ;
     /// <summary>Offset of the section's vertices from the start of the shape's data.</summary>
-    internal Int32 RVNh ;
+    internal Int32 VertexOffset ;
     /// <summary>Index of the section's first vertex among all the shape's vertices.</summary>
-    internal Int32 jVNw ;
+    internal Int32 FirstVertex ;
   }
 }
