@@ -62,13 +62,13 @@ namespace Internal
                            firstPoint = new LorlaRel.RENNORIX.DRAROVEL_Point();
                 rec = (object)item as TabMultiPointObject;
                 shape = (object)BVNS as DRAROVEL_ShapeMultiPoint;
-                rec.qV1Z = shape.GetNumPoints();
+                rec.PointCount = shape.GetNumPoints();
                 compressed = item.IsCompressed ();
                 buffer = context.KVVn;
                 buffer.aVqr ();
                 rec.DataPointer = buffer.XVqb ();
                 buffer.SVqH(TVN1);
-                for (int stop1 = rec .qV1Z -1,
+                for (int stop1 = rec .PointCount -1,
                          index = 0; index <=stop1 ; index ++)
                 {
                             point = shape.GetPoint (0,index);
@@ -77,12 +77,12 @@ namespace Internal
                             // overwritten after the loop.
                             if (index == 0)
                             {
-                                rec.uV1n = pt.X;
-                                rec.LV14 = pt.Y;
+                                rec.LabelX = pt.X;
+                                rec.LabelY = pt.Y;
                             }
                             buffer.GVqA (pt ,compressed );
                         }
-                rec.UV1h = TVN1;
+                rec.CompressedOrigin = TVN1;
                 // The recorded size is the whole buffer length, including the centre written
                 // before the points.
                 rec.DataSize = (uint)(buffer.sVqd);
@@ -92,10 +92,10 @@ namespace Internal
                 {
                     labelPt  = context.mVVO(firstPoint,false );
                 }
-                rec.uV1n = labelPt.X;
-                rec.LV14 = labelPt.Y;
+                rec.LabelX = labelPt.X;
+                rec.LabelY = labelPt.Y;
                 HVNt = context.YVVo(zVNo);
-                rec.KV1w = (byte)(HVNt);
+                rec.SymbolId = (byte)(HVNt);
             }
         }
 

@@ -3,20 +3,20 @@ using System;
 namespace Internal
 {
     /// <summary>
-    /// Drawing record whose coordinates are written either as 16-bit offsets from UV1h or as full
+    /// Drawing record whose coordinates are written either as 16-bit offsets from CompressedOrigin or as full
     /// 32-bit values, chosen by IsCompressed().
     /// </summary>
     internal class TabMultiPointObject : TabDataObject
     {
-        public int qV1Z;
+        public int PointCount;
 
-        public System.Drawing.Point UV1h;
+        public System.Drawing.Point CompressedOrigin;
 
-        public byte KV1w;
+        public byte SymbolId;
 
-        public int uV1n;
+        public int LabelX;
 
-        public int LV14;
+        public int LabelY;
 
         public override void Write(Tb5 writer)
         {
@@ -25,7 +25,7 @@ namespace Internal
             // fields.
             record.WriteHeader(writer);
             writer.FVV0(((TabDataObject)record).DataPointer);
-            writer.FVV0(record.qV1Z);
+            writer.FVV0(record.PointCount);
             // The zero ints and bytes keep the field layout fixed; readers rely on each value's
             // position.
             writer.FVV0(0);
@@ -34,29 +34,29 @@ namespace Internal
             writer.oVVe(0);
             writer.oVVe(0);
             writer.oVVe(0);
-            writer.oVVe(record.KV1w);
+            writer.oVVe(record.SymbolId);
             writer.oVVe(0);
             // The short branch writes 16 bytes of coordinates against 24 in the full branch; each
-            // offset is cast to short, so only values within -32768..32767 of UV1h keep their
+            // offset is cast to short, so only values within -32768..32767 of CompressedOrigin keep their
             // value.
             if (record.IsCompressed())
             {
-                // Example: uV1n 1050 with UV1h.X 1000 is written as the short 50.
-                writer.QVVm((short)(record.uV1n - record.UV1h.X));
-                writer.QVVm((short)(record.LV14 - record.UV1h.Y));
-                // UV1h is written in full so each offset can be added back to it.
-                writer.FVV0(record.UV1h.X);
-                writer.FVV0(record.UV1h.Y);
-                writer.QVVm((short)(((TabDataObject)record).Bounds.XMin - record.UV1h.X));
-                writer.QVVm((short)(((TabDataObject)record).Bounds.YMin - record.UV1h.Y));
-                writer.QVVm((short)(((TabDataObject)record).Bounds.XMax - record.UV1h.X));
-                writer.QVVm((short)(((TabDataObject)record).Bounds.YMax - record.UV1h.Y));
+                // Example: LabelX 1050 with CompressedOrigin.X 1000 is written as the short 50.
+                writer.QVVm((short)(record.LabelX - record.CompressedOrigin.X));
+                writer.QVVm((short)(record.LabelY - record.CompressedOrigin.Y));
+                // CompressedOrigin is written in full so each offset can be added back to it.
+                writer.FVV0(record.CompressedOrigin.X);
+                writer.FVV0(record.CompressedOrigin.Y);
+                writer.QVVm((short)(((TabDataObject)record).Bounds.XMin - record.CompressedOrigin.X));
+                writer.QVVm((short)(((TabDataObject)record).Bounds.YMin - record.CompressedOrigin.Y));
+                writer.QVVm((short)(((TabDataObject)record).Bounds.XMax - record.CompressedOrigin.X));
+                writer.QVVm((short)(((TabDataObject)record).Bounds.YMax - record.CompressedOrigin.Y));
             }
             else
             {
-                // Full values are written in the same order as the offsets, without UV1h.
-                writer.FVV0(record.uV1n);
-                writer.FVV0(record.LV14);
+                // Full values are written in the same order as the offsets, without CompressedOrigin.
+                writer.FVV0(record.LabelX);
+                writer.FVV0(record.LabelY);
                 writer.FVV0(((TabDataObject)record).Bounds.XMin);
                 writer.FVV0(((TabDataObject)record).Bounds.YMin);
                 writer.FVV0(((TabDataObject)record).Bounds.XMax);
