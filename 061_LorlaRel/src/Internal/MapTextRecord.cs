@@ -28,37 +28,37 @@ namespace Internal
     using LorlaRel.RTL;
 
     /// <summary>
-    /// Writer for a text label. FVN6 holds the ANSI text bytes, HVNu the angle in degrees, JVNJ the
-    /// height and YVNd the width, all in map units. UVNy is the cached anchor point, and dVNG is
+    /// Writer for a text label. textBytes holds the ANSI text bytes, textAngle the angle in degrees, textHeight the
+    /// height and textWidth the width, all in map units. anchorPoint is the cached anchor point, and anchorSet is
     /// true once that anchor is set.
     /// </summary>
     internal class MapTextRecord : Jbt
     {
-        protected byte[] FVN6 ;
-        protected double HVNu ;
-        protected double JVNJ ;
-        protected double YVNd ;
-        protected DRAROVEL_Point UVNy ;
-        protected bool dVNG ;
-        protected DRAROVEL_Color iVNW ;
-        protected DRAROVEL_Color qVNE ;
-        protected short OVNY ;
-        protected short RVNI ;
+        protected byte[] textBytes ;
+        protected double textAngle ;
+        protected double textHeight ;
+        protected double textWidth ;
+        protected DRAROVEL_Point anchorPoint ;
+        protected bool anchorSet ;
+        protected DRAROVEL_Color textForeColor ;
+        protected DRAROVEL_Color textBackColor ;
+        protected short justificationFlags ;
+        protected short fontStyle ;
         public MapTextRecord ()
             : base()
         {
             unchecked
             {
-                FVN6 = null;
-                HVNu = 0.0;
-                JVNJ = 0.0;
-                UVNy = LorlaRel .RENNORIX .__Global .GisPoint (0.0 ,0.0 );
-                dVNG = false;
-                iVNW = DRAROVEL_Color .Black ;
-                qVNE = DRAROVEL_Color .White ;
-                OVNY = 0;
-                RVNI = 0;
-                YVNd = 0.0;
+                textBytes = null;
+                textAngle = 0.0;
+                textHeight = 0.0;
+                anchorPoint = LorlaRel .RENNORIX .__Global .GisPoint (0.0 ,0.0 );
+                anchorSet = false;
+                textForeColor = DRAROVEL_Color .Black ;
+                textBackColor = DRAROVEL_Color .White ;
+                justificationFlags = 0;
+                fontStyle = 0;
+                textWidth = 0.0;
                 NVNN = 4;
             }
         }
@@ -77,10 +77,10 @@ namespace Internal
                pbx buffer = context.KVVn ;
                 buffer.aVqr ();
                 offset = buffer.XVqb ();
-                int length =(FVN6 != null ) ? FVN6.Length: 0;
+                int length =(textBytes != null ) ? textBytes.Length: 0;
                 if (length >0 )
                 {
-                    buffer.mKCd(length,FVN6);
+                    buffer.mKCd(length,textBytes);
                 }
                 else
                 {
@@ -89,16 +89,16 @@ namespace Internal
                 TabTextObject rec = (object)item as TabTextObject;
                 rec.DataPointer = offset;
                 rec.DataSize = (uint)(length);
-                rec.Justification = OVNY ;
+                rec.Justification = justificationFlags ;
                 // The angle is stored in tenths of a degree, so 12.34 becomes 123.
-                rec.Angle = (int)(LorlaRel .RTL .__Global .RoundS (HVNu *10 ));
-                rec.FontStyle = RVNI ;
-                rec.ForeRed = iVNW .R ;
-                rec.ForeGreen = iVNW .G ;
-                rec.ForeBlue = iVNW .B ;
-                rec.BackRed = qVNE .R ;
-                rec.BackGreen = qVNE .G ;
-                rec.BackBlue = qVNE .B ;
+                rec.Angle = (int)(LorlaRel .RTL .__Global .RoundS (textAngle *10 ));
+                rec.FontStyle = fontStyle ;
+                rec.ForeRed = textForeColor .R ;
+                rec.ForeGreen = textForeColor .G ;
+                rec.ForeBlue = textForeColor .B ;
+                rec.BackRed = textBackColor .R ;
+                rec.BackGreen = textBackColor .G ;
+                rec.BackBlue = textBackColor .B ;
                 // Recomputes the rotated box in map units only. The integer bounds are converted
                 // below from oVNT, and EVNc is not used.
                 self.mKCD(null );
@@ -110,13 +110,13 @@ namespace Internal
                 bounds.XMax = pt.X;
                 bounds.YMax = pt.Y;
                 // Sets the anchor to the centre of the box if no anchor is cached yet.
-                self.NVNA();
-                pt = context.mVVO(UVNy,false );
+                self.GetAnchor();
+                pt = context.mVVO(anchorPoint,false );
                 rec.LineEndX = pt.X;
                 rec.LineEndY = pt.Y;
                 // The height is converted as a vertical distance through the context. Only its Y
                 // component is used.
-                rec.TextHeight = context.JVV6(LorlaRel .RENNORIX .__Global .GisPoint (0 ,JVNJ )).Y;
+                rec.TextHeight = context.JVV6(LorlaRel .RENNORIX .__Global .GisPoint (0 ,textHeight )).Y;
                 vVNr = context.QVVr(jVNH);
                 rec.FontId = (byte)(vVNr);
                 rec.SetBounds(bounds);
@@ -150,20 +150,20 @@ namespace Internal
         /// Returns the label anchor. On the first call it is the centre of the rotated extent, and
         /// later calls return the cached value without recomputing it.
         /// </summary>
-        public DRAROVEL_Point NVNA()
+        public DRAROVEL_Point GetAnchor()
         {
             unchecked
             {
                 DRAROVEL_Point result;
-                if (!dVNG)
+                if (!anchorSet)
                 {
                     mKCD(null );
                     DRAROVEL_Extent extent =oVNT ;
-                    UVNy.X = (extent.XMin +extent.XMax )/2.0;
-                    UVNy.Y = (extent.YMin +extent.YMax )/2.0;
-                    dVNG = true;
+                    anchorPoint.X = (extent.XMin +extent.XMax )/2.0;
+                    anchorPoint.Y = (extent.YMin +extent.YMax )/2.0;
+                    anchorSet = true;
                 }
-                result = UVNy;
+                result = anchorPoint;
                 return result;
             }
         }
@@ -172,32 +172,32 @@ namespace Internal
         /// Sets the text style and text. Justification 1 sets bit 0x200 and 2 sets bit 0x400; any
         /// other value sets neither. The two reserved arguments are never read.
         /// </summary>
-        public void XVNL(double angle,double height,double width,DRAROVEL_Color foreColor,
+        public void SetTextDef(double angle,double height,double width,DRAROVEL_Color foreColor,
                          DRAROVEL_Color backColor,int justification,
                          int reserved1,
                          int reserved2,DRAROVEL_Shape shape)
         {
             unchecked
             {
-                HVNu = angle;
-                JVNJ = height;
-                YVNd = width;
-                iVNW = foreColor;
-                qVNE= backColor;
-                OVNY = (short)(((OVNY) & ~((short)(0x600))));
+                textAngle = angle;
+                textHeight = height;
+                textWidth = width;
+                textForeColor = foreColor;
+                textBackColor= backColor;
+                justificationFlags = (short)(((justificationFlags) & ~((short)(0x600))));
                 if (justification ==1 )
                 {
-                    OVNY = (short)(((OVNY) | ((short)(0x200))));
+                    justificationFlags = (short)(((justificationFlags) | ((short)(0x200))));
                 }
                 else if (justification ==2 )
                 {
-                    OVNY = (short)(((OVNY) | ((short)(0x400))));
+                    justificationFlags = (short)(((justificationFlags) | ((short)(0x400))));
                 }
-                OVNY = (short)(((OVNY) & ~((short)(0x1800))));
-                OVNY = (short)(((OVNY) & ~((short)(0x6000))));
+                justificationFlags = (short)(((justificationFlags) & ~((short)(0x1800))));
+                justificationFlags = (short)(((justificationFlags) & ~((short)(0x6000))));
                 // Reads the label through the shape argument, which must not be null. The extent
                 // is refreshed afterwards because the width may depend on the text length.
-                FVN6 = LorlaRel.RTL.__Global.ConvertAnsiString(shape.GetLabel());
+                textBytes = LorlaRel.RTL.__Global.ConvertAnsiString(shape.GetLabel());
                 mKCD(null );
             }
         }
@@ -223,22 +223,22 @@ namespace Internal
                 origin = BVNS .GetPoint (0 ,0 );
                 originX = origin.X;
                 originY = origin.Y;
-                LorlaRel .RTL .__Global .SinCos (HVNu *3.1415926535897931 /180 ,ref sinAngle,ref cosAngle);
+                LorlaRel .RTL .__Global .SinCos (textAngle *3.1415926535897931 /180 ,ref sinAngle,ref cosAngle);
                 // With no width given, the width is estimated as 0.6 × height per character: 5
                 // characters at height 2 give 6. Once set, it stays fixed and later text changes
                 // do not update it.
-                if (YVNd ==0  && ((FVN6 != null ) ? FVN6.Length: 0)>0 )
+                if (textWidth ==0  && ((textBytes != null ) ? textBytes.Length: 0)>0 )
                 {
-                    self.YVNd = 0.6 * JVNJ *((FVN6 != null ) ? FVN6.Length: 0);
+                    self.textWidth = 0.6 * textHeight *((textBytes != null ) ? textBytes.Length: 0);
                 }
                 cornersX[0] = originX;
                 cornersY[0] = originY;
-                cornersX[1] = originX + YVNd;
+                cornersX[1] = originX + textWidth;
                 cornersY[1] = originY;
-                cornersX[2] = originX + YVNd ;
-                cornersY[2] = originY +JVNJ ;
+                cornersX[2] = originX + textWidth ;
+                cornersY[2] = originY +textHeight ;
                 cornersX[3] = originX ;
-                cornersY[3] = originY +JVNJ ;
+                cornersY[3] = originY +textHeight ;
                 // The box starts at the origin point, and the loop below only widens it.
                 self.BVq0(LorlaRel .RENNORIX .__Global .GisExtent (originX ,originY ,originX,originY ));
                 Point pt;

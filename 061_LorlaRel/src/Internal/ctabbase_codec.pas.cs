@@ -428,7 +428,7 @@ namespace Internal
 						if ((shape.ShapeType == DRAROVEL_ShapeType.Point) && (!labelAsPoint) && (!LorlaRel.RTL.__Global.IsStringEmpty(shape.GetLabel())))
 						{
 							record.LVqe(shape.Params.Marker.Color);
-							(record as MapTextRecord).XVNL( // TObjGenericText.SetTextDef
+							(record as MapTextRecord).SetTextDef( // TObjGenericText.SetTextDef
 								LorlaRel.RTL.__Global.RadToDeg(shape.Layer.Params.Labels.Rotate), 0d, 0d,
 								shape.Layer.Params.Labels.FontColor, shape.Layer.Params.Labels.Color, -1, -1, -1,
 								shape); // Font Params
