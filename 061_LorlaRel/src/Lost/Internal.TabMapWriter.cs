@@ -26,7 +26,7 @@ namespace Internal
     /// <summary>
     /// Source layer of the export.
     /// </summary>
-    internal DRAROVEL_LayerVector fVqM ;
+    internal DRAROVEL_LayerVector SourceLayer ;
 
     /// <summary>
     /// Opens the .MAP/.ID pair for path _path. Always raises EGIS_Exception.
@@ -39,7 +39,7 @@ namespace Internal
     /// <summary>
     /// Header of the open file (its projection block). Always raises EGIS_Exception.
     /// </summary>
-    internal Header YVqD
+    internal Header MapHeader
     {
       get { throw new EGIS_Exception( NOT_AVAILABLE, "", 0 ) ; }
     }
@@ -47,7 +47,7 @@ namespace Internal
     /// <summary>
     /// Sets the map bounds. Always raises EGIS_Exception.
     /// </summary>
-    internal void rKCu( ref DRAROVEL_Extent _extent )
+    internal void SetMapBounds( ref DRAROVEL_Extent _extent )
     {
       throw new EGIS_Exception( NOT_AVAILABLE, "", 0 ) ;
     }
@@ -55,7 +55,7 @@ namespace Internal
     /// <summary>
     /// Builds the record writer for shape _shape, with the shape's style (ShapeToRecord).
     /// </summary>
-    internal Jbt CVci( DRAROVEL_Shape _shape )
+    internal Jbt MakeRecordWriter( DRAROVEL_Shape _shape )
     {
       return ShapeToRecord( _shape ) ;
     }
@@ -63,7 +63,7 @@ namespace Internal
     /// <summary>
     /// Writes the record of _writer. Always raises EGIS_Exception.
     /// </summary>
-    internal void yKCG( Jbt _writer )
+    internal void WriteRecord( Jbt _writer )
     {
       throw new EGIS_Exception( NOT_AVAILABLE, "", 0 ) ;
     }
@@ -71,7 +71,7 @@ namespace Internal
     /// <summary>
     /// Path of the written .MAP file. Always raises EGIS_Exception.
     /// </summary>
-    internal String jVqn()
+    internal String MapFilePath()
     {
       throw new EGIS_Exception( NOT_AVAILABLE, "", 0 ) ;
     }
@@ -79,7 +79,7 @@ namespace Internal
     /// <summary>
     /// Path of the written .ID file. Always raises EGIS_Exception.
     /// </summary>
-    internal String pVq9()
+    internal String IdFilePath()
     {
       throw new EGIS_Exception( NOT_AVAILABLE, "", 0 ) ;
     }
@@ -97,7 +97,7 @@ namespace Internal
     /// </summary>
     internal class Header
     {
-      internal HeaderBlock iVVG ;
+      internal HeaderBlock Block ;
     }
 
     /// <summary>
@@ -105,7 +105,7 @@ namespace Internal
     /// </summary>
     internal class HeaderBlock
     {
-      internal Projection BVTS ;
+      internal Projection Projection ;
     }
 
     /// <summary>
@@ -114,23 +114,23 @@ namespace Internal
     internal class Projection
     {
       /// <summary>Datum code.</summary>
-      internal Byte mVNv ;
+      internal Byte DatumCode ;
       /// <summary>Ellipsoid code.</summary>
-      internal UInt16 kVN0 ;
+      internal UInt16 EllipsoidCode ;
       /// <summary>Units code.</summary>
-      internal Byte MVNg ;
+      internal Byte UnitsCode ;
       /// <summary>Projection (envelope) code.</summary>
-      internal Byte aVNs ;
+      internal Byte ProjectionCode ;
       /// <summary>Projection parameters (six slots).</summary>
-      internal Double[] OVNU = new Double[6] ;
+      internal Double[] ProjectionParams = new Double[6] ;
       /// <summary>Datum shift X.</summary>
-      internal Double FVN3 ;
+      internal Double DatumShiftX ;
       /// <summary>Datum shift Y.</summary>
-      internal Double KVNm ;
+      internal Double DatumShiftY ;
       /// <summary>Datum shift Z.</summary>
-      internal Double FVN8 ;
+      internal Double DatumShiftZ ;
       /// <summary>Datum rotations, scale and prime meridian (five slots).</summary>
-      internal Double[] BVNB = new Double[5] ;
+      internal Double[] DatumParams = new Double[5] ;
     }
   }
 }

@@ -346,7 +346,7 @@ namespace LorlaRel.RENNORIX
       }
 
       /// <summary>
-      /// The projection parameters fill OVNU slots 0 to 5, and any slots beyond the parsed count
+      /// The projection parameters fill ProjectionParams slots 0 to 5, and any slots beyond the parsed count
       /// are zeroed. The matrix must hold at least 7 values, because it is indexed up to [6]
       /// without a length check.
       /// </summary>
@@ -364,40 +364,40 @@ namespace LorlaRel.RENNORIX
         DRAROVEL_CSFactoryMapInfo.ParseCs( b, ref lv_datum, ref lv_ellipsoid, ref lv_unitscode,
           ref lv_envelope, ref lv_params, ref lv_matrix  );
 
-        a.poFile.YVqD.iVVG.BVTS.mVNv  = (Byte)lv_datum ;
-        a.poFile.YVqD.iVVG.BVTS.kVN0 = (UInt16)lv_ellipsoid ;
-        a.poFile.YVqD.iVVG.BVTS.MVNg = (Byte)lv_unitscode ;
-        a.poFile.YVqD.iVVG.BVTS.aVNs = (Byte)lv_envelope ;
+        a.poFile.MapHeader.Block.Projection.DatumCode  = (Byte)lv_datum ;
+        a.poFile.MapHeader.Block.Projection.EllipsoidCode = (UInt16)lv_ellipsoid ;
+        a.poFile.MapHeader.Block.Projection.UnitsCode = (Byte)lv_unitscode ;
+        a.poFile.MapHeader.Block.Projection.ProjectionCode = (Byte)lv_envelope ;
         if ( lv_params != null )
         {
           for ( i = 0 ; i < lv_params.Length  ; i ++ )
           {
-            a.poFile.YVqD.iVVG.BVTS.OVNU[i] =
+            a.poFile.MapHeader.Block.Projection.ProjectionParams[i] =
               lv_params[i]  ;
           }
         }
         for ( i = ( lv_params == null ?0:lv_params.Length  ) ;  i <= 5  ; i ++ )
         {
-          a.poFile.YVqD.iVVG.BVTS.OVNU[i] =
+          a.poFile.MapHeader.Block.Projection.ProjectionParams[i] =
             0 ;
         }
-        a.poFile.YVqD.iVVG.BVTS.FVN3  =   lv_matrix[0] ;
-        a.poFile.YVqD.iVVG.BVTS.KVNm  =   lv_matrix[1] ;
-        a.poFile.YVqD.iVVG.BVTS.FVN8 =   lv_matrix[2] ;
-        a.poFile.YVqD.iVVG.BVTS.BVNB[0] =  lv_matrix[3] ;
-        a.poFile.YVqD.iVVG.BVTS.BVNB[1] =  lv_matrix[4] ;
-        a.poFile.YVqD.iVVG.BVTS.BVNB[2] =  lv_matrix[5] ;
-        a.poFile.YVqD.iVVG.BVTS.BVNB[3] =  lv_matrix[6] ;
+        a.poFile.MapHeader.Block.Projection.DatumShiftX  =   lv_matrix[0] ;
+        a.poFile.MapHeader.Block.Projection.DatumShiftY  =   lv_matrix[1] ;
+        a.poFile.MapHeader.Block.Projection.DatumShiftZ =   lv_matrix[2] ;
+        a.poFile.MapHeader.Block.Projection.DatumParams[0] =  lv_matrix[3] ;
+        a.poFile.MapHeader.Block.Projection.DatumParams[1] =  lv_matrix[4] ;
+        a.poFile.MapHeader.Block.Projection.DatumParams[2] =  lv_matrix[5] ;
+        a.poFile.MapHeader.Block.Projection.DatumParams[3] =  lv_matrix[6] ;
         // The prime meridian longitude is held in radians and stored in degrees; a CS that is
         // neither projected nor geographic gets 0.
         if  ( b is DRAROVEL_CSProjectedCoordinateSystem )
-          a.poFile.YVqD.iVVG.BVTS.BVNB[4] = LorlaRel.RTL.__Global.RadToDeg( ( (DRAROVEL_CSProjectedCoordinateSystem)
+          a.poFile.MapHeader.Block.Projection.DatumParams[4] = LorlaRel.RTL.__Global.RadToDeg( ( (DRAROVEL_CSProjectedCoordinateSystem)
               ( b ) ).Geocs.PrimeMeridian.Longitude );
         else if ( b is DRAROVEL_CSGeographicCoordinateSystem )
-          a.poFile.YVqD.iVVG.BVTS.BVNB[4] =
+          a.poFile.MapHeader.Block.Projection.DatumParams[4] =
             LorlaRel.RTL.__Global.RadToDeg( ((DRAROVEL_CSGeographicCoordinateSystem)( b ))
               .PrimeMeridian.Longitude );
-        else a.poFile.YVqD.iVVG.BVTS.BVNB[4] = 0 ;
+        else a.poFile.MapHeader.Block.Projection.DatumParams[4] = 0 ;
       }
 
       /// <summary>
@@ -640,10 +640,10 @@ namespace LorlaRel.RENNORIX
                   tmpShp.Lock(DRAROVEL_Lock.Projection);
                   try
                   {
-                    Jbt pts = (exportMapFile as TabMapWriter).CVci(tmpShp);
+                    Jbt pts = (exportMapFile as TabMapWriter).MakeRecordWriter(tmpShp);
                     try
                     {
-                      (exportMapFile as TabMapWriter).yKCG(pts);
+                      (exportMapFile as TabMapWriter).WriteRecord(pts);
                     }
                     finally
                     {
@@ -668,10 +668,10 @@ namespace LorlaRel.RENNORIX
                 shp.Lock(DRAROVEL_Lock.Projection);
                 try
                 {
-                  Jbt pts = (exportMapFile as TabMapWriter).CVci(shp);
+                  Jbt pts = (exportMapFile as TabMapWriter).MakeRecordWriter(shp);
                   try
                   {
-                    (exportMapFile as TabMapWriter).yKCG(pts);
+                    (exportMapFile as TabMapWriter).WriteRecord(pts);
                   }
                   finally
                   {
@@ -1277,7 +1277,7 @@ namespace LorlaRel.RENNORIX
           a.isrtree = _layer.UseRTree;
           a.rtree_path = path + ".rtree";
           a.poFile = new TabMapWriter();
-          a.poFile.fVqM = _layer;
+          a.poFile.SourceLayer = _layer;
           DRAROVEL_RTree prt = null;
           String oscope = null;
           try
@@ -1332,7 +1332,7 @@ namespace LorlaRel.RENNORIX
               }
             }
 
-            a.poFile.rKCu(ref ext);
+            a.poFile.SetMapBounds(ref ext);
             oscope = _layer.Scope;
             // When writing over the source itself, the layer scope is cleared for the duration of
             // ForEach so every shape is read; it is put back in the finally block whether or not
@@ -1405,8 +1405,8 @@ namespace LorlaRel.RENNORIX
               }
               // The map and id paths are read from the map file only after all shapes are written;
               // replaceFiles depends on both of them.
-              a.map_path = a.poFile.jVqn();
-              a.id_path = a.poFile.pVq9();
+              a.map_path = a.poFile.MapFilePath();
+              a.id_path = a.poFile.IdFilePath();
 
               // The header is written a second time because the first call at the start happened
               // before any record existed, so its record count was zero.
