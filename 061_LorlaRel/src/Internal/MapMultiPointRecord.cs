@@ -88,7 +88,7 @@ namespace Internal
                 rec.DataSize = (uint)(buffer.sVqd);
                 rec.SetBounds(EVNc);
                 // With no points, the label point stays at (0,0).
-                if (self.KVNC(ref firstPoint) !=-1  )
+                if (self.GetLabelPoint(ref firstPoint) !=-1  )
                 {
                     labelPt  = context.mVVO(firstPoint,false );
                 }
@@ -125,7 +125,7 @@ namespace Internal
         /// Returns 0 and the cached first vertex when the shape has any points, otherwise -1. The
         /// cache never resets, so reusing the object for a different shape keeps the old point.
         /// </summary>
-        public int KVNC(ref DRAROVEL_Point point)
+        public int GetLabelPoint(ref DRAROVEL_Point point)
         {
             unchecked
             {
