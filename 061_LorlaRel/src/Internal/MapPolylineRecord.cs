@@ -179,7 +179,7 @@ namespace Internal
                     rec.SectionCount = 1;
                     rec.Smooth = smoothFlag;
                     rec.SetBounds(EVNc);
-                    if (self.kVNn(ref midPoint)!=-1 )
+                    if (self.GetMidPoint(ref midPoint)!=-1 )
                     {
                         rec.LabelPoint = context .mVVO (midPoint ,false );
                     }
@@ -258,7 +258,7 @@ namespace Internal
                     rec.SectionCount = (ushort)(parts);
                     rec.Smooth = smoothFlag;
                     rec.SetBounds(EVNc);
-                    if (self.kVNn(ref midPoint) !=-1 )
+                    if (self.GetMidPoint(ref midPoint) !=-1 )
                     {
                         rec.LabelPoint = context.mVVO(midPoint,false );
                     }
@@ -278,7 +278,7 @@ namespace Internal
         /// two middle vertices: 4 points give the midpoint of vertices 1 and 2. With an odd count
         /// it is the centre vertex. It returns -1 when there is no shape or no points.
         /// </summary>
-        public int kVNn(ref DRAROVEL_Point point)
+        public int GetMidPoint(ref DRAROVEL_Point point)
         {
             unchecked
             {
