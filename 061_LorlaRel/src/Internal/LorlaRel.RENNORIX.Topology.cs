@@ -307,7 +307,7 @@ namespace Internal
                 // Without fixing, no overlap work is done. If the first part had to be flipped,
                 // every other part is flipped as well so the relative orientation between parts is
                 // kept.
-                if ( !( _layer.ForceShapeFixing || _inner || _layer.OptJ ) )
+                if ( !( _layer.ForceShapeFixing || _inner || _layer.FFixingShape ) )
                 {
                     if ( processed )
                     {
@@ -969,10 +969,10 @@ namespace Internal
             isPolygon = true;
             hasSharedOpposite = false;
             hasSharedSame = false;
-            // boundaryTolerance is 5% of FptR and serves as the point-on-boundary distance and extent padding.
-            // Example: FptR = 0.01 gives boundaryTolerance = 0.0005.
-            boundaryTolerance = esq._topology.FptR * (5.0/100) ;
-            tolerance = esq._topology.FptR;
+            // boundaryTolerance is 5% of FSnapOffset and serves as the point-on-boundary distance and extent padding.
+            // Example: FSnapOffset = 0.01 gives boundaryTolerance = 0.0005.
+            boundaryTolerance = esq._topology.FSnapOffset * (5.0/100) ;
+            tolerance = esq._topology.FSnapOffset;
             hasInside = false;
             hasOutside = false;
             hasShared = false;
@@ -985,8 +985,8 @@ namespace Internal
 
                 var size = _shape.GetPartSize( i );
                 // A ring of 3 or fewer stored points (the last repeats the first) has at most two
-                // distinct vertices, so it is skipped unless Wptu asks for small parts to be kept.
-                if ( ( size <= 3 ) && ( !esq._topology.Wptu ) )  continue;
+                // distinct vertices, so it is skipped unless FForceFix asks for small parts to be kept.
+                if ( ( size <= 3 ) && ( !esq._topology.FForceFix ) )  continue;
 
                 activePart                 = new TopologyPart();
 
@@ -1070,9 +1070,9 @@ namespace Internal
                     continue;
                 }
 
-                // Wptu keeps a degenerate part by adding points offset by Tolerance, which turns
+                // FForceFix keeps a degenerate part by adding points offset by Tolerance, which turns
                 // it into a tiny triangle. wasFixed marks the structure as changed from the source.
-                if ( ( esq._topology.Wptu ) && ( activePart.vertices.Count >= 1 ) )
+                if ( ( esq._topology.FForceFix ) && ( activePart.vertices.Count >= 1 ) )
                 {
                     esq.curpoint3.X = esq.curpoint3.X + esq._topology.Tolerance;
                     esq.curpoint3.Y = esq.curpoint3.Y + esq._topology.Tolerance;
@@ -1123,7 +1123,7 @@ namespace Internal
                 // negative orientation.
                 if (
                      ( !_shape.IsFixed && _shape.IsModified ) ||
-                     _calculateCnt || esq._topology.ForceShapeFixing || esq._topology.OptJ
+                     _calculateCnt || esq._topology.ForceShapeFixing || esq._topology.FFixingShape
                    )
                 {
                      if ( _calculateCnt || esq._topology.ForceShapeFixing )
@@ -1171,7 +1171,7 @@ namespace Internal
                     contourScale = 0;
                 }
 
-                if ( esq._topology.ForceShapeFixing || _calculateCnt || esq._topology.OptJ )
+                if ( esq._topology.ForceShapeFixing || _calculateCnt || esq._topology.FFixingShape )
                 {
                     partList.Sort( new Comparison<TopologyPart>( GisRennorix.__Global.zy ) );
                     // Parent grouping is done only when no part was dropped or added, since GroupOuterAndInner
@@ -1229,7 +1229,7 @@ namespace Internal
             isPolygon = false;
             hasSharedOpposite = false;
             hasSharedSame = false;
-            boundaryTolerance = _topology.FptR * (5.0 / 100);
+            boundaryTolerance = _topology.FSnapOffset * (5.0 / 100);
             hasInside = false;
             hasOutside = false;
             hasShared = false;
@@ -1272,8 +1272,8 @@ namespace Internal
                 activePart.extent.YMin = temp1.Y;
                 activePart.extent.YMax = temp1.Y;
 
-                tolerance = _topology.FptR;
-                eskt.grid09 = _topology.QptP;
+                tolerance = _topology.FSnapOffset;
+                eskt.grid09 = _topology.FSnapDistance;
 
                 var o41 = size - 1 ;
                 var k = 1;
@@ -1298,8 +1298,8 @@ namespace Internal
                 }
 
                 // A line that collapsed to one vertex is kept as a tiny segment offset by
-                // Tolerance only when Wptu is set.
-                if ( ( _topology.Wptu ) && ( activePart.vertices.Count == 1 ) )
+                // Tolerance only when FForceFix is set.
+                if ( ( _topology.FForceFix ) && ( activePart.vertices.Count == 1 ) )
                 {
                     eskt.ncurpoint3.X =
                         eskt.ncurpoint3.X + _topology.Tolerance;

@@ -11,12 +11,12 @@ namespace LorlaRel.RENNORIX
         {
 
 
-            global::Internal.TopologyPart part = ( closure.kj.HpPK as global::Internal.TopologyShape).partList[index] ;
+            global::Internal.TopologyPart part = ( closure.kj.FGraphA as global::Internal.TopologyShape).partList[index] ;
             global::Internal.TopologyVertex vl  = part.vertices[0]                         ;
             global::Internal.TopologyVertex vl2 = part.vertices[part.vertices.Count-1]   ;
 
-            // A part counts as closed when its ends are within the QptP tolerance of each other.
-            bool res;if( __Global.GisPoint2Point(vl.position, vl2.position) <= closure.kj.QptP )
+            // A part counts as closed when its ends are within the FSnapDistance tolerance of each other.
+            bool res;if( __Global.GisPoint2Point(vl.position, vl2.position) <= closure.kj.FSnapDistance )
             res= true;else
             res= false;
             return res;
@@ -33,13 +33,13 @@ namespace LorlaRel.RENNORIX
             global::Internal.TopologyPart vl;
             // Counts crossings per part of the first shape: a part with crossings at both ends
             // adds nothing, a part with a crossing at just one end adds one.
-            int last = (closure.kj.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int last = (closure.kj.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             i = 0; if (i<=last)
             {
                 last++;
                 do
                 {   
-                    vl = (closure.kj.HpPK as global::Internal.TopologyShape).partList[i] ;
+                    vl = (closure.kj.FGraphA as global::Internal.TopologyShape).partList[i] ;
                     v = vl.vertices[0] ;
                     if ( v.isShared )
                         closure.finded = true ;
@@ -72,41 +72,41 @@ namespace LorlaRel.RENNORIX
             object ol ;
             try
             {
-                // If shape A is the cached shape zptp and its vertex lists SptN are still held,
+                // If shape A is the cached shape FCachedShape and its vertex lists FCachedGraph are still held,
                 // they are reused after reset rather than rebuilt; an empty cache aborts.
-                if ( ( closure._shpA == closure.kj.zptp ) && ( closure.kj.SptN != null ) )
+                if ( ( closure._shpA == closure.kj.FCachedShape ) && ( closure.kj.FCachedGraph != null ) )
                 {
-                    ( closure.kj.SptN as global::Internal.TopologyShape).ClearProcessingData() ;
-                    closure.kj.HpPK = closure.kj.SptN ;
+                    ( closure.kj.FCachedGraph as global::Internal.TopologyShape).ClearProcessingData() ;
+                    closure.kj.FGraphA = closure.kj.FCachedGraph ;
 
-                    if ( ( closure.kj.SptN as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.kj.FCachedGraph as global::Internal.TopologyShape).Count == 0 )
                         LorlaRel.RTL.__Global.Abort();
                 }
                 else
                 {
                     // The cache is cleared only when shape B does not use it either.
-                    if ( ( closure._shpB != closure.kj.zptp )
-                        || ( closure.kj.SptN == null ) )
+                    if ( ( closure._shpB != closure.kj.FCachedShape )
+                        || ( closure.kj.FCachedGraph == null ) )
                         closure.kj.apR6() ;
 
-                    if ( closure._shpA == closure.kj.zptp )
+                    if ( closure._shpA == closure.kj.FCachedShape )
                     {
                         // The new lists for A become the cache because A is the cached shape.
-                        closure.kj.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kj, false ) ;
-                        ( closure.kj.HpPK as global::Internal.TopologyShape).SetCached( true ) ;
-                        closure.kj.SptN = closure.kj.HpPK ;
+                        closure.kj.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kj, false ) ;
+                        ( closure.kj.FGraphA as global::Internal.TopologyShape).SetCached( true ) ;
+                        closure.kj.FCachedGraph = closure.kj.FGraphA ;
                     } else {
-                        closure.kj.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kj, false ) ;
+                        closure.kj.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kj, false ) ;
                     }
                     // No vertices were found, so the shape is degenerate: the lists are freed,
                     // lpRA decides the relation from de9im, and the shape is rebuilt from the
                     // degenerate arc HpRH.
-                    if ( ( closure.kj.HpPK as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.kj.FGraphA as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kj.HpPK as global::Internal.TopologyShape).IsCached();
-                        ol = closure.kj.HpPK ;
+                        closure.persistent = ( closure.kj.FGraphA as global::Internal.TopologyShape).IsCached();
+                        ol = closure.kj.FGraphA ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                        closure.kj.HpPK = (object)ol ;
+                        closure.kj.FGraphA = (object)ol ;
                         result = closure.kj.lpRA( ref closure.de9im );
                         if ( !result )
                         {
@@ -114,81 +114,81 @@ namespace LorlaRel.RENNORIX
                             // they do not point at freed objects.
                             if (closure.persistent == true)
                             {
-                                closure.kj.zptp = null;
-                                closure.kj.SptN = null;
+                                closure.kj.FCachedShape = null;
+                                closure.kj.FCachedGraph = null;
                             }
 
                             return result;
                         }
                         closure.deg_arc = closure.kj.HpRH(closure._shpA) ;
 
-                        closure.kj.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.kj, false );
+                        closure.kj.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.kj, false );
                         ol = closure.deg_arc ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.deg_arc = ( DRAROVEL_ShapeArc)ol ;
 
                         if ( closure.persistent == true )
                         {
-                            closure.kj.SptN = closure.kj.HpPK ;
-                            (closure.kj.HpPK as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
+                            closure.kj.FCachedGraph = closure.kj.FGraphA ;
+                            (closure.kj.FGraphA as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
                         }
                     }
                 }
-                if ( ( closure._shpB == closure.kj.zptp )
-                    && ( closure.kj.SptN != null ) )
+                if ( ( closure._shpB == closure.kj.FCachedShape )
+                    && ( closure.kj.FCachedGraph != null ) )
                 {
-                    ( closure.kj.SptN as global::Internal.TopologyShape).ClearProcessingData() ;
-                    closure.kj.ypPz = closure.kj.SptN ;
+                    ( closure.kj.FCachedGraph as global::Internal.TopologyShape).ClearProcessingData() ;
+                    closure.kj.FGraphB = closure.kj.FCachedGraph ;
 
-                    if ( ( closure.kj.SptN as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.kj.FCachedGraph as global::Internal.TopologyShape).Count == 0 )
                         LorlaRel.RTL.__Global.Abort() ;
                 } else {
-                    if ( closure._shpB == closure.kj.zptp )
+                    if ( closure._shpB == closure.kj.FCachedShape )
                     {
                         // The false first argument builds B as a polygon, so the degenerate path
                         // takes the OpRr polygon.
-                        closure.kj.ypPz = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure._shpB, closure.kj, false ) ;
-                        ( closure.kj.ypPz as global::Internal.TopologyShape).SetCached( true ) ;
-                        closure.kj.SptN = closure.kj.ypPz ;
+                        closure.kj.FGraphB = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure._shpB, closure.kj, false ) ;
+                        ( closure.kj.FGraphB as global::Internal.TopologyShape).SetCached( true ) ;
+                        closure.kj.FCachedGraph = closure.kj.FGraphB ;
                     }
                     else
                     {
-                        closure.kj.ypPz = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure._shpB, closure.kj, false ) ;
+                        closure.kj.FGraphB = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure._shpB, closure.kj, false ) ;
                     }
-                    if ( ( closure.kj.ypPz as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.kj.FGraphB as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kj.ypPz as global::Internal.TopologyShape).IsCached();
-                        ol = closure.kj.ypPz ;
+                        closure.persistent = ( closure.kj.FGraphB as global::Internal.TopologyShape).IsCached();
+                        ol = closure.kj.FGraphB ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol ) ;
-                        closure.kj.ypPz = (object)ol ;
+                        closure.kj.FGraphB = (object)ol ;
                         result = closure.kj.npRL( ref closure.de9im );
                         if ( !result )
                         {
                             if (closure.persistent == true)
                             {
-                                closure.kj.zptp = null;
-                                closure.kj.SptN = null;
+                                closure.kj.FCachedShape = null;
+                                closure.kj.FCachedGraph = null;
                             }
 
                             return result;
                         }
                         closure.deg_pol = closure.kj.OpRr(closure._shpB) ;
 
-                        closure.kj.ypPz = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure.deg_pol, closure.kj, false );
+                        closure.kj.FGraphB = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure.deg_pol, closure.kj, false );
                         ol = closure.deg_pol ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.deg_pol = ( DRAROVEL_ShapePolygon)ol ;
                         if ( closure.persistent == true)
                         {
-                            closure.kj.SptN = closure.kj.HpPK ;
-                            (closure.kj.ypPz as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
+                            closure.kj.FCachedGraph = closure.kj.FGraphA ;
+                            (closure.kj.FGraphB as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
                         }
                     }
                 }
                 // Crossings are computed between both shapes before they are linked and counted.
                 closure.kj.qpRJ() ;
 
-                (closure.kj.HpPK as global::Internal.TopologyShape).ClassifySegments( closure.kj.ypPz ) ;
+                (closure.kj.FGraphA as global::Internal.TopologyShape).ClassifySegments( closure.kj.FGraphB ) ;
                 calculate_startY_and_crossingsNo( /* arguments include in closure */ ref closure
                                                );
             }
@@ -196,17 +196,17 @@ namespace LorlaRel.RENNORIX
             {
                 // On failure the lists are freed unless IsCached reports them as kept in the cache,
                 // and false is returned.
-                if (( closure.kj.HpPK != null ) && !(closure.kj.HpPK as global::Internal.TopologyShape).IsCached())
+                if (( closure.kj.FGraphA != null ) && !(closure.kj.FGraphA as global::Internal.TopologyShape).IsCached())
                 {
-                    ol = closure.kj.HpPK ;
+                    ol = closure.kj.FGraphA ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                    closure.kj.HpPK = (object)ol ;
+                    closure.kj.FGraphA = (object)ol ;
                 }
-                if ( ( closure.kj.ypPz != null )  && !(closure.kj.ypPz as global::Internal.TopologyShape).IsCached() )
+                if ( ( closure.kj.FGraphB != null )  && !(closure.kj.FGraphB as global::Internal.TopologyShape).IsCached() )
                 {
-                    ol = closure.kj.ypPz ;
+                    ol = closure.kj.FGraphB ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                    closure.kj.ypPz = (object)ol ;
+                    closure.kj.FGraphB = (object)ol ;
                 }
                 result = false ;
             }
@@ -219,7 +219,7 @@ namespace LorlaRel.RENNORIX
             global::Internal.TopologyVertex ul ;
             bool res ;
             // A vertex that is its own predecessor starts a chain; it is an open end only if the
-            // far end of the chain lies farther away than the QptP tolerance, so closed rings do
+            // far end of the chain lies farther away than the FSnapDistance tolerance, so closed rings do
             // not count.
             if ( vertex.prevVertex == vertex )
             {
@@ -228,7 +228,7 @@ namespace LorlaRel.RENNORIX
                 for ( ; ul != ul.nextVertex ; ul = ul.nextVertex )
                 {
                 }
-                if ( __Global.GisPoint2Point(vertex.position, ul.position) <= closure.kk.QptP )
+                if ( __Global.GisPoint2Point(vertex.position, ul.position) <= closure.kk.FSnapDistance )
                     res = false ;
                 else
                     res = true ;
@@ -239,7 +239,7 @@ namespace LorlaRel.RENNORIX
                 for ( ; ul != ul.prevVertex ; ul = ul.prevVertex )
                 {
                 }
-                if ( __Global.GisPoint2Point(vertex.position, ul.position) <= closure.kk.QptP )
+                if ( __Global.GisPoint2Point(vertex.position, ul.position) <= closure.kk.FSnapDistance )
                     res = false ;
                 else
                     res = true ;
@@ -256,13 +256,13 @@ namespace LorlaRel.RENNORIX
             int j ;
             int steps ;
             bool result = false ;
-            int last = (closure.kk.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int last = (closure.kk.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             i = 0; if (i<=last)
             {
                 last++;
                 do
                 {
-                    closure.vlist1 = (closure.kk.HpPK as global::Internal.TopologyShape).partList[i] ;
+                    closure.vlist1 = (closure.kk.FGraphA as global::Internal.TopologyShape).partList[i] ;
 
                     int jLast = closure.vlist1.vertices.Count - 1 ;
                     j = 0; if (j<=jLast)
@@ -374,10 +374,10 @@ namespace LorlaRel.RENNORIX
             int i;
             int steps;
             bool result =false ;
-            int last = (closure.kk.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int last = (closure.kk.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
-                closure.vlist1 = (closure.kk.HpPK as global::Internal.TopologyShape).partList[i] ;
+                closure.vlist1 = (closure.kk.FGraphA as global::Internal.TopologyShape).partList[i] ;
 
                 closure.v1 = closure.vlist1.vertices[0] ;
                 if ( closure.v1.isShared )
@@ -435,11 +435,11 @@ namespace LorlaRel.RENNORIX
             int i ;
             global::Internal.TopologyVertex v ;
             global::Internal.TopologyPart vl ;
-            int last= (closure.kk.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int last= (closure.kk.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
 
-                vl = (closure.kk.HpPK as global::Internal.TopologyShape).partList[i] ;
+                vl = (closure.kk.FGraphA as global::Internal.TopologyShape).partList[i] ;
                 v = vl.vertices[0] ;
                 // Only parts whose start is an open end are counted; free ends are open ends that
                 // carry no crossing.
@@ -457,11 +457,11 @@ namespace LorlaRel.RENNORIX
             
 
             closure.b2NoCrossings = 0 ;
-            last= (closure.kk.ypPz as global::Internal.TopologyShape).GetPartCount()-1 ;
+            last= (closure.kk.FGraphB as global::Internal.TopologyShape).GetPartCount()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
 
-                vl = (closure.kk.ypPz as global::Internal.TopologyShape).partList[i] ;
+                vl = (closure.kk.FGraphB as global::Internal.TopologyShape).partList[i] ;
                 v = vl.vertices[0] ;
                 if ( !IsOpenEnd( /* arguments include in closure */ ref closure,
                                      v))
@@ -483,129 +483,129 @@ namespace LorlaRel.RENNORIX
             object ol ;
             try
             {                
-                if ( ( closure._shpA == closure.kk.zptp )
-                        && ( closure.kk.SptN != null )
+                if ( ( closure._shpA == closure.kk.FCachedShape )
+                        && ( closure.kk.FCachedGraph != null )
                     )
                 {
-                    ( closure.kk.SptN as global::Internal.TopologyShape).ClearProcessingData() ;
-                    closure.kk.HpPK = closure.kk.SptN ;
+                    ( closure.kk.FCachedGraph as global::Internal.TopologyShape).ClearProcessingData() ;
+                    closure.kk.FGraphA = closure.kk.FCachedGraph ;
 
-                    if ( ( closure.kk.SptN as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.kk.FCachedGraph as global::Internal.TopologyShape).Count == 0 )
                         LorlaRel.RTL.__Global.Abort() ;
                 }
                 else
                 {
-                    if ( ( closure._shpB != closure.kk.zptp ) || ( closure.kk.SptN == null ) )
+                    if ( ( closure._shpB != closure.kk.FCachedShape ) || ( closure.kk.FCachedGraph == null ) )
                         closure.kk.apR6() ;
 
-                    if ( closure._shpA == closure.kk.zptp )
+                    if ( closure._shpA == closure.kk.FCachedShape )
                     {
-                        closure.kk.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kk, false ) ;
-                        ( closure.kk.HpPK as global::Internal.TopologyShape).SetCached( true ) ;
-                        closure.kk.SptN= closure.kk.HpPK ;
+                        closure.kk.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kk, false ) ;
+                        ( closure.kk.FGraphA as global::Internal.TopologyShape).SetCached( true ) ;
+                        closure.kk.FCachedGraph= closure.kk.FGraphA ;
                     } else {
-                        closure.kk.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kk, false ) ;
+                        closure.kk.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kk, false ) ;
                     }
-                    if ( ( closure.kk.HpPK as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.kk.FGraphA as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kk.HpPK as global::Internal.TopologyShape).IsCached();
-                        ol = closure.kk.HpPK ;
+                        closure.persistent = ( closure.kk.FGraphA as global::Internal.TopologyShape).IsCached();
+                        ol = closure.kk.FGraphA ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                        closure.kk.HpPK = (object)ol ;
+                        closure.kk.FGraphA = (object)ol ;
                         result = closure.kk.lpRA( ref closure.de9im );
                         if ( !result )
                         {
                             if (closure.persistent == true)
                             {
-                                closure.kk.zptp = null;
-                                closure.kk.SptN = null;
+                                closure.kk.FCachedShape = null;
+                                closure.kk.FCachedGraph = null;
                             }
                             
                             return result ;
                         }
                         closure.deg_arc = closure.kk.HpRH( closure._shpA ) ;
 
-                        closure.kk.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.kk, false );
+                        closure.kk.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.kk, false );
                         ol = closure.deg_arc ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.deg_arc = ( DRAROVEL_ShapeArc)ol ;
 
                         if ( closure.persistent == true)
                         {
-                            closure.kk.SptN = closure.kk.HpPK ;
-                            (closure.kk.HpPK as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
+                            closure.kk.FCachedGraph = closure.kk.FGraphA ;
+                            (closure.kk.FGraphA as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
                         }
                     }
                 }
-                if ( ( closure._shpB == closure.kk.zptp )
-                    && ( closure.kk.SptN != null ) )
+                if ( ( closure._shpB == closure.kk.FCachedShape )
+                    && ( closure.kk.FCachedGraph != null ) )
                 {
-                    ( closure.kk.SptN as global::Internal.TopologyShape).ClearProcessingData() ;
-                    closure.kk.ypPz = closure.kk.SptN ;
+                    ( closure.kk.FCachedGraph as global::Internal.TopologyShape).ClearProcessingData() ;
+                    closure.kk.FGraphB = closure.kk.FCachedGraph ;
 
-                    if ( ( closure.kk.SptN as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.kk.FCachedGraph as global::Internal.TopologyShape).Count == 0 )
                         LorlaRel.RTL.__Global.Abort() ;
                 } else {
-                    if ( closure._shpB == closure.kk.zptp )
+                    if ( closure._shpB == closure.kk.FCachedShape )
                     {
                         // Here both shapes are built with true, so shape B is also handled as an
                         // arc.
-                        closure.kk.ypPz = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpB, closure.kk, false ) ;
-                        ( closure.kk.ypPz as global::Internal.TopologyShape).SetCached( true ) ;
-                        closure.kk.SptN = closure.kk.ypPz ;
+                        closure.kk.FGraphB = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpB, closure.kk, false ) ;
+                        ( closure.kk.FGraphB as global::Internal.TopologyShape).SetCached( true ) ;
+                        closure.kk.FCachedGraph = closure.kk.FGraphB ;
                     } else {
-                        closure.kk.ypPz = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpB, closure.kk, false ) ;
+                        closure.kk.FGraphB = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpB, closure.kk, false ) ;
                     }
-                    if ( ( closure.kk.ypPz as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.kk.FGraphB as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kk.ypPz as global::Internal.TopologyShape).IsCached();
-                        ol = closure.kk.ypPz ;
+                        closure.persistent = ( closure.kk.FGraphB as global::Internal.TopologyShape).IsCached();
+                        ol = closure.kk.FGraphB ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                        closure.kk.ypPz = (object)ol ;
+                        closure.kk.FGraphB = (object)ol ;
                         result = closure.kk.npRL( ref closure.de9im );
                         if ( !result )
                         {
                             if (closure.persistent == true)
                             {
-                                closure.kk.zptp = null;
-                                closure.kk.SptN = null;
+                                closure.kk.FCachedShape = null;
+                                closure.kk.FCachedGraph = null;
                             }
                             
                             return result ;
                         }
                         closure.deg_arc = closure.kk.HpRH( closure._shpB ) ;
 
-                        closure.kk.ypPz = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.kk, false );
+                        closure.kk.FGraphB = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.kk, false );
                         ol = closure.deg_arc ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.deg_arc = ( DRAROVEL_ShapeArc)ol ;
                         if ( closure.persistent == true)
                         {
-                            closure.kk.SptN = closure.kk.HpPK ;
-                            (closure.kk.ypPz as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
+                            closure.kk.FCachedGraph = closure.kk.FGraphA ;
+                            (closure.kk.FGraphB as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
                         }
                     }
                 }
                 closure.kk.qpRJ() ;
 
-                (closure.kk.HpPK as global::Internal.TopologyShape).ClassifySegments( null ) ;
-                (closure.kk.ypPz as global::Internal.TopologyShape).ClassifySegments( null ) ;
+                (closure.kk.FGraphA as global::Internal.TopologyShape).ClassifySegments( null ) ;
+                (closure.kk.FGraphB as global::Internal.TopologyShape).ClassifySegments( null ) ;
                 CountFreeEnds( /* arguments include in closure */ ref closure
                                           ) ;
             }
             catch (System.Exception e)
             {
-                if ( ( closure.kk.HpPK != null ) && !(closure.kk.HpPK as global::Internal.TopologyShape).IsCached() )
+                if ( ( closure.kk.FGraphA != null ) && !(closure.kk.FGraphA as global::Internal.TopologyShape).IsCached() )
                 {
-                    ol = closure.kk.HpPK ;
+                    ol = closure.kk.FGraphA ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                    closure.kk.HpPK = (object)ol ;
+                    closure.kk.FGraphA = (object)ol ;
                 }
-                if ( ( closure.kk.ypPz != null ) && !(closure.kk.ypPz as global::Internal.TopologyShape).IsCached() )
+                if ( ( closure.kk.FGraphB != null ) && !(closure.kk.FGraphB as global::Internal.TopologyShape).IsCached() )
                 {
-                    ol = closure.kk.ypPz ;
+                    ol = closure.kk.FGraphB ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                    closure.kk.ypPz = (object)ol ;
+                    closure.kk.FGraphB = (object)ol ;
                 }
                 result = false ;
             }
@@ -619,19 +619,19 @@ namespace LorlaRel.RENNORIX
             int i;
 
             global::Internal.TopologyVertex v1, v2 ;
-            int last = (closure.kl.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int last = (closure.kl.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             i = 0; if(i<=last)
             {
                 last++;
                 do
                 {
-                    closure.vlist = (closure.kl.HpPK as global::Internal.TopologyShape).partList[i] ;
+                    closure.vlist = (closure.kl.FGraphA as global::Internal.TopologyShape).partList[i] ;
                     v1 = closure.vlist.vertices[0] ;
                     v2 = closure.vlist.vertices[closure.vlist.vertices.Count-1] ;
 
-                    // Each part whose ends are farther apart than QptP is open and adds two
+                    // Each part whose ends are farther apart than FSnapDistance is open and adds two
                     // boundary points, e.g. three open parts give 6.
-                    if ( __Global.GisPoint2Point(v1.position, v2.position) > closure.kl.QptP )
+                    if ( __Global.GisPoint2Point(v1.position, v2.position) > closure.kl.FSnapDistance )
                         closure.bNumber =  closure.bNumber+2 ;
                     i++;
                 }while(i!=last);
@@ -644,22 +644,22 @@ namespace LorlaRel.RENNORIX
             bool result = false ;
             int i;
 
-            int last = (closure.kl.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int last = (closure.kl.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             i = 0; if(i<=last)
             {
                 last++;
                 do
                 {
 
-                    closure.vlist = (closure.kl.HpPK as global::Internal.TopologyShape).partList[i] ;
+                    closure.vlist = (closure.kl.FGraphA as global::Internal.TopologyShape).partList[i] ;
                     closure.v = closure.vlist.vertices[0] ;
                     // The point is on the boundary when it matches exactly one end of some part;
                     // matching both ends of a closed part does not count.
-                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) <= closure.kl.QptP )
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) <= closure.kl.FSnapDistance )
                         result = true ;
 
                     closure.v = closure.vlist.vertices[closure.vlist.vertices.Count-1] ;
-                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) <= closure.kl.QptP )
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) <= closure.kl.FSnapDistance )
                     {
                         if ( result )
                             result = false ;
@@ -679,22 +679,22 @@ namespace LorlaRel.RENNORIX
         {
             int i;
 
-            int last = (closure.kl.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int last = (closure.kl.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             i=0; if(i<=last)
             {
                 last++;
                 do
                 {
 
-                    closure.vlist = (closure.kl.HpPK as global::Internal.TopologyShape).partList[i] ;
+                    closure.vlist = (closure.kl.FGraphA as global::Internal.TopologyShape).partList[i] ;
                     closure.v = closure.vlist.vertices[0] ;
-                    // True only when the point lies within QptP of every end of every part; with
+                    // True only when the point lies within FSnapDistance of every end of every part; with
                     // no parts it is true.
-                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) > closure.kl.QptP )
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) > closure.kl.FSnapDistance )
                         return false ;
 
                     closure.v = closure.vlist.vertices[closure.vlist.vertices.Count-1] ;
-                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) > closure.kl.QptP )
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) > closure.kl.FSnapDistance )
                         return false ;
                     i++;
                 }while(i!=last);
@@ -812,7 +812,7 @@ namespace LorlaRel.RENNORIX
 
         internal static void SplitShapeAtCrossings( /* arguments include in closure */ ref DRAROVEL_Topology.SplitByArcState closure )
         {
-            closure.km.HpPK = new global::Internal.TopologyShape( true, closure._shape, closure.km );
+            closure.km.FGraphA = new global::Internal.TopologyShape( true, closure._shape, closure.km );
             DRAROVEL_ShapeArc v ;
             int int_num, h, i;
             global::Internal.TopologyVertex vp ;
@@ -821,25 +821,25 @@ namespace LorlaRel.RENNORIX
 
             // With at most one part on either shape there is nothing to split, and the lists are
             // freed.
-            if ( (closure.km.HpPK as global::Internal.TopologyShape).Count <= 1 )
+            if ( (closure.km.FGraphA as global::Internal.TopologyShape).Count <= 1 )
             {
-                ol = closure.km.HpPK ;
+                ol = closure.km.FGraphA ;
                 LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                closure.km.HpPK = (object)ol ;
+                closure.km.FGraphA = (object)ol ;
                 return ;
             }
 
-            closure.km.ypPz = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._arc, closure.km );
+            closure.km.FGraphB = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._arc, closure.km );
 
-            if ( (closure.km.ypPz as global::Internal.TopologyShape).Count <= 1 )
+            if ( (closure.km.FGraphB as global::Internal.TopologyShape).Count <= 1 )
             {
-                ol = closure.km.ypPz ;
+                ol = closure.km.FGraphB ;
                 LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                closure.km.ypPz = (object)ol ;
+                closure.km.FGraphB = (object)ol ;
 
-                ol = closure.km.HpPK ;
+                ol = closure.km.FGraphA ;
                 LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                closure.km.HpPK = (object)ol ;
+                closure.km.FGraphA = (object)ol ;
     
                 return ;
             }
@@ -854,16 +854,16 @@ namespace LorlaRel.RENNORIX
             v.Reset();
             v.AddPart();
 
-            int partLast = (closure.km.HpPK as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int partLast = (closure.km.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             partIdx = 0 ; if(partIdx<=partLast)
             {
                 partLast++;
                 do
                 {
-                    (closure.km.HpPK as global::Internal.TopologyShape).SetActivePart( partIdx ) ;
+                    (closure.km.FGraphA as global::Internal.TopologyShape).SetActivePart( partIdx ) ;
 
-                    vp = (closure.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices[0] ;
-                    h = (closure.km.HpPK as global::Internal.TopologyShape).GetActivePart().vertices.Count - 1;
+                    vp = (closure.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices[0] ;
+                    h = (closure.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Count - 1;
 
                     int vertexLast = h;
                     int_num = 0 ; if(int_num<=vertexLast)
@@ -908,13 +908,13 @@ namespace LorlaRel.RENNORIX
                 }while(partIdx!=partLast);
             }
 
-            ol = closure.km.ypPz ;
+            ol = closure.km.FGraphB ;
             LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-            closure.km.ypPz = (object)ol ;
+            closure.km.FGraphB = (object)ol ;
 
-            ol = closure.km.HpPK ;
+            ol = closure.km.FGraphA ;
             LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-            closure.km.HpPK = (object)ol ;
+            closure.km.FGraphA = (object)ol ;
 
             // The last, unused arc is freed.
             ol = v ;
@@ -943,7 +943,7 @@ namespace LorlaRel.RENNORIX
             b = false ;
             // One flag per part, all true at first; false means the part was reduced to nothing
             // and must be taken out.
-            t = (closure.km.ypPz as global::Internal.TopologyShape).GetPartCount() ;
+            t = (closure.km.FGraphB as global::Internal.TopologyShape).GetPartCount() ;
             System.Array.Resize<bool>( ref sprawdz, t ) ;
 
             int last = t - 1;
@@ -959,9 +959,9 @@ namespace LorlaRel.RENNORIX
 
             for ( int_num = 0 ; int_num <= t - 1 ; int_num++ )
             {
-                (closure.km.ypPz as global::Internal.TopologyShape).SetActivePart( int_num ) ;
+                (closure.km.FGraphB as global::Internal.TopologyShape).SetActivePart( int_num ) ;
 
-                Vpr = (closure.km.ypPz as global::Internal.TopologyShape).partList[int_num] ;
+                Vpr = (closure.km.FGraphB as global::Internal.TopologyShape).partList[int_num] ;
                 while ( true )
                 {
                     // A part with at most one vertex left is degenerate; its last vertex is freed
@@ -1000,14 +1000,14 @@ namespace LorlaRel.RENNORIX
                         vp.nextShared.nextShared = null ;
                     }
 
-                    // The vertex's edge record is also in bptO and must leave that list before it
+                    // The vertex's edge record is also in FNewEdges and must leave that list before it
                     // is freed.
-                    l = closure.km.bptO.IndexOf( vp.nextEdge) ;
+                    l = closure.km.FNewEdges.IndexOf( vp.nextEdge) ;
                     ol = vp.nextEdge ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                     vp.nextEdge = (global::Internal.TopologyEdge)ol;
 
-                    closure.km.bptO.RemoveAt( l ) ;
+                    closure.km.FNewEdges.RemoveAt( l ) ;
                     ol = vp ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                     vp = ( global::Internal.TopologyVertex)ol ;
@@ -1051,12 +1051,12 @@ namespace LorlaRel.RENNORIX
                         vp.nextShared.nextShared = null ;
                     }
 
-                    l = closure.km.bptO.IndexOf( vp.prevEdge ) ;
+                    l = closure.km.FNewEdges.IndexOf( vp.prevEdge ) ;
                     ol = vp.prevEdge ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                     vp.prevEdge = ( global::Internal.TopologyEdge)ol;
 
-                    closure.km.bptO.RemoveAt( l ) ;
+                    closure.km.FNewEdges.RemoveAt( l ) ;
                     ol = vp ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                     vp = ( global::Internal.TopologyVertex)ol ;
@@ -1073,14 +1073,14 @@ namespace LorlaRel.RENNORIX
                 {
                     if ( !sprawdz[l] )
                     {
-                        if ( (closure.km.ypPz as global::Internal.TopologyShape).numParts == 1 )
+                        if ( (closure.km.FGraphB as global::Internal.TopologyShape).numParts == 1 )
                         {
                             break_flag =  false ;
                             return break_flag ;
                         }
-                        (closure.km.ypPz as global::Internal.TopologyShape).partList.RemoveAt( l ) ;
+                        (closure.km.FGraphB as global::Internal.TopologyShape).partList.RemoveAt( l ) ;
 
-                        (closure.km.ypPz as global::Internal.TopologyShape).numParts -- ;
+                        (closure.km.FGraphB as global::Internal.TopologyShape).numParts -- ;
                     }
                 }
             }
@@ -1120,7 +1120,7 @@ namespace LorlaRel.RENNORIX
             global::Internal.TopologyVertex vertex2
         )
         {
-            // Two fresh vertices form a two-element ring and count as one new crossing in jptt;
+            // Two fresh vertices form a two-element ring and count as one new crossing in FNewRingCount;
             // joining existing rings does not change that count.
             if ( ( vertex1.nextShared == null ) && ( vertex2.nextShared == null ) )
             {
@@ -1128,7 +1128,7 @@ namespace LorlaRel.RENNORIX
                 vertex1.nextShared = vertex2 ;
                 vertex2.isShared = true ;
                 vertex2.nextShared = vertex1 ;
-                closure.km.jptt = closure.km.jptt+1 ;
+                closure.km.FNewRingCount = closure.km.FNewRingCount+1 ;
             } else if ( ( vertex1.nextShared != null ) && ( (object)vertex1.nextShared == (object)vertex2 )
                     )
             {

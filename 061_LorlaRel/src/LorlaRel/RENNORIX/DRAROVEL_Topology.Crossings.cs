@@ -70,7 +70,7 @@ namespace LorlaRel.RENNORIX
 
 		/// <summary>
 		/// Joins the nextShared rings of _a and _b so that both end up on one ring. Each vertex joined
-		/// this way gets isShared set, and jptt counts rings that were newly created from two free
+		/// this way gets isShared set, and FNewRingCount counts rings that were newly created from two free
 		/// vertices.
 		/// </summary>
 		internal void WpRg( global::Internal.TopologyVertex _a, global::Internal.TopologyVertex _b ) {
@@ -79,7 +79,7 @@ namespace LorlaRel.RENNORIX
 				_a.nextShared = _b;
 				_b.isShared = true;
 				_b.nextShared = _a;
-				jptt++ ;
+				FNewRingCount++ ;
 				return ;
 			}
 
@@ -134,7 +134,7 @@ namespace LorlaRel.RENNORIX
 				if ( ptrLock == ptrChain )
 					break ;	// troubles
 			}
-			OptJ = epPQ ;
+			FFixingShape = FForceShapeFixing ;
 			// This closes the merged ring.
 			ptrChain.nextShared = ptrSplit ;
 		}
@@ -211,11 +211,11 @@ namespace LorlaRel.RENNORIX
 			return result ;
 		}
 		/// <summary>
-		/// Frees every TopologyEdge edge held in bptO, going from the end of the list, and then frees the
-		/// list itself. bptO ends up holding whatever FreeObject leaves in the reference.
+		/// Frees every TopologyEdge edge held in FNewEdges, going from the end of the list, and then frees the
+		/// list itself. FNewEdges ends up holding whatever FreeObject leaves in the reference.
 		/// </summary>
 		internal void XpRm(  ) {
-			TList<object> lst = bptO;
+			TList<object> lst = FNewEdges;
 			int i = lst.Count - 1;
 
 			while ( i >= 0 ) {
@@ -227,7 +227,7 @@ namespace LorlaRel.RENNORIX
 
 			object obj = lst ;
 			LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-			bptO  = obj as TList<object> ;
+			FNewEdges  = obj as TList<object> ;
 		}
 
 		#endregion
@@ -476,9 +476,9 @@ namespace LorlaRel.RENNORIX
 						if ( vert.prevVertex == vert )
 							break ;
 						// Switching to another route is allowed only at an intersection vertex.
-						// That vertex must belong to another context, belong to the ypPz context,
+						// That vertex must belong to another context, belong to the FGraphB context,
 						// or have an incoming edge already processed.
-						if( ( (vert.owner != ctx) || ( (object)vert.owner == _params.kh.ypPz ) ||
+						if( ( (vert.owner != ctx) || ( (object)vert.owner == _params.kh.FGraphB ) ||
 						      vert.prevEdge.visited ) && vert.isShared ) {
 							R = VpP5( ref _params, vert.nextShared, ref mode ) ;
 							if ( R )
@@ -504,7 +504,7 @@ namespace LorlaRel.RENNORIX
 						if ( vert.nextVertex == vert )
 							break ;
 
-						if ( ( (vert.owner != ctx) || ( (object)vert.owner == _params.kh.ypPz ) ||
+						if ( ( (vert.owner != ctx) || ( (object)vert.owner == _params.kh.FGraphB ) ||
 						       vert.nextEdge.visited ) && vert.isShared ) {
 							R = VpP5( ref _params, vert.nextShared, ref mode ) ;
 							if ( R )
@@ -637,8 +637,8 @@ namespace LorlaRel.RENNORIX
 		#region internal methods for public Relate
 
 		/// <summary>
-		/// Builds both contexts for Relate and links them. A context for the shape stored in zptp
-		/// is cached in SptN and reused, rebuilt through ClearProcessingData, instead of being built again. An
+		/// Builds both contexts for Relate and links them. A context for the shape stored in FCachedShape
+		/// is cached in FCachedGraph and reused, rebuilt through ClearProcessingData, instead of being built again. An
 		/// empty context means a degenerate shape: the relation is first tried through lpRA or
 		/// npRL, and only then is a degenerate polygon built from the shape. Returns false on any
 		/// failure, and frees contexts that are not persistent.
@@ -649,111 +649,111 @@ namespace LorlaRel.RENNORIX
 			result = true ;
 			try {
 
-				if( _params._shpA == _params.ki.zptp &&
-				    _params.ki.SptN != null ) {
-					(_params.ki.SptN as global::Internal.TopologyShape ).ClearProcessingData();
-					_params.ki.HpPK = _params.ki.SptN;
-					if( (_params.ki.SptN as global::Internal.TopologyShape ).Count == 0 ) {
+				if( _params._shpA == _params.ki.FCachedShape &&
+				    _params.ki.FCachedGraph != null ) {
+					(_params.ki.FCachedGraph as global::Internal.TopologyShape ).ClearProcessingData();
+					_params.ki.FGraphA = _params.ki.FCachedGraph;
+					if( (_params.ki.FCachedGraph as global::Internal.TopologyShape ).Count == 0 ) {
 						// A cached context that turns out empty cannot be used, so Abort hands
 						// control to the catch block.
 						LorlaRel.RTL.__Global.Abort();
 					}
 				} else {
 
-					if ( ( _params._shpB != _params.ki.zptp ) ||
-					     ( _params.ki.SptN == null ) )
+					if ( ( _params._shpB != _params.ki.FCachedShape ) ||
+					     ( _params.ki.FCachedGraph == null ) )
 						_params.ki.apR6() ;
 
-					if( _params._shpA == _params.ki.zptp ) {
-						_params.ki.HpPK = new global::Internal.TopologyShape( false, _params._shpA, _params.ki, false ) ;
-						( _params.ki.HpPK as global::Internal.TopologyShape ).SetCached( true );
-						_params.ki.SptN = _params.ki.HpPK;
+					if( _params._shpA == _params.ki.FCachedShape ) {
+						_params.ki.FGraphA = new global::Internal.TopologyShape( false, _params._shpA, _params.ki, false ) ;
+						( _params.ki.FGraphA as global::Internal.TopologyShape ).SetCached( true );
+						_params.ki.FCachedGraph = _params.ki.FGraphA;
 					} else {
-						_params.ki.HpPK = new global::Internal.TopologyShape( false, _params._shpA, _params.ki, false ) ;
+						_params.ki.FGraphA = new global::Internal.TopologyShape( false, _params._shpA, _params.ki, false ) ;
 					}
 					 
-					if ( (_params.ki.HpPK as global::Internal.TopologyShape ).Count == 0 ) {
-						_params.persistent = ( _params.ki.HpPK as global::Internal.TopologyShape ).IsCached() ;
+					if ( (_params.ki.FGraphA as global::Internal.TopologyShape ).Count == 0 ) {
+						_params.persistent = ( _params.ki.FGraphA as global::Internal.TopologyShape ).IsCached() ;
 
-						LorlaRel.RTL.__Global.FreeObject( ref _params.ki.HpPK ) ;
+						LorlaRel.RTL.__Global.FreeObject( ref _params.ki.FGraphA ) ;
 						result = _params.ki.lpRA( ref _params.de9im ) ;
 						if ( !result ) {
 							// A persistent cache that failed would go stale, so the cache is
 							// cleared.
 							if ( _params.persistent ) {
-								_params.ki.zptp = null ;
-								_params.ki.SptN = null ;
+								_params.ki.FCachedShape = null ;
+								_params.ki.FCachedGraph = null ;
 							}
 							return result ;
 						}
 
 						_params.deg_pol = _params.ki.OpRr( _params._shpA ) ;
-						_params.ki.HpPK = new global::Internal.TopologyShape( false, _params.deg_pol, _params.ki, false ) ;
+						_params.ki.FGraphA = new global::Internal.TopologyShape( false, _params.deg_pol, _params.ki, false ) ;
 						obj = _params.deg_pol ;
 						LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 						_params.deg_pol = obj as DRAROVEL_ShapePolygon ;
 						if ( _params.persistent ) {
-							_params.ki.SptN = _params.ki.HpPK;
-							(_params.ki.HpPK as global::Internal.TopologyShape ).SetCached( _params.persistent );
+							_params.ki.FCachedGraph = _params.ki.FGraphA;
+							(_params.ki.FGraphA as global::Internal.TopologyShape ).SetCached( _params.persistent );
 						}
 					}
 				}
 
-				if( _params._shpB == _params.ki.zptp &&
-				    _params.ki.SptN != null ) {
-					(_params.ki.SptN as global::Internal.TopologyShape ).ClearProcessingData();
-					_params.ki.ypPz = _params.ki.SptN;
-					if( (_params.ki.SptN as global::Internal.TopologyShape ).Count == 0 ) {
+				if( _params._shpB == _params.ki.FCachedShape &&
+				    _params.ki.FCachedGraph != null ) {
+					(_params.ki.FCachedGraph as global::Internal.TopologyShape ).ClearProcessingData();
+					_params.ki.FGraphB = _params.ki.FCachedGraph;
+					if( (_params.ki.FCachedGraph as global::Internal.TopologyShape ).Count == 0 ) {
 						LorlaRel.RTL.__Global.Abort();
 					}
 				} else {
-					if( _params._shpB == _params.ki.zptp ) {
-						_params.ki.ypPz = new global::Internal.TopologyShape( false, _params._shpB, _params.ki, false ) ;
-						(_params.ki.ypPz as global::Internal.TopologyShape ).SetCached( true );
-						_params.ki.SptN = _params.ki.ypPz;
+					if( _params._shpB == _params.ki.FCachedShape ) {
+						_params.ki.FGraphB = new global::Internal.TopologyShape( false, _params._shpB, _params.ki, false ) ;
+						(_params.ki.FGraphB as global::Internal.TopologyShape ).SetCached( true );
+						_params.ki.FCachedGraph = _params.ki.FGraphB;
 					} else {
-						_params.ki.ypPz = new global::Internal.TopologyShape( false, _params._shpB, _params.ki, false ) ;
+						_params.ki.FGraphB = new global::Internal.TopologyShape( false, _params._shpB, _params.ki, false ) ;
 					}
 
-					if ( (_params.ki.ypPz as global::Internal.TopologyShape ).Count == 0 ) {
-						_params.persistent = (_params.ki.ypPz as global::Internal.TopologyShape ).IsCached() ;
+					if ( (_params.ki.FGraphB as global::Internal.TopologyShape ).Count == 0 ) {
+						_params.persistent = (_params.ki.FGraphB as global::Internal.TopologyShape ).IsCached() ;
 
-						LorlaRel.RTL.__Global.FreeObject( ref _params.ki.ypPz ) ;
+						LorlaRel.RTL.__Global.FreeObject( ref _params.ki.FGraphB ) ;
 						result = _params.ki.npRL( ref _params.de9im ) ;
 						if ( !result ) {
 							if ( _params.persistent ) {
-								_params.ki.zptp = null ;
-								_params.ki.SptN = null ;
+								_params.ki.FCachedShape = null ;
+								_params.ki.FCachedGraph = null ;
 							}
 							return result ;
 						}
 
 						_params.deg_pol = _params.ki.OpRr( _params._shpB ) ;
-						_params.ki.ypPz = new global::Internal.TopologyShape( false, _params.deg_pol, _params.ki, false ) ;
+						_params.ki.FGraphB = new global::Internal.TopologyShape( false, _params.deg_pol, _params.ki, false ) ;
 						obj = _params.deg_pol ;
 						LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 						_params.deg_pol = obj as DRAROVEL_ShapePolygon ;
 						if ( _params.persistent ) {
-							_params.ki.SptN = _params.ki.HpPK;
-							( _params.ki.ypPz as global::Internal.TopologyShape ).SetCached( _params.persistent );
+							_params.ki.FCachedGraph = _params.ki.FGraphA;
+							( _params.ki.FGraphB as global::Internal.TopologyShape ).SetCached( _params.persistent );
 						}
 					}
 				}
 
 				_params.ki.qpRJ() ;
-				(_params.ki.HpPK as global::Internal.TopologyShape ).ClassifySegments( _params.ki.ypPz );
-				(_params.ki.ypPz as global::Internal.TopologyShape ).ClassifySegments( _params.ki.HpPK );
+				(_params.ki.FGraphA as global::Internal.TopologyShape ).ClassifySegments( _params.ki.FGraphB );
+				(_params.ki.FGraphB as global::Internal.TopologyShape ).ClassifySegments( _params.ki.FGraphA );
 
 			} catch {
 				// Persistent contexts belong to the cache and are left for it to free.
-				if( _params.ki.HpPK != null &&
-				    !(_params.ki.HpPK as global::Internal.TopologyShape ).IsCached() ) {
-					LorlaRel.RTL.__Global.FreeObject( ref _params.ki.HpPK ) ;
+				if( _params.ki.FGraphA != null &&
+				    !(_params.ki.FGraphA as global::Internal.TopologyShape ).IsCached() ) {
+					LorlaRel.RTL.__Global.FreeObject( ref _params.ki.FGraphA ) ;
 				}
 
-				if( _params.ki.ypPz != null &&
-				    !(_params.ki.ypPz as global::Internal.TopologyShape ).IsCached() ) {
-					LorlaRel.RTL.__Global.FreeObject( ref _params.ki.ypPz ) ;
+				if( _params.ki.FGraphB != null &&
+				    !(_params.ki.FGraphB as global::Internal.TopologyShape ).IsCached() ) {
+					LorlaRel.RTL.__Global.FreeObject( ref _params.ki.FGraphB ) ;
 				}
 
 				result = false;
@@ -793,8 +793,8 @@ namespace LorlaRel.RENNORIX
 				shpB = _shpA ;
 			}
 
-			jptb = shpA ;
-			upt5 = shpB ;
+			FShapeA = shpA ;
+			FShapeB = shpB ;
 			copyA = null ;
 			copyB = null ;
 			apR6() ;
@@ -825,19 +825,19 @@ namespace LorlaRel.RENNORIX
 				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 			} else {
 				if ( shpA.ShapeType == DRAROVEL_ShapeType.Polygon ) {
-					HpPK = new global::Internal.TopologyShape( false, shpA, this ) ;
+					FGraphA = new global::Internal.TopologyShape( false, shpA, this ) ;
 				} else {
 					// Non-polygon shapes are turned into a processed copy before the context is
 					// built. The copy is freed at the end.
 					copyA = shpA.CreateCopy() ;
 					kpP3( shpA, copyA ) ;
-					HpPK = new global::Internal.TopologyShape( true, copyA, this ) ;
+					FGraphA = new global::Internal.TopologyShape( true, copyA, this ) ;
 				}
 
 				// An empty context cannot cross anything, so the method returns whatever
 				// FreeObject leaves in result, which is expected to be null.
-				if ( ( HpPK as global::Internal.TopologyShape ).Count == 0 ) {
-					LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
+				if ( ( FGraphA as global::Internal.TopologyShape ).Count == 0 ) {
+					LorlaRel.RTL.__Global.FreeObject( ref FGraphA ) ;
 					obj = copyB ;
 					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					obj = copyA ;
@@ -848,16 +848,16 @@ namespace LorlaRel.RENNORIX
 				}
 
 				if ( shpB.ShapeType == DRAROVEL_ShapeType.Polygon ) {
-					ypPz = new global::Internal.TopologyShape( false, shpB, this ) ;
+					FGraphB = new global::Internal.TopologyShape( false, shpB, this ) ;
 				} else {
 					copyB = shpB.CreateCopy() ;
 					kpP3( shpB, copyB ) ;
-					ypPz = new global::Internal.TopologyShape( true, copyB, this ) ;
+					FGraphB = new global::Internal.TopologyShape( true, copyB, this ) ;
 				}
 
-				if ( ( ypPz as global::Internal.TopologyShape ).Count == 0 ) {
-					LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
-					LorlaRel.RTL.__Global.FreeObject( ref ypPz ) ;
+				if ( ( FGraphB as global::Internal.TopologyShape ).Count == 0 ) {
+					LorlaRel.RTL.__Global.FreeObject( ref FGraphA ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref FGraphB ) ;
 					obj = copyB ;
 					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					obj = copyA ;
@@ -871,7 +871,7 @@ namespace LorlaRel.RENNORIX
 				// set is a crossing point.
 				qpRJ() ;
 
-				global::Internal.TopologyShape ctx = HpPK as global::Internal.TopologyShape ;
+				global::Internal.TopologyShape ctx = FGraphA as global::Internal.TopologyShape ;
 				int numRings = ctx.GetPartCount() ;
 				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
 					ctx.SetActivePart( ptrPart ) ;
@@ -892,8 +892,8 @@ namespace LorlaRel.RENNORIX
 					}
 				}
 
-				LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
-				LorlaRel.RTL.__Global.FreeObject( ref ypPz ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref FGraphA ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref FGraphB ) ;
 				obj = copyB ;
 				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 				obj = copyA ;
@@ -936,8 +936,8 @@ namespace LorlaRel.RENNORIX
 				shpB = _shpA ;
 			}
 
-			jptb = shpA ;
-			upt5 = shpB ;
+			FShapeA = shpA ;
+			FShapeB = shpB ;
 			copyA = null ;
 			copyB = null ;
 			apR6() ;
@@ -966,15 +966,15 @@ namespace LorlaRel.RENNORIX
 				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 			} else {
 				if ( shpA.ShapeType == DRAROVEL_ShapeType.Polygon ) {
-					HpPK = new global::Internal.TopologyShape( false, shpA, this ) ;
+					FGraphA = new global::Internal.TopologyShape( false, shpA, this ) ;
 				} else {
 					copyA = shpA.CreateCopy() ;
 					QpP8( shpA, copyA ) ;
-					HpPK = new global::Internal.TopologyShape( true, copyA, this ) ;
+					FGraphA = new global::Internal.TopologyShape( true, copyA, this ) ;
 				}
 
-				if ( ( HpPK as global::Internal.TopologyShape ).Count == 0 ) {
-					LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
+				if ( ( FGraphA as global::Internal.TopologyShape ).Count == 0 ) {
+					LorlaRel.RTL.__Global.FreeObject( ref FGraphA ) ;
 					obj = copyB ;
 					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					obj = copyA ;
@@ -985,16 +985,16 @@ namespace LorlaRel.RENNORIX
 				}
 
 				if ( shpB.ShapeType == DRAROVEL_ShapeType.Polygon ) {
-					ypPz = new global::Internal.TopologyShape( false, shpB, this ) ;
+					FGraphB = new global::Internal.TopologyShape( false, shpB, this ) ;
 				} else {
 					copyB = shpB.CreateCopy() ;
 					QpP8( shpB, copyB ) ;
-					ypPz = new global::Internal.TopologyShape( true, copyB, this ) ;
+					FGraphB = new global::Internal.TopologyShape( true, copyB, this ) ;
 				}
 
-				if ( ( ypPz as global::Internal.TopologyShape ).Count == 0 ) {
-					LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
-					LorlaRel.RTL.__Global.FreeObject( ref ypPz ) ;
+				if ( ( FGraphB as global::Internal.TopologyShape ).Count == 0 ) {
+					LorlaRel.RTL.__Global.FreeObject( ref FGraphA ) ;
+					LorlaRel.RTL.__Global.FreeObject( ref FGraphB ) ;
 					obj = copyB ;
 					LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 					obj = copyA ;
@@ -1006,7 +1006,7 @@ namespace LorlaRel.RENNORIX
 
 				qpRJ() ;
 
-				global::Internal.TopologyShape ctx = HpPK as global::Internal.TopologyShape ;
+				global::Internal.TopologyShape ctx = FGraphA as global::Internal.TopologyShape ;
 				int numRings = ctx.GetPartCount() ;
 				for ( int ptrPart = 0 ; ptrPart < numRings ; ptrPart++ ) { //for all rings
 					ctx.SetActivePart( ptrPart ) ;
@@ -1027,8 +1027,8 @@ namespace LorlaRel.RENNORIX
 					}
 				}
 
-				LorlaRel.RTL.__Global.FreeObject( ref HpPK ) ;
-				LorlaRel.RTL.__Global.FreeObject( ref ypPz ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref FGraphA ) ;
+				LorlaRel.RTL.__Global.FreeObject( ref FGraphB ) ;
 				obj = copyB ;
 				LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 				obj = copyA ;
@@ -1051,7 +1051,7 @@ namespace LorlaRel.RENNORIX
 		/// Max tolerance for topology processing.
 		/// </summary>
 		public double Tolerance {
-			get { return WpPe ; }
+			get { return FTolerance ; }
 			set { fset_Tolerance( value ) ; }
 		}
 
@@ -1059,16 +1059,16 @@ namespace LorlaRel.RENNORIX
 		/// Use ShapesSimpleFix on dissolve, intersect and process.
 		/// </summary>
 		public bool ForceShapeFixing {
-			get { return epPQ ; }
-			set { epPQ = value ; }
+			get { return FForceShapeFixing ; }
+			set { FForceShapeFixing = value ; }
 		}
 
 		/// <summary>
 		/// Event fired during topology processing. 
 		/// </summary>
 		public event DRAROVEL_BusyEvent BusyEvent {
-			add {apPi = Delegate.Combine(apPi, value) as DRAROVEL_BusyEvent;}
-			remove {apPi = Delegate.Remove(apPi, value) as DRAROVEL_BusyEvent;}
+			add {FBusyEvent = Delegate.Combine(FBusyEvent, value) as DRAROVEL_BusyEvent;}
+			remove {FBusyEvent = Delegate.Remove(FBusyEvent, value) as DRAROVEL_BusyEvent;}
 		}
 
 		#endregion

@@ -90,9 +90,9 @@ namespace LorlaRel.RENNORIX
                     nextIdx = ptIdx + 2;
                     for (; nextIdx <= (loopData.ptno - tailCnt); )
                     {
-                        // A later point within WpPe of the current one closes a loop. DpPl cuts
+                        // A later point within FTolerance of the current one closes a loop. DpPl cuts
                         // the points between them, and the scan of this point starts over.
-                        if (__Global.GisPoint2Point(loopData.ptarray[ptIdx], loopData.ptarray[nextIdx])<=WpPe)
+                        if (__Global.GisPoint2Point(loopData.ptarray[ptIdx], loopData.ptarray[nextIdx])<=FTolerance)
                         {
                             DpPl(ref loopData,ptIdx, nextIdx + 1, false);
                             // Together with the increment below, this sets nextIdx back to ptIdx +
@@ -237,7 +237,7 @@ namespace LorlaRel.RENNORIX
                 if ((state._shpA.Layer == state._shpB.Layer)
                     || (state._shpA.Layer.CS.EPSG == state._shpB.Layer.CS.EPSG))
                 {
-                    Upt6 = true;
+                    FProjectionLocked = true;
                     state.llevel_a = state._shpA.LockLevel;
                     state.llevel_b = state._shpB.LockLevel;
                     state._shpA.Lock(DRAROVEL_Lock.Projection);
@@ -287,7 +287,7 @@ namespace LorlaRel.RENNORIX
                                 {
                                     // Unsupported type pairs still release the projection lock
                                     // before returning null.
-                                    if (Upt6)
+                                    if (FProjectionLocked)
                                         EpPk(ref state);
                                     return result;
                                 }
@@ -322,7 +322,7 @@ namespace LorlaRel.RENNORIX
                                 break;
                             default:
                                 {
-                                    if (Upt6)
+                                    if (FProjectionLocked)
                                         EpPk(ref state);
                                     return result;
                                 }
@@ -367,7 +367,7 @@ namespace LorlaRel.RENNORIX
                                 break;
                             default:
                                 {
-                                    if (Upt6)
+                                    if (FProjectionLocked)
                                         EpPk(ref state);
                                     return result;
                                 }
@@ -402,7 +402,7 @@ namespace LorlaRel.RENNORIX
                                 break;
                             default:
                                 {
-                                    if (Upt6)
+                                    if (FProjectionLocked)
                                         EpPk(ref state);
                                     return result;
                                 }
@@ -411,14 +411,14 @@ namespace LorlaRel.RENNORIX
                     break;
                 default:
                     {
-                        if (Upt6)
+                        if (FProjectionLocked)
                             EpPk(ref state);
                         return result;
                     }
             }
             // Common exit for the handled cases: restores the saved lock levels, then returns the
             // combined shape or null.
-            if (Upt6)
+            if (FProjectionLocked)
                 EpPk(ref state);
             return result;
         }
@@ -464,7 +464,7 @@ namespace LorlaRel.RENNORIX
 
         /// <summary>
         /// Unions all shapes in the list pairwise, level by level, like a tournament tree,
-        /// reporting progress through apPi. The first shape's type picks the branch: polygons go
+        /// reporting progress through FBusyEvent. The first shape's type picks the branch: polygons go
         /// through global::Internal.TopologyShape containers, all other types through Combine. Returns null for an
         /// empty list, for all zero-area polygons, or on abort.
         /// </summary>
@@ -506,31 +506,31 @@ namespace LorlaRel.RENNORIX
             {
                 busy = false;
                 // Progress is counted in about log2(n) units per merge. For 10 shapes steps = 3,
-                // so zptr moves up by one every three merges.
+                // so FProgressPos moves up by one every three merges.
                 steps = (int)(LorlaRel.RTL.__Global.TruncS(LorlaRel.RTL.__Global.Log2((double)(state._shpList.Count))));
                 done = 0;
-                startPos = zptr;
-                // A nonzero UptH is progress left over from an enclosing run. This run then uses
-                // that amount as its total and does not reset Upto or zptr.
-                pending = UptH;
-                if (UptH == 0 )
+                startPos = FProgressPos;
+                // A nonzero FProgressPending is progress left over from an enclosing run. This run then uses
+                // that amount as its total and does not reset FProgressMax or FProgressPos.
+                pending = FProgressPending;
+                if (FProgressPending == 0 )
                 {
-                    Upto  = state._shpList.Count ;
-                    total = Upto;
-                    zptr = 0;
+                    FProgressMax  = state._shpList.Count ;
+                    total = FProgressMax;
+                    FProgressPos = 0;
                 } else {
-                    UptH = 0;
+                    FProgressPending = 0;
                     total = pending;
                 }
-                if (apPi != null )
+                if (FBusyEvent != null )
                 {
                     busy = true;
-                    UptH = 0;
+                    FProgressPending = 0;
                     // The first event passes the current abort flag, and the flag is cleared
                     // afterwards. The lists are set to null so EpPw has nothing stale to free if
                     // the run is aborted early.
-                    apPi(this, new DRAROVEL_BusyEventArgs(zptr, Upto, LptL));
-                    LptL = false;
+                    FBusyEvent(this, new DRAROVEL_BusyEventArgs(FProgressPos, FProgressMax, FAbort));
+                    FAbort = false;
                     state.cntrList = null;
                     state.cntr2List = null;
                     state.rl = null;
@@ -559,8 +559,8 @@ namespace LorlaRel.RENNORIX
                     // which polygons are paired at the first level and which one is polys[0],
                     // whose copy later carries the result's attributes.
                     polys.Sort(new System.Comparison<DRAROVEL_Shape>(__Global.CompareShapesByAreaDesc));
-                    kptA = busy;
-                    upt5 = null;
+                    FReportBusy = busy;
+                    FShapeB = null;
                     gpPZ(ref state);
                     apR6();
                     state.cntrList = new LorlaRel.RTL.TList<object>();
@@ -586,17 +586,17 @@ namespace LorlaRel.RENNORIX
                         // stays alive.
                         FreeObj = cntrB;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrB = (global::Internal.TopologyShape)FreeObj;
                             FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (global::Internal.TopologyShape)FreeObj;
-                        if (kptA)
+                        if (FReportBusy)
                         {
-                            // LptL is the abort flag. EpPw frees the partial state and the run
+                            // FAbort is the abort flag. EpPw frees the partial state and the run
                             // returns null.
-                            if (LptL)
+                            if (FAbort)
                             {
                                 EpPw(ref state);
                                 return result;
                             }
                             done = done + 1;
-                            zptr = startPos + done / steps;
+                            FProgressPos = startPos + done / steps;
                         }
                         if (cntrRes != null)
                         {
@@ -609,15 +609,15 @@ namespace LorlaRel.RENNORIX
                                  FreeObj = cntrB;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrB = (global::Internal.TopologyShape)FreeObj;
                                     FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (global::Internal.TopologyShape)FreeObj;
                                 state.cntrList.Clear();
-                                if (kptA)
+                                if (FReportBusy)
                                 {
-                                    if (LptL)
+                                    if (FAbort)
                                     {
                                         EpPw(ref state);
                                         return result;
                                     }
                                     done = done + 1;
-                                    zptr = startPos + done / steps;
+                                    FProgressPos = startPos + done / steps;
                                 }
                                 if (cntrRes != null)
                                 {
@@ -673,7 +673,7 @@ namespace LorlaRel.RENNORIX
                             steps = (int)(LorlaRel.RTL.__Global.TruncS(LorlaRel.RTL.__Global.Log2((double)(state.cntrList.Count))));
                         }
 
-                        levelPos = zptr;
+                        levelPos = FProgressPos;
                         int LPR5 = (int)(pairCnt - 1) ;
                         for( idx = 0 ; idx <= LPR5 ; idx++ )
                         {
@@ -689,9 +689,9 @@ namespace LorlaRel.RENNORIX
                             {
                                 state.rl.Add(cntrRes);
                             }
-                            if (kptA)
+                            if (FReportBusy)
                             {
-                                if (LptL)
+                                if (FAbort)
                                 {
                                     EpPw(ref state);
                                     return result;
@@ -699,16 +699,16 @@ namespace LorlaRel.RENNORIX
                                 done = done + 1;
                                 // The idx / 2 term spreads progress within a level. The value is
                                 // clamped so it never falls below where this level started.
-                                zptr = startPos + done / steps + (idx / 2);
-                                if (zptr < levelPos)
+                                FProgressPos = startPos + done / steps + (idx / 2);
+                                if (FProgressPos < levelPos)
                                 {
-                                    zptr = levelPos;
+                                    FProgressPos = levelPos;
                                 }
                                 // At the last level with two merges (pairCnt 2), the remaining
-                                // progress is saved in UptH for a nested run to use.
+                                // progress is saved in FProgressPending for a nested run to use.
                                 if ((pairCnt == 2) && (idx == 1))
                                 {
-                                    UptH = startPos + total - zptr;
+                                    FProgressPending = startPos + total - FProgressPos;
                                 }
                             }
                         }
@@ -727,17 +727,17 @@ namespace LorlaRel.RENNORIX
                         state.rl = tmpList;
                     }while (true);
                     FreeObj = state.cntrList;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);state.cntrList = (LorlaRel.RTL.TList<object>)FreeObj;
-                    if (kptA)
+                    if (FReportBusy)
                     {
                         // Only the outermost run (pending 0) sends the end event (-1, -1). A
-                        // nested run moves zptr forward by its share instead.
+                        // nested run moves FProgressPos forward by its share instead.
                         if (pending == 0)
                         {
-                            apPi(this, new DRAROVEL_BusyEventArgs(-1, -1, LptL));
-                            kptA = false;
+                            FBusyEvent(this, new DRAROVEL_BusyEventArgs(-1, -1, FAbort));
+                            FReportBusy = false;
                         } else
                         {
-                            zptr = startPos + pending;
+                            FProgressPos = startPos + pending;
                         }
                     }
                     if (state.rl.Count == 1)
@@ -768,9 +768,9 @@ namespace LorlaRel.RENNORIX
                 else
                 {
                     state.cntrList = new LorlaRel.RTL.TList<object>();
-                    // This path reports progress through busy, not kptA, and sends one event per
+                    // This path reports progress through busy, not FReportBusy, and sends one event per
                     // merge.
-                    kptA = false;
+                    FReportBusy = false;
                     int LPR6 = (int)(state._shpList.Count - 1) ;
                     for( idx = 0 ; idx <= LPR6 ; idx++ )
                     {
@@ -808,18 +808,18 @@ namespace LorlaRel.RENNORIX
                             }
                             if (busy)
                             {
-                                args = new DRAROVEL_BusyEventArgs(zptr, Upto, LptL);
+                                args = new DRAROVEL_BusyEventArgs(FProgressPos, FProgressMax, FAbort);
                                 try
                                 {
-                                    apPi(this, args);
+                                    FBusyEvent(this, args);
                                 }
-                                finally { LptL = args.Abort;FreeObj = args;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);args = (DRAROVEL_BusyEventArgs)FreeObj; }
-                                if (LptL)
+                                finally { FAbort = args.Abort;FreeObj = args;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);args = (DRAROVEL_BusyEventArgs)FreeObj; }
+                                if (FAbort)
                                 {
                                     EpPw(ref state);
                                     return result;
                                 }
-                                zptr = zptr + 1;
+                                FProgressPos = FProgressPos + 1;
                             }
                         }
                         if (shpOdd != null)
@@ -838,7 +838,7 @@ namespace LorlaRel.RENNORIX
                     FreeObj = state.cntrList;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);state.cntrList = (LorlaRel.RTL.TList<object>)FreeObj;
                     if (busy)
                     {
-                        apPi(this, new DRAROVEL_BusyEventArgs(-1, -1, LptL));
+                        FBusyEvent(this, new DRAROVEL_BusyEventArgs(-1, -1, FAbort));
                     }
                     if (state.rl.Count == 1)
                     {

@@ -2,51 +2,51 @@ using DRAROVEL_ObjectDisposable = LorlaRel.RTL.DRAROVEL_ObjectDisposable;
 namespace LorlaRel.RENNORIX {
 
     public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable{
- internal DRAROVEL_BusyEvent apPi ; 
-        internal double WpPe;
-        internal bool LptL;
-        internal object HpPK;
-        internal object ypPz;
-        internal DRAROVEL_Shape jptb;
-        internal DRAROVEL_Shape upt5;
+ internal DRAROVEL_BusyEvent FBusyEvent ; 
+        internal double FTolerance;
+        internal bool FAbort;
+        internal object FGraphA;
+        internal object FGraphB;
+        internal DRAROVEL_Shape FShapeA;
+        internal DRAROVEL_Shape FShapeB;
         internal DRAROVEL_Shape FShapeResult ;
         internal string FMatrix;
         internal string FMatrixTmp;
         internal object FObjectA;
         internal object FObjectB;
-        internal DRAROVEL_TopologyCombineType Lptc;
+        internal DRAROVEL_TopologyCombineType FCombineType;
         internal LorlaRel.RTL.TList<object> FItems;
-        internal LorlaRel.RTL.TList<object> UptS;
+        internal LorlaRel.RTL.TList<object> FNodeGroups;
         internal LorlaRel.RTL.TList<object> FPending;
         internal double FEpsilon;
-        internal double FptR;
-        internal double QptP;
+        internal double FSnapOffset;
+        internal double FSnapDistance;
         internal int FPartIndex;
         internal int FPointIndex;
         internal int FNodeCount;
         internal int FEdgeCount;
-        internal bool epPQ;
+        internal bool FForceShapeFixing;
         internal bool FSnap;
         internal bool FClosed;
         internal bool FInverted;
         internal bool FModified;
         // Members the other parts of the class use and that stood nowhere, written from their use.
-        internal object SptN;
-        internal object UptT;
-        internal DRAROVEL_Shape zptp;
-        internal LorlaRel.RTL.TList<object> bptO;
-        internal LorlaRel.RTL.TList<object> ppt1;
-        internal int zptr;
-        internal int Upto;
-        internal int UptH;
-        internal int jptt;
-        internal bool kptA;
-        internal bool Wptu;
-        internal bool Upt6;
-        internal bool OptJ;
+        internal object FCachedGraph;
+        internal object FCombinedGraph;
+        internal DRAROVEL_Shape FCachedShape;
+        internal LorlaRel.RTL.TList<object> FNewEdges;
+        internal LorlaRel.RTL.TList<object> FNodeGroup;
+        internal int FProgressPos;
+        internal int FProgressMax;
+        internal int FProgressPending;
+        internal int FNewRingCount;
+        internal bool FReportBusy;
+        internal bool FForceFix;
+        internal bool FProjectionLocked;
+        internal bool FFixingShape;
         internal double LptX;
-        internal string Wptq;
-        internal string IptV;
+        internal string FTranslatedDE9IM;
+        internal string FLastDE9IM;
         protected internal void fset_Tolerance
         (
            double _tolerance
@@ -55,30 +55,30 @@ namespace LorlaRel.RENNORIX {
           // Zero or negative input clamps to 0, which makes the offset and the snap distance 0 as
           // well.
           if (_tolerance > 0)
-            WpPe = _tolerance;
+            FTolerance = _tolerance;
           else
-            WpPe = 0;
+            FTolerance = 0;
 
           // Half the tolerance times cos 45°, so a snap offset of this length along both axes
           // stays within half the tolerance diagonally. Example: tolerance 2 gives an offset of
           // about 0.7071 and a snap distance of about 0.6364.
-          FptR = WpPe / 2 * 0.7071067811865476;
+          FSnapOffset = FTolerance / 2 * 0.7071067811865476;
           // With a snap distance of 0, dpRu never matches an existing group, because its
           // test is a strict less-than.
-          QptP = FptR * 0.9;
+          FSnapDistance = FSnapOffset * 0.9;
         }
         /// <summary>
         /// Run before an operation builds its graphs: frees the graphs the previous one left in
-        /// HpPK and ypPz, except the one kept as the cache SptN, so that the new ones can be built.
+        /// FGraphA and FGraphB, except the one kept as the cache FCachedGraph, so that the new ones can be built.
         /// </summary>
         internal void apR6()
         {
-          if ( ( HpPK != null ) && ( HpPK != SptN ) )
-            LorlaRel.RTL.__Global.FreeObject( ref HpPK );
-          HpPK = null;
-          if ( ( ypPz != null ) && ( ypPz != SptN ) )
-            LorlaRel.RTL.__Global.FreeObject( ref ypPz );
-          ypPz = null;
+          if ( ( FGraphA != null ) && ( FGraphA != FCachedGraph ) )
+            LorlaRel.RTL.__Global.FreeObject( ref FGraphA );
+          FGraphA = null;
+          if ( ( FGraphB != null ) && ( FGraphB != FCachedGraph ) )
+            LorlaRel.RTL.__Global.FreeObject( ref FGraphB );
+          FGraphB = null;
         }
         internal void PpRt
         (
@@ -162,17 +162,17 @@ namespace LorlaRel.RENNORIX {
           // When the first two points are closer than 1.5 × tolerance, both are moved so that the
           // quad spans at least 0.75 × tolerance in height. ptB is derived from the already
           // shifted ptA.
-          if (__Global.GisPoint2Point(ptA, ptB) <= 1.5 * WpPe) {
-            ptA.X = ptA.X - WpPe * 0.75;
-            ptA.Y = ptA.Y - WpPe * 0.75;
-            ptB.X = ptA.X - WpPe * 0.75;
-            ptB.Y = ptA.Y + WpPe * 0.75;
+          if (__Global.GisPoint2Point(ptA, ptB) <= 1.5 * FTolerance) {
+            ptA.X = ptA.X - FTolerance * 0.75;
+            ptA.Y = ptA.Y - FTolerance * 0.75;
+            ptB.X = ptA.X - FTolerance * 0.75;
+            ptB.Y = ptA.Y + FTolerance * 0.75;
           }
           // C and D are B and A shifted right by 1.5 × tolerance, so the quad closes back on A.
           // The shape needs at least two points in part 0.
-          ptC.X = ptB.X + WpPe * 1.5;
+          ptC.X = ptB.X + FTolerance * 1.5;
           ptC.Y = ptB.Y;
-          ptD.X = ptA.X + WpPe * 1.5;
+          ptD.X = ptA.X + FTolerance * 1.5;
           ptD.Y = ptA.Y;
           polygon = new DRAROVEL_ShapePolygon();
           polygon.AddPart();
@@ -193,8 +193,8 @@ namespace LorlaRel.RENNORIX {
 
           ptStart = shape.GetPoint(0, 0);
           // The arc runs from the first point to a point offset by 1.5 × tolerance on both axes.
-          ptEnd.X = ptStart.X + WpPe * 1.5;
-          ptEnd.Y = ptStart.Y + WpPe * 1.5;
+          ptEnd.X = ptStart.X + FTolerance * 1.5;
+          ptEnd.Y = ptStart.Y + FTolerance * 1.5;
           arc = new DRAROVEL_ShapeArc();
           arc.AddPart();
           arc.AddPoint(ptStart);
@@ -308,19 +308,19 @@ namespace LorlaRel.RENNORIX {
           LorlaRel.RTL.TList<object> result ;
 
           result = null;
-          if (UptS.Count > 0) {
-            int last = UptS.Count - 1;
+          if (FNodeGroups.Count > 0) {
+            int last = FNodeGroups.Count - 1;
             i = 0;
             if (i <= last) {
               last++;
               do {
-                group = UptS[i] as LorlaRel.RTL.TList<object>;
+                group = FNodeGroups[i] as LorlaRel.RTL.TList<object>;
                 entry = group[0] as global::Internal.TopologyNode;
                 groupNode = entry.vertex;
                 // Only the first entry of each group is compared, so a node joins a group by its
                 // distance to that entry, not to the nearest member. The first group within the
                 // snap distance wins.
-                if (__Global.GisPoint2Point(groupNode.position, (node as global::Internal.TopologyVertex).position) < QptP) {
+                if (__Global.GisPoint2Point(groupNode.position, (node as global::Internal.TopologyVertex).position) < FSnapDistance) {
                   result = group;
                   break;
                 }
@@ -329,10 +329,10 @@ namespace LorlaRel.RENNORIX {
             }
           }
           // When no group matches, an empty group is created and registered, so the caller always
-          // gets a list that is in UptS.
+          // gets a list that is in FNodeGroups.
           if (result == null) {
             result = new LorlaRel.RTL.TList<object>();
-            UptS.Add(result);
+            FNodeGroups.Add(result);
           }
           return result;
         }

@@ -13,24 +13,24 @@ namespace LorlaRel.RENNORIX
 		/// </summary>
 		protected internal override void doDestroy()
 		{
-			// HpPK and ypPz can point at the same object; clearing ypPz first keeps that object
+			// FGraphA and FGraphB can point at the same object; clearing FGraphB first keeps that object
 			// from being freed twice.
-			if ((this.HpPK == ((System.Object)(this.ypPz))))
-				this.ypPz = null;
+			if ((this.FGraphA == ((System.Object)(this.FGraphB))))
+				this.FGraphB = null;
 
 			object tmp_442;
-			tmp_442 = this.HpPK;
+			tmp_442 = this.FGraphA;
 			// FreeObject takes a ref, so the field goes through a local and the result (expected
 			// to be null) is written back.
 			LorlaRel.RTL.__Global.FreeObject(ref tmp_442);
 ;
-			this.HpPK = (System.Object)(tmp_442);
+			this.FGraphA = (System.Object)(tmp_442);
 
 			object tmp_443;
-			tmp_443 = this.ypPz;
+			tmp_443 = this.FGraphB;
 			LorlaRel.RTL.__Global.FreeObject(ref tmp_443);
 ;
-			this.ypPz = (System.Object)(tmp_443);
+			this.FGraphB = (System.Object)(tmp_443);
 
 			// The base destructor runs last, after this class has released the objects it holds.
 			base.doDestroy();
@@ -39,7 +39,7 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// Tests two arcs against a nine-character pattern. Character i stands for matrix cell i+1,
 		/// read row by row. CATGIS_RENNORIX11_CrossingOverlay_1_Execute fills l and the helper objects first; a false result there skips
-		/// the pattern loop. HpPK and ypPz are freed afterwards unless IsCached reports them as kept.
+		/// the pattern loop. FGraphA and FGraphB are freed afterwards unless IsCached reports them as kept.
 		/// </summary>
 		internal bool MpRa( 
 			LorlaRel.RENNORIX.DRAROVEL_ShapeArc _shpa,
@@ -74,25 +74,25 @@ namespace LorlaRel.RENNORIX
 								// one-based cell number from 1 to 9.
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( !(this.HpPK as global::Internal.TopologyShape).HasShared() && !HasInnerCrossing( ref l) )
+										if ( !(this.FGraphA as global::Internal.TopologyShape).HasShared() && !HasInnerCrossing( ref l) )
 										break ;
 										result = false ;
 										break ;
 									}
 									case 2: {
-										if ( !HasOpenEndCrossing( ref l, this.ypPz, this.HpPK) )
+										if ( !HasOpenEndCrossing( ref l, this.FGraphB, this.FGraphA) )
 										break ;
 										result = false ;
 										break ;
 									}
 									case 3: {
-										if ( (this.HpPK as global::Internal.TopologyShape).GetSegmentCount() <= (this.HpPK as global::Internal.TopologyShape).GetSharedCount() )
+										if ( (this.FGraphA as global::Internal.TopologyShape).GetSegmentCount() <= (this.FGraphA as global::Internal.TopologyShape).GetSharedCount() )
 										break ;
 										result = false ;
 										break ;
 									}
 									case 4: {
-										if ( !HasOpenEndCrossing( ref l, this.HpPK, this.ypPz) )
+										if ( !HasOpenEndCrossing( ref l, this.FGraphA, this.FGraphB) )
 										break ;
 										result = false ;
 										break ;
@@ -110,7 +110,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 7: {
-										if ( (this.ypPz as global::Internal.TopologyShape).GetSharedCount() >= (this.ypPz as global::Internal.TopologyShape).GetSegmentCount() )
+										if ( (this.FGraphB as global::Internal.TopologyShape).GetSharedCount() >= (this.FGraphB as global::Internal.TopologyShape).GetSegmentCount() )
 										break ;
 										result = false ;
 										break ;
@@ -133,25 +133,25 @@ namespace LorlaRel.RENNORIX
 							case 't':
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( HasInnerCrossing( ref l)  || (this.HpPK as global::Internal.TopologyShape).HasShared() )
+										if ( HasInnerCrossing( ref l)  || (this.FGraphA as global::Internal.TopologyShape).HasShared() )
 										break ;
 										result = false ;
 										break ;
 									}
 									case 2: {
-										if ( HasOpenEndCrossing( ref l, this.ypPz, this.HpPK) )
+										if ( HasOpenEndCrossing( ref l, this.FGraphB, this.FGraphA) )
 										break ;
 										result = false ;
 										break ;
 									}
 									case 3: {
-										if ( (this.HpPK as global::Internal.TopologyShape).GetSegmentCount() > (this.HpPK as global::Internal.TopologyShape).GetSharedCount() )
+										if ( (this.FGraphA as global::Internal.TopologyShape).GetSegmentCount() > (this.FGraphA as global::Internal.TopologyShape).GetSharedCount() )
 										break ;
 										result = false ;
 										break ;
 									}
 									case 4: {
-										if ( HasOpenEndCrossing( ref l, this.HpPK, this.ypPz) )
+										if ( HasOpenEndCrossing( ref l, this.FGraphA, this.FGraphB) )
 										break ;
 										result = false ;
 										break ;
@@ -169,7 +169,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 7: {
-										if ( (this.ypPz as global::Internal.TopologyShape).GetSharedCount() < (this.ypPz as global::Internal.TopologyShape).GetSegmentCount() )
+										if ( (this.FGraphB as global::Internal.TopologyShape).GetSharedCount() < (this.FGraphB as global::Internal.TopologyShape).GetSegmentCount() )
 										break ;
 										result = false ;
 										break ;
@@ -193,7 +193,7 @@ namespace LorlaRel.RENNORIX
 							case '1':
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( (this.HpPK as global::Internal.TopologyShape).HasShared() )
+										if ( (this.FGraphA as global::Internal.TopologyShape).HasShared() )
 										break ;
 										result = false ;
 										break ;
@@ -206,13 +206,13 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 3: {
-										if ( (this.HpPK as global::Internal.TopologyShape).GetSegmentCount() > (this.HpPK as global::Internal.TopologyShape).GetSharedCount() )
+										if ( (this.FGraphA as global::Internal.TopologyShape).GetSegmentCount() > (this.FGraphA as global::Internal.TopologyShape).GetSharedCount() )
 										break ;
 										result = false ;
 										break ;
 									}
 									case 7: {
-										if ( (this.ypPz as global::Internal.TopologyShape).GetSegmentCount() > (this.ypPz as global::Internal.TopologyShape).GetSharedCount() )
+										if ( (this.FGraphB as global::Internal.TopologyShape).GetSegmentCount() > (this.FGraphB as global::Internal.TopologyShape).GetSharedCount() )
 										break ;
 										result = false ;
 										break ;
@@ -227,13 +227,13 @@ namespace LorlaRel.RENNORIX
 							case '0':
 								switch ( i+1 - 0 ){
 									case 1: {
-										if ( HasInnerCrossing( ref l) && !(this.HpPK as global::Internal.TopologyShape).HasShared() )
+										if ( HasInnerCrossing( ref l) && !(this.FGraphA as global::Internal.TopologyShape).HasShared() )
 										break ;
 										result = false ;
 										break ;
 									}
 									case 2: {
-										if ( HasOpenEndCrossing( ref l, this.ypPz, this.HpPK) )
+										if ( HasOpenEndCrossing( ref l, this.FGraphB, this.FGraphA) )
 										break ;
 										result = false ;
 										break ;
@@ -243,7 +243,7 @@ namespace LorlaRel.RENNORIX
 										break ;
 									}
 									case 4: {
-										if ( HasOpenEndCrossing( ref l, this.HpPK, this.ypPz) )
+										if ( HasOpenEndCrossing( ref l, this.FGraphA, this.FGraphB) )
 										break ;
 										result = false ;
 										break ;
@@ -293,26 +293,26 @@ namespace LorlaRel.RENNORIX
 			}
 			// IsCached marks a helper that is cached for later calls. Only uncached helpers are freed
 			// here.
-			if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.TopologyShape).IsCached()  ){
+			if ( ( this.FGraphA != null ) && !(this.FGraphA as global::Internal.TopologyShape).IsCached()  ){
 				object tmp_446;
-				tmp_446 = this.HpPK;
+				tmp_446 = this.FGraphA;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_446);
 ;
-				this.HpPK = (System.Object)(tmp_446);
+				this.FGraphA = (System.Object)(tmp_446);
 			}
-			if ( ( this.ypPz != null ) && !(this.ypPz as global::Internal.TopologyShape).IsCached()  ){
+			if ( ( this.FGraphB != null ) && !(this.FGraphB as global::Internal.TopologyShape).IsCached()  ){
 				object tmp_447;
-				tmp_447 = this.ypPz;
+				tmp_447 = this.FGraphB;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_447);
 ;
-				this.ypPz = (System.Object)(tmp_447);
+				this.FGraphB = (System.Object)(tmp_447);
 			}
 			return result;
 		}
 
 		/// <summary>
 		/// Tests a shape (its first part) against a polygon. The TopologyShape built from the polygon is
-		/// cached in SptN while _shpb stays equal to zptp, so repeated calls against the same
+		/// cached in FCachedGraph while _shpb stays equal to FCachedShape, so repeated calls against the same
 		/// polygon reuse it.
 		/// </summary>
 		internal bool opR7( 
@@ -325,52 +325,52 @@ namespace LorlaRel.RENNORIX
 			string de9im = _de9im ;
 			try
 			{
-				if ( ( _shpb == this.zptp ) && this.SptN != null )
+				if ( ( _shpb == this.FCachedShape ) && this.FCachedGraph != null )
 				{
-					this.HpPK = (System.Object)( this.SptN );
-					this.ypPz = null;
+					this.FGraphA = (System.Object)( this.FCachedGraph );
+					this.FGraphB = null;
 
 					// An empty cached helper aborts into the catch below, so the call returns
 					// false.
-					if ( ((this.SptN as global::Internal.TopologyShape).Count == 0) )
+					if ( ((this.FCachedGraph as global::Internal.TopologyShape).Count == 0) )
 						LorlaRel.RTL.__Global.Abort( ) ;
 				}
 				else
 				{
 					// apR6 runs before a new helper is built, on the uncached path only.
 					this.apR6( ) ;
-					if( _shpb == this.zptp )
+					if( _shpb == this.FCachedShape )
 					{
-						this.HpPK = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)( _shpb ), this, true ) ;
-						(this.HpPK as global::Internal.TopologyShape).SetCached( true ) ;
-						this.SptN = (System.Object)( this.HpPK ) ;
+						this.FGraphA = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)( _shpb ), this, true ) ;
+						(this.FGraphA as global::Internal.TopologyShape).SetCached( true ) ;
+						this.FCachedGraph = (System.Object)( this.FGraphA ) ;
 					}
 					else
-						this.HpPK = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)( _shpb ), this, false) ;
+						this.FGraphA = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)( _shpb ), this, false) ;
 
 					// When the polygon yields an empty helper, lpRA may rewrite de9im. The test
 					// then goes on against a polygon built from _shpa by OpRr.
-					if ( (this.HpPK as global::Internal.TopologyShape).Count == 0 )
+					if ( (this.FGraphA as global::Internal.TopologyShape).Count == 0 )
 					{
-						Boolean doBreak = (this.HpPK as global::Internal.TopologyShape).IsCached() ;
+						Boolean doBreak = (this.FGraphA as global::Internal.TopologyShape).IsCached() ;
 						object tmp_448;
-						tmp_448 = this.HpPK;
+						tmp_448 = this.FGraphA;
 						LorlaRel.RTL.__Global.FreeObject(ref tmp_448);
 ;
-						this.HpPK = (System.Object)(tmp_448);
+						this.FGraphA = (System.Object)(tmp_448);
 						// A false lpRA result ends the test early and drops the cache, so the next
 						// call rebuilds it.
 						result = this.lpRA( ref de9im ) ;
 						if( !result ){
 							if( doBreak )
 							{
-								this.zptp = null ;
-								this.SptN = null ;
+								this.FCachedShape = null ;
+								this.FCachedGraph = null ;
 							}
 							return result ;
 						}
 						DRAROVEL_ShapePolygon sh = this.OpRr( _shpa) ;
-						this.HpPK = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)( sh ), this, false ) ;
+						this.FGraphA = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)( sh ), this, false ) ;
 						object tmp_450;
 						tmp_450 = sh;
 						// sh is freed right after TopologyShape is built from it, so TopologyShape must not keep a
@@ -380,8 +380,8 @@ namespace LorlaRel.RENNORIX
 						sh = (LorlaRel.RENNORIX.DRAROVEL_ShapePolygon)(tmp_450);
 						if( doBreak )
 						{
-							this.SptN = (System.Object)( this.HpPK ) ;
-							(this.HpPK as global::Internal.TopologyShape).SetCached( doBreak ) ;
+							this.FCachedGraph = (System.Object)( this.FGraphA ) ;
+							(this.FGraphA as global::Internal.TopologyShape).SetCached( doBreak ) ;
 						}
 					}
 				}
@@ -390,12 +390,12 @@ namespace LorlaRel.RENNORIX
 			{
 				// On any exception the helper is freed unless it is cached, and the result becomes
 				// false.
-				if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.TopologyShape).IsCached() ){
+				if ( ( this.FGraphA != null ) && !(this.FGraphA as global::Internal.TopologyShape).IsCached() ){
 					object tmp_451;
-					tmp_451 = this.HpPK;
+					tmp_451 = this.FGraphA;
 					LorlaRel.RTL.__Global.FreeObject(ref tmp_451);
 ;
-					this.HpPK = (System.Object)(tmp_451);
+					this.FGraphA = (System.Object)(tmp_451);
 				}
 				result = false ;
 			}
@@ -431,7 +431,7 @@ namespace LorlaRel.RENNORIX
 											// Judging by the branches, IsOnBoundary and IsInside are two
 											// separate point tests on the polygon helper; a point
 											// passing IsInside but not IsOnBoundary makes an 'F' cell 1 fail.
-											if ( !(this.HpPK as global::Internal.TopologyShape).IsOnBoundary( ptA) && (this.HpPK as global::Internal.TopologyShape).IsInside( ptA) )
+											if ( !(this.FGraphA as global::Internal.TopologyShape).IsOnBoundary( ptA) && (this.FGraphA as global::Internal.TopologyShape).IsInside( ptA) )
 											{
 												result = false ;
 												break;
@@ -449,7 +449,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( (this.HpPK as global::Internal.TopologyShape).IsOnBoundary( ptA) )
+											if ( (this.FGraphA as global::Internal.TopologyShape).IsOnBoundary( ptA) )
 											{
 												result = false ;
 												break;
@@ -467,7 +467,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( !(this.HpPK as global::Internal.TopologyShape).IsInside( ptA) && !(this.HpPK as global::Internal.TopologyShape).IsOnBoundary( ptA))	
+											if ( !(this.FGraphA as global::Internal.TopologyShape).IsInside( ptA) && !(this.FGraphA as global::Internal.TopologyShape).IsOnBoundary( ptA))	
 											{
 												result = false ;
 												break;
@@ -502,7 +502,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( (this.HpPK as global::Internal.TopologyShape).IsInside( ptA)  && !(this.HpPK as global::Internal.TopologyShape).IsOnBoundary( ptA) )	
+											if ( (this.FGraphA as global::Internal.TopologyShape).IsInside( ptA)  && !(this.FGraphA as global::Internal.TopologyShape).IsOnBoundary( ptA) )	
 											{
 												result = true ;
 												break;
@@ -521,7 +521,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( (this.HpPK as global::Internal.TopologyShape).IsOnBoundary( ptA) )	
+											if ( (this.FGraphA as global::Internal.TopologyShape).IsOnBoundary( ptA) )	
 											{
 												result = true ;
 												break;
@@ -540,7 +540,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											ptA = _shpa.GetPoint( 0, j ) ;
-											if ( !(this.HpPK as global::Internal.TopologyShape).IsOnBoundary( ptA) && !(this.HpPK as global::Internal.TopologyShape).IsInside( ptA))	
+											if ( !(this.FGraphA as global::Internal.TopologyShape).IsOnBoundary( ptA) && !(this.FGraphA as global::Internal.TopologyShape).IsInside( ptA))	
 											{
 												result = true ;
 												break;
@@ -592,14 +592,14 @@ namespace LorlaRel.RENNORIX
 				}
 				while (!( i == stop ));
 			}}
-			// No null check is made here, so HpPK must be non-null on every path that reaches this
+			// No null check is made here, so FGraphA must be non-null on every path that reaches this
 			// line.
-			if ( !(this.HpPK as global::Internal.TopologyShape).IsCached() ){
+			if ( !(this.FGraphA as global::Internal.TopologyShape).IsCached() ){
 				object tmp_454;
-				tmp_454 = this.HpPK;
+				tmp_454 = this.FGraphA;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_454);
 ;
-				this.HpPK = (System.Object)(tmp_454);
+				this.FGraphA = (System.Object)(tmp_454);
 			}
 			return result;
 		}
@@ -623,45 +623,45 @@ namespace LorlaRel.RENNORIX
 			string de9im = _de9im ;
 			try
 			{
-				if ( ( _shpb == this.zptp )  && this.SptN != null )
+				if ( ( _shpb == this.FCachedShape )  && this.FCachedGraph != null )
 				{
-					this.HpPK = (System.Object)( this.SptN );
+					this.FGraphA = (System.Object)( this.FCachedGraph );
 
-					if ( ((this.SptN as global::Internal.TopologyShape).Count == 0) )
+					if ( ((this.FCachedGraph as global::Internal.TopologyShape).Count == 0) )
 						LorlaRel.RTL.__Global.Abort( ) ;
 				}
 				else
 				{
 					this.apR6( ) ;
-					if( _shpb == this.zptp )
+					if( _shpb == this.FCachedShape )
 					{
-						this.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)( _shpb ), this, true ) ;
-						(this.HpPK as global::Internal.TopologyShape).SetCached( true ) ;
-						this.SptN = (System.Object)( this.HpPK ) ;
+						this.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)( _shpb ), this, true ) ;
+						(this.FGraphA as global::Internal.TopologyShape).SetCached( true ) ;
+						this.FCachedGraph = (System.Object)( this.FGraphA ) ;
 					}
 					else
-						this.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)( _shpb ), this, false) ;
+						this.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)( _shpb ), this, false) ;
 
-					if ( (this.HpPK as global::Internal.TopologyShape).Count == 0 )
+					if ( (this.FGraphA as global::Internal.TopologyShape).Count == 0 )
 					{
-						Boolean doBreak = (this.HpPK as global::Internal.TopologyShape).IsCached() ;
+						Boolean doBreak = (this.FGraphA as global::Internal.TopologyShape).IsCached() ;
 						object tmp_455;
-						tmp_455 = this.HpPK;
+						tmp_455 = this.FGraphA;
 						LorlaRel.RTL.__Global.FreeObject(ref tmp_455);
 ;
-						this.HpPK = (System.Object)(tmp_455);
+						this.FGraphA = (System.Object)(tmp_455);
 						result = this.lpRA( ref de9im ) ;
 						if( !result ){
 							if( doBreak )
 							{
-								this.zptp = null ;
-								this.SptN = null ;
+								this.FCachedShape = null ;
+								this.FCachedGraph = null ;
 							}
 							return result ;
 						}
 						DRAROVEL_ShapeArc sh = this.HpRH( _shpa) ;
 
-						this.HpPK = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)( sh ), this, false ) ;
+						this.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)( sh ), this, false ) ;
 						object tmp_457;
 						tmp_457 = sh;
 						LorlaRel.RTL.__Global.FreeObject(ref tmp_457);
@@ -669,20 +669,20 @@ namespace LorlaRel.RENNORIX
 						sh = (LorlaRel.RENNORIX.DRAROVEL_ShapeArc)(tmp_457);
 						if( doBreak )
 						{
-							this.SptN = (System.Object)( this.HpPK ) ;
-							(this.HpPK as global::Internal.TopologyShape).SetCached( doBreak ) ;
+							this.FCachedGraph = (System.Object)( this.FGraphA ) ;
+							(this.FGraphA as global::Internal.TopologyShape).SetCached( doBreak ) ;
 						}
 					}
 				}
 			}
 			catch ( Exception )
 			{
-				if ( ( this.HpPK != null ) && !(this.HpPK as global::Internal.TopologyShape).IsCached() ){
+				if ( ( this.FGraphA != null ) && !(this.FGraphA as global::Internal.TopologyShape).IsCached() ){
 					object tmp_458;
-					tmp_458 = this.HpPK;
+					tmp_458 = this.FGraphA;
 					LorlaRel.RTL.__Global.FreeObject(ref tmp_458);
 ;
-					this.HpPK = (System.Object)(tmp_458);
+					this.FGraphA = (System.Object)(tmp_458);
 				}
 				result = false ;
 			}
@@ -717,7 +717,7 @@ namespace LorlaRel.RENNORIX
 											// a multipart point shape contributes one point per
 											// part.
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( (this.HpPK as global::Internal.TopologyShape).IsOnBoundary(arg.point)  && !IsPointOnBoundary( ref arg) )
+											if ( (this.FGraphA as global::Internal.TopologyShape).IsOnBoundary(arg.point)  && !IsPointOnBoundary( ref arg) )
 											{
 												result = false ;
 												break;
@@ -753,7 +753,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( !(this.HpPK as global::Internal.TopologyShape).IsOnBoundary(arg.point) )
+											if ( !(this.FGraphA as global::Internal.TopologyShape).IsOnBoundary(arg.point) )
 											{
 												result = false ;
 												break;
@@ -793,7 +793,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( (this.HpPK as global::Internal.TopologyShape).IsOnBoundary(arg.point)  && !IsPointOnBoundary( ref arg) )
+											if ( (this.FGraphA as global::Internal.TopologyShape).IsOnBoundary(arg.point)  && !IsPointOnBoundary( ref arg) )
 											{
 												result = true ;
 												break;
@@ -831,7 +831,7 @@ namespace LorlaRel.RENNORIX
 										do{
 											j++ ;
 											arg.point = _shpa.GetPoint( j, 0);
-											if ( !(this.HpPK as global::Internal.TopologyShape).IsOnBoundary(arg.point) )
+											if ( !(this.FGraphA as global::Internal.TopologyShape).IsOnBoundary(arg.point) )
 											{
 												result = true ;
 												break;
@@ -914,19 +914,19 @@ namespace LorlaRel.RENNORIX
 				}
 				while (!( i == stop ));
 			}}
-			if ( !(this.HpPK as global::Internal.TopologyShape).IsCached() ){
+			if ( !(this.FGraphA as global::Internal.TopologyShape).IsCached() ){
 				object tmp_459;
-				tmp_459 = this.HpPK;
+				tmp_459 = this.FGraphA;
 				LorlaRel.RTL.__Global.FreeObject(ref tmp_459);
 ;
-				this.HpPK = (System.Object)(tmp_459);
+				this.FGraphA = (System.Object)(tmp_459);
 			}
 			return result;
 		}
 
 		/// <summary>
 		/// Tests two shapes point by point using part 0 of each, with no helper objects. Two points
-		/// count as equal when GisPoint2Point gives a value no greater than QptP. The nested loops
+		/// count as equal when GisPoint2Point gives a value no greater than FSnapDistance. The nested loops
 		/// cost sizeA × sizeB distance calls per cell.
 		/// </summary>
 		internal bool SpR2( 
@@ -968,7 +968,7 @@ namespace LorlaRel.RENNORIX
 												do{
 													idx1++ ;
 													ptB = _shpb.GetPoint( 0, idx1 ) ;
-													if (  LorlaRel.RENNORIX.__Global.GisPoint2Point( ptA, ptB) <= this.QptP )
+													if (  LorlaRel.RENNORIX.__Global.GisPoint2Point( ptA, ptB) <= this.FSnapDistance )
 													{
 														fResult = false ;
 														break;
@@ -1002,7 +1002,7 @@ namespace LorlaRel.RENNORIX
 												do{
 													idx1++ ;
 													ptB = _shpb.GetPoint( 0, idx1 ) ;
-													if (  LorlaRel.RENNORIX.__Global.GisPoint2Point( ptA, ptB) <= this.QptP )
+													if (  LorlaRel.RENNORIX.__Global.GisPoint2Point( ptA, ptB) <= this.FSnapDistance )
 													{
 														fResult = true ;
 														break;
@@ -1035,7 +1035,7 @@ namespace LorlaRel.RENNORIX
 												do{
 													idx1++ ;
 													ptA = _shpa.GetPoint( 0, idx1 ) ;
-													if (  LorlaRel.RENNORIX.__Global.GisPoint2Point( ptA, ptB) <= this.QptP )
+													if (  LorlaRel.RENNORIX.__Global.GisPoint2Point( ptA, ptB) <= this.FSnapDistance )
 													{
 														fResult = true ;
 														break;
@@ -1078,7 +1078,7 @@ namespace LorlaRel.RENNORIX
 												do{
 													idx1++ ;
 													ptB = _shpb.GetPoint( 0, idx1 ) ;
-													if (  LorlaRel.RENNORIX.__Global.GisPoint2Point( ptA, ptB) <= this.QptP )
+													if (  LorlaRel.RENNORIX.__Global.GisPoint2Point( ptA, ptB) <= this.FSnapDistance )
 													{
 														fResult = true ;
 														break;
@@ -1119,7 +1119,7 @@ namespace LorlaRel.RENNORIX
 												do{
 													idx1++ ;
 													ptB = _shpb.GetPoint( 0, idx1 ) ;
-													if (  LorlaRel.RENNORIX.__Global.GisPoint2Point( ptA, ptB) <= this.QptP )
+													if (  LorlaRel.RENNORIX.__Global.GisPoint2Point( ptA, ptB) <= this.FSnapDistance )
 													{
 														fResult = false ;
 														break;
@@ -1150,7 +1150,7 @@ namespace LorlaRel.RENNORIX
 												do{
 													idx1++ ;
 													ptA = _shpa.GetPoint( 0, idx1 ) ;
-													if (  LorlaRel.RENNORIX.__Global.GisPoint2Point( ptA, ptB) <= this.QptP )
+													if (  LorlaRel.RENNORIX.__Global.GisPoint2Point( ptA, ptB) <= this.FSnapDistance )
 													{
 														fResult = false ;
 														break;
@@ -1272,11 +1272,11 @@ namespace LorlaRel.RENNORIX
 			// The static call runs before any field is set.
 			global::Internal.cc6.VTki();
 
-			this.epPQ = LorlaRel.RENNORIX.__Global.forceShapeFixing ;
-			this.Upt6 = false ;
-			this.Wptu = false ;
-			this.HpPK = null ;
-			this.ypPz = null ;
+			this.FForceShapeFixing = LorlaRel.RENNORIX.__Global.forceShapeFixing ;
+			this.FProjectionLocked = false ;
+			this.FForceFix = false ;
+			this.FGraphA = null ;
+			this.FGraphB = null ;
 		} // DRAROVEL_Topology
 
 		/// <summary>

@@ -6,9 +6,9 @@ namespace LorlaRel.RENNORIX
 	{
 
 		/// <summary>
-		/// Finds touches, crossings and shared end points between the outlines of HpPK and ypPz
-		/// within tolerance FptR/QptP, inserts linked nodes into both layers and honours an abort
-		/// request through LptL.
+		/// Finds touches, crossings and shared end points between the outlines of FGraphA and FGraphB
+		/// within tolerance FSnapOffset/FSnapDistance, inserts linked nodes into both layers and honours an abort
+		/// request through FAbort.
 		/// </summary>
 		internal void qpRJ()
 		{ // perform operation on two layers
@@ -35,54 +35,54 @@ namespace LorlaRel.RENNORIX
 
 			changedly = false;
 			if (
-				(((global::Internal.TopologyShape)HpPK).Extent.YMin > ((global::Internal.TopologyShape)ypPz).Extent.YMin) &&
-				(((global::Internal.TopologyShape)HpPK).Extent.YMax < ((global::Internal.TopologyShape)ypPz).Extent.YMax) &&
-				(((global::Internal.TopologyShape)HpPK).Extent.XMin > ((global::Internal.TopologyShape)ypPz).Extent.XMin) &&
-				(((global::Internal.TopologyShape)HpPK).Extent.XMax < ((global::Internal.TopologyShape)ypPz).Extent.XMax) ||
-				(((global::Internal.TopologyShape)HpPK).GetPartCount() > ((global::Internal.TopologyShape)ypPz).GetPartCount()) ||
-				(((global::Internal.TopologyShape)HpPK).Count < ((global::Internal.TopologyShape)ypPz).Count)
+				(((global::Internal.TopologyShape)FGraphA).Extent.YMin > ((global::Internal.TopologyShape)FGraphB).Extent.YMin) &&
+				(((global::Internal.TopologyShape)FGraphA).Extent.YMax < ((global::Internal.TopologyShape)FGraphB).Extent.YMax) &&
+				(((global::Internal.TopologyShape)FGraphA).Extent.XMin > ((global::Internal.TopologyShape)FGraphB).Extent.XMin) &&
+				(((global::Internal.TopologyShape)FGraphA).Extent.XMax < ((global::Internal.TopologyShape)FGraphB).Extent.XMax) ||
+				(((global::Internal.TopologyShape)FGraphA).GetPartCount() > ((global::Internal.TopologyShape)FGraphB).GetPartCount()) ||
+				(((global::Internal.TopologyShape)FGraphA).Count < ((global::Internal.TopologyShape)FGraphB).Count)
 			   )
 			{
 
 				// Swap so the outer loop walks the layer that is not contained in the other and
 				// has no more shapes; the swap is undone at the end so callers still see the
 				// original assignment.
-				tmp = HpPK;  HpPK = ypPz;  ypPz = tmp;
+				tmp = FGraphA;  FGraphA = FGraphB;  FGraphB = tmp;
 				changedly = true;
 			}
 
 			// main loop
-			jptt = 0;
-			OptJ = false;
+			FNewRingCount = 0;
+			FFixingShape = false;
 
 			cno = 0;
 			prg = 0;
 
 			// Progress is scaled against the shape count of the walked layer, while cno
 			// accumulates vertex counts, so the reported fraction is only approximate.
-			noperations = ((global::Internal.TopologyShape)HpPK).Count;
+			noperations = ((global::Internal.TopologyShape)FGraphA).Count;
 
-			nshp = ((global::Internal.TopologyShape)HpPK).GetPartCount() - 1;
+			nshp = ((global::Internal.TopologyShape)FGraphA).GetPartCount() - 1;
 			for (i = 0; i <= nshp; i++) // for each shape of this layer
 			{
-				((global::Internal.TopologyShape)HpPK).SetActivePart(i);
-				itr = ((global::Internal.TopologyShape)HpPK).partList[i];
+				((global::Internal.TopologyShape)FGraphA).SetActivePart(i);
+				itr = ((global::Internal.TopologyShape)FGraphA).partList[i];
 
-				// Skip shapes whose extent, widened by FptR, lies wholly outside the other layer;
+				// Skip shapes whose extent, widened by FSnapOffset, lies wholly outside the other layer;
 				// the four tests are independent rejections on each side.
-				if (itr.extent.YMin > ((global::Internal.TopologyShape)ypPz).Extent.YMax + FptR)
+				if (itr.extent.YMin > ((global::Internal.TopologyShape)FGraphB).Extent.YMax + FSnapOffset)
 					continue;
-				if (itr.extent.YMax < ((global::Internal.TopologyShape)ypPz).Extent.YMin - FptR)
+				if (itr.extent.YMax < ((global::Internal.TopologyShape)FGraphB).Extent.YMin - FSnapOffset)
 					continue;
-				if (itr.extent.XMin > ((global::Internal.TopologyShape)ypPz).Extent.XMax + FptR)
+				if (itr.extent.XMin > ((global::Internal.TopologyShape)FGraphB).Extent.XMax + FSnapOffset)
 					continue;
-				if (itr.extent.XMax < ((global::Internal.TopologyShape)ypPz).Extent.XMin - FptR)
+				if (itr.extent.XMax < ((global::Internal.TopologyShape)FGraphB).Extent.XMin - FSnapOffset)
 					continue;
 
 				// The per-segment extents in segmentExtents are built lazily and must exist before segmentExtents is
 				// indexed below.
 				if (itr.segmentExtents == null)
-					itr.BuildSegmentExtents(FptR);
+					itr.BuildSegmentExtents(FSnapOffset);
 
 				pos = 0;
 				prt = 0;
@@ -116,73 +116,73 @@ namespace LorlaRel.RENNORIX
 							itrr = itri.nextVertex;
 						}
 
-						if (itr.segmentExtents[i1].YMin > ((global::Internal.TopologyShape)ypPz).Extent.YMax)
+						if (itr.segmentExtents[i1].YMin > ((global::Internal.TopologyShape)FGraphB).Extent.YMax)
 							break;
-						if (itr.segmentExtents[i1].YMax < ((global::Internal.TopologyShape)ypPz).Extent.YMin)
+						if (itr.segmentExtents[i1].YMax < ((global::Internal.TopologyShape)FGraphB).Extent.YMin)
 							break;
-						if (itr.segmentExtents[i1].XMin > ((global::Internal.TopologyShape)ypPz).Extent.XMax)
+						if (itr.segmentExtents[i1].XMin > ((global::Internal.TopologyShape)FGraphB).Extent.XMax)
 							break;
-						if (itr.segmentExtents[i1].XMax < ((global::Internal.TopologyShape)ypPz).Extent.XMin)
+						if (itr.segmentExtents[i1].XMax < ((global::Internal.TopologyShape)FGraphB).Extent.XMin)
 							break;
 
-						// rc is the segment's bounding box grown by FptR; each side is tested as
+						// rc is the segment's bounding box grown by FSnapOffset; each side is tested as
 						// soon as it is computed so that a reject costs as little as possible.
-						rc.YMin = LorlaRel.RTL.__Global.Min(itri.position.Y, itrr.position.Y) - FptR;
-						if (((global::Internal.TopologyShape)ypPz).Extent.YMax < rc.YMin)
+						rc.YMin = LorlaRel.RTL.__Global.Min(itri.position.Y, itrr.position.Y) - FSnapOffset;
+						if (((global::Internal.TopologyShape)FGraphB).Extent.YMax < rc.YMin)
 							continue;
-						rc.YMax = LorlaRel.RTL.__Global.Max(itri.position.Y, itrr.position.Y) + FptR;
-						if (((global::Internal.TopologyShape)ypPz).Extent.YMin > rc.YMax)
+						rc.YMax = LorlaRel.RTL.__Global.Max(itri.position.Y, itrr.position.Y) + FSnapOffset;
+						if (((global::Internal.TopologyShape)FGraphB).Extent.YMin > rc.YMax)
 							continue;
-						rc.XMin = LorlaRel.RTL.__Global.Min(itri.position.X, itrr.position.X) - FptR;
-						if (((global::Internal.TopologyShape)ypPz).Extent.XMax < rc.XMin)
+						rc.XMin = LorlaRel.RTL.__Global.Min(itri.position.X, itrr.position.X) - FSnapOffset;
+						if (((global::Internal.TopologyShape)FGraphB).Extent.XMax < rc.XMin)
 							continue;
-						rc.XMax = LorlaRel.RTL.__Global.Max(itri.position.X, itrr.position.X) + FptR;
-						if (((global::Internal.TopologyShape)ypPz).Extent.XMin > rc.XMax)
+						rc.XMax = LorlaRel.RTL.__Global.Max(itri.position.X, itrr.position.X) + FSnapOffset;
+						if (((global::Internal.TopologyShape)FGraphB).Extent.XMin > rc.XMax)
 							continue;
 
 						// update progress
 						// avoid too frequent checking
-						if (kptA && ((i1 % 1000) == 0))
+						if (FReportBusy && ((i1 % 1000) == 0))
 						{
-							if (UptH != 0)
+							if (FProgressPending != 0)
 							{
-								// Example: UptH 100, i1 + cno 2000, noperations 8000 gives prg 25.
-								prg = (int)(UptH * (i1 + cno) / noperations);
+								// Example: FProgressPending 100, i1 + cno 2000, noperations 8000 gives prg 25.
+								prg = (int)(FProgressPending * (i1 + cno) / noperations);
 							}
-							pme = new DRAROVEL_BusyEventArgs(zptr + prg, Upto, LptL);
+							pme = new DRAROVEL_BusyEventArgs(FProgressPos + prg, FProgressMax, FAbort);
 							try
 							{
-								apPi(this, pme);
+								FBusyEvent(this, pme);
 							}
 							finally
 							{
 								// The abort flag must be read before the event args are freed.
-								LptL = pme.Abort; tmp = pme; LorlaRel.RTL.__Global.FreeObject(ref tmp); pme = (DRAROVEL_BusyEventArgs)tmp;
+								FAbort = pme.Abort; tmp = pme; LorlaRel.RTL.__Global.FreeObject(ref tmp); pme = (DRAROVEL_BusyEventArgs)tmp;
 							}
-							if (LptL)
+							if (FAbort)
 								break;
 						}
 
 						// searches nodes for each cross-section
 						itrn = itrin;
 
-						nrshp = ((global::Internal.TopologyShape)ypPz).GetPartCount() - 1;
+						nrshp = ((global::Internal.TopologyShape)FGraphB).GetPartCount() - 1;
 						for (i2 = itrn; i2 <= nrshp; i2++) // for each shape in other layer
 						{
 							itrin = i2;
-							((global::Internal.TopologyShape)ypPz).SetActivePart(i2);
-							otr = ((global::Internal.TopologyShape)ypPz).partList[i2];
+							((global::Internal.TopologyShape)FGraphB).SetActivePart(i2);
+							otr = ((global::Internal.TopologyShape)FGraphB).partList[i2];
 
 							// fast checking if above not coincide
-							if (((global::Internal.TopologyShape)ypPz).GetPartCount() > 1)
+							if (((global::Internal.TopologyShape)FGraphB).GetPartCount() > 1)
 							{
-								if (itr.extent.YMin > otr.extent.YMax + FptR)
+								if (itr.extent.YMin > otr.extent.YMax + FSnapOffset)
 									continue;
-								if (itr.extent.YMax < otr.extent.YMin - FptR)
+								if (itr.extent.YMax < otr.extent.YMin - FSnapOffset)
 									continue;
-								if (itr.extent.XMin > otr.extent.XMax + FptR)
+								if (itr.extent.XMin > otr.extent.XMax + FSnapOffset)
 									continue;
-								if (itr.extent.XMax < otr.extent.XMin - FptR)
+								if (itr.extent.XMax < otr.extent.XMin - FSnapOffset)
 									continue;
 							}
 
@@ -194,7 +194,7 @@ namespace LorlaRel.RENNORIX
 							else
 							{
 								if (otr.segmentExtents == null)
-									otr.BuildSegmentExtents(FptR);
+									otr.BuildSegmentExtents(FSnapOffset);
 
 								prn = prt;
 								prtr = otr.vertices[prn];
@@ -242,10 +242,10 @@ namespace LorlaRel.RENNORIX
 										des = __Global.GisPoint2Point(itrr.position, prtr.position);
 
 										// Reversed coincidence: each end of this segment lies
-										// within QptP of the opposite end of the other segment.
+										// within FSnapDistance of the opposite end of the other segment.
 										// Both ends are snapped onto the other layer and marked
 										// EE; the continue skips a pair already marked EE.
-										if ((dse < QptP) && (des < QptP))
+										if ((dse < FSnapDistance) && (des < FSnapDistance))
 										{
 											if (itri.nextSegmentClass == global::Internal.Fpw.CommonTopoNodeEE)
 												continue;
@@ -271,7 +271,7 @@ namespace LorlaRel.RENNORIX
 
 										// Same-direction coincidence: start meets start and end
 										// meets end; marked DD in the same way.
-										if ((dss < QptP) && (dee < QptP))
+										if ((dss < FSnapDistance) && (dee < FSnapDistance))
 										{
 											if (itri.nextSegmentClass == global::Internal.Fpw.CommonTopoNodeDD)
 												continue;
@@ -296,8 +296,8 @@ namespace LorlaRel.RENNORIX
 										ops = 0;
 										b3 = true;
 
-										df3 = this.WpPe;
-										df2 = this.WpPe;
+										df3 = this.FTolerance;
+										df2 = this.FTolerance;
 
 										// check intersection
 										if (prtr.nextShared == null)
@@ -320,7 +320,7 @@ namespace LorlaRel.RENNORIX
 											// to either end, or an end point match takes
 											// precedence.
 											pd1 = __Global.GisLine2Point(itri.position, itrr.position, prtr.position);
-											if (pd1 < QptP)
+											if (pd1 < FSnapDistance)
 											{
 												if ((pd1 == 0) || ((pd1 <= dss) && (pd1 <= des)))
 												{
@@ -329,7 +329,7 @@ namespace LorlaRel.RENNORIX
 											}
 										}
 										else
-											pd1 = this.WpPe;
+											pd1 = this.FTolerance;
 
 										if (itri.nextShared == null)
 											b1 = true;
@@ -349,7 +349,7 @@ namespace LorlaRel.RENNORIX
 											// ops bit 4: itri lies on the other segment; bits 2
 											// and 8 are tried only when neither 1 nor 4 matched.
 											pd2 = __Global.GisLine2Point(prtr.position, prtrr.position, itri.position);
-											if (pd2 < QptP)
+											if (pd2 < FSnapDistance)
 											{
 												if ((pd2 == 0) || ((pd2 <= dss) && (pd2 <= dse)))
 												{
@@ -358,7 +358,7 @@ namespace LorlaRel.RENNORIX
 											}
 										}
 										else
-											pd2 = this.WpPe;
+											pd2 = this.FTolerance;
 
 										if (ops == 0)
 										{
@@ -378,7 +378,7 @@ namespace LorlaRel.RENNORIX
 											if (b1)
 											{
 												df2 = __Global.GisLine2Point(itri.position, itrr.position, prtrr.position);
-												if (df2 < QptP)
+												if (df2 < FSnapDistance)
 												{
 													if ((df2 == 0) || ((df2 <= dse) && (df2 <= dee)))
 													{
@@ -407,7 +407,7 @@ namespace LorlaRel.RENNORIX
 												if (b1)
 												{
 													df3 = __Global.GisLine2Point(prtr.position, prtrr.position, itrr.position);
-													if (df3 < QptP)
+													if (df3 < FSnapDistance)
 													{
 														if ((df3 == 0) || ((df3 <= des) && (df3 <= dee)))
 														{
@@ -419,7 +419,7 @@ namespace LorlaRel.RENNORIX
 										}
 
 										// Among the candidates the one at the smallest distance
-										// wins. pdm starts at WpPe, which serves as "no
+										// wins. pdm starts at FTolerance, which serves as "no
 										// candidate"; the losing bits are cleared. p is the 2D
 										// point, m3 carries this layer's Z/M and p3 the other
 										// layer's Z/M.
@@ -437,7 +437,7 @@ namespace LorlaRel.RENNORIX
 												pdm = pd1;
 											}
 											else
-												pdm = this.WpPe;
+												pdm = this.FTolerance;
 
 											if ((ops & 2) != 0)
 											{
@@ -492,7 +492,7 @@ namespace LorlaRel.RENNORIX
 
 										// With no near vertex and no blocking link (b3), a true
 										// crossing of the two segments is computed; when it falls
-										// within QptP of itrr, itrr is moved onto it rather than a
+										// within FSnapDistance of itrr, itrr is moved onto it rather than a
 										// new node being added.
 										if (!(b) && (b3))
 										{
@@ -507,7 +507,7 @@ namespace LorlaRel.RENNORIX
 												if (!(itrr.nextVertex == itrr))
 												{
 													dr1 = __Global.GisPoint2Point(p, itrr.position);
-													if (dr1 < QptP)
+													if (dr1 < FSnapDistance)
 													{
 														pndt = itrr;
 														itrr.position = p;
@@ -573,9 +573,9 @@ namespace LorlaRel.RENNORIX
 
 															brb = false;
 															itr.vertices.RemoveAt(i1);
-															itr.UpdateSegmentExtents(FptR, i1, false);
+															itr.UpdateSegmentExtents(FSnapOffset, i1, false);
 
-															if (__Global.GisPoint2Point(itrr.position, itri.position) < QptP)
+															if (__Global.GisPoint2Point(itrr.position, itri.position) < FSnapDistance)
 															{
 																if (itrr.nextShared != null)
 																	this.CpRs(itrr);
@@ -591,12 +591,12 @@ namespace LorlaRel.RENNORIX
 																if (nnext != 0)
 																{
 																	itr.vertices.RemoveAt(i1);
-																	itr.UpdateSegmentExtents(FptR, i1, false);
+																	itr.UpdateSegmentExtents(FSnapOffset, i1, false);
 																}
 																else
 																{
 																	itr.vertices.RemoveAt(nnext);
-																	itr.UpdateSegmentExtents(FptR, nnext, false);
+																	itr.UpdateSegmentExtents(FSnapOffset, nnext, false);
 																}
 
 															}
@@ -622,7 +622,7 @@ namespace LorlaRel.RENNORIX
 
 															brb = false;
 															itr.vertices.RemoveAt(nnext);
-															itr.UpdateSegmentExtents(FptR, nnext, false);
+															itr.UpdateSegmentExtents(FSnapOffset, nnext, false);
 														}
 														else if (itri.nextShared == null)
 														{
@@ -634,7 +634,7 @@ namespace LorlaRel.RENNORIX
 
 															brb = false;
 															itr.vertices.RemoveAt(i1);
-															itr.UpdateSegmentExtents(FptR, i1, false);
+															itr.UpdateSegmentExtents(FSnapOffset, i1, false);
 														}
 														else
 															brb = true;
@@ -662,11 +662,11 @@ namespace LorlaRel.RENNORIX
 												}
 
 												// Snap onto the nearer end of this segment when that
-												// end lies within QptP; otherwise a fresh node is
+												// end lies within FSnapDistance; otherwise a fresh node is
 												// created at p.
 												if (dl1 < dr1)
 												{
-													if (dl1 < QptP)
+													if (dl1 < FSnapDistance)
 													{
 														if (pndt != null)
 														{
@@ -685,7 +685,7 @@ namespace LorlaRel.RENNORIX
 														pnd = itri;
 													}
 												}
-												else if (dr1 < QptP)
+												else if (dr1 < FSnapDistance)
 												{
 													if (pndt != null)
 													{
@@ -730,7 +730,7 @@ namespace LorlaRel.RENNORIX
 
 													pnd.position = pnd.sourcePoint;
 													pnd.position3D = pnd.sourcePoint3D;
-													pnd.owner = (global::Internal.TopologyShape)HpPK;
+													pnd.owner = (global::Internal.TopologyShape)FGraphA;
 													pnd.prevVertex = itri;
 													pnd.nextVertex = itrr;
 													itri.nextVertex = pnd;
@@ -739,10 +739,10 @@ namespace LorlaRel.RENNORIX
 													// so the node is appended at the end rather than
 													// inserted at the front.
 													if (nnext != 0)
-														((global::Internal.TopologyShape)HpPK).GetActivePart().vertices.Insert(nnext, pnd);
+														((global::Internal.TopologyShape)FGraphA).GetActivePart().vertices.Insert(nnext, pnd);
 													else
-														((global::Internal.TopologyShape)HpPK).GetActivePart().vertices.Add(pnd);
-													((global::Internal.TopologyShape)HpPK).GetActivePart().UpdateSegmentExtentsAfterInsert(FptR, nnext);
+														((global::Internal.TopologyShape)FGraphA).GetActivePart().vertices.Add(pnd);
+													((global::Internal.TopologyShape)FGraphA).GetActivePart().UpdateSegmentExtentsAfterInsert(FSnapOffset, nnext);
 													brb = false;
 												}
 											}
@@ -777,9 +777,9 @@ namespace LorlaRel.RENNORIX
 
 															brb = false;
 															otr.vertices.RemoveAt(i3);
-															otr.UpdateSegmentExtents(FptR, i3, false);
+															otr.UpdateSegmentExtents(FSnapOffset, i3, false);
 
-															if ((prtrr != prtrr.nextVertex) && __Global.GisPoint2Point(prtrr.position, prtr.position) < QptP)
+															if ((prtrr != prtrr.nextVertex) && __Global.GisPoint2Point(prtrr.position, prtr.position) < FSnapDistance)
 															{
 																if (prtrr.nextShared != null)
 																	this.CpRs(prtrr);
@@ -792,12 +792,12 @@ namespace LorlaRel.RENNORIX
 																if (nrnext != 0)
 																{
 																	otr.vertices.RemoveAt(i3);
-																	otr.UpdateSegmentExtents(FptR, i3, false);
+																	otr.UpdateSegmentExtents(FSnapOffset, i3, false);
 																}
 																else
 																{
 																	otr.vertices.RemoveAt(nrnext);
-																	otr.UpdateSegmentExtents(FptR, nrnext, false);
+																	otr.UpdateSegmentExtents(FSnapOffset, nrnext, false);
 																}
 
 															}
@@ -825,7 +825,7 @@ namespace LorlaRel.RENNORIX
 
 															brb = false;
 															otr.vertices.RemoveAt(nrnext);
-															otr.UpdateSegmentExtents(FptR, nrnext, false);
+															otr.UpdateSegmentExtents(FSnapOffset, nrnext, false);
 														}
 														else if (prtr.nextShared == null)
 														{
@@ -837,7 +837,7 @@ namespace LorlaRel.RENNORIX
 
 															brb = false;
 															otr.vertices.RemoveAt(i3);
-															otr.UpdateSegmentExtents(FptR, i3, false);
+															otr.UpdateSegmentExtents(FSnapOffset, i3, false);
 														}
 														else
 															brb = true;
@@ -866,7 +866,7 @@ namespace LorlaRel.RENNORIX
 
 												if (dl2 < dr2)
 												{
-													if (dl2 < QptP)
+													if (dl2 < FSnapDistance)
 													{
 														if (pndt != null)
 														{
@@ -887,7 +887,7 @@ namespace LorlaRel.RENNORIX
 														pndr = prtr;
 													}
 												}
-												else if (dr2 < QptP)
+												else if (dr2 < FSnapDistance)
 												{
 													if (pndt != null)
 													{
@@ -916,16 +916,16 @@ namespace LorlaRel.RENNORIX
 													pndr.sourcePoint3D.M = pnd.position3D.M;
 													pndr.position = pnd.position;
 													pndr.position3D = pnd.position3D;
-													pndr.owner = (global::Internal.TopologyShape)ypPz;
+													pndr.owner = (global::Internal.TopologyShape)FGraphB;
 													pndr.prevVertex = prtr;
 													pndr.nextVertex = prtrr;
 													prtr.nextVertex = pndr;
 													prtrr.prevVertex = pndr;
 													if (nrnext != 0)
-														((global::Internal.TopologyShape)ypPz).GetActivePart().vertices.Insert(nrnext, pndr);
+														((global::Internal.TopologyShape)FGraphB).GetActivePart().vertices.Insert(nrnext, pndr);
 													else
-														((global::Internal.TopologyShape)ypPz).GetActivePart().vertices.Add(pndr);
-													otr.UpdateSegmentExtentsAfterInsert(FptR, nrnext);
+														((global::Internal.TopologyShape)FGraphB).GetActivePart().vertices.Add(pndr);
+													otr.UpdateSegmentExtentsAfterInsert(FSnapOffset, nrnext);
 													brb = false;
 												}
 											}
@@ -963,11 +963,11 @@ namespace LorlaRel.RENNORIX
 						itrin = 0;
 					} // for  i1
 
-					if (LptL)
+					if (FAbort)
 						break;
 				} while (!brb);
 
-				if (LptL)
+				if (FAbort)
 					break; // User abort
 
 				cno += itr.vertices.Count;
@@ -975,30 +975,30 @@ namespace LorlaRel.RENNORIX
 
 			// The progress share of this step is consumed so that a later step starts at the new
 			// base.
-			if (UptH != 0)
+			if (FProgressPending != 0)
 			{
-				zptr += UptH;
-				UptH = 0;
+				FProgressPos += FProgressPending;
+				FProgressPending = 0;
 			}
 
-			((global::Internal.TopologyShape)ypPz).ClearRaster();
-			((global::Internal.TopologyShape)HpPK).ClearRaster();
+			((global::Internal.TopologyShape)FGraphB).ClearRaster();
+			((global::Internal.TopologyShape)FGraphA).ClearRaster();
 
 			if (changedly)
 			{
-				tmp = HpPK;  HpPK = ypPz;  ypPz = tmp;
+				tmp = FGraphA;  FGraphA = FGraphB;  FGraphB = tmp;
 			}
 		}
 
 		/// <summary>
-		/// Decides, for the combination Lptc, whether the node _base is kept; n receives the index
+		/// Decides, for the combination FCombineType, whether the node _base is kept; n receives the index
 		/// of the layer it is taken from, 0 or 1, and is left unchanged when the result is false.
 		/// </summary>
 		internal bool ipRd(object _base, ref int n)
 		{
 			bool Result = false;
 
-			switch (Lptc)
+			switch (FCombineType)
 			{
 				case DRAROVEL_TopologyCombineType.SymmetricalDifference:
 					if ((((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.Dangle) ||
@@ -1023,7 +1023,7 @@ namespace LorlaRel.RENNORIX
 				case DRAROVEL_TopologyCombineType.Union:
 					if (((((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.Dangle) ||
 						 (((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CommonTopoNodeEE)) &&
-						(((global::Internal.TopologyEdge)_base).startVertex.owner == HpPK)
+						(((global::Internal.TopologyEdge)_base).startVertex.owner == FGraphA)
 					   )
 					{
 						n = 0;
@@ -1031,7 +1031,7 @@ namespace LorlaRel.RENNORIX
 					}
 					else if (((((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CellUl) ||
 							  (((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CommonTopoNodeEE)) &&
-						(((global::Internal.TopologyEdge)_base).startVertex.owner == ypPz)
+						(((global::Internal.TopologyEdge)_base).startVertex.owner == FGraphB)
 						)
 					{
 						n = 1;
@@ -1053,7 +1053,7 @@ namespace LorlaRel.RENNORIX
 					else
 						return Result;
 					break;
-			} // switch Lptc
+			} // switch FCombineType
 
 			return Result;
 		}

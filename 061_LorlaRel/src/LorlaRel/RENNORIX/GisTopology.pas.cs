@@ -117,8 +117,8 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 
         for( var k = 0 ; k <= 1 ; k++ ) {
 
-          // Start above the snap radius so that any crossing within WpPe can replace it.
-          dcrs[ k ]    = WpPe + 1 ;
+          // Start above the snap radius so that any crossing within FTolerance can replace it.
+          dcrs[ k ]    = FTolerance + 1 ;
           crossed[ k ] = false ;
 
           // k = 0 treats the start of the part, k = 1 its end; in both cases A is the end vertex
@@ -150,11 +150,11 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
                 else {
                   lnseg.A = shp.GetPoint( j, 0 ) ;
                   dist = __Global.GisPoint2Point( lnend.A, lnseg.A ) ;
-                  // Start-point snap of this segment: a vertex within WpPe of the arc end is
+                  // Start-point snap of this segment: a vertex within FTolerance of the arc end is
                   // recorded once (SpPA skips points already listed); when it lies within
                   // Tolerance the end already touches it, so the crossing tests for this segment
                   // are skipped.
-                  if( ( dist <= WpPe ) && ( !FindAndCountPoint( snaps[ k ], lnseg.A ) ) ) {
+                  if( ( dist <= FTolerance ) && ( !FindAndCountPoint( snaps[ k ], lnseg.A ) ) ) {
                     snap.count = 1 ;
                     snap.point = lnseg.A ;
                     snap.distance = dist ;
@@ -165,7 +165,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 
                 lnseg.B = shp.GetPoint( j, l + 1 ) ;
                 dist = __Global.GisPoint2Point( lnseg.B, lnend.A ) ;
-                if( ( dist <= WpPe ) && ( !FindAndCountPoint( snaps[ k ], lnseg.B ) ) ) {
+                if( ( dist <= FTolerance ) && ( !FindAndCountPoint( snaps[ k ], lnseg.B ) ) ) {
                   snap.count = 1 ;
                   snap.point = lnseg.B ;
                   snap.distance = dist ;
@@ -174,7 +174,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
                 }
 
                 dist = __Global.GisLine2Point( lnseg.A, lnseg.B, lnend.A ) ;
-                if( ( dist <= WpPe ) && ( dist > Tolerance ) && ( dist < dcrs[ k ] ) ) {
+                if( ( dist <= FTolerance ) && ( dist > Tolerance ) && ( dist < dcrs[ k ] ) ) {
 
                   if( __Global.GisGetLinesCrossing( lnend, lnseg, ref ptcross ) ) {
                     dist = __Global.GisPoint2Point( ptcross, lnend.A ) ;
@@ -243,14 +243,14 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
         }
 
         // Choose how each end moves: a listed vertex chosen by gpPL wins; a crossing replaces it
-        // only when the crossing is nearer and lies more than WpPe from that vertex; with no
+        // only when the crossing is nearer and lies more than FTolerance from that vertex; with no
         // vertex, the crossing is used.
         for( var k = 0 ; k <= 1 ; k++ ) {
           if( snaps[ k ].Count > 0 ) {
             snap = snaps[ k ][ FindBestPointIndex( snaps[ k ] ) ] ;
             ptend[ k ] = snap.point ;
             if( crossed[ k ] && ( snap.count == 1 ) && ( dcrs[ k ] < snap.distance ) &&
-                ( __Global.GisPoint2Point( ptend[ k ], ptcrs[ k ] ) > WpPe )
+                ( __Global.GisPoint2Point( ptend[ k ], ptcrs[ k ] ) > FTolerance )
               ) {
               ptend[ k ] = ptcrs[ k ] ;
               changed = true ;
@@ -354,8 +354,8 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
         return result ;
       }
 
-      jptb = work._shp ;
-      upt5 = null ;
+      FShapeA = work._shp ;
+      FShapeB = null ;
       apR6() ;
 
       lst = new LorlaRel.RTL.TList<DRAROVEL_Shape>() ;
@@ -457,13 +457,13 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
               if( ( lnown.A.X != lnown.B.X ) || ( lnown.A.Y != lnown.B.Y ) ) {
 
                 dist = __Global.GisLine2Point( lnown.A, lnown.B, lnother.A ) ;
-                if( dist < WpPe ) {
+                if( dist < FTolerance ) {
                   pthit = lnother.A ;
                   hit = true ;
                 }
                 else {
                   dist = __Global.GisLine2Point( lnown.A, lnown.B, lnother.B ) ;
-                  if( dist < WpPe ) {
+                  if( dist < FTolerance ) {
                     pthit = lnother.B ;
                     hit = true ;
                   }
@@ -476,8 +476,8 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 
                 if( hit ) {
                   // A hit near an existing vertex marks that vertex rather than adding a new one,
-                  // which keeps points closer than WpPe from piling up.
-                  if( __Global.GisPoint2Point( pthit, lnown.A ) <= WpPe ) {
+                  // which keeps points closer than FTolerance from piling up.
+                  if( __Global.GisPoint2Point( pthit, lnown.A ) <= FTolerance ) {
                     if( !work.ptlist[ idx ].bprW ) {
                       if( ( pthit.X != lnown.B.X ) || ( pthit.Y != lnown.B.Y ) ) {
                         work.ptlist[ idx ].bprW = true ;
@@ -485,7 +485,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
                       }
                     }
                   }
-                  else if( __Global.GisPoint2Point( pthit, lnown.B ) <= WpPe ) {
+                  else if( __Global.GisPoint2Point( pthit, lnown.B ) <= FTolerance ) {
                     if( !work.ptlist[ idx + 1 ].bprW ) {
                       work.ptlist[ idx + 1 ].bprW = true ;
                       changed = true ;

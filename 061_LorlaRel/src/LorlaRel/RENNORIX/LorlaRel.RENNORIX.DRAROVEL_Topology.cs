@@ -61,9 +61,9 @@ namespace LorlaRel.RENNORIX
 
 				num_of_points = shp2.GetNumPoints();
 				LorlaRel.RENNORIX.DRAROVEL_Topology src2 = this;
-				src2.zptr=0;
+				src2.FProgressPos=0;
 				LorlaRel.RENNORIX.DRAROVEL_Topology src3 = this;
-				src3.Upto=(int)(3*(num_of_points));
+				src3.FProgressMax=(int)(3*(num_of_points));
 
 				shp_list = new DRAROVEL_ShapeList(false);
 
@@ -218,7 +218,7 @@ namespace LorlaRel.RENNORIX
 							}
 						}
 
-						UptH = uni_end - uni_start;
+						FProgressPending = uni_end - uni_start;
 
 						// The rings of each chunk are merged at once, and the source rings are
 						// then freed, so memory holds only one chunk of rings at a time.
@@ -235,16 +235,16 @@ namespace LorlaRel.RENNORIX
 						uni_start = uni_start + uni_step;
 						shp_list.Clear();
 
-						// LptL signals that the operation was aborted. Every list and the working
+						// FAbort signals that the operation was aborted. Every list and the working
 						// polygon are freed, and the method returns null.
-						if (LptL) {
+						if (FAbort) {
 							break;
 						}
 					}
 
 					// perform breaking
 
-					if (LptL) {
+					if (FAbort) {
 						if (uni_list != null)
 						for (k = uni_list.Count - 1; k >= 0; k--) {
 							LorlaRel.RTL.__Global.FreeObjectNotNil(uni_list[k]);
@@ -304,11 +304,11 @@ namespace LorlaRel.RENNORIX
 								shp_list.Add(uni_list[num_pts - k - 1]);
 							}
 
-							// UptH is set to the progress increment reported for the next step,
-							// and Upto was sized as three steps per input point.
-							UptH = (int)(num_of_points / pts_threshold);
+							// FProgressPending is set to the progress increment reported for the next step,
+							// and FProgressMax was sized as three steps per input point.
+							FProgressPending = (int)(num_of_points / pts_threshold);
 
-							if (!LptL) {
+							if (!FAbort) {
 								new_shape = src.UnionOnList(shp_list, false) as DRAROVEL_ShapePolygon;
 							} else {
 								new_shape = null;
@@ -350,9 +350,9 @@ namespace LorlaRel.RENNORIX
 							shp = shp2 as DRAROVEL_ShapePolygon;
 							for (j = 0; j <= (uni_list.Count - 1); j++) {
 								if (j == uni_list.Count - 1) { // last point
-									UptH = Upto - zptr;
+									FProgressPending = FProgressMax - FProgressPos;
 								} else {
-									UptH = (int)(num_of_points / uni_list.Count);
+									FProgressPending = (int)(num_of_points / uni_list.Count);
 								}
 
 								shp_pol = uni_list[j] as DRAROVEL_ShapePolygon;
@@ -390,7 +390,7 @@ namespace LorlaRel.RENNORIX
 							Result = shp;
 
 						} else {
-							UptH = Upto - zptr;
+							FProgressPending = FProgressMax - FProgressPos;
 							if (_dist > 0) {
 								Result = src.fpRC(shp2 as DRAROVEL_ShapePolygon, new_shape, DRAROVEL_TopologyCombineType.Union);
 							} else {
@@ -452,8 +452,8 @@ namespace LorlaRel.RENNORIX
 
 				// A final busy event with -1 values closes the progress reporting and passes the
 				// abort state.
-				if (apPi != null) {
-					apPi.Invoke(this, new DRAROVEL_BusyEventArgs((long)-1, (long)(-1), LptL));
+				if (FBusyEvent != null) {
+					FBusyEvent.Invoke(this, new DRAROVEL_BusyEventArgs((long)-1, (long)(-1), FAbort));
 				}
 			} finally {
 				// kpRF returns a working copy of the input, and that copy is freed on every exit
@@ -491,12 +491,12 @@ namespace LorlaRel.RENNORIX
 			int uni_list_count;
 			long num_of_points;
 			bool one_ring;
-			// The input is stored as jptb and upt5 is cleared before apR6 runs. This is the same
+			// The input is stored as FShapeA and FShapeB is cleared before apR6 runs. This is the same
 			// pair of fields that Relate fills.
 			data.kp = this; // initialization for data
 			one_ring = false;
-			src.jptb = _shp;
-			src.upt5 = null;
+			src.FShapeA = _shp;
+			src.FShapeB = null;
 			src.apR6();
 			// default values for Offset processing
 			data.pi2_points = 9;
@@ -516,8 +516,8 @@ namespace LorlaRel.RENNORIX
 				}
 
 				num_of_points = data.ioshp.GetNumPoints();
-				src.zptr=0;
-				src.Upto=(int)(3*(num_of_points));
+				src.FProgressPos=0;
+				src.FProgressMax=(int)(3*(num_of_points));
 
 				shp_list = new DRAROVEL_ShapeList(false);
 
@@ -665,7 +665,7 @@ namespace LorlaRel.RENNORIX
 							}
 						}
 
-						UptH = uni_end - uni_start;
+						FProgressPending = uni_end - uni_start;
 
 						data.ushp = src.UnionOnList(shp_list, false) as DRAROVEL_ShapePolygon;
 
@@ -680,12 +680,12 @@ namespace LorlaRel.RENNORIX
 						uni_start = uni_start + uni_step;
 						shp_list.Clear();
 
-						if (LptL) {
+						if (FAbort) {
 							break;
 						}
 					}
 
-					if (LptL) {
+					if (FAbort) {
 						if (uni_list != null)
 						for (k = uni_list.Count - 1; k >= 0; k--) {
 							LorlaRel.RTL.__Global.FreeObjectNotNil(uni_list[k]);
@@ -742,9 +742,9 @@ namespace LorlaRel.RENNORIX
 								shp_list.Add(uni_list[num_of_output_parts - k - 1]);
 							}
 
-							UptH = (int)(num_of_points / pts_threshold);
+							FProgressPending = (int)(num_of_points / pts_threshold);
 
-							if (!LptL) {
+							if (!FAbort) {
 								data.ushp = src.UnionOnList(shp_list, false) as DRAROVEL_ShapePolygon;
 							} else {
 								data.ushp = null;
@@ -781,9 +781,9 @@ namespace LorlaRel.RENNORIX
 							uni_list_count = uni_list.Count - 1;
 							for (j = 0; j <= uni_list_count; j++) {
 								if (j == uni_list.Count - 1) { // last point
-									UptH = Upto - zptr;
+									FProgressPending = FProgressMax - FProgressPos;
 								} else {
-									UptH = (int)(num_of_points / uni_list.Count);
+									FProgressPending = (int)(num_of_points / uni_list.Count);
 								}
 
 								shp_pol = uni_list[j] as DRAROVEL_ShapePolygon;
@@ -820,7 +820,7 @@ namespace LorlaRel.RENNORIX
 							uni_list = (DRAROVEL_ShapeList)tmpVar_8;
 							Result = shp;
 						} else {
-							UptH = Upto - zptr;
+							FProgressPending = FProgressMax - FProgressPos;
 							if (_dist > 0) {
 								Result = src.fpRC(data.ioshp as DRAROVEL_ShapePolygon, data.ushp, DRAROVEL_TopologyCombineType.Union);
 							} else {
@@ -871,8 +871,8 @@ namespace LorlaRel.RENNORIX
 					}
 				}
 
-				if (src.apPi != null) {
-					src.apPi(this, new DRAROVEL_BusyEventArgs((long)-1, (long)(-1), LptL));
+				if (src.FBusyEvent != null) {
+					src.FBusyEvent(this, new DRAROVEL_BusyEventArgs((long)-1, (long)(-1), FAbort));
 				}
 			} finally {
 				object tmpVar_13 = data.ioshp;
@@ -888,14 +888,14 @@ namespace LorlaRel.RENNORIX
 		{LorlaRel.RENNORIX.DRAROVEL_Topology src=this;
 			// This frees the objects cached from the previous prepared shape before the new shape
 			// is stored.
-			object tmpVar_0 = src.HpPK;
+			object tmpVar_0 = src.FGraphA;
 			LorlaRel.RTL.__Global.FreeObject(ref tmpVar_0);
-			src.HpPK = tmpVar_0;
-			tmpVar_0 = src.ypPz;
+			src.FGraphA = tmpVar_0;
+			tmpVar_0 = src.FGraphB;
 			LorlaRel.RTL.__Global.FreeObject(ref tmpVar_0);
-			src.ypPz = tmpVar_0;
+			src.FGraphB = tmpVar_0;
 
-			src.zptp = _shp;
+			src.FCachedShape = _shp;
 		}
 
 		public bool Relate(
@@ -943,20 +943,20 @@ namespace LorlaRel.RENNORIX
 				lDE9IM = _de9im;
 			} else {
 				// When the shapes keep their order, the pattern is translated by fpP0 and the
-				// translation is cached in Wptq, keyed by the last pattern string held in IptV, so
+				// translation is cached in FTranslatedDE9IM, keyed by the last pattern string held in FLastDE9IM, so
 				// repeated calls with the same pattern skip the translation.
 				shpb = _shpB;
 				shpa = _shpA;
-				if (_de9im != src.IptV) {
-					src.IptV = _de9im;
+				if (_de9im != src.FLastDE9IM) {
+					src.FLastDE9IM = _de9im;
 
-					src.Wptq = DRAROVEL_Topology.fpP0( _de9im );
+					src.FTranslatedDE9IM = DRAROVEL_Topology.fpP0( _de9im );
 				}
-				lDE9IM = src.Wptq;
+				lDE9IM = src.FTranslatedDE9IM;
 			} // else
 
-			src.jptb = shpb;
-			src.upt5 = shpa;
+			src.FShapeA = shpb;
+			src.FShapeB = shpa;
 
 			original_lock_a = shpb.LockLevel;
 			original_lock_b = shpa.LockLevel;

@@ -37,7 +37,7 @@ namespace LorlaRel.RENNORIX
                             ).vertices[vertexIndex];
                             if (vertex.isShared)
                             {
-                                ppt1 = self.dpRu(
+                                FNodeGroup = self.dpRu(
                                     vertex
                                 );
                                 outNode = new global::Internal.TopologyNode(
@@ -54,13 +54,13 @@ namespace LorlaRel.RENNORIX
                                 // nodeList, outgoingNode and incomingNode are set before the nodes go into the list,
                                 // so every listed node already has a vertex that points back to
                                 // it.
-                                vertex.nodeList = ppt1;
+                                vertex.nodeList = FNodeGroup;
                                 vertex.outgoingNode = outNode;
                                 vertex.incomingNode = inNode;
-                                ppt1.Add(
+                                FNodeGroup.Add(
                                     (object)outNode
                                 );
-                                ppt1.Add(
+                                FNodeGroup.Add(
                                     (object)inNode
                                 );
                             }
@@ -416,7 +416,7 @@ namespace LorlaRel.RENNORIX
         /// against clip. State 3 and state 4 mark an edge that runs along a clip edge; which one is
         /// set depends on which neighbour of the clip vertex the matched pair lines up with.
         /// Otherwise state 1 means the test point is inside clip and state 2 that it is outside.
-        /// New edges go into the shared list bptO. That list is allocated once, on the first call
+        /// New edges go into the shared list FNewEdges. That list is allocated once, on the first call
         /// only, with room for both inputs.
         /// </summary>
         internal void TpRY(
@@ -424,11 +424,11 @@ namespace LorlaRel.RENNORIX
             object clip
         )
         {
-            if (bptO == null)
+            if (FNewEdges == null)
             {
-                bptO = new LorlaRel.RTL.TList<object>(
+                FNewEdges = new LorlaRel.RTL.TList<object>(
                 );
-                bptO.Capacity = (HpPK as global::Internal.TopologyShape).Count + (ypPz as global::Internal.TopologyShape).Count;
+                FNewEdges.Capacity = (FGraphA as global::Internal.TopologyShape).Count + (FGraphB as global::Internal.TopologyShape).Count;
             }
 
             int vertexIndex, partIndex;
@@ -463,33 +463,33 @@ namespace LorlaRel.RENNORIX
                         do
                         {
                             // The busy event fires on vertex 0 and every 1000th vertex after it.
-                            // LptL is read from the event arguments in the finally block, so an
+                            // FAbort is read from the event arguments in the finally block, so an
                             // abort request is kept even if the handler throws. The break leaves
                             // the vertex loop, and the check after it also leaves the part loop.
-                            if (kptA && (vertexIndex % 1000 == 0))
+                            if (FReportBusy && (vertexIndex % 1000 == 0))
                             {
                                 args = new DRAROVEL_BusyEventArgs(
-                                    zptr,
-                                    Upto,
-                                    LptL
+                                    FProgressPos,
+                                    FProgressMax,
+                                    FAbort
                                 );
                                 try
                                 {
-                                    apPi(
+                                    FBusyEvent(
                                         this,
                                         args
                                     );
                                 }
                                 finally
                                 {
-                                    LptL = args.Abort;
+                                    FAbort = args.Abort;
                                     object freed = args;
                                     LorlaRel.RTL.__Global.FreeObject(
                                         ref freed
                                     );
                                     args = (DRAROVEL_BusyEventArgs)freed;
                                 }
-                                if (LptL)
+                                if (FAbort)
                                 {
                                     break;
                                 }
@@ -508,7 +508,7 @@ namespace LorlaRel.RENNORIX
                             }
                             edge = new global::Internal.TopologyEdge(
                             );
-                            bptO.Add(
+                            FNewEdges.Add(
                                 (object)edge
                             );
                             edge.startVertex = current;
@@ -671,7 +671,7 @@ namespace LorlaRel.RENNORIX
                             vertexIndex++;
                         } while (vertexIndex != vertexLast);
                     }
-                    if (LptL)
+                    if (FAbort)
                     {
                         break;
                     }
@@ -765,11 +765,11 @@ namespace LorlaRel.RENNORIX
                 }
             }
 
-            jptb = first;
-            upt5 = second;
+            FShapeA = first;
+            FShapeB = second;
             self.apR6(
             );
-            HpPK = new global::Internal.TopologyShape(
+            FGraphA = new global::Internal.TopologyShape(
                 false,
                 (DRAROVEL_Shape)first,
                 this
@@ -777,13 +777,13 @@ namespace LorlaRel.RENNORIX
             object temp;
             // The builder may drop every part, for example degenerate ones, even when part 0
             // passed the size check. This is handled like an empty first shape.
-            if ((HpPK as global::Internal.TopologyShape).Count == 0)
+            if ((FGraphA as global::Internal.TopologyShape).Count == 0)
             {
-                temp = HpPK;
+                temp = FGraphA;
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                HpPK = (object)temp;
+                FGraphA = (object)temp;
                 if ((combineType == DRAROVEL_TopologyCombineType.Intersection) ||
                     (combineType == DRAROVEL_TopologyCombineType.Difference))
                 {
@@ -796,25 +796,25 @@ namespace LorlaRel.RENNORIX
                     return result;
                 }
             }
-            ypPz = new global::Internal.TopologyShape(
+            FGraphB = new global::Internal.TopologyShape(
                 false,
                 (DRAROVEL_Shape)second,
                 this
             );
             // Both builders are freed before returning the copy, so none of them outlive this
             // call.
-            if ((ypPz as global::Internal.TopologyShape).Count == 0)
+            if ((FGraphB as global::Internal.TopologyShape).Count == 0)
             {
-                temp = HpPK;
+                temp = FGraphA;
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                HpPK = (object)temp;
-                temp = ypPz;
+                FGraphA = (object)temp;
+                temp = FGraphB;
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                ypPz = (object)temp;
+                FGraphB = (object)temp;
                 if (combineType != DRAROVEL_TopologyCombineType.Intersection)
                 {
                     result = (object)first.CreateCopy(
@@ -824,22 +824,22 @@ namespace LorlaRel.RENNORIX
             }
 
             output = self.wpRf(
-                HpPK,
-                ypPz,
+                FGraphA,
+                FGraphB,
                 combineType
             ) as global::Internal.TopologyShape;
-            temp = ypPz;
+            temp = FGraphB;
             // The builders are freed right after wpRf, because the output holds only its own new
             // vertex copies.
             LorlaRel.RTL.__Global.FreeObject(
                 ref temp
             );
-            ypPz = (object)temp;
-            temp = HpPK;
+            FGraphB = (object)temp;
+            temp = FGraphA;
             LorlaRel.RTL.__Global.FreeObject(
                 ref temp
             );
-            HpPK = (object)temp;
+            FGraphA = (object)temp;
             if (output != null)
             {
                 if (output.Count > 0)
@@ -892,7 +892,7 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Core polygon overlay. It classifies the edges of each input against the other, builds
         /// and sorts the node lists at shared vertices, then traces outlines from every unused
-        /// edge. HpPK and ypPz are swapped to the arguments for the run and restored on every
+        /// edge. FGraphA and FGraphB are swapped to the arguments for the run and restored on every
         /// return path. Returns null when aborted or when no ring survives.
         /// </summary>
         internal object wpRf(
@@ -907,19 +907,19 @@ namespace LorlaRel.RENNORIX
             int index, reverseIndex;
             global::Internal.TopologyEdge edge;
             int direction = 0;
-            object savedSubject = HpPK;
-            object savedClip = ypPz;
-            HpPK = subject;
-            ypPz = clip;
+            object savedSubject = FGraphA;
+            object savedClip = FGraphB;
+            FGraphA = subject;
+            FGraphB = clip;
             global::Internal.TopologyShape output;
             object result = null;
 
             self.qpRJ(
             );
-            if (LptL)
+            if (FAbort)
             {
-                HpPK = savedSubject;
-                ypPz = savedClip;
+                FGraphA = savedSubject;
+                FGraphB = savedClip;
                 return result;
             }
 
@@ -927,48 +927,48 @@ namespace LorlaRel.RENNORIX
             // Classification runs both ways, subject against clip and then clip against subject.
             // An abort after either pass frees the partial graph through XpRm.
             self.TpRY(
-                HpPK,
-                ypPz
+                FGraphA,
+                FGraphB
             );
-            if (LptL)
+            if (FAbort)
             {
                 XpRm(
                 );
-                HpPK = savedSubject;
-                ypPz = savedClip;
+                FGraphA = savedSubject;
+                FGraphB = savedClip;
                 return result;
             }
 
 
             self.TpRY(
-                ypPz,
-                HpPK
+                FGraphB,
+                FGraphA
             );
-            if (LptL)
+            if (FAbort)
             {
                 XpRm(
                 );
-                HpPK = savedSubject;
-                ypPz = savedClip;
+                FGraphA = savedSubject;
+                FGraphB = savedClip;
                 return result;
             }
 
             result = new global::Internal.TopologyShape(
             );
-            Lptc = combineType;
-            UptS = new LorlaRel.RTL.TList<object>(
+            FCombineType = combineType;
+            FNodeGroups = new LorlaRel.RTL.TList<object>(
             );
             // Nodes are created only after both classification passes, because YpRy reads the isShared
             // flags those passes depend on.
             self.YpRy(
-                HpPK
+                FGraphA
             );
             self.YpRy(
-                ypPz
+                FGraphB
             );
             // Every angle is computed in its own pass before any list is sorted, so the sort sees
             // final values.
-            int last = UptS.Count - 1;
+            int last = FNodeGroups.Count - 1;
             index = default;
             if (index <= last)
             {
@@ -976,19 +976,19 @@ namespace LorlaRel.RENNORIX
                 do
                 {
                     self.EpRE(
-                        UptS[index] as LorlaRel.RTL.TList<object>
+                        FNodeGroups[index] as LorlaRel.RTL.TList<object>
                     );
                     index++;
                 } while (index != last);
             }
-            last = UptS.Count - 1;
+            last = FNodeGroups.Count - 1;
             index = default;
             if (index <= last)
             {
                 last++;
                 do
                 {
-                    (UptS[index] as LorlaRel.RTL.TList<object>).Sort(
+                    (FNodeGroups[index] as LorlaRel.RTL.TList<object>).Sort(
                         new System.Comparison<object>(
                             __Global.Iu
                         )
@@ -996,20 +996,20 @@ namespace LorlaRel.RENNORIX
                     index++;
                 } while (index != last);
             }
-            UptT = (HpPK as global::Internal.TopologyShape).CombineWith(
-                ypPz as global::Internal.TopologyShape
+            FCombinedGraph = (FGraphA as global::Internal.TopologyShape).CombineWith(
+                FGraphB as global::Internal.TopologyShape
             );
 
             contour = new global::Internal.TopologyPart(
             );
-            last = bptO.Count - 1;
+            last = FNewEdges.Count - 1;
             index = default;
             if (index <= last)
             {
                 last++;
                 do
                 {
-                    edge = bptO[index] as global::Internal.TopologyEdge;
+                    edge = FNewEdges[index] as global::Internal.TopologyEdge;
                     if (edge.visited)
                     {
                     }
@@ -1042,13 +1042,13 @@ namespace LorlaRel.RENNORIX
                         }
 
                         // A ring is kept only if it has at least 3 vertices and |doubledArea|, which is
-                        // twice its area, is greater than WpPe. Smaller rings are cleared with
+                        // twice its area, is greater than FTolerance. Smaller rings are cleared with
                         // ClearContour and the contour object is reused for the next trace.
                         if (contour.vertices.Count >= 3)
                         {
                             if (LorlaRel.RTL.__Global.Abs(
                                     contour.doubledArea
-                                ) > WpPe)
+                                ) > FTolerance)
                             {
                                 // The first kept ring sets the result's extent. Each later ring
                                 // only widens it.
@@ -1106,32 +1106,32 @@ namespace LorlaRel.RENNORIX
             }
             // Node lists are freed in reverse order before the list that holds them.
             last = 0;
-            reverseIndex = UptS.Count - 1;
+            reverseIndex = FNodeGroups.Count - 1;
             if (reverseIndex >= last)
             {
                 last--;
                 do
                 {
-                    ppt1 = UptS[reverseIndex] as LorlaRel.RTL.TList<object>;
+                    FNodeGroup = FNodeGroups[reverseIndex] as LorlaRel.RTL.TList<object>;
                     self.FpRI(
-                        ppt1
+                        FNodeGroup
                     );
                     reverseIndex--;
                 } while (reverseIndex != last);
             }
-            object temp = UptS;
+            object temp = FNodeGroups;
             LorlaRel.RTL.__Global.FreeObject(
                 ref temp
             );
-            UptS = (LorlaRel.RTL.TList<object>)temp;
+            FNodeGroups = (LorlaRel.RTL.TList<object>)temp;
 
-            (UptT as global::Internal.TopologyShape).ClearParts(
+            (FCombinedGraph as global::Internal.TopologyShape).ClearParts(
             );
-            temp = UptT;
+            temp = FCombinedGraph;
             LorlaRel.RTL.__Global.FreeObject(
                 ref temp
             );
-            UptT = (object)temp;
+            FCombinedGraph = (object)temp;
             if (contour.vertices.Count == 0)
             {
                 temp = contour;
@@ -1156,24 +1156,24 @@ namespace LorlaRel.RENNORIX
             else
             {
                 (result as global::Internal.TopologyShape).isPolygon = true;
-                (result as global::Internal.TopologyShape).tolerance = (HpPK as global::Internal.TopologyShape
+                (result as global::Internal.TopologyShape).tolerance = (FGraphA as global::Internal.TopologyShape
                                             ).tolerance;
-                (result as global::Internal.TopologyShape).boundaryTolerance = (HpPK as global::Internal.TopologyShape).
+                (result as global::Internal.TopologyShape).boundaryTolerance = (FGraphA as global::Internal.TopologyShape).
                     boundaryTolerance;
                 (result as global::Internal.TopologyShape).partList.Sort(
                     new System.Comparison<global::Internal.TopologyPart>(
                         __Global.Xd
                     )
                 );
-                if (OptJ)
+                if (FFixingShape)
                 {
                     (result as global::Internal.TopologyShape).SplitSelfIntersections(
                     );
                 }
             }
 
-            HpPK = savedSubject;
-            ypPz = savedClip;
+            FGraphA = savedSubject;
+            FGraphB = savedClip;
 
             return result;
         }
@@ -1235,43 +1235,43 @@ namespace LorlaRel.RENNORIX
                 return result;
             }
 
-            jptb = arc;
-            upt5 = polygon;
+            FShapeA = arc;
+            FShapeB = polygon;
             self.apR6(
             );
-            HpPK = new global::Internal.TopologyShape(
+            FGraphA = new global::Internal.TopologyShape(
                 true,
-                jptb,
+                FShapeA,
                 this
             );
             object temp;
-            if ((HpPK as global::Internal.TopologyShape).Count == 0)
+            if ((FGraphA as global::Internal.TopologyShape).Count == 0)
             {
-                temp = HpPK;
+                temp = FGraphA;
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                HpPK = (object)temp;
+                FGraphA = (object)temp;
                 result = null;
                 return result;
             }
-            ypPz = new global::Internal.TopologyShape(
+            FGraphB = new global::Internal.TopologyShape(
                 false,
                 (DRAROVEL_Shape)polygon,
                 this
             );
-            if ((ypPz as global::Internal.TopologyShape).Count == 0)
+            if ((FGraphB as global::Internal.TopologyShape).Count == 0)
             {
-                temp = HpPK;
+                temp = FGraphA;
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                HpPK = (object)temp;
-                temp = ypPz;
+                FGraphA = (object)temp;
+                temp = FGraphB;
                 LorlaRel.RTL.__Global.FreeObject(
                     ref temp
                 );
-                ypPz = (object)temp;
+                FGraphB = (object)temp;
                 if (combineType == DRAROVEL_TopologyCombineType.Difference)
                 {
                     result = (object)arc.CreateCopy(
@@ -1307,23 +1307,23 @@ namespace LorlaRel.RENNORIX
                     DRAROVEL_Lock.Extent
                 );
             }
-            Lptc = combineType;
+            FCombineType = combineType;
 
             self.qpRJ(
             );
             self.TpRY(
-                HpPK,
-                ypPz
+                FGraphA,
+                FGraphB
             );
             inPart = 0;
-            int last = bptO.Count - 1;
+            int last = FNewEdges.Count - 1;
             index = default;
             if (index <= last)
             {
                 last++;
                 do
                 {
-                    edge = bptO[index] as global::Internal.TopologyEdge;
+                    edge = FNewEdges[index] as global::Internal.TopologyEdge;
                     DRAROVEL_TopologyCombineType mode = combineType;
                     switch (mode)
                     {
@@ -1370,37 +1370,37 @@ namespace LorlaRel.RENNORIX
                     index++;
                 } while (index != last);
             }
-            temp = HpPK;
+            temp = FGraphA;
             LorlaRel.RTL.__Global.FreeObject(
                 ref temp
             );
-            HpPK = (object)temp;
-            temp = ypPz;
+            FGraphA = (object)temp;
+            temp = FGraphB;
             LorlaRel.RTL.__Global.FreeObject(
                 ref temp
             );
-            ypPz = (object)temp;
+            FGraphB = (object)temp;
 
-            // Edges are freed in reverse order, and then bptO itself.
+            // Edges are freed in reverse order, and then FNewEdges itself.
             last = 0;
-            reverseIndex = bptO.Count - 1;
+            reverseIndex = FNewEdges.Count - 1;
             if (reverseIndex >= last)
             {
                 last--;
                 do
                 {
-                    edge = bptO[reverseIndex] as global::Internal.TopologyEdge;
+                    edge = FNewEdges[reverseIndex] as global::Internal.TopologyEdge;
                     LorlaRel.RTL.__Global.FreeObjectNotNil(
-                        bptO[reverseIndex] as global::Internal.TopologyEdge
+                        FNewEdges[reverseIndex] as global::Internal.TopologyEdge
                     );
                     reverseIndex--;
                 } while (reverseIndex != last);
             }
-            temp = bptO;
+            temp = FNewEdges;
             LorlaRel.RTL.__Global.FreeObject(
                 ref temp
             );
-            bptO = (LorlaRel.RTL.TList<object>)temp;
+            FNewEdges = (LorlaRel.RTL.TList<object>)temp;
             // An empty result is freed and null is returned. Only a shape with points is unlocked
             // and handed back.
             if (result.IsEmpty)
@@ -1470,8 +1470,8 @@ namespace LorlaRel.RENNORIX
                 return result;
             }
 
-            jptb = first;
-            upt5 = second;
+            FShapeA = first;
+            FShapeB = second;
             self.apR6(
             );
             firstBuilder = new global::Internal.TopologyShape(
@@ -1555,7 +1555,7 @@ namespace LorlaRel.RENNORIX
                 return result;
             }
 
-            // LpRk frees both builders on every path. The HpPK and ypPz fields it sets are freed
+            // LpRk frees both builders on every path. The FGraphA and FGraphB fields it sets are freed
             // again below.
             output = self.LpRk(
                 firstBuilder,
@@ -1603,16 +1603,16 @@ namespace LorlaRel.RENNORIX
                 result = null;
             }
 
-            temp = HpPK;
+            temp = FGraphA;
             LorlaRel.RTL.__Global.FreeObject(
                 ref temp
             );
-            HpPK = (object)temp;
-            temp = ypPz;
+            FGraphA = (object)temp;
+            temp = FGraphB;
             LorlaRel.RTL.__Global.FreeObject(
                 ref temp
             );
-            ypPz = (object)temp;
+            FGraphB = (object)temp;
 
             return result;
         }
@@ -1646,25 +1646,25 @@ namespace LorlaRel.RENNORIX
             state.kh = this;
 
             object result = null;
-            HpPK = subject;
-            ypPz = clip;
-            Lptc = combineType;
+            FGraphA = subject;
+            FGraphB = clip;
+            FCombineType = combineType;
             self.qpRJ(
             );
             state.edges_list = new LorlaRel.RTL.TList<global::Internal.TopologyEdge>(
             );
-            state.edges_list.Capacity = (HpPK as global::Internal.TopologyShape).Count + (ypPz as global::Internal.TopologyShape).Count;
+            state.edges_list.Capacity = (FGraphA as global::Internal.TopologyShape).Count + (FGraphB as global::Internal.TopologyShape).Count;
             spRe(
                 ref state,
-                HpPK as global::Internal.TopologyShape
+                FGraphA as global::Internal.TopologyShape
             );
             ypRQ(
                 ref state,
-                HpPK as global::Internal.TopologyShape
+                FGraphA as global::Internal.TopologyShape
             );
             ypRQ(
                 ref state,
-                ypPz as global::Internal.TopologyShape
+                FGraphB as global::Internal.TopologyShape
             );
 
             int last;
@@ -1682,7 +1682,7 @@ namespace LorlaRel.RENNORIX
                         do
                         {
                             edge = state.edges_list[index];
-                            if ((object)edge.startVertex.owner == ypPz)
+                            if ((object)edge.startVertex.owner == FGraphB)
                             {
                                 edge.visited = true;
                             }
@@ -1708,7 +1708,7 @@ namespace LorlaRel.RENNORIX
                         do
                         {
                             edge = state.edges_list[index];
-                            if ((object)edge.startVertex.owner == ypPz)
+                            if ((object)edge.startVertex.owner == FGraphB)
                             {
                                 edge.visited = true;
                             }
@@ -1895,16 +1895,16 @@ namespace LorlaRel.RENNORIX
                 output = (global::Internal.TopologyShape)temp;
             }
 
-            temp = HpPK;
+            temp = FGraphA;
             LorlaRel.RTL.__Global.FreeObject(
                 ref temp
             );
-            HpPK = (object)temp;
-            temp = ypPz;
+            FGraphA = (object)temp;
+            temp = FGraphB;
             LorlaRel.RTL.__Global.FreeObject(
                 ref temp
             );
-            ypPz = (object)temp;
+            FGraphB = (object)temp;
 
             return result;
         }

@@ -30,8 +30,8 @@ namespace LorlaRel.RENNORIX
 					context.resultList.Add(context._shape.CreateCopy());
 					goto SplitByArcExit;
 				}
-				jptb = context._shape;
-				upt5 = context._arc;
+				FShapeA = context._shape;
+				FShapeB = context._arc;
 				apR6();
 				DRAROVEL_ShapePolygon polyShp = null;
 				switch (context._shape.ShapeType)
@@ -94,13 +94,13 @@ namespace LorlaRel.RENNORIX
 						polyShp.Unlock();
 						break;
 				}
-				jptb = polyShp;
-				HpPK = new global::Internal.TopologyShape(false, polyShp, this);
-				if ((HpPK as global::Internal.TopologyShape).Count == 0)
+				FShapeA = polyShp;
+				FGraphA = new global::Internal.TopologyShape(false, polyShp, this);
+				if ((FGraphA as global::Internal.TopologyShape).Count == 0)
 				{
 					// polygon is empty
-					(HpPK as global::Internal.TopologyShape).Dispose();
-					HpPK = null;
+					(FGraphA as global::Internal.TopologyShape).Dispose();
+					FGraphA = null;
 					goto SplitByArcExit;
 				}
 				int aPartCount = context._arc.GetNumParts();
@@ -134,60 +134,60 @@ namespace LorlaRel.RENNORIX
 				}
 				else
 					aArcShp = context._arc;
-				upt5 = aArcShp;
+				FShapeB = aArcShp;
 				// This clears IsFixed on the arc the caller passed in, not on the unioned copy.
 				context._arc.IsFixed = false;
 				DRAROVEL_Point aStart, aEnd;
 				aStart = aArcShp.GetFirstPoint();
 				aEnd = (aArcShp).GetLastPoint();
 				double dist = __Global.GisPoint2Point(aStart, aEnd);
-				// A single-part arc whose ends lie within WpPe of each other is treated as closed
+				// A single-part arc whose ends lie within FTolerance of each other is treated as closed
 				// and tried as a polygon; if GetActivePart returns null it is rebuilt as an open line.
-				if (aArcShp.GetNumParts() == 1 && dist <= WpPe)
+				if (aArcShp.GetNumParts() == 1 && dist <= FTolerance)
 				{
-					ypPz = new global::Internal.TopologyShape(false, aArcShp, this);
-					if ((ypPz as global::Internal.TopologyShape).GetActivePart() == null)
+					FGraphB = new global::Internal.TopologyShape(false, aArcShp, this);
+					if ((FGraphB as global::Internal.TopologyShape).GetActivePart() == null)
 					{
-						(ypPz as global::Internal.TopologyShape).Dispose();
-						ypPz = null;
-						ypPz = new global::Internal.TopologyShape(true, aArcShp, this);
+						(FGraphB as global::Internal.TopologyShape).Dispose();
+						FGraphB = null;
+						FGraphB = new global::Internal.TopologyShape(true, aArcShp, this);
 					}
 				}
 				else
-					ypPz = new global::Internal.TopologyShape(true, aArcShp, this);
-				// The unioned arc was only needed to build ypPz and is freed at once; the caller's
+					FGraphB = new global::Internal.TopologyShape(true, aArcShp, this);
+				// The unioned arc was only needed to build FGraphB and is freed at once; the caller's
 				// arc is never freed here.
 				if (aArcShp != context._arc)
 					aArcShp.Free();
-				Lptc = DRAROVEL_TopologyCombineType.Difference;
-				UptS = new LorlaRel.RTL.TList<object>();
+				FCombineType = DRAROVEL_TopologyCombineType.Difference;
+				FNodeGroups = new LorlaRel.RTL.TList<object>();
 				qpRJ();
-				TpRY(ypPz as global::Internal.TopologyShape, HpPK as global::Internal.TopologyShape);
-				// TpRY runs in both directions only when ypPz is in polygon mode.
-				if ((ypPz as global::Internal.TopologyShape).isPolygon)
+				TpRY(FGraphB as global::Internal.TopologyShape, FGraphA as global::Internal.TopologyShape);
+				// TpRY runs in both directions only when FGraphB is in polygon mode.
+				if ((FGraphB as global::Internal.TopologyShape).isPolygon)
 				{
-					TpRY(HpPK as global::Internal.TopologyShape, ypPz as global::Internal.TopologyShape);
+					TpRY(FGraphA as global::Internal.TopologyShape, FGraphB as global::Internal.TopologyShape);
 				}
 				// Nothing to split, so the result is one copy of the input and every working
 				// structure is released.
-				if (!(ypPz as global::Internal.TopologyShape).isPolygon &&
-					(jptt == 0 || !(ypPz as global::Internal.TopologyShape).HasInside()))
+				if (!(FGraphB as global::Internal.TopologyShape).isPolygon &&
+					(FNewRingCount == 0 || !(FGraphB as global::Internal.TopologyShape).HasInside()))
 				{
 					context.resultList = new TObjectList<Object>(true);
 					context.resultList.Add(context._shape.CreateCopy());
 					YpPf(ref context);
 					BpPx(ref context);
-					(HpPK as global::Internal.TopologyShape).Dispose();
-					HpPK = null;
-					(ypPz as global::Internal.TopologyShape).Dispose();
-					ypPz = null;
+					(FGraphA as global::Internal.TopologyShape).Dispose();
+					FGraphA = null;
+					(FGraphB as global::Internal.TopologyShape).Dispose();
+					FGraphB = null;
 					goto SplitByArcExit;
 				}
 				TObjectList<Object> rezList;
 				rezList = new TObjectList<Object>(true);
 				TObjectList<global::Internal.TopologyPart> noneList;
 				noneList = new TObjectList<global::Internal.TopologyPart>(false);
-				if ((ypPz as global::Internal.TopologyShape).isPolygon)
+				if ((FGraphB as global::Internal.TopologyShape).isPolygon)
 				{
 					// check arc in polygon
 					NpPI(ref context);
@@ -198,21 +198,21 @@ namespace LorlaRel.RENNORIX
 					rpPW(ref context);
 					ppPG(ref context);
 				}
-				YpRy(HpPK as global::Internal.TopologyShape);
-				YpRy(ypPz as global::Internal.TopologyShape);
+				YpRy(FGraphA as global::Internal.TopologyShape);
+				YpRy(FGraphB as global::Internal.TopologyShape);
 				// prepare items on the lists for retopology
-				for (i = 0; i <= UptS.Count - 1; i++)
-					EpRE(UptS[i] as LorlaRel.RTL.TList<object>);
-				for (i = 0; i <= UptS.Count - 1; i++)
-					(UptS[i] as LorlaRel.RTL.TList<object>).Sort(__Global.Iu);
+				for (i = 0; i <= FNodeGroups.Count - 1; i++)
+					EpRE(FNodeGroups[i] as LorlaRel.RTL.TList<object>);
+				for (i = 0; i <= FNodeGroups.Count - 1; i++)
+					(FNodeGroups[i] as LorlaRel.RTL.TList<object>).Sort(__Global.Iu);
 				// find items to split
-				UptT = (HpPK as global::Internal.TopologyShape).CombineWith(ypPz as global::Internal.TopologyShape);
+				FCombinedGraph = (FGraphA as global::Internal.TopologyShape).CombineWith(FGraphB as global::Internal.TopologyShape);
 				global::Internal.TopologyPart parts;
 				parts = new global::Internal.TopologyPart();
-				for (i = 0; i <= bptO.Count - 1; i++)
+				for (i = 0; i <= FNewEdges.Count - 1; i++)
 				{
 					// check edges to split
-					context.edge = bptO[i] as global::Internal.TopologyEdge;
+					context.edge = FNewEdges[i] as global::Internal.TopologyEdge;
 					if (context.edge.visited)
 						continue;
 					if (ipRd(context.edge, ref edgeDir))
@@ -227,7 +227,7 @@ namespace LorlaRel.RENNORIX
 					if (parts.vertices.Count >= 3)
 					{
 						// clear parts
-						if (OptJ)
+						if (FFixingShape)
 						{
 							// preclean edges to split
 							global::Internal.TopologyShape polyParts;
@@ -244,10 +244,10 @@ namespace LorlaRel.RENNORIX
 								for (int r1 = polyParts.numParts - 1; r1 >= 1; r1--)
 								{
 									parts = polyParts.partList[r1];
-									// Pieces whose doubledArea magnitude is within WpPe are discarded as
+									// Pieces whose doubledArea magnitude is within FTolerance are discarded as
 									// slivers. A negative doubledArea gives a result polygon; a positive
 									// one goes to noneList so it can be attached later.
-									if (LorlaRel.RTL.__Global.Abs(parts.doubledArea) > WpPe)
+									if (LorlaRel.RTL.__Global.Abs(parts.doubledArea) > FTolerance)
 									{
 										if (parts.doubledArea < 0)
 										{
@@ -272,7 +272,7 @@ namespace LorlaRel.RENNORIX
 							polyParts.Free();
 						}
 						// clear output
-						if (LorlaRel.RTL.__Global.Abs(parts.doubledArea) > WpPe)
+						if (LorlaRel.RTL.__Global.Abs(parts.doubledArea) > FTolerance)
 						{
 							if (parts.doubledArea < 0)
 							{
@@ -338,20 +338,20 @@ namespace LorlaRel.RENNORIX
 					polySplit.Unlock();
 					rezList[r1] = polySplit;
 				}
-				// The UptS lists are released in reverse order of creation.
-				for (int r1 = UptS.Count - 1; r1 >= 0; r1--)
+				// The FNodeGroups lists are released in reverse order of creation.
+				for (int r1 = FNodeGroups.Count - 1; r1 >= 0; r1--)
 				{
-					ppt1 = UptS[r1] as LorlaRel.RTL.TList<object>;
-					FpRI(ppt1);
+					FNodeGroup = FNodeGroups[r1] as LorlaRel.RTL.TList<object>;
+					FpRI(FNodeGroup);
 				}
-				UptS.Free();
-				((UptT) as global::Internal.TopologyShape).ClearParts();
-				(UptT as global::Internal.TopologyShape).Free();
-				UptT = null;
-				(HpPK as global::Internal.TopologyShape).Free();
-				HpPK = null;
-				(ypPz as global::Internal.TopologyShape).Free();
-				ypPz = null;
+				FNodeGroups.Free();
+				((FCombinedGraph) as global::Internal.TopologyShape).ClearParts();
+				(FCombinedGraph as global::Internal.TopologyShape).Free();
+				FCombinedGraph = null;
+				(FGraphA as global::Internal.TopologyShape).Free();
+				FGraphA = null;
+				(FGraphB as global::Internal.TopologyShape).Free();
+				FGraphB = null;
 				BpPx(ref context);
 				if (context._shape.ShapeType == DRAROVEL_ShapeType.MultiPoint)
 				{
@@ -503,27 +503,27 @@ namespace LorlaRel.RENNORIX
 			if (_shp.ShapeType != DRAROVEL_ShapeType.Polygon)
 				return result;
 			bool saveForce;
-			saveForce = epPQ;
+			saveForce = FForceShapeFixing;
 			DRAROVEL_Lock shpLck;
 			shpLck = _shp.LockLevel;
 			// The caller's lock level is saved here and restored in the finally block, along with
-			// epPQ.
+			// FForceShapeFixing.
 			_shp.Lock(DRAROVEL_Lock.Projection);
 			try
 			{
-				// The part tree is cached in HpPK and rebuilt only when a different shape is asked
+				// The part tree is cached in FGraphA and rebuilt only when a different shape is asked
 				// about.
-				if (HpPK == null || jptb != _shp)
+				if (FGraphA == null || FShapeA != _shp)
 				{
 					RelatePrepare(_shp);
-					jptb = _shp;
-					upt5 = null;
+					FShapeA = _shp;
+					FShapeB = null;
 					apR6();
-					epPQ = true;
-					HpPK = new global::Internal.TopologyShape(false, _shp, this);
+					FForceShapeFixing = true;
+					FGraphA = new global::Internal.TopologyShape(false, _shp, this);
 				}
 				global::Internal.TopologyShape polyTree;
-				polyTree = HpPK as global::Internal.TopologyShape;
+				polyTree = FGraphA as global::Internal.TopologyShape;
 				if (polyTree.numParts <= _part)
 				{
 					// should never happen, but...
@@ -559,7 +559,7 @@ namespace LorlaRel.RENNORIX
 				_shp.Unlock();
 				if (shpLck != DRAROVEL_Lock.None)
 					_shp.Lock(shpLck);
-				epPQ = saveForce;
+				FForceShapeFixing = saveForce;
 			}
 			return result;
 		}
@@ -575,11 +575,11 @@ namespace LorlaRel.RENNORIX
 		public DRAROVEL_Shape FixShape(DRAROVEL_Shape _shp, bool _returnnewobj)
 		{
 			bool dum = false;
-			// OptJ is set only for the length of this call, and it enables pre-cleaning of the
+			// FFixingShape is set only for the length of this call, and it enables pre-cleaning of the
 			// split parts in SplitByArc.
-			OptJ = true;
+			FFixingShape = true;
 			DRAROVEL_Shape result = FixShapeEx(_shp, _returnnewobj, ref dum);
-			OptJ = false;
+			FFixingShape = false;
 			return result;
 		}
 
@@ -587,9 +587,9 @@ namespace LorlaRel.RENNORIX
 		public DRAROVEL_Shape FixShapeEx(DRAROVEL_Shape _shp, bool _returnnewobj, ref bool _wasfixed)
 		{
 			DRAROVEL_Shape origShp;
-			origShp = jptb;
+			origShp = FShapeA;
 			DRAROVEL_Shape origArc;
-			origArc = upt5;
+			origArc = FShapeB;
 			DRAROVEL_Shape result;
 			global::Internal.TopologyShape shp;
 			int r3;
@@ -600,17 +600,17 @@ namespace LorlaRel.RENNORIX
 			try
 			{
 				result = null;
-				jptb = _shp;
-				upt5 = null;
+				FShapeA = _shp;
+				FShapeB = null;
 				apR6();
 				if (_shp.ShapeType == DRAROVEL_ShapeType.Polygon)
 				{
-					shp = new global::Internal.TopologyShape(false, _shp, this, false, Wptu);
+					shp = new global::Internal.TopologyShape(false, _shp, this, false, FForceFix);
 					ext = 1;
 				}
 				else if (_shp.ShapeType == DRAROVEL_ShapeType.Arc)
 				{
-					shp = new global::Internal.TopologyShape(true, _shp, this, false, Wptu);
+					shp = new global::Internal.TopologyShape(true, _shp, this, false, FForceFix);
 					ext = 0;
 				}
 				else
@@ -669,14 +669,14 @@ namespace LorlaRel.RENNORIX
 					if (_shp.IsMapped)
 						throw new EGIS_Exception(__Global._rsrc(__Global.GIS_RS_ERR_NOEDITABLE), "", 0);
 					if (__Global.GisLockLessThan(_shp.LockLevel, DRAROVEL_Lock.Projection))
-						jptb.Lock(DRAROVEL_Lock.Extent);
-					shp.ToShape(ref jptb);
-					jptb.Unlock();
+						FShapeA.Lock(DRAROVEL_Lock.Extent);
+					shp.ToShape(ref FShapeA);
+					FShapeA.Unlock();
 				}
-				// The cached jptb and upt5 are restored only on success. When an exception is
+				// The cached FShapeA and FShapeB are restored only on success. When an exception is
 				// thrown they keep the shape being fixed.
-				jptb = origShp;
-				upt5 = origArc;
+				FShapeA = origShp;
+				FShapeB = origArc;
 				shp.Free();
 				shp = null;
 			} // try OR
@@ -694,15 +694,15 @@ namespace LorlaRel.RENNORIX
 
 
 		/// <summary>
-		/// Wptu is swapped in for the length of the call and then restored.
+		/// FForceFix is swapped in for the length of the call and then restored.
 		/// </summary>
 		public DRAROVEL_Shape FixShapeEx(DRAROVEL_Shape _shp, bool _returnnewobj, bool _forceFix, ref bool _wasfixed)
 		{
 			bool saveForce;
-			saveForce = Wptu;
-			Wptu = _forceFix;
+			saveForce = FForceFix;
+			FForceFix = _forceFix;
 			DRAROVEL_Shape result = FixShapeEx(_shp, _returnnewobj, ref _wasfixed);
-			Wptu = saveForce;
+			FForceFix = saveForce;
 			return result;
 		}
 
@@ -741,9 +741,9 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Shape resShp;
 			resShp = result;
 			double lmt;
-			// A threshold of WpPe times 1/sqrt(2) means, for WpPe = 1, that a vertex closer than
+			// A threshold of FTolerance times 1/sqrt(2) means, for FTolerance = 1, that a vertex closer than
 			// about 0.707 to the line through its neighbours counts as collinear.
-			lmt = WpPe * 0.7071067811865476;
+			lmt = FTolerance * 0.7071067811865476;
 			int l = origShp.GetNumParts();
 			for (int prt = 0; prt <= l - 1; prt++)
 			{
@@ -788,9 +788,9 @@ namespace LorlaRel.RENNORIX
 						pt2 = origShp.GetPoint(prt, i + 1);
 						if (__Global.GisLine2Point(pt1, pt2, pt3) > lmt)
 						{
-							// A vertex is kept only if it lies at least WpPe from the previously
+							// A vertex is kept only if it lies at least FTolerance from the previously
 							// kept point and from the last point.
-							if (__Global.GisPoint2Point(pt1, pt3) > WpPe && __Global.GisPoint2Point(pte, pt3) > WpPe)
+							if (__Global.GisPoint2Point(pt1, pt3) > FTolerance && __Global.GisPoint2Point(pte, pt3) > FTolerance)
 							{
 								if (addCount == 0)
 								{

@@ -14,7 +14,7 @@ namespace LorlaRel.RENNORIX {
 			if(_shpA.ShapeType == DRAROVEL_ShapeType.MultiPoint) state.res = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
 			else state.res = new DRAROVEL_ShapePoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
 			state.res.Lock( DRAROVEL_Lock.Extent );
-			HpPK = new global::Internal.TopologyShape( false , _shpB , this );
+			FGraphA = new global::Internal.TopologyShape( false , _shpB , this );
 			state.vertex = new global::Internal.TopologyVertex();
 			int lastPart = _shpA.GetNumParts() - 1;
 			for(int part = 0; part <= lastPart; part++) {
@@ -30,15 +30,15 @@ namespace LorlaRel.RENNORIX {
 					state.vertex.position = state.vertex.sourcePoint;
 					// IsInside is tried first. A hit counts as inside for Intersection and drops the
 					// vertex for Difference without calling SnapToSegment. A miss falls back to SnapToSegment within
-					// tolerance WpPe.
-					bool hit = ( HpPK as global::Internal.TopologyShape ).IsInside( state.vertex.sourcePoint );
+					// tolerance FTolerance.
+					bool hit = ( FGraphA as global::Internal.TopologyShape ).IsInside( state.vertex.sourcePoint );
 					if(hit) {
 						if(_operator == DRAROVEL_TopologyCombineType.Intersection) apPp( ref state );
 					}
 					else if(_operator == DRAROVEL_TopologyCombineType.Intersection) {
-						if(( HpPK as global::Internal.TopologyShape ).SnapToSegment( state.vertex , WpPe )) apPp( ref state );
+						if(( FGraphA as global::Internal.TopologyShape ).SnapToSegment( state.vertex , FTolerance )) apPp( ref state );
 					}
-					else if(!( HpPK as global::Internal.TopologyShape ).SnapToSegment( state.vertex , WpPe )) apPp( ref state );
+					else if(!( FGraphA as global::Internal.TopologyShape ).SnapToSegment( state.vertex , FTolerance )) apPp( ref state );
 				}
 			}
 			// FreeObject takes the reference by ref and may replace it, so its result is written
@@ -46,9 +46,9 @@ namespace LorlaRel.RENNORIX {
 			object obj = state.vertex;
 			LorlaRel.RTL.__Global.FreeObject( ref obj );
 			state.vertex = (global::Internal.TopologyVertex) obj;
-			obj = HpPK;
+			obj = FGraphA;
 			LorlaRel.RTL.__Global.FreeObject( ref obj );
-			HpPK = obj;
+			FGraphA = obj;
 			result = state.res;
 			// An empty result is freed rather than returned, and the caller gets whatever
 			// FreeObject leaves. A non-empty result is unlocked only here, after all points have
@@ -70,7 +70,7 @@ namespace LorlaRel.RENNORIX {
 			if(_shpA.ShapeType == DRAROVEL_ShapeType.MultiPoint) state.res = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
 			else state.res = new DRAROVEL_ShapePoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
 			state.res.Lock( DRAROVEL_Lock.Extent );
-			HpPK = new global::Internal.TopologyShape( true , _shpB , this );
+			FGraphA = new global::Internal.TopologyShape( true , _shpB , this );
 			state.vertex = new global::Internal.TopologyVertex();
 			int lastPart = _shpA.GetNumParts() - 1;
 			for(int part = 0; part <= lastPart; part++) {
@@ -85,17 +85,17 @@ namespace LorlaRel.RENNORIX {
 					state.vertex.sourcePoint = _shpA.GetPoint( part , point );
 					state.vertex.position = state.vertex.sourcePoint;
 					if(_operator == DRAROVEL_TopologyCombineType.Intersection) {
-						if(( HpPK as global::Internal.TopologyShape ).SnapToSegment( state.vertex , WpPe )) CpPV( ref state );
+						if(( FGraphA as global::Internal.TopologyShape ).SnapToSegment( state.vertex , FTolerance )) CpPV( ref state );
 					}
-					else if(!( HpPK as global::Internal.TopologyShape ).SnapToSegment( state.vertex , WpPe )) CpPV( ref state );
+					else if(!( FGraphA as global::Internal.TopologyShape ).SnapToSegment( state.vertex , FTolerance )) CpPV( ref state );
 				}
 			}
 			object obj = state.vertex;
 			LorlaRel.RTL.__Global.FreeObject( ref obj );
 			state.vertex = (global::Internal.TopologyVertex) obj;
-			obj = HpPK;
+			obj = FGraphA;
 			LorlaRel.RTL.__Global.FreeObject( ref obj );
-			HpPK = obj;
+			FGraphA = obj;
 			result = state.res;
 			if(result.IsEmpty) {
 				obj = result;
@@ -126,7 +126,7 @@ namespace LorlaRel.RENNORIX {
 					int lastPoint = source.GetPartSize( part ) - 1;
 					for(int point = 0; point <= lastPoint; point++) {
 						state.ptg = source.GetPoint( part , point );
-						// A value of -1 means no point of the other shape lies within WpPe.
+						// A value of -1 means no point of the other shape lies within FTolerance.
 						// Otherwise it holds the nearest distance found so far.
 						double minDistance = -1;
 						int lastOtherPart = other.GetNumParts() - 1;
@@ -136,7 +136,7 @@ namespace LorlaRel.RENNORIX {
 							for(int otherPoint = 0; otherPoint <= lastOtherPoint; otherPoint++) {
 								DRAROVEL_Point candidate = other.GetPoint( otherPart , otherPoint );
 								double distance = __Global.GisPoint2Point( state.ptg , candidate );
-								if(distance <= WpPe && ( minDistance < 0 || distance < minDistance )) {
+								if(distance <= FTolerance && ( minDistance < 0 || distance < minDistance )) {
 									minDistance = distance;
 									nearest = candidate;
 									// An exact match cannot be improved on, so both loops stop
@@ -208,8 +208,8 @@ namespace LorlaRel.RENNORIX {
 							result.AddPoint( candidate );
 							distance = __Global.GisPoint2Point( basePoint , candidate );
 							// The base point is left out of the union when any point of B lies
-							// within WpPe; the points of B are always kept.
-							if(distance <= WpPe) addBase = false;
+							// within FTolerance; the points of B are always kept.
+							if(distance <= FTolerance) addBase = false;
 						}
 					}
 					if(addBase) result.AddPoint( basePoint );
@@ -224,7 +224,7 @@ namespace LorlaRel.RENNORIX {
 							distance = __Global.GisPoint2Point( basePoint , candidate );
 							// Only the first point of B within tolerance is taken, and it is taken
 							// in its own position, not the base point's.
-							if(distance <= WpPe) {
+							if(distance <= FTolerance) {
 								result.AddPoint( candidate );
 								found = true;
 								break;
@@ -240,7 +240,7 @@ namespace LorlaRel.RENNORIX {
 						for(int point = 0; point <= lastPoint; point++) {
 							candidate = _shpB.GetPoint( part , point );
 							distance = __Global.GisPoint2Point( basePoint , candidate );
-							if(distance <= WpPe) {
+							if(distance <= FTolerance) {
 								found = true;
 								break;
 							}
@@ -264,7 +264,7 @@ namespace LorlaRel.RENNORIX {
 							distance = __Global.GisPoint2Point( basePoint , candidate );
 							// For symmetric difference, points of B near the base point are
 							// dropped together with the base point itself.
-							if(distance > WpPe) result.AddPoint( candidate );
+							if(distance > FTolerance) result.AddPoint( candidate );
 							else addBase = false;
 						}
 					}
@@ -304,10 +304,10 @@ namespace LorlaRel.RENNORIX {
 				int lastPoint = _shpA.GetPartSize( part ) - 1;
 				for(int point = 0; point <= lastPoint; point++) {
 					DRAROVEL_Point candidate = _shpA.GetPoint( part , point );
-					// Points of A within WpPe of the removed point are skipped. A part is opened
+					// Points of A within FTolerance of the removed point are skipped. A part is opened
 					// only when its first surviving point is found, so parts that end up empty are
 					// not created.
-					if(__Global.GisPoint2Point( removed , candidate ) <= WpPe) continue;
+					if(__Global.GisPoint2Point( removed , candidate ) <= FTolerance) continue;
 					if(newPart) {
 						result.AddPart();
 						newPart = false;
@@ -340,8 +340,8 @@ namespace LorlaRel.RENNORIX {
 			DRAROVEL_Point pointA = _shpA.GetPoint( 0 , 0 );
 			DRAROVEL_Point pointB = _shpB.GetPoint( 0 , 0 );
 			bool close;
-			// The tolerance is inclusive; a distance equal to WpPe counts as close.
-			if(__Global.GisPoint2Point( pointA , pointB ) <= WpPe) close = true;
+			// The tolerance is inclusive; a distance equal to FTolerance counts as close.
+			if(__Global.GisPoint2Point( pointA , pointB ) <= FTolerance) close = true;
 			else close = false;
 			DRAROVEL_Shape result = null;
 			switch(_operator) {
@@ -393,8 +393,8 @@ namespace LorlaRel.RENNORIX {
 			// outright.
 			bool result = TpPN( ref state );
 			if(result) {
-				global::Internal.TopologyShape chopA = HpPK as global::Internal.TopologyShape;
-				global::Internal.TopologyShape chopB = ypPz as global::Internal.TopologyShape;
+				global::Internal.TopologyShape chopA = FGraphA as global::Internal.TopologyShape;
+				global::Internal.TopologyShape chopB = FGraphB as global::Internal.TopologyShape;
 				int last = LorlaRel.RTL.__Global.StringLast( state.de9im );
 				// The loop stops at the first cell that fails, so later cells are not evaluated.
 				for(int idx = 0; idx <= last && result; idx++) {
@@ -421,9 +421,9 @@ namespace LorlaRel.RENNORIX {
 								if(chopA.HasOutside()) result = false;
 								break;
 							case 5:
-								// For a false interior-interior cell, a positive jptt or a true
+								// For a false interior-interior cell, a positive FNewRingCount or a true
 								// HasShared on the first polygon rejects the pattern.
-								if(jptt > 0 || chopA.HasShared()) result = false;
+								if(FNewRingCount > 0 || chopA.HasShared()) result = false;
 								break;
 							case 7:
 								if(chopB.HasOutside() || chopA.HasInside() || chopB.hasSharedOpposite) result = false;
@@ -457,7 +457,7 @@ namespace LorlaRel.RENNORIX {
 								result = chopA.HasOutside() && _de9im[idx] != '2';
 								break;
 							case 5:
-								result = _de9im[idx] != '2' && ( jptt > 0 || chopA.HasShared() );
+								result = _de9im[idx] != '2' && ( FNewRingCount > 0 || chopA.HasShared() );
 								break;
 							// Cell 9 has no case here, so 'T' or '2' there leaves the result
 							// unchanged.
@@ -483,10 +483,10 @@ namespace LorlaRel.RENNORIX {
 								result = false;
 								break;
 							case 5:
-								// Cell 5 with '0' or '1' needs jptt above zero; then '0' rejects
-								// when HasShared is true and '1' rejects when it is false. With jptt at
+								// Cell 5 with '0' or '1' needs FNewRingCount above zero; then '0' rejects
+								// when HasShared is true and '1' rejects when it is false. With FNewRingCount at
 								// zero, either digit fails.
-								if(jptt > 0) {
+								if(FNewRingCount > 0) {
 									if(_de9im[idx] == '0' && chopA.HasShared()) result = false;
 									else if(_de9im[idx] == '1' && !chopA.HasShared()) result = false;
 								}
@@ -499,15 +499,15 @@ namespace LorlaRel.RENNORIX {
 			object obj;
 			// Helpers for which IsCached returns true are kept. All others are freed here, on success
 			// and failure alike.
-			if(HpPK != null && !( HpPK as global::Internal.TopologyShape ).IsCached()) {
-				obj = HpPK;
+			if(FGraphA != null && !( FGraphA as global::Internal.TopologyShape ).IsCached()) {
+				obj = FGraphA;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
-				HpPK = obj;
+				FGraphA = obj;
 			}
-			if(ypPz != null && !( ypPz as global::Internal.TopologyShape ).IsCached()) {
-				obj = ypPz;
+			if(FGraphB != null && !( FGraphB as global::Internal.TopologyShape ).IsCached()) {
+				obj = FGraphB;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
-				ypPz = obj;
+				FGraphB = obj;
 			}
 			return result;
 		}
@@ -519,8 +519,8 @@ namespace LorlaRel.RENNORIX {
 			state.de9im = _de9im;
 			bool result = CATGIS_RENNORIX11_CrossingOverlay_2_Execute( ref state );
 			if(result) {
-				global::Internal.TopologyShape chopA = HpPK as global::Internal.TopologyShape;
-				global::Internal.TopologyShape chopB = ypPz as global::Internal.TopologyShape;
+				global::Internal.TopologyShape chopA = FGraphA as global::Internal.TopologyShape;
+				global::Internal.TopologyShape chopB = FGraphB as global::Internal.TopologyShape;
 				int last = LorlaRel.RTL.__Global.StringLast( state.de9im );
 				for(int idx = 0; idx <= last && result; idx++) {
 					char code = state.de9im[idx];
@@ -537,10 +537,10 @@ namespace LorlaRel.RENNORIX {
 								break;
 							case 1:
 								// The arc touches the polygon boundary when HasShared is true or when
-								// jptt exceeds bcrossingsNo. For example, with jptt 3 and
+								// FNewRingCount exceeds bcrossingsNo. For example, with FNewRingCount 3 and
 								// bcrossingsNo 2, at least one contact is not counted among the
 								// crossings.
-								if(chopA.HasShared() || jptt > state.bcrossingsNo) result = false;
+								if(chopA.HasShared() || FNewRingCount > state.bcrossingsNo) result = false;
 								break;
 							case 2:
 								if(chopA.HasOutside()) result = false;
@@ -612,7 +612,7 @@ namespace LorlaRel.RENNORIX {
 								result = chopA.HasInside();
 								break;
 							case 1:
-								result = chopA.HasShared() || jptt > state.bcrossingsNo;
+								result = chopA.HasShared() || FNewRingCount > state.bcrossingsNo;
 								break;
 							case 2:
 								result = chopA.HasOutside();
@@ -683,15 +683,15 @@ namespace LorlaRel.RENNORIX {
 				}
 			}
 			object obj;
-			if(HpPK != null && !( HpPK as global::Internal.TopologyShape ).IsCached()) {
-				obj = HpPK;
+			if(FGraphA != null && !( FGraphA as global::Internal.TopologyShape ).IsCached()) {
+				obj = FGraphA;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
-				HpPK = obj;
+				FGraphA = obj;
 			}
-			if(ypPz != null && !( ypPz as global::Internal.TopologyShape ).IsCached()) {
-				obj = ypPz;
+			if(FGraphB != null && !( FGraphB as global::Internal.TopologyShape ).IsCached()) {
+				obj = FGraphB;
 				LorlaRel.RTL.__Global.FreeObject( ref obj );
-				ypPz = obj;
+				FGraphB = obj;
 			}
 			return result;
 		}
