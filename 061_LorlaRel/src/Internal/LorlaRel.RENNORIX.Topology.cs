@@ -390,7 +390,7 @@ namespace Internal
                         b.SetOwner( f );
                         f.extent = b.extent;
 
-                        g = layer.wpRf( w, f, DRAROVEL_TopologyCombineType.Intersection) as TopologyShape;
+                        g = layer.OverlayPolygons( w, f, DRAROVEL_TopologyCombineType.Intersection) as TopologyShape;
 
 
                         w.ClearProcessingData();
@@ -474,7 +474,7 @@ namespace Internal
                         // Otherwise b minus the intersection and second2 minus the intersection
                         // replace the two source parts. The intersection pieces are added
                         // reversed, as children of second2.
-                        h = layer.wpRf( f, g, DRAROVEL_TopologyCombineType.Difference ) as TopologyShape;
+                        h = layer.OverlayPolygons( f, g, DRAROVEL_TopologyCombineType.Difference ) as TopologyShape;
                         if ( h == null )
                         {
                             f.ClearProcessingData();
@@ -494,7 +494,7 @@ namespace Internal
                         // Processing marks left on g by the first difference are cleared before g
                         // is used again, and cleared again afterwards.
                         g.ClearProcessingData();
-                        E3 = layer.wpRf( w, g,
+                        E3 = layer.OverlayPolygons( w, g,
                                     DRAROVEL_TopologyCombineType.Difference
                                  ) as TopologyShape;
                         g.ClearProcessingData();

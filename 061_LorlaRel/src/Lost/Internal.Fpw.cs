@@ -4,10 +4,10 @@ namespace Internal
   /// Classification of a topology segment (vertex nextSegmentClass/prevSegmentClass, edge segmentClass), written from its callers:
   /// 0 while unclassified, 1 when the segment's probe point lies inside the other shape (TopologyShape.IsInside),
   /// 2 when it lies outside, 3 for a segment shared with the other shape and followed in the same
-  /// direction (found through TopologyVertex.SharedSameDirection or DRAROVEL_Topology.FpR0; start meets start, end meets
-  /// end), 4 for one shared in the opposite direction (TopologyVertex.SharedOppositeDirection, DRAROVEL_Topology.ipR3). The
+  /// direction (found through TopologyVertex.SharedSameDirection or DRAROVEL_Topology.FindSharedPolygonPartner; start meets start, end meets
+  /// end), 4 for one shared in the opposite direction (TopologyVertex.SharedOppositeDirection, DRAROVEL_Topology.FindSharedArcPartner). The
   /// callers name the shared values after the pass that marks them. The combining pass
-  /// (DRAROVEL_Topology.ipRd) names Inside CellUl and Outside Dangle: a union keeps Dangle and
+  /// (DRAROVEL_Topology.KeepsNode) names Inside CellUl and Outside Dangle: a union keeps Dangle and
   /// CommonTopoNodeDD edges, an intersection CellUl and CommonTopoNodeDD, a difference the first
   /// shape's Dangle and CommonTopoNodeEE and the second's CellUl and CommonTopoNodeEE, a
   /// symmetrical difference Dangle forward and CellUl backward. The split by an arc

@@ -1,7 +1,7 @@
 namespace Internal
 {
   /// <summary>
-  /// Mode of DRAROVEL_Topology's part walk (cpPb/VpP5), written from its callers.
+  /// Mode of DRAROVEL_Topology's part walk (TracePart/ChooseUnprocessedEdge), written from its callers.
   /// </summary>
   internal enum zdJ
   {

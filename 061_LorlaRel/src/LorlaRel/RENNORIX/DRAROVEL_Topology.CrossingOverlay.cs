@@ -87,7 +87,7 @@ namespace LorlaRel.RENNORIX
                     // The cache is cleared only when shape B does not use it either.
                     if ( ( closure._shpB != closure.kj.FCachedShape )
                         || ( closure.kj.FCachedGraph == null ) )
-                        closure.kj.apR6() ;
+                        closure.kj.FreeGraphs() ;
 
                     if ( closure._shpA == closure.kj.FCachedShape )
                     {
@@ -99,15 +99,15 @@ namespace LorlaRel.RENNORIX
                         closure.kj.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kj, false ) ;
                     }
                     // No vertices were found, so the shape is degenerate: the lists are freed,
-                    // lpRA decides the relation from de9im, and the shape is rebuilt from the
-                    // degenerate arc HpRH.
+                    // ClearFirstRow decides the relation from de9im, and the shape is rebuilt from the
+                    // degenerate arc MakeDegenerateArc.
                     if ( ( closure.kj.FGraphA as global::Internal.TopologyShape).Count == 0 )
                     {
                         closure.persistent = ( closure.kj.FGraphA as global::Internal.TopologyShape).IsCached();
                         ol = closure.kj.FGraphA ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.kj.FGraphA = (object)ol ;
-                        result = closure.kj.lpRA( ref closure.de9im );
+                        result = closure.kj.ClearFirstRow( ref closure.de9im );
                         if ( !result )
                         {
                             // When the freed lists were the cache, the cache fields are cleared so
@@ -120,7 +120,7 @@ namespace LorlaRel.RENNORIX
 
                             return result;
                         }
-                        closure.deg_arc = closure.kj.HpRH(closure._shpA) ;
+                        closure.deg_arc = closure.kj.MakeDegenerateArc(closure._shpA) ;
 
                         closure.kj.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.kj, false );
                         ol = closure.deg_arc ;
@@ -146,7 +146,7 @@ namespace LorlaRel.RENNORIX
                     if ( closure._shpB == closure.kj.FCachedShape )
                     {
                         // The false first argument builds B as a polygon, so the degenerate path
-                        // takes the OpRr polygon.
+                        // takes the MakeDegeneratePolygon polygon.
                         closure.kj.FGraphB = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure._shpB, closure.kj, false ) ;
                         ( closure.kj.FGraphB as global::Internal.TopologyShape).SetCached( true ) ;
                         closure.kj.FCachedGraph = closure.kj.FGraphB ;
@@ -161,7 +161,7 @@ namespace LorlaRel.RENNORIX
                         ol = closure.kj.FGraphB ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol ) ;
                         closure.kj.FGraphB = (object)ol ;
-                        result = closure.kj.npRL( ref closure.de9im );
+                        result = closure.kj.ClearFirstColumn( ref closure.de9im );
                         if ( !result )
                         {
                             if (closure.persistent == true)
@@ -172,7 +172,7 @@ namespace LorlaRel.RENNORIX
 
                             return result;
                         }
-                        closure.deg_pol = closure.kj.OpRr(closure._shpB) ;
+                        closure.deg_pol = closure.kj.MakeDegeneratePolygon(closure._shpB) ;
 
                         closure.kj.FGraphB = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure.deg_pol, closure.kj, false );
                         ol = closure.deg_pol ;
@@ -186,7 +186,7 @@ namespace LorlaRel.RENNORIX
                     }
                 }
                 // Crossings are computed between both shapes before they are linked and counted.
-                closure.kj.qpRJ() ;
+                closure.kj.IntersectGraphs() ;
 
                 (closure.kj.FGraphA as global::Internal.TopologyShape).ClassifySegments( closure.kj.FGraphB ) ;
                 calculate_startY_and_crossingsNo( /* arguments include in closure */ ref closure
@@ -496,7 +496,7 @@ namespace LorlaRel.RENNORIX
                 else
                 {
                     if ( ( closure._shpB != closure.kk.FCachedShape ) || ( closure.kk.FCachedGraph == null ) )
-                        closure.kk.apR6() ;
+                        closure.kk.FreeGraphs() ;
 
                     if ( closure._shpA == closure.kk.FCachedShape )
                     {
@@ -512,7 +512,7 @@ namespace LorlaRel.RENNORIX
                         ol = closure.kk.FGraphA ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.kk.FGraphA = (object)ol ;
-                        result = closure.kk.lpRA( ref closure.de9im );
+                        result = closure.kk.ClearFirstRow( ref closure.de9im );
                         if ( !result )
                         {
                             if (closure.persistent == true)
@@ -523,7 +523,7 @@ namespace LorlaRel.RENNORIX
                             
                             return result ;
                         }
-                        closure.deg_arc = closure.kk.HpRH( closure._shpA ) ;
+                        closure.deg_arc = closure.kk.MakeDegenerateArc( closure._shpA ) ;
 
                         closure.kk.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.kk, false );
                         ol = closure.deg_arc ;
@@ -562,7 +562,7 @@ namespace LorlaRel.RENNORIX
                         ol = closure.kk.FGraphB ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.kk.FGraphB = (object)ol ;
-                        result = closure.kk.npRL( ref closure.de9im );
+                        result = closure.kk.ClearFirstColumn( ref closure.de9im );
                         if ( !result )
                         {
                             if (closure.persistent == true)
@@ -573,7 +573,7 @@ namespace LorlaRel.RENNORIX
                             
                             return result ;
                         }
-                        closure.deg_arc = closure.kk.HpRH( closure._shpB ) ;
+                        closure.deg_arc = closure.kk.MakeDegenerateArc( closure._shpB ) ;
 
                         closure.kk.FGraphB = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.kk, false );
                         ol = closure.deg_arc ;
@@ -586,7 +586,7 @@ namespace LorlaRel.RENNORIX
                         }
                     }
                 }
-                closure.kk.qpRJ() ;
+                closure.kk.IntersectGraphs() ;
 
                 (closure.kk.FGraphA as global::Internal.TopologyShape).ClassifySegments( null ) ;
                 (closure.kk.FGraphB as global::Internal.TopologyShape).ClassifySegments( null ) ;
@@ -846,7 +846,7 @@ namespace LorlaRel.RENNORIX
             // resultList owns the arcs it holds, and they are freed with it.
             closure.resultList = new LorlaRel.RTL.TObjectList<object>(true);
 
-            closure.km.qpRJ() ;
+            closure.km.IntersectGraphs() ;
 
             i = 0 ;
 

@@ -16,7 +16,7 @@ namespace LorlaRel.RENNORIX
 		/// on reaching _b or on coming back to _a, so it ends only if _a is on its own ring. It
 		/// returns false when either vertex is unlinked.
 		/// </summary>
-		internal bool GpRv( global::Internal.TopologyVertex _a, global::Internal.TopologyVertex _b ) {
+		internal bool IsOnSharedRing( global::Internal.TopologyVertex _a, global::Internal.TopologyVertex _b ) {
 			global::Internal.TopologyVertex ptrCurr ;
 			bool result = false ;
 
@@ -42,7 +42,7 @@ namespace LorlaRel.RENNORIX
 		/// ring holds only _a and one other vertex, both are unlinked and their isShared flags cleared.
 		/// In the longer case _a keeps its own nextShared and isShared.
 		/// </summary>
-		internal void CpRs( global::Internal.TopologyVertex _a ) {
+		internal void UnlinkShared( global::Internal.TopologyVertex _a ) {
 			if ( _a.nextShared == null )
 				return ;
 
@@ -73,7 +73,7 @@ namespace LorlaRel.RENNORIX
 		/// this way gets isShared set, and FNewRingCount counts rings that were newly created from two free
 		/// vertices.
 		/// </summary>
-		internal void WpRg( global::Internal.TopologyVertex _a, global::Internal.TopologyVertex _b ) {
+		internal void JoinSharedRings( global::Internal.TopologyVertex _a, global::Internal.TopologyVertex _b ) {
 			if ( _a.nextShared == null && _b.nextShared == null ) {
 				_a.isShared = true;
 				_a.nextShared = _b;
@@ -113,7 +113,7 @@ namespace LorlaRel.RENNORIX
 			else {
 				// Both vertices already share a ring, and splicing again would split that ring in
 				// two.
-				if( GpRv( _a, _b ) )
+				if( IsOnSharedRing( _a, _b ) )
 					return ;
 				// This splices two separate rings by swapping successors. _a is pointed at _b, and
 				// _b's predecessor is later pointed at _a's old successor.
@@ -140,10 +140,10 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// This does the same ring-membership test as GpRv, but as a static method so that static
+		/// This does the same ring-membership test as IsOnSharedRing, but as a static method so that static
 		/// helpers can call it.
 		/// </summary>
-		internal static bool mpRU( global::Internal.TopologyVertex _a, global::Internal.TopologyVertex _b ) {
+		internal static bool SharesRing( global::Internal.TopologyVertex _a, global::Internal.TopologyVertex _b ) {
 			global::Internal.TopologyVertex ptrCurr;
 			bool result = false ;
 
@@ -171,7 +171,7 @@ namespace LorlaRel.RENNORIX
 		/// intersection ring as _vertex.nextVertex, which means both outgoing edges end at the same
 		/// crossing. Returns null if there is none.
 		/// </summary>
-		internal global::Internal.TopologyVertex FpR0( global::Internal.TopologyVertex _vertex ) {
+		internal global::Internal.TopologyVertex FindSharedPolygonPartner( global::Internal.TopologyVertex _vertex ) {
 			global::Internal.TopologyVertex ptrCheck;
 			global::Internal.TopologyVertex result = null ;
 
@@ -179,7 +179,7 @@ namespace LorlaRel.RENNORIX
 				if ( ptrCheck.owner != _vertex.owner
 				     && ptrCheck.nextEdge != null
 				     && ptrCheck.nextSegmentClass == global::Internal.Fpw.Polygon
-				     && mpRU( ptrCheck.nextVertex, _vertex.nextVertex )
+				     && SharesRing( ptrCheck.nextVertex, _vertex.nextVertex )
 				) {
 					result = ptrCheck ;
 					return result ;
@@ -190,10 +190,10 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// This is the arc counterpart of FpR0. The other vertex's incoming edge must come from the
+		/// This is the arc counterpart of FindSharedPolygonPartner. The other vertex's incoming edge must come from the
 		/// crossing that _vertex.nextVertex lies on.
 		/// </summary>
-		internal global::Internal.TopologyVertex ipR3( global::Internal.TopologyVertex _vertex ) {
+		internal global::Internal.TopologyVertex FindSharedArcPartner( global::Internal.TopologyVertex _vertex ) {
 			global::Internal.TopologyVertex ptrCheck;
 			global::Internal.TopologyVertex result = null ;
 
@@ -201,7 +201,7 @@ namespace LorlaRel.RENNORIX
 				if ( ptrCheck.owner != _vertex.owner
 				     && ptrCheck.prevEdge != null
 				     && ptrCheck.prevSegmentClass == global::Internal.Fpw.Arc
-				     && mpRU( ptrCheck.prevVertex, _vertex.nextVertex )
+				     && SharesRing( ptrCheck.prevVertex, _vertex.nextVertex )
 				) {
 					result = ptrCheck ;
 					return result ;
@@ -214,7 +214,7 @@ namespace LorlaRel.RENNORIX
 		/// Frees every TopologyEdge edge held in FNewEdges, going from the end of the list, and then frees the
 		/// list itself. FNewEdges ends up holding whatever FreeObject leaves in the reference.
 		/// </summary>
-		internal void XpRm(  ) {
+		internal void FreeNewEdges(  ) {
 			TList<object> lst = FNewEdges;
 			int i = lst.Count - 1;
 
@@ -236,7 +236,7 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// Copies every part of _shp unchanged into _params.res.
 		/// </summary>
-		internal static void apR8( ref WpW _params, DRAROVEL_Shape _shp ) {
+		internal static void CopyAllParts( ref WpW _params, DRAROVEL_Shape _shp ) {
 			int ptrPart ;
 
 			for ( ptrPart = 0 ; ptrPart < _shp.GetNumParts() ; ptrPart++ ) {
@@ -255,7 +255,7 @@ namespace LorlaRel.RENNORIX
 		/// When A's previous neighbour is linked to B's next one, the segment runs the opposite
 		/// way, and it is tagged Arc.
 		/// </summary>
-		internal static void MpRB( ref ArcCombineState _params, global::Internal.TopologyShape _ctx ) {
+		internal static void MarkSharedSegments( ref ArcCombineState _params, global::Internal.TopologyShape _ctx ) {
 			global::Internal.TopologyVertex extv ;
 			int ptrPart ;
 
@@ -305,7 +305,7 @@ namespace LorlaRel.RENNORIX
 			} //for all rings
 		}
 
-		internal static void KpRi( ref ArcCombineState _params, DRAROVEL_Shape _shp ) {
+		internal static void CopyArcParts( ref ArcCombineState _params, DRAROVEL_Shape _shp ) {
 			int ptrPart ;
 
 			for ( ptrPart = 0 ; ptrPart < _shp.GetNumParts() ; ptrPart++ ) {
@@ -317,7 +317,7 @@ namespace LorlaRel.RENNORIX
 			}
 		}
 
-		internal static void spRe( ref PolylineCombineState _params, global::Internal.TopologyShape _ctx ) {
+		internal static void MarkSharedPolylineSegments( ref PolylineCombineState _params, global::Internal.TopologyShape _ctx ) {
 			global::Internal.TopologyVertex extv  ;
 			int ptrPart ;
 
@@ -360,7 +360,7 @@ namespace LorlaRel.RENNORIX
 		/// sharedEdge, with the matching edge of the other geometry, so that marking one edge as
 		/// processed also marks its twin.
 		/// </summary>
-		internal static void ypRQ( ref PolylineCombineState _params, global::Internal.TopologyShape _ctx ) {
+		internal static void CreatePolylineEdges( ref PolylineCombineState _params, global::Internal.TopologyShape _ctx ) {
 			global::Internal.TopologyVertex vertA, vertB;
 			global::Internal.TopologyEdge edge, dual;
 			int ptrPart, ptrVert;
@@ -414,7 +414,7 @@ namespace LorlaRel.RENNORIX
 		/// intersection vertex that is linked to _ctx. It also stops at a self-linked chain end,
 		/// and returns the vertex where it stopped.
 		/// </summary>
-		internal static global::Internal.TopologyVertex bpRK( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, global::Internal.TopologyShape _ctx ) {
+		internal static global::Internal.TopologyVertex WalkForward( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, global::Internal.TopologyShape _ctx ) {
 			global::Internal.TopologyVertex vertA = _vert;
 
 			while ( vertA != vertA.nextVertex ) {
@@ -431,9 +431,9 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// This is the backward counterpart of bpRK, following prevVertex and incoming edges.
+		/// This is the backward counterpart of WalkForward, following prevVertex and incoming edges.
 		/// </summary>
-		internal static global::Internal.TopologyVertex PpRz( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, global::Internal.TopologyShape _ctx ) {
+		internal static global::Internal.TopologyVertex WalkBackward( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, global::Internal.TopologyShape _ctx ) {
 			global::Internal.TopologyVertex vertB = _vert ;
 
 			while ( vertB != vertB.prevVertex ) {
@@ -451,11 +451,11 @@ namespace LorlaRel.RENNORIX
 
 		/// <summary>
 		/// Traces one route into _part, starting at _vert. In RE mode it walks backward along prevVertex,
-		/// and in Om mode forward along nextVertex. At intersection vertices it hands off, through VpP5,
+		/// and in Om mode forward along nextVertex. At intersection vertices it hands off, through ChooseUnprocessedEdge,
 		/// to any unprocessed edge of the linked vertex. Every edge crossed is marked processed
 		/// together with its sharedEdge twin, which stops a shared segment from being traced twice.
 		/// </summary>
-		internal static void cpPb( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, global::Internal.zdJ _mode, global::Internal.TopologyPart _part ) {
+		internal static void TracePart( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, global::Internal.zdJ _mode, global::Internal.TopologyPart _part ) {
 			global::Internal.zdJ  mode = _mode;
 			global::Internal.TopologyVertex vert = _vert ;
 			global::Internal.TopologyShape ctx = vert.owner ;
@@ -480,7 +480,7 @@ namespace LorlaRel.RENNORIX
 						// or have an incoming edge already processed.
 						if( ( (vert.owner != ctx) || ( (object)vert.owner == _params.kh.FGraphB ) ||
 						      vert.prevEdge.visited ) && vert.isShared ) {
-							R = VpP5( ref _params, vert.nextShared, ref mode ) ;
+							R = ChooseUnprocessedEdge( ref _params, vert.nextShared, ref mode ) ;
 							if ( R )
 								break ;
 							else return ; //terminated
@@ -506,7 +506,7 @@ namespace LorlaRel.RENNORIX
 
 						if ( ( (vert.owner != ctx) || ( (object)vert.owner == _params.kh.FGraphB ) ||
 						       vert.nextEdge.visited ) && vert.isShared ) {
-							R = VpP5( ref _params, vert.nextShared, ref mode ) ;
+							R = ChooseUnprocessedEdge( ref _params, vert.nextShared, ref mode ) ;
 							if ( R )
 								break ;
 							else {
@@ -533,7 +533,7 @@ namespace LorlaRel.RENNORIX
 				// for intersecting points ( start from the dwelled point )
 
 				vert = vert.nextShared ;
-				// VpP5 already picked the mode at the linked vertex, so the first edge in that
+				// ChooseUnprocessedEdge already picked the mode at the linked vertex, so the first edge in that
 				// direction is consumed here before the inner loop starts again.
 				if ( R ) {
 					if ( mode == global::Internal.zdJ.Om ) {
@@ -564,7 +564,7 @@ namespace LorlaRel.RENNORIX
 					if ( vert.prevEdge.sharedEdge != null )
 						vert.prevEdge.sharedEdge.visited = true;
 					vert = vert.prevVertex ;
-				} else if ( !VpP5( ref _params, vert, ref mode ) )
+				} else if ( !ChooseUnprocessedEdge( ref _params, vert, ref mode ) )
 					break ;
 				else {
 					if ( mode == global::Internal.zdJ.Om ) {
@@ -586,7 +586,7 @@ namespace LorlaRel.RENNORIX
 		/// Chooses an unprocessed edge at _vert, trying the outgoing edge before the incoming one,
 		/// and sets _mode to match. Returns false when both edges are missing or already processed.
 		/// </summary>
-		internal static bool VpP5( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, ref global::Internal.zdJ _mode ) {
+		internal static bool ChooseUnprocessedEdge( ref PolylineCombineState _params, global::Internal.TopologyVertex _vert, ref global::Internal.zdJ _mode ) {
 			bool R ;
 
 			if ( _vert.nextEdge != null && !_vert.nextEdge.visited ) {
@@ -610,7 +610,7 @@ namespace LorlaRel.RENNORIX
 		/// The point is added to the current part. A new part is opened first when add_part is set,
 		/// and the flag is then cleared so that later points go into the same part.
 		/// </summary>
-		internal static void apPp( ref OpT _params ) {
+		internal static void AddPointPolygonVertex( ref OpT _params ) {
 			if ( _params.add_part )
 				_params.res.AddPart() ;
 
@@ -618,14 +618,14 @@ namespace LorlaRel.RENNORIX
 			_params.add_part = false ;
 		}
 
-		internal static void CpPV( ref rpG _params ) {
+		internal static void AddPointArcVertex( ref rpG _params ) {
 			if ( _params.add_part )
 				_params.res.AddPart() ;
 			_params.res.AddPoint3D( _params.vertex.position3D ) ;
 			_params.add_part = false ;
 		}
 
-		internal static void vpPq( ref MultiPointCombineState _params ) {
+		internal static void AddMultiPointVertex( ref MultiPointCombineState _params ) {
 			if ( _params.add_part )
 				_params.res.AddPart() ;
 
@@ -639,11 +639,11 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// Builds both contexts for Relate and links them. A context for the shape stored in FCachedShape
 		/// is cached in FCachedGraph and reused, rebuilt through ClearProcessingData, instead of being built again. An
-		/// empty context means a degenerate shape: the relation is first tried through lpRA or
-		/// npRL, and only then is a degenerate polygon built from the shape. Returns false on any
+		/// empty context means a degenerate shape: the relation is first tried through ClearFirstRow or
+		/// ClearFirstColumn, and only then is a degenerate polygon built from the shape. Returns false on any
 		/// failure, and frees contexts that are not persistent.
 		/// </summary>
-		internal static bool TpPN( ref Upt _params ) {
+		internal static bool BuildRelateContexts( ref Upt _params ) {
 			bool result;
 			object obj ;
 			result = true ;
@@ -662,7 +662,7 @@ namespace LorlaRel.RENNORIX
 
 					if ( ( _params._shpB != _params.ki.FCachedShape ) ||
 					     ( _params.ki.FCachedGraph == null ) )
-						_params.ki.apR6() ;
+						_params.ki.FreeGraphs() ;
 
 					if( _params._shpA == _params.ki.FCachedShape ) {
 						_params.ki.FGraphA = new global::Internal.TopologyShape( false, _params._shpA, _params.ki, false ) ;
@@ -676,7 +676,7 @@ namespace LorlaRel.RENNORIX
 						_params.persistent = ( _params.ki.FGraphA as global::Internal.TopologyShape ).IsCached() ;
 
 						LorlaRel.RTL.__Global.FreeObject( ref _params.ki.FGraphA ) ;
-						result = _params.ki.lpRA( ref _params.de9im ) ;
+						result = _params.ki.ClearFirstRow( ref _params.de9im ) ;
 						if ( !result ) {
 							// A persistent cache that failed would go stale, so the cache is
 							// cleared.
@@ -687,7 +687,7 @@ namespace LorlaRel.RENNORIX
 							return result ;
 						}
 
-						_params.deg_pol = _params.ki.OpRr( _params._shpA ) ;
+						_params.deg_pol = _params.ki.MakeDegeneratePolygon( _params._shpA ) ;
 						_params.ki.FGraphA = new global::Internal.TopologyShape( false, _params.deg_pol, _params.ki, false ) ;
 						obj = _params.deg_pol ;
 						LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
@@ -719,7 +719,7 @@ namespace LorlaRel.RENNORIX
 						_params.persistent = (_params.ki.FGraphB as global::Internal.TopologyShape ).IsCached() ;
 
 						LorlaRel.RTL.__Global.FreeObject( ref _params.ki.FGraphB ) ;
-						result = _params.ki.npRL( ref _params.de9im ) ;
+						result = _params.ki.ClearFirstColumn( ref _params.de9im ) ;
 						if ( !result ) {
 							if ( _params.persistent ) {
 								_params.ki.FCachedShape = null ;
@@ -728,7 +728,7 @@ namespace LorlaRel.RENNORIX
 							return result ;
 						}
 
-						_params.deg_pol = _params.ki.OpRr( _params._shpB ) ;
+						_params.deg_pol = _params.ki.MakeDegeneratePolygon( _params._shpB ) ;
 						_params.ki.FGraphB = new global::Internal.TopologyShape( false, _params.deg_pol, _params.ki, false ) ;
 						obj = _params.deg_pol ;
 						LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
@@ -740,7 +740,7 @@ namespace LorlaRel.RENNORIX
 					}
 				}
 
-				_params.ki.qpRJ() ;
+				_params.ki.IntersectGraphs() ;
 				(_params.ki.FGraphA as global::Internal.TopologyShape ).ClassifySegments( _params.ki.FGraphB );
 				(_params.ki.FGraphB as global::Internal.TopologyShape ).ClassifySegments( _params.ki.FGraphA );
 
@@ -797,7 +797,7 @@ namespace LorlaRel.RENNORIX
 			FShapeB = shpB ;
 			copyA = null ;
 			copyB = null ;
-			apR6() ;
+			FreeGraphs() ;
 
 			// For points, each vertex is tested against shpA on its own through Relate.
 			// RelatePrepare is used to get shpA ready for repeated calls.
@@ -830,7 +830,7 @@ namespace LorlaRel.RENNORIX
 					// Non-polygon shapes are turned into a processed copy before the context is
 					// built. The copy is freed at the end.
 					copyA = shpA.CreateCopy() ;
-					kpP3( shpA, copyA ) ;
+					CopySplitParts( shpA, copyA ) ;
 					FGraphA = new global::Internal.TopologyShape( true, copyA, this ) ;
 				}
 
@@ -851,7 +851,7 @@ namespace LorlaRel.RENNORIX
 					FGraphB = new global::Internal.TopologyShape( false, shpB, this ) ;
 				} else {
 					copyB = shpB.CreateCopy() ;
-					kpP3( shpB, copyB ) ;
+					CopySplitParts( shpB, copyB ) ;
 					FGraphB = new global::Internal.TopologyShape( true, copyB, this ) ;
 				}
 
@@ -869,7 +869,7 @@ namespace LorlaRel.RENNORIX
 
 				// Links the two contexts at their intersections. Afterward every vertex with isShared
 				// set is a crossing point.
-				qpRJ() ;
+				IntersectGraphs() ;
 
 				global::Internal.TopologyShape ctx = FGraphA as global::Internal.TopologyShape ;
 				int numRings = ctx.GetPartCount() ;
@@ -887,7 +887,7 @@ namespace LorlaRel.RENNORIX
 
 						if ( vertA.isShared ) {
 							result.Add( vertA.position ) ;
-							zpPm( vertA ) ;
+							ClearSharedFlags( vertA ) ;
 						}
 					}
 				}
@@ -927,7 +927,7 @@ namespace LorlaRel.RENNORIX
 
 			result = new DRAROVEL_Point3DList() ;
 
-			// This is the same flow as GetCrossings, but it keeps Z values and uses QpP8 and bpPB.
+			// This is the same flow as GetCrossings, but it keeps Z values and uses CopySplitParts3D and ClearSharedFlags3D.
 			if ( _shpA.ShapeType >= _shpB.ShapeType ) {
 				shpA = _shpA ;
 				shpB = _shpB ;
@@ -940,7 +940,7 @@ namespace LorlaRel.RENNORIX
 			FShapeB = shpB ;
 			copyA = null ;
 			copyB = null ;
-			apR6() ;
+			FreeGraphs() ;
 
 			if ( shpB.ShapeType == DRAROVEL_ShapeType.Point ||
 			     shpB.ShapeType == DRAROVEL_ShapeType.MultiPoint ) {
@@ -969,7 +969,7 @@ namespace LorlaRel.RENNORIX
 					FGraphA = new global::Internal.TopologyShape( false, shpA, this ) ;
 				} else {
 					copyA = shpA.CreateCopy() ;
-					QpP8( shpA, copyA ) ;
+					CopySplitParts3D( shpA, copyA ) ;
 					FGraphA = new global::Internal.TopologyShape( true, copyA, this ) ;
 				}
 
@@ -988,7 +988,7 @@ namespace LorlaRel.RENNORIX
 					FGraphB = new global::Internal.TopologyShape( false, shpB, this ) ;
 				} else {
 					copyB = shpB.CreateCopy() ;
-					QpP8( shpB, copyB ) ;
+					CopySplitParts3D( shpB, copyB ) ;
 					FGraphB = new global::Internal.TopologyShape( true, copyB, this ) ;
 				}
 
@@ -1004,7 +1004,7 @@ namespace LorlaRel.RENNORIX
 					return obj as DRAROVEL_Point3DList ;
 				}
 
-				qpRJ() ;
+				IntersectGraphs() ;
 
 				global::Internal.TopologyShape ctx = FGraphA as global::Internal.TopologyShape ;
 				int numRings = ctx.GetPartCount() ;
@@ -1022,7 +1022,7 @@ namespace LorlaRel.RENNORIX
 
 						if ( vertA.isShared ) {
 							result.Add( vertA.position3D ) ;
-							bpPB( vertA ) ;
+							ClearSharedFlags3D( vertA ) ;
 						}
 					}
 				}

@@ -11,7 +11,7 @@ namespace LorlaRel.RENNORIX
         /// offset points of each part. Only parts for which kp.PartStatus returns a negative index
         /// are traced; the others add no part to offshp.
         /// </summary>
-        internal static void UpPU(ref DRAROVEL_Topology.OffsetLineState state) {
+        internal static void TraceOffsetLine(ref DRAROVEL_Topology.OffsetLineState state) {
       int idx = 0;
       int startIdx, endIdx;
       int nearestStart = 0;
@@ -204,7 +204,7 @@ namespace LorlaRel.RENNORIX
     /// Transposes a nine-character spatial-relation pattern read as a 3x3 matrix in row order.
     /// Missing positions are filled with '*', and trailing '*' is trimmed from the result.
     /// </summary>
-    internal static string fpP0(string text) {
+    internal static string TransposeDE9IM(string text) {
       int idx, pos;
       string padded = "*********";
       System.Text.StringBuilder sb;
@@ -287,7 +287,7 @@ namespace LorlaRel.RENNORIX
     /// of 1000 points. Each new piece repeats the last point of the previous piece as its first
     /// point, so consecutive pieces stay joined.
     /// </summary>
-    internal static void kpP3(DRAROVEL_Shape source, DRAROVEL_Shape target) {
+    internal static void CopySplitParts(DRAROVEL_Shape source, DRAROVEL_Shape target) {
       int part, cnt, startCnt, remaining, chunk, srcIdx;
       DRAROVEL_Point firstPt, lastPt, empty;
       empty = default(DRAROVEL_Point);
@@ -348,16 +348,16 @@ namespace LorlaRel.RENNORIX
     /// Clears isShared along the nextShared chain starting at start. The walk stops at the first vertex whose
     /// flag is already false, so only an unbroken run of set flags is cleared.
     /// </summary>
-    internal static void zpPm(global::Internal.TopologyVertex start) {
+    internal static void ClearSharedFlags(global::Internal.TopologyVertex start) {
       for (global::Internal.TopologyVertex vertex = start; vertex.isShared; vertex = vertex.nextShared) {
         vertex.isShared = false;
       }
     }
 
     /// <summary>
-    /// Same splitting as kpP3, but it copies 3D points, so Z and M values are kept in the pieces.
+    /// Same splitting as CopySplitParts, but it copies 3D points, so Z and M values are kept in the pieces.
     /// </summary>
-    internal static void QpP8(DRAROVEL_Shape source, DRAROVEL_Shape target) {
+    internal static void CopySplitParts3D(DRAROVEL_Shape source, DRAROVEL_Shape target) {
       int part, cnt, startCnt, remaining, chunk, srcIdx;
       DRAROVEL_Point3D firstPt, lastPt, empty;
       empty = default(DRAROVEL_Point3D);
@@ -407,7 +407,7 @@ namespace LorlaRel.RENNORIX
       target.Unlock();
     }
 
-    internal static void bpPB(global::Internal.TopologyVertex start) {
+    internal static void ClearSharedFlags3D(global::Internal.TopologyVertex start) {
       for (global::Internal.TopologyVertex vertex = start; vertex.isShared; vertex = vertex.nextShared) {
         vertex.isShared = false;
       }

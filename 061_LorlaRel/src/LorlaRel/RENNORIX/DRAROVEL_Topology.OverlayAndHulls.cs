@@ -73,7 +73,7 @@ namespace LorlaRel.RENNORIX
             int LPR0 = (int)(srcShp.GetNumParts() - 1) ;
             for( partIdx = 0 ; partIdx <= LPR0 ; partIdx++ )
             {
-                // Each part is copied into loopData.ptarray, so DpPl can cut points out without
+                // Each part is copied into loopData.ptarray, so CompactPoints can cut points out without
                 // touching the source shape.
                 loopData.ptno = srcShp.GetPartSize(partIdx);
                 System.Array.Resize<DRAROVEL_Point>(ref loopData.ptarray, loopData.ptno);
@@ -90,11 +90,11 @@ namespace LorlaRel.RENNORIX
                     nextIdx = ptIdx + 2;
                     for (; nextIdx <= (loopData.ptno - tailCnt); )
                     {
-                        // A later point within FTolerance of the current one closes a loop. DpPl cuts
+                        // A later point within FTolerance of the current one closes a loop. CompactPoints cuts
                         // the points between them, and the scan of this point starts over.
                         if (__Global.GisPoint2Point(loopData.ptarray[ptIdx], loopData.ptarray[nextIdx])<=FTolerance)
                         {
-                            DpPl(ref loopData,ptIdx, nextIdx + 1, false);
+                            CompactPoints(ref loopData,ptIdx, nextIdx + 1, false);
                             // Together with the increment below, this sets nextIdx back to ptIdx +
                             // 2, so the shortened array is scanned again from the start.
                             nextIdx = ptIdx + 1;
@@ -123,10 +123,10 @@ namespace LorlaRel.RENNORIX
                             break;
                         } else if (__Global.GisGetLinesCrossing(segA, segB, ref loopData.crosspt))
                         {
-                            // The true flag has DpPl use loopData.crosspt for the cut. The current
+                            // The true flag has CompactPoints use loopData.crosspt for the cut. The current
                             // segment then ends at the crossing, and the scan starts again against
                             // the new segment.
-                            DpPl(ref loopData,ptIdx, nextIdx + 1, true);
+                            CompactPoints(ref loopData,ptIdx, nextIdx + 1, true);
                             nextIdx = ptIdx + 1;
                             segA.B = loopData.crosspt;
                         }
@@ -231,7 +231,7 @@ namespace LorlaRel.RENNORIX
             }
             // Shapes on the same layer, or on layers with the same EPSG code, are locked at
             // projection level so both are read in one coordinate system. The earlier lock levels
-            // are saved in state, and EpPk restores them on every return path below.
+            // are saved in state, and RestoreLocks restores them on every return path below.
             if ((state._shpA.Layer != null) && (state._shpB.Layer != null ))
             {
                 if ((state._shpA.Layer == state._shpB.Layer)
@@ -257,7 +257,7 @@ namespace LorlaRel.RENNORIX
                                 {
                                     if (_fixshape)
                                         FixShape(state._shpB);
-                                    result = fpRC(state._shpA as DRAROVEL_ShapePolygon, state._shpB as DRAROVEL_ShapePolygon, _operation);
+                                    result = CombinePolygons(state._shpA as DRAROVEL_ShapePolygon, state._shpB as DRAROVEL_ShapePolygon, _operation);
                                 }
                                 break;
                             case DRAROVEL_ShapeType.Arc:
@@ -267,20 +267,20 @@ namespace LorlaRel.RENNORIX
                                     // below does.
                                     if (_operation == DRAROVEL_TopologyCombineType.Intersection)
                                     {
-                                        result = hpRx(state._shpB as DRAROVEL_ShapeArc, state._shpA as DRAROVEL_ShapePolygon, _operation);
+                                        result = ClipArcByPolygon(state._shpB as DRAROVEL_ShapeArc, state._shpA as DRAROVEL_ShapePolygon, _operation);
                                     }
                                 }
                                 break;
                             case DRAROVEL_ShapeType.MultiPoint:
                                 {
                                     // Point and multipoint operands are always passed first to
-                                    // FpRZ and ppRh, whichever side of the call they came from.
-                                    result = FpRZ(state._shpB as DRAROVEL_ShapePoint, state._shpA as DRAROVEL_ShapePolygon, _operation);
+                                    // CombinePointPolygon and CombinePointArc, whichever side of the call they came from.
+                                    result = CombinePointPolygon(state._shpB as DRAROVEL_ShapePoint, state._shpA as DRAROVEL_ShapePolygon, _operation);
                                 }
                                 break;
                             case DRAROVEL_ShapeType.Point:
                                 {
-                                    result = FpRZ(state._shpB as DRAROVEL_ShapePoint, state._shpA as DRAROVEL_ShapePolygon, _operation);
+                                    result = CombinePointPolygon(state._shpB as DRAROVEL_ShapePoint, state._shpA as DRAROVEL_ShapePolygon, _operation);
                                 }
                                 break;
                             default:
@@ -288,7 +288,7 @@ namespace LorlaRel.RENNORIX
                                     // Unsupported type pairs still release the projection lock
                                     // before returning null.
                                     if (FProjectionLocked)
-                                        EpPk(ref state);
+                                        RestoreLocks(ref state);
                                     return result;
                                 }
                         }
@@ -302,28 +302,28 @@ namespace LorlaRel.RENNORIX
                                 {
                                     if (_fixshape)
                                         FixShape(state._shpB);
-                                    result = hpRx(state._shpA as DRAROVEL_ShapeArc, state._shpB as DRAROVEL_ShapePolygon, _operation);
+                                    result = ClipArcByPolygon(state._shpA as DRAROVEL_ShapeArc, state._shpB as DRAROVEL_ShapePolygon, _operation);
                                 }
                                 break;
                             case DRAROVEL_ShapeType.Arc:
                                 {
-                                    result = npRl(state._shpA as DRAROVEL_ShapeArc, state._shpB as DRAROVEL_ShapeArc, _operation);
+                                    result = CombineArcs(state._shpA as DRAROVEL_ShapeArc, state._shpB as DRAROVEL_ShapeArc, _operation);
                                 }
                                 break;
                             case DRAROVEL_ShapeType.MultiPoint:
                                 {
-                                    result = ppRh(state._shpB as DRAROVEL_ShapePoint, state._shpA as DRAROVEL_ShapeArc, _operation);
+                                    result = CombinePointArc(state._shpB as DRAROVEL_ShapePoint, state._shpA as DRAROVEL_ShapeArc, _operation);
                                 }
                                 break;
                             case DRAROVEL_ShapeType.Point:
                                 {
-                                    result = ppRh(state._shpB as DRAROVEL_ShapePoint, state._shpA as DRAROVEL_ShapeArc, _operation);
+                                    result = CombinePointArc(state._shpB as DRAROVEL_ShapePoint, state._shpA as DRAROVEL_ShapeArc, _operation);
                                 }
                                 break;
                             default:
                                 {
                                     if (FProjectionLocked)
-                                        EpPk(ref state);
+                                        RestoreLocks(ref state);
                                     return result;
                                 }
                         }
@@ -337,38 +337,38 @@ namespace LorlaRel.RENNORIX
                                 {
                                     if (_fixshape)
                                         FixShape(state._shpB);
-                                    result = FpRZ(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapePolygon, _operation);
+                                    result = CombinePointPolygon(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapePolygon, _operation);
                                 }
                                 break;
                             case DRAROVEL_ShapeType.Arc:
                                 {
-                                    result = ppRh(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapeArc, _operation);
+                                    result = CombinePointArc(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapeArc, _operation);
                                 }
                                 break;
                             case DRAROVEL_ShapeType.MultiPoint:
                                 {
-                                    result = npRw(state._shpA as DRAROVEL_ShapeMultiPoint, state._shpB as DRAROVEL_ShapeMultiPoint, _operation);
+                                    result = CombineMultiPoints(state._shpA as DRAROVEL_ShapeMultiPoint, state._shpB as DRAROVEL_ShapeMultiPoint, _operation);
                                 }
                                 break;
                             case DRAROVEL_ShapeType.Point:
                                 {
                                     // A multipoint minus a point uses its own routine. All other
-                                    // operations pass the point first to MpRn, as the
+                                    // operations pass the point first to CombinePointMultiPoint, as the
                                     // point/multipoint case does.
                                     if (_operation == DRAROVEL_TopologyCombineType.Difference)
                                     {
-                                        result = SpR4(state._shpA as DRAROVEL_ShapeMultiPoint, state._shpB as DRAROVEL_ShapePoint);
+                                        result = SubtractPoint(state._shpA as DRAROVEL_ShapeMultiPoint, state._shpB as DRAROVEL_ShapePoint);
                                     }
                                     else
                                     {
-                                        result = MpRn(state._shpB as DRAROVEL_ShapePoint, state._shpA as DRAROVEL_ShapeMultiPoint, _operation);
+                                        result = CombinePointMultiPoint(state._shpB as DRAROVEL_ShapePoint, state._shpA as DRAROVEL_ShapeMultiPoint, _operation);
                                     }
                                 }
                                 break;
                             default:
                                 {
                                     if (FProjectionLocked)
-                                        EpPk(ref state);
+                                        RestoreLocks(ref state);
                                     return result;
                                 }
                         }
@@ -382,28 +382,28 @@ namespace LorlaRel.RENNORIX
                                 {
                                     if (_fixshape)
                                         FixShape(state._shpB);
-                                    result = FpRZ(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapePolygon, _operation);
+                                    result = CombinePointPolygon(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapePolygon, _operation);
                                 }
                                 break;
                             case DRAROVEL_ShapeType.Arc:
                                 {
-                                    result = ppRh(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapeArc, _operation);
+                                    result = CombinePointArc(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapeArc, _operation);
                                 }
                                 break;
                             case DRAROVEL_ShapeType.MultiPoint:
                                 {
-                                    result = MpRn(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapeMultiPoint, _operation);
+                                    result = CombinePointMultiPoint(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapeMultiPoint, _operation);
                                 }
                                 break;
                             case DRAROVEL_ShapeType.Point:
                                 {
-                                    result = ipR9(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapePoint, _operation);
+                                    result = CombinePoints(state._shpA as DRAROVEL_ShapePoint, state._shpB as DRAROVEL_ShapePoint, _operation);
                                 }
                                 break;
                             default:
                                 {
                                     if (FProjectionLocked)
-                                        EpPk(ref state);
+                                        RestoreLocks(ref state);
                                     return result;
                                 }
                         }
@@ -412,14 +412,14 @@ namespace LorlaRel.RENNORIX
                 default:
                     {
                         if (FProjectionLocked)
-                            EpPk(ref state);
+                            RestoreLocks(ref state);
                         return result;
                     }
             }
             // Common exit for the handled cases: restores the saved lock levels, then returns the
             // combined shape or null.
             if (FProjectionLocked)
-                EpPk(ref state);
+                RestoreLocks(ref state);
             return result;
         }
 
@@ -561,8 +561,8 @@ namespace LorlaRel.RENNORIX
                     polys.Sort(new System.Comparison<DRAROVEL_Shape>(__Global.CompareShapesByAreaDesc));
                     FReportBusy = busy;
                     FShapeB = null;
-                    gpPZ(ref state);
-                    apR6();
+                    PickLargestShape(ref state);
+                    FreeGraphs();
                     state.cntrList = new LorlaRel.RTL.TList<object>();
                     // With 8 or more polygons, each two first-level results are merged again at
                     // once into cntr2List. This runs two levels in one pass and keeps fewer
@@ -581,7 +581,7 @@ namespace LorlaRel.RENNORIX
                         cntrA = new global::Internal.TopologyShape(false, polys[2 * idx], this, false, _fixshape);
                         cntrB = new global::Internal.TopologyShape(false, polys[2 * idx + 1], this, false, _fixshape);
 
-                        cntrRes = wpRf(cntrA, cntrB, DRAROVEL_TopologyCombineType.Union) as global::Internal.TopologyShape;
+                        cntrRes = OverlayPolygons(cntrA, cntrB, DRAROVEL_TopologyCombineType.Union) as global::Internal.TopologyShape;
                         // Both inputs are freed right after each merge. Only the merged container
                         // stays alive.
                         FreeObj = cntrB;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrB = (global::Internal.TopologyShape)FreeObj;
@@ -605,7 +605,7 @@ namespace LorlaRel.RENNORIX
                             {
                                 cntrA = state.cntrList[0] as global::Internal.TopologyShape;
                                 cntrB = state.cntrList[1] as global::Internal.TopologyShape;
-                                cntrRes = wpRf(cntrA, cntrB, DRAROVEL_TopologyCombineType.Union) as global::Internal.TopologyShape;
+                                cntrRes = OverlayPolygons(cntrA, cntrB, DRAROVEL_TopologyCombineType.Union) as global::Internal.TopologyShape;
                                  FreeObj = cntrB;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrB = (global::Internal.TopologyShape)FreeObj;
                                     FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (global::Internal.TopologyShape)FreeObj;
                                 state.cntrList.Clear();
@@ -682,7 +682,7 @@ namespace LorlaRel.RENNORIX
                             cntrA = state.cntrList[pos] as global::Internal.TopologyShape; state.cntrList[pos] = null; pos = pos + 1;
                             cntrB = state.cntrList[pos] as global::Internal.TopologyShape; state.cntrList[pos] = null; pos = pos + 1;
 
-                            cntrRes = wpRf(cntrA, cntrB, DRAROVEL_TopologyCombineType.Union) as global::Internal.TopologyShape;
+                            cntrRes = OverlayPolygons(cntrA, cntrB, DRAROVEL_TopologyCombineType.Union) as global::Internal.TopologyShape;
                              FreeObj = cntrB;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrB = (global::Internal.TopologyShape)FreeObj;
                                 FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (global::Internal.TopologyShape)FreeObj;
                             if (cntrRes != null)

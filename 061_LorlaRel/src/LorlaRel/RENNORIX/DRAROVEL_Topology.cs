@@ -63,7 +63,7 @@ namespace LorlaRel.RENNORIX {
           // stays within half the tolerance diagonally. Example: tolerance 2 gives an offset of
           // about 0.7071 and a snap distance of about 0.6364.
           FSnapOffset = FTolerance / 2 * 0.7071067811865476;
-          // With a snap distance of 0, dpRu never matches an existing group, because its
+          // With a snap distance of 0, FindNodeGroup never matches an existing group, because its
           // test is a strict less-than.
           FSnapDistance = FSnapOffset * 0.9;
         }
@@ -71,7 +71,7 @@ namespace LorlaRel.RENNORIX {
         /// Run before an operation builds its graphs: frees the graphs the previous one left in
         /// FGraphA and FGraphB, except the one kept as the cache FCachedGraph, so that the new ones can be built.
         /// </summary>
-        internal void apR6()
+        internal void FreeGraphs()
         {
           if ( ( FGraphA != null ) && ( FGraphA != FCachedGraph ) )
             LorlaRel.RTL.__Global.FreeObject( ref FGraphA );
@@ -80,15 +80,15 @@ namespace LorlaRel.RENNORIX {
             LorlaRel.RTL.__Global.FreeObject( ref FGraphB );
           FGraphB = null;
         }
-        internal void PpRt
+        internal void CopyParts
         (
            DRAROVEL_Shape target,
            DRAROVEL_Shape source
         )
         {
-          PpRt(target,source,false);
+          CopyParts(target,source,false);
         }
-        internal void PpRt
+        internal void CopyParts
         (
            DRAROVEL_Shape target,
            DRAROVEL_Shape source,
@@ -146,7 +146,7 @@ namespace LorlaRel.RENNORIX {
           }
           target.Unlock();
         }
-        internal DRAROVEL_ShapePolygon OpRr
+        internal DRAROVEL_ShapePolygon MakeDegeneratePolygon
         (
            DRAROVEL_Shape shape
         )
@@ -182,7 +182,7 @@ namespace LorlaRel.RENNORIX {
           polygon.AddPoint(ptD);
           return polygon;
         }
-        internal DRAROVEL_ShapeArc HpRH
+        internal DRAROVEL_ShapeArc MakeDegenerateArc
         (
            DRAROVEL_Shape shape
         )
@@ -201,7 +201,7 @@ namespace LorlaRel.RENNORIX {
           arc.AddPoint(ptEnd);
           return arc;
         }
-        internal bool lpRA
+        internal bool ClearFirstRow
         (
            ref string matrix
         )
@@ -249,7 +249,7 @@ namespace LorlaRel.RENNORIX {
           }
           return result;
         }
-        internal bool npRL
+        internal bool ClearFirstColumn
         (
            ref string matrix
         )
@@ -296,7 +296,7 @@ namespace LorlaRel.RENNORIX {
           }
           return result;
         }
-        internal LorlaRel.RTL.TList<object> dpRu
+        internal LorlaRel.RTL.TList<object> FindNodeGroup
         (
            object node
         )

@@ -41,7 +41,7 @@ namespace LorlaRel.RENNORIX
 		/// read row by row. CATGIS_RENNORIX11_CrossingOverlay_1_Execute fills l and the helper objects first; a false result there skips
 		/// the pattern loop. FGraphA and FGraphB are freed afterwards unless IsCached reports them as kept.
 		/// </summary>
-		internal bool MpRa( 
+		internal bool RelateArcArc( 
 			LorlaRel.RENNORIX.DRAROVEL_ShapeArc _shpa,
 			LorlaRel.RENNORIX.DRAROVEL_ShapeArc _shpb,
 			string _de9im
@@ -315,7 +315,7 @@ namespace LorlaRel.RENNORIX
 		/// cached in FCachedGraph while _shpb stays equal to FCachedShape, so repeated calls against the same
 		/// polygon reuse it.
 		/// </summary>
-		internal bool opR7( 
+		internal bool RelateShapePolygon( 
 			LorlaRel.RENNORIX.DRAROVEL_Shape _shpa,
 			LorlaRel.RENNORIX.DRAROVEL_ShapePolygon _shpb,
 			string _de9im
@@ -337,8 +337,8 @@ namespace LorlaRel.RENNORIX
 				}
 				else
 				{
-					// apR6 runs before a new helper is built, on the uncached path only.
-					this.apR6( ) ;
+					// FreeGraphs runs before a new helper is built, on the uncached path only.
+					this.FreeGraphs( ) ;
 					if( _shpb == this.FCachedShape )
 					{
 						this.FGraphA = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)( _shpb ), this, true ) ;
@@ -348,8 +348,8 @@ namespace LorlaRel.RENNORIX
 					else
 						this.FGraphA = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)( _shpb ), this, false) ;
 
-					// When the polygon yields an empty helper, lpRA may rewrite de9im. The test
-					// then goes on against a polygon built from _shpa by OpRr.
+					// When the polygon yields an empty helper, ClearFirstRow may rewrite de9im. The test
+					// then goes on against a polygon built from _shpa by MakeDegeneratePolygon.
 					if ( (this.FGraphA as global::Internal.TopologyShape).Count == 0 )
 					{
 						Boolean doBreak = (this.FGraphA as global::Internal.TopologyShape).IsCached() ;
@@ -358,9 +358,9 @@ namespace LorlaRel.RENNORIX
 						LorlaRel.RTL.__Global.FreeObject(ref tmp_448);
 ;
 						this.FGraphA = (System.Object)(tmp_448);
-						// A false lpRA result ends the test early and drops the cache, so the next
+						// A false ClearFirstRow result ends the test early and drops the cache, so the next
 						// call rebuilds it.
-						result = this.lpRA( ref de9im ) ;
+						result = this.ClearFirstRow( ref de9im ) ;
 						if( !result ){
 							if( doBreak )
 							{
@@ -369,7 +369,7 @@ namespace LorlaRel.RENNORIX
 							}
 							return result ;
 						}
-						DRAROVEL_ShapePolygon sh = this.OpRr( _shpa) ;
+						DRAROVEL_ShapePolygon sh = this.MakeDegeneratePolygon( _shpa) ;
 						this.FGraphA = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)( sh ), this, false ) ;
 						object tmp_450;
 						tmp_450 = sh;
@@ -560,7 +560,7 @@ namespace LorlaRel.RENNORIX
 								case 8:
 								case 9: {
 									// _de9im is the original string; de9im may have been rewritten
-									// by lpRA.
+									// by ClearFirstRow.
 									if ( _de9im[i] != '0' )
 										break ;
 									result = false ;
@@ -605,11 +605,11 @@ namespace LorlaRel.RENNORIX
 		}
 
 		/// <summary>
-		/// This mirrors opR7 for a shape against an arc, with TopologyShape built in its first-argument-true
-		/// mode and the fallback shape made by HpRH. Only the first point of each part of _shpa is
+		/// This mirrors RelateShapePolygon for a shape against an arc, with TopologyShape built in its first-argument-true
+		/// mode and the fallback shape made by MakeDegenerateArc. Only the first point of each part of _shpa is
 		/// tested.
 		/// </summary>
-		internal bool upRD( 
+		internal bool RelateShapeArc( 
 			LorlaRel.RENNORIX.DRAROVEL_Shape _shpa,
 			LorlaRel.RENNORIX.DRAROVEL_ShapeArc _shpb,
 			string _de9im
@@ -632,7 +632,7 @@ namespace LorlaRel.RENNORIX
 				}
 				else
 				{
-					this.apR6( ) ;
+					this.FreeGraphs( ) ;
 					if( _shpb == this.FCachedShape )
 					{
 						this.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)( _shpb ), this, true ) ;
@@ -650,7 +650,7 @@ namespace LorlaRel.RENNORIX
 						LorlaRel.RTL.__Global.FreeObject(ref tmp_455);
 ;
 						this.FGraphA = (System.Object)(tmp_455);
-						result = this.lpRA( ref de9im ) ;
+						result = this.ClearFirstRow( ref de9im ) ;
 						if( !result ){
 							if( doBreak )
 							{
@@ -659,7 +659,7 @@ namespace LorlaRel.RENNORIX
 							}
 							return result ;
 						}
-						DRAROVEL_ShapeArc sh = this.HpRH( _shpa) ;
+						DRAROVEL_ShapeArc sh = this.MakeDegenerateArc( _shpa) ;
 
 						this.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)( sh ), this, false ) ;
 						object tmp_457;
@@ -929,7 +929,7 @@ namespace LorlaRel.RENNORIX
 		/// count as equal when GisPoint2Point gives a value no greater than FSnapDistance. The nested loops
 		/// cost sizeA × sizeB distance calls per cell.
 		/// </summary>
-		internal bool SpR2( 
+		internal bool RelatePoints( 
 			LorlaRel.RENNORIX.DRAROVEL_Shape _shpa,
 			LorlaRel.RENNORIX.DRAROVEL_Shape _shpb,
 			string _de9im
@@ -1198,7 +1198,7 @@ namespace LorlaRel.RENNORIX
 		/// dimension, part by part and vertex by vertex with 3D coordinates. Null input or any
 		/// other type returns null. The caller owns the result.
 		/// </summary>
-		internal LorlaRel.RENNORIX.DRAROVEL_Shape kpRF( 
+		internal LorlaRel.RENNORIX.DRAROVEL_Shape CloneShape( 
 			LorlaRel.RENNORIX.DRAROVEL_Shape _mp0
 		)
 		{

@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX
 		/// within tolerance FSnapOffset/FSnapDistance, inserts linked nodes into both layers and honours an abort
 		/// request through FAbort.
 		/// </summary>
-		internal void qpRJ()
+		internal void IntersectGraphs()
 		{ // perform operation on two layers
 			DRAROVEL_Point3D p3 = default(DRAROVEL_Point3D), m3 = default(DRAROVEL_Point3D);
 			DRAROVEL_Extent rc = default(DRAROVEL_Extent);
@@ -249,8 +249,8 @@ namespace LorlaRel.RENNORIX
 										{
 											if (itri.nextSegmentClass == global::Internal.Fpw.CommonTopoNodeEE)
 												continue;
-											WpRg(itri, prtrr);
-											WpRg(itrr, prtr);
+											JoinSharedRings(itri, prtrr);
+											JoinSharedRings(itrr, prtr);
 
 											itri.position = prtrr.position;
 											itrr.position = prtr.position;
@@ -275,8 +275,8 @@ namespace LorlaRel.RENNORIX
 										{
 											if (itri.nextSegmentClass == global::Internal.Fpw.CommonTopoNodeDD)
 												continue;
-											WpRg(itri, prtr);
-											WpRg(itrr, prtrr);
+											JoinSharedRings(itri, prtr);
+											JoinSharedRings(itrr, prtrr);
 
 											itri.position = prtr.position;
 											itri.position3D = prtr.position3D;
@@ -303,8 +303,8 @@ namespace LorlaRel.RENNORIX
 										if (prtr.nextShared == null)
 											b1 = true;
 										else if (
-												 !(this.GpRv(prtr, itri)) &&
-												 !(this.GpRv(prtr, itrr))
+												 !(this.IsOnSharedRing(prtr, itri)) &&
+												 !(this.IsOnSharedRing(prtr, itrr))
 												)
 											b1 = true;
 										else
@@ -334,8 +334,8 @@ namespace LorlaRel.RENNORIX
 										if (itri.nextShared == null)
 											b1 = true;
 										else if (
-												 !(this.GpRv(itri, prtr)) &&
-												 !(this.GpRv(itri, prtrr))
+												 !(this.IsOnSharedRing(itri, prtr)) &&
+												 !(this.IsOnSharedRing(itri, prtrr))
 												)
 											b1 = true;
 										else
@@ -365,8 +365,8 @@ namespace LorlaRel.RENNORIX
 											if (prtrr.nextShared == null)
 												b1 = true;
 											else if (
-													 !(this.GpRv(prtrr, itri)) &&
-													 !(this.GpRv(prtrr, itrr))
+													 !(this.IsOnSharedRing(prtrr, itri)) &&
+													 !(this.IsOnSharedRing(prtrr, itrr))
 													)
 												b1 = true;
 											else
@@ -394,8 +394,8 @@ namespace LorlaRel.RENNORIX
 												if (itrr.nextShared == null)
 													b1 = true;
 												else if (
-														 !(this.GpRv(itrr, prtr)) &&
-														 !(this.GpRv(itrr, prtrr))
+														 !(this.IsOnSharedRing(itrr, prtr)) &&
+														 !(this.IsOnSharedRing(itrr, prtrr))
 														)
 													b1 = true;
 												else
@@ -551,7 +551,7 @@ namespace LorlaRel.RENNORIX
 
 												if ((pndt != null) && (pndt.nextShared != null))
 												{
-													if (this.GpRv(pndt, itri) || this.GpRv(pndt, itrr))
+													if (this.IsOnSharedRing(pndt, itri) || this.IsOnSharedRing(pndt, itrr))
 														continue;
 
 													// When the node is already linked to the vertex
@@ -559,12 +559,12 @@ namespace LorlaRel.RENNORIX
 													// it is unlinked and removed from vertices, and the segmentExtents
 													// extents are refreshed by UpdateSegmentExtents. pos is moved back
 													// one step so the loop revisits the shortened run.
-													if (!(itri.prevVertex == itri) && !(itrr == itrr.nextVertex) && this.GpRv(pndt, itri.prevVertex))
+													if (!(itri.prevVertex == itri) && !(itrr == itrr.nextVertex) && this.IsOnSharedRing(pndt, itri.prevVertex))
 													{
 														if (itri.prevSegmentClass == global::Internal.Fpw.UnknownTopoNode)
 														{
 															if (itri.nextShared != null)
-																this.CpRs(itri);
+																this.UnlinkShared(itri);
 															itri = itri.prevVertex;
 															tmp = itrr.prevVertex;
 															LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.prevVertex = (global::Internal.TopologyVertex)tmp;
@@ -578,7 +578,7 @@ namespace LorlaRel.RENNORIX
 															if (__Global.GisPoint2Point(itrr.position, itri.position) < FSnapDistance)
 															{
 																if (itrr.nextShared != null)
-																	this.CpRs(itrr);
+																	this.UnlinkShared(itrr);
 																itrr = itrr.nextVertex;
 																tmp = itrr.prevVertex;
 																LorlaRel.RTL.__Global.FreeObject(ref tmp); itrr.prevVertex = (global::Internal.TopologyVertex)tmp;
@@ -609,7 +609,7 @@ namespace LorlaRel.RENNORIX
 														break;
 													}
 
-													if (!(itrr.nextVertex == itrr) && !(itri == itri.prevVertex) && this.GpRv(pndt, itrr.nextVertex))
+													if (!(itrr.nextVertex == itrr) && !(itri == itri.prevVertex) && this.IsOnSharedRing(pndt, itrr.nextVertex))
 													{
 
 														if (itrr.nextShared == null)
@@ -760,15 +760,15 @@ namespace LorlaRel.RENNORIX
 
 												if ((pndt != null) && (pndt.nextShared != null))
 												{
-													if (this.GpRv(pndt, prtr) || this.GpRv(pndt, prtrr))
+													if (this.IsOnSharedRing(pndt, prtr) || this.IsOnSharedRing(pndt, prtrr))
 														continue;
 
-													if (!(prtr.prevVertex == prtr) && !(prtrr == prtrr.nextVertex) && this.GpRv(pndt, prtr.prevVertex))
+													if (!(prtr.prevVertex == prtr) && !(prtrr == prtrr.nextVertex) && this.IsOnSharedRing(pndt, prtr.prevVertex))
 													{
 														if (prtr.prevSegmentClass == global::Internal.Fpw.UnknownTopoNode)
 														{
 															if (prtr.nextShared != null)
-																this.CpRs(prtr);
+																this.UnlinkShared(prtr);
 															prtr = prtr.prevVertex;
 															tmp = prtrr.prevVertex;
 															LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.prevVertex = (global::Internal.TopologyVertex)tmp;
@@ -782,7 +782,7 @@ namespace LorlaRel.RENNORIX
 															if ((prtrr != prtrr.nextVertex) && __Global.GisPoint2Point(prtrr.position, prtr.position) < FSnapDistance)
 															{
 																if (prtrr.nextShared != null)
-																	this.CpRs(prtrr);
+																	this.UnlinkShared(prtrr);
 																prtrr = prtrr.nextVertex;
 																tmp = prtrr.prevVertex;
 																LorlaRel.RTL.__Global.FreeObject(ref tmp); prtrr.prevVertex = (global::Internal.TopologyVertex)tmp;
@@ -812,7 +812,7 @@ namespace LorlaRel.RENNORIX
 														break;
 													}
 
-													if (!(prtrr.nextVertex == prtrr) && !(prtr == prtr.prevVertex) && this.GpRv(pndt, prtrr.nextVertex))
+													if (!(prtrr.nextVertex == prtrr) && !(prtr == prtr.prevVertex) && this.IsOnSharedRing(pndt, prtrr.nextVertex))
 													{
 
 														if (prtrr.nextShared == null)
@@ -937,7 +937,7 @@ namespace LorlaRel.RENNORIX
 
 											// The two nodes are linked so that later passes see
 											// the shared node in both layers.
-											this.WpRg(pndr, pnd);
+											this.JoinSharedRings(pndr, pnd);
 										}
 
 										if (!(brb))
@@ -994,7 +994,7 @@ namespace LorlaRel.RENNORIX
 		/// Decides, for the combination FCombineType, whether the node _base is kept; n receives the index
 		/// of the layer it is taken from, 0 or 1, and is left unchanged when the result is false.
 		/// </summary>
-		internal bool ipRd(object _base, ref int n)
+		internal bool KeepsNode(object _base, ref int n)
 		{
 			bool Result = false;
 

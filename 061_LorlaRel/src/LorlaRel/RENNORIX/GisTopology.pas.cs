@@ -356,7 +356,7 @@ public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
 
       FShapeA = work._shp ;
       FShapeB = null ;
-      apR6() ;
+      FreeGraphs() ;
 
       lst = new LorlaRel.RTL.TList<DRAROVEL_Shape>() ;
 

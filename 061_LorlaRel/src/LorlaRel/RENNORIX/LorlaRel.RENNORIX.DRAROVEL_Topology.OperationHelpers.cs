@@ -510,7 +510,7 @@ namespace LorlaRel.RENNORIX
 					li = state.km.FNodeGroups.Count - 1;
 					if ((li >= stop))
 						 do  {	 state.km.FNodeGroup = state.km.FNodeGroups[li] as TList<Object>;
-							 state.km.FpRI(state.km.FNodeGroup);
+							 state.km.FreeNodeList(state.km.FNodeGroup);
 							 li--;
 						 } while (!( li < stop)) ;
 			  }
@@ -537,7 +537,7 @@ namespace LorlaRel.RENNORIX
 		 /// Compact ptarray: keep everything up to index, optionally add crosspt, then move the
 		 /// points from spts_start onward into place. ptno becomes the new count.
 		 /// </summary>
-		 internal static void DpPl( ref DeleteLoopsState state, int index, int spts_start, bool add_cross_pt = false ) {
+		 internal static void CompactPoints( ref DeleteLoopsState state, int index, int spts_start, bool add_cross_pt = false ) {
 			  int finish, scan;
 			  finish = index + 1;
 			  if ((add_cross_pt )) {
@@ -559,7 +559,7 @@ namespace LorlaRel.RENNORIX
 		 /// Drop any temporary lock, then restore the lock levels the two shapes had before. This
 		 /// only applies to shapes that belong to a layer.
 		 /// </summary>
-		 internal static void EpPk( ref CombineState state ) {
+		 internal static void RestoreLocks( ref CombineState state ) {
 			  if ((state._shpA.Layer != null )) {
 					state._shpA.Unlock();
 					if ((state.llevel_a != DRAROVEL_Lock.None )) {
@@ -578,7 +578,7 @@ namespace LorlaRel.RENNORIX
 		 /// Pick as FShapeA the shape whose extent has the largest side. When two are equal, the
 		 /// earlier shape is kept.
 		 /// </summary>
-		 internal static void gpPZ( ref Bpi state ) {
+		 internal static void PickLargestShape( ref Bpi state ) {
 			  DRAROVEL_Extent param;
 			  double maxlen_rec, llen;
 			  DRAROVEL_Shape tmp_shape;
@@ -717,7 +717,7 @@ namespace LorlaRel.RENNORIX
 		 /// Append the circle around state.ptg to the polygon from the last index down to 0, so the
 		 /// points run in the opposite order to how full_circle was built.
 		 /// </summary>
-		 internal static void PpP4( ref MakeBufferState state,DRAROVEL_ShapePolygon polygon ) {
+		 internal static void AddCircleReversed( ref MakeBufferState state,DRAROVEL_ShapePolygon polygon ) {
 			  DRAROVEL_Point pgi = new DRAROVEL_Point() ;
 			  int index;
 			  {

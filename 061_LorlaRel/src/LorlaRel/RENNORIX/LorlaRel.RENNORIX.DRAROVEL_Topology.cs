@@ -46,7 +46,7 @@ namespace LorlaRel.RENNORIX
 			DRAROVEL_Shape shp2;
 			new_shape = null;
 			DRAROVEL_Shape Result = null;
-			shp2 = src.kpRF(_shp);
+			shp2 = src.CloneShape(_shp);
 			if (shp2 == null) {
 				return Result;
 			}
@@ -175,7 +175,7 @@ namespace LorlaRel.RENNORIX
 									data.polygon.Lock(DRAROVEL_Lock.Extent);
 									data.polygon.Reset();
 									data.polygon.AddPart();
-									DRAROVEL_Topology.PpP4(ref data, data.polygon);
+									DRAROVEL_Topology.AddCircleReversed(ref data, data.polygon);
 									data.polygon.Unlock();
 									shp_list.Add(data.polygon);
 									// The filled polygon now belongs to shp_list, so a fresh copy
@@ -211,7 +211,7 @@ namespace LorlaRel.RENNORIX
 								data.polygon.Lock(DRAROVEL_Lock.Extent);
 								data.polygon.Reset();
 								data.polygon.AddPart();
-								DRAROVEL_Topology.PpP4(ref data, data.polygon);
+								DRAROVEL_Topology.AddCircleReversed(ref data, data.polygon);
 								data.polygon.Unlock();
 								shp_list.Add(data.polygon);
 								data.polygon = (DRAROVEL_ShapePolygon)data.polygon.CreateCopy();
@@ -361,10 +361,10 @@ namespace LorlaRel.RENNORIX
 								}
 
 								if (_dist > 0) { // union
-									bufshp = src.fpRC(shp, shp_pol, DRAROVEL_TopologyCombineType.Union) as DRAROVEL_ShapePolygon;
+									bufshp = src.CombinePolygons(shp, shp_pol, DRAROVEL_TopologyCombineType.Union) as DRAROVEL_ShapePolygon;
 								} else {
 									if (shp != null) {
-										bufshp = src.fpRC(shp, shp_pol, DRAROVEL_TopologyCombineType.Difference) as DRAROVEL_ShapePolygon;
+										bufshp = src.CombinePolygons(shp, shp_pol, DRAROVEL_TopologyCombineType.Difference) as DRAROVEL_ShapePolygon;
 									} else {
 										bufshp = null;
 									}
@@ -392,12 +392,12 @@ namespace LorlaRel.RENNORIX
 						} else {
 							FProgressPending = FProgressMax - FProgressPos;
 							if (_dist > 0) {
-								Result = src.fpRC(shp2 as DRAROVEL_ShapePolygon, new_shape, DRAROVEL_TopologyCombineType.Union);
+								Result = src.CombinePolygons(shp2 as DRAROVEL_ShapePolygon, new_shape, DRAROVEL_TopologyCombineType.Union);
 							} else {
-								Result = src.fpRC(shp2 as DRAROVEL_ShapePolygon, new_shape, DRAROVEL_TopologyCombineType.Difference);
+								Result = src.CombinePolygons(shp2 as DRAROVEL_ShapePolygon, new_shape, DRAROVEL_TopologyCombineType.Difference);
 							}
 
-							// fpRC can return its second argument, and new_shape is freed only
+							// CombinePolygons can return its second argument, and new_shape is freed only
 							// when it was not returned.
 							if (Result != new_shape) {
 								new_shape.Reset();
@@ -425,7 +425,7 @@ namespace LorlaRel.RENNORIX
 						Result = new DRAROVEL_ShapePolygon( null, null, false,
 						                                            0, shp2.Layer, shp2.Dimension );
 
-						src.PpRt(Result, new_shape );
+						src.CopyParts(Result, new_shape );
 
 						new_shape.Reset();
 						object tmpVar_11 = new_shape;
@@ -456,7 +456,7 @@ namespace LorlaRel.RENNORIX
 					FBusyEvent.Invoke(this, new DRAROVEL_BusyEventArgs((long)-1, (long)(-1), FAbort));
 				}
 			} finally {
-				// kpRF returns a working copy of the input, and that copy is freed on every exit
+				// CloneShape returns a working copy of the input, and that copy is freed on every exit
 				// path, including the early returns.
 				object tmpVar_13 = shp2;
 				LorlaRel.RTL.__Global.FreeObject(ref tmpVar_13);
@@ -491,19 +491,19 @@ namespace LorlaRel.RENNORIX
 			int uni_list_count;
 			long num_of_points;
 			bool one_ring;
-			// The input is stored as FShapeA and FShapeB is cleared before apR6 runs. This is the same
+			// The input is stored as FShapeA and FShapeB is cleared before FreeGraphs runs. This is the same
 			// pair of fields that Relate fills.
 			data.kp = this; // initialization for data
 			one_ring = false;
 			src.FShapeA = _shp;
 			src.FShapeB = null;
-			src.apR6();
+			src.FreeGraphs();
 			// default values for Offset processing
 			data.pi2_points = 9;
 			DRAROVEL_JoinType jointype = _jointype;
 
 			DRAROVEL_Shape Result = null;
-			data.ioshp = src.kpRF( _shp );
+			data.ioshp = src.CloneShape( _shp );
 			if ( data.ioshp == null ) {
 				return Result;
 			}
@@ -792,10 +792,10 @@ namespace LorlaRel.RENNORIX
 								}
 
 								if (_dist > 0) { // union
-									bufshp = src.fpRC(shp, shp_pol, DRAROVEL_TopologyCombineType.Union) as DRAROVEL_ShapePolygon;
+									bufshp = src.CombinePolygons(shp, shp_pol, DRAROVEL_TopologyCombineType.Union) as DRAROVEL_ShapePolygon;
 								} else {
 									if (shp != null) {
-										bufshp = src.fpRC(shp, shp_pol, DRAROVEL_TopologyCombineType.Difference) as DRAROVEL_ShapePolygon;
+										bufshp = src.CombinePolygons(shp, shp_pol, DRAROVEL_TopologyCombineType.Difference) as DRAROVEL_ShapePolygon;
 									} else {
 										bufshp = null;
 									}
@@ -822,9 +822,9 @@ namespace LorlaRel.RENNORIX
 						} else {
 							FProgressPending = FProgressMax - FProgressPos;
 							if (_dist > 0) {
-								Result = src.fpRC(data.ioshp as DRAROVEL_ShapePolygon, data.ushp, DRAROVEL_TopologyCombineType.Union);
+								Result = src.CombinePolygons(data.ioshp as DRAROVEL_ShapePolygon, data.ushp, DRAROVEL_TopologyCombineType.Union);
 							} else {
-								Result = src.fpRC(data.ioshp as DRAROVEL_ShapePolygon, data.ushp, DRAROVEL_TopologyCombineType.Difference);
+								Result = src.CombinePolygons(data.ioshp as DRAROVEL_ShapePolygon, data.ushp, DRAROVEL_TopologyCombineType.Difference);
 							}
 
 							if (Result != data.ushp) {
@@ -847,9 +847,9 @@ namespace LorlaRel.RENNORIX
 							uni_list = (DRAROVEL_ShapeList)tmpVar_10;
 						}
 
-						// UpPU builds the offset line from the merged polygon into data.offshp,
+						// TraceOffsetLine builds the offset line from the merged polygon into data.offshp,
 						// and that is returned.
-						DRAROVEL_Topology.UpPU(ref data);
+						DRAROVEL_Topology.TraceOffsetLine(ref data);
 
 						Result = data.offshp;
 
@@ -942,7 +942,7 @@ namespace LorlaRel.RENNORIX
 				shpa = _shpB;
 				lDE9IM = _de9im;
 			} else {
-				// When the shapes keep their order, the pattern is translated by fpP0 and the
+				// When the shapes keep their order, the pattern is translated by TransposeDE9IM and the
 				// translation is cached in FTranslatedDE9IM, keyed by the last pattern string held in FLastDE9IM, so
 				// repeated calls with the same pattern skip the translation.
 				shpb = _shpB;
@@ -950,7 +950,7 @@ namespace LorlaRel.RENNORIX
 				if (_de9im != src.FLastDE9IM) {
 					src.FLastDE9IM = _de9im;
 
-					src.FTranslatedDE9IM = DRAROVEL_Topology.fpP0( _de9im );
+					src.FTranslatedDE9IM = DRAROVEL_Topology.TransposeDE9IM( _de9im );
 				}
 				lDE9IM = src.FTranslatedDE9IM;
 			} // else
@@ -981,14 +981,14 @@ namespace LorlaRel.RENNORIX
 					{
 						switch(shpb.ShapeType) {
 							case DRAROVEL_ShapeType.Polygon:
-								Result = src.NpRj( shpb as DRAROVEL_ShapePolygon, shpa as DRAROVEL_ShapePolygon, lDE9IM );
+								Result = src.RelatePolygonPolygon( shpb as DRAROVEL_ShapePolygon, shpa as DRAROVEL_ShapePolygon, lDE9IM );
 								break;
 							case DRAROVEL_ShapeType.Arc:
-								Result = src.bpRM( shpb as DRAROVEL_ShapeArc, shpa as DRAROVEL_ShapePolygon, lDE9IM );
+								Result = src.RelateArcPolygon( shpb as DRAROVEL_ShapeArc, shpa as DRAROVEL_ShapePolygon, lDE9IM );
 								break;
 							case DRAROVEL_ShapeType.Point:
 							case DRAROVEL_ShapeType.MultiPoint:
-								Result = src.opR7( shpb, shpa as DRAROVEL_ShapePolygon, lDE9IM );
+								Result = src.RelateShapePolygon( shpb, shpa as DRAROVEL_ShapePolygon, lDE9IM );
 								break;
 						}
 					} // DRAROVEL_ShapeType.Polygon
@@ -998,11 +998,11 @@ namespace LorlaRel.RENNORIX
 					{
 						switch(shpb.ShapeType) {
 							case DRAROVEL_ShapeType.Arc:
-								Result = src.MpRa( shpb as DRAROVEL_ShapeArc, shpa as DRAROVEL_ShapeArc, lDE9IM );
+								Result = src.RelateArcArc( shpb as DRAROVEL_ShapeArc, shpa as DRAROVEL_ShapeArc, lDE9IM );
 								break;
 							case DRAROVEL_ShapeType.Point:
 							case DRAROVEL_ShapeType.MultiPoint:
-								Result = src.upRD( shpb , shpa as DRAROVEL_ShapeArc, lDE9IM );
+								Result = src.RelateShapeArc( shpb , shpa as DRAROVEL_ShapeArc, lDE9IM );
 								break;
 						}
 					} // DRAROVEL_ShapeType.Arc
@@ -1011,7 +1011,7 @@ namespace LorlaRel.RENNORIX
 				case DRAROVEL_ShapeType.Point:
 				case DRAROVEL_ShapeType.MultiPoint:
 					{
-						Result = src.SpR2( shpb, shpa, lDE9IM );
+						Result = src.RelatePoints( shpb, shpa, lDE9IM );
 					}
 					break;
 				// Any shape type not handled below yields false, and so does a pair whose second

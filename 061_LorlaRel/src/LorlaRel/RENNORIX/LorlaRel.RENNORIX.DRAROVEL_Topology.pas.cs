@@ -4,7 +4,7 @@ namespace LorlaRel.RENNORIX
 {
     public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable
     {
-        internal void YpRy(
+        internal void AddSharedNodes(
             object builder
         )
         {
@@ -37,15 +37,15 @@ namespace LorlaRel.RENNORIX
                             ).vertices[vertexIndex];
                             if (vertex.isShared)
                             {
-                                FNodeGroup = self.dpRu(
+                                FNodeGroup = self.FindNodeGroup(
                                     vertex
                                 );
                                 outNode = new global::Internal.TopologyNode(
                                 );
                                 inNode = new global::Internal.TopologyNode(
                                 );
-                                // The node kind decides which neighbour EpRE measures: kind 0 uses
-                                // prevVertex, kind 1 uses nextVertex. LpRW also reads it: kind 1 leaves
+                                // The node kind decides which neighbour SetNodeAngles measures: kind 0 uses
+                                // prevVertex, kind 1 uses nextVertex. ChooseNextEdge also reads it: kind 1 leaves
                                 // forward through nextEdge and kind 0 leaves backward through prevEdge.
                                 outNode.kind = (global::Internal.Ppz)0;
                                 inNode.kind = (global::Internal.Ppz)1;
@@ -75,10 +75,10 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Walks one outline from startVertex and appends a copy of each visited vertex to contour.
         /// Direction 0 follows nextVertex/nextEdge and any other value follows prevVertex/prevEdge. At each isShared vertex
-        /// LpRW may switch to another edge and direction. The walk stops at a missing edge, at an
-        /// edge already marked visited, or when LpRW finds no way on.
+        /// ChooseNextEdge may switch to another edge and direction. The walk stops at a missing edge, at an
+        /// edge already marked visited, or when ChooseNextEdge finds no way on.
         /// </summary>
-        internal void RpRG(
+        internal void TraceOutline(
             object startVertex,
             int direction,
             object contour
@@ -191,12 +191,12 @@ namespace LorlaRel.RENNORIX
                 {
                     edge.sharedEdge.visited = true;
                 }
-                // LpRW may replace current and change dir through its ref arguments. When it
+                // ChooseNextEdge may replace current and change dir through its ref arguments. When it
                 // returns false the walk ends.
                 if (current.isShared)
                 {
                     vertexRef = current;
-                    found = self.LpRW(
+                    found = self.ChooseNextEdge(
                         ref vertexRef,
                         ref dir
                     );
@@ -242,11 +242,11 @@ namespace LorlaRel.RENNORIX
         /// <summary>
         /// Picks the next edge at a shared vertex. The search starts one slot before the vertex's
         /// own node in the sorted node list and moves forward through the list, wrapping at both
-        /// ends. It accepts the first candidate whose edge is not yet used and that ipRd accepts
+        /// ends. It accepts the first candidate whose edge is not yet used and that KeepsNode accepts
         /// without changing the direction. On success, vertex and direction are replaced and the
         /// method returns true.
         /// </summary>
-        internal bool LpRW(
+        internal bool ChooseNextEdge(
             ref object vertex,
             ref int direction
         )
@@ -311,9 +311,9 @@ namespace LorlaRel.RENNORIX
                 {
                     if (!edge.visited)
                     {
-                        // ipRd may rewrite dir. A candidate counts only if the call succeeds and
+                        // KeepsNode may rewrite dir. A candidate counts only if the call succeeds and
                         // dir stays as it was.
-                        if (self.ipRd(
+                        if (self.KeepsNode(
                                    edge,
                                    ref dir
                                ) && (startDir == dir))
@@ -347,7 +347,7 @@ namespace LorlaRel.RENNORIX
         /// neighbour chosen by the node kind. The angle lies in [0, 2π) and is used before the
         /// nodes are sorted.
         /// </summary>
-        internal void EpRE(
+        internal void SetNodeAngles(
             LorlaRel.RTL.TList<object> nodes
         )
         {
@@ -419,7 +419,7 @@ namespace LorlaRel.RENNORIX
         /// New edges go into the shared list FNewEdges. That list is allocated once, on the first call
         /// only, with room for both inputs.
         /// </summary>
-        internal void TpRY(
+        internal void ClassifyEdges(
             object subject,
             object clip
         )
@@ -527,7 +527,7 @@ namespace LorlaRel.RENNORIX
                                 // so both copies of the overlap agree.
                                 if (current.isShared && next.isShared)
                                 {
-                                    if (mpRU(
+                                    if (SharesRing(
                                             next.nextShared.prevVertex,
                                             current
                                         ))
@@ -542,7 +542,7 @@ namespace LorlaRel.RENNORIX
                                         other.nextVertex.prevSegmentClass = (global::Internal.Fpw)3;
                                         matched = true;
                                     }
-                                    else if (mpRU(
+                                    else if (SharesRing(
                                                  next.nextShared.nextVertex,
                                                  current
                                              ))
@@ -557,7 +557,7 @@ namespace LorlaRel.RENNORIX
                                         other.prevVertex.nextSegmentClass = (global::Internal.Fpw)4;
                                         matched = true;
                                     }
-                                    else if (mpRU(
+                                    else if (SharesRing(
                                                  next,
                                                  current.nextShared.prevVertex
                                              ))
@@ -641,13 +641,13 @@ namespace LorlaRel.RENNORIX
 
                             edge.segmentClass = current.nextSegmentClass;
                             // Overlap edges are linked to their partner edge through sharedEdge in both
-                            // directions. RpRG uses that link to mark both edges as used together,
+                            // directions. TraceOutline uses that link to mark both edges as used together,
                             // and LpRk uses it to tell shared edges apart.
                             if (current.nextShared != null)
                             {
                                 if (edge.segmentClass == (global::Internal.Fpw)3)
                                 {
-                                    other = FpR0(
+                                    other = FindSharedPolygonPartner(
                                         current
                                     );
                                     if (other != null)
@@ -658,7 +658,7 @@ namespace LorlaRel.RENNORIX
                                 }
                                 else if (edge.segmentClass == (global::Internal.Fpw)4)
                                 {
-                                    other = ipR3(
+                                    other = FindSharedArcPartner(
                                         current
                                     );
                                     if (other != null)
@@ -684,7 +684,7 @@ namespace LorlaRel.RENNORIX
         /// Frees each node, last to first, then frees the list itself. The list must not be used
         /// after this call.
         /// </summary>
-        internal void FpRI(
+        internal void FreeNodeList(
             LorlaRel.RTL.TList<object> nodes
         )
         {
@@ -714,7 +714,7 @@ namespace LorlaRel.RENNORIX
         /// type alone: null, or a copy of the other polygon. Only part 0 is checked for the
         /// three-point minimum. All work buffers are freed before returning.
         /// </summary>
-        internal DRAROVEL_Shape fpRC(
+        internal DRAROVEL_Shape CombinePolygons(
             DRAROVEL_ShapePolygon first,
             DRAROVEL_ShapePolygon second,
             DRAROVEL_TopologyCombineType combineType
@@ -767,7 +767,7 @@ namespace LorlaRel.RENNORIX
 
             FShapeA = first;
             FShapeB = second;
-            self.apR6(
+            self.FreeGraphs(
             );
             FGraphA = new global::Internal.TopologyShape(
                 false,
@@ -823,13 +823,13 @@ namespace LorlaRel.RENNORIX
                 return result;
             }
 
-            output = self.wpRf(
+            output = self.OverlayPolygons(
                 FGraphA,
                 FGraphB,
                 combineType
             ) as global::Internal.TopologyShape;
             temp = FGraphB;
-            // The builders are freed right after wpRf, because the output holds only its own new
+            // The builders are freed right after OverlayPolygons, because the output holds only its own new
             // vertex copies.
             LorlaRel.RTL.__Global.FreeObject(
                 ref temp
@@ -895,7 +895,7 @@ namespace LorlaRel.RENNORIX
         /// edge. FGraphA and FGraphB are swapped to the arguments for the run and restored on every
         /// return path. Returns null when aborted or when no ring survives.
         /// </summary>
-        internal object wpRf(
+        internal object OverlayPolygons(
             object subject,
             object clip,
             DRAROVEL_TopologyCombineType combineType
@@ -914,7 +914,7 @@ namespace LorlaRel.RENNORIX
             global::Internal.TopologyShape output;
             object result = null;
 
-            self.qpRJ(
+            self.IntersectGraphs(
             );
             if (FAbort)
             {
@@ -925,14 +925,14 @@ namespace LorlaRel.RENNORIX
 
 
             // Classification runs both ways, subject against clip and then clip against subject.
-            // An abort after either pass frees the partial graph through XpRm.
-            self.TpRY(
+            // An abort after either pass frees the partial graph through FreeNewEdges.
+            self.ClassifyEdges(
                 FGraphA,
                 FGraphB
             );
             if (FAbort)
             {
-                XpRm(
+                FreeNewEdges(
                 );
                 FGraphA = savedSubject;
                 FGraphB = savedClip;
@@ -940,13 +940,13 @@ namespace LorlaRel.RENNORIX
             }
 
 
-            self.TpRY(
+            self.ClassifyEdges(
                 FGraphB,
                 FGraphA
             );
             if (FAbort)
             {
-                XpRm(
+                FreeNewEdges(
                 );
                 FGraphA = savedSubject;
                 FGraphB = savedClip;
@@ -958,12 +958,12 @@ namespace LorlaRel.RENNORIX
             FCombineType = combineType;
             FNodeGroups = new LorlaRel.RTL.TList<object>(
             );
-            // Nodes are created only after both classification passes, because YpRy reads the isShared
+            // Nodes are created only after both classification passes, because AddSharedNodes reads the isShared
             // flags those passes depend on.
-            self.YpRy(
+            self.AddSharedNodes(
                 FGraphA
             );
-            self.YpRy(
+            self.AddSharedNodes(
                 FGraphB
             );
             // Every angle is computed in its own pass before any list is sorted, so the sort sees
@@ -975,7 +975,7 @@ namespace LorlaRel.RENNORIX
                 last++;
                 do
                 {
-                    self.EpRE(
+                    self.SetNodeAngles(
                         FNodeGroups[index] as LorlaRel.RTL.TList<object>
                     );
                     index++;
@@ -1015,17 +1015,17 @@ namespace LorlaRel.RENNORIX
                     }
                     else
                     {
-                        // ipRd decides whether this edge belongs to the result for the current
+                        // KeepsNode decides whether this edge belongs to the result for the current
                         // combine type, and in which direction. The walk starts at the edge's
                         // start vertex for direction 0 and at its end vertex otherwise.
-                        if (self.ipRd(
+                        if (self.KeepsNode(
                                 edge,
                                 ref direction
                             ))
                         {
                             if (direction == 0)
                             {
-                                self.RpRG(
+                                self.TraceOutline(
                                     edge.startVertex,
                                     direction,
                                     contour
@@ -1033,7 +1033,7 @@ namespace LorlaRel.RENNORIX
                             }
                             else
                             {
-                                self.RpRG(
+                                self.TraceOutline(
                                     edge.endVertex,
                                     direction,
                                     contour
@@ -1113,7 +1113,7 @@ namespace LorlaRel.RENNORIX
                 do
                 {
                     FNodeGroup = FNodeGroups[reverseIndex] as LorlaRel.RTL.TList<object>;
-                    self.FpRI(
+                    self.FreeNodeList(
                         FNodeGroup
                     );
                     reverseIndex--;
@@ -1141,7 +1141,7 @@ namespace LorlaRel.RENNORIX
                 contour = (global::Internal.TopologyPart)temp;
             }
 
-            XpRm(
+            FreeNewEdges(
             );
 
             // numParts equal to 0 means no ring was kept, so the result is freed and null is returned.
@@ -1183,7 +1183,7 @@ namespace LorlaRel.RENNORIX
         /// other combine type every edge is skipped, the shape stays empty and is freed, so null is
         /// returned.
         /// </summary>
-        internal DRAROVEL_Shape hpRx(
+        internal DRAROVEL_Shape ClipArcByPolygon(
             DRAROVEL_ShapeArc arc,
             DRAROVEL_ShapePolygon polygon,
             DRAROVEL_TopologyCombineType combineType
@@ -1204,7 +1204,7 @@ namespace LorlaRel.RENNORIX
                     0
                 ) < 3)
             {
-                // With a degenerate polygon, difference returns the whole line (apR8 copies it
+                // With a degenerate polygon, difference returns the whole line (CopyAllParts copies it
                 // into the new shape) and intersection returns null.
                 if (combineType == DRAROVEL_TopologyCombineType.Difference)
                 {
@@ -1219,7 +1219,7 @@ namespace LorlaRel.RENNORIX
                     state.res.Lock(
                         DRAROVEL_Lock.Extent
                     );
-                    apR8(
+                    CopyAllParts(
                         ref state,
                         arc
                     );
@@ -1237,7 +1237,7 @@ namespace LorlaRel.RENNORIX
 
             FShapeA = arc;
             FShapeB = polygon;
-            self.apR6(
+            self.FreeGraphs(
             );
             FGraphA = new global::Internal.TopologyShape(
                 true,
@@ -1309,9 +1309,9 @@ namespace LorlaRel.RENNORIX
             }
             FCombineType = combineType;
 
-            self.qpRJ(
+            self.IntersectGraphs(
             );
-            self.TpRY(
+            self.ClassifyEdges(
                 FGraphA,
                 FGraphB
             );
@@ -1422,10 +1422,10 @@ namespace LorlaRel.RENNORIX
 
         /// <summary>
         /// Combines two polylines. If the second line has fewer than 2 points, every type except
-        /// intersection returns a copy of the first line made through KpRi. If the first builder is
+        /// intersection returns a copy of the first line made through CopyArcParts. If the first builder is
         /// empty, only union and symmetric difference return the second line.
         /// </summary>
-        internal DRAROVEL_Shape npRl(
+        internal DRAROVEL_Shape CombineArcs(
             DRAROVEL_ShapeArc first,
             DRAROVEL_ShapeArc second,
             DRAROVEL_TopologyCombineType combineType
@@ -1458,7 +1458,7 @@ namespace LorlaRel.RENNORIX
                     state.res.Lock(
                         DRAROVEL_Lock.Extent
                     );
-                    KpRi(
+                    CopyArcParts(
                         ref state,
                         first
                     );
@@ -1472,7 +1472,7 @@ namespace LorlaRel.RENNORIX
 
             FShapeA = first;
             FShapeB = second;
-            self.apR6(
+            self.FreeGraphs(
             );
             firstBuilder = new global::Internal.TopologyShape(
                 true,
@@ -1502,7 +1502,7 @@ namespace LorlaRel.RENNORIX
                     state.res.Lock(
                         DRAROVEL_Lock.Extent
                     );
-                    KpRi(
+                    CopyArcParts(
                         ref state,
                         second
                     );
@@ -1543,7 +1543,7 @@ namespace LorlaRel.RENNORIX
                     state.res.Lock(
                         DRAROVEL_Lock.Extent
                     );
-                    KpRi(
+                    CopyArcParts(
                         ref state,
                         first
                     );
@@ -1649,20 +1649,20 @@ namespace LorlaRel.RENNORIX
             FGraphA = subject;
             FGraphB = clip;
             FCombineType = combineType;
-            self.qpRJ(
+            self.IntersectGraphs(
             );
             state.edges_list = new LorlaRel.RTL.TList<global::Internal.TopologyEdge>(
             );
             state.edges_list.Capacity = (FGraphA as global::Internal.TopologyShape).Count + (FGraphB as global::Internal.TopologyShape).Count;
-            spRe(
+            MarkSharedPolylineSegments(
                 ref state,
                 FGraphA as global::Internal.TopologyShape
             );
-            ypRQ(
+            CreatePolylineEdges(
                 ref state,
                 FGraphA as global::Internal.TopologyShape
             );
-            ypRQ(
+            CreatePolylineEdges(
                 ref state,
                 FGraphB as global::Internal.TopologyShape
             );
@@ -1789,7 +1789,7 @@ namespace LorlaRel.RENNORIX
                                 (link.nextEdge.sharedEdge == null) &&
                                 (!link.nextEdge.visited))
                             {
-                                state.vertex = bpRK(
+                                state.vertex = WalkForward(
                                     ref state,
                                     link,
                                     owner
@@ -1812,7 +1812,7 @@ namespace LorlaRel.RENNORIX
                                 {
                                     break;
                                 }
-                                state.vertex = PpRz(
+                                state.vertex = WalkBackward(
                                     ref state,
                                     link,
                                     owner
@@ -1833,7 +1833,7 @@ namespace LorlaRel.RENNORIX
                             }
                         }
 
-                        cpPb(
+                        TracePart(
                             ref state,
                             state.vertex,
                             direction,

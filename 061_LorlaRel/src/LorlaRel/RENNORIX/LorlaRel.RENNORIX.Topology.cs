@@ -32,7 +32,7 @@ namespace LorlaRel.RENNORIX
 				}
 				FShapeA = context._shape;
 				FShapeB = context._arc;
-				apR6();
+				FreeGraphs();
 				DRAROVEL_ShapePolygon polyShp = null;
 				switch (context._shape.ShapeType)
 				{
@@ -161,12 +161,12 @@ namespace LorlaRel.RENNORIX
 					aArcShp.Free();
 				FCombineType = DRAROVEL_TopologyCombineType.Difference;
 				FNodeGroups = new LorlaRel.RTL.TList<object>();
-				qpRJ();
-				TpRY(FGraphB as global::Internal.TopologyShape, FGraphA as global::Internal.TopologyShape);
-				// TpRY runs in both directions only when FGraphB is in polygon mode.
+				IntersectGraphs();
+				ClassifyEdges(FGraphB as global::Internal.TopologyShape, FGraphA as global::Internal.TopologyShape);
+				// ClassifyEdges runs in both directions only when FGraphB is in polygon mode.
 				if ((FGraphB as global::Internal.TopologyShape).isPolygon)
 				{
-					TpRY(FGraphA as global::Internal.TopologyShape, FGraphB as global::Internal.TopologyShape);
+					ClassifyEdges(FGraphA as global::Internal.TopologyShape, FGraphB as global::Internal.TopologyShape);
 				}
 				// Nothing to split, so the result is one copy of the input and every working
 				// structure is released.
@@ -198,11 +198,11 @@ namespace LorlaRel.RENNORIX
 					rpPW(ref context);
 					ppPG(ref context);
 				}
-				YpRy(FGraphA as global::Internal.TopologyShape);
-				YpRy(FGraphB as global::Internal.TopologyShape);
+				AddSharedNodes(FGraphA as global::Internal.TopologyShape);
+				AddSharedNodes(FGraphB as global::Internal.TopologyShape);
 				// prepare items on the lists for retopology
 				for (i = 0; i <= FNodeGroups.Count - 1; i++)
-					EpRE(FNodeGroups[i] as LorlaRel.RTL.TList<object>);
+					SetNodeAngles(FNodeGroups[i] as LorlaRel.RTL.TList<object>);
 				for (i = 0; i <= FNodeGroups.Count - 1; i++)
 					(FNodeGroups[i] as LorlaRel.RTL.TList<object>).Sort(__Global.Iu);
 				// find items to split
@@ -215,12 +215,12 @@ namespace LorlaRel.RENNORIX
 					context.edge = FNewEdges[i] as global::Internal.TopologyEdge;
 					if (context.edge.visited)
 						continue;
-					if (ipRd(context.edge, ref edgeDir))
+					if (KeepsNode(context.edge, ref edgeDir))
 					{
 						if (edgeDir == 0)
-							RpRG(context.edge.startVertex, edgeDir, parts);
+							TraceOutline(context.edge.startVertex, edgeDir, parts);
 						else
-							RpRG(context.edge.endVertex, edgeDir, parts);
+							TraceOutline(context.edge.endVertex, edgeDir, parts);
 					}
 					// Fewer than 3 vertices cannot enclose an area, so the collected edges are
 					// dropped.
@@ -342,7 +342,7 @@ namespace LorlaRel.RENNORIX
 				for (int r1 = FNodeGroups.Count - 1; r1 >= 0; r1--)
 				{
 					FNodeGroup = FNodeGroups[r1] as LorlaRel.RTL.TList<object>;
-					FpRI(FNodeGroup);
+					FreeNodeList(FNodeGroup);
 				}
 				FNodeGroups.Free();
 				((FCombinedGraph) as global::Internal.TopologyShape).ClearParts();
@@ -518,7 +518,7 @@ namespace LorlaRel.RENNORIX
 					RelatePrepare(_shp);
 					FShapeA = _shp;
 					FShapeB = null;
-					apR6();
+					FreeGraphs();
 					FForceShapeFixing = true;
 					FGraphA = new global::Internal.TopologyShape(false, _shp, this);
 				}
@@ -602,7 +602,7 @@ namespace LorlaRel.RENNORIX
 				result = null;
 				FShapeA = _shp;
 				FShapeB = null;
-				apR6();
+				FreeGraphs();
 				if (_shp.ShapeType == DRAROVEL_ShapeType.Polygon)
 				{
 					shp = new global::Internal.TopologyShape(false, _shp, this, false, FForceFix);

@@ -3,7 +3,7 @@ using LorlaRel.RTL;
 
 namespace LorlaRel.RENNORIX {
 	public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable {
-		internal DRAROVEL_Shape FpRZ ( DRAROVEL_Shape _shpA , DRAROVEL_ShapePolygon _shpB , DRAROVEL_TopologyCombineType _operator ) {
+		internal DRAROVEL_Shape CombinePointPolygon ( DRAROVEL_Shape _shpA , DRAROVEL_ShapePolygon _shpB , DRAROVEL_TopologyCombineType _operator ) {
 			DRAROVEL_Topology.OpT state = default( DRAROVEL_Topology.OpT );
 			DRAROVEL_Shape result = null;
 			// Only Intersection and Difference are supported. For any other operator, null is
@@ -19,7 +19,7 @@ namespace LorlaRel.RENNORIX {
 			int lastPart = _shpA.GetNumParts() - 1;
 			for(int part = 0; part <= lastPart; part++) {
 				int partSize = _shpA.GetPartSize( part );
-				// add_part is set again for each source part, so apPp can start a new output part
+				// add_part is set again for each source part, so AddPointPolygonVertex can start a new output part
 				// for it.
 				state.add_part = true;
 				int lastPoint = partSize - 1;
@@ -33,12 +33,12 @@ namespace LorlaRel.RENNORIX {
 					// tolerance FTolerance.
 					bool hit = ( FGraphA as global::Internal.TopologyShape ).IsInside( state.vertex.sourcePoint );
 					if(hit) {
-						if(_operator == DRAROVEL_TopologyCombineType.Intersection) apPp( ref state );
+						if(_operator == DRAROVEL_TopologyCombineType.Intersection) AddPointPolygonVertex( ref state );
 					}
 					else if(_operator == DRAROVEL_TopologyCombineType.Intersection) {
-						if(( FGraphA as global::Internal.TopologyShape ).SnapToSegment( state.vertex , FTolerance )) apPp( ref state );
+						if(( FGraphA as global::Internal.TopologyShape ).SnapToSegment( state.vertex , FTolerance )) AddPointPolygonVertex( ref state );
 					}
-					else if(!( FGraphA as global::Internal.TopologyShape ).SnapToSegment( state.vertex , FTolerance )) apPp( ref state );
+					else if(!( FGraphA as global::Internal.TopologyShape ).SnapToSegment( state.vertex , FTolerance )) AddPointPolygonVertex( ref state );
 				}
 			}
 			// FreeObject takes the reference by ref and may replace it, so its result is written
@@ -63,7 +63,7 @@ namespace LorlaRel.RENNORIX {
 			}
 			return result;
 		}
-		internal DRAROVEL_Shape ppRh ( DRAROVEL_ShapePoint _shpA , DRAROVEL_ShapeArc _shpB , DRAROVEL_TopologyCombineType _operator ) {
+		internal DRAROVEL_Shape CombinePointArc ( DRAROVEL_ShapePoint _shpA , DRAROVEL_ShapeArc _shpB , DRAROVEL_TopologyCombineType _operator ) {
 			DRAROVEL_Topology.rpG state = default( DRAROVEL_Topology.rpG );
 			DRAROVEL_Shape result = null;
 			if(_operator != DRAROVEL_TopologyCombineType.Intersection && _operator != DRAROVEL_TopologyCombineType.Difference) return result;
@@ -81,13 +81,13 @@ namespace LorlaRel.RENNORIX {
 					state.vertex.sourcePoint3D = _shpA.GetPoint3D( part , point );
 					state.vertex.position3D = state.vertex.sourcePoint3D;
 					// The 2D point is read directly from the shape, not derived from the 3D one as
-					// in FpRZ.
+					// in CombinePointPolygon.
 					state.vertex.sourcePoint = _shpA.GetPoint( part , point );
 					state.vertex.position = state.vertex.sourcePoint;
 					if(_operator == DRAROVEL_TopologyCombineType.Intersection) {
-						if(( FGraphA as global::Internal.TopologyShape ).SnapToSegment( state.vertex , FTolerance )) CpPV( ref state );
+						if(( FGraphA as global::Internal.TopologyShape ).SnapToSegment( state.vertex , FTolerance )) AddPointArcVertex( ref state );
 					}
-					else if(!( FGraphA as global::Internal.TopologyShape ).SnapToSegment( state.vertex , FTolerance )) CpPV( ref state );
+					else if(!( FGraphA as global::Internal.TopologyShape ).SnapToSegment( state.vertex , FTolerance )) AddPointArcVertex( ref state );
 				}
 			}
 			object obj = state.vertex;
@@ -107,7 +107,7 @@ namespace LorlaRel.RENNORIX {
 			}
 			return result;
 		}
-		internal DRAROVEL_Shape npRw ( DRAROVEL_ShapeMultiPoint _shpA , DRAROVEL_ShapeMultiPoint _shpB , DRAROVEL_TopologyCombineType _operator ) {
+		internal DRAROVEL_Shape CombineMultiPoints ( DRAROVEL_ShapeMultiPoint _shpA , DRAROVEL_ShapeMultiPoint _shpB , DRAROVEL_TopologyCombineType _operator ) {
 			DRAROVEL_Topology.MultiPointCombineState state = default( DRAROVEL_Topology.MultiPointCombineState );
 			DRAROVEL_Point nearest = default( DRAROVEL_Point );
 			state.res = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer );
@@ -154,21 +154,21 @@ namespace LorlaRel.RENNORIX {
 								// Union keeps every point of A in pass 1. In pass 2 it adds only
 								// the points of B with no partner in A, so points matched within
 								// tolerance appear once, in A's position.
-								if(minDistance < 0 || pass == 1) vpPq( ref state );
+								if(minDistance < 0 || pass == 1) AddMultiPointVertex( ref state );
 								break;
 							case DRAROVEL_TopologyCombineType.Intersection:
 								if(minDistance >= 0) {
 									// Intersection outputs the nearest point of B, not the point
 									// of A.
 									state.ptg = nearest;
-									vpPq( ref state );
+									AddMultiPointVertex( ref state );
 								}
 								break;
 							case DRAROVEL_TopologyCombineType.Difference:
-								if(minDistance < 0) vpPq( ref state );
+								if(minDistance < 0) AddMultiPointVertex( ref state );
 								break;
 							case DRAROVEL_TopologyCombineType.SymmetricalDifference:
-								if(minDistance < 0) vpPq( ref state );
+								if(minDistance < 0) AddMultiPointVertex( ref state );
 								break;
 						}
 					}
@@ -189,7 +189,7 @@ namespace LorlaRel.RENNORIX {
 			}
 			return result;
 		}
-		internal DRAROVEL_Shape MpRn ( DRAROVEL_ShapePoint _shpA , DRAROVEL_ShapeMultiPoint _shpB , DRAROVEL_TopologyCombineType _operator ) {
+		internal DRAROVEL_Shape CombinePointMultiPoint ( DRAROVEL_ShapePoint _shpA , DRAROVEL_ShapeMultiPoint _shpB , DRAROVEL_TopologyCombineType _operator ) {
 			DRAROVEL_Point candidate;
 			double distance;
 			bool addBase;
@@ -294,7 +294,7 @@ namespace LorlaRel.RENNORIX {
 			}
 			return result;
 		}
-		internal DRAROVEL_Shape SpR4 ( DRAROVEL_ShapeMultiPoint _shpA , DRAROVEL_ShapePoint _shpB ) {
+		internal DRAROVEL_Shape SubtractPoint ( DRAROVEL_ShapeMultiPoint _shpA , DRAROVEL_ShapePoint _shpB ) {
 			DRAROVEL_Shape result = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer );
 			result.Lock( DRAROVEL_Lock.Extent );
 			DRAROVEL_Point removed = _shpB.GetPoint( 0 , 0 );
@@ -336,7 +336,7 @@ namespace LorlaRel.RENNORIX {
 			}
 			return result;
 		}
-		internal DRAROVEL_Shape ipR9 ( DRAROVEL_ShapePoint _shpA , DRAROVEL_ShapePoint _shpB , DRAROVEL_TopologyCombineType _operator ) {
+		internal DRAROVEL_Shape CombinePoints ( DRAROVEL_ShapePoint _shpA , DRAROVEL_ShapePoint _shpB , DRAROVEL_TopologyCombineType _operator ) {
 			DRAROVEL_Point pointA = _shpA.GetPoint( 0 , 0 );
 			DRAROVEL_Point pointB = _shpB.GetPoint( 0 , 0 );
 			bool close;
@@ -383,15 +383,15 @@ namespace LorlaRel.RENNORIX {
 			}
 			return result;
 		}
-		internal bool NpRj ( DRAROVEL_ShapePolygon _shpA , DRAROVEL_ShapePolygon _shpB , string _de9im ) {
+		internal bool RelatePolygonPolygon ( DRAROVEL_ShapePolygon _shpA , DRAROVEL_ShapePolygon _shpB , string _de9im ) {
 			DRAROVEL_Topology.Upt state = default( DRAROVEL_Topology.Upt );
 			state._shpA = _shpA;
 			state.ki = this;
 			state._shpB = _shpB;
 			state.de9im = _de9im;
-			// The cell checks run only when TpPN succeeds; if it fails, the pattern is rejected
+			// The cell checks run only when BuildRelateContexts succeeds; if it fails, the pattern is rejected
 			// outright.
-			bool result = TpPN( ref state );
+			bool result = BuildRelateContexts( ref state );
 			if(result) {
 				global::Internal.TopologyShape chopA = FGraphA as global::Internal.TopologyShape;
 				global::Internal.TopologyShape chopB = FGraphB as global::Internal.TopologyShape;
@@ -511,7 +511,7 @@ namespace LorlaRel.RENNORIX {
 			}
 			return result;
 		}
-		internal bool bpRM ( DRAROVEL_ShapeArc _shpA , DRAROVEL_ShapePolygon _shpB , string _de9im ) {
+		internal bool RelateArcPolygon ( DRAROVEL_ShapeArc _shpA , DRAROVEL_ShapePolygon _shpB , string _de9im ) {
 			DRAROVEL_Topology.ArcPolygonRelationState state = default( DRAROVEL_Topology.ArcPolygonRelationState );
 			state.kj = this;
 			state._shpA = _shpA;
@@ -530,7 +530,7 @@ namespace LorlaRel.RENNORIX {
 						if(idx != 6 && idx != 8) result = false;
 					}
 					else if(code == 'F' || code == 'f') {
-						// Here idx is zero-based (0 to 8), unlike the 1-based cells in NpRj.
+						// Here idx is zero-based (0 to 8), unlike the 1-based cells in RelatePolygonPolygon.
 						switch(idx) {
 							case 0:
 								if(chopA.HasInside()) result = false;
