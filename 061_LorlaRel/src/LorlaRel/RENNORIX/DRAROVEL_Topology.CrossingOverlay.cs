@@ -11,12 +11,12 @@ namespace LorlaRel.RENNORIX
         {
 
 
-            global::Internal.TopologyPart part = ( closure.kj.FGraphA as global::Internal.TopologyShape).partList[index] ;
+            global::Internal.TopologyPart part = ( closure.topology.FGraphA as global::Internal.TopologyShape).partList[index] ;
             global::Internal.TopologyVertex vl  = part.vertices[0]                         ;
             global::Internal.TopologyVertex vl2 = part.vertices[part.vertices.Count-1]   ;
 
             // A part counts as closed when its ends are within the FSnapDistance tolerance of each other.
-            bool res;if( __Global.GisPoint2Point(vl.position, vl2.position) <= closure.kj.FSnapDistance )
+            bool res;if( __Global.GisPoint2Point(vl.position, vl2.position) <= closure.topology.FSnapDistance )
             res= true;else
             res= false;
             return res;
@@ -33,13 +33,13 @@ namespace LorlaRel.RENNORIX
             global::Internal.TopologyPart vl;
             // Counts crossings per part of the first shape: a part with crossings at both ends
             // adds nothing, a part with a crossing at just one end adds one.
-            int last = (closure.kj.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int last = (closure.topology.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             i = 0; if (i<=last)
             {
                 last++;
                 do
                 {   
-                    vl = (closure.kj.FGraphA as global::Internal.TopologyShape).partList[i] ;
+                    vl = (closure.topology.FGraphA as global::Internal.TopologyShape).partList[i] ;
                     v = vl.vertices[0] ;
                     if ( v.isShared )
                         closure.finded = true ;
@@ -74,121 +74,121 @@ namespace LorlaRel.RENNORIX
             {
                 // If shape A is the cached shape FCachedShape and its vertex lists FCachedGraph are still held,
                 // they are reused after reset rather than rebuilt; an empty cache aborts.
-                if ( ( closure._shpA == closure.kj.FCachedShape ) && ( closure.kj.FCachedGraph != null ) )
+                if ( ( closure._shpA == closure.topology.FCachedShape ) && ( closure.topology.FCachedGraph != null ) )
                 {
-                    ( closure.kj.FCachedGraph as global::Internal.TopologyShape).ClearProcessingData() ;
-                    closure.kj.FGraphA = closure.kj.FCachedGraph ;
+                    ( closure.topology.FCachedGraph as global::Internal.TopologyShape).ClearProcessingData() ;
+                    closure.topology.FGraphA = closure.topology.FCachedGraph ;
 
-                    if ( ( closure.kj.FCachedGraph as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.topology.FCachedGraph as global::Internal.TopologyShape).Count == 0 )
                         LorlaRel.RTL.__Global.Abort();
                 }
                 else
                 {
                     // The cache is cleared only when shape B does not use it either.
-                    if ( ( closure._shpB != closure.kj.FCachedShape )
-                        || ( closure.kj.FCachedGraph == null ) )
-                        closure.kj.FreeGraphs() ;
+                    if ( ( closure._shpB != closure.topology.FCachedShape )
+                        || ( closure.topology.FCachedGraph == null ) )
+                        closure.topology.FreeGraphs() ;
 
-                    if ( closure._shpA == closure.kj.FCachedShape )
+                    if ( closure._shpA == closure.topology.FCachedShape )
                     {
                         // The new lists for A become the cache because A is the cached shape.
-                        closure.kj.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kj, false ) ;
-                        ( closure.kj.FGraphA as global::Internal.TopologyShape).SetCached( true ) ;
-                        closure.kj.FCachedGraph = closure.kj.FGraphA ;
+                        closure.topology.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.topology, false ) ;
+                        ( closure.topology.FGraphA as global::Internal.TopologyShape).SetCached( true ) ;
+                        closure.topology.FCachedGraph = closure.topology.FGraphA ;
                     } else {
-                        closure.kj.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kj, false ) ;
+                        closure.topology.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.topology, false ) ;
                     }
                     // No vertices were found, so the shape is degenerate: the lists are freed,
                     // ClearFirstRow decides the relation from de9im, and the shape is rebuilt from the
                     // degenerate arc MakeDegenerateArc.
-                    if ( ( closure.kj.FGraphA as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.topology.FGraphA as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kj.FGraphA as global::Internal.TopologyShape).IsCached();
-                        ol = closure.kj.FGraphA ;
+                        closure.persistent = ( closure.topology.FGraphA as global::Internal.TopologyShape).IsCached();
+                        ol = closure.topology.FGraphA ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                        closure.kj.FGraphA = (object)ol ;
-                        result = closure.kj.ClearFirstRow( ref closure.de9im );
+                        closure.topology.FGraphA = (object)ol ;
+                        result = closure.topology.ClearFirstRow( ref closure.de9im );
                         if ( !result )
                         {
                             // When the freed lists were the cache, the cache fields are cleared so
                             // they do not point at freed objects.
                             if (closure.persistent == true)
                             {
-                                closure.kj.FCachedShape = null;
-                                closure.kj.FCachedGraph = null;
+                                closure.topology.FCachedShape = null;
+                                closure.topology.FCachedGraph = null;
                             }
 
                             return result;
                         }
-                        closure.deg_arc = closure.kj.MakeDegenerateArc(closure._shpA) ;
+                        closure.deg_arc = closure.topology.MakeDegenerateArc(closure._shpA) ;
 
-                        closure.kj.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.kj, false );
+                        closure.topology.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.topology, false );
                         ol = closure.deg_arc ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.deg_arc = ( DRAROVEL_ShapeArc)ol ;
 
                         if ( closure.persistent == true )
                         {
-                            closure.kj.FCachedGraph = closure.kj.FGraphA ;
-                            (closure.kj.FGraphA as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
+                            closure.topology.FCachedGraph = closure.topology.FGraphA ;
+                            (closure.topology.FGraphA as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
                         }
                     }
                 }
-                if ( ( closure._shpB == closure.kj.FCachedShape )
-                    && ( closure.kj.FCachedGraph != null ) )
+                if ( ( closure._shpB == closure.topology.FCachedShape )
+                    && ( closure.topology.FCachedGraph != null ) )
                 {
-                    ( closure.kj.FCachedGraph as global::Internal.TopologyShape).ClearProcessingData() ;
-                    closure.kj.FGraphB = closure.kj.FCachedGraph ;
+                    ( closure.topology.FCachedGraph as global::Internal.TopologyShape).ClearProcessingData() ;
+                    closure.topology.FGraphB = closure.topology.FCachedGraph ;
 
-                    if ( ( closure.kj.FCachedGraph as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.topology.FCachedGraph as global::Internal.TopologyShape).Count == 0 )
                         LorlaRel.RTL.__Global.Abort() ;
                 } else {
-                    if ( closure._shpB == closure.kj.FCachedShape )
+                    if ( closure._shpB == closure.topology.FCachedShape )
                     {
                         // The false first argument builds B as a polygon, so the degenerate path
                         // takes the MakeDegeneratePolygon polygon.
-                        closure.kj.FGraphB = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure._shpB, closure.kj, false ) ;
-                        ( closure.kj.FGraphB as global::Internal.TopologyShape).SetCached( true ) ;
-                        closure.kj.FCachedGraph = closure.kj.FGraphB ;
+                        closure.topology.FGraphB = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure._shpB, closure.topology, false ) ;
+                        ( closure.topology.FGraphB as global::Internal.TopologyShape).SetCached( true ) ;
+                        closure.topology.FCachedGraph = closure.topology.FGraphB ;
                     }
                     else
                     {
-                        closure.kj.FGraphB = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure._shpB, closure.kj, false ) ;
+                        closure.topology.FGraphB = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure._shpB, closure.topology, false ) ;
                     }
-                    if ( ( closure.kj.FGraphB as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.topology.FGraphB as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kj.FGraphB as global::Internal.TopologyShape).IsCached();
-                        ol = closure.kj.FGraphB ;
+                        closure.persistent = ( closure.topology.FGraphB as global::Internal.TopologyShape).IsCached();
+                        ol = closure.topology.FGraphB ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol ) ;
-                        closure.kj.FGraphB = (object)ol ;
-                        result = closure.kj.ClearFirstColumn( ref closure.de9im );
+                        closure.topology.FGraphB = (object)ol ;
+                        result = closure.topology.ClearFirstColumn( ref closure.de9im );
                         if ( !result )
                         {
                             if (closure.persistent == true)
                             {
-                                closure.kj.FCachedShape = null;
-                                closure.kj.FCachedGraph = null;
+                                closure.topology.FCachedShape = null;
+                                closure.topology.FCachedGraph = null;
                             }
 
                             return result;
                         }
-                        closure.deg_pol = closure.kj.MakeDegeneratePolygon(closure._shpB) ;
+                        closure.deg_pol = closure.topology.MakeDegeneratePolygon(closure._shpB) ;
 
-                        closure.kj.FGraphB = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure.deg_pol, closure.kj, false );
+                        closure.topology.FGraphB = new global::Internal.TopologyShape( false, (DRAROVEL_Shape)closure.deg_pol, closure.topology, false );
                         ol = closure.deg_pol ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.deg_pol = ( DRAROVEL_ShapePolygon)ol ;
                         if ( closure.persistent == true)
                         {
-                            closure.kj.FCachedGraph = closure.kj.FGraphA ;
-                            (closure.kj.FGraphB as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
+                            closure.topology.FCachedGraph = closure.topology.FGraphA ;
+                            (closure.topology.FGraphB as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
                         }
                     }
                 }
                 // Crossings are computed between both shapes before they are linked and counted.
-                closure.kj.IntersectGraphs() ;
+                closure.topology.IntersectGraphs() ;
 
-                (closure.kj.FGraphA as global::Internal.TopologyShape).ClassifySegments( closure.kj.FGraphB ) ;
+                (closure.topology.FGraphA as global::Internal.TopologyShape).ClassifySegments( closure.topology.FGraphB ) ;
                 calculate_startY_and_crossingsNo( /* arguments include in closure */ ref closure
                                                );
             }
@@ -196,17 +196,17 @@ namespace LorlaRel.RENNORIX
             {
                 // On failure the lists are freed unless IsCached reports them as kept in the cache,
                 // and false is returned.
-                if (( closure.kj.FGraphA != null ) && !(closure.kj.FGraphA as global::Internal.TopologyShape).IsCached())
+                if (( closure.topology.FGraphA != null ) && !(closure.topology.FGraphA as global::Internal.TopologyShape).IsCached())
                 {
-                    ol = closure.kj.FGraphA ;
+                    ol = closure.topology.FGraphA ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                    closure.kj.FGraphA = (object)ol ;
+                    closure.topology.FGraphA = (object)ol ;
                 }
-                if ( ( closure.kj.FGraphB != null )  && !(closure.kj.FGraphB as global::Internal.TopologyShape).IsCached() )
+                if ( ( closure.topology.FGraphB != null )  && !(closure.topology.FGraphB as global::Internal.TopologyShape).IsCached() )
                 {
-                    ol = closure.kj.FGraphB ;
+                    ol = closure.topology.FGraphB ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                    closure.kj.FGraphB = (object)ol ;
+                    closure.topology.FGraphB = (object)ol ;
                 }
                 result = false ;
             }
@@ -228,7 +228,7 @@ namespace LorlaRel.RENNORIX
                 for ( ; ul != ul.nextVertex ; ul = ul.nextVertex )
                 {
                 }
-                if ( __Global.GisPoint2Point(vertex.position, ul.position) <= closure.kk.FSnapDistance )
+                if ( __Global.GisPoint2Point(vertex.position, ul.position) <= closure.topology.FSnapDistance )
                     res = false ;
                 else
                     res = true ;
@@ -239,7 +239,7 @@ namespace LorlaRel.RENNORIX
                 for ( ; ul != ul.prevVertex ; ul = ul.prevVertex )
                 {
                 }
-                if ( __Global.GisPoint2Point(vertex.position, ul.position) <= closure.kk.FSnapDistance )
+                if ( __Global.GisPoint2Point(vertex.position, ul.position) <= closure.topology.FSnapDistance )
                     res = false ;
                 else
                     res = true ;
@@ -256,13 +256,13 @@ namespace LorlaRel.RENNORIX
             int j ;
             int steps ;
             bool result = false ;
-            int last = (closure.kk.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int last = (closure.topology.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             i = 0; if (i<=last)
             {
                 last++;
                 do
                 {
-                    closure.vlist1 = (closure.kk.FGraphA as global::Internal.TopologyShape).partList[i] ;
+                    closure.vlist1 = (closure.topology.FGraphA as global::Internal.TopologyShape).partList[i] ;
 
                     int jLast = closure.vlist1.vertices.Count - 1 ;
                     j = 0; if (j<=jLast)
@@ -374,10 +374,10 @@ namespace LorlaRel.RENNORIX
             int i;
             int steps;
             bool result =false ;
-            int last = (closure.kk.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int last = (closure.topology.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
-                closure.vlist1 = (closure.kk.FGraphA as global::Internal.TopologyShape).partList[i] ;
+                closure.vlist1 = (closure.topology.FGraphA as global::Internal.TopologyShape).partList[i] ;
 
                 closure.v1 = closure.vlist1.vertices[0] ;
                 if ( closure.v1.isShared )
@@ -435,11 +435,11 @@ namespace LorlaRel.RENNORIX
             int i ;
             global::Internal.TopologyVertex v ;
             global::Internal.TopologyPart vl ;
-            int last= (closure.kk.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int last= (closure.topology.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
 
-                vl = (closure.kk.FGraphA as global::Internal.TopologyShape).partList[i] ;
+                vl = (closure.topology.FGraphA as global::Internal.TopologyShape).partList[i] ;
                 v = vl.vertices[0] ;
                 // Only parts whose start is an open end are counted; free ends are open ends that
                 // carry no crossing.
@@ -457,11 +457,11 @@ namespace LorlaRel.RENNORIX
             
 
             closure.b2NoCrossings = 0 ;
-            last= (closure.kk.FGraphB as global::Internal.TopologyShape).GetPartCount()-1 ;
+            last= (closure.topology.FGraphB as global::Internal.TopologyShape).GetPartCount()-1 ;
             for ( i = 0 ; i <= last ; i++ )
             {
 
-                vl = (closure.kk.FGraphB as global::Internal.TopologyShape).partList[i] ;
+                vl = (closure.topology.FGraphB as global::Internal.TopologyShape).partList[i] ;
                 v = vl.vertices[0] ;
                 if ( !IsOpenEnd( /* arguments include in closure */ ref closure,
                                      v))
@@ -483,129 +483,129 @@ namespace LorlaRel.RENNORIX
             object ol ;
             try
             {                
-                if ( ( closure._shpA == closure.kk.FCachedShape )
-                        && ( closure.kk.FCachedGraph != null )
+                if ( ( closure._shpA == closure.topology.FCachedShape )
+                        && ( closure.topology.FCachedGraph != null )
                     )
                 {
-                    ( closure.kk.FCachedGraph as global::Internal.TopologyShape).ClearProcessingData() ;
-                    closure.kk.FGraphA = closure.kk.FCachedGraph ;
+                    ( closure.topology.FCachedGraph as global::Internal.TopologyShape).ClearProcessingData() ;
+                    closure.topology.FGraphA = closure.topology.FCachedGraph ;
 
-                    if ( ( closure.kk.FCachedGraph as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.topology.FCachedGraph as global::Internal.TopologyShape).Count == 0 )
                         LorlaRel.RTL.__Global.Abort() ;
                 }
                 else
                 {
-                    if ( ( closure._shpB != closure.kk.FCachedShape ) || ( closure.kk.FCachedGraph == null ) )
-                        closure.kk.FreeGraphs() ;
+                    if ( ( closure._shpB != closure.topology.FCachedShape ) || ( closure.topology.FCachedGraph == null ) )
+                        closure.topology.FreeGraphs() ;
 
-                    if ( closure._shpA == closure.kk.FCachedShape )
+                    if ( closure._shpA == closure.topology.FCachedShape )
                     {
-                        closure.kk.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kk, false ) ;
-                        ( closure.kk.FGraphA as global::Internal.TopologyShape).SetCached( true ) ;
-                        closure.kk.FCachedGraph= closure.kk.FGraphA ;
+                        closure.topology.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.topology, false ) ;
+                        ( closure.topology.FGraphA as global::Internal.TopologyShape).SetCached( true ) ;
+                        closure.topology.FCachedGraph= closure.topology.FGraphA ;
                     } else {
-                        closure.kk.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.kk, false ) ;
+                        closure.topology.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpA, closure.topology, false ) ;
                     }
-                    if ( ( closure.kk.FGraphA as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.topology.FGraphA as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kk.FGraphA as global::Internal.TopologyShape).IsCached();
-                        ol = closure.kk.FGraphA ;
+                        closure.persistent = ( closure.topology.FGraphA as global::Internal.TopologyShape).IsCached();
+                        ol = closure.topology.FGraphA ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                        closure.kk.FGraphA = (object)ol ;
-                        result = closure.kk.ClearFirstRow( ref closure.de9im );
+                        closure.topology.FGraphA = (object)ol ;
+                        result = closure.topology.ClearFirstRow( ref closure.de9im );
                         if ( !result )
                         {
                             if (closure.persistent == true)
                             {
-                                closure.kk.FCachedShape = null;
-                                closure.kk.FCachedGraph = null;
+                                closure.topology.FCachedShape = null;
+                                closure.topology.FCachedGraph = null;
                             }
                             
                             return result ;
                         }
-                        closure.deg_arc = closure.kk.MakeDegenerateArc( closure._shpA ) ;
+                        closure.deg_arc = closure.topology.MakeDegenerateArc( closure._shpA ) ;
 
-                        closure.kk.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.kk, false );
+                        closure.topology.FGraphA = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.topology, false );
                         ol = closure.deg_arc ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.deg_arc = ( DRAROVEL_ShapeArc)ol ;
 
                         if ( closure.persistent == true)
                         {
-                            closure.kk.FCachedGraph = closure.kk.FGraphA ;
-                            (closure.kk.FGraphA as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
+                            closure.topology.FCachedGraph = closure.topology.FGraphA ;
+                            (closure.topology.FGraphA as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
                         }
                     }
                 }
-                if ( ( closure._shpB == closure.kk.FCachedShape )
-                    && ( closure.kk.FCachedGraph != null ) )
+                if ( ( closure._shpB == closure.topology.FCachedShape )
+                    && ( closure.topology.FCachedGraph != null ) )
                 {
-                    ( closure.kk.FCachedGraph as global::Internal.TopologyShape).ClearProcessingData() ;
-                    closure.kk.FGraphB = closure.kk.FCachedGraph ;
+                    ( closure.topology.FCachedGraph as global::Internal.TopologyShape).ClearProcessingData() ;
+                    closure.topology.FGraphB = closure.topology.FCachedGraph ;
 
-                    if ( ( closure.kk.FCachedGraph as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.topology.FCachedGraph as global::Internal.TopologyShape).Count == 0 )
                         LorlaRel.RTL.__Global.Abort() ;
                 } else {
-                    if ( closure._shpB == closure.kk.FCachedShape )
+                    if ( closure._shpB == closure.topology.FCachedShape )
                     {
                         // Here both shapes are built with true, so shape B is also handled as an
                         // arc.
-                        closure.kk.FGraphB = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpB, closure.kk, false ) ;
-                        ( closure.kk.FGraphB as global::Internal.TopologyShape).SetCached( true ) ;
-                        closure.kk.FCachedGraph = closure.kk.FGraphB ;
+                        closure.topology.FGraphB = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpB, closure.topology, false ) ;
+                        ( closure.topology.FGraphB as global::Internal.TopologyShape).SetCached( true ) ;
+                        closure.topology.FCachedGraph = closure.topology.FGraphB ;
                     } else {
-                        closure.kk.FGraphB = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpB, closure.kk, false ) ;
+                        closure.topology.FGraphB = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._shpB, closure.topology, false ) ;
                     }
-                    if ( ( closure.kk.FGraphB as global::Internal.TopologyShape).Count == 0 )
+                    if ( ( closure.topology.FGraphB as global::Internal.TopologyShape).Count == 0 )
                     {
-                        closure.persistent = ( closure.kk.FGraphB as global::Internal.TopologyShape).IsCached();
-                        ol = closure.kk.FGraphB ;
+                        closure.persistent = ( closure.topology.FGraphB as global::Internal.TopologyShape).IsCached();
+                        ol = closure.topology.FGraphB ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                        closure.kk.FGraphB = (object)ol ;
-                        result = closure.kk.ClearFirstColumn( ref closure.de9im );
+                        closure.topology.FGraphB = (object)ol ;
+                        result = closure.topology.ClearFirstColumn( ref closure.de9im );
                         if ( !result )
                         {
                             if (closure.persistent == true)
                             {
-                                closure.kk.FCachedShape = null;
-                                closure.kk.FCachedGraph = null;
+                                closure.topology.FCachedShape = null;
+                                closure.topology.FCachedGraph = null;
                             }
                             
                             return result ;
                         }
-                        closure.deg_arc = closure.kk.MakeDegenerateArc( closure._shpB ) ;
+                        closure.deg_arc = closure.topology.MakeDegenerateArc( closure._shpB ) ;
 
-                        closure.kk.FGraphB = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.kk, false );
+                        closure.topology.FGraphB = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure.deg_arc, closure.topology, false );
                         ol = closure.deg_arc ;
                         LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                         closure.deg_arc = ( DRAROVEL_ShapeArc)ol ;
                         if ( closure.persistent == true)
                         {
-                            closure.kk.FCachedGraph = closure.kk.FGraphA ;
-                            (closure.kk.FGraphB as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
+                            closure.topology.FCachedGraph = closure.topology.FGraphA ;
+                            (closure.topology.FGraphB as global::Internal.TopologyShape).SetCached( closure.persistent ) ;
                         }
                     }
                 }
-                closure.kk.IntersectGraphs() ;
+                closure.topology.IntersectGraphs() ;
 
-                (closure.kk.FGraphA as global::Internal.TopologyShape).ClassifySegments( null ) ;
-                (closure.kk.FGraphB as global::Internal.TopologyShape).ClassifySegments( null ) ;
+                (closure.topology.FGraphA as global::Internal.TopologyShape).ClassifySegments( null ) ;
+                (closure.topology.FGraphB as global::Internal.TopologyShape).ClassifySegments( null ) ;
                 CountFreeEnds( /* arguments include in closure */ ref closure
                                           ) ;
             }
             catch (System.Exception e)
             {
-                if ( ( closure.kk.FGraphA != null ) && !(closure.kk.FGraphA as global::Internal.TopologyShape).IsCached() )
+                if ( ( closure.topology.FGraphA != null ) && !(closure.topology.FGraphA as global::Internal.TopologyShape).IsCached() )
                 {
-                    ol = closure.kk.FGraphA ;
+                    ol = closure.topology.FGraphA ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                    closure.kk.FGraphA = (object)ol ;
+                    closure.topology.FGraphA = (object)ol ;
                 }
-                if ( ( closure.kk.FGraphB != null ) && !(closure.kk.FGraphB as global::Internal.TopologyShape).IsCached() )
+                if ( ( closure.topology.FGraphB != null ) && !(closure.topology.FGraphB as global::Internal.TopologyShape).IsCached() )
                 {
-                    ol = closure.kk.FGraphB ;
+                    ol = closure.topology.FGraphB ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                    closure.kk.FGraphB = (object)ol ;
+                    closure.topology.FGraphB = (object)ol ;
                 }
                 result = false ;
             }
@@ -619,19 +619,19 @@ namespace LorlaRel.RENNORIX
             int i;
 
             global::Internal.TopologyVertex v1, v2 ;
-            int last = (closure.kl.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int last = (closure.topology.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             i = 0; if(i<=last)
             {
                 last++;
                 do
                 {
-                    closure.vlist = (closure.kl.FGraphA as global::Internal.TopologyShape).partList[i] ;
+                    closure.vlist = (closure.topology.FGraphA as global::Internal.TopologyShape).partList[i] ;
                     v1 = closure.vlist.vertices[0] ;
                     v2 = closure.vlist.vertices[closure.vlist.vertices.Count-1] ;
 
                     // Each part whose ends are farther apart than FSnapDistance is open and adds two
                     // boundary points, e.g. three open parts give 6.
-                    if ( __Global.GisPoint2Point(v1.position, v2.position) > closure.kl.FSnapDistance )
+                    if ( __Global.GisPoint2Point(v1.position, v2.position) > closure.topology.FSnapDistance )
                         closure.bNumber =  closure.bNumber+2 ;
                     i++;
                 }while(i!=last);
@@ -644,22 +644,22 @@ namespace LorlaRel.RENNORIX
             bool result = false ;
             int i;
 
-            int last = (closure.kl.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int last = (closure.topology.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             i = 0; if(i<=last)
             {
                 last++;
                 do
                 {
 
-                    closure.vlist = (closure.kl.FGraphA as global::Internal.TopologyShape).partList[i] ;
+                    closure.vlist = (closure.topology.FGraphA as global::Internal.TopologyShape).partList[i] ;
                     closure.v = closure.vlist.vertices[0] ;
                     // The point is on the boundary when it matches exactly one end of some part;
                     // matching both ends of a closed part does not count.
-                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) <= closure.kl.FSnapDistance )
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) <= closure.topology.FSnapDistance )
                         result = true ;
 
                     closure.v = closure.vlist.vertices[closure.vlist.vertices.Count-1] ;
-                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) <= closure.kl.FSnapDistance )
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) <= closure.topology.FSnapDistance )
                     {
                         if ( result )
                             result = false ;
@@ -679,22 +679,22 @@ namespace LorlaRel.RENNORIX
         {
             int i;
 
-            int last = (closure.kl.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int last = (closure.topology.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             i=0; if(i<=last)
             {
                 last++;
                 do
                 {
 
-                    closure.vlist = (closure.kl.FGraphA as global::Internal.TopologyShape).partList[i] ;
+                    closure.vlist = (closure.topology.FGraphA as global::Internal.TopologyShape).partList[i] ;
                     closure.v = closure.vlist.vertices[0] ;
                     // True only when the point lies within FSnapDistance of every end of every part; with
                     // no parts it is true.
-                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) > closure.kl.FSnapDistance )
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) > closure.topology.FSnapDistance )
                         return false ;
 
                     closure.v = closure.vlist.vertices[closure.vlist.vertices.Count-1] ;
-                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) > closure.kl.FSnapDistance )
+                    if ( __Global.GisPoint2Point(closure.point, closure.v.position) > closure.topology.FSnapDistance )
                         return false ;
                     i++;
                 }while(i!=last);
@@ -812,7 +812,7 @@ namespace LorlaRel.RENNORIX
 
         internal static void SplitShapeAtCrossings( /* arguments include in closure */ ref DRAROVEL_Topology.SplitByArcState closure )
         {
-            closure.km.FGraphA = new global::Internal.TopologyShape( true, closure._shape, closure.km );
+            closure.topology.FGraphA = new global::Internal.TopologyShape( true, closure._shape, closure.topology );
             DRAROVEL_ShapeArc v ;
             int int_num, h, i;
             global::Internal.TopologyVertex vp ;
@@ -821,32 +821,32 @@ namespace LorlaRel.RENNORIX
 
             // With at most one part on either shape there is nothing to split, and the lists are
             // freed.
-            if ( (closure.km.FGraphA as global::Internal.TopologyShape).Count <= 1 )
+            if ( (closure.topology.FGraphA as global::Internal.TopologyShape).Count <= 1 )
             {
-                ol = closure.km.FGraphA ;
+                ol = closure.topology.FGraphA ;
                 LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                closure.km.FGraphA = (object)ol ;
+                closure.topology.FGraphA = (object)ol ;
                 return ;
             }
 
-            closure.km.FGraphB = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._arc, closure.km );
+            closure.topology.FGraphB = new global::Internal.TopologyShape( true, (DRAROVEL_Shape)closure._arc, closure.topology );
 
-            if ( (closure.km.FGraphB as global::Internal.TopologyShape).Count <= 1 )
+            if ( (closure.topology.FGraphB as global::Internal.TopologyShape).Count <= 1 )
             {
-                ol = closure.km.FGraphB ;
+                ol = closure.topology.FGraphB ;
                 LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                closure.km.FGraphB = (object)ol ;
+                closure.topology.FGraphB = (object)ol ;
 
-                ol = closure.km.FGraphA ;
+                ol = closure.topology.FGraphA ;
                 LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-                closure.km.FGraphA = (object)ol ;
+                closure.topology.FGraphA = (object)ol ;
     
                 return ;
             }
             // resultList owns the arcs it holds, and they are freed with it.
             closure.resultList = new LorlaRel.RTL.TObjectList<object>(true);
 
-            closure.km.IntersectGraphs() ;
+            closure.topology.IntersectGraphs() ;
 
             i = 0 ;
 
@@ -854,16 +854,16 @@ namespace LorlaRel.RENNORIX
             v.Reset();
             v.AddPart();
 
-            int partLast = (closure.km.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
+            int partLast = (closure.topology.FGraphA as global::Internal.TopologyShape).GetPartCount()-1 ;
             partIdx = 0 ; if(partIdx<=partLast)
             {
                 partLast++;
                 do
                 {
-                    (closure.km.FGraphA as global::Internal.TopologyShape).SetActivePart( partIdx ) ;
+                    (closure.topology.FGraphA as global::Internal.TopologyShape).SetActivePart( partIdx ) ;
 
-                    vp = (closure.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices[0] ;
-                    h = (closure.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Count - 1;
+                    vp = (closure.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices[0] ;
+                    h = (closure.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Count - 1;
 
                     int vertexLast = h;
                     int_num = 0 ; if(int_num<=vertexLast)
@@ -908,13 +908,13 @@ namespace LorlaRel.RENNORIX
                 }while(partIdx!=partLast);
             }
 
-            ol = closure.km.FGraphB ;
+            ol = closure.topology.FGraphB ;
             LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-            closure.km.FGraphB = (object)ol ;
+            closure.topology.FGraphB = (object)ol ;
 
-            ol = closure.km.FGraphA ;
+            ol = closure.topology.FGraphA ;
             LorlaRel.RTL.__Global.FreeObject( ref ol) ;
-            closure.km.FGraphA = (object)ol ;
+            closure.topology.FGraphA = (object)ol ;
 
             // The last, unused arc is freed.
             ol = v ;
@@ -943,7 +943,7 @@ namespace LorlaRel.RENNORIX
             b = false ;
             // One flag per part, all true at first; false means the part was reduced to nothing
             // and must be taken out.
-            t = (closure.km.FGraphB as global::Internal.TopologyShape).GetPartCount() ;
+            t = (closure.topology.FGraphB as global::Internal.TopologyShape).GetPartCount() ;
             System.Array.Resize<bool>( ref sprawdz, t ) ;
 
             int last = t - 1;
@@ -959,9 +959,9 @@ namespace LorlaRel.RENNORIX
 
             for ( int_num = 0 ; int_num <= t - 1 ; int_num++ )
             {
-                (closure.km.FGraphB as global::Internal.TopologyShape).SetActivePart( int_num ) ;
+                (closure.topology.FGraphB as global::Internal.TopologyShape).SetActivePart( int_num ) ;
 
-                Vpr = (closure.km.FGraphB as global::Internal.TopologyShape).partList[int_num] ;
+                Vpr = (closure.topology.FGraphB as global::Internal.TopologyShape).partList[int_num] ;
                 while ( true )
                 {
                     // A part with at most one vertex left is degenerate; its last vertex is freed
@@ -1002,12 +1002,12 @@ namespace LorlaRel.RENNORIX
 
                     // The vertex's edge record is also in FNewEdges and must leave that list before it
                     // is freed.
-                    l = closure.km.FNewEdges.IndexOf( vp.nextEdge) ;
+                    l = closure.topology.FNewEdges.IndexOf( vp.nextEdge) ;
                     ol = vp.nextEdge ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                     vp.nextEdge = (global::Internal.TopologyEdge)ol;
 
-                    closure.km.FNewEdges.RemoveAt( l ) ;
+                    closure.topology.FNewEdges.RemoveAt( l ) ;
                     ol = vp ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                     vp = ( global::Internal.TopologyVertex)ol ;
@@ -1051,12 +1051,12 @@ namespace LorlaRel.RENNORIX
                         vp.nextShared.nextShared = null ;
                     }
 
-                    l = closure.km.FNewEdges.IndexOf( vp.prevEdge ) ;
+                    l = closure.topology.FNewEdges.IndexOf( vp.prevEdge ) ;
                     ol = vp.prevEdge ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                     vp.prevEdge = ( global::Internal.TopologyEdge)ol;
 
-                    closure.km.FNewEdges.RemoveAt( l ) ;
+                    closure.topology.FNewEdges.RemoveAt( l ) ;
                     ol = vp ;
                     LorlaRel.RTL.__Global.FreeObject( ref ol) ;
                     vp = ( global::Internal.TopologyVertex)ol ;
@@ -1073,14 +1073,14 @@ namespace LorlaRel.RENNORIX
                 {
                     if ( !sprawdz[l] )
                     {
-                        if ( (closure.km.FGraphB as global::Internal.TopologyShape).numParts == 1 )
+                        if ( (closure.topology.FGraphB as global::Internal.TopologyShape).numParts == 1 )
                         {
                             break_flag =  false ;
                             return break_flag ;
                         }
-                        (closure.km.FGraphB as global::Internal.TopologyShape).partList.RemoveAt( l ) ;
+                        (closure.topology.FGraphB as global::Internal.TopologyShape).partList.RemoveAt( l ) ;
 
-                        (closure.km.FGraphB as global::Internal.TopologyShape).numParts -- ;
+                        (closure.topology.FGraphB as global::Internal.TopologyShape).numParts -- ;
                     }
                 }
             }
@@ -1128,7 +1128,7 @@ namespace LorlaRel.RENNORIX
                 vertex1.nextShared = vertex2 ;
                 vertex2.isShared = true ;
                 vertex2.nextShared = vertex1 ;
-                closure.km.FNewRingCount = closure.km.FNewRingCount+1 ;
+                closure.topology.FNewRingCount = closure.topology.FNewRingCount+1 ;
             } else if ( ( vertex1.nextShared != null ) && ( (object)vertex1.nextShared == (object)vertex2 )
                     )
             {

@@ -478,7 +478,7 @@ namespace LorlaRel.RENNORIX
 						// Switching to another route is allowed only at an intersection vertex.
 						// That vertex must belong to another context, belong to the FGraphB context,
 						// or have an incoming edge already processed.
-						if( ( (vert.owner != ctx) || ( (object)vert.owner == _params.kh.FGraphB ) ||
+						if( ( (vert.owner != ctx) || ( (object)vert.owner == _params.topology.FGraphB ) ||
 						      vert.prevEdge.visited ) && vert.isShared ) {
 							R = ChooseUnprocessedEdge( ref _params, vert.nextShared, ref mode ) ;
 							if ( R )
@@ -504,7 +504,7 @@ namespace LorlaRel.RENNORIX
 						if ( vert.nextVertex == vert )
 							break ;
 
-						if ( ( (vert.owner != ctx) || ( (object)vert.owner == _params.kh.FGraphB ) ||
+						if ( ( (vert.owner != ctx) || ( (object)vert.owner == _params.topology.FGraphB ) ||
 						       vert.nextEdge.visited ) && vert.isShared ) {
 							R = ChooseUnprocessedEdge( ref _params, vert.nextShared, ref mode ) ;
 							if ( R )
@@ -649,111 +649,111 @@ namespace LorlaRel.RENNORIX
 			result = true ;
 			try {
 
-				if( _params._shpA == _params.ki.FCachedShape &&
-				    _params.ki.FCachedGraph != null ) {
-					(_params.ki.FCachedGraph as global::Internal.TopologyShape ).ClearProcessingData();
-					_params.ki.FGraphA = _params.ki.FCachedGraph;
-					if( (_params.ki.FCachedGraph as global::Internal.TopologyShape ).Count == 0 ) {
+				if( _params._shpA == _params.topology.FCachedShape &&
+				    _params.topology.FCachedGraph != null ) {
+					(_params.topology.FCachedGraph as global::Internal.TopologyShape ).ClearProcessingData();
+					_params.topology.FGraphA = _params.topology.FCachedGraph;
+					if( (_params.topology.FCachedGraph as global::Internal.TopologyShape ).Count == 0 ) {
 						// A cached context that turns out empty cannot be used, so Abort hands
 						// control to the catch block.
 						LorlaRel.RTL.__Global.Abort();
 					}
 				} else {
 
-					if ( ( _params._shpB != _params.ki.FCachedShape ) ||
-					     ( _params.ki.FCachedGraph == null ) )
-						_params.ki.FreeGraphs() ;
+					if ( ( _params._shpB != _params.topology.FCachedShape ) ||
+					     ( _params.topology.FCachedGraph == null ) )
+						_params.topology.FreeGraphs() ;
 
-					if( _params._shpA == _params.ki.FCachedShape ) {
-						_params.ki.FGraphA = new global::Internal.TopologyShape( false, _params._shpA, _params.ki, false ) ;
-						( _params.ki.FGraphA as global::Internal.TopologyShape ).SetCached( true );
-						_params.ki.FCachedGraph = _params.ki.FGraphA;
+					if( _params._shpA == _params.topology.FCachedShape ) {
+						_params.topology.FGraphA = new global::Internal.TopologyShape( false, _params._shpA, _params.topology, false ) ;
+						( _params.topology.FGraphA as global::Internal.TopologyShape ).SetCached( true );
+						_params.topology.FCachedGraph = _params.topology.FGraphA;
 					} else {
-						_params.ki.FGraphA = new global::Internal.TopologyShape( false, _params._shpA, _params.ki, false ) ;
+						_params.topology.FGraphA = new global::Internal.TopologyShape( false, _params._shpA, _params.topology, false ) ;
 					}
 					 
-					if ( (_params.ki.FGraphA as global::Internal.TopologyShape ).Count == 0 ) {
-						_params.persistent = ( _params.ki.FGraphA as global::Internal.TopologyShape ).IsCached() ;
+					if ( (_params.topology.FGraphA as global::Internal.TopologyShape ).Count == 0 ) {
+						_params.persistent = ( _params.topology.FGraphA as global::Internal.TopologyShape ).IsCached() ;
 
-						LorlaRel.RTL.__Global.FreeObject( ref _params.ki.FGraphA ) ;
-						result = _params.ki.ClearFirstRow( ref _params.de9im ) ;
+						LorlaRel.RTL.__Global.FreeObject( ref _params.topology.FGraphA ) ;
+						result = _params.topology.ClearFirstRow( ref _params.de9im ) ;
 						if ( !result ) {
 							// A persistent cache that failed would go stale, so the cache is
 							// cleared.
 							if ( _params.persistent ) {
-								_params.ki.FCachedShape = null ;
-								_params.ki.FCachedGraph = null ;
+								_params.topology.FCachedShape = null ;
+								_params.topology.FCachedGraph = null ;
 							}
 							return result ;
 						}
 
-						_params.deg_pol = _params.ki.MakeDegeneratePolygon( _params._shpA ) ;
-						_params.ki.FGraphA = new global::Internal.TopologyShape( false, _params.deg_pol, _params.ki, false ) ;
+						_params.deg_pol = _params.topology.MakeDegeneratePolygon( _params._shpA ) ;
+						_params.topology.FGraphA = new global::Internal.TopologyShape( false, _params.deg_pol, _params.topology, false ) ;
 						obj = _params.deg_pol ;
 						LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 						_params.deg_pol = obj as DRAROVEL_ShapePolygon ;
 						if ( _params.persistent ) {
-							_params.ki.FCachedGraph = _params.ki.FGraphA;
-							(_params.ki.FGraphA as global::Internal.TopologyShape ).SetCached( _params.persistent );
+							_params.topology.FCachedGraph = _params.topology.FGraphA;
+							(_params.topology.FGraphA as global::Internal.TopologyShape ).SetCached( _params.persistent );
 						}
 					}
 				}
 
-				if( _params._shpB == _params.ki.FCachedShape &&
-				    _params.ki.FCachedGraph != null ) {
-					(_params.ki.FCachedGraph as global::Internal.TopologyShape ).ClearProcessingData();
-					_params.ki.FGraphB = _params.ki.FCachedGraph;
-					if( (_params.ki.FCachedGraph as global::Internal.TopologyShape ).Count == 0 ) {
+				if( _params._shpB == _params.topology.FCachedShape &&
+				    _params.topology.FCachedGraph != null ) {
+					(_params.topology.FCachedGraph as global::Internal.TopologyShape ).ClearProcessingData();
+					_params.topology.FGraphB = _params.topology.FCachedGraph;
+					if( (_params.topology.FCachedGraph as global::Internal.TopologyShape ).Count == 0 ) {
 						LorlaRel.RTL.__Global.Abort();
 					}
 				} else {
-					if( _params._shpB == _params.ki.FCachedShape ) {
-						_params.ki.FGraphB = new global::Internal.TopologyShape( false, _params._shpB, _params.ki, false ) ;
-						(_params.ki.FGraphB as global::Internal.TopologyShape ).SetCached( true );
-						_params.ki.FCachedGraph = _params.ki.FGraphB;
+					if( _params._shpB == _params.topology.FCachedShape ) {
+						_params.topology.FGraphB = new global::Internal.TopologyShape( false, _params._shpB, _params.topology, false ) ;
+						(_params.topology.FGraphB as global::Internal.TopologyShape ).SetCached( true );
+						_params.topology.FCachedGraph = _params.topology.FGraphB;
 					} else {
-						_params.ki.FGraphB = new global::Internal.TopologyShape( false, _params._shpB, _params.ki, false ) ;
+						_params.topology.FGraphB = new global::Internal.TopologyShape( false, _params._shpB, _params.topology, false ) ;
 					}
 
-					if ( (_params.ki.FGraphB as global::Internal.TopologyShape ).Count == 0 ) {
-						_params.persistent = (_params.ki.FGraphB as global::Internal.TopologyShape ).IsCached() ;
+					if ( (_params.topology.FGraphB as global::Internal.TopologyShape ).Count == 0 ) {
+						_params.persistent = (_params.topology.FGraphB as global::Internal.TopologyShape ).IsCached() ;
 
-						LorlaRel.RTL.__Global.FreeObject( ref _params.ki.FGraphB ) ;
-						result = _params.ki.ClearFirstColumn( ref _params.de9im ) ;
+						LorlaRel.RTL.__Global.FreeObject( ref _params.topology.FGraphB ) ;
+						result = _params.topology.ClearFirstColumn( ref _params.de9im ) ;
 						if ( !result ) {
 							if ( _params.persistent ) {
-								_params.ki.FCachedShape = null ;
-								_params.ki.FCachedGraph = null ;
+								_params.topology.FCachedShape = null ;
+								_params.topology.FCachedGraph = null ;
 							}
 							return result ;
 						}
 
-						_params.deg_pol = _params.ki.MakeDegeneratePolygon( _params._shpB ) ;
-						_params.ki.FGraphB = new global::Internal.TopologyShape( false, _params.deg_pol, _params.ki, false ) ;
+						_params.deg_pol = _params.topology.MakeDegeneratePolygon( _params._shpB ) ;
+						_params.topology.FGraphB = new global::Internal.TopologyShape( false, _params.deg_pol, _params.topology, false ) ;
 						obj = _params.deg_pol ;
 						LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
 						_params.deg_pol = obj as DRAROVEL_ShapePolygon ;
 						if ( _params.persistent ) {
-							_params.ki.FCachedGraph = _params.ki.FGraphA;
-							( _params.ki.FGraphB as global::Internal.TopologyShape ).SetCached( _params.persistent );
+							_params.topology.FCachedGraph = _params.topology.FGraphA;
+							( _params.topology.FGraphB as global::Internal.TopologyShape ).SetCached( _params.persistent );
 						}
 					}
 				}
 
-				_params.ki.IntersectGraphs() ;
-				(_params.ki.FGraphA as global::Internal.TopologyShape ).ClassifySegments( _params.ki.FGraphB );
-				(_params.ki.FGraphB as global::Internal.TopologyShape ).ClassifySegments( _params.ki.FGraphA );
+				_params.topology.IntersectGraphs() ;
+				(_params.topology.FGraphA as global::Internal.TopologyShape ).ClassifySegments( _params.topology.FGraphB );
+				(_params.topology.FGraphB as global::Internal.TopologyShape ).ClassifySegments( _params.topology.FGraphA );
 
 			} catch {
 				// Persistent contexts belong to the cache and are left for it to free.
-				if( _params.ki.FGraphA != null &&
-				    !(_params.ki.FGraphA as global::Internal.TopologyShape ).IsCached() ) {
-					LorlaRel.RTL.__Global.FreeObject( ref _params.ki.FGraphA ) ;
+				if( _params.topology.FGraphA != null &&
+				    !(_params.topology.FGraphA as global::Internal.TopologyShape ).IsCached() ) {
+					LorlaRel.RTL.__Global.FreeObject( ref _params.topology.FGraphA ) ;
 				}
 
-				if( _params.ki.FGraphB != null &&
-				    !(_params.ki.FGraphB as global::Internal.TopologyShape ).IsCached() ) {
-					LorlaRel.RTL.__Global.FreeObject( ref _params.ki.FGraphB ) ;
+				if( _params.topology.FGraphB != null &&
+				    !(_params.topology.FGraphB as global::Internal.TopologyShape ).IsCached() ) {
+					LorlaRel.RTL.__Global.FreeObject( ref _params.topology.FGraphB ) ;
 				}
 
 				result = false;

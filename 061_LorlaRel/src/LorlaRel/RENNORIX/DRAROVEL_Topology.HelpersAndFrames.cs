@@ -8,7 +8,7 @@ namespace LorlaRel.RENNORIX
     {
         /// <summary>
         /// Builds state.offshp as an arc that follows ushp between the recorded first and last
-        /// offset points of each part. Only parts for which kp.PartStatus returns a negative index
+        /// offset points of each part. Only parts for which topology.PartStatus returns a negative index
         /// are traced; the others add no part to offshp.
         /// </summary>
         internal static void TraceOffsetLine(ref DRAROVEL_Topology.OffsetLineState state) {
@@ -33,7 +33,7 @@ namespace LorlaRel.RENNORIX
       {
         lastPart++;
         do {
-          state.kp.PartStatus(state.ushp, part, ref idx);
+          state.topology.PartStatus(state.ushp, part, ref idx);
           if (idx < 0) {
             usePart[part] = true;
           }
@@ -67,7 +67,7 @@ namespace LorlaRel.RENNORIX
                 // LptX is compared with a squared distance, so it acts as a squared tolerance. The
                 // first vertex inside it wins at once; otherwise the nearest vertex found in the
                 // scan is used.
-                if (distSq < state.kp.LptX) {
+                if (distSq < state.topology.LptX) {
                   startIdx = idx;
                   break;
                 }
@@ -94,7 +94,7 @@ namespace LorlaRel.RENNORIX
               do {
                 pt = state.ushp.GetPoint(part, idx);
                 distSq = LorlaRel.RTL.__Global.Sqr(pt.X - state.last_offpoint[part].X) + LorlaRel.RTL.__Global.Sqr(pt.Y - state.last_offpoint[part].Y);
-                if (distSq < state.kp.LptX) {
+                if (distSq < state.topology.LptX) {
                   endIdx = idx;
                   break;
                 }
@@ -415,7 +415,7 @@ namespace LorlaRel.RENNORIX
 
     internal struct Bpi
     {
-      public DRAROVEL_Topology ko ;
+      public DRAROVEL_Topology topology ;
       public DRAROVEL_ShapeList _shpList ;
       public LorlaRel.RTL.TList<object> cntrList ;
       public LorlaRel.RTL.TList<object> cntr2List ;
@@ -425,7 +425,7 @@ namespace LorlaRel.RENNORIX
     {
       public int bNumber ;
       public bool boundary_checked ;
-      public DRAROVEL_Topology kl ;
+      public DRAROVEL_Topology topology ;
       public global::Internal.TopologyPart vlist ;
       public global::Internal.TopologyVertex v ;
       public DRAROVEL_Point point ;
@@ -442,7 +442,7 @@ namespace LorlaRel.RENNORIX
       public DRAROVEL_Lock llevel_a ;
       public DRAROVEL_Shape _shpB ;
       public DRAROVEL_Lock llevel_b ;
-      public DRAROVEL_Topology kn ;
+      public DRAROVEL_Topology topology ;
     }
     internal struct Rpv
     {
@@ -459,7 +459,7 @@ namespace LorlaRel.RENNORIX
     internal struct Upt
     {
       public DRAROVEL_ShapePolygon _shpA ;
-      public DRAROVEL_Topology ki ;
+      public DRAROVEL_Topology topology ;
       public DRAROVEL_ShapePolygon _shpB ;
       public bool persistent ;
       public String de9im ;
@@ -471,7 +471,7 @@ namespace LorlaRel.RENNORIX
     }
     internal struct ArcPolygonRelationState
     {
-      public DRAROVEL_Topology kj ;
+      public DRAROVEL_Topology topology ;
       public int bcrossingsNo ;
       public bool finded ;
       public DRAROVEL_ShapeArc _shpA ;
@@ -515,14 +515,14 @@ namespace LorlaRel.RENNORIX
       public int num_parts ;
       public DRAROVEL_Shape offshp ;
       public DRAROVEL_ShapePolygon ushp ;
-      public DRAROVEL_Topology kp ;
+      public DRAROVEL_Topology topology ;
     }
     /// <summary>
     /// State for arc-to-arc relation tests; de9im holds the spatial-relation pattern.
     /// </summary>
     internal struct ArcArcRelationState
     {
-      public DRAROVEL_Topology kk ;
+      public DRAROVEL_Topology topology ;
       public global::Internal.TopologyPart vlist1 ;
       public global::Internal.TopologyVertex v1 ;
       public global::Internal.TopologyVertex v2 ;
@@ -536,7 +536,7 @@ namespace LorlaRel.RENNORIX
     }
     internal struct SplitByArcState
     {
-      public DRAROVEL_Topology km ;
+      public DRAROVEL_Topology topology ;
       public DRAROVEL_Shape _shape ;
       public DRAROVEL_ShapeArc _arc ;
       public LorlaRel.RTL.TObjectList<object> resultList ;
@@ -585,7 +585,7 @@ namespace LorlaRel.RENNORIX
       public LorlaRel.RTL.TList<global::Internal.TopologyVertex> k_list ;
       public global::Internal.TopologyVertex vertex ;
       public LorlaRel.RTL.TList<global::Internal.TopologyEdge> edges_list ;
-      public DRAROVEL_Topology kh ;
+      public DRAROVEL_Topology topology ;
     }
   }
 }

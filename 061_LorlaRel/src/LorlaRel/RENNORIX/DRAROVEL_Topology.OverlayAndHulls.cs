@@ -203,7 +203,7 @@ namespace LorlaRel.RENNORIX
             state = emptyState;
             state._shpA = _shpA;
             state._shpB = _shpB;
-            state.kn = this;
+            state.topology = this;
             DRAROVEL_Shape result = null;
             // A null operand is handled here without any topology work. With only B given, union
             // and symmetric difference return a copy of B; other operations return null.
@@ -499,7 +499,7 @@ namespace LorlaRel.RENNORIX
             object FreeObj;
             emptyState = default(DRAROVEL_Topology.Bpi);
             state = emptyState;
-            state.ko = this;
+            state.topology = this;
             state._shpList = _shpList;
             DRAROVEL_Shape result = null;
             if (state._shpList.Count > 0)

@@ -50,7 +50,7 @@ namespace LorlaRel.RENNORIX
 			int i ;
 			DRAROVEL_Topology.ArcArcRelationState l = default( DRAROVEL_Topology.ArcArcRelationState );
 			
-			l.kk = this;
+			l.topology = this;
 			l._shpA = _shpa;
 			l._shpB = _shpb;
 			l.de9im = _de9im;
@@ -617,7 +617,7 @@ namespace LorlaRel.RENNORIX
 		{
 			DRAROVEL_Topology.ShapeArcRelationState arg = default( DRAROVEL_Topology.ShapeArcRelationState );
 			
-			arg.kl = this;
+			arg.topology = this;
 
 			Boolean result = true;
 			string de9im = _de9im ;

@@ -20,13 +20,13 @@ namespace LorlaRel.RENNORIX
 			  int nonodes, li;
 			  int si;
 			  {
-					int stop = ((state.km.FGraphA as global::Internal.TopologyShape)).GetPartCount() - 1;
+					int stop = ((state.topology.FGraphA as global::Internal.TopologyShape)).GetPartCount() - 1;
 					si = 0;
 					if ((si <= stop)) {
-						 do  {	 (( state.km.FGraphA as global::Internal.TopologyShape )).SetActivePart( si );
-							  sym = (state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex;
+						 do  {	 (( state.topology.FGraphA as global::Internal.TopologyShape )).SetActivePart( si );
+							  sym = (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex;
 							  lsym = sym.nextVertex as global::Internal.TopologyVertex;
-							  nonodes = (state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Count - 1;
+							  nonodes = (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Count - 1;
 							  {
 									int stop1 = nonodes;
 									li = 0;
@@ -58,7 +58,7 @@ namespace LorlaRel.RENNORIX
 													sym.nextSegmentClass = global::Internal.Fpw.TTT;
 													lsym.prevSegmentClass = global::Internal.Fpw.TTT;
 											  }
-											  state.km.FNewEdges.Add(edge);
+											  state.topology.FNewEdges.Add(edge);
 											  li++;
 										 } while (!( li > stop1)) ;
 									}
@@ -75,12 +75,12 @@ namespace LorlaRel.RENNORIX
 			  int nonodes, li, lj, lpos, si;
 			  Internal.RingVertexCrossing side;
 			  double llowdx,llowdy,lmargin,lhighdx;
-			  nonodes = (state.km.FGraphB as global::Internal.TopologyShape).GetPartCount();
+			  nonodes = (state.topology.FGraphB as global::Internal.TopologyShape).GetPartCount();
 			  // The offsets are the base value FSnapOffset scaled by 10000 and 9876. Because the factors
 			  // differ, the copy is shifted by different amounts in X and Y.
-			  lmargin = state.km.FSnapOffset * 10000 ;
+			  lmargin = state.topology.FSnapOffset * 10000 ;
 			  llowdx = lmargin ;
-			  lhighdx = state.km.FSnapOffset * 9876;
+			  lhighdx = state.topology.FSnapOffset * 9876;
 			  llowdy = lhighdx ;
 			  {
 					int stop = nonodes - 1;
@@ -89,11 +89,11 @@ namespace LorlaRel.RENNORIX
 						 // For each contour, make a reversed copy shifted by the offset and link
 						 // it into a closed ring. Shared vertices are split against the contours
 						 // in FGraphA.
-						 do  {	 (( state.km.FGraphB as global::Internal.TopologyShape )).SetActivePart( si );
-							  li = (state.km.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices.Count;
-							  fsym = (state.km.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex;
+						 do  {	 (( state.topology.FGraphB as global::Internal.TopologyShape )).SetActivePart( si );
+							  li = (state.topology.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices.Count;
+							  fsym = (state.topology.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex;
 							  fsym.prevSegmentClass = global::Internal.Fpw.TTT;
-							  nsym = (state.km.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices[li - 1] as global::Internal.TopologyVertex;
+							  nsym = (state.topology.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices[li - 1] as global::Internal.TopologyVertex;
 							  nsym.nextSegmentClass = global::Internal.Fpw.TTT;
 							  // The sign of each offset follows the direction from the last vertex
 							  // to its prevVertex neighbour.
@@ -116,7 +116,7 @@ namespace LorlaRel.RENNORIX
 									llowdy = -( lhighdx );
 							  }
 							  state.edge = new global::Internal.TopologyEdge();
-							  state.km.FNewEdges.Add( state.edge );
+							  state.topology.FNewEdges.Add( state.edge );
 							  state.edge.segmentClass = global::Internal.Fpw.TTT;
 							  state.edge.sharedEdge = null   ;
 							  state.edge.startVertex = nsym as global::Internal.TopologyVertex;
@@ -129,14 +129,14 @@ namespace LorlaRel.RENNORIX
 									int stop2 = 0;
 									lj = li - 1;
 									if ((lj >= stop2))
-										 do  {	 sym = (state.km.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices[lj] as global::Internal.TopologyVertex;
+										 do  {	 sym = (state.topology.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices[lj] as global::Internal.TopologyVertex;
 											  param.sym_v = new global::Internal.TopologyVertex();
 											  param.sym_v.prevEdge = state.edge ;
 											  param.sym_v.prevSegmentClass = state.edge.segmentClass ;
 											  state.edge.endVertex = param.sym_v as global::Internal.TopologyVertex;
 											  psym.nextVertex = param.sym_v as global::Internal.TopologyVertex;
 											  state.edge = new global::Internal.TopologyEdge();
-											  state.km.FNewEdges.Add( state.edge );
+											  state.topology.FNewEdges.Add( state.edge );
 											  if ((lj == 0)) {
 													state.edge.segmentClass = global::Internal.Fpw.TTT;
 											  }
@@ -147,7 +147,7 @@ namespace LorlaRel.RENNORIX
 											  state.edge.startVertex = param.sym_v as global::Internal.TopologyVertex;
 											  param.sym_v.nextEdge = state.edge;
 											  param.sym_v.nextSegmentClass = state.edge.segmentClass;
-											  (state.km.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices.Add( param.sym_v );
+											  (state.topology.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices.Add( param.sym_v );
 											  param.sym_v.owner = sym.owner;
 											  param.sym_v.prevVertex = psym;
 											  param.sym_v.isShared = sym.isShared;
@@ -166,11 +166,11 @@ namespace LorlaRel.RENNORIX
 													if ((sym == sym.nextShared.nextShared )) {
 														 lpos = 0;	param.comm_v = sym.nextShared as global::Internal.TopologyVertex;
 														 {
-															  int stop3 = (state.km.FGraphA as global::Internal.TopologyShape).GetPartCount() - 1;
+															  int stop3 = (state.topology.FGraphA as global::Internal.TopologyShape).GetPartCount() - 1;
 															  li = 0;
 															  if ((li <= stop3))
-																	 do  {	 (( state.km.FGraphA as global::Internal.TopologyShape )).SetActivePart( li );
-																		  lpos = (state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.IndexOf( param.comm_v );
+																	 do  {	 (( state.topology.FGraphA as global::Internal.TopologyShape )).SetActivePart( li );
+																		  lpos = (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.IndexOf( param.comm_v );
 																		  if ((lpos >= 0 )) {
 																				break;
 																		  }
@@ -187,7 +187,7 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.prevVertex = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.prevSegmentClass = global::Internal.Fpw.TW ;
 																	param.c1v.nextSegmentClass = global::Internal.Fpw.TW ;
-																	(state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( lpos,param.c1v );
+																	(state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( lpos,param.c1v );
 															  }
 															  else if ( ( sym.prevSegmentClass == global::Internal.Fpw.TW ) && ( (sym.nextSegmentClass == global::Internal.Fpw.TTT ) || ( sym.nextSegmentClass == global::Internal.Fpw.TX ) || ( sym.nextSegmentClass == global::Internal.Fpw.TY ) )
 	){
@@ -198,11 +198,11 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.nextVertex = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
 																	param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
-																	if (( lpos == (state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Count-1 )) {
-																		 (state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Add( param.c1v );
+																	if (( lpos == (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Count-1 )) {
+																		 (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Add( param.c1v );
 																	}
 																	else {
-																		 (state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( lpos+1,param.c1v );
+																		 (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( lpos+1,param.c1v );
 																	}
 															  }
 															  else if ((sym.prevSegmentClass == global::Internal.Fpw.TW ) && (sym.nextSegmentClass == global::Internal.Fpw.TW )) {
@@ -225,11 +225,11 @@ namespace LorlaRel.RENNORIX
 														 do  {
 															  lpos = 0;	param.comm_v = sym.nextShared as global::Internal.TopologyVertex;
 															  {
-																	int stop4 = (state.km.FGraphA as global::Internal.TopologyShape).GetPartCount() - 1;
+																	int stop4 = (state.topology.FGraphA as global::Internal.TopologyShape).GetPartCount() - 1;
 																	li = 0;
 																	if ((li <= stop4))
-																		 do  {	 (( state.km.FGraphA as global::Internal.TopologyShape )).SetActivePart( li );
-																			  lpos = (state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.IndexOf( param.comm_v );
+																		 do  {	 (( state.topology.FGraphA as global::Internal.TopologyShape )).SetActivePart( li );
+																			  lpos = (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.IndexOf( param.comm_v );
 																			  if ((lpos >= 0 )) {
 																					break;
 																			  }
@@ -242,7 +242,7 @@ namespace LorlaRel.RENNORIX
 																	sym.nextShared = null   ;
 																	break;
 															  }
-															  side = (state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().ClassifyCrossing( param.comm_v, nsym  ) ;
+															  side = (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().ClassifyCrossing( param.comm_v, nsym  ) ;
 															  if ((side == Internal.RingVertexCrossing.T3 )) {
 																	npPE(ref state,ref param);
 																	param.comm_v.prevVertex.nextVertex = param.c1v;
@@ -251,7 +251,7 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.prevVertex = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.prevSegmentClass = global::Internal.Fpw.TW ;
 																	param.c1v.nextSegmentClass = global::Internal.Fpw.TW ;
-																	(state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( lpos,param.c1v );
+																	(state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( lpos,param.c1v );
 															  }
 															  else if ((side == Internal.RingVertexCrossing.T2 )) {
 																	npPE(ref state,ref param);
@@ -261,11 +261,11 @@ namespace LorlaRel.RENNORIX
 																	param.comm_v.nextVertex = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
 																	param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
-																	if (( lpos == (state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Count-1 )) {
-																		 (state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Add( param.c1v );
+																	if (( lpos == (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Count-1 )) {
+																		 (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Add( param.c1v );
 																	}
 																	else {
-																		 (state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( lpos+1,param.c1v );
+																		 (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( lpos+1,param.c1v );
 																	}
 															  }
 															  else {
@@ -337,18 +337,18 @@ namespace LorlaRel.RENNORIX
 			  int li;
 			  global::Internal.TopologyPart space;
 			  global::Internal.TopologyEdge rleft_edge;
-			 (state.km.FGraphB as global::Internal.TopologyShape).SetActivePart( 0 );
-			  nonodes = (state.km.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices.Count;
+			 (state.topology.FGraphB as global::Internal.TopologyShape).SetActivePart( 0 );
+			  nonodes = (state.topology.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices.Count;
 			  space = new global::Internal.TopologyPart();
 			  space.vertices.Capacity = nonodes;
-			  userSym = (state.km.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex;
+			  userSym = (state.topology.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex;
 			  sym = userSym as global::Internal.TopologyVertex;
 			  lsym_prev = null;
 			  lsym_first = null;
 			  rleft_edge = null   ;
 			  do  {
 					state.edge = new global::Internal.TopologyEdge();
-					state.km.FNewEdges.Add( state.edge );
+					state.topology.FNewEdges.Add( state.edge );
 					// A TX side becomes TY on the copied edge, and a TY side is reset to TTT on
 					// both the source and the edge.
 					if ((sym.prevSegmentClass == global::Internal.Fpw.TX )) {
@@ -383,16 +383,16 @@ namespace LorlaRel.RENNORIX
 					param.sym_v.sourcePoint3D = sym.sourcePoint3D;
 					param.sym_v.position = sym.position;
 					param.sym_v.position3D = sym.position3D;
-					param.sym_v.position.X = param.sym_v.position.X + (state.km.FSnapOffset * 10000);
+					param.sym_v.position.X = param.sym_v.position.X + (state.topology.FSnapOffset * 10000);
 					param.sym_v.position3D.X = param.sym_v.position.X;
 					if ((sym.isShared )) {
 						 li = 0;	param.comm_v = sym.nextShared as global::Internal.TopologyVertex;
 						 {
-							  int stop = (state.km.FGraphA as global::Internal.TopologyShape).GetPartCount() - 1;
+							  int stop = (state.topology.FGraphA as global::Internal.TopologyShape).GetPartCount() - 1;
 							  lpos = 0;
 							  if ((lpos <= stop))
-									do  {	 (( state.km.FGraphA as global::Internal.TopologyShape )).SetActivePart( lpos );
-										 li = (state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.IndexOf( param.comm_v );
+									do  {	 (( state.topology.FGraphA as global::Internal.TopologyShape )).SetActivePart( lpos );
+										 li = (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.IndexOf( param.comm_v );
 										 if ((li >= 0 )) {
 											  break;
 										 }
@@ -420,7 +420,7 @@ namespace LorlaRel.RENNORIX
 							  param.c1v.prevEdge = param.comm_v.prevEdge;
 							  param.c1v.prevEdge.endVertex = param.c1v as global::Internal.TopologyVertex ;
 							  param.comm_v.prevEdge = null   ;
-							  (state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( li,param.c1v );
+							  (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( li,param.c1v );
 						 }
 						 else if ((( ( sym.prevSegmentClass == global::Internal.Fpw.TW ) && !( sym.nextSegmentClass == global::Internal.Fpw.TW ) ) || ( ( sym.prevSegmentClass == global::Internal.Fpw.TX ) &&
 (sym.nextSegmentClass == global::Internal.Fpw.TTT ) ) )) {
@@ -434,11 +434,11 @@ namespace LorlaRel.RENNORIX
 							  param.comm_v.nextEdge = null   ;
 							  param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
 							  param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
-							  if ((li == (state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Count-1 )) {
-									(state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Add( param.c1v );
+							  if ((li == (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Count-1 )) {
+									(state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Add( param.c1v );
 							  }
 							  else {
-									(state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( li+1,param.c1v );
+									(state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( li+1,param.c1v );
 							  }
 						 }
 						 else if ((sym.prevSegmentClass == global::Internal.Fpw.TW ) && (sym.nextSegmentClass == global::Internal.Fpw.TW )) {
@@ -454,7 +454,7 @@ namespace LorlaRel.RENNORIX
 					if ((nonodes <= 1 )) {
 						 nonodes = 0;
 					}
-					if ((sym == (state.km.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex )) {
+					if ((sym == (state.topology.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex )) {
 						 break;
 					}
 			  } while (!( sym == userSym )) ;
@@ -465,9 +465,9 @@ namespace LorlaRel.RENNORIX
 			  lsym_first.prevEdge = state.edge;
 			  lsym_first.prevSegmentClass = state.edge.segmentClass;
 			  KpPC(ref state,ref param);
-			 (state.km.FGraphB as global::Internal.TopologyShape).AddPart( space   );
-			  space.doubledArea = -( (state.km.FGraphB as global::Internal.TopologyShape).GetActivePart().doubledArea );
-			  space.outerPart = (state.km.FGraphB as global::Internal.TopologyShape).GetActivePart() as global::Internal.TopologyPart;
+			 (state.topology.FGraphB as global::Internal.TopologyShape).AddPart( space   );
+			  space.doubledArea = -( (state.topology.FGraphB as global::Internal.TopologyShape).GetActivePart().doubledArea );
+			  space.outerPart = (state.topology.FGraphB as global::Internal.TopologyShape).GetActivePart() as global::Internal.TopologyPart;
 		 }
 		 /// <summary>
 		 /// Reset to TTT every edge side of the FGraphA contours that is not tagged TX or TY.
@@ -476,11 +476,11 @@ namespace LorlaRel.RENNORIX
 			  global::Internal.TopologyVertex psym, sym;
 			  int li;
 			  {
-					int stop = (state.km.FGraphA as global::Internal.TopologyShape).numParts - 1;
+					int stop = (state.topology.FGraphA as global::Internal.TopologyShape).numParts - 1;
 					li = 0;
 					if ((li <= stop)) {
-						 do  {	 (( state.km.FGraphA as global::Internal.TopologyShape )).SetActivePart( li );
-							  sym = (state.km.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex;
+						 do  {	 (( state.topology.FGraphA as global::Internal.TopologyShape )).SetActivePart( li );
+							  sym = (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex;
 							  psym = sym as global::Internal.TopologyVertex;
 							  do  {	if (!( sym.prevSegmentClass == global::Internal.Fpw.TX ) && ! ( sym.prevSegmentClass == global::Internal.Fpw.TY ) ) {
 									  if ((sym.nextEdge != null )) {
@@ -507,31 +507,31 @@ namespace LorlaRel.RENNORIX
 			  object obj;
 			  {
 					int stop = 0;
-					li = state.km.FNodeGroups.Count - 1;
+					li = state.topology.FNodeGroups.Count - 1;
 					if ((li >= stop))
-						 do  {	 state.km.FNodeGroup = state.km.FNodeGroups[li] as TList<Object>;
-							 state.km.FreeNodeList(state.km.FNodeGroup);
+						 do  {	 state.topology.FNodeGroup = state.topology.FNodeGroups[li] as TList<Object>;
+							 state.topology.FreeNodeList(state.topology.FNodeGroup);
 							 li--;
 						 } while (!( li < stop)) ;
 			  }
-			  obj = state.km.FNodeGroups;
+			  obj = state.topology.FNodeGroups;
 			  LorlaRel.RTL.__Global.FreeObject( ref obj );
-			  state.km.FNodeGroups = obj as TList<Object>;
+			  state.topology.FNodeGroups = obj as TList<Object>;
 		 }
 		 internal static void BpPx( ref SplitByArcState state ) {
 			  int li;
 			  object obj;
 			  {
 					int stop = 0;
-					li = state.km.FNewEdges.Count - 1;
+					li = state.topology.FNewEdges.Count - 1;
 					if ((li >= stop))
-						 do  {	 LorlaRel.RTL.__Global.FreeObjectNotNil( state.km.FNewEdges[li] as global::Internal.TopologyEdge   );
+						 do  {	 LorlaRel.RTL.__Global.FreeObjectNotNil( state.topology.FNewEdges[li] as global::Internal.TopologyEdge   );
 							  li--;
 						 } while (!( li < stop)) ;
 			  }
-			  obj = state.km.FNewEdges;
+			  obj = state.topology.FNewEdges;
 			  LorlaRel.RTL.__Global.FreeObject( ref obj );
-			  state.km.FNewEdges = obj as TList<Object>;
+			  state.topology.FNewEdges = obj as TList<Object>;
 		 }
 		 /// <summary>
 		 /// Compact ptarray: keep everything up to index, optionally add crosspt, then move the
@@ -572,7 +572,7 @@ namespace LorlaRel.RENNORIX
 						 state._shpB.Lock( state.llevel_b  );
 					}
 			  }
-			 state.kn.FProjectionLocked = false   ;
+			 state.topology.FProjectionLocked = false   ;
 		 }
 		 /// <summary>
 		 /// Pick as FShapeA the shape whose extent has the largest side. When two are equal, the
@@ -583,9 +583,9 @@ namespace LorlaRel.RENNORIX
 			  double maxlen_rec, llen;
 			  DRAROVEL_Shape tmp_shape;
 			  int i;
-			 state.ko.FShapeA = state._shpList[0] as DRAROVEL_Shape   ;
-			 param = state.ko.FShapeA.Extent;
-			  maxlen_rec = LorlaRel.RTL.__Global.Max( (param.XMax - state.ko.FShapeA.Extent.XMin), (state.ko.FShapeA.Extent.YMax - state.ko.FShapeA.Extent.YMin) );
+			 state.topology.FShapeA = state._shpList[0] as DRAROVEL_Shape   ;
+			 param = state.topology.FShapeA.Extent;
+			  maxlen_rec = LorlaRel.RTL.__Global.Max( (param.XMax - state.topology.FShapeA.Extent.XMin), (state.topology.FShapeA.Extent.YMax - state.topology.FShapeA.Extent.YMin) );
 			  {
 					int stop = state._shpList.Count - 1;
 					i = 1;
@@ -594,7 +594,7 @@ namespace LorlaRel.RENNORIX
 							 param = tmp_shape.Extent;
 							  llen = LorlaRel.RTL.__Global.Max( (param.XMax - tmp_shape.Extent.XMin), (tmp_shape.Extent.YMax - tmp_shape.Extent.YMin) );
 							  if ((llen > maxlen_rec)) {
-									state.ko.FShapeA = tmp_shape;
+									state.topology.FShapeA = tmp_shape;
 									maxlen_rec = llen;
 							  }
 							 i++;
@@ -665,8 +665,8 @@ namespace LorlaRel.RENNORIX
 					LorlaRel.RTL.__Global.FreeObject( ref obj );
 					state.rl = obj as TList<Object>;
 			  }
-			 state.ko.FReportBusy = false   ;
-			 state.ko.FBusyEvent( state.ko, new DRAROVEL_BusyEventArgs( -1, -1, state.ko.FAbort ) ) ;
+			 state.topology.FReportBusy = false   ;
+			 state.topology.FBusyEvent( state.topology, new DRAROVEL_BusyEventArgs( -1, -1, state.topology.FAbort ) ) ;
 		 }
 		 internal static void RpPn( ref MakeBufferState state ) {
 			  DRAROVEL_Point pgi = new DRAROVEL_Point() ;

@@ -493,7 +493,7 @@ namespace LorlaRel.RENNORIX
 			bool one_ring;
 			// The input is stored as FShapeA and FShapeB is cleared before FreeGraphs runs. This is the same
 			// pair of fields that Relate fills.
-			data.kp = this; // initialization for data
+			data.topology = this; // initialization for data
 			one_ring = false;
 			src.FShapeA = _shp;
 			src.FShapeB = null;

@@ -1643,7 +1643,7 @@ namespace LorlaRel.RENNORIX
 
             var initial = new DRAROVEL_Topology.PolylineCombineState();
             state = initial;
-            state.kh = this;
+            state.topology = this;
 
             object result = null;
             FGraphA = subject;

@@ -10,7 +10,7 @@ namespace LorlaRel.RENNORIX
 		public System.Collections.IList SplitByArc(DRAROVEL_Shape _shape, DRAROVEL_ShapeArc _arc, bool _fixshape)
 		{
 			SplitByArcState context = new SplitByArcState();
-			context.km = this;
+			context.topology = this;
 			context._shape = _shape;
 			context._arc = _arc;
 			int i;

@@ -386,7 +386,7 @@ namespace LorlaRel.RENNORIX {
 		internal bool RelatePolygonPolygon ( DRAROVEL_ShapePolygon _shpA , DRAROVEL_ShapePolygon _shpB , string _de9im ) {
 			DRAROVEL_Topology.Upt state = default( DRAROVEL_Topology.Upt );
 			state._shpA = _shpA;
-			state.ki = this;
+			state.topology = this;
 			state._shpB = _shpB;
 			state.de9im = _de9im;
 			// The cell checks run only when BuildRelateContexts succeeds; if it fails, the pattern is rejected
@@ -513,7 +513,7 @@ namespace LorlaRel.RENNORIX {
 		}
 		internal bool RelateArcPolygon ( DRAROVEL_ShapeArc _shpA , DRAROVEL_ShapePolygon _shpB , string _de9im ) {
 			DRAROVEL_Topology.ArcPolygonRelationState state = default( DRAROVEL_Topology.ArcPolygonRelationState );
-			state.kj = this;
+			state.topology = this;
 			state._shpA = _shpA;
 			state._shpB = _shpB;
 			state.de9im = _de9im;
