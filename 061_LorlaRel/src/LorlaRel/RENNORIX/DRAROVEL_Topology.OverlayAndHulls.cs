@@ -527,7 +527,7 @@ namespace LorlaRel.RENNORIX
                     busy = true;
                     FProgressPending = 0;
                     // The first event passes the current abort flag, and the flag is cleared
-                    // afterwards. The lists are set to null so EpPw has nothing stale to free if
+                    // afterwards. The lists are set to null so FreeUnionLists has nothing stale to free if
                     // the run is aborted early.
                     FBusyEvent(this, new DRAROVEL_BusyEventArgs(FProgressPos, FProgressMax, FAbort));
                     FAbort = false;
@@ -588,11 +588,11 @@ namespace LorlaRel.RENNORIX
                             FreeObj = cntrA;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);cntrA = (global::Internal.TopologyShape)FreeObj;
                         if (FReportBusy)
                         {
-                            // FAbort is the abort flag. EpPw frees the partial state and the run
+                            // FAbort is the abort flag. FreeUnionLists frees the partial state and the run
                             // returns null.
                             if (FAbort)
                             {
-                                EpPw(ref state);
+                                FreeUnionLists(ref state);
                                 return result;
                             }
                             done = done + 1;
@@ -613,7 +613,7 @@ namespace LorlaRel.RENNORIX
                                 {
                                     if (FAbort)
                                     {
-                                        EpPw(ref state);
+                                        FreeUnionLists(ref state);
                                         return result;
                                     }
                                     done = done + 1;
@@ -693,7 +693,7 @@ namespace LorlaRel.RENNORIX
                             {
                                 if (FAbort)
                                 {
-                                    EpPw(ref state);
+                                    FreeUnionLists(ref state);
                                     return result;
                                 }
                                 done = done + 1;
@@ -816,7 +816,7 @@ namespace LorlaRel.RENNORIX
                                 finally { FAbort = args.Abort;FreeObj = args;LorlaRel.RTL.__Global.FreeObject(ref FreeObj);args = (DRAROVEL_BusyEventArgs)FreeObj; }
                                 if (FAbort)
                                 {
-                                    EpPw(ref state);
+                                    FreeUnionLists(ref state);
                                     return result;
                                 }
                                 FProgressPos = FProgressPos + 1;

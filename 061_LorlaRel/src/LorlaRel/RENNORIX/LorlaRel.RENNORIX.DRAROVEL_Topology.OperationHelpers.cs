@@ -502,7 +502,7 @@ namespace LorlaRel.RENNORIX
 		 /// Free the lists in the same order as they are stored, from last to first. The field is
 		 /// then set to whatever FreeObject leaves behind.
 		 /// </summary>
-		 internal static void YpPf( ref SplitByArcState state ) {
+		 internal static void FreeNodeGroups( ref SplitByArcState state ) {
 			  int li;
 			  object obj;
 			  {
@@ -518,7 +518,7 @@ namespace LorlaRel.RENNORIX
 			  LorlaRel.RTL.__Global.FreeObject( ref obj );
 			  state.topology.FNodeGroups = obj as TList<Object>;
 		 }
-		 internal static void BpPx( ref SplitByArcState state ) {
+		 internal static void FreeSplitEdges( ref SplitByArcState state ) {
 			  int li;
 			  object obj;
 			  {
@@ -619,7 +619,7 @@ namespace LorlaRel.RENNORIX
 		 /// Free each contour list and its items if the list exists, then clear the busy flag. The
 		 /// busy event is raised with -1, -1 to signal the end.
 		 /// </summary>
-		 internal static void EpPw( ref Bpi state ) {
+		 internal static void FreeUnionLists( ref Bpi state ) {
 			  int li;
 			  object obj;
 			  if ((state.cntrList != null )) {

@@ -642,7 +642,7 @@ namespace LorlaRel.RENNORIX
                             edge.segmentClass = current.nextSegmentClass;
                             // Overlap edges are linked to their partner edge through sharedEdge in both
                             // directions. TraceOutline uses that link to mark both edges as used together,
-                            // and LpRk uses it to tell shared edges apart.
+                            // and TracePolylineCombination uses it to tell shared edges apart.
                             if (current.nextShared != null)
                             {
                                 if (edge.segmentClass == (global::Internal.Fpw)3)
@@ -1555,9 +1555,9 @@ namespace LorlaRel.RENNORIX
                 return result;
             }
 
-            // LpRk frees both builders on every path. The FGraphA and FGraphB fields it sets are freed
+            // TracePolylineCombination frees both builders on every path. The FGraphA and FGraphB fields it sets are freed
             // again below.
-            output = self.LpRk(
+            output = self.TracePolylineCombination(
                 firstBuilder,
                 secondBuilder,
                 combineType
@@ -1623,7 +1623,7 @@ namespace LorlaRel.RENNORIX
         /// contour. Contours with more than one vertex go into the output. Returns null when none
         /// do.
         /// </summary>
-        internal object LpRk(
+        internal object TracePolylineCombination(
             object subject,
             object clip,
             DRAROVEL_TopologyCombineType combineType

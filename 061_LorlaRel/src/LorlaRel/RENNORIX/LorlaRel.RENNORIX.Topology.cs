@@ -175,8 +175,8 @@ namespace LorlaRel.RENNORIX
 				{
 					context.resultList = new TObjectList<Object>(true);
 					context.resultList.Add(context._shape.CreateCopy());
-					YpPf(ref context);
-					BpPx(ref context);
+					FreeNodeGroups(ref context);
+					FreeSplitEdges(ref context);
 					(FGraphA as global::Internal.TopologyShape).Dispose();
 					FGraphA = null;
 					(FGraphB as global::Internal.TopologyShape).Dispose();
@@ -352,7 +352,7 @@ namespace LorlaRel.RENNORIX
 				FGraphA = null;
 				(FGraphB as global::Internal.TopologyShape).Free();
 				FGraphB = null;
-				BpPx(ref context);
+				FreeSplitEdges(ref context);
 				if (context._shape.ShapeType == DRAROVEL_ShapeType.MultiPoint)
 				{
 					context.resultList = new TObjectList<Object>(true);
