@@ -236,7 +236,7 @@ namespace LorlaRel.RENNORIX
 		/// <summary>
 		/// Copies every part of _shp unchanged into _params.res.
 		/// </summary>
-		internal static void CopyAllParts( ref WpW _params, DRAROVEL_Shape _shp ) {
+		internal static void CopyAllParts( ref ArcClipState _params, DRAROVEL_Shape _shp ) {
 			int ptrPart ;
 
 			for ( ptrPart = 0 ; ptrPart < _shp.GetNumParts() ; ptrPart++ ) {
@@ -610,7 +610,7 @@ namespace LorlaRel.RENNORIX
 		/// The point is added to the current part. A new part is opened first when add_part is set,
 		/// and the flag is then cleared so that later points go into the same part.
 		/// </summary>
-		internal static void AddPointPolygonVertex( ref OpT _params ) {
+		internal static void AddPointPolygonVertex( ref PointPolygonCombineState _params ) {
 			if ( _params.add_part )
 				_params.res.AddPart() ;
 
@@ -618,7 +618,7 @@ namespace LorlaRel.RENNORIX
 			_params.add_part = false ;
 		}
 
-		internal static void AddPointArcVertex( ref rpG _params ) {
+		internal static void AddPointArcVertex( ref PointArcCombineState _params ) {
 			if ( _params.add_part )
 				_params.res.AddPart() ;
 			_params.res.AddPoint3D( _params.vertex.position3D ) ;
@@ -643,7 +643,7 @@ namespace LorlaRel.RENNORIX
 		/// ClearFirstColumn, and only then is a degenerate polygon built from the shape. Returns false on any
 		/// failure, and frees contexts that are not persistent.
 		/// </summary>
-		internal static bool BuildRelateContexts( ref Upt _params ) {
+		internal static bool BuildRelateContexts( ref PolygonPolygonRelationState _params ) {
 			bool result;
 			object obj ;
 			result = true ;

@@ -413,7 +413,7 @@ namespace LorlaRel.RENNORIX
       }
     }
 
-    internal struct Bpi
+    internal struct UnionOnListState
     {
       public DRAROVEL_Topology topology ;
       public DRAROVEL_ShapeList _shpList ;
@@ -430,7 +430,7 @@ namespace LorlaRel.RENNORIX
       public global::Internal.TopologyVertex v ;
       public DRAROVEL_Point point ;
     }
-    internal struct OpT
+    internal struct PointPolygonCombineState
     {
       public bool add_part ;
       public DRAROVEL_Shape res ;
@@ -456,7 +456,7 @@ namespace LorlaRel.RENNORIX
       public global::Internal.TopologyVertex comm_v ;
       public global::Internal.TopologyVertex sym_v ;
     }
-    internal struct Upt
+    internal struct PolygonPolygonRelationState
     {
       public DRAROVEL_ShapePolygon _shpA ;
       public DRAROVEL_Topology topology ;
@@ -465,7 +465,7 @@ namespace LorlaRel.RENNORIX
       public String de9im ;
       public DRAROVEL_ShapePolygon deg_pol ;
     }
-    internal struct WpW
+    internal struct ArcClipState
     {
       public DRAROVEL_Shape res ;
     }
@@ -557,7 +557,7 @@ namespace LorlaRel.RENNORIX
       public DRAROVEL_Point[] shp_buf ;
       public DRAROVEL_ShapePolygon polygon ;
     }
-    internal struct rpG
+    internal struct PointArcCombineState
     {
       public bool add_part ;
       public DRAROVEL_Shape res ;

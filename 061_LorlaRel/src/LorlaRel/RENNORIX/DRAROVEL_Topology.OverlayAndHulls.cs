@@ -473,7 +473,7 @@ namespace LorlaRel.RENNORIX
                              bool _fixshape
                             )
         {
-            DRAROVEL_Topology.Bpi state;
+            DRAROVEL_Topology.UnionOnListState state;
             int pairCnt;
             int pos;
             int idx;
@@ -495,9 +495,9 @@ namespace LorlaRel.RENNORIX
             int pending;
             LorlaRel.RTL.TList<DRAROVEL_Shape> polys;
             DRAROVEL_BusyEventArgs args;
-            DRAROVEL_Topology.Bpi emptyState;
+            DRAROVEL_Topology.UnionOnListState emptyState;
             object FreeObj;
-            emptyState = default(DRAROVEL_Topology.Bpi);
+            emptyState = default(DRAROVEL_Topology.UnionOnListState);
             state = emptyState;
             state.topology = this;
             state._shpList = _shpList;

@@ -578,7 +578,7 @@ namespace LorlaRel.RENNORIX
 		 /// Pick as FShapeA the shape whose extent has the largest side. When two are equal, the
 		 /// earlier shape is kept.
 		 /// </summary>
-		 internal static void PickLargestShape( ref Bpi state ) {
+		 internal static void PickLargestShape( ref UnionOnListState state ) {
 			  DRAROVEL_Extent param;
 			  double maxlen_rec, llen;
 			  DRAROVEL_Shape tmp_shape;
@@ -601,7 +601,7 @@ namespace LorlaRel.RENNORIX
 						 } while (!( i > stop)) ;
 			  }
 		 }
-		 internal static void npPh( ref Bpi state,TList<Object> lst ) {
+		 internal static void npPh( ref UnionOnListState state,TList<Object> lst ) {
 			  int li;
 			  {
 					int stop = 0;
@@ -619,7 +619,7 @@ namespace LorlaRel.RENNORIX
 		 /// Free each contour list and its items if the list exists, then clear the busy flag. The
 		 /// busy event is raised with -1, -1 to signal the end.
 		 /// </summary>
-		 internal static void FreeUnionLists( ref Bpi state ) {
+		 internal static void FreeUnionLists( ref UnionOnListState state ) {
 			  int li;
 			  object obj;
 			  if ((state.cntrList != null )) {

@@ -1191,13 +1191,13 @@ namespace LorlaRel.RENNORIX
         {
 
             DRAROVEL_Topology self = this;
-            DRAROVEL_Topology.WpW state;
+            DRAROVEL_Topology.ArcClipState state;
             int index, reverseIndex;
             global::Internal.TopologyEdge edge;
             bool include;
             int inPart;
 
-            var initial = new DRAROVEL_Topology.WpW();
+            var initial = new DRAROVEL_Topology.ArcClipState();
             state = initial;
             DRAROVEL_Shape result;
             if (polygon.GetPartSize(

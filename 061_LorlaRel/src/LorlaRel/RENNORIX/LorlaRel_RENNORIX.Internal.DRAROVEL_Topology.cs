@@ -4,7 +4,7 @@ using LorlaRel.RTL;
 namespace LorlaRel.RENNORIX {
 	public partial class DRAROVEL_Topology : DRAROVEL_ObjectDisposable {
 		internal DRAROVEL_Shape CombinePointPolygon ( DRAROVEL_Shape _shpA , DRAROVEL_ShapePolygon _shpB , DRAROVEL_TopologyCombineType _operator ) {
-			DRAROVEL_Topology.OpT state = default( DRAROVEL_Topology.OpT );
+			DRAROVEL_Topology.PointPolygonCombineState state = default( DRAROVEL_Topology.PointPolygonCombineState );
 			DRAROVEL_Shape result = null;
 			// Only Intersection and Difference are supported. For any other operator, null is
 			// returned before any helper is created.
@@ -64,7 +64,7 @@ namespace LorlaRel.RENNORIX {
 			return result;
 		}
 		internal DRAROVEL_Shape CombinePointArc ( DRAROVEL_ShapePoint _shpA , DRAROVEL_ShapeArc _shpB , DRAROVEL_TopologyCombineType _operator ) {
-			DRAROVEL_Topology.rpG state = default( DRAROVEL_Topology.rpG );
+			DRAROVEL_Topology.PointArcCombineState state = default( DRAROVEL_Topology.PointArcCombineState );
 			DRAROVEL_Shape result = null;
 			if(_operator != DRAROVEL_TopologyCombineType.Intersection && _operator != DRAROVEL_TopologyCombineType.Difference) return result;
 			if(_shpA.ShapeType == DRAROVEL_ShapeType.MultiPoint) state.res = new DRAROVEL_ShapeMultiPoint( null , null , false , 0L , _shpA.Layer , _shpA.Dimension );
@@ -384,7 +384,7 @@ namespace LorlaRel.RENNORIX {
 			return result;
 		}
 		internal bool RelatePolygonPolygon ( DRAROVEL_ShapePolygon _shpA , DRAROVEL_ShapePolygon _shpB , string _de9im ) {
-			DRAROVEL_Topology.Upt state = default( DRAROVEL_Topology.Upt );
+			DRAROVEL_Topology.PolygonPolygonRelationState state = default( DRAROVEL_Topology.PolygonPolygonRelationState );
 			state._shpA = _shpA;
 			state.topology = this;
 			state._shpB = _shpB;
