@@ -16,10 +16,10 @@ namespace Internal {
     /// </summary>
     internal class PbfGeometry : FeatureServiceMessage
     {
-        internal const int eWrF = 1;
-        internal const int gWrr = 2;
-        internal const int sWrS = 3;
-        internal const int dWr4 = 4;
+        internal const int GEOMETRY_TYPE_FIELD = 1;
+        internal const int LENGTHS_FIELD = 2;
+        internal const int COORDS_FIELD = 3;
+        internal const int INT_VALUES_FIELD = 4;
         private FeatureServiceGeometryType geometryType;
         private LorlaRel.RTL.TList<uint> lengths;
         private LorlaRel.RTL.TList<long> coords;
@@ -151,17 +151,17 @@ namespace Internal {
      return this.geometryType ;
     }
         }
-        public LorlaRel.RTL.TList<uint> FWro()
+        public LorlaRel.RTL.TList<uint> Lengths()
         {
     return this.lengths ;
    }
 
-        public LorlaRel.RTL.TList<long> hWrn()
+        public LorlaRel.RTL.TList<long> Coords()
         {
             return this.coords;
         }
         
-        public LorlaRel.RTL.TList<int> XWra()
+        public LorlaRel.RTL.TList<int> IntValues()
         {
     return this.intValues ;
    }
