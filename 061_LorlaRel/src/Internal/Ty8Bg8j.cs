@@ -177,9 +177,9 @@ namespace Internal {
     /// </summary>
     internal class PbfSegment : FeatureServiceMessage
     {
-        internal const int mWrj = 1;
-        internal const int vWr2 = 2;
-        internal const int nWrP = 3;
+        internal const int KIND_FIELD = 1;
+        internal const int COUNT_FIELD = 2;
+        internal const int VALUES_FIELD = 3;
         private FeatureServiceSegmentKind kind;
         private uint count;
         private LorlaRel.RTL.TList<double> values;
@@ -244,7 +244,7 @@ namespace Internal {
       values = (LorlaRel.RTL.TList<double>)(obj) ;
     } //Destroy
 
-   public FeatureServiceSegmentKind tWr1()
+   public FeatureServiceSegmentKind Kind()
    {
     return this.kind ;
    }
@@ -254,7 +254,7 @@ namespace Internal {
     }
         }
         
-        public LorlaRel.RTL.TList<double> fWrm()
+        public LorlaRel.RTL.TList<double> Values()
         {
     return this.values ;
    }
