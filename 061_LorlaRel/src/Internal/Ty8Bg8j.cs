@@ -270,10 +270,10 @@ namespace Internal {
     /// </summary>
     internal class Xib : FeatureServiceMessage
     {
-        internal const int mWSN = 1;
-        internal const int HWSA = 2;
-        internal const int pWSg = 3;
-        internal const int AWSb = 4;
+        internal const int GEOMETRY_TYPE_FIELD = 1;
+        internal const int LENGTHS_FIELD = 2;
+        internal const int SEGMENTS_FIELD = 3;
+        internal const int COORDS_FIELD = 4;
         private FeatureServiceGeometryType geometryType;
         private LorlaRel.RTL.TList<uint> lengths;
         private Wie<PbfSegment> segments;
@@ -372,17 +372,17 @@ namespace Internal {
      return this.geometryType ;
     }
    }
-        public LorlaRel.RTL.TList<uint> tWrO()
+        public LorlaRel.RTL.TList<uint> Lengths()
         {
     return this.lengths ;
    }
 
-   public Wie<PbfSegment> hWSd()
+   public Wie<PbfSegment> Segments()
    {
     return this.segments ;
    }
 
-        public LorlaRel.RTL.TList<long> IWSt()
+        public LorlaRel.RTL.TList<long> Coords()
         {
     return this.coords ;
    }
