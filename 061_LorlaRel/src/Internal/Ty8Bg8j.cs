@@ -398,13 +398,13 @@ namespace Internal {
     /// </summary>
     internal class PbfFeature : FeatureServiceMessage
     {
-        internal const int FWSE = 1;
-        internal const int QWSu = 2;
-        internal const int UWSC = 3;
-        internal const int sWSh = 4;
-        internal const int lWSG = 5;
-        internal const int mWSo = 6;
-        internal const int YWSR = 7;
+        internal const int ATTRIBUTES_FIELD = 1;
+        internal const int GEOMETRY_FIELD = 2;
+        internal const int COMPRESSED_GEOMETRY_FIELD = 3;
+        internal const int CENTROID_FIELD = 4;
+        internal const int AGGREGATE_GEOMETRIES_FIELD = 5;
+        internal const int ENVELOPE_FIELD = 6;
+        internal const int SEGMENTED_GEOMETRY_FIELD = 7;
         private Wie<Ni2> attributes;
         private PbfGeometry geometry;
         private pis compressedGeometry;
@@ -562,32 +562,32 @@ namespace Internal {
       envelope = (xik)(obj) ;
     } //Destroy
 
-  public Wie<Ni2> jWSl()
+  public Wie<Ni2> Attributes()
   {
    return this.attributes ;
   }
 
-   public PbfGeometry OWS9()
+   public PbfGeometry Geometry()
    {
     return this.geometry ;
    }
 
-  public pis pWSs()
+  public pis CompressedGeometry()
   {
    return this.compressedGeometry ;
   }
 
-   public PbfGeometry eWSp()
+   public PbfGeometry Centroid()
    {
     return this.centroid ;
    }
 
-  public Xib mWSx()
+  public Xib SegmentedGeometry()
   {
    return this.segmentedGeometry ;
   }
 
-   public Wie<PbfGeometry> xWSk()
+   public Wie<PbfGeometry> AggregateGeometries()
    {
     return this.aggregateGeometries ;
    }
