@@ -608,8 +608,8 @@ namespace Internal {
     /// </summary>
     internal class Eim : FeatureServiceMessage
     {
-        internal const int FWSY = 1;
-        internal const int KWS1 = 2;
+        internal const int NAME_FIELD = 1;
+        internal const int FLAG_FIELD = 2;
         private string name;
         private bool flag;
 
@@ -655,7 +655,7 @@ namespace Internal {
     }
         }
         
-        public bool pWSc()
+        public bool Flag()
         {
     return this.flag ;
    }
