@@ -670,9 +670,9 @@ namespace Internal {
     /// </summary>
     internal class PbfGeometryProperties : FeatureServiceMessage
     {
-        internal const int GWSL = 1;
-        internal const int WWS5 = 2;
-        internal const int oWSv = 3;
+        internal const int FIRST_NAME_FIELD = 1;
+        internal const int SECOND_NAME_FIELD = 2;
+        internal const int UNITS_FIELD = 3;
         private string firstName;
         private string secondName;
         private string units;
@@ -714,12 +714,12 @@ namespace Internal {
         public virtual void Destroy() {
   } //Destroy
 
-  public string CWSm()
+  public string FirstName()
   {
    return this.firstName ;
   }
 
-   public string gWSj()
+   public string SecondName()
    {
     return this.secondName ;
    }
