@@ -741,10 +741,10 @@ namespace Internal {
     /// </summary>
     internal class PbfScale : FeatureServiceMessage
     {
-        internal const int sW4b = 1;
-        internal const int nW4V = 2;
-        internal const int UW4Q = 3;
-        internal const int fW4e = 4;
+        internal const int X_SCALE_FIELD = 1;
+        internal const int Y_SCALE_FIELD = 2;
+        internal const int M_SCALE_FIELD = 3;
+        internal const int Z_SCALE_FIELD = 4;
         private double xScale;
         private double yScale;
         private double mScale;
@@ -791,17 +791,17 @@ namespace Internal {
         public virtual void Destroy() {
   } //Destroy
 
-   public double uW4d()
+   public double XScale()
    {
     return this.xScale ;
    }
 
-   public double UW4t()
+   public double YScale()
    {
     return this.yScale ;
    }
 
-   public double rW4N()
+   public double MScale()
    {
     return this.mScale ;
    }
