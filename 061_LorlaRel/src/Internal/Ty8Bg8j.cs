@@ -822,10 +822,10 @@ namespace Internal {
     /// </summary>
     internal class PbfOffset : FeatureServiceMessage
     {
-        internal const int AW47 = 1;
-        internal const int UW4x = 2;
-        internal const int FW4y = 3;
-        internal const int dW4k = 4;
+        internal const int X_OFFSET_FIELD = 1;
+        internal const int Y_OFFSET_FIELD = 2;
+        internal const int M_OFFSET_FIELD = 3;
+        internal const int Z_OFFSET_FIELD = 4;
         private double xOffset;
         private double yOffset;
         private double mOffset;
@@ -872,22 +872,22 @@ namespace Internal {
         public virtual void Destroy() {
   } //Destroy
 
-   public double vW46()
+   public double XOffset()
    {
     return this.xOffset ;
    }
 
-   public double HW4T()
+   public double YOffset()
    {
     return this.yOffset ;
    }
 
-   public double dW4M()
+   public double MOffset()
    {
     return this.mOffset ;
    }
 
-   public double lW4H()
+   public double ZOffset()
    {
     return this.zOffset ;
    }
