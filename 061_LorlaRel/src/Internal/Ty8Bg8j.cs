@@ -902,8 +902,8 @@ namespace Internal {
     /// </summary>
     internal class Mif : FeatureServiceMessage
     {
-        internal const int wW4I = 1;
-        internal const int cW4Y = 2;
+        internal const int FIRST_VALUE_FIELD = 1;
+        internal const int SECOND_VALUE_FIELD = 2;
         private ulong firstValue;
         private ulong secondValue;
 
@@ -942,12 +942,12 @@ namespace Internal {
         public virtual void Destroy() {
   } //Destroy
 
-   public ulong QW4S()
+   public ulong FirstValue()
    {
     return this.firstValue ;
    }
 
-   public ulong nW4f()
+   public ulong SecondValue()
    {
     return this.secondValue ;
    }
