@@ -144,7 +144,7 @@ namespace LorlaRel.RENNORIX {
 							ret.Read(reader);
 							global::Internal.FeatureServiceImporter.tWcG( ret, importLayer) ;
 							if (ret.FWcq().FeatureResult() != null)
-								return ret.FWcq().FeatureResult().lWft();
+								return ret.FWcq().FeatureResult().LimitExceeded();
 						}
 						finally
 						{

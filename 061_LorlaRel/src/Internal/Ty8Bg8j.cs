@@ -964,22 +964,22 @@ namespace Internal {
     /// </summary>
     internal class PbfFeatureResult : FeatureServiceMessage
     {
-        internal const int EWfl = 1;
-        internal const int sWfT = 2;
-        internal const int TWf9 = 3;
-        internal const int jWfM = 4;
-        internal const int oWfs = 5;
-        internal const int rWfH = 6;
-        internal const int AWfp = 7;
-        internal const int RWf7 = 8;
-        internal const int nWfx = 9;
-        internal const int YWfy = 10;
-        internal const int iWfk = 11;
-        internal const int yWfq = 12;
-        internal const int TWfw = 13;
-        internal const int jWfE = 14;
-        internal const int vWfu = 15;
-        internal const int fWfC = 16;
+        internal const int OBJECT_ID_FIELD_NAME_FIELD = 1;
+        internal const int UNIQUE_ID_FIELD_FIELD = 2;
+        internal const int GLOBAL_ID_FIELD_NAME_FIELD = 3;
+        internal const int GEOHASH_FIELD_NAME_FIELD = 4;
+        internal const int GEOMETRY_PROPERTIES_FIELD = 5;
+        internal const int GENERATIONS_FIELD = 6;
+        internal const int GEOMETRY_TYPE_FIELD = 7;
+        internal const int SPATIAL_REFERENCE_FIELD = 8;
+        internal const int LIMIT_EXCEEDED_FIELD = 9;
+        internal const int HAS_Z_FIELD = 10;
+        internal const int HAS_M_FIELD = 11;
+        internal const int TRANSFORM_FIELD = 12;
+        internal const int FIELDS_FIELD = 13;
+        internal const int VALUES_FIELD = 14;
+        internal const int FEATURES_FIELD = 15;
+        internal const int EXTRA_ITEMS_FIELD = 16;
         private string objectIdFieldName;
         private Eim uniqueIdField;
         private string globalIdFieldName;
@@ -1184,32 +1184,32 @@ namespace Internal {
       extraItems = (Wie<vix>)(obj) ;
     } //Destroy
 
-   public string gW4J()
+   public string ObjectIdFieldName()
    {
     return this.objectIdFieldName ;
    }
 
-  public Eim WW4Z()
+  public Eim UniqueIdField()
   {
    return this.uniqueIdField ;
   }
 
-   public string HW42()
+   public string GlobalIdFieldName()
    {
     return this.globalIdFieldName ;
    }
 
-   public string dW4L()
+   public string GeohashFieldName()
    {
     return this.geohashFieldName ;
    }
 
-  public PbfGeometryProperties LW4v()
+  public PbfGeometryProperties GeometryProperties()
   {
    return this.geometryProperties ;
   }
 
-  public Mif bW4O()
+  public Mif Generations()
   {
    return this.generations ;
   }
@@ -1226,7 +1226,7 @@ namespace Internal {
     }
         }
         
-        public bool lWft()
+        public bool LimitExceeded()
         {
     return this.limitExceeded ;
    }
@@ -1244,17 +1244,17 @@ namespace Internal {
         }
         
 
-   public mi6 EWfg()
+   public mi6 Transform()
    {
     return this.transform ;
    }
 
-   public Wie<Li5> MWfV()
+   public Wie<Li5> Fields()
    {
     return this.fields ;
    }
 
-   public Wie<Ni2> JWfe()
+   public Wie<Ni2> Values()
    {
     return this.values ;
    }
@@ -1263,11 +1263,11 @@ namespace Internal {
     /// The feature list is returned by reference. It stays owned by this record and is freed by
     /// Destroy.
     /// </summary>
-    public Wie<PbfFeature> SWf3() {
+    public Wie<PbfFeature> Features() {
     return this.features ;
        }
 
-  public Wie<vix> xWf0()
+  public Wie<vix> ExtraItems()
   {
    return this.extraItems ;
   }
