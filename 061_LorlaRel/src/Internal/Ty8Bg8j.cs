@@ -1282,7 +1282,7 @@ namespace Internal {
     /// </summary>
     internal class PbfCountResult : FeatureServiceMessage
     {
-        internal const int KWfB = 1;
+        internal const int COUNT_FIELD = 1;
         private ulong count;
 
         protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
