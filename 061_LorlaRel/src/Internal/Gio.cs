@@ -10,9 +10,9 @@ namespace Internal {
 
 
 	#region private variables
-		internal const int PWf5 = 1;
-		internal const int pWfv = 2;
-		internal const int hWfU = 3;
+		internal const int NAME_FIELD = 1;
+		internal const int DATA_FIELD = 2;
+		internal const int IDS_FIELD = 3;
 		private string fName;
 		private Mif fData;
 		private TList<ulong> fIds;
@@ -27,10 +27,10 @@ namespace Internal {
 			if(result) return result;
 			result = true;
 			switch(field) {
-				case PWf5:
+				case NAME_FIELD:
 					 fName = reader.ReadText();
 					break;
-				case pWfv:
+				case DATA_FIELD:
 					{
 						var subReader = reader.CreateSubReader();
 						try {
@@ -43,7 +43,7 @@ namespace Internal {
 						break;
 					}
 
-				case hWfU:
+				case IDS_FIELD:
 					// Wire type 2 is the packed form: one length-delimited block holding many
 					// varints, read until the sub-reader is exhausted. Otherwise each id arrives
 					// as its own varint.
@@ -81,15 +81,15 @@ namespace Internal {
 			LorlaRel.RTL.__Global.FreeObject(ref obj); fIds = (TList<ulong>)(obj);
 		}
 
-		public Mif nWfm() {
+		public Mif Data() {
 			return fData;
 		}
 
-		public string YWfj() {
+		public string Name() {
 			return fName;
 		}
 
-		public TList<ulong> WWfP() {
+		public TList<ulong> Ids() {
 			return fIds;
 		}
 
