@@ -95,7 +95,7 @@ namespace Internal
 
         private System.Windows.Forms.Label lblPosition;
 
-        private Ceu pnlPositionField;
+        private FieldLabelPanel pnlPositionField;
 
         private LorlaRel.RENNORIX.WinForms.DRAROVEL_FieldButton btnPositionField;
 
@@ -548,7 +548,7 @@ namespace Internal
             btnDownLeft = new zeS();
             btnDownCenter = new zeS();
             btnDownRight = new zeS();
-            pnlPositionField = new Ceu();
+            pnlPositionField = new FieldLabelPanel();
             grpPosition.SuspendLayout();
             grpPosition.Controls.Add(lblAlignment);
             grpPosition.Controls.Add(lblRotate);

@@ -13,7 +13,7 @@ using LorlaRel.RENNORIX;
 namespace Internal
 {
     [ToolboxItem(false)]
-    class Ceu : Panel
+    class FieldLabelPanel : Panel
     {
         Label fieldLabel;
 
@@ -31,12 +31,12 @@ namespace Internal
         internal void HandleEnabledChanged     ( object sender,EventArgs e  )
 
         {
-            Ceu panel=  this;
+            FieldLabelPanel panel=  this;
             fieldLabel     .Enabled     = panel.Enabled;
         }
 
 
-        public Ceu()
+        public FieldLabelPanel()
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.nM8McnhpMhHgW91JD3(   );
             mbd   .rbKt();
@@ -64,12 +64,12 @@ namespace Internal
         public String Field
         {
             get {
-                Ceu panel       =  this;
+                FieldLabelPanel panel       =  this;
                 return panel.GetFieldText();
             }
             set
             {
-                Ceu panel     =  this;
+                FieldLabelPanel panel     =  this;
                 panel        .SetFieldText(value  );
             }
         }
