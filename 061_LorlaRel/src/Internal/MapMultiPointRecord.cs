@@ -29,7 +29,7 @@ namespace Internal
     /// Writer for a multi-point shape. The label point is the first vertex, cached after the first
     /// lookup.
     /// </summary>
-    internal class MapMultiPointRecord : Jbt
+    internal class MapMultiPointRecord : MapRecordWriter
     {
         private bool labelPointCached = default (Boolean);
         private DRAROVEL_Point labelPoint = new LorlaRel.RENNORIX.DRAROVEL_Point();
@@ -154,12 +154,12 @@ namespace Internal
                 return 0;
             }
         }
-        public override Jbt.MetaClass GetMetaClass()
+        public override MapRecordWriter.MetaClass GetMetaClass()
         {
             return MetaClass.Instance;
         }
 
-        public new class MetaClass : Jbt.MetaClass
+        public new class MetaClass : MapRecordWriter.MetaClass
         {
             public static readonly MetaClass Instance;
 

@@ -28,7 +28,7 @@ namespace Internal
     /// <summary>
     /// Writer for a single point drawn with the symbol style.
     /// </summary>
-    internal class MapPointRecord : Jbt
+    internal class MapPointRecord : MapRecordWriter
     {
 
         public MapPointRecord()
@@ -85,12 +85,12 @@ namespace Internal
                 return tVNq;
             }
         }
-        public override Jbt.MetaClass GetMetaClass()
+        public override MapRecordWriter.MetaClass GetMetaClass()
         {
             return MetaClass.Instance;
         }
 
-        public new class MetaClass : Jbt.MetaClass
+        public new class MetaClass : MapRecordWriter.MetaClass
         {
             public static readonly MetaClass Instance;
 

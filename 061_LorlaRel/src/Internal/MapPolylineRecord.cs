@@ -31,7 +31,7 @@ namespace Internal
     /// lines use type 8/7, and multi-part lines use 38/37, or 50/49 when the point count is over
     /// 0x7fff.
     /// </summary>
-    internal class MapPolylineRecord : Jbt
+    internal class MapPolylineRecord : MapRecordWriter
     {
         private bool midPointCached =default (Boolean);
         private double midPointX =default (Double);
@@ -316,12 +316,12 @@ namespace Internal
                 return 0;
             }
         }
-        public override Jbt.MetaClass GetMetaClass()
+        public override MapRecordWriter.MetaClass GetMetaClass()
         {
             return MetaClass.Instance;
         }
 
-        public new class MetaClass : Jbt.MetaClass
+        public new class MetaClass : MapRecordWriter.MetaClass
         {
             public static readonly MetaClass Instance;
 

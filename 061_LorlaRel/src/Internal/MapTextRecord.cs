@@ -32,7 +32,7 @@ namespace Internal
     /// height and textWidth the width, all in map units. anchorPoint is the cached anchor point, and anchorSet is
     /// true once that anchor is set.
     /// </summary>
-    internal class MapTextRecord : Jbt
+    internal class MapTextRecord : MapRecordWriter
     {
         protected byte[] textBytes ;
         protected double textAngle ;
@@ -274,12 +274,12 @@ namespace Internal
                 }
             }
         }
-        public override Jbt.MetaClass GetMetaClass()
+        public override MapRecordWriter.MetaClass GetMetaClass()
         {
             return MetaClass.Instance;
         }
 
-        public new class MetaClass : Jbt.MetaClass
+        public new class MetaClass : MapRecordWriter.MetaClass
         {
             public static readonly MetaClass Instance;
 

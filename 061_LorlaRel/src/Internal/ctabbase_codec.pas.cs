@@ -331,7 +331,7 @@ namespace Internal
 
 	internal class TabLayerBase : DRAROVEL_LayerVector
 	{
-		protected Jbt currentRecord;
+		protected MapRecordWriter currentRecord;
 		protected internal override void doDestroy() // destructor
 		{
 			unchecked
@@ -365,13 +365,13 @@ namespace Internal
 			{
 			} // unchecked
 		} // GetExtent_Mapinfo
-		public virtual void ReadRecord(Jbt record) // ReadRecord
+		public virtual void ReadRecord(MapRecordWriter record) // ReadRecord
 		{
 			unchecked
 			{
 			} // unchecked
 		} // ReadRecord
-		public Jbt ShapeToRecord(DRAROVEL_Shape shape) // ShpToRec
+		public MapRecordWriter ShapeToRecord(DRAROVEL_Shape shape) // ShpToRec
 		{
 			unchecked
 			{
@@ -379,7 +379,7 @@ namespace Internal
 				// set, labelled points are written as plain point records and the label is dropped
 				// from the object.
 				bool labelAsPoint = LorlaRel.RENNORIX.__Global.GisMetadataAsBoolean("DRAROVEL_LayerTAB.ExportLabelAsPoint", false);
-				Jbt record;
+				MapRecordWriter record;
 				switch (shape.ShapeType)
 				{
 					case DRAROVEL_ShapeType.Point:
@@ -403,13 +403,13 @@ namespace Internal
 						record = new MapMultiPointRecord(); // TObjMultipoint.Create
 						break;
 					case DRAROVEL_ShapeType.Null:
-						record = new Jbt(); // TObjGenericRecord.Create
+						record = new MapRecordWriter(); // TObjGenericRecord.Create
 						break;
 					case DRAROVEL_ShapeType.Complex:
-						record = new Jbt(); // TObjGenericRecord.Create
+						record = new MapRecordWriter(); // TObjGenericRecord.Create
 						break;
 					default:
-						record = new Jbt(); // TObjGenericRecord.Create
+						record = new MapRecordWriter(); // TObjGenericRecord.Create
 						break;
 				} // endif
 				// The shape is attached before the style setters run so the record holds its

@@ -1,5 +1,5 @@
 // Stands in for the lost base of the MapInfo .MAP object records (part of the lost .MAP writer).
-// Written from its callers (the record writers Jbt, MapMultiPointRecord, MapPointRecord, MapTextRecord, MapPolylineRecord and the records of
+// Written from its callers (the record writers MapRecordWriter, MapMultiPointRecord, MapPointRecord, MapTextRecord, MapPolylineRecord and the records of
 // ctabbase_codec.pas.cs, TabMultiPointObject and TabNoneObject).
 //
 // A record holds one object of the .MAP file: its type code, its id and its box in the file's

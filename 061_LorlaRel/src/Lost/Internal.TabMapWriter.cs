@@ -55,7 +55,7 @@ namespace Internal
     /// <summary>
     /// Builds the record writer for shape _shape, with the shape's style (ShapeToRecord).
     /// </summary>
-    internal Jbt MakeRecordWriter( DRAROVEL_Shape _shape )
+    internal MapRecordWriter MakeRecordWriter( DRAROVEL_Shape _shape )
     {
       return ShapeToRecord( _shape ) ;
     }
@@ -63,7 +63,7 @@ namespace Internal
     /// <summary>
     /// Writes the record of _writer. Always raises EGIS_Exception.
     /// </summary>
-    internal void WriteRecord( Jbt _writer )
+    internal void WriteRecord( MapRecordWriter _writer )
     {
       throw new EGIS_Exception( NOT_AVAILABLE, "", 0 ) ;
     }

@@ -1,6 +1,6 @@
 // Stands in for the lost context of the MapInfo .MAP record writers (part of the lost .MAP writer).
 //
-// The record writers (Jbt and its subclasses) convert map points into the file's integer
+// The record writers (MapRecordWriter and its subclasses) convert map points into the file's integer
 // coordinates through it, take the coordinate block from it and register their styles with it. Nothing of the writer stands in the tree, so the members the writers
 // use raise EGIS_Exception("MapInfo .MAP writing is not available").
 namespace Internal

@@ -10,7 +10,7 @@ namespace Internal
   /// <summary>
   /// Writer of a region shape into a .MAP file. Plain stand-in.
   /// </summary>
-  internal class mbS : Jbt
+  internal class mbS : MapRecordWriter
   {
     /// <summary>
     /// Gives the region's record type. Always raises EGIS_Exception.

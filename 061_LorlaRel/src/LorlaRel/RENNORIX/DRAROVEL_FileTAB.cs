@@ -640,7 +640,7 @@ namespace LorlaRel.RENNORIX
                   tmpShp.Lock(DRAROVEL_Lock.Projection);
                   try
                   {
-                    Jbt pts = (exportMapFile as TabMapWriter).MakeRecordWriter(tmpShp);
+                    MapRecordWriter pts = (exportMapFile as TabMapWriter).MakeRecordWriter(tmpShp);
                     try
                     {
                       (exportMapFile as TabMapWriter).WriteRecord(pts);
@@ -649,7 +649,7 @@ namespace LorlaRel.RENNORIX
                     {
                       object tmpVari0 = pts;
                       LorlaRel.RTL.__Global.FreeObject(ref tmpVari0);
-                      pts = (Jbt)tmpVari0;
+                      pts = (MapRecordWriter)tmpVari0;
                     }
                   }
                   finally
@@ -668,7 +668,7 @@ namespace LorlaRel.RENNORIX
                 shp.Lock(DRAROVEL_Lock.Projection);
                 try
                 {
-                  Jbt pts = (exportMapFile as TabMapWriter).MakeRecordWriter(shp);
+                  MapRecordWriter pts = (exportMapFile as TabMapWriter).MakeRecordWriter(shp);
                   try
                   {
                     (exportMapFile as TabMapWriter).WriteRecord(pts);
@@ -677,7 +677,7 @@ namespace LorlaRel.RENNORIX
                   {
                     object tmpVari0 = pts;
                     LorlaRel.RTL.__Global.FreeObject(ref tmpVari0);
-                    pts = (Jbt)tmpVari0;
+                    pts = (MapRecordWriter)tmpVari0;
                   }
                 }
                 finally

@@ -31,7 +31,7 @@ namespace Internal
     /// units and EVNc the same box in the file's integer coordinates. The index fields (WVNO, BVNR,
     /// HVNt, vVNr) hold what the context returned for the pen, brush, symbol and font entries.
     /// </summary>
-    internal class Jbt
+    internal class MapRecordWriter
     {
         internal int tVNq;
         internal int NVNN;
@@ -51,7 +51,7 @@ namespace Internal
         /// Style defaults that apply until a setter runs: 1-pixel black pen with line pattern 2,
         /// pattern 1 black-on-white opaque fill, symbol 0x23 at size 12 in black, and Arial font.
         /// </summary>
-        public Jbt ()
+        public MapRecordWriter ()
             : base()
         {
             unchecked
@@ -306,13 +306,13 @@ namespace Internal
             {
                 unchecked
                 {
-                    Instance = new Jbt.MetaClass();
+                    Instance = new MapRecordWriter.MetaClass();
                 }
             }
 
             public virtual Type ActualType()
             {
-                return typeof(Jbt);
+                return typeof(MapRecordWriter);
             }
 
             public static implicit operator Type(MetaClass aInst)
@@ -322,7 +322,7 @@ namespace Internal
 
             public virtual object @new()
             {
-                return new Jbt();
+                return new MapRecordWriter();
             }
         }
     }
