@@ -17,7 +17,7 @@ namespace Internal
         * @param coverageRecord coverage table record
         * @param coverageDir Path to the coverage directory
         */
-        public Wre(Krk builder, VPFFeature coverageRecord, string coverageDir) :
+        public Wre(VpfLibrary builder, VPFFeature coverageRecord, string coverageDir) :
   base()
         {
             featureClasses = new TObjectList<object>();
@@ -398,7 +398,7 @@ namespace Internal
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Krk GetBuilder()
+        public VpfLibrary GetBuilder()
         {
             return builder;
         }
@@ -424,7 +424,7 @@ namespace Internal
 
         private TObjectList<object> featureTypes;
 
-        private Krk builder;
+        private VpfLibrary builder;
 
         private string path;
 

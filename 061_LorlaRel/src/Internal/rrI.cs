@@ -14,12 +14,12 @@ using System;
             return Result;
         }
 
-        protected internal Krk NVP8(
+        protected internal VpfLibrary NVP8(
             int index
         ) {
-            Krk Result;
+            VpfLibrary Result;
             if ((index >= 0) && (index < libraries.Count)) {
-                Result = libraries[index] as Krk;
+                Result = libraries[index] as VpfLibrary;
             } else {
                 Result = default;
             }
@@ -53,7 +53,7 @@ using System;
                             i++
                         ) {
                             VPFFeature latRow = rows[i] as VPFFeature;
-                            Krk library = new Krk(
+                            VpfLibrary library = new VpfLibrary(
                                 latRow,
                                 path
                             );
@@ -69,7 +69,7 @@ using System;
                 }
             } else// single VPF dataset
             {
-                Krk library = new Krk(path);
+                VpfLibrary library = new VpfLibrary(path);
                 libraries.Add(library);
             }
         }
@@ -101,7 +101,7 @@ using System;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Krk xVPQ(
+        public VpfLibrary xVPQ(
             int index
         ) {
             rrI self = this;

@@ -130,7 +130,7 @@ namespace LorlaRel.RENNORIX
 			int groupIndex;
 			int categoryIndex, layerIndex;
 			rrI reader;
-			Krk group;
+			VpfLibrary group;
 			Wre category;
 			VpfFeatureType layer;
 			LorlaRel.RTL.TList<DRAROVEL_LayerInfo> result = new LorlaRel.RTL.TList<DRAROVEL_LayerInfo>()   ; 

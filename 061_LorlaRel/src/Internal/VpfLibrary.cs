@@ -6,7 +6,7 @@ using System;
     /// One library of the database: its bounds, its coverages, and a map from tile id to tile
     /// folder name.
     /// </summary>
-    internal class Krk : LorlaRel.RTL.DRAROVEL_Object {
+    internal class VpfLibrary : LorlaRel.RTL.DRAROVEL_Object {
         private double xMin;
         private double yMin;
         private double xMax;
@@ -170,7 +170,7 @@ using System;
             base.doDestroy();
         }
 
-        public Krk(
+        public VpfLibrary(
             VPFFeature latRow,
             string path
         ) {
@@ -193,7 +193,7 @@ using System;
         /// Single-library case: reads bounds from the "lht" header and falls back to whole-world
         /// bounds of -180..180 and -90..90 for any missing field.
         /// </summary>
-        public Krk(
+        public VpfLibrary(
             string path
         ) {
             cc6.VTki();
@@ -277,7 +277,7 @@ using System;
         public VpfFeatureTypeReader UVPh(
             string featureName
         ) {
-            Krk self = this;
+            VpfLibrary self = this;
             VpfFeatureType lyr = self.bVPf(featureName);
             (lyr.GetFeatureClass().GetTables()[0] as orM).Rewind();
 
@@ -292,7 +292,7 @@ using System;
         public void CVPw(
             LorlaRel.RENNORIX.DRAROVEL_FileVPF vpfDatabase
         ) {
-            Krk self = this;
+            VpfLibrary self = this;
             bool lastVPF = false;
             int loopTo = self.bVPn() - 1;
             for (
@@ -321,14 +321,14 @@ using System;
 
         [System.Runtime.CompilerServices.SpecialName]
         public int bVPn() {
-            Krk self = this;
+            VpfLibrary self = this;
             return self.nVPx();
         }
 
         [System.Runtime.CompilerServices.IndexerName("Coverage")]
         public Wre this[int index] {
             get {
-                Krk self = this;
+                VpfLibrary self = this;
                 return self.CVPl(index);
             }
         }
@@ -337,7 +337,7 @@ using System;
         public string AVPj(
             string featureName
         ) {
-            Krk self = this;
+            VpfLibrary self = this;
             return self.SVPk(featureName);
         }
 
