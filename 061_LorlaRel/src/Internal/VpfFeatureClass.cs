@@ -7,7 +7,7 @@ using System;
     /// between them, and the geometry reader chosen from the first primitive table found.
     /// </summary>
     internal class VpfFeatureClass : LorlaRel.RTL.DRAROVEL_Object {
-        private Wre coverage;
+        private VpfCoverage coverage;
         private string path;
         private LorlaRel.RTL.TObjectList<object> featureClasses;
         private LorlaRel.RTL.TObjectList<object> relations;
@@ -117,7 +117,7 @@ using System;
         }
 
         public VpfFeatureClass(
-            Wre coverage,
+            VpfCoverage coverage,
             string databasePath,
             string path
         ) {
@@ -169,7 +169,7 @@ using System;
             return Result;
         }
 
-        public Wre Coverage {
+        public VpfCoverage Coverage {
             get {
                 return coverage;
             }

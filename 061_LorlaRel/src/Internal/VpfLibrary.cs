@@ -42,7 +42,7 @@ using System;
                         i++
                     ) {
                         VPFFeature catRow = rows[i] as VPFFeature;
-                        Wre coverage = new Wre(this, catRow, LorlaRel.RENNORIX.__Global.GetPathDirSep(libraryPath));
+                        VpfCoverage coverage = new VpfCoverage(this, catRow, LorlaRel.RENNORIX.__Global.GetPathDirSep(libraryPath));
                         coverages.Add(coverage);
 
                         // A coverage named "tileref", in any case, also fills the map from tile id
@@ -66,7 +66,7 @@ using System;
         /// columns. If an id appears twice, the later row wins.
         /// </summary>
         internal void dVPC(
-            Wre coverage
+            VpfCoverage coverage
         ) {
             VpfFeatureType firstLayer = coverage[0];
             orM TileRefClass = firstLayer.GetFeatureClass().GetTables()[0] as orM;
@@ -108,13 +108,13 @@ using System;
                 i <= loopTo;
                 i++
             ) {
-                int loopTo1 = (coverages[i] as Wre).GetFeatureTypeCount() - 1;
+                int loopTo1 = (coverages[i] as VpfCoverage).GetFeatureTypeCount() - 1;
                 for (
                     int j = 0;
                     j <= loopTo1;
                     j++
                 ) {
-                    VpfFeatureType lyr = (coverages[i] as Wre)[j];
+                    VpfFeatureType lyr = (coverages[i] as VpfCoverage)[j];
                     if (lyr.GetId() == featureName) {
                         Result = lyr;
                         found = true;
@@ -136,14 +136,14 @@ using System;
         /// <summary>
         /// Returns null for an index outside the list instead of throwing.
         /// </summary>
-        protected internal Wre CVPl(
+        protected internal VpfCoverage CVPl(
             int index
         ) {
-            Wre Result;
+            VpfCoverage Result;
 
 
             if ((index >= 0) && (index < coverages.Count)) {
-                Result = coverages[index] as Wre;
+                Result = coverages[index] as VpfCoverage;
             } else {
                 Result = default;
             }
@@ -264,7 +264,7 @@ using System;
                 i <= loopTo;
                 i++
             ) {
-                Result = Result + (coverages[i] as Wre).Dump() + "\r\n";
+                Result = Result + (coverages[i] as VpfCoverage).Dump() + "\r\n";
             }
 
             return Result;
@@ -326,7 +326,7 @@ using System;
         }
 
         [System.Runtime.CompilerServices.IndexerName("Coverage")]
-        public Wre this[int index] {
+        public VpfCoverage this[int index] {
             get {
                 VpfLibrary self = this;
                 return self.CVPl(index);

@@ -131,7 +131,7 @@ namespace LorlaRel.RENNORIX
 			int categoryIndex, layerIndex;
 			rrI reader;
 			VpfLibrary group;
-			Wre category;
+			VpfCoverage category;
 			VpfFeatureType layer;
 			LorlaRel.RTL.TList<DRAROVEL_LayerInfo> result = new LorlaRel.RTL.TList<DRAROVEL_LayerInfo>()   ; 
 			reader = ((rrI)(self.TVOX));

@@ -9,7 +9,7 @@ namespace Internal
     /// <summary>
     /// Internal Coverage class.
     /// </summary>
-    internal class Wre : DRAROVEL_Object
+    internal class VpfCoverage : DRAROVEL_Object
     {
         /**
         * Scanner of one coverage
@@ -17,7 +17,7 @@ namespace Internal
         * @param coverageRecord coverage table record
         * @param coverageDir Path to the coverage directory
         */
-        public Wre(VpfLibrary builder, VPFFeature coverageRecord, string coverageDir) :
+        public VpfCoverage(VpfLibrary builder, VPFFeature coverageRecord, string coverageDir) :
   base()
         {
             featureClasses = new TObjectList<object>();
