@@ -193,7 +193,7 @@ namespace LorlaRel.RENNORIX.PVL
                     DRAROVEL_ShapeType tp;
                     // The current page picks the shape type passed to the wizard: marker gives
                     // points, line gives arcs, area gives polygons. Any other page gives Unknown.
-                    if (currentPanel is global::Internal.Pec)
+                    if (currentPanel is global::Internal.LegendMarkerTab)
                         tp = DRAROVEL_ShapeType.Point;
                     else if (currentPanel is global::Internal.LegendLineTab)
                         tp = DRAROVEL_ShapeType.Arc;
@@ -825,7 +825,7 @@ namespace LorlaRel.RENNORIX.PVL
                     if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_RENDERER)))
                         currentPanel = new global::Internal.weF(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_MARKER)))
-                        currentPanel = new global::Internal.Pec(scrollPanel.Context, this.layerLegendMVC, this);
+                        currentPanel = new global::Internal.LegendMarkerTab(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_LINE)))
                         currentPanel = new global::Internal.LegendLineTab(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_AREA)))

@@ -8,7 +8,7 @@ using __Global = LorlaRel.RENNORIX.__Global;
 
 namespace Internal
 {
-    internal class Pec : DRAROVEL_PvlPanelLegendFormCT
+    internal class LegendMarkerTab : DRAROVEL_PvlPanelLegendFormCT
     {
         private DRAROVEL_ControlLegendFormMVC_Marker markerMvc;
 
@@ -60,7 +60,7 @@ namespace Internal
 
         protected internal override void doCreate(DRAROVEL_PvlContext context)
         {
-            Pec self = this;
+            LegendMarkerTab self = this;
             base.doCreate(context);
             gbMarker = new DRAROVEL_PvlGroupBox(self.Context);
             lblStyle = new DRAROVEL_PvlLabel(gbMarker.Context);
@@ -94,7 +94,7 @@ namespace Internal
         /// </summary>
         public override void Place(int width, int height, DRAROVEL_PvlControl xSibling, int xDelta, DRAROVEL_PvlControl ySibling, int yDelta)
         {
-            Pec self = this;
+            LegendMarkerTab self = this;
             base.Place(width, height, xSibling, xDelta, ySibling, yDelta);
             // The height of 200 is only provisional. It is recomputed at the end from the bottom
             // of the last control.
@@ -175,7 +175,7 @@ namespace Internal
         /// </summary>
         protected internal override void initData()
         {
-            Pec self = this;
+            LegendMarkerTab self = this;
             base.initData();
             self.lockUpdates();
             try
@@ -317,7 +317,7 @@ namespace Internal
         /// </summary>
         internal void doCallback(object sender, DRAROVEL_ControlLegendCallbackEventArgs e)
         {
-            Pec self = this;
+            LegendMarkerTab self = this;
             if (!self.blockedUpdates())
             {
                 saveData();
@@ -356,19 +356,19 @@ namespace Internal
             markerMvc.DoControlChange();
         }
 
-        public Pec(DRAROVEL_PvlContext context, DRAROVEL_ControlLegendFormMVC mvc, DRAROVEL_ControlLegendForm form)
+        public LegendMarkerTab(DRAROVEL_PvlContext context, DRAROVEL_ControlLegendFormMVC mvc, DRAROVEL_ControlLegendForm form)
             : base(context, mvc, form)
         {
         }
 
         public override DRAROVEL_PvlControl.MetaClass GetMetaClass()
         {
-            return Pec.MetaClass.Instance;
+            return LegendMarkerTab.MetaClass.Instance;
         }
 
         public class MetaClass : DRAROVEL_PvlPanelLegendFormCT.MetaClass
         {
-            public readonly static Pec.MetaClass Instance;
+            public readonly static LegendMarkerTab.MetaClass Instance;
 
             protected internal MetaClass()
             {
@@ -376,17 +376,17 @@ namespace Internal
 
             static MetaClass()
             {
-                Instance = new Pec.MetaClass();
+                Instance = new LegendMarkerTab.MetaClass();
             }
 
             public override Type ActualType()
             {
-                return typeof(Pec);
+                return typeof(LegendMarkerTab);
             }
 
             public object @new(DRAROVEL_PvlContext _context, DRAROVEL_ControlLegendFormMVC _mvc, DRAROVEL_ControlLegendForm _form)
             {
-                return new Pec(_context, _mvc, _form);
+                return new LegendMarkerTab(_context, _mvc, _form);
             }
         }
 
