@@ -197,7 +197,7 @@ namespace LorlaRel.RENNORIX.PVL
                         tp = DRAROVEL_ShapeType.Point;
                     else if (currentPanel is global::Internal.LegendLineTab)
                         tp = DRAROVEL_ShapeType.Arc;
-                    else if (currentPanel is global::Internal.Ley)
+                    else if (currentPanel is global::Internal.LegendAreaTab)
                         tp = DRAROVEL_ShapeType.Polygon;
                     else
                         tp = DRAROVEL_ShapeType.Unknown;
@@ -829,7 +829,7 @@ namespace LorlaRel.RENNORIX.PVL
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_LINE)))
                         currentPanel = new global::Internal.LegendLineTab(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_AREA)))
-                        currentPanel = new global::Internal.Ley(scrollPanel.Context, this.layerLegendMVC, this);
+                        currentPanel = new global::Internal.LegendAreaTab(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_LABEL)))
                         currentPanel = new Internal.LegendLabelTab(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_CHART)))

@@ -7,7 +7,7 @@ using __Global = LorlaRel.RENNORIX.__Global;
 
 namespace Internal
 {
-    internal class Ley : DRAROVEL_PvlPanelLegendFormCT
+    internal class LegendAreaTab : DRAROVEL_PvlPanelLegendFormCT
     {
         private DRAROVEL_ControlLegendFormMVC_Area oArea;
 
@@ -48,7 +48,7 @@ namespace Internal
 
         protected internal override void doCreate( DRAROVEL_PvlContext _context )
         {
-            Ley self;
+            LegendAreaTab self;
 
             self = this;
             base.doCreate( _context );
@@ -98,7 +98,7 @@ namespace Internal
                                     int _ydelta
                                    )
         {
-            Ley self;
+            LegendAreaTab self;
 
             self = this;
 
@@ -183,7 +183,7 @@ namespace Internal
         protected internal override void saveData(
                                                  )
         {
-            Ley self;
+            LegendAreaTab self;
 
             self = this;
 
@@ -220,7 +220,7 @@ namespace Internal
         protected internal override void initData(
                                                  )
         {
-            Ley self;
+            LegendAreaTab self;
 
             self = this;
 
@@ -354,7 +354,7 @@ namespace Internal
         /// </summary>
         protected internal override bool fget_HasPreview(
                                                         ) {
-            Ley self;
+            LegendAreaTab self;
             bool Result;
 
             self = this;
@@ -366,7 +366,7 @@ namespace Internal
         protected internal override void UpdatePreview(
                                                       )
         {
-            Ley self;
+            LegendAreaTab self;
 
             self = this;
             // The preview control stays disabled whenever previewLayer holds no layer, and this method
@@ -415,7 +415,7 @@ namespace Internal
                                                          IGIS_Viewer _viewer
                                                         )
         {
-            Ley self;
+            LegendAreaTab self;
 
             self = this;
             self.oArea.PreparePreview( _viewer );
@@ -425,7 +425,7 @@ namespace Internal
                                    DRAROVEL_ControlLegendCallbackEventArgs _e
                                   )
         {
-            Ley self;
+            LegendAreaTab self;
 
             self = this;
             // While updates are blocked, for example during initData, nothing is saved or
@@ -473,7 +473,7 @@ namespace Internal
 
         #region Constructors
 
-        public Ley (DRAROVEL_PvlContext _context,
+        public LegendAreaTab (DRAROVEL_PvlContext _context,
                     DRAROVEL_ControlLegendFormMVC _mvc,
                     DRAROVEL_ControlLegendForm _form
                    ) : base( _context, _mvc, _form)
@@ -482,7 +482,7 @@ namespace Internal
 
         public override DRAROVEL_PvlControl.MetaClass GetMetaClass()
         {
-            return Ley.MetaClass.Instance;
+            return LegendAreaTab.MetaClass.Instance;
         }
 
         #region MetaClass
@@ -501,7 +501,7 @@ namespace Internal
 
             public override System.Type ActualType ()
             {
-                return typeof( Ley );
+                return typeof( LegendAreaTab );
             }
 
             public object @new (
@@ -510,7 +510,7 @@ namespace Internal
                                 DRAROVEL_ControlLegendForm _form
                                )
             {
-                return new Ley( _context, _mvc, _form );
+                return new LegendAreaTab( _context, _mvc, _form );
             }
         }
         #endregion
