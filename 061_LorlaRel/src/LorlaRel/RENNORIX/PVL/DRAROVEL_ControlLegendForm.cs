@@ -839,7 +839,7 @@ namespace LorlaRel.RENNORIX.PVL
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_GRID)))
                         currentPanel = new Internal.LegendGridTab(scrollPanel.Context, this.layerLegendMVC, this);
                     else if (tn.Caption.Equals(LorlaRel.RENNORIX.__Global._rsrc(LorlaRel.RENNORIX.__Global.GIS_RS_LEGEND_PAG_3D)))
-                        currentPanel = new global::Internal.Ueh(scrollPanel.Context, this.layerLegendMVC, this);
+                        currentPanel = new global::Internal.Legend3DTab(scrollPanel.Context, this.layerLegendMVC, this);
 
                     stPrevParam = tn.Caption;
 

@@ -9,7 +9,7 @@ namespace Internal {
   /// Legend Page.
   /// </summary>
   internal class
-    Ueh
+    Legend3DTab
     : DRAROVEL_PvlPanelLegendFormCT
   {
     #region Fields
@@ -644,26 +644,26 @@ namespace Internal {
 
     #region Meta class
 
-    public Ueh(LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext _context, LorlaRel.RENNORIX.DRAROVEL_ControlLegendFormMVC _mvc, LorlaRel.RENNORIX.PVL.DRAROVEL_ControlLegendForm _form) : base(_context, _mvc, _form) {}
+    public Legend3DTab(LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext _context, LorlaRel.RENNORIX.DRAROVEL_ControlLegendFormMVC _mvc, LorlaRel.RENNORIX.PVL.DRAROVEL_ControlLegendForm _form) : base(_context, _mvc, _form) {}
 
     /// <inheritdoc/>
     public override LorlaRel.RENNORIX.PVL.DRAROVEL_PvlControl.MetaClass GetMetaClass()
     {
-      return Ueh.MetaClass.Instance;
+      return Legend3DTab.MetaClass.Instance;
     } //GetMetaClass
 
     public class
       MetaClass
       : DRAROVEL_PvlPanelLegendFormCT.MetaClass
     {
-      public static readonly new Ueh.MetaClass Instance = new Ueh.MetaClass();
+      public static readonly new Legend3DTab.MetaClass Instance = new Legend3DTab.MetaClass();
 
       protected internal MetaClass() {}
 
       /// <inheritdoc/>
-      public override System.Type ActualType() { return typeof(Ueh); }
+      public override System.Type ActualType() { return typeof(Legend3DTab); }
 
-      public object @new(LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext _context, LorlaRel.RENNORIX.DRAROVEL_ControlLegendFormMVC _mvc, LorlaRel.RENNORIX.PVL.DRAROVEL_ControlLegendForm _form) { return new Ueh(_context, _mvc, _form); }
+      public object @new(LorlaRel.RENNORIX.PVL.DRAROVEL_PvlContext _context, LorlaRel.RENNORIX.DRAROVEL_ControlLegendFormMVC _mvc, LorlaRel.RENNORIX.PVL.DRAROVEL_ControlLegendForm _form) { return new Legend3DTab(_context, _mvc, _form); }
     };
 
 
@@ -739,6 +739,6 @@ namespace Internal {
     }
 
     #endregion // Visibility
-  } //end class Ueh
+  } //end class Legend3DTab
 
 } // end namespace
