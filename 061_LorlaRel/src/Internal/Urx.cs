@@ -5,7 +5,7 @@ using System;
     /// <summary>
     /// Point geometry from the "end" table, found through the feature's end_id.
     /// </summary>
-    internal class Urx : Trf {
+    internal class Urx : VpfGeometryReader {
         public override void dKCC(
             VpfFeatureType Coverage,
             VPFFeature feature

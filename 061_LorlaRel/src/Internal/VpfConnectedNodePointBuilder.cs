@@ -5,7 +5,7 @@ using System;
     /// <summary>
     /// Point geometry from the "cnd" table, found through cnd_id.
     /// </summary>
-    internal class VpfConnectedNodePointBuilder : Trf {
+    internal class VpfConnectedNodePointBuilder : VpfGeometryReader {
         public override void dKCC(
             VpfFeatureType Coverage,
             VPFFeature feature

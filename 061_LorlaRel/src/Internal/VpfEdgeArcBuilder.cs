@@ -5,7 +5,7 @@ using System;
     /// <summary>
     /// Arc geometry from the "edg" table's coordinates column, found through edg_id.
     /// </summary>
-    internal class VpfEdgeArcBuilder : Trf {
+    internal class VpfEdgeArcBuilder : VpfGeometryReader {
         public override void dKCC(
             VpfFeatureType Coverage,
             VPFFeature feature

@@ -8,7 +8,7 @@ namespace Internal {
 	/// from the ring's start edge and following left or right edge links until the walk returns to
 	/// the start edge or reaches an id of zero or less.
 	/// </summary>
-	internal class VpfFacePolygonBuilder : Trf {
+	internal class VpfFacePolygonBuilder : VpfGeometryReader {
 		private static void freeRecord(ref VPFFeature _record) {
 			object obj = _record;
 			LorlaRel.RTL.__Global.FreeObject(ref obj);

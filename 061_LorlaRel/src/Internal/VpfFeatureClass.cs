@@ -12,7 +12,7 @@ using System;
         private LorlaRel.RTL.TObjectList<object> featureClasses;
         private LorlaRel.RTL.TObjectList<object> relations;
         private string featureClassName;
-        private Trf geometryReader;
+        private VpfGeometryReader geometryReader;
         private VpfFileCache tableCache;
 
         /// <summary>
@@ -109,7 +109,7 @@ using System;
             relations = (LorlaRel.RTL.TObjectList<object>)obj;
             obj = geometryReader;
             LorlaRel.RTL.__Global.FreeObject(ref obj);
-            geometryReader = (Trf)obj;
+            geometryReader = (VpfGeometryReader)obj;
             obj = tableCache;
             LorlaRel.RTL.__Global.FreeObject(ref obj);
             tableCache = (VpfFileCache)obj;
@@ -196,7 +196,7 @@ using System;
         }
 
         [System.Runtime.CompilerServices.SpecialName]
-        public Trf GetGeometryReader() {
+        public VpfGeometryReader GetGeometryReader() {
             return geometryReader;
         }
 

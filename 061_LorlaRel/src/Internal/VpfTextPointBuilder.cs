@@ -6,7 +6,7 @@ using System;
     /// Text placement is read from the "txt" table's shape_line column. It is still marked as a
     /// Point shape.
     /// </summary>
-    internal class VpfTextPointBuilder : Trf {
+    internal class VpfTextPointBuilder : VpfGeometryReader {
         public override void dKCC(
             VpfFeatureType Coverage,
             VPFFeature feature

@@ -3,7 +3,7 @@ namespace Internal
     /// <summary>
     /// Default reader: it marks the shape type as Unknown and adds no coordinates.
     /// </summary>
-    internal class Trf {
+    internal class VpfGeometryReader {
         public virtual void dKCC(
             VpfFeatureType Coverage,
             VPFFeature feature
@@ -11,7 +11,7 @@ namespace Internal
             feature.SetFeatType(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Unknown);
         }
 
-        public Trf() {
+        public VpfGeometryReader() {
             cc6.VTki();
         }
     }
