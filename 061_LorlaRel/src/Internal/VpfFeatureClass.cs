@@ -94,7 +94,7 @@ using System;
             } else if ((tableName == "cnd")) {
                 self.geometryReader = new VpfConnectedNodePointBuilder();
             } else if ((tableName == "end")) {
-                self.geometryReader = new Urx();
+                self.geometryReader = new VpfEntityNodePointBuilder();
             } else if ((tableName == "txt")) {
                 self.geometryReader = new VpfTextPointBuilder();
             }

@@ -5,7 +5,7 @@ using System;
     /// <summary>
     /// Point geometry from the "end" table, found through the feature's end_id.
     /// </summary>
-    internal class Urx : VpfGeometryReader {
+    internal class VpfEntityNodePointBuilder : VpfGeometryReader {
         public override void dKCC(
             VpfFeatureType Coverage,
             VPFFeature feature
@@ -33,7 +33,7 @@ using System;
             feature.SetFeatType(LorlaRel.RENNORIX.DRAROVEL_ShapeType.Point);
         }
 
-        public Urx() {
+        public VpfEntityNodePointBuilder() {
             cc6.VTki();
         }
     }
