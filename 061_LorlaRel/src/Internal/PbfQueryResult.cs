@@ -16,7 +16,7 @@ namespace Internal {
 		private int fLastField;
 		private PbfFeatureResult fFeatureResult;
 		private PbfCountResult fCountResult;
-		private Gio fIdsResult;
+		private PbfObjectIdsResult fIdsResult;
 		private PbfExtentCountResult fExtentCountResult;
 	#endregion
 
@@ -99,7 +99,7 @@ namespace Internal {
 			mbd.rbKt();
 			fFeatureResult = new PbfFeatureResult();
 			fCountResult = new PbfCountResult();
-			fIdsResult = new Gio();
+			fIdsResult = new PbfObjectIdsResult();
 			fExtentCountResult = new PbfExtentCountResult();
 		}
 
@@ -109,7 +109,7 @@ namespace Internal {
 			obj = (object)(fCountResult);
 			LorlaRel.RTL.__Global.FreeObject(ref obj); fCountResult = (PbfCountResult)(obj);
 			obj = (object)(fIdsResult);
-			LorlaRel.RTL.__Global.FreeObject(ref obj); fIdsResult = (Gio)(obj);
+			LorlaRel.RTL.__Global.FreeObject(ref obj); fIdsResult = (PbfObjectIdsResult)(obj);
 			obj = (object)(fExtentCountResult);
 			LorlaRel.RTL.__Global.FreeObject(ref obj); fExtentCountResult = (PbfExtentCountResult)(obj);
 		}
@@ -126,7 +126,7 @@ namespace Internal {
 			return fCountResult;
 		}
 
-		public Gio IdsResult() {
+		public PbfObjectIdsResult IdsResult() {
 			return fIdsResult;
 		}
 

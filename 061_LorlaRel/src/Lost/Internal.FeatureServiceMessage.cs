@@ -3,7 +3,7 @@ namespace Internal
   using LorlaRel.RENNORIX;
 
   /// <summary>
-  /// Base of the ArcGIS feature-service PBF messages (PbfQueryResult, Gio, PbfExtentCountResult and the messages of
+  /// Base of the ArcGIS feature-service PBF messages (PbfQueryResult, PbfObjectIdsResult, PbfExtentCountResult and the messages of
   /// Ty8Bg8j.cs); written from those callers. It is the message base ProtoMessage (DRAROVEL_LayerArcGISFS.cs) under
   /// the field handler name smso: Read walks the fields and hands each one to smso, and a field
   /// that smso does not take is skipped.

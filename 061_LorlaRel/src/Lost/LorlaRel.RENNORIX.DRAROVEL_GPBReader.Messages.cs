@@ -2,7 +2,7 @@ namespace LorlaRel.RENNORIX
 {
   /// <summary>
   /// The reads that the message classes of the ArcGIS feature-service PBF reader (DRAROVEL_LayerArcGISFS.cs, PbfQueryResult,
-  /// Gio, PbfExtentCountResult, Ty8Bg8j.cs) call on the reader and that GPB.cs does not hold; written from those
+  /// PbfObjectIdsResult, PbfExtentCountResult, Ty8Bg8j.cs) call on the reader and that GPB.cs does not hold; written from those
   /// callers, after the protocol-buffers encoding that GPB.cs follows.
   /// </summary>
   public partial class DRAROVEL_GPBReader

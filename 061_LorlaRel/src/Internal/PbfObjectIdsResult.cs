@@ -6,7 +6,7 @@ namespace Internal {
 	/// Protocol-buffer style message with a text field, a nested Mif message and a repeated list of
 	/// 64-bit ids.
 	/// </summary>
-	internal class Gio : FeatureServiceMessage {
+	internal class PbfObjectIdsResult : FeatureServiceMessage {
 
 
 	#region private variables
@@ -68,7 +68,7 @@ namespace Internal {
 			return result;
 		}
 
-		public Gio() {
+		public PbfObjectIdsResult() {
 			mbd.rbKt();
 			fData = new Mif();
 			fIds = new TList<ulong>();
