@@ -601,12 +601,12 @@ namespace Internal {
 
     #endregion PbfFeature
 
-    #region Eim
+    #region PbfUniqueIdField
 
     /// <summary>
     /// Field descriptor with a name and one boolean flag. A missing flag stays false.
     /// </summary>
-    internal class Eim : FeatureServiceMessage
+    internal class PbfUniqueIdField : FeatureServiceMessage
     {
         internal const int FWSY = 1;
         internal const int KWS1 = 2;
@@ -638,7 +638,7 @@ namespace Internal {
     return result;
    }
 
-        public Eim()
+        public PbfUniqueIdField()
           : base()
         {
    mbd.rbKt();
@@ -659,9 +659,9 @@ namespace Internal {
         {
     return this.flag ;
    }
-    } // Eim
+    } // PbfUniqueIdField
 
-    #endregion Eim
+    #endregion PbfUniqueIdField
 
     #region PbfGeometryProperties
 
@@ -981,7 +981,7 @@ namespace Internal {
         internal const int vWfu = 15;
         internal const int fWfC = 16;
         private string objectIdFieldName;
-        private Eim uniqueIdField;
+        private PbfUniqueIdField uniqueIdField;
         private string globalIdFieldName;
         private string geohashFieldName;
         private PbfGeometryProperties geometryProperties;
@@ -1133,7 +1133,7 @@ namespace Internal {
         {
    mbd.rbKt();
 
-   this.uniqueIdField = new Eim();
+   this.uniqueIdField = new PbfUniqueIdField();
    this.geometryProperties = new PbfGeometryProperties();
    this.generations = new Mif();
    this.spatialReference = new aiD();
@@ -1149,7 +1149,7 @@ namespace Internal {
         public virtual void Destroy() {
       Object obj = uniqueIdField ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      uniqueIdField = (Eim)(obj) ;
+      uniqueIdField = (PbfUniqueIdField)(obj) ;
 
       obj = geometryProperties ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
@@ -1189,7 +1189,7 @@ namespace Internal {
     return this.objectIdFieldName ;
    }
 
-  public Eim WW4Z()
+  public PbfUniqueIdField WW4Z()
   {
    return this.uniqueIdField ;
   }
