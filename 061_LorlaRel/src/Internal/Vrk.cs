@@ -88,7 +88,7 @@ namespace Internal
 
 		public override int GetLength ( )
 		{
-			// Returns 24 as the header size, although the fields read in Drm.ReadHeader take 4 + 4*8 + 4
+			// Returns 24 as the header size, although the fields read in VpfSpatialIndexReader.ReadHeader take 4 + 4*8 + 4
 			// = 40 bytes.
 			int result = 24   ;
 			return result;
@@ -322,7 +322,7 @@ namespace Internal
 		}
 	}
 
-	internal class Drm : VpfFileReader
+	internal class VpfSpatialIndexReader : VpfFileReader
 	{
 		public new class MetaClass : VpfFileReader.MetaClass
 		{
@@ -332,11 +332,11 @@ namespace Internal
 			}
 			public override Type ActualType()
 			{
-				return typeof(Drm);
+				return typeof(VpfSpatialIndexReader);
 			}
 			public override object @new(string _file, char _byteOrder)
 			{
-				return new Drm(_file, _byteOrder);
+				return new VpfSpatialIndexReader(_file, _byteOrder);
 			}
 		}
 
@@ -349,7 +349,7 @@ namespace Internal
 			VpfFileHeader result = null;
 			int primitiveCount, nodeCount;
 			double xMin, yMin, xMax, yMax;
-			Drm self;
+			VpfSpatialIndexReader self;
 			self = this;
 			primitiveCount = self.ReadInt32();
 			xMin = self.ReadFloat32();
@@ -361,7 +361,7 @@ namespace Internal
 			result = new VpfPrimitiveHeader(primitiveCount, xMin, yMin, xMax, yMax, nodeCount);
 			return result;
 		}
-		public Drm(
+		public VpfSpatialIndexReader(
 			string _file,
 			char _byteOrder
 		) : base(_file, _byteOrder)
@@ -381,7 +381,7 @@ namespace Internal
 			long _index
 		)
 		{
-			Drm self;
+			VpfSpatialIndexReader self;
 			self = this;
 			base.SeekRecord(_index);
 		}
