@@ -24,17 +24,17 @@ namespace Internal
         {
             int i;
             int count;
-            Mrs attr;
+            VpfColumnValue attr;
             object obj;
 
             // Attribute objects are owned by the feature and must be freed one by one, because
             // freeing the list does not free the objects it holds.
             for (i = 0; i <= attrs.Count - 1; i++)
             {
-                attr = attrs.get_Objects( i) as Mrs;
+                attr = attrs.get_Objects( i) as VpfColumnValue;
                 obj = attr;
                 LorlaRel.RTL.__Global.FreeObject(ref obj);
-                attr = (Mrs)obj;
+                attr = (VpfColumnValue)obj;
             }
 
             obj = attrs;
@@ -78,7 +78,7 @@ namespace Internal
         /// <param name="_value">
         ///   attribute value
         /// </param>
-        public void Add_attr(Mrs _value)
+        public void Add_attr(VpfColumnValue _value)
         {
             // Each value is keyed by its own Name, so GetAttr and IsAttr find it under that name.
             attrs.AddObject(_value.Name, _value);
@@ -93,13 +93,13 @@ namespace Internal
         /// <returns>
         ///   attribute value
         /// </returns>
-        public Mrs GetAttr(string _name)
+        public VpfColumnValue GetAttr(string _name)
         {
             int idx = 0;
 
             // Returns null when no attribute has this name, so callers must check the result.
             if (attrs.Find(_name, ref idx))
-                return (Mrs)attrs.get_Objects( idx);
+                return (VpfColumnValue)attrs.get_Objects( idx);
             else
                 return null;
         }
@@ -175,7 +175,7 @@ namespace Internal
             // the object itself.
             for (a = 0; a <= _feature.attrs.Count - 1; a++)
                 if (!attrs.Find(_feature.attrs[a], ref idx))
-                    attrs.AddObject(_feature.attrs[a], (_feature.attrs.get_Objects(a) as Mrs).CreateCopy());
+                    attrs.AddObject(_feature.attrs[a], (_feature.attrs.get_Objects(a) as VpfColumnValue).CreateCopy());
         }
 
         /// <summary>
@@ -185,17 +185,17 @@ namespace Internal
         {
             int i;
             int count;
-            Mrs attr;
+            VpfColumnValue attr;
             object obj;
 
             // Frees the attribute objects before clearing the list, because Clear only drops the
             // references.
             for (i = 0; i <= attrs.Count - 1; i++)
             {
-                attr = attrs.get_Objects( i) as Mrs;
+                attr = attrs.get_Objects( i) as VpfColumnValue;
                 obj = attr;
                 LorlaRel.RTL.__Global.FreeObject(ref obj);
-                attr = (Mrs)obj;
+                attr = (VpfColumnValue)obj;
             }
 
             attrs.Clear();
@@ -227,7 +227,7 @@ namespace Internal
             // Each attribute ends with "| ". The header line is followed by the shape kind and
             // then one "X Y" line per vertex.
             for (i = 0; i <= attrs.Count - 1; i++)
-                str += ((Mrs)attrs.get_Objects(i)).GetEquation() + "| ";
+                str += ((VpfColumnValue)attrs.get_Objects(i)).GetEquation() + "| ";
             str += "\r\n";
             if (featType == LorlaRel.RENNORIX.DRAROVEL_ShapeType.Point)
                 str += "Point feature";
@@ -264,7 +264,7 @@ namespace Internal
         /// </param>
         public void Flush(LorlaRel.RENNORIX.DRAROVEL_FileVPF _feature)
         {
-            Mrs attr;
+            VpfColumnValue attr;
             int part, i;
 
             // Starts a new shape of featType with XY dimensions. Z values in the coordinate lists
@@ -294,7 +294,7 @@ namespace Internal
             _feature.BVOP();
             for (part = 0; part <= attrs.Count - 1; part++)
             {
-                attr = (Mrs)attrs.get_Objects( part);
+                attr = (VpfColumnValue)attrs.get_Objects( part);
                 _feature.rVOr(attr.Name, attr.GetFieldType(), attr.Value);
             }
         }

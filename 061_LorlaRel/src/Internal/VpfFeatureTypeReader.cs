@@ -70,7 +70,7 @@ using System;
                 orM fceTo = vVPL(rel.Second);
 
                 if ((fceFrom != null) && (fceTo != null) && (rel.First != null) && (rel.Second != null)) {
-                    Mrs fldPrimary = feature.GetAttr(rel.First.Name);
+                    VpfColumnValue fldPrimary = feature.GetAttr(rel.First.Name);
                     if (fldPrimary != null) {
                         int featurePrimaryKey = fldPrimary.GetAsInt();
 
@@ -168,7 +168,7 @@ using System;
                 if (!LorlaRel.RTL.__Global.IsStringEmpty(layer.GetValue())) // if filtering required
                 {
                     int fieldNo = 0;
-                    Mrs fieldInfo = null;
+                    VpfColumnValue fieldInfo = null;
                     // Tries the candidate code field names in order and uses the first one the row
                     // actually has.
                     while ((fieldInfo == null) && (fieldNo < (LorlaRel.RENNORIX.__Global.yR7 == null ? 0 : LorlaRel.RENNORIX.__Global.yR7.Length))) {

@@ -703,7 +703,7 @@ namespace Internal
 	// <summary>
 	// This class holds data and methods to read a VPF column value
 	// </summary>
-	internal class Mrs : LorlaRel.RTL.DRAROVEL_Object
+	internal class VpfColumnValue : LorlaRel.RTL.DRAROVEL_Object
 	{
 		private object fieldValue      ; 
 		private object fieldData      ; 
@@ -736,14 +736,14 @@ namespace Internal
 		}
 		protected internal NrO DataToTripletId()
 		{
-			Mrs self = this;
+			VpfColumnValue self = this;
 			NrO result = null   ; 
 			result = ((NrO)(self.fieldData));
 			return result;
 		}
 		protected internal LorlaRel.RENNORIX.DRAROVEL_Point3DList DataToPointList()
 		{
-			Mrs self = this;
+			VpfColumnValue self = this;
 			LorlaRel.RENNORIX.DRAROVEL_Point3DList result = null   ; 
 			result = ((LorlaRel.RENNORIX.DRAROVEL_Point3DList)(self.fieldData));
 			return result;
@@ -765,7 +765,7 @@ namespace Internal
 			fieldData = (object)obj;
 			base.doDestroy ( );
 		}
-		public Mrs(
+		public VpfColumnValue(
 			string _name,
 			string _value,
 			LorlaRel.RENNORIX.DRAROVEL_FieldType _type
@@ -776,7 +776,7 @@ namespace Internal
 			fieldType  =_type;
 		}
 
-		public Mrs(
+		public VpfColumnValue(
 			string _name,
 			double _value,
 			LorlaRel.RENNORIX.DRAROVEL_FieldType _type
@@ -787,7 +787,7 @@ namespace Internal
 			fieldType  =_type;
 		}
 
-		public Mrs(
+		public VpfColumnValue(
 			string _name,
 			int _value,
 			LorlaRel.RENNORIX.DRAROVEL_FieldType _type
@@ -798,7 +798,7 @@ namespace Internal
 			fieldType  =_type;
 		}
 
-		public Mrs(
+		public VpfColumnValue(
 			string _name,
 			object _data,
 			LorlaRel.RENNORIX.DRAROVEL_FieldType _type
@@ -809,7 +809,7 @@ namespace Internal
 			fieldType  =_type;
 		}
 
-		public Mrs(
+		public VpfColumnValue(
 			string _name,
 			object _data
 		)
@@ -818,7 +818,7 @@ namespace Internal
 			fieldData = _data;
 		}
 
-		public Mrs(
+		public VpfColumnValue(
 			string _name,
 			LorlaRel.RENNORIX.DRAROVEL_FieldType _type
 		)
@@ -831,11 +831,11 @@ namespace Internal
 		/// Copies the name, type and value. Id data is rewrapped in a new NrO over the same byte
 		/// array. Coordinate lists are not carried over.
 		/// </summary>
-		public Mrs CreateCopy ( )
+		public VpfColumnValue CreateCopy ( )
 		{
-			Mrs self = this;
-			Mrs result = null   ; 
-			result = new Mrs(self.fieldName, self.fieldType);
+			VpfColumnValue self = this;
+			VpfColumnValue result = null   ; 
+			result = new VpfColumnValue(self.fieldName, self.fieldType);
 			result.SetValue((self).fieldValue);
 			if (((self).fieldData != null) && ((self).GetIsTripletId()))
 			{
@@ -849,7 +849,7 @@ namespace Internal
 		/// </summary>
 		public string GetEquation ( )
 		{
-			Mrs self = this;
+			VpfColumnValue self = this;
 			string result = ""   ; 
 			if ((self).GetIsPointList()) { result = ""; }
 			else if ((self).GetIsTripletId()) { result = ""; }
@@ -884,43 +884,43 @@ namespace Internal
 		[System.Runtime.CompilerServices.SpecialName]
 		public double GetAsDouble (   ) 
 		{
-			Mrs self = this;
+			VpfColumnValue self = this;
 			return self.ValueToDouble (  ); 
 		}
 		[System.Runtime.CompilerServices.SpecialName]
 		public string GetAsString (   ) 
 		{
-			Mrs self = this;
+			VpfColumnValue self = this;
 			return self.ValueToString (  ); 
 		}
 		[System.Runtime.CompilerServices.SpecialName]
 		public int GetAsInt (   ) 
 		{
-			Mrs self = this;
+			VpfColumnValue self = this;
 			return self.ValueToInt (  ); 
 		}
 		[System.Runtime.CompilerServices.SpecialName]
 		public NrO GetAsTripletId (   ) 
 		{
-			Mrs self = this;
+			VpfColumnValue self = this;
 			return self.DataToTripletId (  ); 
 		}
 		[System.Runtime.CompilerServices.SpecialName]
 		public LorlaRel.RENNORIX.DRAROVEL_Point3DList GetAsPointList (   ) 
 		{
-			Mrs self = this;
+			VpfColumnValue self = this;
 			return self.DataToPointList (  ); 
 		}
 		[System.Runtime.CompilerServices.SpecialName]
 		public bool GetIsPointList (   ) 
 		{
-			Mrs self = this;
+			VpfColumnValue self = this;
 			return self.DataIsPointList (  ); 
 		}
 		[System.Runtime.CompilerServices.SpecialName]
 		public bool GetIsTripletId (   ) 
 		{
-			Mrs self = this;
+			VpfColumnValue self = this;
 			return self.DataIsTripletId (  ); 
 		}
 	}

@@ -86,11 +86,11 @@ namespace Internal
         * @param colType column type.
         * @param count number of elements to be read.
         */
-        internal Mrs ReadColumn(String name, char colType, int count)
+        internal VpfColumnValue ReadColumn(String name, char colType, int count)
         {
             byte[] bytes = null;
             int size;
-            Mrs result = null;
+            VpfColumnValue result = null;
             switch (colType)
             {
                 case 'T':
@@ -114,62 +114,62 @@ namespace Internal
                     if (size > 0)
                     {
                         stream.ReadBytesCnt(bytes, size);
-                        result = new Mrs(name,
+                        result = new VpfColumnValue(name,
                                    LorlaRel.RTL.__Global.VarToString(VPFUtils.BytesToValue(bytes, colType)),
                                    DRAROVEL_FieldType.String);
                     }
                     else
                     {
-                        result = new Mrs(name,
+                        result = new VpfColumnValue(name,
                                           LorlaRel.RTL.__Global.NullVar(),
                                           DRAROVEL_FieldType.String);
                     }
                     break;
                 case 'F':
-                    result = new Mrs(name,
+                    result = new VpfColumnValue(name,
                                               readFloat(),
                                               DRAROVEL_FieldType.Float);
                     break;
                 case 'R':
-                    result = new Mrs(name,
+                    result = new VpfColumnValue(name,
                                               readDouble(),
                                               DRAROVEL_FieldType.Float);
                     break;
                 case 'S':
-                    result = new Mrs(name,
+                    result = new VpfColumnValue(name,
                                               (int)readShort(),
                                               DRAROVEL_FieldType.Number);
                     break;
                 case 'I':
-                    result = new Mrs(name,
+                    result = new VpfColumnValue(name,
                                               readInteger(),
                                               DRAROVEL_FieldType.Number);
                     break;
                 // Type X carries no data in the record, so nothing is read and the value is null.
                 case 'X':
-                    result = new Mrs(name,
+                    result = new VpfColumnValue(name,
                                               LorlaRel.RTL.__Global.NullVar(),
                                               DRAROVEL_FieldType.String);
                     break;
                 // Triplet ids have a self-describing length, so the count from the header is not
                 // used.
                 case 'K':
-                    result = new Mrs(name,
+                    result = new VpfColumnValue(name,
                                               (object)readTripletId());
                     break;
                 case 'C':
                     // C and Z are float coordinates, B and Y are double; the second argument is
                     // the dimension.
-                    result = new Mrs(name, readCoordinates(count, 2, false));
+                    result = new VpfColumnValue(name, readCoordinates(count, 2, false));
                     break;
                 case 'B':
-                    result = new Mrs(name, readCoordinates(count, 2, true));
+                    result = new VpfColumnValue(name, readCoordinates(count, 2, true));
                     break;
                 case 'Z':
-                    result = new Mrs(name, readCoordinates(count, 3, false));
+                    result = new VpfColumnValue(name, readCoordinates(count, 3, false));
                     break;
                 case 'Y':
-                    result = new Mrs(name, readCoordinates(count, 3, true));
+                    result = new VpfColumnValue(name, readCoordinates(count, 3, true));
                     break;
             }
             return result;
@@ -180,13 +180,13 @@ namespace Internal
          * @param name Column name.
          * @param colType column type.
          */
-        internal Mrs ReadVariableColumn(String name, char colType)
+        internal VpfColumnValue ReadVariableColumn(String name, char colType)
         {
             int count;
             // Variable length columns store their element count as a 4 byte integer just before
             // the data.
             count = readInteger();
-            Mrs result = ReadColumn(name, colType, count);
+            VpfColumnValue result = ReadColumn(name, colType, count);
             return result;
         }
 
@@ -274,7 +274,7 @@ namespace Internal
         public VPFFeature FindRecord(String pkColumn, int val)
         {
             String pk;
-            Mrs tmpVal;
+            VpfColumnValue tmpVal;
             VPFFeature tabScan;
             VPFFeature result = null;
             // The fast path assumes the first column is the primary key and that key values equal
