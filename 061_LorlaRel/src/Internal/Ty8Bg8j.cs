@@ -16,10 +16,10 @@ namespace Internal {
     /// </summary>
     internal class PbfGeometry : FeatureServiceMessage
     {
-        internal const int eWrF = 1;
-        internal const int gWrr = 2;
-        internal const int sWrS = 3;
-        internal const int dWr4 = 4;
+        internal const int GEOMETRY_TYPE_FIELD = 1;
+        internal const int LENGTHS_FIELD = 2;
+        internal const int COORDS_FIELD = 3;
+        internal const int INT_VALUES_FIELD = 4;
         private FeatureServiceGeometryType geometryType;
         private LorlaRel.RTL.TList<uint> lengths;
         private LorlaRel.RTL.TList<long> coords;
@@ -151,17 +151,17 @@ namespace Internal {
      return this.geometryType ;
     }
         }
-        public LorlaRel.RTL.TList<uint> FWro()
+        public LorlaRel.RTL.TList<uint> Lengths()
         {
     return this.lengths ;
    }
 
-        public LorlaRel.RTL.TList<long> hWrn()
+        public LorlaRel.RTL.TList<long> Coords()
         {
             return this.coords;
         }
         
-        public LorlaRel.RTL.TList<int> XWra()
+        public LorlaRel.RTL.TList<int> IntValues()
         {
     return this.intValues ;
    }
@@ -177,9 +177,9 @@ namespace Internal {
     /// </summary>
     internal class PbfSegment : FeatureServiceMessage
     {
-        internal const int mWrj = 1;
-        internal const int vWr2 = 2;
-        internal const int nWrP = 3;
+        internal const int KIND_FIELD = 1;
+        internal const int COUNT_FIELD = 2;
+        internal const int VALUES_FIELD = 3;
         private FeatureServiceSegmentKind kind;
         private uint count;
         private LorlaRel.RTL.TList<double> values;
@@ -244,7 +244,7 @@ namespace Internal {
       values = (LorlaRel.RTL.TList<double>)(obj) ;
     } //Destroy
 
-   public FeatureServiceSegmentKind tWr1()
+   public FeatureServiceSegmentKind Kind()
    {
     return this.kind ;
    }
@@ -254,7 +254,7 @@ namespace Internal {
     }
         }
         
-        public LorlaRel.RTL.TList<double> fWrm()
+        public LorlaRel.RTL.TList<double> Values()
         {
     return this.values ;
    }
@@ -270,10 +270,10 @@ namespace Internal {
     /// </summary>
     internal class PbfSegmentedGeometry : FeatureServiceMessage
     {
-        internal const int mWSN = 1;
-        internal const int HWSA = 2;
-        internal const int pWSg = 3;
-        internal const int AWSb = 4;
+        internal const int GEOMETRY_TYPE_FIELD = 1;
+        internal const int LENGTHS_FIELD = 2;
+        internal const int SEGMENTS_FIELD = 3;
+        internal const int COORDS_FIELD = 4;
         private FeatureServiceGeometryType geometryType;
         private LorlaRel.RTL.TList<uint> lengths;
         private Wie<PbfSegment> segments;
@@ -372,17 +372,17 @@ namespace Internal {
      return this.geometryType ;
     }
    }
-        public LorlaRel.RTL.TList<uint> tWrO()
+        public LorlaRel.RTL.TList<uint> Lengths()
         {
     return this.lengths ;
    }
 
-   public Wie<PbfSegment> hWSd()
+   public Wie<PbfSegment> Segments()
    {
     return this.segments ;
    }
 
-        public LorlaRel.RTL.TList<long> IWSt()
+        public LorlaRel.RTL.TList<long> Coords()
         {
     return this.coords ;
    }
@@ -398,13 +398,13 @@ namespace Internal {
     /// </summary>
     internal class PbfFeature : FeatureServiceMessage
     {
-        internal const int FWSE = 1;
-        internal const int QWSu = 2;
-        internal const int UWSC = 3;
-        internal const int sWSh = 4;
-        internal const int lWSG = 5;
-        internal const int mWSo = 6;
-        internal const int YWSR = 7;
+        internal const int ATTRIBUTES_FIELD = 1;
+        internal const int GEOMETRY_FIELD = 2;
+        internal const int COMPRESSED_GEOMETRY_FIELD = 3;
+        internal const int CENTROID_FIELD = 4;
+        internal const int AGGREGATE_GEOMETRIES_FIELD = 5;
+        internal const int ENVELOPE_FIELD = 6;
+        internal const int SEGMENTED_GEOMETRY_FIELD = 7;
         private Wie<Ni2> attributes;
         private PbfGeometry geometry;
         private pis compressedGeometry;
@@ -562,32 +562,32 @@ namespace Internal {
       envelope = (xik)(obj) ;
     } //Destroy
 
-  public Wie<Ni2> jWSl()
+  public Wie<Ni2> Attributes()
   {
    return this.attributes ;
   }
 
-   public PbfGeometry OWS9()
+   public PbfGeometry Geometry()
    {
     return this.geometry ;
    }
 
-  public pis pWSs()
+  public pis CompressedGeometry()
   {
    return this.compressedGeometry ;
   }
 
-   public PbfGeometry eWSp()
+   public PbfGeometry Centroid()
    {
     return this.centroid ;
    }
 
-  public PbfSegmentedGeometry mWSx()
+  public PbfSegmentedGeometry SegmentedGeometry()
   {
    return this.segmentedGeometry ;
   }
 
-   public Wie<PbfGeometry> xWSk()
+   public Wie<PbfGeometry> AggregateGeometries()
    {
     return this.aggregateGeometries ;
    }
@@ -608,8 +608,8 @@ namespace Internal {
     /// </summary>
     internal class PbfUniqueIdField : FeatureServiceMessage
     {
-        internal const int FWSY = 1;
-        internal const int KWS1 = 2;
+        internal const int NAME_FIELD = 1;
+        internal const int FLAG_FIELD = 2;
         private string name;
         private bool flag;
 
@@ -655,7 +655,7 @@ namespace Internal {
     }
         }
         
-        public bool pWSc()
+        public bool Flag()
         {
     return this.flag ;
    }
@@ -670,9 +670,9 @@ namespace Internal {
     /// </summary>
     internal class PbfGeometryProperties : FeatureServiceMessage
     {
-        internal const int GWSL = 1;
-        internal const int WWS5 = 2;
-        internal const int oWSv = 3;
+        internal const int FIRST_NAME_FIELD = 1;
+        internal const int SECOND_NAME_FIELD = 2;
+        internal const int UNITS_FIELD = 3;
         private string firstName;
         private string secondName;
         private string units;
@@ -714,12 +714,12 @@ namespace Internal {
         public virtual void Destroy() {
   } //Destroy
 
-  public string CWSm()
+  public string FirstName()
   {
    return this.firstName ;
   }
 
-   public string gWSj()
+   public string SecondName()
    {
     return this.secondName ;
    }
@@ -741,10 +741,10 @@ namespace Internal {
     /// </summary>
     internal class PbfScale : FeatureServiceMessage
     {
-        internal const int sW4b = 1;
-        internal const int nW4V = 2;
-        internal const int UW4Q = 3;
-        internal const int fW4e = 4;
+        internal const int X_SCALE_FIELD = 1;
+        internal const int Y_SCALE_FIELD = 2;
+        internal const int M_SCALE_FIELD = 3;
+        internal const int Z_SCALE_FIELD = 4;
         private double xScale;
         private double yScale;
         private double mScale;
@@ -791,17 +791,17 @@ namespace Internal {
         public virtual void Destroy() {
   } //Destroy
 
-   public double uW4d()
+   public double XScale()
    {
     return this.xScale ;
    }
 
-   public double UW4t()
+   public double YScale()
    {
     return this.yScale ;
    }
 
-   public double rW4N()
+   public double MScale()
    {
     return this.mScale ;
    }
@@ -822,10 +822,10 @@ namespace Internal {
     /// </summary>
     internal class PbfOffset : FeatureServiceMessage
     {
-        internal const int AW47 = 1;
-        internal const int UW4x = 2;
-        internal const int FW4y = 3;
-        internal const int dW4k = 4;
+        internal const int X_OFFSET_FIELD = 1;
+        internal const int Y_OFFSET_FIELD = 2;
+        internal const int M_OFFSET_FIELD = 3;
+        internal const int Z_OFFSET_FIELD = 4;
         private double xOffset;
         private double yOffset;
         private double mOffset;
@@ -872,22 +872,22 @@ namespace Internal {
         public virtual void Destroy() {
   } //Destroy
 
-   public double vW46()
+   public double XOffset()
    {
     return this.xOffset ;
    }
 
-   public double HW4T()
+   public double YOffset()
    {
     return this.yOffset ;
    }
 
-   public double dW4M()
+   public double MOffset()
    {
     return this.mOffset ;
    }
 
-   public double lW4H()
+   public double ZOffset()
    {
     return this.zOffset ;
    }
@@ -902,8 +902,8 @@ namespace Internal {
     /// </summary>
     internal class Mif : FeatureServiceMessage
     {
-        internal const int wW4I = 1;
-        internal const int cW4Y = 2;
+        internal const int FIRST_VALUE_FIELD = 1;
+        internal const int SECOND_VALUE_FIELD = 2;
         private ulong firstValue;
         private ulong secondValue;
 
@@ -942,12 +942,12 @@ namespace Internal {
         public virtual void Destroy() {
   } //Destroy
 
-   public ulong QW4S()
+   public ulong FirstValue()
    {
     return this.firstValue ;
    }
 
-   public ulong nW4f()
+   public ulong SecondValue()
    {
     return this.secondValue ;
    }
@@ -964,22 +964,22 @@ namespace Internal {
     /// </summary>
     internal class PbfFeatureResult : FeatureServiceMessage
     {
-        internal const int EWfl = 1;
-        internal const int sWfT = 2;
-        internal const int TWf9 = 3;
-        internal const int jWfM = 4;
-        internal const int oWfs = 5;
-        internal const int rWfH = 6;
-        internal const int AWfp = 7;
-        internal const int RWf7 = 8;
-        internal const int nWfx = 9;
-        internal const int YWfy = 10;
-        internal const int iWfk = 11;
-        internal const int yWfq = 12;
-        internal const int TWfw = 13;
-        internal const int jWfE = 14;
-        internal const int vWfu = 15;
-        internal const int fWfC = 16;
+        internal const int OBJECT_ID_FIELD_NAME_FIELD = 1;
+        internal const int UNIQUE_ID_FIELD_FIELD = 2;
+        internal const int GLOBAL_ID_FIELD_NAME_FIELD = 3;
+        internal const int GEOHASH_FIELD_NAME_FIELD = 4;
+        internal const int GEOMETRY_PROPERTIES_FIELD = 5;
+        internal const int GENERATIONS_FIELD = 6;
+        internal const int GEOMETRY_TYPE_FIELD = 7;
+        internal const int SPATIAL_REFERENCE_FIELD = 8;
+        internal const int LIMIT_EXCEEDED_FIELD = 9;
+        internal const int HAS_Z_FIELD = 10;
+        internal const int HAS_M_FIELD = 11;
+        internal const int TRANSFORM_FIELD = 12;
+        internal const int FIELDS_FIELD = 13;
+        internal const int VALUES_FIELD = 14;
+        internal const int FEATURES_FIELD = 15;
+        internal const int EXTRA_ITEMS_FIELD = 16;
         private string objectIdFieldName;
         private PbfUniqueIdField uniqueIdField;
         private string globalIdFieldName;
@@ -1184,32 +1184,32 @@ namespace Internal {
       extraItems = (Wie<vix>)(obj) ;
     } //Destroy
 
-   public string gW4J()
+   public string ObjectIdFieldName()
    {
     return this.objectIdFieldName ;
    }
 
-  public PbfUniqueIdField WW4Z()
+  public PbfUniqueIdField UniqueIdField()
   {
    return this.uniqueIdField ;
   }
 
-   public string HW42()
+   public string GlobalIdFieldName()
    {
     return this.globalIdFieldName ;
    }
 
-   public string dW4L()
+   public string GeohashFieldName()
    {
     return this.geohashFieldName ;
    }
 
-  public PbfGeometryProperties LW4v()
+  public PbfGeometryProperties GeometryProperties()
   {
    return this.geometryProperties ;
   }
 
-  public Mif bW4O()
+  public Mif Generations()
   {
    return this.generations ;
   }
@@ -1226,7 +1226,7 @@ namespace Internal {
     }
         }
         
-        public bool lWft()
+        public bool LimitExceeded()
         {
     return this.limitExceeded ;
    }
@@ -1244,17 +1244,17 @@ namespace Internal {
         }
         
 
-   public mi6 EWfg()
+   public mi6 Transform()
    {
     return this.transform ;
    }
 
-   public Wie<Li5> MWfV()
+   public Wie<Li5> Fields()
    {
     return this.fields ;
    }
 
-   public Wie<Ni2> JWfe()
+   public Wie<Ni2> Values()
    {
     return this.values ;
    }
@@ -1263,11 +1263,11 @@ namespace Internal {
     /// The feature list is returned by reference. It stays owned by this record and is freed by
     /// Destroy.
     /// </summary>
-    public Wie<PbfFeature> SWf3() {
+    public Wie<PbfFeature> Features() {
     return this.features ;
        }
 
-  public Wie<vix> xWf0()
+  public Wie<vix> ExtraItems()
   {
    return this.extraItems ;
   }
@@ -1282,7 +1282,7 @@ namespace Internal {
     /// </summary>
     internal class PbfCountResult : FeatureServiceMessage
     {
-        internal const int KWfB = 1;
+        internal const int COUNT_FIELD = 1;
         private ulong count;
 
         protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
