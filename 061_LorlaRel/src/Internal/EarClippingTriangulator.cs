@@ -43,7 +43,7 @@ namespace Internal
 		/// Vertex records; next and prev link each vertex to its next and previous in its ring, and
 		/// index holds the vertex's own index.
 		/// </summary>
-		private  Epm[] vertices ;
+		private  TriangulatorVertex[] vertices ;
 		/// <summary>
 		/// Vertices sorted by X, then by Y within equal X; vertex maps a sorted slot back to a vertex
 		/// index.
@@ -267,7 +267,7 @@ namespace Internal
 			vertices[second].next = target;
 			vertices[previous].next = vertexCount;
 			newLength = vertexCount + 1;
-			System.Array.Resize<Epm>(ref vertices, newLength) ;
+			System.Array.Resize<TriangulatorVertex>(ref vertices, newLength) ;
 			vertices[vertexCount] = vertices[target];
 			vertices[vertexCount].index = vertexCount;
 			vertices[vertexCount].ring = ring;
@@ -277,7 +277,7 @@ namespace Internal
 			openVertexCount ++;
 			if( ring == 0) ringVertexCount ++;
 			newLength = vertexCount + 1;
-			System.Array.Resize<Epm>(ref vertices, newLength) ;
+			System.Array.Resize<TriangulatorVertex>(ref vertices, newLength) ;
 			vertices[vertexCount] = vertices[second];
 			vertices[vertexCount].index = vertexCount;
 			vertices[vertexCount].ring = ring;
@@ -733,7 +733,7 @@ namespace Internal
 			contours[contours.Length - 1].savedStartVertex = startVertex ;
 		}
 		protected internal override void doDestroy() /* override */ {
-			System.Array.Resize<Epm>(ref vertices,0) ; 
+			System.Array.Resize<TriangulatorVertex>(ref vertices,0) ; 
 			System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices,0) ; 
 			System.Array.Resize<TriangulatorTriangle>(ref triangles,0) ; 
 			System.Array.Resize<Opc>(ref contours,0) ; 
@@ -760,8 +760,8 @@ namespace Internal
 			minX = 1e+37;
 			startVertex = 0;
 			idlePassCount = 0;
-			System.Array.Resize<Epm>(ref vertices,0) ; 
-			System.Array.Resize<Epm>(ref vertices,32) ; 
+			System.Array.Resize<TriangulatorVertex>(ref vertices,0) ; 
+			System.Array.Resize<TriangulatorVertex>(ref vertices,32) ; 
 			System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices,32) ; 
 			System.Array.Resize<TriangulatorTriangle>(ref triangles,32) ; 
 			System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues,32) ; 
@@ -794,7 +794,7 @@ namespace Internal
 				}
 			};
 			if(((((vertices == null) ? 0 : vertices.Length) - 1 + 1) == vertexCount) ){
-				System.Array.Resize<Epm>(ref vertices, 2 * (((vertices == null) ? 0 : vertices.Length)
+				System.Array.Resize<TriangulatorVertex>(ref vertices, 2 * (((vertices == null) ? 0 : vertices.Length)
 					- 1 + 1)) ; 
 				System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices, 2 * (((sortedVertices == null) ? 0 : sortedVertices.Length)
 					- 1 + 1)) ; 
@@ -846,7 +846,7 @@ namespace Internal
 				}
 			};
 			if(((((vertices == null) ? 0 : vertices.Length) - 1 + 1) == vertexCount) ){
-				System.Array.Resize<Epm>(ref vertices, 2 * (((vertices == null) ? 0 : vertices.Length)
+				System.Array.Resize<TriangulatorVertex>(ref vertices, 2 * (((vertices == null) ? 0 : vertices.Length)
 					- 1 + 1)) ; 
 				System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices, 2 * (((sortedVertices == null) ? 0 : sortedVertices.Length)
 					- 1 + 1)) ; 
@@ -904,7 +904,7 @@ namespace Internal
 				}
 			};
 			if(((((vertices == null) ? 0 : vertices.Length) - 1 + 1) == vertexCount) ){
-				System.Array.Resize<Epm>(ref vertices, 2 * (((vertices == null) ? 0 : vertices.Length)
+				System.Array.Resize<TriangulatorVertex>(ref vertices, 2 * (((vertices == null) ? 0 : vertices.Length)
 					- 1 + 1)) ; 
 				System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices, 2 * (((sortedVertices == null) ? 0 : sortedVertices.Length)
 					- 1 + 1)) ; 

@@ -5,7 +5,7 @@ namespace Internal
   /// <summary>
   /// A vertex of EarClippingTriangulator.
   /// </summary>
-  internal struct Epm
+  internal struct TriangulatorVertex
   {
     /// <summary>Own index.</summary>
     public int index ;
