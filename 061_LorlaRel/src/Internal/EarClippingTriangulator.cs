@@ -55,7 +55,7 @@ namespace Internal
 		/// Vertex indexes of each emitted triangle, parallel to triangles and triangleValues; all
 		/// three arrays grow together.
 		/// </summary>
-		private  Wps[] triangleIndices ;
+		private  TriangulatorTriangleIndices[] triangleIndices ;
 		private int lastTriangleCount ;
 		private  Opc[] contours ;
 		public int idlePassCount ;
@@ -444,7 +444,7 @@ namespace Internal
 			if(((length - 1 + 1) == triangleCount) ){
 				System.Array.Resize<TriangulatorTriangle>(ref triangles, 2 * (((current == null) ? 0 : current.Length) - 1 + 1));
 				System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues, 2 * (((triangleValues == null) ? 0 : triangleValues.Length) - 1 + 1));
-				System.Array.Resize<Wps>(ref triangleIndices, 2 * (((triangleIndices == null) ? 0 : triangleIndices.Length) - 1 + 1));
+				System.Array.Resize<TriangulatorTriangleIndices>(ref triangleIndices, 2 * (((triangleIndices == null) ? 0 : triangleIndices.Length) - 1 + 1));
 			};
 			triangles[triangleCount].x1 = vertices[i].x ;
 			triangles[triangleCount].y1 = vertices[i].y ;
@@ -738,7 +738,7 @@ namespace Internal
 			System.Array.Resize<TriangulatorTriangle>(ref triangles,0) ; 
 			System.Array.Resize<Opc>(ref contours,0) ; 
 			System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues,0) ; 
-			System.Array.Resize<Wps>(ref triangleIndices,0) ; 
+			System.Array.Resize<TriangulatorTriangleIndices>(ref triangleIndices,0) ; 
 			base.doDestroy( );
 		}
 		public EarClippingTriangulator() {
@@ -765,7 +765,7 @@ namespace Internal
 			System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices,32) ; 
 			System.Array.Resize<TriangulatorTriangle>(ref triangles,32) ; 
 			System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues,32) ; 
-			System.Array.Resize<Wps>(ref triangleIndices,32) ; 
+			System.Array.Resize<TriangulatorTriangleIndices>(ref triangleIndices,32) ; 
 			System.Array.Resize<Opc>(ref contours,1) ; 
 			contours[0].index = 0;
 			contours[0].firstVertex = 0;

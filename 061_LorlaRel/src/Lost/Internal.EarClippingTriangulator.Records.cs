@@ -82,7 +82,7 @@ namespace Internal
   /// <summary>
   /// Vertex indexes of a triangle emitted by EarClippingTriangulator.
   /// </summary>
-  internal struct Wps
+  internal struct TriangulatorTriangleIndices
   {
     /// <summary>First vertex.</summary>
     public int first ;
