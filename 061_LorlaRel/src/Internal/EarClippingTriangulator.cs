@@ -57,7 +57,7 @@ namespace Internal
 		/// </summary>
 		private  TriangulatorTriangleIndices[] triangleIndices ;
 		private int lastTriangleCount ;
-		private  Opc[] contours ;
+		private  TriangulatorContour[] contours ;
 		public int idlePassCount ;
 		/// <summary>
 		/// Stores each vertex's sorted rank in sortedRank and counts adjacent sorted entries with
@@ -726,7 +726,7 @@ namespace Internal
 			var current = contours;
 			if (current == null) length = 0;
 			else length = current.Length;
-			System.Array.Resize<Opc>(ref contours, length - 1 + 2) ;
+			System.Array.Resize<TriangulatorContour>(ref contours, length - 1 + 2) ;
 
 			contours[contours.Length - 1].index = contours.Length - 1;
 			contours[contours.Length - 1].firstVertex = vertexCount ;
@@ -736,7 +736,7 @@ namespace Internal
 			System.Array.Resize<TriangulatorVertex>(ref vertices,0) ; 
 			System.Array.Resize<TriangulatorSortedSlot>(ref sortedVertices,0) ; 
 			System.Array.Resize<TriangulatorTriangle>(ref triangles,0) ; 
-			System.Array.Resize<Opc>(ref contours,0) ; 
+			System.Array.Resize<TriangulatorContour>(ref contours,0) ; 
 			System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues,0) ; 
 			System.Array.Resize<TriangulatorTriangleIndices>(ref triangleIndices,0) ; 
 			base.doDestroy( );
@@ -766,7 +766,7 @@ namespace Internal
 			System.Array.Resize<TriangulatorTriangle>(ref triangles,32) ; 
 			System.Array.Resize<LorlaRel.RENNORIX.DRAROVEL_SingleVector>(ref triangleValues,32) ; 
 			System.Array.Resize<TriangulatorTriangleIndices>(ref triangleIndices,32) ; 
-			System.Array.Resize<Opc>(ref contours,1) ; 
+			System.Array.Resize<TriangulatorContour>(ref contours,1) ; 
 			contours[0].index = 0;
 			contours[0].firstVertex = 0;
 		}

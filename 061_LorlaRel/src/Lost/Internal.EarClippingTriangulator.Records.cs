@@ -95,7 +95,7 @@ namespace Internal
   /// <summary>
   /// A contour (part) of EarClippingTriangulator's input.
   /// </summary>
-  internal struct Opc
+  internal struct TriangulatorContour
   {
     /// <summary>Own index.</summary>
     public int index ;
