@@ -1472,8 +1472,8 @@ namespace Internal
                         for ( var j = 0; j <= activePart.vertices.Count - 1; j++ )
                         {
                             activePart.vertices[ j ].isShared = false;
-                            activePart.vertices[ j ].prevSegmentClass = (Fpw) 0 ;
-                            activePart.vertices[ j ].nextSegmentClass = (Fpw) 0 ;
+                            activePart.vertices[ j ].prevSegmentClass = (TopologySegmentClass) 0 ;
+                            activePart.vertices[ j ].nextSegmentClass = (TopologySegmentClass) 0 ;
                             activePart.vertices[ j ].nextShared = null;
                             activePart.vertices[ j ].nodeList = null;
                             activePart.vertices[ j ].outgoingNode = null;
@@ -1984,7 +1984,7 @@ namespace Internal
             // both ends are marked vertices. Otherwise the segment gets 1 when a sample point lies
             // inside _target and 2 when it does not. The counters and flags are reset first, so
             // results cover only this pass.
-            Fpw r;
+            TopologySegmentClass r;
             TopologyVertex dt;
             TopologyVertex et;
             TopologyVertex node2;
@@ -2026,7 +2026,7 @@ namespace Internal
 
                     // A segment that is already classified is not classified again, but it is
                     // still counted in the switch below.
-                    if ( dt.nextSegmentClass == (Fpw) 0 )
+                    if ( dt.nextSegmentClass == (TopologySegmentClass) 0 )
                     {
                         direction = false;
 
@@ -2037,11 +2037,11 @@ namespace Internal
                             {
                                 // The matching segment found through node2 gets the same code, so
                                 // it is not tested again when its own part is scanned.
-                                dt.nextSegmentClass = (Fpw) 3;
-                                et.prevSegmentClass = (Fpw) 3;
+                                dt.nextSegmentClass = (TopologySegmentClass) 3;
+                                et.prevSegmentClass = (TopologySegmentClass) 3;
 
-                                node2.nextSegmentClass = (Fpw) 3 ;
-                                node2.nextVertex.prevSegmentClass = (Fpw) 3 ;
+                                node2.nextSegmentClass = (TopologySegmentClass) 3 ;
+                                node2.nextVertex.prevSegmentClass = (TopologySegmentClass) 3 ;
 
                                 direction = true;
                             }
@@ -2050,11 +2050,11 @@ namespace Internal
                                 node2 = dt.SharedOppositeDirection();
                                 if ( node2 != null )
                                 {
-                                    dt.nextSegmentClass = (Fpw) 4 ;
-                                    et.prevSegmentClass = (Fpw) 4 ;
+                                    dt.nextSegmentClass = (TopologySegmentClass) 4 ;
+                                    et.prevSegmentClass = (TopologySegmentClass) 4 ;
 
-                                    node2.prevSegmentClass = (Fpw) 4 ;
-                                    node2.prevVertex.nextSegmentClass = (Fpw) 4 ;
+                                    node2.prevSegmentClass = (TopologySegmentClass) 4 ;
+                                    node2.prevVertex.nextSegmentClass = (TopologySegmentClass) 4 ;
 
                                     direction = true;
                                 }
@@ -2072,7 +2072,7 @@ namespace Internal
                         {
                             // An unmarked start vertex takes over the code from the incoming
                             // segment, which avoids another point-in-polygon test.
-                            if ( ( !dt.isShared ) && ( ( dt.prevSegmentClass != (Fpw) 0 ) ) )
+                            if ( ( !dt.isShared ) && ( ( dt.prevSegmentClass != (TopologySegmentClass) 0 ) ) )
                             {
                                 r = dt.prevSegmentClass;
                             }
@@ -2104,11 +2104,11 @@ namespace Internal
 
                                 if ( ( _target as TopologyShape ).IsInside ( blackPoint ) )
                                 {
-                                    r = (Fpw) 1 ;
+                                    r = (TopologySegmentClass) 1 ;
                                 }
                                 else
                                 {
-                                    r = (Fpw) 2 ;
+                                    r = (TopologySegmentClass) 2 ;
                                 }
                             }
 

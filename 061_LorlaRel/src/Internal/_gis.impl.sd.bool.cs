@@ -505,7 +505,7 @@ namespace Internal
     public Internal.BoolVertex First;
     public Internal.BoolVertex Second;
     public Internal.BoolVertexPair Next;
-    public Internal.Fpw Edge;
+    public Internal.TopologySegmentClass Edge;
     public bool Processed;
     public BoolVertexPair()
     {
@@ -514,8 +514,8 @@ namespace Internal
   internal class BoolVertex
   {
     public bool Visited;
-    public Internal.Fpw InEdge;
-    public Internal.Fpw OutEdge;
+    public Internal.TopologySegmentClass InEdge;
+    public Internal.TopologySegmentClass OutEdge;
     public Internal.BoolVertex Coincident;
     public LorlaRel.RENNORIX.DRAROVEL_Point Point;
     public LorlaRel.RENNORIX.DRAROVEL_Point SourcePoint;

@@ -9,7 +9,7 @@ namespace Internal
   {
     internal TopologyVertex startVertex ;
     internal TopologyVertex endVertex ;
-    internal Fpw segmentClass ;
+    internal TopologySegmentClass segmentClass ;
     internal TopologyEdge sharedEdge ;
     internal bool visited ;
   }

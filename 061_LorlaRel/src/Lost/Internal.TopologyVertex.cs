@@ -21,9 +21,9 @@ namespace Internal
     internal TopologyVertex nextShared ;
     internal bool isShared ;
     /// <summary>Class of the segment leaving this vertex (to nextVertex).</summary>
-    internal Fpw nextSegmentClass ;
+    internal TopologySegmentClass nextSegmentClass ;
     /// <summary>Class of the segment arriving at this vertex (from prevVertex).</summary>
-    internal Fpw prevSegmentClass ;
+    internal TopologySegmentClass prevSegmentClass ;
     /// <summary>Topology structure the vertex belongs to.</summary>
     internal TopologyShape owner ;
     /// <summary>Edge leaving forward, walked with direction 0.</summary>

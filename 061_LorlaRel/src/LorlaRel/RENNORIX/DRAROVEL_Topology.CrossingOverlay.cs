@@ -992,7 +992,7 @@ namespace LorlaRel.RENNORIX
                     {
                         // A leading crossing vertex is dropped only when it is a start node paired
                         // with exactly one partner; any other crossing keeps this end of the part.
-                        if ( ( vp.nextSegmentClass != global::Internal.Fpw.sNode ) || ( (object)vp.nextShared.nextShared != (object)vp ) )
+                        if ( ( vp.nextSegmentClass != global::Internal.TopologySegmentClass.sNode ) || ( (object)vp.nextShared.nextShared != (object)vp ) )
                             break ;
                         // Unlinks the partner first so it is not left pointing at a vertex that is
                         // about to be freed.
@@ -1045,7 +1045,7 @@ namespace LorlaRel.RENNORIX
                     if ( vp.isShared )
                     {
                         // Same rule as the head, for the end node.
-                        if ( ( vp.prevSegmentClass != global::Internal.Fpw.fNode ) || ( (object)vp.nextShared.nextShared != (object)vp ) )
+                        if ( ( vp.prevSegmentClass != global::Internal.TopologySegmentClass.fNode ) || ( (object)vp.nextShared.nextShared != (object)vp ) )
                             break ;
                         vp.nextShared.isShared = false ;
                         vp.nextShared.nextShared = null ;

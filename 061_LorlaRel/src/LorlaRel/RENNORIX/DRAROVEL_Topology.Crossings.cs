@@ -178,7 +178,7 @@ namespace LorlaRel.RENNORIX
 			for ( ptrCheck = _vertex.nextShared ; ptrCheck != _vertex ; ptrCheck = ptrCheck.nextShared ) {
 				if ( ptrCheck.owner != _vertex.owner
 				     && ptrCheck.nextEdge != null
-				     && ptrCheck.nextSegmentClass == global::Internal.Fpw.Polygon
+				     && ptrCheck.nextSegmentClass == global::Internal.TopologySegmentClass.Polygon
 				     && SharesRing( ptrCheck.nextVertex, _vertex.nextVertex )
 				) {
 					result = ptrCheck ;
@@ -200,7 +200,7 @@ namespace LorlaRel.RENNORIX
 			for ( ptrCheck = _vertex.nextShared ; ptrCheck != _vertex ; ptrCheck = ptrCheck.nextShared ) {
 				if ( ptrCheck.owner != _vertex.owner
 				     && ptrCheck.prevEdge != null
-				     && ptrCheck.prevSegmentClass == global::Internal.Fpw.Arc
+				     && ptrCheck.prevSegmentClass == global::Internal.TopologySegmentClass.Arc
 				     && SharesRing( ptrCheck.prevVertex, _vertex.nextVertex )
 				) {
 					result = ptrCheck ;
@@ -287,18 +287,18 @@ namespace LorlaRel.RENNORIX
 						// exists.
 						if ( vert.prevVertex != vert &&
 						     extv.prevVertex != extv  ) {
-							vert.prevSegmentClass = global::Internal.Fpw.Polygon ;
-							vert.prevVertex.nextSegmentClass = global::Internal.Fpw.Polygon ;
-							extv.prevSegmentClass = global::Internal.Fpw.Polygon ;
-							extv.prevVertex.nextSegmentClass = global::Internal.Fpw.Polygon ;
+							vert.prevSegmentClass = global::Internal.TopologySegmentClass.Polygon ;
+							vert.prevVertex.nextSegmentClass = global::Internal.TopologySegmentClass.Polygon ;
+							extv.prevSegmentClass = global::Internal.TopologySegmentClass.Polygon ;
+							extv.prevVertex.nextSegmentClass = global::Internal.TopologySegmentClass.Polygon ;
 						}
 					} else  if ( vert.prevVertex.nextShared == extv.nextVertex ) { // A->Bp = B->Ac
 						if ( vert.prevVertex != vert &&
 						     extv.nextVertex != extv  ) {
-							vert.prevSegmentClass = global::Internal.Fpw.Arc ;
-							vert.prevVertex.nextSegmentClass = global::Internal.Fpw.Arc ;
-							extv.nextSegmentClass = global::Internal.Fpw.Arc ;
-							extv.nextVertex.nextSegmentClass = global::Internal.Fpw.Arc ;
+							vert.prevSegmentClass = global::Internal.TopologySegmentClass.Arc ;
+							vert.prevVertex.nextSegmentClass = global::Internal.TopologySegmentClass.Arc ;
+							extv.nextSegmentClass = global::Internal.TopologySegmentClass.Arc ;
+							extv.nextVertex.nextSegmentClass = global::Internal.TopologySegmentClass.Arc ;
 						}
 					}
 				} //for all vert
@@ -336,19 +336,19 @@ namespace LorlaRel.RENNORIX
 					// the opposite-direction check is not made.
 					extv = _params.vertex.SharedSameDirection() ;
 					if ( extv != null ) {
-						_params.vertex.nextSegmentClass = global::Internal.Fpw.Polygon;
-						extv.nextSegmentClass = global::Internal.Fpw.Polygon ;
-						_params.vertex.nextVertex.prevSegmentClass = global::Internal.Fpw.Polygon;
-						extv.nextVertex.prevSegmentClass = global::Internal.Fpw.Polygon;
+						_params.vertex.nextSegmentClass = global::Internal.TopologySegmentClass.Polygon;
+						extv.nextSegmentClass = global::Internal.TopologySegmentClass.Polygon ;
+						_params.vertex.nextVertex.prevSegmentClass = global::Internal.TopologySegmentClass.Polygon;
+						extv.nextVertex.prevSegmentClass = global::Internal.TopologySegmentClass.Polygon;
 						continue ;
 					}
 
 					extv = _params.vertex.SharedOppositeDirection() ;
 					if ( extv != null ) {
-						_params.vertex.nextSegmentClass = global::Internal.Fpw.Arc ;
-						extv.prevSegmentClass = global::Internal.Fpw.Arc;
-						_params.vertex.nextVertex.prevSegmentClass = global::Internal.Fpw.Arc;
-						extv.prevVertex.nextSegmentClass = global::Internal.Fpw.Arc;
+						_params.vertex.nextSegmentClass = global::Internal.TopologySegmentClass.Arc ;
+						extv.prevSegmentClass = global::Internal.TopologySegmentClass.Arc;
+						_params.vertex.nextVertex.prevSegmentClass = global::Internal.TopologySegmentClass.Arc;
+						extv.prevVertex.nextSegmentClass = global::Internal.TopologySegmentClass.Arc;
 					}
 				} //for all vert
 			} //for all rings
@@ -387,15 +387,15 @@ namespace LorlaRel.RENNORIX
 					edge.endVertex = vertB;
 					vertA.nextEdge = edge;
 					vertB.prevEdge = edge;
-					if ( vertA.nextSegmentClass != global::Internal.Fpw.None ) {
+					if ( vertA.nextSegmentClass != global::Internal.TopologySegmentClass.None ) {
 						edge.segmentClass = vertA.nextSegmentClass;
 
-						if ( vertA.nextSegmentClass == global::Internal.Fpw.Polygon ) {
+						if ( vertA.nextSegmentClass == global::Internal.TopologySegmentClass.Polygon ) {
 							// The dual edge exists only if the other geometry's edges are already
 							// built. When this ring is processed first, the pairing is made later
 							// from the other side.
 							dual = vertA.SharedSameDirection() == null ? null : vertA.SharedSameDirection().nextEdge ;
-						} else if ( vertA.nextSegmentClass == global::Internal.Fpw.Arc ) {
+						} else if ( vertA.nextSegmentClass == global::Internal.TopologySegmentClass.Arc ) {
 							dual = vertA.SharedOppositeDirection() == null ? null: vertA.SharedOppositeDirection().prevEdge ;
 						} else dual = null ;
 

@@ -233,7 +233,7 @@ namespace LorlaRel.RENNORIX
 										prt++;
 									else if ((prtr.position.Y > rc.YMax) && (prtrr.position.Y > rc.YMax))
 										prt++;
-									else if ((prtr.nextSegmentClass != global::Internal.Fpw.UnknownTopoNode) && (itri.nextSegmentClass != global::Internal.Fpw.UnknownTopoNode))
+									else if ((prtr.nextSegmentClass != global::Internal.TopologySegmentClass.UnknownTopoNode) && (itri.nextSegmentClass != global::Internal.TopologySegmentClass.UnknownTopoNode))
 										prt++;
 									else
 									{
@@ -247,7 +247,7 @@ namespace LorlaRel.RENNORIX
 										// EE; the continue skips a pair already marked EE.
 										if ((dse < FSnapDistance) && (des < FSnapDistance))
 										{
-											if (itri.nextSegmentClass == global::Internal.Fpw.CommonTopoNodeEE)
+											if (itri.nextSegmentClass == global::Internal.TopologySegmentClass.CommonTopoNodeEE)
 												continue;
 											JoinSharedRings(itri, prtrr);
 											JoinSharedRings(itrr, prtr);
@@ -258,10 +258,10 @@ namespace LorlaRel.RENNORIX
 											itri.position3D = prtrr.position3D;
 											itrr.position3D = prtr.position3D;
 
-											itri.nextSegmentClass = global::Internal.Fpw.CommonTopoNodeEE;
-											itrr.prevSegmentClass = global::Internal.Fpw.CommonTopoNodeEE;
-											prtr.nextSegmentClass = global::Internal.Fpw.CommonTopoNodeEE;
-											prtrr.prevSegmentClass = global::Internal.Fpw.CommonTopoNodeEE;
+											itri.nextSegmentClass = global::Internal.TopologySegmentClass.CommonTopoNodeEE;
+											itrr.prevSegmentClass = global::Internal.TopologySegmentClass.CommonTopoNodeEE;
+											prtr.nextSegmentClass = global::Internal.TopologySegmentClass.CommonTopoNodeEE;
+											prtrr.prevSegmentClass = global::Internal.TopologySegmentClass.CommonTopoNodeEE;
 
 											break;
 										}
@@ -273,7 +273,7 @@ namespace LorlaRel.RENNORIX
 										// meets end; marked DD in the same way.
 										if ((dss < FSnapDistance) && (dee < FSnapDistance))
 										{
-											if (itri.nextSegmentClass == global::Internal.Fpw.CommonTopoNodeDD)
+											if (itri.nextSegmentClass == global::Internal.TopologySegmentClass.CommonTopoNodeDD)
 												continue;
 											JoinSharedRings(itri, prtr);
 											JoinSharedRings(itrr, prtrr);
@@ -283,10 +283,10 @@ namespace LorlaRel.RENNORIX
 											itrr.position = prtrr.position;
 											itrr.position3D = prtrr.position3D;
 
-											itri.nextSegmentClass = global::Internal.Fpw.CommonTopoNodeDD;
-											itrr.prevSegmentClass = global::Internal.Fpw.CommonTopoNodeDD;
-											prtr.nextSegmentClass = global::Internal.Fpw.CommonTopoNodeDD;
-											prtrr.prevSegmentClass = global::Internal.Fpw.CommonTopoNodeDD;
+											itri.nextSegmentClass = global::Internal.TopologySegmentClass.CommonTopoNodeDD;
+											itrr.prevSegmentClass = global::Internal.TopologySegmentClass.CommonTopoNodeDD;
+											prtr.nextSegmentClass = global::Internal.TopologySegmentClass.CommonTopoNodeDD;
+											prtrr.prevSegmentClass = global::Internal.TopologySegmentClass.CommonTopoNodeDD;
 
 											break;
 										}
@@ -561,7 +561,7 @@ namespace LorlaRel.RENNORIX
 													// one step so the loop revisits the shortened run.
 													if (!(itri.prevVertex == itri) && !(itrr == itrr.nextVertex) && this.IsOnSharedRing(pndt, itri.prevVertex))
 													{
-														if (itri.prevSegmentClass == global::Internal.Fpw.UnknownTopoNode)
+														if (itri.prevSegmentClass == global::Internal.TopologySegmentClass.UnknownTopoNode)
 														{
 															if (itri.nextShared != null)
 																this.UnlinkShared(itri);
@@ -765,7 +765,7 @@ namespace LorlaRel.RENNORIX
 
 													if (!(prtr.prevVertex == prtr) && !(prtrr == prtrr.nextVertex) && this.IsOnSharedRing(pndt, prtr.prevVertex))
 													{
-														if (prtr.prevSegmentClass == global::Internal.Fpw.UnknownTopoNode)
+														if (prtr.prevSegmentClass == global::Internal.TopologySegmentClass.UnknownTopoNode)
 														{
 															if (prtr.nextShared != null)
 																this.UnlinkShared(prtr);
@@ -1001,8 +1001,8 @@ namespace LorlaRel.RENNORIX
 			switch (FCombineType)
 			{
 				case DRAROVEL_TopologyCombineType.SymmetricalDifference:
-					if ((((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.Dangle) ||
-						(((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CommonTopoNodeDD)
+					if ((((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.TopologySegmentClass.Dangle) ||
+						(((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.TopologySegmentClass.CommonTopoNodeDD)
 					   )
 					{
 						n = 0;
@@ -1010,8 +1010,8 @@ namespace LorlaRel.RENNORIX
 					}
 					break;
 				case DRAROVEL_TopologyCombineType.Difference:
-					if ((((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CellUl) ||
-						(((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CommonTopoNodeDD)
+					if ((((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.TopologySegmentClass.CellUl) ||
+						(((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.TopologySegmentClass.CommonTopoNodeDD)
 					   )
 					{
 						n = 0;
@@ -1021,16 +1021,16 @@ namespace LorlaRel.RENNORIX
 				// For both layers, the node class is checked together with its owning layer, so
 				// that EE nodes are kept only on the layer whose branch matches.
 				case DRAROVEL_TopologyCombineType.Union:
-					if (((((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.Dangle) ||
-						 (((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CommonTopoNodeEE)) &&
+					if (((((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.TopologySegmentClass.Dangle) ||
+						 (((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.TopologySegmentClass.CommonTopoNodeEE)) &&
 						(((global::Internal.TopologyEdge)_base).startVertex.owner == FGraphA)
 					   )
 					{
 						n = 0;
 						Result = true;
 					}
-					else if (((((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CellUl) ||
-							  (((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CommonTopoNodeEE)) &&
+					else if (((((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.TopologySegmentClass.CellUl) ||
+							  (((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.TopologySegmentClass.CommonTopoNodeEE)) &&
 						(((global::Internal.TopologyEdge)_base).startVertex.owner == FGraphB)
 						)
 					{
@@ -1040,12 +1040,12 @@ namespace LorlaRel.RENNORIX
 					break;
 				// Any node class other than Dangle or CellUl is rejected for the common area.
 				case DRAROVEL_TopologyCombineType.Intersection:
-					if (((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.Dangle)
+					if (((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.TopologySegmentClass.Dangle)
 					{
 						n = 0;
 						Result = true;
 					}
-					else if (((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.Fpw.CellUl)
+					else if (((global::Internal.TopologyEdge)_base).segmentClass == global::Internal.TopologySegmentClass.CellUl)
 					{
 						n = 1;
 						Result = true;

@@ -43,20 +43,20 @@ namespace LorlaRel.RENNORIX
 											  edge.endVertex = lsym as global::Internal.TopologyVertex;
 											  sym.nextEdge = edge;
 											  lsym.prevEdge = edge;
-											  if ((sym.nextSegmentClass == global::Internal.Fpw.TW)) {
-													edge.segmentClass = global::Internal.Fpw.TW;
+											  if ((sym.nextSegmentClass == global::Internal.TopologySegmentClass.TW)) {
+													edge.segmentClass = global::Internal.TopologySegmentClass.TW;
 											  }
-											  else if ((sym.nextSegmentClass == global::Internal.Fpw.TY)) {	 edge.segmentClass = global::Internal.Fpw.TW;
-													sym.nextSegmentClass = global::Internal.Fpw.TW;
-													lsym.prevSegmentClass = global::Internal.Fpw.TW;
+											  else if ((sym.nextSegmentClass == global::Internal.TopologySegmentClass.TY)) {	 edge.segmentClass = global::Internal.TopologySegmentClass.TW;
+													sym.nextSegmentClass = global::Internal.TopologySegmentClass.TW;
+													lsym.prevSegmentClass = global::Internal.TopologySegmentClass.TW;
 											  }
-											  else if ((sym.nextSegmentClass == global::Internal.Fpw.TX)) {	 edge.segmentClass = global::Internal.Fpw.TTT;
-													sym.nextSegmentClass = global::Internal.Fpw.TTT;
-													lsym.prevSegmentClass = global::Internal.Fpw.TTT;
+											  else if ((sym.nextSegmentClass == global::Internal.TopologySegmentClass.TX)) {	 edge.segmentClass = global::Internal.TopologySegmentClass.TTT;
+													sym.nextSegmentClass = global::Internal.TopologySegmentClass.TTT;
+													lsym.prevSegmentClass = global::Internal.TopologySegmentClass.TTT;
 											  }
-											  else {	 edge.segmentClass = global::Internal.Fpw.TTT;
-													sym.nextSegmentClass = global::Internal.Fpw.TTT;
-													lsym.prevSegmentClass = global::Internal.Fpw.TTT;
+											  else {	 edge.segmentClass = global::Internal.TopologySegmentClass.TTT;
+													sym.nextSegmentClass = global::Internal.TopologySegmentClass.TTT;
+													lsym.prevSegmentClass = global::Internal.TopologySegmentClass.TTT;
 											  }
 											  state.topology.FNewEdges.Add(edge);
 											  li++;
@@ -92,9 +92,9 @@ namespace LorlaRel.RENNORIX
 						 do  {	 (( state.topology.FGraphB as global::Internal.TopologyShape )).SetActivePart( si );
 							  li = (state.topology.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices.Count;
 							  fsym = (state.topology.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex;
-							  fsym.prevSegmentClass = global::Internal.Fpw.TTT;
+							  fsym.prevSegmentClass = global::Internal.TopologySegmentClass.TTT;
 							  nsym = (state.topology.FGraphB as global::Internal.TopologyShape).GetActivePart().vertices[li - 1] as global::Internal.TopologyVertex;
-							  nsym.nextSegmentClass = global::Internal.Fpw.TTT;
+							  nsym.nextSegmentClass = global::Internal.TopologySegmentClass.TTT;
 							  // The sign of each offset follows the direction from the last vertex
 							  // to its prevVertex neighbour.
 							  if ((nsym.position.X < nsym.prevVertex.position.X )) {
@@ -117,7 +117,7 @@ namespace LorlaRel.RENNORIX
 							  }
 							  state.edge = new global::Internal.TopologyEdge();
 							  state.topology.FNewEdges.Add( state.edge );
-							  state.edge.segmentClass = global::Internal.Fpw.TTT;
+							  state.edge.segmentClass = global::Internal.TopologySegmentClass.TTT;
 							  state.edge.sharedEdge = null   ;
 							  state.edge.startVertex = nsym as global::Internal.TopologyVertex;
 							  nsym.nextEdge = state.edge;
@@ -138,7 +138,7 @@ namespace LorlaRel.RENNORIX
 											  state.edge = new global::Internal.TopologyEdge();
 											  state.topology.FNewEdges.Add( state.edge );
 											  if ((lj == 0)) {
-													state.edge.segmentClass = global::Internal.Fpw.TTT;
+													state.edge.segmentClass = global::Internal.TopologySegmentClass.TTT;
 											  }
 											  else {
 													state.edge.segmentClass = sym.prevSegmentClass;
@@ -178,26 +178,26 @@ namespace LorlaRel.RENNORIX
 																	 } while (!( li > stop3)) ;
 														 }
 														 if ((lpos >= 0 )) {
-															  if (( sym.nextSegmentClass == global::Internal.Fpw.TW ) && ( (sym.prevSegmentClass == global::Internal.Fpw.TTT ) || ( sym.prevSegmentClass == global::Internal.Fpw.TX ) || ( sym.prevSegmentClass == global::Internal.Fpw.TY ) )
+															  if (( sym.nextSegmentClass == global::Internal.TopologySegmentClass.TW ) && ( (sym.prevSegmentClass == global::Internal.TopologySegmentClass.TTT ) || ( sym.prevSegmentClass == global::Internal.TopologySegmentClass.TX ) || ( sym.prevSegmentClass == global::Internal.TopologySegmentClass.TY ) )
 	){
 																	npPE(ref state,ref param);
 																	param.comm_v.prevVertex.nextVertex = param.c1v;
 																	param.c1v.prevVertex = param.comm_v.prevVertex ;
 																	param.c1v.nextVertex = param.comm_v as global::Internal.TopologyVertex ;
 																	param.comm_v.prevVertex = param.c1v as global::Internal.TopologyVertex ;
-																	param.comm_v.prevSegmentClass = global::Internal.Fpw.TW ;
-																	param.c1v.nextSegmentClass = global::Internal.Fpw.TW ;
+																	param.comm_v.prevSegmentClass = global::Internal.TopologySegmentClass.TW ;
+																	param.c1v.nextSegmentClass = global::Internal.TopologySegmentClass.TW ;
 																	(state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( lpos,param.c1v );
 															  }
-															  else if ( ( sym.prevSegmentClass == global::Internal.Fpw.TW ) && ( (sym.nextSegmentClass == global::Internal.Fpw.TTT ) || ( sym.nextSegmentClass == global::Internal.Fpw.TX ) || ( sym.nextSegmentClass == global::Internal.Fpw.TY ) )
+															  else if ( ( sym.prevSegmentClass == global::Internal.TopologySegmentClass.TW ) && ( (sym.nextSegmentClass == global::Internal.TopologySegmentClass.TTT ) || ( sym.nextSegmentClass == global::Internal.TopologySegmentClass.TX ) || ( sym.nextSegmentClass == global::Internal.TopologySegmentClass.TY ) )
 	){
 																	npPE(ref state,ref param);
 																	param.c1v.prevVertex = param.comm_v as global::Internal.TopologyVertex ;
 																	param.c1v.nextVertex = param.comm_v.nextVertex;
 																	param.comm_v.nextVertex.prevVertex = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.nextVertex = param.c1v as global::Internal.TopologyVertex ;
-																	param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
-																	param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
+																	param.comm_v.nextSegmentClass = global::Internal.TopologySegmentClass.TW ;
+																	param.c1v.prevSegmentClass = global::Internal.TopologySegmentClass.TW ;
 																	if (( lpos == (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Count-1 )) {
 																		 (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Add( param.c1v );
 																	}
@@ -205,7 +205,7 @@ namespace LorlaRel.RENNORIX
 																		 (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( lpos+1,param.c1v );
 																	}
 															  }
-															  else if ((sym.prevSegmentClass == global::Internal.Fpw.TW ) && (sym.nextSegmentClass == global::Internal.Fpw.TW )) {
+															  else if ((sym.prevSegmentClass == global::Internal.TopologySegmentClass.TW ) && (sym.nextSegmentClass == global::Internal.TopologySegmentClass.TW )) {
 																	param.sym_v.isShared = false;
 																	sym.isShared = false;
 																	sym.nextShared.isShared = false    ;
@@ -249,8 +249,8 @@ namespace LorlaRel.RENNORIX
 																	param.c1v.prevVertex = param.comm_v.prevVertex ;
 																	param.c1v.nextVertex = param.comm_v as global::Internal.TopologyVertex ;
 																	param.comm_v.prevVertex = param.c1v as global::Internal.TopologyVertex ;
-																	param.comm_v.prevSegmentClass = global::Internal.Fpw.TW ;
-																	param.c1v.nextSegmentClass = global::Internal.Fpw.TW ;
+																	param.comm_v.prevSegmentClass = global::Internal.TopologySegmentClass.TW ;
+																	param.c1v.nextSegmentClass = global::Internal.TopologySegmentClass.TW ;
 																	(state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( lpos,param.c1v );
 															  }
 															  else if ((side == Internal.RingVertexCrossing.T2 )) {
@@ -259,8 +259,8 @@ namespace LorlaRel.RENNORIX
 																	param.c1v.nextVertex = param.comm_v.nextVertex;
 																	param.comm_v.nextVertex.prevVertex = param.c1v as global::Internal.TopologyVertex ;
 																	param.comm_v.nextVertex = param.c1v as global::Internal.TopologyVertex ;
-																	param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
-																	param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
+																	param.comm_v.nextSegmentClass = global::Internal.TopologySegmentClass.TW ;
+																	param.c1v.prevSegmentClass = global::Internal.TopologySegmentClass.TW ;
 																	if (( lpos == (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Count-1 )) {
 																		 (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Add( param.c1v );
 																	}
@@ -269,7 +269,7 @@ namespace LorlaRel.RENNORIX
 																	}
 															  }
 															  else {
-																	if ((nsym.prevSegmentClass == global::Internal.Fpw.TW ) && (nsym.nextSegmentClass == global::Internal.Fpw.TW )) {
+																	if ((nsym.prevSegmentClass == global::Internal.TopologySegmentClass.TW ) && (nsym.nextSegmentClass == global::Internal.TopologySegmentClass.TW )) {
 																		 param.sym_v.isShared = false;
 																		 sym.isShared = false;
 																		 sym.nextShared.isShared = false    ;
@@ -351,12 +351,12 @@ namespace LorlaRel.RENNORIX
 					state.topology.FNewEdges.Add( state.edge );
 					// A TX side becomes TY on the copied edge, and a TY side is reset to TTT on
 					// both the source and the edge.
-					if ((sym.prevSegmentClass == global::Internal.Fpw.TX )) {
-						 state.edge.segmentClass = global::Internal.Fpw.TY;
+					if ((sym.prevSegmentClass == global::Internal.TopologySegmentClass.TX )) {
+						 state.edge.segmentClass = global::Internal.TopologySegmentClass.TY;
 					}
-					else if ((sym.prevSegmentClass == global::Internal.Fpw.TY )) {
-						 sym.prevSegmentClass = global::Internal.Fpw.TTT;
-						 state.edge.segmentClass = global::Internal.Fpw.TTT;
+					else if ((sym.prevSegmentClass == global::Internal.TopologySegmentClass.TY )) {
+						 sym.prevSegmentClass = global::Internal.TopologySegmentClass.TTT;
+						 state.edge.segmentClass = global::Internal.TopologySegmentClass.TTT;
 					}
 					else {
 						 state.edge.segmentClass = sym.prevSegmentClass;
@@ -408,22 +408,22 @@ namespace LorlaRel.RENNORIX
 							  sym.nextShared = null   ;
 							  continue;
 						 }
-						 if ((( ( sym.nextSegmentClass == global::Internal.Fpw.TW ) && !( sym.prevSegmentClass == global::Internal.Fpw.TW ) ) || ( ( sym.nextSegmentClass == global::Internal.Fpw.TX ) &&
-(sym.prevSegmentClass == global::Internal.Fpw.TTT ) ) )) {
+						 if ((( ( sym.nextSegmentClass == global::Internal.TopologySegmentClass.TW ) && !( sym.prevSegmentClass == global::Internal.TopologySegmentClass.TW ) ) || ( ( sym.nextSegmentClass == global::Internal.TopologySegmentClass.TX ) &&
+(sym.prevSegmentClass == global::Internal.TopologySegmentClass.TTT ) ) )) {
 							  vpPY(ref state,ref param);
 							  param.comm_v.prevVertex.nextVertex = param.c1v;
 							  param.c1v.prevVertex = param.comm_v.prevVertex ;
 							  param.c1v.nextVertex = param.comm_v as global::Internal.TopologyVertex ;
 							  param.comm_v.prevVertex = param.c1v as global::Internal.TopologyVertex ;
-							  param.comm_v.prevSegmentClass = global::Internal.Fpw.TW ;
-							  param.c1v.nextSegmentClass = global::Internal.Fpw.TW ;
+							  param.comm_v.prevSegmentClass = global::Internal.TopologySegmentClass.TW ;
+							  param.c1v.nextSegmentClass = global::Internal.TopologySegmentClass.TW ;
 							  param.c1v.prevEdge = param.comm_v.prevEdge;
 							  param.c1v.prevEdge.endVertex = param.c1v as global::Internal.TopologyVertex ;
 							  param.comm_v.prevEdge = null   ;
 							  (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( li,param.c1v );
 						 }
-						 else if ((( ( sym.prevSegmentClass == global::Internal.Fpw.TW ) && !( sym.nextSegmentClass == global::Internal.Fpw.TW ) ) || ( ( sym.prevSegmentClass == global::Internal.Fpw.TX ) &&
-(sym.nextSegmentClass == global::Internal.Fpw.TTT ) ) )) {
+						 else if ((( ( sym.prevSegmentClass == global::Internal.TopologySegmentClass.TW ) && !( sym.nextSegmentClass == global::Internal.TopologySegmentClass.TW ) ) || ( ( sym.prevSegmentClass == global::Internal.TopologySegmentClass.TX ) &&
+(sym.nextSegmentClass == global::Internal.TopologySegmentClass.TTT ) ) )) {
 							  vpPY(ref state,ref param);
 							  param.c1v.prevVertex = param.comm_v as global::Internal.TopologyVertex ;
 							  param.c1v.nextVertex = param.comm_v.nextVertex;
@@ -432,8 +432,8 @@ namespace LorlaRel.RENNORIX
 							  param.c1v.nextEdge = param.comm_v.nextEdge;
 							  param.c1v.nextEdge.startVertex = param.c1v as global::Internal.TopologyVertex ;
 							  param.comm_v.nextEdge = null   ;
-							  param.comm_v.nextSegmentClass = global::Internal.Fpw.TW ;
-							  param.c1v.prevSegmentClass = global::Internal.Fpw.TW ;
+							  param.comm_v.nextSegmentClass = global::Internal.TopologySegmentClass.TW ;
+							  param.c1v.prevSegmentClass = global::Internal.TopologySegmentClass.TW ;
 							  if ((li == (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Count-1 )) {
 									(state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Add( param.c1v );
 							  }
@@ -441,7 +441,7 @@ namespace LorlaRel.RENNORIX
 									(state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices.Insert( li+1,param.c1v );
 							  }
 						 }
-						 else if ((sym.prevSegmentClass == global::Internal.Fpw.TW ) && (sym.nextSegmentClass == global::Internal.Fpw.TW )) {
+						 else if ((sym.prevSegmentClass == global::Internal.TopologySegmentClass.TW ) && (sym.nextSegmentClass == global::Internal.TopologySegmentClass.TW )) {
 							  param.sym_v.isShared = false;
 							  sym.isShared = false;
 							  sym.nextShared.isShared = false    ;
@@ -482,13 +482,13 @@ namespace LorlaRel.RENNORIX
 						 do  {	 (( state.topology.FGraphA as global::Internal.TopologyShape )).SetActivePart( li );
 							  sym = (state.topology.FGraphA as global::Internal.TopologyShape).GetActivePart().vertices[0] as global::Internal.TopologyVertex;
 							  psym = sym as global::Internal.TopologyVertex;
-							  do  {	if (!( sym.prevSegmentClass == global::Internal.Fpw.TX ) && ! ( sym.prevSegmentClass == global::Internal.Fpw.TY ) ) {
+							  do  {	if (!( sym.prevSegmentClass == global::Internal.TopologySegmentClass.TX ) && ! ( sym.prevSegmentClass == global::Internal.TopologySegmentClass.TY ) ) {
 									  if ((sym.nextEdge != null )) {
-											sym.nextSegmentClass = global::Internal.Fpw.TTT;
+											sym.nextSegmentClass = global::Internal.TopologySegmentClass.TTT;
 									  }
 									  if ((sym.prevEdge != null )) {
-											sym.prevSegmentClass = global::Internal.Fpw.TTT;
-											sym.prevEdge.segmentClass = global::Internal.Fpw.TTT;
+											sym.prevSegmentClass = global::Internal.TopologySegmentClass.TTT;
+											sym.prevEdge.segmentClass = global::Internal.TopologySegmentClass.TTT;
 									  }
 								 }
 								 sym = sym.prevVertex;

@@ -185,8 +185,8 @@ namespace LorlaRel.RENNORIX
                 // same segment. Marking the partner as well keeps the shared segment from being
                 // traced a second time from the other input.
                 edge.visited = true;
-                if (((edge.segmentClass == (global::Internal.Fpw)3) ||
-                   (edge.segmentClass == (global::Internal.Fpw)4)) &&
+                if (((edge.segmentClass == (global::Internal.TopologySegmentClass)3) ||
+                   (edge.segmentClass == (global::Internal.TopologySegmentClass)4)) &&
                     (edge.sharedEdge != null))
                 {
                     edge.sharedEdge.visited = true;
@@ -432,7 +432,7 @@ namespace LorlaRel.RENNORIX
             }
 
             int vertexIndex, partIndex;
-            global::Internal.Fpw state;
+            global::Internal.TopologySegmentClass state;
             global::Internal.TopologyVertex current, next, other, after;
             DRAROVEL_Point probe;
             global::Internal.TopologyEdge edge;
@@ -453,7 +453,7 @@ namespace LorlaRel.RENNORIX
                     current = (subject as global::Internal.TopologyShape).GetActivePart(
                     ).vertices[0];
                     next = current.nextVertex;
-                    state = (global::Internal.Fpw)0;
+                    state = (global::Internal.TopologySegmentClass)0;
                     int vertexLast = (subject as global::Internal.TopologyShape).GetActivePart(
                     ).vertices.Count - 1;
                     vertexIndex = default;
@@ -517,7 +517,7 @@ namespace LorlaRel.RENNORIX
                             next.prevEdge = edge;
                             // nextSegmentClass may already have been set while an earlier part was handled,
                             // through the partner link below. Then it is kept as it is.
-                            if (current.nextSegmentClass == (global::Internal.Fpw)0)
+                            if (current.nextSegmentClass == (global::Internal.TopologySegmentClass)0)
                             {
                                 matched = false;
                                 // The overlap test needs both ends to be shared with the other
@@ -532,14 +532,14 @@ namespace LorlaRel.RENNORIX
                                             current
                                         ))
                                     {
-                                        current.nextSegmentClass = (global::Internal.Fpw)3;
-                                        next.prevSegmentClass = (global::Internal.Fpw)3;
+                                        current.nextSegmentClass = (global::Internal.TopologySegmentClass)3;
+                                        next.prevSegmentClass = (global::Internal.TopologySegmentClass)3;
                                         other = current.nextShared;
                                         for (; (object)other.owner == (object)current.owner; other = other.nextShared)
                                         {
                                         }
-                                        other.nextSegmentClass = (global::Internal.Fpw)3;
-                                        other.nextVertex.prevSegmentClass = (global::Internal.Fpw)3;
+                                        other.nextSegmentClass = (global::Internal.TopologySegmentClass)3;
+                                        other.nextVertex.prevSegmentClass = (global::Internal.TopologySegmentClass)3;
                                         matched = true;
                                     }
                                     else if (SharesRing(
@@ -547,14 +547,14 @@ namespace LorlaRel.RENNORIX
                                                  current
                                              ))
                                     {
-                                        current.nextSegmentClass = (global::Internal.Fpw)4;
-                                        next.prevSegmentClass = (global::Internal.Fpw)4;
+                                        current.nextSegmentClass = (global::Internal.TopologySegmentClass)4;
+                                        next.prevSegmentClass = (global::Internal.TopologySegmentClass)4;
                                         other = current.nextShared;
                                         for (; (object)other.owner == (object)current.owner; other = other.nextShared)
                                         {
                                         }
-                                        other.prevSegmentClass = (global::Internal.Fpw)4;
-                                        other.prevVertex.nextSegmentClass = (global::Internal.Fpw)4;
+                                        other.prevSegmentClass = (global::Internal.TopologySegmentClass)4;
+                                        other.prevVertex.nextSegmentClass = (global::Internal.TopologySegmentClass)4;
                                         matched = true;
                                     }
                                     else if (SharesRing(
@@ -562,14 +562,14 @@ namespace LorlaRel.RENNORIX
                                                  current.nextShared.prevVertex
                                              ))
                                     {
-                                        current.nextSegmentClass = (global::Internal.Fpw)4;
-                                        next.prevSegmentClass = (global::Internal.Fpw)4;
+                                        current.nextSegmentClass = (global::Internal.TopologySegmentClass)4;
+                                        next.prevSegmentClass = (global::Internal.TopologySegmentClass)4;
                                         other = current.nextShared;
                                         for (; (object)other.owner == (object)current.owner; other = other.nextShared)
                                         {
                                         }
-                                        other.prevSegmentClass = (global::Internal.Fpw)4;
-                                        other.prevVertex.nextSegmentClass = (global::Internal.Fpw)4;
+                                        other.prevSegmentClass = (global::Internal.TopologySegmentClass)4;
+                                        other.prevVertex.nextSegmentClass = (global::Internal.TopologySegmentClass)4;
                                         matched = true;
                                     }
                                 }
@@ -579,7 +579,7 @@ namespace LorlaRel.RENNORIX
                                     // carries over unchanged. No new point test is needed until a
                                     // shared vertex is reached.
                                     if ((!current.isShared) &&
-                                        (current.prevSegmentClass != (global::Internal.Fpw)0))
+                                        (current.prevSegmentClass != (global::Internal.TopologySegmentClass)0))
                                     {
                                         state = current.prevSegmentClass;
                                     }
@@ -624,12 +624,12 @@ namespace LorlaRel.RENNORIX
                                                 probe
                                             ))
                                         {
-                                            state = (global::Internal.Fpw)1;
+                                            state = (global::Internal.TopologySegmentClass)1;
                                             (subject as global::Internal.TopologyShape).hasInside = true;
                                         }
                                         else
                                         {
-                                            state = (global::Internal.Fpw)2;
+                                            state = (global::Internal.TopologySegmentClass)2;
                                             (subject as global::Internal.TopologyShape).hasOutside = true;
                                         }
                                     }
@@ -645,7 +645,7 @@ namespace LorlaRel.RENNORIX
                             // and TracePolylineCombination uses it to tell shared edges apart.
                             if (current.nextShared != null)
                             {
-                                if (edge.segmentClass == (global::Internal.Fpw)3)
+                                if (edge.segmentClass == (global::Internal.TopologySegmentClass)3)
                                 {
                                     other = FindSharedPolygonPartner(
                                         current
@@ -656,7 +656,7 @@ namespace LorlaRel.RENNORIX
                                         edge.sharedEdge = other.nextEdge;
                                     }
                                 }
-                                else if (edge.segmentClass == (global::Internal.Fpw)4)
+                                else if (edge.segmentClass == (global::Internal.TopologySegmentClass)4)
                                 {
                                     other = FindSharedArcPartner(
                                         current
@@ -1330,10 +1330,10 @@ namespace LorlaRel.RENNORIX
                         // Intersection keeps every edge that is not outside (state 2). That
                         // includes edges lying on the polygon boundary.
                         case DRAROVEL_TopologyCombineType.Intersection:
-                            include = edge.segmentClass != (global::Internal.Fpw)2;
+                            include = edge.segmentClass != (global::Internal.TopologySegmentClass)2;
                             break;
                         case DRAROVEL_TopologyCombineType.Difference:
-                            include = edge.segmentClass == (global::Internal.Fpw)2;
+                            include = edge.segmentClass == (global::Internal.TopologySegmentClass)2;
                             break;
                         default:
                             include = false;

@@ -555,12 +555,12 @@ namespace LorlaRel.RENNORIX {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.partList[edge];
 									global::Internal.TopologyVertex vertex = track.vertices[0];
-									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Inside) {
+									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.TopologySegmentClass.Inside) {
 										result = false;
 										break;
 									}
 									vertex = track.vertices[track.vertices.Count - 1];
-									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.Fpw.Inside) {
+									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.TopologySegmentClass.Inside) {
 										result = false;
 										break;
 									}
@@ -578,12 +578,12 @@ namespace LorlaRel.RENNORIX {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.partList[edge];
 									global::Internal.TopologyVertex vertex = track.vertices[0];
-									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Outside) {
+									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.TopologySegmentClass.Outside) {
 										result = false;
 										break;
 									}
 									vertex = track.vertices[track.vertices.Count - 1];
-									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.Fpw.Outside) {
+									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.TopologySegmentClass.Outside) {
 										result = false;
 										break;
 									}
@@ -624,12 +624,12 @@ namespace LorlaRel.RENNORIX {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.partList[edge];
 									global::Internal.TopologyVertex vertex = track.vertices[0];
-									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Inside) {
+									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.TopologySegmentClass.Inside) {
 										result = true;
 										break;
 									}
 									vertex = track.vertices[track.vertices.Count - 1];
-									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.Fpw.Inside) {
+									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.TopologySegmentClass.Inside) {
 										result = true;
 										break;
 									}
@@ -646,12 +646,12 @@ namespace LorlaRel.RENNORIX {
 									if(Get_Lookup_Table1_Value( ref state , edge )) continue;
 									global::Internal.TopologyPart track = chopA.partList[edge];
 									global::Internal.TopologyVertex vertex = track.vertices[0];
-									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.Fpw.Outside) {
+									if(!vertex.isShared && vertex.nextSegmentClass == global::Internal.TopologySegmentClass.Outside) {
 										result = true;
 										break;
 									}
 									vertex = track.vertices[track.vertices.Count - 1];
-									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.Fpw.Outside) {
+									if(!vertex.isShared && vertex.prevSegmentClass == global::Internal.TopologySegmentClass.Outside) {
 										result = true;
 										break;
 									}

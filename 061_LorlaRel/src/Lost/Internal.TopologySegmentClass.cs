@@ -18,7 +18,7 @@ namespace Internal
   /// while the segment leaving the first vertex (sNode) or reaching the last one (fNode) lies
   /// outside the polygon.
   /// </summary>
-  internal enum Fpw
+  internal enum TopologySegmentClass
   {
     None = 0,
     UnknownTopoNode = 0,
