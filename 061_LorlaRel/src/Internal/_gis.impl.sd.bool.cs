@@ -493,7 +493,7 @@ namespace Internal
 };
   internal class BoolIntersection
   {
-    public Internal.Ppz Segment;
+    public Internal.TopologyNodeKind Segment;
     public Internal.BoolVertex Vertex;
     public double Distance;
     public BoolIntersection()

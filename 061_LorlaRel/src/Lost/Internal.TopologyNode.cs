@@ -7,7 +7,7 @@ namespace Internal
   internal class TopologyNode
   {
     /// <summary>Node kind.</summary>
-    internal Ppz kind ;
+    internal TopologyNodeKind kind ;
     /// <summary>Vertex of the node.</summary>
     internal TopologyVertex vertex ;
     /// <summary>Direction of the node's edge away from the vertex, in radians, 0 to 2π.</summary>

@@ -47,8 +47,8 @@ namespace LorlaRel.RENNORIX
                                 // The node kind decides which neighbour SetNodeAngles measures: kind 0 uses
                                 // prevVertex, kind 1 uses nextVertex. ChooseNextEdge also reads it: kind 1 leaves
                                 // forward through nextEdge and kind 0 leaves backward through prevEdge.
-                                outNode.kind = (global::Internal.Ppz)0;
-                                inNode.kind = (global::Internal.Ppz)1;
+                                outNode.kind = (global::Internal.TopologyNodeKind)0;
+                                inNode.kind = (global::Internal.TopologyNodeKind)1;
                                 outNode.vertex = vertex;
                                 inNode.vertex = vertex;
                                 // nodeList, outgoingNode and incomingNode are set before the nodes go into the list,
@@ -296,7 +296,7 @@ namespace LorlaRel.RENNORIX
                 next = candidate.vertex;
                 // A kind 1 node leaves forward through nextEdge with direction 0. A kind 0 node leaves
                 // backward through prevEdge with direction 1.
-                if (candidate.kind == (global::Internal.Ppz)1)
+                if (candidate.kind == (global::Internal.TopologyNodeKind)1)
                 {
                     dir = 0;
                     edge = next.nextEdge;
@@ -365,7 +365,7 @@ namespace LorlaRel.RENNORIX
                 {
                     node = nodes[index] as global::Internal.TopologyNode;
                     vertex = node.vertex;
-                    if (node.kind == (global::Internal.Ppz)0)
+                    if (node.kind == (global::Internal.TopologyNodeKind)0)
                     {
                         neighbour = vertex.prevVertex;
                     }

@@ -5,7 +5,7 @@ namespace Internal
   /// gets an outgoing node (0, the walk leaves backward through the vertex's prevEdge edge) and an
   /// incoming node (1, the walk leaves forward through its nextEdge edge).
   /// </summary>
-  internal enum Ppz
+  internal enum TopologyNodeKind
   {
     Outgoing = 0,
     Incoming = 1
