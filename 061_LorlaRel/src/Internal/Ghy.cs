@@ -73,8 +73,8 @@ namespace Internal
         /// </summary>
         internal void InitProjections(Ghy list, LorlaRel.RENNORIX.DRAROVEL_CSProjParameters parameters)
         {
-            Nho context, newContext;
-            newContext = new Nho();
+            ProjectionFillContext context, newContext;
+            newContext = new ProjectionFillContext();
             context = newContext;
             context._pp = parameters;
             context._cs = list;
@@ -96,7 +96,7 @@ namespace Internal
         /// Builds projection parameters from the context's template, taking angles in degrees.
         /// </summary>
         internal static LorlaRel.RENNORIX.DRAROVEL_CSProjParameters SetParameters(
-            ref Nho context,
+            ref ProjectionFillContext context,
             double centralMeridian,
             double latitudeOfOrigin,
             double falseEasting,

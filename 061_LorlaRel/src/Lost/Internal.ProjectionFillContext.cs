@@ -5,7 +5,7 @@ namespace Internal
   /// caller: the projection parameter template (_pp) that Ghy.SetParameters starts from, and the
   /// list that the steps fill (_cs).
   /// </summary>
-  internal struct Nho
+  internal struct ProjectionFillContext
   {
     public LorlaRel.RENNORIX.DRAROVEL_CSProjParameters _pp ;
     public Ghy _cs ;
