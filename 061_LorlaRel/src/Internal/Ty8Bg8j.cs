@@ -276,7 +276,7 @@ namespace Internal {
         internal const int COORDS_FIELD = 4;
         private FeatureServiceGeometryType geometryType;
         private LorlaRel.RTL.TList<uint> lengths;
-        private Wie<PbfSegment> segments;
+        private PbfMessageList<PbfSegment> segments;
         private LorlaRel.RTL.TList<long> coords;
 
         protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
@@ -350,7 +350,7 @@ namespace Internal {
    mbd.rbKt();
 
    this.lengths = new LorlaRel.RTL.TList<uint>();
-   this.segments = new Wie<PbfSegment>();
+   this.segments = new PbfMessageList<PbfSegment>();
    this.coords = new LorlaRel.RTL.TList<long>();
         }
         public virtual void Destroy() {
@@ -360,7 +360,7 @@ namespace Internal {
 
       obj = segments ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      segments = (Wie<PbfSegment>)(obj) ;
+      segments = (PbfMessageList<PbfSegment>)(obj) ;
 
       obj = coords ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
@@ -377,7 +377,7 @@ namespace Internal {
     return this.lengths ;
    }
 
-   public Wie<PbfSegment> Segments()
+   public PbfMessageList<PbfSegment> Segments()
    {
     return this.segments ;
    }
@@ -405,12 +405,12 @@ namespace Internal {
         internal const int AGGREGATE_GEOMETRIES_FIELD = 5;
         internal const int ENVELOPE_FIELD = 6;
         internal const int SEGMENTED_GEOMETRY_FIELD = 7;
-        private Wie<Ni2> attributes;
+        private PbfMessageList<Ni2> attributes;
         private PbfGeometry geometry;
         private pis compressedGeometry;
         private PbfSegmentedGeometry segmentedGeometry;
         private PbfGeometry centroid;
-        private Wie<PbfGeometry> aggregateGeometries;
+        private PbfMessageList<PbfGeometry> aggregateGeometries;
         private xik envelope;
         private int geometryField;
 
@@ -520,12 +520,12 @@ namespace Internal {
         {
    mbd.rbKt();
 
-   this.attributes = new Wie<Ni2>();
+   this.attributes = new PbfMessageList<Ni2>();
    this.geometry = new PbfGeometry();
    this.compressedGeometry = new pis();
    this.segmentedGeometry = new PbfSegmentedGeometry();
    this.centroid = new PbfGeometry();
-   this.aggregateGeometries = new Wie<PbfGeometry>();
+   this.aggregateGeometries = new PbfMessageList<PbfGeometry>();
    this.envelope = new xik();
         }
         /// <summary>
@@ -535,7 +535,7 @@ namespace Internal {
         public virtual void Destroy() {
       Object obj = attributes ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      attributes = (Wie<Ni2>)(obj) ;
+      attributes = (PbfMessageList<Ni2>)(obj) ;
 
       obj = geometry ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
@@ -555,14 +555,14 @@ namespace Internal {
 
       obj = aggregateGeometries ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      aggregateGeometries = (Wie<PbfGeometry>)(obj) ;
+      aggregateGeometries = (PbfMessageList<PbfGeometry>)(obj) ;
 
       obj = envelope ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
       envelope = (xik)(obj) ;
     } //Destroy
 
-  public Wie<Ni2> Attributes()
+  public PbfMessageList<Ni2> Attributes()
   {
    return this.attributes ;
   }
@@ -587,7 +587,7 @@ namespace Internal {
    return this.segmentedGeometry ;
   }
 
-   public Wie<PbfGeometry> AggregateGeometries()
+   public PbfMessageList<PbfGeometry> AggregateGeometries()
    {
     return this.aggregateGeometries ;
    }
@@ -995,10 +995,10 @@ namespace Internal {
         private bool hasZ;
         private bool hasM;
         private mi6 transform;
-        private Wie<Li5> fields;
-        private Wie<Ni2> values;
-        private Wie<PbfFeature> features;
-        private Wie<vix> extraItems;
+        private PbfMessageList<Li5> fields;
+        private PbfMessageList<Ni2> values;
+        private PbfMessageList<PbfFeature> features;
+        private PbfMessageList<vix> extraItems;
 
         protected internal override bool smso(LorlaRel.RENNORIX.DRAROVEL_GPBReader reader, int fieldNumber, int wireType) {
     LorlaRel.RENNORIX.DRAROVEL_GPBReader subReader;
@@ -1138,10 +1138,10 @@ namespace Internal {
    this.generations = new Mif();
    this.spatialReference = new aiD();
    this.transform = new mi6();
-   this.fields = new Wie<Li5>();
-   this.values = new Wie<Ni2>();
-   this.features = new Wie<PbfFeature>();
-   this.extraItems = new Wie<vix>();
+   this.fields = new PbfMessageList<Li5>();
+   this.values = new PbfMessageList<Ni2>();
+   this.features = new PbfMessageList<PbfFeature>();
+   this.extraItems = new PbfMessageList<vix>();
         }
         /// <summary>
         /// Frees the nested records and lists. Strings and flags need no freeing.
@@ -1169,19 +1169,19 @@ namespace Internal {
 
       obj = fields ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      fields = (Wie<Li5>)(obj) ;
+      fields = (PbfMessageList<Li5>)(obj) ;
 
       obj = values ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      values = (Wie<Ni2>)(obj) ;
+      values = (PbfMessageList<Ni2>)(obj) ;
 
       obj = features ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      features = (Wie<PbfFeature>)(obj) ;
+      features = (PbfMessageList<PbfFeature>)(obj) ;
 
       obj = extraItems ;
       LorlaRel.RTL.__Global.FreeObject( ref obj ) ;
-      extraItems = (Wie<vix>)(obj) ;
+      extraItems = (PbfMessageList<vix>)(obj) ;
     } //Destroy
 
    public string ObjectIdFieldName()
@@ -1249,12 +1249,12 @@ namespace Internal {
     return this.transform ;
    }
 
-   public Wie<Li5> Fields()
+   public PbfMessageList<Li5> Fields()
    {
     return this.fields ;
    }
 
-   public Wie<Ni2> Values()
+   public PbfMessageList<Ni2> Values()
    {
     return this.values ;
    }
@@ -1263,11 +1263,11 @@ namespace Internal {
     /// The feature list is returned by reference. It stays owned by this record and is freed by
     /// Destroy.
     /// </summary>
-    public Wie<PbfFeature> Features() {
+    public PbfMessageList<PbfFeature> Features() {
     return this.features ;
        }
 
-  public Wie<vix> ExtraItems()
+  public PbfMessageList<vix> ExtraItems()
   {
    return this.extraItems ;
   }

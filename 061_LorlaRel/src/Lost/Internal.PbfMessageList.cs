@@ -7,9 +7,9 @@ namespace Internal
   /// its callers. It is the message list ProtoMessageList (DRAROVEL_LayerArcGISFS.cs) under the name wWDf for reading
   /// one more item.
   /// </summary>
-  internal class Wie<T> : ProtoMessageList<T> where T : ProtoMessage, new()
+  internal class PbfMessageList<T> : ProtoMessageList<T> where T : ProtoMessage, new()
   {
-    public Wie()
+    public PbfMessageList()
     {
     }
 
