@@ -7,7 +7,7 @@ namespace LorlaRel.RENNORIX.Internal
   /// <param name="_offset">first value of the tile in the line</param>
   /// <param name="_row">row of the tile</param>
   /// <param name="_tile">tile state (WKJ)</param>
-  internal delegate void Rrz( float[] _outBuffer, int _offset, int _row, object _tile ) ;
+  internal delegate void AdfTileRowReader( float[] _outBuffer, int _offset, int _row, object _tile ) ;
 
   /// <summary>
   ///   State of the ADF grid tile that a tile column of DRAROVEL_LayerADF holds at present.
@@ -33,7 +33,7 @@ namespace LorlaRel.RENNORIX.Internal
     internal byte     xV6P ;
 
     /// <summary>Row reader for the tile type.</summary>
-    internal Rrz      DV6o ;
+    internal AdfTileRowReader      DV6o ;
 
     /// <summary>CCITT decoder of a type 255 tile.</summary>
     internal DRAROVEL_FileTIFFDecoder hV6O ;

@@ -922,40 +922,40 @@ namespace LorlaRel.RENNORIX
 
                 switch (temptile.xV6P) {
                     case 0:
-                        temptile.DV6o = new Internal.Rrz(readConstantTile);
+                        temptile.DV6o = new Internal.AdfTileRowReader(readConstantTile);
                         break;
                     case 1:
-                        temptile.DV6o = new Internal.Rrz(readBitTile);
+                        temptile.DV6o = new Internal.AdfTileRowReader(readBitTile);
                         break;
                     case 4:
-                        temptile.DV6o = new Internal.Rrz(oVL9);
+                        temptile.DV6o = new Internal.AdfTileRowReader(oVL9);
                         break;
                     case 8:
-                        temptile.DV6o = new Internal.Rrz(readByteTile);
+                        temptile.DV6o = new Internal.AdfTileRowReader(readByteTile);
                         break;
                     case 16:
-                        temptile.DV6o = new Internal.Rrz(JVLM);
+                        temptile.DV6o = new Internal.AdfTileRowReader(JVLM);
                         break;
                     case 207:
-                        temptile.DV6o = new Internal.Rrz(wVL7);
+                        temptile.DV6o = new Internal.AdfTileRowReader(wVL7);
                         break;
                     case 215:
-                        temptile.DV6o = new Internal.Rrz(readRleTile);
+                        temptile.DV6o = new Internal.AdfTileRowReader(readRleTile);
                         break;
                     case 223:
-                        temptile.DV6o = new Internal.Rrz(readRunLengthTile);
+                        temptile.DV6o = new Internal.AdfTileRowReader(readRunLengthTile);
                         break;
                     case 224:
                     case 240:
                     case 248:
                     case 252:
-                        temptile.DV6o = new Internal.Rrz(aVLF);
+                        temptile.DV6o = new Internal.AdfTileRowReader(aVLF);
                         break;
                     case 255:
-                        temptile.DV6o = new Internal.Rrz(readHuffmanTile);
+                        temptile.DV6o = new Internal.AdfTileRowReader(readHuffmanTile);
                         break;
                     default:
-                        temptile.DV6o = new Internal.Rrz(readConstantTile);
+                        temptile.DV6o = new Internal.AdfTileRowReader(readConstantTile);
                         temptile.xV6P = 0;
                         break;
                 }
@@ -1023,7 +1023,7 @@ namespace LorlaRel.RENNORIX
                 temptile.PV6t = true;
             }
             else {
-                temptile.DV6o = new Internal.Rrz(readFloatTile);
+                temptile.DV6o = new Internal.AdfTileRowReader(readFloatTile);
                 temptile.HV6X[0].StripOffsets = temptile.HV6X[0].StripOffsets + 2;
                 temptile.PV6t = true;
             }

@@ -45,7 +45,7 @@ namespace Internal
 
         internal bool isTiled;
 
-        public Rrz Owner;
+        public AdfTileRowReader Owner;
 
         /// <summary>
         /// Starts with one strip entry, so strips[0] is always present.
