@@ -194,7 +194,7 @@ namespace Internal
     ///   Internal class.
     ///   Used for calling user&apos;s external functions.
     /// </summary>
-    internal class XAX
+    internal class SqlExternalFunction
     {
         private string fName;
         private NA1 fFunction;
@@ -245,7 +245,7 @@ namespace Internal
         }
         #endregion //705608202
 
-        public XAX()
+        public SqlExternalFunction()
         {
             avEuQsNX65nYF5N6Zc.gYLhPW0fJ2M3j1Vv8G.FACGm7FmnHB0Yv6ymi();
             cc6.VTki();

@@ -1,7 +1,7 @@
 namespace Internal
 {
   /// <summary>
-  ///   User's external SQL function (XAX in Euud_SQL.cs), written from its caller: it gets the
+  ///   User's external SQL function (SqlExternalFunction in Euud_SQL.cs), written from its caller: it gets the
   ///   function arguments and the cursor and returns the function result.
   /// </summary>
   /// <param name="args">
