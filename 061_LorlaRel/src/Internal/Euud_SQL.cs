@@ -197,7 +197,7 @@ namespace Internal
     internal class SqlExternalFunction
     {
         private string fName;
-        private NA1 fFunction;
+        private SqlExternalFunctionHandler fFunction;
         #region 705608231=1
 
         /// <summary>
@@ -209,7 +209,7 @@ namespace Internal
         /// <param name="fun">
         ///   external function address
         /// </param>
-        public void SetFunction(string name, NA1 fun)
+        public void SetFunction(string name, SqlExternalFunctionHandler fun)
         {
             fName = name;
             fFunction = fun;

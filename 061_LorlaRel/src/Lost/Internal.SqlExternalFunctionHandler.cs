@@ -10,5 +10,5 @@ namespace Internal
   /// <param name="cursor">
   ///   cursor
   /// </param>
-  internal delegate object NA1( object[] args, int cursor ) ;
+  internal delegate object SqlExternalFunctionHandler( object[] args, int cursor ) ;
 }
