@@ -30,7 +30,7 @@ namespace Internal {
 		internal string[] attributeIds;
 	}
 
-	internal class YKS {
+	internal class GdfLineFeature {
 		internal string lineId;
 		internal int RVf9;
 		internal string featureCode;

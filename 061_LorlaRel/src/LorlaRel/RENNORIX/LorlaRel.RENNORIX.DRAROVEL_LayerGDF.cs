@@ -31,7 +31,7 @@ namespace LorlaRel.RENNORIX
         internal LorlaRel.RTL.TStringList attributeValueDescriptions;
         internal LorlaRel.RTL.TStringList recordDescriptions;
         internal object pointFeatureData; // global::Internal.GdfPointFeature
-        internal object lineFeatureData; // global::Internal.YKS
+        internal object lineFeatureData; // global::Internal.GdfLineFeature
         internal object areaFeatureData; // Internal.x_Ka
         internal object complexFeatureData; // global::Internal.GdfComplexFeature
         internal object attributeRecordData; // global::Internal.GdfAttributeRecord
@@ -434,14 +434,14 @@ namespace LorlaRel.RENNORIX
             long lX, lY, lZ;
             long lPos;
             long Pos;
-            global::Internal.YKS sdata;
+            global::Internal.GdfLineFeature sdata;
             global::Internal.SKC aContainer;
             #endregion var
             lX = 0;
             lY = 0;
             lZ = 0;
             lPos = fileStream.Position;
-            sdata = (global::Internal.YKS)lineFeatureData;
+            sdata = (global::Internal.GdfLineFeature)lineFeatureData;
             try
             {
                 lLayerGDF.parseLineFeature();
@@ -507,10 +507,10 @@ namespace LorlaRel.RENNORIX
             DRAROVEL_LayerGDF lLayerGDF = this;
 
             int pos, i, lfC;
-            global::Internal.YKS sdata;
+            global::Internal.GdfLineFeature sdata;
             #endregion var
             pos = 2;
-            sdata = (global::Internal.YKS)lineFeatureData;
+            sdata = (global::Internal.GdfLineFeature)lineFeatureData;
             sdata.lineId = lLayerGDF.readStrDef(ref pos, 0, 10);
             sdata.RVf9 = (int)lLayerGDF.readIntDef(ref pos, 0, 5);
             sdata.featureCode = lLayerGDF.readStrDef(ref pos, 0, 4);
@@ -780,7 +780,7 @@ namespace LorlaRel.RENNORIX
             pointFeatureRecords = new LorlaRel.RTL.TDictionary<string, long>(System.StringComparer.OrdinalIgnoreCase);
             lineFeatureRecords = new LorlaRel.RTL.TDictionary<string, long>(System.StringComparer.OrdinalIgnoreCase);
             pointFeatureData = new global::Internal.GdfPointFeature();
-            lineFeatureData = new global::Internal.YKS();
+            lineFeatureData = new global::Internal.GdfLineFeature();
             complexFeatureData = new global::Internal.GdfComplexFeature();
             attributeRecordData = new global::Internal.GdfAttributeRecord();
             string lineBuffer = currentLine;
@@ -910,7 +910,7 @@ namespace LorlaRel.RENNORIX
 
             long lPosition, vPosition;
             int i;
-            global::Internal.YKS sdata;
+            global::Internal.GdfLineFeature sdata;
             long X, Y, Z;
             #endregion var
             X = 0;
@@ -920,7 +920,7 @@ namespace LorlaRel.RENNORIX
             {
                 lPosition = vPosition;
                 fileStream.Position = lPosition;
-                sdata = (global::Internal.YKS)lineFeatureData;
+                sdata = (global::Internal.GdfLineFeature)lineFeatureData;
                 lLayerGDF.readLine();
                 lLayerGDF.parseLineFeature();
                 {
