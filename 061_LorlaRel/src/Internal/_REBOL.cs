@@ -8,7 +8,7 @@ using LorlaRel.RTL;
 #pragma warning disable 1591
 
 namespace Internal {
-   internal class SKC
+   internal class GdfShapeAttributeIds
    {
        internal string[] attributeIds;
    }

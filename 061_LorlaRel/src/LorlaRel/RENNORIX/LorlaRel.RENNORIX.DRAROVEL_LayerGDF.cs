@@ -334,7 +334,7 @@ namespace LorlaRel.RENNORIX
             long lPos;
             long position;
             global::Internal.GdfPointFeature sdata;
-            global::Internal.SKC aContainer;
+            global::Internal.GdfShapeAttributeIds aContainer;
             #endregion var
             lPos = fileStream.Position;
             sdata = (global::Internal.GdfPointFeature)pointFeatureData;
@@ -364,7 +364,7 @@ namespace LorlaRel.RENNORIX
                 lLayerGDF.setFeatureClass(sdata.featureCode);
                 if (sdata.attributeCount > 0)
                 {
-                    aContainer = new global::Internal.SKC();
+                    aContainer = new global::Internal.GdfShapeAttributeIds();
                     System.Array.Resize<string>(ref aContainer.attributeIds, sdata.attributeCount);
                     {
                         int lastIdx = sdata.attributeCount - 1;
@@ -435,7 +435,7 @@ namespace LorlaRel.RENNORIX
             long lPos;
             long Pos;
             global::Internal.GdfLineFeature sdata;
-            global::Internal.SKC aContainer;
+            global::Internal.GdfShapeAttributeIds aContainer;
             #endregion var
             lX = 0;
             lY = 0;
@@ -478,7 +478,7 @@ namespace LorlaRel.RENNORIX
                 lLayerGDF.setFeatureClass(sdata.featureCode);
                 if (sdata.attributeCount > 0)
                 {
-                    aContainer = new global::Internal.SKC();
+                    aContainer = new global::Internal.GdfShapeAttributeIds();
                     System.Array.Resize<string>(ref aContainer.attributeIds, sdata.attributeCount);
                     {
                         int lastIdx = sdata.attributeCount - 1;
@@ -1501,12 +1501,12 @@ namespace LorlaRel.RENNORIX
             int vInt = 0;
             long lPosition;
             global::Internal.GdfAttributeRecord record;
-            global::Internal.SKC aContainer;
+            global::Internal.GdfShapeAttributeIds aContainer;
             object result = LorlaRel.RTL.__Global.NullVar();
             #endregion var
             if (shapeAttributes.Find(LorlaRel.RTL.__Global.IntToStr(_uid), ref vInt))
             {
-                aContainer = shapeAttributes.get_Objects(vInt) as global::Internal.SKC;
+                aContainer = shapeAttributes.get_Objects(vInt) as global::Internal.GdfShapeAttributeIds;
                 {
                     int lastIdx = aContainer.attributeIds.Length - 1;
                     for (i = 0; i <= lastIdx; i++)
