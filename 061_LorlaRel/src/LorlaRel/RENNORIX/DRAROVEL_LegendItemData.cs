@@ -349,7 +349,7 @@ namespace LorlaRel.RENNORIX {
     /// </summary>
     internal void CalculateData()
     {
-      Cnw t = new Cnw() ;
+      LegendItemTotals t = new LegendItemTotals() ;
 
       t.jf          = this ;
       t.cnt         = -1 ;
@@ -363,13 +363,13 @@ namespace LorlaRel.RENNORIX {
           calcuForPixel( ref t ) ;
       }
 
-      // The counts are only written back at the end, because the calcu helpers work on the Cnw
+      // The counts are only written back at the end, because the calcu helpers work on the LegendItemTotals
       // copy passed by reference.
       orows         = t.cnt ;
       ofeatures     = t.fea ;
     }
       
-    internal static  void calcuMarkers( ref Cnw _t )
+    internal static  void calcuMarkers( ref LegendItemTotals _t )
     {
       if (!_t.secv.Marker.ShowLegend)
         return ;
@@ -406,7 +406,7 @@ namespace LorlaRel.RENNORIX {
       _t.jf.orendermarker = def ;
     }
 
-    internal static  void calcuLines( ref Cnw _t )
+    internal static  void calcuLines( ref LegendItemTotals _t )
     {
       if (!_t.secv.Line.ShowLegend)
         return ;
@@ -437,7 +437,7 @@ namespace LorlaRel.RENNORIX {
       _t.jf.orenderline = def ;
     }
 
-    internal static  void calcuAreas( ref Cnw _t )
+    internal static  void calcuAreas( ref LegendItemTotals _t )
     {
       if (!_t.secv.Area.ShowLegend)
         return ;
@@ -468,7 +468,7 @@ namespace LorlaRel.RENNORIX {
       _t.jf.orenderarea = def ;
     }
 
-    internal static  void calcuLabels( ref Cnw _t )
+    internal static  void calcuLabels( ref LegendItemTotals _t )
     {
       if (!_t.secv.Labels.ShowLegend)
         return ;
@@ -505,7 +505,7 @@ namespace LorlaRel.RENNORIX {
     /// The chart string is scanned into one flag per ':'-separated field: '1' for a non-empty field
     /// and '0' for an empty one. Each non-empty field adds two features and two rows.
     /// </summary>
-    internal static  void calcuCharts( ref Cnw _t )
+    internal static  void calcuCharts( ref LegendItemTotals _t )
     {
       int i ;
       int j ;
@@ -592,7 +592,7 @@ namespace LorlaRel.RENNORIX {
       }
     }
 
-    internal  static void calcuForVector( ref Cnw _t )
+    internal  static void calcuForVector( ref LegendItemTotals _t )
     {
       _t.secv     = ( _t.jf.open as DRAROVEL_ParamsSectionVector );
       // rdr is reset here because each helper only adds to it.
@@ -623,7 +623,7 @@ namespace LorlaRel.RENNORIX {
         _t.cnt  = _t.cnt + 1 ;
     }
 
-    internal static  void calcuForPixel( ref Cnw _t )
+    internal static  void calcuForPixel( ref LegendItemTotals _t )
     {
       DRAROVEL_Tokenizer tok ;
       DRAROVEL_ParamsSectionPixel ps ;
@@ -672,7 +672,7 @@ namespace LorlaRel.RENNORIX {
     /// priority over scale limits, and zoom limits are used only when neither is set. Bounds at
     /// plus or minus 8.5e+307 are treated as unset.
     /// </summary>
-    internal  static bool CheckZoom( ref Cnw _t )
+    internal  static bool CheckZoom( ref LegendItemTotals _t )
     {
         DRAROVEL_ParamsSection  p ;
         Double              v ;
@@ -766,7 +766,7 @@ namespace LorlaRel.RENNORIX {
     /// This holds the running totals for one CalculateData pass: rdr for zones, cnt for rows and
     /// fea for features. jf points back at the item being computed.
     /// </summary>
-    internal struct Cnw {
+    internal struct LegendItemTotals {
 
       public DRAROVEL_ParamsSectionVector secv ;
       public int                      rdr  ;
