@@ -444,7 +444,7 @@ namespace LorlaRel.RENNORIX
       public DRAROVEL_Lock llevel_b ;
       public DRAROVEL_Topology topology ;
     }
-    internal struct Rpv
+    internal struct PolygonSplitVertices
     {
       public global::Internal.TopologyVertex c1v ;
       public global::Internal.TopologyVertex comm_v ;

@@ -317,7 +317,7 @@ namespace LorlaRel.RENNORIX
 			  param.c1v.isShared = true;
 			  LinkCrossing( ref state, param.sym_v, param.c1v ) ;
 		 }
-		 internal static void vpPY( ref SplitByArcState state,ref Rpv param ) {
+		 internal static void vpPY( ref SplitByArcState state,ref PolygonSplitVertices param ) {
 			  param.c1v = new global::Internal.TopologyVertex();
 			  param.c1v.owner = param.comm_v.owner;
 			  param.c1v.sourcePoint = param.sym_v.sourcePoint;
@@ -328,8 +328,8 @@ namespace LorlaRel.RENNORIX
 			  LinkCrossing( ref state, param.sym_v, param.c1v ) ;
 		 }
 		 internal static void NpPI( ref SplitByArcState state ) {
-			  Rpv empty = default(Rpv);
-			  Rpv param = empty;
+			  PolygonSplitVertices empty = default(PolygonSplitVertices);
+			  PolygonSplitVertices param = empty;
 			  global::Internal.TopologyVertex sym, userSym;
 			  global::Internal.TopologyVertex lsym_first;
 			  global::Internal.TopologyVertex lsym_prev;
@@ -472,7 +472,7 @@ namespace LorlaRel.RENNORIX
 		 /// <summary>
 		 /// Reset to TTT every edge side of the FGraphA contours that is not tagged TX or TY.
 		 /// </summary>
-		 internal static void KpPC( ref SplitByArcState state,ref Rpv param ) {
+		 internal static void KpPC( ref SplitByArcState state,ref PolygonSplitVertices param ) {
 			  global::Internal.TopologyVertex psym, sym;
 			  int li;
 			  {
