@@ -450,7 +450,7 @@ namespace LorlaRel.RENNORIX
       public global::Internal.TopologyVertex comm_v ;
       public global::Internal.TopologyVertex sym_v ;
     }
-    internal struct SpS
+    internal struct ArcSplitVertices
     {
       public global::Internal.TopologyVertex c1v ;
       public global::Internal.TopologyVertex comm_v ;

@@ -69,8 +69,8 @@ namespace LorlaRel.RENNORIX
 			  }
 		 }
 		 internal static void rpPW( ref SplitByArcState state ) {
-			  SpS empty = default(SpS);
-			  SpS param = empty;
+			  ArcSplitVertices empty = default(ArcSplitVertices);
+			  ArcSplitVertices param = empty;
 			  global::Internal.TopologyVertex sym, fsym, nsym, psym;
 			  int nonodes, li, lj, lpos, si;
 			  Internal.RingVertexCrossing side;
@@ -307,7 +307,7 @@ namespace LorlaRel.RENNORIX
 		 /// <summary>
 		 /// Make the split vertex c1v at the copy's position, keeping owner from the partner vertex.
 		 /// </summary>
-		 internal static void npPE( ref SplitByArcState state,ref SpS param ) {
+		 internal static void npPE( ref SplitByArcState state,ref ArcSplitVertices param ) {
 			  param.c1v = new global::Internal.TopologyVertex();
 			  param.c1v.owner = param.comm_v.owner;
 			  param.c1v.sourcePoint = param.sym_v.sourcePoint;
