@@ -39,13 +39,13 @@ namespace Internal
             unchecked
             {
                 labelPointCached = false;
-                NVNN = 10;
+                featureClass = 10;
             }
         }
 
         /// <summary>
-        /// Assumes BVNS is a DRAROVEL_ShapeMultiPoint and item is a TabMultiPointObject record. The point data starts
-        /// with the centre TVN1, so Validate (through VVq3) must run first to set it.
+        /// Assumes featureShape is a DRAROVEL_ShapeMultiPoint and item is a TabMultiPointObject record. The point data starts
+        /// with the centre compressionOrigin, so Validate (through ValidateCoordType) must run first to set it.
         /// </summary>
         public override void Write(mbI context,MapObjectRecord item)
         {
@@ -61,13 +61,13 @@ namespace Internal
                 DRAROVEL_Point point ,
                            firstPoint = new LorlaRel.RENNORIX.DRAROVEL_Point();
                 rec = (object)item as TabMultiPointObject;
-                shape = (object)BVNS as DRAROVEL_ShapeMultiPoint;
+                shape = (object)featureShape as DRAROVEL_ShapeMultiPoint;
                 rec.PointCount = shape.GetNumPoints();
                 compressed = item.IsCompressed ();
                 buffer = context.KVVn;
                 buffer.aVqr ();
                 rec.DataPointer = buffer.XVqb ();
-                buffer.SVqH(TVN1);
+                buffer.SVqH(compressionOrigin);
                 for (int stop1 = rec .PointCount -1,
                          index = 0; index <=stop1 ; index ++)
                 {
@@ -82,11 +82,11 @@ namespace Internal
                             }
                             buffer.GVqA (pt ,compressed );
                         }
-                rec.CompressedOrigin = TVN1;
+                rec.CompressedOrigin = compressionOrigin;
                 // The recorded size is the whole buffer length, including the centre written
                 // before the points.
                 rec.DataSize = (uint)(buffer.sVqd);
-                rec.SetBounds(EVNc);
+                rec.SetBounds(boundingRect);
                 // With no points, the label point stays at (0,0).
                 if (self.GetLabelPoint(ref firstPoint) !=-1  )
                 {
@@ -94,13 +94,13 @@ namespace Internal
                 }
                 rec.LabelX = labelPt.X;
                 rec.LabelY = labelPt.Y;
-                HVNt = context.YVVo(zVNo);
-                rec.SymbolId = (byte)(HVNt);
+                symbolDefIndex = context.YVVo(symbolDef);
+                rec.SymbolId = (byte)(symbolDefIndex);
             }
         }
 
         /// <summary>
-        /// Only MultiPoint shapes are writable, with type 53. Calling VVq3 may change this to 54
+        /// Only MultiPoint shapes are writable, with type 53. Calling ValidateCoordType may change this to 54
         /// when the box is too large.
         /// </summary>
         public override int Validate(mbI context)
@@ -108,16 +108,16 @@ namespace Internal
             unchecked
             {
                 MapMultiPointRecord self =this ;
-                if (BVNS .ShapeType ==DRAROVEL_ShapeType .MultiPoint )
+                if (featureShape .ShapeType ==DRAROVEL_ShapeType .MultiPoint )
                 {
-                    tVNq = 53;
+                    mapInfoType = 53;
                 }
                 else
                 {
-                    tVNq = 0;
+                    mapInfoType = 0;
                 }
-                self.VVq3(context);
-                return tVNq;
+                self.ValidateCoordType(context);
+                return mapInfoType;
             }
         }
 
@@ -132,10 +132,10 @@ namespace Internal
                 DRAROVEL_Point first;
                 int count;
                 first = default (LorlaRel.RENNORIX.DRAROVEL_Point);
-                if (BVNS !=null )
+                if (featureShape !=null )
                 {
-                    count = BVNS .GetNumPoints ();
-                    first = BVNS.GetPoint(0,0);
+                    count = featureShape .GetNumPoints ();
+                    first = featureShape.GetPoint(0,0);
                 }
                 else
                 {

@@ -34,7 +34,7 @@ namespace Internal
         public MapPointRecord()
             : base()
         {
-             NVNN = 1;
+             featureClass = 1;
         }
 
         /// <summary>
@@ -50,7 +50,7 @@ namespace Internal
                 DRAROVEL_Point point ;
                 TabPointObject rec ;
                 point = default (LorlaRel.RENNORIX.DRAROVEL_Point);
-                shape = (object)BVNS as DRAROVEL_ShapePoint;
+                shape = (object)featureShape as DRAROVEL_ShapePoint;
                 if (shape !=null )
                 {
                     point = shape.GetPoint(0,0);
@@ -61,8 +61,8 @@ namespace Internal
                 rec.SetBounds(LorlaRel .RENNORIX .__Global .gVy (pt.X ,pt.Y ,pt.X ,pt.Y ));
                 // Registers the symbol style with the context. The returned index has to fit in a
                 // byte.
-                HVNt = context.YVVo(zVNo);
-                rec.SymbolId = (byte)(HVNt);
+                symbolDefIndex = context.YVVo(symbolDef);
+                rec.SymbolId = (byte)(symbolDefIndex);
             }
         }
 
@@ -73,16 +73,16 @@ namespace Internal
         {
             unchecked
             {
-                if (BVNS .ShapeType ==DRAROVEL_ShapeType .Point )
+                if (featureShape .ShapeType ==DRAROVEL_ShapeType .Point )
                 {
-                    tVNq = 2;
+                    mapInfoType = 2;
                 }
                 else
                 {
-                    tVNq = 0;
+                    mapInfoType = 0;
                 }
-                mKCD(context );
-                return tVNq;
+                UpdateBoundingRect(context );
+                return mapInfoType;
             }
         }
         public override MapRecordWriter.MetaClass GetMetaClass()

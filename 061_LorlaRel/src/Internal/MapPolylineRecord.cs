@@ -46,7 +46,7 @@ namespace Internal
                 midPointCached = false;
                 smoothFlag = false;
                 twoPointsAsPolyline = false;
-                NVNN = 5;
+                featureClass = 5;
             }
         }
 
@@ -55,68 +55,68 @@ namespace Internal
             unchecked
             {
                 MapPolylineRecord self =this ;
-                tVNq = 0;
-                if (BVNS ==null )
+                mapInfoType = 0;
+                if (featureShape ==null )
                 {
                     return 0;
                 }
-                int parts =BVNS .GetNumParts ();
+                int parts =featureShape .GetNumParts ();
                 DRAROVEL_ShapeArc arc,
                                       multiArc ;
                 int count,
                     totalCount ;
                 // A count over 0x7fff does not fit a signed 16-bit value, so such lines use the
                 // large multi-part form even with a single part.
-                if (BVNS .ShapeType ==DRAROVEL_ShapeType .Arc  && (parts ==1 ))
+                if (featureShape .ShapeType ==DRAROVEL_ShapeType .Arc  && (parts ==1 ))
                 {
-                    arc = (object)BVNS as DRAROVEL_ShapeArc;
+                    arc = (object)featureShape as DRAROVEL_ShapeArc;
                     count = arc.GetNumPoints();
                     if (count >0x7fff )
                     {
-                        tVNq = 50;
+                        mapInfoType = 50;
                     }
                     else if (count >2 )
                     {
-                        tVNq = 8;
+                        mapInfoType = 8;
                     }
                     else if (count ==2 && (twoPointsAsPolyline))
                     {
-                        tVNq = 8;
+                        mapInfoType = 8;
                     }
                     else if (count ==2 && (!(twoPointsAsPolyline )))
                     {
-                        tVNq = 5;
+                        mapInfoType = 5;
                     }
                     else
                     {
-                        tVNq = 0;
+                        mapInfoType = 0;
                     }
                 }
-                else if (BVNS .ShapeType ==DRAROVEL_ShapeType .Arc  && (parts >1 ))
+                else if (featureShape .ShapeType ==DRAROVEL_ShapeType .Arc  && (parts >1 ))
                 {
-                    multiArc = (object)BVNS as DRAROVEL_ShapeArc;
-                    tVNq = 38;
+                    multiArc = (object)featureShape as DRAROVEL_ShapeArc;
+                    mapInfoType = 38;
                     totalCount = multiArc.GetNumPoints();
                     if (totalCount >0x7fff )
                     {
-                        tVNq = 50;
+                        mapInfoType = 50;
                     }
                 }
                 else
                 {
-                    tVNq = 0;
+                    mapInfoType = 0;
                 }
                 // Type 5 stores its endpoints directly and has no centre. The other types need
-                // VVq3 to set the centre and to choose between the paired types.
-                if (tVNq !=5 )
+                // ValidateCoordType to set the centre and to choose between the paired types.
+                if (mapInfoType !=5 )
                 {
-                    self.VVq3(context);
+                    self.ValidateCoordType(context);
                 }
                 else
                 {
-                    mKCD(context );
+                    UpdateBoundingRect(context );
                 }
-                return tVNq;
+                return mapInfoType;
             }
         }
 
@@ -145,27 +145,27 @@ namespace Internal
                 Point pt ;
                 // Checked in the same order as Validate. Types that match none of these branches
                 // write nothing.
-                if (((tVNq ==5 )||(tVNq ==4 ))&&(BVNS .ShapeType ==DRAROVEL_ShapeType .Arc ) && (BVNS .GetNumPoints ()==2 ))
+                if (((mapInfoType ==5 )||(mapInfoType ==4 ))&&(featureShape .ShapeType ==DRAROVEL_ShapeType .Arc ) && (featureShape .GetNumPoints ()==2 ))
                 {
                     line = (object)item as TabLineObject;
-                    arc = (object)BVNS as DRAROVEL_ShapeArc;
+                    arc = (object)featureShape as DRAROVEL_ShapeArc;
                     point = arc.GetPoint(0,0);
                     endPoint = arc.GetPoint(0,1);
                     line.StartPoint = context.mVVO(point,false );
                     line.EndPoint = context.mVVO(endPoint,false );
                     line.SetBounds(LorlaRel .RENNORIX .__Global .gVy (line.StartPoint.X ,line.StartPoint.Y ,line.EndPoint.X ,line.EndPoint.Y ));
-                    WVNO = context.wVVP(vVNX);
-                    line.PenId = (byte)(WVNO);
+                    penDefIndex = context.wVVP(penDef);
+                    line.PenId = (byte)(penDefIndex);
                 }
-                else if (((tVNq ==8 )||(tVNq ==7 ))&&(BVNS .ShapeType ==DRAROVEL_ShapeType .Arc  ))
+                else if (((mapInfoType ==8 )||(mapInfoType ==7 ))&&(featureShape .ShapeType ==DRAROVEL_ShapeType .Arc  ))
                 {
                     compressed = item.IsCompressed ();
-                    arc = (object)BVNS as DRAROVEL_ShapeArc;
+                    arc = (object)featureShape as DRAROVEL_ShapeArc;
                     count = arc.GetNumPoints();
                     buffer = context.KVVn;
                     buffer.aVqr ();
                     offset = buffer.XVqb ();
-                    buffer.SVqH(TVN1);
+                    buffer.SVqH(compressionOrigin);
                     for (int stop1 = count -1,
                              index = 0; index <=stop1 ; index ++)
                     {
@@ -178,31 +178,31 @@ namespace Internal
                     rec.DataSize = (uint)(bytes);
                     rec.SectionCount = 1;
                     rec.Smooth = smoothFlag;
-                    rec.SetBounds(EVNc);
+                    rec.SetBounds(boundingRect);
                     if (self.GetMidPoint(ref midPoint)!=-1 )
                     {
                         rec.LabelPoint = context .mVVO (midPoint ,false );
                     }
                     else
                     {
-                        rec.LabelPoint = TVN1 ;
+                        rec.LabelPoint = compressionOrigin ;
                     }
-                    rec.CompressedOrigin = TVN1;
-                    WVNO = context.wVVP(vVNX);
-                    rec.PenId = (byte)(WVNO);
+                    rec.CompressedOrigin = compressionOrigin;
+                    penDefIndex = context.wVVP(penDef);
+                    rec.PenId = (byte)(penDefIndex);
                 }
-                else if (((tVNq ==38 )||(tVNq ==37 )||(tVNq ==50 )||(tVNq ==49 ))&&(BVNS .ShapeType ==DRAROVEL_ShapeType .Arc  ))
+                else if (((mapInfoType ==38 )||(mapInfoType ==37 )||(mapInfoType ==50 )||(mapInfoType ==49 ))&&(featureShape .ShapeType ==DRAROVEL_ShapeType .Arc  ))
                 {
                     compressed = item.IsCompressed ();
                     buffer = context.KVVn;
                     buffer.aVqr ();
                     offset = buffer.XVqb ();
-                    buffer.SVqH(TVN1);
-                    parts = BVNS .GetNumParts ();
+                    buffer.SVqH(compressionOrigin);
+                    parts = featureShape .GetNumParts ();
                     Array.Resize<MapSectionHeader>(ref partInfo,parts);
                     // Each part header takes 28 bytes in the large form and 24 otherwise. For 3
                     // parts that is 84 or 72 bytes before the coordinates.
-                    large = (tVNq ==50 )||(tVNq ==49 );
+                    large = (mapInfoType ==50 )||(mapInfoType ==49 );
                     if (large)
                     {
                         headerSize = 28 *parts ;
@@ -211,7 +211,7 @@ namespace Internal
                     {
                         headerSize = 24 *parts ;
                     }
-                    arc = (object)BVNS as DRAROVEL_ShapeArc;
+                    arc = (object)featureShape as DRAROVEL_ShapeArc;
                     pointIndex = 0;
                     for (int stop1 = parts -1,
                              index = 0; index <=stop1 ; index ++)
@@ -239,7 +239,7 @@ namespace Internal
                     buffer.uVqL(large,parts,partInfo,compressed);
                     partInfo = null;
 
-                    arc = (object)BVNS as DRAROVEL_ShapeArc;
+                    arc = (object)featureShape as DRAROVEL_ShapeArc;
                     for (int stop1 = parts -1,
                              index = 0; index <=stop1 ; index ++)
                     {
@@ -257,18 +257,18 @@ namespace Internal
                     rec.DataSize = (uint)(bytes);
                     rec.SectionCount = (ushort)(parts);
                     rec.Smooth = smoothFlag;
-                    rec.SetBounds(EVNc);
+                    rec.SetBounds(boundingRect);
                     if (self.GetMidPoint(ref midPoint) !=-1 )
                     {
                         rec.LabelPoint = context.mVVO(midPoint,false );
                     }
                     else
                     {
-                        rec.LabelPoint = TVN1;
+                        rec.LabelPoint = compressionOrigin;
                     }
-                    rec.CompressedOrigin = TVN1;
-                    WVNO = context.wVVP(vVNX);
-                    rec.PenId = (byte)(WVNO);
+                    rec.CompressedOrigin = compressionOrigin;
+                    penDefIndex = context.wVVP(penDef);
+                    rec.PenId = (byte)(penDefIndex);
                 }
             }
         }
@@ -285,23 +285,23 @@ namespace Internal
                 DRAROVEL_Point first ,
                            second ;
                 int half;
-                if (BVNS ==null )
+                if (featureShape ==null )
                 {
                     return -1;
                 }
-                if (!(midPointCached )&&(BVNS .GetNumPoints ()>0 ))
+                if (!(midPointCached )&&(featureShape .GetNumPoints ()>0 ))
                 {
-                    half = BVNS.GetPartSize(0) / 2;
-                    if (BVNS .GetPartSize (0 )%2 ==0 )
+                    half = featureShape.GetPartSize(0) / 2;
+                    if (featureShape .GetPartSize (0 )%2 ==0 )
                     {
-                      first = BVNS.GetPoint(0,half - 1);
-                      second = BVNS.GetPoint(0,half);
+                      first = featureShape.GetPoint(0,half - 1);
+                      second = featureShape.GetPoint(0,half);
                       midPointX = (first.X + second.X) / 2.0;
                       midPointY = (first.Y + second.Y) / 2.0;
                     }
                     else
                     {
-                    first = BVNS.GetPoint(0,half);
+                    first = featureShape.GetPoint(0,half);
                     midPointX = first.X;
                     midPointY = first.Y;
                     }

@@ -27,26 +27,26 @@ namespace Internal
     using LorlaRel.RTL;
 
     /// <summary>
-    /// Base writer for one map shape. The shape to write is BVNS; oVNT holds its extent in map
-    /// units and EVNc the same box in the file's integer coordinates. The index fields (WVNO, BVNR,
-    /// HVNt, vVNr) hold what the context returned for the pen, brush, symbol and font entries.
+    /// Base writer for one map shape. The shape to write is featureShape; featureExtent holds its extent in map
+    /// units and boundingRect the same box in the file's integer coordinates. The index fields (penDefIndex, brushDefIndex,
+    /// symbolDefIndex, fontDefIndex) hold what the context returned for the pen, brush, symbol and font entries.
     /// </summary>
     internal class MapRecordWriter
     {
-        internal int tVNq;
-        internal int NVNN;
-        internal LorlaRel .RENNORIX .DRAROVEL_Extent oVNT ;
-        internal MapIntBox EVNc ;
-        internal Point TVN1 ;
-        internal LorlaRel .RENNORIX .DRAROVEL_Shape BVNS ;
-        internal int WVNO = 0;
-        internal LorlaRel .RENNORIX .DRAROVEL_TABPenDef vVNX ;
-        internal int BVNR = 0;
-        internal LorlaRel .RENNORIX .DRAROVEL_TABBrushDef RVNP ;
-        internal int HVNt = 0;
-        internal LorlaRel .RENNORIX .DRAROVEL_TABSymbolDef zVNo ;
-        internal int vVNr = 0;
-        internal LorlaRel .RENNORIX .DRAROVEL_TABFontDef jVNH ;
+        internal int mapInfoType;
+        internal int featureClass;
+        internal LorlaRel .RENNORIX .DRAROVEL_Extent featureExtent ;
+        internal MapIntBox boundingRect ;
+        internal Point compressionOrigin ;
+        internal LorlaRel .RENNORIX .DRAROVEL_Shape featureShape ;
+        internal int penDefIndex = 0;
+        internal LorlaRel .RENNORIX .DRAROVEL_TABPenDef penDef ;
+        internal int brushDefIndex = 0;
+        internal LorlaRel .RENNORIX .DRAROVEL_TABBrushDef brushDef ;
+        internal int symbolDefIndex = 0;
+        internal LorlaRel .RENNORIX .DRAROVEL_TABSymbolDef symbolDef ;
+        internal int fontDefIndex = 0;
+        internal LorlaRel .RENNORIX .DRAROVEL_TABFontDef fontDef ;
         /// <summary>
         /// Style defaults that apply until a setter runs: 1-pixel black pen with line pattern 2,
         /// pattern 1 black-on-white opaque fill, symbol 0x23 at size 12 in black, and Arial font.
@@ -56,38 +56,38 @@ namespace Internal
         {
             unchecked
             {
-                tVNq = 0;
-                NVNN = 0;
-                TVN1 = LorlaRel .RTL .__Global .Point (0 ,0 );
-                EVNc.XMin = 0;
-                EVNc.YMin = 0;
-                EVNc.XMax = 0;
-                EVNc.YMax = 0;
-                BVNS = null;
-                WVNO = 0;
-                vVNX.nRefCount = 0;
-                vVNX.nPixelWidth = 1;
-                vVNX.nLinePattern = 2;
-                vVNX.nPointWidth = 0;
-                vVNX.rgbColor = DRAROVEL_Color.Black;
-                BVNR = 0;
-                RVNP.nRefCount = 0;
-                RVNP.nFillPattern = 1;
-                RVNP.bTransparentFill = 0;
-                RVNP.rgbFGColor = DRAROVEL_Color.Black;
-                RVNP.rgbBGColor = DRAROVEL_Color.White;
-                HVNt = 0;
-                zVNo.nRefCount = 0;
-                zVNo.nSymbolNo = 0x23;
-                zVNo.nPointSize = 0xc;
-                zVNo.nUnknownValue = 0;
-                zVNo.rgbColor = DRAROVEL_Color.Black;
-                vVNr = 0;
-                jVNH.nRefCount = 0;
-                jVNH.szFontName = @"Arial" ;
-                // Starts with an empty extent at the origin, so oVNT is never left unset before
-                // mKCD runs.
-                BVq0 (LorlaRel.RENNORIX .__Global .GisExtent (0 ,0 ,0 ,0 ));
+                mapInfoType = 0;
+                featureClass = 0;
+                compressionOrigin = LorlaRel .RTL .__Global .Point (0 ,0 );
+                boundingRect.XMin = 0;
+                boundingRect.YMin = 0;
+                boundingRect.XMax = 0;
+                boundingRect.YMax = 0;
+                featureShape = null;
+                penDefIndex = 0;
+                penDef.nRefCount = 0;
+                penDef.nPixelWidth = 1;
+                penDef.nLinePattern = 2;
+                penDef.nPointWidth = 0;
+                penDef.rgbColor = DRAROVEL_Color.Black;
+                brushDefIndex = 0;
+                brushDef.nRefCount = 0;
+                brushDef.nFillPattern = 1;
+                brushDef.bTransparentFill = 0;
+                brushDef.rgbFGColor = DRAROVEL_Color.Black;
+                brushDef.rgbBGColor = DRAROVEL_Color.White;
+                symbolDefIndex = 0;
+                symbolDef.nRefCount = 0;
+                symbolDef.nSymbolNo = 0x23;
+                symbolDef.nPointSize = 0xc;
+                symbolDef.nUnknownValue = 0;
+                symbolDef.rgbColor = DRAROVEL_Color.Black;
+                fontDefIndex = 0;
+                fontDef.nRefCount = 0;
+                fontDef.szFontName = @"Arial" ;
+                // Starts with an empty extent at the origin, so featureExtent is never left unset before
+                // UpdateBoundingRect runs.
+                SetExtent (LorlaRel.RENNORIX .__Global .GisExtent (0 ,0 ,0 ,0 ));
             }
         }
 
@@ -95,14 +95,14 @@ namespace Internal
         /// Stores the extent with min and max swapped where needed, so (10,5,2,8) becomes XMin 2,
         /// YMin 5, XMax 10, YMax 8.
         /// </summary>
-        public void BVq0(DRAROVEL_Extent extent)
+        public void SetExtent(DRAROVEL_Extent extent)
         {
             unchecked
             {
-                oVNT.XMin = LorlaRel .RTL .__Global .Min (extent.XMin ,extent.XMax );
-                oVNT.YMin = LorlaRel .RTL .__Global .Min (extent.YMin ,extent.YMax );
-                oVNT.XMax = LorlaRel .RTL .__Global .Max (extent.XMin ,extent.XMax );
-                oVNT.YMax = LorlaRel .RTL .__Global .Max (extent.YMin ,extent.YMax );
+                featureExtent.XMin = LorlaRel .RTL .__Global .Min (extent.XMin ,extent.XMax );
+                featureExtent.YMin = LorlaRel .RTL .__Global .Min (extent.YMin ,extent.YMax );
+                featureExtent.XMax = LorlaRel .RTL .__Global .Max (extent.XMin ,extent.XMax );
+                featureExtent.YMax = LorlaRel .RTL .__Global .Max (extent.YMin ,extent.YMax );
             }
         }
 
@@ -117,32 +117,32 @@ namespace Internal
         {
             unchecked
             {
-                tVNq = 0;
-                return tVNq;
+                mapInfoType = 0;
+                return mapInfoType;
             }
         }
 
         /// <summary>
-        /// Copies the shape's extent into oVNT. With a context it also converts the min and max
-        /// corners into EVNc. With no shape nothing changes, and with a null context EVNc keeps its
+        /// Copies the shape's extent into featureExtent. With a context it also converts the min and max
+        /// corners into boundingRect. With no shape nothing changes, and with a null context boundingRect keeps its
         /// old values.
         /// </summary>
-        public virtual void mKCD(mbI context)
+        public virtual void UpdateBoundingRect(mbI context)
         {
             unchecked
             {
-                if (BVNS !=null )
+                if (featureShape !=null )
                 {
-                    LorlaRel .RENNORIX .DRAROVEL_Extent extent =BVNS .Extent ;
-                    oVNT = extent;
+                    LorlaRel .RENNORIX .DRAROVEL_Extent extent =featureShape .Extent ;
+                    featureExtent = extent;
                     if (context !=null )
                     {
                         Point pt = context.mVVO(LorlaRel.RENNORIX .__Global .GisPoint (extent.XMin ,extent.YMin ),false );
-                        EVNc.XMin = pt.X;
-                        EVNc.YMin = pt.Y;
+                        boundingRect.XMin = pt.X;
+                        boundingRect.YMin = pt.Y;
                         pt = context.mVVO(LorlaRel.RENNORIX .__Global .GisPoint (extent.XMax ,extent.YMax ),false );
-                        EVNc.XMax = pt.X;
-                        EVNc.YMax = pt.Y;
+                        boundingRect.XMax = pt.X;
+                        boundingRect.YMax = pt.Y;
                     }
                 }
             }
@@ -150,83 +150,83 @@ namespace Internal
 
         /// <summary>
         /// Returns true only when both the width and height of the integer box are below 0x10000.
-        /// It also stores the integer centre in TVN1, which later becomes the first buffer entry
+        /// It also stores the integer centre in compressionOrigin, which later becomes the first buffer entry
         /// and the record's centre.
         /// </summary>
-        public bool VVq3(mbI context)
+        public bool ValidateCoordType(mbI context)
         {
             unchecked
             {
                 bool fits =false ;
-                mKCD(context );
+                UpdateBoundingRect(context );
                 // A width of 0x10000 or more fails, and so does a height of 0x10000 or more.
-                if (!(EVNc.XMax -EVNc.XMin >=0x10000 )&& EVNc.YMax -EVNc.YMin <0x10000 )
+                if (!(boundingRect.XMax -boundingRect.XMin >=0x10000 )&& boundingRect.YMax -boundingRect.YMin <0x10000 )
                 {
                     fits = true;
                 }
                 // Integer centre, for example (100 + 301) / 2 = 200.5, which the cast truncates to
                 // 200.
-                TVN1.X = (int)(1.0 * (EVNc.XMin + EVNc.XMax) / 2.0);
-                TVN1.Y = (int)(1.0 * (EVNc.YMin + EVNc.YMax) / 2.0);
+                compressionOrigin.X = (int)(1.0 * (boundingRect.XMin + boundingRect.XMax) / 2.0);
+                compressionOrigin.Y = (int)(1.0 * (boundingRect.YMin + boundingRect.YMax) / 2.0);
                 // Record types come in pairs, as 8/7, 38/37 and 50/49. A type with remainder 2 mod
                 // 3 drops by one when the box fits, and a type with remainder 1 rises by one when
                 // it does not.
-                if (fits && (tVNq % 3) == 2)
+                if (fits && (mapInfoType % 3) == 2)
                 {
-                    tVNq--;
+                    mapInfoType--;
                 }
-                else if (!fits && (tVNq % 3) == 1)
+                else if (!fits && (mapInfoType % 3) == 1)
                 {
-                    tVNq++;
+                    mapInfoType++;
                 }
                 return fits;
             }
         }
-        public void pVqm(DRAROVEL_Color color)
+        public void SetBrushFGColor(DRAROVEL_Color color)
         {
             unchecked
             {
-                RVNP.rgbFGColor = color;
+                brushDef.rgbFGColor = color;
             }
         }
 
-        public void NVq8(DRAROVEL_Color color)
+        public void SetBrushBGColor(DRAROVEL_Color color)
         {
             unchecked
             {
-                RVNP.rgbBGColor = color;
+                brushDef.rgbBGColor = color;
             }
         }
 
-        public void aVqB(byte pattern)
+        public void SetBrushPattern(byte pattern)
         {
             unchecked
             {
-                RVNP.nFillPattern = pattern;
+                brushDef.nFillPattern = pattern;
             }
         }
 
-        public void JVqi(byte transparent)
+        public void SetBrushTransparent(byte transparent)
         {
             unchecked
             {
-                RVNP.bTransparentFill = transparent;
+                brushDef.bTransparentFill = transparent;
             }
         }
 
-        public void LVqe(DRAROVEL_Color color)
+        public void SetPenColor(DRAROVEL_Color color)
         {
             unchecked
             {
-                vVNX.rgbColor = color;
+                penDef.rgbColor = color;
             }
         }
 
-        public void jVqQ(byte pattern)
+        public void SetPenPattern(byte pattern)
         {
             unchecked
             {
-                vVNX.nLinePattern = pattern;
+                penDef.nLinePattern = pattern;
             }
         }
 
@@ -235,53 +235,53 @@ namespace Internal
         /// above 10 are stored as width minus 10, capped at 0x7ef, with the pixel width set to 0.
         /// For example, 15 gives point width 5, 0 gives pixel width 1, and 9 gives pixel width 7.
         /// </summary>
-        public void eVqK(int width)
+        public void SetPenWidth(int width)
         {
             unchecked
             {
                 if (width > 10)
                 {
-                    vVNX.nPointWidth = LorlaRel .RTL .__Global .Min (width -10,0x7ef );
-                    vVNX.nPixelWidth = 0;
+                    penDef.nPointWidth = LorlaRel .RTL .__Global .Min (width -10,0x7ef );
+                    penDef.nPixelWidth = 0;
                 }
                 else
                 {
-                    vVNX.nPixelWidth = (byte)(LorlaRel .RTL .__Global .Min (LorlaRel .RTL .__Global .Max (width ,1),7));
-                    vVNX.nPointWidth = 0;
+                    penDef.nPixelWidth = (byte)(LorlaRel .RTL .__Global .Min (LorlaRel .RTL .__Global .Max (width ,1),7));
+                    penDef.nPointWidth = 0;
                 }
             }
         }
 
-        public void kVqz(ushort symbol)
+        public void SetSymbolNo(ushort symbol)
         {
             unchecked
             {
-                zVNo.nSymbolNo = symbol;
+                symbolDef.nSymbolNo = symbol;
             }
         }
 
-        public void HVNb(ushort size)
+        public void SetSymbolSize(ushort size)
         {
             unchecked
             {
-                zVNo.nPointSize = size;
+                symbolDef.nPointSize = size;
             }
         }
 
-        public void dVN5(DRAROVEL_Color color)
+        public void SetSymbolColor(DRAROVEL_Color color)
         {
             unchecked
             {
-                zVNo.rgbColor = color;
+                symbolDef.rgbColor = color;
             }
         }
 
         /// <summary>
         /// Returns the shape kind code set by each subclass's constructor.
         /// </summary>
-        public int mVNp()
+        public int GetFeatureClass()
         {
-            return NVNN;
+            return featureClass;
         }
 
         public virtual MetaClass GetMetaClass()

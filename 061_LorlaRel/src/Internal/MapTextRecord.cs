@@ -59,7 +59,7 @@ namespace Internal
                 justificationFlags = 0;
                 fontStyle = 0;
                 textWidth = 0.0;
-                NVNN = 4;
+                featureClass = 4;
             }
         }
 
@@ -100,9 +100,9 @@ namespace Internal
                 rec.BackGreen = textBackColor .G ;
                 rec.BackBlue = textBackColor .B ;
                 // Recomputes the rotated box in map units only. The integer bounds are converted
-                // below from oVNT, and EVNc is not used.
-                self.mKCD(null );
-                LorlaRel .RENNORIX .DRAROVEL_Extent extent =oVNT ;
+                // below from featureExtent, and boundingRect is not used.
+                self.UpdateBoundingRect(null );
+                LorlaRel .RENNORIX .DRAROVEL_Extent extent =featureExtent ;
                 Point pt =context .mVVO (LorlaRel .RENNORIX .__Global .GisPoint (extent.XMin ,extent.YMin ),false );
                 bounds.XMin = pt.X;
                 bounds.YMin = pt.Y;
@@ -117,11 +117,11 @@ namespace Internal
                 // The height is converted as a vertical distance through the context. Only its Y
                 // component is used.
                 rec.TextHeight = context.JVV6(LorlaRel .RENNORIX .__Global .GisPoint (0 ,textHeight )).Y;
-                vVNr = context.QVVr(jVNH);
-                rec.FontId = (byte)(vVNr);
+                fontDefIndex = context.QVVr(fontDef);
+                rec.FontId = (byte)(fontDefIndex);
                 rec.SetBounds(bounds);
-                WVNO = context.wVVP(vVNX);
-                rec.PenId = (byte)(WVNO);
+                penDefIndex = context.wVVP(penDef);
+                rec.PenId = (byte)(penDefIndex);
             }
         }
 
@@ -133,16 +133,16 @@ namespace Internal
         {
             unchecked
             {
-                if (BVNS .ShapeType ==DRAROVEL_ShapeType .Point )
+                if (featureShape .ShapeType ==DRAROVEL_ShapeType .Point )
                 {
-                    tVNq = 17;
+                    mapInfoType = 17;
                 }
                 else
                 {
-                    tVNq = 0;
+                    mapInfoType = 0;
                 }
-                mKCD(context );
-                return tVNq;
+                UpdateBoundingRect(context );
+                return mapInfoType;
             }
         }
 
@@ -157,8 +157,8 @@ namespace Internal
                 DRAROVEL_Point result;
                 if (!anchorSet)
                 {
-                    mKCD(null );
-                    DRAROVEL_Extent extent =oVNT ;
+                    UpdateBoundingRect(null );
+                    DRAROVEL_Extent extent =featureExtent ;
                     anchorPoint.X = (extent.XMin +extent.XMax )/2.0;
                     anchorPoint.Y = (extent.YMin +extent.YMax )/2.0;
                     anchorSet = true;
@@ -198,15 +198,15 @@ namespace Internal
                 // Reads the label through the shape argument, which must not be null. The extent
                 // is refreshed afterwards because the width may depend on the text length.
                 textBytes = LorlaRel.RTL.__Global.ConvertAnsiString(shape.GetLabel());
-                mKCD(null );
+                UpdateBoundingRect(null );
             }
         }
 
         /// <summary>
         /// Rotates the text box (origin, +width, +height) around the shape's first point and stores
-        /// its bounding box in oVNT. BVNS must not be null here.
+        /// its bounding box in featureExtent. featureShape must not be null here.
         /// </summary>
-        public override void mKCD(mbI context)
+        public override void UpdateBoundingRect(mbI context)
         {
             unchecked
             {
@@ -220,7 +220,7 @@ namespace Internal
                 double [] cornersX = new double[4] ;
                 double [] cornersY = new double[4] ;
                 DRAROVEL_Point origin ;
-                origin = BVNS .GetPoint (0 ,0 );
+                origin = featureShape .GetPoint (0 ,0 );
                 originX = origin.X;
                 originY = origin.Y;
                 LorlaRel .RTL .__Global .SinCos (textAngle *3.1415926535897931 /180 ,ref sinAngle,ref cosAngle);
@@ -240,37 +240,37 @@ namespace Internal
                 cornersX[3] = originX ;
                 cornersY[3] = originY +textHeight ;
                 // The box starts at the origin point, and the loop below only widens it.
-                self.BVq0(LorlaRel .RENNORIX .__Global .GisExtent (originX ,originY ,originX,originY ));
+                self.SetExtent(LorlaRel .RENNORIX .__Global .GisExtent (originX ,originY ,originX,originY ));
                 Point pt;
                 for (int index = 0, stop1 = 3; index <= stop1; index++)
                 {
                             rotatedX = originX + (cornersX[index ]-originX) *cosAngle - (cornersY[index ]-originY) *sinAngle;
                             rotatedY = originY + (cornersX[index ]-originX) *sinAngle + (cornersY[index ]-originY) *cosAngle;
-                            if (rotatedX <oVNT .XMin )
+                            if (rotatedX <featureExtent .XMin )
                             {
-                                oVNT.XMin = rotatedX;
+                                featureExtent.XMin = rotatedX;
                             }
-                            if (rotatedX >oVNT .XMax )
+                            if (rotatedX >featureExtent .XMax )
                             {
-                                oVNT.XMax = rotatedX;
+                                featureExtent.XMax = rotatedX;
                             }
-                            if (rotatedY <oVNT .YMin )
+                            if (rotatedY <featureExtent .YMin )
                             {
-                                oVNT.YMin = rotatedY;
+                                featureExtent.YMin = rotatedY;
                             }
-                            if (rotatedY >oVNT .YMax )
+                            if (rotatedY >featureExtent .YMax )
                             {
-                                oVNT.YMax = rotatedY;
+                                featureExtent.YMax = rotatedY;
                             }
                         }
                 if (context !=null )
                 {
-                    pt=context .mVVO (LorlaRel .RENNORIX .__Global .GisPoint (oVNT .XMin ,oVNT .YMin ),false );
-                    EVNc.XMin = pt.X;
-                    EVNc.YMin = pt.Y;
-                    pt = context.mVVO(LorlaRel .RENNORIX .__Global .GisPoint (oVNT .XMax ,oVNT .YMax ),false );
-                    EVNc.XMax = pt.X;
-                    EVNc.YMax = pt.Y;
+                    pt=context .mVVO (LorlaRel .RENNORIX .__Global .GisPoint (featureExtent .XMin ,featureExtent .YMin ),false );
+                    boundingRect.XMin = pt.X;
+                    boundingRect.YMin = pt.Y;
+                    pt = context.mVVO(LorlaRel .RENNORIX .__Global .GisPoint (featureExtent .XMax ,featureExtent .YMax ),false );
+                    boundingRect.XMax = pt.X;
+                    boundingRect.YMax = pt.Y;
                 }
             }
         }

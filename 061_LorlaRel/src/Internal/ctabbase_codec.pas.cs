@@ -414,20 +414,20 @@ namespace Internal
 				} // endif
 				// The shape is attached before the style setters run so the record holds its
 				// source geometry.
-				record.BVNS = shape;
+				record.featureShape = shape;
 				switch (shape.ShapeType)
 				{
 					case DRAROVEL_ShapeType.Point:
 					case DRAROVEL_ShapeType.MultiPoint:
-						record.kVqz(32);
-						record.HVNb((ushort)ConvertSize(shape.Params.Marker.Size)); // Symbol Size
-						record.dVN5(shape.Params.Marker.Color); // Symbol Color
+						record.SetSymbolNo(32);
+						record.SetSymbolSize((ushort)ConvertSize(shape.Params.Marker.Size)); // Symbol Size
+						record.SetSymbolColor(shape.Params.Marker.Color); // Symbol Color
 
 						// This test must match the one that chose the record class above, because
 						// the cast to MapTextRecord is valid only when that class was created.
 						if ((shape.ShapeType == DRAROVEL_ShapeType.Point) && (!labelAsPoint) && (!LorlaRel.RTL.__Global.IsStringEmpty(shape.GetLabel())))
 						{
-							record.LVqe(shape.Params.Marker.Color);
+							record.SetPenColor(shape.Params.Marker.Color);
 							(record as MapTextRecord).SetTextDef( // TObjGenericText.SetTextDef
 								LorlaRel.RTL.__Global.RadToDeg(shape.Layer.Params.Labels.Rotate), 0d, 0d,
 								shape.Layer.Params.Labels.FontColor, shape.Layer.Params.Labels.Color, -1, -1, -1,
@@ -435,19 +435,19 @@ namespace Internal
 						} // endif
 						break;
 					case DRAROVEL_ShapeType.Arc:
-						record.LVqe(shape.Params.Line.Color); // Line Color
-						record.jVqQ((byte)ConvertPenStyle(shape.Params.Line.Style)); // Line Style
-						record.eVqK(ConvertSize(shape.Params.Line.Width)); // Line Width
+						record.SetPenColor(shape.Params.Line.Color); // Line Color
+						record.SetPenPattern((byte)ConvertPenStyle(shape.Params.Line.Style)); // Line Style
+						record.SetPenWidth(ConvertSize(shape.Params.Line.Width)); // Line Width
 						break;
 					case DRAROVEL_ShapeType.Polygon:
 					case DRAROVEL_ShapeType.MultiPatch:
-						record.pVqm(shape.Params.Area.Color); // Background Color
-						record.NVq8(shape.Params.Area.Color); // Fill Color
-						record.aVqB((byte)ConvertBrushStyle(shape.Params.Area.Pattern)); // Fill Style
-						record.JVqi(0);
-						record.LVqe(shape.Params.Area.OutlineColor); // Line Color
-						record.jVqQ((byte)ConvertPenStyle(shape.Params.Area.OutlineStyle)); // Line Style
-						record.eVqK(ConvertSize(shape.Params.Area.OutlineWidth)); // Line Width
+						record.SetBrushFGColor(shape.Params.Area.Color); // Background Color
+						record.SetBrushBGColor(shape.Params.Area.Color); // Fill Color
+						record.SetBrushPattern((byte)ConvertBrushStyle(shape.Params.Area.Pattern)); // Fill Style
+						record.SetBrushTransparent(0);
+						record.SetPenColor(shape.Params.Area.OutlineColor); // Line Color
+						record.SetPenPattern((byte)ConvertPenStyle(shape.Params.Area.OutlineStyle)); // Line Style
+						record.SetPenWidth(ConvertSize(shape.Params.Area.OutlineWidth)); // Line Width
 						break;
 				} // endif
 				return record;
