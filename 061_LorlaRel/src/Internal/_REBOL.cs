@@ -128,12 +128,12 @@ namespace  LorlaRel.RENNORIX
 					fileStream = new DRAROVEL_FileStream( _gis.Path, 32u ) ;
 				}
 				try {
-					Array.Resize<byte>(ref _header.rVxE, 3) ;
-					Array.Resize<byte>(ref _header.vVxY, 3) ;
-					fileStream.Read( _header.rVxE, 3 ) ;
-					fileStream.Read( _header.vVxY, 3 ) ;
-					_doc = LorlaRel.RTL.__Global.ConvertAnsiString( _header.rVxE, 3 ) ;
-					_ver = LorlaRel.RTL.__Global.ConvertAnsiString( _header.vVxY, 3 ) ;
+					Array.Resize<byte>(ref _header.signature, 3) ;
+					Array.Resize<byte>(ref _header.version, 3) ;
+					fileStream.Read( _header.signature, 3 ) ;
+					fileStream.Read( _header.version, 3 ) ;
+					_doc = LorlaRel.RTL.__Global.ConvertAnsiString( _header.signature, 3 ) ;
+					_ver = LorlaRel.RTL.__Global.ConvertAnsiString( _header.version, 3 ) ;
 					if( ( _doc != "GIF" ) || ( ( _ver != "87a" ) && ( _ver != "89a" ) ) ) {
 						throw new EGIS_Exception( "This is not valid Graphics Interchange Format", _gis.Path, 0 ) ;
 					}

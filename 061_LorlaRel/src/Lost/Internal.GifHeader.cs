@@ -1,12 +1,12 @@
 namespace Internal
 {
   /// <summary>
-  /// Header of a GIF file as DRAROVEL_LayerGIF reads it: the signature (rVxE, "GIF") and the
-  /// version (vVxY), three bytes each.
+  /// Header of a GIF file as DRAROVEL_LayerGIF reads it: the signature (signature, "GIF") and the
+  /// version (version), three bytes each.
   /// </summary>
   internal struct GifHeader
   {
-    internal byte[] rVxE ;
-    internal byte[] vVxY ;
+    internal byte[] signature ;
+    internal byte[] version ;
   }
 }
