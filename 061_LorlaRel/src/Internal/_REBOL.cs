@@ -266,15 +266,15 @@ namespace  LorlaRel.RENNORIX
 		{
 			if( ( b < 2 ) || ( b > 11 ) )
 				return false ;
-			a.dec_state.yVxJ = b ;
-			a.dec_state.yVxd = b + 1 ;
-			a.dec_state.sVxy = 1 << b ;
-			a.dec_state.wVxG = a.dec_state.sVxy + 1 ;
-			a.dec_state.GVxW = a.dec_state.sVxy - 1 ;
-			a.dec_state.bVxo = 0 ;
-			a.dec_state.QVxr = 0 ;
+			a.dec_state.minCodeSize = b ;
+			a.dec_state.codeSize = b + 1 ;
+			a.dec_state.clearCode = 1 << b ;
+			a.dec_state.endCode = a.dec_state.clearCode + 1 ;
+			a.dec_state.lastLiteral = a.dec_state.clearCode - 1 ;
+			a.dec_state.dataCount = 0 ;
+			a.dec_state.dataPos = 0 ;
 			a.dec_state.bitsUsed = 0 ;
-			a.dec_state.bVxH = 0 ;
+			a.dec_state.row = 0 ;
 			a.dec_state.step = 8 ;
 			a.dec_state.pass = 0 ;
 			return true ;
@@ -282,20 +282,20 @@ namespace  LorlaRel.RENNORIX
 
 		/// <summary>
 		/// Reads the next code of the current code size from the data, least significant bits
-		/// first; QVxr moves to the next byte once all eight bits of a byte are used.
+		/// first; dataPos moves to the next byte once all eight bits of a byte are used.
 		/// </summary>
 		internal static ushort ReadCode(ref DRAROVEL_LayerGIF.GifLzwDecoder a)
 		{
 			int code = 0 ;
 			int n = 0 ;
-			while( ( n < a.dec_state.yVxd ) && ( a.dec_state.QVxr < a.dec_state.bVxo ) ) {
-				int take = Math.Min( 8 - a.dec_state.bitsUsed, a.dec_state.yVxd - n ) ;
-				code |= ( ( a.data[ a.dec_state.QVxr ] >> a.dec_state.bitsUsed ) & ( ( 1 << take ) - 1 ) ) << n ;
+			while( ( n < a.dec_state.codeSize ) && ( a.dec_state.dataPos < a.dec_state.dataCount ) ) {
+				int take = Math.Min( 8 - a.dec_state.bitsUsed, a.dec_state.codeSize - n ) ;
+				code |= ( ( a.data[ a.dec_state.dataPos ] >> a.dec_state.bitsUsed ) & ( ( 1 << take ) - 1 ) ) << n ;
 				n += take ;
 				a.dec_state.bitsUsed += take ;
 				if( a.dec_state.bitsUsed == 8 ) {
 					a.dec_state.bitsUsed = 0 ;
-					a.dec_state.QVxr += 1 ;
+					a.dec_state.dataPos += 1 ;
 				}
 			}
 			return (ushort)code ;
@@ -310,9 +310,9 @@ namespace  LorlaRel.RENNORIX
 		{
 			if( (uint)b < (uint)c )
 				return ;
-			if( a.dec_state.yVxd < 12 ) {
-				a.dec_state.yVxd += 1 ;
-				c = (ushort)( 1 << a.dec_state.yVxd ) ;
+			if( a.dec_state.codeSize < 12 ) {
+				a.dec_state.codeSize += 1 ;
+				c = (ushort)( 1 << a.dec_state.codeSize ) ;
 			}
 			else {
 				c = (ushort)( ( 1 << 12 ) - 1 ) ;
@@ -329,15 +329,15 @@ namespace  LorlaRel.RENNORIX
 		{
 			int width = a.nh.FBitWidth ;
 			for( int i = a.sp - 1; i >= 0; i-- ) {
-				if( a.dec_state.bVxH < a.nh.FBitHeight )
+				if( a.dec_state.row < a.nh.FBitHeight )
 					a.nh.pixelBuffer[ a.px ] = a.decode_dat[ i ] ;
 				a.px += 1 ;
-				if( a.px >= ( a.dec_state.bVxH + 1 ) * width ) {
+				if( a.px >= ( a.dec_state.row + 1 ) * width ) {
 					if( a._interlaced )
-						a.dec_state.bVxH = NextInterlacedRow( ref a, a.dec_state.bVxH, ref a.dec_state.step, ref a.dec_state.pass ) ;
+						a.dec_state.row = NextInterlacedRow( ref a, a.dec_state.row, ref a.dec_state.step, ref a.dec_state.pass ) ;
 					else
-						a.dec_state.bVxH += 1 ;
-					a.px = a.dec_state.bVxH * width ;
+						a.dec_state.row += 1 ;
+					a.px = a.dec_state.row * width ;
 				}
 			}
 			a.sp = 0 ;
@@ -345,7 +345,7 @@ namespace  LorlaRel.RENNORIX
 
 		internal static void outputString(ref DRAROVEL_LayerGIF.GifLzwDecoder a, ref ushort b)
 		{
-			while( (uint)b > (uint)a.dec_state.GVxW ) {
+			while( (uint)b > (uint)a.dec_state.lastLiteral ) {
 				a.decode_dat[ a.sp ] = (byte) a.suffix[ (int)b ] ;
 				b = (ushort) a.prefix[ (int)b ] ;
 				a.sp += 1 ;
@@ -382,7 +382,7 @@ namespace  LorlaRel.RENNORIX
 					return ;
 				}
 
-			_rec.px = _rec.dec_state.bVxH * FBitWidth ;
+			_rec.px = _rec.dec_state.row * FBitWidth ;
 
 			Int32 _toRead = (int)(fileStream.Size() - _base);
 			Array.Resize<byte>(ref _rec.data, _toRead);
@@ -393,34 +393,34 @@ namespace  LorlaRel.RENNORIX
 				if( _dataLength == 0 ) {
 					break ;
 				}
-				byte _dataRead = (byte)fileStream.Read(_rec.data, _rec.dec_state.bVxo, _dataLength);
-				_rec.dec_state.bVxo += ( _dataRead & 0xFF ) ;
+				byte _dataRead = (byte)fileStream.Read(_rec.data, _rec.dec_state.dataCount, _dataLength);
+				_rec.dec_state.dataCount += ( _dataRead & 0xFF ) ;
 			}
 
-			_rec.dec_state.QVxr = 0 ;
+			_rec.dec_state.dataPos = 0 ;
 			_first = (ushort)0 ;
 			_rec.sp = 0 ;
 			_rec.in_buf = 1;
 			bool _codeResetedBegin = false;
-			if( _rec.dec_state.QVxr >= _rec.dec_state.bVxo ) {
+			if( _rec.dec_state.dataPos >= _rec.dec_state.dataCount ) {
 				_rec.data = null ;
 				return ;
 			}
 
 			_code = ReadCode( ref _rec ) ;
-			while( _code != _rec.dec_state.wVxG ) {
-				if( _code == _rec.dec_state.sVxy ) {
-					_rec.dec_state.yVxd = _rec.dec_state.yVxJ + 1 ;
-					_nextAvailable = (ushort)( _rec.dec_state.wVxG + 1 ) ;
-					_old           = (ushort)( 1 << _rec.dec_state.yVxd ) ;
-					while( _code == _rec.dec_state.sVxy ) {
-						if( _rec.dec_state.QVxr >= _rec.dec_state.bVxo ) {
+			while( _code != _rec.dec_state.endCode ) {
+				if( _code == _rec.dec_state.clearCode ) {
+					_rec.dec_state.codeSize = _rec.dec_state.minCodeSize + 1 ;
+					_nextAvailable = (ushort)( _rec.dec_state.endCode + 1 ) ;
+					_old           = (ushort)( 1 << _rec.dec_state.codeSize ) ;
+					while( _code == _rec.dec_state.clearCode ) {
+						if( _rec.dec_state.dataPos >= _rec.dec_state.dataCount ) {
 							_rec.data = null ;
 							return ;
 						}
 						_code = ReadCode( ref _rec ) ;
 					}
-					if( _code == _rec.dec_state.wVxG ) {
+					if( _code == _rec.dec_state.endCode ) {
 						_rec.data = null ;
 						fileStream.Position = _base ;
 						return ;
@@ -452,7 +452,7 @@ namespace  LorlaRel.RENNORIX
 							return ;
 						}
 						UInt16 _temp = _first ;
-						while( (uint)_first > (uint)_rec.dec_state.GVxW ) {
+						while( (uint)_first > (uint)_rec.dec_state.lastLiteral ) {
 							_rec.decode_dat[ _rec.sp ] = (byte)_rec.suffix[(int)_first] ;
 							_first = (ushort)_rec.prefix[(int)_first] ;
 						}
@@ -470,13 +470,13 @@ namespace  LorlaRel.RENNORIX
 
 				WritePixels( ref _rec ) ;
 
-				if( _rec.dec_state.QVxr >= _rec.dec_state.bVxo ) {
+				if( _rec.dec_state.dataPos >= _rec.dec_state.dataCount ) {
 					_rec.data = null ;
 					return ;
 				}
 
 				_code = ReadCode( ref _rec ) ;
-				if( ( _codeResetedBegin == ( Result ) ) && ( _code != _rec.dec_state.sVxy ) ) {
+				if( ( _codeResetedBegin == ( Result ) ) && ( _code != _rec.dec_state.clearCode ) ) {
 					_rec.data = null ;
 					fileStream.Position = _base ;
 					return ;
