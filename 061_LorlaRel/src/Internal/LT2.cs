@@ -688,45 +688,45 @@ namespace Internal
 				while ( DrawingStream.Position < RTL.TStreamExtender.Size( DrawingStream ) )
 				{
 					// retrieve path data
-					( PathHeader as SvgPathHeader ).yDHu( DrawingStream );
+					( PathHeader as SvgPathHeader ).Read( DrawingStream );
 
 					// path opcode
-					if ( ( PathHeader as SvgPathHeader ).CDHd == 0 )
+					if ( ( PathHeader as SvgPathHeader ).opcode == 0 )
 					{
 						break ;
 					}
 
 					// set the background color
-					_r.CanvasBrush.Color = MapFillColor( ref _localStackItem, DRAROVEL_Color.FromARGB( ( PathHeader as SvgPathHeader ).VDHv ) );
+					_r.CanvasBrush.Color = MapFillColor( ref _localStackItem, DRAROVEL_Color.FromARGB( ( PathHeader as SvgPathHeader ).brushColor ) );
 
 					// set the background style
-					_r.CanvasBrush.Style = ( PathHeader as SvgPathHeader ).TDHj ;
+					_r.CanvasBrush.Style = ( PathHeader as SvgPathHeader ).brushStyle ;
 
 					// set the pen color
-					if ( ( PathHeader as SvgPathHeader ).cDHY == 0 )
+					if ( ( PathHeader as SvgPathHeader ).penWidth == 0 )
 						_r.CanvasPen.Width = 0 ;
 					else
-						_r.CanvasPen.Width = (int)RTL.__Global.Max( 1, RTL.__Global.RoundS( ( ( PathHeader as SvgPathHeader ).cDHY / 1000.0 ) * _scale ) );
+						_r.CanvasPen.Width = (int)RTL.__Global.Max( 1, RTL.__Global.RoundS( ( ( PathHeader as SvgPathHeader ).penWidth / 1000.0 ) * _scale ) );
 
-					_r.CanvasPen.Style = ( PathHeader as SvgPathHeader ).PDHH ;
-					_r.CanvasPen.Color = DRAROVEL_Color.FromARGB( ( PathHeader as SvgPathHeader ).FDHN ) ;
+					_r.CanvasPen.Style = ( PathHeader as SvgPathHeader ).penStyle ;
+					_r.CanvasPen.Color = DRAROVEL_Color.FromARGB( ( PathHeader as SvgPathHeader ).penColor ) ;
 					if ( _r.CanvasPen.Style != DRAROVEL_PenStyle.Clear )
 					{
-						_r.CanvasPen.Color = MapPenColor( ref _localStackItem, DRAROVEL_Color.FromARGB( ( PathHeader as SvgPathHeader ).FDHN ) );
+						_r.CanvasPen.Color = MapPenColor( ref _localStackItem, DRAROVEL_Color.FromARGB( ( PathHeader as SvgPathHeader ).penColor ) );
 					}
 
 					// A filled shape outlines in the fill-mapped colour, so MapFillColor replaces the MapPenColor
 					// choice made just above.
 					if ( _r.CanvasBrush.Style != DRAROVEL_BrushStyle.Clear )
-						_r.CanvasPen.Color = MapFillColor( ref _localStackItem, DRAROVEL_Color.FromARGB( ( PathHeader as SvgPathHeader ).FDHN ) );
+						_r.CanvasPen.Color = MapFillColor( ref _localStackItem, DRAROVEL_Color.FromARGB( ( PathHeader as SvgPathHeader ).penColor ) );
 
 					// set the pen style
-					_r.CanvasPen.LineCap  = ( PathHeader as SvgPathHeader ).CDHs ;
-					_r.CanvasPen.LineJoin = ( PathHeader as SvgPathHeader ).MDHK ;
+					_r.CanvasPen.LineCap  = ( PathHeader as SvgPathHeader ).lineCapStyle ;
+					_r.CanvasPen.LineJoin = ( PathHeader as SvgPathHeader ).lineJoinStyle ;
 
 					// A closed filled path with no stroke gets a 1-pixel pen in the brush colour,
 					// so its edge is drawn in the fill colour.
-					if ( ( ( PathHeader as SvgPathHeader ).CDHd == 2 ) && ( _r.CanvasBrush.Style != DRAROVEL_BrushStyle.Clear ) )
+					if ( ( ( PathHeader as SvgPathHeader ).opcode == 2 ) && ( _r.CanvasBrush.Style != DRAROVEL_BrushStyle.Clear ) )
 						if ( _r.CanvasPen.Style == DRAROVEL_PenStyle.Clear )
 					{
 						_r.CanvasPen.Style = DRAROVEL_PenStyle.Solid;
@@ -735,17 +735,17 @@ namespace Internal
 					}
 
 					// is it retreived path?
-					if ( ( PathHeader as SvgPathHeader ).uDH2 > 0 )
+					if ( ( PathHeader as SvgPathHeader ).pointCount > 0 )
 					{
-						if ( ( ( PathHeader as SvgPathHeader ).CDHd == 1 ) || ( ( PathHeader as SvgPathHeader ).CDHd == 2 ) || ( ( PathHeader as SvgPathHeader ).CDHd == 4 ) )
+						if ( ( ( PathHeader as SvgPathHeader ).opcode == 1 ) || ( ( PathHeader as SvgPathHeader ).opcode == 2 ) || ( ( PathHeader as SvgPathHeader ).opcode == 4 ) )
 						{
 							// retreive a polyline data
-							if ( ( PathHeader as SvgPathHeader ).uDH2 > ( ( _pts != null ) ? _pts.Length : 0 ) - 1 )
+							if ( ( PathHeader as SvgPathHeader ).pointCount > ( ( _pts != null ) ? _pts.Length : 0 ) - 1 )
 							{
-								System.Array.Resize<PointF>( ref _pts, ( PathHeader as SvgPathHeader ).uDH2 );
+								System.Array.Resize<PointF>( ref _pts, ( PathHeader as SvgPathHeader ).pointCount );
 							}
 
-							for ( int i = 0 ; i < ( PathHeader as SvgPathHeader ).uDH2 ; i++ )
+							for ( int i = 0 ; i < ( PathHeader as SvgPathHeader ).pointCount ; i++ )
 							{
 								DrawingStream.ReadDouble( ref _tx )                      ;
 								DrawingStream.ReadDouble( ref _ty )                      ;
@@ -763,7 +763,7 @@ namespace Internal
 							}
 
 							// retreive a subpolylines number
-							if ( ( PathHeader as SvgPathHeader ).CDHd == 4 )
+							if ( ( PathHeader as SvgPathHeader ).opcode == 4 )
 							{
 								DrawingStream.ReadInteger( ref _ptsCount )                         ;
 								System.Array.Resize<int>( ref _arcs, _ptsCount );
@@ -772,14 +772,14 @@ namespace Internal
 							}
 
 							// renderable path?
-							if ( ( PathHeader as SvgPathHeader ).jDHI == 0 )
+							if ( ( PathHeader as SvgPathHeader ).visible == 0 )
 								continue ;
 
-							if ( ( PathHeader as SvgPathHeader ).CDHd == 1 )
+							if ( ( PathHeader as SvgPathHeader ).opcode == 1 )
 							{
-								if ( ( PathHeader as SvgPathHeader ).TDHj == DRAROVEL_BrushStyle.Clear )
+								if ( ( PathHeader as SvgPathHeader ).brushStyle == DRAROVEL_BrushStyle.Clear )
 								{
-									_r.CanvasDrawPolyLine( _pts, ( PathHeader as SvgPathHeader ).uDH2 )                 ;
+									_r.CanvasDrawPolyLine( _pts, ( PathHeader as SvgPathHeader ).pointCount )                 ;
 								}
 								else
 								{
@@ -787,21 +787,21 @@ namespace Internal
 									// The polygon is filled with a zero-width pen, and the outline
 									// is then drawn separately as a polyline with the real width.
 									_r.CanvasPen.Width = 0 ;
-									_r.CanvasDrawPolygon( _pts, ( PathHeader as SvgPathHeader ).uDH2 )                     ;
+									_r.CanvasDrawPolygon( _pts, ( PathHeader as SvgPathHeader ).pointCount )                     ;
 									_r.CanvasPen.Width = _penWidth ;
-									_r.CanvasDrawPolyLine( _pts, ( PathHeader as SvgPathHeader ).uDH2 )                    ;
+									_r.CanvasDrawPolyLine( _pts, ( PathHeader as SvgPathHeader ).pointCount )                    ;
 								}
 							}
 							else
-							if ( ( PathHeader as SvgPathHeader ).CDHd == 2 )
+							if ( ( PathHeader as SvgPathHeader ).opcode == 2 )
 							{
 								if ( _r.CanvasBrush.Style == DRAROVEL_BrushStyle.Clear )
 								{
-									_r.CanvasDrawPolyLine( _pts, ( PathHeader as SvgPathHeader ).uDH2 );
+									_r.CanvasDrawPolyLine( _pts, ( PathHeader as SvgPathHeader ).pointCount );
 								}
 								else
 								{
-									_r.CanvasDrawPolygon( _pts, ( PathHeader as SvgPathHeader ).uDH2 );
+									_r.CanvasDrawPolygon( _pts, ( PathHeader as SvgPathHeader ).pointCount );
 								}
 							}
 							else // multi-part path
@@ -816,7 +816,7 @@ namespace Internal
 						}
 						else
 						{
-							_r.CanvasFont.Color = MapFillColor( ref _localStackItem, DRAROVEL_Color.FromARGB( ( PathHeader as SvgPathHeader ).VDHv ) );
+							_r.CanvasFont.Color = MapFillColor( ref _localStackItem, DRAROVEL_Color.FromARGB( ( PathHeader as SvgPathHeader ).brushColor ) );
 							_r.CanvasFont.Style = default( DRAROVEL_FontStyle );
 
 							// retrieve text data
@@ -859,7 +859,7 @@ namespace Internal
 								_textAngle += _rotation ;
 								// The text bytes are already consumed here, so skipping a hidden
 								// label keeps the stream aligned.
-								if ( ( PathHeader as SvgPathHeader ).jDHI == 0 )
+								if ( ( PathHeader as SvgPathHeader ).visible == 0 )
 									continue ;
 
 								// Fonts that round to size 0 or 1 are not drawn.
@@ -1151,7 +1151,7 @@ namespace Internal
 
 			_style = StyleStack.Peek() as SvgStyleStackItem;
 
-			( PathHeader as SvgPathHeader ).CDHd = _pathOp;
+			( PathHeader as SvgPathHeader ).opcode = _pathOp;
 
 			_h1 = _style.iDHB.H;
 			_h2 = _style.iDHB.S;
@@ -1160,19 +1160,19 @@ namespace Internal
 			// stays 0.5.
 			_h4 = (float)( _style.RDHC * _style.bDH0 );
 
-			( PathHeader as SvgPathHeader ).VDHv = DRAROVEL_Color.FromAHSL( _h4, _h1, _h2, _h3 ).ARGB ;
+			( PathHeader as SvgPathHeader ).brushColor = DRAROVEL_Color.FromAHSL( _h4, _h1, _h2, _h3 ).ARGB ;
 
 			if ( _style.VDHO == 1 )
-				( PathHeader as SvgPathHeader ).TDHj = DRAROVEL_BrushStyle.Solid;
+				( PathHeader as SvgPathHeader ).brushStyle = DRAROVEL_BrushStyle.Solid;
 			else
-				( PathHeader as SvgPathHeader ).TDHj = DRAROVEL_BrushStyle.Clear;
+				( PathHeader as SvgPathHeader ).brushStyle = DRAROVEL_BrushStyle.Clear;
 
 			_h1 = _style.LDHe.H;
 			_h2 = _style.LDHe.S;
 			_h3 = _style.LDHe.L;
 			_h4 = (float)( _style.PDHb * _style.bDH0 );
 
-			( PathHeader as SvgPathHeader ).FDHN = DRAROVEL_Color.FromAHSL( _h4, _h1, _h2, _h3 ).ARGB;
+			( PathHeader as SvgPathHeader ).penColor = DRAROVEL_Color.FromAHSL( _h4, _h1, _h2, _h3 ).ARGB;
 
 			// Stroke width is scaled by sqrt(|det|) of the current matrix, i.e. the mean axis
 			// scale. Example: scale(2) gives det 4, so width 2 becomes 4. It is stored times 1000
@@ -1181,39 +1181,39 @@ namespace Internal
 			{
 				// x and y scaling
 				_fw = _style.IDHP * RTL.__Global.Sqrt( RTL.__Global.Abs( _style.CDHo[ 0 ] * _style.CDHo[ 3 ] - _style.CDHo[ 2 ] * _style.CDHo[ 1 ] ) );
-				( PathHeader as SvgPathHeader ).cDHY = (int)RTL.__Global.RoundS( ( _fw * 1000.0 ) + 1.0 );
+				( PathHeader as SvgPathHeader ).penWidth = (int)RTL.__Global.RoundS( ( _fw * 1000.0 ) + 1.0 );
 			}
 			else
 			{
-				( PathHeader as SvgPathHeader ).cDHY = 0;  // pen will be hidden
+				( PathHeader as SvgPathHeader ).penWidth = 0;  // pen will be hidden
 				_style.GDHS = 0;
 			}
 
 			// LineCap
-			( PathHeader as SvgPathHeader ).CDHs = ( _style.GDHq );
+			( PathHeader as SvgPathHeader ).lineCapStyle = ( _style.GDHq );
 
 			// LineJoin
-			( PathHeader as SvgPathHeader ).MDHK = ( _style.aDHQ );
+			( PathHeader as SvgPathHeader ).lineJoinStyle = ( _style.aDHQ );
 
 			// DashStyle
 			if ( _style.GDHS == 1 )
-				( PathHeader as SvgPathHeader ).PDHH = _style.LDHk;
+				( PathHeader as SvgPathHeader ).penStyle = _style.LDHk;
 			else
-			if ( ( ( PathHeader as SvgPathHeader ).CDHd == 2 ) ||
-				 ( ( PathHeader as SvgPathHeader ).CDHd == 4 ) ) // closed path without stroke
+			if ( ( ( PathHeader as SvgPathHeader ).opcode == 2 ) ||
+				 ( ( PathHeader as SvgPathHeader ).opcode == 4 ) ) // closed path without stroke
 			{
 				if ( _style.VDHO == 1 )
-					( PathHeader as SvgPathHeader ).PDHH = DRAROVEL_PenStyle.Clear;
+					( PathHeader as SvgPathHeader ).penStyle = DRAROVEL_PenStyle.Clear;
 			}
 
 			// points number
-			( PathHeader as SvgPathHeader ).uDH2 = PointCount;
+			( PathHeader as SvgPathHeader ).pointCount = PointCount;
 
 			// visibility
-			( PathHeader as SvgPathHeader ).jDHI = _style.vDHc;
+			( PathHeader as SvgPathHeader ).visible = _style.vDHc;
 
 			// write path data
-			( PathHeader as SvgPathHeader ).ADHx( DrawingStream );
+			( PathHeader as SvgPathHeader ).Write( DrawingStream );
 
 			// write points data
 			PointBuffer.SaveToStream( DrawingStream );
@@ -1241,8 +1241,8 @@ namespace Internal
 		public void Finish(
 			 )
 		{
-			( PathHeader as SvgPathHeader ).CDHd = 0; // break reading of path data
-			( PathHeader as SvgPathHeader ).ADHx( DrawingStream );
+			( PathHeader as SvgPathHeader ).opcode = 0; // break reading of path data
+			( PathHeader as SvgPathHeader ).Write( DrawingStream );
 		}
 
 		#region Elements parser

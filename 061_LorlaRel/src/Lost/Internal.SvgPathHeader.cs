@@ -13,64 +13,64 @@ namespace Internal
   internal class SvgPathHeader
   {
     /// <summary>Path opcode: 0 end of stream, 1 polyline, 2 closed path, 3 text, 4 path with sub-arcs.</summary>
-    internal int CDHd ;
+    internal int opcode ;
     /// <summary>Brush colour (ARGB).</summary>
-    internal uint VDHv ;
+    internal uint brushColor ;
     /// <summary>Brush style.</summary>
-    internal DRAROVEL_BrushStyle TDHj ;
+    internal DRAROVEL_BrushStyle brushStyle ;
     /// <summary>Pen colour (ARGB).</summary>
-    internal uint FDHN ;
+    internal uint penColor ;
     /// <summary>Pen width times 1000 plus 1; 0 hides the pen.</summary>
-    internal int cDHY ;
+    internal int penWidth ;
     /// <summary>Pen style.</summary>
-    internal DRAROVEL_PenStyle PDHH ;
+    internal DRAROVEL_PenStyle penStyle ;
     /// <summary>Line cap.</summary>
-    internal DRAROVEL_LineCap CDHs ;
+    internal DRAROVEL_LineCap lineCapStyle ;
     /// <summary>Line join.</summary>
-    internal DRAROVEL_LineJoin MDHK ;
+    internal DRAROVEL_LineJoin lineJoinStyle ;
     /// <summary>Number of points that follow.</summary>
-    internal int uDH2 ;
+    internal int pointCount ;
     /// <summary>Visibility: 0 hidden.</summary>
-    internal byte jDHI ;
+    internal byte visible ;
 
     /// <summary>
     /// Writes the record to _stream.
     /// </summary>
-    internal void ADHx( DRAROVEL_MemoryStream _stream )
+    internal void Write( DRAROVEL_MemoryStream _stream )
     {
-      _stream.WriteInteger( CDHd ) ;
-      _stream.WriteCardinal( VDHv ) ;
-      _stream.WriteInteger( (int)TDHj ) ;
-      _stream.WriteCardinal( FDHN ) ;
-      _stream.WriteInteger( cDHY ) ;
-      _stream.WriteInteger( (int)PDHH ) ;
-      _stream.WriteInteger( (int)CDHs ) ;
-      _stream.WriteInteger( (int)MDHK ) ;
-      _stream.WriteInteger( uDH2 ) ;
-      _stream.WriteByte( jDHI, 1 ) ;
+      _stream.WriteInteger( opcode ) ;
+      _stream.WriteCardinal( brushColor ) ;
+      _stream.WriteInteger( (int)brushStyle ) ;
+      _stream.WriteCardinal( penColor ) ;
+      _stream.WriteInteger( penWidth ) ;
+      _stream.WriteInteger( (int)penStyle ) ;
+      _stream.WriteInteger( (int)lineCapStyle ) ;
+      _stream.WriteInteger( (int)lineJoinStyle ) ;
+      _stream.WriteInteger( pointCount ) ;
+      _stream.WriteByte( visible, 1 ) ;
     }
 
     /// <summary>
-    /// Reads the record from _stream, as ADHx wrote it.
+    /// Reads the record from _stream, as Write wrote it.
     /// </summary>
-    internal void yDHu( DRAROVEL_MemoryStream _stream )
+    internal void Read( DRAROVEL_MemoryStream _stream )
     {
       int i = 0 ;
 
-      _stream.ReadInteger( ref CDHd ) ;
-      _stream.ReadCardinal( ref VDHv ) ;
+      _stream.ReadInteger( ref opcode ) ;
+      _stream.ReadCardinal( ref brushColor ) ;
       _stream.ReadInteger( ref i ) ;
-      TDHj = (DRAROVEL_BrushStyle)i ;
-      _stream.ReadCardinal( ref FDHN ) ;
-      _stream.ReadInteger( ref cDHY ) ;
+      brushStyle = (DRAROVEL_BrushStyle)i ;
+      _stream.ReadCardinal( ref penColor ) ;
+      _stream.ReadInteger( ref penWidth ) ;
       _stream.ReadInteger( ref i ) ;
-      PDHH = (DRAROVEL_PenStyle)i ;
+      penStyle = (DRAROVEL_PenStyle)i ;
       _stream.ReadInteger( ref i ) ;
-      CDHs = (DRAROVEL_LineCap)i ;
+      lineCapStyle = (DRAROVEL_LineCap)i ;
       _stream.ReadInteger( ref i ) ;
-      MDHK = (DRAROVEL_LineJoin)i ;
-      _stream.ReadInteger( ref uDH2 ) ;
-      _stream.ReadByte( ref jDHI ) ;
+      lineJoinStyle = (DRAROVEL_LineJoin)i ;
+      _stream.ReadInteger( ref pointCount ) ;
+      _stream.ReadByte( ref visible ) ;
     }
   }
 }
