@@ -1153,56 +1153,56 @@ namespace Internal
 
 			( PathHeader as SvgPathHeader ).opcode = _pathOp;
 
-			_h1 = _style.iDHB.H;
-			_h2 = _style.iDHB.S;
-			_h3 = _style.iDHB.L;
+			_h1 = _style.fillColor.H;
+			_h2 = _style.fillColor.S;
+			_h3 = _style.fillColor.L;
 			// Alpha is fill opacity times group opacity. Both come from units(), so the value 0.5
 			// stays 0.5.
-			_h4 = (float)( _style.RDHC * _style.bDH0 );
+			_h4 = (float)( _style.fillOpacity * _style.groupOpacity );
 
 			( PathHeader as SvgPathHeader ).brushColor = DRAROVEL_Color.FromAHSL( _h4, _h1, _h2, _h3 ).ARGB ;
 
-			if ( _style.VDHO == 1 )
+			if ( _style.fillOn == 1 )
 				( PathHeader as SvgPathHeader ).brushStyle = DRAROVEL_BrushStyle.Solid;
 			else
 				( PathHeader as SvgPathHeader ).brushStyle = DRAROVEL_BrushStyle.Clear;
 
-			_h1 = _style.LDHe.H;
-			_h2 = _style.LDHe.S;
-			_h3 = _style.LDHe.L;
-			_h4 = (float)( _style.PDHb * _style.bDH0 );
+			_h1 = _style.strokeColor.H;
+			_h2 = _style.strokeColor.S;
+			_h3 = _style.strokeColor.L;
+			_h4 = (float)( _style.strokeOpacity * _style.groupOpacity );
 
 			( PathHeader as SvgPathHeader ).penColor = DRAROVEL_Color.FromAHSL( _h4, _h1, _h2, _h3 ).ARGB;
 
 			// Stroke width is scaled by sqrt(|det|) of the current matrix, i.e. the mean axis
 			// scale. Example: scale(2) gives det 4, so width 2 becomes 4. It is stored times 1000
 			// plus 1, so width 2 at identity gives 2001.
-			if ( ( _style.IDHP > 0 ) && ( _style.LDHe != DRAROVEL_Color.None ) )
+			if ( ( _style.strokeWidth > 0 ) && ( _style.strokeColor != DRAROVEL_Color.None ) )
 			{
 				// x and y scaling
-				_fw = _style.IDHP * RTL.__Global.Sqrt( RTL.__Global.Abs( _style.CDHo[ 0 ] * _style.CDHo[ 3 ] - _style.CDHo[ 2 ] * _style.CDHo[ 1 ] ) );
+				_fw = _style.strokeWidth * RTL.__Global.Sqrt( RTL.__Global.Abs( _style.CDHo[ 0 ] * _style.CDHo[ 3 ] - _style.CDHo[ 2 ] * _style.CDHo[ 1 ] ) );
 				( PathHeader as SvgPathHeader ).penWidth = (int)RTL.__Global.RoundS( ( _fw * 1000.0 ) + 1.0 );
 			}
 			else
 			{
 				( PathHeader as SvgPathHeader ).penWidth = 0;  // pen will be hidden
-				_style.GDHS = 0;
+				_style.strokeOn = 0;
 			}
 
 			// LineCap
-			( PathHeader as SvgPathHeader ).lineCapStyle = ( _style.GDHq );
+			( PathHeader as SvgPathHeader ).lineCapStyle = ( _style.capStyle );
 
 			// LineJoin
-			( PathHeader as SvgPathHeader ).lineJoinStyle = ( _style.aDHQ );
+			( PathHeader as SvgPathHeader ).lineJoinStyle = ( _style.joinStyle );
 
 			// DashStyle
-			if ( _style.GDHS == 1 )
-				( PathHeader as SvgPathHeader ).penStyle = _style.LDHk;
+			if ( _style.strokeOn == 1 )
+				( PathHeader as SvgPathHeader ).penStyle = _style.dashStyle;
 			else
 			if ( ( ( PathHeader as SvgPathHeader ).opcode == 2 ) ||
 				 ( ( PathHeader as SvgPathHeader ).opcode == 4 ) ) // closed path without stroke
 			{
-				if ( _style.VDHO == 1 )
+				if ( _style.fillOn == 1 )
 					( PathHeader as SvgPathHeader ).penStyle = DRAROVEL_PenStyle.Clear;
 			}
 
@@ -1210,7 +1210,7 @@ namespace Internal
 			( PathHeader as SvgPathHeader ).pointCount = PointCount;
 
 			// visibility
-			( PathHeader as SvgPathHeader ).visible = _style.vDHc;
+			( PathHeader as SvgPathHeader ).visible = _style.display;
 
 			// write path data
 			( PathHeader as SvgPathHeader ).Write( DrawingStream );
@@ -1305,53 +1305,53 @@ namespace Internal
 			if ( _name == "display" )
 			{
 				// display can only switch visibility off. Once it is 0, later values leave it 0.
-				if ( _top.vDHc == 1 )
-					_top.vDHc = fillStyleType( _value );
+				if ( _top.display == 1 )
+					_top.display = fillStyleType( _value );
 			}
 			else
 			if ( _name == "fill" )
 			{
 				// "none" sets the fill type to 0, and its colour comes from the "none" entry of
 				// the name table.
-				_top.VDHO = fillStyleType( _value );
-				_top.iDHB  = parseColor( _value );
+				_top.fillOn = fillStyleType( _value );
+				_top.fillColor  = parseColor( _value );
 			}
 			else
 			if ( _name == "fill-opacity" )
-				_top.RDHC = units( _value );
+				_top.fillOpacity = units( _value );
 			else
 			if ( _name == "stroke" )
 			{
-				_top.GDHS = fillStyleType( _value );
-				_top.LDHe = parseColor( _value );
+				_top.strokeOn = fillStyleType( _value );
+				_top.strokeColor = parseColor( _value );
 			}
 			else
 			if ( _name == "stroke-width" )
-				_top.IDHP = units( _value );
+				_top.strokeWidth = units( _value );
 			else
 			if ( _name == "stroke-linecap" )
-				_top.GDHq = lineCap( _value );
+				_top.capStyle = lineCap( _value );
 			else
 			if ( _name == "stroke-linejoin" )
-				_top.aDHQ = lineJoin( _value );
+				_top.joinStyle = lineJoin( _value );
 			else
 			if ( _name == "stroke-opacity" )
-				_top.PDHb = units( _value );
+				_top.strokeOpacity = units( _value );
 			else
 			if ( _name == "stroke-dasharray" )
-				_top.LDHk = lineDashed( _value );
+				_top.dashStyle = lineDashed( _value );
 			else
 			if ( _name == "opacity" )
-				_top.bDH0 = units( _value );
+				_top.groupOpacity = units( _value );
 			else
 			if ( _name == "font-size" )
-				_top.GDHt = units( _value );
+				_top.fontSize = units( _value );
 			else
 			if ( _name == "font-family" )
-				_top.NDH1 = _value;
+				_top.fontFamily = _value;
 			else
 			if ( _name == "text-anchor" )
-				_top.RDHn = _value;
+				_top.textAnchor = _value;
 			else
 			if ( _name == "transform" )
 				ApplyTransform( _value );
@@ -2152,19 +2152,19 @@ namespace Internal
 			TextBuffer.WriteDouble( _angle );	// text angle
 			// save font size
 			_st = StyleStack.Peek() as SvgStyleStackItem ;
-			if ( _st.GDHt == 0 )
-				_st.GDHt = 10 ;
+			if ( _st.fontSize == 0 )
+				_st.fontSize = 10 ;
 
-			TextBuffer.WriteDouble( _st.GDHt ); // font size
+			TextBuffer.WriteDouble( _st.fontSize ); // font size
 
 			// save text anchoring
-			if ( _st.RDHn == "start" )
+			if ( _st.textAnchor == "start" )
 				_align = 1 ;
 			else
-			if ( _st.RDHn == "middle" )
+			if ( _st.textAnchor == "middle" )
 				_align = 2 ;
 			else
-			if ( _st.RDHn == "end" )
+			if ( _st.textAnchor == "end" )
 				_align = 3 ;
 			else
 				_align = 0 ;

@@ -14,35 +14,35 @@ namespace Internal
     /// <summary>Transform matrix a, b, c, d, e, f.</summary>
     internal double[] CDHo ;
     /// <summary>Visibility ("display"): 0 hidden.</summary>
-    internal byte vDHc ;
+    internal byte display ;
     /// <summary>Fill on ("fill" other than none).</summary>
-    internal byte VDHO ;
+    internal byte fillOn ;
     /// <summary>Fill colour.</summary>
-    internal DRAROVEL_Color iDHB ;
+    internal DRAROVEL_Color fillColor ;
     /// <summary>Fill opacity.</summary>
-    internal double RDHC ;
+    internal double fillOpacity ;
     /// <summary>Stroke on ("stroke" other than none).</summary>
-    internal byte GDHS ;
+    internal byte strokeOn ;
     /// <summary>Stroke colour.</summary>
-    internal DRAROVEL_Color LDHe ;
+    internal DRAROVEL_Color strokeColor ;
     /// <summary>Stroke width.</summary>
-    internal double IDHP ;
+    internal double strokeWidth ;
     /// <summary>Line cap.</summary>
-    internal DRAROVEL_LineCap GDHq ;
+    internal DRAROVEL_LineCap capStyle ;
     /// <summary>Line join.</summary>
-    internal DRAROVEL_LineJoin aDHQ ;
+    internal DRAROVEL_LineJoin joinStyle ;
     /// <summary>Stroke opacity.</summary>
-    internal double PDHb ;
+    internal double strokeOpacity ;
     /// <summary>Dash style.</summary>
-    internal DRAROVEL_PenStyle LDHk ;
+    internal DRAROVEL_PenStyle dashStyle ;
     /// <summary>Group opacity.</summary>
-    internal double bDH0 ;
+    internal double groupOpacity ;
     /// <summary>Font size; 0 gives the default size.</summary>
-    internal double GDHt ;
+    internal double fontSize ;
     /// <summary>Font family.</summary>
-    internal String NDH1 ;
+    internal String fontFamily ;
     /// <summary>Text anchor ("start", "middle", "end").</summary>
-    internal String RDHn ;
+    internal String textAnchor ;
 
     /// <summary>
     /// New stack item: a copy of _parent, or the defaults when _parent is null.
@@ -52,30 +52,30 @@ namespace Internal
       if ( _parent == null )
       {
         CDHo = new double[] { 1, 0, 0, 1, 0, 0 } ;
-        vDHc = 1 ;
-        RDHC = 1 ;
-        PDHb = 1 ;
-        bDH0 = 1 ;
-        LDHk = DRAROVEL_PenStyle.Solid ;
+        display = 1 ;
+        fillOpacity = 1 ;
+        strokeOpacity = 1 ;
+        groupOpacity = 1 ;
+        dashStyle = DRAROVEL_PenStyle.Solid ;
         return ;
       }
 
       CDHo = (double[])_parent.CDHo.Clone() ;
-      vDHc = _parent.vDHc ;
-      VDHO = _parent.VDHO ;
-      iDHB = _parent.iDHB ;
-      RDHC = _parent.RDHC ;
-      GDHS = _parent.GDHS ;
-      LDHe = _parent.LDHe ;
-      IDHP = _parent.IDHP ;
-      GDHq = _parent.GDHq ;
-      aDHQ = _parent.aDHQ ;
-      PDHb = _parent.PDHb ;
-      LDHk = _parent.LDHk ;
-      bDH0 = _parent.bDH0 ;
-      GDHt = _parent.GDHt ;
-      NDH1 = _parent.NDH1 ;
-      RDHn = _parent.RDHn ;
+      display = _parent.display ;
+      fillOn = _parent.fillOn ;
+      fillColor = _parent.fillColor ;
+      fillOpacity = _parent.fillOpacity ;
+      strokeOn = _parent.strokeOn ;
+      strokeColor = _parent.strokeColor ;
+      strokeWidth = _parent.strokeWidth ;
+      capStyle = _parent.capStyle ;
+      joinStyle = _parent.joinStyle ;
+      strokeOpacity = _parent.strokeOpacity ;
+      dashStyle = _parent.dashStyle ;
+      groupOpacity = _parent.groupOpacity ;
+      fontSize = _parent.fontSize ;
+      fontFamily = _parent.fontFamily ;
+      textAnchor = _parent.textAnchor ;
     }
   }
 }
