@@ -938,9 +938,9 @@ namespace C1.Win.GaldaTia.Util.Xml.Serialization
 					}
 					if(t == null) {
 						t = Type.GetType(reader.Value);
-						// A named type that cannot be assigned to the declared type is ignored,
-						// and the declared type is used.
-						if(t != null && orgType != null && !orgType.IsAssignableFrom(t)) {
+						// A named type is ignored, and the declared type is used, when the declared
+						// type is object or cannot take the named type.
+						if(t != null && orgType != null && (orgType == typeof(object) || !orgType.IsAssignableFrom(t))) {
 							t = null;
 						}
 					}
