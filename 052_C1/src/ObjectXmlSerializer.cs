@@ -855,8 +855,9 @@ internal class ObjectXmlSerializer
 				if (type == null)
 				{
 					type = Type.GetType(xmlReader.Value);
-					// the stored type has to fit the member or list element it is restored into
-					if (type != null && defaultType != null && !defaultType.IsAssignableFrom(type))
+					// the stored type has to fit the member or list element it is restored into,
+					// and is not taken in place of object
+					if (type != null && defaultType != null && (defaultType == typeof(object) || !defaultType.IsAssignableFrom(type)))
 						type = null;
 				}
 			}

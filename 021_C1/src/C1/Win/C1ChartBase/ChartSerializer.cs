@@ -1060,8 +1060,8 @@ namespace C1.Win.C1ChartBase
 					{
 						result = Type.GetType(reader.Value);
 						// A type from the XML is used only when it can be assigned to the declared
-						// type; otherwise the declared type is used.
-						if (result != null && !type.IsAssignableFrom(result))
+						// type and that type is not object; otherwise the declared type is used.
+						if (result != null && (type == typeof(object) || !type.IsAssignableFrom(result)))
 						{
 							result = null;
 						}
