@@ -384,13 +384,13 @@ namespace ParcoursPlaner
             {
                 check_elemente_gangartlinie_zeichnen.Enabled = false;
                 check_elemente_gangartlinie_bearbeiten.Enabled = false;
-                b_elemente_gangartlinie_loeschen.Enabled = false;
+                b_elemente_gangartlinie_loeschen.Enabled = true;
             }
             else
             {
                 check_elemente_gangartlinie_zeichnen.Enabled = true;
                 check_elemente_gangartlinie_bearbeiten.Enabled = false;
-                b_elemente_gangartlinie_loeschen.Enabled = true;
+                b_elemente_gangartlinie_loeschen.Enabled = false;
             }
 
         }
