@@ -10,7 +10,7 @@ internal abstract class BarCodeBase : BarCodeComponent, INotify
 	private bool withCheckDigit = true;
 	private bool showText = true;
 
-	private bool isDirty;
+	private bool isDirty = true;
 	private BarCodeRenderer renderer;
 	protected BarCodeOptionsBase options;
 	private GS1CompositeType compositeType;
@@ -39,7 +39,6 @@ internal abstract class BarCodeBase : BarCodeComponent, INotify
 
 		// The renderer is rebuilt from scratch on every change, so state from the previous
 		// renderer is never carried over.
-		isDirty = false;
 		renderer = CreateRenderer();
 		renderer.ShowText = this.ShowText;
 		renderer.ScaleFactor = this.Scale;
@@ -48,6 +47,9 @@ internal abstract class BarCodeBase : BarCodeComponent, INotify
 		renderer.Text = text;
 		renderer.WithCheckDigit = withCheckDigit;
 		renderer.EnsurePrepared();
+		// Cleared only once the renderer is built and prepared: a build that throws is tried
+		// again on the next call.
+		isDirty = false;
 	}
 
 	protected abstract BarCodeRenderer CreateRenderer();

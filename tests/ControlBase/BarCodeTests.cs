@@ -326,6 +326,22 @@ namespace Tests.ControlBase
             Assert.Equal(C1.BarCode.BarCodeException.EnumErrorCode.TooBigValue, Assert.IsType<C1.BarCode.BarCodeException>(e.InnerException).ErrorCode);
         }
 
+        // Text that Code 39 cannot encode is refused each time it is asked for, not only the
+        // first time: a later call does not hand back the refused text as the caption.
+        [Fact]
+        public void RefusedTextStaysRefusedOnLaterCalls()
+        {
+            object code = Activator.CreateInstance(Part.GetType("Code39BarCode"), true);
+            Call(code, "SetData", "ABC", false);
+            Assert.Equal("ABC", code.GetType().GetProperty("EncodedValue").GetValue(code));
+            Call(code, "SetData", "ABC\u00e9", false);
+            for (int k = 0; k < 2; k++)
+            {
+                var e = Assert.Throws<TargetInvocationException>(() => code.GetType().GetProperty("EncodedValue").GetValue(code));
+                Assert.IsType<C1.BarCode.BarCodeException>(e.InnerException);
+            }
+        }
+
         [Fact]
         public void BarCodeControlDrawsRss14Bars()
         {
