@@ -342,6 +342,17 @@ namespace Tests.ControlBase
             }
         }
 
+        // Without the text and with no scale set, the bars are still fitted to a visible size.
+        [Fact]
+        public void SymbolWithoutTextAndScaleHasItsSize()
+        {
+            object code = Activator.CreateInstance(Part.GetType("Code39BarCode"), true);
+            code.GetType().GetProperty("ShowText").SetValue(code, false);
+            Call(code, "SetData", "ABC", false);
+            var size = (Size)Call(code, "CalculateSize", new Size(0, 0));
+            Assert.True(size.Width > 0 && size.Height > 0);
+        }
+
         [Fact]
         public void BarCodeControlDrawsRss14Bars()
         {

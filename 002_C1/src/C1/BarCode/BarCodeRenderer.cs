@@ -178,9 +178,9 @@ abstract partial class BarCodeRenderer
 	public C1.Win.Interop.Size Measure()
 	{
 		EnsurePrepared();
-		// When text is shown, the module width is fitted; otherwise the scale factor is used
-		// directly as the module size.
-		if (showText)
+		// When text is shown, or no positive scale factor is set (the default is -1), the module
+		// width is fitted; otherwise the scale factor is used directly as the module size.
+		if (showText || ScaleFactor <= 0)
 		{
 			FitModuleWidth();
 		}
