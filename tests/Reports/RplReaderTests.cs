@@ -1,3 +1,4 @@
+using System;
 using System.IO;
 using System.Linq;
 using System.Text;
@@ -64,6 +65,25 @@ namespace Tests.Reports
         public void RejectsWrongPrefix()
         {
             Assert.Throws<RplParsingException>(() => new C1.Win.SolteVex.RplReader.RplReader(Stream("RPLXX"), null));
+        }
+
+        // A stream that the reader refused stays the caller's: collecting the dropped reader does
+        // not close it.
+        [Fact]
+        public void RefusedStreamStaysOpenAfterTheReaderIsCollected()
+        {
+            var stream = Stream("RPLXX");
+            Refuse(stream);
+            GC.Collect();
+            GC.WaitForPendingFinalizers();
+            stream.Position = 0;
+            Assert.Equal(10, stream.ReadByte());   // the prefix's length: five characters of two bytes
+        }
+
+        [System.Runtime.CompilerServices.MethodImpl(System.Runtime.CompilerServices.MethodImplOptions.NoInlining)]
+        static void Refuse(Stream stream)
+        {
+            Assert.Throws<RplParsingException>(() => new C1.Win.SolteVex.RplReader.RplReader(stream, null));
         }
     }
 }

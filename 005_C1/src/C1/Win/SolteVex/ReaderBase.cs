@@ -74,13 +74,6 @@ namespace C1.Win.SolteVex
 			Init();
 		}
 
-		~ReaderBase()
-		{
-			// Reaches Dispose from the finalizer thread; Dispose tolerates repeated calls because
-			// Reader is cleared.
-			Dispose();
-		}
-
 		/// <summary>
 		/// Initializes internal structures.
 		/// </summary>
