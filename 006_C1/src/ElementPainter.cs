@@ -215,15 +215,15 @@ internal class LinearGradientSettings : BrushSettingsBase
 
 	/// <summary>
 	/// The angle is truncated to int, so 10.2 and 10.7 share a hash. That is still consistent with
-	/// Equals, which compares the exact floats.
+	/// Equals, which compares the exact floats. Colors are hashed by ARGB to match Equals; the blend
+	/// is left out because Equals compares its content.
 	/// </summary>
 	public override int GetHashCode()
 	{
 		return ((int)this.Angle) ^
 			(this.GammaCorrection ? 1 : 0) ^
-			this.startColor.GetHashCode() ^
-			this.endColor.GetHashCode() ^
-			(this.blend == null ? 0 : this.blend.GetHashCode());
+			this.startColor.ToArgb() ^
+			this.endColor.ToArgb();
 	}
 
 	public override bool Equals(object obj)
@@ -370,9 +370,9 @@ internal class InterpolatedLinearGradientSettings : BrushSettingsBase
 
 	public override int GetHashCode()
 	{
+		// The color blend is left out because Equals compares its content.
 		return (this.GammaCorrection ? 1 : 0) ^
-			(int)this.Angle ^
-			(this.colors == null ? 0 : this.colors.GetHashCode());
+			(int)this.Angle;
 	}
 
 	public override bool Equals(object obj)
@@ -651,15 +651,15 @@ internal class RadialGradientSettings : PathGradientSettingsBase
 	}
 
 	/// <summary>
-	/// Uses the center coordinates, the colors and the blend's hash.
+	/// Uses the center coordinates and the ARGB colors; the blend is left out because Equals
+	/// compares its content.
 	/// </summary>
 	public override int GetHashCode()
 	{
 		return this.Center.X ^
 			this.Center.Y ^
-			this.startColor.GetHashCode() ^
-			this.endColor.GetHashCode() ^
-			(this.blend == null ? 0 : this.blend.GetHashCode());
+			this.startColor.ToArgb() ^
+			this.endColor.ToArgb();
 	}
 
 	#endregion
@@ -801,9 +801,9 @@ internal class InterpolatedRadialGradientSettings : PathGradientSettingsBase
 
 	public override int GetHashCode()
 	{
+		// The color blend is left out because Equals compares its content.
 		return this.Center.X ^
-			this.Center.Y ^
-			(this.colors == null ? 0 : this.colors.GetHashCode());
+			this.Center.Y;
 	}
 
 	#endregion
