@@ -93,14 +93,11 @@ namespace C1.Win.Ribbon.Design
 
 		internal void SetOwner(MellaRa value)
 		{
-			_backstageView.Owner = value;
 			PropertyDescriptor pd = System.ComponentModel.TypeDescriptor.GetProperties(_backstageView).Find("Owner", false);
 			if (_changeService != null)
 			{
 				_changeService.OnComponentChanging(_backstageView, pd);
 			}
-			// Read after Owner was already assigned above, so oldV equals value and the change
-			// notification reports no old value.
 			var oldV = _backstageView.Owner;
 			pd.SetValue(_backstageView, value);
 			if (_changeService != null)
