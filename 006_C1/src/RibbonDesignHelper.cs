@@ -1291,7 +1291,8 @@ internal class RibbonDesignHelper
 
 		// The changing and changed notifications bracket the clear, so the designer records it as
 		// one property change of Items.
-		NotifyChanging(group, pd);
+		if (!NotifyChanging(group, pd))
+			return;
 		group.Items.ClearAndDispose();
 		NotifyChanged(group, pd);
 	}
@@ -1306,7 +1307,8 @@ internal class RibbonDesignHelper
 		PropertyDescriptor pd = TypeDescriptor.GetProperties(tab).Find("Groups", false);
 
 		// Same bracket as for group items, here around the Groups collection.
-		NotifyChanging(tab, pd);
+		if (!NotifyChanging(tab, pd))
+			return;
 		tab.Groups.ClearAndDispose();
 		NotifyChanged(tab, pd);
 	}
@@ -1321,7 +1323,8 @@ internal class RibbonDesignHelper
 		PropertyDescriptor pd = TypeDescriptor.GetProperties(tabGroup).Find("Tabs", false);
 
 		// Same bracket as for group items, here around the Tabs collection.
-		NotifyChanging(tabGroup, pd);
+		if (!NotifyChanging(tabGroup, pd))
+			return;
 		tabGroup.Tabs.ClearAndDispose();
 		NotifyChanged(tabGroup, pd);
 	}
