@@ -303,7 +303,7 @@ using C1.Win.Ribbon;
 			RibbonStyle ribbon = styleSet.RibbonStyle;
 			string name = style.Name;
 
-			// The up arrow uses LeftArrow and the down arrow RightArrow; disabled arrows keep
+			// The up arrow uses SmallArrowUp and the down arrow SmallArrowDown; disabled arrows keep
 			// their style unchanged.
 			if (name == "ScrollArrow")
 			{
@@ -311,8 +311,8 @@ using C1.Win.Ribbon;
 				{
 					StyleGlyph arrow;
 
-                    if (e == this.scrollArrowUp) arrow = StyleGlyph.LeftArrow;
-					else arrow = StyleGlyph.RightArrow;
+                    if (e == this.scrollArrowUp) arrow = StyleGlyph.SmallArrowUp;
+					else arrow = StyleGlyph.SmallArrowDown;
 
 					// arrow color
 					Color arrowColor = ribbon.ColorSet[StyleColor.ScrollBarArrow];
