@@ -83,12 +83,15 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
         }
 
         /// <summary>
-        /// Each call inserts a new row from the values in DataCollect.Default(). It never looks up
-        /// an existing session.
+        /// Returns a session already stored for today's date (DataCollect.Default()'s date); only
+        /// when there is none is a new row inserted from the values in DataCollect.Default().
         /// </summary>
         public OM.Linear.DataCollect CurrentOrDefault()
         {
             var coll = OM.Linear.DataCollect.Default();
+            var current = Retrieve(coll.CollectionDate, coll.CollectionDate);
+            if (current.Count > 0)
+                return current[0];
             coll = Create(coll.CollectionDate, coll.Notes, coll.WorkCrew);
             return coll;
         }
@@ -147,7 +150,7 @@ namespace VELVATEC.Roadsoft.PavementMark.Linear
 
         public SortableBindingList<OM.Linear.DataCollect> Retrieve(DateTime start, DateTime end)
         {
-            var table = DALUtilsAsync.Inline.GetDataTable(ConnectionProvider, _RETRIEVE_BY_DATERANGE, new object[] { "@Start", start, "@END", end });
+            var table = DALUtilsAsync.Inline.GetDataTable(ConnectionProvider, _RETRIEVE_BY_DATERANGE, new object[] { "@Start", start, "@End", end });
             return PopulateList(table);
         }
 
