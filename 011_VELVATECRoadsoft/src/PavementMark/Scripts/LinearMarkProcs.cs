@@ -9,6 +9,6 @@ namespace VELVATEC.Roadsoft.PavementMark.Scripts
         public const string CREATE_SEGMENT = "LMARK_CreateSegment";
         public const string GET_LINEAR_MARK_PR_NO_DATA = "LMARK_GetLinearMarkPRNoData";
         public const string GET_SEMGENT_AND_SHAPE_DATA = "LMARK_GetSegmentsAndShapeData";
-        public const string GET_SHAPE_DATA = "LMARK_GetShbpeData";
+        public const string GET_SHAPE_DATA = "LMARK_GetShapeData";
     }
 }
