@@ -18,8 +18,8 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
 {
     /// <summary>
     /// Multi-edit panel for the framework fields of every selected segment. Each field is sent to
-    /// the update procedure only if the user set it since the last preload or save, so fields left
-    /// alone keep their per-segment values.
+    /// the update procedure only if the user set it since the last save, so fields left alone keep
+    /// their per-segment values.
     /// </summary>
     internal class Framework : MultiEditBase
     {
@@ -254,10 +254,6 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
                 // is cast directly instead of looked up by ID.
                 if (bytes.Count == 1) _GovernmentOwner = (GovOwner)bytes[0];
             }
-
-            // Any edits made before this preload are dropped from tracking, so after it no field
-            // is marked to be saved until the user sets one again.
-            _ChangedProperties = new List<string>();
         }
 
         /// <summary>
