@@ -69,5 +69,32 @@ namespace Tests.ModulesOne
 			DbCommand save = db.Commands.Single(c => c.CommandText.Contains("ROAD_MultiEditUpdate_Framework"));
 			Assert.Equal((GovOwner)3, save.Parameters.Cast<DbParameter>().Single(p => p.ParameterName == "@GovernmentOwner").Value);
 		}
+
+		// Segments of a non-pavement surface are rated on the non-pavement scale.
+		[Fact]
+		public void SurfaceRatingOffersTheNonPavementScaleForNonPavementSegments()
+		{
+			var subtypes = new DataTable();
+			subtypes.Columns.Add("Code", typeof(int));
+			subtypes.Columns.Add("SurfTypeID", typeof(short));
+			subtypes.Columns.Add("Description", typeof(string));
+			subtypes.Columns.Add("RatingType", typeof(byte));
+			subtypes.Rows.Add(4, (short)2, "Gravel", (byte)SurfaceSubtype.RatingType.NonPavement);
+			Login(sql =>
+				sql.Contains("ROAD_zlk_SurfaceSubType") ? subtypes :
+				sql.Contains("ROAD_MultiEditSelect_SurfaceRating") ? Segments(new[] { "SurfaceSubType" }, new object[] { 4 }, new object[] { 4 }) :
+				null);
+			Lookups.ResetLookup(nameof(Lookups.SurfaceSubTypeLookup));
+			object page = Page("SurfaceRating");
+
+			using (var grid = new VisualHint.SmartPropertyGrid.PropertyGrid())
+			using (var rows = new DataGridView())
+			{
+				page.GetType().GetMethod("BindForEditing").Invoke(page, new object[] { grid, rows });
+
+				Assert.Equal(typeof(NonPavementPaserRatings), grid.AllProperties().Single(p => p.DisplayName == "Rating").Value.UnderlyingType);
+			}
+			Lookups.ResetLookup(nameof(Lookups.SurfaceSubTypeLookup));
+		}
 	}
 }

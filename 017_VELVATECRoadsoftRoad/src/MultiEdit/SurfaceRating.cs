@@ -131,7 +131,7 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
 
             // The grid binds to the property named for the segments' rating type; only one of the
             // two is shown.
-            if (RatingType == SurfaceSubtype.RatingType.PavementCondition)
+            if (RatingType == SurfaceSubtype.RatingType.NonPavement)
             {
                 PropertyGrid.AppendProperty(root, (int) Properties.Rating,
                     "Rating", this, "NonPavementRating", "The Paser Rating for the segments.");

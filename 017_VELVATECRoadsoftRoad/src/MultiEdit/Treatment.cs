@@ -230,9 +230,9 @@ namespace VELVATEC.Roadsoft.Road.MultiEdit
             PropertyGrid.AppendProperty(categoryHandle, (int)Properties.Date, "Treatment", this, nameof(TreatmentValue),
                                         "The treatment that was done.", new PropertyValueDisplayedAsAttribute(false, treatments));
 
-            // Non-PASER surfaces bind the enum used for non-pavement ratings, while the grid row
-            // id stays the same.
-            if (RatingType == SurfaceSubtype.RatingType.NonPaser)
+            // Non-pavement and non-PASER surfaces bind the enum used for non-pavement ratings,
+            // while the grid row id stays the same.
+            if (RatingType == SurfaceSubtype.RatingType.NonPavement || RatingType == SurfaceSubtype.RatingType.NonPaser)
                 PropertyGrid.AppendProperty(categoryHandle, (int)Properties.Rating, "Rating", this, nameof(NonPavementRating), "The Paser Rating for the segments.");
             else
                 PropertyGrid.AppendProperty(categoryHandle, (int)Properties.Rating, "Rating", this, nameof(Rating), "The Paser Rating for the segments.");
