@@ -235,11 +235,11 @@ namespace VELVATEC.Roadsoft.Core.EntityMirroring
                 // to the structure than its last vertex.
                 bool isForward = Math.Sqrt(Math.Pow(pipeShape.GetFirstPoint().X - structureLocation.X, 2) + Math.Pow(pipeShape.GetFirstPoint().Y - structureLocation.Y,2)) <
                                  Math.Sqrt(Math.Pow(pipeShape.GetLastPoint().X - structureLocation.X, 2) + Math.Pow(pipeShape.GetLastPoint().Y - structureLocation.Y,2));
-                // Both branches test only for Inlet, so isInlet depends solely on the flow
-                // direction and not on isForward; walking order is first-to-last for Inlet and
-                // last-to-first otherwise.
+                // The walk runs first-to-last for an Inlet pipe that starts at the structure and for
+                // an Outlet pipe that ends at it, and last-to-first otherwise, so the arrows point the
+                // same way relative to the structure whatever the vertex order.
                 bool isInlet = (isForward && flowDirection == FlowDirectionLookupValue.Inlet.ID) ||
-                               (!isForward && flowDirection == FlowDirectionLookupValue.Inlet.ID);
+                               (!isForward && flowDirection == FlowDirectionLookupValue.Outlet.ID);
             
                 // One on-screen segment shorter than the arrow plus 4 arrow widths hides every
                 // arrow of the pipe. With the numbers above a segment needs at least 13.86 + 8 ≈
