@@ -463,7 +463,7 @@ END";
         private static void ImportPavementMarkingLinearData(SqlTransaction trans, out List<ICustomFieldHelper> dbSetsToRefresh)
         {
             var objh = Activator.CreateInstance(AppDomain.CurrentDomain, "VELVATEC.Roadsoft.PavementMark.OM", "VELVATEC.Roadsoft.PavementMark.OM.LinearMarkCustomFieldsAddOn");
-            ImportCustomFieldsNonEntityMirror("PMARK_PointCustomFields", objh, trans, out dbSetsToRefresh);
+            ImportCustomFieldsNonEntityMirror("LMARK_LinearCustomFields", objh, trans, out dbSetsToRefresh);
             PopulatePavementMarkingLinearZLK(trans, "#IMP_", "", false);
             // These NewID and IsDuplicate columns are added to the staging tables before the
             // stored procedure runs, because the procedure reads them. Running this twice in one
