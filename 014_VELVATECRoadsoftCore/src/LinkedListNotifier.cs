@@ -157,13 +157,12 @@ namespace VELVATEC.Roadsoft.Core
         }
 
         /// <summary>
-        /// This only copies out to the array and leaves the list unchanged, yet it still raises
+        /// This only copies out to the array and leaves the list unchanged, so it raises no
         /// LinkedListChanged.
         /// </summary>
         public void CopyTo(T[] array, int arrayIndex)
         {
             _LinkedList.CopyTo(array, arrayIndex);
-            OnLinkedListChanged();
         }
 
         /// <summary>
@@ -179,7 +178,6 @@ namespace VELVATEC.Roadsoft.Core
         public void CopyTo(Array array, int index)
         {
             ((ICollection)_LinkedList).CopyTo(array, index);
-            OnLinkedListChanged();
         }
 
         int ICollection.Count
