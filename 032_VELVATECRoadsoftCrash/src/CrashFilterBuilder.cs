@@ -731,7 +731,7 @@ UNION SELECT ID, V3AutoSysLevel AS AutomaticSystemLevel FROM CRASH WITH (NOLOCK)
         }
 
         /// <summary>
-        /// Builds #automaticsystemengaged. Its rows are read from the V*AutoSysLevel columns.
+        /// Builds #automaticsystemengaged from all three vehicles' V*AutoSysEngaged columns.
         /// </summary>
         private void PopulateTempTable_AutomaticSystemEngaged(SqlConnection connection)
         {
@@ -744,9 +744,9 @@ UNION SELECT ID, V3AutoSysLevel AS AutomaticSystemLevel FROM CRASH WITH (NOLOCK)
                 // Populate it
                 cmdText = @"
 INSERT INTO #automaticsystemengaged(AutoSysEngId, AutomaticSystemEngaged)
-      SELECT ID, V1AutoSysLevel AS AutomaticSystemEngaged FROM CRASH WITH (NOLOCK)
-UNION SELECT ID, V2AutoSysLevel AS AutomaticSystemEngaged FROM CRASH WITH (NOLOCK)
-UNION SELECT ID, V3AutoSysLevel AS AutomaticSystemEngaged FROM CRASH WITH (NOLOCK)
+      SELECT ID, V1AutoSysEngaged AS AutomaticSystemEngaged FROM CRASH WITH (NOLOCK)
+UNION SELECT ID, V2AutoSysEngaged AS AutomaticSystemEngaged FROM CRASH WITH (NOLOCK)
+UNION SELECT ID, V3AutoSysEngaged AS AutomaticSystemEngaged FROM CRASH WITH (NOLOCK)
 ";
                 DALUtils.Inline.ExecuteNonQuery(connection, cmdText, null);
             }
