@@ -387,7 +387,7 @@ namespace VELVATEC.Roadsoft.Core.Plugins
 				// another machine is tried against the chosen directory by name alone.
 				if ( ! RelativeFilePath.Repath( Path.GetFileName( entry ), pathOfPhotoDirectory, out resultingPath ) )
 				{
-					return true;
+					return false;
 				}
 			}
 
