@@ -137,7 +137,7 @@ namespace VELVATEC.Roadsoft.Core.Plugins
                 // or rollback as the delete step.
                 DALBase.ExecuteDbTransaction(transaction =>
                 {
-                    RSUserInfo.DeleteUser(CoreUtils.GlobalUserInfo.ConnectionInfo, idToDelete);
+                    RSUserInfo.DeleteUser(transaction, idToDelete);
                     // The deleted user's ID and the ID of the acting user are both logged.
                     DALUtils.Procs.ExecuteNonQuery(transaction, "dbo.AccessChangeLog_AddDeleteUserRecord", "@UserRemoved", idToDelete, "@CurrentUser", CoreUtils.GlobalUserInfo.ID);
                 }, CoreUtils.GlobalUserInfo.ConnectionInfo);

@@ -35,10 +35,10 @@ namespace VELVATEC.Roadsoft.Core {
         }
 
         /// <summary>
-        /// Deletes the user's row from dbo.UserInfo.
+        /// Deletes the user's row from dbo.UserInfo, within the caller's transaction.
         /// </summary>
-        public static void DeleteUser(SqlDBConnectionInfo connectionInfo, int id) {
-            DALUtils.Inline.ExecuteNonQuery(connectionInfo, "DELETE FROM dbo.UserInfo WHERE ID=@ID", "@ID", id);
+        public static void DeleteUser(DbTransaction transaction, int id) {
+            DALUtils.Inline.ExecuteNonQuery(transaction, "DELETE FROM dbo.UserInfo WHERE ID=@ID", "@ID", id);
         }
 
         /// <summary>
