@@ -818,12 +818,12 @@ class FillPickerForm : PopupDialogForm
 			gradientRadio.Enabled = true;
 			patternRadio.Enabled = true; 
 			btnColor1.Enabled = true; 
+			btnColor2.Enabled = true;
+			btnSwap.Enabled = true;
 			
 			if (!simpleRadio.Checked)
 			{
 				lbFills.Visible = true;
-				btnColor2.Enabled = true;
-				btnSwap.Enabled = true;
 			}
 		}
 		else

@@ -447,8 +447,8 @@ namespace C1.Win.C1Chart.Designer
 
         /// <summary>
         /// Unchecking Opaque disables every fill control and hides the swatches. Checking it
-        /// re-enables them, and re-enables the swatches, second colour and swap only outside Simple
-        /// mode.
+        /// re-enables them, and shows the swatches again only outside Simple mode; Simple mode keeps
+        /// the second colour and swap hidden.
         /// </summary>
         private void cbOpaque_CheckedChanged(object sender, System.EventArgs e)
         {
@@ -458,12 +458,12 @@ namespace C1.Win.C1Chart.Designer
                 this.rbGradient.Enabled = true;
                 this.rbPattern.Enabled = true;
                 this.btnColor1.Enabled = true;
+                this.btnColor2.Enabled = true;
+                this.btnSwap.Enabled = true;
 
                 if (!this.rbSimple.Checked)
                 {
                     this.lbFills.Visible = true;
-                    this.btnColor2.Enabled = true;
-                    this.btnSwap.Enabled = true;
                 }
             }
             else
