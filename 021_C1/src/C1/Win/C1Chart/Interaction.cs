@@ -562,8 +562,8 @@ namespace C1.Win.C1Chart
 									// The span never drops below the minimum for this axis.
 									if (_x_2d_mindist < x_2d_mindist)
 										_x_2d_mindist = x_2d_mindist;
-									maxx = minx + _x_2d_mindist;
 									minx = xx - xm * _x_2d_mindist;
+									maxx = minx + _x_2d_mindist;
 									PostChangeAxis(_chart.PrimaryXAxis, ref minx, ref maxx);
 									e2.MinX = minx;
 									e2.MaxX = maxx;
@@ -581,8 +581,8 @@ namespace C1.Win.C1Chart
 									_x_2d_mindist = _x_2d_mindist * ratio;
 									if (_x_2d_mindist < y_2d_mindist)
 										_x_2d_mindist = y_2d_mindist;
-									maxy = miny + _x_2d_mindist;
 									miny = yy - ym * _x_2d_mindist;
+									maxy = miny + _x_2d_mindist;
 									PostChangeAxis(_chart.PrimaryYAxis, ref miny, ref maxy);
 									e2.MinY = miny;
 									e2.MaxY = maxy;
@@ -605,8 +605,8 @@ namespace C1.Win.C1Chart
 									_2d_mindist = _2d_mindist * ratio;
 									if (_2d_mindist < x_2d_mindist)
 										_2d_mindist = x_2d_mindist;
-									maxx = minx + _2d_mindist;
 									minx = xx - dis * _2d_mindist;
+									maxx = minx + _2d_mindist;
 									PostChangeAxis(_chart.PrimaryXAxis, ref minx, ref maxx);
 									e2.MinX = minx;
 									e2.MaxX = maxx;
@@ -619,8 +619,8 @@ namespace C1.Win.C1Chart
 								_x_2d_mindist = _x_2d_mindist * ratio;
 								if (_x_2d_mindist < y_3d_mindist)
 									_x_2d_mindist = y_3d_mindist;
-								maxy = miny + _x_2d_mindist;
 								miny = yy - ym * _x_2d_mindist;
+								maxy = miny + _x_2d_mindist;
 								PostChangeAxis(_chart.PrimaryY2Axis, ref miny, ref maxy);
 								e2.MinY2 = miny;
 								e2.MaxY2 = maxy;
