@@ -1057,6 +1057,7 @@ namespace C1.Win.C1Chart.Designer
 					{
 						((C1.Win.C1ChartBase.baseChart)m_chart).IncrementUpdateDepth();
 						m_chart.DecrementUpdateAndInvalidate();
+						m_chart.ChartGroups.Group0.ChartData.LoadSampleData();
 						((C1.Win.C1ChartBase.baseChart)m_chart).DecrementUpdateAndInvalidate();
 
 						this.NotifyChanges();
