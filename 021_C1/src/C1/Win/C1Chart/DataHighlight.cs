@@ -486,20 +486,28 @@ namespace C1.Win.C1Chart
 			set
 			{
 				_data = value;
-				// The mouse handlers are not attached here, only by the Activation setter. A
-				// highlight whose Activation was set before it was attached to a chart stays inert
-				// until Activation changes.
+				// A change of chart moves the mouse handlers of the current Activation from the
+				// old chart to the new one.
 				_gv = _data.Group;
 				if (theChart != _gv.Chart)
 				{
 					if (theChart != null)
 					{
 						((C1.Win.C1ChartBase.baseChart)theChart).ResetRequested -= new EventHandler(Chart_Disposed);
+						theChart.MouseMove -= new System.Windows.Forms.MouseEventHandler(OnMouseMove);
+						theChart.Click -= new EventHandler(OnClick);
 					}
 					theChart = _gv.Chart;
 					if (theChart != null)
 					{
 						((C1.Win.C1ChartBase.baseChart)theChart).ResetRequested += new EventHandler(Chart_Disposed);
+						if (!theChart.IsDesignMode)
+						{
+							if (_activation == HighlightActivationEnum.Click)
+								theChart.Click += new EventHandler(OnClick);
+							else if (_activation == HighlightActivationEnum.MouseOver)
+								theChart.MouseMove += new System.Windows.Forms.MouseEventHandler(OnMouseMove);
+						}
 					}
 				}
 
