@@ -600,8 +600,8 @@ namespace C1.Win.C1Chart
 									minx = _chart.PrimaryXAxis.Minimum;
 									maxx = _chart.PrimaryXAxis.Maximum;
 									xx = PreChangeAxis(_chart.PrimaryXAxis, ref minx, ref maxx, xx);
-									double _2d_mindist = _chart.PrimaryXAxis.Maximum - _chart.PrimaryXAxis.Minimum;
-									double dis = (xx - _chart.PrimaryXAxis.Minimum) / _2d_mindist;
+									double _2d_mindist = maxx - minx;
+									double dis = (xx - minx) / _2d_mindist;
 									_2d_mindist = _2d_mindist * ratio;
 									if (_2d_mindist < x_2d_mindist)
 										_2d_mindist = x_2d_mindist;
