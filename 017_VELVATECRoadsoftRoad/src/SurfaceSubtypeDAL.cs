@@ -3,6 +3,7 @@ using DALRINOR.Common.DB.PCL.DAL;
 using DALRINOR.Common.Extensions.PCL;
 using VELVATEC.Roadsoft.Road.OM;
 using System.Data;
+using System.Data.SqlClient;
 
 namespace VELVATEC.Roadsoft.Road
 {
@@ -13,12 +14,12 @@ namespace VELVATEC.Roadsoft.Road
 
         /// <summary>
         /// Writes a new surface subtype through the insert procedure and returns the same instance
-        /// with its ID assigned from newID.
+        /// with its ID assigned from the procedure's output @Code.
         /// </summary>
         public SurfaceSubtype Insert(SurfaceSubtype surfaceSubtype)
         {
-            int newID = 0;
-            Procs.ExecuteNonQuery(ConnectionProvider, "dbo.ROAD_zlk_SurfaceSubTypeInsert",
+            var newID = new SqlParameter("@Code", SqlDbType.SmallInt) { Direction = ParameterDirection.Output };
+            Procs.ExecuteNonQueryWithOutput(ConnectionProvider, "dbo.ROAD_zlk_SurfaceSubTypeInsert", new[] { newID },
                 "@SurfTypeID", surfaceSubtype.SurfTypeID,
                 "@Description", surfaceSubtype.Description,
                 "@Abbreviation", surfaceSubtype.Abbreviation,
@@ -26,10 +27,9 @@ namespace VELVATEC.Roadsoft.Road
                 "@DefLSWidth", surfaceSubtype.DefaultLeftShoulderWidth,
                 "@DefRSWidth", surfaceSubtype.DefaultRightShoulderWidth,
                 "@CurveID", surfaceSubtype.CurveID,
-                "@Code", newID,
                 "@MIRESurfaceType", surfaceSubtype.MireSurfaceType);
 
-            surfaceSubtype.ID = newID;
+            surfaceSubtype.ID = System.Convert.ToInt32(newID.Value);
 
             return surfaceSubtype;
         }
