@@ -223,7 +223,7 @@ WHERE seg.bmp>=f.Bmp AND seg.emp<=f.Emp
 CREATE TABLE #HistSegs (ProjectID int, PRNo int, Bmp decimal(7,3), Emp decimal(7,3), PRIMARY KEY (ProjectID, PRNo, Bmp))
 
 INSERT INTO #HistSegs
-SELECT h.ProjectID, seg.PRNo, seg.Bmp, seg.Emp
+SELECT DISTINCT h.ProjectID, seg.PRNo, seg.Bmp, seg.Emp
 FROM dbo.ROAD_History h INNER JOIN dbo.ROAD_Segment seg ON h.SegmentID=seg.ID
 WHERE ISNULL(h.ProjectID,0)>0
 
