@@ -563,11 +563,13 @@ namespace VELVATEC.Roadsoft.Road {
                 if (isReadOnly) { return; }
 
                 // Null means the dialog was cancelled. Years, inflation and filter are restored,
-                // and PreLoad reloads the strategy data before the in-use flags are put back.
-                // Hidden treatments are always restored and saved.
+                // and PreLoad reloads the strategy data before the in-use flags are put back; a
+                // filter pick reloads the subtypes even when the same filter ends up chosen, so
+                // changed in-use flags also lead here. Hidden treatments are always restored and saved.
                 if (formData == null) {
                     //restore the original values if any of them were changed
-                    if (years != _PlannerDataManager.Planner.Strategy.Years || newDiscountRate != _PlannerDataManager.Planner.Strategy.Inflation || oldFilterID != _PlannerDataManager.Planner.Strategy.FilterID) {
+                    if (years != _PlannerDataManager.Planner.Strategy.Years || newDiscountRate != _PlannerDataManager.Planner.Strategy.Inflation || oldFilterID != _PlannerDataManager.Planner.Strategy.FilterID
+                        || _PlannerDataManager.Planner.Strategy.SubTypes.Any(subType => subType.Use != oldInUseSubtypes.Contains(subType.ID))) {
                         //rebuild the plans
                         _PlannerDataManager.Planner.Strategy.FilterID = oldFilterID;
                         _PlannerDataManager.Planner.Strategy.FilterName = oldFilterName;

@@ -1014,9 +1014,10 @@ namespace VELVATEC.Roadsoft.Road
 
         var map = _StrategyDataManager.ViewManager.CurrentView.MapLayers[RoadsoftLayerType.Road];
         // A null result is taken as a cancel. Because the dialog may already have written into the
-        // strategy, a change to the base year, years, inflation or filter is reverted here and the
-        // strategy reloaded through PreLoad. The subtype Use flags are then restored from the
-        // snapshot, since PreLoad runs before they are set back.
+        // strategy, a change to the base year, years, inflation, filter or subtype Use flags (a
+        // filter or date pick reloads the subtypes) is reverted here and the strategy reloaded
+        // through PreLoad. The subtype Use flags are then restored from the snapshot, since
+        // PreLoad runs before they are set back.
         if ( StrategyCreateForm.EditSettings( map
                                           , _StrategyDataManager
                                           , false
@@ -1027,7 +1028,8 @@ namespace VELVATEC.Roadsoft.Road
           if ( oldBaseYear != _StrategyDataManager.Strategy.BaseYear ||
                oldYears != _StrategyDataManager.Strategy.Years ||
                oldInflation != _StrategyDataManager.Strategy.Inflation ||
-               oldFilter != _StrategyDataManager.Strategy.FilterID )
+               oldFilter != _StrategyDataManager.Strategy.FilterID ||
+               _StrategyDataManager.Strategy.SubTypes.Any( subtype => subtype.Use != oldIncludedSubtypeIds.Contains( subtype.ID ) ) )
           {
             _StrategyDataManager.Strategy.FilterID = oldFilter;
             _StrategyDataManager.Strategy.FilterName = oldFilterName;
