@@ -64,13 +64,13 @@ namespace VELVATEC.Roadsoft.Interchange
                 return value;
             }
 
+            if (ItemsUpdated)
+            {
+                SetupListBoxItems();
+            }
+
             if (value != null)
             {
-                if (ItemsUpdated)
-                {
-                    SetupListBoxItems();
-                }
-
                 // Blocks the selection handler while the existing value is preselected.
                 IgnoredSelectedIndexChanged = true;
                 // A value absent from the lookup yields -1 and clears the selection.
