@@ -167,13 +167,13 @@ namespace VELVATEC.Roadsoft.Crash.OM
 				return value;
 
 			// since we got an editor service, check to see if the ListBoxControl's values are up to date
+			// Rebuilds only when flagged; otherwise the items loaded earlier are shown as they
+			// are.
+			if (ItemsUpdated)
+				SetupListBoxItems();
+
 			if (value != null)
 			{
-				// Rebuilds only when flagged; otherwise the items loaded earlier are shown as they
-				// are.
-				if (ItemsUpdated)
-					SetupListBoxItems();
-
 				// include ignore the index changed event as we reset the selected index on the control
 				this.IgnoredSelectedIndexChanged = true;
 				// IndexOf gives -1 when the value is not in the lookup, which leaves nothing

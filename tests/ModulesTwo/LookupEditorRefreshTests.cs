@@ -47,5 +47,14 @@ namespace Tests.ModulesTwo
 			}, () => VELVATEC.Roadsoft.Interchange.MedianType2LookupListBoxEditor.ItemsUpdated = true);
 		}
 
+		[Fact]
+		public void AutoSystemEditorShowsNewCodesForNoValue()
+		{
+			NewCodesShownForNoValue("zlkCRASH_VehicleAutoSystem", () =>
+			{
+				VELVATEC.Roadsoft.Crash.OM.Lookups.AutoSystem.Refresh();
+				return new AutoSystemLookupListBoxEditor();
+			}, () => AutoSystemLookupListBoxEditor.ItemsUpdated = true);
+		}
 	}
 }
