@@ -969,7 +969,7 @@ namespace VELVATEC.Roadsoft.Map
 		/// <summary>
 		/// With no selection, both import and layer items are hidden. A non-importable layer shows
 		/// only the layer items. An importable layer gets retitled import text and shows the import
-		/// items, while the layer items keep their previous visibility.
+		/// items as well as the layer items.
 		/// </summary>
 		private void _LayersContextMenuStrip_Opening(object sender, CancelEventArgs e)
 		{
@@ -993,6 +993,7 @@ namespace VELVATEC.Roadsoft.Map
 
 				_ImportDataToolStripMenuItem.Text = CreateImportableLayerText(mapLayer);
 				ToggleImportLayerItems(true);
+				ToggleMapLayerItems(true);
 			}
 			catch (Exception ex)
 			{
