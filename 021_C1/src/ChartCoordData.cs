@@ -166,12 +166,16 @@ internal class ChartCoordData
         double hole = HoleValue;
         if (xValues == null)
             xValues = CreateIndexArray(count);
+        // A missing or short array grows only for a value that is not a hole; a hole past its end
+        // is not stored, as that place already reads as a hole.
         if (index >= xValues.Length && !series.IsHole(point.X))
             xValues = ExtendArrayOrNull(xValues, count, hole);
-        xValues[index] = point.X;
-        if (index >= yValues.Length && !series.IsHole(point.Y))
-            yValues = ExtendArrayOrNull(yValues, count, hole);
-        yValues[index] = point.Y;
+        if (index < xValues.Length)
+            xValues[index] = point.X;
+        if ((yValues == null || index >= yValues.Length) && !series.IsHole(point.Y))
+            yValues = ExtendArray(yValues, count, hole);
+        if (yValues != null && index < yValues.Length)
+            yValues[index] = point.Y;
     }
 
     internal Type GetDataType(CoordKind kind)
@@ -340,12 +344,18 @@ internal class ChartCoordData
                 throw new ArgumentOutOfRangeException();
 
             double hole = HoleValue;
+            // As in SetPoint: implicit X indices are made concrete, and a hole past an array's end
+            // is not stored.
+            if (xValues == null)
+                xValues = CreateIndexArray(count);
             if (index >= xValues.Length && !series.IsHole(value[0]))
                 xValues = ExtendArrayOrNull(xValues, count, hole);
-            xValues[index] = value[0];
-            if (index >= yValues.Length && !series.IsHole(value[1]))
-                yValues = ExtendArrayOrNull(yValues, count, hole);
-            yValues[index] = value[1];
+            if (index < xValues.Length)
+                xValues[index] = value[0];
+            if ((yValues == null || index >= yValues.Length) && !series.IsHole(value[1]))
+                yValues = ExtendArray(yValues, count, hole);
+            if (yValues != null && index < yValues.Length)
+                yValues[index] = value[1];
         }
     }
 

@@ -289,15 +289,17 @@ internal class SeriesData
 		// written X can take the place of its index.
 		if (XValues == null && series.AutoEnumerateValue)
 			XValues = CreateIndexArray(count);
-		// Grows only when the new value is not a hole. A hole past the end falls through to the
-		// store below.
-		if (index >= XValues.Length && !series.IsHole(value.X))
-			XValues = ExpandArrayOrNull(XValues, count, hole);
-		XValues[index] = value.X;
+		// A missing or short array grows only when the new value is not a hole. A hole past the
+		// end is not stored, as that place already reads as a hole.
+		if ((XValues == null || index >= XValues.Length) && !series.IsHole(value.X))
+			XValues = ExpandArray(XValues, count, hole);
+		if (XValues != null && index < XValues.Length)
+			XValues[index] = value.X;
 
-		if (index >= YValues.Length && !series.IsHole(value.Y))
-			YValues = ExpandArrayOrNull(YValues, count, hole);
-		YValues[index] = value.Y;
+		if ((YValues == null || index >= YValues.Length) && !series.IsHole(value.Y))
+			YValues = ExpandArray(YValues, count, hole);
+		if (YValues != null && index < YValues.Length)
+			YValues[index] = value.Y;
 	}
 
 	internal Type GetArrayType(_arrayIndexEnum arrayIndex)
@@ -564,41 +566,46 @@ internal class SeriesData
 			{
 				XValues = CreateIndexArray(count);
 			}
-			if (index >= XValues.Length && !series.IsHole(value[0]))
+			if ((XValues == null || index >= XValues.Length) && !series.IsHole(value[0]))
 			{
-				XValues = ExpandArrayOrNull(XValues, count, hole);
+				XValues = ExpandArray(XValues, count, hole);
 			}
-			XValues[index] = value[0];
-			if (index >= YValues.Length && !series.IsHole(value[1]))
+			if (XValues != null && index < XValues.Length)
+				XValues[index] = value[0];
+			if ((YValues == null || index >= YValues.Length) && !series.IsHole(value[1]))
 			{
-				YValues = ExpandArrayOrNull(YValues, count, hole);
+				YValues = ExpandArray(YValues, count, hole);
 			}
-			YValues[index] = value[1];
+			if (YValues != null && index < YValues.Length)
+				YValues[index] = value[1];
 
 			if (up > 1)
 			{
-				if (index >= Y1Values.Length && !series.IsHole(value[2]))
+				if ((Y1Values == null || index >= Y1Values.Length) && !series.IsHole(value[2]))
 				{
-					Y1Values = ExpandArrayOrNull(Y1Values, count, hole);
+					Y1Values = ExpandArray(Y1Values, count, hole);
 				}
 
-				Y1Values[index] = value[2];
+				if (Y1Values != null && index < Y1Values.Length)
+					Y1Values[index] = value[2];
 				if (up > 2)
 				{
-					if (index >= Y2Values.Length && !series.IsHole(value[3]))
+					if ((Y2Values == null || index >= Y2Values.Length) && !series.IsHole(value[3]))
 					{
-						Y2Values = ExpandArrayOrNull(Y2Values, count, hole);
+						Y2Values = ExpandArray(Y2Values, count, hole);
 					}
 
-					Y2Values[index] = value[3];
+					if (Y2Values != null && index < Y2Values.Length)
+						Y2Values[index] = value[3];
 					if (up > 3)
 					{
-						if (index >= Y3Values.Length && !series.IsHole(value[4]))
+						if ((Y3Values == null || index >= Y3Values.Length) && !series.IsHole(value[4]))
 						{
-							Y3Values = ExpandArrayOrNull(Y3Values, count, hole);
+							Y3Values = ExpandArray(Y3Values, count, hole);
 						}
 
-						Y3Values[index] = value[4];
+						if (Y3Values != null && index < Y3Values.Length)
+							Y3Values[index] = value[4];
 					}
 				}
 			}
