@@ -174,12 +174,13 @@ internal class SeriesData
 
 			double[] newArray = null;
 
-			// Growing only lengthens XValues with holes and returns at once. The Y arrays keep
-			// their length, because readers treat missing entries as holes.
-			if(value > XValues.Length)
+			// Growing only lengthens XValues with holes and returns at once; an unset X starts from
+			// what it reads as (indices when auto-enumerated). The Y arrays keep their length,
+			// because readers treat missing entries as holes.
+			if(value > Count)
 			{
 				// need to enlarge
-				newArray = ExpandArrayOrNull(XValues, value, EmptyValue);
+				newArray = ExpandArray(GetArray(_arrayIndexEnum.X), value, EmptyValue);
 				XValues = newArray;
 				return;
 			}

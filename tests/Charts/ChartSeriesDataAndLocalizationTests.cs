@@ -75,5 +75,22 @@ namespace Tests.Charts
 			Assert.Equal(6.0, series.Y[1]);
 			Assert.Equal(7.0, series.Y1[1]);
 		}
+
+		[Fact]
+		public void CountOfAnAutoEnumeratedSeriesShrinksAndGrows()
+		{
+			var series = new ChartDataSeries(new ChartGroup(null, "group").ChartData);
+			series.AutoEnumerate = true;
+			series.Y.CopyDataIn(new double[] { 1, 2, 3, 4, 5 });
+			object data = typeof(ChartDataSeries).GetField("DataArrays", Any).GetValue(series);
+			PropertyInfo count = data.GetType().GetProperty("Count", Any);
+
+			count.SetValue(data, 2);
+			Assert.Equal(2, series.Length);
+
+			count.SetValue(data, 4);
+			Assert.Equal(4, series.Length);
+			Assert.Equal(new PointF(1, 2), series.PointData[1]);
+		}
 	}
 }
