@@ -14,7 +14,7 @@ using System.Collections.Generic;
 /// One key/value pair of localized text, in a form XmlSerializer can handle, since it cannot
 /// serialize a Hashtable.
 /// </summary>
-internal class StringEntry : IComparable
+public class StringEntry : IComparable
 {
 	string _logicalName;
 	string _localValue;
@@ -91,7 +91,7 @@ internal class StringEntry : IComparable
 /// Root object of the saved XML file. Each section is a flat key/value list, except Forms, which
 /// holds one list per form.
 /// </summary>
-internal class LocalizationData
+public class LocalizationData
 {
 	StringEntry[] _descriptions;
 	StringEntry[] _categories;
@@ -127,7 +127,7 @@ internal class LocalizationData
 	}
 }
 
-internal class FormEntry
+public class FormEntry
 {
 	string _formName;
 	StringEntry[] _entries;

@@ -92,5 +92,24 @@ namespace Tests.Charts
 			Assert.Equal(4, series.Length);
 			Assert.Equal(new PointF(1, 2), series.PointData[1]);
 		}
+
+		[Fact]
+		public void LocalizationsAreSavedAndLoadedBack()
+		{
+			Type localizer = ChartType("Localizer");
+			try
+			{
+				var stream = new MemoryStream();
+				Assert.True((bool)Call(localizer, null, "SaveToStream", stream));
+				Assert.True(stream.Length > 0);
+
+				stream.Position = 0;
+				Assert.True((bool)Call(localizer, null, "LoadFromStream", stream));
+			}
+			finally
+			{
+				Call(localizer, null, "ClearCache");
+			}
+		}
 	}
 }
