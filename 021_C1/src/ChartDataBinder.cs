@@ -29,18 +29,18 @@ internal class ChartDataBinder
 	}
 
 	/// <summary>
-	/// Series are added to group 0's list even when DataPie switches cg to group 1, which is then
-	/// only cleared. Without KeepData existing series are removed first. An empty or null
-	/// dataMember makes the series auto-enumerate X.
+	/// Series are added to group 0, or to group 1 with UseSecongGroup. Without KeepData that
+	/// group's existing series are removed first. An empty or null dataMember makes the series
+	/// auto-enumerate X.
 	/// </summary>
 	public void BindData(object dataSource, string dataMember, string[] dataFields, DataBinding.DataBindingFlags flags, System.Drawing.Color[] colors)
 	{
 		C1Chart m_ch = this.ch;
 
 		ChartGroup cg = m_ch.ChartGroups[0];
-		ChartDataSeriesCollection sl = cg.ChartData.SeriesList;
 		if((flags & DataBinding.DataBindingFlags.UseSecongGroup) > 0)
 			cg = m_ch.ChartGroups[1];
+		ChartDataSeriesCollection sl = cg.ChartData.SeriesList;
 		if((flags & DataBinding.DataBindingFlags.KeepData) == 0)
 			cg.ChartData.SeriesList.Clear();
 
