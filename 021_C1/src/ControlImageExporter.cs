@@ -240,11 +240,12 @@ internal class ControlImageExporter {
 				try {
 					grfx = Graphics.FromImage(meta);
 					callback(grfx, rectangle);
-					// The metafile must be disposed before the stream is flushed, because
-					// disposing it completes the file data.
-					meta.Dispose();
+					// The recording Graphics is disposed first, as that ends the recording; the
+					// metafile must be disposed before the stream is flushed, because disposing it
+					// completes the file data.
 					grfx.Dispose();
 					grfx = null;
+					meta.Dispose();
 					stream.Flush();
 				}
 				catch(System.Exception) {
