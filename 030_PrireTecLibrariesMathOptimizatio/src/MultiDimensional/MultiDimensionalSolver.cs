@@ -1912,36 +1912,29 @@ namespace PrireTec.Libraries.Math.Optimization.MultiDimensional
 	                if (sumdx2 * sumdg == 0)
 	                    break;
 
-	                // Scale factor of the update term. This requires sumdx2 * sumdg > 0; a
-	                // negative product gives NaN.
+	                // sfmt is computed but not used later in this method.
 	                sfmt = System.Math.Sqrt(1/(sumdx2 * sumdg));
 	                // Stops when the step length times the direction length is at most 1e-4.
 	                if (System.Math.Sqrt(sumdx2 * sumxi) <= 1.0E-4)
 	                    break;
 
+	                // Davidon-Fletcher-Powell update of each entry: plus the step outer product over
+	                // sum, minus the outer product of v over sumdg.
 	                for (i = 0; i <= n - 1; i++)
 	                {
-	                    double sum2 = 0.0;
-	                    double sum3 = 0.0;
-
 	                    for (j = 0; j <= n - 1; j++)
-	                    {
-	                        sum2 += v[i] * difference2[j];
-	                        sum3 += hessin[i * n + j] * difference[j]; 
-	                    }
-
-	                    hessin[i * n + j] = hessin[i * n + j] + (sum * difference[i] - sum2) / sum
-	                                                + sumdg * sfmt * (sum3 - sum * v[j]) * (sum * (sum3 - sum * v[j]));
+	                        hessin[i * n + j] += difference[i] * difference[j] / sum - v[i] * v[j] / sumdg;
 	                }
-	                // The next direction is the approximation applied to the gradient change dg.
+	                // The next direction is the updated approximation applied to the new gradient,
+	                // negated, as the first direction is.
 	                for (i = 0; i <= n - 1; i++)
 	                {
 	                    double sum2 = 0;
 
 	                    for (j = 0; j <= n - 1; j++)
-	                        sum2 += hessin[i * n + j] * dg[j];
+	                        sum2 += hessin[i * n + j] * gnew[j];
 
-	                    xi[i] = sum2;
+	                    xi[i] = -sum2;
 	                }
 
 	                // Accepts the step: the new gradient and point become current, and the
