@@ -16,6 +16,13 @@ namespace Tests.Libs
 			public int GetNoDimensions() { return 2; }
 		}
 
+		private class Cliff : UniDimensionalFunction, Derivative
+		{
+			// Rises with slope 1 and drops by 3 at 2.5.
+			public double GetValueAt(double x) { return x < 2.5 ? x : x - 3; }
+			public double GetDerivativeAt(double x) { return 1; }
+		}
+
 		// A search that never returns would hang the run, so it runs on its own task with a time limit.
 		private static T WithinTime<T>(Func<T> search)
 		{
@@ -31,6 +38,14 @@ namespace Tests.Libs
 				new double[] { -3, 0.5 }, new AccelBracketing(), new BrentLocate(), 0.01, 1.618, 1e-10, 1000, 1e-10));
 			Assert.Equal(1, x[0], 4);
 			Assert.Equal(-2, x[1], 4);
+		}
+
+		[Fact]
+		public void GlobalDerivSearchFindsTheMinimumPastADrop()
+		{
+			// The drop sends the search into a recursive search that reaches its own iteration limit.
+			double x = new UniDimensionalSolver(new Cliff()).GlobalExtremeDeriv(ExtremumTypes.MINIMUM, 0, 3, 5, 1e-6, 1000);
+			Assert.Equal(2.5, x, 6);
 		}
 	}
 }

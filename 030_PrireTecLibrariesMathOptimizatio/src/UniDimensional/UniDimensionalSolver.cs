@@ -2122,9 +2122,9 @@ namespace PrireTec.Libraries.Math.Optimization.UniDimensional {
 						 "with the supplied function type.");
 				}
 
-				// Any evaluation failure in the body, other than an invalid function, becomes a
-				// UniDimensionalException, so undefined points abort this search instead of being
-				// skipped.
+				// Any evaluation failure in the body, other than an invalid function or the
+				// iteration limit, becomes a UniDimensionalException, so undefined points abort
+				// this search instead of being skipped.
 				try {
 					double extreme_val = _f0.GetValueAt(min);
 					double extreme_pos = min;
@@ -2460,6 +2460,9 @@ namespace PrireTec.Libraries.Math.Optimization.UniDimensional {
 					// Rethrown unchanged so the caller can tell an invalid function from other
 					// failures.
 					throw e;
+				} catch (TooManyUniDimensionalIterationsException) {
+					// Passed on unchanged, so a caller can still take the partial result.
+					throw;
 				} catch (Exception e) {
 					// The original exception type and stack are lost; only its message is kept.
 					throw new UniDimensionalException("Exception caught: " + e.Message);
