@@ -16,6 +16,13 @@ namespace Tests.Libs
 			public int GetNoDimensions() { return 2; }
 		}
 
+		private class Valley : Gradient
+		{
+			public double GetValueAtVector(double[] x) { return (x[0] - 1) * (x[0] - 1) + 10 * (x[1] + 2) * (x[1] + 2); }
+			public double[] GetGradientAtVector(double[] x) { return new double[] { 2 * (x[0] - 1), 20 * (x[1] + 2) }; }
+			public int GetNoDimensions() { return 2; }
+		}
+
 		private class Cliff : UniDimensionalFunction, Derivative
 		{
 			// Rises with slope 1 and drops by 3 at 2.5.
@@ -38,6 +45,21 @@ namespace Tests.Libs
 				new double[] { -3, 0.5 }, new AccelBracketing(), new BrentLocate(), 0.01, 1.618, 1e-10, 1000, 1e-10));
 			Assert.Equal(1, x[0], 4);
 			Assert.Equal(-2, x[1], 4);
+		}
+
+		[Fact]
+		public void QuasiNewtonSearchesEndOnAQuadratic()
+		{
+			// Fletcher-Powell lands on the minimum, where the next direction is zero, and reports that point.
+			var ex = WithinTime(() => Record.Exception(() => new MultiDimensionalSolver(new Valley()).DerivFletcherPowell(ExtremumTypes.MINIMUM,
+				new double[] { 5, 5 }, new AccelBracketing(), new BrentLocate(), 0.01, 1.618, 1e-10, 1000, 1e-10)));
+			double[] x = Assert.IsType<TooManyMultiDimensionalIterationsException>(ex).PartialResultArray;
+			Assert.Equal(1, x[0], 6);
+			Assert.Equal(-2, x[1], 6);
+
+			ex = WithinTime(() => Record.Exception(() => new MultiDimensionalSolver(new Valley()).DerivBFGS(ExtremumTypes.MINIMUM,
+				new double[] { 5, 5 }, new AccelBracketing(), new BrentLocate(), 0.01, 1.618, 1e-10, 100, 1e-10)));
+			Assert.IsType<TooManyMultiDimensionalIterationsException>(ex);
 		}
 
 		[Fact]

@@ -1802,7 +1802,7 @@ namespace PrireTec.Libraries.Math.Optimization.MultiDimensional
 	            stpmax = 10.0 * System.Math.Sqrt(sum) + 1e-25;
 
 	            // its starts at 1 and only grows, so the loop ends only through break or
-	            // exception, or when its overflows past int.MaxValue.
+	            // exception; the iteration that reaches maxiter throws.
 	            for (its = 1; its > 0; ++its)
 	            {
 	                // Random path for annealing: the direction points from x to a random point
@@ -1835,9 +1835,10 @@ namespace PrireTec.Libraries.Math.Optimization.MultiDimensional
 	                for (i = 0, sum = 0; i < n; i++)
 	                    sum += xi[i] * xi[i];
 
-	                // On the deterministic path, a direction shorter than a tenth of the last
-	                // gradient component is reported as hitting the iteration limit.
-	                if (randomiter == 0 && System.Math.Sqrt(sum) < g[n-1] / 10)
+	                // On the deterministic path, a direction no longer than a tenth of the last
+	                // gradient component, such as a zero direction at a zero gradient, is reported
+	                // as hitting the iteration limit.
+	                if (randomiter == 0 && System.Math.Sqrt(sum) <= g[n-1] / 10)
 	                    throw new TooManyMultiDimensionalIterationsException(x);
 
 	                for (i = 0; i <= n - 1; i++) p[i] = x[i];
@@ -1944,6 +1945,9 @@ namespace PrireTec.Libraries.Math.Optimization.MultiDimensional
 	                    g[i] = gnew[i];
 	                    x[i] = xn[i];
 	                }
+
+	                if (its == maxiter)
+	                    throw new TooManyMultiDimensionalIterationsException(x);
 	            }
 
 	            return xn;
@@ -2062,7 +2066,7 @@ namespace PrireTec.Libraries.Math.Optimization.MultiDimensional
 	            fac = fad = fae = 0.0;
 	            stpmax = 10.0 * System.Math.Sqrt(sum) + 1E-25;
 
-	            // Runs until a return or exception, or until its overflows past int.MaxValue.
+	            // Runs until a return or exception; the iteration that reaches maxiter throws.
 	            for (its = 1; its > 0; ++its)
 	            {
 	                // Random path for annealing; the direction points toward a random point within
@@ -2093,9 +2097,10 @@ namespace PrireTec.Libraries.Math.Optimization.MultiDimensional
 	                for (i = 0, sum = 0; i < n; i++) // simple vectorial product
 	                    sum += xi[i] * xi[i];
 
-	                // On the deterministic path, a direction shorter than a tenth of the last
-	                // gradient component is reported as hitting the iteration limit.
-	                if (randomiter == 0 && System.Math.Sqrt(sum) < g[n-1] / 10)
+	                // On the deterministic path, a direction no longer than a tenth of the last
+	                // gradient component, such as a zero direction at a zero gradient, is reported
+	                // as hitting the iteration limit.
+	                if (randomiter == 0 && System.Math.Sqrt(sum) <= g[n-1] / 10)
 	                    throw new TooManyMultiDimensionalIterationsException(x);
 
 	                for (i = 0; i <= n - 1; i++) p[i] = x[i];
@@ -2216,6 +2221,9 @@ namespace PrireTec.Libraries.Math.Optimization.MultiDimensional
 	                    g[i] = gnew[i];
 	                    x[i] = xn[i];
 	                }
+
+	                if (its == maxiter)
+	                    throw new TooManyMultiDimensionalIterationsException(x);
 	            }
 
 	            return xn;
