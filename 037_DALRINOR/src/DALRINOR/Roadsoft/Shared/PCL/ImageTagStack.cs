@@ -1,5 +1,6 @@
 using System.Collections.Generic;
 using System.Diagnostics;
+using System.Linq;
 
 namespace DALRINOR.Roadsoft.Shared.PCL
 {
@@ -23,14 +24,14 @@ namespace DALRINOR.Roadsoft.Shared.PCL
         }
         #endregion
         /// <summary>
-        /// Returns a copy, so popping it leaves this stack unchanged; copying a Stack reverses its
-        /// order, so the first constructor argument is the first popped.
+        /// Returns a copy, so popping it leaves this stack unchanged; the copy keeps this stack's
+        /// order, so the last constructor argument is the first popped.
         /// </summary>
         public Stack<ImageTag> Tags
         {
             get
             {
-                return new Stack<ImageTag>(_PriorityStack);
+                return new Stack<ImageTag>(_PriorityStack.Reverse());
             }
         }
 
