@@ -642,7 +642,7 @@ namespace C1.Win.C1SplitContainer
       RefreshLayout();
     }
 
-    // Clears the list and detaches the panels.
+    // Clears the list, detaches the panels and removes them from the owner's controls.
     protected override void ClearItems()
     {
       var count = Items.Count;
@@ -652,7 +652,12 @@ namespace C1.Win.C1SplitContainer
       base.ClearItems();
 
       for (var i = 0; i < count; ++i)
+      {
         panels[i].AttachToContainer(null);
+        owner.Controls.Remove(panels[i]);
+      }
+
+      RefreshLayout();
     }
 
     internal void RefreshLayout()
