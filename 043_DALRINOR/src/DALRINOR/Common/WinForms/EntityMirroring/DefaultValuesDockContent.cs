@@ -87,9 +87,9 @@ namespace DALRINOR.Common.WinForms.EntityMirroring
                 // instance.
                 _Defaultable = value;
 
-                Text = "Defaults For " + _Defaultable.GetType().GetTypeInfo().DisplayName();
+                Text = "Defaults For " + _Defaultable?.GetType().GetTypeInfo().DisplayName();
                 _UseDefaultsCheckbox.Text = "Always apply default values to a new " +
-                    _Defaultable.GetType().GetTypeInfo().DisplayName() + " ";
+                    _Defaultable?.GetType().GetTypeInfo().DisplayName() + " ";
 
                 if (_Defaultable != null)
                 {
