@@ -22,6 +22,11 @@ namespace DALRINOR.Entity.Storage
 		private readonly QueryBuilder _QueryBuilder;
 
 		/// <summary>
+		/// Gets the query builder, whose condition a count of a subset joins with its own.
+		/// </summary>
+		internal QueryBuilder QueryBuilder => _QueryBuilder;
+
+		/// <summary>
 		/// The func
 		/// </summary>
 		private Func<QueryBuilder, IEnumerable<TM>> _Func;

@@ -130,10 +130,15 @@ namespace DALRINOR.Entity.Storage
             var args = new List<Object>();
             BuildWhereExpression(dbSet.EntityInitializer, dbSet.CustomFieldHelper, selector, args, dbSet.DBContext, queryBuilder);
 
-            // Counting happens when the delegate runs. It adds the selector to the existing
-            // queryable and counts the result. The builder made above is only stored on the count
-            // object.
-            Func<QueryBuilder, int> func = builder => (int)Where(queryableEntities, selector, transaction).Count();
+            // Counting happens when the delegate runs. The queryable's condition and the one built
+            // above are joined on a builder of its own each time, so the queryable is left as it was.
+            Func<QueryBuilder, int> func = builder =>
+            {
+                var counted = new DBSetQueryableEntities<T>(b => dbSet.RetrieveIfExists(b, transaction), new QueryBuilder<T>(), dbSet);
+                counted.AddQuery(queryableEntities.QueryBuilder);
+                counted.AddQuery(queryBuilder);
+                return (int)counted.Count();
+            };
             var queryableCount = new DBSetQueryableCount<T>(func, queryBuilder, dbSet);
 
             return queryableCount;
