@@ -118,10 +118,6 @@ namespace VELVATEC.Roadsoft.TalvaDor
 								updateAdepter.InsertCommand.Parameters.Add("@emp", SqlDbType.Decimal).SourceColumn = "oEmp";
 								updateAdepter.InsertCommand.Transaction = _Transaction;
 
-								// Every row is marked unchanged here, before the adapter is given
-								// the table.
-								projList.AcceptChanges();
-
 								updateAdepter.Update(projList);
 								this._StatusForm.UpdateProgress(0);
 							}
