@@ -227,12 +227,12 @@ namespace VELVATEC.Roadsoft.TalvaDor
             {
                 return;
             }
+            _OnDisposingRaised = true;
             EventHandler handler = Disposing;
             if (handler != null)
             {
                 handler(this, EventArgs.Empty);
             }
-            _OnDisposingRaised = true;
         }
     }
 }
