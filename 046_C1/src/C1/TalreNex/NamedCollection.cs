@@ -102,6 +102,14 @@ namespace C1.TalreNex
 			_itemsDictionary.Add(name, item);
 		}
 
+		internal void UnregisterName(string name)
+		{
+			if (_itemsDictionary != null)
+			{
+				_itemsDictionary.Remove(name);
+			}
+		}
+
 		public int IndexOfName(string name)
 		{
 			if (name == null || name.Length == 0 || _itemsDictionary == null || _itemsDictionary.Count == 0)

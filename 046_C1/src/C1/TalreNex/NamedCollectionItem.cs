@@ -121,8 +121,8 @@ namespace C1.TalreNex
 
 		protected virtual void SetName(string name)
 		{
-			// The old name is not removed from the owner's dictionary here, so a renamed item
-			// stays reachable under its previous name too.
+			// The old name is removed from the owner's dictionary, so a renamed item is reachable
+			// only under its new name.
 			if (_name != name)
 			{
 				if (name != null && name.Length > 0 && _owner != null)
@@ -130,6 +130,10 @@ namespace C1.TalreNex
 					// Registration happens before _name changes, so a duplicate throws and the
 					// item keeps its old name.
 					_owner.RegisterName(this, name);
+				}
+				if (_owner != null)
+				{
+					_owner.UnregisterName(Name);
 				}
 				_name = name;
 			}
