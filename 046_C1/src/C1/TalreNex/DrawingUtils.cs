@@ -107,8 +107,8 @@ internal class ImageTools
 				// convert
 				IntPtr henh = clone.GetHenhmetafile();
 
-				// extract EMF data
-				uint emfSize = Win32.GetMetaFileBitsEx(henh, 0, IntPtr.Zero);
+				// extract WMF data
+				uint emfSize = Win32.GdipEmfToWmfBits(henh, 0, null, Win32.MM_ANISOTROPIC, 0);
 				if (emfSize > 0)
 				{
 					// create Aldus placeable metafile header
@@ -138,10 +138,10 @@ internal class ImageTools
 					special.Checksum ^= (ushort)(special.Reserved);
 					special.Checksum ^= (ushort)((special.Reserved & 0xFFFF0000) >> 16);
 
-					// get enh bits
+					// get wmf bits
 					byte[] bits = new byte[emfSize];
-					Win32.GetMetaFileBitsEx(henh, emfSize, bits);
-					Win32.DeleteMetaFile(henh);
+					Win32.GdipEmfToWmfBits(henh, emfSize, bits, Win32.MM_ANISOTROPIC, 0);
+					Win32.DeleteEnhMetaFile(henh);
 
 					// convert enh to wmf
 					MemoryStream stm = new MemoryStream();

@@ -29,6 +29,8 @@ namespace C1.Util.Win
 		public const int LOGPIXELSX = 88;
 		public const int LOGPIXELSY = 90;
 
+		public const int MM_ANISOTROPIC = 8;
+
 		public const short DC_PAPERS = 2;
 		public const short DC_PAPERSIZE = 3;
 
@@ -430,6 +432,9 @@ namespace C1.Util.Win
 
 		[DllImport("gdi32.dll")]
 		public static extern bool DeleteMetaFile(IntPtr hmf);
+
+		[DllImport("gdiplus.dll")]
+		public static extern uint GdipEmfToWmfBits(IntPtr hemf, uint size, byte[] bits, int mapMode, int flags);
 		#endregion
 
 		#region winspool and kernel32
