@@ -46,9 +46,12 @@ namespace C1.Win.GaldaTia
 
 		public ConditionPair Clone()
 		{
-			// The copy shares both Condition objects with the original, and they still refer back
-			// to the original pair.
-			return (ConditionPair)this.MemberwiseClone();
+			// The copy gets its own Condition objects, copied from the original and referring to
+			// the copy.
+			ConditionPair clone = (ConditionPair)this.MemberwiseClone();
+			clone.h1 = new Condition(clone, this.h1);
+			clone.h2 = new Condition(clone, this.h2);
+			return clone;
 		}
 
 		public bool IsActive
