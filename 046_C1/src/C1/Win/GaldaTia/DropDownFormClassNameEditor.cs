@@ -167,9 +167,9 @@ namespace C1.Win.GaldaTia
 
 			editorService.DropDownControl(listBox);
 			num = listBox.SelectedIndex;
-			// Index 0 is read as "none" and stored as an empty string; no selection leaves the
-			// value unchanged.
-			if (num == 0)
+			// Index 0 is read as "none" and stored as an empty string when the list has the none
+			// entry; no selection leaves the value unchanged.
+			if (num == 0 && IncludeNoneInList)
 			{
 				value = "";
 			}
