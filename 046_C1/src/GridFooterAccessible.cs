@@ -131,10 +131,8 @@ internal class GridFooterAccessible : GridRowAccessible
           return null;
         }
 
-        col = GridView.FindPrevVisibleColumn(col);
-        // The decrement is applied after the search, so the result is one less than the column the
-        // search returned.
         col--;
+        col = GridView.FindPrevVisibleColumn(col);
         return Owner.ownerAccessible.GetCellAccessible(row, col);
     }
 

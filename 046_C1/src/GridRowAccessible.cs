@@ -255,9 +255,8 @@ internal class GridRowAccessible : AccessibleObject
         {
           return null;
         }
-        col = GridView.FindPrevVisibleColumn(col);
-        // As in the footer, the decrement follows the search for the previous visible column.
         col--;
+        col = GridView.FindPrevVisibleColumn(col);
         return Owner.ownerAccessible.GetCellAccessible(row, col);
 
       case AccessibleNavigation.Right:

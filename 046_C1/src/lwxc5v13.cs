@@ -675,8 +675,8 @@ internal class ColumnHeaderCellAccessible : GridRowAccessible
             case AccessibleNavigation.Previous:
                 if (col == -1)
                     return null;
-                col = GridView.FindPrevVisibleColumn(col);
                 col--;
+                col = GridView.FindPrevVisibleColumn(col);
                 return Owner.ownerAccessible.GetCellAccessible(row, col);
 
             case AccessibleNavigation.Right:
@@ -846,8 +846,8 @@ internal class FilterCellAccessible : GridRowAccessible
 
             case AccessibleNavigation.Left:
             case AccessibleNavigation.Previous:
-                col = GridView.FindPrevVisibleColumn(col);
                 col --;
+                col = GridView.FindPrevVisibleColumn(col);
                 return Owner.ownerAccessible.GetCellAccessible(row, col);
 
             case AccessibleNavigation.Right:
