@@ -149,9 +149,9 @@ internal class GridTextEditor : MaskedInputBox
 			// A grown editor gets a window style bit set and a narrower text area, so the two stay
 			// matched.
 			int num6 = Win32.GetWindowLong(Handle, -16);
+			num3 = bounds.Width - 5;
 			if ((num6 & 0x800000) == 0)
 			{
-				num3 = bounds.Width - 5;
 				num6 |= 0x800000;
 				Win32.SetWindowLong(Handle, -16, num6);
 			}
