@@ -108,7 +108,7 @@ internal class ThemePalette
         this.ControlStyle.PressedGradient = new ColorGradient(ColorParser.ParseHexColor(""), Color.Empty);
         this.ControlStyle.FocusGradient = new ColorGradient(ColorParser.ParseHexColor(""), Color.Empty);
         this.ControlStyle.ButtonStops.Clear();
-        this.ControlStyle.ButtonStops.AddRange(new ColorStop[] { new ColorStop(Color.FromArgb(215, 229, 247), 0f), new ColorStop(Color.FromArgb(218, 231, 247), 4f), new ColorStop(Color.FromArgb(207, 223, 243), 4f), new ColorStop(Color.FromArgb(189, 211, 239), 1f) });
+        this.ControlStyle.ButtonStops.AddRange(new ColorStop[] { new ColorStop(Color.FromArgb(215, 229, 247), 0f), new ColorStop(Color.FromArgb(218, 231, 247), 0.4f), new ColorStop(Color.FromArgb(207, 223, 243), 0.4f), new ColorStop(Color.FromArgb(189, 211, 239), 1f) });
         this.ControlStyle.HighlightColor = Color.White;
         this.ControlStyle.ShadowColor = Color.FromArgb(155, 175, 202);
         this.ControlStyle.BackColor = ColorParser.ParseHexColor("FAFAFA");
