@@ -73,7 +73,7 @@ internal class PathGradientBrushSerializer : ObjectSerializer
   public override void ReadValue(NativeReader reader, Type type, int id, ref object obj)
   {
     System.Drawing.Drawing2D.PathGradientBrush pathGradientBrush = new System.Drawing.Drawing2D.PathGradientBrush(new PointF[0]);
-    pathGradientBrush.Blend = (System.Drawing.Drawing2D.Blend) reader.ReadObject((ObjectSerializer) null, (ObjectSerializer) ColorBlendSerializer.Instance, typeof (System.Drawing.Drawing2D.Blend));
+    pathGradientBrush.Blend = (System.Drawing.Drawing2D.Blend) reader.ReadObject((ObjectSerializer) null, (ObjectSerializer) BlendSerializer.Instance, typeof (System.Drawing.Drawing2D.Blend));
     pathGradientBrush.CenterColor = reader.ReadColor();
     pathGradientBrush.CenterPoint = reader.ReadPointF();
     pathGradientBrush.FocusScales = reader.ReadPointF();
