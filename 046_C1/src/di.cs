@@ -79,6 +79,7 @@ internal class PathGradientBrushSerializer : ObjectSerializer
     pathGradientBrush.FocusScales = reader.ReadPointF();
     if (reader.ReadObject((ObjectSerializer) null, (ObjectSerializer) ColorBlendSerializer.Instance, typeof (System.Drawing.Drawing2D.ColorBlend)) is System.Drawing.Drawing2D.ColorBlend interpolationColors)
       pathGradientBrush.InterpolationColors = interpolationColors;
+    reader.ReadRectangleF();
     pathGradientBrush.SurroundColors = reader.ReadColorArray();
     pathGradientBrush.Transform = reader.ReadMatrix();
     pathGradientBrush.WrapMode = (System.Drawing.Drawing2D.WrapMode) (int) reader.ReadVarInt64();
