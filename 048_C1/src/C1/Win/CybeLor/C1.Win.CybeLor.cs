@@ -671,9 +671,9 @@ namespace C1.Win.CybeLor {
         {
             get
             {
-                // The getter reads AllowColumnResize from the active view, not the AllowColSelect
-                // value the setter gives to each split.
-                return this.Layout.FocusedView.AllowColumnResize;
+                // The getter reads the active view's header-click switch, the value the setter
+                // gives to each split as AllowColSelect.
+                return this.Layout.FocusedView.AllowHeaderClick;
             }
             set
             {
