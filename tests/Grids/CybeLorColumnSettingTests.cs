@@ -22,5 +22,25 @@ namespace Tests.Grids
                 Assert.False(list.AllowColSelect);
             }
         }
+
+        // A null value written to the current cell clears it.
+        [Fact]
+        public void NullValueClearsTheCurrentCell()
+        {
+            var table = new DataTable();
+            table.Columns.Add("Name");
+            table.Rows.Add("pear");
+
+            using (var form = new Form())
+            {
+                var list = new CybeLor::C1.Win.CybeLor.CybeLor();
+                form.Controls.Add(list);
+                list.DataSource = table;
+                form.CreateControl();
+
+                list.Columns[0].Value = null;
+                Assert.Equal("", table.Rows[0]["Name"]);
+            }
+        }
     }
 }

@@ -423,8 +423,8 @@ namespace C1.Win.CybeLor {
             set {
                 if(this.frame.Layout.FocusedView.IsNewRowCurrent())
                     this.frame.AddNewRecord();
-                // The value is stored as its string form, so a null value throws here.
-                this.frame.SetCellValue(this, value.ToString());
+                // The value is stored as its string form; null is stored as an empty string.
+                this.frame.SetCellValue(this, Convert.ToString(value));
             }
         }
 
