@@ -42,5 +42,27 @@ namespace Tests.Grids
                 Assert.Equal("", table.Rows[0]["Name"]);
             }
         }
+
+        // Radio items past the fiftieth are laid out and found where they stand.
+        [Fact]
+        public void RadioItemPastTheFiftiethIsFoundAtItsPlace()
+        {
+            var items = new CybeLor::C1.Win.CybeLor.ValueItems();
+            for (int i = 0; i < 60; i++)
+                items.Values.Add(new CybeLor::C1.Win.CybeLor.ValueItem(i.ToString(), i.ToString()));
+
+            using (var list = new CybeLor::C1.Win.CybeLor.CybeLor())
+            using (var bitmap = new Bitmap(10, 10))
+            using (var graphics = Graphics.FromImage(bitmap))
+            {
+                var style = list.Style;
+                style.HorizontalAlignment = CybeLor::C1.Win.CybeLor.AlignHorzEnum.Near;
+                style.VerticalAlignment = CybeLor::C1.Win.CybeLor.AlignVertEnum.Top;
+                int line = style.Font.Height + 1;
+                var cell = new Rectangle(0, 0, 400, 60 * line);
+
+                Assert.Same(items.Values[55], items.GetItemAt(5, 55 * line + 1, cell, graphics, style));
+            }
+        }
     }
 }

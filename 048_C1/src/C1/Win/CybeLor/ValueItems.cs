@@ -365,11 +365,13 @@ namespace C1.Win.CybeLor
 		/// Fills itemRects with each item's box relative to the cell and returns the offset for the
 		/// cell's alignment. With a 13-pixel font, a cell 30 high has lpp = 30 / 15 = 2, so items
 		/// stack in columns of equal width. A cell shorter than 15 has lpp = 1, so items sit in a
-		/// single row, each one text width + 14 wide. The array holds 50 entries, so more items
-		/// than that overflow it.
+		/// single row, each one text width + 14 wide. The array holds 50 entries and grows here
+		/// when there are more items.
 		/// </summary>
 		private Point CalcSize(Graphics g, Style ws, Rectangle r)
 		{
+			if (this.itemRects.Length < this.values.Count)
+				this.itemRects = new Rectangle[this.values.Count];
 			int lpp = r.Height / (ws.Font.Height + 2);
 			if (lpp < 1)
 				lpp = 1;
