@@ -23,8 +23,8 @@ internal class PathGradientBrushSerializer : ObjectSerializer {
     }
 
     public override void Read(ISerializationReader reader, System.Type type, int id, ref object result) {
-        // Built from an empty point array, so the path comes from the stream only through the
-        // rectangle, surround colors and transform that follow.
+        // Built from an empty point array; the brush works out its own rectangle, so the written
+        // rectangle is read past, and surround colors and transform follow it.
         System.Drawing.Drawing2D.PathGradientBrush brush = new System.Drawing.Drawing2D.PathGradientBrush(new System.Drawing.PointF[0]);
         brush.Blend = (System.Drawing.Drawing2D.Blend)reader.bv(null, BlendSerializer.Instance, typeof(System.Drawing.Drawing2D.Blend));
         brush.CenterColor = reader.bp();
@@ -34,6 +34,7 @@ internal class PathGradientBrushSerializer : ObjectSerializer {
         if (colorBlend != null) {
             brush.InterpolationColors = colorBlend;
         }
+        reader.k();
         // Surround colors are set after the center color and interpolation colors, matching the
         // write order.
         brush.SurroundColors = reader.h();
