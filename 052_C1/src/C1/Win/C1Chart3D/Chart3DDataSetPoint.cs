@@ -130,8 +130,7 @@ namespace C1.Win.C1Chart3D
 
 			Chart3DPointSeries ser = SeriesCollection[seriesNumber];
 
-			// The new length is taken from the series' current count; entries after that count in
-			// points are ignored.
+			// The replaced series' current count is taken out and the whole of points is put in.
 			int newlen = countp - ser.Count + points.Length;
 
 			DepthPoint[] pts = new DepthPoint[newlen];
@@ -150,7 +149,7 @@ namespace C1.Win.C1Chart3D
 				}
 			}
 
-			for(int i = 0; i < ser.Count; i++)
+			for(int i = 0; i < points.Length; i++)
 			{
 				pts[i + k] = new DepthPoint(points[i]); 
 				pts[i + k].Rank = seriesNumber;
