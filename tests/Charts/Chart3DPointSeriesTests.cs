@@ -17,5 +17,15 @@ namespace Tests.Charts
             typeof(Chart3DDataSetPoint).GetMethod("ReplaceSeriesPoints", AnyInstance).Invoke(ds, new object[] { 0, points });
             Assert.Equal(9.0, ds.MaxX);
         }
+
+        [Fact]
+        public void ClearedSeriesLeaveNoPointsBehind()
+        {
+            var ds = new Chart3DDataSetPoint();
+            ds.AddSeries(new[] { new Chart3DPoint(1, 1, 1), new Chart3DPoint(2, 2, 2) });
+            ds.SeriesCollection.Clear();
+            var points = (System.Array)typeof(Chart3DDataSet).GetField("PointArray", AnyInstance).GetValue(ds);
+            Assert.Empty(points);
+        }
     }
 }

@@ -272,6 +272,12 @@ namespace C1.Win.C1Chart3D
 			// Series labels feed the legend, so clearing the collection resets it.
 			if(Owner != null && Owner.OwnerData != null && Owner.OwnerData.Chart != null && Owner.OwnerData.Chart.legend != null)
 				Owner.OwnerData.Chart.legend.ResetLegend();
+
+			if(Owner != null && !Owner.SuppressNotify)
+			{
+				Owner.RebuildPointIndex();
+				Owner.NotifyChanges();
+			}
 		}
 	}
 }
