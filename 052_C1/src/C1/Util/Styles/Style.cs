@@ -766,11 +766,14 @@ namespace C1.Util.Styles
 		/// <returns>The AlignHorzEnum</returns>
 		public virtual AlignHorzEnum HorzAlignment(string txt)
 		{
-			// Only Far maps to Far. Center and Near both come back as Near, so callers never see a
-			// centre value from this method.
+			// Far maps to Far and Center to Center; anything else comes back as Near.
 			if (m_Context.GetAlignment(txt) == StringAlignment.Far)
 			{
 				return AlignHorzEnum.Far;
+			}
+			if (m_Context.GetAlignment(txt) == StringAlignment.Center)
+			{
+				return AlignHorzEnum.Center;
 			}
 			return AlignHorzEnum.Near;
 		}
