@@ -210,6 +210,12 @@ namespace C1.Win.BrataRel
 				ReadColor(reader, style, StyleColor.ButtonToggledText, kButton + _kPressed + "TextColor");
 
 				// check box
+				// These keys have no state segment. They are read before the state-specific keys
+				// below, so the unchecked, checked and disabled backgrounds win where a theme holds
+				// both.
+				ReadBrush(reader, style, StyleBrush.CheckBox, kCheckBoxBox + _kInput + "Background");
+				ReadBrush(reader, style, StyleBrush.CheckBoxChecked, kCheckBoxBox + _kChecked + "Background");
+				ReadBrush(reader, style, StyleBrush.CheckBoxDisabled, kCheckBoxBox + _kDisabled + "Background");
 				ReadBrush(reader, style, StyleBrush.CheckBoxChecked, kCheckBoxBox + _kChecked + _kInput + "Background");
 				ReadColor(reader, style, StyleColor.CheckBoxCheckedBorder, kCheckBoxBox + _kChecked + _kInput + "BorderColor");
 				ReadBrush(reader, style, StyleBrush.CheckBoxCheckedHot, kCheckBoxBox + _kChecked + _kHot + "Background");
@@ -226,12 +232,6 @@ namespace C1.Win.BrataRel
 				ReadColor(reader, style, StyleColor.CheckBoxPressedBorder, kCheckBoxBox + _kUnchecked + _kPressed + "BorderColor");
 				ReadBrush(reader, style, StyleBrush.CheckBoxDisabled, kCheckBoxBox + _kUnchecked + _kDisabled + "Background");
 				ReadColor(reader, style, StyleColor.CheckBoxDisabledBorder, kCheckBoxBox + _kUnchecked + _kDisabled + "BorderColor");
-				// These keys have no state segment. Because they are read after the state-specific
-				// keys, they win over the unchecked, checked and disabled backgrounds read just
-				// above.
-				ReadBrush(reader, style, StyleBrush.CheckBox, kCheckBoxBox + _kInput + "Background");
-				ReadBrush(reader, style, StyleBrush.CheckBoxChecked, kCheckBoxBox + _kChecked + "Background");
-				ReadBrush(reader, style, StyleBrush.CheckBoxDisabled, kCheckBoxBox + _kDisabled + "Background");
 				ReadConst(reader, style, StyleConst.CheckBoxSize, kCheckBoxBox + "Size");
 				ReadColor(reader, style, StyleColor.CheckMark, kCheckBoxMark + _kInput + "GlyphColor");
 				ReadColor(reader, style, StyleColor.CheckMarkDisabled, kCheckBoxMark + _kDisabled + "GlyphColor");
