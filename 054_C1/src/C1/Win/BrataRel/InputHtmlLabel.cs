@@ -258,11 +258,6 @@ namespace C1.Win.BrataRel
 		// used to handle link clicking
 		internal override void RaiseMouseDown(MouseEventArgs e)
 		{
-			// OnMouseDown is raised before the link check, so handlers see the press even when it
-			// lands on a link.
-			if (!IsDisposed)
-				base.RaiseMouseDown(e);
-
 			if (!IsDisposed)
 			{
 				C1.Framework.Element hit = null;
@@ -291,6 +286,11 @@ namespace C1.Win.BrataRel
 					}
 				}
 			}
+
+			// OnMouseDown is raised after the link check, so a press on a link raises only
+			// LinkClicked.
+			if (!IsDisposed)
+				base.RaiseMouseDown(e);
 		}
 
 
