@@ -786,7 +786,7 @@ namespace VELVATEC.Roadsoft.Culvert
         }
 
         /// <summary>
-        /// Save is enabled unless the Date is empty, unparseable, or in year 1900 or earlier. The
+        /// Save is enabled unless the Date is missing, empty, unparseable, or in year 1900 or earlier. The
         /// loop walks ids -2 to -7, but only Date is tested and Memo is skipped. Any other field
         /// therefore never disables Save.
         /// </summary>
@@ -795,7 +795,7 @@ namespace VELVATEC.Roadsoft.Culvert
             _SaveButton.Enabled = true;
             for (int i = (int)RatingFields.Date; i >= (int)RatingFields.Inspector; i--)
             {
-                var value = _SmartPropertyGrid.FindProperty(i).Property.Value.GetValue().ToSafeString();
+                var value = _SmartPropertyGrid.FindProperty(i).Property?.Value.GetValue().ToSafeString();
                 if ((int)RatingFields.Memo == i)
                 {
                     continue;
