@@ -27,8 +27,8 @@ internal class TreeItemBuilder
         }
         else
         {
-            // The flat build needs at least one name, since AddFlatItem takes the first entry of
-            // the list.
+            // The flat build groups by the names; with none, every record lacks a name and the
+            // tree is empty.
             result = BuildFlatTree(itemsSource, valuePath, names);
         }
         return result;
@@ -40,9 +40,10 @@ internal class TreeItemBuilder
     public static List<TreeItem> BuildFlatTree(object itemsSource, string valuePath, List<string> names)
     {
         List<TreeItem> result = new List<TreeItem>();
-        // A source that is not enumerable gives an empty tree rather than an error.
+        // A source that is not enumerable, or no name to group by, gives an empty tree rather
+        // than an error.
         IEnumerable items = itemsSource as IEnumerable;
-        if (items != null)
+        if (items != null && names.Count > 0)
         {
             foreach (object item in items)
             {
