@@ -257,9 +257,9 @@ internal class SeriesCollection : ObservableCollection<C1.Win.Chart.Series>
 	/// </summary>
 	protected override void OnCollectionChanged(System.Collections.Specialized.NotifyCollectionChangedEventArgs e)
 	{
-		base.OnCollectionChanged(e);
-		// The cache is cleared after handlers run. A handler that reads SeriesView during the
-		// event can get a stale list or build a new one.
+		// The cache is cleared before handlers run, so a handler that reads SeriesView during the
+		// event gets the changed list.
 		_seriesList = null;
+		base.OnCollectionChanged(e);
 	}
 }
