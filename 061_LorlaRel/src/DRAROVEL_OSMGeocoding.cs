@@ -347,11 +347,10 @@ namespace LorlaRel .RENNORIX {
 		public DRAROVEL_LayerVector Forward( String _name )  {
          DRAROVEL_OSMGeocoding self = this;
 
-             // Forward queries filter by the building tag and ask for English names.
+             // Forward queries ask for English names.
              String url = self.httpAddress1() +
                 "q=" + __Global.URLEncode( _name ) +
                 "&limit=" + LorlaRel.RTL.__Global .IntToStr(  self.Limit ) +
-                "&osm_tag=building" +
                 "&lang=en";
 
             if ( self.isLocationOk( self.BiasPoint ) )
